@@ -1,0 +1,7 @@
+namespace CalbeRo
+{
+    public partial class About
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdISAbout;
+    }
+}

@@ -1,0 +1,45 @@
+using Newtonsoft.Json;
+
+using HcUtility.Core;
+using HcUtility.Utility;
+using HcUtility.DAL;
+
+namespace CalbeRo.Areas.Import.Models.Comm
+{
+    /// <summary>
+    /// Only SALESNO is marked for saving here; DELIVERYNO, AMOUNTRMB and SETTLEBILLNO travel with
+    /// the model but are not mapped to columns by this class.
+    /// </summary>
+    [Newtonsoft.Json.JsonObjectAttribute]
+    public class MsChFee_Sales : MsChFee
+    {
+        private string _AMOUNTRMB = string.Empty;
+        private string _SALESNO = string.Empty;
+        [ModelDB]
+        public string SALESNO
+        {
+            get { return _SALESNO; }
+            set { _SALESNO = value; }
+        }
+
+        private string _DELIVERYNO = string.Empty;
+        public string DELIVERYNO
+        {
+            get { return _DELIVERYNO; }
+            set { _DELIVERYNO = value; }
+        }
+
+        public string AMOUNTRMB {
+            get => _AMOUNTRMB;
+            set => _AMOUNTRMB = value;
+        }
+
+        private string _SETTLEBILLNO = string.Empty;
+        public string SETTLEBILLNO
+        {
+            get { return _SETTLEBILLNO; }
+            set { _SETTLEBILLNO = value; }
+        }
+
+    }
+}

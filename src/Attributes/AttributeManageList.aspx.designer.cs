@@ -1,0 +1,7 @@
+namespace CalbeRo.Attributes
+{
+    public partial class AttributeManageList
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalbeRo.Authority
+{
+    public partial class UserAuthoritySettingEdit
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalbeRo.Charts
+{
+    public partial class MultipleBusinessPieChart
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Linq;
+using System.Xml;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using CalbeRo.EntityDA;
+using CalbeRo.Models;
+
+namespace CalbeRo.FeeCodes
+{
+    public class TCodeSourceDetailAdapter : Page
+    {
+        private int iPos = 0;
+        public string strSOURCEID = "";
+        string strMark;
+        string strPos;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!IsPostBack)
+            {
+                string str = Request.Url.ToString();
+
+
+                #region 获取页面显示内容
+                if (Request.QueryString["mask"] != null)
+                {
+                    strMark = Request.QueryString["mask"].ToString();
+                }
+                if (Request.QueryString["pos"] != null)
+                {
+                    strPos = Request.QueryString["pos"].ToString();
+                    iPos = int.Parse(strPos);
+                }
+                if (Request.QueryString["strSOURCEID"] != null)
+                {
+                    strSOURCEID = Request.QueryString["strSOURCEID"].ToString().Trim();
+                }
+                #endregion
+
+                XmlDocument doc = GetDoc();
+                Response.ContentType = "text/xml";
+                Response.Write(doc.OuterXml.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 创建xml文档内容
+        /// </summary>
+        /// <returns></returns>
+        public string BuildXML()
+        {
+            StringBuilder strXML = new StringBuilder();
+
+            strXML.Append(@"<?xml version=""1.0"" ?>");
+            strXML.AppendFormat("<complete{0}>", iPos == 0 ? string.Empty : @" add=""true""");
+            if (!string.IsNullOrEmpty(strMark))
+            {
+                T_ALL_DA dbt_all = new T_ALL_DA();
+                System.Data.DataSet dstcode = dbt_all.GetTCodeSourceDetail(strSOURCEID);
+                if (dstcode != null)
+                {
+                    foreach (System.Data.DataRow dr in dstcode.Tables[0].Rows)
+                    {
+                        if (dr["SOURCEDETAILID"].ToString().Trim() != "" || dr["SOURCEDETAIL"].ToString().Trim() != "")
+                        {
+                            strXML.AppendFormat(@"<option value=""{0}"">{1}</option>", dr["SOURCEDETAILID"].ToString().Trim(), dr["SOURCEDETAIL"].ToString().Trim());
+                        }
+                    }
+                }
+            }
+
+            strXML.AppendFormat(@"<option value=""{0}"">{1}</option>", "", "");
+            strXML.Append("</complete>");
+            return strXML.ToString().Replace("&", "&amp;");
+        }
+        /// <summary>
+        /// 输出XML内容
+        /// </summary>
+        /// <returns></returns>
+        public XmlDocument GetDoc()
+        {
+            XmlDocument doc = new XmlDocument();
+            string str = BuildXML();
+            try
+            {
+                doc.LoadXml(str);
+            }
+            catch (Exception)
+            {
+            }
+            return doc;
+        }
+
+    }
+}

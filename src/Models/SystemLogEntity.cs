@@ -1,0 +1,7 @@
+namespace CalbeRo.Models
+{
+    public class SystemLogEntity
+    {
+        
+    }
+}

@@ -1,0 +1,1522 @@
+using CalbeRo.Areas.CommMng.DAL;
+using CalbeRo.Areas.CommMng.Models;
+using CalbeRo.Areas.RptMng.Comm;
+using CalbeRo.EntityDA;
+using CalbeRo.MvcShipping.Helper;
+using CalbeRo.MvcShipping.Models.SysZlSet;
+using HcUtility.Comm;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Text;
+using System.Web.Mvc;
+
+namespace CalbeRo.MvcShipping.Controllers
+{
+  [JsonRequestBehavior]
+  public class MsRptNoTotalZlController : Controller
+  {
+    public ActionResult Index()
+    {
+      return (ActionResult) this.View();
+    }
+
+    public ActionResult ZlSet()
+    {
+      return (ActionResult) this.View();
+    }
+
+    public ContentResult SaleListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
+    {
+      string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
+      if (!string.IsNullOrEmpty(showname))
+      {
+        if (!string.IsNullOrEmpty(condition))
+          condition = condition + " and " + showname;
+        else
+          condition = showname;
+      }
+      SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
+      int num1 = (int) syszlSet.ZL1DAY;
+      StringBuilder stringBuilder1 = new StringBuilder();
+      stringBuilder1.Append("SELECT B.SALE");
+      StringBuilder stringBuilder2 = stringBuilder1;
+      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
+      string str1 = string.Concat(objArray1);
+      stringBuilder2.Append(str1);
+      StringBuilder stringBuilder3 = stringBuilder1;
+      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
+      string str2 = string.Concat(objArray2);
+      stringBuilder3.Append(str2);
+      StringBuilder stringBuilder4 = stringBuilder1;
+      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
+      string str3 = string.Concat(objArray3);
+      stringBuilder4.Append(str3);
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
+        string str4 = string.Concat(objArray4);
+        stringBuilder5.Append(str4);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
+        string str5 = string.Concat(objArray5);
+        stringBuilder6.Append(str5);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
+        string str6 = string.Concat(objArray6);
+        stringBuilder7.Append(str6);
+        num1 = (int) syszlSet.ZL2DAY;
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        {
+          StringBuilder stringBuilder8 = stringBuilder1;
+          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
+          string str7 = string.Concat(objArray7);
+          stringBuilder8.Append(str7);
+          StringBuilder stringBuilder9 = stringBuilder1;
+          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
+          string str8 = string.Concat(objArray8);
+          stringBuilder9.Append(str8);
+          StringBuilder stringBuilder10 = stringBuilder1;
+          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
+          string str9 = string.Concat(objArray9);
+          stringBuilder10.Append(str9);
+          num1 = (int) syszlSet.ZL3DAY;
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          {
+            StringBuilder stringBuilder11 = stringBuilder1;
+            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
+            string str10 = string.Concat(objArray10);
+            stringBuilder11.Append(str10);
+            StringBuilder stringBuilder12 = stringBuilder1;
+            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
+            string str11 = string.Concat(objArray11);
+            stringBuilder12.Append(str11);
+            StringBuilder stringBuilder13 = stringBuilder1;
+            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
+            string str12 = string.Concat(objArray12);
+            stringBuilder13.Append(str12);
+            num1 = (int) syszlSet.ZL4DAY;
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            {
+              StringBuilder stringBuilder14 = stringBuilder1;
+              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
+              string str13 = string.Concat(objArray13);
+              stringBuilder14.Append(str13);
+              StringBuilder stringBuilder15 = stringBuilder1;
+              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
+              string str14 = string.Concat(objArray14);
+              stringBuilder15.Append(str14);
+              StringBuilder stringBuilder16 = stringBuilder1;
+              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
+              string str15 = string.Concat(objArray15);
+              stringBuilder16.Append(str15);
+              num1 = (int) syszlSet.ZL5DAY;
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              {
+                StringBuilder stringBuilder17 = stringBuilder1;
+                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
+                string str16 = string.Concat(objArray16);
+                stringBuilder17.Append(str16);
+                StringBuilder stringBuilder18 = stringBuilder1;
+                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
+                string str17 = string.Concat(objArray17);
+                stringBuilder18.Append(str17);
+                StringBuilder stringBuilder19 = stringBuilder1;
+                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
+                string str18 = string.Concat(objArray18);
+                stringBuilder19.Append(str18);
+                num1 = (int) syszlSet.ZL6DAY;
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                {
+                  StringBuilder stringBuilder20 = stringBuilder1;
+                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
+                  string str19 = string.Concat(objArray19);
+                  stringBuilder20.Append(str19);
+                  StringBuilder stringBuilder21 = stringBuilder1;
+                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
+                  string str20 = string.Concat(objArray20);
+                  stringBuilder21.Append(str20);
+                  StringBuilder stringBuilder22 = stringBuilder1;
+                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
+                  string str21 = string.Concat(objArray21);
+                  stringBuilder22.Append(str21);
+                  num1 = (int) syszlSet.ZL7DAY;
+                }
+              }
+            }
+          }
+        }
+      }
+      if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        string[] strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
+        string str22 = string.Concat(strArray);
+        stringBuilder5.Append(str22);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
+        string str23 = string.Concat(strArray);
+        stringBuilder6.Append(str23);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
+        string str24 = string.Concat(strArray);
+        stringBuilder7.Append(str24);
+      }
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      stringBuilder1.Append(" FROM CH_FEE F ");
+      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      if (!string.IsNullOrEmpty(condition))
+        stringBuilder1.Append(" Where " + condition);
+      stringBuilder1.Append(" Group by B.SALE ");
+      if (!string.IsNullOrEmpty(printstr) && printstr == "true")
+      {
+        if (!string.IsNullOrEmpty(sortstr))
+          stringBuilder1.Append(" order by " + sortstr);
+        else
+          stringBuilder1.Append(" order by B.SALE");
+        return new ContentResult()
+        {
+          Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
+          {
+            Success = true,
+            Message = "完成",
+            Data = stringBuilder1.ToString()
+          })
+        };
+      }
+      string sString = DatasetSort.Getsortstring(sort);
+      if (!string.IsNullOrEmpty(sString))
+        stringBuilder1.Append(" order by " + sString);
+      else
+        stringBuilder1.Append(" order by B.SALE");
+      List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
+      CustomDbParamter customDbParamter = new CustomDbParamter();
+      customDbParamter.ParameterName = "@sSQL";
+      customDbParamter.DbType = DbType.String;
+      customDbParamter.Direction = ParameterDirection.Input;
+      customDbParamter.Value = (object) stringBuilder1.ToString();
+      paramterList.Add(customDbParamter);
+      DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      return new ContentResult() { Content = jsonResult };
+    }
+
+    public ContentResult CustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
+    {
+      string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
+      if (!string.IsNullOrEmpty(showname))
+      {
+        if (!string.IsNullOrEmpty(condition))
+          condition = condition + " and " + showname;
+        else
+          condition = showname;
+      }
+      SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
+      int num1 = (int) syszlSet.ZL1DAY;
+      StringBuilder stringBuilder1 = new StringBuilder();
+      stringBuilder1.Append("SELECT F.CUSTOMERNAME AS CUSTNAME ");
+      StringBuilder stringBuilder2 = stringBuilder1;
+      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
+      string str1 = string.Concat(objArray1);
+      stringBuilder2.Append(str1);
+      StringBuilder stringBuilder3 = stringBuilder1;
+      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
+      string str2 = string.Concat(objArray2);
+      stringBuilder3.Append(str2);
+      StringBuilder stringBuilder4 = stringBuilder1;
+      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) end) as ZL1TTL " };
+      string str3 = string.Concat(objArray3);
+      stringBuilder4.Append(str3);
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
+        string str4 = string.Concat(objArray4);
+        stringBuilder5.Append(str4);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
+        string str5 = string.Concat(objArray5);
+        stringBuilder6.Append(str5);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
+        string str6 = string.Concat(objArray6);
+        stringBuilder7.Append(str6);
+        num1 = (int) syszlSet.ZL2DAY;
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        {
+          StringBuilder stringBuilder8 = stringBuilder1;
+          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
+          string str7 = string.Concat(objArray7);
+          stringBuilder8.Append(str7);
+          StringBuilder stringBuilder9 = stringBuilder1;
+          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
+          string str8 = string.Concat(objArray8);
+          stringBuilder9.Append(str8);
+          StringBuilder stringBuilder10 = stringBuilder1;
+          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL3TTL " };
+          string str9 = string.Concat(objArray9);
+          stringBuilder10.Append(str9);
+          num1 = (int) syszlSet.ZL3DAY;
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          {
+            StringBuilder stringBuilder11 = stringBuilder1;
+            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
+            string str10 = string.Concat(objArray10);
+            stringBuilder11.Append(str10);
+            StringBuilder stringBuilder12 = stringBuilder1;
+            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
+            string str11 = string.Concat(objArray11);
+            stringBuilder12.Append(str11);
+            StringBuilder stringBuilder13 = stringBuilder1;
+            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
+            string str12 = string.Concat(objArray12);
+            stringBuilder13.Append(str12);
+            num1 = (int) syszlSet.ZL4DAY;
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            {
+              StringBuilder stringBuilder14 = stringBuilder1;
+              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
+              string str13 = string.Concat(objArray13);
+              stringBuilder14.Append(str13);
+              StringBuilder stringBuilder15 = stringBuilder1;
+              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
+              string str14 = string.Concat(objArray14);
+              stringBuilder15.Append(str14);
+              StringBuilder stringBuilder16 = stringBuilder1;
+              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
+              string str15 = string.Concat(objArray15);
+              stringBuilder16.Append(str15);
+              num1 = (int) syszlSet.ZL5DAY;
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              {
+                StringBuilder stringBuilder17 = stringBuilder1;
+                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
+                string str16 = string.Concat(objArray16);
+                stringBuilder17.Append(str16);
+                StringBuilder stringBuilder18 = stringBuilder1;
+                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
+                string str17 = string.Concat(objArray17);
+                stringBuilder18.Append(str17);
+                StringBuilder stringBuilder19 = stringBuilder1;
+                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
+                string str18 = string.Concat(objArray18);
+                stringBuilder19.Append(str18);
+                num1 = (int) syszlSet.ZL6DAY;
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                {
+                  StringBuilder stringBuilder20 = stringBuilder1;
+                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
+                  string str19 = string.Concat(objArray19);
+                  stringBuilder20.Append(str19);
+                  StringBuilder stringBuilder21 = stringBuilder1;
+                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
+                  string str20 = string.Concat(objArray20);
+                  stringBuilder21.Append(str20);
+                  StringBuilder stringBuilder22 = stringBuilder1;
+                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
+                  string str21 = string.Concat(objArray21);
+                  stringBuilder22.Append(str21);
+                  num1 = (int) syszlSet.ZL7DAY;
+                }
+              }
+            }
+          }
+        }
+      }
+      if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        string[] strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
+        string str22 = string.Concat(strArray);
+        stringBuilder5.Append(str22);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
+        string str23 = string.Concat(strArray);
+        stringBuilder6.Append(str23);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL8TTL ";
+        string str24 = string.Concat(strArray);
+        stringBuilder7.Append(str24);
+      }
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      stringBuilder1.Append(" FROM CH_FEE F ");
+      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      if (!string.IsNullOrEmpty(condition))
+        stringBuilder1.Append(" Where " + condition);
+      stringBuilder1.Append(" Group by F.CUSTOMERNAME ");
+      if (!string.IsNullOrEmpty(printstr) && printstr == "true")
+      {
+        if (!string.IsNullOrEmpty(sortstr))
+          stringBuilder1.Append(" order by " + sortstr);
+        else
+          stringBuilder1.Append(" order by F.CUSTOMERNAME");
+        return new ContentResult()
+        {
+          Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
+          {
+            Success = true,
+            Message = "完成",
+            Data = stringBuilder1.ToString()
+          })
+        };
+      }
+      string sString = DatasetSort.Getsortstring(sort);
+      if (!string.IsNullOrEmpty(sString))
+        stringBuilder1.Append(" order by " + sString);
+      else
+        stringBuilder1.Append(" order by F.CUSTOMERNAME");
+      List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
+      CustomDbParamter customDbParamter = new CustomDbParamter();
+      customDbParamter.ParameterName = "@sSQL";
+      customDbParamter.DbType = DbType.String;
+      customDbParamter.Direction = ParameterDirection.Input;
+      customDbParamter.Value = (object) stringBuilder1.ToString();
+      paramterList.Add(customDbParamter);
+      DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      return new ContentResult() { Content = jsonResult };
+    }
+
+    public ContentResult SaleCustListData(int start, int limit, string condition, string sort, string printstr, string sortstr, string strdate)
+    {
+      string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
+      if (!string.IsNullOrEmpty(showname))
+      {
+        if (!string.IsNullOrEmpty(condition))
+          condition = condition + " and " + showname;
+        else
+          condition = showname;
+      }
+      SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
+      int num1 = (int) syszlSet.ZL1DAY;
+      StringBuilder stringBuilder1 = new StringBuilder();
+      stringBuilder1.Append("SELECT B.SALE,F.CUSTOMERNAME AS CUSTNAME ");
+      StringBuilder stringBuilder2 = stringBuilder1;
+      object[] objArray1 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
+      string str1 = string.Concat(objArray1);
+      stringBuilder2.Append(str1);
+      StringBuilder stringBuilder3 = stringBuilder1;
+      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
+      string str2 = string.Concat(objArray2);
+      stringBuilder3.Append(str2);
+      StringBuilder stringBuilder4 = stringBuilder1;
+      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
+      string str3 = string.Concat(objArray3);
+      stringBuilder4.Append(str3);
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
+        string str4 = string.Concat(objArray4);
+        stringBuilder5.Append(str4);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
+        string str5 = string.Concat(objArray5);
+        stringBuilder6.Append(str5);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
+        string str6 = string.Concat(objArray6);
+        stringBuilder7.Append(str6);
+        num1 = (int) syszlSet.ZL2DAY;
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        {
+          StringBuilder stringBuilder8 = stringBuilder1;
+          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
+          string str7 = string.Concat(objArray7);
+          stringBuilder8.Append(str7);
+          StringBuilder stringBuilder9 = stringBuilder1;
+          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
+          string str8 = string.Concat(objArray8);
+          stringBuilder9.Append(str8);
+          StringBuilder stringBuilder10 = stringBuilder1;
+          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
+          string str9 = string.Concat(objArray9);
+          stringBuilder10.Append(str9);
+          num1 = (int) syszlSet.ZL3DAY;
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          {
+            StringBuilder stringBuilder11 = stringBuilder1;
+            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
+            string str10 = string.Concat(objArray10);
+            stringBuilder11.Append(str10);
+            StringBuilder stringBuilder12 = stringBuilder1;
+            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
+            string str11 = string.Concat(objArray11);
+            stringBuilder12.Append(str11);
+            StringBuilder stringBuilder13 = stringBuilder1;
+            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
+            string str12 = string.Concat(objArray12);
+            stringBuilder13.Append(str12);
+            num1 = (int) syszlSet.ZL4DAY;
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            {
+              StringBuilder stringBuilder14 = stringBuilder1;
+              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
+              string str13 = string.Concat(objArray13);
+              stringBuilder14.Append(str13);
+              StringBuilder stringBuilder15 = stringBuilder1;
+              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
+              string str14 = string.Concat(objArray14);
+              stringBuilder15.Append(str14);
+              StringBuilder stringBuilder16 = stringBuilder1;
+              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
+              string str15 = string.Concat(objArray15);
+              stringBuilder16.Append(str15);
+              num1 = (int) syszlSet.ZL5DAY;
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              {
+                StringBuilder stringBuilder17 = stringBuilder1;
+                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
+                string str16 = string.Concat(objArray16);
+                stringBuilder17.Append(str16);
+                StringBuilder stringBuilder18 = stringBuilder1;
+                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
+                string str17 = string.Concat(objArray17);
+                stringBuilder18.Append(str17);
+                StringBuilder stringBuilder19 = stringBuilder1;
+                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE ,0),2) as numeric(20,2)) END) as ZL6TTL " };
+                string str18 = string.Concat(objArray18);
+                stringBuilder19.Append(str18);
+                num1 = (int) syszlSet.ZL6DAY;
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                {
+                  StringBuilder stringBuilder20 = stringBuilder1;
+                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
+                  string str19 = string.Concat(objArray19);
+                  stringBuilder20.Append(str19);
+                  StringBuilder stringBuilder21 = stringBuilder1;
+                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
+                  string str20 = string.Concat(objArray20);
+                  stringBuilder21.Append(str20);
+                  StringBuilder stringBuilder22 = stringBuilder1;
+                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
+                  string str21 = string.Concat(objArray21);
+                  stringBuilder22.Append(str21);
+                  num1 = (int) syszlSet.ZL7DAY;
+                }
+              }
+            }
+          }
+        }
+      }
+      if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        string[] strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
+        string str22 = string.Concat(strArray);
+        stringBuilder5.Append(str22);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
+        string str23 = string.Concat(strArray);
+        stringBuilder6.Append(str23);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
+        string str24 = string.Concat(strArray);
+        stringBuilder7.Append(str24);
+      }
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      stringBuilder1.Append(" FROM CH_FEE F ");
+      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      if (!string.IsNullOrEmpty(condition))
+        stringBuilder1.Append(" Where " + condition);
+      stringBuilder1.Append(" Group by B.SALE,F.CUSTOMERNAME ");
+      if (!string.IsNullOrEmpty(printstr) && printstr == "true")
+      {
+        if (!string.IsNullOrEmpty(sortstr))
+          stringBuilder1.Append(" order by " + sortstr);
+        else
+          stringBuilder1.Append(" order by B.SALE,F.CUSTOMERNAME");
+        return new ContentResult()
+        {
+          Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse()
+          {
+            Success = true,
+            Message = "完成",
+            Data = stringBuilder1.ToString()
+          })
+        };
+      }
+      string sString = DatasetSort.Getsortstring(sort);
+      if (!string.IsNullOrEmpty(sString))
+        stringBuilder1.Append(" order by " + sString);
+      else
+        stringBuilder1.Append(" order by B.SALE,F.CUSTOMERNAME");
+      List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
+      CustomDbParamter customDbParamter = new CustomDbParamter();
+      customDbParamter.ParameterName = "@sSQL";
+      customDbParamter.DbType = DbType.String;
+      customDbParamter.Direction = ParameterDirection.Input;
+      customDbParamter.Value = (object) stringBuilder1.ToString();
+      paramterList.Add(customDbParamter);
+      DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      return new ContentResult() { Content = jsonResult };
+    }
+
+    public string GetPopSaleDetailInfo(string feeType, string param, string saler)
+    {
+      StringBuilder stringBuilder = new StringBuilder();
+      stringBuilder.AppendLine("SELECT CONVERT(varchar(100), B.OPDATE, 23) AS OPDATE,B.CUSTOMERNAME AS CUSTNAME,B.SALE,B.BSSOURCE,B.OPLBNAME,B.BSTYPE,B.PORTDISCHARGE,CONVERT(varchar(100), B.CUSTOMDATE, 23) AS CUSTOMDATE,B.MBLNO,B.HBLNO,B.TEU,B.KGS,B.GOODSNAME,B.OP,   ");
+      stringBuilder.AppendLine("(SELECT case when isnull(C1.AMOUNT,0)<>isnull(C1.SETTLEMENT,0) then (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, GETDATE()) end)     ");
+      stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
+      stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
+      stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
+      stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
+      stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END,0) AS RMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END),0) AS RMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS RMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS STLRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS STLRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS BALRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS BALRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END,0) AS USDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END),0) AS USDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS USDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS STLUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS STLUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS BALUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS BALUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END,0) AS OTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END),0) AS OTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS OTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END,0) AS STLOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END),0) AS STLOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END,0) AS BALOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END),0) AS BALOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS TTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS TTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS TTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS STLTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS STLTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLTTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS BALTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS BALTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO  = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALTTLDRAMOUNT   ");
+      stringBuilder.AppendLine("FROM CH_FEE F    ");
+      stringBuilder.AppendLine("left join v_op_bill as B on F.BSNO=B.BSNO   ");
+      stringBuilder.AppendLine("where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND B.SALE=@SALE  ");
+      stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
+      Database database = DatabaseFactory.CreateDatabase();
+      DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
+      database.AddInParameter(dbCommand, "@SALE", DbType.String, (object) (saler ?? string.Empty));
+      string str3 = "[";
+      using (IDataReader dataReader = database.ExecuteReader(dbCommand))
+      {
+        while (dataReader.Read())
+        {
+          string str4 = str3 + "{";
+          str3 = str4 + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
+          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          str3 += "},";
+        }
+        dataReader.Close();
+      }
+      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
+      return str5 + "]";
+    }
+
+    public string GetPopCustDetailInfo(string feeType, string param, string customer)
+    {
+      StringBuilder stringBuilder = new StringBuilder();
+      stringBuilder.AppendLine("SELECT B.OPDATE,B.CUSTOMERNAME AS CUSTNAME,B.SALE,B.BSSOURCE,B.OPLBNAME,B.BSTYPE,B.PORTDISCHARGE,B.CUSTOMDATE,B.MBLNO,B.HBLNO,B.TEU,B.KGS,B.GOODSNAME,B.OP,   ");
+      stringBuilder.AppendLine("(SELECT case when isnull(C1.AMOUNT,0)<>isnull(C1.SETTLEMENT,0) then (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, GETDATE()) end)     ");
+      stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
+      stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
+      stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
+      stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
+      stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END,0) AS RMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END),0) AS RMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS RMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS STLRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS STLRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS BALRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS BALRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END,0) AS USDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END),0) AS USDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS USDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS STLUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS STLUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS BALUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS BALUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END,0) AS OTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END),0) AS OTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS OTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END,0) AS STLOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END),0) AS STLOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END,0) AS BALOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END),0) AS BALOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS TTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS TTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS TTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS STLTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS STLTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLTTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS BALTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS BALTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO  = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALTTLDRAMOUNT   ");
+      stringBuilder.AppendLine("FROM CH_FEE F    ");
+      stringBuilder.AppendLine("left join v_op_bill as B on F.BSNO=B.BSNO   ");
+      stringBuilder.AppendLine("where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND B.CUSTOMERNAME=@CUSTOMER  ");
+      stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
+      Database database = DatabaseFactory.CreateDatabase();
+      DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
+      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, (object) (customer ?? string.Empty));
+      string str3 = "[";
+      using (IDataReader dataReader = database.ExecuteReader(dbCommand))
+      {
+        while (dataReader.Read())
+        {
+          string str4 = str3 + "{";
+          str3 = str4 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          str3 += "},";
+        }
+        dataReader.Close();
+      }
+      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
+      return str5 + "]";
+    }
+
+    public string GetPopSaleCustDetailInfo(string feeType, string param, string sale, string customer)
+    {
+      StringBuilder stringBuilder = new StringBuilder();
+      stringBuilder.AppendLine("SELECT B.OPDATE,B.CUSTOMERNAME AS CUSTNAME,B.SALE,B.BSSOURCE,B.OPLBNAME,B.BSTYPE,B.PORTDISCHARGE,B.CUSTOMDATE,B.MBLNO,B.HBLNO,B.TEU,B.KGS,B.GOODSNAME,B.OP,   ");
+      stringBuilder.AppendLine("(SELECT case when isnull(C1.AMOUNT,0)<>isnull(C1.SETTLEMENT,0) then (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, GETDATE()) end)     ");
+      stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
+      stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
+      stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
+      stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
+      stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END,0) AS RMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END),0) AS RMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS RMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS STLRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS STLRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS BALRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS BALRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END,0) AS USDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END),0) AS USDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS USDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS STLUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS STLUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS BALUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS BALUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END,0) AS OTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END),0) AS OTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS OTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END,0) AS STLOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END),0) AS STLOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END,0) AS BALOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END),0) AS BALOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS TTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS TTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS TTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS STLTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS STLTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLTTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS BALTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS BALTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO  = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALTTLDRAMOUNT   ");
+      stringBuilder.AppendLine("FROM CH_FEE F    ");
+      stringBuilder.AppendLine("left join v_op_bill as B on F.BSNO=B.BSNO   ");
+      stringBuilder.AppendLine("where datediff(day,ENTERDATE,getdate())<=(SELECT ZL1DAY FROM sys_zlset WHERE COMPANYID=@COMPANYID)   ");
+      stringBuilder.AppendLine("AND F.FEETYPE=@FEETYPE  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND B.CUSTOMERNAME=@CUSTOMER  ");
+      stringBuilder.AppendLine("AND B.SALE=@SALE  ");
+      stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
+      Database database = DatabaseFactory.CreateDatabase();
+      DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
+      database.AddInParameter(dbCommand, "@FEETYPE", DbType.String, (object) (feeType ?? string.Empty));
+      database.AddInParameter(dbCommand, "@CUSTOMER", DbType.String, (object) (customer ?? string.Empty));
+      database.AddInParameter(dbCommand, "@SALE", DbType.String, (object) (sale ?? string.Empty));
+      string str3 = "[";
+      using (IDataReader dataReader = database.ExecuteReader(dbCommand))
+      {
+        while (dataReader.Read())
+        {
+          string str4 = str3 + "{";
+          str3 = str4 + "SALE:\"" + Convert.ToString(dataReader["SALE"]) + "\",";
+          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          str3 = str3 + "BSSOURCE:\"" + Convert.ToString(dataReader["BSSOURCE"]) + "\",";
+          str3 = str3 + "OPLBNAME:\"" + Convert.ToString(dataReader["OPLBNAME"]) + "\",";
+          str3 = str3 + "BSTYPE:\"" + Convert.ToString(dataReader["BSTYPE"]) + "\",";
+          str3 = str3 + "PORTDISCHARGE:\"" + Convert.ToString(dataReader["PORTDISCHARGE"]) + "\",";
+          str3 = str3 + "OPDATE:\"" + Convert.ToString(dataReader["OPDATE"]) + "\",";
+          str3 = str3 + "CUSTOMDATE:\"" + Convert.ToString(dataReader["CUSTOMDATE"]) + "\",";
+          str3 = str3 + "ACTUALDAY:\"" + Convert.ToString(dataReader["ACTUALDAY"]) + "\",";
+          str3 = str3 + "NODAY:\"" + Convert.ToString(dataReader["NODAY"]) + "\",";
+          str3 = str3 + "CUSTNAME:\"" + Convert.ToString(dataReader["CUSTNAME"]) + "\",";
+          str3 = str3 + "MBLNO:\"" + Convert.ToString(dataReader["MBLNO"]) + "\",";
+          str3 = str3 + "HBLNO:\"" + Convert.ToString(dataReader["HBLNO"]) + "\",";
+          str3 = str3 + "TEU:\"" + Convert.ToString(dataReader["TEU"]) + "\",";
+          str3 = str3 + "KGS:\"" + Convert.ToString(dataReader["KGS"]) + "\",";
+          str3 = str3 + "GOODSNAME:\"" + Convert.ToString(dataReader["GOODSNAME"]) + "\",";
+          str3 = str3 + "RMBDR:\"" + Convert.ToString(dataReader["RMBDR"]) + "\",";
+          str3 = str3 + "STLRMBDR:\"" + Convert.ToString(dataReader["STLRMBDR"]) + "\",";
+          str3 = str3 + "BALRMBDR:\"" + Convert.ToString(dataReader["BALRMBDR"]) + "\",";
+          str3 = str3 + "USDDR:\"" + Convert.ToString(dataReader["USDDR"]) + "\",";
+          str3 = str3 + "STLUSDDR:\"" + Convert.ToString(dataReader["STLUSDDR"]) + "\",";
+          str3 = str3 + "BALUSDDR:\"" + Convert.ToString(dataReader["BALUSDDR"]) + "\",";
+          str3 = str3 + "OTDR:\"" + Convert.ToString(dataReader["OTDR"]) + "\",";
+          str3 = str3 + "STLOTDR:\"" + Convert.ToString(dataReader["STLOTDR"]) + "\",";
+          str3 = str3 + "BALOTDR:\"" + Convert.ToString(dataReader["BALOTDR"]) + "\",";
+          str3 = str3 + "TTLDR:\"" + Convert.ToString(dataReader["TTLDR"]) + "\",";
+          str3 = str3 + "STLTTLDR:\"" + Convert.ToString(dataReader["STLTTLDR"]) + "\",";
+          str3 = str3 + "BALTTLDR:\"" + Convert.ToString(dataReader["BALTTLDR"]) + "\",";
+          str3 = str3 + "OP:\"" + Convert.ToString(dataReader["OP"]) + "\"";
+          str3 += "},";
+        }
+        dataReader.Close();
+      }
+      string str5 = str3.EndsWith(",") ? str3.Substring(0, str3.Length - 1) : str3;
+      return str5 + "]";
+    }
+
+    public string GetPopCustDetailInfo33(string feeType, string param, string customer)
+    {
+      StringBuilder stringBuilder = new StringBuilder();
+      stringBuilder.AppendLine("SELECT CONVERT(varchar(100), B.OPDATE, 23) AS OPDATE,B.CUSTOMERNAME AS CUSTNAME,B.SALE,B.BSSOURCE,B.OPLBNAME,B.BSTYPE,B.PORTDISCHARGE,CONVERT(varchar(100), B.CUSTOMDATE, 23) AS CUSTOMDATE,B.MBLNO,B.HBLNO,B.TEU,B.KGS,B.GOODSNAME,B.OP,   ");
+      stringBuilder.AppendLine("(SELECT case when isnull(C1.AMOUNT,0)<>isnull(C1.SETTLEMENT,0) then (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, GETDATE()) end)     ");
+      stringBuilder.AppendLine("else (case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else DATEDIFF([day],ENTERDATE, S.SETTLETIME) end) end FROM ch_fee AS C1 LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C1.CUSTOMERNAME AND S.BSNO=C1.BSNO) WHERE C1.GID=F.GID) AS ACTUALDAY,    ");
+      stringBuilder.AppendLine("(SELECT case ENTERDATE when '1900-01-01 00:00:00.000' then 0 else case when isnull(C2.AMOUNT,0)<>isnull(C2.SETTLEMENT,0) then DATEDIFF([day],ENTERDATE,(CASE C.STLNAME WHEN '月结' THEN     ");
+      stringBuilder.AppendLine("DATEADD(month,1,DATEADD(day,ISNULL(CAST(C.STLDATE AS INT),1),DATEADD(day,-Day(ENTERDATE)+1,ENTERDATE)))    ");
+      stringBuilder.AppendLine("WHEN '半月结' THEN (CASE WHEN  DATEPART(DAY, GETDATE())<=15 THEN DATEADD(day,ISNULL(CAST(C.STLFIRSTHALFDATE AS INT),16),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))    ");
+      stringBuilder.AppendLine("ELSE DATEADD(MONTH,1,DATEADD(day,ISNULL(CAST(C.STLMIDDLEDATE AS INT),1),DATEADD(Day,-Day(ENTERDATE)+1,ENTERDATE))) END)    ");
+      stringBuilder.AppendLine("ELSE GETDATE() END)) else (DATEDIFF([day],ENTERDATE, S.SETTLETIME)) end end FROM ch_fee AS C2 LEFT JOIN info_client C ON (C.SHORTNAME=C2.CUSTOMERNAME)    ");
+      stringBuilder.AppendLine("LEFT JOIN V_MAX_SETTLEMENTTIME S ON (S.CUSTOMERNAME=C2.CUSTOMERNAME AND S.BSNO=C2.BSNO) WHERE C2.GID=F.GID) AS NODAY,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END,0) AS RMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT,0) ELSE 0 END) ELSE 0 END),0) AS RMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS RMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS STLRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS STLRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END,0) AS BALRMBDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'RMB' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END) ELSE 0 END),0) AS BALRMBDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALRMBDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END,0) AS USDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT,0) ELSE 0 END)ELSE 0 END),0) AS USDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS USDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS STLUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS STLUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END,0) AS BALUSDDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN ISNULL(AMOUNT-SETTLEMENT,0) ELSE 0 END)ELSE 0 END),0) AS BALUSDDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALUSDDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END,0) AS OTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT,0) END) END)ELSE 0 END),0) AS OTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS OTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END,0) AS STLOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(SETTLEMENT,0) END) END)ELSE 0 END),0) AS STLOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END,0) AS BALOTDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN (CASE CURRENCY WHEN 'USD' THEN 0  ELSE (CASE CURRENCY WHEN 'RMB' THEN 0 ELSE ISNULL(AMOUNT-SETTLEMENT,0) END) END) ELSE 0 END),0) AS BALOTDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALOTDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS TTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS TTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS TTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS STLTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS STLTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO = B.BSNO  ");
+      stringBuilder.AppendLine(") AS STLTTLDRAMOUNT,    ");
+      stringBuilder.AppendLine("isnull(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END,0) AS BALTTLDR,    ");
+      stringBuilder.AppendLine("(SELECT isnull(SUM(CASE FEETYPE WHEN 1 THEN ISNULL(AMOUNT-SETTLEMENT,0) * ISNULL(EXCHANGERATE,0) ELSE 0 END),0) AS BALTTLDR    ");
+      stringBuilder.AppendLine("FROM CH_FEE F where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND F.BSNO  = B.BSNO  ");
+      stringBuilder.AppendLine(") AS BALTTLDRAMOUNT   ");
+      stringBuilder.AppendLine("FROM CH_FEE F    ");
+      stringBuilder.AppendLine("left join v_op_bill as B on F.BSNO=B.BSNO   ");
+      stringBuilder.AppendLine("where datediff(day,ENTERDATE,getdate())<=(SELECT TOP 1 ZL1DAY FROM sys_zlset WHERE COMPANYID='" + Convert.ToString(this.Session["COMPANYID"]) + "')   ");
+      stringBuilder.AppendLine("AND F.FEETYPE='" + feeType + "'  and F.AMOUNT<>F.SETTLEMENT and (F.FEESTATUS=0 or F.FEESTATUS=8 or F.FEESTATUS=9)    ");
+      stringBuilder.AppendLine("AND B.CUSTOMERNAME='" + customer + "'  ");
+      stringBuilder.AppendLine("ORDER BY ENTERDATE ASC  ");
+      Database database = DatabaseFactory.CreateDatabase();
+      string str3 = "[";
+      return str3;
+    }
+
+    public string GetPopSaleCustDetailInfo22(string feeType, string param, string sale, string customer)
+    {
+      string str = string.Empty;
+      return str;
+    }
+
+    public ContentResult SumListData(int start, int limit, string condition, string sort, string strdate)
+    {
+      string showname = MsRptNoTotalZlController.GetRangDAStr("index", Convert.ToString(this.Session["USERID"]), Convert.ToString(this.Session["SHOWNAME"]), Convert.ToString(this.Session["COMPANYID"]));
+      if (!string.IsNullOrEmpty(showname))
+      {
+        if (!string.IsNullOrEmpty(condition))
+          condition = condition + " and " + showname;
+        else
+          condition = showname;
+      }
+      SyszlSet syszlSet = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"]));
+      if (syszlSet.ZL1NAME == "" || syszlSet.ZL1NAME == string.Empty || (int) syszlSet.ZL1DAY == 0)
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(new JsonResponse() { Success = false, Message = "账龄参数未正确设置,不能统计数据", Data = "" }) };
+      int num1 = (int) syszlSet.ZL1DAY;
+      StringBuilder stringBuilder1 = new StringBuilder();
+      stringBuilder1.Append("SELECT ");
+      StringBuilder stringBuilder2 = stringBuilder1;
+      object[] objArray1 = new object[5]{ (object) " sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1USD " };
+      string str1 = string.Concat(objArray1);
+      stringBuilder2.Append(str1);
+      StringBuilder stringBuilder3 = stringBuilder1;
+      object[] objArray2 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL1RMB " };
+      string str2 = string.Concat(objArray2);
+      stringBuilder3.Append(str2);
+      StringBuilder stringBuilder4 = stringBuilder1;
+      object[] objArray3 = new object[5]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) end) as ZL1TTL " };
+      string str3 = string.Concat(objArray3);
+      stringBuilder4.Append(str3);
+      if (syszlSet.ZL2NAME != "" && syszlSet.ZL2NAME != string.Empty && (syszlSet.ZL2DAY != (short) 0 && syszlSet.ZL2DAY != (short) 0))
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        object[] objArray4 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2USD " };
+        string str4 = string.Concat(objArray4);
+        stringBuilder5.Append(str4);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        object[] objArray5 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL2RMB " };
+        string str5 = string.Concat(objArray5);
+        stringBuilder6.Append(str5);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        object[] objArray6 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL2DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL1DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL2TTL " };
+        string str6 = string.Concat(objArray6);
+        stringBuilder7.Append(str6);
+        num1 = (int) syszlSet.ZL2DAY;
+        if (syszlSet.ZL3NAME != "" && syszlSet.ZL3NAME != string.Empty && (syszlSet.ZL3DAY != (short) 0 && syszlSet.ZL3DAY != (short) 0))
+        {
+          StringBuilder stringBuilder8 = stringBuilder1;
+          object[] objArray7 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3USD " };
+          string str7 = string.Concat(objArray7);
+          stringBuilder8.Append(str7);
+          StringBuilder stringBuilder9 = stringBuilder1;
+          object[] objArray8 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL3RMB " };
+          string str8 = string.Concat(objArray8);
+          stringBuilder9.Append(str8);
+          StringBuilder stringBuilder10 = stringBuilder1;
+          object[] objArray9 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL3DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL2DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL3TTL " };
+          string str9 = string.Concat(objArray9);
+          stringBuilder10.Append(str9);
+          num1 = (int) syszlSet.ZL3DAY;
+          if (syszlSet.ZL4NAME != "" && syszlSet.ZL4NAME != string.Empty && (syszlSet.ZL4DAY != (short) 0 && syszlSet.ZL4DAY != (short) 0))
+          {
+            StringBuilder stringBuilder11 = stringBuilder1;
+            object[] objArray10 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4USD " };
+            string str10 = string.Concat(objArray10);
+            stringBuilder11.Append(str10);
+            StringBuilder stringBuilder12 = stringBuilder1;
+            object[] objArray11 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL4RMB " };
+            string str11 = string.Concat(objArray11);
+            stringBuilder12.Append(str11);
+            StringBuilder stringBuilder13 = stringBuilder1;
+            object[] objArray12 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL4DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL3DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL4TTL " };
+            string str12 = string.Concat(objArray12);
+            stringBuilder13.Append(str12);
+            num1 = (int) syszlSet.ZL4DAY;
+            if (syszlSet.ZL5NAME != "" && syszlSet.ZL5NAME != string.Empty && (syszlSet.ZL5DAY != (short) 0 && syszlSet.ZL5DAY != (short) 0))
+            {
+              StringBuilder stringBuilder14 = stringBuilder1;
+              object[] objArray13 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5USD " };
+              string str13 = string.Concat(objArray13);
+              stringBuilder14.Append(str13);
+              StringBuilder stringBuilder15 = stringBuilder1;
+              object[] objArray14 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL5RMB " };
+              string str14 = string.Concat(objArray14);
+              stringBuilder15.Append(str14);
+              StringBuilder stringBuilder16 = stringBuilder1;
+              object[] objArray15 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL5DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL4DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL5TTL " };
+              string str15 = string.Concat(objArray15);
+              stringBuilder16.Append(str15);
+              num1 = (int) syszlSet.ZL5DAY;
+              if (syszlSet.ZL6NAME != "" && syszlSet.ZL6NAME != string.Empty && (syszlSet.ZL6DAY != (short) 0 && syszlSet.ZL6DAY != (short) 0))
+              {
+                StringBuilder stringBuilder17 = stringBuilder1;
+                object[] objArray16 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6USD " };
+                string str16 = string.Concat(objArray16);
+                stringBuilder17.Append(str16);
+                StringBuilder stringBuilder18 = stringBuilder1;
+                object[] objArray17 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL6RMB " };
+                string str17 = string.Concat(objArray17);
+                stringBuilder18.Append(str17);
+                StringBuilder stringBuilder19 = stringBuilder1;
+                object[] objArray18 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL6DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL5DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL6TTL " };
+                string str18 = string.Concat(objArray18);
+                stringBuilder19.Append(str18);
+                num1 = (int) syszlSet.ZL6DAY;
+                if (syszlSet.ZL7NAME != "" && syszlSet.ZL7NAME != string.Empty && (syszlSet.ZL7DAY != (short) 0 && syszlSet.ZL7DAY != (short) 0))
+                {
+                  StringBuilder stringBuilder20 = stringBuilder1;
+                  object[] objArray19 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7USD " };
+                  string str19 = string.Concat(objArray19);
+                  stringBuilder20.Append(str19);
+                  StringBuilder stringBuilder21 = stringBuilder1;
+                  object[] objArray20 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL7RMB " };
+                  string str20 = string.Concat(objArray20);
+                  stringBuilder21.Append(str20);
+                  StringBuilder stringBuilder22 = stringBuilder1;
+                  object[] objArray21 = new object[9]{ (object) ",sum(case when datediff(day,B.", (object) strdate, (object) ",getdate())<=", (object) ((int) syszlSet.ZL7DAY), (object) " and datediff(day,B.", (object) strdate, (object) ",getdate())>", (object) ((int) syszlSet.ZL6DAY), (object) " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL7TTL " };
+                  string str21 = string.Concat(objArray21);
+                  stringBuilder22.Append(str21);
+                  num1 = (int) syszlSet.ZL7DAY;
+                }
+              }
+            }
+          }
+        }
+      }
+      if (syszlSet.ZL8NAME != "" && syszlSet.ZL8NAME != string.Empty)
+      {
+        StringBuilder stringBuilder5 = stringBuilder1;
+        string[] strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8USD ";
+        string str22 = string.Concat(strArray);
+        stringBuilder5.Append(str22);
+        StringBuilder stringBuilder6 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then (case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) else 0 end) as ZL8RMB ";
+        string str23 = string.Concat(strArray);
+        stringBuilder6.Append(str23);
+        StringBuilder stringBuilder7 = stringBuilder1;
+        strArray = new string[5];
+        strArray[0] = ",sum(case when datediff(day,B.";
+        strArray[1] = strdate;
+        strArray[2] = ",getdate())>";
+        strArray[3] = num1.ToString();
+        strArray[4] = " then cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2)) END) as ZL8TTL ";
+        string str24 = string.Concat(strArray);
+        stringBuilder7.Append(str24);
+      }
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'USD' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLUSD ");
+      stringBuilder1.Append(",sum(case F.CURRENCY when 'RMB' then (F.AMOUNT-F.SETTLEMENT) else 0 end) as ZLTTLRMB ");
+      stringBuilder1.Append(",sum(cast(round(isnull((F.AMOUNT-F.SETTLEMENT)*F.EXCHANGERATE,0),2) as numeric(20,2))) as ZLTTLTTL ");
+      stringBuilder1.Append(" FROM CH_FEE F ");
+      stringBuilder1.Append("INNER JOIN V_OP_BILL B ON (F.BSNO=B.BSNO)  ");
+      if (!string.IsNullOrEmpty(condition))
+        stringBuilder1.Append(" Where " + condition);
+      List<CustomDbParamter> paramterList = new List<CustomDbParamter>();
+      CustomDbParamter customDbParamter = new CustomDbParamter();
+      customDbParamter.ParameterName = "@sSQL";
+      customDbParamter.DbType = DbType.String;
+      customDbParamter.Direction = ParameterDirection.Input;
+      customDbParamter.Value = (object) stringBuilder1.ToString();
+      paramterList.Add(customDbParamter);
+      DBDataSetResult msSqlPrcDataSet = PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", paramterList, "Result_Set");
+      string jsonResult = RptHelper.GetRptJsonResult(start, limit, msSqlPrcDataSet, "Result_Set", true, (DatasetSort) null, "");
+      return new ContentResult() { Content = jsonResult };
+    }
+
+    public static string GetRangDAStr(string tb, string userid, string usercode, string companyid)
+    {
+      string str1 = "";
+      StringBuilder stringBuilder1 = new StringBuilder();
+      stringBuilder1.Append("SELECT ");
+      stringBuilder1.Append(" VISIBLERANGE,OPERATERANGE ");
+      stringBuilder1.Append("  from VW_User_Authority ");
+      stringBuilder1.Append("  where [NAME]='modNoTotalZlRange' and USERID=@USERID and ISDELETE=0");
+      string str2 = "4";
+      string str3 = "4";
+      Database database = DatabaseFactory.CreateDatabase();
+      DbCommand authorityCommand = database.GetSqlStringCommand(stringBuilder1.ToString());
+      database.AddInParameter(authorityCommand, "@USERID", DbType.String, (object) (userid ?? string.Empty));
+      IDataReader dataReader = database.ExecuteReader(authorityCommand);
+      try
+      {
+        while (dataReader.Read())
+        {
+          str2 = Convert.ToString(dataReader["VISIBLERANGE"]);
+          str3 = Convert.ToString(dataReader["OPERATERANGE"]);
+          break;
+        }
+        dataReader.Close();
+      }
+      finally
+      {
+        dataReader?.Dispose();
+      }
+      if (str2 == "4")
+      {
+        str1 = "1=2";
+      }
+      else
+      {
+        string[] strArray;
+        if (str2 == "3")
+        {
+          strArray = new string[5];
+          strArray[0] = " (B.OP='";
+          strArray[1] = usercode?.Replace("'", "''");
+          strArray[2] = "' OR B.SALE='";
+          strArray[3] = usercode?.Replace("'", "''");
+          strArray[4] = "')";
+          str1 = string.Concat(strArray);
+        }
+        else if (str2 == "2")
+        {
+          if (tb == "index")
+          {
+            RangeDA rangeDa = new RangeDA();
+            string deptname = rangeDa.GetDEPTNAME(userid);
+            StringBuilder stringBuilder2 = new StringBuilder();
+            stringBuilder2.Append(" select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID=@COMPANYID) and GID in (select userid from user_baseinfo where DEPTNAME=@DEPTNAME)");
+            Database db = DatabaseFactory.CreateDatabase();
+            DbCommand deptCommand = db.GetSqlStringCommand(stringBuilder2.ToString());
+            db.AddInParameter(deptCommand, "@COMPANYID", DbType.String, (object) (companyid ?? string.Empty));
+            db.AddInParameter(deptCommand, "@DEPTNAME", DbType.String, (object) (deptname ?? string.Empty));
+            IDataReader idataReader = db.ExecuteReader(deptCommand);
+            try
+            {
+              str1 = "";
+              while (idataReader.Read())
+              {
+                if (str1 == "")
+                {
+                  strArray = new string[5];
+                  strArray[0] = " (B.OP='";
+                  strArray[1] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
+                  strArray[2] = "' OR B.SALE='";
+                  strArray[3] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
+                  strArray[4] = "'";
+                  str1 = string.Concat(strArray);
+                }
+                else
+                {
+                  strArray = new string[6];
+                  strArray[0] = str1;
+                  strArray[1] = " or B.OP='";
+                  strArray[2] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
+                  strArray[3] = "' OR B.SALE='";
+                  strArray[4] = Convert.ToString(idataReader["SHOWNAME"]).Replace("'", "''");
+                  strArray[5] = "'";
+                  str1 = string.Concat(strArray);
+                }
+              }
+              str1 += ")";
+              idataReader.Close();
+            }
+            finally
+            {
+              idataReader?.Dispose();
+            }
+          }
+          else
+            str1 = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
+        }
+        else if (str2 == "1")
+          str1 = " UPPER(B.Corpid)='" + companyid?.Replace("'", "''") + "'";
+      }
+      return str1;
+    }
+
+    public ContentResult GetZlSet()
+    {
+      string msg = JsonConvert.Serialize(new { Success = true, Message = "查询成功", data = MsRptNoTotalZlController.GetZlSet(Convert.ToString(this.Session["COMPANYID"])) });
+      return new ContentResult() { Content = msg };
+    }
+
+    public static SyszlSet GetZlSet(string companyid)
+    {
+      StringBuilder stringBuilder = new StringBuilder();
+      stringBuilder.Append("SELECT GID,ZL1NAME,ZL1DAY,ZL2NAME,ZL2DAY,ZL3NAME,ZL3DAY,ZL4NAME,ZL4DAY,ZL5NAME,ZL5DAY,ZL6NAME,ZL6DAY,ZL7NAME,ZL7DAY,ZL8NAME,ZL8DAY from sys_zlset");
+      stringBuilder.Append(" Where COMPANYID=@COMPANYID");
+      Database database = DatabaseFactory.CreateDatabase();
+      DbCommand dbCommand = database.GetSqlStringCommand(stringBuilder.ToString());
+      database.AddInParameter(dbCommand, "@COMPANYID", DbType.String, (object) (companyid ?? string.Empty));
+      List<SyszlSet> syszlSetList = new List<SyszlSet>();
+      using (IDataReader dataReader = database.ExecuteReader(dbCommand))
+      {
+        while (dataReader.Read())
+        {
+          SyszlSet syszlSet = new SyszlSet();
+          syszlSet.GID = Convert.ToString(dataReader["GID"]);
+          syszlSet.ZL1NAME = Convert.ToString(dataReader["ZL1NAME"]);
+          if (dataReader["ZL1DAY"] != DBNull.Value)
+            syszlSet.ZL1DAY = (short) Convert.ToInt16(dataReader["ZL1DAY"]);
+          syszlSet.ZL2NAME = Convert.ToString(dataReader["ZL2NAME"]);
+          if (dataReader["ZL2DAY"] != DBNull.Value)
+            syszlSet.ZL2DAY = (short) Convert.ToInt16(dataReader["ZL2DAY"]);
+          syszlSet.ZL3NAME = Convert.ToString(dataReader["ZL3NAME"]);
+          if (dataReader["ZL3DAY"] != DBNull.Value)
+            syszlSet.ZL3DAY = (short) Convert.ToInt16(dataReader["ZL3DAY"]);
+          syszlSet.ZL4NAME = Convert.ToString(dataReader["ZL4NAME"]);
+          if (dataReader["ZL4DAY"] != DBNull.Value)
+            syszlSet.ZL4DAY = (short) Convert.ToInt16(dataReader["ZL4DAY"]);
+          syszlSet.ZL5NAME = Convert.ToString(dataReader["ZL5NAME"]);
+          if (dataReader["ZL5DAY"] != DBNull.Value)
+            syszlSet.ZL5DAY = (short) Convert.ToInt16(dataReader["ZL5DAY"]);
+          syszlSet.ZL6NAME = Convert.ToString(dataReader["ZL6NAME"]);
+          if (dataReader["ZL6DAY"] != DBNull.Value)
+            syszlSet.ZL6DAY = (short) Convert.ToInt16(dataReader["ZL6DAY"]);
+          syszlSet.ZL7NAME = Convert.ToString(dataReader["ZL7NAME"]);
+          if (dataReader["ZL7DAY"] != DBNull.Value)
+            syszlSet.ZL7DAY = (short) Convert.ToInt16(dataReader["ZL7DAY"]);
+          syszlSet.ZL8NAME = Convert.ToString(dataReader["ZL8NAME"]);
+          if (dataReader["ZL8DAY"] != DBNull.Value)
+            syszlSet.ZL8DAY = (short) Convert.ToInt16(dataReader["ZL8DAY"]);
+          syszlSetList.Add(syszlSet);
+        }
+        dataReader.Close();
+      }
+      if (syszlSetList.Count > 0)
+        return syszlSetList[0];
+      else
+        return new SyszlSet();
+    }
+
+    public ContentResult SaveZlSet(string data)
+    {
+      SyszlSet model = JsonConvert.Deserialize<SyszlSet>(data);
+      bool flag = true;
+      string str = "";
+      model.COMPANYID = Convert.ToString(this.Session["COMPANYID"]);
+      DBResult dbResult = new DBResult();
+      if (flag)
+      {
+        Database database = DatabaseFactory.CreateDatabase();
+        using (DbConnection connection = database.CreateConnection())
+        {
+          connection.Open();
+          DbTransaction transaction = connection.BeginTransaction();
+          try
+          {
+            DbCommand dbCommand1 = database.GetSqlStringCommand("delete from sys_zlset where COMPANYID=@COMPANYID ");
+            dbCommand1.Parameters.Clear();
+            database.AddInParameter(dbCommand1, "@COMPANYID", DbType.String, (object) Convert.ToString(this.Session["COMPANYID"]));
+            database.ExecuteNonQuery(dbCommand1, transaction);
+            DbCommand dbCommand2 = database.GetSqlStringCommand("insert into sys_zlset (GID,COMPANYID ,ZL1NAME,ZL1DAY,ZL2NAME,ZL2DAY,ZL3NAME,ZL3DAY,ZL4NAME,ZL4DAY,ZL5NAME,ZL5DAY,ZL6NAME,ZL6DAY,ZL7NAME,ZL7DAY,ZL8NAME,ZL8DAY) \r\n                                   values (@GID,@COMPANYID ,@ZL1NAME,@ZL1DAY,@ZL2NAME,@ZL2DAY,@ZL3NAME,@ZL3DAY,@ZL4NAME,@ZL4DAY,@ZL5NAME,@ZL5DAY,@ZL6NAME,@ZL6DAY,@ZL7NAME,@ZL7DAY,@ZL8NAME,@ZL8DAY) ");
+            dbCommand2.Parameters.Clear();
+            database.AddInParameter(dbCommand2, "@GID", DbType.String, (object) model.GID);
+            database.AddInParameter(dbCommand2, "@COMPANYID", DbType.String, (object) model.COMPANYID);
+            database.AddInParameter(dbCommand2, "@ZL1NAME", DbType.String, (object) model.ZL1NAME);
+            database.AddInParameter(dbCommand2, "@ZL1DAY", DbType.Int16, (object) model.ZL1DAY);
+            database.AddInParameter(dbCommand2, "@ZL2NAME", DbType.String, (object) model.ZL2NAME);
+            database.AddInParameter(dbCommand2, "@ZL2DAY", DbType.Int16, (object) model.ZL2DAY);
+            database.AddInParameter(dbCommand2, "@ZL3NAME", DbType.String, (object) model.ZL3NAME);
+            database.AddInParameter(dbCommand2, "@ZL3DAY", DbType.Int16, (object) model.ZL3DAY);
+            database.AddInParameter(dbCommand2, "@ZL4NAME", DbType.String, (object) model.ZL4NAME);
+            database.AddInParameter(dbCommand2, "@ZL4DAY", DbType.Int16, (object) model.ZL4DAY);
+            database.AddInParameter(dbCommand2, "@ZL5NAME", DbType.String, (object) model.ZL5NAME);
+            database.AddInParameter(dbCommand2, "@ZL5DAY", DbType.Int16, (object) model.ZL5DAY);
+            database.AddInParameter(dbCommand2, "@ZL6NAME", DbType.String, (object) model.ZL6NAME);
+            database.AddInParameter(dbCommand2, "@ZL6DAY", DbType.Int16, (object) model.ZL6DAY);
+            database.AddInParameter(dbCommand2, "@ZL7NAME", DbType.String, (object) model.ZL7NAME);
+            database.AddInParameter(dbCommand2, "@ZL7DAY", DbType.Int16, (object) model.ZL7DAY);
+            database.AddInParameter(dbCommand2, "@ZL8NAME", DbType.String, (object) model.ZL8NAME);
+            database.AddInParameter(dbCommand2, "@ZL8DAY", DbType.Int16, (object) model.ZL8DAY);
+            database.ExecuteNonQuery(dbCommand2, transaction);
+            transaction.Commit();
+            dbResult.Success = true;
+            dbResult.Message = "保存成功！";
+          }
+          catch (Exception)
+          {
+            transaction.Rollback();
+            dbResult.Success = false;
+            dbResult.Message = "保存出现错误，请重试或联系系统管理员";
+          }
+        }
+        JsonResponse jsonResponse = new JsonResponse() { Success = dbResult.Success, Message = dbResult.Message };
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(jsonResponse) };
+      }
+      else
+      {
+        JsonResponse jsonResponse = new JsonResponse() { Success = false, Message = str + "重复,不允许保存！" };
+        return new ContentResult() { Content = JsonConvert.Serialize<JsonResponse>(jsonResponse) };
+      }
+    }
+  }
+}

@@ -1,0 +1,27 @@
+namespace CalbeRo.ParameterSet
+{
+    public partial class ATCodeCurrencySet
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head2;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divsave;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divrollback;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divrefresh;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_recv;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden payContainer;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden recvContainer;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden gainContainer;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeV;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeO;
+    }
+}

@@ -1,0 +1,23 @@
+namespace CalbeRo.ParameterSet
+{
+    public partial class CodeGoodsDetailSetInfo
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.ImageButton ibAdd;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divibEnter;
+        protected global::System.Web.UI.WebControls.ImageButton ibDel;
+        protected global::System.Web.UI.WebControls.Label Label6;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlGOODSNAME;
+        protected global::System.Web.UI.WebControls.Label Label7;
+        protected global::System.Web.UI.WebControls.TextBox tbGOODSDETAILNAME;
+        protected global::System.Web.UI.WebControls.Label Label9;
+        protected global::System.Web.UI.WebControls.TextBox tbREMARK;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdGid;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdUserID;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdHandleType;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdEnter;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboGOODSNAME;
+        protected global::System.Web.UI.WebControls.ImageButton ibEnter;
+    }
+}

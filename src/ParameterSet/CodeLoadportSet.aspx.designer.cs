@@ -1,0 +1,23 @@
+namespace CalbeRo.ParameterSet
+{
+    public partial class CodeLoadportSet
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.TextBox tbCNAME;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_log;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_setting;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_header;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_id;
+
+        protected global::System.Web.UI.WebControls.Button btDel;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl dvSaveState;
+    }
+}

@@ -1,0 +1,46 @@
+namespace CalbeRo.PriceCarrier
+{
+    public partial class CrmPriceCarrierLCList
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.DropDownList ddlLOCKFLAG;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlCARRIER;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlLANE;
+        protected global::System.Web.UI.HtmlControls.HtmlImage imgDel;
+        protected global::System.Web.UI.HtmlControls.HtmlImage imgFresh;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divexcel;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl anylinkmenu1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor btLOCKFLAG0;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor btLOCKFLAG1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor btLOCKFLAG2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor btLOCKFLAG3;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl anylinkmenu2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor ibIssue0;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor ibIssue1;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor ibIssue2;
+        protected global::System.Web.UI.HtmlControls.HtmlAnchor ibIssue3;
+        protected global::System.Web.UI.HtmlControls.HtmlInputFile import_file;
+        protected global::System.Web.UI.WebControls.Button btExcel2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputButton btERAR;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_log;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_setting;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_header;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl dvSaveState;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeV;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeO;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRange;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboCARRIER;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboLANE;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdLOCKFLAGGID;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden isLOCKFLAGGID;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdISSUEGID;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden isISSUE;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdSQL;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdNAMES;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_id;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdCompanyid;
+        protected global::System.Web.UI.WebControls.Button btDel;
+        protected global::System.Web.UI.WebControls.Button btExcel1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalbeRo.Reports
+{
+    public partial class FileExport
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalbeRo.Reports
+{
+    public partial class MultipleFeeSearchSetting
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,20 @@
+using CalbeRo.EntityDA;
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using JsonHelper;
+using CalbeRo.Util;
+using System.Web.SessionState;
+using Web.PageBase;
+namespace CalbeRo.Settlements
+{
+    public partial class Settlement : PageBase
+    {      
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            String str = Request.Url.ToString();
+        }
+    }
+}

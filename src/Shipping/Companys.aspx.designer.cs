@@ -1,0 +1,23 @@
+namespace CalbeRo.Shipping
+{
+    public partial class Companys
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_log;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_setting;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_header;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_id;
+
+        protected global::System.Web.UI.WebControls.Button btDel;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl dvSaveState;
+    }
+}

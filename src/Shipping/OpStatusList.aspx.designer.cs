@@ -1,0 +1,21 @@
+namespace CalbeRo.Shipping
+{
+    public partial class OpStatusList
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head2;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divadd;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divsave;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divdel;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divrollback;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divrefresh;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_recv;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden payContainer;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden recvContainer;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden gainContainer;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeV;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeO;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden opstatus;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_associatedno;
+    }
+}

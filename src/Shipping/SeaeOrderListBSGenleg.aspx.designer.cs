@@ -1,0 +1,28 @@
+namespace CalbeRo.Shipping
+{
+    public partial class SeaeOrderListBSGenleg
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox tbNO;
+        protected global::System.Web.UI.WebControls.TextBox tbETD;
+        protected global::System.Web.UI.WebControls.TextBox tbETD2;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlOP;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlCUSTOMERNAME;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlVESSEL;
+        protected global::System.Web.UI.HtmlControls.HtmlSelect ddlVOYNO;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divfresh;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl mygrid_container_seae;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_setting;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hid_header;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl dvSaveState;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboCUSTOMERNAME;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboVESSEL;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboVOYNO;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hd_comboOP;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdUserID;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeV;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRangeO;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hdRange;
+    }
+}

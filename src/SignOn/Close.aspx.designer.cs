@@ -1,0 +1,7 @@
+namespace CalbeRo.SignOn
+{
+    public partial class Close
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

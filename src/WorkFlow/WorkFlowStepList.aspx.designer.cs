@@ -1,0 +1,7 @@
+namespace CalbeRo.WorkFlow
+{
+    public partial class WorkFlowStepList
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

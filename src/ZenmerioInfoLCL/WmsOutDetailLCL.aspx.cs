@@ -1,0 +1,19 @@
+using CalbeRo.EntityDA;
+using CalbeRo.Models;
+using CalbeRo.Tool;
+using JsonHelper;
+using HcCommon;
+using System;
+using System.Web;
+using System.Web.UI; 
+
+namespace CalbeRo.ZenmerioInfoLCL
+{ 
+    public partial class WmsOutDetailLCL : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace CalbeRo.box
+{
+    public partial class BoxReport1
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox sdate;
+        protected global::System.Web.UI.WebControls.TextBox edate;
+        protected global::System.Web.UI.WebControls.Button btsearch;
+        protected global::System.Web.UI.WebControls.ImageButton ibsave;
+        protected global::System.Web.UI.WebControls.GridView grid;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalbeRo.tools
+{
+    public partial class DownLoad
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
