@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Reflection;
+using System.Text;
+using HcUtility.Comm;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace HcUtility.Core
+{
+    /// <summary>
+    /// Saves and deletes models: each model becomes an INSERT, UPDATE or DELETE on its TableName,
+    /// built from its [ModelDB] properties, and every statement of one call runs in one
+    /// transaction on the default database.
+    /// </summary>
+    public class ModelObjectDB
+    {
+        public const string SaveSuccessMessage = "保存成功";
+        public const string DeleteSuccessMessage = "删除成功";
+
+        public DBResult Save(ModelObjectBase data)
+        {
+            return Save(data, string.Empty);
+        }
+
+        /// <summary>Saves the model; a non-empty sql runs after it in the same transaction.</summary>
+        public DBResult Save(ModelObjectBase data, string sql)
+        {
+            return Save(new List<ModelObjectBase> { data }, sql);
+        }
+
+        public DBResult Save(List<ModelObjectBase> dataList)
+        {
+            return Save(dataList, string.Empty);
+        }
+
+        public DBResult Save(List<ModelObjectBase> dataList, string sql)
+        {
+            return Run(dataList, null, string.IsNullOrEmpty(sql) ? new string[0] : new[] { sql }, SaveSuccessMessage);
+        }
+
+        public DBResult Delete(ModelObjectBase data)
+        {
+            return Delete(data, new string[0]);
+        }
+
+        /// <summary>Deletes the model's row; the given statements run after it in the same transaction.</summary>
+        public DBResult Delete(ModelObjectBase data, string[] sqls)
+        {
+            return Run(new List<ModelObjectBase> { data }, DbOperationType.Delete, sqls, DeleteSuccessMessage);
+        }
+
+        public DBResult Delete(ModelObjectBase data, string userId, bool log)
+        {
+            return Delete(data);
+        }
+
+        public DBResult Delete(List<ModelObjectBase> dataList)
+        {
+            return Run(dataList, DbOperationType.Delete, new string[0], DeleteSuccessMessage);
+        }
+
+        DBResult Run(List<ModelObjectBase> dataList, DbOperationType? operation, string[] sqls, string successMessage)
+        {
+            DBResult result = new DBResult();
+            Database db = DatabaseFactory.CreateDatabase();
+            using (DbConnection connection = db.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction transaction = connection.BeginTransaction();
+                try
+                {
+                    foreach (ModelObjectBase data in dataList)
+                    {
+                        if (data == null)
+                            continue;
+                        DbOperationType op = operation ?? OperationOf(data);
+                        if (op != DbOperationType.None)
+                            Execute(db, transaction, data, op);
+                    }
+                    SaveMore(db, transaction, dataList, operation);
+                    foreach (string sql in sqls)
+                    {
+                        if (!string.IsNullOrEmpty(sql) && sql.Trim().Length > 0)
+                            db.ExecuteNonQuery(db.GetSqlStringCommand(sql), transaction);
+                    }
+                    transaction.Commit();
+                    result.Success = true;
+                    result.Message = successMessage;
+                }
+                catch (Exception ex)
+                {
+                    try { transaction.Rollback(); }
+                    catch (Exception) { }
+                    result.Success = false;
+                    result.Message = ex.Message;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Further statements of the same save, run in its transaction (the bill saver adds the body rows).</summary>
+        protected virtual void SaveMore(Database db, DbTransaction transaction, List<ModelObjectBase> dataList, DbOperationType? operation)
+        {
+        }
+
+        /// <summary>The model's own operation, else the one its screen status stands for.</summary>
+        protected static DbOperationType OperationOf(ModelObjectBase data)
+        {
+            if (data.DbOperationType != DbOperationType.None)
+                return data.DbOperationType;
+            switch (data.ModelUIStatus)
+            {
+                case "I": return DbOperationType.Insert;
+                case "E": return DbOperationType.Update;
+                case "D": return DbOperationType.Delete;
+                default: return DbOperationType.None;
+            }
+        }
+
+        class Column
+        {
+            public PropertyInfo Property;
+            public ModelDBAttribute Attribute;
+
+            public bool IsKey
+            {
+                get { return Attribute.IsPrimary || (Attribute.MDBType & ModelDBOprationType.Where) != 0; }
+            }
+
+            public bool Inserted
+            {
+                get
+                {
+                    if ((Attribute.MDBType & ModelDBOprationType.Identity) != 0)
+                        return false;
+                    return Attribute.IsPrimary || (Attribute.MDBType & ModelDBOprationType.Insert) != 0;
+                }
+            }
+
+            public bool Updated
+            {
+                get { return !IsKey && (Attribute.MDBType & ModelDBOprationType.Update) != 0; }
+            }
+        }
+
+        static List<Column> ColumnsOf(Type type)
+        {
+            List<Column> columns = new List<Column>();
+            foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                    continue;
+                object[] attributes = property.GetCustomAttributes(typeof(ModelDBAttribute), true);
+                if (attributes.Length == 0)
+                    continue;
+                columns.Add(new Column { Property = property, Attribute = (ModelDBAttribute)attributes[0] });
+            }
+            return columns;
+        }
+
+        /// <summary>Runs the model's INSERT, UPDATE or DELETE in the transaction.</summary>
+        protected static void Execute(Database db, DbTransaction transaction, ModelObjectBase data, DbOperationType operation)
+        {
+            string table = data.TableName;
+            if (string.IsNullOrEmpty(table))
+                throw new InvalidOperationException(data.GetType().Name + " 没有设置表名(TableName)");
+            List<Column> columns = ColumnsOf(data.GetType());
+            DbCommand command = db.GetSqlStringCommand(string.Empty);
+            StringBuilder sql = new StringBuilder();
+            int index = 0;
+
+            if (operation == DbOperationType.Insert)
+            {
+                StringBuilder names = new StringBuilder();
+                StringBuilder values = new StringBuilder();
+                foreach (Column column in columns)
+                {
+                    if (!column.Inserted)
+                        continue;
+                    string parameter = AddParameter(db, command, column, data, ref index);
+                    if (names.Length > 0)
+                    {
+                        names.Append(",");
+                        values.Append(",");
+                    }
+                    names.Append("[").Append(column.Property.Name).Append("]");
+                    values.Append(parameter);
+                }
+                if (names.Length == 0)
+                    throw new InvalidOperationException(data.GetType().Name + " 没有可保存的字段");
+                sql.Append("insert into ").Append(table).Append(" (").Append(names).Append(") values (").Append(values).Append(")");
+            }
+            else
+            {
+                StringBuilder where = new StringBuilder();
+                foreach (Column column in columns)
+                {
+                    if (!column.IsKey)
+                        continue;
+                    string parameter = AddParameter(db, command, column, data, ref index);
+                    if (where.Length > 0)
+                        where.Append(" and ");
+                    where.Append("[").Append(column.Property.Name).Append("]=").Append(parameter);
+                }
+                if (where.Length == 0)
+                    throw new InvalidOperationException(data.GetType().Name + " 没有设置主键");
+
+                if (operation == DbOperationType.Update)
+                {
+                    StringBuilder set = new StringBuilder();
+                    foreach (Column column in columns)
+                    {
+                        if (!column.Updated)
+                            continue;
+                        string parameter = AddParameter(db, command, column, data, ref index);
+                        if (set.Length > 0)
+                            set.Append(",");
+                        set.Append("[").Append(column.Property.Name).Append("]=").Append(parameter);
+                    }
+                    if (set.Length == 0)
+                        return;
+                    sql.Append("update ").Append(table).Append(" set ").Append(set).Append(" where ").Append(where);
+                }
+                else
+                {
+                    sql.Append("delete from ").Append(table).Append(" where ").Append(where);
+                }
+            }
+            command.CommandText = sql.ToString();
+            db.ExecuteNonQuery(command, transaction);
+        }
+
+        static string AddParameter(Database db, DbCommand command, Column column, ModelObjectBase data, ref int index)
+        {
+            string name = "@p" + index++;
+            object value = column.Property.GetValue(data, null);
+            Type type = Nullable.GetUnderlyingType(column.Property.PropertyType) ?? column.Property.PropertyType;
+            db.AddInParameter(command, name, DbTypeOf(type), ToDbValue(value));
+            return name;
+        }
+
+        internal static DbType DbTypeOf(Type type)
+        {
+            if (type.IsEnum) return DbType.Int32;
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Boolean: return DbType.Boolean;
+                case TypeCode.Byte: return DbType.Byte;
+                case TypeCode.Int16: return DbType.Int16;
+                case TypeCode.Int32: return DbType.Int32;
+                case TypeCode.Int64: return DbType.Int64;
+                case TypeCode.Decimal: return DbType.Decimal;
+                case TypeCode.Double: return DbType.Double;
+                case TypeCode.Single: return DbType.Single;
+                case TypeCode.DateTime: return DbType.DateTime;
+                case TypeCode.String: return DbType.String;
+            }
+            if (type == typeof(Guid)) return DbType.Guid;
+            if (type == typeof(byte[])) return DbType.Binary;
+            return DbType.String;
+        }
+
+        /// <summary>null and an unset date (DateTime.MinValue) are stored as NULL.</summary>
+        internal static object ToDbValue(object value)
+        {
+            if (value == null)
+                return DBNull.Value;
+            if (value is DateTime && (DateTime)value == DateTime.MinValue)
+                return DBNull.Value;
+            if (value.GetType().IsEnum)
+                return Convert.ToInt32(value);
+            Type type = value.GetType();
+            if (!type.IsPrimitive && !(value is string) && !(value is decimal) && !(value is DateTime) && !(value is Guid) && !(value is byte[]))
+                return value.ToString();
+            return value;
+        }
+    }
+}
