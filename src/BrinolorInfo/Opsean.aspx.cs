@@ -1,6 +1,5 @@
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRoComponent;
 using System;
 using System.Data;
 using System.Web;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using HcDBUtility;
 using CalbeRo.Models;
 using JsonHelper;
 using System.Xml;

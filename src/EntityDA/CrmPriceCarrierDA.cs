@@ -1,5 +1,3 @@
-using HcDBUtility;
-using HcDBUtility.HcSqlClient;
 using CalbeRoOption;
 using System.Data.SqlClient;
 using CalbeRo;

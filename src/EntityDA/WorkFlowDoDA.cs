@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using CalbeRo.Utility;
 using CalbeRo.Models;
 using CalbeRo.BLL;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.EntityDA
 {

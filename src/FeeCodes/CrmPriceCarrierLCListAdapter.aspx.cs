@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.Helpers;
 using CalbeRo.Models;
-using DotNet.Utilities;
 
 namespace CalbeRo.FeeCodes
 {

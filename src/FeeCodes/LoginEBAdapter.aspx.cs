@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using HcDBUtility;
 using System.Text;
 using System.Data.SqlClient;
 using CalbeRo.EntityDA;

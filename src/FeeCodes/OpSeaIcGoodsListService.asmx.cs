@@ -13,7 +13,6 @@ using System.Web.UI.HtmlControls;
 using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using CalbeRo.EntityDA;
-using CalbeRoComponent;
 
 using System.Data.SqlClient;
 using System.Data.OleDb;

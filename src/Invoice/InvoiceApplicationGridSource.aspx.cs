@@ -8,7 +8,6 @@ using System.Web;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
-using JsonHelper.Data;
 using CalbeRo.Models;
 using NPOI.HSSF.UserModel;
 using NPOI.HPSF;

@@ -20,7 +20,6 @@ using com.valrolia;
 using SpreadsheetGear;
 using System.Data.OleDb;
 using System.IO;
-using FrmHttpHelper;
 
 
 

@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using CalbeRo.Weblib;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.ParameterSet
 {

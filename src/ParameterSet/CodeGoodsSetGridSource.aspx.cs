@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using DotNet.Common.Dialect;
 using CalbeRo.Common;
 using System.Xml;
 using System.Text;

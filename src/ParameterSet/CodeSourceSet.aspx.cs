@@ -16,9 +16,6 @@ using CalbeRo.EntityDA;
 
 using Newtonsoft.Json;
 
-using DotNet.Framework.Common;
-using DotNet.Framework.Common.Helpers;
-using DotNet.Framework.DataModels;
 
 namespace CalbeRo.ParameterSet
 {

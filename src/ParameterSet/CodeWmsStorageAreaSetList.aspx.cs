@@ -13,7 +13,6 @@ using CalbeRo;
 using System.Xml;
 using CalbeRo.Main;
 using JsonHelper;
-using JsonHelper.JSON;
 using System.Collections;
 
 namespace CalbeRo.ParameterSet

@@ -1,7 +1,6 @@
 using CalbeRo.DataAccess;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using FrmHttpHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

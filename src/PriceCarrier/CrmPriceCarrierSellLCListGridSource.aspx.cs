@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using CalbeRo.BLL;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRoComponent;
 using System.Data.OleDb;
 using NPOI.HSSF.Util;
 

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using HcDBUtility;
 using System.IO;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;

@@ -15,7 +15,6 @@ using CalbeRo.Models;
 using JsonHelper;
 using CalbeRo.EntityDA;
 using System.IO;
-using FrmHttpHelper;
 
 namespace CalbeRo.PriceCarrier
 {

@@ -12,7 +12,6 @@ using CalbeRo.Models;
 using System.Text;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using DotNet.Framework.Common;
 namespace CalbeRo.PriceCarrier
 {
 public partial class HtmlSearchServiceLCL : System.Web.UI.Page

@@ -5,7 +5,6 @@ using CalbeRo.Authority;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Tools;
-using HcDBUtility;
 using Newtonsoft.Json;
 using System.Web;
 namespace CalbeRo.Reports

@@ -11,7 +11,6 @@ using WebSqlHelper;
 using JsonHelper;
 using Web.PageBase;
 using Newtonsoft.Json;
-using FrmHttpHelper;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 

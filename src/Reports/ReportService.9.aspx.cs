@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Script.Serialization;
 using System.Web.SessionState;
 using System;
-using DotNet.Framework.Common;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 using ICSharpCode.SharpZipLib.Zip;

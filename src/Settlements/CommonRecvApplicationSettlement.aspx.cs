@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic; 
 using System.Web; 
 using JsonHelper; 
-using DotNet.Utilities;
 using CalbeRo.Web.UI;
 using System.Data.OleDb;
 using CalbeRo.Tool;

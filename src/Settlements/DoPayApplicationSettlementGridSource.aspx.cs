@@ -11,7 +11,6 @@ using CalbeRo.EntityDA.CondationParam;
 using System.Text;
 using System.Text.RegularExpressions;
 using CalbeRo.User1;
-using FrmHttpHelper;
 using JsonHelper;
 
 namespace CalbeRo.Settlements

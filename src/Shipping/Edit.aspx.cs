@@ -10,7 +10,6 @@ using CalbeRo;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using System.Text;
-using DotNet.Framework.Common.Components.Log;
 using CalbeRo.Filter;
 
 namespace CalbeRo.Shipping

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using WebSqlHelper.code;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;

@@ -7,7 +7,6 @@ using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using Web.PageBase;
 using System.Collections;
-using DotNet.Framework.Common;
 using CalbeRo.ExcelServices;
 using CalbeRo.WebPart.Utility;
 

@@ -3,8 +3,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using CalbeRo.Shipping;
 using CalbeRo.OperateFeeManager;
-using DotNet.Framework.Common.Components.Log;
-using DotNet.Framework.Common;
 using Newtonsoft.Json;
 using CalbeRo.Managements;
 using CalbeRo.EntityDA;

@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRoComponent;
 
 
 namespace CalbeRo.Shipping

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using FrmHttpHelper;
 using System.Web;
 
 using System.Web.UI;

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Web.Services;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.Shipping
 {

@@ -11,7 +11,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 
 
-using HcDBUtility;
 
 
 namespace CalbeRo.Shipping

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Data.OleDb ;
-using Microsoft.Practices.EnterpriseLibrary.Data.Oracle;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace CalbeRo.Shipping

@@ -15,10 +15,8 @@ using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using CalbeRo.DataAccess;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls.Expressions;
-using HcUtility.Helper;
 using HcUtility.Comm;
 using System.Collections.Generic;
-using CalbeRoComponent;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Temp

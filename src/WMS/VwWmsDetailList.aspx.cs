@@ -9,7 +9,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using JsonHelper;
 using CalbeRo.Component.Params;
-using DotNet.Framework.Utils;
 
 namespace CalbeRo.WMS
 {

@@ -15,7 +15,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using CalbeRo.WebSearchEngine;//加载搜索引擎类
 using CalbeRo.TemplateManger;
-using HcDBUtility;
 
 namespace CalbeRo.WMS
 {

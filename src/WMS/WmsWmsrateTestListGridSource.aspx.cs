@@ -8,7 +8,6 @@ using CalbeRo.IEntityDA;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcDBUtility;
 using System.Text.RegularExpressions;
 using WebSqlHelper;
 

@@ -8,8 +8,6 @@ using DsClass;
 using ts = HcDBUtility.ClassForOptions;
 using com.zenmerioCard.comBLL;
 using DbHelperOra;
-using FrmHttpHelper;
-using CalbeRoComponent;
 using System.Web.Services;
 using System.Web.Services.Description;
 using com.zenmerioBI.WebService;

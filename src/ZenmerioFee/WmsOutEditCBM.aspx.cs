@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
-using FrmHttpHelper;
 using Newtonsoft.Json;
 using CalbeRo.Models;
 using System.Text.RegularExpressions;

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using HcDBUtility; 
 
 
 namespace CalbeRo.ZenmerioInfo

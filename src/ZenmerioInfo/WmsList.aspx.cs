@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRoComponent;
-using HcDBUtility;
 using System.Data;
 
 namespace CalbeRo.ZenmerioInfo

@@ -15,7 +15,6 @@ using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using System.Web.Script.Serialization;
 using CalbeRo.Areas.RptMng.Comm;
-using HcUtility.Comm.ExportXls;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.Data;

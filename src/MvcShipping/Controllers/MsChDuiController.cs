@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using HcUtility.Util;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
 
 

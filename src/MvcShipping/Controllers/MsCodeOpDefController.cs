@@ -7,7 +7,6 @@ using CalbeRo.MvcShipping.Models.MsCodeOpDef;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsCodeOpDef;
 using CalbeRo.MvcShipping.Helper.Extensions;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsCodeDuiTemplate;
 

@@ -43,7 +43,6 @@ using CalbeRo.MvcShipping.DAL.Ms_Op_bl_labelV;
 using CalbeRo.MvcShipping.DAL.Ms_Op_KwbDAL.Ms_Op_KwbDAL_Burden;
 using CalbeRo.MvcShipping.DAL.TableDefineDAL;
 using CalbeRo.MvcShipping.DAL.TrialDAL.Ms_Op_TrialDAL;
-using HcUtility.Comm.CommDAL;
 using CalbeRo.MvcShipping.Helper.PageCommand;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.DAL.MsOpVoyageMenuDAL.MsOpFcl_MainAirvoyageDAL;

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Mvc;
 using HcUtility.Core;
 using HcUtility.Comm;
-using HcUtility.Helpers;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsCwVouchersGlInvoiceEntity;
 using CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL;

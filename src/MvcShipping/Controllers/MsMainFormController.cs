@@ -7,7 +7,6 @@ using CalbeRo.MvcShipping.Models.MsMainForm;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsMainForm;
 using CalbeRo.MvcShipping.Helper.Extensions;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 
 namespace CalbeRo.MvcShipping.Controllers

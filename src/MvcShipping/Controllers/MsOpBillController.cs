@@ -16,7 +16,6 @@ using CalbeRo.MvcShipping.Comm.Common;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.CallBackMessageModels;
-using HcUtility.Helper;
 using CalbeRo.MvcShipping.Models.RptOpReceiptEntity;
 using CalbeRo.Areas.Account.Models.Chfee_do;
 using CalbeRo.MvcShipping.Models.MsOpBill;

@@ -9,7 +9,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using HcUtility.Comm;
 using HcUtility.Core;
-using HcUtility.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;

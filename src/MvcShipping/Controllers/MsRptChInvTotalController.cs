@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using CalbeRoComponent.Controllers;
-using CalbeRoComponent.MvcHelp;
 using CalbeRo.Models;
 using CalbeRo.Common;
 using CalbeRo.Areas.CommBillMng.Models;

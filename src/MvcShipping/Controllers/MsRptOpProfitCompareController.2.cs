@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Web.Security;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 
 using Webdiyer.WebControls.Mvc;
 
@@ -22,7 +21,6 @@ using Newtonsoft.Json.Linq;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using DotNet.Framework.Common;
 using System.Web.Mvc;
 using StaticClass;
 

@@ -8,7 +8,6 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.MvcShipping.Helper;
-using FrmHttpHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Web;
 using Ds.Sys;

@@ -9,8 +9,6 @@ using System.Data.Common;
 using System.Text;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRoComponent;
-using HcDBUtility;
 using Web.PageBase;
 using System.Resources;
 using CalbeRo.Comm;

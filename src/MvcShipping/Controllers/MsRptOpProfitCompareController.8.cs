@@ -12,7 +12,6 @@ using System.Text;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Services;
 using CalbeRo.MvcShipping.Extensions;
-using CalbeRoComponent;
 using Web.PageBase;
 using System.Xml.Serialization;
 namespace CalbeRo.MvcShipping.Controllers

@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.DspModel;
 using Newtonsoft.Json.Linq;
-using CalbeRoComponent.WebERP;
 using CalbeRo.MvcShipping.DspPageCtrl;
 using CalbeRo.MvcShipping.DspModel.RptModel;
 using WebERP.Web;
@@ -22,7 +21,6 @@ using System.Data.SqlClient;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.Models;
 
 namespace CalbeRo.MvcShipping.Controllers

@@ -11,9 +11,7 @@ using AspNetPager;
 using NPOI.HSSF.Util;
 using NPOI.SS.Util;
 using CalbeRo.MvcShipping.Helper;
-using DotNet.Framework.Common;
 using ChnCharInfo;
-using DotNet.Framework.MVCToolKits;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 namespace CalbeRo.MvcShipping.Controllers

@@ -16,8 +16,6 @@ using CalbeRo;
 using CalbeRo.MvcShipping.Helper;
 using System.Linq;
 using CalbeRo.MvcShipping.Controllers;
-using FrmHttpHelper;
-using DotNet.Framework.Common.Encrypt;
 
 namespace CalbeRo.MvcShipping.Controllers {
     [JsonRequestBehavior]

@@ -1,5 +1,4 @@
 using CalbeRo.MvcShipping.Helper;
-using HcDBUtility.Common;
 using JQGridHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;

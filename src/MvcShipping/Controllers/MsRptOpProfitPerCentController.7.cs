@@ -8,7 +8,6 @@ namespace CalbeRo.MvcShipping.Controllers
     using Newtonsoft.Json.Linq;
     using System.Web;
     using Newtonsoft.Json;
-    using DotNet.Framework;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using System.Web.UI;
 

@@ -9,8 +9,6 @@ using HcUtility.Core;
 using System.Dynamic;
 using CalbeRo.MvcShipping.Models.MsSysUpdateSql;
 using WebSqlHelper;
-using WebSqlHelper.AppFrame.Common;
-using HcUtility.DBHelper;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRoComponent;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.EntityDA;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using DotNet.Common;
 
 using CalbeRo.MvcShipping.Models.RptCtBankReconciliation;
 using CalbeRo.MvcShipping.DAL.RptCtBankReconciliationDAL;

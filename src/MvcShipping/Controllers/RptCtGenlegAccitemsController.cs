@@ -7,7 +7,6 @@ using CalbeRo.MvcShipping.Models.RptCtGenlegAccitems;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsDAL;
 using CalbeRo.MvcShipping.Helper.Extensions;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 using HcUtility.Core;
 

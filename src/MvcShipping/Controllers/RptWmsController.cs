@@ -15,7 +15,6 @@ using CalbeRo.MvcShipping.Models.RptWmsSettlementListEntity;
 using CalbeRo.MvcShipping.Models.RptWmsSettlementListViewEntity;
 using CalbeRo.MvcShipping.Models.RptFeeCostEntity;
 using CalbeRo.Areas.CommMng.DAL;
-using HcUtility.Utilities;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

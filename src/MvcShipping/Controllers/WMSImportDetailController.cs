@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using DotNet.Framework.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Models.WMS;

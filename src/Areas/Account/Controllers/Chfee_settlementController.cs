@@ -29,7 +29,6 @@ using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using CalbeRo.SystemManage.DAL;
 using CalbeRo.SystemManage.Models.MsSysOPlog;
 using CalbeRo.SystemManage.DAL.MsSysOPlogDAL;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.Areas.Account.Controllers
 {

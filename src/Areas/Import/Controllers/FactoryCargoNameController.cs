@@ -6,7 +6,6 @@ using CalbeRo.TruckMng.DBUtility.Search;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcDbEntity;
-using HcUtility.BaseForm.DBServerHelper;
 using HcUtility.Comm;
 using HcUtility.Core;
 using System;
@@ -16,8 +15,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using HcUtility.Model;
-using FrmHttpHelper;
 using CalbeRo.TruckMng.BLL.Truck;
 namespace CalbeRo.Areas.Import.Controllers
 {

@@ -1,6 +1,5 @@
 using HcUtility.Comm;
 using HcUtility.Core;
-using HcUtility.Util;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.Models.Log;

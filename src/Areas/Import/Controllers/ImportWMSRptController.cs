@@ -5,7 +5,6 @@ using CalbeRo.Common.Consts;
 using CalbeRo.Common.Utils.Validate;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Models;
-using FrmHttpHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections;

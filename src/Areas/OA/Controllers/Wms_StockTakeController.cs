@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using CalbeRo.Areas.OA.Models.Commission;
 using System.Collections.Generic;
 using CalbeRo.Areas.CommMng.Models;

@@ -8,7 +8,6 @@ using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.RptMng.Models;
-using HcUtility.Common;
 using CalbeRo.Areas.Common.Comm;
 using CalbeRo.Common;
 using CalbeRo.Areas.OA.Comm;

@@ -11,7 +11,6 @@ using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelTruck;
 using CalbeRo.Areas.WlMng.Models.ValreRelDriver;
 using CalbeRo.Areas.WlMng.Models.ValreRelTrack;
-using HcUtility.Tools;
 using System.Web.Security;
 using NPOI.HSSF.UserModel;
 using Microsoft.Practices.EnterpriseLibrary.Data;

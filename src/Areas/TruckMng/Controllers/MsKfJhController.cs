@@ -10,7 +10,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Comm.Cookie;
-using HcUtility.Comm.ExtJs;
 
 using CalbeRo.TruckMng.Comm.Util;
 using CalbeRo.Areas.CommMng.DAL;

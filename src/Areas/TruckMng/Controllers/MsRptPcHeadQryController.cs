@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Entity;
 using HcUtility.Comm;
-using HcUtility.Utilities;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Core;

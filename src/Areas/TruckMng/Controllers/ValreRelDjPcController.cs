@@ -8,7 +8,6 @@ using CalbeRo.Areas.TruckMng.Models.ValreRelDjPc;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.Entity;
 using HcUtility.Comm;
-using HcUtility.Utilities;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Core;

@@ -9,7 +9,6 @@ using HcUtility.Core;
 using System.Text;
 using System.Data.Common;
 using System.Data;
-using HcUtility.Entity;
 using HC.EntityMapping;
 using System.Data.SqlClient;
 using CalbeRo.TruckMng.Comm.Cookie;

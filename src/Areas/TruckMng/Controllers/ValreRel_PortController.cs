@@ -1,4 +1,3 @@
-using HcUtility.Helper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,6 @@ using CalbeRo.MvcShipping.Models.MsVipCorp;
 using CalbeRo.MvcShipping.Models.MsBaseCust;
 using CalbeRo.MvcShipping.Models.MsVipCorpContract;
 using HcUtility.Comm;
-using HcUtility.Encryption;
 using CalbeRo.Areas.CommMng.Models;
 
 namespace CalbeRo.MvcShipping.DAL.MsCodeOpDef

@@ -7,7 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models.MsCodeServiceFeeTemplate;
 using CalbeRo.EntityDA;
 using HcUtility.Comm;
-using HcUtility.DataBase;
 using System.Data.Common;
 
 namespace CalbeRo.MvcShipping.DAL.MsCodeServiceFeeTemplateDAL

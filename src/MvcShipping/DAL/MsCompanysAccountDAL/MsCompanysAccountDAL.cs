@@ -20,7 +20,6 @@ using CalbeRo.MvcLogin.DAL.LoginDAL;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.DAL.MsBaseCust;
 using HcUtility.Comm;
-using HcUtility.Encryption;
 using CalbeRo.MvcShipping.Models.MsCompanysAccount;
 using CalbeRo.Areas.CommMng.Models;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using HcUtility.Comm;
 using System.Text;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data ;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsCwVouchersGlSettlementEntity;
-using DotNet.Framework.DAL;
-using HcUtility.Utilities;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.BasicData.DAL;
 using Microsoft.Practices.EnterpriseLibrary.Data;

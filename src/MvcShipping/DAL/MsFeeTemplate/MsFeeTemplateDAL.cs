@@ -6,7 +6,6 @@ using CalbeRo.MvcShipping.Models.MsFeeTemplate;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using DotNet.Framework.Common;
 using System.Data;
 using HcUtility.Comm;
 using System.Data.Common;

@@ -12,7 +12,6 @@ using CalbeRo.MvcShipping.Models.Setting;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using DSToolKit.Utility;
 using HcUtility.Comm;
-using DotNet.Utilities;
 using EntLib;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.Models.Sys;

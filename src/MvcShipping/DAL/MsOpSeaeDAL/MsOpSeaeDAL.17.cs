@@ -6,7 +6,6 @@ using System.Web;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using DS.DBUtility;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.Login;
 using CalbeRo.EntityDA;

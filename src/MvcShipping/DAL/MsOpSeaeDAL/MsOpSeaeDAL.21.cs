@@ -17,7 +17,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;
 
-using FrmHttpHelper;
 using ICSharpCode.SharpZipLib.Zip;
 using RemoteAccess;
 

@@ -15,8 +15,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.BaseCode;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using HcDBUtility.Custom;
-using DotNet.Common;
 using CalbeRo.MvcShipping.Common.Factory;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;

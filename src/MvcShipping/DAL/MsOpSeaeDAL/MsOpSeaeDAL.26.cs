@@ -6,7 +6,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.DataAccess;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using ICSharpCode.SharpZipLib.Zip;
-using DotNet.Framework.Common.FtpUpLoad;
 using System.IO;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

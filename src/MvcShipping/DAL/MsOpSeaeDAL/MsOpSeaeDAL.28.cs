@@ -10,7 +10,6 @@ using CalbeRo.MvcShipping.Models.Customs;
 using CalbeRo.MvcShipping.Models.EdiScan;
 using CalbeRo.MvcShipping.Models.CodePackVol;
 using CalbeRo.MvcShipping.Models.Parameters;
-using DotNet.Utilities;
 using LabelPagesTag;
 using DSUser;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;

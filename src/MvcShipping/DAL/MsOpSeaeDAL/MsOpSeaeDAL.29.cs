@@ -19,7 +19,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeaeRate;
 using CalbeRo.MvcShipping.Models.MsOpSeaeRateCntr;
 using WebSqlHelper;
 using System.IO;
-using DotNet.Framework.Common.Properties;
 using CalbeRo.MvcShipping.Models.BillingMd;
 using CalbeRo.MvcShipping.Models.BillingDt;
 

@@ -5,9 +5,6 @@ using HcUtility.Comm;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcUtility.Common;
-using HcUtility.Grid;
-using HcUtility.HcEnum;
 using CalbeRo.MvcShipping.Models.CompanyDef;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -9,7 +9,6 @@ using System.IO;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using HcUtility.Model;
 using CalbeRo.MvcShipping.Models.MsParas;
 using DotNet4.Utilities;
 using CalbeRo.MvcShipping.Models.MsHistory;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SqlA;
-using HcUtility.XRESChange;
 using HcUtility.Comm;
 using System.Data.SqlClient;
 using Helper.JsonHelper;

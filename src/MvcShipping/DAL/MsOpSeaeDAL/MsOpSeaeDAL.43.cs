@@ -7,7 +7,6 @@ using HcUtility.Comm;
 using WebSqlHelper;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using HcUtility.AdminPublics;
 using System.Data.SqlClient;
 using System.Web.Mvc;
 using System.Text;

@@ -18,7 +18,6 @@ using CalbeRo.MvcShipping.DAL.OpSeaeReport;
 using CalbeRo.MvcShipping.DAL.OpSeaeFile.HuangPuOut9811;
 using System.Net;
 using System.Data.SqlClient;
-using HcUtility.Helpers;
 using System.Web.Configuration;
 using CalbeRo.MvcShipping.DAL.SearchReport;
 using CalbeRo.MvcShipping.Models.SearchReport;

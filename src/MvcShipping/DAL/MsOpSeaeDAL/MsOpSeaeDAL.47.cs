@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using HcUtility.Common;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;

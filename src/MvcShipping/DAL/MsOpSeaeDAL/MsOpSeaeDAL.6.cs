@@ -12,7 +12,6 @@ using CalbeRo.EntityDA;
 using HcUtility.Comm;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcUtility.MvcPager;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

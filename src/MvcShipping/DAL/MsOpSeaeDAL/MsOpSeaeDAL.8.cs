@@ -10,7 +10,6 @@ using CalbeRo.MvcShipping.Models.Sheets;
 using CalbeRo.MvcShipping.Models.Shcs;
 using CalbeRo.MvcShipping.Models.Pub;
 using CalbeRo.MvcShipping.Models.SeaIE;
-using HcUtility.JsonHelper;
 using CalbeRo.MvcShipping.Models.Bill;
 using CalbeRo.MvcShipping.Controllers.Bill;
 using Newtonsoft.Json;
@@ -24,7 +23,6 @@ using CalbeRo.MvcShipping.Models.Proplan;
 using CalbeRo.MvcShipping.DAL.BillDAL;
 using NPOI.HSSF.Util;
 using Web.PageBase;
-using HcDBUtility.HcDBComponent;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using CalbeRoComponent.Common;
-using HcDBUtility;
 using System.IO;
-using CalbeRoComponent.ExcelUtility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using WebSqlHelper;
 using CalbeRo.MvcShipping.Models.MsOpSeae;

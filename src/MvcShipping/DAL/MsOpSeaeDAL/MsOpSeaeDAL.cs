@@ -4,17 +4,13 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRoComponent;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;
 using CalbeRo.MvcShipping.Models.MsSysParamSet;
 using HcUtility.Comm;
-using DotNet.Framework.Voyage;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.DAL.MsCustomer.MsCustomerDAL;
 using CalbeRo.MvcShipping.Models.MsCustomer;
-using FrmHttpHelper;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

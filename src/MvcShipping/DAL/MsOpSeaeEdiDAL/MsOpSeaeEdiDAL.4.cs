@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
 using CalbeRo.MvcShipping.Models.MsOpSeaeArg;
 using CalbeRo.MvcShipping.Models.SqlPageTool;
-using HcDBUtility;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
-using HcUtility.Common;
 
 using CalbeRo.MvcShipping.Models.MsSysUpdateSql;
 

@@ -10,8 +10,6 @@ using System.Web.UI;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Web;
 using CalbeRo.EntityDA;
-using HcUtility.Log;
-using HcUtility.Consts;
 using CalbeRo.Models;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.RptCwSofpEntity;

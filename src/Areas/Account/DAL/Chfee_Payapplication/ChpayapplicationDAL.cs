@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using CalbeRo.Common;
 using System.Text;
 using HcUtility.Comm;
-using HcUtility.DBUtility;
 using System.Configuration.Provider;
 using System.Web;
 

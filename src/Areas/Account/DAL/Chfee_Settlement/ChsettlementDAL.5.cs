@@ -8,7 +8,6 @@ using System.Data;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
 using CalbeRo.Areas.Account.Models.Chfee_payment_detail;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRoComponent;
 using CalbeRo.Models;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
 using HcUtility.Comm;

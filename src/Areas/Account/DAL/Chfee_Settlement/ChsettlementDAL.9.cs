@@ -7,7 +7,6 @@ using CalbeRo.Areas.Account.Models.Chfee_settlement;
 using CalbeRo.Areas.Account.Models.Chfee;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcUtility.BllLog;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
 using CalbeRo.Areas.Account.Models.Chfee_Invoice;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;

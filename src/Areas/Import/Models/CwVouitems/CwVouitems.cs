@@ -6,7 +6,6 @@ using CalbeRo.Filter.BLL;
 using CalbeRo.Filter.DAL;
 using Newtonsoft.Json;
 using CalbeRo.Filter.Model;
-using FrmHttpHelper;
 
 namespace CalbeRo.Areas.Import.Models.CwVouitems
 {
