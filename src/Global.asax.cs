@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Web;
+using System.Web.Mvc;
 using System.Web.Security;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -18,6 +19,12 @@ namespace CalbeRo
                 System.Web.Mvc.AreaRegistration.RegisterAllAreas();
                 RegisterRoutes(System.Web.Routing.RouteTable.Routes);
             }
+        }
+
+        public static void RegisterRoutes(System.Web.Routing.RouteCollection routes)
+        {
+            routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            routes.MapRoute("Default", "{controller}/{action}/{id}", new { action = "Index", id = UrlParameter.Optional });
         }
 
         protected void Session_Start(object sender, EventArgs e)

@@ -1,0 +1,53 @@
+#!/usr/bin/env bash
+# The program's commands:
+#   ./run.sh start   build, start PostgreSQL and the SQL Server stand-in, load db/ into a new
+#                    database, then serve the site with xsp4 on http://127.0.0.1:8080 (Ctrl-C stops)
+#   ./run.sh test    build, start the same in the background, run the tests, stop everything
+#   ./run.sh stop    stop what a start left running
+set -euo pipefail
+cd "$(dirname "$0")"
+top=$(pwd)
+export MONO_IOMAP=all
+mkdir -p .run
+
+build() {
+    dotnet build src/CalbeRo.csproj -nologo -v q -clp:NoSummary
+}
+
+start_db() {
+    bash stubs/SqlServer/db.sh start
+    bash stubs/SqlServer/db.sh load
+}
+
+start_web() {
+    (cd src && nohup xsp4 --address 127.0.0.1 --port 8080 --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
+    for _ in $(seq 1 60); do
+        curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && return 0
+        sleep 1
+    done
+    echo "xsp4 did not start:"; cat .run/xsp4.log; return 1
+}
+
+stop() {
+    if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
+    bash stubs/SqlServer/db.sh stop || true
+}
+
+case "${1:-}" in
+    start)
+        build; start_db; start_web
+        echo "serving http://127.0.0.1:8080/Login.aspx (Ctrl-C stops)"
+        trap stop EXIT INT TERM
+        tail -f .run/xsp4.log
+        ;;
+    test)
+        build
+        dotnet build tests/CalbeRo.Tests/CalbeRo.Tests.csproj -nologo -v q -clp:NoSummary
+        trap stop EXIT
+        start_db; start_web
+        runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+        mono "$runner" tests/CalbeRo.Tests/bin/CalbeRo.Tests.dll -noshadow -parallel none
+        ;;
+    stop) stop ;;
+    *) echo "usage: ./run.sh start|test|stop"; exit 2 ;;
+esac

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// A browser's side of the tests: one cookie jar, GETs, and WebForms postbacks that send back
+    /// the page's hidden fields, against the program started by run.sh (http://127.0.0.1:8080).
+    /// </summary>
+    public class WebSession
+    {
+        public const string BaseUrl = "http://127.0.0.1:8080/";
+        public const string Database = "server=(local);database=shippingweb;uid=sa;pwd=;";
+
+        private readonly HttpClient client;
+
+        public WebSession()
+        {
+            var handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true };
+            client = new HttpClient(handler) { BaseAddress = new Uri(BaseUrl), Timeout = TimeSpan.FromSeconds(120) };
+        }
+
+        public string LastUrl { get; private set; }
+
+        public string Get(string path)
+        {
+            return Read(client.GetAsync(path).Result);
+        }
+
+        public string Post(string path, IDictionary<string, string> fields)
+        {
+            return Read(client.PostAsync(path, new FormUrlEncodedContent(fields)).Result);
+        }
+
+        /// <summary>Posts a page back as its form would: hidden fields as rendered, the given fields on top.</summary>
+        public string PostBack(string path, string page, string eventTarget, IDictionary<string, string> fields)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string name = Attr(m.Value, "name");
+                if (name != null) form[name] = WebUtility.HtmlDecode(Attr(m.Value, "value") ?? "");
+            }
+            form["__EVENTTARGET"] = eventTarget;
+            form["__EVENTARGUMENT"] = "";
+            foreach (var f in fields) form[f.Key] = f.Value;
+            return Post(path, form);
+        }
+
+        /// <summary>Signs in through Login.aspx with the seeded company, user and password.</summary>
+        public string LogIn(string company, string user, string password)
+        {
+            string page = Get("Login.aspx");
+            return PostBack("Login.aspx", page, "btLogin", new Dictionary<string, string> {
+                { "list_subcompany", company }, { "list_CODENAME", user }, { "tbpassword", password } });
+        }
+
+        public static object Scalar(string sql)
+        {
+            using (var conn = new SqlConnection(Database))
+            {
+                conn.Open();
+                return new SqlCommand(sql, conn).ExecuteScalar();
+            }
+        }
+
+        private string Read(HttpResponseMessage response)
+        {
+            LastUrl = response.RequestMessage.RequestUri.AbsolutePath;
+            string body = response.Content.ReadAsStringAsync().Result;
+            if ((int)response.StatusCode >= 500)
+                throw new Exception(LastUrl + " answered " + (int)response.StatusCode + ": " + body);
+            return body;
+        }
+
+        private static string Attr(string tag, string name)
+        {
+            Match m = Regex.Match(tag, "\\b" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+            return m.Success ? m.Groups[1].Value : null;
+        }
+    }
+}
