@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using HcDBUtility;
 
 namespace CalbeRo.EntityDA
 {

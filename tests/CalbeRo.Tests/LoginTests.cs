@@ -13,5 +13,34 @@ namespace CalbeRo.Tests
             Assert.Contains("type=\"password\"", page);
             Assert.Contains("btLogin", page);
         }
+
+        [Fact]
+        public void SeededUserLogsInAndSeesTheMenu()
+        {
+            var web = new WebSession();
+            string page = web.LogIn("DEMO", "admin", "123456");
+            Assert.EndsWith("/Default.aspx", web.LastUrl);
+            Assert.Contains("管理员", page);
+            Assert.Contains("Modules/ModuleManagement.aspx", page);
+            Assert.Equal(1, System.Convert.ToInt32(WebSession.Scalar(
+                "SELECT COUNT(*) FROM user_login_status WHERE USERID = 'U0000000-0000-0000-0000-000000000001'")));
+        }
+
+        [Fact]
+        public void WrongPasswordGetsThePageMessage()
+        {
+            var web = new WebSession();
+            string page = web.LogIn("DEMO", "admin", "wrong");
+            Assert.EndsWith("/Login.aspx", web.LastUrl);
+            Assert.Contains("用户名不存在，或用户名、密码错误", page);
+        }
+
+        [Fact]
+        public void MainPageSendsAnonymousVisitorsToLogin()
+        {
+            var web = new WebSession();
+            web.Get("Default.aspx");
+            Assert.EndsWith("/login.aspx", web.LastUrl.ToLowerInvariant());
+        }
     }
 }
