@@ -18,6 +18,7 @@ namespace CalbeRo
             {
                 System.Web.Mvc.AreaRegistration.RegisterAllAreas();
                 RegisterRoutes(System.Web.Routing.RouteTable.Routes);
+                RegisterViewLocations(ViewEngines.Engines);
             }
         }
 
@@ -25,6 +26,23 @@ namespace CalbeRo
         {
             routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
             routes.MapRoute("Default", "{controller}/{action}/{id}", new { action = "Index", id = UrlParameter.Optional });
+        }
+
+        /// <summary>
+        /// The MvcShipping and MvcContainer areas stand at the site's root, not under Areas/, so
+        /// their views are looked for in &lt;Area&gt;/Views as well.
+        /// </summary>
+        public static void RegisterViewLocations(ViewEngineCollection engines)
+        {
+            WebFormViewEngine engine = new WebFormViewEngine();
+            engine.AreaViewLocationFormats = new[] {
+                "~/Areas/{2}/Views/{1}/{0}.aspx", "~/Areas/{2}/Views/Shared/{0}.aspx",
+                "~/{2}/Views/{1}/{0}.aspx", "~/{2}/Views/Shared/{0}.aspx" };
+            engine.AreaMasterLocationFormats = new[] { "~/Areas/{2}/Views/{1}/{0}.master", "~/Areas/{2}/Views/Shared/{0}.master",
+                "~/{2}/Views/{1}/{0}.master", "~/{2}/Views/Shared/{0}.master" };
+            engine.AreaPartialViewLocationFormats = engine.AreaViewLocationFormats;
+            engines.Clear();
+            engines.Add(engine);
         }
 
         protected void Session_Start(object sender, EventArgs e)
