@@ -14,7 +14,7 @@ namespace CalbeRo.EntityDA
     /// Data access for crm_price_carrier rate records. It runs one parameterised query and maps
     /// each row to a CrmPriceCarrierEntity by column position.
     /// </summary>
-    public class CrmPriceCarrierDA
+    public partial class CrmPriceCarrierDA
     {
 
         #region "常量定义"

@@ -5,7 +5,7 @@ namespace CalbeRo.EntityDA
     /// <summary>
     /// 类 CrmPriceCarrierDA 有关承运人的方法实现类
     /// </summary>
-    public class CrmPriceCarrierDA
+    public partial class CrmPriceCarrierDA
     {
         /// <summary>
         /// 生成唯一编号

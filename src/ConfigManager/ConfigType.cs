@@ -1,0 +1,11 @@
+namespace CalbeRo.ConfigManager
+{
+    /// <summary>
+    /// Configuration that ConfigManager.GetConfigInfo reads.
+    /// </summary>
+    public enum ConfigType
+    {
+        INVOICECONFIG,
+        USERSETTING
+    }
+}

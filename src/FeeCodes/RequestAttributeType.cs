@@ -1,0 +1,10 @@
+namespace CalbeRo.FeeCodes
+{
+    /// <summary>
+    /// Attribute that AttributeService returns to the page.
+    /// </summary>
+    public enum RequestAttributeType
+    {
+        INVOICEAPPRENAME
+    }
+}
