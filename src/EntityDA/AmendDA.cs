@@ -4,8 +4,6 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Data;
 using WebSqlHelper;
-using Maticsoft.DBUtility;
-using Maticsoft.Common;
 
 namespace CalbeRo.EntityDA
 {

@@ -1,5 +1,4 @@
 using CalbeRo.DataAccess;
-using CalbeRo.ManagerInfo;
 
 namespace CalbeRo.EntityDA
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using CalbeRo.Models;
 using CalbeRo.DataAccess;
-using CalbeRo.Utility;
 using System.Collections;
 namespace CalbeRo.EntityDA
 {

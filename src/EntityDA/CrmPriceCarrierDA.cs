@@ -1,9 +1,5 @@
-using HcDBUtility;
-using HcDBUtility.HcSqlClient;
-using CalbeRoOption;
 using System.Data.SqlClient;
 using CalbeRo;
-using CalbeRo.Component;
 namespace CalbeRo.EntityDA
 {
 	/// <summary>

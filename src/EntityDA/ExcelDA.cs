@@ -53,22 +53,22 @@ namespace CalbeRo.EntityDA
                     headerRow.Height = 500;
                     ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
                     HstyleForText.SetFont(curfont);
-                    HstyleForText.FillBackgroundColor = HSSFColor.BLUE.index;
-                    HstyleForText.FillForegroundColor = HSSFColor.WHITE.index;
+                    HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
+                    HstyleForText.FillForegroundColor = HSSFColor.White.Index;
 
                     // SOLID_FOREGROUND paints the cell with the foreground colour, so white is
                     // what shows and blue does not.
-                    HstyleForText.FillPattern = FillPatternType.SOLID_FOREGROUND;//加背景色
+                    HstyleForText.FillPattern = FillPattern.SolidForeground;//加背景色
                     HstyleForText.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                     HstyleForText.Alignment = HorizontalAlignment.Center;//文字居中
                     HstyleForText.BorderBottom = BorderStyle.Thin;
                     HstyleForText.BorderLeft = BorderStyle.Thin;
                     HstyleForText.BorderRight = BorderStyle.Thin;
                     HstyleForText.BorderTop = BorderStyle.Thin;
-                    HstyleForText.BottomBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.LeftBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.RightBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.TopBorderColor = HSSFColor.BLACK.index;
+                    HstyleForText.BottomBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.LeftBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.RightBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.TopBorderColor = HSSFColor.Black.Index;
                 }
                 // A null strTitle throws here. A blank or whitespace-only title falls back to the
                 // column captions.
@@ -102,17 +102,17 @@ namespace CalbeRo.EntityDA
                         sheet.SetColumnWidth(i, 256 * 30);
                         ICellStyle styletext = rowname.CreateCell(i).CellStyle;
                         styletext.SetFont(headfont);
-                        styletext.FillPattern = FillPatternType.NO_FILL;
+                        styletext.FillPattern = FillPattern.NoFill;
                         styletext.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                         styletext.Alignment = HorizontalAlignment.Left;//文字居左
                         styletext.BorderBottom = BorderStyle.Thin;
                         styletext.BorderLeft = BorderStyle.Thin;
                         styletext.BorderRight = BorderStyle.Thin;
                         styletext.BorderTop = BorderStyle.Thin;
-                        styletext.BottomBorderColor = HSSFColor.BLACK.index;
-                        styletext.LeftBorderColor = HSSFColor.BLACK.index;
-                        styletext.RightBorderColor = HSSFColor.BLACK.index;
-                        styletext.TopBorderColor = HSSFColor.BLACK.index;
+                        styletext.BottomBorderColor = HSSFColor.Black.Index;
+                        styletext.LeftBorderColor = HSSFColor.Black.Index;
+                        styletext.RightBorderColor = HSSFColor.Black.Index;
+                        styletext.TopBorderColor = HSSFColor.Black.Index;
                     }
                 }
                 // Data starts at sheet row 1 because row 0 holds the header, so table row k lands
@@ -175,20 +175,20 @@ namespace CalbeRo.EntityDA
                     headerRow.Height = 500;
                     ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
                     HstyleForText.SetFont(curfont);
-                    HstyleForText.FillBackgroundColor = HSSFColor.BLUE.index;
-                    HstyleForText.FillForegroundColor = HSSFColor.WHITE.index;
+                    HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
+                    HstyleForText.FillForegroundColor = HSSFColor.White.Index;
 
-                    HstyleForText.FillPattern = FillPatternType.SOLID_FOREGROUND;//加背景色
+                    HstyleForText.FillPattern = FillPattern.SolidForeground;//加背景色
                     HstyleForText.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                     HstyleForText.Alignment = HorizontalAlignment.Center;//文字居中
                     HstyleForText.BorderBottom = BorderStyle.Thin;
                     HstyleForText.BorderLeft = BorderStyle.Thin;
                     HstyleForText.BorderRight = BorderStyle.Thin;
                     HstyleForText.BorderTop = BorderStyle.Thin;
-                    HstyleForText.BottomBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.LeftBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.RightBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.TopBorderColor = HSSFColor.BLACK.index;
+                    HstyleForText.BottomBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.LeftBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.RightBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.TopBorderColor = HSSFColor.Black.Index;
                 }
 
                 // This overload has no fallback to the captions: a blank title leaves the header
@@ -208,17 +208,17 @@ namespace CalbeRo.EntityDA
                         sheet.SetColumnWidth(i, 256 * 30);
                         ICellStyle styletext = rowname.CreateCell(i).CellStyle;
                         styletext.SetFont(headfont);
-                        styletext.FillPattern = FillPatternType.NO_FILL;
+                        styletext.FillPattern = FillPattern.NoFill;
                         styletext.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                         styletext.Alignment = HorizontalAlignment.Left;//文字居左
                         styletext.BorderBottom = BorderStyle.Thin;
                         styletext.BorderLeft = BorderStyle.Thin;
                         styletext.BorderRight = BorderStyle.Thin;
                         styletext.BorderTop = BorderStyle.Thin;
-                        styletext.BottomBorderColor = HSSFColor.BLACK.index;
-                        styletext.LeftBorderColor = HSSFColor.BLACK.index;
-                        styletext.RightBorderColor = HSSFColor.BLACK.index;
-                        styletext.TopBorderColor = HSSFColor.BLACK.index;
+                        styletext.BottomBorderColor = HSSFColor.Black.Index;
+                        styletext.LeftBorderColor = HSSFColor.Black.Index;
+                        styletext.RightBorderColor = HSSFColor.Black.Index;
+                        styletext.TopBorderColor = HSSFColor.Black.Index;
                     }
                 }
 
@@ -335,7 +335,7 @@ namespace CalbeRo.EntityDA
             headfont.FontName = "微软雅黑";
 
             NPOI.SS.UserModel.IFont headfont2 = wb.CreateFont();//文本超链接行
-            headfont2.Color = HSSFColor.BLUE.index;
+            headfont2.Color = HSSFColor.Blue.Index;
             headfont2.IsItalic = true;
             headfont2.FontName = "微软雅黑";
 
@@ -343,10 +343,10 @@ namespace CalbeRo.EntityDA
             cstyle.BorderLeft = BorderStyle.Hair;
             cstyle.BorderRight = BorderStyle.Hair;
             cstyle.BorderTop = BorderStyle.Hair;
-            cstyle.BottomBorderColor = HSSFColor.BLACK.index;
-            cstyle.TopBorderColor = HSSFColor.BLACK.index;
-            cstyle.FillForegroundColor = HSSFColor.WHITE.index;
-            cstyle.FillBackgroundColor = HSSFColor.BLUE.index;
+            cstyle.BottomBorderColor = HSSFColor.Black.Index;
+            cstyle.TopBorderColor = HSSFColor.Black.Index;
+            cstyle.FillForegroundColor = HSSFColor.White.Index;
+            cstyle.FillBackgroundColor = HSSFColor.Blue.Index;
             cstyle.Alignment = HorizontalAlignment.Left;//文字居左
             cstyle.VerticalAlignment = VerticalAlignment.Center;//垂直居中
 
@@ -380,7 +380,7 @@ namespace CalbeRo.EntityDA
                 case stylexls.url:
                     // Only the url style underlines its font. The blue italic font is created on
                     // every call, but it is used only for url.
-                    headfont2.Underline = (byte)FontUnderlineType.Single;
+                    headfont2.Underline = FontUnderlineType.Single;
                     cstyle.SetFont(headfont2);
                     break;
                 case stylexls.百分比:
@@ -443,20 +443,20 @@ namespace CalbeRo.EntityDA
                     headerRow.Height = 500;
                     ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
                     HstyleForText.SetFont(curfont);
-                    HstyleForText.FillBackgroundColor = HSSFColor.BLUE.index;
-                    HstyleForText.FillForegroundColor = HSSFColor.WHITE.index;
+                    HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
+                    HstyleForText.FillForegroundColor = HSSFColor.White.Index;
 
-                    HstyleForText.FillPattern = FillPatternType.SOLID_FOREGROUND;//加背景色
+                    HstyleForText.FillPattern = FillPattern.SolidForeground;//加背景色
                     HstyleForText.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                     HstyleForText.Alignment = HorizontalAlignment.Center;//文字居中
                     HstyleForText.BorderBottom = BorderStyle.Thin;
                     HstyleForText.BorderLeft = BorderStyle.Thin;
                     HstyleForText.BorderRight = BorderStyle.Thin;
                     HstyleForText.BorderTop = BorderStyle.Thin;
-                    HstyleForText.BottomBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.LeftBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.RightBorderColor = HSSFColor.BLACK.index;
-                    HstyleForText.TopBorderColor = HSSFColor.BLACK.index;
+                    HstyleForText.BottomBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.LeftBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.RightBorderColor = HSSFColor.Black.Index;
+                    HstyleForText.TopBorderColor = HSSFColor.Black.Index;
                 }
 
                 // As in the other overloads, empty tab-separated fields are skipped and the titles
@@ -476,17 +476,17 @@ namespace CalbeRo.EntityDA
                         sheet.SetColumnWidth(i, 256 * 30);
                         ICellStyle styletext = rowname.CreateCell(i).CellStyle;
                         styletext.SetFont(headfont);
-                        styletext.FillPattern = FillPatternType.NO_FILL;
+                        styletext.FillPattern = FillPattern.NoFill;
                         styletext.VerticalAlignment = VerticalAlignment.Center;//垂直居中
                         styletext.Alignment = HorizontalAlignment.Left;//文字居左
                         styletext.BorderBottom = BorderStyle.Thin;
                         styletext.BorderLeft = BorderStyle.Thin;
                         styletext.BorderRight = BorderStyle.Thin;
                         styletext.BorderTop = BorderStyle.Thin;
-                        styletext.BottomBorderColor = HSSFColor.BLACK.index;
-                        styletext.LeftBorderColor = HSSFColor.BLACK.index;
-                        styletext.RightBorderColor = HSSFColor.BLACK.index;
-                        styletext.TopBorderColor = HSSFColor.BLACK.index;
+                        styletext.BottomBorderColor = HSSFColor.Black.Index;
+                        styletext.LeftBorderColor = HSSFColor.Black.Index;
+                        styletext.RightBorderColor = HSSFColor.Black.Index;
+                        styletext.TopBorderColor = HSSFColor.Black.Index;
                     }
                 }
 

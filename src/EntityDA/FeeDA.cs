@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using WebSqlHelper;
-using CalbeRoComponent.DictionaryUtilities;
 using CalbeRo.Models;
 
 namespace CalbeRo.EntityDA

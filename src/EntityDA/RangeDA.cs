@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using CalbeRo.DataAccess;
-using CalbeRo.Entity;
 
 namespace CalbeRo.EntityDA
 {

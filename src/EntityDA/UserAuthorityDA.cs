@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Collections.Generic;
-using CalbeRo.Util;
 using CalbeRo.Models;
 using System.Data;
 using WebSqlHelper;

@@ -4,10 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using CalbeRo.Utility;
 using CalbeRo.Models;
-using CalbeRo.BLL;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.EntityDA
 {

@@ -1,5 +1,4 @@
 using System;
-using CalbeRo.Components;
 
 namespace CalbeRo.Models
 {

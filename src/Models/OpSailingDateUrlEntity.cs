@@ -1,4 +1,3 @@
-using CalbeRo.Components;
 
 namespace CalbeRo.Models
 {
