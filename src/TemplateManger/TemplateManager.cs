@@ -4,7 +4,6 @@ using System.Collections;
 using System.Web;
 using System.Xml;
 using CalbeRo.Models;
-using HcDBUtility;
 
 namespace CalbeRo.TemplateManger
 {
