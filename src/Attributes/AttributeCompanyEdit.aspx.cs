@@ -3,14 +3,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using CalbeRo.BaseClass;
-using CalbeRo.BaseUtility;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.Comm;
 
 namespace CalbeRo.Attributes
 {

@@ -8,14 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using NPOI.HSSF.UserModel;
-using CalbeRo.BaseClass;
-using CalbeRo.BusinessManage;
 using CalbeRo.EntityDA;
-using CalbeRo.FTP;
 using CalbeRo.Models;
-using CalbeRo.Searcher;
-using CalbeRo.ThirdPage;
-using CalbeRo.Models.Sql;
 
 namespace CalbeRo.Authority
 {

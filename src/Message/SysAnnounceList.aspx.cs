@@ -16,8 +16,6 @@ using System.Collections.Generic;
 using JsonHelper;
 using System.Security.Cryptography;
 using System.Text;
-using com.valrolia;
-using SpreadsheetGear;
 using System.Data.OleDb;
 using System.IO;
 using FrmHttpHelper;

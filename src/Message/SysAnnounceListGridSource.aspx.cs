@@ -10,10 +10,6 @@ using System.Xml;
 
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.BusinessBLL;
-using CalbeRo.BusinessDAO;
-using CalbeRo.BusinessEntity.EntityVAT;
-using CalbeRo.BusinessEntity.EntityBase;
 
 namespace CalbeRo.Message
 {

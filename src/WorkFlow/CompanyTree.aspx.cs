@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Control;
 
 
 namespace CalbeRo.WorkFlow
