@@ -12,7 +12,6 @@ using System . Linq ;
 using System . Text ;
 using System . Web ;
 using System . Web . Mvc ;
-using CalbeRo .Web .PageBase ;
 using CalbeRo .MvcShipping .Models .CodeAirPort ;
 using CalbeRo .MvcShipping .DAL .MsCodeAirPort ;
 using CalbeRo .MvcShipping .Helper ;

@@ -8,7 +8,6 @@ using HcUtility.Core;
 using CalbeRo.MvcShipping.DAL.MsCodeCountry;
 using CalbeRo.MvcShipping.Helper;
 using HcUtility.Comm;
-using CalbeRo.MvcShipping.Attribute;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

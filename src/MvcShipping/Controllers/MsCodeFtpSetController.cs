@@ -1,8 +1,6 @@
 using CalbeRo.MvcShipping.DAL.MsCodeFtpSet;
-using CalbeRo.MvcShipping.DAL.MsMenuSet;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Models.MsMenuSet;
 using HcUtility.Comm;
 using HcUtility.Core;
 using System;

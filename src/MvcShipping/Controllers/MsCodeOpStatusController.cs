@@ -16,40 +16,12 @@ using CalbeRo.MvcShipping.DAL.MsCodeOpStatusDAL;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using CalbeRo.MvcShipping.Models.MsFCLMasterBl;
-using CalbeRo.MvcShipping.DAL.MsFclMasterBlDAL;
-using CalbeRo.MvcShipping.DAL.MsFClImportSoDAL;
-using CalbeRo.MvcShipping.Models.MsFClImportSo;
-using CalbeRo.MvcShipping.DAL.Ms_Op_Kwb_AgentDAL;
-using CalbeRo.MvcShipping.Models.Ms_Op_Kwb_Agent;
-using CalbeRo.MvcShipping.DAL.MsCodeParameterSettingDAL;
 
 
 using CalbeRo.MvcShipping.DAL;
-using CalbeRo.MvcShipping.Models.PubPageBuilder;
-using CalbeRo.MvcShipping.DAL.Ms_Op_AgentCostDAL;
-using CalbeRo.MvcShipping.DAL.MsCodeRelevanceDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_KwbDAL;
 
-using CalbeRo.MvcShipping.DAL.Ms_Op_LoadDAL;
-using CalbeRo.MvcShipping.DAL.MsSearchLadingDAL;
-using CalbeRo.MvcShipping.DAL.MsCodeCostItemDAL;
-using CalbeRo.MvcShipping.DAL.MsCompanyEntryDAL;
-using CalbeRo.MvcShipping.DAL.MsCompanyEntryDAL.MsCompanyEntryBackendDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_Fee_DetailDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_Fee_DetailDAL.MsOms;
-using CalbeRo.MvcShipping.DAL.MsOpVoyageMenuDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_bl_labelV;
-using CalbeRo.MvcShipping.DAL.Ms_Op_KwbDAL.Ms_Op_KwbDAL_Burden;
-using CalbeRo.MvcShipping.DAL.TableDefineDAL;
-using CalbeRo.MvcShipping.DAL.TrialDAL.Ms_Op_TrialDAL;
 using HcUtility.Comm.CommDAL;
-using CalbeRo.MvcShipping.Helper.PageCommand;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.DAL.MsOpVoyageMenuDAL.MsOpFcl_MainAirvoyageDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_MBLManageDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_AgentCostDAL.Ms_Op_BsOpDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_Kwb_Agent_BlDAL;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

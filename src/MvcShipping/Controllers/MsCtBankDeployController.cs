@@ -1,6 +1,5 @@
 using CalbeRo.MvcShipping.DAL.MsCtBankDeployDAL;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.Models.CTACCSET;
 using CalbeRo.MvcShipping.Models.MsCtBankDeploy;
 using CalbeRo.EntityDA;
 using HcUtility.Comm;

@@ -1,7 +1,6 @@
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.DAL.MsCtBankJournalDAL;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.Models.CTACCSET;
 using CalbeRo.MvcShipping.Models.MsCtBankJournal;
 using HcUtility.Comm;
 using HcUtility.Core;

@@ -3,7 +3,6 @@ using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsCtCarryOver;
 using HcUtility.Comm;
 using HcUtility.Core;
-using CalbeRo.MvcShipping.Models.SearchPage;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using HcUtility.Comm;
 using HcUtility.Core;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.Extensions;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.EntityDA;
@@ -17,9 +16,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsCwVouchersGl;
 using CalbeRo.MvcShipping.DAL.MsCwVouchersGlDAL;
 using CalbeRo.MvcShipping.Models.MsCwVouitemsGl;
-using CalbeRo.MvcShipping.DAL.MsCwVouitemsGlDAL;
-using CalbeRo.MvcShipping.Models.MsCwVouassistGl;
-using CalbeRo.MvcShipping.DAL.MsCwVouassistGlDAL;
 using CalbeRo.Areas.CommMng.DAL;
 
 namespace CalbeRo.MvcShipping.Controllers

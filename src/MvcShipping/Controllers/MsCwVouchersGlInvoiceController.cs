@@ -10,8 +10,6 @@ using CalbeRo.MvcShipping.Models.MsCwVouchersGlInvoiceEntity;
 using CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using System.Linq;
-using CalbeRo.Areas.MvcShipping.Models.BaseSys;
-using CalbeRo.Areas.Sys.DAL;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
-using CalbeRo.MvcShipping.Models.Common;
 using CalbeRo.MvcShipping.Models.MsMainForm;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsMainForm;
-using CalbeRo.MvcShipping.Helper.Extensions;
 using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 

@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.UI;
 using DotNet.Framework.Common;
-using CalbeRo.MvcShipping.DAL.CBMHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using HcUtility.Core;

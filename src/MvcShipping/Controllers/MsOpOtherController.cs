@@ -13,7 +13,6 @@ using HcUtility.Comm;
 using HcUtility.Core;
 using CalbeRo.Attributes;
 using CalbeRo.Models;
-using CalbeRo.MvcShipping.DAL.MsCodeServiceFeeTemplate;
 using CalbeRo.MvcShipping.Models.MsCodeServiceFeeTemplate;
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -1,7 +1,6 @@
 using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
 using CalbeRo.MvcShipping.DAL.MsOpRailwayDAL;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
-using CalbeRo.MvcShipping.DbClass;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsOpRailway;
 using CalbeRo.MvcShipping.Models.MsOpRailwayBill;

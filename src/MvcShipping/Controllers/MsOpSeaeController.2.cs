@@ -15,7 +15,6 @@ using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using HcUtility.Comm;
 using HcUtility.Core;
 using System.Web.Script.Serialization;
-using Microsoft.Office.Interop.Excel;
 using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;

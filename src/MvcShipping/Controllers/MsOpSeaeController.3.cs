@@ -1,8 +1,6 @@
 using CalbeRo.MvcShipping.Comm.Cookie;
-using CalbeRo.MvcShipping.DAL.FrmColumnInfo;
 using CalbeRo.MvcShipping.DAL.MsCodeFtpSet;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
-using CalbeRo.MvcShipping.DAL.Page;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using CalbeRo.MvcShipping.Models.MsOpSeae;

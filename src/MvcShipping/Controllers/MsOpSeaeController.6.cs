@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using System.Data;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.DAL;
-using CalbeRo.MvcShipping.Models.MsCodeVoy;
 using System.Data.OleDb;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
@@ -19,31 +18,20 @@ using HcUtility.Core;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.MvcShipping.DAL.MsOpApplyDAL;
 using CalbeRo.MvcShipping.Models.MsOpApply;
-using CalbeRo.MvcShipping.DAL.MsSysSeqCodeDAL;
-using CalbeRo.MvcShipping.Models.MsSysSeqCode;
 using CalbeRo.MvcShipping.Models.MsCompanys;
 using CalbeRo.MvcShipping.DAL.MsCompanysDAL;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
 using CalbeRo.MvcShipping.Models.MsSysBillNoSet;
-using CalbeRo.MvcShipping.DAL.MsReasonDAL;
-using CalbeRo.MvcShipping.DAL.MsSchTrans;
 using ICSharpCode.SharpZipLib.Zip;
-using CalbeRo.MvcShipping.DAL.MsDocBillDAL;
-using CalbeRo.MvcShipping.Models.MsOpApplyDetail;
-using CalbeRo.MvcShipping.DAL.MsChargeCodeDAL;
 using CalbeRo.MvcShipping.Models.MsChFee;
 using CalbeRo.MvcShipping.DAL.MsChFeeDAL;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
-using dotnet.Framework.Common;
-using CalbeRo.MvcShipping.DAL.MsCodeWkPortDAL;
-using CalbeRo.MvcShipping.DAL.MsCodeFeeTypeDAL;
-using CalbeRo.MvcShipping.DAL.TopShipping;
 namespace CalbeRo.MvcShipping.Controllers
 {
     [JsonRequestBehavior]
-    public class MsOpSeaeController : Controller
+    public partial class MsOpSeaeController : Controller
     {
         /*箱量统计*/
         public ContentResult GetCtnSum(string condition)

@@ -15,7 +15,6 @@ using CalbeRoComponent.MsOpSea;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Xml;
 using System.Data.SqlClient;
-using CalbeRo.MvcShipping.Helper.helpConnect;
 using System.Security.Cryptography;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.Models;

@@ -8,9 +8,7 @@ using HcUtility.Helpers;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsOpStatus;
 using CalbeRo.Areas.MvcShipping.DAL;
-using CalbeRo.Areas.MvcShipping.Models.MsOpStatus;
 using System.Linq;
-using CalbeRo.Areas.Sys.DAL;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -6,18 +6,12 @@ using System.Data.Common;
 using CalbeRoComponent.Controllers;
 using CalbeRoComponent.MvcHelp;
 using CalbeRo.Models;
-using CalbeRo.Common;
-using CalbeRo.Areas.CommBillMng.Models;
-using CalbeRo.Areas.CommBillMng.Services;
-using CalbeRo.Areas.CommMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.RptMng.Comm;
-using CalbeRo.Areas.RptMng.Services;
 using System.Web.Mvc;
 using JsonHelper;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.Services;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
 

@@ -9,12 +9,10 @@ using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using HcUtility.Comm;
-using CalbeRo.Comm;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.Models.Repositories;
 using CalbeRo.Areas.RptMng.Comm;
 
 

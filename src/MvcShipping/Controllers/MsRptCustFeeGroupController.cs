@@ -10,7 +10,6 @@ using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRo.MvcShipping.Services.Flow;
-using CalbeRo.Controllers.CalbeRo.MvcShipping.Services.Flow;
 using System.Text;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
@@ -15,7 +13,6 @@ using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Helper;
 using HcUtility.Comm;
-using Web.PageBase;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

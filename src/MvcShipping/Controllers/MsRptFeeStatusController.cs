@@ -9,7 +9,6 @@ using System.Linq;
 using System.Text;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Web.UI.Class.CommMng;
 using HcUtility.Comm;
 using System.Data.SqlClient;
 using CalbeRo.EntityDA;

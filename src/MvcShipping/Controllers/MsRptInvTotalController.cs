@@ -9,11 +9,9 @@ using System.Data.Common;
 using System.Data.SqlClient;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcDBHelper;
 using HcUtility.Comm;
 
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.Areas.CommMng.Comm;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Comm;

@@ -10,7 +10,6 @@ using HcUtility.Comm;
 using System.Data;
 using System.Data.Common;
 using CalbeRo.EntityDA;
-using CalbeRo.Service;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 /// <summary>

@@ -11,11 +11,7 @@ using System.Data.Common;
 using System.Data;
 using System.Data.SqlClient;
 
-using ChnCharInfo;
 
-using CalbeRo.MvcShipping.Common.filter;
-using CalbeRo.MvcShipping.Common;
-using CalbeRo.MvcShipping.Common.helper;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

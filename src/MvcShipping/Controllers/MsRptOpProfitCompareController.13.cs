@@ -5,14 +5,12 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRo.DataCommon;
 using CalbeRo.MvcShipping.Helper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.Common;
 using CalbeRo.MvcShipping.Models;
 using System.Text.RegularExpressions;
-using CalbeRo.MvcShipping.Areas.RptMng.Comm;
 using System.Globalization;
 using CalbeRo.MvcShipping.Models.MonthDataSet;
 
@@ -21,7 +19,7 @@ using HcUtility.Comm;
 namespace CalbeRo.MvcShipping.Controllers
 {
     [JsonRequestBehavior]
-    public class MsRptOpProfitCompareController : Controller
+    public partial class MsRptOpProfitCompareController : Controller
     {
         #region  月份毛利比较
         /// <summary>

@@ -13,7 +13,6 @@ using System.Web.Security;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Common;
 
-using Webdiyer.WebControls.Mvc;
 
 using System.Data.OleDb;
 
@@ -24,7 +23,6 @@ using ICSharpCode.SharpZipLib.Zip;
 
 using DotNet.Framework.Common;
 using System.Web.Mvc;
-using StaticClass;
 
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;

@@ -12,15 +12,6 @@ using System.IO.Compression;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
 using WebSqlHelper;
-using FrmCommon;
-using FrmWebLogon;
-using FrmCommonWeb;
-using FrmCommonPage;
-using FrmCommonConfig;
-using FrmCommonModel;
-using Web.PageBase;
-using WebAppSession;
-using WebCulture;
 using CalbeRo.MvcShipping.Helper;
 
 namespace CalbeRo.MvcShipping.Controllers

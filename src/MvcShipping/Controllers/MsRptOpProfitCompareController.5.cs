@@ -10,16 +10,12 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Helper;
 using FrmHttpHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Web;
-using Ds.Sys;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using Ds.SeaPrint;
 using NPOI.HPSF;
 using NPOI.POIFS.FileSystem;
 using NPOI.OpenXmlFormats.Dml.WordProcessing;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.Util;
 
 #endregion
 

@@ -4,15 +4,12 @@ using System.Web;
 using System.Web.Mvc;
 using System.Data;
 using System.Data.Common;
-using AspNetPager;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.ORM;
 using System.Text;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
 using System.Net.Mail;
 using System.Net.Mime;
-using CalbeRo.ImportRulesWeb.Helpers;
 using CalbeRo.MvcShipping.Helper;
 using WebSqlHelper;
 namespace CalbeRo.MvcShipping.Controllers

@@ -10,10 +10,7 @@ using JsonHelper;
 using CalbeRo.MvcShipping.Helper;
 using System.Text;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.Services;
-using CalbeRo.MvcShipping.Extensions;
 using CalbeRoComponent;
-using Web.PageBase;
 using System.Xml.Serialization;
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -8,9 +8,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
 using System.Text;
-using CalbeRo.MvcShipping.RDLCReport;
-using CalbeRo.MvcShipping.RDLCReport.DataSource;
-using Microsoft.Reporting.WebForms;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

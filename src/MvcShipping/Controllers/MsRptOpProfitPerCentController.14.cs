@@ -6,12 +6,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using CalbeRo.MvcShipping.Models;
 
-using Easyui.DataGrid;
-using WebBLL;
 using System.Security.Cryptography;
 using System.Text;
-using CalbeRo.Infrastructure.Util;
-using MvcShipping.Models.Entity;
 using CalbeRo;
 using CalbeRo.MvcShipping.Helper;
 using System.Linq;

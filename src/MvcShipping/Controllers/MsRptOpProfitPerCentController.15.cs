@@ -13,13 +13,12 @@ using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
-using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.MvcShipping.Models;
 
 namespace CalbeRo.MvcShipping.Controllers
 {
     [JsonRequestBehavior]
-    public class MsRptOpProfitPerCentController : Controller
+    public partial class MsRptOpProfitPerCentController : Controller
     {
 
         private string GetCompareLaneTEUInfoList(string companyID, string objName, string strOPLB,

@@ -9,7 +9,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.Helper;
 
 
 namespace CalbeRo.MvcShipping.Controllers

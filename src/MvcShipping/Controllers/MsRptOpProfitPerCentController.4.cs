@@ -14,7 +14,6 @@ using Newtonsoft.Json;
 using  CalbeRo.MvcShipping.Helper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.ControllerHelper;
 using ICSharpCode.SharpZipLib.Zip;
 
 

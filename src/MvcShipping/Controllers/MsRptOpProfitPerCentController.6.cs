@@ -1,6 +1,5 @@
 using CalbeRo.MvcShipping.Helper;
 using HcDBUtility.Common;
-using JQGridHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Data;
@@ -8,7 +7,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Web.PageBase;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

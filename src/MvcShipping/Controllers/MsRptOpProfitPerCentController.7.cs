@@ -1,6 +1,5 @@
 namespace CalbeRo.MvcShipping.Controllers
 {
-    using Helper;
     using System.Web.Mvc;
     using System.Text;
     using System.Data;

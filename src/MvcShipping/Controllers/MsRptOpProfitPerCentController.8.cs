@@ -19,7 +19,6 @@ using NPOI.SS.UserModel;
 using Newtonsoft.Json.Converters;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Newtonsoft.Json.Linq;
-using CalbeRo.MvcShipping.Common;
 using CalbeRo.MvcShipping.Helper;
 namespace CalbeRo.MvcShipping.Controllers
 {

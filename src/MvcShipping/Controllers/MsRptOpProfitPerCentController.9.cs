@@ -4,7 +4,6 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
-using CalbeRo.Common.Helper;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models;
 using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -7,20 +7,14 @@ using System.Data.Common;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.Models.Ms_Op_Airn;
 using CalbeRo.MvcShipping.Models.MsRptOpProfitZou;
 using CalbeRo.Areas.MvcShipping.DAL.MsRptOpProfitZouDAL;
 using HcUtility.Core;
 using HcUtility.Comm;
-using CalbeRo.MvcShipping.DAL.Ms_Op_DwbDAL;
 
 using CalbeRo.MvcShipping.DAL.MsCodeOpStatusDAL;
-using CalbeRo.MvcShipping.DAL.Ms_Op_AirnDAL;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.MvcShipping.DAL.Ms_Op_KwbDAL;
-using CalbeRo.MvcShipping.Models.Ms_Op_Kwb;
-using CalbeRo.MvcShipping.DAL.MsSearchLadingDAL;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -5,8 +5,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Text;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.DAL.MsRptDAL;
-using CalbeRo.MvcShipping.Models.MsRpt;
 using CalbeRo.Areas.CommMng.DAL;
 using HcUtility.Comm;
 using System.Data;

@@ -4,17 +4,11 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using HcUtility.Comm;
-using CalbeRo.Areas.Bd.Models;
-using CalbeRo.Areas.CommMng.BLL;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
-using CalbeRo.Cf;
-using CalbeRo.ChnToSpell;
 using CalbeRo.EntityDA;
-using CalbeRo.Areas.Bd.DAL;
 
-using CalbeRo.Model;
 using CalbeRo.MvcShipping.Helper;
 using WebSqlHelper;
 using System.Collections.Generic;

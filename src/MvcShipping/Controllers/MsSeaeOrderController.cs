@@ -5,8 +5,6 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRo.MvcShipping.MvcHelper;
-using CalbeRo.MvcShipping.Web.DAL;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsSeaeOrder;

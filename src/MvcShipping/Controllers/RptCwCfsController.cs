@@ -6,11 +6,9 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models.RptCwCfsEntity;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.Areas.Basic.Models;
 using HcUtility.Core;
 using CalbeRo.EntityDA;
 using CalbeRo.Areas.CommMng.DAL;
-using QS.Components;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.DAL.RptCwCfsDAL;
 

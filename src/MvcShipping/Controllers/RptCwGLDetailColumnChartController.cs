@@ -1,6 +1,5 @@
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.EntityDA;
-using CalbeRo.MvcShipping.DAL.MsMenuSet;
 using CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnChartDAL;
 using CalbeRo.MvcShipping.Helper;
 using Microsoft.Practices.EnterpriseLibrary.Data;

@@ -1,6 +1,7 @@
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.RptCwGLDetailColumnCompare;
 using CalbeRo.MvcShipping.Models.MonthDataSet;
+using MonthDataSet = CalbeRo.MvcShipping.Models.MonthDataSet.MonthDataSet;
 using CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnCompareDAL;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;

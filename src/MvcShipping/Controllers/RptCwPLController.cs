@@ -9,7 +9,6 @@ using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.RptCwPLEntity;
 using CalbeRo.MvcShipping.DAL.RptCwPLDAL;
 using System.Linq;
-using CalbeRo.Areas.MvcShipping.Models.BaseSys;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

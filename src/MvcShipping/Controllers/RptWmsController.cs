@@ -13,7 +13,6 @@ using CalbeRo.MvcShipping.Comm;
 using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.Models.RptWmsSettlementListEntity;
 using CalbeRo.MvcShipping.Models.RptWmsSettlementListViewEntity;
-using CalbeRo.MvcShipping.Models.RptFeeCostEntity;
 using CalbeRo.Areas.CommMng.DAL;
 using HcUtility.Utilities;
 

@@ -14,7 +14,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.TruckMng.Filter;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.MvcShipping.DAL.WMS;
 using CalbeRo.MvcShipping.Models.WMS;

@@ -6,7 +6,6 @@ using System.Web.Mvc;
 using DotNet.Framework.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.TruckMng.Models.WMS;
 using CalbeRo.MvcShipping.Models.WMS;
 using CalbeRo.MvcShipping.DAL.WMS;
 namespace CalbeRo.MvcShipping.Controllers

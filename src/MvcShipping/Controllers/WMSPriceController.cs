@@ -4,7 +4,6 @@ using System . Linq ;
 using System . Text ;
 using System . Web ;
 using System . Web . Mvc ;
-using CalbeRo .Web .PageBase ;
 using CalbeRo .MvcShipping .Models .CodeAirPort ;
 using CalbeRo .MvcShipping .DAL .MsCodeAirPort ;
 using CalbeRo .MvcShipping .Helper ;
@@ -14,9 +13,6 @@ using CalbeRo .MvcShipping .Models .WMS ;
 using CalbeRo .MvcShipping .DAL .WMS;
 using CalbeRo .TruckMng .Helper;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.MvcShipping.Models.Bill;
-using CalbeRo.MvcShipping.DAL.Bill;
-using CalbeRo.TruckMng.Models.Bill;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -11,6 +11,7 @@ using System.Text;
 
 namespace CalbeRo.MvcShipping.Helper
 {
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = true)]
     public class JsonRequestBehaviorAttribute : ActionFilterAttribute
     {
         private JsonRequestBehavior _behavior;

@@ -2,8 +2,6 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Data.Sql;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HeadFirst.DoNetData;
-using CalbeRo.MvcShipping.Entity.GetQingdaoPort;
 using DotNet4.Utilities;
 
 namespace CalbeRo.MvcShipping.DAL.GetQingdaoPort

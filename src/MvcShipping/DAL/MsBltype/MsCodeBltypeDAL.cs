@@ -7,7 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.CodeBltype;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.MvcShipping.DAL.MsNoDAL;
 using System.Data.Common;
 
 namespace CalbeRo.MvcShipping.DAL.MsBltype

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using CalbeRo.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.DataAccess;
 

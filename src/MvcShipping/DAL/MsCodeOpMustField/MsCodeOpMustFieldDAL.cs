@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using CalbeRo.MvcShipping.Models.MsCodeOpMust;
 using CalbeRo.MvcShipping.Models.MsCodeOpMustField;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Models.MsCodeDataDic;
-using CalbeRo.MvcShipping.Models.MsCodeBodyCol;
 
 namespace CalbeRo.MvcShipping.DAL.MsCodeOpMustField
 {

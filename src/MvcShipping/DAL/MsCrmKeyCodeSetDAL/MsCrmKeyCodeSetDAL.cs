@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Text;
 using DSC = CalbeRo.MvcShipping.Models.MsCrmKeyCodeSet;
 using System.Data.SqlClient;
-using CalbeRo.MvcShipping.Code;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -8,13 +8,11 @@ using Microsoft.Practices.EnterpriseLibrary.Common;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data ;
-using HcSqlHelpper;
 using CalbeRo.MvcShipping.Models.MsCtBankJournal;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
 using System.Web.Mvc;
 using CalbeRo.EntityDA;
-using XtraReport.BLL;
 using CalbeRo.MvcShipping.Models.MsCtBankStatement;
 
 

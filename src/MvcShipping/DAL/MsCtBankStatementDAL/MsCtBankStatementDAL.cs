@@ -9,15 +9,7 @@ using System.Data;
 using CalbeRo.EntityDA;
 using System.Data.Common;
 using System.Web;
-using CalbeRo.Areas.ShippingFare.DAL;
-using CalbeRo.Areas.ShippingFare.DAL.ShippingPortDAL;
-using CalbeRo.Areas.ShippingFare.DAL.MsAddressDAL;
-using CalbeRo.Areas.ShippingFare.DAL.RefKeyWorldDAL;
-using CalbeRo.Areas.BxOrder.DAL.UserDAL;
 using HcUtility.Comm;
-using CalbeRo.Areas.FwAttachmentManage.DAL.AttachmentSetDAL;
-using CalbeRo.Areas.FwAttachmentManage.Controllers;
-using CalbeRo.Areas.ShippingCost.DAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsCtBankStatementDAL
 {

@@ -7,14 +7,10 @@ using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.DataAccess;
 using System.Data.SqlClient;
-using CalbeRo.EntityDA.BLL;
 using CalbeRo.Models;
-using DAL;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.MvcShipping.Models.MsCwAccitemsGl;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Model;
-using YunPos.YunPosLocal;
 using System.Data.OleDb;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwAccitemsGlDAL

@@ -3,24 +3,15 @@ using System.Linq;
 using System.Data;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using Dos.ORM;
 using CalbeRo.EntityDA;
-using CalbeRo.EntityDA.AEntity;
 using HcUtility.Util;
 using HcUtility.Comm;
 using FrmHttpHelper;
 using CalbeRo.MvcShipping.Models;
-using CalbeRo.MvcShipping.BLL.MsComBLL;
 using CalbeRo.MvcShipping.Models.MsCwCarryOver;
-using CalbeRo.BasicFileOperTool;
-using CalbeRo.MvcShipping.UTIL.JsonHelper;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using CalbeRo.MvcShipping.BLL.CwCarryOverBLL;
 using System.Data.SqlClient;
-using CalbeRo.MvcShipping.BLL.Util.WebUserCookies;
-using CalbeRo.EntityDA.Table;
-using CalbeRo.MvcShipping.BLL.LoginBLL;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
 {

@@ -10,11 +10,10 @@ using CalbeRo.MvcShipping.DAL.MsCwAccitemsGlDAL;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.MvcShipping.DAL.RptCwSofpDAL;
 using CalbeRo.MvcShipping.DAL.RptCwPLDAL;
-using CalbeRo.MvcShipping.DAL.CwAccitemsCyDAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
 {
-    public class MsCwCarryOverDAL
+    public partial class MsCwCarryOverDAL
     {
         public static DBResult Save(MsCwVouchersGl2 headData, string strUserID, string companyid)
         {

@@ -6,16 +6,14 @@ using HcUtility.Comm;
 using CalbeRo.EntityDA;
 using CalbeRo.DataAccess;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.MvcShipping.DAL.MsNoDAL;
 using CalbeRo.MvcShipping.Models.MsCwCarryOver;
-using CalbeRo.MvcShipping.Models.Msairlines;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwCarryOverDAL
 {
     /// <summary>
     /// 结转处理DAL
     /// </summary>
-    public class MsCwCarryOverDAL
+    public partial class MsCwCarryOverDAL
     {
         public static DBResult SaveReturn(string strUserID, string companyid)
         {

@@ -7,7 +7,6 @@ using System.Data;
 using CalbeRo.MvcShipping.Models.MsCwVouchers;
 using HcUtility.Comm;
 using CalbeRo.EntityDA;
-using CalbeRo.EntityEmu;
 using System.Data.Common;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwVouchersDAL

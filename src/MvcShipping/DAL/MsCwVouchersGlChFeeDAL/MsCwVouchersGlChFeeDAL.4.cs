@@ -3,7 +3,7 @@ using System;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlChFeeDAL
 {
-    public class MsCwVouchersGlChFeeDAL
+    public partial class MsCwVouchersGlChFeeDAL
     {
         public static string getGid() {
             string gid = System.Guid.NewGuid().ToString();

@@ -6,7 +6,6 @@ using CalbeRo.MvcShipping.Models.MsCwVouchersGlSettlementEntity;
 using DotNet.Framework.DAL;
 using HcUtility.Utilities;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.BasicData.DAL;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlSettlementDAL

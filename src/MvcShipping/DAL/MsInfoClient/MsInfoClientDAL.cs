@@ -742,7 +742,7 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
         }
         #endregion
         #region 提单通知人指示人
-        public static List<MsInfoShipper.MsInfoShipper> GetShipperDataList(string strCondition)
+        public static List<Models.MsInfoShipper.MsInfoShipper> GetShipperDataList(string strCondition)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT " +
@@ -756,28 +756,28 @@ namespace CalbeRo.MvcShipping.DAL.MsInfoClient
             return SetShipperData(strSql);
         }
 
-        public static MsInfoShipper.MsInfoShipper GetShipperData(string condition)
+        public static Models.MsInfoShipper.MsInfoShipper GetShipperData(string condition)
         {
-            MsInfoShipper.MsInfoShipper msInfoShipper = null;
-            List<MsInfoShipper.MsInfoShipper> list = GetShipperDataList(condition);
+            Models.MsInfoShipper.MsInfoShipper msInfoShipper = null;
+            List<Models.MsInfoShipper.MsInfoShipper> list = GetShipperDataList(condition);
             if (list.Count > 0)
                 msInfoShipper = list[0];
             if (msInfoShipper == null)
             {
-                msInfoShipper = new MsInfoShipper.MsInfoShipper();
+                msInfoShipper = new Models.MsInfoShipper.MsInfoShipper();
             }
             return msInfoShipper;
         }
 
-        private static List<MsInfoShipper.MsInfoShipper> SetShipperData(StringBuilder strSql)
+        private static List<Models.MsInfoShipper.MsInfoShipper> SetShipperData(StringBuilder strSql)
         {
-            List<MsInfoShipper.MsInfoShipper> list = new List<MsInfoShipper.MsInfoShipper>();
+            List<Models.MsInfoShipper.MsInfoShipper> list = new List<Models.MsInfoShipper.MsInfoShipper>();
             Database db = DatabaseFactory.CreateDatabase();
             using (IDataReader dr = db.ExecuteReader(CommandType.Text, strSql.ToString()))
             {
                 while (dr.Read())
                 {
-                    MsInfoShipper.MsInfoShipper ls = new MsInfoShipper.MsInfoShipper();
+                    Models.MsInfoShipper.MsInfoShipper ls = new Models.MsInfoShipper.MsInfoShipper();
                     ls.SHIPPERID = Convert.ToString(dr["SHIPPERID"]);
                     ls.CODENAME = Convert.ToString(dr["CODENAME"]);
                     ls.SHORTNAME = Convert.ToString(dr["SHORTNAME"]);

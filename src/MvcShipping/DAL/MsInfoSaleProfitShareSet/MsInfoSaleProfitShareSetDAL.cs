@@ -8,8 +8,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models.InfoSaleProfitSharePlan;
 using HcUtility.Comm;
-using Web.PageBase;
-using CalbeRo.MvcShipping.Models.SortMode;
 using CalbeRo.MvcShipping.Models.InfoSaleProfitShareSet;
 
 namespace CalbeRo.MvcShipping.DAL.MsInfoSaleProfitShareSet

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models.MsOpAire;
 using CalbeRo.MvcShipping.Models.MsOpAireBill;
-using CalbeRo.MvcShipping.Models.RecentUsed;
 using HcUtility.Comm;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using CalbeRo.PubMethod;
 using CalbeRo.MvcShipping.Models.MsOpAiri;
 using System.Data;
 using System.Data.SqlClient;

@@ -7,16 +7,10 @@ using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.CompanyDef;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.MsOpSeaePo;
-using CalbeRo.MvcShipping.Models.Setting;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
-using DSToolKit.Utility;
 using HcUtility.Comm;
 using DotNet.Utilities;
-using EntLib;
 using CalbeRo.MvcShipping.DAL;
-using CalbeRo.MvcShipping.Models.Sys;
-using CalbeRo.MvcShipping.Models.Rpt;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
-using DBUtility;
 using System.Data.SqlClient;
-using Maticsoft.DBUtility;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

@@ -8,11 +8,8 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Models.SysConfig;
-using CalbeRo.MvcShipping.DAL.SysConfigDAL;
 using System.IO;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Models.MsOpMasterData;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

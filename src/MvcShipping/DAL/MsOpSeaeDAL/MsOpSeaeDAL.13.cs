@@ -7,7 +7,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.Data;
-using CalbeRo.MvcShipping.DAL.FtpSetDAL;
 using System.Data.SqlClient;
 using System.IO;
 
@@ -20,7 +19,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
-using CalbeRo.MvcShipping.DAL.BaseSetDAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -8,11 +8,9 @@ using System.Net.Mail;
 using System.Security.Cryptography;
 using System.IO;
 using CalbeRo.EntityDA;
-using CalbeRo.MvcShipping.Models.PageData;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Models.OpHBL;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -5,17 +5,7 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using CalbeRo.EntityDA;
 
-using CalbeRo.MvcShipping.Models.Common;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.MsOpSeaePOD;
-using CalbeRo.MvcShipping.Models.MsOpSeaeCostAR;
-using CalbeRo.MvcShipping.Models.SyPort;
-using CalbeRo.MvcShipping.Models.MsOpSeaeCostAP;
-using CalbeRo.MvcShipping.Models.MsOpSeaeClaim;
-using CalbeRo.MvcShipping.Models.Base;
-using CalbeRo.MvcShipping.Models.MsBaseCust;
-using CalbeRo.MvcShipping.Models.CodeLang;
-using CalbeRo.Models.Common;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using Newtonsoft.Json;
 using System.Text;

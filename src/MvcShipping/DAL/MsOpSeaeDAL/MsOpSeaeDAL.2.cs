@@ -5,8 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.MvcShipping.Models.MsBookODock;
-using CalbeRo.MvcShipping.Models.MsBookODockDetail;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 

@@ -19,7 +19,6 @@ using CalbeRo.MvcShipping.Models.FtpSet;
 
 using FrmHttpHelper;
 using ICSharpCode.SharpZipLib.Zip;
-using RemoteAccess;
 
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 

@@ -10,15 +10,12 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.Text;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.IO;
-using CalbeRo.commondata;
 using DotNet.Framework.Common.Helper;
 using Newtonsoft.Json;
 using CalbeRoComponent.Email;
 using System.IO.Compression;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using System.Security.Cryptography.X509Certificates;
-using Web.PageBase.FrmSql;
-using ChnCharInfo;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using WebComponent;
 using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsOpSeae;

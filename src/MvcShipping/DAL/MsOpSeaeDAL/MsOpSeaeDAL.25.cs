@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.MsAreaFrt;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using CalbeRo.EntityDA;

@@ -16,7 +16,7 @@ using CalbeRo.MvcShipping.Models.FtpSet;
 using System.Linq;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
-    public class MsOpSeaeDAL
+    public partial class MsOpSeaeDAL
     {
 
         #region 生成DEA EDI (船公司IFTMBF)

@@ -4,22 +4,10 @@ using System.Linq;
 using System.Web;
 using System.IO;
 using System.Text;
-using Web;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.Customs;
-using CalbeRo.MvcShipping.Models.EdiScan;
-using CalbeRo.MvcShipping.Models.CodePackVol;
-using CalbeRo.MvcShipping.Models.Parameters;
 using DotNet.Utilities;
-using LabelPagesTag;
-using DSUser;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.SysSet;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Models.CodeSync;
-using CalbeRo.MvcShipping.Models.DgInfo;
-using CalbeRo.MvcShipping.Models.MsOpIe;
-using DSUser.Models;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

@@ -5,23 +5,13 @@ using System.Data.Common;
 using System.Linq;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.MsOpSeaeDetail;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.MsOpSeaeAms;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.MsOpSeaeCntr;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.MsOpSeaeBilling;
-using CalbeRo.MvcShipping.Models.MsOpSeaeMatch;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Common;
-using CalbeRo.MvcShipping.Models.MsOpSeaeRate;
-using CalbeRo.MvcShipping.Models.MsOpSeaeRateCntr;
 using WebSqlHelper;
 using System.IO;
 using DotNet.Framework.Common.Properties;
-using CalbeRo.MvcShipping.Models.BillingMd;
-using CalbeRo.MvcShipping.Models.BillingDt;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -6,17 +6,10 @@ using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.Data;
-using CalbeRo.MvcShipping.Models.OpEventSet;
-using CalbeRo.MvcShipping.Models.DataCommon;
 using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.BLL.FtpSetBLL;
 using NPOI.SS.UserModel;
-using CalbeRo.MvcShipping.Models.OpCargoCategorySet;
-using CalbeRo.DsCommon;
-using CalbeRo.MvcShipping.DAL.EventCommon;
 using WebSqlHelper;
-using CalbeRo.MvcShipping.BLL.OpEventSetBLL;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -5,10 +5,7 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using CalbeRo.MvcShipping.Models.MsBasFeeSet;
-using CalbeRo.MvcShipping.Models.MsOpSeabk;
 using System.IO;
-using CalbeRo.MvcShipping.Common;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -3,33 +3,12 @@ using System.Collections.Generic;
 using System.Web;
 using System.Data.SqlClient;
 
-using Web.UI;
 
-using FM;
-using FM.BLL;
-using FM.TAX;
-using FM.EDI.BLL;
-using FM.EDI.DAL;
-using FM.EDI.Model.Log;
 
-using FM.EDI.Helper;
 
-using FM.ORG.BLL;
-using FM.ORG.Model;
-using Web.Service.Api.Facade;
 using System.Web.UI;
-using Web.Service.Api.DDT;
-using CalbeRo.MvcShipping.DAL.MsOpZenmerioDAL;
-using CalbeRo.EDIShipping.BLL;
-using CalbeRo.EDIShipping.Model;
-using CalbeRo.EDIShipping.DAL;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.BLL.MsOpZenmerio;
-using CalbeRo.LogicShipping.DAL;
-using CalbeRo.LogicShipping.Models;
-using CalbeRo.LogicShipping.BLL;
-using CalbeRo.MvcShipping.BLL.MsOpSeaw;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

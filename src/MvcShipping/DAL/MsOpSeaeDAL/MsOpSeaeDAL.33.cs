@@ -5,8 +5,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
 using System.Collections.Generic;
 using System.Data.Common;
-using HcLoggerService.Logging;
-using Zaldetia.PageBase;
 using ZipFile = ICSharpCode.SharpZipLib.Zip.ZipFile;
 using ZipEntry = ICSharpCode.SharpZipLib.Zip.ZipEntry;
 using System.Web.Services.Protocols;

@@ -5,13 +5,10 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
-using CalbeRo.MvcShipping.DAL.Common;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
 using CalbeRo.MvcShipping.Models.CompanyDef;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.MsOpSeaeEdiCtn;
-using CalbeRo.MvcShipping.Models.MsOpSeaeEdiCtnDetail;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

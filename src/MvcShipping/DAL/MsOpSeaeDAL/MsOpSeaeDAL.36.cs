@@ -13,10 +13,6 @@ using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.CompanyDef;
-using CalbeRo.MvcShipping.DAL.SysOptionDAL;
-using CalbeRo.MvcShipping.DAL.ShareDAL;
-using CalbeRo.MvcShipping.DAL.AfrDAL;
-using CalbeRo.MvcShipping.DAL.AdFtyDAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -51,11 +51,6 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             return dr;
         }
 
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         public static string GetRangDAStr(string tb, string userid, string username, string companyid)
         {
             string s = "";

@@ -10,9 +10,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using HcUtility.Model;
-using CalbeRo.MvcShipping.Models.MsParas;
 using DotNet4.Utilities;
-using CalbeRo.MvcShipping.Models.MsHistory;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
@@ -21,7 +19,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
     /// Every method returns a DBResult. Unless raw HTML was requested, its Data is a list of
     /// MsOpSeaeDetail rows that has been passed through SumBodyList.
     /// </summary>
-    public class MsOpSeaeDAL
+    public partial class MsOpSeaeDAL
     {
         /// <summary>
         /// 杰丰箱单信息-接口获取

@@ -6,13 +6,11 @@ using HcUtility.Comm;
 using WebSqlHelper;
 using System.Text;
 using System.Data.OleDb;
-using MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using DotNet4.Utilities;
 using System.Web.Services.Protocols;
 using System.Net;
 using System.Net.Sockets;
-using CalbeRo.MvcShipping.Common;
 using CalbeRo.MvcShipping.DAL.GetQingdaoPort;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

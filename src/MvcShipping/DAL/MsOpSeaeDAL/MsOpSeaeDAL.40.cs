@@ -6,7 +6,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using HcUtility.Comm;
 using System.IO;
 using DotNet4.Utilities;
-using StringUtility.BankPrint;
 using System.Xml.Serialization;
 using CalbeRo.MvcShipping.DAL.YARDCTNXML;
 using System.Linq;

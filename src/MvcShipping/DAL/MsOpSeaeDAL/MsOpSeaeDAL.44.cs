@@ -2,30 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using CalbeRo.MvcShipping.DAL.OpSeae;
 using System.Data.Common;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.MvcShipping.Models.OpSeaeBill;
-using CalbeRo.MvcShipping.Models.OpSeaeFile;
-using CalbeRo.MvcShipping.DAL.OpSeaeFile;
-using CalbeRo.MvcShipping.DAL.OpSeaeBill;
-using CalbeRo.MvcShipping.DAL.OpSeaeSchedule;
-using HttpHelperNamespace;
 using CalbeRo.MvcShipping.DAL;
-using CalbeRo.MvcShipping.Models.OpSeaeReport;
-using CalbeRo.MvcShipping.DAL.OpSeaeReport;
-using CalbeRo.MvcShipping.DAL.OpSeaeFile.HuangPuOut9811;
 using System.Net;
 using System.Data.SqlClient;
 using HcUtility.Helpers;
 using System.Web.Configuration;
-using CalbeRo.MvcShipping.DAL.SearchReport;
-using CalbeRo.MvcShipping.Models.SearchReport;
 using CalbeRo.MvcShipping.DAL.GetQingdaoPort;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.MsBill;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using DotNet4.Utilities;
-using HcCommon.Helpers;
 using HcUtility.DBFactory;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;

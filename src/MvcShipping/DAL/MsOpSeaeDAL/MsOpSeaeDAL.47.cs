@@ -4,7 +4,6 @@ using HcUtility.Common;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using Web.PageBase;
 using System.Collections.Generic;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
@@ -12,7 +11,6 @@ using System.Web.UI;
 using System.Text;
 using HcUtility.Comm;
 using System.Linq.Expressions;
-using CalbeRo.Sys.SystemConst;
 using System.Web;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

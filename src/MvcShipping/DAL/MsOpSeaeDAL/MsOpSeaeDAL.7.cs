@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
-using CalbeRo.CSCommon;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

@@ -6,24 +6,12 @@ using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
-using CalbeRo.MvcShipping.Models.Sheets;
-using CalbeRo.MvcShipping.Models.Shcs;
-using CalbeRo.MvcShipping.Models.Pub;
-using CalbeRo.MvcShipping.Models.SeaIE;
 using HcUtility.JsonHelper;
-using CalbeRo.MvcShipping.Models.Bill;
-using CalbeRo.MvcShipping.Controllers.Bill;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
-using CalbeRo.MvcShipping.Controllers.MsOpSeae;
-using CalbeRo.MvcShipping.Controllers.Shcs;
-using CalbeRo.MvcShipping.Models.Customer;
 using CalbeRo.MvcShipping.Models.CompanyDef;
-using CalbeRo.MvcShipping.Models.Proplan;
-using CalbeRo.MvcShipping.DAL.BillDAL;
 using NPOI.HSSF.Util;
-using Web.PageBase;
 using HcDBUtility.HcDBComponent;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -4,7 +4,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.MvcShipping.DAL.COMM;
 using HcUtility.Comm;
 using System;
 using CalbeRo.MvcShipping.Models.CompanyDef;

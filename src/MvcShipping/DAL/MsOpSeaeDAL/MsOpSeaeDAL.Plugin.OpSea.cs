@@ -8,8 +8,6 @@ using CalbeRoComponent.ExcelUtility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using WebSqlHelper;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.Common;
-using CalbeRo.MvcShipping.Models.MsFiSeae;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.Text.RegularExpressions;
 

@@ -12,8 +12,6 @@ using CalbeRo.MvcShipping.Models.MsSysParamSet;
 using HcUtility.Comm;
 using DotNet.Framework.Voyage;
 using DotNet.Framework.Common;
-using CalbeRo.MvcShipping.DAL.MsCustomer.MsCustomerDAL;
-using CalbeRo.MvcShipping.Models.MsCustomer;
 using FrmHttpHelper;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {

@@ -7,7 +7,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
-using CalbeRo.MvcShipping.Models.MsGuidSearch;
 using System.Web;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL

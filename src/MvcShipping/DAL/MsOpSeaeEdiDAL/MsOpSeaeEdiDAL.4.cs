@@ -4,15 +4,11 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
-using CalbeRo.MvcShipping.Models.MsOpSeaeArg;
-using CalbeRo.MvcShipping.Models.SqlPageTool;
 using HcDBUtility;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;
-using BaseInfo.Faves;
-using BaseInfo.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.UserBaseInfo;
 

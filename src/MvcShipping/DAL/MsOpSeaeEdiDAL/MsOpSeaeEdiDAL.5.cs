@@ -7,19 +7,11 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
-using CalbeRo.MvcShipping.Models.MsOpSeaeAx;
 using System.IO;
-using CalbeRo.MvcShipping.Models.MsOpSea;
 using CalbeRo.MvcShipping.Models.CompanyDef;
-using CalbeRo.MvcShipping.Models.MsOpSeaeAms;
-using CalbeRo.MvcShipping.DAL.DsSendmail;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
-using CalbeRo.MvcShipping.Models.MbOpSeaEdi;
-using CalbeRo.MvcShipping.Models.MsOpSeaeSobill;
 using CalbeRo.MvcShipping.Models.UserBaseInfo;
-using CalbeRo.MvcShipping.Models.MsOpSeaeEDIExportManifest;
-using CalbeRo.MvcShipping.Models.MsOpSeaCustomListEdi;
 using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
 
 

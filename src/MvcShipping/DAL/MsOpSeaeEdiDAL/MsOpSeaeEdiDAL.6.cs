@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using CalbeRo.MvcShipping.Models.SysApp;
 using System.Data.SqlClient;
-using AspNetPager;
 using CalbeRo.MvcShipping.Models;
 using System.IO;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
-using CalbeRo.MvcShipping.CommonCode;
-using CalbeRo.Models.Mail;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
 {
-    public class MsOpSeaeEdiDAL
+    public partial class MsOpSeaeEdiDAL
     {
 
         public static string CreateExportManifestWaiDai(Models.MsOpSeae.MsOpSeae bill, string usercode, string path, Models.FtpSet.CodeFtpSet ftpset, string dcarrier, string companyname, string billmblno,int FILEROLE)

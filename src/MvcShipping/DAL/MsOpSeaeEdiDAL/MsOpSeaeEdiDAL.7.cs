@@ -7,7 +7,7 @@ using CalbeRo.MvcShipping.Models.FtpSet;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
 {
-    public class MsOpSeaeEdiDAL
+    public partial class MsOpSeaeEdiDAL
     {
 
         /// <summary>

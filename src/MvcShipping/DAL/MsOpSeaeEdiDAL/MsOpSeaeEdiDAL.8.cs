@@ -7,7 +7,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.IO;
-using CalbeRo.EntityDA.EdiPull;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using CalbeRo.MvcShipping.DAL;
@@ -585,13 +584,6 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                 strrange = " UPPER(Corpid)='" + EscapeSqlValue(companyid) + "'";
             }
             return strrange;
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            // Doubling single quotes keeps a value inside its quoted SQL literal. A null input
-            // stays null, so concatenating it produces an empty literal ''.
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -12,7 +12,6 @@ using System.Collections;
 using CalbeRo.EntityDA;
 using CalbeRo.Areas.CommMng.Models;
 using HcUtility.Comm;
-using MvcExtensions.HCUtility;
 using System.IO;
 using System.Text.RegularExpressions;
 using CalbeRo.MvcShipping.Models.MsOpSeae;

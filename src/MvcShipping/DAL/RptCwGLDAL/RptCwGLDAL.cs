@@ -12,8 +12,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsCwGenlegAccitems;
 using CalbeRo.MvcShipping.Models.MsCwAccitemsGl;
-using CalbeRo.MvcShipping.DAL.MsCwGenlegAccitems;
-using CalbeRo.MvcShipping.DAL.MsCwAccitemsGl;
 using CalbeRo.EntityDA;
 using HcUtility.Core;
 using CalbeRo.Areas.CommMng.Models;

@@ -18,9 +18,7 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models.RptCwGLDetailColumn;
 using CalbeRo.Areas.CommMng.Models;
 using System.Data.SqlClient;
-using CalbeRo.Utility;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.DAL.Common;
 using SqlHelper = CalbeRo.DataAccess.SqlHelper;
 using DBResult = HcUtility.Comm.DBResult;
 namespace CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnDAL

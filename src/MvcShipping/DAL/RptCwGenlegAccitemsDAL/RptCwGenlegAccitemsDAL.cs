@@ -5,11 +5,9 @@ using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Models.GenVar;
 using CalbeRo.MvcShipping.Models.MsCwGenlegAccitems;
 using CalbeRo.MvcShipping.Models;
 using System.Web.Mvc;
-using CalbeRo.MvcShipping.Models.BasicDataRef;
 
 namespace CalbeRo.MvcShipping.DAL.RptCwGenlegAccitemsDAL
 {

@@ -7,7 +7,6 @@ using HcUtility.Comm;
 using CalbeRo.DataAccess;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 
 namespace CalbeRo.MvcShipping.DAL.RptCwPLDAL
 {

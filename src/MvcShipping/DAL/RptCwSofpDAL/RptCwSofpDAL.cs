@@ -15,7 +15,6 @@ using HcUtility.Consts;
 using CalbeRo.Models;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.RptCwSofpEntity;
-using CalbeRo.Comm;
 using CalbeRo.DataAccess;
 
 namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL

@@ -15,8 +15,6 @@ using CalbeRo.DataAccess;
 using System.Data;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.MvcShipping.DAL.RateDAL;
-using CalbeRo.MvcShipping.Models.RateEntity;
 using CalbeRo.MvcShipping.Helper;
 
 

@@ -6,7 +6,6 @@ using CalbeRo.MvcShipping.Models.WMS;
 using CalbeRo.Models;
 using System.Data;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Models.EDO;
 using System.Data.SqlClient;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;

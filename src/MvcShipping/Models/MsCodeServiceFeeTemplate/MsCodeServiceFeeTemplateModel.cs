@@ -3,11 +3,8 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.ComponentModel.DataAnnotations;
 using HcUtility.Core;
-using Np.LinqCommon;
-using HcDbOperation;
 using CalbeRo.DataAccess;
 using Newtonsoft.Json;
-using HcDbDal.DataAccess;
 
 namespace CalbeRo.MvcShipping.Models.MsCodeServiceFeeTemplate
 {

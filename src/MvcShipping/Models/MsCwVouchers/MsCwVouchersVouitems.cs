@@ -6,7 +6,6 @@ using HcUtility.Core;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using CalbeRo.MvcShipping.Models.CustomSetting;
 
 namespace CalbeRo.MvcShipping.Models.MsCwVouchers
 {

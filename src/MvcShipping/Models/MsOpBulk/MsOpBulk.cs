@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using HcUtility.Core;
-using CalbeRo.MvcShipping.Models.CmPc;
 
 namespace CalbeRo.MvcShipping.Models.MsOpBulk
 {

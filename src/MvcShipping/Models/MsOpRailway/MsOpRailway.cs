@@ -1,7 +1,6 @@
 using System;
 using HcUtility.Core;
 using Newtonsoft.Json;
-using CalbeRo.MvcShipping.Models.MsBasEnttity;
 
 namespace CalbeRo.MvcShipping.Models.MsOpRailway
 {

@@ -3,11 +3,8 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.ComponentModel.DataAnnotations;
 using HcUtility.Core;
-using Np.LinqCommon;
-using HcDbOperation;
 using Newtonsoft.Json;
 using CalbeRo.DataAccess;
-using HcDbDal.DataAccess;
 
 namespace CalbeRo.MvcShipping.Models.MsOpSeae
 {

@@ -3,12 +3,9 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.ComponentModel.DataAnnotations;
 using HcUtility.Core;
-using Np.LinqCommon;
-using HcDbOperation;
 using Newtonsoft.Json;
 using CalbeRo.DataAccess;
 using System.Transactions;
-using HcDbDal.DataAccess;
 
 namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
 {

@@ -1,5 +1,4 @@
 using System;
-using Utility;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.SysZlSet

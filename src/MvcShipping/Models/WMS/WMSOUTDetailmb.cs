@@ -1,5 +1,4 @@
 using System.Web;
-using RalnoRel.Web.PageBase;
 using HcUtility.Core;
 
 namespace CalbeRo.MvcShipping.Models.WMS
