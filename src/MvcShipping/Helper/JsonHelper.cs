@@ -24,7 +24,7 @@ namespace CalbeRo.MvcShipping.Helper
         
         {  
             T obj=Activator.CreateInstance<T>();   
-            obj = JsonConvert.DeserializeObject<T>(json);   
+            obj = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);   
             return obj; 
         }
 
@@ -37,7 +37,7 @@ namespace CalbeRo.MvcShipping.Helper
         public static string Serialize<T>(T obj)  
         {  
             string strJson = string.Empty;  
-            strJson = JsonConvert.SerializeObject(obj);  
+            strJson = Newtonsoft.Json.JsonConvert.SerializeObject(obj);  
             return strJson;  
         }
         #region 
@@ -150,7 +150,7 @@ namespace CalbeRo.MvcShipping.Helper
                     }
                     IListHashtable.Add(htRow);
                 }
-                JsonString = JsonConvert.SerializeObject(IListHashtable);
+                JsonString = Newtonsoft.Json.JsonConvert.SerializeObject(IListHashtable);
             }
             catch (Exception err)
             {
