@@ -1,6 +1,5 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using CalbeRo.Areas.CommMng.Models;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using HcUtility.Core;

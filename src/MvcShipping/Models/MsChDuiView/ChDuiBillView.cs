@@ -1,6 +1,5 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
-using HcUtility.Common;
 
 namespace CalbeRo.MvcShipping.Models.MsChDuiView
 {

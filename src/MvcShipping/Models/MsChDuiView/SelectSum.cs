@@ -1,6 +1,5 @@
 using System.Web;
 using HcUtility.Core;
-using HcUtility.Common;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.MsChDuiView

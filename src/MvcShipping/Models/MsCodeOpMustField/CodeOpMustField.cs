@@ -1,8 +1,6 @@
 using System; 
 using HcUtility;
-using HcUtility.DB;
 using HcUtility.Core;
-using HcUtility.DB.DAF;
 using Newtonsoft.Json;
  
 namespace CalbeRo.MvcShipping.Models.MsCodeOpMustField

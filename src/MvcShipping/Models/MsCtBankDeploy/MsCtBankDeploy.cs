@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using HcUtility.Core;
-using HcUtility.Common;
 namespace CalbeRo.MvcShipping.Models.MsCtBankDeploy
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using HcUtility.Core;
-using HcUtility.Core.Data;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.MsCtBankJournal

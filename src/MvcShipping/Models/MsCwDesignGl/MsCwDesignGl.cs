@@ -2,11 +2,9 @@ using System;
 using System.Data.Common;
 using System.Security.Cryptography;
 
-using HcUtility.Utility;
 using HcUtility.Core;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Models;
-using CalbeRoComponent.Factory;
 
 namespace CalbeRo.MvcShipping.Models.MsCwDesignGl
 {

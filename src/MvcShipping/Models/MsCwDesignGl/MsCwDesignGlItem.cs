@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Security.Cryptography;
 using CalbeRo.MvcShipping.Models;
-using HcUtility.Utility;
 using HcUtility.Core;
 using Newtonsoft.Json;
 

@@ -1,6 +1,4 @@
 using System;
-using HcUtility.Web;
-using HcUtility.BLL;
 using HcUtility.Core;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using System;
 using HcUtility.Core;
-using HcUtility.MsSqlDAL;
 namespace CalbeRo.MvcShipping.Models.MsOpAiri
 {
     /// <summary>

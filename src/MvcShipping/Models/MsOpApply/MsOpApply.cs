@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using HcUtility.Utility;
 using HcUtility.Core;
 
 namespace CalbeRo.MvcShipping.Models.MsOpApply

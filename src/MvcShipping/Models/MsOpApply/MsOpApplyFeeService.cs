@@ -1,6 +1,5 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
-using HcUtility.Core.DataParser;
 
 namespace CalbeRo.MvcShipping.Models.MsOpApply
 {

@@ -1,6 +1,4 @@
 using HcUtility.Core;
-using HcUtility.DBUtility;
-using HcUtility.DataAccess;
 
 namespace CalbeRo.MvcShipping.Models.MsOpApplyService
 {

@@ -1,7 +1,5 @@
 using System;
 using HcUtility.Core;
-using HcUtility.DBUtility;
-using HcUtility.DataAccess;
 
 namespace CalbeRo.MvcShipping.Models.MsOpApplyService
 {

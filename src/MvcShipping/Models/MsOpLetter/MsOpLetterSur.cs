@@ -1,5 +1,4 @@
 using HcUtility.Core;
-using HcUtility.Core.Data;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.MsOpLetter

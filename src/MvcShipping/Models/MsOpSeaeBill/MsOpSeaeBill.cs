@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using HcUtility;
-using HcUtility.DB;
 using HcUtility.Core;
-using HcUtility.DB.DAF;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.MsOpSeaeBill

@@ -1,7 +1,5 @@
 using HcUtility;
-using HcUtility.DB;
 using HcUtility.Core;
-using HcUtility.DB.DAF;
 using Newtonsoft.Json;
 
 namespace CalbeRo.MvcShipping.Models.MsOpStatus
