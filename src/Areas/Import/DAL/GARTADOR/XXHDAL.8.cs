@@ -23,7 +23,7 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
     /// <summary>
     /// MIS同步
     /// </summary>
-    public class XXHDAL
+    public partial class XXHDAL
     {
         private static string contractNo;
 

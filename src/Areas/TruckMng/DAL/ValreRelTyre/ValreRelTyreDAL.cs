@@ -10,6 +10,8 @@ using System.Data.Common;
 
 namespace CalbeRo.Areas.TruckMng.DAL.ValreRelTyre
 {
+    using ValreRelTyre = CalbeRo.Areas.TruckMng.Models.ValreRelTyre.ValreRelTyre;
+
     /// <summary>
     /// 轮胎档案
     /// </summary>

@@ -1,0 +1,118 @@
+using System;
+using HcUtility.Core;
+using Newtonsoft.Json;
+
+namespace CalbeRo.Areas.Import.Models.CargoName
+{
+    /// <summary>
+    /// 工厂住所的货物中文名
+    /// </summary>
+    [JsonObject]
+    public class Import_CargoName2 : ModelObjectBillBody
+    {
+        private string _GID = string.Empty;
+        private string _FACTORYNOGID = string.Empty;
+        private string _ENNAME = string.Empty;
+        private string _CNNAME = string.Empty;
+        private string _HS_ID = string.Empty;
+        private string _CIQ_ID = string.Empty;
+        private string _MODIFIEDUSER = string.Empty;
+        private string _MODIFIEDTIME = string.Empty;
+        private string _HSREF = string.Empty;
+        private string _CIQREF = string.Empty;
+        private string _SBYS = string.Empty;
+        private string _CARGOTYPE = string.Empty;
+
+        public Import_CargoName2()
+        {
+            this.TableName = "Import_CargoName";
+        }
+
+        public override string GetBillNoFieldName() { return "FACTORYNOGID"; }
+
+        [ModelDB(MDBType = ModelDBOprationType.Primary, IsPrimary = true)]
+        public string GID
+        {
+            get { return _GID; }
+            set { _GID = value; }
+        }
+
+        /// <summary>
+        /// 工厂住所
+        /// </summary>
+        [ModelDB]
+        public string FACTORYNOGID
+        {
+            get { return _FACTORYNOGID; }
+            set { _FACTORYNOGID = value; }
+        }
+
+        [ModelDB]
+        public string ENNAME
+        {
+            get { return _ENNAME; }
+            set { _ENNAME = value; }
+        }
+
+        [ModelDB]
+        public string CNNAME
+        {
+            get { return _CNNAME; }
+            set { _CNNAME = value; }
+        }
+
+        [ModelDB]
+        public string HS_ID
+        {
+            get { return _HS_ID; }
+            set { _HS_ID = value; }
+        }
+
+        [ModelDB]
+        public string CIQ_ID
+        {
+            get { return _CIQ_ID; }
+            set { _CIQ_ID = value; }
+        }
+
+        [ModelDB]
+        public string MODIFIEDUSER
+        {
+            get { return _MODIFIEDUSER; }
+            set { _MODIFIEDUSER = value; }
+        }
+
+        [ModelDB]
+        public string MODIFIEDTIME
+        {
+            get { return _MODIFIEDTIME; }
+            set { _MODIFIEDTIME = value; }
+        }
+
+        public string HSREF
+        {
+            get { return _HSREF; }
+            set { _HSREF = value; }
+        }
+
+        public string CIQREF
+        {
+            get { return _CIQREF; }
+            set { _CIQREF = value; }
+        }
+
+        [ModelDB]
+        public string SBYS
+        {
+            get { return _SBYS; }
+            set { _SBYS = value; }
+        }
+
+        [ModelDB]
+        public string CARGOTYPE
+        {
+            get { return _CARGOTYPE; }
+            set { _CARGOTYPE = value; }
+        }
+    }
+}
