@@ -15,17 +15,13 @@ using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using System.Web.Script.Serialization;
 using CalbeRo.Areas.RptMng.Comm;
-using HcUtility.Comm.ExportXls;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.Data;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using CalbeRo.MvcContainer.Models.MsOpCtnBsCard;
 using CalbeRo.MvcContainer.DAL.MsOpCtnBsCard;
 using CalbeRo.EntityDA;
-using CalbeRo.MvcShipping.Models.MsCustomer;
-using CalbeRo.MvcShipping.DAL.MsCustomer;
 
 namespace CalbeRo.MvcContainer.Controllers
 {

@@ -1,12 +1,8 @@
 using CalbeRo.Areas.Import.DAL.FactoryCargoName;
-using CalbeRo.Areas.Import.Helper.ModelView;
 using CalbeRo.Areas.Import.Models.CargoName;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.TruckMng.DBUtility.Search;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
-using HcDbEntity;
-using HcUtility.BaseForm.DBServerHelper;
 using HcUtility.Comm;
 using HcUtility.Core;
 using System;
@@ -16,9 +12,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using HcUtility.Model;
-using FrmHttpHelper;
-using CalbeRo.TruckMng.BLL.Truck;
 namespace CalbeRo.Areas.Import.Controllers
 {
     [CalbeRo.TruckMng.Helper.JsonRequestBehavior]

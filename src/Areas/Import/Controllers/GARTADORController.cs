@@ -12,17 +12,11 @@ using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Areas.Import.Models.GARTADOR;
 using CalbeRo.Areas.Import.DAL.GARTADOR;
-using CalbeRo.Areas.Import.Models.Import;
 using CalbeRo.Areas.Import.Models.Comm;
-using CalbeRo.Areas.Import.DAL.Import;
 using CalbeRo.Areas.Import.DAL.Comm;
-using CalbeRo.Areas.Import.Models.Aerial;
-using CalbeRo.Areas.Import.DAL.Aerial;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.Import.BLL;
 using CalbeRo.MvcShipping.Models.MsOpReceipt;
-using CalbeRo.MvcShipping.Models.MsOpReceipt.Repository;
 using CalbeRo.Areas.Import.Models.ImportTrade;
 using CalbeRo.TruckMng.Comm.Cookie;
 namespace CalbeRo.Areas.Import.Controllers

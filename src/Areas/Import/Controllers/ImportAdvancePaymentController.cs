@@ -7,7 +7,6 @@ using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.Import.DAL.CW;
 using CalbeRo.Areas.Import.DAL.CwVouchersDAL;
-using CalbeRo.Areas.Import.Models.CW;
 using CalbeRo.Areas.Import.Models.CWAccitems;
 using CalbeRo.Areas.Import.Models.CWAdvancePayment;
 using CalbeRo.Areas.Import.Models.CwDesign;

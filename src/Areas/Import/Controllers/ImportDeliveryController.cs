@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.Import.DAL.ImportSales;
 using CalbeRo.Areas.Import.DAL.ImportTrade;
 
 using CalbeRo.MvcShipping.Comm.Cookie;
@@ -23,6 +22,7 @@ using CalbeRo.Areas.Import.Models.Comm;
 using CalbeRo.MvcShipping.Models.WMS;
 using CalbeRo.MvcShipping.DAL.WMS;
 using CalbeRo.EntityDA;
+using MsChFeeDo = CalbeRo.Areas.Import.Models.ImportTrade.MsChFeeDo;
 #endregion
 namespace CalbeRo.Areas.Import.Controllers
 {

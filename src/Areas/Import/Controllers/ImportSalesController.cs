@@ -1,12 +1,7 @@
 using HcUtility.Comm;
 using HcUtility.Core;
-using HcUtility.Util;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.CommMng.Models.Log;
-using CalbeRo.Areas.EPayment.DAL;
-using CalbeRo.Areas.CommMng.DT;
-using CalbeRo.Areas.Import.DAL.ImportSales;
 using CalbeRo.Areas.Import.Models.ImportTrade;
 using CalbeRo.Areas.Import.Models.Comm;
 using CalbeRo.MvcShipping.Comm.Cookie;
@@ -18,14 +13,10 @@ using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRo.Areas.EPayment.Models.Chargfee;
-using CalbeRo.Areas.EPayment.Mode;
-using CalbeRo.Areas.EPayment.DAL.Chargfee;
-using CalbeRo.Areas.EPayment.DAL.Chsettlement;
 using CalbeRo.Areas.Account.DAL.Chfee_Settlement;
 using CalbeRo.Areas.Import.Models.CWAdvancePayment;
-using CalbeRo.Areas.Port.DAL.PortOrder;
 using CalbeRo.TruckMng.Helper.Repository;
+using MsChFeeDo = CalbeRo.Areas.Import.Models.ImportTrade.MsChFeeDo;
 
 namespace CalbeRo.Areas.Import.Controllers
 {

@@ -1,11 +1,7 @@
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.OA.Models;
 using CalbeRo.Areas.OA.Models.Wms_StockTake;
-using CalbeRo.Common.Consts;
-using CalbeRo.Common.Utils.Validate;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.TruckMng.Models;
-using FrmHttpHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections;

@@ -15,7 +15,7 @@ namespace CalbeRo.Areas.Import.Controllers
     /// <summary>
     /// 费用代码
     /// </summary>
-    [TruckMng.Helper.JsonRequestBehavior]
+    [CalbeRo.TruckMng.Helper.JsonRequestBehavior]
     public class MsChFeeController : Controller
     {
         public ContentResult GetDataList(string billno, string sort)
@@ -23,7 +23,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
             List<Areas.Import.Models.Comm.MsChFee> modelData = DAL.Comm.MsChFeeDAL.GetDataList("BsNo='" + (billno ?? "").Replace("'", "''") + "'", sort, Session["USERID"].ToString());
 
-            string rtdata = TruckMng.Helper.JsonConvert.Serialize(new
+            string rtdata = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new
             {
                 success = true,
                 msg = "查询成功",
@@ -45,7 +45,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
             List<Areas.Import.Models.Comm.MsChFee> modelData = DAL.Comm.MsChFeeDAL.GetDataList("BsNo='" + (billno ?? "").Replace("'", "''") + "' and (FeeStatus<>1 and FeeStatus<>6)", sort, Session["USERID"].ToString());
 
-            string rtdata = TruckMng.Helper.JsonConvert.Serialize(new
+            string rtdata = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new
             {
                 success = true,
                 msg = "查询成功",
@@ -66,7 +66,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
             List<Areas.Import.Models.Comm.MsChFee> modelData = DAL.Comm.MsChFeeDAL.GetDataList("BsNo='" + (billno ?? "").Replace("'", "''") + "' ", sort, Session["USERID"].ToString());
 
-            string rtdata = TruckMng.Helper.JsonConvert.Serialize(new
+            string rtdata = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new
             {
                 success = true,
                 msg = "查询成功",
@@ -85,13 +85,13 @@ namespace CalbeRo.Areas.Import.Controllers
         public ContentResult Audit(int newStatus, string list, string USERID,string CanDo)
         {
           
-            List<Areas.Import.Models.Comm.MsChFee> param = TruckMng.Helper.JsonConvert.Deserialize<List<Areas.Import.Models.Comm.MsChFee>>(list);
+            List<Areas.Import.Models.Comm.MsChFee> param = CalbeRo.TruckMng.Helper.JsonConvert.Deserialize<List<Areas.Import.Models.Comm.MsChFee>>(list);
             HcUtility.Comm.DBResult dbResult = DAL.Comm.MsChFeeDAL.Audit(newStatus, param, USERID, CanDo);
             List<Areas.Import.Models.Comm.NewStatusmb> dbobject = new List<Areas.Import.Models.Comm.NewStatusmb>();
             dbobject = ((List<Areas.Import.Models.Comm.NewStatusmb>)(dbResult.Data));
 
 
-            string rtdata = TruckMng.Helper.JsonConvert.Serialize(new
+            string rtdata = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new
             {
                 success = dbResult.Success,
                 msg = dbResult.Message,

@@ -5,19 +5,15 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.Import.DAL.ReceiptIO;
-using CalbeRo.Areas.Import.Models.Export;
-using CalbeRo.Areas.Import.Models.Import;
 using CalbeRo.Areas.Import.Models.ReceiptIO;
 using CalbeRo.Areas.OA.Models.Baoxiao;
-using CalbeRo.Areas.OA.Models.ExpenseApply;
-using CalbeRo.Areas.PlaceCodeMng.Model;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.TruckMng.Models.TrailerDB;
 using HcUtility.Comm;
 using HcUtility.Core;
 using Newtonsoft.Json;
+using JsonConvert = CalbeRo.TruckMng.Helper.JsonConvert;
 
 namespace CalbeRo.Areas.Import.Controllers
 {

@@ -12,7 +12,6 @@ using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Comm;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.Import.Models.RptProfit;
-using CalbeRo.Areas.Import.Models.Export;
 
 namespace CalbeRo.Areas.Import.Controllers
 {

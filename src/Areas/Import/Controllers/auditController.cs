@@ -6,12 +6,9 @@ using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.Import.DAL.GARTADOR;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.TruckMng.Comm.File;
 using HcUtility.Core;
-using CalbeRo.Areas.Import.DAL.audit;
 
 using HcUtility.Comm;
-using CalbeRo.TruckMng.Models;
 using CalbeRo.Areas.Import.Models.audit;
 using CalbeRo.Areas.Import.Models.GARTADOR;
 using CalbeRo.Areas.Import.Models;

@@ -6,11 +6,9 @@ using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.Import.DAL.GARTADOR;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.TruckMng.Comm.File;
 using HcUtility.Core;
 
 using HcUtility.Comm;
-using CalbeRo.TruckMng.Models;
 using CalbeRo.Areas.Import.Models.create;
 using CalbeRo.Areas.Import.Models.GARTADOR;
 using CalbeRo.Areas.CommMng.DAL;

@@ -18,7 +18,6 @@ using System.Data;
 using CalbeRo.Areas.CommMng.Models;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.Areas.TruckMng.Models.CarrierAlloca;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
@@ -118,7 +117,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
             ModelObjectRepository repository = new ModelObjectRepository();
 
-            DBResult result = repository.SaveComm<CityDistancemb>(ModelObjectConvert<CityDistancemb>.ToModelObjectList(projectItems), ModelObjectConvert<CityDistancemb>.ToModelObjectList(projectDelItems));
+            DBResult result = repository.SaveComm(ModelObjectConvert<CityDistancemb>.ToModelObjectList(projectItems), ModelObjectConvert<CityDistancemb>.ToModelObjectList(projectDelItems));
 
             JsonResponse jsonResponse = new JsonResponse
             {

@@ -1,7 +1,6 @@
 using CalbeRo.Areas.TruckMng.DAL;
 using CalbeRo.TruckMng.Helper;
 using HcUtility.Comm;
-using HcUtility.Utilities;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -1,8 +1,6 @@
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.TruckMng.DAL.MsKfLy;
-using CalbeRo.Areas.TruckMng.DAL.ValreRel;
 using CalbeRo.Areas.TruckMng.Models.MsKfLy;
-using CalbeRo.Areas.TruckMng.Models.ValreRel;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;

@@ -5,10 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using HcUtility.Comm;
 using HcUtility.Core;
-using HcUtility.Utility;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.TruckMng.Comm.Cache;
-using CalbeRo.TruckMng.Comm.Helper;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.TruckMng.Models.MsLsKc;
 

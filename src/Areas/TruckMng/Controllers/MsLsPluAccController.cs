@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
-using CalbeRo.Areas.TruckMng.DAL.MsLsPluAcc;
 using CalbeRo.Areas.TruckMng.Models.MsLsPluAcc;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;

@@ -4,12 +4,9 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.Areas.TruckMng.Models.MsTruckInfo;
-using CalbeRo.Areas.TruckMng.DAL.MsTruckInfo;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.Models.MsTruckPlu;
-using CalbeRo.Areas.TruckMng.DAL.MsTruckPlu;
 using CalbeRo.Areas.TruckMng.Models;
 
 namespace CalbeRo.Areas.TruckMng.Controllers

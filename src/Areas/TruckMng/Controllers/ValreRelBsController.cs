@@ -3,7 +3,6 @@ using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelBs;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
-using CalbeRo.TruckMng.Comm.Authority;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;

@@ -10,10 +10,8 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Comm.Cookie;
-using HcUtility.Comm.ExtJs;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.TruckMng.Comm;
-using CalbeRo.TruckMng.Comm.ExtJsExpand;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {

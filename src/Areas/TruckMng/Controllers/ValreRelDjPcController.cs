@@ -6,15 +6,12 @@ using System.Web.Mvc;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelDjPc;
 using CalbeRo.Areas.TruckMng.Models.ValreRelDjPc;
 using CalbeRo.Areas.TruckMng.Models.Comm;
-using CalbeRo.Entity;
 using HcUtility.Comm;
-using HcUtility.Utilities;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using HcUtility.Core;
 using System.Web.Routing;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.TruckMng.Models;
 using CalbeRo.Areas.TruckMng.DAL;
 using CalbeRo.Areas.CommMng.DAL;
 

@@ -1,7 +1,5 @@
-using CalbeRo.Areas.DS.Models;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelDriver;
 using CalbeRo.Areas.TruckMng.Models;
-using CalbeRo.Areas.TruckMng.Models.Model;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using HcUtility.Comm;

@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelBs;
-using CalbeRo.Areas.TruckMng.Models.Memo;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
 using CalbeRo.TruckMng.Comm.Cookie;

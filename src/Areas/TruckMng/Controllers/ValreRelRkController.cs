@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.TruckMng.Helper.Excel;
 using CalbeRo.Areas.TruckMng.DAL;
 using CalbeRo.Areas.TruckMng.Models;
 using CalbeRo.Areas.CommMng.DAL;

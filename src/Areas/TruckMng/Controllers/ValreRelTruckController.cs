@@ -3,13 +3,12 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
+using CalbeRo.Areas.TruckMng.Models;
 using CalbeRo.Areas.TruckMng.Models.ValreRelTruck;
 using CalbeRo.TruckMng.Helper;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelTruck;
-using CalbeRo.Areas.WlMng.Models.ValreRelDriver;
-using CalbeRo.Areas.WlMng.Models.ValreRelTrack;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.Areas.TruckMng.Models.Card;
 
@@ -88,7 +87,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                 modelData.DbOperationType = HcUtility.Comm.DbOperationType.Delete;
             }
 
-            TruckMng.Helper.Repository.ModelObjectRepository modelService = new TruckMng.Helper.Repository.ModelObjectRepository();
+            CalbeRo.TruckMng.Helper.Repository.ModelObjectRepository modelService = new CalbeRo.TruckMng.Helper.Repository.ModelObjectRepository();
             DBResult dbResult = modelService.Save(modelData, ModelObjectConvert<ValreRelTruckFuel>.ToModelObjectList(fuleDataList),
                                                     ModelObjectConvert<ValreRelTruckFuel>.ToModelObjectList(toDelFuelData),
                                                     ModelObjectConvert<CardHeadmb>.ToModelObjectList(mBody),

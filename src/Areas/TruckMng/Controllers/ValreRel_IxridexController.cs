@@ -9,21 +9,16 @@ using HcUtility.Core;
 using System.Text;
 using System.Data.Common;
 using System.Data;
-using HcUtility.Entity;
-using HC.EntityMapping;
 using System.Data.SqlClient;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.EntityDA;
-using CalbeRo.Areas.TruckMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
-using CalbeRo.Areas.TruckMng.Models.FeeBs;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
-using CalbeRo.TruckMng.DA.ValreRelBs;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {

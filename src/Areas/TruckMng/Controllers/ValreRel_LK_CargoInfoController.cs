@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using CalbeRo.Areas.TruckMng.DAL.DSYC;
-using CalbeRo.Areas.TruckMng.Models.DSYC;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Areas.TruckMng.DAL.ValreRel_LKPC;

@@ -1,4 +1,3 @@
-using HcUtility.Helper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Web.Mvc;
 using CalbeRo.Areas.TruckMng.Models.ValreRel_Port;
 using CalbeRo.Areas.TruckMng.DAL.ValreRel_Port;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.TruckMng.Models.Sys_Setting;
 using System.Data;
 using System.Data.Common;
 using System.IO;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Text;
-using HcUtility.Helpers;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
 

@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using NPOI.HSSF.Util;
 using ICSharpCode.SharpZipLib.Zip;
 using CalbeRo.EntityDA;
-using SrvClient.CLSSrvWS_Login;
-using SrvClient.CLSSrvWS_Export;
 
 namespace CalbeRo.MvcContainer.DAL.MsOpCtnBsCard
 {

@@ -7,8 +7,6 @@ using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
 using CalbeRo.MvcContainer.Models.MsOpPrice;
-using CalbeRo.MvcShipping.DAL.MsAuthorityDAL;
-using CalbeRo.Commonclass;
 using CalbeRo.Areas.CommMng.Models;
 
 namespace CalbeRo.MvcContainer.DAL.MsOpPrice

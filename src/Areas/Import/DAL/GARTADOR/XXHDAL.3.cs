@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Text;
-using CalbeRo.Areas.Import.Models.BCJ;
 using CalbeRo.Areas.Import.Models.GARTADOR;
 namespace CalbeRo.Areas.Import.DAL.GARTADOR
 {

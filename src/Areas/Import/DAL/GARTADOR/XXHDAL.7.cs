@@ -1,9 +1,4 @@
-using CalbeRo.Areas.Cha.DAL;
 using CalbeRo.Areas.Import.Models.GARTADOR;
-using CalbeRo.CommDAL;
-using CalbeRo.DataCommon;
-using CalbeRo.Helper;
-using CalbeRo.Model;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;

@@ -12,9 +12,7 @@ using WebSqlHelper;
 using System.IO;
 using System.Xml.Serialization;
 using CalbeRo.Areas.Import.Models.ImportTrade;
-using CalbeRo.Areas.Import.Models.WareHouse;
 using System.Web.Mvc;
-using CalbeRo.Areas.Export.DAL;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 

@@ -1,6 +1,5 @@
 using CalbeRo.Areas.Import.Models.GridPanelShow;
 using HcUtility.Comm;
-using HcUtility.MyPagination;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;

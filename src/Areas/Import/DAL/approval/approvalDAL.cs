@@ -7,9 +7,7 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using System.Security.Cryptography;
-using CalbeRo.Areas.CommMng.DAL.Security;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.CommMng.Models.Security;
 using CalbeRo.Areas.Import.Models.approval;
 
 namespace CalbeRo.Areas.Import.DAL.approval

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 
 using HcUtility.Core;
-using HcUtility.Utility;
-using HcUtility.DAL;
 
 namespace CalbeRo.Areas.Import.Models.Comm
 {

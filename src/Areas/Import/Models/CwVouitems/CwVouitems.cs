@@ -1,12 +1,6 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.MvcProStock.Models;
 using System;
-using CalbeRo.IO;
-using CalbeRo.Filter.BLL;
-using CalbeRo.Filter.DAL;
 using Newtonsoft.Json;
-using CalbeRo.Filter.Model;
-using FrmHttpHelper;
 
 namespace CalbeRo.Areas.Import.Models.CwVouitems
 {

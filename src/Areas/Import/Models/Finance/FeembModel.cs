@@ -1,9 +1,5 @@
 using Newtonsoft.Json;
 using HcUtility.Core;
-using HcUtility.Common;
-using HcUtility.ModelObject;
-using HcUtility.Utility;
-using CalbeRoComponent.Framework4.WebPages;
 
 namespace CalbeRo.Areas.Import.Models.Finance
 {

@@ -1,8 +1,4 @@
-using CalbeRo.IO;
-using CalbeRo.Tax.BLL;
 using HcUtility.Core;
-using HcUtility.Utility;
-using HcUtility.WebControls;
 using System.Data.Common;
 using Newtonsoft.Json;
 

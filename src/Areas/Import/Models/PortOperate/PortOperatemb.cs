@@ -1,9 +1,6 @@
 using System;
 using HcUtility.Core;
 using Newtonsoft.Json;
-using DotNet.Utilities;
-using HcPageBase.HcService;
-using HcDBUtility;
 namespace CalbeRo.Areas.Import.Models.PortOperate
 {
 

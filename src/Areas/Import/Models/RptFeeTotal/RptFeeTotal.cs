@@ -1,7 +1,5 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
-using DataSetHelper;
-using HcUtility.AbstractDataProvider;
 
 namespace CalbeRo.Areas.Import.Models.RptFeeTotal
 {

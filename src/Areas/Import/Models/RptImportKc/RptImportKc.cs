@@ -1,5 +1,4 @@
 using HcUtility.Core;
-using DbAccess;
 using System.Data.SqlClient;
 namespace CalbeRo.Areas.Import.Models.RptImportKc
 {

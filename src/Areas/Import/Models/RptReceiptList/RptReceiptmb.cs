@@ -2,7 +2,6 @@ using HcUtility;
 using HcUtility.Core;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using CalbeRo.Common;
 
 namespace CalbeRo.Areas.Import.Models.RptReceiptList
 {

@@ -1,8 +1,5 @@
 using System.Data.Common;
-using CalbeRo.Tax.BLL;
 using HcUtility.Core;
-using HcUtility.Utility;
-using HcUtility.WebControls;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Areas.Import.Models.create

@@ -9,8 +9,6 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
-using CalbeRo.Areas.Base.DataAccess;
-using CalbeRo.Comm;
 namespace CalbeRo.Areas.TruckMng.DAL.MsJhSparepart
 {
     using CalbeRo.Areas.TruckMng.Models.MsJhSparepart;

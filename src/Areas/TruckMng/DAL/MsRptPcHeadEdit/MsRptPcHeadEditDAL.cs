@@ -4,7 +4,6 @@ using System.Text;
 using System.Linq;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using WorkflowInstance;
 
 using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
 using CalbeRo.Areas.CommMng.Models;

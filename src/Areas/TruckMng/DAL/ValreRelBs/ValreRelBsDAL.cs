@@ -9,14 +9,10 @@ using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
 using CalbeRo.TruckMng.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
 using System.Web;
-using DotNet.Utilities;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.EntityDA;
 using System.Data.OleDb;
-using CalbeRo.BLL;
-using CalbeRo.Business;
-using WebSqlHelper.Business.Util;
 
 namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using HcDBUtility;
 using CalbeRo.Areas.TruckMng.Models.ValreRelBs;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

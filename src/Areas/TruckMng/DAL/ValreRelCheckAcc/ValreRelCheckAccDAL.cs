@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Text;
-using DotNet.Utilities;
 using System.Collections.Generic;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.CommMng.Models;

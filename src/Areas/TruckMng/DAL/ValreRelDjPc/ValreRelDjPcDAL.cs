@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Text;
 using CalbeRo.Areas.TruckMng.Models.ValreRelDjPc;
-using CalbeRo.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace CalbeRo.Areas.TruckMng.DAL.ValreRelDjPc

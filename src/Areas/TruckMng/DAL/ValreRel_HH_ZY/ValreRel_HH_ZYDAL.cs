@@ -11,7 +11,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.TruckMng.Models.ValreRel_HH_ZY;
 using CalbeRo.Areas.CommMng.Models;
 using HcUtility.Comm;
-using CalbeRo.Areas.BizMng.Models.Forwarder;
 
 namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_HH_ZY
 {

@@ -1,9 +1,5 @@
 namespace CalbeRo.Areas.TruckMng.Models.CityDistance {
-    using HcUtility.Common;
     using HcUtility.Core;
-    using HcUtility.DbComponent;
-    using HcUtility.OqlCompiler;
-    using HcUtility.WeChat;
     using Newtonsoft.Json;
     using System.Runtime.CompilerServices;
 

@@ -2,11 +2,6 @@ using Newtonsoft.Json;
 using System.Data.SqlClient;
 using System.Data.Common;
 using HcUtility.Core;
-using HcUtility.Common;
-using HcUtility.DataFactory.HcSqlManager;
-using Lib.DAL;
-using HcUtility.WebPageCommon;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.Areas.TruckMng.Models.KfCg
 {

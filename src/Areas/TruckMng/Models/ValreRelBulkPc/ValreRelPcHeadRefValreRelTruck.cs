@@ -1,4 +1,3 @@
-using Web.PageBase;
 
 namespace CalbeRo.Areas.TruckMng.Models.ValreRelBulkPc
 {

@@ -2,9 +2,7 @@ using System;
 using System.Web;
 using Newtonsoft.Json;
 using System.Data.SqlClient;
-using HcUtility.Attributes;
 using HcUtility.Core;
-using HcUtility.Utils;
 
 namespace CalbeRo.Areas.TruckMng.Models.ValreRelInsureLtd
 {

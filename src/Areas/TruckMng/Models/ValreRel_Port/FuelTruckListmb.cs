@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using CalbeRo.BaseClass;
 using Newtonsoft.Json;
 using System.Data.SqlTypes;
 using HcUtility.Core;

@@ -1,8 +1,6 @@
 using System.Web;
 using HcUtility.Core;
 using Newtonsoft.Json;
-using CalbeRo.Areas.Base_Info.Models.MsBaseCurrency;
-using CalbeRo.Areas.Base_Info.Models.CodeCodeModeDetail;
 
 namespace CalbeRo.Areas.TruckMng.Models.ValreRel_Port
 {
