@@ -26,14 +26,9 @@ namespace CalbeRo.TruckMng.Helper
     }
 
     /// <summary>
-    /// 返回给页面的操作结果
+    /// 返回给页面的操作结果（与MvcShipping的同名类相同）
     /// </summary>
-    public class JsonResponse
+    public class JsonResponse : CalbeRo.MvcShipping.Helper.JsonResponse
     {
-        public bool Success { get; set; }
-
-        public string Message { get; set; }
-
-        public object Data { get; set; }
     }
 }
