@@ -617,7 +617,7 @@ namespace CalbeRo.Areas.CommMng.Controllers
         /// <returns></returns>
        public JsonResult GetWorkFlowStep(string WorkFlowName)
        {
-           string UserId = Convert.ToString(TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserId(this.Request));
+           string UserId = Convert.ToString(CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserId(this.Request));
            List<WorkFlowStepmb> lstModel = BasicDataRefDAL.GetWorkFlowStep(WorkFlowName, UserId);
            if(lstModel.Count==0)
            {

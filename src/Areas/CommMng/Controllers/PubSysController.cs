@@ -15,7 +15,6 @@ using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.EntityDA;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.TruckMng.Comm.CrossDomain;
 using CalbeRo.Areas.TruckMng.DAL.MsKfJh;
 using CalbeRo.Areas.TruckMng.DAL.MsKfLy;
 using CalbeRo.Areas.TruckMng.DAL.MsKfWx;

@@ -1,7 +1,6 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
 using CalbeRo.EntityDA;
-using CalbeRo.Helper;
 namespace CalbeRo.Areas.CommMng.Models
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.Areas.CommMng.Models
 {

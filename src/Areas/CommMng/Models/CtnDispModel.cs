@@ -1,6 +1,4 @@
 using System.Web.Security;
-using Common;
-using WebCompDef;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Areas.CommMng.Models

@@ -1,8 +1,6 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
 using CalbeRo.EntityDA;
-using CalbeRo.Helper;
-using HcUtility.Core.DbAccess;
 
 namespace CalbeRo.Areas.CommMng.Models
 {

@@ -1,7 +1,4 @@
 using HcUtility.Core;
-using HcUtility.DBAccess;
-using HcUtility.Common;
-using HcUtility.Utility;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Areas.CommMng.Models
