@@ -1,9 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using HcUtility.Common;
 using HcUtility.Core;
-using FrmHttpHelper;
-using CalbeRo.App_Code;
 using Newtonsoft.Json.Linq;
 
 namespace CalbeRo.Areas.SysMng.Models.Enum
