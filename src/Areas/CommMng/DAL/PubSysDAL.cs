@@ -65,11 +65,18 @@ namespace CalbeRo.Areas.CommMng.DAL
                         if (p.Direction == ParameterDirection.Input)
                             db.AddInParameter(cmd, p.ParameterName, p.DbType, p.Value);
                         else
-                            db.AddParameter(cmd, p.ParameterName, p.DbType, p.Direction, null, DataRowVersion.Default, p.Value);
+                            db.AddParameter(cmd, p.ParameterName, p.DbType, p.Size, p.Direction, true, 0, 0, null, DataRowVersion.Default, p.Value);
                     }
                 }
                 DataSet ds = db.ExecuteDataSet(cmd);
                 if (ds.Tables.Count > 0) ds.Tables[0].TableName = tableName;
+                if (paramters != null)
+                {
+                    foreach (CustomDbParamter p in paramters)
+                    {
+                        if (p.Direction != ParameterDirection.Input) p.Value = db.GetParameterValue(cmd, p.ParameterName);
+                    }
+                }
                 result.DataSet = ds;
                 result.SetSuccess("查询成功");
             }

@@ -12,8 +12,6 @@ using CalbeRo.TruckMng.Helper.Repository;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcCodeLib.MVC.Base;
-using CalbeRo.TruckMng.Comm.Html;
 using CalbeRo.Areas.CommMng.DAL;
 using WebSqlHelper;
 using System.Data.SqlClient;

@@ -13,7 +13,6 @@ using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using HcUtility.Core;
-using CalbeRo.TruckMng.Helper.Attributes;
 
 namespace CalbeRo.Areas.OA.Controllers
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using HcUtility.Core;
-using HcUtility.Extension;
 using HcUtility.Comm;
 using CalbeRo.Areas.OA.Models.Jiekuan;
 using CalbeRo.TruckMng.Helper;

@@ -9,8 +9,6 @@ using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.Models;
-using CalbeRo.Controllers;
-using CalbeRo.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -47,7 +45,7 @@ namespace CalbeRo.Areas.OA.Controllers
             List<Projectmb> dataList = GetDataList(condition, sort);
             IEnumerable<Projectmb> pageList = dataList.Skip<Projectmb>(start).Take<Projectmb>(limit);
             ///构建返回的JSON数据格式
-            string strJson = TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<Projectmb>() });
+            string strJson = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<Projectmb>() });
             return new ContentResult { Content = strJson };
         }
 
@@ -110,7 +108,7 @@ namespace CalbeRo.Areas.OA.Controllers
             List<BLNOmb> dataList = GetBLNOList(condition);
             IEnumerable<BLNOmb> pageList = dataList.Skip<BLNOmb>(0).Take<BLNOmb>(500);
             ///构建返回的JSON数据格式
-            string strJson = TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<BLNOmb>() });
+            string strJson = CalbeRo.TruckMng.Helper.JsonConvert.Serialize(new { success = true, msg = "查询成功", total = dataList.Count, data = pageList.ToList<BLNOmb>() });
             return new ContentResult { Content = strJson };
         }
 

@@ -9,7 +9,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.OA.Models.RptVwWmsStocktakeEntity;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.TruckMng.Models;
 
 namespace CalbeRo.Areas.OA.Controllers
 {

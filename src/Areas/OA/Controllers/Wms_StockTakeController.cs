@@ -5,14 +5,10 @@ using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
-using CalbeRo.Areas.OA.Models.Commission;
 using System.Collections.Generic;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.OA.Models.Wms_StockTake;
-using CalbeRo.Areas.OA.Models.Bs;
 using CalbeRo.Areas.OA.Models;
-using CalbeRo.Areas.WMS_SYSTEM.Models;
 using System.Data;
 
 namespace CalbeRo.Areas.OA.Controllers

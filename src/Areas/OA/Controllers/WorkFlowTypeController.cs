@@ -10,7 +10,6 @@ using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 using CalbeRo.TruckMng;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.OA.Models.ivexpapp;
 using CalbeRo.Areas.OA.Models.WorkFlow;
 
 namespace CalbeRo.Areas.OA.Controllers

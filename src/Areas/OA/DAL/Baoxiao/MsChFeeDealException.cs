@@ -4,7 +4,6 @@ using HcUtility.Core;
 using NPOI.HPSF;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
-using HcUtility.Dal;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.Util;
 using CalbeRo.Areas.OA.Models;

@@ -6,7 +6,6 @@ using System.Data.Common;
 using HcUtility.Comm;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using valleLin.Common;
 
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.OA.Models.Baoxiao;

@@ -1,5 +1,4 @@
 using HcUtility.Core;
-using HcUtility.Common;
 using WebSqlHelper;
 
 namespace CalbeRo.Areas.OA.Models.Baoxiao

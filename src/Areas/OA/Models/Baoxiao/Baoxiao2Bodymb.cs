@@ -1,5 +1,4 @@
 using HcUtility.Core;
-using HcUtility.Common;
 
 namespace CalbeRo.Areas.OA.Models.Baoxiao
 {

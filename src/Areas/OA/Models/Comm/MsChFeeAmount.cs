@@ -1,5 +1,4 @@
 using System.Web;
-using JPlatform.IniSystem.Object;
 using HcUtility.Core;
 using Newtonsoft.Json;
 namespace CalbeRo.Areas.OA.Models.Comm

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using HcUtility.Core;
-using CalbeRo.Areas.CommMng.Models.Product;
 
 namespace CalbeRo.Areas.OA.Models.Project {
     [JsonObject]

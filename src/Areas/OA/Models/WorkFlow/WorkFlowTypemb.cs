@@ -1,5 +1,4 @@
 using HcUtility.Core;
-using CalbeRo.Areas.HRMng.Models.Emp;
 using CalbeRo.Areas.CommMng.Models;
 using Newtonsoft.Json;
 
