@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using System.Web.Mvc;
-using HcUtility.Extension;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.TruckMng.Helper;

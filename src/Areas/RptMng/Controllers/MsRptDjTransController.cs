@@ -12,8 +12,6 @@ using HcUtility.Comm;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.RptMng.Models;
-using CalbeRo.Areas.RptMng.DAL;
-using CalbeRo.Areas.HrMng.Models;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 

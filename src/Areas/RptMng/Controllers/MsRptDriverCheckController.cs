@@ -1,8 +1,6 @@
-using CalbeRo.Areas.CommMng.Comm;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
-using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.Areas.TruckMng.Models.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;

@@ -17,7 +17,6 @@ using System.Web.Services;
 using CalbeRo.TruckMng.Comm;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using JSONDRIVER;
 using CalbeRo.Areas.RptMng.Comm;
 
 namespace CalbeRo.Areas.RptMng.Controllers

@@ -15,7 +15,6 @@ using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.EntityDA;
-using CalbeRo.Areas.RptMng.DAL;
 
 namespace CalbeRo.Areas.RptMng.Controllers
 {

@@ -9,7 +9,6 @@ using CalbeRo.TruckMng.Helper;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.RptMng.Models;
-using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;

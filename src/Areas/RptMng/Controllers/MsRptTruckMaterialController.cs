@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
-using CalbeRo.Areas.DispMng.Models.DispOrd;
 using CalbeRo.TruckMng.Helper;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.Areas.AccMng.DAL.AccOil;
 using System.Data;
-using CalbeRo.Areas.AccMng.Models.AccOil;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;

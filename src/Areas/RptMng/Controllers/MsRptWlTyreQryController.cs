@@ -14,7 +14,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.RptMng.Comm;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.RptMng.DAL;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Comm.Cookie;
 
