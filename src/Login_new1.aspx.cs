@@ -6,10 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.BusinessBLL;
-using CalbeRo.BusinessDAO;
-using CalbeRo.BusinessEntity.EntityBase;
-using CalbeRo.BusinessEntity.EntityVAT;
 
 namespace CalbeRo
 {

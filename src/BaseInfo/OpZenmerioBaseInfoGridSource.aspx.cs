@@ -6,8 +6,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Text;
 using CalbeRo.Models;
-using CalbeRo.BaseClass;
-using CalbeRo.Comm;
 using CalbeRo.Authority;
 using CalbeRo.EntityDA;
 

@@ -10,7 +10,6 @@ using System.Data;
 using CalbeRo;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 /// <summary>
 ///  海运集装箱装拖车
 ///  时间:2014-3-25

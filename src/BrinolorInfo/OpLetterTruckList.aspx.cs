@@ -3,9 +3,7 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.Models;
-using CalbeRo.EntityInterface;
 using CalbeRo.EntityDA;
-using CalbeRo.Utility;
 
 namespace CalbeRo.BrinolorInfo
 {

@@ -10,7 +10,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using CalbeRo.EntityDA;
-using CalbeRo.ManagerInfo;
 using CalbeRo.Authority;
 
 namespace CalbeRo.CW

@@ -13,15 +13,12 @@ using System.Web.UI.WebControls.WebParts;
 using WebSqlHelper;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using WorkFlowEngner;
 
 using NPOI.HPSF;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 
 using System.Web.UI.WebControls.Expressions;
-using ChnCharInfo;
-using DocSec;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 

@@ -13,7 +13,6 @@ using Newtonsoft.Json.Linq;
 
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.ZdyWinForm;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.UserModel;
 

@@ -10,7 +10,6 @@ using CalbeRo.Models;
 using System.Data;
 using System.IO;
 using System.Text;
-using CalbeRo.Common;
 using System.Xml;
 using System.Collections;
 #endregion

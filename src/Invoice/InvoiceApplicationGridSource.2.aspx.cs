@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using Codes;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.Invoice

@@ -15,10 +15,8 @@ using System.Web.Services;
 using Newtonsoft.Json;
 
 using CalbeRo.EntityDA;
-using CalbeRo.EntityDA.Helper;
 using CalbeRo.Models;
 using System.Data.SqlClient;
-using CalbeRo.ApplicationCache;
 using CalbeRo.Authority;
 
 namespace CalbeRo.Invoice
@@ -28,17 +26,6 @@ namespace CalbeRo.Invoice
     /// </summary>
     public partial class InvoiceApplicationGridSource : System.Web.UI.Page
     {
-        #region 查询条件集
-        private string strSearch;
-        private string strBSNO;
-        private string strUserID;
-        private string strCurrency;
-        private string strCompanyID;
-        private string strShowName;
-        private string strDeptName;
-        private string strDoTypeName;
-        #endregion
-
         private static string SqlEscape(string value)
         {
             return value == null ? null : value.Replace("'", "''");

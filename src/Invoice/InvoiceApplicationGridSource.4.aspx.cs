@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using System.Text;
 using CalbeRo.Authority;
 using CalbeRo.EntityDA;
-using CalbeRo.Utility;
 
 namespace CalbeRo.Invoice
 {

@@ -11,11 +11,9 @@ using System.Xml.Linq;
 using System.Text;
 using System.Data.OleDb;
 
-using CalbeRo.Utility;
 using System.Collections.Generic;
 using CalbeRo.Authority;
 using CalbeRo.EntityDA;
-using CalbeRo.Entity;
 
 namespace CalbeRo.Invoice
 {

@@ -56,8 +56,6 @@ namespace CalbeRo.Invoice
         private string strTotalCacheName;
         private string strBsnoCacheName;
         private string strBorrowPay;
-        private string stroplb;
-        private string strbstype;
         protected void Page_Load(object sender, EventArgs e)
         {
             //操作类型
@@ -443,11 +441,6 @@ namespace CalbeRo.Invoice
                     Response.Write(RefreshOrder(strSearch, strBsnoCacheName, strOrderCacheName, strTotalCacheName, strCheckType));
                 }
             }
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

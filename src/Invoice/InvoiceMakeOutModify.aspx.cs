@@ -7,8 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Data;
 using System.Collections.Generic;
-using CalbeRo.Common;
-using CalbeRo.Common.NPOI;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using JsonHelper;

@@ -14,7 +14,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
 using System.Data.SqlClient;
-using CalbeRo.EntityCommon;
 
 namespace CalbeRo.Invoice
 {

@@ -12,7 +12,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Control;
 
 namespace CalbeRo.PRITEVIK
 {

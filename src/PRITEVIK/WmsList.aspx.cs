@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using CalbeRo.EntityDA;
 using System.Collections;
 using CalbeRo.Models;
-using CalbeRo.Util;
 
 namespace CalbeRo.PRITEVIK
 {

@@ -5,13 +5,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.Models;
-using CalbeRo.Global;
 using System.Xml;
 using System.Text;
 using CalbeRo.EntityDA;
-using CYLibrary.CalbeRo.JsonHelper;
 using CalbeRo.DataAccess;
-using CalbeRo.BLL;
 using System.Data;
 
 namespace CalbeRo.PRITEVIK

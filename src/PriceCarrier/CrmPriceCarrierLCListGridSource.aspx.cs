@@ -14,8 +14,6 @@ using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Xml;
-using CalbeRo.WinForm;
-using CalbeRo.DSControl;
 using System.Data.SqlClient;
 
 namespace CalbeRo.PriceCarrier

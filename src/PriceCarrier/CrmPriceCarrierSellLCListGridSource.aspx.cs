@@ -11,7 +11,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
-using CalbeRo.BLL;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using CalbeRoComponent;

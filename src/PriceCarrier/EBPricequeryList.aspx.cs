@@ -12,7 +12,6 @@ using CalbeRo.EntityDA;
 using System.Collections.Generic;
 using CalbeRo.Models;
 using System.IO;
-using CalbeRo.CommonClass;
 using JsonHelper;
 using System.Text;
 using System.Xml;

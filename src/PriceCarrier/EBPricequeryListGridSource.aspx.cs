@@ -1,4 +1,3 @@
-using CalbeRo.CommonMethod;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System;

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using AspNetPager;
 using System.Xml;
 using System.Collections.Generic;
 using System.Text;

@@ -9,8 +9,6 @@ using System.Xml;
 using System.Data;
 using System.Text.RegularExpressions;
 using System.Collections;
-using CalbeRo.Components;
-using CalbeRo.Components.Utility;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 

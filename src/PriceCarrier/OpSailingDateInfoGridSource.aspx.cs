@@ -10,8 +10,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Web.Services;
-using CalbeRo.BLL;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 

@@ -14,9 +14,7 @@ using System.Data.SqlClient;
 
 
 using CalbeRo.EntityDA;
-using AspNetPager;
 using HcDBUtility;
-using CommonClass;
 using CalbeRo.Authority;
 using System.Text.RegularExpressions;
 

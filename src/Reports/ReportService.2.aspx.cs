@@ -4,7 +4,6 @@ using System.Web.UI;
 using CalbeRo.Authority;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Tools;
 using HcDBUtility;
 using Newtonsoft.Json;
 using System.Web;

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using WebSqlHelper;
 using JsonHelper;
-using Web.PageBase;
 using Newtonsoft.Json;
 using FrmHttpHelper;
 using System.Web.Services;

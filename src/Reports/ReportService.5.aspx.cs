@@ -4,11 +4,6 @@ namespace CalbeRo.Reports
 {
     public partial class ReportService : System.Web.UI.Page
     {
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         private string PrintPriteVikInReport(string tempUserID,string tempBSNO)
         {
             String reStr = "";

@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Web.PageBase;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using WebServiceSystem;
-using DataConvert;
 
 using Newtonsoft.Json;
 using ICSharpCode.SharpZipLib.Zip;

@@ -7,9 +7,6 @@ using System.Data;
 using System.IO;
 using System.Text;
 using CalbeRo.EntityDA;
-using CalbeRo.MvcShipping.DAL.MsOpZenmerioDAL;
-using CalbeRo.MvcShipping.DAL.MsOpCiDAL;
-using CalbeRo.MvcShipping.DAL.MsOpCargoDAL;
 
 namespace CalbeRo.Reports
 {

@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.DataAccess;
-using CalbeRo.BLL;
 using CalbeRo.EntityDA;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.CommMng.DAL;

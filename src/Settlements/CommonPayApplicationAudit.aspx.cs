@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CalbeRo.Models;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using CalbeRo.WorkFlow;
 

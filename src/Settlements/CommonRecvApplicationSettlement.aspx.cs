@@ -7,10 +7,7 @@ using System.Collections.Generic;
 using System.Web; 
 using JsonHelper; 
 using DotNet.Utilities;
-using CalbeRo.Web.UI;
 using System.Data.OleDb;
-using CalbeRo.Tool;
-using HcCommon;
 namespace CalbeRo.Settlements
 {
     public partial class CommonRecvApplicationSettlement : System.Web.UI.Page

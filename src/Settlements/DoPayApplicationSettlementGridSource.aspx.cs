@@ -7,10 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
-using CalbeRo.EntityDA.CondationParam;
 using System.Text;
 using System.Text.RegularExpressions;
-using CalbeRo.User1;
 using FrmHttpHelper;
 using JsonHelper;
 

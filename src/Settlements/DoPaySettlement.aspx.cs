@@ -12,18 +12,11 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.JsonResult;
-using CalbeRo.Exchange;
 using CalbeRo.Log;
 using System.Data.SqlClient;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using CalbeRo.Common;
-using CalbeRo.EntityDA.Fin;
-using CalbeRo.Models.ApiModel;
-using CalbeRo.EntityDA.ApiDA;
-using HcTms;
 
 
 namespace CalbeRo.Settlements

@@ -1,4 +1,3 @@
-using CalbeRo.BLL;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Settlements;

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace CalbeRo.Settlements
 {
-    public partial class DoSettlement : Web.PageBase
+    public partial class DoSettlement : PageBase
     {
         private string strBillNO = "";//账单流水号
         

@@ -2,16 +2,9 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DtBase;
-using DtBase.CommonBLL;
-using DtModel;
-using DtBase.MisBLL;
-using Maticsoft.DBUtility;
-using Maticsoft.Common;
 using Newtonsoft.Json;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Secret;
 
 namespace CalbeRo.Settlements
 {

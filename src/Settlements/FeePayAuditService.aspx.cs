@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
-using CalbeRo.Common;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using CalbeRo.WorkFlow;

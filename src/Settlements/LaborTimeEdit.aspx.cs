@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Common;
 
 namespace CalbeRo.Settlements
 {

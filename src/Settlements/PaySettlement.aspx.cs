@@ -10,12 +10,9 @@ using System.Web.UI.WebControls.WebParts;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using System.Text;
-using HcCommonClass;
 using System.IO;
 using System.Data.OleDb;
-using HcExcelHelper;
 using NPOI.HSSF.UserModel;
-using Operate;
 using NPOI.SS.UserModel;
 
 namespace CalbeRo.Settlements

@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using JsonHelper;
-using CalbeRo.Util;
 using System.Web.SessionState;
-using Web.PageBase;
 namespace CalbeRo.Settlements
 {
     public partial class Settlement : PageBase

@@ -8,7 +8,6 @@ using System.Collections;
 using System.Data;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using Web.PageBase;
 using System.Text;
 using CalbeRo.Authority;
 

@@ -1,24 +1,13 @@
 using System;
 using HcUtility.Comm;
 using System.Data;
-using CalbeRo.BLL;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.EntityDA;
 using System.Collections.Generic;
 using System.Linq;
-using CalbeRo.Areas.Account.Models.MsWaWhCkztz2;
-using CalbeRo.Areas.Account.Models.MsWaWhRk6;
-using CalbeRo.Areas.Account.Models.MsWaWhCk7;
-using CalbeRo.Comm;
-using CalbeRo.Areas.Lgc.Models.MsWaWhWmsRateReceiptAll26;
-using CalbeRo.Areas.Account.Models.CwVouchersGl4;
 using System.Web;
-using HcHttpUtils;
 using ICSharpCode.SharpZipLib.Zip;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
-using CalbeRo.Areas.Account.Models.MsCwGlCk30;
-using CalbeRo.Areas.Hwoms.Models.HwomsSystem01;
-using CalbeRo.Areas.AddedItemInfo.Models.AddedItemCheck;
 
 namespace CalbeRo.Temp
 {

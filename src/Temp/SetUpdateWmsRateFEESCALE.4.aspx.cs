@@ -15,7 +15,6 @@ using HcUtility.Core;
 using System.Data.SqlTypes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using CalbeRo.SortObject;
 #endregion
 
 namespace CalbeRo.Temp

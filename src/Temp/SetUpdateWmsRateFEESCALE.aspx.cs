@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
-using CalbeRo.Areas.Account.Models;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using CalbeRo.DataAccess;
 using System.Data.SqlClient;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using JsonHelper;
-using CalbeRo.Component.Params;
 using DotNet.Framework.Utils;
 
 namespace CalbeRo.WMS

@@ -15,7 +15,6 @@ using System.Xml.Xsl;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 using CalbeRo.EntityDA;
-using CalbeRo.ClassLibrary;
 using CalbeRo.Models;
 
 

@@ -8,7 +8,6 @@ using System.Data;
 using CalbeRo;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Public;
 using Newtonsoft.Json;
 using System.Text;
 using System.Xml;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Xml;
 using CalbeRo.Models;
-using CalbeRo.IEntityDA;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;

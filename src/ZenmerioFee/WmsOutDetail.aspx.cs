@@ -4,21 +4,14 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using DsClass;
 using ts = HcDBUtility.ClassForOptions;
-using com.zenmerioCard.comBLL;
-using DbHelperOra;
 using FrmHttpHelper;
 using CalbeRoComponent;
 using System.Web.Services;
 using System.Web.Services.Description;
-using com.zenmerioBI.WebService;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
-using BaseClass;
-using TruckerPlatformWebService;
-using HelpTools;
 
 namespace CalbeRo.ZenmerioFee
 {

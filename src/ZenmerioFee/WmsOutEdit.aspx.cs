@@ -168,10 +168,6 @@ namespace CalbeRo.ZenmerioFee
         private string strImportHistoryCacheName = "";
         private int iHistoryType = 0;
 
-        private int ischangecust = 0;
-
-        private CalbeRo.EntityDA.T_ALL_DA T_ALL_DA;
-
         protected void Page_Load(object sender, System.EventArgs e)
         {
             h_oplb.Value = "op_Zenmerio";

@@ -14,8 +14,6 @@ using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Data.SqlClient;
-using SvtTracking;
-using DSMDAL;
 namespace CalbeRo.ZenmerioFee
 {
     public partial class WmsOutEditCBM : System.Web.UI.Page

@@ -12,11 +12,6 @@ using System.Data;
 using System.Data.SqlClient;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Common;
-using CalbeRo.Bll;
-using CalbeRo.Code;
-using HC.Data.SqlClient;
-using HC.Common.FirstCode;
 using System.Web.Script.Serialization;
 
 namespace CalbeRo.ZenmerioFee

@@ -14,7 +14,6 @@ using CalbeRo;
 using CalbeRo.DataAccess;
 using System.Web.Services;
 using System.Web.Script.Serialization;
-using CalbeRo.DataAccess.Imports;
 using System.Data.OleDb;
 using System.Collections.Generic;
 using CalbeRo.Authority;

@@ -17,7 +17,6 @@ using System.Data.Common;
 using System.Text;
 using NPOI.HSSF.UserModel;
 using System.Drawing.Imaging;
-using WorkflowStep;
 using System.Transactions;
 
 namespace CalbeRo.ZenmerioFee

@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using DBUtility;
 using CalbeRo.Authority;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;

@@ -6,9 +6,7 @@ using System.Web.UI;
 using System.Web;
 using System.Web.UI.WebControls;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql; 
-using CalbeRo.AppConstants;
 using CalbeRo.EntityDA;
-using CalbeRo.EntityBO;
 using CalbeRo.Authority;
 using CalbeRo.Models;
 

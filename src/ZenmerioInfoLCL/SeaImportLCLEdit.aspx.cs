@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using CalbeRo.Common;
 using CalbeRo.Filter;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;

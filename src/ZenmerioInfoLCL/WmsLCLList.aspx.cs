@@ -6,7 +6,6 @@ using CalbeRo.Models;
 using System.Xml;
 using System.Collections.Generic;
 using JsonHelper;
-using Web.PageBase;
 
 namespace CalbeRo.ZenmerioInfoLCL
 {

@@ -1,8 +1,6 @@
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Tool;
 using JsonHelper;
-using HcCommon;
 using System;
 using System.Web;
 using System.Web.UI; 

@@ -1,0 +1,14 @@
+namespace CalbeRo.Settlements
+{
+    /// <summary>
+    /// 结算申请提交结果种类
+    /// </summary>
+    public enum PostNoticeTypeApp
+    {
+        POSTSUCCESS,
+        DIFFCUSTOMER,
+        DIFFCURRENCY,
+        BEYONDMAXLINE,
+        SESSIONFAILURE
+    }
+}
