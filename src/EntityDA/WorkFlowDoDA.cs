@@ -4,9 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using CalbeRo.Utility;
 using CalbeRo.Models;
-using CalbeRo.BLL;
 
 namespace CalbeRo.EntityDA
 {

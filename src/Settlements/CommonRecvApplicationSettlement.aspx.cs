@@ -6,10 +6,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic; 
 using System.Web; 
 using JsonHelper; 
-using CalbeRo.Web.UI;
 using System.Data.OleDb;
-using CalbeRo.Tool;
-using HcCommon;
 namespace CalbeRo.Settlements
 {
     public partial class CommonRecvApplicationSettlement : System.Web.UI.Page

@@ -12,7 +12,6 @@ using System.Web.Security;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using Webdiyer.WebControls.Mvc;
 
 using System.Data.OleDb;
 
@@ -22,7 +21,6 @@ using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 
 using System.Web.Mvc;
-using StaticClass;
 
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;

@@ -1,5 +1,4 @@
 using CalbeRo.MvcShipping.Helper;
-using JQGridHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Data;
@@ -7,7 +6,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Web.PageBase;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Mvc;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.TruckMng.Helper;
-using CalbeRo.TruckMng.Models.WMS;
 using CalbeRo.MvcShipping.Models.WMS;
 using CalbeRo.MvcShipping.DAL.WMS;
 namespace CalbeRo.MvcShipping.Controllers

@@ -9,8 +9,6 @@ using CalbeRo.TruckMng.Helper;
 using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.DAL.ValreRelTruck;
-using CalbeRo.Areas.WlMng.Models.ValreRelDriver;
-using CalbeRo.Areas.WlMng.Models.ValreRelTrack;
 using System.Web.Security;
 using NPOI.HSSF.UserModel;
 using Microsoft.Practices.EnterpriseLibrary.Data;

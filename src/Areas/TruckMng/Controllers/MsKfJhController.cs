@@ -11,10 +11,8 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Comm.Cookie;
 
-using CalbeRo.TruckMng.Comm.Util;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.TruckMng.Comm;
-using CalbeRo.TruckMng.Comm.ExtJsExpand;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {

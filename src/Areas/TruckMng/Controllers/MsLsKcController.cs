@@ -6,8 +6,6 @@ using System.Web.Mvc;
 using HcUtility.Comm;
 using HcUtility.Core;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.TruckMng.Comm.Cache;
-using CalbeRo.TruckMng.Comm.Helper;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.TruckMng.Models.MsLsKc;
 

@@ -12,7 +12,6 @@ using System.Web.Mvc;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.TruckMng.Comm;
-using CalbeRo.TruckMng.Comm.ExtJsExpand;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {

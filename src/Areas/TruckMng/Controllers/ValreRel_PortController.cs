@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using CalbeRo.Areas.TruckMng.Models.ValreRel_Port;
 using CalbeRo.Areas.TruckMng.DAL.ValreRel_Port;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.TruckMng.Models.Sys_Setting;
 using System.Data;
 using System.Data.Common;
 using System.IO;

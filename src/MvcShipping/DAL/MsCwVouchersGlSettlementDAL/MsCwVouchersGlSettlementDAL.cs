@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsCwVouchersGlSettlementEntity;
 using CalbeRo.Areas.CommMng.Models;
-using CalbeRo.Areas.BasicData.DAL;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlSettlementDAL

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Web;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using DS.DBUtility;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.MvcShipping.Models.Login;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 

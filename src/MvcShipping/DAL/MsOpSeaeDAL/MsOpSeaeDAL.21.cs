@@ -18,7 +18,6 @@ using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;
 
 using ICSharpCode.SharpZipLib.Zip;
-using RemoteAccess;
 
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 

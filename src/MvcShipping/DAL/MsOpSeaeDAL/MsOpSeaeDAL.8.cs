@@ -6,23 +6,11 @@ using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
-using CalbeRo.MvcShipping.Models.Sheets;
-using CalbeRo.MvcShipping.Models.Shcs;
-using CalbeRo.MvcShipping.Models.Pub;
-using CalbeRo.MvcShipping.Models.SeaIE;
-using CalbeRo.MvcShipping.Models.Bill;
-using CalbeRo.MvcShipping.Controllers.Bill;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
-using CalbeRo.MvcShipping.Controllers.MsOpSeae;
-using CalbeRo.MvcShipping.Controllers.Shcs;
-using CalbeRo.MvcShipping.Models.Customer;
 using CalbeRo.MvcShipping.Models.CompanyDef;
-using CalbeRo.MvcShipping.Models.Proplan;
-using CalbeRo.MvcShipping.DAL.BillDAL;
 using NPOI.HSSF.Util;
-using Web.PageBase;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

@@ -5,8 +5,6 @@ using System.IO;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using WebSqlHelper;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.Common;
-using CalbeRo.MvcShipping.Models.MsFiSeae;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.Text.RegularExpressions;
 

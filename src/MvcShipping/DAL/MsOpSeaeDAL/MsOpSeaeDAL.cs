@@ -9,8 +9,6 @@ using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;
 using CalbeRo.MvcShipping.Models.MsSysParamSet;
 using HcUtility.Comm;
-using CalbeRo.MvcShipping.DAL.MsCustomer.MsCustomerDAL;
-using CalbeRo.MvcShipping.Models.MsCustomer;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL

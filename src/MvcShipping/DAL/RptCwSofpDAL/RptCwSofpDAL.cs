@@ -13,7 +13,6 @@ using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.RptCwSofpEntity;
-using CalbeRo.Comm;
 using CalbeRo.DataAccess;
 
 namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL

@@ -1,5 +1,3 @@
-using CalbeRo.IO;
-using CalbeRo.Tax.BLL;
 using HcUtility.Core;
 using System.Data.Common;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using System;
 using HcUtility.Core;
 using Newtonsoft.Json;
-using HcPageBase.HcService;
 namespace CalbeRo.Areas.Import.Models.PortOperate
 {
 

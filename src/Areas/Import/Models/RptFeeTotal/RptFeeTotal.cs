@@ -1,6 +1,5 @@
 using HcUtility.Core;
 using Newtonsoft.Json;
-using DataSetHelper;
 
 namespace CalbeRo.Areas.Import.Models.RptFeeTotal
 {

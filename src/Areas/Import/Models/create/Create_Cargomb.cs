@@ -1,5 +1,4 @@
 using System.Data.Common;
-using CalbeRo.Tax.BLL;
 using HcUtility.Core;
 using Newtonsoft.Json;
 

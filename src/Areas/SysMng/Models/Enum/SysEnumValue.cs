@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using HcUtility.Core;
-using CalbeRo.App_Code;
 using Newtonsoft.Json.Linq;
 
 namespace CalbeRo.Areas.SysMng.Models.Enum

@@ -13,8 +13,6 @@ using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.EntityDA;
 using System.Data.OleDb;
-using CalbeRo.BLL;
-using CalbeRo.Business;
 
 namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
 {

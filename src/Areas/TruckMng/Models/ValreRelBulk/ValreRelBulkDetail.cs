@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using System.Data.SqlClient;
 using System.Data.Common;
 using HcUtility.Core;
-using Lib.DAL;
 
 namespace CalbeRo.Areas.TruckMng.Models.ValreRelBulk
 {
