@@ -248,10 +248,11 @@ namespace WebSqlHelper
             return ExecuteSqlCommand(connectionString, sql);
         }
 
-        /// <summary>Runs the statement on the default database; the number of rows it touched.</summary>
-        public static int ExecuteSql(string sql)
+        /// <summary>Runs the query on the default database; the first table it returns.</summary>
+        public static DataTable ExecuteSql(string sql)
         {
-            return ExecuteNonQuery(ConnectionStringLocalTransaction, CommandType.Text, sql);
+            DataSet ds = ExecuteDataset(ConnectionStringLocalTransaction, CommandType.Text, sql);
+            return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
         }
 
         /// <summary>Runs a stored procedure; its return value.</summary>
