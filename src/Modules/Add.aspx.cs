@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using CalbeRoComponent;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.Modules
