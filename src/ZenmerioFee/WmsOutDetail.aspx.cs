@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using ts = HcDBUtility.ClassForOptions;
 using System.Web.Services;
 using System.Web.Services.Description;
 using Newtonsoft.Json;
