@@ -1,0 +1,198 @@
+// Stand-in for SQL Server: stored procedures (kept as T-SQL text in table tds_procedures and
+// run by the session's interpreter), EXEC, dynamic SQL and simple scalar functions.
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace SqlServerStandIn
+{
+    class ProcArg
+    {
+        public string Name;      // "@p" or null (positional)
+        public object Value;
+        public bool Output;
+        public object Result;
+        public RpcParam Param;
+    }
+
+    partial class Session
+    {
+        void SaveProcedure(SchemaObjectName name, TSqlStatement st, bool replace)
+        {
+            string lname = name.BaseIdentifier.Value.ToLowerInvariant();
+            string text = SourceText(st);
+            string sql = "INSERT INTO tds_procedures(name, definition) VALUES (" + Literal(lname) + ", " + Literal(text) + ")"
+                + (replace ? " ON CONFLICT (name) DO UPDATE SET definition = excluded.definition" : "");
+            try { PgRaw(sql); }
+            catch (Npgsql.PostgresException pe) when (pe.SqlState == "23505")
+            {
+                throw new SqlError(2714, $"There is already an object named '{name.BaseIdentifier.Value}' in the database.");
+            }
+            DoneInStatement(0, false);
+        }
+
+        static string SourceText(TSqlFragment f)
+        {
+            var sb = new System.Text.StringBuilder();
+            for (int i = f.FirstTokenIndex; i <= f.LastTokenIndex; i++) sb.Append(f.ScriptTokenStream[i].Text);
+            return sb.ToString();
+        }
+
+        ProcedureStatementBody LoadProcedure(string name)
+        {
+            string lname = StripName(name).ToLowerInvariant();
+            var text = PgScalar("SELECT definition FROM tds_procedures WHERE name = " + Literal(lname)) as string;
+            if (text == null) throw new SqlError(2812, $"Could not find stored procedure '{StripName(name)}'.");
+            var script = Parse(text);
+            return (ProcedureStatementBody)script.Batches[0].Statements[0];
+        }
+
+        int CallProcedure(string name, List<ProcArg> args, out Frame f)
+        {
+            var body = LoadProcedure(name);
+            f = new Frame { InProc = true, ProcName = StripName(name) };
+            int pos = 0;
+            foreach (var p in body.Parameters)
+            {
+                var v = NewVariable(p.VariableName.Value, p.DataType);
+                f.Vars[v.Name] = v;
+                var arg = args.FirstOrDefault(a => a.Name != null && string.Equals(a.Name, v.Name, StringComparison.OrdinalIgnoreCase));
+                if (arg == null && pos < args.Count && args[pos].Name == null) arg = args[pos];
+                pos++;
+                if (arg != null && !(arg.Value is DefaultMarker)) v.Value = ConvertTo(arg.Value, v);
+                else if (p.Value != null) v.Value = ConvertTo(Eval(p.Value), v);
+                else if (arg == null || arg.Value is DefaultMarker)
+                {
+                    if (p.Modifier != ParameterModifier.Output)
+                        throw new SqlError(201, $"Procedure or function '{StripName(name)}' expects parameter '{v.Name}', which was not supplied.");
+                }
+            }
+            foreach (var a in args)
+                if (a.Name != null && !f.Vars.ContainsKey(a.Name))
+                    throw new SqlError(8145, $"{a.Name} is not a parameter for procedure {StripName(name)}.");
+            var saved = frame;
+            frame = f;
+            try
+            {
+                if (body.StatementList != null) ExecList(body.StatementList);
+            }
+            finally { frame = saved; }
+            foreach (var a in args)
+            {
+                if (!a.Output) continue;
+                string vn = a.Name ?? (args.IndexOf(a) < body.Parameters.Count ? body.Parameters[args.IndexOf(a)].VariableName.Value : null);
+                if (vn != null && f.Vars.TryGetValue(vn, out var ov)) a.Result = ov.Value;
+            }
+            return f.ReturnValue ?? 0;
+        }
+
+        class DefaultMarker { }
+
+        void ExecStatement(ExecuteStatement ex)
+        {
+            var spec = ex.ExecuteSpecification;
+            switch (spec.ExecutableEntity)
+            {
+                case ExecutableStringList sl:
+                    {
+                        var sb = new System.Text.StringBuilder();
+                        foreach (var s in sl.Strings) sb.Append(ToText(Eval(s)));
+                        RunNested(sb.ToString(), new Frame { InProc = frame.InProc, ProcName = frame.ProcName });
+                        return;
+                    }
+                case ExecutableProcedureReference pr:
+                    {
+                        string name = pr.ProcedureReference.ProcedureReference?.Name?.BaseIdentifier?.Value
+                            ?? ToText(GetVariable(pr.ProcedureReference.ProcedureVariable.Name));
+                        var args = new List<ProcArg>();
+                        foreach (var p in pr.Parameters)
+                        {
+                            object val = p.ParameterValue is DefaultLiteral ? new DefaultMarker() : Eval(p.ParameterValue);
+                            args.Add(new ProcArg { Name = p.Variable?.Name, Value = val, Output = p.IsOutput });
+                        }
+                        string lname = StripName(name).ToLowerInvariant();
+                        int status = 0;
+                        if (lname == "sp_executesql")
+                        {
+                            string text = ToText(args.Count > 0 ? args[0].Value : null);
+                            var f = new Frame { InProc = true };
+                            if (args.Count > 1)
+                            {
+                                var declared = ParseParamDecl(ToText(args[1].Value));
+                                for (int i = 2; i < args.Count; i++)
+                                {
+                                    var a = args[i];
+                                    var dv = a.Name != null ? declared.FirstOrDefault(d => string.Equals(d.Name, a.Name, StringComparison.OrdinalIgnoreCase))
+                                        : (i - 2 < declared.Count ? declared[i - 2] : null);
+                                    if (dv == null) throw new SqlError(8145, $"{a.Name} is not a parameter for procedure sp_executesql.");
+                                    dv.Value = a.Value is DefaultMarker ? null : ConvertTo(a.Value, dv);
+                                    f.Vars[dv.Name] = dv;
+                                }
+                                foreach (var d in declared) if (!f.Vars.ContainsKey(d.Name)) f.Vars[d.Name] = d;
+                            }
+                            RunNested(text, f);
+                            for (int i = 2; i < args.Count; i++)
+                            {
+                                var a = args[i];
+                                if (!a.Output) continue;
+                                var dv = a.Name != null ? f.Vars.GetValueOrDefault(a.Name) : null;
+                                if (dv != null && pr.Parameters[i].ParameterValue is VariableReference target) Assign(target.Name, AssignmentKind.Equals, dv.Value);
+                            }
+                        }
+                        else if (lname == "sp_rename" || lname == "sp_addextendedproperty" || lname == "sp_dropextendedproperty" || lname == "sp_updateextendedproperty")
+                        {
+                            if (lname == "sp_rename") Rename(args);
+                        }
+                        else
+                        {
+                            var saved = frame;
+                            status = CallProcedure(name, args, out var f);
+                            for (int i = 0; i < args.Count; i++)
+                                if (args[i].Output && pr.Parameters[i].ParameterValue is VariableReference target)
+                                    Assign(target.Name, AssignmentKind.Equals, args[i].Result);
+                        }
+                        if (spec.Variable != null) Assign(spec.Variable.Name, AssignmentKind.Equals, status);
+                        return;
+                    }
+                default:
+                    throw new SqlError(102, "Unsupported EXECUTE form");
+            }
+        }
+
+        void RunNested(string sql, Frame f)
+        {
+            var saved = frame;
+            try { RunScript(sql, f); }
+            finally { frame = saved; }
+        }
+
+        void Rename(List<ProcArg> args)
+        {
+            string obj = ToText(args[0].Value), to = ToText(args[1].Value);
+            string kind = args.Count > 2 ? ToText(args[2].Value)?.ToUpperInvariant() : null;
+            var parts = obj.Replace("[", "").Replace("]", "").Split('.');
+            if (kind == "COLUMN")
+                Pg("ALTER TABLE " + Translator.Quote(parts[parts.Length - 2]) + " RENAME COLUMN " + Translator.Quote(parts[parts.Length - 1]) + " TO " + Translator.Quote(to));
+            else
+                Pg("ALTER TABLE " + Translator.Quote(parts[parts.Length - 1]) + " RENAME TO " + Translator.Quote(to));
+        }
+
+        /// <summary>Scalar functions whose body is RETURN expr (or BEGIN RETURN expr END) become SQL functions.</summary>
+        void CreateFunction(CreateFunctionStatement cf)
+        {
+            string name = Translator.Quote(cf.Name.BaseIdentifier.Value);
+            if (!(cf.ReturnType is ScalarFunctionReturnType rt))
+                throw new SqlError(50000, "The SQL Server stand-in runs only scalar functions (CREATE FUNCTION " + cf.Name.BaseIdentifier.Value + ").");
+            var stmts = cf.StatementList?.Statements;
+            ScalarExpression ret = null;
+            if (stmts != null && stmts.Count == 1 && stmts[0] is ReturnStatement r1) ret = r1.Expression;
+            else if (stmts != null && stmts.Count == 1 && stmts[0] is BeginEndBlockStatement be && be.StatementList.Statements.Count == 1 && be.StatementList.Statements[0] is ReturnStatement r2) ret = r2.Expression;
+            if (ret == null) throw new SqlError(50000, "The SQL Server stand-in runs only scalar functions whose body is RETURN expression (" + cf.Name.BaseIdentifier.Value + ").");
+            var ps = cf.Parameters.Select(p => Translator.Quote(p.VariableName.Value.TrimStart('@')) + " " + Translator.MapType(p.DataType)).ToList();
+            var tr = new Translator(this, ret) { VariableText = n => Translator.Quote(n.TrimStart('@')) };
+            ret.Accept(tr);
+            string sql = "CREATE OR REPLACE FUNCTION " + name + "(" + string.Join(", ", ps) + ") RETURNS " + Translator.MapType(rt.DataType)
+                + " LANGUAGE sql AS $tds$ SELECT (" + tr.Render(ret) + ")::" + Translator.MapType(rt.DataType) + " $tds$";
+            Pg(sql);
+            DoneInStatement(0, false);
+        }
+    }
+}

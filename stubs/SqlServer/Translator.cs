@@ -1,0 +1,831 @@
+// Stand-in for SQL Server: turns one parsed T-SQL statement into PostgreSQL text.
+// Works on ScriptDom's token stream: the AST visitor marks tokens to replace, hide or
+// insert around, and Render writes the statement out again with those edits.
+using System.Globalization;
+using System.Text;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace SqlServerStandIn
+{
+    class Translator : TSqlFragmentVisitor
+    {
+        readonly IList<TSqlParserToken> toks;
+        readonly string[] rep;
+        readonly bool[] hidden;
+        readonly Dictionary<int, StringBuilder> before = new Dictionary<int, StringBuilder>();
+        readonly Dictionary<int, List<Func<string>>> after = new Dictionary<int, List<Func<string>>>();
+        readonly Session session;
+        /// <summary>Identifiers as the statement writes them, by lower-case name: gives result columns their case back.</summary>
+        public readonly Dictionary<string, string> Names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Variables assigned by SELECT @v = expr, in select-list order.</summary>
+        public readonly List<(string Var, AssignmentKind Kind)> Assigned = new List<(string, AssignmentKind)>();
+        public bool IsTempTarget;
+        /// <summary>When set, variables render as names (function bodies) instead of values.</summary>
+        public Func<string, string> VariableText;
+
+        public Translator(Session s, TSqlFragment root)
+        {
+            session = s;
+            toks = root.ScriptTokenStream;
+            rep = new string[toks.Count];
+            hidden = new bool[toks.Count];
+        }
+
+        // ---- edit primitives ----
+        void Set(int i, string s) { if (i >= 0 && i < rep.Length && rep[i] == null) rep[i] = s; }
+        void Force(int i, string s) { rep[i] = s; }
+        void Hide(int a, int b) { for (int i = a; i <= b; i++) hidden[i] = true; }
+        void Hide(TSqlFragment f) { if (f != null && f.FirstTokenIndex >= 0) Hide(f.FirstTokenIndex, f.LastTokenIndex); }
+        void Before(int i, string s) { if (!before.TryGetValue(i, out var sb)) before[i] = sb = new StringBuilder(); sb.Append(s); }
+        void After(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Add(f); }
+        void After(int i, string s) => After(i, () => s);
+        /// <summary>Replaces the tokens from a to b (hidden) by one text.</summary>
+        void ReplaceRange(int a, int b, string s) { Hide(a, b); Before(a, s); }
+
+        int MatchParen(int open)
+        {
+            int depth = 0;
+            for (int i = open; i < toks.Count; i++)
+            {
+                if (toks[i].TokenType == TSqlTokenType.LeftParenthesis) depth++;
+                else if (toks[i].TokenType == TSqlTokenType.RightParenthesis && --depth == 0) return i;
+            }
+            return toks.Count - 1;
+        }
+
+        int Prev(int i) { i--; while (i >= 0 && IsTrivia(toks[i])) i--; return i; }
+        int Next(int i) { i++; while (i < toks.Count && IsTrivia(toks[i])) i++; return i; }
+        static bool IsTrivia(TSqlParserToken t) => t.TokenType == TSqlTokenType.WhiteSpace || t.TokenType == TSqlTokenType.SingleLineComment || t.TokenType == TSqlTokenType.MultilineComment;
+        bool Is(int i, TSqlTokenType t) => i >= 0 && i < toks.Count && toks[i].TokenType == t;
+        bool IsText(int i, string s) => i >= 0 && i < toks.Count && string.Equals(toks[i].Text, s, StringComparison.OrdinalIgnoreCase);
+
+        public string Render(TSqlFragment f) => Render(f.FirstTokenIndex, f.LastTokenIndex, true);
+
+        public string Render(int a, int b, bool respectHidden)
+        {
+            var sb = new StringBuilder();
+            for (int i = a; i <= b; i++)
+            {
+                if (before.TryGetValue(i, out var pre)) sb.Append(pre);
+                if (!(respectHidden && hidden[i]))
+                {
+                    var t = toks[i];
+                    if (rep[i] != null) sb.Append(rep[i]);
+                    else sb.Append(DefaultToken(t));
+                }
+                if (after.TryGetValue(i, out var post)) foreach (var f in post) sb.Append(f());
+            }
+            return sb.ToString();
+        }
+
+        string DefaultToken(TSqlParserToken t)
+        {
+            switch (t.TokenType)
+            {
+                case TSqlTokenType.UnicodeStringLiteral: return t.Text.Substring(1);
+                case TSqlTokenType.Semicolon: return " ";
+                case TSqlTokenType.QuotedIdentifier: case TSqlTokenType.Identifier:
+                    return t.Text;
+                case TSqlTokenType.HexLiteral: return "'\\x" + t.Text.Substring(2) + "'::bytea";
+                case TSqlTokenType.Variable: return Session.Literal(session.GetVariable(t.Text));
+                case TSqlTokenType.MultilineComment: return " ";
+                case TSqlTokenType.SingleLineComment: return t.Text.EndsWith("\n") ? "\n" : " ";
+                default: return t.Text;
+            }
+        }
+
+        /// <summary>Lower-case, quoted identifier for PostgreSQL.</summary>
+        public static string Quote(string name)
+        {
+            return "\"" + name.ToLowerInvariant().Replace("\"", "\"\"") + "\"";
+        }
+
+        void Remember(string name)
+        {
+            if (!string.IsNullOrEmpty(name) && !Names.ContainsKey(name)) Names[name] = name;
+        }
+
+        // ---- identifiers and names ----
+        public override void ExplicitVisit(Identifier node)
+        {
+            Remember(node.Value);
+            Set(node.FirstTokenIndex, Quote(node.Value));
+            for (int i = node.FirstTokenIndex + 1; i <= node.LastTokenIndex; i++) Set(i, "");
+        }
+
+        public override void ExplicitVisit(SchemaObjectName node)
+        {
+            var bi = node.BaseIdentifier;
+            if (bi == null) { base.ExplicitVisit(node); return; }
+            string schema = node.SchemaIdentifier?.Value?.ToLowerInvariant();
+            if (schema == "sys" || schema == "information_schema")
+            {
+                Force(node.SchemaIdentifier.FirstTokenIndex, schema);
+                if (schema == "information_schema") { Force(bi.FirstTokenIndex, bi.Value.ToLowerInvariant()); return; }
+            }
+            else if (bi.FirstTokenIndex > node.FirstTokenIndex) Hide(node.FirstTokenIndex, bi.FirstTokenIndex - 1);
+            Remember(bi.Value);
+            Set(bi.FirstTokenIndex, Quote(bi.Value));
+        }
+
+        public override void ExplicitVisit(MultiPartIdentifier node)
+        {
+            // a.b.c.d column references: keep the last two parts
+            if (node.Identifiers.Count > 2)
+                Hide(node.FirstTokenIndex, node.Identifiers[node.Identifiers.Count - 2].FirstTokenIndex - 1);
+            foreach (var id in node.Identifiers) id.Accept(this);
+        }
+
+        public override void ExplicitVisit(VariableReference node)
+        {
+            string name = node.Name;
+            Set(node.FirstTokenIndex, VariableText != null ? VariableText(name) : Session.Literal(session.GetVariable(name)));
+        }
+
+        public override void ExplicitVisit(GlobalVariableExpression node)
+        {
+            Set(node.FirstTokenIndex, Session.Literal(session.GetGlobal(node.Name)));
+        }
+
+        public override void ExplicitVisit(VariableTableReference node)
+        {
+            Set(node.Variable.FirstTokenIndex, Quote(node.Variable.Name));
+            node.Alias?.Accept(this);
+        }
+
+        public override void ExplicitVisit(StringLiteral node)
+        {
+            // T-SQL escapes quotes by doubling them, as PostgreSQL does; N'' loses its N.
+            if (node.FirstTokenIndex >= 0 && toks[node.FirstTokenIndex].TokenType == TSqlTokenType.UnicodeStringLiteral)
+                Set(node.FirstTokenIndex, toks[node.FirstTokenIndex].Text.Substring(1));
+        }
+
+        public override void ExplicitVisit(BinaryLiteral node)
+        {
+            var t = toks[node.FirstTokenIndex].Text;
+            Set(node.FirstTokenIndex, "'\\x" + t.Substring(2) + "'::bytea");
+        }
+
+        public override void ExplicitVisit(MoneyLiteral node)
+        {
+            Set(node.FirstTokenIndex, node.Value.TrimStart('$'));
+        }
+
+        // ---- select ----
+        public override void ExplicitVisit(QuerySpecification node)
+        {
+            if (node.TopRowFilter != null)
+            {
+                var top = node.TopRowFilter;
+                Hide(top);
+                var expr = top.Expression;
+                top.Expression.Accept(this);
+                if (top.Percent)
+                    After(node.LastTokenIndex, " ");
+                else
+                    After(node.LastTokenIndex, () => " LIMIT (" + Render(expr.FirstTokenIndex, expr.LastTokenIndex, false) + ")");
+            }
+            foreach (var e in node.SelectElements) e.Accept(this);
+            node.FromClause?.Accept(this);
+            node.WhereClause?.Accept(this);
+            node.GroupByClause?.Accept(this);
+            node.HavingClause?.Accept(this);
+            node.OrderByClause?.Accept(this);
+            node.OffsetClause?.Accept(this);
+        }
+
+        public override void ExplicitVisit(SelectScalarExpression node)
+        {
+            var cn = node.ColumnName;
+            if (cn != null)
+            {
+                string alias = cn.Value ?? cn.Identifier?.Value;
+                Remember(alias);
+                if (cn.FirstTokenIndex < node.Expression.FirstTokenIndex)
+                {
+                    // alias = expression
+                    Hide(cn.FirstTokenIndex, node.Expression.FirstTokenIndex - 1);
+                    After(node.Expression.LastTokenIndex, " AS " + Quote(alias));
+                }
+                else
+                {
+                    Set(cn.FirstTokenIndex, Quote(alias));
+                    for (int i = cn.FirstTokenIndex + 1; i <= cn.LastTokenIndex; i++) Set(i, "");
+                }
+            }
+            else if (!(node.Expression is ColumnReferenceExpression))
+                After(node.Expression.LastTokenIndex, " AS \"?column?\"");
+            node.Expression.Accept(this);
+        }
+
+        public override void ExplicitVisit(SelectSetVariable node)
+        {
+            // SELECT @v = expr: the statement runs as a query and Session assigns from the last row
+            int n = Assigned.Count;
+            Assigned.Add((node.Variable.Name, node.AssignmentKind));
+            Hide(node.FirstTokenIndex, node.Expression.FirstTokenIndex - 1);
+            After(node.Expression.LastTokenIndex, " AS \"v" + n + "\"");
+            node.Expression.Accept(this);
+        }
+
+        public override void ExplicitVisit(SelectStatement node)
+        {
+            if (node.Into != null && node.Into.BaseIdentifier.Value.StartsWith("#"))
+            {
+                Before(node.Into.FirstTokenIndex, "TEMP ");
+                IsTempTarget = true;
+            }
+            node.WithCtesAndXmlNamespaces?.Accept(this);
+            node.QueryExpression?.Accept(this);
+            node.Into?.Accept(this);
+            HideOptimizerHints(node.OptimizerHints);
+        }
+
+        void HideOptimizerHints(IList<OptimizerHint> hints)
+        {
+            if (hints == null || hints.Count == 0) return;
+            int a = Prev(Prev(hints[0].FirstTokenIndex)); // OPTION (
+            int b = Next(hints[hints.Count - 1].LastTokenIndex);
+            if (IsText(a, "OPTION")) Hide(a, b);
+        }
+
+        public override void ExplicitVisit(NamedTableReference node)
+        {
+            if (node.TableHints != null && node.TableHints.Count > 0)
+            {
+                int a = node.TableHints[0].FirstTokenIndex, b = node.TableHints[node.TableHints.Count - 1].LastTokenIndex;
+                a = Prev(a); if (IsText(a, "(")) { int w = Prev(a); if (IsText(w, "WITH")) a = w; }
+                int c = Next(b); if (IsText(c, ")")) b = c;
+                Hide(a, b);
+            }
+            node.SchemaObject.Accept(this);
+            node.Alias?.Accept(this);
+        }
+
+        public override void ExplicitVisit(UnqualifiedJoin node)
+        {
+            // CROSS APPLY / OUTER APPLY -> LATERAL joins
+            base.ExplicitVisit(node);
+            if (node.UnqualifiedJoinType == UnqualifiedJoinType.CrossApply || node.UnqualifiedJoinType == UnqualifiedJoinType.OuterApply)
+            {
+                int a = node.FirstTableReference.LastTokenIndex + 1, b = node.SecondTableReference.FirstTokenIndex - 1;
+                bool outer = node.UnqualifiedJoinType == UnqualifiedJoinType.OuterApply;
+                ReplaceRange(a, b, outer ? " LEFT JOIN LATERAL " : " CROSS JOIN LATERAL ");
+                if (outer) After(node.SecondTableReference.LastTokenIndex, " ON TRUE");
+            }
+        }
+
+        public override void ExplicitVisit(QualifiedJoin node)
+        {
+            base.ExplicitVisit(node);
+            if (node.JoinHint != JoinHint.None)
+                for (int i = node.FirstTableReference.LastTokenIndex + 1; i < node.SecondTableReference.FirstTokenIndex; i++)
+                    if (IsText(i, "LOOP") || IsText(i, "HASH") || IsText(i, "MERGE") || IsText(i, "REMOTE")) Hide(i, i);
+        }
+
+        // ---- functions ----
+        static readonly Dictionary<string, string> FunctionNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["isnull"] = "coalesce", ["newid"] = "gen_random_uuid", ["replicate"] = "repeat", ["char"] = "chr", ["nchar"] = "chr",
+            ["count_big"] = "count", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
+            ["sysdatetime"] = "getdate", ["getutcdate"] = "getutcdate", ["stdev"] = "stddev", ["stdevp"] = "stddev_pop", ["var"] = "variance",
+            ["varp"] = "var_pop", ["datefromparts"] = "make_date", ["ceiling"] = "ceiling", ["len"] = "len", ["datalength"] = "datalength",
+        };
+
+        public override void ExplicitVisit(FunctionCall node)
+        {
+            string name = node.FunctionName.Value;
+            string lname = name.ToLowerInvariant();
+            if (node.CallTarget != null) Hide(node.CallTarget.FirstTokenIndex, node.FunctionName.FirstTokenIndex - 1);
+            switch (lname)
+            {
+                case "error_message": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError?.Message)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+                case "error_number": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError?.Number)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+                case "error_severity": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError?.Class)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+                case "error_state": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError == null ? null : (object)1)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+                case "error_line": case "error_procedure": Set(node.FirstTokenIndex, "NULL"); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+            }
+            Set(node.FunctionName.FirstTokenIndex, FunctionNames.TryGetValue(lname, out var mapped) ? mapped : lname);
+            if (lname == "count" && node.OverClause == null)
+            {
+                // COUNT is int on SQL Server (callers cast ExecuteScalar to int)
+                Before(node.FirstTokenIndex, "(");
+                After(node.LastTokenIndex, ")::integer");
+            }
+            if ((lname == "dateadd" || lname == "datediff" || lname == "datepart" || lname == "datename" || lname == "datediff_big" || lname == "datetrunc")
+                && node.Parameters.Count > 0 && node.Parameters[0].FirstTokenIndex == node.Parameters[0].LastTokenIndex
+                && (Is(node.Parameters[0].FirstTokenIndex, TSqlTokenType.Identifier) || Is(node.Parameters[0].FirstTokenIndex, TSqlTokenType.QuotedIdentifier)))
+            {
+                var unit = node.Parameters[0];
+                Set(unit.FirstTokenIndex, "'" + toks[unit.FirstTokenIndex].Text.Trim('[', ']').ToLowerInvariant() + "'");
+                for (int i = 1; i < node.Parameters.Count; i++) node.Parameters[i].Accept(this);
+                return;
+            }
+            if (lname == "scope_identity" || lname == "ident_current") { /* compat functions */ }
+            foreach (var p in node.Parameters) p.Accept(this);
+            node.OverClause?.Accept(this);
+            node.WithinGroupClause?.Accept(this);
+        }
+
+        public override void ExplicitVisit(ParameterlessCall node)
+        {
+            switch (node.ParameterlessCallType)
+            {
+                case ParameterlessCallType.CurrentTimestamp: Set(node.FirstTokenIndex, "getdate()"); break;
+                case ParameterlessCallType.CurrentUser: case ParameterlessCallType.SessionUser:
+                case ParameterlessCallType.SystemUser: case ParameterlessCallType.User: Set(node.FirstTokenIndex, "'dbo'"); break;
+            }
+        }
+
+        public override void ExplicitVisit(IIfCall node)
+        {
+            // IIF(p, a, b) -> CASE WHEN p THEN a ELSE b END
+            ReplaceRange(node.FirstTokenIndex, node.Predicate.FirstTokenIndex - 1, "CASE WHEN ");
+            ReplaceRange(node.Predicate.LastTokenIndex + 1, node.ThenExpression.FirstTokenIndex - 1, " THEN ");
+            ReplaceRange(node.ThenExpression.LastTokenIndex + 1, node.ElseExpression.FirstTokenIndex - 1, " ELSE ");
+            ReplaceRange(node.ElseExpression.LastTokenIndex + 1, node.LastTokenIndex, " END");
+            node.Predicate.Accept(this); node.ThenExpression.Accept(this); node.ElseExpression.Accept(this);
+        }
+
+        public override void ExplicitVisit(CastCall node)
+        {
+            node.Parameter.Accept(this);
+            ConvertTo(node, node.Parameter, node.DataType, null);
+        }
+
+        public override void ExplicitVisit(TryCastCall node)
+        {
+            node.Parameter.Accept(this);
+            ConvertTo(node, node.Parameter, node.DataType, null);
+        }
+
+        public override void ExplicitVisit(ConvertCall node)
+        {
+            node.Parameter.Accept(this);
+            node.Style?.Accept(this);
+            ConvertTo(node, node.Parameter, node.DataType, node.Style);
+        }
+
+        public override void ExplicitVisit(TryConvertCall node)
+        {
+            node.Parameter.Accept(this);
+            node.Style?.Accept(this);
+            ConvertTo(node, node.Parameter, node.DataType, node.Style);
+        }
+
+        void ConvertTo(TSqlFragment call, ScalarExpression value, DataTypeReference type, ScalarExpression style)
+        {
+            string tname = TypeName(type);
+            string pgType = MapType(type);
+            string styleText = style == null ? "0" : Render(style);
+            string prefix, suffix;
+            if (IsCharType(tname))
+            {
+                int len = TypeLength(type);
+                if (type is SqlDataTypeReference sd && sd.Parameters.Count == 0) len = 30;
+                prefix = "tds_str(";
+                suffix = ", " + styleText + ", " + (len > 0 ? len.ToString() : "NULL") + ")";
+            }
+            else if ((tname == "datetime" || tname == "smalldatetime" || tname == "datetime2" || tname == "date") && style != null)
+            {
+                prefix = "tds_todate((";
+                suffix = ")::text, " + styleText + ")::" + pgType;
+            }
+            else if (tname == "bit")
+            {
+                prefix = "tds_bit(";
+                suffix = ")";
+            }
+            else
+            {
+                prefix = "CAST(";
+                suffix = " AS " + pgType + ")";
+            }
+            ReplaceRange(call.FirstTokenIndex, value.FirstTokenIndex - 1, prefix);
+            ReplaceRange(value.LastTokenIndex + 1, call.LastTokenIndex, suffix);
+        }
+
+        public override void ExplicitVisit(BinaryExpression node)
+        {
+            node.FirstExpression.Accept(this);
+            node.SecondExpression.Accept(this);
+            if (node.BinaryExpressionType == BinaryExpressionType.BitwiseXor)
+                for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
+                    if (IsText(i, "^")) Set(i, "#");
+        }
+
+        bool IsStringConstant(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            if (e is StringLiteral) return true;
+            if (e is VariableReference v && VariableText == null) { try { return session.GetVariable(v.Name) is string; } catch (SqlError) { return false; } }
+            return false;
+        }
+
+        public override void ExplicitVisit(LikePredicate node)
+        {
+            base.ExplicitVisit(node);
+            if (IsStringConstant(node.FirstExpression)) After(node.FirstExpression.LastTokenIndex, "::citext");
+        }
+
+        public override void ExplicitVisit(BooleanComparisonExpression node)
+        {
+            node.FirstExpression.Accept(this);
+            node.SecondExpression.Accept(this);
+            if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
+                After(node.FirstExpression.LastTokenIndex, "::citext");
+            for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
+            {
+                if (IsText(i, "!<")) Set(i, ">=");
+                if (IsText(i, "!>")) Set(i, "<=");
+            }
+        }
+
+        // ---- data types ----
+        public override void ExplicitVisit(SqlDataTypeReference node) { ReplaceType(node); }
+        public override void ExplicitVisit(UserDataTypeReference node) { ReplaceType(node); }
+        public override void ExplicitVisit(XmlDataTypeReference node) { ReplaceType(node); }
+
+        void ReplaceType(DataTypeReference node)
+        {
+            ReplaceRange(node.FirstTokenIndex, node.LastTokenIndex, MapType(node));
+        }
+
+        public static string TypeName(DataTypeReference t)
+        {
+            if (t is SqlDataTypeReference sd && sd.SqlDataTypeOption != SqlDataTypeOption.None)
+                return sd.SqlDataTypeOption.ToString().ToLowerInvariant();
+            return t.Name?.BaseIdentifier?.Value?.ToLowerInvariant() ?? "sql_variant";
+        }
+
+        static int TypeLength(DataTypeReference t)
+        {
+            if (t is ParameterizedDataTypeReference p && p.Parameters.Count > 0)
+            {
+                if (p.Parameters[0] is MaxLiteral) return -1;
+                if (int.TryParse(p.Parameters[0].Value, out int n)) return n;
+            }
+            return 0;
+        }
+
+        public static bool IsCharType(string n) =>
+            n == "varchar" || n == "nvarchar" || n == "char" || n == "nchar" || n == "text" || n == "ntext" || n == "sysname";
+
+        public static string MapType(DataTypeReference t)
+        {
+            string n = TypeName(t);
+            var ps = (t as ParameterizedDataTypeReference)?.Parameters;
+            string Arg(int i) => ps != null && ps.Count > i ? ps[i].Value : null;
+            return MapTypeName(n, Arg(0), Arg(1));
+        }
+
+        public static string MapTypeName(string n, string a0, string a1)
+        {
+            switch (n)
+            {
+                case "varchar": case "nvarchar": case "char": case "nchar": case "text": case "ntext": case "sysname":
+                case "sql_variant": case "xml":
+                    return "citext";
+                case "int": case "integer": return "integer";
+                case "bigint": return "bigint";
+                case "smallint": case "tinyint": return "smallint";
+                case "bit": return "tsql_bit";
+                case "decimal": case "numeric":
+                    if (a0 == null) return "numeric(18,0)";
+                    return "numeric(" + a0 + "," + (a1 ?? "0") + ")";
+                case "money": return "numeric(19,4)";
+                case "smallmoney": return "numeric(10,4)";
+                case "float": case "double": return "double precision";
+                case "real": return "real";
+                case "datetime": case "smalldatetime": return "timestamp(3)";
+                case "datetime2": return "timestamp(6)";
+                case "datetimeoffset": return "timestamptz";
+                case "date": return "date";
+                case "time": return "time";
+                case "uniqueidentifier": return "uuid";
+                case "varbinary": case "binary": case "image": case "rowversion": case "timestamp": return "bytea";
+                default: return "citext";
+            }
+        }
+
+        // ---- DDL ----
+        public override void ExplicitVisit(CreateTableStatement node)
+        {
+            if (node.SchemaObjectName.BaseIdentifier.Value.StartsWith("#"))
+            {
+                Before(node.SchemaObjectName.FirstTokenIndex, "TEMP TABLE ");
+                int tableTok = Prev(node.SchemaObjectName.FirstTokenIndex);
+                Hide(tableTok, tableTok);
+                IsTempTarget = true;
+            }
+            node.SchemaObjectName.Accept(this);
+            if (node.Definition != null)
+            {
+                foreach (var c in node.Definition.ColumnDefinitions) c.Accept(this);
+                foreach (var c in node.Definition.TableConstraints) c.Accept(this);
+                foreach (var ix in node.Definition.Indexes) Hide(ix);
+                HideDdlNoise(node.Definition.FirstTokenIndex, node.Definition.LastTokenIndex);
+            }
+            // ON [PRIMARY], TEXTIMAGE_ON [PRIMARY], WITH (...)
+            if (node.Definition != null)
+            {
+                int close = MatchParen(Next(node.SchemaObjectName.LastTokenIndex));
+                if (node.LastTokenIndex > close) Hide(close + 1, node.LastTokenIndex);
+            }
+        }
+
+        void HideDdlNoise(int a, int b)
+        {
+            for (int i = a; i <= b; i++)
+                if (IsText(i, "CLUSTERED") || IsText(i, "NONCLUSTERED") || IsText(i, "ROWGUIDCOL")) Hide(i, i);
+        }
+
+        public override void ExplicitVisit(ColumnDefinition node)
+        {
+            node.ColumnIdentifier.Accept(this);
+            if (node.DataType != null) ReplaceType(node.DataType);
+            if (node.ComputedColumnExpression != null)
+            {
+                // computed column: GENERATED ALWAYS AS (expr) STORED
+                int asTok = Prev(node.ComputedColumnExpression.FirstTokenIndex);
+                while (asTok > node.FirstTokenIndex && !IsText(asTok, "AS")) asTok--;
+                Force(asTok, "GENERATED ALWAYS AS");
+                node.ComputedColumnExpression.Accept(this);
+                After(node.LastTokenIndex, " STORED");
+                for (int i = node.ComputedColumnExpression.LastTokenIndex + 1; i <= node.LastTokenIndex; i++) if (IsText(i, "PERSISTED")) Hide(i, i);
+            }
+            if (node.IdentityOptions != null)
+            {
+                var io = node.IdentityOptions;
+                string seed = io.IdentitySeed == null ? "1" : Render(io.IdentitySeed), inc = io.IdentityIncrement == null ? "1" : Render(io.IdentityIncrement);
+                ReplaceRange(io.FirstTokenIndex, io.LastTokenIndex, $"GENERATED BY DEFAULT AS IDENTITY (START WITH {seed} INCREMENT BY {inc})");
+            }
+            if (node.Collation != null)
+            {
+                int c = Prev(node.Collation.FirstTokenIndex);
+                Hide(c, node.Collation.LastTokenIndex);
+            }
+            if (node.DefaultConstraint != null)
+            {
+                var dc = node.DefaultConstraint;
+                if (dc.ConstraintIdentifier != null)
+                {
+                    // CONSTRAINT name DEFAULT x -> DEFAULT x (default constraints have no names in PostgreSQL)
+                    Hide(dc.FirstTokenIndex, dc.ConstraintIdentifier.LastTokenIndex);
+                }
+                dc.Expression.Accept(this);
+            }
+            foreach (var c in node.Constraints) c.Accept(this);
+            for (int i = node.FirstTokenIndex; i <= node.LastTokenIndex; i++)
+                if (IsText(i, "ROWGUIDCOL") || IsText(i, "SPARSE") || IsText(i, "FILESTREAM")) Hide(i, i);
+            HideNotForReplication(node.FirstTokenIndex, node.LastTokenIndex);
+        }
+
+        void HideNotForReplication(int a, int b)
+        {
+            for (int i = a; i <= b; i++)
+                if (IsText(i, "NOT") && IsText(Next(i), "FOR") && IsText(Next(Next(i)), "REPLICATION")) Hide(i, Next(Next(i)));
+        }
+
+        public override void ExplicitVisit(UniqueConstraintDefinition node)
+        {
+            node.ConstraintIdentifier?.Accept(this);
+            foreach (var c in node.Columns)
+            {
+                c.Column.Accept(this);
+                if (c.SortOrder != SortOrder.NotSpecified) Hide(c.Column.LastTokenIndex + 1, c.LastTokenIndex);
+            }
+            HideDdlNoise(node.FirstTokenIndex, node.LastTokenIndex);
+            if (node.IndexOptions != null && node.IndexOptions.Count > 0)
+            {
+                int a = Prev(Prev(node.IndexOptions[0].FirstTokenIndex));
+                int b = Next(node.IndexOptions[node.IndexOptions.Count - 1].LastTokenIndex);
+                Hide(a, b);
+            }
+            if (node.OnFileGroupOrPartitionScheme != null) Hide(Prev(node.OnFileGroupOrPartitionScheme.FirstTokenIndex), node.OnFileGroupOrPartitionScheme.LastTokenIndex);
+        }
+
+        public override void ExplicitVisit(ForeignKeyConstraintDefinition node)
+        {
+            base.ExplicitVisit(node);
+            HideNotForReplication(node.FirstTokenIndex, node.LastTokenIndex);
+        }
+
+        public override void ExplicitVisit(DefaultConstraintDefinition node)
+        {
+            node.ConstraintIdentifier?.Accept(this);
+            node.Expression.Accept(this);
+        }
+
+        public override void ExplicitVisit(CreateIndexStatement node)
+        {
+            node.Name.Accept(this);
+            node.OnName.Accept(this);
+            foreach (var c in node.Columns) c.Accept(this);
+            foreach (var c in node.IncludeColumns) c.Accept(this);
+            node.FilterPredicate?.Accept(this);
+            HideDdlNoise(node.FirstTokenIndex, node.LastTokenIndex);
+            int end = Math.Max(node.Columns.Count > 0 ? Next(node.Columns[node.Columns.Count - 1].LastTokenIndex) : node.OnName.LastTokenIndex,
+                node.IncludeColumns.Count > 0 ? Next(node.IncludeColumns[node.IncludeColumns.Count - 1].LastTokenIndex) : 0);
+            if (node.FilterPredicate != null) end = node.FilterPredicate.LastTokenIndex;
+            if (end < node.LastTokenIndex) Hide(end + 1, node.LastTokenIndex);
+        }
+
+        // ---- DML ----
+        public override void ExplicitVisit(InsertSpecification node)
+        {
+            int ins = node.FirstTokenIndex;
+            if (node.TopRowFilter != null) Hide(node.TopRowFilter);
+            int t = Next(ins);
+            if (!IsText(t, "INTO")) Before(node.Target.FirstTokenIndex, "INTO ");
+            node.Target.Accept(this);
+            foreach (var c in node.Columns) c.Accept(this);
+            node.InsertSource?.Accept(this);
+            if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
+        }
+
+        void MoveOutputToReturning(OutputClause oc, int end)
+        {
+            Hide(oc);
+            foreach (var e in oc.SelectColumns) e.Accept(this);
+            After(end, () =>
+            {
+                var parts = oc.SelectColumns.Select(e => Render(e.FirstTokenIndex, e.LastTokenIndex, false)
+                    .Replace("\"inserted\".", "").Replace("\"deleted\".", ""));
+                return " RETURNING " + string.Join(", ", parts);
+            });
+        }
+
+        public override void ExplicitVisit(UpdateSpecification node)
+        {
+            if (node.TopRowFilter != null) Hide(node.TopRowFilter);
+            foreach (var sc in node.SetClauses)
+            {
+                if (sc is AssignmentSetClause a)
+                {
+                    if (a.Column != null)
+                    {
+                        var ids = a.Column.MultiPartIdentifier.Identifiers;
+                        if (ids.Count > 1) Hide(a.Column.FirstTokenIndex, ids[ids.Count - 1].FirstTokenIndex - 1);
+                        ids[ids.Count - 1].Accept(this);
+                        if (a.AssignmentKind != AssignmentKind.Equals)
+                        {
+                            // col += x -> col = col + x
+                            int op = Next(a.Column.LastTokenIndex);
+                            string sym = a.AssignmentKind switch { AssignmentKind.AddEquals => "+", AssignmentKind.SubtractEquals => "-", AssignmentKind.MultiplyEquals => "*", AssignmentKind.DivideEquals => "/", _ => "+" };
+                            Force(op, "= " + Quote(ids[ids.Count - 1].Value) + " " + sym);
+                        }
+                    }
+                    a.NewValue?.Accept(this);
+                    if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
+                }
+                else sc.Accept(this);
+            }
+            UpdateDeleteFrom(node.Target, node.FromClause, node.WhereClause, false);
+            node.WhereClause?.Accept(this);
+            if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
+        }
+
+        public override void ExplicitVisit(DeleteSpecification node)
+        {
+            if (node.TopRowFilter != null) Hide(node.TopRowFilter);
+            int t = Next(node.FirstTokenIndex);
+            if (node.TopRowFilter != null) t = Next(node.TopRowFilter.LastTokenIndex);
+            if (!IsText(t, "FROM")) Before(node.Target.FirstTokenIndex, "FROM ");
+            UpdateDeleteFrom(node.Target, node.FromClause, node.WhereClause, true);
+            node.WhereClause?.Accept(this);
+            if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
+        }
+
+        /// <summary>UPDATE/DELETE with a FROM clause: the target joins its own row in FROM by ctid.</summary>
+        void UpdateDeleteFrom(TableReference target, FromClause from, WhereClause where, bool delete)
+        {
+            if (from == null) { target.Accept(this); return; }
+            string targetName = (target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
+            NamedTableReference match = null;
+            foreach (var tr in AllNamedTables(from))
+            {
+                if (tr.Alias != null ? string.Equals(tr.Alias.Value, targetName, StringComparison.OrdinalIgnoreCase)
+                    : string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase)) { match = tr; break; }
+            }
+            if (delete) Force(from.FirstTokenIndex, "USING");
+            from.Accept(this);
+            if (match == null) { target.Accept(this); return; }
+            string real = Quote(match.SchemaObject.BaseIdentifier.Value);
+            string alias = Quote(match.Alias?.Value ?? match.SchemaObject.BaseIdentifier.Value);
+            ReplaceRange(target.FirstTokenIndex, target.LastTokenIndex, real + " AS \"__t\"");
+            if (where != null && where.SearchCondition != null)
+            {
+                ReplaceRange(where.FirstTokenIndex, where.SearchCondition.FirstTokenIndex - 1, "WHERE \"__t\".ctid = " + alias + ".ctid AND (");
+                After(where.SearchCondition.LastTokenIndex, ")");
+            }
+            else After(from.LastTokenIndex, " WHERE \"__t\".ctid = " + alias + ".ctid");
+        }
+
+        static IEnumerable<NamedTableReference> AllNamedTables(TSqlFragment f)
+        {
+            var v = new NamedTableCollector(); f.Accept(v); return v.Found;
+        }
+
+        class NamedTableCollector : TSqlFragmentVisitor
+        {
+            public readonly List<NamedTableReference> Found = new List<NamedTableReference>();
+            public override void Visit(NamedTableReference node) { Found.Add(node); }
+            public override void ExplicitVisit(ScalarSubquery node) { }
+        }
+
+        public override void ExplicitVisit(CreateViewStatement node)
+        {
+            Force(node.FirstTokenIndex, "CREATE OR REPLACE");
+            node.SchemaObjectName.Accept(this);
+            foreach (var c in node.Columns) c.Accept(this);
+            node.SelectStatement.Accept(this);
+            if (node.ViewOptions != null && node.ViewOptions.Count > 0)
+                Hide(Prev(node.ViewOptions[0].FirstTokenIndex), node.ViewOptions[node.ViewOptions.Count - 1].LastTokenIndex);
+        }
+
+        public override void ExplicitVisit(AlterViewStatement node)
+        {
+            Force(node.FirstTokenIndex, "CREATE OR REPLACE");
+            node.SchemaObjectName.Accept(this);
+            foreach (var c in node.Columns) c.Accept(this);
+            node.SelectStatement.Accept(this);
+        }
+
+        public override void ExplicitVisit(AlterTableAddTableElementStatement node)
+        {
+            // ALTER TABLE t [WITH CHECK] ADD col type, CONSTRAINT ...
+            node.SchemaObjectName.Accept(this);
+            for (int i = node.SchemaObjectName.LastTokenIndex + 1; i < node.LastTokenIndex; i++)
+            {
+                if (IsText(i, "WITH") && (IsText(Next(i), "CHECK") || IsText(Next(i), "NOCHECK"))) { Hide(i, Next(i)); break; }
+                if (IsText(i, "ADD")) break;
+            }
+            var def = node.Definition;
+            bool first = true;
+            foreach (var c in def.ColumnDefinitions)
+            {
+                c.Accept(this);
+                Before(c.FirstTokenIndex, first ? "COLUMN " : "ADD COLUMN ");
+                first = false;
+            }
+            foreach (var c in def.TableConstraints)
+            {
+                if (c is DefaultConstraintDefinition dc && dc.Column != null)
+                    throw new RewriteStatement("ALTER TABLE " + Render(node.SchemaObjectName) + " ALTER COLUMN " + Quote(dc.Column.Value)
+                        + " SET DEFAULT " + RenderExpression(dc.Expression));
+                c.Accept(this);
+                if (!first) Before(c.FirstTokenIndex, "ADD ");
+                first = false;
+            }
+            HideDdlNoise(node.FirstTokenIndex, node.LastTokenIndex);
+        }
+
+        string RenderExpression(ScalarExpression e) { e.Accept(this); return Render(e); }
+
+        public override void ExplicitVisit(AlterTableAlterColumnStatement node)
+        {
+            node.SchemaObjectName.Accept(this);
+            node.ColumnIdentifier.Accept(this);
+            if (node.DataType != null)
+            {
+                string table = Render(node.SchemaObjectName);
+                string col = Quote(node.ColumnIdentifier.Value);
+                string sql = "ALTER TABLE " + table + " ALTER COLUMN " + col + " TYPE " + MapType(node.DataType) + " USING " + col + "::" + MapType(node.DataType);
+                bool notNull = false, isNull = false;
+                for (int i = node.DataType.LastTokenIndex + 1; i <= node.LastTokenIndex; i++)
+                {
+                    if (IsText(i, "NOT")) notNull = true; else if (IsText(i, "NULL") && !notNull) isNull = true;
+                }
+                if (notNull) sql += ", ALTER COLUMN " + col + " SET NOT NULL";
+                if (isNull) sql += ", ALTER COLUMN " + col + " DROP NOT NULL";
+                throw new RewriteStatement(sql);
+            }
+        }
+
+        public override void ExplicitVisit(AlterTableDropTableElementStatement node)
+        {
+            base.ExplicitVisit(node);
+            for (int i = node.FirstTokenIndex; i <= node.LastTokenIndex; i++)
+                if (IsText(i, "DROP") && i > node.FirstTokenIndex && !IsText(Next(i), "COLUMN") && !IsText(Next(i), "CONSTRAINT"))
+                    After(i, " COLUMN");
+        }
+
+        public override void ExplicitVisit(DropTableStatement node)
+        {
+            base.ExplicitVisit(node);
+        }
+
+        public override void ExplicitVisit(TruncateTableStatement node)
+        {
+            base.ExplicitVisit(node);
+        }
+    }
+
+    /// <summary>Thrown by the translator when the whole statement becomes another text.</summary>
+    class RewriteStatement : Exception
+    {
+        public readonly string Sql;
+        public RewriteStatement(string sql) : base(sql) { Sql = sql; }
+    }
+}
