@@ -352,9 +352,9 @@ namespace SqlServerStandIn
             if (sp) PgRaw("SAVEPOINT tds_stmt");
             try
             {
-                using var cmd = new NpgsqlCommand(sql, pg);
-                cmd.CommandTimeout = 0;
-                using var rd = cmd.ExecuteReader();
+                using (var cmd = new NpgsqlCommand(sql, pg))
+                using (var rd = cmd.ExecuteReader())
+                {
                 long affected = 0;
                 do
                 {
@@ -372,6 +372,7 @@ namespace SqlServerStandIn
                     if (rd.RecordsAffected >= 0) { affected = rd.RecordsAffected; rowCount = affected; }
                     else rowCount = 0;
                     if (curCmd != 0xC1 && !(rd.FieldCount > 0)) DoneInStatement(affected, curCmd != 0, curCmd);
+                }
                 }
                 lastErrorNumber = 0;
                 if (sp) PgRaw("RELEASE SAVEPOINT tds_stmt");

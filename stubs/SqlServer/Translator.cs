@@ -197,6 +197,7 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(SelectScalarExpression node)
         {
             var cn = node.ColumnName;
+            node.Expression.Accept(this);
             if (cn != null)
             {
                 string alias = cn.Value ?? cn.Identifier?.Value;
@@ -215,7 +216,6 @@ namespace SqlServerStandIn
             }
             else if (!(node.Expression is ColumnReferenceExpression))
                 After(node.Expression.LastTokenIndex, " AS \"?column?\"");
-            node.Expression.Accept(this);
         }
 
         public override void ExplicitVisit(SelectSetVariable node)
@@ -224,8 +224,8 @@ namespace SqlServerStandIn
             int n = Assigned.Count;
             Assigned.Add((node.Variable.Name, node.AssignmentKind));
             Hide(node.FirstTokenIndex, node.Expression.FirstTokenIndex - 1);
-            After(node.Expression.LastTokenIndex, " AS \"v" + n + "\"");
             node.Expression.Accept(this);
+            After(node.Expression.LastTokenIndex, " AS \"v" + n + "\"");
         }
 
         public override void ExplicitVisit(SelectStatement node)
