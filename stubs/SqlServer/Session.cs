@@ -651,7 +651,9 @@ namespace SqlServerStandIn
         {
             var tr = new Translator(this, p);
             p.Accept(tr);
-            var r = PgScalar("SELECT CASE WHEN " + tr.Render(p) + " THEN 1 ELSE 0 END");
+            string text = tr.Render(p);
+            if (p is ExistsPredicate && !text.TrimStart().StartsWith("EXISTS", StringComparison.OrdinalIgnoreCase)) text = "EXISTS " + text;
+            var r = PgScalar("SELECT CASE WHEN " + text + " THEN 1 ELSE 0 END");
             return Convert.ToInt32(r) == 1;
         }
 
