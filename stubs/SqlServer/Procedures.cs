@@ -69,12 +69,13 @@ namespace SqlServerStandIn
                 if (a.Name != null && !f.Vars.ContainsKey(a.Name))
                     throw new SqlError(8145, $"{a.Name} is not a parameter for procedure {StripName(name)}.");
             var saved = frame;
+            bool savedNoCount = noCount;
             frame = f;
             try
             {
                 if (body.StatementList != null) ExecList(body.StatementList);
             }
-            finally { frame = saved; }
+            finally { frame = saved; noCount = savedNoCount; }
             foreach (var a in args)
             {
                 if (!a.Output) continue;
