@@ -12,7 +12,6 @@ using System.Xml;
 using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.CommonClass;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 namespace CalbeRo.Accounts

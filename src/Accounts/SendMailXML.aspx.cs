@@ -10,7 +10,6 @@ using System.Xml;
 using System.IO;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Common;
 
 namespace CalbeRo.Accounts
 {

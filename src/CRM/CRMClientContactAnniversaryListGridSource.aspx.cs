@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Text;
-using CalbeRo.DBUtility;
 using System.Xml;
 using CalbeRo.Models;
 using System.Collections.Generic;

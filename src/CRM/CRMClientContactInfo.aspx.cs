@@ -5,7 +5,6 @@ using System.Data;
 
 using System.Web;
 
-using HcDB.DBUtility;
 
 
 using System.Data.OleDb;
@@ -13,7 +12,6 @@ using System.Data.OleDb;
 
 using System.Web.Security;
 
-using Maticsoft.DBUtility;
 
 using System.Web.UI.HtmlControls;
 
@@ -26,7 +24,6 @@ using System.Data.SqlClient;
 
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace CalbeRo.CRM

@@ -9,8 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using HtmlControls;
-using Web.PageBase;
 
 namespace CalbeRo.CRM
 {

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo;
 using CalbeRo.EntityDA;
-using CalbeRo.DataProvider;
 using CalbeRo.Models;
 using System.Data.SqlClient;
 using System.Collections.Generic;

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Xml;
 using System.Data.SqlClient;
-using ServicesDA;
-using ToolsCommon;
 using WebSqlHelper;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;

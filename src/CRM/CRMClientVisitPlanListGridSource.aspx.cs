@@ -12,7 +12,6 @@ using System.Text.RegularExpressions;
 using CalbeRo.Models;
 
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 namespace CalbeRo.CRM
 {
     public class CRMClientVisitPlanListGridSource : System.Web.UI.Page

@@ -54,6 +54,23 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
+        /// Reads the first row of the query into a new entity; null when there is none.
+        /// </summary>
+        public static T ReadOneOrNull<T>(string sql, params SqlParameter[] parms) where T : class, new()
+        {
+            using (SqlDataReader reader = CalbeRo.DataAccess.SqlHelper.ExecuteReader(CalbeRo.DataAccess.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, parms))
+            {
+                if (reader.Read())
+                {
+                    T entity = new T();
+                    Fill(entity, reader);
+                    return entity;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// INSERT of every property of the entity as a column of the table, values as parameters.
         /// </summary>
         public static int Insert(string table, object entity, SqlTransaction trans)
