@@ -34,11 +34,11 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns>查询出的银行对账数据</returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsCtBankJournal.MsCtBankJournal> require = MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataList(condition, Convert.ToString(Session["USERID"])
+            List<Models.MsCtBankJournal.MsCtBankJournal> require = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataList(condition, Convert.ToString(Session["USERID"])
                                                                                                                    , Convert.ToString(Session["SHOWNAME"])
                                                                                                                    , Convert.ToString(Session["COMPANYID"])
                                                                                                                    , sort);
-            IEnumerable<MsCtBankJournal.MsCtBankJournal> show = require.Skip(start).Take(limit);
+            IEnumerable<Models.MsCtBankJournal.MsCtBankJournal> show = require.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new
             {
                 success = true
@@ -60,8 +60,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns>在form表格中能选中dw项</returns>
         public ContentResult GetData(string handle, string condition)
         {
-            MsCtBankJournal.MsCtBankJournal form = null;
-            form = MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
+            Models.MsCtBankJournal.MsCtBankJournal form = null;
+            form = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", data = form });
             return new ContentResult { Content = json };
         }
@@ -72,11 +72,11 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns>查询出的日记账数据</returns>
         public ContentResult GetDataListStatement(int start, int limit, string sort, string condition)
         {
-            List<MsCtBankStatement.MsCtBankStatement> require = MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataListStatement(condition, Convert.ToString(Session["USERID"])
+            List<Models.MsCtBankStatement.MsCtBankStatement> require = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataListStatement(condition, Convert.ToString(Session["USERID"])
                                                                                                                    , Convert.ToString(Session["SHOWNAME"])
                                                                                                                    , Convert.ToString(Session["COMPANYID"])
                                                                                                                    , sort);
-            IEnumerable<MsCtBankStatement.MsCtBankStatement> show = require.Skip(start).Take(limit);
+            IEnumerable<Models.MsCtBankStatement.MsCtBankStatement> show = require.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new
             {
                 success = true
@@ -98,8 +98,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns>在form表格中能选中dw项</returns>
         public ContentResult GetDataStatement(string handle, string condition)
         {
-            MsCtBankStatement.MsCtBankStatement form = null;
-            form = MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataStatement(condition, Convert.ToString(Session["COMPANYID"]));
+            Models.MsCtBankStatement.MsCtBankStatement form = null;
+            form = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.GetDataStatement(condition, Convert.ToString(Session["COMPANYID"]));
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", data = form });
             return new ContentResult { Content = json };
         }
@@ -123,7 +123,7 @@ namespace CalbeRo.MvcShipping.Controllers
             else
             {
                 //检查操作返回
-                DBResult result = MsCtBankCheckingDAL.MsCtBankCheckingDAL.onAutoClick(sACCGID, sVOUDATE, sVOUDATEend, sDaysOf, sCbSETTLETYPE, sCbBILLNO, sCbVOUDATE
+                DBResult result = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.onAutoClick(sACCGID, sVOUDATE, sVOUDATEend, sDaysOf, sCbSETTLETYPE, sCbBILLNO, sCbVOUDATE
                                                                                       , Convert.ToString(Session["COMPANYID"])
                                                                                       , Convert.ToString(Session["USERID"]));
                 JsonResponse puttepend = new JsonResponse { Success = result.Success, Message = result.Message };
@@ -150,7 +150,7 @@ namespace CalbeRo.MvcShipping.Controllers
             else
             {
                 //检查操作返回
-                DBResult result = MsCtBankCheckingDAL.MsCtBankCheckingDAL.onAddClick(gidJ, gidS, sACCGID, sVOUDATE
+                DBResult result = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.onAddClick(gidJ, gidS, sACCGID, sVOUDATE
                                                                                       , Convert.ToString(Session["COMPANYID"])
                                                                                       , Convert.ToString(Session["USERID"]));
                 JsonResponse puttepend = new JsonResponse { Success = result.Success, Message = result.Message };
@@ -177,7 +177,7 @@ namespace CalbeRo.MvcShipping.Controllers
             else
             {
                 //检查操作返回
-                DBResult result = MsCtBankCheckingDAL.MsCtBankCheckingDAL.Delete(gidJ, gidS, sql, sCbVOUDATE, sACCGID
+                DBResult result = DAL.MsCtBankCheckingDAL.MsCtBankCheckingDAL.Delete(gidJ, gidS, sql, sCbVOUDATE, sACCGID
                                                                                       , Convert.ToString(Session["COMPANYID"])
                                                                                       , Convert.ToString(Session["USERID"]));
                 JsonResponse puttepend = new JsonResponse { Success = result.Success, Message = result.Message };

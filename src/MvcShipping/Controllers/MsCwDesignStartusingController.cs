@@ -30,7 +30,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(string condition)
         {
-            List<MsCwDesignStartusing> list = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetDataList(condition, Convert.ToString(Session["USERID"]),
+            List<MsCwDesignStartusing> list = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetDataList(condition, Convert.ToString(Session["USERID"]),
                                                                                                                    Convert.ToString(Session["SHOWNAME"]),
                                                                                                                    Convert.ToString(Session["COMPANYID"]),null);
             string json = JsonConvert.Serialize(new { success = true, message = "查询成功", count = list.Count,
@@ -51,7 +51,7 @@ namespace CalbeRo.MvcShipping.Controllers
              */
             if (handle == "edit")
             {
-                tran = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
+                tran = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
                 tran.MODIFIEDUSER = Convert.ToString(Session["USERID"]);
                 tran.MODIFIEDTIME = DateTime.Now;
             }
@@ -162,7 +162,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     {
                         Success = result.Success,
                         Message = result.Message,
-                        Data = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetData("", Convert.ToString(Session["COMPANYID"]))
+                        Data = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetData("", Convert.ToString(Session["COMPANYID"]))
                     };
                     return new ContentResult { Content = JsonConvert.Serialize(puttepend) };
                 }
@@ -202,7 +202,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 ModelObjectDB ModelObjectDB = new ModelObjectDB();
                 //更改到实体对象
                 MsCwDesignStartusing Tran = JsonConvert.Deserialize<MsCwDesignStartusing>(data);
-                DBResult result = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.Delete(Tran, Convert.ToString(Session["USERID"]));
+                DBResult result = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.Delete(Tran, Convert.ToString(Session["USERID"]));
                 /***
                  和save一样，返回一个message，一个结果是否正常执行的bool值，
                  前台根据success做是否刷新当前tabpanel。
@@ -234,7 +234,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 ModelObjectDB ModelObjectDB = new ModelObjectDB();
                 //更改到实体对象
                 MsCwDesignStartusing Tran = JsonConvert.Deserialize<MsCwDesignStartusing>(data);
-                DBResult result = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.onISENABLE(Tran, Convert.ToString(Session["USERID"]));
+                DBResult result = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.onISENABLE(Tran, Convert.ToString(Session["USERID"]));
 
                 JsonResponse puttepend = new JsonResponse { Success = result.Success, Message = result.Message };
                 return new ContentResult { Content = JsonConvert.Serialize(puttepend) };
@@ -259,7 +259,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else
             {
-                DBResult result = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.setSTARTMONTH(isSTART,  STARTMONTH, Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
+                DBResult result = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.setSTARTMONTH(isSTART,  STARTMONTH, Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
 
                 JsonResponse puttepend = new JsonResponse { Success = result.Success, Message = result.Message };
                 return new ContentResult { Content = JsonConvert.Serialize(puttepend) };
@@ -271,7 +271,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetSTARTMONTH(string STARTGID)
         {
-            String STARTMONTH = MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetSTARTMONTH(STARTGID, Convert.ToString(Session["COMPANYID"]));
+            String STARTMONTH = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetSTARTMONTH(STARTGID, Convert.ToString(Session["COMPANYID"]));
             if (STARTMONTH.Trim() == "-1")
             {
                 string json = JsonConvert.Serialize(new { success = false, message = "", STARTMONTH = "" });

@@ -177,7 +177,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition, string load)
         {
-            List<MsOpAiri> list = MsOpAiriDAL.MsOpAiriDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort, load);
+            List<MsOpAiri> list = DAL.MsOpAiriDAL.MsOpAiriDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort, load);
             IEnumerable<MsOpAiri> list2 = list.Skip(start).Take(limit);
             string data = JsonConvert.Serialize(new
             {
@@ -191,7 +191,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetSaleDataList(int start, int limit, string sort, string condition, string load)
         {
-            List<MsOpAiri> list = MsOpAiriDAL.MsOpAiriDAL.GetSaleDataList(condition, Convert.ToString(Session["SHOWNAME"]), sort, load);
+            List<MsOpAiri> list = DAL.MsOpAiriDAL.MsOpAiriDAL.GetSaleDataList(condition, Convert.ToString(Session["SHOWNAME"]), sort, load);
             IEnumerable<MsOpAiri> list2 = list.Skip(start).Take(limit);
             string data = JsonConvert.Serialize(new
             {
@@ -205,7 +205,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult GetDataListStr(string sort, string condition)
         {
-            string datast = MsOpAiriDAL.MsOpAiriDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            string datast = DAL.MsOpAiriDAL.MsOpAiriDAL.GetDataListStr(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string data = JsonConvert.Serialize(new
             {
                 success = true,
@@ -221,7 +221,7 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpAiri msopairi = null;
             if (handle == "edit")
             {
-                msopairi = MsOpAiriDAL.MsOpAiriDAL.GetData(condition);
+                msopairi = DAL.MsOpAiriDAL.MsOpAiriDAL.GetData(condition);
             }
             if (msopairi == null)
             {
@@ -252,20 +252,20 @@ namespace CalbeRo.MvcShipping.Controllers
             bool check = true; string checkstr = "";
             bool istag = false;
             bool isFenCustNo = false;
-            SysBillNoSet sysbillnoset = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetData("OPLBNAME='空运进口'", Convert.ToString(Session["COMPANYID"]), "");
+            SysBillNoSet sysbillnoset = MsSysBillNoSetDAL.GetData("OPLBNAME='空运进口'", Convert.ToString(Session["COMPANYID"]), "");
             if (sysbillnoset.BILLTYPE != "") istag = true;
             if (msopairi.CUSTNO == "")
             {
                 if (istag)
                 {
-                    SysParamSet CustnoE = MsSysParamSetDAL.MsSysParamSetDAL.GetData("PARAMNAME='FENCUSTNOE'");
+                    SysParamSet CustnoE = MsSysParamSetDAL.GetData("PARAMNAME='FENCUSTNOE'");
                     if (CustnoE.PARAMVALUE == "1" && msopairi.MASTERNO != "" && msopairi.BSNO != msopairi.MASTERNO)
                     {
                         //是分票则获取主单的单号 以防止单号累计SO多个分票
-                        msopairi.CUSTNO = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetFenCustNo(msopairi.MASTERNO, "op_airi");
+                        msopairi.CUSTNO = MsSysBillNoSetDAL.GetFenCustNo(msopairi.MASTERNO, "op_airi");
                     }
                     else {
-                        msopairi.CUSTNO = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetBillNo(sysbillnoset, msopairi.ETA.ToString().Trim(), msopairi.ACCDATE.ToString().Trim(), "", "");
+                        msopairi.CUSTNO = MsSysBillNoSetDAL.GetBillNo(sysbillnoset, msopairi.ETA.ToString().Trim(), msopairi.ACCDATE.ToString().Trim(), "", "");
                         isFenCustNo = true;
                     }
                 }
@@ -273,7 +273,7 @@ namespace CalbeRo.MvcShipping.Controllers
             else
             {
                 string cuswhr = "BSNO<>'" + EscapeSql(msopairi.BSNO) + "' AND CUSTNO='" + EscapeSql(msopairi.CUSTNO) + "' and CORPID='" + EscapeSql(Convert.ToString(Session["COMPANYID"]))+"'";
-                int custcount = MsOpAiriDAL.MsOpAiriDAL.GetRdCount(cuswhr);
+                int custcount = DAL.MsOpAiriDAL.MsOpAiriDAL.GetRdCount(cuswhr);
                 if (custcount != 0)
                 {
                     check = false;
@@ -287,7 +287,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (msopairi.MBLNO != "" && msopairi.MBLNO != null && msopairi.BLTYPE != "空运分票")
             {
                 string custwhr = "MASTERNO<>'" + EscapeSql(msopairi.BSNO) + "' AND MBLNO='" + EscapeSql(msopairi.MBLNO) + "' and CORPID='" + EscapeSql(Convert.ToString(Session["COMPANYID"])) + "'";
-                int billcount = MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
+                int billcount = DAL.MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
                 if (billcount != 0)
                 {
                     check = false;
@@ -297,7 +297,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (msopairi.HBLNO != "" && msopairi.HBLNO != null)
             {
                 string custwhr = "BSNO<>'" + EscapeSql(msopairi.BSNO) + "' AND HBLNO='" + EscapeSql(msopairi.HBLNO) + "' and CORPID='" + EscapeSql(Convert.ToString(Session["COMPANYID"])) + "'";
-                int billcount = MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
+                int billcount = DAL.MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
                 if (billcount != 0)
                 {
                     check = false;
@@ -307,7 +307,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (msopairi.ORDERNO != "" && msopairi.ORDERNO != null)
             {
                 string custwhr = "BSNO<>'" + EscapeSql(msopairi.BSNO) + "' AND ORDERNO='" + EscapeSql(msopairi.ORDERNO) + "' and CORPID='" + EscapeSql(Convert.ToString(Session["COMPANYID"])) + "'";
-                int billcount = MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
+                int billcount = DAL.MsOpAiriDAL.MsOpAiriDAL.GetRdCount(custwhr);
                 if (billcount != 0)
                 {
                     check = false;
@@ -341,8 +341,8 @@ namespace CalbeRo.MvcShipping.Controllers
             if (msopairi.INSPECTIONDATE == "") msopairi.INSPECTIONDATE = null;
             if (msopairi.CUSTOMDATE == "") msopairi.CUSTOMDATE = null;
             if (msopairi.CHANGEDOCDATE == "") msopairi.CHANGEDOCDATE = null;
-            msopairi.PORTLOAD = MsBaseInfoDAL.MsBaseInfoDAL.DelPortCn(msopairi.PORTLOAD);   
-            msopairi.PORTDISCHARGE = MsBaseInfoDAL.MsBaseInfoDAL.DelPortCn(msopairi.PORTDISCHARGE);
+            msopairi.PORTLOAD = DAL.MsBaseInfoDAL.MsBaseInfoDAL.DelPortCn(msopairi.PORTLOAD);   
+            msopairi.PORTDISCHARGE = DAL.MsBaseInfoDAL.MsBaseInfoDAL.DelPortCn(msopairi.PORTDISCHARGE);
             string ttt = msopairi.BSNO;
             if (check)
             {
@@ -351,16 +351,16 @@ namespace CalbeRo.MvcShipping.Controllers
                 if (result.Success == false)
                 {
                     //如果保存失败，则清除刚才预留的订单信息
-                    MsSysBillNoSetDAL.MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
+                    MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
                 }
-                JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message, Data = MsOpAiriDAL.MsOpAiriDAL.GetData("BSNO='" + EscapeSql(ttt) + "'") };
+                JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message, Data = DAL.MsOpAiriDAL.MsOpAiriDAL.GetData("BSNO='" + EscapeSql(ttt) + "'") };
                 string back = JsonConvert.Serialize(json);
                 return new ContentResult { Content = back };
             }
             else
             {
                 if (isFenCustNo) //如果已经 取得单号且 保存失败，则清除刚才预留的单号信息
-                    MsSysBillNoSetDAL.MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
+                    MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
                 JsonResponse json = new JsonResponse { Success = false, Message = checkstr + "重复,不允许保存！" };
                 string back = JsonConvert.Serialize(json);
                 return new ContentResult { Content = back };
@@ -375,7 +375,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetFenList(int start, int limit, string sort, string condition)
         {
-            List<MsOpAiri> list = MsOpAiriDAL.MsOpAiriDAL.GetFenList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpAiri> list = DAL.MsOpAiriDAL.MsOpAiriDAL.GetFenList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<MsOpAiri> list2 = list.Skip(start).Take(limit);
             string data = JsonConvert.Serialize(new
             {
@@ -397,7 +397,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataListSum(int start, int limit, string sort, string condition)
         {
-            List<MsOpAiriSum> list = MsOpAiriDAL.MsOpAiriDAL.GetDataListSum(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            List<MsOpAiriSum> list = DAL.MsOpAiriDAL.MsOpAiriDAL.GetDataListSum(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             string data = JsonConvert.Serialize(new
             {
                 success = true,
@@ -420,15 +420,15 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     if (msopairi.CUSTNO == "")
                     {
-                        SysBillNoSet sysbillnoset = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetData("OPLBNAME='空运进口'", Convert.ToString(Session["COMPANYID"]), "");
-                        SysParamSet CustnoE = MsSysParamSetDAL.MsSysParamSetDAL.GetData("PARAMNAME='FENCUSTNOE'");
+                        SysBillNoSet sysbillnoset = MsSysBillNoSetDAL.GetData("OPLBNAME='空运进口'", Convert.ToString(Session["COMPANYID"]), "");
+                        SysParamSet CustnoE = MsSysParamSetDAL.GetData("PARAMNAME='FENCUSTNOE'");
                         if (CustnoE.PARAMVALUE != "1" && msopairi.MASTERNO != "" && msopairi.BSNO != msopairi.MASTERNO)
                         {
                             //是分票则获取主单的单号，分提单号SO
-                            msopairi.CUSTNO = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetFenCustNo(msopairi.MASTERNO, "op_airi");
+                            msopairi.CUSTNO = MsSysBillNoSetDAL.GetFenCustNo(msopairi.MASTERNO, "op_airi");
                         }
                         else {
-                            msopairi.CUSTNO = MsSysBillNoSetDAL.MsSysBillNoSetDAL.GetBillNo(sysbillnoset, msopairi.ETA.ToString().Trim(), msopairi.ACCDATE.ToString().Trim(), "", "");
+                            msopairi.CUSTNO = MsSysBillNoSetDAL.GetBillNo(sysbillnoset, msopairi.ETA.ToString().Trim(), msopairi.ACCDATE.ToString().Trim(), "", "");
                         }
                     }
                     if (msopairi.ETA == "") msopairi.ETA = null;
@@ -436,7 +436,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     if (msopairi.STLDATE == "") msopairi.STLDATE = null;
                     if (msopairi.HBLNO != "" && msopairi.HBLNO != null)
                     {
-                        int count = MsOpAiriDAL.MsOpAiriDAL.GetRdCount("BSNO<>'" + EscapeSql(msopairi.BSNO) + "' AND HBLNO='" + EscapeSql(msopairi.HBLNO) + "'");
+                        int count = DAL.MsOpAiriDAL.MsOpAiriDAL.GetRdCount("BSNO<>'" + EscapeSql(msopairi.BSNO) + "' AND HBLNO='" + EscapeSql(msopairi.HBLNO) + "'");
                         if (count != 0)
                         {
                             check = false;
@@ -462,7 +462,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else
             {
-                dr = MsOpAiriDAL.MsOpAiriDAL.SaveFenList(bsno, body2, Convert.ToString(Session["COMPANYID"]));
+                dr = DAL.MsOpAiriDAL.MsOpAiriDAL.SaveFenList(bsno, body2, Convert.ToString(Session["COMPANYID"]));
                 JsonResponse json = new JsonResponse { Success = dr.Success, Message = dr.Message };
                 string back = JsonConvert.Serialize(json);
                 return new ContentResult { Content = back };
@@ -484,7 +484,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 foreach (MsOpAiri msopairi in body)
                 {
-                    bool chk = MsOpAiriDAL.MsOpAiriDAL.GetFeeCount(msopairi.BSNO);
+                    bool chk = DAL.MsOpAiriDAL.MsOpAiriDAL.GetFeeCount(msopairi.BSNO);
                     if (chk)
                     {
                         check = false;
@@ -492,7 +492,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     else
                     {
-                        dr = MsOpAiriDAL.MsOpAiriDAL.DeleteFen(msopairi.BSNO);
+                        dr = DAL.MsOpAiriDAL.MsOpAiriDAL.DeleteFen(msopairi.BSNO);
                     }
                 }
             }
@@ -522,7 +522,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 foreach (MsOpAiri msopairi in body)
                 {
-                    dr = MsOpAiriDAL.MsOpAiriDAL.CancelFenAdd(msopairi.BSNO);
+                    dr = DAL.MsOpAiriDAL.MsOpAiriDAL.CancelFenAdd(msopairi.BSNO);
                 }
             }
             JsonResponse json = new JsonResponse { Success = dr.Success, Message = dr.Message };
@@ -538,7 +538,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult Delete(string data)
         {
             MsOpAiri msopairi = JsonConvert.Deserialize<MsOpAiri>(data);
-            bool check = MsOpAiriDAL.MsOpAiriDAL.GetFeeCount(msopairi.BSNO);
+            bool check = DAL.MsOpAiriDAL.MsOpAiriDAL.GetFeeCount(msopairi.BSNO);
             if (check)
             {
                 JsonResponse json = new JsonResponse { Success = false, Message = "此票业务存在费用，请先删除费用才能删除此票业务！" };
@@ -551,7 +551,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 DBResult result = objectDb.Delete(msopairi);
                 if (result.Success == true)
                 {
-                    MsSysBillNoSetDAL.MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
+                    MsSysBillNoSetDAL.DeleteBsNo(msopairi.CUSTNO, "");
                 }
                 JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message };
                 string back = JsonConvert.Serialize(json);
@@ -569,10 +569,10 @@ namespace CalbeRo.MvcShipping.Controllers
             string str = data.Replace("}", ",") + data2.Replace("{", "");
             MsOpAiri msopairi = JsonConvert.Deserialize<MsOpAiri>(str);
             MsOpApply msopapply = new MsOpApply();
-            bool BS_CASBILLRULE = MsBaseInfoDAL.MsBaseInfoDAL.GetRuleUse("委托编号", "4");
+            bool BS_CASBILLRULE = DAL.MsBaseInfoDAL.MsBaseInfoDAL.GetRuleUse("委托编号", "4");
             if (BS_CASBILLRULE)
             {
-                msopapply.CUSTNO = MsOpApplyDAL.MsOpApplyDAL.getCodeRule("委托编号", "CUSTNO", msopapply.BSDATE.ToString().Trim(), msopapply.ACCDATE.ToString().Trim(), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
+                msopapply.CUSTNO = DAL.MsOpApplyDAL.MsOpApplyDAL.getCodeRule("委托编号", "CUSTNO", msopapply.BSDATE.ToString().Trim(), msopapply.ACCDATE.ToString().Trim(), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
             }
             if (msopapply.CORPID == "" || msopapply.CORPID == null)
             {

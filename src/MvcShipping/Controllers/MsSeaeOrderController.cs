@@ -67,8 +67,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
-            List<MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
-            IEnumerable<MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
+            List<Models.MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            IEnumerable<Models.MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
             string laJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = li.Count, rows = pli.ToList() });
             return new ContentResult { Content = laJson };
         }
@@ -79,14 +79,14 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetData(string handle, string condition)
         {
-            MsSeaeOrder.MsSeaeOrder li = null;
+            Models.MsSeaeOrder.MsSeaeOrder li = null;
             if (handle == "edit")
             {
                 li = MsSeaeOrderDAL.GetData(condition);
             }
             if (li == null)
             {
-                li = new MsSeaeOrder.MsSeaeOrder();
+                li = new Models.MsSeaeOrder.MsSeaeOrder();
                 li.OP = Convert.ToString(Session["SHOWNAME"]);
                 li.DOC = Convert.ToString(Session["SHOWNAME"]);
                 li.INPUTBY = Convert.ToString(Session["SHOWNAME"]);
@@ -112,7 +112,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult Save(string opstatus, string data, string data2, string body)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
             List<MsSeaeOrderCtn> models = JsonConvert.Deserialize<List<MsSeaeOrderCtn>>(body);
             bool isSave = true;
             string str = "";
@@ -182,7 +182,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult Delete(string data)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
             bool iCount=MsSeaeOrderDAL.GetFeeCount(model.BSNO);
             if (iCount)
             {
@@ -209,8 +209,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetAuditDataList(int start, int limit, string sort, string condition)
         {
-            List<MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetAuditDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
-            IEnumerable<MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
+            List<Models.MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetAuditDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
+            IEnumerable<Models.MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
             string laJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = li.Count, rows = pli.ToList() });
             return new ContentResult { Content = laJson };
         }
@@ -221,9 +221,9 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult AuditOrder(string data, string accdate,string op,string custservice)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
 
-            MsOpSeae.MsOpSeae modSi1 = new MsOpSeae.MsOpSeae();
+            Models.MsOpSeae.MsOpSeae modSi1 = new Models.MsOpSeae.MsOpSeae();
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
             model.ORSTATUS = "0";
@@ -347,9 +347,9 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult AuditOrderForm(string data, string data2, string accdate, string op, string custservice)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
 
-            MsOpSeae.MsOpSeae modSi1 = new MsOpSeae.MsOpSeae();
+            Models.MsOpSeae.MsOpSeae modSi1 = new Models.MsOpSeae.MsOpSeae();
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
             model.ORSTATUS = "0";
@@ -474,7 +474,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult AuditBackOrder(string data,string orreason)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
             
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
@@ -494,7 +494,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult AuditBackOrderForm(string data, string data2, string orreason)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
             
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
@@ -515,7 +515,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult SubmitAuditForm(string data,string data2, string body)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
             List<MsSeaeOrderCtn> models = JsonConvert.Deserialize<List<MsSeaeOrderCtn>>(body);
 
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
@@ -538,7 +538,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult SubmitAuditBackForm(string data, string data2, string body)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
             List<MsSeaeOrderCtn> models = JsonConvert.Deserialize<List<MsSeaeOrderCtn>>(body);
 
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
@@ -567,7 +567,7 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult SubmitAudit(string data)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
                         
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
@@ -587,7 +587,7 @@ namespace CalbeRo.MvcShipping.Controllers
         
         public ContentResult SubmitAuditBack(string data)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
 
             model.AUDITOPERATOR = Convert.ToString(Session["SHOWNAME"]);
             model.AUDITDATE = DateTime.Now.ToShortDateString();
@@ -612,8 +612,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetWebDataList(int start, int limit, string sort, string condition)
         {
-            List<MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetWebDataList(condition, sort);
-            IEnumerable<MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
+            List<Models.MsSeaeOrder.MsSeaeOrder> li = MsSeaeOrderDAL.GetWebDataList(condition, sort);
+            IEnumerable<Models.MsSeaeOrder.MsSeaeOrder> pli = li.Skip(start).Take(limit);//分页实现
             string laJson = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = li.Count, rows = pli.ToList() });
             return new ContentResult { Content = laJson };
         }
@@ -624,8 +624,8 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult GetWebData(string condition)
         {
-            MsSeaeOrder.MsSeaeOrder li = null;
-            List<MsSeaeOrder.MsSeaeOrder> lis = MsSeaeOrderDAL.GetWebDataList(condition, null);
+            Models.MsSeaeOrder.MsSeaeOrder li = null;
+            List<Models.MsSeaeOrder.MsSeaeOrder> lis = MsSeaeOrderDAL.GetWebDataList(condition, null);
             if (lis.Count > 0)
                 li = lis[0];
 
@@ -661,10 +661,10 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult AuditWebOrder(string data, string accdate, string op, string custservice)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
             List<MsOpSeaeWebOrderCtn> models = MsSeaeOrderDAL.GetWebBodyList("BSNO='" + SqlValue(model.BSNO) + "'");
 
-            MsOpSeae.MsOpSeae modSi1 = new MsOpSeae.MsOpSeae();
+            Models.MsOpSeae.MsOpSeae modSi1 = new Models.MsOpSeae.MsOpSeae();
 
             modSi1.CORPID = Convert.ToString(Session["COMPANYID"]);
             modSi1.INPUTBY = Convert.ToString(Session["SHOWNAME"]);
@@ -788,9 +788,9 @@ namespace CalbeRo.MvcShipping.Controllers
             string strbsno = "";
             if (type == "海运出口")
             {
-                MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+                Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
                 List<MsOpSeaeWebOrderCtn> models = JsonConvert.Deserialize<List<MsOpSeaeWebOrderCtn>>(body);
-                MsOpSeae.MsOpSeae modSi1 = new MsOpSeae.MsOpSeae();
+                Models.MsOpSeae.MsOpSeae modSi1 = new Models.MsOpSeae.MsOpSeae();
                 modSi1.CORPID = Convert.ToString(Session["COMPANYID"]);
                 modSi1.INPUTBY = Convert.ToString(Session["SHOWNAME"]);
                 modSi1.BSDATE = DateTime.Now;
@@ -901,7 +901,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 strbsno = modSi1.BSNO;
                 if (drSave.Success)
                 {
-                    MsOpSeae.MsOpSeaeAms modSo1 = new MsOpSeae.MsOpSeaeAms();
+                    Models.MsOpSeae.MsOpSeaeAms modSo1 = new Models.MsOpSeae.MsOpSeaeAms();
                     modSo1.BSNO = modSi1.BSNO;
                     modSo1.DbOperationType = HcUtility.Comm.DbOperationType.Add;
                     modSo1.AMSNO = Guid.NewGuid().ToString();
@@ -916,9 +916,9 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else if (type == "海运进口")
             {
-                MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+                Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
                 List<MsOpSeaeWebOrderCtn> models = JsonConvert.Deserialize<List<MsOpSeaeWebOrderCtn>>(body);
-                MsOpZenmerio.MsOpZenmerio modSi1 = new MsOpZenmerio.MsOpZenmerio();
+                Models.MsOpZenmerio.MsOpZenmerio modSi1 = new Models.MsOpZenmerio.MsOpZenmerio();
 
                 modSi1.CORPID = Convert.ToString(Session["COMPANYID"]);
                 modSi1.INPUTBY = Convert.ToString(Session["SHOWNAME"]);
@@ -1047,7 +1047,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult AuditBackWebOrder(string data,string orreason)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
             HcUtility.Comm.DBResult drSave = MsSeaeOrderDAL.AuditBackWebOrder(model.BSNO, orreason);
             if (drSave.Success)
             {
@@ -1059,7 +1059,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
         public ContentResult AuditBackWebOrderForm(string data, string data2, string orreason)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data.Replace("}", ",") + data2.Replace("{", ""));
             HcUtility.Comm.DBResult drSave = MsSeaeOrderDAL.AuditBackWebOrder(model.BSNO, orreason);
             string strbsno = model.BSNO;
             if (drSave.Success)
@@ -1083,7 +1083,7 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             MsSeaeOrderBill model = JsonConvert.Deserialize<MsSeaeOrderBill>(data.Replace("}", ",") + data2.Replace("{", ""));
             List<MsOpSeaeWebOrderCtn> models = JsonConvert.Deserialize<List<MsOpSeaeWebOrderCtn>>(body);
-            MsOpSeae.MsOpSeae modSi1 = MsOpSeaeDAL.GetData("BSNO='" + SqlValue(model.BSNO) + "'");
+            Models.MsOpSeae.MsOpSeae modSi1 = MsOpSeaeDAL.GetData("BSNO='" + SqlValue(model.BSNO) + "'");
 
             modSi1.CORPID = Convert.ToString(Session["COMPANYID"]);
             modSi1.DbOperationType = HcUtility.Comm.DbOperationType.Update;
@@ -1163,7 +1163,7 @@ namespace CalbeRo.MvcShipping.Controllers
         }
         public ContentResult AuditBackWebOrderBill(string data, string orreason)
         {
-            MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<MsSeaeOrder.MsSeaeOrder>(data);
+            Models.MsSeaeOrder.MsSeaeOrder model = JsonConvert.Deserialize<Models.MsSeaeOrder.MsSeaeOrder>(data);
             string strbsno = model.BSNO;
             HcUtility.Comm.DBResult drSave = MsSeaeOrderDAL.AuditBackWebOrderBill(model.BSNO, orreason);
             if (drSave.Success)

@@ -46,7 +46,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             // at a time and others in a batch further down, so every new or removed WriteLine
             // needs a matching change to num.
             int num = 0;
-            MsOpSeaeBill.MsOpSeaeBill bill = new MsOpSeaeBill.MsOpSeaeBill();
+            Models.MsOpSeaeBill.MsOpSeaeBill bill = new Models.MsOpSeaeBill.MsOpSeaeBill();
             // The caller's filerole is always replaced here, so the header role field is always 9.
             filerole = "9";
             sw.WriteLine("00:KMST:MANIFEST:" + filerole + ":" + ftpset.SENDNAME + ":" + ftpset.RECEIVECODE + ":" + DateTime.Now.ToString("yyyyMMddHHmm") + "'");
@@ -332,7 +332,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
             StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
 
             int num = 0;
-            MsOpSeaeBill.MsOpSeaeBill bill = new MsOpSeaeBill.MsOpSeaeBill();
+            Models.MsOpSeaeBill.MsOpSeaeBill bill = new Models.MsOpSeaeBill.MsOpSeaeBill();
             filerole = "9";
             sw.WriteLine("00:BOOKQD:BOOKING ORDER FORM:" + filerole + ":" + ftpset.SENDNAME + ":" + ftpset.RECEIVECODE + ":" + DateTime.Now.ToString("yyyyMMddHHmm") + "'");
             num++;
