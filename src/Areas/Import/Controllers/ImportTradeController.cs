@@ -272,7 +272,7 @@ namespace CalbeRo.Areas.Import.Controllers
         {
             ImportTrademb contract = ImportTradeDAL.GetData_ALL(" c.gid = '" + SqlText(cargo.GID) + "' ");
 
-            MvcShipping.Models.WMS.WMSmb_ImportTrade mb2 = new MvcShipping.Models.WMS.WMSmb_ImportTrade();
+            CalbeRo.MvcShipping.Models.WMS.WMSmb_ImportTrade mb2 = new CalbeRo.MvcShipping.Models.WMS.WMSmb_ImportTrade();
             mb2.DbOperationType = DbOperationType.Add;
             mb2.ModelUIStatus = "I";
             mb2.GID = "Wms" + System.Guid.NewGuid().ToString().Replace("-", "");
@@ -282,7 +282,7 @@ namespace CalbeRo.Areas.Import.Controllers
             mb2.WMSDATE = WMSDATE;
             string Cookie_UserId = CookieConfig.GetCookie_UserId(Request);
             string OrgCode = CookieConfig.GetCookie_OrgCode(Request);
-            MvcShipping.Controllers.WMSController wmsClass = new MvcShipping.Controllers.WMSController();
+            CalbeRo.MvcShipping.Controllers.WMSController wmsClass = new CalbeRo.MvcShipping.Controllers.WMSController();
             mb2.WMSNO = wmsClass.getCodeRule(Cookie_UserId, OrgCode, "入库单号", "WMSNO", "WMS", mb2.WMSDATE);
             mb2.WMSDATE = WMSDATE;
             mb2.STARTBILLINGDATE = WMSDATE;
@@ -313,7 +313,7 @@ namespace CalbeRo.Areas.Import.Controllers
             mb2.REMARK = REMARK;
             mb2.GOODSSTANDARD = cargo.SPECIFICATIONS;
 
-            MvcShipping.Models.WMS.WMSINmb husmb = new MvcShipping.Models.WMS.WMSINmb();
+            CalbeRo.MvcShipping.Models.WMS.WMSINmb husmb = new CalbeRo.MvcShipping.Models.WMS.WMSINmb();
             husmb.GID = System.Guid.NewGuid().ToString();
             husmb.BSNO = mb2.WMSNO;
             husmb.GOODSPACK = cargo.BOXCOUNT_ACT;
@@ -335,12 +335,12 @@ namespace CalbeRo.Areas.Import.Controllers
             husmb.BANKVALUE = "0";
             husmb.CHARGEUNIT = "吨";
             husmb.GOODSCODE = contract.productiondate_min + "-" + contract.productiondate_max;
-            List<MvcShipping.Models.WMS.WMSINmb> list2 = new List<MvcShipping.Models.WMS.WMSINmb>();
+            List<CalbeRo.MvcShipping.Models.WMS.WMSINmb> list2 = new List<CalbeRo.MvcShipping.Models.WMS.WMSINmb>();
             list2.Add(husmb);
 
-            List<MvcShipping.Models.WMS.WMSINmb> list3 = new List<MvcShipping.Models.WMS.WMSINmb>();
-            TruckMng.Helper.Repository.ModelObjectRepository rep2 = new TruckMng.Helper.Repository.ModelObjectRepository();
-            DBResult ret5 = rep2.Save(mb2, ModelObjectConvert<MvcShipping.Models.WMS.WMSINmb>.ToModelObjectList(list2), ModelObjectConvert<MvcShipping.Models.WMS.WMSINmb>.ToModelObjectList(list3)); 
+            List<CalbeRo.MvcShipping.Models.WMS.WMSINmb> list3 = new List<CalbeRo.MvcShipping.Models.WMS.WMSINmb>();
+            CalbeRo.TruckMng.Helper.Repository.ModelObjectRepository rep2 = new CalbeRo.TruckMng.Helper.Repository.ModelObjectRepository();
+            DBResult ret5 = rep2.Save(mb2, ModelObjectConvert<CalbeRo.MvcShipping.Models.WMS.WMSINmb>.ToModelObjectList(list2), ModelObjectConvert<CalbeRo.MvcShipping.Models.WMS.WMSINmb>.ToModelObjectList(list3)); 
 
             if (ret5.Success)
             {
@@ -358,16 +358,16 @@ namespace CalbeRo.Areas.Import.Controllers
             int ret2 = ImportTradeDAL.SetCargoUnLock(CARGO_GID);
 
             //删除相应的WMS信息
-            List<MvcShipping.Models.WMS.WMSmb> list = MvcShipping.DAL.WMS.WMSDAL.GetDataList(" CARGO_GID='" + SqlText(CARGO_GID) + "' ", "");
+            List<CalbeRo.MvcShipping.Models.WMS.WMSmb> list = CalbeRo.MvcShipping.DAL.WMS.WMSDAL.GetDataList(" CARGO_GID='" + SqlText(CARGO_GID) + "' ", "");
             if (list.Count > 0)
             {
                 string userId = CookieConfig.GetCookie_UserId(Request);
                 DBResult result = new DBResult();
-                foreach (MvcShipping.Models.WMS.WMSmb mb in list)
+                foreach (CalbeRo.MvcShipping.Models.WMS.WMSmb mb in list)
                 {
                     //先解锁
 
-                    MvcShipping.Controllers.WMSController wmsClass = new MvcShipping.Controllers.WMSController();
+                    CalbeRo.MvcShipping.Controllers.WMSController wmsClass = new CalbeRo.MvcShipping.Controllers.WMSController();
                     ContentResult content = wmsClass.LockWMS(mb.GID, userId, "0");
 
                     ModelObjectDB objdb = new ModelObjectDB();
@@ -429,8 +429,8 @@ namespace CalbeRo.Areas.Import.Controllers
         //提取AMS
         public ContentResult GetAmsData(string condition)
         {
-            MvcShipping.Models.MsOpSeae.MsOpSeaeAms mb = null;
-            mb = MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.GetAmsData(condition); 
+            CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeaeAms mb = null;
+            mb = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.GetAmsData(condition); 
             string s = JsonConvert.Serialize(new { Success = true, Message = "查询成功", Data = mb });
             return new ContentResult { Content = s };
         }
@@ -438,7 +438,7 @@ namespace CalbeRo.Areas.Import.Controllers
 
         public ContentResult SaveAms(string data, string bsno)
         {
-            MvcShipping.Models.MsOpSeae.MsOpSeaeAms cc = JsonConvert.Deserialize<MvcShipping.Models.MsOpSeae.MsOpSeaeAms>(data);
+            CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeaeAms cc = JsonConvert.Deserialize<CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeaeAms>(data);
 
             cc.BSNO = bsno;
 
@@ -459,7 +459,7 @@ namespace CalbeRo.Areas.Import.Controllers
             ModelObjectDB db = new ModelObjectDB();
             DBResult result = db.Save(cc, ""); 
 
-            JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message, Data = MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.GetAmsData("AMSNO='" + SqlText(gid) + "'") };
+            JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message, Data = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.GetAmsData("AMSNO='" + SqlText(gid) + "'") };
             return new ContentResult { Content = JsonConvert.Serialize(json) };
         }
         

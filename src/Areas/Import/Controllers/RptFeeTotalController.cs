@@ -9,7 +9,6 @@ using System.Web.Mvc;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using WebSqlDALFactory = CalbeRoComponent.DALFactory.SqlHelper;
 
 using CalbeRo.TruckMng.Comm;
 using CalbeRo.TruckMng.Comm.Cookie;

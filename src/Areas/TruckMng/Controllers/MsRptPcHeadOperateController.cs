@@ -81,7 +81,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             Parm1.Value = strSQL.ToString();
             Parms.Add(Parm1);
             DBDataSetResult dbresult = CommMng.DAL.PubSysDAL.GetMsSqlPrcDataSet("sMsExesqlQry", Parms, "Result_Set");
-            string strResInfo = RptHelper.GetRptJsonResult(start: start, limit: limit, dataSource: dbresult, dataTableName: "Result_Set", sGId: true, datasetsort: null, tranfieldlist: "");
+            string strResInfo = RptHelper.GetRptJsonResult(start: start, limit: limit, dbRptResult: dbresult, tableName: "Result_Set", page: true, datasetsort: null, filterstr: "");
             return new ContentResult { Content = strResInfo };
         }
 

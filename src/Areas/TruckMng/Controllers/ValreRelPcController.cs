@@ -321,12 +321,12 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                 head.LrDate = DateTime.Now;
 
 
-                MvcShipping.Models.MsSysBillNoSet.SysBillNoSet set = MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.GetData("OPLBNAME='陆运派车'", Convert.ToString(Session["COMPANYID"]), "");
+                CalbeRo.MvcShipping.Models.MsSysBillNoSet.SysBillNoSet set = CalbeRo.MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.GetData("OPLBNAME='陆运派车'", Convert.ToString(Session["COMPANYID"]), "");
                 if (set.BILLTYPE == "") set.BILLTYPE = "0111";
                 if (set.RULEDATETYPE == "") set.RULEDATETYPE = "业务日期";
                 var ed = head.ExpDate;
                 if (ed == "" || ed == null) ed = DateTime.Now.ToString("yyyy-MM-dd");
-                head.BillNo = MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.GetBillNo(set, ed, DateTime.Now.ToString("yyyy-MM"), "", "");
+                head.BillNo = CalbeRo.MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.GetBillNo(set, ed, DateTime.Now.ToString("yyyy-MM"), "", "");
 
             }
             else if (opstatus == "edit")
@@ -389,7 +389,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             HcUtility.Core.ModelObjectDB objdb = new HcUtility.Core.ModelObjectDBBill();
             HcUtility.Comm.DBResult result = objdb.Delete(head, new String[] { "delete from tValreRelBsFixed where BillNo='" + SqlQuote(head.BillNo) + "'", "delete from ch_fee where BsNo='" + SqlQuote(head.GId) + "'", "delete from tcard_use where BillNo='" + SqlQuote(head.BillNo) + "'" });
             //删除流水号对应单据号记录
-            MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.DeleteBsNo(head.BillNo, "");
+            CalbeRo.MvcShipping.DAL.MsSysBillNoSet.MsSysBillNoSetDAL.DeleteBsNo(head.BillNo, "");
             var result1 = new JsonResponse
             {
                 Success = result.Success,

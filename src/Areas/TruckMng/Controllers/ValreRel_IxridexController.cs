@@ -209,7 +209,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         {
             List<ValreRelPcHead> rslist = GetDataList(condition, sort);
             IEnumerable<ValreRelPcHead> rows = rslist.Skip(start).Take(limit);
-            string result = JsonConvert.Serialize<b<bool, string, int, List<ValreRelPcHead>>>(new b<bool, string, int, List<ValreRelPcHead>>(true, "查询成功", rslist.Count, rows.ToList()));
+            string result = JsonConvert.Serialize<ResultMessage<bool, string, int, List<ValreRelPcHead>>>(new ResultMessage<bool, string, int, List<ValreRelPcHead>>(true, "查询成功", rslist.Count, rows.ToList()));
             return new ContentResult { Content = result };
         }
 

@@ -46,14 +46,14 @@ namespace HcUtility.Core
         }
 
         /// <summary>Deletes the model's row; the given statements run after it in the same transaction.</summary>
-        public DBResult Delete(ModelObjectBase data, string[] sqls)
+        public DBResult Delete(ModelObjectBase data, params string[] sqls)
         {
             return Run(new List<ModelObjectBase> { data }, DbOperationType.Delete, sqls, DeleteSuccessMessage);
         }
 
-        public DBResult Delete(ModelObjectBase data, string userId, bool log)
+        public DBResult Delete(ModelObjectBase data, string userId, bool log, params string[] sqls)
         {
-            return Delete(data);
+            return Delete(data, sqls);
         }
 
         public DBResult Delete(List<ModelObjectBase> dataList)
