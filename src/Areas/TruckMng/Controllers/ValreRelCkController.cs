@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.Areas.TruckMng.Models.ValreRelCk;
+using CalbeRo.Areas.TruckMng.DAL.ValreRelCk;
 using CalbeRo.Areas.CommMng.DAL;
 using HcUtility.Core;
 using HcUtility.Comm;
