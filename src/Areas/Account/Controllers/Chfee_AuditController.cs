@@ -9,8 +9,6 @@ using CalbeRo.MvcShipping.DAL.Chfee_AuditDAL;
 using CalbeRo.Areas.Account.Models.MsOpBill;
 using CalbeRo.MvcShipping.Models.MsChFee;
 using CalbeRo.TruckMng.Comm.Cookie;
-using CalbeRo.MvcShipping.DAL.MsChfee;
-using CalbeRo.MvcShipping.DAL.SysDictionaries;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;
 
 namespace CalbeRo.Areas.Account.Controllers

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.Areas.Account.BLL.Chfee_Settlement;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
 using CalbeRo.Areas.Account.DAL.Chfee_Settlement;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
@@ -19,7 +18,6 @@ using CalbeRo.Areas.Import.Models.CWAdvancePayment;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.CommMng.DAL;
-using Newtonsoft.Json;
 using HcUtility.Comm;
 using HcUtility.Core;
 using CalbeRo.Areas.Account.Models.BillChfeeDetail;
@@ -280,7 +278,7 @@ namespace CalbeRo.Areas.Account.Controllers
                 main.ACCOUNTRMB = "";
                 main.AMOUNTRMB = 0;
             }
-            ModelObjectRepository mor = new TruckMng.Helper.Repository.ModelObjectRepository();
+            ModelObjectRepository mor = new CalbeRo.TruckMng.Helper.Repository.ModelObjectRepository();
             DBResult dbresult = mor.Save(main, ModelObjectConvert<SysChildmb>.ToModelObjectList(childData), ModelObjectConvert<SysChildmb>.ToModelObjectList(childDeleteData));
             if (dbresult.Success && prepaychange=="true") //预付费用修改  设置已付/审核 
             {

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.BLL;
 using CalbeRo.MvcShipping.Models.MsSysBillNoSet;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;  
-using CalbeRo.MvcShipping.Models.MsSysBillNoSid;
-using CalbeRo.MvcShipping.DAL.MsSysBillNoSid;
 using HcUtility.Comm;   
 using HcUtility.Core;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
@@ -16,9 +13,6 @@ using CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.Account.Models.Chfee_Payapplication;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.MvcShipping.DAL.MsMessage;
-using CalbeRo.MvcShipping.Dal.MsExrate;
-using CalbeRo.MvcShipping.Models.MsExrate;
 namespace CalbeRo.Areas.Account.Controllers
 {
     [JsonRequestBehavior]

@@ -7,36 +7,21 @@ using System.IO;
 using System.Web.Security;
 using System.Collections;
 using System.Collections.Generic;
-using HcUtility.Config;
 using HcUtility.Comm;
-using HcUtility.LinqDB.ModelDB;
 using HcUtility.Core;
-using HIWEB.MvcShipping.Comm;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Comm.Cookie;
-using CalbeRo.Comm;
 using CalbeRo.Areas.Account.Models;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.Account.Models.BillChfeeDetail;
-using CalbeRo.Areas.Account.Models.Chfee_BlReceivable;
 using CalbeRo.Areas.Account.Models.Chfee_Invoice;
 using CalbeRo.Areas.Account.Models.Chfee_Invoiceapplication;
 using CalbeRo.Areas.Account.Models.ChfeeDetail;
-using CalbeRo.Areas.Account.Models.FeeRemarks;
-using CalbeRo.Areas.Account.DAL.Chfee_Exrate;
-using CalbeRo.Areas.Account.DAL.Chfee_BlReceivable;
 using CalbeRo.Areas.Account.DAL.Chfee_Invoice;
 using CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication;
-using CalbeRo.Areas.Account.DAL.Chfee_Mgt;
 using CalbeRo.Areas.CommMng.DAL;
-using HcUtility.LinqDB.ModelDB.ViewModelDB;
 using CalbeRo.Areas.Account.Models.Chfee_do_Sum;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
-using CalbeRo.Areas.EDIWeb.DAL;
-using EDIWeb.MvcShipping.EdiFile;
-using CalbeRo.Areas.Account.Models.Chfee_do_SumTemp;
-using CalbeRo.Areas.Account.Models.Chfee_do_detailTemp;
-using CalbeRo.Areas.BLInfoMgt.DAL;
 
 namespace CalbeRo.Areas.Account.Controllers
 {

@@ -11,8 +11,6 @@ using CalbeRo.Areas.Account.Models.Chfee_management;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
 using CalbeRo.MvcShipping.Models.MsSysBillNoSet;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.LogInfoMng.DAL.LogInfoDAL;
-using CalbeRo.Areas.LogInfoMng.Models.LogInfo;
 namespace CalbeRo.Areas.Account.Controllers
 {
     [CalbeRo.TruckMng.Helper.JsonRequestBehavior]

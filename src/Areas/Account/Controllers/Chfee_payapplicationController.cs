@@ -19,7 +19,7 @@ using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
 
 namespace CalbeRo.Areas.Account.Controllers
 {
-    [MvcShipping.Helper.JsonRequestBehavior]
+    [CalbeRo.MvcShipping.Helper.JsonRequestBehavior]
     public class Chfee_payapplicationController:Controller
     {
         public ActionResult Index()
@@ -58,7 +58,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChPayapplication> datalist = ChpayapplicationDAL.GetDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
             var query = from c in datalist select c;
             var querywhere = query.Skip<ChPayapplication>(start).Take<ChPayapplication>(limit);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChPayapplication>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChPayapplication>() });
 
             return new ContentResult { Content = content };
         }
@@ -76,7 +76,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChPayapplication> datalist = ChpayapplicationDAL.GetAuditDataList(condition, Convert.ToString(Session["USERID"]), isaudit, CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
             var query = from c in datalist select c;
             var querywhere = query.Skip<ChPayapplication>(start).Take<ChPayapplication>(limit);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChPayapplication>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChPayapplication>() });
 
             return new ContentResult { Content = content };
         }
@@ -107,7 +107,7 @@ namespace CalbeRo.Areas.Account.Controllers
                 s.APPLICANTNAME = Convert.ToString(Session["SHOWNAME"]);
             }
 
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", data = s });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", data = s });
 
             return new ContentResult { Content = content };
 
@@ -124,7 +124,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<Chfee_do_detail> datalist = ChpayapplicationDAL.GetBodyList(condition, sort);
             
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_detail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_detail>() });
             
             return new ContentResult { Content = content };
         }
@@ -140,7 +140,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<Chfee_do_detail> datalist = ChpayapplicationDAL.GetBodyAuditList(condition, sort);
 
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_detail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_detail>() });
 
             return new ContentResult { Content = content };
         }
@@ -155,7 +155,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<Chfee_do_Sum> datalist = ChpayapplicationDAL.GetBodySumList(condition);
             
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_Sum>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_Sum>() });
 
             return new ContentResult { Content = content };
         }
@@ -173,7 +173,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<BillChfeeDetail> datalist = ChpayapplicationDAL.GetFeeDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var query = from c in datalist select c;
             var querywhere = query.Skip<BillChfeeDetail>(start).Take<BillChfeeDetail>(limit);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<BillChfeeDetail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<BillChfeeDetail>() });
 
             return new ContentResult { Content = content };
         }
@@ -191,7 +191,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<BillCustDetail> datalist = ChpayapplicationDAL.GetAddBillList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var query = from c in datalist select c;
             var querywhere = query.Skip<BillCustDetail>(start).Take<BillCustDetail>(limit);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<BillCustDetail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<BillCustDetail>() });
 
             return new ContentResult { Content = content };
         }
@@ -206,7 +206,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult GetFeeDetailList(string sort, string condition)
         {
             List<ChFeeDetail> datalist = ChpayapplicationDAL.GetFeeDetailList(condition);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChFeeDetail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChFeeDetail>() });
 
             return new ContentResult { Content = content };
         }
@@ -221,7 +221,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<Chfee_do_Sum> datalist = ChpayapplicationDAL.GetAddSum(condition,
                Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_Sum>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<Chfee_do_Sum>() });
 
             return new ContentResult { Content = content };
         }
@@ -235,7 +235,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult Save(string opstatus, string data)
         {
-            ChPayapplication c = MvcShipping.Helper.JsonConvert.Deserialize<ChPayapplication>(data);
+            ChPayapplication c = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<ChPayapplication>(data);
             
 
             SysBillNoSet ss;
@@ -273,13 +273,13 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 MsSysBillNoSetDAL.DeleteBsNo(c.BILLNO, "");
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message,
                 Data = ChpayapplicationDAL.GetData(" BILLNO='" + (bno == null ? null : bno.Replace("'", "''")) + "'", Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]))
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -292,7 +292,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult AddDetail(string bill, string data, string curr)
         {
-            List<BillChfeeDetail> detaillist = MvcShipping.Helper.JsonConvert.Deserialize<List<BillChfeeDetail>>(data);
+            List<BillChfeeDetail> detaillist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<BillChfeeDetail>>(data);
             ModelObjectDB modeldb = new ModelObjectDB();
             DBResult dbr;
             dbr = ChpayapplicationDAL.AddDetail(bill, detaillist,curr, Convert.ToString(Session["COMPANYID"]));
@@ -300,12 +300,12 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 ChpayapplicationDAL.p_update_Amount(bill);
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -322,10 +322,10 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult AddBill(string billno, string billcust, string billcurr, string feesql, string storeCurrExrate,bool custgroup=false)
         {
-            List<ChFeeExrate> currexratelist = MvcShipping.Helper.JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
+            List<ChFeeExrate> currexratelist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
             ModelObjectDB modeldb;
             DBResult dbr;
-            MvcShipping.Helper.JsonResponse msg;
+            CalbeRo.MvcShipping.Helper.JsonResponse msg;
             if (currexratelist == null || currexratelist.Count == 0)
             {
                 if (billcurr != "")
@@ -338,23 +338,23 @@ namespace CalbeRo.Areas.Account.Controllers
                     {
                         ChpayapplicationDAL.p_update_Amount(billno);
                     }
-                    msg = new MvcShipping.Helper.JsonResponse()
+                    msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
                     {
                         Success = dbr.Success,
                         Message = dbr.Message
                     };
-                    string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+                    string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
                     return new ContentResult { Content = content };
                 }
                 else
                 {
-                    msg = new MvcShipping.Helper.JsonResponse()
+                    msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
                     {
                         Success = true,
                         Message = "查询成功",
                         Data = currexratelist.ToList<ChFeeExrate>()
                     };
-                    string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+                    string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
                     return new ContentResult { Content = content };
                 }
             }
@@ -366,12 +366,12 @@ namespace CalbeRo.Areas.Account.Controllers
                 {
                     ChpayapplicationDAL.p_update_Amount(billno);
                 }
-                msg = new MvcShipping.Helper.JsonResponse()
+                msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
                 {
                     Success = dbr.Success,
                     Message = dbr.Message
                 };
-                string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+                string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
                 return new ContentResult { Content = content };
             }
         }
@@ -385,18 +385,18 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult DelBill(string data,string billno)
         {
-            List<Chfee_do_detail> selbillist = MvcShipping.Helper.JsonConvert.Deserialize<List<Chfee_do_detail>>(data);
+            List<Chfee_do_detail> selbillist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<Chfee_do_detail>>(data);
             DBResult dbr = ChpayapplicationDAL.DelFeeDo(selbillist);
             if (dbr.Success)
             {
                 ChpayapplicationDAL.p_update_Amount(billno);
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -409,7 +409,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult Delete(string data)
         {
-            ChPayapplication cp = MvcShipping.Helper.JsonConvert.Deserialize<ChPayapplication>(data);
+            ChPayapplication cp = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<ChPayapplication>(data);
             List<Chfee_do_detail> selbillist = ChpayapplicationDAL.GetBodyList("BILLNO='" + (cp.BILLNO == null ? null : cp.BILLNO.Replace("'", "''")) + "'", null);
             DBResult dbr;
            
@@ -421,12 +421,12 @@ namespace CalbeRo.Areas.Account.Controllers
                 MsSysBillNoSetDAL.DeleteBsNo(cp.BILLNO, "");
 
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -440,7 +440,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult SubmitAudit(string bill)
         {
             DBResult DR = ChpayapplicationDAL.SubmitAudit("FeeSettleAudit", Convert.ToString(Session["USERID"]), bill);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(DR);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(DR);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -453,7 +453,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult SubmitAuditBack(string bill)
         {
             DBResult DR = ChpayapplicationDAL.SubmitAuditBack("FeeSettleAudit", Convert.ToString(Session["USERID"]), bill);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(DR);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(DR);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -466,7 +466,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult SubmitAuditList(string bills)
         {
             DBResult DR = ChpayapplicationDAL.SubmitAuditList("FeeSettleAudit", Convert.ToString(Session["USERID"]), bills);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(DR);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(DR);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -479,7 +479,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult SubmitAuditBackList(string bills)
         {
             DBResult DR = ChpayapplicationDAL.SubmitAuditBackList("FeeSettleAudit", Convert.ToString(Session["USERID"]), bills);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(DR);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(DR);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -493,7 +493,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult UpdateApp(string bills,string type)
         {
             DBResult DR = ChpayapplicationDAL.UpdateApp(bills,type);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(DR);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(DR);
             return new ContentResult { Content = content };
         }
         #endregion
@@ -505,14 +505,14 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult AuditList(string data)
         {
-            List<ChPayapplication> auditlist = MvcShipping.Helper.JsonConvert.Deserialize<List<ChPayapplication>>(data);
+            List<ChPayapplication> auditlist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<ChPayapplication>>(data);
             DBResult dbr = ChpayapplicationDAL.AuditList(auditlist,Convert.ToString(Session["USERID"]));
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -525,14 +525,14 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult AuditBackList(string data)
         {
-            List<ChPayapplication> auditlist = MvcShipping.Helper.JsonConvert.Deserialize<List<ChPayapplication>>(data);
+            List<ChPayapplication> auditlist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<ChPayapplication>>(data);
             DBResult dbr = ChpayapplicationDAL.AuditBackList(auditlist, Convert.ToString(Session["USERID"]));
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -548,12 +548,12 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChPayapplication> datalist = ChpayapplicationDAL.GetAuditDataList(condition, Convert.ToString(Session["USERID"]), "3", CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]),null);
            
             DBResult dbr = ChpayapplicationDAL.AuditList(datalist, Convert.ToString(Session["USERID"]));
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -568,7 +568,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<ChBalapplication> datalist = ChpayapplicationDAL.GetBalList(billno);
           
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChBalapplication>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChBalapplication>() });
 
             return new ContentResult { Content = content };
         }
@@ -587,7 +587,7 @@ namespace CalbeRo.Areas.Account.Controllers
             List<ChBalapplication> datalist = ChpayapplicationDAL.GetBalAddList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
             var query = from c in datalist select c;
             var querywhere = query.Skip<ChBalapplication>(start).Take<ChBalapplication>(limit);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChBalapplication>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = querywhere.ToList<ChBalapplication>() });
 
             return new ContentResult { Content = content };
         }
@@ -602,7 +602,7 @@ namespace CalbeRo.Areas.Account.Controllers
         public ContentResult GetBalFeeDetailList(string sort, string condition)
         {
             List<ChFeeDetail> datalist = ChpayapplicationDAL.GetBalFeeDetailList(condition);
-            string content = MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChFeeDetail>() });
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(new { success = true, message = "查询成功", total = datalist.Count, data = datalist.ToList<ChFeeDetail>() });
 
             return new ContentResult { Content = content };
         }
@@ -616,7 +616,7 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult AddBalDetail(string billno, string data)
         {
-            List<ChBalapplication> detaillist = MvcShipping.Helper.JsonConvert.Deserialize<List<ChBalapplication>>(data);
+            List<ChBalapplication> detaillist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<ChBalapplication>>(data);
             ModelObjectDB modeldb = new ModelObjectDB();
             DBResult dbr;
             dbr = ChpayapplicationDAL.AddBalDetail(billno, detaillist,Convert.ToString(Session["COMPANYID"]));
@@ -624,12 +624,12 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 ChpayapplicationDAL.p_update_Amount(billno);
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }
@@ -643,18 +643,18 @@ namespace CalbeRo.Areas.Account.Controllers
         /// <returns></returns>
         public ContentResult DelAppBill(string data, string billno)
         {
-            List<ChBalapplication> selbillist = MvcShipping.Helper.JsonConvert.Deserialize<List<ChBalapplication>>(data);
+            List<ChBalapplication> selbillist = CalbeRo.MvcShipping.Helper.JsonConvert.Deserialize<List<ChBalapplication>>(data);
             DBResult dbr = ChpayapplicationDAL.DelBalApp(selbillist,billno);
             if (dbr.Success)
             {
                 ChpayapplicationDAL.p_update_Amount(billno);
             }
-            MvcShipping.Helper.JsonResponse msg = new MvcShipping.Helper.JsonResponse()
+            CalbeRo.MvcShipping.Helper.JsonResponse msg = new CalbeRo.MvcShipping.Helper.JsonResponse()
             {
                 Success = dbr.Success,
                 Message = dbr.Message
             };
-            string content = MvcShipping.Helper.JsonConvert.Serialize(msg);
+            string content = CalbeRo.MvcShipping.Helper.JsonConvert.Serialize(msg);
 
             return new ContentResult { Content = content };
         }

@@ -15,21 +15,15 @@ using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.DAL.MsSysBillNoSet;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsSysBillNoSet;
-using CalbeRo.MvcShipping.Models.MsSysCodeData;
 using System.Data;
 using CalbeRo.Areas.Import.Models.CWAdvancePayment;
 using CalbeRo.Areas.Account.Models.Chfee_do_Sum;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.Account.Models.BillChfeeDetail;
 using CalbeRo.MvcShipping.DAL.ChMonthCloseDAL;
-using CalbeRo.Areas.Account.Models.ChPubParameter;
 using CalbeRo.Areas.Account.Models.Chfee_Invoice;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
-using CalbeRo.SystemManage.DAL;
-using CalbeRo.SystemManage.Models.MsSysOPlog;
-using CalbeRo.SystemManage.DAL.MsSysOPlogDAL;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.Areas.Account.Controllers
 {

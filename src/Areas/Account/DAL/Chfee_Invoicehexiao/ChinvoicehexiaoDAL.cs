@@ -13,6 +13,15 @@ using CalbeRo.EntityDA;
 
 namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
 {
+    // The models below are named by their folder, as in the Models namespace.
+    using BillChfeeDetail = CalbeRo.Areas.Account.Models.BillChfeeDetail;
+    using ChfeeDetail = CalbeRo.Areas.Account.Models.ChfeeDetail;
+    using Chfee_Exrate = CalbeRo.Areas.Account.Models.Chfee_Exrate;
+    using Chfee_Payapplication = CalbeRo.Areas.Account.Models.Chfee_Payapplication;
+    using Chfee_do_detail = CalbeRo.Areas.Account.Models.Chfee_do_detail;
+    using Chfee_do_Sum = CalbeRo.Areas.Account.Models.Chfee_do_Sum;
+    using MsOpBill = CalbeRo.Areas.Account.Models.MsOpBill;
+
     public class ChinvoicehexiaoDAL
     {
 

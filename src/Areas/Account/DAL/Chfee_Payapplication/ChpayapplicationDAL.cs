@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Collections.Generic;
-using CalbeRo.Common;
 using System.Text;
 using HcUtility.Comm;
-using HcUtility.DBUtility;
 using System.Configuration.Provider;
 using System.Web;
 
@@ -15,7 +13,6 @@ using CalbeRo.MvcShipping.Models.MsSysParamSet;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;
 using CalbeRo.EntityDA;
 
-using CalbeRo.Areas.Account.Models.Chfee;
 using CalbeRo.Areas.Account.Models.Chfee_Payapplication;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
 using CalbeRo.Areas.Account.Models.ChfeeDetail;
@@ -25,10 +22,7 @@ using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
-using CalbeRo.Areas.Common.DAL;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
-using CalbeRo.Areas.Account.DAL.Chfee_Balapplication;
-using CalbeRo.Areas.Account.DAL.Chfee_Exrate;
 
 namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
 {

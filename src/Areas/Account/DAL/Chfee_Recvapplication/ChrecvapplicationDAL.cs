@@ -9,7 +9,6 @@ using HcUtility.Comm;
 using CalbeRo.Areas.Account.Models.Chfee_do_Sum;
 using CalbeRo.Areas.Account.Models.Chfee_Recvapplication;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
-using CalbeRo.HcUtility.Json;
 using CalbeRo.Areas.Account.Models.BillChfeeDetail;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.Account.Models.ChfeeDetail;

@@ -3,7 +3,7 @@ using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Collections.Generic;
-using GarriFen.Comm;
+using HcUtility.Comm;
 using System.Data.Common;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;

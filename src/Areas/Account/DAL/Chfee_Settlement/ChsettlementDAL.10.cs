@@ -18,10 +18,7 @@ using System.Data.Common;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
 using CalbeRo.Areas.Account.Models.Chfee_Exrate;
 using CalbeRo.Areas.Account.Models.Chfee_Invoice;
-using CalbeRo.Areas.Account.Models.Chfee_Dobill;
 using CalbeRo.Areas.Import.Models.CWAdvancePayment;
-using CalbeRo.Areas.Import.Models.ImportFeeAppliBody;
-using DotNet.Framework.Entities.ImportFeeAppli;
 namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
 {
 	public partial class ChsettlementDAL

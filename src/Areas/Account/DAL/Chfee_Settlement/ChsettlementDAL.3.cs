@@ -1,10 +1,6 @@
-using CalbeRo.Areas.Account.BLL.Ch_DoFeeDetail;
-using CalbeRo.Areas.Account.Models.BillChfee;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
 using CalbeRo.Areas.Account.Models.ChfeeDetail;
-using CalbeRo.Areas.DSSearch;
-using HcUtility.BaseDAL;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;

@@ -6,7 +6,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
 using HcUtility.Comm;
-using CalbeRoComponent.Common;
 using CalbeRo.Areas.Account.Models.Chfee_management;
 
 namespace CalbeRo.Areas.Account.DAL.Chfee_management

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using HcUtility.Core;
-using HcUtility.Common;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Areas.Account.Models.MsOpBill
