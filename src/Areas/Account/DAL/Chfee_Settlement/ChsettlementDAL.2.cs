@@ -409,6 +409,11 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
         /// </summary>
         /// <param name="strSql"></param>
         /// <returns></returns>
+        private static List<ChFeeExrate> SetCurrExrateData(StringBuilder strSql)
+        {
+            return SetCurrExrateData(strSql, "", "");
+        }
+
         private static List<ChFeeExrate> SetCurrExrateData(StringBuilder strSql, string billcurr, string billcust)
         {
             List<ChFeeExrate> mb = new List<ChFeeExrate>();

@@ -1,3 +1,4 @@
+using CalbeRo.Areas.Account.Models.BillChfeeDetail;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
 using CalbeRo.Areas.Account.Models.ChfeeDetail;
