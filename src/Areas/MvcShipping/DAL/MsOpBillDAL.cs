@@ -3,7 +3,6 @@ using System.Data;
 using System;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Text;
-using CalbeRo.MvcShipping.Models.MsOpDetail;
 using CalbeRo.MvcShipping.Models.MsOpBill;
 
 namespace CalbeRo.Areas.MvcShipping.DAL
