@@ -12,9 +12,7 @@ using WebSqlHelper;
 using System.IO;
 using System.Xml.Serialization;
 using CalbeRo.Areas.Import.Models.ImportTrade;
-using CalbeRo.Areas.Import.Models.WareHouse;
 using System.Web.Mvc;
-using CalbeRo.Areas.Export.DAL;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Helper.Repository;
 
@@ -23,7 +21,7 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
     /// <summary>
     /// MIS同步
     /// </summary>
-    public class XXHDAL
+    public partial class XXHDAL
     {
         private static string contractNo;
 
