@@ -55,7 +55,7 @@ namespace CalbeRo.Areas.RptMng.Comm
             {
                 //1、获取排序后的值
                 DataTable dt = dbRptResult.DataSet.Tables[tableName];
-                results = JsonHelper.ToJson(dt);
+                results = CalbeRo.TruckMng.Helper.JsonHelper.ToJson(dt);
                 
 
                 //3、获取一页大小
@@ -102,7 +102,7 @@ namespace CalbeRo.Areas.RptMng.Comm
             {
                 //1、获取排序后的值
                 DataTable dt = dbRptResult.Tables[0];
-                results = JsonHelper.ToJson(dt);
+                results = CalbeRo.TruckMng.Helper.JsonHelper.ToJson(dt);
                 //3、获取一页大小
                 var data = page ? results.Skip(start).Take(limit) : results.AsEnumerable();
 
