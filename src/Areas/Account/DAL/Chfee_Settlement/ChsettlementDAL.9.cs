@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using HcUtility.Comm;
-using CalbeRo.Areas.Account.Models.Chfee_settlement;
-using CalbeRo.Areas.Account.Models.Chfee;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.Areas.Account.Models.Chfee_Invoicehexiao;
