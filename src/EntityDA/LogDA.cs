@@ -36,5 +36,26 @@ namespace CalbeRo.EntityDA
             int iResult = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQL_INSERT_LOG, parms);
             return iResult > 0 ? 1 : -1;
         }
+
+        /// <summary>
+        /// 执行SQL语句,返回数据集
+        /// </summary>
+        /// <param name="strSql">SQL语句</param>
+        /// <returns>数据集</returns>
+        public DataSet GetExcuteSql(string strSql)
+        {
+            return SqlHelper.ExecuteDataset(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+        }
+
+        /// <summary>
+        /// 执行计数SQL语句(SELECT COUNT(*) ...),返回记录总数
+        /// </summary>
+        /// <param name="strSql">计数SQL语句</param>
+        /// <returns>记录总数</returns>
+        public int GetPageTotal(string strSql)
+        {
+            object tempValue = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+            return tempValue == null || tempValue == DBNull.Value ? 0 : Convert.ToInt32(tempValue);
+        }
     }
 }
