@@ -395,11 +395,11 @@ namespace CalbeRo.WMS
             {
                 using (var _scope = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
                 {
+                    int reintId = 0;
                     try
                     {
                         int result = 0;
 
-                        int reintId = 0;
                         String strsql = "";
                         //清空数据
                         strsql = "delete from wms_rate_detail where ASSOCIATEDNO in (select GID from wms_wmsrate_test where CREATEUSER='" + strUserID + "' and CORPID2='" + strCompanyID + "')";
