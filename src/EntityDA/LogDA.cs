@@ -38,24 +38,20 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 执行SQL语句,返回数据集
+        /// 执行查询语句
         /// </summary>
-        /// <param name="strSql">SQL语句</param>
-        /// <returns>数据集</returns>
         public DataSet GetExcuteSql(string strSql)
         {
             return SqlHelper.ExecuteDataset(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
         }
 
         /// <summary>
-        /// 执行计数SQL语句(SELECT COUNT(*) ...),返回记录总数
+        /// 执行计数语句 (SELECT COUNT(*) ...), 返回总数
         /// </summary>
-        /// <param name="strSql">计数SQL语句</param>
-        /// <returns>记录总数</returns>
         public int GetPageTotal(string strSql)
         {
-            object tempValue = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
-            return tempValue == null || tempValue == DBNull.Value ? 0 : Convert.ToInt32(tempValue);
+            object count = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+            return (count == null || count == DBNull.Value) ? 0 : Convert.ToInt32(count);
         }
     }
 }
