@@ -19,8 +19,17 @@ start_db() {
     bash stubs/SqlServer/db.sh load
 }
 
+# Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
+xsp4_exe() {
+    if [ ! -f src/bin/xsp4.exe ] || [ /usr/lib/mono/4.5/xsp4.exe -nt src/bin/xsp4.exe ]; then
+        dotnet run --project stubs/xsp4 -v q -- /usr/lib/mono/4.5/xsp4.exe src/bin/xsp4.exe > .run/xsp4-patch.log 2>&1 \
+            || { cat .run/xsp4-patch.log; return 1; }
+    fi
+}
+
 start_web() {
-    (cd src && nohup xsp4 --address 127.0.0.1 --port 8080 --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
+    xsp4_exe
+    (cd src && nohup mono bin/xsp4.exe --address 127.0.0.1 --port 8080 --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
     for _ in $(seq 1 60); do
         curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && return 0
         sleep 1
