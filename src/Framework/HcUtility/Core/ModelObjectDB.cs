@@ -30,14 +30,14 @@ namespace HcUtility.Core
             return Save(new List<ModelObjectBase> { data }, sql);
         }
 
-        public DBResult Save(List<ModelObjectBase> dataList)
+        public DBResult Save(IEnumerable<ModelObjectBase> dataList)
         {
             return Save(dataList, string.Empty);
         }
 
-        public DBResult Save(List<ModelObjectBase> dataList, string sql)
+        public DBResult Save(IEnumerable<ModelObjectBase> dataList, string sql)
         {
-            return Run(dataList, null, string.IsNullOrEmpty(sql) ? new string[0] : new[] { sql }, SaveSuccessMessage);
+            return Run(new List<ModelObjectBase>(dataList), null, string.IsNullOrEmpty(sql) ? new string[0] : new[] { sql }, SaveSuccessMessage);
         }
 
         public DBResult Delete(ModelObjectBase data)
@@ -51,14 +51,21 @@ namespace HcUtility.Core
             return Run(new List<ModelObjectBase> { data }, DbOperationType.Delete, sqls, DeleteSuccessMessage);
         }
 
-        public DBResult Delete(ModelObjectBase data, string userId, bool log)
+        /// <summary>Deletes the model's row for the given user.</summary>
+        public DBResult Delete(ModelObjectBase data, string userId)
         {
             return Delete(data);
         }
 
-        public DBResult Delete(List<ModelObjectBase> dataList)
+        /// <summary>Deletes the model's row, then runs the given statements, in one transaction.</summary>
+        public DBResult Delete(ModelObjectBase data, string userId, bool log, params string[] sqls)
         {
-            return Run(dataList, DbOperationType.Delete, new string[0], DeleteSuccessMessage);
+            return Delete(data, sqls ?? new string[0]);
+        }
+
+        public DBResult Delete(IEnumerable<ModelObjectBase> dataList)
+        {
+            return Run(new List<ModelObjectBase>(dataList), DbOperationType.Delete, new string[0], DeleteSuccessMessage);
         }
 
         DBResult Run(List<ModelObjectBase> dataList, DbOperationType? operation, string[] sqls, string successMessage)
