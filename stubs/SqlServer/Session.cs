@@ -238,11 +238,20 @@ namespace SqlServerStandIn
                         body.Definition.Accept(tr);
                         string name = Translator.Quote(body.VariableName.Value);
                         Pg("DROP TABLE IF EXISTS " + name);
-                        Pg("CREATE TEMP TABLE " + name + " " + tr.Render(body.Definition));
+                        Pg("CREATE TEMP TABLE " + name + " " + tr.RenderInParens(body.Definition));
                         DoneInStatement(0, false);
                         return;
                     }
+                case SetVariableStatement s when s.CursorDefinition != null:
+                    cursors[s.Variable.Name] = new Cursor { Select = s.CursorDefinition.Select }; return;
                 case SetVariableStatement s: SetVariable(s); return;
+                case DeclareCursorStatement dc:
+                    cursors[dc.Name.Value] = new Cursor { Select = dc.CursorDefinition.Select }; return;
+                case OpenCursorStatement oc: OpenCursor(CursorName(oc.Cursor)); return;
+                case FetchCursorStatement fc: FetchCursor(fc); return;
+                case CloseCursorStatement cc:
+                    if (cursors.TryGetValue(CursorName(cc.Cursor), out var cur)) cur.Rows = null; return;
+                case DeallocateCursorStatement dac: cursors.Remove(CursorName(dac.Cursor)); return;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) noCount = ps.IsOn;
                     DoneInStatement(0, false);
@@ -325,6 +334,56 @@ namespace SqlServerStandIn
         }
 
         readonly HashSet<string> savepoints = new HashSet<string>();
+
+        // ---------------- cursors: the query runs at OPEN and its rows are kept here ----------------
+
+        class Cursor { public SelectStatement Select; public List<object[]> Rows; public int Pos = -1; }
+        readonly Dictionary<string, Cursor> cursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
+        int fetchStatus = -1;
+
+        static string CursorName(CursorId id) => id.Name.Value ?? id.Name.Identifier?.Value ?? id.Name.ValueExpression?.ToString();
+
+        void OpenCursor(string name)
+        {
+            if (!cursors.TryGetValue(name, out var c)) throw new SqlError(16916, $"A cursor with the name '{name}' does not exist.");
+            var tr = new Translator(this, c.Select);
+            c.Select.Accept(tr);
+            string sql = tr.Render(c.Select);
+            var rows = new List<object[]>();
+            try
+            {
+                using var cmd = new NpgsqlCommand(sql, pg);
+                using var rd = cmd.ExecuteReader();
+                while (rd.Read())
+                {
+                    var r = new object[rd.FieldCount];
+                    for (int i = 0; i < r.Length; i++) r[i] = rd.IsDBNull(i) ? null : ReadValue(rd, i);
+                    rows.Add(r);
+                }
+            }
+            catch (PostgresException pe) { throw FromPostgres(pe); }
+            c.Rows = rows; c.Pos = -1;
+        }
+
+        void FetchCursor(FetchCursorStatement fc)
+        {
+            string name = CursorName(fc.Cursor);
+            if (!cursors.TryGetValue(name, out var c) || c.Rows == null) throw new SqlError(16917, $"Cursor '{name}' is not open.");
+            var o = fc.FetchType?.Orientation ?? FetchOrientation.Next;
+            switch (o)
+            {
+                case FetchOrientation.First: c.Pos = 0; break;
+                case FetchOrientation.Last: c.Pos = c.Rows.Count - 1; break;
+                case FetchOrientation.Prior: c.Pos--; break;
+                case FetchOrientation.Absolute: c.Pos = Convert.ToInt32(Eval(fc.FetchType.RowOffset)) - 1; break;
+                case FetchOrientation.Relative: c.Pos += Convert.ToInt32(Eval(fc.FetchType.RowOffset)); break;
+                default: c.Pos++; break;
+            }
+            if (c.Pos < 0 || c.Pos >= c.Rows.Count) { fetchStatus = -1; c.Pos = Math.Max(-1, Math.Min(c.Pos, c.Rows.Count)); return; }
+            fetchStatus = 0;
+            var row = c.Rows[c.Pos];
+            for (int i = 0; i < fc.IntoVariables.Count && i < row.Length; i++) Assign(fc.IntoVariables[i].Name, AssignmentKind.Equals, row[i]);
+        }
 
         // ---------------- translated statements ----------------
 
@@ -520,7 +579,7 @@ namespace SqlServerStandIn
                 case "@@SPID": return pg.ProcessID;
                 case "@@VERSION": return "Microsoft SQL Server 2019 (stand-in on PostgreSQL)";
                 case "@@SERVERNAME": return "localhost";
-                case "@@FETCH_STATUS": return -1;
+                case "@@FETCH_STATUS": return fetchStatus;
                 case "@@DATEFIRST": return 7;
                 case "@@LANGUAGE": return "us_english";
                 default: return null;

@@ -61,6 +61,14 @@ namespace SqlServerStandIn
 
         public string Render(TSqlFragment f) => Render(f.FirstTokenIndex, f.LastTokenIndex, true);
 
+        /// <summary>Renders a fragment together with the parentheses around it.</summary>
+        public string RenderInParens(TSqlFragment f)
+        {
+            int open = Prev(f.FirstTokenIndex);
+            while (open >= 0 && !Is(open, TSqlTokenType.LeftParenthesis)) open--;
+            return Render(open, MatchParen(open), true);
+        }
+
         public string Render(int a, int b, bool respectHidden)
         {
             var sb = new StringBuilder();

@@ -266,3 +266,15 @@ CREATE OR REPLACE VIEW sys.columns AS
     FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid
    WHERE c.relnamespace = 'public'::regnamespace AND a.attnum > 0 AND NOT a.attisdropped;
 CREATE OR REPLACE VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM sys.objects;
+
+-- uniqueidentifier compared with strings (SQL Server converts implicitly)
+CREATE OR REPLACE FUNCTION tds_uuid_eq(a uuid, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text = lower(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_uuid_eq(a citext, b uuid) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT lower(a::text) = b::text $$;
+CREATE OR REPLACE FUNCTION tds_uuid_ne(a uuid, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text <> lower(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_uuid_ne(a citext, b uuid) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT lower(a::text) <> b::text $$;
+DO $$ BEGIN
+  CREATE OPERATOR = (LEFTARG = uuid, RIGHTARG = citext, FUNCTION = tds_uuid_eq);
+  CREATE OPERATOR = (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_eq);
+  CREATE OPERATOR <> (LEFTARG = uuid, RIGHTARG = citext, FUNCTION = tds_uuid_ne);
+  CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_ne);
+EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
