@@ -456,7 +456,7 @@ namespace SqlServerStandIn
                 Type t;
                 try { t = rd.GetFieldType(i); } catch { t = typeof(string); }
                 string dt = rd.GetDataTypeName(i);
-                if (t == typeof(short)) { c.IntSize = 2; c.IsBit = Names.IsBitColumn(rd.GetName(i)); }
+                if (t == typeof(short)) { c.IntSize = 2; c.IsBit = Names.IsBitColumn(rd.GetName(i)) || (tr != null && tr.BitColumns.Contains(rd.GetName(i))); }
                 else if (t == typeof(long)) c.IntSize = 8;
                 else if (t == typeof(byte)) { t = typeof(short); c.IntSize = 2; }
                 else if (t == typeof(float)) c.Single = true;

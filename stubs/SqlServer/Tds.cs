@@ -185,7 +185,13 @@ namespace SqlServerStandIn
             }
         }
 
-        public static readonly Encoding Latin1 = Encoding.Latin1;
+        public static readonly Encoding Latin1 = GetAnsi();
+
+        static Encoding GetAnsi()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            return Encoding.GetEncoding(936);
+        }
 
         int ReadU24() { int v = b[p] | (b[p + 1] << 8) | (b[p + 2] << 16); p += 3; return v; }
 
@@ -225,7 +231,8 @@ namespace SqlServerStandIn
         public void UsVarchar(string s) { s ??= ""; if (s.Length > 65535) s = s.Substring(0, 65535); U16((ushort)s.Length); Ucs2(s); }
         public long Length => ms.Length;
 
-        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        /// <summary>Chinese_PRC_CI_AS: varchar parameters come in code page 936.</summary>
+        public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
 
         public void EnvChange(byte type, string newValue, string oldValue)
         {

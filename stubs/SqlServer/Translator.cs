@@ -20,6 +20,8 @@ namespace SqlServerStandIn
         /// <summary>Variables assigned by SELECT @v = expr, in select-list order.</summary>
         public readonly List<(string Var, AssignmentKind Kind)> Assigned = new List<(string, AssignmentKind)>();
         public bool IsTempTarget;
+        /// <summary>Result columns that CAST/CONVERT to bit: they go out as BIT.</summary>
+        public readonly HashSet<string> BitColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>When set, variables render as names (function bodies) instead of values.</summary>
         public Func<string, string> VariableText;
 
@@ -205,6 +207,10 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(SelectScalarExpression node)
         {
             var cn = node.ColumnName;
+            var inner = node.Expression;
+            while (inner is ParenthesisExpression pe) inner = pe.Expression;
+            var castType = (inner as CastCall)?.DataType ?? (inner as ConvertCall)?.DataType;
+            if (cn != null && castType != null && TypeName(castType) == "bit") BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
             node.Expression.Accept(this);
             if (cn != null)
             {
@@ -312,6 +318,15 @@ namespace SqlServerStandIn
                 case "error_severity": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError?.Class)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
                 case "error_state": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError == null ? null : (object)1)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
                 case "error_line": case "error_procedure": Set(node.FirstTokenIndex, "NULL"); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+            }
+            if (lname == "isnull" && node.Parameters.Count == 2 && node.Parameters[1] is StringLiteral blank && blank.Value == ""
+                && !IsStringConstant(node.Parameters[0]))
+            {
+                // ISNULL(x, '') keeps x's type: '' becomes 0 for numbers, as SQL Server converts it
+                Set(node.FunctionName.FirstTokenIndex, "tds_isnull_blank");
+                ReplaceRange(node.Parameters[0].LastTokenIndex + 1, node.LastTokenIndex, ")");
+                node.Parameters[0].Accept(this);
+                return;
             }
             Set(node.FunctionName.FirstTokenIndex, FunctionNames.TryGetValue(lname, out var mapped) ? mapped : lname);
             if (lname == "count" && node.OverClause == null)

@@ -278,3 +278,19 @@ DO $$ BEGIN
   CREATE OPERATOR <> (LEFTARG = uuid, RIGHTARG = citext, FUNCTION = tds_uuid_ne);
   CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_ne);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
+
+-- ISNULL(x, '') on a non-string x: SQL Server converts '' to x's type (0, 1900-01-01)
+CREATE OR REPLACE FUNCTION tds_isnull_blank(v anyelement) RETURNS anyelement LANGUAGE plpgsql IMMUTABLE AS $$
+DECLARE t regtype := pg_typeof(v);
+BEGIN
+  IF v IS NOT NULL THEN RETURN v; END IF;
+  IF t IN ('timestamp without time zone'::regtype, 'timestamp with time zone'::regtype, 'date'::regtype) THEN
+    RETURN '1900-01-01'::text;
+  ELSIF t IN ('smallint'::regtype, 'integer'::regtype, 'bigint'::regtype, 'numeric'::regtype, 'real'::regtype,
+              'double precision'::regtype, 'tsql_bit'::regtype) THEN
+    RETURN '0'::text;
+  ELSIF t = 'uuid'::regtype THEN RETURN NULL;
+  END IF;
+  RETURN ''::text;
+END $$;
+CREATE OR REPLACE FUNCTION tds_isnull_blank(v text) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT COALESCE(v, '')::citext $$;
