@@ -85,9 +85,28 @@ namespace SqlServerStandIn
 
         // ---------------- entry points ----------------
 
+        /// <summary>Reopens the PostgreSQL connection when it broke (e.g. the database was loaded anew).</summary>
+        void EnsurePg()
+        {
+            var idle = DateTime.UtcNow - lastUse;
+            lastUse = DateTime.UtcNow;
+            if (pg.FullState == System.Data.ConnectionState.Open)
+            {
+                if (idle.TotalSeconds < 1 || tranCount > 0) return;
+                try { PgRaw("SELECT 1"); return; } catch (Exception) { }
+            }
+            try { pg.Dispose(); } catch { }
+            tranCount = 0;
+            pg = new NpgsqlConnection(config.PgConnectionString);
+            pg.Open();
+        }
+
+        DateTime lastUse = DateTime.UtcNow;
+
         public void ExecuteBatch(string sql, TdsWriter writer)
         {
             w = writer;
+            try { EnsurePg(); } catch (Exception e) { SendError(new SqlError(4060, "Cannot open database: " + e.Message, 11)); w?.Done(0xFD, TdsWriter.DoneError, 0, 0); return; }
             frame = new Frame();
             bool failed = false;
             try
@@ -102,6 +121,7 @@ namespace SqlServerStandIn
         public void ExecuteRpc(List<RpcCall> calls, TdsWriter writer)
         {
             w = writer;
+            try { EnsurePg(); } catch (Exception e) { SendError(new SqlError(4060, "Cannot open database: " + e.Message, 11)); w?.Done(0xFE, TdsWriter.DoneError, 0, 0); return; }
             for (int ci = 0; ci < calls.Count; ci++)
             {
                 var call = calls[ci];

@@ -10,6 +10,7 @@ RUN="$TOP/.run"
 PGPORT="${PGPORT_STANDIN:-5433}"
 TDSPORT="${TDS_PORT:-1433}"
 OUT="$RUN/sqlserver-bin"
+PGLOG="$RUN/postgres.log"
 export PGPORT_STANDIN="$PGPORT"
 mkdir -p "$RUN"
 
@@ -33,6 +34,11 @@ port_open() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && exec 3>&- 3<&-; }
 start_pg() {
   install_pg
   local bin; bin="$(pgbin)"
+  if [ "$(id -u)" = 0 ] && ! su postgres -s /bin/bash -c "test -x '$TOP'" 2>/dev/null; then
+    # the postgres user cannot reach the work tree: keep the data folder where it can
+    PGDATA="/var/tmp/standin-pgdata-$(echo "$TOP" | md5sum | cut -c1-8)"
+    PGLOG="$PGDATA.log"
+  fi
   if [ ! -s "$PGDATA/PG_VERSION" ]; then
     mkdir -p "$PGDATA"
     [ "$(id -u)" = 0 ] && chown postgres:postgres "$PGDATA"
@@ -40,9 +46,9 @@ start_pg() {
     as_pg "'$bin/initdb' -D '$PGDATA' -U postgres --auth=trust -E UTF8 --locale=C.UTF-8" > "$RUN/initdb.log" 2>&1
   fi
   [ "$(id -u)" = 0 ] && chown -R postgres:postgres "$PGDATA"
-  touch "$RUN/postgres.log"; [ "$(id -u)" = 0 ] && chown postgres "$RUN/postgres.log"; chmod 666 "$RUN/postgres.log" 2>/dev/null || true
+  touch "$PGLOG"; [ "$(id -u)" = 0 ] && chown postgres "$PGLOG"; chmod 666 "$PGLOG" 2>/dev/null || true
   if ! as_pg "'$bin/pg_ctl' -D '$PGDATA' status" >/dev/null 2>&1; then
-    as_pg "'$bin/pg_ctl' -D '$PGDATA' -l '$RUN/postgres.log' -w -t 60 -o \"-c listen_addresses=127.0.0.1 -p $PGPORT -k /tmp -c fsync=off -c synchronous_commit=off -c full_page_writes=off\" start" >/dev/null
+    as_pg "'$bin/pg_ctl' -D '$PGDATA' -l '$PGLOG' -w -t 60 -o \"-c listen_addresses=127.0.0.1 -p $PGPORT -k /tmp -c fsync=off -c synchronous_commit=off -c full_page_writes=off\" start" >/dev/null
   fi
 }
 
@@ -85,9 +91,11 @@ case "${1:-}" in
     ;;
   stop)
     if [ -f "$RUN/sqlserver.pid" ]; then kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true; rm -f "$RUN/sqlserver.pid"; fi
-    if [ -n "$(pgbin)" ] && [ -s "$PGDATA/PG_VERSION" ]; then
-      as_pg "'$(pgbin)/pg_ctl' -D '$PGDATA' -m fast stop" >/dev/null 2>&1 || true
-    fi
+    for d in "$PGDATA" "/var/tmp/standin-pgdata-$(echo "$TOP" | md5sum | cut -c1-8)"; do
+      if [ -n "$(pgbin)" ] && [ -s "$d/PG_VERSION" ]; then
+        as_pg "'$(pgbin)/pg_ctl' -D '$d' -m fast stop" >/dev/null 2>&1 || true
+      fi
+    done
     ;;
   status)
     port_open "$PGPORT" && echo "postgres: up" || echo "postgres: down"
