@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
 
@@ -5,6 +6,14 @@ namespace CalbeRo.EntityDA
 {
     public partial class CrmPriceCarrierDA
     {
+        /// <summary>
+        /// 执行批量更新语句 (发布 / 取消发布); 成功返回1, 失败返回-1. The same work as InserInfoCNTRTOTAL.
+        /// </summary>
+        public Int32 UpdateInfoCNTRTOTAL(string strSql, string strUserID)
+        {
+            return InserInfoCNTRTOTAL(strSql, strUserID);
+        }
+
         /// <summary>
         /// Position of each parameter in the array that GetUpdateParms builds.
         /// </summary>

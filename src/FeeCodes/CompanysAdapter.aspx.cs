@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
 using System.Xml;
-using Common;
 using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;

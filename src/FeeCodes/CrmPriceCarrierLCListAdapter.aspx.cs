@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using CalbeRo.Helpers;
 using CalbeRo.Models;
 using DotNet.Utilities;
 

@@ -10,7 +10,6 @@ using System.Text;
 
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using Web.PageBase;
 
 namespace CalbeRo.FeeCodes
 {

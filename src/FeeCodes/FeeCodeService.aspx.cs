@@ -9,7 +9,6 @@ using CalbeRo.EntityDA;
 using System.Data;
 using System.Text.RegularExpressions;
 using CalbeRo.Models;
-using CalbeRo.Common;
 
 namespace CalbeRo.FeeCodes
 {

@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
 using System.Data;
-using CalbeRo.EntityIF;
 using JsonHelper;
-using Common;
 using System.Text;
 
 namespace CalbeRo.FeeCodes

@@ -11,9 +11,7 @@ using CalbeRo;
 using System.Text;
 using System.Xml;
 using CalbeRo.EntityDA;
-using HC.ADO.DAC;
 using System.Data.SqlClient;
-using HC.ADO.DBUtilityServer;
 using System.Text.RegularExpressions;
 namespace CalbeRo.FeeCodes
 {

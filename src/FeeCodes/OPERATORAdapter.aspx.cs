@@ -2,14 +2,12 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
-using System.Windows.Forms;
 using System.Text;
 using System.Data.SqlClient;
 using System.Data;
 using System.Xml;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using com.valrolia;
 
 namespace CalbeRo.FeeCodes
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using CalbeRo.EntityDA;
-using CalbeRo.EntityBO;
 using System.Net;
 
 namespace CalbeRo.FeeCodes

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using System.Xml;
 using System.Data.SqlClient;
-using CalbeRo.Control;
 
 namespace CalbeRo.FeeCodes
 {

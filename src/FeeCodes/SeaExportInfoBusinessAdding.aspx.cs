@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using System.Xml;
 using System.Text;
-using HcCommonClass;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.FeeCodes

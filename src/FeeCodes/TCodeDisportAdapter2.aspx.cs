@@ -5,14 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
 using System.Text;
-using com.valrolia;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using SpreadsheetGear;
-using SpreadsheetGear.Windows.Forms;
 
 namespace CalbeRo.FeeCodes
 {

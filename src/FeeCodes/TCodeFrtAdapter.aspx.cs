@@ -3,9 +3,7 @@ using System.Text;
 using System.Xml;
 using System.Data;
 using System.Data.SqlClient;
-using EFL.Logic.Message;
 using Newtonsoft.Json;
-using Web.PageBase;
 using CalbeRo.EntityDA;
 namespace CalbeRo.FeeCodes
 {

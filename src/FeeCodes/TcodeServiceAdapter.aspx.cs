@@ -5,7 +5,6 @@ using System.Xml;
 using System.Text;
 
 using CalbeRo.EntityDA;
-using Web.PageBase;
 
 namespace CalbeRo.FeeCodes
 {
