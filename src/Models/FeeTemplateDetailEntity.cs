@@ -17,7 +17,7 @@ namespace CalbeRo.Models
         public int FeeType { get; set; }
         public string FeeName { get; set; }
         public string CustomerName { get; set; }
-        public string Client { get; set; }
+        public int Client { get; set; }
         public string Unit { get; set; }
         public decimal UnitPrice { get; set; }
         public string Currency { get; set; }

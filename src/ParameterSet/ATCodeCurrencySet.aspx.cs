@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CalbeRo;
-using CalbeRo.val;
 using System.Data;
 using CalbeRo.Models;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using System.Collections;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using CalbeRo.Models;

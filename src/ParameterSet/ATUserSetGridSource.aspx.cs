@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Text;
 using System.Data;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using System.Text.RegularExpressions;
 

@@ -10,9 +10,6 @@ using System.Data;
 using CalbeRo.Models;
 using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
-using CalbeRo.Utilities;
-using CalbeRo.Data;
-using Com.Tordanex.Web.Base;
 using JsonHelper;
 using CalbeRo.Log;
 

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 
 namespace CalbeRo.ParameterSet

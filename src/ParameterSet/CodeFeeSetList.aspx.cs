@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using CalbeRo.Models;
-using CalbeRo.Common;
-using CalbeRo.Common.Filters;
 using CalbeRo.EntityDA;
 using System.Xml;
 using System.Web.Script.Serialization;

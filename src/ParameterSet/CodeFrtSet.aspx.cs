@@ -8,8 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using CalbeRo.Models;
-using CalbeRo.Common;
-using CalbeRo.Common.Filters;
 using CalbeRo.EntityDA;
 using System.Xml;
 using System.Web.Script.Serialization;

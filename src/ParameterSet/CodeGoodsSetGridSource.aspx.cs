@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using DotNet.Common.Dialect;
-using CalbeRo.Common;
 using System.Xml;
 using System.Text;
 using System.Data.SqlClient;

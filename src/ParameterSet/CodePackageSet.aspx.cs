@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 
 using System.Xml;
 
-using CalbeRo.Utility;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using JsonHelper;

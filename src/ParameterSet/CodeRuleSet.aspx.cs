@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
-using CalbeRo.Weblib;
 
 namespace CalbeRo.ParameterSet
 {

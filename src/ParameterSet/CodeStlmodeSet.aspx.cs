@@ -7,14 +7,11 @@ using System.Web.UI.WebControls;
 using System.Data;
 
 
-using CalbeRo.Utility;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.EMail;
 
 using System.Data.SqlClient;
 using JsonHelper;
-using CalbeRo.Utility.SysFunctions;
 namespace CalbeRo.ParameterSet
 {
     public partial class CodeStlmodeSet : System.Web.UI.Page

@@ -1,10 +1,7 @@
 namespace CalbeRo.ParameterSet
 {
-    using CalbeRo.Common;
     using CalbeRo.EntityDA;
-    using CalbeRo.IEntityDA;
     using CalbeRo.Models;
-    using CalbeRo.Views;
     using System;
     using System.Data;
     using System.Text;

@@ -11,9 +11,7 @@ using CalbeRo.Models;
 using CalbeRo;
 
 using System.Xml;
-using CalbeRo.Main;
 using JsonHelper;
-using JsonHelper.JSON;
 using System.Collections;
 
 namespace CalbeRo.ParameterSet

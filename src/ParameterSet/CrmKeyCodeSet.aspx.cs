@@ -16,7 +16,7 @@ namespace CalbeRo.ParameterSet
     /// <summary>
     /// 关键字设置
     /// </summary>
-    public partial class CrmKeyCodeSet : Web.PageBase
+    public partial class CrmKeyCodeSet : PageBase
     {
         string recvJSON;
         string strUserID;

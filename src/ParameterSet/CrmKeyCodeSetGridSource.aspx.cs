@@ -1,5 +1,3 @@
-using CalbeRo.BLL;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using HcDbUtility;

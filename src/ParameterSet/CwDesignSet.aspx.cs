@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.OleDb;
 using CalbeRo.EntityDA;
-using CalbeRo.DBUtility;
 using CalbeRo.Models;
 
 namespace CalbeRo.ParameterSet

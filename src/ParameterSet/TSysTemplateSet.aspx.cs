@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using HcCommonClass;
 
 namespace CalbeRo.ParameterSet
 {

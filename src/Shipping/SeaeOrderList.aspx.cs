@@ -12,7 +12,7 @@ using CalbeRo.Models;
 
 namespace CalbeRo.Shipping
 {
-    public class SeaeOrderList : Web.PageBase
+    public class SeaeOrderList : PageBase
     {
         public enum SqlName
         {
