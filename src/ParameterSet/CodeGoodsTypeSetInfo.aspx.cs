@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using DotNet.Framework.Common;
 
 namespace CalbeRo.ParameterSet
 {

@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using WebSqlHelper;
 using JsonHelper;
 using Newtonsoft.Json;
-using FrmHttpHelper;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 

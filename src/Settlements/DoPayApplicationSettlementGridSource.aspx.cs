@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
 using System.Text;
 using System.Text.RegularExpressions;
-using FrmHttpHelper;
 using JsonHelper;
 
 namespace CalbeRo.Settlements

@@ -10,7 +10,6 @@ using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsCodeOpDef;
 using CalbeRo.MvcShipping.Models.MsCodeDuiTemplate;
 using HcUtility.Comm;
-using HcUtility.Encryption;
 using CalbeRo.Areas.CommMng.Models;
 
 namespace CalbeRo.MvcShipping.DAL.MsCodeOpDef

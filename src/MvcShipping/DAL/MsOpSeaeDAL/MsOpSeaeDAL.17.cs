@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.EntityDA;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;

@@ -5,7 +5,6 @@ using System.Web;
 using System.IO;
 using System.Text;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using DotNet.Utilities;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.FtpSet;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

@@ -11,7 +11,6 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using WebSqlHelper;
 using System.IO;
-using DotNet.Framework.Common.Properties;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
