@@ -14,6 +14,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.Record;
+using Decimal = System.Decimal;
 using System.Web.UI;
 
 namespace CalbeRo.Invoice
