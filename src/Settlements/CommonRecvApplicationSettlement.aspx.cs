@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic; 
 using System.Web; 
 using JsonHelper; 
-using DotNet.Utilities;
 using System.Data.OleDb;
 namespace CalbeRo.Settlements
 {

@@ -7,7 +7,6 @@ using CalbeRo.Models;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcDBUtility;
 using System.Text.RegularExpressions;
 using WebSqlHelper;
 

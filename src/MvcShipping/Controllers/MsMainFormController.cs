@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models.MsMainForm;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsMainForm;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 
 namespace CalbeRo.MvcShipping.Controllers

@@ -13,7 +13,6 @@ using CalbeRo.Areas.MvcShipping.DAL;
 using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models;
-using HcUtility.Helper;
 using CalbeRo.MvcShipping.Models.RptOpReceiptEntity;
 using CalbeRo.Areas.Account.Models.Chfee_do;
 using CalbeRo.MvcShipping.Models.MsOpBill;

@@ -10,8 +10,6 @@ using System.Data.SqlClient;
 using NPOI.HSSF.Util;
 using NPOI.SS.Util;
 using CalbeRo.MvcShipping.Helper;
-using DotNet.Framework.Common;
-using DotNet.Framework.MVCToolKits;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 namespace CalbeRo.MvcShipping.Controllers

@@ -9,7 +9,6 @@ using CalbeRo.MvcShipping.Models.CompanyDef;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using HcUtility.Comm;
-using DotNet.Utilities;
 using CalbeRo.MvcShipping.DAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

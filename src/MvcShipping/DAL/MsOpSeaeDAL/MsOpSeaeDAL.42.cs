@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using HcUtility.XRESChange;
 using HcUtility.Comm;
 using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models;

@@ -6,13 +6,11 @@ using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.SqlClient;
-using HcUtility.JsonHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 using CalbeRo.MvcShipping.Models.CompanyDef;
 using NPOI.HSSF.Util;
-using HcDBUtility.HcDBComponent;
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 {
     public partial class MsOpSeaeDAL
