@@ -18,7 +18,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Data.OleDb;
 using System.IO;
-using FrmHttpHelper;
 
 
 

@@ -13,7 +13,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRoComponent;
 using System.Data.OleDb;
 using NPOI.HSSF.Util;
 

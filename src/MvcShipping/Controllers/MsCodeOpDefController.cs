@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models.MsCodeOpDef;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.MsCodeOpDef;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsCodeDuiTemplate;
 

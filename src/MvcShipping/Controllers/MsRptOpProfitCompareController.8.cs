@@ -10,7 +10,6 @@ using JsonHelper;
 using CalbeRo.MvcShipping.Helper;
 using System.Text;
 using CalbeRo.MvcShipping.Models;
-using CalbeRoComponent;
 using System.Xml.Serialization;
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -5,7 +5,6 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models.RptCtGenlegAccitems;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.DAL.RptCtGenlegAccitemsDAL;
-using DotNet.Framework.DataAccess;
 using HcUtility.Comm;
 using HcUtility.Core;
 

@@ -12,7 +12,6 @@ using CalbeRo.MvcShipping.Models.MsCodeOpDef;
 using CalbeRo.MvcShipping.Models.MsCodeDuiTemplate;
 using CalbeRo.EntityDA;
 using HcUtility.Comm;
-using HcUtility.Encryption;
 using CalbeRo.MvcShipping.Models.MsCompanysAccount;
 using CalbeRo.Areas.CommMng.Models;
 

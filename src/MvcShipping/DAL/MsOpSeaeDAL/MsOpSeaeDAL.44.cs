@@ -8,7 +8,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.DAL;
 using System.Net;
 using System.Data.SqlClient;
-using HcUtility.Helpers;
 using System.Web.Configuration;
 using CalbeRo.MvcShipping.DAL.GetQingdaoPort;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
