@@ -51,6 +51,12 @@ namespace HcUtility.Core
             return Run(new List<ModelObjectBase> { data }, DbOperationType.Delete, sqls, DeleteSuccessMessage);
         }
 
+        /// <summary>Deletes the model's row on behalf of the user (a lone string is the user id, not a statement).</summary>
+        public DBResult Delete(ModelObjectBase data, string userId)
+        {
+            return Delete(data, userId, true);
+        }
+
         public DBResult Delete(ModelObjectBase data, string userId, bool log, params string[] sqls)
         {
             return Delete(data, sqls);
