@@ -46,7 +46,7 @@ namespace HcUtility.Core
         }
 
         /// <summary>Deletes the model's row; the given statements run after it in the same transaction.</summary>
-        public DBResult Delete(ModelObjectBase data, string[] sqls)
+        public DBResult Delete(ModelObjectBase data, params string[] sqls)
         {
             return Run(new List<ModelObjectBase> { data }, DbOperationType.Delete, sqls, DeleteSuccessMessage);
         }
