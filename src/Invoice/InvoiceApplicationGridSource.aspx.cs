@@ -8,7 +8,6 @@ using System.Web;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
-using JsonHelper.Data;
 using CalbeRo.Models;
 using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
@@ -56,8 +55,6 @@ namespace CalbeRo.Invoice
         private string strTotalCacheName;
         private string strBsnoCacheName;
         private string strBorrowPay;
-        private string stroplb;
-        private string strbstype;
         protected void Page_Load(object sender, EventArgs e)
         {
             //操作类型
@@ -443,11 +440,6 @@ namespace CalbeRo.Invoice
                     Response.Write(RefreshOrder(strSearch, strBsnoCacheName, strOrderCacheName, strTotalCacheName, strCheckType));
                 }
             }
-        }
-
-        private static string EscapeSqlValue(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

@@ -11,10 +11,8 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
-using CalbeRo.BLL;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRoComponent;
 using System.Data.OleDb;
 using NPOI.HSSF.Util;
 

@@ -9,9 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using WebSqlHelper;
 using JsonHelper;
-using Web.PageBase;
 using Newtonsoft.Json;
-using FrmHttpHelper;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 

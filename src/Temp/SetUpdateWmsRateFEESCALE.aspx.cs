@@ -10,15 +10,12 @@ using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using System.Text.RegularExpressions;
 using CalbeRo.EntityDA;
-using CalbeRo.Areas.Account.Models;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using CalbeRo.DataAccess;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls.Expressions;
-using HcUtility.Helper;
 using HcUtility.Comm;
 using System.Collections.Generic;
-using CalbeRoComponent;
 using Newtonsoft.Json;
 
 namespace CalbeRo.Temp

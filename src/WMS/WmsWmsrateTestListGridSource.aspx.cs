@@ -4,11 +4,9 @@ using System.Text;
 using System.Data;
 using System.Xml;
 using CalbeRo.Models;
-using CalbeRo.IEntityDA;
 using CalbeRo.EntityDA;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using HcDBUtility;
 using System.Text.RegularExpressions;
 using WebSqlHelper;
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
-using FrmHttpHelper;
 using Newtonsoft.Json;
 using CalbeRo.Models;
 using System.Text.RegularExpressions;
@@ -17,7 +16,6 @@ using System.Data.Common;
 using System.Text;
 using NPOI.HSSF.UserModel;
 using System.Drawing.Imaging;
-using WorkflowStep;
 using System.Transactions;
 
 namespace CalbeRo.ZenmerioFee

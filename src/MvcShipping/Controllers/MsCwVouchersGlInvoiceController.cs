@@ -4,14 +4,11 @@ using System.Web;
 using System.Web.Mvc;
 using HcUtility.Core;
 using HcUtility.Comm;
-using HcUtility.Helpers;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.MsCwVouchersGlInvoiceEntity;
 using CalbeRo.MvcShipping.DAL.MsCwVouchersGlInvoiceDAL;
 using CalbeRo.Areas.Account.Models.MsCwVouchersGl3;
 using System.Linq;
-using CalbeRo.Areas.MvcShipping.Models.BaseSys;
-using CalbeRo.Areas.Sys.DAL;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

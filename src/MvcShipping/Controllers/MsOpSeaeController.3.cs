@@ -1,15 +1,12 @@
 using CalbeRo.MvcShipping.Comm.Cookie;
-using CalbeRo.MvcShipping.DAL.FrmColumnInfo;
 using CalbeRo.MvcShipping.DAL.MsCodeFtpSet;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
-using CalbeRo.MvcShipping.DAL.Page;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using HcUtility.Comm;
 using HcUtility.Core;
-using HcUtility.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;

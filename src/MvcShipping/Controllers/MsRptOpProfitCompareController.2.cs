@@ -11,9 +11,7 @@ using System.Net.Sockets;
 using System.Web.Security;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 
-using Webdiyer.WebControls.Mvc;
 
 using System.Data.OleDb;
 
@@ -22,9 +20,7 @@ using Newtonsoft.Json.Linq;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using DotNet.Framework.Common;
 using System.Web.Mvc;
-using StaticClass;
 
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Helper;

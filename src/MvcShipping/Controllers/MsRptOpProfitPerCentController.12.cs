@@ -11,18 +11,11 @@ using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Helper;
-using CalbeRo.MvcShipping.Models.DspModel;
 using Newtonsoft.Json.Linq;
-using CalbeRoComponent.WebERP;
-using CalbeRo.MvcShipping.DspPageCtrl;
-using CalbeRo.MvcShipping.DspModel.RptModel;
-using WebERP.Web;
-using CalbeRo.MvcShipping.Models.RptModel;
 using System.Data.SqlClient;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.Models;
 
 namespace CalbeRo.MvcShipping.Controllers

@@ -7,13 +7,9 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
 using System.Data.SqlClient;
-using AspNetPager;
 using NPOI.HSSF.Util;
 using NPOI.SS.Util;
 using CalbeRo.MvcShipping.Helper;
-using DotNet.Framework.Common;
-using ChnCharInfo;
-using DotNet.Framework.MVCToolKits;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 namespace CalbeRo.MvcShipping.Controllers

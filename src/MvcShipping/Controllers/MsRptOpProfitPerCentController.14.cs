@@ -6,18 +6,12 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using CalbeRo.MvcShipping.Models;
 
-using Easyui.DataGrid;
-using WebBLL;
 using System.Security.Cryptography;
 using System.Text;
-using CalbeRo.Infrastructure.Util;
-using MvcShipping.Models.Entity;
 using CalbeRo;
 using CalbeRo.MvcShipping.Helper;
 using System.Linq;
 using CalbeRo.MvcShipping.Controllers;
-using FrmHttpHelper;
-using DotNet.Framework.Common.Encrypt;
 
 namespace CalbeRo.MvcShipping.Controllers {
     [JsonRequestBehavior]

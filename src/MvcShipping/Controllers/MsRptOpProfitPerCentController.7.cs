@@ -1,6 +1,5 @@
 namespace CalbeRo.MvcShipping.Controllers
 {
-    using Helper;
     using System.Web.Mvc;
     using System.Text;
     using System.Data;
@@ -8,7 +7,6 @@ namespace CalbeRo.MvcShipping.Controllers
     using Newtonsoft.Json.Linq;
     using System.Web;
     using Newtonsoft.Json;
-    using DotNet.Framework;
     using Microsoft.Practices.EnterpriseLibrary.Data;
     using System.Web.UI;
 

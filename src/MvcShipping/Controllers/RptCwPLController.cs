@@ -4,12 +4,10 @@ using System.Web;
 using System.Web.Mvc;
 using HcUtility.Core;
 using HcUtility.Comm;
-using HcUtility.Helpers;
 using CalbeRo.MvcShipping.Helper;
 using CalbeRo.MvcShipping.Models.RptCwPLEntity;
 using CalbeRo.MvcShipping.DAL.RptCwPLDAL;
 using System.Linq;
-using CalbeRo.Areas.MvcShipping.Models.BaseSys;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

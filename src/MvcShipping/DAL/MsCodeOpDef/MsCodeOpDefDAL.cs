@@ -6,16 +6,10 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Web.Mvc;
-using CalbeRo.MvcLogin.Models;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsCodeOpDef;
 using CalbeRo.MvcShipping.Models.MsCodeDuiTemplate;
-using CalbeRo.MvcShipping.Models.MsCodeExchdef;
-using CalbeRo.MvcShipping.Models.MsVipCorp;
-using CalbeRo.MvcShipping.Models.MsBaseCust;
-using CalbeRo.MvcShipping.Models.MsVipCorpContract;
 using HcUtility.Comm;
-using HcUtility.Encryption;
 using CalbeRo.Areas.CommMng.Models;
 
 namespace CalbeRo.MvcShipping.DAL.MsCodeOpDef

@@ -4,17 +4,14 @@ using System.Linq;
 using System.Web;
 using HcUtility.Comm;
 using System.Text;
-using Microsoft.Practices.EnterpriseLibrary.Common;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data ;
-using HcSqlHelpper;
 using CalbeRo.MvcShipping.Models.MsCtBankJournal;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.CommMng.DAL;
 using System.Web.Mvc;
 using CalbeRo.EntityDA;
-using XtraReport.BLL;
 using CalbeRo.MvcShipping.Models.MsCtBankStatement;
 
 

@@ -17,9 +17,7 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;
 
-using FrmHttpHelper;
 using ICSharpCode.SharpZipLib.Zip;
-using RemoteAccess;
 
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using CalbeRoComponent.Common;
-using HcDBUtility;
 using System.IO;
-using CalbeRoComponent.ExcelUtility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using WebSqlHelper;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using CalbeRo.Common;
-using CalbeRo.MvcShipping.Models.MsFiSeae;
 using CalbeRo.MvcShipping.Models.FtpSet;
 using System.Text.RegularExpressions;
 

@@ -10,12 +10,9 @@ using System.Web.UI;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Web;
 using CalbeRo.EntityDA;
-using HcUtility.Log;
-using HcUtility.Consts;
 using CalbeRo.Models;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.RptCwSofpEntity;
-using CalbeRo.Comm;
 using CalbeRo.DataAccess;
 
 namespace CalbeRo.MvcShipping.DAL.RptCwSofpDAL
