@@ -14,6 +14,7 @@ using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 using HcUtility.Comm;
 using HcUtility.Core;
+using Microsoft.Office.Interop.Excel;
 using System.Web.Script.Serialization;
 using CalbeRo.MvcShipping.DAL.MsBaseInfoDAL;
 using CalbeRo.MvcShipping.DAL.MsSysParamSet;

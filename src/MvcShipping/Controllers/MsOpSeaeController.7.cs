@@ -13,6 +13,7 @@ using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Comm.Cookie;
 using System.Text.RegularExpressions;
 using HcUtility.Comm;
+using Microsoft.Office.Interop.Excel;
 using MsOpSeaeDetail = CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeaeDetail;
 using CalbeRo.MvcShipping.DAL.MsOpSeaeDAL;
 

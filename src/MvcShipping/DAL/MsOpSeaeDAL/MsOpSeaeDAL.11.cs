@@ -51,7 +51,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
         /// quantities. carrier "YML" selects that carrier's EDI code set; every other carrier is
         /// checked against the "INTTR" code set.
         /// </summary>
-        public static string IsCreateINTTR(List<CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeae> headData, string filetype, string filerole, int isbill,string carrier,int IsNADFW,string tbNADFWID,string tbNADFW)
+        public static string IsCreateINTTR(List<CalbeRo.MvcShipping.Models.MsOpSeae.MsOpSeae> headData, string filetype, string filerole, int isbill,string carrier,int IsNADFW = 0,string tbNADFWID = "",string tbNADFW = "")
         {
             CalbeRo.EntityDA.T_ALL_DA ALLDA = new EntityDA.T_ALL_DA();
             string msg = "";

@@ -387,7 +387,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
 
 
         //判断、创建VGM
-        public static string IsCreateVGM(List<MsOpSeae> headData, string type, string filetype, string filerole, string tbWEIGHCompany, string tbWEIGHATTN, string tbWEIGHAddr, string tbWEIGHTE, string tbWEIGHEM)
+        public static string IsCreateVGM(List<MsOpSeae> headData, string type, string filetype, string filerole, string tbWEIGHCompany = "", string tbWEIGHATTN = "", string tbWEIGHAddr = "", string tbWEIGHTE = "", string tbWEIGHEM = "")
         {
             // Only one type should match, since each matching branch overwrites mreturn; an
             // unknown type returns an empty string, the same result as a booking that passes every

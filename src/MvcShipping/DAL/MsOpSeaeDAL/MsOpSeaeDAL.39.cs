@@ -8,6 +8,7 @@ using System.Text;
 using System.Data.OleDb;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using DotNet4.Utilities;
+using HttpHelper = DotNet4.Utilities.HttpHelper;
 using System.Web.Services.Protocols;
 using System.Net;
 using System.Net.Sockets;

@@ -11,6 +11,7 @@ using System.Data.SqlClient;
 using System.Web.Mvc;
 using System.Text;
 using DotNet4.Utilities;
+using HttpHelper = DotNet4.Utilities.HttpHelper;
 using CalbeRo.MvcShipping.DAL.GetQingdaoPort;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
 using HcUtility.Comm;
+using static CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;
 using CalbeRo.MvcShipping.Models.FtpSet;

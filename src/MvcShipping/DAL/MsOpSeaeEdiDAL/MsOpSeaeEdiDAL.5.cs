@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static HcUtility.Comm.SQLHelper;
+using CalbeRo.MvcShipping.DAL.DsSendmail;
+using static CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL;
 using HcUtility.Comm;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
