@@ -8,22 +8,17 @@ using NPOI.SS.Util;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Range
+    /// <summary>
+    /// The cells of a sheet (Worksheet.Cells): a cell by row and column numbered from 1, or by its
+    /// A1 address through Range.
+    /// </summary>
+    public class SheetCells
     {
         private readonly ISheet sheet;
-        private readonly int row = -1;
-        private readonly int column = -1;
 
-        internal Range(ISheet sheet)
+        internal SheetCells(ISheet sheet)
         {
             this.sheet = sheet;
-        }
-
-        internal Range(ISheet sheet, int row, int column)
-        {
-            this.sheet = sheet;
-            this.row = row;
-            this.column = column;
         }
 
         /// <summary>
@@ -46,6 +41,21 @@ namespace Microsoft.Office.Interop.Excel
         {
             get { return new RangeByAddress(sheet); }
         }
+    }
+
+    /// <summary>One cell of a sheet.</summary>
+    public class Range
+    {
+        private readonly ISheet sheet;
+        private readonly int row;
+        private readonly int column;
+
+        internal Range(ISheet sheet, int row, int column)
+        {
+            this.sheet = sheet;
+            this.row = row;
+            this.column = column;
+        }
 
         /// <summary>
         /// The value of the cell: a number as double, a bool, or text; null when the cell is empty.
@@ -54,8 +64,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             get
             {
-                if (row < 0)
-                    throw new InvalidOperationException("Value2 of a range of more than one cell");
                 IRow r = sheet.GetRow(row);
                 ICell cell = r == null ? null : r.GetCell(column);
                 if (cell == null)
@@ -72,8 +80,6 @@ namespace Microsoft.Office.Interop.Excel
             }
             set
             {
-                if (row < 0)
-                    throw new InvalidOperationException("Value2 of a range of more than one cell");
                 IRow r = sheet.GetRow(row) ?? sheet.CreateRow(row);
                 ICell cell = r.GetCell(column) ?? r.CreateCell(column);
                 if (value == null)

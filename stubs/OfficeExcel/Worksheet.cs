@@ -8,16 +8,16 @@ namespace Microsoft.Office.Interop.Excel
     public class Worksheet
     {
         private readonly Workbook book;
-        private readonly Range cells;
+        private readonly SheetCells cells;
 
         internal Worksheet(Workbook book, ISheet sheet)
         {
             this.book = book;
-            cells = new Range(sheet);
+            cells = new SheetCells(sheet);
         }
 
         /// <summary>The cells of the sheet, addressed [row, column] from 1 as in Excel.</summary>
-        public Range Cells
+        public SheetCells Cells
         {
             get { return cells; }
         }

@@ -12,9 +12,19 @@ namespace CalbeRo.TruckMng.Helper.Repository
       
         public HttpRequestBase Request { get; set; }
 
+        public DBResult Save(ModelObjectBillHead headdata, List<ModelObjectBase> bodylist)
+        {
+            return Save(headdata, bodylist, null, null, null);
+        }
+
         public DBResult Save(ModelObjectBillHead headdata, List<ModelObjectBase> bodylist, List<ModelObjectBase> bodylistDel)
         {
             return Save(headdata, bodylist, bodylistDel, null, null);
+        }
+
+        public DBResult Save(ModelObjectBillHead headdata, List<ModelObjectBase> bodylist1, List<ModelObjectBase> bodylistDel1, List<ModelObjectBase> bodylist2)
+        {
+            return Save(headdata, bodylist1, bodylistDel1, bodylist2, null);
         }
 
         public DBResult Save(ModelObjectBillHead headdata, List<ModelObjectBase> bodylist1, List<ModelObjectBase> bodylistDel1, List<ModelObjectBase> bodylist2, List<ModelObjectBase> bodylistDel2)

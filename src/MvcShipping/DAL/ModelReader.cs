@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Reflection;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace CalbeRo.MvcShipping.DAL
+{
+    /// <summary>
+    /// 把查询结果的每一行读成一个数据类：列名与类的公共可写属性同名(不分大小写)时赋值，空值(NULL)保持属性的默认值。
+    /// 日期读到字符串属性时为"yyyy-MM-dd"(有时间时为"yyyy-MM-dd HH:mm:ss")。
+    /// </summary>
+    internal static class ModelReader
+    {
+        public static List<T> GetList<T>(string sql) where T : new()
+        {
+            Database db = DatabaseFactory.CreateDatabase();
+            using (IDataReader dr = db.ExecuteReader(CommandType.Text, sql))
+            {
+                return Read<T>(dr);
+            }
+        }
+
+        public static List<T> GetList<T>(Database db, DbCommand cmd) where T : new()
+        {
+            using (IDataReader dr = db.ExecuteReader(cmd))
+            {
+                return Read<T>(dr);
+            }
+        }
+
+        private static List<T> Read<T>(IDataReader dr) where T : new()
+        {
+            List<T> list = new List<T>();
+            PropertyInfo[] columns = new PropertyInfo[dr.FieldCount];
+            for (int i = 0; i < dr.FieldCount; i++)
+            {
+                PropertyInfo p = typeof(T).GetProperty(dr.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
+                    columns[i] = p;
+            }
+            while (dr.Read())
+            {
+                T item = new T();
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    if (columns[i] == null || dr.IsDBNull(i))
+                        continue;
+                    columns[i].SetValue(item, ToType(dr.GetValue(i), columns[i].PropertyType), null);
+                }
+                list.Add(item);
+            }
+            dr.Close();
+            return list;
+        }
+
+        private static object ToType(object value, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string))
+            {
+                if (value is DateTime)
+                {
+                    DateTime d = (DateTime)value;
+                    return d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd") : d.ToString("yyyy-MM-dd HH:mm:ss");
+                }
+                if (value is byte[])
+                    return Convert.ToBase64String((byte[])value);
+                return Convert.ToString(value);
+            }
+            if (target == typeof(bool))
+            {
+                string s = Convert.ToString(value).Trim();
+                return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
+            }
+            if (target == typeof(decimal) && value is byte[])
+            {
+                byte[] b = (byte[])value;
+                long n = 0;
+                foreach (byte x in b) n = (n << 8) | x;
+                return (decimal)n;
+            }
+            if (target.IsEnum)
+                return Enum.ToObject(target, Convert.ToInt32(value));
+            return Convert.ChangeType(value, target);
+        }
+    }
+}
