@@ -1,6 +1,5 @@
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using HcDbUtility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Data;

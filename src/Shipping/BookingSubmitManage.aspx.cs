@@ -10,10 +10,8 @@ using System.Data.OleDb;
 using System.IO;
 using System.Data.SqlClient;
 
-using CalbeRo.BLL;
 using CalbeRo.Shipping;
 
-using CalbeRo.Model;
 using CalbeRo.EntityDA;
 using System.Web.SessionState;
 

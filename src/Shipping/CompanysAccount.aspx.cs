@@ -7,10 +7,8 @@ using System.Collections;
 using CalbeRo.EntityDA;
 using System.Data;
 using JsonHelper;
-using Web.PageBase;
 using CalbeRo.Models;
 using CalbeRo.Log;
-using ChnCharInfo;
 
 namespace CalbeRo.Shipping
 {

@@ -9,12 +9,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Text;
-using CalbeRo.Entities;
-using CalbeRo.Common;
 using System.Collections.Generic;
 using CalbeRo.Models;
 using System.Xml;
-using CalbeRo.DA;
 using CalbeRo.EntityDA;
 using System.Text.RegularExpressions;
 namespace CalbeRo.Shipping

@@ -12,10 +12,7 @@ using System.Xml.Linq;
 using CalbeRo.EntityDA;
 
 using CalbeRo.Models;
-using Web.DataControl;
 using CalbeRo.Log;
-using Web.PageBase;
-using CalbeRo.Common;
 
 namespace CalbeRo.Shipping
 {

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Net.Mail;
 using System.Web.Mail;
 using CalbeRo.EntityDA;
-using Client;
 using ICSharpCode.SharpZipLib.Zip;
 using JsonHelper;
 using CalbeRo.Models;

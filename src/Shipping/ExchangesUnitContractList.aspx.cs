@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using CalbeRo.EntityDA;
-using LogRender;
 using System.Xml;
 using System.Collections.Generic;
 using System.IO;

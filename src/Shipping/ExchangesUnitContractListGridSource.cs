@@ -12,7 +12,6 @@ using System.Xml;
 using System.Text;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 using System.Text.RegularExpressions;
 
 namespace CalbeRo.Shipping

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CalbeRo.EntityDA;
-using CalbeRo.WebPart.Utility;
 
 namespace CalbeRo.Shipping
 {

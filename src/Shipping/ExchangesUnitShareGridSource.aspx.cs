@@ -2,13 +2,9 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Text;
-using CalbeRo.WebPart.Base;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using Web.PageBase;
 using System.Collections;
-using CalbeRo.ExcelServices;
-using CalbeRo.WebPart.Utility;
 
 
 namespace CalbeRo.Shipping

@@ -6,12 +6,9 @@ using System.Web.Services;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
-using CalbeRo.Customs;
 using CalbeRo.Authority;
 using WebSqlHelper;
 using System.Data.SqlClient;
-using CalbeRo.Approval;
-using HDNumber;
 using System.Data.OleDb;
 
 namespace CalbeRo.Shipping

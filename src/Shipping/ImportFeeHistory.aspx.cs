@@ -2,9 +2,7 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using CalbeRo.Shipping;
-using CalbeRo.OperateFeeManager;
 using Newtonsoft.Json;
-using CalbeRo.Managements;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 

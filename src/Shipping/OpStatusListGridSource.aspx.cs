@@ -8,7 +8,6 @@ using System.Data;
 
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 
 namespace CalbeRo.Shipping
 {

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
-using CalbeRo.Public;
 
 namespace CalbeRo.Shipping
 {

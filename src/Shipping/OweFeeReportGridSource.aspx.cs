@@ -5,7 +5,6 @@ using System.Web.UI;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Xml;
-using CalbeRo.Common;
 using System.Collections;
 using System.Data;
 using System.Web;

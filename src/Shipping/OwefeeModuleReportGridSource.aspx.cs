@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Common;
 using System.Xml;
 
 namespace CalbeRo.Shipping

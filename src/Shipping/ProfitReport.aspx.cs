@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using CalbeRo.EntityDA;
 using System.Text;
-using CalbeRo.Housekeeping;
 
 namespace CalbeRo.Shipping
 {

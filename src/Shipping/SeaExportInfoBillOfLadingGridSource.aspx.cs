@@ -1,5 +1,4 @@
 using CalbeRo.EntityDA;
-using CalbeRo.Init.Util;
 using CalbeRo.Models;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using System.Xml;
 using System.Collections.Generic;//枚举
 
 using ADDB = WebDBAccess;
-using WebAccess.UserControls.Inc;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Log;

@@ -1,6 +1,5 @@
 namespace CalbeRo.Shipping
 {
-    using ChnCharInfo;
     using CalbeRo.EntityDA;
     using CalbeRo.Models;
     using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using CalbeRo.Models; 
 using CalbeRo.EntityDA;
-using CalbeRo.DBUtility;
 using JsonHelper;
 
 

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using HDNumber;
 using System.Collections.Generic;
 
 namespace CalbeRo.Shipping

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
-using CalbeRo.Public;
 using CalbeRo.Models;
 
 namespace CalbeRo.Shipping

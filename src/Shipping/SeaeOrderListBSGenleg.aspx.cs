@@ -5,13 +5,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using CalbeRo.Util;
 using JsonHelper;
 using System.Xml;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.HPSF;
-using CalbeRo.EntityDA.Inland;
 
 namespace CalbeRo.Shipping
 {
