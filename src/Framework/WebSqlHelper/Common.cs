@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace WebSqlHelper
 {
@@ -17,6 +18,12 @@ namespace WebSqlHelper
                     sb.Append((char)('0' + _random.Next(10)));
             }
             return sb.ToString();
+        }
+
+        /// <summary>Whether the text is a container number: four letters and seven digits.</summary>
+        public static bool isCntrNO(string no)
+        {
+            return no != null && Regex.IsMatch(no, @"^[a-zA-Z]{4}\d{7}$");
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using HcUtility.Comm;
-using WebSqlHelper;
 using System.Text;
 using System.Data.OleDb;
 using CalbeRo.MvcShipping.Models.MsOpSeae;

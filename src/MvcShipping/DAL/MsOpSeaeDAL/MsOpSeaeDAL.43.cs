@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Data.Common;
 using HcUtility.Comm;
-using WebSqlHelper;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.Data.SqlClient;
