@@ -11,12 +11,6 @@ namespace HcUtility.Comm
             Message = string.Empty;
         }
 
-        public DBResult(bool success, string message)
-        {
-            Success = success;
-            Message = message;
-        }
-
         public bool Success { get; set; }
 
         public string Message { get; set; }
