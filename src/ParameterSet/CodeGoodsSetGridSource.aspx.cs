@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CalbeRo.Models;
 using CalbeRo.EntityDA;
-using CalbeRo.Common;
 using System.Xml;
 using System.Text;
 using System.Data.SqlClient;

@@ -11,7 +11,6 @@ using CalbeRo.Models;
 using CalbeRo;
 
 using System.Xml;
-using CalbeRo.Main;
 using JsonHelper;
 using System.Collections;
 

@@ -6,7 +6,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
 using CalbeRo.Areas.Account.Models.Chfee_do_detail;
-using CalbeRo.Areas.Account.Models.Chfee_payment_detail;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Models;
 using CalbeRo.Areas.Account.Models.Chfee_Settlement;
