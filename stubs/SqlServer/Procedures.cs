@@ -176,22 +176,108 @@ namespace SqlServerStandIn
                 Pg("ALTER TABLE " + Translator.Quote(parts[parts.Length - 1]) + " RENAME TO " + Translator.Quote(to));
         }
 
-        /// <summary>Scalar functions whose body is RETURN expr (or BEGIN RETURN expr END) become SQL functions.</summary>
+        /// <summary>User functions become PostgreSQL functions: scalar ones are compiled to PL/pgSQL
+        /// (DECLARE/SET/SELECT @v =/IF/WHILE/RETURN), inline table-valued ones to SQL functions.</summary>
         void CreateFunction(CreateFunctionStatement cf)
         {
             string name = Translator.Quote(cf.Name.BaseIdentifier.Value);
+            string VarName(string n) => "\"" + n.ToLowerInvariant().Replace("\"", "") + "\"";
+            var ps = cf.Parameters.Select(p => VarName(p.VariableName.Value) + " " + Translator.MapType(p.DataType)).ToList();
+            string head = "CREATE OR REPLACE FUNCTION " + name + "(" + string.Join(", ", ps) + ")";
+            if (cf.ReturnType is SelectFunctionReturnType sr)
+            {
+                // inline table-valued function: learn the column types from a view over the query
+                var types = cf.Parameters.ToDictionary(p => p.VariableName.Value, p => Translator.MapType(p.DataType), StringComparer.OrdinalIgnoreCase);
+                var probe = new Translator(this, sr.SelectStatement) { VariableText = n => "(NULL::" + types[n] + ")" };
+                sr.SelectStatement.Accept(probe);
+                Pg("CREATE OR REPLACE TEMP VIEW tds_fn_probe AS " + probe.Render(sr.SelectStatement));
+                var cols = new List<string>();
+                using (var cmd = new Npgsql.NpgsqlCommand("SELECT a.attname, format_type(a.atttypid, a.atttypmod) FROM pg_attribute a WHERE a.attrelid = 'tds_fn_probe'::regclass AND a.attnum > 0 ORDER BY a.attnum", pg))
+                using (var rd = cmd.ExecuteReader())
+                    while (rd.Read()) cols.Add(Translator.Quote(rd.GetString(0)) + " " + (rd.GetString(1) == "unknown" ? "text" : rd.GetString(1)));
+                Pg("DROP VIEW tds_fn_probe");
+                var tr = new Translator(this, sr.SelectStatement) { VariableText = VarName };
+                sr.SelectStatement.Accept(tr);
+                Pg(head + " RETURNS TABLE(" + string.Join(", ", cols) + ") LANGUAGE sql STABLE AS $tds$ " + tr.Render(sr.SelectStatement) + " $tds$");
+                Names.Record(pg, tr.Names, sr.SelectStatement);
+                DoneInStatement(0, false);
+                return;
+            }
             if (!(cf.ReturnType is ScalarFunctionReturnType rt))
-                throw new SqlError(50000, "The SQL Server stand-in runs only scalar functions (CREATE FUNCTION " + cf.Name.BaseIdentifier.Value + ").");
-            var stmts = cf.StatementList?.Statements;
-            ScalarExpression ret = null;
-            if (stmts != null && stmts.Count == 1 && stmts[0] is ReturnStatement r1) ret = r1.Expression;
-            else if (stmts != null && stmts.Count == 1 && stmts[0] is BeginEndBlockStatement be && be.StatementList.Statements.Count == 1 && be.StatementList.Statements[0] is ReturnStatement r2) ret = r2.Expression;
-            if (ret == null) throw new SqlError(50000, "The SQL Server stand-in runs only scalar functions whose body is RETURN expression (" + cf.Name.BaseIdentifier.Value + ").");
-            var ps = cf.Parameters.Select(p => Translator.Quote(p.VariableName.Value.TrimStart('@')) + " " + Translator.MapType(p.DataType)).ToList();
-            var tr = new Translator(this, ret) { VariableText = n => Translator.Quote(n.TrimStart('@')) };
-            ret.Accept(tr);
-            string sql = "CREATE OR REPLACE FUNCTION " + name + "(" + string.Join(", ", ps) + ") RETURNS " + Translator.MapType(rt.DataType)
-                + " LANGUAGE sql AS $tds$ SELECT (" + tr.Render(ret) + ")::" + Translator.MapType(rt.DataType) + " $tds$";
+                throw new SqlError(50000, "The SQL Server stand-in does not run multi-statement table-valued functions (" + cf.Name.BaseIdentifier.Value + ").");
+            string retType = Translator.MapType(rt.DataType);
+            var decls = new System.Text.StringBuilder("DECLARE _r record;\n");
+            var body = new System.Text.StringBuilder();
+            void Expr(ScalarExpression e, System.Text.StringBuilder sb)
+            {
+                var tr = new Translator(this, e) { VariableText = VarName };
+                e.Accept(tr); sb.Append(tr.Render(e));
+            }
+            string Pred(BooleanExpression e)
+            {
+                var tr = new Translator(this, e) { VariableText = VarName };
+                e.Accept(tr); string t = tr.Render(e);
+                if (e is ExistsPredicate && !t.TrimStart().StartsWith("EXISTS", StringComparison.OrdinalIgnoreCase)) t = "EXISTS " + t;
+                return t;
+            }
+            void Compile(TSqlStatement st)
+            {
+                switch (st)
+                {
+                    case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Compile(x); break;
+                    case DeclareVariableStatement d:
+                        foreach (var e in d.Declarations)
+                        {
+                            decls.Append(VarName(e.VariableName.Value) + " " + Translator.MapType(e.DataType) + ";\n");
+                            if (e.Value != null) { body.Append(VarName(e.VariableName.Value) + " := ("); Expr(e.Value, body); body.Append(");\n"); }
+                        }
+                        break;
+                    case SetVariableStatement sv when sv.Expression != null:
+                        {
+                            string v = VarName(sv.Variable.Name);
+                            body.Append(v + " := ");
+                            if (sv.AssignmentKind == AssignmentKind.AddEquals) body.Append(v + " + ");
+                            body.Append("("); Expr(sv.Expression, body); body.Append(");\n");
+                            break;
+                        }
+                    case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.All(x => x is SelectSetVariable):
+                        {
+                            var tr = new Translator(this, sel) { VariableText = VarName };
+                            sel.Accept(tr);
+                            body.Append("FOR _r IN " + tr.Render(sel) + " LOOP\n");
+                            for (int i = 0; i < tr.Assigned.Count; i++)
+                            {
+                                string v = VarName(tr.Assigned[i].Var);
+                                body.Append(v + " := " + (tr.Assigned[i].Kind == AssignmentKind.AddEquals ? v + " + " : "") + "_r.\"v" + i + "\";\n");
+                            }
+                            body.Append("END LOOP;\n");
+                            break;
+                        }
+                    case IfStatement ifs:
+                        body.Append("IF " + Pred(ifs.Predicate) + " THEN\n");
+                        Compile(ifs.ThenStatement);
+                        if (ifs.ElseStatement != null) { body.Append("ELSE\n"); Compile(ifs.ElseStatement); }
+                        body.Append("END IF;\n");
+                        break;
+                    case WhileStatement wh:
+                        body.Append("WHILE " + Pred(wh.Predicate) + " LOOP\n");
+                        Compile(wh.Statement);
+                        body.Append("END LOOP;\n");
+                        break;
+                    case BreakStatement: body.Append("EXIT;\n"); break;
+                    case ContinueStatement: body.Append("CONTINUE;\n"); break;
+                    case ReturnStatement r:
+                        body.Append("RETURN (");
+                        if (r.Expression != null) Expr(r.Expression, body); else body.Append("NULL");
+                        body.Append(")::" + retType + ";\n");
+                        break;
+                    default:
+                        throw new SqlError(50000, "The SQL Server stand-in cannot compile a " + st.GetType().Name + " in function " + cf.Name.BaseIdentifier.Value + ".");
+                }
+            }
+            foreach (var st in cf.StatementList.Statements) Compile(st);
+            string sql = head + " RETURNS " + retType + " LANGUAGE plpgsql AS $tds$\n" + decls + "BEGIN\n" + body + "RETURN NULL;\nEND $tds$";
+            if (Log.Verbose) Log.Write("function: " + sql);
             Pg(sql);
             DoneInStatement(0, false);
         }
