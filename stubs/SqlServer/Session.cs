@@ -61,9 +61,29 @@ namespace SqlServerStandIn
 
         public void Open()
         {
-            pg = new NpgsqlConnection(config.PgConnectionString);
-            pg.Open();
+            OpenPg();
             Names.EnsureLoaded(pg);
+        }
+
+        static string currentConnectionString;
+        static long currentDatabaseOid;
+
+        /// <summary>A load makes the database anew, with new type OIDs (citext, tsql_bit) that Npgsql caches per
+        /// connection string: each incarnation of the database gets a connection string of its own.</summary>
+        void OpenPg()
+        {
+            pg = new NpgsqlConnection(currentConnectionString ?? config.PgConnectionString);
+            pg.Open();
+            long oid;
+            using (var cmd = new NpgsqlCommand("SELECT oid::bigint FROM pg_database WHERE datname = current_database()", pg))
+                oid = (long)cmd.ExecuteScalar();
+            if (oid == Interlocked.Read(ref currentDatabaseOid) && currentConnectionString != null) return;
+            var b = new NpgsqlConnectionStringBuilder(config.PgConnectionString) { ApplicationName = "standin-" + oid };
+            currentConnectionString = b.ConnectionString;
+            Interlocked.Exchange(ref currentDatabaseOid, oid);
+            pg.Dispose();
+            pg = new NpgsqlConnection(b.ConnectionString);
+            pg.Open();
         }
 
         public void Dispose()
@@ -97,8 +117,7 @@ namespace SqlServerStandIn
             }
             try { pg.Dispose(); } catch { }
             tranCount = 0;
-            pg = new NpgsqlConnection(config.PgConnectionString);
-            pg.Open();
+            OpenPg();
         }
 
         DateTime lastUse = DateTime.UtcNow;
