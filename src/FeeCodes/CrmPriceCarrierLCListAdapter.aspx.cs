@@ -4,9 +4,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using CalbeRo.Helpers;
 using CalbeRo.Models;
-using DotNet.Utilities;
 
 namespace CalbeRo.FeeCodes
 {

@@ -8,12 +8,12 @@ using System.Web;
 using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using CalbeRo.EntityDA;
-using JsonHelper.Data;
 using CalbeRo.Models;
 using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.Record;
+using Decimal = System.Decimal;
 using System.Web.UI;
 
 namespace CalbeRo.Invoice

@@ -14,7 +14,6 @@ using System.Data.SqlClient;
 
 
 using CalbeRo.EntityDA;
-using HcDBUtility;
 using CalbeRo.Authority;
 using System.Text.RegularExpressions;
 

@@ -6,13 +6,12 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using CalbeRo.EntityDA;
-using HcDBUtility;
 using CalbeRo.Public;
 using CalbeRo.Models;
 
 namespace CalbeRo.Shipping
 {
-    public class SeaeOrderList : Web.PageBase
+    public class SeaeOrderList : PageBase
     {
         public enum SqlName
         {

@@ -20,7 +20,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 
 using CalbeRo.MvcShipping.DAL;
 
-using HcUtility.Comm.CommDAL;
 using CalbeRo.MvcShipping.Models;
 
 namespace CalbeRo.MvcShipping.Controllers

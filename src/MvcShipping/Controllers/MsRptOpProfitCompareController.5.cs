@@ -8,7 +8,6 @@ using System.Text;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.MvcShipping.Helper;
-using FrmHttpHelper;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;

@@ -12,12 +12,10 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Helper;
 using Newtonsoft.Json.Linq;
-using CalbeRoComponent.WebERP;
 using System.Data.SqlClient;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using DotNet.Framework.Common;
 using CalbeRo.MvcShipping.Models;
 
 namespace CalbeRo.MvcShipping.Controllers

@@ -14,7 +14,6 @@ using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.Models.RptWmsSettlementListEntity;
 using CalbeRo.MvcShipping.Models.RptWmsSettlementListViewEntity;
 using CalbeRo.Areas.CommMng.DAL;
-using HcUtility.Utilities;
 
 namespace CalbeRo.MvcShipping.Controllers
 {

@@ -9,7 +9,6 @@ using System.IO;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
-using HcUtility.Model;
 using DotNet4.Utilities;
 
 namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL

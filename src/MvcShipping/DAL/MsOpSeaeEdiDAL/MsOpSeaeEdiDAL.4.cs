@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using CalbeRo.MvcShipping.Models.MsOpSeaeEdi;
-using HcDBUtility;
 using HcUtility.Comm;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using System.IO;
