@@ -451,10 +451,35 @@ namespace SqlServerStandIn
             if (IsStringConstant(node.FirstExpression)) After(node.FirstExpression.LastTokenIndex, "::citext");
         }
 
+        static bool IsBitColumn(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            return e is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 0
+                && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
+        }
+
+        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, as SQL Server converts it.</summary>
+        void BitValue(ScalarExpression column, ScalarExpression value)
+        {
+            if (!IsBitColumn(column)) return;
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text == null) return;
+            text = text.Trim();
+            string bit = text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
+            if (bit == null) return;
+            Force(value.FirstTokenIndex, bit);
+            for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+        }
+
         public override void ExplicitVisit(BooleanComparisonExpression node)
         {
             node.FirstExpression.Accept(this);
             node.SecondExpression.Accept(this);
+            BitValue(node.FirstExpression, node.SecondExpression);
+            BitValue(node.SecondExpression, node.FirstExpression);
             if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
                 After(node.FirstExpression.LastTokenIndex, "::citext");
             for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
@@ -664,6 +689,9 @@ namespace SqlServerStandIn
             node.Target.Accept(this);
             foreach (var c in node.Columns) c.Accept(this);
             node.InsertSource?.Accept(this);
+            if (node.InsertSource is ValuesInsertSource vs && node.Columns.Count > 0)
+                foreach (var row in vs.RowValues)
+                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) BitValue(node.Columns[i], row.ColumnValues[i]);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
 
@@ -700,6 +728,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
+                    if (a.Column != null && a.NewValue != null) BitValue(a.Column, a.NewValue);
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);
