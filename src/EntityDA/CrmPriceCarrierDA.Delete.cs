@@ -1,4 +1,3 @@
-using System.Data;
 using CalbeRo.DataAccess;
 
 namespace CalbeRo.EntityDA
@@ -16,18 +15,6 @@ namespace CalbeRo.EntityDA
             string strSql = "delete from crm_price_carrier where 1=0 " + strSel;
             bool flag = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, strSql);
             return flag ? "" : "运价信息表crm_price_carrier删除操作出错！";
-        }
-
-        /// <summary>
-        /// 批量更新数据
-        /// </summary>
-        /// <param name="strSql">更新语句</param>
-        /// <param name="strUserID">用户GID</param>
-        /// <returns>1有记录被更新,-1无记录被更新</returns>
-        public int UpdateInfoCNTRTOTAL(string strSql, string strUserID)
-        {
-            int count = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, null);
-            return count > 0 ? 1 : -1;
         }
     }
 }
