@@ -20,6 +20,8 @@ namespace SqlServerStandIn
         /// <summary>Variables assigned by SELECT @v = expr, in select-list order.</summary>
         public readonly List<(string Var, AssignmentKind Kind)> Assigned = new List<(string, AssignmentKind)>();
         public bool IsTempTarget;
+        /// <summary>Result columns that CAST/CONVERT to bit: they go out as BIT.</summary>
+        public readonly HashSet<string> BitColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>When set, variables render as names (function bodies) instead of values.</summary>
         public Func<string, string> VariableText;
 
@@ -60,6 +62,14 @@ namespace SqlServerStandIn
         bool IsText(int i, string s) => i >= 0 && i < toks.Count && string.Equals(toks[i].Text, s, StringComparison.OrdinalIgnoreCase);
 
         public string Render(TSqlFragment f) => Render(f.FirstTokenIndex, f.LastTokenIndex, true);
+
+        /// <summary>Renders a fragment together with the parentheses around it.</summary>
+        public string RenderInParens(TSqlFragment f)
+        {
+            int open = Prev(f.FirstTokenIndex);
+            while (open >= 0 && !Is(open, TSqlTokenType.LeftParenthesis)) open--;
+            return Render(open, MatchParen(open), true);
+        }
 
         public string Render(int a, int b, bool respectHidden)
         {
@@ -197,6 +207,10 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(SelectScalarExpression node)
         {
             var cn = node.ColumnName;
+            var inner = node.Expression;
+            while (inner is ParenthesisExpression pe) inner = pe.Expression;
+            var castType = (inner as CastCall)?.DataType ?? (inner as ConvertCall)?.DataType;
+            if (cn != null && castType != null && TypeName(castType) == "bit") BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
             node.Expression.Accept(this);
             if (cn != null)
             {
@@ -304,6 +318,15 @@ namespace SqlServerStandIn
                 case "error_severity": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError?.Class)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
                 case "error_state": Set(node.FirstTokenIndex, Session.Literal(session.CurrentError == null ? null : (object)1)); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
                 case "error_line": case "error_procedure": Set(node.FirstTokenIndex, "NULL"); Hide(node.FirstTokenIndex + 1, node.LastTokenIndex); return;
+            }
+            if (lname == "isnull" && node.Parameters.Count == 2 && node.Parameters[1] is StringLiteral blank && blank.Value == ""
+                && !IsStringConstant(node.Parameters[0]))
+            {
+                // ISNULL(x, '') keeps x's type: '' becomes 0 for numbers, as SQL Server converts it
+                Set(node.FunctionName.FirstTokenIndex, "tds_isnull_blank");
+                ReplaceRange(node.Parameters[0].LastTokenIndex + 1, node.LastTokenIndex, ")");
+                node.Parameters[0].Accept(this);
+                return;
             }
             Set(node.FunctionName.FirstTokenIndex, FunctionNames.TryGetValue(lname, out var mapped) ? mapped : lname);
             if (lname == "count" && node.OverClause == null)
@@ -428,10 +451,35 @@ namespace SqlServerStandIn
             if (IsStringConstant(node.FirstExpression)) After(node.FirstExpression.LastTokenIndex, "::citext");
         }
 
+        static bool IsBitColumn(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            return e is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 0
+                && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
+        }
+
+        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, as SQL Server converts it.</summary>
+        void BitValue(ScalarExpression column, ScalarExpression value)
+        {
+            if (!IsBitColumn(column)) return;
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text == null) return;
+            text = text.Trim();
+            string bit = text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
+            if (bit == null) return;
+            Force(value.FirstTokenIndex, bit);
+            for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+        }
+
         public override void ExplicitVisit(BooleanComparisonExpression node)
         {
             node.FirstExpression.Accept(this);
             node.SecondExpression.Accept(this);
+            BitValue(node.FirstExpression, node.SecondExpression);
+            BitValue(node.SecondExpression, node.FirstExpression);
             if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
                 After(node.FirstExpression.LastTokenIndex, "::citext");
             for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
@@ -641,6 +689,9 @@ namespace SqlServerStandIn
             node.Target.Accept(this);
             foreach (var c in node.Columns) c.Accept(this);
             node.InsertSource?.Accept(this);
+            if (node.InsertSource is ValuesInsertSource vs && node.Columns.Count > 0)
+                foreach (var row in vs.RowValues)
+                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) BitValue(node.Columns[i], row.ColumnValues[i]);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
 
@@ -677,6 +728,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
+                    if (a.Column != null && a.NewValue != null) BitValue(a.Column, a.NewValue);
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);
