@@ -108,6 +108,30 @@ namespace CalbeRo.EntityDA
             return Execute(sql, parms.ToArray(), trans);
         }
 
+        /// <summary>
+        /// Runs the callers' statements in one transaction: 1 when all ran, -1 (nothing kept) when one failed.
+        /// </summary>
+        public static int ExecuteAll(System.Collections.IEnumerable sqls)
+        {
+            using (SqlTransaction trans = CalbeRo.DataAccess.SqlHelper.BeginTransaction(CalbeRo.DataAccess.SqlHelper.ConnectionStringLocalTransaction))
+            {
+                try
+                {
+                    foreach (object sql in sqls)
+                    {
+                        CalbeRo.DataAccess.SqlHelper.ExecuteNonQuery(trans, CommandType.Text, sql.ToString(), null);
+                    }
+                    trans.Commit();
+                    return 1;
+                }
+                catch (SqlException)
+                {
+                    trans.Rollback();
+                    return -1;
+                }
+            }
+        }
+
         private static int Execute(string sql, SqlParameter[] parms, SqlTransaction trans)
         {
             if (trans != null)

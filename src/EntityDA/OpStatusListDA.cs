@@ -40,6 +40,22 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
+        /// 表格新增的记录: the grid's statements in one transaction; 成功返回1, 失败返回-1
+        /// </summary>
+        public int InsertOpStatusListFromGrid(System.Collections.ArrayList sqls)
+        {
+            return EntityRowMapper.ExecuteAll(sqls);
+        }
+
+        /// <summary>
+        /// 表格修改的记录: the grid's statements in one transaction; 成功返回1, 失败返回-1
+        /// </summary>
+        public int UpdateOpStatusListFromGrid(System.Collections.ArrayList sqls)
+        {
+            return EntityRowMapper.ExecuteAll(sqls);
+        }
+
+        /// <summary>
         /// 执行查询语句
         /// </summary>
         public DataSet GetExcuteSql(string strSql)
