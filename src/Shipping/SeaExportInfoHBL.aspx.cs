@@ -143,7 +143,7 @@ namespace CalbeRo.Shipping
                     strWhere = strWhere + " or AS_ID='" + str[i].ToString().Trim() + "'";
                 }
 
-                strWhere = TopSeaeBillmanageDA.GetTopSeaeBillmanageDel(hid_id.Value.Trim());
+                strWhere = TopSeaeBillmanageDA.GetTopSeaeBillmanageDel(strWhere);
                 if ("" == strWhere)
                 {
                     return;
