@@ -38,5 +38,22 @@ namespace CalbeRo.EntityDA
             }
             return list;
         }
+
+        /// <summary>
+        /// 执行查询语句
+        /// </summary>
+        public DataSet GetExcuteSql(string strSql)
+        {
+            return SqlHelper.ExecuteDataset(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+        }
+
+        /// <summary>
+        /// 执行计数语句 (SELECT COUNT(*) ...), 返回总数
+        /// </summary>
+        public int GetPageTotal(string strSql)
+        {
+            object count = SqlHelper.ExecuteScalar(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+            return (count == null || count == DBNull.Value) ? 0 : Convert.ToInt32(count);
+        }
     }
 }

@@ -364,23 +364,23 @@ namespace CalbeRo.WMS
                                             row.Height = (short)(500);
                                             ICellStyle titleCellStyle = row.CreateCell(i).CellStyle;//添加表格样式
                                             titleCellStyle.SetFont(fontHead);
-                                            titleCellStyle.FillBackgroundColor = NPOI.HSSF.Util.HSSFColor.BLUE.index;
-                                            titleCellStyle.FillForegroundColor = NPOI.HSSF.Util.HSSFColor.WHITE.index;
-                                            titleCellStyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
-                                            titleCellStyle.VerticalAlignment = VerticalAlignment.CENTER;  //垂直居中
-                                            titleCellStyle.Alignment = HorizontalAlignment.CENTER;  //水平居中
+                                            titleCellStyle.FillBackgroundColor = NPOI.HSSF.Util.HSSFColor.Blue.Index;
+                                            titleCellStyle.FillForegroundColor = NPOI.HSSF.Util.HSSFColor.White.Index;
+                                            titleCellStyle.FillPattern = FillPattern.SolidForeground;
+                                            titleCellStyle.VerticalAlignment = VerticalAlignment.Center;  //垂直居中
+                                            titleCellStyle.Alignment = HorizontalAlignment.Center;  //水平居中
 
                                             //设置单元格四个边的样式
-                                            titleCellStyle.BorderBottom = BorderStyle.THIN;  //下边框
-                                            titleCellStyle.BorderLeft = BorderStyle.THIN;  //左边框
-                                            titleCellStyle.BorderRight = BorderStyle.THIN;  //右边框
-                                            titleCellStyle.BorderTop = BorderStyle.THIN;  //上边框
+                                            titleCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;  //下边框
+                                            titleCellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;  //左边框
+                                            titleCellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;  //右边框
+                                            titleCellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;  //上边框
 
                                             //设置单元格四个边的颜色
-                                            titleCellStyle.BottomBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                            titleCellStyle.LeftBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                            titleCellStyle.RightBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                            titleCellStyle.TopBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
+                                            titleCellStyle.BottomBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                            titleCellStyle.LeftBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                            titleCellStyle.RightBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                            titleCellStyle.TopBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
 
                                         }
 
@@ -400,21 +400,21 @@ namespace CalbeRo.WMS
                                                 ws.SetColumnWidth(z, 30 * 256);//设置列宽
                                                 ICellStyle titleCellStyle = row.CreateCell(z).CellStyle;//添加表格样式
                                                 titleCellStyle.SetFont(fontRow);
-                                                titleCellStyle.FillPattern = FillPatternType.NO_FILL;
-                                                titleCellStyle.VerticalAlignment = VerticalAlignment.CENTER;  //垂直居中
-                                                titleCellStyle.Alignment = HorizontalAlignment.LEFT;  //左对齐
+                                                titleCellStyle.FillPattern = FillPattern.NoFill;
+                                                titleCellStyle.VerticalAlignment = VerticalAlignment.Center;  //垂直居中
+                                                titleCellStyle.Alignment = HorizontalAlignment.Left;  //左对齐
 
                                                 //设置单元格四个边的样式
-                                                titleCellStyle.BorderBottom = BorderStyle.THIN;  //下边框
-                                                titleCellStyle.BorderLeft = BorderStyle.THIN;  //左边框
-                                                titleCellStyle.BorderRight = BorderStyle.THIN;  //右边框
-                                                titleCellStyle.BorderTop = BorderStyle.THIN;  //上边框
+                                                titleCellStyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Thin;  //下边框
+                                                titleCellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;  //左边框
+                                                titleCellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;  //右边框
+                                                titleCellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;  //上边框
 
                                                 //设置单元格四个边的颜色
-                                                titleCellStyle.BottomBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                                titleCellStyle.LeftBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                                titleCellStyle.RightBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
-                                                titleCellStyle.TopBorderColor = NPOI.HSSF.Util.HSSFColor.BLACK.index;
+                                                titleCellStyle.BottomBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                                titleCellStyle.LeftBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                                titleCellStyle.RightBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
+                                                titleCellStyle.TopBorderColor = NPOI.HSSF.Util.HSSFColor.Black.Index;
 
 
                                             }
