@@ -7,7 +7,6 @@ using CalbeRo.Models;
 using System.Data.SqlClient;
 using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
-using System.Windows.Forms;
 
 namespace CalbeRo.Invoice
 {
