@@ -1,8 +1,5 @@
-using CalbeRo.BLL;
-using CalbeRo.Common;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
-using HcDbUtility;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Data;
