@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.CRM_QUOTATION;
+using CalbeRo.MvcShipping.Models.CRM_QUOTATION_DETAIL;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.Helper;
 using HcUtility.Comm;

@@ -197,7 +197,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (chfeelist != null)
             {
 
-                result = MsChFeeDAL.SaveUpdateFee(chfeelist, bsno, Convert.ToString(Cookie.CookieConfig.GetCookie_UserId(Request)) );  
+                result = MsChFeeDAL.SaveUpdateFee(chfeelist, bsno, Convert.ToString(CalbeRo.MvcShipping.Comm.Cookie.CookieConfig.GetCookie_UserId(Request)) );  
             }
 
             if (result == 1)
@@ -205,7 +205,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 mResult.Success = true;
                 mResult.Message = "更新成功！";
                 //更新状态信息
-                MsChFeeDAL.p_op_gain(bsno, Cookie.CookieConfig.GetCookie_UserId(Request));
+                MsChFeeDAL.p_op_gain(bsno, CalbeRo.MvcShipping.Comm.Cookie.CookieConfig.GetCookie_UserId(Request));
             }
             else if (result == 0)
             {

@@ -176,12 +176,12 @@ namespace CalbeRo.MvcShipping.Controllers
             Convert.ToString(Session["SHOWNAME"]).Trim() == "" ||
             Convert.ToString(Session["DEPTNAME"]).Trim() == "")
             {
-                JsonResponse jr = new JsonResponse
+                JsonResponse jr0 = new JsonResponse
                 {
                     Success = false,
                     Message = "登录超时，请退出系统重新登录！"
                 };
-                return new ContentResult { Content = JsonConvert.Serialize(jr) };
+                return new ContentResult { Content = JsonConvert.Serialize(jr0) };
             }
             #endregion
 
@@ -207,12 +207,12 @@ namespace CalbeRo.MvcShipping.Controllers
             Convert.ToString(Session["SHOWNAME"]).Trim() == "" ||
             Convert.ToString(Session["DEPTNAME"]).Trim() == "")
             {
-                JsonResponse jr = new JsonResponse
+                JsonResponse jr0 = new JsonResponse
                 {
                     Success = false,
                     Message = "登录超时，请退出系统重新登录！"
                 };
-                return new ContentResult { Content = JsonConvert.Serialize(jr) };
+                return new ContentResult { Content = JsonConvert.Serialize(jr0) };
             }
             #endregion
 

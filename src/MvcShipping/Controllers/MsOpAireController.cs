@@ -308,8 +308,8 @@ namespace CalbeRo.MvcShipping.Controllers
             if (bl == true)
              {
                   JsonResponse json = new JsonResponse { Success = false, Message = "此票业务存在费用，请先删除费用才能删除此票业务！"};
-                  string str = JsonConvert.Serialize(json);
-                 return new ContentResult { Content = str };
+                  string str0 = JsonConvert.Serialize(json);
+                 return new ContentResult { Content = str0 };
              }
              ModelObjectDB modelObject = new ModelObjectDB();
              DBResult result = modelObject.Delete(jsonData);

@@ -44,7 +44,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 strDeptName, strSALE, strITEMNAME,strSubjectAccount, acctype, Convert.ToString(Session["USERID"]),
                 Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             DataSet ds = allDA.GetAllSQL(listSql.ToString());
-            String js = RptHelper.GetRptJsonResult(start, limit, ds);
+            String js = RptHelper.GetRptJsonResult(start, limit, ds, true);
             return new ContentResult { Content = js };
         }
         // 列表

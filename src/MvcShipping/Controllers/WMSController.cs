@@ -403,15 +403,15 @@ namespace CalbeRo.MvcShipping.Controllers
                 if (HZRKLockCount > 0)
                 {
                     // 下属的货转入库已经入账，不能修改
-                    JsonResponse r = new JsonResponse
+                    JsonResponse r0 = new JsonResponse
                     {
                         Success = false,
                         Message = "下属的货转入库已经入账，不能修改"
                     };
 
-                    var str = Helper.JsonConvert.Serialize(r);
+                    var str0 = Helper.JsonConvert.Serialize(r0);
 
-                    return new ContentResult { Content = str };
+                    return new ContentResult { Content = str0 };
                 }
 
                 WMSDAL.DelHZWMS(model.INGIDNEW);

@@ -78,7 +78,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
             }
             DBResult dbResult = new DBResult();
-            List<ModelObjectBase> lists = ModelObjectConvert<WMSPricemb>.ToModelObjectList(dslist);
+            List<ModelObjectBase> lists = CalbeRo.MvcShipping.Helper.ModelObjectConvert<WMSPricemb>.ToModelObjectList(dslist);
             ModelObjectRepository rep = new ModelObjectRepository();
             dbResult = rep.SaveHead(lists);
 

@@ -14,6 +14,7 @@ using CalbeRo.EntityDA;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.MvcShipping.Models.MsCwGenlegAccitems;
 using CalbeRo.DataAccess;
+using CalbeRo.Areas.CommMng.DAL;
 
 namespace CalbeRo.MvcShipping.DAL.MsCwVouchersGlDAL
 {
