@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using CalbeRo.Areas.TruckMng.Models.MsLsPluAcc;
+using CalbeRo.Areas.TruckMng.DAL.MsLsPluAcc;
 using CalbeRo.TruckMng.Comm.Cookie;
 using CalbeRo.TruckMng.Helper;
 using CalbeRo.TruckMng.Comm;

@@ -8,6 +8,7 @@ using HcUtility.Core;
 using HcUtility.Comm;
 using CalbeRo.Areas.TruckMng.Models.MsTruckPlu;
 using CalbeRo.Areas.TruckMng.Models;
+using CalbeRo.Areas.TruckMng.DAL.MsTruckPlu;
 
 namespace CalbeRo.Areas.TruckMng.Controllers
 {
