@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ClientSignIn.aspx.cs" Inherits="CalbeRo.Accounts.ClientSignIn" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ClientSignIn</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Label ID="Label1" runat="server" />
+        <asp:TextBox ID="tbLOGINNAME" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
+        <asp:Label ID="Label10" runat="server" />
+        <asp:TextBox ID="tbLPWACK" runat="server" />
+        <asp:Label ID="Label5" runat="server" />
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbEMAIL" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <asp:TextBox ID="tbTEL1" runat="server" />
+        <asp:TextBox ID="tbTEL2" runat="server" />
+        <asp:TextBox ID="tbTEL" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbADDR" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbMSN" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:TextBox ID="tbQQ" runat="server" />
+        <asp:Label ID="Label9" runat="server" />
+        <asp:TextBox ID="tbSALE" runat="server" />
+        <input type="hidden" id="hdGID" runat="server" />
+        <input type="hidden" id="hdCLIENTGID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdDESCRIPTION" runat="server" />
+        <input type="hidden" id="hdLOGINNAME" runat="server" />
+        <input type="hidden" id="hdEMAIL" runat="server" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ClientSignInAuditing.aspx.cs" Inherits="CalbeRo.Accounts.ClientSignInAuditing" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ClientSignInAuditing</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Label ID="Label6" runat="server" />
+        <select id="ddlSALE" runat="server"></select>
+        <asp:Label ID="Label1" runat="server" />
+        <asp:TextBox ID="tbCODENAME" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:TextBox ID="tbSHORTNAME" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdSHORTNAME" runat="server" />
+        <input type="hidden" id="hdCODENAME" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hdSender" runat="server" />
+        <input type="hidden" id="hdPassWord" runat="server" />
+        <input type="hidden" id="hdMailServe" runat="server" />
+        <input type="hidden" id="hdTITLEAUDIT" runat="server" />
+        <input type="hidden" id="hdREMARKAUDIT" runat="server" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="FTPXML.aspx.cs" Inherits="CalbeRo.Accounts.FTPXML" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>FTPXML</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input type="button" id="imgExport" runat="server" />
+        <asp:TextBox ID="tbFTPSERVE" runat="server" />
+        <asp:TextBox ID="tbSENDER" runat="server" />
+        <asp:TextBox ID="tbPASSWORD" runat="server" />
+        <input type="hidden" id="hdExport" runat="server" />
+        <input type="hidden" id="hdPASSWORD" runat="server" />
+    </form>
+</body>
+</html>
