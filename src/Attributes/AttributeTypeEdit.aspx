@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AttributeTypeEdit.aspx.cs" Inherits="CalbeRo.Attributes.TypeEdit" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>AttributeTypeEdit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvName" runat="server"></div>
+        <input type="text" id="txt_name" runat="server" />
+        <div id="dvDescription" runat="server"></div>
+        <input type="text" id="txt_description" runat="server" />
+        <div id="dvUrl" runat="server"></div>
+        <input type="text" id="txt_sort" runat="server" />
+        <div id="dvCreateUser" runat="server"></div>
+        <div id="txt_createuser" runat="server"></div>
+        <div id="dvCreateTime" runat="server"></div>
+        <div id="txt_createtime" runat="server"></div>
+        <asp:Button ID="btn_enter" runat="server" OnClick="btn_enter_Click" />
+        <input type="hidden" id="h_handle" runat="server" />
+        <input type="hidden" id="h_typeid" runat="server" />
+    </form>
+</body>
+</html>
