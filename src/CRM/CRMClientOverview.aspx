@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRMClientOverview.aspx.cs" Inherits="CalbeRo.CRM.CRMClientOverview" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRMClientOverview</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DataList ID="DLClient" runat="server"></asp:DataList>
+        <img id="imgAdd1" runat="server" alt="" />
+        <asp:GridView ID="gvContact" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvContact_RowDataBound" />
+        <img id="imgAdd2" runat="server" alt="" />
+        <asp:GridView ID="gvVisit" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvVisit_RowDataBound" />
+        <img id="imgAdd3" runat="server" alt="" />
+        <asp:GridView ID="gvFaq" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvFaq_RowDataBound" />
+        <img id="imgAdd4" runat="server" alt="" />
+        <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvQuotation_RowDataBound" />
+        <input type="hidden" id="hd_Name" runat="server" />
+        <input type="hidden" id="hd_ShortName" runat="server" />
+        <input type="hidden" id="hd_Code" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdhandle" runat="server" />
+        <input type="hidden" id="hdEnabled" runat="server" />
+    </form>
+</body>
+</html>

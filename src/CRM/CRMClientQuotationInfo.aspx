@@ -1,0 +1,68 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRMClientQuotationInfo.aspx.cs" Inherits="CalbeRo.CRM.CRMClientQuotationInfo" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRMClientQuotationInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="Div2" runat="server"></div>
+        <div id="Div6" runat="server"></div>
+        <select id="ddlSHORTNAME" runat="server"></select>
+        <select id="ddlCONTACTNAME" runat="server"></select>
+        <select id="ddlSALE" runat="server"></select>
+        <asp:TextBox ID="tbQUOTATIONDATE" runat="server" />
+        <select id="ddlCARRIER" runat="server"></select>
+        <select id="ddlPORTLOAD" runat="server"></select>
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <select id="ddlENTREPORT" runat="server"></select>
+        <select id="ddlLANE" runat="server"></select>
+        <asp:TextBox ID="tbTT" runat="server" />
+        <asp:TextBox ID="tbGOODSNAME" runat="server" />
+        <asp:TextBox ID="tbVALIDDATE" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <input type="text" id="lbWEEK" runat="server" />
+        <asp:TextBox ID="tbREMARK" runat="server" />
+        <div id="btn_recvadd" runat="server"></div>
+        <div id="btn_recvsave" runat="server"></div>
+        <div id="btn_recvdel" runat="server"></div>
+        <div id="btn_recvrefresh" runat="server"></div>
+        <div id="mygrid_container_recv" runat="server"></div>
+        <div id="btn_payadd" runat="server"></div>
+        <div id="btn_paysave" runat="server"></div>
+        <div id="btn_paydel" runat="server"></div>
+        <div id="btn_payrefresh" runat="server"></div>
+        <div id="mygrid_container_pay" runat="server"></div>
+        <input type="hidden" id="h_cachename" runat="server" />
+        <input type="hidden" id="h_cachetemplate" runat="server" />
+        <input type="hidden" id="h_importtype" runat="server" />
+        <input type="hidden" id="h_authority" runat="server" />
+        <input type="hidden" id="h_recvauthority" runat="server" />
+        <input type="hidden" id="h_payauthority" runat="server" />
+        <input type="hidden" id="h_custcache" runat="server" />
+        <input type="hidden" id="h_cachehistory" runat="server" />
+        <input type="hidden" id="h_historytype" runat="server" />
+        <input type="hidden" id="h_historycachename" runat="server" />
+        <input type="hidden" id="h_historyoptype" runat="server" />
+        <input type="hidden" id="h_IsFeeGain" runat="server" />
+        <input type="hidden" id="payContainer" runat="server" />
+        <input type="hidden" id="recvContainer" runat="server" />
+        <input type="hidden" id="h_post" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="hd_comboSHORTNAME" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboENTREPORT" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hd_comboCONTACTNAME" runat="server" />
+        <input type="hidden" id="hdGID" runat="server" />
+        <input type="hidden" id="hdEnabled" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdCLIENTGID" runat="server" />
+        <input type="hidden" id="hdISCLIENTGID" runat="server" />
+    </form>
+</body>
+</html>
