@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="CURRENCYDESCRIPTIONAdapter.ashx.cs" Class="CalbeRo.FeeCodes.CURRENCYDESCRIPTIONAdapter" %>
