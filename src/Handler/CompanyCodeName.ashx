@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="CompanyCodeName.ashx.cs" Class="CalbeRo.Handler.CompanyCodeName" %>

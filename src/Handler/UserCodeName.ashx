@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="UserCodeName.ashx.cs" Class="CalbeRo.Handler.UserCodeName" %>
