@@ -1,0 +1,62 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ImportFee.aspx.cs" Inherits="CalbeRo.Invoice.ImportFee" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ImportFee</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvBillNO" runat="server"></div>
+        <div id="Div2" runat="server"></div>
+        <div id="Div3" runat="server"></div>
+        <asp:Label ID="labe_FeeKind" runat="server" />
+        <div id="dvBSType" runat="server"></div>
+        <select id="sel_bstype" runat="server"></select>
+        <div id="dvFeeType" runat="server"></div>
+        <select id="sel_feetype" runat="server"></select>
+        <div id="dvVessel" runat="server"></div>
+        <select id="sel_vessel" runat="server"></select>
+        <div id="dvVoyno" runat="server"></div>
+        <select id="sel_voyno" runat="server"></select>
+        <div id="dvFeeName" runat="server"></div>
+        <select id="sel_feename" runat="server"></select>
+        <select id="sel_currency" runat="server"></select>
+        <input type="text" id="txt_amount1" runat="server" />
+        <input type="text" id="txt_amount2" runat="server" />
+        <div id="dvAccDate" runat="server"></div>
+        <div id="mygrid_container_order" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="checkbox" id="ck_rmb" runat="server" />
+        <input type="checkbox" id="ck_usd" runat="server" />
+        <input type="checkbox" id="ck_detaillist" runat="server" />
+        <input type="checkbox" id="ck_rename" runat="server" />
+        <input type="text" id="txt_rename" runat="server" />
+        <input type="checkbox" id="ck_custno" runat="server" />
+        <input type="checkbox" id="ck_vessel" runat="server" />
+        <input type="checkbox" id="ck_mblno" runat="server" />
+        <input type="checkbox" id="ck_etd" runat="server" />
+        <input type="checkbox" id="ck_pol" runat="server" />
+        <input type="checkbox" id="ck_pod" runat="server" />
+        <input type="button" id="btn_import" runat="server" />
+        <input type="button" id="btn_reject" runat="server" />
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_vessel" runat="server" />
+        <input type="hidden" id="h_voyno" runat="server" />
+        <input type="hidden" id="h_feename" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_sessionid" runat="server" />
+        <input type="hidden" id="h_exrmbtousd" runat="server" />
+        <input type="hidden" id="h_exusdtormb" runat="server" />
+        <input type="hidden" id="h_ordercache" runat="server" />
+        <input type="hidden" id="h_cachename" runat="server" />
+        <input type="hidden" id="h_postsession" runat="server" />
+        <input type="hidden" id="h_refreshstate" runat="server" />
+        <input type="hidden" id="h_totalcache" runat="server" />
+        <input type="hidden" id="h_bsnocache" runat="server" />
+    </form>
+</body>
+</html>
