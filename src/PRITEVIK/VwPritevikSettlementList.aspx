@@ -1,0 +1,67 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="VwPritevikSettlementList.aspx.cs" Inherits="CalbeRo.PRITEVIK.VwPritevikSettlementList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>VwPritevikSettlementList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Label ID="Label3" runat="server" />
+        <asp:DropDownList ID="ddlFEEYEAR" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:DropDownList ID="ddlFEEMONTH" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <input type="text" id="tbENTERDATE" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <input type="text" id="tbENTERDATE2" runat="server" />
+        <input type="button" id="imgAdd" runat="server" />
+        <div id="divexcel" runat="server"></div>
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_associatedno" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <div id="div3" runat="server"></div>
+        <div id="divPACKT2" runat="server"></div>
+        <div id="divPACKV2" runat="server"></div>
+        <div id="divjfslt2" runat="server"></div>
+        <div id="divjfslv2" runat="server"></div>
+        <div id="divFeeT2" runat="server"></div>
+        <div id="divFeeV2" runat="server"></div>
+        <div id="divKGST2" runat="server"></div>
+        <div id="divKGSV2" runat="server"></div>
+        <div id="div1" runat="server"></div>
+        <div id="divPACKT" runat="server"></div>
+        <div id="divPACKV" runat="server"></div>
+        <div id="divjfslt" runat="server"></div>
+        <div id="divjfslv" runat="server"></div>
+        <div id="divFeeT" runat="server"></div>
+        <div id="divFeeV" runat="server"></div>
+        <div id="divKGST" runat="server"></div>
+        <div id="divKGSV" runat="server"></div>
+        <div id="div4" runat="server"></div>
+        <div id="divPACKTH2" runat="server"></div>
+        <div id="divPACKVH2" runat="server"></div>
+        <div id="divjfslth2" runat="server"></div>
+        <div id="divjfslvh2" runat="server"></div>
+        <div id="divFeeTH2" runat="server"></div>
+        <div id="divFeeVH2" runat="server"></div>
+        <div id="divKGSTH2" runat="server"></div>
+        <div id="divKGSVH2" runat="server"></div>
+        <div id="div2" runat="server"></div>
+        <div id="divPACKTH" runat="server"></div>
+        <div id="divPACKVH" runat="server"></div>
+        <div id="divjfslth" runat="server"></div>
+        <div id="divjfslvh" runat="server"></div>
+        <div id="divFeeTH" runat="server"></div>
+        <div id="divFeeVH" runat="server"></div>
+        <div id="divKGSTH" runat="server"></div>
+        <div id="divKGSVH" runat="server"></div>
+        <input type="hidden" id="hd_sel" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+    </form>
+</body>
+</html>
