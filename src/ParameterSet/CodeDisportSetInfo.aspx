@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeDisportSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeDisportSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeDisportSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbPORT" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbCNAME" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:DropDownList ID="ddlPORTTYPE" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <select id="ddlCOUNTRY" runat="server"></select>
+        <asp:Label ID="Label1" runat="server" />
+        <asp:TextBox ID="tbCOUNTRYID" runat="server" />
+        <asp:Label ID="Label5" runat="server" />
+        <select id="ddlCHAU" runat="server"></select>
+        <asp:Label ID="Label3" runat="server" />
+        <select id="ddlLANEGID" runat="server"></select>
+        <asp:Label ID="Label9" runat="server" />
+        <asp:TextBox ID="tbEDICODE" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbEXPLAIN" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hd_comboCOUNTRY" runat="server" />
+        <input type="hidden" id="hd_comboCHAU" runat="server" />
+        <input type="hidden" id="hd_comboLANEGID" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeFeeSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeFeeSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeFeeSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbFEECODE" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbNAME" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <select id="ddlDEFAULTCURR" runat="server"></select>
+        <asp:Label ID="Label9" runat="server" />
+        <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server" />
+        <asp:Label ID="Label10" runat="server" />
+        <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server" />
+        <asp:Label ID="Label11" runat="server" />
+        <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <select id="ddlFEEGROUP" runat="server"></select>
+        <asp:CheckBox ID="cbISSEA" runat="server" />
+        <asp:CheckBox ID="cbISAIR" runat="server" />
+        <asp:CheckBox ID="cbISTRUCKING" runat="server" />
+        <asp:CheckBox ID="cbISTRUCKINGFIXED" runat="server" />
+        <asp:CheckBox ID="cbISWMS" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdNAME" runat="server" />
+        <input type="hidden" id="hd_comboDEFAULTCURR" runat="server" />
+        <input type="hidden" id="hd_comboFEEGROUP" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+    </form>
+</body>
+</html>

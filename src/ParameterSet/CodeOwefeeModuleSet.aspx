@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeOwefeeModuleSet.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeOwefeeModuleSet" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeOwefeeModuleSet</title>
+</head>
+<body>
+    <form id="formCodeOwefeeModuleSet" runat="server">
+        <asp:ImageButton ID="imgadd" runat="server" OnClick="imgadd_Click" />
+        <asp:Button ID="btCreate" runat="server" OnClick="btCreate_Click" />
+        <asp:GridView ID="gvModule" runat="server" AutoGenerateColumns="true" OnRowCommand="gvModule_RowCommand" OnRowDataBound="gvModule_RowDataBound" />
+        <asp:ListBox ID="ListBox2" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
+        <asp:Button ID="Button3" runat="server" OnClick="Button3_Click" />
+        <asp:Button ID="Button4" runat="server" OnClick="Button4_Click" />
+        <asp:Button ID="Button5" runat="server" OnClick="Button5_Click" />
+        <asp:ListBox ID="ListBox1" runat="server" />
+        <asp:ImageButton ID="imgaddfee" runat="server" OnClick="imgaddfee_Click" />
+        <asp:GridView ID="gvFee" runat="server" AutoGenerateColumns="true" OnRowCommand="gvFee_RowCommand" OnRowDataBound="gvFee_RowDataBound" />
+        <asp:ListBox ID="ListBox4" runat="server" />
+        <asp:Button ID="Button6" runat="server" OnClick="Button6_Click" />
+        <asp:Button ID="Button7" runat="server" OnClick="Button7_Click" />
+        <asp:Button ID="Button8" runat="server" OnClick="Button8_Click" />
+        <asp:Button ID="Button9" runat="server" OnClick="Button9_Click" />
+        <asp:Button ID="Button10" runat="server" OnClick="Button10_Click" />
+        <asp:ListBox ID="ListBox3" runat="server" />
+        <input type="hidden" id="gv_gid" runat="server" />
+        <input type="hidden" id="gv_gidfee" runat="server" />
+        <asp:LinkButton ID="btgvfee" runat="server" OnClick="btgvfee_Click" />
+        <asp:LinkButton ID="btgvDetailFee" runat="server" OnClick="btgvDetailFee_Click" />
+        <input type="hidden" id="Hidden0" runat="server" />
+        <input type="hidden" id="Hidden1" runat="server" />
+    </form>
+</body>
+</html>

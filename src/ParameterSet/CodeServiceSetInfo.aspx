@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeServiceSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeServiceSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeServiceSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbSERVICE" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeSourceSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeSourceSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeSourceSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <asp:TextBox ID="tbSOURCENAME" runat="server" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+    </form>
+</body>
+</html>

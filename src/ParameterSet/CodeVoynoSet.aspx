@@ -1,0 +1,43 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeVoynoSet.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeVoynoSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeVoynoSet</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbVESSEL" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbVOYNO" runat="server" />
+        <asp:Label ID="Label44" runat="server" />
+        <select id="ddlPORTLOAD" runat="server"></select>
+        <asp:Label ID="Label3" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <select id="ddlENTREPORT" runat="server"></select>
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
+        <asp:Label ID="Label45" runat="server" />
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <asp:Label ID="Label5" runat="server" />
+        <asp:TextBox ID="tbETA" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <select id="ddlYARD" runat="server"></select>
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdVSID" runat="server" />
+        <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboENTREPORT" runat="server" />
+        <input type="hidden" id="hd_comboYARD" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeWmsStorageAreaSet.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeWmsStorageAreaSet" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeWmsStorageAreaSet</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:Label ID="Label1" runat="server" />
+        <select id="ddlSTORAGENAME" runat="server"></select>
+        <asp:Label ID="Label6" runat="server" />
+        <asp:TextBox ID="tbAREACODE" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbAREANAME" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:TextBox ID="tbACREAGE" runat="server" />
+        <asp:CheckBox ID="cbISENABLE" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hd_comboSTORAGENAME" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+    </form>
+</body>
+</html>

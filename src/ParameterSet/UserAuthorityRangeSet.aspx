@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="UserAuthorityRangeSet.aspx.cs" Inherits="CalbeRo.ParameterSet.UserAuthorityRangeSet" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>UserAuthorityRangeSet</title>
+</head>
+<body>
+    <form id="formTSysTemplateSet" runat="server">
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:ListBox ID="ListBox1" runat="server" OnSelectedIndexChanged="ListBox1_SelectedIndexChanged" AutoPostBack="true" />
+        <asp:DataList ID="dllist" runat="server" OnItemDataBound="dllist_ItemDataBound"></asp:DataList>
+    </form>
+</body>
+</html>
