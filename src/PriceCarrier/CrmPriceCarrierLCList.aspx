@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CrmPriceCarrierLCList.aspx.cs" Inherits="CalbeRo.PriceCarrier.CrmPriceCarrierLCList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CrmPriceCarrierLCList</title>
+</head>
+<body>
+    <form id="form1" runat="server" enctype="multipart/form-data">
+        <asp:DropDownList ID="ddlLOCKFLAG" runat="server" />
+        <select id="ddlCARRIER" runat="server"></select>
+        <select id="ddlLANE" runat="server"></select>
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="divexcel" runat="server"></div>
+        <div id="anylinkmenu1" runat="server"></div>
+        <a id="btLOCKFLAG0" runat="server"></a>
+        <a id="btLOCKFLAG1" runat="server"></a>
+        <a id="btLOCKFLAG2" runat="server"></a>
+        <a id="btLOCKFLAG3" runat="server"></a>
+        <div id="anylinkmenu2" runat="server"></div>
+        <a id="ibIssue0" runat="server"></a>
+        <a id="ibIssue1" runat="server"></a>
+        <a id="ibIssue2" runat="server"></a>
+        <a id="ibIssue3" runat="server"></a>
+        <input type="file" id="import_file" runat="server" />
+        <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" />
+        <input type="button" id="btERAR" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hdLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="isLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="hdISSUEGID" runat="server" />
+        <input type="hidden" id="isISSUE" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hdCompanyid" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+    </form>
+</body>
+</html>

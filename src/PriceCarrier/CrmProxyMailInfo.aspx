@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CrmProxyMailInfo.aspx.cs" Inherits="CalbeRo.PriceCarrier.CrmProxyMailInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CrmProxyMailInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divibAdd" runat="server"></div>
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibFullAdd" runat="server"></div>
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <div id="divibDel" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:Label ID="Label10" runat="server" />
+        <asp:TextBox ID="tbTITLE" runat="server" />
+        <asp:Label ID="Label34" runat="server" />
+        <asp:TextBox ID="tbCONTENTS" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdISISSUE" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CrmProxyMailListHtml.aspx.cs" Inherits="CalbeRo.PriceCarrier.CrmProxyMailListHtml" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CrmProxyMailListHtml</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbTITLE" runat="server" />
+        <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <asp:TextBox ID="tbBEGINTIME2" runat="server" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+    </form>
+</body>
+</html>

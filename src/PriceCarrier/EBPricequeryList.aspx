@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="EBPricequeryList.aspx.cs" Inherits="CalbeRo.PriceCarrier.EBPricequeryList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>EBPricequeryList</title>
+</head>
+<body>
+    <form id="FormEBPL" runat="server">
+        <select id="ddlPODLOAD" runat="server"></select>
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <select id="ddlDESTINATION" runat="server"></select>
+        <asp:LinkButton ID="lbEdit" runat="server" />
+        <select id="ddlCARRIER" runat="server"></select>
+        <select id="ddlLANE" runat="server"></select>
+        <div id="divexcel" runat="server"></div>
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboPODLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboDESTINATION" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hdLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="isLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="hdISSUEGID" runat="server" />
+        <input type="hidden" id="isISSUE" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdtimeCount" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btSelect" runat="server" OnClick="btSelect_Click" />
+        <asp:Button ID="btSubmit" runat="server" Text="btSubmit" OnClick="btSubmit_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="OpSailingDateInfo.aspx.cs" Inherits="CalbeRo.PriceCarrier.OpSailingDateInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>OpSailingDateInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server" enctype="multipart/form-data">
+        <div id="divibAdd" runat="server"></div>
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibFullAdd" runat="server"></div>
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <div id="divibDel" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:Label ID="Label10" runat="server" />
+        <asp:TextBox ID="tbTITLE" runat="server" />
+        <asp:Label ID="Label34" runat="server" />
+        <asp:TextBox ID="tbCONTENTS" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:FileUpload ID="FileUpload1" runat="server" />
+        <input type="button" id="btFU" runat="server" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdISISSUE" runat="server" />
+    </form>
+</body>
+</html>
