@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="PrineTix.asmx.cs" Class="PrineTix.PrineTix" %>
