@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="MultipleBussinessReport.aspx.cs" Inherits="CalbeRo.Reports.MultipleBussinessReport" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>MultipleBussinessReport</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txt_no" runat="server" />
+        <asp:TextBox ID="txt_beginetd" runat="server" />
+        <asp:TextBox ID="txt_endetd" runat="server" />
+        <select id="sel_op" runat="server"></select>
+        <select id="sel_customer" runat="server"></select>
+        <select id="sel_vessel" runat="server"></select>
+        <select id="sel_voyno" runat="server"></select>
+        <select id="sel_bstype" runat="server"></select>
+        <div id="mygrid_container_report" runat="server"></div>
+        <div id="mygrid_container_total" runat="server"></div>
+        <input type="hidden" id="h_searchcache" runat="server" />
+        <input type="hidden" id="h_uid" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_vessel" runat="server" />
+        <input type="hidden" id="h_voyno" runat="server" />
+        <input type="hidden" id="h_operator" runat="server" />
+    </form>
+</body>
+</html>
