@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ReceiveAmountVerifyList.aspx.cs" Inherits="CalbeRo.Settlements.ReceiveAmountVerifyList" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ReceiveAmountVerifyList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="sel_customer" runat="server"></select>
+        <input type="text" id="txt_billno" runat="server" />
+        <div id="mygrid_container_recvamountverify" runat="server"></div>
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_cachename" runat="server" />
+    </form>
+</body>
+</html>
