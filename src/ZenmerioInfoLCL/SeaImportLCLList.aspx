@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaImportLCLList.aspx.cs" Inherits="CalbeRo.ZenmerioInfoLCL.SeaImportLCLList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaImportLCLList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txt_no" runat="server" />
+        <select id="sel_customer" runat="server"></select>
+        <select id="sel_vessel" runat="server"></select>
+        <select id="sel_op" runat="server"></select>
+        <asp:TextBox ID="txt_beginetd" runat="server" />
+        <asp:TextBox ID="txt_endetd" runat="server" />
+        <div id="divadd" runat="server"></div>
+        <div id="divcopyadd" runat="server"></div>
+        <div id="divdel" runat="server"></div>
+        <div id="divfresh" runat="server"></div>
+        <div id="mygrid_container_zenmerio" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_vessel" runat="server" />
+        <input type="hidden" id="h_operator" runat="server" />
+        <input type="hidden" id="h_uid" runat="server" />
+        <input type="hidden" id="h_searchcache" runat="server" />
+        <input type="hidden" id="h_op" runat="server" />
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+    </form>
+</body>
+</html>

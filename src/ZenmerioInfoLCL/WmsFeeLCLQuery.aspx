@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="WmsFeeLCLQuery.aspx.cs" Inherits="CalbeRo.ZenmerioInfoLCL.WmsFeeLCLQuery" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>WmsFeeLCLQuery</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input type="text" id="txt_outDate" runat="server" />
+        <select id="sel_customer" runat="server"></select>
+        <input type="text" id="txt_blno" runat="server" />
+        <input type="text" id="txt_customno" runat="server" />
+        <input type="checkbox" id="ck_isout" runat="server" />
+        <div id="mygrid_container_invoiceapp" runat="server"></div>
+        <input type="hidden" id="h_searchJson" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_outDate" runat="server" />
+        <input type="hidden" id="h_blno" runat="server" />
+        <input type="hidden" id="h_issearch" runat="server" />
+    </form>
+</body>
+</html>
