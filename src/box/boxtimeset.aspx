@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="boxtimeset.aspx.cs" Inherits="CalbeRo.box.boxtimeset" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>boxtimeset</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:TextBox ID="deadline1" runat="server" />
+        <asp:TextBox ID="deadline2" runat="server" />
+        <asp:Literal ID="msg" runat="server" />
+    </form>
+</body>
+</html>
