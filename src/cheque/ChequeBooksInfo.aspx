@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ChequeBooksInfo.aspx.cs" Inherits="CalbeRo.cheque.ChequeBooksInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ChequeBooksInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvName" runat="server"></div>
+        <input type="text" id="txt_name" runat="server" />
+        <div id="dvDescription" runat="server"></div>
+        <input type="text" id="txt_description" runat="server" />
+        <div id="dvType" runat="server"></div>
+        <select id="sel_type" runat="server"></select>
+        <div id="dvImgUrl" runat="server"></div>
+        <input type="text" id="txt_code" runat="server" />
+        <div id="dvParent" runat="server"></div>
+        <input type="text" id="txt_startnum" runat="server" />
+        <div id="dvSort" runat="server"></div>
+        <input type="text" id="txt_endnum" runat="server" />
+        <div id="dvState" runat="server"></div>
+        <select id="sel_company" runat="server"></select>
+        <div id="dvTotal" runat="server"></div>
+        <input type="text" id="txt_total" runat="server" />
+        <div id="dvLock" runat="server"></div>
+        <select id="sel_CURRENCY" runat="server"></select>
+        <input type="checkbox" id="ck_lock" runat="server" />
+        <input type="checkbox" id="ck_delete" runat="server" />
+        <div id="dvCreateUser" runat="server"></div>
+        <div id="txt_createuser" runat="server"></div>
+        <div id="dvCreateTime" runat="server"></div>
+        <div id="txt_createtime" runat="server"></div>
+        <input type="button" id="btn_create" runat="server" />
+        <input type="button" id="btn_update" runat="server" />
+        <input type="button" id="btn_cancel" runat="server" />
+        <div id="mygrid_container_Chequeitem" runat="server"></div>
+        <input type="hidden" id="h_userid" runat="server" />
+        <input type="hidden" id="h_bookid" runat="server" />
+    </form>
+</body>
+</html>
