@@ -1,4 +1,3 @@
-using System.Data;
 using CalbeRo.DataAccess;
 
 namespace CalbeRo.EntityDA
