@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="EBPricequeryLogLCLList.aspx.cs" Inherits="CalbeRo.PriceCarrier.EBPricequeryLogLCLList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>EBPricequeryLogLCLList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <select id="ddlPODLOAD" runat="server"></select>
+        <select id="ddlDESTINATION" runat="server"></select>
+        <select id="ddlCARRIER" runat="server"></select>
+        <select id="ddlLANE" runat="server"></select>
+        <asp:TextBox ID="tbLOGTIME" runat="server" />
+        <asp:TextBox ID="tbLOGTIME2" runat="server" />
+        <div id="divexcel" runat="server"></div>
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboPODLOAD" runat="server" />
+        <input type="hidden" id="hd_comboDESTINATION" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hdCompanyid" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+    </form>
+</body>
+</html>
