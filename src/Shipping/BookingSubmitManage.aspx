@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="BookingSubmitManage.aspx.cs" Inherits="CalbeRo.Shipping.OwefeeModuleReport" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>BookingSubmitManage</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlMODULETYPE" runat="server" />
+        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <select id="ddlSALE" runat="server"></select>
+        <asp:TextBox ID="tbACCDATE" runat="server" />
+        <input type="button" id="Button1" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <input type="button" id="imgAdd" runat="server" />
+        <div id="divexcel" runat="server"></div>
+        <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="true" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_FEETYPE" runat="server" />
+        <input type="hidden" id="hid_CheckBox1" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibSelect" runat="server" OnClick="ibSelect_Click" />
+    </form>
+</body>
+</html>

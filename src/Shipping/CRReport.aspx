@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRReport.aspx.cs" Inherits="CalbeRo.Shipping.CRReport" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRReport</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <select id="ddlCLIENTNAME" runat="server"></select>
+        <asp:TextBox ID="tbACCDATE" runat="server" />
+        <input type="button" id="Button1" runat="server" />
+        <input type="button" id="imgAdd" runat="server" />
+        <div id="divexcel" runat="server"></div>
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_associatedno" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <div id="div1" runat="server"></div>
+        <div id="divSumFee1" runat="server"></div>
+        <div id="div6" runat="server"></div>
+        <div id="divSumFee2" runat="server"></div>
+        <div id="div3" runat="server"></div>
+        <div id="divSumFee3" runat="server"></div>
+        <input type="hidden" id="hd_comboCLIENTNAME" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdCompanyID" runat="server" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,66 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="OweFeeReport.aspx.cs" Inherits="CalbeRo.Shipping.OweFeeReport" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>OweFeeReport</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divexcel" runat="server"></div>
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <select id="ddlSALE" runat="server"></select>
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <asp:TextBox ID="tbACCDATE" runat="server" />
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="ddlVOYNO" runat="server"></select>
+        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_CheckBox1" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <input type="hidden" id="hd_FEETYPE" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <div id="dvGain" runat="server"></div>
+        <div id="div1" runat="server"></div>
+        <div id="divSumFee1" runat="server"></div>
+        <div id="div2" runat="server"></div>
+        <div id="divSumFee2" runat="server"></div>
+        <div id="div3" runat="server"></div>
+        <div id="divSumFee3" runat="server"></div>
+        <div id="div4" runat="server"></div>
+        <div id="divSumFee4" runat="server"></div>
+        <div id="div5" runat="server"></div>
+        <div id="divSumFee5" runat="server"></div>
+        <div id="div11" runat="server"></div>
+        <div id="divSumFee11" runat="server"></div>
+        <div id="div12" runat="server"></div>
+        <div id="divSumFee12" runat="server"></div>
+        <div id="dvGain2" runat="server"></div>
+        <div id="div6" runat="server"></div>
+        <div id="divSumFee6" runat="server"></div>
+        <div id="div7" runat="server"></div>
+        <div id="divSumFee7" runat="server"></div>
+        <div id="div8" runat="server"></div>
+        <div id="divSumFee8" runat="server"></div>
+        <div id="div9" runat="server"></div>
+        <div id="divSumFee9" runat="server"></div>
+        <div id="div10" runat="server"></div>
+        <div id="divSumFee10" runat="server"></div>
+    </form>
+</body>
+</html>

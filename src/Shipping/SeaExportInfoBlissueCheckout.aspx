@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueCheckout.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueCheckout" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfoBlissueCheckout</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="ddlVOYNO" runat="server"></select>
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <input type="hidden" id="hdEXPRESSCORP" runat="server" />
+        <input type="hidden" id="hdEXPRESSNO" runat="server" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+    </form>
+</body>
+</html>

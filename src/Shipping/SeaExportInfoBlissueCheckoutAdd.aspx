@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueCheckoutAdd.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueCheckoutAdd" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfoBlissueCheckoutAdd</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Label ID="Label1" runat="server" />
+        <select id="ddlEXPRESSCORP" runat="server"></select>
+        <asp:Label ID="Label2" runat="server" />
+        <asp:TextBox ID="tbEXPRESSNO" runat="server" />
+        <input type="hidden" id="hd_comboEXPRESS" runat="server" />
+        <asp:Button ID="btnEnter" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueSurPutSingle.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueSurPutSingle" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfoBlissueSurPutSingle</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <img id="imgEnter" runat="server" alt="" />
+        <asp:Label ID="lbVESSELVOYNO" runat="server" />
+        <asp:Label ID="lbETD" runat="server" />
+        <asp:Label ID="lbMBLNO" runat="server" />
+        <asp:Label ID="lbCUSTOMERNAME" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:TextBox ID="tbPUTSINGLETIME" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <asp:TextBox ID="tbPAYTIME" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" />
+        <asp:Label ID="Label5" runat="server" />
+        <asp:TextBox ID="tbPAYRMB" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbPAYUSD" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:TextBox ID="tbPUTSINGLE" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdGID" runat="server" />
+        <input type="hidden" id="hdBSNO" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdEnabled" runat="server" />
+        <input type="hidden" id="hdISSUETYPE" runat="server" />
+        <input type="hidden" id="hdSALE" runat="server" />
+    </form>
+</body>
+</html>
