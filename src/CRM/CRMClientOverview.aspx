@@ -7,7 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DataList ID="DLClient" runat="server"></asp:DataList>
+        <asp:DataList ID="DLClient" runat="server">
+            <ItemTemplate><%# Eval("CODENAME") %> | <%# Eval("SHORTNAME") %> | <%# Eval("DESCRIPTION") %> | <%# Eval("EnFullName") %> | <%# Eval("CHIEF") %> | <%# Eval("TEL") %> | <%# Eval("FAX") %> | <%# Eval("STLNAME") %> | <%# Eval("SALE") %> | <%# Eval("ADDR") %> | <%# Eval("EMAIL") %> | <%# Eval("WEB") %> | <%# Eval("REMARK") %></ItemTemplate>
+        </asp:DataList>
         <img id="imgAdd1" runat="server" alt="" />
         <asp:GridView ID="gvContact" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvContact_RowDataBound" />
         <img id="imgAdd2" runat="server" alt="" />

@@ -34,7 +34,9 @@
         <asp:Label ID="Label1" runat="server" />
         <select id="ddlFAQREPLYMAN" runat="server"></select>
         <asp:Panel ID="Panel1" runat="server"></asp:Panel>
-        <asp:DataList ID="dlInfoShipper" runat="server"></asp:DataList>
+        <asp:DataList ID="dlInfoShipper" runat="server">
+            <ItemTemplate><%# Eval("ISPROBLEM") %> | <%# Eval("PROBLEMTITLE") %> | <%# Eval("PROBLEMCONTENT") %> | <%# Eval("CREATEUSER") %> | <%# Eval("CREATETIME") %></ItemTemplate>
+        </asp:DataList>
         <asp:Panel ID="Panel3" runat="server"></asp:Panel>
         <asp:TextBox ID="tbPROBLEMCONTENT" runat="server" />
         <input type="button" id="tbEnter" runat="server" />

@@ -9,7 +9,16 @@
     <form id="formCodeOwefeeModuleSet" runat="server">
         <asp:ImageButton ID="imgadd" runat="server" OnClick="imgadd_Click" />
         <asp:Button ID="btCreate" runat="server" OnClick="btCreate_Click" />
-        <asp:GridView ID="gvModule" runat="server" AutoGenerateColumns="true" OnRowCommand="gvModule_RowCommand" OnRowDataBound="gvModule_RowDataBound" />
+        <asp:GridView ID="gvModule" runat="server" AutoGenerateColumns="false" OnRowCommand="gvModule_RowCommand" OnRowDataBound="gvModule_RowDataBound">
+            <Columns>
+                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="MODULENAME"><ItemTemplate><asp:TextBox ID="txt_MODULENAME" runat="server" Text='<%# Eval("MODULENAME") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate>
+                    <asp:LinkButton ID="lbSave" runat="server" CommandName="saveCon" CommandArgument='<%# Eval("GID") %>' Text="保存" />
+                    <asp:LinkButton ID="lbDelete" runat="server" CommandName="deleteCon" CommandArgument='<%# Eval("GID") %>' Text="删除" />
+                </ItemTemplate></asp:TemplateField>
+            </Columns>
+        </asp:GridView>
         <asp:ListBox ID="ListBox2" runat="server" />
         <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
         <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
@@ -18,7 +27,16 @@
         <asp:Button ID="Button5" runat="server" OnClick="Button5_Click" />
         <asp:ListBox ID="ListBox1" runat="server" />
         <asp:ImageButton ID="imgaddfee" runat="server" OnClick="imgaddfee_Click" />
-        <asp:GridView ID="gvFee" runat="server" AutoGenerateColumns="true" OnRowCommand="gvFee_RowCommand" OnRowDataBound="gvFee_RowDataBound" />
+        <asp:GridView ID="gvFee" runat="server" AutoGenerateColumns="false" OnRowCommand="gvFee_RowCommand" OnRowDataBound="gvFee_RowDataBound">
+            <Columns>
+                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="FIELDNAME"><ItemTemplate><asp:TextBox ID="txt_FIELDNAME" runat="server" Text='<%# Eval("FIELDNAME") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate>
+                    <asp:LinkButton ID="lbSave" runat="server" CommandName="saveCon" CommandArgument='<%# Eval("GID") %>' Text="保存" />
+                    <asp:LinkButton ID="lbDelete" runat="server" CommandName="deleteCon" CommandArgument='<%# Eval("GID") %>' Text="删除" />
+                </ItemTemplate></asp:TemplateField>
+            </Columns>
+        </asp:GridView>
         <asp:ListBox ID="ListBox4" runat="server" />
         <asp:Button ID="Button6" runat="server" OnClick="Button6_Click" />
         <asp:Button ID="Button7" runat="server" OnClick="Button7_Click" />

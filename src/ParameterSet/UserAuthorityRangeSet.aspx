@@ -13,7 +13,13 @@
         <asp:Label ID="Label3" runat="server" />
         <asp:Label ID="Label4" runat="server" />
         <asp:ListBox ID="ListBox1" runat="server" OnSelectedIndexChanged="ListBox1_SelectedIndexChanged" AutoPostBack="true" />
-        <asp:DataList ID="dllist" runat="server" OnItemDataBound="dllist_ItemDataBound"></asp:DataList>
+        <asp:DataList ID="dllist" runat="server" DataKeyField="AUTHORITYID" OnItemDataBound="dllist_ItemDataBound">
+            <ItemTemplate>
+                <%# Eval("DESCRIPTION") %>
+                <asp:RadioButtonList ID="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
+                <asp:RadioButtonList ID="RadioButtonList2" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
+            </ItemTemplate>
+        </asp:DataList>
     </form>
 </body>
 </html>

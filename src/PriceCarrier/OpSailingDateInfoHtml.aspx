@@ -11,7 +11,9 @@
         <asp:Label ID="lbBEGINTIME" runat="server" />
         <asp:TextBox ID="tbCONTENTS" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:DataList ID="DLFile" runat="server"></asp:DataList>
+        <asp:DataList ID="DLFile" runat="server">
+            <ItemTemplate><%# Eval("AFFIXNAME") %></ItemTemplate>
+        </asp:DataList>
     </form>
 </body>
 </html>
