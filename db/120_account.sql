@@ -1,0 +1,278 @@
+-- Account area (finance): the tables its models save and its DAL reads.
+
+CREATE TABLE [dbo].[ch_fee_balapplication] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BILLNO] nvarchar(200) NULL,
+    [BILLSTATUS] int NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CURR] nvarchar(200) NULL,
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
+    [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [ENTERTIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [AUDITTIME] datetime NULL,
+    [AUDITUSER] nvarchar(200) NULL,
+    [RATE] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_cheque] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CHEQUENO] nvarchar(200) NULL,
+    [CHEQUECUSTNAME] nvarchar(200) NULL,
+    [CHEQUEMAKETIME] datetime NULL,
+    [YEAR] nvarchar(200) NULL,
+    [MONTH] nvarchar(200) NULL,
+    [DAY] nvarchar(200) NULL,
+    [YEARUPPER] nvarchar(200) NULL,
+    [MONTHUPPER] nvarchar(200) NULL,
+    [DAYUPPER] nvarchar(200) NULL,
+    [MAKETIMEUPPER] nvarchar(200) NULL,
+    [CHEQUECURRENCY] nvarchar(200) NULL,
+    [CHEQUEAMOUNT] decimal(18,4) NULL,
+    [CHEQUETYPE] nvarchar(200) NULL,
+    [PURPOSE] nvarchar(200) NULL,
+    [PASSWORD] nvarchar(200) NULL,
+    [CHEQUEAMOUNTUPPER] nvarchar(200) NULL,
+    [BAIYI] nvarchar(200) NULL,
+    [SHIYI] nvarchar(200) NULL,
+    [QIANWAN] nvarchar(200) NULL,
+    [BAIWAN] nvarchar(200) NULL,
+    [SHIWAN] nvarchar(200) NULL,
+    [WAN] nvarchar(200) NULL,
+    [QIAN] nvarchar(200) NULL,
+    [BAI] nvarchar(200) NULL,
+    [SHI] nvarchar(200) NULL,
+    [YUAN] nvarchar(200) NULL,
+    [JIAO] nvarchar(200) NULL,
+    [FEN] nvarchar(200) NULL,
+    [PAYBANK] nvarchar(200) NULL,
+    [PAYBANKACCOUNT] nvarchar(200) NULL,
+    [PAYEEBANK] nvarchar(200) NULL,
+    [PAYEEBANKACCOUNT] nvarchar(200) NULL,
+    [PAYEEADR] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [COMPANYID] varchar(36) NULL,
+    [BILLSTATUS] int NULL,
+    [BANKID] nvarchar(200) NULL,
+    [PRINTTIME] datetime NULL,
+    [DELETEOPERATOR] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [ISPRINT] bit NULL DEFAULT (0)
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_chequebooks] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CHEQUECODE] nvarchar(200) NULL,
+    [CHEQUENUMSTART] nvarchar(200) NULL,
+    [CHEQUENUMEND] nvarchar(200) NULL,
+    [CHEQUETOTAL] int NULL,
+    [TYPE] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [BANKID] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [ISLOCK] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_chequeitems] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BOOKID] nvarchar(200) NULL,
+    [CHEQUENUM] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [ISLOCK] bit NULL DEFAULT (0),
+    [ISMAKEOUT] bit NULL DEFAULT (0),
+    [MAKEOUTTIME] datetime NULL,
+    [MAKEOUTUSER] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_do_invoice] (
+    [AMOUNT] decimal(18,4) NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [BILLSTATUS] int NULL,
+    [BSNO] nvarchar(200) NULL,
+    [BSTYPE] nvarchar(200) NULL,
+    [CATEGORY] int NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CURRENCY] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [FEEID] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [FEETYPEREF] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [INVOICESETTLENO] nvarchar(200) NULL,
+    [ISDELETED] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [ORIGAMOUNT] decimal(18,4) NULL,
+    [ORIGCURRENCY] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_do_payapplication] (
+    [BILLNO] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CURR] nvarchar(200) NULL,
+    [FEEDOID] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [PAYBILLNO] nvarchar(200) NULL,
+    [PAYDOAMOUNT] decimal(18,4) NULL,
+    [PAY_FEEDOID] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_ForeignpayDetail] (
+    [BILLNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BILLNO] nvarchar(200) NULL,
+    [BILLSTATUS] int NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [ACTUALCUSTOMERNAME] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [RECVCURR] nvarchar(200) NULL,
+    [INVOICENO] nvarchar(200) NULL,
+    [INVOICECUSTNAME] nvarchar(200) NULL,
+    [INVOICECATEGORY] nvarchar(200) NULL,
+    [OTCURRAMOUNT] decimal(18,4) NULL,
+    [INVAMOUNT] decimal(18,4) NULL,
+    [AMOUNTCAPITAL] nvarchar(200) NULL,
+    [RATE] decimal(18,4) NULL,
+    [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [ENTERTIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [VESSELVOYAGE] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [POL] nvarchar(200) NULL,
+    [POD] nvarchar(200) NULL,
+    [CUSTRATENO] nvarchar(200) NULL,
+    [CUSTADDRTEL] nvarchar(max) NULL,
+    [CUSTBANK] nvarchar(200) NULL,
+    [PAYCOMPANYID] nvarchar(200) NULL,
+    [APPLYAMOUNT] decimal(18,4) NULL,
+    [FEEAMOUNT] decimal(18,4) NULL,
+    [INVBILLNO] nvarchar(200) NULL,
+    [ISAPPLY] bit NULL DEFAULT (0),
+    [OPERATETIME] datetime NULL,
+    [OPERATOR] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_invoicedetail] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [PID] nvarchar(200) NULL,
+    [SERIALNO] decimal(18,4) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [SPEC] nvarchar(200) NULL,
+    [UNIT] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [TAXPRICE] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [TAXRATE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [TAX] decimal(18,4) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [GOODCODE] nvarchar(200) NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [ISDEF] bit NULL DEFAULT (0)
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_Mbody] (
+    [AMOUNT] decimal(18,4) NULL,
+    [CUSTOMERSIDE] nvarchar(200) NULL,
+    [deptgid] varchar(36) NULL,
+    [Feeid] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_recvapplication] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CURR] nvarchar(200) NULL,
+    [INVOICETITLE] nvarchar(200) NULL,
+    [SETTLETYPE] int NULL,
+    [RECVTIME] datetime NULL,
+    [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [ENTERTIME] datetime NULL,
+    [PREAMOUNTRMB] decimal(18,4) NULL,
+    [PREAMOUNTUSD] decimal(18,4) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [INVOICENUMREMARK] nvarchar(max) NULL,
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
+    [AUDITTIME] datetime NULL,
+    [AUDITUSER] nvarchar(200) NULL,
+    [BILLSTATUS] int NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [RATE] decimal(18,4) NULL,
+    [SETTLERATE] decimal(18,4) NULL,
+    [SETTLERMB] decimal(18,4) NULL,
+    [SETTLETIME] datetime NULL,
+    [SETTLEUSD] decimal(18,4) NULL,
+    [SETTLEUSER] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_settlement_PAYRMB] (
+    [Amount] decimal(18,4) NULL,
+    [billno] nvarchar(200) NULL,
+    [DHF] decimal(18,4) NULL,
+    [SXF] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_Period] (
+    [CLOSED] int NULL,
+    [COMPANYID] varchar(36) NULL,
+    [PERIOD] nvarchar(200) NULL,
+    [PMONTH] int NULL,
+    [PYEAR] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_template] (
+    [COMPANYID] varchar(36) NULL,
+    [GID] varchar(36) NULL,
+    [TEMPLATE] nvarchar(200) NULL,
+    [TEMPLATETYPE] nvarchar(200) NULL
+)
+GO

@@ -1,0 +1,1651 @@
+-- TruckMng area: the tables its models save and its DAL reads.
+
+CREATE TABLE [dbo].[BS_PC_Status] (
+    [PC_BILLNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[City_Distance] (
+    [id] nvarchar(200) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [DISTANCE] nvarchar(200) NULL,
+    [PAY_DISTANCE] nvarchar(200) NULL,
+    [IN_PROVINCE] nvarchar(200) NULL,
+    [WEIGHTPRICE] nvarchar(200) NULL,
+    [DISTANCEPRICE] nvarchar(200) NULL,
+    [AREANAME] nvarchar(200) NULL,
+    [IN_PROVINCE_REF] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[info_files] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [PID] nvarchar(200) NULL,
+    [UPLOADEMPLY] nvarchar(200) NULL,
+    [UPLOADDATE] datetime NULL,
+    [FILETYPE] nvarchar(200) NULL,
+    [FILENAME] nvarchar(200) NULL,
+    [FILEPATH] nvarchar(max) NULL,
+    [IMGFILE] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[OA_baoxiao_pay] (
+    [amount] decimal(18,4) NULL,
+    [BXGID] varchar(36) NULL,
+    [FINANCIALCODE] nvarchar(200) NULL,
+    [settlementtype] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tCard_Use] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [CARDGID] varchar(36) NULL,
+    [CARDNO] nvarchar(200) NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [OPERATE] nvarchar(200) NULL,
+    [INNUM] nvarchar(200) NULL,
+    [OUTNUM] nvarchar(200) NULL,
+    [OPTIME] datetime NULL,
+    [REMARK] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tKfCgBody] (
+    [BillNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tKfCgHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [LrTime] datetime NULL,
+    [RzDate] datetime NULL,
+    [RzTime] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [CkName] nvarchar(200) NULL,
+    [PluType] nvarchar(200) NULL,
+    [CgDate] datetime NULL,
+    [CgyCode] nvarchar(200) NULL,
+    [CgyName] nvarchar(200) NULL,
+    [CgCount] decimal(18,4) NULL,
+    [CgTotal] decimal(18,4) NULL,
+    [SdCount] decimal(18,4) NULL,
+    [ZxFlag] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsJhSparepart] (
+    [PcNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [JhDate] datetime NULL,
+    [JhBillNo] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [CargoNo] nvarchar(200) NULL,
+    [CodeAndName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfBzWx] (
+    [WxLxCode] nvarchar(200) NOT NULL PRIMARY KEY,
+    [WxLxName] nvarchar(200) NULL,
+    [FyTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfJhBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
+    [JhCount] decimal(18,4) NULL,
+    [JhTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfJhHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [BillType] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [CkName] nvarchar(200) NULL,
+    [JhDate] datetime NULL,
+    [JhrCode] nvarchar(200) NULL,
+    [JhrName] nvarchar(200) NULL,
+    [JhCount] decimal(18,4) NULL,
+    [JhTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [PluType] nvarchar(200) NULL,
+    [Supplier] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfLyBody] (
+    [BillNo] nvarchar(200) NULL,
+    [JhCount] decimal(18,4) NULL,
+    [LyCount] decimal(18,4) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfLyHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [BillType] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [CkName] nvarchar(200) NULL,
+    [LyDate] datetime NULL,
+    [LyrCode] nvarchar(200) NULL,
+    [LyrName] nvarchar(200) NULL,
+    [LyCount] decimal(18,4) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [PluType] nvarchar(200) NULL,
+    [WxBillNo] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfWxBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [WxLxCode] nvarchar(200) NULL,
+    [WxItem] nvarchar(200) NULL,
+    [QuotaHours] decimal(18,4) NULL,
+    [RealHours] decimal(18,4) NULL,
+    [SkillUser] nvarchar(200) NULL,
+    [KfWxUser] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [WORKAMOUNT] nvarchar(200) NULL,
+    [MATERIALAMOUNT] nvarchar(200) NULL,
+    [TYREAMOUNT] nvarchar(200) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfWxHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [PgDate] datetime NULL,
+    [GzBgnDate] datetime NULL,
+    [GzEndDate] datetime NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [PlanEndDate] datetime NULL,
+    [Remark] nvarchar(max) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [REPAIRDAYS] nvarchar(200) NULL,
+    [REPAIRAMOUNT] nvarchar(200) NULL,
+    [MATERIALAMOUNT] nvarchar(200) NULL,
+    [WORKAMOUNT] nvarchar(200) NULL,
+    [TYREAMOUNT] nvarchar(200) NULL,
+    [ACCDATE] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsKfWxPlu] (
+    [BillNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsLsKc] (
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [OrgCode] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [JxCount] decimal(18,4) NULL,
+    [JxTotal] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsLsKcPc] (
+    [CkCode] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsLsPluAcc] (
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [TzType] nvarchar(200) NULL,
+    [BillNo] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [JxFsCount] decimal(18,4) NULL,
+    [JxJcCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsMlieage] (
+    [AroundTon] decimal(18,4) NULL,
+    [EmptyMileage] decimal(18,4) NULL,
+    [HeavyMileage] decimal(18,4) NULL,
+    [RptDate] datetime NULL,
+    [SerialNo] decimal(18,4) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [TransVolume] decimal(18,4) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [TruckNo_Ref] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TMSRPT_MONTH] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [COMPANYID] varchar(36) NULL,
+    [ACCDATE] datetime NULL,
+    [EXPDATEBGN] nvarchar(200) NULL,
+    [EXPDATEEND] nvarchar(200) NULL,
+    [FUELPRICE] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [OP] nvarchar(200) NULL,
+    [OPDATE] datetime NULL,
+    [AUDITOR] nvarchar(200) NULL,
+    [AUDITTIME] datetime NULL,
+    [BLSTATUS] nvarchar(200) NULL,
+    [ISDELETE] nvarchar(200) NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKGID] varchar(36) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [ZJF] nvarchar(200) NULL,
+    [BXF] nvarchar(200) NULL,
+    [GZJZ] nvarchar(200) NULL,
+    [SBF] nvarchar(200) NULL,
+    [GJJ] nvarchar(200) NULL,
+    [FUELPRICE] nvarchar(200) NULL,
+    [FUELAMOUNT] nvarchar(200) NULL,
+    [LQF] nvarchar(200) NULL,
+    [REPAIRAMOUNT] nvarchar(200) NULL,
+    [TYREAMOUNT] nvarchar(200) NULL,
+    [OTHERAMOUNT] nvarchar(200) NULL,
+    [TAX] nvarchar(200) NULL,
+    [TRUCKCOST] nvarchar(200) NULL,
+    [TRUCKPROFIT_M] nvarchar(200) NULL,
+    [CARDAYS] nvarchar(200) NULL,
+    [WORKDAYS] nvarchar(200) NULL,
+    [USABLEDAYS] nvarchar(200) NULL,
+    [USABLERATE] nvarchar(200) NULL,
+    [WORKRATE] nvarchar(200) NULL,
+    [REPAIRDAYS] nvarchar(200) NULL,
+    [NOGOODDAYS] nvarchar(200) NULL,
+    [NODRVDAYS] nvarchar(200) NULL,
+    [RATEDMIL] nvarchar(200) NULL,
+    [OVERLOADMIL] nvarchar(200) NULL,
+    [TEU] nvarchar(200) NULL,
+    [TONS] nvarchar(200) NULL,
+    [MILPERDAY] nvarchar(200) NULL,
+    [REALFUEL] nvarchar(200) NULL,
+    [RATEDFUEL] nvarchar(200) NULL,
+    [REMAINFUEL] nvarchar(200) NULL,
+    [FUELAMOUNTRATE] nvarchar(200) NULL,
+    [OTHERPAY] nvarchar(200) NULL,
+    [OTHERPAYREMARK] nvarchar(max) NULL,
+    [PcBillType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tMsTruckPlu] (
+    [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
+    [PluName] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
+    [Volume] nvarchar(200) NULL,
+    [Produce] nvarchar(200) NULL,
+    [Grade] nvarchar(200) NULL,
+    [ScEtpName] nvarchar(200) NULL,
+    [CargoNo] nvarchar(200) NULL,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
+    [PluCcYq] nvarchar(200) NULL,
+    [PluType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_adlfuel] (
+    [Amount] decimal(18,4) NULL,
+    [RealFuel] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_fueldateinput] (
+    [BSNO] nvarchar(200) NULL,
+    [CH] nvarchar(200) NULL,
+    [gid] varchar(36) NULL,
+    [JYTIME] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_HH_ZY] (
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [BillingType] nvarchar(200) NULL,
+    [Destination] nvarchar(200) NULL,
+    [distance] nvarchar(200) NULL,
+    [expdate] datetime NULL,
+    [GID] varchar(36) NULL,
+    [HZSTATUS] nvarchar(200) NULL,
+    [In_province] nvarchar(200) NULL,
+    [Paid_Amount_] nvarchar(200) NULL,
+    [Pay_Amount_2] nvarchar(200) NULL,
+    [Price_1] nvarchar(200) NULL,
+    [Price_2] nvarchar(200) NULL,
+    [tax] nvarchar(200) NULL,
+    [Tons] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_ixridexMain] (
+    [ACCDATE] datetime NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [Amount_3] nvarchar(200) NULL,
+    [AQKH] nvarchar(200) NULL,
+    [CLBX] nvarchar(200) NULL,
+    [CLJL] nvarchar(200) NULL,
+    [CLSJ] nvarchar(200) NULL,
+    [CLZJ] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [DZXF] nvarchar(200) NULL,
+    [EBF] nvarchar(200) NULL,
+    [FuelAmount] decimal(18,4) NULL,
+    [FuelPrice] decimal(18,4) NULL,
+    [GID] varchar(36) NULL,
+    [LCJL] nvarchar(200) NULL,
+    [LQF] nvarchar(200) NULL,
+    [LTKF] nvarchar(200) NULL,
+    [LTSH] nvarchar(200) NULL,
+    [RGF] nvarchar(200) NULL,
+    [Tax] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [XXF] nvarchar(200) NULL,
+    [YLS] nvarchar(200) NULL,
+    [YSSR] nvarchar(200) NULL,
+    [YXCB] nvarchar(200) NULL,
+    [ZCGL] nvarchar(200) NULL,
+    [ZFJL] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_lk_cargo] (
+    [AREA] nvarchar(200) NULL,
+    [CargoCount] nvarchar(200) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [PalletCount] nvarchar(200) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [sheetcode] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_lk_cargodo] (
+    [CARGOINFO_GID] varchar(36) NULL,
+    [CARGO_GID] varchar(36) NULL,
+    [DODATE] datetime NULL,
+    [GID] varchar(36) NULL,
+    [INNUM] decimal(18,4) NULL,
+    [OUTNUM] decimal(18,4) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [Remark] nvarchar(max) NULL,
+    [SEQUENCE] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_lk_mccargo] (
+    [ID] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port] (
+    [drvcode] nvarchar(200) NULL,
+    [TimeMark] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port_ctn] (
+    [drvcode] nvarchar(200) NULL,
+    [truckno] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port_GJ] (
+    [drvcode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port_MovCtn] (
+    [drvcode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port_OTHER] (
+    [drvcode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_port_RO] (
+    [drvcode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswlbshead] (
+    [billno] nvarchar(200) NULL,
+    [containernos] nvarchar(200) NULL,
+    [custdate] datetime NULL,
+    [custname] nvarchar(200) NULL,
+    [detination] nvarchar(200) NULL,
+    [mblno] nvarchar(200) NULL,
+    [username] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TMSWLDRIVER] (
+    [DRVCODE] nvarchar(200) NULL,
+    [JZNO] nvarchar(200) NULL,
+    [ORGCODE] nvarchar(200) NULL,
+    [YEARCHECKDATE] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswlpchead] (
+    [BillNo] nvarchar(200) NULL,
+    [ContainerNo] nvarchar(200) NULL,
+    [ContainerType] nvarchar(200) NULL,
+    [ContainerTypeSe] nvarchar(200) NULL,
+    [DDCODE] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [gid] varchar(36) NULL,
+    [ISBACK] decimal(18,4) NULL,
+    [isdouble] bit NULL DEFAULT (0),
+    [isend] bit NULL DEFAULT (0),
+    [ISPC] decimal(18,4) NULL,
+    [PGID] varchar(36) NULL,
+    [refbillno] nvarchar(200) NULL,
+    [RefBillNoSe] nvarchar(200) NULL,
+    [TimeMark] decimal(18,4) NULL,
+    [VoyVeg] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TMSWLTRUCK] (
+    [FLAG] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [NATIVEADDR] nvarchar(max) NULL,
+    [NSDQDATE] datetime NULL,
+    [ORGCODE] nvarchar(200) NULL,
+    [PUTEXPDATE] datetime NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [TRUNCCLASS] nvarchar(200) NULL,
+    [WORKNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswltruck_month] (
+    [ACCDATE] datetime NULL,
+    [BXF] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GZCR] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [ZJF] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswlTruckFee] (
+    [Amount] decimal(18,4) NULL,
+    [FeeDate] datetime NULL,
+    [FeeName] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [Remark] nvarchar(max) NULL,
+    [TruckNo] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tSavings_card] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [CARDNO] nvarchar(200) NULL,
+    [CARDTYPE] nvarchar(200) NULL,
+    [OP] nvarchar(200) NULL,
+    [OWNGID] varchar(36) NULL,
+    [ISDELETE] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [STATION] nvarchar(200) NULL,
+    [BLSH] nvarchar(200) NULL,
+    [ZH] nvarchar(200) NULL,
+    [KLX] nvarchar(200) NULL,
+    [CKR] nvarchar(200) NULL,
+    [CH] nvarchar(200) NULL,
+    [JH] nvarchar(200) NULL,
+    [YP] nvarchar(200) NULL,
+    [FUEL] nvarchar(200) NULL,
+    [PRICE] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [YHED] nvarchar(200) NULL,
+    [SS] nvarchar(200) NULL,
+    [YE] nvarchar(200) NULL,
+    [YY] nvarchar(200) NULL,
+    [DEPT] nvarchar(200) NULL,
+    [JYTIME] datetime NULL,
+    [BSNO] nvarchar(200) NULL,
+    [Data] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_HH_ZY] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [OrgCode] nvarchar(200) NULL,
+    [Destination] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [ContractNo] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [CargoQty] nvarchar(200) NULL,
+    [Tons] nvarchar(200) NULL,
+    [Distance] nvarchar(200) NULL,
+    [Pay_Distance] nvarchar(200) NULL,
+    [Price_1] nvarchar(200) NULL,
+    [Price_2] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [In_Province] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [Paid_Amount_1] nvarchar(200) NULL,
+    [Paid_Amount_2] nvarchar(200) NULL,
+    [HZSTATUS] nvarchar(200) NULL,
+    [BillingType] nvarchar(200) NULL,
+    [Tax] nvarchar(200) NULL,
+    [Pay_Amount_2] nvarchar(200) NULL,
+    [TaxAmount_1] nvarchar(200) NULL,
+    [TaxAmount_2] nvarchar(200) NULL,
+    [agio_Amount_1] nvarchar(200) NULL,
+    [agio_Amount_2] nvarchar(200) NULL,
+    [AmountPaid_1] nvarchar(200) NULL,
+    [AmountPaid_2] nvarchar(200) NULL,
+    [Price_3] nvarchar(200) NULL,
+    [Amount_3] nvarchar(200) NULL,
+    [agio_Amount_3] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_IxridexMain] (
+    [accdate] datetime NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [Amount_3] nvarchar(200) NULL,
+    [AQKH] nvarchar(200) NULL,
+    [CLBX] nvarchar(200) NULL,
+    [CLJL] nvarchar(200) NULL,
+    [CLSJ] nvarchar(200) NULL,
+    [CLZJ] nvarchar(200) NULL,
+    [drvcode] nvarchar(200) NULL,
+    [DZXF] nvarchar(200) NULL,
+    [EBF] nvarchar(200) NULL,
+    [FuelAmount] decimal(18,4) NULL,
+    [FuelPrice] decimal(18,4) NULL,
+    [gid] varchar(36) NULL,
+    [LCJL] nvarchar(200) NULL,
+    [LQF] nvarchar(200) NULL,
+    [LTKF] nvarchar(200) NULL,
+    [LTSH] nvarchar(200) NULL,
+    [RGF] nvarchar(200) NULL,
+    [Tax] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [truckno] nvarchar(200) NULL,
+    [XXF] nvarchar(200) NULL,
+    [YLS] nvarchar(200) NULL,
+    [YSSR] nvarchar(200) NULL,
+    [YXCB] nvarchar(200) NULL,
+    [ZCGL] nvarchar(200) NULL,
+    [ZFJL] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_Cargo] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [SEQUENCE] nvarchar(200) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
+    [PalletCount] nvarchar(200) NULL,
+    [CargoCount] nvarchar(200) NULL,
+    [WEIGHT] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [Remark] nvarchar(max) NULL,
+    [AREA] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_CargoDo] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [PC_BILLNO] nvarchar(200) NULL,
+    [CARGO_GID] varchar(36) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
+    [INNUM] nvarchar(200) NULL,
+    [OUTNUM] nvarchar(200) NULL,
+    [DODATE] datetime NULL,
+    [Remark] nvarchar(max) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_CargoInfo] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [PARENT_GID] varchar(36) NULL,
+    [PARENT_GID2] nvarchar(200) NULL,
+    [CARGOTYPE] nvarchar(200) NULL,
+    [CARGONAME] nvarchar(200) NULL,
+    [SPECIFICATION] nvarchar(200) NULL,
+    [WEIGHT] nvarchar(200) NULL,
+    [BOXCOUNT] nvarchar(200) NULL,
+    [BOXWEIGHT] nvarchar(200) NULL,
+    [STARTDATE] datetime NULL,
+    [STARTNUM] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [AREA] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_Line] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [LINETYPE] nvarchar(200) NULL,
+    [NoLoadMil] nvarchar(200) NULL,
+    [OverLoadMil] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [AREA] nvarchar(200) NULL,
+    [LINE_GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [REMARK] nvarchar(max) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [LINE_GID] varchar(36) NULL,
+    [POINT_GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
+    [ID] nvarchar(200) NULL,
+    [Point_GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
+    [ID] nvarchar(200) NOT NULL PRIMARY KEY,
+    [SheetCode] nvarchar(200) NULL,
+    [SupplierWareHouse] nvarchar(200) NULL,
+    [SupplierWareHouseName] nvarchar(200) NULL,
+    [State] nvarchar(200) NULL,
+    [StateName] nvarchar(200) NULL,
+    [PreArrivalDate] datetime NULL,
+    [PreDepartDate] datetime NULL,
+    [Remark] nvarchar(max) NULL,
+    [PcBillType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_LK_Point] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [POINTTYPE] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [ADDRESS] nvarchar(max) NULL,
+    [CONTACTER] nvarchar(200) NULL,
+    [TEL] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [AREA] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TRUCKNO] nvarchar(200) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [EXPDATE] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [BODYTYPE] nvarchar(max) NULL,
+    [Locked] decimal(18,4) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [Data] nvarchar(200) NULL,
+    [priceAdd] nvarchar(200) NULL,
+    [priceCut] nvarchar(200) NULL,
+    [priceMul] nvarchar(200) NULL,
+    [_20GPMul] nvarchar(200) NULL,
+    [_40GPMul] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_Ctn] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKID] varchar(36) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [Ctn20] nvarchar(200) NULL,
+    [Ctn40] nvarchar(200) NULL,
+    [Ctn45] nvarchar(200) NULL,
+    [Mov] nvarchar(200) NULL,
+    [TEU] nvarchar(200) NULL,
+    [Price_1] nvarchar(200) NULL,
+    [Price_2] nvarchar(200) NULL,
+    [AvrOil] nvarchar(200) NULL,
+    [Factor] nvarchar(200) NULL,
+    [Plus] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_FuelDate] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TRUCKNO] nvarchar(200) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [FuelType] nvarchar(200) NULL,
+    [FuelQty] nvarchar(200) NULL,
+    [FuelDate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_FuelPrice] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [FuelDate] datetime NULL,
+    [FuelType] nvarchar(200) NULL,
+    [Price] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [COMPANYNAME] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_GJ] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKID] varchar(36) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [DX] nvarchar(200) NULL,
+    [DX_Price_1] nvarchar(200) NULL,
+    [DX_Price_2] nvarchar(200) NULL,
+    [XZ] nvarchar(200) NULL,
+    [XZ_Price_1] nvarchar(200) NULL,
+    [XZ_Price_2] nvarchar(200) NULL,
+    [PT] nvarchar(200) NULL,
+    [PT_Price_1] nvarchar(200) NULL,
+    [PT_Price_2] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_MovCtn] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKID] varchar(36) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [Emp] nvarchar(200) NULL,
+    [Single] nvarchar(200) NULL,
+    [Double] nvarchar(200) NULL,
+    [BG] nvarchar(200) NULL,
+    [Mov] nvarchar(200) NULL,
+    [AvrOil] nvarchar(200) NULL,
+    [Factor] nvarchar(200) NULL,
+    [Plus] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_OTHER] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKID] varchar(36) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [GP] nvarchar(200) NULL,
+    [HZ] nvarchar(200) NULL,
+    [BG_TEU] nvarchar(200) NULL,
+    [Mov] nvarchar(200) NULL,
+    [TEU] nvarchar(200) NULL,
+    [AvrOil] nvarchar(200) NULL,
+    [Factor] nvarchar(200) NULL,
+    [Plus] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_Port_RO] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKID] varchar(36) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [Trans] nvarchar(200) NULL,
+    [Dock] nvarchar(200) NULL,
+    [Mov] nvarchar(200) NULL,
+    [AvrOil] nvarchar(200) NULL,
+    [Factor] nvarchar(200) NULL,
+    [Plus] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [Trans_Price] nvarchar(200) NULL,
+    [Dock_Price] nvarchar(200) NULL,
+    [Mov_Price] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRel_ZALDERENFuel] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TRUCKNO] nvarchar(200) NULL,
+    [DRVCODE] nvarchar(200) NULL,
+    [EXPDATE_BGN] nvarchar(200) NULL,
+    [EXPDATE_END] nvarchar(200) NULL,
+    [REALFUEL] nvarchar(200) NULL,
+    [FUELPRICE] nvarchar(200) NULL,
+    [FUELPRICE_AGIO] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelBsCtn] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [ContainerType] nvarchar(200) NULL,
+    [ContainerQty] decimal(18,4) NULL,
+    [ContainerNo] nvarchar(200) NULL,
+    [SealNo] nvarchar(200) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelBsFixed] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [CreditDebit] nvarchar(200) NULL,
+    [FeeTypeCode] nvarchar(200) NULL,
+    [FeeTypeName] nvarchar(200) NULL,
+    [FsTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [GId] varchar(36) NULL,
+    [FeeStatus] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelBsHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [LogisticsNo] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [CustDate] datetime NULL,
+    [VoyVeg] nvarchar(200) NULL,
+    [EtDate] datetime NULL,
+    [EndPortDate] datetime NULL,
+    [MblNo] nvarchar(200) NULL,
+    [SalesCode] nvarchar(200) NULL,
+    [SalesName] nvarchar(200) NULL,
+    [DispatchCode] nvarchar(200) NULL,
+    [DispatchName] nvarchar(200) NULL,
+    [SendYardCode] nvarchar(200) NULL,
+    [SendYardName] nvarchar(200) NULL,
+    [RtnYardCode] nvarchar(200) NULL,
+    [RtnYard] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [DetiLinkTel] nvarchar(200) NULL,
+    [DetiLinkMan] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [BsType] nvarchar(200) NULL,
+    [BillStatus] nvarchar(200) NULL,
+    [FeeStatus] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [CustLikeManCode] nvarchar(200) NULL,
+    [CustLikeManName] nvarchar(200) NULL,
+    [CustTel] nvarchar(200) NULL,
+    [NeadLoadDate] datetime NULL,
+    [NeedArriveDate] datetime NULL,
+    [BillRises1] nvarchar(200) NULL,
+    [FeeOpStatus] nvarchar(200) NULL,
+    [VoyVegSe] nvarchar(200) NULL,
+    [GoodsName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelBulkHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [WcDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [YwType] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [SalesCode] nvarchar(200) NULL,
+    [SalesName] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [CustLinkman] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [Shipper] nvarchar(max) NULL,
+    [Consignee] nvarchar(max) NULL,
+    [CustDate] datetime NULL,
+    [DepartureDate] datetime NULL,
+    [ArrivalDate] datetime NULL,
+    [ClsName] nvarchar(200) NULL,
+    [PackSpec] nvarchar(200) NULL,
+    [CargoLevel] nvarchar(200) NULL,
+    [LoadItem] nvarchar(200) NULL,
+    [Vessel] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [UnLoadPlace] nvarchar(200) NULL,
+    [OneMil] decimal(18,4) NULL,
+    [PayCustCode] nvarchar(200) NULL,
+    [PayCustName] nvarchar(200) NULL,
+    [PayDate] datetime NULL,
+    [TransPrice] decimal(18,4) NULL,
+    [LoadPrice] decimal(18,4) NULL,
+    [BillStatus] nvarchar(200) NULL,
+    [RealWeight] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelBulkPound] (
+    [GId] varchar(36) NOT NULL PRIMARY KEY,
+    [RealTransPrice] decimal(18,4) NULL,
+    [RealTransTotal] decimal(18,4) NULL,
+    [BillNo] nvarchar(200) NULL,
+    [BulkBillNo] nvarchar(200) NULL,
+    [ClsName] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [DepartureDate] datetime NULL,
+    [DepartureTime] datetime NULL,
+    [HeapWeight] decimal(18,4) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OneMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [PackSpec] nvarchar(200) NULL,
+    [PayCustCode] nvarchar(200) NULL,
+    [PlanLoadCount] decimal(18,4) NULL,
+    [PlanNoLoadMil] decimal(18,4) NULL,
+    [PlanOverLoadMil] decimal(18,4) NULL,
+    [RatedFuel] decimal(18,4) NULL,
+    [SerialNo] decimal(18,4) NULL,
+    [TonMil] decimal(18,4) NULL,
+    [TransPrice] decimal(18,4) NULL,
+    [TransTotal] decimal(18,4) NULL,
+    [UnLoadCount] decimal(18,4) NULL,
+    [UnLoadPlace] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
+    [WorkTime] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelCkBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [WlCode] nvarchar(200) NULL,
+    [CwCode] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
+    [Volume] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [CkCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelCkHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelDjHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [YwType] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [SalesCode] nvarchar(200) NULL,
+    [SalesName] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [CustDate] datetime NULL,
+    [NeedLoadDate] datetime NULL,
+    [NeedArriveDate] datetime NULL,
+    [ClsName] nvarchar(200) NULL,
+    [PNum] decimal(18,4) NULL,
+    [PKgs] decimal(18,4) NULL,
+    [Weight] decimal(18,4) NULL,
+    [Length] decimal(18,4) NULL,
+    [Wide] decimal(18,4) NULL,
+    [Height] decimal(18,4) NULL,
+    [InsureTotal] decimal(18,4) NULL,
+    [SedArea] nvarchar(200) NULL,
+    [SedNation] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetNation] nvarchar(200) NULL,
+    [BillStatus] nvarchar(200) NULL,
+    [FeeStatus] nvarchar(200) NULL,
+    [FeeOpStatus] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [OneMil] decimal(18,4) NULL,
+    [OverPNum] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelDjPound] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [DjBillNo] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [ClsName] nvarchar(200) NULL,
+    [DepartureDate] datetime NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [UnLoadPlace] nvarchar(200) NULL,
+    [PlanOverLoadMil] decimal(18,4) NULL,
+    [PlanNoLoadMil] decimal(18,4) NULL,
+    [PlanLoadCount] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [PNum] decimal(18,4) NULL,
+    [PKgs] decimal(18,4) NULL,
+    [Weight] decimal(18,4) NULL,
+    [RatedFuel] decimal(18,4) NULL,
+    [RealFuel] decimal(18,4) NULL,
+    [TonMil] decimal(18,4) NULL,
+    [WorkTime] datetime NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelDriver] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [OrgCode] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [DrvClass] nvarchar(200) NULL,
+    [JzNo] nvarchar(200) NULL,
+    [LzDate] datetime NULL,
+    [LimitDays] decimal(18,4) NULL,
+    [DriverYears] decimal(18,4) NULL,
+    [TruckType] nvarchar(200) NULL,
+    [Licence] nvarchar(200) NULL,
+    [YearCheckDate] datetime NULL,
+    [NextCheckDate] datetime NULL,
+    [NoticeDays] decimal(18,4) NULL,
+    [Mobile] nvarchar(200) NULL,
+    [OffTel] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [CertificateNo] nvarchar(200) NULL,
+    [Addr] nvarchar(max) NULL,
+    [CodeAndName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelInsureBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [InsureType] nvarchar(200) NULL,
+    [InsureTotal] decimal(18,4) NULL,
+    [InsureAmount] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelInsureHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [YwType] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [OpUserCode] nvarchar(200) NULL,
+    [OpUserName] nvarchar(200) NULL,
+    [InsureCompCode] nvarchar(200) NULL,
+    [InsureComp] nvarchar(200) NULL,
+    [InsureBillNo] nvarchar(200) NULL,
+    [InsureDate] datetime NULL,
+    [NextDate] datetime NULL,
+    [NoticeDays] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [Beneficiary] nvarchar(200) NULL,
+    [InsureBgnDate] datetime NULL,
+    [InsureEndDate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelInsureLtd] (
+    [Code] nvarchar(200) NULL,
+    [Name] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelPcFixed] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [CreditDebit] nvarchar(200) NULL,
+    [FeeTypeCode] nvarchar(200) NULL,
+    [FeeTypeName] nvarchar(200) NULL,
+    [DistCount] decimal(18,4) NULL,
+    [Price] decimal(18,4) NULL,
+    [FsTotal] decimal(18,4) NULL,
+    [JsTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [GId] varchar(36) NULL,
+    [FeeStatus] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelPcHead] (
+    [BillNo] nvarchar(200) NULL,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [Mobile] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [ContainerType] nvarchar(200) NULL,
+    [ContainerQty] decimal(18,4) NULL,
+    [VoyVeg] nvarchar(200) NULL,
+    [EtDate] datetime NULL,
+    [EndPortDate] datetime NULL,
+    [MblNo] nvarchar(200) NULL,
+    [YardCode] nvarchar(200) NULL,
+    [YardName] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [RatedMil] decimal(18,4) NULL,
+    [RatedFuel] decimal(18,4) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [RealFuel] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [Ton] decimal(18,4) NULL,
+    [ActualWeight] decimal(18,4) NULL,
+    [AroundTon] decimal(18,4) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [ArriveDate] datetime NULL,
+    [DdCode] nvarchar(200) NULL,
+    [ReturnDate] datetime NULL,
+    [RefBillNo] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [IsDouble] nvarchar(200) NULL,
+    [RefBillNoSe] nvarchar(200) NULL,
+    [ContainerTypeSe] nvarchar(200) NULL,
+    [ContainerQtySe] decimal(18,4) NULL,
+    [MblNoSe] nvarchar(200) NULL,
+    [VoyVegSe] nvarchar(200) NULL,
+    [EtDateSe] nvarchar(200) NULL,
+    [EndPortDateSe] nvarchar(200) NULL,
+    [YardCodeSe] nvarchar(200) NULL,
+    [YardNameSe] nvarchar(200) NULL,
+    [DstAreaSe] nvarchar(200) NULL,
+    [FactoryAddrSe] nvarchar(max) NULL,
+    [DetiNationSe] nvarchar(200) NULL,
+    [LinkManSe] nvarchar(200) NULL,
+    [LinkTelSe] nvarchar(200) NULL,
+    [RtnYardCode] nvarchar(200) NULL,
+    [RtnYardName] nvarchar(200) NULL,
+    [RtnYardCodeSe] nvarchar(200) NULL,
+    [RtnYardNameSe] nvarchar(200) NULL,
+    [BillStatus] nvarchar(200) NULL,
+    [FeeStatus] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [LoadFuel] decimal(18,4) NULL,
+    [NoLoadFuel] decimal(18,4) NULL,
+    [BsType] nvarchar(200) NULL,
+    [BillRises1] nvarchar(200) NULL,
+    [ChangedMil] decimal(18,4) NULL,
+    [ChangedFuel] decimal(18,4) NULL,
+    [ChangedReson] nvarchar(200) NULL,
+    [RunTimes] decimal(18,4) NULL,
+    [CustLikeManCode] nvarchar(200) NULL,
+    [CustLikeManName] nvarchar(200) NULL,
+    [CustTel] nvarchar(200) NULL,
+    [ArriveTime] datetime NULL,
+    [ReturnTime] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ContainerNo] nvarchar(200) NULL,
+    [SealNo] nvarchar(200) NULL,
+    [ContainerNoSe] nvarchar(200) NULL,
+    [SealNoSe] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [CustomerName] nvarchar(200) NULL,
+    [F_CustomerName] nvarchar(200) NULL,
+    [CutoffTime] datetime NULL,
+    [isEnd] nvarchar(200) NULL,
+    [FuelPrice] nvarchar(200) NULL,
+    [RoadFee] nvarchar(200) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [DdName] nvarchar(200) NULL,
+    [ISPC] decimal(18,4) NULL,
+    [ISBACK] decimal(18,4) NULL,
+    [FeeOpStatus] nvarchar(200) NULL,
+    [FUELQTY] decimal(18,4) NULL,
+    [JzDate] datetime NULL,
+    [oilticketno] nvarchar(200) NULL,
+    [OilUser] nvarchar(200) NULL,
+    [PGID] varchar(36) NULL,
+    [TimeMark] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelRkBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [WlCode] nvarchar(200) NULL,
+    [CwCode] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
+    [Volume] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [RkCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelRkHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [YwBillNo] nvarchar(200) NULL,
+    [YwType] nvarchar(200) NULL,
+    [EtpCode] nvarchar(200) NULL,
+    [EtpName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [RkCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTruck] (
+    [Emissions] nvarchar(200) NULL,
+    [BizProperty] nvarchar(200) NULL,
+    [NativeAddr] nvarchar(max) NULL,
+    [MngOrg] nvarchar(200) NULL,
+    [Property] nvarchar(200) NULL,
+    [FuelType] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [TruckSpec] nvarchar(200) NULL,
+    [TruckType] nvarchar(200) NULL,
+    [TrunkColor] nvarchar(200) NULL,
+    [TrunkBrand] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [CjNo] nvarchar(200) NULL,
+    [FdjNo] nvarchar(200) NULL,
+    [GzDate] datetime NULL,
+    [ZrDate] datetime NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [NowStatus] nvarchar(200) NULL,
+    [NsDqDate] datetime NULL,
+    [VerifiType] nvarchar(200) NULL,
+    [InsureType] nvarchar(200) NULL,
+    [InsureDate] datetime NULL,
+    [AcciDate] datetime NULL,
+    [AcciExplain] nvarchar(max) NULL,
+    [DealResult] nvarchar(max) NULL,
+    [RepairDate] datetime NULL,
+    [IsRotine] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [Level2Date] datetime NULL,
+    [UnloadFuel] decimal(18,4) NULL,
+    [CraneFuel] decimal(18,4) NULL,
+    [BasisFuel] decimal(18,4) NULL,
+    [TonMilFuel] decimal(18,4) NULL,
+    [OWNER] nvarchar(200) NULL,
+    [WORKNO] nvarchar(200) NULL,
+    [LINKTRUCKNO] nvarchar(200) NULL,
+    [CodeAndName] nvarchar(200) NULL,
+    [TEAMGID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTruck_Month] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TRUCKNO] nvarchar(200) NULL,
+    [ACCDATE] datetime NULL,
+    [ZJF] nvarchar(200) NULL,
+    [BXF] nvarchar(200) NULL,
+    [GZCR] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTruckFee] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TruckNo] nvarchar(200) NULL,
+    [FeeDate] datetime NULL,
+    [FeeName] nvarchar(200) NULL,
+    [Amount] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [Inserted] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTruckFuel] (
+    [TruckNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [LoadType] nvarchar(200) NULL,
+    [Ton1] decimal(18,4) NULL,
+    [Ton2] decimal(18,4) NULL,
+    [FuelTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [FuelPrice] decimal(18,4) NULL,
+    PRIMARY KEY ([TruckNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTruckInsure] (
+    [TruckNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OpUserCode] nvarchar(200) NULL,
+    [InsureType] nvarchar(200) NULL,
+    [InsureBillNo] nvarchar(200) NULL,
+    [InsureDate] datetime NULL,
+    [InsureComp] nvarchar(200) NULL,
+    [InsureTotal] decimal(18,4) NULL,
+    [NextDate] datetime NULL,
+    [NoticeDays] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([TruckNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValrerelTruckTeam] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [ORGCODE] nvarchar(200) NULL,
+    [TEAMNAME] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyre] (
+    [PluCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreAcc] (
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [TruckNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [PlanMil] decimal(18,4) NULL,
+    [UseDate] datetime NULL,
+    [RoofDate] datetime NULL,
+    [RealMil] decimal(18,4) NULL,
+    [ScrapDate] datetime NULL,
+    [ScrapMil] decimal(18,4) NULL,
+    [YkMil] decimal(18,4) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreCk] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [CargoNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [CkDate] datetime NULL,
+    [EtpName] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreRepBody] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [NewPluCode] nvarchar(200) NULL,
+    [NewPluName] nvarchar(200) NULL,
+    [NewSpec] nvarchar(200) NULL,
+    [NewPcNo] nvarchar(200) NULL,
+    [TyreStatus] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [NewTyreType] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [PlanMil] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreRepHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [JzDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [UserName] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [OrgName] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
+    [CkName] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [RepDate] datetime NULL,
+    [RepCode] nvarchar(200) NULL,
+    [RepName] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreScrap] (
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [ScrapDate] datetime NULL,
+    [ScrapReason] nvarchar(max) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tValreRelTyreWx] (
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [WxTotal] decimal(18,4) NULL,
+    [WxDate] datetime NULL,
+    [EtpName] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tWlBsCardHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [UserCode] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [LogisticsNo] nvarchar(200) NULL,
+    [CustDate] datetime NULL,
+    [CustName] nvarchar(200) NULL,
+    [Sales] nvarchar(200) NULL,
+    [ContainerInfo] nvarchar(max) NULL,
+    [ContainerNa] nvarchar(200) NULL,
+    [VoyVeg] nvarchar(200) NULL,
+    [EtDate] datetime NULL,
+    [EndPortDate] datetime NULL,
+    [MblNo] nvarchar(200) NULL,
+    [SendYard] nvarchar(200) NULL,
+    [RtnYard] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tWlDriver] (
+    [DrvName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tWlTruck] (
+    [DrvCode] nvarchar(200) NULL,
+    [TruckType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[vRPT_ly] (
+    [id] decimal(18,4) NULL,
+    [mblno] nvarchar(200) NULL,
+    [custdate] datetime NULL,
+    [ExpDate] datetime NULL,
+    [custname] nvarchar(200) NULL,
+    [username] nvarchar(200) NULL,
+    [detination] nvarchar(200) NULL,
+    [billno] nvarchar(200) NULL,
+    [ys] nvarchar(200) NULL,
+    [yf] nvarchar(200) NULL,
+    [lr] nvarchar(200) NULL,
+    [lrl] nvarchar(200) NULL
+)
+GO

@@ -1,0 +1,30 @@
+-- SysMng and RptMng areas: the tables their models save and their DAL reads.
+
+CREATE TABLE [dbo].[TMSWLBIL] (
+    [BILLNO] nvarchar(200) NULL,
+    [DASJ] nvarchar(200) NULL,
+    [DELFLAG] bit NULL DEFAULT (0),
+    [GID] varchar(36) NULL,
+    [TRUCKNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TMSWLTYREACC] (
+    [ORGCODE] nvarchar(200) NULL,
+    [PCNO] nvarchar(200) NULL,
+    [PLANMIL] decimal(18,4) NULL,
+    [PLUCODE] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SCRAPMIL] decimal(18,4) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [YKMIL] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tSysEnumType] (
+    [EnumTypeID] decimal(18,4) NULL,
+    [EnumTypeName] nvarchar(200) NULL,
+    [LangID] decimal(18,4) NULL,
+    [VerNo] nvarchar(200) NULL
+)
+GO
