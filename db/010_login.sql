@@ -79,7 +79,10 @@ CREATE TABLE [dbo].[company] (
     [ISDISABLE] bit NOT NULL DEFAULT (0),
     [PARENTID] varchar(36) NULL,
     [LOGO] image NULL,
-    [BANKSHEAD] nvarchar(200) NULL
+    [BANKSHEAD] nvarchar(200) NULL,
+    [GPSUser] varchar(50) NULL,
+    [GPSPassWord] varchar(50) NULL,
+    [ORGANIZATIONCODE] varchar(50) NULL
 )
 GO
 
@@ -93,7 +96,16 @@ GO
 CREATE TABLE [dbo].[sys_dept] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [DEPTNAME] nvarchar(50) NULL,
-    [LINKID] varchar(36) NULL
+    [LINKID] varchar(36) NULL,
+    [DEPTNO] varchar(20) NULL,
+    [MANAGE1] nvarchar(50) NULL,
+    [MANAGE2] nvarchar(50) NULL,
+    [REMARK] nvarchar(200) NULL,
+    [FINANCESOFTCODE] varchar(50) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 

@@ -33,28 +33,6 @@ CREATE TABLE [dbo].[attribute_type] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_advance_payment] (
-    [amount] decimal(18,4) NULL,
-    [BANKACCID] nvarchar(200) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [currency] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DOAMOUNT] decimal(18,4) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [feetype] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [isdelete] bit NULL DEFAULT (0),
-    [ISFINISH] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0),
-    [linkgid] varchar(36) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [VOUCHERNO] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
     [BILLNO] nvarchar(200) NULL,
     [companyid] varchar(36) NULL,
@@ -69,57 +47,6 @@ CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
     [SETTLELINKGID] varchar(36) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSER] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[ch_fee_invoice] (
-    [ACCOUNT] nvarchar(200) NULL,
-    [ACTUALCUSTOMERNAME] nvarchar(200) NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [AMOUNTCAPITAL] nvarchar(200) NULL,
-    [APPLICANT] nvarchar(200) NULL,
-    [APPLYTIME] datetime NULL,
-    [BANK] nvarchar(200) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BSNO] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTADDRTEL] nvarchar(max) NULL,
-    [CUSTBANK] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTRATENO] nvarchar(200) NULL,
-    [DELETEOPERATOR] nvarchar(200) NULL,
-    [DELETETIME] datetime NULL,
-    [ETD] datetime NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEITEM] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [INVAMOUNT] decimal(18,4) NULL,
-    [INVOICECATEGORY] nvarchar(200) NULL,
-    [INVOICECUSTNAME] nvarchar(200) NULL,
-    [INVOICEMAKETIME] datetime NULL,
-    [INVOICENO] nvarchar(200) NULL,
-    [INVOICETYPE] int NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
-    [ISNEEDFEE] bit NULL DEFAULT (0),
-    [ISNEEDPRINT] bit NULL DEFAULT (0),
-    [LICENSECODE] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [OPERATETIME] datetime NULL,
-    [OPERATOR] nvarchar(200) NULL,
-    [OTCURRAMOUNT] decimal(18,4) NULL,
-    [POD] nvarchar(200) NULL,
-    [POL] nvarchar(200) NULL,
-    [PRINTAMOUNT] decimal(18,4) NULL,
-    [PRINTCAPITAL] nvarchar(200) NULL,
-    [PRINTTITLE] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [TAXCODE] nvarchar(200) NULL,
-    [TVW] nvarchar(200) NULL,
-    [VESSELVOYAGE] nvarchar(200) NULL,
-    [VOUCHERNO] nvarchar(200) NULL,
-    [VOUNO] nvarchar(200) NULL
 )
 GO
 
@@ -177,19 +104,6 @@ CREATE TABLE [dbo].[ch_fee_invoiceverification] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_management] (
-    [currency] nvarchar(200) NULL,
-    [exchangerate] decimal(18,4) NULL,
-    [Feeid] nvarchar(200) NULL,
-    [FeeStatus] bit NULL DEFAULT (0),
-    [ISDELETE] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0),
-    [OPERATORSIDE] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
-    [VOUCHERNO] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[ch_fee_modify] (
     [ACCTAXRATE] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
@@ -219,45 +133,6 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [TYPE] int NULL,
     [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
-)
-GO
-
-CREATE TABLE [dbo].[ch_fee_payapplication] (
-    [AMOUNTRMB] decimal(18,4) NULL,
-    [AMOUNTUSD] decimal(18,4) NULL,
-    [APPLICANT] nvarchar(200) NULL,
-    [APPLYTIME] datetime NULL,
-    [AUDITTIME] datetime NULL,
-    [AUDITUSER] nvarchar(200) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BS_CUSTOMERNAME] nvarchar(200) NULL,
-    [CHEQUENUMREMARK] nvarchar(max) NULL,
-    [CHEQUEPAYABLE] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CURR] nvarchar(200) NULL,
-    [CUSTACCOUNTGID] varchar(36) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [ENTERTIME] datetime NULL,
-    [GID] varchar(36) NULL,
-    [INVDATE] datetime NULL,
-    [INVNO] nvarchar(200) NULL,
-    [ISAPP] bit NULL DEFAULT (0),
-    [PAYABLETIME] datetime NULL,
-    [PAYAPPID] nvarchar(200) NULL,
-    [PAYBANK] nvarchar(200) NULL,
-    [PAYTYPE] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PREAMOUNTRMB] decimal(18,4) NULL,
-    [PREAMOUNTUSD] decimal(18,4) NULL,
-    [RATE] decimal(18,4) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SETTLERATE] decimal(18,4) NULL,
-    [SETTLERMB] decimal(18,4) NULL,
-    [SETTLETIME] datetime NULL,
-    [SETTLETYPE] int NULL,
-    [SETTLEUSD] decimal(18,4) NULL,
-    [SETTLEUSER] nvarchar(200) NULL
 )
 GO
 
@@ -574,28 +449,6 @@ CREATE TABLE [dbo].[company_attribute] (
 )
 GO
 
-CREATE TABLE [dbo].[container_business] (
-    [BLNO] nvarchar(200) NULL,
-    [Box_No] nvarchar(200) NULL,
-    [b_id] int NULL,
-    [Etd] datetime NULL,
-    [fobport] nvarchar(200) NULL,
-    [operman] nvarchar(200) NULL,
-    [opertime] datetime NULL,
-    [Position] nvarchar(200) NULL,
-    [ReachTime] datetime NULL,
-    [Remarks] nvarchar(max) NULL,
-    [State] int NULL,
-    [vessel] nvarchar(200) NULL,
-    [Voyage] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[container_info] (
-    [Cntrid] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[crm_info_client] (
     [GID] varchar(36) NULL,
     [ISJHCU] int NULL,
@@ -661,7 +514,7 @@ CREATE TABLE [dbo].[crm_orderfee] (
     [ISDEBIT] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISOPEN] bit NULL DEFAULT (0),
-    [ISSUBMIT2FEE] bit NULL DEFAULT (0),
+    [ISSUBMIT2FEE] decimal(18,4) NULL,
     [ORDERAMOUNT] decimal(18,4) NULL,
     [ORDERINVOICE] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
@@ -835,84 +688,6 @@ CREATE TABLE [dbo].[crm_proxy_mail] (
 )
 GO
 
-CREATE TABLE [dbo].[crm_quotation] (
-    [ASKDATE] datetime NULL,
-    [BLSTATUS] nvarchar(200) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [CREATEUSER] varchar(36) NULL,
-    [CTN] nvarchar(200) NULL,
-    [CTN2] nvarchar(200) NULL,
-    [CTNNUM] int NULL,
-    [CTNNUM2] nvarchar(200) NULL,
-    [ETA] datetime NULL,
-    [ETD] datetime NULL,
-    [GID] varchar(36) NULL,
-    [GOODSNAME] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SALE] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TT] nvarchar(200) NULL,
-    [_20GP] nvarchar(200) NULL,
-    [_40GP] nvarchar(200) NULL,
-    [_40HC] nvarchar(200) NULL,
-    [_45] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[crm_quotation_detail] (
-    [CARRIER] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ISUSE] bit NULL DEFAULT (0),
-    [LINKGID] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL
-)
-GO
-
-CREATE TABLE [dbo].[crm_seaeorder] (
-    [bsno] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CNTRTOTAL] decimal(18,4) NULL,
-    [KGS] decimal(18,4) NULL,
-    [ORDNO] nvarchar(200) NULL,
-    [PKGS] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[currency_exchange] (
-    [ACCDATE] datetime NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CRVALUE] nvarchar(200) NULL,
-    [CURRENCYID] nvarchar(200) NULL,
-    [DELETETIME] datetime NULL,
-    [DELETEUSER] varchar(36) NULL,
-    [ENDTIME] datetime NULL,
-    [ETD] datetime NULL,
-    [GID] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [STARTTIME] datetime NULL,
-    [TYPE] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[cw_accitems] (
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
@@ -928,88 +703,6 @@ CREATE TABLE [dbo].[cw_accitems] (
     [ISITEMACC] bit NULL DEFAULT (0),
     [ITEMNAME] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
-    [SALE] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[cw_vouchers] (
-    [ACCMONTH] nvarchar(200) NULL,
-    [ACCYEAR] nvarchar(200) NULL,
-    [AMTCR] decimal(18,4) NULL,
-    [AMTDR] decimal(18,4) NULL,
-    [ATTACHS] int NULL,
-    [CarryOverType] nvarchar(200) NULL,
-    [CHECKED] nvarchar(200) NULL,
-    [CHECKEDTIME] datetime NULL,
-    [DELETETIME] datetime NULL,
-    [DELETEUSER] varchar(36) NULL,
-    [ENTERED] nvarchar(200) NULL,
-    [ERRMSG] nvarchar(max) NULL,
-    [FCY] nvarchar(200) NULL,
-    [ISCHECKED] bit NULL DEFAULT (0),
-    [ISDELETE] bit NULL DEFAULT (0),
-    [ISEXPORT] bit NULL DEFAULT (0),
-    [ORDNO] nvarchar(200) NULL,
-    [PREPARED] nvarchar(200) NULL,
-    [QTY] decimal(18,4) NULL,
-    [serialno] decimal(18,4) NULL,
-    [VKNO] nvarchar(200) NULL,
-    [VOUALLNO] nvarchar(200) NULL,
-    [VOUDATE] datetime NULL,
-    [VOUNO] nvarchar(200) NULL,
-    [VOUPROP] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[cw_vouitems] (
-    [ACCID] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [AMTCR] decimal(18,4) NULL,
-    [AMTDR] decimal(18,4) NULL,
-    [BLNO] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DC] nvarchar(200) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [DEPTID] nvarchar(200) NULL,
-    [EMPLID] nvarchar(200) NULL,
-    [EXPLAN] nvarchar(200) NULL,
-    [FCYCR] decimal(18,4) NULL,
-    [FCYDR] decimal(18,4) NULL,
-    [FCYEXRATE] decimal(18,4) NULL,
-    [FCYNO] nvarchar(200) NULL,
-    [FIELD1] nvarchar(200) NULL,
-    [FIELD10] nvarchar(200) NULL,
-    [FIELD2] nvarchar(200) NULL,
-    [FIELD3] nvarchar(200) NULL,
-    [FIELD4] nvarchar(200) NULL,
-    [FIELD5] nvarchar(200) NULL,
-    [FIELD6] nvarchar(200) NULL,
-    [FIELD7] nvarchar(200) NULL,
-    [FIELD8] nvarchar(200) NULL,
-    [FIELD9] nvarchar(200) NULL,
-    [FSETTLCODE] nvarchar(200) NULL,
-    [FSETTLENO] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [GRADE] int NULL,
-    [ISCORPACC] bit NULL DEFAULT (0),
-    [ISDEPTACC] bit NULL DEFAULT (0),
-    [ISEMPLACC] bit NULL DEFAULT (0),
-    [ISFCY] bit NULL DEFAULT (0),
-    [ISITEMACC] bit NULL DEFAULT (0),
-    [ISSYS] bit NULL DEFAULT (0),
-    [ITEMGID] varchar(36) NULL,
-    [ITEMID] nvarchar(200) NULL,
-    [ITEMNO] int NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [ORDNO] nvarchar(200) NULL,
-    [PACCID] nvarchar(200) NULL,
-    [PITEMID] int NULL,
-    [PROPERTY] int NULL,
-    [QTYCR] decimal(18,4) NULL,
-    [QTYDR] decimal(18,4) NULL,
-    [QTYUNIT] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL
 )
 GO
@@ -1039,84 +732,6 @@ CREATE TABLE [dbo].[eb_pricequery] (
 )
 GO
 
-CREATE TABLE [dbo].[fee_gain] (
-    [BSNO] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CRTTL] decimal(18,4) NULL,
-    [DRTTL] decimal(18,4) NULL,
-    [GID] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [OTCR] decimal(18,4) NULL,
-    [OTDR] decimal(18,4) NULL,
-    [OTPROFIT] nvarchar(200) NULL,
-    [PROFITRATE] decimal(18,4) NULL,
-    [RMBCR] decimal(18,4) NULL,
-    [RMBDR] decimal(18,4) NULL,
-    [RMBPROFIT] decimal(18,4) NULL,
-    [STLCROT] nvarchar(200) NULL,
-    [STLCRRMB] decimal(18,4) NULL,
-    [STLCRTTL] decimal(18,4) NULL,
-    [STLCRUSD] decimal(18,4) NULL,
-    [STLDROT] nvarchar(200) NULL,
-    [STLDRRMB] decimal(18,4) NULL,
-    [STLDRTTL] decimal(18,4) NULL,
-    [STLDRUSD] decimal(18,4) NULL,
-    [TTLPROFIT] decimal(18,4) NULL,
-    [USDCR] decimal(18,4) NULL,
-    [USDDR] decimal(18,4) NULL,
-    [USDPROFIT] decimal(18,4) NULL
-)
-GO
-
-CREATE TABLE [dbo].[info_client_contact] (
-    [ADDR] nvarchar(max) NULL,
-    [AGE] nvarchar(200) NULL,
-    [ANNIVERSARY1] nvarchar(200) NULL,
-    [ANNIVERSARY2] nvarchar(200) NULL,
-    [ANNIVERSARYDAY1] int NULL,
-    [ANNIVERSARYDAY2] int NULL,
-    [AREMARK1] nvarchar(max) NULL,
-    [AREMARK2] nvarchar(max) NULL,
-    [BIRTHDAY] nvarchar(200) NULL,
-    [BIRTHDAYDAY] int NULL,
-    [CHILDREN] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [ContactGID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [EMAIL] nvarchar(200) NULL,
-    [FAX] nvarchar(200) NULL,
-    [Gid] varchar(36) NULL,
-    [HOBBIES] nvarchar(200) NULL,
-    [ISANNIVERSARY1] bit NULL DEFAULT (0),
-    [ISANNIVERSARY2] bit NULL DEFAULT (0),
-    [ISBIRTHDAY] bit NULL DEFAULT (0),
-    [ISDELETED] bit NULL DEFAULT (0),
-    [ISFINANCIALSTAFF] bit NULL DEFAULT (0),
-    [ISOPERATOR] bit NULL DEFAULT (0),
-    [ISOTHER] bit NULL DEFAULT (0),
-    [ISSALEMAN] bit NULL DEFAULT (0),
-    [ISSTOP] bit NULL DEFAULT (0),
-    [JOB] nvarchar(200) NULL,
-    [LINKID] varchar(36) NULL,
-    [MARRY] nvarchar(200) NULL,
-    [MOBILE] nvarchar(200) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SEX] nvarchar(200) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TEL] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
-)
-GO
-
 CREATE TABLE [dbo].[info_client_share] (
     [clientid] nvarchar(200) NULL,
     [Companyid] varchar(36) NULL,
@@ -1127,148 +742,6 @@ CREATE TABLE [dbo].[info_client_share] (
     [ISSHARE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[info_shipper] (
-    [codename] nvarchar(200) NULL,
-    [DELIVERADDRESS] nvarchar(max) NULL,
-    [ISPUBLIC] bit NULL DEFAULT (0),
-    [LOADADDRESS] nvarchar(max) NULL,
-    [shipperdetail] nvarchar(max) NULL,
-    [shipperID] nvarchar(max) NULL,
-    [shippertype] int NULL,
-    [SHORTNAME] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[OA_Baoxiao] (
-    [amount] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [bxgid] varchar(36) NULL,
-    [bxstatus] nvarchar(200) NULL,
-    [DELETETIME] datetime NULL,
-    [DELETEUSER] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0),
-    [VOUCHERNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_apply] (
-    [AC] nvarchar(200) NULL,
-    [ACCDATE] datetime NULL,
-    [ARCOUNTRY] nvarchar(200) NULL,
-    [BOOKNO] nvarchar(200) NULL,
-    [BSDATE] datetime NULL,
-    [BSNO] nvarchar(200) NULL,
-    [BSSOURCE] nvarchar(200) NULL,
-    [BSSOURCEDETAIL] nvarchar(max) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
-    [BSTYPE] nvarchar(200) NULL,
-    [BYCUSTOM] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CLIENTNAMEOLD] nvarchar(200) NULL,
-    [CONTRACTNO] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [CUSTOMDATE] datetime NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTOMNO] nvarchar(200) NULL,
-    [CUSTOMSER] nvarchar(200) NULL,
-    [CUSTOMSNUM] int NULL,
-    [CUSTOMTYPE] nvarchar(200) NULL,
-    [DOCNO] nvarchar(200) NULL,
-    [ENTERP] nvarchar(200) NULL,
-    [ENTERPID] nvarchar(200) NULL,
-    [ETA] datetime NULL,
-    [ETD] datetime NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
-    [GID] varchar(36) NULL,
-    [GOODSOURCE] nvarchar(200) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
-    [IMPORTVALUE] decimal(18,4) NULL,
-    [INPUTBY] nvarchar(200) NULL,
-    [INSPECTIONDATE] datetime NULL,
-    [INSPECTIONNO] nvarchar(200) NULL,
-    [INVNO] nvarchar(200) NULL,
-    [ISSERVICE1] bit NULL DEFAULT (0),
-    [IsService10] bit NULL DEFAULT (0),
-    [IsService11] bit NULL DEFAULT (0),
-    [IsService12] bit NULL DEFAULT (0),
-    [IsService13] bit NULL DEFAULT (0),
-    [IsService14] bit NULL DEFAULT (0),
-    [IsService15] bit NULL DEFAULT (0),
-    [IsService16] bit NULL DEFAULT (0),
-    [ISSERVICE2] bit NULL DEFAULT (0),
-    [ISSERVICE3] bit NULL DEFAULT (0),
-    [ISSERVICE4] bit NULL DEFAULT (0),
-    [ISSERVICE5] bit NULL DEFAULT (0),
-    [ISSERVICE6] bit NULL DEFAULT (0),
-    [ISSERVICE7] bit NULL DEFAULT (0),
-    [ISSERVICE8] bit NULL DEFAULT (0),
-    [IsService9] bit NULL DEFAULT (0),
-    [IsServiceFee1] bit NULL DEFAULT (0),
-    [IsServiceFee10] bit NULL DEFAULT (0),
-    [IsServiceFee11] bit NULL DEFAULT (0),
-    [IsServiceFee12] bit NULL DEFAULT (0),
-    [IsServiceFee13] bit NULL DEFAULT (0),
-    [IsServiceFee14] bit NULL DEFAULT (0),
-    [IsServiceFee15] bit NULL DEFAULT (0),
-    [IsServiceFee16] bit NULL DEFAULT (0),
-    [IsServiceFee2] bit NULL DEFAULT (0),
-    [IsServiceFee3] bit NULL DEFAULT (0),
-    [IsServiceFee4] bit NULL DEFAULT (0),
-    [IsServiceFee5] bit NULL DEFAULT (0),
-    [IsServiceFee6] bit NULL DEFAULT (0),
-    [IsServiceFee7] bit NULL DEFAULT (0),
-    [IsServiceFee8] bit NULL DEFAULT (0),
-    [IsServiceFee9] bit NULL DEFAULT (0),
-    [KGS] decimal(18,4) NULL,
-    [MANIFESTSTATUS] nvarchar(200) NULL,
-    [MASTERNO] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [NETWEIGHT] decimal(18,4) NULL,
-    [NOBILL] nvarchar(200) NULL,
-    [OP] nvarchar(200) NULL,
-    [OPDATE] datetime NULL,
-    [password] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SALE] nvarchar(200) NULL,
-    [SALEDEPT] nvarchar(200) NULL,
-    [SERVICE1] nvarchar(200) NULL,
-    [SERVICE10] bit NULL DEFAULT (0),
-    [SERVICE11] nvarchar(200) NULL,
-    [SERVICE12] nvarchar(200) NULL,
-    [SERVICE13] nvarchar(200) NULL,
-    [SERVICE14] nvarchar(200) NULL,
-    [SERVICE15] nvarchar(200) NULL,
-    [SERVICE16] nvarchar(200) NULL,
-    [SERVICE2] nvarchar(200) NULL,
-    [SERVICE3] nvarchar(200) NULL,
-    [SERVICE4] nvarchar(200) NULL,
-    [SERVICE5] nvarchar(200) NULL,
-    [SERVICE6] nvarchar(200) NULL,
-    [SERVICE7] nvarchar(200) NULL,
-    [SERVICE8] nvarchar(200) NULL,
-    [SERVICE9] bit NULL DEFAULT (0),
-    [STORAGENAME] nvarchar(200) NULL,
-    [STORAGENAMENEW] nvarchar(200) NULL,
-    [TRADETYPE] nvarchar(200) NULL,
-    [UNITOFWEIGHT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [UPDATETIME] datetime NULL,
-    [VESSEL] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -1284,7 +757,7 @@ CREATE TABLE [dbo].[op_blissue] (
     [EXPRESSNO] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [ISADD] bit NULL DEFAULT (0),
-    [ISSUETYPE] bit NULL DEFAULT (0),
+    [ISSUETYPE] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
     [PAYRMB] decimal(18,4) NULL,
@@ -1302,84 +775,6 @@ CREATE TABLE [dbo].[op_blissuelist] (
     [OPNAME] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_letter_change] (
-    [CNTR] nvarchar(200) NULL,
-    [ETD] datetime NULL,
-    [LE_ID] varchar(36) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [PKC] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [ProName] nvarchar(200) NULL,
-    [ProNew] nvarchar(200) NULL,
-    [ProOld] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [VESSELVOYNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_letter_sur] (
-    [CONSIGNEE] nvarchar(max) NULL,
-    [LE_ID] varchar(36) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [VESSELVOYNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_letter_truck] (
-    [CLOSINGDATE] datetime NULL,
-    [CTNS] nvarchar(200) NULL,
-    [FACTRYADDR] nvarchar(max) NULL,
-    [FACTRYATTN] nvarchar(200) NULL,
-    [FACTRYTEL] nvarchar(200) NULL,
-    [FACTRYTIME] datetime NULL,
-    [LE_ID] varchar(36) NULL,
-    [PAYTYPE] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [RETURNATTN] nvarchar(200) NULL,
-    [RETURNTEL] nvarchar(200) NULL,
-    [RETURNYARD] nvarchar(200) NULL,
-    [TRUCK] nvarchar(200) NULL,
-    [TRUCKFEE] decimal(18,4) NULL,
-    [TRUCKSTATUS] nvarchar(200) NULL,
-    [YARD] nvarchar(200) NULL,
-    [YARDATTN] nvarchar(200) NULL,
-    [YARDTEL] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_letter_yard] (
-    [Address] nvarchar(max) NULL,
-    [Address2] nvarchar(max) NULL,
-    [CHIEF] nvarchar(200) NULL,
-    [CHIEF2] nvarchar(200) NULL,
-    [CLOSEDOCDATE] datetime NULL,
-    [CLOSINGDATE] datetime NULL,
-    [CNTR] nvarchar(200) NULL,
-    [CustomsCode] nvarchar(200) NULL,
-    [DeclarationCode] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [DOC] nvarchar(200) NULL,
-    [DOCEMAIL] nvarchar(200) NULL,
-    [DOCFAX] nvarchar(200) NULL,
-    [DOCTEL] nvarchar(200) NULL,
-    [ETD] datetime NULL,
-    [ExportCustoms] nvarchar(200) NULL,
-    [LE_ID] varchar(36) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [PKC] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [Tel] nvarchar(200) NULL,
-    [Tel2] nvarchar(200) NULL,
-    [VESSELVOYNO] nvarchar(200) NULL,
-    [YARD] nvarchar(200) NULL,
-    [YARD2] nvarchar(200) NULL
 )
 GO
 
@@ -1445,186 +840,6 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
 )
 GO
 
-CREATE TABLE [dbo].[op_seae] (
-    [ACCDATE] datetime NULL,
-    [AGENT] nvarchar(200) NULL,
-    [AGENTID] nvarchar(200) NULL,
-    [BLFRT] nvarchar(200) NULL,
-    [BLTYPE] nvarchar(200) NULL,
-    [BSDATE] datetime NULL,
-    [bsno] nvarchar(200) NULL,
-    [BSSOURCE] nvarchar(200) NULL,
-    [BSSOURCEDETAIL] nvarchar(max) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
-    [CARGOID] nvarchar(200) NULL,
-    [CARRIER] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [class] nvarchar(200) NULL,
-    [CLOSINGDATE] datetime NULL,
-    [CNTR] nvarchar(200) NULL,
-    [CNTR1] int NULL,
-    [CNTR10] int NULL,
-    [CNTR2] int NULL,
-    [CNTR3] int NULL,
-    [CNTR4] int NULL,
-    [CNTR5] int NULL,
-    [CNTR6] int NULL,
-    [CNTR7] int NULL,
-    [CNTR8] int NULL,
-    [CNTR9] int NULL,
-    [CNTRSEALNO] nvarchar(200) NULL,
-    [CNTRTOTAL] decimal(18,4) NULL,
-    [COMPOP] nvarchar(200) NULL,
-    [COMPTIME] datetime NULL,
-    [CONSIGNEE] nvarchar(max) NULL,
-    [CONSIGNEEID] nvarchar(max) NULL,
-    [corpid] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CUSTNO] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTOMSER] nvarchar(200) NULL,
-    [CUSTOMSNUM] int NULL,
-    [CUSTSERVICE] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [DESTINATION] nvarchar(200) NULL,
-    [DESTINATIONID] nvarchar(200) NULL,
-    [EDIFILE] nvarchar(200) NULL,
-    [EDIFILEPATH] nvarchar(max) NULL,
-    [EDISERVICE] nvarchar(200) NULL,
-    [EDITYPE] nvarchar(200) NULL,
-    [ETA] datetime NULL,
-    [etd] datetime NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
-    [FILETYPE] nvarchar(200) NULL,
-    [FORWARDER] nvarchar(200) NULL,
-    [GOODSNAME] nvarchar(200) NULL,
-    [GROSSWEIGHT] decimal(18,4) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [height] decimal(18,4) NULL,
-    [hidden] nvarchar(200) NULL,
-    [HSCODE] nvarchar(200) NULL,
-    [INAMOUT] decimal(18,4) NULL,
-    [inputby] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL,
-    [ISCOMP] bit NULL DEFAULT (0),
-    [ISCONTAINERSOC] bit NULL DEFAULT (0),
-    [ISSUEDATE] nvarchar(200) NULL,
-    [ISSUETYPE] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0),
-    [KGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
-    [LANE] nvarchar(200) NULL,
-    [MANIFESTSTATUS] nvarchar(200) NULL,
-    [MARKS] nvarchar(max) NULL,
-    [MASTERNO] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [MEASUREMENT] nvarchar(200) NULL,
-    [MFNO] nvarchar(200) NULL,
-    [no] nvarchar(200) NULL,
-    [NOBILL] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
-    [NOTIFYPARTY] nvarchar(max) NULL,
-    [NOTIFYPARTYID] nvarchar(max) NULL,
-    [OP] nvarchar(200) NULL,
-    [ORDERTYPE] nvarchar(200) NULL,
-    [OTCNTR] int NULL,
-    [PAYABLEAT] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [PLACEDELIVERY] nvarchar(200) NULL,
-    [PLACEDELIVERYID] nvarchar(200) NULL,
-    [PLACERECEIPT] nvarchar(200) NULL,
-    [PLACERECEIPTID] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PORTDISCHARGEID] nvarchar(200) NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [PORTLOADID] nvarchar(200) NULL,
-    [PREPARDAT] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SALE] nvarchar(200) NULL,
-    [SALEDEPT] nvarchar(200) NULL,
-    [SENDDATE] datetime NULL,
-    [SENDER] nvarchar(200) NULL,
-    [SERVICE] nvarchar(200) NULL,
-    [SHIPAGENCY] nvarchar(200) NULL,
-    [SHIPPER] nvarchar(max) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [STATUS] nvarchar(200) NULL,
-    [STLDATE] datetime NULL,
-    [STLNAME] nvarchar(200) NULL,
-    [STTYPE] nvarchar(200) NULL,
-    [ST_ID] varchar(36) NULL,
-    [TEU] int NULL,
-    [TOTALNO] nvarchar(200) NULL,
-    [TRUCKER] nvarchar(200) NULL,
-    [VESSEL] nvarchar(200) NULL,
-    [VESSELID] nvarchar(200) NULL,
-    [VOUNO] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [width] int NULL,
-    [YARD] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_seae_billmanage] (
-    [AGENT] nvarchar(200) NULL,
-    [AGENTID] nvarchar(200) NULL,
-    [AS_ID] varchar(36) NULL,
-    [BILLTYPE] nvarchar(200) NULL,
-    [BLFRT] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CLOSINGDATE] datetime NULL,
-    [CNTRNO] nvarchar(200) NULL,
-    [CNTRSEALNO] nvarchar(200) NULL,
-    [CNTRTOTAL] decimal(18,4) NULL,
-    [CONSIGNEE] nvarchar(max) NULL,
-    [CONSIGNEEID] nvarchar(max) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [DESTINATION] nvarchar(200) NULL,
-    [DESTINATIONID] nvarchar(200) NULL,
-    [ETA] datetime NULL,
-    [ETD] datetime NULL,
-    [GOODSNAME] nvarchar(200) NULL,
-    [GROSSWEIGHT] decimal(18,4) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [INPUTBY] nvarchar(200) NULL,
-    [ISSUEDATE] nvarchar(200) NULL,
-    [ISSUEPLACE] bit NULL DEFAULT (0),
-    [ISSUETYPE] bit NULL DEFAULT (0),
-    [KGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
-    [MARKS] nvarchar(max) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [MEASUREMENT] nvarchar(200) NULL,
-    [NOBILL] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
-    [NOTIFYPARTY] nvarchar(max) NULL,
-    [NOTIFYPARTYID] nvarchar(max) NULL,
-    [ORDERCONTENT] nvarchar(max) NULL,
-    [ORDERCORP] nvarchar(200) NULL,
-    [PAYABLEAT] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [PLACEDELIVERY] nvarchar(200) NULL,
-    [PLACEDELIVERYID] nvarchar(200) NULL,
-    [PlACERECEIPT] nvarchar(200) NULL,
-    [PLACERECEIPTID] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
-    [PORTDISCHARGEID] nvarchar(200) NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [PORTLOADID] nvarchar(200) NULL,
-    [PREPARDAT] nvarchar(200) NULL,
-    [SERVICE] nvarchar(200) NULL,
-    [SHIPPER] nvarchar(max) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [TEMPLATE] nvarchar(200) NULL,
-    [TOTALNO] nvarchar(200) NULL,
-    [VESSEL] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [YARD] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[op_seae_hs] (
     [KINDPKGS1] nvarchar(200) NULL,
     [KINDPKGS2] nvarchar(200) NULL
@@ -1638,24 +853,6 @@ CREATE TABLE [dbo].[op_seae_midway] (
     [PORTDISCHAGE] nvarchar(200) NULL,
     [TRANTYPE] nvarchar(200) NULL,
     [VESSEL_VOYNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[op_zenmerio] (
-    [BLTYPE] nvarchar(200) NULL,
-    [bsno] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [corpid] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [FEESTATUS] bit NULL DEFAULT (0),
-    [inputby] nvarchar(200) NULL,
-    [ISVOU] bit NULL DEFAULT (0),
-    [KGS] decimal(18,4) NULL,
-    [MASTERNO] nvarchar(200) NULL,
-    [NETWEIGHT] decimal(18,4) NULL,
-    [no] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [VOUNO] nvarchar(200) NULL
 )
 GO
 
@@ -1730,28 +927,6 @@ CREATE TABLE [dbo].[subcomp_seae_def] (
     [PORTLOAD] nvarchar(200) NULL,
     [PORTLOADID] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[sys_bank] (
-    [ACCOUNT] nvarchar(200) NULL,
-    [ACCOUNTNAME] nvarchar(200) NULL,
-    [BANKNAME] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CWGLACCID] nvarchar(200) NULL,
-    [FINANCESOFTCODE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ISDELETED] bit NULL DEFAULT (0),
-    [ISSTOP] bit NULL DEFAULT (0),
-    [LINKID] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SubjectCode] nvarchar(200) NULL
 )
 GO
 
@@ -1897,29 +1072,6 @@ CREATE TABLE [dbo].[wms_fee] (
     [STORAGENAME] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
-)
-GO
-
-CREATE TABLE [dbo].[wms_rate_detail] (
-    [ASSOCIATEDNO] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CREATEUSER] varchar(36) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [ENDBILLINGDATE] datetime NULL,
-    [FEEGRADE] int NULL,
-    [FEEPRICE] decimal(18,4) NULL,
-    [FEESCALE] int NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [FEEUNIT] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [GOODSPFSL] decimal(18,4) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [OUTFEE] decimal(18,4) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [STARTBILLINGDATE] datetime NULL,
-    [WMSOUTGID] varchar(36) NULL
 )
 GO
 

@@ -62,6 +62,8 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [BILLSTATUS] int NULL,
     [BANKID] nvarchar(200) NULL,
     [PRINTTIME] datetime NULL,
+    [PRINTUSER] nvarchar(200) NULL,
+    [ModifiedTime] datetime NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -148,7 +150,21 @@ CREATE TABLE [dbo].[ch_fee_do_payapplication] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_ForeignpayDetail] (
-    [BILLNO] nvarchar(200) NULL
+    [GID] varchar(36) NOT NULL PRIMARY KEY DEFAULT (newid()),
+    [BILLNO] nvarchar(200) NULL,
+    [CURR1] nvarchar(200) NULL,
+    [CURR2] nvarchar(200) NULL,
+    [CURR3] nvarchar(200) NULL,
+    [Exchangerate1] nvarchar(200) NULL,
+    [Exchangerate2] nvarchar(200) NULL,
+    [Exchangerate3] nvarchar(200) NULL,
+    [AMOUNT1] nvarchar(200) NULL,
+    [AMOUNT2] nvarchar(200) NULL,
+    [AMOUNT3] nvarchar(200) NULL,
+    [ACCOUNT1] nvarchar(200) NULL,
+    [ACCOUNT2] nvarchar(200) NULL,
+    [ACCOUNT3] nvarchar(200) NULL,
+    [ContactGID] varchar(36) NULL
 )
 GO
 
@@ -212,12 +228,78 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_Mbody] (
-    [AMOUNT] decimal(18,4) NULL,
-    [CUSTOMERSIDE] nvarchar(200) NULL,
-    [deptgid] varchar(36) NULL,
+CREATE TABLE [dbo].[ch_fee_management] (
+    [Feeid] nvarchar(200) NOT NULL PRIMARY KEY,
+    [FEESTATUS] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [FEEDATE] datetime NULL,
+    [CREATEDATE] datetime NULL,
+    [CREATOR] nvarchar(200) NULL,
+    [VOUCHERNO] nvarchar(200) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOR] nvarchar(200) NULL,
+    [OPERATORSIDE] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [EXCHANGERATE] nvarchar(200) NULL,
+    [ACCDATE] datetime NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [ISVOU] bit NULL DEFAULT (0),
+    [TimeMark] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_mbody] (
+    [gid] varchar(36) NOT NULL PRIMARY KEY,
     [Feeid] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL
+    [CUSTOMERSIDE] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [CUSTBANK] nvarchar(200) NULL,
+    [CUSTACCOUNT] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_payapplication] (
+    [BILLNO] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [GID] varchar(36) NULL DEFAULT (newid()),
+    [BILLSTATUS] int NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [PAYTYPE] nvarchar(200) NULL,
+    [CHEQUEPAYABLE] nvarchar(200) NULL,
+    [SETTLETYPE] int NULL,
+    [PAYABLETIME] datetime NULL,
+    [CURR] nvarchar(200) NULL,
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
+    [PREAMOUNTRMB] decimal(18,4) NULL,
+    [PREAMOUNTUSD] decimal(18,4) NULL,
+    [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [ENTERTIME] datetime NULL,
+    [INVDATE] datetime NULL,
+    [INVNO] nvarchar(200) NULL,
+    [CUSTACCOUNTGID] varchar(36) NULL,
+    [PAYACCOUNTGID] varchar(36) NULL,
+    [PAYBANK] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CHEQUENUMREMARK] nvarchar(max) NULL,
+    [AUDITTIME] datetime NULL,
+    [AUDITUSER] nvarchar(200) NULL,
+    [BS_CUSTOMERNAME] nvarchar(200) NULL,
+    [ISAPP] bit NULL DEFAULT (0),
+    [PAYAPPID] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [RATE] decimal(18,4) NULL,
+    [SETTLERATE] decimal(18,4) NULL,
+    [SETTLERMB] decimal(18,4) NULL,
+    [SETTLETIME] datetime NULL,
+    [SETTLEUSD] decimal(18,4) NULL,
+    [SETTLEUSER] nvarchar(200) NULL
 )
 GO
 
@@ -252,11 +334,25 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_settlement_PAYRMB] (
-    [Amount] decimal(18,4) NULL,
-    [billno] nvarchar(200) NULL,
-    [DHF] decimal(18,4) NULL,
-    [SXF] decimal(18,4) NULL
+CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
+    [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
+    [Amount] nvarchar(200) NULL,
+    [SXF] nvarchar(200) NULL,
+    [DHF] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Period] (
+    [PERIOD] nvarchar(200) NOT NULL PRIMARY KEY,
+    [PYEAR] int NULL,
+    [PMONTH] int NULL,
+    [FDAY] nvarchar(200) NULL,
+    [TDAY] nvarchar(200) NULL,
+    [CLOSED] nvarchar(200) NULL,
+    [CLOSEUSER] nvarchar(200) NULL,
+    [CLOSEDATE] datetime NULL,
+    [CLOSEDATETYPE] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL
 )
 GO
 

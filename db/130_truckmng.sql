@@ -30,14 +30,6 @@ CREATE TABLE [dbo].[info_files] (
 )
 GO
 
-CREATE TABLE [dbo].[OA_baoxiao_pay] (
-    [amount] decimal(18,4) NULL,
-    [BXGID] varchar(36) NULL,
-    [FINANCIALCODE] nvarchar(200) NULL,
-    [settlementtype] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tCard_Use] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CARDGID] varchar(36) NULL,
@@ -52,8 +44,18 @@ CREATE TABLE [dbo].[tCard_Use] (
 GO
 
 CREATE TABLE [dbo].[tKfCgBody] (
-    [BillNo] nvarchar(200) NULL,
-    [PluCode] nvarchar(200) NULL
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
+    [CgCount] decimal(18,4) NULL,
+    [CgTotal] decimal(18,4) NULL,
+    [SdCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
 
@@ -147,14 +149,23 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
 GO
 
 CREATE TABLE [dbo].[tMsKfLyBody] (
-    [BillNo] nvarchar(200) NULL,
-    [JhCount] decimal(18,4) NULL,
-    [LyCount] decimal(18,4) NULL,
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
     [PluCode] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
-    [TyrePos] nvarchar(200) NULL,
+    [LyCount] decimal(18,4) NULL,
+    [LyTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [PlanMil] decimal(18,4) NULL,
     [TyreType] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [TyrePos] nvarchar(200) NULL,
+    [JhCount] decimal(18,4) NULL,
+    [USERID] varchar(36) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
 
@@ -223,9 +234,18 @@ GO
 
 CREATE TABLE [dbo].[tMsKfWxPlu] (
     [BillNo] nvarchar(200) NULL,
+    [SerialNo] decimal(18,4) NULL,
     [PluCode] nvarchar(200) NULL,
-    [TyrePos] nvarchar(200) NULL,
+    [PluName] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
+    [TyrePos] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
+    [LyCount] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [PlanMil] decimal(18,4) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -241,10 +261,15 @@ CREATE TABLE [dbo].[tMsLsKc] (
 GO
 
 CREATE TABLE [dbo].[tMsLsKcPc] (
-    [CkCode] nvarchar(200) NULL,
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
     [OrgCode] nvarchar(200) NULL,
+    [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
-    [PluType] nvarchar(200) NULL
+    [Spec] nvarchar(200) NULL,
+    [Unit] nvarchar(200) NULL,
+    [PcNo] nvarchar(200) NULL,
+    [PluType] nvarchar(200) NULL,
+    [JhCount] decimal(18,4) NULL
 )
 GO
 
@@ -265,14 +290,14 @@ CREATE TABLE [dbo].[tMsLsPluAcc] (
 GO
 
 CREATE TABLE [dbo].[tMsMlieage] (
-    [AroundTon] decimal(18,4) NULL,
-    [EmptyMileage] decimal(18,4) NULL,
-    [HeavyMileage] decimal(18,4) NULL,
-    [RptDate] datetime NULL,
-    [SerialNo] decimal(18,4) NULL,
-    [TotalMil] decimal(18,4) NULL,
-    [TransVolume] decimal(18,4) NULL,
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
     [TruckNo] nvarchar(200) NULL,
+    [RptDate] datetime NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [HeavyMileage] decimal(18,4) NULL,
+    [EmptyMileage] decimal(18,4) NULL,
+    [TransVolume] decimal(18,4) NULL,
+    [AroundTon] decimal(18,4) NULL,
     [TruckNo_Ref] nvarchar(200) NULL
 )
 GO
@@ -290,7 +315,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [AUDITOR] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [BLSTATUS] nvarchar(200) NULL,
-    [ISDELETE] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL
 )
@@ -392,36 +417,36 @@ CREATE TABLE [dbo].[tmswl_HH_ZY] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_ixridexMain] (
+CREATE TABLE [dbo].[tmswl_IxridexMain] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ACCDATE] datetime NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
-    [AQKH] nvarchar(200) NULL,
-    [CLBX] nvarchar(200) NULL,
-    [CLJL] nvarchar(200) NULL,
-    [CLSJ] nvarchar(200) NULL,
-    [CLZJ] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [DZXF] nvarchar(200) NULL,
+    [TotalMil] nvarchar(200) NULL,
+    [FuelPrice] nvarchar(200) NULL,
+    [FuelAmount] nvarchar(200) NULL,
+    [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
-    [FuelAmount] decimal(18,4) NULL,
-    [FuelPrice] decimal(18,4) NULL,
-    [GID] varchar(36) NULL,
-    [LCJL] nvarchar(200) NULL,
+    [DZXF] nvarchar(200) NULL,
+    [LTSH] nvarchar(200) NULL,
     [LQF] nvarchar(200) NULL,
     [LTKF] nvarchar(200) NULL,
-    [LTSH] nvarchar(200) NULL,
     [RGF] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
-    [TotalMil] decimal(18,4) NULL,
-    [TruckNo] nvarchar(200) NULL,
-    [XXF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
-    [YSSR] nvarchar(200) NULL,
-    [YXCB] nvarchar(200) NULL,
+    [LCJL] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Tax] nvarchar(200) NULL,
+    [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
-    [ZFJL] nvarchar(200) NULL
+    [YXCB] nvarchar(200) NULL,
+    [YSSR] nvarchar(200) NULL,
+    [CLBX] nvarchar(200) NULL,
+    [CLZJ] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [CLJL] nvarchar(200) NULL,
+    [CLSJ] nvarchar(200) NULL,
+    [AQKH] nvarchar(200) NULL,
+    [Amount_3] nvarchar(200) NULL
 )
 GO
 
@@ -571,7 +596,7 @@ CREATE TABLE [dbo].[tSavings_card] (
     [CARDTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
-    [ISDELETE] nvarchar(200) NULL
+    [ISDELETE] bit NULL DEFAULT (0)
 )
 GO
 
@@ -636,35 +661,35 @@ CREATE TABLE [dbo].[tValreRel_HH_ZY] (
 GO
 
 CREATE TABLE [dbo].[tValreRel_IxridexMain] (
-    [accdate] datetime NULL,
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [ACCDATE] datetime NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [TotalMil] nvarchar(200) NULL,
+    [FuelAmount] nvarchar(200) NULL,
+    [XXF] nvarchar(200) NULL,
+    [EBF] nvarchar(200) NULL,
+    [DZXF] nvarchar(200) NULL,
+    [LTSH] nvarchar(200) NULL,
+    [LQF] nvarchar(200) NULL,
+    [RGF] nvarchar(200) NULL,
+    [YLS] nvarchar(200) NULL,
+    [LCJL] nvarchar(200) NULL,
     [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
-    [AQKH] nvarchar(200) NULL,
+    [Tax] nvarchar(200) NULL,
+    [ZFJL] nvarchar(200) NULL,
+    [ZCGL] nvarchar(200) NULL,
+    [YXCB] nvarchar(200) NULL,
+    [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
+    [CLZJ] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
-    [CLZJ] nvarchar(200) NULL,
-    [drvcode] nvarchar(200) NULL,
-    [DZXF] nvarchar(200) NULL,
-    [EBF] nvarchar(200) NULL,
-    [FuelAmount] decimal(18,4) NULL,
-    [FuelPrice] decimal(18,4) NULL,
-    [gid] varchar(36) NULL,
-    [LCJL] nvarchar(200) NULL,
-    [LQF] nvarchar(200) NULL,
+    [AQKH] nvarchar(200) NULL,
+    [Amount_3] nvarchar(200) NULL,
     [LTKF] nvarchar(200) NULL,
-    [LTSH] nvarchar(200) NULL,
-    [RGF] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
-    [TotalMil] decimal(18,4) NULL,
-    [truckno] nvarchar(200) NULL,
-    [XXF] nvarchar(200) NULL,
-    [YLS] nvarchar(200) NULL,
-    [YSSR] nvarchar(200) NULL,
-    [YXCB] nvarchar(200) NULL,
-    [ZCGL] nvarchar(200) NULL,
-    [ZFJL] nvarchar(200) NULL
+    [FuelPrice] nvarchar(200) NULL
 )
 GO
 
@@ -736,13 +761,24 @@ CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
 GO
 
 CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
-    [ID] nvarchar(200) NULL,
-    [Point_GID] varchar(36) NULL
+    [ID] nvarchar(200) NOT NULL PRIMARY KEY,
+    [SheetCode] nvarchar(200) NULL,
+    [SheetCode_Parent] nvarchar(200) NULL,
+    [SEQUENCE] nvarchar(200) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
+    [PalletCount] nvarchar(200) NULL,
+    [CargoCount] nvarchar(200) NULL,
+    [WEIGHT] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [StateName] nvarchar(200) NULL,
+    [SignInQuantity] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
-    [ID] nvarchar(200) NOT NULL PRIMARY KEY,
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [SheetCode] nvarchar(200) NULL,
     [SupplierWareHouse] nvarchar(200) NULL,
     [SupplierWareHouseName] nvarchar(200) NULL,
@@ -988,6 +1024,24 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
 )
 GO
 
+CREATE TABLE [dbo].[tValreRelBulkDetail] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [TransPrice] decimal(18,4) NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [UnLoadPlace] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [Weight] decimal(18,4) NULL,
+    [TransTotal] decimal(18,4) NULL,
+    [TonMil] decimal(18,4) NULL,
+    [OneMil] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    [GId] varchar(36) NULL,
+    [FeeStatus] decimal(18,4) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo])
+)
+GO
+
 CREATE TABLE [dbo].[tValreRelBulkHead] (
     [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
     [LrDate] datetime NULL,
@@ -1030,36 +1084,39 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
 GO
 
 CREATE TABLE [dbo].[tValreRelBulkPound] (
-    [GId] varchar(36) NOT NULL PRIMARY KEY,
+    [GId] varchar(36) NULL,
     [RealTransPrice] decimal(18,4) NULL,
     [RealTransTotal] decimal(18,4) NULL,
     [BillNo] nvarchar(200) NULL,
+    [SerialNo] decimal(18,4) NULL,
     [BulkBillNo] nvarchar(200) NULL,
-    [ClsName] nvarchar(200) NULL,
     [CustCode] nvarchar(200) NULL,
     [CustName] nvarchar(200) NULL,
+    [PayCustCode] nvarchar(200) NULL,
+    [PayCustName] nvarchar(200) NULL,
+    [TransPrice] decimal(18,4) NULL,
+    [ClsName] nvarchar(200) NULL,
+    [PackSpec] nvarchar(200) NULL,
     [DepartureDate] datetime NULL,
     [DepartureTime] datetime NULL,
-    [HeapWeight] decimal(18,4) NULL,
-    [LoadCount] decimal(18,4) NULL,
     [LoadPlace] nvarchar(200) NULL,
-    [NoLoadMil] decimal(18,4) NULL,
-    [OneMil] decimal(18,4) NULL,
-    [OverLoadMil] decimal(18,4) NULL,
-    [PackSpec] nvarchar(200) NULL,
-    [PayCustCode] nvarchar(200) NULL,
-    [PlanLoadCount] decimal(18,4) NULL,
-    [PlanNoLoadMil] decimal(18,4) NULL,
-    [PlanOverLoadMil] decimal(18,4) NULL,
-    [RatedFuel] decimal(18,4) NULL,
-    [SerialNo] decimal(18,4) NULL,
-    [TonMil] decimal(18,4) NULL,
-    [TransPrice] decimal(18,4) NULL,
-    [TransTotal] decimal(18,4) NULL,
-    [UnLoadCount] decimal(18,4) NULL,
     [UnLoadPlace] nvarchar(200) NULL,
+    [PlanOverLoadMil] decimal(18,4) NULL,
+    [PlanNoLoadMil] decimal(18,4) NULL,
+    [PlanLoadCount] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [Weight] decimal(18,4) NULL,
-    [WorkTime] datetime NULL
+    [TransTotal] decimal(18,4) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [WorkTime] datetime NULL,
+    [UnLoadCount] decimal(18,4) NULL,
+    [RatedFuel] decimal(18,4) NULL,
+    [TonMil] decimal(18,4) NULL,
+    [HeapWeight] decimal(18,4) NULL,
+    [OneMil] decimal(18,4) NULL
 )
 GO
 
@@ -1216,7 +1273,7 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
 GO
 
 CREATE TABLE [dbo].[tValreRelInsureLtd] (
-    [Code] nvarchar(200) NULL,
+    [Code] nvarchar(200) NOT NULL PRIMARY KEY,
     [Name] nvarchar(200) NULL
 )
 GO
@@ -1240,49 +1297,79 @@ GO
 
 CREATE TABLE [dbo].[tValreRelPcHead] (
     [BillNo] nvarchar(200) NULL,
-    [LrDate] datetime NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [gId] varchar(36) NULL,
+    [PGid] varchar(36) NULL,
+    [BLTYPE] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [ArriveDate] datetime NULL,
+    [ReturnDate] datetime NULL,
+    [CustomerName] nvarchar(200) NULL,
+    [F_CustomerName] nvarchar(200) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [MblNo] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [ContainerQty] nvarchar(200) NULL,
+    [Ton] nvarchar(200) NULL,
+    [LoadCount] nvarchar(200) NULL,
+    [LoadPlace] nvarchar(200) NULL,
+    [TruckSpec] nvarchar(200) NULL,
+    [IsDouble] bit NULL DEFAULT (0),
+    [Property] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
     [UserCode] nvarchar(200) NULL,
     [UserName] nvarchar(200) NULL,
     [OrgCode] nvarchar(200) NULL,
     [OrgName] nvarchar(200) NULL,
-    [TruckNo] nvarchar(200) NULL,
-    [DrvCode] nvarchar(200) NULL,
-    [DrvName] nvarchar(200) NULL,
-    [Mobile] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [ContainerType] nvarchar(200) NULL,
-    [ContainerQty] decimal(18,4) NULL,
+    [LrDate] datetime NULL,
+    [Ddcode] nvarchar(200) NULL,
+    [RefBillNo] nvarchar(200) NULL,
+    [RefBillNose] nvarchar(200) NULL,
+    [MblNoSe] nvarchar(200) NULL,
     [VoyVeg] nvarchar(200) NULL,
     [EtDate] datetime NULL,
-    [EndPortDate] datetime NULL,
-    [MblNo] nvarchar(200) NULL,
-    [YardCode] nvarchar(200) NULL,
-    [YardName] nvarchar(200) NULL,
-    [DstArea] nvarchar(200) NULL,
-    [DetiNation] nvarchar(200) NULL,
-    [FactoryAddr] nvarchar(max) NULL,
+    [ContainerType] nvarchar(200) NULL,
     [LinkTel] nvarchar(200) NULL,
-    [LinkMan] nvarchar(200) NULL,
+    [YardName] nvarchar(200) NULL,
+    [LinkManSe] nvarchar(200) NULL,
+    [LinkTelSe] nvarchar(200) NULL,
+    [RtnYardName] nvarchar(200) NULL,
+    [BsType] nvarchar(200) NULL,
+    [ChangedReson] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
+    [CustLikeManName] nvarchar(200) NULL,
+    [CustTel] nvarchar(200) NULL,
+    [RoadFee] decimal(18,4) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [DispatchName] nvarchar(200) NULL,
+    [INVOICENO] nvarchar(200) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [JzDate] datetime NULL,
+    [FuelQty] decimal(18,4) NULL,
+    [OilLrDate] datetime NULL,
+    [OilUser] nvarchar(200) NULL,
+    [DrvCode] nvarchar(200) NULL,
+    [Mobile] nvarchar(200) NULL,
     [RatedMil] decimal(18,4) NULL,
     [RatedFuel] decimal(18,4) NULL,
     [RealMil] decimal(18,4) NULL,
     [RealFuel] decimal(18,4) NULL,
     [NoLoadMil] decimal(18,4) NULL,
     [OverLoadMil] decimal(18,4) NULL,
-    [Ton] decimal(18,4) NULL,
-    [ActualWeight] decimal(18,4) NULL,
     [AroundTon] decimal(18,4) NULL,
-    [LoadCount] decimal(18,4) NULL,
-    [ArriveDate] datetime NULL,
-    [DdCode] nvarchar(200) NULL,
-    [ReturnDate] datetime NULL,
-    [RefBillNo] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [IsDouble] nvarchar(200) NULL,
-    [RefBillNoSe] nvarchar(200) NULL,
+    [DdName] nvarchar(200) NULL,
+    [BillStatus] nvarchar(200) NULL,
+    [FeeStatus] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [EndPortDate] datetime NULL,
+    [YardCode] nvarchar(200) NULL,
+    [ActualWeight] decimal(18,4) NULL,
     [ContainerTypeSe] nvarchar(200) NULL,
     [ContainerQtySe] decimal(18,4) NULL,
-    [MblNoSe] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
     [EtDateSe] nvarchar(200) NULL,
     [EndPortDateSe] nvarchar(200) NULL,
@@ -1291,28 +1378,16 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [DstAreaSe] nvarchar(200) NULL,
     [FactoryAddrSe] nvarchar(max) NULL,
     [DetiNationSe] nvarchar(200) NULL,
-    [LinkManSe] nvarchar(200) NULL,
-    [LinkTelSe] nvarchar(200) NULL,
     [RtnYardCode] nvarchar(200) NULL,
-    [RtnYardName] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
-    [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
-    [GId] varchar(36) NULL,
-    [TotalMil] decimal(18,4) NULL,
-    [LoadPlace] nvarchar(200) NULL,
     [LoadFuel] decimal(18,4) NULL,
     [NoLoadFuel] decimal(18,4) NULL,
-    [BsType] nvarchar(200) NULL,
     [BillRises1] nvarchar(200) NULL,
     [ChangedMil] decimal(18,4) NULL,
     [ChangedFuel] decimal(18,4) NULL,
-    [ChangedReson] nvarchar(200) NULL,
     [RunTimes] decimal(18,4) NULL,
     [CustLikeManCode] nvarchar(200) NULL,
-    [CustLikeManName] nvarchar(200) NULL,
-    [CustTel] nvarchar(200) NULL,
     [ArriveTime] datetime NULL,
     [ReturnTime] datetime NULL,
     [ACCDATE] datetime NULL,
@@ -1321,23 +1396,13 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [ContainerNoSe] nvarchar(200) NULL,
     [SealNoSe] nvarchar(200) NULL,
     [CustCode] nvarchar(200) NULL,
-    [CustName] nvarchar(200) NULL,
-    [CustomerName] nvarchar(200) NULL,
-    [F_CustomerName] nvarchar(200) NULL,
     [CutoffTime] datetime NULL,
-    [isEnd] nvarchar(200) NULL,
+    [isEnd] bit NULL DEFAULT (0),
     [FuelPrice] nvarchar(200) NULL,
-    [RoadFee] nvarchar(200) NULL,
-    [PcBillType] nvarchar(200) NULL,
-    [DdName] nvarchar(200) NULL,
     [ISPC] decimal(18,4) NULL,
     [ISBACK] decimal(18,4) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
-    [FUELQTY] decimal(18,4) NULL,
-    [JzDate] datetime NULL,
     [oilticketno] nvarchar(200) NULL,
-    [OilUser] nvarchar(200) NULL,
-    [PGID] varchar(36) NULL,
     [TimeMark] decimal(18,4) NULL
 )
 GO
@@ -1405,7 +1470,7 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [AcciExplain] nvarchar(max) NULL,
     [DealResult] nvarchar(max) NULL,
     [RepairDate] datetime NULL,
-    [IsRotine] nvarchar(200) NULL,
+    [IsRotine] bit NULL DEFAULT (0),
     [Remark] nvarchar(max) NULL,
     [Level2Date] datetime NULL,
     [UnloadFuel] decimal(18,4) NULL,
@@ -1482,10 +1547,19 @@ CREATE TABLE [dbo].[tValrerelTruckTeam] (
 GO
 
 CREATE TABLE [dbo].[tValreRelTyre] (
-    [PluCode] nvarchar(200) NULL,
+    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
     [TruckNo] nvarchar(200) NULL,
+    [PluCode] nvarchar(200) NULL,
+    [Spec] nvarchar(200) NULL,
+    [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [TyreType] nvarchar(200) NULL
+    [PcNo] nvarchar(200) NULL,
+    [PlanMil] decimal(18,4) NULL,
+    [InitMil] decimal(18,4) NULL,
+    [InitDate] datetime NULL,
+    [RealMil] decimal(18,4) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -1598,6 +1672,20 @@ CREATE TABLE [dbo].[tValreRelTyreWx] (
 )
 GO
 
+CREATE TABLE [dbo].[tWlBsCardFixed] (
+    [BillNo] nvarchar(200) NOT NULL,
+    [SerialNo] decimal(18,4) NOT NULL,
+    [CreditDebit] nvarchar(200) NOT NULL,
+    [FeeTypeCode] nvarchar(200) NULL,
+    [DistCount] decimal(18,4) NULL,
+    [Price] decimal(18,4) NULL,
+    [FsTotal] decimal(18,4) NULL,
+    [JsTotal] decimal(18,4) NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([BillNo], [SerialNo], [CreditDebit])
+)
+GO
+
 CREATE TABLE [dbo].[tWlBsCardHead] (
     [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
     [UserCode] nvarchar(200) NULL,
@@ -1628,9 +1716,77 @@ CREATE TABLE [dbo].[tWlDriver] (
 )
 GO
 
+CREATE TABLE [dbo].[tWlPcHead] (
+    [BillNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [LrDate] datetime NULL,
+    [UserCode] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [Mobile] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [ExpTime] datetime NULL,
+    [ContainerType] nvarchar(200) NULL,
+    [ContainerQty] decimal(18,4) NULL,
+    [ContainerNa] nvarchar(200) NULL,
+    [IsDouble] bit NULL DEFAULT (0),
+    [VoyVeg] nvarchar(200) NULL,
+    [EtDate] datetime NULL,
+    [EndPortDate] datetime NULL,
+    [MblNo] nvarchar(200) NULL,
+    [SendYard] nvarchar(200) NULL,
+    [RtnYard] nvarchar(200) NULL,
+    [DstArea] nvarchar(200) NULL,
+    [DetiNation] nvarchar(200) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [VoyVegSe] nvarchar(200) NULL,
+    [EtDateSe] nvarchar(200) NULL,
+    [EndPortDateSe] nvarchar(200) NULL,
+    [MblNoSe] nvarchar(200) NULL,
+    [SendYardSe] nvarchar(200) NULL,
+    [RtnYardSe] nvarchar(200) NULL,
+    [DstAreaSe] nvarchar(200) NULL,
+    [DetiNationSe] nvarchar(200) NULL,
+    [FactoryAddrSe] nvarchar(max) NULL,
+    [LinkTelSe] nvarchar(200) NULL,
+    [LinkManSe] nvarchar(200) NULL,
+    [RatedMil] decimal(18,4) NULL,
+    [RatedFuel] decimal(18,4) NULL,
+    [RealMil] decimal(18,4) NULL,
+    [RealFuel] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [Ton] decimal(18,4) NULL,
+    [AroundTon] decimal(18,4) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [DdCode] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [ContainerTypeSe] nvarchar(200) NULL,
+    [ContainerQtySe] decimal(18,4) NULL,
+    [RefBillNo] nvarchar(200) NULL,
+    [RefBillNoSe] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tWlTruck] (
+    [OrgCode] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NOT NULL PRIMARY KEY,
+    [TruckSpec] nvarchar(200) NULL,
+    [TruckType] nvarchar(200) NULL,
+    [TrunkColor] nvarchar(200) NULL,
+    [TrunkBrand] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
+    [CjNo] nvarchar(200) NULL,
+    [FdjNo] nvarchar(200) NULL,
+    [GzDate] datetime NULL,
+    [ZrDate] datetime NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TruckType] nvarchar(200) NULL
+    [NowStatus] nvarchar(200) NULL,
+    [DepCode] nvarchar(200) NULL,
+    [TruncClass] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL
 )
 GO
 

@@ -1,5 +1,30 @@
 -- Import area: the tables its models save and its DAL reads.
 
+CREATE TABLE [dbo].[ch_fee_advance_payment] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [LINKGID] varchar(36) NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [EXCHANGERATE] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [REMARK] nvarchar(max) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [VOUCHERNO] nvarchar(200) NULL,
+    [BANKACCID] nvarchar(200) NULL,
+    [REASON] nvarchar(max) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
+    [ISFINISH] bit NULL DEFAULT (0),
+    [ISVOU] bit NULL DEFAULT (0)
+)
+GO
+
 CREATE TABLE [dbo].[ch_fee_public] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [Local_GID] varchar(36) NULL,
@@ -41,7 +66,7 @@ CREATE TABLE [dbo].[Import_approval] (
     [Countryid] nvarchar(200) NULL,
     [Weight] nvarchar(200) NULL,
     [ValidDate] datetime NULL,
-    [isdeleted] nvarchar(200) NULL,
+    [isdeleted] bit NULL DEFAULT (0),
     [company] nvarchar(200) NULL,
     [depot] nvarchar(200) NULL,
     [usedweight] nvarchar(200) NULL,
@@ -53,19 +78,21 @@ CREATE TABLE [dbo].[Import_approval] (
 )
 GO
 
-CREATE TABLE [dbo].[Import_appstate] (
+CREATE TABLE [dbo].[Import_Appstate] (
+    [id] nvarchar(200) NOT NULL,
+    [ContractNo] nvarchar(200) NOT NULL,
     [app_id] varchar(36) NULL,
-    [cancellation] nvarchar(200) NULL,
     [cargo_id] varchar(36) NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [weight] decimal(18,4) NULL
+    [weight] nvarchar(200) NULL,
+    [cancellation] nvarchar(200) NULL,
+    [cancellation_date] datetime NULL,
+    [REMARK] nvarchar(max) NULL,
+    PRIMARY KEY ([id], [ContractNo])
 )
 GO
 
 CREATE TABLE [dbo].[Import_AuditStatus] (
-    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [GID] varchar(36) NOT NULL PRIMARY KEY DEFAULT (newid()),
     [BSNO] nvarchar(200) NULL,
     [RECEIPTNAME] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
@@ -154,80 +181,82 @@ CREATE TABLE [dbo].[Import_Cargo] (
 )
 GO
 
-CREATE TABLE [dbo].[Import_cargo_public] (
-    [AGENCRATE] decimal(18,4) NULL,
-    [Amount] decimal(18,4) NULL,
-    [Amount_Writeoffs] nvarchar(200) NULL,
-    [balance] decimal(18,4) NULL,
-    [baolv] nvarchar(200) NULL,
-    [BoxCount] nvarchar(200) NULL,
-    [BoxCount_Act] nvarchar(200) NULL,
-    [BoxWeight] decimal(18,4) NULL,
-    [BZTCHNO] nvarchar(200) NULL,
-    [cargociq_id] varchar(36) NULL,
-    [cargoinfo_id] varchar(36) NULL,
-    [CargoType] nvarchar(200) NULL,
+CREATE TABLE [dbo].[import_cargo_public] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
-    [currid] nvarchar(200) NULL,
-    [Declarenumber] decimal(18,4) NULL,
+    [cargoinfo_id] varchar(36) NULL,
+    [cargociq_id] varchar(36) NULL,
+    [Name] nvarchar(200) NULL,
     [Ename] nvarchar(200) NULL,
-    [Exchangerate] decimal(18,4) NULL,
-    [Exchangerate_Customs] nvarchar(200) NULL,
-    [ExpirationDate] datetime NULL,
+    [UNIT] nvarchar(200) NULL,
+    [U_PRICE] nvarchar(200) NULL,
+    [U_weight] nvarchar(200) NULL,
+    [weight] nvarchar(200) NULL,
+    [m_weight] nvarchar(200) NULL,
+    [price] nvarchar(200) NULL,
+    [price_limit] nvarchar(200) NULL,
+    [Amount] nvarchar(200) NULL,
+    [pay_Amount] nvarchar(200) NULL,
+    [tax_Amount] nvarchar(200) NULL,
+    [BoxCount] nvarchar(200) NULL,
+    [BoxWeight] nvarchar(200) NULL,
     [Exporter] nvarchar(200) NULL,
     [FactoryNo] nvarchar(200) NULL,
-    [FinanceStatus] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [isLocked] bit NULL DEFAULT (0),
-    [KINDPKGS] decimal(18,4) NULL,
-    [MOREORLESS] nvarchar(200) NULL,
-    [m_weight] decimal(18,4) NULL,
-    [name] nvarchar(200) NULL,
-    [paypart] nvarchar(200) NULL,
-    [pay_amount] decimal(18,4) NULL,
-    [prepayments] nvarchar(200) NULL,
-    [PreProportion] nvarchar(200) NULL,
-    [price] decimal(18,4) NULL,
-    [price_agio] nvarchar(200) NULL,
-    [price_limit] nvarchar(200) NULL,
     [Productiondate] datetime NULL,
-    [productiondate_max] nvarchar(200) NULL,
-    [productiondate_min] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [SBYS] nvarchar(200) NULL,
-    [sequence] nvarchar(200) NULL,
-    [SPECIFICATIONS] nvarchar(200) NULL,
+    [currid] nvarchar(200) NULL,
+    [prepayments] nvarchar(200) NULL,
+    [balance] nvarchar(200) NULL,
+    [paypart] nvarchar(200) NULL,
+    [baolv] nvarchar(200) NULL,
     [tariff] nvarchar(200) NULL,
     [tax] nvarchar(200) NULL,
-    [tax_1] nvarchar(200) NULL,
-    [tax_Amount] decimal(18,4) NULL,
     [tax_zz] nvarchar(200) NULL,
+    [tax_1] nvarchar(200) NULL,
     [tax_zz_1] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [U_PRICE] decimal(18,4) NULL,
-    [U_weight] decimal(18,4) NULL,
-    [weight] decimal(18,4) NULL,
-    [Weight_Act] nvarchar(200) NULL
+    [tax_2] nvarchar(200) NULL,
+    [tax_zz_2] nvarchar(200) NULL,
+    [Declarenumber] nvarchar(200) NULL,
+    [Exchangerate] nvarchar(200) NULL,
+    [Exchangerate_Customs] nvarchar(200) NULL,
+    [PreProportion] nvarchar(200) NULL,
+    [Amount_Writeoffs] nvarchar(200) NULL,
+    [sequence] nvarchar(200) NULL,
+    [SBYS] nvarchar(200) NULL,
+    [BZTCHNO] nvarchar(200) NULL,
+    [CargoType] nvarchar(200) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
+    [Weight_Act] nvarchar(200) NULL,
+    [BoxCount_Act] nvarchar(200) NULL,
+    [ExpirationDate] datetime NULL,
+    [AGENCRATE] nvarchar(200) NULL,
+    [MOREORLESS] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [SPECIFICATIONS] nvarchar(200) NULL,
+    [FinanceStatus] nvarchar(200) NULL,
+    [isLocked] bit NULL DEFAULT (0),
+    [price_agio] nvarchar(200) NULL,
+    [productiondate_max] nvarchar(200) NULL,
+    [productiondate_min] nvarchar(200) NULL
 )
 GO
 
-CREATE TABLE [dbo].[import_cargociq] (
-    [CargoinfoCode] nvarchar(max) NULL,
+CREATE TABLE [dbo].[Import_Cargociq] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [CargoinfoID] nvarchar(max) NULL,
+    [CargoinfoCode] nvarchar(max) NULL,
     [CiqCode] nvarchar(200) NULL,
-    [CiqName] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL
+    [CiqName] nvarchar(200) NULL
 )
 GO
 
-CREATE TABLE [dbo].[import_cargoinfo] (
+CREATE TABLE [dbo].[Import_cargoinfo] (
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [Code] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
-    [JG] nvarchar(200) NULL,
     [Name] nvarchar(200) NULL,
-    [tax_pt] decimal(18,4) NULL,
-    [tax_zhg] decimal(18,4) NULL,
-    [tax_zz] nvarchar(200) NULL
+    [Tax_Zhg] decimal(18,4) NULL,
+    [Tax_Pt] decimal(18,4) NULL,
+    [Tax_Zz] decimal(18,4) NULL,
+    [JG] nvarchar(200) NULL
 )
 GO
 
@@ -245,6 +274,41 @@ CREATE TABLE [dbo].[Import_CargoName] (
     [CODENAME] nvarchar(200) NULL,
     [AREA] nvarchar(200) NULL,
     [FACTORYNOGID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Import_Delivery] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [SALESNO] nvarchar(200) NULL,
+    [DELIVERYNO] nvarchar(200) NULL,
+    [DELIVERYDATE] datetime NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [OP] nvarchar(200) NULL,
+    [SALER] nvarchar(200) NULL,
+    [CONTACT] nvarchar(200) NULL,
+    [TEL] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [WAREHOUSE] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [BSSTATUS] nvarchar(200) NULL,
+    [OUTRECEIPT] nvarchar(200) NULL,
+    [SFKC] nvarchar(200) NULL,
+    [SFCM] nvarchar(200) NULL,
+    [DeliveryType] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Import_Deliverydetail] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [DELIVERYNO] nvarchar(200) NULL,
+    [SALEDETAIL_GID] varchar(36) NULL,
+    [WEIGHT] nvarchar(200) NULL,
+    [BOXCOUNT] nvarchar(200) NULL,
+    [WEIGHT_EX] nvarchar(200) NULL,
+    [BOXCOUNT_EX] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL
 )
 GO
 
@@ -307,7 +371,7 @@ CREATE TABLE [dbo].[Import_Finance_Body] (
     [INTEREST] decimal(18,4) NULL,
     [INTERESTUSD] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
-    [ISFEE] nvarchar(200) NULL,
+    [ISFEE] bit NULL DEFAULT (0),
     [F_TYPE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [RMBAMOUNT] decimal(18,4) NULL,
@@ -334,27 +398,28 @@ CREATE TABLE [dbo].[Import_Finance_do] (
 GO
 
 CREATE TABLE [dbo].[Import_KC] (
-    [Amount] decimal(18,4) NULL,
-    [cargo_id] varchar(36) NULL,
+    [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
-    [corpid] nvarchar(200) NULL,
-    [CZdate] datetime NULL,
-    [CZState] nvarchar(200) NULL,
-    [days] int NULL,
-    [deptgid] varchar(36) NULL,
-    [ENTEROPERATOR] nvarchar(200) NULL,
+    [cargo_id] varchar(36) NULL,
+    [czstate] nvarchar(200) NULL,
+    [innum] nvarchar(200) NULL,
+    [outnum] nvarchar(200) NULL,
+    [kfstate] nvarchar(200) NULL,
+    [czdate] datetime NULL,
+    [text] nvarchar(max) NULL,
+    [days] nvarchar(200) NULL,
     [FeeName] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
-    [InNum] decimal(18,4) NULL,
-    [KFstate] nvarchar(200) NULL,
-    [OutNum] decimal(18,4) NULL,
-    [PLEDGE] nvarchar(200) NULL,
-    [quantity] decimal(18,4) NULL,
+    [UnitPrice] nvarchar(200) NULL,
+    [Quantity] nvarchar(200) NULL,
+    [Amount] nvarchar(200) NULL,
     [Sended] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [TRUCKTEL] nvarchar(200) NULL,
-    [UnitPrice] decimal(18,4) NULL
+    [CORPID] nvarchar(200) NULL,
+    [ENTEROPERATOR] nvarchar(200) NULL,
+    [PLEDGE] nvarchar(200) NULL,
+    [deptgid] varchar(36) NULL,
+    [GID] varchar(36) NULL
 )
 GO
 
@@ -431,45 +496,56 @@ CREATE TABLE [dbo].[Import_main] (
     [LOCK_EXCHANGERATE] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
     [Unsealdate] datetime NULL,
-    [ISREFORM] nvarchar(200) NULL,
+    [ISREFORM] bit NULL DEFAULT (0),
     [CreateTime_2] nvarchar(200) NULL,
     [ResendTime] datetime NULL,
     [Dock] nvarchar(200) NULL,
     [Customs_broker] nvarchar(200) NULL,
     [inspection_broker] nvarchar(200) NULL,
+    [ACCDATE] datetime NULL,
+    [ContractStatus] nvarchar(200) NULL,
+    [OPBillTime] datetime NULL,
+    [Agent] nvarchar(200) NULL,
+    [Agent2] nvarchar(200) NULL,
+    [Agent3] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [OwnApp] nvarchar(200) NULL,
+    [Supplier_Billno] nvarchar(200) NULL,
+    [Other_Billno] nvarchar(200) NULL,
+    [Buy_Type] nvarchar(200) NULL,
+    [Buy_Op] nvarchar(200) NULL,
+    [Bill_ExpressNo] nvarchar(200) NULL,
+    [Agents_paydate] datetime NULL,
+    [Agents_b_paydate] datetime NULL,
+    [OP] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [remark_5] nvarchar(max) NULL,
+    [remark_6] nvarchar(max) NULL,
+    [STOCKDATE_1] nvarchar(200) NULL,
+    [STOCKDATE_2] nvarchar(200) NULL,
+    [FUNDDATE_1] nvarchar(200) NULL,
+    [FUNDDATE_2] nvarchar(200) NULL,
+    [creator] nvarchar(200) NULL,
     [Auditor] nvarchar(200) NULL,
+    [OwnApp] nvarchar(200) NULL,
     [HAVESAMPLE] nvarchar(200) NULL,
     [CHECKSAMPLE] nvarchar(200) NULL,
     [MBLNOREPEAT] nvarchar(200) NULL,
-    [accdate] datetime NULL,
-    [Agent] nvarchar(200) NULL,
-    [Bill_ExpressNo] nvarchar(200) NULL,
-    [Buy_OP] nvarchar(200) NULL,
-    [Buy_Type] nvarchar(200) NULL,
-    [ContractStatus] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
+    [HaveContract] nvarchar(200) NULL,
+    [HaveCargoMark] nvarchar(200) NULL,
     [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
     [feename] nvarchar(200) NULL,
     [FeeType] nvarchar(200) NULL,
     [gid] varchar(36) NULL,
-    [HaveCargoMark] nvarchar(200) NULL,
-    [HaveContract] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [OP] nvarchar(200) NULL,
-    [OPBillTime] datetime NULL,
-    [Other_Billno] nvarchar(200) NULL,
     [sf_ref] nvarchar(200) NULL,
     [ss_ref] nvarchar(200) NULL,
-    [Supplier_Billno] nvarchar(200) NULL,
     [s_ref] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [yf] nvarchar(200) NULL,
@@ -554,7 +630,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [LOCK_EXCHANGERATE] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
     [Unsealdate] datetime NULL,
-    [ISREFORM] nvarchar(200) NULL,
+    [ISREFORM] bit NULL DEFAULT (0),
     [CreateTime_2] nvarchar(200) NULL,
     [ResendTime] datetime NULL,
     [Dock] nvarchar(200) NULL,
@@ -612,7 +688,7 @@ CREATE TABLE [dbo].[Import_payment] (
 GO
 
 CREATE TABLE [dbo].[Import_Receipt] (
-    [id] nvarchar(200) NOT NULL PRIMARY KEY,
+    [id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
     [Receiptid] nvarchar(200) NULL,
     [ReceiptNo] nvarchar(200) NULL,
@@ -635,28 +711,73 @@ CREATE TABLE [dbo].[Import_Receipt] (
 GO
 
 CREATE TABLE [dbo].[Import_Saledetail] (
-    [AD_BILLNO] nvarchar(200) NULL,
-    [BsNo] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
     [SALESNO] nvarchar(200) NULL,
+    [CARGO_GID] varchar(36) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [WEIGHT] nvarchar(200) NULL,
+    [BOXCOUNT] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [PRICE] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [PREPAYMENT] nvarchar(200) NULL,
+    [PREPAYMENT_ACT] nvarchar(200) NULL,
+    [EXCHANGERATE] nvarchar(200) NULL,
+    [AMOUNTRMB] nvarchar(200) NULL,
+    [PRICERMB] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [PRICEREMARK] nvarchar(max) NULL,
+    [DirectPrice] nvarchar(200) NULL,
+    [DirectShop] nvarchar(200) NULL,
+    [AD_BILLNO] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [DEPTGID] varchar(36) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
 
+CREATE TABLE [dbo].[Import_Sales] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [SALESNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [OP] nvarchar(200) NULL,
+    [SALER] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [CARGONAME] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [EXCHANGERATE] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNTRMB] nvarchar(200) NULL,
+    [SALESDATE] datetime NULL,
+    [DELIVERYDATE] datetime NULL,
+    [DELIVERYADDRESS] nvarchar(max) NULL,
+    [DELIVERYCONTACTS] nvarchar(200) NULL,
+    [DELIVERYTEL] nvarchar(200) NULL,
+    [BSSTATUS] nvarchar(200) NULL,
+    [FEESTATUS] nvarchar(200) NULL,
+    [MAINSTATE] nvarchar(200) NULL,
+    [SALESTATUS] nvarchar(200) NULL,
+    [REPLY] nvarchar(200) NULL,
+    [ISMAKED] bit NULL DEFAULT (0),
+    [PREPAYMENT] nvarchar(200) NULL,
+    [FUNDRATE] nvarchar(200) NULL,
+    [ISINVOICE] bit NULL DEFAULT (0)
+)
+GO
+
 CREATE TABLE [dbo].[IMPORT_TableCustomize] (
-    [dataIndex] nvarchar(200) NULL,
-    [DATAORDER] nvarchar(200) NULL,
-    [FORMNAME] nvarchar(200) NULL,
-    [header] nvarchar(200) NULL,
-    [hidden] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
-    [sortable] nvarchar(200) NULL,
+    [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [USERID] varchar(36) NULL,
-    [width] int NULL
+    [FORMNAME] nvarchar(200) NULL,
+    [DATAORDER] nvarchar(200) NULL,
+    [dataIndex] nvarchar(200) NULL,
+    [header] nvarchar(200) NULL,
+    [width] nvarchar(200) NULL,
+    [hidden] nvarchar(200) NULL,
+    [sortable] nvarchar(200) NULL
 )
 GO
 
@@ -689,6 +810,18 @@ CREATE TABLE [dbo].[op_Receipt_IO_Body] (
     [Receipt_GID] varchar(36) NULL,
     [NeedType] nvarchar(200) NULL,
     [SEQUENCE] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Receipt_Doc] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [R_GID] varchar(36) NULL,
+    [RECEIPTTYPE] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [URL] nvarchar(max) NULL,
+    [Driect_URL] nvarchar(max) NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 

@@ -13,6 +13,38 @@ CREATE TABLE [dbo].[Info_Client_Company] (
 )
 GO
 
+CREATE TABLE [dbo].[OA_Baoxiao] (
+    [BXGID] varchar(36) NOT NULL PRIMARY KEY,
+    [BSNO] nvarchar(200) NULL,
+    [COMPANY] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATEDATE] datetime NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [BXSTATUS] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [CHEQUENO] nvarchar(200) NULL,
+    [CHEQUEAMOUNT] nvarchar(200) NULL,
+    [BXNO] nvarchar(200) NULL,
+    [ISVOU] bit NULL DEFAULT (0),
+    [VOUCHERNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[OA_Baoxiao_Pay] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BXGID] varchar(36) NULL,
+    [SETTLEMENTTYPE] nvarchar(200) NULL,
+    [TICKETNO] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [FINANCIALCODE] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[OA_CustomerBalance] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CustomerGID] varchar(36) NULL,
@@ -35,19 +67,22 @@ CREATE TABLE [dbo].[OA_DeptFundsLimit] (
 )
 GO
 
-CREATE TABLE [dbo].[oa_jiekuan] (
-    [AMOUNT] decimal(18,4) NULL,
-    [bsno] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [DELETETIME] datetime NULL,
-    [DELETEUSER] varchar(36) NULL,
-    [DEPTID] nvarchar(200) NULL,
-    [ENTERDATE] datetime NULL,
+CREATE TABLE [dbo].[OA_Jiekuan] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ENTEROPERATOR] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
+    [ENTERDATE] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [DEPTID] nvarchar(200) NULL,
+    [AMOUNT] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [BSNO] nvarchar(200) NULL,
     [JKSTATUS] nvarchar(200) NULL,
-    [remark] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [JKTYPE] nvarchar(200) NULL,
+    [CHEQUENO] nvarchar(200) NULL,
+    [EXREPAYDATE] datetime NULL
 )
 GO
 
@@ -57,7 +92,7 @@ CREATE TABLE [dbo].[OA_ProjectInfo] (
     [BLNO] nvarchar(200) NULL,
     [PROTYPE] nvarchar(200) NULL,
     [BLNOTYPE] nvarchar(200) NULL,
-    [ISOVER] nvarchar(200) NULL,
+    [ISOVER] bit NULL DEFAULT (0),
     [OVERDATE] datetime NULL,
     [ISOVER_DEF] bit NULL DEFAULT (0)
 )

@@ -22,9 +22,10 @@ CREATE TABLE [dbo].[TMSWLTYREACC] (
 GO
 
 CREATE TABLE [dbo].[tSysEnumType] (
-    [EnumTypeID] decimal(18,4) NULL,
+    [LangID] decimal(18,4) NOT NULL,
+    [EnumTypeID] decimal(18,4) NOT NULL,
     [EnumTypeName] nvarchar(200) NULL,
-    [LangID] decimal(18,4) NULL,
-    [VerNo] nvarchar(200) NULL
+    [VerNo] nvarchar(200) NULL,
+    PRIMARY KEY ([LangID], [EnumTypeID])
 )
 GO
