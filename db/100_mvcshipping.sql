@@ -5599,3 +5599,68 @@ CREATE TABLE [dbo].[WMSPrice] (
     [remark] nvarchar(max) NULL
 )
 GO
+
+-- Bill numbers. tSysBillType holds one numbering rule per bill type (BillCode): the prefix
+-- (PrefixNo when IsPrefix), the company's and the user's codes (IsOrgPrefix, IsEmpPrefix), the
+-- date part (DateFmt when IsDate: YYYY or YY, MM, DD; YYYYMMDD when empty) and a serial of
+-- SerialLen digits. MaxSerial is the last serial given out, under the date kept in YearNo,
+-- MonthNo and DayNo; the serial starts again at 1 when the date part of the number changes.
+-- A bill type without a rule, or whose rule is not in use (IsRule), gets an empty number.
+CREATE PROCEDURE [dbo].[sSysGetBillNo_new]
+    @ps_BillType varchar(20),
+    @ps_OrgCode varchar(20),
+    @ps_EmpCode varchar(20),
+    @ps_Date varchar(20),
+    @ps_BillNo varchar(20) OUTPUT,
+    @ps_RefBillNo varchar(20) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @IsRule bit, @IsPrefix bit, @PrefixNo nvarchar(20), @IsDate bit, @DateFmt nvarchar(20)
+    DECLARE @SerialLen int, @MaxSerial int, @YearNo nvarchar(10), @MonthNo nvarchar(10), @DayNo nvarchar(10)
+    DECLARE @IsOrgPrefix bit, @IsEmpPrefix bit, @Found int
+    DECLARE @Date datetime, @Y varchar(4), @M varchar(2), @D varchar(2), @Fmt nvarchar(20), @Serial int, @No nvarchar(100)
+
+    SET @ps_BillNo = ''
+    SELECT @IsRule = IsRule, @IsPrefix = IsPrefix, @PrefixNo = PrefixNo, @IsDate = IsDate, @DateFmt = DateFmt,
+           @SerialLen = SerialLen, @MaxSerial = MaxSerial, @YearNo = YearNo, @MonthNo = MonthNo, @DayNo = DayNo,
+           @IsOrgPrefix = IsOrgPrefix, @IsEmpPrefix = IsEmpPrefix
+      FROM tSysBillType WHERE BillCode = @ps_BillType
+    SET @Found = @@ROWCOUNT
+    IF @Found = 0 OR ISNULL(@IsRule, 0) = 0
+        RETURN
+
+    IF ISNULL(@ps_Date, '') = ''
+        SET @Date = GETDATE()
+    ELSE
+        SET @Date = CONVERT(datetime, @ps_Date)
+    SET @Y = CONVERT(varchar(4), YEAR(@Date))
+    SET @M = RIGHT('0' + CONVERT(varchar(2), MONTH(@Date)), 2)
+    SET @D = RIGHT('0' + CONVERT(varchar(2), DAY(@Date)), 2)
+    SET @Fmt = UPPER(ISNULL(@DateFmt, ''))
+    IF @Fmt = ''
+        SET @Fmt = 'YYYYMMDD'
+
+    IF ISNULL(@IsDate, 0) = 1 AND ((CHARINDEX('YY', @Fmt) > 0 AND ISNULL(@YearNo, '') <> @Y)
+        OR (CHARINDEX('MM', @Fmt) > 0 AND ISNULL(@MonthNo, '') <> @M)
+        OR (CHARINDEX('DD', @Fmt) > 0 AND ISNULL(@DayNo, '') <> @D))
+        SET @Serial = 1
+    ELSE
+        SET @Serial = ISNULL(@MaxSerial, 0) + 1
+    UPDATE tSysBillType SET MaxSerial = @Serial, YearNo = @Y, MonthNo = @M, DayNo = @D WHERE BillCode = @ps_BillType
+
+    SET @No = ''
+    IF ISNULL(@IsPrefix, 0) = 1
+        SET @No = @No + ISNULL(@PrefixNo, '')
+    IF ISNULL(@IsOrgPrefix, 0) = 1
+        SET @No = @No + ISNULL(@ps_OrgCode, '')
+    IF ISNULL(@IsEmpPrefix, 0) = 1
+        SET @No = @No + ISNULL(@ps_EmpCode, '')
+    IF ISNULL(@IsDate, 0) = 1
+        SET @No = @No + REPLACE(REPLACE(REPLACE(REPLACE(@Fmt, 'YYYY', @Y), 'YY', RIGHT(@Y, 2)), 'MM', @M), 'DD', @D)
+    IF ISNULL(@SerialLen, 0) <= 0
+        SET @SerialLen = 6
+    SET @No = @No + RIGHT(REPLICATE('0', @SerialLen) + CONVERT(varchar(20), @Serial), @SerialLen)
+    SET @ps_BillNo = LEFT(@No, 20)
+END
+GO
