@@ -1,0 +1,187 @@
+-- CommMng area: the tables its models save and its DAL reads.
+
+CREATE TABLE [dbo].[code_bltype] (
+    [BLTYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_goods_detail] (
+    [GID] varchar(36) NULL,
+    [GOODCODE] nvarchar(200) NULL,
+    [GOODNAME] nvarchar(200) NULL,
+    [LINKGID] varchar(36) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_goodsType] (
+    [Description] nvarchar(max) NULL,
+    [GID] varchar(36) NULL,
+    [GoodsTypeCode] nvarchar(200) NULL,
+    [GoodsTypeName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[crm_keycode] (
+    [GID] varchar(36) NULL,
+    [KEYTYPE] nvarchar(200) NULL,
+    [KEYVALUE] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_message] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [ISREAD] bit NULL DEFAULT (0),
+    [READCOUNT] nvarchar(200) NULL,
+    [MESSAGECONTENT] nvarchar(max) NULL,
+    [LASTREADTIME] datetime NULL,
+    [RECEIVER] nvarchar(200) NULL,
+    [TYPE] nvarchar(200) NULL,
+    [TASKURL] nvarchar(max) NULL,
+    [TASKID] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [NUMBER] nvarchar(200) NULL,
+    [RECVTYPE] nvarchar(200) NULL,
+    [READTOTAL] int NULL,
+    [TOTAL] int NULL,
+    [UNREADTOTAL] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_remind] (
+    [REMINDNAME] nvarchar(200) NULL,
+    [REMINDSQL] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tSys_child] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [BSNO] nvarchar(200) NULL,
+    [CHILDNAME] nvarchar(200) NULL,
+    [CHILDNO] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tSysEnumValue] (
+    [LangID] decimal(18,4) NULL,
+    [EnumTypeID] nvarchar(200) NOT NULL,
+    [EnumValueID] nvarchar(200) NOT NULL,
+    [EnumValueName] nvarchar(200) NULL,
+    [EnumValueName_2] nvarchar(200) NULL,
+    [VerNo] nvarchar(200) NULL,
+    [Amount_1] nvarchar(200) NULL,
+    [Amount_2] nvarchar(200) NULL,
+    [CargoQty] decimal(18,4) NULL,
+    [ContractNo] nvarchar(200) NULL,
+    [Destination] nvarchar(200) NULL,
+    [DispIndex] decimal(18,4) NULL,
+    [Distance] nvarchar(200) NULL,
+    [ExpDate] datetime NULL,
+    [GID] varchar(36) NULL,
+    [HZSTATUS] nvarchar(200) NULL,
+    [In_Province] nvarchar(200) NULL,
+    [IsDefault] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [OrgCode] nvarchar(200) NULL,
+    [Paid_Amount_1] nvarchar(200) NULL,
+    [Paid_Amount_2] nvarchar(200) NULL,
+    [Pay_Distance] nvarchar(200) NULL,
+    [Price_1] nvarchar(200) NULL,
+    [Price_2] nvarchar(200) NULL,
+    [Remark] nvarchar(max) NULL,
+    [Tons] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL,
+    PRIMARY KEY ([EnumTypeID], [EnumValueID])
+)
+GO
+
+CREATE TABLE [dbo].[vMsTruckClient] (
+    [GId] varchar(36) NULL,
+    [CustCode] nvarchar(200) NOT NULL PRIMARY KEY,
+    [CustName] nvarchar(200) NULL,
+    [ISCARRIER] bit NULL DEFAULT (0),
+    [ISBOOKING] bit NULL DEFAULT (0),
+    [ISYARD] bit NULL DEFAULT (0),
+    [ISTRUCK] bit NULL DEFAULT (0),
+    [ISCONTROLLER] bit NULL DEFAULT (0),
+    [ISCUSTOM] bit NULL DEFAULT (0),
+    [ISAGENT] bit NULL DEFAULT (0),
+    [ISAGENTCN] bit NULL DEFAULT (0),
+    [ISEXPRESS] bit NULL DEFAULT (0),
+    [ISAIRLINES] bit NULL DEFAULT (0),
+    [ISSHIPPER] bit NULL DEFAULT (0),
+    [ISCONSIGNEE] bit NULL DEFAULT (0),
+    [ISNOTIFYPARTY] bit NULL DEFAULT (0),
+    [ISWAREHOUSE] bit NULL DEFAULT (0),
+    [CodeAndName] nvarchar(200) NULL,
+    [BillRises1] nvarchar(200) NULL,
+    [ADDR] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[WorkFlow] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [TYPE] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [ISDEFAULT] bit NULL DEFAULT (0),
+    [ISDELETE] bit NULL DEFAULT (0),
+    [MODULEID] nvarchar(200) NULL,
+    [SORT] int NULL,
+    [STATE] int NULL,
+    [TYPENO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[WorkFlow_Step] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [NAME] nvarchar(200) NULL,
+    [STEPNO] nvarchar(200) NULL,
+    [GROUPID] nvarchar(200) NULL,
+    [NEEDALLPASS] nvarchar(200) NULL,
+    [ISMUST] bit NULL DEFAULT (0),
+    [ISLAST] bit NULL DEFAULT (0),
+    [DESCRIPTION] nvarchar(max) NULL,
+    [WORKFLOWID] nvarchar(200) NULL,
+    [AUDITOR] nvarchar(200) NULL,
+    [NEXTGROUP] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL,
+    [REMARK] nvarchar(max) NULL,
+    [CONDITIONID] nvarchar(max) NULL,
+    [DEFAULTAUDITOR] nvarchar(200) NULL,
+    [DEPARTMENTID] nvarchar(200) NULL,
+    [ISDEPARTMENT] bit NULL DEFAULT (0),
+    [ISPARALLEL] bit NULL DEFAULT (0)
+)
+GO
+
+CREATE TABLE [dbo].[workflow_using] (
+    [BSNO] nvarchar(200) NULL,
+    [WORKFLOWID] nvarchar(200) NULL,
+    [STEPNO] nvarchar(200) NULL,
+    [REJECTOR_ID] varchar(36) NULL,
+    [REJECT_TIME] datetime NULL,
+    [FINISHED] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [DELETEUSER] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [CanEdit] nvarchar(200) NULL,
+    [currentid] nvarchar(200) NULL,
+    [op] nvarchar(200) NULL,
+    [reason] nvarchar(max) NULL
+)
+GO
