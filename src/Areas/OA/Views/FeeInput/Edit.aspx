@@ -1,0 +1,35 @@
+<%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="FeeInput - Edit" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<h2>FeeInput - Edit</h2>
+<div id="load">
+start <input name="start" value="<%: Request["start"] ?? "0" %>" />
+limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
+sort <input name="sort" value="<%: Request["sort"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+<button type="button" onclick="load()">GetVWSettlement</button>
+</div>
+<table id="fields"></table>
+<pre id="out"></pre>
+<script type="text/javascript">
+function post(url, box, more, done) {
+    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
+    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
+    x.open('POST', url);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
+    x.send(p.join('&'));
+}
+function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
+var fields = [], t = document.getElementById('fields');
+fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function load() {
+    post('<%= Url.Action("GetVWSettlement") %>', 'load', '', function (r) {
+        var d = r.data || r.Data || r.root || r;
+        if (d instanceof Array) d = d[0] || {};
+        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    });
+}
+if (location.search) load();
+</script>
+</asp:Content>

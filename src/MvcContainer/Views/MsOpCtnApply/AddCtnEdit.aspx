@@ -1,0 +1,45 @@
+<%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - AddCtnEdit" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<h2>MsOpCtnApply - AddCtnEdit</h2>
+<div id="load">
+handle <input name="handle" value="<%: Request["handle"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+<button type="button" onclick="load()">GetData</button>
+</div>
+<table id="fields"></table>
+<div id="args">
+opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
+body <input name="body" value="<%: Request["body"] ?? "[]" %>" />
+<button type="button" onclick="save()">Save</button>
+</div>
+<pre id="out"></pre>
+<script type="text/javascript">
+function post(url, box, more, done) {
+    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
+    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
+    x.open('POST', url);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
+    x.send(p.join('&'));
+}
+function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
+var fields = ["LoginUserCode", "LoginUserName", "GID", "BSNO", "BSDATE", "SALE", "BSSTATUS", "OP", "GOODSNAME", "GOODTYPE", "PORTLOAD", "PORTDISCHARGE", "CTNALL", "CTNNUM", "ISOWNERBOOKING", "CUSTOMERNAME", "FACTORYNAME", "FACTORYADDR", "PLANCTNDATE", "REMARKS", "INPUTBY", "INPUTBYREF", "CTNNUMS", "INPUTTIME", "ISGOODSNAMESAME", "PREGOODSNAME", "CURGOODSNAME", "PRODUCTGOODSNAME", "PH", "DENSITY", "UNNO", "DCLASS", "SDCLASS", "PACKINGGROUP", "ISPOLLUTEOCEAN", "MELTINGPOINT", "BOILINGPOINT", "FLASHPOINT", "IMDG", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "AGENTINPUTBY", "CYCLEDAYS", "CHANGERATE", "FULL_CTN_FREE_STORAGE_DAY", "FULL_CTN_OVER_STORAGE_RATE", "CLEAR_CTN_FREE_STORAGE_DAY", "CLEAR_CTN_OVER_STORAGE_RATE", "NO_CLEAR_CTN_FREE_STORAGE_DAY", "NO_CLEAR_CTN_OVER_STORAGE_RATE", "CTN_PRICE", "CTN_INCOME", "LOAD_FREE_USECTNE_DAY", "LOAD_OVER_USECTNE_RATE", "DEST_FREE_USECTNE_DAY", "DEST_OVER_USECTNE_RATE", "SLOAD_FREE_USECTNE_DAY", "SLOAD_OVER_USECTNE_RATE", "SDEST_FREE_USECTNE_DAY", "SDEST_OVER_USECTNE_RATE", "COSTRMB", "COSTUSD", "COSTTTL", "COSTAUDITSTATUS", "COSTAUDITBY", "COSTAUDITBYREF", "COSTAUDITTIME", "COSTAUDITRESULT", "COMPANYID", "MNGAUDITSTATUS", "MNGAUDITBY", "MNGAUDITBYREF", "MNGAUDITTIME", "AGENTNAME", "MNGAUDITRESULT"], t = document.getElementById('fields');
+fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function load() {
+    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
+        var d = r.data || r.Data || r.root || r;
+        if (d instanceof Array) d = d[0] || {};
+        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    });
+}
+if (location.search) load();
+function save() {
+    var d = {};
+    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
+    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
+        document.getElementById('out').textContent = JSON.stringify(r);
+    });
+}
+</script>
+</asp:Content>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpAirn_Main - Index" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<h2>MsOpAirn_Main - Index</h2>
+<pre id="out"></pre>
+</asp:Content>

@@ -1,0 +1,45 @@
+<%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpRailway - FrPortEdit" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<h2>港口参照编辑 (MsOpRailway - FrPortEdit)</h2>
+<div id="load">
+handle <input name="handle" value="<%: Request["handle"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+isall <input name="isall" value="<%: Request["isall"] ?? "true" %>" />
+<button type="button" onclick="load()">GetFrPortData</button>
+</div>
+<table id="fields"></table>
+<div id="args">
+opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
+<button type="button" onclick="save()">SaveFrPort</button>
+</div>
+<pre id="out"></pre>
+<script type="text/javascript">
+function post(url, box, more, done) {
+    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
+    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
+    x.open('POST', url);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
+    x.send(p.join('&'));
+}
+function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
+var fields = ["LoginUserCode", "LoginUserName", "ADDR", "BORDERPORTID", "CITYCNAME", "CITYENAME", "CODEANDNAME", "COUNTRY", "COUNTRYCODE", "COUNTRYECODE", "COUNTRYENAME", "COUNTRYRCODE", "COUNTRYRNAME", "DTALSHANKOU", "DTDANDONG", "DTERLIAN", "DTHORGOS", "DTMANZHOULI", "DTPINGXIANG", "DTSUIFENHE", "GID", "IS20", "IS40", "IS48", "IS50", "ISBORDERPORT", "ISBULK", "ISCN", "ISDSCAR", "ISFLAT", "ISOFTEN", "ISTANK", "PORTCNAME", "PORTDETAIL", "PORTENAME", "PORTID", "PORTRNAME", "PORTTYPE", "PORTTYPEREF", "RAILBUREAU", "REMARKS", "WORKPOWER"], t = document.getElementById('fields');
+fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function load() {
+    post('<%= Url.Action("GetFrPortData") %>', 'load', '', function (r) {
+        var d = r.data || r.Data || r.root || r;
+        if (d instanceof Array) d = d[0] || {};
+        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    });
+}
+if (location.search) load();
+function save() {
+    var d = {};
+    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
+    post('<%= Url.Action("SaveFrPort") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
+        document.getElementById('out').textContent = JSON.stringify(r);
+    });
+}
+</script>
+</asp:Content>

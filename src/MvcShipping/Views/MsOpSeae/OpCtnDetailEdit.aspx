@@ -1,0 +1,43 @@
+<%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpSeae - OpCtnDetailEdit" %>
+<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
+<h2>MsOpSeae - OpCtnDetailEdit</h2>
+<div id="load">
+handle <input name="handle" value="<%: Request["handle"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+<button type="button" onclick="load()">GetData</button>
+</div>
+<table id="fields"></table>
+<div id="args">
+<button type="button" onclick="save()">SaveOpCtnDetail</button>
+</div>
+<pre id="out"></pre>
+<script type="text/javascript">
+function post(url, box, more, done) {
+    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
+    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
+    x.open('POST', url);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
+    x.send(p.join('&'));
+}
+function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
+var fields = ["GID", "CTN_ID", "PKGS", "KINDPKGS", "KGS", "CBM", "HSCODE", "DESCRIPTION", "MARKS", "REMARK", "CNTRNO", "CTNALL"], t = document.getElementById('fields');
+fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function load() {
+    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
+        var d = r.data || r.Data || r.root || r;
+        if (d instanceof Array) d = d[0] || {};
+        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    });
+}
+if (location.search) load();
+function save() {
+    var d = {};
+    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
+    post('<%= Url.Action("SaveOpCtnDetail") %>', 'args', 'body=' + encodeURIComponent(JSON.stringify([d])), function (r) {
+        document.getElementById('out').textContent = JSON.stringify(r);
+    });
+}
+</script>
+</asp:Content>
