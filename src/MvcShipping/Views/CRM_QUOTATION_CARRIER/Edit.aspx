@@ -27,15 +27,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "GID", "BLTYPE", "BLSTATUS_REF", "BLSTATUS", "CLIENTGID", "SHORTNAME", "DESCRIPTION", "SALE", "QUOTATIONDATE", "ASKDATE", "CORPID", "PORTLOAD", "PORTDISCHARGE", "LANE", "CARRIER", "ETD", "ETA", "ENTREPORT", "TT", "GOODSNAME", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CONTACTNAME", "VALIDDATE", "WEEK", "TimeMark", "PORTLOAD_REF", "PORTDISCHARGE_REF", "TEL", "EMAIL", "CTN", "CTNNUM", "CTN2", "CTNNUM2", "_20GP", "_40GP", "_40HC", "_45", "VALIDDATE_END", "GETBJ"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

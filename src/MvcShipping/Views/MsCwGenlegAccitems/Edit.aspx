@@ -24,15 +24,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "GID", "YEAR", "MONTH", "LINKGID", "DEPTACC", "EMPLACC", "CORPACC", "ITEMACC", "CURRENCY", "AMTYEARDR", "AMTYEARCR", "AMTYEARBLC", "AMTDR", "AMTCR", "AMTBLC", "AMTLASTDR", "AMTLASTCR", "AMTLASTBLC", "FCYYEARDR", "FCYYEARCR", "FCYYEARBLC", "FCYDR", "FCYCR", "FCYBLC", "FCYLASTDR", "FCYLASTCR", "FCYLASTBLC", "QTYYEARDR", "QTYYEARCR", "QTYYEARBLC", "QTYDR", "QTYCR", "QTYBLC", "QTYLASTDR", "QTYLASTCR", "QTYLASTBLC", "CORPID", "ISDELETE", "DELETEUSER", "DELETETIME", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "LINKCODE", "LINKNAME", "MODIFIEDUSERNAME", "DR", "CR", "BLC", "ISENABLE", "PFADR", "PFACR", "STARTGID", "ACCDATE", "IsInitialEntry", "DC", "EXPLAN", "AMTCPDR", "AMTCPCR", "QTYCPDR", "QTYCPCR"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

@@ -30,15 +30,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "GID", "CODENAME", "SHORTNAME", "DESCRIPTION", "NAME", "EnFullName", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "SALE", "OP", "DOC", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "COUNTRY", "PROVINCE", "CITY", "CORPID", "BLCONTENT", "ISSTOP", "BillRises1", "BillRises2", "USDBillRises", "RMBBillRises", "RMBBank", "RMBAccount", "RMBOnlineNO", "USDBank", "USDAccount", "USDOnlineNO", "CustomAttributes1", "CustomAttributes2", "USDMaxAmountCredit", "RMBMaxAmountCredit", "MaxAmountCredit", "STLNAME", "OPNAME", "OPTIME", "REMARK", "USDExchangeRate", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "MODIFIEDUSERNAME", "MODIFIEDUSER", "MODIFIEDTIME", "ISWHARF", "ISSHIPPINGAGENT", "FARCODE", "FAPCODE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "OTHERS", "UNITPRICE", "REGISTRATIONNO", "ORDERNO", "ISENTERP", "TAXNO", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "RMBBankAddress", "USDBankAddress"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

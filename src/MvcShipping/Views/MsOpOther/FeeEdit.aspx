@@ -25,15 +25,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "BSNO", "OPLB", "OPLBNAME", "BSSTATUS", "FEESTATUS", "BSSTATUSREF", "FEESTATUSREF", "CUSTNO", "MBLNO", "HBLNO", "CONTRACTNO", "CUSTOMERNAME", "BSDATE", "ACCDATE", "BSSOURCE", "BSSOURCEDETAIL", "OP", "CUSTSERVICE", "SALE", "CORPID", "TRANSTYPE", "VESSEL", "VOYNO", "ETD", "PORTLOAD", "PORTDISCHARGE", "TRADETYPE", "GOODSNAME", "KGS", "NETWEIGHT", "PKGS", "KINDPKGS", "CBM", "CTNALL", "CTNNUM", "ENTERP", "ISVOU", "VOUNO", "STLNAME", "STLDATE", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "BOOKNO", "ORDERNO", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

@@ -2,5 +2,42 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsRptOpProfitCompare - Index</h2>
+<div id="args">
+strOPYear <input name="strOPYear" value="<%: Request["strOPYear"] %>" />
+strOPMonth <input name="strOPMonth" value="<%: Request["strOPMonth"] %>" />
+strParam <input name="strParam" value="<%: Request["strParam"] %>" />
+strBSSOURCE <input name="strBSSOURCE" value="<%: Request["strBSSOURCE"] %>" />
+strSALE <input name="strSALE" value="<%: Request["strSALE"] %>" />
+strBSTYPE <input name="strBSTYPE" value="<%: Request["strBSTYPE"] %>" />
+strCUSTOMERNAME <input name="strCUSTOMERNAME" value="<%: Request["strCUSTOMERNAME"] %>" />
+strLANE <input name="strLANE" value="<%: Request["strLANE"] %>" />
+strOPLBNAME <input name="strOPLBNAME" value="<%: Request["strOPLBNAME"] %>" />
+strACCDATEBGN <input name="strACCDATEBGN" value="<%: Request["strACCDATEBGN"] %>" />
+strACCDATEEND <input name="strACCDATEEND" value="<%: Request["strACCDATEEND"] %>" />
+<button type="button" onclick="query()">GetCompareSourceGainInfo</button>
+</div>
+<table id="grid" border="1"></table>
 <pre id="out"></pre>
+<script type="text/javascript">
+function post(url, box, more, done) {
+    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
+    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
+    x.open('POST', url);
+    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
+    x.send(p.join('&'));
+}
+function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
+function query() {
+    post('<%= Url.Action("GetCompareSourceGainInfo") %>', 'args', '', function (r) {
+        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        if (!(rows instanceof Array)) rows = [rows];
+        for (var c in rows[0] || {}) cols.push(c);
+        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
+        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
+        document.getElementById('grid').innerHTML = h;
+    });
+}
+query();
+</script>
 </asp:Content>

@@ -2,7 +2,18 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>编辑修改信息 (RptChFeeInvoiceDutyFree - Edit)</h2>
-<table id="fields"></table>
+<div id="args">
+start <input name="start" value="<%: Request["start"] ?? "0" %>" />
+limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
+sort <input name="sort" value="<%: Request["sort"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] %>" />
+ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] %>" />
+strCbHSKM <input name="strCbHSKM" value="<%: Request["strCbHSKM"] %>" />
+strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] %>" />
+<button type="button" onclick="query()">GetDataList</button>
+</div>
+<table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -14,7 +25,16 @@ function post(url, box, more, done) {
     x.send(p.join('&'));
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function query() {
+    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
+        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        if (!(rows instanceof Array)) rows = [rows];
+        for (var c in rows[0] || {}) cols.push(c);
+        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
+        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
+        document.getElementById('grid').innerHTML = h;
+    });
+}
+query();
 </script>
 </asp:Content>

@@ -24,15 +24,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "GID", "BILLNO", "CUSTOMERNAME", "CHEQUENO", "CHEQUECUSTNAME", "CHEQUEMAKETIME", "YEAR", "MONTH", "DAY", "YEARUPPER", "MONTHUPPER", "DAYUPPER", "MAKETIMEUPPER", "CHEQUECURRENCY", "CHEQUEAMOUNT", "CHEQUETYPE", "PURPOSE", "PASSWORD", "CHEQUEAMOUNTUPPER", "BAIYI", "SHIYI", "QIANWAN", "BAIWAN", "SHIWAN", "WAN", "QIAN", "BAI", "SHI", "YUAN", "JIAO", "FEN", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "ISPRINT", "PAYBANK", "PAYBANKACCOUNT", "PAYEEBANK", "PAYEEBANKACCOUNT", "PAYEEADR", "ISAUDIT", "AUDITOPERATOR", "AUDITDATE", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "REMARK", "COMPANYID", "BILLSTATUS", "BILLSTATUSREF", "BANKID"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

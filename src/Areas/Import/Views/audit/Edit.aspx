@@ -29,7 +29,8 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "cgid", "name", "country", "AppNo", "ValidDate", "weight", "Inspection_Buyer", "Inspection_Contacter", "Inspection_Tel", "Inspection_Email", "Inspection_Code", "Inspection_DeliveryAddress", "CTN", "BILLTRANCNO", "ywtype", "id", "ContractNo", "HTH", "seller", "company", "companyname", "buyer", "STT", "countryid", "creator", "Auditor", "Mainstate", "MainstateRef", "ShipCompany_id", "BillNo", "BillType", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "SecurityDeposit", "TimeMark", "cicode", "ciname", "creattime", "Audittime", "Freetime", "port", "remark", "portRef", "CIQ_licence", "CIQ_canbesearch", "TRADINGAGENCY", "MZBZ", "HaveContract", "HaveCargoMark", "HAVESAMPLE", "CHECKSAMPLE", "MBLNOREPEAT", "MODIFIEDUSER", "MODIFIEDTIME"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

@@ -21,7 +21,8 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "id", "ContractNo", "HTH", "seller", "buyer", "STT", "countryid", "creator", "creattime", "Mainstate", "MainstateRef", "Ex_sailingdate", "port", "remark", "remark_2", "TransactionMethod", "PaymentMethods", "FinanceStatus", "TRADINGAGENCY", "portRef", "TimeMark", "FactoryNo", "RCVMode", "RCVModeREF", "OP", "BUZTYPE", "BUZTYPEREF", "HaveContract", "HaveCargoMark", "cgid", "CargoType", "CTN", "BILLTRANCNO", "MODIFIEDUSER", "MODIFIEDTIME", "Agent", "Agent2", "Agent3"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

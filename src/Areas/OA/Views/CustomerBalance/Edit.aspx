@@ -19,7 +19,8 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["GID", "CustomerGID", "CustomerName", "CodeName", "StartTime", "DeptGID", "DeptName", "Balance_1", "Balance_2", "Balance_3", "Balance_4", "Balance_5", "C_Balance_1", "C_Balance_2", "C_Balance_3", "C_Balance_4", "C_Balance_5", "INSERTED"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

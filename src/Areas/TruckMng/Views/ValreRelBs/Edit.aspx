@@ -30,15 +30,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "LogisticsNo", "CustCode", "CustName", "CustName_Ref", "CustDate", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "SalesCode", "SalesCode_Ref", "SalesName", "DispatchCode", "DispatchCode_Ref", "DispatchName", "SendYardCode", "SendYardCode_Ref", "SendYardName", "RtnYardCode", "RtnYard", "DstArea", "DetiNation", "DetiLinkTel", "DetiLinkMan", "Remark", "BsType", "BsType_Ref", "BillStatus", "BillStatus_Ref", "FeeStatus", "FeeStatus_Ref", "GId", "TimeMark", "CustLikeManCode", "CustLikeManName", "CustTel", "NeadLoadDate", "NeedArriveDate", "BillRises1", "FeeOpStatus", "FeeOpStatus_Ref", "VoyVegSe", "GoodsName", "PcType", "TruckNo"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

@@ -30,15 +30,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["LoginUserCode", "LoginUserName", "RowNumber", "Emissions", "Emissions_Ref", "BizProperty", "BizProperty_Ref", "NativeAddr", "MngOrg", "Property", "Property_Ref", "FuelType", "FuelType_Ref", "OrgCode", "TruckNo", "TruckSpec", "TruckType", "TruckType_Ref", "TrunkColor", "TrunkBrand", "LoadCount", "CjNo", "FdjNo", "GzDate", "ZrDate", "DrvCode", "DrvCode_Ref", "DrvName", "NowStatus", "NowStatus_Ref", "TruncClass", "NsDqDate", "VerifiType", "VerifiType_Ref", "InsureType", "InsureType_Ref", "InsureDate", "AcciDate", "AcciExplain", "DealResult", "RepairDate", "IsRotine", "Remark", "Level2Date", "UnloadFuel", "CraneFuel", "BasisFuel", "TonMilFuel", "OWNER", "OWNER_REF", "WORKNO", "LINKTRUCKNO"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });

@@ -24,15 +24,17 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 var fields = ["GID", "OrgCode", "Destination", "ExpDate", "TruckNo", "ContractNo", "MBLNO", "CargoQty", "Tons", "Distance", "Pay_Distance", "Price_1", "Price_2", "Amount_1", "Amount_2", "In_Province", "Remark", "Paid_Amount_1", "Paid_Amount_2", "Remain_Amount_1", "Remain_Amount_2", "In_Province_REF", "HZSTATUS", "HZSTATUS_REF", "BillingType", "BillingTypeREF", "Tax", "Pay_Amount_2", "Property", "TaxAmount_1", "TaxAmount_2", "agio_Amount_1", "agio_Amount_2", "AmountPaid_1", "AmountPaid_2", "AmountPaid_1_Ref", "AmountPaid_2_Ref", "Price_3", "Amount_3", "agio_Amount_3", "BizProperty_REF", "OWNER_REF"], t = document.getElementById('fields');
-fields.forEach(function (f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; });
+function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
+fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
         if (d instanceof Array) d = d[0] || {};
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
 }
-if (location.search) load();
+load();
 function save() {
     var d = {};
     fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
