@@ -24,7 +24,8 @@ fields.forEach(row);
 function load() {
     post('<%= Url.Action("GetBLData") %>', 'load', '', function (r) {
         var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0] || {};
+        if (d instanceof Array) d = d[0];
+        if (!d || typeof d != 'object') return;
         if (!fields.length) for (var k in d) { fields.push(k); row(k); }
         fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
     });
