@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using System.Collections.Generic;//枚举
 
-using ADDB = WebDBAccess;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using CalbeRo.Log;
