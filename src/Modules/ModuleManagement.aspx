@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ModuleManagement.aspx.cs" Inherits="CalbeRo.Modules.ModuleManagement" %>
+<!DOCTYPE html>
+<html>
+<head><title>ModuleManagement</title></head>
+<body>
+    <form id="form1" runat="server">
+        <select id="sel_module" runat="server"></select>
+        <input type="hidden" id="h_moduleid" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="UserGridSource.aspx.cs" Inherits="CalbeRo.Users.UserGridSource" %>
