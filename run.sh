@@ -8,6 +8,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
 export MONO_IOMAP=all
+port="${WEB_PORT:-8080}"
 mkdir -p .run
 
 build() {
@@ -29,9 +30,9 @@ xsp4_exe() {
 
 start_web() {
     xsp4_exe
-    (cd src && nohup mono bin/xsp4.exe --address 127.0.0.1 --port 8080 --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
+    (cd src && nohup mono bin/xsp4.exe --address 127.0.0.1 --port "$port" --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
     for _ in $(seq 1 60); do
-        curl -s -o /dev/null http://127.0.0.1:8080/Login.aspx && return 0
+        curl -s -o /dev/null "http://127.0.0.1:$port/Login.aspx" && return 0
         sleep 1
     done
     echo "xsp4 did not start:"; cat .run/xsp4.log; return 1
@@ -45,7 +46,7 @@ stop() {
 case "${1:-}" in
     start)
         build; start_db; start_web
-        echo "serving http://127.0.0.1:8080/Login.aspx (Ctrl-C stops)"
+        echo "serving http://127.0.0.1:$port/Login.aspx (Ctrl-C stops)"
         trap stop EXIT INT TERM
         tail -f .run/xsp4.log
         ;;

@@ -13,8 +13,8 @@ namespace CalbeRo.Tests
     /// </summary>
     public class WebSession
     {
-        public const string BaseUrl = "http://127.0.0.1:8080/";
-        public const string Database = "server=(local);database=shippingweb;uid=sa;pwd=;";
+        public static readonly string BaseUrl = Environment.GetEnvironmentVariable("TEST_BASE_URL") ?? "http://127.0.0.1:8080/";
+        public static readonly string Database = Environment.GetEnvironmentVariable("TEST_DATABASE") ?? "server=(local);database=shippingweb;uid=sa;pwd=;";
 
         private readonly HttpClient client;
 
