@@ -55,6 +55,33 @@ namespace CalbeRo.MvcShipping.DAL
             return list;
         }
 
+        /// <summary>
+        /// 把一个数据类的字段按同名复制到另一个数据类(不含基类HcUtility.Core的表名、操作状态)；空值和转不过去的值略过
+        /// </summary>
+        public static T Copy<T>(object source) where T : new()
+        {
+            T target = new T();
+            foreach (PropertyInfo p in source.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!p.CanRead || p.GetIndexParameters().Length > 0 || p.DeclaringType.Namespace == "HcUtility.Core")
+                    continue;
+                PropertyInfo q = typeof(T).GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance);
+                if (q == null || !q.CanWrite || q.DeclaringType.Namespace == "HcUtility.Core")
+                    continue;
+                object value = p.GetValue(source, null);
+                if (value == null)
+                    continue;
+                try
+                {
+                    q.SetValue(target, ToType(value, q.PropertyType), null);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return target;
+        }
+
         private static object ToType(object value, Type type)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
@@ -63,6 +90,8 @@ namespace CalbeRo.MvcShipping.DAL
                 if (value is DateTime)
                 {
                     DateTime d = (DateTime)value;
+                    if (d == DateTime.MinValue)
+                        return null;
                     return d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd") : d.ToString("yyyy-MM-dd HH:mm:ss");
                 }
                 if (value is byte[])

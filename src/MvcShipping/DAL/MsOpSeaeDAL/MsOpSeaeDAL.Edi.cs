@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using HcUtility.Comm;
+using HcUtility.Core;
 using CalbeRo.MvcShipping.Models.MsOpSeae;
 using CalbeRo.MvcShipping.Models.MsOpSeaeBill;
 using CalbeRo.MvcShipping.Models.FtpSet;
@@ -256,6 +257,228 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
         public static string CreateEdiYM(List<MsOpSeae> headData, string usercode, string path, string mblno, string filetype, string filerole, CodeFtpSet ftpset, string type, int isbill)
         {
             return CreateEdiINTTR(headData, usercode, path, mblno, filerole, ftpset, isbill, "YML", filetype, 0, "", "");
+        }
+        #endregion
+
+        #region 导入EDI舱单
+        /// <summary>
+        /// 从EDI舱单读出的一票提单：业务字段与它的集装箱
+        /// </summary>
+        public class EdiManifestBill
+        {
+            public MsOpSeae Head = new MsOpSeae();
+            public List<MsOpSeaeDetail> Containers = new List<MsOpSeaeDetail>();
+        }
+
+        /// <summary>
+        /// 读EDI舱单文件(本系统生成的IFCSUM冒号格式：10船名航次，11船公司、到港日，12提单，13卸货港、交货地，
+        /// 16/17/18发货人、收货人、通知人，41件数重量尺码，43危险品，44唛头，47货描，51集装箱)。
+        /// 段以'结束，栏位以:隔开，?为转义符。
+        /// </summary>
+        public static List<EdiManifestBill> ReadEdiManifest(string filepath)
+        {
+            List<EdiManifestBill> bills = new List<EdiManifestBill>();
+            string text = File.ReadAllText(filepath, Encoding.Default);
+            string vessel = "", voyno = "", carrier = "", eta = "";
+            EdiManifestBill bill = null;
+            foreach (List<string> f in SplitEdiSegments(text))
+            {
+                string tag = f[0];
+                if (tag == "10")
+                {
+                    vessel = Field(f, 2);
+                    voyno = Field(f, 3) != "" ? Field(f, 3) : Field(f, 4);
+                }
+                else if (tag == "11")
+                {
+                    carrier = Field(f, 1);
+                    eta = EdiDate(Field(f, 2));
+                }
+                else if (tag == "12")
+                {
+                    bill = new EdiManifestBill();
+                    bills.Add(bill);
+                    MsOpSeae h = bill.Head;
+                    h.MBLNO = Field(f, 1);
+                    h.VESSEL = vessel;
+                    h.VOYNO = voyno;
+                    h.CARRIER = carrier;
+                    if (eta != "") h.ETA = eta;
+                    bool carrierLayout = Field(f, 5) != "";
+                    h.PORTLOADID = carrierLayout ? Field(f, 5) : Field(f, 7);
+                    h.PORTLOAD = carrierLayout ? Field(f, 6) : Field(f, 8);
+                    h.SERVICE = Field(f, 9);
+                    string etd = EdiDate(Field(f, 11));
+                    if (etd != "") h.ETD = etd;
+                }
+                else if (bill == null)
+                {
+                    continue;
+                }
+                else if (tag == "13")
+                {
+                    bill.Head.PORTDISCHARGEID = Field(f, 1);
+                    bill.Head.PORTDISCHARGE = Field(f, 2);
+                    bill.Head.PLACEDELIVERYID = Field(f, 3);
+                    bill.Head.PLACEDELIVERY = Field(f, 4);
+                }
+                else if (tag == "16" || tag == "17" || tag == "18")
+                {
+                    string party = JoinFields(f, 2, "\n");
+                    if (tag == "16") bill.Head.SHIPPER = party;
+                    else if (tag == "17") bill.Head.CONSIGNEE = party;
+                    else bill.Head.NOTIFYPARTY = party;
+                }
+                else if (tag == "41")
+                {
+                    bill.Head.CARGOID = Field(f, 2);
+                    bill.Head.PKGS = EdiDecimal(Field(f, 3));
+                    bill.Head.KINDPKGS = Field(f, 5);
+                    bill.Head.KGS = EdiDecimal(Field(f, 6));
+                    bill.Head.CBM = EdiDecimal(Field(f, 8));
+                }
+                else if (tag == "43")
+                {
+                    bill.Head.DCLASS = Field(f, 1);
+                    bill.Head.DUNNO = Field(f, 2);
+                }
+                else if (tag == "44" || tag == "47")
+                {
+                    string lines = JoinFields(f, Field(f, 1) == "001" ? 2 : 1, "\n");
+                    if (tag == "44")
+                        bill.Head.MARKS = string.IsNullOrEmpty(bill.Head.MARKS) ? lines : bill.Head.MARKS + "\n" + lines;
+                    else
+                        bill.Head.DESCRIPTION = string.IsNullOrEmpty(bill.Head.DESCRIPTION) ? lines : bill.Head.DESCRIPTION + "\n" + lines;
+                }
+                else if (tag == "51")
+                {
+                    if (Field(f, 2) == "")
+                        continue;
+                    MsOpSeaeDetail c = new MsOpSeaeDetail();
+                    c.CNTRNO = Field(f, 2);
+                    c.SEALNO = Field(f, 3);
+                    c.CTNALL = Field(f, 4);
+                    c.CTNNUM = 1;
+                    c.PKGS = (int)EdiDecimal(Field(f, 6));
+                    c.KGS = EdiDecimal(Field(f, 7));
+                    bill.Containers.Add(c);
+                }
+            }
+            return bills;
+        }
+
+        /// <summary>
+        /// 导入EDI舱单文件：每票提单为一票海运出口业务(同公司已有同一主提单号的跳过)，带上它的集装箱
+        /// </summary>
+        public static DBResult ImportEdiList(string filepath, string userid, string username, string companyid)
+        {
+            DBResult result = new DBResult();
+            int count = 0;
+            foreach (EdiManifestBill bill in ReadEdiManifest(filepath))
+            {
+                Database db = DatabaseFactory.CreateDatabase();
+                System.Data.Common.DbCommand cmd = db.GetSqlStringCommand("select count(*) from op_seae where MBLNO=@MBLNO and CORPID=@CORPID");
+                db.AddInParameter(cmd, "@MBLNO", DbType.String, bill.Head.MBLNO ?? "");
+                db.AddInParameter(cmd, "@CORPID", DbType.String, companyid ?? "");
+                if (Convert.ToInt32(db.ExecuteScalar(cmd)) > 0)
+                    continue;
+                MsOpSeae head = bill.Head;
+                head.BSNO = Guid.NewGuid().ToString();
+                head.MASTERNO = head.BSNO;
+                head.ORDERTYPE = "EDI导入";
+                head.CORPID = companyid;
+                head.OP = username;
+                head.INPUTBY = username;
+                head.BSDATE = DateTime.Today;
+                head.CREATETIME = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                head.DbOperationType = DbOperationType.INSERT;
+                DBResult saved = new HcUtility.Core.ModelObjectDB().Save(head);
+                if (!saved.Success)
+                {
+                    result.Success = false;
+                    result.Message = "提单号：" + head.MBLNO + " " + saved.Message;
+                    return result;
+                }
+                foreach (MsOpSeaeDetail c in bill.Containers)
+                {
+                    c.BSNO = "*";
+                    c.CTN_ID = Guid.NewGuid().ToString();
+                }
+                if (bill.Containers.Count > 0)
+                    SaveDetail(head.BSNO, bill.Containers, userid, true);
+                count++;
+            }
+            result.Success = count > 0;
+            result.Message = count > 0 ? "导入成功" + count + "票" : "未导入数据,请确认是否已经有此业务！";
+            return result;
+        }
+
+        private static List<List<string>> SplitEdiSegments(string text)
+        {
+            List<List<string>> segments = new List<List<string>>();
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '?' && i + 1 < text.Length)
+                {
+                    field.Append(text[++i]);
+                }
+                else if (c == ':')
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                }
+                else if (c == '\'' || c == '\n')
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                    if (fields.Count > 1 || fields[0].Trim() != "")
+                    {
+                        fields[0] = fields[0].Trim();
+                        segments.Add(fields);
+                    }
+                    fields = new List<string>();
+                    if (c == '\'' && i + 1 < text.Length && text[i + 1] == '\r') i++;
+                }
+                else if (c != '\r')
+                {
+                    field.Append(c);
+                }
+            }
+            return segments;
+        }
+
+        private static string Field(List<string> f, int i)
+        {
+            return i < f.Count ? f[i].Trim() : "";
+        }
+
+        private static string JoinFields(List<string> f, int start, string separator)
+        {
+            List<string> parts = new List<string>();
+            for (int i = start; i < f.Count; i++)
+            {
+                if (f[i].Trim() != "")
+                    parts.Add(f[i].TrimEnd());
+            }
+            return string.Join(separator, parts.ToArray());
+        }
+
+        /// <summary>EDI日期yyyyMMdd(后面可带时间)转成yyyy-MM-dd；不是日期时为空</summary>
+        private static string EdiDate(string value)
+        {
+            DateTime d;
+            if (value.Length >= 8 && DateTime.TryParseExact(value.Substring(0, 8), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out d))
+                return d.ToString("yyyy-MM-dd");
+            return "";
+        }
+
+        private static decimal EdiDecimal(string value)
+        {
+            decimal d;
+            return decimal.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out d) ? d : 0;
         }
         #endregion
 
