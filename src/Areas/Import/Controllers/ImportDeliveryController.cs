@@ -17,6 +17,7 @@ using HcUtility.Comm;
 
 using CalbeRo.Areas.Account.DAL.Chfee_Settlement;
 using CalbeRo.Areas.Import.Models.ImportTrade;
+using CalbeRo.Areas.Import.DAL.ImportSales;
 using CalbeRo.Areas.Import.Models.CWAdvancePayment;
 using CalbeRo.Areas.Import.Models.Comm;
 using CalbeRo.MvcShipping.Models.WMS;

@@ -3,6 +3,7 @@ using HcUtility.Core;
 using CalbeRo.Areas.CommMng.DAL;
 using CalbeRo.Areas.CommMng.Models;
 using CalbeRo.Areas.Import.Models.ImportTrade;
+using CalbeRo.Areas.Import.DAL.ImportSales;
 using CalbeRo.Areas.Import.Models.Comm;
 using CalbeRo.MvcShipping.Comm.Cookie;
 using CalbeRo.MvcShipping.Controllers;

@@ -10,6 +10,7 @@ using HcUtility.Core;
 
 using HcUtility.Comm;
 using CalbeRo.Areas.Import.Models.audit;
+using CalbeRo.Areas.Import.DAL.audit;
 using CalbeRo.Areas.Import.Models.GARTADOR;
 using CalbeRo.Areas.Import.Models;
 using CalbeRo.Areas.Import.Models.create;
