@@ -47,7 +47,7 @@ namespace CalbeRo.Areas.Import.DAL.ImportSales
             string prefix = string.IsNullOrEmpty(BSNO) ? "XS" + DateTime.Now.ToString("yyyyMMdd") : BSNO.Trim();
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand("select SALESNO from Import_Sales where SALESNO like @PREFIX");
-            db.AddInParameter(cmd, "@PREFIX", DbType.String, prefix.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]") + "-%");
+            db.AddInParameter(cmd, "@PREFIX", DbType.String, prefix + "-%");
             int max = 0;
             using (IDataReader dr = db.ExecuteReader(cmd))
             {
@@ -55,7 +55,7 @@ namespace CalbeRo.Areas.Import.DAL.ImportSales
                 {
                     int n;
                     string no = Convert.ToString(dr["SALESNO"]);
-                    if (int.TryParse(no.Substring(prefix.Length + 1), out n) && n > max) max = n;
+                    if (no.StartsWith(prefix + "-") && int.TryParse(no.Substring(prefix.Length + 1), out n) && n > max) max = n;
                 }
                 dr.Close();
             }

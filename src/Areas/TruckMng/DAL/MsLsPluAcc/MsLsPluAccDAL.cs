@@ -80,7 +80,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.MsLsPluAcc
                 {
                     CalbeRo.Areas.TruckMng.Models.MsLsPluAcc.MsLsPluAcc model = new CalbeRo.Areas.TruckMng.Models.MsLsPluAcc.MsLsPluAcc();
                     model.SerialNo = Convert.ToDecimal(dr["SerialNo"]);
-                    model.JzDate = dr["JzDate"] == DBNull.Value ? string.Empty : Convert.ToDateTime(dr["JzDate"]).ToString("yyyy-MM-dd");
+                    model.JzDate = dr["JzDate"] is DateTime ? ((DateTime)dr["JzDate"]).ToString("yyyy-MM-dd") : Convert.ToString(dr["JzDate"]);
                     model.UserCode = Convert.ToString(dr["UserCode"]);
                     model.UserName = Convert.ToString(dr["UserName"]);
                     model.TzType = Convert.ToString(dr["TzType"]);
