@@ -15,7 +15,8 @@ CREATE TABLE [dbo].[user] (
     [ISDELETED] bit NOT NULL DEFAULT (0),
     [ISDISABLE] bit NOT NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
-    [DELETETIME] datetime NULL
+    [DELETETIME] datetime NULL,
+    [ISDIABLE] bit NOT NULL DEFAULT (0)
 )
 GO
 

@@ -36,17 +36,24 @@ GO
 CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
     [BILLNO] nvarchar(200) NULL,
     [companyid] varchar(36) NULL,
+    [COMPANYREF] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
     [ISFINISH] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
+    [REMARK] nvarchar(max) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
     [SETTLELINKGID] varchar(36) NULL,
     [SETTLETIME] datetime NULL,
-    [SETTLEUSER] nvarchar(200) NULL
+    [SETTLEUSER] nvarchar(200) NULL,
+    [SETTLEUSERREF] nvarchar(200) NULL,
+    [VOUCHERNO] nvarchar(200) NULL
 )
 GO
 
@@ -105,38 +112,52 @@ CREATE TABLE [dbo].[ch_fee_invoiceverification] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_modify] (
-    [ACCTAXRATE] decimal(18,4) NULL,
+    [AccTaxRate] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [APPLYSTATUS] int NULL,
     [APPLYTIME] datetime NULL,
     [APPLYTYPE] int NULL,
     [APPLYUSER] nvarchar(200) NULL,
+    [Auditoperator] nvarchar(200) NULL,
+    [Auditoperatorref] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [ChequeNum] decimal(18,4) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
+    [DebitNo] nvarchar(200) NULL,
+    [EnteroPerator] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [FRT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GROUPID] nvarchar(200) NULL,
+    [INPUTMODE] nvarchar(200) NULL,
+    [InvoiceNum] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [NOTAXAMOUNT] decimal(18,4) NULL,
+    [IsCrmOrderFee] bit NULL DEFAULT (0),
+    [IsDebit] bit NULL DEFAULT (0),
+    [IsInvoice] bit NULL DEFAULT (0),
+    [IsOpen] bit NULL DEFAULT (0),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NoTaxAmount] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
-    [TAXRATE] decimal(18,4) NULL,
-    [TAXUNITPRICE] decimal(18,4) NULL,
+    [TaxRate] decimal(18,4) NULL,
+    [TaxUnitPrice] decimal(18,4) NULL,
     [TYPE] int NULL,
     [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL
+    [UNITPRICE] decimal(18,4) NULL,
+    [WmsOutBsNo] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_recvamount] (
+    [A] nvarchar(200) NULL,
     [ACCOUNT] nvarchar(200) NULL,
     [BANK] nvarchar(200) NULL,
     [CLIENTID] nvarchar(200) NULL,
@@ -165,6 +186,7 @@ GO
 
 CREATE TABLE [dbo].[ch_fee_settle_link] (
     [RELATIONSUBID] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SETTLEID] nvarchar(200) NULL
 )
 GO
@@ -180,11 +202,15 @@ GO
 
 CREATE TABLE [dbo].[code_bsstatus] (
     [BSSTATUS] bit NULL DEFAULT (0),
-    [BSTYPE] nvarchar(200) NULL
+    [BSTYPE] nvarchar(200) NULL,
+    [COLOR] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_ctn] (
+    [AFRCODE] nvarchar(200) NULL,
+    [B] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
     [CTN] nvarchar(200) NULL,
@@ -196,11 +222,14 @@ CREATE TABLE [dbo].[code_ctn] (
     [CTNWEIGHT] decimal(18,4) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EEXPLAIN] nvarchar(max) NULL,
+    [G] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
     [PKGS] int NULL,
     [STATUS] nvarchar(200) NULL,
-    [TEU] int NULL
+    [T] nvarchar(200) NULL,
+    [TEU] int NULL,
+    [X] nvarchar(200) NULL
 )
 GO
 
@@ -225,13 +254,17 @@ CREATE TABLE [dbo].[code_currency] (
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [currid] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [LINKGID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -239,21 +272,29 @@ GO
 CREATE TABLE [dbo].[code_fee] (
     [bsno] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
     [DEFAULTCREDIT] nvarchar(200) NULL,
     [DEFAULTCURR] nvarchar(200) NULL,
     [DEFAULTDEBIT] nvarchar(200) NULL,
     [DEFAULTUNIT] int NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [FEECODE] nvarchar(200) NULL,
+    [FEEGROUP] nvarchar(200) NULL,
     [feestatus] bit NULL DEFAULT (0),
-    [feetype] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ISAIR] bit NULL DEFAULT (0),
     [ISSEA] bit NULL DEFAULT (0),
     [NAME] nvarchar(200) NULL,
-    [yf] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [YF] nvarchar(200) NULL,
     [ys] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_fee_color] (
+    [COLOR] nvarchar(200) NULL,
+    [FEESTATU] nvarchar(200) NULL
 )
 GO
 
@@ -284,25 +325,31 @@ CREATE TABLE [dbo].[code_frt] (
 GO
 
 CREATE TABLE [dbo].[code_goods] (
+    [APOUTRATE] decimal(18,4) NULL,
     [APRATE] decimal(18,4) NULL,
+    [AROUTRATE] decimal(18,4) NULL,
     [ARRATE] decimal(18,4) NULL,
     [DESCRIP] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
-    [GoodsTypeGID] varchar(36) NULL
+    [GoodsTypeGID] varchar(36) NULL,
+    [ISSTOP] bit NULL DEFAULT (0)
 )
 GO
 
 CREATE TABLE [dbo].[code_lanes] (
+    [B] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
     [CLASS] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
     [ETD] datetime NULL,
+    [F] nvarchar(200) NULL,
     [FREIGHT] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
     [LANE] nvarchar(200) NULL,
@@ -316,7 +363,8 @@ CREATE TABLE [dbo].[code_lanes] (
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [SHIPPER] nvarchar(max) NULL,
-    [Vessel] nvarchar(200) NULL
+    [T] nvarchar(200) NULL,
+    [VESSEL] nvarchar(200) NULL
 )
 GO
 
@@ -357,6 +405,7 @@ CREATE TABLE [dbo].[code_owefee_module_detail_fee] (
 GO
 
 CREATE TABLE [dbo].[code_package] (
+    [AFRCODE] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -450,8 +499,11 @@ CREATE TABLE [dbo].[company_attribute] (
 GO
 
 CREATE TABLE [dbo].[crm_info_client] (
+    [clientid] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ISJHCU] int NULL,
+    [ISSHARE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [OPNAME] nvarchar(200) NULL,
@@ -483,6 +535,7 @@ CREATE TABLE [dbo].[crm_info_client_visit] (
 GO
 
 CREATE TABLE [dbo].[crm_info_faq] (
+    [CLIENTGID] varchar(36) NULL,
     [CREATEUSER] varchar(36) NULL,
     [FAQREPLYMAN] nvarchar(200) NULL,
     [GID] varchar(36) NULL
@@ -563,6 +616,7 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [DESTINATION] nvarchar(200) NULL,
     [EFFECTIVEDATE] datetime NULL,
     [ETD] datetime NULL,
+    [FCL] nvarchar(200) NULL,
     [FILEFEE] decimal(18,4) NULL,
     [FORWARDER] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -662,6 +716,7 @@ CREATE TABLE [dbo].[crm_price_carrier_log] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [DESTINATION] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
     [LANE] nvarchar(200) NULL,
     [LOGTIME] datetime NULL,
     [PODLOAD] nvarchar(200) NULL,
@@ -691,9 +746,9 @@ GO
 CREATE TABLE [dbo].[cw_accitems] (
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
-    [CustNAME] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL,
     [DC] nvarchar(200) NULL,
-    [DeptName] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
     [DETAILED] bit NULL DEFAULT (0),
     [GID] varchar(36) NULL,
     [ISCORPACC] bit NULL DEFAULT (0),
@@ -734,10 +789,10 @@ GO
 
 CREATE TABLE [dbo].[info_client_share] (
     [clientid] nvarchar(200) NULL,
-    [Companyid] varchar(36) NULL,
+    [companyid] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [gid] varchar(36) NULL,
+    [GID] varchar(36) NULL,
     [ISMASTER] bit NULL DEFAULT (0),
     [ISSHARE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
@@ -841,6 +896,7 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
 GO
 
 CREATE TABLE [dbo].[op_seae_hs] (
+    [bsno] nvarchar(200) NULL,
     [KINDPKGS1] nvarchar(200) NULL,
     [KINDPKGS2] nvarchar(200) NULL
 )
@@ -849,6 +905,7 @@ GO
 CREATE TABLE [dbo].[op_seae_midway] (
     [BSNO] nvarchar(200) NULL,
     [ETD] datetime NULL,
+    [MID] nvarchar(200) NULL,
     [MIDNUM] decimal(18,4) NULL,
     [PORTDISCHAGE] nvarchar(200) NULL,
     [TRANTYPE] nvarchar(200) NULL,
@@ -919,11 +976,15 @@ CREATE TABLE [dbo].[subcomp_seae_def] (
     [AFRCARRIERID] nvarchar(200) NULL,
     [AFRETDTIME] datetime NULL,
     [BLFRT] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
+    [DESTINATION] nvarchar(200) NULL,
+    [FLAG] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ISADVANCE] bit NULL DEFAULT (0),
     [ISCGOL] bit NULL DEFAULT (0),
     [KGS] decimal(18,4) NULL,
+    [LANE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [PORTLOADID] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL
@@ -1029,6 +1090,7 @@ CREATE TABLE [dbo].[user_session] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
+    [EXPIRESMINS] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [SESSIONID] nvarchar(200) NULL,

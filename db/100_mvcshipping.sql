@@ -14,20 +14,102 @@ CREATE TABLE [dbo].[BookingCargoContainer] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
-    [TAREWEIGHT] decimal(18,4) NULL
+    [KINDPKGS] decimal(18,4) NULL,
+    [TAREWEIGHT] decimal(18,4) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CTN_ID] varchar(36) NULL,
+    [del_sign] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[BookingCargoSpace] (
+    [AMSCONSIGNEE] nvarchar(max) NULL,
+    [AMSNOTIFYPARTY] nvarchar(max) NULL,
+    [AMSSHIPPER] nvarchar(max) NULL,
+    [AUDITDATE] datetime NULL,
     [AUDITOR] nvarchar(200) NULL,
+    [BILLNUM] decimal(18,4) NULL,
+    [BLFRT] nvarchar(200) NULL,
+    [BLTYPE] nvarchar(200) NULL,
+    [BOOKINGDESCRIPTION] nvarchar(max) NULL,
     [BookingTYPE] nvarchar(200) NULL,
+    [BSDATE] datetime NULL,
     [BSNO] nvarchar(200) NULL,
     [BSSTATUS] bit NULL DEFAULT (0),
+    [CARGOID] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CARRIERATTN] nvarchar(200) NULL,
+    [CARRIEREMAIL] nvarchar(200) NULL,
+    [CARRIERTEL] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CNTR] nvarchar(200) NULL,
     [companyID] varchar(36) NULL,
-    [forwarder] nvarchar(200) NULL,
+    [CONSIGNEE] nvarchar(max) NULL,
+    [CONSIGNEEID] nvarchar(max) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTSERVICE] nvarchar(200) NULL,
+    [DCLASS] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [DESTINATION] nvarchar(200) NULL,
+    [DESTINATIONID] nvarchar(200) NULL,
+    [DLABEL] nvarchar(200) NULL,
+    [doc] nvarchar(200) NULL,
+    [DPAGE] nvarchar(200) NULL,
+    [DUNNO] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [FORWARDER] nvarchar(200) NULL,
+    [FORWARDERATTN] nvarchar(200) NULL,
+    [FORWARDEREMAIL] nvarchar(200) NULL,
+    [FORWARDERTEL] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
+    [HSCODE] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
+    [INVNO] nvarchar(200) NULL,
+    [ISSUEDATE] nvarchar(200) NULL,
+    [ISSUEPLACE] nvarchar(200) NULL,
+    [ISSUEWAY] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [LINKMAN] nvarchar(200) NULL,
+    [MARKS] nvarchar(max) NULL,
     [MBLNO] nvarchar(200) NULL,
+    [MEASUREMENT] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
+    [NOTIFYPARTY] nvarchar(max) NULL,
+    [NOTIFYPARTYID] nvarchar(max) NULL,
+    [OP] nvarchar(200) NULL,
+    [ORDTYPE] nvarchar(200) NULL,
+    [PACKINGTYPE] nvarchar(200) NULL,
+    [PAYABLEAT] nvarchar(200) NULL,
+    [PKGS] int NULL,
+    [PLACEDELIVERY] nvarchar(200) NULL,
+    [PLACEDELIVERYID] nvarchar(200) NULL,
+    [PlACERECEIPT] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTDISCHARGEID] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [PORTLOADID] nvarchar(200) NULL,
+    [PREPARDAT] nvarchar(200) NULL,
+    [REEFERF] nvarchar(200) NULL,
+    [SALE] nvarchar(200) NULL,
+    [SERVICE] nvarchar(200) NULL,
+    [SHIPPER] nvarchar(max) NULL,
+    [SHIPPERID] nvarchar(max) NULL,
+    [STATUS1] bit NULL DEFAULT (0),
+    [STATUS2] bit NULL DEFAULT (0),
+    [STATUS3] bit NULL DEFAULT (0),
+    [STATUS4] bit NULL DEFAULT (0),
+    [STATUS5] bit NULL DEFAULT (0),
+    [STLDATE] datetime NULL,
+    [STLNAME] nvarchar(200) NULL,
+    [TEMPID] nvarchar(200) NULL,
+    [TEMPMAX] nvarchar(200) NULL,
+    [TEMPMIN] nvarchar(200) NULL,
+    [TEMPSET] nvarchar(200) NULL,
+    [TOTALNO] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
@@ -40,14 +122,15 @@ CREATE TABLE [dbo].[BookingCargoSpaceChange] (
     [del_sign] nvarchar(200) NULL,
     [fieldName] nvarchar(200) NULL,
     [fieldValue] nvarchar(200) NULL,
-    [isContainer] bit NULL DEFAULT (0)
+    [isContainer] bit NULL DEFAULT (0),
+    [userID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[BookingCargoSpaceStatus] (
-    [BSNO] nvarchar(200) NULL,
+    [bsno] nvarchar(200) NULL,
     [del_sign] nvarchar(200) NULL,
-    [FlowID] nvarchar(200) NULL,
+    [flowid] nvarchar(200) NULL,
     [FLowType] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [subdate] datetime NULL
@@ -84,6 +167,7 @@ CREATE TABLE [dbo].[ch_custbalance] (
     [OPLBNAME] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [SALEDEPT] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL,
     [UPMONTHCRBAL] nvarchar(200) NULL,
     [UPMONTHDRBAL] nvarchar(200) NULL,
     [UPMONTHTTLCRBAL] nvarchar(200) NULL,
@@ -108,14 +192,15 @@ GO
 
 CREATE TABLE [dbo].[ch_dui_bill] (
     [BSNO] nvarchar(200) NULL,
-    [DUINO] nvarchar(200) NULL
+    [duino] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_dui_detail] (
     [BSNO] nvarchar(200) NULL,
     [CH_ID] varchar(36) NULL,
-    [DUINO] nvarchar(200) NULL
+    [DUINO] nvarchar(200) NULL,
+    [F] nvarchar(200) NULL
 )
 GO
 
@@ -151,7 +236,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [BXGID] varchar(36) NULL,
     [TAX] nvarchar(200) NULL,
     [Reason] nvarchar(max) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
     [IsOpen] bit NULL DEFAULT (0),
     [IsAdvancedpay] bit NULL DEFAULT (0),
     [FeeDescription] nvarchar(max) NULL,
@@ -170,29 +255,59 @@ CREATE TABLE [dbo].[ch_fee] (
     [JKGID] varchar(36) NULL,
     [ORDERSETTLEMENT] decimal(18,4) NULL,
     [ORDERINVSETTLEMENT] decimal(18,4) NULL,
-    [INVOICENUM] nvarchar(200) NULL,
+    [INVOICENUM] decimal(18,4) NULL,
+    [A] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITOPERATORREF] nvarchar(200) NULL,
+    [BALAMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
+    [CARGO_NAME] nvarchar(200) NULL,
     [CH_ID] varchar(36) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CUSTOMERNAME_REF] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
     [Data] nvarchar(200) NULL,
     [DEBITNO] nvarchar(200) NULL,
+    [DELIVERYNO] nvarchar(200) NULL,
     [DUINO] nvarchar(200) NULL,
+    [Excel] nvarchar(200) NULL,
+    [Extended] nvarchar(200) NULL,
+    [f] nvarchar(200) NULL,
     [feeid] nvarchar(200) NULL,
-    [FeeStatus_Ref] nvarchar(200) NULL,
-    [IsAudit] bit NULL DEFAULT (0),
+    [FEENAME_REF] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FEETYPEREF] nvarchar(200) NULL,
+    [FEETYPE_REF] nvarchar(200) NULL,
+    [HTH] nvarchar(200) NULL,
+    [HTML] nvarchar(max) NULL,
+    [HTTP] nvarchar(200) NULL,
+    [ISAUDIT] bit NULL DEFAULT (0),
     [ISCRMORDERFEE] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
-    [No] nvarchar(200) NULL,
-    [OpName] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [ISOPEN_REF] bit NULL DEFAULT (0),
+    [JKDATE] datetime NULL,
+    [JKNAME] nvarchar(200) NULL,
+    [JKTYPE_REF] nvarchar(200) NULL,
+    [Microsoft] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
+    [OPNAME] nvarchar(200) NULL,
     [PARAMNAME] nvarchar(200) NULL,
     [PID] nvarchar(200) NULL,
+    [Properties] nvarchar(200) NULL,
+    [Provider] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SETTLEDATE] datetime NULL,
     [SHORTNAME] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
+    [T] nvarchar(200) NULL,
     [TEU] int NULL,
     [TVW] nvarchar(200) NULL,
+    [UNINVOICE] decimal(18,4) NULL,
     [USERID] varchar(36) NULL,
     [VOUALLNO] nvarchar(200) NULL
 )
@@ -204,17 +319,17 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [customername] nvarchar(200) NULL,
     [feeid] nvarchar(200) NULL,
     [feename] nvarchar(200) NULL,
-    [Doamount] nvarchar(200) NULL,
+    [Doamount] decimal(18,4) NULL,
     [feetype] nvarchar(200) NULL,
     [createtime] datetime NULL DEFAULT (getdate()),
     [BILLNO] nvarchar(200) NULL,
     [BSTYPE] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CATEGORY] nvarchar(200) NULL,
     [BILLSTATUS] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
-    [ORIGAMOUNT] nvarchar(200) NULL,
+    [ORIGAMOUNT] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
     [MBLNO] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
@@ -224,12 +339,15 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [REMARK] nvarchar(max) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
+    [encoding] nvarchar(200) NULL,
     [FEETYPEREF] nvarchar(200) NULL,
+    [GBK] nvarchar(200) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
     [ORIGSTLAMOUNT] decimal(18,4) NULL,
     [PID] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL
+    [SETTLETIME] datetime NULL,
+    [VERSION] nvarchar(200) NULL
 )
 GO
 
@@ -282,15 +400,24 @@ CREATE TABLE [dbo].[ch_fee_invoice] (
     [RECVCURR] nvarchar(200) NULL,
     [APPLICANT] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
+    [c] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
+    [DELOPERATORNAME] nvarchar(200) NULL,
+    [FEEAMOUNT] decimal(18,4) NULL,
     [FEEITEM] nvarchar(200) NULL,
+    [INVOICECATEGORYREF] nvarchar(200) NULL,
+    [INVOICETYPEREF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISNEEDFEE] bit NULL DEFAULT (0),
     [ISNEEDPRINT] bit NULL DEFAULT (0),
+    [NOSTL] nvarchar(200) NULL,
+    [OPERATORNAME] nvarchar(200) NULL,
     [PRINTAMOUNT] decimal(18,4) NULL,
     [PRINTCAPITAL] nvarchar(200) NULL,
     [PRINTTITLE] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL
@@ -317,56 +444,75 @@ CREATE TABLE [dbo].[ch_fee_invoicehexiao] (
     [OPDATE] datetime NULL,
     [BALBILLNO] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
+    [RMB] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_order] (
-    [ACCTAXRATE] decimal(18,4) NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [COMMISSIONRATE] decimal(18,4) NULL,
+    [AccTaxRate] decimal(18,4) NULL,
+    [Amount] decimal(18,4) NULL,
+    [AuditDate] datetime NULL,
+    [Auditoperator] nvarchar(200) NULL,
+    [Auditoperatorref] nvarchar(200) NULL,
+    [AuditStatus] decimal(18,4) NULL,
+    [BsNo] nvarchar(200) NULL,
+    [ChequeNum] decimal(18,4) NULL,
+    [ch_fee] decimal(18,4) NULL,
+    [Commissionrate] decimal(18,4) NULL,
     [CRTTL] decimal(18,4) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTOMERTYPE] nvarchar(200) NULL,
+    [Currency] nvarchar(200) NULL,
+    [CustomerName] nvarchar(200) NULL,
+    [CustomerType] nvarchar(200) NULL,
+    [DebitNo] nvarchar(200) NULL,
     [DRTTL] decimal(18,4) NULL,
-    [ENTERDATE] datetime NULL,
+    [EnterDate] datetime NULL,
     [EnteroPerator] nvarchar(200) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEDESCRIPTION] nvarchar(max) NULL,
-    [FEEFRT] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
+    [ExChangerate] decimal(18,4) NULL,
+    [FeeDescription] nvarchar(max) NULL,
+    [FeeFrt] nvarchar(200) NULL,
+    [FeeName] nvarchar(200) NULL,
     [FeeStatus] bit NULL DEFAULT (0),
     [FeeType] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [ISOPEN] bit NULL DEFAULT (0),
-    [LINENUM] int NULL,
-    [NOTAXAMOUNT] decimal(18,4) NULL,
+    [GId] varchar(36) NULL,
+    [INPUTMODE] nvarchar(200) NULL,
+    [Invoice] decimal(18,4) NULL,
+    [InvoiceNum] decimal(18,4) NULL,
+    [IsAdvancedpay] bit NULL DEFAULT (0),
+    [IsCrmOrderFee] bit NULL DEFAULT (0),
+    [IsDebit] bit NULL DEFAULT (0),
+    [IsInvoice] bit NULL DEFAULT (0),
+    [IsOpen] bit NULL DEFAULT (0),
+    [LineNum] int NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NoTaxAmount] decimal(18,4) NULL,
     [NOTAXOTCR] nvarchar(200) NULL,
     [NOTAXOTDR] nvarchar(200) NULL,
     [NOTAXRMBCR] nvarchar(200) NULL,
     [NOTAXRMBDR] nvarchar(200) NULL,
     [NOTAXUSDCR] nvarchar(200) NULL,
     [NOTAXUSDDR] nvarchar(200) NULL,
+    [OrderAmount] decimal(18,4) NULL,
+    [OrderInvoice] decimal(18,4) NULL,
     [ORDNO] nvarchar(200) NULL,
     [OTCR] decimal(18,4) NULL,
     [OTDR] decimal(18,4) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [REASON] nvarchar(max) NULL,
-    [REMARK] nvarchar(max) NULL,
+    [Quantity] decimal(18,4) NULL,
+    [Reason] nvarchar(max) NULL,
+    [Remark] nvarchar(max) NULL,
     [RMBCR] decimal(18,4) NULL,
     [RMBDR] decimal(18,4) NULL,
-    [SORT] int NULL,
-    [TAXRATE] decimal(18,4) NULL,
-    [TAXUNITPRICE] decimal(18,4) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
+    [Settlement] decimal(18,4) NULL,
+    [Sort] int NULL,
+    [SubmitDate] datetime NULL,
+    [TaxRate] decimal(18,4) NULL,
+    [TaxUnitPrice] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
+    [UnitPrice] decimal(18,4) NULL,
     [USDCR] decimal(18,4) NULL,
     [USDDR] decimal(18,4) NULL,
-    [WMSOUTBSNO] nvarchar(200) NULL
+    [WmsOutBsNo] nvarchar(200) NULL
 )
 GO
 
@@ -414,13 +560,23 @@ CREATE TABLE [dbo].[ch_fee_Settlement] (
     [ISEXPORT] bit NULL DEFAULT (0),
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
+    [BILLTYPENAME] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DEPTNAME] nvarchar(200) NULL,
+    [FEEAMOUNT] decimal(18,4) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [NOINVOICE] nvarchar(200) NULL,
     [ORDNO] nvarchar(200) NULL,
+    [PAYBILLNO] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SETTLEMODEREF] nvarchar(200) NULL,
+    [SETTLETYPEREF] nvarchar(200) NULL,
+    [SETTLEUSERREF] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [VOUNO] nvarchar(200) NULL
@@ -487,8 +643,10 @@ GO
 CREATE TABLE [dbo].[code_disport_edi] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CTN] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
+    [EDINAMEREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTID] nvarchar(200) NULL,
@@ -513,7 +671,8 @@ CREATE TABLE [dbo].[code_dui_format_fee] (
     [FeeName] nvarchar(200) NULL,
     [FeeCode] nvarchar(200) NULL,
     [Currency] nvarchar(200) NULL,
-    [DisplayName] nvarchar(200) NULL
+    [DisplayName] nvarchar(200) NULL,
+    [FEETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -522,7 +681,8 @@ CREATE TABLE [dbo].[code_dui_format_sort] (
     [SortType] decimal(18,4) NULL,
     [SortNum] decimal(18,4) NULL,
     [FieldName] nvarchar(200) NULL,
-    [SORTTYPEref] nvarchar(200) NULL
+    [B] nvarchar(200) NULL,
+    [SORTTYPEREF] nvarchar(200) NULL
 )
 GO
 
@@ -552,8 +712,11 @@ CREATE TABLE [dbo].[code_fee_template] (
     [ISPUBLIC] bit NULL DEFAULT (0),
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [FEETYPEREF] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [OPTYPEREF] nvarchar(200) NULL
 )
 GO
 
@@ -574,8 +737,11 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [ISCTN] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
+    [CLIENTREF] nvarchar(200) NULL,
+    [CUSTOMERTYPE] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
+    [ISCTNREF] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL
 )
@@ -633,7 +799,7 @@ CREATE TABLE [dbo].[code_goods_inv] (
     [TAXCLASSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
-    [ISTAXPRICE] bit NULL DEFAULT (0),
+    [ISTAXPRICE] decimal(18,4) NULL,
     [ISUSEPREF] bit NULL DEFAULT (0),
     [ISDEF] bit NULL DEFAULT (0),
     [ZTAXTYPE] nvarchar(200) NULL,
@@ -656,7 +822,8 @@ CREATE TABLE [dbo].[code_op_service] (
     [SERVICENAME] nvarchar(200) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SORT] int NULL
+    [SORT] int NULL,
+    [OPTYPESTR] nvarchar(200) NULL
 )
 GO
 
@@ -677,7 +844,7 @@ CREATE TABLE [dbo].[code_op_service_work] (
     [OS_ID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
     [SerialNo] decimal(18,4) NULL,
-    [WORKLOAD] decimal(18,4) NULL
+    [workload] decimal(18,4) NULL
 )
 GO
 
@@ -687,7 +854,9 @@ CREATE TABLE [dbo].[code_op_status] (
     [DESCRIPTION] nvarchar(max) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL,
-    [CREATEUSER] varchar(36) NULL
+    [CREATEUSER] varchar(36) NULL,
+    [OPTYPESTR] nvarchar(200) NULL,
+    [STTYPESTR] nvarchar(200) NULL
 )
 GO
 
@@ -697,7 +866,7 @@ CREATE TABLE [dbo].[code_op_status_detail] (
     [OPSTATUS] nvarchar(200) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
+    [SERIALNO] decimal(18,4) NULL,
     [STTYPE] nvarchar(200) NULL
 )
 GO
@@ -771,9 +940,10 @@ CREATE TABLE [dbo].[code_railway_frport] (
     [RAILBUREAU] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [WORKPOWER] nvarchar(200) NULL,
-    [Code] nvarchar(200) NULL,
+    [CODE] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
-    [PORTTYPEREF] nvarchar(200) NULL
+    [PORTTYPEREF] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL
 )
 GO
 
@@ -838,7 +1008,8 @@ CREATE TABLE [dbo].[code_servcie_fee_template] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL
+    [DESCRIPTION] nvarchar(max) NULL,
+    [OPTYPEREF] nvarchar(200) NULL
 )
 GO
 
@@ -856,6 +1027,8 @@ GO
 CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [OPField] nvarchar(200) NULL,
     [CustomerType] nvarchar(200) NULL,
+    [CLIENT] int NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
@@ -863,8 +1036,10 @@ CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
+    [SERVICENAME] nvarchar(200) NULL,
     [SORT] int NULL,
     [TAXRATE] decimal(18,4) NULL,
     [TEMPLATEID] nvarchar(200) NULL,
@@ -888,7 +1063,8 @@ CREATE TABLE [dbo].[code_yarddata_set] (
     [YARDCODE] nvarchar(200) NULL,
     [YARD] nvarchar(200) NULL,
     [LOGINNAME] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL
+    [PASSWORD] nvarchar(200) NULL,
+    [YARDCODEREF] nvarchar(200) NULL
 )
 GO
 
@@ -919,7 +1095,9 @@ CREATE TABLE [dbo].[container_business] (
     [position] nvarchar(200) NULL,
     [operman] nvarchar(200) NULL,
     [fobport] nvarchar(200) NULL,
-    [Remarks] nvarchar(max) NULL
+    [Remarks] nvarchar(max) NULL,
+    [A] nvarchar(200) NULL,
+    [F] nvarchar(200) NULL
 )
 GO
 
@@ -978,7 +1156,7 @@ CREATE TABLE [dbo].[CRM_QUOTATION] (
     [VALIDDATE] datetime NULL,
     [WEEK] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
-    [CTNNUM] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CTN2] nvarchar(200) NULL,
     [CTNNUM2] nvarchar(200) NULL,
     [_20GP] nvarchar(200) NULL,
@@ -987,6 +1165,7 @@ CREATE TABLE [dbo].[CRM_QUOTATION] (
     [_45] nvarchar(200) NULL,
     [VALIDDATE_END] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
+    [CQ] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
     [SHOWNAME] nvarchar(200) NULL
 )
@@ -1003,6 +1182,8 @@ CREATE TABLE [dbo].[CRM_QUOTATION_CARRIER] (
     [VALIDDATE_END] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
+    [CQ] nvarchar(200) NULL,
+    [I] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL
 )
@@ -1015,7 +1196,7 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [FEETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
@@ -1024,9 +1205,9 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [CTN] nvarchar(200) NULL,
-    [CTNNUM] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CTN2] nvarchar(200) NULL,
-    [CTNPRICE] nvarchar(200) NULL,
+    [CTNPRICE] decimal(18,4) NULL,
     [CTNPRICE2] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [ISUSE] bit NULL DEFAULT (0),
@@ -1035,6 +1216,7 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [_40HC] nvarchar(200) NULL,
     [_45] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
+    [I] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL
 )
 GO
@@ -1082,12 +1264,12 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [PAYABLEAT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
@@ -1141,7 +1323,17 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [PACKINGTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [CUSTSERVICE] nvarchar(200) NULL,
-    [DOC] nvarchar(200) NULL
+    [DOC] nvarchar(200) NULL,
+    [AMSNOTIFYPARTY] nvarchar(max) NULL,
+    [AMSSHIPPER] nvarchar(max) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [ORREASON] nvarchar(max) NULL,
+    [ORSTATUSREF] nvarchar(200) NULL,
+    [SenderEmail] nvarchar(200) NULL,
+    [SenderMobile] nvarchar(200) NULL
 )
 GO
 
@@ -1185,7 +1377,13 @@ CREATE TABLE [dbo].[ct_bank_deploy] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [Data] nvarchar(200) NULL
+    [ACCNAME] nvarchar(200) NULL,
+    [Data] nvarchar(200) NULL,
+    [Extended] nvarchar(200) NULL,
+    [Microsoft] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [Properties] nvarchar(200) NULL,
+    [Provider] nvarchar(200) NULL
 )
 GO
 
@@ -1220,20 +1418,19 @@ CREATE TABLE [dbo].[ct_bank_journal] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [AMTCR] decimal(18,4) NULL,
-    [AMTDR] decimal(18,4) NULL,
+    [ACCNAME] nvarchar(200) NULL,
     [AMTLASTBLC] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
+    [b] nvarchar(200) NULL,
+    [CREATEUSERNAME] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [FCYLASTBLC] decimal(18,4) NULL,
-    [FSETTLCODE] nvarchar(200) NULL,
-    [FSETTLENO] nvarchar(200) NULL,
-    [PREPARED] nvarchar(200) NULL,
+    [ISCHECKING] bit NULL DEFAULT (0),
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [QTYBLC] decimal(18,4) NULL,
     [QTYLASTBLC] decimal(18,4) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SETTLETYPENAME] nvarchar(200) NULL,
+    [STARTMONTH] nvarchar(200) NULL,
+    [VOUDATE_C] nvarchar(200) NULL
 )
 GO
 
@@ -1279,11 +1476,14 @@ CREATE TABLE [dbo].[ct_bank_statement] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [ACCNAME] nvarchar(200) NULL,
+    [CREATEUSERNAME] nvarchar(200) NULL,
+    [ISCHECKING] bit NULL DEFAULT (0),
+    [ISIMPORTNAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SETTLETYPENAME] nvarchar(200) NULL,
+    [VOUDATE_C] nvarchar(200) NULL
 )
 GO
 
@@ -1300,6 +1500,7 @@ CREATE TABLE [dbo].[ct_carry_over] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [ISRETURN] bit NULL DEFAULT (0),
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [VOUDATE] datetime NULL
 )
 GO
@@ -1316,7 +1517,9 @@ CREATE TABLE [dbo].[ct_design_startusing] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [STARTNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1327,7 +1530,8 @@ CREATE TABLE [dbo].[ct_explan] (
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1336,7 +1540,8 @@ CREATE TABLE [dbo].[ct_explan_detail] (
     [LINKGID] varchar(36) NULL,
     [EXPLAN] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1383,9 +1588,18 @@ CREATE TABLE [dbo].[ct_genleg_accitems] (
     [ACCDATE] datetime NULL,
     [STARTGID] varchar(36) NULL,
     [ACCGID] varchar(36) NULL,
+    [CB] nvarchar(200) NULL,
     [FCYNO] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
+    [ITEMNO1] nvarchar(200) NULL,
     [linenum] int NULL,
-    [VOUDATE] datetime NULL
+    [PACCGID] varchar(36) NULL,
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
+    [VOUDATE] datetime NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
@@ -1408,6 +1622,9 @@ CREATE TABLE [dbo].[ct_initial_balance] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
+    [ACCID] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [VOUDATE] datetime NULL
 )
 GO
@@ -1424,6 +1641,9 @@ CREATE TABLE [dbo].[currency_exchange] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ACCDATE] datetime NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ETD] datetime NULL,
@@ -1434,9 +1654,12 @@ CREATE TABLE [dbo].[currency_exchange] (
 GO
 
 CREATE TABLE [dbo].[currency_exchange_inv] (
+    [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
     [CURRENCYID] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
     [GID] varchar(36) NULL,
@@ -1454,6 +1677,10 @@ CREATE TABLE [dbo].[cw_accitems_currency] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [a] nvarchar(200) NULL,
+    [b] nvarchar(200) NULL,
+    [c] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     PRIMARY KEY ([LINKGID], [CURRENCY])
 )
 GO
@@ -1476,7 +1703,10 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ACCATTRIBUTE] nvarchar(200) NULL,
     [ISENABLE] bit NOT NULL DEFAULT (0),
     [ACCTYPE] nvarchar(200) NULL,
+    [a] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCYEAR] nvarchar(200) NULL,
     [AP] nvarchar(200) NULL,
     [APFC] nvarchar(200) NULL,
     [APMBSPENDING] nvarchar(200) NULL,
@@ -1484,27 +1714,25 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ARFC] nvarchar(200) NULL,
     [ARMBSPENDING] nvarchar(200) NULL,
     [ARTMSFC] nvarchar(200) NULL,
+    [b] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
+    [BILLNO_ACAD] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
     [BSSOURCE] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
+    [CB] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [CustNAME] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DC2] nvarchar(200) NULL,
     [DEPTGID] varchar(36) NULL,
-    [DeptName] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [EXPLAN] nvarchar(200) NULL,
-    [FCYCR] decimal(18,4) NULL,
-    [FCYDR] decimal(18,4) NULL,
-    [FCYLASTBLC] decimal(18,4) NULL,
-    [FCYNO] nvarchar(200) NULL,
-    [FCYYEARBLC] decimal(18,4) NULL,
-    [iCR] nvarchar(200) NULL,
-    [iDR] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [ISARMBSPENDING] bit NULL DEFAULT (0),
     [ISCLIENTNAME] bit NULL DEFAULT (0),
@@ -1522,25 +1750,26 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ISRPVESSEL] bit NULL DEFAULT (0),
     [ISRPVOYNO] bit NULL DEFAULT (0),
     [ITEMNAME] nvarchar(200) NULL,
-    [LINKCODE] nvarchar(200) NULL,
-    [LINKNAME] nvarchar(200) NULL,
+    [LINKACCID] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [NAME] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [PACCID] nvarchar(200) NULL,
-    [PACCNAME] nvarchar(200) NULL,
-    [QTYCR] decimal(18,4) NULL,
-    [QTYDR] decimal(18,4) NULL,
-    [QTYLASTBLC] decimal(18,4) NULL,
-    [QTYYEARBLC] decimal(18,4) NULL,
+    [PFACR] decimal(18,4) NULL,
+    [PFADR] decimal(18,4) NULL,
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [SETTLETYPE] int NULL,
     [STARTGID] varchar(36) NULL,
+    [STARTMONTH] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOUDATE] datetime NULL,
     [VOUTIME] datetime NULL,
     [VOYNO] nvarchar(200) NULL,
+    [ZC] nvarchar(200) NULL,
     PRIMARY KEY ([GID], [DETAILED], [YEAR], [MONTH], [ISENABLE])
 )
 GO
@@ -1619,7 +1848,11 @@ CREATE TABLE [dbo].[cw_cfs_template_detail] (
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] int NULL
 )
 GO
 
@@ -1637,10 +1870,10 @@ CREATE TABLE [dbo].[cw_currency_rate] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [CURRENCY] nvarchar(200) NULL,
+    [code_currency] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
-    [DeptName] nvarchar(200) NULL,
-    [FCYEXRATE] decimal(18,4) NULL
+    [DEPTNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -1726,6 +1959,7 @@ CREATE TABLE [dbo].[cw_design] (
     [BILLNO] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [BXGID] varchar(36) NULL,
+    [CH_FEE] decimal(18,4) NULL,
     [Feeid] nvarchar(200) NULL,
     [feestatus] bit NULL DEFAULT (0)
 )
@@ -1779,7 +2013,8 @@ CREATE TABLE [dbo].[cw_design_gl] (
     [ISARTMSFC] bit NULL DEFAULT (0),
     [ARTMSFC] nvarchar(200) NULL,
     [ISMBINCOME] bit NULL DEFAULT (0),
-    [ISSETTLEMENTSOPEN] bit NULL DEFAULT (0)
+    [ISSETTLEMENTSOPEN] bit NULL DEFAULT (0),
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1789,7 +2024,10 @@ CREATE TABLE [dbo].[cw_design_gl_item] (
     [ITEMGID] varchar(36) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ITEMCODE] nvarchar(200) NULL,
+    [ITEMNAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1806,7 +2044,10 @@ CREATE TABLE [dbo].[cw_design_startusing] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [a] nvarchar(200) NULL,
+    [CORPNAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1861,24 +2102,41 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [STARTGID] varchar(36) NULL,
     [ACCDATE] datetime NULL,
     [IsInitialEntry] bit NULL DEFAULT (0),
+    [a] nvarchar(200) NULL,
+    [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
+    [C] nvarchar(200) NULL,
+    [CB] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CR] decimal(18,4) NULL,
     [DC] nvarchar(200) NULL,
+    [DC2] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
+    [DEPTGID] varchar(36) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
+    [EXPLAN] nvarchar(200) NULL,
+    [FCYNO] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
+    [ITEMGID] varchar(36) NULL,
     [LINKCODE] nvarchar(200) NULL,
     [LINKNAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [PACCGID] varchar(36) NULL,
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SY] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[cw_glDetail_rpt_temp] (
+    [ACCNAME] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
     [CORPID] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
@@ -1906,10 +2164,14 @@ CREATE TABLE [dbo].[cw_item] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
+    [C] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [ITEMGID] varchar(36) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [ORDNO] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -1925,7 +2187,8 @@ CREATE TABLE [dbo].[cw_PL_template] (
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [NBSP] nvarchar(200) NULL
 )
 GO
 
@@ -1937,7 +2200,11 @@ CREATE TABLE [dbo].[cw_PL_template_detail] (
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] int NULL
 )
 GO
 
@@ -1957,21 +2224,26 @@ CREATE TABLE [dbo].[cw_sofp_template] (
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [NBSP] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[cw_sofp_template_detail] (
     [GID] varchar(36) NULL,
     [LINKGID] varchar(36) NULL,
-    [LINKNUM] nvarchar(200) NULL,
+    [LINKNUM] decimal(18,4) NULL,
     [ACCGID] varchar(36) NULL,
     [OPERATORS] nvarchar(200) NULL,
     [ACCESS] nvarchar(200) NULL,
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYYEARBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] int NULL
 )
 GO
 
@@ -1986,7 +2258,7 @@ CREATE TABLE [dbo].[cw_vouchers] (
     [AMTDR] decimal(18,4) NULL,
     [AMTCR] decimal(18,4) NULL,
     [FCY] nvarchar(200) NULL,
-    [QTY] nvarchar(200) NULL,
+    [QTY] decimal(18,4) NULL,
     [VOUPROP] nvarchar(200) NULL,
     [PREPARED] nvarchar(200) NULL,
     [CHECKED] nvarchar(200) NULL,
@@ -2000,6 +2272,7 @@ CREATE TABLE [dbo].[cw_vouchers] (
     [ISCHECKED] bit NULL DEFAULT (0),
     [CHECKEDTIME] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [serialno] decimal(18,4) NULL
 )
 GO
@@ -2015,7 +2288,7 @@ CREATE TABLE [dbo].[cw_vouchers_gl] (
     [AMTDR] decimal(18,4) NULL,
     [AMTCR] decimal(18,4) NULL,
     [FCY] nvarchar(200) NULL,
-    [QTY] nvarchar(200) NULL,
+    [QTY] decimal(18,4) NULL,
     [VOUPROP] nvarchar(200) NULL,
     [PREPARED] nvarchar(200) NULL,
     [CHECKED] nvarchar(200) NULL,
@@ -2024,11 +2297,18 @@ CREATE TABLE [dbo].[cw_vouchers_gl] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [VOUALLNO] nvarchar(200) NULL,
+    [a] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
+    [CHECKEDNAME] nvarchar(200) NULL,
     [CHECKEDTIME] datetime NULL,
+    [DELETETIME] datetime NULL,
     [GID] varchar(36) NULL,
-    [ISCHECKED] bit NULL DEFAULT (0)
+    [ISCHECKED] bit NULL DEFAULT (0),
+    [ISEXPORT] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -2082,7 +2362,11 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [BLNO] nvarchar(200) NULL,
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
-    [ACCALL] nvarchar(200) NULL
+    [ACCALL] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [FCYAMT] decimal(18,4) NULL,
+    [ITEMNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -2139,7 +2423,8 @@ CREATE TABLE [dbo].[cw_vouitems_gl] (
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
     [ACCALL] nvarchar(200) NULL,
-    [FCYAMT] decimal(18,4) NULL
+    [FCYAMT] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -2147,12 +2432,18 @@ CREATE TABLE [dbo].[cw_vouitems_gl_rpt_temp] (
     [ACCGID] varchar(36) NULL,
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
+    [CB] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [DR] decimal(18,4) NULL,
+    [FZ] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [PACCGID] varchar(36) NULL
+    [GT] nvarchar(200) NULL,
+    [PACCGID] varchar(36) NULL,
+    [QY] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
@@ -2173,11 +2464,14 @@ CREATE TABLE [dbo].[fee_gain] (
     [TTLPROFIT] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [A] nvarchar(200) NULL,
+    [B] nvarchar(200) NULL,
     [CRTTL] decimal(18,4) NULL,
     [DRTTL] decimal(18,4) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [PROFITRATE] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL,
     [STLCROT] nvarchar(200) NULL,
     [STLCRRMB] decimal(18,4) NULL,
     [STLCRTTL] decimal(18,4) NULL,
@@ -2269,7 +2563,7 @@ CREATE TABLE [dbo].[info_client] (
     [ISTRADINGAGENCY] bit NULL DEFAULT (0),
     [ISOTHER] bit NULL DEFAULT (0),
     [OTHERS] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [ORDERNO] nvarchar(200) NULL,
     [ISENTERP] bit NULL DEFAULT (0),
     [TAXNO] nvarchar(200) NULL,
@@ -2286,28 +2580,35 @@ CREATE TABLE [dbo].[info_client] (
     [ADDR2] nvarchar(max) NULL,
     [ADDR3] nvarchar(max) NULL,
     [ATTN] nvarchar(200) NULL,
-    [Balance_1] nvarchar(200) NULL,
-    [Balance_2] nvarchar(200) NULL,
-    [Balance_3] nvarchar(200) NULL,
-    [Balance_4] nvarchar(200) NULL,
-    [Balance_5] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL,
-    [CompanyID] varchar(36) NULL,
-    [CompanyName] nvarchar(200) NULL,
-    [CustomerGID] varchar(36) NULL,
-    [CustomerName] nvarchar(200) NULL,
-    [DeptGID] varchar(36) NULL,
-    [DeptName] nvarchar(200) NULL,
-    [FieldName] nvarchar(200) NULL,
-    [NumValue] nvarchar(200) NULL,
+    [BALANCE_1] nvarchar(200) NULL,
+    [BALANCE_2] nvarchar(200) NULL,
+    [BALANCE_3] nvarchar(200) NULL,
+    [BALANCE_4] nvarchar(200) NULL,
+    [BALANCE_5] nvarchar(200) NULL,
+    [BILLRISES] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [CUSTOMERGID] varchar(36) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [FIELDNAME] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [KFCODENAME] nvarchar(200) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [NUMVALUE] nvarchar(200) NULL,
     [POSTCODE] nvarchar(200) NULL,
-    [RegAndDesc] nvarchar(200) NULL,
-    [RelationShipName] nvarchar(200) NULL,
+    [REGANDDESC] nvarchar(200) NULL,
+    [RELATIONSHIPNAME] nvarchar(200) NULL,
     [SALEID] nvarchar(200) NULL,
-    [StartTime] datetime NULL,
+    [seller] nvarchar(200) NULL,
+    [STARTTIME] datetime NULL,
     [tt] nvarchar(200) NULL,
-    [Value1] nvarchar(200) NULL,
-    [Value2] nvarchar(200) NULL
+    [VALUE1] nvarchar(200) NULL,
+    [VALUE2] nvarchar(200) NULL,
+    [YardCode] nvarchar(200) NULL,
+    [_t2] nvarchar(200) NULL
 )
 GO
 
@@ -2328,7 +2629,11 @@ CREATE TABLE [dbo].[info_client_bank] (
     [BANKAGENTNAME] nvarchar(200) NULL,
     [BANKADDR] nvarchar(max) NULL,
     [BANKACNO] nvarchar(200) NULL,
-    [COUNTRYID] nvarchar(200) NULL
+    [COUNTRYID] nvarchar(200) NULL,
+    [ACCOUNTNAMEREF] nvarchar(200) NULL,
+    [BANKACCOUNT] nvarchar(200) NULL,
+    [COUNTRY] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2378,12 +2683,9 @@ CREATE TABLE [dbo].[info_client_contact] (
     [CHILDREN] nvarchar(200) NULL,
     [HOBBIES] nvarchar(200) NULL,
     [QQ] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [ContactGID] varchar(36) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [MODIFIEDUSERNAME] nvarchar(200) NULL,
+    [PICURL] nvarchar(max) NULL
 )
 GO
 
@@ -2400,6 +2702,7 @@ CREATE TABLE [dbo].[info_client_contract] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL
 )
@@ -2463,7 +2766,8 @@ CREATE TABLE [dbo].[info_sale_profitShareSet] (
     [REMARKS] nvarchar(max) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATEUSER] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate())
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [PLANREF] nvarchar(200) NULL
 )
 GO
 
@@ -2480,6 +2784,8 @@ CREATE TABLE [dbo].[info_shipper] (
 GO
 
 CREATE TABLE [dbo].[InfoClass] (
+    [classID] nvarchar(200) NULL,
+    [className] nvarchar(200) NULL,
     [parentID] varchar(36) NULL
 )
 GO
@@ -2543,12 +2849,12 @@ CREATE TABLE [dbo].[op_aire] (
     [HBLOTFRT] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [PKGS] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [UNIT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
     [CUSTOMSER] nvarchar(200) NULL,
     [AIRLINES] nvarchar(200) NULL,
     [FORWARDER] nvarchar(200) NULL,
@@ -2559,8 +2865,8 @@ CREATE TABLE [dbo].[op_aire] (
     [CURR] nvarchar(200) NULL,
     [CUSTVALUE] nvarchar(200) NULL,
     [CUSTOMVALUE] nvarchar(200) NULL,
-    [FEEKGS] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
+    [FEEKGS] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
     [TTLFREIGHT] nvarchar(200) NULL,
     [OTFEE] nvarchar(200) NULL,
     [HANDINGINFO] nvarchar(max) NULL,
@@ -2598,21 +2904,21 @@ CREATE TABLE [dbo].[op_aire] (
     [PTOTAL] nvarchar(200) NULL,
     [CTOTAL] nvarchar(200) NULL,
     [OTFEE1] nvarchar(200) NULL,
-    [OTFEE1AMOUNT] nvarchar(200) NULL,
+    [OTFEE1AMOUNT] decimal(18,4) NULL,
     [OTFEE2] nvarchar(200) NULL,
-    [OTFEE2AMOUNT] nvarchar(200) NULL,
+    [OTFEE2AMOUNT] decimal(18,4) NULL,
     [OTFEE3] nvarchar(200) NULL,
-    [OTFEE3AMOUNT] nvarchar(200) NULL,
+    [OTFEE3AMOUNT] decimal(18,4) NULL,
     [OTFEE4] nvarchar(200) NULL,
-    [OTFEE4AMOUNT] nvarchar(200) NULL,
+    [OTFEE4AMOUNT] decimal(18,4) NULL,
     [OTFEE5] nvarchar(200) NULL,
-    [OTFEE5AMOUNT] nvarchar(200) NULL,
+    [OTFEE5AMOUNT] decimal(18,4) NULL,
     [OTFEE6] nvarchar(200) NULL,
-    [OTFEE6AMOUNT] nvarchar(200) NULL,
+    [OTFEE6AMOUNT] decimal(18,4) NULL,
     [OTFEE7] nvarchar(200) NULL,
-    [OTFEE7AMOUNT] nvarchar(200) NULL,
+    [OTFEE7AMOUNT] decimal(18,4) NULL,
     [OTFEE8] nvarchar(200) NULL,
-    [OTFEE8AMOUNT] nvarchar(200) NULL,
+    [OTFEE8AMOUNT] decimal(18,4) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMDATE] datetime NULL,
     [INSPECTIONNO] nvarchar(200) NULL,
@@ -2634,7 +2940,13 @@ CREATE TABLE [dbo].[op_aire] (
     [ISSUEBY] nvarchar(200) NULL,
     [ISSUEDATE] nvarchar(200) NULL,
     [ISSUEPLACE] nvarchar(200) NULL,
-    [CTNALL] nvarchar(200) NULL
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [CTNALL] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [OPSTATUS] nvarchar(200) NULL
 )
 GO
 
@@ -2674,21 +2986,21 @@ CREATE TABLE [dbo].[op_aire_bill] (
     [CURR] nvarchar(200) NULL,
     [TRANSTATEMENT] nvarchar(200) NULL,
     [CUSTOMSTATEMENT] nvarchar(200) NULL,
-    [INAMOUNT] nvarchar(200) NULL,
+    [INAMOUNT] decimal(18,4) NULL,
     [CLASS] nvarchar(200) NULL,
-    [FEEKGS] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
+    [FEEKGS] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
     [TTLFREIGHT] nvarchar(200) NULL,
-    [TOTALAMOUNT] nvarchar(200) NULL,
+    [TOTALAMOUNT] decimal(18,4) NULL,
     [OTFEE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [PKGS] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [UNIT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
     [PFREIGHT] nvarchar(200) NULL,
     [CFREIGHT] nvarchar(200) NULL,
     [PSTATEMENT] nvarchar(200) NULL,
@@ -2702,21 +3014,21 @@ CREATE TABLE [dbo].[op_aire_bill] (
     [PTOTAL] nvarchar(200) NULL,
     [CTOTAL] nvarchar(200) NULL,
     [OTFEE1] nvarchar(200) NULL,
-    [OTFEE1AMOUNT] nvarchar(200) NULL,
+    [OTFEE1AMOUNT] decimal(18,4) NULL,
     [OTFEE2] nvarchar(200) NULL,
-    [OTFEE2AMOUNT] nvarchar(200) NULL,
+    [OTFEE2AMOUNT] decimal(18,4) NULL,
     [OTFEE3] nvarchar(200) NULL,
-    [OTFEE3AMOUNT] nvarchar(200) NULL,
+    [OTFEE3AMOUNT] decimal(18,4) NULL,
     [OTFEE4] nvarchar(200) NULL,
-    [OTFEE4AMOUNT] nvarchar(200) NULL,
+    [OTFEE4AMOUNT] decimal(18,4) NULL,
     [OTFEE5] nvarchar(200) NULL,
-    [OTFEE5AMOUNT] nvarchar(200) NULL,
+    [OTFEE5AMOUNT] decimal(18,4) NULL,
     [OTFEE6] nvarchar(200) NULL,
-    [OTFEE6AMOUNT] nvarchar(200) NULL,
+    [OTFEE6AMOUNT] decimal(18,4) NULL,
     [OTFEE7] nvarchar(200) NULL,
-    [OTFEE7AMOUNT] nvarchar(200) NULL,
+    [OTFEE7AMOUNT] decimal(18,4) NULL,
     [OTFEE8] nvarchar(200) NULL,
-    [OTFEE8AMOUNT] nvarchar(200) NULL
+    [OTFEE8AMOUNT] decimal(18,4) NULL
 )
 GO
 
@@ -2763,7 +3075,7 @@ CREATE TABLE [dbo].[op_airi] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [UNIT] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -2814,8 +3126,14 @@ CREATE TABLE [dbo].[op_airi] (
     [IsSERVICE10] bit NULL DEFAULT (0),
     [TRADETYPE] nvarchar(200) NULL,
     [TRADETERM] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
-    [NOBILL] nvarchar(200) NULL
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [NOBILL] nvarchar(200) NULL,
+    [OPSTATUS] nvarchar(200) NULL
 )
 GO
 
@@ -2864,7 +3182,7 @@ CREATE TABLE [dbo].[op_airn] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [UNIT] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -2982,13 +3300,13 @@ CREATE TABLE [dbo].[OP_AIRN_CARGO] (
     [CARGOGID] varchar(36) NULL,
     [CARGONAME] nvarchar(200) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
-    [M_WEIGHT] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [M_WEIGHT] decimal(18,4) NULL,
+    [WEIGHT] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
     [CBM_REMARK] nvarchar(max) NULL,
     [PRICETYPE] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [PRICE_2] nvarchar(200) NULL,
     [AMOUNT_2] nvarchar(200) NULL,
     [PACKAGE] nvarchar(200) NULL,
@@ -3041,7 +3359,9 @@ CREATE TABLE [dbo].[op_airn_RECEIPTWMS] (
     [OP] nvarchar(200) NULL,
     [OPDATE] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [STATUS] nvarchar(200) NULL
+    [STATUS] nvarchar(200) NULL,
+    [CUSTCODE] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL
 )
 GO
 
@@ -3131,36 +3451,89 @@ CREATE TABLE [dbo].[op_apply] (
     [IsSERVICE15] bit NULL DEFAULT (0),
     [IsSERVICE16] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
+    [A1] nvarchar(200) NULL,
+    [A2] nvarchar(200) NULL,
+    [A3] nvarchar(200) NULL,
+    [A5] nvarchar(200) NULL,
+    [A7] nvarchar(200) NULL,
     [AC] nvarchar(200) NULL,
+    [AF] nvarchar(200) NULL,
+    [APPLICATION] nvarchar(200) NULL,
+    [b] nvarchar(200) NULL,
+    [B1] nvarchar(200) NULL,
+    [B3] nvarchar(200) NULL,
+    [B4] nvarchar(200) NULL,
+    [B5] nvarchar(200) NULL,
+    [B6] nvarchar(200) NULL,
+    [B7] nvarchar(200) NULL,
+    [B9] nvarchar(200) NULL,
+    [BA] nvarchar(200) NULL,
+    [BB] nvarchar(200) NULL,
+    [BD] nvarchar(200) NULL,
+    [BE] nvarchar(200) NULL,
+    [BF] nvarchar(200) NULL,
+    [BSCUSTNO] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [bstyle] nvarchar(200) NULL,
+    [BSTYPEREF] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
+    [color] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMTYPE] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [E4] nvarchar(200) NULL,
+    [E5] nvarchar(200) NULL,
+    [E6] nvarchar(200) NULL,
+    [E7] nvarchar(200) NULL,
+    [E8] nvarchar(200) NULL,
+    [E9] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [hdArrivalMarkText] nvarchar(max) NULL,
+    [hdBillRelStatus] nvarchar(200) NULL,
+    [hdChildHide] nvarchar(200) NULL,
+    [hdCols] nvarchar(200) NULL,
+    [hdColsHide] nvarchar(200) NULL,
+    [hdColSpan] nvarchar(200) NULL,
+    [hdData] nvarchar(200) NULL,
+    [hdEmptyResult] nvarchar(max) NULL,
+    [hdLoadMarkText] nvarchar(max) NULL,
+    [hdMutiQuery] nvarchar(200) NULL,
+    [hdReturnResult] nvarchar(max) NULL,
+    [hdSelectRow] nvarchar(200) NULL,
+    [hdSuccess] nvarchar(200) NULL,
+    [hdTalMarkText] nvarchar(max) NULL,
+    [html] nvarchar(max) NULL,
+    [HTTP] nvarchar(200) NULL,
     [id] nvarchar(200) NULL,
     [IMPORTVALUE] decimal(18,4) NULL,
-    [IsServiceFee1] bit NULL DEFAULT (0),
-    [IsServiceFee10] bit NULL DEFAULT (0),
-    [IsServiceFee11] bit NULL DEFAULT (0),
-    [IsServiceFee12] bit NULL DEFAULT (0),
-    [IsServiceFee13] bit NULL DEFAULT (0),
-    [IsServiceFee14] bit NULL DEFAULT (0),
-    [IsServiceFee15] bit NULL DEFAULT (0),
-    [IsServiceFee16] bit NULL DEFAULT (0),
-    [IsServiceFee2] bit NULL DEFAULT (0),
-    [IsServiceFee3] bit NULL DEFAULT (0),
-    [IsServiceFee4] bit NULL DEFAULT (0),
-    [IsServiceFee5] bit NULL DEFAULT (0),
-    [IsServiceFee6] bit NULL DEFAULT (0),
-    [IsServiceFee7] bit NULL DEFAULT (0),
-    [IsServiceFee8] bit NULL DEFAULT (0),
-    [IsServiceFee9] bit NULL DEFAULT (0),
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [ISSERVICEFEE1] bit NULL DEFAULT (0),
+    [ISSERVICEFEE10] bit NULL DEFAULT (0),
+    [ISSERVICEFEE11] bit NULL DEFAULT (0),
+    [ISSERVICEFEE12] bit NULL DEFAULT (0),
+    [ISSERVICEFEE13] bit NULL DEFAULT (0),
+    [ISSERVICEFEE14] bit NULL DEFAULT (0),
+    [ISSERVICEFEE15] bit NULL DEFAULT (0),
+    [ISSERVICEFEE16] bit NULL DEFAULT (0),
+    [ISSERVICEFEE2] bit NULL DEFAULT (0),
+    [ISSERVICEFEE3] bit NULL DEFAULT (0),
+    [ISSERVICEFEE4] bit NULL DEFAULT (0),
+    [ISSERVICEFEE5] bit NULL DEFAULT (0),
+    [ISSERVICEFEE6] bit NULL DEFAULT (0),
+    [ISSERVICEFEE7] bit NULL DEFAULT (0),
+    [ISSERVICEFEE8] bit NULL DEFAULT (0),
+    [ISSERVICEFEE9] bit NULL DEFAULT (0),
+    [LinkButtonQuery] nvarchar(200) NULL,
     [MANIFESTSTATUS] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NOBILL] nvarchar(200) NULL,
     [password] nvarchar(200) NULL,
+    [Red] nvarchar(200) NULL,
     [SERVICE1] nvarchar(200) NULL,
     [SERVICE10] bit NULL DEFAULT (0),
     [SERVICE11] nvarchar(200) NULL,
@@ -3179,9 +3552,22 @@ CREATE TABLE [dbo].[op_apply] (
     [SERVICE9] bit NULL DEFAULT (0),
     [STORAGENAME] nvarchar(200) NULL,
     [STORAGENAMENEW] nvarchar(200) NULL,
+    [tbData] nvarchar(200) NULL,
+    [txtBillNo] nvarchar(200) NULL,
+    [txtIMO] nvarchar(200) NULL,
+    [txtTransportName] nvarchar(200) NULL,
+    [txtVoyageNo] nvarchar(200) NULL,
     [UNITOFWEIGHT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [UPDATETIME] datetime NULL
+    [UPDATETIME] datetime NULL,
+    [user_name] nvarchar(200) NULL,
+    [WWW] nvarchar(200) NULL,
+    [X] nvarchar(200) NULL,
+    [xhtml] nvarchar(max) NULL,
+    [YOUR_PASSWORD] nvarchar(200) NULL,
+    [YOUR_USER_NAME] nvarchar(200) NULL,
+    [__EVENTVALIDATION] nvarchar(200) NULL,
+    [__VIEWSTATE] nvarchar(200) NULL
 )
 GO
 
@@ -3227,8 +3613,8 @@ CREATE TABLE [dbo].[op_apply_service_detail] (
     [OPField] nvarchar(200) NULL,
     [OTADVICE] nvarchar(200) NULL,
     [PLANENDTIME] datetime NULL,
-    [Remark] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SERIALNO] decimal(18,4) NULL,
     [STARTDATETIME] datetime NULL,
     [STATUS] nvarchar(200) NULL,
     [WORK] nvarchar(200) NULL
@@ -3354,7 +3740,7 @@ CREATE TABLE [dbo].[op_ctn] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [TAREWEIGHT] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [WEIGHTYPE] nvarchar(200) NULL,
@@ -3363,10 +3749,17 @@ CREATE TABLE [dbo].[op_ctn] (
     [WEIGHTEL] nvarchar(200) NULL,
     [WEIGHSIGN] nvarchar(200) NULL,
     [WEIGHDATE] datetime NULL,
-    [Commodity] nvarchar(200) NULL,
+    [AgencyCode] nvarchar(200) NULL,
+    [CA] nvarchar(200) NULL,
+    [COMMODITY] nvarchar(200) NULL,
     [CTNSTATUS] nvarchar(200) NULL,
+    [EDICODE] nvarchar(200) NULL,
+    [G] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HSCODE] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
+    [SEALID] nvarchar(200) NULL,
     PRIMARY KEY ([CTN_ID], [BSNO])
 )
 GO
@@ -3375,13 +3768,17 @@ CREATE TABLE [dbo].[op_ctn_detail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CTN_ID] varchar(36) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [HSCODE] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [MARKS] nvarchar(max) NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CTNALL] nvarchar(200) NULL,
+    [SHIPPER] nvarchar(max) NULL
 )
 GO
 
@@ -3399,7 +3796,16 @@ CREATE TABLE [dbo].[op_ctn_fen] (
 GO
 
 CREATE TABLE [dbo].[op_edi_log] (
-    [EDITYPE] nvarchar(200) NULL
+    [BSNO] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [EDIFILE] nvarchar(200) NULL,
+    [EDIFILEPATH] nvarchar(max) NULL,
+    [EDISERVICE] nvarchar(200) NULL,
+    [EDITYPE] nvarchar(200) NULL,
+    [FILETYPE] nvarchar(200) NULL,
+    [MFNO] nvarchar(200) NULL,
+    [SENDDATE] datetime NULL,
+    [SENDER] nvarchar(200) NULL
 )
 GO
 
@@ -3429,8 +3835,22 @@ CREATE TABLE [dbo].[op_express] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [APPLICATION] nvarchar(200) NULL,
+    [autoComNum] decimal(18,4) NULL,
+    [autonumber] decimal(18,4) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [HTML] nvarchar(max) NULL,
+    [HTTP] nvarchar(200) NULL,
     [id] nvarchar(200) NULL,
-    [type] int NULL
+    [javascript] nvarchar(200) NULL,
+    [json] nvarchar(max) NULL,
+    [postid] nvarchar(200) NULL,
+    [temp] nvarchar(200) NULL,
+    [type] int NULL,
+    [valicode] nvarchar(200) NULL,
+    [WWW] nvarchar(200) NULL,
+    [X] nvarchar(200) NULL,
+    [xhtml] nvarchar(max) NULL
 )
 GO
 
@@ -3558,7 +3978,7 @@ CREATE TABLE [dbo].[op_manifest] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL
 )
 GO
@@ -3593,7 +4013,7 @@ CREATE TABLE [dbo].[op_other] (
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNNUM] int NULL,
@@ -3625,23 +4045,28 @@ CREATE TABLE [dbo].[op_other] (
     [IsSERVICE14] bit NULL DEFAULT (0),
     [IsSERVICE15] bit NULL DEFAULT (0),
     [IsSERVICE16] bit NULL DEFAULT (0),
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
     [ENTERPID] nvarchar(200) NULL,
-    [IsServiceFee1] bit NULL DEFAULT (0),
-    [IsServiceFee10] bit NULL DEFAULT (0),
-    [IsServiceFee11] bit NULL DEFAULT (0),
-    [IsServiceFee12] bit NULL DEFAULT (0),
-    [IsServiceFee13] bit NULL DEFAULT (0),
-    [IsServiceFee14] bit NULL DEFAULT (0),
-    [IsServiceFee15] bit NULL DEFAULT (0),
-    [IsServiceFee16] bit NULL DEFAULT (0),
-    [IsServiceFee2] bit NULL DEFAULT (0),
-    [IsServiceFee3] bit NULL DEFAULT (0),
-    [IsServiceFee4] bit NULL DEFAULT (0),
-    [IsServiceFee5] bit NULL DEFAULT (0),
-    [IsServiceFee6] bit NULL DEFAULT (0),
-    [IsServiceFee7] bit NULL DEFAULT (0),
-    [IsServiceFee8] bit NULL DEFAULT (0),
-    [IsServiceFee9] bit NULL DEFAULT (0),
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [ISSERVICEFEE1] bit NULL DEFAULT (0),
+    [ISSERVICEFEE10] bit NULL DEFAULT (0),
+    [ISSERVICEFEE11] bit NULL DEFAULT (0),
+    [ISSERVICEFEE12] bit NULL DEFAULT (0),
+    [ISSERVICEFEE13] bit NULL DEFAULT (0),
+    [ISSERVICEFEE14] bit NULL DEFAULT (0),
+    [ISSERVICEFEE15] bit NULL DEFAULT (0),
+    [ISSERVICEFEE16] bit NULL DEFAULT (0),
+    [ISSERVICEFEE2] bit NULL DEFAULT (0),
+    [ISSERVICEFEE3] bit NULL DEFAULT (0),
+    [ISSERVICEFEE4] bit NULL DEFAULT (0),
+    [ISSERVICEFEE5] bit NULL DEFAULT (0),
+    [ISSERVICEFEE6] bit NULL DEFAULT (0),
+    [ISSERVICEFEE7] bit NULL DEFAULT (0),
+    [ISSERVICEFEE8] bit NULL DEFAULT (0),
+    [ISSERVICEFEE9] bit NULL DEFAULT (0),
     [NOBILL] nvarchar(200) NULL,
     [SERVICE1] nvarchar(200) NULL,
     [SERVICE10] bit NULL DEFAULT (0),
@@ -3753,7 +4178,7 @@ CREATE TABLE [dbo].[op_railway] (
     [SEALNO] nvarchar(200) NULL,
     [FRSEALNO] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
@@ -3774,7 +4199,13 @@ CREATE TABLE [dbo].[op_railway] (
     [FINANCIALSTAFF] nvarchar(200) NULL,
     [FINANCIALSTAFFEMAIL] nvarchar(200) NULL,
     [FINANCIALSTAFFTEL] nvarchar(200) NULL,
-    [FINANCIALSTAFFFAX] nvarchar(200) NULL
+    [FINANCIALSTAFFFAX] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [LANE] nvarchar(200) NULL,
+    [OPSTATUS] nvarchar(200) NULL,
+    [ORDERTYPE] nvarchar(200) NULL
 )
 GO
 
@@ -3797,9 +4228,9 @@ CREATE TABLE [dbo].[op_railway_bill] (
     [SHIPPERFILES] nvarchar(max) NULL,
     [OTHERFIELD1] nvarchar(200) NULL,
     [PLACETRANSITENAME] nvarchar(200) NULL,
-    [NOPKGS] nvarchar(200) NULL,
-    [PKGS] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [KGS] decimal(18,4) NULL,
     [SEALNO] nvarchar(200) NULL,
     [LOADER] nvarchar(200) NULL,
     [WEIGHTMETHODS] nvarchar(200) NULL,
@@ -3807,10 +4238,12 @@ CREATE TABLE [dbo].[op_railway_bill] (
     [CUSTCONTRACTNO] nvarchar(200) NULL,
     [ARRIVALDATE] datetime NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRTOTAL] nvarchar(200) NULL,
-    [GOODSNAME] nvarchar(200) NULL
+    [GOODSNAME] nvarchar(200) NULL,
+    [PLACERECEIPTID] nvarchar(200) NULL,
+    [TRAINNO] nvarchar(200) NULL
 )
 GO
 
@@ -3863,6 +4296,7 @@ CREATE TABLE [dbo].[op_railway_tracking] (
     [DISTANCE] decimal(18,4) NULL,
     [DISTANCEDEST] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
+    [x] nvarchar(200) NULL,
     PRIMARY KEY ([TK_ID], [BSNO])
 )
 GO
@@ -3963,12 +4397,12 @@ CREATE TABLE [dbo].[op_seae] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
@@ -4068,27 +4502,66 @@ CREATE TABLE [dbo].[op_seae] (
     [ISMOREGOOD] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
     [SHIPAGENCY] nvarchar(200) NULL,
+    [b] nvarchar(200) NULL,
+    [block] nvarchar(200) NULL,
+    [bstyle] nvarchar(200) NULL,
     [class] nvarchar(200) NULL,
     [CNTR] nvarchar(200) NULL,
+    [color] nvarchar(200) NULL,
     [COMPOP] nvarchar(200) NULL,
     [COMPTIME] datetime NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [CTNNUM] int NULL,
+    [display] nvarchar(200) NULL,
+    [DIV] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
     [EDIFILE] nvarchar(200) NULL,
     [EDIFILEPATH] nvarchar(max) NULL,
     [EDISERVICE] nvarchar(200) NULL,
     [EDITYPE] nvarchar(200) NULL,
+    [ellipsis] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
     [FILETYPE] nvarchar(200) NULL,
+    [frtNode] nvarchar(200) NULL,
+    [frtNodeBlue] nvarchar(200) NULL,
+    [frtNodeOnly] nvarchar(200) NULL,
     [height] decimal(18,4) NULL,
     [hidden] nvarchar(200) NULL,
+    [HTTP] nvarchar(200) NULL,
+    [images] nvarchar(200) NULL,
+    [img] nvarchar(200) NULL,
+    [inline] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [ISCOMP] bit NULL DEFAULT (0),
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [lastNodeBlue] nvarchar(200) NULL,
+    [lastNodeGray] nvarchar(200) NULL,
     [MANIFESTSTATUS] nvarchar(200) NULL,
     [MFNO] nvarchar(200) NULL,
-    [no] nvarchar(200) NULL,
+    [nbsp] nvarchar(200) NULL,
+    [nextNodeBlue] nvarchar(200) NULL,
+    [nextNodeEnd] nvarchar(200) NULL,
+    [nextNodeGray] nvarchar(200) NULL,
+    [nowrap] nvarchar(200) NULL,
+    [OPLB] nvarchar(200) NULL,
+    [op_edi_log] nvarchar(200) NULL,
+    [op_status] nvarchar(200) NULL,
+    [overflow] nvarchar(200) NULL,
+    [padding] nvarchar(200) NULL,
+    [PARAMNAME] nvarchar(200) NULL,
+    [Red] nvarchar(200) NULL,
     [SENDDATE] datetime NULL,
     [SENDER] nvarchar(200) NULL,
+    [shipmentContain] nvarchar(200) NULL,
+    [shipmentContainIdentify] nvarchar(200) NULL,
+    [shipmentContainTextContain] nvarchar(max) NULL,
+    [span] nvarchar(200) NULL,
+    [src] nvarchar(200) NULL,
     [STATUS] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL,
+    [style] nvarchar(200) NULL,
     [ST_ID] varchar(36) NULL,
+    [white] nvarchar(200) NULL,
     [width] int NULL
 )
 GO
@@ -4171,12 +4644,12 @@ CREATE TABLE [dbo].[op_seae_billmanage] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
@@ -4259,7 +4732,7 @@ CREATE TABLE [dbo].[op_seae_edi] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [CARGOID] nvarchar(200) NULL,
@@ -4302,7 +4775,10 @@ CREATE TABLE [dbo].[op_seae_edi] (
     [ARVOYNO] nvarchar(200) NULL,
     [ARSHIPSERVICENO] nvarchar(200) NULL,
     [ARSHIPIMO] nvarchar(200) NULL,
+    [A] nvarchar(200) NULL,
     [CNTRTOTAL] decimal(18,4) NULL,
+    [f] nvarchar(200) NULL,
+    [FCL] nvarchar(200) NULL,
     [SENDTIME] datetime NULL,
     [TEL] nvarchar(200) NULL
 )
@@ -4323,7 +4799,7 @@ CREATE TABLE [dbo].[op_seae_edi_ctn] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [MARKS] nvarchar(max) NULL,
     [PO] nvarchar(200) NULL,
@@ -4345,11 +4821,13 @@ CREATE TABLE [dbo].[op_seae_edi_ctndetail] (
     [PKGS] int NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [DUNNO] nvarchar(200) NULL,
     [HTS] nvarchar(200) NULL,
     [GOODVALUE] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
     [LINE] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
     [TRANSPORT] nvarchar(200) NULL
@@ -4387,6 +4865,7 @@ CREATE TABLE [dbo].[op_seaorder_ctn] (
     [CTNSTATUS] nvarchar(200) NULL,
     [CTNSTATUSDATE] datetime NULL,
     [DR] decimal(18,4) NULL,
+    [GP] nvarchar(200) NULL,
     PRIMARY KEY ([CTN_ID], [BSNO])
 )
 GO
@@ -4463,12 +4942,12 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [PAYABLEAT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
@@ -4488,7 +4967,12 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [TEMPMIN] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [AGENTID] nvarchar(200) NULL,
-    [SPCHARGE] bit NULL DEFAULT (0)
+    [SPCHARGE] bit NULL DEFAULT (0),
+    [AGENT] nvarchar(200) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [ORREASON] nvarchar(max) NULL,
+    [ORSTATUSREF] nvarchar(200) NULL
 )
 GO
 
@@ -4518,14 +5002,14 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival] (
     [BLFRT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
+    [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRTOTAL] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
@@ -4536,6 +5020,7 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival] (
     [BSNO] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
+    [GP] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
     [SIZE] nvarchar(200) NULL,
     [TYPE] int NULL
@@ -4563,6 +5048,7 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrivalfee] (
     [REMARK] nvarchar(max) NULL,
     [SORT] int NULL,
     [Agentid] nvarchar(200) NULL,
+    [b] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     PRIMARY KEY ([FEEID], [ORDNO])
 )
@@ -4673,12 +5159,12 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
@@ -4744,7 +5230,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [LINKMAN] nvarchar(200) NULL,
     [VESSELID] nvarchar(200) NULL,
     [ISSUEPLACEID] nvarchar(200) NULL,
-    [UNITOFWEIGHT] nvarchar(200) NULL,
+    [UNITOFWEIGHT] decimal(18,4) NULL,
     [FBP] int NULL,
     [BMDDATE] datetime NULL,
     [MDTDATE] datetime NULL,
@@ -4784,7 +5270,10 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [TERMSDELIVERY] nvarchar(200) NULL,
     [INSPECTSERVICE] nvarchar(200) NULL,
     [ISMOREGOOD] bit NULL DEFAULT (0),
-    [no] nvarchar(200) NULL
+    [CTNALL] nvarchar(200) NULL,
+    [CTNNUM] int NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [OPLB] nvarchar(200) NULL
 )
 GO
 
@@ -4794,7 +5283,7 @@ CREATE TABLE [dbo].[OpAirn_Freight_Detail] (
     [PLAN_GID] varchar(36) NULL,
     [CARGOGID] varchar(36) NULL,
     [MINFEE] nvarchar(200) NULL,
-    [MINWEIGHT] nvarchar(200) NULL,
+    [MINWEIGHT] decimal(18,4) NULL,
     [W_5] nvarchar(200) NULL,
     [W_10] nvarchar(200) NULL,
     [W_N] nvarchar(200) NULL,
@@ -4840,7 +5329,14 @@ CREATE TABLE [dbo].[sys_announce] (
     [ENDTIME] datetime NULL,
     [TYPE] int NULL,
     [ISISSUE] bit NULL DEFAULT (0),
-    [COMPANYID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [INTERVAL] int NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [NAME] nvarchar(200) NULL,
+    [TYPEREF] nvarchar(200) NULL
 )
 GO
 
@@ -4863,7 +5359,8 @@ CREATE TABLE [dbo].[sys_bank] (
     [CORPID] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDUSERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -4874,7 +5371,8 @@ CREATE TABLE [dbo].[sys_billno_set] (
     [RULEBLNO] nvarchar(200) NULL,
     [RULEDATETYPE] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
-    [ISEDIT] bit NULL DEFAULT (0)
+    [ISEDIT] bit NULL DEFAULT (0),
+    [BILLTYPEREF] nvarchar(200) NULL
 )
 GO
 
@@ -4952,6 +5450,7 @@ CREATE TABLE [dbo].[sys_report_userrange] (
     [RPTGID] varchar(36) NULL,
     [RPTNAME] nvarchar(200) NULL,
     [RPTPROP] nvarchar(200) NULL,
+    [sys_report] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -5076,7 +5575,7 @@ CREATE TABLE [dbo].[VW_FEE] (
     [FEENAME] nvarchar(200) NULL,
     [SETTLEMENTNAME] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] nvarchar(200) NULL,
     [AMOUNTRMB] nvarchar(200) NULL,
     [AMOUNTUSD] nvarchar(200) NULL,
@@ -5086,18 +5585,18 @@ CREATE TABLE [dbo].[VW_FEE] (
     [REMARK] nvarchar(max) NULL,
     [SETTLEMENT] nvarchar(200) NULL,
     [INVOICE] nvarchar(200) NULL,
-    [INVOICENUM] nvarchar(200) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
-    [LINENUM] nvarchar(200) NULL,
+    [INVOICENUM] decimal(18,4) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
+    [LINENUM] decimal(18,4) NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
     [FEESTATUS] nvarchar(200) NULL,
     [VOUALLNO] nvarchar(200) NULL,
     [TAXRATE] nvarchar(200) NULL,
-    [TAXUNITPRICE] nvarchar(200) NULL,
-    [NOTAXAMOUNT] nvarchar(200) NULL,
+    [TAXUNITPRICE] decimal(18,4) NULL,
+    [NOTAXAMOUNT] decimal(18,4) NULL,
     [ACCTAXRATE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
@@ -5176,16 +5675,25 @@ CREATE TABLE [dbo].[WMS] (
     [AREACODE] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [CLIENTCODE] nvarchar(200) NULL,
+    [CLIENTGID] varchar(36) NULL,
     [CNTRNO] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
+    [DODATE] datetime NULL,
+    [ENDBILLINGDATE] datetime NULL,
+    [ENDBILLINGDATEAP] datetime NULL,
     [GOODSCODE] nvarchar(200) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
+    [GOODSSLICE] nvarchar(200) NULL,
     [GOODSTYPE] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [KINDPKGS] decimal(18,4) NULL,
+    [OLDCUSTFEEDATE] datetime NULL,
+    [OUTBSNO] nvarchar(200) NULL,
     [SEALNO] nvarchar(200) NULL,
     [STACKLOCATION] nvarchar(200) NULL,
-    [STORAGECODE] nvarchar(200) NULL
+    [STORAGECODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [tt] nvarchar(200) NULL
 )
 GO
 
@@ -5226,8 +5734,8 @@ CREATE TABLE [dbo].[WMS_IN] (
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [GOODSPACKSTOCK] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
-    [GOODSKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [GOODSKGS] decimal(18,4) NULL,
     [CLIENTCODEOLD] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
     [ARFEE] nvarchar(200) NULL,
@@ -5245,7 +5753,7 @@ CREATE TABLE [dbo].[WMS_IN] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [MARKETVALUE] nvarchar(200) NULL,
     [BANKVALUE] nvarchar(200) NULL,
-    [LINENUM] nvarchar(200) NULL,
+    [LINENUM] decimal(18,4) NULL,
     [TRUCKNAME] nvarchar(200) NULL
 )
 GO
@@ -5305,7 +5813,11 @@ CREATE TABLE [dbo].[WMS_OUT] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [ARCLIENTWMSOUT] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
-    [ISCOLLECTING] bit NULL DEFAULT (0)
+    [ISCOLLECTING] bit NULL DEFAULT (0),
+    [CLIENTCODEOLD] nvarchar(200) NULL,
+    [ENTEROPERATOR] nvarchar(200) NULL,
+    [MARKETVALUE] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL
 )
 GO
 
@@ -5357,18 +5869,18 @@ CREATE TABLE [dbo].[WMS_OUT_Detail] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [MARKETVALUE] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
-    [i_BANKVALUE] nvarchar(200) NULL,
-    [i_BLNO] nvarchar(200) NULL,
-    [i_CUSTOMERNAME] nvarchar(200) NULL,
-    [i_GOODSMODEL] nvarchar(200) NULL,
-    [i_GOODSNAME] nvarchar(200) NULL,
-    [i_GOODSPACKSTOCK] nvarchar(200) NULL,
-    [i_GOODSSTOCK] nvarchar(200) NULL,
-    [i_ISDELETE] nvarchar(200) NULL,
-    [i_MARKETVALUE] nvarchar(200) NULL,
-    [i_STARTBILLINGDATE] datetime NULL,
-    [i_STARTBILLINGDATEAP] nvarchar(200) NULL,
-    [i_WMSDATE] datetime NULL
+    [I_BANKVALUE] nvarchar(200) NULL,
+    [I_BLNO] nvarchar(200) NULL,
+    [I_CUSTOMERNAME] nvarchar(200) NULL,
+    [I_GOODSMODEL] nvarchar(200) NULL,
+    [I_GOODSNAME] nvarchar(200) NULL,
+    [I_GOODSPACKSTOCK] nvarchar(200) NULL,
+    [I_GOODSSTOCK] nvarchar(200) NULL,
+    [I_ISDELETE] nvarchar(200) NULL,
+    [I_MARKETVALUE] nvarchar(200) NULL,
+    [I_STARTBILLINGDATE] datetime NULL,
+    [I_STARTBILLINGDATEAP] nvarchar(200) NULL,
+    [I_WMSDATE] datetime NULL
 )
 GO
 
@@ -5378,7 +5890,7 @@ CREATE TABLE [dbo].[WMS_RATE] (
     [FEETYPE] nvarchar(200) NULL,
     [FEEGRADE] nvarchar(200) NULL,
     [FEESCALE] nvarchar(200) NULL,
-    [FEEPRICE] nvarchar(200) NULL,
+    [FEEPRICE] decimal(18,4) NULL,
     [FEEUNIT] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -5386,12 +5898,12 @@ CREATE TABLE [dbo].[WMS_RATE] (
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [BSNO] nvarchar(200) NULL,
-    [ADDPRICE] nvarchar(200) NULL,
+    [ADDPRICE] decimal(18,4) NULL,
     [ENDBILLINGDATE] datetime NULL,
     [RATETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [ISCHANGE] bit NULL DEFAULT (0),
-    [CAPPRICE] nvarchar(200) NULL,
+    [CAPPRICE] decimal(18,4) NULL,
     [ENDTIME] datetime NULL,
     [FEETYPEREF] nvarchar(200) NULL,
     [STARTTIME] datetime NULL
@@ -5408,7 +5920,7 @@ CREATE TABLE [dbo].[WMS_RATE_Detail] (
     [ENDBILLINGDATE] datetime NULL,
     [FEESCALE] nvarchar(200) NULL,
     [FEEUNIT] nvarchar(200) NULL,
-    [FEEPRICE] nvarchar(200) NULL,
+    [FEEPRICE] decimal(18,4) NULL,
     [GOODSPFSL] nvarchar(200) NULL,
     [OUTFEE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
@@ -5432,7 +5944,7 @@ CREATE TABLE [dbo].[wms_settlement_date] (
     [ENDBILLINGDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [GOODSPFSL_OUT] nvarchar(200) NULL,
-    [hj_GOODSSTOCK] nvarchar(200) NULL,
+    [HJ_GOODSSTOCK] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
     [STARTBILLINGDATE] datetime NULL,
@@ -5498,6 +6010,7 @@ CREATE TABLE [dbo].[wms_settlement_detail] (
 GO
 
 CREATE TABLE [dbo].[wms_settlement_detail_rate_detail_temp] (
+    [ARCLIENTWMSOUT] nvarchar(200) NULL,
     [ASSOCIATEDNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
@@ -5510,10 +6023,13 @@ CREATE TABLE [dbo].[wms_settlement_detail_rate_detail_temp] (
     [FEEUNIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
+    [i] nvarchar(200) NULL,
+    [isChFee] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [OUTFEE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [STARTBILLINGDATE] datetime NULL
+    [STARTBILLINGDATE] datetime NULL,
+    [t] nvarchar(200) NULL
 )
 GO
 

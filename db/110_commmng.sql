@@ -1,5 +1,12 @@
 -- CommMng area: the tables its models save and its DAL reads.
 
+CREATE TABLE [dbo].[ch_cheque] (
+    [CHEQUENUM] decimal(18,4) NULL,
+    [DEPTID] nvarchar(200) NULL,
+    [ISUSED] bit NULL DEFAULT (0)
+)
+GO
+
 CREATE TABLE [dbo].[code_bltype] (
     [BLTYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL
@@ -75,28 +82,24 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [EnumValueName] nvarchar(200) NULL,
     [EnumValueName_2] nvarchar(200) NULL,
     [VerNo] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [CargoQty] decimal(18,4) NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [Destination] nvarchar(200) NULL,
+    [BillType] nvarchar(200) NULL,
+    [BLSTATUS] nvarchar(200) NULL,
+    [CIQ_canbesearch] nvarchar(200) NULL,
     [DispIndex] decimal(18,4) NULL,
-    [Distance] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [GID] varchar(36) NULL,
+    [FeeStatus] bit NULL DEFAULT (0),
+    [FeeType] nvarchar(200) NULL,
+    [fueltype] nvarchar(200) NULL,
     [HZSTATUS] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [Inspection_Storage] nvarchar(200) NULL,
     [IsDefault] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [OrgCode] nvarchar(200) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
-    [Price_1] nvarchar(200) NULL,
-    [Price_2] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [Tons] nvarchar(200) NULL,
-    [TruckNo] nvarchar(200) NULL,
+    [MainState] nvarchar(200) NULL,
+    [PaymentMethods] nvarchar(200) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [port] nvarchar(200) NULL,
+    [RCVMode] nvarchar(200) NULL,
+    [Sampling_need] nvarchar(200) NULL,
+    [SecurityDeposit] nvarchar(200) NULL,
+    [TransactionMethod] nvarchar(200) NULL,
     PRIMARY KEY ([EnumTypeID], [EnumValueID])
 )
 GO
@@ -136,10 +139,15 @@ CREATE TABLE [dbo].[WorkFlow] (
     [MODIFIEDTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [ISDEFAULT] bit NULL DEFAULT (0),
+    [COMPANY_REF] nvarchar(200) NULL,
+    [CREATEUSER_REF] nvarchar(200) NULL,
+    [GetWorkFlowID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [MODIFIEDUSER_REF] nvarchar(200) NULL,
     [MODULEID] nvarchar(200) NULL,
     [SORT] int NULL,
     [STATE] int NULL,
+    [STEPNO] nvarchar(200) NULL,
     [TYPENO] nvarchar(200) NULL
 )
 GO
@@ -161,11 +169,16 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
+    [AUDITOR_REF] nvarchar(200) NULL,
     [CONDITIONID] nvarchar(max) NULL,
+    [CREATEUSER_REF] nvarchar(200) NULL,
     [DEFAULTAUDITOR] nvarchar(200) NULL,
     [DEPARTMENTID] nvarchar(200) NULL,
     [ISDEPARTMENT] bit NULL DEFAULT (0),
-    [ISPARALLEL] bit NULL DEFAULT (0)
+    [ISLAST_REF] bit NULL DEFAULT (0),
+    [ISPARALLEL] bit NULL DEFAULT (0),
+    [MODIFIEDUSER_REF] nvarchar(200) NULL,
+    [TASKURL] nvarchar(max) NULL
 )
 GO
 
@@ -179,8 +192,8 @@ CREATE TABLE [dbo].[workflow_using] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [CanEdit] nvarchar(200) NULL,
     [currentid] nvarchar(200) NULL,
+    [GETNEXTSTEP] nvarchar(200) NULL,
     [op] nvarchar(200) NULL,
     [reason] nvarchar(max) NULL
 )

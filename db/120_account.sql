@@ -13,8 +13,13 @@ CREATE TABLE [dbo].[ch_fee_balapplication] (
     [ENTERTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
+    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
     [RATE] decimal(18,4) NULL
 )
 GO
@@ -64,10 +69,21 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PRINTTIME] datetime NULL,
     [PRINTUSER] nvarchar(200) NULL,
     [ModifiedTime] datetime NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
+    [DELETECAUSE] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
+    [DELOPERATORNAME] nvarchar(200) NULL,
+    [ISAUDIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [ISPRINT] bit NULL DEFAULT (0)
+    [ISPRINT] bit NULL DEFAULT (0),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [PAYSETTLEBILLNO] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [UNIT] nvarchar(200) NULL
 )
 GO
 
@@ -85,8 +101,11 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [CURRENCY] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [BANKID] nvarchar(200) NULL,
+    [ACCOUNTNAME] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
+    [DELETEUSERREF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
@@ -97,9 +116,10 @@ GO
 CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [BOOKID] nvarchar(200) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CREATEUSERREF] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -138,14 +158,18 @@ CREATE TABLE [dbo].[ch_fee_do_invoice] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_do_payapplication] (
+    [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
+    [c] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CURR] nvarchar(200) NULL,
+    [curr] nvarchar(200) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
     [FEEDOID] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [PAYBILLNO] nvarchar(200) NULL,
     [PAYDOAMOUNT] decimal(18,4) NULL,
-    [PAY_FEEDOID] nvarchar(200) NULL
+    [PAY_FEEDOID] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -198,12 +222,17 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [CUSTADDRTEL] nvarchar(max) NULL,
     [CUSTBANK] nvarchar(200) NULL,
     [PAYCOMPANYID] nvarchar(200) NULL,
+    [APPLICANTNAME] nvarchar(200) NULL,
     [APPLYAMOUNT] decimal(18,4) NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
     [INVBILLNO] nvarchar(200) NULL,
+    [INVOICECATEGORYREF] nvarchar(200) NULL,
+    [INVOICENOREF] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
     [OPERATETIME] datetime NULL,
-    [OPERATOR] nvarchar(200) NULL
+    [OPERATOR] nvarchar(200) NULL,
+    [PAYCOMPANYREF] nvarchar(200) NULL
 )
 GO
 
@@ -224,6 +253,7 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [GOODCODE] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
+    [GOODSNAMEREF] nvarchar(200) NULL,
     [ISDEF] bit NULL DEFAULT (0)
 )
 GO
@@ -232,7 +262,7 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [Feeid] nvarchar(200) NOT NULL PRIMARY KEY,
     [FEESTATUS] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [FEEDATE] datetime NULL,
     [CREATEDATE] datetime NULL,
     [CREATOR] nvarchar(200) NULL,
@@ -244,8 +274,12 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [CURRENCY] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
+    [BILLINGDATE] datetime NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FEETYPE_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
+    [OPERATORSIDE_REF] nvarchar(200) NULL,
     [TimeMark] decimal(18,4) NULL
 )
 GO
@@ -255,11 +289,14 @@ CREATE TABLE [dbo].[ch_fee_mbody] (
     [Feeid] nvarchar(200) NULL,
     [CUSTOMERSIDE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [DEPTGID] varchar(36) NULL,
     [CUSTBANK] nvarchar(200) NULL,
-    [CUSTACCOUNT] nvarchar(200) NULL
+    [CUSTACCOUNT] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [FEENAMEREF] nvarchar(200) NULL,
+    [VOUCHERNO] nvarchar(200) NULL
 )
 GO
 
@@ -288,9 +325,16 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [PAYBANK] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CHEQUENUMREMARK] nvarchar(max) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [BALAMOUNT] decimal(18,4) NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
+    [CUSTACCOUNT] nvarchar(200) NULL,
+    [CUSTBANKNAME] nvarchar(200) NULL,
+    [FEESTATUS] bit NULL DEFAULT (0),
     [ISAPP] bit NULL DEFAULT (0),
     [PAYAPPID] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
@@ -299,7 +343,12 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
-    [SETTLEUSER] nvarchar(200) NULL
+    [SETTLEUSER] nvarchar(200) NULL,
+    [STLAMOUNT] decimal(18,4) NULL,
+    [USDAMOUNT] decimal(18,4) NULL,
+    [USDBALAMOUNT] decimal(18,4) NULL,
+    [USDDOAMOUNT] decimal(18,4) NULL,
+    [USDSTLAMOUNT] decimal(18,4) NULL
 )
 GO
 
@@ -321,24 +370,29 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [INVOICENUMREMARK] nvarchar(max) NULL,
     [AMOUNTRMB] decimal(18,4) NULL,
     [AMOUNTUSD] decimal(18,4) NULL,
+    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BILLSTATUS] int NULL,
+    [BILLSTATUSREF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [RATE] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
-    [SETTLEUSER] nvarchar(200) NULL
+    [SETTLEUSER] nvarchar(200) NULL,
+    [USDDOAMOUNT] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
-    [Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
     [SXF] nvarchar(200) NULL,
-    [DHF] nvarchar(200) NULL
+    [DHF] nvarchar(200) NULL,
+    [f] nvarchar(200) NULL
 )
 GO
 
@@ -361,7 +415,8 @@ CREATE TABLE [dbo].[sys_Period] (
     [COMPANYID] varchar(36) NULL,
     [PERIOD] nvarchar(200) NULL,
     [PMONTH] int NULL,
-    [PYEAR] int NULL
+    [PYEAR] int NULL,
+    [T] nvarchar(200) NULL
 )
 GO
 

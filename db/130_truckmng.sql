@@ -1,6 +1,7 @@
 -- TruckMng area: the tables its models save and its DAL reads.
 
 CREATE TABLE [dbo].[BS_PC_Status] (
+    [BS_BILLNO] nvarchar(200) NULL,
     [PC_BILLNO] nvarchar(200) NULL
 )
 GO
@@ -11,8 +12,8 @@ CREATE TABLE [dbo].[City_Distance] (
     [DISTANCE] nvarchar(200) NULL,
     [PAY_DISTANCE] nvarchar(200) NULL,
     [IN_PROVINCE] nvarchar(200) NULL,
-    [WEIGHTPRICE] nvarchar(200) NULL,
-    [DISTANCEPRICE] nvarchar(200) NULL,
+    [WEIGHTPRICE] decimal(18,4) NULL,
+    [DISTANCEPRICE] decimal(18,4) NULL,
     [AREANAME] nvarchar(200) NULL,
     [IN_PROVINCE_REF] nvarchar(200) NULL
 )
@@ -36,10 +37,11 @@ CREATE TABLE [dbo].[tCard_Use] (
     [CARDNO] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [OPERATE] nvarchar(200) NULL,
-    [INNUM] nvarchar(200) NULL,
-    [OUTNUM] nvarchar(200) NULL,
+    [INNUM] decimal(18,4) NULL,
+    [OUTNUM] decimal(18,4) NULL,
     [OPTIME] datetime NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [REMAIN] nvarchar(200) NULL
 )
 GO
 
@@ -55,6 +57,7 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [CgTotal] decimal(18,4) NULL,
     [SdCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -80,7 +83,11 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [CgTotal] decimal(18,4) NULL,
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [CGYCODE_REF] nvarchar(200) NULL,
+    [PLUTYPE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [ZXFLAG_REF] nvarchar(200) NULL
 )
 GO
 
@@ -96,7 +103,11 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [OrgCode] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
     [CargoNo] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL,
+    [FPRICE] decimal(18,4) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [SparepartNo] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -122,6 +133,8 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -144,7 +157,15 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [JhTotal] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
-    [Supplier] nvarchar(200) NULL
+    [Supplier] nvarchar(200) NULL,
+    [BILLTYPE_REF] nvarchar(200) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [JHRCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUTYPE_REF] nvarchar(200) NULL,
+    [SUPPLIER_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [USERCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -164,6 +185,9 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
@@ -187,7 +211,15 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [TruckNo] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
-    [WxBillNo] nvarchar(200) NULL
+    [WxBillNo] nvarchar(200) NULL,
+    [BILLTYPE_REF] nvarchar(200) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [LYRCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUTYPE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [USERCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -201,9 +233,12 @@ CREATE TABLE [dbo].[tMsKfWxBody] (
     [SkillUser] nvarchar(200) NULL,
     [KfWxUser] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [WORKAMOUNT] nvarchar(200) NULL,
-    [MATERIALAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
+    [WORKAMOUNT] decimal(18,4) NULL,
+    [MATERIALAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
+    [KFWXUSER_REF] nvarchar(200) NULL,
+    [SKILLUSER_REF] nvarchar(200) NULL,
+    [WXLXCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -224,11 +259,15 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [Remark] nvarchar(max) NULL,
     [RealMil] decimal(18,4) NULL,
     [REPAIRDAYS] nvarchar(200) NULL,
-    [REPAIRAMOUNT] nvarchar(200) NULL,
-    [MATERIALAMOUNT] nvarchar(200) NULL,
-    [WORKAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
-    [ACCDATE] datetime NULL
+    [REPAIRAMOUNT] decimal(18,4) NULL,
+    [MATERIALAMOUNT] decimal(18,4) NULL,
+    [WORKAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
+    [ACCDATE] datetime NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [USERCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -246,6 +285,9 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [PlanMil] decimal(18,4) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -256,7 +298,10 @@ CREATE TABLE [dbo].[tMsLsKc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [JxCount] decimal(18,4) NULL,
-    [JxTotal] decimal(18,4) NULL
+    [JxTotal] decimal(18,4) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -269,7 +314,11 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [JhCount] decimal(18,4) NULL
+    [JhCount] decimal(18,4) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [PLUTYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -298,7 +347,7 @@ CREATE TABLE [dbo].[tMsMlieage] (
     [EmptyMileage] decimal(18,4) NULL,
     [TransVolume] decimal(18,4) NULL,
     [AroundTon] decimal(18,4) NULL,
-    [TruckNo_Ref] nvarchar(200) NULL
+    [TRUCKNO_REF] nvarchar(200) NULL
 )
 GO
 
@@ -308,7 +357,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [ACCDATE] datetime NULL,
     [EXPDATEBGN] nvarchar(200) NULL,
     [EXPDATEEND] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [OP] nvarchar(200) NULL,
     [OPDATE] datetime NULL,
@@ -317,7 +366,11 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [BLSTATUS] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
-    [DELETETIME] datetime NULL
+    [DELETETIME] datetime NULL,
+    [BLSTATUS_REF] nvarchar(200) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [LINKGID] varchar(36) NULL,
+    [TIMEMARK] decimal(18,4) NULL
 )
 GO
 
@@ -326,18 +379,18 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [LINKGID] varchar(36) NULL,
     [COMPANYID] varchar(36) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [ZJF] nvarchar(200) NULL,
     [BXF] nvarchar(200) NULL,
     [GZJZ] nvarchar(200) NULL,
     [SBF] nvarchar(200) NULL,
     [GJJ] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
-    [FUELAMOUNT] nvarchar(200) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
+    [FUELAMOUNT] decimal(18,4) NULL,
     [LQF] nvarchar(200) NULL,
-    [REPAIRAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
-    [OTHERAMOUNT] nvarchar(200) NULL,
+    [REPAIRAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
+    [OTHERAMOUNT] decimal(18,4) NULL,
     [TAX] nvarchar(200) NULL,
     [TRUCKCOST] nvarchar(200) NULL,
     [TRUCKPROFIT_M] nvarchar(200) NULL,
@@ -351,7 +404,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [NODRVDAYS] nvarchar(200) NULL,
     [RATEDMIL] nvarchar(200) NULL,
     [OVERLOADMIL] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
     [TONS] nvarchar(200) NULL,
     [MILPERDAY] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
@@ -360,7 +413,29 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [FUELAMOUNTRATE] nvarchar(200) NULL,
     [OTHERPAY] nvarchar(200) NULL,
     [OTHERPAYREMARK] nvarchar(max) NULL,
-    [PcBillType] nvarchar(200) NULL
+    [ACCDATE] datetime NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [CTN_AMOUNT] decimal(18,4) NULL,
+    [CTN_TEU] decimal(18,4) NULL,
+    [DJ_AMOUNT] decimal(18,4) NULL,
+    [DJ_TONS] nvarchar(200) NULL,
+    [DSFDL_AMOUNT] decimal(18,4) NULL,
+    [DSF_AMOUNT] decimal(18,4) NULL,
+    [InsureBgnDate] datetime NULL,
+    [InsureEndDate] datetime NULL,
+    [LOADCOUNT] decimal(18,4) NULL,
+    [OTHER_AMOUNT] decimal(18,4) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [PORTCTN_AMOUNT] decimal(18,4) NULL,
+    [PORTCTN_TEU] decimal(18,4) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SH_AMOUNT] decimal(18,4) NULL,
+    [SH_TONS] nvarchar(200) NULL,
+    [TRUCKCOUNT] nvarchar(200) NULL,
+    [TRUCKSPEC] nvarchar(200) NULL,
+    [WLTG_AMOUNT] decimal(18,4) NULL,
+    [WXP_AMOUNT] decimal(18,4) NULL,
+    [WXP_TEU] decimal(18,4) NULL
 )
 GO
 
@@ -380,12 +455,15 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [UserName] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [PluCcYq] nvarchar(200) NULL,
-    [PluType] nvarchar(200) NULL
+    [PluType] nvarchar(200) NULL,
+    [BarCode] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_adlfuel] (
     [Amount] decimal(18,4) NULL,
+    [FuelPrice_agio] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
     [RealFuel] decimal(18,4) NULL
 )
 GO
@@ -393,17 +471,20 @@ GO
 CREATE TABLE [dbo].[tmswl_fueldateinput] (
     [BSNO] nvarchar(200) NULL,
     [CH] nvarchar(200) NULL,
+    [FUEL] nvarchar(200) NULL,
     [gid] varchar(36) NULL,
     [JYTIME] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_HH_ZY] (
+    [Amount_] nvarchar(200) NULL,
     [Amount_1] nvarchar(200) NULL,
     [Amount_2] nvarchar(200) NULL,
     [BillingType] nvarchar(200) NULL,
+    [ContractNo] nvarchar(200) NULL,
     [Destination] nvarchar(200) NULL,
-    [distance] nvarchar(200) NULL,
+    [DISTANCE] nvarchar(200) NULL,
     [expdate] datetime NULL,
     [GID] varchar(36) NULL,
     [HZSTATUS] nvarchar(200) NULL,
@@ -413,7 +494,8 @@ CREATE TABLE [dbo].[tmswl_HH_ZY] (
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
     [tax] nvarchar(200) NULL,
-    [Tons] nvarchar(200) NULL
+    [Tons] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL
 )
 GO
 
@@ -423,8 +505,8 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
     [TotalMil] nvarchar(200) NULL,
-    [FuelPrice] nvarchar(200) NULL,
-    [FuelAmount] nvarchar(200) NULL,
+    [FuelPrice] decimal(18,4) NULL,
+    [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
     [DZXF] nvarchar(200) NULL,
@@ -452,14 +534,14 @@ GO
 
 CREATE TABLE [dbo].[tmswl_lk_cargo] (
     [AREA] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [CARGOCOUNT] nvarchar(200) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
     [PalletCount] nvarchar(200) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [sequence] nvarchar(200) NULL,
     [sheetcode] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL
 )
@@ -470,18 +552,31 @@ CREATE TABLE [dbo].[tmswl_lk_cargodo] (
     [CARGO_GID] varchar(36) NULL,
     [DODATE] datetime NULL,
     [GID] varchar(36) NULL,
-    [INNUM] decimal(18,4) NULL,
-    [OUTNUM] decimal(18,4) NULL,
+    [innum] decimal(18,4) NULL,
+    [outnum] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
-    [POINT_GID] varchar(36) NULL,
+    [Point_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] nvarchar(200) NULL
 )
 GO
 
+CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
+    [CARGOINFO_GID] varchar(36) NULL,
+    [cargotype] nvarchar(200) NULL,
+    [gid] varchar(36) NULL,
+    [weight] decimal(18,4) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
+    [CargoCount] nvarchar(200) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [POINT_GID] varchar(36) NULL
+    [PalletCount] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [sequence] nvarchar(200) NULL,
+    [sheetcode] nvarchar(200) NULL
 )
 GO
 
@@ -530,6 +625,7 @@ GO
 
 CREATE TABLE [dbo].[TMSWLDRIVER] (
     [DRVCODE] nvarchar(200) NULL,
+    [DRVNAME] nvarchar(200) NULL,
     [JZNO] nvarchar(200) NULL,
     [ORGCODE] nvarchar(200) NULL,
     [YEARCHECKDATE] datetime NULL
@@ -537,35 +633,75 @@ CREATE TABLE [dbo].[TMSWLDRIVER] (
 GO
 
 CREATE TABLE [dbo].[tmswlpchead] (
-    [BillNo] nvarchar(200) NULL,
+    [A] nvarchar(200) NULL,
+    [ARRIVEDATE] datetime NULL,
+    [billno] nvarchar(200) NULL,
+    [CHANGEDFUEL] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
+    [ContainerQtySe] decimal(18,4) NULL,
     [ContainerType] nvarchar(200) NULL,
     [ContainerTypeSe] nvarchar(200) NULL,
+    [CUSTCODE] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL,
     [DDCODE] nvarchar(200) NULL,
+    [DDCODE_REF] nvarchar(200) NULL,
+    [DDNAME] nvarchar(200) NULL,
+    [DetiNationSe] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
+    [DRVNAME] nvarchar(200) NULL,
+    [DstAreaSe] nvarchar(200) NULL,
+    [EndPortDateSe] nvarchar(200) NULL,
+    [EtDateSe] nvarchar(200) NULL,
     [ExpDate] datetime NULL,
-    [gid] varchar(36) NULL,
+    [FACTORYADDR] nvarchar(max) NULL,
+    [FactoryAddrSe] nvarchar(max) NULL,
+    [FEESTATUS] bit NULL DEFAULT (0),
+    [GID] varchar(36) NULL,
+    [I] nvarchar(200) NULL,
     [ISBACK] decimal(18,4) NULL,
     [isdouble] bit NULL DEFAULT (0),
     [isend] bit NULL DEFAULT (0),
     [ISPC] decimal(18,4) NULL,
+    [KSLQF] nvarchar(200) NULL,
+    [LinkManSe] nvarchar(200) NULL,
+    [LinkTelSe] nvarchar(200) NULL,
+    [LQF] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [MblNoSe] nvarchar(200) NULL,
+    [NOLOADMIL] decimal(18,4) NULL,
+    [OVERLOADMIL] decimal(18,4) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
     [PGID] varchar(36) NULL,
+    [RealFuel] decimal(18,4) NULL,
+    [REALMIL] decimal(18,4) NULL,
     [refbillno] nvarchar(200) NULL,
     [RefBillNoSe] nvarchar(200) NULL,
+    [RtnYardCodeSe] nvarchar(200) NULL,
+    [RtnYardNameSe] nvarchar(200) NULL,
     [TimeMark] decimal(18,4) NULL,
-    [VoyVeg] nvarchar(200) NULL
+    [TOTALMIL] decimal(18,4) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [VoyVeg] nvarchar(200) NULL,
+    [VoyVegSe] nvarchar(200) NULL,
+    [YardCodeSe] nvarchar(200) NULL,
+    [YardNameSe] nvarchar(200) NULL,
+    [ZSLQF] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[TMSWLTRUCK] (
     [FLAG] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [NATIVEADDR] nvarchar(max) NULL,
     [NSDQDATE] datetime NULL,
     [ORGCODE] nvarchar(200) NULL,
+    [Property] int NULL,
     [PUTEXPDATE] datetime NULL,
-    [TruckNo] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
     [TRUNCCLASS] nvarchar(200) NULL,
+    [trunkbrand] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL
 )
 GO
@@ -581,12 +717,13 @@ CREATE TABLE [dbo].[tmswltruck_month] (
 GO
 
 CREATE TABLE [dbo].[tmswlTruckFee] (
-    [Amount] decimal(18,4) NULL,
-    [FeeDate] datetime NULL,
-    [FeeName] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [FEEDATE] datetime NULL,
+    [FEENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [Remark] nvarchar(max) NULL,
-    [TruckNo] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [TRUCKNO] nvarchar(200) NULL
 )
 GO
 
@@ -596,7 +733,8 @@ CREATE TABLE [dbo].[tSavings_card] (
     [CARDTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0)
+    [ISDELETE] bit NULL DEFAULT (0),
+    [REMAIN] nvarchar(200) NULL
 )
 GO
 
@@ -611,8 +749,8 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [JH] nvarchar(200) NULL,
     [YP] nvarchar(200) NULL,
     [FUEL] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [YHED] nvarchar(200) NULL,
     [SS] nvarchar(200) NULL,
     [YE] nvarchar(200) NULL,
@@ -620,7 +758,13 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [DEPT] nvarchar(200) NULL,
     [JYTIME] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL
+    [Data] nvarchar(200) NULL,
+    [Excel] nvarchar(200) NULL,
+    [Extended] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [Microsoft] nvarchar(200) NULL,
+    [Properties] nvarchar(200) NULL,
+    [Provider] nvarchar(200) NULL
 )
 GO
 
@@ -632,7 +776,7 @@ CREATE TABLE [dbo].[tValreRel_HH_ZY] (
     [TruckNo] nvarchar(200) NULL,
     [ContractNo] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
-    [CargoQty] nvarchar(200) NULL,
+    [CargoQty] decimal(18,4) NULL,
     [Tons] nvarchar(200) NULL,
     [Distance] nvarchar(200) NULL,
     [Pay_Distance] nvarchar(200) NULL,
@@ -666,7 +810,7 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
     [TotalMil] nvarchar(200) NULL,
-    [FuelAmount] nvarchar(200) NULL,
+    [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
     [DZXF] nvarchar(200) NULL,
@@ -689,7 +833,7 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [AQKH] nvarchar(200) NULL,
     [Amount_3] nvarchar(200) NULL,
     [LTKF] nvarchar(200) NULL,
-    [FuelPrice] nvarchar(200) NULL
+    [FuelPrice] decimal(18,4) NULL
 )
 GO
 
@@ -700,10 +844,11 @@ CREATE TABLE [dbo].[tValreRel_LK_Cargo] (
     [CARGOINFO_GID] varchar(36) NULL,
     [PalletCount] nvarchar(200) NULL,
     [CargoCount] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
-    [AREA] nvarchar(200) NULL
+    [AREA] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL
 )
 GO
 
@@ -712,8 +857,8 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoDo] (
     [PC_BILLNO] nvarchar(200) NULL,
     [CARGO_GID] varchar(36) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [INNUM] nvarchar(200) NULL,
-    [OUTNUM] nvarchar(200) NULL,
+    [INNUM] decimal(18,4) NULL,
+    [OUTNUM] decimal(18,4) NULL,
     [DODATE] datetime NULL,
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] nvarchar(200) NULL,
@@ -728,13 +873,14 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoInfo] (
     [CARGOTYPE] nvarchar(200) NULL,
     [CARGONAME] nvarchar(200) NULL,
     [SPECIFICATION] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
-    [BOXWEIGHT] nvarchar(200) NULL,
+    [BOXWEIGHT] decimal(18,4) NULL,
     [STARTDATE] datetime NULL,
-    [STARTNUM] nvarchar(200) NULL,
+    [STARTNUM] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [AREA] nvarchar(200) NULL
+    [AREA] nvarchar(200) NULL,
+    [CARGOINFO_GID] varchar(36) NULL
 )
 GO
 
@@ -747,7 +893,9 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] nvarchar(200) NULL,
     [AREA] nvarchar(200) NULL,
-    [LINE_GID] varchar(36) NULL
+    [INSERTED] nvarchar(200) NULL,
+    [LINE_GID] varchar(36) NULL,
+    [RefBillNoSe] nvarchar(200) NULL
 )
 GO
 
@@ -755,6 +903,7 @@ CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [REMARK] nvarchar(max) NULL,
     [SEQUENCE] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
     [LINE_GID] varchar(36) NULL,
     [POINT_GID] varchar(36) NULL
 )
@@ -770,10 +919,13 @@ CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
     [CARGOINFO_GID] varchar(36) NULL,
     [PalletCount] nvarchar(200) NULL,
     [CargoCount] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [StateName] nvarchar(200) NULL,
-    [SignInQuantity] nvarchar(200) NULL
+    [SignInQuantity] nvarchar(200) NULL,
+    [CARGOCOUNT_DO] nvarchar(200) NULL,
+    [CARGO_NAME] nvarchar(200) NULL,
+    [POINT_NAME] nvarchar(200) NULL
 )
 GO
 
@@ -787,7 +939,8 @@ CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
     [PreArrivalDate] datetime NULL,
     [PreDepartDate] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [PcBillType] nvarchar(200) NULL
+    [PcBillType] nvarchar(200) NULL,
+    [PCBILLTYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -801,7 +954,9 @@ CREATE TABLE [dbo].[tValreRel_LK_Point] (
     [TEL] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] nvarchar(200) NULL,
-    [AREA] nvarchar(200) NULL
+    [AREA] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL
 )
 GO
 
@@ -818,11 +973,16 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [Locked] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
     [Data] nvarchar(200) NULL,
-    [priceAdd] nvarchar(200) NULL,
-    [priceCut] nvarchar(200) NULL,
-    [priceMul] nvarchar(200) NULL,
-    [_20GPMul] nvarchar(200) NULL,
-    [_40GPMul] nvarchar(200) NULL
+    [Excel] nvarchar(200) NULL,
+    [Extended] nvarchar(200) NULL,
+    [Microsoft] nvarchar(200) NULL,
+    [PRICEADD] nvarchar(200) NULL,
+    [PRICECUT] nvarchar(200) NULL,
+    [PRICEMUL] nvarchar(200) NULL,
+    [Properties] nvarchar(200) NULL,
+    [Provider] nvarchar(200) NULL,
+    [_20GPMUL] nvarchar(200) NULL,
+    [_40GPMUL] nvarchar(200) NULL
 )
 GO
 
@@ -835,7 +995,7 @@ CREATE TABLE [dbo].[tValreRel_Port_Ctn] (
     [Ctn40] nvarchar(200) NULL,
     [Ctn45] nvarchar(200) NULL,
     [Mov] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
     [AvrOil] nvarchar(200) NULL,
@@ -851,8 +1011,14 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelDate] (
     [TRUCKNO] nvarchar(200) NULL,
     [DRVCODE] nvarchar(200) NULL,
     [FuelType] nvarchar(200) NULL,
-    [FuelQty] nvarchar(200) NULL,
-    [FuelDate] datetime NULL
+    [FuelQty] decimal(18,4) NULL,
+    [FuelDate] datetime NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [BEGINDATE] datetime NULL,
+    [DRVNAME] nvarchar(200) NULL,
+    [ENDDATE] datetime NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [TT] nvarchar(200) NULL
 )
 GO
 
@@ -860,9 +1026,11 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelPrice] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [FuelDate] datetime NULL,
     [FuelType] nvarchar(200) NULL,
-    [Price] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
-    [COMPANYNAME] nvarchar(200) NULL
+    [COMPANYNAME] nvarchar(200) NULL,
+    [inserted] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL
 )
 GO
 
@@ -910,9 +1078,9 @@ CREATE TABLE [dbo].[tValreRel_Port_OTHER] (
     [TRUCKNO] nvarchar(200) NULL,
     [GP] nvarchar(200) NULL,
     [HZ] nvarchar(200) NULL,
-    [BG_TEU] nvarchar(200) NULL,
+    [BG_TEU] decimal(18,4) NULL,
     [Mov] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
@@ -934,9 +1102,9 @@ CREATE TABLE [dbo].[tValreRel_Port_RO] (
     [Plus] nvarchar(200) NULL,
     [Amount_1] nvarchar(200) NULL,
     [Amount_2] nvarchar(200) NULL,
-    [Trans_Price] nvarchar(200) NULL,
-    [Dock_Price] nvarchar(200) NULL,
-    [Mov_Price] nvarchar(200) NULL
+    [Trans_Price] decimal(18,4) NULL,
+    [Dock_Price] decimal(18,4) NULL,
+    [Mov_Price] decimal(18,4) NULL
 )
 GO
 
@@ -947,9 +1115,9 @@ CREATE TABLE [dbo].[tValreRel_ZALDERENFuel] (
     [EXPDATE_BGN] nvarchar(200) NULL,
     [EXPDATE_END] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
     [FUELPRICE_AGIO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO
@@ -961,6 +1129,15 @@ CREATE TABLE [dbo].[tValreRelBsCtn] (
     [ContainerQty] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
+    [BSTYPE] nvarchar(200) NULL,
+    [C20] nvarchar(200) NULL,
+    [C40] nvarchar(200) NULL,
+    [CONTAINERTYPE_REF] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [LYF] nvarchar(200) NULL,
+    [X] nvarchar(200) NULL,
+    [ZF] nvarchar(200) NULL,
+    [ZONG] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -975,6 +1152,16 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [Remark] nvarchar(max) NULL,
     [GId] varchar(36) NULL,
     [FeeStatus] decimal(18,4) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITSTATUS] decimal(18,4) NULL,
+    [CREDITDEBIT_REF] nvarchar(200) NULL,
+    [DISTCOUNT] decimal(18,4) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FEETYPECODE_REF] nvarchar(200) NULL,
+    [JSTOTAL] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1020,7 +1207,24 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [BillRises1] nvarchar(200) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
-    [GoodsName] nvarchar(200) NULL
+    [GoodsName] nvarchar(200) NULL,
+    [BILLSTATUS_REF] nvarchar(200) NULL,
+    [BSTYPE_REF] nvarchar(200) NULL,
+    [CUSTNAME_REF] nvarchar(200) NULL,
+    [DISPATCHCODE_REF] nvarchar(200) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [FEEOPSTATUS_REF] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [PCTYPE] nvarchar(200) NULL,
+    [SALESCODE_REF] nvarchar(200) NULL,
+    [SENDYARDCODE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [VOYVEG_REF] nvarchar(200) NULL,
+    [YardCode] nvarchar(200) NULL,
+    [YardName] nvarchar(200) NULL
 )
 GO
 
@@ -1079,7 +1283,15 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [TransPrice] decimal(18,4) NULL,
     [LoadPrice] decimal(18,4) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [RealWeight] decimal(18,4) NULL
+    [RealWeight] decimal(18,4) NULL,
+    [BILLSTATUS_REF] nvarchar(200) NULL,
+    [CUSTCODE_REF] nvarchar(200) NULL,
+    [DumpPrice] decimal(18,4) NULL,
+    [JZDATE] datetime NULL,
+    [PAYCUSTCODE_REF] nvarchar(200) NULL,
+    [RPTDATE] datetime NULL,
+    [SALESCODE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL
 )
 GO
 
@@ -1116,7 +1328,9 @@ CREATE TABLE [dbo].[tValreRelBulkPound] (
     [RatedFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [HeapWeight] decimal(18,4) NULL,
-    [OneMil] decimal(18,4) NULL
+    [OneMil] decimal(18,4) NULL,
+    [CUSTCODE_REF] nvarchar(200) NULL,
+    [PAYCUSTCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1134,6 +1348,7 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1182,7 +1397,13 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [FeeOpStatus] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [OneMil] decimal(18,4) NULL,
-    [OverPNum] decimal(18,4) NULL
+    [OverPNum] decimal(18,4) NULL,
+    [BILLSTATUS_REF] nvarchar(200) NULL,
+    [CUSTCODE_REF] nvarchar(200) NULL,
+    [FEEOPSTATUS_REF] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [SALESCODE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL
 )
 GO
 
@@ -1210,6 +1431,7 @@ CREATE TABLE [dbo].[tValreRelDjPound] (
     [RealFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [WorkTime] datetime NULL,
+    [CUSTCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1234,7 +1456,10 @@ CREATE TABLE [dbo].[tValreRelDriver] (
     [Remark] nvarchar(max) NULL,
     [CertificateNo] nvarchar(200) NULL,
     [Addr] nvarchar(max) NULL,
-    [CodeAndName] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL,
+    [DRVCLASS_REF] nvarchar(200) NULL,
+    [ROWNUMBER] decimal(18,4) NULL,
+    [TRUCKTYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1244,6 +1469,8 @@ CREATE TABLE [dbo].[tValreRelInsureBody] (
     [InsureType] nvarchar(200) NULL,
     [InsureTotal] decimal(18,4) NULL,
     [InsureAmount] decimal(18,4) NULL,
+    [INSURETYPE_REF] nvarchar(200) NULL,
+    [tValreRelInsurehead] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1268,7 +1495,15 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [Remark] nvarchar(max) NULL,
     [Beneficiary] nvarchar(200) NULL,
     [InsureBgnDate] datetime NULL,
-    [InsureEndDate] datetime NULL
+    [InsureEndDate] datetime NULL,
+    [INSURETOTAL] decimal(18,4) NULL,
+    [JzDate] datetime NULL,
+    [JzrCode] nvarchar(200) NULL,
+    [JzrName] nvarchar(200) NULL,
+    [OPUSERCODE_REF] nvarchar(200) NULL,
+    [RptDate] datetime NULL,
+    [TimeMark] decimal(18,4) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1291,6 +1526,13 @@ CREATE TABLE [dbo].[tValreRelPcFixed] (
     [Remark] nvarchar(max) NULL,
     [GId] varchar(36) NULL,
     [FeeStatus] decimal(18,4) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITSTATUS] decimal(18,4) NULL,
+    [CREDITDEBIT_REF] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FEETYPECODE_REF] nvarchar(200) NULL,
+    [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1312,7 +1554,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkMan] nvarchar(200) NULL,
     [DstArea] nvarchar(200) NULL,
     [DetiNation] nvarchar(200) NULL,
-    [ContainerQty] nvarchar(200) NULL,
+    [ContainerQty] decimal(18,4) NULL,
     [Ton] nvarchar(200) NULL,
     [LoadCount] nvarchar(200) NULL,
     [LoadPlace] nvarchar(200) NULL,
@@ -1346,7 +1588,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FactoryAddr] nvarchar(max) NULL,
     [DispatchName] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [JzDate] datetime NULL,
     [FuelQty] decimal(18,4) NULL,
@@ -1398,12 +1640,43 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [CustCode] nvarchar(200) NULL,
     [CutoffTime] datetime NULL,
     [isEnd] bit NULL DEFAULT (0),
-    [FuelPrice] nvarchar(200) NULL,
+    [FuelPrice] decimal(18,4) NULL,
     [ISPC] decimal(18,4) NULL,
     [ISBACK] decimal(18,4) NULL,
+    [BILLSTATUS_REF] nvarchar(200) NULL,
+    [BSTYPE_REF] nvarchar(200) NULL,
+    [CONTAINERTYPESE_REF] nvarchar(200) NULL,
+    [CONTAINERTYPE_REF] nvarchar(200) NULL,
+    [CUSTOMERNAMEFULL] nvarchar(200) NULL,
+    [DDCODE_REF] nvarchar(200) NULL,
+    [DDF] nvarchar(200) NULL,
+    [DRVCODE_REF] nvarchar(200) NULL,
+    [DRVNAME_REF] nvarchar(200) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
+    [FEEOPSTATUS_REF] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FUELAMOUNT] decimal(18,4) NULL,
+    [GROUPDATE] nvarchar(200) NULL,
+    [HCHJ] nvarchar(200) NULL,
     [oilticketno] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [OILUSER_REF] nvarchar(200) NULL,
+    [PCBILLTYPEREF] nvarchar(200) NULL,
+    [PCBILLTYPE_REF] nvarchar(200) NULL,
+    [PCSTATUSREF] nvarchar(200) NULL,
+    [PROPERTYREF] nvarchar(200) NULL,
+    [QTFEE] decimal(18,4) NULL,
+    [ROWNUMBER] decimal(18,4) NULL,
+    [RTNYARDCODESE_REF] nvarchar(200) NULL,
+    [RTNYARDCODE_REF] nvarchar(200) NULL,
+    [TimeMark] decimal(18,4) NULL,
+    [TOTALFEE] decimal(18,4) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [VOYVEGSE_REF] nvarchar(200) NULL,
+    [VOYVEG_REF] nvarchar(200) NULL,
+    [YARDCODESE_REF] nvarchar(200) NULL,
+    [YARDCODE_REF] nvarchar(200) NULL,
+    [YUNFEI] nvarchar(200) NULL,
+    [ZXF] nvarchar(200) NULL
 )
 GO
 
@@ -1421,6 +1694,7 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1438,7 +1712,9 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgCode] nvarchar(200) NULL,
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [YWTYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1480,8 +1756,26 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [OWNER] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL,
     [LINKTRUCKNO] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL,
-    [TEAMGID] varchar(36) NULL
+    [BIZPROPERTY_REF] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [DRVCODE_REF] nvarchar(200) NULL,
+    [DRVNAME] nvarchar(200) NULL,
+    [EMISSIONS_REF] nvarchar(200) NULL,
+    [FUELTYPE_REF] nvarchar(200) NULL,
+    [hz] nvarchar(200) NULL,
+    [INSURETYPE_REF] nvarchar(200) NULL,
+    [MOBILE] nvarchar(200) NULL,
+    [NOWSTATUS_REF] nvarchar(200) NULL,
+    [OWNER_REF] nvarchar(200) NULL,
+    [PROPERTY_REF] nvarchar(200) NULL,
+    [ROWNUMBER] decimal(18,4) NULL,
+    [TEAMGID] varchar(36) NULL,
+    [TEAMNAME] nvarchar(200) NULL,
+    [TRUCKTYPE_REF] nvarchar(200) NULL,
+    [TRUNCCLASS] nvarchar(200) NULL,
+    [VERIFITYPE_REF] nvarchar(200) NULL,
+    [WORKNOTRUCKNO] nvarchar(200) NULL
 )
 GO
 
@@ -1500,7 +1794,7 @@ CREATE TABLE [dbo].[tValreRelTruckFee] (
     [TruckNo] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
     [FeeName] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [Inserted] nvarchar(200) NULL
 )
@@ -1515,6 +1809,9 @@ CREATE TABLE [dbo].[tValreRelTruckFuel] (
     [FuelTotal] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [FuelPrice] decimal(18,4) NULL,
+    [CONDITION1] nvarchar(max) NULL,
+    [CONDITION2] nvarchar(max) NULL,
+    [LOADTYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([TruckNo], [SerialNo])
 )
 GO
@@ -1542,7 +1839,10 @@ GO
 CREATE TABLE [dbo].[tValrerelTruckTeam] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ORGCODE] nvarchar(200) NULL,
-    [TEAMNAME] nvarchar(200) NULL
+    [TEAMNAME] nvarchar(200) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL
 )
 GO
 
@@ -1559,7 +1859,11 @@ CREATE TABLE [dbo].[tValreRelTyre] (
     [InitDate] datetime NULL,
     [RealMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1579,7 +1883,11 @@ CREATE TABLE [dbo].[tValreRelTyreAcc] (
     [ScrapMil] decimal(18,4) NULL,
     [YkMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1596,7 +1904,16 @@ CREATE TABLE [dbo].[tValreRelTyreCk] (
     [TyrePos] nvarchar(200) NULL,
     [CkDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [ETPNAME_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [ORGNAME] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL,
+    [USERCODE_REF] nvarchar(200) NULL,
+    [USERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1618,6 +1935,12 @@ CREATE TABLE [dbo].[tValreRelTyreRepBody] (
     [NewTyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
     [PlanMil] decimal(18,4) NULL,
+    [NEWPLUCODE_REF] nvarchar(200) NULL,
+    [NEWTYRETYPE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRESTATUS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1636,7 +1959,13 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepDate] datetime NULL,
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [REPCODE_REF] nvarchar(200) NULL,
+    [TIMEMARK] decimal(18,4) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [USERCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1652,7 +1981,13 @@ CREATE TABLE [dbo].[tValreRelTyreScrap] (
     [RealMil] decimal(18,4) NULL,
     [ScrapDate] datetime NULL,
     [ScrapReason] nvarchar(max) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [PLUNAME] nvarchar(200) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1668,7 +2003,13 @@ CREATE TABLE [dbo].[tValreRelTyreWx] (
     [WxTotal] decimal(18,4) NULL,
     [WxDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL,
+    [PLUNAME] nvarchar(200) NULL,
+    [TRUCKNO_REF] nvarchar(200) NULL,
+    [TYREPOS_REF] nvarchar(200) NULL,
+    [TYRETYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -1712,6 +2053,7 @@ CREATE TABLE [dbo].[tWlBsCardHead] (
 GO
 
 CREATE TABLE [dbo].[tWlDriver] (
+    [DrvCode] nvarchar(200) NULL,
     [DrvName] nvarchar(200) NULL
 )
 GO
@@ -1786,7 +2128,9 @@ CREATE TABLE [dbo].[tWlTruck] (
     [NowStatus] nvarchar(200) NULL,
     [DepCode] nvarchar(200) NULL,
     [TruncClass] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [DRVCODE_REF] nvarchar(200) NULL,
+    [TRUCKTYPE_REF] nvarchar(200) NULL
 )
 GO
 

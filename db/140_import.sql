@@ -7,7 +7,7 @@ CREATE TABLE [dbo].[ch_fee_advance_payment] (
     [FEETYPE] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -19,9 +19,16 @@ CREATE TABLE [dbo].[ch_fee_advance_payment] (
     [VOUCHERNO] nvarchar(200) NULL,
     [BANKACCID] nvarchar(200) NULL,
     [REASON] nvarchar(max) NULL,
+    [BANKACCIDNAME] nvarchar(200) NULL,
+    [COMPANYREF] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
+    [FEETYPEREF] nvarchar(200) NULL,
     [ISFINISH] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0)
+    [ISFINISHREF] bit NULL DEFAULT (0),
+    [ISVOU] bit NULL DEFAULT (0),
+    [REMAIN] nvarchar(200) NULL,
+    [RKAMOUNT] decimal(18,4) NULL
 )
 GO
 
@@ -33,14 +40,15 @@ CREATE TABLE [dbo].[ch_fee_public] (
     [Local_BSNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
     [SETTLEDATE] datetime NULL,
     [SETTLEMENT] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [FeeStatus_Ref] nvarchar(200) NULL
 )
 GO
 
@@ -54,6 +62,12 @@ CREATE TABLE [dbo].[ch_fee_total] (
 )
 GO
 
+CREATE TABLE [dbo].[code_PROFIT] (
+    [FEEGROUP] nvarchar(200) NULL,
+    [feename] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[Import_approval] (
     [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [gid] varchar(36) NULL,
@@ -64,17 +78,15 @@ CREATE TABLE [dbo].[Import_approval] (
     [cargociq_id] varchar(36) NULL,
     [AppName] nvarchar(200) NULL,
     [Countryid] nvarchar(200) NULL,
-    [Weight] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
     [ValidDate] datetime NULL,
     [isdeleted] bit NULL DEFAULT (0),
     [company] nvarchar(200) NULL,
     [depot] nvarchar(200) NULL,
-    [usedweight] nvarchar(200) NULL,
+    [usedweight] decimal(18,4) NULL,
     [JustWriteoffs] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SPECIFICATIONS] nvarchar(200) NULL,
-    [Match] nvarchar(200) NULL,
-    [tt] nvarchar(200) NULL
+    [SPECIFICATIONS] nvarchar(200) NULL
 )
 GO
 
@@ -83,10 +95,22 @@ CREATE TABLE [dbo].[Import_Appstate] (
     [ContractNo] nvarchar(200) NOT NULL,
     [app_id] varchar(36) NULL,
     [cargo_id] varchar(36) NULL,
-    [weight] nvarchar(200) NULL,
+    [weight] decimal(18,4) NULL,
     [cancellation] nvarchar(200) NULL,
     [cancellation_date] datetime NULL,
     [REMARK] nvarchar(max) NULL,
+    [ap] nvarchar(200) NULL,
+    [at] nvarchar(200) NULL,
+    [BsNo] nvarchar(200) NULL,
+    [c] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [enteroperator] nvarchar(200) NULL,
+    [feetype] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [k] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [validdate] datetime NULL,
     PRIMARY KEY ([id], [ContractNo])
 )
 GO
@@ -121,18 +145,18 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [cargociq_id] varchar(36) NULL,
     [name] nvarchar(200) NULL,
     [Unit] nvarchar(200) NULL,
-    [U_PRICE] nvarchar(200) NULL,
-    [U_weight] nvarchar(200) NULL,
-    [weight] nvarchar(200) NULL,
-    [m_weight] nvarchar(200) NULL,
-    [price] nvarchar(200) NULL,
+    [U_PRICE] decimal(18,4) NULL,
+    [U_weight] decimal(18,4) NULL,
+    [weight] decimal(18,4) NULL,
+    [m_weight] decimal(18,4) NULL,
+    [price] decimal(18,4) NULL,
     [price_agio] nvarchar(200) NULL,
     [price_limit] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
-    [tax_Amount] nvarchar(200) NULL,
-    [pay_Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
+    [tax_Amount] decimal(18,4) NULL,
+    [pay_Amount] decimal(18,4) NULL,
     [BoxCount] nvarchar(200) NULL,
-    [BoxWeight] nvarchar(200) NULL,
+    [BoxWeight] decimal(18,4) NULL,
     [Exporter] nvarchar(200) NULL,
     [FactoryNo] nvarchar(200) NULL,
     [Productiondate] datetime NULL,
@@ -162,7 +186,7 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [CargoType] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [SPECIFICATIONS] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [WEIGHT_ACT] nvarchar(200) NULL,
     [BOXCOUNT_ACT] nvarchar(200) NULL,
     [Productiondate_min] nvarchar(200) NULL,
@@ -176,8 +200,9 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [AGENCRATE_Cust] nvarchar(200) NULL,
     [STOCKDATE_1] nvarchar(200) NULL,
     [STOCKDATE_2] nvarchar(200) NULL,
+    [CARGO_GID] varchar(36) NULL,
     [FinanceStatus] nvarchar(200) NULL,
-    [ISLOCKED] bit NULL DEFAULT (0)
+    [isLocked] bit NULL DEFAULT (0)
 )
 GO
 
@@ -189,17 +214,17 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [Name] nvarchar(200) NULL,
     [Ename] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
-    [U_PRICE] nvarchar(200) NULL,
-    [U_weight] nvarchar(200) NULL,
-    [weight] nvarchar(200) NULL,
-    [m_weight] nvarchar(200) NULL,
-    [price] nvarchar(200) NULL,
+    [U_PRICE] decimal(18,4) NULL,
+    [U_weight] decimal(18,4) NULL,
+    [weight] decimal(18,4) NULL,
+    [m_weight] decimal(18,4) NULL,
+    [price] decimal(18,4) NULL,
     [price_limit] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
-    [pay_Amount] nvarchar(200) NULL,
-    [tax_Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
+    [pay_Amount] decimal(18,4) NULL,
+    [tax_Amount] decimal(18,4) NULL,
     [BoxCount] nvarchar(200) NULL,
-    [BoxWeight] nvarchar(200) NULL,
+    [BoxWeight] decimal(18,4) NULL,
     [Exporter] nvarchar(200) NULL,
     [FactoryNo] nvarchar(200) NULL,
     [Productiondate] datetime NULL,
@@ -224,7 +249,7 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [SBYS] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
     [CargoType] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [Weight_Act] nvarchar(200) NULL,
     [BoxCount_Act] nvarchar(200) NULL,
     [ExpirationDate] datetime NULL,
@@ -245,7 +270,8 @@ CREATE TABLE [dbo].[Import_Cargociq] (
     [CargoinfoID] nvarchar(max) NULL,
     [CargoinfoCode] nvarchar(max) NULL,
     [CiqCode] nvarchar(200) NULL,
-    [CiqName] nvarchar(200) NULL
+    [CiqName] nvarchar(200) NULL,
+    [CIQ_ID] varchar(36) NULL
 )
 GO
 
@@ -256,7 +282,8 @@ CREATE TABLE [dbo].[Import_cargoinfo] (
     [Tax_Zhg] decimal(18,4) NULL,
     [Tax_Pt] decimal(18,4) NULL,
     [Tax_Zz] decimal(18,4) NULL,
-    [JG] nvarchar(200) NULL
+    [JG] nvarchar(200) NULL,
+    [HS_ID] varchar(36) NULL
 )
 GO
 
@@ -273,7 +300,10 @@ CREATE TABLE [dbo].[Import_CargoName] (
     [CARGOTYPE] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [AREA] nvarchar(200) NULL,
-    [FACTORYNOGID] varchar(36) NULL
+    [FACTORYNOGID] varchar(36) NULL,
+    [AIRLINES] nvarchar(200) NULL,
+    [CIQREF] nvarchar(200) NULL,
+    [HSREF] nvarchar(200) NULL
 )
 GO
 
@@ -304,7 +334,7 @@ CREATE TABLE [dbo].[Import_Deliverydetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [DELIVERYNO] nvarchar(200) NULL,
     [SALEDETAIL_GID] varchar(36) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
     [WEIGHT_EX] nvarchar(200) NULL,
     [BOXCOUNT_EX] nvarchar(200) NULL,
@@ -317,7 +347,8 @@ CREATE TABLE [dbo].[Import_FactoryNo] (
     [CLIENTGID] varchar(36) NULL,
     [FACTORYNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [COUNTRYID] nvarchar(200) NULL
+    [COUNTRYID] nvarchar(200) NULL,
+    [COUNTRY] nvarchar(200) NULL
 )
 GO
 
@@ -353,6 +384,7 @@ GO
 CREATE TABLE [dbo].[Import_Finance_Bankdo] (
     [BANKID] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
+    [F_AMOUNT] decimal(18,4) NULL,
     [F_NO] nvarchar(200) NULL,
     [GID] varchar(36) NULL
 )
@@ -383,7 +415,11 @@ CREATE TABLE [dbo].[Import_Finance_Body] (
     [RMBVALUE] decimal(18,4) NULL,
     [OP] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
-    [BSNO] nvarchar(200) NULL
+    [BSNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [ISFEEREF] bit NULL DEFAULT (0),
+    [OPREF] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -402,16 +438,16 @@ CREATE TABLE [dbo].[Import_KC] (
     [ContractNo] nvarchar(200) NULL,
     [cargo_id] varchar(36) NULL,
     [czstate] nvarchar(200) NULL,
-    [innum] nvarchar(200) NULL,
-    [outnum] nvarchar(200) NULL,
+    [innum] decimal(18,4) NULL,
+    [outnum] decimal(18,4) NULL,
     [kfstate] nvarchar(200) NULL,
     [czdate] datetime NULL,
     [text] nvarchar(max) NULL,
     [days] nvarchar(200) NULL,
     [FeeName] nvarchar(200) NULL,
-    [UnitPrice] nvarchar(200) NULL,
+    [UnitPrice] decimal(18,4) NULL,
     [Quantity] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
     [Sended] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [TRUCKTEL] nvarchar(200) NULL,
@@ -419,7 +455,8 @@ CREATE TABLE [dbo].[Import_KC] (
     [ENTEROPERATOR] nvarchar(200) NULL,
     [PLEDGE] nvarchar(200) NULL,
     [deptgid] varchar(36) NULL,
-    [GID] varchar(36) NULL
+    [GID] varchar(36) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -533,26 +570,29 @@ CREATE TABLE [dbo].[Import_main] (
     [MBLNOREPEAT] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HaveCargoMark] nvarchar(200) NULL,
-    [customername] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
-    [FeeDate] datetime NULL,
+    [FEEDATE] datetime NULL,
     [feename] nvarchar(200) NULL,
-    [FeeType] nvarchar(200) NULL,
-    [gid] varchar(36) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [sf_ref] nvarchar(200) NULL,
-    [ss_ref] nvarchar(200) NULL,
-    [s_ref] nvarchar(200) NULL,
+    [sf] nvarchar(200) NULL,
+    [SF_REF] nvarchar(200) NULL,
+    [SS_REF] nvarchar(200) NULL,
+    [S_REF] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [yf] nvarchar(200) NULL,
-    [yf_ref] nvarchar(200) NULL,
+    [YF_REF] nvarchar(200) NULL,
     [ys] nvarchar(200) NULL,
-    [ys_ref] nvarchar(200) NULL,
-    [y_ref] nvarchar(200) NULL,
+    [YS_REF] nvarchar(200) NULL,
+    [Y_REF] nvarchar(200) NULL,
     [ZJY] nvarchar(200) NULL
 )
 GO
@@ -642,6 +682,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [ACCDATE] datetime NULL,
     [Agent] nvarchar(200) NULL,
     [Bill_ExpressNo] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
     [Buy_OP] nvarchar(200) NULL,
     [Buy_Type] nvarchar(200) NULL,
     [CHECKSAMPLE] nvarchar(200) NULL,
@@ -651,6 +692,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [HaveCargoMark] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HAVESAMPLE] nvarchar(200) NULL,
+    [HTHREF] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
@@ -660,6 +702,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [OPBillTime] datetime NULL,
     [Other_Billno] nvarchar(200) NULL,
     [OwnApp] nvarchar(200) NULL,
+    [RECEIVEDREF] nvarchar(200) NULL,
     [Supplier_Billno] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     PRIMARY KEY ([id], [ContractNo])
@@ -715,11 +758,11 @@ CREATE TABLE [dbo].[Import_Saledetail] (
     [SALESNO] nvarchar(200) NULL,
     [CARGO_GID] varchar(36) NULL,
     [BSNO] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [PREPAYMENT] nvarchar(200) NULL,
     [PREPAYMENT_ACT] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
@@ -727,11 +770,13 @@ CREATE TABLE [dbo].[Import_Saledetail] (
     [PRICERMB] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [PRICEREMARK] nvarchar(max) NULL,
-    [DirectPrice] nvarchar(200) NULL,
+    [DirectPrice] decimal(18,4) NULL,
     [DirectShop] nvarchar(200) NULL,
     [AD_BILLNO] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
+    [I] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
@@ -749,7 +794,7 @@ CREATE TABLE [dbo].[Import_Sales] (
     [REMARK] nvarchar(max) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [EXCHANGERATE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [AMOUNTRMB] nvarchar(200) NULL,
     [SALESDATE] datetime NULL,
     [DELIVERYDATE] datetime NULL,
@@ -782,8 +827,12 @@ CREATE TABLE [dbo].[IMPORT_TableCustomize] (
 GO
 
 CREATE TABLE [dbo].[ImportTrade_Cargo] (
+    [cargoDays] nvarchar(200) NULL,
+    [costCargo] nvarchar(200) NULL,
     [costprice] decimal(18,4) NULL,
-    [GID] varchar(36) NULL
+    [costprice_ex] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [StoreDays] nvarchar(200) NULL
 )
 GO
 
@@ -821,7 +870,8 @@ CREATE TABLE [dbo].[Receipt_Doc] (
     [URL] nvarchar(max) NULL,
     [Driect_URL] nvarchar(max) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSERREF] nvarchar(200) NULL
 )
 GO
 
@@ -842,12 +892,14 @@ GO
 CREATE TABLE [dbo].[SalesAdvancePay_state] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [SALESNO] nvarchar(200) NULL,
-    [DOAMOUNT] nvarchar(200) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
     [AD_BILLNO] nvarchar(200) NULL,
     [PASSED] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [AUDITOR] nvarchar(200) NULL,
-    [AUDITTIME] datetime NULL
+    [AUDITTIME] datetime NULL,
+    [C] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO

@@ -9,6 +9,7 @@ CREATE TABLE [dbo].[Info_Client_Company] (
     [Value1] nvarchar(200) NULL,
     [Value2] nvarchar(200) NULL,
     [NumValue] nvarchar(200) NULL,
+    [inserted] nvarchar(200) NULL,
     PRIMARY KEY ([CustomerGID], [CompanyID], [RelationShipName])
 )
 GO
@@ -25,11 +26,16 @@ CREATE TABLE [dbo].[OA_Baoxiao] (
     [DELETETIME] datetime NULL,
     [BXSTATUS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CHEQUENO] nvarchar(200) NULL,
-    [CHEQUEAMOUNT] nvarchar(200) NULL,
+    [CHEQUEAMOUNT] decimal(18,4) NULL,
     [BXNO] nvarchar(200) NULL,
+    [BXSTATUS_REF] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
+    [GID] varchar(36) NULL,
+    [ISPAYED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
+    [ISVOU_REF] bit NULL DEFAULT (0),
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
@@ -39,9 +45,10 @@ CREATE TABLE [dbo].[OA_Baoxiao_Pay] (
     [BXGID] varchar(36) NULL,
     [SETTLEMENTTYPE] nvarchar(200) NULL,
     [TICKETNO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [FINANCIALCODE] nvarchar(200) NULL
+    [FINANCIALCODE] nvarchar(200) NULL,
+    [SETTLEMENTTYPE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -73,7 +80,7 @@ CREATE TABLE [dbo].[OA_Jiekuan] (
     [ENTERDATE] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [DEPTID] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
@@ -94,6 +101,7 @@ CREATE TABLE [dbo].[OA_ProjectInfo] (
     [BLNOTYPE] nvarchar(200) NULL,
     [ISOVER] bit NULL DEFAULT (0),
     [OVERDATE] datetime NULL,
+    [INSERTED] nvarchar(200) NULL,
     [ISOVER_DEF] bit NULL DEFAULT (0)
 )
 GO

@@ -49,6 +49,7 @@ CREATE TABLE [dbo].[Code_CtnTkInspect] (
     [DEPOTDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [INPUTBY] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [INSPECTAMOUNT] decimal(18,4) NULL,
     [INSPECTCORP] nvarchar(200) NULL,
@@ -65,6 +66,7 @@ CREATE TABLE [dbo].[Code_CtnTkInsurance] (
     [ENDDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [INPUTBY] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [LINKGID] varchar(36) NULL
 )
@@ -76,7 +78,9 @@ CREATE TABLE [dbo].[Code_CtnTkNoLaneItems] (
     [LANEGID] varchar(36) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL
+    [INPUTTIME] datetime NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
+    [LANE] nvarchar(200) NULL
 )
 GO
 
@@ -106,7 +110,9 @@ CREATE TABLE [dbo].[code_msds] (
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [COMPANYID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL
 )
 GO
 
@@ -123,6 +129,7 @@ CREATE TABLE [dbo].[code_msds_factry] (
     [INPUTTIME] datetime NULL,
     [LINKTEL] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
     [REJECTID] nvarchar(200) NULL
 )
 GO
@@ -133,7 +140,9 @@ CREATE TABLE [dbo].[code_msds_rejection] (
     [REJECTID] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL
+    [INPUTTIME] datetime NULL,
+    [GOODNAME] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL
 )
 GO
 
@@ -192,33 +201,52 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [AGENTINPUTBY] nvarchar(200) NULL,
     [AGENTNAME] nvarchar(200) NULL,
     [AUDITBY] nvarchar(200) NULL,
+    [AUDITBYREF] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
     [AUDITSTATUS] decimal(18,4) NULL,
     [AUDITTIME] datetime NULL,
+    [BOILINGPOINT] nvarchar(200) NULL,
     [BSSTATUS] bit NULL DEFAULT (0),
     [CHANGERATE] decimal(18,4) NULL,
     [CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
     [COSTAUDITBY] nvarchar(200) NULL,
+    [COSTAUDITBYREF] nvarchar(200) NULL,
     [COSTAUDITRESULT] nvarchar(max) NULL,
     [COSTAUDITSTATUS] nvarchar(200) NULL,
     [COSTAUDITTIME] datetime NULL,
+    [CTNNUMS] nvarchar(200) NULL,
+    [CTN_INCOME] decimal(18,4) NULL,
     [CTN_PRICE] decimal(18,4) NULL,
+    [CURGOODSNAME] nvarchar(200) NULL,
     [CYCLEDAYS] decimal(18,4) NULL,
+    [DCLASS] nvarchar(200) NULL,
+    [DENSITY] nvarchar(200) NULL,
     [DEST_FREE_USECTNE_DAY] decimal(18,4) NULL,
     [DEST_OVER_USECTNE_RATE] decimal(18,4) NULL,
+    [FLASHPOINT] nvarchar(200) NULL,
     [FULL_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [FULL_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
+    [IMDG] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
     [ISGOODSNAMESAME] bit NULL DEFAULT (0),
+    [ISPOLLUTEOCEAN] bit NULL DEFAULT (0),
     [LOAD_FREE_USECTNE_DAY] decimal(18,4) NULL,
     [LOAD_OVER_USECTNE_RATE] decimal(18,4) NULL,
+    [MELTINGPOINT] nvarchar(200) NULL,
     [MNGAUDITBY] nvarchar(200) NULL,
+    [MNGAUDITBYREF] nvarchar(200) NULL,
     [MNGAUDITRESULT] nvarchar(max) NULL,
     [MNGAUDITSTATUS] nvarchar(200) NULL,
     [MNGAUDITTIME] datetime NULL,
     [NO_CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [NO_CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
-    [PRODUCTGOODSNAME] nvarchar(200) NULL
+    [PACKINGGROUP] nvarchar(200) NULL,
+    [PH] nvarchar(200) NULL,
+    [PREGOODSNAME] nvarchar(200) NULL,
+    [PRODUCTGOODSNAME] nvarchar(200) NULL,
+    [SDCLASS] nvarchar(200) NULL,
+    [UNNO] nvarchar(200) NULL
 )
 GO
 
@@ -257,8 +285,11 @@ CREATE TABLE [dbo].[op_ctnapplyctnitems] (
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
+    [AUDITRESULT] nvarchar(max) NULL,
     [AUDITSTATUS] decimal(18,4) NULL,
     [AUDITTIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CTNPROP] nvarchar(200) NULL,
     [CURPORT] nvarchar(200) NULL,
     [CURSTATOIN] nvarchar(200) NULL,
     [INSPECTION_EXPIRE_DATE] datetime NULL,
@@ -351,6 +382,8 @@ CREATE TABLE [dbo].[op_ctnbscard] (
     [AUDITTIME] datetime NULL,
     [CLEARINGSTATUS] nvarchar(200) NULL,
     [CLOSEDATE] datetime NULL,
+    [CUR_PORT] nvarchar(200) NULL,
+    [CYCLE_DAY] decimal(18,4) NULL,
     [ISCLOSE] bit NULL DEFAULT (0),
     [IS_PUTCTN] bit NULL DEFAULT (0),
     [PUTCTNDATE] datetime NULL,
@@ -468,7 +501,9 @@ CREATE TABLE [dbo].[op_price] (
     [OP] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
-    [CHANGERATE] decimal(18,4) NULL
+    [CHANGERATE] decimal(18,4) NULL,
+    [INPUTBYREF] nvarchar(200) NULL,
+    [OPREF] nvarchar(200) NULL
 )
 GO
 
@@ -491,6 +526,8 @@ CREATE TABLE [dbo].[op_price_items] (
     [CTNSTATUS] nvarchar(200) NULL,
     [FREEDAY] int NULL,
     [AUDITDATE] datetime NULL,
-    [AUDITOPERATOR] nvarchar(200) NULL
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [INPUTBYREF] nvarchar(200) NULL
 )
 GO
