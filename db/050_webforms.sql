@@ -1,5 +1,11 @@
 -- The WebForms pages' data layer (EntityDA): the tables its SQL reads and writes.
 
+CREATE TABLE [dbo].[action_role] (
+    [ACTIONID] nvarchar(200) NULL,
+    [ROLEID] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[attribute] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
@@ -12,6 +18,7 @@ CREATE TABLE [dbo].[attribute] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
     [SORT] int NULL,
     [STATE] int NULL,
     [TYPEID] nvarchar(200) NULL
@@ -34,18 +41,23 @@ CREATE TABLE [dbo].[attribute_type] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
+    [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [companyid] varchar(36) NULL,
+    [COMPANYID] varchar(36) NULL,
     [COMPANYREF] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISFINISH] bit NULL DEFAULT (0),
+    [ISSETTLEMENTS] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
@@ -58,9 +70,12 @@ CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_invoicebooks] (
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
@@ -74,14 +89,19 @@ CREATE TABLE [dbo].[ch_fee_invoicebooks] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
     [TYPE] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_invoiceitems] (
+    [A] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
     [BOOKID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
@@ -90,7 +110,8 @@ CREATE TABLE [dbo].[ch_fee_invoiceitems] (
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
     [MAKEOUTTIME] datetime NULL,
-    [MAKEOUTUSER] nvarchar(200) NULL
+    [MAKEOUTUSER] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL
 )
 GO
 
@@ -122,19 +143,30 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [Auditoperatorref] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [BILL] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CC] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
     [ChequeNum] decimal(18,4) NULL,
+    [CODENAME] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DebitNo] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [editable] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
     [EnteroPerator] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
+    [FEESTATUS] bit NULL DEFAULT (0),
     [FRT] nvarchar(200) NULL,
+    [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GROUPID] nvarchar(200) NULL,
+    [id] nvarchar(200) NULL,
     [INPUTMODE] nvarchar(200) NULL,
     [InvoiceNum] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
@@ -143,16 +175,25 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [IsInvoice] bit NULL DEFAULT (0),
     [IsOpen] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
+    [NAME] nvarchar(200) NULL,
     [NoTaxAmount] decimal(18,4) NULL,
+    [OPTION] nvarchar(200) NULL,
+    [PP] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
+    [ROW] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
     [TaxRate] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
+    [TEU] int NULL,
     [TYPE] int NULL,
     [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [WmsOutBsNo] nvarchar(200) NULL
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [WmsOutBsNo] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
 )
 GO
 
@@ -160,11 +201,13 @@ CREATE TABLE [dbo].[ch_fee_recvamount] (
     [A] nvarchar(200) NULL,
     [ACCOUNT] nvarchar(200) NULL,
     [BANK] nvarchar(200) NULL,
+    [BILLNO] nvarchar(200) NULL,
     [CLIENTID] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CURRENCY] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
@@ -208,11 +251,15 @@ CREATE TABLE [dbo].[code_bsstatus] (
 GO
 
 CREATE TABLE [dbo].[code_ctn] (
+    [ADD] nvarchar(200) NULL,
     [AFRCODE] nvarchar(200) NULL,
     [B] nvarchar(200) NULL,
+    [BILL] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
+    [CELL] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
+    [CNTR] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNID] nvarchar(200) NULL,
@@ -221,15 +268,25 @@ CREATE TABLE [dbo].[code_ctn] (
     [CTNTYPE] nvarchar(200) NULL,
     [CTNWEIGHT] decimal(18,4) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
     [EEXPLAIN] nvarchar(max) NULL,
+    [encoding] nvarchar(200) NULL,
     [G] nvarchar(200) NULL,
+    [id] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
+    [OPTION] nvarchar(200) NULL,
     [PKGS] int NULL,
+    [ROW] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [STATUS] nvarchar(200) NULL,
     [T] nvarchar(200) NULL,
     [TEU] int NULL,
-    [X] nvarchar(200) NULL
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [X] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
 )
 GO
 
@@ -245,11 +302,26 @@ CREATE TABLE [dbo].[code_ctn_disp] (
     [CNT8] nvarchar(200) NULL,
     [CNT9] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_ctn_kind] (
+    [CELL] nvarchar(200) NULL,
+    [CTNKINDCODE] nvarchar(200) NULL,
+    [CTNKINDNAME] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
+    [OPTION] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_currency] (
+    [ADD] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [CODE] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -258,35 +330,69 @@ CREATE TABLE [dbo].[code_currency] (
     [DEFAULTRATE] decimal(18,4) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
+    [encoding] nvarchar(200) NULL,
+    [ENDTIME] datetime NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
+    [RATE] decimal(18,4) NULL,
+    [ROW] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [STARTTIME] datetime NULL,
+    [TYPE] int NULL,
+    [USERID] varchar(36) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [VOUNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_fee] (
+    [ADD] nvarchar(200) NULL,
     [bsno] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CREATEUSER] varchar(36) NULL,
+    [CUR] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DEBIT] nvarchar(200) NULL,
     [DEFAULTCREDIT] nvarchar(200) NULL,
     [DEFAULTCURR] nvarchar(200) NULL,
     [DEFAULTDEBIT] nvarchar(200) NULL,
     [DEFAULTUNIT] int NULL,
     [DESCRIPTION] nvarchar(max) NULL,
+    [EDIT] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEEGROUP] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
     [feestatus] bit NULL DEFAULT (0),
     [FEETYPE] nvarchar(200) NULL,
+    [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISAIR] bit NULL DEFAULT (0),
     [ISSEA] bit NULL DEFAULT (0),
+    [ISTRUCKING] bit NULL DEFAULT (0),
+    [ISTRUCKINGFIXED] bit NULL DEFAULT (0),
+    [ISWMS] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [TABLENAME] nvarchar(200) NULL,
+    [UNIT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL,
+    [W] nvarchar(200) NULL,
     [YF] nvarchar(200) NULL,
     [ys] nvarchar(200) NULL
 )
@@ -295,6 +401,12 @@ GO
 CREATE TABLE [dbo].[code_fee_color] (
     [COLOR] nvarchar(200) NULL,
     [FEESTATU] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_fee_group] (
+    [FEEGROUPCODE] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL
 )
 GO
 
@@ -317,62 +429,147 @@ CREATE TABLE [dbo].[code_fill_serialno] (
 GO
 
 CREATE TABLE [dbo].[code_frt] (
+    [ADD] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [FEID] nvarchar(200) NULL,
     [FRT] nvarchar(200) NULL,
-    [FRTCNAME] nvarchar(200) NULL
+    [FRTCNAME] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [R] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_goods] (
+    [ADD] nvarchar(200) NULL,
     [APOUTRATE] decimal(18,4) NULL,
     [APRATE] decimal(18,4) NULL,
+    [AREA] nvarchar(200) NULL,
     [AROUTRATE] decimal(18,4) NULL,
     [ARRATE] decimal(18,4) NULL,
+    [CELL] nvarchar(200) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DESCRIP] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
+    [GOODSDETAILNAME] nvarchar(max) NULL,
     [GoodsTypeGID] varchar(36) NULL,
-    [ISSTOP] bit NULL DEFAULT (0)
+    [GOODSTYPENAME] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [ISSTOP] bit NULL DEFAULT (0),
+    [OPTION] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [STORAGENAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [xmlcontent] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_goods_detail] (
+    [ADD] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [DESCRIP] nvarchar(max) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GOODCODE] nvarchar(200) NULL,
+    [GOODNAME] nvarchar(200) NULL,
+    [GOODSDETAILNAME] nvarchar(max) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [LINKGID] varchar(36) NULL,
+    [OPTION] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [xmlcontent] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Code_GoodsType] (
+    [A] nvarchar(200) NULL,
+    [ADD] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [Description] nvarchar(max) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [gid] varchar(36) NULL,
+    [GOODSTYPECODE] nvarchar(200) NULL,
+    [GOODSTYPENAME] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_lanes] (
+    [A] nvarchar(200) NULL,
+    [add] nvarchar(200) NULL,
     [B] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
+    [CC] nvarchar(200) NULL,
     [CLASS] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [F] nvarchar(200) NULL,
     [FREIGHT] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
     [LANEEN] nvarchar(200) NULL,
     [LANEID] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [MBLNO] nvarchar(200) NULL,
     [NOTIFYPARTY] nvarchar(max) NULL,
+    [option] nvarchar(200) NULL,
     [PO] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
+    [R] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [SHIPPER] nvarchar(max) NULL,
     [T] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_loadport] (
+    [add] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
-    [PORTID] nvarchar(200) NULL
+    [PORTID] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL
 )
 GO
 
@@ -382,6 +579,7 @@ CREATE TABLE [dbo].[code_owefee_module] (
     [CREATEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [MODULENAME] nvarchar(200) NULL,
+    [ONCLICK] nvarchar(200) NULL,
     [TABLENAME] nvarchar(200) NULL
 )
 GO
@@ -392,6 +590,7 @@ CREATE TABLE [dbo].[code_owefee_module_detail] (
     [GID] varchar(36) NULL,
     [ISFEEFIELD] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
+    [ONCLICK] nvarchar(200) NULL,
     [SORT] int NULL
 )
 GO
@@ -405,11 +604,21 @@ CREATE TABLE [dbo].[code_owefee_module_detail_fee] (
 GO
 
 CREATE TABLE [dbo].[code_package] (
+    [add] nvarchar(200) NULL,
     [AFRCODE] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
+    [CTN] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [PKGS] int NULL
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
+    [PKGS] int NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL
 )
 GO
 
@@ -417,7 +626,11 @@ CREATE TABLE [dbo].[code_rule] (
     [BSNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [DODATE] datetime NULL,
     [GID] varchar(36) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
     [ISALLOWEDITS] bit NULL DEFAULT (0),
     [ISCLEAREDINEARLY] bit NULL DEFAULT (0),
     [ISCOMPANY] bit NULL DEFAULT (0),
@@ -432,35 +645,90 @@ CREATE TABLE [dbo].[code_rule] (
     [RULENOLENGTH] nvarchar(200) NULL,
     [RULENOSTART] nvarchar(200) NULL,
     [RULETYPE] int NULL,
-    [RULEYEAR] nvarchar(200) NULL
+    [RULEYEAR] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [WMSNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[code_rule_no] (
+    [RULEBLNO] nvarchar(200) NULL,
+    [RULECODE] nvarchar(200) NULL,
+    [RULEDATETYPE] nvarchar(200) NULL,
+    [RULENAME] nvarchar(200) NULL,
+    [RULETYPE] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_service] (
+    [ADD] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [SERVICE] nvarchar(200) NULL
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SERVICE] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source] (
+    [add] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [SOURCENAME] nvarchar(200) NULL
+    [HANDLE] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [NAME] nvarchar(200) NULL,
+    [option] nvarchar(200) NULL,
+    [PAGE] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SOURCEID] nvarchar(200) NULL,
+    [SOURCENAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source_detail] (
+    [ADD] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [SOURCEDETAIL] nvarchar(max) NULL,
-    [SOURCEID] nvarchar(200) NULL
+    [SOURCEDETAILID] nvarchar(max) NULL,
+    [SOURCEID] nvarchar(200) NULL,
+    [SOURCENAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_stlmode] (
+    [ADD] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
+    [READ] nvarchar(200) NULL,
+    [ROW] nvarchar(200) NULL,
+    [SHOWCOUNT] int NULL,
     [STLCODE] nvarchar(200) NULL,
-    [STLNAME] nvarchar(200) NULL
+    [STLNAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL
 )
 GO
 
@@ -471,16 +739,59 @@ CREATE TABLE [dbo].[code_Template] (
 GO
 
 CREATE TABLE [dbo].[code_vessel] (
+    [ADD] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [Vessel] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [Extended] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HANDLE] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [Microsoft] nvarchar(200) NULL,
+    [Properties] nvarchar(200) NULL,
+    [Provider] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [VESSEL] nvarchar(200) NULL,
     [VSID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_voyno] (
+    [ADD] nvarchar(200) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [BLORDERNO] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CLOSINGDATE] datetime NULL,
+    [CNAME] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [EDICODE] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [ENTREPORT] nvarchar(200) NULL,
+    [ETA] datetime NULL,
+    [ETD] datetime NULL,
+    [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [NAME] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VESSELID] nvarchar(200) NULL,
+    [VOID] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL,
-    [VSID] nvarchar(200) NULL
+    [VSID] nvarchar(200) NULL,
+    [WIDTH] int NULL,
+    [YARDID] nvarchar(200) NULL
 )
 GO
 
@@ -499,16 +810,80 @@ CREATE TABLE [dbo].[company_attribute] (
 GO
 
 CREATE TABLE [dbo].[crm_info_client] (
+    [ADD] nvarchar(200) NULL,
+    [ADDR] nvarchar(max) NULL,
+    [AREA] nvarchar(200) NULL,
+    [CHIEF] nvarchar(200) NULL,
+    [CLIENT] int NULL,
     [clientid] nvarchar(200) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
+    [CTNNUM] int NULL,
+    [CUR] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [CUST] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [EDIT] nvarchar(200) NULL,
+    [EMAIL] nvarchar(200) NULL,
+    [EnFullName] nvarchar(200) NULL,
+    [ENFULLNAME2] nvarchar(200) NULL,
+    [ENFULLNAME3] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [EXRATE] decimal(18,4) NULL,
+    [FAX] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [IMAGES] nvarchar(200) NULL,
+    [IMAGEURL] nvarchar(max) NULL,
+    [IMAGEURL2] nvarchar(max) NULL,
     [ISJHCU] int NULL,
+    [ISLANE1] bit NULL DEFAULT (0),
+    [ISLANE10] bit NULL DEFAULT (0),
+    [ISLANE11] bit NULL DEFAULT (0),
+    [ISLANE12] bit NULL DEFAULT (0),
+    [ISLANE13] bit NULL DEFAULT (0),
+    [ISLANE2] bit NULL DEFAULT (0),
+    [ISLANE3] bit NULL DEFAULT (0),
+    [ISLANE4] bit NULL DEFAULT (0),
+    [ISLANE5] bit NULL DEFAULT (0),
+    [ISLANE6] bit NULL DEFAULT (0),
+    [ISLANE7] bit NULL DEFAULT (0),
+    [ISLANE8] bit NULL DEFAULT (0),
+    [ISLANE9] bit NULL DEFAULT (0),
+    [issaleman] bit NULL DEFAULT (0),
     [ISSHARE] bit NULL DEFAULT (0),
+    [LANE] nvarchar(200) NULL,
+    [LINKID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
+    [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [SALE] nvarchar(200) NULL
+    [option] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [PRODUCT] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SALE] nvarchar(200) NULL,
+    [script] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
+    [STLNAME] nvarchar(200) NULL,
+    [TEL] nvarchar(200) NULL,
+    [TYPE] int NULL,
+    [UNIT] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [USD] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [version] nvarchar(200) NULL,
+    [W] nvarchar(200) NULL,
+    [WEB] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
@@ -517,7 +892,10 @@ CREATE TABLE [dbo].[crm_info_client_visit] (
     [CONTACTNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [INBSNO] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
@@ -528,31 +906,64 @@ CREATE TABLE [dbo].[crm_info_client_visit] (
     [NEXTDATE] datetime NULL,
     [SALE] nvarchar(200) NULL,
     [SHORTNAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
     [VISITCONTENT] nvarchar(max) NULL,
     [VISITDATE] datetime NULL,
-    [VISITWAY] nvarchar(200) NULL
+    [VISITWAY] nvarchar(200) NULL,
+    [wms_in] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[crm_info_client_visit_in] (
+    [COLUMNS] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [gid] varchar(36) NULL,
+    [HJ] nvarchar(200) NULL,
+    [NAME] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_info_faq] (
     [CLIENTGID] varchar(36) NULL,
+    [COLUMNS] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
     [FAQREPLYMAN] nvarchar(200) NULL,
-    [GID] varchar(36) NULL
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [ISPROBLEM] bit NULL DEFAULT (0),
+    [ISTYPE] bit NULL DEFAULT (0),
+    [NAME] nvarchar(200) NULL,
+    [PROBLEMCONTENT] nvarchar(max) NULL,
+    [PROBLEMGID] varchar(36) NULL,
+    [PROBLEMTITLE] nvarchar(200) NULL,
+    [PROBLEMTYPE] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_orderfee] (
+    [ADD] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITSTATUS] decimal(18,4) NULL,
+    [BILL] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CC] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
     [DEBITNO] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -562,26 +973,37 @@ CREATE TABLE [dbo].[crm_orderfee] (
     [FEESTATUS] bit NULL DEFAULT (0),
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
     [INVOICE] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISOPEN] bit NULL DEFAULT (0),
     [ISSUBMIT2FEE] decimal(18,4) NULL,
+    [option] nvarchar(200) NULL,
     [ORDERAMOUNT] decimal(18,4) NULL,
     [ORDERINVOICE] decimal(18,4) NULL,
+    [PP] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
+    [RMB] nvarchar(200) NULL,
+    [ROW] nvarchar(200) NULL,
     [SETTLEMENT] decimal(18,4) NULL,
+    [SHIPPING] nvarchar(200) NULL,
     [SORT] int NULL,
     [SUBMITDATE] datetime NULL,
+    [TEU] int NULL,
     [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL
+    [UNITPRICE] decimal(18,4) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_price_carrier] (
+    [add] nvarchar(200) NULL,
     [AG20GP] decimal(18,4) NULL,
     [AG20RS] decimal(18,4) NULL,
     [AG40GP] decimal(18,4) NULL,
@@ -589,6 +1011,8 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [AG40NOR] decimal(18,4) NULL,
     [AG40RH] decimal(18,4) NULL,
     [AG45HQ] decimal(18,4) NULL,
+    [APPLICATION] nvarchar(200) NULL,
+    [attachment] nvarchar(200) NULL,
     [BAF20GP] decimal(18,4) NULL,
     [BAF20RS] decimal(18,4) NULL,
     [BAF40GP] decimal(18,4) NULL,
@@ -607,19 +1031,31 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [CARRIER] nvarchar(200) NULL,
     [CARRIERCN] nvarchar(200) NULL,
     [CARRIERLANE] nvarchar(200) NULL,
+    [CHINA] nvarchar(200) NULL,
     [CISF] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
     [COMMODITY] nvarchar(200) NULL,
+    [CONTENT] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTNFEE] decimal(18,4) NULL,
     [CUSCLSG] nvarchar(200) NULL,
     [CYCLSG] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
     [DESTINATION] nvarchar(200) NULL,
+    [D_20GP] decimal(18,4) NULL,
+    [D_40GP] decimal(18,4) NULL,
+    [D_40HQ] decimal(18,4) NULL,
+    [D_45HQ] decimal(18,4) NULL,
     [EFFECTIVEDATE] datetime NULL,
     [ETD] datetime NULL,
+    [EXCEL] nvarchar(200) NULL,
     [FCL] nvarchar(200) NULL,
     [FILEFEE] decimal(18,4) NULL,
+    [filename] nvarchar(200) NULL,
     [FORWARDER] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [GP] nvarchar(200) NULL,
     [GRI20GP] decimal(18,4) NULL,
     [GRI20RS] decimal(18,4) NULL,
     [GRI40GP] decimal(18,4) NULL,
@@ -627,6 +1063,7 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [GRI40NOR] decimal(18,4) NULL,
     [GRI40RH] decimal(18,4) NULL,
     [GRI45HQ] decimal(18,4) NULL,
+    [ID] nvarchar(200) NULL,
     [INLAND20GP] decimal(18,4) NULL,
     [INLAND20RS] decimal(18,4) NULL,
     [INLAND40GP] decimal(18,4) NULL,
@@ -647,9 +1084,11 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [LANE] nvarchar(200) NULL,
     [LCLCOST] nvarchar(200) NULL,
     [LCLPRICE] decimal(18,4) NULL,
+    [LINKGID] varchar(36) NULL,
     [LOCKFLAG] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFYTIME] datetime NULL,
+    [NAME] nvarchar(200) NULL,
     [NAMEAC] nvarchar(200) NULL,
     [OF20GP] decimal(18,4) NULL,
     [OF20RS] decimal(18,4) NULL,
@@ -658,6 +1097,7 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [OF40NOR] decimal(18,4) NULL,
     [OF40RH] decimal(18,4) NULL,
     [OF45HQ] decimal(18,4) NULL,
+    [option] nvarchar(200) NULL,
     [OWS] nvarchar(200) NULL,
     [PIRICEVIAPORT] nvarchar(200) NULL,
     [POC] nvarchar(200) NULL,
@@ -693,7 +1133,11 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [PSS45HQ] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [REMARK2] nvarchar(max) NULL,
+    [report] nvarchar(200) NULL,
     [SC] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SHANGHAI] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
     [SICUT] nvarchar(200) NULL,
     [SVC] nvarchar(200) NULL,
     [SZ20GP] decimal(18,4) NULL,
@@ -706,17 +1150,23 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [THCFEE] decimal(18,4) NULL,
     [TT] nvarchar(200) NULL,
     [TYPE] int NULL,
+    [USERID] varchar(36) NULL,
     [VALIDDATE] datetime NULL,
-    [VIA] nvarchar(200) NULL
+    [version] nvarchar(200) NULL,
+    [VIA] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_price_carrier_log] (
+    [b] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
     [LOGTIME] datetime NULL,
     [PODLOAD] nvarchar(200) NULL,
@@ -726,69 +1176,216 @@ CREATE TABLE [dbo].[crm_price_carrier_log] (
 GO
 
 CREATE TABLE [dbo].[crm_proxy_mail] (
+    [ADD] nvarchar(200) NULL,
+    [APPLICATION] nvarchar(200) NULL,
+    [attachment] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
+    [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
+    [del] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ENDTIME] datetime NULL,
+    [EXCEL] nvarchar(200) NULL,
+    [filename] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISISSUE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [TITLE] nvarchar(200) NULL
+    [report] nvarchar(200) NULL,
+    [script] nvarchar(200) NULL,
+    [TITLE] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[cw_accitems] (
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
+    [ADD] nvarchar(200) NULL,
+    [AMTDR] decimal(18,4) NULL,
+    [AP] nvarchar(200) NULL,
+    [AR] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [CODENAME] nvarchar(200) NULL,
     [CUSTNAME] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DC] nvarchar(200) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [DETAILED] bit NULL DEFAULT (0),
+    [editable] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
+    [FAPCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
+    [INVOICENO] nvarchar(200) NULL,
     [ISCORPACC] bit NULL DEFAULT (0),
+    [ISCUSTNO] bit NULL DEFAULT (0),
     [ISDEPTACC] bit NULL DEFAULT (0),
     [ISEMPLACC] bit NULL DEFAULT (0),
     [ISFCY] bit NULL DEFAULT (0),
     [ISITEMACC] bit NULL DEFAULT (0),
+    [ISMBLNO] bit NULL DEFAULT (0),
+    [ISRPCUSTNO] bit NULL DEFAULT (0),
+    [ISRPMBLNO] bit NULL DEFAULT (0),
+    [ISRPVESSEL] bit NULL DEFAULT (0),
+    [ISRPVOYNO] bit NULL DEFAULT (0),
+    [ISSALEMAN] bit NULL DEFAULT (0),
+    [ISVESSEL] bit NULL DEFAULT (0),
+    [ISVOYNO] bit NULL DEFAULT (0),
     [ITEMNAME] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [OPLBNAME_HD] nvarchar(200) NULL,
+    [OPTION] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
-    [SALE] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL,
+    [ROW] nvarchar(200) NULL,
+    [SALE] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOUNO] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[cw_vouitems_gl_rpt_temp] (
+    [ACCGID] varchar(36) NULL,
+    [ACCID] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [BLC] decimal(18,4) NULL,
+    [CB] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [CR] decimal(18,4) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [DC] nvarchar(200) NULL,
+    [DR] decimal(18,4) NULL,
+    [EXPLAN] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GT] nvarchar(200) NULL,
+    [PACCGID] varchar(36) NULL,
+    [QY] nvarchar(200) NULL,
+    [REPORT] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
+    [VKNO] nvarchar(200) NULL,
+    [VOUDATE] datetime NULL,
+    [VOUNO] nvarchar(200) NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[eb_custreg] (
     [ADDR] nvarchar(max) NULL,
+    [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EMAIL] nvarchar(200) NULL,
     [Gid] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
+    [LOCATION] nvarchar(200) NULL,
     [loginname] nvarchar(200) NULL,
     [LOGINPASSWORD] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MSN] nvarchar(200) NULL,
+    [ORDERNO] nvarchar(200) NULL,
+    [PASSWORD] nvarchar(200) NULL,
+    [REGISTRATIONNO] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
-    [TEL] nvarchar(200) NULL
+    [SCRIPT] nvarchar(200) NULL,
+    [SENDER] nvarchar(200) NULL,
+    [TEL] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [USERID] varchar(36) NULL,
+    [WINDOW] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[eb_pricequery] (
+    [BOOKINGFEE] decimal(18,4) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CARRIERCN] nvarchar(200) NULL,
+    [CARRIERLANE] nvarchar(200) NULL,
+    [CISF] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
+    [COMMODITY] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [CTNFEE] decimal(18,4) NULL,
+    [CUSCLSG] nvarchar(200) NULL,
+    [CYCLSG] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [DESTINATION] nvarchar(200) NULL,
+    [D_20GP] decimal(18,4) NULL,
+    [D_20RS] decimal(18,4) NULL,
+    [D_40GP] decimal(18,4) NULL,
+    [D_40HQ] decimal(18,4) NULL,
+    [D_40NOR] decimal(18,4) NULL,
+    [D_40RH] decimal(18,4) NULL,
+    [D_45HQ] decimal(18,4) NULL,
+    [EFFECTIVEDATE] datetime NULL,
+    [ETD] datetime NULL,
+    [FCL] nvarchar(200) NULL,
+    [FILEFEE] decimal(18,4) NULL,
+    [FORWARDER] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [INPUTBY] nvarchar(200) NULL,
+    [INPUTTIME] datetime NULL,
+    [LANE] nvarchar(200) NULL,
+    [LCLPRICE] decimal(18,4) NULL,
+    [LEVEL] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TYPE] int NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFYTIME] datetime NULL,
+    [NAME] nvarchar(200) NULL,
+    [NAMEAC] nvarchar(200) NULL,
+    [OWS] nvarchar(200) NULL,
+    [PAGE] nvarchar(200) NULL,
+    [PIRICEVIAPORT] nvarchar(200) NULL,
+    [POC] nvarchar(200) NULL,
+    [PODLOAD] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [REMARK2] nvarchar(max) NULL,
+    [SC] nvarchar(200) NULL,
+    [SICUT] nvarchar(200) NULL,
+    [SVC] nvarchar(200) NULL,
+    [THCFEE] decimal(18,4) NULL,
+    [TOTAL] int NULL,
+    [TT] nvarchar(200) NULL,
+    [TYPE] int NULL,
+    [USERID] varchar(36) NULL,
+    [VALIDDATE] datetime NULL,
+    [VIA] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[info_client_share] (
     [clientid] nvarchar(200) NULL,
+    [COMP] nvarchar(200) NULL,
     [companyid] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
@@ -801,34 +1398,237 @@ CREATE TABLE [dbo].[info_client_share] (
 GO
 
 CREATE TABLE [dbo].[op_blissue] (
+    [ADD] nvarchar(200) NULL,
     [BLNAME] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [BLORDERNO] nvarchar(200) NULL,
     [BLSTATUS] nvarchar(200) NULL,
     [BSINKNO] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [COLUMNS] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DElFLAG] bit NULL DEFAULT (0),
+    [DESCRIPTION] nvarchar(max) NULL,
+    [encoding] nvarchar(200) NULL,
     [EXPRESSCORP] nvarchar(200) NULL,
     [EXPRESSNO] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [ISADD] bit NULL DEFAULT (0),
     [ISSUETYPE] nvarchar(200) NULL,
+    [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
+    [OPTION] nvarchar(200) NULL,
     [PAYRMB] decimal(18,4) NULL,
     [PAYTIME] datetime NULL,
     [PAYUSD] decimal(18,4) NULL,
     [PUTSINGLE] nvarchar(200) NULL,
     [PUTSINGLETIME] datetime NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [ROW] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[op_blissuelist] (
     [BSNO] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DElFLAG] bit NULL DEFAULT (0),
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
+    [OPTIME] datetime NULL,
+    [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
+    [VESSEL_VOYNO] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_brinolor] (
+    [ACCDATE] datetime NULL,
+    [ADD] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [BRINOLORINFO] nvarchar(max) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [BSSTATUS] bit NULL DEFAULT (0),
+    [COMMISSIONRATE] decimal(18,4) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [CTN] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [edit] nvarchar(200) NULL,
+    [ENTERDATE] datetime NULL,
+    [ETD] datetime NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [FEEFRT] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEETYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [H] nvarchar(200) NULL,
+    [HANDLE] nvarchar(200) NULL,
+    [HDENABLED] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [INPUTBY] nvarchar(200) NULL,
+    [INPUTTIME] datetime NULL,
+    [ISADVANCEDPAY] bit NULL DEFAULT (0),
+    [JAVASCRIPT] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [OP] nvarchar(200) NULL,
+    [PKGS] int NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [QUANTITY] decimal(18,4) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SALE] nvarchar(200) NULL,
+    [saveInfo] nvarchar(max) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [STATUS] nvarchar(200) NULL,
+    [UNIT] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [updateInfo] nvarchar(max) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOID] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_ctn_truck] (
+    [CTN_ID] varchar(36) NULL,
+    [gid] varchar(36) NULL,
+    [ISTEAMSTATUS] bit NULL DEFAULT (0),
+    [LE_ID] varchar(36) NULL,
+    [TEAMTYPE] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_custom_manifest] (
+    [Agent] nvarchar(200) NULL,
+    [BsStatus] bit NULL DEFAULT (0),
+    [Carrier] nvarchar(200) NULL,
+    [CHANGEREASON1] nvarchar(max) NULL,
+    [CHANGEREASON2] nvarchar(max) NULL,
+    [CHANGEREASON3] nvarchar(max) NULL,
+    [CONSIGNEE] nvarchar(max) NULL,
+    [CONSIGNEEADDR] nvarchar(max) NULL,
+    [CONSIGNEECITY] nvarchar(max) NULL,
+    [CONSIGNEEPOST] nvarchar(max) NULL,
+    [CONSIGNEEPRIVEID] nvarchar(max) NULL,
+    [CONSIGNEEPRIVENAME] nvarchar(max) NULL,
+    [CONSINGEECOUNTRY] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [ErrorText] nvarchar(max) NULL,
+    [ETADATETIME] datetime NULL,
+    [ETDDATETIME] datetime NULL,
+    [FREIGHTPAYMENT] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GOODCONSIGNEPLACE] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [LOADPORTDATE] datetime NULL,
+    [LOADPORTID] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [NOTIFYPARTY] nvarchar(max) NULL,
+    [NOTIFYPARTYADDR] nvarchar(max) NULL,
+    [NOTIFYPARTYCITY] nvarchar(max) NULL,
+    [NOTIFYPARTYCOUNTRY] nvarchar(max) NULL,
+    [NOTIFYPARTYPOST] nvarchar(max) NULL,
+    [NOTIFYPARTYPRIVEID] nvarchar(max) NULL,
+    [NOTIFYPARTYPRIVENAME] nvarchar(max) NULL,
+    [PKGS] int NULL,
+    [PORTDISCHAGEID] nvarchar(200) NULL,
+    [RECEIPTPLACE] nvarchar(200) NULL,
+    [RECEIPTPLACEID] nvarchar(200) NULL,
+    [REMARKS] nvarchar(max) NULL,
+    [RESAVETIME] datetime NULL,
+    [ROUNTCOUNTRYID] nvarchar(200) NULL,
+    [SENDEREMAIL] nvarchar(200) NULL,
+    [SENDERFAX] nvarchar(200) NULL,
+    [SenderHANDPHONE] nvarchar(200) NULL,
+    [SenderOp] nvarchar(200) NULL,
+    [SHIPPER] nvarchar(max) NULL,
+    [SHIPPERADDR] nvarchar(max) NULL,
+    [SHIPPERCITY] nvarchar(max) NULL,
+    [SHIPPERCOUNTRY] nvarchar(max) NULL,
+    [SHIPPERPOST] nvarchar(max) NULL,
+    [SHIPPERPRIVEID] nvarchar(max) NULL,
+    [SHIPPERPRIVENAME] nvarchar(max) NULL,
+    [TRANSHIPMENTID] nvarchar(200) NULL,
+    [TransID] nvarchar(200) NULL,
+    [TRANSITDESTINATION] nvarchar(200) NULL,
+    [TRANSTERMS] nvarchar(200) NULL,
+    [TransType] nvarchar(200) NULL,
+    [UNDGContact] nvarchar(200) NULL,
+    [UNDGContactCommType] nvarchar(200) NULL,
+    [UNDGContactNum] decimal(18,4) NULL,
+    [UNLOADPORTDATE] datetime NULL,
+    [UNLOADPORTID] nvarchar(200) NULL,
+    [Vessel] nvarchar(200) NULL,
+    [Voyno] nvarchar(200) NULL,
+    [XmlExitCustomsOffice] nvarchar(max) NULL,
+    [XmlFunctionCode] nvarchar(max) NULL,
+    [XmlMessageID] nvarchar(max) NULL,
+    [XmlMessageType] nvarchar(max) NULL,
+    [XmlReceiverID] nvarchar(max) NULL,
+    [XmlSenderID] nvarchar(max) NULL,
+    [XmlSenderName] nvarchar(max) NULL,
+    [XmlSendTime] datetime NULL,
+    [XmlVersion] nvarchar(max) NULL,
+    [ZipFileName] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_custom_manifest_cargo] (
+    [BSNO] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
+    [HSCODE] nvarchar(200) NULL,
+    [ITEMNO] int NULL,
+    [MARKS] nvarchar(max) NULL,
+    [PKGS] int NULL,
+    [PKGSTYPE] nvarchar(200) NULL,
+    [REMARKS] nvarchar(max) NULL,
+    [UNDGCode] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_custom_manifest_ctn] (
+    [BSNO] nvarchar(200) NULL,
+    [CNTRCONSIGNOR] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CNTRSIZE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [ISEMPTY] bit NULL DEFAULT (0),
+    [SEALNO] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[op_custom_status] (
+    [BE] nvarchar(200) NULL,
+    [CH_ID] varchar(36) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [DATESTR] nvarchar(200) NULL,
+    [FILENAME] nvarchar(200) NULL,
+    [ISPOSTED] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [SEALNO] nvarchar(200) NULL,
+    [STATUS] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
 GO
@@ -868,20 +1668,35 @@ CREATE TABLE [dbo].[op_msg_ydbg] (
 GO
 
 CREATE TABLE [dbo].[op_sailingdate] (
+    [APPLICATION] nvarchar(200) NULL,
+    [attachment] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
+    [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
+    [DESTINATION] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
+    [EXCEL] nvarchar(200) NULL,
+    [filename] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISISSUE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [TITLE] nvarchar(200) NULL
+    [PAGE] nvarchar(200) NULL,
+    [PODLOAD] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [report] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [TITLE] nvarchar(200) NULL,
+    [TOTAL] int NULL,
+    [USERID] varchar(36) NULL
 )
 GO
 
@@ -889,16 +1704,55 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
     [AFFIXNAME] nvarchar(200) NULL,
     [AFFIXSIZE] nvarchar(200) NULL,
     [AFFIXURL] nvarchar(max) NULL,
+    [COLUMNS] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TABLENAME] nvarchar(200) NULL
+    [NAME] nvarchar(200) NULL,
+    [op_sailingdate] datetime NULL,
+    [SHIPPING] nvarchar(200) NULL,
+    [TABLENAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[op_seae_hs] (
+    [ADD] nvarchar(200) NULL,
     [bsno] nvarchar(200) NULL,
+    [CARGOCODE] nvarchar(200) NULL,
+    [CARGOGROSSWT1] decimal(18,4) NULL,
+    [CARGOGROSSWT2] decimal(18,4) NULL,
+    [CARGOID] nvarchar(200) NULL,
+    [CARGOMEASUREMENT1] decimal(18,4) NULL,
+    [CARGOMEASUREMENT2] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CELL] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CONSIGNMENTNO] nvarchar(200) NULL,
+    [COUNTRYCODE] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
     [KINDPKGS1] nvarchar(200) NULL,
-    [KINDPKGS2] nvarchar(200) NULL
+    [KINDPKGS2] nvarchar(200) NULL,
+    [NOPKGS1] nvarchar(200) NULL,
+    [NOPKGS2] nvarchar(200) NULL,
+    [O] nvarchar(200) NULL,
+    [OPTION] nvarchar(200) NULL,
+    [PKGS] int NULL,
+    [PKGS1] int NULL,
+    [PKGS2] int NULL,
+    [R] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [ROW] nvarchar(200) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
 )
 GO
 
@@ -914,29 +1768,51 @@ CREATE TABLE [dbo].[op_seae_midway] (
 GO
 
 CREATE TABLE [dbo].[op_zenmerio_truck] (
+    [ADD] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
+    [ROW] nvarchar(200) NULL,
     [TRUCKDATE] datetime NULL,
     [TRUCKER] nvarchar(200) NULL,
-    [TRUCKNO] nvarchar(200) NULL
+    [TRUCKNO] nvarchar(200) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[role] (
+    [CODENAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
+    [PASSWORD] nvarchar(200) NULL,
     [SORT] int NULL,
-    [STATE] int NULL
+    [STATE] int NULL,
+    [TD] nvarchar(200) NULL,
+    [USERNAME] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[run_fee_do] (
+    [BSNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [FEEID] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [gid] varchar(36) NULL,
+    [mblno] nvarchar(200) NULL,
+    [OPLBNAME] nvarchar(200) NULL,
+    [ORIGAMOUNT] decimal(18,4) NULL,
     [RUNSETTLEID] nvarchar(200) NULL
 )
 GO
@@ -972,22 +1848,79 @@ CREATE TABLE [dbo].[run_fee_settlement] (
 GO
 
 CREATE TABLE [dbo].[subcomp_seae_def] (
+    [ACCOUNT] nvarchar(200) NULL,
+    [ADD] nvarchar(200) NULL,
     [AFRAGENTID] nvarchar(200) NULL,
     [AFRCARRIERID] nvarchar(200) NULL,
     [AFRETDTIME] datetime NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [AMOUNT2] nvarchar(200) NULL,
+    [APPLYAMOUNT] decimal(18,4) NULL,
+    [AT] nvarchar(200) NULL,
+    [BANK] nvarchar(200) NULL,
     [BLFRT] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [BSSTATUS] bit NULL DEFAULT (0),
+    [C] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
+    [CNTRTOTAL] decimal(18,4) NULL,
+    [CONTACT] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CUR] nvarchar(200) NULL,
+    [CUR2] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
     [DESTINATION] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [FLAG] nvarchar(200) NULL,
+    [FREIGHT] decimal(18,4) NULL,
     [GID] varchar(36) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [INPUTBY] nvarchar(200) NULL,
+    [INVOICENUM] decimal(18,4) NULL,
     [ISADVANCE] bit NULL DEFAULT (0),
     [ISCGOL] bit NULL DEFAULT (0),
     [KGS] decimal(18,4) NULL,
     [LANE] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
+    [ORDNO] nvarchar(200) NULL,
+    [PKGS] int NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [PORTLOADID] nvarchar(200) NULL,
-    [SERVICE] nvarchar(200) NULL
+    [R] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SERVICE] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [TEMP] nvarchar(200) NULL,
+    [TOTALRMB] nvarchar(200) NULL,
+    [TOTALUSD] nvarchar(200) NULL,
+    [UCTL] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL,
+    [USERCODE] nvarchar(200) NULL,
+    [window] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_announce_set] (
+    [ANNOUNCEGID] varchar(36) NULL,
+    [CLIENTGID] varchar(36) NULL,
+    [content] nvarchar(max) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
+    [InterVal] int NULL,
+    [ISCLOSE] bit NULL DEFAULT (0),
+    [ISDELETE] bit NULL DEFAULT (0),
+    [MESSAGE] nvarchar(max) NULL,
+    [ModifiedTime] datetime NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [type] int NULL,
+    [URL] nvarchar(max) NULL
 )
 GO
 
@@ -1002,6 +1935,15 @@ CREATE TABLE [dbo].[sys_log] (
     [LOGTYPE] nvarchar(200) NULL,
     [NAME] nvarchar(200) NULL,
     [UPDATETIME] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[sys_remind] (
+    [deadline1] nvarchar(200) NULL,
+    [deadline2] nvarchar(200) NULL,
+    [REMINDNAME] nvarchar(200) NULL,
+    [REMINDSQL] nvarchar(max) NULL,
+    [SCRIPT] nvarchar(200) NULL
 )
 GO
 
@@ -1038,7 +1980,26 @@ CREATE TABLE [dbo].[sys_Template_set] (
 )
 GO
 
+CREATE TABLE [dbo].[temp_op_seae_edi] (
+    [BSNO] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CAUSE] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [DOCGID] varchar(36) NULL,
+    [GID] varchar(36) NULL,
+    [ISOK] bit NULL DEFAULT (0),
+    [KGS] decimal(18,4) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [PKGS] int NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[user_authority_info] (
+    [b] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
@@ -1051,7 +2012,10 @@ CREATE TABLE [dbo].[user_authority_info] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODULEURL] nvarchar(max) NULL,
-    [NAME] nvarchar(200) NULL
+    [NAME] nvarchar(200) NULL,
+    [OPERATERANGE] int NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [VISIBLERANGE] nvarchar(200) NULL
 )
 GO
 
@@ -1060,9 +2024,11 @@ CREATE TABLE [dbo].[user_authority_range] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
+    [HISTORY] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [OPERATERANGE] int NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [VISIBLERANGE] nvarchar(200) NULL
 )
@@ -1114,34 +2080,155 @@ CREATE TABLE [dbo].[user_setting] (
 )
 GO
 
+CREATE TABLE [dbo].[user_setting_gridsort] (
+    [CONTENT] nvarchar(max) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL
+)
+GO
+
 CREATE TABLE [dbo].[wms_fee] (
     [ACREAGE] decimal(18,4) NULL,
     [APFEE] decimal(18,4) NULL,
+    [AREA] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
     [ARFEE] decimal(18,4) NULL,
+    [CELL] nvarchar(200) NULL,
     [CLIENTNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [editable] nvarchar(200) NULL,
+    [encoding] nvarchar(200) NULL,
     [FEEMONTH] int NULL,
     [FEEYEAR] int NULL,
     [GID] varchar(36) NULL,
+    [id] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
+    [option] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
+    [ROW] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL,
+    [xmlcontent] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[wms_feeCode] (
+    [BSNO] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CREATEUSER] varchar(36) NULL,
+    [DATA] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[wms_storage_area] (
+    [ACREAGE] decimal(18,4) NULL,
+    [ADD] nvarchar(200) NULL,
     [AREACODE] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CREATEUSER] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL
+    [DATA] nvarchar(200) NULL,
+    [DEFAULTCREDIT] nvarchar(200) NULL,
+    [DEFAULTCURR] nvarchar(200) NULL,
+    [DEFAULTDEBIT] nvarchar(200) NULL,
+    [DEFAULTUNIT] int NULL,
+    [EDIT] nvarchar(200) NULL,
+    [editable] nvarchar(200) NULL,
+    [FEECODE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [GOODCODE] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [ISAIR] bit NULL DEFAULT (0),
+    [ISCONTROLLER] bit NULL DEFAULT (0),
+    [ISENABLE] bit NULL DEFAULT (0),
+    [ISSEA] bit NULL DEFAULT (0),
+    [ISWAREHOUSE] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NAME] nvarchar(200) NULL,
+    [OPTION] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
+    [STORAGENAME] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [xmlcontent] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[wms_storage_areaD] (
+    [ACREAGE] decimal(18,4) NULL,
+    [AREACODE] nvarchar(200) NULL,
+    [AREANAME] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [ID] nvarchar(200) NULL,
+    [ISENABLE] bit NULL DEFAULT (0),
+    [STORAGENAME] nvarchar(200) NULL
+)
+GO
+
+CREATE TABLE [dbo].[wms_wmsrate_test] (
+    [APFEE] decimal(18,4) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [ASSOCIATEDNO] nvarchar(200) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CHARGEUNIT] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [CORPID2] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CREATEUSER] varchar(36) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [FEEDAYS] int NULL,
+    [FEEDAYSAP] int NULL,
+    [GID] varchar(36) NULL,
+    [GOODSGRADE] nvarchar(200) NULL,
+    [GOODSMODEL] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GOODSOUTFEE] decimal(18,4) NULL,
+    [GOODSOUTFEEAP] decimal(18,4) NULL,
+    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACKSTOCK] decimal(18,4) NULL,
+    [GOODSRKSL] nvarchar(200) NULL,
+    [GOODSSLICE] nvarchar(200) NULL,
+    [GOODSSTANDARD] nvarchar(200) NULL,
+    [GOODSSTOCK] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
+    [INDATE] datetime NULL,
+    [ISLOCK] bit NULL DEFAULT (0),
+    [ISWMSOUT] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [OUTDATE] datetime NULL,
+    [STARTBILLINGDATE] datetime NULL,
+    [STARTBILLINGDATEAP] datetime NULL,
+    [STORAGENAME] nvarchar(200) NULL,
+    [w] nvarchar(200) NULL,
+    [WMSDAYS] int NULL,
+    [WMSNO] nvarchar(200) NULL
 )
 GO
 
@@ -1161,11 +2248,16 @@ CREATE TABLE [dbo].[workflow_condition] (
 GO
 
 CREATE TABLE [dbo].[workflow_do] (
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
     [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
     [AUDITOR] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
+    [BILLSTATUS] int NULL,
     [BSNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETESTEP] nvarchar(200) NULL,
     [DELETESTEPNO] int NULL,
@@ -1177,6 +2269,7 @@ CREATE TABLE [dbo].[workflow_do] (
     [ISALLFINISH] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [ISFINISH] bit NULL DEFAULT (0),
+    [REMARK] nvarchar(max) NULL,
     [STEPID] nvarchar(200) NULL,
     [STEPNO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL

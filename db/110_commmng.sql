@@ -13,22 +13,6 @@ CREATE TABLE [dbo].[code_bltype] (
 )
 GO
 
-CREATE TABLE [dbo].[code_goods_detail] (
-    [GID] varchar(36) NULL,
-    [GOODCODE] nvarchar(200) NULL,
-    [GOODNAME] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[code_goodsType] (
-    [Description] nvarchar(max) NULL,
-    [GID] varchar(36) NULL,
-    [GoodsTypeCode] nvarchar(200) NULL,
-    [GoodsTypeName] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[crm_keycode] (
     [GID] varchar(36) NULL,
     [KEYTYPE] nvarchar(200) NULL,
@@ -54,15 +38,15 @@ CREATE TABLE [dbo].[sys_message] (
     [DELETETIME] datetime NULL,
     [NUMBER] nvarchar(200) NULL,
     [RECVTYPE] nvarchar(200) NULL,
+    [CONTENT] nvarchar(max) NULL,
+    [ID] nvarchar(200) NULL,
+    [MESSAGE] nvarchar(max) NULL,
+    [READ] nvarchar(200) NULL,
     [READTOTAL] int NULL,
+    [TIME] datetime NULL,
     [TOTAL] int NULL,
-    [UNREADTOTAL] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[sys_remind] (
-    [REMINDNAME] nvarchar(200) NULL,
-    [REMINDSQL] nvarchar(max) NULL
+    [UNREADTOTAL] int NULL,
+    [URL] nvarchar(max) NULL
 )
 GO
 
@@ -85,6 +69,7 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [BillType] nvarchar(200) NULL,
     [BLSTATUS] nvarchar(200) NULL,
     [CIQ_canbesearch] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
     [DispIndex] decimal(18,4) NULL,
     [FeeStatus] bit NULL DEFAULT (0),
     [FeeType] nvarchar(200) NULL,
@@ -170,14 +155,17 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [AUDITOR_REF] nvarchar(200) NULL,
+    [BILLNO] nvarchar(200) NULL,
     [CONDITIONID] nvarchar(max) NULL,
     [CREATEUSER_REF] nvarchar(200) NULL,
     [DEFAULTAUDITOR] nvarchar(200) NULL,
     [DEPARTMENTID] nvarchar(200) NULL,
+    [FEEID] nvarchar(200) NULL,
     [ISDEPARTMENT] bit NULL DEFAULT (0),
     [ISLAST_REF] bit NULL DEFAULT (0),
     [ISPARALLEL] bit NULL DEFAULT (0),
     [MODIFIEDUSER_REF] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
     [TASKURL] nvarchar(max) NULL
 )
 GO

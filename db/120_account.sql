@@ -69,21 +69,33 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PRINTTIME] datetime NULL,
     [PRINTUSER] nvarchar(200) NULL,
     [ModifiedTime] datetime NULL,
+    [A] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [BILLSTATUSREF] nvarchar(200) NULL,
     [CREATEUSERREF] nvarchar(200) NULL,
+    [CUR] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [DELETECAUSE] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELOPERATORNAME] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [HISTORY] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [ISPRINT] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
+    [NO] nvarchar(200) NULL,
     [PAYSETTLEBILLNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [UNIT] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [UNIT] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL
 )
 GO
 
@@ -102,14 +114,21 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [COMPANYID] varchar(36) NULL,
     [BANKID] nvarchar(200) NULL,
     [ACCOUNTNAME] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSERREF] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DELETEUSERREF] nvarchar(200) NULL,
+    [EDIT] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NO] nvarchar(200) NULL,
+    [PAYSETTLEBILLNO] nvarchar(200) NULL
 )
 GO
 
@@ -119,14 +138,19 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [A] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
     [CREATEUSERREF] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
     [MAKEOUTTIME] datetime NULL,
-    [MAKEOUTUSER] nvarchar(200) NULL
+    [MAKEOUTUSER] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL
 )
 GO
 
@@ -169,7 +193,8 @@ CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [PAYBILLNO] nvarchar(200) NULL,
     [PAYDOAMOUNT] decimal(18,4) NULL,
     [PAY_FEEDOID] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL
 )
 GO
 
@@ -225,14 +250,29 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [APPLICANTNAME] nvarchar(200) NULL,
     [APPLYAMOUNT] decimal(18,4) NULL,
     [BILLSTATUSREF] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
+    [G] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [INVBILLNO] nvarchar(200) NULL,
+    [INVOICE] decimal(18,4) NULL,
     [INVOICECATEGORYREF] nvarchar(200) NULL,
     [INVOICENOREF] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
+    [ISDELETE] bit NULL DEFAULT (0),
+    [O] nvarchar(200) NULL,
     [OPERATETIME] datetime NULL,
     [OPERATOR] nvarchar(200) NULL,
-    [PAYCOMPANYREF] nvarchar(200) NULL
+    [PAYCOMPANYREF] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [W] nvarchar(200) NULL,
+    [window] nvarchar(200) NULL
 )
 GO
 
@@ -272,7 +312,7 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [OPERATORSIDE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [ACCDATE] datetime NULL,
     [BILLINGDATE] datetime NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
@@ -334,21 +374,36 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTACCOUNT] nvarchar(200) NULL,
     [CUSTBANKNAME] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
+    [ETD] datetime NULL,
     [FEESTATUS] bit NULL DEFAULT (0),
+    [HBLNO] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [OPLBNAME] nvarchar(200) NULL,
     [PAYAPPID] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SCRIPT] nvarchar(200) NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
     [STLAMOUNT] decimal(18,4) NULL,
+    [TOTAL] int NULL,
+    [USD] nvarchar(200) NULL,
     [USDAMOUNT] decimal(18,4) NULL,
     [USDBALAMOUNT] decimal(18,4) NULL,
     [USDDOAMOUNT] decimal(18,4) NULL,
-    [USDSTLAMOUNT] decimal(18,4) NULL
+    [USDSTLAMOUNT] decimal(18,4) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL,
+    [W] nvarchar(200) NULL
 )
 GO
 
@@ -375,7 +430,19 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [AUDITUSER] nvarchar(200) NULL,
     [BILLSTATUS] int NULL,
     [BILLSTATUSREF] nvarchar(200) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [feeid] nvarchar(200) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
+    [OPLBNAME] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
     [RMB] nvarchar(200) NULL,
     [SETTLERATE] decimal(18,4) NULL,
@@ -383,7 +450,11 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [USDDOAMOUNT] decimal(18,4) NULL
+    [TOTAL] int NULL,
+    [USD] nvarchar(200) NULL,
+    [USDDOAMOUNT] decimal(18,4) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -392,6 +463,7 @@ CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [Amount] decimal(18,4) NULL,
     [SXF] nvarchar(200) NULL,
     [DHF] nvarchar(200) NULL,
+    [ADD] nvarchar(200) NULL,
     [f] nvarchar(200) NULL
 )
 GO
@@ -426,4 +498,22 @@ CREATE TABLE [dbo].[sys_template] (
     [TEMPLATE] nvarchar(200) NULL,
     [TEMPLATETYPE] nvarchar(200) NULL
 )
+GO
+
+-- A prepayment (ch_fee_advance_payment, by its BILLNO) after a settlement used it or gave it back:
+-- its used amount is the sum of its settlement rows (ch_fee_advance_payment_detail), and it is
+-- finished once that covers its amount. @stl_no, the settlement's number, names the change.
+CREATE PROCEDURE [dbo].[p_update_payment]
+    @con_no varchar(50),
+    @stl_no varchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_advance_payment
+       SET DOAMOUNT = ISNULL((SELECT SUM(ISNULL(d.DOAMOUNT, 0)) FROM ch_fee_advance_payment_detail d WHERE d.BILLNO = @con_no), 0)
+     WHERE BILLNO = @con_no
+    UPDATE ch_fee_advance_payment
+       SET ISFINISH = CASE WHEN ISNULL(DOAMOUNT, 0) >= ISNULL(AMOUNT, 0) THEN 1 ELSE 0 END
+     WHERE BILLNO = @con_no
+END
 GO

@@ -334,7 +334,10 @@ CREATE TABLE [dbo].[tMsLsPluAcc] (
     [CkCode] nvarchar(200) NULL,
     [JxFsCount] decimal(18,4) NULL,
     [JxJcCount] decimal(18,4) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [CKCODE_REF] nvarchar(200) NULL,
+    [ORGCODE_REF] nvarchar(200) NULL,
+    [PLUCODE_REF] nvarchar(200) NULL
 )
 GO
 
@@ -456,7 +459,8 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [Price] decimal(18,4) NULL,
     [PluCcYq] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [BarCode] nvarchar(200) NULL
+    [BarCode] nvarchar(200) NULL,
+    [PLUTYPE_REF] nvarchar(200) NULL
 )
 GO
 

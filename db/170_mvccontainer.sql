@@ -246,7 +246,8 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [PREGOODSNAME] nvarchar(200) NULL,
     [PRODUCTGOODSNAME] nvarchar(200) NULL,
     [SDCLASS] nvarchar(200) NULL,
-    [UNNO] nvarchar(200) NULL
+    [UNNO] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL
 )
 GO
 
