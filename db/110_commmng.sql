@@ -1,24 +1,15 @@
 -- CommMng area: the tables its models save and its DAL reads.
 
+CREATE TABLE [dbo].[ch_cheque] (
+    [CHEQUENUM] decimal(18,4) NULL,
+    [DEPTID] nvarchar(200) NULL,
+    [ISUSED] bit NULL DEFAULT (0)
+)
+GO
+
 CREATE TABLE [dbo].[code_bltype] (
     [BLTYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[code_goods_detail] (
-    [GID] varchar(36) NULL,
-    [GOODCODE] nvarchar(200) NULL,
-    [GOODNAME] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[code_goodsType] (
-    [Description] nvarchar(max) NULL,
-    [GID] varchar(36) NULL,
-    [GoodsTypeCode] nvarchar(200) NULL,
-    [GoodsTypeName] nvarchar(200) NULL
 )
 GO
 
@@ -47,15 +38,15 @@ CREATE TABLE [dbo].[sys_message] (
     [DELETETIME] datetime NULL,
     [NUMBER] nvarchar(200) NULL,
     [RECVTYPE] nvarchar(200) NULL,
+    [CONTENT] nvarchar(max) NULL,
+    [ID] nvarchar(200) NULL,
+    [MESSAGE] nvarchar(max) NULL,
+    [READ] nvarchar(200) NULL,
     [READTOTAL] int NULL,
+    [TIME] datetime NULL,
     [TOTAL] int NULL,
-    [UNREADTOTAL] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[sys_remind] (
-    [REMINDNAME] nvarchar(200) NULL,
-    [REMINDSQL] nvarchar(max) NULL
+    [UNREADTOTAL] int NULL,
+    [URL] nvarchar(max) NULL
 )
 GO
 
@@ -75,28 +66,25 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [EnumValueName] nvarchar(200) NULL,
     [EnumValueName_2] nvarchar(200) NULL,
     [VerNo] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [CargoQty] decimal(18,4) NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [Destination] nvarchar(200) NULL,
+    [BillType] nvarchar(200) NULL,
+    [BLSTATUS] nvarchar(200) NULL,
+    [CIQ_canbesearch] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
     [DispIndex] decimal(18,4) NULL,
-    [Distance] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [GID] varchar(36) NULL,
+    [FeeStatus] bit NULL DEFAULT (0),
+    [FeeType] nvarchar(200) NULL,
+    [fueltype] nvarchar(200) NULL,
     [HZSTATUS] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [Inspection_Storage] nvarchar(200) NULL,
     [IsDefault] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [OrgCode] nvarchar(200) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
-    [Price_1] nvarchar(200) NULL,
-    [Price_2] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [Tons] nvarchar(200) NULL,
-    [TruckNo] nvarchar(200) NULL,
+    [MainState] nvarchar(200) NULL,
+    [PaymentMethods] nvarchar(200) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [port] nvarchar(200) NULL,
+    [RCVMode] nvarchar(200) NULL,
+    [Sampling_need] nvarchar(200) NULL,
+    [SecurityDeposit] nvarchar(200) NULL,
+    [TransactionMethod] nvarchar(200) NULL,
     PRIMARY KEY ([EnumTypeID], [EnumValueID])
 )
 GO
@@ -136,10 +124,15 @@ CREATE TABLE [dbo].[WorkFlow] (
     [MODIFIEDTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [ISDEFAULT] bit NULL DEFAULT (0),
+    [COMPANY_REF] nvarchar(200) NULL,
+    [CREATEUSER_REF] nvarchar(200) NULL,
+    [GetWorkFlowID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [MODIFIEDUSER_REF] nvarchar(200) NULL,
     [MODULEID] nvarchar(200) NULL,
     [SORT] int NULL,
     [STATE] int NULL,
+    [STEPNO] nvarchar(200) NULL,
     [TYPENO] nvarchar(200) NULL
 )
 GO
@@ -161,11 +154,19 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
+    [AUDITOR_REF] nvarchar(200) NULL,
+    [BILLNO] nvarchar(200) NULL,
     [CONDITIONID] nvarchar(max) NULL,
+    [CREATEUSER_REF] nvarchar(200) NULL,
     [DEFAULTAUDITOR] nvarchar(200) NULL,
     [DEPARTMENTID] nvarchar(200) NULL,
+    [FEEID] nvarchar(200) NULL,
     [ISDEPARTMENT] bit NULL DEFAULT (0),
-    [ISPARALLEL] bit NULL DEFAULT (0)
+    [ISLAST_REF] bit NULL DEFAULT (0),
+    [ISPARALLEL] bit NULL DEFAULT (0),
+    [MODIFIEDUSER_REF] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [TASKURL] nvarchar(max) NULL
 )
 GO
 
@@ -179,8 +180,8 @@ CREATE TABLE [dbo].[workflow_using] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [CanEdit] nvarchar(200) NULL,
     [currentid] nvarchar(200) NULL,
+    [GETNEXTSTEP] nvarchar(200) NULL,
     [op] nvarchar(200) NULL,
     [reason] nvarchar(max) NULL
 )
