@@ -7,8 +7,8 @@ CREATE TABLE [dbo].[ch_fee_advance_payment] (
     [FEETYPE] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
@@ -19,9 +19,19 @@ CREATE TABLE [dbo].[ch_fee_advance_payment] (
     [VOUCHERNO] nvarchar(200) NULL,
     [BANKACCID] nvarchar(200) NULL,
     [REASON] nvarchar(max) NULL,
+    [ADD] nvarchar(200) NULL,
+    [BANKACCIDNAME] nvarchar(200) NULL,
+    [COMPANYREF] nvarchar(200) NULL,
+    [CREATEUSERREF] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
+    [FEETYPEREF] nvarchar(200) NULL,
     [ISFINISH] bit NULL DEFAULT (0),
-    [ISVOU] bit NULL DEFAULT (0)
+    [ISFINISHREF] bit NULL DEFAULT (0),
+    [ISVOU] bit NULL DEFAULT (0),
+    [REMAIN] nvarchar(200) NULL,
+    [RKAMOUNT] decimal(18,4) NULL,
+    [SCRIPT] nvarchar(200) NULL,
+    [SETTLEUSER] nvarchar(200) NULL
 )
 GO
 
@@ -33,14 +43,15 @@ CREATE TABLE [dbo].[ch_fee_public] (
     [Local_BSNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [SETTLEDATE] datetime NULL,
     [SETTLEMENT] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [FeeStatus_Ref] nvarchar(200) NULL
 )
 GO
 
@@ -54,6 +65,12 @@ CREATE TABLE [dbo].[ch_fee_total] (
 )
 GO
 
+CREATE TABLE [dbo].[code_PROFIT] (
+    [FEEGROUP] nvarchar(200) NULL,
+    [feename] nvarchar(200) NULL
+)
+GO
+
 CREATE TABLE [dbo].[Import_approval] (
     [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [gid] varchar(36) NULL,
@@ -64,17 +81,15 @@ CREATE TABLE [dbo].[Import_approval] (
     [cargociq_id] varchar(36) NULL,
     [AppName] nvarchar(200) NULL,
     [Countryid] nvarchar(200) NULL,
-    [Weight] nvarchar(200) NULL,
+    [Weight] decimal(18,4) NULL,
     [ValidDate] datetime NULL,
     [isdeleted] bit NULL DEFAULT (0),
     [company] nvarchar(200) NULL,
     [depot] nvarchar(200) NULL,
-    [usedweight] nvarchar(200) NULL,
+    [usedweight] decimal(18,4) NULL,
     [JustWriteoffs] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SPECIFICATIONS] nvarchar(200) NULL,
-    [Match] nvarchar(200) NULL,
-    [tt] nvarchar(200) NULL
+    [SPECIFICATIONS] nvarchar(200) NULL
 )
 GO
 
@@ -83,10 +98,22 @@ CREATE TABLE [dbo].[Import_Appstate] (
     [ContractNo] nvarchar(200) NOT NULL,
     [app_id] varchar(36) NULL,
     [cargo_id] varchar(36) NULL,
-    [weight] nvarchar(200) NULL,
+    [weight] decimal(18,4) NULL,
     [cancellation] nvarchar(200) NULL,
     [cancellation_date] datetime NULL,
     [REMARK] nvarchar(max) NULL,
+    [ap] nvarchar(200) NULL,
+    [at] nvarchar(200) NULL,
+    [BsNo] nvarchar(200) NULL,
+    [c] nvarchar(200) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [enteroperator] nvarchar(200) NULL,
+    [feetype] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [k] nvarchar(200) NULL,
+    [USERID] varchar(36) NULL,
+    [validdate] datetime NULL,
     PRIMARY KEY ([id], [ContractNo])
 )
 GO
@@ -121,18 +148,18 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [cargociq_id] varchar(36) NULL,
     [name] nvarchar(200) NULL,
     [Unit] nvarchar(200) NULL,
-    [U_PRICE] nvarchar(200) NULL,
-    [U_weight] nvarchar(200) NULL,
-    [weight] nvarchar(200) NULL,
-    [m_weight] nvarchar(200) NULL,
-    [price] nvarchar(200) NULL,
+    [U_PRICE] decimal(18,4) NULL,
+    [U_weight] decimal(18,4) NULL,
+    [weight] decimal(18,4) NULL,
+    [m_weight] decimal(18,4) NULL,
+    [price] decimal(18,4) NULL,
     [price_agio] nvarchar(200) NULL,
     [price_limit] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
-    [tax_Amount] nvarchar(200) NULL,
-    [pay_Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
+    [tax_Amount] decimal(18,4) NULL,
+    [pay_Amount] decimal(18,4) NULL,
     [BoxCount] nvarchar(200) NULL,
-    [BoxWeight] nvarchar(200) NULL,
+    [BoxWeight] decimal(18,4) NULL,
     [Exporter] nvarchar(200) NULL,
     [FactoryNo] nvarchar(200) NULL,
     [Productiondate] datetime NULL,
@@ -147,7 +174,7 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [tax] nvarchar(200) NULL,
     [tax_zz] nvarchar(200) NULL,
     [Declarenumber] nvarchar(200) NULL,
-    [Exchangerate] nvarchar(200) NULL,
+    [Exchangerate] decimal(18,4) NULL,
     [Exchangerate_Customs] nvarchar(200) NULL,
     [tax_1] nvarchar(200) NULL,
     [tax_2] nvarchar(200) NULL,
@@ -162,7 +189,7 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [CargoType] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [SPECIFICATIONS] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [WEIGHT_ACT] nvarchar(200) NULL,
     [BOXCOUNT_ACT] nvarchar(200) NULL,
     [Productiondate_min] nvarchar(200) NULL,
@@ -176,8 +203,9 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [AGENCRATE_Cust] nvarchar(200) NULL,
     [STOCKDATE_1] nvarchar(200) NULL,
     [STOCKDATE_2] nvarchar(200) NULL,
+    [CARGO_GID] varchar(36) NULL,
     [FinanceStatus] nvarchar(200) NULL,
-    [ISLOCKED] bit NULL DEFAULT (0)
+    [isLocked] bit NULL DEFAULT (0)
 )
 GO
 
@@ -189,17 +217,17 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [Name] nvarchar(200) NULL,
     [Ename] nvarchar(200) NULL,
     [UNIT] nvarchar(200) NULL,
-    [U_PRICE] nvarchar(200) NULL,
-    [U_weight] nvarchar(200) NULL,
-    [weight] nvarchar(200) NULL,
-    [m_weight] nvarchar(200) NULL,
-    [price] nvarchar(200) NULL,
+    [U_PRICE] decimal(18,4) NULL,
+    [U_weight] decimal(18,4) NULL,
+    [weight] decimal(18,4) NULL,
+    [m_weight] decimal(18,4) NULL,
+    [price] decimal(18,4) NULL,
     [price_limit] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
-    [pay_Amount] nvarchar(200) NULL,
-    [tax_Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
+    [pay_Amount] decimal(18,4) NULL,
+    [tax_Amount] decimal(18,4) NULL,
     [BoxCount] nvarchar(200) NULL,
-    [BoxWeight] nvarchar(200) NULL,
+    [BoxWeight] decimal(18,4) NULL,
     [Exporter] nvarchar(200) NULL,
     [FactoryNo] nvarchar(200) NULL,
     [Productiondate] datetime NULL,
@@ -216,7 +244,7 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [tax_2] nvarchar(200) NULL,
     [tax_zz_2] nvarchar(200) NULL,
     [Declarenumber] nvarchar(200) NULL,
-    [Exchangerate] nvarchar(200) NULL,
+    [Exchangerate] decimal(18,4) NULL,
     [Exchangerate_Customs] nvarchar(200) NULL,
     [PreProportion] nvarchar(200) NULL,
     [Amount_Writeoffs] nvarchar(200) NULL,
@@ -224,7 +252,7 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [SBYS] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
     [CargoType] nvarchar(200) NULL,
-    [KINDPKGS] nvarchar(200) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
     [Weight_Act] nvarchar(200) NULL,
     [BoxCount_Act] nvarchar(200) NULL,
     [ExpirationDate] datetime NULL,
@@ -245,7 +273,8 @@ CREATE TABLE [dbo].[Import_Cargociq] (
     [CargoinfoID] nvarchar(max) NULL,
     [CargoinfoCode] nvarchar(max) NULL,
     [CiqCode] nvarchar(200) NULL,
-    [CiqName] nvarchar(200) NULL
+    [CiqName] nvarchar(200) NULL,
+    [CIQ_ID] varchar(36) NULL
 )
 GO
 
@@ -256,7 +285,8 @@ CREATE TABLE [dbo].[Import_cargoinfo] (
     [Tax_Zhg] decimal(18,4) NULL,
     [Tax_Pt] decimal(18,4) NULL,
     [Tax_Zz] decimal(18,4) NULL,
-    [JG] nvarchar(200) NULL
+    [JG] nvarchar(200) NULL,
+    [HS_ID] varchar(36) NULL
 )
 GO
 
@@ -273,7 +303,10 @@ CREATE TABLE [dbo].[Import_CargoName] (
     [CARGOTYPE] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [AREA] nvarchar(200) NULL,
-    [FACTORYNOGID] varchar(36) NULL
+    [FACTORYNOGID] varchar(36) NULL,
+    [AIRLINES] nvarchar(200) NULL,
+    [CIQREF] nvarchar(200) NULL,
+    [HSREF] nvarchar(200) NULL
 )
 GO
 
@@ -304,7 +337,7 @@ CREATE TABLE [dbo].[Import_Deliverydetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [DELIVERYNO] nvarchar(200) NULL,
     [SALEDETAIL_GID] varchar(36) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
     [WEIGHT_EX] nvarchar(200) NULL,
     [BOXCOUNT_EX] nvarchar(200) NULL,
@@ -317,7 +350,8 @@ CREATE TABLE [dbo].[Import_FactoryNo] (
     [CLIENTGID] varchar(36) NULL,
     [FACTORYNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [COUNTRYID] nvarchar(200) NULL
+    [COUNTRYID] nvarchar(200) NULL,
+    [COUNTRY] nvarchar(200) NULL
 )
 GO
 
@@ -346,13 +380,15 @@ CREATE TABLE [dbo].[IMPORT_FINANCE_BANK] (
     [BANKINTEREST] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
     [F_NO] nvarchar(200) NULL,
-    [GID] varchar(36) NULL
+    [GID] varchar(36) NULL,
+    [USD] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[Import_Finance_Bankdo] (
     [BANKID] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
+    [F_AMOUNT] decimal(18,4) NULL,
     [F_NO] nvarchar(200) NULL,
     [GID] varchar(36) NULL
 )
@@ -383,7 +419,11 @@ CREATE TABLE [dbo].[Import_Finance_Body] (
     [RMBVALUE] decimal(18,4) NULL,
     [OP] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
-    [BSNO] nvarchar(200) NULL
+    [BSNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [ISFEEREF] bit NULL DEFAULT (0),
+    [OPREF] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -402,16 +442,16 @@ CREATE TABLE [dbo].[Import_KC] (
     [ContractNo] nvarchar(200) NULL,
     [cargo_id] varchar(36) NULL,
     [czstate] nvarchar(200) NULL,
-    [innum] nvarchar(200) NULL,
-    [outnum] nvarchar(200) NULL,
+    [innum] decimal(18,4) NULL,
+    [outnum] decimal(18,4) NULL,
     [kfstate] nvarchar(200) NULL,
     [czdate] datetime NULL,
     [text] nvarchar(max) NULL,
     [days] nvarchar(200) NULL,
     [FeeName] nvarchar(200) NULL,
-    [UnitPrice] nvarchar(200) NULL,
+    [UnitPrice] decimal(18,4) NULL,
     [Quantity] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
     [Sended] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [TRUCKTEL] nvarchar(200) NULL,
@@ -419,7 +459,8 @@ CREATE TABLE [dbo].[Import_KC] (
     [ENTEROPERATOR] nvarchar(200) NULL,
     [PLEDGE] nvarchar(200) NULL,
     [deptgid] varchar(36) NULL,
-    [GID] varchar(36) NULL
+    [GID] varchar(36) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -493,8 +534,8 @@ CREATE TABLE [dbo].[Import_main] (
     [Inspection_Buyer] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [BILLTRANCNO] nvarchar(200) NULL,
-    [LOCK_EXCHANGERATE] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [LOCK_EXCHANGERATE] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [Unsealdate] datetime NULL,
     [ISREFORM] bit NULL DEFAULT (0),
     [CreateTime_2] nvarchar(200) NULL,
@@ -533,26 +574,29 @@ CREATE TABLE [dbo].[Import_main] (
     [MBLNOREPEAT] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HaveCargoMark] nvarchar(200) NULL,
-    [customername] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
-    [FeeDate] datetime NULL,
+    [FEEDATE] datetime NULL,
     [feename] nvarchar(200) NULL,
-    [FeeType] nvarchar(200) NULL,
-    [gid] varchar(36) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [sf_ref] nvarchar(200) NULL,
-    [ss_ref] nvarchar(200) NULL,
-    [s_ref] nvarchar(200) NULL,
+    [sf] nvarchar(200) NULL,
+    [SF_REF] nvarchar(200) NULL,
+    [SS_REF] nvarchar(200) NULL,
+    [S_REF] nvarchar(200) NULL,
+    [T] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [yf] nvarchar(200) NULL,
-    [yf_ref] nvarchar(200) NULL,
+    [YF_REF] nvarchar(200) NULL,
     [ys] nvarchar(200) NULL,
-    [ys_ref] nvarchar(200) NULL,
-    [y_ref] nvarchar(200) NULL,
+    [YS_REF] nvarchar(200) NULL,
+    [Y_REF] nvarchar(200) NULL,
     [ZJY] nvarchar(200) NULL
 )
 GO
@@ -627,8 +671,8 @@ CREATE TABLE [dbo].[Import_main_public] (
     [Inspection_Buyer] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [BILLTRANCNO] nvarchar(200) NULL,
-    [LOCK_EXCHANGERATE] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [LOCK_EXCHANGERATE] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [Unsealdate] datetime NULL,
     [ISREFORM] bit NULL DEFAULT (0),
     [CreateTime_2] nvarchar(200) NULL,
@@ -642,6 +686,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [ACCDATE] datetime NULL,
     [Agent] nvarchar(200) NULL,
     [Bill_ExpressNo] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
     [Buy_OP] nvarchar(200) NULL,
     [Buy_Type] nvarchar(200) NULL,
     [CHECKSAMPLE] nvarchar(200) NULL,
@@ -651,6 +696,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [HaveCargoMark] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HAVESAMPLE] nvarchar(200) NULL,
+    [HTHREF] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
@@ -660,6 +706,7 @@ CREATE TABLE [dbo].[Import_main_public] (
     [OPBillTime] datetime NULL,
     [Other_Billno] nvarchar(200) NULL,
     [OwnApp] nvarchar(200) NULL,
+    [RECEIVEDREF] nvarchar(200) NULL,
     [Supplier_Billno] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     PRIMARY KEY ([id], [ContractNo])
@@ -699,14 +746,20 @@ CREATE TABLE [dbo].[Import_Receipt] (
     [trancer] nvarchar(200) NULL,
     [trancNo] nvarchar(200) NULL,
     [remark] nvarchar(max) NULL,
+    [ADD] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CELL] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [encoding] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [RECEIPTSTATE] nvarchar(200) NULL,
-    [RECEIPTTYPE] nvarchar(200) NULL
+    [RECEIPTTYPE] nvarchar(200) NULL,
+    [ROW] nvarchar(200) NULL,
+    [UTF] nvarchar(200) NULL,
+    [version] nvarchar(200) NULL
 )
 GO
 
@@ -715,23 +768,25 @@ CREATE TABLE [dbo].[Import_Saledetail] (
     [SALESNO] nvarchar(200) NULL,
     [CARGO_GID] varchar(36) NULL,
     [BSNO] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [PREPAYMENT] nvarchar(200) NULL,
     [PREPAYMENT_ACT] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [AMOUNTRMB] nvarchar(200) NULL,
     [PRICERMB] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [PRICEREMARK] nvarchar(max) NULL,
-    [DirectPrice] nvarchar(200) NULL,
+    [DirectPrice] decimal(18,4) NULL,
     [DirectShop] nvarchar(200) NULL,
     [AD_BILLNO] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
+    [I] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
@@ -748,8 +803,8 @@ CREATE TABLE [dbo].[Import_Sales] (
     [CARGONAME] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [AMOUNTRMB] nvarchar(200) NULL,
     [SALESDATE] datetime NULL,
     [DELIVERYDATE] datetime NULL,
@@ -777,13 +832,134 @@ CREATE TABLE [dbo].[IMPORT_TableCustomize] (
     [header] nvarchar(200) NULL,
     [width] nvarchar(200) NULL,
     [hidden] nvarchar(200) NULL,
-    [sortable] nvarchar(200) NULL
+    [sortable] nvarchar(200) NULL,
+    [ACCDATE] datetime NULL,
+    [APPROVENO] nvarchar(200) NULL,
+    [AREANAME] nvarchar(200) NULL,
+    [BALES] nvarchar(200) NULL,
+    [BALOTCR] decimal(18,4) NULL,
+    [BALOTDR] decimal(18,4) NULL,
+    [BALRMBCR] decimal(18,4) NULL,
+    [BALRMBDR] decimal(18,4) NULL,
+    [BALTTLCR] decimal(18,4) NULL,
+    [BALTTLDR] decimal(18,4) NULL,
+    [BALUSDCR] decimal(18,4) NULL,
+    [BALUSDDR] decimal(18,4) NULL,
+    [BLC] decimal(18,4) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [BLTYPE] nvarchar(200) NULL,
+    [BMDDATE] datetime NULL,
+    [BSDATE] datetime NULL,
+    [BSSOURCE] nvarchar(200) NULL,
+    [BSSOURCEDETAIL] nvarchar(max) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [BSTYPE] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CHARGEUNIT] nvarchar(200) NULL,
+    [CNTRTOTAL] decimal(18,4) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [COUNTRYOFORIGIN] nvarchar(200) NULL,
+    [CR] decimal(18,4) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CUSTNAME] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMDATE] datetime NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMSER] nvarchar(200) NULL,
+    [DC] nvarchar(200) NULL,
+    [DR] decimal(18,4) NULL,
+    [EMAIL] nvarchar(200) NULL,
+    [ENTERP] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [EXPLAN] nvarchar(200) NULL,
+    [FAX] nvarchar(200) NULL,
+    [FBP] int NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [GOODSGRADE] nvarchar(200) NULL,
+    [GOODSMODEL] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GOODSSLICE] nvarchar(200) NULL,
+    [GOODSSTANDARD] nvarchar(200) NULL,
+    [GOODSTYPENAME] nvarchar(200) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [hj_GOODSPACK] nvarchar(200) NULL,
+    [hj_GOODSPACKACTUAL] nvarchar(200) NULL,
+    [hj_GOODSPACKPFSL] nvarchar(200) NULL,
+    [hj_GOODSPACKPFSL_MONTH] nvarchar(200) NULL,
+    [hj_GOODSPACKSTOCK] nvarchar(200) NULL,
+    [hj_GOODSPFSL_MONTH] nvarchar(200) NULL,
+    [hj_GOODSPFSL_OUT] nvarchar(200) NULL,
+    [hj_GOODSRKSL] nvarchar(200) NULL,
+    [hj_GOODSRKSLACTUAL] nvarchar(200) NULL,
+    [hj_GOODSSTOCK] nvarchar(200) NULL,
+    [IMPORTVALUE] decimal(18,4) NULL,
+    [INPUTBY] nvarchar(200) NULL,
+    [INSPECTION] nvarchar(200) NULL,
+    [INSPECTIONDATE] datetime NULL,
+    [INSPECTIONNO] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [LINKCODE] nvarchar(200) NULL,
+    [LINKNAME] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [MDTDATE] datetime NULL,
+    [NETWEIGHT] decimal(18,4) NULL,
+    [NUMBERPLATE] nvarchar(200) NULL,
+    [OP] nvarchar(200) NULL,
+    [OPDATE] datetime NULL,
+    [OPLBNAME] nvarchar(200) NULL,
+    [OPSTATUS] nvarchar(200) NULL,
+    [ORDERTYPE] nvarchar(200) NULL,
+    [OTCNTR] int NULL,
+    [OTCR] decimal(18,4) NULL,
+    [OTDR] decimal(18,4) NULL,
+    [PKGS] int NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [RMBCR] decimal(18,4) NULL,
+    [RMBDR] decimal(18,4) NULL,
+    [SALE] nvarchar(200) NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [STLOTCR] decimal(18,4) NULL,
+    [STLOTDR] decimal(18,4) NULL,
+    [STLRMBCR] decimal(18,4) NULL,
+    [STLRMBDR] decimal(18,4) NULL,
+    [STLTTLCR] decimal(18,4) NULL,
+    [STLTTLDR] decimal(18,4) NULL,
+    [STLUSDCR] decimal(18,4) NULL,
+    [STLUSDDR] decimal(18,4) NULL,
+    [STORAGENAME] nvarchar(200) NULL,
+    [TARRIFSPAIEDTIEM] datetime NULL,
+    [TEL] nvarchar(200) NULL,
+    [TEU] int NULL,
+    [TRADETYPE] nvarchar(200) NULL,
+    [TRADINGAGENCY] nvarchar(200) NULL,
+    [TRUCKER] nvarchar(200) NULL,
+    [TTLCR] decimal(18,4) NULL,
+    [TTLDR] decimal(18,4) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [UNITS] nvarchar(200) NULL,
+    [UPDATETIME] datetime NULL,
+    [USDCR] decimal(18,4) NULL,
+    [USDDR] decimal(18,4) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOUNO] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL,
+    [WMSDATE] datetime NULL,
+    [WMSTYPE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ImportTrade_Cargo] (
+    [cargoDays] nvarchar(200) NULL,
+    [costCargo] nvarchar(200) NULL,
     [costprice] decimal(18,4) NULL,
-    [GID] varchar(36) NULL
+    [costprice_ex] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [StoreDays] nvarchar(200) NULL
 )
 GO
 
@@ -821,7 +997,8 @@ CREATE TABLE [dbo].[Receipt_Doc] (
     [URL] nvarchar(max) NULL,
     [Driect_URL] nvarchar(max) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSERREF] nvarchar(200) NULL
 )
 GO
 
@@ -842,12 +1019,15 @@ GO
 CREATE TABLE [dbo].[SalesAdvancePay_state] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [SALESNO] nvarchar(200) NULL,
-    [DOAMOUNT] nvarchar(200) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
     [AD_BILLNO] nvarchar(200) NULL,
     [PASSED] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [AUDITOR] nvarchar(200) NULL,
-    [AUDITTIME] datetime NULL
+    [AUDITTIME] datetime NULL,
+    [C] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [USD] nvarchar(200) NULL
 )
 GO
