@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRMClientAssignList.aspx.cs" Inherits="CalbeRo.CRM.CRMClientAssignList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRMClientAssignList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbname" runat="server" />
+        <select id="ddlSALE" runat="server"></select>
+        <input type="button" id="Button4" runat="server" />
+        <input type="button" id="Button5" runat="server" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <input type="button" id="btAssign" runat="server" />
+        <input type="button" id="btISJHCU" runat="server" />
+        <div id="mygrid_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_associatedno" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_exceltitle" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <asp:Button ID="btExcel2" runat="server" Text="btExcel2" OnClick="btExcel2_Click" />
+    </form>
+</body>
+</html>

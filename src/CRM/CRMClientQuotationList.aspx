@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRMClientQuotationList.aspx.cs" Inherits="CalbeRo.CRM.CRMClientQuotationList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRMClientQuotationList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbname" runat="server" />
+        <select id="ddlSALE" runat="server"></select>
+        <asp:TextBox ID="tbtime" runat="server" />
+        <asp:TextBox ID="tbtime1" runat="server" />
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_clientgid" runat="server" />
+        <input type="hidden" id="hd_exceltitle" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+    </form>
+</body>
+</html>

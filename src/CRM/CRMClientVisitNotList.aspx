@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CRMClientVisitNotList.aspx.cs" Inherits="CalbeRo.CRM.CRMClientVisitNotList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CRMClientVisitNotList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbDay" runat="server" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_clientgid" runat="server" />
+        <input type="hidden" id="hd_exceltitle" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,60 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SaleProfitReport.aspx.cs" Inherits="CalbeRo.CRM.SaleProfitReport" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SaleProfitReport</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divexcel" runat="server"></div>
+        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <select id="ddlGOODSNAME" runat="server"></select>
+        <input type="button" id="btISJHCU" runat="server" />
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <select id="ddlSALE" runat="server"></select>
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="list_subcompany" runat="server"></select>
+        <input type="button" id="Button1" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboSubcompany" runat="server" />
+        <input type="hidden" id="h_uid" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+        <div id="div1" runat="server"></div>
+        <div id="divSumFee1" runat="server"></div>
+        <div id="div2" runat="server"></div>
+        <div id="divSumFee2" runat="server"></div>
+        <div id="div3" runat="server"></div>
+        <div id="divSumFee3" runat="server"></div>
+        <div id="div4" runat="server"></div>
+        <div id="divSumFee4" runat="server"></div>
+        <div id="div5" runat="server"></div>
+        <div id="divSumFee5" runat="server"></div>
+        <div id="div6" runat="server"></div>
+        <div id="divSumFee6" runat="server"></div>
+        <div id="div7" runat="server"></div>
+        <div id="divSumFee7" runat="server"></div>
+        <div id="div8" runat="server"></div>
+        <div id="divSumFee8" runat="server"></div>
+        <div id="div9" runat="server"></div>
+        <div id="divSumFee9" runat="server"></div>
+        <div id="div10" runat="server"></div>
+        <div id="divSumFee10" runat="server"></div>
+    </form>
+</body>
+</html>
