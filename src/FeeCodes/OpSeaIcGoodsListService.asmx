@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="OpSeaIcGoodsListService.asmx.cs" Class="CalbeRo.FeeCodes.OpZenmerioTruckAdapter" %>
