@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SysAnnounceClient.aspx.cs" Inherits="CalbeRo.Message.SysAnnounceClient" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SysAnnounceClient</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="sel_read" runat="server"></select>
+        <div id="mygrid_container_message" runat="server"></div>
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
+        <input type="hidden" id="h_message" runat="server" />
+        <input type="hidden" id="h_userid" runat="server" />
+        <input type="hidden" id="h_posttype" runat="server" />
+        <input type="hidden" id="h_messageid" runat="server" />
+        <input type="hidden" id="hdiIncludeTop" runat="server" />
+        <input type="hidden" id="hdiNotIncludeTop" runat="server" />
+        <input type="hidden" id="hdISEDIT" runat="server" />
+        <asp:Button ID="btChanged" runat="server" />
+    </form>
+</body>
+</html>

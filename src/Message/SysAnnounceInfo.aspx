@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SysAnnounceInfo.aspx.cs" Inherits="CalbeRo.Message.SysAnnounceInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SysAnnounceInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divibAdd" runat="server"></div>
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibFullAdd" runat="server"></div>
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <div id="divibDel" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <img id="imgFresh" runat="server" alt="" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:Label ID="Label6" runat="server" />
+        <asp:RadioButtonList ID="rblTYPE" runat="server" />
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:TextBox ID="tbENDTIME" runat="server" />
+        <asp:Label ID="Label10" runat="server" />
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:Label ID="Label34" runat="server" />
+        <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdISISSUE" runat="server" />
+        <input type="hidden" id="hd_comboCARRIE" runat="server" />
+        <input type="hidden" id="hd_comboFORWARDER" runat="server" />
+        <input type="hidden" id="hd_comboPODLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboSVC" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hd_comboETD" runat="server" />
+        <input type="hidden" id="hd_comboSICUT" runat="server" />
+        <input type="hidden" id="hd_comboCUSCLSG" runat="server" />
+        <input type="hidden" id="hd_comboCYCLSG" runat="server" />
+        <input type="hidden" id="hd_comboVIA" runat="server" />
+        <input type="hidden" id="hdCOMPANYID" runat="server" />
+        <input type="hidden" id="hdLANE" runat="server" />
+    </form>
+</body>
+</html>

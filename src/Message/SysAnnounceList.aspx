@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SysAnnounceList.aspx.cs" Inherits="CalbeRo.Message.SysAnnounceList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SysAnnounceList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlISISSUE" runat="server" />
+        <asp:DropDownList ID="ddlTYPE" runat="server" />
+        <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <asp:TextBox ID="tbBEGINTIME2" runat="server" />
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:TextBox ID="tbENDTIME" runat="server" />
+        <asp:TextBox ID="tbENDTIME2" runat="server" />
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_comboCARRIE" runat="server" />
+        <input type="hidden" id="hd_comboPODLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hdISISSUEGID" runat="server" />
+        <input type="hidden" id="isISISSUEGID" runat="server" />
+        <input type="hidden" id="hdISSUEGID" runat="server" />
+        <input type="hidden" id="isISSUE" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+    </form>
+</body>
+</html>
