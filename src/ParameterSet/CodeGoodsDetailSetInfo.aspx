@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeGoodsDetailSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeGoodsDetailSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeGoodsDetailSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label6" runat="server" />
+        <select id="ddlGOODSNAME" runat="server"></select>
+        <asp:Label ID="Label7" runat="server" />
+        <asp:TextBox ID="tbGOODSDETAILNAME" runat="server" />
+        <asp:Label ID="Label9" runat="server" />
+        <asp:TextBox ID="tbREMARK" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+    </form>
+</body>
+</html>

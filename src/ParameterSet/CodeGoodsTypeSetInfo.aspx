@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeGoodsTypeSetInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeGoodsTypeSetInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeGoodsTypeSetInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:TextBox ID="tbGoodsTypeCode" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:TextBox ID="tbGoodsTypeName" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbDescription" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" />
+    </form>
+</body>
+</html>

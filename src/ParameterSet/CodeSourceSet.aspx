@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeSourceSet.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeSourceSet" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeSourceSet</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="ddlBSSOURCE" runat="server"></select>
+        <select id="ddlBSSOURCEDETAIL" runat="server"></select>
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCE" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCE2" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCEDETAIL" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <img id="imgAdd2" runat="server" alt="" />
+        <img id="imgDel2" runat="server" alt="" />
+        <div id="mygrid_container_log2" runat="server"></div>
+        <input type="hidden" id="hid_setting2" runat="server" />
+        <input type="hidden" id="hid_header2" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hid_SOURCEID" runat="server" />
+        <input type="hidden" id="hid_handle" runat="server" />
+        <input type="hidden" id="hid_strSel" runat="server" />
+        <input type="hidden" id="hid_id2" runat="server" />
+        <asp:Button ID="btBLORDERNO" runat="server" OnClick="btBLORDERNO_Click" />
+        <asp:Button ID="btISSUETYPE" runat="server" OnClick="btISSUETYPE_Click" />
+        <asp:Button ID="btREMARK" runat="server" OnClick="btREMARK_Click" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
+        <asp:Button ID="btDel2" runat="server" OnClick="btDel2_Click" />
+        <div id="dvSaveState2" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hdSOURCEID" runat="server" />
+        <input type="hidden" id="hdSOURCE" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ExchangeRateInfo.aspx.cs" Inherits="CalbeRo.ParameterSet.ExchangeRateInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ExchangeRateInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:Label ID="Label1" runat="server" />
+        <select id="ddlCURRENCY" runat="server"></select>
+        <asp:Label ID="Label2" runat="server" />
+        <asp:TextBox ID="tbVALUE" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <asp:DropDownList ID="ddlTYPE" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <asp:TextBox ID="tbSTARTTIME" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" />
+        <asp:Label ID="Label5" runat="server" />
+        <asp:TextBox ID="tbENDTIME" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdCOMPANYID" runat="server" />
+        <input type="hidden" id="hdHandleType" runat="server" />
+        <input type="hidden" id="hd_comboCURRENCY" runat="server" />
+        <input type="hidden" id="hd_comboCURRENCYID" runat="server" />
+    </form>
+</body>
+</html>
