@@ -1,0 +1,272 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfo.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ScriptManager ID="ScriptManager1" runat="server" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <img id="ibEnter" runat="server" alt="" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <img id="imgFresh" runat="server" alt="" />
+        <img id="ibPrint" runat="server" alt="" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:Label ID="lbBSSTATUS" runat="server" />
+        <asp:Label ID="Label2" runat="server" />
+        <asp:Label ID="lbFEESTATUS" runat="server" />
+        <asp:Label ID="Label3" runat="server" />
+        <asp:TextBox ID="tbACCDATE" runat="server" />
+        <asp:Label ID="Label4" runat="server" />
+        <select id="ddlBLTYPE" runat="server"></select>
+        <asp:Label ID="lbCUSTOMERNAME" runat="server" />
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <asp:Label ID="Label6" runat="server" />
+        <select id="ddlBSSOURCE" runat="server"></select>
+        <asp:Label ID="Label7" runat="server" />
+        <select id="ddlBSSOURCEDETAIL" runat="server"></select>
+        <asp:Label ID="Label8" runat="server" />
+        <select id="ddlSALEDEPT" runat="server"></select>
+        <asp:Label ID="Label9" runat="server" />
+        <select id="ddlOP" runat="server"></select>
+        <asp:Label ID="Label10" runat="server" />
+        <select id="ddlSALE" runat="server"></select>
+        <asp:Label ID="Label11" runat="server" />
+        <select id="ddlDOC" runat="server"></select>
+        <asp:Label ID="Label12" runat="server" />
+        <select id="ddlCUSTSERVICE" runat="server"></select>
+        <asp:Label ID="Label13" runat="server" />
+        <asp:CheckBox ID="ISFUMIGATION" runat="server" />
+        <asp:CheckBox ID="ISSTORAGE" runat="server" />
+        <asp:CheckBox ID="ISLAND" runat="server" />
+        <asp:CheckBox ID="ISCUSTOMS" runat="server" />
+        <asp:CheckBox ID="ISINSPECTION" runat="server" />
+        <asp:CheckBox ID="ISBOOKING" runat="server" />
+        <asp:CheckBox ID="ISAGENT" runat="server" />
+        <asp:CheckBox ID="ISHBLNO" runat="server" />
+        <asp:Label ID="Label60" runat="server" />
+        <asp:DropDownList ID="ddlSTLNAME" runat="server" />
+        <asp:Label ID="Label61" runat="server" />
+        <asp:TextBox ID="tbSTLDATE" runat="server" />
+        <asp:Label ID="Label17" runat="server" />
+        <asp:TextBox ID="tbORDERNO" runat="server" />
+        <asp:Label ID="Label14" runat="server" />
+        <asp:TextBox ID="tbCUSTNO" runat="server" />
+        <asp:Label ID="Label15" runat="server" />
+        <asp:TextBox ID="tbMBLNO" runat="server" />
+        <asp:Label ID="Label16" runat="server" />
+        <asp:TextBox ID="tbHBLNO" runat="server" />
+        <asp:Label ID="Label18" runat="server" />
+        <select id="ddlOPERATOR" runat="server"></select>
+        <asp:Label ID="Label19" runat="server" />
+        <asp:TextBox ID="tbOPERATORTEL" runat="server" />
+        <asp:Label ID="Label20" runat="server" />
+        <asp:TextBox ID="tbOPERATORFAX" runat="server" />
+        <asp:Label ID="Label21" runat="server" />
+        <asp:TextBox ID="tbOPERATOREMAIL" runat="server" />
+        <asp:Label ID="Label22" runat="server" />
+        <select id="ddlFINANCIALSTAFF" runat="server"></select>
+        <asp:Label ID="Label23" runat="server" />
+        <asp:TextBox ID="tbFINANCIALSTAFFTEL" runat="server" />
+        <asp:Label ID="Label24" runat="server" />
+        <asp:TextBox ID="tbFINANCIALSTAFFFAX" runat="server" />
+        <asp:Label ID="Label25" runat="server" />
+        <asp:TextBox ID="tbFINANCIALSTAFFEMAIL" runat="server" />
+        <asp:Label ID="Label26" runat="server" />
+        <select id="ddlSHIPPERID" runat="server"></select>
+        <asp:TextBox ID="tbSHIPPER" runat="server" />
+        <asp:Label ID="Label27" runat="server" />
+        <select id="ddlCONSIGNEEID" runat="server"></select>
+        <asp:TextBox ID="tbCONSIGNEE" runat="server" />
+        <asp:Label ID="Label28" runat="server" />
+        <select id="ddlNOTIFYPARTYID" runat="server"></select>
+        <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
+        <asp:Label ID="Label34" runat="server" />
+        <div id="divadd" runat="server"></div>
+        <div id="divsave" runat="server"></div>
+        <div id="divdel" runat="server"></div>
+        <div id="divrollback" runat="server"></div>
+        <div id="divrefresh" runat="server"></div>
+        <div id="divctn" runat="server"></div>
+        <div id="mygrid_container_recv" runat="server"></div>
+        <input type="hidden" id="dvOrderNumVal" runat="server" />
+        <input type="hidden" id="payContainer" runat="server" />
+        <input type="hidden" id="recvContainer" runat="server" />
+        <input type="hidden" id="gainContainer" runat="server" />
+        <asp:Label ID="lbYARD" runat="server" />
+        <select id="ddlYARD" runat="server"></select>
+        <asp:Label ID="lbCARRIER" runat="server" />
+        <select id="ddlCARRIER" runat="server"></select>
+        <asp:Label ID="lbFORWARDER" runat="server" />
+        <select id="ddlFORWARDER" runat="server"></select>
+        <asp:Label ID="lbCUSTOMSER" runat="server" />
+        <select id="ddlCUSTOMSER" runat="server"></select>
+        <asp:Label ID="Label33" runat="server" />
+        <select id="ddlPACKINGTYPE" runat="server"></select>
+        <asp:Label ID="lbWAREHOUSE" runat="server" />
+        <select id="ddlWAREHOUSE" runat="server"></select>
+        <asp:Label ID="Label39" runat="server" />
+        <select id="ddlLANE" runat="server"></select>
+        <asp:Label ID="lbTRUCKER" runat="server" />
+        <select id="ddlTRUCKER" runat="server"></select>
+        <asp:Label ID="Label40" runat="server" />
+        <select id="ddlAGENTID" runat="server"></select>
+        <asp:TextBox ID="tbAGENT" runat="server" />
+        <asp:Label ID="Label41" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:Label ID="Label48" runat="server" />
+        <asp:TextBox ID="tbETA" runat="server" />
+        <asp:Label ID="Label42" runat="server" />
+        <select id="ddlVESSEL" runat="server"></select>
+        <asp:Label ID="Label43" runat="server" />
+        <select id="ddlVOYNO" runat="server"></select>
+        <asp:Label ID="Label44" runat="server" />
+        <select id="ddlPORTLOAD" runat="server"></select>
+        <asp:Label ID="Label45" runat="server" />
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <asp:Label ID="Label46" runat="server" />
+        <select id="ddlDESTINATION" runat="server"></select>
+        <asp:Label ID="Label47" runat="server" />
+        <select id="ddlPLACEDELIVERY" runat="server"></select>
+        <asp:Label ID="Label62" runat="server" />
+        <select id="ddlPLA" runat="server"></select>
+        <asp:Label ID="Label49" runat="server" />
+        <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
+        <asp:Label ID="Label50" runat="server" />
+        <asp:TextBox ID="tbCLOSEDOCDATE" runat="server" />
+        <asp:Label ID="Label51" runat="server" />
+        <asp:TextBox ID="tbINTOPORTDATE" runat="server" />
+        <asp:TextBox ID="tbMARKS" runat="server" />
+        <select id="ddlGOODSNAME" runat="server"></select>
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:TextBox ID="tbNOPKGS" runat="server" />
+        <asp:Label ID="Label30" runat="server" />
+        <asp:TextBox ID="tbPKGS" runat="server" />
+        <select id="ddlKINDPKGS" runat="server"></select>
+        <asp:TextBox ID="tbGROSSWEIGHT" runat="server" />
+        <asp:Label ID="Label29" runat="server" />
+        <asp:TextBox ID="tbKGS" runat="server" />
+        <asp:TextBox ID="tbMEASUREMENT" runat="server" />
+        <asp:Label ID="Label31" runat="server" />
+        <asp:TextBox ID="tbCBM" runat="server" />
+        <asp:Label ID="Label52" runat="server" />
+        <asp:TextBox ID="tbTOTALNO" runat="server" />
+        <asp:Label ID="Label53" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <asp:Label ID="Label54" runat="server" />
+        <asp:TextBox ID="tbISSUEDATE" runat="server" />
+        <asp:Label ID="Label55" runat="server" />
+        <asp:TextBox ID="tbISSUEPLACE" runat="server" />
+        <asp:Label ID="Label56" runat="server" />
+        <asp:DropDownList ID="ddlNOBILL" runat="server" />
+        <asp:Label ID="Label57" runat="server" />
+        <asp:DropDownList ID="ddlBLFRT" runat="server" />
+        <asp:Label ID="Label58" runat="server" />
+        <asp:TextBox ID="tbBLFRT" runat="server" />
+        <asp:Label ID="Label59" runat="server" />
+        <asp:DropDownList ID="ddlSERVICE" runat="server" />
+        <asp:Label ID="Label5" runat="server" />
+        <asp:TextBox ID="tbREMARK" runat="server" />
+        <asp:UpdatePanel ID="UpdatePanel4" runat="server" />
+        <asp:Label ID="Label63" runat="server" />
+        <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" />
+        <asp:Label ID="Label64" runat="server" />
+        <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="true" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating" />
+        <asp:Label ID="Label65" runat="server" />
+        <asp:DropDownList ID="ddlCARGOID" runat="server" />
+        <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" />
+        <asp:Label ID="Label37" runat="server" />
+        <asp:RadioButtonList ID="rblSOURCECODE" runat="server" />
+        <asp:Label ID="Label66" runat="server" />
+        <asp:TextBox ID="tbREEFERF" runat="server" />
+        <asp:Label ID="Label67" runat="server" />
+        <asp:TextBox ID="tbTEMPSET" runat="server" />
+        <asp:Label ID="Label68" runat="server" />
+        <asp:RadioButtonList ID="rblTEMPID" runat="server" />
+        <asp:Label ID="Label69" runat="server" />
+        <asp:TextBox ID="tbDCLASS" runat="server" />
+        <asp:Label ID="Label70" runat="server" />
+        <asp:TextBox ID="tbDUNNO" runat="server" />
+        <asp:Label ID="Label32" runat="server" />
+        <asp:TextBox ID="tbDPAGE" runat="server" />
+        <asp:Label ID="Label35" runat="server" />
+        <asp:TextBox ID="tbDLABEL" runat="server" />
+        <asp:Label ID="Label36" runat="server" />
+        <asp:TextBox ID="tbLINKMAN" runat="server" />
+        <asp:Label ID="Label71" runat="server" />
+        <asp:TextBox ID="tbINSURANCEER" runat="server" />
+        <asp:Label ID="Label72" runat="server" />
+        <asp:TextBox ID="tbINSURANCENO" runat="server" />
+        <asp:Label ID="Label73" runat="server" />
+        <asp:TextBox ID="tbINAMOUT" runat="server" />
+        <asp:Label ID="Label74" runat="server" />
+        <asp:TextBox ID="tbINVNO" runat="server" />
+        <asp:Label ID="Label75" runat="server" />
+        <asp:TextBox ID="tbCONTRACTNO" runat="server" />
+        <asp:Label ID="Label38" runat="server" />
+        <asp:TextBox ID="tbPORTLOADID" runat="server" />
+        <asp:Label ID="Label76" runat="server" />
+        <asp:TextBox ID="tbPORTDISCHARGEID" runat="server" />
+        <asp:Label ID="Label77" runat="server" />
+        <asp:TextBox ID="tbPLACEDELIVERYID" runat="server" />
+        <asp:Label ID="Label78" runat="server" />
+        <asp:TextBox ID="tbDESTINATIONID" runat="server" />
+        <asp:Label ID="Label79" runat="server" />
+        <asp:TextBox ID="tbPLAID" runat="server" />
+        <asp:Label ID="Label81" runat="server" />
+        <asp:TextBox ID="tbISSUEPLACEID" runat="server" />
+        <asp:Label ID="Label80" runat="server" />
+        <asp:TextBox ID="tbVESSELID" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdCOMPANYID" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hd_comboOP" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_comboDOC" runat="server" />
+        <input type="hidden" id="hd_comboCUSTSERVICE" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERCODE" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboSHIPPERID" runat="server" />
+        <input type="hidden" id="hd_comboCONSIGNEEID" runat="server" />
+        <input type="hidden" id="hd_comboNOTIFYPARTYID" runat="server" />
+        <input type="hidden" id="hd_comboAGENTID" runat="server" />
+        <input type="hidden" id="hd_comboYARD" runat="server" />
+        <input type="hidden" id="hd_comboTRUCKER" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboFORWARDER" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMSER" runat="server" />
+        <input type="hidden" id="hd_comboWAREHOUSE" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboDESTINATION" runat="server" />
+        <input type="hidden" id="hd_comboPLACEDELIVERY" runat="server" />
+        <input type="hidden" id="hd_comboPLA" runat="server" />
+        <input type="hidden" id="hd_comboBLFRT" runat="server" />
+        <input type="hidden" id="hd_comboBLTYPE" runat="server" />
+        <input type="hidden" id="hd_comboSERVICE" runat="server" />
+        <input type="hidden" id="hd_comboPACKINGTYPE" runat="server" />
+        <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
+        <input type="hidden" id="hd_comboSALEDEPT" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCE" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCE2" runat="server" />
+        <input type="hidden" id="hd_comboBSSOURCEDETAIL" runat="server" />
+        <input type="hidden" id="hd_comboOPERATORCODE" runat="server" />
+        <input type="hidden" id="hd_comboOPERATOR" runat="server" />
+        <input type="hidden" id="hd_comboFINANCIALSTAFFCODE" runat="server" />
+        <input type="hidden" id="hd_comboFINANCIALSTAFF" runat="server" />
+        <input type="hidden" id="hd_comboKINDPKGS" runat="server" />
+        <input type="hidden" id="hdDOCGID" runat="server" />
+        <input type="hidden" id="hdEnabled" runat="server" />
+        <input type="hidden" id="hdSTLNAME" runat="server" />
+        <input type="hidden" id="hdSTLDATE" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoBlissueSign.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoBlissueSign" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfoBlissueSign</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:RadioButtonList ID="RadioButtonList1" runat="server" />
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="ddlVOYNO" runat="server"></select>
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
+    </form>
+</body>
+</html>

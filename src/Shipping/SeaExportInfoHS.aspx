@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaExportInfoHS.aspx.cs" Inherits="CalbeRo.Shipping.SeaExportInfoHS" %>
+<!DOCTYPE html>
+<html>
+<head id="Head2" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaExportInfoHS</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divadd" runat="server"></div>
+        <div id="divsave" runat="server"></div>
+        <div id="divdel" runat="server"></div>
+        <div id="divrollback" runat="server"></div>
+        <div id="divrefresh" runat="server"></div>
+        <div id="mygrid_container_recv" runat="server"></div>
+        <input type="hidden" id="dvOrderNumVal" runat="server" />
+        <input type="hidden" id="payContainer" runat="server" />
+        <input type="hidden" id="recvContainer" runat="server" />
+        <input type="hidden" id="gainContainer" runat="server" />
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,146 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaeOrderInfo.aspx.cs" Inherits="CalbeRo.Shipping.SeaeOrderInfo" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaeOrderInfo</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="divibAdd" runat="server"></div>
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <div id="divibFullAdd" runat="server"></div>
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <div id="divibEnter" runat="server"></div>
+        <div id="divibDel" runat="server"></div>
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="divbtsSubmit" runat="server"></div>
+        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" />
+        <div id="divbtAudit" runat="server"></div>
+        <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" />
+        <div id="divbtRejected" runat="server"></div>
+        <input type="button" id="btRejected" runat="server" />
+        <asp:Label ID="Label1" runat="server" />
+        <asp:Label ID="lbORSTATUS" runat="server" />
+        <asp:Label ID="lbCUSTOMERNAME" runat="server" />
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <asp:Label ID="Label3" runat="server" />
+        <select id="ddlSALE" runat="server"></select>
+        <asp:Label ID="Label4" runat="server" />
+        <select id="ddlOP" runat="server"></select>
+        <asp:Label ID="Label5" runat="server" />
+        <select id="ddlDOC" runat="server"></select>
+        <asp:Label ID="Label6" runat="server" />
+        <select id="ddlBLTYPE" runat="server"></select>
+        <asp:Label ID="Label7" runat="server" />
+        <asp:CheckBox ID="ISFUMIGATION" runat="server" />
+        <asp:CheckBox ID="ISSTORAGE" runat="server" />
+        <asp:CheckBox ID="ISLAND" runat="server" />
+        <asp:CheckBox ID="ISCUSTOMS" runat="server" />
+        <asp:CheckBox ID="ISINSPECTION" runat="server" />
+        <asp:CheckBox ID="ISBOOKING" runat="server" />
+        <asp:CheckBox ID="ISAGENT" runat="server" />
+        <asp:CheckBox ID="ISHBLNO" runat="server" />
+        <asp:Label ID="Label8" runat="server" />
+        <asp:DropDownList ID="ddlSTLNAME" runat="server" />
+        <asp:Label ID="Label9" runat="server" />
+        <asp:TextBox ID="tbSTLDATE" runat="server" />
+        <asp:Label ID="Label57" runat="server" />
+        <select id="ddlBLFRT" runat="server"></select>
+        <asp:Label ID="Label10" runat="server" />
+        <asp:TextBox ID="tbOCEANFEE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <asp:Label ID="Label11" runat="server" />
+        <select id="ddlCARRIER" runat="server"></select>
+        <asp:Label ID="Label12" runat="server" />
+        <asp:TextBox ID="tbCARRIERATTN" runat="server" />
+        <asp:Label ID="Label13" runat="server" />
+        <asp:TextBox ID="tbCARRIERTEL" runat="server" />
+        <asp:Label ID="Label14" runat="server" />
+        <asp:TextBox ID="tbCARRIEREMAIL" runat="server" />
+        <asp:Label ID="Label15" runat="server" />
+        <select id="ddlFORWARDER" runat="server"></select>
+        <asp:Label ID="Label16" runat="server" />
+        <asp:TextBox ID="tbFORWARDERATTN" runat="server" />
+        <asp:Label ID="Label17" runat="server" />
+        <asp:TextBox ID="tbFORWARDERTEL" runat="server" />
+        <asp:Label ID="Label18" runat="server" />
+        <asp:TextBox ID="tbFORWARDEREMAIL" runat="server" />
+        <asp:Label ID="Label19" runat="server" />
+        <select id="ddlSHIPPERID" runat="server"></select>
+        <asp:TextBox ID="tbSHIPPER" runat="server" />
+        <asp:Label ID="Label20" runat="server" />
+        <select id="ddlCONSIGNEEID" runat="server"></select>
+        <asp:TextBox ID="tbCONSIGNEE" runat="server" />
+        <asp:Label ID="Label21" runat="server" />
+        <select id="ddlNOTIFYPARTYID" runat="server"></select>
+        <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
+        <asp:Label ID="Label22" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:Label ID="Label23" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <asp:Label ID="Label24" runat="server" />
+        <select id="ddlPORTLOAD" runat="server"></select>
+        <asp:Label ID="Label25" runat="server" />
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <asp:Label ID="Label26" runat="server" />
+        <asp:TextBox ID="tbPKGS" runat="server" />
+        <asp:Label ID="Label27" runat="server" />
+        <select id="ddlKINDPKGS" runat="server"></select>
+        <input type="hidden" id="Hidden1" runat="server" />
+        <asp:Label ID="Label28" runat="server" />
+        <asp:TextBox ID="tbTOTALNO" runat="server" />
+        <asp:Label ID="Label29" runat="server" />
+        <asp:TextBox ID="tbKGS" runat="server" />
+        <asp:Label ID="Label30" runat="server" />
+        <asp:TextBox ID="tbCBM" runat="server" />
+        <asp:Label ID="Label31" runat="server" />
+        <div id="divadd" runat="server"></div>
+        <div id="divsave" runat="server"></div>
+        <div id="divdel" runat="server"></div>
+        <div id="divrollback" runat="server"></div>
+        <div id="divrefresh" runat="server"></div>
+        <div id="mygrid_container_recv" runat="server"></div>
+        <input type="hidden" id="dvOrderNumVal" runat="server" />
+        <input type="hidden" id="payContainer" runat="server" />
+        <input type="hidden" id="recvContainer" runat="server" />
+        <input type="hidden" id="gainContainer" runat="server" />
+        <asp:Label ID="Label32" runat="server" />
+        <asp:Label ID="Label33" runat="server" />
+        <asp:TextBox ID="tbMARKS" runat="server" />
+        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:Label ID="Label34" runat="server" />
+        <asp:TextBox ID="tbREMARK" runat="server" />
+        <input type="hidden" id="hdGid" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdHandle" runat="server" />
+        <input type="hidden" id="hdEnter" runat="server" />
+        <input type="hidden" id="hdAudit" runat="server" />
+        <input type="hidden" id="isEnabled" runat="server" />
+        <input type="hidden" id="hdEnabled" runat="server" />
+        <input type="hidden" id="hd_comboOP" runat="server" />
+        <input type="hidden" id="hd_comboDOC" runat="server" />
+        <input type="hidden" id="hd_comboSALE" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERCODE" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboSHIPPERID" runat="server" />
+        <input type="hidden" id="hd_comboCONSIGNEEID" runat="server" />
+        <input type="hidden" id="hd_comboNOTIFYPARTYID" runat="server" />
+        <input type="hidden" id="hd_comboKINDPKGS" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboFORWARDER" runat="server" />
+        <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboPORTLOADID" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGEID" runat="server" />
+        <input type="hidden" id="hd_comboMIDNUM" runat="server" />
+        <input type="hidden" id="hd_comboBLFRT" runat="server" />
+        <input type="hidden" id="hd_comboBLTYPE" runat="server" />
+        <input type="hidden" id="hdCOMPANYID" runat="server" />
+        <input type="hidden" id="hdLANE" runat="server" />
+        <input type="hidden" id="hdSTLNAME" runat="server" />
+        <input type="hidden" id="hd_STLDATE" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SeaeOrderList.aspx.cs" Inherits="CalbeRo.Shipping.SeaeOrderList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SeaeOrderList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlORSTATUS" runat="server" />
+        <asp:TextBox ID="tbETD" runat="server" />
+        <asp:TextBox ID="tbETD2" runat="server" />
+        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="ddlVOYNO" runat="server"></select>
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_ddlORSTATUS" runat="server" />
+        <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+    </form>
+</body>
+</html>
