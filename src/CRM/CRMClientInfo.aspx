@@ -58,7 +58,7 @@
         <asp:TextBox ID="txtUSDBank" runat="server" />
         <asp:TextBox ID="txtUSDCode" runat="server" />
         <asp:TextBox ID="txtUSDNum" runat="server" />
-        <asp:DropDownList ID="ddlJSFS" runat="server" />
+        <asp:DropDownList ID="ddlJSFS" runat="server"><asp:ListItem Value="" Selected="True"></asp:ListItem><asp:ListItem Value="月结">月结</asp:ListItem></asp:DropDownList>
         <asp:TextBox ID="txtUSDHL" runat="server" />
         <input type="hidden" id="hd_Name" runat="server" />
         <input type="hidden" id="hd_ShortName" runat="server" />

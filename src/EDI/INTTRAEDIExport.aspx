@@ -26,9 +26,9 @@
         <asp:Label ID="Label8" runat="server" />
         <asp:TextBox ID="Edit12" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:RadioButtonList ID="RadioGroup3" runat="server" />
+        <asp:RadioButtonList ID="RadioGroup3" runat="server"><asp:ListItem Value="9" Selected="True">原始</asp:ListItem><asp:ListItem Value="5">替换</asp:ListItem><asp:ListItem Value="1">取消</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label10" runat="server" />
-        <asp:RadioButtonList ID="RadioGroup1" runat="server" />
+        <asp:RadioButtonList ID="RadioGroup1" runat="server"><asp:ListItem Value="0" Selected="True">订舱</asp:ListItem><asp:ListItem Value="1">提单补料</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label11" runat="server" />
         <img id="imgShow" runat="server" alt="" />
         <asp:Label ID="Label31" runat="server" />

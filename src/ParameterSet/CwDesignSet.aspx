@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" />
-        <asp:RadioButtonList ID="rblFSOFTCODE" runat="server" />
+        <asp:RadioButtonList ID="rblFSOFTCODE" runat="server"><asp:ListItem Value="1" Selected="True">金蝶迷你</asp:ListItem><asp:ListItem Value="2">金蝶标准</asp:ListItem><asp:ListItem Value="3">金蝶K/3</asp:ListItem><asp:ListItem Value="4">用友</asp:ListItem><asp:ListItem Value="5">速达</asp:ListItem><asp:ListItem Value="6">网中网</asp:ListItem><asp:ListItem Value="7">用友NC</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label3" runat="server" />
         <asp:TextBox ID="tbTVW" runat="server" />
         <asp:Label ID="lbSTORAGENAME" runat="server" />
@@ -26,7 +26,7 @@
         <asp:Label ID="Label12" runat="server" />
         <asp:TextBox ID="tbAFFIXNO" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:RadioButtonList ID="rblAMCODE" runat="server" />
+        <asp:RadioButtonList ID="rblAMCODE" runat="server"><asp:ListItem Value="1" Selected="True">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
         <asp:CheckBox ID="cbISTCOIIED" runat="server" />
         <asp:CheckBox ID="cbISUAPGE" runat="server" />
         <asp:CheckBox ID="cbISVBM" runat="server" />

@@ -19,10 +19,10 @@
         <asp:DropDownList ID="ddlTYPE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
         <asp:TextBox ID="tbSTARTTIME" runat="server" />
-        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="tbSTARTTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label5" runat="server" />
         <asp:TextBox ID="tbENDTIME" runat="server" />
-        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="tbENDTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />

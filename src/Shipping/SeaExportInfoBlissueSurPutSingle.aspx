@@ -14,10 +14,10 @@
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
         <asp:Label ID="Label1" runat="server" />
         <asp:TextBox ID="tbPUTSINGLETIME" runat="server" />
-        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="tbPUTSINGLETIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label3" runat="server" />
         <asp:TextBox ID="tbPAYTIME" runat="server" />
-        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="tbPAYTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label5" runat="server" />
         <asp:TextBox ID="tbPAYRMB" runat="server" />
         <asp:Label ID="Label4" runat="server" />

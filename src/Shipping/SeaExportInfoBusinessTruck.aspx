@@ -28,7 +28,7 @@
         <asp:TextBox ID="tbRETURNATTN" runat="server" />
         <asp:TextBox ID="tbRETURNTEL" runat="server" />
         <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
-        <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" />
+        <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" ControlToValidate="tbCLOSINGDATE" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hd_comboTRUCK" runat="server" />
         <input type="hidden" id="hd_comboYARD" runat="server" />
