@@ -6,6 +6,8 @@ using System.Web.Mvc;
 using CalbeRo.MvcShipping.Models;
 using CalbeRo.MvcShipping.Models.CRM_QUOTATION;
 using CalbeRo.MvcShipping.Models.CRM_QUOTATION_DETAIL;
+using CalbeRo.MvcShipping.Models.CRM_QUOTATION_CARRIER;
+using CRM_QUOTATIONDAL = CalbeRo.MvcShipping.DAL.CRM_QUOTATIONDAL;
 using CalbeRo.MvcShipping.DAL;
 using CalbeRo.MvcShipping.Helper;
 using HcUtility.Comm;
