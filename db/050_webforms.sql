@@ -18,10 +18,10 @@ CREATE TABLE [dbo].[attribute] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
-    [TYPEID] nvarchar(200) NULL
+    [TYPEID] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
@@ -36,7 +36,7 @@ CREATE TABLE [dbo].[attribute_type] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [SORT] int NULL
+    [SORT] nvarchar(200) NULL
 )
 GO
 
@@ -90,7 +90,7 @@ CREATE TABLE [dbo].[ch_fee_invoicebooks] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
-    [TYPE] int NULL
+    [TYPE] nvarchar(200) NULL
 )
 GO
 
@@ -143,11 +143,8 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [Auditoperatorref] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILL] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
-    [CC] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [ChequeNum] decimal(18,4) NULL,
     [CODENAME] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
@@ -155,18 +152,16 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DebitNo] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [editable] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [EnteroPerator] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [FRT] nvarchar(200) NULL,
     [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [GROUPID] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
+    [GROUPID] int NULL,
+    [ID] nvarchar(200) NULL,
     [INPUTMODE] nvarchar(200) NULL,
     [InvoiceNum] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
@@ -177,23 +172,19 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [NoTaxAmount] decimal(18,4) NULL,
-    [OPTION] nvarchar(200) NULL,
-    [PP] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
-    [ROW] nvarchar(200) NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [TaxRate] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
-    [TEU] int NULL,
-    [TYPE] int NULL,
-    [UNIT] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
+    [TYPE] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
-    [WmsOutBsNo] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
+    [WmsOutBsNo] nvarchar(200) NULL
 )
 GO
 
@@ -244,49 +235,40 @@ CREATE TABLE [dbo].[ch_fee_verification] (
 GO
 
 CREATE TABLE [dbo].[code_bsstatus] (
-    [BSSTATUS] bit NULL DEFAULT (0),
-    [BSTYPE] nvarchar(200) NULL,
+    [BSSTATUS] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [COLOR] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_ctn] (
-    [ADD] nvarchar(200) NULL,
     [AFRCODE] nvarchar(200) NULL,
     [B] nvarchar(200) NULL,
-    [BILL] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
-    [CELL] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
     [CNTR] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNID] nvarchar(200) NULL,
-    [CTNNUM] int NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CTNSIZE] nvarchar(200) NULL,
     [CTNTYPE] nvarchar(200) NULL,
     [CTNWEIGHT] decimal(18,4) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
     [EEXPLAIN] nvarchar(max) NULL,
-    [encoding] nvarchar(200) NULL,
     [G] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
-    [OPTION] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [ROW] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [SCRIPT] int NULL,
     [STATUS] nvarchar(200) NULL,
     [T] nvarchar(200) NULL,
-    [TEU] int NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
-    [X] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [TEU] decimal(18,4) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
+    [X] int NULL
 )
 GO
 
@@ -304,23 +286,18 @@ CREATE TABLE [dbo].[code_ctn_disp] (
     [CORPID] nvarchar(200) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL
+    [SCRIPT] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_ctn_kind] (
-    [CELL] nvarchar(200) NULL,
     [CTNKINDCODE] nvarchar(200) NULL,
     [CTNKINDNAME] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
-    [OPTION] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_currency] (
-    [ADD] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
@@ -330,7 +307,6 @@ CREATE TABLE [dbo].[code_currency] (
     [DEFAULTRATE] decimal(18,4) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [encoding] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -339,39 +315,33 @@ CREATE TABLE [dbo].[code_currency] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
-    [ROW] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [STARTTIME] datetime NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [VOUNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_fee] (
-    [ADD] nvarchar(200) NULL,
     [bsno] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [CUR] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
-    [DEBIT] nvarchar(200) NULL,
-    [DEFAULTCREDIT] nvarchar(200) NULL,
+    [DEFAULTCREDIT] int NULL,
     [DEFAULTCURR] nvarchar(200) NULL,
-    [DEFAULTDEBIT] nvarchar(200) NULL,
+    [DEFAULTDEBIT] int NULL,
     [DEFAULTUNIT] int NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [EDIT] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEEGROUP] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [feestatus] bit NULL DEFAULT (0),
+    [feestatus] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -385,16 +355,16 @@ CREATE TABLE [dbo].[code_fee] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [TABLENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [W] nvarchar(200) NULL,
-    [YF] nvarchar(200) NULL,
-    [ys] nvarchar(200) NULL
+    [YF] decimal(18,4) NULL,
+    [ys] decimal(18,4) NULL
 )
 GO
 
@@ -406,7 +376,7 @@ GO
 
 CREATE TABLE [dbo].[code_fee_group] (
     [FEEGROUPCODE] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
@@ -421,7 +391,7 @@ CREATE TABLE [dbo].[code_fill_serialno] (
     [GID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ORDNO] nvarchar(200) NULL,
-    [SERIALNO] decimal(18,4) NULL,
+    [SERIALNO] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [TABLENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
@@ -429,36 +399,29 @@ CREATE TABLE [dbo].[code_fill_serialno] (
 GO
 
 CREATE TABLE [dbo].[code_frt] (
-    [ADD] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [FEID] nvarchar(200) NULL,
     [FRT] nvarchar(200) NULL,
     [FRTCNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [R] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_goods] (
-    [ADD] nvarchar(200) NULL,
     [APOUTRATE] decimal(18,4) NULL,
     [APRATE] decimal(18,4) NULL,
     [AREA] nvarchar(200) NULL,
     [AROUTRATE] decimal(18,4) NULL,
     [ARRATE] decimal(18,4) NULL,
-    [CELL] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DESCRIP] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
@@ -468,66 +431,55 @@ CREATE TABLE [dbo].[code_goods] (
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [ISSTOP] bit NULL DEFAULT (0),
-    [OPTION] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_goods_detail] (
-    [ADD] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [DESCRIP] nvarchar(max) NULL,
-    [EDIT] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
     [GOODSDETAILNAME] nvarchar(max) NULL,
     [HISTORY] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [OPTION] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[Code_GoodsType] (
     [A] nvarchar(200) NULL,
-    [ADD] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [Description] nvarchar(max) NULL,
-    [EDIT] nvarchar(200) NULL,
     [gid] varchar(36) NULL,
     [GOODSTYPECODE] nvarchar(200) NULL,
     [GOODSTYPENAME] nvarchar(200) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SCRIPT] int NULL,
+    [USERID] varchar(36) NULL,
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_lanes] (
     [A] nvarchar(200) NULL,
-    [add] nvarchar(200) NULL,
     [B] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
-    [CC] nvarchar(200) NULL,
     [CLASS] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [F] nvarchar(200) NULL,
     [FREIGHT] decimal(18,4) NULL,
@@ -540,36 +492,33 @@ CREATE TABLE [dbo].[code_lanes] (
     [MARKS] nvarchar(max) NULL,
     [MBLNO] nvarchar(200) NULL,
     [NOTIFYPARTY] nvarchar(max) NULL,
-    [option] nvarchar(200) NULL,
     [PO] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
-    [R] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SHIPPER] nvarchar(max) NULL,
     [T] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_loadport] (
-    [add] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
     [PORTID] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -579,7 +528,6 @@ CREATE TABLE [dbo].[code_owefee_module] (
     [CREATEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [MODULENAME] nvarchar(200) NULL,
-    [ONCLICK] nvarchar(200) NULL,
     [TABLENAME] nvarchar(200) NULL
 )
 GO
@@ -590,8 +538,7 @@ CREATE TABLE [dbo].[code_owefee_module_detail] (
     [GID] varchar(36) NULL,
     [ISFEEFIELD] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
-    [ONCLICK] nvarchar(200) NULL,
-    [SORT] int NULL
+    [SORT] nvarchar(200) NULL
 )
 GO
 
@@ -599,26 +546,24 @@ CREATE TABLE [dbo].[code_owefee_module_detail_fee] (
     [FIELDNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [LINKGID] varchar(36) NULL,
-    [SORT] int NULL
+    [SORT] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_package] (
-    [add] nvarchar(200) NULL,
     [AFRCODE] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
     [CTN] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
-    [PKGS] int NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -646,7 +591,7 @@ CREATE TABLE [dbo].[code_rule] (
     [RULENOSTART] nvarchar(200) NULL,
     [RULETYPE] int NULL,
     [RULEYEAR] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [WMSNO] nvarchar(200) NULL
 )
 GO
@@ -661,51 +606,44 @@ CREATE TABLE [dbo].[code_rule_no] (
 GO
 
 CREATE TABLE [dbo].[code_service] (
-    [ADD] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SERVICE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source] (
-    [add] nvarchar(200) NULL,
     [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HANDLE] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [NAME] nvarchar(200) NULL,
-    [option] nvarchar(200) NULL,
     [PAGE] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SOURCEID] nvarchar(200) NULL,
     [SOURCENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [WIDTH] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source_detail] (
-    [ADD] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SOURCEDETAIL] nvarchar(max) NULL,
     [SOURCEDETAILID] nvarchar(max) NULL,
     [SOURCEID] nvarchar(200) NULL,
@@ -715,20 +653,14 @@ CREATE TABLE [dbo].[code_source_detail] (
 GO
 
 CREATE TABLE [dbo].[code_stlmode] (
-    [ADD] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
-    [READ] nvarchar(200) NULL,
-    [ROW] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [SHOWCOUNT] int NULL,
     [STLCODE] nvarchar(200) NULL,
     [STLNAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -739,21 +671,14 @@ CREATE TABLE [dbo].[code_Template] (
 GO
 
 CREATE TABLE [dbo].[code_vessel] (
-    [ADD] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [Extended] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HANDLE] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
-    [Microsoft] nvarchar(200) NULL,
-    [Properties] nvarchar(200) NULL,
-    [Provider] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VSID] nvarchar(200) NULL
@@ -761,7 +686,6 @@ CREATE TABLE [dbo].[code_vessel] (
 GO
 
 CREATE TABLE [dbo].[code_voyno] (
-    [ADD] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [BLORDERNO] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
@@ -772,7 +696,6 @@ CREATE TABLE [dbo].[code_voyno] (
     [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [ENTREPORT] nvarchar(200) NULL,
     [ETA] datetime NULL,
     [ETD] datetime NULL,
@@ -783,7 +706,7 @@ CREATE TABLE [dbo].[code_voyno] (
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VESSELID] nvarchar(200) NULL,
@@ -805,28 +728,26 @@ CREATE TABLE [dbo].[company_attribute] (
     [GID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_info_client] (
-    [ADD] nvarchar(200) NULL,
     [ADDR] nvarchar(max) NULL,
     [AREA] nvarchar(200) NULL,
     [CHIEF] nvarchar(200) NULL,
-    [CLIENT] int NULL,
+    [CLIENT] nvarchar(200) NULL,
     [clientid] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [CTNNUM] int NULL,
-    [CUR] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUST] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [EDIT] nvarchar(200) NULL,
     [EMAIL] nvarchar(200) NULL,
     [EnFullName] nvarchar(200) NULL,
     [ENFULLNAME2] nvarchar(200) NULL,
@@ -838,7 +759,6 @@ CREATE TABLE [dbo].[crm_info_client] (
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [IMAGES] nvarchar(200) NULL,
     [IMAGEURL] nvarchar(max) NULL,
     [IMAGEURL2] nvarchar(max) NULL,
     [ISJHCU] int NULL,
@@ -864,23 +784,22 @@ CREATE TABLE [dbo].[crm_info_client] (
     [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [option] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [PRICE] decimal(18,4) NULL,
     [PRODUCT] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [RMB] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
-    [script] nvarchar(200) NULL,
+    [script] int NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [STLNAME] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
-    [TYPE] int NULL,
-    [UNIT] nvarchar(200) NULL,
+    [TYPE] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [USD] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [W] nvarchar(200) NULL,
     [WEB] nvarchar(200) NULL,
     [WIDTH] int NULL
@@ -918,7 +837,7 @@ CREATE TABLE [dbo].[crm_info_client_visit_in] (
     [COLUMNS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [gid] varchar(36) NULL,
-    [HJ] nvarchar(200) NULL,
+    [HJ] decimal(18,4) NULL,
     [NAME] nvarchar(200) NULL,
     [WIDTH] int NULL
 )
@@ -947,63 +866,79 @@ CREATE TABLE [dbo].[crm_info_faq] (
 GO
 
 CREATE TABLE [dbo].[crm_orderfee] (
-    [ADD] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
-    [BILL] nvarchar(200) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
-    [CC] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
     [DEBITNO] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEDESCRIPTION] nvarchar(max) NULL,
     [FEEFRT] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [INVOICE] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISOPEN] bit NULL DEFAULT (0),
     [ISSUBMIT2FEE] decimal(18,4) NULL,
-    [option] nvarchar(200) NULL,
     [ORDERAMOUNT] decimal(18,4) NULL,
     [ORDERINVOICE] decimal(18,4) NULL,
-    [PP] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
     [RMB] nvarchar(200) NULL,
-    [ROW] nvarchar(200) NULL,
     [SETTLEMENT] decimal(18,4) NULL,
-    [SHIPPING] nvarchar(200) NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
-    [TEU] int NULL,
-    [UNIT] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_price_carrier] (
-    [add] nvarchar(200) NULL,
+    [20GP0] nvarchar(200) NULL,
+    [20GP1] nvarchar(200) NULL,
+    [20GP2] nvarchar(200) NULL,
+    [20GP3] nvarchar(200) NULL,
+    [20RS0] nvarchar(200) NULL,
+    [20RS1] nvarchar(200) NULL,
+    [20RS2] nvarchar(200) NULL,
+    [20RS3] nvarchar(200) NULL,
+    [40GP0] nvarchar(200) NULL,
+    [40GP1] nvarchar(200) NULL,
+    [40GP2] nvarchar(200) NULL,
+    [40GP3] nvarchar(200) NULL,
+    [40HQ0] nvarchar(200) NULL,
+    [40HQ1] nvarchar(200) NULL,
+    [40HQ2] nvarchar(200) NULL,
+    [40HQ3] nvarchar(200) NULL,
+    [40NOR0] nvarchar(200) NULL,
+    [40NOR1] nvarchar(200) NULL,
+    [40NOR2] nvarchar(200) NULL,
+    [40NOR3] nvarchar(200) NULL,
+    [40RH0] nvarchar(200) NULL,
+    [40RH1] nvarchar(200) NULL,
+    [40RH2] nvarchar(200) NULL,
+    [40RH3] nvarchar(200) NULL,
+    [45HQ0] nvarchar(200) NULL,
+    [45HQ1] nvarchar(200) NULL,
+    [45HQ2] nvarchar(200) NULL,
+    [45HQ3] nvarchar(200) NULL,
     [AG20GP] decimal(18,4) NULL,
     [AG20RS] decimal(18,4) NULL,
     [AG40GP] decimal(18,4) NULL,
@@ -1012,7 +947,6 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [AG40RH] decimal(18,4) NULL,
     [AG45HQ] decimal(18,4) NULL,
     [APPLICATION] nvarchar(200) NULL,
-    [attachment] nvarchar(200) NULL,
     [BAF20GP] decimal(18,4) NULL,
     [BAF20RS] decimal(18,4) NULL,
     [BAF40GP] decimal(18,4) NULL,
@@ -1049,10 +983,9 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [D_45HQ] decimal(18,4) NULL,
     [EFFECTIVEDATE] datetime NULL,
     [ETD] datetime NULL,
-    [EXCEL] nvarchar(200) NULL,
     [FCL] nvarchar(200) NULL,
     [FILEFEE] decimal(18,4) NULL,
-    [filename] nvarchar(200) NULL,
+    [FILENAME] nvarchar(200) NULL,
     [FORWARDER] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GP] nvarchar(200) NULL,
@@ -1097,7 +1030,6 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [OF40NOR] decimal(18,4) NULL,
     [OF40RH] decimal(18,4) NULL,
     [OF45HQ] decimal(18,4) NULL,
-    [option] nvarchar(200) NULL,
     [OWS] nvarchar(200) NULL,
     [PIRICEVIAPORT] nvarchar(200) NULL,
     [POC] nvarchar(200) NULL,
@@ -1133,9 +1065,8 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [PSS45HQ] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [REMARK2] nvarchar(max) NULL,
-    [report] nvarchar(200) NULL,
     [SC] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SHANGHAI] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [SICUT] nvarchar(200) NULL,
@@ -1149,10 +1080,11 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [SZ45HQ] decimal(18,4) NULL,
     [THCFEE] decimal(18,4) NULL,
     [TT] nvarchar(200) NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [VALIDDATE] datetime NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [VIA] nvarchar(200) NULL,
     [WIDTH] int NULL
 )
@@ -1171,14 +1103,12 @@ CREATE TABLE [dbo].[crm_price_carrier_log] (
     [LOGTIME] datetime NULL,
     [PODLOAD] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
-    [TYPE] int NULL
+    [TYPE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_proxy_mail] (
-    [ADD] nvarchar(200) NULL,
     [APPLICATION] nvarchar(200) NULL,
-    [attachment] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
     [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
@@ -1186,20 +1116,17 @@ CREATE TABLE [dbo].[crm_proxy_mail] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DATA] nvarchar(200) NULL,
-    [del] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ENDTIME] datetime NULL,
-    [EXCEL] nvarchar(200) NULL,
-    [filename] nvarchar(200) NULL,
+    [FILENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISISSUE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [report] nvarchar(200) NULL,
-    [script] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [TITLE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
@@ -1208,24 +1135,20 @@ GO
 CREATE TABLE [dbo].[cw_accitems] (
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
-    [ADD] nvarchar(200) NULL,
     [AMTDR] decimal(18,4) NULL,
     [AP] nvarchar(200) NULL,
     [AR] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [CUSTNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DC] nvarchar(200) NULL,
     [DEPTNAME] nvarchar(200) NULL,
-    [DETAILED] bit NULL DEFAULT (0),
-    [editable] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
+    [DETAILED] int NULL,
     [FAPCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [ISCORPACC] bit NULL DEFAULT (0),
     [ISCUSTNO] bit NULL DEFAULT (0),
@@ -1244,20 +1167,16 @@ CREATE TABLE [dbo].[cw_accitems] (
     [ITEMNAME] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [OPLBNAME_HD] nvarchar(200) NULL,
-    [OPTION] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [RMB] nvarchar(200) NULL,
-    [ROW] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -1278,7 +1197,6 @@ CREATE TABLE [dbo].[cw_vouitems_gl_rpt_temp] (
     [GT] nvarchar(200) NULL,
     [PACCGID] varchar(36) NULL,
     [QY] nvarchar(200) NULL,
-    [REPORT] nvarchar(200) NULL,
     [SY] nvarchar(200) NULL,
     [VKNO] nvarchar(200) NULL,
     [VOUDATE] datetime NULL,
@@ -1310,18 +1228,25 @@ CREATE TABLE [dbo].[eb_custreg] (
     [MSN] nvarchar(200) NULL,
     [ORDERNO] nvarchar(200) NULL,
     [PASSWORD] nvarchar(200) NULL,
+    [QQ] nvarchar(200) NULL,
     [REGISTRATIONNO] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SENDER] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
-    [WINDOW] nvarchar(200) NULL
+    [USERID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[eb_pricequery] (
+    [20GP] nvarchar(200) NULL,
+    [20RS] nvarchar(200) NULL,
+    [40GP] nvarchar(200) NULL,
+    [40HQ] nvarchar(200) NULL,
+    [40NOR] nvarchar(200) NULL,
+    [40RH] nvarchar(200) NULL,
+    [45HQ] nvarchar(200) NULL,
     [BOOKINGFEE] decimal(18,4) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CARRIERCN] nvarchar(200) NULL,
@@ -1375,7 +1300,7 @@ CREATE TABLE [dbo].[eb_pricequery] (
     [THCFEE] decimal(18,4) NULL,
     [TOTAL] int NULL,
     [TT] nvarchar(200) NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [VALIDDATE] datetime NULL,
     [VIA] nvarchar(200) NULL,
@@ -1385,7 +1310,6 @@ GO
 
 CREATE TABLE [dbo].[info_client_share] (
     [clientid] nvarchar(200) NULL,
-    [COMP] nvarchar(200) NULL,
     [companyid] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
@@ -1398,19 +1322,16 @@ CREATE TABLE [dbo].[info_client_share] (
 GO
 
 CREATE TABLE [dbo].[op_blissue] (
-    [ADD] nvarchar(200) NULL,
     [BLNAME] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [BLORDERNO] nvarchar(200) NULL,
     [BLSTATUS] nvarchar(200) NULL,
     [BSINKNO] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [COLUMNS] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DElFLAG] bit NULL DEFAULT (0),
     [DESCRIPTION] nvarchar(max) NULL,
-    [encoding] nvarchar(200) NULL,
     [EXPRESSCORP] nvarchar(200) NULL,
     [EXPRESSNO] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -1421,18 +1342,16 @@ CREATE TABLE [dbo].[op_blissue] (
     [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [OPTION] nvarchar(200) NULL,
     [PAYRMB] decimal(18,4) NULL,
     [PAYTIME] datetime NULL,
     [PAYUSD] decimal(18,4) NULL,
     [PUTSINGLE] nvarchar(200) NULL,
     [PUTSINGLETIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [ROW] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL,
     [WIDTH] int NULL
 )
 GO
@@ -1454,11 +1373,9 @@ GO
 
 CREATE TABLE [dbo].[op_brinolor] (
     [ACCDATE] datetime NULL,
-    [ADD] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [BRINOLORINFO] nvarchar(max) NULL,
     [BSNO] nvarchar(200) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
+    [BSSTATUS] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
@@ -1466,18 +1383,15 @@ CREATE TABLE [dbo].[op_brinolor] (
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
-    [edit] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
     [ETD] datetime NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEFRT] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [H] nvarchar(200) NULL,
-    [HANDLE] nvarchar(200) NULL,
-    [HDENABLED] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
@@ -1485,19 +1399,17 @@ CREATE TABLE [dbo].[op_brinolor] (
     [JAVASCRIPT] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [SALE] nvarchar(200) NULL,
-    [saveInfo] nvarchar(max) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [STATUS] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [updateInfo] nvarchar(max) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOID] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
@@ -1515,7 +1427,7 @@ GO
 
 CREATE TABLE [dbo].[op_custom_manifest] (
     [Agent] nvarchar(200) NULL,
-    [BsStatus] bit NULL DEFAULT (0),
+    [BsStatus] nvarchar(200) NULL,
     [Carrier] nvarchar(200) NULL,
     [CHANGEREASON1] nvarchar(max) NULL,
     [CHANGEREASON2] nvarchar(max) NULL,
@@ -1548,7 +1460,7 @@ CREATE TABLE [dbo].[op_custom_manifest] (
     [NOTIFYPARTYPOST] nvarchar(max) NULL,
     [NOTIFYPARTYPRIVEID] nvarchar(max) NULL,
     [NOTIFYPARTYPRIVENAME] nvarchar(max) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PORTDISCHAGEID] nvarchar(200) NULL,
     [RECEIPTPLACE] nvarchar(200) NULL,
     [RECEIPTPLACEID] nvarchar(200) NULL,
@@ -1600,7 +1512,7 @@ CREATE TABLE [dbo].[op_custom_manifest_cargo] (
     [HSCODE] nvarchar(200) NULL,
     [ITEMNO] int NULL,
     [MARKS] nvarchar(max) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PKGSTYPE] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [UNDGCode] nvarchar(200) NULL
@@ -1619,7 +1531,6 @@ CREATE TABLE [dbo].[op_custom_manifest_ctn] (
 GO
 
 CREATE TABLE [dbo].[op_custom_status] (
-    [BE] nvarchar(200) NULL,
     [CH_ID] varchar(36) NULL,
     [CNTRNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -1669,7 +1580,6 @@ GO
 
 CREATE TABLE [dbo].[op_sailingdate] (
     [APPLICATION] nvarchar(200) NULL,
-    [attachment] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
     [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
@@ -1681,8 +1591,7 @@ CREATE TABLE [dbo].[op_sailingdate] (
     [DELETEUSER] varchar(36) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
-    [EXCEL] nvarchar(200) NULL,
-    [filename] nvarchar(200) NULL,
+    [FILENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -1692,8 +1601,7 @@ CREATE TABLE [dbo].[op_sailingdate] (
     [PAGE] nvarchar(200) NULL,
     [PODLOAD] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
-    [report] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [TITLE] nvarchar(200) NULL,
     [TOTAL] int NULL,
     [USERID] varchar(36) NULL
@@ -1712,7 +1620,6 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
     [LINKGID] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [op_sailingdate] datetime NULL,
-    [SHIPPING] nvarchar(200) NULL,
     [TABLENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [WIDTH] int NULL
@@ -1720,7 +1627,6 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
 GO
 
 CREATE TABLE [dbo].[op_seae_hs] (
-    [ADD] nvarchar(200) NULL,
     [bsno] nvarchar(200) NULL,
     [CARGOCODE] nvarchar(200) NULL,
     [CARGOGROSSWT1] decimal(18,4) NULL,
@@ -1729,30 +1635,22 @@ CREATE TABLE [dbo].[op_seae_hs] (
     [CARGOMEASUREMENT1] decimal(18,4) NULL,
     [CARGOMEASUREMENT2] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
-    [CELL] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
     [CONSIGNMENTNO] nvarchar(200) NULL,
     [COUNTRYCODE] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [KINDPKGS1] nvarchar(200) NULL,
     [KINDPKGS2] nvarchar(200) NULL,
     [NOPKGS1] nvarchar(200) NULL,
     [NOPKGS2] nvarchar(200) NULL,
-    [O] nvarchar(200) NULL,
-    [OPTION] nvarchar(200) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PKGS1] int NULL,
     [PKGS2] int NULL,
-    [R] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [ROW] nvarchar(200) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -1768,19 +1666,14 @@ CREATE TABLE [dbo].[op_seae_midway] (
 GO
 
 CREATE TABLE [dbo].[op_zenmerio_truck] (
-    [ADD] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
-    [ROW] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [TRUCKDATE] datetime NULL,
     [TRUCKER] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -1795,9 +1688,8 @@ CREATE TABLE [dbo].[role] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [PASSWORD] nvarchar(200) NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
-    [TD] nvarchar(200) NULL,
     [USERNAME] nvarchar(200) NULL
 )
 GO
@@ -1822,7 +1714,7 @@ CREATE TABLE [dbo].[run_fee_settlement] (
     [ACCOUNTUSD] nvarchar(200) NULL,
     [AMOUNTRMB] decimal(18,4) NULL,
     [AMOUNTUSD] decimal(18,4) NULL,
-    [BILLSTATUS] int NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
     [CHEQUENO] nvarchar(200) NULL,
     [CHEQUENOUSD] nvarchar(200) NULL,
@@ -1839,39 +1731,34 @@ CREATE TABLE [dbo].[run_fee_settlement] (
     [PAYABLETIME] datetime NULL,
     [RATE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SERIALNO] decimal(18,4) NULL,
+    [SERIALNO] nvarchar(200) NULL,
     [SETTLEMODE] int NULL,
     [SETTLETYPE] int NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[subcomp_seae_def] (
     [ACCOUNT] nvarchar(200) NULL,
-    [ADD] nvarchar(200) NULL,
     [AFRAGENTID] nvarchar(200) NULL,
     [AFRCARRIERID] nvarchar(200) NULL,
     [AFRETDTIME] datetime NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [AMOUNT2] nvarchar(200) NULL,
+    [AMOUNT2] decimal(18,4) NULL,
     [APPLYAMOUNT] decimal(18,4) NULL,
-    [AT] nvarchar(200) NULL,
     [BANK] nvarchar(200) NULL,
     [BLFRT] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
+    [BSSTATUS] nvarchar(200) NULL,
     [C] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CNTRTOTAL] decimal(18,4) NULL,
     [CONTACT] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
-    [CUR] nvarchar(200) NULL,
-    [CUR2] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [DESTINATION] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [FLAG] nvarchar(200) NULL,
     [FREIGHT] decimal(18,4) NULL,
     [GID] varchar(36) NULL,
@@ -1884,42 +1771,37 @@ CREATE TABLE [dbo].[subcomp_seae_def] (
     [ISCGOL] bit NULL DEFAULT (0),
     [KGS] decimal(18,4) NULL,
     [LANE] nvarchar(200) NULL,
+    [LOCATION] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
     [ORDNO] nvarchar(200) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [PORTLOADID] nvarchar(200) NULL,
-    [R] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SERVICE] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
-    [TEMP] nvarchar(200) NULL,
-    [TOTALRMB] nvarchar(200) NULL,
-    [TOTALUSD] nvarchar(200) NULL,
-    [UCTL] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL,
-    [USERCODE] nvarchar(200) NULL,
-    [window] nvarchar(200) NULL
+    [TOTALRMB] decimal(18,4) NULL,
+    [USERCODE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[sys_announce_set] (
     [ANNOUNCEGID] varchar(36) NULL,
     [CLIENTGID] varchar(36) NULL,
-    [content] nvarchar(max) NULL,
+    [CONTENT] nvarchar(max) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [InterVal] int NULL,
     [ISCLOSE] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [MESSAGE] nvarchar(max) NULL,
     [ModifiedTime] datetime NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [type] int NULL,
+    [SCRIPT] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [URL] nvarchar(max) NULL
 )
 GO
@@ -1943,7 +1825,7 @@ CREATE TABLE [dbo].[sys_remind] (
     [deadline2] nvarchar(200) NULL,
     [REMINDNAME] nvarchar(200) NULL,
     [REMINDSQL] nvarchar(max) NULL,
-    [SCRIPT] nvarchar(200) NULL
+    [SCRIPT] int NULL
 )
 GO
 
@@ -1966,7 +1848,7 @@ CREATE TABLE [dbo].[sys_report_dbsource] (
     [SQLSTRING6] nvarchar(max) NULL,
     [SQLSTRING7] nvarchar(max) NULL,
     [SQLSTRING8] nvarchar(max) NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -1990,7 +1872,7 @@ CREATE TABLE [dbo].[temp_op_seae_edi] (
     [ISOK] bit NULL DEFAULT (0),
     [KGS] decimal(18,4) NULL,
     [MBLNO] nvarchar(200) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
@@ -2013,9 +1895,9 @@ CREATE TABLE [dbo].[user_authority_info] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODULEURL] nvarchar(max) NULL,
     [NAME] nvarchar(200) NULL,
-    [OPERATERANGE] int NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [VISIBLERANGE] nvarchar(200) NULL
+    [OPERATERANGE] decimal(18,4) NULL,
+    [SCRIPT] int NULL,
+    [VISIBLERANGE] decimal(18,4) NULL
 )
 GO
 
@@ -2027,10 +1909,10 @@ CREATE TABLE [dbo].[user_authority_range] (
     [HISTORY] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [OPERATERANGE] int NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [OPERATERANGE] decimal(18,4) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
-    [VISIBLERANGE] nvarchar(200) NULL
+    [VISIBLERANGE] decimal(18,4) NULL
 )
 GO
 
@@ -2060,7 +1942,7 @@ CREATE TABLE [dbo].[user_session] (
     [GID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [SESSIONID] nvarchar(200) NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -2074,7 +1956,7 @@ CREATE TABLE [dbo].[user_setting] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [PAGE] nvarchar(200) NULL,
-    [TYPE] int NULL,
+    [TYPE] nvarchar(200) NULL,
     [URL] nvarchar(max) NULL,
     [USERID] varchar(36) NULL
 )
@@ -2084,7 +1966,7 @@ CREATE TABLE [dbo].[user_setting_gridsort] (
     [CONTENT] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -2095,31 +1977,25 @@ CREATE TABLE [dbo].[wms_fee] (
     [AREA] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
     [ARFEE] decimal(18,4) NULL,
-    [CELL] nvarchar(200) NULL,
     [CLIENTNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [editable] nvarchar(200) NULL,
-    [encoding] nvarchar(200) NULL,
     [FEEMONTH] int NULL,
     [FEEYEAR] int NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [option] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [ROW] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [STORAGENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [UTF] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL,
+    [VERSION] decimal(18,4) NULL
 )
 GO
 
@@ -2139,21 +2015,17 @@ GO
 
 CREATE TABLE [dbo].[wms_storage_area] (
     [ACREAGE] decimal(18,4) NULL,
-    [ADD] nvarchar(200) NULL,
     [AREACODE] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
-    [CELL] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
-    [DEFAULTCREDIT] nvarchar(200) NULL,
+    [DEFAULTCREDIT] int NULL,
     [DEFAULTCURR] nvarchar(200) NULL,
-    [DEFAULTDEBIT] nvarchar(200) NULL,
+    [DEFAULTDEBIT] int NULL,
     [DEFAULTUNIT] int NULL,
-    [EDIT] nvarchar(200) NULL,
-    [editable] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
@@ -2167,12 +2039,11 @@ CREATE TABLE [dbo].[wms_storage_area] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [OPTION] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
-    [xmlcontent] nvarchar(max) NULL
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
@@ -2202,20 +2073,20 @@ CREATE TABLE [dbo].[wms_wmsrate_test] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
-    [FEEDAYS] int NULL,
-    [FEEDAYSAP] int NULL,
+    [FEEDAYS] nvarchar(200) NULL,
+    [FEEDAYSAP] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [GOODSOUTFEE] decimal(18,4) NULL,
     [GOODSOUTFEEAP] decimal(18,4) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [GOODSPACKSTOCK] decimal(18,4) NULL,
-    [GOODSRKSL] nvarchar(200) NULL,
-    [GOODSSLICE] nvarchar(200) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSSLICE] decimal(18,4) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSSTOCK] nvarchar(200) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
     [ID] nvarchar(200) NULL,
     [INDATE] datetime NULL,
     [ISLOCK] bit NULL DEFAULT (0),
@@ -2224,7 +2095,7 @@ CREATE TABLE [dbo].[wms_wmsrate_test] (
     [MODIFIEDUSER] varchar(36) NULL,
     [OUTDATE] datetime NULL,
     [STARTBILLINGDATE] datetime NULL,
-    [STARTBILLINGDATEAP] datetime NULL,
+    [STARTBILLINGDATEAP] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [w] nvarchar(200) NULL,
     [WMSDAYS] int NULL,
@@ -2255,7 +2126,7 @@ CREATE TABLE [dbo].[workflow_do] (
     [AUDITOR] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
@@ -2263,15 +2134,15 @@ CREATE TABLE [dbo].[workflow_do] (
     [DELETESTEPNO] int NULL,
     [DOQUERYSQL] nvarchar(max) NULL,
     [FEEID] nvarchar(200) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [GID] varchar(36) NULL,
-    [groupid] nvarchar(200) NULL,
+    [groupid] int NULL,
     [ISALLFINISH] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [ISFINISH] bit NULL DEFAULT (0),
     [REMARK] nvarchar(max) NULL,
     [STEPID] nvarchar(200) NULL,
-    [STEPNO] nvarchar(200) NULL,
+    [STEPNO] int NULL,
     [WORKFLOWID] nvarchar(200) NULL
 )
 GO

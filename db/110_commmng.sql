@@ -26,7 +26,7 @@ CREATE TABLE [dbo].[sys_message] (
     [DESCRIPTION] nvarchar(max) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ISREAD] bit NULL DEFAULT (0),
-    [READCOUNT] nvarchar(200) NULL,
+    [READCOUNT] decimal(18,4) NULL,
     [MESSAGECONTENT] nvarchar(max) NULL,
     [LASTREADTIME] datetime NULL,
     [RECEIVER] nvarchar(200) NULL,
@@ -41,9 +41,7 @@ CREATE TABLE [dbo].[sys_message] (
     [CONTENT] nvarchar(max) NULL,
     [ID] nvarchar(200) NULL,
     [MESSAGE] nvarchar(max) NULL,
-    [READ] nvarchar(200) NULL,
     [READTOTAL] int NULL,
-    [TIME] datetime NULL,
     [TOTAL] int NULL,
     [UNREADTOTAL] int NULL,
     [URL] nvarchar(max) NULL
@@ -71,13 +69,13 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [CIQ_canbesearch] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [DispIndex] decimal(18,4) NULL,
-    [FeeStatus] bit NULL DEFAULT (0),
+    [FeeStatus] int NULL,
     [FeeType] nvarchar(200) NULL,
     [fueltype] nvarchar(200) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [Inspection_Storage] nvarchar(200) NULL,
+    [HZSTATUS] int NULL,
+    [Inspection_Storage] int NULL,
     [IsDefault] bit NULL DEFAULT (0),
-    [MainState] nvarchar(200) NULL,
+    [MainState] int NULL,
     [PaymentMethods] nvarchar(200) NULL,
     [PcBillType] nvarchar(200) NULL,
     [port] nvarchar(200) NULL,
@@ -109,7 +107,14 @@ CREATE TABLE [dbo].[vMsTruckClient] (
     [ISWAREHOUSE] bit NULL DEFAULT (0),
     [CodeAndName] nvarchar(200) NULL,
     [BillRises1] nvarchar(200) NULL,
-    [ADDR] nvarchar(max) NULL
+    [ADDR] nvarchar(max) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [ENFULLNAME] nvarchar(200) NULL,
+    [ISSTOP] bit NULL DEFAULT (0),
+    [RTNYARDCODE] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
+    [YARDCODE] nvarchar(200) NULL
 )
 GO
 
@@ -130,9 +135,9 @@ CREATE TABLE [dbo].[WorkFlow] (
     [ISDELETE] bit NULL DEFAULT (0),
     [MODIFIEDUSER_REF] nvarchar(200) NULL,
     [MODULEID] nvarchar(200) NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
-    [STEPNO] nvarchar(200) NULL,
+    [STEPNO] int NULL,
     [TYPENO] nvarchar(200) NULL
 )
 GO
@@ -140,8 +145,8 @@ GO
 CREATE TABLE [dbo].[WorkFlow_Step] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
-    [STEPNO] nvarchar(200) NULL,
-    [GROUPID] nvarchar(200) NULL,
+    [STEPNO] int NULL,
+    [GROUPID] int NULL,
     [NEEDALLPASS] nvarchar(200) NULL,
     [ISMUST] bit NULL DEFAULT (0),
     [ISLAST] bit NULL DEFAULT (0),
@@ -173,14 +178,14 @@ GO
 CREATE TABLE [dbo].[workflow_using] (
     [BSNO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL,
-    [STEPNO] nvarchar(200) NULL,
+    [STEPNO] int NULL,
     [REJECTOR_ID] varchar(36) NULL,
     [REJECT_TIME] datetime NULL,
-    [FINISHED] nvarchar(200) NULL,
+    [FINISHED] int NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [currentid] nvarchar(200) NULL,
+    [currentid] int NULL,
     [GETNEXTSTEP] nvarchar(200) NULL,
     [op] nvarchar(200) NULL,
     [reason] nvarchar(max) NULL

@@ -74,7 +74,6 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [AUDITOPERATOR] nvarchar(200) NULL,
     [BILLSTATUSREF] nvarchar(200) NULL,
     [CREATEUSERREF] nvarchar(200) NULL,
-    [CUR] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [DATA] nvarchar(200) NULL,
     [DELETECAUSE] nvarchar(200) NULL,
@@ -93,9 +92,8 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PAYSETTLEBILLNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL
+    [SCRIPT] int NULL,
+    [UNIT] decimal(18,4) NULL
 )
 GO
 
@@ -122,7 +120,6 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DELETEUSERREF] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
@@ -154,37 +151,10 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_do_invoice] (
-    [AMOUNT] decimal(18,4) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BSNO] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
-    [CATEGORY] int NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DOAMOUNT] decimal(18,4) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEID] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [INVOICESETTLENO] nvarchar(200) NULL,
-    [ISDELETED] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [ORIGAMOUNT] decimal(18,4) NULL,
-    [ORIGCURRENCY] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [c] nvarchar(200) NULL,
+    [C] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [curr] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
@@ -193,8 +163,7 @@ CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [PAYBILLNO] nvarchar(200) NULL,
     [PAYDOAMOUNT] decimal(18,4) NULL,
     [PAY_FEEDOID] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -204,12 +173,12 @@ CREATE TABLE [dbo].[ch_fee_ForeignpayDetail] (
     [CURR1] nvarchar(200) NULL,
     [CURR2] nvarchar(200) NULL,
     [CURR3] nvarchar(200) NULL,
-    [Exchangerate1] nvarchar(200) NULL,
-    [Exchangerate2] nvarchar(200) NULL,
-    [Exchangerate3] nvarchar(200) NULL,
-    [AMOUNT1] nvarchar(200) NULL,
-    [AMOUNT2] nvarchar(200) NULL,
-    [AMOUNT3] nvarchar(200) NULL,
+    [Exchangerate1] decimal(18,4) NULL,
+    [Exchangerate2] decimal(18,4) NULL,
+    [Exchangerate3] decimal(18,4) NULL,
+    [AMOUNT1] decimal(18,4) NULL,
+    [AMOUNT2] decimal(18,4) NULL,
+    [AMOUNT3] decimal(18,4) NULL,
     [ACCOUNT1] nvarchar(200) NULL,
     [ACCOUNT2] nvarchar(200) NULL,
     [ACCOUNT3] nvarchar(200) NULL,
@@ -263,16 +232,15 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [INVOICENOREF] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [O] nvarchar(200) NULL,
+    [LOCATION] nvarchar(200) NULL,
     [OPERATETIME] datetime NULL,
     [OPERATOR] nvarchar(200) NULL,
     [PAYCOMPANYREF] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [T] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL,
-    [window] nvarchar(200) NULL
+    [W] nvarchar(200) NULL
 )
 GO
 
@@ -282,7 +250,7 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [SERIALNO] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [PKGS] decimal(18,4) NULL,
     [TAXPRICE] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
@@ -300,7 +268,7 @@ GO
 
 CREATE TABLE [dbo].[ch_fee_management] (
     [Feeid] nvarchar(200) NOT NULL PRIMARY KEY,
-    [FEESTATUS] nvarchar(200) NULL,
+    [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [FEEDATE] datetime NULL,
@@ -320,7 +288,7 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
     [OPERATORSIDE_REF] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -378,7 +346,7 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [HBLNO] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
@@ -388,7 +356,7 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [PORTDISCHARGE] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
+    [SCRIPT] int NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
@@ -396,7 +364,6 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [SETTLEUSER] nvarchar(200) NULL,
     [STLAMOUNT] decimal(18,4) NULL,
     [TOTAL] int NULL,
-    [USD] nvarchar(200) NULL,
     [USDAMOUNT] decimal(18,4) NULL,
     [USDBALAMOUNT] decimal(18,4) NULL,
     [USDDOAMOUNT] decimal(18,4) NULL,
@@ -428,7 +395,7 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
     [BILLSTATUSREF] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
@@ -451,7 +418,6 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
     [TOTAL] int NULL,
-    [USD] nvarchar(200) NULL,
     [USDDOAMOUNT] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
@@ -461,10 +427,9 @@ GO
 CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
     [Amount] decimal(18,4) NULL,
-    [SXF] nvarchar(200) NULL,
-    [DHF] nvarchar(200) NULL,
-    [ADD] nvarchar(200) NULL,
-    [f] nvarchar(200) NULL
+    [SXF] decimal(18,4) NULL,
+    [DHF] decimal(18,4) NULL,
+    [F] nvarchar(200) NULL
 )
 GO
 
@@ -483,7 +448,7 @@ CREATE TABLE [dbo].[Period] (
 GO
 
 CREATE TABLE [dbo].[sys_Period] (
-    [CLOSED] int NULL,
+    [CLOSED] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [PERIOD] nvarchar(200) NULL,
     [PMONTH] int NULL,

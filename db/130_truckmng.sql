@@ -9,9 +9,9 @@ GO
 CREATE TABLE [dbo].[City_Distance] (
     [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
-    [DISTANCE] nvarchar(200) NULL,
-    [PAY_DISTANCE] nvarchar(200) NULL,
-    [IN_PROVINCE] nvarchar(200) NULL,
+    [DISTANCE] decimal(18,4) NULL,
+    [PAY_DISTANCE] decimal(18,4) NULL,
+    [IN_PROVINCE] decimal(18,4) NULL,
     [WEIGHTPRICE] decimal(18,4) NULL,
     [DISTANCEPRICE] decimal(18,4) NULL,
     [AREANAME] nvarchar(200) NULL,
@@ -41,7 +41,7 @@ CREATE TABLE [dbo].[tCard_Use] (
     [OUTNUM] decimal(18,4) NULL,
     [OPTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [REMAIN] nvarchar(200) NULL
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -51,7 +51,7 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [CgCount] decimal(18,4) NULL,
     [CgTotal] decimal(18,4) NULL,
@@ -86,7 +86,7 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [Remark] nvarchar(max) NULL,
     [CGYCODE_REF] nvarchar(200) NULL,
     [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [ZXFLAG_REF] nvarchar(200) NULL
 )
 GO
@@ -96,7 +96,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [TyreType] nvarchar(200) NULL,
     [JhDate] datetime NULL,
     [JhBillNo] nvarchar(200) NULL,
@@ -125,7 +125,7 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [JhCount] decimal(18,4) NULL,
     [JhTotal] decimal(18,4) NULL,
@@ -164,7 +164,7 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [ORGCODE_REF] nvarchar(200) NULL,
     [PLUTYPE_REF] nvarchar(200) NULL,
     [SUPPLIER_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [USERCODE_REF] nvarchar(200) NULL
 )
 GO
@@ -175,7 +175,7 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [LyTotal] decimal(18,4) NULL,
@@ -217,7 +217,7 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [LYRCODE_REF] nvarchar(200) NULL,
     [ORGCODE_REF] nvarchar(200) NULL,
     [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO_REF] nvarchar(200) NULL,
     [USERCODE_REF] nvarchar(200) NULL
 )
@@ -265,7 +265,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [TYREAMOUNT] decimal(18,4) NULL,
     [ACCDATE] datetime NULL,
     [ORGCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO_REF] nvarchar(200) NULL,
     [USERCODE_REF] nvarchar(200) NULL
 )
@@ -280,7 +280,7 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -311,7 +311,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL,
@@ -373,7 +373,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [BLSTATUS_REF] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -383,21 +383,21 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [COMPANYID] varchar(36) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [ZJF] nvarchar(200) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZJZ] nvarchar(200) NULL,
-    [SBF] nvarchar(200) NULL,
-    [GJJ] nvarchar(200) NULL,
+    [SBF] decimal(18,4) NULL,
+    [GJJ] decimal(18,4) NULL,
     [FUELPRICE] decimal(18,4) NULL,
     [FUELAMOUNT] decimal(18,4) NULL,
     [LQF] nvarchar(200) NULL,
     [REPAIRAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [OTHERAMOUNT] decimal(18,4) NULL,
-    [TAX] nvarchar(200) NULL,
-    [TRUCKCOST] nvarchar(200) NULL,
-    [TRUCKPROFIT_M] nvarchar(200) NULL,
-    [CARDAYS] nvarchar(200) NULL,
+    [TAX] decimal(18,4) NULL,
+    [TRUCKCOST] decimal(18,4) NULL,
+    [TRUCKPROFIT_M] decimal(18,4) NULL,
+    [CARDAYS] decimal(18,4) NULL,
     [WORKDAYS] nvarchar(200) NULL,
     [USABLEDAYS] nvarchar(200) NULL,
     [USABLERATE] nvarchar(200) NULL,
@@ -405,13 +405,13 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [REPAIRDAYS] nvarchar(200) NULL,
     [NOGOODDAYS] nvarchar(200) NULL,
     [NODRVDAYS] nvarchar(200) NULL,
-    [RATEDMIL] nvarchar(200) NULL,
-    [OVERLOADMIL] nvarchar(200) NULL,
+    [RATEDMIL] decimal(18,4) NULL,
+    [OVERLOADMIL] decimal(18,4) NULL,
     [TEU] decimal(18,4) NULL,
-    [TONS] nvarchar(200) NULL,
+    [TONS] decimal(18,4) NULL,
     [MILPERDAY] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
-    [RATEDFUEL] nvarchar(200) NULL,
+    [RATEDFUEL] decimal(18,4) NULL,
     [REMAINFUEL] nvarchar(200) NULL,
     [FUELAMOUNTRATE] nvarchar(200) NULL,
     [OTHERPAY] nvarchar(200) NULL,
@@ -425,7 +425,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [DSFDL_AMOUNT] decimal(18,4) NULL,
     [DSF_AMOUNT] decimal(18,4) NULL,
     [InsureBgnDate] datetime NULL,
-    [InsureEndDate] datetime NULL,
+    [INSUREENDDATE] datetime NULL,
     [LOADCOUNT] decimal(18,4) NULL,
     [OTHER_AMOUNT] decimal(18,4) NULL,
     [PcBillType] nvarchar(200) NULL,
@@ -445,7 +445,7 @@ GO
 CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
     [PluName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
@@ -468,37 +468,37 @@ CREATE TABLE [dbo].[tmswl_adlfuel] (
     [Amount] decimal(18,4) NULL,
     [FuelPrice_agio] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [RealFuel] decimal(18,4) NULL
+    [RealFuel] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_fueldateinput] (
     [BSNO] nvarchar(200) NULL,
     [CH] nvarchar(200) NULL,
-    [FUEL] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
     [JYTIME] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_HH_ZY] (
-    [Amount_] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
+    [Amount_] decimal(18,4) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [BillingType] int NULL,
     [ContractNo] nvarchar(200) NULL,
     [Destination] nvarchar(200) NULL,
-    [DISTANCE] nvarchar(200) NULL,
+    [DISTANCE] decimal(18,4) NULL,
     [expdate] datetime NULL,
     [GID] varchar(36) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [In_province] nvarchar(200) NULL,
-    [Paid_Amount_] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
+    [HZSTATUS] int NULL,
+    [In_province] decimal(18,4) NULL,
+    [Paid_Amount_] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [tax] nvarchar(200) NULL,
-    [Tons] nvarchar(200) NULL,
+    [tax] decimal(18,4) NULL,
+    [Tons] decimal(18,4) NULL,
     [TruckNo] nvarchar(200) NULL
 )
 GO
@@ -508,7 +508,7 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [FuelPrice] decimal(18,4) NULL,
     [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
@@ -520,32 +520,32 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_cargo] (
     [AREA] nvarchar(200) NULL,
-    [CARGOCOUNT] nvarchar(200) NULL,
+    [CARGOCOUNT] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [PalletCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
-    [sequence] nvarchar(200) NULL,
+    [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL
 )
@@ -561,7 +561,7 @@ CREATE TABLE [dbo].[tmswl_lk_cargodo] (
     [PC_BILLNO] nvarchar(200) NULL,
     [Point_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL
+    [SEQUENCE] int NULL
 )
 GO
 
@@ -574,19 +574,19 @@ CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
-    [CargoCount] nvarchar(200) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [PalletCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
-    [sequence] nvarchar(200) NULL,
+    [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_port] (
     [drvcode] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -659,7 +659,7 @@ CREATE TABLE [dbo].[tmswlpchead] (
     [ExpDate] datetime NULL,
     [FACTORYADDR] nvarchar(max) NULL,
     [FactoryAddrSe] nvarchar(max) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [GID] varchar(36) NULL,
     [I] nvarchar(200) NULL,
     [ISBACK] decimal(18,4) NULL,
@@ -676,13 +676,13 @@ CREATE TABLE [dbo].[tmswlpchead] (
     [OVERLOADMIL] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [PGID] varchar(36) NULL,
-    [RealFuel] decimal(18,4) NULL,
+    [RealFuel] nvarchar(200) NULL,
     [REALMIL] decimal(18,4) NULL,
     [refbillno] nvarchar(200) NULL,
     [RefBillNoSe] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
+    [TimeMark] nvarchar(200) NULL,
     [TOTALMIL] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [USERID] varchar(36) NULL,
@@ -716,7 +716,7 @@ CREATE TABLE [dbo].[tmswltruck_month] (
     [GID] varchar(36) NULL,
     [GZCR] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [ZJF] nvarchar(200) NULL
+    [ZJF] decimal(18,4) NULL
 )
 GO
 
@@ -738,7 +738,7 @@ CREATE TABLE [dbo].[tSavings_card] (
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [REMAIN] nvarchar(200) NULL
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -752,23 +752,18 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [CH] nvarchar(200) NULL,
     [JH] nvarchar(200) NULL,
     [YP] nvarchar(200) NULL,
-    [FUEL] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [YHED] nvarchar(200) NULL,
-    [SS] nvarchar(200) NULL,
+    [SS] decimal(18,4) NULL,
     [YE] nvarchar(200) NULL,
     [YY] nvarchar(200) NULL,
     [DEPT] nvarchar(200) NULL,
     [JYTIME] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
-    [Excel] nvarchar(200) NULL,
-    [Extended] nvarchar(200) NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [Microsoft] nvarchar(200) NULL,
-    [Properties] nvarchar(200) NULL,
-    [Provider] nvarchar(200) NULL
+    [DATA] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL
 )
 GO
 
@@ -781,30 +776,30 @@ CREATE TABLE [dbo].[tValreRel_HH_ZY] (
     [ContractNo] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [CargoQty] decimal(18,4) NULL,
-    [Tons] nvarchar(200) NULL,
-    [Distance] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
+    [Tons] decimal(18,4) NULL,
+    [Distance] decimal(18,4) NULL,
+    [Pay_Distance] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [In_Province] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
-    [TaxAmount_1] nvarchar(200) NULL,
-    [TaxAmount_2] nvarchar(200) NULL,
-    [agio_Amount_1] nvarchar(200) NULL,
-    [agio_Amount_2] nvarchar(200) NULL,
-    [AmountPaid_1] nvarchar(200) NULL,
-    [AmountPaid_2] nvarchar(200) NULL,
+    [Paid_Amount_1] decimal(18,4) NULL,
+    [Paid_Amount_2] decimal(18,4) NULL,
+    [HZSTATUS] int NULL,
+    [BillingType] int NULL,
+    [Tax] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
+    [TaxAmount_1] decimal(18,4) NULL,
+    [TaxAmount_2] decimal(18,4) NULL,
+    [agio_Amount_1] decimal(18,4) NULL,
+    [agio_Amount_2] decimal(18,4) NULL,
+    [AmountPaid_1] decimal(18,4) NULL,
+    [AmountPaid_2] decimal(18,4) NULL,
     [Price_3] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
-    [agio_Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL,
+    [agio_Amount_3] decimal(18,4) NULL
 )
 GO
 
@@ -813,7 +808,7 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
@@ -823,19 +818,19 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
+    [Amount_3] decimal(18,4) NULL,
     [LTKF] nvarchar(200) NULL,
     [FuelPrice] decimal(18,4) NULL
 )
@@ -843,11 +838,11 @@ GO
 
 CREATE TABLE [dbo].[tValreRel_LK_Cargo] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [WEIGHT] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
@@ -865,7 +860,7 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoDo] (
     [OUTNUM] decimal(18,4) NULL,
     [DODATE] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [POINT_GID] varchar(36) NULL
 )
 GO
@@ -878,7 +873,7 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoInfo] (
     [CARGONAME] nvarchar(200) NULL,
     [SPECIFICATION] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL,
-    [BOXCOUNT] nvarchar(200) NULL,
+    [BOXCOUNT] decimal(18,4) NULL,
     [BOXWEIGHT] decimal(18,4) NULL,
     [STARTDATE] datetime NULL,
     [STARTNUM] decimal(18,4) NULL,
@@ -892,10 +887,10 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [LINETYPE] nvarchar(200) NULL,
-    [NoLoadMil] nvarchar(200) NULL,
-    [OverLoadMil] nvarchar(200) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL,
     [LINE_GID] varchar(36) NULL,
@@ -906,7 +901,7 @@ GO
 CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [REMARK] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [INSERTED] nvarchar(200) NULL,
     [LINE_GID] varchar(36) NULL,
     [POINT_GID] varchar(36) NULL
@@ -917,12 +912,12 @@ CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
     [ID] nvarchar(200) NOT NULL PRIMARY KEY,
     [SheetCode] nvarchar(200) NULL,
     [SheetCode_Parent] nvarchar(200) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [WEIGHT] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [StateName] nvarchar(200) NULL,
@@ -938,7 +933,7 @@ CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
     [SheetCode] nvarchar(200) NULL,
     [SupplierWareHouse] nvarchar(200) NULL,
     [SupplierWareHouseName] nvarchar(200) NULL,
-    [State] nvarchar(200) NULL,
+    [State] int NULL,
     [StateName] nvarchar(200) NULL,
     [PreArrivalDate] datetime NULL,
     [PreDepartDate] datetime NULL,
@@ -957,7 +952,7 @@ CREATE TABLE [dbo].[tValreRel_LK_Point] (
     [CONTACTER] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL
@@ -970,21 +965,16 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE] datetime NULL,
     [ACCDATE] datetime NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [BODYTYPE] nvarchar(max) NULL,
     [Locked] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
-    [Excel] nvarchar(200) NULL,
-    [Extended] nvarchar(200) NULL,
-    [Microsoft] nvarchar(200) NULL,
+    [DATA] nvarchar(200) NULL,
     [PRICEADD] nvarchar(200) NULL,
     [PRICECUT] nvarchar(200) NULL,
     [PRICEMUL] nvarchar(200) NULL,
-    [Properties] nvarchar(200) NULL,
-    [Provider] nvarchar(200) NULL,
     [_20GPMUL] nvarchar(200) NULL,
     [_40GPMUL] nvarchar(200) NULL
 )
@@ -1005,8 +995,8 @@ CREATE TABLE [dbo].[tValreRel_Port_Ctn] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1052,8 +1042,8 @@ CREATE TABLE [dbo].[tValreRel_Port_GJ] (
     [PT] nvarchar(200) NULL,
     [PT_Price_1] nvarchar(200) NULL,
     [PT_Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1070,8 +1060,8 @@ CREATE TABLE [dbo].[tValreRel_Port_MovCtn] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1088,8 +1078,8 @@ CREATE TABLE [dbo].[tValreRel_Port_OTHER] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1104,8 +1094,8 @@ CREATE TABLE [dbo].[tValreRel_Port_RO] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [Trans_Price] decimal(18,4) NULL,
     [Dock_Price] decimal(18,4) NULL,
     [Mov_Price] decimal(18,4) NULL
@@ -1133,15 +1123,15 @@ CREATE TABLE [dbo].[tValreRelBsCtn] (
     [ContainerQty] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [C20] nvarchar(200) NULL,
     [C40] nvarchar(200) NULL,
     [CONTAINERTYPE_REF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [LYF] nvarchar(200) NULL,
-    [X] nvarchar(200) NULL,
-    [ZF] nvarchar(200) NULL,
-    [ZONG] nvarchar(200) NULL,
+    [LYF] decimal(18,4) NULL,
+    [X] int NULL,
+    [ZF] decimal(18,4) NULL,
+    [ZONG] decimal(18,4) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1158,7 +1148,7 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [FeeStatus] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [CREDITDEBIT_REF] nvarchar(200) NULL,
     [DISTCOUNT] decimal(18,4) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
@@ -1199,9 +1189,9 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [DetiLinkTel] nvarchar(200) NULL,
     [DetiLinkMan] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [GId] varchar(36) NULL,
     [CustLikeManCode] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1224,7 +1214,7 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [PCTYPE] nvarchar(200) NULL,
     [SALESCODE_REF] nvarchar(200) NULL,
     [SENDYARDCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [VOYVEG_REF] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
@@ -1295,7 +1285,7 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [PAYCUSTCODE_REF] nvarchar(200) NULL,
     [RPTDATE] datetime NULL,
     [SALESCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1348,7 +1338,7 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1397,7 +1387,7 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [DstArea] nvarchar(200) NULL,
     [DetNation] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [FeeOpStatus] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [OneMil] decimal(18,4) NULL,
@@ -1407,7 +1397,7 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [SALESCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1506,7 +1496,7 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [JzrName] nvarchar(200) NULL,
     [OPUSERCODE_REF] nvarchar(200) NULL,
     [RptDate] datetime NULL,
-    [TimeMark] decimal(18,4) NULL,
+    [TimeMark] nvarchar(200) NULL,
     [TRUCKNO_REF] nvarchar(200) NULL
 )
 GO
@@ -1532,7 +1522,7 @@ CREATE TABLE [dbo].[tValreRelPcFixed] (
     [FeeStatus] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [CREDITDEBIT_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [FEETYPECODE_REF] nvarchar(200) NULL,
@@ -1560,11 +1550,11 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [DetiNation] nvarchar(200) NULL,
     [ContainerQty] decimal(18,4) NULL,
     [Ton] nvarchar(200) NULL,
-    [LoadCount] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [LoadPlace] nvarchar(200) NULL,
     [TruckSpec] nvarchar(200) NULL,
     [IsDouble] bit NULL DEFAULT (0),
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [Remark] nvarchar(max) NULL,
     [UserCode] nvarchar(200) NULL,
     [UserName] nvarchar(200) NULL,
@@ -1583,7 +1573,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkManSe] nvarchar(200) NULL,
     [LinkTelSe] nvarchar(200) NULL,
     [RtnYardName] nvarchar(200) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [ChangedReson] nvarchar(200) NULL,
     [CustName] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1609,7 +1599,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [AroundTon] decimal(18,4) NULL,
     [DdName] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [TotalMil] decimal(18,4) NULL,
     [EndPortDate] datetime NULL,
     [YardCode] nvarchar(200) NULL,
@@ -1672,7 +1662,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [ROWNUMBER] decimal(18,4) NULL,
     [RTNYARDCODESE_REF] nvarchar(200) NULL,
     [RTNYARDCODE_REF] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
+    [TimeMark] nvarchar(200) NULL,
     [TOTALFEE] decimal(18,4) NULL,
     [TRUCKNO_REF] nvarchar(200) NULL,
     [VOYVEGSE_REF] nvarchar(200) NULL,
@@ -1694,7 +1684,7 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1717,7 +1707,7 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [YWTYPE_REF] nvarchar(200) NULL
 )
 GO
@@ -1727,7 +1717,7 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [BizProperty] nvarchar(200) NULL,
     [NativeAddr] nvarchar(max) NULL,
     [MngOrg] nvarchar(200) NULL,
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [FuelType] nvarchar(200) NULL,
     [OrgCode] nvarchar(200) NULL,
     [TruckNo] nvarchar(200) NOT NULL PRIMARY KEY,
@@ -1787,7 +1777,7 @@ CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [TRUCKNO] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
-    [ZJF] nvarchar(200) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
 )
@@ -1967,7 +1957,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [CKCODE_REF] nvarchar(200) NULL,
     [ORGCODE_REF] nvarchar(200) NULL,
     [REPCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO_REF] nvarchar(200) NULL,
     [USERCODE_REF] nvarchar(200) NULL
 )
@@ -2147,8 +2137,8 @@ CREATE TABLE [dbo].[vRPT_ly] (
     [username] nvarchar(200) NULL,
     [detination] nvarchar(200) NULL,
     [billno] nvarchar(200) NULL,
-    [ys] nvarchar(200) NULL,
-    [yf] nvarchar(200) NULL,
+    [ys] decimal(18,4) NULL,
+    [yf] decimal(18,4) NULL,
     [lr] nvarchar(200) NULL,
     [lrl] nvarchar(200) NULL
 )

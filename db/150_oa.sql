@@ -95,7 +95,7 @@ GO
 
 CREATE TABLE [dbo].[OA_ProjectInfo] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [PROJECTNO] nvarchar(200) NULL,
+    [PROJECTNO] decimal(18,4) NULL,
     [BLNO] nvarchar(200) NULL,
     [PROTYPE] nvarchar(200) NULL,
     [BLNOTYPE] nvarchar(200) NULL,

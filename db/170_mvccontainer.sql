@@ -203,10 +203,10 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [AUDITBY] nvarchar(200) NULL,
     [AUDITBYREF] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [BOILINGPOINT] nvarchar(200) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
+    [BSSTATUS] nvarchar(200) NULL,
     [CHANGERATE] decimal(18,4) NULL,
     [CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
@@ -246,8 +246,7 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [PREGOODSNAME] nvarchar(200) NULL,
     [PRODUCTGOODSNAME] nvarchar(200) NULL,
     [SDCLASS] nvarchar(200) NULL,
-    [UNNO] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL
+    [UNNO] nvarchar(200) NULL
 )
 GO
 
@@ -257,7 +256,7 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [ITEMSNO] int NULL,
     [PRICETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
@@ -269,7 +268,7 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [SHOWNAME] nvarchar(200) NULL,
@@ -287,7 +286,7 @@ CREATE TABLE [dbo].[op_ctnapplyctnitems] (
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [CTNPROP] nvarchar(200) NULL,
@@ -297,7 +296,7 @@ CREATE TABLE [dbo].[op_ctnapplyctnitems] (
     [INSURANCE_EXPIRE_DATE] datetime NULL,
     [OWNERCTN] nvarchar(200) NULL,
     [PREGOODNAME] nvarchar(200) NULL,
-    [TANKVOLUMN] decimal(18,4) NULL
+    [TANKVOLUMN] nvarchar(200) NULL
 )
 GO
 
@@ -379,7 +378,7 @@ CREATE TABLE [dbo].[op_ctnbscard] (
     [COMPANYID] varchar(36) NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [CLEARINGSTATUS] nvarchar(200) NULL,
     [CLOSEDATE] datetime NULL,
@@ -426,7 +425,7 @@ CREATE TABLE [dbo].[op_ctnclearing] (
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [EIR] nvarchar(200) NULL,
@@ -465,7 +464,7 @@ CREATE TABLE [dbo].[op_ctnrepair] (
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [IMAGE1] nvarchar(200) NULL,
@@ -513,7 +512,7 @@ CREATE TABLE [dbo].[op_price_items] (
     [LINKGID] varchar(36) NULL,
     [ITEMSNO] int NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [CHANGERATE] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
