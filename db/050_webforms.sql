@@ -20,8 +20,7 @@ CREATE TABLE [dbo].[attribute] (
     [NAME] nvarchar(200) NULL,
     [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
-    [TYPEID] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL
+    [TYPEID] nvarchar(200) NULL
 )
 GO
 
@@ -41,30 +40,23 @@ CREATE TABLE [dbo].[attribute_type] (
 GO
 
 CREATE TABLE [dbo].[ch_fee_advance_payment_detail] (
-    [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
-    [COMPANYREF] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISFINISH] bit NULL DEFAULT (0),
-    [ISSETTLEMENTS] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
     [SETTLEBILLNO] nvarchar(200) NULL,
     [SETTLELINKGID] varchar(36) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [SETTLEUSERREF] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
@@ -89,13 +81,11 @@ CREATE TABLE [dbo].[ch_fee_invoicebooks] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [TYPE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_invoiceitems] (
-    [A] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
     [BOOKID] nvarchar(200) NULL,
@@ -110,8 +100,7 @@ CREATE TABLE [dbo].[ch_fee_invoiceitems] (
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
     [MAKEOUTTIME] datetime NULL,
-    [MAKEOUTUSER] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL
+    [MAKEOUTUSER] nvarchar(200) NULL
 )
 GO
 
@@ -144,24 +133,18 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
     [ChequeNum] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DebitNo] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [EnteroPerator] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [FEESTATUS] int NULL,
     [FRT] nvarchar(200) NULL,
-    [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GROUPID] int NULL,
-    [ID] nvarchar(200) NULL,
     [INPUTMODE] nvarchar(200) NULL,
     [InvoiceNum] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
@@ -170,26 +153,20 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [IsInvoice] bit NULL DEFAULT (0),
     [IsOpen] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
-    [NAME] nvarchar(200) NULL,
     [NoTaxAmount] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
     [TaxRate] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
-    [TEU] decimal(18,4) NULL,
     [TYPE] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     [WmsOutBsNo] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_recvamount] (
-    [A] nvarchar(200) NULL,
     [ACCOUNT] nvarchar(200) NULL,
     [BANK] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
@@ -243,11 +220,8 @@ GO
 
 CREATE TABLE [dbo].[code_ctn] (
     [AFRCODE] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
-    [CNTR] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNID] nvarchar(200) NULL,
@@ -257,18 +231,11 @@ CREATE TABLE [dbo].[code_ctn] (
     [CTNWEIGHT] decimal(18,4) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EEXPLAIN] nvarchar(max) NULL,
-    [G] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
     [PKGS] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
     [STATUS] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL,
-    [TEU] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [X] int NULL
+    [TEU] decimal(18,4) NULL
 )
 GO
 
@@ -284,44 +251,28 @@ CREATE TABLE [dbo].[code_ctn_disp] (
     [CNT8] nvarchar(200) NULL,
     [CNT9] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL
+    [ID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_ctn_kind] (
-    [CTNKINDCODE] nvarchar(200) NULL,
-    [CTNKINDNAME] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL
+    [CTNKINDCODE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_currency] (
-    [CODE] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [currid] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [ENDTIME] datetime NULL,
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [RATE] decimal(18,4) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [STARTTIME] datetime NULL,
-    [TYPE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     [VOUNO] nvarchar(200) NULL
 )
 GO
@@ -332,7 +283,6 @@ CREATE TABLE [dbo].[code_fee] (
     [CODEANDNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [DEFAULTCREDIT] int NULL,
     [DEFAULTCURR] nvarchar(200) NULL,
     [DEFAULTDEBIT] int NULL,
@@ -340,13 +290,9 @@ CREATE TABLE [dbo].[code_fee] (
     [DESCRIPTION] nvarchar(max) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEEGROUP] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
     [feestatus] int NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [FULLNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAIR] bit NULL DEFAULT (0),
     [ISSEA] bit NULL DEFAULT (0),
     [ISTRUCKING] bit NULL DEFAULT (0),
@@ -356,13 +302,6 @@ CREATE TABLE [dbo].[code_fee] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [TABLENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL,
     [YF] decimal(18,4) NULL,
     [ys] decimal(18,4) NULL
 )
@@ -375,117 +314,74 @@ CREATE TABLE [dbo].[code_fee_color] (
 GO
 
 CREATE TABLE [dbo].[code_fee_group] (
-    [FEEGROUPCODE] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL
+    [FEEGROUPCODE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_fill_serialno] (
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [ORDNO] nvarchar(200) NULL,
     [SERIALNO] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TABLENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [TABLENAME] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_frt] (
-    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [FEID] nvarchar(200) NULL,
     [FRT] nvarchar(200) NULL,
-    [FRTCNAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL
+    [FRTCNAME] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_goods] (
     [APOUTRATE] decimal(18,4) NULL,
     [APRATE] decimal(18,4) NULL,
-    [AREA] nvarchar(200) NULL,
     [AROUTRATE] decimal(18,4) NULL,
     [ARRATE] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DESCRIP] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
-    [GOODSDETAILNAME] nvarchar(max) NULL,
     [GoodsTypeGID] varchar(36) NULL,
-    [GOODSTYPENAME] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISSTOP] bit NULL DEFAULT (0),
-    [REMARK] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
-    [STORAGENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [STORAGENAME] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_goods_detail] (
-    [DESCRIP] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [GOODNAME] nvarchar(200) NULL,
     [GOODSDETAILNAME] nvarchar(max) NULL,
-    [HISTORY] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [REMARK] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[Code_GoodsType] (
-    [A] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [Description] nvarchar(max) NULL,
     [gid] varchar(36) NULL,
-    [GOODSTYPECODE] nvarchar(200) NULL,
-    [GOODSTYPENAME] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [GoodsTypeCode] nvarchar(200) NULL,
+    [GoodsTypeName] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_lanes] (
-    [A] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CLASS] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EDICODE] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [F] nvarchar(200) NULL,
     [FREIGHT] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
     [LANEEN] nvarchar(200) NULL,
     [LANEID] nvarchar(200) NULL,
@@ -496,29 +392,16 @@ CREATE TABLE [dbo].[code_lanes] (
     [PORT] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SHIPPER] nvarchar(max) NULL,
-    [T] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_loadport] (
     [CNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
-    [PORTID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [PORTID] nvarchar(200) NULL
 )
 GO
 
@@ -553,29 +436,16 @@ GO
 CREATE TABLE [dbo].[code_package] (
     [AFRCODE] nvarchar(200) NULL,
     [CEXPLAIN] nvarchar(max) NULL,
-    [CTN] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [PKGS] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [PKGS] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_rule] (
-    [BSNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [DODATE] datetime NULL,
     [GID] varchar(36) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
     [ISALLOWEDITS] bit NULL DEFAULT (0),
     [ISCLEAREDINEARLY] bit NULL DEFAULT (0),
     [ISCOMPANY] bit NULL DEFAULT (0),
@@ -590,9 +460,7 @@ CREATE TABLE [dbo].[code_rule] (
     [RULENOLENGTH] nvarchar(200) NULL,
     [RULENOSTART] nvarchar(200) NULL,
     [RULETYPE] int NULL,
-    [RULEYEAR] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [WMSNO] nvarchar(200) NULL
+    [RULEYEAR] nvarchar(200) NULL
 )
 GO
 
@@ -606,61 +474,32 @@ CREATE TABLE [dbo].[code_rule_no] (
 GO
 
 CREATE TABLE [dbo].[code_service] (
-    [DATA] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SERVICE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SERVICE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source] (
-    [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
-    [PAGE] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SOURCEID] nvarchar(200) NULL,
-    [SOURCENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [WIDTH] int NULL
+    [SOURCENAME] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_source_detail] (
-    [CARRIER] nvarchar(200) NULL,
-    [CNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [EDICODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SOURCEDETAIL] nvarchar(max) NULL,
     [SOURCEDETAILID] nvarchar(max) NULL,
-    [SOURCEID] nvarchar(200) NULL,
-    [SOURCENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SOURCEID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_stlmode] (
     [FINANCESOFTCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [SHOWCOUNT] int NULL,
     [STLCODE] nvarchar(200) NULL,
-    [STLNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VERSION] decimal(18,4) NULL
+    [STLNAME] nvarchar(200) NULL
 )
 GO
 
@@ -673,47 +512,27 @@ GO
 CREATE TABLE [dbo].[code_vessel] (
     [CARRIER] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [ETD] datetime NULL,
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VSID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_voyno] (
-    [BLNO] nvarchar(200) NULL,
     [BLORDERNO] nvarchar(200) NULL,
-    [CARRIER] nvarchar(200) NULL,
     [CLOSINGDATE] datetime NULL,
-    [CNAME] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [EDICODE] nvarchar(200) NULL,
     [ENTREPORT] nvarchar(200) NULL,
     [ETA] datetime NULL,
     [ETD] datetime NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VESSELID] nvarchar(200) NULL,
     [VOID] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL,
     [VSID] nvarchar(200) NULL,
-    [WIDTH] int NULL,
     [YARDID] nvarchar(200) NULL
 )
 GO
@@ -737,28 +556,17 @@ CREATE TABLE [dbo].[crm_info_client] (
     [ADDR] nvarchar(max) NULL,
     [AREA] nvarchar(200) NULL,
     [CHIEF] nvarchar(200) NULL,
-    [CLIENT] nvarchar(200) NULL,
     [clientid] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTNNUM] decimal(18,4) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CUST] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EMAIL] nvarchar(200) NULL,
     [EnFullName] nvarchar(200) NULL,
     [ENFULLNAME2] nvarchar(200) NULL,
     [ENFULLNAME3] nvarchar(200) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [EXRATE] decimal(18,4) NULL,
     [FAX] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [IMAGEURL] nvarchar(max) NULL,
     [IMAGEURL2] nvarchar(max) NULL,
     [ISJHCU] int NULL,
@@ -781,28 +589,16 @@ CREATE TABLE [dbo].[crm_info_client] (
     [LINKID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [PORTLOAD] nvarchar(200) NULL,
-    [PRICE] decimal(18,4) NULL,
     [PRODUCT] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [RMB] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [script] int NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [STLNAME] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
-    [TYPE] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL,
-    [WEB] nvarchar(200) NULL,
-    [WIDTH] int NULL
+    [WEB] nvarchar(200) NULL
 )
 GO
 
@@ -811,9 +607,7 @@ CREATE TABLE [dbo].[crm_info_client_visit] (
     [CONTACTNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [INBSNO] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
@@ -825,43 +619,29 @@ CREATE TABLE [dbo].[crm_info_client_visit] (
     [NEXTDATE] datetime NULL,
     [SALE] nvarchar(200) NULL,
     [SHORTNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [VISITCONTENT] nvarchar(max) NULL,
     [VISITDATE] datetime NULL,
-    [VISITWAY] nvarchar(200) NULL,
-    [wms_in] nvarchar(200) NULL
+    [VISITWAY] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_info_client_visit_in] (
-    [COLUMNS] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [gid] varchar(36) NULL,
-    [HJ] decimal(18,4) NULL,
-    [NAME] nvarchar(200) NULL,
-    [WIDTH] int NULL
+    [gid] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_info_faq] (
     [CLIENTGID] varchar(36) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [FAQREPLYMAN] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISPROBLEM] bit NULL DEFAULT (0),
     [ISTYPE] bit NULL DEFAULT (0),
-    [NAME] nvarchar(200) NULL,
     [PROBLEMCONTENT] nvarchar(max) NULL,
     [PROBLEMGID] varchar(36) NULL,
     [PROBLEMTITLE] nvarchar(200) NULL,
-    [PROBLEMTYPE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [WIDTH] int NULL
+    [PROBLEMTYPE] nvarchar(200) NULL
 )
 GO
 
@@ -871,7 +651,6 @@ CREATE TABLE [dbo].[crm_orderfee] (
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITSTATUS] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
     [COMMISSIONRATE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
@@ -886,7 +665,6 @@ CREATE TABLE [dbo].[crm_orderfee] (
     [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [INVOICE] decimal(18,4) NULL,
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
@@ -898,15 +676,11 @@ CREATE TABLE [dbo].[crm_orderfee] (
     [QUANTITY] decimal(18,4) NULL,
     [REASON] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
-    [RMB] nvarchar(200) NULL,
     [SETTLEMENT] decimal(18,4) NULL,
     [SORT] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
-    [TEU] decimal(18,4) NULL,
     [UNIT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [UNITPRICE] decimal(18,4) NULL
 )
 GO
 
@@ -946,7 +720,6 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [AG40NOR] decimal(18,4) NULL,
     [AG40RH] decimal(18,4) NULL,
     [AG45HQ] decimal(18,4) NULL,
-    [APPLICATION] nvarchar(200) NULL,
     [BAF20GP] decimal(18,4) NULL,
     [BAF20RS] decimal(18,4) NULL,
     [BAF40GP] decimal(18,4) NULL,
@@ -967,28 +740,18 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [CARRIERLANE] nvarchar(200) NULL,
     [CHINA] nvarchar(200) NULL,
     [CISF] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [COMMODITY] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTNFEE] decimal(18,4) NULL,
     [CUSCLSG] nvarchar(200) NULL,
     [CYCLSG] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [DESTINATION] nvarchar(200) NULL,
-    [D_20GP] decimal(18,4) NULL,
-    [D_40GP] decimal(18,4) NULL,
-    [D_40HQ] decimal(18,4) NULL,
-    [D_45HQ] decimal(18,4) NULL,
     [EFFECTIVEDATE] datetime NULL,
     [ETD] datetime NULL,
     [FCL] nvarchar(200) NULL,
     [FILEFEE] decimal(18,4) NULL,
-    [FILENAME] nvarchar(200) NULL,
     [FORWARDER] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [GP] nvarchar(200) NULL,
     [GRI20GP] decimal(18,4) NULL,
     [GRI20RS] decimal(18,4) NULL,
     [GRI40GP] decimal(18,4) NULL,
@@ -996,7 +759,6 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [GRI40NOR] decimal(18,4) NULL,
     [GRI40RH] decimal(18,4) NULL,
     [GRI45HQ] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [INLAND20GP] decimal(18,4) NULL,
     [INLAND20RS] decimal(18,4) NULL,
     [INLAND40GP] decimal(18,4) NULL,
@@ -1021,7 +783,6 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [LOCKFLAG] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFYTIME] datetime NULL,
-    [NAME] nvarchar(200) NULL,
     [NAMEAC] nvarchar(200) NULL,
     [OF20GP] decimal(18,4) NULL,
     [OF20RS] decimal(18,4) NULL,
@@ -1066,9 +827,7 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [REMARK] nvarchar(max) NULL,
     [REMARK2] nvarchar(max) NULL,
     [SC] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SHANGHAI] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
     [SICUT] nvarchar(200) NULL,
     [SVC] nvarchar(200) NULL,
     [SZ20GP] decimal(18,4) NULL,
@@ -1081,24 +840,17 @@ CREATE TABLE [dbo].[crm_price_carrier] (
     [THCFEE] decimal(18,4) NULL,
     [TT] nvarchar(200) NULL,
     [TYPE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [VALIDDATE] datetime NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [VIA] nvarchar(200) NULL,
-    [WIDTH] int NULL
+    [VIA] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_price_carrier_log] (
-    [b] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
     [LOGTIME] datetime NULL,
     [PODLOAD] nvarchar(200) NULL,
@@ -1108,74 +860,40 @@ CREATE TABLE [dbo].[crm_price_carrier_log] (
 GO
 
 CREATE TABLE [dbo].[crm_proxy_mail] (
-    [APPLICATION] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
-    [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ENDTIME] datetime NULL,
-    [FILENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISISSUE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [SCRIPT] int NULL,
-    [TITLE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [TITLE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[cw_accitems] (
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
-    [AMTDR] decimal(18,4) NULL,
-    [AP] nvarchar(200) NULL,
-    [AR] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
     [DC] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [DETAILED] int NULL,
-    [FAPCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [ISCORPACC] bit NULL DEFAULT (0),
-    [ISCUSTNO] bit NULL DEFAULT (0),
     [ISDEPTACC] bit NULL DEFAULT (0),
     [ISEMPLACC] bit NULL DEFAULT (0),
     [ISFCY] bit NULL DEFAULT (0),
     [ISITEMACC] bit NULL DEFAULT (0),
-    [ISMBLNO] bit NULL DEFAULT (0),
-    [ISRPCUSTNO] bit NULL DEFAULT (0),
-    [ISRPMBLNO] bit NULL DEFAULT (0),
-    [ISRPVESSEL] bit NULL DEFAULT (0),
-    [ISRPVOYNO] bit NULL DEFAULT (0),
-    [ISSALEMAN] bit NULL DEFAULT (0),
-    [ISVESSEL] bit NULL DEFAULT (0),
-    [ISVOYNO] bit NULL DEFAULT (0),
-    [ITEMNAME] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [OPLBNAME_HD] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SALE] nvarchar(200) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
-    [VOUNO] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
 GO
@@ -1210,32 +928,20 @@ CREATE TABLE [dbo].[eb_custreg] (
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EMAIL] nvarchar(200) NULL,
     [Gid] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
-    [LOCATION] nvarchar(200) NULL,
     [loginname] nvarchar(200) NULL,
     [LOGINPASSWORD] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MSN] nvarchar(200) NULL,
-    [ORDERNO] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL,
     [QQ] nvarchar(200) NULL,
-    [REGISTRATIONNO] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SENDER] nvarchar(200) NULL,
-    [TEL] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL
+    [TEL] nvarchar(200) NULL
 )
 GO
 
@@ -1252,15 +958,11 @@ CREATE TABLE [dbo].[eb_pricequery] (
     [CARRIERCN] nvarchar(200) NULL,
     [CARRIERLANE] nvarchar(200) NULL,
     [CISF] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [COMMODITY] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTNFEE] decimal(18,4) NULL,
     [CUSCLSG] nvarchar(200) NULL,
     [CYCLSG] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [D_20GP] decimal(18,4) NULL,
     [D_20RS] decimal(18,4) NULL,
@@ -1275,7 +977,6 @@ CREATE TABLE [dbo].[eb_pricequery] (
     [FILEFEE] decimal(18,4) NULL,
     [FORWARDER] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [LANE] nvarchar(200) NULL,
@@ -1284,10 +985,8 @@ CREATE TABLE [dbo].[eb_pricequery] (
     [LINKGID] varchar(36) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFYTIME] datetime NULL,
-    [NAME] nvarchar(200) NULL,
     [NAMEAC] nvarchar(200) NULL,
     [OWS] nvarchar(200) NULL,
-    [PAGE] nvarchar(200) NULL,
     [PIRICEVIAPORT] nvarchar(200) NULL,
     [POC] nvarchar(200) NULL,
     [PODLOAD] nvarchar(200) NULL,
@@ -1298,13 +997,10 @@ CREATE TABLE [dbo].[eb_pricequery] (
     [SICUT] nvarchar(200) NULL,
     [SVC] nvarchar(200) NULL,
     [THCFEE] decimal(18,4) NULL,
-    [TOTAL] int NULL,
     [TT] nvarchar(200) NULL,
     [TYPE] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [VALIDDATE] datetime NULL,
-    [VIA] nvarchar(200) NULL,
-    [WIDTH] int NULL
+    [VIA] nvarchar(200) NULL
 )
 GO
 
@@ -1328,18 +1024,12 @@ CREATE TABLE [dbo].[op_blissue] (
     [BLSTATUS] nvarchar(200) NULL,
     [BSINKNO] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DElFLAG] bit NULL DEFAULT (0),
-    [DESCRIPTION] nvarchar(max) NULL,
     [EXPRESSCORP] nvarchar(200) NULL,
     [EXPRESSNO] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [ISADD] bit NULL DEFAULT (0),
     [ISSUETYPE] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
     [PAYRMB] decimal(18,4) NULL,
@@ -1347,24 +1037,15 @@ CREATE TABLE [dbo].[op_blissue] (
     [PAYUSD] decimal(18,4) NULL,
     [PUTSINGLE] nvarchar(200) NULL,
     [PUTSINGLETIME] datetime NULL,
-    [REMARK] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [WIDTH] int NULL
+    [REMARK] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[op_blissuelist] (
     [BSNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DElFLAG] bit NULL DEFAULT (0),
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VESSEL_VOYNO] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
@@ -1373,45 +1054,21 @@ GO
 
 CREATE TABLE [dbo].[op_brinolor] (
     [ACCDATE] datetime NULL,
-    [AMOUNT] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
-    [BSSTATUS] nvarchar(200) NULL,
-    [COMMISSIONRATE] decimal(18,4) NULL,
+    [bsstatus] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [CTN] nvarchar(200) NULL,
-    [CURRENCY] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [ENTERDATE] datetime NULL,
     [ETD] datetime NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEFRT] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
     [FEESTATUS] int NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [H] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [JAVASCRIPT] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
-    [PKGS] decimal(18,4) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTLOAD] nvarchar(200) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [REMARK] nvarchar(max) NULL,
     [SALE] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [STATUS] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
-    [VOID] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
 GO
@@ -1579,32 +1236,23 @@ CREATE TABLE [dbo].[op_msg_ydbg] (
 GO
 
 CREATE TABLE [dbo].[op_sailingdate] (
-    [APPLICATION] nvarchar(200) NULL,
     [BEGINTIME] datetime NULL,
-    [CONTENT] nvarchar(max) NULL,
     [CONTENTS] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
-    [FILENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISISSUE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [PAGE] nvarchar(200) NULL,
     [PODLOAD] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [TITLE] nvarchar(200) NULL,
-    [TOTAL] int NULL,
-    [USERID] varchar(36) NULL
+    [TITLE] nvarchar(200) NULL
 )
 GO
 
@@ -1612,17 +1260,9 @@ CREATE TABLE [dbo].[op_sailingdateurl] (
     [AFFIXNAME] nvarchar(200) NULL,
     [AFFIXSIZE] nvarchar(200) NULL,
     [AFFIXURL] nvarchar(max) NULL,
-    [COLUMNS] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [NAME] nvarchar(200) NULL,
-    [op_sailingdate] datetime NULL,
-    [TABLENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [WIDTH] int NULL
+    [TABLENAME] nvarchar(200) NULL
 )
 GO
 
@@ -1639,18 +1279,14 @@ CREATE TABLE [dbo].[op_seae_hs] (
     [CONSIGNMENTNO] nvarchar(200) NULL,
     [COUNTRYCODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [KINDPKGS1] nvarchar(200) NULL,
     [KINDPKGS2] nvarchar(200) NULL,
     [NOPKGS1] nvarchar(200) NULL,
     [NOPKGS2] nvarchar(200) NULL,
-    [PKGS] decimal(18,4) NULL,
     [PKGS1] int NULL,
     [PKGS2] int NULL,
-    [REMARK] nvarchar(max) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [REMARK] nvarchar(max) NULL
 )
 GO
 
@@ -1669,28 +1305,22 @@ CREATE TABLE [dbo].[op_zenmerio_truck] (
     [BSNO] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [TRUCKDATE] datetime NULL,
     [TRUCKER] nvarchar(200) NULL,
-    [TRUCKNO] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [TRUCKNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[role] (
-    [CODENAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL,
     [SORT] nvarchar(200) NULL,
-    [STATE] int NULL,
-    [USERNAME] nvarchar(200) NULL
+    [STATE] int NULL
 )
 GO
 
@@ -1703,7 +1333,6 @@ CREATE TABLE [dbo].[run_fee_do] (
     [FEETYPE] nvarchar(200) NULL,
     [gid] varchar(36) NULL,
     [mblno] nvarchar(200) NULL,
-    [OPLBNAME] nvarchar(200) NULL,
     [ORIGAMOUNT] decimal(18,4) NULL,
     [RUNSETTLEID] nvarchar(200) NULL
 )
@@ -1740,69 +1369,35 @@ CREATE TABLE [dbo].[run_fee_settlement] (
 GO
 
 CREATE TABLE [dbo].[subcomp_seae_def] (
-    [ACCOUNT] nvarchar(200) NULL,
     [AFRAGENTID] nvarchar(200) NULL,
     [AFRCARRIERID] nvarchar(200) NULL,
     [AFRETDTIME] datetime NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [AMOUNT2] decimal(18,4) NULL,
-    [APPLYAMOUNT] decimal(18,4) NULL,
-    [BANK] nvarchar(200) NULL,
     [BLFRT] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [BSSTATUS] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
-    [CNTRTOTAL] decimal(18,4) NULL,
-    [CONTACT] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [CREATEUSER] varchar(36) NULL,
-    [CUSTNO] nvarchar(200) NULL,
     [DESTINATION] nvarchar(200) NULL,
     [FLAG] nvarchar(200) NULL,
-    [FREIGHT] decimal(18,4) NULL,
     [GID] varchar(36) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [INPUTBY] nvarchar(200) NULL,
-    [INVOICENUM] decimal(18,4) NULL,
     [ISADVANCE] bit NULL DEFAULT (0),
     [ISCGOL] bit NULL DEFAULT (0),
     [KGS] decimal(18,4) NULL,
     [LANE] nvarchar(200) NULL,
-    [LOCATION] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
-    [ORDNO] nvarchar(200) NULL,
-    [PKGS] decimal(18,4) NULL,
     [PORTLOAD] nvarchar(200) NULL,
     [PORTLOADID] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SERVICE] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TOTALRMB] decimal(18,4) NULL,
-    [USERCODE] nvarchar(200) NULL
+    [SERVICE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[sys_announce_set] (
     [ANNOUNCEGID] varchar(36) NULL,
     [CLIENTGID] varchar(36) NULL,
-    [CONTENT] nvarchar(max) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [InterVal] int NULL,
     [ISCLOSE] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [MESSAGE] nvarchar(max) NULL,
-    [ModifiedTime] datetime NULL,
-    [SCRIPT] int NULL,
-    [TYPE] nvarchar(200) NULL,
-    [URL] nvarchar(max) NULL
+    [ModifiedTime] datetime NULL
 )
 GO
 
@@ -1824,8 +1419,7 @@ CREATE TABLE [dbo].[sys_remind] (
     [deadline1] nvarchar(200) NULL,
     [deadline2] nvarchar(200) NULL,
     [REMINDNAME] nvarchar(200) NULL,
-    [REMINDSQL] nvarchar(max) NULL,
-    [SCRIPT] int NULL
+    [REMINDSQL] nvarchar(max) NULL
 )
 GO
 
@@ -1881,7 +1475,6 @@ CREATE TABLE [dbo].[temp_op_seae_edi] (
 GO
 
 CREATE TABLE [dbo].[user_authority_info] (
-    [b] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
@@ -1896,7 +1489,6 @@ CREATE TABLE [dbo].[user_authority_info] (
     [MODULEURL] nvarchar(max) NULL,
     [NAME] nvarchar(200) NULL,
     [OPERATERANGE] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
     [VISIBLERANGE] decimal(18,4) NULL
 )
 GO
@@ -1906,11 +1498,9 @@ CREATE TABLE [dbo].[user_authority_range] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [OPERATERANGE] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL,
     [VISIBLERANGE] decimal(18,4) NULL
 )
@@ -1965,8 +1555,6 @@ GO
 CREATE TABLE [dbo].[user_setting_gridsort] (
     [CONTENT] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -1974,7 +1562,6 @@ GO
 CREATE TABLE [dbo].[wms_fee] (
     [ACREAGE] decimal(18,4) NULL,
     [APFEE] decimal(18,4) NULL,
-    [AREA] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
     [ARFEE] decimal(18,4) NULL,
     [CLIENTNAME] nvarchar(200) NULL,
@@ -1983,19 +1570,15 @@ CREATE TABLE [dbo].[wms_fee] (
     [FEEMONTH] int NULL,
     [FEEYEAR] int NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [UNITPRICE] decimal(18,4) NULL
 )
 GO
 
@@ -2003,11 +1586,9 @@ CREATE TABLE [dbo].[wms_feeCode] (
     [BSNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
@@ -2017,33 +1598,14 @@ CREATE TABLE [dbo].[wms_storage_area] (
     [ACREAGE] decimal(18,4) NULL,
     [AREACODE] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DEFAULTCREDIT] int NULL,
-    [DEFAULTCURR] nvarchar(200) NULL,
-    [DEFAULTDEBIT] int NULL,
-    [DEFAULTUNIT] int NULL,
-    [FEECODE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [GOODCODE] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [ISAIR] bit NULL DEFAULT (0),
-    [ISCONTROLLER] bit NULL DEFAULT (0),
     [ISENABLE] bit NULL DEFAULT (0),
-    [ISSEA] bit NULL DEFAULT (0),
-    [ISWAREHOUSE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [NAME] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [STORAGENAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [STORAGENAME] nvarchar(200) NULL
 )
 GO
 
@@ -2051,9 +1613,7 @@ CREATE TABLE [dbo].[wms_storage_areaD] (
     [ACREAGE] decimal(18,4) NULL,
     [AREACODE] nvarchar(200) NULL,
     [AREANAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ISENABLE] bit NULL DEFAULT (0),
     [STORAGENAME] nvarchar(200) NULL
 )
@@ -2072,7 +1632,6 @@ CREATE TABLE [dbo].[wms_wmsrate_test] (
     [CREATEUSER] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [FEEDAYS] nvarchar(200) NULL,
     [FEEDAYSAP] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -2087,7 +1646,6 @@ CREATE TABLE [dbo].[wms_wmsrate_test] (
     [GOODSSLICE] decimal(18,4) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
     [GOODSSTOCK] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [INDATE] datetime NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [ISWMSOUT] bit NULL DEFAULT (0),
@@ -2097,7 +1655,6 @@ CREATE TABLE [dbo].[wms_wmsrate_test] (
     [STARTBILLINGDATE] datetime NULL,
     [STARTBILLINGDATEAP] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
-    [w] nvarchar(200) NULL,
     [WMSDAYS] int NULL,
     [WMSNO] nvarchar(200) NULL
 )

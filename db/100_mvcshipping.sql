@@ -14,7 +14,7 @@ CREATE TABLE [dbo].[BookingCargoContainer] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [TAREWEIGHT] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
     [CTN_ID] varchar(36) NULL,
@@ -167,7 +167,6 @@ CREATE TABLE [dbo].[ch_custbalance] (
     [OPLBNAME] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [SALEDEPT] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL,
     [UPMONTHCRBAL] decimal(18,4) NULL,
     [UPMONTHDRBAL] decimal(18,4) NULL,
     [UPMONTHTTLCRBAL] decimal(18,4) NULL,
@@ -199,8 +198,7 @@ GO
 CREATE TABLE [dbo].[ch_dui_detail] (
     [BSNO] nvarchar(200) NULL,
     [CH_ID] varchar(36) NULL,
-    [DUINO] nvarchar(200) NULL,
-    [F] nvarchar(200) NULL
+    [DUINO] nvarchar(200) NULL
 )
 GO
 
@@ -256,100 +254,50 @@ CREATE TABLE [dbo].[ch_fee] (
     [ORDERSETTLEMENT] decimal(18,4) NULL,
     [ORDERINVSETTLEMENT] decimal(18,4) NULL,
     [INVOICENUM] decimal(18,4) NULL,
-    [A] nvarchar(200) NULL,
-    [AMOUNT1] decimal(18,4) NULL,
-    [AMOUNT2] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITOPERATORREF] nvarchar(200) NULL,
     [BALAMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CARGO_NAME] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CH] nvarchar(200) NULL,
     [Cheque] decimal(18,4) NULL,
-    [CHEQUETYPE] nvarchar(200) NULL,
     [CH_ID] varchar(36) NULL,
-    [CLIENT] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CUSTNO] nvarchar(200) NULL,
-    [CUSTOMERNAME_REF] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DEBITNO] nvarchar(200) NULL,
     [DELIVERYNO] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [DUINO] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [f] nvarchar(200) NULL,
-    [FEEDAYS] nvarchar(200) NULL,
     [feeid] nvarchar(200) NULL,
-    [FEENAME_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [FEETYPE_REF] nvarchar(200) NULL,
-    [FULLNAME] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
     [HTH] nvarchar(200) NULL,
-    [HTML] nvarchar(max) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
     [ISCheque] bit NULL DEFAULT (0),
     [ISCRMORDERFEE] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [ISLOCK] bit NULL DEFAULT (0),
-    [ISOPEN_REF] bit NULL DEFAULT (0),
-    [JKDATE] datetime NULL,
-    [JKNAME] nvarchar(200) NULL,
-    [JKTYPE_REF] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL,
     [MBLNO] nvarchar(200) NULL,
-    [MBLNONEW] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
-    [OP] nvarchar(200) NULL,
+    [op] nvarchar(200) NULL,
     [OPLB] nvarchar(200) NULL,
-    [OPLBNAME] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [ORDERCheque] decimal(18,4) NULL,
     [ORDNO] nvarchar(200) NULL,
-    [ORIG] int NULL,
-    [PAGE] nvarchar(200) NULL,
     [PARAMNAME] nvarchar(200) NULL,
-    [PAYRMB] decimal(18,4) NULL,
-    [PAYUSD] decimal(18,4) NULL,
     [PID] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SETTLEDATE] datetime NULL,
-    [SETTLEMODE] int NULL,
-    [SETTLETYPE] int NULL,
     [SHORTNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [STATE] int NULL,
     [SUBMITDATE] datetime NULL,
-    [T] nvarchar(200) NULL,
     [TEU] decimal(18,4) NULL,
-    [TOTALRMB] decimal(18,4) NULL,
     [TVW] nvarchar(200) NULL,
-    [TYPE] nvarchar(200) NULL,
-    [UNINVOICE] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOUALLNO] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL,
-    [WMSOUTGID] varchar(36) NULL
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -377,31 +325,15 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [ORIGCURRENCY] nvarchar(200) NULL,
     [INVOICESETTLENO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [a] nvarchar(200) NULL,
-    [ASSOCIATEDNO] nvarchar(200) NULL,
-    [BANKSHEAD] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CLIENTNAMEOLD] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
     [GOODCODE] nvarchar(200) NULL,
-    [GOODSSTANDARD] nvarchar(200) NULL,
-    [HJ] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
-    [ISCGOL] bit NULL DEFAULT (0),
-    [ISCHANGE] bit NULL DEFAULT (0),
     [ISDELETED] bit NULL DEFAULT (0),
     [ORIGSTLAMOUNT] decimal(18,4) NULL,
     [PID] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
     [SETTLETIME] datetime NULL,
     [SHOWNAME] nvarchar(200) NULL,
-    [SL] decimal(18,4) NULL,
-    [STORAGENAME] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL
+    [SL] decimal(18,4) NULL
 )
 GO
 
@@ -421,7 +353,6 @@ CREATE TABLE [dbo].[ch_fee_do_invoice] (
     [FEEID] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [HBLNO] nvarchar(200) NULL,
     [INVOICESETTLENO] nvarchar(200) NULL,
@@ -483,21 +414,14 @@ CREATE TABLE [dbo].[ch_fee_invoice] (
     [APPLICANT] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLDATE] datetime NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
-    [DELOPERATORNAME] nvarchar(200) NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEEITEM] nvarchar(200) NULL,
-    [INVOICECATEGORYREF] nvarchar(200) NULL,
-    [INVOICETYPEREF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISNEEDFEE] bit NULL DEFAULT (0),
     [ISNEEDPRINT] bit NULL DEFAULT (0),
-    [NOSTL] nvarchar(200) NULL,
-    [OPERATORNAME] nvarchar(200) NULL,
     [PAYBILLNO] nvarchar(200) NULL,
     [PRINTAMOUNT] decimal(18,4) NULL,
     [PRINTCAPITAL] nvarchar(200) NULL,
@@ -546,7 +470,6 @@ CREATE TABLE [dbo].[ch_fee_order] (
     [AuditStatus] nvarchar(200) NULL,
     [BsNo] nvarchar(200) NULL,
     [ChequeNum] decimal(18,4) NULL,
-    [ch_fee] decimal(18,4) NULL,
     [Commissionrate] decimal(18,4) NULL,
     [CRTTL] decimal(18,4) NULL,
     [Currency] nvarchar(200) NULL,
@@ -645,63 +568,35 @@ CREATE TABLE [dbo].[ch_fee_Settlement] (
     [AMOUNTRMB] decimal(18,4) NULL,
     [AMOUNTUSD] decimal(18,4) NULL,
     [ISEXPORT] bit NULL DEFAULT (0),
-    [A] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [AMOUNT1] decimal(18,4) NULL,
-    [AMOUNT2] decimal(18,4) NULL,
     [APPLICANT] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [BILLTYPENAME] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CHEQUENUM] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FINANCESOFTCODE] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [INVOICECUSTNAME] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [INVOICETYPE] int NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISNEEDFEE] bit NULL DEFAULT (0),
-    [LOCATION] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [NOINVOICE] decimal(18,4) NULL,
     [OPERATETIME] datetime NULL,
     [OPERATOR] nvarchar(200) NULL,
-    [ORDNO] nvarchar(200) NULL,
     [PAYBILLNO] nvarchar(200) NULL,
-    [PAYRMB] decimal(18,4) NULL,
-    [PAYUSD] decimal(18,4) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SETTLEMODEREF] nvarchar(200) NULL,
-    [SETTLETYPEREF] nvarchar(200) NULL,
-    [SETTLEUSERREF] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TOTALRMB] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -712,7 +607,6 @@ CREATE TABLE [dbo].[code_air_port] (
     [PORTCNAME] nvarchar(200) NULL,
     [COUNTRY] nvarchar(200) NULL,
     [CITY] nvarchar(200) NULL,
-    [CODEANDCNAME] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL
 )
 GO
@@ -726,14 +620,7 @@ CREATE TABLE [dbo].[code_country] (
     [EXPLAIN] nvarchar(max) NULL,
     [COUNTRYID_3] nvarchar(200) NULL,
     [CAPITAL] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [tariff] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [tariff] int NULL
 )
 GO
 
@@ -758,28 +645,16 @@ GO
 CREATE TABLE [dbo].[code_disport] (
     [PORTID] nvarchar(200) NULL,
     [CNAME] nvarchar(200) NULL,
-    [a] nvarchar(200) NULL,
-    [BILLTYPE] nvarchar(200) NULL,
     [CHAU] nvarchar(200) NULL,
     [COUNTRY] nvarchar(200) NULL,
-    [COUNTRYID] nvarchar(200) NULL,
-    [CTN] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
+    [countryid] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EXPLAIN] nvarchar(max) NULL,
     [fobport] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [LANE] nvarchar(200) NULL,
     [LANEGID] varchar(36) NULL,
-    [LOCATION] nvarchar(200) NULL,
     [PORT] nvarchar(200) NULL,
     [PORTTYPE] nvarchar(200) NULL,
-    [position] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [position] nvarchar(200) NULL
 )
 GO
 
@@ -789,7 +664,6 @@ CREATE TABLE [dbo].[code_disport_edi] (
     [CTN] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
-    [EDINAMEREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [PORTID] nvarchar(200) NULL,
@@ -814,8 +688,7 @@ CREATE TABLE [dbo].[code_dui_format_fee] (
     [FeeName] nvarchar(200) NULL,
     [FeeCode] nvarchar(200) NULL,
     [Currency] nvarchar(200) NULL,
-    [DisplayName] nvarchar(200) NULL,
-    [FEETYPE_REF] nvarchar(200) NULL
+    [DisplayName] nvarchar(200) NULL
 )
 GO
 
@@ -823,9 +696,7 @@ CREATE TABLE [dbo].[code_dui_format_sort] (
     [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
     [SortType] decimal(18,4) NULL,
     [SortNum] decimal(18,4) NULL,
-    [FieldName] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
-    [SORTTYPEREF] nvarchar(200) NULL
+    [FieldName] nvarchar(200) NULL
 )
 GO
 
@@ -855,25 +726,11 @@ CREATE TABLE [dbo].[code_fee_template] (
     [ISPUBLIC] bit NULL DEFAULT (0),
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
-    [A] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
-    [CLIENT] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
-    [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
-    [OPTYPEREF] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -894,20 +751,13 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [ISCTN] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [A] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
-    [CLIENTREF] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [ISCTNREF] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
-    [OPTYPE] nvarchar(200) NULL
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -986,8 +836,7 @@ CREATE TABLE [dbo].[code_op_service] (
     [SERVICENAME] nvarchar(200) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SORT] int NULL,
-    [OPTYPESTR] nvarchar(200) NULL
+    [SORT] int NULL
 )
 GO
 
@@ -1018,9 +867,7 @@ CREATE TABLE [dbo].[code_op_status] (
     [DESCRIPTION] nvarchar(max) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL,
-    [CREATEUSER] varchar(36) NULL,
-    [OPTYPESTR] nvarchar(200) NULL,
-    [STTYPESTR] nvarchar(200) NULL
+    [CREATEUSER] varchar(36) NULL
 )
 GO
 
@@ -1105,9 +952,7 @@ CREATE TABLE [dbo].[code_railway_frport] (
     [REMARKS] nvarchar(max) NULL,
     [WORKPOWER] nvarchar(200) NULL,
     [CODE] nvarchar(200) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [PORTTYPEREF] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1143,8 +988,7 @@ CREATE TABLE [dbo].[code_railwayport] (
     [PORTTYPE] nvarchar(200) NULL,
     [BORDERPORTID] nvarchar(200) NULL,
     [ISBORDERPORT] bit NULL DEFAULT (0),
-    [CODEANDNAME] nvarchar(200) NULL,
-    [PORTTYPEREF] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1172,8 +1016,7 @@ CREATE TABLE [dbo].[code_servcie_fee_template] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [OPTYPEREF] nvarchar(200) NULL
+    [DESCRIPTION] nvarchar(max) NULL
 )
 GO
 
@@ -1227,8 +1070,7 @@ CREATE TABLE [dbo].[code_yarddata_set] (
     [YARDCODE] nvarchar(200) NULL,
     [YARD] nvarchar(200) NULL,
     [LOGINNAME] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL,
-    [YARDCODEREF] nvarchar(200) NULL
+    [PASSWORD] nvarchar(200) NULL
 )
 GO
 
@@ -1260,22 +1102,10 @@ CREATE TABLE [dbo].[container_business] (
     [operman] nvarchar(200) NULL,
     [fobport] nvarchar(200) NULL,
     [Remarks] nvarchar(max) NULL,
-    [a] nvarchar(200) NULL,
-    [APPLICATION] nvarchar(200) NULL,
     [CNSOURCE] nvarchar(200) NULL,
     [CNTRSIZE] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [CTN] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [F] nvarchar(200) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [FOBPORTNAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
     [ONEWAY] nvarchar(200) NULL,
-    [POSITIONNAME] nvarchar(200) NULL,
-    [STATEREF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [POSITIONNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1294,30 +1124,15 @@ CREATE TABLE [dbo].[container_info] (
     [vessel] nvarchar(200) NULL,
     [voyage] nvarchar(200) NULL,
     [beginpostion] nvarchar(200) NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [BEGINPOSTIONREF] nvarchar(200) NULL,
     [box_no] nvarchar(200) NULL,
-    [Cntrid] int NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [DATA] nvarchar(200) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [POSITIONCNAME] nvarchar(200) NULL,
-    [STATUSREF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [Cntrid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[crm_key_code] (
     [ID] nvarchar(200) NOT NULL PRIMARY KEY,
     [KEYTYPE] nvarchar(200) NULL,
-    [KEYVALUE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [SCRIPT] int NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL
+    [KEYVALUE] nvarchar(200) NULL
 )
 GO
 
@@ -1357,13 +1172,7 @@ CREATE TABLE [dbo].[CRM_QUOTATION] (
     [_40GP] nvarchar(200) NULL,
     [_40HC] nvarchar(200) NULL,
     [_45] nvarchar(200) NULL,
-    [VALIDDATE_END] nvarchar(200) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [VALIDDATE_END] nvarchar(200) NULL
 )
 GO
 
@@ -1375,12 +1184,7 @@ CREATE TABLE [dbo].[CRM_QUOTATION_CARRIER] (
     [FREEDAYS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [VALIDDATE] datetime NULL,
-    [VALIDDATE_END] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [I] nvarchar(200) NULL,
-    [OPLBNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL
+    [VALIDDATE_END] nvarchar(200) NULL
 )
 GO
 
@@ -1409,14 +1213,7 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [_20GP] nvarchar(200) NULL,
     [_40GP] nvarchar(200) NULL,
     [_40HC] nvarchar(200) NULL,
-    [_45] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CTNS] nvarchar(200) NULL,
-    [I] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [_45] nvarchar(200) NULL
 )
 GO
 
@@ -1463,12 +1260,12 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [PAYABLEAT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
@@ -1529,18 +1326,9 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [AUDITOPERATOR] nvarchar(200) NULL,
     [CONTRACTNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [LOCATION] nvarchar(200) NULL,
     [ORREASON] nvarchar(max) NULL,
-    [ORSTATUSREF] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SenderEmail] nvarchar(200) NULL,
-    [SenderMobile] nvarchar(200) NULL,
-    [TEU] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL
+    [SenderMobile] nvarchar(200) NULL
 )
 GO
 
@@ -1550,15 +1338,7 @@ CREATE TABLE [dbo].[crm_seaeorderctn] (
     [CTNNUM] int NULL,
     [CTNALL] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CTN] nvarchar(200) NULL,
-    [CTNID] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
     PRIMARY KEY ([CTN_ID], [ORDNO])
 )
 GO
@@ -1592,9 +1372,7 @@ CREATE TABLE [dbo].[ct_bank_deploy] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [ACCNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1631,17 +1409,11 @@ CREATE TABLE [dbo].[ct_bank_journal] (
     [MODIFIEDTIME] datetime NULL,
     [ACCNAME] nvarchar(200) NULL,
     [AMTLASTBLC] decimal(18,4) NULL,
-    [b] nvarchar(200) NULL,
-    [CREATEUSERNAME] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [FCYLASTBLC] decimal(18,4) NULL,
-    [ISCHECKING] bit NULL DEFAULT (0),
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [QTYBLC] nvarchar(200) NULL,
     [QTYLASTBLC] nvarchar(200) NULL,
-    [SETTLETYPENAME] nvarchar(200) NULL,
-    [STARTMONTH] nvarchar(200) NULL,
-    [VOUDATE_C] nvarchar(200) NULL
+    [STARTMONTH] nvarchar(200) NULL
 )
 GO
 
@@ -1688,13 +1460,7 @@ CREATE TABLE [dbo].[ct_bank_statement] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [ACCNAME] nvarchar(200) NULL,
-    [CREATEUSERNAME] nvarchar(200) NULL,
-    [ISCHECKING] bit NULL DEFAULT (0),
-    [ISIMPORTNAME] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SETTLETYPENAME] nvarchar(200) NULL,
-    [VOUDATE_C] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -1711,7 +1477,6 @@ CREATE TABLE [dbo].[ct_carry_over] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [ISRETURN] bit NULL DEFAULT (0),
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [VOUDATE] datetime NULL
 )
 GO
@@ -1729,7 +1494,6 @@ CREATE TABLE [dbo].[ct_design_startusing] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [STARTNAME] nvarchar(200) NULL
 )
 GO
@@ -1741,8 +1505,7 @@ CREATE TABLE [dbo].[ct_explan] (
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -1751,8 +1514,7 @@ CREATE TABLE [dbo].[ct_explan_detail] (
     [LINKGID] varchar(36) NULL,
     [EXPLAN] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -1836,7 +1598,6 @@ CREATE TABLE [dbo].[ct_initial_balance] (
     [MODIFIEDTIME] datetime NULL,
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [VOUDATE] datetime NULL
 )
 GO
@@ -1855,7 +1616,6 @@ CREATE TABLE [dbo].[currency_exchange] (
     [ACCDATE] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
     [CODENAME] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
@@ -1864,8 +1624,6 @@ CREATE TABLE [dbo].[currency_exchange] (
     [ISDELETE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SETTLETIME] datetime NULL
 )
 GO
@@ -1875,7 +1633,6 @@ CREATE TABLE [dbo].[currency_exchange_inv] (
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CURRENCYID] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
@@ -1895,9 +1652,6 @@ CREATE TABLE [dbo].[cw_accitems_currency] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [a] nvarchar(200) NULL,
-    [b] nvarchar(200) NULL,
-    [c] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
     PRIMARY KEY ([LINKGID], [CURRENCY])
 )
@@ -1921,7 +1675,6 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ACCATTRIBUTE] nvarchar(200) NULL,
     [ISENABLE] bit NOT NULL DEFAULT (0),
     [ACCTYPE] nvarchar(200) NULL,
-    [a] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
     [ACCIDNAME] nvarchar(200) NULL,
     [ACCYEAR] nvarchar(200) NULL,
@@ -1932,16 +1685,13 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ARFC] nvarchar(200) NULL,
     [ARMBSPENDING] nvarchar(200) NULL,
     [ARTMSFC] nvarchar(200) NULL,
-    [b] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [BILLNO_ACAD] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
     [BSSOURCE] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CB] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DEPTGID] varchar(36) NULL,
@@ -1953,7 +1703,6 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [GT] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [ISARMBSPENDING] bit NULL DEFAULT (0),
-    [ISBSSOURCE] bit NULL DEFAULT (0),
     [ISCLIENTNAME] bit NULL DEFAULT (0),
     [ISCTGCIC] bit NULL DEFAULT (0),
     [ISCUSTNO] bit NULL DEFAULT (0),
@@ -1968,8 +1717,6 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ISRPMBLNO] bit NULL DEFAULT (0),
     [ISRPVESSEL] bit NULL DEFAULT (0),
     [ISRPVOYNO] bit NULL DEFAULT (0),
-    [ISVESSEL] bit NULL DEFAULT (0),
-    [ISVOYNO] bit NULL DEFAULT (0),
     [ITEMNAME] nvarchar(200) NULL,
     [LINKACCID] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
@@ -2092,7 +1839,6 @@ CREATE TABLE [dbo].[cw_currency_rate] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [code_currency] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
     [DEPTNAME] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL
@@ -2178,28 +1924,11 @@ CREATE TABLE [dbo].[cw_design] (
     [AMAP] nvarchar(200) NULL,
     [AMAPFC] nvarchar(200) NULL,
     [accdate] datetime NULL,
-    [ACCID] nvarchar(200) NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [BANKSHEAD] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [BLNO] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [BXGID] varchar(36) NULL,
-    [CH_FEE] decimal(18,4) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DEPTID] nvarchar(200) NULL,
-    [EMPLID] nvarchar(200) NULL,
     [Feeid] nvarchar(200) NULL,
-    [feestatus] int NULL,
-    [FIELD3] nvarchar(200) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [ITEMID] nvarchar(200) NULL,
-    [LOCATION] nvarchar(200) NULL,
-    [RUNSETTLEID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [VOUDATE] datetime NULL
+    [feestatus] int NULL
 )
 GO
 
@@ -2251,8 +1980,7 @@ CREATE TABLE [dbo].[cw_design_gl] (
     [ISARTMSFC] bit NULL DEFAULT (0),
     [ARTMSFC] nvarchar(200) NULL,
     [ISMBINCOME] bit NULL DEFAULT (0),
-    [ISSETTLEMENTSOPEN] bit NULL DEFAULT (0),
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [ISSETTLEMENTSOPEN] bit NULL DEFAULT (0)
 )
 GO
 
@@ -2264,10 +1992,8 @@ CREATE TABLE [dbo].[cw_design_gl_item] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [bsno] nvarchar(200) NULL,
-    [ISCTGCIC] bit NULL DEFAULT (0),
     [ITEMCODE] nvarchar(200) NULL,
-    [ITEMNAME] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [ITEMNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2284,10 +2010,7 @@ CREATE TABLE [dbo].[cw_design_startusing] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [a] nvarchar(200) NULL,
-    [CORPNAME] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -2342,20 +2065,14 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [STARTGID] varchar(36) NULL,
     [ACCDATE] datetime NULL,
     [IsInitialEntry] bit NULL DEFAULT (0),
-    [a] nvarchar(200) NULL,
     [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
-    [C] nvarchar(200) NULL,
     [CB] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CR] decimal(18,4) NULL,
     [DC] nvarchar(200) NULL,
-    [DC2] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
     [DEPTGID] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
     [EXPLAN] nvarchar(200) NULL,
     [FCYNO] nvarchar(200) NULL,
@@ -2364,13 +2081,10 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [ITEMGID] varchar(36) NULL,
     [LINKCODE] nvarchar(200) NULL,
     [LINKNAME] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
     [PACCGID] varchar(36) NULL,
     [QY] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
     [SY] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [ZC] nvarchar(200) NULL
 )
 GO
@@ -2404,15 +2118,11 @@ CREATE TABLE [dbo].[cw_item] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [C] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ITEMGID] varchar(36) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
-    [ORDNO] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [ORDNO] nvarchar(200) NULL
 )
 GO
 
@@ -2510,17 +2220,7 @@ CREATE TABLE [dbo].[cw_vouchers] (
     [ISCHECKED] bit NULL DEFAULT (0),
     [CHECKEDTIME] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
-    [AMTFCYCR] nvarchar(200) NULL,
-    [AMTFCYDR] nvarchar(200) NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [FCYCR] decimal(18,4) NULL,
-    [FCYDR] decimal(18,4) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [RMB] nvarchar(200) NULL,
-    [serialno] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [serialno] nvarchar(200) NULL
 )
 GO
 
@@ -2544,19 +2244,15 @@ CREATE TABLE [dbo].[cw_vouchers_gl] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [VOUALLNO] nvarchar(200) NULL,
-    [a] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
-    [CHECKEDNAME] nvarchar(200) NULL,
     [CHECKEDTIME] datetime NULL,
     [DELETETIME] datetime NULL,
     [GID] varchar(36) NULL,
     [ISCHECKED] bit NULL DEFAULT (0),
     [ISEXPORT] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -2614,12 +2310,8 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [DEPTNAME] nvarchar(200) NULL,
     [fcy] nvarchar(200) NULL,
     [FCYAMT] decimal(18,4) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ITEMNAME] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [VERSION] decimal(18,4) NULL,
     [VOUALLNO] nvarchar(200) NULL
 )
 GO
@@ -2699,9 +2391,6 @@ CREATE TABLE [dbo].[fee_gain] (
     [TTLPROFIT] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [A] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [CRTTL] decimal(18,4) NULL,
     [DRTTL] decimal(18,4) NULL,
     [MODIFIEDTIME] datetime NULL,
@@ -2812,100 +2501,23 @@ CREATE TABLE [dbo].[info_client] (
     [ISSHIPAGENCY] bit NULL DEFAULT (0),
     [PCORPNAME] nvarchar(200) NULL,
     [InspectionNo] nvarchar(200) NULL,
-    [A] nvarchar(200) NULL,
     [ADDR1] nvarchar(max) NULL,
     [ADDR2] nvarchar(max) NULL,
     [ADDR3] nvarchar(max) NULL,
-    [AGE] nvarchar(200) NULL,
-    [ANNIVERSARY1] nvarchar(200) NULL,
-    [ANNIVERSARY2] nvarchar(200) NULL,
-    [ANNIVERSARYDAY1] int NULL,
-    [ANNIVERSARYDAY2] int NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [AREACODE] nvarchar(200) NULL,
-    [AREMARK1] nvarchar(max) NULL,
-    [AREMARK2] nvarchar(max) NULL,
     [ATTN] nvarchar(200) NULL,
-    [BALANCE_1] nvarchar(200) NULL,
-    [BALANCE_2] nvarchar(200) NULL,
-    [BALANCE_3] nvarchar(200) NULL,
-    [BALANCE_4] nvarchar(200) NULL,
-    [BALANCE_5] nvarchar(200) NULL,
     [BILLRISES] nvarchar(200) NULL,
-    [BILLTYPE] nvarchar(200) NULL,
-    [BIRTHDAY] nvarchar(200) NULL,
-    [BIRTHDAYDAY] int NULL,
-    [BSNO] nvarchar(200) NULL,
-    [CARRIER] nvarchar(200) NULL,
-    [CBM] decimal(18,4) NULL,
-    [CHILDREN] nvarchar(200) NULL,
+    [carrier] nvarchar(200) NULL,
     [cntrowner] nvarchar(200) NULL,
-    [CODE] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [CTNALL] nvarchar(200) NULL,
-    [CTNNUM] decimal(18,4) NULL,
-    [CUSTOMER] nvarchar(200) NULL,
-    [CUSTOMERGID] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DELIVERADDRESS] nvarchar(max) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [F] nvarchar(200) NULL,
-    [FIELDNAME] nvarchar(200) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [HOBBIES] nvarchar(200) NULL,
-    [HTML] nvarchar(max) NULL,
-    [ID] nvarchar(200) NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [ISANNIVERSARY1] bit NULL DEFAULT (0),
-    [ISANNIVERSARY2] bit NULL DEFAULT (0),
-    [ISBIRTHDAY] bit NULL DEFAULT (0),
-    [ISEMPLACC] bit NULL DEFAULT (0),
-    [ISFCY] bit NULL DEFAULT (0),
-    [ISFINANCIALSTAFF] bit NULL DEFAULT (0),
-    [ISOPERATOR] bit NULL DEFAULT (0),
-    [ISPUBLIC] bit NULL DEFAULT (0),
-    [ISSALEMAN] bit NULL DEFAULT (0),
-    [KFCODENAME] nvarchar(200) NULL,
-    [KGS] decimal(18,4) NULL,
-    [LANE] nvarchar(200) NULL,
-    [LOADADDRESS] nvarchar(max) NULL,
-    [MARRY] nvarchar(200) NULL,
-    [MOBILE] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
-    [NUMVALUE] nvarchar(200) NULL,
-    [PAGE] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL,
-    [PORTDISCHARGE] nvarchar(200) NULL,
+    [history] nvarchar(200) NULL,
+    [lane] nvarchar(200) NULL,
+    [portdischarge] nvarchar(200) NULL,
     [POSTCODE] nvarchar(200) NULL,
-    [REGANDDESC] nvarchar(200) NULL,
-    [RELATIONSHIPNAME] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
     [SALEID] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
+    [script] int NULL,
     [seller] nvarchar(200) NULL,
-    [SENDER] nvarchar(200) NULL,
-    [SEX] nvarchar(200) NULL,
-    [SHIPPERDETAIL] nvarchar(max) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [SHIPPERTYPE] int NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [STARTTIME] datetime NULL,
-    [TEMPLATE] nvarchar(200) NULL,
-    [TITLE] nvarchar(200) NULL,
     [tt] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VALUE1] nvarchar(200) NULL,
-    [VALUE2] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [WMSNO] nvarchar(200) NULL,
-    [WMS_IN] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
     [_t2] nvarchar(200) NULL
 )
@@ -2929,8 +2541,6 @@ CREATE TABLE [dbo].[info_client_bank] (
     [BANKADDR] nvarchar(max) NULL,
     [BANKACNO] nvarchar(200) NULL,
     [COUNTRYID] nvarchar(200) NULL,
-    [ACCOUNTNAMEREF] nvarchar(200) NULL,
-    [BANKACCOUNT] nvarchar(200) NULL,
     [COUNTRY] nvarchar(200) NULL,
     [CUSTNAME] nvarchar(200) NULL
 )
@@ -2982,21 +2592,10 @@ CREATE TABLE [dbo].[info_client_contact] (
     [CHILDREN] nvarchar(200) NULL,
     [HOBBIES] nvarchar(200) NULL,
     [QQ] nvarchar(200) NULL,
-    [A] nvarchar(200) NULL,
     [BSDATE] datetime NULL,
     [BSNO] nvarchar(200) NULL,
     [ContactGID] varchar(36) NULL,
-    [DATA] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [LOCATION] nvarchar(200) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
-    [PICURL] nvarchar(max) NULL,
-    [SCRIPT] int NULL,
-    [SHIPPERTYPE] int NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [SHIPPERTYPE] int NULL
 )
 GO
 
@@ -3015,18 +2614,10 @@ CREATE TABLE [dbo].[info_client_contract] (
     [DEPTGID] varchar(36) NULL,
     [BSDATE] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [EMAIL] nvarchar(200) NULL,
-    [FAX] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [TEL] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VALUE] nvarchar(200) NULL
+    [showname] nvarchar(200) NULL
 )
 GO
 
@@ -3088,8 +2679,7 @@ CREATE TABLE [dbo].[info_sale_profitShareSet] (
     [REMARKS] nvarchar(max) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATEUSER] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [PLANREF] nvarchar(200) NULL
+    [CREATETIME] datetime NULL DEFAULT (getdate())
 )
 GO
 
@@ -3172,7 +2762,7 @@ CREATE TABLE [dbo].[op_aire] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -3318,7 +2908,7 @@ CREATE TABLE [dbo].[op_aire_bill] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -3397,7 +2987,7 @@ CREATE TABLE [dbo].[op_airi] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -3504,7 +3094,7 @@ CREATE TABLE [dbo].[op_airn] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -3607,11 +3197,7 @@ CREATE TABLE [dbo].[op_airn] (
     [PVALUEFEE] nvarchar(200) NULL,
     [CVALUEFEE] nvarchar(200) NULL,
     [STREMARK] nvarchar(max) NULL,
-    [TRANSREMARK] nvarchar(max) NULL,
-    [AS_ID] varchar(36) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [TRANSREMARK] nvarchar(max) NULL
 )
 GO
 
@@ -3697,10 +3283,7 @@ CREATE TABLE [dbo].[op_amend] (
     [REMARKS] nvarchar(max) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [COMPANYID] varchar(36) NULL,
     [FEESTATUSREF] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     PRIMARY KEY ([GID], [BSNO], [PARENTID])
 )
 GO
@@ -3773,14 +3356,8 @@ CREATE TABLE [dbo].[op_apply] (
     [IsSERVICE15] bit NULL DEFAULT (0),
     [IsSERVICE16] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
-    [A] nvarchar(200) NULL,
-    [AC] nvarchar(200) NULL,
     [APPLICATION] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
-    [BSCUSTNO] nvarchar(200) NULL,
     [BSSTATUSREF] nvarchar(200) NULL,
-    [BSTYPEREF] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
     [COLOR] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -3789,7 +3366,6 @@ CREATE TABLE [dbo].[op_apply] (
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMTYPE] nvarchar(200) NULL,
     [DRFEESTATUS] nvarchar(200) NULL,
-    [F] nvarchar(200) NULL,
     [FEESTATUSREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [html] nvarchar(max) NULL,
@@ -3817,28 +3393,13 @@ CREATE TABLE [dbo].[op_apply] (
     [MODIFIEDUSER] varchar(36) NULL,
     [NOBILL] nvarchar(200) NULL,
     [PASSWORD] nvarchar(200) NULL,
-    [SERVICE1] nvarchar(200) NULL,
     [SERVICE10] nvarchar(200) NULL,
-    [SERVICE11] nvarchar(200) NULL,
-    [SERVICE12] nvarchar(200) NULL,
-    [SERVICE13] nvarchar(200) NULL,
-    [SERVICE14] nvarchar(200) NULL,
-    [SERVICE15] nvarchar(200) NULL,
-    [SERVICE16] nvarchar(200) NULL,
-    [SERVICE2] nvarchar(200) NULL,
-    [SERVICE3] nvarchar(200) NULL,
-    [SERVICE4] nvarchar(200) NULL,
-    [SERVICE5] nvarchar(200) NULL,
-    [SERVICE6] nvarchar(200) NULL,
-    [SERVICE7] nvarchar(200) NULL,
-    [SERVICE8] nvarchar(200) NULL,
     [SERVICE9] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [STORAGENAMENEW] nvarchar(200) NULL,
     [UNITOFWEIGHT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [UPDATETIME] datetime NULL,
-    [X] int NULL,
     [xhtml] nvarchar(max) NULL
 )
 GO
@@ -4014,7 +3575,7 @@ CREATE TABLE [dbo].[op_ctn] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [TAREWEIGHT] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [WEIGHTYPE] nvarchar(200) NULL,
@@ -4023,39 +3584,15 @@ CREATE TABLE [dbo].[op_ctn] (
     [WEIGHTEL] nvarchar(200) NULL,
     [WEIGHSIGN] nvarchar(200) NULL,
     [WEIGHDATE] datetime NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [BLNO] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CHECKITEMS] nvarchar(200) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [COMMODITY] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [CTNID] nvarchar(200) NULL,
     [CTNSTATUS] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [DOC] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
-    [F] nvarchar(200) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [FREIGHT] decimal(18,4) NULL,
-    [G] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [GOODNAME] nvarchar(200) NULL,
-    [HEIGHT] decimal(18,4) NULL,
-    [HISTORY] nvarchar(200) NULL,
     [HJ] decimal(18,4) NULL,
     [HSCODE] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
-    [TITLE] nvarchar(200) NULL,
     [UNDGCODE] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [WIDTH] int NULL,
     PRIMARY KEY ([CTN_ID], [BSNO])
 )
 GO
@@ -4064,7 +3601,7 @@ CREATE TABLE [dbo].[op_ctn_detail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CTN_ID] varchar(36) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [HSCODE] nvarchar(200) NULL,
@@ -4132,13 +3669,11 @@ CREATE TABLE [dbo].[op_express] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [APPLICATION] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [HTML] nvarchar(max) NULL,
     [ID] nvarchar(200) NULL,
     [javascript] nvarchar(200) NULL,
     [json] nvarchar(max) NULL,
     [TYPE] nvarchar(200) NULL,
-    [X] int NULL,
     [xhtml] nvarchar(max) NULL
 )
 GO
@@ -4164,11 +3699,7 @@ CREATE TABLE [dbo].[op_letter] (
     [LETTERNAME] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [UpdateTime] datetime NULL,
-    [DATA] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [UpdateTime] datetime NULL
 )
 GO
 
@@ -4271,7 +3802,7 @@ CREATE TABLE [dbo].[op_manifest] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL
 )
 GO
@@ -4306,7 +3837,7 @@ CREATE TABLE [dbo].[op_other] (
     [KGS] decimal(18,4) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNNUM] int NULL,
@@ -4361,21 +3892,7 @@ CREATE TABLE [dbo].[op_other] (
     [ISSERVICEFEE8] bit NULL DEFAULT (0),
     [ISSERVICEFEE9] bit NULL DEFAULT (0),
     [NOBILL] nvarchar(200) NULL,
-    [SERVICE1] nvarchar(200) NULL,
     [SERVICE10] nvarchar(200) NULL,
-    [SERVICE11] nvarchar(200) NULL,
-    [SERVICE12] nvarchar(200) NULL,
-    [SERVICE13] nvarchar(200) NULL,
-    [SERVICE14] nvarchar(200) NULL,
-    [SERVICE15] nvarchar(200) NULL,
-    [SERVICE16] nvarchar(200) NULL,
-    [SERVICE2] nvarchar(200) NULL,
-    [SERVICE3] nvarchar(200) NULL,
-    [SERVICE4] nvarchar(200) NULL,
-    [SERVICE5] nvarchar(200) NULL,
-    [SERVICE6] nvarchar(200) NULL,
-    [SERVICE7] nvarchar(200) NULL,
-    [SERVICE8] nvarchar(200) NULL,
     [SERVICE9] nvarchar(200) NULL
 )
 GO
@@ -4471,7 +3988,7 @@ CREATE TABLE [dbo].[op_railway] (
     [SEALNO] nvarchar(200) NULL,
     [FRSEALNO] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
@@ -4521,7 +4038,7 @@ CREATE TABLE [dbo].[op_railway_bill] (
     [SHIPPERFILES] nvarchar(max) NULL,
     [OTHERFIELD1] nvarchar(200) NULL,
     [PLACETRANSITENAME] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [SEALNO] nvarchar(200) NULL,
@@ -4589,7 +4106,6 @@ CREATE TABLE [dbo].[op_railway_tracking] (
     [DISTANCE] decimal(18,4) NULL,
     [DISTANCEDEST] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [x] int NULL,
     PRIMARY KEY ([TK_ID], [BSNO])
 )
 GO
@@ -4690,12 +4206,12 @@ CREATE TABLE [dbo].[op_seae] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
@@ -4795,23 +4311,14 @@ CREATE TABLE [dbo].[op_seae] (
     [ISMOREGOOD] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
     [SHIPAGENCY] nvarchar(200) NULL,
-    [a] nvarchar(200) NULL,
-    [ALIGN] nvarchar(200) NULL,
-    [AUDITDATE] datetime NULL,
-    [AUDITOPERATOR] nvarchar(200) NULL,
-    [B] nvarchar(200) NULL,
     [BLSTATUS] nvarchar(200) NULL,
     [CLASS] nvarchar(200) NULL,
     [CNTR] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
     [COLOR] nvarchar(200) NULL,
     [COMPOP] nvarchar(200) NULL,
     [COMPTIME] datetime NULL,
-    [CONTACT] nvarchar(200) NULL,
     [CRFEESTATUS] nvarchar(200) NULL,
-    [CTN] nvarchar(200) NULL,
     [CTNNUM] decimal(18,4) NULL,
-    [DATA] nvarchar(200) NULL,
     [DRFEESTATUS] nvarchar(200) NULL,
     [EDIFILE] nvarchar(200) NULL,
     [EDIFILEPATH] nvarchar(max) NULL,
@@ -4819,43 +4326,23 @@ CREATE TABLE [dbo].[op_seae] (
     [EDITYPE] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [FILETYPE] nvarchar(200) NULL,
-    [FREIGHT] decimal(18,4) NULL,
-    [GID] varchar(36) NULL,
-    [H] nvarchar(200) NULL,
     [HEIGHT] decimal(18,4) NULL,
     [HIDDEN] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
+    [id] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [ISCOMP] bit NULL DEFAULT (0),
     [ISPRINTPR] bit NULL DEFAULT (0),
-    [ISSTARTUSING] bit NULL DEFAULT (0),
-    [JAVASCRIPT] nvarchar(200) NULL,
-    [LOCATION] nvarchar(200) NULL,
     [MANIFESTSTATUS] nvarchar(200) NULL,
     [MFNO] nvarchar(200) NULL,
-    [NET] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [OPLB] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
-    [OPSTATUS] nvarchar(200) NULL,
     [OPTIME] datetime NULL,
-    [op_edi_log] nvarchar(200) NULL,
-    [op_status] nvarchar(200) NULL,
-    [ORDNO] nvarchar(200) NULL,
-    [ORSTATUS] nvarchar(200) NULL,
     [PARAMNAME] nvarchar(200) NULL,
-    [PASSWORD] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SENDDATE] datetime NULL,
     [SENDER] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
     [STATUS] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL,
     [ST_ID] varchar(36) NULL,
-    [USERID] varchar(36) NULL,
-    [USERNAME] nvarchar(200) NULL,
-    [VOID] nvarchar(200) NULL,
     [WIDTH] int NULL
 )
 GO
@@ -4938,23 +4425,19 @@ CREATE TABLE [dbo].[op_seae_billmanage] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
     [CNTRTOTAL] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
-    [PLACERECEIPTID] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ID] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [PLACERECEIPTID] nvarchar(200) NULL
 )
 GO
 
@@ -5030,7 +4513,7 @@ CREATE TABLE [dbo].[op_seae_edi] (
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [CARGOID] nvarchar(200) NULL,
@@ -5073,9 +4556,7 @@ CREATE TABLE [dbo].[op_seae_edi] (
     [ARVOYNO] nvarchar(200) NULL,
     [ARSHIPSERVICENO] nvarchar(200) NULL,
     [ARSHIPIMO] nvarchar(200) NULL,
-    [A] nvarchar(200) NULL,
     [CNTRTOTAL] decimal(18,4) NULL,
-    [F] nvarchar(200) NULL,
     [FCL] nvarchar(200) NULL,
     [SENDTIME] datetime NULL,
     [TEL] nvarchar(200) NULL
@@ -5097,7 +4578,7 @@ CREATE TABLE [dbo].[op_seae_edi_ctn] (
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [MARKS] nvarchar(max) NULL,
     [PO] nvarchar(200) NULL,
@@ -5119,7 +4600,7 @@ CREATE TABLE [dbo].[op_seae_edi_ctndetail] (
     [PKGS] int NULL,
     [KGS] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [DUNNO] nvarchar(200) NULL,
     [HTS] nvarchar(200) NULL,
     [GOODVALUE] decimal(18,4) NULL,
@@ -5199,12 +4680,8 @@ CREATE TABLE [dbo].[op_status] (
     [ORDNO] int NULL,
     [REMARK] nvarchar(max) NULL,
     [STATUS_OPSEAE] nvarchar(200) NULL,
-    [BSTYPE] int NULL,
-    [ID] nvarchar(200) NULL,
     [PARAMNAME] nvarchar(200) NULL,
-    [STTYPE] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [STTYPE] nvarchar(200) NULL
 )
 GO
 
@@ -5245,12 +4722,12 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [PAYABLEAT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
@@ -5274,8 +4751,7 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [AGENT] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [ORREASON] nvarchar(max) NULL,
-    [ORSTATUSREF] nvarchar(200) NULL
+    [ORREASON] nvarchar(max) NULL
 )
 GO
 
@@ -5305,12 +4781,12 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival] (
     [BLFRT] nvarchar(200) NULL,
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
@@ -5351,7 +4827,6 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrivalfee] (
     [REMARK] nvarchar(max) NULL,
     [SORT] int NULL,
     [Agentid] nvarchar(200) NULL,
-    [b] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     PRIMARY KEY ([FEEID], [ORDNO])
 )
@@ -5462,12 +4937,12 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [SERVICE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [CNTRSEALNO] nvarchar(200) NULL,
-    [NOPKGS] decimal(18,4) NULL,
+    [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CBM] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL,
@@ -5573,44 +5048,12 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [TERMSDELIVERY] nvarchar(200) NULL,
     [INSPECTSERVICE] nvarchar(200) NULL,
     [ISMOREGOOD] bit NULL DEFAULT (0),
-    [ALIGN] nvarchar(200) NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [CHECKSTATE] int NULL,
-    [CHILDNODES] nvarchar(200) NULL,
-    [CLASS] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMMISSIONRATE] decimal(18,4) NULL,
     [CTNALL] nvarchar(200) NULL,
     [CTNNUM] decimal(18,4) NULL,
-    [DATA] nvarchar(200) NULL,
-    [ENTERDATE] datetime NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEFRT] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [H] nvarchar(200) NULL,
-    [HEIGHT] decimal(18,4) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [HTML] nvarchar(max) NULL,
-    [ID] nvarchar(200) NULL,
-    [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [ISEXPAND] bit NULL DEFAULT (0),
-    [JAVASCRIPT] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [OPLB] nvarchar(200) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
-    [SEALNO] nvarchar(200) NULL,
-    [TITLE] nvarchar(200) NULL,
-    [topseailcl] nvarchar(200) NULL,
-    [TYPE] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VOID] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL,
-    [WIDTH] int NULL,
-    [X] int NULL
+    [script] int NULL,
+    [topseailcl] nvarchar(200) NULL
 )
 GO
 
@@ -5667,25 +5110,11 @@ CREATE TABLE [dbo].[sys_announce] (
     [TYPE] int NULL,
     [ISISSUE] bit NULL DEFAULT (0),
     [COMPANYID] varchar(36) NULL,
-    [ANNOUNCEGID] varchar(36) NULL,
-    [APPLICATION] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [FILENAME] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [INTERVAL] int NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [MESSAGE] nvarchar(max) NULL,
-    [NAME] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [TYPEREF] nvarchar(200) NULL,
-    [URL] nvarchar(max) NULL,
-    [USERID] varchar(36) NULL,
-    [WIDTH] int NULL
+    [NAME] nvarchar(200) NULL
 )
 GO
 
@@ -5705,42 +5134,11 @@ CREATE TABLE [dbo].[sys_bank] (
     [CWGLACCID] nvarchar(200) NULL,
     [ISSTOP] bit NULL DEFAULT (0),
     [BANKNAME2] nvarchar(200) NULL,
-    [A] nvarchar(200) NULL,
-    [AFFIXNO] int NULL,
-    [AP] nvarchar(200) NULL,
-    [APFC] nvarchar(200) NULL,
-    [AR] nvarchar(200) NULL,
-    [ARFC] nvarchar(200) NULL,
-    [BANK] nvarchar(200) NULL,
-    [BANKSHEAD] nvarchar(200) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [BILLTYPE] nvarchar(200) NULL,
-    [BPVW] nvarchar(200) NULL,
-    [BRTW] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CHEQUENO] nvarchar(200) NULL,
-    [CODE] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [HJ] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
-    [LOCATION] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDUSERNAME] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [SETTLEMENT] decimal(18,4) NULL,
-    [TVW] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [NAME] nvarchar(200) NULL
 )
 GO
 
@@ -5751,8 +5149,7 @@ CREATE TABLE [dbo].[sys_billno_set] (
     [RULEBLNO] nvarchar(200) NULL,
     [RULEDATETYPE] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
-    [ISEDIT] bit NULL DEFAULT (0),
-    [BILLTYPEREF] nvarchar(200) NULL
+    [ISEDIT] bit NULL DEFAULT (0)
 )
 GO
 
@@ -5842,8 +5239,7 @@ CREATE TABLE [dbo].[sys_update_sql] (
     [SQLTEXT] nvarchar(max) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL,
-    [INPUTBYREF] nvarchar(200) NULL
+    [INPUTTIME] datetime NULL
 )
 GO
 
@@ -5993,47 +5389,14 @@ CREATE TABLE [dbo].[VW_FEE] (
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
     [BSSOURCE] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [AMCODE] nvarchar(200) NULL,
-    [AP] nvarchar(200) NULL,
     [APFC] nvarchar(200) NULL,
-    [AR] nvarchar(200) NULL,
     [ARFC] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DC] nvarchar(200) NULL,
     [DEPTGID] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [FCYEXRATE] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [HJ] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
-    [ISBSSOURCE] bit NULL DEFAULT (0),
-    [ISCLIENTNAME] bit NULL DEFAULT (0),
-    [ISCORPACC] bit NULL DEFAULT (0),
-    [ISCUSTNO] bit NULL DEFAULT (0),
-    [ISDEPTACC] bit NULL DEFAULT (0),
-    [ISEMPLACC] bit NULL DEFAULT (0),
-    [ISFCY] bit NULL DEFAULT (0),
-    [ISITEMACC] bit NULL DEFAULT (0),
-    [ISMBINCOME] bit NULL DEFAULT (0),
-    [ISMBLNO] bit NULL DEFAULT (0),
-    [ISVBM] bit NULL DEFAULT (0),
-    [ISVESSEL] bit NULL DEFAULT (0),
-    [ISVOYNO] bit NULL DEFAULT (0),
-    [ITEMGID] varchar(36) NULL,
-    [ITEMNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
-    [MBINCOME] nvarchar(200) NULL,
-    [MBSPENDING] nvarchar(200) NULL,
     [NETWEIGHT] decimal(18,4) NULL,
-    [NUMBERPLATE] nvarchar(200) NULL,
-    [OPTYPE] nvarchar(200) NULL,
-    [PACCGID] varchar(36) NULL,
-    [RMB] nvarchar(200) NULL,
-    [TMFCI] nvarchar(200) NULL,
-    [TMSFC] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [NUMBERPLATE] nvarchar(200) NULL
 )
 GO
 
@@ -6047,7 +5410,6 @@ CREATE TABLE [dbo].[VW_WMS_DETAIL] (
     [BSNO_OUT] nvarchar(200) NULL,
     [CHARGEUNIT] nvarchar(200) NULL,
     [CNTRNO] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
     [CONTRACTNO] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATETIME_OUT] nvarchar(200) NULL,
@@ -6056,12 +5418,10 @@ CREATE TABLE [dbo].[VW_WMS_DETAIL] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTOMERNAME_OUT] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
     [DODATE_OUT] nvarchar(200) NULL,
     [FREESTOR] nvarchar(200) NULL,
     [FREESTORAGEPERIOD] decimal(18,4) NULL,
-    [GID] varchar(36) NULL,
+    [gid] varchar(36) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [GOODSOUTFEEAP_OUT] decimal(18,4) NULL,
@@ -6072,18 +5432,13 @@ CREATE TABLE [dbo].[VW_WMS_DETAIL] (
     [GOODSRKSLACTUAL] decimal(18,4) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
     [GOODSSTOCK] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [INBSNO_OUT] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [NAME] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [OUTBSNO_OUT] nvarchar(200) NULL,
     [REMARK_OUT] nvarchar(max) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [TRUCKNO_OUT] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [WIDTH] int NULL,
     [WMSDATE] datetime NULL,
     [WMSNO] nvarchar(200) NULL
 )
@@ -6140,43 +5495,29 @@ CREATE TABLE [dbo].[WMS] (
     [CLIENTBSNO] nvarchar(200) NULL,
     [CARGO_GID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [ADDPRICE] decimal(18,4) NULL,
     [AREACODE] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CAPPRICE] decimal(18,4) NULL,
     [CLIENTCODE] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
     [CNTRNO] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
-    [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DODATE] datetime NULL,
     [ENDBILLINGDATE] datetime NULL,
     [ENDBILLINGDATEAP] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FPRICE] decimal(18,4) NULL,
     [GOODSCODE] nvarchar(200) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
-    [GOODSPACKPFSL] decimal(18,4) NULL,
-    [GOODSPFSL] decimal(18,4) NULL,
     [GOODSSLICE] decimal(18,4) NULL,
     [GOODSTYPE] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [INBSNO] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [KINDPKGS] decimal(18,4) NULL,
-    [MBLNO] nvarchar(200) NULL,
     [OLDCUSTFEEDATE] datetime NULL,
     [OUTBSNO] nvarchar(200) NULL,
     [OUTDATE] datetime NULL,
-    [SCRIPT] int NULL,
     [SEALNO] nvarchar(200) NULL,
     [STACKLOCATION] nvarchar(200) NULL,
     [STORAGECODE] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [tt] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [wmsstatus] nvarchar(200) NULL
 )
 GO
@@ -6218,7 +5559,7 @@ CREATE TABLE [dbo].[WMS_IN] (
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [GOODSPACKSTOCK] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [GOODSKGS] decimal(18,4) NULL,
     [CLIENTCODEOLD] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
@@ -6238,22 +5579,9 @@ CREATE TABLE [dbo].[WMS_IN] (
     [MARKETVALUE] nvarchar(200) NULL,
     [BANKVALUE] nvarchar(200) NULL,
     [LINENUM] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COLUMNS] nvarchar(200) NULL,
-    [CTNNUM] decimal(18,4) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [HJ] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [INBSNO] nvarchar(200) NULL,
-    [NAME] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [TRUCKNAME] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL,
-    [WIDTH] int NULL,
-    [WMSNO] nvarchar(200) NULL,
     [wmsstatus] nvarchar(200) NULL
 )
 GO
@@ -6314,21 +5642,11 @@ CREATE TABLE [dbo].[WMS_OUT] (
     [ARCLIENTWMSOUT] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
     [ISCOLLECTING] bit NULL DEFAULT (0),
-    [a] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [CLIENTCODEOLD] nvarchar(200) NULL,
-    [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [ENDBILLINGDATE] datetime NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FPRICE] decimal(18,4) NULL,
-    [ID] nvarchar(200) NULL,
     [MARKETVALUE] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [OUTFEE] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
-    [STARTBILLINGDATE] datetime NULL
+    [MBLNO] nvarchar(200) NULL
 )
 GO
 
@@ -6380,39 +5698,11 @@ CREATE TABLE [dbo].[WMS_OUT_Detail] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [MARKETVALUE] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
-    [AMOUNT] decimal(18,4) NULL,
     [BLNO] nvarchar(200) NULL,
-    [CLIENTNAME] nvarchar(200) NULL,
-    [CUST] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [FRT] nvarchar(200) NULL,
     [GOODSLENGTH] nvarchar(200) NULL,
     [GOODSTHICKNESS] nvarchar(200) NULL,
     [GOODSWIDTH] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [INDATE] datetime NULL,
-    [I_BANKVALUE] nvarchar(200) NULL,
-    [I_BLNO] nvarchar(200) NULL,
-    [I_CUSTOMERNAME] nvarchar(200) NULL,
-    [I_GOODSMODEL] nvarchar(200) NULL,
-    [I_GOODSNAME] nvarchar(200) NULL,
-    [I_GOODSPACKSTOCK] nvarchar(200) NULL,
-    [I_GOODSSTOCK] nvarchar(200) NULL,
-    [I_ISDELETE] nvarchar(200) NULL,
-    [I_MARKETVALUE] nvarchar(200) NULL,
-    [I_STARTBILLINGDATE] datetime NULL,
-    [I_STARTBILLINGDATEAP] nvarchar(200) NULL,
-    [I_WMSDATE] datetime NULL,
     [MBLNONEW] nvarchar(200) NULL,
-    [OUTNUM] decimal(18,4) NULL,
-    [PRICE] decimal(18,4) NULL,
-    [RATE] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
-    [STATUS] nvarchar(200) NULL,
-    [TYPE] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
-    [VERSION] decimal(18,4) NULL,
-    [W] nvarchar(200) NULL,
     [WMSDATE] datetime NULL
 )
 GO
@@ -6437,28 +5727,13 @@ CREATE TABLE [dbo].[WMS_RATE] (
     [FEENAME] nvarchar(200) NULL,
     [ISCHANGE] bit NULL DEFAULT (0),
     [CAPPRICE] decimal(18,4) NULL,
-    [a] nvarchar(200) NULL,
-    [ASSOCIATEDNO] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
-    [CLIENTNAMEOLD] nvarchar(200) NULL,
     [CONTRACTNO] nvarchar(200) NULL,
-    [CUST] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [GOODSSTANDARD] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [INBSNO] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
-    [OUTDATE] datetime NULL,
-    [SCRIPT] int NULL,
-    [STARTTIME] datetime NULL,
-    [STORAGENAME] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [STARTTIME] datetime NULL
 )
 GO
 
@@ -6480,11 +5755,7 @@ CREATE TABLE [dbo].[WMS_RATE_Detail] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [WMSOUTGID] varchar(36) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [WMSOUTGID] varchar(36) NULL
 )
 GO
 
@@ -6578,13 +5849,11 @@ CREATE TABLE [dbo].[wms_settlement_detail_rate_detail_temp] (
     [FEEUNIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
-    [i] nvarchar(200) NULL,
     [isChFee] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [OUTFEE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [STARTBILLINGDATE] datetime NULL,
-    [t] nvarchar(200) NULL
+    [STARTBILLINGDATE] datetime NULL
 )
 GO
 

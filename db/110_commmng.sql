@@ -38,13 +38,7 @@ CREATE TABLE [dbo].[sys_message] (
     [DELETETIME] datetime NULL,
     [NUMBER] nvarchar(200) NULL,
     [RECVTYPE] nvarchar(200) NULL,
-    [CONTENT] nvarchar(max) NULL,
-    [ID] nvarchar(200) NULL,
-    [MESSAGE] nvarchar(max) NULL,
-    [READTOTAL] int NULL,
-    [TOTAL] int NULL,
-    [UNREADTOTAL] int NULL,
-    [URL] nvarchar(max) NULL
+    [TOTAL] int NULL
 )
 GO
 
@@ -129,11 +123,8 @@ CREATE TABLE [dbo].[WorkFlow] (
     [MODIFIEDTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [ISDEFAULT] bit NULL DEFAULT (0),
-    [COMPANY_REF] nvarchar(200) NULL,
-    [CREATEUSER_REF] nvarchar(200) NULL,
     [GetWorkFlowID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [MODIFIEDUSER_REF] nvarchar(200) NULL,
     [MODULEID] nvarchar(200) NULL,
     [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
@@ -159,17 +150,13 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [AUDITOR_REF] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [CONDITIONID] nvarchar(max) NULL,
-    [CREATEUSER_REF] nvarchar(200) NULL,
     [DEFAULTAUDITOR] nvarchar(200) NULL,
     [DEPARTMENTID] nvarchar(200) NULL,
     [FEEID] nvarchar(200) NULL,
     [ISDEPARTMENT] bit NULL DEFAULT (0),
-    [ISLAST_REF] bit NULL DEFAULT (0),
     [ISPARALLEL] bit NULL DEFAULT (0),
-    [MODIFIEDUSER_REF] nvarchar(200) NULL,
     [SHOWNAME] nvarchar(200) NULL,
     [TASKURL] nvarchar(max) NULL
 )

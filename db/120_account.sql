@@ -13,10 +13,8 @@ CREATE TABLE [dbo].[ch_fee_balapplication] (
     [ENTERTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -69,30 +67,20 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PRINTTIME] datetime NULL,
     [PRINTUSER] nvarchar(200) NULL,
     [ModifiedTime] datetime NULL,
-    [A] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETECAUSE] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
-    [DELOPERATORNAME] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [ISPRINT] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
     [PAYSETTLEBILLNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [UNIT] decimal(18,4) NULL
 )
 GO
@@ -115,17 +103,13 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
     [CHEQUENUM] decimal(18,4) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [DELETEUSERREF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
-    [PAYSETTLEBILLNO] nvarchar(200) NULL
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -135,10 +119,8 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [A] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
@@ -146,15 +128,13 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
     [MAKEOUTTIME] datetime NULL,
-    [MAKEOUTUSER] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL
+    [MAKEOUTUSER] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [curr] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
@@ -216,31 +196,13 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [CUSTADDRTEL] nvarchar(max) NULL,
     [CUSTBANK] nvarchar(200) NULL,
     [PAYCOMPANYID] nvarchar(200) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [APPLYAMOUNT] decimal(18,4) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
-    [G] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [INVBILLNO] nvarchar(200) NULL,
-    [INVOICE] decimal(18,4) NULL,
-    [INVOICECATEGORYREF] nvarchar(200) NULL,
-    [INVOICENOREF] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [LOCATION] nvarchar(200) NULL,
     [OPERATETIME] datetime NULL,
-    [OPERATOR] nvarchar(200) NULL,
-    [PAYCOMPANYREF] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
-    [T] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VESSEL] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL
+    [OPERATOR] nvarchar(200) NULL
 )
 GO
 
@@ -261,7 +223,6 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [GOODCODE] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [GOODSNAMEREF] nvarchar(200) NULL,
     [ISDEF] bit NULL DEFAULT (0)
 )
 GO
@@ -284,10 +245,8 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [ACCDATE] datetime NULL,
     [BILLINGDATE] datetime NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPE_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [OPERATORSIDE_REF] nvarchar(200) NULL,
     [TimeMark] nvarchar(200) NULL
 )
 GO
@@ -303,7 +262,6 @@ CREATE TABLE [dbo].[ch_fee_mbody] (
     [CUSTBANK] nvarchar(200) NULL,
     [CUSTACCOUNT] nvarchar(200) NULL,
     [DEPTNAME] nvarchar(200) NULL,
-    [FEENAMEREF] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
@@ -334,43 +292,32 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [COMPANYID] varchar(36) NULL,
     [CHEQUENUMREMARK] nvarchar(max) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BALAMOUNT] decimal(18,4) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTACCOUNT] nvarchar(200) NULL,
-    [CUSTBANKNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [FEESTATUS] int NULL,
     [HBLNO] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
     [MBLNO] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [PAYAPPID] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] int NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [STLAMOUNT] decimal(18,4) NULL,
-    [TOTAL] int NULL,
     [USDAMOUNT] decimal(18,4) NULL,
-    [USDBALAMOUNT] decimal(18,4) NULL,
-    [USDDOAMOUNT] decimal(18,4) NULL,
     [USDSTLAMOUNT] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -392,23 +339,17 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [INVOICENUMREMARK] nvarchar(max) NULL,
     [AMOUNTRMB] decimal(18,4) NULL,
     [AMOUNTUSD] decimal(18,4) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BILLSTATUS] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [BLNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [feeid] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MBLNO] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
     [RMB] nvarchar(200) NULL,
@@ -417,8 +358,6 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [TOTAL] int NULL,
-    [USDDOAMOUNT] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
@@ -428,8 +367,7 @@ CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
     [Amount] decimal(18,4) NULL,
     [SXF] decimal(18,4) NULL,
-    [DHF] decimal(18,4) NULL,
-    [F] nvarchar(200) NULL
+    [DHF] decimal(18,4) NULL
 )
 GO
 
@@ -452,8 +390,7 @@ CREATE TABLE [dbo].[sys_Period] (
     [COMPANYID] varchar(36) NULL,
     [PERIOD] nvarchar(200) NULL,
     [PMONTH] int NULL,
-    [PYEAR] int NULL,
-    [T] nvarchar(200) NULL
+    [PYEAR] int NULL
 )
 GO
 

@@ -14,8 +14,7 @@ CREATE TABLE [dbo].[City_Distance] (
     [IN_PROVINCE] decimal(18,4) NULL,
     [WEIGHTPRICE] decimal(18,4) NULL,
     [DISTANCEPRICE] decimal(18,4) NULL,
-    [AREANAME] nvarchar(200) NULL,
-    [IN_PROVINCE_REF] nvarchar(200) NULL
+    [AREANAME] nvarchar(200) NULL
 )
 GO
 
@@ -57,7 +56,6 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [CgTotal] decimal(18,4) NULL,
     [SdCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -84,10 +82,7 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [CGYCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [ZXFLAG_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -105,9 +100,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [CargoNo] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [FPRICE] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [SparepartNo] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [SparepartNo] nvarchar(200) NULL
 )
 GO
 
@@ -133,8 +126,6 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -158,14 +149,7 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [Supplier] nvarchar(200) NULL,
-    [BILLTYPE_REF] nvarchar(200) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [JHRCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [SUPPLIER_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -185,10 +169,6 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -212,14 +192,7 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [WxBillNo] nvarchar(200) NULL,
-    [BILLTYPE_REF] nvarchar(200) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [LYRCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -236,9 +209,6 @@ CREATE TABLE [dbo].[tMsKfWxBody] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [MATERIALAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
-    [KFWXUSER_REF] nvarchar(200) NULL,
-    [SKILLUSER_REF] nvarchar(200) NULL,
-    [WXLXCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -264,10 +234,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [ACCDATE] datetime NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -284,11 +251,7 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PlanMil] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [PlanMil] decimal(18,4) NULL
 )
 GO
 
@@ -298,10 +261,7 @@ CREATE TABLE [dbo].[tMsLsKc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [JxCount] decimal(18,4) NULL,
-    [JxTotal] decimal(18,4) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL
+    [JxTotal] decimal(18,4) NULL
 )
 GO
 
@@ -314,11 +274,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [JhCount] decimal(18,4) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL
+    [JhCount] decimal(18,4) NULL
 )
 GO
 
@@ -334,10 +290,7 @@ CREATE TABLE [dbo].[tMsLsPluAcc] (
     [CkCode] nvarchar(200) NULL,
     [JxFsCount] decimal(18,4) NULL,
     [JxJcCount] decimal(18,4) NULL,
-    [Remark] nvarchar(max) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -349,8 +302,7 @@ CREATE TABLE [dbo].[tMsMlieage] (
     [HeavyMileage] decimal(18,4) NULL,
     [EmptyMileage] decimal(18,4) NULL,
     [TransVolume] decimal(18,4) NULL,
-    [AroundTon] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL
+    [AroundTon] decimal(18,4) NULL
 )
 GO
 
@@ -370,7 +322,6 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [BLSTATUS_REF] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
     [TIMEMARK] nvarchar(200) NULL
@@ -418,27 +369,12 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [OTHERPAYREMARK] nvarchar(max) NULL,
     [ACCDATE] datetime NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [CTN_AMOUNT] decimal(18,4) NULL,
-    [CTN_TEU] decimal(18,4) NULL,
-    [DJ_AMOUNT] decimal(18,4) NULL,
-    [DJ_TONS] nvarchar(200) NULL,
-    [DSFDL_AMOUNT] decimal(18,4) NULL,
-    [DSF_AMOUNT] decimal(18,4) NULL,
     [InsureBgnDate] datetime NULL,
-    [INSUREENDDATE] datetime NULL,
+    [InsureEndDate] datetime NULL,
     [LOADCOUNT] decimal(18,4) NULL,
-    [OTHER_AMOUNT] decimal(18,4) NULL,
     [PcBillType] nvarchar(200) NULL,
-    [PORTCTN_AMOUNT] decimal(18,4) NULL,
-    [PORTCTN_TEU] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SH_AMOUNT] decimal(18,4) NULL,
-    [SH_TONS] nvarchar(200) NULL,
-    [TRUCKCOUNT] nvarchar(200) NULL,
-    [TRUCKSPEC] nvarchar(200) NULL,
-    [WLTG_AMOUNT] decimal(18,4) NULL,
-    [WXP_AMOUNT] decimal(18,4) NULL,
-    [WXP_TEU] decimal(18,4) NULL
+    [TRUCKSPEC] nvarchar(200) NULL
 )
 GO
 
@@ -459,8 +395,7 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [Price] decimal(18,4) NULL,
     [PluCcYq] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [BarCode] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL
+    [BarCode] nvarchar(200) NULL
 )
 GO
 
@@ -637,60 +572,52 @@ CREATE TABLE [dbo].[TMSWLDRIVER] (
 GO
 
 CREATE TABLE [dbo].[tmswlpchead] (
-    [A] nvarchar(200) NULL,
-    [ARRIVEDATE] datetime NULL,
+    [ArriveDate] datetime NULL,
     [billno] nvarchar(200) NULL,
-    [CHANGEDFUEL] decimal(18,4) NULL,
+    [ChangedFuel] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [ContainerQtySe] decimal(18,4) NULL,
     [ContainerType] nvarchar(200) NULL,
     [ContainerTypeSe] nvarchar(200) NULL,
-    [CUSTCODE] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
     [DDCODE] nvarchar(200) NULL,
-    [DDCODE_REF] nvarchar(200) NULL,
-    [DDNAME] nvarchar(200) NULL,
+    [DdName] nvarchar(200) NULL,
     [DetiNationSe] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [DRVNAME] nvarchar(200) NULL,
     [DstAreaSe] nvarchar(200) NULL,
     [EndPortDateSe] nvarchar(200) NULL,
     [EtDateSe] nvarchar(200) NULL,
     [ExpDate] datetime NULL,
-    [FACTORYADDR] nvarchar(max) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
     [FactoryAddrSe] nvarchar(max) NULL,
-    [FEESTATUS] int NULL,
+    [feestatus] int NULL,
     [GID] varchar(36) NULL,
-    [I] nvarchar(200) NULL,
     [ISBACK] decimal(18,4) NULL,
     [isdouble] bit NULL DEFAULT (0),
     [isend] bit NULL DEFAULT (0),
     [ISPC] decimal(18,4) NULL,
-    [KSLQF] nvarchar(200) NULL,
     [LinkManSe] nvarchar(200) NULL,
     [LinkTelSe] nvarchar(200) NULL,
-    [LQF] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [MblNoSe] nvarchar(200) NULL,
-    [NOLOADMIL] decimal(18,4) NULL,
-    [OVERLOADMIL] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [PGID] varchar(36) NULL,
     [RealFuel] nvarchar(200) NULL,
-    [REALMIL] decimal(18,4) NULL,
+    [RealMil] decimal(18,4) NULL,
     [refbillno] nvarchar(200) NULL,
     [RefBillNoSe] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
     [TimeMark] nvarchar(200) NULL,
-    [TOTALMIL] decimal(18,4) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [VoyVeg] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
     [YardCodeSe] nvarchar(200) NULL,
-    [YardNameSe] nvarchar(200) NULL,
-    [ZSLQF] nvarchar(200) NULL
+    [YardNameSe] nvarchar(200) NULL
 )
 GO
 
@@ -762,7 +689,6 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [DEPT] nvarchar(200) NULL,
     [JYTIME] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL
 )
 GO
@@ -893,7 +819,6 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL,
-    [LINE_GID] varchar(36) NULL,
     [RefBillNoSe] nvarchar(200) NULL
 )
 GO
@@ -921,10 +846,7 @@ CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
     [WEIGHT] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [StateName] nvarchar(200) NULL,
-    [SignInQuantity] nvarchar(200) NULL,
-    [CARGOCOUNT_DO] nvarchar(200) NULL,
-    [CARGO_NAME] nvarchar(200) NULL,
-    [POINT_NAME] nvarchar(200) NULL
+    [SignInQuantity] nvarchar(200) NULL
 )
 GO
 
@@ -938,8 +860,7 @@ CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
     [PreArrivalDate] datetime NULL,
     [PreDepartDate] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [PcBillType] nvarchar(200) NULL,
-    [PCBILLTYPE_REF] nvarchar(200) NULL
+    [PcBillType] nvarchar(200) NULL
 )
 GO
 
@@ -969,14 +890,7 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [Amount_2] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [BODYTYPE] nvarchar(max) NULL,
-    [Locked] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
-    [PRICEADD] nvarchar(200) NULL,
-    [PRICECUT] nvarchar(200) NULL,
-    [PRICEMUL] nvarchar(200) NULL,
-    [_20GPMUL] nvarchar(200) NULL,
-    [_40GPMUL] nvarchar(200) NULL
+    [Locked] decimal(18,4) NULL
 )
 GO
 
@@ -1023,8 +937,7 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelPrice] (
     [Price] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [inserted] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL
+    [inserted] nvarchar(200) NULL
 )
 GO
 
@@ -1124,14 +1037,7 @@ CREATE TABLE [dbo].[tValreRelBsCtn] (
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
     [BSTYPE] int NULL,
-    [C20] nvarchar(200) NULL,
-    [C40] nvarchar(200) NULL,
-    [CONTAINERTYPE_REF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [LYF] decimal(18,4) NULL,
-    [X] int NULL,
-    [ZF] decimal(18,4) NULL,
-    [ZONG] decimal(18,4) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1149,10 +1055,8 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITSTATUS] nvarchar(200) NULL,
-    [CREDITDEBIT_REF] nvarchar(200) NULL,
     [DISTCOUNT] decimal(18,4) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPECODE_REF] nvarchar(200) NULL,
     [JSTOTAL] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
     [SUBMITDATE] datetime NULL,
@@ -1202,21 +1106,12 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [FeeOpStatus] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
     [GoodsName] nvarchar(200) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [BSTYPE_REF] nvarchar(200) NULL,
-    [CUSTNAME_REF] nvarchar(200) NULL,
-    [DISPATCHCODE_REF] nvarchar(200) NULL,
     [FactoryAddr] nvarchar(max) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [LinkMan] nvarchar(200) NULL,
     [LinkTel] nvarchar(200) NULL,
-    [PCTYPE] nvarchar(200) NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
-    [SENDYARDCODE_REF] nvarchar(200) NULL,
     [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [VOYVEG_REF] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
     [YardName] nvarchar(200) NULL
 )
@@ -1278,13 +1173,9 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [LoadPrice] decimal(18,4) NULL,
     [BillStatus] nvarchar(200) NULL,
     [RealWeight] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
     [DumpPrice] decimal(18,4) NULL,
     [JZDATE] datetime NULL,
-    [PAYCUSTCODE_REF] nvarchar(200) NULL,
     [RPTDATE] datetime NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
     [TIMEMARK] nvarchar(200) NULL
 )
 GO
@@ -1322,9 +1213,7 @@ CREATE TABLE [dbo].[tValreRelBulkPound] (
     [RatedFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [HeapWeight] decimal(18,4) NULL,
-    [OneMil] decimal(18,4) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
-    [PAYCUSTCODE_REF] nvarchar(200) NULL
+    [OneMil] decimal(18,4) NULL
 )
 GO
 
@@ -1342,7 +1231,6 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1392,11 +1280,7 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [Remark] nvarchar(max) NULL,
     [OneMil] decimal(18,4) NULL,
     [OverPNum] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
     [TIMEMARK] nvarchar(200) NULL
 )
 GO
@@ -1425,7 +1309,6 @@ CREATE TABLE [dbo].[tValreRelDjPound] (
     [RealFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [WorkTime] datetime NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1450,10 +1333,7 @@ CREATE TABLE [dbo].[tValreRelDriver] (
     [Remark] nvarchar(max) NULL,
     [CertificateNo] nvarchar(200) NULL,
     [Addr] nvarchar(max) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [DRVCLASS_REF] nvarchar(200) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1463,8 +1343,6 @@ CREATE TABLE [dbo].[tValreRelInsureBody] (
     [InsureType] nvarchar(200) NULL,
     [InsureTotal] decimal(18,4) NULL,
     [InsureAmount] decimal(18,4) NULL,
-    [INSURETYPE_REF] nvarchar(200) NULL,
-    [tValreRelInsurehead] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1494,10 +1372,8 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [JzDate] datetime NULL,
     [JzrCode] nvarchar(200) NULL,
     [JzrName] nvarchar(200) NULL,
-    [OPUSERCODE_REF] nvarchar(200) NULL,
     [RptDate] datetime NULL,
-    [TimeMark] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1523,9 +1399,7 @@ CREATE TABLE [dbo].[tValreRelPcFixed] (
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITSTATUS] nvarchar(200) NULL,
-    [CREDITDEBIT_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPECODE_REF] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
@@ -1582,7 +1456,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FactoryAddr] nvarchar(max) NULL,
     [DispatchName] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [JzDate] datetime NULL,
     [FuelQty] decimal(18,4) NULL,
@@ -1637,40 +1511,11 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FuelPrice] decimal(18,4) NULL,
     [ISPC] decimal(18,4) NULL,
     [ISBACK] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [BSTYPE_REF] nvarchar(200) NULL,
-    [CONTAINERTYPESE_REF] nvarchar(200) NULL,
-    [CONTAINERTYPE_REF] nvarchar(200) NULL,
-    [CUSTOMERNAMEFULL] nvarchar(200) NULL,
-    [DDCODE_REF] nvarchar(200) NULL,
-    [DDF] nvarchar(200) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
-    [DRVNAME_REF] nvarchar(200) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [FUELAMOUNT] decimal(18,4) NULL,
-    [GROUPDATE] nvarchar(200) NULL,
-    [HCHJ] nvarchar(200) NULL,
     [oilticketno] nvarchar(200) NULL,
-    [OILUSER_REF] nvarchar(200) NULL,
-    [PCBILLTYPEREF] nvarchar(200) NULL,
-    [PCBILLTYPE_REF] nvarchar(200) NULL,
-    [PCSTATUSREF] nvarchar(200) NULL,
-    [PROPERTYREF] nvarchar(200) NULL,
-    [QTFEE] decimal(18,4) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
-    [RTNYARDCODESE_REF] nvarchar(200) NULL,
-    [RTNYARDCODE_REF] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL,
-    [TOTALFEE] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [VOYVEGSE_REF] nvarchar(200) NULL,
-    [VOYVEG_REF] nvarchar(200) NULL,
-    [YARDCODESE_REF] nvarchar(200) NULL,
-    [YARDCODE_REF] nvarchar(200) NULL,
-    [YUNFEI] nvarchar(200) NULL,
-    [ZXF] nvarchar(200) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1688,7 +1533,6 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1707,8 +1551,7 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [YWTYPE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1750,26 +1593,14 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [OWNER] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL,
     [LINKTRUCKNO] nvarchar(200) NULL,
-    [BIZPROPERTY_REF] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
     [DRVNAME] nvarchar(200) NULL,
-    [EMISSIONS_REF] nvarchar(200) NULL,
-    [FUELTYPE_REF] nvarchar(200) NULL,
     [hz] nvarchar(200) NULL,
-    [INSURETYPE_REF] nvarchar(200) NULL,
     [MOBILE] nvarchar(200) NULL,
-    [NOWSTATUS_REF] nvarchar(200) NULL,
-    [OWNER_REF] nvarchar(200) NULL,
-    [PROPERTY_REF] nvarchar(200) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
     [TEAMGID] varchar(36) NULL,
     [TEAMNAME] nvarchar(200) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL,
-    [TRUNCCLASS] nvarchar(200) NULL,
-    [VERIFITYPE_REF] nvarchar(200) NULL,
-    [WORKNOTRUCKNO] nvarchar(200) NULL
+    [TRUNCCLASS] nvarchar(200) NULL
 )
 GO
 
@@ -1805,7 +1636,6 @@ CREATE TABLE [dbo].[tValreRelTruckFuel] (
     [FuelPrice] decimal(18,4) NULL,
     [CONDITION1] nvarchar(max) NULL,
     [CONDITION2] nvarchar(max) NULL,
-    [LOADTYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([TruckNo], [SerialNo])
 )
 GO
@@ -1853,11 +1683,7 @@ CREATE TABLE [dbo].[tValreRelTyre] (
     [InitDate] datetime NULL,
     [RealMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -1877,11 +1703,7 @@ CREATE TABLE [dbo].[tValreRelTyreAcc] (
     [ScrapMil] decimal(18,4) NULL,
     [YkMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -1899,14 +1721,7 @@ CREATE TABLE [dbo].[tValreRelTyreCk] (
     [CkDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [ETPNAME_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
     [ORGNAME] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL,
     [USERNAME] nvarchar(200) NULL
 )
 GO
@@ -1929,12 +1744,6 @@ CREATE TABLE [dbo].[tValreRelTyreRepBody] (
     [NewTyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
     [PlanMil] decimal(18,4) NULL,
-    [NEWPLUCODE_REF] nvarchar(200) NULL,
-    [NEWTYRETYPE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRESTATUS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1954,12 +1763,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [REPCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1976,12 +1780,7 @@ CREATE TABLE [dbo].[tValreRelTyreScrap] (
     [ScrapDate] datetime NULL,
     [ScrapReason] nvarchar(max) NULL,
     [Remark] nvarchar(max) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUNAME] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1998,12 +1797,7 @@ CREATE TABLE [dbo].[tValreRelTyreWx] (
     [WxDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUNAME] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2122,9 +1916,7 @@ CREATE TABLE [dbo].[tWlTruck] (
     [NowStatus] nvarchar(200) NULL,
     [DepCode] nvarchar(200) NULL,
     [TruncClass] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 

@@ -19,17 +19,10 @@ CREATE TABLE [dbo].[ch_fee_advance_payment] (
     [VOUCHERNO] nvarchar(200) NULL,
     [BANKACCID] nvarchar(200) NULL,
     [REASON] nvarchar(max) NULL,
-    [BANKACCIDNAME] nvarchar(200) NULL,
-    [COMPANYREF] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
     [ISFINISH] bit NULL DEFAULT (0),
-    [ISFINISHREF] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
     [REMAIN] decimal(18,4) NULL,
-    [RKAMOUNT] decimal(18,4) NULL,
-    [SCRIPT] int NULL,
     [SETTLEUSER] nvarchar(200) NULL
 )
 GO
@@ -102,15 +95,7 @@ CREATE TABLE [dbo].[Import_Appstate] (
     [cancellation_date] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [ap] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [DEPTGID] varchar(36) NULL,
     [enteroperator] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [k] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [validdate] datetime NULL,
     PRIMARY KEY ([id], [ContractNo])
 )
@@ -187,7 +172,7 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [CargoType] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [SPECIFICATIONS] nvarchar(200) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [WEIGHT_ACT] decimal(18,4) NULL,
     [BOXCOUNT_ACT] decimal(18,4) NULL,
     [Productiondate_min] nvarchar(200) NULL,
@@ -250,7 +235,7 @@ CREATE TABLE [dbo].[import_cargo_public] (
     [SBYS] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
     [CargoType] nvarchar(200) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [Weight_Act] decimal(18,4) NULL,
     [BoxCount_Act] decimal(18,4) NULL,
     [ExpirationDate] datetime NULL,
@@ -302,9 +287,7 @@ CREATE TABLE [dbo].[Import_CargoName] (
     [CODENAME] nvarchar(200) NULL,
     [AREA] nvarchar(200) NULL,
     [FACTORYNOGID] varchar(36) NULL,
-    [AIRLINES] nvarchar(200) NULL,
-    [CIQREF] nvarchar(200) NULL,
-    [HSREF] nvarchar(200) NULL
+    [AIRLINES] nvarchar(200) NULL
 )
 GO
 
@@ -418,8 +401,6 @@ CREATE TABLE [dbo].[Import_Finance_Body] (
     [ENTERDATE] datetime NULL,
     [BSNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
-    [ISFEEREF] bit NULL DEFAULT (0),
-    [OPREF] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL
 )
 GO
@@ -572,29 +553,19 @@ CREATE TABLE [dbo].[Import_main] (
     [HaveContract] nvarchar(200) NULL,
     [HaveCargoMark] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
+    [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
-    [FEEDATE] datetime NULL,
+    [FeeDate] datetime NULL,
     [feename] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [SF] decimal(18,4) NULL,
-    [SF_REF] nvarchar(200) NULL,
-    [SS_REF] nvarchar(200) NULL,
-    [S_REF] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL,
+    [sf] decimal(18,4) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
-    [YF] decimal(18,4) NULL,
-    [YF_REF] nvarchar(200) NULL,
-    [YS] decimal(18,4) NULL,
-    [YS_REF] nvarchar(200) NULL,
-    [Y_REF] nvarchar(200) NULL,
-    [ZJY] nvarchar(200) NULL
+    [yf] decimal(18,4) NULL,
+    [ys] decimal(18,4) NULL
 )
 GO
 
@@ -693,7 +664,6 @@ CREATE TABLE [dbo].[Import_main_public] (
     [HaveCargoMark] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HAVESAMPLE] decimal(18,4) NULL,
-    [HTHREF] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
@@ -703,7 +673,6 @@ CREATE TABLE [dbo].[Import_main_public] (
     [OPBillTime] datetime NULL,
     [Other_Billno] nvarchar(200) NULL,
     [OwnApp] nvarchar(200) NULL,
-    [RECEIVEDREF] nvarchar(200) NULL,
     [Supplier_Billno] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     PRIMARY KEY ([id], [ContractNo])
@@ -750,8 +719,7 @@ CREATE TABLE [dbo].[Import_Receipt] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [RECEIPTSTATE] nvarchar(200) NULL,
-    [RECEIPTTYPE] nvarchar(200) NULL,
-    [VERSION] decimal(18,4) NULL
+    [RECEIPTTYPE] nvarchar(200) NULL
 )
 GO
 
@@ -773,14 +741,7 @@ CREATE TABLE [dbo].[Import_Saledetail] (
     [REMARK] nvarchar(max) NULL,
     [PRICEREMARK] nvarchar(max) NULL,
     [DirectPrice] decimal(18,4) NULL,
-    [DirectShop] nvarchar(200) NULL,
-    [AD_BILLNO] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [I] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SETTLEBILLNO] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [DirectShop] nvarchar(200) NULL
 )
 GO
 
@@ -900,7 +861,6 @@ CREATE TABLE [dbo].[IMPORT_TableCustomize] (
     [NETWEIGHT] decimal(18,4) NULL,
     [NUMBERPLATE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
-    [OPDATE] datetime NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [OPSTATUS] nvarchar(200) NULL,
     [ORDERTYPE] nvarchar(200) NULL,
@@ -1017,8 +977,6 @@ CREATE TABLE [dbo].[SalesAdvancePay_state] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [AUDITOR] nvarchar(200) NULL,
-    [AUDITTIME] datetime NULL,
-    [C] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL
+    [AUDITTIME] datetime NULL
 )
 GO

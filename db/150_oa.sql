@@ -30,12 +30,9 @@ CREATE TABLE [dbo].[OA_Baoxiao] (
     [CHEQUENO] nvarchar(200) NULL,
     [CHEQUEAMOUNT] decimal(18,4) NULL,
     [BXNO] nvarchar(200) NULL,
-    [BXSTATUS_REF] nvarchar(200) NULL,
     [CHEQUENUM] decimal(18,4) NULL,
     [GID] varchar(36) NULL,
-    [ISPAYED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [ISVOU_REF] bit NULL DEFAULT (0),
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
@@ -47,8 +44,7 @@ CREATE TABLE [dbo].[OA_Baoxiao_Pay] (
     [TICKETNO] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [FINANCIALCODE] nvarchar(200) NULL,
-    [SETTLEMENTTYPE_REF] nvarchar(200) NULL
+    [FINANCIALCODE] nvarchar(200) NULL
 )
 GO
 
@@ -100,9 +96,7 @@ CREATE TABLE [dbo].[OA_ProjectInfo] (
     [PROTYPE] nvarchar(200) NULL,
     [BLNOTYPE] nvarchar(200) NULL,
     [ISOVER] bit NULL DEFAULT (0),
-    [OVERDATE] datetime NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [ISOVER_DEF] bit NULL DEFAULT (0)
+    [OVERDATE] datetime NULL
 )
 GO
 

@@ -49,7 +49,6 @@ CREATE TABLE [dbo].[Code_CtnTkInspect] (
     [DEPOTDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [INSPECTAMOUNT] decimal(18,4) NULL,
     [INSPECTCORP] nvarchar(200) NULL,
@@ -66,7 +65,6 @@ CREATE TABLE [dbo].[Code_CtnTkInsurance] (
     [ENDDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [LINKGID] varchar(36) NULL
 )
@@ -79,7 +77,6 @@ CREATE TABLE [dbo].[Code_CtnTkNoLaneItems] (
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
     [LANE] nvarchar(200) NULL
 )
 GO
@@ -111,8 +108,7 @@ CREATE TABLE [dbo].[code_msds] (
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -129,7 +125,6 @@ CREATE TABLE [dbo].[code_msds_factry] (
     [INPUTTIME] datetime NULL,
     [LINKTEL] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
     [REJECTID] nvarchar(200) NULL
 )
 GO
@@ -141,8 +136,7 @@ CREATE TABLE [dbo].[code_msds_rejection] (
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [GOODNAME] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL
+    [GOODNAME] nvarchar(200) NULL
 )
 GO
 
@@ -201,7 +195,6 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [AGENTINPUTBY] nvarchar(200) NULL,
     [AGENTNAME] nvarchar(200) NULL,
     [AUDITBY] nvarchar(200) NULL,
-    [AUDITBYREF] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
     [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
@@ -211,11 +204,9 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
     [COSTAUDITBY] nvarchar(200) NULL,
-    [COSTAUDITBYREF] nvarchar(200) NULL,
     [COSTAUDITRESULT] nvarchar(max) NULL,
     [COSTAUDITSTATUS] nvarchar(200) NULL,
     [COSTAUDITTIME] datetime NULL,
-    [CTNNUMS] nvarchar(200) NULL,
     [CTN_INCOME] decimal(18,4) NULL,
     [CTN_PRICE] decimal(18,4) NULL,
     [CURGOODSNAME] nvarchar(200) NULL,
@@ -228,14 +219,12 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [FULL_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [FULL_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
     [IMDG] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
     [ISGOODSNAMESAME] bit NULL DEFAULT (0),
     [ISPOLLUTEOCEAN] bit NULL DEFAULT (0),
     [LOAD_FREE_USECTNE_DAY] decimal(18,4) NULL,
     [LOAD_OVER_USECTNE_RATE] decimal(18,4) NULL,
     [MELTINGPOINT] nvarchar(200) NULL,
     [MNGAUDITBY] nvarchar(200) NULL,
-    [MNGAUDITBYREF] nvarchar(200) NULL,
     [MNGAUDITRESULT] nvarchar(max) NULL,
     [MNGAUDITSTATUS] nvarchar(200) NULL,
     [MNGAUDITTIME] datetime NULL,
@@ -270,9 +259,7 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [AUDITRESULT] nvarchar(max) NULL,
     [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
-    [COMPANYID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL
 )
 GO
 
@@ -501,9 +488,7 @@ CREATE TABLE [dbo].[op_price] (
     [OP] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
-    [CHANGERATE] decimal(18,4) NULL,
-    [INPUTBYREF] nvarchar(200) NULL,
-    [OPREF] nvarchar(200) NULL
+    [CHANGERATE] decimal(18,4) NULL
 )
 GO
 
@@ -527,7 +512,6 @@ CREATE TABLE [dbo].[op_price_items] (
     [FREEDAY] int NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [FEESTATUS_REF] nvarchar(200) NULL,
-    [INPUTBYREF] nvarchar(200) NULL
+    [FEESTATUS_REF] nvarchar(200) NULL
 )
 GO
