@@ -46,7 +46,8 @@ CREATE TABLE [dbo].[user_baseinfo] (
     [SIGNATURE] nvarchar(500) NULL,
     [FINANCESOFTCODE] varchar(50) NULL,
     [IMAGEURL] varchar(200) NULL,
-    [SIGNATUREURL] varchar(200) NULL
+    [SIGNATUREURL] varchar(200) NULL,
+    [DEPTGID] varchar(36) NULL
 )
 GO
 
