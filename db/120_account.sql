@@ -13,10 +13,8 @@ CREATE TABLE [dbo].[ch_fee_balapplication] (
     [ENTERTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -69,33 +67,21 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PRINTTIME] datetime NULL,
     [PRINTUSER] nvarchar(200) NULL,
     [ModifiedTime] datetime NULL,
-    [A] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
-    [CUR] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [DELETECAUSE] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
-    [DELOPERATORNAME] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [HISTORY] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
     [ISPRINT] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
     [PAYSETTLEBILLNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL
+    [UNIT] decimal(18,4) NULL
 )
 GO
 
@@ -117,18 +103,13 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
     [CHEQUENUM] decimal(18,4) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [DELETEUSERREF] nvarchar(200) NULL,
-    [EDIT] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [NO] nvarchar(200) NULL,
-    [PAYSETTLEBILLNO] nvarchar(200) NULL
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -138,10 +119,8 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [A] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
     [BILLNO] nvarchar(200) NULL,
-    [CREATEUSERREF] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
@@ -149,42 +128,13 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
     [MAKEOUTTIME] datetime NULL,
-    [MAKEOUTUSER] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[ch_fee_do_invoice] (
-    [AMOUNT] decimal(18,4) NULL,
-    [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BSNO] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
-    [CATEGORY] int NULL,
-    [COMPANYID] varchar(36) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DOAMOUNT] decimal(18,4) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEID] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [INVOICESETTLENO] nvarchar(200) NULL,
-    [ISDELETED] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [ORIGAMOUNT] decimal(18,4) NULL,
-    [ORIGCURRENCY] nvarchar(200) NULL
+    [MAKEOUTUSER] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [c] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [curr] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
@@ -193,8 +143,7 @@ CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [PAYBILLNO] nvarchar(200) NULL,
     [PAYDOAMOUNT] decimal(18,4) NULL,
     [PAY_FEEDOID] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [USD] nvarchar(200) NULL
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -204,12 +153,12 @@ CREATE TABLE [dbo].[ch_fee_ForeignpayDetail] (
     [CURR1] nvarchar(200) NULL,
     [CURR2] nvarchar(200) NULL,
     [CURR3] nvarchar(200) NULL,
-    [Exchangerate1] nvarchar(200) NULL,
-    [Exchangerate2] nvarchar(200) NULL,
-    [Exchangerate3] nvarchar(200) NULL,
-    [AMOUNT1] nvarchar(200) NULL,
-    [AMOUNT2] nvarchar(200) NULL,
-    [AMOUNT3] nvarchar(200) NULL,
+    [Exchangerate1] decimal(18,4) NULL,
+    [Exchangerate2] decimal(18,4) NULL,
+    [Exchangerate3] decimal(18,4) NULL,
+    [AMOUNT1] decimal(18,4) NULL,
+    [AMOUNT2] decimal(18,4) NULL,
+    [AMOUNT3] decimal(18,4) NULL,
     [ACCOUNT1] nvarchar(200) NULL,
     [ACCOUNT2] nvarchar(200) NULL,
     [ACCOUNT3] nvarchar(200) NULL,
@@ -247,32 +196,13 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [CUSTADDRTEL] nvarchar(max) NULL,
     [CUSTBANK] nvarchar(200) NULL,
     [PAYCOMPANYID] nvarchar(200) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [APPLYAMOUNT] decimal(18,4) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [C] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [FEEAMOUNT] decimal(18,4) NULL,
-    [G] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [INVBILLNO] nvarchar(200) NULL,
-    [INVOICE] decimal(18,4) NULL,
-    [INVOICECATEGORYREF] nvarchar(200) NULL,
-    [INVOICENOREF] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [O] nvarchar(200) NULL,
     [OPERATETIME] datetime NULL,
-    [OPERATOR] nvarchar(200) NULL,
-    [PAYCOMPANYREF] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VESSEL] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL,
-    [window] nvarchar(200) NULL
+    [OPERATOR] nvarchar(200) NULL
 )
 GO
 
@@ -282,7 +212,7 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [SERIALNO] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [PKGS] decimal(18,4) NULL,
     [TAXPRICE] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
@@ -293,14 +223,13 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [GOODCODE] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [GOODSNAMEREF] nvarchar(200) NULL,
     [ISDEF] bit NULL DEFAULT (0)
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_management] (
     [Feeid] nvarchar(200) NOT NULL PRIMARY KEY,
-    [FEESTATUS] nvarchar(200) NULL,
+    [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [FEEDATE] datetime NULL,
@@ -316,11 +245,9 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [ACCDATE] datetime NULL,
     [BILLINGDATE] datetime NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPE_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [OPERATORSIDE_REF] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -335,7 +262,6 @@ CREATE TABLE [dbo].[ch_fee_mbody] (
     [CUSTBANK] nvarchar(200) NULL,
     [CUSTACCOUNT] nvarchar(200) NULL,
     [DEPTNAME] nvarchar(200) NULL,
-    [FEENAMEREF] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL
 )
 GO
@@ -366,44 +292,32 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [COMPANYID] varchar(36) NULL,
     [CHEQUENUMREMARK] nvarchar(max) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BALAMOUNT] decimal(18,4) NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
     [CUSTACCOUNT] nvarchar(200) NULL,
-    [CUSTBANKNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [FEESTATUS] int NULL,
     [HBLNO] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
     [MBLNO] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [PAYAPPID] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SCRIPT] nvarchar(200) NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [STLAMOUNT] decimal(18,4) NULL,
-    [TOTAL] int NULL,
-    [USD] nvarchar(200) NULL,
     [USDAMOUNT] decimal(18,4) NULL,
-    [USDBALAMOUNT] decimal(18,4) NULL,
-    [USDDOAMOUNT] decimal(18,4) NULL,
     [USDSTLAMOUNT] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
-    [VOYNO] nvarchar(200) NULL,
-    [W] nvarchar(200) NULL
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -425,23 +339,17 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [INVOICENUMREMARK] nvarchar(max) NULL,
     [AMOUNTRMB] decimal(18,4) NULL,
     [AMOUNTUSD] decimal(18,4) NULL,
-    [APPLICANTNAME] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BILLSTATUSREF] nvarchar(200) NULL,
-    [BLNO] nvarchar(200) NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
-    [DATA] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [feeid] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
-    [ID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MBLNO] nvarchar(200) NULL,
-    [NO] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
     [RMB] nvarchar(200) NULL,
@@ -450,9 +358,6 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
-    [TOTAL] int NULL,
-    [USD] nvarchar(200) NULL,
-    [USDDOAMOUNT] decimal(18,4) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
@@ -461,10 +366,8 @@ GO
 CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
     [Amount] decimal(18,4) NULL,
-    [SXF] nvarchar(200) NULL,
-    [DHF] nvarchar(200) NULL,
-    [ADD] nvarchar(200) NULL,
-    [f] nvarchar(200) NULL
+    [SXF] decimal(18,4) NULL,
+    [DHF] decimal(18,4) NULL
 )
 GO
 
@@ -483,12 +386,11 @@ CREATE TABLE [dbo].[Period] (
 GO
 
 CREATE TABLE [dbo].[sys_Period] (
-    [CLOSED] int NULL,
+    [CLOSED] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [PERIOD] nvarchar(200) NULL,
     [PMONTH] int NULL,
-    [PYEAR] int NULL,
-    [T] nvarchar(200) NULL
+    [PYEAR] int NULL
 )
 GO
 

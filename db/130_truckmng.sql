@@ -9,13 +9,12 @@ GO
 CREATE TABLE [dbo].[City_Distance] (
     [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
-    [DISTANCE] nvarchar(200) NULL,
-    [PAY_DISTANCE] nvarchar(200) NULL,
-    [IN_PROVINCE] nvarchar(200) NULL,
+    [DISTANCE] decimal(18,4) NULL,
+    [PAY_DISTANCE] decimal(18,4) NULL,
+    [IN_PROVINCE] decimal(18,4) NULL,
     [WEIGHTPRICE] decimal(18,4) NULL,
     [DISTANCEPRICE] decimal(18,4) NULL,
-    [AREANAME] nvarchar(200) NULL,
-    [IN_PROVINCE_REF] nvarchar(200) NULL
+    [AREANAME] nvarchar(200) NULL
 )
 GO
 
@@ -41,7 +40,7 @@ CREATE TABLE [dbo].[tCard_Use] (
     [OUTNUM] decimal(18,4) NULL,
     [OPTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [REMAIN] nvarchar(200) NULL
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -51,13 +50,12 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [CgCount] decimal(18,4) NULL,
     [CgTotal] decimal(18,4) NULL,
     [SdCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -84,10 +82,7 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [CGYCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [ZXFLAG_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -96,7 +91,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [TyreType] nvarchar(200) NULL,
     [JhDate] datetime NULL,
     [JhBillNo] nvarchar(200) NULL,
@@ -105,9 +100,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [CargoNo] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [FPRICE] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [SparepartNo] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [SparepartNo] nvarchar(200) NULL
 )
 GO
 
@@ -125,7 +118,7 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [JhCount] decimal(18,4) NULL,
     [JhTotal] decimal(18,4) NULL,
@@ -133,8 +126,6 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -158,14 +149,7 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [Supplier] nvarchar(200) NULL,
-    [BILLTYPE_REF] nvarchar(200) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [JHRCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [SUPPLIER_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -175,7 +159,7 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [LyTotal] decimal(18,4) NULL,
@@ -185,10 +169,6 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -212,14 +192,7 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [WxBillNo] nvarchar(200) NULL,
-    [BILLTYPE_REF] nvarchar(200) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [LYRCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -236,9 +209,6 @@ CREATE TABLE [dbo].[tMsKfWxBody] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [MATERIALAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
-    [KFWXUSER_REF] nvarchar(200) NULL,
-    [SKILLUSER_REF] nvarchar(200) NULL,
-    [WXLXCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -264,10 +234,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [ACCDATE] datetime NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -280,15 +247,11 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PlanMil] decimal(18,4) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [PlanMil] decimal(18,4) NULL
 )
 GO
 
@@ -298,10 +261,7 @@ CREATE TABLE [dbo].[tMsLsKc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [JxCount] decimal(18,4) NULL,
-    [JxTotal] decimal(18,4) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL
+    [JxTotal] decimal(18,4) NULL
 )
 GO
 
@@ -311,14 +271,10 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [JhCount] decimal(18,4) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL
+    [JhCount] decimal(18,4) NULL
 )
 GO
 
@@ -334,10 +290,7 @@ CREATE TABLE [dbo].[tMsLsPluAcc] (
     [CkCode] nvarchar(200) NULL,
     [JxFsCount] decimal(18,4) NULL,
     [JxJcCount] decimal(18,4) NULL,
-    [Remark] nvarchar(max) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -349,8 +302,7 @@ CREATE TABLE [dbo].[tMsMlieage] (
     [HeavyMileage] decimal(18,4) NULL,
     [EmptyMileage] decimal(18,4) NULL,
     [TransVolume] decimal(18,4) NULL,
-    [AroundTon] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL
+    [AroundTon] decimal(18,4) NULL
 )
 GO
 
@@ -370,10 +322,9 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [BLSTATUS_REF] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -383,21 +334,21 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [COMPANYID] varchar(36) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [AMOUNT] decimal(18,4) NULL,
-    [ZJF] nvarchar(200) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZJZ] nvarchar(200) NULL,
-    [SBF] nvarchar(200) NULL,
-    [GJJ] nvarchar(200) NULL,
+    [SBF] decimal(18,4) NULL,
+    [GJJ] decimal(18,4) NULL,
     [FUELPRICE] decimal(18,4) NULL,
     [FUELAMOUNT] decimal(18,4) NULL,
     [LQF] nvarchar(200) NULL,
     [REPAIRAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [OTHERAMOUNT] decimal(18,4) NULL,
-    [TAX] nvarchar(200) NULL,
-    [TRUCKCOST] nvarchar(200) NULL,
-    [TRUCKPROFIT_M] nvarchar(200) NULL,
-    [CARDAYS] nvarchar(200) NULL,
+    [TAX] decimal(18,4) NULL,
+    [TRUCKCOST] decimal(18,4) NULL,
+    [TRUCKPROFIT_M] decimal(18,4) NULL,
+    [CARDAYS] decimal(18,4) NULL,
     [WORKDAYS] nvarchar(200) NULL,
     [USABLEDAYS] nvarchar(200) NULL,
     [USABLERATE] nvarchar(200) NULL,
@@ -405,47 +356,32 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [REPAIRDAYS] nvarchar(200) NULL,
     [NOGOODDAYS] nvarchar(200) NULL,
     [NODRVDAYS] nvarchar(200) NULL,
-    [RATEDMIL] nvarchar(200) NULL,
-    [OVERLOADMIL] nvarchar(200) NULL,
+    [RATEDMIL] decimal(18,4) NULL,
+    [OVERLOADMIL] decimal(18,4) NULL,
     [TEU] decimal(18,4) NULL,
-    [TONS] nvarchar(200) NULL,
+    [TONS] decimal(18,4) NULL,
     [MILPERDAY] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
-    [RATEDFUEL] nvarchar(200) NULL,
+    [RATEDFUEL] decimal(18,4) NULL,
     [REMAINFUEL] nvarchar(200) NULL,
     [FUELAMOUNTRATE] nvarchar(200) NULL,
     [OTHERPAY] nvarchar(200) NULL,
     [OTHERPAYREMARK] nvarchar(max) NULL,
     [ACCDATE] datetime NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [CTN_AMOUNT] decimal(18,4) NULL,
-    [CTN_TEU] decimal(18,4) NULL,
-    [DJ_AMOUNT] decimal(18,4) NULL,
-    [DJ_TONS] nvarchar(200) NULL,
-    [DSFDL_AMOUNT] decimal(18,4) NULL,
-    [DSF_AMOUNT] decimal(18,4) NULL,
     [InsureBgnDate] datetime NULL,
     [InsureEndDate] datetime NULL,
     [LOADCOUNT] decimal(18,4) NULL,
-    [OTHER_AMOUNT] decimal(18,4) NULL,
     [PcBillType] nvarchar(200) NULL,
-    [PORTCTN_AMOUNT] decimal(18,4) NULL,
-    [PORTCTN_TEU] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SH_AMOUNT] decimal(18,4) NULL,
-    [SH_TONS] nvarchar(200) NULL,
-    [TRUCKCOUNT] nvarchar(200) NULL,
-    [TRUCKSPEC] nvarchar(200) NULL,
-    [WLTG_AMOUNT] decimal(18,4) NULL,
-    [WXP_AMOUNT] decimal(18,4) NULL,
-    [WXP_TEU] decimal(18,4) NULL
+    [TRUCKSPEC] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
     [PluName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
@@ -459,8 +395,7 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [Price] decimal(18,4) NULL,
     [PluCcYq] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
-    [BarCode] nvarchar(200) NULL,
-    [PLUTYPE_REF] nvarchar(200) NULL
+    [BarCode] nvarchar(200) NULL
 )
 GO
 
@@ -468,37 +403,37 @@ CREATE TABLE [dbo].[tmswl_adlfuel] (
     [Amount] decimal(18,4) NULL,
     [FuelPrice_agio] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [RealFuel] decimal(18,4) NULL
+    [RealFuel] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_fueldateinput] (
     [BSNO] nvarchar(200) NULL,
     [CH] nvarchar(200) NULL,
-    [FUEL] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
     [JYTIME] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_HH_ZY] (
-    [Amount_] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
+    [Amount_] decimal(18,4) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [BillingType] int NULL,
     [ContractNo] nvarchar(200) NULL,
     [Destination] nvarchar(200) NULL,
-    [DISTANCE] nvarchar(200) NULL,
+    [DISTANCE] decimal(18,4) NULL,
     [expdate] datetime NULL,
     [GID] varchar(36) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [In_province] nvarchar(200) NULL,
-    [Paid_Amount_] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
+    [HZSTATUS] int NULL,
+    [In_province] decimal(18,4) NULL,
+    [Paid_Amount_] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [tax] nvarchar(200) NULL,
-    [Tons] nvarchar(200) NULL,
+    [tax] decimal(18,4) NULL,
+    [Tons] decimal(18,4) NULL,
     [TruckNo] nvarchar(200) NULL
 )
 GO
@@ -508,7 +443,7 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [FuelPrice] decimal(18,4) NULL,
     [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
@@ -520,32 +455,32 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_cargo] (
     [AREA] nvarchar(200) NULL,
-    [CARGOCOUNT] nvarchar(200) NULL,
+    [CARGOCOUNT] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [PalletCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
-    [sequence] nvarchar(200) NULL,
+    [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL
 )
@@ -561,7 +496,7 @@ CREATE TABLE [dbo].[tmswl_lk_cargodo] (
     [PC_BILLNO] nvarchar(200) NULL,
     [Point_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL
+    [SEQUENCE] int NULL
 )
 GO
 
@@ -574,19 +509,19 @@ CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
-    [CargoCount] nvarchar(200) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [PalletCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
-    [sequence] nvarchar(200) NULL,
+    [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_port] (
     [drvcode] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -637,60 +572,52 @@ CREATE TABLE [dbo].[TMSWLDRIVER] (
 GO
 
 CREATE TABLE [dbo].[tmswlpchead] (
-    [A] nvarchar(200) NULL,
-    [ARRIVEDATE] datetime NULL,
+    [ArriveDate] datetime NULL,
     [billno] nvarchar(200) NULL,
-    [CHANGEDFUEL] decimal(18,4) NULL,
+    [ChangedFuel] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [ContainerQtySe] decimal(18,4) NULL,
     [ContainerType] nvarchar(200) NULL,
     [ContainerTypeSe] nvarchar(200) NULL,
-    [CUSTCODE] nvarchar(200) NULL,
-    [CUSTNAME] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
     [DDCODE] nvarchar(200) NULL,
-    [DDCODE_REF] nvarchar(200) NULL,
-    [DDNAME] nvarchar(200) NULL,
+    [DdName] nvarchar(200) NULL,
     [DetiNationSe] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [DRVNAME] nvarchar(200) NULL,
     [DstAreaSe] nvarchar(200) NULL,
     [EndPortDateSe] nvarchar(200) NULL,
     [EtDateSe] nvarchar(200) NULL,
     [ExpDate] datetime NULL,
-    [FACTORYADDR] nvarchar(max) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
     [FactoryAddrSe] nvarchar(max) NULL,
-    [FEESTATUS] bit NULL DEFAULT (0),
+    [feestatus] int NULL,
     [GID] varchar(36) NULL,
-    [I] nvarchar(200) NULL,
     [ISBACK] decimal(18,4) NULL,
     [isdouble] bit NULL DEFAULT (0),
     [isend] bit NULL DEFAULT (0),
     [ISPC] decimal(18,4) NULL,
-    [KSLQF] nvarchar(200) NULL,
     [LinkManSe] nvarchar(200) NULL,
     [LinkTelSe] nvarchar(200) NULL,
-    [LQF] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [MblNoSe] nvarchar(200) NULL,
-    [NOLOADMIL] decimal(18,4) NULL,
-    [OVERLOADMIL] decimal(18,4) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [PGID] varchar(36) NULL,
-    [RealFuel] decimal(18,4) NULL,
-    [REALMIL] decimal(18,4) NULL,
+    [RealFuel] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
     [refbillno] nvarchar(200) NULL,
     [RefBillNoSe] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
-    [TOTALMIL] decimal(18,4) NULL,
+    [TimeMark] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     [VoyVeg] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
     [YardCodeSe] nvarchar(200) NULL,
-    [YardNameSe] nvarchar(200) NULL,
-    [ZSLQF] nvarchar(200) NULL
+    [YardNameSe] nvarchar(200) NULL
 )
 GO
 
@@ -716,7 +643,7 @@ CREATE TABLE [dbo].[tmswltruck_month] (
     [GID] varchar(36) NULL,
     [GZCR] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [ZJF] nvarchar(200) NULL
+    [ZJF] decimal(18,4) NULL
 )
 GO
 
@@ -738,7 +665,7 @@ CREATE TABLE [dbo].[tSavings_card] (
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [REMAIN] nvarchar(200) NULL
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -752,23 +679,17 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [CH] nvarchar(200) NULL,
     [JH] nvarchar(200) NULL,
     [YP] nvarchar(200) NULL,
-    [FUEL] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [YHED] nvarchar(200) NULL,
-    [SS] nvarchar(200) NULL,
+    [SS] decimal(18,4) NULL,
     [YE] nvarchar(200) NULL,
     [YY] nvarchar(200) NULL,
     [DEPT] nvarchar(200) NULL,
     [JYTIME] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
-    [Excel] nvarchar(200) NULL,
-    [Extended] nvarchar(200) NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [Microsoft] nvarchar(200) NULL,
-    [Properties] nvarchar(200) NULL,
-    [Provider] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL
 )
 GO
 
@@ -781,30 +702,30 @@ CREATE TABLE [dbo].[tValreRel_HH_ZY] (
     [ContractNo] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [CargoQty] decimal(18,4) NULL,
-    [Tons] nvarchar(200) NULL,
-    [Distance] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
+    [Tons] decimal(18,4) NULL,
+    [Distance] decimal(18,4) NULL,
+    [Pay_Distance] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [In_Province] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
-    [TaxAmount_1] nvarchar(200) NULL,
-    [TaxAmount_2] nvarchar(200) NULL,
-    [agio_Amount_1] nvarchar(200) NULL,
-    [agio_Amount_2] nvarchar(200) NULL,
-    [AmountPaid_1] nvarchar(200) NULL,
-    [AmountPaid_2] nvarchar(200) NULL,
+    [Paid_Amount_1] decimal(18,4) NULL,
+    [Paid_Amount_2] decimal(18,4) NULL,
+    [HZSTATUS] int NULL,
+    [BillingType] int NULL,
+    [Tax] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
+    [TaxAmount_1] decimal(18,4) NULL,
+    [TaxAmount_2] decimal(18,4) NULL,
+    [agio_Amount_1] decimal(18,4) NULL,
+    [agio_Amount_2] decimal(18,4) NULL,
+    [AmountPaid_1] decimal(18,4) NULL,
+    [AmountPaid_2] decimal(18,4) NULL,
     [Price_3] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
-    [agio_Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL,
+    [agio_Amount_3] decimal(18,4) NULL
 )
 GO
 
@@ -813,7 +734,7 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
     [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
@@ -823,19 +744,19 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
+    [Amount_3] decimal(18,4) NULL,
     [LTKF] nvarchar(200) NULL,
     [FuelPrice] decimal(18,4) NULL
 )
@@ -843,11 +764,11 @@ GO
 
 CREATE TABLE [dbo].[tValreRel_LK_Cargo] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [WEIGHT] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
@@ -865,7 +786,7 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoDo] (
     [OUTNUM] decimal(18,4) NULL,
     [DODATE] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [POINT_GID] varchar(36) NULL
 )
 GO
@@ -878,7 +799,7 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoInfo] (
     [CARGONAME] nvarchar(200) NULL,
     [SPECIFICATION] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL,
-    [BOXCOUNT] nvarchar(200) NULL,
+    [BOXCOUNT] decimal(18,4) NULL,
     [BOXWEIGHT] decimal(18,4) NULL,
     [STARTDATE] datetime NULL,
     [STARTNUM] decimal(18,4) NULL,
@@ -892,13 +813,12 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [LINETYPE] nvarchar(200) NULL,
-    [NoLoadMil] nvarchar(200) NULL,
-    [OverLoadMil] nvarchar(200) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL,
-    [LINE_GID] varchar(36) NULL,
     [RefBillNoSe] nvarchar(200) NULL
 )
 GO
@@ -906,7 +826,7 @@ GO
 CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [REMARK] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [INSERTED] nvarchar(200) NULL,
     [LINE_GID] varchar(36) NULL,
     [POINT_GID] varchar(36) NULL
@@ -917,19 +837,16 @@ CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
     [ID] nvarchar(200) NOT NULL PRIMARY KEY,
     [SheetCode] nvarchar(200) NULL,
     [SheetCode_Parent] nvarchar(200) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
     [WEIGHT] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [StateName] nvarchar(200) NULL,
-    [SignInQuantity] nvarchar(200) NULL,
-    [CARGOCOUNT_DO] nvarchar(200) NULL,
-    [CARGO_NAME] nvarchar(200) NULL,
-    [POINT_NAME] nvarchar(200) NULL
+    [SignInQuantity] nvarchar(200) NULL
 )
 GO
 
@@ -938,13 +855,12 @@ CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
     [SheetCode] nvarchar(200) NULL,
     [SupplierWareHouse] nvarchar(200) NULL,
     [SupplierWareHouseName] nvarchar(200) NULL,
-    [State] nvarchar(200) NULL,
+    [State] int NULL,
     [StateName] nvarchar(200) NULL,
     [PreArrivalDate] datetime NULL,
     [PreDepartDate] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [PcBillType] nvarchar(200) NULL,
-    [PCBILLTYPE_REF] nvarchar(200) NULL
+    [PcBillType] nvarchar(200) NULL
 )
 GO
 
@@ -957,7 +873,7 @@ CREATE TABLE [dbo].[tValreRel_LK_Point] (
     [CONTACTER] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
     [INSERTED] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL
@@ -970,23 +886,11 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE] datetime NULL,
     [ACCDATE] datetime NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [BODYTYPE] nvarchar(max) NULL,
-    [Locked] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
-    [Excel] nvarchar(200) NULL,
-    [Extended] nvarchar(200) NULL,
-    [Microsoft] nvarchar(200) NULL,
-    [PRICEADD] nvarchar(200) NULL,
-    [PRICECUT] nvarchar(200) NULL,
-    [PRICEMUL] nvarchar(200) NULL,
-    [Properties] nvarchar(200) NULL,
-    [Provider] nvarchar(200) NULL,
-    [_20GPMUL] nvarchar(200) NULL,
-    [_40GPMUL] nvarchar(200) NULL
+    [Locked] decimal(18,4) NULL
 )
 GO
 
@@ -1005,8 +909,8 @@ CREATE TABLE [dbo].[tValreRel_Port_Ctn] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1033,8 +937,7 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelPrice] (
     [Price] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [inserted] nvarchar(200) NULL,
-    [T] nvarchar(200) NULL
+    [inserted] nvarchar(200) NULL
 )
 GO
 
@@ -1052,8 +955,8 @@ CREATE TABLE [dbo].[tValreRel_Port_GJ] (
     [PT] nvarchar(200) NULL,
     [PT_Price_1] nvarchar(200) NULL,
     [PT_Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1070,8 +973,8 @@ CREATE TABLE [dbo].[tValreRel_Port_MovCtn] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1088,8 +991,8 @@ CREATE TABLE [dbo].[tValreRel_Port_OTHER] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -1104,8 +1007,8 @@ CREATE TABLE [dbo].[tValreRel_Port_RO] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [Trans_Price] decimal(18,4) NULL,
     [Dock_Price] decimal(18,4) NULL,
     [Mov_Price] decimal(18,4) NULL
@@ -1133,15 +1036,8 @@ CREATE TABLE [dbo].[tValreRelBsCtn] (
     [ContainerQty] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
-    [C20] nvarchar(200) NULL,
-    [C40] nvarchar(200) NULL,
-    [CONTAINERTYPE_REF] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [LYF] nvarchar(200) NULL,
-    [X] nvarchar(200) NULL,
-    [ZF] nvarchar(200) NULL,
-    [ZONG] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1158,11 +1054,9 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [FeeStatus] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
-    [CREDITDEBIT_REF] nvarchar(200) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [DISTCOUNT] decimal(18,4) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPECODE_REF] nvarchar(200) NULL,
     [JSTOTAL] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
     [SUBMITDATE] datetime NULL,
@@ -1199,9 +1093,9 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [DetiLinkTel] nvarchar(200) NULL,
     [DetiLinkMan] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [GId] varchar(36) NULL,
     [CustLikeManCode] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1212,21 +1106,12 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [FeeOpStatus] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
     [GoodsName] nvarchar(200) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [BSTYPE_REF] nvarchar(200) NULL,
-    [CUSTNAME_REF] nvarchar(200) NULL,
-    [DISPATCHCODE_REF] nvarchar(200) NULL,
     [FactoryAddr] nvarchar(max) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [LinkMan] nvarchar(200) NULL,
     [LinkTel] nvarchar(200) NULL,
-    [PCTYPE] nvarchar(200) NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
-    [SENDYARDCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [VOYVEG_REF] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
     [YardName] nvarchar(200) NULL
 )
@@ -1288,14 +1173,10 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [LoadPrice] decimal(18,4) NULL,
     [BillStatus] nvarchar(200) NULL,
     [RealWeight] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
     [DumpPrice] decimal(18,4) NULL,
     [JZDATE] datetime NULL,
-    [PAYCUSTCODE_REF] nvarchar(200) NULL,
     [RPTDATE] datetime NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1332,9 +1213,7 @@ CREATE TABLE [dbo].[tValreRelBulkPound] (
     [RatedFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [HeapWeight] decimal(18,4) NULL,
-    [OneMil] decimal(18,4) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
-    [PAYCUSTCODE_REF] nvarchar(200) NULL
+    [OneMil] decimal(18,4) NULL
 )
 GO
 
@@ -1348,11 +1227,10 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1397,17 +1275,13 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [DstArea] nvarchar(200) NULL,
     [DetNation] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [FeeOpStatus] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [OneMil] decimal(18,4) NULL,
     [OverPNum] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [SALESCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1435,7 +1309,6 @@ CREATE TABLE [dbo].[tValreRelDjPound] (
     [RealFuel] decimal(18,4) NULL,
     [TonMil] decimal(18,4) NULL,
     [WorkTime] datetime NULL,
-    [CUSTCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1460,10 +1333,7 @@ CREATE TABLE [dbo].[tValreRelDriver] (
     [Remark] nvarchar(max) NULL,
     [CertificateNo] nvarchar(200) NULL,
     [Addr] nvarchar(max) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [DRVCLASS_REF] nvarchar(200) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1473,8 +1343,6 @@ CREATE TABLE [dbo].[tValreRelInsureBody] (
     [InsureType] nvarchar(200) NULL,
     [InsureTotal] decimal(18,4) NULL,
     [InsureAmount] decimal(18,4) NULL,
-    [INSURETYPE_REF] nvarchar(200) NULL,
-    [tValreRelInsurehead] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1504,10 +1372,8 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [JzDate] datetime NULL,
     [JzrCode] nvarchar(200) NULL,
     [JzrName] nvarchar(200) NULL,
-    [OPUSERCODE_REF] nvarchar(200) NULL,
     [RptDate] datetime NULL,
-    [TimeMark] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1532,10 +1398,8 @@ CREATE TABLE [dbo].[tValreRelPcFixed] (
     [FeeStatus] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
-    [CREDITDEBIT_REF] nvarchar(200) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FEETYPECODE_REF] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
@@ -1560,11 +1424,11 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [DetiNation] nvarchar(200) NULL,
     [ContainerQty] decimal(18,4) NULL,
     [Ton] nvarchar(200) NULL,
-    [LoadCount] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [LoadPlace] nvarchar(200) NULL,
     [TruckSpec] nvarchar(200) NULL,
     [IsDouble] bit NULL DEFAULT (0),
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [Remark] nvarchar(max) NULL,
     [UserCode] nvarchar(200) NULL,
     [UserName] nvarchar(200) NULL,
@@ -1583,7 +1447,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkManSe] nvarchar(200) NULL,
     [LinkTelSe] nvarchar(200) NULL,
     [RtnYardName] nvarchar(200) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [ChangedReson] nvarchar(200) NULL,
     [CustName] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1592,7 +1456,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FactoryAddr] nvarchar(max) NULL,
     [DispatchName] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [JzDate] datetime NULL,
     [FuelQty] decimal(18,4) NULL,
@@ -1609,7 +1473,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [AroundTon] decimal(18,4) NULL,
     [DdName] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [TotalMil] decimal(18,4) NULL,
     [EndPortDate] datetime NULL,
     [YardCode] nvarchar(200) NULL,
@@ -1647,40 +1511,11 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FuelPrice] decimal(18,4) NULL,
     [ISPC] decimal(18,4) NULL,
     [ISBACK] decimal(18,4) NULL,
-    [BILLSTATUS_REF] nvarchar(200) NULL,
-    [BSTYPE_REF] nvarchar(200) NULL,
-    [CONTAINERTYPESE_REF] nvarchar(200) NULL,
-    [CONTAINERTYPE_REF] nvarchar(200) NULL,
-    [CUSTOMERNAMEFULL] nvarchar(200) NULL,
-    [DDCODE_REF] nvarchar(200) NULL,
-    [DDF] nvarchar(200) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
-    [DRVNAME_REF] nvarchar(200) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
-    [FEEOPSTATUS_REF] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [FUELAMOUNT] decimal(18,4) NULL,
-    [GROUPDATE] nvarchar(200) NULL,
-    [HCHJ] nvarchar(200) NULL,
     [oilticketno] nvarchar(200) NULL,
-    [OILUSER_REF] nvarchar(200) NULL,
-    [PCBILLTYPEREF] nvarchar(200) NULL,
-    [PCBILLTYPE_REF] nvarchar(200) NULL,
-    [PCSTATUSREF] nvarchar(200) NULL,
-    [PROPERTYREF] nvarchar(200) NULL,
-    [QTFEE] decimal(18,4) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
-    [RTNYARDCODESE_REF] nvarchar(200) NULL,
-    [RTNYARDCODE_REF] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
-    [TOTALFEE] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [VOYVEGSE_REF] nvarchar(200) NULL,
-    [VOYVEG_REF] nvarchar(200) NULL,
-    [YARDCODESE_REF] nvarchar(200) NULL,
-    [YARDCODE_REF] nvarchar(200) NULL,
-    [YUNFEI] nvarchar(200) NULL,
-    [ZXF] nvarchar(200) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1694,11 +1529,10 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1717,8 +1551,7 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [YWTYPE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1727,7 +1560,7 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [BizProperty] nvarchar(200) NULL,
     [NativeAddr] nvarchar(max) NULL,
     [MngOrg] nvarchar(200) NULL,
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [FuelType] nvarchar(200) NULL,
     [OrgCode] nvarchar(200) NULL,
     [TruckNo] nvarchar(200) NOT NULL PRIMARY KEY,
@@ -1760,26 +1593,14 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [OWNER] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL,
     [LINKTRUCKNO] nvarchar(200) NULL,
-    [BIZPROPERTY_REF] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
     [DRVNAME] nvarchar(200) NULL,
-    [EMISSIONS_REF] nvarchar(200) NULL,
-    [FUELTYPE_REF] nvarchar(200) NULL,
     [hz] nvarchar(200) NULL,
-    [INSURETYPE_REF] nvarchar(200) NULL,
     [MOBILE] nvarchar(200) NULL,
-    [NOWSTATUS_REF] nvarchar(200) NULL,
-    [OWNER_REF] nvarchar(200) NULL,
-    [PROPERTY_REF] nvarchar(200) NULL,
-    [ROWNUMBER] decimal(18,4) NULL,
     [TEAMGID] varchar(36) NULL,
     [TEAMNAME] nvarchar(200) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL,
-    [TRUNCCLASS] nvarchar(200) NULL,
-    [VERIFITYPE_REF] nvarchar(200) NULL,
-    [WORKNOTRUCKNO] nvarchar(200) NULL
+    [TRUNCCLASS] nvarchar(200) NULL
 )
 GO
 
@@ -1787,7 +1608,7 @@ CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [TRUCKNO] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
-    [ZJF] nvarchar(200) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
 )
@@ -1815,7 +1636,6 @@ CREATE TABLE [dbo].[tValreRelTruckFuel] (
     [FuelPrice] decimal(18,4) NULL,
     [CONDITION1] nvarchar(max) NULL,
     [CONDITION2] nvarchar(max) NULL,
-    [LOADTYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([TruckNo], [SerialNo])
 )
 GO
@@ -1863,11 +1683,7 @@ CREATE TABLE [dbo].[tValreRelTyre] (
     [InitDate] datetime NULL,
     [RealMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -1887,11 +1703,7 @@ CREATE TABLE [dbo].[tValreRelTyreAcc] (
     [ScrapMil] decimal(18,4) NULL,
     [YkMil] decimal(18,4) NULL,
     [OrgCode] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -1909,14 +1721,7 @@ CREATE TABLE [dbo].[tValreRelTyreCk] (
     [CkDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [ETPNAME_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
     [ORGNAME] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL,
     [USERNAME] nvarchar(200) NULL
 )
 GO
@@ -1939,12 +1744,6 @@ CREATE TABLE [dbo].[tValreRelTyreRepBody] (
     [NewTyreType] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
     [PlanMil] decimal(18,4) NULL,
-    [NEWPLUCODE_REF] nvarchar(200) NULL,
-    [NEWTYRETYPE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRESTATUS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1964,12 +1763,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [CKCODE_REF] nvarchar(200) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [REPCODE_REF] nvarchar(200) NULL,
-    [TIMEMARK] decimal(18,4) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [USERCODE_REF] nvarchar(200) NULL
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1986,12 +1780,7 @@ CREATE TABLE [dbo].[tValreRelTyreScrap] (
     [ScrapDate] datetime NULL,
     [ScrapReason] nvarchar(max) NULL,
     [Remark] nvarchar(max) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUNAME] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2008,12 +1797,7 @@ CREATE TABLE [dbo].[tValreRelTyreWx] (
     [WxDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [ORGCODE_REF] nvarchar(200) NULL,
-    [PLUCODE_REF] nvarchar(200) NULL,
-    [PLUNAME] nvarchar(200) NULL,
-    [TRUCKNO_REF] nvarchar(200) NULL,
-    [TYREPOS_REF] nvarchar(200) NULL,
-    [TYRETYPE_REF] nvarchar(200) NULL
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2132,9 +1916,7 @@ CREATE TABLE [dbo].[tWlTruck] (
     [NowStatus] nvarchar(200) NULL,
     [DepCode] nvarchar(200) NULL,
     [TruncClass] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [DRVCODE_REF] nvarchar(200) NULL,
-    [TRUCKTYPE_REF] nvarchar(200) NULL
+    [Remark] nvarchar(max) NULL
 )
 GO
 
@@ -2147,8 +1929,8 @@ CREATE TABLE [dbo].[vRPT_ly] (
     [username] nvarchar(200) NULL,
     [detination] nvarchar(200) NULL,
     [billno] nvarchar(200) NULL,
-    [ys] nvarchar(200) NULL,
-    [yf] nvarchar(200) NULL,
+    [ys] decimal(18,4) NULL,
+    [yf] decimal(18,4) NULL,
     [lr] nvarchar(200) NULL,
     [lrl] nvarchar(200) NULL
 )
