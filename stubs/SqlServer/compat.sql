@@ -279,6 +279,18 @@ DO $$ BEGIN
   CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_ne);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
+-- strings compared with numbers (SQL Server converts the string to the number's type)
+CREATE OR REPLACE FUNCTION tds_num_eq(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text::numeric = b $$;
+CREATE OR REPLACE FUNCTION tds_num_eq(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a = b::text::numeric $$;
+CREATE OR REPLACE FUNCTION tds_num_ne(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text::numeric <> b $$;
+CREATE OR REPLACE FUNCTION tds_num_ne(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a <> b::text::numeric $$;
+DO $$ BEGIN
+  CREATE OPERATOR = (LEFTARG = citext, RIGHTARG = numeric, FUNCTION = tds_num_eq);
+  CREATE OPERATOR = (LEFTARG = numeric, RIGHTARG = citext, FUNCTION = tds_num_eq);
+  CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = numeric, FUNCTION = tds_num_ne);
+  CREATE OPERATOR <> (LEFTARG = numeric, RIGHTARG = citext, FUNCTION = tds_num_ne);
+EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
+
 -- ISNULL(x, '') on a non-string x: SQL Server converts '' to x's type (0, 1900-01-01)
 CREATE OR REPLACE FUNCTION tds_isnull_blank(v anyelement) RETURNS anyelement LANGUAGE plpgsql IMMUTABLE AS $$
 DECLARE t regtype := pg_typeof(v);

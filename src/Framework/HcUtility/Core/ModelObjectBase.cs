@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using HcUtility.Comm;
 
@@ -53,8 +54,12 @@ namespace HcUtility.Core
             if (string.IsNullOrEmpty(name))
                 return;
             PropertyInfo property = GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-            if (property != null && property.CanWrite)
-                property.SetValue(this, value, null);
+            if (property == null || !property.CanWrite)
+                return;
+            Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            if (value != null && !type.IsInstanceOfType(value))
+                value = Convert.ChangeType(value, type);
+            property.SetValue(this, value, null);
         }
     }
 }
