@@ -1481,7 +1481,9 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [WORKNO] nvarchar(200) NULL,
     [LINKTRUCKNO] nvarchar(200) NULL,
     [CodeAndName] nvarchar(200) NULL,
-    [TEAMGID] varchar(36) NULL
+    [TEAMGID] varchar(36) NULL,
+    [DrvName] nvarchar(200) NULL,
+    [TruncClass] nvarchar(200) NULL
 )
 GO
 
@@ -1510,7 +1512,9 @@ CREATE TABLE [dbo].[tValreRelTruckFuel] (
     [TruckNo] nvarchar(200) NOT NULL,
     [SerialNo] decimal(18,4) NOT NULL,
     [LoadType] nvarchar(200) NULL,
+    [Condition1] nvarchar(200) NULL,
     [Ton1] decimal(18,4) NULL,
+    [Condition2] nvarchar(200) NULL,
     [Ton2] decimal(18,4) NULL,
     [FuelTotal] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,

@@ -458,17 +458,27 @@ namespace SqlServerStandIn
                 && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
         }
 
-        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, as SQL Server converts it.</summary>
+        static bool IsDateColumn(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            return e is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 0
+                && SqlServerStandIn.Names.IsDateColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
+        }
+
+        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, and '' given to a
+        /// datetime column becomes 1900-01-01, as SQL Server converts them.</summary>
         void BitValue(ScalarExpression column, ScalarExpression value)
         {
-            if (!IsBitColumn(column)) return;
+            bool date = IsDateColumn(column);
+            if (!date && !IsBitColumn(column)) return;
             while (value is ParenthesisExpression pe) value = pe.Expression;
             string text = null;
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
             if (text == null) return;
             text = text.Trim();
-            string bit = text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
+            string bit = date ? (text.Length == 0 ? "'1900-01-01'" : null)
+                : text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
             if (bit == null) return;
             Force(value.FirstTokenIndex, bit);
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");

@@ -44,7 +44,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CodeBltype data = null;
             if (handle == "edit")
             {
-                List<CodeBltype> rows = MsCodeBltypeDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]));
+                List<CodeBltype> rows = MsCodeBltypeDAL.GetDataList(condition);
                 if (rows.Count > 0)
                     data = rows[0];
             }

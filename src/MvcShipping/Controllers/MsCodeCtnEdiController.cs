@@ -98,7 +98,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CodeCtnEdi model = null;
             if (handle == "edit")
             {
-                List<CodeCtnEdi> dataList = MsCodeCtnEdiDAL.GetDataList(condition, Convert.ToString(Session["COMPANYID"]));
+                List<CodeCtnEdi> dataList = MsCodeCtnEdiDAL.GetDataList(condition);
                 if (dataList.Count > 0)
                     model = dataList[0];
             }

@@ -168,8 +168,8 @@ namespace CalbeRo.Areas.CommMng.DAL
         {
             string strSql = Where("select u.GID,UserCode=u.CODENAME,UserName=u.SHOWNAME,CodeAndName=(u.CODENAME+'-'+u.SHOWNAME)"
                 + ",CORPID=(select top 1 COMPANYID from user_company where USERID=u.GID)"
-                + ",DEPTGID=(select top 1 DEPTGID from user_baseinfo where USERID=u.GID)"
-                + ",DEPTNAME=(select top 1 d.DEPTNAME from sys_dept d inner join user_baseinfo b on b.DEPTGID=d.GID where b.USERID=u.GID)"
+                + ",DEPTGID=(select top 1 d.GID from sys_dept d inner join user_baseinfo b on b.DEPTNAME=d.DEPTNAME where b.USERID=u.GID)"
+                + ",DEPTNAME=(select top 1 DEPTNAME from user_baseinfo where USERID=u.GID)"
                 + " from [user] u", condition) + " order by u.CODENAME";
             return FillList<UserRefModel>(strSql, dbname);
         }
