@@ -15,19 +15,101 @@ CREATE TABLE [dbo].[BookingCargoContainer] (
     [CBM] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [TAREWEIGHT] decimal(18,4) NULL
+    [TAREWEIGHT] decimal(18,4) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CTN_ID] varchar(36) NULL,
+    [del_sign] int NULL,
+    [ID] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[BookingCargoSpace] (
+    [AMSCONSIGNEE] nvarchar(max) NULL,
+    [AMSNOTIFYPARTY] nvarchar(max) NULL,
+    [AMSSHIPPER] nvarchar(max) NULL,
+    [AUDITDATE] datetime NULL,
     [AUDITOR] nvarchar(200) NULL,
-    [BookingTYPE] nvarchar(200) NULL,
+    [BILLNUM] decimal(18,4) NULL,
+    [BLFRT] nvarchar(200) NULL,
+    [BLTYPE] nvarchar(200) NULL,
+    [BOOKINGDESCRIPTION] nvarchar(max) NULL,
+    [BookingTYPE] int NULL,
+    [BSDATE] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
+    [BSSTATUS] nvarchar(200) NULL,
+    [CARGOID] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [CARRIERATTN] nvarchar(200) NULL,
+    [CARRIEREMAIL] nvarchar(200) NULL,
+    [CARRIERTEL] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [CNTR] nvarchar(200) NULL,
     [companyID] varchar(36) NULL,
-    [forwarder] nvarchar(200) NULL,
+    [CONSIGNEE] nvarchar(max) NULL,
+    [CONSIGNEEID] nvarchar(max) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTSERVICE] nvarchar(200) NULL,
+    [DCLASS] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [DESTINATION] nvarchar(200) NULL,
+    [DESTINATIONID] nvarchar(200) NULL,
+    [DLABEL] nvarchar(200) NULL,
+    [doc] nvarchar(200) NULL,
+    [DPAGE] nvarchar(200) NULL,
+    [DUNNO] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [FORWARDER] nvarchar(200) NULL,
+    [FORWARDERATTN] nvarchar(200) NULL,
+    [FORWARDEREMAIL] nvarchar(200) NULL,
+    [FORWARDERTEL] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
+    [HSCODE] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
+    [INVNO] nvarchar(200) NULL,
+    [ISSUEDATE] nvarchar(200) NULL,
+    [ISSUEPLACE] nvarchar(200) NULL,
+    [ISSUEWAY] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
+    [KINDPKGS] decimal(18,4) NULL,
+    [LINKMAN] nvarchar(200) NULL,
+    [MARKS] nvarchar(max) NULL,
     [MBLNO] nvarchar(200) NULL,
+    [MEASUREMENT] nvarchar(200) NULL,
+    [NOPKGS] decimal(18,4) NULL,
+    [NOTIFYPARTY] nvarchar(max) NULL,
+    [NOTIFYPARTYID] nvarchar(max) NULL,
+    [OP] nvarchar(200) NULL,
+    [ORDTYPE] nvarchar(200) NULL,
+    [PACKINGTYPE] nvarchar(200) NULL,
+    [PAYABLEAT] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [PLACEDELIVERY] nvarchar(200) NULL,
+    [PLACEDELIVERYID] nvarchar(200) NULL,
+    [PlACERECEIPT] nvarchar(200) NULL,
+    [PORTDISCHARGE] nvarchar(200) NULL,
+    [PORTDISCHARGEID] nvarchar(200) NULL,
+    [PORTLOAD] nvarchar(200) NULL,
+    [PORTLOADID] nvarchar(200) NULL,
+    [PREPARDAT] nvarchar(200) NULL,
+    [REEFERF] nvarchar(200) NULL,
+    [SALE] nvarchar(200) NULL,
+    [SERVICE] nvarchar(200) NULL,
+    [SHIPPER] nvarchar(max) NULL,
+    [SHIPPERID] nvarchar(max) NULL,
+    [STATUS1] bit NULL DEFAULT (0),
+    [STATUS2] bit NULL DEFAULT (0),
+    [STATUS3] bit NULL DEFAULT (0),
+    [STATUS4] bit NULL DEFAULT (0),
+    [STATUS5] bit NULL DEFAULT (0),
+    [STLDATE] datetime NULL,
+    [STLNAME] nvarchar(200) NULL,
+    [TEMPID] nvarchar(200) NULL,
+    [TEMPMAX] nvarchar(200) NULL,
+    [TEMPMIN] nvarchar(200) NULL,
+    [TEMPSET] nvarchar(200) NULL,
+    [TOTALNO] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )
@@ -37,17 +119,18 @@ CREATE TABLE [dbo].[BookingCargoSpaceChange] (
     [BSNO] nvarchar(200) NULL,
     [changeID] nvarchar(200) NULL,
     [CTN_ID] varchar(36) NULL,
-    [del_sign] nvarchar(200) NULL,
+    [del_sign] int NULL,
     [fieldName] nvarchar(200) NULL,
     [fieldValue] nvarchar(200) NULL,
-    [isContainer] bit NULL DEFAULT (0)
+    [isContainer] bit NULL DEFAULT (0),
+    [userID] varchar(36) NULL
 )
 GO
 
 CREATE TABLE [dbo].[BookingCargoSpaceStatus] (
-    [BSNO] nvarchar(200) NULL,
-    [del_sign] nvarchar(200) NULL,
-    [FlowID] nvarchar(200) NULL,
+    [bsno] nvarchar(200) NULL,
+    [del_sign] int NULL,
+    [flowid] nvarchar(200) NULL,
     [FLowType] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [subdate] datetime NULL
@@ -57,7 +140,7 @@ GO
 CREATE TABLE [dbo].[BoxTypeInfo] (
     [boxType] nvarchar(200) NULL,
     [boxTypeID] nvarchar(200) NULL,
-    [del_sign] nvarchar(200) NULL
+    [del_sign] int NULL
 )
 GO
 
@@ -69,25 +152,25 @@ CREATE TABLE [dbo].[ch_custbalance] (
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [MONTHCR] nvarchar(200) NULL,
-    [MONTHCRBAL] nvarchar(200) NULL,
-    [MONTHCRSTL] nvarchar(200) NULL,
-    [MONTHDR] nvarchar(200) NULL,
-    [MONTHDRBAL] nvarchar(200) NULL,
-    [MONTHDRSTL] nvarchar(200) NULL,
-    [MONTHTTLCR] nvarchar(200) NULL,
-    [MONTHTTLCRBAL] nvarchar(200) NULL,
-    [MONTHTTLCRSTL] nvarchar(200) NULL,
-    [MONTHTTLDR] nvarchar(200) NULL,
-    [MONTHTTLDRBAL] nvarchar(200) NULL,
-    [MONTHTTLDRSTL] nvarchar(200) NULL,
+    [MONTHCR] decimal(18,4) NULL,
+    [MONTHCRBAL] decimal(18,4) NULL,
+    [MONTHCRSTL] decimal(18,4) NULL,
+    [MONTHDR] decimal(18,4) NULL,
+    [MONTHDRBAL] decimal(18,4) NULL,
+    [MONTHDRSTL] decimal(18,4) NULL,
+    [MONTHTTLCR] decimal(18,4) NULL,
+    [MONTHTTLCRBAL] decimal(18,4) NULL,
+    [MONTHTTLCRSTL] decimal(18,4) NULL,
+    [MONTHTTLDR] decimal(18,4) NULL,
+    [MONTHTTLDRBAL] decimal(18,4) NULL,
+    [MONTHTTLDRSTL] decimal(18,4) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
     [SALEDEPT] nvarchar(200) NULL,
-    [UPMONTHCRBAL] nvarchar(200) NULL,
-    [UPMONTHDRBAL] nvarchar(200) NULL,
-    [UPMONTHTTLCRBAL] nvarchar(200) NULL,
-    [UPMONTHTTLDRBAL] nvarchar(200) NULL
+    [UPMONTHCRBAL] decimal(18,4) NULL,
+    [UPMONTHDRBAL] decimal(18,4) NULL,
+    [UPMONTHTTLCRBAL] decimal(18,4) NULL,
+    [UPMONTHTTLDRBAL] decimal(18,4) NULL
 )
 GO
 
@@ -108,7 +191,7 @@ GO
 
 CREATE TABLE [dbo].[ch_dui_bill] (
     [BSNO] nvarchar(200) NULL,
-    [DUINO] nvarchar(200) NULL
+    [duino] nvarchar(200) NULL
 )
 GO
 
@@ -126,7 +209,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [FeeType] decimal(18,4) NULL,
     [FeeName] nvarchar(200) NULL,
     [CustomerName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [UnitPrice] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
     [Quantity] decimal(18,4) NULL,
@@ -149,9 +232,9 @@ CREATE TABLE [dbo].[ch_fee] (
     [WmsOutBsNo] nvarchar(200) NULL,
     [LineNum] decimal(18,4) NULL,
     [BXGID] varchar(36) NULL,
-    [TAX] nvarchar(200) NULL,
+    [TAX] decimal(18,4) NULL,
     [Reason] nvarchar(max) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
     [IsOpen] bit NULL DEFAULT (0),
     [IsAdvancedpay] bit NULL DEFAULT (0),
     [FeeDescription] nvarchar(max) NULL,
@@ -170,31 +253,51 @@ CREATE TABLE [dbo].[ch_fee] (
     [JKGID] varchar(36) NULL,
     [ORDERSETTLEMENT] decimal(18,4) NULL,
     [ORDERINVSETTLEMENT] decimal(18,4) NULL,
-    [INVOICENUM] nvarchar(200) NULL,
+    [INVOICENUM] decimal(18,4) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITOPERATORREF] nvarchar(200) NULL,
+    [BALAMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
+    [Cheque] decimal(18,4) NULL,
     [CH_ID] varchar(36) NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERTYPE] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
     [DEBITNO] nvarchar(200) NULL,
+    [DELIVERYNO] nvarchar(200) NULL,
     [DUINO] nvarchar(200) NULL,
+    [ETD] datetime NULL,
     [feeid] nvarchar(200) NULL,
-    [FeeStatus_Ref] nvarchar(200) NULL,
-    [IsAudit] bit NULL DEFAULT (0),
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [HTH] nvarchar(200) NULL,
+    [ISAUDIT] bit NULL DEFAULT (0),
+    [ISCheque] bit NULL DEFAULT (0),
     [ISCRMORDERFEE] bit NULL DEFAULT (0),
     [ISDEBIT] bit NULL DEFAULT (0),
-    [No] nvarchar(200) NULL,
-    [OpName] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [NO] nvarchar(200) NULL,
+    [op] nvarchar(200) NULL,
+    [OPLB] nvarchar(200) NULL,
+    [OPNAME] nvarchar(200) NULL,
+    [ORDERCheque] decimal(18,4) NULL,
+    [ORDNO] nvarchar(200) NULL,
     [PARAMNAME] nvarchar(200) NULL,
     [PID] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SETTLEDATE] datetime NULL,
     [SHORTNAME] nvarchar(200) NULL,
     [SUBMITDATE] datetime NULL,
-    [TEU] int NULL,
+    [TEU] decimal(18,4) NULL,
     [TVW] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VOUALLNO] nvarchar(200) NULL
+    [VESSEL] nvarchar(200) NULL,
+    [VOUALLNO] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -204,17 +307,17 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [customername] nvarchar(200) NULL,
     [feeid] nvarchar(200) NULL,
     [feename] nvarchar(200) NULL,
-    [Doamount] nvarchar(200) NULL,
+    [Doamount] decimal(18,4) NULL,
     [feetype] nvarchar(200) NULL,
     [createtime] datetime NULL DEFAULT (getdate()),
     [BILLNO] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
-    [CATEGORY] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [CATEGORY] int NULL,
     [BILLSTATUS] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
-    [ORIGAMOUNT] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [ORIGAMOUNT] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
     [MBLNO] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
@@ -224,12 +327,39 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [REMARK] nvarchar(max) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
     [GOODCODE] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
     [ORIGSTLAMOUNT] decimal(18,4) NULL,
     [PID] nvarchar(200) NULL,
-    [version] nvarchar(200) NULL
+    [SETTLETIME] datetime NULL,
+    [SHOWNAME] nvarchar(200) NULL,
+    [SL] decimal(18,4) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ch_fee_do_invoice] (
+    [AMOUNT] decimal(18,4) NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
+    [CATEGORY] int NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [CURRENCY] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [DOAMOUNT] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [FEEID] nvarchar(200) NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [INVOICESETTLENO] nvarchar(200) NULL,
+    [ISDELETED] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [ORIGAMOUNT] decimal(18,4) NULL,
+    [ORIGCURRENCY] nvarchar(200) NULL
 )
 GO
 
@@ -241,7 +371,7 @@ CREATE TABLE [dbo].[ch_fee_do_service] (
     [ENTEROPERATOR] nvarchar(200) NULL,
     [FEEID] nvarchar(200) NULL,
     [ISOPEN] bit NULL DEFAULT (0),
-    [OPField] nvarchar(200) NULL
+    [OPFIELD] nvarchar(200) NULL
 )
 GO
 
@@ -280,17 +410,25 @@ CREATE TABLE [dbo].[ch_fee_invoice] (
     [LICENSECODE] nvarchar(200) NULL,
     [TAXCODE] nvarchar(200) NULL,
     [RECVCURR] nvarchar(200) NULL,
+    [AMOUNTLIST] nvarchar(200) NULL,
     [APPLICANT] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
+    [BILLDATE] datetime NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
+    [FEEAMOUNT] decimal(18,4) NULL,
+    [FEEID] nvarchar(200) NULL,
     [FEEITEM] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISNEEDFEE] bit NULL DEFAULT (0),
     [ISNEEDPRINT] bit NULL DEFAULT (0),
+    [PAYBILLNO] nvarchar(200) NULL,
     [PRINTAMOUNT] decimal(18,4) NULL,
     [PRINTCAPITAL] nvarchar(200) NULL,
     [PRINTTITLE] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SALE] nvarchar(200) NULL,
+    [SETTLEUSER] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL
@@ -317,56 +455,74 @@ CREATE TABLE [dbo].[ch_fee_invoicehexiao] (
     [OPDATE] datetime NULL,
     [BALBILLNO] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
+    [RMB] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VOUNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_order] (
-    [ACCTAXRATE] decimal(18,4) NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [COMMISSIONRATE] decimal(18,4) NULL,
+    [AccTaxRate] decimal(18,4) NULL,
+    [Amount] decimal(18,4) NULL,
+    [AuditDate] datetime NULL,
+    [Auditoperator] nvarchar(200) NULL,
+    [Auditoperatorref] nvarchar(200) NULL,
+    [AuditStatus] nvarchar(200) NULL,
+    [BsNo] nvarchar(200) NULL,
+    [ChequeNum] decimal(18,4) NULL,
+    [Commissionrate] decimal(18,4) NULL,
     [CRTTL] decimal(18,4) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTOMERTYPE] nvarchar(200) NULL,
+    [Currency] nvarchar(200) NULL,
+    [CustomerName] nvarchar(200) NULL,
+    [CustomerType] nvarchar(200) NULL,
+    [DebitNo] nvarchar(200) NULL,
     [DRTTL] decimal(18,4) NULL,
-    [ENTERDATE] datetime NULL,
+    [EnterDate] datetime NULL,
     [EnteroPerator] nvarchar(200) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEDESCRIPTION] nvarchar(max) NULL,
-    [FEEFRT] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FeeStatus] bit NULL DEFAULT (0),
+    [ExChangerate] decimal(18,4) NULL,
+    [FeeDescription] nvarchar(max) NULL,
+    [FeeFrt] nvarchar(200) NULL,
+    [FeeName] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [FeeType] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [ISADVANCEDPAY] bit NULL DEFAULT (0),
-    [ISOPEN] bit NULL DEFAULT (0),
-    [LINENUM] int NULL,
-    [NOTAXAMOUNT] decimal(18,4) NULL,
-    [NOTAXOTCR] nvarchar(200) NULL,
-    [NOTAXOTDR] nvarchar(200) NULL,
-    [NOTAXRMBCR] nvarchar(200) NULL,
-    [NOTAXRMBDR] nvarchar(200) NULL,
-    [NOTAXUSDCR] nvarchar(200) NULL,
-    [NOTAXUSDDR] nvarchar(200) NULL,
+    [GId] varchar(36) NULL,
+    [INPUTMODE] nvarchar(200) NULL,
+    [Invoice] decimal(18,4) NULL,
+    [InvoiceNum] decimal(18,4) NULL,
+    [IsAdvancedpay] bit NULL DEFAULT (0),
+    [IsCrmOrderFee] bit NULL DEFAULT (0),
+    [IsDebit] bit NULL DEFAULT (0),
+    [IsInvoice] bit NULL DEFAULT (0),
+    [IsOpen] bit NULL DEFAULT (0),
+    [LineNum] decimal(18,4) NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NoTaxAmount] decimal(18,4) NULL,
+    [NOTAXOTCR] decimal(18,4) NULL,
+    [NOTAXOTDR] decimal(18,4) NULL,
+    [NOTAXRMBCR] decimal(18,4) NULL,
+    [NOTAXRMBDR] decimal(18,4) NULL,
+    [NOTAXUSDCR] decimal(18,4) NULL,
+    [NOTAXUSDDR] decimal(18,4) NULL,
+    [OrderAmount] decimal(18,4) NULL,
+    [OrderInvoice] decimal(18,4) NULL,
     [ORDNO] nvarchar(200) NULL,
     [OTCR] decimal(18,4) NULL,
     [OTDR] decimal(18,4) NULL,
-    [QUANTITY] decimal(18,4) NULL,
-    [REASON] nvarchar(max) NULL,
-    [REMARK] nvarchar(max) NULL,
+    [Quantity] decimal(18,4) NULL,
+    [Reason] nvarchar(max) NULL,
+    [Remark] nvarchar(max) NULL,
     [RMBCR] decimal(18,4) NULL,
     [RMBDR] decimal(18,4) NULL,
-    [SORT] int NULL,
-    [TAXRATE] decimal(18,4) NULL,
-    [TAXUNITPRICE] decimal(18,4) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] decimal(18,4) NULL,
+    [Settlement] decimal(18,4) NULL,
+    [Sort] nvarchar(200) NULL,
+    [SubmitDate] datetime NULL,
+    [TaxRate] decimal(18,4) NULL,
+    [TaxUnitPrice] decimal(18,4) NULL,
+    [Unit] decimal(18,4) NULL,
+    [UnitPrice] decimal(18,4) NULL,
     [USDCR] decimal(18,4) NULL,
     [USDDR] decimal(18,4) NULL,
-    [WMSOUTBSNO] nvarchar(200) NULL
+    [WmsOutBsNo] nvarchar(200) NULL
 )
 GO
 
@@ -409,21 +565,38 @@ CREATE TABLE [dbo].[ch_fee_Settlement] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [STLCATEGROY] nvarchar(200) NULL,
-    [AMOUNTRMB] nvarchar(200) NULL,
-    [AMOUNTUSD] nvarchar(200) NULL,
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
     [ISEXPORT] bit NULL DEFAULT (0),
+    [AMOUNT] decimal(18,4) NULL,
+    [APPLICANT] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
-    [CODENAME] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [FEEAMOUNT] decimal(18,4) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [INVOICECUSTNAME] nvarchar(200) NULL,
+    [INVOICENO] nvarchar(200) NULL,
+    [INVOICETYPE] int NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [ORDNO] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
-    [VOUNO] nvarchar(200) NULL
+    [ISNEEDFEE] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [NOINVOICE] decimal(18,4) NULL,
+    [OPERATETIME] datetime NULL,
+    [OPERATOR] nvarchar(200) NULL,
+    [PAYBILLNO] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOUNO] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -434,7 +607,6 @@ CREATE TABLE [dbo].[code_air_port] (
     [PORTCNAME] nvarchar(200) NULL,
     [COUNTRY] nvarchar(200) NULL,
     [CITY] nvarchar(200) NULL,
-    [CODEANDCNAME] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL
 )
 GO
@@ -448,7 +620,7 @@ CREATE TABLE [dbo].[code_country] (
     [EXPLAIN] nvarchar(max) NULL,
     [COUNTRYID_3] nvarchar(200) NULL,
     [CAPITAL] nvarchar(200) NULL,
-    [tariff] nvarchar(200) NULL
+    [tariff] int NULL
 )
 GO
 
@@ -475,18 +647,21 @@ CREATE TABLE [dbo].[code_disport] (
     [CNAME] nvarchar(200) NULL,
     [CHAU] nvarchar(200) NULL,
     [COUNTRY] nvarchar(200) NULL,
-    [COUNTRYID] nvarchar(200) NULL,
+    [countryid] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EXPLAIN] nvarchar(max) NULL,
+    [fobport] nvarchar(200) NULL,
     [LANEGID] varchar(36) NULL,
     [PORT] nvarchar(200) NULL,
-    [PORTTYPE] nvarchar(200) NULL
+    [PORTTYPE] nvarchar(200) NULL,
+    [position] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[code_disport_edi] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CTN] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
@@ -521,8 +696,7 @@ CREATE TABLE [dbo].[code_dui_format_sort] (
     [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
     [SortType] decimal(18,4) NULL,
     [SortNum] decimal(18,4) NULL,
-    [FieldName] nvarchar(200) NULL,
-    [SORTTYPEref] nvarchar(200) NULL
+    [FieldName] nvarchar(200) NULL
 )
 GO
 
@@ -552,6 +726,9 @@ CREATE TABLE [dbo].[code_fee_template] (
     [ISPUBLIC] bit NULL DEFAULT (0),
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL
 )
@@ -564,7 +741,7 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [SORT] int NULL,
     [CLIENT] int NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -574,6 +751,9 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [ISCTN] bit NULL DEFAULT (0),
     [ISINVOICE] bit NULL DEFAULT (0),
     [ISADVANCEDPAY] bit NULL DEFAULT (0),
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERTYPE] nvarchar(200) NULL,
     [FEECODE] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
@@ -632,8 +812,8 @@ CREATE TABLE [dbo].[code_goods_inv] (
     [TAXCLASS] nvarchar(200) NULL,
     [TAXCLASSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [ISTAXPRICE] bit NULL DEFAULT (0),
+    [UNIT] decimal(18,4) NULL,
+    [ISTAXPRICE] decimal(18,4) NULL,
     [ISUSEPREF] bit NULL DEFAULT (0),
     [ISDEF] bit NULL DEFAULT (0),
     [ZTAXTYPE] nvarchar(200) NULL,
@@ -665,7 +845,7 @@ CREATE TABLE [dbo].[code_op_service_detail] (
     [NAME] nvarchar(200) NULL,
     [OS_ID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
+    [SerialNo] nvarchar(200) NULL,
     [WORKLOAD] decimal(18,4) NULL
 )
 GO
@@ -676,8 +856,8 @@ CREATE TABLE [dbo].[code_op_service_work] (
     [NAME] nvarchar(200) NULL,
     [OS_ID] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
-    [WORKLOAD] decimal(18,4) NULL
+    [SerialNo] nvarchar(200) NULL,
+    [workload] decimal(18,4) NULL
 )
 GO
 
@@ -697,14 +877,14 @@ CREATE TABLE [dbo].[code_op_status_detail] (
     [OPSTATUS] nvarchar(200) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
+    [SERIALNO] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[CODE_OPDEF] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [FIELDNAME] nvarchar(200) NULL,
     [DEFVALUE] nvarchar(200) NULL,
     [FIELDTYPE] nvarchar(200) NULL,
@@ -715,7 +895,7 @@ GO
 
 CREATE TABLE [dbo].[code_opmustfield] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [FIELDNAME] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
     [ISMUST] bit NULL DEFAULT (0),
@@ -727,7 +907,7 @@ CREATE TABLE [dbo].[code_pkgs_edi] (
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO
@@ -771,9 +951,8 @@ CREATE TABLE [dbo].[code_railway_frport] (
     [RAILBUREAU] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [WORKPOWER] nvarchar(200) NULL,
-    [Code] nvarchar(200) NULL,
-    [CODEANDNAME] nvarchar(200) NULL,
-    [PORTTYPEREF] nvarchar(200) NULL
+    [CODE] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -809,8 +988,7 @@ CREATE TABLE [dbo].[code_railwayport] (
     [PORTTYPE] nvarchar(200) NULL,
     [BORDERPORTID] nvarchar(200) NULL,
     [ISBORDERPORT] bit NULL DEFAULT (0),
-    [CODEANDNAME] nvarchar(200) NULL,
-    [PORTTYPEREF] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -856,6 +1034,8 @@ GO
 CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [OPField] nvarchar(200) NULL,
     [CustomerType] nvarchar(200) NULL,
+    [CLIENT] nvarchar(200) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
@@ -863,12 +1043,14 @@ CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [FEENAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SORT] int NULL,
+    [SERVICENAME] nvarchar(200) NULL,
+    [SORT] nvarchar(200) NULL,
     [TAXRATE] decimal(18,4) NULL,
     [TEMPLATEID] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
@@ -896,7 +1078,7 @@ CREATE TABLE [dbo].[company_orderfee] (
     [GID] varchar(36) NOT NULL,
     [COMPANYID] varchar(36) NOT NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -919,7 +1101,11 @@ CREATE TABLE [dbo].[container_business] (
     [position] nvarchar(200) NULL,
     [operman] nvarchar(200) NULL,
     [fobport] nvarchar(200) NULL,
-    [Remarks] nvarchar(max) NULL
+    [Remarks] nvarchar(max) NULL,
+    [CNSOURCE] nvarchar(200) NULL,
+    [CNTRSIZE] nvarchar(200) NULL,
+    [ONEWAY] nvarchar(200) NULL,
+    [POSITIONNAME] nvarchar(200) NULL
 )
 GO
 
@@ -938,6 +1124,7 @@ CREATE TABLE [dbo].[container_info] (
     [vessel] nvarchar(200) NULL,
     [voyage] nvarchar(200) NULL,
     [beginpostion] nvarchar(200) NULL,
+    [box_no] nvarchar(200) NULL,
     [Cntrid] int NULL
 )
 GO
@@ -978,17 +1165,14 @@ CREATE TABLE [dbo].[CRM_QUOTATION] (
     [VALIDDATE] datetime NULL,
     [WEEK] nvarchar(200) NULL,
     [CTN] nvarchar(200) NULL,
-    [CTNNUM] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CTN2] nvarchar(200) NULL,
     [CTNNUM2] nvarchar(200) NULL,
     [_20GP] nvarchar(200) NULL,
     [_40GP] nvarchar(200) NULL,
     [_40HC] nvarchar(200) NULL,
     [_45] nvarchar(200) NULL,
-    [VALIDDATE_END] nvarchar(200) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL
+    [VALIDDATE_END] nvarchar(200) NULL
 )
 GO
 
@@ -1000,11 +1184,7 @@ CREATE TABLE [dbo].[CRM_QUOTATION_CARRIER] (
     [FREEDAYS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [VALIDDATE] datetime NULL,
-    [VALIDDATE_END] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [COMPANYNAME] nvarchar(200) NULL,
-    [OPLBNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL
+    [VALIDDATE_END] nvarchar(200) NULL
 )
 GO
 
@@ -1014,8 +1194,8 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [LINKGID2] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
@@ -1024,18 +1204,16 @@ CREATE TABLE [dbo].[crm_quotation_detail] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [CTN] nvarchar(200) NULL,
-    [CTNNUM] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
     [CTN2] nvarchar(200) NULL,
-    [CTNPRICE] nvarchar(200) NULL,
+    [CTNPRICE] decimal(18,4) NULL,
     [CTNPRICE2] nvarchar(200) NULL,
     [ETD] datetime NULL,
     [ISUSE] bit NULL DEFAULT (0),
     [_20GP] nvarchar(200) NULL,
     [_40GP] nvarchar(200) NULL,
     [_40HC] nvarchar(200) NULL,
-    [_45] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL
+    [_45] nvarchar(200) NULL
 )
 GO
 
@@ -1084,7 +1262,7 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [MARKS] nvarchar(max) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
@@ -1141,7 +1319,16 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [PACKINGTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [CUSTSERVICE] nvarchar(200) NULL,
-    [DOC] nvarchar(200) NULL
+    [DOC] nvarchar(200) NULL,
+    [AMSNOTIFYPARTY] nvarchar(max) NULL,
+    [AMSSHIPPER] nvarchar(max) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [ORREASON] nvarchar(max) NULL,
+    [SenderEmail] nvarchar(200) NULL,
+    [SenderMobile] nvarchar(200) NULL
 )
 GO
 
@@ -1151,7 +1338,7 @@ CREATE TABLE [dbo].[crm_seaeorderctn] (
     [CTNNUM] int NULL,
     [CTNALL] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     PRIMARY KEY ([CTN_ID], [ORDNO])
 )
 GO
@@ -1176,16 +1363,16 @@ CREATE TABLE [dbo].[ct_bank_deploy] (
     [VOUDATE] datetime NULL,
     [VOUTIME] datetime NULL,
     [EXPLAN] nvarchar(200) NULL,
-    [DR] nvarchar(200) NULL,
-    [CR] nvarchar(200) NULL,
-    [BLC] nvarchar(200) NULL,
+    [DR] decimal(18,4) NULL,
+    [CR] decimal(18,4) NULL,
+    [BLC] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [Data] nvarchar(200) NULL
+    [ACCNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1220,20 +1407,13 @@ CREATE TABLE [dbo].[ct_bank_journal] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [AMTCR] decimal(18,4) NULL,
-    [AMTDR] decimal(18,4) NULL,
+    [ACCNAME] nvarchar(200) NULL,
     [AMTLASTBLC] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
     [FCYLASTBLC] decimal(18,4) NULL,
-    [FSETTLCODE] nvarchar(200) NULL,
-    [FSETTLENO] nvarchar(200) NULL,
-    [PREPARED] nvarchar(200) NULL,
-    [QTYLASTBLC] decimal(18,4) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [QTYBLC] nvarchar(200) NULL,
+    [QTYLASTBLC] nvarchar(200) NULL,
+    [STARTMONTH] nvarchar(200) NULL
 )
 GO
 
@@ -1279,11 +1459,8 @@ CREATE TABLE [dbo].[ct_bank_statement] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [ACCNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -1316,7 +1493,8 @@ CREATE TABLE [dbo].[ct_design_startusing] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [STARTNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1383,9 +1561,19 @@ CREATE TABLE [dbo].[ct_genleg_accitems] (
     [ACCDATE] datetime NULL,
     [STARTGID] varchar(36) NULL,
     [ACCGID] varchar(36) NULL,
+    [CB] nvarchar(200) NULL,
     [FCYNO] nvarchar(200) NULL,
-    [linenum] int NULL,
-    [VOUDATE] datetime NULL
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
+    [ITEMNO1] nvarchar(200) NULL,
+    [linenum] decimal(18,4) NULL,
+    [LINKCODE] nvarchar(200) NULL,
+    [PACCGID] varchar(36) NULL,
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
+    [VOUDATE] datetime NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
@@ -1408,6 +1596,8 @@ CREATE TABLE [dbo].[ct_initial_balance] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
+    [ACCID] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
     [VOUDATE] datetime NULL
 )
 GO
@@ -1424,26 +1614,34 @@ CREATE TABLE [dbo].[currency_exchange] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ACCDATE] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ETD] datetime NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [SETTLETIME] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[currency_exchange_inv] (
+    [CODENAME] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CURRENCY] nvarchar(200) NULL,
     [CURRENCYID] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
     [GID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [STARTTIME] datetime NULL,
-    [TYPE] int NULL
+    [TYPE] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL
 )
 GO
 
@@ -1454,6 +1652,7 @@ CREATE TABLE [dbo].[cw_accitems_currency] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [RMB] nvarchar(200) NULL,
     PRIMARY KEY ([LINKGID], [CURRENCY])
 )
 GO
@@ -1477,6 +1676,8 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ISENABLE] bit NOT NULL DEFAULT (0),
     [ACCTYPE] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCYEAR] nvarchar(200) NULL,
     [AP] nvarchar(200) NULL,
     [APFC] nvarchar(200) NULL,
     [APMBSPENDING] nvarchar(200) NULL,
@@ -1485,26 +1686,21 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ARMBSPENDING] nvarchar(200) NULL,
     [ARTMSFC] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
+    [BILLNO_ACAD] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
     [BSSOURCE] nvarchar(200) NULL,
+    [CB] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [CustNAME] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [DC2] nvarchar(200) NULL,
     [DEPTGID] varchar(36) NULL,
-    [DeptName] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
     [EXPLAN] nvarchar(200) NULL,
-    [FCYCR] decimal(18,4) NULL,
-    [FCYDR] decimal(18,4) NULL,
-    [FCYLASTBLC] decimal(18,4) NULL,
-    [FCYNO] nvarchar(200) NULL,
-    [FCYYEARBLC] decimal(18,4) NULL,
-    [iCR] nvarchar(200) NULL,
-    [iDR] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
     [ISARMBSPENDING] bit NULL DEFAULT (0),
     [ISCLIENTNAME] bit NULL DEFAULT (0),
@@ -1522,25 +1718,27 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ISRPVESSEL] bit NULL DEFAULT (0),
     [ISRPVOYNO] bit NULL DEFAULT (0),
     [ITEMNAME] nvarchar(200) NULL,
-    [LINKCODE] nvarchar(200) NULL,
-    [LINKNAME] nvarchar(200) NULL,
+    [LINKACCID] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
     [NAME] nvarchar(200) NULL,
     [OPLBNAME] nvarchar(200) NULL,
     [PACCID] nvarchar(200) NULL,
-    [PACCNAME] nvarchar(200) NULL,
-    [QTYCR] decimal(18,4) NULL,
-    [QTYDR] decimal(18,4) NULL,
-    [QTYLASTBLC] decimal(18,4) NULL,
-    [QTYYEARBLC] decimal(18,4) NULL,
+    [PFACR] decimal(18,4) NULL,
+    [PFADR] decimal(18,4) NULL,
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
     [SALE] nvarchar(200) NULL,
+    [SETTLEMENTNAME] nvarchar(200) NULL,
     [SETTLETYPE] int NULL,
     [STARTGID] varchar(36) NULL,
+    [STARTMONTH] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
     [TVW] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOUDATE] datetime NULL,
     [VOUTIME] datetime NULL,
     [VOYNO] nvarchar(200) NULL,
+    [ZC] nvarchar(200) NULL,
     PRIMARY KEY ([GID], [DETAILED], [YEAR], [MONTH], [ISENABLE])
 )
 GO
@@ -1619,7 +1817,11 @@ CREATE TABLE [dbo].[cw_cfs_template_detail] (
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] decimal(18,4) NULL
 )
 GO
 
@@ -1637,10 +1839,9 @@ CREATE TABLE [dbo].[cw_currency_rate] (
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [CURRENCY] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
-    [DeptName] nvarchar(200) NULL,
-    [FCYEXRATE] decimal(18,4) NULL
+    [DEPTNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -1700,9 +1901,9 @@ CREATE TABLE [dbo].[cw_design] (
     [APTMSFC] nvarchar(200) NULL,
     [ISAPTMSFC] bit NULL DEFAULT (0),
     [ISSETTLEMENTS] bit NULL DEFAULT (0),
-    [DR] nvarchar(200) NULL,
+    [DR] decimal(18,4) NULL,
     [DRFC] nvarchar(200) NULL,
-    [CR] nvarchar(200) NULL,
+    [CR] decimal(18,4) NULL,
     [CRFC] nvarchar(200) NULL,
     [ISBILLNO] bit NULL DEFAULT (0),
     [ISRPBILLNO] bit NULL DEFAULT (0),
@@ -1727,7 +1928,7 @@ CREATE TABLE [dbo].[cw_design] (
     [BSNO] nvarchar(200) NULL,
     [BXGID] varchar(36) NULL,
     [Feeid] nvarchar(200) NULL,
-    [feestatus] bit NULL DEFAULT (0)
+    [feestatus] int NULL
 )
 GO
 
@@ -1789,7 +1990,10 @@ CREATE TABLE [dbo].[cw_design_gl_item] (
     [ITEMGID] varchar(36) NULL,
     [OPTYPE] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [bsno] nvarchar(200) NULL,
+    [ITEMCODE] nvarchar(200) NULL,
+    [ITEMNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1861,24 +2065,32 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [STARTGID] varchar(36) NULL,
     [ACCDATE] datetime NULL,
     [IsInitialEntry] bit NULL DEFAULT (0),
+    [ACCID] nvarchar(200) NULL,
     [ACCNAME] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
+    [CB] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
     [DC] nvarchar(200) NULL,
     [DEFAULTRATE] decimal(18,4) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
+    [DEPTGID] varchar(36) NULL,
     [DR] decimal(18,4) NULL,
+    [EXPLAN] nvarchar(200) NULL,
+    [FCYNO] nvarchar(200) NULL,
+    [FZ] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
+    [ITEMGID] varchar(36) NULL,
     [LINKCODE] nvarchar(200) NULL,
     [LINKNAME] nvarchar(200) NULL,
     [PACCGID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [QY] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [SY] nvarchar(200) NULL,
+    [ZC] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[cw_glDetail_rpt_temp] (
+    [ACCNAME] nvarchar(200) NULL,
     [BLC] decimal(18,4) NULL,
     [CORPID] nvarchar(200) NULL,
     [CR] decimal(18,4) NULL,
@@ -1909,8 +2121,8 @@ CREATE TABLE [dbo].[cw_item] (
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
-    [ORDNO] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [ITEMGID] varchar(36) NULL,
+    [ORDNO] nvarchar(200) NULL
 )
 GO
 
@@ -1937,7 +2149,11 @@ CREATE TABLE [dbo].[cw_PL_template_detail] (
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] decimal(18,4) NULL
 )
 GO
 
@@ -1946,14 +2162,14 @@ CREATE TABLE [dbo].[cw_sofp_template] (
     [TEMPLATE] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
     [LINENUM] int NULL,
-    [LINENUM1] nvarchar(200) NULL,
+    [LINENUM1] int NULL,
     [ACCTYPE] nvarchar(200) NULL,
     [QTYLASTBLC] nvarchar(200) NULL,
     [QTYYEARBLC] nvarchar(200) NULL,
-    [LINENUM2] nvarchar(200) NULL,
+    [LINENUM2] int NULL,
     [ACCTYPE2] nvarchar(200) NULL,
-    [QTYLASTBLC2] nvarchar(200) NULL,
-    [QTYYEARBLC2] nvarchar(200) NULL,
+    [QTYLASTBLC2] decimal(18,4) NULL,
+    [QTYYEARBLC2] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
@@ -1964,14 +2180,18 @@ GO
 CREATE TABLE [dbo].[cw_sofp_template_detail] (
     [GID] varchar(36) NULL,
     [LINKGID] varchar(36) NULL,
-    [LINKNUM] nvarchar(200) NULL,
+    [LINKNUM] decimal(18,4) NULL,
     [ACCGID] varchar(36) NULL,
     [OPERATORS] nvarchar(200) NULL,
     [ACCESS] nvarchar(200) NULL,
     [QTYLASTBLC] decimal(18,4) NULL,
     [QTYYEARBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL
+    [MODIFIEDTIME] datetime NULL,
+    [ACCDATE] datetime NULL,
+    [ACCIDNAME] nvarchar(200) NULL,
+    [ACCNAME] nvarchar(200) NULL,
+    [LINENUM] decimal(18,4) NULL
 )
 GO
 
@@ -1986,7 +2206,7 @@ CREATE TABLE [dbo].[cw_vouchers] (
     [AMTDR] decimal(18,4) NULL,
     [AMTCR] decimal(18,4) NULL,
     [FCY] nvarchar(200) NULL,
-    [QTY] nvarchar(200) NULL,
+    [QTY] decimal(18,4) NULL,
     [VOUPROP] nvarchar(200) NULL,
     [PREPARED] nvarchar(200) NULL,
     [CHECKED] nvarchar(200) NULL,
@@ -2000,7 +2220,7 @@ CREATE TABLE [dbo].[cw_vouchers] (
     [ISCHECKED] bit NULL DEFAULT (0),
     [CHECKEDTIME] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
-    [serialno] decimal(18,4) NULL
+    [serialno] nvarchar(200) NULL
 )
 GO
 
@@ -2015,7 +2235,7 @@ CREATE TABLE [dbo].[cw_vouchers_gl] (
     [AMTDR] decimal(18,4) NULL,
     [AMTCR] decimal(18,4) NULL,
     [FCY] nvarchar(200) NULL,
-    [QTY] nvarchar(200) NULL,
+    [QTY] decimal(18,4) NULL,
     [VOUPROP] nvarchar(200) NULL,
     [PREPARED] nvarchar(200) NULL,
     [CHECKED] nvarchar(200) NULL,
@@ -2027,8 +2247,12 @@ CREATE TABLE [dbo].[cw_vouchers_gl] (
     [ACCDATE] datetime NULL,
     [CarryOverType] nvarchar(200) NULL,
     [CHECKEDTIME] datetime NULL,
+    [DELETETIME] datetime NULL,
     [GID] varchar(36) NULL,
-    [ISCHECKED] bit NULL DEFAULT (0)
+    [ISCHECKED] bit NULL DEFAULT (0),
+    [ISEXPORT] bit NULL DEFAULT (0),
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL
 )
 GO
 
@@ -2082,7 +2306,13 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [BLNO] nvarchar(200) NULL,
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
-    [ACCALL] nvarchar(200) NULL
+    [ACCALL] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [fcy] nvarchar(200) NULL,
+    [FCYAMT] decimal(18,4) NULL,
+    [ITEMNAME] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL,
+    [VOUALLNO] nvarchar(200) NULL
 )
 GO
 
@@ -2139,20 +2369,8 @@ CREATE TABLE [dbo].[cw_vouitems_gl] (
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
     [ACCALL] nvarchar(200) NULL,
-    [FCYAMT] decimal(18,4) NULL
-)
-GO
-
-CREATE TABLE [dbo].[cw_vouitems_gl_rpt_temp] (
-    [ACCGID] varchar(36) NULL,
-    [ACCID] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CR] decimal(18,4) NULL,
-    [CREATEUSER] varchar(36) NULL,
-    [DR] decimal(18,4) NULL,
-    [GID] varchar(36) NULL,
-    [PACCGID] varchar(36) NULL
+    [FCYAMT] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -2178,6 +2396,7 @@ CREATE TABLE [dbo].[fee_gain] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [PROFITRATE] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL,
     [STLCROT] nvarchar(200) NULL,
     [STLCRRMB] decimal(18,4) NULL,
     [STLCRTTL] decimal(18,4) NULL,
@@ -2269,7 +2488,7 @@ CREATE TABLE [dbo].[info_client] (
     [ISTRADINGAGENCY] bit NULL DEFAULT (0),
     [ISOTHER] bit NULL DEFAULT (0),
     [OTHERS] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
     [ORDERNO] nvarchar(200) NULL,
     [ISENTERP] bit NULL DEFAULT (0),
     [TAXNO] nvarchar(200) NULL,
@@ -2286,28 +2505,21 @@ CREATE TABLE [dbo].[info_client] (
     [ADDR2] nvarchar(max) NULL,
     [ADDR3] nvarchar(max) NULL,
     [ATTN] nvarchar(200) NULL,
-    [Balance_1] nvarchar(200) NULL,
-    [Balance_2] nvarchar(200) NULL,
-    [Balance_3] nvarchar(200) NULL,
-    [Balance_4] nvarchar(200) NULL,
-    [Balance_5] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL,
-    [CompanyID] varchar(36) NULL,
-    [CompanyName] nvarchar(200) NULL,
-    [CustomerGID] varchar(36) NULL,
-    [CustomerName] nvarchar(200) NULL,
-    [DeptGID] varchar(36) NULL,
-    [DeptName] nvarchar(200) NULL,
-    [FieldName] nvarchar(200) NULL,
-    [NumValue] nvarchar(200) NULL,
+    [BILLRISES] nvarchar(200) NULL,
+    [carrier] nvarchar(200) NULL,
+    [cntrowner] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [history] nvarchar(200) NULL,
+    [lane] nvarchar(200) NULL,
+    [portdischarge] nvarchar(200) NULL,
     [POSTCODE] nvarchar(200) NULL,
-    [RegAndDesc] nvarchar(200) NULL,
-    [RelationShipName] nvarchar(200) NULL,
     [SALEID] nvarchar(200) NULL,
-    [StartTime] datetime NULL,
+    [script] int NULL,
+    [seller] nvarchar(200) NULL,
     [tt] nvarchar(200) NULL,
-    [Value1] nvarchar(200) NULL,
-    [Value2] nvarchar(200) NULL
+    [YardCode] nvarchar(200) NULL,
+    [_t2] nvarchar(200) NULL
 )
 GO
 
@@ -2328,7 +2540,9 @@ CREATE TABLE [dbo].[info_client_bank] (
     [BANKAGENTNAME] nvarchar(200) NULL,
     [BANKADDR] nvarchar(max) NULL,
     [BANKACNO] nvarchar(200) NULL,
-    [COUNTRYID] nvarchar(200) NULL
+    [COUNTRYID] nvarchar(200) NULL,
+    [COUNTRY] nvarchar(200) NULL,
+    [CUSTNAME] nvarchar(200) NULL
 )
 GO
 
@@ -2378,12 +2592,10 @@ CREATE TABLE [dbo].[info_client_contact] (
     [CHILDREN] nvarchar(200) NULL,
     [HOBBIES] nvarchar(200) NULL,
     [QQ] nvarchar(200) NULL,
-    [COMPANYID] varchar(36) NULL,
+    [BSDATE] datetime NULL,
+    [BSNO] nvarchar(200) NULL,
     [ContactGID] varchar(36) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [SHIPPERID] nvarchar(max) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [SHIPPERTYPE] int NULL
 )
 GO
 
@@ -2400,8 +2612,12 @@ CREATE TABLE [dbo].[info_client_contract] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
+    [BSDATE] datetime NULL,
+    [BSNO] nvarchar(200) NULL,
+    [ISDELETED] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [showname] nvarchar(200) NULL
 )
 GO
 
@@ -2480,6 +2696,8 @@ CREATE TABLE [dbo].[info_shipper] (
 GO
 
 CREATE TABLE [dbo].[InfoClass] (
+    [classID] nvarchar(200) NULL,
+    [className] nvarchar(200) NULL,
     [parentID] varchar(36) NULL
 )
 GO
@@ -2543,12 +2761,12 @@ CREATE TABLE [dbo].[op_aire] (
     [HBLOTFRT] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [PKGS] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
     [CUSTOMSER] nvarchar(200) NULL,
     [AIRLINES] nvarchar(200) NULL,
     [FORWARDER] nvarchar(200) NULL,
@@ -2559,8 +2777,8 @@ CREATE TABLE [dbo].[op_aire] (
     [CURR] nvarchar(200) NULL,
     [CUSTVALUE] nvarchar(200) NULL,
     [CUSTOMVALUE] nvarchar(200) NULL,
-    [FEEKGS] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
+    [FEEKGS] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
     [TTLFREIGHT] nvarchar(200) NULL,
     [OTFEE] nvarchar(200) NULL,
     [HANDINGINFO] nvarchar(max) NULL,
@@ -2598,21 +2816,21 @@ CREATE TABLE [dbo].[op_aire] (
     [PTOTAL] nvarchar(200) NULL,
     [CTOTAL] nvarchar(200) NULL,
     [OTFEE1] nvarchar(200) NULL,
-    [OTFEE1AMOUNT] nvarchar(200) NULL,
+    [OTFEE1AMOUNT] decimal(18,4) NULL,
     [OTFEE2] nvarchar(200) NULL,
-    [OTFEE2AMOUNT] nvarchar(200) NULL,
+    [OTFEE2AMOUNT] decimal(18,4) NULL,
     [OTFEE3] nvarchar(200) NULL,
-    [OTFEE3AMOUNT] nvarchar(200) NULL,
+    [OTFEE3AMOUNT] decimal(18,4) NULL,
     [OTFEE4] nvarchar(200) NULL,
-    [OTFEE4AMOUNT] nvarchar(200) NULL,
+    [OTFEE4AMOUNT] decimal(18,4) NULL,
     [OTFEE5] nvarchar(200) NULL,
-    [OTFEE5AMOUNT] nvarchar(200) NULL,
+    [OTFEE5AMOUNT] decimal(18,4) NULL,
     [OTFEE6] nvarchar(200) NULL,
-    [OTFEE6AMOUNT] nvarchar(200) NULL,
+    [OTFEE6AMOUNT] decimal(18,4) NULL,
     [OTFEE7] nvarchar(200) NULL,
-    [OTFEE7AMOUNT] nvarchar(200) NULL,
+    [OTFEE7AMOUNT] decimal(18,4) NULL,
     [OTFEE8] nvarchar(200) NULL,
-    [OTFEE8AMOUNT] nvarchar(200) NULL,
+    [OTFEE8AMOUNT] decimal(18,4) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMDATE] datetime NULL,
     [INSPECTIONNO] nvarchar(200) NULL,
@@ -2634,7 +2852,13 @@ CREATE TABLE [dbo].[op_aire] (
     [ISSUEBY] nvarchar(200) NULL,
     [ISSUEDATE] nvarchar(200) NULL,
     [ISSUEPLACE] nvarchar(200) NULL,
-    [CTNALL] nvarchar(200) NULL
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [CTNALL] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [OPSTATUS] nvarchar(200) NULL
 )
 GO
 
@@ -2674,21 +2898,21 @@ CREATE TABLE [dbo].[op_aire_bill] (
     [CURR] nvarchar(200) NULL,
     [TRANSTATEMENT] nvarchar(200) NULL,
     [CUSTOMSTATEMENT] nvarchar(200) NULL,
-    [INAMOUNT] nvarchar(200) NULL,
+    [INAMOUNT] decimal(18,4) NULL,
     [CLASS] nvarchar(200) NULL,
-    [FEEKGS] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
+    [FEEKGS] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
     [TTLFREIGHT] nvarchar(200) NULL,
-    [TOTALAMOUNT] nvarchar(200) NULL,
+    [TOTALAMOUNT] decimal(18,4) NULL,
     [OTFEE] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [PKGS] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
     [PFREIGHT] nvarchar(200) NULL,
     [CFREIGHT] nvarchar(200) NULL,
     [PSTATEMENT] nvarchar(200) NULL,
@@ -2702,21 +2926,21 @@ CREATE TABLE [dbo].[op_aire_bill] (
     [PTOTAL] nvarchar(200) NULL,
     [CTOTAL] nvarchar(200) NULL,
     [OTFEE1] nvarchar(200) NULL,
-    [OTFEE1AMOUNT] nvarchar(200) NULL,
+    [OTFEE1AMOUNT] decimal(18,4) NULL,
     [OTFEE2] nvarchar(200) NULL,
-    [OTFEE2AMOUNT] nvarchar(200) NULL,
+    [OTFEE2AMOUNT] decimal(18,4) NULL,
     [OTFEE3] nvarchar(200) NULL,
-    [OTFEE3AMOUNT] nvarchar(200) NULL,
+    [OTFEE3AMOUNT] decimal(18,4) NULL,
     [OTFEE4] nvarchar(200) NULL,
-    [OTFEE4AMOUNT] nvarchar(200) NULL,
+    [OTFEE4AMOUNT] decimal(18,4) NULL,
     [OTFEE5] nvarchar(200) NULL,
-    [OTFEE5AMOUNT] nvarchar(200) NULL,
+    [OTFEE5AMOUNT] decimal(18,4) NULL,
     [OTFEE6] nvarchar(200) NULL,
-    [OTFEE6AMOUNT] nvarchar(200) NULL,
+    [OTFEE6AMOUNT] decimal(18,4) NULL,
     [OTFEE7] nvarchar(200) NULL,
-    [OTFEE7AMOUNT] nvarchar(200) NULL,
+    [OTFEE7AMOUNT] decimal(18,4) NULL,
     [OTFEE8] nvarchar(200) NULL,
-    [OTFEE8AMOUNT] nvarchar(200) NULL
+    [OTFEE8AMOUNT] decimal(18,4) NULL
 )
 GO
 
@@ -2764,7 +2988,7 @@ CREATE TABLE [dbo].[op_airi] (
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
@@ -2814,8 +3038,14 @@ CREATE TABLE [dbo].[op_airi] (
     [IsSERVICE10] bit NULL DEFAULT (0),
     [TRADETYPE] nvarchar(200) NULL,
     [TRADETERM] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
-    [NOBILL] nvarchar(200) NULL
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [NOBILL] nvarchar(200) NULL,
+    [OPSTATUS] nvarchar(200) NULL
 )
 GO
 
@@ -2865,7 +3095,7 @@ CREATE TABLE [dbo].[op_airn] (
     [DESCRIPTION] nvarchar(max) NULL,
     [PKGS] int NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
@@ -2967,30 +3197,26 @@ CREATE TABLE [dbo].[op_airn] (
     [PVALUEFEE] nvarchar(200) NULL,
     [CVALUEFEE] nvarchar(200) NULL,
     [STREMARK] nvarchar(max) NULL,
-    [TRANSREMARK] nvarchar(max) NULL,
-    [AS_ID] varchar(36) NULL,
-    [COMPANYID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [TRANSREMARK] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[OP_AIRN_CARGO] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [BSNO] nvarchar(200) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [CARGOGID] varchar(36) NULL,
     [CARGONAME] nvarchar(200) NULL,
-    [BOXCOUNT] nvarchar(200) NULL,
-    [M_WEIGHT] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
+    [BOXCOUNT] decimal(18,4) NULL,
+    [M_WEIGHT] decimal(18,4) NULL,
+    [WEIGHT] decimal(18,4) NULL,
+    [CBM] decimal(18,4) NULL,
     [CBM_REMARK] nvarchar(max) NULL,
     [PRICETYPE] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [PRICE_2] nvarchar(200) NULL,
-    [AMOUNT_2] nvarchar(200) NULL,
+    [AMOUNT_2] decimal(18,4) NULL,
     [PACKAGE] nvarchar(200) NULL,
     [TH1] nvarchar(200) NULL,
     [TH2] nvarchar(200) NULL
@@ -3041,7 +3267,9 @@ CREATE TABLE [dbo].[op_airn_RECEIPTWMS] (
     [OP] nvarchar(200) NULL,
     [OPDATE] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [STATUS] nvarchar(200) NULL
+    [STATUS] nvarchar(200) NULL,
+    [CUSTCODE] nvarchar(200) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -3055,10 +3283,7 @@ CREATE TABLE [dbo].[op_amend] (
     [REMARKS] nvarchar(max) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
-    [COMPANYID] varchar(36) NULL,
     [FEESTATUSREF] nvarchar(200) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL,
     PRIMARY KEY ([GID], [BSNO], [PARENTID])
 )
 GO
@@ -3075,7 +3300,7 @@ CREATE TABLE [dbo].[op_apply] (
     [HBLNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [VESSEL] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL,
     [ETD] datetime NULL,
@@ -3131,57 +3356,51 @@ CREATE TABLE [dbo].[op_apply] (
     [IsSERVICE15] bit NULL DEFAULT (0),
     [IsSERVICE16] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
-    [AC] nvarchar(200) NULL,
+    [APPLICATION] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
+    [COLOR] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CUSTOMTYPE] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [id] nvarchar(200) NULL,
+    [html] nvarchar(max) NULL,
+    [ID] nvarchar(200) NULL,
     [IMPORTVALUE] decimal(18,4) NULL,
-    [IsServiceFee1] bit NULL DEFAULT (0),
-    [IsServiceFee10] bit NULL DEFAULT (0),
-    [IsServiceFee11] bit NULL DEFAULT (0),
-    [IsServiceFee12] bit NULL DEFAULT (0),
-    [IsServiceFee13] bit NULL DEFAULT (0),
-    [IsServiceFee14] bit NULL DEFAULT (0),
-    [IsServiceFee15] bit NULL DEFAULT (0),
-    [IsServiceFee16] bit NULL DEFAULT (0),
-    [IsServiceFee2] bit NULL DEFAULT (0),
-    [IsServiceFee3] bit NULL DEFAULT (0),
-    [IsServiceFee4] bit NULL DEFAULT (0),
-    [IsServiceFee5] bit NULL DEFAULT (0),
-    [IsServiceFee6] bit NULL DEFAULT (0),
-    [IsServiceFee7] bit NULL DEFAULT (0),
-    [IsServiceFee8] bit NULL DEFAULT (0),
-    [IsServiceFee9] bit NULL DEFAULT (0),
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [ISSERVICEFEE1] bit NULL DEFAULT (0),
+    [ISSERVICEFEE10] bit NULL DEFAULT (0),
+    [ISSERVICEFEE11] bit NULL DEFAULT (0),
+    [ISSERVICEFEE12] bit NULL DEFAULT (0),
+    [ISSERVICEFEE13] bit NULL DEFAULT (0),
+    [ISSERVICEFEE14] bit NULL DEFAULT (0),
+    [ISSERVICEFEE15] bit NULL DEFAULT (0),
+    [ISSERVICEFEE16] bit NULL DEFAULT (0),
+    [ISSERVICEFEE2] bit NULL DEFAULT (0),
+    [ISSERVICEFEE3] bit NULL DEFAULT (0),
+    [ISSERVICEFEE4] bit NULL DEFAULT (0),
+    [ISSERVICEFEE5] bit NULL DEFAULT (0),
+    [ISSERVICEFEE6] bit NULL DEFAULT (0),
+    [ISSERVICEFEE7] bit NULL DEFAULT (0),
+    [ISSERVICEFEE8] bit NULL DEFAULT (0),
+    [ISSERVICEFEE9] bit NULL DEFAULT (0),
     [MANIFESTSTATUS] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NOBILL] nvarchar(200) NULL,
-    [password] nvarchar(200) NULL,
-    [SERVICE1] nvarchar(200) NULL,
-    [SERVICE10] bit NULL DEFAULT (0),
-    [SERVICE11] nvarchar(200) NULL,
-    [SERVICE12] nvarchar(200) NULL,
-    [SERVICE13] nvarchar(200) NULL,
-    [SERVICE14] nvarchar(200) NULL,
-    [SERVICE15] nvarchar(200) NULL,
-    [SERVICE16] nvarchar(200) NULL,
-    [SERVICE2] nvarchar(200) NULL,
-    [SERVICE3] nvarchar(200) NULL,
-    [SERVICE4] nvarchar(200) NULL,
-    [SERVICE5] nvarchar(200) NULL,
-    [SERVICE6] nvarchar(200) NULL,
-    [SERVICE7] nvarchar(200) NULL,
-    [SERVICE8] nvarchar(200) NULL,
-    [SERVICE9] bit NULL DEFAULT (0),
+    [PASSWORD] nvarchar(200) NULL,
+    [SERVICE10] nvarchar(200) NULL,
+    [SERVICE9] nvarchar(200) NULL,
     [STORAGENAME] nvarchar(200) NULL,
     [STORAGENAMENEW] nvarchar(200) NULL,
     [UNITOFWEIGHT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
-    [UPDATETIME] datetime NULL
+    [UPDATETIME] datetime NULL,
+    [xhtml] nvarchar(max) NULL
 )
 GO
 
@@ -3227,8 +3446,8 @@ CREATE TABLE [dbo].[op_apply_service_detail] (
     [OPField] nvarchar(200) NULL,
     [OTADVICE] nvarchar(200) NULL,
     [PLANENDTIME] datetime NULL,
-    [Remark] nvarchar(max) NULL,
-    [SerialNo] decimal(18,4) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [SERIALNO] nvarchar(200) NULL,
     [STARTDATETIME] datetime NULL,
     [STATUS] nvarchar(200) NULL,
     [WORK] nvarchar(200) NULL
@@ -3269,6 +3488,8 @@ CREATE TABLE [dbo].[op_bulk] (
     [STLDATE] datetime NULL,
     [BSSTATUSREF] nvarchar(200) NULL,
     [FEESTATUSREF] nvarchar(200) NULL,
+    [HBLNO] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
     [OVERKGS] decimal(18,4) NULL,
     [OVERPKGS] decimal(18,4) NULL
 )
@@ -3363,10 +3584,15 @@ CREATE TABLE [dbo].[op_ctn] (
     [WEIGHTEL] nvarchar(200) NULL,
     [WEIGHSIGN] nvarchar(200) NULL,
     [WEIGHDATE] datetime NULL,
-    [Commodity] nvarchar(200) NULL,
+    [COMMODITY] nvarchar(200) NULL,
     [CTNSTATUS] nvarchar(200) NULL,
+    [EDICODE] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [HJ] decimal(18,4) NULL,
+    [HSCODE] nvarchar(200) NULL,
     [ID] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
+    [UNDGCODE] nvarchar(200) NULL,
     PRIMARY KEY ([CTN_ID], [BSNO])
 )
 GO
@@ -3381,7 +3607,11 @@ CREATE TABLE [dbo].[op_ctn_detail] (
     [HSCODE] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [MARKS] nvarchar(max) NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [BSNO] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CTNALL] nvarchar(200) NULL,
+    [SHIPPER] nvarchar(max) NULL
 )
 GO
 
@@ -3393,13 +3623,22 @@ CREATE TABLE [dbo].[op_ctn_fen] (
     [KGS] decimal(18,4) NULL,
     [KINDPKGS] decimal(18,4) NULL,
     [MASTERNO] nvarchar(200) NULL,
-    [PKGS] int NULL,
+    [PKGS] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[op_edi_log] (
-    [EDITYPE] nvarchar(200) NULL
+    [BSNO] nvarchar(200) NULL,
+    [CARRIER] nvarchar(200) NULL,
+    [EDIFILE] nvarchar(200) NULL,
+    [EDIFILEPATH] nvarchar(max) NULL,
+    [EDISERVICE] nvarchar(200) NULL,
+    [EDITYPE] nvarchar(200) NULL,
+    [FILETYPE] nvarchar(200) NULL,
+    [MFNO] nvarchar(200) NULL,
+    [SENDDATE] datetime NULL,
+    [SENDER] nvarchar(200) NULL
 )
 GO
 
@@ -3429,8 +3668,13 @@ CREATE TABLE [dbo].[op_express] (
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [id] nvarchar(200) NULL,
-    [type] int NULL
+    [APPLICATION] nvarchar(200) NULL,
+    [HTML] nvarchar(max) NULL,
+    [ID] nvarchar(200) NULL,
+    [javascript] nvarchar(200) NULL,
+    [json] nvarchar(max) NULL,
+    [TYPE] nvarchar(200) NULL,
+    [xhtml] nvarchar(max) NULL
 )
 GO
 
@@ -3503,12 +3747,12 @@ CREATE TABLE [dbo].[op_letter_truck] (
     [RETURNATTN] nvarchar(200) NULL,
     [RETURNTEL] nvarchar(200) NULL,
     [TRUCKDATE] datetime NULL,
-    [TRUCKFEE] nvarchar(200) NULL,
+    [TRUCKFEE] int NULL,
     [PAYTYPE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [TRUCKDETAIL] nvarchar(max) NULL,
     [CLOSINGDATE] datetime NULL,
-    [TEAMTYPE] nvarchar(200) NULL,
+    [TEAMTYPE] int NULL,
     [ISTEAMSTATUS] bit NULL DEFAULT (0),
     [INPUTBY] nvarchar(200) NULL,
     [TRUCKSTATUS] nvarchar(200) NULL,
@@ -3625,40 +3869,31 @@ CREATE TABLE [dbo].[op_other] (
     [IsSERVICE14] bit NULL DEFAULT (0),
     [IsSERVICE15] bit NULL DEFAULT (0),
     [IsSERVICE16] bit NULL DEFAULT (0),
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
     [ENTERPID] nvarchar(200) NULL,
-    [IsServiceFee1] bit NULL DEFAULT (0),
-    [IsServiceFee10] bit NULL DEFAULT (0),
-    [IsServiceFee11] bit NULL DEFAULT (0),
-    [IsServiceFee12] bit NULL DEFAULT (0),
-    [IsServiceFee13] bit NULL DEFAULT (0),
-    [IsServiceFee14] bit NULL DEFAULT (0),
-    [IsServiceFee15] bit NULL DEFAULT (0),
-    [IsServiceFee16] bit NULL DEFAULT (0),
-    [IsServiceFee2] bit NULL DEFAULT (0),
-    [IsServiceFee3] bit NULL DEFAULT (0),
-    [IsServiceFee4] bit NULL DEFAULT (0),
-    [IsServiceFee5] bit NULL DEFAULT (0),
-    [IsServiceFee6] bit NULL DEFAULT (0),
-    [IsServiceFee7] bit NULL DEFAULT (0),
-    [IsServiceFee8] bit NULL DEFAULT (0),
-    [IsServiceFee9] bit NULL DEFAULT (0),
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [ISSERVICEFEE1] bit NULL DEFAULT (0),
+    [ISSERVICEFEE10] bit NULL DEFAULT (0),
+    [ISSERVICEFEE11] bit NULL DEFAULT (0),
+    [ISSERVICEFEE12] bit NULL DEFAULT (0),
+    [ISSERVICEFEE13] bit NULL DEFAULT (0),
+    [ISSERVICEFEE14] bit NULL DEFAULT (0),
+    [ISSERVICEFEE15] bit NULL DEFAULT (0),
+    [ISSERVICEFEE16] bit NULL DEFAULT (0),
+    [ISSERVICEFEE2] bit NULL DEFAULT (0),
+    [ISSERVICEFEE3] bit NULL DEFAULT (0),
+    [ISSERVICEFEE4] bit NULL DEFAULT (0),
+    [ISSERVICEFEE5] bit NULL DEFAULT (0),
+    [ISSERVICEFEE6] bit NULL DEFAULT (0),
+    [ISSERVICEFEE7] bit NULL DEFAULT (0),
+    [ISSERVICEFEE8] bit NULL DEFAULT (0),
+    [ISSERVICEFEE9] bit NULL DEFAULT (0),
     [NOBILL] nvarchar(200) NULL,
-    [SERVICE1] nvarchar(200) NULL,
-    [SERVICE10] bit NULL DEFAULT (0),
-    [SERVICE11] nvarchar(200) NULL,
-    [SERVICE12] nvarchar(200) NULL,
-    [SERVICE13] nvarchar(200) NULL,
-    [SERVICE14] nvarchar(200) NULL,
-    [SERVICE15] nvarchar(200) NULL,
-    [SERVICE16] nvarchar(200) NULL,
-    [SERVICE2] nvarchar(200) NULL,
-    [SERVICE3] nvarchar(200) NULL,
-    [SERVICE4] nvarchar(200) NULL,
-    [SERVICE5] nvarchar(200) NULL,
-    [SERVICE6] nvarchar(200) NULL,
-    [SERVICE7] nvarchar(200) NULL,
-    [SERVICE8] nvarchar(200) NULL,
-    [SERVICE9] bit NULL DEFAULT (0)
+    [SERVICE10] nvarchar(200) NULL,
+    [SERVICE9] nvarchar(200) NULL
 )
 GO
 
@@ -3774,7 +4009,13 @@ CREATE TABLE [dbo].[op_railway] (
     [FINANCIALSTAFF] nvarchar(200) NULL,
     [FINANCIALSTAFFEMAIL] nvarchar(200) NULL,
     [FINANCIALSTAFFTEL] nvarchar(200) NULL,
-    [FINANCIALSTAFFFAX] nvarchar(200) NULL
+    [FINANCIALSTAFFFAX] nvarchar(200) NULL,
+    [BSSTATUSREF] nvarchar(200) NULL,
+    [FEESTATUSREF] nvarchar(200) NULL,
+    [ISPRINTPR] bit NULL DEFAULT (0),
+    [LANE] nvarchar(200) NULL,
+    [OPSTATUS] nvarchar(200) NULL,
+    [ORDERTYPE] nvarchar(200) NULL
 )
 GO
 
@@ -3798,8 +4039,8 @@ CREATE TABLE [dbo].[op_railway_bill] (
     [OTHERFIELD1] nvarchar(200) NULL,
     [PLACETRANSITENAME] nvarchar(200) NULL,
     [NOPKGS] nvarchar(200) NULL,
-    [PKGS] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [PKGS] decimal(18,4) NULL,
+    [KGS] decimal(18,4) NULL,
     [SEALNO] nvarchar(200) NULL,
     [LOADER] nvarchar(200) NULL,
     [WEIGHTMETHODS] nvarchar(200) NULL,
@@ -3807,17 +4048,19 @@ CREATE TABLE [dbo].[op_railway_bill] (
     [CUSTCONTRACTNO] nvarchar(200) NULL,
     [ARRIVALDATE] datetime NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRTOTAL] nvarchar(200) NULL,
-    [GOODSNAME] nvarchar(200) NULL
+    [GOODSNAME] nvarchar(200) NULL,
+    [PLACERECEIPTID] nvarchar(200) NULL,
+    [TRAINNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[op_railway_bill_road] (
     [GID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] nvarchar(200) NULL,
+    [SORTNO] decimal(18,4) NULL,
     [CARRIER] nvarchar(200) NULL,
     [FRSTATION] nvarchar(200) NULL,
     [FRSTATIONID] nvarchar(200) NULL,
@@ -3831,7 +4074,7 @@ GO
 CREATE TABLE [dbo].[op_railway_bill_train] (
     [GID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] nvarchar(200) NULL,
+    [SORTNO] decimal(18,4) NULL,
     [TRAINNO] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
@@ -3848,7 +4091,7 @@ GO
 CREATE TABLE [dbo].[op_railway_tracking] (
     [TK_ID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] nvarchar(200) NULL,
+    [SORTNO] decimal(18,4) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTDATE] datetime NULL,
     [TRACKDATE] datetime NULL,
@@ -3965,7 +4208,7 @@ CREATE TABLE [dbo].[op_seae] (
     [CNTRSEALNO] nvarchar(200) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
@@ -4068,28 +4311,39 @@ CREATE TABLE [dbo].[op_seae] (
     [ISMOREGOOD] bit NULL DEFAULT (0),
     [TRADETERM] nvarchar(200) NULL,
     [SHIPAGENCY] nvarchar(200) NULL,
-    [class] nvarchar(200) NULL,
+    [BLSTATUS] nvarchar(200) NULL,
+    [CLASS] nvarchar(200) NULL,
     [CNTR] nvarchar(200) NULL,
+    [COLOR] nvarchar(200) NULL,
     [COMPOP] nvarchar(200) NULL,
     [COMPTIME] datetime NULL,
+    [CRFEESTATUS] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
+    [DRFEESTATUS] nvarchar(200) NULL,
     [EDIFILE] nvarchar(200) NULL,
     [EDIFILEPATH] nvarchar(max) NULL,
     [EDISERVICE] nvarchar(200) NULL,
     [EDITYPE] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
     [FILETYPE] nvarchar(200) NULL,
-    [height] decimal(18,4) NULL,
-    [hidden] nvarchar(200) NULL,
+    [HEIGHT] decimal(18,4) NULL,
+    [HIDDEN] nvarchar(200) NULL,
+    [id] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [ISCOMP] bit NULL DEFAULT (0),
+    [ISPRINTPR] bit NULL DEFAULT (0),
     [MANIFESTSTATUS] nvarchar(200) NULL,
     [MFNO] nvarchar(200) NULL,
-    [no] nvarchar(200) NULL,
+    [OPLB] nvarchar(200) NULL,
+    [OPNAME] nvarchar(200) NULL,
+    [OPTIME] datetime NULL,
+    [PARAMNAME] nvarchar(200) NULL,
     [SENDDATE] datetime NULL,
     [SENDER] nvarchar(200) NULL,
     [STATUS] nvarchar(200) NULL,
     [STTYPE] nvarchar(200) NULL,
     [ST_ID] varchar(36) NULL,
-    [width] int NULL
+    [WIDTH] int NULL
 )
 GO
 
@@ -4173,7 +4427,7 @@ CREATE TABLE [dbo].[op_seae_billmanage] (
     [CNTRSEALNO] nvarchar(200) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
     [KINDPKGS] nvarchar(200) NULL,
@@ -4303,6 +4557,7 @@ CREATE TABLE [dbo].[op_seae_edi] (
     [ARSHIPSERVICENO] nvarchar(200) NULL,
     [ARSHIPIMO] nvarchar(200) NULL,
     [CNTRTOTAL] decimal(18,4) NULL,
+    [FCL] nvarchar(200) NULL,
     [SENDTIME] datetime NULL,
     [TEL] nvarchar(200) NULL
 )
@@ -4350,6 +4605,8 @@ CREATE TABLE [dbo].[op_seae_edi_ctndetail] (
     [HTS] nvarchar(200) NULL,
     [GOODVALUE] decimal(18,4) NULL,
     [BSNO] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [GT] nvarchar(200) NULL,
     [LINE] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
     [TRANSPORT] nvarchar(200) NULL
@@ -4387,6 +4644,8 @@ CREATE TABLE [dbo].[op_seaorder_ctn] (
     [CTNSTATUS] nvarchar(200) NULL,
     [CTNSTATUSDATE] datetime NULL,
     [DR] decimal(18,4) NULL,
+    [GP] nvarchar(200) NULL,
+    [HJ] decimal(18,4) NULL,
     PRIMARY KEY ([CTN_ID], [BSNO])
 )
 GO
@@ -4395,7 +4654,7 @@ CREATE TABLE [dbo].[op_seaorder_fee] (
     [FEEID] nvarchar(200) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
     [FeeName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [UnitPrice] decimal(18,4) NULL,
     [Quantity] decimal(18,4) NULL,
     [Amount] decimal(18,4) NULL,
@@ -4465,7 +4724,7 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [MARKS] nvarchar(max) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
@@ -4488,7 +4747,11 @@ CREATE TABLE [dbo].[op_sub_seaorder] (
     [TEMPMIN] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [AGENTID] nvarchar(200) NULL,
-    [SPCHARGE] bit NULL DEFAULT (0)
+    [SPCHARGE] bit NULL DEFAULT (0),
+    [AGENT] nvarchar(200) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [ORREASON] nvarchar(max) NULL
 )
 GO
 
@@ -4520,12 +4783,12 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival] (
     [MARKS] nvarchar(max) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] int NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [CBM] nvarchar(200) NULL,
-    [KGS] nvarchar(200) NULL,
+    [CBM] decimal(18,4) NULL,
+    [KGS] decimal(18,4) NULL,
     [TOTALNO] nvarchar(200) NULL,
     [CNTRTOTAL] nvarchar(200) NULL,
     [INPUTBY] nvarchar(200) NULL,
@@ -4536,9 +4799,10 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival] (
     [BSNO] nvarchar(200) NULL,
     [DR] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
+    [GP] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
     [SIZE] nvarchar(200) NULL,
-    [TYPE] int NULL
+    [TYPE] nvarchar(200) NULL
 )
 GO
 
@@ -4553,7 +4817,7 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrivalfee] (
     [FEEID] nvarchar(200) NOT NULL,
     [ORDNO] nvarchar(200) NOT NULL,
     [FeeName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [UnitPrice] decimal(18,4) NULL,
     [Quantity] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -4582,8 +4846,8 @@ CREATE TABLE [dbo].[op_sub_seaorder_fee] (
     [FEENAME] nvarchar(200) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SORT] int NULL,
-    [UNIT] nvarchar(200) NULL,
+    [SORT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
@@ -4675,7 +4939,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [CNTRSEALNO] nvarchar(200) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] nvarchar(200) NULL,
+    [GROSSWEIGHT] decimal(18,4) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
@@ -4744,7 +5008,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [LINKMAN] nvarchar(200) NULL,
     [VESSELID] nvarchar(200) NULL,
     [ISSUEPLACEID] nvarchar(200) NULL,
-    [UNITOFWEIGHT] nvarchar(200) NULL,
+    [UNITOFWEIGHT] decimal(18,4) NULL,
     [FBP] int NULL,
     [BMDDATE] datetime NULL,
     [MDTDATE] datetime NULL,
@@ -4776,7 +5040,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [CURRENCY] nvarchar(200) NULL,
     [UPDATETIME] datetime NULL,
     [LEVELS] int NULL,
-    [BSTYPE] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
     [PARENTID] varchar(36) NULL,
     [WMSTYPE] nvarchar(200) NULL,
     [CHANGEDOCDATE] datetime NULL,
@@ -4784,7 +5048,12 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [TERMSDELIVERY] nvarchar(200) NULL,
     [INSPECTSERVICE] nvarchar(200) NULL,
     [ISMOREGOOD] bit NULL DEFAULT (0),
-    [no] nvarchar(200) NULL
+    [CTNALL] nvarchar(200) NULL,
+    [CTNNUM] decimal(18,4) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [OPLB] nvarchar(200) NULL,
+    [script] int NULL,
+    [topseailcl] nvarchar(200) NULL
 )
 GO
 
@@ -4794,7 +5063,7 @@ CREATE TABLE [dbo].[OpAirn_Freight_Detail] (
     [PLAN_GID] varchar(36) NULL,
     [CARGOGID] varchar(36) NULL,
     [MINFEE] nvarchar(200) NULL,
-    [MINWEIGHT] nvarchar(200) NULL,
+    [MINWEIGHT] decimal(18,4) NULL,
     [W_5] nvarchar(200) NULL,
     [W_10] nvarchar(200) NULL,
     [W_N] nvarchar(200) NULL,
@@ -4824,7 +5093,7 @@ CREATE TABLE [dbo].[OpAirn_FreightPLAN] (
     [ENTERDATE] datetime NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [INUSE] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -4840,7 +5109,12 @@ CREATE TABLE [dbo].[sys_announce] (
     [ENDTIME] datetime NULL,
     [TYPE] int NULL,
     [ISISSUE] bit NULL DEFAULT (0),
-    [COMPANYID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [INTERVAL] int NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [NAME] nvarchar(200) NULL
 )
 GO
 
@@ -4863,7 +5137,8 @@ CREATE TABLE [dbo].[sys_bank] (
     [CORPID] nvarchar(200) NULL,
     [ISDELETED] bit NULL DEFAULT (0),
     [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL
+    [MODIFIEDUSER] varchar(36) NULL,
+    [NAME] nvarchar(200) NULL
 )
 GO
 
@@ -4915,7 +5190,7 @@ CREATE TABLE [dbo].[sys_profitfieldset] (
     [RMBCR] decimal(18,4) NULL,
     [RMBDR] decimal(18,4) NULL,
     [RMBPROFIT] decimal(18,4) NULL,
-    [TEU] int NULL,
+    [TEU] decimal(18,4) NULL,
     [TTLCR] decimal(18,4) NULL,
     [TTLDR] decimal(18,4) NULL,
     [TTLPROFIT] decimal(18,4) NULL,
@@ -4932,7 +5207,7 @@ CREATE TABLE [dbo].[sys_queryfield_setting] (
     [FORMNAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [NESTEDSQL] nvarchar(max) NULL,
-    [SORT] int NULL
+    [SORT] nvarchar(200) NULL
 )
 GO
 
@@ -4952,6 +5227,7 @@ CREATE TABLE [dbo].[sys_report_userrange] (
     [RPTGID] varchar(36) NULL,
     [RPTNAME] nvarchar(200) NULL,
     [RPTPROP] nvarchar(200) NULL,
+    [sys_report] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -4963,8 +5239,7 @@ CREATE TABLE [dbo].[sys_update_sql] (
     [SQLTEXT] nvarchar(max) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL,
-    [INPUTBYREF] nvarchar(200) NULL
+    [INPUTTIME] datetime NULL
 )
 GO
 
@@ -5019,7 +5294,7 @@ CREATE TABLE [dbo].[user_mainmd_set] (
     [GID] varchar(36) NULL,
     [MODULEID] nvarchar(200) NULL,
     [MODULEWIDTH] int NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
@@ -5075,29 +5350,29 @@ CREATE TABLE [dbo].[VW_FEE] (
     [FEETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [SETTLEMENTNAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
-    [UNITPRICE] nvarchar(200) NULL,
-    [QUANTITY] nvarchar(200) NULL,
-    [AMOUNTRMB] nvarchar(200) NULL,
-    [AMOUNTUSD] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
+    [UNITPRICE] decimal(18,4) NULL,
+    [QUANTITY] decimal(18,4) NULL,
+    [AMOUNTRMB] decimal(18,4) NULL,
+    [AMOUNTUSD] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
-    [TOTALRMB] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
+    [TOTALRMB] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
-    [SETTLEMENT] nvarchar(200) NULL,
-    [INVOICE] nvarchar(200) NULL,
-    [INVOICENUM] nvarchar(200) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
-    [LINENUM] nvarchar(200) NULL,
+    [SETTLEMENT] decimal(18,4) NULL,
+    [INVOICE] decimal(18,4) NULL,
+    [INVOICENUM] decimal(18,4) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
+    [LINENUM] decimal(18,4) NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [ENTERDATE] datetime NULL,
-    [FEESTATUS] nvarchar(200) NULL,
+    [FEESTATUS] int NULL,
     [VOUALLNO] nvarchar(200) NULL,
-    [TAXRATE] nvarchar(200) NULL,
-    [TAXUNITPRICE] nvarchar(200) NULL,
-    [NOTAXAMOUNT] nvarchar(200) NULL,
-    [ACCTAXRATE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [TAXRATE] decimal(18,4) NULL,
+    [TAXUNITPRICE] decimal(18,4) NULL,
+    [NOTAXAMOUNT] decimal(18,4) NULL,
+    [ACCTAXRATE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
     [VESSEL] nvarchar(200) NULL,
@@ -5113,12 +5388,59 @@ CREATE TABLE [dbo].[VW_FEE] (
     [PORTDISCHARGE] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTOMNO2] nvarchar(200) NULL,
-    [BSSOURCE] nvarchar(200) NULL
+    [BSSOURCE] nvarchar(200) NULL,
+    [APFC] nvarchar(200) NULL,
+    [ARFC] nvarchar(200) NULL,
+    [DEPTGID] varchar(36) NULL,
+    [FCYEXRATE] decimal(18,4) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [KGS] decimal(18,4) NULL,
+    [NETWEIGHT] decimal(18,4) NULL,
+    [NUMBERPLATE] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[VW_WMS_DETAIL] (
-    [NID] nvarchar(200) NOT NULL PRIMARY KEY
+    [NID] nvarchar(200) NOT NULL PRIMARY KEY,
+    [APFEE] decimal(18,4) NULL,
+    [APFEE_OUT] decimal(18,4) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [ARFEE_OUT] decimal(18,4) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [BSNO_OUT] nvarchar(200) NULL,
+    [CHARGEUNIT] nvarchar(200) NULL,
+    [CNTRNO] nvarchar(200) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CORPID] nvarchar(200) NULL,
+    [CREATETIME_OUT] nvarchar(200) NULL,
+    [CREATEUSER_OUT] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [CUSTOMERNAME_OUT] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [DODATE_OUT] nvarchar(200) NULL,
+    [FREESTOR] nvarchar(200) NULL,
+    [FREESTORAGEPERIOD] decimal(18,4) NULL,
+    [gid] varchar(36) NULL,
+    [GOODSMODEL] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
+    [GOODSOUTFEEAP_OUT] decimal(18,4) NULL,
+    [GOODSOUTFEE_OUT] decimal(18,4) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
+    [GOODSPFSL_OUT] decimal(18,4) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSRKSLACTUAL] decimal(18,4) NULL,
+    [GOODSSTANDARD] nvarchar(200) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
+    [INBSNO_OUT] nvarchar(200) NULL,
+    [MODIFIEDTIME] datetime NULL,
+    [MODIFIEDUSER] varchar(36) NULL,
+    [OUTBSNO_OUT] nvarchar(200) NULL,
+    [REMARK_OUT] nvarchar(max) NULL,
+    [STORAGENAME] nvarchar(200) NULL,
+    [TRUCKNO_OUT] nvarchar(200) NULL,
+    [WMSDATE] datetime NULL,
+    [WMSNO] nvarchar(200) NULL
 )
 GO
 
@@ -5143,13 +5465,13 @@ CREATE TABLE [dbo].[WMS] (
     [GOODSNAME] nvarchar(200) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [CHARGEUNIT] nvarchar(200) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
-    [GOODSPACKSTOCK] nvarchar(200) NULL,
-    [GOODSRKSL] nvarchar(200) NULL,
-    [GOODSSTOCK] nvarchar(200) NULL,
-    [ARFEE] nvarchar(200) NULL,
-    [APFEE] nvarchar(200) NULL,
-    [FREESTORAGEPERIOD] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
+    [GOODSPACKSTOCK] decimal(18,4) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [APFEE] decimal(18,4) NULL,
+    [FREESTORAGEPERIOD] decimal(18,4) NULL,
     [ASSOCIATEDNO] nvarchar(200) NULL,
     [BLNO] nvarchar(200) NULL,
     [CONTRACTNO] nvarchar(200) NULL,
@@ -5161,8 +5483,8 @@ CREATE TABLE [dbo].[WMS] (
     [CUSTOMNO] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSPACKACTUAL] nvarchar(200) NULL,
-    [GOODSRKSLACTUAL] nvarchar(200) NULL,
+    [GOODSPACKACTUAL] decimal(18,4) NULL,
+    [GOODSRKSLACTUAL] decimal(18,4) NULL,
     [FREESTORAGEPERIODAP] nvarchar(200) NULL,
     [STARTBILLINGDATEAP] nvarchar(200) NULL,
     [ISCHANGE] bit NULL DEFAULT (0),
@@ -5176,16 +5498,27 @@ CREATE TABLE [dbo].[WMS] (
     [AREACODE] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
     [CLIENTCODE] nvarchar(200) NULL,
+    [CLIENTGID] varchar(36) NULL,
     [CNTRNO] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
+    [DODATE] datetime NULL,
+    [ENDBILLINGDATE] datetime NULL,
+    [ENDBILLINGDATEAP] nvarchar(200) NULL,
     [GOODSCODE] nvarchar(200) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
+    [GOODSSLICE] decimal(18,4) NULL,
     [GOODSTYPE] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [KINDPKGS] decimal(18,4) NULL,
+    [OLDCUSTFEEDATE] datetime NULL,
+    [OUTBSNO] nvarchar(200) NULL,
+    [OUTDATE] datetime NULL,
     [SEALNO] nvarchar(200) NULL,
     [STACKLOCATION] nvarchar(200) NULL,
-    [STORAGECODE] nvarchar(200) NULL
+    [STORAGECODE] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [tt] nvarchar(200) NULL,
+    [wmsstatus] nvarchar(200) NULL
 )
 GO
 
@@ -5209,11 +5542,11 @@ CREATE TABLE [dbo].[WMS_IN] (
     [GOODSTYPE] nvarchar(200) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [CHARGEUNIT] nvarchar(200) NULL,
-    [GOODSRKSL] nvarchar(200) NULL,
-    [GOODSSTOCK] nvarchar(200) NULL,
-    [FREESTORAGEPERIOD] nvarchar(200) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
+    [FREESTORAGEPERIOD] decimal(18,4) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
@@ -5225,28 +5558,31 @@ CREATE TABLE [dbo].[WMS_IN] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
-    [GOODSPACKSTOCK] nvarchar(200) NULL,
+    [GOODSPACKSTOCK] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,
-    [GOODSKGS] nvarchar(200) NULL,
+    [GOODSKGS] decimal(18,4) NULL,
     [CLIENTCODEOLD] nvarchar(200) NULL,
     [CLIENTNAMEOLD] nvarchar(200) NULL,
-    [ARFEE] nvarchar(200) NULL,
-    [APFEE] nvarchar(200) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [APFEE] decimal(18,4) NULL,
     [CORPID] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [GOODSTHICKNESS] nvarchar(200) NULL,
     [GOODSWIDTH] nvarchar(200) NULL,
     [GOODSLENGTH] nvarchar(200) NULL,
-    [GOODSSLICE] nvarchar(200) NULL,
+    [GOODSSLICE] decimal(18,4) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
     [STACKLOCATION] nvarchar(200) NULL,
-    [GOODSPACKACTUAL] nvarchar(200) NULL,
-    [GOODSRKSLACTUAL] nvarchar(200) NULL,
+    [GOODSPACKACTUAL] decimal(18,4) NULL,
+    [GOODSRKSLACTUAL] decimal(18,4) NULL,
     [ISCHANGE] bit NULL DEFAULT (0),
     [MARKETVALUE] nvarchar(200) NULL,
     [BANKVALUE] nvarchar(200) NULL,
-    [LINENUM] nvarchar(200) NULL,
-    [TRUCKNAME] nvarchar(200) NULL
+    [LINENUM] decimal(18,4) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
+    [INBSNO] nvarchar(200) NULL,
+    [TRUCKNAME] nvarchar(200) NULL,
+    [wmsstatus] nvarchar(200) NULL
 )
 GO
 
@@ -5267,11 +5603,11 @@ CREATE TABLE [dbo].[WMS_OUT] (
     [GOODSTYPE] nvarchar(200) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [CHARGEUNIT] nvarchar(200) NULL,
-    [GOODSPFSL] nvarchar(200) NULL,
-    [GOODSOUTFEE] nvarchar(200) NULL,
-    [GOODSOUTFEEAP] nvarchar(200) NULL,
+    [GOODSPFSL] decimal(18,4) NULL,
+    [GOODSOUTFEE] decimal(18,4) NULL,
+    [GOODSOUTFEEAP] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -5281,15 +5617,15 @@ CREATE TABLE [dbo].[WMS_OUT] (
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [GOODSPACKPFSL] nvarchar(200) NULL,
+    [GOODSPACKPFSL] decimal(18,4) NULL,
     [TRUCKNAME] nvarchar(200) NULL,
     [WMSOP] nvarchar(200) NULL,
     [STOREMAN] nvarchar(200) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
-    [ARFEE] nvarchar(200) NULL,
-    [APFEE] nvarchar(200) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [APFEE] decimal(18,4) NULL,
     [INSPECTIONNO] nvarchar(200) NULL,
     [CUSTOMNO] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,
@@ -5305,7 +5641,12 @@ CREATE TABLE [dbo].[WMS_OUT] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [ARCLIENTWMSOUT] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
-    [ISCOLLECTING] bit NULL DEFAULT (0)
+    [ISCOLLECTING] bit NULL DEFAULT (0),
+    [BLNO] nvarchar(200) NULL,
+    [CLIENTCODEOLD] nvarchar(200) NULL,
+    [ENTEROPERATOR] nvarchar(200) NULL,
+    [MARKETVALUE] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL
 )
 GO
 
@@ -5327,19 +5668,19 @@ CREATE TABLE [dbo].[WMS_OUT_Detail] (
     [GOODSTYPE] nvarchar(200) NULL,
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [CHARGEUNIT] nvarchar(200) NULL,
-    [GOODSPFSL] nvarchar(200) NULL,
-    [GOODSPACKPFSL] nvarchar(200) NULL,
-    [GOODSOUTFEE] nvarchar(200) NULL,
-    [GOODSOUTFEEAP] nvarchar(200) NULL,
+    [GOODSPFSL] decimal(18,4) NULL,
+    [GOODSPACKPFSL] decimal(18,4) NULL,
+    [GOODSOUTFEE] decimal(18,4) NULL,
+    [GOODSOUTFEEAP] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ASSOCIATEDNO] nvarchar(200) NULL,
-    [ARFEE] nvarchar(200) NULL,
-    [APFEE] nvarchar(200) NULL,
+    [ARFEE] decimal(18,4) NULL,
+    [APFEE] decimal(18,4) NULL,
     [ISLOCK] bit NULL DEFAULT (0),
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
@@ -5349,7 +5690,7 @@ CREATE TABLE [dbo].[WMS_OUT_Detail] (
     [STARTBILLINGDATE] datetime NULL,
     [ENDBILLINGDATE] datetime NULL,
     [FEEDAYS] nvarchar(200) NULL,
-    [GOODSSLICE] nvarchar(200) NULL,
+    [GOODSSLICE] decimal(18,4) NULL,
     [GOODSGRADE] nvarchar(200) NULL,
     [STARTBILLINGDATEAP] nvarchar(200) NULL,
     [ENDBILLINGDATEAP] nvarchar(200) NULL,
@@ -5357,18 +5698,12 @@ CREATE TABLE [dbo].[WMS_OUT_Detail] (
     [ISCHANGE] bit NULL DEFAULT (0),
     [MARKETVALUE] nvarchar(200) NULL,
     [BZTCHNO] nvarchar(200) NULL,
-    [i_BANKVALUE] nvarchar(200) NULL,
-    [i_BLNO] nvarchar(200) NULL,
-    [i_CUSTOMERNAME] nvarchar(200) NULL,
-    [i_GOODSMODEL] nvarchar(200) NULL,
-    [i_GOODSNAME] nvarchar(200) NULL,
-    [i_GOODSPACKSTOCK] nvarchar(200) NULL,
-    [i_GOODSSTOCK] nvarchar(200) NULL,
-    [i_ISDELETE] nvarchar(200) NULL,
-    [i_MARKETVALUE] nvarchar(200) NULL,
-    [i_STARTBILLINGDATE] datetime NULL,
-    [i_STARTBILLINGDATEAP] nvarchar(200) NULL,
-    [i_WMSDATE] datetime NULL
+    [BLNO] nvarchar(200) NULL,
+    [GOODSLENGTH] nvarchar(200) NULL,
+    [GOODSTHICKNESS] nvarchar(200) NULL,
+    [GOODSWIDTH] nvarchar(200) NULL,
+    [MBLNONEW] nvarchar(200) NULL,
+    [WMSDATE] datetime NULL
 )
 GO
 
@@ -5376,9 +5711,9 @@ CREATE TABLE [dbo].[WMS_RATE] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [FEEGRADE] nvarchar(200) NULL,
-    [FEESCALE] nvarchar(200) NULL,
-    [FEEPRICE] nvarchar(200) NULL,
+    [FEEGRADE] decimal(18,4) NULL,
+    [FEESCALE] decimal(18,4) NULL,
+    [FEEPRICE] decimal(18,4) NULL,
     [FEEUNIT] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -5386,14 +5721,18 @@ CREATE TABLE [dbo].[WMS_RATE] (
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
     [BSNO] nvarchar(200) NULL,
-    [ADDPRICE] nvarchar(200) NULL,
+    [ADDPRICE] decimal(18,4) NULL,
     [ENDBILLINGDATE] datetime NULL,
     [RATETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
     [ISCHANGE] bit NULL DEFAULT (0),
-    [CAPPRICE] nvarchar(200) NULL,
+    [CAPPRICE] decimal(18,4) NULL,
+    [BLNO] nvarchar(200) NULL,
+    [CLIENTGID] varchar(36) NULL,
+    [CONTRACTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
     [ENDTIME] datetime NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
+    [GOODSNAME] nvarchar(200) NULL,
     [STARTTIME] datetime NULL
 )
 GO
@@ -5403,21 +5742,20 @@ CREATE TABLE [dbo].[WMS_RATE_Detail] (
     [ASSOCIATEDNO] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [FEEGRADE] nvarchar(200) NULL,
+    [FEEGRADE] decimal(18,4) NULL,
     [STARTBILLINGDATE] datetime NULL,
     [ENDBILLINGDATE] datetime NULL,
-    [FEESCALE] nvarchar(200) NULL,
+    [FEESCALE] decimal(18,4) NULL,
     [FEEUNIT] nvarchar(200) NULL,
-    [FEEPRICE] nvarchar(200) NULL,
-    [GOODSPFSL] nvarchar(200) NULL,
-    [OUTFEE] nvarchar(200) NULL,
+    [FEEPRICE] decimal(18,4) NULL,
+    [GOODSPFSL] decimal(18,4) NULL,
+    [OUTFEE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [WMSOUTGID] varchar(36) NULL,
-    [FEETYPEREF] nvarchar(200) NULL
+    [WMSOUTGID] varchar(36) NULL
 )
 GO
 
@@ -5431,8 +5769,8 @@ CREATE TABLE [dbo].[wms_settlement_date] (
     [DUINO] nvarchar(200) NULL,
     [ENDBILLINGDATE] datetime NULL,
     [GID] varchar(36) NULL,
-    [GOODSPFSL_OUT] nvarchar(200) NULL,
-    [hj_GOODSSTOCK] nvarchar(200) NULL,
+    [GOODSPFSL_OUT] decimal(18,4) NULL,
+    [HJ_GOODSSTOCK] decimal(18,4) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [LINKGID] varchar(36) NULL,
     [STARTBILLINGDATE] datetime NULL,
@@ -5457,10 +5795,10 @@ CREATE TABLE [dbo].[wms_settlement_detail] (
     [DUINO] nvarchar(200) NULL,
     [ENDBILLINGDATE] datetime NULL,
     [ENDBILLINGDATE_OUT] nvarchar(200) NULL,
-    [FEEDAYS] int NULL,
-    [FEEGRADE] int NULL,
+    [FEEDAYS] nvarchar(200) NULL,
+    [FEEGRADE] decimal(18,4) NULL,
     [FEEPRICE] decimal(18,4) NULL,
-    [FEESCALE] int NULL,
+    [FEESCALE] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GID_LINK] nvarchar(200) NULL,
@@ -5468,19 +5806,19 @@ CREATE TABLE [dbo].[wms_settlement_detail] (
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [GOODSOUTFEE] decimal(18,4) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [GOODSPACKACTUAL] decimal(18,4) NULL,
     [GOODSPACKPFSL] decimal(18,4) NULL,
     [GOODSPACKSTOCK] decimal(18,4) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
-    [GOODSRKSL] nvarchar(200) NULL,
-    [GOODSRKSLACTUAL] nvarchar(200) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSRKSLACTUAL] decimal(18,4) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSSTOCK] nvarchar(200) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
-    [LINENUM] int NULL,
+    [LINENUM] decimal(18,4) NULL,
     [LOCKTIME] datetime NULL,
     [LOCKUSER] nvarchar(200) NULL,
     [MAKEOUTTIME] datetime NULL,
@@ -5498,18 +5836,20 @@ CREATE TABLE [dbo].[wms_settlement_detail] (
 GO
 
 CREATE TABLE [dbo].[wms_settlement_detail_rate_detail_temp] (
+    [ARCLIENTWMSOUT] nvarchar(200) NULL,
     [ASSOCIATEDNO] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [ENDBILLINGDATE] datetime NULL,
-    [FEEGRADE] int NULL,
+    [FEEGRADE] decimal(18,4) NULL,
     [FEEPRICE] decimal(18,4) NULL,
-    [FEESCALE] int NULL,
+    [FEESCALE] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [FEEUNIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
+    [isChFee] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [OUTFEE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
@@ -5532,10 +5872,10 @@ CREATE TABLE [dbo].[wms_settlement_detail_temp] (
     [DUINO] nvarchar(200) NULL,
     [ENDBILLINGDATE] datetime NULL,
     [ENDBILLINGDATE_OUT] nvarchar(200) NULL,
-    [FEEDAYS] int NULL,
-    [FEEGRADE] int NULL,
+    [FEEDAYS] nvarchar(200) NULL,
+    [FEEGRADE] decimal(18,4) NULL,
     [FEEPRICE] decimal(18,4) NULL,
-    [FEESCALE] int NULL,
+    [FEESCALE] decimal(18,4) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GID_LINK] nvarchar(200) NULL,
@@ -5543,17 +5883,17 @@ CREATE TABLE [dbo].[wms_settlement_detail_temp] (
     [GOODSMODEL] nvarchar(200) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [GOODSOUTFEE] decimal(18,4) NULL,
-    [GOODSPACK] nvarchar(200) NULL,
+    [GOODSPACK] decimal(18,4) NULL,
     [GOODSPACKACTUAL] decimal(18,4) NULL,
     [GOODSPACKPFSL] decimal(18,4) NULL,
     [GOODSPACKSTOCK] decimal(18,4) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
-    [GOODSRKSL] nvarchar(200) NULL,
-    [GOODSRKSLACTUAL] nvarchar(200) NULL,
+    [GOODSRKSL] decimal(18,4) NULL,
+    [GOODSRKSLACTUAL] decimal(18,4) NULL,
     [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSSTOCK] nvarchar(200) NULL,
+    [GOODSSTOCK] decimal(18,4) NULL,
     [ISMAKEOUT] bit NULL DEFAULT (0),
-    [LINENUM] int NULL,
+    [LINENUM] decimal(18,4) NULL,
     [MAKEOUTTIME] datetime NULL,
     [MAKEOUTUSER] nvarchar(200) NULL,
     [OUTBSNO] nvarchar(200) NULL,

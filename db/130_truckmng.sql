@@ -1,6 +1,7 @@
 -- TruckMng area: the tables its models save and its DAL reads.
 
 CREATE TABLE [dbo].[BS_PC_Status] (
+    [BS_BILLNO] nvarchar(200) NULL,
     [PC_BILLNO] nvarchar(200) NULL
 )
 GO
@@ -8,13 +9,12 @@ GO
 CREATE TABLE [dbo].[City_Distance] (
     [id] nvarchar(200) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
-    [DISTANCE] nvarchar(200) NULL,
-    [PAY_DISTANCE] nvarchar(200) NULL,
-    [IN_PROVINCE] nvarchar(200) NULL,
-    [WEIGHTPRICE] nvarchar(200) NULL,
-    [DISTANCEPRICE] nvarchar(200) NULL,
-    [AREANAME] nvarchar(200) NULL,
-    [IN_PROVINCE_REF] nvarchar(200) NULL
+    [DISTANCE] decimal(18,4) NULL,
+    [PAY_DISTANCE] decimal(18,4) NULL,
+    [IN_PROVINCE] decimal(18,4) NULL,
+    [WEIGHTPRICE] decimal(18,4) NULL,
+    [DISTANCEPRICE] decimal(18,4) NULL,
+    [AREANAME] nvarchar(200) NULL
 )
 GO
 
@@ -36,10 +36,11 @@ CREATE TABLE [dbo].[tCard_Use] (
     [CARDNO] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
     [OPERATE] nvarchar(200) NULL,
-    [INNUM] nvarchar(200) NULL,
-    [OUTNUM] nvarchar(200) NULL,
+    [INNUM] decimal(18,4) NULL,
+    [OUTNUM] decimal(18,4) NULL,
     [OPTIME] datetime NULL,
-    [REMARK] nvarchar(max) NULL
+    [REMARK] nvarchar(max) NULL,
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -49,7 +50,7 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [CgCount] decimal(18,4) NULL,
     [CgTotal] decimal(18,4) NULL,
@@ -80,7 +81,8 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [CgTotal] decimal(18,4) NULL,
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -89,14 +91,16 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [TyreType] nvarchar(200) NULL,
     [JhDate] datetime NULL,
     [JhBillNo] nvarchar(200) NULL,
     [OrgCode] nvarchar(200) NULL,
     [RealMil] decimal(18,4) NULL,
     [CargoNo] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL,
+    [FPRICE] decimal(18,4) NULL,
+    [SparepartNo] nvarchar(200) NULL
 )
 GO
 
@@ -114,7 +118,7 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [JhCount] decimal(18,4) NULL,
     [JhTotal] decimal(18,4) NULL,
@@ -144,7 +148,8 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [JhTotal] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
-    [Supplier] nvarchar(200) NULL
+    [Supplier] nvarchar(200) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -154,7 +159,7 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [LyTotal] decimal(18,4) NULL,
@@ -164,7 +169,6 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -187,7 +191,8 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [TruckNo] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
-    [WxBillNo] nvarchar(200) NULL
+    [WxBillNo] nvarchar(200) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -201,9 +206,9 @@ CREATE TABLE [dbo].[tMsKfWxBody] (
     [SkillUser] nvarchar(200) NULL,
     [KfWxUser] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [WORKAMOUNT] nvarchar(200) NULL,
-    [MATERIALAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
+    [WORKAMOUNT] decimal(18,4) NULL,
+    [MATERIALAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -224,11 +229,12 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [Remark] nvarchar(max) NULL,
     [RealMil] decimal(18,4) NULL,
     [REPAIRDAYS] nvarchar(200) NULL,
-    [REPAIRAMOUNT] nvarchar(200) NULL,
-    [MATERIALAMOUNT] nvarchar(200) NULL,
-    [WORKAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
-    [ACCDATE] datetime NULL
+    [REPAIRAMOUNT] decimal(18,4) NULL,
+    [MATERIALAMOUNT] decimal(18,4) NULL,
+    [WORKAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
+    [ACCDATE] datetime NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -241,12 +247,11 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [PlanMil] decimal(18,4) NULL,
-    [USERID] varchar(36) NULL
+    [PlanMil] decimal(18,4) NULL
 )
 GO
 
@@ -266,7 +271,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL
@@ -297,8 +302,7 @@ CREATE TABLE [dbo].[tMsMlieage] (
     [HeavyMileage] decimal(18,4) NULL,
     [EmptyMileage] decimal(18,4) NULL,
     [TransVolume] decimal(18,4) NULL,
-    [AroundTon] decimal(18,4) NULL,
-    [TruckNo_Ref] nvarchar(200) NULL
+    [AroundTon] decimal(18,4) NULL
 )
 GO
 
@@ -308,7 +312,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [ACCDATE] datetime NULL,
     [EXPDATEBGN] nvarchar(200) NULL,
     [EXPDATEEND] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [OP] nvarchar(200) NULL,
     [OPDATE] datetime NULL,
@@ -317,7 +321,10 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [BLSTATUS] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
-    [DELETETIME] datetime NULL
+    [DELETETIME] datetime NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [LINKGID] varchar(36) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -326,22 +333,22 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [LINKGID] varchar(36) NULL,
     [COMPANYID] varchar(36) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
-    [ZJF] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZJZ] nvarchar(200) NULL,
-    [SBF] nvarchar(200) NULL,
-    [GJJ] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
-    [FUELAMOUNT] nvarchar(200) NULL,
+    [SBF] decimal(18,4) NULL,
+    [GJJ] decimal(18,4) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
+    [FUELAMOUNT] decimal(18,4) NULL,
     [LQF] nvarchar(200) NULL,
-    [REPAIRAMOUNT] nvarchar(200) NULL,
-    [TYREAMOUNT] nvarchar(200) NULL,
-    [OTHERAMOUNT] nvarchar(200) NULL,
-    [TAX] nvarchar(200) NULL,
-    [TRUCKCOST] nvarchar(200) NULL,
-    [TRUCKPROFIT_M] nvarchar(200) NULL,
-    [CARDAYS] nvarchar(200) NULL,
+    [REPAIRAMOUNT] decimal(18,4) NULL,
+    [TYREAMOUNT] decimal(18,4) NULL,
+    [OTHERAMOUNT] decimal(18,4) NULL,
+    [TAX] decimal(18,4) NULL,
+    [TRUCKCOST] decimal(18,4) NULL,
+    [TRUCKPROFIT_M] decimal(18,4) NULL,
+    [CARDAYS] decimal(18,4) NULL,
     [WORKDAYS] nvarchar(200) NULL,
     [USABLEDAYS] nvarchar(200) NULL,
     [USABLERATE] nvarchar(200) NULL,
@@ -349,25 +356,32 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [REPAIRDAYS] nvarchar(200) NULL,
     [NOGOODDAYS] nvarchar(200) NULL,
     [NODRVDAYS] nvarchar(200) NULL,
-    [RATEDMIL] nvarchar(200) NULL,
-    [OVERLOADMIL] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
-    [TONS] nvarchar(200) NULL,
+    [RATEDMIL] decimal(18,4) NULL,
+    [OVERLOADMIL] decimal(18,4) NULL,
+    [TEU] decimal(18,4) NULL,
+    [TONS] decimal(18,4) NULL,
     [MILPERDAY] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
-    [RATEDFUEL] nvarchar(200) NULL,
+    [RATEDFUEL] decimal(18,4) NULL,
     [REMAINFUEL] nvarchar(200) NULL,
     [FUELAMOUNTRATE] nvarchar(200) NULL,
     [OTHERPAY] nvarchar(200) NULL,
     [OTHERPAYREMARK] nvarchar(max) NULL,
-    [PcBillType] nvarchar(200) NULL
+    [ACCDATE] datetime NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [InsureBgnDate] datetime NULL,
+    [InsureEndDate] datetime NULL,
+    [LOADCOUNT] decimal(18,4) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [TRUCKSPEC] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
     [PluName] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
@@ -380,40 +394,47 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [UserName] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [PluCcYq] nvarchar(200) NULL,
-    [PluType] nvarchar(200) NULL
+    [PluType] nvarchar(200) NULL,
+    [BarCode] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_adlfuel] (
     [Amount] decimal(18,4) NULL,
-    [RealFuel] decimal(18,4) NULL
+    [FuelPrice_agio] nvarchar(200) NULL,
+    [GID] varchar(36) NULL,
+    [RealFuel] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_fueldateinput] (
     [BSNO] nvarchar(200) NULL,
     [CH] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
     [gid] varchar(36) NULL,
     [JYTIME] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_HH_ZY] (
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
+    [Amount_] decimal(18,4) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [BillingType] int NULL,
+    [ContractNo] nvarchar(200) NULL,
     [Destination] nvarchar(200) NULL,
-    [distance] nvarchar(200) NULL,
+    [DISTANCE] decimal(18,4) NULL,
     [expdate] datetime NULL,
     [GID] varchar(36) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [In_province] nvarchar(200) NULL,
-    [Paid_Amount_] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
+    [HZSTATUS] int NULL,
+    [In_province] decimal(18,4) NULL,
+    [Paid_Amount_] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [tax] nvarchar(200) NULL,
-    [Tons] nvarchar(200) NULL
+    [tax] decimal(18,4) NULL,
+    [Tons] decimal(18,4) NULL,
+    [TruckNo] nvarchar(200) NULL
 )
 GO
 
@@ -422,9 +443,9 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
-    [FuelPrice] nvarchar(200) NULL,
-    [FuelAmount] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [FuelPrice] decimal(18,4) NULL,
+    [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
     [DZXF] nvarchar(200) NULL,
@@ -434,32 +455,32 @@ CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_cargo] (
     [AREA] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
+    [CARGOCOUNT] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [PalletCount] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL
 )
@@ -470,24 +491,37 @@ CREATE TABLE [dbo].[tmswl_lk_cargodo] (
     [CARGO_GID] varchar(36) NULL,
     [DODATE] datetime NULL,
     [GID] varchar(36) NULL,
-    [INNUM] decimal(18,4) NULL,
-    [OUTNUM] decimal(18,4) NULL,
+    [innum] decimal(18,4) NULL,
+    [outnum] decimal(18,4) NULL,
     [PC_BILLNO] nvarchar(200) NULL,
-    [POINT_GID] varchar(36) NULL,
+    [Point_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL
+    [SEQUENCE] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
+    [CARGOINFO_GID] varchar(36) NULL,
+    [cargotype] nvarchar(200) NULL,
+    [gid] varchar(36) NULL,
+    [weight] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
+    [CargoCount] decimal(18,4) NULL,
+    [CARGOINFO_GID] varchar(36) NULL,
     [ID] nvarchar(200) NULL,
-    [POINT_GID] varchar(36) NULL
+    [PalletCount] decimal(18,4) NULL,
+    [POINT_GID] varchar(36) NULL,
+    [sequence] int NULL,
+    [sheetcode] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswl_port] (
     [drvcode] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -530,6 +564,7 @@ GO
 
 CREATE TABLE [dbo].[TMSWLDRIVER] (
     [DRVCODE] nvarchar(200) NULL,
+    [DRVNAME] nvarchar(200) NULL,
     [JZNO] nvarchar(200) NULL,
     [ORGCODE] nvarchar(200) NULL,
     [YEARCHECKDATE] datetime NULL
@@ -537,35 +572,67 @@ CREATE TABLE [dbo].[TMSWLDRIVER] (
 GO
 
 CREATE TABLE [dbo].[tmswlpchead] (
-    [BillNo] nvarchar(200) NULL,
+    [ArriveDate] datetime NULL,
+    [billno] nvarchar(200) NULL,
+    [ChangedFuel] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
+    [ContainerQtySe] decimal(18,4) NULL,
     [ContainerType] nvarchar(200) NULL,
     [ContainerTypeSe] nvarchar(200) NULL,
+    [CustCode] nvarchar(200) NULL,
+    [CustName] nvarchar(200) NULL,
     [DDCODE] nvarchar(200) NULL,
+    [DdName] nvarchar(200) NULL,
+    [DetiNationSe] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
+    [DstAreaSe] nvarchar(200) NULL,
+    [EndPortDateSe] nvarchar(200) NULL,
+    [EtDateSe] nvarchar(200) NULL,
     [ExpDate] datetime NULL,
-    [gid] varchar(36) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [FactoryAddrSe] nvarchar(max) NULL,
+    [feestatus] int NULL,
+    [GID] varchar(36) NULL,
     [ISBACK] decimal(18,4) NULL,
     [isdouble] bit NULL DEFAULT (0),
     [isend] bit NULL DEFAULT (0),
     [ISPC] decimal(18,4) NULL,
+    [LinkManSe] nvarchar(200) NULL,
+    [LinkTelSe] nvarchar(200) NULL,
+    [MBLNO] nvarchar(200) NULL,
+    [MblNoSe] nvarchar(200) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
+    [PC_BILLNO] nvarchar(200) NULL,
     [PGID] varchar(36) NULL,
+    [RealFuel] nvarchar(200) NULL,
+    [RealMil] decimal(18,4) NULL,
     [refbillno] nvarchar(200) NULL,
     [RefBillNoSe] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL,
-    [VoyVeg] nvarchar(200) NULL
+    [RtnYardCodeSe] nvarchar(200) NULL,
+    [RtnYardNameSe] nvarchar(200) NULL,
+    [TimeMark] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [VoyVeg] nvarchar(200) NULL,
+    [VoyVegSe] nvarchar(200) NULL,
+    [YardCodeSe] nvarchar(200) NULL,
+    [YardNameSe] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[TMSWLTRUCK] (
     [FLAG] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [NATIVEADDR] nvarchar(max) NULL,
     [NSDQDATE] datetime NULL,
     [ORGCODE] nvarchar(200) NULL,
+    [Property] int NULL,
     [PUTEXPDATE] datetime NULL,
-    [TruckNo] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
     [TRUNCCLASS] nvarchar(200) NULL,
+    [trunkbrand] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL
 )
 GO
@@ -576,17 +643,18 @@ CREATE TABLE [dbo].[tmswltruck_month] (
     [GID] varchar(36) NULL,
     [GZCR] nvarchar(200) NULL,
     [TRUCKNO] nvarchar(200) NULL,
-    [ZJF] nvarchar(200) NULL
+    [ZJF] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tmswlTruckFee] (
-    [Amount] decimal(18,4) NULL,
-    [FeeDate] datetime NULL,
-    [FeeName] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [FEEDATE] datetime NULL,
+    [FEENAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [Remark] nvarchar(max) NULL,
-    [TruckNo] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [TRUCKNO] nvarchar(200) NULL
 )
 GO
 
@@ -596,7 +664,8 @@ CREATE TABLE [dbo].[tSavings_card] (
     [CARDTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0)
+    [ISDELETE] bit NULL DEFAULT (0),
+    [REMAIN] decimal(18,4) NULL
 )
 GO
 
@@ -610,17 +679,17 @@ CREATE TABLE [dbo].[tValreRel_FuelDateInput] (
     [CH] nvarchar(200) NULL,
     [JH] nvarchar(200) NULL,
     [YP] nvarchar(200) NULL,
-    [FUEL] nvarchar(200) NULL,
-    [PRICE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [FUEL] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [YHED] nvarchar(200) NULL,
-    [SS] nvarchar(200) NULL,
+    [SS] decimal(18,4) NULL,
     [YE] nvarchar(200) NULL,
     [YY] nvarchar(200) NULL,
     [DEPT] nvarchar(200) NULL,
     [JYTIME] datetime NULL,
     [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL
 )
 GO
 
@@ -632,31 +701,31 @@ CREATE TABLE [dbo].[tValreRel_HH_ZY] (
     [TruckNo] nvarchar(200) NULL,
     [ContractNo] nvarchar(200) NULL,
     [MBLNO] nvarchar(200) NULL,
-    [CargoQty] nvarchar(200) NULL,
-    [Tons] nvarchar(200) NULL,
-    [Distance] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
+    [CargoQty] decimal(18,4) NULL,
+    [Tons] decimal(18,4) NULL,
+    [Distance] decimal(18,4) NULL,
+    [Pay_Distance] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [In_Province] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [BillingType] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
-    [Pay_Amount_2] nvarchar(200) NULL,
-    [TaxAmount_1] nvarchar(200) NULL,
-    [TaxAmount_2] nvarchar(200) NULL,
-    [agio_Amount_1] nvarchar(200) NULL,
-    [agio_Amount_2] nvarchar(200) NULL,
-    [AmountPaid_1] nvarchar(200) NULL,
-    [AmountPaid_2] nvarchar(200) NULL,
+    [Paid_Amount_1] decimal(18,4) NULL,
+    [Paid_Amount_2] decimal(18,4) NULL,
+    [HZSTATUS] int NULL,
+    [BillingType] int NULL,
+    [Tax] decimal(18,4) NULL,
+    [Pay_Amount_2] decimal(18,4) NULL,
+    [TaxAmount_1] decimal(18,4) NULL,
+    [TaxAmount_2] decimal(18,4) NULL,
+    [agio_Amount_1] decimal(18,4) NULL,
+    [agio_Amount_2] decimal(18,4) NULL,
+    [AmountPaid_1] decimal(18,4) NULL,
+    [AmountPaid_2] decimal(18,4) NULL,
     [Price_3] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
-    [agio_Amount_3] nvarchar(200) NULL
+    [Amount_3] decimal(18,4) NULL,
+    [agio_Amount_3] decimal(18,4) NULL
 )
 GO
 
@@ -665,8 +734,8 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [ACCDATE] datetime NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
-    [TotalMil] nvarchar(200) NULL,
-    [FuelAmount] nvarchar(200) NULL,
+    [TotalMil] decimal(18,4) NULL,
+    [FuelAmount] decimal(18,4) NULL,
     [XXF] nvarchar(200) NULL,
     [EBF] nvarchar(200) NULL,
     [DZXF] nvarchar(200) NULL,
@@ -675,35 +744,36 @@ CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [RGF] nvarchar(200) NULL,
     [YLS] nvarchar(200) NULL,
     [LCJL] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Tax] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Tax] decimal(18,4) NULL,
     [ZFJL] nvarchar(200) NULL,
     [ZCGL] nvarchar(200) NULL,
     [YXCB] nvarchar(200) NULL,
     [YSSR] nvarchar(200) NULL,
     [CLBX] nvarchar(200) NULL,
     [CLZJ] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [CLJL] nvarchar(200) NULL,
     [CLSJ] nvarchar(200) NULL,
     [AQKH] nvarchar(200) NULL,
-    [Amount_3] nvarchar(200) NULL,
+    [Amount_3] decimal(18,4) NULL,
     [LTKF] nvarchar(200) NULL,
-    [FuelPrice] nvarchar(200) NULL
+    [FuelPrice] decimal(18,4) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tValreRel_LK_Cargo] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [POINT_GID] varchar(36) NULL,
     [Remark] nvarchar(max) NULL,
-    [AREA] nvarchar(200) NULL
+    [AREA] nvarchar(200) NULL,
+    [ID] nvarchar(200) NULL
 )
 GO
 
@@ -712,11 +782,11 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoDo] (
     [PC_BILLNO] nvarchar(200) NULL,
     [CARGO_GID] varchar(36) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [INNUM] nvarchar(200) NULL,
-    [OUTNUM] nvarchar(200) NULL,
+    [INNUM] decimal(18,4) NULL,
+    [OUTNUM] decimal(18,4) NULL,
     [DODATE] datetime NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [POINT_GID] varchar(36) NULL
 )
 GO
@@ -728,13 +798,14 @@ CREATE TABLE [dbo].[tValreRel_LK_CargoInfo] (
     [CARGOTYPE] nvarchar(200) NULL,
     [CARGONAME] nvarchar(200) NULL,
     [SPECIFICATION] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
-    [BOXCOUNT] nvarchar(200) NULL,
-    [BOXWEIGHT] nvarchar(200) NULL,
+    [WEIGHT] decimal(18,4) NULL,
+    [BOXCOUNT] decimal(18,4) NULL,
+    [BOXWEIGHT] decimal(18,4) NULL,
     [STARTDATE] datetime NULL,
-    [STARTNUM] nvarchar(200) NULL,
+    [STARTNUM] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [AREA] nvarchar(200) NULL
+    [AREA] nvarchar(200) NULL,
+    [CARGOINFO_GID] varchar(36) NULL
 )
 GO
 
@@ -742,19 +813,21 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [LINETYPE] nvarchar(200) NULL,
-    [NoLoadMil] nvarchar(200) NULL,
-    [OverLoadMil] nvarchar(200) NULL,
+    [NoLoadMil] decimal(18,4) NULL,
+    [OverLoadMil] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
-    [LINE_GID] varchar(36) NULL
+    [INSERTED] nvarchar(200) NULL,
+    [RefBillNoSe] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[tValreRel_LK_LineDetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [REMARK] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
+    [INSERTED] nvarchar(200) NULL,
     [LINE_GID] varchar(36) NULL,
     [POINT_GID] varchar(36) NULL
 )
@@ -764,13 +837,13 @@ CREATE TABLE [dbo].[tValreRel_LK_MCCargo] (
     [ID] nvarchar(200) NOT NULL PRIMARY KEY,
     [SheetCode] nvarchar(200) NULL,
     [SheetCode_Parent] nvarchar(200) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
+    [SEQUENCE] int NULL,
     [PC_BILLNO] nvarchar(200) NULL,
     [POINT_GID] varchar(36) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
-    [PalletCount] nvarchar(200) NULL,
-    [CargoCount] nvarchar(200) NULL,
-    [WEIGHT] nvarchar(200) NULL,
+    [PalletCount] decimal(18,4) NULL,
+    [CargoCount] decimal(18,4) NULL,
+    [WEIGHT] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [StateName] nvarchar(200) NULL,
     [SignInQuantity] nvarchar(200) NULL
@@ -782,7 +855,7 @@ CREATE TABLE [dbo].[tValreRel_LK_MCHead] (
     [SheetCode] nvarchar(200) NULL,
     [SupplierWareHouse] nvarchar(200) NULL,
     [SupplierWareHouseName] nvarchar(200) NULL,
-    [State] nvarchar(200) NULL,
+    [State] int NULL,
     [StateName] nvarchar(200) NULL,
     [PreArrivalDate] datetime NULL,
     [PreDepartDate] datetime NULL,
@@ -800,8 +873,10 @@ CREATE TABLE [dbo].[tValreRel_LK_Point] (
     [CONTACTER] nvarchar(200) NULL,
     [TEL] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [SEQUENCE] nvarchar(200) NULL,
-    [AREA] nvarchar(200) NULL
+    [SEQUENCE] int NULL,
+    [AREA] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [POINT_GID] varchar(36) NULL
 )
 GO
 
@@ -811,18 +886,11 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE] datetime NULL,
     [ACCDATE] datetime NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [BODYTYPE] nvarchar(max) NULL,
-    [Locked] decimal(18,4) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [Data] nvarchar(200) NULL,
-    [priceAdd] nvarchar(200) NULL,
-    [priceCut] nvarchar(200) NULL,
-    [priceMul] nvarchar(200) NULL,
-    [_20GPMul] nvarchar(200) NULL,
-    [_40GPMul] nvarchar(200) NULL
+    [Locked] decimal(18,4) NULL
 )
 GO
 
@@ -835,14 +903,14 @@ CREATE TABLE [dbo].[tValreRel_Port_Ctn] (
     [Ctn40] nvarchar(200) NULL,
     [Ctn45] nvarchar(200) NULL,
     [Mov] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
     [Price_1] nvarchar(200) NULL,
     [Price_2] nvarchar(200) NULL,
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -851,8 +919,14 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelDate] (
     [TRUCKNO] nvarchar(200) NULL,
     [DRVCODE] nvarchar(200) NULL,
     [FuelType] nvarchar(200) NULL,
-    [FuelQty] nvarchar(200) NULL,
-    [FuelDate] datetime NULL
+    [FuelQty] decimal(18,4) NULL,
+    [FuelDate] datetime NULL,
+    [AMOUNT] decimal(18,4) NULL,
+    [BEGINDATE] datetime NULL,
+    [DRVNAME] nvarchar(200) NULL,
+    [ENDDATE] datetime NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [TT] nvarchar(200) NULL
 )
 GO
 
@@ -860,9 +934,10 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelPrice] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [FuelDate] datetime NULL,
     [FuelType] nvarchar(200) NULL,
-    [Price] nvarchar(200) NULL,
+    [Price] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
-    [COMPANYNAME] nvarchar(200) NULL
+    [COMPANYNAME] nvarchar(200) NULL,
+    [inserted] nvarchar(200) NULL
 )
 GO
 
@@ -880,8 +955,8 @@ CREATE TABLE [dbo].[tValreRel_Port_GJ] (
     [PT] nvarchar(200) NULL,
     [PT_Price_1] nvarchar(200) NULL,
     [PT_Price_2] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -898,8 +973,8 @@ CREATE TABLE [dbo].[tValreRel_Port_MovCtn] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -910,14 +985,14 @@ CREATE TABLE [dbo].[tValreRel_Port_OTHER] (
     [TRUCKNO] nvarchar(200) NULL,
     [GP] nvarchar(200) NULL,
     [HZ] nvarchar(200) NULL,
-    [BG_TEU] nvarchar(200) NULL,
+    [BG_TEU] decimal(18,4) NULL,
     [Mov] nvarchar(200) NULL,
-    [TEU] nvarchar(200) NULL,
+    [TEU] decimal(18,4) NULL,
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL
 )
 GO
 
@@ -932,11 +1007,11 @@ CREATE TABLE [dbo].[tValreRel_Port_RO] (
     [AvrOil] nvarchar(200) NULL,
     [Factor] nvarchar(200) NULL,
     [Plus] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [Trans_Price] nvarchar(200) NULL,
-    [Dock_Price] nvarchar(200) NULL,
-    [Mov_Price] nvarchar(200) NULL
+    [Amount_1] decimal(18,4) NULL,
+    [Amount_2] decimal(18,4) NULL,
+    [Trans_Price] decimal(18,4) NULL,
+    [Dock_Price] decimal(18,4) NULL,
+    [Mov_Price] decimal(18,4) NULL
 )
 GO
 
@@ -947,9 +1022,9 @@ CREATE TABLE [dbo].[tValreRel_ZALDERENFuel] (
     [EXPDATE_BGN] nvarchar(200) NULL,
     [EXPDATE_END] nvarchar(200) NULL,
     [REALFUEL] nvarchar(200) NULL,
-    [FUELPRICE] nvarchar(200) NULL,
+    [FUELPRICE] decimal(18,4) NULL,
     [FUELPRICE_AGIO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO
@@ -961,6 +1036,8 @@ CREATE TABLE [dbo].[tValreRelBsCtn] (
     [ContainerQty] decimal(18,4) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
+    [BSTYPE] int NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -975,6 +1052,14 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [Remark] nvarchar(max) NULL,
     [GId] varchar(36) NULL,
     [FeeStatus] decimal(18,4) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
+    [DISTCOUNT] decimal(18,4) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [JSTOTAL] decimal(18,4) NULL,
+    [PRICE] decimal(18,4) NULL,
+    [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1008,9 +1093,9 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [DetiLinkTel] nvarchar(200) NULL,
     [DetiLinkMan] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [GId] varchar(36) NULL,
     [CustLikeManCode] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1020,7 +1105,15 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [BillRises1] nvarchar(200) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
     [VoyVegSe] nvarchar(200) NULL,
-    [GoodsName] nvarchar(200) NULL
+    [GoodsName] nvarchar(200) NULL,
+    [FactoryAddr] nvarchar(max) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [LinkMan] nvarchar(200) NULL,
+    [LinkTel] nvarchar(200) NULL,
+    [TIMEMARK] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [YardCode] nvarchar(200) NULL,
+    [YardName] nvarchar(200) NULL
 )
 GO
 
@@ -1079,7 +1172,11 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [TransPrice] decimal(18,4) NULL,
     [LoadPrice] decimal(18,4) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [RealWeight] decimal(18,4) NULL
+    [RealWeight] decimal(18,4) NULL,
+    [DumpPrice] decimal(18,4) NULL,
+    [JZDATE] datetime NULL,
+    [RPTDATE] datetime NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1130,7 +1227,7 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1178,11 +1275,13 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [DstArea] nvarchar(200) NULL,
     [DetNation] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [FeeOpStatus] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
     [OneMil] decimal(18,4) NULL,
-    [OverPNum] decimal(18,4) NULL
+    [OverPNum] decimal(18,4) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1234,7 +1333,7 @@ CREATE TABLE [dbo].[tValreRelDriver] (
     [Remark] nvarchar(max) NULL,
     [CertificateNo] nvarchar(200) NULL,
     [Addr] nvarchar(max) NULL,
-    [CodeAndName] nvarchar(200) NULL
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1268,7 +1367,13 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [Remark] nvarchar(max) NULL,
     [Beneficiary] nvarchar(200) NULL,
     [InsureBgnDate] datetime NULL,
-    [InsureEndDate] datetime NULL
+    [InsureEndDate] datetime NULL,
+    [INSURETOTAL] decimal(18,4) NULL,
+    [JzDate] datetime NULL,
+    [JzrCode] nvarchar(200) NULL,
+    [JzrName] nvarchar(200) NULL,
+    [RptDate] datetime NULL,
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1291,6 +1396,11 @@ CREATE TABLE [dbo].[tValreRelPcFixed] (
     [Remark] nvarchar(max) NULL,
     [GId] varchar(36) NULL,
     [FeeStatus] decimal(18,4) NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )
 GO
@@ -1312,13 +1422,13 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkMan] nvarchar(200) NULL,
     [DstArea] nvarchar(200) NULL,
     [DetiNation] nvarchar(200) NULL,
-    [ContainerQty] nvarchar(200) NULL,
+    [ContainerQty] decimal(18,4) NULL,
     [Ton] nvarchar(200) NULL,
-    [LoadCount] nvarchar(200) NULL,
+    [LoadCount] decimal(18,4) NULL,
     [LoadPlace] nvarchar(200) NULL,
     [TruckSpec] nvarchar(200) NULL,
     [IsDouble] bit NULL DEFAULT (0),
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [Remark] nvarchar(max) NULL,
     [UserCode] nvarchar(200) NULL,
     [UserName] nvarchar(200) NULL,
@@ -1337,7 +1447,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkManSe] nvarchar(200) NULL,
     [LinkTelSe] nvarchar(200) NULL,
     [RtnYardName] nvarchar(200) NULL,
-    [BsType] nvarchar(200) NULL,
+    [BsType] int NULL,
     [ChangedReson] nvarchar(200) NULL,
     [CustName] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
@@ -1363,7 +1473,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [AroundTon] decimal(18,4) NULL,
     [DdName] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
-    [FeeStatus] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
     [TotalMil] decimal(18,4) NULL,
     [EndPortDate] datetime NULL,
     [YardCode] nvarchar(200) NULL,
@@ -1398,12 +1508,14 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [CustCode] nvarchar(200) NULL,
     [CutoffTime] datetime NULL,
     [isEnd] bit NULL DEFAULT (0),
-    [FuelPrice] nvarchar(200) NULL,
+    [FuelPrice] decimal(18,4) NULL,
     [ISPC] decimal(18,4) NULL,
     [ISBACK] decimal(18,4) NULL,
     [FeeOpStatus] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
+    [FUELAMOUNT] decimal(18,4) NULL,
     [oilticketno] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -1417,7 +1529,7 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] nvarchar(200) NULL,
+    [Unit] decimal(18,4) NULL,
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1438,7 +1550,8 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgCode] nvarchar(200) NULL,
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1447,7 +1560,7 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [BizProperty] nvarchar(200) NULL,
     [NativeAddr] nvarchar(max) NULL,
     [MngOrg] nvarchar(200) NULL,
-    [Property] nvarchar(200) NULL,
+    [Property] int NULL,
     [FuelType] nvarchar(200) NULL,
     [OrgCode] nvarchar(200) NULL,
     [TruckNo] nvarchar(200) NOT NULL PRIMARY KEY,
@@ -1480,8 +1593,14 @@ CREATE TABLE [dbo].[tValreRelTruck] (
     [OWNER] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL,
     [LINKTRUCKNO] nvarchar(200) NULL,
-    [CodeAndName] nvarchar(200) NULL,
-    [TEAMGID] varchar(36) NULL
+    [CODEANDNAME] nvarchar(200) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [DRVNAME] nvarchar(200) NULL,
+    [hz] nvarchar(200) NULL,
+    [MOBILE] nvarchar(200) NULL,
+    [TEAMGID] varchar(36) NULL,
+    [TEAMNAME] nvarchar(200) NULL,
+    [TRUNCCLASS] nvarchar(200) NULL
 )
 GO
 
@@ -1489,7 +1608,7 @@ CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [TRUCKNO] nvarchar(200) NULL,
     [ACCDATE] datetime NULL,
-    [ZJF] nvarchar(200) NULL,
+    [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
 )
@@ -1500,7 +1619,7 @@ CREATE TABLE [dbo].[tValreRelTruckFee] (
     [TruckNo] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
     [FeeName] nvarchar(200) NULL,
-    [Amount] nvarchar(200) NULL,
+    [Amount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [Inserted] nvarchar(200) NULL
 )
@@ -1515,6 +1634,8 @@ CREATE TABLE [dbo].[tValreRelTruckFuel] (
     [FuelTotal] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [FuelPrice] decimal(18,4) NULL,
+    [CONDITION1] nvarchar(max) NULL,
+    [CONDITION2] nvarchar(max) NULL,
     PRIMARY KEY ([TruckNo], [SerialNo])
 )
 GO
@@ -1542,7 +1663,10 @@ GO
 CREATE TABLE [dbo].[tValrerelTruckTeam] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ORGCODE] nvarchar(200) NULL,
-    [TEAMNAME] nvarchar(200) NULL
+    [TEAMNAME] nvarchar(200) NULL,
+    [COMPANYNAME] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL,
+    [TruckNo] nvarchar(200) NULL
 )
 GO
 
@@ -1596,7 +1720,9 @@ CREATE TABLE [dbo].[tValreRelTyreCk] (
     [TyrePos] nvarchar(200) NULL,
     [CkDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [ORGNAME] nvarchar(200) NULL,
+    [USERNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1636,7 +1762,8 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepDate] datetime NULL,
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [TIMEMARK] nvarchar(200) NULL
 )
 GO
 
@@ -1652,7 +1779,8 @@ CREATE TABLE [dbo].[tValreRelTyreScrap] (
     [RealMil] decimal(18,4) NULL,
     [ScrapDate] datetime NULL,
     [ScrapReason] nvarchar(max) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1668,7 +1796,8 @@ CREATE TABLE [dbo].[tValreRelTyreWx] (
     [WxTotal] decimal(18,4) NULL,
     [WxDate] datetime NULL,
     [EtpName] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL
+    [Remark] nvarchar(max) NULL,
+    [PLUNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1712,6 +1841,7 @@ CREATE TABLE [dbo].[tWlBsCardHead] (
 GO
 
 CREATE TABLE [dbo].[tWlDriver] (
+    [DrvCode] nvarchar(200) NULL,
     [DrvName] nvarchar(200) NULL
 )
 GO
@@ -1799,8 +1929,8 @@ CREATE TABLE [dbo].[vRPT_ly] (
     [username] nvarchar(200) NULL,
     [detination] nvarchar(200) NULL,
     [billno] nvarchar(200) NULL,
-    [ys] nvarchar(200) NULL,
-    [yf] nvarchar(200) NULL,
+    [ys] decimal(18,4) NULL,
+    [yf] decimal(18,4) NULL,
     [lr] nvarchar(200) NULL,
     [lrl] nvarchar(200) NULL
 )
