@@ -36,7 +36,15 @@ namespace CalbeRo.MvcShipping.DAL
             PropertyInfo[] columns = new PropertyInfo[dr.FieldCount];
             for (int i = 0; i < dr.FieldCount; i++)
             {
-                PropertyInfo p = typeof(T).GetProperty(dr.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                PropertyInfo p;
+                try
+                {
+                    p = typeof(T).GetProperty(dr.GetName(i), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                }
+                catch (AmbiguousMatchException)
+                {
+                    p = typeof(T).GetProperty(dr.GetName(i), BindingFlags.Public | BindingFlags.Instance);
+                }
                 if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
                     columns[i] = p;
             }

@@ -31,7 +31,7 @@ namespace CalbeRo.MvcShipping.DAL.CRM_QUOTATIONDAL
         public static List<CRM_QUOTATIONmb> GetDataList(string strCondition, string userid, string usercode, string companyid, string sort = null, string load = null)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(load == "true" ? HeadFields.Replace("SELECT ", "SELECT top 200 ") : HeadFields);
+            strSql.Append(load == "true" ? "SELECT top 200 " + HeadFields.Substring(7) : HeadFields);
             if (!string.IsNullOrEmpty(strCondition))
                 strSql.Append(" where " + strCondition);
             string strSort = DatasetSort.Getsortstring(sort);

@@ -27,7 +27,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
         {
             strCondition = AddRange(strCondition, userid, usercode, companyid);
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(load == "true" ? SelectFields.Replace("SELECT ", "SELECT top 200 ") : SelectFields);
+            strSql.Append(load == "true" ? "SELECT top 200 " + SelectFields.Substring(7) : SelectFields);
             strSql.Append(",dbo.F_GetBillDrFeeStatus(B.BSNO) DRFEESTATUS,dbo.F_GetBillCrFeeStatus(B.BSNO) CRFEESTATUS");
             strSql.Append(" from op_airn B");
             if (!string.IsNullOrEmpty(strCondition))

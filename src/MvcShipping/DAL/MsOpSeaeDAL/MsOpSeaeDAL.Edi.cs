@@ -136,13 +136,30 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeDAL
         public static List<MsOpSeaeDetail> GetCtnTTLSum(string strCondition)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("SELECT SUM(isnull(CTNNUM,0)) AS CTNNUM,'' as [CTNALL],SUM(isnull(TEU,0)) TEU,SUM(isnull(PKGS,0)) PKGS,SUM(isnull(KGS,0)) KGS,SUM(isnull(CBM,0)) CBM from op_ctn");
+            strSql.Append("SELECT COUNT(*) AS CT,isnull(SUM(CTNNUM),0) AS CTNNUM,isnull(SUM(TEU),0) TEU,isnull(SUM(PKGS),0) PKGS,isnull(SUM(KGS),0) KGS,isnull(SUM(CBM),0) CBM from op_ctn");
             if (strCondition.Trim() != string.Empty)
             {
                 strSql.Append(" where " + strCondition);
             }
-            strSql.Append(" having count(*)>0");
-            return SetBodyDataSum(strSql);
+            List<MsOpSeaeDetail> list = new List<MsOpSeaeDetail>();
+            Database db = DatabaseFactory.CreateDatabase();
+            using (IDataReader rdr = db.ExecuteReader(CommandType.Text, strSql.ToString()))
+            {
+                while (rdr.Read())
+                {
+                    if (Convert.ToInt32(rdr["CT"]) == 0)
+                        continue;
+                    MsOpSeaeDetail lo = new MsOpSeaeDetail();
+                    lo.CTNNUM = Convert.ToInt32(rdr["CTNNUM"]);
+                    lo.TEU = Convert.ToInt32(rdr["TEU"]);
+                    lo.PKGS = Convert.ToInt32(rdr["PKGS"]);
+                    lo.KGS = Convert.ToDecimal(rdr["KGS"]);
+                    lo.CBM = Convert.ToDecimal(rdr["CBM"]);
+                    list.Add(lo);
+                }
+                rdr.Close();
+            }
+            return list;
         }
         #endregion
 
