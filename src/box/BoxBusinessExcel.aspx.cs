@@ -15,6 +15,7 @@ namespace CalbeRo.box
 {
     public partial class BoxBusinessExcel : System.Web.UI.Page
     {
+        private CalbeRo.EntityDA.BoxDA business = new CalbeRo.EntityDA.BoxDA();
         private string username = "";
         protected void Page_Load(object sender, EventArgs e)
         {

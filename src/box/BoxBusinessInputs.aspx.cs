@@ -14,6 +14,7 @@ namespace CalbeRo.box
 {
     public partial class BoxBusinessInputs : System.Web.UI.Page
     {
+        private CalbeRo.EntityDA.BoxDA business = new CalbeRo.EntityDA.BoxDA();
         private string username;
         /// <summary>
         /// 船名、箱型等列表

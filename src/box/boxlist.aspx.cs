@@ -15,6 +15,7 @@ namespace CalbeRo.box
 {
     public partial class boxlist : System.Web.UI.Page
     {
+        private CalbeRo.EntityDA.BoxDA business = new CalbeRo.EntityDA.BoxDA();
         public enum SqlName{
             NAME,  //*名称
             LOGTYPE, //日志类型

@@ -22,6 +22,12 @@ namespace JsonHelper
         /// <summary>The object the JSON describes; without a "$type" the parsed JSON itself.</summary>
         public object ToObject(string json)
         {
+            return ToObject<object>(json);
+        }
+
+        /// <summary>The JSON read into a T; a "$type" in it names the type of the object or of its nested objects.</summary>
+        public T ToObject<T>(string json)
+        {
             JToken token = JToken.Parse(json);
             JObject root = token as JObject;
             if (root != null)
@@ -40,7 +46,7 @@ namespace JsonHelper
                 SerializationBinder = new LooseBinder(),
                 DateTimeZoneHandling = DateTimeZoneHandling.Local
             });
-            return token.ToObject<object>(serializer);
+            return token.ToObject<T>(serializer);
         }
 
         /// <summary>Puts the type names of the "$types" table in place of the ids that "$type" holds.</summary>
