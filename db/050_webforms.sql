@@ -437,6 +437,7 @@ GO
 
 CREATE TABLE [dbo].[company_attribute] (
     [ATTRIBUTEID] nvarchar(200) NULL,
+    [VALUE] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [CREATEUSER] varchar(36) NULL,
@@ -1048,7 +1049,8 @@ CREATE TABLE [dbo].[user_setting] (
     [PAGE] nvarchar(200) NULL,
     [TYPE] int NULL,
     [URL] nvarchar(max) NULL,
-    [USERID] varchar(36) NULL
+    [USERID] varchar(36) NULL,
+    [XML] nvarchar(max) NULL
 )
 GO
 
@@ -1119,4 +1121,31 @@ CREATE TABLE [dbo].[workflow_do] (
     [STEPNO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL
 )
+GO
+
+-- The roles that an action belongs to (Authority/AuthorityList), and each user's authority ranges
+-- with their authority's name (the pages' GetVISIBLERANGE/GetOPERATERANGE read it by NAME).
+CREATE TABLE [dbo].[action_role] (
+    [GID] varchar(36) NOT NULL DEFAULT (newid()),
+    [ACTIONID] varchar(36) NOT NULL,
+    [ROLEID] varchar(36) NOT NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate())
+)
+GO
+
+CREATE VIEW [dbo].[VW_User_Authority] AS
+SELECT A.GID, A.USERID, A.AUTHORITYID, A.VISIBLERANGE, A.OPERATERANGE, B.NAME, B.DESCRIPTION, B.MODULEURL, B.ISDELETE
+FROM user_authority_range AS A INNER JOIN user_authority_info AS B ON A.AUTHORITYID = B.GID
+GO
+
+-- Container kinds (ParameterSet/CodeCtnSetGridSource offers them as the container grid's choices)
+CREATE TABLE [dbo].[code_ctn_kind] (
+    [CTNKINDCODE] varchar(10) NOT NULL PRIMARY KEY,
+    [CTNKINDNAME] nvarchar(50) NULL
+)
+GO
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('GP', N'普通箱')
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('HQ', N'高箱')
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('RF', N'冷藏箱')
 GO

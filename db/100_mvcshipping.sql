@@ -1415,7 +1415,7 @@ GO
 CREATE TABLE [dbo].[currency_exchange] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CURRENCYID] nvarchar(200) NULL,
-    [VALUE] nvarchar(200) NULL,
+    [VALUE] decimal(18,4) NULL,
     [CRVALUE] nvarchar(200) NULL,
     [TYPE] nvarchar(200) NULL,
     [STARTTIME] datetime NULL,

@@ -250,7 +250,7 @@ namespace CalbeRo.EntityDA
                     }
                     if (!MSqlDataReader.IsDBNull(1))
                     {
-                        me.ReadTotal = MSqlDataReader.GetInt32(1);
+                        me.UnreadTotal = MSqlDataReader.GetInt32(1);
                     }
                     if (!MSqlDataReader.IsDBNull(2))
                     {

@@ -301,7 +301,7 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, string> FunctionNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["isnull"] = "coalesce", ["newid"] = "gen_random_uuid", ["replicate"] = "repeat", ["char"] = "chr", ["nchar"] = "chr",
-            ["count_big"] = "count", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
+            ["count_big"] = "count", ["sum"] = "tds_sum", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
             ["sysdatetime"] = "getdate", ["getutcdate"] = "getutcdate", ["stdev"] = "stddev", ["stdevp"] = "stddev_pop", ["var"] = "variance",
             ["varp"] = "var_pop", ["datefromparts"] = "make_date", ["ceiling"] = "ceiling", ["len"] = "len", ["datalength"] = "datalength",
         };

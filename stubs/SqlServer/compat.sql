@@ -294,3 +294,22 @@ BEGIN
   RETURN ''::text;
 END $$;
 CREATE OR REPLACE FUNCTION tds_isnull_blank(v text) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT COALESCE(v, '')::citext $$;
+
+-- SUM keeps SQL Server's result types: int for int (smallint, tinyint, bit too), bigint for bigint
+-- (PostgreSQL's own sum widens them to bigint and numeric, which readers' GetInt32 refuse)
+CREATE OR REPLACE AGGREGATE tds_sum(integer) (SFUNC = int4pl, STYPE = integer);
+CREATE OR REPLACE AGGREGATE tds_sum(bigint) (SFUNC = int8pl, STYPE = bigint);
+CREATE OR REPLACE AGGREGATE tds_sum(numeric) (SFUNC = numeric_add, STYPE = numeric);
+CREATE OR REPLACE AGGREGATE tds_sum(double precision) (SFUNC = float8pl, STYPE = double precision);
+
+-- number LIKE 'pattern': SQL Server compares the number's text
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric'] LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION tds_num_like(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $f$ SELECT a::text LIKE b $f$', t);
+    EXECUTE format('CREATE OR REPLACE FUNCTION tds_num_not_like(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $f$ SELECT a::text NOT LIKE b $f$', t);
+    BEGIN EXECUTE format('CREATE OPERATOR ~~ (LEFTARG = %s, RIGHTARG = text, FUNCTION = tds_num_like)', t);
+    EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
+    BEGIN EXECUTE format('CREATE OPERATOR !~~ (LEFTARG = %s, RIGHTARG = text, FUNCTION = tds_num_not_like)', t);
+    EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
+  END LOOP;
+END $$;

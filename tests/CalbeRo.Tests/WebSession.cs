@@ -59,12 +59,44 @@ namespace CalbeRo.Tests
                 { "list_subcompany", company }, { "list_CODENAME", user }, { "tbpassword", password } });
         }
 
-        public static object Scalar(string sql)
+        /// <summary>What a grid source or data action wrote ahead of its page's own markup.</summary>
+        public string Data(string path)
+        {
+            string body = Get(path);
+            int page = body.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase);
+            return (page >= 0 ? body.Substring(0, page) : body).Trim();
+        }
+
+        /// <summary>Runs a statement on the test database with @p0, @p1... bound to the values given.</summary>
+        public static int Execute(string sql, params object[] values)
         {
             using (var conn = new SqlConnection(Database))
             {
                 conn.Open();
-                return new SqlCommand(sql, conn).ExecuteScalar();
+                var cmd = new SqlCommand(sql, conn);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>A session signed in as the seeded admin of company DEMO.</summary>
+        public static WebSession Admin()
+        {
+            var web = new WebSession();
+            web.LogIn("DEMO", "admin", "123456");
+            return web;
+        }
+
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (var conn = new SqlConnection(Database))
+            {
+                conn.Open();
+                var cmd = new SqlCommand(sql, conn);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+                return cmd.ExecuteScalar();
             }
         }
 

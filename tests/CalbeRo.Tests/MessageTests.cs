@@ -1,0 +1,34 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class MessageTests
+    {
+        private const string Admin = "U0000000-0000-0000-0000-000000000001";
+
+        [Fact]
+        public void MessageScreenListsCountsReadsAndDeletesAMessage()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("mygrid_container_message", web.Get("Message/Message.aspx"));
+            string gid = Guid.NewGuid().ToString(), text = "msg" + Environment.TickCount;
+            WebSession.Execute("INSERT INTO sys_message (GID, NAME, DESCRIPTION, CREATETIME, ISREAD, READCOUNT, MESSAGECONTENT, RECEIVER, TYPE) VALUES (@p0, 'test', N'审核通知', GETDATE(), 0, 0, @p1, @p2, 1)",
+                gid, text, Admin);
+            int unread = Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE RECEIVER = @p0 AND ISREAD = 0 AND ISNULL(ISDELETE,0) <> 1", Admin));
+
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"审核通知\"", web.Data("Message/MessageService.aspx?handle=messagelist"));
+            Assert.Contains("\"unread\":" + unread + ",", web.Data("Message/MessageService.aspx?handle=messagetotal"));
+
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=setread&id=" + gid));
+            Assert.Contains("\"isread\":1", web.Data("Message/MessageService.aspx?handle=getmessageinfo&id=" + gid));
+            Assert.Contains("\"unread\":" + (unread - 1) + ",", web.Data("Message/MessageService.aspx?handle=messagetotal"));
+            // the list's read filter: 1 unread only, 2 read only
+            Assert.DoesNotContain(gid, web.Data("Message/MessageService.aspx?handle=messagelist&search=" + Uri.EscapeDataString("{\"read\":\"1\"}")));
+            Assert.Contains(gid, web.Data("Message/MessageService.aspx?handle=messagelist&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
+
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=deletemessage&id=" + gid));
+            Assert.DoesNotContain(gid, web.Data("Message/MessageService.aspx?handle=messagelist"));
+        }
+    }
+}
