@@ -15,7 +15,8 @@ CREATE TABLE [dbo].[user] (
     [ISDELETED] bit NOT NULL DEFAULT (0),
     [ISDISABLE] bit NOT NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
-    [DELETETIME] datetime NULL
+    [DELETETIME] datetime NULL,
+    [ISDIABLE] bit NOT NULL DEFAULT (0)
 )
 GO
 
@@ -45,7 +46,8 @@ CREATE TABLE [dbo].[user_baseinfo] (
     [SIGNATURE] nvarchar(500) NULL,
     [FINANCESOFTCODE] varchar(50) NULL,
     [IMAGEURL] varchar(200) NULL,
-    [SIGNATUREURL] varchar(200) NULL
+    [SIGNATUREURL] varchar(200) NULL,
+    [DEPTGID] varchar(36) NULL
 )
 GO
 
