@@ -30,7 +30,7 @@ xsp4_exe() {
 
 start_web() {
     xsp4_exe
-    (cd src && nohup mono bin/xsp4.exe --address 127.0.0.1 --port "$port" --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
+    (cd src && exec nohup mono bin/xsp4.exe --address 127.0.0.1 --port "$port" --root . --nonstop > "$top/.run/xsp4.log" 2>&1 & echo $! > "$top/.run/xsp4.pid")
     for _ in $(seq 1 60); do
         curl -s -o /dev/null "http://127.0.0.1:$port/Login.aspx" && return 0
         sleep 1

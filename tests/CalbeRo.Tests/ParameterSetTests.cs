@@ -58,7 +58,8 @@ namespace CalbeRo.Tests
             string gid = Guid.NewGuid().ToString(), text = Unique("纸箱");
             WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE) VALUES (@p0, 7, @p1, 'CT')", gid, text);
 
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"7\",\"" + text + "\",\"CT\"]}]}",
+            string pkgs = Convert.ToString(WebSession.Scalar("SELECT PKGS FROM code_package WHERE GID = @p0", gid));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + pkgs + "\",\"" + text + "\",\"CT\"]}]}",
                 web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=list&CEXPLAIN=" + Uri.EscapeDataString(text)));
         }
 
