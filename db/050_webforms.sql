@@ -256,7 +256,8 @@ CREATE TABLE [dbo].[code_ctn_disp] (
 GO
 
 CREATE TABLE [dbo].[code_ctn_kind] (
-    [CTNKINDCODE] nvarchar(200) NULL
+    [CTNKINDCODE] nvarchar(200) NULL,
+    [CTNKINDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -1548,7 +1549,8 @@ CREATE TABLE [dbo].[user_setting] (
     [PAGE] nvarchar(200) NULL,
     [TYPE] nvarchar(200) NULL,
     [URL] nvarchar(max) NULL,
-    [USERID] varchar(36) NULL
+    [USERID] varchar(36) NULL,
+    [XML] nvarchar(max) NULL
 )
 GO
 
@@ -1702,4 +1704,10 @@ CREATE TABLE [dbo].[workflow_do] (
     [STEPNO] int NULL,
     [WORKFLOWID] nvarchar(200) NULL
 )
+GO
+
+-- The container kinds that the container type screen offers
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('GP', N'普通箱')
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('HQ', N'高箱')
+INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('RF', N'冷藏箱')
 GO
