@@ -8,7 +8,8 @@ CREATE TABLE [dbo].[Info_Client_Company] (
     [Value] nvarchar(200) NULL,
     [Value1] nvarchar(200) NULL,
     [Value2] nvarchar(200) NULL,
-    [NumValue] nvarchar(200) NULL,
+    [NumValue] decimal(18,4) NULL,
+    [INSERTED] datetime NULL DEFAULT (getdate()),
     PRIMARY KEY ([CustomerGID], [CompanyID], [RelationShipName])
 )
 GO

@@ -8,7 +8,7 @@ namespace CalbeRo.Areas.Import.Models.CargoName
     /// 客户的货物中文名
     /// </summary>
     [JsonObject]
-    public class Import_CargoName : ModelObjectBase
+    public class Import_CargoName : ModelObjectBillBody
     {
         private string _GID = string.Empty;
         private string _CLIENTGID = string.Empty;
@@ -30,6 +30,9 @@ namespace CalbeRo.Areas.Import.Models.CargoName
         {
             this.TableName = "Import_CargoName";
         }
+
+        /// <summary>A new row has no client yet: the save gives it the one it was entered under.</summary>
+        public override string GetBillNoFieldName() { return "CLIENTGID"; }
 
         [ModelDB(MDBType = ModelDBOprationType.AllAble, IsPrimary = true)]
         public string GID

@@ -8,7 +8,7 @@ namespace CalbeRo.Areas.Import.Models.CargoName
     /// 客户的工厂住所
     /// </summary>
     [JsonObject]
-    public class Import_FactoryNo : ModelObjectBase
+    public class Import_FactoryNo : ModelObjectBillBody
     {
         private string _GID = string.Empty;
         private string _CLIENTGID = string.Empty;
@@ -19,6 +19,9 @@ namespace CalbeRo.Areas.Import.Models.CargoName
         {
             this.TableName = "Import_FactoryNo";
         }
+
+        /// <summary>A new row has no client yet: the save gives it the one it was entered under.</summary>
+        public override string GetBillNoFieldName() { return "CLIENTGID"; }
 
         [ModelDB(MDBType = ModelDBOprationType.AllAble, IsPrimary = true)]
         public string GID
