@@ -1,24 +1,15 @@
 -- CommMng area: the tables its models save and its DAL reads.
 
+CREATE TABLE [dbo].[ch_cheque] (
+    [CHEQUENUM] decimal(18,4) NULL,
+    [DEPTID] nvarchar(200) NULL,
+    [ISUSED] bit NULL DEFAULT (0)
+)
+GO
+
 CREATE TABLE [dbo].[code_bltype] (
     [BLTYPE] nvarchar(200) NULL,
     [GID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[code_goods_detail] (
-    [GID] varchar(36) NULL,
-    [GOODCODE] nvarchar(200) NULL,
-    [GOODNAME] nvarchar(200) NULL,
-    [LINKGID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[code_goodsType] (
-    [Description] nvarchar(max) NULL,
-    [GID] varchar(36) NULL,
-    [GoodsTypeCode] nvarchar(200) NULL,
-    [GoodsTypeName] nvarchar(200) NULL
 )
 GO
 
@@ -35,7 +26,7 @@ CREATE TABLE [dbo].[sys_message] (
     [DESCRIPTION] nvarchar(max) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ISREAD] bit NULL DEFAULT (0),
-    [READCOUNT] nvarchar(200) NULL,
+    [READCOUNT] decimal(18,4) NULL,
     [MESSAGECONTENT] nvarchar(max) NULL,
     [LASTREADTIME] datetime NULL,
     [RECEIVER] nvarchar(200) NULL,
@@ -47,15 +38,7 @@ CREATE TABLE [dbo].[sys_message] (
     [DELETETIME] datetime NULL,
     [NUMBER] nvarchar(200) NULL,
     [RECVTYPE] nvarchar(200) NULL,
-    [READTOTAL] int NULL,
-    [TOTAL] int NULL,
-    [UNREADTOTAL] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[sys_remind] (
-    [REMINDNAME] nvarchar(200) NULL,
-    [REMINDSQL] nvarchar(max) NULL
+    [TOTAL] int NULL
 )
 GO
 
@@ -75,28 +58,25 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [EnumValueName] nvarchar(200) NULL,
     [EnumValueName_2] nvarchar(200) NULL,
     [VerNo] nvarchar(200) NULL,
-    [Amount_1] nvarchar(200) NULL,
-    [Amount_2] nvarchar(200) NULL,
-    [CargoQty] decimal(18,4) NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [Destination] nvarchar(200) NULL,
+    [BillType] nvarchar(200) NULL,
+    [BLSTATUS] nvarchar(200) NULL,
+    [CIQ_canbesearch] nvarchar(200) NULL,
+    [CODEANDNAME] nvarchar(200) NULL,
     [DispIndex] decimal(18,4) NULL,
-    [Distance] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [GID] varchar(36) NULL,
-    [HZSTATUS] nvarchar(200) NULL,
-    [In_Province] nvarchar(200) NULL,
+    [FeeStatus] int NULL,
+    [FeeType] nvarchar(200) NULL,
+    [fueltype] nvarchar(200) NULL,
+    [HZSTATUS] int NULL,
+    [Inspection_Storage] int NULL,
     [IsDefault] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [OrgCode] nvarchar(200) NULL,
-    [Paid_Amount_1] nvarchar(200) NULL,
-    [Paid_Amount_2] nvarchar(200) NULL,
-    [Pay_Distance] nvarchar(200) NULL,
-    [Price_1] nvarchar(200) NULL,
-    [Price_2] nvarchar(200) NULL,
-    [Remark] nvarchar(max) NULL,
-    [Tons] nvarchar(200) NULL,
-    [TruckNo] nvarchar(200) NULL,
+    [MainState] int NULL,
+    [PaymentMethods] nvarchar(200) NULL,
+    [PcBillType] nvarchar(200) NULL,
+    [port] nvarchar(200) NULL,
+    [RCVMode] nvarchar(200) NULL,
+    [Sampling_need] nvarchar(200) NULL,
+    [SecurityDeposit] nvarchar(200) NULL,
+    [TransactionMethod] nvarchar(200) NULL,
     PRIMARY KEY ([EnumTypeID], [EnumValueID])
 )
 GO
@@ -121,7 +101,14 @@ CREATE TABLE [dbo].[vMsTruckClient] (
     [ISWAREHOUSE] bit NULL DEFAULT (0),
     [CodeAndName] nvarchar(200) NULL,
     [BillRises1] nvarchar(200) NULL,
-    [ADDR] nvarchar(max) NULL
+    [ADDR] nvarchar(max) NULL,
+    [CODENAME] nvarchar(200) NULL,
+    [DESCRIPTION] nvarchar(max) NULL,
+    [ENFULLNAME] nvarchar(200) NULL,
+    [ISSTOP] bit NULL DEFAULT (0),
+    [RTNYARDCODE] nvarchar(200) NULL,
+    [SHORTNAME] nvarchar(200) NULL,
+    [YARDCODE] nvarchar(200) NULL
 )
 GO
 
@@ -136,10 +123,12 @@ CREATE TABLE [dbo].[WorkFlow] (
     [MODIFIEDTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [ISDEFAULT] bit NULL DEFAULT (0),
+    [GetWorkFlowID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MODULEID] nvarchar(200) NULL,
-    [SORT] int NULL,
+    [SORT] nvarchar(200) NULL,
     [STATE] int NULL,
+    [STEPNO] int NULL,
     [TYPENO] nvarchar(200) NULL
 )
 GO
@@ -147,8 +136,8 @@ GO
 CREATE TABLE [dbo].[WorkFlow_Step] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
-    [STEPNO] nvarchar(200) NULL,
-    [GROUPID] nvarchar(200) NULL,
+    [STEPNO] int NULL,
+    [GROUPID] int NULL,
     [NEEDALLPASS] nvarchar(200) NULL,
     [ISMUST] bit NULL DEFAULT (0),
     [ISLAST] bit NULL DEFAULT (0),
@@ -161,26 +150,30 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [REMARK] nvarchar(max) NULL,
+    [BILLNO] nvarchar(200) NULL,
     [CONDITIONID] nvarchar(max) NULL,
     [DEFAULTAUDITOR] nvarchar(200) NULL,
     [DEPARTMENTID] nvarchar(200) NULL,
+    [FEEID] nvarchar(200) NULL,
     [ISDEPARTMENT] bit NULL DEFAULT (0),
-    [ISPARALLEL] bit NULL DEFAULT (0)
+    [ISPARALLEL] bit NULL DEFAULT (0),
+    [SHOWNAME] nvarchar(200) NULL,
+    [TASKURL] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[workflow_using] (
     [BSNO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL,
-    [STEPNO] nvarchar(200) NULL,
+    [STEPNO] int NULL,
     [REJECTOR_ID] varchar(36) NULL,
     [REJECT_TIME] datetime NULL,
-    [FINISHED] nvarchar(200) NULL,
+    [FINISHED] int NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [CanEdit] nvarchar(200) NULL,
-    [currentid] nvarchar(200) NULL,
+    [currentid] int NULL,
+    [GETNEXTSTEP] nvarchar(200) NULL,
     [op] nvarchar(200) NULL,
     [reason] nvarchar(max) NULL
 )

@@ -15,6 +15,9 @@ CREATE TABLE [dbo].[ch_fee_balapplication] (
     [REMARK] nvarchar(max) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [DELETETIME] datetime NULL,
+    [DELETEUSER] varchar(36) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
     [RATE] decimal(18,4) NULL
 )
 GO
@@ -64,10 +67,21 @@ CREATE TABLE [dbo].[ch_fee_cheque] (
     [PRINTTIME] datetime NULL,
     [PRINTUSER] nvarchar(200) NULL,
     [ModifiedTime] datetime NULL,
+    [AUDITDATE] datetime NULL,
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [CURRENCY] nvarchar(200) NULL,
+    [DELETECAUSE] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
+    [FEENAME] nvarchar(200) NULL,
+    [FEETYPE] nvarchar(200) NULL,
+    [ISAUDIT] bit NULL DEFAULT (0),
     [ISDELETE] bit NULL DEFAULT (0),
-    [ISPRINT] bit NULL DEFAULT (0)
+    [ISPRINT] bit NULL DEFAULT (0),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [PAYSETTLEBILLNO] nvarchar(200) NULL,
+    [REMARK] nvarchar(max) NULL,
+    [UNIT] decimal(18,4) NULL
 )
 GO
 
@@ -85,6 +99,11 @@ CREATE TABLE [dbo].[ch_fee_chequebooks] (
     [CURRENCY] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [BANKID] nvarchar(200) NULL,
+    [ACCOUNTNAME] nvarchar(200) NULL,
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -97,9 +116,12 @@ GO
 CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [BOOKID] nvarchar(200) NULL,
-    [CHEQUENUM] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [APPLYTIME] datetime NULL,
+    [BILLNO] nvarchar(200) NULL,
+    [CUSTOMERNAME] nvarchar(200) NULL,
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
@@ -110,42 +132,18 @@ CREATE TABLE [dbo].[ch_fee_chequeitems] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_do_invoice] (
+CREATE TABLE [dbo].[ch_fee_do_payapplication] (
     [AMOUNT] decimal(18,4) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
-    [BSNO] nvarchar(200) NULL,
-    [BSTYPE] nvarchar(200) NULL,
-    [CATEGORY] int NULL,
-    [COMPANYID] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CURRENCY] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
+    [curr] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
-    [FEEID] nvarchar(200) NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [FEETYPE] nvarchar(200) NULL,
-    [FEETYPEREF] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [HBLNO] nvarchar(200) NULL,
-    [INVOICESETTLENO] nvarchar(200) NULL,
-    [ISDELETED] bit NULL DEFAULT (0),
-    [MBLNO] nvarchar(200) NULL,
-    [ORIGAMOUNT] decimal(18,4) NULL,
-    [ORIGCURRENCY] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[ch_fee_do_payapplication] (
-    [BILLNO] nvarchar(200) NULL,
-    [CREATETIME] datetime NULL DEFAULT (getdate()),
-    [CURR] nvarchar(200) NULL,
     [FEEDOID] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [PAYBILLNO] nvarchar(200) NULL,
     [PAYDOAMOUNT] decimal(18,4) NULL,
-    [PAY_FEEDOID] nvarchar(200) NULL
+    [PAY_FEEDOID] nvarchar(200) NULL,
+    [RMB] nvarchar(200) NULL
 )
 GO
 
@@ -155,12 +153,12 @@ CREATE TABLE [dbo].[ch_fee_ForeignpayDetail] (
     [CURR1] nvarchar(200) NULL,
     [CURR2] nvarchar(200) NULL,
     [CURR3] nvarchar(200) NULL,
-    [Exchangerate1] nvarchar(200) NULL,
-    [Exchangerate2] nvarchar(200) NULL,
-    [Exchangerate3] nvarchar(200) NULL,
-    [AMOUNT1] nvarchar(200) NULL,
-    [AMOUNT2] nvarchar(200) NULL,
-    [AMOUNT3] nvarchar(200) NULL,
+    [Exchangerate1] decimal(18,4) NULL,
+    [Exchangerate2] decimal(18,4) NULL,
+    [Exchangerate3] decimal(18,4) NULL,
+    [AMOUNT1] decimal(18,4) NULL,
+    [AMOUNT2] decimal(18,4) NULL,
+    [AMOUNT3] decimal(18,4) NULL,
     [ACCOUNT1] nvarchar(200) NULL,
     [ACCOUNT2] nvarchar(200) NULL,
     [ACCOUNT3] nvarchar(200) NULL,
@@ -202,6 +200,7 @@ CREATE TABLE [dbo].[ch_fee_invoiceapplication] (
     [FEEAMOUNT] decimal(18,4) NULL,
     [INVBILLNO] nvarchar(200) NULL,
     [ISAPPLY] bit NULL DEFAULT (0),
+    [ISDELETE] bit NULL DEFAULT (0),
     [OPERATETIME] datetime NULL,
     [OPERATOR] nvarchar(200) NULL
 )
@@ -213,7 +212,7 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [SERIALNO] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [PKGS] decimal(18,4) NULL,
     [TAXPRICE] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,
@@ -230,9 +229,9 @@ GO
 
 CREATE TABLE [dbo].[ch_fee_management] (
     [Feeid] nvarchar(200) NOT NULL PRIMARY KEY,
-    [FEESTATUS] nvarchar(200) NULL,
+    [FEESTATUS] int NULL,
     [FEETYPE] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [FEEDATE] datetime NULL,
     [CREATEDATE] datetime NULL,
     [CREATOR] nvarchar(200) NULL,
@@ -242,11 +241,13 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [OPERATORSIDE] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
     [CURRENCY] nvarchar(200) NULL,
-    [EXCHANGERATE] nvarchar(200) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL,
     [ACCDATE] datetime NULL,
+    [BILLINGDATE] datetime NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [TimeMark] decimal(18,4) NULL
+    [TimeMark] nvarchar(200) NULL
 )
 GO
 
@@ -255,11 +256,13 @@ CREATE TABLE [dbo].[ch_fee_mbody] (
     [Feeid] nvarchar(200) NULL,
     [CUSTOMERSIDE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [DEPTGID] varchar(36) NULL,
     [CUSTBANK] nvarchar(200) NULL,
-    [CUSTACCOUNT] nvarchar(200) NULL
+    [CUSTACCOUNT] nvarchar(200) NULL,
+    [DEPTNAME] nvarchar(200) NULL,
+    [VOUCHERNO] nvarchar(200) NULL
 )
 GO
 
@@ -288,10 +291,21 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [PAYBANK] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [CHEQUENUMREMARK] nvarchar(max) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
+    [BALAMOUNT] decimal(18,4) NULL,
     [BS_CUSTOMERNAME] nvarchar(200) NULL,
+    [CUSTACCOUNT] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [FEESTATUS] int NULL,
+    [HBLNO] nvarchar(200) NULL,
     [ISAPP] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [OPLBNAME] nvarchar(200) NULL,
     [PAYAPPID] nvarchar(200) NULL,
     [PORTDISCHARGE] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
@@ -299,7 +313,11 @@ CREATE TABLE [dbo].[ch_fee_payapplication] (
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
-    [SETTLEUSER] nvarchar(200) NULL
+    [SETTLEUSER] nvarchar(200) NULL,
+    [USDAMOUNT] decimal(18,4) NULL,
+    [USDSTLAMOUNT] decimal(18,4) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
@@ -323,22 +341,33 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [AMOUNTUSD] decimal(18,4) NULL,
     [AUDITTIME] datetime NULL,
     [AUDITUSER] nvarchar(200) NULL,
-    [BILLSTATUS] int NULL,
+    [BILLSTATUS] nvarchar(200) NULL,
+    [CUSTNO] nvarchar(200) NULL,
+    [CUSTOMNO] nvarchar(200) NULL,
+    [CUSTOMNO2] nvarchar(200) NULL,
+    [ETD] datetime NULL,
+    [feeid] nvarchar(200) NULL,
+    [HBLNO] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
+    [MBLNO] nvarchar(200) NULL,
+    [OPLBNAME] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
+    [RMB] nvarchar(200) NULL,
     [SETTLERATE] decimal(18,4) NULL,
     [SETTLERMB] decimal(18,4) NULL,
     [SETTLETIME] datetime NULL,
     [SETTLEUSD] decimal(18,4) NULL,
-    [SETTLEUSER] nvarchar(200) NULL
+    [SETTLEUSER] nvarchar(200) NULL,
+    [VESSEL] nvarchar(200) NULL,
+    [VOYNO] nvarchar(200) NULL
 )
 GO
 
 CREATE TABLE [dbo].[ch_fee_Settlement_PAYRMB] (
     [BILLNO] nvarchar(200) NOT NULL PRIMARY KEY,
-    [Amount] nvarchar(200) NULL,
-    [SXF] nvarchar(200) NULL,
-    [DHF] nvarchar(200) NULL
+    [Amount] decimal(18,4) NULL,
+    [SXF] decimal(18,4) NULL,
+    [DHF] decimal(18,4) NULL
 )
 GO
 
@@ -357,7 +386,7 @@ CREATE TABLE [dbo].[Period] (
 GO
 
 CREATE TABLE [dbo].[sys_Period] (
-    [CLOSED] int NULL,
+    [CLOSED] nvarchar(200) NULL,
     [COMPANYID] varchar(36) NULL,
     [PERIOD] nvarchar(200) NULL,
     [PMONTH] int NULL,
@@ -371,4 +400,22 @@ CREATE TABLE [dbo].[sys_template] (
     [TEMPLATE] nvarchar(200) NULL,
     [TEMPLATETYPE] nvarchar(200) NULL
 )
+GO
+
+-- A prepayment (ch_fee_advance_payment, by its BILLNO) after a settlement used it or gave it back:
+-- its used amount is the sum of its settlement rows (ch_fee_advance_payment_detail), and it is
+-- finished once that covers its amount. @stl_no, the settlement's number, names the change.
+CREATE PROCEDURE [dbo].[p_update_payment]
+    @con_no varchar(50),
+    @stl_no varchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_advance_payment
+       SET DOAMOUNT = ISNULL((SELECT SUM(ISNULL(d.DOAMOUNT, 0)) FROM ch_fee_advance_payment_detail d WHERE d.BILLNO = @con_no), 0)
+     WHERE BILLNO = @con_no
+    UPDATE ch_fee_advance_payment
+       SET ISFINISH = CASE WHEN ISNULL(DOAMOUNT, 0) >= ISNULL(AMOUNT, 0) THEN 1 ELSE 0 END
+     WHERE BILLNO = @con_no
+END
 GO

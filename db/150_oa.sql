@@ -26,10 +26,12 @@ CREATE TABLE [dbo].[OA_Baoxiao] (
     [DELETETIME] datetime NULL,
     [BXSTATUS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [CHEQUENO] nvarchar(200) NULL,
-    [CHEQUEAMOUNT] nvarchar(200) NULL,
+    [CHEQUEAMOUNT] decimal(18,4) NULL,
     [BXNO] nvarchar(200) NULL,
+    [CHEQUENUM] decimal(18,4) NULL,
+    [GID] varchar(36) NULL,
     [ISVOU] bit NULL DEFAULT (0),
     [VOUCHERNO] nvarchar(200) NULL
 )
@@ -40,7 +42,7 @@ CREATE TABLE [dbo].[OA_Baoxiao_Pay] (
     [BXGID] varchar(36) NULL,
     [SETTLEMENTTYPE] nvarchar(200) NULL,
     [TICKETNO] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [FINANCIALCODE] nvarchar(200) NULL
 )
@@ -74,7 +76,7 @@ CREATE TABLE [dbo].[OA_Jiekuan] (
     [ENTERDATE] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [DEPTID] nvarchar(200) NULL,
-    [AMOUNT] nvarchar(200) NULL,
+    [AMOUNT] decimal(18,4) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
@@ -89,13 +91,12 @@ GO
 
 CREATE TABLE [dbo].[OA_ProjectInfo] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [PROJECTNO] nvarchar(200) NULL,
+    [PROJECTNO] decimal(18,4) NULL,
     [BLNO] nvarchar(200) NULL,
     [PROTYPE] nvarchar(200) NULL,
     [BLNOTYPE] nvarchar(200) NULL,
     [ISOVER] bit NULL DEFAULT (0),
-    [OVERDATE] datetime NULL,
-    [ISOVER_DEF] bit NULL DEFAULT (0)
+    [OVERDATE] datetime NULL
 )
 GO
 

@@ -76,7 +76,8 @@ CREATE TABLE [dbo].[Code_CtnTkNoLaneItems] (
     [LANEGID] varchar(36) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL
+    [INPUTTIME] datetime NULL,
+    [LANE] nvarchar(200) NULL
 )
 GO
 
@@ -106,7 +107,8 @@ CREATE TABLE [dbo].[code_msds] (
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
-    [COMPANYID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL,
+    [CODEANDNAME] nvarchar(200) NULL
 )
 GO
 
@@ -133,7 +135,8 @@ CREATE TABLE [dbo].[code_msds_rejection] (
     [REJECTID] nvarchar(200) NULL,
     [REMARKS] nvarchar(max) NULL,
     [INPUTBY] nvarchar(200) NULL,
-    [INPUTTIME] datetime NULL
+    [INPUTTIME] datetime NULL,
+    [GOODNAME] nvarchar(200) NULL
 )
 GO
 
@@ -193,9 +196,10 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [AGENTNAME] nvarchar(200) NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
-    [BSSTATUS] bit NULL DEFAULT (0),
+    [BOILINGPOINT] nvarchar(200) NULL,
+    [BSSTATUS] nvarchar(200) NULL,
     [CHANGERATE] decimal(18,4) NULL,
     [CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
@@ -203,22 +207,35 @@ CREATE TABLE [dbo].[op_ctnapply] (
     [COSTAUDITRESULT] nvarchar(max) NULL,
     [COSTAUDITSTATUS] nvarchar(200) NULL,
     [COSTAUDITTIME] datetime NULL,
+    [CTN_INCOME] decimal(18,4) NULL,
     [CTN_PRICE] decimal(18,4) NULL,
+    [CURGOODSNAME] nvarchar(200) NULL,
     [CYCLEDAYS] decimal(18,4) NULL,
+    [DCLASS] nvarchar(200) NULL,
+    [DENSITY] nvarchar(200) NULL,
     [DEST_FREE_USECTNE_DAY] decimal(18,4) NULL,
     [DEST_OVER_USECTNE_RATE] decimal(18,4) NULL,
+    [FLASHPOINT] nvarchar(200) NULL,
     [FULL_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [FULL_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
+    [IMDG] nvarchar(200) NULL,
     [ISGOODSNAMESAME] bit NULL DEFAULT (0),
+    [ISPOLLUTEOCEAN] bit NULL DEFAULT (0),
     [LOAD_FREE_USECTNE_DAY] decimal(18,4) NULL,
     [LOAD_OVER_USECTNE_RATE] decimal(18,4) NULL,
+    [MELTINGPOINT] nvarchar(200) NULL,
     [MNGAUDITBY] nvarchar(200) NULL,
     [MNGAUDITRESULT] nvarchar(max) NULL,
     [MNGAUDITSTATUS] nvarchar(200) NULL,
     [MNGAUDITTIME] datetime NULL,
     [NO_CLEAR_CTN_FREE_STORAGE_DAY] decimal(18,4) NULL,
     [NO_CLEAR_CTN_OVER_STORAGE_RATE] decimal(18,4) NULL,
-    [PRODUCTGOODSNAME] nvarchar(200) NULL
+    [PACKINGGROUP] nvarchar(200) NULL,
+    [PH] nvarchar(200) NULL,
+    [PREGOODSNAME] nvarchar(200) NULL,
+    [PRODUCTGOODSNAME] nvarchar(200) NULL,
+    [SDCLASS] nvarchar(200) NULL,
+    [UNNO] nvarchar(200) NULL
 )
 GO
 
@@ -228,7 +245,7 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [ITEMSNO] int NULL,
     [PRICETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
@@ -240,11 +257,9 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
-    [COMPANYID] varchar(36) NULL,
-    [SHOWNAME] nvarchar(200) NULL,
-    [USERID] varchar(36) NULL
+    [COMPANYID] varchar(36) NULL
 )
 GO
 
@@ -257,15 +272,18 @@ CREATE TABLE [dbo].[op_ctnapplyctnitems] (
     [INPUTBY] nvarchar(200) NULL,
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITRESULT] nvarchar(max) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
+    [COMPANYID] varchar(36) NULL,
+    [CTNPROP] nvarchar(200) NULL,
     [CURPORT] nvarchar(200) NULL,
     [CURSTATOIN] nvarchar(200) NULL,
     [INSPECTION_EXPIRE_DATE] datetime NULL,
     [INSURANCE_EXPIRE_DATE] datetime NULL,
     [OWNERCTN] nvarchar(200) NULL,
     [PREGOODNAME] nvarchar(200) NULL,
-    [TANKVOLUMN] decimal(18,4) NULL
+    [TANKVOLUMN] nvarchar(200) NULL
 )
 GO
 
@@ -347,10 +365,12 @@ CREATE TABLE [dbo].[op_ctnbscard] (
     [COMPANYID] varchar(36) NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [CLEARINGSTATUS] nvarchar(200) NULL,
     [CLOSEDATE] datetime NULL,
+    [CUR_PORT] nvarchar(200) NULL,
+    [CYCLE_DAY] decimal(18,4) NULL,
     [ISCLOSE] bit NULL DEFAULT (0),
     [IS_PUTCTN] bit NULL DEFAULT (0),
     [PUTCTNDATE] datetime NULL,
@@ -392,7 +412,7 @@ CREATE TABLE [dbo].[op_ctnclearing] (
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [EIR] nvarchar(200) NULL,
@@ -431,7 +451,7 @@ CREATE TABLE [dbo].[op_ctnrepair] (
     [INPUTTIME] datetime NULL,
     [AUDITBY] nvarchar(200) NULL,
     [AUDITRESULT] nvarchar(max) NULL,
-    [AUDITSTATUS] decimal(18,4) NULL,
+    [AUDITSTATUS] nvarchar(200) NULL,
     [AUDITTIME] datetime NULL,
     [COMPANYID] varchar(36) NULL,
     [IMAGE1] nvarchar(200) NULL,
@@ -477,7 +497,7 @@ CREATE TABLE [dbo].[op_price_items] (
     [LINKGID] varchar(36) NULL,
     [ITEMSNO] int NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] nvarchar(200) NULL,
+    [UNIT] decimal(18,4) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [CHANGERATE] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
@@ -491,6 +511,7 @@ CREATE TABLE [dbo].[op_price_items] (
     [CTNSTATUS] nvarchar(200) NULL,
     [FREEDAY] int NULL,
     [AUDITDATE] datetime NULL,
-    [AUDITOPERATOR] nvarchar(200) NULL
+    [AUDITOPERATOR] nvarchar(200) NULL,
+    [FEESTATUS_REF] nvarchar(200) NULL
 )
 GO
