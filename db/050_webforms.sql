@@ -1500,9 +1500,9 @@ CREATE TABLE [dbo].[user_authority_range] (
     [GID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [OPERATERANGE] decimal(18,4) NULL,
+    [OPERATERANGE] int NULL,
     [USERID] varchar(36) NULL,
-    [VISIBLERANGE] decimal(18,4) NULL
+    [VISIBLERANGE] int NULL
 )
 GO
 

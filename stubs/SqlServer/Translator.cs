@@ -458,29 +458,34 @@ namespace SqlServerStandIn
                 && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
         }
 
-        static bool IsDateColumn(ScalarExpression e)
-        {
-            while (e is ParenthesisExpression pe) e = pe.Expression;
-            return e is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 0
-                && SqlServerStandIn.Names.IsDateColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
-        }
-
-        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, and '' given to a
-        /// datetime column becomes 1900-01-01, as SQL Server converts them.</summary>
+        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, as SQL Server converts it.</summary>
         void BitValue(ScalarExpression column, ScalarExpression value)
         {
-            bool date = IsDateColumn(column);
-            if (!date && !IsBitColumn(column)) return;
+            if (!IsBitColumn(column)) return;
             while (value is ParenthesisExpression pe) value = pe.Expression;
             string text = null;
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
             if (text == null) return;
             text = text.Trim();
-            string bit = date ? (text.Length == 0 ? "'1900-01-01'" : null)
-                : text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
+            string bit = text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
             if (bit == null) return;
             Force(value.FirstTokenIndex, bit);
+            for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+        }
+
+        /// <summary>'' given to a number or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
+        void BlankValue(TableReference target, ColumnReferenceExpression column, ScalarExpression value)
+        {
+            if (!(target is NamedTableReference t) || column?.MultiPartIdentifier == null) return;
+            string blank = SqlServerStandIn.Names.BlankOf(t.SchemaObject.BaseIdentifier.Value, column.MultiPartIdentifier.Identifiers.Last().Value);
+            if (blank == null) return;
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text == null || text.Trim().Length > 0) return;
+            Force(value.FirstTokenIndex, blank);
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
@@ -701,7 +706,7 @@ namespace SqlServerStandIn
             node.InsertSource?.Accept(this);
             if (node.InsertSource is ValuesInsertSource vs && node.Columns.Count > 0)
                 foreach (var row in vs.RowValues)
-                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) BitValue(node.Columns[i], row.ColumnValues[i]);
+                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) { BitValue(node.Columns[i], row.ColumnValues[i]); BlankValue(node.Target, node.Columns[i], row.ColumnValues[i]); }
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
 
@@ -738,7 +743,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
-                    if (a.Column != null && a.NewValue != null) BitValue(a.Column, a.NewValue);
+                    if (a.Column != null && a.NewValue != null) { BitValue(a.Column, a.NewValue); BlankValue(node.Target, a.Column, a.NewValue); }
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);

@@ -7,7 +7,7 @@ DO $$ BEGIN CREATE DOMAIN tsql_bit AS smallint; EXCEPTION WHEN duplicate_object 
 
 CREATE TABLE IF NOT EXISTS tds_procedures (name text PRIMARY KEY, definition text NOT NULL);
 CREATE TABLE IF NOT EXISTS tds_names (lname text PRIMARY KEY, name text NOT NULL, isbit boolean NOT NULL DEFAULT false);
-ALTER TABLE tds_names ADD COLUMN IF NOT EXISTS isdate boolean NOT NULL DEFAULT false;
+ALTER TABLE tds_names ADD COLUMN IF NOT EXISTS blank text;
 
 -- int -> bit domain assignment (INSERT ... VALUES (1) into a bit column works already: smallint)
 

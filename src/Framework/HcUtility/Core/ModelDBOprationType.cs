@@ -14,6 +14,8 @@ namespace HcUtility.Core
 
         /// <summary>Written when the row is added, never changed by an update.</summary>
         Insert = 1,
+        /// <summary>Read, and given when the row is added (the owner, the creator), never changed by an update.</summary>
+        ReadOnly = Insert | 4,
         insert = Insert,
         INSERT = Insert,
         Add = Insert,
@@ -59,7 +61,6 @@ namespace HcUtility.Core
         sel = Select,
         Query = Select,
         QUERY = Select,
-        ReadOnly = Select,
         ReadOnlyRetrieve = Select,
         OnlyQueryOrSelect = Select,
         SelectOnly = Select,
