@@ -54,8 +54,10 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
         /// </summary>
         public static List<MsOpSeaeEdi> GetHouse(MsOpSeaeEdi master)
         {
-            string mfno = (master.MFNO ?? "").Replace("'", "''");
-            return SetData(new StringBuilder("SELECT * from OP_SEAE_EDI B where B.MASTERNO='" + mfno + "' and B.MFNO<>'" + mfno + "' order by B.HBLNO"));
+            Database db = DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand("SELECT * from OP_SEAE_EDI where MASTERNO=@MFNO and MFNO<>@MFNO order by HBLNO");
+            db.AddInParameter(cmd, "@MFNO", DbType.String, master.MFNO ?? "");
+            return ModelReader.GetList<MsOpSeaeEdi>(db, cmd);
         }
         #endregion
 
