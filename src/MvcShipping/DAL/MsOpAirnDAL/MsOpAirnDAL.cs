@@ -35,7 +35,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
             else
                 strSql.Append(" where MASTERNO=BSNO ");
             AppendSort(strSql, sort, "BSDATE desc");
-            return ModelReader.GetList<MsOpAirn>(strSql.ToString());
+            return FeeStatusNames(ModelReader.GetList<MsOpAirn>(strSql.ToString()));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
             if (!string.IsNullOrEmpty(strCondition))
                 strSql.Append(" where " + strCondition);
             AppendSort(strSql, sort, "BSDATE desc");
-            return ModelReader.GetList<MsOpAirn>(strSql.ToString());
+            return FeeStatusNames(ModelReader.GetList<MsOpAirn>(strSql.ToString()));
         }
 
         /// <summary>
@@ -135,6 +135,19 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
             if (string.IsNullOrEmpty(temp))
                 return strCondition;
             return string.IsNullOrEmpty(strCondition) ? temp : strCondition + " and " + temp;
+        }
+
+        /// <summary>
+        /// 应收、应付费用状态(F_GetBillDrFeeStatus/F_GetBillCrFeeStatus的状态码)转成名称
+        /// </summary>
+        private static List<MsOpAirn> FeeStatusNames(List<MsOpAirn> list)
+        {
+            foreach (MsOpAirn item in list)
+            {
+                item.DRFEESTATUS = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.getfeestatus(item.DRFEESTATUS ?? "");
+                item.CRFEESTATUS = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.getfeestatus(item.CRFEESTATUS ?? "");
+            }
+            return list;
         }
 
         private static void AppendSort(StringBuilder strSql, string sort, string defaultSort)

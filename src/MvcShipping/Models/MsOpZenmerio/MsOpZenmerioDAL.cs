@@ -41,7 +41,7 @@ namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
             strSql.Append(" from op_zenmerio B");
             strSql.Append(" where MASTERNO=BSNO" + (string.IsNullOrEmpty(strCondition) ? "" : " AND " + strCondition));
             AppendSort(strSql, sort, "BSDATE desc");
-            return ModelReader.GetList<MsOpZenmerio>(strSql.ToString());
+            return FeeStatusNames(ModelReader.GetList<MsOpZenmerio>(strSql.ToString()));
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
             Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
             db.AddInParameter(cmd, "@SALE", DbType.String, username ?? "");
-            return ModelReader.GetList<MsOpZenmerio>(db, cmd);
+            return FeeStatusNames(ModelReader.GetList<MsOpZenmerio>(db, cmd));
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
             if (!string.IsNullOrEmpty(strCondition))
                 strSql.Append(" where " + strCondition);
             AppendSort(strSql, sort, "BSDATE desc");
-            return ModelReader.GetList<MsOpZenmerio>(strSql.ToString());
+            return FeeStatusNames(ModelReader.GetList<MsOpZenmerio>(strSql.ToString()));
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
         public static List<MsOpZenmerioDetail> GetBodyList(string strCondition)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("SELECT CTN_ID,BSNO,isnull(CTNCODE,1) as CTNCODE,[SIZE],CTN,CTNNUM,TEU,CTNALL,CNTRNO,SEALNO,PKGS,KGS,CBM,REMARK,KINDPKGS,TAREWEIGHT,GOODSNAME from op_ctn");
+            strSql.Append("SELECT CTN_ID,BSNO,isnull(CTNCODE,'1') as CTNCODE,[SIZE],CTN,CTNNUM,TEU,CTNALL,CNTRNO,SEALNO,PKGS,KGS,CBM,REMARK,KINDPKGS,TAREWEIGHT,GOODSNAME from op_ctn");
             if (!string.IsNullOrEmpty(strCondition) && strCondition.Trim() != "")
                 strSql.Append(" where " + strCondition);
             strSql.Append(" order by BSNO,CTNCODE,CTNALL");
@@ -424,6 +424,19 @@ namespace CalbeRo.MvcShipping.Models.MsOpZenmerio
             if (string.IsNullOrEmpty(range))
                 return strCondition;
             return string.IsNullOrEmpty(strCondition) ? range : strCondition + " and " + range;
+        }
+
+        /// <summary>
+        /// 应收、应付费用状态(F_GetBillDrFeeStatus/F_GetBillCrFeeStatus的状态码)转成名称
+        /// </summary>
+        private static List<MsOpZenmerio> FeeStatusNames(List<MsOpZenmerio> list)
+        {
+            foreach (MsOpZenmerio item in list)
+            {
+                item.DRFEESTATUS = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.getfeestatus(item.DRFEESTATUS ?? "");
+                item.CRFEESTATUS = CalbeRo.MvcShipping.DAL.MsOpSeaeDAL.MsOpSeaeDAL.getfeestatus(item.CRFEESTATUS ?? "");
+            }
+            return list;
         }
 
         private static void AppendSort(StringBuilder strSql, string sort, string defaultSort)
