@@ -689,20 +689,28 @@ namespace SqlServerStandIn
         {
             if (value == null || value is DBNull) return null;
             var ci = CultureInfo.InvariantCulture;
+            // '' given to a number or a date is 0 or 1900-01-01, as SQL Server converts it
+            if (value is string blank && blank.Trim().Length == 0)
+                switch (v.SqlType)
+                {
+                    case "datetime": case "smalldatetime": case "datetime2": case "date": value = new DateTime(1900, 1, 1); break;
+                    case "int": case "integer": case "bigint": case "smallint": case "tinyint": case "bit": case "decimal": case "numeric":
+                    case "money": case "smallmoney": case "float": case "real": value = 0; break;
+                }
             try
             {
                 switch (v.SqlType)
                 {
                     case "int": case "integer": return Convert.ToInt32(value is bool b1 ? (b1 ? 1 : 0) : value is string s1 ? decimal.Parse(s1.Trim(), ci) : value, ci);
                     case "bigint": return Convert.ToInt64(value is bool b2 ? (b2 ? 1 : 0) : value is string s2 ? decimal.Parse(s2.Trim(), ci) : value, ci);
-                    case "smallint": case "tinyint": return Convert.ToInt16(value is bool b3 ? (b3 ? 1 : 0) : value, ci);
+                    case "smallint": case "tinyint": return Convert.ToInt16(value is bool b3 ? (b3 ? 1 : 0) : value is string s3 ? decimal.Parse(s3.Trim(), ci) : value, ci);
                     case "bit": return value is string s4 ? (s4.Trim() == "1" || s4.Trim().Equals("true", StringComparison.OrdinalIgnoreCase)) : Convert.ToBoolean(value, ci);
                     case "decimal": case "numeric": case "money": case "smallmoney":
                         {
                             decimal d = value is string s5 ? decimal.Parse(s5.Trim(), NumberStyles.Float, ci) : Convert.ToDecimal(value is bool b5 ? (b5 ? 1 : 0) : value, ci);
                             return Math.Round(d, v.Scale, MidpointRounding.AwayFromZero);
                         }
-                    case "float": case "real": return value is string s6 ? double.Parse(s6, ci) : Convert.ToDouble(value, ci);
+                    case "float": case "real": return value is string s6 ? double.Parse(s6.Trim(), ci) : Convert.ToDouble(value, ci);
                     case "datetime": case "smalldatetime": case "datetime2": case "date":
                         {
                             DateTime dt = value is string s7 ? DateTime.Parse(s7, ci) : value is DateTimeOffset o ? o.LocalDateTime : Convert.ToDateTime(value, ci);

@@ -41,6 +41,8 @@ namespace SqlServerStandIn
         void Before(int i, string s) { if (!before.TryGetValue(i, out var sb)) before[i] = sb = new StringBuilder(); sb.Append(s); }
         void After(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Add(f); }
         void After(int i, string s) => After(i, () => s);
+        /// <summary>Text right after token i, ahead of what After has put there (a select item's alias).</summary>
+        void AfterFirst(int i, string s) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, () => s); }
         /// <summary>Replaces the tokens from a to b (hidden) by one text.</summary>
         void ReplaceRange(int a, int b, string s) { Hide(a, b); Before(a, s); }
 
@@ -329,6 +331,7 @@ namespace SqlServerStandIn
                 return;
             }
             Set(node.FunctionName.FirstTokenIndex, FunctionNames.TryGetValue(lname, out var mapped) ? mapped : lname);
+            if (lname == "isnull") { foreach (var p in node.Parameters) p.Accept(this); LooseIntegers(node.Parameters); return; }
             if (lname == "count" && node.OverClause == null)
             {
                 // COUNT is int on SQL Server (callers cast ExecuteScalar to int)
@@ -428,6 +431,67 @@ namespace SqlServerStandIn
             ReplaceRange(value.LastTokenIndex + 1, call.LastTokenIndex, suffix);
         }
 
+        /// <summary>A literal, a variable or NULL: PostgreSQL gives it a type of its own.</summary>
+        static bool IsPlainValue(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            if (e is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative) e = ue.Expression;
+            return e is Literal || e is VariableReference || e is GlobalVariableExpression;
+        }
+
+        /// <summary>ISNULL/COALESCE/CASE results that mix integer literals with other expressions: the integers go as
+        /// untyped literals ('0'), which take the type of the other results. SQL Server converts between a string
+        /// and an int there (ISNULL(CUSTNO, 0) on an nvarchar column); PostgreSQL cannot match citext and integer.</summary>
+        void LooseIntegers(IEnumerable<ScalarExpression> results)
+        {
+            var list = results.Where(r => r != null).ToList();
+            if (!list.Any(r => !IsPlainValue(r))) return;
+            foreach (var r0 in list)
+            {
+                var r = r0;
+                while (r is ParenthesisExpression pe) r = pe.Expression;
+                bool neg = r is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative && ue.Expression is IntegerLiteral;
+                if (!(r is IntegerLiteral) && !neg) continue;
+                string v = neg ? "-" + ((IntegerLiteral)((UnaryExpression)r).Expression).Value : ((IntegerLiteral)r).Value;
+                Force(r.FirstTokenIndex, "'" + v + "'");
+                for (int i = r.FirstTokenIndex + 1; i <= r.LastTokenIndex; i++) Force(i, "");
+            }
+        }
+
+        public override void ExplicitVisit(CoalesceExpression node)
+        {
+            foreach (var e in node.Expressions) e.Accept(this);
+            LooseIntegers(node.Expressions);
+        }
+
+        public override void ExplicitVisit(SimpleCaseExpression node)
+        {
+            base.ExplicitVisit(node);
+            LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+        }
+
+        public override void ExplicitVisit(SearchedCaseExpression node)
+        {
+            base.ExplicitVisit(node);
+            LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+        }
+
+        /// <summary>A string literal or string variable given to a column (INSERT VALUES, UPDATE SET) goes as citext, so
+        /// that the assignment casts of compat.sql convert it as SQL Server does ('' is 0 or 1900-01-01, 'True' is 1).</summary>
+        void AssignedValue(ScalarExpression value)
+        {
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            if (IsStringConstant(value)) AfterFirst(value.LastTokenIndex, "::citext");
+        }
+
+        void AssignedSelect(QueryExpression q)
+        {
+            while (q is QueryParenthesisExpression qp) q = qp.QueryExpression;
+            if (q is BinaryQueryExpression bq) { AssignedSelect(bq.FirstQueryExpression); AssignedSelect(bq.SecondQueryExpression); }
+            else if (q is QuerySpecification qs)
+                foreach (var e in qs.SelectElements) if (e is SelectScalarExpression se) AssignedValue(se.Expression);
+        }
+
         public override void ExplicitVisit(BinaryExpression node)
         {
             node.FirstExpression.Accept(this);
@@ -465,7 +529,7 @@ namespace SqlServerStandIn
                 && SqlServerStandIn.Names.IsDateColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
         }
 
-        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, and '' given to a
+        /// <summary>'True'/'False' (a literal or a string variable) compared with a bit column becomes 1/0, and '' compared with a
         /// datetime column becomes 1900-01-01, as SQL Server converts them.</summary>
         void BitValue(ScalarExpression column, ScalarExpression value)
         {
@@ -484,12 +548,26 @@ namespace SqlServerStandIn
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
+        /// <summary>'' compared with an expression goes as citext: against a number it is 0, as SQL Server converts it
+        /// (compat.sql's citext/numeric operators), and PostgreSQL would not read '' as a number.</summary>
+        void BlankValue(ScalarExpression other, ScalarExpression value)
+        {
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            if (IsStringConstant(other) || IsDateColumn(other)) return;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text != null && text.Trim().Length == 0) After(value.LastTokenIndex, "::citext");
+        }
+
         public override void ExplicitVisit(BooleanComparisonExpression node)
         {
             node.FirstExpression.Accept(this);
             node.SecondExpression.Accept(this);
             BitValue(node.FirstExpression, node.SecondExpression);
             BitValue(node.SecondExpression, node.FirstExpression);
+            BlankValue(node.FirstExpression, node.SecondExpression);
+            BlankValue(node.SecondExpression, node.FirstExpression);
             if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
                 After(node.FirstExpression.LastTokenIndex, "::citext");
             for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
@@ -699,9 +777,10 @@ namespace SqlServerStandIn
             node.Target.Accept(this);
             foreach (var c in node.Columns) c.Accept(this);
             node.InsertSource?.Accept(this);
-            if (node.InsertSource is ValuesInsertSource vs && node.Columns.Count > 0)
+            if (node.InsertSource is ValuesInsertSource vs)
                 foreach (var row in vs.RowValues)
-                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) BitValue(node.Columns[i], row.ColumnValues[i]);
+                    foreach (var v in row.ColumnValues) AssignedValue(v);
+            if (node.InsertSource is SelectInsertSource ss) AssignedSelect(ss.Select);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
 
@@ -738,7 +817,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
-                    if (a.Column != null && a.NewValue != null) BitValue(a.Column, a.NewValue);
+                    if (a.Column != null && a.NewValue != null) AssignedValue(a.NewValue);
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);

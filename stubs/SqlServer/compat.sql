@@ -280,16 +280,110 @@ DO $$ BEGIN
   CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_ne);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
--- strings compared with numbers (SQL Server converts the string to the number's type)
-CREATE OR REPLACE FUNCTION tds_num_eq(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text::numeric = b $$;
-CREATE OR REPLACE FUNCTION tds_num_eq(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a = b::text::numeric $$;
-CREATE OR REPLACE FUNCTION tds_num_ne(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a::text::numeric <> b $$;
-CREATE OR REPLACE FUNCTION tds_num_ne(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a <> b::text::numeric $$;
+-- strings compared with numbers (SQL Server converts the string to the number's type; '' is 0).
+-- A string that is no number compares as unknown here (SQL Server stops with a conversion error).
+CREATE OR REPLACE FUNCTION tds_try_num(s text) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$
+  SELECT CASE WHEN s ~ '^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?\s*$' THEN numeric_in(trim(s)::cstring, 0, -1) WHEN trim(s) = '' THEN 0 END $$;
+CREATE OR REPLACE FUNCTION tds_num_eq(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) = b $$;
+CREATE OR REPLACE FUNCTION tds_num_eq(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a = tds_try_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_num_ne(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) <> b $$;
+CREATE OR REPLACE FUNCTION tds_num_ne(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a <> tds_try_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_num_lt(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) < b $$;
+CREATE OR REPLACE FUNCTION tds_num_lt(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a < tds_try_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_num_le(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) <= b $$;
+CREATE OR REPLACE FUNCTION tds_num_le(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a <= tds_try_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_num_gt(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) > b $$;
+CREATE OR REPLACE FUNCTION tds_num_gt(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a > tds_try_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_num_ge(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) >= b $$;
+CREATE OR REPLACE FUNCTION tds_num_ge(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a >= tds_try_num(b::text) $$;
+DO $$ DECLARE o record; BEGIN
+  FOR o IN SELECT * FROM (VALUES ('=', 'eq', '=', '<>'), ('<>', 'ne', '<>', '='), ('<', 'lt', '>', '>='), ('<=', 'le', '>=', '>'),
+                                 ('>', 'gt', '<', '<='), ('>=', 'ge', '<=', '<')) v(op, f, com, neg) LOOP
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = o.op AND oprleft = 'citext'::regtype AND oprright = 'numeric'::regtype) THEN
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = citext, RIGHTARG = numeric, FUNCTION = tds_num_%s)', o.op, o.f);
+    END IF;
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = o.op AND oprleft = 'numeric'::regtype AND oprright = 'citext'::regtype) THEN
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = numeric, RIGHTARG = citext, FUNCTION = tds_num_%s)', o.op, o.f);
+    END IF;
+  END LOOP;
+END $$;
+
+-- arithmetic between strings and numbers: the string is taken as a number, as SQL Server converts it
+CREATE OR REPLACE FUNCTION tds_to_num(s text) RETURNS numeric LANGUAGE plpgsql IMMUTABLE STRICT AS $$
+BEGIN
+  IF trim(s) = '' THEN RETURN 0; END IF;
+  RETURN numeric_in(trim(s)::cstring, 0, -1);
+EXCEPTION WHEN invalid_text_representation THEN
+  RAISE EXCEPTION 'Conversion failed when converting the nvarchar value ''%'' to data type numeric.', s USING ERRCODE = '22P02';
+END $$;
+CREATE OR REPLACE FUNCTION tds_sub(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) - b $$;
+CREATE OR REPLACE FUNCTION tds_sub(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a - tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_sub(a citext, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) - tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_mul(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) * b $$;
+CREATE OR REPLACE FUNCTION tds_mul(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a * tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_mul(a citext, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) * tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_div(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) / b $$;
+CREATE OR REPLACE FUNCTION tds_div(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a / tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_div(a citext, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) / tds_to_num(b::text) $$;
+CREATE OR REPLACE FUNCTION tds_add(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_to_num(a::text) + b $$;
+CREATE OR REPLACE FUNCTION tds_add(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a + tds_to_num(b::text) $$;
+-- citext + citext is string concatenation (it must win over citext + numeric for a string literal)
+CREATE OR REPLACE FUNCTION tds_concat(a citext, b citext) RETURNS citext LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT (a::text || b::text)::citext $$;
+DO $$ DECLARE o record; BEGIN
+  FOR o IN SELECT * FROM (VALUES ('-', 'tds_sub', 'citext', 'numeric'), ('-', 'tds_sub', 'numeric', 'citext'), ('-', 'tds_sub', 'citext', 'citext'),
+                                 ('*', 'tds_mul', 'citext', 'numeric'), ('*', 'tds_mul', 'numeric', 'citext'), ('*', 'tds_mul', 'citext', 'citext'),
+                                 ('/', 'tds_div', 'citext', 'numeric'), ('/', 'tds_div', 'numeric', 'citext'), ('/', 'tds_div', 'citext', 'citext'),
+                                 ('+', 'tds_add', 'citext', 'numeric'), ('+', 'tds_add', 'numeric', 'citext'), ('+', 'tds_concat', 'citext', 'citext')) v(op, f, l, r) LOOP
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = o.op AND oprleft = o.l::regtype AND oprright = o.r::regtype) THEN
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = %s, FUNCTION = %s)', o.op, o.l, o.r, o.f);
+    END IF;
+  END LOOP;
+END $$;
+CREATE OR REPLACE FUNCTION power(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(a, tds_to_num(b::text)) $$;
+CREATE OR REPLACE FUNCTION power(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(tds_to_num(a::text), b) $$;
+CREATE OR REPLACE FUNCTION tds_sum_num(acc numeric, v citext) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
+  SELECT CASE WHEN v IS NULL THEN acc ELSE COALESCE(acc, 0) + tds_to_num(v::text) END $$;
 DO $$ BEGIN
-  CREATE OPERATOR = (LEFTARG = citext, RIGHTARG = numeric, FUNCTION = tds_num_eq);
-  CREATE OPERATOR = (LEFTARG = numeric, RIGHTARG = citext, FUNCTION = tds_num_eq);
-  CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = numeric, FUNCTION = tds_num_ne);
-  CREATE OPERATOR <> (LEFTARG = numeric, RIGHTARG = citext, FUNCTION = tds_num_ne);
+  CREATE AGGREGATE sum(citext) (SFUNC = tds_sum_num, STYPE = numeric);
+EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
+
+-- strings given to number, date and uniqueidentifier columns (INSERT, UPDATE SET) and CAST from a string:
+-- '' is 0 or 1900-01-01, 'True'/'False' are 1/0 for bit (a smallint domain), as SQL Server converts them.
+-- The functions call the input functions: a cast inside them would call them again.
+CREATE OR REPLACE FUNCTION tds_as_int(s text) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN 0 ELSE int4in(trim(s)::cstring) END $$;
+CREATE OR REPLACE FUNCTION tds_as_bigint(s text) RETURNS bigint LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN 0 ELSE int8in(trim(s)::cstring) END $$;
+CREATE OR REPLACE FUNCTION tds_as_smallint(s text) RETURNS smallint LANGUAGE sql IMMUTABLE STRICT AS $$
+  SELECT CASE WHEN trim(s) = '' OR lower(trim(s)) = 'false' THEN 0 WHEN lower(trim(s)) = 'true' THEN 1 ELSE int2in(trim(s)::cstring) END $$;
+CREATE OR REPLACE FUNCTION tds_as_numeric(s text) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN 0 ELSE numeric_in(trim(s)::cstring, 0, -1) END $$;
+CREATE OR REPLACE FUNCTION tds_as_float8(s text) RETURNS double precision LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN 0 ELSE float8in(trim(s)::cstring) END $$;
+CREATE OR REPLACE FUNCTION tds_as_float4(s text) RETURNS real LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN 0 ELSE float4in(trim(s)::cstring) END $$;
+CREATE OR REPLACE FUNCTION tds_as_timestamp(s text) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN '1900-01-01'::timestamp ELSE timestamp_in(trim(s)::cstring, 0, -1) END $$;
+CREATE OR REPLACE FUNCTION tds_as_timestamptz(s text) RETURNS timestamptz LANGUAGE sql STABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN '1900-01-01'::timestamptz ELSE timestamptz_in(trim(s)::cstring, 0, -1) END $$;
+CREATE OR REPLACE FUNCTION tds_as_date(s text) RETURNS date LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN '1900-01-01'::date ELSE timestamp_in(trim(s)::cstring, 0, -1)::date END $$;
+CREATE OR REPLACE FUNCTION tds_as_time(s text) RETURNS time LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT CASE WHEN trim(s) = '' THEN '00:00'::time ELSE time_in(trim(s)::cstring, 0, -1) END $$;
+CREATE OR REPLACE FUNCTION tds_as_uuid(s text) RETURNS uuid LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT uuid_in(trim(s)::cstring) $$;
+DO $$ DECLARE o record; src text; BEGIN
+  FOR o IN SELECT * FROM (VALUES ('integer', 'tds_as_int'), ('bigint', 'tds_as_bigint'), ('smallint', 'tds_as_smallint'), ('numeric', 'tds_as_numeric'),
+                                 ('double precision', 'tds_as_float8'), ('real', 'tds_as_float4'), ('timestamp', 'tds_as_timestamp'),
+                                 ('timestamptz', 'tds_as_timestamptz'), ('date', 'tds_as_date'), ('time', 'tds_as_time'), ('uuid', 'tds_as_uuid')) v(t, f) LOOP
+    FOREACH src IN ARRAY ARRAY['text', 'citext'] LOOP
+      IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = src::regtype AND casttarget = o.t::regtype) THEN
+        EXECUTE format('CREATE CAST (%s AS %s) WITH FUNCTION %s(text) AS ASSIGNMENT', src, o.t, o.f);
+      END IF;
+    END LOOP;
+  END LOOP;
+END $$;
+
+-- a datetime compared with LIKE: SQL Server compares its default text form ('Dec 13 2026 11:49AM'; a date: 2026-12-13)
+CREATE OR REPLACE FUNCTION tds_ts_like(d timestamp, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_datestyle(d, 0) ILIKE p $$;
+CREATE OR REPLACE FUNCTION tds_ts_notlike(d timestamp, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_datestyle(d, 0) NOT ILIKE p $$;
+CREATE OR REPLACE FUNCTION tds_date_like(d date, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT to_char(d, 'YYYY-MM-DD') ILIKE p $$;
+CREATE OR REPLACE FUNCTION tds_date_notlike(d date, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT to_char(d, 'YYYY-MM-DD') NOT ILIKE p $$;
+DO $$ BEGIN
+  CREATE OPERATOR ~~ (LEFTARG = timestamp, RIGHTARG = text, FUNCTION = tds_ts_like);
+  CREATE OPERATOR !~~ (LEFTARG = timestamp, RIGHTARG = text, FUNCTION = tds_ts_notlike);
+  CREATE OPERATOR ~~ (LEFTARG = date, RIGHTARG = text, FUNCTION = tds_date_like);
+  CREATE OPERATOR !~~ (LEFTARG = date, RIGHTARG = text, FUNCTION = tds_date_notlike);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
 -- ISNULL(x, '') on a non-string x: SQL Server converts '' to x's type (0, 1900-01-01)
