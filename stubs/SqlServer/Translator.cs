@@ -424,8 +424,9 @@ namespace SqlServerStandIn
             }
             else
             {
+                // a string constant goes as citext, so that compat.sql's casts read '' as 0 or 1900-01-01 as SQL Server does
                 prefix = "CAST(";
-                suffix = " AS " + pgType + ")";
+                suffix = (IsStringConstant(value) && pgType != "bytea" ? "::citext" : "") + " AS " + pgType + ")";
             }
             ReplaceRange(call.FirstTokenIndex, value.FirstTokenIndex - 1, prefix);
             ReplaceRange(value.LastTokenIndex + 1, call.LastTokenIndex, suffix);
@@ -558,6 +559,12 @@ namespace SqlServerStandIn
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
             if (text != null && text.Trim().Length == 0) After(value.LastTokenIndex, "::citext");
+        }
+
+        public override void ExplicitVisit(InPredicate node)
+        {
+            base.ExplicitVisit(node);
+            if (node.Subquery == null) foreach (var v in node.Values) BlankValue(node.Expression, v);
         }
 
         public override void ExplicitVisit(BooleanComparisonExpression node)
