@@ -341,11 +341,14 @@ DO $$ DECLARE o record; BEGIN
 END $$;
 CREATE OR REPLACE FUNCTION power(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(a, tds_to_num(b::text)) $$;
 CREATE OR REPLACE FUNCTION power(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(tds_to_num(a::text), b) $$;
+CREATE OR REPLACE FUNCTION tds_avg_acc(acc numeric[], v citext) RETURNS numeric[] LANGUAGE sql IMMUTABLE AS $$
+  SELECT CASE WHEN v IS NULL THEN acc ELSE ARRAY[COALESCE(acc[1], 0) + tds_to_num(v::text), COALESCE(acc[2], 0) + 1] END $$;
+CREATE OR REPLACE FUNCTION tds_avg_final(acc numeric[]) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$ SELECT acc[1] / NULLIF(acc[2], 0) $$;
 CREATE OR REPLACE FUNCTION tds_sum_num(acc numeric, v citext) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
   SELECT CASE WHEN v IS NULL THEN acc ELSE COALESCE(acc, 0) + tds_to_num(v::text) END $$;
-DO $$ BEGIN
-  CREATE AGGREGATE sum(citext) (SFUNC = tds_sum_num, STYPE = numeric);
-EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
+CREATE OR REPLACE AGGREGATE sum(citext) (SFUNC = tds_sum_num, STYPE = numeric);
+CREATE OR REPLACE AGGREGATE tds_sum(citext) (SFUNC = tds_sum_num, STYPE = numeric);
+CREATE OR REPLACE AGGREGATE avg(citext) (SFUNC = tds_avg_acc, STYPE = numeric[], FINALFUNC = tds_avg_final);
 
 -- strings given to number, date and uniqueidentifier columns (INSERT, UPDATE SET) and CAST from a string:
 -- '' is 0 or 1900-01-01, 'True'/'False' are 1/0 for bit (a smallint domain), as SQL Server converts them.
