@@ -549,16 +549,19 @@ namespace SqlServerStandIn
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
-        /// <summary>'' compared with an expression goes as citext: against a number it is 0, as SQL Server converts it
-        /// (compat.sql's citext/numeric operators), and PostgreSQL would not read '' as a number.</summary>
+        /// <summary>'' (or 'True'/'False') compared with an expression goes as citext: against a number it is 0 (1/0 for a bit
+        /// that is not a plain column), as SQL Server converts it (compat.sql's citext/numeric operators).</summary>
         void BlankValue(ScalarExpression other, ScalarExpression value)
         {
             while (value is ParenthesisExpression pe) value = pe.Expression;
-            if (IsStringConstant(other) || IsDateColumn(other)) return;
+            if (IsStringConstant(other) || IsDateColumn(other) || IsBitColumn(other)) return;
             string text = null;
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
-            if (text != null && text.Trim().Length == 0) After(value.LastTokenIndex, "::citext");
+            if (text == null) return;
+            text = text.Trim();
+            if (text.Length == 0 || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("false", StringComparison.OrdinalIgnoreCase))
+                After(value.LastTokenIndex, "::citext");
         }
 
         public override void ExplicitVisit(InPredicate node)

@@ -280,10 +280,11 @@ DO $$ BEGIN
   CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = uuid, FUNCTION = tds_uuid_ne);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
--- strings compared with numbers (SQL Server converts the string to the number's type; '' is 0).
+-- strings compared with numbers (SQL Server converts the string to the number's type; '' is 0, 'True'/'False' for a bit 1/0).
 -- A string that is no number compares as unknown here (SQL Server stops with a conversion error).
 CREATE OR REPLACE FUNCTION tds_try_num(s text) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$
-  SELECT CASE WHEN s ~ '^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?\s*$' THEN numeric_in(trim(s)::cstring, 0, -1) WHEN trim(s) = '' THEN 0 END $$;
+  SELECT CASE WHEN s ~ '^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?\s*$' THEN numeric_in(trim(s)::cstring, 0, -1) WHEN trim(s) = '' THEN 0
+    WHEN lower(trim(s)) = 'true' THEN 1 WHEN lower(trim(s)) = 'false' THEN 0 END $$;
 CREATE OR REPLACE FUNCTION tds_num_eq(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) = b $$;
 CREATE OR REPLACE FUNCTION tds_num_eq(a numeric, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT a = tds_try_num(b::text) $$;
 CREATE OR REPLACE FUNCTION tds_num_ne(a citext, b numeric) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_try_num(a::text) <> b $$;
