@@ -378,6 +378,14 @@ DO $$ DECLARE o record; src text; BEGIN
   END LOOP;
 END $$;
 
+-- a uniqueidentifier given to a string column is upper case text, as SQL Server writes it
+CREATE OR REPLACE FUNCTION tds_uuid_citext(u uuid) RETURNS citext LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT upper(uuid_out(u)::text)::citext $$;
+DO $$ BEGIN
+  IF NOT EXISTS (SELECT 1 FROM pg_cast WHERE castsource = 'uuid'::regtype AND casttarget = 'citext'::regtype) THEN
+    CREATE CAST (uuid AS citext) WITH FUNCTION tds_uuid_citext(uuid) AS ASSIGNMENT;
+  END IF;
+END $$;
+
 -- a datetime compared with LIKE: SQL Server compares its default text form ('Dec 13 2026 11:49AM'; a date: 2026-12-13)
 CREATE OR REPLACE FUNCTION tds_ts_like(d timestamp, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_datestyle(d, 0) ILIKE p $$;
 CREATE OR REPLACE FUNCTION tds_ts_notlike(d timestamp, p text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT tds_datestyle(d, 0) NOT ILIKE p $$;
