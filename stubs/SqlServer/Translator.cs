@@ -303,7 +303,7 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, string> FunctionNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             ["isnull"] = "coalesce", ["newid"] = "gen_random_uuid", ["replicate"] = "repeat", ["char"] = "chr", ["nchar"] = "chr",
-            ["count_big"] = "count", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
+            ["count_big"] = "count", ["sum"] = "tds_sum", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
             ["sysdatetime"] = "getdate", ["getutcdate"] = "getutcdate", ["stdev"] = "stddev", ["stdevp"] = "stddev_pop", ["var"] = "variance",
             ["varp"] = "var_pop", ["datefromparts"] = "make_date", ["ceiling"] = "ceiling", ["len"] = "len", ["datalength"] = "datalength",
         };
@@ -523,38 +523,43 @@ namespace SqlServerStandIn
                 && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
         }
 
-        static bool IsDateColumn(ScalarExpression e)
-        {
-            while (e is ParenthesisExpression pe) e = pe.Expression;
-            return e is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 0
-                && SqlServerStandIn.Names.IsDateColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
-        }
-
-        /// <summary>'True'/'False' (a literal or a string variable) compared with a bit column becomes 1/0, and '' compared with a
-        /// datetime column becomes 1900-01-01, as SQL Server converts them.</summary>
+        /// <summary>'True'/'False' (a literal or a string variable) given to or compared with a bit column becomes 1/0, as SQL Server converts it.</summary>
         void BitValue(ScalarExpression column, ScalarExpression value)
         {
-            bool date = IsDateColumn(column);
-            if (!date && !IsBitColumn(column)) return;
+            if (!IsBitColumn(column)) return;
             while (value is ParenthesisExpression pe) value = pe.Expression;
             string text = null;
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
             if (text == null) return;
             text = text.Trim();
-            string bit = date ? (text.Length == 0 ? "'1900-01-01'" : null)
-                : text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
+            string bit = text.Equals("true", StringComparison.OrdinalIgnoreCase) ? "1" : text.Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : null;
             if (bit == null) return;
             Force(value.FirstTokenIndex, bit);
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
+        /// <summary>'' given to a number or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
+        void BlankValue(TableReference target, ColumnReferenceExpression column, ScalarExpression value)
+        {
+            if (!(target is NamedTableReference t) || column?.MultiPartIdentifier == null) return;
+            string blank = SqlServerStandIn.Names.BlankOf(t.SchemaObject.BaseIdentifier.Value, column.MultiPartIdentifier.Identifiers.Last().Value);
+            if (blank == null) return;
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text == null || text.Trim().Length > 0) return;
+            Force(value.FirstTokenIndex, blank);
+            for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+        }
+
         /// <summary>'' (or 'True'/'False') compared with an expression goes as citext: against a number it is 0 (1/0 for a bit
         /// that is not a plain column), as SQL Server converts it (compat.sql's citext/numeric operators).</summary>
-        void BlankValue(ScalarExpression other, ScalarExpression value)
+        void ComparedValue(ScalarExpression other, ScalarExpression value)
         {
             while (value is ParenthesisExpression pe) value = pe.Expression;
-            if (IsStringConstant(other) || IsDateColumn(other) || IsBitColumn(other)) return;
+            if (IsStringConstant(other) || IsBitColumn(other)) return;
             string text = null;
             if (value is StringLiteral sl) text = sl.Value;
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
@@ -567,7 +572,7 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(InPredicate node)
         {
             base.ExplicitVisit(node);
-            if (node.Subquery == null) foreach (var v in node.Values) BlankValue(node.Expression, v);
+            if (node.Subquery == null) foreach (var v in node.Values) ComparedValue(node.Expression, v);
         }
 
         public override void ExplicitVisit(BooleanComparisonExpression node)
@@ -576,8 +581,8 @@ namespace SqlServerStandIn
             node.SecondExpression.Accept(this);
             BitValue(node.FirstExpression, node.SecondExpression);
             BitValue(node.SecondExpression, node.FirstExpression);
-            BlankValue(node.FirstExpression, node.SecondExpression);
-            BlankValue(node.SecondExpression, node.FirstExpression);
+            ComparedValue(node.FirstExpression, node.SecondExpression);
+            ComparedValue(node.SecondExpression, node.FirstExpression);
             if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
                 After(node.FirstExpression.LastTokenIndex, "::citext");
             for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
@@ -789,7 +794,10 @@ namespace SqlServerStandIn
             node.InsertSource?.Accept(this);
             if (node.InsertSource is ValuesInsertSource vs)
                 foreach (var row in vs.RowValues)
+                {
+                    for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) { BitValue(node.Columns[i], row.ColumnValues[i]); BlankValue(node.Target, node.Columns[i], row.ColumnValues[i]); }
                     foreach (var v in row.ColumnValues) AssignedValue(v);
+                }
             if (node.InsertSource is SelectInsertSource ss) AssignedSelect(ss.Select);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
@@ -827,7 +835,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
-                    if (a.Column != null && a.NewValue != null) AssignedValue(a.NewValue);
+                    if (a.Column != null && a.NewValue != null) { BitValue(a.Column, a.NewValue); BlankValue(node.Target, a.Column, a.NewValue); AssignedValue(a.NewValue); }
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);
