@@ -197,7 +197,7 @@ CREATE OR REPLACE FUNCTION tds_str(v text, style integer DEFAULT 0, len integer 
   SELECT (CASE WHEN len IS NOT NULL AND len > 0 THEN substr(v, 1, len) ELSE v END)::citext $$;
 
 CREATE OR REPLACE FUNCTION tds_todate(s text, style integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$
-  SELECT CASE WHEN s IS NULL OR trim(s) = '' THEN NULL::timestamp
+  SELECT CASE WHEN s IS NULL THEN NULL::timestamp WHEN trim(s) = '' THEN '1900-01-01'::timestamp
     WHEN style IN (101, 1) THEN to_timestamp(s, 'MM/DD/YYYY HH24:MI:SS')::timestamp
     WHEN style IN (103, 3) THEN to_timestamp(s, 'DD/MM/YYYY HH24:MI:SS')::timestamp
     WHEN style IN (104, 4) THEN to_timestamp(s, 'DD.MM.YYYY HH24:MI:SS')::timestamp
