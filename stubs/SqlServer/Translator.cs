@@ -15,6 +15,7 @@ namespace SqlServerStandIn
         readonly Dictionary<int, StringBuilder> before = new Dictionary<int, StringBuilder>();
         readonly Dictionary<int, List<Func<string>>> after = new Dictionary<int, List<Func<string>>>();
         readonly Session session;
+        readonly TSqlFragment root;
         /// <summary>Identifiers as the statement writes them, by lower-case name: gives result columns their case back.</summary>
         public readonly Dictionary<string, string> Names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Variables assigned by SELECT @v = expr, in select-list order.</summary>
@@ -28,6 +29,7 @@ namespace SqlServerStandIn
         public Translator(Session s, TSqlFragment root)
         {
             session = s;
+            this.root = root;
             toks = root.ScriptTokenStream;
             rep = new string[toks.Count];
             hidden = new bool[toks.Count];
@@ -555,7 +557,8 @@ namespace SqlServerStandIn
         }
 
         /// <summary>'' (or 'True'/'False') compared with an expression goes as citext: against a number it is 0 (1/0 for a bit
-        /// that is not a plain column), as SQL Server converts it (compat.sql's citext/numeric operators).</summary>
+        /// that is not a plain column), as SQL Server converts it (compat.sql's citext/numeric operators); against a
+        /// table's date column or ISNULL(x, '') it is 1900-01-01 or x's own blank.</summary>
         void ComparedValue(ScalarExpression other, ScalarExpression value)
         {
             while (value is ParenthesisExpression pe) value = pe.Expression;
@@ -565,6 +568,27 @@ namespace SqlServerStandIn
             else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
             if (text == null) return;
             text = text.Trim();
+            if (text.Length == 0)
+            {
+                var o = other;
+                while (o is ParenthesisExpression pe) o = pe.Expression;
+                if (o is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
+                    && fc.Parameters[1] is StringLiteral b && b.Value == "")
+                {
+                    // ISNULL(x, '') <> '': '' in x's type (1900-01-01 for a date)
+                    Force(value.FirstTokenIndex, "");
+                    for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+                    After(value.LastTokenIndex, () => "tds_blank_of(" + Render(fc.Parameters[0].FirstTokenIndex, fc.Parameters[0].LastTokenIndex, true) + ")");
+                    return;
+                }
+                if (o is ColumnReferenceExpression c && c.MultiPartIdentifier != null && AllNamedTables(root).Any(t =>
+                    SqlServerStandIn.Names.BlankOf(t.SchemaObject.BaseIdentifier.Value, c.MultiPartIdentifier.Identifiers.Last().Value) == "'1900-01-01'"))
+                {
+                    Force(value.FirstTokenIndex, "'1900-01-01'");
+                    for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+                    return;
+                }
+            }
             if (text.Length == 0 || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("false", StringComparison.OrdinalIgnoreCase))
                 After(value.LastTokenIndex, "::citext");
         }

@@ -432,3 +432,18 @@ DO $$ DECLARE t text; BEGIN
     EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
   END LOOP;
 END $$;
+
+-- '' in the type of v (compared with ISNULL(v, '')): 1900-01-01 for a date, 0 for a number, '' for a string
+CREATE OR REPLACE FUNCTION tds_blank_of(v anyelement) RETURNS anyelement LANGUAGE plpgsql IMMUTABLE AS $$
+DECLARE t regtype := pg_typeof(v);
+BEGIN
+  IF t IN ('timestamp without time zone'::regtype, 'timestamp with time zone'::regtype, 'date'::regtype) THEN
+    RETURN '1900-01-01'::text;
+  ELSIF t IN ('smallint'::regtype, 'integer'::regtype, 'bigint'::regtype, 'numeric'::regtype, 'real'::regtype,
+              'double precision'::regtype, 'tsql_bit'::regtype) THEN
+    RETURN '0'::text;
+  ELSIF t = 'uuid'::regtype THEN RETURN NULL;
+  END IF;
+  RETURN ''::text;
+END $$;
+CREATE OR REPLACE FUNCTION tds_blank_of(v text) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT ''::citext $$;
