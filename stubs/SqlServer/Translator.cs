@@ -443,16 +443,24 @@ namespace SqlServerStandIn
         }
 
         /// <summary>ISNULL/COALESCE/CASE results that mix integer literals with other expressions: the integers go as
-        /// untyped literals ('0'), which take the type of the other results. SQL Server converts between a string
+        /// untyped literals ('0'), which take the type of the other results, and '' goes as the blank of their type. SQL Server converts between a string
         /// and an int there (ISNULL(CUSTNO, 0) on an nvarchar column); PostgreSQL cannot match citext and integer.</summary>
         void LooseIntegers(IEnumerable<ScalarExpression> results)
         {
             var list = results.Where(r => r != null).ToList();
-            if (!list.Any(r => !IsPlainValue(r))) return;
+            var typed = list.FirstOrDefault(r => !IsPlainValue(r));
+            if (typed == null) return;
             foreach (var r0 in list)
             {
                 var r = r0;
                 while (r is ParenthesisExpression pe) r = pe.Expression;
+                if (r is StringLiteral blank && blank.Value == "")
+                {
+                    // '' beside a number or a date is 0 or 1900-01-01 there, as SQL Server converts it
+                    Force(r.FirstTokenIndex, "");
+                    After(r.LastTokenIndex, () => "tds_blank_of(" + Render(typed.FirstTokenIndex, typed.LastTokenIndex, true) + ")");
+                    continue;
+                }
                 bool neg = r is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative && ue.Expression is IntegerLiteral;
                 if (!(r is IntegerLiteral) && !neg) continue;
                 string v = neg ? "-" + ((IntegerLiteral)((UnaryExpression)r).Expression).Value : ((IntegerLiteral)r).Value;
