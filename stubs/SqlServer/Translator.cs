@@ -497,9 +497,9 @@ namespace SqlServerStandIn
 
         void AssignedSelect(QueryExpression q)
         {
+            // a UNION's branches share column types: their literals stay untyped (text when all are literals)
             while (q is QueryParenthesisExpression qp) q = qp.QueryExpression;
-            if (q is BinaryQueryExpression bq) { AssignedSelect(bq.FirstQueryExpression); AssignedSelect(bq.SecondQueryExpression); }
-            else if (q is QuerySpecification qs)
+            if (q is QuerySpecification qs)
                 foreach (var e in qs.SelectElements) if (e is SelectScalarExpression se) AssignedValue(se.Expression);
         }
 
@@ -828,7 +828,10 @@ namespace SqlServerStandIn
                 foreach (var row in vs.RowValues)
                 {
                     for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) { BitValue(node.Columns[i], row.ColumnValues[i]); BlankValue(node.Target, node.Columns[i], row.ColumnValues[i]); }
-                    foreach (var v in row.ColumnValues) AssignedValue(v);
+                    for (int i = 0; i < row.ColumnValues.Count; i++)
+                        // rows of one VALUES list share a column type: a number elsewhere in the column keeps '' untyped
+                        if (vs.RowValues.All(r => i >= r.ColumnValues.Count || IsStringConstant(r.ColumnValues[i]) || r.ColumnValues[i] is NullLiteral))
+                            AssignedValue(row.ColumnValues[i]);
                 }
             if (node.InsertSource is SelectInsertSource ss) AssignedSelect(ss.Select);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
