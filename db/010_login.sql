@@ -15,7 +15,8 @@ CREATE TABLE [dbo].[user] (
     [ISDELETED] bit NOT NULL DEFAULT (0),
     [ISDISABLE] bit NOT NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
-    [DELETETIME] datetime NULL
+    [DELETETIME] datetime NULL,
+    [ISDIABLE] bit NOT NULL DEFAULT (0)
 )
 GO
 
@@ -45,7 +46,8 @@ CREATE TABLE [dbo].[user_baseinfo] (
     [SIGNATURE] nvarchar(500) NULL,
     [FINANCESOFTCODE] varchar(50) NULL,
     [IMAGEURL] varchar(200) NULL,
-    [SIGNATUREURL] varchar(200) NULL
+    [SIGNATUREURL] varchar(200) NULL,
+    [DEPTGID] varchar(36) NULL
 )
 GO
 
@@ -79,7 +81,10 @@ CREATE TABLE [dbo].[company] (
     [ISDISABLE] bit NOT NULL DEFAULT (0),
     [PARENTID] varchar(36) NULL,
     [LOGO] image NULL,
-    [BANKSHEAD] nvarchar(200) NULL
+    [BANKSHEAD] nvarchar(200) NULL,
+    [GPSUser] varchar(50) NULL,
+    [GPSPassWord] varchar(50) NULL,
+    [ORGANIZATIONCODE] varchar(50) NULL
 )
 GO
 
@@ -93,7 +98,16 @@ GO
 CREATE TABLE [dbo].[sys_dept] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [DEPTNAME] nvarchar(50) NULL,
-    [LINKID] varchar(36) NULL
+    [LINKID] varchar(36) NULL,
+    [DEPTNO] varchar(20) NULL,
+    [MANAGE1] nvarchar(50) NULL,
+    [MANAGE2] nvarchar(50) NULL,
+    [REMARK] nvarchar(200) NULL,
+    [FINANCESOFTCODE] varchar(50) NULL,
+    [CREATEUSER] varchar(36) NULL,
+    [CREATETIME] datetime NULL DEFAULT (getdate()),
+    [MODIFIEDUSER] varchar(36) NULL,
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
