@@ -141,6 +141,70 @@ namespace CalbeRo.EntityDA
             return CalbeRo.DataAccess.SqlHelper.ExecuteNonQuery(CalbeRo.DataAccess.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, parms);
         }
 
+        /// <summary>
+        /// INSERT of the entity's properties that are columns of the table (the others are left out).
+        /// </summary>
+        public static int InsertColumns(string table, object entity, SqlTransaction trans)
+        {
+            List<string> names = Columns(table, trans);
+            StringBuilder columns = new StringBuilder();
+            StringBuilder values = new StringBuilder();
+            List<SqlParameter> parms = new List<SqlParameter>();
+            foreach (PropertyInfo property in Properties(entity.GetType()))
+            {
+                if (!names.Contains(property.Name.ToUpperInvariant()))
+                {
+                    continue;
+                }
+                columns.Append(columns.Length > 0 ? "," : "").Append("[").Append(property.Name).Append("]");
+                values.Append(values.Length > 0 ? "," : "").Append("@").Append(property.Name);
+                parms.Add(Parameter(property, entity));
+            }
+            string sql = "INSERT INTO " + table + " (" + columns + ") VALUES (" + values + ")";
+            return Execute(sql, parms.ToArray(), trans);
+        }
+
+        /// <summary>
+        /// UPDATE of the entity's properties that are columns of the table, but the key, on the row
+        /// whose key column holds the entity's key value; properties without a value (null, no date)
+        /// leave their columns as they are.
+        /// </summary>
+        public static int UpdateColumns(string table, string key, object entity, SqlTransaction trans)
+        {
+            List<string> names = Columns(table, trans);
+            StringBuilder sets = new StringBuilder();
+            List<SqlParameter> parms = new List<SqlParameter>();
+            foreach (PropertyInfo property in Properties(entity.GetType()))
+            {
+                if (!names.Contains(property.Name.ToUpperInvariant()) || Parameter(property, entity).Value == DBNull.Value)
+                {
+                    continue;
+                }
+                if (!property.Name.Equals(key, StringComparison.OrdinalIgnoreCase))
+                {
+                    sets.Append(sets.Length > 0 ? "," : "").Append("[").Append(property.Name).Append("]=@").Append(property.Name);
+                }
+                parms.Add(Parameter(property, entity));
+            }
+            string sql = "UPDATE " + table + " SET " + sets + " WHERE [" + key + "]=@" + key;
+            return Execute(sql, parms.ToArray(), trans);
+        }
+
+        /// <summary>The table's column names, upper case.</summary>
+        private static List<string> Columns(string table, SqlTransaction trans)
+        {
+            string sql = "SELECT * FROM " + table + " WHERE 1>2";
+            DataSet ds = trans != null
+                ? CalbeRo.DataAccess.SqlHelper.ExecuteDataset(trans, CommandType.Text, sql, null)
+                : CalbeRo.DataAccess.SqlHelper.ExecuteDataset(CalbeRo.DataAccess.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql, null);
+            List<string> names = new List<string>();
+            foreach (DataColumn column in ds.Tables[0].Columns)
+            {
+                names.Add(column.ColumnName.ToUpperInvariant());
+            }
+            return names;
+        }
+
         private static SqlParameter Parameter(PropertyInfo property, object entity)
         {
             object value = property.GetValue(entity, null);
