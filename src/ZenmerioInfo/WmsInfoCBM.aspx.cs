@@ -493,7 +493,7 @@ namespace CalbeRo.ZenmerioInfo
                     tempEntity.CLIENTBSNO = "";
 
                     int ia = tempHibernateEntityMDA.Update(tempEntity);//wms更新
-                    WmsInDA wmsInDA = new WmsInDA();
+                    WmsInDA tempWmsInDA = new WmsInDA();
                     WmsInEntity wmsInEntity = new WmsInEntity();
                     wmsInEntity.ASSOCIATEDNO = hdGID.Value.Trim();//关联单号
                     wmsInEntity.CLIENTCODE = T_ALL_DA.GetStrSQL("CODENAME", "select top 1 CODENAME from info_client where SHORTNAME='" + SafeSql(hd_comboCUSTOMERNAME.Value.Trim()) + "'");
@@ -507,7 +507,7 @@ namespace CalbeRo.ZenmerioInfo
                     wmsInEntity.CONTRACTNO = tbCONTRACTNO.Text.Trim();
                     wmsInEntity.BSNO = tbWMSNO.Text.Trim();
                     wmsInEntity.FREESTORAGEPERIOD = tbFREESTORAGEPERIOD.Text.Trim() == "" ? 0 : int.Parse(tbFREESTORAGEPERIOD.Text.Trim());
-                    int ib = wmsInDA.UpdateWmsInCBMInfo(wmsInEntity);
+                    int ib = tempWmsInDA.UpdateWmsInCBMInfo(wmsInEntity);
                 }
                 else
                 {
