@@ -26,18 +26,18 @@ CREATE TABLE [dbo].[sys_message] (
     [DESCRIPTION] nvarchar(max) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [ISREAD] bit NULL DEFAULT (0),
-    [READCOUNT] decimal(18,4) NULL,
+    [READCOUNT] int NULL DEFAULT (0),
     [MESSAGECONTENT] nvarchar(max) NULL,
     [LASTREADTIME] datetime NULL,
     [RECEIVER] nvarchar(200) NULL,
-    [TYPE] nvarchar(200) NULL,
+    [TYPE] int NULL,
     [TASKURL] nvarchar(max) NULL,
     [TASKID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
     [NUMBER] nvarchar(200) NULL,
-    [RECVTYPE] nvarchar(200) NULL,
+    [RECVTYPE] int NULL,
     [TOTAL] int NULL
 )
 GO
