@@ -29,7 +29,7 @@ namespace CalbeRo.BrinolorInfo
             }
             #endregion
 
-            Opsean Fenyelan = new Opsean();
+            CalbeRo.EntityDA.Opsean Fenyelan = new CalbeRo.EntityDA.Opsean();
             if (Request["type"] == "mblnoisexist")
             {
                 string strmblno = Request["mblno"].ToString();
