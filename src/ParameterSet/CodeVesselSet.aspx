@@ -1,0 +1,46 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeVesselSet.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeVesselSet" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeVesselSet</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="ddlVESSEL" runat="server"></select>
+        <select id="ddlVOYNO" runat="server"></select>
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <input type="hidden" id="hd_comboVESSEL" runat="server" />
+        <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <img id="imgAdd2" runat="server" alt="" />
+        <img id="imgDel2" runat="server" alt="" />
+        <div id="mygrid_container_log2" runat="server"></div>
+        <input type="hidden" id="hid_setting2" runat="server" />
+        <input type="hidden" id="hid_header2" runat="server" />
+        <input type="hidden" id="hid_userid" runat="server" />
+        <input type="hidden" id="hid_VSID" runat="server" />
+        <input type="hidden" id="hid_handle" runat="server" />
+        <input type="hidden" id="hid_strSel" runat="server" />
+        <input type="hidden" id="hid_id2" runat="server" />
+        <asp:Button ID="btBLORDERNO" runat="server" OnClick="btBLORDERNO_Click" />
+        <asp:Button ID="btISSUETYPE" runat="server" OnClick="btISSUETYPE_Click" />
+        <asp:Button ID="btREMARK" runat="server" OnClick="btREMARK_Click" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
+        <asp:Button ID="btDel2" runat="server" OnClick="btDel2_Click" />
+        <div id="dvSaveState2" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hdVSID" runat="server" />
+        <input type="hidden" id="hdVESSEL" runat="server" />
+    </form>
+</body>
+</html>

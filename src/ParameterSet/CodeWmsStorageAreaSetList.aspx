@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CodeWmsStorageAreaSetList.aspx.cs" Inherits="CalbeRo.ParameterSet.CodeWmsStorageAreaSetList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CodeWmsStorageAreaSetList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbAREANAME" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+    </form>
+</body>
+</html>
