@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CrmPriceCarrierSellList.aspx.cs" Inherits="CalbeRo.PriceCarrier.CrmPriceCarrierSellList" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CrmPriceCarrierSellList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <select id="ddlPODLOAD" runat="server"></select>
+        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <select id="ddlDESTINATION" runat="server"></select>
+        <select id="ddlCARRIER" runat="server"></select>
+        <select id="ddlLANE" runat="server"></select>
+        <img id="imgEdit" runat="server" alt="" />
+        <div id="divexcel" runat="server"></div>
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hd_comboCARRIER" runat="server" />
+        <input type="hidden" id="hd_comboPODLOAD" runat="server" />
+        <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <input type="hidden" id="hd_comboDESTINATION" runat="server" />
+        <input type="hidden" id="hd_comboLANE" runat="server" />
+        <input type="hidden" id="hdCompanyid" runat="server" />
+        <input type="hidden" id="hdLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="isLOCKFLAGGID" runat="server" />
+        <input type="hidden" id="hdISSUEGID" runat="server" />
+        <input type="hidden" id="isISSUE" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hid_sel" runat="server" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+    </form>
+</body>
+</html>
