@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ExchangesUnit.aspx.cs" Inherits="CalbeRo.Shipping.ExchangesUnit" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>ExchangesUnit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="tbCODENAME" runat="server" />
+        <asp:TextBox ID="tbATTN" runat="server" />
+        <asp:TextBox ID="tbOPTIME" runat="server" />
+        <asp:TextBox ID="tbOPTIME2" runat="server" />
+        <asp:DropDownList ID="ddlAttribute" runat="server" />
+        <input type="button" id="Button1" runat="server" />
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <div id="divexcel" runat="server"></div>
+        <input type="button" id="btUpdate" runat="server" />
+        <input type="button" id="btRepeat" runat="server" />
+        <div id="mygrid_container_log" runat="server"></div>
+        <input type="hidden" id="hid_setting" runat="server" />
+        <input type="hidden" id="hid_header" runat="server" />
+        <input type="hidden" id="hid_id" runat="server" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <div id="dvSaveState" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="hdRange" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdUserName" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+    </form>
+</body>
+</html>
