@@ -1501,9 +1501,9 @@ CREATE TABLE [dbo].[user_authority_range] (
     [GID] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [OPERATERANGE] decimal(18,4) NULL,
+    [OPERATERANGE] int NULL,
     [USERID] varchar(36) NULL,
-    [VISIBLERANGE] decimal(18,4) NULL
+    [VISIBLERANGE] int NULL
 )
 GO
 
@@ -1710,4 +1710,9 @@ GO
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('GP', N'普通箱')
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('HQ', N'高箱')
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('RF', N'冷藏箱')
+GO
+
+-- The seeded user's authority over the CRM client list (VW_User_Authority: visible range 0 = all)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0000-000000000101', 'modCRMClientList', N'客户资料', '~/CRM/CRMClientList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0000-000000000101', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0000-000000000101', '0', 0)
 GO

@@ -82,6 +82,10 @@ namespace SqlServerStandIn
                     var t = toks[i];
                     if (rep[i] != null) sb.Append(rep[i]);
                     else sb.Append(DefaultToken(t));
+                    // "1<0and": SQL Server ends a number at a letter, PostgreSQL wants a space there
+                    if ((t.TokenType == TSqlTokenType.Integer || t.TokenType == TSqlTokenType.Numeric || t.TokenType == TSqlTokenType.Real)
+                        && i + 1 < toks.Count && !string.IsNullOrEmpty(toks[i + 1].Text) && (char.IsLetter(toks[i + 1].Text[0]) || toks[i + 1].Text[0] == '_'))
+                        sb.Append(' ');
                 }
                 if (after.TryGetValue(i, out var post)) foreach (var f in post) sb.Append(f());
             }

@@ -43,6 +43,14 @@ namespace JsonHelper
             return token.ToObject<object>(serializer);
         }
 
+        /// <summary>The object of type T that the JSON describes, with or without "$type".</summary>
+        public T ToObject<T>(string json)
+        {
+            object value = ToObject(json);
+            JToken token = value as JToken;
+            return token != null ? token.ToObject<T>() : (T)value;
+        }
+
         /// <summary>Puts the type names of the "$types" table in place of the ids that "$type" holds.</summary>
         private static void ReplaceTypeIds(JToken token, JObject types)
         {
