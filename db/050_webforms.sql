@@ -554,6 +554,23 @@ CREATE TABLE [dbo].[company_attribute] (
 GO
 
 CREATE TABLE [dbo].[crm_info_client] (
+    [NAME] nvarchar(200) NULL,
+    [STATUS] int NULL,
+    [ISOFFICIAL] bit NULL DEFAULT (0),
+    [BLCONTENT] nvarchar(max) NULL,
+    [BillRises1] nvarchar(200) NULL,
+    [BillRises2] nvarchar(200) NULL,
+    [RMBBillRises] nvarchar(200) NULL,
+    [RMBBank] nvarchar(200) NULL,
+    [RMBAccount] nvarchar(200) NULL,
+    [RMBOnlineNO] nvarchar(200) NULL,
+    [USDBillRises] nvarchar(200) NULL,
+    [USDBank] nvarchar(200) NULL,
+    [USDAccount] nvarchar(200) NULL,
+    [USDOnlineNO] nvarchar(200) NULL,
+    [CustomAttributes1] nvarchar(200) NULL,
+    [CustomAttributes2] nvarchar(200) NULL,
+    [USDExchangeRate] decimal(18,4) NULL,
     [ADDR] nvarchar(max) NULL,
     [AREA] nvarchar(200) NULL,
     [CHIEF] nvarchar(200) NULL,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -35,6 +36,25 @@ namespace CalbeRo.Tests
 
             Assert.Equal("", web.Data("CRM/CRMClientListGridSource.aspx?handle=isdel&gids=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ClientFormAddsAClientAndSavesItsEdit()
+        {
+            var web = WebSession.Admin();
+            string code = "K" + Environment.TickCount, form = web.Get("CRM/CRMClientInfo.aspx?handle=add");
+            string saved = web.PostBack("CRM/CRMClientInfo.aspx?handle=add", form, "", new Dictionary<string, string> {
+                { "btnEnter", "save" }, { "hd_Code", code }, { "hd_Name", "测试客户有限公司" }, { "hd_ShortName", "测试客户" },
+                { "txtPrincipal", "李四" }, { "txtPhone1", "86" }, { "txtPhone2", "532" }, { "txtPhone3", "8888" }, { "txtCTNNUM", "3" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client WHERE CODENAME = @p0", code));
+            Assert.StartsWith("InfoClient", gid);
+            Assert.Contains("reloadParent('" + gid + "')", saved);
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"未转正\",\"" + code + "\",\"测试客户\",\"测试客户有限公司\",\"李四\",\"86-532-8888\",\"\"", List(web, ""));
+
+            string edit = "CRM/CRMClientInfo.aspx?handle=edit&id=" + gid;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> {
+                { "btnEnter", "save" }, { "hd_Code", code }, { "hd_Name", "测试客户有限公司" }, { "hd_ShortName", "测试客户" }, { "txtPrincipal", "王五" } });
+            Assert.Equal("王五", WebSession.Scalar("SELECT CHIEF FROM crm_info_client WHERE GID = @p0", gid));
         }
 
         [Fact]
