@@ -18,7 +18,7 @@ CREATE TABLE [dbo].[attribute] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [SORT] nvarchar(200) NULL,
+    [SORT] int NULL,
     [STATE] int NULL,
     [TYPEID] nvarchar(200) NULL
 )
@@ -35,7 +35,7 @@ CREATE TABLE [dbo].[attribute_type] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [SORT] nvarchar(200) NULL
+    [SORT] int NULL
 )
 GO
 
@@ -1732,4 +1732,8 @@ GO
 -- The seeded user's authority over the CRM client list (VW_User_Authority: visible range 0 = all)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0000-000000000101', 'modCRMClientList', N'客户资料', '~/CRM/CRMClientList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0000-000000000101', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0000-000000000101', '0', 0)
+GO
+
+-- An attribute type for the attribute form's type list
+INSERT INTO attribute_type (GID, NAME, DESCRIPTION, SORT, ISDELETE) VALUES ('Y0000000-0000-0000-0000-000000000001', N'系统参数', N'系统参数', 1, 0)
 GO

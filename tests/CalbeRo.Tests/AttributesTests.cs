@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -27,6 +28,26 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(gid, web.Data("Attributes/AttributeGridSource.aspx?handle=attrlist"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM attribute WHERE GID = @p0 AND ISDELETE = 1", gid)));
             Assert.Equal("2", web.Data("Attributes/AttributeGridSource.aspx?handle=deleteattr&attrid=" + Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void AttributeFormAddsAnAttributeAndSavesItsEdit()
+        {
+            var web = WebSession.Admin();
+            string name = "form" + Environment.TickCount, type = "Y0000000-0000-0000-0000-000000000001";
+            string form = web.Get("Attributes/AttributeEdit.aspx");
+            Assert.Contains("<option value=\"" + type + "\">系统参数</option>", form);
+            Assert.Contains("保存成功", web.PostBack("Attributes/AttributeEdit.aspx", form, "", new Dictionary<string, string> {
+                { "btn_enter", "save" }, { "txt_name", name }, { "txt_description", "新属性" }, { "txt_sort", "3" }, { "txt_defaultval", "1" }, { "sel_type", type } }));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM attribute WHERE NAME = @p0 AND TYPEID = @p1 AND SORT = 3", name, type));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"" + name + "\",\"新属性\"", web.Data("Attributes/AttributeGridSource.aspx?handle=attrlist"));
+
+            string edit = "Attributes/AttributeEdit.aspx?id=" + gid;
+            form = web.Get(edit);
+            Assert.Contains("value=\"" + name + "\"", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> {
+                { "btn_enter", "save" }, { "txt_name", name }, { "txt_description", "改过的属性" }, { "txt_sort", "4" }, { "txt_defaultval", "0" }, { "sel_type", type } });
+            Assert.Equal("改过的属性", WebSession.Scalar("SELECT DESCRIPTION FROM attribute WHERE GID = @p0", gid));
         }
 
         [Fact]
