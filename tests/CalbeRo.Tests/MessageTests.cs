@@ -30,5 +30,19 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=deletemessage&id=" + gid));
             Assert.DoesNotContain(gid, web.Data("Message/MessageService.aspx?handle=messagelist"));
         }
+
+        [Fact]
+        public void MessageSettingSavesTheIntervalAndKindsThenDeletes()
+        {
+            var web = WebSession.Admin();
+            web.Get("Message/MessageSetting.aspx");
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=saveuserset&times=5&issys=1&isapp=0&isaudit=1"));
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=saveuserset&times=7&issys=0&isapp=1&isaudit=0"));
+            Assert.Contains("\"interval\":7}", web.Data("Message/MessageService.aspx?handle=messagetotal"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_message_setting WHERE USERID = @p0 AND MESSAGEINTERVAL = 7 AND ISREADSYS = 0 AND ISREADAPPLY = 1 AND ISREADAUDIT = 0", Admin)));
+
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=deleteuserset"));
+            Assert.Contains("\"interval\":0}", web.Data("Message/MessageService.aspx?handle=messagetotal"));
+        }
     }
 }
