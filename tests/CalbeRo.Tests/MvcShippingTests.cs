@@ -37,5 +37,18 @@ namespace CalbeRo.Tests
             Assert.Contains("测试国", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
         }
+        [Fact]
+        public void AirportIsAddedListedWithItsCodeAndNameLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeAirPort");
+            string gid = Guid.NewGuid().ToString(), code = "X" + new Random().Next(100, 999);
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add",
+                "data", "{\"GID\":\"" + gid + "\",\"PORTID\":\"" + code + "\",\"PORTENAME\":\"PUDONG\",\"PORTCNAME\":\"浦东\",\"COUNTRY\":\"CHINA\",\"CITY\":\"SHANGHAI\"}"));
+            string list = job.Call("GetDataList", "condition", "PORTID='" + code + "'", "sort", "");
+            Assert.Contains("\"CODEANDNAME\": \"" + code + "-PUDONG\"", list);
+            Assert.Contains("浦东", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "PORTID='" + code + "'", "sort", ""));
+        }
     }
 }

@@ -76,5 +76,32 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tSysEnumType WHERE EnumTypeID = " + type));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tSysEnumValue WHERE EnumTypeID = '" + type + "'"));
         }
+        [Fact]
+        public void UserChangesTheirOwnContactDetails()
+        {
+            var job = new MvcJob("SysMng/USERINFO");
+            Assert.Contains("\"SHOWNAME\": \"管理员\"", job.Call("GetData"));
+            string phone = "139" + new Random().Next(10000000, 99999999);
+            string body = job.Call("GetUSERINFOBodyList");
+            Assert.Contains("\"GID\": \"B0000000-0000-0000-0000-000000000001\"", body);
+
+            string saved = job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"U0000000-0000-0000-0000-000000000001\",\"PASSWORD\":\"\"}",
+                "body", "[{\"GID\":\"B0000000-0000-0000-0000-000000000001\",\"USERID\":\"U0000000-0000-0000-0000-000000000001\",\"MOBILE\":\"" + phone + "\",\"QQ\":\"10001\"}]",
+                "Delbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"MOBILE\": \"" + phone + "\"", job.Call("GetUSERINFOBodyList"));
+            Assert.Contains("\"SHOWNAME\": \"管理员\"", job.Call("GetData"));
+        }
+
+        [Fact]
+        public void APasswordIsNotChangedWithoutTheOldOne()
+        {
+            var job = new MvcJob("SysMng/USERINFO");
+            string saved = job.Call("Save", "opstatus", "edit",
+                "data", "{\"GID\":\"U0000000-0000-0000-0000-000000000001\",\"SHOWNAME\":\"管理员\",\"PASSWORD\":\"654321\",\"OLDPASSWORD\":\"12345\"}",
+                "body", "[]", "Delbody", "[]");
+            Assert.Contains("旧密码填写错误", saved);
+            Assert.Equal("123456", WebSession.Scalar("SELECT PASSWORD FROM [user] WHERE GID = 'U0000000-0000-0000-0000-000000000001'"));
+        }
     }
 }
