@@ -242,12 +242,12 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [REMARK] nvarchar(max) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] nvarchar(200) NULL,
     [BILLINGDATE] datetime NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] bigint NOT NULL DEFAULT (0)
 )
 GO
 

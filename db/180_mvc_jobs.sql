@@ -15,7 +15,8 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
 GO
 
 -- Reference data the screens show: the truck types (enum 99019) and fuel load types (99030) of
--- the truck screen, and a client for the import cargo names and the OA client companies.
+-- the truck screen, the fee statuses (99024) of the fee audit, a client for the import cargo
+-- names and the OA client companies, and the numbering of the management fees (bill type 0205).
 INSERT INTO tSysEnumType (LangID, EnumTypeID, EnumTypeName, VerNo) VALUES (0, 99019, N'车辆类型', '1.00')
 INSERT INTO tSysEnumType (LangID, EnumTypeID, EnumTypeName, VerNo) VALUES (0, 99030, N'装载类型', '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99019', '1', N'牵引车', 1, '1.00')
@@ -23,4 +24,21 @@ INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispI
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99030', '1', N'重载', 1, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99030', '2', N'空载', 2, '1.00')
 INSERT INTO info_client (GID, CODENAME, SHORTNAME, NAME) VALUES ('K0000000-0000-0000-0000-000000000001', 'KH001', N'测试客户', N'测试客户有限公司')
+INSERT INTO tSysEnumType (LangID, EnumTypeID, EnumTypeName, VerNo) VALUES (0, 99024, N'费用状态', '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '0', N'审核通过', 0, '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '1', N'录入状态', 1, '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '2', N'提交审核', 2, '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '6', N'驳回提交', 6, '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '8', N'审核完毕', 8, '1.00')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '9', N'失败完毕', 9, '1.00')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('Y0000000-0000-0000-0000-000000000205', '0205', N'管理费用', 1, 4, 1, 'GL', 1, 'YYYYMM', 0, 'ch_fee_management')
+GO
+
+-- dbo.trimdate: the day of a datetime without its time, as the lists show dates (yyyy-MM-dd).
+CREATE FUNCTION [dbo].[trimdate] (@date datetime)
+RETURNS varchar(10)
+AS
+BEGIN
+    RETURN CONVERT(varchar(10), @date, 120)
+END
 GO

@@ -28,6 +28,50 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("2031-06", job.Call("GetNowPeriod", "condition", ""));
         }
 
+        static string AddFee(MvcJob job, string row)
+        {
+            string saved = job.Call("Save", "opstatus", "add",
+                "data", "{\"Feeid\":\"\",\"FEETYPE\":\"2\",\"AMOUNT\":\"350\",\"CREATEDATE\":\"2026-12-13\",\"FEEDATE\":\"2026-12-13\",\"ACCDATE\":\"2026-12\",\"FEESTATUS\":\"1\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "FeeBody", "[{\"gid\":\"" + row + "\",\"Feeid\":\"\",\"FEENAME\":\"办公费\",\"AMOUNT\":\"350\"}]", "FeeDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            return System.Text.RegularExpressions.Regex.Match(saved, "\"Feeid\": \"(GL\\d+)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void ManagementFeeGetsItsBillNumberWithItsRowsAndIsDeletedWithThem()
+        {
+            var job = new MvcJob("Account/Chfee_management");
+            string row = System.Guid.NewGuid().ToString();
+            string feeid = AddFee(job, row);
+            Assert.StartsWith("GL" + System.DateTime.Now.ToString("yyyyMM"), feeid);
+
+            Assert.Contains("\"AMOUNT\": \"350.0000\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "Feeid='" + feeid + "'"));
+            Assert.Contains("\"FEEDATE\": \"2026-12-13\"", job.Call("GetData", "handle", "edit", "condition", "Feeid='" + feeid + "'"));
+            string rows = job.Call("GetFeeList", "condition", "Feeid='" + feeid + "'");
+            Assert.Contains("\"gid\": \"" + row + "\"", rows);
+            Assert.Contains("办公费", rows);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"Feeid\":\"" + feeid + "\"}", "USERID", ""));
+            Assert.Equal(0, System.Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_mbody WHERE Feeid = '" + feeid + "'")));
+        }
+
+        [Fact]
+        public void AFeeIsApprovedOnlyAfterItWasSubmitted()
+        {
+            var job = new MvcJob("Account/Chfee_management");
+            string fee = "[{\"Feeid\":\"" + AddFee(job, System.Guid.NewGuid().ToString()) + "\"}]";
+            var web = job.Web;
+            System.Func<string, string> audit = status => web.Post("Account/AccountAudit/Audit",
+                new Dictionary<string, string> { { "newStatus", status }, { "chfeelist", fee } });
+
+            string refused = audit("0");
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("只有在‘提交审核’状态下才能进行此操作", refused);
+            Assert.Contains("\"Data\": \"提交审核\"", audit("2"));
+            Assert.Contains("\"Data\": \"审核通过\"", audit("0"));
+            Assert.Contains("只有在'录入状态'和'驳回提交'状态下才能提交审核操作", audit("2"));
+        }
+
         [Fact]
         public void AnExpiredSessionMayNotCloseTheMonth()
         {
