@@ -48,7 +48,7 @@ namespace SqlServerStandIn
         {
             switch (type)
             {
-                case "int": case "smallint": case "tinyint": case "bigint": return "0";
+                case "int": case "smallint": case "tinyint": case "bigint": case "bit": return "0";
                 case "datetime": case "smalldatetime": case "date": case "datetime2": return "'1900-01-01'";
                 default: return null;
             }

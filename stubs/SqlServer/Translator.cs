@@ -474,7 +474,7 @@ namespace SqlServerStandIn
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
-        /// <summary>'' given to a number or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
+        /// <summary>'' given to an int, bit or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
         void BlankValue(TableReference target, ColumnReferenceExpression column, ScalarExpression value)
         {
             if (!(target is NamedTableReference t) || column?.MultiPartIdentifier == null) return;
