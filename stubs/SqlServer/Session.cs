@@ -892,7 +892,10 @@ namespace SqlServerStandIn
         static string ExtractQuoted(string m)
         {
             int a = m.IndexOf('"'); int b = a >= 0 ? m.IndexOf('"', a + 1) : -1;
-            return a >= 0 && b > a ? m.Substring(a + 1, b - a - 1) : m;
+            if (a >= 0 && b > a) return m.Substring(a + 1, b - a - 1);
+            // "column t.c does not exist": a qualified name comes unquoted
+            var q = System.Text.RegularExpressions.Regex.Match(m, @"^(?:column \S+\.|relation )(\S+) does not exist");
+            return q.Success ? q.Groups[1].Value : m;
         }
 
         void SendError(SqlError e)
