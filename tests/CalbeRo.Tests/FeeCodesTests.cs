@@ -24,5 +24,34 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(rate, web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist"));
             Assert.Equal("-2", web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=deleterate&exchangeid=" + Guid.NewGuid()));
         }
+
+        [Fact]
+        public void CurrencyAdaptersOfferTheCurrenciesAndTheirRates()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), code = "X" + (Environment.TickCount % 100000);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 'Test money', 1.25)", gid, code);
+
+            string options = web.Data("FeeCodes/CurrencyAdapter.aspx?mask=X&pos=0");
+            Assert.StartsWith("<?xml version=\"1.0\"?><complete>", options);
+            Assert.Contains("<option value=\"" + gid + "\">" + code + "</option>", options);
+            Assert.EndsWith("<option value=\"\"></option></complete>", options);
+            Assert.Contains("{id:\"" + gid + "\",\"code\":\"" + code + "\",\"name\":\"测试币\",\"desc\":\"Test money\",\"drate\":\"1.2500\"}", web.Data("FeeCodes/CurrencyAdapter.aspx?handle=drate"));
+            // a second combo on the page (pos > 0) adds to its options; the code is both value and text
+            Assert.Contains("<complete add=\"true\"><option value=\"", web.Data("FeeCodes/CURRENCYIDAdapter.aspx?mask=X&pos=1"));
+            Assert.Contains("<option value=\"" + code + "\">" + code + "</option>", web.Data("FeeCodes/CURRENCYIDAdapter.aspx?mask=X&pos=1"));
+        }
+
+        [Fact]
+        public void CountryAndLaneAdaptersOfferPortCountriesAndLanes()
+        {
+            var web = WebSession.Admin();
+            string country = "Q" + (Environment.TickCount % 10000), lane = Guid.NewGuid().ToString(), laneName = "航线" + Environment.TickCount;
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME, COUNTRY, COUNTRYID) VALUES (@p0, 'PORTX', N'某港', 'SOMELAND', @p1)", Guid.NewGuid().ToString(), country);
+            WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, @p1)", lane, laneName);
+
+            Assert.Contains("<option value=\"" + country + "\">" + country + "</option>", web.Data("FeeCodes/COUNTRYIDAdapter.aspx?mask=Q&pos=0&type=countryid"));
+            Assert.Contains("<option value=\"" + lane + "\">" + laneName + "</option>", web.Data("FeeCodes/COUNTRYIDAdapter.aspx?mask=Q&pos=0&type=lanegid"));
+        }
     }
 }
