@@ -29,3 +29,14 @@ CREATE TABLE [dbo].[tSysEnumType] (
     PRIMARY KEY ([LangID], [EnumTypeID])
 )
 GO
+
+-- sMsExesqlQry: the report screens build their query and have it run here; its rows are the
+-- report's result set.
+CREATE PROCEDURE [dbo].[sMsExesqlQry]
+    @sSQL nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON
+    EXEC (@sSQL)
+END
+GO
