@@ -18,7 +18,7 @@ CREATE TABLE [dbo].[attribute] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [SORT] nvarchar(200) NULL,
+    [SORT] int NULL,
     [STATE] int NULL,
     [TYPEID] nvarchar(200) NULL
 )
@@ -35,7 +35,7 @@ CREATE TABLE [dbo].[attribute_type] (
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [NAME] nvarchar(200) NULL,
-    [SORT] nvarchar(200) NULL
+    [SORT] int NULL
 )
 GO
 
@@ -554,6 +554,23 @@ CREATE TABLE [dbo].[company_attribute] (
 GO
 
 CREATE TABLE [dbo].[crm_info_client] (
+    [NAME] nvarchar(200) NULL,
+    [STATUS] int NULL,
+    [ISOFFICIAL] bit NULL DEFAULT (0),
+    [BLCONTENT] nvarchar(max) NULL,
+    [BillRises1] nvarchar(200) NULL,
+    [BillRises2] nvarchar(200) NULL,
+    [RMBBillRises] nvarchar(200) NULL,
+    [RMBBank] nvarchar(200) NULL,
+    [RMBAccount] nvarchar(200) NULL,
+    [RMBOnlineNO] nvarchar(200) NULL,
+    [USDBillRises] nvarchar(200) NULL,
+    [USDBank] nvarchar(200) NULL,
+    [USDAccount] nvarchar(200) NULL,
+    [USDOnlineNO] nvarchar(200) NULL,
+    [CustomAttributes1] nvarchar(200) NULL,
+    [CustomAttributes2] nvarchar(200) NULL,
+    [USDExchangeRate] decimal(18,4) NULL,
     [ADDR] nvarchar(max) NULL,
     [AREA] nvarchar(200) NULL,
     [CHIEF] nvarchar(200) NULL,
@@ -1710,4 +1727,13 @@ GO
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('GP', N'普通箱')
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('HQ', N'高箱')
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('RF', N'冷藏箱')
+GO
+
+-- The seeded user's authority over the CRM client list (VW_User_Authority: visible range 0 = all)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0000-000000000101', 'modCRMClientList', N'客户资料', '~/CRM/CRMClientList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0000-000000000101', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0000-000000000101', '0', 0)
+GO
+
+-- An attribute type for the attribute form's type list
+INSERT INTO attribute_type (GID, NAME, DESCRIPTION, SORT, ISDELETE) VALUES ('Y0000000-0000-0000-0000-000000000001', N'系统参数', N'系统参数', 1, 0)
 GO
