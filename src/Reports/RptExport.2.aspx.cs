@@ -7,6 +7,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using CalbeRo.EntityDA;
+using CalbeRo.MvcShipping.Models.MsOpZenmerio;
 
 namespace CalbeRo.Reports
 {
