@@ -1574,6 +1574,7 @@ GO
 CREATE TABLE [dbo].[user_setting_gridsort] (
     [CONTENT] nvarchar(max) NULL,
     [CORPID] nvarchar(200) NULL,
+    [TABLENAME] nvarchar(200) NULL,
     [USERID] varchar(36) NULL
 )
 GO
