@@ -95,7 +95,7 @@ CREATE TABLE [dbo].[ch_fee_invoiceitems] (
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [INVOICENUM] decimal(18,4) NULL,
+    [INVOICENUM] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),

@@ -116,7 +116,7 @@ GO
 CREATE TABLE [dbo].[ch_fee_chequeitems] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [BOOKID] nvarchar(200) NULL,
-    [CHEQUENUM] decimal(18,4) NULL,
+    [CHEQUENUM] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [APPLYTIME] datetime NULL,

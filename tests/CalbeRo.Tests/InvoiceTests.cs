@@ -1,0 +1,57 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class InvoiceTests
+    {
+        private const string Grid = "Invoice/InvoiceBookGridSource.aspx";
+
+        private static string Post(string name, string code, string start, string end)
+        {
+            return Uri.EscapeDataString("{\"name\":\"" + name + "\",\"desp\":\"增值税发票\",\"creator\":\"U0000000-0000-0000-0000-000000000001\",\"code\":\"" + code
+                + "\",\"start\":\"" + start + "\",\"end\":\"" + end + "\",\"comp\":\"C0000000-0000-0000-0000-000000000001\",\"type\":\"1\"}");
+        }
+
+        [Fact]
+        public void InvoiceBookScreenCreatesListsAndDeletesABook()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("Invoice/InvoiceBookEdit.aspx", web.Get("Default.aspx"));
+            Assert.Contains("txt_startnum", web.Get("Invoice/InvoiceBookEdit.aspx"));
+            string name = "book" + Environment.TickCount, code = "IC" + Environment.TickCount;
+            string created = web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post(name, code, "00100", "00103"));
+            string book = System.Text.RegularExpressions.Regex.Match(created, "bookid:\"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal("{result:[{result:1,bookid:\"" + book + "\"}]}", created);
+
+            Assert.Contains("{id:\"" + book + "\",data:[\"0\",\"" + name + "\",\"增值税发票\",\"" + code + "\",\"00100\",\"00103\",\"4\",\"0\",\"0\",\"管理员\"", web.Data(Grid + "?handle=booklist&cur_page=1&show_page=100"));
+            string items = web.Data(Grid + "?handle=itemlist&bookid=" + book + "&cur_page=1&show_page=30");
+            Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(items, "\\{id:").Count);
+            Assert.Contains("data:[\"0\",\"00103\",\"0\",\"0\",\"0\"", items);
+
+            Assert.Equal("1", web.Data(Grid + "?handle=deletebook&bookid=" + book));
+            Assert.DoesNotContain(book, web.Data(Grid + "?handle=booklist&cur_page=1&show_page=100"));
+        }
+
+        [Fact]
+        public void ABookWhoseInvoiceCodeIsTakenIsNotCreated()
+        {
+            var web = WebSession.Admin();
+            string code = "DC" + Environment.TickCount;
+            web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post("first", code, "0001", "0002"));
+            Assert.Equal("{result:[{result:-3,bookid:\"\"}]}", web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post("second", code, "0005", "0006")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoicebooks WHERE INVOICECODE = @p0", code)));
+        }
+
+        [Fact]
+        public void InvoiceNumberRangesAreCheckedAgainstTheBookSize()
+        {
+            var web = WebSession.Admin();
+            Assert.Equal("1", web.Data(Grid + "?handle=validinvoice&startnum=00101&endnum=00102"));
+            Assert.Equal("-1", web.Data(Grid + "?handle=validinvoice&startnum=00101&endnum=01200"));
+            Assert.Equal("-2", web.Data(Grid + "?handle=validinvoice&startnum=00101&endnum=00100"));
+            Assert.Equal("-3", web.Data(Grid + "?handle=validinvoice&startnum=00101&endnum=00110&totalnum=5"));
+            Assert.Equal("-4", web.Data(Grid + "?handle=validinvoice&startnum=1001&endnum=3000"));
+        }
+    }
+}
