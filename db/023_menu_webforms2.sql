@@ -1,18 +1,21 @@
--- More WebForms screens on the main menu: one parent module (财务票据) under which the invoice
--- book and cheque book screens stand, each with the action that grants it to the seeded user
--- (the shape of 020_menu_webforms.sql); the voucher screen with the accounting design it reads
--- its receivable and payable accounts from, and those accounts.
+-- More WebForms screens on the main menu: one parent module (单证与费用) under which the invoice
+-- book, cheque book, voucher, sea import and warehouse fee screens stand, each with the action
+-- that grants it to the seeded user (the shape of 020_menu_webforms.sql); and the accounting
+-- design that the voucher screen reads its receivable and payable accounts from, with those
+-- accounts.
 
-INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000000', 'FinanceBills', N'财务票据', '', 2, 0, '0', 0)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000000', 'FinanceBills', N'单证与费用', '', 2, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000001', 'modInvoiceBook', N'发票簿', '~/Invoice/InvoiceBookEdit.aspx', 1, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000002', 'modChequeBooks', N'支票簿', '~/cheque/ChequeBooksInfo.aspx', 2, 0, 'M0000000-0000-0000-0023-000000000000', 0)
-INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000000', 'FinanceBills', N'财务票据', 'M0000000-0000-0000-0023-000000000000')
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000000', 'FinanceBills', N'单证与费用', 'M0000000-0000-0000-0023-000000000000')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000001', 'modInvoiceBook', N'发票簿', 'M0000000-0000-0000-0023-000000000001')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000002', 'modChequeBooks', N'支票簿', 'M0000000-0000-0000-0023-000000000002')
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000003', 'modCwVouchersList', N'凭证', '~/CW/CwVouchersList.aspx', 3, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000003', 'modCwVouchersList', N'凭证', 'M0000000-0000-0000-0023-000000000003')
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000004', 'modSeaImportList', N'海运进口', '~/ZenmerioInfo/SeaImportList.aspx', 4, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000004', 'modSeaImportList', N'海运进口', 'M0000000-0000-0000-0023-000000000004')
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', '~/PRITEVIK/PriteVikFee.aspx', 5, 0, 'M0000000-0000-0000-0023-000000000000', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', 'M0000000-0000-0000-0023-000000000005')
 INSERT INTO cw_design (GID, AR, ARFC, AP, APFC, APMBSPENDING, APTMSFC) VALUES ('W0000000-0000-0000-0023-000000000001', '1122', '112201', '2202', '220201', '220202', '220203')
 INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISCORPACC, ISDEPTACC, ISEMPLACC, ISFCY, ISITEMACC) VALUES ('W0000000-0000-0000-0023-000000000011', '1122', N'应收账款', N'借', 1, 1, 0, 0, 0, 0)
 INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISCORPACC, ISDEPTACC, ISEMPLACC, ISFCY, ISITEMACC) VALUES ('W0000000-0000-0000-0023-000000000012', '112201', N'应收账款-外币', N'借', 1, 1, 0, 0, 1, 0)

@@ -1597,7 +1597,7 @@ CREATE TABLE [dbo].[wms_fee] (
     [MODIFIEDUSER] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
     [STORAGENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
