@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class ZenmerioInfoTests
+    {
+        private const string Grid = "ZenmerioInfo/ImportReceiptListGridSource.aspx";
+
+        private static string Receipts(string id, string state, string trancer)
+        {
+            return "{\"$type\":\"CalbeRo.Models.JsonImportReceiptListGroupEntity, CalbeRo\",\"JsonImportReceiptListEntities\":[{\"$type\":\"CalbeRo.Models.JsonImportReceiptListEntity, CalbeRo\","
+                + "\"ImportReceiptList1\":" + id + ",\"ImportReceiptList2\":\"正本提单\",\"ImportReceiptList3\":\"RN1\",\"ImportReceiptList4\":\"" + state + "\",\"ImportReceiptList5\":\"2026-01-05\","
+                + "\"ImportReceiptList6\":\"2026-01-08\",\"ImportReceiptList7\":\"" + trancer + "\",\"ImportReceiptList8\":\"SF100\",\"ImportReceiptList9\":\"加急\",\"ImportReceiptList10\":\"\",\"ImportReceiptList11\":\"\"}]}";
+        }
+
+        [Fact]
+        public void ImportReceiptScreenAddsEditsListsAndDeletesAReceipt()
+        {
+            var web = WebSession.Admin();
+            string bsno = "IR" + Environment.TickCount, path = "ZenmerioInfo/ImportReceiptList.aspx?id=" + bsno;
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts("0", "已收", "顺丰") } });
+            string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_Receipt WHERE BSNO = @p0", bsno));
+
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + id + "\"><cell>正本提单</cell><cell>RN1</cell><cell>已收</cell><cell>01/05/2026</cell><cell>01/08/2026</cell>"
+                + "<cell>顺丰</cell><cell>SF100</cell><cell>加急</cell><cell>管理员</cell>", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
+
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts(id, "已寄", "EMS") } });
+            Assert.StartsWith(id + ",正本提单,RN1,已寄,", web.Data(Grid + "?read=recover&gid=" + id));
+            Assert.Equal("EMS", WebSession.Scalar("SELECT trancer FROM Import_Receipt WHERE id = @p0", int.Parse(id)));
+
+            Assert.Equal("1", web.Data(Grid + "?read=delete&gid=" + id));
+            Assert.Equal("-3", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
+        }
+
+        [Fact]
+        public void ReceiptScreenWithoutABusinessAnswersMinusOne()
+        {
+            Assert.Equal("-1", WebSession.Admin().Data("ZenmerioInfo/ImportReceiptList.aspx"));
+        }
+    }
+}
