@@ -1,9 +1,9 @@
 -- More WebForms screens on the main menu: one parent module (单证与费用) under which the invoice
--- book, cheque book, voucher, sea import and warehouse fee screens stand, each with the action
--- that grants it to the seeded user (the shape of 020_menu_webforms.sql); the seeded user's
--- authority over the sea import list (visible and operate range 0 = all); and the accounting
--- design that the voucher screen reads its receivable and payable accounts from, with those
--- accounts.
+-- book, cheque book, voucher, sea import, warehouse fee and warehouse detail screens stand, each
+-- with the action that grants it to the seeded user (the shape of 020_menu_webforms.sql); the
+-- seeded user's authority over the sea import list (visible and operate range 0 = all); and the
+-- accounting design that the voucher screen reads its receivable and payable accounts from, with
+-- those accounts.
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000000', 'FinanceBills', N'单证与费用', '', 2, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000001', 'modInvoiceBook', N'发票簿', '~/Invoice/InvoiceBookEdit.aspx', 1, 0, 'M0000000-0000-0000-0023-000000000000', 0)
@@ -17,6 +17,8 @@ INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000004', 'modSeaImportList', N'海运进口', 'M0000000-0000-0000-0023-000000000004')
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', '~/PRITEVIK/PriteVikFee.aspx', 5, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', 'M0000000-0000-0000-0023-000000000005')
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000006', 'modVwWmsDetailList', N'仓储明细', '~/WMS/VwWmsDetailList.aspx', 6, 0, 'M0000000-0000-0000-0023-000000000000', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000006', 'modVwWmsDetailList', N'仓储明细', 'M0000000-0000-0000-0023-000000000006')
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0023-000000000004', 'modSeaImportList', N'海运进口', '~/ZenmerioInfo/SeaImportList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0023-000000000004', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0023-000000000004', 0, 0)
 INSERT INTO cw_design (GID, AR, ARFC, AP, APFC, APMBSPENDING, APTMSFC) VALUES ('W0000000-0000-0000-0023-000000000001', '1122', '112201', '2202', '220201', '220202', '220203')
