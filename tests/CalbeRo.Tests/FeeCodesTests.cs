@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -23,6 +24,31 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=deleterate&exchangeid=" + rate));
             Assert.DoesNotContain(rate, web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist"));
             Assert.Equal("-2", web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=deleterate&exchangeid=" + Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void ExchangeRateFormAddsARateAndSavesItsEdit()
+        {
+            var web = WebSession.Admin();
+            string currency = Guid.NewGuid().ToString(), code = "Y" + (Environment.TickCount % 100000);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'日元', 'Yen', 0.05)", currency, code);
+            const string page = "ParameterSet/ExchangeRateEdit.aspx";
+            string form = web.Get(page);
+            Assert.Contains("<option value=\"" + currency + "\">" + code + "</option>", form);
+
+            var fields = new Dictionary<string, string> { { "sel_currency", currency }, { "txt_rateval", "0.0512" }, { "sel_type", "common" },
+                { "txt_begintime", "2026-01-01" }, { "txt_endtime", "2026-06-30" }, { "h_checkcompid", "C0000000-0000-0000-0000-000000000001" } };
+            Assert.Contains("保存成功", web.PostBack(page, form, "btn_enter", fields));
+            string rate = Convert.ToString(WebSession.Scalar("SELECT GID FROM currency_exchange WHERE CURRENCYID = @p0", currency));
+            Assert.Contains("{id:\"" + rate + "\",data:[\"0\",\"" + code + "\",\"Yen\",\"0.0512\",\"common\",\"2026-01-01 \",\"2026-06-30 \",\"演示公司\",\"管理员\"",
+                web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist"));
+
+            string edit = page + "?id=" + rate;
+            form = web.Get(edit);
+            Assert.Contains("value=\"0.0512\"", form);
+            fields["txt_rateval"] = "0.0498";
+            Assert.Contains("保存成功", web.PostBack(edit, form, "btn_enter", fields));
+            Assert.Equal(0.0498m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE GID = @p0", rate)));
         }
 
         [Fact]
