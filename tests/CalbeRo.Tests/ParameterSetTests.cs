@@ -95,5 +95,21 @@ namespace CalbeRo.Tests
             Assert.Contains("<cell>" + ctn + "</cell><cell>45G1</cell>", grid);
             Assert.Equal(id + ",40,HQ," + ctn + ",45G1,3.8000,High cube,高箱", web.Data("ParameterSet/CodeCtnSetGridSource.aspx?read=recover&gid=" + id));
         }
+
+        [Fact]
+        public void VesselsListByPageAndTheScreensCondition()
+        {
+            var web = WebSession.Admin();
+            web.Get("ParameterSet/CodeVesselSet.aspx");
+            string id = Guid.NewGuid().ToString(), vessel = Unique("VESSEL ");
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL, CNAME, CARRIER, EDICODE) VALUES (@p0, @p1, N'中远亚洲', 'COSCO', 'CAS')", id, vessel);
+
+            string all = web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=500&strSel=");
+            Assert.Contains("{id:\"" + id + "\",data:[\"" + vessel + "\",\"中远亚洲\",\"COSCO\",\"CAS\"]}", all);
+            string condition = Uri.EscapeDataString(" and VESSEL like '%" + vessel + "%'");
+            Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + vessel + "\",\"中远亚洲\",\"COSCO\",\"CAS\"]}]}",
+                web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=30&strSel=" + condition));
+            Assert.Equal("1", web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=page&strSel=" + condition));
+        }
     }
 }
