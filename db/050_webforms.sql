@@ -621,6 +621,7 @@ CREATE TABLE [dbo].[crm_info_client] (
 GO
 
 CREATE TABLE [dbo].[crm_info_client_visit] (
+    [DESCRIPTION] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
     [CONTACTNAME] nvarchar(200) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
@@ -1730,9 +1731,11 @@ INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('HQ', N'高箱')
 INSERT INTO code_ctn_kind (CTNKINDCODE, CTNKINDNAME) VALUES ('RF', N'冷藏箱')
 GO
 
--- The seeded user's authority over the CRM client list (VW_User_Authority: visible range 0 = all)
+-- The seeded user's authority over the CRM client list and visits (VW_User_Authority: visible range 0 = all)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0000-000000000101', 'modCRMClientList', N'客户资料', '~/CRM/CRMClientList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0000-000000000101', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0000-000000000101', '0', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0000-000000000102', 'modCRMClientVisitList', N'客户拜访', '~/CRM/CRMClientVisitList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0000-000000000102', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0000-000000000102', 0, 0)
 GO
 
 -- An attribute type for the attribute form's type list

@@ -58,6 +58,23 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void VisitListShowsSearchesAndDeletesVisits()
+        {
+            var web = WebSession.Admin();
+            web.Get("CRM/CRMClientVisitList.aspx");
+            string gid = Guid.NewGuid().ToString(), name = "拜访" + Environment.TickCount;
+            WebSession.Execute("INSERT INTO crm_info_client_visit (GID, CLIENTGID, SHORTNAME, CONTACTNAME, SALE, VISITWAY, VISITDATE, VISITCONTENT, NEXTACTION, NEXTDATE, NEXTCONTENT) "
+                + "VALUES (@p0, @p1, @p2, N'张三', N'管理员', N'电话', '2026-12-01 09:30', N'报价', N'回访', '2026-12-20', N'签约')", gid, Guid.NewGuid().ToString(), name);
+
+            string row = "{id:\"" + gid + "\",data:[\"0\",\"" + name + "\",\"张三\",\"管理员\",\"电话\",\"2026-12-01\",\"报价\",\"回访\",\"2026-12-20\",\"签约\",]}";
+            Assert.Contains(row, web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=list&cur_page=1&show_page=500"));
+            Assert.Equal("{rows:[" + row + "]}", web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name)));
+
+            Assert.Equal("", web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=isdel&gids=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
         public void ClientAlreadyAppliedForIsNotAppliedAgain()
         {
             var web = WebSession.Admin();
