@@ -75,6 +75,22 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ContactListShowsTheClientsLiveContacts()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient("联系" + Environment.TickCount), contact = Guid.NewGuid().ToString(), gone = Guid.NewGuid().ToString();
+            web.Get("CRM/CRMClientContactList.aspx?id=" + client);
+            const string insert = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, TEL, MOBILE, EMAIL, JOB, SEX, AGE, MARRY, CHILDREN, HOBBIES, ISDELETED, MODIFIEDTIME) "
+                + "VALUES (@p0, @p1, N'张三', '0532-1', '138', 'a@b.c', N'经理', N'男', '40', N'已婚', '1', N'钓鱼', @p2, GETDATE())";
+            WebSession.Execute(insert, contact, client, 0);
+            WebSession.Execute(insert, gone, client, 1);
+
+            Assert.Equal("{rows:[{id:\"" + contact + "\",data:[\"张三\",\"0532-1\",\"138\",\"a@b.c\",\"经理\",\"男\",\"40\",\"已婚\",\"1\",\"钓鱼\"]}]}",
+                web.Data("CRM/CRMClientContactListGridSource.aspx?handle=list&cur_page=1&show_page=30&LINKID=" + client));
+            Assert.Equal("1", web.Data("CRM/CRMClientContactListGridSource.aspx?handle=page&LINKID=" + client));
+        }
+
+        [Fact]
         public void ClientAlreadyAppliedForIsNotAppliedAgain()
         {
             var web = WebSession.Admin();
