@@ -7,23 +7,18 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlISJHCU" runat="server">
-            <asp:ListItem Value=""></asp:ListItem>
-            <asp:ListItem Value="0">未转正</asp:ListItem>
-            <asp:ListItem Value="1">申请转正</asp:ListItem>
-            <asp:ListItem Value="2">已转正</asp:ListItem>
-        </asp:DropDownList>
-        <asp:TextBox ID="tbname" runat="server"></asp:TextBox>
-        <img id="imgAdd" runat="server" alt="add" src="" />
-        <img id="imgEdit" runat="server" alt="edit" src="" />
-        <img id="imgDel" runat="server" alt="delete" src="" />
-        <img id="imgFresh" runat="server" alt="refresh" src="" />
-        <input type="button" id="btISJHCU" runat="server" value="转正" />
+        <asp:DropDownList ID="ddlISJHCU" runat="server" />
+        <asp:TextBox ID="tbname" runat="server" />
+        <img id="imgAdd" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="" />
+        <input type="button" id="btISJHCU" runat="server" />
         <div id="mygrid_log" runat="server"></div>
-        <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />
+        <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdRange" runat="server" />
