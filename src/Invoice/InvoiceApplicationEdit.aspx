@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="InvoiceApplicationEdit.aspx.cs" Inherits="CalbeRo.Invoice.InvoiceApplicationEdit" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>InvoiceApplicationEdit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvInvoiceNO" runat="server"></div>
+        <input type="text" id="txt_invoiceno" runat="server" />
+        <div id="dvCurrency" runat="server"></div>
+        <select id="sel_currency" runat="server"></select>
+        <div id="dvInvoiceType" runat="server"></div>
+        <input type="text" id="txt_type" runat="server" />
+        <div id="dvPayCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvApplyTime" runat="server"></div>
+        <input type="text" id="txt_applytime" runat="server" />
+        <div id="dvCUSTNO" runat="server"></div>
+        <input type="text" id="txt_custno" runat="server" />
+        <div id="dvVessel" runat="server"></div>
+        <input type="text" id="txt_vesselvoyage" runat="server" />
+        <div id="dvMblno" runat="server"></div>
+        <input type="text" id="txt_mblno" runat="server" />
+        <div id="dvEtd" runat="server"></div>
+        <input type="text" id="txt_etd" runat="server" />
+        <div id="dvPol" runat="server"></div>
+        <input type="text" id="txt_pol" runat="server" />
+        <div id="dvPod" runat="server"></div>
+        <input type="text" id="txt_pod" runat="server" />
+        <div id="dvRMB" runat="server"></div>
+        <input type="text" id="txt_rmb" runat="server" />
+        <div id="dvUSD" runat="server"></div>
+        <input type="text" id="txt_usd" runat="server" />
+        <div id="Div1" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <div id="dvOpseae" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="hidden" id="h_invoiceappid" runat="server" />
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_opcache" runat="server" />
+        <input type="hidden" id="h_invoicecus" runat="server" />
+        <input type="hidden" id="h_account" runat="server" />
+        <input type="hidden" id="h_bank" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+    </form>
+</body>
+</html>

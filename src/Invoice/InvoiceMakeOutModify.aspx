@@ -1,0 +1,102 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="InvoiceMakeOutModify.aspx.cs" Inherits="CalbeRo.Invoice.InvoiceMakeOutModify" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>InvoiceMakeOutModify</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="btn_makeout" runat="server"></div>
+        <div id="btn_delete" runat="server"></div>
+        <div id="btn_import" runat="server"></div>
+        <div id="btn_createinvoice" runat="server"></div>
+        <div id="btn_lock" runat="server"></div>
+        <div id="dvLockState" runat="server"></div>
+        <div id="dvInvoiceNO" runat="server"></div>
+        <select id="sel_invoiceno" runat="server"></select>
+        <div id="dvCurrency" runat="server"></div>
+        <select id="sel_currency" runat="server"></select>
+        <div id="dvInvoiceType" runat="server"></div>
+        <input type="text" id="txt_type" runat="server" />
+        <input type="checkbox" id="ck_deleted" runat="server" />
+        <input type="checkbox" id="ck_isfee" runat="server" />
+        <input type="checkbox" id="ck_isprint" runat="server" />
+        <div id="dvBank" runat="server"></div>
+        <select id="sel_bank" runat="server"></select>
+        <div id="dvAccount" runat="server"></div>
+        <select id="sel_account" runat="server"></select>
+        <div id="dvPayCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvMakeOutTime" runat="server"></div>
+        <input type="text" id="txt_makeouttime" runat="server" />
+        <div id="dvCUSTNO" runat="server"></div>
+        <input type="text" id="txt_custno" runat="server" />
+        <div id="dvVessel" runat="server"></div>
+        <input type="text" id="txt_vesselvoyage" runat="server" />
+        <div id="dvMblno" runat="server"></div>
+        <input type="text" id="txt_mblno" runat="server" />
+        <div id="dvEtd" runat="server"></div>
+        <input type="text" id="txt_etd" runat="server" />
+        <div id="dvPol" runat="server"></div>
+        <input type="text" id="txt_pol" runat="server" />
+        <div id="dvPod" runat="server"></div>
+        <input type="text" id="txt_pod" runat="server" />
+        <div id="mygrid_container_fname" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <div id="dvAmountCapital" runat="server"></div>
+        <input type="text" id="txt_amountcapital" runat="server" />
+        <div id="dvTotal" runat="server"></div>
+        <input type="text" id="txt_total" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_settlecurrency" runat="server" />
+        <input type="hidden" id="h_settleinfo" runat="server" />
+        <input type="hidden" id="h_enter" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_amount" runat="server" />
+        <input type="hidden" id="h_account" runat="server" />
+        <input type="hidden" id="h_usdtormb" runat="server" />
+        <input type="hidden" id="h_rmbtousd" runat="server" />
+        <input type="hidden" id="h_bankinfo" runat="server" />
+        <input type="hidden" id="h_opinfo" runat="server" />
+        <input type="hidden" id="h_showdetail" runat="server" />
+        <input type="hidden" id="h_action" runat="server" />
+        <input type="hidden" id="h_list" runat="server" />
+        <input type="hidden" id="h_handle" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_bank" runat="server" />
+        <input type="hidden" id="h_rename" runat="server" />
+        <input type="hidden" id="h_link" runat="server" />
+        <input type="hidden" id="h_saved" runat="server" />
+        <input type="hidden" id="h_posted" runat="server" />
+        <input type="hidden" id="h_invoiceappid" runat="server" />
+        <input type="hidden" id="h_vesselvoyage" runat="server" />
+        <input type="hidden" id="h_mblno" runat="server" />
+        <input type="hidden" id="h_etd" runat="server" />
+        <input type="hidden" id="h_pod" runat="server" />
+        <input type="hidden" id="h_pol" runat="server" />
+        <input type="hidden" id="h_custno" runat="server" />
+        <input type="hidden" id="h_total" runat="server" />
+        <input type="hidden" id="h_capitial" runat="server" />
+        <input type="hidden" id="h_payable" runat="server" />
+        <input type="hidden" id="h_isvessel" runat="server" />
+        <input type="hidden" id="h_ismblno" runat="server" />
+        <input type="hidden" id="h_isetd" runat="server" />
+        <input type="hidden" id="h_ispod" runat="server" />
+        <input type="hidden" id="h_ispol" runat="server" />
+        <input type="hidden" id="h_iscustno" runat="server" />
+        <input type="hidden" id="h_invoiceid" runat="server" />
+        <input type="hidden" id="h_license" runat="server" />
+        <input type="hidden" id="h_taxcode" runat="server" />
+        <input type="hidden" id="h_exrmbtousd" runat="server" />
+        <input type="hidden" id="h_exusdtormb" runat="server" />
+        <input type="hidden" id="h_printcapital" runat="server" />
+        <input type="hidden" id="h_printamount" runat="server" />
+        <input type="hidden" id="h_cachename" runat="server" />
+        <input type="hidden" id="h_isdetail" runat="server" />
+        <input type="hidden" id="h_customername" runat="server" />
+        <input type="hidden" id="h_invoiceno" runat="server" />
+    </form>
+</body>
+</html>
