@@ -20,12 +20,15 @@
         <asp:Label ID="Label2" runat="server" />
         <asp:TextBox ID="tbSHORTNAME" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:RadioButtonList ID="RadioButtonList1" runat="server" />
+        <asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Value="1" Selected="True">收货人</asp:ListItem><asp:ListItem Value="2">发货人</asp:ListItem><asp:ListItem Value="3">通知人</asp:ListItem><asp:ListItem Value="4">代理人</asp:ListItem></asp:RadioButtonList>
         <asp:CheckBox ID="cbISPUBLIC" runat="server" />
         <textarea id="txtshipperdetail" runat="server"></textarea>
         <textarea id="txtloadAddress" runat="server"></textarea>
         <textarea id="txtdeliveraddress" runat="server"></textarea>
-        <asp:DataList ID="dlInfoShipper" runat="server" OnItemCommand="dlInfoShipper_ItemCommand"></asp:DataList>
+        <asp:DataList ID="dlInfoShipper" runat="server" DataKeyField="shipperID" OnItemCommand="dlInfoShipper_ItemCommand">
+            <ItemTemplate><%# Eval("shipperID") %> | <%# Eval("SHORTNAME") %> | <%# Eval("shippertypeName") %> | <%# Eval("shipperdetail") %>
+                <asp:LinkButton ID="lbEdit" runat="server" CommandName="ibEdit" Text="编辑" /> <asp:LinkButton ID="lbDel" runat="server" CommandName="ibDel" Text="删除" /></ItemTemplate>
+        </asp:DataList>
         <input type="hidden" id="hd_Handle" runat="server" />
     </form>
 </body>

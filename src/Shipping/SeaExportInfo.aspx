@@ -174,7 +174,40 @@
         <asp:Label ID="Label63" runat="server" />
         <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" />
         <asp:Label ID="Label64" runat="server" />
-        <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="true" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating" />
+        <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="false" DataKeyNames="MID" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating">
+            <Columns>
+                <asp:TemplateField HeaderText="MIDNUM">
+                    <ItemTemplate><%# Eval("MIDNUM") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboMIDNUM" runat="server" value='<%# Eval("MIDNUM") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboMIDNUM" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="TRANTYPE">
+                    <ItemTemplate><%# Eval("TRANTYPE") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboTRANTYPE" runat="server" value='<%# Eval("TRANTYPE") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboTRANTYPE" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="VESSEL_VOYNO">
+                    <ItemTemplate><%# Eval("VESSEL_VOYNO") %></ItemTemplate>
+                    <EditItemTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" value='<%# Eval("VESSEL_VOYNO") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="ETD">
+                    <ItemTemplate><%# Eval("ETD") %></ItemTemplate>
+                    <EditItemTemplate><asp:TextBox ID="tbETD" runat="server" Text='<%# Eval("ETD") %>' /></EditItemTemplate>
+                    <FooterTemplate><asp:TextBox ID="tbETD" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="PORTDISCHAGE">
+                    <ItemTemplate><%# Eval("PORTDISCHAGE") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboPORTDISCHAGE" runat="server" value='<%# Eval("PORTDISCHAGE") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboPORTDISCHAGE" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lbEdit" runat="server" CommandName="Edit" Text="编辑" /> <asp:LinkButton ID="lbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+                    <EditItemTemplate><asp:LinkButton ID="lbUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="lbCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate>
+                    <FooterTemplate><asp:LinkButton ID="lbInsert" runat="server" CommandName="Insert" Text="添加" /> <asp:LinkButton ID="lbCancel" runat="server" CommandName="Cancel" Text="取消" /></FooterTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
         <asp:Label ID="Label65" runat="server" />
         <asp:DropDownList ID="ddlCARGOID" runat="server" />
         <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" />
