@@ -155,13 +155,13 @@
         <asp:Label ID="Label52" runat="server" />
         <asp:TextBox ID="tbTOTALNO" runat="server" />
         <asp:Label ID="Label53" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label54" runat="server" />
         <asp:TextBox ID="tbISSUEDATE" runat="server" />
         <asp:Label ID="Label55" runat="server" />
         <asp:TextBox ID="tbISSUEPLACE" runat="server" />
         <asp:Label ID="Label56" runat="server" />
-        <asp:DropDownList ID="ddlNOBILL" runat="server" />
+        <asp:DropDownList ID="ddlNOBILL" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3" Selected="True">3</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label57" runat="server" />
         <asp:DropDownList ID="ddlBLFRT" runat="server" />
         <asp:Label ID="Label58" runat="server" />
@@ -209,7 +209,7 @@
             </Columns>
         </asp:GridView>
         <asp:Label ID="Label65" runat="server" />
-        <asp:DropDownList ID="ddlCARGOID" runat="server" />
+        <asp:DropDownList ID="ddlCARGOID" runat="server"><asp:ListItem Value="S" Selected="True">普通货</asp:ListItem><asp:ListItem Value="D">危险品</asp:ListItem><asp:ListItem Value="R">冷冻品</asp:ListItem></asp:DropDownList>
         <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" />
         <asp:Label ID="Label37" runat="server" />
         <asp:RadioButtonList ID="rblSOURCECODE" runat="server" />
@@ -218,7 +218,7 @@
         <asp:Label ID="Label67" runat="server" />
         <asp:TextBox ID="tbTEMPSET" runat="server" />
         <asp:Label ID="Label68" runat="server" />
-        <asp:RadioButtonList ID="rblTEMPID" runat="server" />
+        <asp:RadioButtonList ID="rblTEMPID" runat="server"><asp:ListItem Value="C" Selected="True">C</asp:ListItem><asp:ListItem Value="F">F</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label69" runat="server" />
         <asp:TextBox ID="tbDCLASS" runat="server" />
         <asp:Label ID="Label70" runat="server" />

@@ -54,7 +54,7 @@
         <asp:Label ID="Label11" runat="server" />
         <asp:TextBox ID="tbISSUEPLACE" runat="server" />
         <asp:Label ID="Label12" runat="server" />
-        <asp:DropDownList ID="ddlNOBILL" runat="server" />
+        <asp:DropDownList ID="ddlNOBILL" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3" Selected="True">3</asp:ListItem></asp:DropDownList>
         <input type="hidden" id="hdGid" runat="server" />
         <asp:ImageButton ID="btnDel" runat="server" OnClick="btnDel_Click" />
     </form>

@@ -79,7 +79,7 @@
         <asp:Label ID="Label22" runat="server" />
         <asp:TextBox ID="tbETD" runat="server" />
         <asp:Label ID="Label23" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label24" runat="server" />
         <select id="ddlPORTLOAD" runat="server"></select>
         <asp:Label ID="Label25" runat="server" />
