@@ -10,7 +10,7 @@
         <asp:Label ID="Label3" runat="server" />
         <asp:DropDownList ID="ddlFEEYEAR" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:DropDownList ID="ddlFEEMONTH" runat="server" />
+        <asp:DropDownList ID="ddlFEEMONTH" runat="server"><asp:ListItem Value="01" Selected="True">01</asp:ListItem><asp:ListItem Value="02">02</asp:ListItem><asp:ListItem Value="03">03</asp:ListItem><asp:ListItem Value="04">04</asp:ListItem><asp:ListItem Value="05">05</asp:ListItem><asp:ListItem Value="06">06</asp:ListItem><asp:ListItem Value="07">07</asp:ListItem><asp:ListItem Value="08">08</asp:ListItem><asp:ListItem Value="09">09</asp:ListItem><asp:ListItem Value="10">10</asp:ListItem><asp:ListItem Value="11">11</asp:ListItem><asp:ListItem Value="12">12</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label1" runat="server" />
         <input type="text" id="tbENTERDATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />

@@ -17,7 +17,7 @@
         <asp:CheckBox ID="cbISCOMPANY" runat="server" />
         <asp:CheckBox ID="cbISDEPT" runat="server" />
         <asp:DropDownList ID="ddlRULEDATE" runat="server" />
-        <asp:DropDownList ID="ddlRULEYEAR" runat="server" />
+        <asp:DropDownList ID="ddlRULEYEAR" runat="server"><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="4" Selected="True">4</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label1" runat="server" />
         <asp:TextBox ID="tbRULENOLENGTH" runat="server" />
         <asp:Label ID="Label2" runat="server" />

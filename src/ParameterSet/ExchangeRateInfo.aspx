@@ -16,7 +16,7 @@
         <asp:Label ID="Label2" runat="server" />
         <asp:TextBox ID="tbVALUE" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:DropDownList ID="ddlTYPE" runat="server" />
+        <asp:DropDownList ID="ddlTYPE" runat="server"><asp:ListItem Value="common" Selected="True">common</asp:ListItem><asp:ListItem Value="shipping">shipping</asp:ListItem><asp:ListItem Value="account">account</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label4" runat="server" />
         <asp:TextBox ID="tbSTARTTIME" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="tbSTARTTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />

@@ -31,7 +31,7 @@
         <asp:TextBox ID="tbCOUNTRYOFORIGIN" runat="server" />
         <asp:Label ID="Label50" runat="server" />
         <asp:TextBox ID="tbBSKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT0" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT0" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label5" runat="server" />
         <select id="ddlCUSTOMSER" runat="server"></select>
         <asp:Label ID="Label18" runat="server" />
@@ -53,22 +53,22 @@
         <asp:CheckBox ID="cbISFORCEDTODESPATCH" runat="server" />
         <asp:Label ID="Label24" runat="server" />
         <asp:TextBox ID="tbACTUALKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT1" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT1" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label58" runat="server" />
         <asp:TextBox ID="tbDRAFTKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT2" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT2" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label59" runat="server" />
         <asp:TextBox ID="tbWHARFSKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT3" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT3" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label11" runat="server" />
         <asp:TextBox ID="tbWMSINKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT4" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT4" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label6" runat="server" />
         <asp:TextBox ID="tbWMSOUTKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT5" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT5" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label8" runat="server" />
         <asp:TextBox ID="tbDIFFERENCEKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT6" runat="server" />
+        <asp:DropDownList ID="ddlUNITOFWEIGHT6" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label9" runat="server" />
         <asp:TextBox ID="tbWATERCONTENT" runat="server" />
         <asp:Label ID="Label10" runat="server" />
