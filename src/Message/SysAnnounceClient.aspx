@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_read" runat="server"></select>
+        <select id="sel_read" runat="server"><option value="0" selected="selected">全部</option><option value="1">未阅</option><option value="2">已阅</option><option value="3">已收藏</option><option value="4">已删除</option></select>
         <div id="mygrid_container_message" runat="server"></div>
         <asp:TextBox ID="tbDESCRIPTION" runat="server" />
         <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />

@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvOptype" runat="server"></div>
-        <select id="sel_optype" runat="server"></select>
+        <select id="sel_optype" runat="server"><option value="1" selected="selected">海运出口</option><option value="2">海运进口</option><option value="3">报关业务</option></select>
         <div id="dvDescription" runat="server"></div>
-        <select id="sel_feetype" runat="server"></select>
+        <select id="sel_feetype" runat="server"><option value="1" selected="selected">收</option><option value="2">付</option></select>
         <div id="dvType" runat="server"></div>
         <input type="text" id="txt_name" runat="server" />
         <div id="dvImgUrl" runat="server"></div>

@@ -10,7 +10,7 @@
         <div id="dvRecvAmountNoVal" runat="server"></div>
         <select id="sel_customer" runat="server"></select>
         <input type="text" id="txt_recvamount" runat="server" />
-        <select id="sel_currency" runat="server"></select>
+        <select id="sel_currency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
         <select id="sel_settletype" runat="server"></select>
         <input type="text" id="txt_voucher" runat="server" />
         <select id="sel_bank" runat="server"></select>
@@ -18,7 +18,7 @@
         <div id="dvCreateUserVal" runat="server"></div>
         <input type="text" id="txt_recvtime" runat="server" />
         <input type="text" id="txt_name" runat="server" />
-        <select id="sel_verifycurrency" runat="server"></select>
+        <select id="sel_verifycurrency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
         <input type="text" id="txt_doamount" runat="server" />
         <input type="text" id="txt_undoamount" runat="server" />
         <textarea id="txt_remark" runat="server"></textarea>
