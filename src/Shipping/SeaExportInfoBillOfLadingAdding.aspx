@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:RadioButtonList ID="RadioButtonList1" runat="server" />
+        <asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Value="0" Selected="True">主单</asp:ListItem><asp:ListItem Value="1">分单</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label1" runat="server" />
         <select id="ddlAdd" runat="server"></select>
         <input type="hidden" id="hd_comboAdd" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:RadioButtonList ID="RadioButtonList1" runat="server" />
+        <asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:RadioButtonList>
         <select id="ddlVESSEL" runat="server"></select>
         <select id="ddlVOYNO" runat="server"></select>
         <asp:TextBox ID="tbETD" runat="server" />
