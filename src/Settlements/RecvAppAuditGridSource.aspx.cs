@@ -84,11 +84,11 @@ namespace CalbeRo.Settlements
                 feeSearch = feeSearch.Replace("[", "");
                 feeSearch = feeSearch.Replace("]", "");
                 string[] separator = new string[] { "," };
-                string[] conditions = feeSearch.Split(separator);
+                string[] conditions = feeSearch.Split(separator, StringSplitOptions.None);
                 for (int index = 0; index < conditions.Length; index++)
                 {
                     separator = new string[] { ":" };
-                    string[] pair = conditions[index].Split(separator);
+                    string[] pair = conditions[index].Split(separator, StringSplitOptions.None);
                     if (!pair[1].Replace("\"", "").Trim().Equals(""))
                     {
                         int result;
@@ -275,7 +275,7 @@ namespace CalbeRo.Settlements
             tempSearch = tempSearch.Replace("[", "");
             tempSearch = tempSearch.Replace("]", "");
             string[] separator = new string[] { "," };
-            string[] conditions = tempSearch.Split(separator);
+            string[] conditions = tempSearch.Split(separator, StringSplitOptions.None);
             string tempStrSearch = "";
             int tempBizType = 0;
             for (int index = 0; index < conditions.Length; index++)
