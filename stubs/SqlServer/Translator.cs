@@ -15,6 +15,7 @@ namespace SqlServerStandIn
         readonly Dictionary<int, StringBuilder> before = new Dictionary<int, StringBuilder>();
         readonly Dictionary<int, List<Func<string>>> after = new Dictionary<int, List<Func<string>>>();
         readonly Session session;
+        readonly TSqlFragment root;
         /// <summary>Identifiers as the statement writes them, by lower-case name: gives result columns their case back.</summary>
         public readonly Dictionary<string, string> Names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         /// <summary>Variables assigned by SELECT @v = expr, in select-list order.</summary>
@@ -28,6 +29,7 @@ namespace SqlServerStandIn
         public Translator(Session s, TSqlFragment root)
         {
             session = s;
+            this.root = root;
             toks = root.ScriptTokenStream;
             rep = new string[toks.Count];
             hidden = new bool[toks.Count];
@@ -41,6 +43,8 @@ namespace SqlServerStandIn
         void Before(int i, string s) { if (!before.TryGetValue(i, out var sb)) before[i] = sb = new StringBuilder(); sb.Append(s); }
         void After(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Add(f); }
         void After(int i, string s) => After(i, () => s);
+        /// <summary>Text right after token i, ahead of what After has put there (a select item's alias).</summary>
+        void AfterFirst(int i, string s) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, () => s); }
         /// <summary>Replaces the tokens from a to b (hidden) by one text.</summary>
         void ReplaceRange(int a, int b, string s) { Hide(a, b); Before(a, s); }
 
@@ -82,6 +86,10 @@ namespace SqlServerStandIn
                     var t = toks[i];
                     if (rep[i] != null) sb.Append(rep[i]);
                     else sb.Append(DefaultToken(t));
+                    // "1<0and": SQL Server ends a number at a letter, PostgreSQL wants a space there
+                    if ((t.TokenType == TSqlTokenType.Integer || t.TokenType == TSqlTokenType.Numeric || t.TokenType == TSqlTokenType.Real)
+                        && i + 1 < toks.Count && !string.IsNullOrEmpty(toks[i + 1].Text) && (char.IsLetter(toks[i + 1].Text[0]) || toks[i + 1].Text[0] == '_'))
+                        sb.Append(' ');
                 }
                 if (after.TryGetValue(i, out var post)) foreach (var f in post) sb.Append(f());
             }
@@ -329,6 +337,7 @@ namespace SqlServerStandIn
                 return;
             }
             Set(node.FunctionName.FirstTokenIndex, FunctionNames.TryGetValue(lname, out var mapped) ? mapped : lname);
+            if (lname == "isnull") { foreach (var p in node.Parameters) p.Accept(this); LooseIntegers(node.Parameters); return; }
             if (lname == "count" && node.OverClause == null)
             {
                 // COUNT is int on SQL Server (callers cast ExecuteScalar to int)
@@ -421,11 +430,81 @@ namespace SqlServerStandIn
             }
             else
             {
+                // a string constant goes as citext, so that compat.sql's casts read '' as 0 or 1900-01-01 as SQL Server does
                 prefix = "CAST(";
-                suffix = " AS " + pgType + ")";
+                suffix = (IsStringConstant(value) && pgType != "bytea" ? "::citext" : "") + " AS " + pgType + ")";
             }
             ReplaceRange(call.FirstTokenIndex, value.FirstTokenIndex - 1, prefix);
             ReplaceRange(value.LastTokenIndex + 1, call.LastTokenIndex, suffix);
+        }
+
+        /// <summary>A literal, a variable or NULL: PostgreSQL gives it a type of its own.</summary>
+        static bool IsPlainValue(ScalarExpression e)
+        {
+            while (e is ParenthesisExpression pe) e = pe.Expression;
+            if (e is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative) e = ue.Expression;
+            return e is Literal || e is VariableReference || e is GlobalVariableExpression;
+        }
+
+        /// <summary>ISNULL/COALESCE/CASE results that mix integer literals with other expressions: the integers go as
+        /// untyped literals ('0'), which take the type of the other results, and '' goes as the blank of their type. SQL Server converts between a string
+        /// and an int there (ISNULL(CUSTNO, 0) on an nvarchar column); PostgreSQL cannot match citext and integer.</summary>
+        void LooseIntegers(IEnumerable<ScalarExpression> results)
+        {
+            var list = results.Where(r => r != null).ToList();
+            var typed = list.FirstOrDefault(r => !IsPlainValue(r));
+            if (typed == null) return;
+            foreach (var r0 in list)
+            {
+                var r = r0;
+                while (r is ParenthesisExpression pe) r = pe.Expression;
+                if (r is StringLiteral blank && blank.Value == "")
+                {
+                    // '' beside a number or a date is 0 or 1900-01-01 there, as SQL Server converts it
+                    Force(r.FirstTokenIndex, "");
+                    After(r.LastTokenIndex, () => "tds_blank_of(" + Render(typed.FirstTokenIndex, typed.LastTokenIndex, true) + ")");
+                    continue;
+                }
+                bool neg = r is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative && ue.Expression is IntegerLiteral;
+                if (!(r is IntegerLiteral) && !neg) continue;
+                string v = neg ? "-" + ((IntegerLiteral)((UnaryExpression)r).Expression).Value : ((IntegerLiteral)r).Value;
+                Force(r.FirstTokenIndex, "'" + v + "'");
+                for (int i = r.FirstTokenIndex + 1; i <= r.LastTokenIndex; i++) Force(i, "");
+            }
+        }
+
+        public override void ExplicitVisit(CoalesceExpression node)
+        {
+            foreach (var e in node.Expressions) e.Accept(this);
+            LooseIntegers(node.Expressions);
+        }
+
+        public override void ExplicitVisit(SimpleCaseExpression node)
+        {
+            base.ExplicitVisit(node);
+            LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+        }
+
+        public override void ExplicitVisit(SearchedCaseExpression node)
+        {
+            base.ExplicitVisit(node);
+            LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+        }
+
+        /// <summary>A string literal or string variable given to a column (INSERT VALUES, UPDATE SET) goes as citext, so
+        /// that the assignment casts of compat.sql convert it as SQL Server does ('' is 0 or 1900-01-01, 'True' is 1).</summary>
+        void AssignedValue(ScalarExpression value)
+        {
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            if (IsStringConstant(value)) AfterFirst(value.LastTokenIndex, "::citext");
+        }
+
+        void AssignedSelect(QueryExpression q)
+        {
+            // a UNION's branches share column types: their literals stay untyped (text when all are literals)
+            while (q is QueryParenthesisExpression qp) q = qp.QueryExpression;
+            if (q is QuerySpecification qs)
+                foreach (var e in qs.SelectElements) if (e is SelectScalarExpression se) AssignedValue(se.Expression);
         }
 
         public override void ExplicitVisit(BinaryExpression node)
@@ -458,7 +537,7 @@ namespace SqlServerStandIn
                 && SqlServerStandIn.Names.IsBitColumn(c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].Value.ToLowerInvariant());
         }
 
-        /// <summary>'True'/'False' (a literal or a string variable) given to a bit column becomes 1/0, as SQL Server converts it.</summary>
+        /// <summary>'True'/'False' (a literal or a string variable) given to or compared with a bit column becomes 1/0, as SQL Server converts it.</summary>
         void BitValue(ScalarExpression column, ScalarExpression value)
         {
             if (!IsBitColumn(column)) return;
@@ -474,7 +553,7 @@ namespace SqlServerStandIn
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
-        /// <summary>'' given to a number or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
+        /// <summary>'' given to an int, bit or date column becomes 0 or 1900-01-01, as SQL Server converts it.</summary>
         void BlankValue(TableReference target, ColumnReferenceExpression column, ScalarExpression value)
         {
             if (!(target is NamedTableReference t) || column?.MultiPartIdentifier == null) return;
@@ -489,12 +568,57 @@ namespace SqlServerStandIn
             for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
         }
 
+        /// <summary>'' (or 'True'/'False') compared with an expression goes as citext: against a number it is 0 (1/0 for a bit
+        /// that is not a plain column), as SQL Server converts it (compat.sql's citext/numeric operators); against a
+        /// table's date column or ISNULL(x, '') it is 1900-01-01 or x's own blank.</summary>
+        void ComparedValue(ScalarExpression other, ScalarExpression value)
+        {
+            while (value is ParenthesisExpression pe) value = pe.Expression;
+            if (IsStringConstant(other) || IsBitColumn(other)) return;
+            string text = null;
+            if (value is StringLiteral sl) text = sl.Value;
+            else if (value is VariableReference vr && VariableText == null) { try { text = session.GetVariable(vr.Name) as string; } catch (SqlError) { } }
+            if (text == null) return;
+            text = text.Trim();
+            if (text.Length == 0)
+            {
+                var o = other;
+                while (o is ParenthesisExpression pe) o = pe.Expression;
+                if (o is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
+                    && fc.Parameters[1] is StringLiteral b && b.Value == "")
+                {
+                    // ISNULL(x, '') <> '': '' in x's type (1900-01-01 for a date)
+                    Force(value.FirstTokenIndex, "");
+                    for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+                    After(value.LastTokenIndex, () => "tds_blank_of(" + Render(fc.Parameters[0].FirstTokenIndex, fc.Parameters[0].LastTokenIndex, true) + ")");
+                    return;
+                }
+                if (o is ColumnReferenceExpression c && c.MultiPartIdentifier != null && AllNamedTables(root).Any(t =>
+                    SqlServerStandIn.Names.BlankOf(t.SchemaObject.BaseIdentifier.Value, c.MultiPartIdentifier.Identifiers.Last().Value) == "'1900-01-01'"))
+                {
+                    Force(value.FirstTokenIndex, "'1900-01-01'");
+                    for (int i = value.FirstTokenIndex + 1; i <= value.LastTokenIndex; i++) Force(i, "");
+                    return;
+                }
+            }
+            if (text.Length == 0 || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("false", StringComparison.OrdinalIgnoreCase))
+                After(value.LastTokenIndex, "::citext");
+        }
+
+        public override void ExplicitVisit(InPredicate node)
+        {
+            base.ExplicitVisit(node);
+            if (node.Subquery == null) foreach (var v in node.Values) ComparedValue(node.Expression, v);
+        }
+
         public override void ExplicitVisit(BooleanComparisonExpression node)
         {
             node.FirstExpression.Accept(this);
             node.SecondExpression.Accept(this);
             BitValue(node.FirstExpression, node.SecondExpression);
             BitValue(node.SecondExpression, node.FirstExpression);
+            ComparedValue(node.FirstExpression, node.SecondExpression);
+            ComparedValue(node.SecondExpression, node.FirstExpression);
             if (IsStringConstant(node.FirstExpression) && IsStringConstant(node.SecondExpression))
                 After(node.FirstExpression.LastTokenIndex, "::citext");
             for (int i = node.FirstExpression.LastTokenIndex + 1; i < node.SecondExpression.FirstTokenIndex; i++)
@@ -704,9 +828,16 @@ namespace SqlServerStandIn
             node.Target.Accept(this);
             foreach (var c in node.Columns) c.Accept(this);
             node.InsertSource?.Accept(this);
-            if (node.InsertSource is ValuesInsertSource vs && node.Columns.Count > 0)
+            if (node.InsertSource is ValuesInsertSource vs)
                 foreach (var row in vs.RowValues)
+                {
                     for (int i = 0; i < row.ColumnValues.Count && i < node.Columns.Count; i++) { BitValue(node.Columns[i], row.ColumnValues[i]); BlankValue(node.Target, node.Columns[i], row.ColumnValues[i]); }
+                    for (int i = 0; i < row.ColumnValues.Count; i++)
+                        // rows of one VALUES list share a column type: a number elsewhere in the column keeps '' untyped
+                        if (vs.RowValues.All(r => i >= r.ColumnValues.Count || IsStringConstant(r.ColumnValues[i]) || r.ColumnValues[i] is NullLiteral))
+                            AssignedValue(row.ColumnValues[i]);
+                }
+            if (node.InsertSource is SelectInsertSource ss) AssignedSelect(ss.Select);
             if (node.OutputClause != null) MoveOutputToReturning(node.OutputClause, node.LastTokenIndex);
         }
 
@@ -743,7 +874,7 @@ namespace SqlServerStandIn
                         }
                     }
                     a.NewValue?.Accept(this);
-                    if (a.Column != null && a.NewValue != null) { BitValue(a.Column, a.NewValue); BlankValue(node.Target, a.Column, a.NewValue); }
+                    if (a.Column != null && a.NewValue != null) { BitValue(a.Column, a.NewValue); BlankValue(node.Target, a.Column, a.NewValue); AssignedValue(a.NewValue); }
                     if (a.Variable != null) throw new SqlError(102, "SET @variable = column = value is not supported by the SQL Server stand-in.");
                 }
                 else sc.Accept(this);
