@@ -8,7 +8,7 @@ namespace CalbeRo.EntityDA
 {
     /// <summary>
     /// Data access for the barge businesses (table op_brinolor, key BSNO). This part holds what
-    /// the fee pages and the fee audit use; the business pages of BrinolorInfo add theirs.
+    /// the fee pages and the fee audit use; Opsean.Pages.cs holds what the BrinolorInfo pages use.
     /// </summary>
     public partial class Opsean
     {
