@@ -32,7 +32,7 @@ namespace CalbeRo.BrinolorInfo
         protected Wuqi.Webdiyer.AspNetPager AspNetPager1;
         protected HtmlInputHidden hid_comanyid;
 
-        Opsean opseaDA = new Opsean();
+        CalbeRo.EntityDA.Opsean opseaDA = new CalbeRo.EntityDA.Opsean();
         //保存对像
         OpseanEntity opseaEntity = new OpseanEntity();
         OpCtnTruckEntity opctnTruckEntity = new OpCtnTruckEntity();

@@ -13,7 +13,7 @@ namespace CalbeRo.BrinolorInfo
         public string strCompanyID = "";
         public string strShowName = "";
         public string strDeptName = "";
-        private Opsean opseaDA = new Opsean();
+        private CalbeRo.EntityDA.Opsean opseaDA = new CalbeRo.EntityDA.Opsean();
         private CalbeRo.Models.OpseanEntity opseaEntity = new CalbeRo.Models.OpseanEntity();
         protected void Page_Load(object sender, EventArgs e)
         {

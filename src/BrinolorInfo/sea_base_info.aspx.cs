@@ -18,7 +18,7 @@ namespace CalbeRo.BrinolorInfo
 {
     public partial class BrinolorInTradeList : System.Web.UI.Page
     {
-        private Opsean opp = new Opsean();
+        private CalbeRo.EntityDA.Opsean opp = new CalbeRo.EntityDA.Opsean();
         public string strUserID;
         public string strCompanyID;
         public string strShowName;
