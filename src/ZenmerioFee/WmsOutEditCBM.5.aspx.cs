@@ -109,7 +109,7 @@ namespace CalbeRo.ZenmerioFee
                         {
                             if (ds1.Tables[0].Rows[0]["ISSTARTUSING"].ToString().Trim().Equals("True"))
                             {
-                                string strError1 = this.getCodeRuleEnabled("出库明细单号", "BSNO");
+                                this.getCodeRuleEnabled("出库明细单号", "BSNO");
                                 if (ds1.Tables[0].Rows[0]["RULEDATE"].ToString().Trim().Equals("业务日期"))
                                 {
                                     if (ds1.Tables[0].Rows[0]["DODATE"].ToString().Trim() == "")
@@ -972,7 +972,7 @@ namespace CalbeRo.ZenmerioFee
                     {
                         if (ds1.Tables[0].Rows[0]["ISSTARTUSING"].ToString().Trim().Equals("True"))
                         {
-                            string strError1 = this.getCodeRuleEnabled("入库明细单号", "BSNO");
+                            this.getCodeRuleEnabled("入库明细单号", "BSNO");
                             if (ds1.Tables[0].Rows[0]["RULEDATE"].ToString().Trim().Equals("业务日期"))
                             {
                                 if (ds1.Tables[0].Rows[0]["DODATE"].ToString().Trim() == "")
