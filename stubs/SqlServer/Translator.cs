@@ -690,7 +690,8 @@ namespace SqlServerStandIn
                 case "date": return "date";
                 case "time": return "time";
                 case "uniqueidentifier": return "uuid";
-                case "varbinary": case "binary": case "image": case "rowversion": case "timestamp": return "bytea";
+                case "varbinary": case "binary": case "image": return "bytea";
+                case "rowversion": case "timestamp": return "tsql_rowversion";
                 default: return "citext";
             }
         }

@@ -447,3 +447,41 @@ BEGIN
   RETURN ''::text;
 END $$;
 CREATE OR REPLACE FUNCTION tds_blank_of(v text) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT ''::citext $$;
+
+-- rowversion/timestamp columns: binary(8) holding a database-wide counter that SQL Server sets on every
+-- insert and update of the row. The translator gives such columns the domain tsql_rowversion; the event
+-- trigger below puts a row trigger on each table that has one (CREATE TABLE, ALTER TABLE ADD, SELECT INTO),
+-- and the domain's default fills the rows already there when the column is added.
+CREATE SEQUENCE IF NOT EXISTS tds_rowversion START WITH 2001;
+DO $$ BEGIN CREATE DOMAIN tsql_rowversion AS bytea DEFAULT int8send(nextval('tds_rowversion'));
+EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION tds_rowversion_fill() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  NEW := jsonb_populate_record(NEW, jsonb_build_object(TG_ARGV[0], int8send(nextval('tds_rowversion'))));
+  RETURN NEW;
+END $$;
+CREATE OR REPLACE FUNCTION tds_rowversion_ddl() RETURNS event_trigger LANGUAGE plpgsql AS $$
+DECLARE r record;
+BEGIN
+  FOR r IN SELECT DISTINCT a.attrelid, a.attname FROM pg_event_trigger_ddl_commands() d
+           JOIN pg_attribute a ON a.attrelid = d.objid
+           WHERE d.classid = 'pg_class'::regclass AND a.atttypid = 'tsql_rowversion'::regtype AND a.attnum > 0 AND NOT a.attisdropped LOOP
+    EXECUTE format('CREATE OR REPLACE TRIGGER %I BEFORE INSERT OR UPDATE ON %s FOR EACH ROW EXECUTE FUNCTION tds_rowversion_fill(%L)',
+                   'tds_rowversion_' || r.attname, r.attrelid::regclass, r.attname);
+  END LOOP;
+END $$;
+DROP EVENT TRIGGER IF EXISTS tds_rowversion;
+CREATE EVENT TRIGGER tds_rowversion ON ddl_command_end WHEN TAG IN ('CREATE TABLE', 'ALTER TABLE', 'SELECT INTO', 'CREATE TABLE AS')
+  EXECUTE FUNCTION tds_rowversion_ddl();
+
+-- CONVERT(bigint/int, binary): the rightmost 8 or 4 bytes, big-endian, as SQL Server reads them
+CREATE OR REPLACE FUNCTION tds_binary_bigint(b bytea) RETURNS bigint LANGUAGE sql IMMUTABLE STRICT AS $$
+  SELECT ('x' || lpad(encode(substring(b from greatest(length(b) - 7, 1)), 'hex'), 16, '0'))::bit(64)::bigint $$;
+CREATE OR REPLACE FUNCTION tds_binary_int(b bytea) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS $$
+  SELECT ('x' || lpad(encode(substring(b from greatest(length(b) - 3, 1)), 'hex'), 8, '0'))::bit(32)::integer $$;
+DO $$ BEGIN CREATE CAST (bytea AS bigint) WITH FUNCTION tds_binary_bigint(bytea);
+EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+DO $$ BEGIN CREATE CAST (bytea AS integer) WITH FUNCTION tds_binary_int(bytea);
+EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+DO $$ BEGIN CREATE CAST (bigint AS bytea) WITH FUNCTION int8send(bigint);
+EXCEPTION WHEN duplicate_object THEN NULL; END $$;
