@@ -1071,7 +1071,7 @@ CREATE TABLE [dbo].[op_blissuelist] (
 GO
 
 CREATE TABLE [dbo].[op_brinolor] (
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [BSNO] nvarchar(200) NULL,
     [bsstatus] nvarchar(200) NULL,
     [CORPID] nvarchar(200) NULL,

@@ -233,7 +233,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [MATERIALAMOUNT] decimal(18,4) NULL,
     [WORKAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [TIMEMARK] nvarchar(200) NULL
 )
 GO
@@ -309,7 +309,7 @@ GO
 CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [COMPANYID] varchar(36) NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [EXPDATEBGN] nvarchar(200) NULL,
     [EXPDATEEND] nvarchar(200) NULL,
     [FUELPRICE] decimal(18,4) NULL,
@@ -367,7 +367,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH_TRUCKDETAIL] (
     [FUELAMOUNTRATE] nvarchar(200) NULL,
     [OTHERPAY] nvarchar(200) NULL,
     [OTHERPAYREMARK] nvarchar(max) NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [InsureBgnDate] datetime NULL,
     [InsureEndDate] datetime NULL,
@@ -440,7 +440,7 @@ GO
 
 CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
     [TotalMil] decimal(18,4) NULL,
@@ -638,7 +638,7 @@ CREATE TABLE [dbo].[TMSWLTRUCK] (
 GO
 
 CREATE TABLE [dbo].[tmswltruck_month] (
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [BXF] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GZCR] nvarchar(200) NULL,
@@ -731,7 +731,7 @@ GO
 
 CREATE TABLE [dbo].[tValreRel_IxridexMain] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [TruckNo] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
     [TotalMil] decimal(18,4) NULL,
@@ -885,7 +885,7 @@ CREATE TABLE [dbo].[tValreRel_Port] (
     [TRUCKNO] nvarchar(200) NULL,
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE] datetime NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [Amount_1] decimal(18,4) NULL,
     [Amount_2] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
@@ -1500,7 +1500,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [CustLikeManCode] nvarchar(200) NULL,
     [ArriveTime] datetime NULL,
     [ReturnTime] datetime NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [ContainerNo] nvarchar(200) NULL,
     [SealNo] nvarchar(200) NULL,
     [ContainerNoSe] nvarchar(200) NULL,
@@ -1607,7 +1607,7 @@ GO
 CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [TRUCKNO] nvarchar(200) NULL,
-    [ACCDATE] datetime NULL,
+    [ACCDATE] varchar(20) NULL,
     [ZJF] decimal(18,4) NULL,
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
