@@ -209,7 +209,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [FeeType] decimal(18,4) NULL,
     [FeeName] nvarchar(200) NULL,
     [CustomerName] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [UnitPrice] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
     [Quantity] decimal(18,4) NULL,

@@ -482,6 +482,8 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(SimpleCaseExpression node)
         {
             base.ExplicitVisit(node);
+            // CASE bitcol WHEN 'True' ...: the WHEN values are compared with the input as with =
+            foreach (var w in node.WhenClauses) BitValue(node.InputExpression, w.WhenExpression);
             LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
         }
 
