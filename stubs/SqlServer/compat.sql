@@ -485,3 +485,14 @@ DO $$ BEGIN CREATE CAST (bytea AS integer) WITH FUNCTION tds_binary_int(bytea);
 EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 DO $$ BEGIN CREATE CAST (bigint AS bytea) WITH FUNCTION int8send(bigint);
 EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+
+-- date functions given a string (ACCDATE + '-01', a CONVERT(varchar) ...): SQL Server converts it to datetime first
+CREATE OR REPLACE FUNCTION dateadd(u text, n numeric, d text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT dateadd(u, n, tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION datediff(u text, a text, b timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, tds_as_timestamp(a), b) $$;
+CREATE OR REPLACE FUNCTION datediff(u text, a timestamp, b text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, a, tds_as_timestamp(b)) $$;
+CREATE OR REPLACE FUNCTION datediff(u text, a text, b text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, tds_as_timestamp(a), tds_as_timestamp(b)) $$;
+CREATE OR REPLACE FUNCTION datepart(u text, d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datepart(u, tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION datename(u text, d text) RETURNS citext LANGUAGE sql IMMUTABLE AS $$ SELECT datename(u, tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION year(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT year(tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION month(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT month(tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION day(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT day(tds_as_timestamp(d)) $$;
