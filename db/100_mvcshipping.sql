@@ -3269,7 +3269,7 @@ CREATE TABLE [dbo].[op_airn_RECEIPTWMS] (
     [REMARK] nvarchar(max) NULL,
     [STATUS] nvarchar(200) NULL,
     [CUSTCODE] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] timestamp NOT NULL
 )
 GO
 
@@ -5093,7 +5093,7 @@ CREATE TABLE [dbo].[OpAirn_FreightPLAN] (
     [ENTERDATE] datetime NULL,
     [ENTEROPERATOR] nvarchar(200) NULL,
     [INUSE] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] timestamp NOT NULL
 )
 GO
 
