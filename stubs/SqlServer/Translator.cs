@@ -904,7 +904,8 @@ namespace SqlServerStandIn
             if (from == null) { target.Accept(this); return; }
             string targetName = (target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
             NamedTableReference match = null;
-            foreach (var tr in AllNamedTables(from))
+            var top = new NamedTableCollector { TopOnly = true }; from.Accept(top);
+            foreach (var tr in top.Found)
             {
                 if (tr.Alias != null ? string.Equals(tr.Alias.Value, targetName, StringComparison.OrdinalIgnoreCase)
                     : string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase)) { match = tr; break; }
@@ -931,8 +932,10 @@ namespace SqlServerStandIn
         class NamedTableCollector : TSqlFragmentVisitor
         {
             public readonly List<NamedTableReference> Found = new List<NamedTableReference>();
+            public bool TopOnly;    // not the tables inside derived tables (FROM (SELECT .. FROM t) a)
             public override void Visit(NamedTableReference node) { Found.Add(node); }
             public override void ExplicitVisit(ScalarSubquery node) { }
+            public override void ExplicitVisit(QueryDerivedTable node) { if (!TopOnly) base.ExplicitVisit(node); }
         }
 
         public override void ExplicitVisit(CreateViewStatement node)
