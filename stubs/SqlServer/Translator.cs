@@ -465,6 +465,14 @@ namespace SqlServerStandIn
                     After(r.LastTokenIndex, () => "tds_blank_of(" + Render(typed.FirstTokenIndex, typed.LastTokenIndex, true) + ")");
                     continue;
                 }
+                if (r is VariableReference vr && VariableText == null)
+                {
+                    // an int variable or parameter, as an integer literal
+                    object val = null;
+                    try { val = session.GetVariable(vr.Name); } catch (SqlError) { }
+                    if (val is int || val is long || val is short || val is byte) Force(r.FirstTokenIndex, "'" + Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture) + "'");
+                    continue;
+                }
                 bool neg = r is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative && ue.Expression is IntegerLiteral;
                 if (!(r is IntegerLiteral) && !neg) continue;
                 string v = neg ? "-" + ((IntegerLiteral)((UnaryExpression)r).Expression).Value : ((IntegerLiteral)r).Value;
