@@ -247,7 +247,7 @@ CREATE TABLE [dbo].[ch_fee_management] (
     [FEESTATUS_REF] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [TimeMark] bigint NOT NULL DEFAULT (0)
+    [TimeMark] timestamp NOT NULL
 )
 GO
 
