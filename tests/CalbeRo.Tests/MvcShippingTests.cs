@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -49,6 +50,53 @@ namespace CalbeRo.Tests
             Assert.Contains("浦东", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "PORTID='" + code + "'", "sort", ""));
+        }
+            static string SeaExport(MvcJob job, string bsno, string mblno)
+        {
+            return job.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\"}",
+                "data2", "{\"VESSEL\":\"COSCO\",\"VOYNO\":\"V1\"}", "data3", "{\"PKGS\":10}",
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]");
+        }
+
+        [Fact]
+        public void SeaExportBillIsNumberedSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = "SE" + Guid.NewGuid().ToString("N"), mblno = "MB" + new Random().Next(1000000);
+            string saved = SeaExport(job, bsno, mblno);
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Matches("\"CUSTNO\": \"SE202405\\d{4}\"", saved);
+            Assert.Contains("\"CNTRTOTAL\": \"40HQ*2", saved);
+            Assert.Contains("\"TEU\": 4", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(bsno, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.MBLNO='" + mblno + "'", "load", ""));
+            Assert.Contains("\"VESSEL\": \"COSCO\"", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+
+            Assert.Contains("主提单号重复", SeaExport(job, bsno + "B", mblno));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+        }
+
+        [Fact]
+        public void FeesOnABillAreSavedSubmittedForAuditAndKeepTheBillFromBeingDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = "SE" + Guid.NewGuid().ToString("N"), gid = Guid.NewGuid().ToString();
+            SeaExport(job, bsno, "");
+            string fee = "[{\"GId\":\"" + gid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"海运费\",\"CustomerName\":\"测试客户\",\"Unit\":\"40HQ\",\"UnitPrice\":1000,\"Quantity\":2,\"Amount\":2000,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]";
+            Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fee } }));
+            string list = job.Web.Post("MvcShipping/MsChFee/GetDataList", new Dictionary<string, string> { { "billno", bsno }, { "type", "1" }, { "optype", "op_Seae" }, { "condition", "" } });
+            Assert.Contains("\"FeeStatus_Ref\": \"录入状态\"", list);
+            Assert.Equal(2000m, Convert.ToDecimal(WebSession.Scalar("SELECT TTLPROFIT FROM fee_gain WHERE BsNo = @p0", bsno)));
+
+            string audit = "[{\"GId\":\"" + gid + "\",\"BsNo\":\"" + bsno + "\",\"FeeStatus\":1}]";
+            Assert.Contains("只有在‘提交审核’状态下", job.Web.Post("MvcShipping/MsChFee/Audit", new Dictionary<string, string> { { "newStatus", "0" }, { "list", audit } }));
+            Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsChFee/Audit", new Dictionary<string, string> { { "newStatus", "2" }, { "list", audit } }));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", gid)));
+
+            Assert.Contains("存在费用", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Contains("删除成功", job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", gid } }));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
         }
     }
 }
