@@ -98,5 +98,37 @@ namespace CalbeRo.Tests
             Assert.Contains("删除成功", job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", gid } }));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
         }
+            [Fact]
+        public void BillNumberRuleIsAddedForABusinessKindListedWithItsBillTypeAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsSysBillNoSet");
+            string code = "R" + new Random().Next(1000, 9999), type = Guid.NewGuid().ToString(), rule = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", job.Call("SaveBillType", "opstatus", "add",
+                "data", "{\"GID\":\"" + type + "\",\"BillCode\":\"" + code + "\",\"BillName\":\"铁路测试\",\"IsRule\":\"1\",\"SerialLen\":3,\"IsPrefix\":\"1\",\"PrefixNo\":\"RW\",\"IsDate\":\"1\",\"DateFmt\":\"YYMM\"}"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add",
+                "data", "{\"GID\":\"" + rule + "\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"OPLBNAME\":\"铁路" + code + "\",\"RULEDATETYPE\":\"业务日期\",\"BILLTYPE\":\"" + code + "\",\"ISEDIT\":\"0\"}"));
+            Assert.Contains("\"BILLTYPEREF\": \"铁路测试\"", job.Call("GetDataList", "condition", "OPLBNAME='铁路" + code + "'", "sort", ""));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + rule + "\"}"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteBillType", "data", "{\"GID\":\"" + type + "\"}"));
+            Assert.Contains("\"totalRow\": 0", job.Call("GetDataList", "condition", "OPLBNAME='铁路" + code + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void AirExportBillTakesItsNumberFromTheRuleAndANumberIsNotGivenTwice()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAire");
+            string code = "A" + new Random().Next(1000, 9999), bsno = "AE" + Guid.NewGuid().ToString("N");
+            WebSession.Execute("DELETE FROM sys_billno_set WHERE OPLBNAME = N'空运出口'");
+            WebSession.Execute("INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial) VALUES (NEWID(), @p0, N'空运出口', 1, 3, 1, 'AE', 1, 'YYMM', 0)", code);
+            WebSession.Execute("INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES (NEWID(), 'C0000000-0000-0000-0000-000000000001', N'空运出口', N'业务日期', @p0, 0)", code);
+
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5,\"KGS\":120}");
+            Assert.Contains("\"CUSTNO\": \"AE2406001\"", saved);
+            Assert.Contains("AE2406001", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'", "load", ""));
+            Assert.Contains("委托编号重复", job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"X" + bsno + "\",\"CUSTNO\":\"AE2406001\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\"}", "data2", "{}"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            WebSession.Execute("DELETE FROM sys_billno_set WHERE OPLBNAME = N'空运出口'");
+        }
     }
 }
