@@ -5040,7 +5040,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [CURRENCY] nvarchar(200) NULL,
     [UPDATETIME] datetime NULL,
     [LEVELS] int NULL,
-    [BSTYPE] int NULL,
+    [BSTYPE] nvarchar(200) NULL,
     [PARENTID] varchar(36) NULL,
     [WMSTYPE] nvarchar(200) NULL,
     [CHANGEDOCDATE] datetime NULL,

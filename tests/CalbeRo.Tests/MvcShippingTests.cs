@@ -130,5 +130,19 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
             WebSession.Execute("DELETE FROM sys_billno_set WHERE OPLBNAME = N'空运出口'");
         }
+            [Fact]
+        public void SeaImportBillIsSavedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpZenmerio");
+            string bsno = "SI" + Guid.NewGuid().ToString("N");
+            string saved = job.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"MB" + bsno + "\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"测试客户\"}",
+                "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":3}", "body", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("MB" + bsno, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+            Assert.Contains("\"BSTYPE\": \"普通货\"", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+        }
     }
 }
