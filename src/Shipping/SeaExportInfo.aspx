@@ -155,13 +155,13 @@
         <asp:Label ID="Label52" runat="server" />
         <asp:TextBox ID="tbTOTALNO" runat="server" />
         <asp:Label ID="Label53" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label54" runat="server" />
         <asp:TextBox ID="tbISSUEDATE" runat="server" />
         <asp:Label ID="Label55" runat="server" />
         <asp:TextBox ID="tbISSUEPLACE" runat="server" />
         <asp:Label ID="Label56" runat="server" />
-        <asp:DropDownList ID="ddlNOBILL" runat="server" />
+        <asp:DropDownList ID="ddlNOBILL" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3" Selected="True">3</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label57" runat="server" />
         <asp:DropDownList ID="ddlBLFRT" runat="server" />
         <asp:Label ID="Label58" runat="server" />
@@ -174,9 +174,42 @@
         <asp:Label ID="Label63" runat="server" />
         <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" />
         <asp:Label ID="Label64" runat="server" />
-        <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="true" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating" />
+        <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="false" DataKeyNames="MID" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating">
+            <Columns>
+                <asp:TemplateField HeaderText="MIDNUM">
+                    <ItemTemplate><%# Eval("MIDNUM") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboMIDNUM" runat="server" value='<%# Eval("MIDNUM") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboMIDNUM" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="TRANTYPE">
+                    <ItemTemplate><%# Eval("TRANTYPE") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboTRANTYPE" runat="server" value='<%# Eval("TRANTYPE") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboTRANTYPE" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="VESSEL_VOYNO">
+                    <ItemTemplate><%# Eval("VESSEL_VOYNO") %></ItemTemplate>
+                    <EditItemTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" value='<%# Eval("VESSEL_VOYNO") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="ETD">
+                    <ItemTemplate><%# Eval("ETD") %></ItemTemplate>
+                    <EditItemTemplate><asp:TextBox ID="tbETD" runat="server" Text='<%# Eval("ETD") %>' /></EditItemTemplate>
+                    <FooterTemplate><asp:TextBox ID="tbETD" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="PORTDISCHAGE">
+                    <ItemTemplate><%# Eval("PORTDISCHAGE") %></ItemTemplate>
+                    <EditItemTemplate><input type="hidden" id="hd_comboPORTDISCHAGE" runat="server" value='<%# Eval("PORTDISCHAGE") %>' /></EditItemTemplate>
+                    <FooterTemplate><input type="hidden" id="hd_comboPORTDISCHAGE" runat="server" /></FooterTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lbEdit" runat="server" CommandName="Edit" Text="编辑" /> <asp:LinkButton ID="lbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+                    <EditItemTemplate><asp:LinkButton ID="lbUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="lbCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate>
+                    <FooterTemplate><asp:LinkButton ID="lbInsert" runat="server" CommandName="Insert" Text="添加" /> <asp:LinkButton ID="lbCancel" runat="server" CommandName="Cancel" Text="取消" /></FooterTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
         <asp:Label ID="Label65" runat="server" />
-        <asp:DropDownList ID="ddlCARGOID" runat="server" />
+        <asp:DropDownList ID="ddlCARGOID" runat="server"><asp:ListItem Value="S" Selected="True">普通货</asp:ListItem><asp:ListItem Value="D">危险品</asp:ListItem><asp:ListItem Value="R">冷冻品</asp:ListItem></asp:DropDownList>
         <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" />
         <asp:Label ID="Label37" runat="server" />
         <asp:RadioButtonList ID="rblSOURCECODE" runat="server" />
@@ -185,7 +218,7 @@
         <asp:Label ID="Label67" runat="server" />
         <asp:TextBox ID="tbTEMPSET" runat="server" />
         <asp:Label ID="Label68" runat="server" />
-        <asp:RadioButtonList ID="rblTEMPID" runat="server" />
+        <asp:RadioButtonList ID="rblTEMPID" runat="server"><asp:ListItem Value="C" Selected="True">C</asp:ListItem><asp:ListItem Value="F">F</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label69" runat="server" />
         <asp:TextBox ID="tbDCLASS" runat="server" />
         <asp:Label ID="Label70" runat="server" />

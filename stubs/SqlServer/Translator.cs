@@ -465,6 +465,14 @@ namespace SqlServerStandIn
                     After(r.LastTokenIndex, () => "tds_blank_of(" + Render(typed.FirstTokenIndex, typed.LastTokenIndex, true) + ")");
                     continue;
                 }
+                if (r is VariableReference vr && VariableText == null)
+                {
+                    // an int variable or parameter, as an integer literal
+                    object val = null;
+                    try { val = session.GetVariable(vr.Name); } catch (SqlError) { }
+                    if (val is int || val is long || val is short || val is byte) Force(r.FirstTokenIndex, "'" + Convert.ToString(val, System.Globalization.CultureInfo.InvariantCulture) + "'");
+                    continue;
+                }
                 bool neg = r is UnaryExpression ue && ue.UnaryExpressionType == UnaryExpressionType.Negative && ue.Expression is IntegerLiteral;
                 if (!(r is IntegerLiteral) && !neg) continue;
                 string v = neg ? "-" + ((IntegerLiteral)((UnaryExpression)r).Expression).Value : ((IntegerLiteral)r).Value;
@@ -482,6 +490,8 @@ namespace SqlServerStandIn
         public override void ExplicitVisit(SimpleCaseExpression node)
         {
             base.ExplicitVisit(node);
+            // CASE bitcol WHEN 'True' ...: the WHEN values are compared with the input as with =
+            foreach (var w in node.WhenClauses) BitValue(node.InputExpression, w.WhenExpression);
             LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
         }
 
@@ -690,7 +700,8 @@ namespace SqlServerStandIn
                 case "date": return "date";
                 case "time": return "time";
                 case "uniqueidentifier": return "uuid";
-                case "varbinary": case "binary": case "image": case "rowversion": case "timestamp": return "bytea";
+                case "varbinary": case "binary": case "image": return "bytea";
+                case "rowversion": case "timestamp": return "tsql_rowversion";
                 default: return "citext";
             }
         }
@@ -901,7 +912,8 @@ namespace SqlServerStandIn
             if (from == null) { target.Accept(this); return; }
             string targetName = (target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value;
             NamedTableReference match = null;
-            foreach (var tr in AllNamedTables(from))
+            var top = new NamedTableCollector { TopOnly = true }; from.Accept(top);
+            foreach (var tr in top.Found)
             {
                 if (tr.Alias != null ? string.Equals(tr.Alias.Value, targetName, StringComparison.OrdinalIgnoreCase)
                     : string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase)) { match = tr; break; }
@@ -928,8 +940,10 @@ namespace SqlServerStandIn
         class NamedTableCollector : TSqlFragmentVisitor
         {
             public readonly List<NamedTableReference> Found = new List<NamedTableReference>();
+            public bool TopOnly;    // not the tables inside derived tables (FROM (SELECT .. FROM t) a)
             public override void Visit(NamedTableReference node) { Found.Add(node); }
             public override void ExplicitVisit(ScalarSubquery node) { }
+            public override void ExplicitVisit(QueryDerivedTable node) { if (!TopOnly) base.ExplicitVisit(node); }
         }
 
         public override void ExplicitVisit(CreateViewStatement node)

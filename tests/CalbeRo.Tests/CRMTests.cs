@@ -58,6 +58,39 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void VisitListShowsSearchesAndDeletesVisits()
+        {
+            var web = WebSession.Admin();
+            web.Get("CRM/CRMClientVisitList.aspx");
+            string gid = Guid.NewGuid().ToString(), name = "拜访" + Environment.TickCount;
+            WebSession.Execute("INSERT INTO crm_info_client_visit (GID, CLIENTGID, SHORTNAME, CONTACTNAME, SALE, VISITWAY, VISITDATE, VISITCONTENT, NEXTACTION, NEXTDATE, NEXTCONTENT) "
+                + "VALUES (@p0, @p1, @p2, N'张三', N'管理员', N'电话', '2026-12-01 09:30', N'报价', N'回访', '2026-12-20', N'签约')", gid, Guid.NewGuid().ToString(), name);
+
+            string row = "{id:\"" + gid + "\",data:[\"0\",\"" + name + "\",\"张三\",\"管理员\",\"电话\",\"2026-12-01\",\"报价\",\"回访\",\"2026-12-20\",\"签约\",]}";
+            Assert.Contains(row, web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=list&cur_page=1&show_page=500"));
+            Assert.Equal("{rows:[" + row + "]}", web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name)));
+
+            Assert.Equal("", web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=isdel&gids=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ContactListShowsTheClientsLiveContacts()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient("联系" + Environment.TickCount), contact = Guid.NewGuid().ToString(), gone = Guid.NewGuid().ToString();
+            web.Get("CRM/CRMClientContactList.aspx?id=" + client);
+            const string insert = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, TEL, MOBILE, EMAIL, JOB, SEX, AGE, MARRY, CHILDREN, HOBBIES, ISDELETED, MODIFIEDTIME) "
+                + "VALUES (@p0, @p1, N'张三', '0532-1', '138', 'a@b.c', N'经理', N'男', '40', N'已婚', '1', N'钓鱼', @p2, GETDATE())";
+            WebSession.Execute(insert, contact, client, 0);
+            WebSession.Execute(insert, gone, client, 1);
+
+            Assert.Equal("{rows:[{id:\"" + contact + "\",data:[\"张三\",\"0532-1\",\"138\",\"a@b.c\",\"经理\",\"男\",\"40\",\"已婚\",\"1\",\"钓鱼\"]}]}",
+                web.Data("CRM/CRMClientContactListGridSource.aspx?handle=list&cur_page=1&show_page=30&LINKID=" + client));
+            Assert.Equal("1", web.Data("CRM/CRMClientContactListGridSource.aspx?handle=page&LINKID=" + client));
+        }
+
+        [Fact]
         public void ClientAlreadyAppliedForIsNotAppliedAgain()
         {
             var web = WebSession.Admin();
