@@ -1,6 +1,6 @@
 -- More WebForms screens on the main menu: one parent module (单证与费用) under which the invoice
--- book, cheque book, voucher, sea import, warehouse fee, warehouse detail and fee settlement
--- screens stand, each with the action that grants it to the seeded user (the shape of
+-- book, cheque book, voucher, sea import, warehouse fee, warehouse detail, fee settlement and
+-- carrier rate screens stand, each with the action that grants it to the seeded user (the shape of
 -- 020_menu_webforms.sql). The data these screens read before anything is entered is in
 -- 195_webforms2_jobs.sql.
 
@@ -12,6 +12,7 @@ INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', '~/PRITEVIK/PriteVikFee.aspx', 5, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000006', 'modVwWmsDetailList', N'仓储明细', '~/WMS/VwWmsDetailList.aspx', 6, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000007', 'modRecvSettlement', N'收费结算', '~/Settlements/Settlement.aspx', 7, 0, 'M0000000-0000-0000-0023-000000000000', 0)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('M0000000-0000-0000-0023-000000000008', 'modCrmPriceCarrierList', N'船公司运价', '~/PriceCarrier/CrmPriceCarrierList.aspx', 8, 0, 'M0000000-0000-0000-0023-000000000000', 0)
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000000', 'FinanceBills', N'单证与费用', 'M0000000-0000-0000-0023-000000000000')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000001', 'modInvoiceBook', N'发票簿', 'M0000000-0000-0000-0023-000000000001')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000002', 'modChequeBooks', N'支票簿', 'M0000000-0000-0000-0023-000000000002')
@@ -20,5 +21,6 @@ INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000005', 'modPriteVikFee', N'仓储费', 'M0000000-0000-0000-0023-000000000005')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000006', 'modVwWmsDetailList', N'仓储明细', 'M0000000-0000-0000-0023-000000000006')
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000007', 'modRecvSettlement', N'收费结算', 'M0000000-0000-0000-0023-000000000007')
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('T0000000-0000-0000-0023-000000000008', 'modCrmPriceCarrierList', N'船公司运价', 'M0000000-0000-0000-0023-000000000008')
 INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID LIKE 'T0000000-0000-0000-0023-0000000000__' AND GID NOT IN (SELECT ACTIONID FROM user_action)
 GO

@@ -1,10 +1,12 @@
 -- What the WebForms screens of 023_menu_webforms2.sql read before anything is entered: the seeded
--- user's authority over the sea import list (VW_User_Authority: visible and operate range 0 = all),
--- and the accounting design that the voucher screen reads its receivable and payable accounts
--- from, with those accounts.
+-- user's authority over the sea import and carrier rate lists (VW_User_Authority: visible and
+-- operate range 0 = all), and the accounting design that the voucher screen reads its receivable
+-- and payable accounts from, with those accounts.
 
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0023-000000000004', 'modSeaImportList', N'海运进口', '~/ZenmerioInfo/SeaImportList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0023-000000000004', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0023-000000000004', 0, 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0023-000000000008', 'modCrmPriceCarrierList', N'船公司运价', '~/PriceCarrier/CrmPriceCarrierList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('G0000000-0000-0000-0023-000000000008', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0023-000000000008', 0, 0)
 INSERT INTO cw_design (GID, AR, ARFC, AP, APFC, APMBSPENDING, APTMSFC) VALUES ('W0000000-0000-0000-0023-000000000001', '1122', '112201', '2202', '220201', '220202', '220203')
 INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISCORPACC, ISDEPTACC, ISEMPLACC, ISFCY, ISITEMACC) VALUES ('W0000000-0000-0000-0023-000000000011', '1122', N'应收账款', N'借', 1, 1, 0, 0, 0, 0)
 INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISCORPACC, ISDEPTACC, ISEMPLACC, ISFCY, ISITEMACC) VALUES ('W0000000-0000-0000-0023-000000000012', '112201', N'应收账款-外币', N'借', 1, 1, 0, 0, 1, 0)
