@@ -95,7 +95,7 @@ CREATE TABLE [dbo].[ch_fee_invoiceitems] (
     [DELETETIME] datetime NULL,
     [DELETEUSER] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [INVOICENUM] decimal(18,4) NULL,
+    [INVOICENUM] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [ISLOCK] bit NULL DEFAULT (0),
     [ISMAKEOUT] bit NULL DEFAULT (0),
@@ -1598,7 +1598,7 @@ CREATE TABLE [dbo].[wms_fee] (
     [MODIFIEDUSER] varchar(36) NULL,
     [REMARK] nvarchar(max) NULL,
     [STORAGENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
