@@ -198,7 +198,7 @@ namespace CalbeRo.MvcShipping.Controllers
             #endregion
             string connstr = mb.GID;
             ModelObjectDB dbobj = new ModelObjectDB();
-            DBResult result = new DBResult();
+            DBResult result = dbobj.Delete(mb);
             var response1 = new JsonResponse()
             {
                 Success = result.Success,

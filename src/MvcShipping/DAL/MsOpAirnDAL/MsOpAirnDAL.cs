@@ -21,7 +21,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
             + ",(SELECT TOP 1 STATUS FROM OP_STATUS WHERE BSNO=B.BSNO ORDER BY COMPTIME DESC,INPUTTIME DESC) as OPSTATUS";
 
         /// <summary>
-        /// 主单列表(MASTERNO=BSNO)，加上用户的可见范围；load为"true"时只取前200条
+        /// 业务列表，加上用户的可见范围；load为"true"时只取前200条
         /// </summary>
         public static List<MsOpAirn> GetDataList(string strCondition, string userid, string usercode, string companyid, string sort = null, string load = null)
         {
@@ -31,9 +31,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpAirnDAL
             strSql.Append(",dbo.F_GetBillDrFeeStatus(B.BSNO) DRFEESTATUS,dbo.F_GetBillCrFeeStatus(B.BSNO) CRFEESTATUS");
             strSql.Append(" from op_airn B");
             if (!string.IsNullOrEmpty(strCondition))
-                strSql.Append(" where MASTERNO=BSNO AND " + strCondition);
-            else
-                strSql.Append(" where MASTERNO=BSNO ");
+                strSql.Append(" where " + strCondition);
             AppendSort(strSql, sort, "BSDATE desc");
             return FeeStatusNames(ModelReader.GetList<MsOpAirn>(strSql.ToString()));
         }
