@@ -94,5 +94,25 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", data));
             Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
         }
+            [Fact]
+        public void WarehouseReceiptIsSavedWithItsGoodsChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string customer = "J3客户" + new Random().Next(1000000), line = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-05-08\",\"CUSTOMERNAME\":\"" + customer + "\",\"ASSOCIATEDNO\":\"\",\"STORAGENAME\":\"一号库\"}",
+                "WMSINBody", "[{\"GID\":\"" + line + "\",\"ASSOCIATEDNO\":\"*\",\"GOODSNAME\":\"钢材\",\"GOODSPACK\":\"10\",\"DODATE\":\"2024-05-08\"}]");
+            Assert.Contains("\"Success\": true", saved);
+            string gid = Field(saved, "GID");
+            Assert.StartsWith("Wms", gid);
+            Assert.Contains("\"ASSOCIATEDNO\": \"" + gid + "\"", job.Call("GetWMSINList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + line + "'"));
+            Assert.Contains("\"STARTBILLINGDATEAP\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'"));
+
+            Assert.Contains("二号库", job.Call("Save", "opstatus", "edit", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"" + gid + "\",\"WMSDATE\":\"2024-05-08\",\"CUSTOMERNAME\":\"" + customer + "\",\"ASSOCIATEDNO\":\"" + gid + "\",\"STORAGENAME\":\"二号库\"}"));
+            Assert.Contains("二号库", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}", "USERID", "U0000000-0000-0000-0000-000000000001"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'"));
+        }
     }
 }
