@@ -318,6 +318,7 @@ CREATE TABLE [dbo].[Import_Deliverydetail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [DELIVERYNO] nvarchar(200) NULL,
     [SALEDETAIL_GID] varchar(36) NULL,
+    [SALESNO] nvarchar(200) NULL,
     [WEIGHT] decimal(18,4) NULL,
     [BOXCOUNT] decimal(18,4) NULL,
     [WEIGHT_EX] nvarchar(200) NULL,
