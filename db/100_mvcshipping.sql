@@ -206,7 +206,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [GId] varchar(36) NOT NULL PRIMARY KEY DEFAULT (newid()),
     [BsNo] nvarchar(200) NULL,
     [FeeStatus] int NULL,
-    [FeeType] decimal(18,4) NULL,
+    [FeeType] int NULL,
     [FeeName] nvarchar(200) NULL,
     [CustomerName] nvarchar(200) NULL,
     [Unit] nvarchar(200) NULL,

@@ -25,7 +25,7 @@ namespace CalbeRo.Shipping
         private string strCompanyID;
         private string strShowName;
         private string strDeptName;
-        private string strwmsoutbsno;
+        private string strwmsoutbsno = "";
 
         protected void Page_Load(object sender, EventArgs e)
         {

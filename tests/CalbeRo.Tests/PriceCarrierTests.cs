@@ -25,7 +25,7 @@ namespace CalbeRo.Tests
             string open = AddRate(carrier, "FCL", 0), locked = AddRate(carrier, "FCL", 1), lcl = AddRate(carrier, "LCL", 0);
 
             string rows = web.Data(Grid + "list&carrier=" + carrier);
-            Assert.Contains("{id:\"" + open + "\",data:[\"0\",\"否\",\"是\",\"" + carrier + "\",\"QINGDAO\",\"HAMBURG\",\"HAMBURG\",\"\",\"\",\"\",\"\",\"欧洲线\",\"1200\",\"\",\"2300\",", rows);
+            Assert.Contains("{id:\"" + open + "\",data:[\"0\",\"否\",\"是\",\"" + carrier + "\",\"QINGDAO\",\"HAMBURG\",\"HAMBURG\",\"\",\"\",\"\",\"\",\"欧洲线\",\"1200.0000\",\"\",\"2300.0000\",", rows);
             Assert.Contains("{id:\"" + locked + "\",data:[\"0\",\"是\",", rows);
             Assert.DoesNotContain(lcl, rows);
             Assert.Equal("2", web.Data(Grid + "page&carrier=" + carrier));
