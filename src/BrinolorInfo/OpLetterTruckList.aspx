@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="OpLetterTruckList.aspx.cs" Inherits="CalbeRo.BrinolorInfo.OpLetterTruckList" %>
+<%@ Register Assembly="AspNetPager" Namespace="Wuqi.Webdiyer" TagPrefix="cc1" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>OpLetterTruckList</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input type="text" id="txt_startime" runat="server" />
+        <input type="text" id="txt_endtime" runat="server" />
+        <asp:CheckBox ID="check_load" runat="server" />
+        <asp:CheckBox ID="check_send" runat="server" />
+        <asp:TextBox ID="txtmoresearch" runat="server" />
+        <asp:ImageButton ID="img_btnsearch" runat="server" OnClick="img_btnsearch_Click" />
+        <asp:ImageButton ID="img_DeleteInfo" runat="server" OnClick="img_DeleteInfo_Click" />
+        <asp:Repeater ID="rep_letterTruck" runat="server" OnItemCommand="rep_letterTruck_ItemCommand"></asp:Repeater>
+        <input type="hidden" id="hid_savedeleteinfo" runat="server" />
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />
+    </form>
+</body>
+</html>
