@@ -1,0 +1,52 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CommonPayApplicationAudit.aspx.cs" Inherits="CalbeRo.Settlements.CommonPayApplicationAudit" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CommonPayApplicationAudit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="Div1" runat="server"></div>
+        <div id="btn_accept" runat="server"></div>
+        <div id="btn_reject" runat="server"></div>
+        <div id="dvCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvBillNO" runat="server"></div>
+        <div id="dvSettleTime" runat="server"></div>
+        <div id="dvVessel" runat="server"></div>
+        <select id="sel_vessel" runat="server"></select>
+        <div id="dvVoyno" runat="server"></div>
+        <select id="sel_voyno" runat="server"></select>
+        <div id="dvFeeName" runat="server"></div>
+        <select id="sel_feename" runat="server"></select>
+        <div id="dvBSType" runat="server"></div>
+        <select id="sel_bstype" runat="server"></select>
+        <div id="dvFeeType" runat="server"></div>
+        <select id="sel_feetype" runat="server"></select>
+        <select id="sel_currency" runat="server"></select>
+        <div id="divCHEQUENUMREMARK" runat="server"></div>
+        <input type="text" id="txt_CHEQUENUMREMARK" runat="server" />
+        <div id="mygrid_container_total" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <div id="mygrid_container_order" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_vessel" runat="server" />
+        <input type="hidden" id="h_voyno" runat="server" />
+        <input type="hidden" id="h_feename" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_sessionid" runat="server" />
+        <input type="hidden" id="h_exrmbtousd" runat="server" />
+        <input type="hidden" id="h_exusdtormb" runat="server" />
+        <input type="hidden" id="h_mod" runat="server" />
+        <input type="hidden" id="h_total" runat="server" />
+        <input type="hidden" id="h_id" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_user" runat="server" />
+        <input type="hidden" id="h_audit" runat="server" />
+        <input type="hidden" id="h_settlecustomer" runat="server" />
+    </form>
+</body>
+</html>

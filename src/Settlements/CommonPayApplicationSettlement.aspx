@@ -1,0 +1,48 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CommonPayApplicationSettlement.aspx.cs" Inherits="CalbeRo.Settlements.CommonPayApplicationSettlement" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CommonPayApplicationSettlement</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="btn_settle" runat="server"></div>
+        <div id="dvBillNO" runat="server"></div>
+        <input type="text" id="txt_billNO" runat="server" />
+        <div id="dvBillStatus" runat="server"></div>
+        <input type="text" id="txt_billStatus" runat="server" />
+        <div id="dvSettleTime" runat="server"></div>
+        <input type="text" id="txt_applyTime" runat="server" />
+        <div id="dvSettleUser" runat="server"></div>
+        <input type="text" id="txt_applicant" runat="server" />
+        <div id="dvCustomerName" runat="server"></div>
+        <input type="text" id="txt_customerName" runat="server" />
+        <div id="dvSettleType" runat="server"></div>
+        <select id="sel_settlemode" runat="server"></select>
+        <div id="dvPayableTime" runat="server"></div>
+        <input type="text" id="txt_payableDate" runat="server" />
+        <div id="dvChequePayable" runat="server"></div>
+        <input type="text" id="txt_chequePayable" runat="server" />
+        <div id="mygrid_container_total" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <div id="mygrid_container_order" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_vessel" runat="server" />
+        <input type="hidden" id="h_voyno" runat="server" />
+        <input type="hidden" id="h_feename" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_sessionid" runat="server" />
+        <input type="hidden" id="h_exrmbtousd" runat="server" />
+        <input type="hidden" id="h_exusdtormb" runat="server" />
+        <input type="hidden" id="h_mod" runat="server" />
+        <input type="hidden" id="h_total" runat="server" />
+        <input type="hidden" id="h_id" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_user" runat="server" />
+        <input type="hidden" id="h_settle" runat="server" />
+    </form>
+</body>
+</html>

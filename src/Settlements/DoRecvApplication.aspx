@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DoRecvApplication.aspx.cs" Inherits="CalbeRo.Settlements.DoRecvApplication" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>DoRecvApplication</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvBillNO" runat="server"></div>
+        <input type="text" id="txt_billNO" runat="server" />
+        <div id="dvCustomerName" runat="server"></div>
+        <input type="text" id="txt_customerName" runat="server" />
+        <div id="dvBillStatus" runat="server"></div>
+        <input type="text" id="txt_billStatus" runat="server" />
+        <div id="dvSettleType" runat="server"></div>
+        <select id="sel_settlemode" runat="server"></select>
+        <div id="dvChequeNo" runat="server"></div>
+        <input type="text" id="txt_chequeNo" runat="server" />
+        <div id="dvPayableTime" runat="server"></div>
+        <input type="text" id="txt_payableDate" runat="server" />
+        <div id="dvSettleUser" runat="server"></div>
+        <input type="text" id="txt_applicant" runat="server" />
+        <div id="dvSettleTime" runat="server"></div>
+        <input type="text" id="txt_applyTime" runat="server" />
+        <asp:TextBox ID="chequenumermark" runat="server" />
+        <div id="mygrid_container_payappdo" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_settlecurrency" runat="server" />
+        <input type="hidden" id="h_settleinfo" runat="server" />
+        <input type="hidden" id="h_enter" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_amount" runat="server" />
+        <input type="hidden" id="h_account" runat="server" />
+        <input type="hidden" id="h_usdtormb" runat="server" />
+        <input type="hidden" id="h_rmbtousd" runat="server" />
+        <input type="hidden" id="h_bankinfo" runat="server" />
+        <input type="hidden" id="h_total" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,98 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DoRecvApplicationSettlement.aspx.cs" Inherits="CalbeRo.Settlements.DoRecvApplicationSettlement" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>DoRecvApplicationSettlement</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvBillNO" runat="server"></div>
+        <input type="text" id="txt_billNO" runat="server" />
+        <div id="dvCustomerName" runat="server"></div>
+        <input type="text" id="txt_customerName" runat="server" />
+        <div id="dvBillStatus" runat="server"></div>
+        <input type="text" id="txt_billStatus" runat="server" />
+        <div id="dvSettleType" runat="server"></div>
+        <select id="sel_settlemode" runat="server"></select>
+        <div id="dvVoucherNO" runat="server"></div>
+        <input type="text" id="txt_voucherNO" runat="server" />
+        <div id="dvChequeNo" runat="server"></div>
+        <input type="text" id="txt_chequeno" runat="server" />
+        <div id="dvSettleUser" runat="server"></div>
+        <input type="text" id="txt_settleUser" runat="server" />
+        <div id="dvSettleTime" runat="server"></div>
+        <input type="text" id="txt_settleTime" runat="server" />
+        <div id="Div1" runat="server"></div>
+        <input type="text" id="txt_chequenousd" runat="server" />
+        <div id="mygrid_container_paydo" runat="server"></div>
+        <div id="YFDiv" runat="server"></div>
+        <div id="Div11" runat="server"></div>
+        <div id="Div14" runat="server"></div>
+        <div id="Div12" runat="server"></div>
+        <div id="Div13" runat="server"></div>
+        <div id="Div15" runat="server"></div>
+        <div id="Div22" runat="server"></div>
+        <div id="Div23" runat="server"></div>
+        <div id="Div24" runat="server"></div>
+        <div id="Div25" runat="server"></div>
+        <input type="button" id="btAccess" runat="server" />
+        <div id="Div2" runat="server"></div>
+        <select id="ddl_bb1" runat="server"></select>
+        <div id="Div3" runat="server"></div>
+        <select id="ddl_bb2" runat="server"></select>
+        <div id="Div4" runat="server"></div>
+        <select id="ddl_bb3" runat="server"></select>
+        <div id="Div5" runat="server"></div>
+        <select id="ddl_bb4" runat="server"></select>
+        <div id="Div6" runat="server"></div>
+        <select id="ddl_bb5" runat="server"></select>
+        <div id="Div7" runat="server"></div>
+        <input type="text" id="txt_hl1" runat="server" />
+        <div id="Div8" runat="server"></div>
+        <input type="text" id="txt_hl2" runat="server" />
+        <div id="Div9" runat="server"></div>
+        <input type="text" id="txt_hl3" runat="server" />
+        <div id="Div10" runat="server"></div>
+        <input type="text" id="txt_hl4" runat="server" />
+        <div id="Div16" runat="server"></div>
+        <input type="text" id="txt_hl5" runat="server" />
+        <div id="Div17" runat="server"></div>
+        <input type="text" id="txt_je1" runat="server" />
+        <div id="Div18" runat="server"></div>
+        <input type="text" id="txt_je2" runat="server" />
+        <div id="Div19" runat="server"></div>
+        <input type="text" id="txt_je3" runat="server" />
+        <div id="Div20" runat="server"></div>
+        <input type="text" id="txt_je4" runat="server" />
+        <div id="Div21" runat="server"></div>
+        <input type="text" id="txt_je5" runat="server" />
+        <div id="mygrid_recv_2" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" />
+        <input type="button" id="btn_print" runat="server" />
+        <input type="button" id="btn_cancel" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_settlecurrency" runat="server" />
+        <input type="hidden" id="h_settleinfo" runat="server" />
+        <input type="hidden" id="h_enter" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_rmbamount" runat="server" />
+        <input type="hidden" id="h_usdamount" runat="server" />
+        <input type="hidden" id="h_bankinfo" runat="server" />
+        <input type="hidden" id="h_total" runat="server" />
+        <input type="hidden" id="h_usdaccount" runat="server" />
+        <input type="hidden" id="h_rmbaccount" runat="server" />
+        <input type="hidden" id="h_ctl" runat="server" />
+        <input type="hidden" id="h_cur" runat="server" />
+        <input type="hidden" id="h_ISADVANCE" runat="server" />
+        <input type="hidden" id="h_je1" runat="server" />
+        <input type="hidden" id="h_je5" runat="server" />
+        <input type="hidden" id="h_bb5" runat="server" />
+        <input type="hidden" id="h_isAccess" runat="server" />
+        <input type="hidden" id="recvContainer_2" runat="server" />
+        <input type="hidden" id="h_feetype" runat="server" />
+    </form>
+</body>
+</html>

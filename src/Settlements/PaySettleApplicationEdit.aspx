@@ -1,0 +1,48 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="PaySettleApplicationEdit.aspx.cs" Inherits="CalbeRo.Settlements.PaySettleApplicationEdit" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>PaySettleApplicationEdit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvBillNO" runat="server"></div>
+        <input type="text" id="txt_billno" runat="server" />
+        <div id="dvCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvSettleMode" runat="server"></div>
+        <input type="text" id="txt_settlemode" runat="server" />
+        <div id="dvSettleType" runat="server"></div>
+        <select id="sel_settletype" runat="server"></select>
+        <div id="dvAccount" runat="server"></div>
+        <input type="text" id="txt_chequepayable" runat="server" />
+        <div id="dvApplyUser" runat="server"></div>
+        <input type="text" id="txt_applyuser" runat="server" />
+        <div id="dvApplyTime" runat="server"></div>
+        <input type="text" id="txt_applytime" runat="server" />
+        <div id="dvPayableTime" runat="server"></div>
+        <input type="text" id="txt_payabletime" runat="server" />
+        <div id="dvRMB" runat="server"></div>
+        <input type="text" id="txt_rmb" runat="server" />
+        <div id="dvUSD" runat="server"></div>
+        <input type="text" id="txt_usd" runat="server" />
+        <div id="divCHEQUENUMREMARK" runat="server"></div>
+        <asp:TextBox ID="txtCHEQUENUMREMARK" runat="server" />
+        <div id="dvRemark" runat="server"></div>
+        <textarea id="txt_remark" runat="server"></textarea>
+        <div id="mygrid_container_order" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="hidden" id="h_paysettleappid" runat="server" />
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_opcache" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_account" runat="server" />
+        <input type="hidden" id="h_settletype" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_runsettleid" runat="server" />
+        <input type="hidden" id="h_checktype" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,105 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SettlementEdit.aspx.cs" Inherits="CalbeRo.Settlements.SettlementEdit" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>SettlementEdit</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="dvBillNO" runat="server"></div>
+        <input type="text" id="txt_billno" runat="server" />
+        <div id="dvCustomer" runat="server"></div>
+        <select id="sel_customer" runat="server"></select>
+        <div id="dvSettleType" runat="server"></div>
+        <select id="sel_settletype" runat="server"></select>
+        <div id="dvSettleMode" runat="server"></div>
+        <input type="text" id="txt_billstatus" runat="server" />
+        <div id="dvRMB" runat="server"></div>
+        <input type="text" id="txt_rmb" runat="server" />
+        <div id="dvRMBAccount" runat="server"></div>
+        <input type="text" id="txt_rmbaccount" runat="server" />
+        <div id="dvSettleUser" runat="server"></div>
+        <input type="text" id="txt_settleuser" runat="server" />
+        <div id="dvSettleTime" runat="server"></div>
+        <input type="text" id="txt_settletime" runat="server" />
+        <div id="dvUSD" runat="server"></div>
+        <input type="text" id="txt_usd" runat="server" />
+        <div id="dvUSDAccount" runat="server"></div>
+        <input type="text" id="txt_usdaccount" runat="server" />
+        <div id="Div1" runat="server"></div>
+        <input type="text" id="txt_invoicenum" runat="server" />
+        <div id="dvVoucherNO" runat="server"></div>
+        <input type="text" id="txt_voucherno" runat="server" />
+        <div id="dvRemark" runat="server"></div>
+        <asp:Label ID="txt_remark" runat="server" />
+        <div id="YFDiv" runat="server"></div>
+        <div id="Div11" runat="server"></div>
+        <div id="Div14" runat="server"></div>
+        <div id="Div12" runat="server"></div>
+        <div id="Div13" runat="server"></div>
+        <div id="Div15" runat="server"></div>
+        <div id="Div24" runat="server"></div>
+        <input type="button" id="Button1" runat="server" />
+        <div id="Div26" runat="server"></div>
+        <div id="Div27" runat="server"></div>
+        <input type="button" id="btAccess" runat="server" />
+        <div id="Div3" runat="server"></div>
+        <select id="ddl_bb1" runat="server"></select>
+        <div id="Div4" runat="server"></div>
+        <select id="ddl_bb2" runat="server"></select>
+        <div id="Div5" runat="server"></div>
+        <select id="ddl_bb3" runat="server"></select>
+        <div id="Div6" runat="server"></div>
+        <select id="ddl_bb4" runat="server"></select>
+        <div id="Div7" runat="server"></div>
+        <select id="ddl_bb5" runat="server"></select>
+        <div id="Div8" runat="server"></div>
+        <input type="text" id="txt_hl1" runat="server" />
+        <div id="Div9" runat="server"></div>
+        <input type="text" id="txt_hl2" runat="server" />
+        <div id="Div10" runat="server"></div>
+        <input type="text" id="txt_hl3" runat="server" />
+        <div id="Div22" runat="server"></div>
+        <input type="text" id="txt_hl4" runat="server" />
+        <div id="Div16" runat="server"></div>
+        <input type="text" id="txt_hl5" runat="server" />
+        <div id="Div17" runat="server"></div>
+        <input type="text" id="txt_je1" runat="server" />
+        <div id="Div18" runat="server"></div>
+        <input type="text" id="txt_je2" runat="server" />
+        <div id="Div19" runat="server"></div>
+        <input type="text" id="txt_je3" runat="server" />
+        <div id="Div20" runat="server"></div>
+        <input type="text" id="txt_je4" runat="server" />
+        <div id="Div21" runat="server"></div>
+        <input type="text" id="txt_je5" runat="server" />
+        <div id="mygrid_recv_2" runat="server"></div>
+        <div id="divSHOW" runat="server"></div>
+        <div id="Div28" runat="server"></div>
+        <div id="mygrid_pay_2" runat="server"></div>
+        <div id="dvOpseae" runat="server"></div>
+        <div id="mygrid_container_fee" runat="server"></div>
+        <input type="hidden" id="h_settlementid" runat="server" />
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_opcache" runat="server" />
+        <input type="hidden" id="txt_customerName" runat="server" />
+        <input type="hidden" id="h_account" runat="server" />
+        <input type="hidden" id="h_settletype" runat="server" />
+        <input type="hidden" id="h_currency" runat="server" />
+        <input type="hidden" id="h_billno" runat="server" />
+        <input type="hidden" id="h_ISADVANCE" runat="server" />
+        <input type="hidden" id="h_je1" runat="server" />
+        <input type="hidden" id="h_je2" runat="server" />
+        <input type="hidden" id="h_je3" runat="server" />
+        <input type="hidden" id="h_je4" runat="server" />
+        <input type="hidden" id="h_je5" runat="server" />
+        <input type="hidden" id="h_bb5" runat="server" />
+        <input type="hidden" id="h_isAccess" runat="server" />
+        <input type="hidden" id="h_isSHOW" runat="server" />
+        <input type="hidden" id="recvContainer_2" runat="server" />
+        <input type="hidden" id="h_enter" runat="server" />
+        <input type="hidden" id="h_feetype" runat="server" />
+    </form>
+</body>
+</html>
