@@ -1,0 +1,129 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="WmsOutEditCBM.aspx.cs" Inherits="CalbeRo.ZenmerioFee.WmsOutEditCBM" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>WmsOutEditCBM</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="Div7" runat="server"></div>
+        <div id="Div8" runat="server"></div>
+        <div id="divexcel" runat="server"></div>
+        <button id="btn_Out" runat="server"></button>
+        <input type="checkbox" id="ck_jsfee" runat="server" />
+        <input type="button" id="btislock" runat="server" />
+        <input type="button" id="btnotislock" runat="server" />
+        <select id="sel_customer2" runat="server"></select>
+        <input type="text" id="txt_blno2" runat="server" />
+        <select id="sel_storage2" runat="server"></select>
+        <input type="text" id="txt_goodsmodel2" runat="server" />
+        <input type="text" id="txt_GOODSSTANDARD2" runat="server" />
+        <input type="text" id="txt_wmsno2" runat="server" />
+        <select id="sel_customer" runat="server"></select>
+        <input type="text" id="txt_customer" runat="server" />
+        <input type="text" id="txt_blno" runat="server" />
+        <select id="sel_storage" runat="server"></select>
+        <input type="text" id="txt_storage" runat="server" />
+        <select id="ddlARCLIENT" runat="server"></select>
+        <select id="ddlTRUCKNAME" runat="server"></select>
+        <input type="text" id="txt_outbsno" runat="server" />
+        <input type="text" id="txt_outdate" runat="server" />
+        <input type="text" id="txt_oldcustFeeDate" runat="server" />
+        <select id="sel_outcustomer" runat="server"></select>
+        <input type="text" id="txt_customno" runat="server" />
+        <select id="sel_goods" runat="server"></select>
+        <input type="text" id="txt_goods" runat="server" />
+        <input type="text" id="txt_goodsmodel" runat="server" />
+        <input type="text" id="txt_inspectionno" runat="server" />
+        <input type="text" id="txt_totalno" runat="server" />
+        <input type="text" id="txt_remark" runat="server" />
+        <div id="mygrid_container_wmsin" runat="server"></div>
+        <div id="dvRMBTotalText" runat="server"></div>
+        <div id="dvRMBTotalVal" runat="server"></div>
+        <div id="dvGOODSPACKText" runat="server"></div>
+        <div id="dvGOODSPACKVal" runat="server"></div>
+        <div id="dvProfitTotalText" runat="server"></div>
+        <div id="dvProfitTotalVal" runat="server"></div>
+        <div id="dvRecTotalvText" runat="server"></div>
+        <div id="dvRecvTotalVal" runat="server"></div>
+        <div id="dvPayTotalText" runat="server"></div>
+        <div id="dvPaySumVal" runat="server"></div>
+        <div id="Div1" runat="server"></div>
+        <div id="dvRVal" runat="server"></div>
+        <div id="Div5" runat="server"></div>
+        <div id="dvPVal" runat="server"></div>
+        <div id="divrefresh2" runat="server"></div>
+        <div id="mygrid_recv_2" runat="server"></div>
+        <input type="hidden" id="hdRangeV" runat="server" />
+        <input type="hidden" id="hdRangeO" runat="server" />
+        <input type="hidden" id="h_oplb" runat="server" />
+        <input type="hidden" id="h_wmsoutbsno" runat="server" />
+        <input type="hidden" id="h_EditJson" runat="server" />
+        <input type="hidden" id="h_customer" runat="server" />
+        <input type="hidden" id="h_blno" runat="server" />
+        <input type="hidden" id="h_storage" runat="server" />
+        <input type="hidden" id="h_searchJson" runat="server" />
+        <input type="hidden" id="h_outgid" runat="server" />
+        <input type="hidden" id="h_bsno" runat="server" />
+        <input type="hidden" id="h_outbsno" runat="server" />
+        <input type="hidden" id="h_outdate" runat="server" />
+        <input type="hidden" id="h_outcustomer" runat="server" />
+        <input type="hidden" id="h_goods" runat="server" />
+        <input type="hidden" id="h_goodsmodel" runat="server" />
+        <input type="hidden" id="h_goodspfsl" runat="server" />
+        <input type="hidden" id="h_remark" runat="server" />
+        <input type="hidden" id="h_totalno" runat="server" />
+        <input type="hidden" id="h_outnum" runat="server" />
+        <input type="hidden" id="h_outfee" runat="server" />
+        <input type="hidden" id="h_count" runat="server" />
+        <input type="hidden" id="h_success" runat="server" />
+        <input type="hidden" id="h_nonum" runat="server" />
+        <input type="hidden" id="h_truckno" runat="server" />
+        <input type="hidden" id="h_opseaibsno" runat="server" />
+        <input type="hidden" id="h_packnum" runat="server" />
+        <input type="hidden" id="h_cachename" runat="server" />
+        <input type="hidden" id="h_cachetemplate" runat="server" />
+        <input type="hidden" id="h_importtype" runat="server" />
+        <input type="hidden" id="h_authority" runat="server" />
+        <input type="hidden" id="h_enable" runat="server" />
+        <input type="hidden" id="h_recvauthority" runat="server" />
+        <input type="hidden" id="h_payauthority" runat="server" />
+        <input type="hidden" id="h_feecache" runat="server" />
+        <input type="hidden" id="h_custcache" runat="server" />
+        <input type="hidden" id="h_cachehistory" runat="server" />
+        <input type="hidden" id="h_historytype" runat="server" />
+        <input type="hidden" id="h_historycachename" runat="server" />
+        <input type="hidden" id="h_historyoptype" runat="server" />
+        <input type="hidden" id="hd_comboTRUCKNAME" runat="server" />
+        <input type="hidden" id="hd_comboARCLIENT" runat="server" />
+        <input type="hidden" id="h_customer2" runat="server" />
+        <input type="hidden" id="h_blno2" runat="server" />
+        <input type="hidden" id="h_storage2" runat="server" />
+        <input type="hidden" id="h_goodsmodel2" runat="server" />
+        <input type="hidden" id="h_Handle" runat="server" />
+        <input type="hidden" id="h_isdisabled" runat="server" />
+        <input type="hidden" id="WoDetailContainer" runat="server" />
+        <input type="hidden" id="WoContainer" runat="server" />
+        <input type="hidden" id="h_addmode" runat="server" />
+        <input type="hidden" id="h_IsSetRate" runat="server" />
+        <input type="hidden" id="h_newcust" runat="server" />
+        <input type="hidden" id="h_oldcustFeedays" runat="server" />
+        <input type="hidden" id="h_Mode" runat="server" />
+        <input type="hidden" id="h_Ischange" runat="server" />
+        <input type="hidden" id="h_IsFeeGain" runat="server" />
+        <input type="hidden" id="payContainer" runat="server" />
+        <input type="hidden" id="recvContainer" runat="server" />
+        <input type="hidden" id="gainContainer" runat="server" />
+        <input type="hidden" id="h_post" runat="server" />
+        <input type="hidden" id="hdSQL" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <input type="hidden" id="payContainer_2" runat="server" />
+        <input type="hidden" id="recvContainer_2" runat="server" />
+        <input type="hidden" id="gainContainer_2" runat="server" />
+        <input type="hidden" id="h_mblnonew" runat="server" />
+    </form>
+</body>
+</html>
