@@ -16,7 +16,23 @@
         <asp:DropDownList ID="drop_TRUCK" runat="server" />
         <asp:ImageButton ID="img_MakeLetterTruck" runat="server" OnClick="img_MakeLetterTruck_Click" />
         <asp:ImageButton ID="img_PrintLetterTruck" runat="server" OnClick="img_PrintLetterTruck_Click" />
-        <asp:GridView ID="gridview_ctnlist" runat="server" AutoGenerateColumns="true" OnRowCommand="gridview_ctnlist_RowCommand" OnRowDataBound="gridview_ctnlist_RowDataBound" />
+        <asp:GridView ID="gridview_ctnlist" runat="server" AutoGenerateColumns="false" DataKeyNames="CTN_ID" OnRowCommand="gridview_ctnlist_RowCommand" OnRowDataBound="gridview_ctnlist_RowDataBound">
+            <Columns>
+                <asp:TemplateField HeaderText=""><ItemTemplate><input type="checkbox" id="checkItems" runat="server" /><input type="hidden" id="hidden_gid" runat="server" value='<%# Eval("GID") %>' /><asp:Label ID="lab_teamStatus" runat="server" Visible="false" Text='<%# Eval("LE_ID") %>' /><asp:Label ID="lab_isTeamStatus" runat="server" Visible="false" Text='<%# Eval("ISTEAMSTATUS") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="CUSTNO"><ItemTemplate><%# Eval("CUSTNO") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="MBLNO"><ItemTemplate><%# Eval("MBLNO") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="CUSTOMERNAME"><ItemTemplate><%# Eval("CUSTOMERNAME") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="VESSEL"><ItemTemplate><%# Eval("VESSEL") %> <%# Eval("VOYNO") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="CTN"><ItemTemplate><%# Eval("CTN") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="CNTRNO"><ItemTemplate><%# Eval("CNTRNO") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="SEALNO"><ItemTemplate><%# Eval("SEALNO") %></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="TRUCKNO"><ItemTemplate><asp:TextBox ID="txt_TRUCKNO" runat="server" Text='<%# Eval("TRUCKNO") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="DRIVER"><ItemTemplate><asp:TextBox ID="txt_DRIVER" runat="server" Text='<%# Eval("DRIVER") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="IDENTITYCARD"><ItemTemplate><asp:TextBox ID="txt_IDENTITYCARD" runat="server" Text='<%# Eval("IDENTITYCARD") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="MOBILE"><ItemTemplate><asp:TextBox ID="txt_MOBILE" runat="server" Text='<%# Eval("MOBILE") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText=""><ItemTemplate><asp:LinkButton ID="link_save" runat="server" CommandName="saveInfo" CommandArgument='<%# Eval("CTN_ID") %>' Text="保存" /></ItemTemplate></asp:TemplateField>
+            </Columns>
+        </asp:GridView>
         <cc1:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />
         <input type="hidden" id="hid_comanyid" runat="server" />
     </form>
