@@ -32,7 +32,7 @@ namespace CalbeRo.EDI
             }
             else
             {
-                Server.Transfer("~/Error/Fri}Error.aspx");
+                Server.Transfer("~/Error/FriendError.aspx");
                 return;
             }
             if (Session["SHOWNAME"] != null)
