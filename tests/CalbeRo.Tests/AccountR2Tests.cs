@@ -2,7 +2,8 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Account's pay application list: each request with the settlements it went into.</summary>
+    /// <summary>Account's pay application list: each request with the settlements it went into; OA's
+    /// loans with the business bill they were drawn for.</summary>
     public class AccountR2Tests
     {
         const string User = "U0000000-0000-0000-0000-000000000001";
@@ -29,6 +30,22 @@ namespace CalbeRo.Tests
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='R2PAY0001'");
             Assert.Contains("\"BILLNO\": \"R2PAY0001\"", list);
             Assert.Contains("\"BALBILLNO\": \"R2STL0001\"", list);
+        }
+    
+        [Fact]
+        public void LoanIsListedWithTheBlNoAndJobNoOfItsBill()
+        {
+            WebSession.Execute("DELETE FROM op_seae WHERE BSNO = @p0", "R2BS0001");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p1, @p2, N'R2客户', @p3)",
+                "R2BS0001", "R2JOB0001", "R2MBL0001", Company);
+            var job = new MvcJob("OA/Jiekuan");
+            string saved = job.Call("Save", "opstatus", "add",
+                "data", "{\"GID\":\"\",\"ENTEROPERATOR\":\"" + User + "\",\"ENTERDATE\":\"2026-12-13\",\"COMPANYID\":\"" + Company + "\",\"AMOUNT\":\"800\",\"BSNO\":\"R2BS0001\",\"JKSTATUS\":\"0\",\"REMARK\":\"R2\"}",
+                "CHEQUEBody", "[]", "CHEQUEDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "jk.BSNO='R2BS0001'");
+            Assert.Contains("\"MBLNO\": \"R2MBL0001\"", list);
+            Assert.Contains("\"CUSTNO\": \"R2JOB0001\"", list);
         }
     }
 }
