@@ -282,7 +282,6 @@ CREATE TABLE [dbo].[ch_fee] (
     [ISDELETE] bit NULL DEFAULT (0),
     [MBLNO] nvarchar(200) NULL,
     [NO] nvarchar(200) NULL,
-    [op] nvarchar(200) NULL,
     [OPLB] nvarchar(200) NULL,
     [OPNAME] nvarchar(200) NULL,
     [ORDERCheque] decimal(18,4) NULL,

@@ -47,5 +47,22 @@ namespace CalbeRo.Tests
             Assert.Contains("\"MBLNO\": \"R2MBL0001\"", list);
             Assert.Contains("\"CUSTNO\": \"R2JOB0001\"", list);
         }
+    
+        [Fact]
+        public void PayApplicationFeePickerShowsEachFeeWithItsBill()
+        {
+            WebSession.Execute("DELETE FROM op_seae WHERE BSNO = @p0", "R2BS0002");
+            WebSession.Execute("DELETE FROM ch_fee WHERE BSNO = @p0", "R2BS0002");
+            // the user sees the fees of the bills he works on (OP): his own range, as he has no other
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, OP) VALUES (@p0, @p1, @p2, N'R2客户', @p3, N'管理员')",
+                "R2BS0002", "R2JOB0002", "R2MBL0002", Company);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, AMOUNT, SETTLEMENT, CURRENCY, EXCHANGERATE, FEESTATUS) VALUES (NEWID(), @p0, 2, N'海运费', N'R2船东', 300, 100, 'RMB', 1, 0)",
+                "R2BS0002");
+            var job = new MvcJob("Account/Chfee_payapplication");
+            string fees = job.Call("GetFeeDataList", "start", "0", "limit", "20", "sort", "", "condition", "f.BSNO='R2BS0002'");
+            Assert.Contains("\"MBLNO\": \"R2MBL0002\"", fees);
+            Assert.Contains("\"OPLBNAME\": \"海运出口\"", fees);
+            Assert.Contains("R2船东", fees);
+        }
     }
 }
