@@ -1110,7 +1110,7 @@ CREATE TABLE [dbo].[tValreRelBsHead] (
     [FEESTATUS_REF] nvarchar(200) NULL,
     [LinkMan] nvarchar(200) NULL,
     [LinkTel] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL,
+    [TIMEMARK] timestamp NOT NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
     [YardName] nvarchar(200) NULL
@@ -1515,7 +1515,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [FEESTATUS_REF] nvarchar(200) NULL,
     [FUELAMOUNT] decimal(18,4) NULL,
     [oilticketno] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] timestamp NOT NULL
 )
 GO
 

@@ -23,10 +23,10 @@ namespace HcUtility.Core
 
         public string ModelUIStatus { get; set; }
 
-        /// <summary>The property that holds the bill number; empty when the model has none.</summary>
+        /// <summary>The property that holds the bill number: BillNo, unless the model names another.</summary>
         public virtual string GetBillNoFieldName()
         {
-            return string.Empty;
+            return "BillNo";
         }
 
         /// <summary>The property that holds the time stamp of the last change; empty when none.</summary>

@@ -1,0 +1,10 @@
+-- The truck business bills (TruckMng/ValreRelBs, whose edit form holds the bill's dispatches of
+-- TruckMng/ValreRelPc) on the main menu: one parent module with the list, each with the action
+-- that grants it to the seeded user (the shape of 022_menu_mvc2.sql).
+
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R1000000-0000-0000-0027-000000000000', 'TruckBsR1', N'车队业务', '', 7, 0, '0', 0)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('R1000000-0000-0000-0027-000000000001', 'modTruckBs', N'业务托单', '~/TruckMng/ValreRelBs/Index', 1, 0, 'R1000000-0000-0000-0027-000000000000', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('R1A00000-0000-0000-0027-000000000000', 'TruckBsR1', N'车队业务', 'R1000000-0000-0000-0027-000000000000')
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('R1A00000-0000-0000-0027-000000000001', 'modTruckBs', N'业务托单', 'R1000000-0000-0000-0027-000000000001')
+INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID LIKE 'R1A00000-0000-0000-0027-0000000000__' AND GID NOT IN (SELECT ACTIONID FROM user_action)
+GO
