@@ -1459,7 +1459,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [KINDPKGS] nvarchar(200) NULL,
     [CUSTNO] nvarchar(200) NULL,
     [JzDate] datetime NULL,
-    [FuelQty] decimal(18,4) NULL,
+    [FuelQty] decimal(18,4) NULL DEFAULT (0),
     [OilLrDate] datetime NULL,
     [OilUser] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,

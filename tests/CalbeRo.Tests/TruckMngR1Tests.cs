@@ -40,5 +40,32 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'"));
         }
+            [Fact]
+        public void DispatchIsMadeForABillAndListedUnderIt()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = "R1MBL" + new Random().Next(100000);
+            string billNo = BillNoOf(SaveBill(job, mblNo));
+            string truckNo = "R1沪" + new Random().Next(100000);
+
+            string fresh = job.Web.Post("TruckMng/ValreRelPc/GetData", new System.Collections.Generic.Dictionary<string, string> { { "handle", "add" }, { "condition", "" }, { "refbillno", billNo } });
+            Assert.Contains("\"MblNo\": \"" + mblNo + "\"", fresh);
+
+            string saved = job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" },
+                { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"" + truckNo + "\",\"ContainerType\":\"R1GP\",\"VoyVeg\":\"R1V001\",\"MblNo\":\"" + mblNo + "\"}" },
+                { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } });
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"BillNo\": \"PC", saved);
+
+            string list = job.Web.Post("TruckMng/ValreRelPc/GetDataList", new System.Collections.Generic.Dictionary<string, string> { { "refbillno", billNo } });
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"ContainerType_Ref\": \"R1GP-20GP\"", list);
+            Assert.Contains("\"ContainerQty\": 1", list);
+            Assert.Contains("\"VoyVeg_Ref\": \"R1V001\"", list);
+
+            string bills = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
+            Assert.Contains("\"TruckNo\": \"" + truckNo + "\"", bills);
+        }
     }
 }
