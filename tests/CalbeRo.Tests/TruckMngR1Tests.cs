@@ -67,5 +67,23 @@ namespace CalbeRo.Tests
             string bills = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
             Assert.Contains("\"TruckNo\": \"" + truckNo + "\"", bills);
         }
+            [Fact]
+        public void BillsAreHiddenFromAUserWhoMaySeeNone()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = "R1MBL" + new Random().Next(100000);
+            SaveBill(job, mblNo);
+            string range = "UPDATE user_authority_range SET VISIBLERANGE = {0} WHERE GID = 'R1000000-0000-0000-0199-000000000002'";
+            try
+            {
+                WebSession.Scalar(string.Format(range, "4"));
+                Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'"));
+            }
+            finally
+            {
+                WebSession.Scalar(string.Format(range, "0"));
+            }
+            Assert.Contains("\"total\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'"));
+        }
     }
 }
