@@ -175,8 +175,8 @@ CREATE TABLE [dbo].[Import_Cargo] (
     [KINDPKGS] nvarchar(200) NULL,
     [WEIGHT_ACT] decimal(18,4) NULL,
     [BOXCOUNT_ACT] decimal(18,4) NULL,
-    [Productiondate_min] nvarchar(200) NULL,
-    [Productiondate_max] nvarchar(200) NULL,
+    [Productiondate_min] datetime NULL,
+    [Productiondate_max] datetime NULL,
     [ExpirationDate] datetime NULL,
     [AGENCRATE] nvarchar(200) NULL,
     [MOREORLESS] nvarchar(200) NULL,
@@ -470,8 +470,8 @@ CREATE TABLE [dbo].[Import_main] (
     [PaymentMethods] nvarchar(200) NULL,
     [SecurityDeposit] nvarchar(200) NULL,
     [CustomsReleaseDate] datetime NULL,
-    [SamplingDate_Plan] nvarchar(200) NULL,
-    [SamplingDate_Act] nvarchar(200) NULL,
+    [SamplingDate_Plan] datetime NULL,
+    [SamplingDate_Act] datetime NULL,
     [inspection_Signup_date] datetime NULL,
     [inspection_no] nvarchar(200) NULL,
     [inspection_date] datetime NULL,
@@ -566,7 +566,8 @@ CREATE TABLE [dbo].[Import_main] (
     [sf] decimal(18,4) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
     [yf] decimal(18,4) NULL,
-    [ys] decimal(18,4) NULL
+    [ys] decimal(18,4) NULL,
+    [TimeMark] timestamp NOT NULL
 )
 GO
 
