@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <input type="file" id="import_file" runat="server" />
-        <asp:Button ID="btn_import" runat="server" OnClick="btn_import_Click" />
-        <asp:Button ID="btn_in" runat="server" OnClick="btn_in_Click" />
+        <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
+        <asp:Button ID="btn_import" runat="server" OnClick="btn_import_Click" Text="import" />
+        <asp:Button ID="btn_in" runat="server" OnClick="btn_in_Click" Text="in" />
         <div id="dvResult" runat="server"></div>
         <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="true" />
     </form>

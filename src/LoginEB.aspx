@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <div id="divqyjj" runat="server"></div>
-        <asp:TextBox ID="tbLOGINNAME" runat="server" />
-        <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
-        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <label for="tbLOGINNAME">LOGINNAME</label> <asp:TextBox ID="tbLOGINNAME" runat="server" />
+        <label for="tbLOGINPASSWORD">LOGINPASSWORD</label> <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" Text="CheckBox1" />
         <input type="hidden" id="hdISAbout" runat="server" />
         <asp:Button ID="btLogin" runat="server" Text="btLogin" OnClick="btLogin_Click" />
         <asp:LinkButton ID="lbYouke" runat="server" Text="lbYouke" OnClick="lbYouke_Click" />

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="password" id="txt_origpwd" runat="server" />
+        <label for="txt_origpwd">origpwd</label> <input type="password" id="txt_origpwd" runat="server" />
         <div id="dvOrigNotice" runat="server"></div>
-        <input type="password" id="txt_newpwd" runat="server" />
+        <label for="txt_newpwd">newpwd</label> <input type="password" id="txt_newpwd" runat="server" />
         <div id="dvNewPwd" runat="server"></div>
-        <input type="password" id="txt_comfirm" runat="server" />
+        <label for="txt_comfirm">comfirm</label> <input type="password" id="txt_comfirm" runat="server" />
         <div id="dvConfirm" runat="server"></div>
         <input type="hidden" id="h_post" runat="server" />
     </form>

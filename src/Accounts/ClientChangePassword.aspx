@@ -8,14 +8,14 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbLOGINNAME" runat="server" />
+        <label for="tbLOGINNAME">LOGINNAME</label> <asp:TextBox ID="tbLOGINNAME" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
+        <label for="tbLOGINPASSWORD">LOGINPASSWORD</label> <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbLPWNEW" runat="server" />
+        <label for="tbLPWNEW">LPWNEW</label> <asp:TextBox ID="tbLPWNEW" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbLPWACK" runat="server" />
-        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" />
+        <label for="tbLPWACK">LPWACK</label> <asp:TextBox ID="tbLPWACK" runat="server" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Login" />
         <input type="hidden" id="hd_comboAdd" runat="server" />
     </form>
 </body>

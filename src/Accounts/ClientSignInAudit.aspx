@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlISAUDIT" runat="server" />
-        <input type="button" id="imgApply" runat="server" />
+        <label for="ddlISAUDIT">ISAUDIT</label> <asp:DropDownList ID="ddlISAUDIT" runat="server" />
+        <input type="button" id="imgApply" runat="server" value="Apply" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -20,7 +20,7 @@
         <input type="hidden" id="hdFEESTATUS" runat="server" />
         <input type="hidden" id="hdDisabled" runat="server" />
         <input type="hidden" id="hdqx" runat="server" />
-        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" />
+        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
     </form>
 </body>
 </html>

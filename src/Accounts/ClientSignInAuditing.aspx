@@ -8,11 +8,11 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbCODENAME" runat="server" />
+        <label for="tbCODENAME">CODENAME</label> <asp:TextBox ID="tbCODENAME" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbSHORTNAME" runat="server" />
+        <label for="tbSHORTNAME">SHORTNAME</label> <asp:TextBox ID="tbSHORTNAME" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdSHORTNAME" runat="server" />
@@ -23,7 +23,7 @@
         <input type="hidden" id="hdMailServe" runat="server" />
         <input type="hidden" id="hdTITLEAUDIT" runat="server" />
         <input type="hidden" id="hdREMARKAUDIT" runat="server" />
-        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Login" />
     </form>
 </body>
 </html>

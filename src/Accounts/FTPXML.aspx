@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="imgExport" runat="server" />
-        <asp:TextBox ID="tbFTPSERVE" runat="server" />
-        <asp:TextBox ID="tbSENDER" runat="server" />
-        <asp:TextBox ID="tbPASSWORD" runat="server" />
+        <input type="button" id="imgExport" runat="server" value="Export" />
+        <label for="tbFTPSERVE">FTPSERVE</label> <asp:TextBox ID="tbFTPSERVE" runat="server" />
+        <label for="tbSENDER">SENDER</label> <asp:TextBox ID="tbSENDER" runat="server" />
+        <label for="tbPASSWORD">PASSWORD</label> <asp:TextBox ID="tbPASSWORD" runat="server" />
         <input type="hidden" id="hdExport" runat="server" />
         <input type="hidden" id="hdPASSWORD" runat="server" />
     </form>

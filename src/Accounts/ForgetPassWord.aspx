@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
         <asp:Label ID="lbREMARK" runat="server" />
         <input type="hidden" id="hdSender" runat="server" />
         <input type="hidden" id="hdPassWord" runat="server" />

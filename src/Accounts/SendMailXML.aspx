@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="imgExport" runat="server" />
-        <asp:TextBox ID="tbMAILSERVE" runat="server" />
-        <asp:TextBox ID="tbSENDER" runat="server" />
-        <asp:TextBox ID="tbPASSWORD" runat="server" />
-        <asp:TextBox ID="tbTITLEAUDIT" runat="server" />
-        <asp:TextBox ID="tbREMARKAUDIT" runat="server" />
-        <asp:TextBox ID="tbTITLE" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <input type="button" id="imgExport" runat="server" value="Export" />
+        <label for="tbMAILSERVE">MAILSERVE</label> <asp:TextBox ID="tbMAILSERVE" runat="server" />
+        <label for="tbSENDER">SENDER</label> <asp:TextBox ID="tbSENDER" runat="server" />
+        <label for="tbPASSWORD">PASSWORD</label> <asp:TextBox ID="tbPASSWORD" runat="server" />
+        <label for="tbTITLEAUDIT">TITLEAUDIT</label> <asp:TextBox ID="tbTITLEAUDIT" runat="server" />
+        <label for="tbREMARKAUDIT">REMARKAUDIT</label> <asp:TextBox ID="tbREMARKAUDIT" runat="server" />
+        <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdExport" runat="server" />
         <input type="hidden" id="hdPASSWORD" runat="server" />
     </form>

@@ -8,20 +8,20 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvCompany" runat="server"></div>
-        <input type="text" id="txt_company" runat="server" />
+        <label for="txt_company">company</label> <input type="text" id="txt_company" runat="server" />
         <div id="dvName" runat="server"></div>
-        <select id="sel_attribute" runat="server"></select>
+        <label for="sel_attribute">attribute</label> <select id="sel_attribute" runat="server"></select>
         <div id="dvDescription" runat="server"></div>
-        <input type="text" id="txt_description" runat="server" />
+        <label for="txt_description">description</label> <input type="text" id="txt_description" runat="server" />
         <div id="dvType" runat="server"></div>
-        <select id="sel_type" runat="server"></select>
+        <label for="sel_type">type</label> <select id="sel_type" runat="server"></select>
         <div id="dvAttrVal" runat="server"></div>
         <div id="txt_attrval" runat="server"></div>
         <div id="dvCreateUser" runat="server"></div>
         <div id="txt_createuser" runat="server"></div>
         <div id="dvCreateTime" runat="server"></div>
         <div id="txt_createtime" runat="server"></div>
-        <asp:Button ID="btn_enter" runat="server" OnClick="btn_enter_Click" />
+        <asp:Button ID="btn_enter" runat="server" OnClick="btn_enter_Click" Text="enter" />
         <input type="hidden" id="h_handle" runat="server" />
         <input type="hidden" id="h_attrid" runat="server" />
         <input type="hidden" id="h_attrname" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_billno" runat="server" />
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="mygrid_container_attributelist" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
     </form>

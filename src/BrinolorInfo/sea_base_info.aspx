@@ -8,13 +8,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_allsearch" runat="server" />
-        <input type="text" id="txt_endTime" runat="server" />
-        <input type="text" id="txt_enaTime" runat="server" />
-        <asp:TextBox ID="txt_accdate" runat="server" />
-        <asp:ImageButton ID="img_search" runat="server" OnClick="img_search_Click" />
-        <asp:ImageButton ID="img_DeleteInfo" runat="server" OnClick="img_DeleteInfo_Click" />
-        <asp:ImageButton ID="img_btnexcel" runat="server" OnClick="img_btnexcel_Click" />
+        <label for="txt_allsearch">allsearch</label> <asp:TextBox ID="txt_allsearch" runat="server" />
+        <label for="txt_endTime">endTime</label> <input type="text" id="txt_endTime" runat="server" />
+        <label for="txt_enaTime">enaTime</label> <input type="text" id="txt_enaTime" runat="server" />
+        <label for="txt_accdate">accdate</label> <asp:TextBox ID="txt_accdate" runat="server" />
+        <asp:ImageButton ID="img_search" runat="server" OnClick="img_search_Click" AlternateText="search" />
+        <asp:ImageButton ID="img_DeleteInfo" runat="server" OnClick="img_DeleteInfo_Click" AlternateText="DeleteInfo" />
+        <asp:ImageButton ID="img_btnexcel" runat="server" OnClick="img_btnexcel_Click" AlternateText="btnexcel" />
         <asp:Repeater ID="repeaterMess" runat="server"></asp:Repeater>
         <input type="hidden" id="hid_saveallinfo" runat="server" />
         <input type="hidden" id="hid_singlevalue" runat="server" />

@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbname" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
-        <input type="button" id="Button4" runat="server" />
-        <input type="button" id="Button5" runat="server" />
+        <label for="tbname">name</label> <asp:TextBox ID="tbname" runat="server" />
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <input type="button" id="Button4" runat="server" value="Button4" />
+        <input type="button" id="Button5" runat="server" value="Button5" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
-        <input type="button" id="btAssign" runat="server" />
-        <input type="button" id="btISJHCU" runat="server" />
+        <input type="button" id="btAssign" runat="server" value="Assign" />
+        <input type="button" id="btISJHCU" runat="server" value="ISJHCU" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

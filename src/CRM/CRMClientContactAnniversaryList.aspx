@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddltime" runat="server" />
+        <label for="ddltime">time</label> <asp:DropDownList ID="ddltime" runat="server" />
         <div id="divzdy" runat="server"></div>
-        <asp:TextBox ID="tbtime" runat="server" />
+        <label for="tbtime">time</label> <asp:TextBox ID="tbtime" runat="server" />
         <div id="divzdy1" runat="server"></div>
-        <asp:TextBox ID="tbtime1" runat="server" />
+        <label for="tbtime1">time1</label> <asp:TextBox ID="tbtime1" runat="server" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />

@@ -7,59 +7,59 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
         <img id="ibEnter" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
-        <asp:TextBox ID="txtName" runat="server" />
-        <asp:TextBox ID="txtCode" runat="server" />
-        <asp:TextBox ID="txtShortName" runat="server" />
-        <asp:TextBox ID="txtEnShortName" runat="server" />
-        <asp:TextBox ID="txtEnName" runat="server" />
-        <asp:TextBox ID="txtENFULLNAME2" runat="server" />
-        <asp:TextBox ID="txtENFULLNAME3" runat="server" />
-        <asp:TextBox ID="txtAddress" runat="server" />
-        <asp:TextBox ID="txtPrincipal" runat="server" />
-        <asp:TextBox ID="txtPhone1" runat="server" />
-        <asp:TextBox ID="txtPhone2" runat="server" />
-        <asp:TextBox ID="txtPhone3" runat="server" />
-        <asp:TextBox ID="txtEmail" runat="server" />
-        <asp:TextBox ID="txtFax1" runat="server" />
-        <asp:TextBox ID="txtFax2" runat="server" />
-        <asp:TextBox ID="txtFax3" runat="server" />
-        <asp:TextBox ID="txtWeb" runat="server" />
-        <asp:TextBox ID="txtAREA" runat="server" />
-        <asp:TextBox ID="txtPRODUCT" runat="server" />
-        <asp:TextBox ID="txtCTNNUM" runat="server" />
-        <asp:CheckBox ID="cbISLANE1" runat="server" />
-        <asp:CheckBox ID="cbISLANE2" runat="server" />
-        <asp:CheckBox ID="cbISLANE3" runat="server" />
-        <asp:CheckBox ID="cbISLANE4" runat="server" />
-        <asp:CheckBox ID="cbISLANE5" runat="server" />
-        <asp:CheckBox ID="cbISLANE6" runat="server" />
-        <asp:CheckBox ID="cbISLANE7" runat="server" />
-        <asp:CheckBox ID="cbISLANE8" runat="server" />
-        <asp:CheckBox ID="cbISLANE9" runat="server" />
-        <asp:CheckBox ID="cbISLANE10" runat="server" />
-        <asp:CheckBox ID="cbISLANE11" runat="server" />
-        <asp:CheckBox ID="cbISLANE12" runat="server" />
-        <asp:CheckBox ID="cbISLANE13" runat="server" />
-        <asp:TextBox ID="txtREMARK" runat="server" />
+        <label for="txtName">Name</label> <asp:TextBox ID="txtName" runat="server" />
+        <label for="txtCode">Code</label> <asp:TextBox ID="txtCode" runat="server" />
+        <label for="txtShortName">ShortName</label> <asp:TextBox ID="txtShortName" runat="server" />
+        <label for="txtEnShortName">EnShortName</label> <asp:TextBox ID="txtEnShortName" runat="server" />
+        <label for="txtEnName">EnName</label> <asp:TextBox ID="txtEnName" runat="server" />
+        <label for="txtENFULLNAME2">ENFULLNAME2</label> <asp:TextBox ID="txtENFULLNAME2" runat="server" />
+        <label for="txtENFULLNAME3">ENFULLNAME3</label> <asp:TextBox ID="txtENFULLNAME3" runat="server" />
+        <label for="txtAddress">Address</label> <asp:TextBox ID="txtAddress" runat="server" />
+        <label for="txtPrincipal">Principal</label> <asp:TextBox ID="txtPrincipal" runat="server" />
+        <label for="txtPhone1">Phone1</label> <asp:TextBox ID="txtPhone1" runat="server" />
+        <label for="txtPhone2">Phone2</label> <asp:TextBox ID="txtPhone2" runat="server" />
+        <label for="txtPhone3">Phone3</label> <asp:TextBox ID="txtPhone3" runat="server" />
+        <label for="txtEmail">Email</label> <asp:TextBox ID="txtEmail" runat="server" />
+        <label for="txtFax1">Fax1</label> <asp:TextBox ID="txtFax1" runat="server" />
+        <label for="txtFax2">Fax2</label> <asp:TextBox ID="txtFax2" runat="server" />
+        <label for="txtFax3">Fax3</label> <asp:TextBox ID="txtFax3" runat="server" />
+        <label for="txtWeb">Web</label> <asp:TextBox ID="txtWeb" runat="server" />
+        <label for="txtAREA">AREA</label> <asp:TextBox ID="txtAREA" runat="server" />
+        <label for="txtPRODUCT">PRODUCT</label> <asp:TextBox ID="txtPRODUCT" runat="server" />
+        <label for="txtCTNNUM">CTNNUM</label> <asp:TextBox ID="txtCTNNUM" runat="server" />
+        <asp:CheckBox ID="cbISLANE1" runat="server" Text="ISLANE1" />
+        <asp:CheckBox ID="cbISLANE2" runat="server" Text="ISLANE2" />
+        <asp:CheckBox ID="cbISLANE3" runat="server" Text="ISLANE3" />
+        <asp:CheckBox ID="cbISLANE4" runat="server" Text="ISLANE4" />
+        <asp:CheckBox ID="cbISLANE5" runat="server" Text="ISLANE5" />
+        <asp:CheckBox ID="cbISLANE6" runat="server" Text="ISLANE6" />
+        <asp:CheckBox ID="cbISLANE7" runat="server" Text="ISLANE7" />
+        <asp:CheckBox ID="cbISLANE8" runat="server" Text="ISLANE8" />
+        <asp:CheckBox ID="cbISLANE9" runat="server" Text="ISLANE9" />
+        <asp:CheckBox ID="cbISLANE10" runat="server" Text="ISLANE10" />
+        <asp:CheckBox ID="cbISLANE11" runat="server" Text="ISLANE11" />
+        <asp:CheckBox ID="cbISLANE12" runat="server" Text="ISLANE12" />
+        <asp:CheckBox ID="cbISLANE13" runat="server" Text="ISLANE13" />
+        <label for="txtREMARK">REMARK</label> <asp:TextBox ID="txtREMARK" runat="server" />
         <asp:Image ID="Image1" runat="server" />
         <asp:Image ID="Image2" runat="server" />
-        <asp:FileUpload ID="FileUpload1" runat="server" />
-        <asp:FileUpload ID="FileUpload2" runat="server" />
-        <asp:TextBox ID="txtFPTT1" runat="server" />
-        <asp:TextBox ID="txtFPTT2" runat="server" />
-        <asp:TextBox ID="txtRMBZPTT" runat="server" />
-        <asp:TextBox ID="txtRMBBank" runat="server" />
-        <asp:TextBox ID="txtRMBCode" runat="server" />
-        <asp:TextBox ID="txtRMBNum" runat="server" />
-        <asp:TextBox ID="txtUSDZPTT" runat="server" />
-        <asp:TextBox ID="txtUSDBank" runat="server" />
-        <asp:TextBox ID="txtUSDCode" runat="server" />
-        <asp:TextBox ID="txtUSDNum" runat="server" />
-        <asp:DropDownList ID="ddlJSFS" runat="server"><asp:ListItem Value="" Selected="True"></asp:ListItem><asp:ListItem Value="月结">月结</asp:ListItem></asp:DropDownList>
-        <asp:TextBox ID="txtUSDHL" runat="server" />
+        <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
+        <label for="FileUpload2">FileUpload2</label> <asp:FileUpload ID="FileUpload2" runat="server" />
+        <label for="txtFPTT1">FPTT1</label> <asp:TextBox ID="txtFPTT1" runat="server" />
+        <label for="txtFPTT2">FPTT2</label> <asp:TextBox ID="txtFPTT2" runat="server" />
+        <label for="txtRMBZPTT">RMBZPTT</label> <asp:TextBox ID="txtRMBZPTT" runat="server" />
+        <label for="txtRMBBank">RMBBank</label> <asp:TextBox ID="txtRMBBank" runat="server" />
+        <label for="txtRMBCode">RMBCode</label> <asp:TextBox ID="txtRMBCode" runat="server" />
+        <label for="txtRMBNum">RMBNum</label> <asp:TextBox ID="txtRMBNum" runat="server" />
+        <label for="txtUSDZPTT">USDZPTT</label> <asp:TextBox ID="txtUSDZPTT" runat="server" />
+        <label for="txtUSDBank">USDBank</label> <asp:TextBox ID="txtUSDBank" runat="server" />
+        <label for="txtUSDCode">USDCode</label> <asp:TextBox ID="txtUSDCode" runat="server" />
+        <label for="txtUSDNum">USDNum</label> <asp:TextBox ID="txtUSDNum" runat="server" />
+        <label for="ddlJSFS">JSFS</label> <asp:DropDownList ID="ddlJSFS" runat="server"><asp:ListItem Value="" Selected="True"></asp:ListItem><asp:ListItem Value="月结">月结</asp:ListItem></asp:DropDownList>
+        <label for="txtUSDHL">USDHL</label> <asp:TextBox ID="txtUSDHL" runat="server" />
         <input type="hidden" id="hd_Name" runat="server" />
         <input type="hidden" id="hd_ShortName" runat="server" />
         <input type="hidden" id="hd_Code" runat="server" />
@@ -69,8 +69,8 @@
         <input type="hidden" id="hdEnabled" runat="server" />
         <input type="hidden" id="hdIMAGEURL" runat="server" />
         <input type="hidden" id="hdIMAGEURL2" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" />
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

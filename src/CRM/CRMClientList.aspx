@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlISJHCU" runat="server" />
-        <asp:TextBox ID="tbname" runat="server" />
+        <label for="ddlISJHCU">ISJHCU</label> <asp:DropDownList ID="ddlISJHCU" runat="server" />
+        <label for="tbname">name</label> <asp:TextBox ID="tbname" runat="server" />
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
-        <input type="button" id="btISJHCU" runat="server" />
+        <input type="button" id="btISJHCU" runat="server" value="ISJHCU" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -9,21 +9,21 @@
     <form id="form1" runat="server">
         <div id="Div2" runat="server"></div>
         <div id="Div6" runat="server"></div>
-        <select id="ddlSHORTNAME" runat="server"></select>
-        <select id="ddlCONTACTNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <asp:TextBox ID="tbQUOTATIONDATE" runat="server" />
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlPORTLOAD" runat="server"></select>
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
-        <select id="ddlENTREPORT" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
-        <asp:TextBox ID="tbTT" runat="server" />
-        <asp:TextBox ID="tbGOODSNAME" runat="server" />
-        <asp:TextBox ID="tbVALIDDATE" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <input type="text" id="lbWEEK" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="ddlSHORTNAME">SHORTNAME</label> <select id="ddlSHORTNAME" runat="server"></select>
+        <label for="ddlCONTACTNAME">CONTACTNAME</label> <select id="ddlCONTACTNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="tbQUOTATIONDATE">QUOTATIONDATE</label> <asp:TextBox ID="tbQUOTATIONDATE" runat="server" />
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlPORTLOAD">PORTLOAD</label> <select id="ddlPORTLOAD" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlENTREPORT">ENTREPORT</label> <select id="ddlENTREPORT" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
+        <label for="tbTT">TT</label> <asp:TextBox ID="tbTT" runat="server" />
+        <label for="tbGOODSNAME">GOODSNAME</label> <asp:TextBox ID="tbGOODSNAME" runat="server" />
+        <label for="tbVALIDDATE">VALIDDATE</label> <asp:TextBox ID="tbVALIDDATE" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="lbWEEK">WEEK</label> <input type="text" id="lbWEEK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <div id="btn_recvadd" runat="server"></div>
         <div id="btn_recvsave" runat="server"></div>
         <div id="btn_recvdel" runat="server"></div>

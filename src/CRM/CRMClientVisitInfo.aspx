@@ -7,20 +7,20 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
         <img id="ibEnter" runat="server" alt="" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" />
-        <input type="button" id="btFaq" runat="server" />
-        <input type="button" id="btQuotation" runat="server" />
-        <select id="ddlSHORTNAME" runat="server"></select>
-        <select id="ddlCONTACTNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <asp:DropDownList ID="ddlVISITWAY" runat="server" />
-        <asp:TextBox ID="tbVISITDATE" runat="server" />
-        <asp:TextBox ID="tbVISITCONTENT" runat="server" />
-        <asp:DropDownList ID="ddlNEXTACTION" runat="server" />
-        <asp:TextBox ID="tbNEXTDATE" runat="server" />
-        <asp:TextBox ID="tbNEXTCONTENT" runat="server" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
+        <input type="button" id="btFaq" runat="server" value="Faq" />
+        <input type="button" id="btQuotation" runat="server" value="Quotation" />
+        <label for="ddlSHORTNAME">SHORTNAME</label> <select id="ddlSHORTNAME" runat="server"></select>
+        <label for="ddlCONTACTNAME">CONTACTNAME</label> <select id="ddlCONTACTNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="ddlVISITWAY">VISITWAY</label> <asp:DropDownList ID="ddlVISITWAY" runat="server" />
+        <label for="tbVISITDATE">VISITDATE</label> <asp:TextBox ID="tbVISITDATE" runat="server" />
+        <label for="tbVISITCONTENT">VISITCONTENT</label> <asp:TextBox ID="tbVISITCONTENT" runat="server" />
+        <label for="ddlNEXTACTION">NEXTACTION</label> <asp:DropDownList ID="ddlNEXTACTION" runat="server" />
+        <label for="tbNEXTDATE">NEXTDATE</label> <asp:TextBox ID="tbNEXTDATE" runat="server" />
+        <label for="tbNEXTCONTENT">NEXTCONTENT</label> <asp:TextBox ID="tbNEXTCONTENT" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdLINKID" runat="server" />
@@ -29,7 +29,7 @@
         <input type="hidden" id="hd_comboSHORTNAME" runat="server" />
         <input type="hidden" id="hd_comboCONTACTNAME" runat="server" />
         <input type="hidden" id="hd_comboSALE" runat="server" />
-        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbname" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
-        <asp:DropDownList ID="ddlVISITWAY" runat="server" OnLoad="ddlVISITWAY_Load" />
-        <asp:TextBox ID="tbtime" runat="server" />
-        <asp:TextBox ID="tbtime1" runat="server" />
+        <label for="tbname">name</label> <asp:TextBox ID="tbname" runat="server" />
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="ddlVISITWAY">VISITWAY</label> <asp:DropDownList ID="ddlVISITWAY" runat="server" OnLoad="ddlVISITWAY_Load" />
+        <label for="tbtime">time</label> <asp:TextBox ID="tbtime" runat="server" />
+        <label for="tbtime1">time1</label> <asp:TextBox ID="tbtime1" runat="server" />
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbDay" runat="server" />
+        <label for="tbDay">Day</label> <asp:TextBox ID="tbDay" runat="server" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />

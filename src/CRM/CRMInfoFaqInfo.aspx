@@ -8,38 +8,38 @@
 <body>
     <form id="form1" runat="server">
         <img id="ibEnter" runat="server" alt="" />
-        <asp:ImageButton ID="ibFresh" runat="server" OnClick="ibFresh_Click" />
-        <input type="button" id="imgAdd" runat="server" />
-        <input type="button" id="btCopy" runat="server" />
+        <asp:ImageButton ID="ibFresh" runat="server" OnClick="ibFresh_Click" AlternateText="Fresh" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
+        <input type="button" id="btCopy" runat="server" value="Copy" />
         <asp:Panel ID="Panel2" runat="server"></asp:Panel>
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlSHORTNAME" runat="server"></select>
+        <label for="ddlSHORTNAME">SHORTNAME</label> <select id="ddlSHORTNAME" runat="server"></select>
         <asp:Label ID="Label3" runat="server" />
-        <asp:DropDownList ID="ddlPROBLEMTYPE" runat="server" />
+        <label for="ddlPROBLEMTYPE">PROBLEMTYPE</label> <asp:DropDownList ID="ddlPROBLEMTYPE" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlPORTLOAD" runat="server"></select>
+        <label for="ddlPORTLOAD">PORTLOAD</label> <select id="ddlPORTLOAD" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCNTRTOTAL" runat="server" />
+        <label for="tbCNTRTOTAL">CNTRTOTAL</label> <asp:TextBox ID="tbCNTRTOTAL" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbGOODSNAME" runat="server" />
+        <label for="tbGOODSNAME">GOODSNAME</label> <asp:TextBox ID="tbGOODSNAME" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbKGS" runat="server" />
+        <label for="tbKGS">KGS</label> <asp:TextBox ID="tbKGS" runat="server" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbPRICE" runat="server" />
-        <asp:CheckBox ID="cbISTHROUGH" runat="server" />
+        <label for="tbPRICE">PRICE</label> <asp:TextBox ID="tbPRICE" runat="server" />
+        <asp:CheckBox ID="cbISTHROUGH" runat="server" Text="ISTHROUGH" />
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlFAQREPLYMAN" runat="server"></select>
+        <label for="ddlFAQREPLYMAN">FAQREPLYMAN</label> <select id="ddlFAQREPLYMAN" runat="server"></select>
         <asp:Panel ID="Panel1" runat="server"></asp:Panel>
         <asp:DataList ID="dlInfoShipper" runat="server">
             <ItemTemplate><%# Eval("ISPROBLEM") %> | <%# Eval("PROBLEMTITLE") %> | <%# Eval("PROBLEMCONTENT") %> | <%# Eval("CREATEUSER") %> | <%# Eval("CREATETIME") %></ItemTemplate>
         </asp:DataList>
         <asp:Panel ID="Panel3" runat="server"></asp:Panel>
-        <asp:TextBox ID="tbPROBLEMCONTENT" runat="server" />
-        <input type="button" id="tbEnter" runat="server" />
+        <label for="tbPROBLEMCONTENT">PROBLEMCONTENT</label> <asp:TextBox ID="tbPROBLEMCONTENT" runat="server" />
+        <input type="button" id="tbEnter" runat="server" value="Enter" />
         <input type="hidden" id="hd_CREATEUSER" runat="server" />
         <input type="hidden" id="hdGID" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
@@ -49,7 +49,7 @@
         <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
         <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
         <input type="hidden" id="hd_comboFAQREPLYMAN" runat="server" />
-        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -8,16 +8,16 @@
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <input type="button" id="btISJHCU" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="list_subcompany" runat="server"></select>
-        <input type="button" id="Button1" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <input type="button" id="btISJHCU" runat="server" value="ISJHCU" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
@@ -31,7 +31,7 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <div id="dvSaveState" runat="server"></div>

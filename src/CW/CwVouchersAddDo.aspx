@@ -12,14 +12,14 @@
         <div id="divdel" runat="server"></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
-        <input type="button" id="imgAdd" runat="server" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlPREPARED" runat="server"></select>
+        <label for="ddlPREPARED">PREPARED</label> <select id="ddlPREPARED" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbVOUDATE" runat="server" />
+        <label for="tbVOUDATE">VOUDATE</label> <asp:TextBox ID="tbVOUDATE" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbRATE" runat="server" />
-        <asp:CheckBox ID="cbISRATE" runat="server" />
+        <label for="tbRATE">RATE</label> <asp:TextBox ID="tbRATE" runat="server" />
+        <asp:CheckBox ID="cbISRATE" runat="server" Text="ISRATE" />
         <div id="mygrid_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />

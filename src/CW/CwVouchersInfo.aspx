@@ -7,38 +7,38 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <img id="ibEnter" runat="server" alt="" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
         <img id="ibPrint" runat="server" alt="" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbITEMNO" runat="server" />
+        <label for="tbITEMNO">ITEMNO</label> <asp:TextBox ID="tbITEMNO" runat="server" />
         <asp:Label ID="Label41" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <asp:Label ID="Label3" runat="server" />
-        <select id="ddlACCID" runat="server"></select>
+        <label for="ddlACCID">ACCID</label> <select id="ddlACCID" runat="server"></select>
         <asp:Label ID="lbACCNAME" runat="server" />
-        <asp:TextBox ID="tbACCNAME" runat="server" />
+        <label for="tbACCNAME">ACCNAME</label> <asp:TextBox ID="tbACCNAME" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbCORPID" runat="server" />
+        <label for="tbCORPID">CORPID</label> <asp:TextBox ID="tbCORPID" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbAMTDR" runat="server" />
+        <label for="tbAMTDR">AMTDR</label> <asp:TextBox ID="tbAMTDR" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbAMTCR" runat="server" />
+        <label for="tbAMTCR">AMTCR</label> <asp:TextBox ID="tbAMTCR" runat="server" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbFCYDR" runat="server" />
+        <label for="tbFCYDR">FCYDR</label> <asp:TextBox ID="tbFCYDR" runat="server" />
         <asp:Label ID="Label12" runat="server" />
-        <asp:TextBox ID="tbFCYCR" runat="server" />
+        <label for="tbFCYCR">FCYCR</label> <asp:TextBox ID="tbFCYCR" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbFCYEXRATE" runat="server" />
+        <label for="tbFCYEXRATE">FCYEXRATE</label> <asp:TextBox ID="tbFCYEXRATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbEXPLAN" runat="server" />
+        <label for="tbEXPLAN">EXPLAN</label> <asp:TextBox ID="tbEXPLAN" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbBLNO" runat="server" />
+        <label for="tbBLNO">BLNO</label> <asp:TextBox ID="tbBLNO" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdORDNO" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />

@@ -8,40 +8,40 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvBillNO" runat="server"></div>
         <div id="Div2" runat="server"></div>
         <div id="Div3" runat="server"></div>
         <asp:Label ID="labe_FeeKind" runat="server" />
         <div id="dvBSType" runat="server"></div>
-        <select id="sel_bstype" runat="server"></select>
+        <label for="sel_bstype">bstype</label> <select id="sel_bstype" runat="server"></select>
         <div id="dvFeeType" runat="server"></div>
-        <select id="sel_feetype" runat="server"></select>
+        <label for="sel_feetype">feetype</label> <select id="sel_feetype" runat="server"></select>
         <div id="dvVessel" runat="server"></div>
-        <select id="sel_vessel" runat="server"></select>
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
         <div id="dvVoyno" runat="server"></div>
-        <select id="sel_voyno" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
         <div id="dvFeeName" runat="server"></div>
-        <select id="sel_feename" runat="server"></select>
-        <select id="sel_currency" runat="server"></select>
-        <input type="text" id="txt_amount1" runat="server" />
-        <input type="text" id="txt_amount2" runat="server" />
+        <label for="sel_feename">feename</label> <select id="sel_feename" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
+        <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
+        <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <div id="dvAccDate" runat="server"></div>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
-        <input type="checkbox" id="ck_rmb" runat="server" />
-        <input type="checkbox" id="ck_usd" runat="server" />
-        <input type="checkbox" id="ck_detaillist" runat="server" />
-        <input type="checkbox" id="ck_rename" runat="server" />
-        <input type="text" id="txt_rename" runat="server" />
-        <input type="checkbox" id="ck_custno" runat="server" />
-        <input type="checkbox" id="ck_vessel" runat="server" />
-        <input type="checkbox" id="ck_mblno" runat="server" />
-        <input type="checkbox" id="ck_etd" runat="server" />
-        <input type="checkbox" id="ck_pol" runat="server" />
-        <input type="checkbox" id="ck_pod" runat="server" />
-        <input type="button" id="btn_import" runat="server" />
-        <input type="button" id="btn_reject" runat="server" />
+        <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
+        <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
+        <label for="ck_detaillist">detaillist</label> <input type="checkbox" id="ck_detaillist" runat="server" />
+        <label for="ck_rename">rename</label> <input type="checkbox" id="ck_rename" runat="server" />
+        <label for="txt_rename">rename</label> <input type="text" id="txt_rename" runat="server" />
+        <label for="ck_custno">custno</label> <input type="checkbox" id="ck_custno" runat="server" />
+        <label for="ck_vessel">vessel</label> <input type="checkbox" id="ck_vessel" runat="server" />
+        <label for="ck_mblno">mblno</label> <input type="checkbox" id="ck_mblno" runat="server" />
+        <label for="ck_etd">etd</label> <input type="checkbox" id="ck_etd" runat="server" />
+        <label for="ck_pol">pol</label> <input type="checkbox" id="ck_pol" runat="server" />
+        <label for="ck_pod">pod</label> <input type="checkbox" id="ck_pod" runat="server" />
+        <input type="button" id="btn_import" runat="server" value="import" />
+        <input type="button" id="btn_reject" runat="server" value="reject" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />

@@ -8,33 +8,33 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvInvoiceNO" runat="server"></div>
-        <input type="text" id="txt_invoiceno" runat="server" />
+        <label for="txt_invoiceno">invoiceno</label> <input type="text" id="txt_invoiceno" runat="server" />
         <div id="dvCurrency" runat="server"></div>
-        <select id="sel_currency" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
         <div id="dvInvoiceType" runat="server"></div>
-        <input type="text" id="txt_type" runat="server" />
+        <label for="txt_type">type</label> <input type="text" id="txt_type" runat="server" />
         <div id="dvPayCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvApplyTime" runat="server"></div>
-        <input type="text" id="txt_applytime" runat="server" />
+        <label for="txt_applytime">applytime</label> <input type="text" id="txt_applytime" runat="server" />
         <div id="dvCUSTNO" runat="server"></div>
-        <input type="text" id="txt_custno" runat="server" />
+        <label for="txt_custno">custno</label> <input type="text" id="txt_custno" runat="server" />
         <div id="dvVessel" runat="server"></div>
-        <input type="text" id="txt_vesselvoyage" runat="server" />
+        <label for="txt_vesselvoyage">vesselvoyage</label> <input type="text" id="txt_vesselvoyage" runat="server" />
         <div id="dvMblno" runat="server"></div>
-        <input type="text" id="txt_mblno" runat="server" />
+        <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />
         <div id="dvEtd" runat="server"></div>
-        <input type="text" id="txt_etd" runat="server" />
+        <label for="txt_etd">etd</label> <input type="text" id="txt_etd" runat="server" />
         <div id="dvPol" runat="server"></div>
-        <input type="text" id="txt_pol" runat="server" />
+        <label for="txt_pol">pol</label> <input type="text" id="txt_pol" runat="server" />
         <div id="dvPod" runat="server"></div>
-        <input type="text" id="txt_pod" runat="server" />
+        <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="dvRMB" runat="server"></div>
-        <input type="text" id="txt_rmb" runat="server" />
+        <label for="txt_rmb">rmb</label> <input type="text" id="txt_rmb" runat="server" />
         <div id="dvUSD" runat="server"></div>
-        <input type="text" id="txt_usd" runat="server" />
+        <label for="txt_usd">usd</label> <input type="text" id="txt_usd" runat="server" />
         <div id="Div1" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <input type="hidden" id="h_invoiceappid" runat="server" />

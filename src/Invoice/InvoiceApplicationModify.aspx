@@ -9,33 +9,33 @@
     <form id="form1" runat="server">
         <div id="btn_apply" runat="server"></div>
         <div id="dvInvoiceNO" runat="server"></div>
-        <input type="text" id="txt_invoiceno" runat="server" />
+        <label for="txt_invoiceno">invoiceno</label> <input type="text" id="txt_invoiceno" runat="server" />
         <div id="dvCurrency" runat="server"></div>
-        <input type="text" id="txt_currency" runat="server" />
+        <label for="txt_currency">currency</label> <input type="text" id="txt_currency" runat="server" />
         <div id="dvInvoiceType" runat="server"></div>
-        <input type="text" id="txt_type" runat="server" />
+        <label for="txt_type">type</label> <input type="text" id="txt_type" runat="server" />
         <div id="dvPayCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvMakeOutTime" runat="server"></div>
-        <input type="text" id="txt_makeouttime" runat="server" />
+        <label for="txt_makeouttime">makeouttime</label> <input type="text" id="txt_makeouttime" runat="server" />
         <div id="dvCUSTNO" runat="server"></div>
-        <input type="text" id="txt_custno" runat="server" />
+        <label for="txt_custno">custno</label> <input type="text" id="txt_custno" runat="server" />
         <div id="dvVessel" runat="server"></div>
-        <input type="text" id="txt_vesselvoyage" runat="server" />
+        <label for="txt_vesselvoyage">vesselvoyage</label> <input type="text" id="txt_vesselvoyage" runat="server" />
         <div id="dvMblno" runat="server"></div>
-        <input type="text" id="txt_mblno" runat="server" />
+        <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />
         <div id="dvEtd" runat="server"></div>
-        <input type="text" id="txt_etd" runat="server" />
+        <label for="txt_etd">etd</label> <input type="text" id="txt_etd" runat="server" />
         <div id="dvPol" runat="server"></div>
-        <input type="text" id="txt_pol" runat="server" />
+        <label for="txt_pol">pol</label> <input type="text" id="txt_pol" runat="server" />
         <div id="dvPod" runat="server"></div>
-        <input type="text" id="txt_pod" runat="server" />
+        <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="mygrid_container_fname" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
-        <input type="text" id="txt_amountcapital" runat="server" />
+        <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />
         <div id="dvTotal" runat="server"></div>
-        <input type="text" id="txt_total" runat="server" />
+        <label for="txt_total">total</label> <input type="text" id="txt_total" runat="server" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

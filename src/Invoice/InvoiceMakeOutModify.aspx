@@ -14,40 +14,40 @@
         <div id="btn_lock" runat="server"></div>
         <div id="dvLockState" runat="server"></div>
         <div id="dvInvoiceNO" runat="server"></div>
-        <select id="sel_invoiceno" runat="server"></select>
+        <label for="sel_invoiceno">invoiceno</label> <select id="sel_invoiceno" runat="server"></select>
         <div id="dvCurrency" runat="server"></div>
-        <select id="sel_currency" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
         <div id="dvInvoiceType" runat="server"></div>
-        <input type="text" id="txt_type" runat="server" />
-        <input type="checkbox" id="ck_deleted" runat="server" />
-        <input type="checkbox" id="ck_isfee" runat="server" />
-        <input type="checkbox" id="ck_isprint" runat="server" />
+        <label for="txt_type">type</label> <input type="text" id="txt_type" runat="server" />
+        <label for="ck_deleted">deleted</label> <input type="checkbox" id="ck_deleted" runat="server" />
+        <label for="ck_isfee">isfee</label> <input type="checkbox" id="ck_isfee" runat="server" />
+        <label for="ck_isprint">isprint</label> <input type="checkbox" id="ck_isprint" runat="server" />
         <div id="dvBank" runat="server"></div>
-        <select id="sel_bank" runat="server"></select>
+        <label for="sel_bank">bank</label> <select id="sel_bank" runat="server"></select>
         <div id="dvAccount" runat="server"></div>
-        <select id="sel_account" runat="server"></select>
+        <label for="sel_account">account</label> <select id="sel_account" runat="server"></select>
         <div id="dvPayCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvMakeOutTime" runat="server"></div>
-        <input type="text" id="txt_makeouttime" runat="server" />
+        <label for="txt_makeouttime">makeouttime</label> <input type="text" id="txt_makeouttime" runat="server" />
         <div id="dvCUSTNO" runat="server"></div>
-        <input type="text" id="txt_custno" runat="server" />
+        <label for="txt_custno">custno</label> <input type="text" id="txt_custno" runat="server" />
         <div id="dvVessel" runat="server"></div>
-        <input type="text" id="txt_vesselvoyage" runat="server" />
+        <label for="txt_vesselvoyage">vesselvoyage</label> <input type="text" id="txt_vesselvoyage" runat="server" />
         <div id="dvMblno" runat="server"></div>
-        <input type="text" id="txt_mblno" runat="server" />
+        <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />
         <div id="dvEtd" runat="server"></div>
-        <input type="text" id="txt_etd" runat="server" />
+        <label for="txt_etd">etd</label> <input type="text" id="txt_etd" runat="server" />
         <div id="dvPol" runat="server"></div>
-        <input type="text" id="txt_pol" runat="server" />
+        <label for="txt_pol">pol</label> <input type="text" id="txt_pol" runat="server" />
         <div id="dvPod" runat="server"></div>
-        <input type="text" id="txt_pod" runat="server" />
+        <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="mygrid_container_fname" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
-        <input type="text" id="txt_amountcapital" runat="server" />
+        <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />
         <div id="dvTotal" runat="server"></div>
-        <input type="text" id="txt_total" runat="server" />
+        <label for="txt_total">total</label> <input type="text" id="txt_total" runat="server" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

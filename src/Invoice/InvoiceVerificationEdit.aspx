@@ -8,17 +8,17 @@
 <body>
     <form id="form1" runat="server">
         <div id="btn_settle" runat="server"></div>
-        <input type="checkbox" id="ck_usd" runat="server" />
-        <input type="checkbox" id="ck_rmb" runat="server" />
-        <input type="text" id="txt_rmbtotal" runat="server" />
-        <input type="text" id="txt_usdtotal" runat="server" />
-        <select id="sel_settlemode" runat="server"></select>
-        <select id="sel_rmbbank" runat="server"></select>
-        <select id="sel_usdbank" runat="server"></select>
-        <input type="text" id="txt_customer" runat="server" />
-        <input type="text" id="txt_rate" runat="server" />
-        <input type="text" id="txt_settleTime" runat="server" />
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
+        <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
+        <label for="txt_rmbtotal">rmbtotal</label> <input type="text" id="txt_rmbtotal" runat="server" />
+        <label for="txt_usdtotal">usdtotal</label> <input type="text" id="txt_usdtotal" runat="server" />
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_rmbbank">rmbbank</label> <select id="sel_rmbbank" runat="server"></select>
+        <label for="sel_usdbank">usdbank</label> <select id="sel_usdbank" runat="server"></select>
+        <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
+        <label for="txt_rate">rate</label> <input type="text" id="txt_rate" runat="server" />
+        <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_feelist" runat="server"></div>
         <input type="hidden" id="h_invoiceid" runat="server" />
         <input type="hidden" id="h_feelist" runat="server" />

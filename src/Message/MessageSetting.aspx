@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="checkbox" id="ck_interval" runat="server" />
-        <input type="text" id="txt_interval" runat="server" />
-        <input type="checkbox" id="ck_sys" runat="server" />
-        <input type="checkbox" id="ck_apply" runat="server" />
-        <input type="checkbox" id="ck_audit" runat="server" />
-        <input type="button" id="btn_enter" runat="server" />
+        <label for="ck_interval">interval</label> <input type="checkbox" id="ck_interval" runat="server" />
+        <label for="txt_interval">interval</label> <input type="text" id="txt_interval" runat="server" />
+        <label for="ck_sys">sys</label> <input type="checkbox" id="ck_sys" runat="server" />
+        <label for="ck_apply">apply</label> <input type="checkbox" id="ck_apply" runat="server" />
+        <label for="ck_audit">audit</label> <input type="checkbox" id="ck_audit" runat="server" />
+        <input type="button" id="btn_enter" runat="server" value="enter" />
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_interval" runat="server" />
     </form>

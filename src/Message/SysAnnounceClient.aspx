@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_read" runat="server"><option value="0" selected="selected">全部</option><option value="1">未阅</option><option value="2">已阅</option><option value="3">已收藏</option><option value="4">已删除</option></select>
+        <label for="sel_read">read</label> <select id="sel_read" runat="server"><option value="0" selected="selected">全部</option><option value="1">未阅</option><option value="2">已阅</option><option value="3">已收藏</option><option value="4">已删除</option></select>
         <div id="mygrid_container_message" runat="server"></div>
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbANNOUNCECONTENT">ANNOUNCECONTENT</label> <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
         <input type="hidden" id="h_message" runat="server" />
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_posttype" runat="server" />
@@ -18,7 +18,7 @@
         <input type="hidden" id="hdiIncludeTop" runat="server" />
         <input type="hidden" id="hdiNotIncludeTop" runat="server" />
         <input type="hidden" id="hdISEDIT" runat="server" />
-        <asp:Button ID="btChanged" runat="server" />
+        <asp:Button ID="btChanged" runat="server" Text="Changed" />
     </form>
 </body>
 </html>

@@ -8,24 +8,24 @@
 <body>
     <form id="form1" runat="server">
         <div id="divibAdd" runat="server"></div>
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
-        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" Text="ISISSUE" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:RadioButtonList ID="rblTYPE" runat="server" />
+        <label for="rblTYPE">TYPE</label> <asp:RadioButtonList ID="rblTYPE" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbENDTIME" runat="server" />
+        <label for="tbENDTIME">ENDTIME</label> <asp:TextBox ID="tbENDTIME" runat="server" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
+        <label for="tbANNOUNCECONTENT">ANNOUNCECONTENT</label> <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />

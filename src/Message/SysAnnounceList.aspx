@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlISISSUE" runat="server" />
-        <asp:DropDownList ID="ddlTYPE" runat="server" />
-        <asp:TextBox ID="tbBEGINTIME" runat="server" />
-        <asp:TextBox ID="tbBEGINTIME2" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:TextBox ID="tbENDTIME" runat="server" />
-        <asp:TextBox ID="tbENDTIME2" runat="server" />
+        <label for="ddlISISSUE">ISISSUE</label> <asp:DropDownList ID="ddlISISSUE" runat="server" />
+        <label for="ddlTYPE">TYPE</label> <asp:DropDownList ID="ddlTYPE" runat="server" />
+        <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <label for="tbBEGINTIME2">BEGINTIME2</label> <asp:TextBox ID="tbBEGINTIME2" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbENDTIME">ENDTIME</label> <asp:TextBox ID="tbENDTIME" runat="server" />
+        <label for="tbENDTIME2">ENDTIME2</label> <asp:TextBox ID="tbENDTIME2" runat="server" />
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
@@ -22,7 +22,7 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -37,8 +37,8 @@
         <input type="hidden" id="isISSUE" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -8,13 +8,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_name" runat="server" />
-        <input type="text" id="txt_description" runat="server" />
-        <input type="text" id="txt_linkurl" runat="server" />
-        <input type="text" id="txt_icon" runat="server" />
-        <input type="text" id="txt_state" runat="server" />
-        <input type="text" id="txt_sort" runat="server" />
-        <select id="list_parent" runat="server"></select>
+        <label for="txt_name">name</label> <input type="text" id="txt_name" runat="server" />
+        <label for="txt_description">description</label> <input type="text" id="txt_description" runat="server" />
+        <label for="txt_linkurl">linkurl</label> <input type="text" id="txt_linkurl" runat="server" />
+        <label for="txt_icon">icon</label> <input type="text" id="txt_icon" runat="server" />
+        <label for="txt_state">state</label> <input type="text" id="txt_state" runat="server" />
+        <label for="txt_sort">sort</label> <input type="text" id="txt_sort" runat="server" />
+        <label for="list_parent">parent</label> <select id="list_parent" runat="server"></select>
         <cc1:ClickOnceButton ID="btn_enter" runat="server" />
         <cc1:ClickOnceButton ID="btn_update" runat="server" />
     </form>

@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_name" runat="server" />
-        <input type="text" id="txt_url" runat="server" />
-        <input type="text" id="txt_parent" runat="server" />
+        <label for="txt_name">name</label> <input type="text" id="txt_name" runat="server" />
+        <label for="txt_url">url</label> <input type="text" id="txt_url" runat="server" />
+        <label for="txt_parent">parent</label> <input type="text" id="txt_parent" runat="server" />
         <div id="mygrid_container_module" runat="server"></div>
     </form>
 </body>

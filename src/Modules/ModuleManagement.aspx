@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_module" runat="server"></select>
+        <label for="sel_module">module</label> <select id="sel_module" runat="server"></select>
         <input type="hidden" id="h_moduleid" runat="server" />
     </form>
 </body>

@@ -14,19 +14,19 @@
         <div id="divrefresh" runat="server"></div>
         <img id="ibPrint" runat="server" alt="" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbWMSNO" runat="server" />
+        <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlTRUCK" runat="server"></select>
+        <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlWMSOP" runat="server"></select>
+        <label for="ddlWMSOP">WMSOP</label> <select id="ddlWMSOP" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCLIENTBSNO" runat="server" />
+        <label for="tbCLIENTBSNO">CLIENTBSNO</label> <asp:TextBox ID="tbCLIENTBSNO" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbWMSDATE" runat="server" />
+        <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlSTOREMAN" runat="server"></select>
+        <label for="ddlSTOREMAN">STOREMAN</label> <select id="ddlSTOREMAN" runat="server"></select>
         <div id="mygrid_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />

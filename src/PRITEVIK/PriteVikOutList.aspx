@@ -8,14 +8,14 @@
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <asp:TextBox ID="tbislockdate" runat="server" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <input type="text" id="txt_bsno" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <select id="sel_goods" runat="server"></select>
-        <input type="button" id="Button2" runat="server" />
-        <input type="button" id="Button1" runat="server" />
+        <label for="tbislockdate">islockdate</label> <asp:TextBox ID="tbislockdate" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <label for="txt_bsno">bsno</label> <input type="text" id="txt_bsno" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <input type="button" id="Button2" runat="server" value="Button2" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
         <div id="div1" runat="server"></div>
         <div id="divPACKT" runat="server"></div>
@@ -41,7 +41,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -8,14 +8,14 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label3" runat="server" />
-        <asp:DropDownList ID="ddlFEEYEAR" runat="server" />
+        <label for="ddlFEEYEAR">FEEYEAR</label> <asp:DropDownList ID="ddlFEEYEAR" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:DropDownList ID="ddlFEEMONTH" runat="server"><asp:ListItem Value="01" Selected="True">01</asp:ListItem><asp:ListItem Value="02">02</asp:ListItem><asp:ListItem Value="03">03</asp:ListItem><asp:ListItem Value="04">04</asp:ListItem><asp:ListItem Value="05">05</asp:ListItem><asp:ListItem Value="06">06</asp:ListItem><asp:ListItem Value="07">07</asp:ListItem><asp:ListItem Value="08">08</asp:ListItem><asp:ListItem Value="09">09</asp:ListItem><asp:ListItem Value="10">10</asp:ListItem><asp:ListItem Value="11">11</asp:ListItem><asp:ListItem Value="12">12</asp:ListItem></asp:DropDownList>
+        <label for="ddlFEEMONTH">FEEMONTH</label> <asp:DropDownList ID="ddlFEEMONTH" runat="server"><asp:ListItem Value="01" Selected="True">01</asp:ListItem><asp:ListItem Value="02">02</asp:ListItem><asp:ListItem Value="03">03</asp:ListItem><asp:ListItem Value="04">04</asp:ListItem><asp:ListItem Value="05">05</asp:ListItem><asp:ListItem Value="06">06</asp:ListItem><asp:ListItem Value="07">07</asp:ListItem><asp:ListItem Value="08">08</asp:ListItem><asp:ListItem Value="09">09</asp:ListItem><asp:ListItem Value="10">10</asp:ListItem><asp:ListItem Value="11">11</asp:ListItem><asp:ListItem Value="12">12</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label1" runat="server" />
-        <input type="text" id="tbENTERDATE" runat="server" />
+        <label for="tbENTERDATE">ENTERDATE</label> <input type="text" id="tbENTERDATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <input type="text" id="tbENTERDATE2" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="tbENTERDATE2">ENTERDATE2</label> <input type="text" id="tbENTERDATE2" runat="server" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -61,7 +61,7 @@
         <input type="hidden" id="hd_sel" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
 </body>
 </html>

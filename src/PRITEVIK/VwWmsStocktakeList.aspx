@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlCLIENTNAME" runat="server"></select>
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="ddlCLIENTNAME">CLIENTNAME</label> <select id="ddlCLIENTNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -22,7 +22,7 @@
         <input type="hidden" id="hd_sel" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
 </body>
 </html>

@@ -7,19 +7,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_wmsno" runat="server" />
-        <asp:TextBox ID="txt_CLIENTBSNO" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="txt_wmsno">wmsno</label> <asp:TextBox ID="txt_wmsno" runat="server" />
+        <label for="txt_CLIENTBSNO">CLIENTBSNO</label> <asp:TextBox ID="txt_CLIENTBSNO" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbWMSDATE" runat="server" />
+        <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbWMSDATE2" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="Button2" runat="server" />
+        <label for="tbWMSDATE2">WMSDATE2</label> <asp:TextBox ID="tbWMSDATE2" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button2" runat="server" value="Button2" />
         <div id="divcopyadd" runat="server"></div>
-        <asp:TextBox ID="tbislockdate" runat="server" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
+        <label for="tbislockdate">islockdate</label> <asp:TextBox ID="tbislockdate" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbCODENAME" runat="server" />
+        <label for="tbCODENAME">CODENAME</label> <asp:TextBox ID="tbCODENAME" runat="server" />
         <div id="divsave" runat="server"></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>

@@ -21,25 +21,25 @@
         <div id="div2" runat="server"></div>
         <div id="div5" runat="server"></div>
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlCTN1" runat="server"></select>
+        <label for="ddlCTN1">CTN1</label> <select id="ddlCTN1" runat="server"></select>
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlCTN2" runat="server"></select>
+        <label for="ddlCTN2">CTN2</label> <select id="ddlCTN2" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlCTN3" runat="server"></select>
+        <label for="ddlCTN3">CTN3</label> <select id="ddlCTN3" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <select id="ddlCTN4" runat="server"></select>
+        <label for="ddlCTN4">CTN4</label> <select id="ddlCTN4" runat="server"></select>
         <asp:Label ID="Label8" runat="server" />
-        <select id="ddlCTN5" runat="server"></select>
+        <label for="ddlCTN5">CTN5</label> <select id="ddlCTN5" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <select id="ddlCTN6" runat="server"></select>
+        <label for="ddlCTN6">CTN6</label> <select id="ddlCTN6" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <select id="ddlCTN7" runat="server"></select>
+        <label for="ddlCTN7">CTN7</label> <select id="ddlCTN7" runat="server"></select>
         <asp:Label ID="Label11" runat="server" />
-        <select id="ddlCTN8" runat="server"></select>
+        <label for="ddlCTN8">CTN8</label> <select id="ddlCTN8" runat="server"></select>
         <asp:Label ID="Label12" runat="server" />
-        <select id="ddlCTN9" runat="server"></select>
+        <label for="ddlCTN9">CTN9</label> <select id="ddlCTN9" runat="server"></select>
         <asp:Label ID="Label13" runat="server" />
-        <select id="ddlCTN10" runat="server"></select>
+        <label for="ddlCTN10">CTN10</label> <select id="ddlCTN10" runat="server"></select>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdCTN" runat="server" />

@@ -7,27 +7,27 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbPORT" runat="server" />
+        <label for="tbPORT">PORT</label> <asp:TextBox ID="tbPORT" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCNAME" runat="server" />
+        <label for="tbCNAME">CNAME</label> <asp:TextBox ID="tbCNAME" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:DropDownList ID="ddlPORTTYPE" runat="server" />
+        <label for="ddlPORTTYPE">PORTTYPE</label> <asp:DropDownList ID="ddlPORTTYPE" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <select id="ddlCOUNTRY" runat="server"></select>
+        <label for="ddlCOUNTRY">COUNTRY</label> <select id="ddlCOUNTRY" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbCOUNTRYID" runat="server" />
+        <label for="tbCOUNTRYID">COUNTRYID</label> <asp:TextBox ID="tbCOUNTRYID" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlCHAU" runat="server"></select>
+        <label for="ddlCHAU">CHAU</label> <select id="ddlCHAU" runat="server"></select>
         <asp:Label ID="Label3" runat="server" />
-        <select id="ddlLANEGID" runat="server"></select>
+        <label for="ddlLANEGID">LANEGID</label> <select id="ddlLANEGID" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbEDICODE" runat="server" />
+        <label for="tbEDICODE">EDICODE</label> <asp:TextBox ID="tbEDICODE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbEXPLAIN" runat="server" />
+        <label for="tbEXPLAIN">EXPLAIN</label> <asp:TextBox ID="tbEXPLAIN" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
@@ -36,7 +36,7 @@
         <input type="hidden" id="hd_comboCHAU" runat="server" />
         <input type="hidden" id="hd_comboLANEGID" runat="server" />
         <input type="hidden" id="hd_comboLANE" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

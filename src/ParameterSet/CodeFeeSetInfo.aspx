@@ -7,39 +7,39 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbFEECODE" runat="server" />
+        <label for="tbFEECODE">FEECODE</label> <asp:TextBox ID="tbFEECODE" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbNAME" runat="server" />
+        <label for="tbNAME">NAME</label> <asp:TextBox ID="tbNAME" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlDEFAULTCURR" runat="server"></select>
+        <label for="ddlDEFAULTCURR">DEFAULTCURR</label> <select id="ddlDEFAULTCURR" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server" />
+        <label for="ddlDEFAULTUNIT">DEFAULTUNIT</label> <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server" />
+        <label for="ddlDEFAULTDEBIT">DEFAULTDEBIT</label> <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server" />
         <asp:Label ID="Label11" runat="server" />
-        <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server" />
+        <label for="ddlDEFAULTCREDIT">DEFAULTCREDIT</label> <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <select id="ddlFEEGROUP" runat="server"></select>
-        <asp:CheckBox ID="cbISSEA" runat="server" />
-        <asp:CheckBox ID="cbISAIR" runat="server" />
-        <asp:CheckBox ID="cbISTRUCKING" runat="server" />
-        <asp:CheckBox ID="cbISTRUCKINGFIXED" runat="server" />
-        <asp:CheckBox ID="cbISWMS" runat="server" />
+        <label for="ddlFEEGROUP">FEEGROUP</label> <select id="ddlFEEGROUP" runat="server"></select>
+        <asp:CheckBox ID="cbISSEA" runat="server" Text="ISSEA" />
+        <asp:CheckBox ID="cbISAIR" runat="server" Text="ISAIR" />
+        <asp:CheckBox ID="cbISTRUCKING" runat="server" Text="ISTRUCKING" />
+        <asp:CheckBox ID="cbISTRUCKINGFIXED" runat="server" Text="ISTRUCKINGFIXED" />
+        <asp:CheckBox ID="cbISWMS" runat="server" Text="ISWMS" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdNAME" runat="server" />
         <input type="hidden" id="hd_comboDEFAULTCURR" runat="server" />
         <input type="hidden" id="hd_comboFEEGROUP" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbFEECODE" runat="server" />
-        <asp:TextBox ID="tbFEENAME" runat="server" />
+        <label for="tbFEECODE">FEECODE</label> <asp:TextBox ID="tbFEECODE" runat="server" />
+        <label for="tbFEENAME">FEENAME</label> <asp:TextBox ID="tbFEENAME" runat="server" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
 </body>

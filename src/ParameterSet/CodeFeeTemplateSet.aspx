@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
-        <asp:TextBox ID="tbNAME" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <label for="tbNAME">NAME</label> <asp:TextBox ID="tbNAME" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -8,20 +8,20 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvOptype" runat="server"></div>
-        <select id="sel_optype" runat="server"><option value="1" selected="selected">海运出口</option><option value="2">海运进口</option><option value="3">报关业务</option></select>
+        <label for="sel_optype">optype</label> <select id="sel_optype" runat="server"><option value="1" selected="selected">海运出口</option><option value="2">海运进口</option><option value="3">报关业务</option></select>
         <div id="dvDescription" runat="server"></div>
-        <select id="sel_feetype" runat="server"><option value="1" selected="selected">收</option><option value="2">付</option></select>
+        <label for="sel_feetype">feetype</label> <select id="sel_feetype" runat="server"><option value="1" selected="selected">收</option><option value="2">付</option></select>
         <div id="dvType" runat="server"></div>
-        <input type="text" id="txt_name" runat="server" />
+        <label for="txt_name">name</label> <input type="text" id="txt_name" runat="server" />
         <div id="dvImgUrl" runat="server"></div>
-        <input type="text" id="txt_description" runat="server" />
+        <label for="txt_description">description</label> <input type="text" id="txt_description" runat="server" />
         <div id="dvCreateUser" runat="server"></div>
         <div id="txt_createuser" runat="server"></div>
         <div id="dvCreateTime" runat="server"></div>
         <div id="txt_createtime" runat="server"></div>
         <div id="dvRemark" runat="server"></div>
-        <input type="text" id="txt_remark" runat="server" />
-        <input type="button" id="btn_update" runat="server" />
+        <label for="txt_remark">remark</label> <input type="text" id="txt_remark" runat="server" />
+        <input type="button" id="btn_update" runat="server" value="update" />
         <div id="dvAf" runat="server"></div>
         <div id="dvStl" runat="server"></div>
         <div id="dvDf" runat="server"></div>

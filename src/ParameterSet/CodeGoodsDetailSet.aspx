@@ -8,13 +8,13 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label62" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <asp:TextBox ID="tbGOODSDETAILNAME" runat="server" />
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="tbGOODSDETAILNAME">GOODSDETAILNAME</label> <asp:TextBox ID="tbGOODSDETAILNAME" runat="server" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
     </form>

@@ -7,21 +7,21 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbGOODSDETAILNAME" runat="server" />
+        <label for="tbGOODSDETAILNAME">GOODSDETAILNAME</label> <asp:TextBox ID="tbGOODSDETAILNAME" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -7,32 +7,32 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
-        <asp:CheckBox ID="cbISSTOP" runat="server" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
+        <asp:CheckBox ID="cbISSTOP" runat="server" Text="ISSTOP" />
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlGoodsType" runat="server"></select>
+        <label for="ddlGoodsType">GoodsType</label> <select id="ddlGoodsType" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbGOODCODE" runat="server" />
+        <label for="tbGOODCODE">GOODCODE</label> <asp:TextBox ID="tbGOODCODE" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbGOODNAME" runat="server" />
+        <label for="tbGOODNAME">GOODNAME</label> <asp:TextBox ID="tbGOODNAME" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbARRATE" runat="server" />
+        <label for="tbARRATE">ARRATE</label> <asp:TextBox ID="tbARRATE" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbAPRATE" runat="server" />
+        <label for="tbAPRATE">APRATE</label> <asp:TextBox ID="tbAPRATE" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbAROUTRATE" runat="server" />
+        <label for="tbAROUTRATE">AROUTRATE</label> <asp:TextBox ID="tbAROUTRATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbAPOUTRATE" runat="server" />
+        <label for="tbAPOUTRATE">APOUTRATE</label> <asp:TextBox ID="tbAPOUTRATE" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbDESCRIP" runat="server" />
+        <label for="tbDESCRIP">DESCRIP</label> <asp:TextBox ID="tbDESCRIP" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hd_comboGoodsTypeName" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

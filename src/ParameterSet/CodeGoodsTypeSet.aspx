@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbGoodsTypeName" runat="server" />
+        <label for="tbGoodsTypeName">GoodsTypeName</label> <asp:TextBox ID="tbGoodsTypeName" runat="server" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" />
+        <asp:Button ID="btDel" runat="server" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
 </body>

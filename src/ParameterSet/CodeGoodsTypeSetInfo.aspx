@@ -7,20 +7,20 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbGoodsTypeCode" runat="server" />
+        <label for="tbGoodsTypeCode">GoodsTypeCode</label> <asp:TextBox ID="tbGoodsTypeCode" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbGoodsTypeName" runat="server" />
+        <label for="tbGoodsTypeName">GoodsTypeName</label> <asp:TextBox ID="tbGoodsTypeName" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbDescription" runat="server" />
+        <label for="tbDescription">Description</label> <asp:TextBox ID="tbDescription" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbLANE" runat="server" />
-        <asp:TextBox ID="tbLANEEN" runat="server" />
+        <label for="tbLANE">LANE</label> <asp:TextBox ID="tbLANE" runat="server" />
+        <label for="tbLANEEN">LANEEN</label> <asp:TextBox ID="tbLANEEN" runat="server" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
 </body>

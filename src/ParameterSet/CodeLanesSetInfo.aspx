@@ -7,23 +7,23 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbLANEID" runat="server" />
+        <label for="tbLANEID">LANEID</label> <asp:TextBox ID="tbLANEID" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbLANE" runat="server" />
+        <label for="tbLANE">LANE</label> <asp:TextBox ID="tbLANE" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbLANEEN" runat="server" />
+        <label for="tbLANEEN">LANEEN</label> <asp:TextBox ID="tbLANEEN" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbEDICODE" runat="server" />
+        <label for="tbEDICODE">EDICODE</label> <asp:TextBox ID="tbEDICODE" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdLANE" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

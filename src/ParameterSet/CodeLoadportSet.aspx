@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbCNAME" runat="server" />
+        <label for="tbCNAME">CNAME</label> <asp:TextBox ID="tbCNAME" runat="server" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
 </body>

@@ -7,47 +7,47 @@
 </head>
 <body>
     <form id="formCodeOwefeeModuleSet" runat="server">
-        <asp:ImageButton ID="imgadd" runat="server" OnClick="imgadd_Click" />
-        <asp:Button ID="btCreate" runat="server" OnClick="btCreate_Click" />
+        <asp:ImageButton ID="imgadd" runat="server" OnClick="imgadd_Click" AlternateText="add" />
+        <asp:Button ID="btCreate" runat="server" OnClick="btCreate_Click" Text="Create" />
         <asp:GridView ID="gvModule" runat="server" AutoGenerateColumns="false" OnRowCommand="gvModule_RowCommand" OnRowDataBound="gvModule_RowDataBound">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="MODULENAME"><ItemTemplate><asp:TextBox ID="txt_MODULENAME" runat="server" Text='<%# Eval("MODULENAME") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" Text="tSelect" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="MODULENAME"><ItemTemplate><label for="txt_MODULENAME">MODULENAME</label> <asp:TextBox ID="txt_MODULENAME" runat="server" Text='<%# Eval("MODULENAME") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField><ItemTemplate>
                     <asp:LinkButton ID="lbSave" runat="server" CommandName="saveCon" CommandArgument='<%# Eval("GID") %>' Text="保存" />
                     <asp:LinkButton ID="lbDelete" runat="server" CommandName="deleteCon" CommandArgument='<%# Eval("GID") %>' Text="删除" />
                 </ItemTemplate></asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <asp:ListBox ID="ListBox2" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
-        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
-        <asp:Button ID="Button3" runat="server" OnClick="Button3_Click" />
-        <asp:Button ID="Button4" runat="server" OnClick="Button4_Click" />
-        <asp:Button ID="Button5" runat="server" OnClick="Button5_Click" />
-        <asp:ListBox ID="ListBox1" runat="server" />
-        <asp:ImageButton ID="imgaddfee" runat="server" OnClick="imgaddfee_Click" />
+        <label for="ListBox2">ListBox2</label> <asp:ListBox ID="ListBox2" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="Button2" />
+        <asp:Button ID="Button3" runat="server" OnClick="Button3_Click" Text="Button3" />
+        <asp:Button ID="Button4" runat="server" OnClick="Button4_Click" Text="Button4" />
+        <asp:Button ID="Button5" runat="server" OnClick="Button5_Click" Text="Button5" />
+        <label for="ListBox1">ListBox1</label> <asp:ListBox ID="ListBox1" runat="server" />
+        <asp:ImageButton ID="imgaddfee" runat="server" OnClick="imgaddfee_Click" AlternateText="addfee" />
         <asp:GridView ID="gvFee" runat="server" AutoGenerateColumns="false" OnRowCommand="gvFee_RowCommand" OnRowDataBound="gvFee_RowDataBound">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="FIELDNAME"><ItemTemplate><asp:TextBox ID="txt_FIELDNAME" runat="server" Text='<%# Eval("FIELDNAME") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="rbtSelect" runat="server" Text="tSelect" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="FIELDNAME"><ItemTemplate><label for="txt_FIELDNAME">FIELDNAME</label> <asp:TextBox ID="txt_FIELDNAME" runat="server" Text='<%# Eval("FIELDNAME") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField><ItemTemplate>
                     <asp:LinkButton ID="lbSave" runat="server" CommandName="saveCon" CommandArgument='<%# Eval("GID") %>' Text="保存" />
                     <asp:LinkButton ID="lbDelete" runat="server" CommandName="deleteCon" CommandArgument='<%# Eval("GID") %>' Text="删除" />
                 </ItemTemplate></asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <asp:ListBox ID="ListBox4" runat="server" />
-        <asp:Button ID="Button6" runat="server" OnClick="Button6_Click" />
-        <asp:Button ID="Button7" runat="server" OnClick="Button7_Click" />
-        <asp:Button ID="Button8" runat="server" OnClick="Button8_Click" />
-        <asp:Button ID="Button9" runat="server" OnClick="Button9_Click" />
-        <asp:Button ID="Button10" runat="server" OnClick="Button10_Click" />
-        <asp:ListBox ID="ListBox3" runat="server" />
+        <label for="ListBox4">ListBox4</label> <asp:ListBox ID="ListBox4" runat="server" />
+        <asp:Button ID="Button6" runat="server" OnClick="Button6_Click" Text="Button6" />
+        <asp:Button ID="Button7" runat="server" OnClick="Button7_Click" Text="Button7" />
+        <asp:Button ID="Button8" runat="server" OnClick="Button8_Click" Text="Button8" />
+        <asp:Button ID="Button9" runat="server" OnClick="Button9_Click" Text="Button9" />
+        <asp:Button ID="Button10" runat="server" OnClick="Button10_Click" Text="Button10" />
+        <label for="ListBox3">ListBox3</label> <asp:ListBox ID="ListBox3" runat="server" />
         <input type="hidden" id="gv_gid" runat="server" />
         <input type="hidden" id="gv_gidfee" runat="server" />
-        <asp:LinkButton ID="btgvfee" runat="server" OnClick="btgvfee_Click" />
-        <asp:LinkButton ID="btgvDetailFee" runat="server" OnClick="btgvDetailFee_Click" />
+        <asp:LinkButton ID="btgvfee" runat="server" OnClick="btgvfee_Click" Text="gvfee" />
+        <asp:LinkButton ID="btgvDetailFee" runat="server" OnClick="btgvDetailFee_Click" Text="gvDetailFee" />
         <input type="hidden" id="Hidden0" runat="server" />
         <input type="hidden" id="Hidden1" runat="server" />
     </form>

@@ -7,20 +7,20 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbPKGS" runat="server" />
+        <label for="tbPKGS">PKGS</label> <asp:TextBox ID="tbPKGS" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCEXPLAIN" runat="server" />
+        <label for="tbCEXPLAIN">CEXPLAIN</label> <asp:TextBox ID="tbCEXPLAIN" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbEDICODE" runat="server" />
+        <label for="tbEDICODE">EDICODE</label> <asp:TextBox ID="tbEDICODE" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -7,19 +7,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbSOURCENAME" runat="server" />
+        <label for="tbSOURCENAME">SOURCENAME</label> <asp:TextBox ID="tbSOURCENAME" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbSOURCEDETAIL" runat="server" />
+        <label for="tbSOURCEDETAIL">SOURCEDETAIL</label> <asp:TextBox ID="tbSOURCEDETAIL" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdSOURCEID" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -11,9 +11,9 @@
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
-        <asp:TextBox ID="tbSOURCENAME" runat="server" />
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <label for="tbSOURCENAME">SOURCENAME</label> <asp:TextBox ID="tbSOURCENAME" runat="server" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

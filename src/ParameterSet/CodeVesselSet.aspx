@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
@@ -18,7 +18,7 @@
         <input type="hidden" id="hid_sel" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <img id="imgAdd2" runat="server" alt="" />
         <img id="imgDel2" runat="server" alt="" />
@@ -30,11 +30,11 @@
         <input type="hidden" id="hid_handle" runat="server" />
         <input type="hidden" id="hid_strSel" runat="server" />
         <input type="hidden" id="hid_id2" runat="server" />
-        <asp:Button ID="btBLORDERNO" runat="server" OnClick="btBLORDERNO_Click" />
-        <asp:Button ID="btISSUETYPE" runat="server" OnClick="btISSUETYPE_Click" />
-        <asp:Button ID="btREMARK" runat="server" OnClick="btREMARK_Click" />
-        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
-        <asp:Button ID="btDel2" runat="server" OnClick="btDel2_Click" />
+        <asp:Button ID="btBLORDERNO" runat="server" OnClick="btBLORDERNO_Click" Text="BLORDERNO" />
+        <asp:Button ID="btISSUETYPE" runat="server" OnClick="btISSUETYPE_Click" Text="ISSUETYPE" />
+        <asp:Button ID="btREMARK" runat="server" OnClick="btREMARK_Click" Text="REMARK" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" Text="Add" />
+        <asp:Button ID="btDel2" runat="server" OnClick="btDel2_Click" Text="Del2" />
         <div id="dvSaveState2" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />

@@ -7,23 +7,23 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbVESSEL" runat="server" />
+        <label for="tbVESSEL">VESSEL</label> <asp:TextBox ID="tbVESSEL" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCNAME" runat="server" />
+        <label for="tbCNAME">CNAME</label> <asp:TextBox ID="tbCNAME" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbEDICODE" runat="server" />
+        <label for="tbEDICODE">EDICODE</label> <asp:TextBox ID="tbEDICODE" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hd_comboCARRIER" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

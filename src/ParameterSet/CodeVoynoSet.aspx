@@ -7,27 +7,27 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbVESSEL" runat="server" />
+        <label for="tbVESSEL">VESSEL</label> <asp:TextBox ID="tbVESSEL" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbVOYNO" runat="server" />
+        <label for="tbVOYNO">VOYNO</label> <asp:TextBox ID="tbVOYNO" runat="server" />
         <asp:Label ID="Label44" runat="server" />
-        <select id="ddlPORTLOAD" runat="server"></select>
+        <label for="ddlPORTLOAD">PORTLOAD</label> <select id="ddlPORTLOAD" runat="server"></select>
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlENTREPORT" runat="server"></select>
+        <label for="ddlENTREPORT">ENTREPORT</label> <select id="ddlENTREPORT" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
+        <label for="tbCLOSINGDATE">CLOSINGDATE</label> <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
         <asp:Label ID="Label45" runat="server" />
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbETA" runat="server" />
+        <label for="tbETA">ETA</label> <asp:TextBox ID="tbETA" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlYARD" runat="server"></select>
+        <label for="ddlYARD">YARD</label> <select id="ddlYARD" runat="server"></select>
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
@@ -37,7 +37,7 @@
         <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
         <input type="hidden" id="hd_comboENTREPORT" runat="server" />
         <input type="hidden" id="hd_comboYARD" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
     </form>
 </body>
 </html>

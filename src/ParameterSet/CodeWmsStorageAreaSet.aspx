@@ -7,24 +7,24 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibEnter" runat="server"></div>
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlSTORAGENAME" runat="server"></select>
+        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbAREACODE" runat="server" />
+        <label for="tbAREACODE">AREACODE</label> <asp:TextBox ID="tbAREACODE" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbAREANAME" runat="server" />
+        <label for="tbAREANAME">AREANAME</label> <asp:TextBox ID="tbAREANAME" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbACREAGE" runat="server" />
-        <asp:CheckBox ID="cbISENABLE" runat="server" />
+        <label for="tbACREAGE">ACREAGE</label> <asp:TextBox ID="tbACREAGE" runat="server" />
+        <asp:CheckBox ID="cbISENABLE" runat="server" Text="ISENABLE" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hd_comboSTORAGENAME" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label3" runat="server" />
-        <asp:DropDownList ID="ddlKEYTYPE" runat="server" />
+        <label for="ddlKEYTYPE">KEYTYPE</label> <asp:DropDownList ID="ddlKEYTYPE" runat="server" />
         <div id="btn_recvadd" runat="server"></div>
         <div id="btn_recvsave" runat="server"></div>
         <div id="btn_recvdel" runat="server"></div>

@@ -7,21 +7,21 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlCURRENCY" runat="server"></select>
+        <label for="ddlCURRENCY">CURRENCY</label> <select id="ddlCURRENCY" runat="server"></select>
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbVALUE" runat="server" />
+        <label for="tbVALUE">VALUE</label> <asp:TextBox ID="tbVALUE" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:DropDownList ID="ddlTYPE" runat="server"><asp:ListItem Value="common" Selected="True">common</asp:ListItem><asp:ListItem Value="shipping">shipping</asp:ListItem><asp:ListItem Value="account">account</asp:ListItem></asp:DropDownList>
+        <label for="ddlTYPE">TYPE</label> <asp:DropDownList ID="ddlTYPE" runat="server"><asp:ListItem Value="common" Selected="True">common</asp:ListItem><asp:ListItem Value="shipping">shipping</asp:ListItem><asp:ListItem Value="account">account</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbSTARTTIME" runat="server" />
+        <label for="tbSTARTTIME">STARTTIME</label> <asp:TextBox ID="tbSTARTTIME" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="tbSTARTTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbENDTIME" runat="server" />
+        <label for="tbENDTIME">ENDTIME</label> <asp:TextBox ID="tbENDTIME" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="tbENDTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <asp:DropDownList ID="ddlLOCKFLAG" runat="server" />
-        <select id="ddlPODLOAD" runat="server"></select>
-        <select id="ddlDESTINATION" runat="server"></select>
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
+        <label for="ddlLOCKFLAG">LOCKFLAG</label> <asp:DropDownList ID="ddlLOCKFLAG" runat="server" />
+        <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
+        <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="divexcel" runat="server"></div>
@@ -25,9 +25,9 @@
         <a id="ibIssue1" runat="server"></a>
         <a id="ibIssue2" runat="server"></a>
         <a id="ibIssue3" runat="server"></a>
-        <input type="file" id="import_file" runat="server" />
-        <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" />
-        <input type="button" id="btERAR" runat="server" />
+        <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
+        <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" Text="Excel2" />
+        <input type="button" id="btERAR" runat="server" value="ERAR" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -47,8 +47,8 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

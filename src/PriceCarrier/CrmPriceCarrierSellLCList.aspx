@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -28,7 +28,7 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
         <asp:Button ID="btExcel2" runat="server" Text="btExcel2" OnClick="btExcel2_Click" />
     </form>
 </body>

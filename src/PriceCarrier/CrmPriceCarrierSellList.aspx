@@ -7,18 +7,18 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlPODLOAD" runat="server"></select>
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
-        <select id="ddlDESTINATION" runat="server"></select>
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
+        <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
         <img id="imgEdit" runat="server" alt="" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -36,7 +36,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

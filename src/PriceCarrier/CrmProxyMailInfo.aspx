@@ -8,17 +8,17 @@
 <body>
     <form id="form1" runat="server">
         <div id="divibAdd" runat="server"></div>
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
-        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" Text="ISISSUE" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbTITLE" runat="server" />
+        <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <asp:TextBox ID="tbCONTENTS" runat="server" />
+        <label for="tbCONTENTS">CONTENTS</label> <asp:TextBox ID="tbCONTENTS" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />

@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <asp:Label ID="lbTITLE" runat="server" />
         <asp:Label ID="lbBEGINTIME" runat="server" />
-        <asp:TextBox ID="tbCONTENTS" runat="server" />
+        <label for="tbCONTENTS">CONTENTS</label> <asp:TextBox ID="tbCONTENTS" runat="server" />
     </form>
 </body>
 </html>

@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbTITLE" runat="server" />
-        <asp:TextBox ID="tbBEGINTIME" runat="server" />
-        <asp:TextBox ID="tbBEGINTIME2" runat="server" />
+        <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
+        <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
+        <label for="tbBEGINTIME2">BEGINTIME2</label> <asp:TextBox ID="tbBEGINTIME2" runat="server" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>

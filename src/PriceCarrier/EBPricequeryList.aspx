@@ -7,18 +7,18 @@
 </head>
 <body>
     <form id="FormEBPL" runat="server">
-        <select id="ddlPODLOAD" runat="server"></select>
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
-        <select id="ddlDESTINATION" runat="server"></select>
-        <asp:LinkButton ID="lbEdit" runat="server" />
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
+        <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
+        <asp:LinkButton ID="lbEdit" runat="server" Text="Edit" />
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -36,8 +36,8 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdtimeCount" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
-        <asp:Button ID="btSelect" runat="server" OnClick="btSelect_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <asp:Button ID="btSelect" runat="server" OnClick="btSelect_Click" Text="Select" />
         <asp:Button ID="btSubmit" runat="server" Text="btSubmit" OnClick="btSubmit_Click" />
     </form>
 </body>

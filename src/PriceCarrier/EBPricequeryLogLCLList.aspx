@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlPODLOAD" runat="server"></select>
-        <select id="ddlDESTINATION" runat="server"></select>
-        <select id="ddlCARRIER" runat="server"></select>
-        <select id="ddlLANE" runat="server"></select>
-        <asp:TextBox ID="tbLOGTIME" runat="server" />
-        <asp:TextBox ID="tbLOGTIME2" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
+        <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
+        <label for="tbLOGTIME">LOGTIME</label> <asp:TextBox ID="tbLOGTIME" runat="server" />
+        <label for="tbLOGTIME2">LOGTIME2</label> <asp:TextBox ID="tbLOGTIME2" runat="server" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -32,7 +32,7 @@
         <input type="hidden" id="hdCompanyid" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -8,20 +8,20 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <div id="divibAdd" runat="server"></div>
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
-        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
+        <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" Text="ISISSUE" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbTITLE" runat="server" />
+        <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <asp:TextBox ID="tbCONTENTS" runat="server" />
+        <label for="tbCONTENTS">CONTENTS</label> <asp:TextBox ID="tbCONTENTS" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU" runat="server" />
+        <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
+        <input type="button" id="btFU" runat="server" value="FU" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>

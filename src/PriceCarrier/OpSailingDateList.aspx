@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlISISSUE" runat="server" />
-        <asp:TextBox ID="tbTITLE" runat="server" />
-        <asp:TextBox ID="tbCREATETIME" runat="server" />
-        <asp:TextBox ID="tbCREATETIME2" runat="server" />
+        <label for="ddlISISSUE">ISISSUE</label> <asp:DropDownList ID="ddlISISSUE" runat="server" />
+        <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
+        <label for="tbCREATETIME">CREATETIME</label> <asp:TextBox ID="tbCREATETIME" runat="server" />
+        <label for="tbCREATETIME2">CREATETIME2</label> <asp:TextBox ID="tbCREATETIME2" runat="server" />
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
@@ -19,7 +19,7 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -34,8 +34,8 @@
         <input type="hidden" id="isISSUE" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_vessel" runat="server"></select>
-        <select id="sel_voyno" runat="server"></select>
-        <input type="text" id="txt_begin" runat="server" />
-        <input type="text" id="txt_end" runat="server" />
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
+        <label for="txt_begin">begin</label> <input type="text" id="txt_begin" runat="server" />
+        <label for="txt_end">end</label> <input type="text" id="txt_end" runat="server" />
         <div id="mygrid_container_feesearch" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />

@@ -7,33 +7,33 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_option1" runat="server"></select>
-        <select id="sel_name1" runat="server"></select>
-        <select id="sel_equal1" runat="server"></select>
-        <input type="text" id="txt_value1" runat="server" />
-        <select id="sel_option2" runat="server"></select>
-        <select id="sel_name2" runat="server"></select>
-        <select id="sel_equal2" runat="server"></select>
-        <input type="text" id="txt_value2" runat="server" />
-        <select id="sel_option3" runat="server"></select>
-        <select id="sel_name3" runat="server"></select>
-        <select id="sel_equal3" runat="server"></select>
-        <input type="text" id="txt_value3" runat="server" />
-        <select id="sel_option4" runat="server"></select>
-        <select id="sel_name4" runat="server"></select>
-        <select id="sel_equal4" runat="server"></select>
-        <input type="text" id="txt_value4" runat="server" />
-        <select id="sel_option5" runat="server"></select>
-        <select id="sel_name5" runat="server"></select>
-        <select id="sel_equal5" runat="server"></select>
-        <input type="text" id="txt_value5" runat="server" />
-        <select id="sel_option6" runat="server"></select>
-        <select id="sel_name6" runat="server"></select>
-        <select id="sel_equal6" runat="server"></select>
-        <input type="text" id="txt_value6" runat="server" />
-        <input type="button" id="btn_search" runat="server" />
-        <input type="button" id="btn_cancel" runat="server" />
-        <input type="button" id="btn_initsearch" runat="server" />
+        <label for="sel_option1">option1</label> <select id="sel_option1" runat="server"></select>
+        <label for="sel_name1">name1</label> <select id="sel_name1" runat="server"></select>
+        <label for="sel_equal1">equal1</label> <select id="sel_equal1" runat="server"></select>
+        <label for="txt_value1">value1</label> <input type="text" id="txt_value1" runat="server" />
+        <label for="sel_option2">option2</label> <select id="sel_option2" runat="server"></select>
+        <label for="sel_name2">name2</label> <select id="sel_name2" runat="server"></select>
+        <label for="sel_equal2">equal2</label> <select id="sel_equal2" runat="server"></select>
+        <label for="txt_value2">value2</label> <input type="text" id="txt_value2" runat="server" />
+        <label for="sel_option3">option3</label> <select id="sel_option3" runat="server"></select>
+        <label for="sel_name3">name3</label> <select id="sel_name3" runat="server"></select>
+        <label for="sel_equal3">equal3</label> <select id="sel_equal3" runat="server"></select>
+        <label for="txt_value3">value3</label> <input type="text" id="txt_value3" runat="server" />
+        <label for="sel_option4">option4</label> <select id="sel_option4" runat="server"></select>
+        <label for="sel_name4">name4</label> <select id="sel_name4" runat="server"></select>
+        <label for="sel_equal4">equal4</label> <select id="sel_equal4" runat="server"></select>
+        <label for="txt_value4">value4</label> <input type="text" id="txt_value4" runat="server" />
+        <label for="sel_option5">option5</label> <select id="sel_option5" runat="server"></select>
+        <label for="sel_name5">name5</label> <select id="sel_name5" runat="server"></select>
+        <label for="sel_equal5">equal5</label> <select id="sel_equal5" runat="server"></select>
+        <label for="txt_value5">value5</label> <input type="text" id="txt_value5" runat="server" />
+        <label for="sel_option6">option6</label> <select id="sel_option6" runat="server"></select>
+        <label for="sel_name6">name6</label> <select id="sel_name6" runat="server"></select>
+        <label for="sel_equal6">equal6</label> <select id="sel_equal6" runat="server"></select>
+        <label for="txt_value6">value6</label> <input type="text" id="txt_value6" runat="server" />
+        <input type="button" id="btn_search" runat="server" value="search" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_initsearch" runat="server" value="initsearch" />
         <input type="hidden" id="h_handle" runat="server" />
         <input type="hidden" id="h_searchcache" runat="server" />
         <input type="hidden" id="h_opentype" runat="server" />

@@ -11,24 +11,24 @@
         <div id="btn_accept" runat="server"></div>
         <div id="btn_reject" runat="server"></div>
         <div id="dvCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvBillNO" runat="server"></div>
         <div id="dvSettleTime" runat="server"></div>
         <div id="dvVessel" runat="server"></div>
-        <select id="sel_vessel" runat="server"></select>
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
         <div id="dvVoyno" runat="server"></div>
-        <select id="sel_voyno" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
         <div id="dvFeeName" runat="server"></div>
-        <select id="sel_feename" runat="server"></select>
+        <label for="sel_feename">feename</label> <select id="sel_feename" runat="server"></select>
         <div id="dvBSType" runat="server"></div>
-        <select id="sel_bstype" runat="server"></select>
+        <label for="sel_bstype">bstype</label> <select id="sel_bstype" runat="server"></select>
         <div id="dvFeeType" runat="server"></div>
-        <select id="sel_feetype" runat="server"></select>
-        <select id="sel_currency" runat="server"></select>
+        <label for="sel_feetype">feetype</label> <select id="sel_feetype" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
         <div id="divCHEQUENUMREMARK" runat="server"></div>
-        <input type="text" id="txt_CHEQUENUMREMARK" runat="server" />
+        <label for="txt_CHEQUENUMREMARK">CHEQUENUMREMARK</label> <input type="text" id="txt_CHEQUENUMREMARK" runat="server" />
         <div id="mygrid_container_total" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <input type="hidden" id="h_bsno" runat="server" />

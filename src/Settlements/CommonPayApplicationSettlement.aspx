@@ -9,23 +9,23 @@
     <form id="form1" runat="server">
         <div id="btn_settle" runat="server"></div>
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billNO" runat="server" />
+        <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
-        <input type="text" id="txt_billStatus" runat="server" />
+        <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_applyTime" runat="server" />
+        <label for="txt_applyTime">applyTime</label> <input type="text" id="txt_applyTime" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_applicant" runat="server" />
+        <label for="txt_applicant">applicant</label> <input type="text" id="txt_applicant" runat="server" />
         <div id="dvCustomerName" runat="server"></div>
-        <input type="text" id="txt_customerName" runat="server" />
+        <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
         <div id="dvPayableTime" runat="server"></div>
-        <input type="text" id="txt_payableDate" runat="server" />
+        <label for="txt_payableDate">payableDate</label> <input type="text" id="txt_payableDate" runat="server" />
         <div id="dvChequePayable" runat="server"></div>
-        <input type="text" id="txt_chequePayable" runat="server" />
+        <label for="txt_chequePayable">chequePayable</label> <input type="text" id="txt_chequePayable" runat="server" />
         <div id="mygrid_container_total" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <input type="hidden" id="h_bsno" runat="server" />

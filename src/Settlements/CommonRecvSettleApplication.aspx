@@ -8,29 +8,29 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvBillNO" runat="server"></div>
         <div id="dvSettleTime" runat="server"></div>
-        <input type="button" id="input1" runat="server" />
-        <input type="button" id="Button1" runat="server" />
+        <input type="button" id="input1" runat="server" value="input1" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <div id="dvVessel" runat="server"></div>
-        <select id="sel_vessel" runat="server"></select>
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
         <div id="dvVoyno" runat="server"></div>
-        <select id="sel_voyno" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
         <div id="dvFeeName" runat="server"></div>
-        <select id="sel_feename" runat="server"></select>
+        <label for="sel_feename">feename</label> <select id="sel_feename" runat="server"></select>
         <div id="dvBSType" runat="server"></div>
-        <select id="sel_bstype" runat="server"></select>
+        <label for="sel_bstype">bstype</label> <select id="sel_bstype" runat="server"></select>
         <div id="dvFeeType" runat="server"></div>
-        <select id="sel_feetype" runat="server"></select>
-        <select id="sel_currency" runat="server"></select>
+        <label for="sel_feetype">feetype</label> <select id="sel_feetype" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
         <div id="dvACCDATE" runat="server"></div>
         <div id="Div2" runat="server"></div>
-        <select id="ddlOP" runat="server"></select>
+        <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
-        <input type="checkbox" id="ck_rmb" runat="server" />
-        <input type="checkbox" id="ck_usd" runat="server" />
+        <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
+        <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />

@@ -8,28 +8,28 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billNO" runat="server" />
+        <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvCustomerName" runat="server"></div>
-        <input type="text" id="txt_customerName" runat="server" />
+        <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
-        <input type="text" id="txt_billStatus" runat="server" />
+        <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
         <div id="dvVoucherNO" runat="server"></div>
-        <input type="text" id="txt_voucherNO" runat="server" />
+        <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvChequeNo" runat="server"></div>
-        <input type="text" id="txt_chequeno" runat="server" />
+        <label for="txt_chequeno">chequeno</label> <input type="text" id="txt_chequeno" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_settleUser" runat="server" />
+        <label for="txt_settleUser">settleUser</label> <input type="text" id="txt_settleUser" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_settleTime" runat="server" />
+        <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <div id="Div1" runat="server"></div>
-        <input type="text" id="txt_chequenousd" runat="server" />
+        <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" />
-        <input type="button" id="btn_post" runat="server" />
-        <asp:Button ID="btn_cancelsettle" runat="server" OnClick="btn_cancelsettle_Click" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" value="enter" />
+        <input type="button" id="btn_post" runat="server" value="post" />
+        <asp:Button ID="btn_cancelsettle" runat="server" OnClick="btn_cancelsettle_Click" Text="cancelsettle" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

@@ -8,25 +8,25 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billNO" runat="server" />
+        <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvCustomerName" runat="server"></div>
-        <input type="text" id="txt_customerName" runat="server" />
+        <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
-        <input type="text" id="txt_billStatus" runat="server" />
+        <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
         <div id="dvChequeNo" runat="server"></div>
-        <input type="text" id="txt_chequeNo" runat="server" />
+        <label for="txt_chequeNo">chequeNo</label> <input type="text" id="txt_chequeNo" runat="server" />
         <div id="dvPayableTime" runat="server"></div>
-        <input type="text" id="txt_payableDate" runat="server" />
+        <label for="txt_payableDate">payableDate</label> <input type="text" id="txt_payableDate" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_applicant" runat="server" />
+        <label for="txt_applicant">applicant</label> <input type="text" id="txt_applicant" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_applyTime" runat="server" />
-        <asp:TextBox ID="chequenumermark" runat="server" />
+        <label for="txt_applyTime">applyTime</label> <input type="text" id="txt_applyTime" runat="server" />
+        <label for="chequenumermark">chequenumermark</label> <asp:TextBox ID="chequenumermark" runat="server" />
         <div id="mygrid_container_payappdo" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" value="enter" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

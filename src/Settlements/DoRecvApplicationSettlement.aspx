@@ -8,23 +8,23 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billNO" runat="server" />
+        <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvCustomerName" runat="server"></div>
-        <input type="text" id="txt_customerName" runat="server" />
+        <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
-        <input type="text" id="txt_billStatus" runat="server" />
+        <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
         <div id="dvVoucherNO" runat="server"></div>
-        <input type="text" id="txt_voucherNO" runat="server" />
+        <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvChequeNo" runat="server"></div>
-        <input type="text" id="txt_chequeno" runat="server" />
+        <label for="txt_chequeno">chequeno</label> <input type="text" id="txt_chequeno" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_settleUser" runat="server" />
+        <label for="txt_settleUser">settleUser</label> <input type="text" id="txt_settleUser" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_settleTime" runat="server" />
+        <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <div id="Div1" runat="server"></div>
-        <input type="text" id="txt_chequenousd" runat="server" />
+        <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
         <div id="YFDiv" runat="server"></div>
         <div id="Div11" runat="server"></div>
@@ -36,42 +36,42 @@
         <div id="Div23" runat="server"></div>
         <div id="Div24" runat="server"></div>
         <div id="Div25" runat="server"></div>
-        <input type="button" id="btAccess" runat="server" />
+        <input type="button" id="btAccess" runat="server" value="Access" />
         <div id="Div2" runat="server"></div>
-        <select id="ddl_bb1" runat="server"></select>
+        <label for="ddl_bb1">bb1</label> <select id="ddl_bb1" runat="server"></select>
         <div id="Div3" runat="server"></div>
-        <select id="ddl_bb2" runat="server"></select>
+        <label for="ddl_bb2">bb2</label> <select id="ddl_bb2" runat="server"></select>
         <div id="Div4" runat="server"></div>
-        <select id="ddl_bb3" runat="server"></select>
+        <label for="ddl_bb3">bb3</label> <select id="ddl_bb3" runat="server"></select>
         <div id="Div5" runat="server"></div>
-        <select id="ddl_bb4" runat="server"></select>
+        <label for="ddl_bb4">bb4</label> <select id="ddl_bb4" runat="server"></select>
         <div id="Div6" runat="server"></div>
-        <select id="ddl_bb5" runat="server"></select>
+        <label for="ddl_bb5">bb5</label> <select id="ddl_bb5" runat="server"></select>
         <div id="Div7" runat="server"></div>
-        <input type="text" id="txt_hl1" runat="server" />
+        <label for="txt_hl1">hl1</label> <input type="text" id="txt_hl1" runat="server" />
         <div id="Div8" runat="server"></div>
-        <input type="text" id="txt_hl2" runat="server" />
+        <label for="txt_hl2">hl2</label> <input type="text" id="txt_hl2" runat="server" />
         <div id="Div9" runat="server"></div>
-        <input type="text" id="txt_hl3" runat="server" />
+        <label for="txt_hl3">hl3</label> <input type="text" id="txt_hl3" runat="server" />
         <div id="Div10" runat="server"></div>
-        <input type="text" id="txt_hl4" runat="server" />
+        <label for="txt_hl4">hl4</label> <input type="text" id="txt_hl4" runat="server" />
         <div id="Div16" runat="server"></div>
-        <input type="text" id="txt_hl5" runat="server" />
+        <label for="txt_hl5">hl5</label> <input type="text" id="txt_hl5" runat="server" />
         <div id="Div17" runat="server"></div>
-        <input type="text" id="txt_je1" runat="server" />
+        <label for="txt_je1">je1</label> <input type="text" id="txt_je1" runat="server" />
         <div id="Div18" runat="server"></div>
-        <input type="text" id="txt_je2" runat="server" />
+        <label for="txt_je2">je2</label> <input type="text" id="txt_je2" runat="server" />
         <div id="Div19" runat="server"></div>
-        <input type="text" id="txt_je3" runat="server" />
+        <label for="txt_je3">je3</label> <input type="text" id="txt_je3" runat="server" />
         <div id="Div20" runat="server"></div>
-        <input type="text" id="txt_je4" runat="server" />
+        <label for="txt_je4">je4</label> <input type="text" id="txt_je4" runat="server" />
         <div id="Div21" runat="server"></div>
-        <input type="text" id="txt_je5" runat="server" />
+        <label for="txt_je5">je5</label> <input type="text" id="txt_je5" runat="server" />
         <div id="mygrid_recv_2" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" />
-        <input type="button" id="btn_print" runat="server" />
-        <input type="button" id="btn_cancel" runat="server" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" value="enter" />
+        <input type="button" id="btn_print" runat="server" value="print" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

@@ -8,24 +8,24 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billNO" runat="server" />
+        <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvCustomerName" runat="server"></div>
-        <input type="text" id="txt_customerName" runat="server" />
+        <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
-        <input type="text" id="txt_billStatus" runat="server" />
+        <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
         <div id="dvVoucherNO" runat="server"></div>
-        <input type="text" id="txt_voucherNO" runat="server" />
+        <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_settleUser" runat="server" />
+        <label for="txt_settleUser">settleUser</label> <input type="text" id="txt_settleUser" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_settleTime" runat="server" />
+        <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <div id="mygrid_container_do" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" />
-        <input type="button" id="btn_cancel" runat="server" />
-        <input type="button" id="btn_print" runat="server" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_enter" runat="server" value="enter" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_print" runat="server" value="print" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

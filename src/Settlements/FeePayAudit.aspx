@@ -10,9 +10,9 @@
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btprint" runat="server"></a>
         <a id="btprint2" runat="server"></a>
-        <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_billno" runat="server" />
+        <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="mygrid_container_payaudit" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_userid" runat="server" />

@@ -8,22 +8,22 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvRecvAmountNoVal" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_recvamount" runat="server" />
-        <select id="sel_currency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
-        <select id="sel_settletype" runat="server"></select>
-        <input type="text" id="txt_voucher" runat="server" />
-        <select id="sel_bank" runat="server"></select>
-        <select id="sel_account" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_recvamount">recvamount</label> <input type="text" id="txt_recvamount" runat="server" />
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
+        <label for="sel_settletype">settletype</label> <select id="sel_settletype" runat="server"></select>
+        <label for="txt_voucher">voucher</label> <input type="text" id="txt_voucher" runat="server" />
+        <label for="sel_bank">bank</label> <select id="sel_bank" runat="server"></select>
+        <label for="sel_account">account</label> <select id="sel_account" runat="server"></select>
         <div id="dvCreateUserVal" runat="server"></div>
-        <input type="text" id="txt_recvtime" runat="server" />
-        <input type="text" id="txt_name" runat="server" />
-        <select id="sel_verifycurrency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
-        <input type="text" id="txt_doamount" runat="server" />
-        <input type="text" id="txt_undoamount" runat="server" />
-        <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_save" runat="server" />
-        <input type="button" id="btn_cancel" runat="server" />
+        <label for="txt_recvtime">recvtime</label> <input type="text" id="txt_recvtime" runat="server" />
+        <label for="txt_name">name</label> <input type="text" id="txt_name" runat="server" />
+        <label for="sel_verifycurrency">verifycurrency</label> <select id="sel_verifycurrency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
+        <label for="txt_doamount">doamount</label> <input type="text" id="txt_doamount" runat="server" />
+        <label for="txt_undoamount">undoamount</label> <input type="text" id="txt_undoamount" runat="server" />
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
+        <input type="button" id="btn_save" runat="server" value="save" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_showname" runat="server" />
         <input type="hidden" id="h_clientid" runat="server" />

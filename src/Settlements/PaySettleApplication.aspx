@@ -10,13 +10,13 @@
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btprint" runat="server"></a>
         <a id="btprint2" runat="server"></a>
-        <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <input type="button" id="input1" runat="server" />
-        <input type="text" id="txt_billno" runat="server" />
-        <input type="text" id="txt_blno" runat="server" />
-        <input type="text" id="txt_other" runat="server" />
-        <input type="button" id="input2" runat="server" />
+        <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <input type="button" id="input1" runat="server" value="input1" />
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
+        <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
+        <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
+        <input type="button" id="input2" runat="server" value="input2" />
         <div id="mygrid_container_application" runat="server"></div>
         <input type="hidden" id="h_mod" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />

@@ -8,29 +8,29 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billno" runat="server" />
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="dvCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvSettleMode" runat="server"></div>
-        <input type="text" id="txt_settlemode" runat="server" />
+        <label for="txt_settlemode">settlemode</label> <input type="text" id="txt_settlemode" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settletype" runat="server"></select>
+        <label for="sel_settletype">settletype</label> <select id="sel_settletype" runat="server"></select>
         <div id="dvAccount" runat="server"></div>
-        <input type="text" id="txt_chequepayable" runat="server" />
+        <label for="txt_chequepayable">chequepayable</label> <input type="text" id="txt_chequepayable" runat="server" />
         <div id="dvApplyUser" runat="server"></div>
-        <input type="text" id="txt_applyuser" runat="server" />
+        <label for="txt_applyuser">applyuser</label> <input type="text" id="txt_applyuser" runat="server" />
         <div id="dvApplyTime" runat="server"></div>
-        <input type="text" id="txt_applytime" runat="server" />
+        <label for="txt_applytime">applytime</label> <input type="text" id="txt_applytime" runat="server" />
         <div id="dvPayableTime" runat="server"></div>
-        <input type="text" id="txt_payabletime" runat="server" />
+        <label for="txt_payabletime">payabletime</label> <input type="text" id="txt_payabletime" runat="server" />
         <div id="dvRMB" runat="server"></div>
-        <input type="text" id="txt_rmb" runat="server" />
+        <label for="txt_rmb">rmb</label> <input type="text" id="txt_rmb" runat="server" />
         <div id="dvUSD" runat="server"></div>
-        <input type="text" id="txt_usd" runat="server" />
+        <label for="txt_usd">usd</label> <input type="text" id="txt_usd" runat="server" />
         <div id="divCHEQUENUMREMARK" runat="server"></div>
-        <asp:TextBox ID="txtCHEQUENUMREMARK" runat="server" />
+        <label for="txtCHEQUENUMREMARK">CHEQUENUMREMARK</label> <asp:TextBox ID="txtCHEQUENUMREMARK" runat="server" />
         <div id="dvRemark" runat="server"></div>
-        <textarea id="txt_remark" runat="server"></textarea>
+        <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <input type="hidden" id="h_paysettleappid" runat="server" />

@@ -8,21 +8,21 @@
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_billno" runat="server" />
-        <input type="button" id="input1" runat="server" />
-        <input type="text" id="txt_amount1" runat="server" />
-        <input type="text" id="txt_amount2" runat="server" />
-        <input type="text" id="txt_mblno" runat="server" />
-        <input type="text" id="txt_other" runat="server" />
-        <input type="button" id="Button1" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
+        <input type="button" id="input1" runat="server" value="input1" />
+        <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
+        <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
+        <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />
+        <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <div id="mygrid_container_paysettlement" runat="server"></div>
         <input type="hidden" id="h_mod" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="hdSearch" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
 </body>
 </html>

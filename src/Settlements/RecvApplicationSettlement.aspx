@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_billno" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="Button2" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button2" runat="server" value="Button2" />
         <div id="mygrid_container_recvsettlement" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_mod" runat="server" />

@@ -8,29 +8,29 @@
 <body>
     <form id="form1" runat="server">
         <div id="dvBillNO" runat="server"></div>
-        <input type="text" id="txt_billno" runat="server" />
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="dvCustomer" runat="server"></div>
-        <select id="sel_customer" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvSettleType" runat="server"></div>
-        <select id="sel_settletype" runat="server"></select>
+        <label for="sel_settletype">settletype</label> <select id="sel_settletype" runat="server"></select>
         <div id="dvSettleMode" runat="server"></div>
-        <input type="text" id="txt_billstatus" runat="server" />
+        <label for="txt_billstatus">billstatus</label> <input type="text" id="txt_billstatus" runat="server" />
         <div id="dvRMB" runat="server"></div>
-        <input type="text" id="txt_rmb" runat="server" />
+        <label for="txt_rmb">rmb</label> <input type="text" id="txt_rmb" runat="server" />
         <div id="dvRMBAccount" runat="server"></div>
-        <input type="text" id="txt_rmbaccount" runat="server" />
+        <label for="txt_rmbaccount">rmbaccount</label> <input type="text" id="txt_rmbaccount" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
-        <input type="text" id="txt_settleuser" runat="server" />
+        <label for="txt_settleuser">settleuser</label> <input type="text" id="txt_settleuser" runat="server" />
         <div id="dvSettleTime" runat="server"></div>
-        <input type="text" id="txt_settletime" runat="server" />
+        <label for="txt_settletime">settletime</label> <input type="text" id="txt_settletime" runat="server" />
         <div id="dvUSD" runat="server"></div>
-        <input type="text" id="txt_usd" runat="server" />
+        <label for="txt_usd">usd</label> <input type="text" id="txt_usd" runat="server" />
         <div id="dvUSDAccount" runat="server"></div>
-        <input type="text" id="txt_usdaccount" runat="server" />
+        <label for="txt_usdaccount">usdaccount</label> <input type="text" id="txt_usdaccount" runat="server" />
         <div id="Div1" runat="server"></div>
-        <input type="text" id="txt_invoicenum" runat="server" />
+        <label for="txt_invoicenum">invoicenum</label> <input type="text" id="txt_invoicenum" runat="server" />
         <div id="dvVoucherNO" runat="server"></div>
-        <input type="text" id="txt_voucherno" runat="server" />
+        <label for="txt_voucherno">voucherno</label> <input type="text" id="txt_voucherno" runat="server" />
         <div id="dvRemark" runat="server"></div>
         <asp:Label ID="txt_remark" runat="server" />
         <div id="YFDiv" runat="server"></div>
@@ -40,40 +40,40 @@
         <div id="Div13" runat="server"></div>
         <div id="Div15" runat="server"></div>
         <div id="Div24" runat="server"></div>
-        <input type="button" id="Button1" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <div id="Div26" runat="server"></div>
         <div id="Div27" runat="server"></div>
-        <input type="button" id="btAccess" runat="server" />
+        <input type="button" id="btAccess" runat="server" value="Access" />
         <div id="Div3" runat="server"></div>
-        <select id="ddl_bb1" runat="server"></select>
+        <label for="ddl_bb1">bb1</label> <select id="ddl_bb1" runat="server"></select>
         <div id="Div4" runat="server"></div>
-        <select id="ddl_bb2" runat="server"></select>
+        <label for="ddl_bb2">bb2</label> <select id="ddl_bb2" runat="server"></select>
         <div id="Div5" runat="server"></div>
-        <select id="ddl_bb3" runat="server"></select>
+        <label for="ddl_bb3">bb3</label> <select id="ddl_bb3" runat="server"></select>
         <div id="Div6" runat="server"></div>
-        <select id="ddl_bb4" runat="server"></select>
+        <label for="ddl_bb4">bb4</label> <select id="ddl_bb4" runat="server"></select>
         <div id="Div7" runat="server"></div>
-        <select id="ddl_bb5" runat="server"></select>
+        <label for="ddl_bb5">bb5</label> <select id="ddl_bb5" runat="server"></select>
         <div id="Div8" runat="server"></div>
-        <input type="text" id="txt_hl1" runat="server" />
+        <label for="txt_hl1">hl1</label> <input type="text" id="txt_hl1" runat="server" />
         <div id="Div9" runat="server"></div>
-        <input type="text" id="txt_hl2" runat="server" />
+        <label for="txt_hl2">hl2</label> <input type="text" id="txt_hl2" runat="server" />
         <div id="Div10" runat="server"></div>
-        <input type="text" id="txt_hl3" runat="server" />
+        <label for="txt_hl3">hl3</label> <input type="text" id="txt_hl3" runat="server" />
         <div id="Div22" runat="server"></div>
-        <input type="text" id="txt_hl4" runat="server" />
+        <label for="txt_hl4">hl4</label> <input type="text" id="txt_hl4" runat="server" />
         <div id="Div16" runat="server"></div>
-        <input type="text" id="txt_hl5" runat="server" />
+        <label for="txt_hl5">hl5</label> <input type="text" id="txt_hl5" runat="server" />
         <div id="Div17" runat="server"></div>
-        <input type="text" id="txt_je1" runat="server" />
+        <label for="txt_je1">je1</label> <input type="text" id="txt_je1" runat="server" />
         <div id="Div18" runat="server"></div>
-        <input type="text" id="txt_je2" runat="server" />
+        <label for="txt_je2">je2</label> <input type="text" id="txt_je2" runat="server" />
         <div id="Div19" runat="server"></div>
-        <input type="text" id="txt_je3" runat="server" />
+        <label for="txt_je3">je3</label> <input type="text" id="txt_je3" runat="server" />
         <div id="Div20" runat="server"></div>
-        <input type="text" id="txt_je4" runat="server" />
+        <label for="txt_je4">je4</label> <input type="text" id="txt_je4" runat="server" />
         <div id="Div21" runat="server"></div>
-        <input type="text" id="txt_je5" runat="server" />
+        <label for="txt_je5">je5</label> <input type="text" id="txt_je5" runat="server" />
         <div id="mygrid_recv_2" runat="server"></div>
         <div id="divSHOW" runat="server"></div>
         <div id="Div28" runat="server"></div>

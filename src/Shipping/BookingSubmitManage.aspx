@@ -7,17 +7,17 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlMODULETYPE" runat="server" />
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <asp:TextBox ID="tbACCDATE" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
-        <asp:CheckBox ID="CheckBox1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="ddlMODULETYPE">MODULETYPE</label> <asp:DropDownList ID="ddlMODULETYPE" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" Text="CheckBox1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="true" />
         <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
@@ -28,8 +28,8 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
-        <asp:ImageButton ID="ibSelect" runat="server" OnClick="ibSelect_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
+        <asp:ImageButton ID="ibSelect" runat="server" OnClick="ibSelect_Click" AlternateText="Select" />
     </form>
 </body>
 </html>

@@ -11,54 +11,54 @@
         <img id="ibPrint" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <asp:CheckBox ID="cbISPRINT" runat="server" />
-        <asp:CheckBox ID="cbISDELETE" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <asp:CheckBox ID="cbISPRINT" runat="server" Text="ISPRINT" />
+        <asp:CheckBox ID="cbISDELETE" runat="server" Text="ISDELETE" />
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="lbDELETECAUSE" runat="server" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbDELETEOPERATOR" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <select id="ddlCURRENCY" runat="server"></select>
+        <label for="ddlCURRENCY">CURRENCY</label> <select id="ddlCURRENCY" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <asp:DropDownList ID="ddlCHEQUETYPE" runat="server" />
+        <label for="ddlCHEQUETYPE">CHEQUETYPE</label> <asp:DropDownList ID="ddlCHEQUETYPE" runat="server" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbCHEQUEMAKETIME" runat="server" />
+        <label for="tbCHEQUEMAKETIME">CHEQUEMAKETIME</label> <asp:TextBox ID="tbCHEQUEMAKETIME" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <asp:TextBox ID="tbCHEQUEAMOUNT" runat="server" />
+        <label for="tbCHEQUEAMOUNT">CHEQUEAMOUNT</label> <asp:TextBox ID="tbCHEQUEAMOUNT" runat="server" />
         <asp:Label ID="Label11" runat="server" />
-        <asp:TextBox ID="tbCHEQUENO" runat="server" />
+        <label for="tbCHEQUENO">CHEQUENO</label> <asp:TextBox ID="tbCHEQUENO" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <input type="text" id="tbMAKETIMEUPPER" runat="server" />
+        <label for="tbMAKETIMEUPPER">MAKETIMEUPPER</label> <input type="text" id="tbMAKETIMEUPPER" runat="server" />
         <asp:Label ID="Label12" runat="server" />
-        <select id="ddlPAYBANK" runat="server"></select>
+        <label for="ddlPAYBANK">PAYBANK</label> <select id="ddlPAYBANK" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbCHEQUECUSTNAME" runat="server" />
+        <label for="tbCHEQUECUSTNAME">CHEQUECUSTNAME</label> <asp:TextBox ID="tbCHEQUECUSTNAME" runat="server" />
         <asp:Label ID="Label13" runat="server" />
-        <asp:TextBox ID="tbPAYBANKACCOUNT" runat="server" />
+        <label for="tbPAYBANKACCOUNT">PAYBANKACCOUNT</label> <asp:TextBox ID="tbPAYBANKACCOUNT" runat="server" />
         <asp:Label ID="Label14" runat="server" />
-        <asp:TextBox ID="tbCHEQUEAMOUNTUPPER" runat="server" />
-        <asp:TextBox ID="tbUNIT" runat="server" />
-        <asp:TextBox ID="tbqw" runat="server" />
-        <asp:TextBox ID="tbbw" runat="server" />
-        <asp:TextBox ID="tbsw" runat="server" />
-        <asp:TextBox ID="tbw" runat="server" />
-        <asp:TextBox ID="tbq" runat="server" />
-        <asp:TextBox ID="tbb" runat="server" />
-        <asp:TextBox ID="tbs" runat="server" />
-        <asp:TextBox ID="tby" runat="server" />
-        <asp:TextBox ID="tbj" runat="server" />
-        <asp:TextBox ID="tbf" runat="server" />
+        <label for="tbCHEQUEAMOUNTUPPER">CHEQUEAMOUNTUPPER</label> <asp:TextBox ID="tbCHEQUEAMOUNTUPPER" runat="server" />
+        <label for="tbUNIT">UNIT</label> <asp:TextBox ID="tbUNIT" runat="server" />
+        <label for="tbqw">qw</label> <asp:TextBox ID="tbqw" runat="server" />
+        <label for="tbbw">bw</label> <asp:TextBox ID="tbbw" runat="server" />
+        <label for="tbsw">sw</label> <asp:TextBox ID="tbsw" runat="server" />
+        <label for="tbw">w</label> <asp:TextBox ID="tbw" runat="server" />
+        <label for="tbq">q</label> <asp:TextBox ID="tbq" runat="server" />
+        <label for="tbb">b</label> <asp:TextBox ID="tbb" runat="server" />
+        <label for="tbs">s</label> <asp:TextBox ID="tbs" runat="server" />
+        <label for="tby">y</label> <asp:TextBox ID="tby" runat="server" />
+        <label for="tbj">j</label> <asp:TextBox ID="tbj" runat="server" />
+        <label for="tbf">f</label> <asp:TextBox ID="tbf" runat="server" />
         <asp:Label ID="Label15" runat="server" />
-        <asp:TextBox ID="tbPURPOSE" runat="server" />
+        <label for="tbPURPOSE">PURPOSE</label> <asp:TextBox ID="tbPURPOSE" runat="server" />
         <asp:Label ID="Label16" runat="server" />
-        <asp:TextBox ID="tbPASSWORD" runat="server" />
+        <label for="tbPASSWORD">PASSWORD</label> <asp:TextBox ID="tbPASSWORD" runat="server" />
         <asp:Label ID="Label18" runat="server" />
-        <asp:TextBox ID="tbPAYEEBANK" runat="server" />
+        <label for="tbPAYEEBANK">PAYEEBANK</label> <asp:TextBox ID="tbPAYEEBANK" runat="server" />
         <asp:Label ID="Label19" runat="server" />
-        <asp:TextBox ID="tbPAYEEBANKACCOUNT" runat="server" />
+        <label for="tbPAYEEBANKACCOUNT">PAYEEBANKACCOUNT</label> <asp:TextBox ID="tbPAYEEBANKACCOUNT" runat="server" />
         <asp:Label ID="Label20" runat="server" />
-        <asp:TextBox ID="tbPAYEEADR" runat="server" />
+        <label for="tbPAYEEADR">PAYEEADR</label> <asp:TextBox ID="tbPAYEEADR" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hd_comboCUSTOMERCODE" runat="server" />

@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbDELETECAUSE" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
-        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
+        <label for="tbDELETECAUSE">DELETECAUSE</label> <asp:TextBox ID="tbDELETECAUSE" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="Button2" />
     </form>
 </body>
 </html>

@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <select id="ddlCLIENTNAME" runat="server"></select>
-        <asp:TextBox ID="tbACCDATE" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlCLIENTNAME">CLIENTNAME</label> <select id="ddlCLIENTNAME" runat="server"></select>
+        <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -32,7 +32,7 @@
         <input type="hidden" id="hid_sel" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <asp:FileUpload ID="FileUpload1" runat="server" />
-        <asp:Button ID="btEDI" runat="server" OnClick="btEDI_Click" />
+        <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
+        <asp:Button ID="btEDI" runat="server" OnClick="btEDI_Click" Text="EDI" />
         <div id="mygrid_container_EDI" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -7,24 +7,24 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbCODENAME" runat="server" />
-        <asp:TextBox ID="tbATTN" runat="server" />
-        <asp:TextBox ID="tbOPTIME" runat="server" />
-        <asp:TextBox ID="tbOPTIME2" runat="server" />
-        <asp:DropDownList ID="ddlAttribute" runat="server" />
-        <input type="button" id="Button1" runat="server" />
+        <label for="tbCODENAME">CODENAME</label> <asp:TextBox ID="tbCODENAME" runat="server" />
+        <label for="tbATTN">ATTN</label> <asp:TextBox ID="tbATTN" runat="server" />
+        <label for="tbOPTIME">OPTIME</label> <asp:TextBox ID="tbOPTIME" runat="server" />
+        <label for="tbOPTIME2">OPTIME2</label> <asp:TextBox ID="tbOPTIME2" runat="server" />
+        <label for="ddlAttribute">Attribute</label> <asp:DropDownList ID="ddlAttribute" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="divexcel" runat="server"></div>
-        <input type="button" id="btUpdate" runat="server" />
-        <input type="button" id="btRepeat" runat="server" />
+        <input type="button" id="btUpdate" runat="server" value="Update" />
+        <input type="button" id="btRepeat" runat="server" value="Repeat" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -33,7 +33,7 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdUserName" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

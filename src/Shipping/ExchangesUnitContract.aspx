@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU1" runat="server" />
+        <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
+        <input type="button" id="btFU1" runat="server" value="FU1" />
         <div id="divEnter" runat="server"></div>
         <img id="iDel" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
@@ -19,13 +19,13 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hd_comboDept" runat="server" />
         <input type="hidden" id="hd_comboSubcompany" runat="server" />
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" />
-        <input type="text" id="tbCONTRACTNO" runat="server" />
-        <input type="text" id="tbCHIEF" runat="server" />
-        <input type="text" id="tbSIGNINGDATE" runat="server" />
-        <input type="text" id="tbSTARTDATE" runat="server" />
-        <input type="text" id="tbCANCELDATE" runat="server" />
-        <textarea id="tbREMARK" runat="server"></textarea>
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
+        <label for="tbCONTRACTNO">CONTRACTNO</label> <input type="text" id="tbCONTRACTNO" runat="server" />
+        <label for="tbCHIEF">CHIEF</label> <input type="text" id="tbCHIEF" runat="server" />
+        <label for="tbSIGNINGDATE">SIGNINGDATE</label> <input type="text" id="tbSIGNINGDATE" runat="server" />
+        <label for="tbSTARTDATE">STARTDATE</label> <input type="text" id="tbSTARTDATE" runat="server" />
+        <label for="tbCANCELDATE">CANCELDATE</label> <input type="text" id="tbCANCELDATE" runat="server" />
+        <label for="tbREMARK">REMARK</label> <textarea id="tbREMARK" runat="server"></textarea>
     </form>
 </body>
 </html>

@@ -7,64 +7,64 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
         <img id="ibEnter" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
-        <asp:CheckBox ID="cbISSTOP" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
-        <select id="ddlOP" runat="server"></select>
-        <select id="ddlDOC" runat="server"></select>
-        <asp:TextBox ID="tbORDERNO" runat="server" />
-        <asp:TextBox ID="tbCHIEF" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:TextBox ID="tbCODENAME" runat="server" />
-        <asp:TextBox ID="tbSHORTNAME" runat="server" />
-        <asp:TextBox ID="tbNAME" runat="server" />
-        <asp:TextBox ID="tbEnFullName" runat="server" />
-        <asp:TextBox ID="tbTEL1" runat="server" />
-        <asp:TextBox ID="tbTEL2" runat="server" />
-        <asp:TextBox ID="tbTEL" runat="server" />
-        <asp:TextBox ID="tbFAX1" runat="server" />
-        <asp:TextBox ID="tbFAX2" runat="server" />
-        <asp:TextBox ID="tbFAX" runat="server" />
-        <asp:TextBox ID="tbADDR" runat="server" />
-        <asp:TextBox ID="tbEMAIL" runat="server" />
-        <asp:TextBox ID="tbWEB" runat="server" />
-        <asp:TextBox ID="tbQQ" runat="server" />
-        <asp:TextBox ID="tbMSN" runat="server" />
-        <asp:TextBox ID="tbREGISTRATIONNO" runat="server" />
-        <asp:TextBox ID="tbUNITPRICE" runat="server" />
-        <asp:TextBox ID="tbEDICODE" runat="server" />
-        <select id="ddlCustomAttributes1" runat="server"></select>
-        <select id="ddlCustomAttributes2" runat="server"></select>
-        <asp:CheckBox ID="cbISCARRIER" runat="server" />
-        <asp:CheckBox ID="cbISCONTROLLER" runat="server" />
-        <asp:CheckBox ID="cbISYARD" runat="server" />
-        <asp:CheckBox ID="cbISCUSTOM" runat="server" />
-        <asp:CheckBox ID="cbISSHIPPER" runat="server" />
-        <asp:CheckBox ID="cbISCONSIGNEE" runat="server" />
-        <asp:CheckBox ID="cbISBOOKING" runat="server" />
-        <asp:CheckBox ID="cbISAIRLINES" runat="server" />
-        <asp:CheckBox ID="cbISWAREHOUSE" runat="server" />
-        <asp:CheckBox ID="cbISEXPRESS" runat="server" />
-        <asp:CheckBox ID="cbISAGENTCN" runat="server" />
-        <asp:CheckBox ID="cbISAGENT" runat="server" />
-        <asp:CheckBox ID="cbISTRUCK" runat="server" />
-        <asp:CheckBox ID="cbISWHARF" runat="server" />
-        <asp:CheckBox ID="cbISSHIPPINGAGENT" runat="server" />
-        <asp:CheckBox ID="cbISINSURE" runat="server" />
-        <asp:CheckBox ID="cbISLEASING" runat="server" />
-        <asp:CheckBox ID="cbISTradingAgency" runat="server" />
-        <asp:CheckBox ID="cbISENTERP" runat="server" />
-        <asp:CheckBox ID="cbISOTHER" runat="server" />
-        <asp:TextBox ID="tbOTHERS" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <asp:CheckBox ID="cbISSTOP" runat="server" Text="ISSTOP" />
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
+        <label for="ddlDOC">DOC</label> <select id="ddlDOC" runat="server"></select>
+        <label for="tbORDERNO">ORDERNO</label> <asp:TextBox ID="tbORDERNO" runat="server" />
+        <label for="tbCHIEF">CHIEF</label> <asp:TextBox ID="tbCHIEF" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbCODENAME">CODENAME</label> <asp:TextBox ID="tbCODENAME" runat="server" />
+        <label for="tbSHORTNAME">SHORTNAME</label> <asp:TextBox ID="tbSHORTNAME" runat="server" />
+        <label for="tbNAME">NAME</label> <asp:TextBox ID="tbNAME" runat="server" />
+        <label for="tbEnFullName">EnFullName</label> <asp:TextBox ID="tbEnFullName" runat="server" />
+        <label for="tbTEL1">TEL1</label> <asp:TextBox ID="tbTEL1" runat="server" />
+        <label for="tbTEL2">TEL2</label> <asp:TextBox ID="tbTEL2" runat="server" />
+        <label for="tbTEL">TEL</label> <asp:TextBox ID="tbTEL" runat="server" />
+        <label for="tbFAX1">FAX1</label> <asp:TextBox ID="tbFAX1" runat="server" />
+        <label for="tbFAX2">FAX2</label> <asp:TextBox ID="tbFAX2" runat="server" />
+        <label for="tbFAX">FAX</label> <asp:TextBox ID="tbFAX" runat="server" />
+        <label for="tbADDR">ADDR</label> <asp:TextBox ID="tbADDR" runat="server" />
+        <label for="tbEMAIL">EMAIL</label> <asp:TextBox ID="tbEMAIL" runat="server" />
+        <label for="tbWEB">WEB</label> <asp:TextBox ID="tbWEB" runat="server" />
+        <label for="tbQQ">QQ</label> <asp:TextBox ID="tbQQ" runat="server" />
+        <label for="tbMSN">MSN</label> <asp:TextBox ID="tbMSN" runat="server" />
+        <label for="tbREGISTRATIONNO">REGISTRATIONNO</label> <asp:TextBox ID="tbREGISTRATIONNO" runat="server" />
+        <label for="tbUNITPRICE">UNITPRICE</label> <asp:TextBox ID="tbUNITPRICE" runat="server" />
+        <label for="tbEDICODE">EDICODE</label> <asp:TextBox ID="tbEDICODE" runat="server" />
+        <label for="ddlCustomAttributes1">CustomAttributes1</label> <select id="ddlCustomAttributes1" runat="server"></select>
+        <label for="ddlCustomAttributes2">CustomAttributes2</label> <select id="ddlCustomAttributes2" runat="server"></select>
+        <asp:CheckBox ID="cbISCARRIER" runat="server" Text="ISCARRIER" />
+        <asp:CheckBox ID="cbISCONTROLLER" runat="server" Text="ISCONTROLLER" />
+        <asp:CheckBox ID="cbISYARD" runat="server" Text="ISYARD" />
+        <asp:CheckBox ID="cbISCUSTOM" runat="server" Text="ISCUSTOM" />
+        <asp:CheckBox ID="cbISSHIPPER" runat="server" Text="ISSHIPPER" />
+        <asp:CheckBox ID="cbISCONSIGNEE" runat="server" Text="ISCONSIGNEE" />
+        <asp:CheckBox ID="cbISBOOKING" runat="server" Text="ISBOOKING" />
+        <asp:CheckBox ID="cbISAIRLINES" runat="server" Text="ISAIRLINES" />
+        <asp:CheckBox ID="cbISWAREHOUSE" runat="server" Text="ISWAREHOUSE" />
+        <asp:CheckBox ID="cbISEXPRESS" runat="server" Text="ISEXPRESS" />
+        <asp:CheckBox ID="cbISAGENTCN" runat="server" Text="ISAGENTCN" />
+        <asp:CheckBox ID="cbISAGENT" runat="server" Text="ISAGENT" />
+        <asp:CheckBox ID="cbISTRUCK" runat="server" Text="ISTRUCK" />
+        <asp:CheckBox ID="cbISWHARF" runat="server" Text="ISWHARF" />
+        <asp:CheckBox ID="cbISSHIPPINGAGENT" runat="server" Text="ISSHIPPINGAGENT" />
+        <asp:CheckBox ID="cbISINSURE" runat="server" Text="ISINSURE" />
+        <asp:CheckBox ID="cbISLEASING" runat="server" Text="ISLEASING" />
+        <asp:CheckBox ID="cbISTradingAgency" runat="server" Text="ISTradingAgency" />
+        <asp:CheckBox ID="cbISENTERP" runat="server" Text="ISENTERP" />
+        <asp:CheckBox ID="cbISOTHER" runat="server" Text="ISOTHER" />
+        <label for="tbOTHERS">OTHERS</label> <asp:TextBox ID="tbOTHERS" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:RadioButtonList ID="rblLEVEL" runat="server" />
+        <label for="rblLEVEL">LEVEL</label> <asp:RadioButtonList ID="rblLEVEL" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbLOGINNAME" runat="server" />
+        <label for="tbLOGINNAME">LOGINNAME</label> <asp:TextBox ID="tbLOGINNAME" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
+        <label for="tbLOGINPASSWORD">LOGINPASSWORD</label> <asp:TextBox ID="tbLOGINPASSWORD" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hd_comboOP" runat="server" />
@@ -77,8 +77,8 @@
         <input type="hidden" id="hdhandle" runat="server" />
         <input type="hidden" id="hdRises" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" />
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
     </form>
 </body>
 </html>

@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="btRepeat" runat="server" />
+        <input type="button" id="btRepeat" runat="server" value="Repeat" />
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="tbCODENAME" runat="server" />
         <asp:Label ID="Label3" runat="server" />
         <asp:Label ID="tbSHORTNAME" runat="server" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="tbDESCRIPTION" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
         <asp:Label ID="lbCODENAME" runat="server" />
         <asp:Label ID="Label5" runat="server" />
@@ -31,7 +31,7 @@
         <input type="hidden" id="hdCODENAME" runat="server" />
         <input type="hidden" id="hdSHORTNAME" runat="server" />
         <input type="hidden" id="hdDESCRIPTION" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
     </form>
 </body>
 </html>

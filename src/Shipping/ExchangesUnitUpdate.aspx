@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="btRepeat" runat="server" />
+        <input type="button" id="btRepeat" runat="server" value="Repeat" />
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="tbCODENAME" runat="server" />
         <asp:Label ID="Label3" runat="server" />
@@ -15,17 +15,17 @@
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="tbDESCRIPTION" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="lbCODENAME" runat="server" />
+        <label for="lbCODENAME">CODENAME</label> <asp:TextBox ID="lbCODENAME" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="lbSHORTNAME" runat="server" />
+        <label for="lbSHORTNAME">SHORTNAME</label> <asp:TextBox ID="lbSHORTNAME" runat="server" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="lbDESCRIPTION" runat="server" />
+        <label for="lbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="lbDESCRIPTION" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdyCODENAME" runat="server" />
         <input type="hidden" id="hdySHORTNAME" runat="server" />
         <input type="hidden" id="hdyDESCRIPTION" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
     </form>
 </body>
 </html>

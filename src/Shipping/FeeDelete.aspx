@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_reason" runat="server" />
-        <asp:Button ID="btn_save" runat="server" OnClick="btn_save_Click" />
-        <asp:Button ID="btn_cancel" runat="server" OnClick="btn_cancel_Click" />
+        <label for="txt_reason">reason</label> <input type="text" id="txt_reason" runat="server" />
+        <asp:Button ID="btn_save" runat="server" OnClick="btn_save_Click" Text="save" />
+        <asp:Button ID="btn_cancel" runat="server" OnClick="btn_cancel_Click" Text="cancel" />
     </form>
 </body>
 </html>

@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:TextBox ID="tbNAME" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="tbNAME">NAME</label> <asp:TextBox ID="tbNAME" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="mygrid_container_feetemplate" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
-        <input type="button" id="btn_import" runat="server" />
-        <input type="button" id="btn_cancel" runat="server" />
+        <input type="button" id="btn_import" runat="server" value="import" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" />
         <input type="hidden" id="h_type" runat="server" />
         <input type="hidden" id="h_templateid" runat="server" />
         <input type="hidden" id="h_post" runat="server" />

@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_no" runat="server" />
-        <asp:TextBox ID="txt_beginetd" runat="server" />
-        <asp:TextBox ID="txt_endetd" runat="server" />
-        <select id="sel_op" runat="server"></select>
-        <select id="sel_customer" runat="server"></select>
-        <select id="sel_vessel" runat="server"></select>
-        <select id="sel_voyno" runat="server"></select>
-        <select id="sel_bstype" runat="server"></select>
+        <label for="txt_no">no</label> <asp:TextBox ID="txt_no" runat="server" />
+        <label for="txt_beginetd">beginetd</label> <asp:TextBox ID="txt_beginetd" runat="server" />
+        <label for="txt_endetd">endetd</label> <asp:TextBox ID="txt_endetd" runat="server" />
+        <label for="sel_op">op</label> <select id="sel_op" runat="server"></select>
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
+        <label for="sel_bstype">bstype</label> <select id="sel_bstype" runat="server"></select>
         <div id="divadd" runat="server"></div>
         <div id="divcopyadd" runat="server"></div>
         <div id="divdel" runat="server"></div>

@@ -8,16 +8,16 @@
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <asp:TextBox ID="tbACCDATE" runat="server" />
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
-        <asp:DropDownList ID="ddlFEETYPE" runat="server" />
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
+        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" Text="CheckBox1" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_CheckBox1" runat="server" />
@@ -31,7 +31,7 @@
         <input type="hidden" id="hd_FEETYPE" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <div id="dvSaveState" runat="server"></div>

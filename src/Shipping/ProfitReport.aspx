@@ -10,22 +10,22 @@
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btprint" runat="server"></a>
         <a id="btprint2" runat="server"></a>
-        <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <select id="ddlTradeType" runat="server"></select>
-        <input type="button" id="Button2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlSALE" runat="server"></select>
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
-        <select id="list_subcompany" runat="server"></select>
-        <input type="button" id="Button1" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <asp:DropDownList ID="ddlFeeType" runat="server" />
-        <asp:DropDownList ID="ddlBSSTATUS" runat="server" />
-        <asp:TextBox ID="tbACCDATE" runat="server" />
-        <select id="ddlBSSOURCE" runat="server"></select>
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlTradeType">TradeType</label> <select id="ddlTradeType" runat="server"></select>
+        <input type="button" id="Button2" runat="server" value="Button2" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
+        <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlFeeType">FeeType</label> <asp:DropDownList ID="ddlFeeType" runat="server" />
+        <label for="ddlBSSTATUS">BSSTATUS</label> <asp:DropDownList ID="ddlBSSTATUS" runat="server" />
+        <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
+        <label for="ddlBSSOURCE">BSSOURCE</label> <select id="ddlBSSOURCE" runat="server"></select>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hd_comboBSSOURCE" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
@@ -43,8 +43,8 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
         <input type="hidden" id="hd_comboTradeType" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
-        <asp:ImageButton ID="ibExcel2" runat="server" OnClick="ibExcel2_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
+        <asp:ImageButton ID="ibExcel2" runat="server" OnClick="ibExcel2_Click" AlternateText="Excel2" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_rangeView" runat="server" />

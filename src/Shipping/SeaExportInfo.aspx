@@ -8,10 +8,10 @@
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <img id="ibEnter" runat="server" alt="" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
         <img id="ibPrint" runat="server" alt="" />
         <asp:Label ID="Label1" runat="server" />
@@ -19,71 +19,71 @@
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="lbFEESTATUS" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbACCDATE" runat="server" />
+        <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlBLTYPE" runat="server"></select>
+        <label for="ddlBLTYPE">BLTYPE</label> <select id="ddlBLTYPE" runat="server"></select>
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlBSSOURCE" runat="server"></select>
+        <label for="ddlBSSOURCE">BSSOURCE</label> <select id="ddlBSSOURCE" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <select id="ddlBSSOURCEDETAIL" runat="server"></select>
+        <label for="ddlBSSOURCEDETAIL">BSSOURCEDETAIL</label> <select id="ddlBSSOURCEDETAIL" runat="server"></select>
         <asp:Label ID="Label8" runat="server" />
-        <select id="ddlSALEDEPT" runat="server"></select>
+        <label for="ddlSALEDEPT">SALEDEPT</label> <select id="ddlSALEDEPT" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <select id="ddlOP" runat="server"></select>
+        <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <asp:Label ID="Label11" runat="server" />
-        <select id="ddlDOC" runat="server"></select>
+        <label for="ddlDOC">DOC</label> <select id="ddlDOC" runat="server"></select>
         <asp:Label ID="Label12" runat="server" />
-        <select id="ddlCUSTSERVICE" runat="server"></select>
+        <label for="ddlCUSTSERVICE">CUSTSERVICE</label> <select id="ddlCUSTSERVICE" runat="server"></select>
         <asp:Label ID="Label13" runat="server" />
-        <asp:CheckBox ID="ISFUMIGATION" runat="server" />
-        <asp:CheckBox ID="ISSTORAGE" runat="server" />
-        <asp:CheckBox ID="ISLAND" runat="server" />
-        <asp:CheckBox ID="ISCUSTOMS" runat="server" />
-        <asp:CheckBox ID="ISINSPECTION" runat="server" />
-        <asp:CheckBox ID="ISBOOKING" runat="server" />
-        <asp:CheckBox ID="ISAGENT" runat="server" />
-        <asp:CheckBox ID="ISHBLNO" runat="server" />
+        <asp:CheckBox ID="ISFUMIGATION" runat="server" Text="ISFUMIGATION" />
+        <asp:CheckBox ID="ISSTORAGE" runat="server" Text="ISSTORAGE" />
+        <asp:CheckBox ID="ISLAND" runat="server" Text="ISLAND" />
+        <asp:CheckBox ID="ISCUSTOMS" runat="server" Text="ISCUSTOMS" />
+        <asp:CheckBox ID="ISINSPECTION" runat="server" Text="ISINSPECTION" />
+        <asp:CheckBox ID="ISBOOKING" runat="server" Text="ISBOOKING" />
+        <asp:CheckBox ID="ISAGENT" runat="server" Text="ISAGENT" />
+        <asp:CheckBox ID="ISHBLNO" runat="server" Text="ISHBLNO" />
         <asp:Label ID="Label60" runat="server" />
-        <asp:DropDownList ID="ddlSTLNAME" runat="server" />
+        <label for="ddlSTLNAME">STLNAME</label> <asp:DropDownList ID="ddlSTLNAME" runat="server" />
         <asp:Label ID="Label61" runat="server" />
-        <asp:TextBox ID="tbSTLDATE" runat="server" />
+        <label for="tbSTLDATE">STLDATE</label> <asp:TextBox ID="tbSTLDATE" runat="server" />
         <asp:Label ID="Label17" runat="server" />
-        <asp:TextBox ID="tbORDERNO" runat="server" />
+        <label for="tbORDERNO">ORDERNO</label> <asp:TextBox ID="tbORDERNO" runat="server" />
         <asp:Label ID="Label14" runat="server" />
-        <asp:TextBox ID="tbCUSTNO" runat="server" />
+        <label for="tbCUSTNO">CUSTNO</label> <asp:TextBox ID="tbCUSTNO" runat="server" />
         <asp:Label ID="Label15" runat="server" />
-        <asp:TextBox ID="tbMBLNO" runat="server" />
+        <label for="tbMBLNO">MBLNO</label> <asp:TextBox ID="tbMBLNO" runat="server" />
         <asp:Label ID="Label16" runat="server" />
-        <asp:TextBox ID="tbHBLNO" runat="server" />
+        <label for="tbHBLNO">HBLNO</label> <asp:TextBox ID="tbHBLNO" runat="server" />
         <asp:Label ID="Label18" runat="server" />
-        <select id="ddlOPERATOR" runat="server"></select>
+        <label for="ddlOPERATOR">OPERATOR</label> <select id="ddlOPERATOR" runat="server"></select>
         <asp:Label ID="Label19" runat="server" />
-        <asp:TextBox ID="tbOPERATORTEL" runat="server" />
+        <label for="tbOPERATORTEL">OPERATORTEL</label> <asp:TextBox ID="tbOPERATORTEL" runat="server" />
         <asp:Label ID="Label20" runat="server" />
-        <asp:TextBox ID="tbOPERATORFAX" runat="server" />
+        <label for="tbOPERATORFAX">OPERATORFAX</label> <asp:TextBox ID="tbOPERATORFAX" runat="server" />
         <asp:Label ID="Label21" runat="server" />
-        <asp:TextBox ID="tbOPERATOREMAIL" runat="server" />
+        <label for="tbOPERATOREMAIL">OPERATOREMAIL</label> <asp:TextBox ID="tbOPERATOREMAIL" runat="server" />
         <asp:Label ID="Label22" runat="server" />
-        <select id="ddlFINANCIALSTAFF" runat="server"></select>
+        <label for="ddlFINANCIALSTAFF">FINANCIALSTAFF</label> <select id="ddlFINANCIALSTAFF" runat="server"></select>
         <asp:Label ID="Label23" runat="server" />
-        <asp:TextBox ID="tbFINANCIALSTAFFTEL" runat="server" />
+        <label for="tbFINANCIALSTAFFTEL">FINANCIALSTAFFTEL</label> <asp:TextBox ID="tbFINANCIALSTAFFTEL" runat="server" />
         <asp:Label ID="Label24" runat="server" />
-        <asp:TextBox ID="tbFINANCIALSTAFFFAX" runat="server" />
+        <label for="tbFINANCIALSTAFFFAX">FINANCIALSTAFFFAX</label> <asp:TextBox ID="tbFINANCIALSTAFFFAX" runat="server" />
         <asp:Label ID="Label25" runat="server" />
-        <asp:TextBox ID="tbFINANCIALSTAFFEMAIL" runat="server" />
+        <label for="tbFINANCIALSTAFFEMAIL">FINANCIALSTAFFEMAIL</label> <asp:TextBox ID="tbFINANCIALSTAFFEMAIL" runat="server" />
         <asp:Label ID="Label26" runat="server" />
-        <select id="ddlSHIPPERID" runat="server"></select>
-        <asp:TextBox ID="tbSHIPPER" runat="server" />
+        <label for="ddlSHIPPERID">SHIPPERID</label> <select id="ddlSHIPPERID" runat="server"></select>
+        <label for="tbSHIPPER">SHIPPER</label> <asp:TextBox ID="tbSHIPPER" runat="server" />
         <asp:Label ID="Label27" runat="server" />
-        <select id="ddlCONSIGNEEID" runat="server"></select>
-        <asp:TextBox ID="tbCONSIGNEE" runat="server" />
+        <label for="ddlCONSIGNEEID">CONSIGNEEID</label> <select id="ddlCONSIGNEEID" runat="server"></select>
+        <label for="tbCONSIGNEE">CONSIGNEE</label> <asp:TextBox ID="tbCONSIGNEE" runat="server" />
         <asp:Label ID="Label28" runat="server" />
-        <select id="ddlNOTIFYPARTYID" runat="server"></select>
-        <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
+        <label for="ddlNOTIFYPARTYID">NOTIFYPARTYID</label> <select id="ddlNOTIFYPARTYID" runat="server"></select>
+        <label for="tbNOTIFYPARTY">NOTIFYPARTY</label> <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
         <asp:Label ID="Label34" runat="server" />
         <div id="divadd" runat="server"></div>
         <div id="divsave" runat="server"></div>
@@ -97,82 +97,82 @@
         <input type="hidden" id="recvContainer" runat="server" />
         <input type="hidden" id="gainContainer" runat="server" />
         <asp:Label ID="lbYARD" runat="server" />
-        <select id="ddlYARD" runat="server"></select>
+        <label for="ddlYARD">YARD</label> <select id="ddlYARD" runat="server"></select>
         <asp:Label ID="lbCARRIER" runat="server" />
-        <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <asp:Label ID="lbFORWARDER" runat="server" />
-        <select id="ddlFORWARDER" runat="server"></select>
+        <label for="ddlFORWARDER">FORWARDER</label> <select id="ddlFORWARDER" runat="server"></select>
         <asp:Label ID="lbCUSTOMSER" runat="server" />
-        <select id="ddlCUSTOMSER" runat="server"></select>
+        <label for="ddlCUSTOMSER">CUSTOMSER</label> <select id="ddlCUSTOMSER" runat="server"></select>
         <asp:Label ID="Label33" runat="server" />
-        <select id="ddlPACKINGTYPE" runat="server"></select>
+        <label for="ddlPACKINGTYPE">PACKINGTYPE</label> <select id="ddlPACKINGTYPE" runat="server"></select>
         <asp:Label ID="lbWAREHOUSE" runat="server" />
-        <select id="ddlWAREHOUSE" runat="server"></select>
+        <label for="ddlWAREHOUSE">WAREHOUSE</label> <select id="ddlWAREHOUSE" runat="server"></select>
         <asp:Label ID="Label39" runat="server" />
-        <select id="ddlLANE" runat="server"></select>
+        <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
         <asp:Label ID="lbTRUCKER" runat="server" />
-        <select id="ddlTRUCKER" runat="server"></select>
+        <label for="ddlTRUCKER">TRUCKER</label> <select id="ddlTRUCKER" runat="server"></select>
         <asp:Label ID="Label40" runat="server" />
-        <select id="ddlAGENTID" runat="server"></select>
-        <asp:TextBox ID="tbAGENT" runat="server" />
+        <label for="ddlAGENTID">AGENTID</label> <select id="ddlAGENTID" runat="server"></select>
+        <label for="tbAGENT">AGENT</label> <asp:TextBox ID="tbAGENT" runat="server" />
         <asp:Label ID="Label41" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <asp:Label ID="Label48" runat="server" />
-        <asp:TextBox ID="tbETA" runat="server" />
+        <label for="tbETA">ETA</label> <asp:TextBox ID="tbETA" runat="server" />
         <asp:Label ID="Label42" runat="server" />
-        <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <asp:Label ID="Label43" runat="server" />
-        <select id="ddlVOYNO" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <asp:Label ID="Label44" runat="server" />
-        <select id="ddlPORTLOAD" runat="server"></select>
+        <label for="ddlPORTLOAD">PORTLOAD</label> <select id="ddlPORTLOAD" runat="server"></select>
         <asp:Label ID="Label45" runat="server" />
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
         <asp:Label ID="Label46" runat="server" />
-        <select id="ddlDESTINATION" runat="server"></select>
+        <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
         <asp:Label ID="Label47" runat="server" />
-        <select id="ddlPLACEDELIVERY" runat="server"></select>
+        <label for="ddlPLACEDELIVERY">PLACEDELIVERY</label> <select id="ddlPLACEDELIVERY" runat="server"></select>
         <asp:Label ID="Label62" runat="server" />
-        <select id="ddlPLA" runat="server"></select>
+        <label for="ddlPLA">PLA</label> <select id="ddlPLA" runat="server"></select>
         <asp:Label ID="Label49" runat="server" />
-        <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
+        <label for="tbCLOSINGDATE">CLOSINGDATE</label> <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
         <asp:Label ID="Label50" runat="server" />
-        <asp:TextBox ID="tbCLOSEDOCDATE" runat="server" />
+        <label for="tbCLOSEDOCDATE">CLOSEDOCDATE</label> <asp:TextBox ID="tbCLOSEDOCDATE" runat="server" />
         <asp:Label ID="Label51" runat="server" />
-        <asp:TextBox ID="tbINTOPORTDATE" runat="server" />
-        <asp:TextBox ID="tbMARKS" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:TextBox ID="tbNOPKGS" runat="server" />
+        <label for="tbINTOPORTDATE">INTOPORTDATE</label> <asp:TextBox ID="tbINTOPORTDATE" runat="server" />
+        <label for="tbMARKS">MARKS</label> <asp:TextBox ID="tbMARKS" runat="server" />
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbNOPKGS">NOPKGS</label> <asp:TextBox ID="tbNOPKGS" runat="server" />
         <asp:Label ID="Label30" runat="server" />
-        <asp:TextBox ID="tbPKGS" runat="server" />
-        <select id="ddlKINDPKGS" runat="server"></select>
-        <asp:TextBox ID="tbGROSSWEIGHT" runat="server" />
+        <label for="tbPKGS">PKGS</label> <asp:TextBox ID="tbPKGS" runat="server" />
+        <label for="ddlKINDPKGS">KINDPKGS</label> <select id="ddlKINDPKGS" runat="server"></select>
+        <label for="tbGROSSWEIGHT">GROSSWEIGHT</label> <asp:TextBox ID="tbGROSSWEIGHT" runat="server" />
         <asp:Label ID="Label29" runat="server" />
-        <asp:TextBox ID="tbKGS" runat="server" />
-        <asp:TextBox ID="tbMEASUREMENT" runat="server" />
+        <label for="tbKGS">KGS</label> <asp:TextBox ID="tbKGS" runat="server" />
+        <label for="tbMEASUREMENT">MEASUREMENT</label> <asp:TextBox ID="tbMEASUREMENT" runat="server" />
         <asp:Label ID="Label31" runat="server" />
-        <asp:TextBox ID="tbCBM" runat="server" />
+        <label for="tbCBM">CBM</label> <asp:TextBox ID="tbCBM" runat="server" />
         <asp:Label ID="Label52" runat="server" />
-        <asp:TextBox ID="tbTOTALNO" runat="server" />
+        <label for="tbTOTALNO">TOTALNO</label> <asp:TextBox ID="tbTOTALNO" runat="server" />
         <asp:Label ID="Label53" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
+        <label for="ddlISSUETYPE">ISSUETYPE</label> <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label54" runat="server" />
-        <asp:TextBox ID="tbISSUEDATE" runat="server" />
+        <label for="tbISSUEDATE">ISSUEDATE</label> <asp:TextBox ID="tbISSUEDATE" runat="server" />
         <asp:Label ID="Label55" runat="server" />
-        <asp:TextBox ID="tbISSUEPLACE" runat="server" />
+        <label for="tbISSUEPLACE">ISSUEPLACE</label> <asp:TextBox ID="tbISSUEPLACE" runat="server" />
         <asp:Label ID="Label56" runat="server" />
-        <asp:DropDownList ID="ddlNOBILL" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3" Selected="True">3</asp:ListItem></asp:DropDownList>
+        <label for="ddlNOBILL">NOBILL</label> <asp:DropDownList ID="ddlNOBILL" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3" Selected="True">3</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label57" runat="server" />
-        <asp:DropDownList ID="ddlBLFRT" runat="server" />
+        <label for="ddlBLFRT">BLFRT</label> <asp:DropDownList ID="ddlBLFRT" runat="server" />
         <asp:Label ID="Label58" runat="server" />
-        <asp:TextBox ID="tbBLFRT" runat="server" />
+        <label for="tbBLFRT">BLFRT</label> <asp:TextBox ID="tbBLFRT" runat="server" />
         <asp:Label ID="Label59" runat="server" />
-        <asp:DropDownList ID="ddlSERVICE" runat="server" />
+        <label for="ddlSERVICE">SERVICE</label> <asp:DropDownList ID="ddlSERVICE" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <asp:UpdatePanel ID="UpdatePanel4" runat="server" />
         <asp:Label ID="Label63" runat="server" />
-        <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" />
+        <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" AlternateText="Midway" />
         <asp:Label ID="Label64" runat="server" />
         <asp:GridView ID="gvMidway" runat="server" AutoGenerateColumns="false" DataKeyNames="MID" OnRowCancelingEdit="gvMidway_RowCancelingEdit" OnRowCommand="gvMidway_RowCommand" OnRowCreated="gvMidway_RowCreated" OnRowDeleting="gvMidway_RowDeleting" OnRowEditing="gvMidway_RowEditing" OnRowUpdating="gvMidway_RowUpdating">
             <Columns>
@@ -188,13 +188,13 @@
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="VESSEL_VOYNO">
                     <ItemTemplate><%# Eval("VESSEL_VOYNO") %></ItemTemplate>
-                    <EditItemTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" value='<%# Eval("VESSEL_VOYNO") %>' /></EditItemTemplate>
-                    <FooterTemplate><input type="text" id="hd_comboVESSEL_VOYNO" runat="server" /></FooterTemplate>
+                    <EditItemTemplate><label for="hd_comboVESSEL_VOYNO">hd_comboVESSEL_VOYNO</label> <input type="text" id="hd_comboVESSEL_VOYNO" runat="server" value='<%# Eval("VESSEL_VOYNO") %>' /></EditItemTemplate>
+                    <FooterTemplate><label for="hd_comboVESSEL_VOYNO">hd_comboVESSEL_VOYNO</label> <input type="text" id="hd_comboVESSEL_VOYNO" runat="server" /></FooterTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="ETD">
                     <ItemTemplate><%# Eval("ETD") %></ItemTemplate>
-                    <EditItemTemplate><asp:TextBox ID="tbETD" runat="server" Text='<%# Eval("ETD") %>' /></EditItemTemplate>
-                    <FooterTemplate><asp:TextBox ID="tbETD" runat="server" /></FooterTemplate>
+                    <EditItemTemplate><label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" Text='<%# Eval("ETD") %>' /></EditItemTemplate>
+                    <FooterTemplate><label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" /></FooterTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="PORTDISCHAGE">
                     <ItemTemplate><%# Eval("PORTDISCHAGE") %></ItemTemplate>
@@ -209,50 +209,50 @@
             </Columns>
         </asp:GridView>
         <asp:Label ID="Label65" runat="server" />
-        <asp:DropDownList ID="ddlCARGOID" runat="server"><asp:ListItem Value="S" Selected="True">普通货</asp:ListItem><asp:ListItem Value="D">危险品</asp:ListItem><asp:ListItem Value="R">冷冻品</asp:ListItem></asp:DropDownList>
-        <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" />
+        <label for="ddlCARGOID">CARGOID</label> <asp:DropDownList ID="ddlCARGOID" runat="server"><asp:ListItem Value="S" Selected="True">普通货</asp:ListItem><asp:ListItem Value="D">危险品</asp:ListItem><asp:ListItem Value="R">冷冻品</asp:ListItem></asp:DropDownList>
+        <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" Text="ISCONTAINERSOC" />
         <asp:Label ID="Label37" runat="server" />
-        <asp:RadioButtonList ID="rblSOURCECODE" runat="server" />
+        <label for="rblSOURCECODE">SOURCECODE</label> <asp:RadioButtonList ID="rblSOURCECODE" runat="server" />
         <asp:Label ID="Label66" runat="server" />
-        <asp:TextBox ID="tbREEFERF" runat="server" />
+        <label for="tbREEFERF">REEFERF</label> <asp:TextBox ID="tbREEFERF" runat="server" />
         <asp:Label ID="Label67" runat="server" />
-        <asp:TextBox ID="tbTEMPSET" runat="server" />
+        <label for="tbTEMPSET">TEMPSET</label> <asp:TextBox ID="tbTEMPSET" runat="server" />
         <asp:Label ID="Label68" runat="server" />
-        <asp:RadioButtonList ID="rblTEMPID" runat="server"><asp:ListItem Value="C" Selected="True">C</asp:ListItem><asp:ListItem Value="F">F</asp:ListItem></asp:RadioButtonList>
+        <label for="rblTEMPID">TEMPID</label> <asp:RadioButtonList ID="rblTEMPID" runat="server"><asp:ListItem Value="C" Selected="True">C</asp:ListItem><asp:ListItem Value="F">F</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label69" runat="server" />
-        <asp:TextBox ID="tbDCLASS" runat="server" />
+        <label for="tbDCLASS">DCLASS</label> <asp:TextBox ID="tbDCLASS" runat="server" />
         <asp:Label ID="Label70" runat="server" />
-        <asp:TextBox ID="tbDUNNO" runat="server" />
+        <label for="tbDUNNO">DUNNO</label> <asp:TextBox ID="tbDUNNO" runat="server" />
         <asp:Label ID="Label32" runat="server" />
-        <asp:TextBox ID="tbDPAGE" runat="server" />
+        <label for="tbDPAGE">DPAGE</label> <asp:TextBox ID="tbDPAGE" runat="server" />
         <asp:Label ID="Label35" runat="server" />
-        <asp:TextBox ID="tbDLABEL" runat="server" />
+        <label for="tbDLABEL">DLABEL</label> <asp:TextBox ID="tbDLABEL" runat="server" />
         <asp:Label ID="Label36" runat="server" />
-        <asp:TextBox ID="tbLINKMAN" runat="server" />
+        <label for="tbLINKMAN">LINKMAN</label> <asp:TextBox ID="tbLINKMAN" runat="server" />
         <asp:Label ID="Label71" runat="server" />
-        <asp:TextBox ID="tbINSURANCEER" runat="server" />
+        <label for="tbINSURANCEER">INSURANCEER</label> <asp:TextBox ID="tbINSURANCEER" runat="server" />
         <asp:Label ID="Label72" runat="server" />
-        <asp:TextBox ID="tbINSURANCENO" runat="server" />
+        <label for="tbINSURANCENO">INSURANCENO</label> <asp:TextBox ID="tbINSURANCENO" runat="server" />
         <asp:Label ID="Label73" runat="server" />
-        <asp:TextBox ID="tbINAMOUT" runat="server" />
+        <label for="tbINAMOUT">INAMOUT</label> <asp:TextBox ID="tbINAMOUT" runat="server" />
         <asp:Label ID="Label74" runat="server" />
-        <asp:TextBox ID="tbINVNO" runat="server" />
+        <label for="tbINVNO">INVNO</label> <asp:TextBox ID="tbINVNO" runat="server" />
         <asp:Label ID="Label75" runat="server" />
-        <asp:TextBox ID="tbCONTRACTNO" runat="server" />
+        <label for="tbCONTRACTNO">CONTRACTNO</label> <asp:TextBox ID="tbCONTRACTNO" runat="server" />
         <asp:Label ID="Label38" runat="server" />
-        <asp:TextBox ID="tbPORTLOADID" runat="server" />
+        <label for="tbPORTLOADID">PORTLOADID</label> <asp:TextBox ID="tbPORTLOADID" runat="server" />
         <asp:Label ID="Label76" runat="server" />
-        <asp:TextBox ID="tbPORTDISCHARGEID" runat="server" />
+        <label for="tbPORTDISCHARGEID">PORTDISCHARGEID</label> <asp:TextBox ID="tbPORTDISCHARGEID" runat="server" />
         <asp:Label ID="Label77" runat="server" />
-        <asp:TextBox ID="tbPLACEDELIVERYID" runat="server" />
+        <label for="tbPLACEDELIVERYID">PLACEDELIVERYID</label> <asp:TextBox ID="tbPLACEDELIVERYID" runat="server" />
         <asp:Label ID="Label78" runat="server" />
-        <asp:TextBox ID="tbDESTINATIONID" runat="server" />
+        <label for="tbDESTINATIONID">DESTINATIONID</label> <asp:TextBox ID="tbDESTINATIONID" runat="server" />
         <asp:Label ID="Label79" runat="server" />
-        <asp:TextBox ID="tbPLAID" runat="server" />
+        <label for="tbPLAID">PLAID</label> <asp:TextBox ID="tbPLAID" runat="server" />
         <asp:Label ID="Label81" runat="server" />
-        <asp:TextBox ID="tbISSUEPLACEID" runat="server" />
+        <label for="tbISSUEPLACEID">ISSUEPLACEID</label> <asp:TextBox ID="tbISSUEPLACEID" runat="server" />
         <asp:Label ID="Label80" runat="server" />
-        <asp:TextBox ID="tbVESSELID" runat="server" />
+        <label for="tbVESSELID">VESSELID</label> <asp:TextBox ID="tbVESSELID" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Value="0" Selected="True">主单</asp:ListItem><asp:ListItem Value="1">分单</asp:ListItem></asp:RadioButtonList>
+        <label for="RadioButtonList1">RadioButtonList1</label> <asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Value="0" Selected="True">主单</asp:ListItem><asp:ListItem Value="1">分单</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlAdd" runat="server"></select>
+        <label for="ddlAdd">Add</label> <select id="ddlAdd" runat="server"></select>
         <input type="hidden" id="hd_comboAdd" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" />
+        <asp:Button ID="btnEnter" runat="server" Text="Enter" />
     </form>
 </body>
 </html>

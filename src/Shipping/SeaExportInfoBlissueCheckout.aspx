@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlISSUETYPE">ISSUETYPE</label> <asp:DropDownList ID="ddlISSUETYPE" runat="server" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
@@ -20,7 +20,7 @@
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
         <input type="hidden" id="hdEXPRESSCORP" runat="server" />
         <input type="hidden" id="hdEXPRESSNO" runat="server" />
-        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" />
+        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" Text="Add" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <div id="dvSaveState" runat="server"></div>

@@ -8,11 +8,11 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlEXPRESSCORP" runat="server"></select>
+        <label for="ddlEXPRESSCORP">EXPRESSCORP</label> <select id="ddlEXPRESSCORP" runat="server"></select>
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbEXPRESSNO" runat="server" />
+        <label for="tbEXPRESSNO">EXPRESSNO</label> <asp:TextBox ID="tbEXPRESSNO" runat="server" />
         <input type="hidden" id="hd_comboEXPRESS" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" />
+        <asp:Button ID="btnEnter" runat="server" Text="Enter" />
     </form>
 </body>
 </html>

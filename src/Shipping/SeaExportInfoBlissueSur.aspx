@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="imgPut" runat="server" />
-        <input type="button" id="imgApply" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <input type="button" id="imgPut" runat="server" value="Put" />
+        <input type="button" id="imgApply" runat="server" value="Apply" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divadd" runat="server"></div>
         <div id="divsave" runat="server"></div>
         <div id="divdel" runat="server"></div>
@@ -25,7 +25,7 @@
         <input type="hidden" id="hid_BSNO" runat="server" />
         <input type="hidden" id="hdqx" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
-        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" />
+        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
     </form>
 </body>
 </html>

@@ -13,17 +13,17 @@
         <asp:Label ID="lbMBLNO" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbPUTSINGLETIME" runat="server" />
+        <label for="tbPUTSINGLETIME">PUTSINGLETIME</label> <asp:TextBox ID="tbPUTSINGLETIME" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="tbPUTSINGLETIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbPAYTIME" runat="server" />
+        <label for="tbPAYTIME">PAYTIME</label> <asp:TextBox ID="tbPAYTIME" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="tbPAYTIME" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbPAYRMB" runat="server" />
+        <label for="tbPAYRMB">PAYRMB</label> <asp:TextBox ID="tbPAYRMB" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbPAYUSD" runat="server" />
+        <label for="tbPAYUSD">PAYUSD</label> <asp:TextBox ID="tbPAYUSD" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbPUTSINGLE" runat="server" />
+        <label for="tbPUTSINGLE">PUTSINGLE</label> <asp:TextBox ID="tbPUTSINGLE" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdGID" runat="server" />
         <input type="hidden" id="hdBSNO" runat="server" />

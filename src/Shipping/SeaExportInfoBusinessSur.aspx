@@ -7,19 +7,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
         <img id="imgPrint" runat="server" alt="" />
-        <asp:TextBox ID="tbTO" runat="server" />
-        <asp:TextBox ID="tbATTN" runat="server" />
-        <asp:TextBox ID="tbFM" runat="server" />
-        <asp:TextBox ID="tbVESSELVOYNO" runat="server" />
-        <asp:TextBox ID="tbMBLNO" runat="server" />
-        <asp:TextBox ID="tbPORTLOAD" runat="server" />
-        <asp:TextBox ID="tbPORTDISCHARGE" runat="server" />
+        <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
+        <label for="tbATTN">ATTN</label> <asp:TextBox ID="tbATTN" runat="server" />
+        <label for="tbFM">FM</label> <asp:TextBox ID="tbFM" runat="server" />
+        <label for="tbVESSELVOYNO">VESSELVOYNO</label> <asp:TextBox ID="tbVESSELVOYNO" runat="server" />
+        <label for="tbMBLNO">MBLNO</label> <asp:TextBox ID="tbMBLNO" runat="server" />
+        <label for="tbPORTLOAD">PORTLOAD</label> <asp:TextBox ID="tbPORTLOAD" runat="server" />
+        <label for="tbPORTDISCHARGE">PORTDISCHARGE</label> <asp:TextBox ID="tbPORTDISCHARGE" runat="server" />
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbCONSIGNEE" runat="server" />
+        <label for="tbCONSIGNEE">CONSIGNEE</label> <asp:TextBox ID="tbCONSIGNEE" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
     </form>
 </body>

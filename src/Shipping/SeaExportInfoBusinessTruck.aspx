@@ -9,27 +9,27 @@
     <form id="form1" runat="server">
         <img id="imgEnter" runat="server" alt="" />
         <img id="imgPrint" runat="server" alt="" />
-        <select id="ddlTRUCK" runat="server"></select>
-        <asp:TextBox ID="tbATTNFAX" runat="server" />
-        <asp:TextBox ID="tbTO" runat="server" />
-        <asp:TextBox ID="tbATTN" runat="server" />
-        <asp:TextBox ID="tbFM" runat="server" />
-        <asp:TextBox ID="tbCTNS" runat="server" />
-        <asp:TextBox ID="tbTRUCKFEE" runat="server" />
-        <asp:TextBox ID="tbPAYTYPE" runat="server" />
-        <select id="ddlYARD" runat="server"></select>
-        <asp:TextBox ID="tbYARDATTN" runat="server" />
-        <asp:TextBox ID="tbYARDTEL" runat="server" />
-        <asp:TextBox ID="tbFACTRYADDR" runat="server" />
-        <asp:TextBox ID="tbFACTRYTIME" runat="server" />
-        <asp:TextBox ID="tbFACTRYATTN" runat="server" />
-        <asp:TextBox ID="tbFACTRYTEL" runat="server" />
-        <select id="ddlRETURNYARD" runat="server"></select>
-        <asp:TextBox ID="tbRETURNATTN" runat="server" />
-        <asp:TextBox ID="tbRETURNTEL" runat="server" />
-        <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
+        <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
+        <label for="tbATTNFAX">ATTNFAX</label> <asp:TextBox ID="tbATTNFAX" runat="server" />
+        <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
+        <label for="tbATTN">ATTN</label> <asp:TextBox ID="tbATTN" runat="server" />
+        <label for="tbFM">FM</label> <asp:TextBox ID="tbFM" runat="server" />
+        <label for="tbCTNS">CTNS</label> <asp:TextBox ID="tbCTNS" runat="server" />
+        <label for="tbTRUCKFEE">TRUCKFEE</label> <asp:TextBox ID="tbTRUCKFEE" runat="server" />
+        <label for="tbPAYTYPE">PAYTYPE</label> <asp:TextBox ID="tbPAYTYPE" runat="server" />
+        <label for="ddlYARD">YARD</label> <select id="ddlYARD" runat="server"></select>
+        <label for="tbYARDATTN">YARDATTN</label> <asp:TextBox ID="tbYARDATTN" runat="server" />
+        <label for="tbYARDTEL">YARDTEL</label> <asp:TextBox ID="tbYARDTEL" runat="server" />
+        <label for="tbFACTRYADDR">FACTRYADDR</label> <asp:TextBox ID="tbFACTRYADDR" runat="server" />
+        <label for="tbFACTRYTIME">FACTRYTIME</label> <asp:TextBox ID="tbFACTRYTIME" runat="server" />
+        <label for="tbFACTRYATTN">FACTRYATTN</label> <asp:TextBox ID="tbFACTRYATTN" runat="server" />
+        <label for="tbFACTRYTEL">FACTRYTEL</label> <asp:TextBox ID="tbFACTRYTEL" runat="server" />
+        <label for="ddlRETURNYARD">RETURNYARD</label> <select id="ddlRETURNYARD" runat="server"></select>
+        <label for="tbRETURNATTN">RETURNATTN</label> <asp:TextBox ID="tbRETURNATTN" runat="server" />
+        <label for="tbRETURNTEL">RETURNTEL</label> <asp:TextBox ID="tbRETURNTEL" runat="server" />
+        <label for="tbCLOSINGDATE">CLOSINGDATE</label> <asp:TextBox ID="tbCLOSINGDATE" runat="server" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" ControlToValidate="tbCLOSINGDATE" ErrorMessage="*" Display="Dynamic" ValidationExpression="\d{4}-\d{1,2}-\d{1,2}( \d{1,2}:\d{1,2}(:\d{1,2})?)?" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hd_comboTRUCK" runat="server" />
         <input type="hidden" id="hd_comboYARD" runat="server" />
         <input type="hidden" id="hd_comboRETURNYARD" runat="server" />

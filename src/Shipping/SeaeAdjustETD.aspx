@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbAdjustETD" runat="server" />
-        <asp:TextBox ID="tbNO" runat="server" />
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
+        <label for="tbAdjustETD">AdjustETD</label> <asp:TextBox ID="tbAdjustETD" runat="server" />
+        <label for="tbNO">NO</label> <asp:TextBox ID="tbNO" runat="server" />
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <div id="mygrid_container_seae" runat="server"></div>
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />

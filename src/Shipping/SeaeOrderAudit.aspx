@@ -7,26 +7,26 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlORSTATUS" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
-        <input type="button" id="btAudit" runat="server" />
-        <input type="button" id="btRejected" runat="server" />
+        <label for="ddlORSTATUS">ORSTATUS</label> <asp:DropDownList ID="ddlORSTATUS" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
+        <input type="button" id="btAudit" runat="server" value="Audit" />
+        <input type="button" id="btRejected" runat="server" value="Rejected" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hd_ddlORSTATUS" runat="server" />
         <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
         <input type="hidden" id="hd_ORDNO" runat="server" />
-        <asp:Button ID="btAudit1" runat="server" OnClick="btAudit1_Click" />
+        <asp:Button ID="btAudit1" runat="server" OnClick="btAudit1_Click" Text="Audit1" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />

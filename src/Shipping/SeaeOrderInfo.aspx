@@ -8,93 +8,93 @@
 <body>
     <form id="form1" runat="server">
         <div id="divibAdd" runat="server"></div>
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="divbtsSubmit" runat="server"></div>
-        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" />
+        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <div id="divbtAudit" runat="server"></div>
-        <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" />
+        <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" Text="Audit" />
         <div id="divbtRejected" runat="server"></div>
-        <input type="button" id="btRejected" runat="server" />
+        <input type="button" id="btRejected" runat="server" value="Rejected" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbORSTATUS" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label3" runat="server" />
-        <select id="ddlSALE" runat="server"></select>
+        <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlOP" runat="server"></select>
+        <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlDOC" runat="server"></select>
+        <label for="ddlDOC">DOC</label> <select id="ddlDOC" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <select id="ddlBLTYPE" runat="server"></select>
+        <label for="ddlBLTYPE">BLTYPE</label> <select id="ddlBLTYPE" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <asp:CheckBox ID="ISFUMIGATION" runat="server" />
-        <asp:CheckBox ID="ISSTORAGE" runat="server" />
-        <asp:CheckBox ID="ISLAND" runat="server" />
-        <asp:CheckBox ID="ISCUSTOMS" runat="server" />
-        <asp:CheckBox ID="ISINSPECTION" runat="server" />
-        <asp:CheckBox ID="ISBOOKING" runat="server" />
-        <asp:CheckBox ID="ISAGENT" runat="server" />
-        <asp:CheckBox ID="ISHBLNO" runat="server" />
+        <asp:CheckBox ID="ISFUMIGATION" runat="server" Text="ISFUMIGATION" />
+        <asp:CheckBox ID="ISSTORAGE" runat="server" Text="ISSTORAGE" />
+        <asp:CheckBox ID="ISLAND" runat="server" Text="ISLAND" />
+        <asp:CheckBox ID="ISCUSTOMS" runat="server" Text="ISCUSTOMS" />
+        <asp:CheckBox ID="ISINSPECTION" runat="server" Text="ISINSPECTION" />
+        <asp:CheckBox ID="ISBOOKING" runat="server" Text="ISBOOKING" />
+        <asp:CheckBox ID="ISAGENT" runat="server" Text="ISAGENT" />
+        <asp:CheckBox ID="ISHBLNO" runat="server" Text="ISHBLNO" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:DropDownList ID="ddlSTLNAME" runat="server" />
+        <label for="ddlSTLNAME">STLNAME</label> <asp:DropDownList ID="ddlSTLNAME" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbSTLDATE" runat="server" />
+        <label for="tbSTLDATE">STLDATE</label> <asp:TextBox ID="tbSTLDATE" runat="server" />
         <asp:Label ID="Label57" runat="server" />
-        <select id="ddlBLFRT" runat="server"></select>
+        <label for="ddlBLFRT">BLFRT</label> <select id="ddlBLFRT" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbOCEANFEE" runat="server" />
-        <asp:CheckBox ID="CheckBox1" runat="server" />
+        <label for="tbOCEANFEE">OCEANFEE</label> <asp:TextBox ID="tbOCEANFEE" runat="server" />
+        <asp:CheckBox ID="CheckBox1" runat="server" Text="CheckBox1" />
         <asp:Label ID="Label11" runat="server" />
-        <select id="ddlCARRIER" runat="server"></select>
+        <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <asp:Label ID="Label12" runat="server" />
-        <asp:TextBox ID="tbCARRIERATTN" runat="server" />
+        <label for="tbCARRIERATTN">CARRIERATTN</label> <asp:TextBox ID="tbCARRIERATTN" runat="server" />
         <asp:Label ID="Label13" runat="server" />
-        <asp:TextBox ID="tbCARRIERTEL" runat="server" />
+        <label for="tbCARRIERTEL">CARRIERTEL</label> <asp:TextBox ID="tbCARRIERTEL" runat="server" />
         <asp:Label ID="Label14" runat="server" />
-        <asp:TextBox ID="tbCARRIEREMAIL" runat="server" />
+        <label for="tbCARRIEREMAIL">CARRIEREMAIL</label> <asp:TextBox ID="tbCARRIEREMAIL" runat="server" />
         <asp:Label ID="Label15" runat="server" />
-        <select id="ddlFORWARDER" runat="server"></select>
+        <label for="ddlFORWARDER">FORWARDER</label> <select id="ddlFORWARDER" runat="server"></select>
         <asp:Label ID="Label16" runat="server" />
-        <asp:TextBox ID="tbFORWARDERATTN" runat="server" />
+        <label for="tbFORWARDERATTN">FORWARDERATTN</label> <asp:TextBox ID="tbFORWARDERATTN" runat="server" />
         <asp:Label ID="Label17" runat="server" />
-        <asp:TextBox ID="tbFORWARDERTEL" runat="server" />
+        <label for="tbFORWARDERTEL">FORWARDERTEL</label> <asp:TextBox ID="tbFORWARDERTEL" runat="server" />
         <asp:Label ID="Label18" runat="server" />
-        <asp:TextBox ID="tbFORWARDEREMAIL" runat="server" />
+        <label for="tbFORWARDEREMAIL">FORWARDEREMAIL</label> <asp:TextBox ID="tbFORWARDEREMAIL" runat="server" />
         <asp:Label ID="Label19" runat="server" />
-        <select id="ddlSHIPPERID" runat="server"></select>
-        <asp:TextBox ID="tbSHIPPER" runat="server" />
+        <label for="ddlSHIPPERID">SHIPPERID</label> <select id="ddlSHIPPERID" runat="server"></select>
+        <label for="tbSHIPPER">SHIPPER</label> <asp:TextBox ID="tbSHIPPER" runat="server" />
         <asp:Label ID="Label20" runat="server" />
-        <select id="ddlCONSIGNEEID" runat="server"></select>
-        <asp:TextBox ID="tbCONSIGNEE" runat="server" />
+        <label for="ddlCONSIGNEEID">CONSIGNEEID</label> <select id="ddlCONSIGNEEID" runat="server"></select>
+        <label for="tbCONSIGNEE">CONSIGNEE</label> <asp:TextBox ID="tbCONSIGNEE" runat="server" />
         <asp:Label ID="Label21" runat="server" />
-        <select id="ddlNOTIFYPARTYID" runat="server"></select>
-        <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
+        <label for="ddlNOTIFYPARTYID">NOTIFYPARTYID</label> <select id="ddlNOTIFYPARTYID" runat="server"></select>
+        <label for="tbNOTIFYPARTY">NOTIFYPARTY</label> <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
         <asp:Label ID="Label22" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <asp:Label ID="Label23" runat="server" />
-        <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
+        <label for="ddlISSUETYPE">ISSUETYPE</label> <asp:DropDownList ID="ddlISSUETYPE" runat="server"><asp:ListItem Value="正本" Selected="True">正本</asp:ListItem><asp:ListItem Value="电放">电放</asp:ListItem><asp:ListItem Value="海运单">海运单</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label24" runat="server" />
-        <select id="ddlPORTLOAD" runat="server"></select>
+        <label for="ddlPORTLOAD">PORTLOAD</label> <select id="ddlPORTLOAD" runat="server"></select>
         <asp:Label ID="Label25" runat="server" />
-        <select id="ddlPORTDISCHARGE" runat="server"></select>
+        <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
         <asp:Label ID="Label26" runat="server" />
-        <asp:TextBox ID="tbPKGS" runat="server" />
+        <label for="tbPKGS">PKGS</label> <asp:TextBox ID="tbPKGS" runat="server" />
         <asp:Label ID="Label27" runat="server" />
-        <select id="ddlKINDPKGS" runat="server"></select>
+        <label for="ddlKINDPKGS">KINDPKGS</label> <select id="ddlKINDPKGS" runat="server"></select>
         <input type="hidden" id="Hidden1" runat="server" />
         <asp:Label ID="Label28" runat="server" />
-        <asp:TextBox ID="tbTOTALNO" runat="server" />
+        <label for="tbTOTALNO">TOTALNO</label> <asp:TextBox ID="tbTOTALNO" runat="server" />
         <asp:Label ID="Label29" runat="server" />
-        <asp:TextBox ID="tbKGS" runat="server" />
+        <label for="tbKGS">KGS</label> <asp:TextBox ID="tbKGS" runat="server" />
         <asp:Label ID="Label30" runat="server" />
-        <asp:TextBox ID="tbCBM" runat="server" />
+        <label for="tbCBM">CBM</label> <asp:TextBox ID="tbCBM" runat="server" />
         <asp:Label ID="Label31" runat="server" />
         <div id="divadd" runat="server"></div>
         <div id="divsave" runat="server"></div>
@@ -108,10 +108,10 @@
         <input type="hidden" id="gainContainer" runat="server" />
         <asp:Label ID="Label32" runat="server" />
         <asp:Label ID="Label33" runat="server" />
-        <asp:TextBox ID="tbMARKS" runat="server" />
-        <asp:TextBox ID="tbDESCRIPTION" runat="server" />
+        <label for="tbMARKS">MARKS</label> <asp:TextBox ID="tbMARKS" runat="server" />
+        <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />

@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbNO" runat="server" />
-        <asp:TextBox ID="tbETD" runat="server" />
-        <asp:TextBox ID="tbETD2" runat="server" />
-        <select id="ddlOP" runat="server"></select>
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <select id="ddlVESSEL" runat="server"></select>
-        <select id="ddlVOYNO" runat="server"></select>
+        <label for="tbNO">NO</label> <asp:TextBox ID="tbNO" runat="server" />
+        <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
+        <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
+        <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <div id="divfresh" runat="server"></div>
         <div id="mygrid_container_seae" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />

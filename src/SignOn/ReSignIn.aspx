@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_company" runat="server"></select>
-        <select id="sel_user" runat="server"></select>
-        <input type="text" id="txt_password" runat="server" />
+        <label for="sel_company">company</label> <select id="sel_company" runat="server"></select>
+        <label for="sel_user">user</label> <select id="sel_user" runat="server"></select>
+        <label for="txt_password">password</label> <input type="text" id="txt_password" runat="server" />
     </form>
 </body>
 </html>

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_gtype" runat="server"></select>
-        <input type="text" id="txt_title" runat="server" />
-        <input type="text" id="txt_name" runat="server" />
-        <input type="button" id="btn_new" runat="server" />
-        <asp:Button ID="btn_save" runat="server" OnClick="btn_save_Click" />
+        <label for="sel_gtype">gtype</label> <select id="sel_gtype" runat="server"></select>
+        <label for="txt_title">title</label> <input type="text" id="txt_title" runat="server" />
+        <label for="txt_name">name</label> <input type="text" id="txt_name" runat="server" />
+        <input type="button" id="btn_new" runat="server" value="new" />
+        <asp:Button ID="btn_save" runat="server" OnClick="btn_save_Click" Text="save" />
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_name" runat="server" />
         <input type="hidden" id="h_handle" runat="server" />

@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="formTSysTemplateSet" runat="server">
-        <asp:ListBox ID="ListBox2" runat="server" />
+        <label for="ListBox2">ListBox2</label> <asp:ListBox ID="ListBox2" runat="server" />
         <input type="hidden" id="hd_listbox3" runat="server" />
         <input type="hidden" id="hd_listbox3Text" runat="server" />
-        <asp:Button ID="btnSaveSort" runat="server" OnClick="btnSaveSort_Click" />
-        <asp:ListBox ID="ListBox3" runat="server" />
+        <asp:Button ID="btnSaveSort" runat="server" OnClick="btnSaveSort_Click" Text="SaveSort" />
+        <label for="ListBox3">ListBox3</label> <asp:ListBox ID="ListBox3" runat="server" />
     </form>
 </body>
 </html>

@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_no" runat="server" />
-        <asp:TextBox ID="txt_beginetd" runat="server" />
-        <asp:TextBox ID="txt_endetd" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <asp:TextBox ID="txt_beginetd2" runat="server" />
-        <asp:TextBox ID="txt_endetd2" runat="server" />
+        <label for="txt_no">no</label> <asp:TextBox ID="txt_no" runat="server" />
+        <label for="txt_beginetd">beginetd</label> <asp:TextBox ID="txt_beginetd" runat="server" />
+        <label for="txt_endetd">endetd</label> <asp:TextBox ID="txt_endetd" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_beginetd2">beginetd2</label> <asp:TextBox ID="txt_beginetd2" runat="server" />
+        <label for="txt_endetd2">endetd2</label> <asp:TextBox ID="txt_endetd2" runat="server" />
         <div id="divfresh" runat="server"></div>
         <div id="mygrid_container_seae" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />

@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="tbREMARK" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
-        <asp:TextBox ID="tblGOODSSTANDARD" runat="server" />
-        <select id="ddlCHARGEUNIT" runat="server"></select>
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="imgAdd" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="tblGOODSSTANDARD">lGOODSSTANDARD</label> <asp:TextBox ID="tblGOODSSTANDARD" runat="server" />
+        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <select id="ddlCHARGEUNIT" runat="server"></select>
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -39,7 +39,7 @@
         <input type="hidden" id="hd_comboGOODSSTANDARD" runat="server" />
         <input type="hidden" id="hd_comboCHARGEUNIT" runat="server" />
         <input type="hidden" id="hid_SQLExcel" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="btn_request" runat="server" />
-        <textarea id="txt_val" runat="server"></textarea>
+        <input type="button" id="btn_request" runat="server" value="request" />
+        <label for="txt_val">val</label> <textarea id="txt_val" runat="server"></textarea>
     </form>
 </body>
 </html>

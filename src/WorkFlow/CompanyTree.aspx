@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_company" runat="server"></select>
+        <label for="sel_company">company</label> <select id="sel_company" runat="server"></select>
         <input type="hidden" id="h_companyid" runat="server" />
         <input type="hidden" id="h_companyname" runat="server" />
         <input type="hidden" id="h_workflow" runat="server" />

@@ -7,13 +7,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_wfname" runat="server" />
-        <input type="text" id="txt_wfdescription" runat="server" />
-        <select id="sel_workflowtype" runat="server"></select>
-        <input type="text" id="txt_company" runat="server" />
-        <input type="text" id="txt_wfcreateuser" runat="server" />
-        <input type="text" id="txt_wfcreatetime" runat="server" />
-        <asp:Button ID="btn_enter" runat="server" OnClick="btn_enter_Click" />
+        <label for="txt_wfname">wfname</label> <input type="text" id="txt_wfname" runat="server" />
+        <label for="txt_wfdescription">wfdescription</label> <input type="text" id="txt_wfdescription" runat="server" />
+        <label for="sel_workflowtype">workflowtype</label> <select id="sel_workflowtype" runat="server"></select>
+        <label for="txt_company">company</label> <input type="text" id="txt_company" runat="server" />
+        <label for="txt_wfcreateuser">wfcreateuser</label> <input type="text" id="txt_wfcreateuser" runat="server" />
+        <label for="txt_wfcreatetime">wfcreatetime</label> <input type="text" id="txt_wfcreatetime" runat="server" />
+        <asp:Button ID="btn_enter" runat="server" OnClick="btn_enter_Click" Text="enter" />
         <input type="hidden" id="h_module" runat="server" />
         <input type="hidden" id="h_handle" runat="server" />
         <input type="hidden" id="h_compid" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_auditor" runat="server"></select>
+        <label for="sel_auditor">auditor</label> <select id="sel_auditor" runat="server"></select>
         <input type="hidden" id="h_step" runat="server" />
         <input type="hidden" id="h_workflow" runat="server" />
     </form>

@@ -11,33 +11,33 @@
         <div id="Div8" runat="server"></div>
         <div id="divexcel" runat="server"></div>
         <button id="btn_Out" runat="server"></button>
-        <input type="checkbox" id="ck_jsfee" runat="server" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <select id="sel_customer2" runat="server"></select>
-        <input type="text" id="txt_blno2" runat="server" />
-        <select id="sel_storage2" runat="server"></select>
-        <input type="text" id="txt_goodsmodel2" runat="server" />
-        <input type="text" id="txt_GOODSSTANDARD2" runat="server" />
-        <input type="text" id="txt_wmsno2" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_customer" runat="server" />
-        <input type="text" id="txt_blno" runat="server" />
-        <select id="sel_storage" runat="server"></select>
-        <input type="text" id="txt_storage" runat="server" />
-        <select id="ddlARCLIENT" runat="server"></select>
-        <select id="ddlTRUCKNAME" runat="server"></select>
-        <input type="text" id="txt_outbsno" runat="server" />
-        <input type="text" id="txt_outdate" runat="server" />
-        <input type="text" id="txt_oldcustFeeDate" runat="server" />
-        <select id="sel_outcustomer" runat="server"></select>
-        <input type="text" id="txt_customno" runat="server" />
-        <select id="sel_goods" runat="server"></select>
-        <input type="text" id="txt_goods" runat="server" />
-        <input type="text" id="txt_goodsmodel" runat="server" />
-        <input type="text" id="txt_inspectionno" runat="server" />
-        <input type="text" id="txt_totalno" runat="server" />
-        <input type="text" id="txt_remark" runat="server" />
+        <label for="ck_jsfee">jsfee</label> <input type="checkbox" id="ck_jsfee" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <label for="sel_customer2">customer2</label> <select id="sel_customer2" runat="server"></select>
+        <label for="txt_blno2">blno2</label> <input type="text" id="txt_blno2" runat="server" />
+        <label for="sel_storage2">storage2</label> <select id="sel_storage2" runat="server"></select>
+        <label for="txt_goodsmodel2">goodsmodel2</label> <input type="text" id="txt_goodsmodel2" runat="server" />
+        <label for="txt_GOODSSTANDARD2">GOODSSTANDARD2</label> <input type="text" id="txt_GOODSSTANDARD2" runat="server" />
+        <label for="txt_wmsno2">wmsno2</label> <input type="text" id="txt_wmsno2" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
+        <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
+        <label for="sel_storage">storage</label> <select id="sel_storage" runat="server"></select>
+        <label for="txt_storage">storage</label> <input type="text" id="txt_storage" runat="server" />
+        <label for="ddlARCLIENT">ARCLIENT</label> <select id="ddlARCLIENT" runat="server"></select>
+        <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
+        <label for="txt_outbsno">outbsno</label> <input type="text" id="txt_outbsno" runat="server" />
+        <label for="txt_outdate">outdate</label> <input type="text" id="txt_outdate" runat="server" />
+        <label for="txt_oldcustFeeDate">oldcustFeeDate</label> <input type="text" id="txt_oldcustFeeDate" runat="server" />
+        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select>
+        <label for="txt_customno">customno</label> <input type="text" id="txt_customno" runat="server" />
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <label for="txt_goods">goods</label> <input type="text" id="txt_goods" runat="server" />
+        <label for="txt_goodsmodel">goodsmodel</label> <input type="text" id="txt_goodsmodel" runat="server" />
+        <label for="txt_inspectionno">inspectionno</label> <input type="text" id="txt_inspectionno" runat="server" />
+        <label for="txt_totalno">totalno</label> <input type="text" id="txt_totalno" runat="server" />
+        <label for="txt_remark">remark</label> <input type="text" id="txt_remark" runat="server" />
         <div id="mygrid_container_wmsin" runat="server"></div>
         <div id="dvRMBTotalText" runat="server"></div>
         <div id="dvRMBTotalVal" runat="server"></div>
@@ -119,7 +119,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
         <input type="hidden" id="payContainer_2" runat="server" />
         <input type="hidden" id="recvContainer_2" runat="server" />
         <input type="hidden" id="gainContainer_2" runat="server" />

@@ -17,17 +17,17 @@
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btprint" runat="server"></a>
         <a id="btprint2" runat="server"></a>
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <select id="sel_CLIENTNAMEOLD" runat="server"></select>
-        <select id="sel_STORAGENAME" runat="server"></select>
-        <select id="ddlISCHANGE" runat="server"></select>
-        <select id="sel_goods" runat="server"></select>
-        <input type="text" id="txt_goodsstandard" runat="server" />
-        <input type="text" id="txt_bsno" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="Button2" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="sel_CLIENTNAMEOLD">CLIENTNAMEOLD</label> <select id="sel_CLIENTNAMEOLD" runat="server"></select>
+        <label for="sel_STORAGENAME">STORAGENAME</label> <select id="sel_STORAGENAME" runat="server"></select>
+        <label for="ddlISCHANGE">ISCHANGE</label> <select id="ddlISCHANGE" runat="server"></select>
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <label for="txt_goodsstandard">goodsstandard</label> <input type="text" id="txt_goodsstandard" runat="server" />
+        <label for="txt_bsno">bsno</label> <input type="text" id="txt_bsno" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button2" runat="server" value="Button2" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
         <div id="div2" runat="server"></div>
         <div id="divFeeTH" runat="server"></div>
@@ -58,7 +58,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <select id="ddlAdd" runat="server"></select>
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" />
+        <label for="ddlAdd">Add</label> <select id="ddlAdd" runat="server"></select>
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
         <input type="hidden" id="hd_comboAdd" runat="server" />
     </form>
 </body>

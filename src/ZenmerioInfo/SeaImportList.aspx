@@ -7,19 +7,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_no" runat="server" />
-        <asp:TextBox ID="txt_beginetd" runat="server" />
-        <asp:TextBox ID="txt_endetd" runat="server" />
-        <select id="sel_op" runat="server"></select>
-        <asp:TextBox ID="tbNUMBERPLATE" runat="server" />
-        <input type="button" id="input1" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <asp:TextBox ID="txt_accdate" runat="server" />
-        <select id="sel_vessel" runat="server"></select>
-        <select id="sel_voyno" runat="server"></select>
-        <asp:CheckBox ID="cbISMASTERNO" runat="server" />
-        <input type="button" id="Button3" runat="server" />
-        <input type="button" id="Button2" runat="server" />
+        <label for="txt_no">no</label> <asp:TextBox ID="txt_no" runat="server" />
+        <label for="txt_beginetd">beginetd</label> <asp:TextBox ID="txt_beginetd" runat="server" />
+        <label for="txt_endetd">endetd</label> <asp:TextBox ID="txt_endetd" runat="server" />
+        <label for="sel_op">op</label> <select id="sel_op" runat="server"></select>
+        <label for="tbNUMBERPLATE">NUMBERPLATE</label> <asp:TextBox ID="tbNUMBERPLATE" runat="server" />
+        <input type="button" id="input1" runat="server" value="input1" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_accdate">accdate</label> <asp:TextBox ID="txt_accdate" runat="server" />
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
+        <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
+        <asp:CheckBox ID="cbISMASTERNO" runat="server" Text="ISMASTERNO" />
+        <input type="button" id="Button3" runat="server" value="Button3" />
+        <input type="button" id="Button2" runat="server" value="Button2" />
         <div id="divadd" runat="server"></div>
         <div id="divcopyadd" runat="server"></div>
         <div id="divaddhblno" runat="server"></div>

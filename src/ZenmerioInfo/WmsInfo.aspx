@@ -13,58 +13,58 @@
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
         <img id="ibPrint" runat="server" alt="" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <input type="button" id="btSTARTBILLINGDATE" runat="server" />
-        <input type="text" id="tbSTARTBILLINGDATE1" runat="server" />
-        <input type="text" id="txt_blno2" runat="server" />
-        <input type="text" id="txt_customno2" runat="server" />
-        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <input type="button" id="btSTARTBILLINGDATE" runat="server" value="STARTBILLINGDATE" />
+        <label for="tbSTARTBILLINGDATE1">STARTBILLINGDATE1</label> <input type="text" id="tbSTARTBILLINGDATE1" runat="server" />
+        <label for="txt_blno2">blno2</label> <input type="text" id="txt_blno2" runat="server" />
+        <label for="txt_customno2">customno2</label> <input type="text" id="txt_customno2" runat="server" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="Button2" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbWMSNO" runat="server" />
+        <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbBLNO" runat="server" />
+        <label for="tbBLNO">BLNO</label> <asp:TextBox ID="tbBLNO" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbCONTRACTNO" runat="server" />
+        <label for="tbCONTRACTNO">CONTRACTNO</label> <asp:TextBox ID="tbCONTRACTNO" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <select id="ddlSTORAGENAME" runat="server"></select>
+        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbWMSDATE" runat="server" />
+        <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:DropDownList ID="ddlCHARGEUNIT" runat="server" />
+        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <asp:DropDownList ID="ddlCHARGEUNIT" runat="server" />
         <asp:Label ID="Label21" runat="server" />
-        <select id="ddlARCLIENT" runat="server"></select>
+        <label for="ddlARCLIENT">ARCLIENT</label> <select id="ddlARCLIENT" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbFREESTORAGEPERIOD" runat="server" />
+        <label for="tbFREESTORAGEPERIOD">FREESTORAGEPERIOD</label> <asp:TextBox ID="tbFREESTORAGEPERIOD" runat="server" />
         <asp:Label ID="Label12" runat="server" />
-        <input type="text" id="tbSTARTBILLINGDATE" runat="server" />
+        <label for="tbSTARTBILLINGDATE">STARTBILLINGDATE</label> <input type="text" id="tbSTARTBILLINGDATE" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbGOODSMODEL" runat="server" />
+        <label for="tbGOODSMODEL">GOODSMODEL</label> <asp:TextBox ID="tbGOODSMODEL" runat="server" />
         <asp:Label ID="Label14" runat="server" />
-        <asp:DropDownList ID="ddlGOODSSTANDARD" runat="server" />
+        <label for="ddlGOODSSTANDARD">GOODSSTANDARD</label> <asp:DropDownList ID="ddlGOODSSTANDARD" runat="server" />
         <asp:Label ID="Label11" runat="server" />
-        <select id="ddlTRUCKNAME" runat="server"></select>
+        <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
         <asp:Label ID="Label25" runat="server" />
-        <asp:TextBox ID="tbFREESTORAGEPERIODAP" runat="server" />
+        <label for="tbFREESTORAGEPERIODAP">FREESTORAGEPERIODAP</label> <asp:TextBox ID="tbFREESTORAGEPERIODAP" runat="server" />
         <asp:Label ID="Label26" runat="server" />
-        <asp:TextBox ID="tbSTARTBILLINGDATEAP" runat="server" />
+        <label for="tbSTARTBILLINGDATEAP">STARTBILLINGDATEAP</label> <asp:TextBox ID="tbSTARTBILLINGDATEAP" runat="server" />
         <asp:Label ID="Label23" runat="server" />
-        <asp:TextBox ID="tbAREANAME" runat="server" />
+        <label for="tbAREANAME">AREANAME</label> <asp:TextBox ID="tbAREANAME" runat="server" />
         <asp:Label ID="Label24" runat="server" />
-        <asp:TextBox ID="tbMARKETVALUE" runat="server" />
+        <label for="tbMARKETVALUE">MARKETVALUE</label> <asp:TextBox ID="tbMARKETVALUE" runat="server" />
         <asp:Label ID="Label27" runat="server" />
-        <asp:TextBox ID="tbBANKVALUE" runat="server" />
+        <label for="tbBANKVALUE">BANKVALUE</label> <asp:TextBox ID="tbBANKVALUE" runat="server" />
         <asp:Label ID="label16" runat="server" />
-        <asp:TextBox ID="tbCUSTOMNO" runat="server" />
+        <label for="tbCUSTOMNO">CUSTOMNO</label> <asp:TextBox ID="tbCUSTOMNO" runat="server" />
         <asp:Label ID="Label13" runat="server" />
-        <asp:TextBox ID="tbCUSTNO" runat="server" />
+        <label for="tbCUSTNO">CUSTNO</label> <asp:TextBox ID="tbCUSTNO" runat="server" />
         <asp:Label ID="Label22" runat="server" />
-        <asp:TextBox ID="tbBZTCHNO" runat="server" />
+        <label for="tbBZTCHNO">BZTCHNO</label> <asp:TextBox ID="tbBZTCHNO" runat="server" />
         <asp:Label ID="Label15" runat="server" />
         <asp:Label ID="lbPKGS" runat="server" />
         <asp:Label ID="Label17" runat="server" />

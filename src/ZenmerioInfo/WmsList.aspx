@@ -7,19 +7,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_wmsno" runat="server" />
+        <label for="txt_wmsno">wmsno</label> <asp:TextBox ID="txt_wmsno" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
-        <asp:TextBox ID="tbREMARK" runat="server" />
-        <input type="button" id="Button1" runat="server" />
-        <input type="button" id="Button2" runat="server" />
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
+        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button2" runat="server" value="Button2" />
         <div id="anylinkmenu1" runat="server"></div>
         <a id="imgAdd" runat="server"></a>
         <a id="imgAdd2" runat="server"></a>
         <div id="divexcel" runat="server"></div>
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <div id="mygrid_container_log" runat="server"></div>
         <div id="dvSaveState" runat="server"></div>
         <div id="div1" runat="server"></div>

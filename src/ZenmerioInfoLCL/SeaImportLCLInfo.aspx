@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" />
-        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" />
+        <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
+        <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <img id="ibEnter" runat="server" alt="" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
         <img id="ibPrint" runat="server" alt="" />
         <asp:Label ID="Label1" runat="server" />
@@ -18,62 +18,62 @@
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="lbFEESTATUS" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label42" runat="server" />
-        <select id="ddlVESSEL" runat="server"></select>
+        <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <asp:Label ID="Label15" runat="server" />
-        <asp:TextBox ID="tbMBLNO" runat="server" />
+        <label for="tbMBLNO">MBLNO</label> <asp:TextBox ID="tbMBLNO" runat="server" />
         <asp:Label ID="Label62" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
         <asp:Label ID="Label69" runat="server" />
-        <asp:TextBox ID="tbGRADE" runat="server" />
+        <label for="tbGRADE">GRADE</label> <asp:TextBox ID="tbGRADE" runat="server" />
         <asp:Label ID="Label49" runat="server" />
-        <asp:TextBox ID="tbCOUNTRYOFORIGIN" runat="server" />
+        <label for="tbCOUNTRYOFORIGIN">COUNTRYOFORIGIN</label> <asp:TextBox ID="tbCOUNTRYOFORIGIN" runat="server" />
         <asp:Label ID="Label50" runat="server" />
-        <asp:TextBox ID="tbBSKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT0" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbBSKGS">BSKGS</label> <asp:TextBox ID="tbBSKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT0">UNITOFWEIGHT0</label> <asp:DropDownList ID="ddlUNITOFWEIGHT0" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label5" runat="server" />
-        <select id="ddlCUSTOMSER" runat="server"></select>
+        <label for="ddlCUSTOMSER">CUSTOMSER</label> <select id="ddlCUSTOMSER" runat="server"></select>
         <asp:Label ID="Label18" runat="server" />
-        <asp:TextBox ID="tbCUSTOMDATE" runat="server" />
+        <label for="tbCUSTOMDATE">CUSTOMDATE</label> <asp:TextBox ID="tbCUSTOMDATE" runat="server" />
         <asp:Label ID="Label13" runat="server" />
-        <asp:TextBox ID="tbCUSTOMNO" runat="server" />
+        <label for="tbCUSTOMNO">CUSTOMNO</label> <asp:TextBox ID="tbCUSTOMNO" runat="server" />
         <asp:Label ID="Label20" runat="server" />
-        <asp:TextBox ID="tbINSPECTIONNO" runat="server" />
+        <label for="tbINSPECTIONNO">INSPECTIONNO</label> <asp:TextBox ID="tbINSPECTIONNO" runat="server" />
         <asp:Label ID="Label19" runat="server" />
-        <select id="ddlINSPECTION" runat="server"></select>
+        <label for="ddlINSPECTION">INSPECTION</label> <select id="ddlINSPECTION" runat="server"></select>
         <asp:Label ID="Label21" runat="server" />
-        <asp:TextBox ID="tbINSPECTIONDATE" runat="server" />
+        <label for="tbINSPECTIONDATE">INSPECTIONDATE</label> <asp:TextBox ID="tbINSPECTIONDATE" runat="server" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbNOR" runat="server" />
+        <label for="tbNOR">NOR</label> <asp:TextBox ID="tbNOR" runat="server" />
         <asp:Label ID="Label4" runat="server" />
-        <select id="ddlYARD" runat="server"></select>
+        <label for="ddlYARD">YARD</label> <select id="ddlYARD" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <select id="ddlSTORAGENAME" runat="server"></select>
-        <asp:CheckBox ID="cbISFORCEDTODESPATCH" runat="server" />
+        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"></select>
+        <asp:CheckBox ID="cbISFORCEDTODESPATCH" runat="server" Text="ISFORCEDTODESPATCH" />
         <asp:Label ID="Label24" runat="server" />
-        <asp:TextBox ID="tbACTUALKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT1" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbACTUALKGS">ACTUALKGS</label> <asp:TextBox ID="tbACTUALKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT1">UNITOFWEIGHT1</label> <asp:DropDownList ID="ddlUNITOFWEIGHT1" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label58" runat="server" />
-        <asp:TextBox ID="tbDRAFTKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT2" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbDRAFTKGS">DRAFTKGS</label> <asp:TextBox ID="tbDRAFTKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT2">UNITOFWEIGHT2</label> <asp:DropDownList ID="ddlUNITOFWEIGHT2" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label59" runat="server" />
-        <asp:TextBox ID="tbWHARFSKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT3" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbWHARFSKGS">WHARFSKGS</label> <asp:TextBox ID="tbWHARFSKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT3">UNITOFWEIGHT3</label> <asp:DropDownList ID="ddlUNITOFWEIGHT3" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label11" runat="server" />
-        <asp:TextBox ID="tbWMSINKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT4" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbWMSINKGS">WMSINKGS</label> <asp:TextBox ID="tbWMSINKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT4">UNITOFWEIGHT4</label> <asp:DropDownList ID="ddlUNITOFWEIGHT4" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbWMSOUTKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT5" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbWMSOUTKGS">WMSOUTKGS</label> <asp:TextBox ID="tbWMSOUTKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT5">UNITOFWEIGHT5</label> <asp:DropDownList ID="ddlUNITOFWEIGHT5" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label8" runat="server" />
-        <asp:TextBox ID="tbDIFFERENCEKGS" runat="server" />
-        <asp:DropDownList ID="ddlUNITOFWEIGHT6" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
+        <label for="tbDIFFERENCEKGS">DIFFERENCEKGS</label> <asp:TextBox ID="tbDIFFERENCEKGS" runat="server" />
+        <label for="ddlUNITOFWEIGHT6">UNITOFWEIGHT6</label> <asp:DropDownList ID="ddlUNITOFWEIGHT6" runat="server"><asp:ListItem Value="吨" Selected="True">吨</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label9" runat="server" />
-        <asp:TextBox ID="tbWATERCONTENT" runat="server" />
+        <label for="tbWATERCONTENT">WATERCONTENT</label> <asp:TextBox ID="tbWATERCONTENT" runat="server" />
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbWATERDENSITY" runat="server" />
-        <asp:TextBox ID="tbREMARK" runat="server" />
+        <label for="tbWATERDENSITY">WATERDENSITY</label> <asp:TextBox ID="tbWATERDENSITY" runat="server" />
+        <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />

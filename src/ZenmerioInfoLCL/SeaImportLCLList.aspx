@@ -7,12 +7,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_no" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <select id="sel_vessel" runat="server"></select>
-        <select id="sel_op" runat="server"></select>
-        <asp:TextBox ID="txt_beginetd" runat="server" />
-        <asp:TextBox ID="txt_endetd" runat="server" />
+        <label for="txt_no">no</label> <asp:TextBox ID="txt_no" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
+        <label for="sel_op">op</label> <select id="sel_op" runat="server"></select>
+        <label for="txt_beginetd">beginetd</label> <asp:TextBox ID="txt_beginetd" runat="server" />
+        <label for="txt_endetd">endetd</label> <asp:TextBox ID="txt_endetd" runat="server" />
         <div id="divadd" runat="server"></div>
         <div id="divcopyadd" runat="server"></div>
         <div id="divdel" runat="server"></div>

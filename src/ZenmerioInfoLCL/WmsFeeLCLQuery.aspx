@@ -7,11 +7,11 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="txt_outDate" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_blno" runat="server" />
-        <input type="text" id="txt_customno" runat="server" />
-        <input type="checkbox" id="ck_isout" runat="server" />
+        <label for="txt_outDate">outDate</label> <input type="text" id="txt_outDate" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
+        <label for="txt_customno">customno</label> <input type="text" id="txt_customno" runat="server" />
+        <label for="ck_isout">isout</label> <input type="checkbox" id="ck_isout" runat="server" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
         <input type="hidden" id="h_searchJson" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />

@@ -13,30 +13,30 @@
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
         <img id="ibPrint" runat="server" alt="" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
         <asp:Label ID="Label3" runat="server" />
-        <asp:TextBox ID="tbWMSNO" runat="server" />
+        <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <asp:TextBox ID="tbBLNO" runat="server" />
+        <label for="tbBLNO">BLNO</label> <asp:TextBox ID="tbBLNO" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <asp:TextBox ID="tbCONTRACTNO" runat="server" />
+        <label for="tbCONTRACTNO">CONTRACTNO</label> <asp:TextBox ID="tbCONTRACTNO" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <select id="ddlSTORAGENAME" runat="server"></select>
+        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"></select>
         <asp:Label ID="Label11" runat="server" />
-        <select id="ddlTRUCKNAME" runat="server"></select>
+        <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
-        <asp:TextBox ID="tbWMSDATE" runat="server" />
+        <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label6" runat="server" />
-        <asp:TextBox ID="tbFREESTORAGEPERIOD" runat="server" />
+        <label for="tbFREESTORAGEPERIOD">FREESTORAGEPERIOD</label> <asp:TextBox ID="tbFREESTORAGEPERIOD" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <asp:TextBox ID="tbGOODSMODEL" runat="server" />
+        <label for="tbGOODSMODEL">GOODSMODEL</label> <asp:TextBox ID="tbGOODSMODEL" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <asp:DropDownList ID="ddlCHARGEUNIT" runat="server" />
+        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <asp:DropDownList ID="ddlCHARGEUNIT" runat="server" />
         <div id="mygrid_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />

@@ -7,14 +7,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txt_wmsno" runat="server" />
+        <label for="txt_wmsno">wmsno</label> <asp:TextBox ID="txt_wmsno" runat="server" />
         <img id="imgAdd" runat="server" alt="" />
         <div id="divcopyadd" runat="server"></div>
         <img id="imgEdit" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

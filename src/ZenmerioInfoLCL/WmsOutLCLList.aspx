@@ -8,11 +8,11 @@
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <input type="button" id="btislock" runat="server" />
-        <input type="button" id="btnotislock" runat="server" />
-        <select id="sel_customer" runat="server"></select>
-        <select id="sel_goods" runat="server"></select>
-        <input type="text" id="txt_bsno" runat="server" />
+        <input type="button" id="btislock" runat="server" value="islock" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <label for="txt_bsno">bsno</label> <input type="text" id="txt_bsno" runat="server" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
         <div id="div1" runat="server"></div>
         <div id="divFeeT" runat="server"></div>
@@ -53,7 +53,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" />
+        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
 </body>
 </html>

@@ -8,15 +8,15 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:Label ID="Label4" runat="server" />
-        <asp:DropDownList ID="Vessel" runat="server" />
+        <label for="Vessel">Vessel</label> <asp:DropDownList ID="Vessel" runat="server" />
         <asp:Label ID="lbCLIENTNAME" runat="server" />
-        <asp:TextBox ID="Voyage" runat="server" />
-        <asp:TextBox ID="Etd" runat="server" />
-        <select id="ddlPORT0" runat="server"></select>
-        <asp:TextBox ID="ReachTime" runat="server" />
-        <select id="ddlPORT" runat="server"></select>
-        <asp:FileUpload ID="file" runat="server" />
-        <asp:Button ID="ibexcel" runat="server" OnClick="ibexcel_Click" />
+        <label for="Voyage">Voyage</label> <asp:TextBox ID="Voyage" runat="server" />
+        <label for="Etd">Etd</label> <asp:TextBox ID="Etd" runat="server" />
+        <label for="ddlPORT0">PORT0</label> <select id="ddlPORT0" runat="server"></select>
+        <label for="ReachTime">ReachTime</label> <asp:TextBox ID="ReachTime" runat="server" />
+        <label for="ddlPORT">PORT</label> <select id="ddlPORT" runat="server"></select>
+        <label for="file">file</label> <asp:FileUpload ID="file" runat="server" />
+        <asp:Button ID="ibexcel" runat="server" OnClick="ibexcel_Click" Text="excel" />
         <input type="hidden" id="hd_comboPORT0" runat="server" />
         <input type="hidden" id="hd_comboPORT" runat="server" />
         <input type="hidden" id="hd_sel" runat="server" />

@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="sdate" runat="server" />
-        <asp:TextBox ID="edate" runat="server" />
-        <asp:Button ID="btsearch" runat="server" OnClick="btsearch_Click" />
-        <asp:ImageButton ID="ibsave" runat="server" OnClick="ibsave_Click" />
+        <label for="sdate">sdate</label> <asp:TextBox ID="sdate" runat="server" />
+        <label for="edate">edate</label> <asp:TextBox ID="edate" runat="server" />
+        <asp:Button ID="btsearch" runat="server" OnClick="btsearch_Click" Text="search" />
+        <asp:ImageButton ID="ibsave" runat="server" OnClick="ibsave_Click" AlternateText="save" />
         <asp:GridView ID="grid" runat="server" AutoGenerateColumns="true" />
     </form>
 </body>

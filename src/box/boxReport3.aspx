@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibsave" runat="server" OnClick="ibsave_Click" />
+        <asp:ImageButton ID="ibsave" runat="server" OnClick="ibsave_Click" AlternateText="save" />
         <asp:GridView ID="grid" runat="server" AutoGenerateColumns="true" />
     </form>
 </body>

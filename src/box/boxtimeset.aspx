@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" />
-        <asp:TextBox ID="deadline1" runat="server" />
-        <asp:TextBox ID="deadline2" runat="server" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
+        <label for="deadline1">deadline1</label> <asp:TextBox ID="deadline1" runat="server" />
+        <label for="deadline2">deadline2</label> <asp:TextBox ID="deadline2" runat="server" />
         <asp:Literal ID="msg" runat="server" />
     </form>
 </body>

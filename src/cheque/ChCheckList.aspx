@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <select id="sel_customer" runat="server"></select>
-        <input type="text" id="txt_billno" runat="server" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
+        <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="mygrid_container_Chequelist" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
     </form>

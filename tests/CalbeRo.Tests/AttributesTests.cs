@@ -20,7 +20,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_attributelist", web.Get("Attributes/AttributeList.aspx"));
-            string name = "attr" + Environment.TickCount;
+            string name = WebSession.Unique("attr");
             string gid = AddAttribute(name);
 
             Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"" + name + "\",\"测试属性\"", web.Data("Attributes/AttributeGridSource.aspx?handle=attrlist"));
@@ -34,7 +34,7 @@ namespace CalbeRo.Tests
         public void AttributeFormAddsAnAttributeAndSavesItsEdit()
         {
             var web = WebSession.Admin();
-            string name = "form" + Environment.TickCount, type = "Y0000000-0000-0000-0000-000000000001";
+            string name = WebSession.Unique("form"), type = "Y0000000-0000-0000-0000-000000000001";
             string form = web.Get("Attributes/AttributeEdit.aspx");
             Assert.Contains("<option value=\"" + type + "\">系统参数</option>", form);
             Assert.Contains("保存成功", web.PostBack("Attributes/AttributeEdit.aspx", form, "", new Dictionary<string, string> {
@@ -55,7 +55,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_attrlist", web.Get("Attributes/AttributeCompanyList.aspx"));
-            string name = "cattr" + Environment.TickCount;
+            string name = WebSession.Unique("cattr");
             string attr = AddAttribute(name), gid = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO company_attribute (GID, COMPANYID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'yes')", gid, Company, attr);
 

@@ -17,7 +17,7 @@ namespace CalbeRo.Tests
         public void UserAuthorityGrantsAllActionsThenTakesOneBack()
         {
             var web = WebSession.Admin();
-            string user = Guid.NewGuid().ToString(), code = "auth" + Environment.TickCount, module = "T0000000-0000-0000-0000-000000000002";
+            string user = Guid.NewGuid().ToString(), code = WebSession.Unique("auth"), module = "T0000000-0000-0000-0000-000000000002";
             int actions = Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM [action]"));
             WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', N'授权员')", user, code);
             string page = web.Get(Page);

@@ -19,7 +19,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("ZenmerioInfo/SeaImportList.aspx", web.Get("Default.aspx"));
             Assert.Contains("sel_customer", web.Get("ZenmerioInfo/SeaImportList.aspx"));
-            string bsno = "BS" + Environment.TickCount, recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            string bsno = WebSession.Unique("BS"), recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTNO, CUSTOMERNAME, PORTDISCHARGE, VESSEL, VOYNO, KGS, NETWEIGHT, SALE, CNTRTOTAL) VALUES (@p0, @p1, N'青岛客户', 'QINGDAO', 'COSCO ASIA', 'V01', 1000, 900, N'张三', '1x40HQ')", bsno, "C" + bsno);
             AddFee(recv, bsno, 1, "海运费", 200m, "2026-01-02");
             AddFee(pay, bsno, 2, "码头费", 80m, "2026-01-03");

@@ -24,7 +24,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("name=\"tbname\"", web.Get("CRM/CRMClientList.aspx"));
-            string name = "青岛" + Environment.TickCount, gid = AddClient(name);
+            string name = WebSession.Unique("青岛"), gid = AddClient(name);
 
             // a blank telephone of the form 86-0-0 shows empty, settlement 0 shows RMB
             Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"未转正\",\"C001\",\"" + name + "\",\"青岛贸易有限公司\",\"张三\",\"\",\"0532-2\",\"RMB\",\"管理员\",\"管理员\"", List(web, ""));
@@ -42,7 +42,7 @@ namespace CalbeRo.Tests
         public void ClientFormAddsAClientAndSavesItsEdit()
         {
             var web = WebSession.Admin();
-            string code = "K" + Environment.TickCount, form = web.Get("CRM/CRMClientInfo.aspx?handle=add");
+            string code = WebSession.Unique("K"), form = web.Get("CRM/CRMClientInfo.aspx?handle=add");
             string saved = web.PostBack("CRM/CRMClientInfo.aspx?handle=add", form, "", new Dictionary<string, string> {
                 { "btnEnter", "save" }, { "hd_Code", code }, { "hd_Name", "测试客户有限公司" }, { "hd_ShortName", "测试客户" },
                 { "txtPrincipal", "李四" }, { "txtPhone1", "86" }, { "txtPhone2", "532" }, { "txtPhone3", "8888" }, { "txtCTNNUM", "3" } });
@@ -62,7 +62,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             web.Get("CRM/CRMClientVisitList.aspx");
-            string gid = Guid.NewGuid().ToString(), name = "拜访" + Environment.TickCount;
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("拜访");
             WebSession.Execute("INSERT INTO crm_info_client_visit (GID, CLIENTGID, SHORTNAME, CONTACTNAME, SALE, VISITWAY, VISITDATE, VISITCONTENT, NEXTACTION, NEXTDATE, NEXTCONTENT) "
                 + "VALUES (@p0, @p1, @p2, N'张三', N'管理员', N'电话', '2026-12-01 09:30', N'报价', N'回访', '2026-12-20', N'签约')", gid, Guid.NewGuid().ToString(), name);
 
@@ -78,7 +78,7 @@ namespace CalbeRo.Tests
         public void ContactListShowsTheClientsLiveContacts()
         {
             var web = WebSession.Admin();
-            string client = AddClient("联系" + Environment.TickCount), contact = Guid.NewGuid().ToString(), gone = Guid.NewGuid().ToString();
+            string client = AddClient(WebSession.Unique("联系")), contact = Guid.NewGuid().ToString(), gone = Guid.NewGuid().ToString();
             web.Get("CRM/CRMClientContactList.aspx?id=" + client);
             const string insert = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, TEL, MOBILE, EMAIL, JOB, SEX, AGE, MARRY, CHILDREN, HOBBIES, ISDELETED, MODIFIEDTIME) "
                 + "VALUES (@p0, @p1, N'张三', '0532-1', '138', 'a@b.c', N'经理', N'男', '40', N'已婚', '1', N'钓鱼', @p2, GETDATE())";
@@ -94,7 +94,7 @@ namespace CalbeRo.Tests
         public void ClientAlreadyAppliedForIsNotAppliedAgain()
         {
             var web = WebSession.Admin();
-            string gid = AddClient("applied" + Environment.TickCount);
+            string gid = AddClient(WebSession.Unique("applied"));
             WebSession.Execute("UPDATE crm_info_client SET ISJHCU = 1 WHERE GID = @p0", gid);
             Assert.Equal("有已经转正或申请的客户，不允许操作！", web.Data("CRM/CRMClientListGridSource.aspx?handle=isjhcu&gids=" + gid));
         }
@@ -103,12 +103,12 @@ namespace CalbeRo.Tests
         public void ClientOfACompanySalesmanIsNotDeleted()
         {
             var web = WebSession.Admin();
-            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), name = "销售" + Environment.TickCount;
+            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), name = WebSession.Unique("销售");
             WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', @p1)", sale, name);
             WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", sale);
             WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES (@p0, 'issaleman', N'是否销售', 'false')", attr);
             WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), sale, attr);
-            string gid = AddClient("assigned" + Environment.TickCount);
+            string gid = AddClient(WebSession.Unique("assigned"));
             WebSession.Execute("UPDATE crm_info_client SET SALE = @p1 WHERE GID = @p0", gid, name);
 
             Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientListGridSource.aspx?handle=isdel&gids=" + gid));

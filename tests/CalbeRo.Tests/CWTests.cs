@@ -13,7 +13,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("CW/CwVouchersList.aspx", web.Get("Default.aspx"));
-            string ordno = "ORD" + Environment.TickCount;
+            string ordno = WebSession.Unique("ORD");
             string add = "CW/CwVouchersInfo.aspx?handle=add&hdenabled=true&ordno=" + ordno;
             string page = web.Get(add);
             Assert.Contains("tbEXPLAN", page);

@@ -13,7 +13,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("cheque/ChequeBooksInfo.aspx", web.Get("Default.aspx"));
             Assert.Contains("txt_code", web.Get("cheque/ChequeBooksInfo.aspx"));
-            string name = "chq" + Environment.TickCount, code = "CQ" + Environment.TickCount;
+            string name = WebSession.Unique("chq"), code = WebSession.Unique("CQ");
             string post = Uri.EscapeDataString("{\"name\":\"" + name + "\",\"desp\":\"现金支票\",\"type\":\"1\",\"code\":\"" + code + "\",\"start\":\"0500\",\"end\":\"0502\","
                 + "\"comp\":\"C0000000-0000-0000-0000-000000000001\",\"creator\":\"U0000000-0000-0000-0000-000000000001\",\"CURRENCY\":\"RMB\"}");
             Assert.Equal("{\"result\":[{\"result\":1}]}", web.Data(Grid + "?handle=createCheque&post=" + post));

@@ -30,7 +30,7 @@ namespace CalbeRo.Tests
         public void ExchangeRateFormAddsARateAndSavesItsEdit()
         {
             var web = WebSession.Admin();
-            string currency = Guid.NewGuid().ToString(), code = "Y" + (Environment.TickCount % 100000);
+            string currency = Guid.NewGuid().ToString(), code = WebSession.Unique("Y", 6);
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'日元', 'Yen', 0.05)", currency, code);
             const string page = "ParameterSet/ExchangeRateEdit.aspx";
             string form = web.Get(page);
@@ -55,7 +55,7 @@ namespace CalbeRo.Tests
         public void CurrencyAdaptersOfferTheCurrenciesAndTheirRates()
         {
             var web = WebSession.Admin();
-            string gid = Guid.NewGuid().ToString(), code = "X" + (Environment.TickCount % 100000);
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("X", 6);
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 'Test money', 1.25)", gid, code);
 
             string options = web.Data("FeeCodes/CurrencyAdapter.aspx?mask=X&pos=0");
@@ -72,7 +72,7 @@ namespace CalbeRo.Tests
         public void CountryAndLaneAdaptersOfferPortCountriesAndLanes()
         {
             var web = WebSession.Admin();
-            string country = "Q" + (Environment.TickCount % 10000), lane = Guid.NewGuid().ToString(), laneName = "航线" + Environment.TickCount;
+            string country = WebSession.Unique("Q", 5), lane = Guid.NewGuid().ToString(), laneName = WebSession.Unique("航线");
             WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME, COUNTRY, COUNTRYID) VALUES (@p0, 'PORTX', N'某港', 'SOMELAND', @p1)", Guid.NewGuid().ToString(), country);
             WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, @p1)", lane, laneName);
 

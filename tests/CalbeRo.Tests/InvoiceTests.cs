@@ -19,7 +19,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("Invoice/InvoiceBookEdit.aspx", web.Get("Default.aspx"));
             Assert.Contains("txt_startnum", web.Get("Invoice/InvoiceBookEdit.aspx"));
-            string name = "book" + Environment.TickCount, code = "IC" + Environment.TickCount;
+            string name = WebSession.Unique("book"), code = WebSession.Unique("IC");
             string created = web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post(name, code, "00100", "00103"));
             string book = System.Text.RegularExpressions.Regex.Match(created, "bookid:\"([^\"]+)\"").Groups[1].Value;
             Assert.Equal("{result:[{result:1,bookid:\"" + book + "\"}]}", created);
@@ -37,7 +37,7 @@ namespace CalbeRo.Tests
         public void ABookWhoseInvoiceCodeIsTakenIsNotCreated()
         {
             var web = WebSession.Admin();
-            string code = "DC" + Environment.TickCount;
+            string code = WebSession.Unique("DC");
             web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post("first", code, "0001", "0002"));
             Assert.Equal("{result:[{result:-3,bookid:\"\"}]}", web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post("second", code, "0005", "0006")));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoicebooks WHERE INVOICECODE = @p0", code)));

@@ -12,7 +12,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_message", web.Get("Message/Message.aspx"));
-            string gid = Guid.NewGuid().ToString(), text = "msg" + Environment.TickCount;
+            string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("msg");
             WebSession.Execute("INSERT INTO sys_message (GID, NAME, DESCRIPTION, CREATETIME, ISREAD, READCOUNT, MESSAGECONTENT, RECEIVER, TYPE) VALUES (@p0, 'test', N'审核通知', GETDATE(), 0, 0, @p1, @p2, 1)",
                 gid, text, Admin);
             int unread = Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE RECEIVER = @p0 AND ISREAD = 0 AND ISNULL(ISDELETE,0) <> 1", Admin));

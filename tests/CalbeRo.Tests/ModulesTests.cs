@@ -18,7 +18,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("sel_module", web.Get("Modules/ModuleManagement.aspx"));
-            string leaf = AddModule("ModLeaf" + Environment.TickCount, "M0000000-0000-0000-0000-000000000001");
+            string leaf = AddModule(WebSession.Unique("ModLeaf"), "M0000000-0000-0000-0000-000000000001");
 
             Assert.Contains("{id:\"" + leaf + "\",data:[\"0\",\"ModLeaf", web.Data("Modules/ModuleGridSource.aspx?handle=list"));
             Assert.Contains("{id:\"" + leaf + "\",text:\"ModLeaf", web.Data("Modules/ModuleGridSource.aspx?handle=modtree"));
@@ -45,8 +45,8 @@ namespace CalbeRo.Tests
         public void ModuleWithSubModulesIsNotDeleted()
         {
             var web = WebSession.Admin();
-            string parent = AddModule("ModParent" + Environment.TickCount, "0");
-            AddModule("ModChild" + Environment.TickCount, parent);
+            string parent = AddModule(WebSession.Unique("ModParent"), "0");
+            AddModule(WebSession.Unique("ModChild"), parent);
             Assert.Equal("-2", web.Data("Modules/ModuleGridSource.aspx?handle=delete&id=" + parent));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_module WHERE GID = @p0", parent)));
         }

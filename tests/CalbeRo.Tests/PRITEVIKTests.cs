@@ -14,7 +14,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("PRITEVIK/PriteVikFee.aspx", web.Get("Default.aspx"));
-            string gid = Guid.NewGuid().ToString(), client = "仓储客户" + Environment.TickCount;
+            string gid = Guid.NewGuid().ToString(), client = WebSession.Unique("仓储客户");
             string page = web.Get("PRITEVIK/PriteVikFee.aspx");
             string json = "{\"$type\":\"CalbeRo.Models.JsonPriteVikFeeGroupEntity, CalbeRo\",\"JsonPriteVikFeeEntities\":[{\"$type\":\"CalbeRo.Models.JsonPriteVikFeeEntity, CalbeRo\","
                 + "\"PriteVikFee1\":\"" + gid + "\",\"PriteVikFee2\":\"" + client + "\",\"PriteVikFee3\":\"一号仓\",\"PriteVikFee4\":\"A区\",\"PriteVikFee5\":\"2.5\",\"PriteVikFee6\":\"100\","

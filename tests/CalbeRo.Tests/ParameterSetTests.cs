@@ -5,17 +5,12 @@ namespace CalbeRo.Tests
 {
     public class ParameterSetTests
     {
-        private static string Unique(string prefix)
-        {
-            return prefix + Environment.TickCount;
-        }
-
         [Fact]
         public void CountryCodesListAndFilterByCountryName()
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_log", web.Get("ParameterSet/CodeCountrySet.aspx"));
-            string gid = Guid.NewGuid().ToString(), name = Unique("国家");
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("国家");
             WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, CAPITAL, CHAU) VALUES (@p0, 'ZZ', @p1, N'首都', N'亚洲')", gid, name);
 
             string row = "{id:\"" + gid + "\",data:[\"ZZ\",\"" + name + "\",\"首都\",\"亚洲\"]}";
@@ -29,7 +24,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_log", web.Get("ParameterSet/CodeLoadportSet.aspx"));
-            string id = Guid.NewGuid().ToString(), cname = Unique("青岛");
+            string id = Guid.NewGuid().ToString(), cname = WebSession.Unique("青岛");
             WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, CNAME, EDICODE) VALUES (@p0, 'QINGDAO', @p1, 'CNTAO')", id, cname);
 
             string row = "{id:\"" + id + "\",data:[\"QINGDAO\",\"" + cname + "\",\"CNTAO\"]}";
@@ -42,7 +37,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_log", web.Get("ParameterSet/CodeDisportSet.aspx"));
-            string id = Guid.NewGuid().ToString(), lane = Guid.NewGuid().ToString(), port = Unique("HAMBURG");
+            string id = Guid.NewGuid().ToString(), lane = Guid.NewGuid().ToString(), port = WebSession.Unique("HAMBURG");
             WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, N'欧洲线')", lane);
             WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME, COUNTRY, CHAU, PORTTYPE, LANEGID, EDICODE) VALUES (@p0, @p1, N'汉堡', 'GERMANY', N'欧洲', '1', @p2, 'DEHAM')", id, port, lane);
 
@@ -55,7 +50,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_log", web.Get("ParameterSet/CodePackageSet.aspx"));
-            string gid = Guid.NewGuid().ToString(), text = Unique("纸箱");
+            string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("纸箱");
             WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE) VALUES (@p0, 7, @p1, 'CT')", gid, text);
 
             string pkgs = Convert.ToString(WebSession.Scalar("SELECT PKGS FROM code_package WHERE GID = @p0", gid));
@@ -68,7 +63,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string page = web.Get("ParameterSet/ATCodeCurrencySet.aspx");
-            string gid = Guid.NewGuid().ToString(), code = Unique("C").Substring(0, 8);
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("C", 8);
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, FINANCESOFTCODE) VALUES (@p0, @p1, N'美元', 'US Dollar', 6.5, '01')", gid, code);
 
             Assert.Contains("<row id=\"" + gid + "\"><cell>" + code + "</cell><cell>美元</cell><cell>US Dollar</cell><cell>6.5000</cell><cell>01</cell></row>",
@@ -87,7 +82,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_recv", web.Get("ParameterSet/CodeCtnSet.aspx"));
-            string id = Guid.NewGuid().ToString(), ctn = Unique("40HQ");
+            string id = Guid.NewGuid().ToString(), ctn = WebSession.Unique("40HQ");
             WebSession.Execute("INSERT INTO code_ctn (CTNID, CTNSIZE, CTNTYPE, CTN, EDICODE, CTNWEIGHT, EEXPLAIN, CEXPLAIN) VALUES (@p0, '40', 'HQ', @p1, '45G1', 3.8, 'High cube', N'高箱')", id, ctn);
 
             string grid = web.Data("ParameterSet/CodeCtnSetGridSource.aspx?read=1");
@@ -101,7 +96,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             web.Get("ParameterSet/CodeVesselSet.aspx");
-            string id = Guid.NewGuid().ToString(), vessel = Unique("VESSEL ");
+            string id = Guid.NewGuid().ToString(), vessel = WebSession.Unique("VESSEL ");
             WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL, CNAME, CARRIER, EDICODE) VALUES (@p0, @p1, N'中远亚洲', 'COSCO', 'CAS')", id, vessel);
 
             string all = web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=500&strSel=");

@@ -21,7 +21,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("PriceCarrier/CrmPriceCarrierList.aspx", web.Get("Default.aspx"));
-            string carrier = "CR" + Environment.TickCount;
+            string carrier = WebSession.Unique("CR");
             string open = AddRate(carrier, "FCL", 0), locked = AddRate(carrier, "FCL", 1), lcl = AddRate(carrier, "LCL", 0);
 
             string rows = web.Data(Grid + "list&carrier=" + carrier);

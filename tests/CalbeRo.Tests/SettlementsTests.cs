@@ -21,7 +21,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("Settlements/Settlement.aspx", web.Get("Default.aspx"));
             Assert.Contains("txt_billno", web.Get("Settlements/Settlement.aspx"));
-            string billno = "CR" + Environment.TickCount, fee = Guid.NewGuid().ToString();
+            string billno = WebSession.Unique("CR"), fee = Guid.NewGuid().ToString();
             string gid = AddSettlement(billno);
             WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, AMOUNT, SETTLEMENT, FEESTATUS) VALUES (@p0, @p1, 1, N'海运费', 300, 300, 0)", fee, billno);
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT) VALUES (@p0, @p1, @p2, 300)", Guid.NewGuid().ToString(), billno, fee);
@@ -40,7 +40,7 @@ namespace CalbeRo.Tests
         public void ACancelledOrUnknownBillIsNotCancelledAgain()
         {
             var web = WebSession.Admin();
-            string billno = "CR" + Environment.TickCount;
+            string billno = WebSession.Unique("CR");
             AddSettlement(billno);
             web.Data(Grid + "?handle=cancelrecvsettle&billno=" + billno);
             Assert.Equal("-3", web.Data(Grid + "?handle=cancelrecvsettle&billno=" + billno));

@@ -10,7 +10,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("mygrid_container_user", web.Get("Users/UserManageList.aspx"));
-            string gid = Guid.NewGuid().ToString(), code = "u" + Environment.TickCount;
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("u");
             WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', N'测试员')", gid, code);
             WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME, DEPTNAME, OFFICEPHONE) VALUES (@p0, @p1, N'演示公司', N'单证部', '0532-1')", Guid.NewGuid().ToString(), gid);
 

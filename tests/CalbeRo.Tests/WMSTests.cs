@@ -11,7 +11,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("WMS/VwWmsDetailList.aspx", web.Get("Default.aspx"));
             Assert.Contains("mygrid_container_seae", web.Get("WMS/VwWmsDetailList.aspx"));
-            string blno = "BLW" + Environment.TickCount, nid = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            string blno = WebSession.Unique("BLW"), nid = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
             const string Insert = "INSERT INTO VW_WMS_DETAIL (NID, CORPID, BLNO, CUSTOMERNAME, STORAGENAME, GOODSNAME, WMSNO, WMSDATE, GOODSRKSL, GOODSSTOCK) VALUES (@p0, @p1, @p2, N'青岛客户', N'一号仓', N'钢材', 'WMS1', '2026-02-01', 10, 4)";
             WebSession.Execute(Insert, nid, "C0000000-0000-0000-0000-000000000001", blno);
             WebSession.Execute(Insert, other, "C0000000-0000-0000-0000-000000000099", blno + "X");

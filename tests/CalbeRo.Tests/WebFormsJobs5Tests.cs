@@ -26,7 +26,7 @@ namespace CalbeRo.Tests
         public void CarrierRateEditShowsTheRateAndLocksIt()
         {
             var web = WebSession.Admin();
-            string carrier = "J5" + Environment.TickCount, gid = AddRate(carrier);
+            string carrier = WebSession.Unique("J5"), gid = AddRate(carrier);
 
             string page = web.Get(RateInfo + gid);
             Assert.Contains("id=\"hd_comboCARRIER\" type=\"hidden\" value=\"" + carrier + "\"", page);
@@ -42,7 +42,7 @@ namespace CalbeRo.Tests
         public void ALockedCarrierRateCannotBeDeletedUntilUnlocked()
         {
             var web = WebSession.Admin();
-            string gid = AddRate("J5" + Environment.TickCount);
+            string gid = AddRate(WebSession.Unique("J5"));
             WebSession.Execute("UPDATE crm_price_carrier SET LOCKFLAG = 1 WHERE GID = @p0", gid);
             var delete = new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } };
 
@@ -64,7 +64,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("Shipping/SeaExportInfo.aspx", web.Get("Default.aspx"));
             Assert.Contains("ibDel", web.Get("Shipping/SeaExportInfo.aspx?handle=add"));
-            string bsno = "J5" + Environment.TickCount, fee = Guid.NewGuid().ToString();
+            string bsno = WebSession.Unique("J5"), fee = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, FEEFRT, FEESTATUS, REMARK, ISADVANCEDPAY, SETTLEMENT, INVOICE, LINENUM) "
                 + "VALUES (@p0, @p1, 1, N'海运费', N'青岛客户', N'票', 300, 1, 300, 'RMB', 1, 'PP', 0, N'首程', 0, 0, 0, 1)", fee, bsno);
 
@@ -79,7 +79,7 @@ namespace CalbeRo.Tests
         public void AFeeGridWithoutPayablesAnswersMinusThreeAndOffersAnEmptyRowToAdd()
         {
             var web = WebSession.Admin();
-            string bsno = "J5" + Environment.TickCount;
+            string bsno = WebSession.Unique("J5");
             Assert.Equal("-3", web.Data(FeeGrid + bsno + "&type=2&read=exist"));
             Assert.Contains("<cell>录入状态</cell>", web.Data(FeeGrid + bsno + "&type=2&read=add"));
             Assert.Equal("-2", web.Data(FeeGrid + bsno + "&read=view"));

@@ -67,6 +67,17 @@ namespace CalbeRo.Tests
             return (page >= 0 ? body.Substring(0, page) : body).Trim();
         }
 
+        private static int unique;
+
+        /// <summary>A value no other test run gives: the prefix, then a counter and a new Guid's digits,
+        /// cut to ten characters after the prefix, or to the length given where the column needs it
+        /// (whatever the machine's uptime or clock).</summary>
+        public static string Unique(string prefix, int length = 0)
+        {
+            string value = prefix + System.Threading.Interlocked.Increment(ref unique) + Guid.NewGuid().ToString("N");
+            return value.Substring(0, length > 0 ? length : prefix.Length + 10);
+        }
+
         /// <summary>Runs a statement on the test database with @p0, @p1... bound to the values given.</summary>
         public static int Execute(string sql, params object[] values)
         {

@@ -19,7 +19,7 @@ namespace CalbeRo.Tests
         public void ImportReceiptScreenAddsEditsListsAndDeletesAReceipt()
         {
             var web = WebSession.Admin();
-            string bsno = "IR" + Environment.TickCount, path = "ZenmerioInfo/ImportReceiptList.aspx?id=" + bsno;
+            string bsno = WebSession.Unique("IR"), path = "ZenmerioInfo/ImportReceiptList.aspx?id=" + bsno;
             web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts("0", "已收", "顺丰") } });
             string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_Receipt WHERE BSNO = @p0", bsno));
 

@@ -1,0 +1,88 @@
+// The part of the pages' own script that every WebForms page shares (the first commit has no client
+// script): a grid source's rows (dhtmlx XML <rows><row id><cell>, or {rows:[{id,data:[]}]}) into a
+// plain table, the chosen rows' ids into the hidden field that the code-behind reads, and the rows of
+// an edited table for the JSON that the code-behind deserializes. A page adds only its own few lines:
+//   Grid.load("tbGrid", "XxxGridSource.aspx?handle=list", "hid_id");
+//   document.getElementById("recvContainer").value = JSON.stringify(Grid.json("tbGrid", ["GID", "NAME"]));
+var Grid = {
+    // What a grid source wrote ahead of its page's own markup, as [{id, data:[...]}].
+    parse: function (text) {
+        var cut = text.search(/<!DOCTYPE/i);
+        text = (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "");
+        if (text === "") return [];
+        if (text.charAt(0) === "<") {
+            var xml = new DOMParser().parseFromString(text, "text/xml"), rows = [];
+            var list = xml.getElementsByTagName("row");
+            for (var i = 0; i < list.length; i++) {
+                var cells = list[i].getElementsByTagName("cell"), data = [];
+                for (var j = 0; j < cells.length; j++) data.push(cells[j].textContent);
+                rows.push({ id: list[i].getAttribute("id"), data: data });
+            }
+            return rows;
+        }
+        var value = new Function("return (" + text + ");")();
+        return value && value.rows ? value.rows : (value instanceof Array ? value : [value]);
+    },
+
+    // Loads url's rows into the table; a click on a row selects it (Ctrl adds to the selection)
+    // and puts the selected rows' ids, comma-separated, into the hidden field hiddenId.
+    load: function (tableId, url, hiddenId, done) {
+        var req = new XMLHttpRequest();
+        req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
+        req.onreadystatechange = function () {
+            if (req.readyState !== 4) return;
+            var rows = Grid.parse(req.responseText);
+            Grid.fill(tableId, rows, hiddenId);
+            if (done) done(rows);
+        };
+        req.send(null);
+    },
+
+    fill: function (tableId, rows, hiddenId) {
+        var table = document.getElementById(tableId), body = table.tBodies[0] || table.appendChild(document.createElement("tbody"));
+        while (body.rows.length) body.deleteRow(0);
+        for (var i = 0; i < rows.length; i++) {
+            var tr = body.insertRow(-1);
+            tr.setAttribute("data-id", rows[i].id);
+            for (var j = 0; j < rows[i].data.length; j++) tr.insertCell(-1).innerHTML = rows[i].data[j] === null ? "" : rows[i].data[j];
+            tr.onclick = function (e) {
+                if (!(e || window.event).ctrlKey) {
+                    for (var k = 0; k < body.rows.length; k++) body.rows[k].className = "";
+                }
+                this.className = this.className === "selected" ? "" : "selected";
+                if (hiddenId) document.getElementById(hiddenId).value = Grid.selected(tableId).join(",");
+            };
+        }
+    },
+
+    selected: function (tableId) {
+        var ids = [], rows = document.getElementById(tableId).getElementsByTagName("tr");
+        for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected") ids.push(rows[i].getAttribute("data-id"));
+        return ids;
+    },
+
+    // Appends a row of text boxes, one a name, for a new line of an edited grid.
+    addRow: function (tableId, names) {
+        var table = document.getElementById(tableId), body = table.tBodies[0] || table.appendChild(document.createElement("tbody"));
+        var tr = body.insertRow(-1);
+        for (var i = 0; i < names.length; i++) tr.insertCell(-1).innerHTML = "<input type=\"text\" name=\"" + names[i] + "\" title=\"" + names[i] + "\" />";
+        return tr;
+    },
+
+    // The table's rows as objects named by names, column by column: a cell's input value where it has
+    // one, else its text; the row's id under "id" where the row came from a grid source.
+    json: function (tableId, names) {
+        var list = [], rows = document.getElementById(tableId).getElementsByTagName("tr");
+        for (var i = 0; i < rows.length; i++) {
+            if (rows[i].parentNode.tagName === "THEAD" || rows[i].cells[0].tagName === "TH") continue;
+            var item = {}, id = rows[i].getAttribute("data-id");
+            if (id) item.id = id;
+            for (var j = 0; j < names.length && j < rows[i].cells.length; j++) {
+                var input = rows[i].cells[j].getElementsByTagName("input")[0] || rows[i].cells[j].getElementsByTagName("select")[0];
+                item[names[j]] = input ? input.value : rows[i].cells[j].textContent;
+            }
+            list.push(item);
+        }
+        return list;
+    }
+};
