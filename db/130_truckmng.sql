@@ -256,7 +256,7 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
 GO
 
 CREATE TABLE [dbo].[tMsLsKc] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [OrgCode] nvarchar(200) NULL,
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
@@ -266,7 +266,7 @@ CREATE TABLE [dbo].[tMsLsKc] (
 GO
 
 CREATE TABLE [dbo].[tMsLsKcPc] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [OrgCode] nvarchar(200) NULL,
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
@@ -279,7 +279,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
 GO
 
 CREATE TABLE [dbo].[tMsLsPluAcc] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [JzDate] datetime NULL,
     [UserCode] nvarchar(200) NULL,
     [UserName] nvarchar(200) NULL,
@@ -295,7 +295,7 @@ CREATE TABLE [dbo].[tMsLsPluAcc] (
 GO
 
 CREATE TABLE [dbo].[tMsMlieage] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [TruckNo] nvarchar(200) NULL,
     [RptDate] datetime NULL,
     [TotalMil] decimal(18,4) NULL,
@@ -1688,7 +1688,7 @@ CREATE TABLE [dbo].[tValreRelTyre] (
 GO
 
 CREATE TABLE [dbo].[tValreRelTyreAcc] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [TruckNo] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
@@ -1768,7 +1768,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
 GO
 
 CREATE TABLE [dbo].[tValreRelTyreScrap] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [OrgCode] nvarchar(200) NULL,
     [TruckNo] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
@@ -1785,7 +1785,7 @@ CREATE TABLE [dbo].[tValreRelTyreScrap] (
 GO
 
 CREATE TABLE [dbo].[tValreRelTyreWx] (
-    [SerialNo] decimal(18,4) NOT NULL PRIMARY KEY,
+    [SerialNo] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [OrgCode] nvarchar(200) NULL,
     [TruckNo] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,

@@ -444,7 +444,7 @@ CREATE TABLE [dbo].[Import_KC] (
 GO
 
 CREATE TABLE [dbo].[Import_main] (
-    [id] decimal(18,4) NOT NULL PRIMARY KEY,
+    [id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
     [HTH] nvarchar(200) NULL,
     [company] nvarchar(200) NULL,

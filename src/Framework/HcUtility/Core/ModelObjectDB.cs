@@ -177,6 +177,11 @@ namespace HcUtility.Core
             DbCommand command = db.GetSqlStringCommand(string.Empty);
             StringBuilder sql = new StringBuilder();
             int index = 0;
+            // A lone numeric key that is still 0 is the table's identity: the database gives it,
+            // and the model reads it back (a new record starts at 0 until an id is assigned).
+            List<Column> keys = columns.FindAll(c => c.IsKey);
+            Column identity = keys.Count == 1 && IsNumeric(keys[0].Property.PropertyType)
+                && Convert.ToDecimal(keys[0].Property.GetValue(data, null) ?? 0m) == 0m ? keys[0] : null;
 
             if (operation == DbOperationType.Insert)
             {
@@ -184,7 +189,7 @@ namespace HcUtility.Core
                 StringBuilder values = new StringBuilder();
                 foreach (Column column in columns)
                 {
-                    if (!column.Inserted)
+                    if (!column.Inserted || column == identity)
                         continue;
                     string parameter = AddParameter(db, command, column, data, ref index);
                     if (names.Length > 0)
@@ -236,7 +241,24 @@ namespace HcUtility.Core
                 }
             }
             command.CommandText = sql.ToString();
+            if (operation == DbOperationType.Insert && identity != null)
+            {
+                command.CommandText += "; select SCOPE_IDENTITY()";
+                object id = db.ExecuteScalar(command, transaction);
+                if (id != null && id != DBNull.Value)
+                    identity.Property.SetValue(data, Convert.ChangeType(id, Nullable.GetUnderlyingType(identity.Property.PropertyType) ?? identity.Property.PropertyType), null);
+                return;
+            }
             db.ExecuteNonQuery(command, transaction);
+        }
+
+        static bool IsNumeric(Type type)
+        {
+            switch (Type.GetTypeCode(Nullable.GetUnderlyingType(type) ?? type))
+            {
+                case TypeCode.Int16: case TypeCode.Int32: case TypeCode.Int64: case TypeCode.Decimal: return true;
+                default: return false;
+            }
         }
 
         static string AddParameter(Database db, DbCommand command, Column column, ModelObjectBase data, ref int index)

@@ -1,0 +1,71 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group K: MVC Import, MvcContainer, CommMng, SysMng.</summary>
+    public class GroupKTests
+    {
+        const string Admin = "U0000000-0000-0000-0000-000000000001";
+
+        static string Field(string json, string name)
+        {
+            return Regex.Match(json, "\"" + name + "\": \"?([^\",}]*)").Groups[1].Value;
+        }
+
+        [Fact]
+        public void NewTradeContractsEachGetTheirOwnKeyAndAreChanged()
+        {
+            var job = new MvcJob("Import/ImportTrade");
+            string seller = WebSession.Unique("SELLER"), first = job.Call("Save", "opstatus", "add",
+                "data", "{\"seller\":\"" + seller + "\",\"buyer\":\"B1\"}", "CargoBody", "[]", "CargoDelBody", "[]");
+            string second = job.Call("Save", "opstatus", "add",
+                "data", "{\"seller\":\"" + seller + "\",\"buyer\":\"B2\"}", "CargoBody", "[]", "CargoDelBody", "[]");
+            Assert.Contains("\"Success\": true", first);
+            Assert.Contains("\"Success\": true", second);
+            Assert.NotEqual(Field(first, "id"), Field(second, "id"));
+            Assert.NotEqual(Field(first, "ContractNo"), Field(second, "ContractNo"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_main WHERE seller = @p0", seller)));
+
+            string id = Field(first, "id"), no = Field(first, "ContractNo");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit",
+                "data", "{\"id\":" + id + ",\"ContractNo\":\"" + no + "\",\"seller\":\"" + seller + "\",\"buyer\":\"B3\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
+            Assert.Equal("B3", Convert.ToString(WebSession.Scalar("SELECT buyer FROM Import_main WHERE ContractNo = @p0", no)));
+        }
+
+        [Fact]
+        public void ContainerPricesAreListedFromTheMenuChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcContainer/MsOpPrice");
+            string gid = Guid.NewGuid().ToString(), carrier = WebSession.Unique("CAR");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add",
+                "data", "{\"GID\":\"" + gid + "\",\"PRICETYPE\":\"1\",\"CARRIER\":\"" + carrier + "\",\"PORTLOAD\":\"QINGDAO\",\"OP\":\"" + Admin + "\",\"PRICEDATE\":\"\",\"VALIDETD\":\"\"}", "body", "[]"));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "pricetype", "1", "condition", "CARRIER='" + carrier + "'");
+            Assert.Contains("\"GID\": \"" + gid + "\"", list);
+            Assert.Contains("QINGDAO", list);
+
+            job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"PRICETYPE\":\"1\",\"CARRIER\":\"" + carrier + "\",\"PORTLOAD\":\"DALIAN\",\"OP\":\"" + Admin + "\",\"PRICEDATE\":\"\",\"VALIDETD\":\"\"}", "body", "[]");
+            Assert.Equal("DALIAN", Convert.ToString(WebSession.Scalar("SELECT PORTLOAD FROM op_price WHERE GID = @p0", gid)));
+            job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_price WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void TankListShowsTheLatestInspectionAndInsurance()
+        {
+            var job = new MvcJob("MvcContainer/MsCodeCtnTk");
+            string gid = Guid.NewGuid().ToString(), tank = WebSession.Unique("TK");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CTNNO\":\"" + tank + "\",\"MADEDATE\":\"\"}", "body", "[]",
+                "Inspectbody", "[{\"LINKGID\":\"\",\"INSPECTDATE\":\"2026-01-05\",\"DEPOTDATE\":\"\"},{\"LINKGID\":\"\",\"INSPECTDATE\":\"2026-06-05\",\"DEPOTDATE\":\"\"}]",
+                "Insurancebody", "[{\"LINKGID\":\"\",\"BSNO\":\"INS-1\",\"BEGINDATE\":\"2026-01-01\",\"ENDDATE\":\"2026-12-31\"}]");
+            Assert.Contains("\"Success\": true", saved);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "c.CTNNO='" + tank + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("2026-06-05", list);
+            Assert.Contains("\"INSURANCENO\": \"INS-1\"", list);
+            Assert.Contains("罐号重复", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + tank + "\",\"MADEDATE\":\"\"}",
+                "body", "[]", "Inspectbody", "[]", "Insurancebody", "[]"));
+        }
+    }
+}
