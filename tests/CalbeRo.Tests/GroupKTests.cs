@@ -67,5 +67,23 @@ namespace CalbeRo.Tests
             Assert.Contains("罐号重复", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + tank + "\",\"MADEDATE\":\"\"}",
                 "body", "[]", "Inspectbody", "[]", "Insurancebody", "[]"));
         }
+
+        [Fact]
+        public void CargoInfoIsSavedWithItsInspectionCodesUnderTheNewKey()
+        {
+            var job = new MvcJob("Import/cargoinfo");
+            string code = WebSession.Unique("HS");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"Code\":\"" + code + "\",\"Name\":\"冻牛肉\",\"Tax_Zz\":13}",
+                "CIQbody", "[{\"CiqCode\":\"101\",\"CiqName\":\"检疫\"}]", "CIQDELbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string id = Convert.ToString(WebSession.Scalar("SELECT ID FROM Import_cargoinfo WHERE Code = @p0", code));
+            Assert.Contains("冻牛肉", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "Code='" + code + "'"));
+            string body = job.Call("GetBodyList", "cargoid", id);
+            Assert.Contains("\"CiqCode\": \"101\"", body);
+            Assert.Contains("\"TotalCount\": 1", body);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"ID\":" + id + ",\"Code\":\"" + code + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_cargoinfo WHERE Code = @p0", code)));
+        }
     }
 }
