@@ -26,3 +26,20 @@ FROM op_ctnbscard b
 LEFT JOIN code_ctntk c ON c.CTNNO = b.CTNNO
 WHERE b.GID = (SELECT TOP 1 o.GID FROM op_ctnbscard o WHERE o.CTNNO = b.CTNNO ORDER BY o.PORTLOAD_CNT_TIME DESC, o.INPUTTIME DESC)
 GO
+
+-- The import licence's number (approvalController.Save takes bill type 0203).
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000203', '0203', N'进口许可证', 1, 4, 1, 'SP', 1, 'YYYYMM', 0, 'Import_approval')
+GO
+
+-- A licence's weight: used (written off on contracts, plus what was used before it was entered),
+-- selected (given to contracts' cargo), what remains of it and what can still be given.
+CREATE VIEW [dbo].[vMsAppUsed] AS
+SELECT a.id AS app_id,
+    ISNULL(a.usedweight, 0) + ISNULL(SUM(CASE WHEN st.cancellation = '1' THEN st.[weight] ELSE 0 END), 0) AS used,
+    ISNULL(SUM(st.[weight]), 0) AS selected,
+    ISNULL(a.[Weight], 0) - ISNULL(a.usedweight, 0) - ISNULL(SUM(CASE WHEN st.cancellation = '1' THEN st.[weight] ELSE 0 END), 0) AS remain,
+    ISNULL(a.[Weight], 0) - ISNULL(a.usedweight, 0) - ISNULL(SUM(st.[weight]), 0) AS canbeused
+FROM Import_approval a
+LEFT JOIN Import_Appstate st ON st.app_id = a.id
+GROUP BY a.id, a.[Weight], a.usedweight
+GO

@@ -85,5 +85,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"ID\":" + id + ",\"Code\":\"" + code + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_cargoinfo WHERE Code = @p0", code)));
         }
+
+        [Fact]
+        public void ImportLicencesAreNumberedKeyedByTimeAndShowWhatCanStillBeUsed()
+        {
+            var job = new MvcJob("Import/approval");
+            string appno = WebSession.Unique("APP");
+            string first = job.Call("Save", "opstatus", "add", "data", "{\"APPNO\":\"" + appno + "\",\"Weight\":5000,\"usedweight\":1000}");
+            string second = job.Call("Save", "opstatus", "add", "data", "{\"APPNO\":\"" + appno + "\",\"Weight\":800}");
+            Assert.Contains("\"Success\": true", first);
+            Assert.Contains("\"Success\": true", second);
+            Assert.StartsWith("SP", Field(first, "gid"));
+            Assert.NotEqual(Field(first, "id"), Field(second, "id"));
+
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "a.APPNO='" + appno + "' and a.Weight=5000");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Equal("4000", Field(list, "canbeused").Split('.')[0]);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"id\":\"" + Field(first, "id") + "\"}"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_approval WHERE APPNO = @p0", appno)));
+        }
     }
 }

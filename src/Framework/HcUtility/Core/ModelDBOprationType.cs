@@ -136,12 +136,14 @@ namespace HcUtility.Core
         CSR = All,
         SysFlag = All,
         IgnoreInGetFromForm = All,
-        CurrentTime_Double = All,
         NowTime = All,
         Show = All,
         View = All,
         ModelMode_Insert = All,
         ModelMode_Update = All,
+
+        /// <summary>Every statement; a key still empty when its row is added takes the current time, as a double.</summary>
+        CurrentTime_Double = All | 32,
 
         /// <summary>The key: written when the row is added, finds it afterwards.</summary>
         Primary = Insert | Select | Where,

@@ -181,10 +181,20 @@ namespace HcUtility.Core
             // and the model reads it back (a new record starts at 0 until an id is assigned).
             List<Column> keys = columns.FindAll(c => c.IsKey);
             Column identity = keys.Count == 1 && IsNumeric(keys[0].Property.PropertyType)
+                && (keys[0].Attribute.MDBType & ModelDBOprationType.CurrentTime_Double) != ModelDBOprationType.CurrentTime_Double
                 && Convert.ToDecimal(keys[0].Property.GetValue(data, null) ?? 0m) == 0m ? keys[0] : null;
 
             if (operation == DbOperationType.Insert)
             {
+                foreach (Column column in keys)
+                {
+                    if ((column.Attribute.MDBType & ModelDBOprationType.CurrentTime_Double) == ModelDBOprationType.CurrentTime_Double
+                        && Convert.ToString(column.Property.GetValue(data, null)) is string key && (key == "" || key == "0"))
+                    {
+                        double now = DateTime.Now.ToOADate();
+                        column.Property.SetValue(data, column.Property.PropertyType == typeof(string) ? (object)now.ToString("R") : Convert.ChangeType(now, column.Property.PropertyType), null);
+                    }
+                }
                 StringBuilder names = new StringBuilder();
                 StringBuilder values = new StringBuilder();
                 foreach (Column column in columns)
