@@ -104,5 +104,21 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"id\":\"" + Field(first, "id") + "\"}"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_approval WHERE APPNO = @p0", appno)));
         }
+
+        [Fact]
+        public void FactoriesAreSavedWithTheirCargoNamesAndDeleted()
+        {
+            var job = new MvcJob("Import/FactoryCargoName");
+            string factory = WebSession.Unique("FAC"), cargo = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"FACTORYNO\":\"" + factory + "\",\"REMARK\":\"一厂\"}",
+                "CargoNamebody", "[{\"GID\":\"" + cargo + "\",\"ENNAME\":\"BEEF\",\"CNNAME\":\"牛肉\"}]", "CargoNameDelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string gid = Field(saved, "GID");
+            Assert.Contains(factory, job.Call("GetFactoryNoList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'"));
+            Assert.Contains("牛肉", job.Call("GetCargoNameList", "start", "0", "limit", "20", "sort", "", "condition", "FACTORYNOGID='" + gid + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_FactoryNo WHERE GID = @p0", gid)));
+        }
     }
 }
