@@ -120,5 +120,21 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_FactoryNo WHERE GID = @p0", gid)));
         }
+
+        [Fact]
+        public void PrintDataIsKeptOncePerUserAndReportType()
+        {
+            var web = WebSession.Admin();
+            string type = WebSession.Unique("RPT"), bill = WebSession.Unique("BILL");
+            string first = web.Post("CommMng/Print/GetPrintInfo", new System.Collections.Generic.Dictionary<string, string> {
+                { "type", type }, { "sql1", "select 1" }, { "sql2", "" }, { "sql3", "" }, { "sql4", "" }, { "sql5", "" }, { "sql6", "" }, { "billno", "OLD" } });
+            string second = web.Post("CommMng/Print/GetPrintInfo", new System.Collections.Generic.Dictionary<string, string> {
+                { "type", type }, { "sql1", "select * from op_seae where BSNO='" + bill + "'" }, { "sql2", "" }, { "sql3", "" }, { "sql4", "" }, { "sql5", "" }, { "sql6", "" }, { "billno", bill } });
+            Assert.Contains("\"success\": true", first);
+            Assert.Equal(Field(first, "Param4"), Field(second, "Param4"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_report_dbsource WHERE TYPE = @p0", type)));
+            Assert.Equal(bill, Convert.ToString(WebSession.Scalar("SELECT DESCRIPTION FROM sys_report_dbsource WHERE TYPE = @p0", type)));
+            Assert.Contains(bill, Convert.ToString(WebSession.Scalar("SELECT SQLSTRING1 FROM sys_report_dbsource WHERE TYPE = @p0", type)));
+        }
     }
 }
