@@ -43,3 +43,13 @@ FROM Import_approval a
 LEFT JOIN Import_Appstate st ON st.app_id = a.id
 GROUP BY a.id, a.[Weight], a.usedweight
 GO
+
+-- The numbers of the bills of one kind (ch_fee_do.CATEGORY: 1 settlement, 4 payment request,
+-- 5 receipt request, 6 invoice...) that a fee has gone into, comma-separated.
+CREATE FUNCTION [dbo].[f_danhao] (@FeeId nvarchar(200), @Category int)
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(BILLNO, ',') FROM ch_fee_do WHERE feeid = @FeeId AND CATEGORY = @Category AND ISNULL(BILLNO, '') <> ''), '')
+END
+GO

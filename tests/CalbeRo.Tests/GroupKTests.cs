@@ -136,5 +136,24 @@ namespace CalbeRo.Tests
             Assert.Equal(bill, Convert.ToString(WebSession.Scalar("SELECT DESCRIPTION FROM sys_report_dbsource WHERE TYPE = @p0", type)));
             Assert.Contains(bill, Convert.ToString(WebSession.Scalar("SELECT SQLSTRING1 FROM sys_report_dbsource WHERE TYPE = @p0", type)));
         }
+
+        [Fact]
+        public void PaymentsOfAContractListTheirSettlementAndTakeTheirExchangeDifference()
+        {
+            var trade = new MvcJob("Import/ImportTrade");
+            string seller = WebSession.Unique("PAYSELLER"), fee = Guid.NewGuid().ToString(), settlement = WebSession.Unique("CR");
+            string contract = trade.Call("Save", "opstatus", "add", "data", "{\"seller\":\"" + seller + "\",\"buyer\":\"BUYER\",\"HTH\":\"" + seller + "\"}", "CargoBody", "[]", "CargoDelBody", "[]");
+            string no = Field(contract, "ContractNo");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, Settlement) VALUES (@p0, @p1, 2, N'预付款', @p2, 'USD', 1000, 1000)", fee, no, seller);
+            WebSession.Execute("INSERT INTO Import_payment (GID, id, AMOUNT, currency, feename, buyer, seller) VALUES (@p0, @p1, 1000, 'USD', N'预付款', 'BUYER', @p2)", fee, "1", seller);
+            WebSession.Execute("INSERT INTO ch_fee_do (feeid, BILLNO, CATEGORY, bsno) VALUES (@p0, @p1, 1, @p2)", fee, settlement, no);
+
+            var job = new MvcJob("Import/Payment");
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "HTH='" + seller + "'");
+            Assert.Contains("\"TotalCount\": 1", list);
+            Assert.Equal(settlement, Field(list, "CR_DR"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "PaymentBody", "[{\"GID\":\"" + fee + "\",\"EXCHANGERATE\":6.9,\"DHF\":12.5,\"CZDATE\":\"2026-03-01\"}]", "PaymentDelBody", "[]"));
+            Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT DHF FROM Import_payment WHERE GID = @p0", fee)));
+        }
     }
 }
