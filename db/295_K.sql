@@ -53,3 +53,27 @@ BEGIN
     RETURN ISNULL((SELECT STRING_AGG(BILLNO, ',') FROM ch_fee_do WHERE feeid = @FeeId AND CATEGORY = @Category AND ISNULL(BILLNO, '') <> ''), '')
 END
 GO
+
+-- V_OP_BS: every business of the company, one row a bill, the bills of v_op_bill with the customs
+-- declarations (op_apply) and the import trade contracts (Import_main, whose bill number is the
+-- contract number): OPLB is the bill's table, as the receipt and report screens test it.
+CREATE VIEW [dbo].[v_op_bs] AS
+    SELECT BSNO, OPLB, OPLBNAME, CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, CAST(NULL AS nvarchar(200)) AS ContractNo, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, BSDATE, CREATETIME
+    FROM v_op_bill
+    UNION ALL
+    SELECT BSNO, CAST('op_apply' AS nvarchar(200)) AS OPLB, CAST(N'报关' AS nvarchar(200)) AS OPLBNAME, CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, CONTRACTNO AS ContractNo, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, BSDATE, CREATETIME
+    FROM op_apply
+    UNION ALL
+    SELECT ContractNo AS BSNO, CAST('import_main' AS nvarchar(200)) AS OPLB, CAST(N'进口贸易' AS nvarchar(200)) AS OPLBNAME, HTH AS CUSTNO, buyer AS CUSTOMERNAME, BillNo AS MBLNO, CAST(NULL AS nvarchar(200)) AS HBLNO, ContractNo, Vessel AS VESSEL, Voyage AS VOYNO, Ex_sailingdate AS ETD, ArrivalDate AS ETA, CAST(NULL AS nvarchar(200)) AS PORTLOAD, port AS PORTDISCHARGE, OP, CORPID, creattime AS BSDATE, creattime AS CREATETIME
+    FROM Import_main
+GO
+
+-- VW_USER: a user with the particulars the screens look up by user, department or company: the
+-- user's name, department (user_baseinfo) and company (user_company).
+CREATE VIEW [dbo].[vw_user] AS
+SELECT u.GID AS USERID, u.CODENAME, u.SHOWNAME, u.USERNAME, u.ISDELETED, u.ISDISABLE,
+    b.DEPTGID, b.DEPTNAME, b.COMPANYNAME, b.EMAIL1, b.MOBILE,
+    (SELECT TOP 1 c.COMPANYID FROM user_company c WHERE c.USERID = u.GID) AS COMPANYID
+FROM [user] u
+LEFT JOIN user_baseinfo b ON b.USERID = u.GID
+GO

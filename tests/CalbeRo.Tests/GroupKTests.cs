@@ -155,5 +155,22 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Save", "PaymentBody", "[{\"GID\":\"" + fee + "\",\"EXCHANGERATE\":6.9,\"DHF\":12.5,\"CZDATE\":\"2026-03-01\"}]", "PaymentDelBody", "[]"));
             Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT DHF FROM Import_payment WHERE GID = @p0", fee)));
         }
+
+        [Fact]
+        public void DocumentsSentForAContractAreRecordedOnItsReceipts()
+        {
+            var trade = new MvcJob("Import/ImportTrade");
+            string hth = WebSession.Unique("HTH"), trancno = WebSession.Unique("SF");
+            string no = Field(trade.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\"}", "CargoBody", "[]", "CargoDelBody", "[]"), "ContractNo");
+
+            var job = new MvcJob("Import/ReceiptIO");
+            string line = "{\"GID\":\"\",\"IO_GID\":\"\",\"BSNO\":\"" + no + "\",\"ReceiptName\":\"正本提单\",\"NeedType\":\"送单\"}";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"" + trancno + "\",\"OP\":\"管理员\",\"CREATETIME\":\"2026-03-01\"}", "Body", "[" + line + "]", "DelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Equal(trancno, Convert.ToString(WebSession.Scalar("SELECT TRANCNO FROM op_receipt WHERE BSNO = @p0 AND RECEIPTTYPE = N'正本提单' AND SEND_DATE IS NOT NULL", no)));
+            Assert.Contains("\"CUSTNO\": \"" + hth + "\"", job.Call("GetBodyList", "GID", Field(saved, "GID")));
+
+            Assert.Contains("没有指定单据类型", job.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"X\"}", "Body", "[" + line.Replace("正本提单", "") + "]", "DelBody", "[]"));
+        }
     }
 }
