@@ -2515,7 +2515,6 @@ CREATE TABLE [dbo].[info_client] (
     [POSTCODE] nvarchar(200) NULL,
     [SALEID] nvarchar(200) NULL,
     [script] int NULL,
-    [seller] nvarchar(200) NULL,
     [tt] nvarchar(200) NULL,
     [YardCode] nvarchar(200) NULL,
     [_t2] nvarchar(200) NULL

@@ -517,7 +517,7 @@ CREATE TABLE [dbo].[Import_main] (
     [EXCHANGERATE] decimal(18,4) NULL,
     [Unsealdate] datetime NULL,
     [ISREFORM] bit NULL DEFAULT (0),
-    [CreateTime_2] nvarchar(200) NULL,
+    [CreateTime_2] datetime NULL,
     [ResendTime] datetime NULL,
     [Dock] nvarchar(200) NULL,
     [Customs_broker] nvarchar(200) NULL,

@@ -77,3 +77,12 @@ SELECT u.GID AS USERID, u.CODENAME, u.SHOWNAME, u.USERNAME, u.ISDELETED, u.ISDIS
 FROM [user] u
 LEFT JOIN user_baseinfo b ON b.USERID = u.GID
 GO
+
+-- Yes or no for a flag (1 is yes), as the import contract lists show their flags.
+CREATE FUNCTION [dbo].[F_YN] (@Value int)
+RETURNS nvarchar(10)
+AS
+BEGIN
+    RETURN CASE @Value WHEN 1 THEN N'是' ELSE N'否' END
+END
+GO

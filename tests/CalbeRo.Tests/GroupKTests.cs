@@ -172,5 +172,21 @@ namespace CalbeRo.Tests
 
             Assert.Contains("没有指定单据类型", job.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"X\"}", "Body", "[" + line.Replace("正本提单", "") + "]", "DelBody", "[]"));
         }
+
+        [Fact]
+        public void ContractsAreCreatedWithTheirCargoAndListed()
+        {
+            var job = new MvcJob("Import/create");
+            string hth = WebSession.Unique("HTC"), cargo = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\",\"Mainstate\":\"\"}",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"2000\"}]", "CargoDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string no = Field(saved, "ContractNo");
+            Assert.Equal(no, Convert.ToString(WebSession.Scalar("SELECT ContractNo FROM Import_cargo WHERE id = @p0", cargo)));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
+            Assert.Contains("\"Total\": 1", list);
+            Assert.StartsWith("2", Field(list, "weight"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
+        }
     }
 }
