@@ -188,5 +188,27 @@ namespace CalbeRo.Tests
             Assert.StartsWith("2", Field(list, "weight"));
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
         }
+
+        [Fact]
+        public void ALicenceGivenToAContractsCargoCountsAsSelected()
+        {
+            var licences = new MvcJob("Import/approval");
+            string appno = WebSession.Unique("APU");
+            string app = Field(licences.Call("Save", "opstatus", "add", "data", "{\"APPNO\":\"" + appno + "\",\"Weight\":5000}"), "id");
+
+            var job = new MvcJob("Import/UseApproval");
+            string cargo = Guid.NewGuid().ToString(), state = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + appno + "\"}",
+                "Receiptbody", "[]", "Receiptdelbody", "[]",
+                "AppstateBody", "[{\"id\":\"" + state + "\",\"app_id\":\"" + app + "\",\"cargo_id\":\"" + cargo + "\",\"weight\":1500}]", "AppstateDelBody", "[]",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"1500\"}]", "CargoDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Equal(Field(saved, "ContractNo"), Convert.ToString(WebSession.Scalar("SELECT ContractNo FROM Import_Appstate WHERE id = @p0", state)));
+
+            string list = licences.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "a.APPNO='" + appno + "'");
+            Assert.Equal("1500", Field(list, "selected").Split('.')[0]);
+            Assert.Equal("3500", Field(list, "canbeused").Split('.')[0]);
+            Assert.Contains(Field(saved, "ContractNo"), licences.Call("GetUsing", "start", "0", "limit", "20", "sort", "", "condition", "st.app_id='" + app + "'"));
+        }
     }
 }
