@@ -210,5 +210,30 @@ namespace CalbeRo.Tests
             Assert.Equal("3500", Field(list, "canbeused").Split('.')[0]);
             Assert.Contains(Field(saved, "ContractNo"), licences.Call("GetUsing", "start", "0", "limit", "20", "sort", "", "condition", "st.app_id='" + app + "'"));
         }
+
+        [Fact]
+        public void AContainerCardReturnedToTheYardFreesTheTankForTheStatusReport()
+        {
+            var tanks = new MvcJob("MvcContainer/MsCodeCtnTk");
+            string tank = WebSession.Unique("TKC"), gid = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BC");
+            tanks.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + tank + "\",\"MADEDATE\":\"\",\"CTNSTATUS\":\"在途\"}",
+                "body", "[]", "Inspectbody", "[]", "Insurancebody", "[]");
+
+            var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
+            Func<string, string, string, string> save = (no, etd, eta) => job.Call("Save", "opstatus", "add",
+                "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"" + no + "\",\"CTNNO\":\"" + tank + "\",\"OP\":\"管理员\",\"ETD\":\"" + etd + "\",\"ETA\":\"" + eta + "\"}",
+                "data2", "{\"DESTPORT\":\"HAMBURG\",\"ARRIVALDATE\":\"2026-01-20\",\"DEST_CNT_TIME\":\"2026-01-22\",\"DEST_RTCNT_TIME\":\"2026-01-25\"}",
+                "data3", "{\"CURSTATOIN\":\"\"}", "data4", "{\"REMARKS\":\"\"}");
+            Assert.Contains("到港日期不能小于开船日期", save(bsno, "2026-01-21", "2026-01-20"));
+            Assert.Contains("业务编号不能为空", save("", "2026-01-01", "2026-01-20"));
+            Assert.Contains("\"Success\": true", save(bsno, "2026-01-01", "2026-01-20"));
+            Assert.Contains("业务编号重复", save(bsno, "2026-01-01", "2026-01-20"));
+
+            Assert.Contains("\"totalcount\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "b.BSNO='" + bsno + "'", "pricetype", ""));
+            Assert.Equal("可用", Convert.ToString(WebSession.Scalar("SELECT CTNSTATUS FROM code_ctntk WHERE CTNNO = @p0", tank)));
+            string report = job.Call("GetRptCtnStatusData", "start", "0", "limit", "20", "sort", "", "condition", "CTNNO='" + tank + "'");
+            Assert.Contains("\"DESTPORT\": \"HAMBURG\"", report);
+            Assert.Contains("\"CANUSEYARDCTN\": 1", report);
+        }
     }
 }
