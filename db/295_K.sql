@@ -86,3 +86,14 @@ BEGIN
     RETURN CASE @Value WHEN 1 THEN N'是' ELSE N'否' END
 END
 GO
+
+-- The container release application's number (MsOpCtnApplyController.Save looks the rule up by
+-- its name, 放箱审批) by the business date: bill type 0301.
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000301', '0301', N'放箱审批', 1, 4, 1, 'FX', 1, 'YYYYMM', 0, 'op_ctnapply')
+INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('K0000000-0000-0000-0295-000000000302', 'C0000000-0000-0000-0000-000000000001', N'放箱审批', '', N'业务日期', '0301', 0)
+GO
+
+-- The seeded user sees the container release applications that they entered or run.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0295-000000000401', 'modOpCtnApply', N'放箱审批', '~/MvcContainer/MsOpCtnApply/SalesIndex', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('K0000000-0000-0000-0295-000000000402', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0295-000000000401', 3, 3)
+GO

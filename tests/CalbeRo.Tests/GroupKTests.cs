@@ -235,5 +235,30 @@ namespace CalbeRo.Tests
             Assert.Contains("\"DESTPORT\": \"HAMBURG\"", report);
             Assert.Contains("\"CANUSEYARDCTN\": 1", report);
         }
+
+        [Fact]
+        public void AContainerReleaseApplicationIsNumberedSubmittedAndPassesTheGoodsAudit()
+        {
+            var web = new WebSession();
+            Assert.Contains("/MvcContainer/MsOpCtnApply/SalesIndex", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("MvcContainer/MsOpCtnApply/SalesIndex"));
+            string Call(string action, params string[] fields)
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("MvcContainer/MsOpCtnApply/" + action, form);
+            }
+            string gid = Guid.NewGuid().ToString(), customer = WebSession.Unique("CUST");
+            string saved = Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"PLANCTNDATE\":\"\",\"OP\":\"管理员\"}", "body", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.StartsWith("FX", Field(saved, "BSNO"));
+
+            Assert.Contains("\"Success\": true", Call("SubmitGoodsAudit", "bill", gid));
+            Assert.Equal("提交审核", Convert.ToString(WebSession.Scalar("SELECT AUDITSTATUS FROM op_ctnapply WHERE GID = @p0", gid)));
+            Assert.Contains("\"Success\": true", Call("AuditGoodsPass", "data", "{\"GID\":\"" + gid + "\"}", "data2", "{\"ISGOODSNAMESAME\":true,\"PRODUCTGOODSNAME\":\"PX\"}"));
+            string list = Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "b.CUSTOMERNAME='" + customer + "'", "pricetype", "");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("适货审核通过", list);
+        }
     }
 }
