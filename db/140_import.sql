@@ -779,7 +779,7 @@ CREATE TABLE [dbo].[Import_Sales] (
 GO
 
 CREATE TABLE [dbo].[IMPORT_TableCustomize] (
-    [id] nvarchar(200) NOT NULL PRIMARY KEY,
+    [id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [USERID] varchar(36) NULL,
     [FORMNAME] nvarchar(200) NULL,
     [DATAORDER] nvarchar(200) NULL,

@@ -260,5 +260,22 @@ namespace CalbeRo.Tests
             Assert.Contains("\"totalCount\": 1", list);
             Assert.Contains("适货审核通过", list);
         }
+
+        [Fact]
+        public void AUsersGridColumnsAreSavedInOrderAndReplacedAsAWhole()
+        {
+            var job = new MvcJob("Import/GridPanelShow");
+            string form = WebSession.Unique("FORM");
+            string columns = "[{\"DATAORDER\":2,\"dataIndex\":\"HTH\",\"header\":\"合同号\",\"width\":100,\"hidden\":false,\"sortable\":true},"
+                + "{\"DATAORDER\":1,\"dataIndex\":\"seller\",\"header\":\"卖方\",\"width\":80,\"hidden\":true,\"sortable\":false}]";
+            string saved = job.Call("Save", "GridPanelBody", columns, "USERID", Admin, "FORMNAME", form);
+            Assert.Contains("\"Success\": true", saved);
+            string list = job.Call("GetDataList", "USERID", Admin, "FORMNAME", form);
+            Assert.Contains("\"TotalCount\": 2", list);
+            Assert.True(list.IndexOf("seller") < list.IndexOf("HTH"));
+
+            job.Call("Save", "GridPanelBody", "[{\"DATAORDER\":1,\"dataIndex\":\"buyer\",\"header\":\"买方\",\"width\":90,\"hidden\":false,\"sortable\":true}]", "USERID", Admin, "FORMNAME", form);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM IMPORT_TableCustomize WHERE USERID = @p0 AND FORMNAME = @p1", Admin, form)));
+        }
     }
 }
