@@ -97,3 +97,19 @@ GO
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('K0000000-0000-0000-0295-000000000401', 'modOpCtnApply', N'放箱审批', '~/MvcContainer/MsOpCtnApply/SalesIndex', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('K0000000-0000-0000-0295-000000000402', 'U0000000-0000-0000-0000-000000000001', 'K0000000-0000-0000-0295-000000000401', 3, 3)
 GO
+
+-- The import cargo's weight units (enum 11): VerNo is the unit's rate to the kilogram-based
+-- price (PortOperate's SetPrice divides the weight and multiplies the price by it).
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '11', '1', N'公斤', 1, '1')
+INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '11', '2', N'磅', 2, '2.2046')
+GO
+
+-- The day a fee went into its latest bill of one kind (ch_fee_do.CATEGORY, as f_danhao): the
+-- import fee lists show when a fee was settled.
+CREATE FUNCTION [dbo].[F_SettlementDate] (@FeeId nvarchar(200), @Category int)
+RETURNS nvarchar(10)
+AS
+BEGIN
+    RETURN ISNULL((SELECT CONVERT(varchar(10), MAX(createtime), 23) FROM ch_fee_do WHERE feeid = @FeeId AND CATEGORY = @Category), '')
+END
+GO

@@ -277,5 +277,22 @@ namespace CalbeRo.Tests
             job.Call("Save", "GridPanelBody", "[{\"DATAORDER\":1,\"dataIndex\":\"buyer\",\"header\":\"买方\",\"width\":90,\"hidden\":false,\"sortable\":true}]", "USERID", Admin, "FORMNAME", form);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM IMPORT_TableCustomize WHERE USERID = @p0 AND FORMNAME = @p1", Admin, form)));
         }
+
+        [Fact]
+        public void PricingACargoAtThePortComputesItsAmountsAndBooksThePrepayment()
+        {
+            var trade = new MvcJob("Import/ImportTrade");
+            string cargo = Guid.NewGuid().ToString(), seller = WebSession.Unique("PSELL");
+            string no = Field(trade.Call("Save", "opstatus", "add", "data", "{\"seller\":\"" + seller + "\",\"buyer\":\"PBUY\"}",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"牛肉\",\"unit\":\"1\",\"baolv\":\"1\",\"weight\":\"100\",\"price\":\"4\",\"price_agio\":\"0\",\"prepayments\":\"0\"}]",
+                "CargoDelBody", "[]"), "ContractNo");
+
+            var job = new MvcJob("Import/PortOperate");
+            Assert.Contains("\"Success\": true", job.Call("SetPrice", "_price", "4", "_price_agio", "0", "_price_limit", "5", "_weight", "100", "_BoxCount", "1",
+                "_Exchangerate", "7", "_Exchangerate_Customs", "7", "_PreProportion", "30", "CargoBody", "[{\"cgid\":\"" + cargo + "\",\"weight\":\"100\"}]"));
+            Assert.Equal(400m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM Import_cargo WHERE id = @p0", cargo)));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT tax_Amount FROM Import_cargo WHERE id = @p0", cargo)));
+            Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE BsNo = @p0 AND FeeName = N'预付款' AND FeeType = 2 AND CustomerName = @p1", no, seller)));
+        }
     }
 }

@@ -444,7 +444,7 @@ namespace CalbeRo.Areas.Import.Controllers
                 string _sqlfeeSelect = " select '" + _guid + "',c.ContractNo,0,1,'预付款','','',m.buyer,'',";
                 _sqlfeeSelect += _prepayments + "," + _prepayments + ",1";
                 _sqlfeeSelect += "," + _prepayments + "," + _prepayments + ",(select codename from code_currency where gid=c.currid),c.exchangerate,'' ";
-                _sqlfeeSelect += ",case (select codename from code_currency where gid=c.currid) when 'RMB' then '' else convert(varchar(50)," + _prepayments + ")+(select codename from code_currency where gid=c.currid)+' 汇率'+convert(varchar(50),Exchangerate) end,0,0,0,0,0 ";
+                _sqlfeeSelect += ",case (select codename from code_currency where gid=c.currid) when 'RMB' then '' else convert(varchar(50)," + _prepayments + ")+(select codename from code_currency where gid=c.currid)+' 汇率'+convert(varchar(50),c.Exchangerate) end,0,0,0,0,0 ";
                 _sqlfeeSelect += ",'','" + Session["USERID"] + "',getdate(),'',0,0,0,0,'PP',0,0 ";
                 _sqlfeeSelect += " from Import_Cargo c ";
                 _sqlfeeSelect += " left join Import_main m on M.ContractNo=c.ContractNo where c.id= '" + SqlQuote(_c.id) + "'";
@@ -462,7 +462,7 @@ namespace CalbeRo.Areas.Import.Controllers
                 string _sqlfeeSelect = " select '" + _guid + "',c.ContractNo,0,2,'预付款','','',m.seller,'',";
                 _sqlfeeSelect += _payPrepayments + "," + _payPrepayments + ",1";
                 _sqlfeeSelect += "," + _payPrepayments + "," + _payPrepayments + ",(select codename from code_currency where gid=c.currid),c.exchangerate,'' ";
-                _sqlfeeSelect += ",case (select codename from code_currency where gid=c.currid) when 'RMB' then '' else convert(varchar(50)," + _prepayments + ")+(select codename from code_currency where gid=c.currid)+' 汇率'+convert(varchar(50),Exchangerate) end,0,0,0,0,0 ";
+                _sqlfeeSelect += ",case (select codename from code_currency where gid=c.currid) when 'RMB' then '' else convert(varchar(50)," + _prepayments + ")+(select codename from code_currency where gid=c.currid)+' 汇率'+convert(varchar(50),c.Exchangerate) end,0,0,0,0,0 ";
                 _sqlfeeSelect += ",'','" + Session["USERID"] + "',getdate(),'',0,0,0,0,'PP',0,0 ";
                 _sqlfeeSelect += " from Import_Cargo c ";
                 _sqlfeeSelect += " left join Import_main m on M.ContractNo=c.ContractNo where c.id= '" + SqlQuote(_c.id) + "'";
