@@ -340,6 +340,9 @@ DO $$ DECLARE o record; BEGIN
     END IF;
   END LOOP;
 END $$;
+-- T-SQL's POWER keeps its first argument's type: POWER(2, n) is an int, so `flags & POWER(2, n)` works.
+CREATE OR REPLACE FUNCTION power(a integer, b integer) RETURNS integer LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT pg_catalog.power(a::numeric, b::numeric)::integer $$;
+CREATE OR REPLACE FUNCTION power(a bigint, b integer) RETURNS bigint LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT pg_catalog.power(a::numeric, b::numeric)::bigint $$;
 CREATE OR REPLACE FUNCTION power(a numeric, b citext) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(a, tds_to_num(b::text)) $$;
 CREATE OR REPLACE FUNCTION power(a citext, b numeric) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS $$ SELECT power(tds_to_num(a::text), b) $$;
 CREATE OR REPLACE FUNCTION tds_avg_acc(acc numeric[], v citext) RETURNS numeric[] LANGUAGE sql IMMUTABLE AS $$
