@@ -116,7 +116,7 @@ CREATE TABLE [dbo].[WorkFlow] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [TYPE] nvarchar(200) NULL,
+    [TYPE] int NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
@@ -126,7 +126,7 @@ CREATE TABLE [dbo].[WorkFlow] (
     [GetWorkFlowID] nvarchar(200) NULL,
     [ISDELETE] bit NULL DEFAULT (0),
     [MODULEID] nvarchar(200) NULL,
-    [SORT] nvarchar(200) NULL,
+    [SORT] int NULL,
     [STATE] int NULL,
     [STEPNO] int NULL,
     [TYPENO] nvarchar(200) NULL
@@ -162,19 +162,20 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
 )
 GO
 
+-- Columns in the order that WorkFlowDAL.WorkFlowStart's insert lists its values in.
 CREATE TABLE [dbo].[workflow_using] (
     [BSNO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL,
     [STEPNO] int NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [currentid] int NULL,
     [REJECTOR_ID] varchar(36) NULL,
     [REJECT_TIME] datetime NULL,
     [FINISHED] int NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
     [DELETEUSER] varchar(36) NULL,
     [DELETETIME] datetime NULL,
-    [currentid] int NULL,
     [GETNEXTSTEP] nvarchar(200) NULL,
-    [op] nvarchar(200) NULL,
-    [reason] nvarchar(max) NULL
+    [reason] nvarchar(max) NULL,
+    [op] nvarchar(200) NULL
 )
 GO

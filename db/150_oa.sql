@@ -104,7 +104,7 @@ CREATE TABLE [dbo].[WorkFlow_Type] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [TYPENO] nvarchar(200) NULL,
+    [TYPENO] int NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,

@@ -5,6 +5,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Add</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -15,8 +16,8 @@
         <label for="txt_state">state</label> <input type="text" id="txt_state" runat="server" />
         <label for="txt_sort">sort</label> <input type="text" id="txt_sort" runat="server" />
         <label for="list_parent">parent</label> <select id="list_parent" runat="server"></select>
-        <cc1:ClickOnceButton ID="btn_enter" runat="server" />
-        <cc1:ClickOnceButton ID="btn_update" runat="server" />
+        <cc1:ClickOnceButton ID="btn_enter" runat="server" Text="Save" />
+        <cc1:ClickOnceButton ID="btn_update" runat="server" Text="Update" />
     </form>
 </body>
 </html>

@@ -29,7 +29,7 @@ namespace CalbeRo.SignOn
                 Session.Remove("SHOWNAME");
             }
 
-            Response.Redirect("../login.aspx");
+            Response.Redirect("../Login.aspx");
         }
     }
 }

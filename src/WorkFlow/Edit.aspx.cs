@@ -174,7 +174,7 @@ namespace CalbeRo.WorkFlow
                     tempWorkFlow.ModifiedUser = strUserID;
                     tempWorkFlow.Type = tempWorkFlowType;
                     tempWorkFlow.ModuleID = "";
-                    insertResult = addDA.DeleteWorkFlowByID(tempWorkFlow.GID,1);
+                    insertResult = addDA.UpdateWorkFlow(tempWorkFlow);
                     if (insertResult == 1)
                     {
                         InitWorkFlowInfo();
