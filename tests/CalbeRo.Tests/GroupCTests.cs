@@ -131,5 +131,103 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT dbo.GetUsingStep(WORKFLOWID, currentid, @p1, STEPNO) FROM workflow_using WHERE BSNO = @p0", bill, second)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT dbo.GetMinGroupID_2(@p0, @p1)", flow, Admin)));
         }
+            [Fact]
+        public void UserListDeletesTheChosenUserAndOpensTheEditFrame()
+        {
+            var web = FromMenu("Users/UserList.aspx");
+            string page = web.Get("Users/UserList.aspx");
+            Assert.Contains("UserGridSource.aspx?handle=list", page);
+            string user = NewUser(WebSession.Unique("用户"));
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME, DEPTNAME) VALUES (@p0, @p1, N'演示公司', N'操作部')", Guid.NewGuid().ToString(), user);
+            Assert.Contains("{id:\"" + user + "\"", web.Data("Users/UserGridSource.aspx?handle=list"));
+
+            Assert.Contains("users/userinfo.aspx?handle=edit&id=" + user, web.Get("Users/edit.aspx?handle=edit&id=" + user));
+            web.PostBack("Users/UserList.aspx", page, "btDel", Fields("hid_id", user));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETED FROM [user] WHERE GID = @p0", user)));
+            Assert.DoesNotContain(user, web.Data("Users/UserGridSource.aspx?handle=list"));
+        }
+
+        [Fact]
+        public void ModuleListSearchesByNameAndOffersTheAddForm()
+        {
+            var web = FromMenu("Modules/ModuleList.aspx");
+            Assert.Contains("ModuleGridSource.aspx?handle=list&search=", web.Get("Modules/ModuleList.aspx"));
+            string found = web.Data("Modules/ModuleGridSource.aspx?handle=list&search=" + Uri.EscapeDataString("{\"name\":\"UserListC\"}"));
+            Assert.StartsWith("{rows:[{id:\"C0000000-0000-0000-0032-000000000002\",data:[\"0\",\"UserListC\",\"用户列表\",\"~/Users/UserList.aspx\",\"\",\"0\",\"1\",\"查看\"", found);
+            Assert.Single(Regex.Matches(found, "\\{id:"));
+            string add = web.Get("Modules/Add.aspx");
+            Assert.Contains("<label for=\"txt_linkurl\">", add);
+            Assert.Contains("value=\"Save\"", add);
+        }
+
+        [Fact]
+        public void AuthorityListShowsTheActionsGrantedToARole()
+        {
+            var web = FromMenu("Authority/AuthorityList.aspx");
+            string role = Guid.NewGuid().ToString(), name = WebSession.Unique("ROLE");
+            WebSession.Execute("INSERT INTO role (GID, NAME, DESCRIPTION, STATE) VALUES (@p0, @p1, N'审核角色', 0)", role, name);
+            WebSession.Execute("INSERT INTO action_role (ACTIONID, ROLEID) VALUES ('CA000000-0000-0000-0032-000000000003', @p0)", role);
+            string page = web.Get("Authority/AuthorityList.aspx");
+            Assert.Contains("selectRow(&#39;CA000000-0000-0000-0032-000000000003&#39;)", page);
+            Assert.Contains("<td>ModuleListC</td><td>模块列表</td><td>" + name + "</td>", page);
+        }
+
+        [Fact]
+        public void LogListShowsTheLogsPageByPage()
+        {
+            var web = FromMenu("LogManage/LogList.aspx");
+            Assert.Contains("LogGrid.aspx?handle=list", web.Get("LogManage/LogList.aspx"));
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("LOG");
+            // the newest log of all, as the list shows the newest first
+            WebSession.Execute("INSERT INTO sys_log (GID, NAME, LOGTYPE, LOGTIME, LOGCONTENT, CREATEUSER) SELECT @p0, @p1, N'登录', DATEADD(day, 1, ISNULL(MAX(LOGTIME), GETDATE())), N'登录成功', @p2 FROM sys_log", gid, name, Admin);
+            string time = ((DateTime)WebSession.Scalar("SELECT LOGTIME FROM sys_log WHERE GID = @p0", gid)).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"" + name + "\",\"登录\",\"" + time + "\",\"登录成功\",\"管理员\"]}", web.Data("LogManage/LogGrid.aspx?handle=list&cur_page=1&show_page=1"));
+            Assert.DoesNotContain(gid, web.Data("LogManage/LogGrid.aspx?handle=list&cur_page=2&show_page=1"));
+            int count = Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_log"));
+            Assert.Equal(count.ToString(), web.Data("LogManage/LogGrid.aspx?handle=listpage&show_page=1"));
+        }
+
+        [Fact]
+        public void LogoutEndsTheSessionAndCloseShutsTheWindow()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("window.close()", web.Get("SignOn/Close.aspx"));
+            Assert.Contains("txt_password", web.Get("SignOn/ReSignIn.aspx?errorurl=Default.aspx"));
+            Assert.Contains("btLogin", web.Get("SignOn/Logout.aspx"));
+            Assert.EndsWith("/Login.aspx", web.LastUrl);
+            // without a session the user list sends the user to the error page
+            Assert.DoesNotContain("UserGridSource.aspx", web.Get("Users/UserList.aspx"));
+        }
+
+        [Fact]
+        public void LoginHandlersCheckTheCompanyTheUserAndThePassword()
+        {
+            var web = new WebSession();
+            Assert.StartsWith("[{\"GID\":\"C0000000-0000-0000-0000-000000000001\",\"CODENAME\":\"DEMO\",\"NAME\":\"演示公司\"", web.Post("Handler/CompanyCodeName.ashx", Fields("ce", "DEMO")));
+            Assert.Equal("[{\"id\":\"\"}]", web.Post("Handler/CompanyCodeName.ashx", Fields("ce", "NOSUCH")));
+            Assert.StartsWith("[{\"GID\":\"" + Admin + "\",\"USERNAME\":\"admin\"", web.Post("Handler/UserCodeName.ashx", Fields("ce", "DEMO", "ue", "admin")));
+            Assert.Equal("[{\"message\":\"no username\"}]", web.Post("Handler/Login.ashx", Fields("Code", "DEMO", "Name", "演示公司", "CodeName", "admin", "Password", "bad", "isChecked", "false")).Trim());
+            Assert.Equal("[{\"message\":\"response redirect\"}]", web.Post("Handler/Login.ashx", Fields("Code", "DEMO", "Name", "演示公司", "CodeName", "admin", "Password", "123456", "isChecked", "true")).Trim());
+            // the handler's sign-in holds: the user list opens with the session it set
+            Assert.Contains("UserGridSource.aspx", web.Get("Users/UserList.aspx"));
+        }
+
+        [Fact]
+        public void AttributeTypeIsAddedChangedAndNeedsItsName()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("ATYPE");
+            string page = web.Get("Attributes/AttributeTypeEdit.aspx?handle=add");
+            web.PostBack("Attributes/AttributeTypeEdit.aspx?handle=add", page, "btn_enter", Fields("txt_name", name, "txt_description", name + " d", "txt_sort", "3"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM attribute_type WHERE NAME = @p0 AND SORT = 3 AND CREATEUSER = @p1", name, Admin));
+            Assert.NotEqual("", gid);
+
+            page = web.Get("Attributes/AttributeTypeEdit.aspx?handle=edit&id=" + gid);
+            Assert.Contains("value=\"" + name + " d\"", page);
+            Assert.Contains("保存成功", web.PostBack("Attributes/AttributeTypeEdit.aspx?handle=edit&id=" + gid, page, "btn_enter", Fields("txt_name", name, "txt_description", name + " e", "txt_sort", "4")));
+            Assert.Equal(name + " e", WebSession.Scalar("SELECT DESCRIPTION FROM attribute_type WHERE GID = @p0", gid));
+
+            Assert.Contains("参数类型不能为空", web.PostBack("Attributes/AttributeTypeEdit.aspx?handle=add", web.Get("Attributes/AttributeTypeEdit.aspx?handle=add"), "btn_enter", Fields("txt_name", "", "txt_description", "x", "txt_sort", "1")));
+        }
     }
 }
