@@ -96,3 +96,8 @@ INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES ('C0000000-000
 INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES ('C0000000-0000-0000-0220-000000000002', 'PAYSETTLEAUDIT', N'付费结算审核', 2)
 INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES ('C0000000-0000-0000-0220-000000000003', 'FEEMODIFYAUDIT', N'费用修改审核', 3)
 GO
+
+-- The announcements' read marks (Message/SysAnnounceClient): SysAnnounceSetDA writes every member
+-- of SysAnnounceSetEntity, its CreateTime too.
+ALTER TABLE [dbo].[sys_announce_set] ADD [CREATETIME] datetime NULL
+GO

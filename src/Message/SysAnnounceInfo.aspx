@@ -17,7 +17,7 @@
         <img id="imgFresh" runat="server" alt="" />
         <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" Text="ISISSUE" />
         <asp:Label ID="Label6" runat="server" />
-        <label for="rblTYPE">TYPE</label> <asp:RadioButtonList ID="rblTYPE" runat="server" />
+        <label for="rblTYPE">TYPE</label> <asp:RadioButtonList ID="rblTYPE" runat="server"><asp:ListItem Value="1">内部公告</asp:ListItem><asp:ListItem Value="2">外部公告</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label7" runat="server" />
         <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
         <asp:Label ID="Label8" runat="server" />
@@ -44,6 +44,11 @@
         <input type="hidden" id="hd_comboVIA" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdLANE" runat="server" />
+        <input type="submit" value="Save" onclick="document.getElementById('hdEnter').value = '1';" />
     </form>
+    <script type="text/javascript">
+        // after a save: the list that opened the form shows the new rows
+        function reloadParent(gid, handle) { if (window.opener) window.opener.location.reload(); }
+    </script>
 </body>
 </html>

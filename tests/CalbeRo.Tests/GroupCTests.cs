@@ -229,5 +229,51 @@ namespace CalbeRo.Tests
 
             Assert.Contains("参数类型不能为空", web.PostBack("Attributes/AttributeTypeEdit.aspx?handle=add", web.Get("Attributes/AttributeTypeEdit.aspx?handle=add"), "btn_enter", Fields("txt_name", "", "txt_description", "x", "txt_sort", "1")));
         }
+            [Fact]
+        public void AnnouncementIsWrittenListedPublishedAndDeleted()
+        {
+            var web = FromMenu("Message/SysAnnounceList.aspx");
+            string list = web.Get("Message/SysAnnounceList.aspx");
+            Assert.Contains("SysAnnounceListGridSource.aspx?handle=list", list);
+            string text = WebSession.Unique("通知");
+            string form = web.Get("Message/SysAnnounceInfo.aspx?handle=add");
+            string gid = Regex.Match(form, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual("", gid);
+            web.PostBack("Message/SysAnnounceInfo.aspx?handle=add", form, "", Fields("hdEnter", "1", "rblTYPE", "1", "tbDESCRIPTION", text, "tbANNOUNCECONTENT", "正文", "tbBEGINTIME", "2026-01-01", "tbENDTIME", "2099-12-31"));
+            Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0 AND TYPE = 1 AND ISISSUE = 0", gid));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"内部公告\",\"" + text + "\",\"01/01/2026 00:00:00\",\"12/31/2099 00:00:00\",\"管理员\"",
+                web.Data("Message/SysAnnounceListGridSource.aspx?handle=list&cur_page=1&show_page=30&description=" + Uri.EscapeDataString(text)));
+
+            Assert.Contains("操作成功", web.PostBack("Message/SysAnnounceList.aspx", list, "btSubmit", Fields("hdISISSUEGID", gid, "isISISSUEGID", "1")));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISISSUE FROM sys_announce WHERE GID = @p0", gid)));
+
+            // a published announcement is not deleted from its form
+            form = web.Get("Message/SysAnnounceInfo.aspx?handle=edit&id=" + gid);
+            Assert.Contains("业务已发布，不允许删除", web.PostBack("Message/SysAnnounceInfo.aspx?handle=edit&id=" + gid, form, "ibDel", Fields()));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETE FROM sys_announce WHERE GID = @p0", gid)));
+
+            web.PostBack("Message/SysAnnounceList.aspx", list, "btSubmit", Fields("hdISISSUEGID", gid, "isISISSUEGID", "0"));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISISSUE FROM sys_announce WHERE GID = @p0", gid)));
+            web.PostBack("Message/SysAnnounceList.aspx", list, "btDel", Fields("hid_id", gid));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETE FROM sys_announce WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void PublishedAnnouncementIsReadAndDeletedByItsReader()
+        {
+            var web = FromMenu("Message/SysAnnounceClient.aspx");
+            Assert.Contains("SysAnnounceClientGridSource.aspx?handle=messagelist", web.Get("Message/SysAnnounceClient.aspx"));
+            string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("公告");
+            WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, '2100-01-01')", gid, text, Admin);
+            string unread = "messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"1\"}");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"01/01/2026 00:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
+            Assert.Equal("正文", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getmessageinfo&id=" + gid));
+
+            Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + gid));
+            Assert.DoesNotContain(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
+            Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
+            Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
+            Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"4\"}")));
+        }
     }
 }
