@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>MultipleSearch</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -38,5 +39,36 @@
         <input type="hidden" id="h_searchcache" runat="server" />
         <input type="hidden" id="h_opentype" runat="server" />
     </form>
+    <script type="text/javascript">
+        // the conditions' choices: the sea export bill's columns, the comparisons the chart's source knows
+        var columns = [["MBLNO", "str"], ["CUSTOMERNAME", "str"], ["VESSEL", "str"], ["VOYNO", "str"], ["BSDATE", "sdate"], ["TEU", "int"]];
+        var equals = ["=", "in", "notin", "null", "notnull", "&lt", "&gt"];
+        for (var i = 1; i <= 6; i++) {
+            var name = document.getElementById("sel_name" + i), equal = document.getElementById("sel_equal" + i), option = document.getElementById("sel_option" + i);
+            name.options.add(new Option("", ""));
+            for (var j = 0; j < columns.length; j++) name.options.add(new Option(columns[j][0], columns[j][0]));
+            for (var j = 0; j < equals.length; j++) equal.options.add(new Option(equals[j], equals[j]));
+            option.options.add(new Option("AND", "1")); option.options.add(new Option("OR", "2"));
+        }
+        document.getElementById("btn_search").onclick = function () {
+            var search = {};
+            for (var i = 1; i <= 6; i++) {
+                var name = document.getElementById("sel_name" + i).value;
+                if (!name) continue;
+                if (i > 1) search["option" + i] = document.getElementById("sel_option" + i).value;
+                search["search" + i] = name;
+                search["equal" + i] = document.getElementById("sel_equal" + i).value;
+                for (var j = 0; j < columns.length; j++) if (columns[j][0] === name) search["type" + i] = columns[j][1];
+                search["value" + i] = document.getElementById("txt_value" + i).value;
+            }
+            var cache = document.getElementById("h_searchcache").value || "multiplesearch";
+            var req = new XMLHttpRequest();
+            req.open("GET", "MultipleSearchService.aspx?handle=cachesearch&searchcachename=" + cache + "&search=" + encodeURIComponent(JSON.stringify(search)), false);
+            req.send(null);
+            window.open("../Charts/OpSeaeTotalChart.aspx?searchcachename=" + cache);
+        };
+        document.getElementById("btn_cancel").onclick = function () { window.close(); };
+        document.getElementById("btn_initsearch").onclick = function () { document.forms[0].reset(); };
+    </script>
 </body>
 </html>

@@ -170,6 +170,8 @@ namespace CalbeRo.Tests
             string page = web.Get("Authority/AuthorityList.aspx");
             Assert.Contains("selectRow(&#39;CA000000-0000-0000-0032-000000000003&#39;)", page);
             Assert.Contains("<td>ModuleListC</td><td>模块列表</td><td>" + name + "</td>", page);
+            // the list has no order and pages by ten: the grant goes again, for the next run's row
+            WebSession.Execute("DELETE FROM action_role WHERE ROLEID = @p0", role);
         }
 
         [Fact]
@@ -274,6 +276,40 @@ namespace CalbeRo.Tests
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"4\"}")));
+        }
+            [Fact]
+        public void MultipleSearchFeedsTheSeaExportTotalsChart()
+        {
+            var web = FromMenu("Search/MultipleSearch.aspx?handle=opseaetotal");
+            Assert.Contains("MultipleSearchService.aspx?handle=cachesearch", web.Get("Search/MultipleSearch.aspx?handle=opseaetotal"));
+            string bsno = WebSession.Unique("SE"), mbl = WebSession.Unique("MBL");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, BSDATE, TEU, CORPID) VALUES (@p0, @p1, '2031-05-06', 3, 'C0000000-0000-0000-0000-000000000001')", bsno, mbl);
+            WebSession.Execute("INSERT INTO fee_gain (GId, BsNo, TTLPROFIT) VALUES (@p0, @p1, 120.5)", Guid.NewGuid().ToString(), bsno);
+
+            string search = "{\"search1\":\"MBLNO\",\"equal1\":\"=\",\"type1\":\"str\",\"value1\":\"" + mbl + "\",\"option2\":\"1\",\"search2\":\"TEU\",\"equal2\":\"&gt\",\"type2\":\"int\",\"value2\":\"1\"}";
+            Assert.Equal("1", web.Data("Search/MultipleSearchService.aspx?handle=cachesearch&searchcachename=sc1&search=" + Uri.EscapeDataString(search)));
+            Assert.Contains("value=\"sc1\"", web.Get("Charts/OpSeaeTotalChart.aspx?searchcachename=sc1"));
+            Assert.Matches("^\\{rows:\\[\\{id:\"[0-9a-fA-F-]{36}\",data:\\[\"2031\",\"5\",\"3\",\"1\",\"120.5000\"\\]\\}\\]\\}$", web.Data("Charts/ChartGridSource.aspx?handle=opseaetotal&searchcachename=sc1"));
+
+            // a condition the bill does not meet leaves the chart empty
+            search = search.Replace("\"value2\":\"1\"", "\"value2\":\"5\"");
+            web.Data("Search/MultipleSearchService.aspx?handle=cachesearch&searchcachename=sc1&search=" + Uri.EscapeDataString(search));
+            Assert.Equal("{rows:[]}", web.Data("Charts/ChartGridSource.aspx?handle=opseaetotal&searchcachename=sc1"));
+        }
+
+        /// <summary>The pages that only show their form (their code has no data of its own), opened as their callers open them.</summary>
+        [Fact]
+        public void FormOnlyPagesOpenWithTheirControls()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("hdISAbout", web.Get("About.aspx"));
+            Assert.Contains("UserGridSource/TemplateseaeGrid.js", web.Get("UserSettings/GridEdit.aspx?handle=usergrid&templatename=seae"));
+            Assert.Equal("-2", web.Data("UserSettings/PageSettings.aspx"));
+            Assert.Contains("<label for=\"sel_company\">", web.Get("SignOn/ReSignIn.aspx"));
+            foreach (string page in new[] { "Main/home.aspx", "Main/MainTain.aspx", "MainPortal.aspx", "Error/FriendError.aspx", "tools/DownLoad.aspx",
+                "Users/UserAttributes.aspx", "Attributes/AttributeManageList.aspx", "Authority/UserAuthorityRangeEdit.aspx", "Authority/UserAuthoritySettingEdit.aspx",
+                "Charts/MultipleBusinessPieChart.aspx", "ImportDemo.aspx" })
+                Assert.Contains("<form", web.Get(page));
         }
     }
 }
