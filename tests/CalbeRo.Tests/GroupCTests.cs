@@ -311,5 +311,29 @@ namespace CalbeRo.Tests
                 "Charts/MultipleBusinessPieChart.aspx", "ImportDemo.aspx" })
                 Assert.Contains("<form", web.Get(page));
         }
+            [Fact]
+        public void OtherLoginPagesSignInOrSayWhatIsMissing()
+        {
+            var web = new WebSession();
+            string page = web.Get("Login_old.aspx");
+            Assert.Contains("公司名称、用户名、密码不能为空", web.PostBack("Login_old.aspx", page, "btLogin", Fields("list_subcompany", "DEMO", "list_CODENAME", "admin", "tbpassword", "")));
+            web.PostBack("Login_old.aspx", page, "btLogin", Fields("list_subcompany", "DEMO", "list_CODENAME", "admin", "tbpassword", "123456"));
+            Assert.EndsWith("/Default.aspx", web.LastUrl);
+            Assert.Contains("Users/UserList.aspx", web.Get("Default.aspx"));
+
+            web = new WebSession();
+            page = web.Get("Login_new1.aspx");
+            Assert.Contains("公司名称、用户名、密码不能为空", web.PostBack("Login_new1.aspx", page, "btnLogin", Fields("list_subcompany_new", "", "list_CODENAME_new", "admin", "tbpassword_new", "123456")));
+            web.PostBack("Login_new1.aspx", page, "btnLogin", Fields("list_subcompany_new", "DEMO", "list_CODENAME_new", "admin", "tbpassword_new", "123456"));
+            Assert.Contains("UserGridSource.aspx", web.Get("Users/UserList.aspx"));
+
+            // the customers' sign-in (info_client) refuses a wrong password; its success goes to the price site
+            string login = WebSession.Unique("eb");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, ISSTOP, LOGINNAME, LOGINPASSWORD) VALUES (@p0, @p1, N'客户', N'客户公司', 0, @p1, 'pw')", Guid.NewGuid().ToString(), login);
+            web = new WebSession();
+            page = web.Get("LoginEB.aspx");
+            Assert.Contains("用户名、密码不能为空", web.PostBack("LoginEB.aspx", page, "btLogin", Fields("tbLOGINNAME", login, "tbLOGINPASSWORD", "")));
+            Assert.Contains("用户名不存在，或用户名、密码错误", web.PostBack("LoginEB.aspx", page, "btLogin", Fields("tbLOGINNAME", login, "tbLOGINPASSWORD", "bad")));
+        }
     }
 }
