@@ -335,5 +335,29 @@ namespace CalbeRo.Tests
             Assert.Contains("用户名、密码不能为空", web.PostBack("LoginEB.aspx", page, "btLogin", Fields("tbLOGINNAME", login, "tbLOGINPASSWORD", "")));
             Assert.Contains("用户名不存在，或用户名、密码错误", web.PostBack("LoginEB.aspx", page, "btLogin", Fields("tbLOGINNAME", login, "tbLOGINPASSWORD", "bad")));
         }
+            [Fact]
+        public void CompanyAttributeIsGivenChangedAndNotGivenTwice()
+        {
+            var web = WebSession.Admin();
+            const string company = "C0000000-0000-0000-0000-000000000001";
+            string type = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), name = WebSession.Unique("cattr");
+            WebSession.Execute("INSERT INTO attribute_type (GID, NAME, DESCRIPTION, SORT, ISDELETE) VALUES (@p0, 'string', N'文本', 1, 0)", type);
+            WebSession.Execute("INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, STATE, SORT) VALUES (@p0, @p1, N'公司属性', '', @p2, 0, 1)", attr, name, type);
+
+            string url = "Attributes/AttributeCompanyEdit.aspx?handle=add&checkcompid=" + company;
+            string page = web.Get(url);
+            Assert.Contains("value=\"演示公司\"", page);
+            Assert.Contains("AttributeGridSource.aspx?handle=attrlist", page);
+            Assert.Contains("保存成功", web.PostBack(url, page, "btn_enter", Fields("sel_attribute", attr, "h_attrid", attr, "h_type", "string", "txt_val", "abc")));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM company_attribute WHERE COMPANYID = @p0 AND ATTRIBUTEID = @p1 AND VALUE = 'abc'", company, attr));
+            Assert.NotEqual("", gid);
+            Assert.Contains("不能重复添加", web.PostBack(url, page, "btn_enter", Fields("sel_attribute", attr, "h_attrid", attr, "h_type", "string", "txt_val", "xyz")));
+
+            url = "Attributes/AttributeCompanyEdit.aspx?handle=edit&checkcompid=" + company + "&id=" + gid;
+            page = web.Get(url);
+            Assert.Matches("id=\"h_attrval\" type=\"hidden\" value=\"abc\"", page);
+            Assert.Contains("保存成功", web.PostBack(url, page, "btn_enter", Fields("sel_attribute", attr, "txt_val", "def")));
+            Assert.Equal("def", WebSession.Scalar("SELECT VALUE FROM company_attribute WHERE GID = @p0", gid));
+        }
     }
 }
