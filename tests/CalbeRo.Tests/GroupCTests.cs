@@ -359,5 +359,24 @@ namespace CalbeRo.Tests
             Assert.Contains("保存成功", web.PostBack(url, page, "btn_enter", Fields("sel_attribute", attr, "txt_val", "def")));
             Assert.Equal("def", WebSession.Scalar("SELECT VALUE FROM company_attribute WHERE GID = @p0", gid));
         }
+            [Fact]
+        public void SeaExportBaseInfoListsTheBillsReceivableAndPayableFees()
+        {
+            var web = WebSession.Admin();
+            const string grid = "BaseInfo/OpSeaeBaseInfoGridSource.aspx";
+            string bsno = WebSession.Unique("SE"), recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, BSDATE) VALUES (@p0, @p0, '2026-02-03')", bsno);
+            string fee = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, FEESTATUS, ENTEROPERATOR, ENTERDATE) "
+                + "VALUES (@p0, @p1, @p2, @p3, N'青岛客户', @p4, 1, @p4, 'USD', 6.5, 1, @p5, '2026-02-04')";
+            WebSession.Execute(fee, recv, bsno, 1, "海运费", 300m, Admin);
+            WebSession.Execute(fee, pay, bsno, 2, "码头费", 90m, Admin);
+
+            string fees = web.Data(grid + "?handle=getfee&feetype=1&cur_page=1&show_page=30&bsno=" + bsno);
+            Assert.StartsWith("{rows:[{id:\"" + recv + "\",data:[\"0\",\"录入状态\",\"海运费\",\"青岛客户\",", fees);
+            Assert.Contains("\"300.0000\",\"USD\",\"6.5000\"", fees);
+            Assert.DoesNotContain(pay, fees);
+            Assert.Contains("{id:\"" + pay + "\",data:[\"0\",\"录入状态\",\"码头费\"", web.Data(grid + "?handle=getfee&feetype=2&cur_page=1&show_page=30&bsno=" + bsno));
+            Assert.Equal("1", web.Data(grid + "?handle=getfeepage&feetype=2&show_page=30&bsno=" + bsno));
+        }
     }
 }
