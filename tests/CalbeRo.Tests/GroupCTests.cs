@@ -378,5 +378,20 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + pay + "\",data:[\"0\",\"录入状态\",\"码头费\"", web.Data(grid + "?handle=getfee&feetype=2&cur_page=1&show_page=30&bsno=" + bsno));
             Assert.Equal("1", web.Data(grid + "?handle=getfeepage&feetype=2&show_page=30&bsno=" + bsno));
         }
+            [Fact]
+        public void CompanyAccountsAreListedRecoveredAndDeleted()
+        {
+            var web = WebSession.Admin();
+            const string grid = "ComBase/CompanysAccountGridSource.aspx";
+            string link = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString(), code = WebSession.Unique("B", 8);
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, CODENAME, CURRENCY, BANKNAME, ACCOUNT, SubjectCode, FINANCESOFTCODE, REMARK) VALUES (@p0, @p1, @p2, 'USD', N'中国银行', '6222', '1002', '01', 'r')", gid, link, code);
+
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>" + code + "</cell><cell>USD</cell><cell>中国银行</cell><cell>6222</cell><cell>1002</cell><cell>01</cell><cell>r</cell></row></rows>",
+                web.Data(grid + "?read=1&LINKID=" + link));
+            Assert.Equal(gid + "," + code + ",USD,中国银行,6222,1002,01,r", web.Data(grid + "?read=recover&gid=" + gid));
+            Assert.Equal("1", web.Data(grid + "?read=delete&gid=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_bank WHERE GID = @p0", gid)));
+            Assert.Equal("-2", web.Data(grid));
+        }
     }
 }
