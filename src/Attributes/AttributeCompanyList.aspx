@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>AttributeCompanyList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -13,6 +14,26 @@
         <input type="hidden" id="h_deptid" runat="server" />
         <input type="hidden" id="h_compid" runat="server" />
         <input type="hidden" id="h_checkvalue" runat="server" />
+        <label for="txt_compid">company</label> <input type="text" id="txt_compid" value="C0000000-0000-0000-0000-000000000001" />
+        <input type="button" value="Search" onclick="load()" />
+        <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>VALUE</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
+        <input type="button" value="Add" onclick="window.open('AttributeCompanyEdit.aspx?handle=add&checkcompid=' + document.getElementById('h_compid').value)" />
+        <input type="button" value="Edit" onclick="window.open('AttributeCompanyEdit.aspx?handle=edit&checkcompid=' + document.getElementById('h_compid').value + '&id=' + document.getElementById('hid_id').value)" />
+        <input type="button" value="Delete" onclick="del()" />
     </form>
+    <script type="text/javascript">
+        function load() {
+            document.getElementById("h_compid").value = document.getElementById("txt_compid").value;
+            Grid.load("grid", "AttributeGridSource.aspx?handle=compattrlist&checkcompid=" + document.getElementById("h_compid").value, "hid_id");
+        }
+        function del() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "AttributeGridSource.aspx?handle=deletecompattr&compattrid=" + document.getElementById("hid_id").value, false);
+            req.send(null);
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>

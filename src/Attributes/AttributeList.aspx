@@ -4,12 +4,27 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>AttributeList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <div id="mygrid_container_attributelist" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
+        <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>TYPENAME</th><th>DEFAULTVALUE</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
+        <input type="button" value="Add" onclick="window.open('AttributeEdit.aspx')" />
+        <input type="button" value="Delete" onclick="del()" />
     </form>
+    <script type="text/javascript">
+        function load() { Grid.load("grid", "AttributeGridSource.aspx?handle=attrlist", "hid_id"); }
+        function del() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "AttributeGridSource.aspx?handle=deleteattr&attrid=" + document.getElementById("hid_id").value, false);
+            req.send(null);
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>

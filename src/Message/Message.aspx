@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Message</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -12,6 +13,24 @@
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_posttype" runat="server" />
         <input type="hidden" id="h_messageid" runat="server" />
+        <label for="sel_read">read</label> <select id="sel_read" onchange="load()"><option value="0">全部</option><option value="1">未阅</option><option value="2">已阅</option></select>
+        <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Read" onclick="read()" />
+        <div id="dvContent"></div>
     </form>
+    <script type="text/javascript">
+        function load() {
+            Grid.load("grid", "MessageService.aspx?handle=messagelist&search=" + encodeURIComponent(JSON.stringify({ read: document.getElementById("sel_read").value })), "h_messageid");
+        }
+        // the chosen message's content; it counts as read
+        function read() {
+            var req = new XMLHttpRequest(), id = document.getElementById("h_messageid").value;
+            req.open("GET", "MessageService.aspx?handle=setread&id=" + id, false); req.send(null);
+            req.open("GET", "MessageService.aspx?handle=getmessageinfo&id=" + id, false); req.send(null);
+            var text = req.responseText, cut = text.search(/<!DOCTYPE/i);
+            document.getElementById("dvContent").textContent = cut >= 0 ? text.substring(0, cut) : text;
+        }
+        load();
+    </script>
 </body>
 </html>

@@ -308,8 +308,12 @@ namespace CalbeRo.Tests
             Assert.Contains("<label for=\"sel_company\">", web.Get("SignOn/ReSignIn.aspx"));
             foreach (string page in new[] { "Main/home.aspx", "Main/MainTain.aspx", "MainPortal.aspx", "Error/FriendError.aspx", "tools/DownLoad.aspx",
                 "Users/UserAttributes.aspx", "Attributes/AttributeManageList.aspx", "Authority/UserAuthorityRangeEdit.aspx", "Authority/UserAuthoritySettingEdit.aspx",
-                "Charts/MultipleBusinessPieChart.aspx", "ImportDemo.aspx" })
+                "Charts/MultipleBusinessPieChart.aspx" })
                 Assert.Contains("<form", web.Get(page));
+            // the demo import reads its upload through Jet OLEDB, which only Windows has; without one it says so
+            string demo = web.Get("ImportDemo.aspx");
+            Assert.Contains("<label for=\"import_file\">", demo);
+            Assert.Contains("Excel文件不存在", web.PostBack("ImportDemo.aspx", demo, "btn_in", Fields()));
         }
             [Fact]
         public void OtherLoginPagesSignInOrSayWhatIsMissing()
