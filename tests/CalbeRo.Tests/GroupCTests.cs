@@ -84,6 +84,14 @@ namespace CalbeRo.Tests
             Assert.Contains("handle=steplist", web.Get("WorkFlow/WorkFlowStepList.aspx?flowid=" + flow));
             Assert.Contains("sel_auditor", web.Get("WorkFlow/UserTree.aspx?stepid=" + step));
 
+            // while a bill is audited on the flow its step keeps its auditor and stays
+            string done = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO workflow_do (GID, WORKFLOWID, STEPID, BILLNO, ISFINISH) VALUES (@p0, @p1, @p2, 'B1', 0)", done, flow, step);
+            Assert.Equal("-3", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=updateauditor&auditor=" + Admin + "&stepid=" + step + "&flowid=" + flow));
+            Assert.Equal("-2", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=deleteStep&stepid=" + step));
+            Assert.Equal(user, WebSession.Scalar("SELECT AUDITOR FROM workflow_step WHERE GID = @p0", step));
+            WebSession.Execute("DELETE FROM workflow_do WHERE GID = @p0", done);
+
             // a flow with steps is only marked deleted; its step goes when asked
             Assert.Equal("1", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=delete&flowid=" + flow));
             Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETE FROM workflow WHERE GID = @p0", flow)));
