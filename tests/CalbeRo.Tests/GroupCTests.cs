@@ -405,5 +405,30 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_bank WHERE GID = @p0", gid)));
             Assert.Equal("-2", web.Data(grid));
         }
+            private static string NewSeaExportForEdi()
+        {
+            string bsno = WebSession.Unique("EDI");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, HBLNO, VESSEL, VESSELID, VOYNO, BSDATE, ETD, PORTLOAD, PORTLOADID, PORTDISCHARGE, PORTDISCHARGEID, PLACEDELIVERY, PLACEDELIVERYID, DESTINATION, DESTINATIONID, "
+                + "NOBILL, ISSUETYPE, ISSUEDATE, ISSUEPLACEID, BLFRT, PREPARDAT, PAYABLEAT, SERVICE, LANE, CARRIER, CARGOID, DCLASS, DUNNO, TEMPID, TEMPSET, TEMPMAX, TEMPMIN, ORDERNO, ISCONTAINERSOC, SHIPPER, CONSIGNEE, NOTIFYPARTY, DESCRIPTION, MARKS) "
+                + "VALUES (@p0, @p0, 'HBL1', 'COSCO ASIA', 'UN9', 'V01', '2026-02-03', '2026-02-10', 'QINGDAO', 'CNTAO', 'HAMBURG', 'DEHAM', 'HAMBURG', 'DEHAM', 'HAMBURG', 'DEHAM', "
+                + "'3', 'ORI', '2026-02-10', 'CNTAO', 'PREPAID', 'QINGDAO', 'HAMBURG', 'CY-CY', 'EUR', 'COSCO', 'S', '', '', '', '', '', '', 'ORD1', 0, 'SHIPPER CO', 'CONSIGNEE CO', 'NOTIFY CO', 'TOYS', 'N/M')", bsno);
+            return bsno;
+        }
+
+        [Fact]
+        public void NpsesaExportWritesTheBookingsEdiFileAndKeepsTheCodes()
+        {
+            var web = WebSession.Admin();
+            string bsno = NewSeaExportForEdi(), url = "EDI/NpsesaEDIExport.aspx?ids=" + bsno + "&ishbl=0";
+            string page = web.Get(url);
+            string edi = web.PostBack(url, page, "", Fields("hdExport", "1", "tbSENDERCODE", "SND", "tbRECEIVERCODE", "RCV", "tbISSUEPARTYCODE", "ISS", "rblFILEFUNCTION", "9", "rblTYPE", "1"));
+            Assert.StartsWith("00:IFTMBF:BOOKING:9:SND:RCV:", edi);
+            Assert.Contains(":CNTAO:DEHAM:2.0'\r\n10:UN9:COSCO ASIA:V01::COSCO::EUR'\r\n12:CNTAO:QINGDAO:DEHAM:HAMBURG:", edi);
+            Assert.Contains("14:ISS::B:" + bsno + "::::CY-CY:", edi);
+            Assert.Contains("20::SHIPPER CO:", edi);
+            Assert.EndsWith("71:ORI:CNTAO:20260210:3:QINGDAO:HAMBURG'\r\n99:12'", edi.TrimEnd());
+            // the codes entered are offered again next time
+            Assert.Contains("value=\"RCV\"", web.Get(url));
+        }
     }
 }
