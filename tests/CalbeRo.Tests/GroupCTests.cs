@@ -409,9 +409,11 @@ namespace CalbeRo.Tests
         {
             string bsno = WebSession.Unique("EDI");
             WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, HBLNO, VESSEL, VESSELID, VOYNO, BSDATE, ETD, PORTLOAD, PORTLOADID, PORTDISCHARGE, PORTDISCHARGEID, PLACEDELIVERY, PLACEDELIVERYID, DESTINATION, DESTINATIONID, "
-                + "NOBILL, ISSUETYPE, ISSUEDATE, ISSUEPLACEID, BLFRT, PREPARDAT, PAYABLEAT, SERVICE, LANE, CARRIER, CARGOID, DCLASS, DUNNO, TEMPID, TEMPSET, TEMPMAX, TEMPMIN, ORDERNO, ISCONTAINERSOC, SHIPPER, CONSIGNEE, NOTIFYPARTY, DESCRIPTION, MARKS) "
+                + "NOBILL, ISSUETYPE, ISSUEDATE, ISSUEPLACEID, BLFRT, PREPARDAT, PAYABLEAT, SERVICE, LANE, CARRIER, CARGOID, DCLASS, DUNNO, TEMPID, TEMPSET, TEMPMAX, TEMPMIN, ORDERNO, ISCONTAINERSOC, SHIPPER, CONSIGNEE, NOTIFYPARTY, DESCRIPTION, MARKS, "
+                + "CUSTNO, CONTRACTNO, ISSUEPLACE, KINDPKGS, PKGS, KGS, CBM, REEFERF, REMARK) "
                 + "VALUES (@p0, @p0, 'HBL1', 'COSCO ASIA', 'UN9', 'V01', '2026-02-03', '2026-02-10', 'QINGDAO', 'CNTAO', 'HAMBURG', 'DEHAM', 'HAMBURG', 'DEHAM', 'HAMBURG', 'DEHAM', "
-                + "'3', 'ORI', '2026-02-10', 'CNTAO', 'PREPAID', 'QINGDAO', 'HAMBURG', 'CY-CY', 'EUR', 'COSCO', 'S', '', '', '', '', '', '', 'ORD1', 0, 'SHIPPER CO', 'CONSIGNEE CO', 'NOTIFY CO', 'TOYS', 'N/M')", bsno);
+                + "'3', 'ORI', '2026-02-10', 'CNTAO', 'PREPAID', 'QINGDAO', 'HAMBURG', 'CY-CY', 'EUR', 'COSCO', 'S', '', '', '', '', '', '', 'ORD1', 0, 'SHIPPER CO', 'CONSIGNEE CO', 'NOTIFY CO', 'TOYS', 'N/M', "
+                + "'CN1', 'SC1', 'QINGDAO', '7', 10, 1000, 5, '', '')", bsno);
             return bsno;
         }
 
@@ -429,6 +431,21 @@ namespace CalbeRo.Tests
             Assert.EndsWith("71:ORI:CNTAO:20260210:3:QINGDAO:HAMBURG'\r\n99:12'", edi.TrimEnd());
             // the codes entered are offered again next time
             Assert.Contains("value=\"RCV\"", web.Get(url));
+        }
+            [Fact]
+        public void InttraExportWritesTheBookingsEdifactMessage()
+        {
+            var web = WebSession.Admin();
+            string bsno = NewSeaExportForEdi(), url = "EDI/INTTRAEDIExport.aspx?ids=" + bsno;
+            string page = web.Get(url);
+            string edi = web.PostBack(url, page, "", Fields("hdExport", "1", "Edit1", "SND", "Edit2", "FWD NAME", "Edit3", "INTTRA", "Edit5", "123", "Edit6", "a@b.c", "Edit7", "LI", "RadioGroup3", "9", "RadioGroup1", "0"));
+            Assert.StartsWith("UNB+UNOC:2+SNDSO:ZZZ+INTTRA:ZZZ+", edi);
+            Assert.Contains("UNH+CN1+IFTMIN:D:99B:UN'\r\nBGM+335+" + bsno + "SO+9'\r\n", edi);
+            Assert.Contains("CNT+7:1000.0000:KGM'\r\nCNT+11:10'\r\n", edi);
+            Assert.Contains("TDT+20+V01+1+++++:::COSCO ASIA'\r\n", edi);
+            Assert.Contains("NAD+CZ+++SHIPPER CO'\r\nNAD+CN+++CONSIGNEE CO'\r\n", edi);
+            Assert.Contains("NAD+FW+SAMPLEFWD:160:86++FWD NAME'\r\n", edi);
+            Assert.EndsWith("UNT+38+CN1'\r\nUNZ+1+CN1'", edi.TrimEnd());
         }
     }
 }
