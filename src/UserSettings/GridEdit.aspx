@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>GridEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -18,6 +19,17 @@
         <input type="hidden" id="h_origcache" runat="server" />
         <input type="hidden" id="h_gridcache" runat="server" />
         <input type="hidden" id="h_templatename" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>title</th><th>name</th><th>index</th><th>type</th><th>width</th><th>sort</th><th>remark</th><th>gtype</th><th>align</th><th>pk</th><th>close</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Add column" onclick="Grid.addRow('grid', names)" />
     </form>
+    <script type="text/javascript">
+        // the grid's columns, one row each, saved as the JSON that the save reads from h_gridcache
+        var names = ["title", "name", "index", "type", "width", "sort", "remark", "gtype", "align", "pk", "close"];
+        var added = document.getElementById("btn_new");
+        if (added) added.onclick = function () { Grid.addRow("grid", names); };
+        document.getElementById("btn_save").onclick = function () {
+            document.getElementById("h_gridcache").value = JSON.stringify(Grid.json("grid", names));
+        };
+    </script>
 </body>
 </html>

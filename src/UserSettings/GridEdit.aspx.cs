@@ -211,7 +211,7 @@ namespace CalbeRo.UserSettings
                 {
                     Directory.CreateDirectory(UrlPath);
                 }
-                string fileName = UrlPath + "\\" + strUserID + tempFileName;
+                string fileName = Path.Combine(UrlPath, strUserID + tempFileName);
                 string basePath = Path.GetFullPath(UrlPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 if (!Path.GetFullPath(fileName).StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
                 {

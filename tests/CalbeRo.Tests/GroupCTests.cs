@@ -311,7 +311,6 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             Assert.Contains("hdISAbout", web.Get("About.aspx"));
-            Assert.Contains("UserGridSource/TemplateseaeGrid.js", web.Get("UserSettings/GridEdit.aspx?handle=usergrid&templatename=seae"));
             Assert.Equal("-2", web.Data("UserSettings/PageSettings.aspx"));
             Assert.Contains("<label for=\"sel_company\">", web.Get("SignOn/ReSignIn.aspx"));
             foreach (string page in new[] { "Main/home.aspx", "Main/MainTain.aspx", "MainPortal.aspx", "Error/FriendError.aspx", "tools/DownLoad.aspx",
@@ -446,6 +445,23 @@ namespace CalbeRo.Tests
             Assert.Contains("NAD+CZ+++SHIPPER CO'\r\nNAD+CN+++CONSIGNEE CO'\r\n", edi);
             Assert.Contains("NAD+FW+SAMPLEFWD:160:86++FWD NAME'\r\n", edi);
             Assert.EndsWith("UNT+38+CN1'\r\nUNZ+1+CN1'", edi.TrimEnd());
+        }
+            [Fact]
+        public void GridEditSavesTheUsersColumnsAsTheGridsScript()
+        {
+            var web = WebSession.Admin();
+            string url = "UserSettings/GridEdit.aspx?handle=usergrid&templatename=groupc", title = WebSession.Unique("T");
+            string page = web.Get(url);
+            Assert.Contains("UserGridSource/TemplategroupcGrid.js", page);
+            Assert.DoesNotContain("id=\"btn_new\"", page);
+            string cache = "[{\"title\":\"" + title + "\",\"name\":\"mblno\",\"index\":\"0\",\"type\":\"ro\",\"width\":\"120\",\"sort\":\"str\",\"remark\":\"\",\"gtype\":\"ro\",\"align\":\"left\",\"pk\":\"0\",\"close\":\"0\"},"
+                + "{\"title\":\"GID\",\"name\":\"gid\",\"index\":\"1\",\"type\":\"ro\",\"width\":\"0\",\"sort\":\"str\",\"remark\":\"\",\"gtype\":\"ro\",\"align\":\"left\",\"pk\":\"1\",\"close\":\"0\"},"
+                + "{\"title\":\"VESSEL\",\"name\":\"vessel\",\"index\":\"2\",\"type\":\"ed\",\"width\":\"80\",\"sort\":\"str\",\"remark\":\"\",\"gtype\":\"ed\",\"align\":\"right\",\"pk\":\"0\",\"close\":\"0\"}]";
+            web.PostBack(url, page, "btn_save", Fields("h_gridcache", cache));
+            // the key column stays out of the user's grid
+            Assert.Equal("var newHeaderArgs = new Array(\"" + title + "\",\"VESSEL\");var newWidthArgs = new Array(\"120\",\"80\");var newColAlignArgs = new Array(\"left\",\"right\");"
+                + "var newColSortArgs = new Array(\"mblno\",\"vessel\");var newColTypeArgs = new Array(\"ro\",\"ed\");",
+                web.Get("UserSettings/UserGridSource/" + Admin + "gridgroupc.js"));
         }
     }
 }
