@@ -294,5 +294,31 @@ namespace CalbeRo.Tests
             Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT tax_Amount FROM Import_cargo WHERE id = @p0", cargo)));
             Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE BsNo = @p0 AND FeeName = N'预付款' AND FeeType = 2 AND CustomerName = @p1", no, seller)));
         }
+
+        [Fact]
+        public void ABillsWorkflowShowsItsStepsAndStateAndIsReset()
+        {
+            var web = WebSession.Admin();
+            int type = new Random().Next(1000, 1000000000);
+            string flow = Guid.NewGuid().ToString(), bill = Guid.NewGuid().ToString();
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = 'JieKuanAudit'");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, 'JieKuanAudit', N'借款审核', @p1)", Guid.NewGuid().ToString(), type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, N'借款', N'借款流程', @p1, 1)", flow, type);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 'k1', 1, 1, @p1, '0', 1, @p2, N'部门', '/OA/Jiekuan2/Index')", Guid.NewGuid().ToString(), Admin, flow);
+            Assert.Contains("提交审核成功", web.Post("OA/Jiekuan2/SubmitAuditNew", new System.Collections.Generic.Dictionary<string, string> { { "JieKuan2List", "[{\"GID\":\"" + bill + "\",\"JKTYPE\":\"1\"}]" } }));
+
+            string Call(string action, params string[] fields)
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("CommMng/WorkFlow/" + action, form);
+            }
+            string steps = Call("GetWorkFlowStep", "WorkFlowName", "JieKuanAudit");
+            Assert.Contains("\"success\":true", steps.Replace(" ", ""));
+            Assert.Contains("\"NAME\":\"k1\"", steps.Replace(" ", ""));
+            Assert.Contains("\"success\":true", Call("GetBSNOWorkFlowState", "WORKFLOWID", flow, "BSNO", bill).Replace(" ", ""));
+            Assert.Contains("\"success\":true", Call("WrokFlowReset", "WorkFlowName", "JieKuanAudit", "BSNO", bill, "USERID", Admin).Replace(" ", ""));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_using WHERE BSNO = @p0", bill)));
+        }
     }
 }

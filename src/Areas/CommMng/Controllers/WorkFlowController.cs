@@ -66,7 +66,8 @@ namespace CalbeRo.Areas.CommMng.Controllers
             string orgcode = Convert.ToString(CookieConfig.GetCookie_OrgCode(Request));
             string userid = Convert.ToString(CookieConfig.GetCookie_UserId(Request));
 
-            var List = WorkFlowDAL.GetWorkFlowStep(WorkFlowName, userid);
+            var WorkFlow = GetWorkFlowID(WorkFlowName);
+            var List = WorkFlowDAL.GetWorkFlowStep(WorkFlow == null ? null : WorkFlow.GID, userid);
             if (List.Count == 0)
             {
                 return Json(new
