@@ -320,5 +320,29 @@ namespace CalbeRo.Tests
             Assert.Contains("\"success\":true", Call("WrokFlowReset", "WorkFlowName", "JieKuanAudit", "BSNO", bill, "USERID", Admin).Replace(" ", ""));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_using WHERE BSNO = @p0", bill)));
         }
+
+        [Fact]
+        public void TheSharedPickersListEnumValuesAndTheUsersOperateRights()
+        {
+            var web = WebSession.Admin();
+            string Call(string action, params string[] fields)
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("CommMng/PubSys/" + action, form).Replace(" ", "");
+            }
+            string units = Call("GetEnumValueList", "enumTypeId", "11");
+            Assert.Contains("\"success\":true", units);
+            Assert.Contains("公斤", units);
+            Assert.Contains("磅", units);
+            string pound = Call("GetEnumValueListByCondition", "enumTypeId", "11", "sCondition", "EnumValueID='2'");
+            Assert.DoesNotContain("公斤", pound);
+            Assert.Contains("磅", pound);
+            Assert.Contains("\"success\":false", Call("GetEnumValueListByCondition", "enumTypeId", "11", "sCondition", "EnumValueID='9'"));
+
+            string rights = Call("GetUserRightRange", "rangeValues", "modOpCtnApply;modNoSuchRight");
+            Assert.Contains("\"RightName\":\"modOpCtnApply\",\"HasRight\":true", rights);
+            Assert.Contains("\"RightName\":\"modNoSuchRight\",\"HasRight\":false", rights);
+        }
     }
 }
