@@ -344,5 +344,29 @@ namespace CalbeRo.Tests
             Assert.Contains("\"RightName\":\"modOpCtnApply\",\"HasRight\":true", rights);
             Assert.Contains("\"RightName\":\"modNoSuchRight\",\"HasRight\":false", rights);
         }
+
+        [Fact]
+        public void ImportFeesAreSubmittedAndAuditedOnlyFromTheRightStatus()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("XXHFEE"), fee = Guid.NewGuid().ToString(), blank = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, CustomerName, Currency, ExChangerate, Amount, UnitPrice, Quantity, Commissionrate, Settlement, OrderAmount, OrderInvoice, AuditStatus) VALUES (@p0, @p1, 1, 1, N'代理费', 'CUST', 'RMB', 1, 300, 300, 1, 0, 0, 0, 0, 0)", fee, bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, CustomerName, Currency, ExChangerate, Amount, UnitPrice, Quantity, Commissionrate, Settlement, OrderAmount, OrderInvoice, AuditStatus) VALUES (@p0, @p1, 1, 1, N'代理费', 'CUST', 'RMB', 1, 0, 0, 0, 0, 0, 0, 0, 0)", blank, bsno);
+            string Audit(int status, string gid, int from, decimal amount) => web.Post("Import/MsChFee/Audit", new System.Collections.Generic.Dictionary<string, string> {
+                { "newStatus", status.ToString() }, { "USERID", Admin }, { "CanDo", "True" },
+                { "list", "[{\"GId\":\"" + gid + "\",\"BsNo\":\"" + bsno + "\",\"FeeStatus\":" + from + ",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"CUST\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":" + amount + "}]" } });
+
+            Assert.Contains("只有在‘提交审核’状态下才能进行 审核通过 操作", Audit(0, fee, 1, 300));
+            Assert.Contains("都必须填写", Audit(2, blank, 1, 0));
+            Assert.Contains("\"success\": true", Audit(2, fee, 1, 300));
+            Assert.Contains("\"success\": true", Audit(0, fee, 2, 300));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+            string audited = web.Post("Import/MsChFee/GetAuditDataList", new System.Collections.Generic.Dictionary<string, string> { { "billno", bsno }, { "sort", "" } });
+            Assert.Contains(fee, audited);
+            Assert.DoesNotContain(blank, audited);
+
+            WebSession.Execute("INSERT INTO ch_fee_do (feeid, BILLNO, CATEGORY, bsno) VALUES (@p0, 'AD1', 5, @p1)", fee, bsno);
+            Assert.Contains("不允许驳回或撤回", Audit(6, fee, 0, 300));
+        }
     }
 }
