@@ -190,6 +190,16 @@ namespace SqlServerStandIn
         }
 
         // ---- select ----
+        // A TOP on one side of a UNION limits that side alone: in PostgreSQL its LIMIT needs parentheses.
+        readonly HashSet<QuerySpecification> unionSides = new HashSet<QuerySpecification>();
+
+        public override void ExplicitVisit(BinaryQueryExpression node)
+        {
+            foreach (var side in new[] { node.FirstQueryExpression, node.SecondQueryExpression })
+                if (side is QuerySpecification q && q.TopRowFilter != null && !q.TopRowFilter.Percent) unionSides.Add(q);
+            base.ExplicitVisit(node);
+        }
+
         public override void ExplicitVisit(QuerySpecification node)
         {
             if (node.TopRowFilter != null)
@@ -202,6 +212,11 @@ namespace SqlServerStandIn
                     After(node.LastTokenIndex, " ");
                 else
                     After(node.LastTokenIndex, () => " LIMIT (" + Render(expr.FirstTokenIndex, expr.LastTokenIndex, false) + ")");
+                if (unionSides.Contains(node))
+                {
+                    Before(node.FirstTokenIndex, "(");
+                    After(node.LastTokenIndex, ")");
+                }
             }
             foreach (var e in node.SelectElements) e.Accept(this);
             node.FromClause?.Accept(this);
@@ -308,7 +323,7 @@ namespace SqlServerStandIn
         // ---- functions ----
         static readonly Dictionary<string, string> FunctionNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            ["isnull"] = "coalesce", ["newid"] = "gen_random_uuid", ["replicate"] = "repeat", ["char"] = "chr", ["nchar"] = "chr",
+            ["isnull"] = "coalesce", ["replicate"] = "repeat", ["char"] = "chr", ["nchar"] = "chr",
             ["count_big"] = "count", ["sum"] = "tds_sum", ["log"] = "ln", ["log10"] = "log", ["atn2"] = "atan2", ["rand"] = "random", ["unicode"] = "ascii",
             ["sysdatetime"] = "getdate", ["getutcdate"] = "getutcdate", ["stdev"] = "stddev", ["stdevp"] = "stddev_pop", ["var"] = "variance",
             ["varp"] = "var_pop", ["datefromparts"] = "make_date", ["ceiling"] = "ceiling", ["len"] = "len", ["datalength"] = "datalength",

@@ -499,3 +499,19 @@ CREATE OR REPLACE FUNCTION datename(u text, d text) RETURNS citext LANGUAGE sql 
 CREATE OR REPLACE FUNCTION year(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT year(tds_as_timestamp(d)) $$;
 CREATE OR REPLACE FUNCTION month(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT month(tds_as_timestamp(d)) $$;
 CREATE OR REPLACE FUNCTION day(d text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT day(tds_as_timestamp(d)) $$;
+
+-- NEWID() as T-SQL gives it to a string column or a UNION with one: the Guid's text, upper case.
+CREATE OR REPLACE FUNCTION newid() RETURNS text LANGUAGE sql VOLATILE AS $$ SELECT upper(gen_random_uuid()::text) $$;
+-- A date compared with a string (VOUDATE <= @date + ' 23:59:59'): the string is read as a date.
+DO $$
+DECLARE o record;
+BEGIN
+  FOR o IN SELECT * FROM (VALUES ('<', 'lt'), ('<=', 'le'), ('>', 'gt'), ('>=', 'ge'), ('=', 'eq'), ('<>', 'ne')) v(op, n) LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION tds_ts_%s_s(a timestamp, b citext) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $f$ SELECT a %s tds_todate(b::text, 121) $f$', o.n, o.op);
+    EXECUTE format('CREATE OR REPLACE FUNCTION tds_s_%s_ts(a citext, b timestamp) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS $f$ SELECT tds_todate(a::text, 121) %s b $f$', o.n, o.op);
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = o.op AND oprleft = 'timestamp'::regtype AND oprright = 'citext'::regtype) THEN
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = timestamp, RIGHTARG = citext, FUNCTION = tds_ts_%s_s)', o.op, o.n);
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = citext, RIGHTARG = timestamp, FUNCTION = tds_s_%s_ts)', o.op, o.n);
+    END IF;
+  END LOOP;
+END $$;
