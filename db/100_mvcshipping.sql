@@ -1359,19 +1359,18 @@ CREATE TABLE [dbo].[ct_bank_deploy] (
     [STARTROW] nvarchar(200) NULL,
     [ACCGID] varchar(36) NULL,
     [FCYNO] nvarchar(200) NULL,
-    [VOUDATE] datetime NULL,
-    [VOUTIME] datetime NULL,
+    [VOUDATE] nvarchar(200) NULL,
+    [VOUTIME] nvarchar(200) NULL,
     [EXPLAN] nvarchar(200) NULL,
-    [DR] decimal(18,4) NULL,
-    [CR] decimal(18,4) NULL,
-    [BLC] decimal(18,4) NULL,
+    [DR] nvarchar(200) NULL,
+    [CR] nvarchar(200) NULL,
+    [BLC] nvarchar(200) NULL,
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [ACCNAME] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -1405,14 +1404,7 @@ CREATE TABLE [dbo].[ct_bank_journal] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [AMTLASTBLC] decimal(18,4) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [FCYLASTBLC] decimal(18,4) NULL,
-    [QTYBLC] nvarchar(200) NULL,
-    [QTYLASTBLC] nvarchar(200) NULL,
-    [STARTMONTH] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 

@@ -152,7 +152,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         oModelBankDeploy.ISINITIAL = currentModel.ISINITIAL;
                         oModelBankDeploy.ACCGID = currentModel.ACCGID == null ? "" : currentModel.ACCGID.ToString().Trim();
                         oModelBankDeploy.FCYNO = currentModel.FCYNO == null ? "" : currentModel.FCYNO.ToString().Trim();
-                        DateTime now = oModelBankDeploy.VOUDATE;
+                        DateTime now = currentModel.VOUDATE;
                         year = now.Year.ToString();
                         month = now.Month.ToString();
                         day = now.Day.ToString();

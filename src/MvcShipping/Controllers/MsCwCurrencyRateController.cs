@@ -98,7 +98,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         model.ISDELETE = false;
                         model.DELETEUSER = Convert.ToString(Session["USERID"]);
                         model.DELETETIME = System.DateTime.Now;
-                        model.DbOperationType = HcUtility.Comm.DbOperationType.Create;
+                        model.DbOperationType = HcUtility.Comm.DbOperationType.Update;
                         model.ModelUIStatus = "E";
                         modelObjDB = new ModelObjectDB();
                         dbResult = modelObjDB.Save(model, "");

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>MvcShipping's finance screens: the finance and cashier sets, rates, items, bank accounts,
+    /// the bank journal and statement, vouchers, ledgers and statements.</summary>
+    public class GroupHTests
+    {
+        /// <summary>The finance set (总账账套) that the screens work in: the newest one, made through its
+        /// screen when there is none.</summary>
+        static string FinanceSet(MvcJob job)
+        {
+            const string newest = "SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC";
+            if (WebSession.Scalar(newest) == null)
+                job.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> {
+                    { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"H账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+            return Convert.ToString(WebSession.Scalar(newest));
+        }
+
+        /// <summary>A new cashier set (出纳账套) of the finance set, starting in 2024-01, enabled through its screen.</summary>
+        static string CashierSet(MvcJob job)
+        {
+            string cw = FinanceSet(job);
+            job.Web.Post("MvcShipping/MsCtDesignStartusing/Save", new Dictionary<string, string> {
+                { "body", "[{\"GID\":\"*\",\"STARTMONTH\":\"2024-01-01\",\"STARTGID\":\"" + cw + "\",\"ISENABLE\":false}]" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM ct_design_startusing WHERE STARTGID = @p0 AND ISDELETE = 0 ORDER BY CREATETIME DESC", cw));
+            Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsCtDesignStartusing/onISENABLE", new Dictionary<string, string> { { "data", "{\"GID\":\"" + gid + "\"}" } }));
+            return gid;
+        }
+
+        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024.</summary>
+        static string Account(string accid, string name, string dc)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, N'资产')", gid, accid, name, dc);
+            return gid;
+        }
+
+        /// <summary>The opening balance of a bank account in the cashier set on 2024-01-01, as the initial
+        /// balance screen leaves it: the ledger's first day and the book's and the bank's opening.</summary>
+        static void Opening(string ct, string acc, decimal amount)
+        {
+            WebSession.Execute("INSERT INTO ct_genleg_accitems (GID, [YEAR], [MONTH], [DAY], LINKGID, CURRENCY, AMTYEARDR, AMTYEARCR, AMTYEARBLC, AMTDR, AMTCR, AMTBLC, AMTLASTDR, AMTLASTCR, AMTLASTBLC, "
+                + "FCYYEARDR, FCYYEARCR, FCYYEARBLC, FCYDR, FCYCR, FCYBLC, FCYLASTDR, FCYLASTCR, FCYLASTBLC, QTYYEARDR, QTYYEARCR, QTYYEARBLC, QTYDR, QTYCR, QTYBLC, QTYLASTDR, QTYLASTCR, QTYLASTBLC, IsInitialEntry, ACCDATE, STARTGID) "
+                + "VALUES (NEWID(), '2024', '01', '01', @p0, 'RMB', @p1, 0, @p1, 0, 0, 0, @p1, 0, @p1, 0, 0, 0, 0, 0, 0, 0, 0, 0, @p1, 0, @p1, 0, 0, 0, @p1, 0, @p1, 1, '2024-01', @p2)", acc, amount, ct);
+            WebSession.Execute("INSERT INTO ct_initial_balance (GID, ACCGID, CURRENCY, STARTGID, QTYYEARBLC_D, AMTYEARBLC_D, QTYYEARCR_D, QTYYEARDR_D, QTYYEARBLC_DH, QTYYEARBLC_B, QTYYEARDR_B, QTYYEARCR_B, QTYYEARBLC_BH) "
+                + "VALUES (NEWID(), @p0, 'RMB', @p2, @p1, @p1, 0, 0, @p1, @p1, 0, 0, @p1)", acc, amount, ct);
+        }
+
+        /// <summary>An entry of the bank journal (or, on its screen, of the bank's statement) saved through its screen: its GID.</summary>
+        static string Entry(MvcJob job, string acc, string day, decimal dr, decimal cr, string billno)
+        {
+            Assert.Contains("\"Success\": true", job.Call("SaveEdit", "body", "[{\"GID\":\"*\",\"ISINITIAL\":false,\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"VOUDATE\":\"" + day + "\",\"ACCDATE\":\"2024-01\",\"SETTLETYPE\":0,"
+                + "\"BILLNO\":\"" + billno + "\",\"SVOUDATE\":\"" + day + "\",\"DC\":\"借\",\"DR\":" + dr + ",\"CR\":" + cr + ",\"FCYEXRATE\":1,\"EXPLAN\":\"货款\",\"ENTERED\":\"管理员\",\"FENTRYID\":0}]"));
+            string table = job.Web.LastUrl.Contains("Statement") ? "ct_bank_statement" : "ct_bank_journal";
+            return Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM " + table + " WHERE ACCGID = @p0 AND BILLNO = @p1", acc, billno));
+        }
+
+        [Fact]
+        public void BankJournalEntriesKeepARunningBalanceThatTheDaysLedgerAddsUp()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), accid = WebSession.Unique("1002", 12), acc = Account(accid, "招商银行", "借");
+            Opening(ct, acc, 500);
+            Assert.Contains(ct + "，2024-01", job.Call("GetInitData", "isInitial", "0"));
+            string inflow = Entry(job, acc, "2024-01-05", 1000, 0, "J1"), outflow = Entry(job, acc, "2024-01-05", 0, 300, "J2");
+            Assert.Equal(1500m, Convert.ToDecimal(WebSession.Scalar("SELECT BLC FROM ct_bank_journal WHERE GID = @p0", inflow)));
+            Assert.Contains("\"BLC\": 1200", job.Call("GetData", "handle", "edit", "condition", "GID='" + outflow + "'"));
+            Assert.Contains("\"Total\": 2", job.Call("GetDetailList", "condition", "ACCGID='" + acc + "'"));
+
+            var ledger = new MvcJob("MvcShipping/RptCtGenlegAccitems");
+            string day = ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sVOUDATE", "2024-01-05", "sACCID", accid, "sCURRENCY", "RMB");
+            Assert.Contains("\"AMTDR\": 1000", day);
+            Assert.Contains("\"AMTCR\": 300", day);
+            Assert.Contains("\"AMTLASTBLC\": 1200", day);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", outflow));
+            Assert.Contains("\"AMTLASTBLC\": 1500", ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sVOUDATE", "2024-01-05", "sACCID", accid, "sCURRENCY", "RMB"));
+        }
+
+        [Fact]
+        public void JournalAndStatementEntriesAreMatchedAndAMatchedEntryIsKeptUntilTheMatchIsUndone()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "建设银行", "借");
+            Opening(ct, acc, 0);
+            string journal = Entry(job, acc, "2024-01-08", 800, 0, "J8");
+            var statement = new MvcJob("MvcShipping/MsCtBankStatement");
+            string bank = Entry(statement, acc, "2024-01-08", 0, 800, "S8");
+            Assert.Equal(new DateTime(2024, 1, 8, 23, 59, 0), Convert.ToDateTime(WebSession.Scalar("SELECT VOUDATE FROM ct_bank_statement WHERE GID = @p0", bank)));
+            Assert.Contains("\"CR\": 800", statement.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("S8", statement.Call("GetData", "handle", "edit", "condition", "GID='" + bank + "'"));
+
+            var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            Assert.Contains(journal, checking.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains(bank, checking.Call("GetDataListStatement", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("操作成功", checking.Call("onAddClick", "gidJ", journal, "gidS", bank, "sACCGID", acc, "sVOUDATE", "2024-01-08"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_checking WHERE LINKGID IN (@p0, @p1)", journal, bank)));
+
+            Assert.Contains("已经对账的数据，不允许操作", job.Call("Delete", "gids", journal));
+            Assert.Contains("已经对账的数据，不允许操作", statement.Call("Delete", "gids", bank));
+            Assert.Contains("操作成功", checking.Call("Delete", "gidJ", journal, "gidS", bank, "sql", "", "sCbVOUDATE", "0", "sACCGID", acc));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", journal));
+            Assert.Contains("操作完成", statement.Call("Delete", "gids", bank));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_statement WHERE GID = @p0", bank)));
+        }
+
+        [Fact]
+        public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
+        {
+            var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
+            string name = WebSession.Unique("账套");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"" + name + "\",\"STARTMONTH\":\"2023-01-01\",\"ISENABLE\":false}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_design_startusing WHERE STARTNAME = @p0", name));
+            Assert.Contains("\"STARTMONTH\": \"2023-01\"", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+            Assert.Contains("\"STARTMONTH\": \"" + WebSession.Scalar("SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC"), job.Call("GetSTARTMONTH", "STARTGID", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("onISENABLE", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("账套已经被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            WebSession.Execute("UPDATE cw_design_startusing SET ISENABLE = 0 WHERE GID = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"count\": 0", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void CashierSetIsSavedInTheFinanceSetEnabledAndKeptWhileABankAccountUsesIt()
+        {
+            var job = new MvcJob("MvcShipping/MsCtDesignStartusing");
+            string ct = CashierSet(job);
+            Assert.Contains(ct, job.Call("GetDataList", "condition", ""));
+            Assert.Matches("\"data\": \".+，\\d{4}-\\d{2}\"", job.Call("GetInitData", "condition", ""));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISENABLE FROM ct_design_startusing WHERE GID = @p0", ct));
+
+            var deploy = new MvcJob("MvcShipping/MsCtBankDeploy");
+            string acc = Account(WebSession.Unique("1002", 8), "银行存款", "借");
+            Assert.Contains("\"Success\": true", deploy.Call("Save", "body", "[{\"GID\":\"*\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"2\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            Assert.Contains("账期已经使用", job.Call("Delete", "data", "{\"GID\":\"" + ct + "\"}"));
+            WebSession.Execute("DELETE FROM ct_bank_deploy WHERE ACCGID = @p0", acc);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + ct + "\"}"));
+            Assert.DoesNotContain(ct, job.Call("GetDataList", "condition", ""));
+        }
+
+        [Fact]
+        public void BankAccountImportLayoutIsSavedListedWithItsAccountChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankDeploy");
+            CashierSet(job);
+            string acc = Account(WebSession.Unique("1002", 8), "工商银行", "借");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"2\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_bank_deploy WHERE ACCGID = @p0", acc));
+            Assert.Contains("\"ACCNAME2\": \"工商银行\"", job.Call("GetDataList", "condition", "ACCGID='" + acc + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"" + gid + "\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"3\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            Assert.Contains("\"STARTROW\": \"3\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"Total\": 0", job.Call("GetDataList", "condition", "ACCGID='" + acc + "'"));
+        }
+
+        [Fact]
+        public void CostItemIsSavedChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwItem");
+            string code = WebSession.Unique("I");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"ITEMCODE\":\"" + code + "\",\"ITEMNAME\":\"差旅费\",\"FINANCESOFTCODE\":\"F01\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_item WHERE ITEMCODE = @p0", code));
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"" + gid + "\",\"ITEMCODE\":\"" + code + "\",\"ITEMNAME\":\"办公费\",\"FINANCESOFTCODE\":\"F02\"}]"));
+            Assert.Contains("办公费", job.Call("GetDataList", "condition", "ITEMCODE='" + code + "'"));
+            Assert.Contains("F02", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "condition", "ITEMCODE='" + code + "'"));
+        }
+
+        [Fact]
+        public void CurrencyGetsAMonthlyRateForTheYearOfThePeriodAndARateIsChanged()
+        {
+            var job = new MvcJob("MvcShipping/MsCwCurrencyRate");
+            FinanceSet(job);
+            string code = WebSession.Unique("C", 6), cur = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 6.5)", cur, code);
+            string year = System.Text.RegularExpressions.Regex.Match(job.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
+            string list = job.Call("GetDataList", "currency", code);
+            Assert.Contains("\"total\": 12", list);
+            Assert.Contains("\"ACCDATE\": \"" + year + "-12\"", list);
+            Assert.Contains("\"total\": 12", job.Call("GetDataList", "currency", code));
+
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_currency_rate WHERE LINKGID = @p0 AND ACCDATE = @p1", cur, year + "-03"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "currency", code, "body", "[{\"GID\":\"" + gid + "\",\"ACCDATE\":\"" + year + "-03\",\"BEGRATE\":6.6,\"ENDRATE\":6.7}]"));
+            Assert.Equal(6.7m, Convert.ToDecimal(WebSession.Scalar("SELECT ENDRATE FROM cw_currency_rate WHERE GID = @p0", gid)));
+            Assert.Contains("\"BEGRATE\": 6.5", job.Call("GetData", "currency", code));
+        }
+
+        [Fact]
+        public void ExplanationKindIsSavedWithItsPhrasesAndDeletedWithThem()
+        {
+            var job = new MvcJob("MvcShipping/MsCtExplan");
+            CashierSet(job);
+            string kind = WebSession.Unique("摘要");
+            Assert.Contains("\"Success\": true", job.Call("Save", "data", "{\"GID\":\"*\",\"EXPLANTYPE\":\"" + kind + "\",\"MODULETYPE\":\"出纳\"}"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_explan WHERE EXPLANTYPE = @p0", kind));
+            Assert.Contains(kind, job.Call("GetDataList", "condition", "EXPLANTYPE='" + kind + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveDetail", "sLINKGID", gid, "data", "{\"GID\":\"*\",\"LINKGID\":\"" + gid + "\",\"EXPLAN\":\"收货款\"}"));
+            string detail = job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'");
+            Assert.Contains("收货款", detail);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
+        }
+    }
+}
