@@ -93,18 +93,40 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CR\": 800", statement.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains("S8", statement.Call("GetData", "handle", "edit", "condition", "GID='" + bank + "'"));
 
+            var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
+            Assert.Contains(journal, unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains(bank, unmatched.Call("GetDataList2", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+
             var checking = new MvcJob("MvcShipping/MsCtBankChecking");
             Assert.Contains(journal, checking.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains(bank, checking.Call("GetDataListStatement", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains("操作成功", checking.Call("onAddClick", "gidJ", journal, "gidS", bank, "sACCGID", acc, "sVOUDATE", "2024-01-08"));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_checking WHERE LINKGID IN (@p0, @p1)", journal, bank)));
 
+            Assert.Contains("\"total\": 0", unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains("已经对账的数据，不允许操作", job.Call("Delete", "gids", journal));
             Assert.Contains("已经对账的数据，不允许操作", statement.Call("Delete", "gids", bank));
             Assert.Contains("操作成功", checking.Call("Delete", "gidJ", journal, "gidS", bank, "sql", "", "sCbVOUDATE", "0", "sACCGID", acc));
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", journal));
             Assert.Contains("操作完成", statement.Call("Delete", "gids", bank));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_statement WHERE GID = @p0", bank)));
+        }
+
+        [Fact]
+        public void CashierDayIsClosedOnceEntriesBeforeItAreRefusedAndItIsReopened()
+        {
+            var job = new MvcJob("MvcShipping/MsCtCarryOver");
+            string ct = CashierSet(job);
+            Assert.Contains("操作成功", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
+            Assert.Contains("此日期已经轧账", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
+            Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetDataList", "condition", "STARTGID='" + ct + "'"));
+            Assert.Contains("[2024-01-10]已经轧账", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-11", "tablename", "ct_bank_journal"));
+
+            Assert.Contains("操作成功", job.Call("onRETURNClick", "ACCDAY", "2024-01-05"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISRETURN FROM ct_carry_over WHERE STARTGID = @p0 AND ACCDAY = '2024-01-05'", ct));
+            Assert.Contains("不能大于上次轧账日期", job.Call("onRETURNClick", "ACCDAY", "2024-01-08"));
         }
 
         [Fact]
