@@ -21,3 +21,27 @@ BEGIN
      WHERE @CurrencyGID <> ''
 END
 GO
+
+-- The general ledger's settings (one row; no screen of the program makes it): the voucher screens
+-- read it before they number a voucher, and with ISFILLSERIALNO off they number each voucher word's
+-- vouchers of a month in turn.
+INSERT INTO cw_design_gl (GID, ISFILLSERIALNO, ISSETTLEMENTSOPEN, CORPID) VALUES ('H0000000-0000-0000-0270-000000000001', 0, 0, 'C0000000-0000-0000-0000-000000000001')
+GO
+
+-- The general ledger's vouchers line by line (MsCwVouchersGl and the ledgers and statements that
+-- read it): each entry (cw_vouitems_gl) with its voucher's number, date, period and state
+-- (cw_vouchers_gl), its period as yyyy-MM, and the names of its department and cost item.
+CREATE VIEW [dbo].[VW_cw_vouchers_vouitems_gl] AS
+SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCYEAR + '-' + v.ACCMONTH AS ACCDATE,
+       v.ATTACHS, v.FCY, v.QTY, v.VOUPROP, v.PREPARED, v.CHECKED, v.ENTERED, v.ERRMSG, v.ISDELETE, v.DELETEUSER, v.DELETETIME,
+       v.VOUALLNO, v.ISEXPORT, v.ISCHECKED, v.CHECKEDTIME, v.CarryOverType,
+       i.ITEMNO, i.ACCID, i.PACCID, i.ACCNAME, i.ACCALL, i.PROPERTY, i.GRADE, i.DC, i.AMTDR, i.AMTCR, i.ISFCY, i.FCYNO, i.FCYNAME,
+       i.FCYEXRATE, i.FCYDR, i.FCYCR, i.FCYAMT, i.QTYUNIT, i.QTYDR, i.QTYCR, i.EXPLAN, i.ISDEPTACC, i.ISEMPLACC, i.ISCORPACC, i.ISITEMACC,
+       i.DEPTID, i.EMPLID, i.CORPID, i.PITEMID, i.ITEMID, i.FIELD1, i.FIELD2, i.FIELD3, i.FIELD4, i.FIELD5, i.FIELD6, i.FIELD7, i.FIELD8,
+       i.FIELD9, i.FIELD10, i.ISSYS, i.FSETTLCODE, i.FSETTLENO, i.MODIFIEDUSER, i.MODIFIEDTIME, i.CUSTOMERNAME, i.SALE, i.BLNO,
+       i.ITEMGID, i.DEPTGID,
+       DEPTNAME = (SELECT TOP 1 d.DEPTNAME FROM sys_dept d WHERE d.GID = i.DEPTGID),
+       ITEMNAME = (SELECT TOP 1 c.ITEMNAME FROM cw_item c WHERE c.GID = i.ITEMGID)
+  FROM cw_vouchers_gl v
+  JOIN cw_vouitems_gl i ON i.ORDNO = v.ORDNO
+GO

@@ -30,11 +30,12 @@ namespace CalbeRo.Tests
             return gid;
         }
 
-        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024.</summary>
-        static string Account(string accid, string name, string dc)
+        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024,
+        /// a top account of its kind (ZC assets, SY profit and loss...).</summary>
+        static string Account(string accid, string name, string dc, string kind = "ZC", string attribute = "资产")
         {
             string gid = Guid.NewGuid().ToString();
-            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, N'资产')", gid, accid, name, dc);
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)", gid, accid, name, dc, kind, attribute);
             return gid;
         }
 
@@ -127,6 +128,46 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
             Assert.Equal(true, WebSession.Scalar("SELECT ISRETURN FROM ct_carry_over WHERE STARTGID = @p0 AND ACCDAY = '2024-01-05'", ct));
             Assert.Contains("不能大于上次轧账日期", job.Call("onRETURNClick", "ACCDAY", "2024-01-08"));
+        }
+
+        /// <summary>A voucher of the general ledger saved through its screen, of two lines: its ORDNO.</summary>
+        static string Voucher(MvcJob job, string vkno, string day, string debit, decimal dr, string credit, decimal cr)
+        {
+            string saved = job.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VKNO\":\"" + vkno + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + debit + "\",\"ACCALL\":\"" + debit + "-银行存款\",\"AMTDR\":" + dr + ",\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + credit + "\",\"ACCALL\":\"" + credit + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":" + cr + ",\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            return System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void VouchersAreNumberedInTheirWordAndMonthAndOnlyABalancedOneIsAuditedIntoTheLedger()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), vkno = WebSession.Unique("记", 5);
+            string bankGid = Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string balanced = Voucher(job, vkno, "2024-02-10", bank, 500, income, 500), unbalanced = Voucher(job, vkno, "2024-02-12", bank, 500, income, 400);
+            Assert.Equal(vkno + "2024020001", WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", balanced));
+            Assert.Equal(vkno + "2024020002", WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", unbalanced));
+            string list = job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'");
+            Assert.Contains("\"Total\": 2", list);
+            Assert.Contains("\"QTYCR\": 400", list);
+            Assert.Contains("\"Total\": 2", job.Call("GetDetailList", "condition", "ORDNO='" + balanced + "'"));
+            Assert.Contains("\"VOUALLNO\": \"" + vkno + "2024020001\"", job.Call("GetData", "handle", "edit", "condition", "ORDNO='" + balanced + "'"));
+
+            Assert.Contains("成功：1条，跳过：1条。问题：借贷不平衡", job.Call("setISCHECKED", "gids", balanced + "," + unbalanced, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISCHECKED FROM cw_vouchers_gl WHERE ORDNO = @p0", balanced));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_genleg_accitems WHERE LINKGID = @p0 AND ACCDATE = '2024-02'", bankGid)));
+
+            var summary = new MvcJob("MvcShipping/RptCwVouchersGl");
+            string sums = summary.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01");
+            Assert.Matches("\"ACCID\": \"" + bank + "\",[^}]*\"DR\": 500[^}]*\"CR\": 0", sums);
+            Assert.Matches("\"ACCID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", sums);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", unbalanced));
+            Assert.Contains("\"Total\": 1", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'"));
         }
 
         [Fact]

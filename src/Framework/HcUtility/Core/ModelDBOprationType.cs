@@ -92,9 +92,11 @@ namespace HcUtility.Core
         IsAutoIncrement = Identity,
         Auto = Identity,
         Increment = Identity,
-        Increase = Identity,
         AutoCreateByKeyID = Identity,
         ReturnKey = Identity,
+
+        /// <summary>A key that the code numbers itself (the vouchers' ORDNO, the cashier sets' GID): written when the row is added, read and matched.</summary>
+        Increase = Insert | Select | Where,
 
         /// <summary>Every statement: inserted, updated and read.</summary>
         All = Insert | Update | Select,
