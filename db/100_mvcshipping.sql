@@ -2055,28 +2055,7 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [PFACR] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [ACCDATE] varchar(20) NULL,
-    [IsInitialEntry] bit NULL DEFAULT (0),
-    [ACCID] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [BLC] decimal(18,4) NULL,
-    [CB] nvarchar(200) NULL,
-    [CR] decimal(18,4) NULL,
-    [DC] nvarchar(200) NULL,
-    [DEFAULTRATE] decimal(18,4) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [DR] decimal(18,4) NULL,
-    [EXPLAN] nvarchar(200) NULL,
-    [FCYNO] nvarchar(200) NULL,
-    [FZ] nvarchar(200) NULL,
-    [GT] nvarchar(200) NULL,
-    [ITEMGID] varchar(36) NULL,
-    [LINKCODE] nvarchar(200) NULL,
-    [LINKNAME] nvarchar(200) NULL,
-    [PACCGID] varchar(36) NULL,
-    [QY] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SY] nvarchar(200) NULL,
-    [ZC] nvarchar(200) NULL
+    [IsInitialEntry] bit NULL DEFAULT (0)
 )
 GO
 

@@ -171,6 +171,29 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AuditedVoucherIsInTheGeneralLedgerAndTheTrialBalanceOfItsMonth()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            string bankGid = Account(bank, "银行存款", "借"), incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
+            string ordno = Voucher(job, WebSession.Unique("记", 5), "2024-03-15", bank, 800, income, 800);
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            var ledger = new MvcJob("MvcShipping/RptCwGL");
+            string gl = ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + incomeGid + "'",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB");
+            Assert.Contains("\"totalCount\": 3", gl);
+            Assert.Matches("\"CR\": 800[^}]*\"BLC\": 800[^}]*\"EXPLAN\": \"本期合计\"", gl);
+
+            var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
+            string trial = balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "");
+            Assert.Contains("\"Total\": 3", trial);
+            Assert.Matches("\"AMTDR\": 800[^}]*\"AMTCR\": 800[^}]*\"LINKCODE\": \"合计：\"", trial);
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
