@@ -194,6 +194,27 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void OpeningBalancesOfTheChartAreEnteredCheckedForBalanceAndDeletedUnlessPosted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            FinanceSet(job);
+            string cash = WebSession.Unique("1001", 12), capital = WebSession.Unique("4001", 12);
+            string cashGid = Account(cash, "库存现金", "借"), capitalGid = Account(capital, "实收资本", "贷", "QY", "权益");
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", "{\"GID\":\"" + cashGid + "\",\"ACCID\":\"" + cash + "\",\"ACCNAME\":\"库存现金\",\"DC\":\"借\",\"DR\":300,\"CR\":0,\"PACCGID\":\"0\"}"));
+            Assert.Matches("\"DR\": 300[^}]*\"IsInitialEntry\": true", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + cashGid + "'"));
+            Assert.Matches("\"ACCID\": \"" + cash + "\"[^}]*\"DR\": 300", job.Call("GetDataListCA", "PACCGID", "ZC", "condition", " and ACCID='" + cash + "'"));
+            Assert.Contains("借贷不平衡", job.Call("GetDataListHJ", "condition", ""));
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", "{\"GID\":\"" + capitalGid + "\",\"ACCID\":\"" + capital + "\",\"ACCNAME\":\"实收资本\",\"DC\":\"贷\",\"DR\":0,\"CR\":300,\"PACCGID\":\"0\"}"));
+            Assert.Contains("\"借贷平衡\"", job.Call("GetDataListHJ", "condition", ""));
+
+            string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_genleg_accitems WHERE LINKGID = @p0", capitalGid));
+            Assert.Contains("已经入账的项目不允许删除", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":true,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":false,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
+            Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + capitalGid + "'"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", cashGid);
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");

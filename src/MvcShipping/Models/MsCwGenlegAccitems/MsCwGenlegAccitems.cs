@@ -474,7 +474,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 公司码
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public string CORPID
         {
             get { return _corpid; }
@@ -484,7 +484,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 是否删除
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public bool ISDELETE
         {
             get { return _isdelete; }
@@ -494,7 +494,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 删除人
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public string DELETEUSER
         {
             get { return _deleteuser; }
@@ -504,7 +504,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 删除时间
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public DateTime DELETETIME
         {
             get { return _deletetime; }
@@ -514,7 +514,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 创建人
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public string CREATEUSER
         {
             get { return _createuser; }
@@ -524,7 +524,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// 创建时间
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public DateTime CREATETIME
         {
             get { return _createtime; }
@@ -603,7 +603,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// Read-only flag from the mapper's view; saving the row never changes it.
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public bool ISENABLE
         {
             get { return _ISENABLE; }
@@ -653,7 +653,7 @@ namespace CalbeRo.MvcShipping.Models.MsCwGenlegAccitems
         /// <summary>
         /// Marks opening-balance rows on read; select-only, so it cannot be set by saving.
         /// </summary>
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Select)]
+        [ModelDBAttribute(MDBType = ModelDBOprationType.ReadOnly)]
         public bool IsInitialEntry
         {
             get { return _IsInitialEntry; }
