@@ -2276,13 +2276,7 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [BLNO] nvarchar(200) NULL,
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
-    [ACCALL] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [fcy] nvarchar(200) NULL,
-    [FCYAMT] decimal(18,4) NULL,
-    [ITEMNAME] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [VOUALLNO] nvarchar(200) NULL
+    [ACCALL] nvarchar(200) NULL
 )
 GO
 

@@ -47,16 +47,20 @@ SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCY
 GO
 
 -- The vouchers kept for the outside finance software (MsCwVouchers) line by line: each entry
--- (cw_vouitems) with its voucher's number, date, period and state (cw_vouchers), its period as yyyy-MM.
+-- (cw_vouitems) with its voucher's number, date, period and state (cw_vouchers), its period as yyyy-MM,
+-- its foreign amount, and the names of its department and cost item.
 CREATE VIEW [dbo].[VW_cw_vouchers_vouitems] AS
 SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCYEAR + '-' + v.ACCMONTH AS ACCDATE,
        v.ATTACHS, v.FCY, v.QTY, v.VOUPROP, v.PREPARED, v.CHECKED, v.ENTERED, v.ERRMSG, v.ISDELETE, v.DELETEUSER, v.DELETETIME,
        v.VOUALLNO, v.ISEXPORT, v.ISCHECKED, v.CHECKEDTIME, v.CarryOverType,
        i.ITEMNO, i.ACCID, i.PACCID, i.ACCNAME, i.ACCALL, i.PROPERTY, i.GRADE, i.DC, i.AMTDR, i.AMTCR, i.ISFCY, i.FCYNO,
-       i.FCYEXRATE, i.FCYDR, i.FCYCR, i.FCYAMT, i.QTYUNIT, i.QTYDR, i.QTYCR, i.EXPLAN, i.ISDEPTACC, i.ISEMPLACC, i.ISCORPACC, i.ISITEMACC,
+       i.FCYEXRATE, i.FCYDR, i.FCYCR, ISNULL((CASE WHEN i.FCYDR = 0 THEN i.FCYCR ELSE i.FCYDR END), 0) AS FCYAMT, i.QTYUNIT, i.QTYDR, i.QTYCR,
+       i.EXPLAN, i.ISDEPTACC, i.ISEMPLACC, i.ISCORPACC, i.ISITEMACC,
        i.DEPTID, i.EMPLID, i.CORPID, i.PITEMID, i.ITEMID, i.FIELD1, i.FIELD2, i.FIELD3, i.FIELD4, i.FIELD5, i.FIELD6, i.FIELD7, i.FIELD8,
        i.FIELD9, i.FIELD10, i.ISSYS, i.FSETTLCODE, i.FSETTLENO, i.MODIFIEDUSER, i.MODIFIEDTIME, i.CUSTOMERNAME, i.SALE, i.BLNO,
-       i.ITEMGID, i.DEPTGID, i.DEPTNAME, i.ITEMNAME
+       i.ITEMGID, i.DEPTGID,
+       DEPTNAME = (SELECT TOP 1 d.DEPTNAME FROM sys_dept d WHERE d.GID = i.DEPTGID),
+       ITEMNAME = (SELECT TOP 1 c.ITEMNAME FROM cw_item c WHERE c.GID = i.ITEMGID)
   FROM cw_vouchers v
   JOIN cw_vouitems i ON i.ORDNO = v.ORDNO
 GO

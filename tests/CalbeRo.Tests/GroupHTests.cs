@@ -130,10 +130,11 @@ namespace CalbeRo.Tests
             Assert.Contains("不能大于上次轧账日期", job.Call("onRETURNClick", "ACCDAY", "2024-01-08"));
         }
 
-        /// <summary>A voucher of the general ledger saved through its screen, of two lines: its ORDNO.</summary>
+        /// <summary>A voucher of the general ledger (or, on its screen, of the vouchers for the finance software)
+        /// saved through its screen, of two lines: its ORDNO.</summary>
         static string Voucher(MvcJob job, string vkno, string day, string debit, decimal dr, string credit, decimal cr)
         {
-            string saved = job.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VKNO\":\"" + vkno + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
+            string saved = job.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + vkno + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
                 "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + debit + "\",\"ACCALL\":\"" + debit + "-银行存款\",\"AMTDR\":" + dr + ",\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
                 + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + credit + "\",\"ACCALL\":\"" + credit + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":" + cr + ",\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
             Assert.Contains("\"Success\": true", saved);
@@ -212,6 +213,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":false,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
             Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + capitalGid + "'"));
             WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", cashGid);
+        }
+
+        [Fact]
+        public void VoucherForTheFinanceSoftwareIsNumberedInItsMonthListedAndOnlyABalancedOneExported()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchers");
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            string first = Voucher(job, "记", "2024-05-06", bank, 600, income, 600), second = Voucher(job, "记", "2024-05-07", bank, 600, income, 500);
+            int no = Convert.ToInt32(WebSession.Scalar("SELECT VOUNO FROM cw_vouchers WHERE ORDNO = @p0", first));
+            Assert.Equal("202405" + (no + 1).ToString("0000"), WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers WHERE ORDNO = @p0", second));
+            Assert.Contains("\"totalCount\": 2", job.Call("GetDetailList", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"ACCID\": \"" + income + "\"", job.Call("GetDataCwVVList", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"totalCount\": 2", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO in ('" + first + "','" + second + "')"));
+
+            Assert.Contains("\"Success\": true", job.Call("getIsExport", "condition", "", "gids", first));
+            Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", second));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", second));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0", second)));
         }
 
         [Fact]
