@@ -1668,7 +1668,6 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ACCTYPE] nvarchar(200) NULL,
     [ACCDATE] varchar(20) NULL,
     [ACCIDNAME] nvarchar(200) NULL,
-    [ACCYEAR] nvarchar(200) NULL,
     [AP] nvarchar(200) NULL,
     [APFC] nvarchar(200) NULL,
     [APMBSPENDING] nvarchar(200) NULL,
@@ -2120,10 +2119,7 @@ CREATE TABLE [dbo].[cw_PL_template_detail] (
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 
@@ -2158,10 +2154,7 @@ CREATE TABLE [dbo].[cw_sofp_template_detail] (
     [QTYYEARBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 

@@ -234,6 +234,52 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void IncomeStatementLineSumsItsLinkedAccountsFromAuditedVouchersOfTheMonthAndTheYear()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), template = WebSession.Unique("利润表");
+            Account(bank, "银行存款", "借");
+            string incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：2条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), "2024-06-03", bank, 900, income, 900) + ","
+                + Voucher(job, WebSession.Unique("记", 5), "2024-07-08", bank, 100, income, 100), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            string line = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_pl_template (GID, TEMPLATE, ACCDATE, LINENUM, ACCTYPE, QTYLASTBLC, QTYBLC, STARTGID, CORPID) VALUES (@p0, @p1, '2024-07', 1, N'一、营业收入', '0', '0', '', 'C0000000-0000-0000-0000-000000000001')", line, template);
+
+            var pl = new MvcJob("MvcShipping/RptCwPL");
+            Assert.Contains(income + "-主营业务收入", pl.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + incomeGid + "\",\"OPERATORS\":\"+\"}", "LINKGID", line, "ACCDATE", "2024-07"));
+            Assert.Contains("操作成功", pl.Call("GetRecount", "TEMPLATE", template, "ACCDATE", "2024-07"));
+            string statement = pl.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-07");
+            Assert.Contains("\"QTYLASTBLC\": \"1000.0000\"", statement);
+            Assert.Contains("\"QTYBLC\": \"100.0000\"", statement);
+
+            string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_pl_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains("\"Success\": true", pl.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
+            Assert.Contains("\"total\": 0", pl.Call("GetDetailList", "ACCDATE", "2024-07", "condition", "LINKGID='" + line + "'"));
+        }
+
+        [Fact]
+        public void BalanceSheetLineShowsTheBalanceOfItsLinkedAccountAtTheMonthsEnd()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), template = WebSession.Unique("资产负债表");
+            string bankGid = Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), "2024-08-20", bank, 750, income, 750), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            string line = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_sofp_template (GID, TEMPLATE, ACCDATE, LINENUM, LINENUM1, ACCTYPE, QTYLASTBLC, QTYYEARBLC, LINENUM2, ACCTYPE2, QTYLASTBLC2, QTYYEARBLC2, STARTGID, CORPID) "
+                + "VALUES (@p0, @p1, '2024-08', 2, 2, N'货币资金', '0', '0', 3, N'短期借款', 0, 0, '', 'C0000000-0000-0000-0000-000000000001')", line, template);
+
+            var sofp = new MvcJob("MvcShipping/RptCwSofp");
+            Assert.Contains(bank + "-银行存款", sofp.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + bankGid + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"余额\"}", "LINKGID", line, "LINKNUM", "2", "ACCDATE", "2024-08"));
+            Assert.Contains("操作成功", sofp.Call("GetRecount", "TEMPLATE", template, "ACCDATE", "2024-08"));
+            string sheet = sofp.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-08");
+            Assert.Contains("\"QTYLASTBLC\": \"750.0000\"", sheet);
+            Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
