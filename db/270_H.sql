@@ -64,3 +64,18 @@ SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCY
   FROM cw_vouchers v
   JOIN cw_vouitems i ON i.ORDNO = v.ORDNO
 GO
+
+-- The general ledger's balances with their accounts (the ledger charts, the cash flow statement,
+-- the month's carry-over): each cw_genleg_accitems row with its year as ACCYEAR and its account's
+-- code, name, direction, attribute and place in the chart (cw_accitems_gl).
+CREATE VIEW [dbo].[VW_cw_genleg_accitems_gl] AS
+SELECT g.GID, g.[YEAR], g.[MONTH], g.[YEAR] AS ACCYEAR, g.ACCDATE, g.LINKGID, g.DEPTACC, g.EMPLACC, g.CORPACC, g.ITEMACC, g.CURRENCY,
+       g.AMTYEARDR, g.AMTYEARCR, g.AMTYEARBLC, g.AMTDR, g.AMTCR, g.AMTBLC, g.AMTLASTDR, g.AMTLASTCR, g.AMTLASTBLC,
+       g.FCYYEARDR, g.FCYYEARCR, g.FCYYEARBLC, g.FCYDR, g.FCYCR, g.FCYBLC, g.FCYLASTDR, g.FCYLASTCR, g.FCYLASTBLC,
+       g.QTYYEARDR, g.QTYYEARCR, g.QTYYEARBLC, g.QTYDR, g.QTYCR, g.QTYBLC, g.QTYLASTDR, g.QTYLASTCR, g.QTYLASTBLC,
+       g.CORPID, g.ISDELETE, g.DELETEUSER, g.DELETETIME, g.CREATEUSER, g.CREATETIME, g.MODIFIEDUSER, g.MODIFIEDTIME, g.ISENABLE,
+       g.PFADR, g.PFACR, g.STARTGID, g.IsInitialEntry,
+       a.ACCID, a.ACCNAME, a.DC, a.ACCATTRIBUTE, a.DETAILED, a.PACCGID, a.ISFCY, a.ACCTYPE
+  FROM cw_genleg_accitems g
+  JOIN cw_accitems_gl a ON a.GID = g.LINKGID
+GO

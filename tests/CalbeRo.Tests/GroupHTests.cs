@@ -279,6 +279,42 @@ namespace CalbeRo.Tests
             Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
         }
 
+        /// <summary>A bank account and an income account of unique codes and names, and an audited voucher
+        /// between them in the month given: the bank account's code and name.</summary>
+        static string[] AuditedIncome(string day, decimal amount)
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), name = WebSession.Unique("银行");
+            Account(bank, name, "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), day, bank, amount, income, amount), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            return new[] { bank, name };
+        }
+
+        [Fact]
+        public void LedgerChartShowsTheMonthsBalanceOfTheAccount()
+        {
+            string[] bank = AuditedIncome("2024-09-12", 420);
+            var job = new MvcJob("MvcShipping/RptCwGLDetailColumnChart");
+            string chart = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "strACCDATE", "2024-09", "strCURRENCY", "RMB", "strACCID", bank[0],
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1", "sumfieldtype", "本期合计", "isDETAILED", "true");
+            Assert.Contains("\"sum\": 1", chart);
+            Assert.Matches("\"OBJNAME\": \"" + bank[1] + "\",\\s*\"OBJNUM\": 420", chart);
+        }
+
+        [Fact]
+        public void LedgerComparisonPutsTheAccountsBalanceUnderEachMonth()
+        {
+            string[] bank = AuditedIncome("2024-10-12", 330);
+            var job = new MvcJob("MvcShipping/RptCwGLDetailColumnCompare");
+            Assert.Contains("\"MONTHFIELDNAME\": \"2024/11\"", job.Call("GetMonthsData", "startmonth", "2024-10-01", "endmonth", "2024-11-01"));
+            string[] query = { "OBJNAME", "", "sumfieldtype", "本期合计", "strACCDATEbgn", "2024-10", "strACCDATEend", "2024-11", "strCURRENCY", "RMB", "strACCID", bank[0],
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
+            Assert.Contains("\"MONTHNAME\": \"" + bank[1] + "\"", job.Call("GetObjListData", query));
+            Assert.Matches("\"MONTHNAME\": \"2024-10\",\\s*\"Z" + bank[1] + "\": 330", job.Call("SumListData", query));
+        }
+
         [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
