@@ -315,6 +315,30 @@ namespace CalbeRo.Tests
             Assert.Matches("\"MONTHNAME\": \"2024-10\",\\s*\"Z" + bank[1] + "\": 330", job.Call("SumListData", query));
         }
 
+        /// <summary>A settlement of a customer's bill as the settlement screen leaves it: its number.</summary>
+        static string Settlement(int billstatus, int billtype, decimal amount)
+        {
+            string billno = WebSession.Unique("ST");
+            WebSession.Execute("INSERT INTO ch_fee_settlement (GID, BILLNO, BILLDATE, SETTLEMODE, CUSTOMERNAME, SETTLETYPE, AMOUNTRMB, AMOUNTUSD, RATE, BILLTYPE, BILLSTATUS, SETTLETIME, CREATETIME, AUDITTIME, "
+                + "COMPANYID, VOUCHERNO, ISEXPORT, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_RATE, PREPAY_MONEY, AHSR_RATE, AHSR_MONEY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_RATE, ADVANCE_MONEY) "
+                + "VALUES (NEWID(), @p0, '2024-02-02', 1, N'测试客户', 1, @p1, 0, 1, @p2, @p3, '2024-02-02', '2024-02-02', '2024-02-02', 'C0000000-0000-0000-0000-000000000001', '', 0, 1, @p1, 0, 0, 0, 0, 0, 0, 0, 0)",
+                billno, amount, billtype, billstatus);
+            return billno;
+        }
+
+        [Fact]
+        public void SettledBillsAreListedForTheirVoucherAndTheirFormsOpen()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlSettlement");
+            string received = Settlement(1, 1, 1000), paid = Settlement(1, 2, 300), open = Settlement(0, 1, 50);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO in ('" + received + "','" + paid + "','" + open + "')");
+            Assert.Contains("\"Total\": 2", list);
+            Assert.Matches("\"BILLNO\": \"" + received + "\"[^}]*\"AMOUNTRMB\": 1000[^}]*\"BILLTYPENAME\": \"应收结算\"", list);
+            Assert.Matches("\"BILLNO\": \"" + paid + "\"[^}]*\"BILLTYPENAME\": \"应付结算\"", list);
+            foreach (string form in new[] { "Edit", "RecvAppEdit", "RecvInvEdit", "RecvBLEdit", "PayAppEdit", "PayBLEdit" })
+                Assert.Contains("<form", job.Web.Get("MvcShipping/MsCwVouchersGlSettlement/" + form));
+        }
+
         [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
