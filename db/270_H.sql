@@ -79,3 +79,30 @@ SELECT g.GID, g.[YEAR], g.[MONTH], g.[YEAR] AS ACCYEAR, g.ACCDATE, g.LINKGID, g.
   FROM cw_genleg_accitems g
   JOIN cw_accitems_gl a ON a.GID = g.LINKGID
 GO
+
+-- An invoice's fees not yet settled (the invoice lists' NOSTL): what its fees (ch_fee_do rows of
+-- the invoice's BILLNO) still lack of their amount in settlements.
+CREATE FUNCTION [dbo].[GetFeeNoStlByInvNo] (@BILLNO nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN (SELECT ISNULL(SUM(ISNULL(f.Amount, 0) - ISNULL(f.Settlement, 0)), 0)
+              FROM ch_fee f
+             WHERE f.GId IN (SELECT d.feeid FROM ch_fee_do d WHERE d.BILLNO = @BILLNO))
+END
+GO
+
+-- The invoices' fees that a voucher is made from (MsCwVouchersGlInvoice): each fee of an invoice
+-- (ch_fee_do rows of its BILLNO) with the invoice's GID, number and voucher number, the fee's
+-- currency, amount, rate and tax, and its business's bill number, kind, sales and the sales' department.
+CREATE VIEW [dbo].[VW_ch_fee_invoice] AS
+SELECT i.GID, i.BILLNO, i.INVOICENO, i.VOUNO, i.INVOICEMAKETIME, i.COMPANYID, i.CUSTOMERNAME,
+       d.bsno AS BSNO, d.feeid AS FEEID, d.feename AS FEENAME, ISNULL(d.CURRENCY, f.Currency) AS CURRENCY,
+       ISNULL(d.AMOUNT, 0) AS AMOUNT, ISNULL(d.EXCHANGERATE, ISNULL(f.ExChangerate, 1)) AS EXCHANGERATE, ISNULL(f.TAX, 0) AS TAX,
+       b.MBLNO, b.OPLBNAME, b.SALE,
+       DEPTGID = (SELECT TOP 1 ub.DEPTGID FROM user_baseinfo ub JOIN [user] u ON u.GID = ub.USERID WHERE u.SHOWNAME = b.SALE)
+  FROM ch_fee_invoice i
+  JOIN ch_fee_do d ON d.BILLNO = i.BILLNO
+  LEFT JOIN ch_fee f ON f.GId = d.feeid
+  LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
+GO

@@ -339,6 +339,31 @@ namespace CalbeRo.Tests
                 Assert.Contains("<form", job.Web.Get("MvcShipping/MsCwVouchersGlSettlement/" + form));
         }
 
+        /// <summary>An invoice of one fee as the invoice screen leaves it (the fee, the invoice and the fee's
+        /// line on it): the invoice's GID and number.</summary>
+        static string[] Invoice(string currency, decimal amount, decimal settled)
+        {
+            string fee = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString(), billno = WebSession.Unique("INV");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 1, N'海运费', N'测试客户', @p1, @p2, 1, @p3, 0)", fee, amount, currency, settled);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, CUSTOMERNAME, CURRENCY, AMOUNT, BILLSTATUS, INVOICETYPE, COMPANYID, OPERATETIME, VOUNO) VALUES (@p0, @p1, @p1, N'测试客户', @p2, @p3, 1, 1, 'C0000000-0000-0000-0000-000000000001', GETDATE(), '')", gid, billno, currency, amount);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, @p2, @p3, 1, N'测试客户')", fee, billno, currency, amount);
+            return new[] { gid, billno };
+        }
+
+        [Fact]
+        public void InvoiceIsListedWithWhatIsUnsettledAndAVoucherIsNotMadeTwiceOrWithoutTheLedgersAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoice");
+            string[] invoice = Invoice("USD", 1000, 400);
+            Assert.Matches("\"INVOICENO\": \"" + invoice[1] + "\"[^}]*\"NOSTL\": \"600.0000\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + invoice[1] + "'"));
+            Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strGids", " and GID in ('" + invoice[0] + "')"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strGids", invoice[0]));
+            Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[]"));
+
+            WebSession.Execute("UPDATE ch_fee_invoice SET VOUNO = N'记2024020099' WHERE GID = @p0", invoice[0]);
+            Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strGids", invoice[0]));
+        }
+
         [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
