@@ -106,3 +106,19 @@ SELECT i.GID, i.BILLNO, i.INVOICENO, i.VOUNO, i.INVOICEMAKETIME, i.COMPANYID, i.
   LEFT JOIN ch_fee f ON f.GId = d.feeid
   LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
 GO
+
+-- The write-off invoices' fees that a voucher is made from (MsCwVouchersGlInvoiceHeXiao): each fee
+-- of a write-off (ch_fee_do rows of its BILLNO) with the write-off's number, invoice number and
+-- voucher number, the fee's currency, amount, rate and tax, and its business's bill number, kind,
+-- sales and the sales' department.
+CREATE VIEW [dbo].[VW_ch_fee_invoicehexiao] AS
+SELECT h.BILLNO, h.INVNO AS INVOICENO, h.VOUNO, h.INVDATE, h.CUSTOMERNAME,
+       d.bsno AS BSNO, d.feeid AS FEEID, d.feename AS FEENAME, ISNULL(d.CURRENCY, f.Currency) AS CURRENCY,
+       ISNULL(d.AMOUNT, 0) AS AMOUNT, ISNULL(d.EXCHANGERATE, ISNULL(f.ExChangerate, 1)) AS EXCHANGERATE, ISNULL(f.TAX, 0) AS TAX,
+       b.MBLNO, b.OPLBNAME, b.SALE,
+       DEPTGID = (SELECT TOP 1 ub.DEPTGID FROM user_baseinfo ub JOIN [user] u ON u.GID = ub.USERID WHERE u.SHOWNAME = b.SALE)
+  FROM ch_fee_invoicehexiao h
+  JOIN ch_fee_do d ON d.BILLNO = h.BILLNO
+  LEFT JOIN ch_fee f ON f.GId = d.feeid
+  LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
+GO

@@ -365,6 +365,23 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void WriteOffInvoiceIsListedItsCurrencyGivenAndAVoucherIsNotMadeTwiceOrWithoutTheLedgersAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoiceHeXiao");
+            string fee = Guid.NewGuid().ToString(), billno = WebSession.Unique("HX");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 2, N'海运费', N'船公司', 800, 'USD', 7, 0, 0)", fee);
+            WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'USD', N'船公司', @p0, 800, 800, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", billno);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, 'USD', 800, 7, N'船公司')", fee, billno);
+
+            Assert.Matches("\"BILLNO\": \"" + billno + "\"[^}]*\"AMOUNT\": 800", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + billno + "'"));
+            Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strBILLNOs", " and BILLNO in ('" + billno + "')"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strBILLNOs", billno));
+            Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[]"));
+            WebSession.Execute("UPDATE ch_fee_invoicehexiao SET VOUNO = N'记2024020098' WHERE BILLNO = @p0", billno);
+            Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strBILLNOs", billno));
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
