@@ -122,3 +122,22 @@ SELECT h.BILLNO, h.INVNO AS INVOICENO, h.VOUNO, h.INVDATE, h.CUSTOMERNAME,
   LEFT JOIN ch_fee f ON f.GId = d.feeid
   LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
 GO
+
+-- The tax-free invoices' statement (RptChFeeInvoiceDutyFree): each fee on an invoice (ch_fee_do rows
+-- of its BILLNO) with the invoice (GID_i, CUSTOMERNAME_i, INVOICENO, REMARK, COMPANYID), its
+-- business's bill of lading, vessel, voyage and ports, and its amount in the statement's columns:
+-- international freight (the ocean and air freight) in USD and in RMB, port and terminal charges
+-- in RMB, and the other charges in RMB (amounts of other currencies at their rate).
+CREATE VIEW [dbo].[vw_ch_fee_invoice_duty_free] AS
+SELECT i.GID AS GID_i, i.CUSTOMERNAME AS CUSTOMERNAME_i, i.INVOICENO, i.REMARK, i.COMPANYID,
+       b.MBLNO, b.VESSEL, b.VOYNO, b.PORTLOAD, b.PORTDISCHARGE,
+       d.feename AS FEENAME, d.CURRENCY, ISNULL(d.AMOUNT, 0) AS AMOUNT,
+       gjUSD = CASE WHEN (d.feename LIKE N'%海运费%' OR d.feename LIKE N'%空运费%') AND d.CURRENCY = 'USD' THEN ISNULL(d.AMOUNT, 0) ELSE 0 END,
+       gjRMB = CASE WHEN (d.feename LIKE N'%海运费%' OR d.feename LIKE N'%空运费%') AND d.CURRENCY = 'RMB' THEN ISNULL(d.AMOUNT, 0) ELSE 0 END,
+       gkRMB = CASE WHEN (d.feename LIKE N'%港%' OR d.feename LIKE N'%码头%' OR d.feename LIKE '%THC%') THEN ISNULL(d.AMOUNT, 0) * ISNULL(d.EXCHANGERATE, 1) ELSE 0 END,
+       qtRMB = CASE WHEN d.feename LIKE N'%海运费%' OR d.feename LIKE N'%空运费%' OR d.feename LIKE N'%港%' OR d.feename LIKE N'%码头%' OR d.feename LIKE '%THC%' THEN 0
+                    ELSE ISNULL(d.AMOUNT, 0) * ISNULL(d.EXCHANGERATE, 1) END
+  FROM ch_fee_invoice i
+  JOIN ch_fee_do d ON d.BILLNO = i.BILLNO
+  LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
+GO

@@ -382,6 +382,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TaxFreeInvoiceStatementSplitsTheInvoicesFeesIntoFreightPortAndOtherCharges()
+        {
+            var job = new MvcJob("MvcShipping/RptChFeeInvoiceDutyFree");
+            string[] invoice = Invoice("USD", 1000, 0);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE) VALUES (NEWID(), 'BS-H', NEWID(), N'港杂费', @p0, 'RMB', 300, 1), (NEWID(), 'BS-H', NEWID(), N'文件费', @p0, 'USD', 10, 7)", invoice[1]);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "INVOICENO='" + invoice[1] + "'", "ACCDATEbgn", "", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "");
+            Assert.Contains("\"Total\": 1", list);
+            Assert.Matches("\"gjUSD\": 1000[^}]*\"gjRMB\": 0[^}]*\"gkRMB\": 300[^}]*\"qtRMB\": 70", list);
+            Assert.Contains("国际运费USD", job.Call("GetDataListStr", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", ""));
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
