@@ -1808,10 +1808,7 @@ CREATE TABLE [dbo].[cw_cfs_template_detail] (
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 
@@ -5264,32 +5261,6 @@ CREATE TABLE [dbo].[user_query_setting] (
     [ISSAVEVALUE] bit NULL DEFAULT (0),
     [ISVISIBLE] bit NULL DEFAULT (0),
     [USERID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[VW_CwCfsTemplate_ModelItem] (
-    [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [MODELGID] varchar(36) NULL,
-    [ITEMGID] varchar(36) NULL,
-    [ACCDATE] varchar(20) NULL,
-    [QTYLASTBLC] decimal(18,4) NULL,
-    [QTYBLC] decimal(18,4) NULL,
-    [QTYLASTBLC_S] decimal(18,4) NULL,
-    [QTYBLC_S] decimal(18,4) NULL,
-    [QTYLASTBLC_H] decimal(18,4) NULL,
-    [QTYBLC_H] decimal(18,4) NULL,
-    [STARTGID] varchar(36) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODELNAME] nvarchar(200) NULL,
-    [ISDEFAULT] bit NULL DEFAULT (0),
-    [ITEMNAME] nvarchar(200) NULL,
-    [LINENUM] int NULL,
-    [DETAILED] bit NULL DEFAULT (0),
-    [ISALTER] bit NULL DEFAULT (0),
-    [PACCGID] varchar(36) NULL,
-    [ITEMTYPE] nvarchar(200) NULL
 )
 GO
 

@@ -141,3 +141,15 @@ SELECT i.GID AS GID_i, i.CUSTOMERNAME AS CUSTOMERNAME_i, i.INVOICENO, i.REMARK, 
   JOIN ch_fee_do d ON d.BILLNO = i.BILLNO
   LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
 GO
+
+-- The cash flow statement's lines (RptCwCfs): each line of a month (cw_cfs_template) with its
+-- scheme's name and default flag (cw_cfs_model) and its item's name, number, level and kind
+-- (cw_cfs_model_item).
+CREATE VIEW [dbo].[VW_CwCfsTemplate_ModelItem] AS
+SELECT t.GID, t.MODELGID, t.ITEMGID, t.ACCDATE, t.QTYLASTBLC, t.QTYBLC, t.QTYLASTBLC_S, t.QTYBLC_S, t.QTYLASTBLC_H, t.QTYBLC_H,
+       t.STARTGID, t.CORPID, t.MODIFIEDUSER, t.MODIFIEDTIME,
+       m.MODELNAME, m.ISDEFAULT, i.ITEMNAME, i.LINENUM, i.DETAILED, i.ISALTER, i.PACCGID, i.ITEMTYPE
+  FROM cw_cfs_template t
+  LEFT JOIN cw_cfs_model m ON m.GID = t.MODELGID
+  LEFT JOIN cw_cfs_model_item i ON i.GID = t.ITEMGID
+GO

@@ -394,6 +394,24 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void CashFlowLineSumsTheDebitsOfItsLinkedAccountInTheMonth()
+        {
+            string[] bank = AuditedIncome("2024-11-05", 640);
+            string model = Guid.NewGuid().ToString(), item = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString(), name = WebSession.Unique("现金流量");
+            WebSession.Execute("INSERT INTO cw_cfs_model (GID, MODELNAME, ISDEFAULT, STARTGID, CORPID) VALUES (@p0, @p1, 0, (SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC), 'C0000000-0000-0000-0000-000000000001')", model, name);
+            WebSession.Execute("INSERT INTO cw_cfs_model_item (GID, MODELGID, ITEMNAME, LINENUM, DETAILED, ISALTER, PACCGID, ITEMTYPE) VALUES (@p0, @p1, N'销售商品收到的现金', 1, 1, 0, '0', N'流入')", item, model);
+            WebSession.Execute("INSERT INTO cw_cfs_template (GID, MODELGID, ITEMGID, ACCDATE, QTYLASTBLC, QTYBLC, QTYLASTBLC_S, QTYBLC_S, QTYLASTBLC_H, QTYBLC_H, CORPID) VALUES (@p0, @p1, @p2, '2024-11', 0, 0, 0, 0, 0, 0, 'C0000000-0000-0000-0000-000000000001')", line, model, item);
+            string bankGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_accitems_gl WHERE ACCID = @p0", bank[0]));
+
+            var job = new MvcJob("MvcShipping/RptCwCfs");
+            Assert.Contains(name, job.Call("GetCwCfsModelList", "condition", "GID='" + model + "'"));
+            Assert.Contains(bank[0] + "-" + bank[1], job.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + bankGid + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"借方发生额\"}", "LINKGID", line, "sACCDATE", "2024-11"));
+            Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Contains("方案名称不允许为空", job.Call("onAddModel", "dataDiv", ""));
+        }
+
+        [Fact]
         public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
         {
             var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
