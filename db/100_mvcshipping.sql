@@ -1359,19 +1359,18 @@ CREATE TABLE [dbo].[ct_bank_deploy] (
     [STARTROW] nvarchar(200) NULL,
     [ACCGID] varchar(36) NULL,
     [FCYNO] nvarchar(200) NULL,
-    [VOUDATE] datetime NULL,
-    [VOUTIME] datetime NULL,
+    [VOUDATE] nvarchar(200) NULL,
+    [VOUTIME] nvarchar(200) NULL,
     [EXPLAN] nvarchar(200) NULL,
-    [DR] decimal(18,4) NULL,
-    [CR] decimal(18,4) NULL,
-    [BLC] decimal(18,4) NULL,
+    [DR] nvarchar(200) NULL,
+    [CR] nvarchar(200) NULL,
+    [BLC] nvarchar(200) NULL,
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [ACCNAME] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -1405,14 +1404,7 @@ CREATE TABLE [dbo].[ct_bank_journal] (
     [CREATEUSER] varchar(36) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [AMTLASTBLC] decimal(18,4) NULL,
-    [CURRENCY] nvarchar(200) NULL,
-    [FCYLASTBLC] decimal(18,4) NULL,
-    [QTYBLC] nvarchar(200) NULL,
-    [QTYLASTBLC] nvarchar(200) NULL,
-    [STARTMONTH] nvarchar(200) NULL
+    [MODIFIEDTIME] datetime NULL
 )
 GO
 
@@ -1676,7 +1668,6 @@ CREATE TABLE [dbo].[cw_accitems_gl] (
     [ACCTYPE] nvarchar(200) NULL,
     [ACCDATE] varchar(20) NULL,
     [ACCIDNAME] nvarchar(200) NULL,
-    [ACCYEAR] nvarchar(200) NULL,
     [AP] nvarchar(200) NULL,
     [APFC] nvarchar(200) NULL,
     [APMBSPENDING] nvarchar(200) NULL,
@@ -1817,10 +1808,7 @@ CREATE TABLE [dbo].[cw_cfs_template_detail] (
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 
@@ -2063,28 +2051,7 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [PFACR] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [ACCDATE] varchar(20) NULL,
-    [IsInitialEntry] bit NULL DEFAULT (0),
-    [ACCID] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [BLC] decimal(18,4) NULL,
-    [CB] nvarchar(200) NULL,
-    [CR] decimal(18,4) NULL,
-    [DC] nvarchar(200) NULL,
-    [DEFAULTRATE] decimal(18,4) NULL,
-    [DEPTGID] varchar(36) NULL,
-    [DR] decimal(18,4) NULL,
-    [EXPLAN] nvarchar(200) NULL,
-    [FCYNO] nvarchar(200) NULL,
-    [FZ] nvarchar(200) NULL,
-    [GT] nvarchar(200) NULL,
-    [ITEMGID] varchar(36) NULL,
-    [LINKCODE] nvarchar(200) NULL,
-    [LINKNAME] nvarchar(200) NULL,
-    [PACCGID] varchar(36) NULL,
-    [QY] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [SY] nvarchar(200) NULL,
-    [ZC] nvarchar(200) NULL
+    [IsInitialEntry] bit NULL DEFAULT (0)
 )
 GO
 
@@ -2149,10 +2116,7 @@ CREATE TABLE [dbo].[cw_PL_template_detail] (
     [QTYBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 
@@ -2187,10 +2151,7 @@ CREATE TABLE [dbo].[cw_sofp_template_detail] (
     [QTYYEARBLC] decimal(18,4) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
     [MODIFIEDTIME] datetime NULL,
-    [ACCDATE] varchar(20) NULL,
-    [ACCIDNAME] nvarchar(200) NULL,
-    [ACCNAME] nvarchar(200) NULL,
-    [LINENUM] decimal(18,4) NULL
+    [LINENUM] int NULL DEFAULT (0)
 )
 GO
 
@@ -2305,13 +2266,7 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [BLNO] nvarchar(200) NULL,
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
-    [ACCALL] nvarchar(200) NULL,
-    [DEPTNAME] nvarchar(200) NULL,
-    [fcy] nvarchar(200) NULL,
-    [FCYAMT] decimal(18,4) NULL,
-    [ITEMNAME] nvarchar(200) NULL,
-    [RMB] nvarchar(200) NULL,
-    [VOUALLNO] nvarchar(200) NULL
+    [ACCALL] nvarchar(200) NULL
 )
 GO
 
@@ -5305,32 +5260,6 @@ CREATE TABLE [dbo].[user_query_setting] (
     [ISSAVEVALUE] bit NULL DEFAULT (0),
     [ISVISIBLE] bit NULL DEFAULT (0),
     [USERID] varchar(36) NULL
-)
-GO
-
-CREATE TABLE [dbo].[VW_CwCfsTemplate_ModelItem] (
-    [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [MODELGID] varchar(36) NULL,
-    [ITEMGID] varchar(36) NULL,
-    [ACCDATE] varchar(20) NULL,
-    [QTYLASTBLC] decimal(18,4) NULL,
-    [QTYBLC] decimal(18,4) NULL,
-    [QTYLASTBLC_S] decimal(18,4) NULL,
-    [QTYBLC_S] decimal(18,4) NULL,
-    [QTYLASTBLC_H] decimal(18,4) NULL,
-    [QTYBLC_H] decimal(18,4) NULL,
-    [STARTGID] varchar(36) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODELNAME] nvarchar(200) NULL,
-    [ISDEFAULT] bit NULL DEFAULT (0),
-    [ITEMNAME] nvarchar(200) NULL,
-    [LINENUM] int NULL,
-    [DETAILED] bit NULL DEFAULT (0),
-    [ISALTER] bit NULL DEFAULT (0),
-    [PACCGID] varchar(36) NULL,
-    [ITEMTYPE] nvarchar(200) NULL
 )
 GO
 

@@ -1,0 +1,515 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>MvcShipping's finance screens: the finance and cashier sets, rates, items, bank accounts,
+    /// the bank journal and statement, vouchers, ledgers and statements.</summary>
+    public class GroupHTests
+    {
+        /// <summary>The finance set (总账账套) that the screens work in: the newest one, made through its
+        /// screen when there is none.</summary>
+        static string FinanceSet(MvcJob job)
+        {
+            const string newest = "SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC";
+            if (WebSession.Scalar(newest) == null)
+                job.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> {
+                    { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"H账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+            return Convert.ToString(WebSession.Scalar(newest));
+        }
+
+        /// <summary>A new cashier set (出纳账套) of the finance set, starting in 2024-01, enabled through its screen.</summary>
+        static string CashierSet(MvcJob job)
+        {
+            string cw = FinanceSet(job);
+            job.Web.Post("MvcShipping/MsCtDesignStartusing/Save", new Dictionary<string, string> {
+                { "body", "[{\"GID\":\"*\",\"STARTMONTH\":\"2024-01-01\",\"STARTGID\":\"" + cw + "\",\"ISENABLE\":false}]" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM ct_design_startusing WHERE STARTGID = @p0 AND ISDELETE = 0 ORDER BY CREATETIME DESC", cw));
+            Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsCtDesignStartusing/onISENABLE", new Dictionary<string, string> { { "data", "{\"GID\":\"" + gid + "\"}" } }));
+            return gid;
+        }
+
+        /// <summary>An account (科目) of the chart, as the chart's screen leaves it: detailed, enabled, of the year 2024,
+        /// a top account of its kind (ZC assets, SY profit and loss...).</summary>
+        static string Account(string accid, string name, string dc, string kind = "ZC", string attribute = "资产")
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)", gid, accid, name, dc, kind, attribute);
+            return gid;
+        }
+
+        /// <summary>The opening balance of a bank account in the cashier set on 2024-01-01, as the initial
+        /// balance screen leaves it: the ledger's first day and the book's and the bank's opening.</summary>
+        static void Opening(string ct, string acc, decimal amount)
+        {
+            WebSession.Execute("INSERT INTO ct_genleg_accitems (GID, [YEAR], [MONTH], [DAY], LINKGID, CURRENCY, AMTYEARDR, AMTYEARCR, AMTYEARBLC, AMTDR, AMTCR, AMTBLC, AMTLASTDR, AMTLASTCR, AMTLASTBLC, "
+                + "FCYYEARDR, FCYYEARCR, FCYYEARBLC, FCYDR, FCYCR, FCYBLC, FCYLASTDR, FCYLASTCR, FCYLASTBLC, QTYYEARDR, QTYYEARCR, QTYYEARBLC, QTYDR, QTYCR, QTYBLC, QTYLASTDR, QTYLASTCR, QTYLASTBLC, IsInitialEntry, ACCDATE, STARTGID) "
+                + "VALUES (NEWID(), '2024', '01', '01', @p0, 'RMB', @p1, 0, @p1, 0, 0, 0, @p1, 0, @p1, 0, 0, 0, 0, 0, 0, 0, 0, 0, @p1, 0, @p1, 0, 0, 0, @p1, 0, @p1, 1, '2024-01', @p2)", acc, amount, ct);
+            WebSession.Execute("INSERT INTO ct_initial_balance (GID, ACCGID, CURRENCY, STARTGID, QTYYEARBLC_D, AMTYEARBLC_D, QTYYEARCR_D, QTYYEARDR_D, QTYYEARBLC_DH, QTYYEARBLC_B, QTYYEARDR_B, QTYYEARCR_B, QTYYEARBLC_BH) "
+                + "VALUES (NEWID(), @p0, 'RMB', @p2, @p1, @p1, 0, 0, @p1, @p1, 0, 0, @p1)", acc, amount, ct);
+        }
+
+        /// <summary>An entry of the bank journal (or, on its screen, of the bank's statement) saved through its screen: its GID.</summary>
+        static string Entry(MvcJob job, string acc, string day, decimal dr, decimal cr, string billno)
+        {
+            Assert.Contains("\"Success\": true", job.Call("SaveEdit", "body", "[{\"GID\":\"*\",\"ISINITIAL\":false,\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"VOUDATE\":\"" + day + "\",\"ACCDATE\":\"2024-01\",\"SETTLETYPE\":0,"
+                + "\"BILLNO\":\"" + billno + "\",\"SVOUDATE\":\"" + day + "\",\"DC\":\"借\",\"DR\":" + dr + ",\"CR\":" + cr + ",\"FCYEXRATE\":1,\"EXPLAN\":\"货款\",\"ENTERED\":\"管理员\",\"FENTRYID\":0}]"));
+            string table = job.Web.LastUrl.Contains("Statement") ? "ct_bank_statement" : "ct_bank_journal";
+            return Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM " + table + " WHERE ACCGID = @p0 AND BILLNO = @p1", acc, billno));
+        }
+
+        [Fact]
+        public void BankJournalEntriesKeepARunningBalanceThatTheDaysLedgerAddsUp()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), accid = WebSession.Unique("1002", 12), acc = Account(accid, "招商银行", "借");
+            Opening(ct, acc, 500);
+            Assert.Contains(ct + "，2024-01", job.Call("GetInitData", "isInitial", "0"));
+            string inflow = Entry(job, acc, "2024-01-05", 1000, 0, "J1"), outflow = Entry(job, acc, "2024-01-05", 0, 300, "J2");
+            Assert.Equal(1500m, Convert.ToDecimal(WebSession.Scalar("SELECT BLC FROM ct_bank_journal WHERE GID = @p0", inflow)));
+            Assert.Contains("\"BLC\": 1200", job.Call("GetData", "handle", "edit", "condition", "GID='" + outflow + "'"));
+            Assert.Contains("\"Total\": 2", job.Call("GetDetailList", "condition", "ACCGID='" + acc + "'"));
+
+            var ledger = new MvcJob("MvcShipping/RptCtGenlegAccitems");
+            string day = ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sVOUDATE", "2024-01-05", "sACCID", accid, "sCURRENCY", "RMB");
+            Assert.Contains("\"AMTDR\": 1000", day);
+            Assert.Contains("\"AMTCR\": 300", day);
+            Assert.Contains("\"AMTLASTBLC\": 1200", day);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", outflow));
+            Assert.Contains("\"AMTLASTBLC\": 1500", ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sVOUDATE", "2024-01-05", "sACCID", accid, "sCURRENCY", "RMB"));
+        }
+
+        [Fact]
+        public void JournalAndStatementEntriesAreMatchedAndAMatchedEntryIsKeptUntilTheMatchIsUndone()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "建设银行", "借");
+            Opening(ct, acc, 0);
+            string journal = Entry(job, acc, "2024-01-08", 800, 0, "J8");
+            var statement = new MvcJob("MvcShipping/MsCtBankStatement");
+            string bank = Entry(statement, acc, "2024-01-08", 0, 800, "S8");
+            Assert.Equal(new DateTime(2024, 1, 8, 23, 59, 0), Convert.ToDateTime(WebSession.Scalar("SELECT VOUDATE FROM ct_bank_statement WHERE GID = @p0", bank)));
+            Assert.Contains("\"CR\": 800", statement.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("S8", statement.Call("GetData", "handle", "edit", "condition", "GID='" + bank + "'"));
+
+            var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
+            Assert.Contains(journal, unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains(bank, unmatched.Call("GetDataList2", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+
+            var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            Assert.Contains(journal, checking.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains(bank, checking.Call("GetDataListStatement", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("操作成功", checking.Call("onAddClick", "gidJ", journal, "gidS", bank, "sACCGID", acc, "sVOUDATE", "2024-01-08"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_checking WHERE LINKGID IN (@p0, @p1)", journal, bank)));
+
+            Assert.Contains("\"total\": 0", unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("已经对账的数据，不允许操作", job.Call("Delete", "gids", journal));
+            Assert.Contains("已经对账的数据，不允许操作", statement.Call("Delete", "gids", bank));
+            Assert.Contains("操作成功", checking.Call("Delete", "gidJ", journal, "gidS", bank, "sql", "", "sCbVOUDATE", "0", "sACCGID", acc));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", journal));
+            Assert.Contains("操作完成", statement.Call("Delete", "gids", bank));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_statement WHERE GID = @p0", bank)));
+        }
+
+        [Fact]
+        public void CashierDayIsClosedOnceEntriesBeforeItAreRefusedAndItIsReopened()
+        {
+            var job = new MvcJob("MvcShipping/MsCtCarryOver");
+            string ct = CashierSet(job);
+            Assert.Contains("操作成功", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
+            Assert.Contains("此日期已经轧账", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
+            Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetDataList", "condition", "STARTGID='" + ct + "'"));
+            Assert.Contains("[2024-01-10]已经轧账", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-11", "tablename", "ct_bank_journal"));
+
+            Assert.Contains("操作成功", job.Call("onRETURNClick", "ACCDAY", "2024-01-05"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISRETURN FROM ct_carry_over WHERE STARTGID = @p0 AND ACCDAY = '2024-01-05'", ct));
+            Assert.Contains("不能大于上次轧账日期", job.Call("onRETURNClick", "ACCDAY", "2024-01-08"));
+        }
+
+        /// <summary>A voucher of the general ledger (or, on its screen, of the vouchers for the finance software)
+        /// saved through its screen, of two lines: its ORDNO.</summary>
+        static string Voucher(MvcJob job, string vkno, string day, string debit, decimal dr, string credit, decimal cr)
+        {
+            string saved = job.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + vkno + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + debit + "\",\"ACCALL\":\"" + debit + "-银行存款\",\"AMTDR\":" + dr + ",\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + credit + "\",\"ACCALL\":\"" + credit + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":" + cr + ",\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            return System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void VouchersAreNumberedInTheirWordAndMonthAndOnlyABalancedOneIsAuditedIntoTheLedger()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), vkno = WebSession.Unique("记", 5);
+            string bankGid = Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string balanced = Voucher(job, vkno, "2024-02-10", bank, 500, income, 500), unbalanced = Voucher(job, vkno, "2024-02-12", bank, 500, income, 400);
+            Assert.Equal(vkno + "2024020001", WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", balanced));
+            Assert.Equal(vkno + "2024020002", WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", unbalanced));
+            string list = job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'");
+            Assert.Contains("\"Total\": 2", list);
+            Assert.Contains("\"QTYCR\": 400", list);
+            Assert.Contains("\"Total\": 2", job.Call("GetDetailList", "condition", "ORDNO='" + balanced + "'"));
+            Assert.Contains("\"VOUALLNO\": \"" + vkno + "2024020001\"", job.Call("GetData", "handle", "edit", "condition", "ORDNO='" + balanced + "'"));
+
+            Assert.Contains("成功：1条，跳过：1条。问题：借贷不平衡", job.Call("setISCHECKED", "gids", balanced + "," + unbalanced, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISCHECKED FROM cw_vouchers_gl WHERE ORDNO = @p0", balanced));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_genleg_accitems WHERE LINKGID = @p0 AND ACCDATE = '2024-02'", bankGid)));
+
+            var summary = new MvcJob("MvcShipping/RptCwVouchersGl");
+            string sums = summary.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01");
+            Assert.Matches("\"ACCID\": \"" + bank + "\",[^}]*\"DR\": 500[^}]*\"CR\": 0", sums);
+            Assert.Matches("\"ACCID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", sums);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", unbalanced));
+            Assert.Contains("\"Total\": 1", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'"));
+        }
+
+        [Fact]
+        public void AuditedVoucherIsInTheGeneralLedgerAndTheTrialBalanceOfItsMonth()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            string bankGid = Account(bank, "银行存款", "借"), incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
+            string ordno = Voucher(job, WebSession.Unique("记", 5), "2024-03-15", bank, 800, income, 800);
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            var ledger = new MvcJob("MvcShipping/RptCwGL");
+            string gl = ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + incomeGid + "'",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB");
+            Assert.Contains("\"totalCount\": 3", gl);
+            Assert.Matches("\"CR\": 800[^}]*\"BLC\": 800[^}]*\"EXPLAN\": \"本期合计\"", gl);
+
+            var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
+            string trial = balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "");
+            Assert.Contains("\"Total\": 3", trial);
+            Assert.Matches("\"AMTDR\": 800[^}]*\"AMTCR\": 800[^}]*\"LINKCODE\": \"合计：\"", trial);
+        }
+
+        [Fact]
+        public void OpeningBalancesOfTheChartAreEnteredCheckedForBalanceAndDeletedUnlessPosted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            FinanceSet(job);
+            string cash = WebSession.Unique("1001", 12), capital = WebSession.Unique("4001", 12);
+            string cashGid = Account(cash, "库存现金", "借"), capitalGid = Account(capital, "实收资本", "贷", "QY", "权益");
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", "{\"GID\":\"" + cashGid + "\",\"ACCID\":\"" + cash + "\",\"ACCNAME\":\"库存现金\",\"DC\":\"借\",\"DR\":300,\"CR\":0,\"PACCGID\":\"0\"}"));
+            Assert.Matches("\"DR\": 300[^}]*\"IsInitialEntry\": true", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + cashGid + "'"));
+            Assert.Matches("\"ACCID\": \"" + cash + "\"[^}]*\"DR\": 300", job.Call("GetDataListCA", "PACCGID", "ZC", "condition", " and ACCID='" + cash + "'"));
+            Assert.Contains("借贷不平衡", job.Call("GetDataListHJ", "condition", ""));
+            Assert.Contains("\"Success\": true", job.Call("SaveRow", "data", "{\"GID\":\"" + capitalGid + "\",\"ACCID\":\"" + capital + "\",\"ACCNAME\":\"实收资本\",\"DC\":\"贷\",\"DR\":0,\"CR\":300,\"PACCGID\":\"0\"}"));
+            Assert.Contains("\"借贷平衡\"", job.Call("GetDataListHJ", "condition", ""));
+
+            string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_genleg_accitems WHERE LINKGID = @p0", capitalGid));
+            Assert.Contains("已经入账的项目不允许删除", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":true,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":false,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
+            Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + capitalGid + "'"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", cashGid);
+        }
+
+        [Fact]
+        public void VoucherForTheFinanceSoftwareIsNumberedInItsMonthListedAndOnlyABalancedOneExported()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchers");
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            string first = Voucher(job, "记", "2024-05-06", bank, 600, income, 600), second = Voucher(job, "记", "2024-05-07", bank, 600, income, 500);
+            int no = Convert.ToInt32(WebSession.Scalar("SELECT VOUNO FROM cw_vouchers WHERE ORDNO = @p0", first));
+            Assert.Equal("202405" + (no + 1).ToString("0000"), WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers WHERE ORDNO = @p0", second));
+            Assert.Contains("\"totalCount\": 2", job.Call("GetDetailList", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"ACCID\": \"" + income + "\"", job.Call("GetDataCwVVList", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"totalCount\": 2", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO in ('" + first + "','" + second + "')"));
+
+            Assert.Contains("\"Success\": true", job.Call("getIsExport", "condition", "", "gids", first));
+            Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", second));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "gids", second));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0", second)));
+        }
+
+        [Fact]
+        public void IncomeStatementLineSumsItsLinkedAccountsFromAuditedVouchersOfTheMonthAndTheYear()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), template = WebSession.Unique("利润表");
+            Account(bank, "银行存款", "借");
+            string incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：2条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), "2024-06-03", bank, 900, income, 900) + ","
+                + Voucher(job, WebSession.Unique("记", 5), "2024-07-08", bank, 100, income, 100), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            string line = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_pl_template (GID, TEMPLATE, ACCDATE, LINENUM, ACCTYPE, QTYLASTBLC, QTYBLC, STARTGID, CORPID) VALUES (@p0, @p1, '2024-07', 1, N'一、营业收入', '0', '0', '', 'C0000000-0000-0000-0000-000000000001')", line, template);
+
+            var pl = new MvcJob("MvcShipping/RptCwPL");
+            Assert.Contains(income + "-主营业务收入", pl.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + incomeGid + "\",\"OPERATORS\":\"+\"}", "LINKGID", line, "ACCDATE", "2024-07"));
+            Assert.Contains("操作成功", pl.Call("GetRecount", "TEMPLATE", template, "ACCDATE", "2024-07"));
+            string statement = pl.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-07");
+            Assert.Contains("\"QTYLASTBLC\": \"1000.0000\"", statement);
+            Assert.Contains("\"QTYBLC\": \"100.0000\"", statement);
+
+            string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_pl_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains("\"Success\": true", pl.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
+            Assert.Contains("\"total\": 0", pl.Call("GetDetailList", "ACCDATE", "2024-07", "condition", "LINKGID='" + line + "'"));
+        }
+
+        [Fact]
+        public void BalanceSheetLineShowsTheBalanceOfItsLinkedAccountAtTheMonthsEnd()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), template = WebSession.Unique("资产负债表");
+            string bankGid = Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), "2024-08-20", bank, 750, income, 750), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            string line = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_sofp_template (GID, TEMPLATE, ACCDATE, LINENUM, LINENUM1, ACCTYPE, QTYLASTBLC, QTYYEARBLC, LINENUM2, ACCTYPE2, QTYLASTBLC2, QTYYEARBLC2, STARTGID, CORPID) "
+                + "VALUES (@p0, @p1, '2024-08', 2, 2, N'货币资金', '0', '0', 3, N'短期借款', 0, 0, '', 'C0000000-0000-0000-0000-000000000001')", line, template);
+
+            var sofp = new MvcJob("MvcShipping/RptCwSofp");
+            Assert.Contains(bank + "-银行存款", sofp.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + bankGid + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"余额\"}", "LINKGID", line, "LINKNUM", "2", "ACCDATE", "2024-08"));
+            Assert.Contains("操作成功", sofp.Call("GetRecount", "TEMPLATE", template, "ACCDATE", "2024-08"));
+            string sheet = sofp.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-08");
+            Assert.Contains("\"QTYLASTBLC\": \"750.0000\"", sheet);
+            Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
+        }
+
+        /// <summary>A bank account and an income account of unique codes and names, and an audited voucher
+        /// between them in the month given: the bank account's code and name.</summary>
+        static string[] AuditedIncome(string day, decimal amount)
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), name = WebSession.Unique("银行");
+            Account(bank, name, "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", Voucher(job, WebSession.Unique("记", 5), day, bank, amount, income, amount), "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            return new[] { bank, name };
+        }
+
+        [Fact]
+        public void LedgerChartShowsTheMonthsBalanceOfTheAccount()
+        {
+            string[] bank = AuditedIncome("2024-09-12", 420);
+            var job = new MvcJob("MvcShipping/RptCwGLDetailColumnChart");
+            string chart = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "strACCDATE", "2024-09", "strCURRENCY", "RMB", "strACCID", bank[0],
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1", "sumfieldtype", "本期合计", "isDETAILED", "true");
+            Assert.Contains("\"sum\": 1", chart);
+            Assert.Matches("\"OBJNAME\": \"" + bank[1] + "\",\\s*\"OBJNUM\": 420", chart);
+        }
+
+        [Fact]
+        public void LedgerComparisonPutsTheAccountsBalanceUnderEachMonth()
+        {
+            string[] bank = AuditedIncome("2024-10-12", 330);
+            var job = new MvcJob("MvcShipping/RptCwGLDetailColumnCompare");
+            Assert.Contains("\"MONTHFIELDNAME\": \"2024/11\"", job.Call("GetMonthsData", "startmonth", "2024-10-01", "endmonth", "2024-11-01"));
+            string[] query = { "OBJNAME", "", "sumfieldtype", "本期合计", "strACCDATEbgn", "2024-10", "strACCDATEend", "2024-11", "strCURRENCY", "RMB", "strACCID", bank[0],
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
+            Assert.Contains("\"MONTHNAME\": \"" + bank[1] + "\"", job.Call("GetObjListData", query));
+            Assert.Matches("\"MONTHNAME\": \"2024-10\",\\s*\"Z" + bank[1] + "\": 330", job.Call("SumListData", query));
+        }
+
+        /// <summary>A settlement of a customer's bill as the settlement screen leaves it: its number.</summary>
+        static string Settlement(int billstatus, int billtype, decimal amount)
+        {
+            string billno = WebSession.Unique("ST");
+            WebSession.Execute("INSERT INTO ch_fee_settlement (GID, BILLNO, BILLDATE, SETTLEMODE, CUSTOMERNAME, SETTLETYPE, AMOUNTRMB, AMOUNTUSD, RATE, BILLTYPE, BILLSTATUS, SETTLETIME, CREATETIME, AUDITTIME, "
+                + "COMPANYID, VOUCHERNO, ISEXPORT, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_RATE, PREPAY_MONEY, AHSR_RATE, AHSR_MONEY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_RATE, ADVANCE_MONEY) "
+                + "VALUES (NEWID(), @p0, '2024-02-02', 1, N'测试客户', 1, @p1, 0, 1, @p2, @p3, '2024-02-02', '2024-02-02', '2024-02-02', 'C0000000-0000-0000-0000-000000000001', '', 0, 1, @p1, 0, 0, 0, 0, 0, 0, 0, 0)",
+                billno, amount, billtype, billstatus);
+            return billno;
+        }
+
+        [Fact]
+        public void SettledBillsAreListedForTheirVoucherAndTheirFormsOpen()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlSettlement");
+            string received = Settlement(1, 1, 1000), paid = Settlement(1, 2, 300), open = Settlement(0, 1, 50);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO in ('" + received + "','" + paid + "','" + open + "')");
+            Assert.Contains("\"Total\": 2", list);
+            Assert.Matches("\"BILLNO\": \"" + received + "\"[^}]*\"AMOUNTRMB\": 1000[^}]*\"BILLTYPENAME\": \"应收结算\"", list);
+            Assert.Matches("\"BILLNO\": \"" + paid + "\"[^}]*\"BILLTYPENAME\": \"应付结算\"", list);
+            foreach (string form in new[] { "Edit", "RecvAppEdit", "RecvInvEdit", "RecvBLEdit", "PayAppEdit", "PayBLEdit" })
+                Assert.Contains("<form", job.Web.Get("MvcShipping/MsCwVouchersGlSettlement/" + form));
+        }
+
+        /// <summary>An invoice of one fee as the invoice screen leaves it (the fee, the invoice and the fee's
+        /// line on it): the invoice's GID and number.</summary>
+        static string[] Invoice(string currency, decimal amount, decimal settled)
+        {
+            string fee = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString(), billno = WebSession.Unique("INV");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 1, N'海运费', N'测试客户', @p1, @p2, 1, @p3, 0)", fee, amount, currency, settled);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, CUSTOMERNAME, CURRENCY, AMOUNT, BILLSTATUS, INVOICETYPE, COMPANYID, OPERATETIME, VOUNO) VALUES (@p0, @p1, @p1, N'测试客户', @p2, @p3, 1, 1, 'C0000000-0000-0000-0000-000000000001', GETDATE(), '')", gid, billno, currency, amount);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, @p2, @p3, 1, N'测试客户')", fee, billno, currency, amount);
+            return new[] { gid, billno };
+        }
+
+        [Fact]
+        public void InvoiceIsListedWithWhatIsUnsettledAndAVoucherIsNotMadeTwiceOrWithoutTheLedgersAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoice");
+            string[] invoice = Invoice("USD", 1000, 400);
+            Assert.Matches("\"INVOICENO\": \"" + invoice[1] + "\"[^}]*\"NOSTL\": \"600.0000\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + invoice[1] + "'"));
+            Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strGids", " and GID in ('" + invoice[0] + "')"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strGids", invoice[0]));
+            Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[]"));
+
+            WebSession.Execute("UPDATE ch_fee_invoice SET VOUNO = N'记2024020099' WHERE GID = @p0", invoice[0]);
+            Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strGids", invoice[0]));
+        }
+
+        [Fact]
+        public void WriteOffInvoiceIsListedItsCurrencyGivenAndAVoucherIsNotMadeTwiceOrWithoutTheLedgersAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoiceHeXiao");
+            string fee = Guid.NewGuid().ToString(), billno = WebSession.Unique("HX");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 2, N'海运费', N'船公司', 800, 'USD', 7, 0, 0)", fee);
+            WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'USD', N'船公司', @p0, 800, 800, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", billno);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, 'USD', 800, 7, N'船公司')", fee, billno);
+
+            Assert.Matches("\"BILLNO\": \"" + billno + "\"[^}]*\"AMOUNT\": 800", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + billno + "'"));
+            Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strBILLNOs", " and BILLNO in ('" + billno + "')"));
+            Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strBILLNOs", billno));
+            Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[]"));
+            WebSession.Execute("UPDATE ch_fee_invoicehexiao SET VOUNO = N'记2024020098' WHERE BILLNO = @p0", billno);
+            Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strBILLNOs", billno));
+        }
+
+        [Fact]
+        public void TaxFreeInvoiceStatementSplitsTheInvoicesFeesIntoFreightPortAndOtherCharges()
+        {
+            var job = new MvcJob("MvcShipping/RptChFeeInvoiceDutyFree");
+            string[] invoice = Invoice("USD", 1000, 0);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE) VALUES (NEWID(), 'BS-H', NEWID(), N'港杂费', @p0, 'RMB', 300, 1), (NEWID(), 'BS-H', NEWID(), N'文件费', @p0, 'USD', 10, 7)", invoice[1]);
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "INVOICENO='" + invoice[1] + "'", "ACCDATEbgn", "", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "");
+            Assert.Contains("\"Total\": 1", list);
+            Assert.Matches("\"gjUSD\": 1000[^}]*\"gjRMB\": 0[^}]*\"gkRMB\": 300[^}]*\"qtRMB\": 70", list);
+            Assert.Contains("国际运费USD", job.Call("GetDataListStr", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", ""));
+        }
+
+        [Fact]
+        public void CashFlowLineSumsTheDebitsOfItsLinkedAccountInTheMonth()
+        {
+            string[] bank = AuditedIncome("2024-11-05", 640);
+            string model = Guid.NewGuid().ToString(), item = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString(), name = WebSession.Unique("现金流量");
+            WebSession.Execute("INSERT INTO cw_cfs_model (GID, MODELNAME, ISDEFAULT, STARTGID, CORPID) VALUES (@p0, @p1, 0, (SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC), 'C0000000-0000-0000-0000-000000000001')", model, name);
+            WebSession.Execute("INSERT INTO cw_cfs_model_item (GID, MODELGID, ITEMNAME, LINENUM, DETAILED, ISALTER, PACCGID, ITEMTYPE) VALUES (@p0, @p1, N'销售商品收到的现金', 1, 1, 0, '0', N'流入')", item, model);
+            WebSession.Execute("INSERT INTO cw_cfs_template (GID, MODELGID, ITEMGID, ACCDATE, QTYLASTBLC, QTYBLC, QTYLASTBLC_S, QTYBLC_S, QTYLASTBLC_H, QTYBLC_H, CORPID) VALUES (@p0, @p1, @p2, '2024-11', 0, 0, 0, 0, 0, 0, 'C0000000-0000-0000-0000-000000000001')", line, model, item);
+            string bankGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_accitems_gl WHERE ACCID = @p0", bank[0]));
+
+            var job = new MvcJob("MvcShipping/RptCwCfs");
+            Assert.Contains(name, job.Call("GetCwCfsModelList", "condition", "GID='" + model + "'"));
+            Assert.Contains(bank[0] + "-" + bank[1], job.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + bankGid + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"借方发生额\"}", "LINKGID", line, "sACCDATE", "2024-11"));
+            Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Contains("方案名称不允许为空", job.Call("onAddModel", "dataDiv", ""));
+        }
+
+        [Fact]
+        public void FinanceSetIsSavedListedEnabledAndDeletedUnlessEnabled()
+        {
+            var job = new MvcJob("MvcShipping/MsCwDesignStartusing");
+            string name = WebSession.Unique("账套");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"" + name + "\",\"STARTMONTH\":\"2023-01-01\",\"ISENABLE\":false}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_design_startusing WHERE STARTNAME = @p0", name));
+            Assert.Contains("\"STARTMONTH\": \"2023-01\"", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+            Assert.Contains("\"STARTMONTH\": \"" + WebSession.Scalar("SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC"), job.Call("GetSTARTMONTH", "STARTGID", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("onISENABLE", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("账套已经被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            WebSession.Execute("UPDATE cw_design_startusing SET ISENABLE = 0 WHERE GID = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"count\": 0", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void CashierSetIsSavedInTheFinanceSetEnabledAndKeptWhileABankAccountUsesIt()
+        {
+            var job = new MvcJob("MvcShipping/MsCtDesignStartusing");
+            string ct = CashierSet(job);
+            Assert.Contains(ct, job.Call("GetDataList", "condition", ""));
+            Assert.Matches("\"data\": \".+，\\d{4}-\\d{2}\"", job.Call("GetInitData", "condition", ""));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISENABLE FROM ct_design_startusing WHERE GID = @p0", ct));
+
+            var deploy = new MvcJob("MvcShipping/MsCtBankDeploy");
+            string acc = Account(WebSession.Unique("1002", 8), "银行存款", "借");
+            Assert.Contains("\"Success\": true", deploy.Call("Save", "body", "[{\"GID\":\"*\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"2\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            Assert.Contains("账期已经使用", job.Call("Delete", "data", "{\"GID\":\"" + ct + "\"}"));
+            WebSession.Execute("DELETE FROM ct_bank_deploy WHERE ACCGID = @p0", acc);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + ct + "\"}"));
+            Assert.DoesNotContain(ct, job.Call("GetDataList", "condition", ""));
+        }
+
+        [Fact]
+        public void BankAccountImportLayoutIsSavedListedWithItsAccountChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankDeploy");
+            CashierSet(job);
+            string acc = Account(WebSession.Unique("1002", 8), "工商银行", "借");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"2\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_bank_deploy WHERE ACCGID = @p0", acc));
+            Assert.Contains("\"ACCNAME2\": \"工商银行\"", job.Call("GetDataList", "condition", "ACCGID='" + acc + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"" + gid + "\",\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"STARTROW\":\"3\",\"VOUDATE\":\"A\",\"VOUTIME\":\"B\",\"EXPLAN\":\"C\",\"DR\":\"D\",\"CR\":\"E\",\"BLC\":\"F\"}]"));
+            Assert.Contains("\"STARTROW\": \"3\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"Total\": 0", job.Call("GetDataList", "condition", "ACCGID='" + acc + "'"));
+        }
+
+        [Fact]
+        public void CostItemIsSavedChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwItem");
+            string code = WebSession.Unique("I");
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"ITEMCODE\":\"" + code + "\",\"ITEMNAME\":\"差旅费\",\"FINANCESOFTCODE\":\"F01\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_item WHERE ITEMCODE = @p0", code));
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"" + gid + "\",\"ITEMCODE\":\"" + code + "\",\"ITEMNAME\":\"办公费\",\"FINANCESOFTCODE\":\"F02\"}]"));
+            Assert.Contains("办公费", job.Call("GetDataList", "condition", "ITEMCODE='" + code + "'"));
+            Assert.Contains("F02", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "condition", "ITEMCODE='" + code + "'"));
+        }
+
+        [Fact]
+        public void CurrencyGetsAMonthlyRateForTheYearOfThePeriodAndARateIsChanged()
+        {
+            var job = new MvcJob("MvcShipping/MsCwCurrencyRate");
+            FinanceSet(job);
+            string code = WebSession.Unique("C", 6), cur = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 6.5)", cur, code);
+            string year = System.Text.RegularExpressions.Regex.Match(job.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
+            string list = job.Call("GetDataList", "currency", code);
+            Assert.Contains("\"total\": 12", list);
+            Assert.Contains("\"ACCDATE\": \"" + year + "-12\"", list);
+            Assert.Contains("\"total\": 12", job.Call("GetDataList", "currency", code));
+
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_currency_rate WHERE LINKGID = @p0 AND ACCDATE = @p1", cur, year + "-03"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "currency", code, "body", "[{\"GID\":\"" + gid + "\",\"ACCDATE\":\"" + year + "-03\",\"BEGRATE\":6.6,\"ENDRATE\":6.7}]"));
+            Assert.Equal(6.7m, Convert.ToDecimal(WebSession.Scalar("SELECT ENDRATE FROM cw_currency_rate WHERE GID = @p0", gid)));
+            Assert.Contains("\"BEGRATE\": 6.5", job.Call("GetData", "currency", code));
+        }
+
+        [Fact]
+        public void ExplanationKindIsSavedWithItsPhrasesAndDeletedWithThem()
+        {
+            var job = new MvcJob("MvcShipping/MsCtExplan");
+            CashierSet(job);
+            string kind = WebSession.Unique("摘要");
+            Assert.Contains("\"Success\": true", job.Call("Save", "data", "{\"GID\":\"*\",\"EXPLANTYPE\":\"" + kind + "\",\"MODULETYPE\":\"出纳\"}"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_explan WHERE EXPLANTYPE = @p0", kind));
+            Assert.Contains(kind, job.Call("GetDataList", "condition", "EXPLANTYPE='" + kind + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveDetail", "sLINKGID", gid, "data", "{\"GID\":\"*\",\"LINKGID\":\"" + gid + "\",\"EXPLAN\":\"收货款\"}"));
+            string detail = job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'");
+            Assert.Contains("收货款", detail);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
+        }
+    }
+}
