@@ -177,13 +177,20 @@ namespace HcUtility.Core
             DbCommand command = db.GetSqlStringCommand(string.Empty);
             StringBuilder sql = new StringBuilder();
             int index = 0;
-            // A lone key that is still 0 (or empty) is the table's identity: the database gives it,
-            // and the model reads it back (a new record starts at 0 until an id is assigned).
+            // A lone key that is still 0 is the table's identity: the database gives it, and the
+            // model reads it back (a new record starts at 0 until an id is assigned); a lone text
+            // key still empty takes a new Guid.
             List<Column> keys = columns.FindAll(c => c.IsKey);
             Column identity = keys.Count == 1
                 && (keys[0].Attribute.MDBType & ModelDBOprationType.CurrentTime_Double) != ModelDBOprationType.CurrentTime_Double
                 && (Convert.ToString(keys[0].Property.GetValue(data, null)) ?? "").Trim() is string unset
                 && (unset == "" || unset == "0" || (IsNumeric(keys[0].Property.PropertyType) && Convert.ToDecimal(unset) == 0m)) ? keys[0] : null;
+            if (operation == DbOperationType.Insert && identity != null && identity.Property.PropertyType == typeof(string)
+                && (Convert.ToString(identity.Property.GetValue(data, null)) ?? "").Trim() == "")
+            {
+                identity.Property.SetValue(data, Guid.NewGuid().ToString(), null);
+                identity = null;
+            }
 
             if (operation == DbOperationType.Insert)
             {
