@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmPriceCarrierLCLList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
@@ -49,6 +50,10 @@
         <input type="hidden" id="hid_id" runat="server" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CrmPriceCarrierLCLListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmPriceCarrierSellLCLList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -34,6 +35,10 @@
         <input type="hidden" id="hid_sel" runat="server" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
         <asp:Button ID="btExcel2" runat="server" Text="btExcel2" OnClick="btExcel2_Click" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+    </script>
 </body>
 </html>

@@ -95,7 +95,7 @@ namespace CalbeRo.PriceCarrier
                 if (CrmPriceCarrierEntity.GID != null)
                 {
                     string strLockFlag=CrmPriceCarrierEntity.LOCKFLAG.ToString().Trim();
-                    if (strLockFlag.Trim().Equals("1"))
+                    if (strLockFlag.Trim().Equals(bool.TrueString))
                     {
                         Response.Write("<script>alert('业务已锁定，不允许删除！');history.back();</script>");
                     }

@@ -1,0 +1,6 @@
+-- Group E (WebForms carrier rates, CRM and reports): the data its screens start from.
+
+-- The seeded user sees every carrier sales rate (the sales lists read their range by this name).
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('E0000000-0000-0000-0240-000000000001', 'modCrmPriceCarrierSellList', N'销售运价', '~/PriceCarrier/CrmPriceCarrierSellList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('E0000000-0000-0000-0240-000000000002', 'U0000000-0000-0000-0000-000000000001', 'E0000000-0000-0000-0240-000000000001', 0, 0)
+GO

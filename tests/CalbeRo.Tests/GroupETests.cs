@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group E: the carrier rate lists beside the full-container one.</summary>
+    public class GroupETests
+    {
+        static string AddRate(string carrier, string type, int lockflag)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, CARRIER, CARRIERCN, PODLOAD, DESTINATION, LANE, LCLPRICE, BOOKINGFEE, [20GP1], LOCKFLAG, ISISSUE, CORPID, ETD) "
+                + "VALUES (@p0, @p1, @p2, N'船东', 'QINGDAO', 'HAMBURG', N'欧洲线', '35', 'USD150', '1300', @p3, 1, 'C0000000-0000-0000-0000-000000000001', '2026-03-01')", gid, type, carrier, lockflag);
+            return gid;
+        }
+
+        static WebSession Open(string page)
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/" + page, web.Get("Default.aspx"));
+            Assert.Contains(page.Replace(".aspx", "GridSource.aspx?handle=list"), web.Get("PriceCarrier/" + page));
+            return web;
+        }
+
+        static string Rows(WebSession web, string page, string filter)
+        {
+            return web.Data("PriceCarrier/" + page + "GridSource.aspx?cur_page=1&show_page=30&handle=list&" + filter);
+        }
+
+        [Fact]
+        public void LessThanContainerRatesAreListedByCarrierAndDeleted()
+        {
+            var web = Open("CrmPriceCarrierLCLList.aspx");
+            string carrier = WebSession.Unique("LCL"), lcl = AddRate(carrier, "LCL", 0), fcl = AddRate(carrier, "FCL", 0);
+            string rows = Rows(web, "CrmPriceCarrierLCLList", "carrier=" + carrier);
+            Assert.Contains("{id:\"" + lcl + "\"", rows);
+            Assert.DoesNotContain(fcl, rows);
+            Assert.Equal("1", web.Data("PriceCarrier/CrmPriceCarrierLCLListGridSource.aspx?cur_page=1&show_page=30&handle=page&carrier=" + carrier));
+
+            string page = web.Get("PriceCarrier/CrmPriceCarrierLCLList.aspx");
+            web.PostBack("PriceCarrier/CrmPriceCarrierLCLList.aspx", page, "", new Dictionary<string, string> { { "hid_id", lcl }, { "btDel", "Del" } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0", lcl)));
+        }
+
+        [Fact]
+        public void LocalChargesAreListedByLockState()
+        {
+            var web = Open("CrmPriceCarrierLCList.aspx");
+            string carrier = WebSession.Unique("LC"), open = AddRate(carrier, "LC", 0), locked = AddRate(carrier, "LC", 1);
+            string rows = Rows(web, "CrmPriceCarrierLCList", "carrier=" + carrier);
+            Assert.Contains("{id:\"" + open + "\"", rows);
+            Assert.Contains("USD150", rows);
+            string unlocked = Rows(web, "CrmPriceCarrierLCList", "lockflag=0&carrier=" + carrier);
+            Assert.Contains(open, unlocked);
+            Assert.DoesNotContain(locked, unlocked);
+        }
+
+        [Fact]
+        public void TheSalesListShowsOnlyLockedRatesAndKeepsThemFromDeletion()
+        {
+            var web = Open("CrmPriceCarrierSellList.aspx");
+            string carrier = WebSession.Unique("SELL"), open = AddRate(carrier, "FCL", 0), locked = AddRate(carrier, "FCL", 1);
+            Assert.Equal("{rows:[]}", Rows(web, "CrmPriceCarrierSellList", "carrier=" + carrier));
+            string rows = Rows(web, "CrmPriceCarrierSellList", "strsel=1&carrier=" + carrier);
+            Assert.Contains("{id:\"" + locked + "\"", rows);
+            Assert.DoesNotContain(open, rows);
+
+            string page = web.Get("PriceCarrier/CrmPriceCarrierSellList.aspx");
+            Assert.Contains("业务已锁定，不允许删除", web.PostBack("PriceCarrier/CrmPriceCarrierSellList.aspx", page, "", new Dictionary<string, string> { { "hid_id", locked }, { "btDel", "Del" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0", locked)));
+        }
+
+        [Fact]
+        public void TheLessThanContainerSalesListShowsItsRatesWithTheirPrice()
+        {
+            var web = Open("CrmPriceCarrierSellLCLList.aspx");
+            string carrier = WebSession.Unique("SLCL"), lcl = AddRate(carrier, "LCL", 1);
+            string rows = Rows(web, "CrmPriceCarrierSellLCLList", "strsel=1&carrier=" + carrier);
+            Assert.Contains("{id:\"" + lcl + "\"", rows);
+            Assert.Contains("\"35\"", rows);
+        }
+
+        [Fact]
+        public void TheLocalChargeSalesListShowsItsCharges()
+        {
+            var web = Open("CrmPriceCarrierSellLCList.aspx");
+            string carrier = WebSession.Unique("SLC"), lc = AddRate(carrier, "LC", 1), fcl = AddRate(carrier, "FCL", 1);
+            string rows = Rows(web, "CrmPriceCarrierSellLCList", "strsel=1&carrier=" + carrier);
+            Assert.Contains("{id:\"" + lc + "\"", rows);
+            Assert.DoesNotContain(fcl, rows);
+        }
+    }
+}
