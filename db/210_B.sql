@@ -1,0 +1,39 @@
+-- Group B (ParameterSet code tables and FeeCodes lookups): the views that their screens read, the
+-- reference rows that their settings screens start from, and the columns those screens write.
+
+-- Every table's and view's columns by name (CodeOwefeeModuleSet lists VW_OP_SEA_ALL's columns).
+CREATE VIEW [dbo].[VW_SysObjects] AS
+SELECT o.name AS ObjectsName, c.name AS ColumnsName, c.column_id AS ColumnsID
+  FROM sys.objects o INNER JOIN sys.columns c ON c.object_id = o.object_id
+GO
+
+-- The goods details with the name of the goods each belongs to (LINKGID -> code_goods.GID).
+CREATE VIEW [dbo].[VW_Code_Goods_Detail] AS
+SELECT D.GID, G.GOODNAME, D.GOODSDETAILNAME, D.REMARK, D.LINKGID, G.GOODCODE
+  FROM code_goods_detail D LEFT JOIN code_goods G ON G.GID = D.LINKGID
+GO
+
+-- CodeRuleSet writes the kind of date chosen from code_rule_no.RULEDATETYPE into RULEDATE, and
+-- finds the rule again by its GID.
+ALTER TABLE [dbo].[code_rule] ALTER COLUMN [RULEDATE] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[code_rule] ADD CONSTRAINT [DF_code_rule_GID] DEFAULT (newid()) FOR [GID]
+GO
+
+-- The numbering rules that CodeRuleSet offers (type, business, number, date part, prefix).
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (1, N'海运出口', N'委托编号', 'YYYYMM', 'SE')
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (1, N'海运出口', N'委托编号', 'YYMM', 'SE')
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (1, N'海运出口', N'分提单号', 'YYYYMM', 'HBL')
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (2, N'海运进口', N'委托编码', 'YYYYMM', 'SI')
+GO
+
+-- The key types that CrmKeyCodeSet edits (the forms read their values by type).
+INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-0210-000000000001', N'费用类型', '')
+INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-0210-000000000002', N'客户拜访方式', '')
+INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-0210-000000000003', N'下次客户拜访行动', '')
+INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-0210-000000000004', N'询价报价问题类型', '')
+GO
+
+-- The bill of lading templates that TSysTemplateSet sets up.
+INSERT INTO code_Template (TEMPLATEID, TEMPLATE) VALUES ('1', N'标准提单')
+GO
