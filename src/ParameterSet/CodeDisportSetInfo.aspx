@@ -4,6 +4,29 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeDisportSetInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboCOUNTRY").value = document.getElementById("comboCOUNTRY").value;
+            document.getElementById("hd_comboCHAU").value = document.getElementById("comboCHAU").value;
+            document.getElementById("hd_comboLANEGID").value = document.getElementById("comboLANEGID").value;
+            document.getElementById("hd_comboLANE").value = document.getElementById("comboLANE").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboCHAU() {
+            document.getElementById("comboCHAU").value = document.getElementById("hd_comboCHAU").value;
+        }
+        function initComboCOUNTRY() {
+            document.getElementById("comboCOUNTRY").value = document.getElementById("hd_comboCOUNTRY").value;
+        }
+        function initComboLANEGID() {
+            document.getElementById("comboLANEGID").value = document.getElementById("hd_comboLANEGID").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -32,11 +55,15 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
+        <label for="comboCOUNTRY">COUNTRY</label> <input type="text" id="comboCOUNTRY" />
         <input type="hidden" id="hd_comboCOUNTRY" runat="server" />
+        <label for="comboCHAU">CHAU</label> <input type="text" id="comboCHAU" />
         <input type="hidden" id="hd_comboCHAU" runat="server" />
+        <label for="comboLANEGID">LANEGID</label> <input type="text" id="comboLANEGID" />
         <input type="hidden" id="hd_comboLANEGID" runat="server" />
+        <label for="comboLANE">LANE</label> <input type="text" id="comboLANE" />
         <input type="hidden" id="hd_comboLANE" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -4,6 +4,25 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeFeeSetInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hdNAME").value = document.getElementById("tbNAME").value;
+            document.getElementById("hd_comboDEFAULTCURR").value = document.getElementById("comboDEFAULTCURR").value;
+            document.getElementById("hd_comboFEEGROUP").value = document.getElementById("comboFEEGROUP").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboDEFAULTCURR() {
+            document.getElementById("comboDEFAULTCURR").value = document.getElementById("hd_comboDEFAULTCURR").value;
+        }
+        function initComboFEEGROUP() {
+            document.getElementById("comboFEEGROUP").value = document.getElementById("hd_comboFEEGROUP").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -36,9 +55,11 @@
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdNAME" runat="server" />
+        <label for="comboDEFAULTCURR">DEFAULTCURR</label> <input type="text" id="comboDEFAULTCURR" />
         <input type="hidden" id="hd_comboDEFAULTCURR" runat="server" />
+        <label for="comboFEEGROUP">FEEGROUP</label> <input type="text" id="comboFEEGROUP" />
         <input type="hidden" id="hd_comboFEEGROUP" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>

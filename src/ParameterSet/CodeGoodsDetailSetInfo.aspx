@@ -4,6 +4,20 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeGoodsDetailSetInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboGOODSNAME").value = document.getElementById("comboGOODSNAME").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboGOODSNAME() {
+            document.getElementById("comboGOODSNAME").value = document.getElementById("hd_comboGOODSNAME").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -20,8 +34,9 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
+        <label for="comboGOODSNAME">GOODSNAME</label> <input type="text" id="comboGOODSNAME" />
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
     </form>
 </body>
 </html>

@@ -4,10 +4,15 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeGoodsSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="tbGOODNAME">GOODNAME</label> <asp:TextBox ID="tbGOODNAME" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Add" onclick="window.open('CodeGoodsSetInfo.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="edit()" />
+        <table id="grid" border="1"><thead><tr><th>ISSTOP</th><th>GoodsType</th><th>GOODCODE</th><th>GOODNAME</th><th>ARRATE</th><th>APRATE</th><th>AROUTRATE</th><th>APOUTRATE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -15,5 +20,15 @@
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
+    <script type="text/javascript">
+        function search() {
+            Grid.load("grid", "CodeGoodsSetGridSource.aspx?handle=list" + "&GOODNAME=" + escape(document.getElementById("tbGOODNAME").value), "hid_id");
+        }
+        function edit() {
+            var id = document.getElementById("hid_id").value.split(",")[0];
+            if (id) window.open("CodeGoodsSetInfo.aspx?handle=edit&id=" + id);
+        }
+        search();
+    </script>
 </body>
 </html>

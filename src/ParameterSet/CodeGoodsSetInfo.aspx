@@ -4,6 +4,20 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeGoodsSetInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboGoodsTypeName").value = document.getElementById("comboGoodsTypeName").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboGoodsTypeName() {
+            document.getElementById("comboGoodsTypeName").value = document.getElementById("hd_comboGoodsTypeName").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -29,10 +43,11 @@
         <label for="tbDESCRIP">DESCRIP</label> <asp:TextBox ID="tbDESCRIP" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
+        <label for="comboGoodsTypeName">GoodsTypeName</label> <input type="text" id="comboGoodsTypeName" />
         <input type="hidden" id="hd_comboGoodsTypeName" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
     </form>
 </body>
 </html>

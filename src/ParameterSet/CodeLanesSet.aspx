@@ -4,11 +4,16 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeLanesSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="tbLANE">LANE</label> <asp:TextBox ID="tbLANE" runat="server" />
         <label for="tbLANEEN">LANEEN</label> <asp:TextBox ID="tbLANEEN" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Add" onclick="window.open('CodeLanesSetInfo.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="edit()" />
+        <table id="grid" border="1"><thead><tr><th>LANEID</th><th>LANE</th><th>LANEEN</th><th>EDICODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -16,5 +21,15 @@
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
+    <script type="text/javascript">
+        function search() {
+            Grid.load("grid", "CodeLanesSetGridSource.aspx?handle=list" + "&LANE=" + escape(document.getElementById("tbLANE").value) + "&LANEEN=" + escape(document.getElementById("tbLANEEN").value), "hid_id");
+        }
+        function edit() {
+            var id = document.getElementById("hid_id").value.split(",")[0];
+            if (id) window.open("CodeLanesSetInfo.aspx?handle=edit&id=" + id);
+        }
+        search();
+    </script>
 </body>
 </html>

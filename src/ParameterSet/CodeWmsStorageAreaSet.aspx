@@ -4,6 +4,15 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeWmsStorageAreaSet</title>
+    <script type="text/javascript">
+        function initComboSTORAGENAME() {
+            document.getElementById("comboSTORAGENAME").value = document.getElementById("hd_comboSTORAGENAME").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -22,6 +31,7 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
+        <label for="comboSTORAGENAME">STORAGENAME</label> <input type="text" id="comboSTORAGENAME" />
         <input type="hidden" id="hd_comboSTORAGENAME" runat="server" />
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />

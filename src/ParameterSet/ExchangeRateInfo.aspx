@@ -4,6 +4,15 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangeRateInfo</title>
+    <script type="text/javascript">
+        function initComboCURRENCY() {
+            document.getElementById("comboCURRENCY").value = document.getElementById("hd_comboCURRENCY").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -27,7 +36,9 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
+        <label for="comboCURRENCY">CURRENCY</label> <input type="text" id="comboCURRENCY" />
         <input type="hidden" id="hd_comboCURRENCY" runat="server" />
+        <label for="comboCURRENCYID">CURRENCYID</label> <input type="text" id="comboCURRENCYID" />
         <input type="hidden" id="hd_comboCURRENCYID" runat="server" />
     </form>
 </body>

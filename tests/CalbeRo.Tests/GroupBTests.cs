@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Group B: the code-table screens of ParameterSet (a list from the menu, its grid source and the
+    /// form it opens) and the FeeCodes lookups that the forms call.
+    /// </summary>
+    public class GroupBTests
+    {
+        /// <summary>Signs in, finds the screen on the main page's menu and opens it.</summary>
+        private static WebSession FromMenu(string page, out string screen)
+        {
+            var web = new WebSession();
+            Assert.Contains(page, web.LogIn("DEMO", "admin", "123456"));
+            screen = web.Get(page);
+            return web;
+        }
+
+        /// <summary>Opens a form and saves it as its Enter button does (hdEnter set, the fields given).</summary>
+        private static string Enter(WebSession web, string form, params string[] fields)
+        {
+            string page = web.Get(form);
+            var values = new Dictionary<string, string> { { "hdEnter", "1" } };
+            for (int i = 0; i + 1 < fields.Length; i += 2) values[fields[i]] = fields[i + 1];
+            return web.PostBack(form, page, "", values);
+        }
+
+        private static string Click(WebSession web, string path, string button, params string[] fields)
+        {
+            string page = web.Get(path);
+            var values = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) values[fields[i]] = fields[i + 1];
+            values[button + ".x"] = "1";
+            values[button + ".y"] = "1";
+            return web.PostBack(path, page, "", values);
+        }
+
+        private static string Esc(string value)
+        {
+            return Uri.EscapeDataString(value);
+        }
+
+        [Fact]
+        public void LanesAddedThroughTheFormListedEditedAndDeleted()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeLanesSet.aspx", out list);
+            Assert.Contains("CodeLanesSetGridSource.aspx?handle=list", list);
+            string id = WebSession.Unique("L"), lane = WebSession.Unique("航线");
+            string saved = Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=add", "tbLANEID", id, "tbLANE", lane, "hdLANE", lane, "tbLANEEN", "EUROPE", "tbEDICODE", "EU");
+            Assert.Contains("reloadParent(", saved);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_lanes WHERE LANEID = @p0", id));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + id + "\",\"" + lane + "\",\"EUROPE\",\"EU\"]}]}",
+                web.Data("ParameterSet/CodeLanesSetGridSource.aspx?handle=list&LANE=" + Esc(lane)));
+
+            // the same code again is refused; the form edits the lane it opened
+            Assert.Contains("航线代码不允许重复", Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=add", "tbLANEID", id, "tbLANE", lane + "2", "hdLANE", lane + "2"));
+            Assert.Contains(lane, web.Get("ParameterSet/CodeLanesSetInfo.aspx?handle=edit&id=" + gid));
+            Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=edit&id=" + gid, "tbLANEID", id, "tbLANE", lane, "hdLANE", lane, "tbLANEEN", "NORTH EUROPE", "tbEDICODE", "EU");
+            Assert.Equal("NORTH EUROPE", WebSession.Scalar("SELECT LANEEN FROM code_lanes WHERE GID = @p0", gid));
+
+            web.PostBack("ParameterSet/CodeLanesSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", gid } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_lanes WHERE GID = @p0", gid)));
+        }
+        [Fact]
+        public void FreightTermsAddedListedAndTheEmptyOrRepeatedNameRefused()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeFrtSet.aspx", out list);
+            Assert.Contains("CodeFrtSetGridSource.aspx?handle=list", list);
+            string frt = WebSession.Unique("PREPAID "), cname = WebSession.Unique("预付");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", cname, "tbEDICODE", "P"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT FEID FROM code_frt WHERE FRT = @p0", frt));
+            Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + frt + "\",\"" + cname + "\",\"P\"]}]}",
+                web.Data("ParameterSet/CodeFrtSetGridSource.aspx?handle=list&FRTCNAME=" + Esc(cname)));
+
+            Assert.Contains("付费方式英文名称不允许为空", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", "", "tbFRTCNAME", "x"));
+            Assert.Contains("付费方式英文名称不允许重复", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", "x"));
+            Click(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=edit&id=" + id, "ibDel");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_frt WHERE FEID = @p0", id)));
+        }
+
+        [Fact]
+        public void GoodsTypesAddedListedEditedAndARepeatedCodeRefused()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeGoodsTypeSet.aspx", out list);
+            Assert.Contains("CodeGoodsTypeSetGridSource.aspx?handle=list", list);
+            string code = WebSession.Unique("GT"), name = WebSession.Unique("危险品");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "DG"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_GoodsType WHERE GoodsTypeCode = @p0", code));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"DG\"]}]}",
+                web.Data("ParameterSet/CodeGoodsTypeSetGridSource.aspx?handle=list&GoodsTypeName=" + Esc(name)));
+
+            Assert.Contains("类型代码名称不允许重复", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name + "2"));
+            Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=edit&id=" + gid, "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "dangerous");
+            Assert.Equal("dangerous", WebSession.Scalar("SELECT Description FROM code_GoodsType WHERE GID = @p0", gid));
+        }
+
+        [Fact]
+        public void ServiceTermsAddedListedAndDeletedFromTheList()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeServiceSet.aspx", out list);
+            Assert.Contains("CodeServiceSetGridSource.aspx?handle=list", list);
+            string service = WebSession.Unique("CY-CY ");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
+            Assert.Contains("运输条款不允许重复", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_service WHERE SERVICE = @p0", service));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + service + "\"]}]}",
+                web.Data("ParameterSet/CodeServiceSetGridSource.aspx?handle=list&SERVICE=" + Esc(service)));
+
+            web.PostBack("ParameterSet/CodeServiceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", gid } });
+            Assert.Equal("{rows:[]}", web.Data("ParameterSet/CodeServiceSetGridSource.aspx?handle=list&SERVICE=" + Esc(service)));
+        }
+
+        [Fact]
+        public void LoadPortAndPackageFormsAddAndRefuseARepeatedName()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("NINGBO "), cname = WebSession.Unique("宁波");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "tbEDICODE", "CNNGB"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_loadport WHERE PORT = @p0", port));
+            Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"CNNGB\"]}]}",
+                web.Data("ParameterSet/CodeLoadportSetGridSource.aspx?handle=list&CNAME=" + Esc(cname)));
+            Assert.Contains("港口英文名称不允许重复", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname + "2"));
+            Assert.Contains("港口英文名称或中文名称不允许为空", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port + "2", "tbCNAME", ""));
+
+            string text = WebSession.Unique("木箱");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", "9", "tbCEXPLAIN", text, "tbEDICODE", "WC"));
+            Assert.Contains(text + "\",\"WC\"]}", web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=list&CEXPLAIN=" + Esc(text)));
+        }
+    }
+}
