@@ -37,3 +37,8 @@ GO
 -- The bill of lading templates that TSysTemplateSet sets up.
 INSERT INTO code_Template (TEMPLATEID, TEMPLATE) VALUES ('1', N'标准提单')
 GO
+
+-- A package type's PKGS is its English name (CodePackageSetInfo refuses a repeated one and the
+-- list searches it with LIKE), not a number.
+ALTER TABLE [dbo].[code_package] ALTER COLUMN [PKGS] nvarchar(200) NULL
+GO

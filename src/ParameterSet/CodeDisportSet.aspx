@@ -23,7 +23,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeDisportSetGridSource.aspx?handle=list" + "&PORT=" + escape(document.getElementById("tbPORT").value) + "&CNAME=" + escape(document.getElementById("tbCNAME").value), "hid_id");
+            Grid.load("grid", "CodeDisportSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&PORT=" + escape(document.getElementById("tbPORT").value) + "&CNAME=" + escape(document.getElementById("tbCNAME").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

@@ -23,7 +23,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeFeeSetListGridSource.aspx?handle=list" + "&FEECODE=" + escape(document.getElementById("tbFEECODE").value) + "&FEENAME=" + escape(document.getElementById("tbFEENAME").value), "hid_id");
+            Grid.load("grid", "CodeFeeSetListGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&FEECODE=" + escape(document.getElementById("tbFEECODE").value) + "&FEENAME=" + escape(document.getElementById("tbFEENAME").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

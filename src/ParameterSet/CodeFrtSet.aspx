@@ -22,7 +22,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeFrtSetGridSource.aspx?handle=list" + "&FRTCNAME=" + escape(document.getElementById("tbFRTCNAME").value), "hid_id");
+            Grid.load("grid", "CodeFrtSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&FRTCNAME=" + escape(document.getElementById("tbFRTCNAME").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

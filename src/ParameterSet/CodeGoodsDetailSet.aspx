@@ -25,7 +25,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeGoodsDetailSetGridSource.aspx?handle=list" + "&GOODSDETAILNAME=" + escape(document.getElementById("tbGOODSDETAILNAME").value), "hid_id");
+            Grid.load("grid", "CodeGoodsDetailSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&GOODSDETAILNAME=" + escape(document.getElementById("tbGOODSDETAILNAME").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

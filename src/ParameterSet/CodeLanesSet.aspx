@@ -23,7 +23,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeLanesSetGridSource.aspx?handle=list" + "&LANE=" + escape(document.getElementById("tbLANE").value) + "&LANEEN=" + escape(document.getElementById("tbLANEEN").value), "hid_id");
+            Grid.load("grid", "CodeLanesSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&LANE=" + escape(document.getElementById("tbLANE").value) + "&LANEEN=" + escape(document.getElementById("tbLANEEN").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

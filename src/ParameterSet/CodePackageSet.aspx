@@ -22,7 +22,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodePackageSetGridSource.aspx?handle=list" + "&CEXPLAIN=" + escape(document.getElementById("tbCEXPLAIN").value), "hid_id");
+            Grid.load("grid", "CodePackageSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&CEXPLAIN=" + escape(document.getElementById("tbCEXPLAIN").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

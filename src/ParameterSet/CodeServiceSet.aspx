@@ -22,7 +22,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeServiceSetGridSource.aspx?handle=list" + "&SERVICE=" + escape(document.getElementById("tbSERVICE").value), "hid_id");
+            Grid.load("grid", "CodeServiceSetGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&SERVICE=" + escape(document.getElementById("tbSERVICE").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

@@ -22,7 +22,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeWmsStorageAreaSetListGridSource.aspx?handle=list" + "&AREANAME=" + escape(document.getElementById("tbAREANAME").value), "hid_id");
+            Grid.load("grid", "CodeWmsStorageAreaSetListGridSource.aspx?handle=list&cur_page=1&show_page=100" + "&AREANAME=" + escape(document.getElementById("tbAREANAME").value), "hid_id");
         }
         function edit() {
             var id = document.getElementById("hid_id").value.split(",")[0];

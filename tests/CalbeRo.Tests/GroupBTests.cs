@@ -129,9 +129,39 @@ namespace CalbeRo.Tests
             Assert.Contains("港口英文名称不允许重复", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname + "2"));
             Assert.Contains("港口英文名称或中文名称不允许为空", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port + "2", "tbCNAME", ""));
 
-            string text = WebSession.Unique("木箱");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", "9", "tbCEXPLAIN", text, "tbEDICODE", "WC"));
-            Assert.Contains(text + "\",\"WC\"]}", web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=list&CEXPLAIN=" + Esc(text)));
+            string pkgs = WebSession.Unique("WOODEN CASES "), text = WebSession.Unique("木箱");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text, "tbEDICODE", "WC"));
+            Assert.Contains("包装类型英文名称不允许重复", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_package WHERE PKGS = @p0", pkgs));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + pkgs + "\",\"" + text + "\",\"WC\"]}]}",
+                web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=list&CEXPLAIN=" + Esc(pkgs)));
+        }
+        [Fact]
+        public void GoodsWithTheirTypeAndDetailsAddedThroughTheFormsAndListed()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeGoodsSet.aspx", out list);
+            Assert.Contains("CodeGoodsSetGridSource.aspx?handle=list", list);
+            string type = WebSession.Unique("GTN"), code = WebSession.Unique("G"), name = WebSession.Unique("钢材");
+            Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", type, "tbGoodsTypeName", type);
+            // the form's type picker offers the types as "code | name"
+            Assert.Contains("<option value=\"" + type + "\">" + type + " | " + type + "</option>", web.Data("FeeCodes/TcoodeGoodsTypeAdapter.aspx?mask=" + type + "&pos=0"));
+
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name, "hd_comboGoodsTypeName", type,
+                "tbARRATE", "1.5", "tbAPRATE", "2", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods WHERE GOODCODE = @p0", code));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"\",\"" + type + "\",\"" + code + "\",\"" + name + "\",\"1.5000\",\"2.0000\"",
+                web.Data("ParameterSet/CodeGoodsSetGridSource.aspx?handle=list&cur_page=1&show_page=30&GOODNAME=" + Esc(name)));
+            Assert.Contains("品名编号不允许重复", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name));
+
+            string detail = WebSession.Unique("螺纹钢");
+            Assert.Contains("mygrid_container", web.Get("ParameterSet/CodeGoodsDetailSet.aspx"));
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail, "tbREMARK", "HRB400"));
+            Assert.Contains("同一品名的品牌不允许重复", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail));
+            string detailGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_detail WHERE LINKGID = @p0", gid));
+            Assert.Equal("{rows:[{id:\"" + detailGid + "\",data:[\"" + name + "\",\"" + detail + "\"]}]}",
+                web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=list&cur_page=1&show_page=30&GOODSDETAILNAME=" + Esc(detail)));
+            Assert.Equal("1", web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=page&GOODSNAME=" + Esc(name)));
         }
     }
 }
