@@ -38,7 +38,7 @@
         <asp:Label ID="Label7" runat="server" />
         <label for="tbCNAME">CNAME</label> <asp:TextBox ID="tbCNAME" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <label for="ddlPORTTYPE">PORTTYPE</label> <asp:DropDownList ID="ddlPORTTYPE" runat="server" />
+        <label for="ddlPORTTYPE">PORTTYPE</label> <asp:DropDownList ID="ddlPORTTYPE" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">基本港</asp:ListItem><asp:ListItem Value="2">非基本港</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label8" runat="server" />
         <label for="ddlCOUNTRY">COUNTRY</label> <select id="ddlCOUNTRY" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />

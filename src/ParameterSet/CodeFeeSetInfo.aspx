@@ -39,11 +39,11 @@
         <asp:Label ID="Label1" runat="server" />
         <label for="ddlDEFAULTCURR">DEFAULTCURR</label> <select id="ddlDEFAULTCURR" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <label for="ddlDEFAULTUNIT">DEFAULTUNIT</label> <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server" />
+        <label for="ddlDEFAULTUNIT">DEFAULTUNIT</label> <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">单票</asp:ListItem><asp:ListItem Value="2">重量</asp:ListItem><asp:ListItem Value="3">尺码</asp:ListItem><asp:ListItem Value="4">计费吨</asp:ListItem><asp:ListItem Value="5">TEU</asp:ListItem><asp:ListItem Value="6">净重</asp:ListItem><asp:ListItem Value="7">总价</asp:ListItem><asp:ListItem Value="8">计价重量</asp:ListItem><asp:ListItem Value="9">箱型</asp:ListItem><asp:ListItem Value="10">CBM</asp:ListItem><asp:ListItem Value="11">BILL</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label10" runat="server" />
-        <label for="ddlDEFAULTDEBIT">DEFAULTDEBIT</label> <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server" />
+        <label for="ddlDEFAULTDEBIT">DEFAULTDEBIT</label> <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">船公司</asp:ListItem><asp:ListItem Value="2">订舱代理</asp:ListItem><asp:ListItem Value="3">场站</asp:ListItem><asp:ListItem Value="4">车队</asp:ListItem><asp:ListItem Value="5">委托单位</asp:ListItem><asp:ListItem Value="6">报关行</asp:ListItem><asp:ListItem Value="7">代理</asp:ListItem><asp:ListItem Value="8">航空公司</asp:ListItem><asp:ListItem Value="9">发货人</asp:ListItem><asp:ListItem Value="10">收货人</asp:ListItem><asp:ListItem Value="11">通知人</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label11" runat="server" />
-        <label for="ddlDEFAULTCREDIT">DEFAULTCREDIT</label> <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server" />
+        <label for="ddlDEFAULTCREDIT">DEFAULTCREDIT</label> <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">船公司</asp:ListItem><asp:ListItem Value="2">订舱代理</asp:ListItem><asp:ListItem Value="3">场站</asp:ListItem><asp:ListItem Value="4">车队</asp:ListItem><asp:ListItem Value="5">委托单位</asp:ListItem><asp:ListItem Value="6">报关行</asp:ListItem><asp:ListItem Value="7">代理</asp:ListItem><asp:ListItem Value="8">航空公司</asp:ListItem><asp:ListItem Value="9">发货人</asp:ListItem><asp:ListItem Value="10">收货人</asp:ListItem><asp:ListItem Value="11">通知人</asp:ListItem><asp:ListItem Value="12">船代</asp:ListItem><asp:ListItem Value="13">码头</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label3" runat="server" />
         <label for="ddlFEEGROUP">FEEGROUP</label> <select id="ddlFEEGROUP" runat="server"></select>
         <asp:CheckBox ID="cbISSEA" runat="server" Text="ISSEA" />

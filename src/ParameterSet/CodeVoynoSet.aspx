@@ -4,6 +4,32 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeVoynoSet</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboPORTLOAD").value = document.getElementById("comboPORTLOAD").value;
+            document.getElementById("hd_comboPORTDISCHARGE").value = document.getElementById("comboPORTDISCHARGE").value;
+            document.getElementById("hd_comboENTREPORT").value = document.getElementById("comboENTREPORT").value;
+            document.getElementById("hd_comboYARD").value = document.getElementById("comboYARD").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboENTREPORT() {
+            document.getElementById("comboENTREPORT").value = document.getElementById("hd_comboENTREPORT").value;
+        }
+        function initComboPORTDISCHARGE() {
+            document.getElementById("comboPORTDISCHARGE").value = document.getElementById("hd_comboPORTDISCHARGE").value;
+        }
+        function initComboPORTLOAD() {
+            document.getElementById("comboPORTLOAD").value = document.getElementById("hd_comboPORTLOAD").value;
+        }
+        function initComboYARD() {
+            document.getElementById("comboYARD").value = document.getElementById("hd_comboYARD").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -33,11 +59,15 @@
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdVSID" runat="server" />
+        <label for="comboPORTLOAD">PORTLOAD</label> <input type="text" id="comboPORTLOAD" />
         <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
+        <label for="comboPORTDISCHARGE">PORTDISCHARGE</label> <input type="text" id="comboPORTDISCHARGE" />
         <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
+        <label for="comboENTREPORT">ENTREPORT</label> <input type="text" id="comboENTREPORT" />
         <input type="hidden" id="hd_comboENTREPORT" runat="server" />
+        <label for="comboYARD">YARD</label> <input type="text" id="comboYARD" />
         <input type="hidden" id="hd_comboYARD" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
     </form>
 </body>
 </html>

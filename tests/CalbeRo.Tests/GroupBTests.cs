@@ -163,5 +163,66 @@ namespace CalbeRo.Tests
                 web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=list&cur_page=1&show_page=30&GOODSDETAILNAME=" + Esc(detail)));
             Assert.Equal("1", web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=page&GOODSNAME=" + Esc(name)));
         }
+        [Fact]
+        public void FeeCodesAddedThroughTheFormListedAndAFeeInUseKeptFromDeletion()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeFeeSetList.aspx", out list);
+            Assert.Contains("CodeFeeSetListGridSource.aspx?handle=list", list);
+            string code = WebSession.Unique("F"), name = WebSession.Unique("海运费");
+            string form = "ParameterSet/CodeFeeSetInfo.aspx?handle=add";
+            Assert.Contains("reloadParent(", Enter(web, form, "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "USD",
+                "cbISSEA", "on", "ddlDEFAULTUNIT", "5", "ddlDEFAULTDEBIT", "5", "ddlDEFAULTCREDIT", "1", "hd_comboFEEGROUP", "OF"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE FEECODE = @p0", code));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"USD\",\"1\",\"0\",\"0\",\"0\",\"0\",\"TEU\",\"委托单位\",\"船公司\",\"管理员\"",
+                web.Data("ParameterSet/CodeFeeSetListGridSource.aspx?handle=list&cur_page=1&show_page=30&FEECODE=" + code));
+
+            Assert.Contains("费用代码或名称不允许为空", Enter(web, form, "tbFEECODE", code + "X", "hdNAME", ""));
+            Assert.Contains("费用名称不允许重复", Enter(web, form, "tbFEECODE", code + "X", "hdNAME", name));
+            // a fee that a bill charges keeps its name and stays
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeName) VALUES (@p0, 'BS-FEE-USE', @p1)", Guid.NewGuid().ToString(), name);
+            Assert.Contains("费用名称已经启用，因此不允许删除", Click(web, "ParameterSet/CodeFeeSetInfo.aspx?handle=edit&id=" + gid, "ibDel"));
+            Assert.Contains("费用名称已经启用，因此不允许修改", Enter(web, "ParameterSet/CodeFeeSetInfo.aspx?handle=edit&id=" + gid, "tbFEECODE", code, "hdNAME", name + "2"));
+            Assert.Equal(name, WebSession.Scalar("SELECT NAME FROM code_fee WHERE GID = @p0", gid));
+        }
+
+        [Fact]
+        public void DischargePortFormAddsAPortWithItsLaneAndEditsIt()
+        {
+            var web = WebSession.Admin();
+            string lane = Guid.NewGuid().ToString(), laneName = WebSession.Unique("地中海"), port = WebSession.Unique("GENOA "), cname = WebSession.Unique("热那亚");
+            WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, @p1)", lane, laneName);
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY",
+                "hd_comboCHAU", "欧洲", "ddlPORTTYPE", "1", "tbCOUNTRYID", "IT", "hd_comboLANEGID", lane, "tbEDICODE", "ITGOA"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_disport WHERE PORT = @p0", port));
+            Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"ITALY\",\"欧洲\",\"1\",\"" + laneName + "\",\"ITGOA\"]}]}",
+                web.Data("ParameterSet/CodeDisportSetGridSource.aspx?handle=list&PORT=" + Esc(port)));
+            Assert.Contains("港口中文名称不允许重复", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port + "2", "tbCNAME", cname));
+
+            Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=edit&id=" + id, "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY", "hd_comboCHAU", "欧洲",
+                "ddlPORTTYPE", "2", "tbCOUNTRYID", "IT", "hd_comboLANEGID", lane, "tbEDICODE", "ITGOA");
+            Assert.Equal("2", WebSession.Scalar("SELECT PORTTYPE FROM code_disport WHERE PORTID = @p0", id));
+        }
+
+        [Fact]
+        public void VesselFormAddsAVesselItsVoyageFormAVoyageAndAVesselWithVoyagesStays()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("EVER "), voyage = WebSession.Unique("V", 6);
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbCNAME", "长荣", "hd_comboCARRIER", "EMC", "tbEDICODE", "EVR"));
+            Assert.Contains("船名英文名称不允许重复", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel));
+            string vsid = Convert.ToString(WebSession.Scalar("SELECT VSID FROM code_vessel WHERE VESSEL = @p0", vessel));
+            Assert.Contains("{id:\"" + vsid + "\",data:[\"" + vessel + "\",\"长荣\",\"EMC\",\"EVR\"]}",
+                web.Data("ParameterSet/CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=30&strSel=" + Esc(" and VESSEL like '%" + vessel + "%'")));
+
+            string form = "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid;
+            Assert.Contains(vessel, web.Get(form));
+            Assert.Contains("reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
+            string voyages = web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=list&cur_page=1&show_page=30&hid_strSel=" + Esc(" and VSID='" + vsid + "'"));
+            Assert.Contains("data:[\"0\",\"" + vessel + "\",\"" + voyage + "\",\"QINGDAO\",\"\",\"ROTTERDAM\",\"05/01/2026 00:00:00\"", voyages);
+
+            Assert.Contains("请先删除相关的航线信息", Click(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=edit&id=" + vsid, "ibDel"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_vessel WHERE VSID = @p0", vsid)));
+        }
     }
 }
