@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeSourceSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,6 +12,10 @@
         <label for="ddlBSSOURCEDETAIL">BSSOURCEDETAIL</label> <select id="ddlBSSOURCEDETAIL" runat="server"></select>
         <img id="imgAdd" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Add" onclick="window.open('CodeSourceSetInfo.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="edit()" />
+        <table id="grid" border="1"><thead><tr><th>SOURCENAME</th><th>CORPID</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -23,6 +28,9 @@
         <div id="dvSaveState" runat="server"></div>
         <img id="imgAdd2" runat="server" alt="" />
         <img id="imgDel2" runat="server" alt="" />
+        <input type="button" value="Details" onclick="details()" />
+        <input type="button" value="Add detail" onclick="addDetail()" />
+        <table id="grid2" border="1"><thead><tr><th></th><th>SOURCENAME</th><th>SOURCEDETAIL</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log2" runat="server"></div>
         <input type="hidden" id="hid_setting2" runat="server" />
         <input type="hidden" id="hid_header2" runat="server" />
@@ -43,5 +51,26 @@
         <input type="hidden" id="hdSOURCEID" runat="server" />
         <input type="hidden" id="hdSOURCE" runat="server" />
     </form>
+    <script type="text/javascript">
+        function search() {
+            Grid.load("grid", "CodeSourceSetGridSource.aspx?handle=list&cur_page=1&show_page=100", "hid_id");
+        }
+        function selected() {
+            return document.getElementById("hid_id").value.split(",")[0];
+        }
+        function edit() {
+            if (selected()) window.open("CodeSourceSetInfo.aspx?handle=edit&id=" + selected());
+        }
+        // the selected row's SOURCEID, and its details below
+        function details() {
+            document.getElementById("hid_SOURCEID").value = selected();
+            document.getElementById("hid_strSel").value = " and SOURCEID='" + selected() + "'";
+            Grid.load("grid2", "CodeSourceSetGridSource_2.aspx?handle=list&cur_page=1&show_page=100&hid_strSel=" + escape(document.getElementById("hid_strSel").value), "hid_id2");
+        }
+        function addDetail() {
+            if (selected()) window.open("CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + selected());
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -224,5 +224,31 @@ namespace CalbeRo.Tests
             Assert.Contains("请先删除相关的航线信息", Click(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=edit&id=" + vsid, "ibDel"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_vessel WHERE VSID = @p0", vsid)));
         }
+        [Fact]
+        public void BusinessSourcesWithTheirDetailsAddedListedAndDeletedDetailsFirst()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeSourceSet.aspx", out list);
+            Assert.Contains("CodeSourceSetGridSource.aspx?handle=list", list);
+            string source = WebSession.Unique("来源"), detail = WebSession.Unique("展会");
+            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
+            Assert.Contains("市场来源大类不允许重复", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
+            string id = Convert.ToString(WebSession.Scalar("SELECT SOURCEID FROM code_source WHERE SOURCENAME = @p0", source));
+            Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + source + "\",\"\"]}]}",
+                web.Data("ParameterSet/CodeSourceSetGridSource.aspx?handle=list&cur_page=1&show_page=30&strSel=" + Esc(" and SOURCENAME='" + source + "'")));
+
+            string form = "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id;
+            Assert.Contains(source, web.Get(form));
+            Assert.Contains("reloadParent(", Enter(web, form, "tbSOURCEDETAIL", detail));
+            Assert.Contains("市场来源细类不允许重复", Enter(web, form, "tbSOURCEDETAIL", detail));
+            string detailId = Convert.ToString(WebSession.Scalar("SELECT SOURCEDETAILID FROM code_source_detail WHERE SOURCEID = @p0", id));
+            Assert.Equal("{rows:[{id:\"" + detailId + "\",data:[\"0\",\"" + source + "\",\"" + detail + "\"]}]}",
+                web.Data("ParameterSet/CodeSourceSetGridSource_2.aspx?handle=list&cur_page=1&show_page=30&hid_strSel=" + Esc(" and SOURCEID='" + id + "'")));
+
+            Assert.Contains("请先删除相关的航线信息", web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } }));
+            web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel2", new Dictionary<string, string> { { "hid_id2", detailId } });
+            web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_source WHERE SOURCEID = @p0", id)));
+        }
     }
 }
