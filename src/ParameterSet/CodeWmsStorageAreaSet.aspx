@@ -5,6 +5,10 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeWmsStorageAreaSet</title>
     <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboSTORAGENAME").value = document.getElementById("comboSTORAGENAME").value;
+            return true;
+        }
         function initComboSTORAGENAME() {
             document.getElementById("comboSTORAGENAME").value = document.getElementById("hd_comboSTORAGENAME").value;
         }
@@ -33,7 +37,7 @@
         <input type="hidden" id="hdHandleType" runat="server" />
         <label for="comboSTORAGENAME">STORAGENAME</label> <input type="text" id="comboSTORAGENAME" />
         <input type="hidden" id="hd_comboSTORAGENAME" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" OnClick="ibEnter_Click" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>

@@ -5,6 +5,11 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangeRateInfo</title>
     <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboCURRENCY").value = document.getElementById("comboCURRENCY").value;
+            document.getElementById("hd_comboCURRENCYID").value = document.getElementById("comboCURRENCYID").value;
+            return true;
+        }
         function initComboCURRENCY() {
             document.getElementById("comboCURRENCY").value = document.getElementById("hd_comboCURRENCY").value;
         }
@@ -18,7 +23,7 @@
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" OnClick="ibEnter_Click" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label1" runat="server" />
         <label for="ddlCURRENCY">CURRENCY</label> <select id="ddlCURRENCY" runat="server"></select>

@@ -250,5 +250,22 @@ namespace CalbeRo.Tests
             web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_source WHERE SOURCEID = @p0", id)));
         }
+        [Fact]
+        public void StorageAreasAddedThroughTheFormListedAndDeleted()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeWmsStorageAreaSetList.aspx", out list);
+            Assert.Contains("CodeWmsStorageAreaSetListGridSource.aspx?handle=list", list);
+            string code = WebSession.Unique("A"), name = WebSession.Unique("一号库区");
+            string form = "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=add";
+            Assert.Contains("reloadParent(", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name, "tbACREAGE", "120", "cbISENABLE", "on"));
+            Assert.Contains("代码不允许重复", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name + "2"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_storage_area WHERE AREACODE = @p0", code));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"一号仓库\",\"" + code + "\",\"" + name + "\",\"120.0000\",\"是\"]}]}",
+                web.Data("ParameterSet/CodeWmsStorageAreaSetListGridSource.aspx?handle=list&cur_page=1&show_page=30&AREANAME=" + Esc(name)));
+
+            Click(web, "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=edit&id=" + gid, "ibDel");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_storage_area WHERE GID = @p0", gid)));
+        }
     }
 }
