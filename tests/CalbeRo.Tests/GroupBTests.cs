@@ -267,5 +267,25 @@ namespace CalbeRo.Tests
             Click(web, "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=edit&id=" + gid, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_storage_area WHERE GID = @p0", gid)));
         }
+        [Fact]
+        public void ExchangeRateFormAddsARateByCurrencyCodeChangesAndDeletesIt()
+        {
+            var web = WebSession.Admin();
+            string currency = Guid.NewGuid().ToString(), code = WebSession.Unique("K", 6);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'港币', 'HK Dollar', 0.9)", currency, code);
+            Assert.Contains("reloadParent(", Click(web, "ParameterSet/ExchangeRateInfo.aspx?handle=add", "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.91", "ddlTYPE", "shipping",
+                "tbSTARTTIME", "2026-01-01", "tbENDTIME", "2026-12-31"));
+            string rate = Convert.ToString(WebSession.Scalar("SELECT GID FROM currency_exchange WHERE CURRENCYID = @p0", currency));
+            Assert.Equal("shipping", WebSession.Scalar("SELECT TYPE FROM currency_exchange WHERE GID = @p0", rate));
+
+            string edit = "ParameterSet/ExchangeRateInfo.aspx?handle=edit&id=" + rate;
+            Assert.Contains("value=\"0.91", web.Get(edit));
+            Click(web, edit, "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.92", "ddlTYPE", "shipping", "tbSTARTTIME", "2026-01-01", "tbENDTIME", "");
+            Assert.Equal(0.92m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE GID = @p0", rate)));
+            Assert.Equal(DBNull.Value, WebSession.Scalar("SELECT ENDTIME FROM currency_exchange WHERE GID = @p0", rate));
+
+            Click(web, edit, "ibDel");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE GID = @p0", rate)));
+        }
     }
 }
