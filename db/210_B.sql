@@ -42,3 +42,10 @@ GO
 -- list searches it with LIKE), not a number.
 ALTER TABLE [dbo].[code_package] ALTER COLUMN [PKGS] nvarchar(200) NULL
 GO
+
+-- The settlement modes that the settlement mode grid starts from (it saves its rows against the
+-- ones already there, and finds none in an empty table).
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000011', '01', N'现金', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000012', '02', N'电汇', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000013', '03', N'支票', '')
+GO

@@ -4,12 +4,16 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ATCodeCurrencySet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="divsave" runat="server"></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Save" onclick="save()" />
+        <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>NAME</th><th>DESCRIPTION</th><th>DEFAULTRATE</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -17,5 +21,30 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
     </form>
+    <script type="text/javascript">
+        // the grid's columns, as the code-behind's JsonCodeCurrencySetEntity names them (CodeCurrencySet1 is the row's id)
+        var names = ["CodeCurrencySet2", "CodeCurrencySet3", "CodeCurrencySet4", "CodeCurrencySet5", "CodeCurrencySet6"];
+        function search() {
+            Grid.load("grid", "CodeCurrencySetGridSource.aspx?read=1", null, function () {
+                var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
+                for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
+            });
+        }
+        // the edited rows as the JSON that the code-behind reads from recvContainer
+        function save() {
+            var rows = Grid.json("grid", names), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var item = { "$type": "CalbeRo.Models.JsonCodeCurrencySetEntity, CalbeRo" };
+                item["CodeCurrencySet1"] = rows[i].id;
+                for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                list.push(item);
+            }
+            var group = { "$type": "CalbeRo.Models.JsonCodeCurrencySetGroupEntity, CalbeRo" };
+            group["JsonCodeCurrencySetEntities"] = list;
+            document.getElementById("recvContainer").value = JSON.stringify(group);
+            document.getElementById("form1").submit();
+        }
+        search();
+    </script>
 </body>
 </html>

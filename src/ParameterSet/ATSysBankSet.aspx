@@ -4,6 +4,7 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ATSysBankSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,6 +12,9 @@
         <div id="divsave" runat="server"></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Save" onclick="save()" />
+        <table id="grid" border="1"><thead><tr><th>NAME</th><th>BANKNAME</th><th>ACCOUNT</th><th>CURRENCY</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -18,5 +22,30 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
     </form>
+    <script type="text/javascript">
+        // the grid's columns, as the code-behind's JsonSysBankEntity names them (SysBank1 is the row's id)
+        var names = ["SysBank2", "SysBank3", "SysBank4", "SysBank5", "SysBank6"];
+        function search() {
+            Grid.load("grid", "ATSysBankSetGridSource.aspx?read=1" + "&codename=" + escape(document.getElementById("tbCODENAME").value), null, function () {
+                var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
+                for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
+            });
+        }
+        // the edited rows as the JSON that the code-behind reads from recvContainer
+        function save() {
+            var rows = Grid.json("grid", names), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var item = { "$type": "CalbeRo.Models.JsonSysBankEntity, CalbeRo" };
+                item["SysBank1"] = rows[i].id;
+                for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                list.push(item);
+            }
+            var group = { "$type": "CalbeRo.Models.JsonSysBankGroupEntity, CalbeRo" };
+            group["JsonSysBankEntities"] = list;
+            document.getElementById("recvContainer").value = JSON.stringify(group);
+            document.getElementById("form1").submit();
+        }
+        search();
+    </script>
 </body>
 </html>

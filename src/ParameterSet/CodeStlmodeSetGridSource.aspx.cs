@@ -64,7 +64,7 @@ namespace CalbeRo.ParameterSet
                 {
                     CodeStlmodeSetEntity model = new CodeStlmodeSetEntity();
                     model = cda.GetModel(tempGid);
-                    if (model.GID != null)
+                    if (model != null && model.GID != null)
                     {
                         num = cda.Delete(model.GID);
                     }

@@ -38,6 +38,24 @@ namespace CalbeRo.Tests
             return web.PostBack(path, page, "", values);
         }
 
+        /// <summary>The JSON that an edited grid's page script puts into recvContainer: each row's id, then its cells.</summary>
+        private static string GridJson(string group, string list, string entity, string prefix, params string[][] rows)
+        {
+            var items = new List<string>();
+            foreach (string[] row in rows)
+            {
+                string item = "{\"$type\":\"CalbeRo.Models." + entity + ", CalbeRo\"";
+                for (int i = 0; i < row.Length; i++) item += ",\"" + prefix + (i + 1) + "\":\"" + row[i] + "\"";
+                items.Add(item + "}");
+            }
+            return "{\"$type\":\"CalbeRo.Models." + group + ", CalbeRo\",\"" + list + "\":[" + string.Join(",", items) + "]}";
+        }
+
+        private static string SaveGrid(WebSession web, string page, string json)
+        {
+            return web.PostBack(page, web.Get(page), "", new Dictionary<string, string> { { "recvContainer", json } });
+        }
+
         private static string Esc(string value)
         {
             return Uri.EscapeDataString(value);
@@ -286,6 +304,26 @@ namespace CalbeRo.Tests
 
             Click(web, edit, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE GID = @p0", rate)));
+        }
+        [Fact]
+        public void SettlementModesAddedChangedAndDeletedThroughTheEditedGrid()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CodeStlmodeSet.aspx", out page);
+            Assert.Contains("CodeStlmodeSetGridSource.aspx?read=1", page);
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("S", 8), name = WebSession.Unique("信用证");
+            SaveGrid(web, "ParameterSet/CodeStlmodeSet.aspx", GridJson("JsonCodeStlmodeSetGroupEntity", "JsonCodeStlmodeSetEntities", "JsonCodeStlmodeSetEntity", "CodeStlmodeSet", new[] { gid, code, name, "" }));
+            Assert.Contains("<row id=\"" + gid + "\"><cell>" + code + "</cell><cell>" + name + "</cell><cell></cell></row>", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=1"));
+
+            // the finance screen changes only the finance code of the same rows
+            Assert.Contains("CodeStlmodeSetGridSource.aspx?read=1", web.Get("ParameterSet/ATCodeStlmodeSet.aspx"));
+            SaveGrid(web, "ParameterSet/ATCodeStlmodeSet.aspx", GridJson("JsonCodeStlmodeSetGroupEntity", "JsonCodeStlmodeSetEntities", "JsonCodeStlmodeSetEntity", "CodeStlmodeSet", new[] { gid, code, name, "1001" }));
+            Assert.Equal(gid + "," + code + "," + name + ",1001", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=recover&gid=" + gid));
+            SaveGrid(web, "ParameterSet/CodeStlmodeSet.aspx", GridJson("JsonCodeStlmodeSetGroupEntity", "JsonCodeStlmodeSetEntities", "JsonCodeStlmodeSetEntity", "CodeStlmodeSet", new[] { gid, code, name + "X", "1001" }));
+            Assert.Equal(name + "X", WebSession.Scalar("SELECT STLNAME FROM code_stlmode WHERE GID = @p0", gid));
+
+            Assert.Equal("1", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
+            Assert.Equal("-3", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
         }
     }
 }
