@@ -108,7 +108,7 @@ namespace CalbeRo.ParameterSet
                 {
                     CalbeRo.Models.CRMClientEntity tempCrmClientEntity = new CalbeRo.Models.CRMClientEntity();
                     tempCrmClientEntity = tempCrmClientDa.GetCrmClientInfoByGID(tempGid);
-                    if (tempCrmClientEntity.GID != null)
+                    if (tempCrmClientEntity != null && tempCrmClientEntity.GID != null)
                     {
                         iDeleteResult = tempCrmClientDa.DeleteCRMClientByGid(tempCrmClientEntity.GID);
                     }

@@ -325,5 +325,62 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
             Assert.Equal("-3", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
         }
+        [Fact]
+        public void BankAccountsListedByBankNameAndGivenTheirFinanceCode()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/ATSysBankSet.aspx", out page);
+            Assert.Contains("ATSysBankSetGridSource.aspx?read=1", page);
+            string gid = Guid.NewGuid().ToString(), bank = WebSession.Unique("招商银行");
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, BANKNAME, ACCOUNT, CURRENCY) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, '6225001', 'RMB')", gid, bank);
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>演示公司</cell><cell>" + bank + "</cell><cell>6225001</cell><cell>RMB</cell><cell></cell></row></rows>",
+                web.Data("ParameterSet/ATSysBankSetGridSource.aspx?read=1&codename=" + Esc(bank)));
+
+            SaveGrid(web, "ParameterSet/ATSysBankSet.aspx", GridJson("JsonSysBankGroupEntity", "JsonSysBankEntities", "JsonSysBankEntity", "SysBank", new[] { gid, "演示公司", bank, "6225001", "RMB", "100201" }));
+            Assert.Equal(gid + ",演示公司," + bank + ",6225001,RMB,100201", web.Data("ParameterSet/ATSysBankSetGridSource.aspx?read=recover&gid=" + gid));
+        }
+
+        [Fact]
+        public void DepartmentsListedByNameAndGivenTheirFinanceCode()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/ATSysDeptSet.aspx", out page);
+            Assert.Contains("ATSysDeptSetGridSource.aspx?read=1", page);
+            string gid = Guid.NewGuid().ToString(), dept = WebSession.Unique("财务部");
+            WebSession.Execute("INSERT INTO sys_dept (GID, DEPTNAME, LINKID) VALUES (@p0, @p1, 'C0000000-0000-0000-0000-000000000001')", gid, dept);
+            Assert.Contains("<row id=\"" + gid + "\"><cell>演示公司</cell><cell>" + dept + "</cell><cell></cell></row>", web.Data("ParameterSet/ATSysDeptSetGridSource.aspx?read=1&codename=" + Esc(dept)));
+
+            SaveGrid(web, "ParameterSet/ATSysDeptSet.aspx", GridJson("JsonSysDeptGroupEntity", "JsonSysDeptEntities", "JsonSysDeptEntity", "SysDept", new[] { gid, "演示公司", dept, "D01" }));
+            Assert.Equal("D01", WebSession.Scalar("SELECT FINANCESOFTCODE FROM sys_dept WHERE GID = @p0", gid));
+            Assert.Equal("-3", web.Data("ParameterSet/ATSysDeptSetGridSource.aspx?read=recover&gid=" + Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void CustomersListedByNameGivenTheirReceivableAndPayableCodesAndDeleted()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CRMClient.aspx", out page);
+            Assert.Contains("ATClientSetGridSource.aspx?read=1", page);
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("KH"), name = WebSession.Unique("远洋贸易");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION) VALUES (@p0, @p1, @p2, 'Ocean Trading')", gid, code, name);
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>" + code + "</cell><cell>" + name + "</cell><cell>Ocean Trading</cell><cell></cell><cell></cell></row></rows>",
+                web.Data("ParameterSet/ATClientSetGridSource.aspx?read=1&codename=" + Esc(name)));
+
+            SaveGrid(web, "ParameterSet/CRMClient.aspx", GridJson("JsonCRMClientGroupEntity", "JsonCRMClientEntities", "JsonCRMClientEntity", "CRMClient", new[] { gid, code, name, "Ocean Trading", "1122.01", "2202.01" }));
+            Assert.Equal(gid + "," + code + "," + name + ",Ocean Trading,1122.01,2202.01", web.Data("ParameterSet/ATClientSetGridSource.aspx?read=recover&gid=" + gid));
+            Assert.Equal("1", web.Data("ParameterSet/ATClientSetGridSource.aspx?read=delete&gid=" + gid));
+            Assert.Equal("-3", web.Data("ParameterSet/ATClientSetGridSource.aspx?read=delete&gid=" + gid));
+        }
+
+        [Fact]
+        public void UsersFinanceCodesListedByNameAndRecovered()
+        {
+            var web = WebSession.Admin();
+            string grid = web.Data("ParameterSet/ATUserSetGridSource.aspx?read=1&codename=admin");
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM user_baseinfo WHERE USERID = 'U0000000-0000-0000-0000-000000000001'"));
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>admin</cell><cell>管理员</cell><cell></cell></row></rows>", grid);
+            Assert.Equal(gid + ",admin,管理员,", web.Data("ParameterSet/ATUserSetGridSource.aspx?read=recover&gid=" + gid));
+            Assert.Equal("-2", web.Data("ParameterSet/ATUserSetGridSource.aspx"));
+        }
     }
 }
