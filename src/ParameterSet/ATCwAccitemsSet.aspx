@@ -32,6 +32,14 @@
             Grid.load("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
+                // DC: the value, then its choices (借/贷)
+                var rows = document.getElementById("grid").tBodies[0].rows;
+                for (var r = 0; r < rows.length; r++) {
+                    var dc = rows[r].cells[2], value = dc.textContent.charAt(0);
+                    dc.contentEditable = "false";
+                    dc.innerHTML = "<select><option>借</option><option>贷</option></select>";
+                    dc.firstChild.value = value;
+                }
             });
         }
         // the edited rows as the JSON that the code-behind reads from recvContainer
@@ -41,6 +49,8 @@
                 var item = { "$type": "CalbeRo.Models.JsonATCwAccitemsSetEntity, CalbeRo" };
                 item["ATCwAccitemsSet1"] = rows[i].id;
                 for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                // the yes/no columns (ISFCY ... ISITEMACC) are booleans
+                for (var k = 5; k <= 9; k++) item["ATCwAccitemsSet" + k] = item["ATCwAccitemsSet" + k] === "1" || item["ATCwAccitemsSet" + k] === "true";
                 list.push(item);
             }
             var group = { "$type": "CalbeRo.Models.JsonATCwAccitemsSetGroupEntity, CalbeRo" };

@@ -382,5 +382,24 @@ namespace CalbeRo.Tests
             Assert.Equal(gid + ",admin,管理员,", web.Data("ParameterSet/ATUserSetGridSource.aspx?read=recover&gid=" + gid));
             Assert.Equal("-2", web.Data("ParameterSet/ATUserSetGridSource.aspx"));
         }
+        [Fact]
+        public void AccountItemsAddedChangedRecoveredAndDeletedThroughTheEditedGrid()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/ATCwAccitemsSet.aspx", out page);
+            Assert.Contains("ATCwAccitemsSetGridSource.aspx?read=1", page);
+            string gid = Guid.NewGuid().ToString(), acc = WebSession.Unique("6601", 10);
+            string[] row = { gid, acc, "销售费用", "借", "false", "true", "false", "false", "false", "费用" };
+            SaveGrid(web, "ParameterSet/ATCwAccitemsSet.aspx", GridJson("JsonATCwAccitemsSetGroupEntity", "JsonATCwAccitemsSetEntities", "JsonATCwAccitemsSetEntity", "ATCwAccitemsSet", row));
+            Assert.Equal(gid + "," + acc + ",销售费用,借,0,1,0,0,0,费用", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=recover&gid=" + gid));
+            Assert.Contains("<row id=\"" + gid + "\"><cell>" + acc + "</cell><cell>销售费用</cell>", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=1"));
+
+            row[2] = "营业费用";
+            row[3] = "贷";
+            SaveGrid(web, "ParameterSet/ATCwAccitemsSet.aspx", GridJson("JsonATCwAccitemsSetGroupEntity", "JsonATCwAccitemsSetEntities", "JsonATCwAccitemsSetEntity", "ATCwAccitemsSet", row));
+            Assert.Equal(gid + "," + acc + ",营业费用,贷,0,1,0,0,0,费用", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=recover&gid=" + gid));
+            Assert.Equal("1", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=delete&gid=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_accitems WHERE GID = @p0", gid)));
+        }
     }
 }
