@@ -401,5 +401,44 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=delete&gid=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_accitems WHERE GID = @p0", gid)));
         }
+        [Fact]
+        public void KeyValuesOfAKeyTypeAddedListedAndDeleted()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CrmKeyCodeSet.aspx", out page);
+            Assert.Contains("<option value=\"客户拜访方式\">客户拜访方式</option>", page);
+            string id = web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=add");
+            id = id.Substring(id.IndexOf("<row id=\"") + 9, 36);
+            string value = WebSession.Unique("电话拜访");
+            string json = "[{\"keyid\":\"" + id + "\",\"keytype\":\"客户拜访方式\",\"keycalue\":\"" + value + "\"}]";
+            web.PostBack("ParameterSet/CrmKeyCodeSet.aspx", page, "", new Dictionary<string, string> { { "recvContainer", json }, { "h_post", "1" }, { "ddlKEYTYPE", "客户拜访方式" } });
+            Assert.Contains("<row id=\"" + id + "\"><cell>0</cell><cell>" + value + "</cell></row>", web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=list&keytype=" + Esc("客户拜访方式")));
+            // the visit forms offer it
+            Assert.Equal(value, WebSession.Scalar("SELECT KEYVALUE FROM crm_key_code WHERE KEYTYPE = N'客户拜访方式' AND ID = @p0", id));
+
+            Assert.Equal("1", web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=delete&gids=" + id));
+            Assert.DoesNotContain(id, web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=list&keytype=" + Esc("客户拜访方式")));
+        }
+
+        [Fact]
+        public void NumberingRuleOfABusinessSavedAndShownAgain()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CodeRuleSet.aspx", out page);
+            Assert.Contains("<option selected=\"selected\" value=\"1\">海运出口</option>", page);
+            Assert.Contains("value=\"分提单号\">分提单号</option>", page);
+            WebSession.Execute("DELETE FROM code_rule WHERE RULETYPE = 1 AND RULENAME = N'分提单号'");
+            var fields = new Dictionary<string, string> { { "ddlRULETYPE", "1" }, { "ddlRULENAME", "分提单号" }, { "tbRULECONTENT", "HBL" }, { "ddlRULEDATE", "YYYYMM" },
+                { "ddlRULEYEAR", "4" }, { "tbRULENOLENGTH", "5" }, { "cbISSTARTUSING", "on" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } };
+            Assert.Contains("成功提交", web.PostBack("ParameterSet/CodeRuleSet.aspx", page, "", fields));
+            Assert.Equal("5", WebSession.Scalar("SELECT RULENOLENGTH FROM code_rule WHERE RULETYPE = 1 AND RULENAME = N'分提单号'"));
+
+            // the screen opens on the saved rule, which a second save changes
+            string shown = web.Get("ParameterSet/CodeRuleSet.aspx");
+            Assert.Contains("value=\"5\"", shown);
+            fields["tbRULENOLENGTH"] = "6";
+            Assert.Contains("成功提交", web.PostBack("ParameterSet/CodeRuleSet.aspx", shown, "", fields));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_rule WHERE RULETYPE = 1 AND RULENAME = N'分提单号' AND RULENOLENGTH = '6'")));
+        }
     }
 }
