@@ -49,3 +49,8 @@ INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000
 INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000012', '02', N'电汇', '')
 INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000013', '03', N'支票', '')
 GO
+
+-- A template fee's UNIT is the charging unit's name (TEU, 单票...), as both the WebForms and the
+-- MVC template screens write it, not a number.
+ALTER TABLE [dbo].[code_fee_templatedetail] ALTER COLUMN [UNIT] nvarchar(200) NULL
+GO

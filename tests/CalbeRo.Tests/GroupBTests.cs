@@ -440,5 +440,30 @@ namespace CalbeRo.Tests
             Assert.Contains("成功提交", web.PostBack("ParameterSet/CodeRuleSet.aspx", shown, "", fields));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_rule WHERE RULETYPE = 1 AND RULENAME = N'分提单号' AND RULENOLENGTH = '6'")));
         }
+        [Fact]
+        public void FeeTemplatesSavedWithTheirFeesListedAndAFeeDeleted()
+        {
+            string list;
+            var web = FromMenu("ParameterSet/CodeFeeTemplateSet.aspx", out list);
+            Assert.Contains("CodeFeeTemplateSetGridSource.aspx?handle=list", list);
+            string name = WebSession.Unique("出口模板"), form = "ParameterSet/CodeFeeTemplateSetEdit.aspx?handle=add";
+            string page = web.Get(form);
+            Assert.Contains("保存成功", web.PostBack(form, page, "", new Dictionary<string, string> {
+                { "h_post", "2" }, { "sel_optype", "1" }, { "sel_feetype", "1" }, { "txt_name", name }, { "txt_description", "FOB" }, { "txt_remark", "" } }));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee_template WHERE NAME = @p0", name));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"海运出口\",\"收\",\"" + name + "\",\"FOB\",\"管理员\"",
+                web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=list&cur_page=1&show_page=30&hid_sel=" + Esc(" and NAME='" + name + "'")));
+
+            string edit = "ParameterSet/CodeFeeTemplateSetEdit.aspx?handle=edit&id=" + gid, detail = Guid.NewGuid().ToString();
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + name + "\"", page);
+            string fees = "[{\"id\":\"" + detail + "\",\"type\":\"1\",\"fname\":\"海运费\",\"cust\":\"\",\"client\":\"委托单位\",\"unit\":\"TEU\",\"price\":\"1200\",\"cur\":\"USD\",\"exchange\":\"6.5\",\"remark\":\"\",\"sort\":\"1\"}]";
+            Assert.Contains("保存成功", web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post", "1" }, { "h_feecache", fees } }));
+            Assert.Equal("{rows:[{id:\"" + detail + "\",data:[\"0\",\"海运费\",\"委托单位\",\"\",\"TEU\",\"1200.0000\",\"USD\",\"6.5000\",\"\",\"1\"]}]}",
+                web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
+
+            Assert.Equal("1", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=deletedetail&detailid=" + detail));
+            Assert.Equal("{rows:[]}", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
+        }
     }
 }
