@@ -465,5 +465,21 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=deletedetail&detailid=" + detail));
             Assert.Equal("{rows:[]}", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
         }
+        [Fact]
+        public void FeeTemplatePickerListsTemplatesOfAFeeTypeWithTheirFeesAndDeletesOne()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), detail = Guid.NewGuid().ToString(), name = WebSession.Unique("付费模板");
+            WebSession.Execute("INSERT INTO code_fee_template (GID, OPTYPE, FEETYPE, NAME, DESCRIPTION, CREATEUSER, CREATETIME) VALUES (@p0, 2, 2, @p1, 'CIF', 'U0000000-0000-0000-0000-000000000001', GETDATE())", gid, name);
+            WebSession.Execute("INSERT INTO code_fee_templatedetail (GID, TEMPLATEID, FEENAME, CLIENT, UNIT, UNITPRICE, CURRENCY, EXCHANGERATE, SORT, FEETYPE, CREATEUSER) VALUES (@p0, @p1, N'码头费', 3, N'单票', 300, 'RMB', 1, 1, '2', 'U0000000-0000-0000-0000-000000000001')", detail, gid);
+
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"海运进口\",\"付费\",\"" + name + "\",\"CIF\",\"管理员\"", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=templatelist&cur_page=1&show_page=500"));
+            Assert.Contains("{id:\"" + gid + "\"", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=poptemplate&type=2&cur_page=1&show_page=500"));
+            Assert.DoesNotContain(gid, web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=poptemplate&type=1&cur_page=1&show_page=500"));
+            Assert.Contains("{id:\"" + detail + "\",data:[\"0\",\"码头费\"", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
+
+            Assert.Equal("1", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=deletetemplate&id=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_template WHERE GID = @p0", gid)));
+        }
     }
 }
