@@ -54,3 +54,10 @@ GO
 -- MVC template screens write it, not a number.
 ALTER TABLE [dbo].[code_fee_templatedetail] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO
+
+-- A branch's sea export defaults (PreferencesSet): KGS is the weight the bills show (毛重/净重),
+-- and the row is found again by its GID.
+ALTER TABLE [dbo].[subcomp_seae_def] ALTER COLUMN [KGS] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[subcomp_seae_def] ADD CONSTRAINT [DF_subcomp_seae_def_GID] DEFAULT (newid()) FOR [GID]
+GO

@@ -481,5 +481,38 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=deletetemplate&id=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_template WHERE GID = @p0", gid)));
         }
+        [Fact]
+        public void BranchSeaExportDefaultsSavedAndOfferedToTheBookingForms()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/PreferencesSet.aspx", out page);
+            // the screen also writes its login setting into src/vote.xml: the test leaves the file as it found it
+            string vote = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../src/vote.xml");
+            byte[] kept = System.IO.File.Exists(vote) ? System.IO.File.ReadAllBytes(vote) : null;
+            try
+            {
+                SaveBranchDefaults(web, page);
+            }
+            finally
+            {
+                if (kept != null) System.IO.File.WriteAllBytes(vote, kept);
+            }
+        }
+
+        private static void SaveBranchDefaults(WebSession web, string page)
+        {
+            string port = WebSession.Unique("SHANGHAI ");
+            var fields = new Dictionary<string, string> { { "hd_comboSubCompanyID", "DEMO" }, { "hd_comboPORTLOADID", "CNSHA" }, { "hd_comboPORTLOAD", port },
+                { "hd_comboBLFRT", "FREIGHT PREPAID" }, { "hd_comboSERVICE", "CY-CY" }, { "hd_kgs", "净重" }, { "chkIsShowRemember", "on" }, { "cbISCGOL", "on" },
+                { "ibEnter.x", "1" }, { "ibEnter.y", "1" } };
+            Assert.Contains("成功提交", web.PostBack("ParameterSet/PreferencesSet.aspx", page, "", fields));
+            Assert.Equal(port + "&&FREIGHT PREPAID&&CY-CY&&净重&&True&&False", web.Data("FeeCodes/SubCompSeaeDefAdapter.aspx?CORPID=DEMO"));
+
+            // saved again, the branch keeps one row of defaults
+            fields["hd_comboSERVICE"] = "CFS-CFS";
+            Assert.Contains("成功提交", web.PostBack("ParameterSet/PreferencesSet.aspx", page, "", fields));
+            Assert.Equal(port + "&&FREIGHT PREPAID&&CFS-CFS&&净重&&True&&False", web.Data("FeeCodes/SubCompSeaeDefAdapter.aspx?CORPID=DEMO"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM subcomp_seae_def WHERE PORTLOAD = @p0", port)));
+        }
     }
 }
