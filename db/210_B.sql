@@ -61,3 +61,10 @@ ALTER TABLE [dbo].[subcomp_seae_def] ALTER COLUMN [KGS] nvarchar(200) NULL
 GO
 ALTER TABLE [dbo].[subcomp_seae_def] ADD CONSTRAINT [DF_subcomp_seae_def_GID] DEFAULT (newid()) FOR [GID]
 GO
+
+-- The finance settings' DR and CR are account codes, read and written as text (CwDesignDA, the
+-- MVC finance settings), not amounts.
+ALTER TABLE [dbo].[cw_design] ALTER COLUMN [DR] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[cw_design] ALTER COLUMN [CR] nvarchar(200) NULL
+GO

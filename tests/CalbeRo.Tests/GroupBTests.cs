@@ -514,5 +514,26 @@ namespace CalbeRo.Tests
             Assert.Equal(port + "&&FREIGHT PREPAID&&CFS-CFS&&净重&&True&&False", web.Data("FeeCodes/SubCompSeaeDefAdapter.aspx?CORPID=DEMO"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM subcomp_seae_def WHERE PORTLOAD = @p0", port)));
         }
+        [Fact]
+        public void FinanceSettingsSavedIntoTheOneSettingsRow()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CwDesignSet.aspx", out page);
+            string word = WebSession.Unique("转", 6);
+            var fields = new Dictionary<string, string> { { "rblFSOFTCODE", "2" }, { "tbTVW", word }, { "tbBPVW", "付" }, { "tbBRTW", "收" }, { "tbAFFIXNO", "3" },
+                { "rblAMCODE", "2" }, { "tbAR", "1122" }, { "tbAP", "2202" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } };
+            Assert.Contains("操作成功", web.PostBack("ParameterSet/CwDesignSet.aspx", page, "", fields));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design")));
+            Assert.Equal(word, WebSession.Scalar("SELECT TVW FROM cw_design"));
+            Assert.Equal("1122", WebSession.Scalar("SELECT AR FROM cw_design"));
+
+            // opened again, the screen shows the saved row, and a second save changes it
+            page = web.Get("ParameterSet/CwDesignSet.aspx");
+            Assert.Contains("value=\"" + word + "\"", page);
+            fields["tbAFFIXNO"] = "4";
+            Assert.Contains("操作成功", web.PostBack("ParameterSet/CwDesignSet.aspx", page, "", fields));
+            Assert.Equal("4", Convert.ToString(WebSession.Scalar("SELECT AFFIXNO FROM cw_design")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design")));
+        }
     }
 }
