@@ -68,3 +68,10 @@ ALTER TABLE [dbo].[cw_design] ALTER COLUMN [DR] nvarchar(200) NULL
 GO
 ALTER TABLE [dbo].[cw_design] ALTER COLUMN [CR] nvarchar(200) NULL
 GO
+
+-- The ranges are the users' (user_authority_range), not the modules': UserAuthorityRangeSet joins the
+-- modules to a user's ranges and reads VISIBLERANGE/OPERATERANGE from the range side.
+ALTER TABLE [dbo].[user_authority_info] DROP COLUMN [VISIBLERANGE]
+GO
+ALTER TABLE [dbo].[user_authority_info] DROP COLUMN [OPERATERANGE]
+GO

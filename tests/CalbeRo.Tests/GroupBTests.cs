@@ -535,5 +535,28 @@ namespace CalbeRo.Tests
             Assert.Equal("4", Convert.ToString(WebSession.Scalar("SELECT AFFIXNO FROM cw_design")));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design")));
         }
+        [Fact]
+        public void UsersDataRangesSetPerModuleAndAUserRequiredFirst()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/UserAuthorityRangeSet.aspx", out page);
+            Assert.Contains("请先选择要设置权限的用户", web.PostBack("ParameterSet/UserAuthorityRangeSet.aspx", page, "", new Dictionary<string, string> { { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+
+            string user = Guid.NewGuid().ToString(), code = WebSession.Unique("u", 10), module = Guid.NewGuid().ToString(), description = WebSession.Unique("模块");
+            WebSession.Execute("INSERT INTO [user] (GID, CODENAME, SHOWNAME, ISDELETED, ISDISABLE) VALUES (@p0, @p1, N'操作员', 0, 0)", user, code);
+            WebSession.Execute("INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, ISDELETE) VALUES (@p0, @p1, @p2, 0)", module, "mod" + code, description);
+            // the list keys a module by the user's range row of it (AUTHORITYID), as a new user gets one per module
+            WebSession.Execute("INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES (@p0, @p1, @p2, 4, 4)", Guid.NewGuid().ToString(), user, module);
+            page = web.Get("ParameterSet/UserAuthorityRangeSet.aspx");
+            Assert.Contains("<option value=\"" + user + "\">" + code + " |  操作员</option>", page);
+
+            // the user's modules, each with its visible and operate range; an operate range under the visible one is raised to it
+            page = web.PostBack("ParameterSet/UserAuthorityRangeSet.aspx", page, "ListBox1", new Dictionary<string, string> { { "ListBox1", user } });
+            string item = System.Text.RegularExpressions.Regex.Match(page.Substring(page.IndexOf(description)), "name=\"(dllist\\$ctl\\d+)\\$RadioButtonList1\"").Groups[1].Value;
+            Assert.Contains("成功提交", web.PostBack("ParameterSet/UserAuthorityRangeSet.aspx", page, "", new Dictionary<string, string> {
+                { "ListBox1", user }, { item + "$RadioButtonList1", "2" }, { item + "$RadioButtonList2", "0" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT VISIBLERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
+            Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT OPERATERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
+        }
     }
 }
