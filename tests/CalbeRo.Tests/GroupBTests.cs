@@ -558,5 +558,61 @@ namespace CalbeRo.Tests
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT VISIBLERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT OPERATERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
         }
+        [Fact]
+        public void CodeTableLookupsOfferWhatTheCodeScreensEntered()
+        {
+            var web = WebSession.Admin();
+            string lane = WebSession.Unique("航线"), frt = WebSession.Unique("COLLECT "), service = WebSession.Unique("DOOR-DOOR "), port = WebSession.Unique("PIRAEUS ");
+            Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=add", "tbLANEID", lane, "tbLANE", lane, "hdLANE", lane);
+            Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", frt);
+            Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service);
+            string laneGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_lanes WHERE LANEID = @p0", lane));
+            Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", port, "hd_comboLANEGID", laneGid, "tbEDICODE", "GRPIR");
+            string portId = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_disport WHERE PORT = @p0", port));
+
+            Assert.Contains("<option value=\"" + lane + "\">" + lane + " | " + lane + "</option>", web.Data("FeeCodes/TCodeLanesAdapter.aspx?mask=A&pos=0"));
+            Assert.Contains("<option value=\"" + frt + "\">" + frt + "</option>", web.Data("FeeCodes/TCodeFrtAdapter.aspx?mask=C&pos=0"));
+            Assert.StartsWith("<?xml version=\"1.0\"?><complete add=\"true\"><option", web.Data("FeeCodes/TcodeServiceAdapter.aspx?mask=D&pos=1"));
+            Assert.Contains("<option value=\"" + service + "\">" + service + "</option>", web.Data("FeeCodes/TcodeServiceAdapter.aspx?mask=D&pos=1"));
+            // the discharge port picker: the ports from what was typed, a port's lane and its EDI code
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + portId + "\">" + port + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/TCodeDisportAdapter2.aspx?mask=P&pos=0&strSel=" + Esc(port)));
+            Assert.Equal(lane, web.Data("FeeCodes/TCodeDisportAdapter2.aspx?port=" + Esc(port)));
+            Assert.Equal("GRPIR", web.Data("FeeCodes/TCodeDisportAdapter2.aspx?edicode=" + Esc(port)));
+
+            // fixed choices of the booking forms
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"海运\">海运</option><option value=\"空运\">空运</option><option value=\"陆运\">陆运</option><option value=\"铁路\">铁路</option></complete>",
+                web.Data("FeeCodes/TRANTYPEAdapter.aspx?mask=A&pos=0"));
+            Assert.Contains("<option value=\"MON\">MON</option>", web.Data("FeeCodes/WEEKAdapter.aspx?mask=A&pos=0"));
+            Assert.Contains("<option value=\"整箱\">整箱</option>", web.Data("FeeCodes/BLTYPEAdapter.aspx?mask=A&pos=0"));
+            Assert.Contains("<option value=\"1\">1 | 标准提单</option>", web.Data("FeeCodes/TCodeTemplateAdapter.aspx?mask=A&pos=0"));
+        }
+
+        [Fact]
+        public void VoyageSourceCountryAndGoodsLookupsAnswerForTheChosenParent()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("MAERSK "), voyage = WebSession.Unique("E", 6), source = WebSession.Unique("网络"), detail = WebSession.Unique("官网");
+            string code = WebSession.Unique("G"), chau = WebSession.Unique("洲");
+            Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbEDICODE", "MSK");
+            string vsid = Convert.ToString(WebSession.Scalar("SELECT VSID FROM code_vessel WHERE VESSEL = @p0", vessel));
+            Enter(web, "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, "tbVESSEL", vessel, "tbVOYNO", voyage);
+            Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source);
+            string sourceId = Convert.ToString(WebSession.Scalar("SELECT SOURCEID FROM code_source WHERE SOURCENAME = @p0", source));
+            Enter(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + sourceId, "tbSOURCEDETAIL", detail);
+            string detailId = Convert.ToString(WebSession.Scalar("SELECT SOURCEDETAILID FROM code_source_detail WHERE SOURCEID = @p0", sourceId));
+            Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", code, "tbDESCRIP", "STEEL COILS");
+            WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, CHAU) VALUES (@p0, 'ZQ', 'ZQLAND', @p1)", Guid.NewGuid().ToString(), chau);
+
+            string voyageId = Convert.ToString(WebSession.Scalar("SELECT VOID FROM code_voyno WHERE VSID = @p0", vsid));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + voyageId + "\">" + voyage + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/TCodeVoynoAdapter.aspx?mask=E&pos=0&strVESSEL=" + vsid));
+            Assert.Equal("MSK", web.Data("FeeCodes/TCodeVesselAdapter.aspx?edicode=" + Esc(vessel)));
+            Assert.Contains("<option value=\"" + sourceId + "\">" + source + "</option>", web.Data("FeeCodes/tTCodeSourceAdapter.aspx?mask=W&pos=0"));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + detailId + "\">" + detail + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/TCodeSourceDetailAdapter.aspx?mask=W&pos=0&strSOURCEID=" + sourceId));
+            Assert.Equal("STEEL COILS", web.Data("FeeCodes/GOODCODEAdapter.aspx?GOODCODE=" + code));
+            Assert.Contains("<option value=\"" + chau + "\">" + chau + "</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=chau"));
+        }
     }
 }
