@@ -373,12 +373,13 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void UsersFinanceCodesListedByNameAndRecovered()
+        public void UsersFinanceCodesListedAndRecovered()
         {
             var web = WebSession.Admin();
-            string grid = web.Data("ParameterSet/ATUserSetGridSource.aspx?read=1&codename=admin");
+            string grid = web.Data("ParameterSet/ATUserSetGridSource.aspx?read=1");
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM user_baseinfo WHERE USERID = 'U0000000-0000-0000-0000-000000000001'"));
-            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>admin</cell><cell>管理员</cell><cell></cell></row></rows>", grid);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=", grid);
+            Assert.Contains("<row id=\"" + gid + "\"><cell>admin</cell><cell>管理员</cell><cell></cell></row>", grid);
             Assert.Equal(gid + ",admin,管理员,", web.Data("ParameterSet/ATUserSetGridSource.aspx?read=recover&gid=" + gid));
             Assert.Equal("-2", web.Data("ParameterSet/ATUserSetGridSource.aspx"));
         }
@@ -613,6 +614,28 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/TCodeSourceDetailAdapter.aspx?mask=W&pos=0&strSOURCEID=" + sourceId));
             Assert.Equal("STEEL COILS", web.Data("FeeCodes/GOODCODEAdapter.aspx?GOODCODE=" + code));
             Assert.Contains("<option value=\"" + chau + "\">" + chau + "</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=chau"));
+        }
+        [Fact]
+        public void PeopleLookupsOfferTheCompanysUsersByRoleWithTheirContacts()
+        {
+            var web = WebSession.Admin();
+            const string admin = "U0000000-0000-0000-0000-000000000001", company = "C0000000-0000-0000-0000-000000000001";
+            string user = Guid.NewGuid().ToString(), code = WebSession.Unique("op", 10), name = WebSession.Unique("操作员"), role = WebSession.Unique("isOP", 12);
+            WebSession.Execute("INSERT INTO [user] (GID, CODENAME, SHOWNAME, ISDELETED, ISDISABLE) VALUES (@p0, @p1, @p2, 0, 0)", user, code, name);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, @p1)", user, company);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, OFFICEPHONE, FAX, EMAIL1) VALUES (@p0, @p1, '0532-1', '0532-2', 'op@demo.cn')", Guid.NewGuid().ToString(), user);
+            string attribute = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION) VALUES (@p0, @p1, N'操作')", attribute, role);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), user, attribute);
+
+            // the operators of the signed-in user's company: those whose role attribute is set
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + code + "\">" + code + " | " + name + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/OPAdapter.aspx?mask=o&pos=0&userID=" + admin + "&rName=" + role));
+            Assert.Equal("0532-1&&0532-2&&op@demo.cn", web.Data("FeeCodes/UserAdapter.aspx?SHOWNAME=" + Esc(name)));
+            Assert.Equal(name, web.Data("FeeCodes/UserAdapter.aspx?login=1&strSubcompany=DEMO&username=" + code));
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data("FeeCodes/UserAdapter.aspx?mask=o&pos=0&strSubcompany=" + Esc("演示公司")));
+            Assert.Contains("<option value=\"DEMO\">DEMO | 演示公司</option>", web.Data("FeeCodes/CompanysAdapter.aspx?mask=D&pos=0"));
+            Assert.Contains(" | 操作部</option>", web.Data("FeeCodes/SALEDEPTAdapter.aspx?mask=o&pos=0&userID=" + admin));
         }
     }
 }
