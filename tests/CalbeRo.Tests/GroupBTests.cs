@@ -637,5 +637,32 @@ namespace CalbeRo.Tests
             Assert.Contains("<option value=\"DEMO\">DEMO | 演示公司</option>", web.Data("FeeCodes/CompanysAdapter.aspx?mask=D&pos=0"));
             Assert.Contains(" | 操作部</option>", web.Data("FeeCodes/SALEDEPTAdapter.aspx?mask=o&pos=0&userID=" + admin));
         }
+        [Fact]
+        public void CustomerLookupsOfferTheCompanysCustomersTheirTermsAndContacts()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("KH"), name = WebSession.Unique("客户"), full = name + "有限公司";
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP, STLNAME, RMBBillRises, RMBBank, RMBAccount, ADDR, SALE, BILLRISES1, BILLRISES2, USDBillRises) " +
+                "VALUES (@p0, @p1, @p2, @p3, 'C0000000-0000-0000-0000-000000000001', 0, N'月结', @p3, N'中国银行', '001', N'青岛', N'管理员', @p3, @p3, 'ZZ LTD')", gid, code, name, full);
+            string contact = Guid.NewGuid().ToString(), person = WebSession.Unique("联系人");
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, CODENAME, SHOWNAME, TEL, FAX, EMAIL, ISOPERATOR, ISDELETED) VALUES (@p0, @p1, 'c1', @p2, '0532-8', '0532-9', 'op@client.cn', 1, 0)", contact, gid, person);
+
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data("FeeCodes/WebCrmClientAdapter.aspx?mask=K&pos=0"));
+            Assert.Equal("{customer:[{\"id\":\"" + gid + "\",\"code\":\"" + code + "\",\"name\":\"" + name + "\",\"stl\":\"3\"}]}", web.Data("FeeCodes/CRMClientInfo.aspx?handle=clientstl&name=" + Esc(name)));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + full + "\">" + full + "</option><option value=\"" + full + "\">" + full + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/CRMClientInfo.aspx?mask=a&pos=0&type=1&name=" + Esc(name)));
+            // the USD title differs from the full name: the form asks whether to set them all to it
+            Assert.Equal("发票和支票抬头是否要全部默认为公司全称？", web.Data("FeeCodes/CRMClientInfo.aspx?handle=rises&gid=" + gid));
+            Assert.Equal(full + "&&中国银行&&001&&青岛", web.Data("FeeCodes/CLIENTCURRENCYIDAdapter.aspx?CURRENCY=RMB&CUSTOMERNAME=" + Esc(name)));
+            Assert.Equal("管理员", web.Data("FeeCodes/CLIENTCURRENCYIDAdapter.aspx?SALE=1&CUSTOMERNAME=" + Esc(name)));
+            Assert.Equal("&&&&&&月结&&", web.Data("FeeCodes/STLDATEAdapter.aspx?CUSTOMERNAME=" + Esc(name)));
+
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + person + "\">" + person + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/InfoClientContactAdapter.aspx?mask=a&pos=0&CUSTOMERNAME=" + Esc(name)));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + contact + "\">" + person + "</option><option value=\"\"></option></complete>",
+                web.Data("FeeCodes/OPERATORAdapter.aspx?mask=a&pos=0&rName=ISOPERATOR&CUSTOMERNAME=" + Esc(name)));
+            Assert.Equal("0532-8，0532-9，op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?SHOWNAME=" + Esc(person) + "&CUSTOMERNAME=" + Esc(name)));
+            Assert.Equal("0532-8&&0532-9&&op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?rName=ISOPERATOR&SHOWNAME=" + Esc(person)));
+        }
     }
 }
