@@ -664,5 +664,33 @@ namespace CalbeRo.Tests
             Assert.Equal("0532-8，0532-9，op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?SHOWNAME=" + Esc(person) + "&CUSTOMERNAME=" + Esc(name)));
             Assert.Equal("0532-8&&0532-9&&op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?rName=ISOPERATOR&SHOWNAME=" + Esc(person)));
         }
+        [Fact]
+        public void LclCarrierPricesLockedAndUnlockedUnlessPublished()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), carrier = WebSession.Unique("LINE");
+            WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, LOCKFLAG, CARRIER) VALUES (@p0, 'LCL', 0, @p1)", gid, carrier);
+            const string adapter = "FeeCodes/CrmPriceCarrierLCLListAdapter.ashx?handle=btSubmit&hdLOCKFLAGGID=";
+            Assert.Equal("", web.Data(adapter + gid + "&isLOCKFLAGGID=1"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", gid)));
+            Assert.Equal("", web.Data(adapter + gid + "&isLOCKFLAGGID=0"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 0", gid)));
+
+            // a price published to the booking portal stays locked until it is withdrawn
+            WebSession.Execute("UPDATE crm_price_carrier SET LOCKFLAG = 1 WHERE GID = @p0", gid);
+            WebSession.Execute("INSERT INTO eb_pricequery (GID, LINKGID, TYPE) VALUES (@p0, @p1, 'LCL')", Guid.NewGuid().ToString(), gid);
+            Assert.Equal("有已发布的数据，请先取消数据发布！", web.Data(adapter + gid + "&isLOCKFLAGGID=0"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", gid)));
+        }
+
+        [Fact]
+        public void CurrencyDescriptionLookupAnswersByCode()
+        {
+            var web = WebSession.Admin();
+            string code = WebSession.Unique("D", 6);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'新币', 'Singapore Dollar', 5.3)", Guid.NewGuid().ToString(), code);
+            Assert.Equal("Singapore Dollar", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code));
+            Assert.Equal("", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code + "X"));
+        }
     }
 }
