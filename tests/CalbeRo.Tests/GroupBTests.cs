@@ -692,5 +692,22 @@ namespace CalbeRo.Tests
             Assert.Equal("Singapore Dollar", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code));
             Assert.Equal("", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code + "X"));
         }
+        [Fact]
+        public void BankAndAccountLookupsOfferTheCompanysBanksAndTheLedgerAccounts()
+        {
+            var web = WebSession.Admin();
+            string bank = WebSession.Unique("建设银行"), account = WebSession.Unique("6227", 12), code = WebSession.Unique("CCB", 8), acc = WebSession.Unique("1002", 10);
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, CODENAME, BANKNAME, ACCOUNT, CURRENCY, FINANCESOFTCODE) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p2, @p3, 'USD', @p4)",
+                Guid.NewGuid().ToString(), code, bank, account, acc);
+
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + bank + "</option>", web.Data("FeeCodes/SysBankAdapter.aspx?mask=C&pos=0&strIS=USD"));
+            Assert.DoesNotContain(bank, web.Data("FeeCodes/SysBankAdapter.aspx?mask=C&pos=0&strIS=RMB"));
+            Assert.Equal(account, web.Data("FeeCodes/PAYBANKACCOUNTAdapter.aspx?CURRENCY=USD&BANKNAME=" + Esc(bank)));
+            Assert.Contains("<option value=\"" + bank + "\">" + bank + "</option>", web.Data("FeeCodes/CompanyInfo.aspx?mask=a&pos=0&type=1&currency=USD"));
+            Assert.Contains("<option value=\"" + account + "\">" + account + "</option>", web.Data("FeeCodes/CompanyInfo.aspx?mask=a&pos=0&type=2&currency=USD"));
+            // the ledger accounts: the account items and the banks' finance codes
+            Assert.Contains("<option value=\"" + acc + "\">" + acc + " | " + bank + "</option>", web.Data("FeeCodes/ACCIDAdapter.aspx?mask=1&pos=0"));
+            Assert.Equal(bank, web.Data("FeeCodes/ACCIDAdapter.aspx?handle=accid&accid=" + acc));
+        }
     }
 }
