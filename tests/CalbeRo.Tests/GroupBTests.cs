@@ -709,5 +709,20 @@ namespace CalbeRo.Tests
             Assert.Contains("<option value=\"" + acc + "\">" + acc + " | " + bank + "</option>", web.Data("FeeCodes/ACCIDAdapter.aspx?mask=1&pos=0"));
             Assert.Equal(bank, web.Data("FeeCodes/ACCIDAdapter.aspx?handle=accid&accid=" + acc));
         }
+        [Fact]
+        public void ShipperPickerListsACustomersShippersAndGivesThePickedOnesDetail()
+        {
+            var web = WebSession.Admin();
+            string code = WebSession.Unique("KH"), name = WebSession.Unique("货主"), shipper = WebSession.Unique("SH"), other = WebSession.Unique("SH");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p2, 0)", Guid.NewGuid().ToString(), code, name);
+            WebSession.Execute("INSERT INTO info_shipper (SHIPPERID, CODENAME, SHORTNAME, SHIPPERDETAIL, SHIPPERTYPE, ISPUBLIC) VALUES (@p0, @p1, 'QD STEEL', 'QINGDAO STEEL CO. LTD', 1, 0)", shipper, code);
+            WebSession.Execute("INSERT INTO info_shipper (SHIPPERID, CODENAME, SHORTNAME, SHIPPERDETAIL, SHIPPERTYPE, ISPUBLIC) VALUES (@p0, 'OTHER', 'OTHER CO', 'OTHER CO. LTD', 1, 0)", other);
+
+            string shippers = web.Data("FeeCodes/InfoShipperAdapter.aspx?mask=Q&pos=0&shippertype=1&SHORTNAME=" + Esc(name));
+            Assert.Contains("<option value=\"" + shipper + "\">" + shipper + " | QD STEEL</option>", shippers);
+            Assert.DoesNotContain(other, shippers);
+            Assert.Equal("QINGDAO STEEL CO. LTD", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper));
+            Assert.Equal("", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper + "X"));
+        }
     }
 }
