@@ -724,5 +724,33 @@ namespace CalbeRo.Tests
             Assert.Equal("QINGDAO STEEL CO. LTD", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper));
             Assert.Equal("", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper + "X"));
         }
+        [Fact]
+        public void BookingRegisterPickersOfferSourcesDepartmentsSalesmenAndTheCustomersContactsAndConsignees()
+        {
+            var web = WebSession.Admin();
+            const string page = "FeeCodes/OpSeaBookingRegisterWZ.aspx?ctype=xml&mask=a&pos=0";
+            string source = WebSession.Unique("来源"), user = Guid.NewGuid().ToString(), code = WebSession.Unique("sa", 10), sale = WebSession.Unique("销售");
+            Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source);
+            string sourceId = Convert.ToString(WebSession.Scalar("SELECT SOURCEID FROM code_source WHERE SOURCENAME = @p0", source));
+            Assert.Contains("<option value=\"" + sourceId + "\">" + source + "</option>", web.Data(page + "&handle=codesource"));
+            Assert.Contains(" | 操作部</option>", web.Data(page + "&handle=deptinfo"));
+
+            // salesmen: the company's users whose isSaleMan attribute is true
+            string attribute = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION) VALUES (@p0, 'isSaleMan', N'销售')", attribute);
+            WebSession.Execute("INSERT INTO [user] (GID, CODENAME, SHOWNAME, ISDELETED, ISDISABLE) VALUES (@p0, @p1, @p2, 0, 0)", user, code, sale);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", user);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), user, attribute);
+            Assert.Contains("<option value=\"" + sale + "\">" + code + " | " + sale + "</option>", web.Data(page + "&handle=user&utype=sale"));
+            Assert.DoesNotContain(sale, web.Data(page + "&handle=user&utype=doc"));
+
+            string client = Guid.NewGuid().ToString(), ccode = WebSession.Unique("KH"), name = WebSession.Unique("订舱客户"), person = WebSession.Unique("单证员"), consignee = WebSession.Unique("CN");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p2, 0)", client, ccode, name);
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, CODENAME, SHOWNAME, ISOPERATOR, ISDELETED) VALUES (@p0, @p1, 'd1', @p2, 1, 0)", Guid.NewGuid().ToString(), client, person);
+            WebSession.Execute("INSERT INTO info_shipper (SHIPPERID, CODENAME, SHORTNAME, SHIPPERTYPE) VALUES (@p0, @p1, 'BUYER CO', 1)", consignee, ccode);
+            Assert.Contains("<option value=\"" + person + "\">d1 | " + person + "</option>", web.Data(page + "&handle=clientcontact&utype=op&checkname=" + Esc(name)));
+            Assert.Contains(consignee, web.Data(page + "&handle=clientinfo&contact=cons&checkname=" + Esc(name)));
+            Assert.DoesNotContain(consignee, web.Data(page + "&handle=clientinfo&contact=ship&checkname=" + Esc(name)));
+        }
     }
 }
