@@ -414,8 +414,8 @@ namespace CalbeRo.Tests
             string json = "[{\"keyid\":\"" + id + "\",\"keytype\":\"客户拜访方式\",\"keycalue\":\"" + value + "\"}]";
             web.PostBack("ParameterSet/CrmKeyCodeSet.aspx", page, "", new Dictionary<string, string> { { "recvContainer", json }, { "h_post", "1" }, { "ddlKEYTYPE", "客户拜访方式" } });
             Assert.Contains("<row id=\"" + id + "\"><cell>0</cell><cell>" + value + "</cell></row>", web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=list&keytype=" + Esc("客户拜访方式")));
-            // the visit forms offer it
-            Assert.Equal(value, WebSession.Scalar("SELECT KEYVALUE FROM crm_key_code WHERE KEYTYPE = N'客户拜访方式' AND ID = @p0", id));
+            // the forms' key value picker offers it
+            Assert.Contains("<option value=\"" + value + "\">" + value + "</option>", web.Data("FeeCodes/TcodeTradeType.aspx?mask=a&pos=0&keytype=" + Esc("客户拜访方式")));
 
             Assert.Equal("1", web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=delete&gids=" + id));
             Assert.DoesNotContain(id, web.Data("ParameterSet/CrmKeyCodeSetGridSource.aspx?handle=list&keytype=" + Esc("客户拜访方式")));
@@ -586,6 +586,7 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/TRANTYPEAdapter.aspx?mask=A&pos=0"));
             Assert.Contains("<option value=\"MON\">MON</option>", web.Data("FeeCodes/WEEKAdapter.aspx?mask=A&pos=0"));
             Assert.Contains("<option value=\"整箱\">整箱</option>", web.Data("FeeCodes/BLTYPEAdapter.aspx?mask=A&pos=0"));
+            Assert.Contains("<option value=\"电放保函\">电放保函</option>", web.Data("FeeCodes/SeaExportInfoBusinessAdding.aspx?mask=A&pos=0"));
             Assert.Contains("<option value=\"1\">1 | 标准提单</option>", web.Data("FeeCodes/TCodeTemplateAdapter.aspx?mask=A&pos=0"));
         }
 
