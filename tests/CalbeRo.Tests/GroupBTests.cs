@@ -753,5 +753,21 @@ namespace CalbeRo.Tests
             Assert.Contains(consignee, web.Data(page + "&handle=clientinfo&contact=cons&checkname=" + Esc(name)));
             Assert.DoesNotContain(consignee, web.Data(page + "&handle=clientinfo&contact=ship&checkname=" + Esc(name)));
         }
+        [Fact]
+        public void FeeCodePickerListsTheFeeCodesWithTheirDefaults()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("FeeCodeService.aspx?handle=feecode", web.Get("ParameterSet/FeeCodeList.aspx"));
+            string code = WebSession.Unique("F"), name = WebSession.Unique("订舱费");
+            Enter(web, "ParameterSet/CodeFeeSetInfo.aspx?handle=add", "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "RMB",
+                "cbISSEA", "on", "ddlDEFAULTUNIT", "1", "ddlDEFAULTDEBIT", "5", "ddlDEFAULTCREDIT", "2");
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE FEECODE = @p0", code));
+
+            // the picker's own list is cached once read (the code keeps it until the cache drops it)
+            Assert.StartsWith("{feecode:[", web.Data("FeeCodes/FeeCodeService.aspx?handle=feecode"));
+            Assert.Contains("<option value=\"" + name + "\">" + code + " | " + name + "</option>", web.Data("FeeCodes/FeeCodeService.aspx?mask=F&pos=0"));
+            Assert.Equal("{feecode:[{id:\"" + gid + "\",\"code\":\"" + code + "\",\"name\":\"" + name + "\",\"cur\":\"RMB\",\"issea\":1,\"isair\":\"0\",\"unit\":\"1\",\"debit\":\"5\",\"credit\":\"2\"}]}",
+                web.Data("FeeCodes/FeeCodeService.aspx?handle=getcurrency&feename=" + Esc(name)));
+        }
     }
 }
