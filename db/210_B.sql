@@ -75,3 +75,7 @@ ALTER TABLE [dbo].[user_authority_info] DROP COLUMN [VISIBLERANGE]
 GO
 ALTER TABLE [dbo].[user_authority_info] DROP COLUMN [OPERATERANGE]
 GO
+
+-- The fee groups that the fee form's group picker offers by name (FeeGroupAdapter).
+ALTER TABLE [dbo].[code_fee_group] ADD [FEEGROUPNAME] nvarchar(200) NULL
+GO

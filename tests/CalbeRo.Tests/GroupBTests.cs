@@ -769,5 +769,28 @@ namespace CalbeRo.Tests
             Assert.Equal("{feecode:[{id:\"" + gid + "\",\"code\":\"" + code + "\",\"name\":\"" + name + "\",\"cur\":\"RMB\",\"issea\":1,\"isair\":\"0\",\"unit\":\"1\",\"debit\":\"5\",\"credit\":\"2\"}]}",
                 web.Data("FeeCodes/FeeCodeService.aspx?handle=getcurrency&feename=" + Esc(name)));
         }
+        [Fact]
+        public void BillOfLadingHelpersSpellTotalsAndCheckContainersPortsPackagesAndFeeGroups()
+        {
+            var web = WebSession.Admin();
+            Assert.Equal("TWENTY FIVE CONTAINERS ONLY.", web.Data("FeeCodes/TOTALNOAdapter.aspx?iums=25&sums=CONTAINERS"));
+            Assert.Equal("ONE THOUSAND TWO HUNDRED AND FIFTY PACKAGES ONLY.", web.Data("FeeCodes/TOTALNOAdapter.aspx?iums=1250&sums=PACKAGES"));
+
+            string ctn = WebSession.Unique("45R", 8), port = WebSession.Unique("DALIAN "), pkgs = WebSession.Unique("PALLETS "), group = WebSession.Unique("海运组");
+            WebSession.Execute("INSERT INTO code_ctn (CTNID, CTN) VALUES (@p0, @p1)", Guid.NewGuid().ToString(), ctn);
+            Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", port, "tbEDICODE", "CNDLC");
+            Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", "托盘");
+            WebSession.Execute("INSERT INTO code_fee_group (FEEGROUPCODE, FEEGROUPNAME) VALUES ('OF', @p0)", group);
+
+            Assert.Equal(ctn, web.Data("FeeCodes/TopCtnAdapter.aspx?ctn=" + ctn));
+            Assert.Equal("", web.Data("FeeCodes/TopCtnAdapter.aspx?ctn=" + ctn + "X"));
+            Assert.Equal("CNDLC", web.Data("FeeCodes/TCodeLoadportAdapter.aspx?edicode=" + Esc(port)));
+            Assert.Contains("<option value=\"" + port + "\">" + port + "</option>", web.Data("FeeCodes/TCodeLoadportAdapter.aspx?mask=D&pos=0"));
+            Assert.Contains("<option value=\"" + pkgs + "\">" + pkgs + "</option>", web.Data("FeeCodes/TCodePackageAdapter.aspx?mask=P&pos=0"));
+            Assert.Contains("<option value=\"" + group + "\">" + group + "</option>", web.Data("FeeCodes/FeeGroupAdapter.aspx?mask=a&pos=0"));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"前程\">前程</option><option value=\"二程\">二程</option><option value=\"三程\">三程</option><option value=\"四程\">四程</option><option value=\"五程\">五程</option></complete>",
+                web.Data("FeeCodes/MIDNUMAdapter.aspx?mask=a&pos=0"));
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"内装\">内装</option><option value=\"门到门\">门到门</option></complete>", web.Data("FeeCodes/PACKINGTYPEAdapter.aspx?mask=a&pos=0"));
+        }
     }
 }
