@@ -79,3 +79,8 @@ GO
 -- The fee groups that the fee form's group picker offers by name (FeeGroupAdapter).
 ALTER TABLE [dbo].[code_fee_group] ADD [FEEGROUPNAME] nvarchar(200) NULL
 GO
+
+-- The seeded user's range over the fee templates (VW_User_Authority: visible and operate range 0 = all)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('B0000000-0000-0000-0031-000000000201', 'modCodeFeeTemplateSet', N'费用模板', '~/ParameterSet/CodeFeeTemplateSet.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('B0000000-0000-0000-0031-000000000301', 'U0000000-0000-0000-0000-000000000001', 'B0000000-0000-0000-0031-000000000201', 0, 0)
+GO
