@@ -792,5 +792,22 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/MIDNUMAdapter.aspx?mask=a&pos=0"));
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"内装\">内装</option><option value=\"门到门\">门到门</option></complete>", web.Data("FeeCodes/PACKINGTYPEAdapter.aspx?mask=a&pos=0"));
         }
+        [Fact]
+        public void CustomerFormChecksFindARepeatedCodeTheCustomersIdAndWhetherItIsTheCompanys()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("KH"), name = WebSession.Unique("远东物流");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, OPNAME) VALUES (@p0, @p1, @p2, @p2, N'张三')", gid, code, name);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP) VALUES (@p0, @p1, @p2, @p2, 'C0000000-0000-0000-0000-000000000001', 0)", gid, code, name);
+
+            // a code that another customer holds answers with that customer's operator; its own code answers nothing
+            Assert.Equal("张三", web.Data("FeeCodes/CRMClientInfoAdapter.aspx?handle=codename&codename=" + code + "&gid=" + Guid.NewGuid()));
+            Assert.Equal("", web.Data("FeeCodes/CRMClientInfoAdapter.aspx?handle=codename&codename=" + code + "&gid=" + gid));
+            Assert.Equal("", web.Data("FeeCodes/CRMClientInfoAdapter.aspx?handle=codename&codename=" + code + "X&gid=" + gid));
+            Assert.Equal(gid, web.Data("FeeCodes/CUSTOMERNAMEGIDAdapter.aspx?handle=gid&CUSTOMERNAME=" + Esc(name)));
+            // the range check: a customer of the user's company
+            Assert.Equal(gid, web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + gid));
+            Assert.Equal("", web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + Guid.NewGuid()));
+        }
     }
 }
