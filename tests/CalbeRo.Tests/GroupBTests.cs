@@ -666,22 +666,30 @@ namespace CalbeRo.Tests
             Assert.Equal("0532-8&&0532-9&&op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?rName=ISOPERATOR&SHOWNAME=" + Esc(person)));
         }
         [Fact]
-        public void LclCarrierPricesLockedAndUnlockedUnlessPublished()
+        public void CarrierPricesLockedAndUnlockedUnlessPublishedAndOfferedToThePricePickers()
         {
             var web = WebSession.Admin();
-            string gid = Guid.NewGuid().ToString(), carrier = WebSession.Unique("LINE");
-            WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, LOCKFLAG, CARRIER) VALUES (@p0, 'LCL', 0, @p1)", gid, carrier);
-            const string adapter = "FeeCodes/CrmPriceCarrierLCLListAdapter.ashx?handle=btSubmit&hdLOCKFLAGGID=";
-            Assert.Equal("", web.Data(adapter + gid + "&isLOCKFLAGGID=1"));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", gid)));
-            Assert.Equal("", web.Data(adapter + gid + "&isLOCKFLAGGID=0"));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 0", gid)));
+            string forwarder = WebSession.Unique("FWD"), port = WebSession.Unique("SANTOS ");
+            // the FCL, LC and LCL price lists each lock and unlock their own type of price
+            foreach (var list in new[] { new[] { "FeeCodes/CrmPriceCarrierListAdapter.aspx", "FCL" }, new[] { "FeeCodes/CrmPriceCarrierLCListAdapter.aspx", "LC" }, new[] { "FeeCodes/CrmPriceCarrierLCLListAdapter.ashx", "LCL" } })
+            {
+                string gid = Guid.NewGuid().ToString(), adapter = list[0] + "?handle=btSubmit&hdLOCKFLAGGID=" + gid;
+                WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, LOCKFLAG, FORWARDER, PORTDISCHARGE, LANE) VALUES (@p0, @p1, 0, @p2, @p3, N'南美线')", gid, list[1], forwarder, port);
+                Assert.Equal("", web.Data(adapter + "&isLOCKFLAGGID=1"));
+                Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", gid)));
+                Assert.Equal("", web.Data(adapter + "&isLOCKFLAGGID=0"));
+                Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 0", gid)));
+            }
 
             // a price published to the booking portal stays locked until it is withdrawn
-            WebSession.Execute("UPDATE crm_price_carrier SET LOCKFLAG = 1 WHERE GID = @p0", gid);
-            WebSession.Execute("INSERT INTO eb_pricequery (GID, LINKGID, TYPE) VALUES (@p0, @p1, 'LCL')", Guid.NewGuid().ToString(), gid);
-            Assert.Equal("有已发布的数据，请先取消数据发布！", web.Data(adapter + gid + "&isLOCKFLAGGID=0"));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", gid)));
+            string published = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, LOCKFLAG) VALUES (@p0, 'LCL', 1)", published);
+            WebSession.Execute("INSERT INTO eb_pricequery (GID, LINKGID, TYPE) VALUES (@p0, @p1, 'LCL')", Guid.NewGuid().ToString(), published);
+            Assert.Equal("有已发布的数据，请先取消数据发布！", web.Data("FeeCodes/CrmPriceCarrierLCLListAdapter.ashx?handle=btSubmit&isLOCKFLAGGID=0&hdLOCKFLAGGID=" + published));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0 AND LOCKFLAG = 1", published)));
+
+            Assert.Contains("<option value=\"" + forwarder + "\">" + forwarder + "</option>", web.Data("FeeCodes/CrmPriceCarrierAdapter.aspx?mask=F&pos=0&yunjia=forwarder"));
+            Assert.Equal("南美线", web.Data("FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=getlanegid&portdischarge=" + Esc(port)));
         }
 
         [Fact]
