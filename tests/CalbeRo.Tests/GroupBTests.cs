@@ -632,6 +632,9 @@ namespace CalbeRo.Tests
             // the operators of the signed-in user's company: those whose role attribute is set
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + code + "\">" + code + " | " + name + "</option><option value=\"\"></option></complete>",
                 web.Data("FeeCodes/OPAdapter.aspx?mask=o&pos=0&userID=" + admin + "&rName=" + role));
+            // the salesman picker offers the user himself when he holds the role
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data("FeeCodes/SALEAdapter.aspx?mask=o&pos=0&userID=" + user + "&rName=" + role));
+            Assert.DoesNotContain(code, web.Data("FeeCodes/SALEAdapter.aspx?mask=o&pos=0&userID=" + admin + "&rName=" + role));
             Assert.Equal("0532-1&&0532-2&&op@demo.cn", web.Data("FeeCodes/UserAdapter.aspx?SHOWNAME=" + Esc(name)));
             Assert.Equal(name, web.Data("FeeCodes/UserAdapter.aspx?login=1&strSubcompany=DEMO&username=" + code));
             Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data("FeeCodes/UserAdapter.aspx?mask=o&pos=0&strSubcompany=" + Esc("演示公司")));
@@ -816,6 +819,24 @@ namespace CalbeRo.Tests
             // the range check: a customer of the user's company
             Assert.Equal(gid, web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + gid));
             Assert.Equal("", web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + Guid.NewGuid()));
+        }
+        [Fact]
+        public void AttributeLookupsOfferTheAttributesAndTheCompanysInvoiceName()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("ref"), description = WebSession.Unique("属性");
+            WebSession.Execute("INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES (@p0, @p1, @p2, '1', 'Y0000000-0000-0000-0000-000000000001', 0)", gid, name, description);
+            Assert.Contains("<option value=\"" + gid + "\">" + description + "</option>", web.Data("FeeCodes/AttributeAdapter.aspx?mask=a&pos=0"));
+            Assert.Equal("{attr:[{\"id\":\"" + gid + "\",\"name\":\"" + name + "\",\"desp\":\"" + description + "\",\"dval\":\"1\",\"type\":\"系统参数\",\"typeid\":\"Y0000000-0000-0000-0000-000000000001\"}]}",
+                web.Data("FeeCodes/AttributeAdapter.aspx?handle=attrinfo&attrid=" + gid));
+
+            // the invoice forms' name of the company: its refSubCompanyInvoiceTotalName attribute
+            string invoiceName = WebSession.Unique("演示公司开票");
+            WebSession.Execute("DELETE FROM company_attribute WHERE ATTRIBUTEID IN (SELECT GID FROM attribute WHERE NAME = 'refSubCompanyInvoiceTotalName')");
+            string attribute = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO attribute (GID, NAME, DESCRIPTION, TYPEID, ISDELETE) VALUES (@p0, 'refSubCompanyInvoiceTotalName', N'开票总名称', 'Y0000000-0000-0000-0000-000000000001', 0)", attribute);
+            WebSession.Execute("INSERT INTO company_attribute (GID, COMPANYID, ATTRIBUTEID, VALUE) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p2)", Guid.NewGuid().ToString(), attribute, invoiceName);
+            Assert.Equal(invoiceName, web.Data("FeeCodes/AttributeService.aspx?handle=getinvoicerename"));
         }
     }
 }
