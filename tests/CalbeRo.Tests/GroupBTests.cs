@@ -838,5 +838,16 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO company_attribute (GID, COMPANYID, ATTRIBUTEID, VALUE) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p2)", Guid.NewGuid().ToString(), attribute, invoiceName);
             Assert.Equal(invoiceName, web.Data("FeeCodes/AttributeService.aspx?handle=getinvoicerename"));
         }
+        [Fact]
+        public void CustomerPortalSignInByTheCustomersLoginAndAWrongPasswordRefused()
+        {
+            var web = new WebSession();
+            string gid = Guid.NewGuid().ToString(), login = WebSession.Unique("eb");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, LOGINNAME, LOGINPASSWORD, ISSTOP) VALUES (@p0, @p1, N'网上客户', N'网上客户公司', @p1, 'pw123', 0)", gid, login);
+            Assert.Equal("/PriceSearch/default.html?uid=", web.Data("FeeCodes/LoginEBAdapter.aspx?handle=youke"));
+            Assert.Equal("用户名不存在，或用户名、密码错误，请重新登陆！", web.Data("FeeCodes/LoginEBAdapter.aspx?handle=logineb&tbLOGINNAME=" + login + "&tbLOGINPASSWORD=wrong"));
+            Assert.Equal("/PriceSearch/default.html?uid=" + gid, web.Data("FeeCodes/LoginEBAdapter.aspx?handle=logineb&tbLOGINNAME=" + login + "&tbLOGINPASSWORD=pw123"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_login_status WHERE USERID = @p0", gid)));
+        }
     }
 }
