@@ -646,8 +646,8 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("KH"), name = WebSession.Unique("客户"), full = name + "有限公司";
-            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP, STLNAME, RMBBillRises, RMBBank, RMBAccount, ADDR, SALE, BILLRISES1, BILLRISES2, USDBillRises) " +
-                "VALUES (@p0, @p1, @p2, @p3, 'C0000000-0000-0000-0000-000000000001', 0, N'月结', @p3, N'中国银行', '001', N'青岛', N'管理员', @p3, @p3, 'ZZ LTD')", gid, code, name, full);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP, ISYARD, STLNAME, RMBBillRises, RMBBank, RMBAccount, ADDR, SALE, BILLRISES1, BILLRISES2, USDBillRises) " +
+                "VALUES (@p0, @p1, @p2, @p3, 'C0000000-0000-0000-0000-000000000001', 0, 1, N'月结', @p3, N'中国银行', '001', N'青岛', N'管理员', @p3, @p3, 'ZZ LTD')", gid, code, name, full);
             string contact = Guid.NewGuid().ToString(), person = WebSession.Unique("联系人");
             WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, CODENAME, SHOWNAME, TEL, FAX, EMAIL, ISOPERATOR, ISDELETED) VALUES (@p0, @p1, 'c1', @p2, '0532-8', '0532-9', 'op@client.cn', 1, 0)", contact, gid, person);
 
@@ -660,6 +660,8 @@ namespace CalbeRo.Tests
             Assert.Equal(full + "&&中国银行&&001&&青岛", web.Data("FeeCodes/CLIENTCURRENCYIDAdapter.aspx?CURRENCY=RMB&CUSTOMERNAME=" + Esc(name)));
             Assert.Equal("管理员", web.Data("FeeCodes/CLIENTCURRENCYIDAdapter.aspx?SALE=1&CUSTOMERNAME=" + Esc(name)));
             Assert.Equal("&&&&&&月结&&", web.Data("FeeCodes/STLDATEAdapter.aspx?CUSTOMERNAME=" + Esc(name)));
+            // a yard's address for the booking forms
+            Assert.Equal("青岛", web.Data("FeeCodes/YARDAddressAdapter.aspx?strIS=ISYARD&strF=ADDR&CODENAME=" + code));
 
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + person + "\">" + person + "</option><option value=\"\"></option></complete>",
                 web.Data("FeeCodes/InfoClientContactAdapter.aspx?mask=a&pos=0&CUSTOMERNAME=" + Esc(name)));
@@ -848,6 +850,22 @@ namespace CalbeRo.Tests
             Assert.Equal("用户名不存在，或用户名、密码错误，请重新登陆！", web.Data("FeeCodes/LoginEBAdapter.aspx?handle=logineb&tbLOGINNAME=" + login + "&tbLOGINPASSWORD=wrong"));
             Assert.Equal("/PriceSearch/default.html?uid=" + gid, web.Data("FeeCodes/LoginEBAdapter.aspx?handle=logineb&tbLOGINNAME=" + login + "&tbLOGINPASSWORD=pw123"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_login_status WHERE USERID = @p0", gid)));
+        }
+        [Fact]
+        public void InvoiceNumberPickerOffersTheOpenBooksUnusedNumbers()
+        {
+            var web = WebSession.Admin();
+            string book = Guid.NewGuid().ToString(), locked = Guid.NewGuid().ToString(), free = WebSession.Unique("FP", 10), used = WebSession.Unique("FP", 10), lockedNo = WebSession.Unique("FP", 10);
+            WebSession.Execute("INSERT INTO ch_fee_invoicebooks (GID, ISDELETE, ISLOCK) VALUES (@p0, 0, 0)", book);
+            WebSession.Execute("INSERT INTO ch_fee_invoicebooks (GID, ISDELETE, ISLOCK) VALUES (@p0, 0, 1)", locked);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceitems (GID, BOOKID, INVOICENUM, ISDELETE, ISLOCK, ISMAKEOUT) VALUES (@p0, @p1, @p2, 0, 0, 0)", Guid.NewGuid().ToString(), book, free);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceitems (GID, BOOKID, INVOICENUM, ISDELETE, ISLOCK, ISMAKEOUT) VALUES (@p0, @p1, @p2, 0, 0, 1)", Guid.NewGuid().ToString(), book, used);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceitems (GID, BOOKID, INVOICENUM, ISDELETE, ISLOCK, ISMAKEOUT) VALUES (@p0, @p1, @p2, 0, 0, 0)", Guid.NewGuid().ToString(), locked, lockedNo);
+
+            string numbers = web.Data("FeeCodes/InvoicenoAdapter.aspx?mask=F&pos=0");
+            Assert.Contains("<option value=\"" + free + "\">" + free + "</option>", numbers);
+            Assert.DoesNotContain(used, numbers);
+            Assert.DoesNotContain(lockedNo, numbers);
         }
     }
 }
