@@ -867,5 +867,27 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(used, numbers);
             Assert.DoesNotContain(lockedNo, numbers);
         }
+        [Fact]
+        public void BillOfLadingApplicationReleaseAndContainerPickersOfASeaExportBill()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), mblno = WebSession.Unique("MBL"), cntr = WebSession.Unique("TGHU", 11);
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, ISSUETYPE, SALE, CLOSINGDATE) VALUES (@p0, @p1, N'正本', N'张销售', '2026-05-01 10:30')", bsno, mblno);
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CNTRNO) VALUES (@p0, @p1, @p2)", Guid.NewGuid().ToString(), bsno, cntr);
+
+            // applying for the bill of lading: the first call files the application, a second answers its bill number
+            Assert.Equal("", web.Data("FeeCodes/SeaExportInfoBlissueAdapter.aspx?OPNAME=U0000000-0000-0000-0000-000000000001&BSINKNO=IN01&BSNO=" + bsno));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_blissue WHERE BSNO = @p0 AND BLSTATUS = N'申请提单' AND BLNO = @p1", bsno, mblno)));
+            Assert.Equal(mblno, web.Data("FeeCodes/SeaExportInfoBlissueAdapter.aspx?OPNAME=U0000000-0000-0000-0000-000000000001&BSINKNO=IN01&BSNO=" + bsno));
+
+            // a release asked for: the checkout answers the released bill; only the bill's salesman may ask again
+            Assert.Equal("", web.Data("FeeCodes/SeaExportInfoBlissueCheckoutAdapter.aspx?handle=put&bsno=" + bsno));
+            WebSession.Execute("INSERT INTO op_blissue (BSNO, BLNO, BLSTATUS) VALUES (@p0, @p1, N'放单申请')", bsno, mblno);
+            Assert.Equal(mblno, web.Data("FeeCodes/SeaExportInfoBlissueCheckoutAdapter.aspx?handle=put&bsno=" + bsno));
+            Assert.Equal("如果不是本业务的销售，则不允许操作！", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=put&BSNO=" + bsno));
+
+            Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
+            Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
+        }
     }
 }
