@@ -84,3 +84,9 @@ GO
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('B0000000-0000-0000-0031-000000000201', 'modCodeFeeTemplateSet', N'费用模板', '~/ParameterSet/CodeFeeTemplateSet.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('B0000000-0000-0000-0031-000000000301', 'U0000000-0000-0000-0000-000000000001', 'B0000000-0000-0000-0031-000000000201', 0, 0)
 GO
+
+-- The company attribute by which the fee forms' exchange rate lookup (CurrencyCodeService) picks
+-- the rate type of a bill's currency (account, shipping...); a company without its own value
+-- takes the account rates.
+INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000001', 0)
+GO

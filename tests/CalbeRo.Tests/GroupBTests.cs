@@ -889,5 +889,25 @@ namespace CalbeRo.Tests
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
         }
+        [Fact]
+        public void FeeFormsGetABillsQuantityByUnitAndItsCurrencysRateForTheAccountingMonth()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), currency = Guid.NewGuid().ToString(), code = WebSession.Unique("Q", 6);
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, SALE, ACCDATE, KGS, CBM, TEU) VALUES (@p0, 'M1', N'张销售', '2026-05', 12500, 28.5, 2)", bsno);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 'Test', 7)", currency, code);
+            WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE, CREATETIME) VALUES (@p0, @p1, '7.1', 'account', '2026-01-01', '2026-12-31', 'C0000000-0000-0000-0000-000000000001', 0, GETDATE())",
+                Guid.NewGuid().ToString(), currency);
+
+            const string unit = "FeeCodes/FeeUnitService.aspx?handle=quantity&type=1&oplb=op_Seae&bsno=";
+            Assert.Equal("{quantity:[{value:1,name:\"单票\"}]}", web.Data(unit + bsno + "&unittype=1"));
+            Assert.Equal("{quantity:[{value:12500.0000,name:\"重量\"}]}", web.Data(unit + bsno + "&unittype=2"));
+            Assert.Equal("{quantity:[{value:28.5000,name:\"尺码\"}]}", web.Data(unit + bsno + "&unittype=3"));
+            Assert.Equal("{quantity:[{value:2,name:\"TEU\"}]}", web.Data(unit + bsno + "&unittype=5"));
+
+            // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
+            Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
+            Assert.Equal("0", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code + "X"));
+        }
     }
 }
