@@ -4,6 +4,7 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeCtnSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -14,6 +15,11 @@
         <div id="divdel" runat="server"></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Add" onclick="add()" />
+        <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Delete" onclick="del()" />
+        <table id="grid" border="1"><thead><tr><th>CTNSIZE</th><th>CTNTYPE</th><th>CTN</th><th>EDICODE</th><th>CTNWEIGHT</th><th>EEXPLAIN</th><th>CEXPLAIN</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -54,5 +60,45 @@
         <input type="hidden" id="hd_comboCTN9" runat="server" />
         <input type="hidden" id="hd_comboCTN10" runat="server" />
     </form>
+    <script type="text/javascript">
+        // the grid's columns, as the code-behind's JsonCodeCtnSetEntity names them (CodeCtnSet1 is the row's id)
+        var names = ["CodeCtnSet2", "CodeCtnSet3", "CodeCtnSet4", "CodeCtnSet5", "CodeCtnSet6", "CodeCtnSet7", "CodeCtnSet8"];
+        function search() {
+            Grid.load("grid", "CodeCtnSetGridSource.aspx?read=1", null, function () {
+                var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
+                for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
+            });
+        }
+        // the edited rows as the JSON that the code-behind reads from recvContainer
+        function save() {
+            var rows = Grid.json("grid", names), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var item = { "$type": "CalbeRo.Models.JsonCodeCtnSetEntity, CalbeRo" };
+                item["CodeCtnSet1"] = rows[i].id;
+                for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                list.push(item);
+            }
+            var group = { "$type": "CalbeRo.Models.JsonCodeCtnSetGroupEntity, CalbeRo" };
+            group["JsonCodeCtnSetEntities"] = list;
+            document.getElementById("recvContainer").value = JSON.stringify(group);
+            document.getElementById("form1").submit();
+        }
+        function add() {
+            var id = "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) {
+                var r = Math.random() * 16 | 0;
+                return (c === "x" ? r : (r & 3 | 8)).toString(16);
+            });
+            Grid.addRow("grid", names).setAttribute("data-id", id);
+        }
+        function del() {
+            var ids = Grid.selected("grid");
+            if (!ids.length) return;
+            var req = new XMLHttpRequest();
+            req.open("GET", "CodeCtnSetGridSource.aspx?read=delete&gid=" + ids[0], false);
+            req.send(null);
+            search();
+        }
+        search();
+    </script>
 </body>
 </html>
