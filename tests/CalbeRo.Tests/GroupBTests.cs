@@ -28,6 +28,7 @@ namespace CalbeRo.Tests
             return web.PostBack(form, page, "", values);
         }
 
+        /// <summary>Opens a page and posts it back as a click on its image button.</summary>
         private static string Click(WebSession web, string path, string button, params string[] fields)
         {
             string page = web.Get(path);
@@ -83,6 +84,7 @@ namespace CalbeRo.Tests
             web.PostBack("ParameterSet/CodeLanesSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", gid } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_lanes WHERE GID = @p0", gid)));
         }
+
         [Fact]
         public void FreightTermsAddedListedAndTheEmptyOrRepeatedNameRefused()
         {
@@ -154,6 +156,7 @@ namespace CalbeRo.Tests
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + pkgs + "\",\"" + text + "\",\"WC\"]}]}",
                 web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=list&CEXPLAIN=" + Esc(pkgs)));
         }
+
         [Fact]
         public void GoodsWithTheirTypeAndDetailsAddedThroughTheFormsAndListed()
         {
@@ -181,6 +184,7 @@ namespace CalbeRo.Tests
                 web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=list&cur_page=1&show_page=30&GOODSDETAILNAME=" + Esc(detail)));
             Assert.Equal("1", web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=page&GOODSNAME=" + Esc(name)));
         }
+
         [Fact]
         public void FeeCodesAddedThroughTheFormListedAndAFeeInUseKeptFromDeletion()
         {
@@ -242,6 +246,7 @@ namespace CalbeRo.Tests
             Assert.Contains("请先删除相关的航线信息", Click(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=edit&id=" + vsid, "ibDel"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_vessel WHERE VSID = @p0", vsid)));
         }
+
         [Fact]
         public void BusinessSourcesWithTheirDetailsAddedListedAndDeletedDetailsFirst()
         {
@@ -268,6 +273,7 @@ namespace CalbeRo.Tests
             web.PostBack("ParameterSet/CodeSourceSet.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_source WHERE SOURCEID = @p0", id)));
         }
+
         [Fact]
         public void StorageAreasAddedThroughTheFormListedAndDeleted()
         {
@@ -285,6 +291,7 @@ namespace CalbeRo.Tests
             Click(web, "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=edit&id=" + gid, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_storage_area WHERE GID = @p0", gid)));
         }
+
         [Fact]
         public void ExchangeRateFormAddsARateByCurrencyCodeChangesAndDeletesIt()
         {
@@ -305,6 +312,7 @@ namespace CalbeRo.Tests
             Click(web, edit, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE GID = @p0", rate)));
         }
+
         [Fact]
         public void SettlementModesAddedChangedAndDeletedThroughTheEditedGrid()
         {
@@ -325,6 +333,7 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
             Assert.Equal("-3", web.Data("ParameterSet/CodeStlmodeSetGridSource.aspx?read=delete&gid=" + gid));
         }
+
         [Fact]
         public void BankAccountsListedByBankNameAndGivenTheirFinanceCode()
         {
@@ -383,6 +392,7 @@ namespace CalbeRo.Tests
             Assert.Equal(gid + ",admin,管理员,", web.Data("ParameterSet/ATUserSetGridSource.aspx?read=recover&gid=" + gid));
             Assert.Equal("-2", web.Data("ParameterSet/ATUserSetGridSource.aspx"));
         }
+
         [Fact]
         public void AccountItemsAddedChangedRecoveredAndDeletedThroughTheEditedGrid()
         {
@@ -402,6 +412,7 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/ATCwAccitemsSetGridSource.aspx?read=delete&gid=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_accitems WHERE GID = @p0", gid)));
         }
+
         [Fact]
         public void KeyValuesOfAKeyTypeAddedListedAndDeleted()
         {
@@ -441,6 +452,7 @@ namespace CalbeRo.Tests
             Assert.Contains("成功提交", web.PostBack("ParameterSet/CodeRuleSet.aspx", shown, "", fields));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_rule WHERE RULETYPE = 1 AND RULENAME = N'分提单号' AND RULENOLENGTH = '6'")));
         }
+
         [Fact]
         public void FeeTemplatesSavedWithTheirFeesListedAndAFeeDeleted()
         {
@@ -466,6 +478,7 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=deletedetail&detailid=" + detail));
             Assert.Equal("{rows:[]}", web.Data("ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=detaillist&cur_page=1&show_page=30&id=" + gid));
         }
+
         [Fact]
         public void FeeTemplatePickerListsTemplatesOfAFeeTypeWithTheirFeesAndDeletesOne()
         {
@@ -482,6 +495,7 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=deletetemplate&id=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_template WHERE GID = @p0", gid)));
         }
+
         [Fact]
         public void BranchSeaExportDefaultsSavedAndOfferedToTheBookingForms()
         {
@@ -515,6 +529,7 @@ namespace CalbeRo.Tests
             Assert.Equal(port + "&&FREIGHT PREPAID&&CFS-CFS&&净重&&True&&False", web.Data("FeeCodes/SubCompSeaeDefAdapter.aspx?CORPID=DEMO"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM subcomp_seae_def WHERE PORTLOAD = @p0", port)));
         }
+
         [Fact]
         public void FinanceSettingsSavedIntoTheOneSettingsRow()
         {
@@ -536,6 +551,7 @@ namespace CalbeRo.Tests
             Assert.Equal("4", Convert.ToString(WebSession.Scalar("SELECT AFFIXNO FROM cw_design")));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design")));
         }
+
         [Fact]
         public void UsersDataRangesSetPerModuleAndAUserRequiredFirst()
         {
@@ -559,6 +575,7 @@ namespace CalbeRo.Tests
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT VISIBLERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT OPERATERANGE FROM VW_User_Authority WHERE USERID = @p0 AND NAME = @p1", user, "mod" + code)));
         }
+
         [Fact]
         public void CodeTableLookupsOfferWhatTheCodeScreensEntered()
         {
@@ -616,6 +633,7 @@ namespace CalbeRo.Tests
             Assert.Equal("STEEL COILS", web.Data("FeeCodes/GOODCODEAdapter.aspx?GOODCODE=" + code));
             Assert.Contains("<option value=\"" + chau + "\">" + chau + "</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=chau"));
         }
+
         [Fact]
         public void PeopleLookupsOfferTheCompanysUsersByRoleWithTheirContacts()
         {
@@ -641,6 +659,7 @@ namespace CalbeRo.Tests
             Assert.Contains("<option value=\"DEMO\">DEMO | 演示公司</option>", web.Data("FeeCodes/CompanysAdapter.aspx?mask=D&pos=0"));
             Assert.Contains(" | 操作部</option>", web.Data("FeeCodes/SALEDEPTAdapter.aspx?mask=o&pos=0&userID=" + admin));
         }
+
         [Fact]
         public void CustomerLookupsOfferTheCompanysCustomersTheirTermsAndContacts()
         {
@@ -670,6 +689,7 @@ namespace CalbeRo.Tests
             Assert.Equal("0532-8，0532-9，op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?SHOWNAME=" + Esc(person) + "&CUSTOMERNAME=" + Esc(name)));
             Assert.Equal("0532-8&&0532-9&&op@client.cn", web.Data("FeeCodes/OPERATORCODEAdapter.aspx?rName=ISOPERATOR&SHOWNAME=" + Esc(person)));
         }
+
         [Fact]
         public void CarrierPricesLockedAndUnlockedUnlessPublishedAndOfferedToThePricePickers()
         {
@@ -706,6 +726,7 @@ namespace CalbeRo.Tests
             Assert.Equal("Singapore Dollar", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code));
             Assert.Equal("", web.Data("FeeCodes/CURRENCYDESCRIPTIONAdapter.ashx?CODENAME=" + code + "X"));
         }
+
         [Fact]
         public void BankAndAccountLookupsOfferTheCompanysBanksAndTheLedgerAccounts()
         {
@@ -723,6 +744,7 @@ namespace CalbeRo.Tests
             Assert.Contains("<option value=\"" + acc + "\">" + acc + " | " + bank + "</option>", web.Data("FeeCodes/ACCIDAdapter.aspx?mask=1&pos=0"));
             Assert.Equal(bank, web.Data("FeeCodes/ACCIDAdapter.aspx?handle=accid&accid=" + acc));
         }
+
         [Fact]
         public void ShipperPickerListsACustomersShippersAndGivesThePickedOnesDetail()
         {
@@ -738,6 +760,7 @@ namespace CalbeRo.Tests
             Assert.Equal("QINGDAO STEEL CO. LTD", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper));
             Assert.Equal("", web.Data("FeeCodes/Shipperdetail.aspx?shipperID=" + shipper + "X"));
         }
+
         [Fact]
         public void BookingRegisterPickersOfferSourcesDepartmentsSalesmenAndTheCustomersContactsAndConsignees()
         {
@@ -766,6 +789,7 @@ namespace CalbeRo.Tests
             Assert.Contains(consignee, web.Data(page + "&handle=clientinfo&contact=cons&checkname=" + Esc(name)));
             Assert.DoesNotContain(consignee, web.Data(page + "&handle=clientinfo&contact=ship&checkname=" + Esc(name)));
         }
+
         [Fact]
         public void FeeCodePickerListsTheFeeCodesWithTheirDefaults()
         {
@@ -782,6 +806,7 @@ namespace CalbeRo.Tests
             Assert.Equal("{feecode:[{id:\"" + gid + "\",\"code\":\"" + code + "\",\"name\":\"" + name + "\",\"cur\":\"RMB\",\"issea\":1,\"isair\":\"0\",\"unit\":\"1\",\"debit\":\"5\",\"credit\":\"2\"}]}",
                 web.Data("FeeCodes/FeeCodeService.aspx?handle=getcurrency&feename=" + Esc(name)));
         }
+
         [Fact]
         public void BillOfLadingHelpersSpellTotalsAndCheckContainersPortsPackagesAndFeeGroups()
         {
@@ -805,6 +830,7 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/MIDNUMAdapter.aspx?mask=a&pos=0"));
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"内装\">内装</option><option value=\"门到门\">门到门</option></complete>", web.Data("FeeCodes/PACKINGTYPEAdapter.aspx?mask=a&pos=0"));
         }
+
         [Fact]
         public void CustomerFormChecksFindARepeatedCodeTheCustomersIdAndWhetherItIsTheCompanys()
         {
@@ -822,6 +848,7 @@ namespace CalbeRo.Tests
             Assert.Equal(gid, web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + gid));
             Assert.Equal("", web.Data("FeeCodes/Adapter.aspx?RangeName=modExchangesUnit&RangeID=1&strGID=" + Guid.NewGuid()));
         }
+
         [Fact]
         public void AttributeLookupsOfferTheAttributesAndTheCompanysInvoiceName()
         {
@@ -840,6 +867,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO company_attribute (GID, COMPANYID, ATTRIBUTEID, VALUE) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p2)", Guid.NewGuid().ToString(), attribute, invoiceName);
             Assert.Equal(invoiceName, web.Data("FeeCodes/AttributeService.aspx?handle=getinvoicerename"));
         }
+
         [Fact]
         public void CustomerPortalSignInByTheCustomersLoginAndAWrongPasswordRefused()
         {
@@ -851,6 +879,7 @@ namespace CalbeRo.Tests
             Assert.Equal("/PriceSearch/default.html?uid=" + gid, web.Data("FeeCodes/LoginEBAdapter.aspx?handle=logineb&tbLOGINNAME=" + login + "&tbLOGINPASSWORD=pw123"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_login_status WHERE USERID = @p0", gid)));
         }
+
         [Fact]
         public void InvoiceNumberPickerOffersTheOpenBooksUnusedNumbers()
         {
@@ -867,6 +896,7 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(used, numbers);
             Assert.DoesNotContain(lockedNo, numbers);
         }
+
         [Fact]
         public void BillOfLadingApplicationReleaseAndContainerPickersOfASeaExportBill()
         {
@@ -889,6 +919,7 @@ namespace CalbeRo.Tests
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
         }
+
         [Fact]
         public void FeeFormsGetABillsQuantityByUnitAndItsCurrencysRateForTheAccountingMonth()
         {
