@@ -918,6 +918,11 @@ namespace CalbeRo.Tests
 
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
+
+            // the terminal's cargo query needs the master bill number before it asks the port
+            string draft = WebSession.Unique("BS");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, SALE) VALUES (@p0, '', N'张销售')", draft);
+            Assert.Equal("主提单号为空！", web.Data("FeeCodes/QQCTAdapter.aspx?BSNO=" + draft));
         }
 
         [Fact]
@@ -939,6 +944,17 @@ namespace CalbeRo.Tests
             // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
             Assert.Equal("0", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code + "X"));
+        }
+
+        [Fact]
+        public void WarehouseEntryGetsTheCustomersFreeStoragePeriodForTheGoodsOnTheDay()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("仓储客户"), goods = WebSession.Unique("钢卷");
+            WebSession.Execute("INSERT INTO wms_rate (GID, CUSTOMERNAME, GOODSNAME, STARTTIME, ENDTIME, FEESCALE) VALUES (@p0, @p1, @p2, '2026-01-01', '2026-12-31', '30')", Guid.NewGuid().ToString(), customer, goods);
+            string adapter = "FeeCodes/WmsInAdapter.aspx?handle=freestorageperiod&clientname=" + Esc(customer) + "&goodsname=" + Esc(goods) + "&dodate=";
+            Assert.Equal("30.0000", web.Data(adapter + "2026-05-01"));
+            Assert.Equal("0", web.Data(adapter + "2027-05-01"));
         }
     }
 }
