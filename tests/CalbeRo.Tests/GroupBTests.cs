@@ -57,6 +57,23 @@ namespace CalbeRo.Tests
             return web.PostBack(page, web.Get(page), "", new Dictionary<string, string> { { "recvContainer", json } });
         }
 
+        /// <summary>A sea export bill as its form saves it: every text field filled ('' where left empty),
+        /// with its master bill number and vessel.</summary>
+        private static void SaveBill(string bsno, string mblno, string vessel)
+        {
+            WebSession.Execute("INSERT INTO op_seae (BSNO) VALUES (@p0)", bsno);
+            var fields = new List<string>();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                using (var reader = new System.Data.SqlClient.SqlCommand("SELECT * FROM op_seae WHERE 1 = 0", conn).ExecuteReader())
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        if (reader.GetFieldType(i) == typeof(string) && Array.IndexOf(new[] { "BSNO", "ISSUEDATE", "ACCDATE", "MBLNO", "VESSEL", "VOYNO" }, reader.GetName(i).ToUpperInvariant()) < 0)
+                            fields.Add("[" + reader.GetName(i) + "] = ''");
+            }
+            WebSession.Execute("UPDATE op_seae SET " + string.Join(", ", fields) + ", MBLNO = @p1, VESSEL = @p2, VOYNO = 'V01' WHERE BSNO = @p0", bsno, mblno, vessel);
+        }
+
         private static string Esc(string value)
         {
             return Uri.EscapeDataString(value);
@@ -955,6 +972,19 @@ namespace CalbeRo.Tests
             string adapter = "FeeCodes/WmsInAdapter.aspx?handle=freestorageperiod&clientname=" + Esc(customer) + "&goodsname=" + Esc(goods) + "&dodate=";
             Assert.Equal("30.0000", web.Data(adapter + "2026-05-01"));
             Assert.Equal("0", web.Data(adapter + "2027-05-01"));
+        }
+
+        [Fact]
+        public void EdiExportChecksNameWhatABillStillLacksAndKeepToOneVessel()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), other = WebSession.Unique("BS"), mblno = WebSession.Unique("MBL");
+            SaveBill(bsno, mblno, "EVER GIVEN");
+            SaveBill(other, WebSession.Unique("MBL"), "EVER GREEN");
+
+            Assert.StartsWith("主提单号：" + mblno + "，其中船舶呼号、装货港代码、卸货港代码", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + bsno));
+            Assert.StartsWith("主提单号：" + mblno + "，其中船舶呼号、装货港代码、卸货港代码", web.Data("FeeCodes/NpsesaEDIExportAdapter.aspx?handle=isexport&ishbl=0&ids=" + bsno));
+            Assert.Equal("请注意：只能导出同一船名、航次的业务！", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + bsno + "," + other));
         }
     }
 }
