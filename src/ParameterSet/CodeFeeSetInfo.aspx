@@ -4,6 +4,25 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeFeeSetInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hdNAME").value = document.getElementById("tbNAME").value;
+            document.getElementById("hd_comboDEFAULTCURR").value = document.getElementById("comboDEFAULTCURR").value;
+            document.getElementById("hd_comboFEEGROUP").value = document.getElementById("comboFEEGROUP").value;
+            document.getElementById("hdEnter").value = "1";
+            return true;
+        }
+        function initComboDEFAULTCURR() {
+            document.getElementById("comboDEFAULTCURR").value = document.getElementById("hd_comboDEFAULTCURR").value;
+        }
+        function initComboFEEGROUP() {
+            document.getElementById("comboFEEGROUP").value = document.getElementById("hd_comboFEEGROUP").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -20,11 +39,11 @@
         <asp:Label ID="Label1" runat="server" />
         <label for="ddlDEFAULTCURR">DEFAULTCURR</label> <select id="ddlDEFAULTCURR" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <label for="ddlDEFAULTUNIT">DEFAULTUNIT</label> <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server" />
+        <label for="ddlDEFAULTUNIT">DEFAULTUNIT</label> <asp:DropDownList ID="ddlDEFAULTUNIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">单票</asp:ListItem><asp:ListItem Value="2">重量</asp:ListItem><asp:ListItem Value="3">尺码</asp:ListItem><asp:ListItem Value="4">计费吨</asp:ListItem><asp:ListItem Value="5">TEU</asp:ListItem><asp:ListItem Value="6">净重</asp:ListItem><asp:ListItem Value="7">总价</asp:ListItem><asp:ListItem Value="8">计价重量</asp:ListItem><asp:ListItem Value="9">箱型</asp:ListItem><asp:ListItem Value="10">CBM</asp:ListItem><asp:ListItem Value="11">BILL</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label10" runat="server" />
-        <label for="ddlDEFAULTDEBIT">DEFAULTDEBIT</label> <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server" />
+        <label for="ddlDEFAULTDEBIT">DEFAULTDEBIT</label> <asp:DropDownList ID="ddlDEFAULTDEBIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">船公司</asp:ListItem><asp:ListItem Value="2">订舱代理</asp:ListItem><asp:ListItem Value="3">场站</asp:ListItem><asp:ListItem Value="4">车队</asp:ListItem><asp:ListItem Value="5">委托单位</asp:ListItem><asp:ListItem Value="6">报关行</asp:ListItem><asp:ListItem Value="7">代理</asp:ListItem><asp:ListItem Value="8">航空公司</asp:ListItem><asp:ListItem Value="9">发货人</asp:ListItem><asp:ListItem Value="10">收货人</asp:ListItem><asp:ListItem Value="11">通知人</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label11" runat="server" />
-        <label for="ddlDEFAULTCREDIT">DEFAULTCREDIT</label> <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server" />
+        <label for="ddlDEFAULTCREDIT">DEFAULTCREDIT</label> <asp:DropDownList ID="ddlDEFAULTCREDIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="1">船公司</asp:ListItem><asp:ListItem Value="2">订舱代理</asp:ListItem><asp:ListItem Value="3">场站</asp:ListItem><asp:ListItem Value="4">车队</asp:ListItem><asp:ListItem Value="5">委托单位</asp:ListItem><asp:ListItem Value="6">报关行</asp:ListItem><asp:ListItem Value="7">代理</asp:ListItem><asp:ListItem Value="8">航空公司</asp:ListItem><asp:ListItem Value="9">发货人</asp:ListItem><asp:ListItem Value="10">收货人</asp:ListItem><asp:ListItem Value="11">通知人</asp:ListItem><asp:ListItem Value="12">船代</asp:ListItem><asp:ListItem Value="13">码头</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label3" runat="server" />
         <label for="ddlFEEGROUP">FEEGROUP</label> <select id="ddlFEEGROUP" runat="server"></select>
         <asp:CheckBox ID="cbISSEA" runat="server" Text="ISSEA" />
@@ -36,9 +55,11 @@
         <input type="hidden" id="hdHandleType" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdNAME" runat="server" />
+        <label for="comboDEFAULTCURR">DEFAULTCURR</label> <input type="text" id="comboDEFAULTCURR" />
         <input type="hidden" id="hd_comboDEFAULTCURR" runat="server" />
+        <label for="comboFEEGROUP">FEEGROUP</label> <input type="text" id="comboFEEGROUP" />
         <input type="hidden" id="hd_comboFEEGROUP" runat="server" />
-        <asp:ImageButton ID="ibEnter" runat="server" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
     </form>
 </body>

@@ -4,12 +4,26 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangeRateInfo</title>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hd_comboCURRENCY").value = document.getElementById("comboCURRENCY").value;
+            document.getElementById("hd_comboCURRENCYID").value = document.getElementById("comboCURRENCYID").value;
+            return true;
+        }
+        function initComboCURRENCY() {
+            document.getElementById("comboCURRENCY").value = document.getElementById("hd_comboCURRENCY").value;
+        }
+        // the list that opened this form shows the saved or deleted row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <asp:ImageButton ID="ibEnter" runat="server" OnClick="ibEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="ibEnter" runat="server" OnClientClick="return enter();" OnClick="ibEnter_Click" AlternateText="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <asp:Label ID="Label1" runat="server" />
         <label for="ddlCURRENCY">CURRENCY</label> <select id="ddlCURRENCY" runat="server"></select>
@@ -27,7 +41,9 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdHandleType" runat="server" />
+        <label for="comboCURRENCY">CURRENCY</label> <input type="text" id="comboCURRENCY" />
         <input type="hidden" id="hd_comboCURRENCY" runat="server" />
+        <label for="comboCURRENCYID">CURRENCYID</label> <input type="text" id="comboCURRENCYID" />
         <input type="hidden" id="hd_comboCURRENCYID" runat="server" />
     </form>
 </body>
