@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientContactAnniversaryList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -22,6 +23,10 @@
         <input type="hidden" id="hdRange" runat="server" />
         <input type="hidden" id="hd_clientgid" runat="server" />
         <input type="hidden" id="hd_exceltitle" runat="server" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=30&ddltime=%E6%9C%AC%E6%9C%88", "hid_id");
+    </script>
 </body>
 </html>

@@ -90,5 +90,26 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + lc + "\"", rows);
             Assert.DoesNotContain(fcl, rows);
         }
+
+        [Fact]
+        public void ContactAnniversariesAreListedForTheChosenDays()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientContactAnniversaryList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientContactAnniversaryListGridSource.aspx?handle=list", web.Get("CRM/CRMClientContactAnniversaryList.aspx"));
+            string client = Guid.NewGuid().ToString(), flagged = Guid.NewGuid().ToString(), plain = Guid.NewGuid().ToString(), name = WebSession.Unique("客户");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, SALE, OPNAME, OPTIME) VALUES (@p0, 0, 'C002', @p1, N'纪念日客户', N'管理员', N'管理员', GETDATE())", client, name);
+            string contact = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, BIRTHDAY, ISBIRTHDAY, ISDELETED, ISSTOP, MODIFIEDTIME) VALUES (@p0, @p1, @p2, '2026-05-20', @p3, 0, 0, GETDATE())";
+            WebSession.Execute(contact, flagged, client, "Li", true);
+            WebSession.Execute(contact, plain, client, "Wang", false);
+
+            string grid = "CRM/CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=30&ddltime=" + Uri.EscapeDataString("自定义");
+            string rows = web.Data(grid + "&tbtime=2026-05-01&tbtime1=2026-05-31");
+            Assert.Contains("{id:\"" + flagged + "\"", rows);
+            Assert.Contains("2026-05-20", rows);
+            Assert.DoesNotContain(plain, rows);
+            Assert.DoesNotContain(flagged, web.Data(grid + "&tbtime=2026-06-01&tbtime1=2026-06-30"));
+            Assert.Equal("{rows:[]}", web.Data("CRM/CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=30"));
+        }
     }
 }
