@@ -111,5 +111,24 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(flagged, web.Data(grid + "&tbtime=2026-06-01&tbtime1=2026-06-30"));
             Assert.Equal("{rows:[]}", web.Data("CRM/CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=30"));
         }
+
+        [Fact]
+        public void ClientsNotVisitedForTheGivenDaysAreListedByTheirLastVisit()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientVisitNotList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientVisitNotListGridSource.aspx?handle=list", web.Get("CRM/CRMClientVisitNotList.aspx"));
+            string away = WebSession.Unique("久未拜访"), recent = WebSession.Unique("刚拜访"), old = Guid.NewGuid().ToString(), latest = Guid.NewGuid().ToString(), today = Guid.NewGuid().ToString();
+            string visit = "INSERT INTO crm_info_client_visit (GID, SHORTNAME, SALE, VISITDATE, VISITWAY, MODIFIEDTIME) VALUES (@p0, @p1, N'管理员', DATEADD(day, @p2, GETDATE()), N'电话', DATEADD(day, @p2, GETDATE()))";
+            WebSession.Execute(visit, old, away, -90);
+            WebSession.Execute(visit, latest, away, -60);
+            WebSession.Execute(visit, today, recent, 0);
+
+            string rows = web.Data("CRM/CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=100&tbDay=30");
+            Assert.Contains("{id:\"" + latest + "\"", rows);
+            Assert.DoesNotContain(old, rows);
+            Assert.DoesNotContain(today, rows);
+            Assert.DoesNotContain(latest, web.Data("CRM/CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=100&tbDay=70"));
+        }
     }
 }
