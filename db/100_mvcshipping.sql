@@ -811,7 +811,7 @@ CREATE TABLE [dbo].[code_goods_inv] (
     [TAXCLASS] nvarchar(200) NULL,
     [TAXCLASSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [ISTAXPRICE] decimal(18,4) NULL,
     [ISUSEPREF] bit NULL DEFAULT (0),
     [ISDEF] bit NULL DEFAULT (0),
@@ -906,7 +906,7 @@ CREATE TABLE [dbo].[code_pkgs_edi] (
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [PKGS] decimal(18,4) NULL,
+    [PKGS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO

@@ -75,5 +75,60 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "FIELDNAME='" + field + "'"));
         }
+
+        [Fact]
+        public void OpStatusTypeIsSavedWithItsStepsInOrderAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeOpStatus");
+            string gid = Guid.NewGuid().ToString(), optype = WebSession.Unique("T", 8);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\",\"STTYPE\":\"2\",\"DESCRIPTION\":\"对账\"}",
+                "body", "[{\"SerialNo\":2,\"OPSTATUS\":\"已对账\"},{\"SerialNo\":1,\"OPSTATUS\":\"未对账\"}]"));
+            Assert.Contains("费用状态", job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+            string body = job.Call("GetBodyList", "condition", "OPTYPE='" + optype + "'");
+            Assert.True(body.IndexOf("未对账") < body.IndexOf("已对账"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+        }
+
+        [Fact]
+        public void CrmKeywordsAreAddedChangedListedByTypeAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCrmKeyCodeSet");
+            string type = WebSession.Unique("KT"), value = WebSession.Unique("KV");
+            Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"*\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "\"}]", "condition", type));
+            string id = Convert.ToString(WebSession.Scalar("SELECT ID FROM crm_key_code WHERE KEYTYPE=@p0", type));
+            Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"" + id + "\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "X\"}]", "condition", type));
+            Assert.Contains(value + "X", job.Call("GetDataList", "condition", type));
+            Assert.Contains(type, job.Call("GetCrmKeyCodeSet", "condition", "KEYTYPE='" + type + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"ID\":\"" + id + "\"}"));
+            Assert.DoesNotContain(id, job.Call("GetDataList", "condition", type));
+        }
+
+        [Fact]
+        public void InvoiceGoodsAreAddedInTheGridChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeGoodInv");
+            string code = WebSession.Unique("G");
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"运费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_inv WHERE GOODCODE=@p0", code));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"代理费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            Assert.Contains("代理费", job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void EdiCodesOfContainersAndPackagesAreSavedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeCtnEdi");
+            string ctn = WebSession.Unique("C", 8), pkgs = WebSession.Unique("P", 8);
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"CTN\":\"" + ctn + "\",\"EDICODE\":\"45G1\",\"EDINAME\":\"1\"}]"));
+            Assert.Contains("45G1", job.Call("GetDataList", "condition", "CTN='" + ctn + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("SavePkgsDetail", "body", "[{\"GID\":\"*\",\"CTN\":\"" + pkgs + "\",\"EDICODE\":\"CT\",\"EDINAME\":\"1\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_pkgs_edi WHERE PKGS=@p0", pkgs));
+            Assert.Contains("\"EDICODE\": \"CT\"", job.Call("GetPkgsList", "condition", "PKGS='" + pkgs + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeletePkgs", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetPkgsList", "condition", "PKGS='" + pkgs + "'", "sort", ""));
+        }
     }
 }
