@@ -682,7 +682,7 @@ CREATE TABLE [dbo].[code_dui_format] (
 GO
 
 CREATE TABLE [dbo].[code_dui_format_fee] (
-    [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
+    [DM_ID] varchar(36) NOT NULL,
     [FeeType] decimal(18,4) NULL,
     [FeeName] nvarchar(200) NULL,
     [FeeCode] nvarchar(200) NULL,
@@ -692,7 +692,7 @@ CREATE TABLE [dbo].[code_dui_format_fee] (
 GO
 
 CREATE TABLE [dbo].[code_dui_format_sort] (
-    [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
+    [DM_ID] varchar(36) NOT NULL,
     [SortType] decimal(18,4) NULL,
     [SortNum] decimal(18,4) NULL,
     [FieldName] nvarchar(200) NULL
@@ -740,7 +740,7 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [SORT] int NULL,
     [CLIENT] int NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,

@@ -130,5 +130,48 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeletePkgs", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetPkgsList", "condition", "PKGS='" + pkgs + "'", "sort", ""));
         }
+
+        [Fact]
+        public void FeeTemplateIsSavedWithItsFeesListedAndDeletedWithThem()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            Assert.Contains("\"UNIT\": \"20GP\"", job.Call("GetFeeUnit", "condition", ""));
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("FT");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FEENAME\":\"海运费\",\"CLIENT\":1,\"UNIT\":\"20GP\",\"CURRENCY\":\"USD\",\"UNITPRICE\":100,\"SORT\":1,\"EXCHANGERATE\":7,\"ISCTN\":true}]"));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'");
+            Assert.Contains("\"FEETYPEREF\": \"收\"", list);
+            Assert.Contains("\"CREATEUSERREF\": \"管理员\"", list);
+            string body = job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "TEMPLATEID='" + gid + "'");
+            Assert.Contains("\"UNIT\": \"20GP\"", body);
+            Assert.Contains("\"ISCTNREF\": \"是\"", body);
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
+        }
+
+        [Fact]
+        public void StatementTemplateKeepsItsFeesAndSortOrderAndFeeGroupItsTotals()
+        {
+            var dui = new MvcJob("MvcShipping/MsCodeDuiTemplate");
+            string id = Guid.NewGuid().ToString(), name = WebSession.Unique("DT");
+            Assert.Contains(Ok, dui.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + id + "\",\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FeeType\":1,\"FeeName\":\"海运费\",\"Currency\":\"USD\"},{\"FeeType\":2,\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]",
+                "bodywork", "[{\"SortType\":1,\"SortNum\":1,\"FieldName\":\"MBLNO\"}]"));
+            Assert.Contains("\"INPUTBY\": \"管理员\"", dui.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            Assert.Contains("拖车费", dui.Call("GetBodyList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains("\"SortTypeRef\": \"升序\"", dui.Call("GetSortList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains(Ok, dui.Call("Delete", "data", "{\"DM_ID\":\"" + id + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", id)));
+
+            var group = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
+            string gid = Guid.NewGuid().ToString(), rpt = WebSession.Unique("FG");
+            Assert.Contains(Ok, group.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + gid + "\",\"RPTNAME\":\"" + rpt + "\",\"RPTTYPE\":\"1\"}",
+                "drbody", "[{\"FeeName\":\"海运费\",\"Currency\":\"USD\"}]", "crbody", "[{\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]", "bodytotal", "[{\"CURRENCY\":\"USD\"}]"));
+            Assert.Contains(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
+            Assert.Contains("\"CURRENCY\": \"USD\"", group.Call("GetTotalCurrList", "condition", "DM_ID='" + gid + "'"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", gid)));
+            Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
+        }
     }
 }
