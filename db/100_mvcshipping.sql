@@ -1049,7 +1049,7 @@ CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [SORT] nvarchar(200) NULL,
     [TAXRATE] decimal(18,4) NULL,
     [TEMPLATEID] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO

@@ -173,5 +173,30 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
         }
+
+        [Fact]
+        public void OpServiceWithItsStepsNamesTheServiceOfAServiceFeeTemplate()
+        {
+            var svc = new MvcJob("MvcShipping/MsCodeOpService");
+            string os = Guid.NewGuid().ToString(), field = WebSession.Unique("SV");
+            Assert.Contains(Ok, svc.Call("Save", "opstatus", "add", "data", "{\"OS_ID\":\"" + os + "\",\"OPField\":\"" + field + "\",\"SERVICENAME\":\"报关\",\"OPTYPE\":\"1\",\"SORT\":1}",
+                "body", "[{\"SerialNo\":1,\"NAME\":\"审单\",\"WORKLOAD\":2}]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"录入\",\"WORKLOAD\":1,\"FEENAME\":\"报关费\"}]"));
+            Assert.Contains("报关", svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
+            Assert.Contains("审单", svc.Call("GetBodyList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains("\"FEENAME\": \"报关费\"", svc.Call("GetWorkList", "condition", "OS_ID='" + os + "'"));
+
+            var fee = new MvcJob("MvcShipping/MsCodeServiceFeeTemplate");
+            string gid = Guid.NewGuid().ToString(), detail = Guid.NewGuid().ToString(), name = WebSession.Unique("SF");
+            Assert.Contains(Ok, fee.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"CUSTOMERNAME\":\"测试客户\",\"NAME\":\"" + name + "\"}",
+                "body", "[{\"GID\":\"" + detail + "\",\"TemplateID\":\"*\",\"FEENAME\":\"报关费\",\"OPField\":\"" + field + "\",\"UNIT\":\"票\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":150,\"FEETYPE\":1}]"));
+            Assert.Contains("测试客户", fee.Call("GetDataList", "condition", "NAME='" + name + "'"));
+            string body = fee.Call("GetBodyList", "condition", "TEMPLATEID='" + gid + "'");
+            Assert.Contains("\"SERVICENAME\": \"报关\"", body);
+            Assert.Contains("\"Unit\": \"票\"", body);
+            Assert.Contains(Ok, fee.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_service_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
+            Assert.Contains(Ok, svc.Call("Delete", "data", "{\"OS_ID\":\"" + os + "\"}"));
+            Assert.DoesNotContain(os, svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
+        }
     }
 }
