@@ -722,7 +722,7 @@ CREATE TABLE [dbo].[code_fee_template] (
     [DESCRIPTION] nvarchar(max) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
-    [ISPUBLIC] bit NULL DEFAULT (0),
+    [ISPUBLIC] nvarchar(20) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
     [APPLYTIME] datetime NULL,

@@ -198,5 +198,40 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, svc.Call("Delete", "data", "{\"OS_ID\":\"" + os + "\"}"));
             Assert.DoesNotContain(os, svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
         }
+
+        [Fact]
+        public void FeeTemplateListPagesTheTemplatesShowsTheirFeesAndMarksOneUsed()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("FT");
+            Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":2,\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FEENAME\":\"拖车费\",\"CLIENT\":2,\"UNIT\":\"40GP\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":800,\"SORT\":1,\"EXCHANGERATE\":1}]"));
+            var job = new MvcJob("MvcShipping/MsFeeTemplate");
+            Assert.Contains("\"total\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            Assert.Contains("\"UnitPrice\": 800", job.Call("GetDetailDataList", "TemplateID", gid));
+            WebSession.Execute("UPDATE code_fee_template SET MODIFIEDTIME='2000-01-01' WHERE GID=@p0", gid);
+            Assert.Contains(Ok, job.Call("UpdateTemplate", "templateid", gid));
+            Assert.True(Convert.ToDateTime(WebSession.Scalar("SELECT MODIFIEDTIME FROM code_fee_template WHERE GID=@p0", gid)).Year > 2000);
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void SaleProfitSharePlanKeepsItsRatesAndDeductionsAndIsGivenToASalesman()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoSaleProfitShareSet");
+            string plan = Guid.NewGuid().ToString(), name = WebSession.Unique("SP");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + plan + "\",\"PLANNAME\":\"" + name + "\",\"ISSTOPMONTH\":0,\"POORDAY\":30}",
+                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
+                "bodywork", "[{\"GID\":\"*\",\"BDAY\":0,\"EDAY\":30,\"DEDUCTIN\":1}]"));
+            Assert.Contains("\"POORDAY\": 30", job.Call("GetDataList", "condition", "PLANNAME='" + name + "'", "sort", ""));
+            Assert.Contains("\"PROFITUP\": 10000", job.Call("GetSaleProfitDetailDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
+            Assert.Contains("\"PLANREF\": \"" + name + "\"", job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + plan + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShareDetail WHERE PLANID=@p0", plan)));
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace CalbeRo.MvcShipping.Models.MsFeeTemplate
         /// <summary>
         /// GID
         /// </summary>		
+        [HcUtility.Core.ModelDB(MDBType = HcUtility.Core.ModelDBOprationType.Primary, IsPrimary = true)]
         public string GID
         {
             get { return this._gid; }
