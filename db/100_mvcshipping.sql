@@ -5292,7 +5292,7 @@ CREATE TABLE [dbo].[user_mainmd_set] (
     [GID] varchar(36) NULL,
     [MODULEID] nvarchar(200) NULL,
     [MODULEWIDTH] int NULL,
-    [SORT] nvarchar(200) NULL,
+    [SORT] int NULL,
     [USERID] varchar(36) NULL
 )
 GO

@@ -20,3 +20,17 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'I0000000-0000-0000-0280-%'
 GO
+
+-- The report range screen (MsSysReportRangeSet) lists a company's reports with their default flag.
+ALTER TABLE [dbo].[sys_report] ADD [ISDEFAULT] bit NULL DEFAULT (0)
+GO
+
+-- The home page's modules that a user picks on MsMainForm (main_module): the announcements, shown to
+-- every user (ISSYS), and the bills waiting for the user.
+INSERT INTO main_module (GID, MODULENAME, MODULETITLE, MODULEURL, MODULEWIDTH, ISUSE, ISSYS, CREATETIME) VALUES ('I0000000-0000-0000-0281-000000000001', 'Announce', N'公告', '/MvcShipping/MsAnnounce/Index', 50, 1, 1, '2024-01-01')
+INSERT INTO main_module (GID, MODULENAME, MODULETITLE, MODULEURL, MODULEWIDTH, ISUSE, ISSYS, CREATETIME) VALUES ('I0000000-0000-0000-0281-000000000002', 'WorkFlow', N'待办事项', '/CommMng/WorkFlow/Index', 50, 1, 0, '2024-01-02')
+GO
+
+-- The companies screen (MsCompanys) reads each company's database name (DBNAME) with its row.
+ALTER TABLE [dbo].[company] ADD [DBNAME] nvarchar(100) NULL
+GO

@@ -233,5 +233,65 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + plan + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShareDetail WHERE PLANID=@p0", plan)));
         }
+
+        [Fact]
+        public void UpdateScriptIsEnteredInTheGridChangedListedWithItsAuthorAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsSysUpdateSql");
+            string ver = WebSession.Unique("V");
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"SQLVER\":\"" + ver + "\",\"SORT\":1,\"SQLTEXT\":\"ALTER TABLE t ADD c int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_update_sql WHERE SQLVER=@p0", ver));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"SQLVER\":\"" + ver + "\",\"SORT\":2,\"SQLTEXT\":\"ALTER TABLE t ADD d int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
+            string list = job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", "");
+            Assert.Contains("ADD d int", list);
+            Assert.Contains("\"INPUTBYREF\": \"管理员\"", list);
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void ReportIsTakenFromAUserAndGivenBack()
+        {
+            var job = new MvcJob("MvcShipping/MsSysReportRangeSet");
+            string gid = Guid.NewGuid().ToString(), user = "U0000000-0000-0000-0000-000000000001";
+            WebSession.Execute("INSERT INTO sys_report (GID, RPTNAME, RPTPROP, COMPANYID) VALUES (@p0, N'利润表', 'RPT', 'C0000000-0000-0000-0000-000000000001')", gid);
+            string report = "[{\"GID\":\"" + gid + "\",\"RPTNAME\":\"利润表\",\"RPTPROP\":\"RPT\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}]";
+            Assert.Contains("\"ISUSE\": \"可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            Assert.Contains(Ok, job.Call("SetRptUseClick", "body", report, "type", "1", "userid", user));
+            Assert.Contains("\"ISUSE\": \"不可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            Assert.Contains(Ok, job.Call("SetRptUseClick", "body", report, "type", "2", "userid", user));
+            Assert.Contains("\"ISUSE\": \"可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            WebSession.Execute("DELETE FROM sys_report WHERE GID=@p0", gid);
+        }
+
+        [Fact]
+        public void HomePageModulesAreChosenByTheUserBesideTheSystemOnesAndRemoved()
+        {
+            var job = new MvcJob("MvcShipping/MsMainForm");
+            Assert.Contains("待办事项", job.Call("GetDataList", "condition", "", "sort", ""));
+            string gid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveUserSetDetail", "body", "[{\"GID\":\"" + gid + "\",\"MODULEID\":\"I0000000-0000-0000-0281-000000000002\",\"MODULEWIDTH\":100,\"SORT\":1}]"));
+            string main = job.Call("GetUserMainList", "condition", "", "sort", "");
+            Assert.True(main.IndexOf("公告") >= 0 && main.IndexOf("公告") < main.IndexOf("待办事项"));
+            Assert.Contains("\"MODULEWIDTH\": 100", job.Call("GetUserDataList", "condition", "", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeleteUserModule", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain("待办事项", job.Call("GetUserMainList", "condition", "", "sort", ""));
+        }
+
+        [Fact]
+        public void CompanyIsAddedListedWithAndWithoutItsLogoChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCompanys");
+            string code = WebSession.Unique("B", 6);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛分公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}");
+            Assert.Contains(Ok, saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(Com[0-9a-f]+)\"").Groups[1].Value;
+            Assert.Contains("青岛分公司有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}"));
+            Assert.Contains("青岛公司", job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains("\"MODIFIEDUSERNAME\": \"管理员\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+        }
     }
 }

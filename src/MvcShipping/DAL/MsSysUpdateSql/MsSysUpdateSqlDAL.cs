@@ -18,7 +18,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSysUpdateSql
             StringBuilder strSql = new StringBuilder();
 
             strSql.Append("SELECT [GID],[SQLVER],[SORT],[SQLTEXT],[REMARKS],");
-            strSql.Append("[INPUTBY],[INPUTTIME]");
+            strSql.Append("[INPUTBY],[INPUTTIME],ISNULL((select SHOWNAME from [user] where GID=sys_update_sql.INPUTBY),INPUTBY) as INPUTBYREF");
             strSql.Append(" from sys_update_sql where 1=1 ");
             if (!string.IsNullOrEmpty(strCondition))
             {
