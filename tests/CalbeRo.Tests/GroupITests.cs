@@ -293,5 +293,31 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
         }
+
+        [Fact]
+        public void CustomerQuotationKeepsItsRatesAndCarriersAsksACarrierAndIsDeletedOnlyWithoutRates()
+        {
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("CQ"), detail = Guid.NewGuid().ToString(), carrier = Guid.NewGuid().ToString();
+            string head = "\"BLTYPE\":\"整箱\",\"BLSTATUS\":\"0\",\"SHORTNAME\":\"" + name + "\",\"PORTLOAD\":\"CNTAO\",\"PORTDISCHARGE\":\"USLAX\",\"ETD\":\"\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"2\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + detail + "\",\"LINKGID\":\"*\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNITPRICE\":120}]",
+                "CARRIERBody", "[{\"GID\":\"" + carrier + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\"}]");
+            Assert.Contains(Ok, saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            Assert.Contains(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
+            Assert.Contains("\"CARRIER\": \"COSCO\"", job.Call("GetCARRIERList", "condition", "LINKGID='" + gid + "'"));
+            Assert.Contains("\"UNITPRICE\": \"120.0000\"", job.Call("GetDetailList", "condition", "LINKGID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SetUse", "DetailBody", "[{\"GID\":\"" + detail + "\"}]"));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISUSE FROM crm_quotation_detail WHERE GID=@p0", detail)));
+
+            Assert.Contains("\"BLSTATUS_REF\": \"已询价\"", job.Call("AddChild", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\"," + head + "}"));
+            Assert.Equal("供应商报价", Convert.ToString(WebSession.Scalar("SELECT q.BLTYPE FROM CRM_QUOTATION q JOIN CRM_QUOTATION_LINK l ON l.CARRIERCQGID=q.GID WHERE l.CUSTCQGID=@p0", gid)));
+
+            Assert.Contains("请先删除她的所有报价", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains(Ok, job.Call("DelDetail", "bill", detail));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"recordscount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
+        }
     }
 }
