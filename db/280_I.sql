@@ -34,3 +34,37 @@ GO
 -- The companies screen (MsCompanys) reads each company's database name (DBNAME) with its row.
 ALTER TABLE [dbo].[company] ADD [DBNAME] nvarchar(100) NULL
 GO
+
+-- V_OP_GAIN_SUM: a bill's fees summed, one row a bill (BSNO), as the profit and fee reports read
+-- them beside V_OP_BILL: receivable (FeeType 1, DR) and payable (2, CR) amounts in RMB, in USD and
+-- in other currencies (each in its own currency), and in all (TTL, in RMB at each fee's rate); the
+-- same of what is settled (STL..., the fee's Settlement) and without tax (NOTAX..., NoTaxAmount).
+CREATE VIEW [dbo].[v_op_gain_sum] AS
+SELECT BsNo AS BSNO,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(Amount, 0) ELSE 0 END) AS OTDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(Amount, 0) ELSE 0 END) AS OTCR,
+    SUM(CASE WHEN FeeType = 1 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS TTLDR,
+    SUM(CASE WHEN FeeType = 2 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS TTLCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'RMB' THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLRMBDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'RMB' THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLRMBCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'USD' THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLUSDDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'USD' THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLUSDCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLOTDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(Settlement, 0) ELSE 0 END) AS STLOTCR,
+    SUM(CASE WHEN FeeType = 1 THEN ISNULL(Settlement, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS STLTTLDR,
+    SUM(CASE WHEN FeeType = 2 THEN ISNULL(Settlement, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS STLTTLCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'RMB' THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXRMBDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'RMB' THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXRMBCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency = 'USD' THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXUSDDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency = 'USD' THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXUSDCR,
+    SUM(CASE WHEN FeeType = 1 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXOTDR,
+    SUM(CASE WHEN FeeType = 2 AND Currency NOT IN ('RMB', 'USD') THEN ISNULL(NoTaxAmount, 0) ELSE 0 END) AS NOTAXOTCR,
+    SUM(CASE WHEN FeeType = 1 THEN ISNULL(NoTaxAmount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS NOTAXTTLDR,
+    SUM(CASE WHEN FeeType = 2 THEN ISNULL(NoTaxAmount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS NOTAXTTLCR
+FROM ch_fee
+GROUP BY BsNo
+GO

@@ -319,5 +319,46 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Contains("\"recordscount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
         }
+
+        /// <summary>A sea export bill entered through its screen on vessel VESSEL, with a receivable of
+        /// RMB 2000 and a payable of USD 100 at 7 (RMB 700) entered through its fee grid.</summary>
+        static string BillWithFees(MvcJob job, string vessel)
+        {
+            string bsno = WebSession.Unique("SEI", 20);
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"报表客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\",\"SALE\":\"管理员\"}" },
+                { "data2", "{\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"V9\"}" }, { "data3", "{\"PKGS\":10}" },
+                { "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]" } }));
+            string fees = "[" + Fee(1, "报表客户", 1000, 2000, "RMB", 1) + "," + Fee(2, "船公司", 50, 100, "USD", 7) + "]";
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fees } }));
+            return bsno;
+        }
+
+        static string Fee(int type, string customer, int price, int amount, string currency, int rate)
+        {
+            return "{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"*\",\"FeeType\":" + type + ",\"FeeName\":\"海运费\",\"CustomerName\":\"" + customer
+                + "\",\"Unit\":\"40HQ\",\"UnitPrice\":" + price + ",\"Quantity\":2,\"Amount\":" + amount + ",\"Currency\":\"" + currency + "\",\"ExChangerate\":" + rate
+                + ",\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
+        }
+
+        [Fact]
+        public void FeeStatusReportShowsABillsProfitFromItsFeesAndTheVesselReportItsContainers()
+        {
+            var job = new MvcJob("MvcShipping/MsRptFeeStatus");
+            string vessel = WebSession.Unique("VSL"), bsno = BillWithFees(job, vessel);
+            string row = job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"TTLDR\": 2000.", row);
+            Assert.Contains("\"TTLCR\": 700.", row);
+            Assert.Contains("\"USDPROFIT\": -100.", row);
+            Assert.Contains("\"TTLPROFIT\": 1300.", row);
+            Assert.Contains("\"PROFITRATE\": \"185.71%\"", row);
+            Assert.Contains("FROM V_OP_BILL B", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "true"));
+
+            var voy = new MvcJob("MvcShipping/MsRptVesselVoy");
+            string byVessel = voy.Call("VesselListData", "start", "0", "limit", "20", "condition", "B.VESSEL='" + vessel + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"BLCOUNT\": 1", byVessel);
+            Assert.Contains("\"TEU\": 4", byVessel);
+            Assert.Contains("\"OTCNTR\": 2", byVessel);
+        }
     }
 }
