@@ -360,5 +360,27 @@ namespace CalbeRo.Tests
             Assert.Contains("\"TEU\": 4", byVessel);
             Assert.Contains("\"OTCNTR\": 2", byVessel);
         }
+
+        [Fact]
+        public void InvoiceTotalsAndFeeGroupReportSumABillsFeesByCustomer()
+        {
+            var job = new MvcJob("MvcShipping/MsRptInvTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"CUSTNAME\": \"报表客户\", \"FEETYPEREF\": \"收\", \"TTLRMB\": 2000.", System.Text.RegularExpressions.Regex.Replace(cust, "\\s+", " "));
+            Assert.Contains("\"BALINVTTL\": 2000.", cust);
+            Assert.Contains("\"FEETYPEREF\": \"付\"", job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", ""));
+            Assert.Contains(bsno, job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+
+            var template = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
+            string group = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, template.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + group + "\",\"RPTNAME\":\"" + WebSession.Unique("FG") + "\",\"RPTTYPE\":\"1\"}",
+                "drbody", "[{\"FeeName\":\"海运费\",\"Currency\":\"RMB\",\"FeeCode\":\"HYF\"}]", "crbody", "[]", "bodytotal", "[{\"CURRENCY\":\"RMB\"}]"));
+            var report = new MvcJob("MvcShipping/MsRptCustFeeGroup");
+            string byCustomer = System.Text.RegularExpressions.Regex.Replace(report.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "",
+                "rptfeegroup", group, "feetype", "1", "printstr", ""), "\\s+", " ");
+            Assert.Contains("\"CUSTOMERNAME\": \"报表客户\", \"CHYF_RMB\": 2000.0000, \"TOTALRMB\": 2000.0000, \"TOTALINRMB\": 2000.", byCustomer);
+            Assert.Contains("\"CUSTOMERNAME\": \"船公司\", \"CHYF_RMB\": 0.0000, \"TOTALRMB\": 0.0000, \"TOTALINRMB\": 700.", byCustomer);
+        }
     }
 }
