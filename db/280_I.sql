@@ -68,3 +68,13 @@ SELECT BsNo AS BSNO,
 FROM ch_fee
 GROUP BY BsNo
 GO
+
+-- V_MAX_SETTLEMENTTIME: when a customer's fees on a bill were last settled: the latest settlement
+-- (ch_fee_Settlement, not deleted) that one of them went into (ch_fee_do), one row a bill and
+-- customer, as the outstanding fee reports (MsRptNoTotal, MsRptNoFeeDetail, MsRptNoTotalZl) join it.
+CREATE VIEW [dbo].[V_MAX_SETTLEMENTTIME] AS
+SELECT D.bsno AS BSNO, D.customername AS CUSTOMERNAME, MAX(S.SETTLETIME) AS SETTLETIME
+FROM ch_fee_do D INNER JOIN ch_fee_Settlement S ON S.BILLNO = D.BILLNO
+WHERE ISNULL(S.ISDELETE, 0) = 0
+GROUP BY D.bsno, D.customername
+GO

@@ -382,5 +382,42 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CUSTOMERNAME\": \"报表客户\", \"CHYF_RMB\": 2000.0000, \"TOTALRMB\": 2000.0000, \"TOTALINRMB\": 2000.", byCustomer);
             Assert.Contains("\"CUSTOMERNAME\": \"船公司\", \"CHYF_RMB\": 0.0000, \"TOTALRMB\": 0.0000, \"TOTALINRMB\": 700.", byCustomer);
         }
+
+        [Fact]
+        public void FeeTemplatesOutsideTheUsersRangeShowOnlyWhenPublic()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            string name = WebSession.Unique("FT"), shared = Guid.NewGuid().ToString(), own = Guid.NewGuid().ToString();
+            foreach (string gid in new[] { shared, own })
+                Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\",\"ISPUBLIC\":\"" + (gid == shared ? "是" : "否") + "\"}", "body", "[]"));
+            var job = new MvcJob("MvcShipping/MsFeeTemplate");
+            Assert.Contains("\"total\": 2", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID='I0000000-0000-0000-0280-000000000001'";
+            WebSession.Execute(range, 4);
+            try
+            {
+                string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'");
+                Assert.Contains("\"total\": 1", list);
+                Assert.Contains(shared, list);
+                Assert.Contains("\"count\": 0", codes.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            }
+            finally { WebSession.Execute(range, 0); }
+        }
+
+        [Fact]
+        public void OutstandingFeeReportsShowEachCustomersBalanceOnABill()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            string cust = System.Text.RegularExpressions.Regex.Replace(job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""), "\\s+", " ");
+            Assert.Matches("\"CUSTNAME\": \"报表客户\"[^}]*\"RMBDR\": 2000.0000[^}]*\"BALRMBDR\": 2000.0000", cust);
+            Assert.Matches("\"CUSTNAME\": \"船公司\"[^}]*\"BALUSDCR\": 100.0000", cust);
+            string sum = job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"USDCR\": 100.0000", sum);
+            Assert.Contains("\"BALUSDCR\": 100.0000", sum);
+
+            var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
+            Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
     }
 }
