@@ -5182,19 +5182,19 @@ GO
 CREATE TABLE [dbo].[sys_profitfieldset] (
     [COMPANYID] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [OTCR] decimal(18,4) NULL,
-    [OTDR] decimal(18,4) NULL,
-    [OTPROFIT] nvarchar(200) NULL,
-    [RMBCR] decimal(18,4) NULL,
-    [RMBDR] decimal(18,4) NULL,
-    [RMBPROFIT] decimal(18,4) NULL,
-    [TEU] decimal(18,4) NULL,
-    [TTLCR] decimal(18,4) NULL,
-    [TTLDR] decimal(18,4) NULL,
-    [TTLPROFIT] decimal(18,4) NULL,
-    [USDCR] decimal(18,4) NULL,
-    [USDDR] decimal(18,4) NULL,
-    [USDPROFIT] decimal(18,4) NULL
+    [OTCR] bit NULL DEFAULT (0),
+    [OTDR] bit NULL DEFAULT (0),
+    [OTPROFIT] bit NULL DEFAULT (0),
+    [RMBCR] bit NULL DEFAULT (0),
+    [RMBDR] bit NULL DEFAULT (0),
+    [RMBPROFIT] bit NULL DEFAULT (0),
+    [TEU] bit NULL DEFAULT (0),
+    [TTLCR] bit NULL DEFAULT (0),
+    [TTLDR] bit NULL DEFAULT (0),
+    [TTLPROFIT] bit NULL DEFAULT (0),
+    [USDCR] bit NULL DEFAULT (0),
+    [USDDR] bit NULL DEFAULT (0),
+    [USDPROFIT] bit NULL DEFAULT (0)
 )
 GO
 

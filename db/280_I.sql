@@ -17,6 +17,9 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000013', 'modProfitreportRange', N'业务利润统计', '~/MvcShipping/MsRptOpProfit/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000014', 'modRptCustFeeGroupRange', N'客户费用分组统计', '~/MvcShipping/MsRptCustFeeGroup/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000015', 'modSaleProfitShare', N'销售提成', '~/MvcShipping/MsRptSaleBalProfitShare/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000016', 'modProfitzouRange', N'利润走势', '~/MvcShipping/MsRptOpProfitZou/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000017', 'modZjTotalreportRange', N'资金汇总', '~/MvcShipping/MsRptZjTotal/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000018', 'modcwfundsRange', N'资金统计', '~/MvcShipping/MsRptCwFunds/Index', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'I0000000-0000-0000-0280-%'
 GO

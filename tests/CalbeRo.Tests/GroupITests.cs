@@ -419,5 +419,52 @@ namespace CalbeRo.Tests
             var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
             Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
         }
+
+        [Fact]
+        public void ProfitTotalsByCustomerSalesmanAndOperatorShareTheBillsProfit()
+        {
+            var job = new MvcJob("MvcShipping/MsRptZjTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), where = "B.BSNO='" + bsno + "'";
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "");
+            Assert.Contains("\"CUSTOMERNAME\": \"报表客户\"", cust);
+            Assert.Contains("\"TTLPROFIT\": 1300.", cust);
+            Assert.Contains("\"TTLPROFITATS\": \"185.71%\"", cust);
+            Assert.Contains("\"TTLCRATS\": \"100.00%\"", cust);
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+            Assert.Contains("\"OP\": \"管理员\"", job.Call("OpListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+            Assert.Contains("\"TTLCR\": 700.", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+        }
+
+        [Fact]
+        public void MonthlyReportsPutABulkBillsFeesInTheMonthOfItsOperation()
+        {
+            var job = new MvcJob("MvcShipping/MsRptOpProfitMonth");
+            string bsno = WebSession.Unique("BK", 20), where = "B.BSNO='" + bsno + "'";
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpBulk/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"散货客户\",\"OPDATE\":\"2024-05-10\",\"ACCDATE\":\"2024-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + Fee(1, "散货客户", 500, 1000, "RMB", 1) + "]" } }));
+            Assert.Contains("\"MONTHFIELDNAME\": \"2024/05\"", job.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+
+            Assert.Contains("保存成功", job.Call("SaveProfitFieldSet", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"TTLDR\":true,\"TTLCR\":true,\"TTLPROFIT\":true}"));
+            Assert.Contains("\"TTLPROFIT\": true", job.Call("GetProfitFieldSet"));
+            string profit = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
+            Assert.Contains("\"ZL0TTLPROFIT\": 0.0", profit);
+            Assert.Contains("\"ZL1TTLPROFIT\": 1000.", profit);
+
+            var zou = new MvcJob("MvcShipping/MsRptOpProfitZou");
+            Assert.Matches("\"MONTHNAME\": \"2024年05月\",\\s*\"MONTHNO\": 1,\\s*\"MONTHNUM\": 1000\\.", zou.Call("SumListData", "condition", where, "sort", "", "printstr", "", "sumfieldtype", "利润", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+
+            var owed = new MvcJob("MvcShipping/MsRptNoTotalMonth");
+            string month = owed.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
+            Assert.Contains("\"ZL1RMB\": 1000.0000", month);
+            Assert.Contains("\"ZLTTLTTL\": 1000.00", month);
+        }
+
+        [Fact]
+        public void ProfitComparisonAndShareScreensOpenFromTheMenu()
+        {
+            Assert.Contains("MsRptOpProfitCompare - Index", new MvcJob("MvcShipping/MsRptOpProfitCompare").Web.Get("MvcShipping/MsRptOpProfitCompare/Index"));
+            Assert.Contains("MsRptOpProfitPerCent - Index", new MvcJob("MvcShipping/MsRptOpProfitPerCent").Web.Get("MvcShipping/MsRptOpProfitPerCent/Index"));
+        }
     }
 }
