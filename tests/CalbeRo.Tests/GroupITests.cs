@@ -322,11 +322,11 @@ namespace CalbeRo.Tests
 
         /// <summary>A sea export bill entered through its screen on vessel VESSEL, with a receivable of
         /// RMB 2000 and a payable of USD 100 at 7 (RMB 700) entered through its fee grid.</summary>
-        static string BillWithFees(MvcJob job, string vessel)
+        static string BillWithFees(MvcJob job, string vessel, string etd = "2024-05-08")
         {
             string bsno = WebSession.Unique("SEI", 20);
             Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new System.Collections.Generic.Dictionary<string, string> {
-                { "opstatus", "add" }, { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"报表客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\",\"SALE\":\"管理员\"}" },
+                { "opstatus", "add" }, { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"报表客户\",\"ETD\":\"" + etd + "\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\",\"SALE\":\"管理员\"}" },
                 { "data2", "{\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"V9\"}" }, { "data3", "{\"PKGS\":10}" },
                 { "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]" } }));
             string fees = "[" + Fee(1, "报表客户", 1000, 2000, "RMB", 1) + "," + Fee(2, "船公司", 50, 100, "USD", 7) + "]";
@@ -465,6 +465,20 @@ namespace CalbeRo.Tests
         {
             Assert.Contains("MsRptOpProfitCompare - Index", new MvcJob("MvcShipping/MsRptOpProfitCompare").Web.Get("MvcShipping/MsRptOpProfitCompare/Index"));
             Assert.Contains("MsRptOpProfitPerCent - Index", new MvcJob("MvcShipping/MsRptOpProfitPerCent").Web.Get("MvcShipping/MsRptOpProfitPerCent/Index"));
+        }
+
+        [Fact]
+        public void AgingReportNeedsItsBracketsThenPutsABillsBalanceInTheBracketOfItsAge()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotalZl");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"), DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd")), where = "B.BSNO='" + bsno + "'";
+            WebSession.Execute("DELETE FROM sys_zlset WHERE COMPANYID='C0000000-0000-0000-0000-000000000001'");
+            Assert.Contains("账龄参数未正确设置", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD"));
+            Assert.Contains("保存成功", job.Call("SaveZlSet", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"ZL1NAME\":\"30天内\",\"ZL1DAY\":30,\"ZL2NAME\":\"60天内\",\"ZL2DAY\":60,\"ZL3NAME\":\"90天内\",\"ZL3DAY\":90}"));
+            Assert.Contains("\"ZL2NAME\": \"60天内\"", job.Call("GetZlSet"));
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD");
+            Assert.Matches("\"CUSTNAME\": \"报表客户\",[^}]*\"ZL1RMB\": 0.0,[^}]*\"ZL2RMB\": 2000.0000,[^}]*\"ZL3RMB\": 0.0,", cust);
+            Assert.Contains("\"ZLTTLTTL\": 2700.00", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "strdate", "ETD"));
         }
     }
 }
