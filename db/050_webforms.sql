@@ -159,8 +159,8 @@ CREATE TABLE [dbo].[ch_fee_modify] (
     [REMARK] nvarchar(max) NULL,
     [TaxRate] decimal(18,4) NULL,
     [TaxUnitPrice] decimal(18,4) NULL,
-    [TYPE] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [TYPE] int NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [WmsOutBsNo] nvarchar(200) NULL
 )

@@ -480,5 +480,21 @@ namespace CalbeRo.Tests
             Assert.Matches("\"CUSTNAME\": \"报表客户\",[^}]*\"ZL1RMB\": 0.0,[^}]*\"ZL2RMB\": 2000.0000,[^}]*\"ZL3RMB\": 0.0,", cust);
             Assert.Contains("\"ZLTTLTTL\": 2700.00", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "strdate", "ETD"));
         }
+
+        [Fact]
+        public void FeeModifyReportListsApprovedChangesAndTheirEffectOnTheBill()
+        {
+            var job = new MvcJob("MvcShipping/MsRptFeeModify");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            const string modify = "INSERT INTO ch_fee_modify (GID, BSNO, FEEID, FEENAME, [TYPE], APPLYTYPE, APPLYSTATUS, AMOUNT, EXCHANGERATE, APPLYUSER, APPLYTIME, AUDITUSER, AUDITTIME, GROUPID) "
+                + "VALUES (NEWID(), @p0, @p1, N'海运费', 1, 1, @p2, 300, 1, 'U0000000-0000-0000-0000-000000000001', '2024-05-09', 'U0000000-0000-0000-0000-000000000001', '2024-05-10', 1)";
+            WebSession.Execute(modify, bsno, Guid.NewGuid().ToString(), 2);
+            WebSession.Execute(modify, bsno, Guid.NewGuid().ToString(), 1);
+            string changes = job.Call("GetFeeModify", "condition", "ch_fee_modify.BSNO='" + bsno + "'");
+            Assert.Contains("\"sum\": 1", changes);
+            Assert.Contains("\"APPLYTYPEREF\": \"申请修改\"", changes);
+            Assert.Contains("\"AUDITUSERREF\": \"管理员\"", changes);
+            Assert.Contains("\"MODIFYPR\": -300.", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
     }
 }
