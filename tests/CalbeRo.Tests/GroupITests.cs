@@ -496,5 +496,22 @@ namespace CalbeRo.Tests
             Assert.Contains("\"AUDITUSERREF\": \"管理员\"", changes);
             Assert.Contains("\"MODIFYPR\": -300.", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
         }
+
+        [Fact]
+        public void ApplyServiceReportListsAServicesStepsWithTheWorkloadOfTheirWork()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeOpService");
+            string work = WebSession.Unique("W"), bsno = WebSession.Unique("AP", 20);
+            Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"OS_ID\":\"" + Guid.NewGuid() + "\",\"OPField\":\"SERVICE1\",\"SERVICENAME\":\"报关\",\"OPTYPE\":\"1\",\"SORT\":1}",
+                "body", "[]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"" + work + "\",\"WORKLOAD\":3,\"FEENAME\":\"报关费\"}]"));
+            var job = new MvcJob("MvcShipping/MsRptApplyService");
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpApplyService/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno },
+                { "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\"}" },
+                { "body", "[{\"GID\":\"\",\"SerialNo\":1,\"STATUS\":\"完成\",\"WORK\":\"" + work + "\",\"STARTDATETIME\":\"2024-05-01\",\"PLANENDTIME\":\"2024-05-02\",\"ENDDATETIME\":\"2024-05-02\",\"ENDOP\":\"管理员\"}]" } }));
+            string rows = job.Call("BsListData", "start", "0", "limit", "20", "condition", "S.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("\"ENDDATETIME\": \"2024-05-02 00:00:00\"", rows);
+            Assert.Contains("\"WORKLOAD\": 3.0000", rows.ToUpperInvariant());
+        }
     }
 }
