@@ -81,3 +81,8 @@ FROM ch_fee_do D INNER JOIN ch_fee_Settlement S ON S.BILLNO = D.BILLNO
 WHERE ISNULL(S.ISDELETE, 0) = 0
 GROUP BY D.bsno, D.customername
 GO
+
+-- The customers' monthly balances (ch_custbalance, written by the month close of ChMonthCloseDAL and
+-- read by the receivable aging screen MsRptCustDrCr) are kept by year and month.
+ALTER TABLE [dbo].[ch_custbalance] ADD [YEAR] int NULL, [MONTH] int NULL
+GO

@@ -513,5 +513,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"ENDDATETIME\": \"2024-05-02 00:00:00\"", rows);
             Assert.Contains("\"WORKLOAD\": 3.0000", rows.ToUpperInvariant());
         }
+
+        [Fact]
+        public void ReceivableAgingSumsTheMonthlyBalancesByTheChosenFieldOnly()
+        {
+            var job = new MvcJob("MvcShipping/MsRptCustDrCr");
+            string customer = WebSession.Unique("账龄客户");
+            const string balance = "INSERT INTO ch_custbalance ([YEAR], [MONTH], CUSTOMERNAME, SALE, CORPID, CURRENCY, UPMONTHDRBAL, MONTHDR, MONTHDRSTL, MONTHDRBAL, UPMONTHTTLDRBAL, MONTHTTLDR, MONTHTTLDRSTL, MONTHTTLDRBAL, "
+                + "UPMONTHCRBAL, MONTHCR, MONTHCRSTL, MONTHCRBAL, UPMONTHTTLCRBAL, MONTHTTLCR, MONTHTTLCRSTL, MONTHTTLCRBAL) VALUES (2024, 5, @p0, @p1, 'C0000000-0000-0000-0000-000000000001', 'RMB', 100, @p2, 500, @p3, 100, @p2, 500, @p3, 0, 0, 0, 0, 0, 0, 0, 0)";
+            WebSession.Execute(balance, customer, "管理员", 2000, 1600);
+            WebSession.Execute(balance, customer, "业务员", 1000, 600);
+            string where = "F.CUSTOMERNAME='" + customer + "'";
+            string byCustomer = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "CUSTOMERNAME", "sort", "", "printstr", "");
+            Assert.Contains("\"sum\": 1", byCustomer);
+            Assert.Contains("\"MONTHDR\": 3000.0000", byCustomer);
+            Assert.Contains("\"MONTHDRBAL\": 2200.0000", byCustomer);
+            Assert.Contains("\"sum\": 2", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "SALE", "sort", "", "printstr", ""));
+            Assert.Contains("分组字段无效", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "SALE;DROP TABLE x", "sort", "", "printstr", ""));
+            Assert.Contains("\"UPMONTHDRBAL\": 200.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", ""));
+        }
     }
 }
