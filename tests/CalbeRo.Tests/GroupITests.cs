@@ -532,5 +532,22 @@ namespace CalbeRo.Tests
             Assert.Contains("分组字段无效", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "SALE;DROP TABLE x", "sort", "", "printstr", ""));
             Assert.Contains("\"UPMONTHDRBAL\": 200.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", ""));
         }
+
+        [Fact]
+        public void InvoiceReportShowsWhatOfABillsFeesWentIntoAnInvoice()
+        {
+            var job = new MvcJob("MvcShipping/MsRptChInvTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), bill = WebSession.Unique("INV"), invno = WebSession.Unique("NO");
+            string fee = Convert.ToString(WebSession.Scalar("SELECT GId FROM ch_fee WHERE BsNo=@p0 AND FeeType=1", bsno));
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICEMAKETIME, INVAMOUNT, CUSTOMERNAME) VALUES (@p0, @p1, @p2, '2024-05-20', 1500, N'报表客户')", Guid.NewGuid().ToString(), bill, invno);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, BILLNO, bsno, feeid, customername, ORIGCURRENCY, ORIGAMOUNT, CURRENCY, AMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, @p3, N'报表客户', 'RMB', 1500, 'RMB', 1500, 3)",
+                Guid.NewGuid().ToString(), bill, bsno, fee);
+            string rows = job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"INVOICENO\": \"" + invno + "\"", rows);
+            Assert.Contains("\"TTLRMB\": 2000.0000", rows);
+            Assert.Contains("\"INVRMB\": 1500.0000", rows);
+            Assert.Contains("\"INVAMOUNT\": 1500.00", job.Call("InvListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"BALINVRMB\": 2000.0000", job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
     }
 }
