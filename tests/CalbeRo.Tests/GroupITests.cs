@@ -549,5 +549,28 @@ namespace CalbeRo.Tests
             Assert.Contains("\"INVAMOUNT\": 1500.00", job.Call("InvListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", "", "printstr", ""));
             Assert.Contains("\"BALINVRMB\": 2000.0000", job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
         }
+
+        [Fact]
+        public void AnnouncementsListOnlyWhileIssuedAndCurrent()
+        {
+            var job = new MvcJob("MvcShipping/MsAnnounce");
+            string title = WebSession.Unique("AN");
+            string[] kinds = { "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":false", "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2021-12-31\",\"ISISSUE\":true",
+                "\"BEGINTIME\":\"2098-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":true", "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":true,\"TYPE\":2" };
+            foreach (string kind in kinds)
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"DESCRIPTION\":\"" + title + "\",\"ANNOUNCECONTENT\":\"" + kind.Length + "\"," + kind + "}"));
+            string list = job.Call("GetDataList", "condition", "DESCRIPTION='" + title + "'", "sort", "");
+            Assert.Contains("\"totalRow\": 1", list);
+            Assert.Contains("外部公告", list);
+        }
+
+        [Fact]
+        public void CodeScreensRefuseChangesOnceTheSessionHasEnded()
+        {
+            var web = new WebSession();
+            var gone = new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "data", "{}" }, { "body", "[]" } };
+            foreach (string action in new[] { "MsCompanys/Save", "MsCodeYardDataSet/Save", "MsCodeOpStatus/Save", "MsCrmKeyCodeSet/Save", "MsCodeGoodInv/Delete" })
+                Assert.Contains("登录超时", web.Post("MvcShipping/" + action, gone));
+        }
     }
 }
