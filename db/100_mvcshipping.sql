@@ -223,8 +223,8 @@ CREATE TABLE [dbo].[ch_fee] (
     [ExChangerate] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
     [Commissionrate] decimal(18,4) NULL,
-    [Settlement] decimal(18,4) NULL,
-    [Invoice] decimal(18,4) NULL,
+    [Settlement] decimal(18,4) NULL DEFAULT (0),
+    [Invoice] decimal(18,4) NULL DEFAULT (0),
     [OrderAmount] decimal(18,4) NULL,
     [OrderInvoice] decimal(18,4) NULL,
     [EnteroPerator] nvarchar(200) NULL,
@@ -682,7 +682,7 @@ CREATE TABLE [dbo].[code_dui_format] (
 GO
 
 CREATE TABLE [dbo].[code_dui_format_fee] (
-    [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
+    [DM_ID] varchar(36) NOT NULL,
     [FeeType] decimal(18,4) NULL,
     [FeeName] nvarchar(200) NULL,
     [FeeCode] nvarchar(200) NULL,
@@ -692,7 +692,7 @@ CREATE TABLE [dbo].[code_dui_format_fee] (
 GO
 
 CREATE TABLE [dbo].[code_dui_format_sort] (
-    [DM_ID] varchar(36) NOT NULL PRIMARY KEY,
+    [DM_ID] varchar(36) NOT NULL,
     [SortType] decimal(18,4) NULL,
     [SortNum] decimal(18,4) NULL,
     [FieldName] nvarchar(200) NULL
@@ -722,7 +722,7 @@ CREATE TABLE [dbo].[code_fee_template] (
     [DESCRIPTION] nvarchar(max) NULL,
     [CREATEUSER] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
-    [ISPUBLIC] bit NULL DEFAULT (0),
+    [ISPUBLIC] nvarchar(20) NULL,
     [CREATETIME] datetime NULL DEFAULT (getdate()),
     [REMARK] nvarchar(max) NULL,
     [APPLYTIME] datetime NULL,
@@ -740,7 +740,7 @@ CREATE TABLE [dbo].[code_fee_templatedetail] (
     [SORT] int NULL,
     [CLIENT] int NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -811,7 +811,7 @@ CREATE TABLE [dbo].[code_goods_inv] (
     [TAXCLASS] nvarchar(200) NULL,
     [TAXCLASSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [ISTAXPRICE] decimal(18,4) NULL,
     [ISUSEPREF] bit NULL DEFAULT (0),
     [ISDEF] bit NULL DEFAULT (0),
@@ -906,7 +906,7 @@ CREATE TABLE [dbo].[code_pkgs_edi] (
     [EDICODE] nvarchar(200) NULL,
     [EDINAME] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
-    [PKGS] decimal(18,4) NULL,
+    [PKGS] nvarchar(200) NULL,
     [REMARK] nvarchar(max) NULL
 )
 GO
@@ -1049,7 +1049,7 @@ CREATE TABLE [dbo].[code_service_fee_templatedetail] (
     [SORT] nvarchar(200) NULL,
     [TAXRATE] decimal(18,4) NULL,
     [TEMPLATEID] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO
@@ -5137,19 +5137,19 @@ GO
 CREATE TABLE [dbo].[sys_profitfieldset] (
     [COMPANYID] varchar(36) NULL,
     [GID] varchar(36) NULL,
-    [OTCR] decimal(18,4) NULL,
-    [OTDR] decimal(18,4) NULL,
-    [OTPROFIT] nvarchar(200) NULL,
-    [RMBCR] decimal(18,4) NULL,
-    [RMBDR] decimal(18,4) NULL,
-    [RMBPROFIT] decimal(18,4) NULL,
-    [TEU] decimal(18,4) NULL,
-    [TTLCR] decimal(18,4) NULL,
-    [TTLDR] decimal(18,4) NULL,
-    [TTLPROFIT] decimal(18,4) NULL,
-    [USDCR] decimal(18,4) NULL,
-    [USDDR] decimal(18,4) NULL,
-    [USDPROFIT] decimal(18,4) NULL
+    [OTCR] bit NULL DEFAULT (0),
+    [OTDR] bit NULL DEFAULT (0),
+    [OTPROFIT] bit NULL DEFAULT (0),
+    [RMBCR] bit NULL DEFAULT (0),
+    [RMBDR] bit NULL DEFAULT (0),
+    [RMBPROFIT] bit NULL DEFAULT (0),
+    [TEU] bit NULL DEFAULT (0),
+    [TTLCR] bit NULL DEFAULT (0),
+    [TTLDR] bit NULL DEFAULT (0),
+    [TTLPROFIT] bit NULL DEFAULT (0),
+    [USDCR] bit NULL DEFAULT (0),
+    [USDDR] bit NULL DEFAULT (0),
+    [USDPROFIT] bit NULL DEFAULT (0)
 )
 GO
 
@@ -5247,7 +5247,7 @@ CREATE TABLE [dbo].[user_mainmd_set] (
     [GID] varchar(36) NULL,
     [MODULEID] nvarchar(200) NULL,
     [MODULEWIDTH] int NULL,
-    [SORT] nvarchar(200) NULL,
+    [SORT] int NULL,
     [USERID] varchar(36) NULL
 )
 GO

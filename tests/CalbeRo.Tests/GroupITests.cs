@@ -1,0 +1,576 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Group I (issue 22): the MvcShipping codes, reports, customer quotations and system screens,
+    /// each opened from the menu and run through its data actions.
+    /// </summary>
+    public class GroupITests
+    {
+        const string Ok = "\"Success\": true";
+
+        [Fact]
+        public void AnnouncementIsIssuedListedWhileCurrentLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsAnnounce");
+            string gid = Guid.NewGuid().ToString(), title = WebSession.Unique("AN");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"NAME\":\"" + title
+                + "\",\"DESCRIPTION\":\"" + title + "\",\"ANNOUNCECONTENT\":\"停电通知\",\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"TYPE\":1,\"ISISSUE\":true}"));
+            string list = job.Call("GetDataList", "condition", "DESCRIPTION='" + title + "'", "sort", "");
+            Assert.Contains("停电通知", list);
+            Assert.Contains("内部公告", list);
+            Assert.Contains("\"CREATEUSERREF\": \"", list);
+            Assert.Contains(title, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_announce WHERE GID=@p0", gid)));
+        }
+
+        [Fact]
+        public void FtpSettingIsSavedForTheCompanyListedChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeFtpSet");
+            string gid = Guid.NewGuid().ToString(), edi = WebSession.Unique("FTP");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"EDINAME\":\"" + edi + "\",\"SERVERIP\":\"10.0.0.1\",\"FOLDERNAME\":\"in\",\"USERNAME\":\"u\"}"));
+            Assert.Contains("10.0.0.1", job.Call("GetDataList", "condition", "EDINAME='" + edi + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\",\"EDINAME\":\"" + edi + "\",\"SERVERIP\":\"10.0.0.2\",\"FOLDERNAME\":\"in\",\"USERNAME\":\"u\"}"));
+            Assert.Contains("10.0.0.2", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "EDINAME='" + edi + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void YardLoginIsSavedListedWithItsCompanyAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeYardDataSet");
+            string gid = Guid.NewGuid().ToString(), login = WebSession.Unique("YD");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"YARDCODE\":\"1\",\"YARD\":\"外高桥堆场\",\"LOGINNAME\":\"" + login + "\",\"PASSWORD\":\"p\"}"));
+            Assert.Contains("外高桥堆场", job.Call("GetDataList", "condition", "LOGINNAME='" + login + "'", "sort", ""));
+            Assert.Equal("DEMO", Convert.ToString(WebSession.Scalar("SELECT c.CODENAME FROM code_yarddata_set y JOIN company c ON c.GID=y.COMPANYID WHERE y.GID=@p0", gid)));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "LOGINNAME='" + login + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void OpDefaultIsSavedWithItsTypedValueListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeOpDef");
+            Assert.Contains("\"MBLNO\"", job.Call("GetFieldList", "optable", "op_seae").ToUpperInvariant());
+            string gid = Guid.NewGuid().ToString(), remark = WebSession.Unique("OD");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSTYPE\":\"1\",\"FIELDNAME\":\"ISSUEPLACE\",\"FIELDTYPE\":\"STR\",\"DEFVALUESTR\":\"SHANGHAI\",\"REMARKS\":\"" + remark + "\"}"));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'");
+            Assert.Contains("\"DEFVALUE\": \"SHANGHAI\"", list);
+            Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'"));
+        }
+
+        [Fact]
+        public void MustFieldIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeOpMustField");
+            string gid = Guid.NewGuid().ToString(), field = WebSession.Unique("F");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSTYPE\":\"1\",\"FIELDNAME\":\"" + field + "\",\"ISMUST\":true,\"ISCOLOR\":false}"));
+            Assert.Contains(field, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "FIELDNAME='" + field + "'"));
+        }
+
+        [Fact]
+        public void OpStatusTypeIsSavedWithItsStepsInOrderAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeOpStatus");
+            string gid = Guid.NewGuid().ToString(), optype = WebSession.Unique("T", 8);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\",\"STTYPE\":\"2\",\"DESCRIPTION\":\"对账\"}",
+                "body", "[{\"SerialNo\":2,\"OPSTATUS\":\"已对账\"},{\"SerialNo\":1,\"OPSTATUS\":\"未对账\"}]"));
+            Assert.Contains("费用状态", job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+            string body = job.Call("GetBodyList", "condition", "OPTYPE='" + optype + "'");
+            Assert.True(body.IndexOf("未对账") < body.IndexOf("已对账"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+        }
+
+        [Fact]
+        public void CrmKeywordsAreAddedChangedListedByTypeAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCrmKeyCodeSet");
+            string type = WebSession.Unique("KT"), value = WebSession.Unique("KV");
+            Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"*\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "\"}]", "condition", type));
+            string id = Convert.ToString(WebSession.Scalar("SELECT ID FROM crm_key_code WHERE KEYTYPE=@p0", type));
+            Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"" + id + "\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "X\"}]", "condition", type));
+            Assert.Contains(value + "X", job.Call("GetDataList", "condition", type));
+            Assert.Contains(type, job.Call("GetCrmKeyCodeSet", "condition", "KEYTYPE='" + type + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"ID\":\"" + id + "\"}"));
+            Assert.DoesNotContain(id, job.Call("GetDataList", "condition", type));
+        }
+
+        [Fact]
+        public void InvoiceGoodsAreAddedInTheGridChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeGoodInv");
+            string code = WebSession.Unique("G");
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"运费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_inv WHERE GOODCODE=@p0", code));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"代理费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            Assert.Contains("代理费", job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void EdiCodesOfContainersAndPackagesAreSavedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeCtnEdi");
+            string ctn = WebSession.Unique("C", 8), pkgs = WebSession.Unique("P", 8);
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"CTN\":\"" + ctn + "\",\"EDICODE\":\"45G1\",\"EDINAME\":\"1\"}]"));
+            Assert.Contains("45G1", job.Call("GetDataList", "condition", "CTN='" + ctn + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("SavePkgsDetail", "body", "[{\"GID\":\"*\",\"CTN\":\"" + pkgs + "\",\"EDICODE\":\"CT\",\"EDINAME\":\"1\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_pkgs_edi WHERE PKGS=@p0", pkgs));
+            Assert.Contains("\"EDICODE\": \"CT\"", job.Call("GetPkgsList", "condition", "PKGS='" + pkgs + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeletePkgs", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetPkgsList", "condition", "PKGS='" + pkgs + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void FeeTemplateIsSavedWithItsFeesListedAndDeletedWithThem()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            Assert.Contains("\"UNIT\": \"20GP\"", job.Call("GetFeeUnit", "condition", ""));
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("FT");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FEENAME\":\"海运费\",\"CLIENT\":1,\"UNIT\":\"20GP\",\"CURRENCY\":\"USD\",\"UNITPRICE\":100,\"SORT\":1,\"EXCHANGERATE\":7,\"ISCTN\":true}]"));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'");
+            Assert.Contains("\"FEETYPEREF\": \"收\"", list);
+            Assert.Contains("\"CREATEUSERREF\": \"管理员\"", list);
+            string body = job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "TEMPLATEID='" + gid + "'");
+            Assert.Contains("\"UNIT\": \"20GP\"", body);
+            Assert.Contains("\"ISCTNREF\": \"是\"", body);
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
+        }
+
+        [Fact]
+        public void StatementTemplateKeepsItsFeesAndSortOrderAndFeeGroupItsTotals()
+        {
+            var dui = new MvcJob("MvcShipping/MsCodeDuiTemplate");
+            string id = Guid.NewGuid().ToString(), name = WebSession.Unique("DT");
+            Assert.Contains(Ok, dui.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + id + "\",\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FeeType\":1,\"FeeName\":\"海运费\",\"Currency\":\"USD\"},{\"FeeType\":2,\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]",
+                "bodywork", "[{\"SortType\":1,\"SortNum\":1,\"FieldName\":\"MBLNO\"}]"));
+            Assert.Contains("\"INPUTBY\": \"管理员\"", dui.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            Assert.Contains("拖车费", dui.Call("GetBodyList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains("\"SortTypeRef\": \"升序\"", dui.Call("GetSortList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains(Ok, dui.Call("Delete", "data", "{\"DM_ID\":\"" + id + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", id)));
+
+            var group = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
+            string gid = Guid.NewGuid().ToString(), rpt = WebSession.Unique("FG");
+            Assert.Contains(Ok, group.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + gid + "\",\"RPTNAME\":\"" + rpt + "\",\"RPTTYPE\":\"1\"}",
+                "drbody", "[{\"FeeName\":\"海运费\",\"Currency\":\"USD\"}]", "crbody", "[{\"FeeName\":\"拖车费\",\"Currency\":\"RMB\"}]", "bodytotal", "[{\"CURRENCY\":\"USD\"}]"));
+            Assert.Contains(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
+            Assert.Contains("\"CURRENCY\": \"USD\"", group.Call("GetTotalCurrList", "condition", "DM_ID='" + gid + "'"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", gid)));
+            Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
+        }
+
+        [Fact]
+        public void OpServiceWithItsStepsNamesTheServiceOfAServiceFeeTemplate()
+        {
+            var svc = new MvcJob("MvcShipping/MsCodeOpService");
+            string os = Guid.NewGuid().ToString(), field = WebSession.Unique("SV");
+            Assert.Contains(Ok, svc.Call("Save", "opstatus", "add", "data", "{\"OS_ID\":\"" + os + "\",\"OPField\":\"" + field + "\",\"SERVICENAME\":\"报关\",\"OPTYPE\":\"1\",\"SORT\":1}",
+                "body", "[{\"SerialNo\":1,\"NAME\":\"审单\",\"WORKLOAD\":2}]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"录入\",\"WORKLOAD\":1,\"FEENAME\":\"报关费\"}]"));
+            Assert.Contains("报关", svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
+            Assert.Contains("审单", svc.Call("GetBodyList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains("\"FEENAME\": \"报关费\"", svc.Call("GetWorkList", "condition", "OS_ID='" + os + "'"));
+
+            var fee = new MvcJob("MvcShipping/MsCodeServiceFeeTemplate");
+            string gid = Guid.NewGuid().ToString(), detail = Guid.NewGuid().ToString(), name = WebSession.Unique("SF");
+            Assert.Contains(Ok, fee.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"CUSTOMERNAME\":\"测试客户\",\"NAME\":\"" + name + "\"}",
+                "body", "[{\"GID\":\"" + detail + "\",\"TemplateID\":\"*\",\"FEENAME\":\"报关费\",\"OPField\":\"" + field + "\",\"UNIT\":\"票\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":150,\"FEETYPE\":1}]"));
+            Assert.Contains("测试客户", fee.Call("GetDataList", "condition", "NAME='" + name + "'"));
+            string body = fee.Call("GetBodyList", "condition", "TEMPLATEID='" + gid + "'");
+            Assert.Contains("\"SERVICENAME\": \"报关\"", body);
+            Assert.Contains("\"Unit\": \"票\"", body);
+            Assert.Contains(Ok, fee.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_service_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
+            Assert.Contains(Ok, svc.Call("Delete", "data", "{\"OS_ID\":\"" + os + "\"}"));
+            Assert.DoesNotContain(os, svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
+        }
+
+        [Fact]
+        public void FeeTemplateListPagesTheTemplatesShowsTheirFeesAndMarksOneUsed()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("FT");
+            Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":2,\"NAME\":\"" + name + "\"}",
+                "body", "[{\"FEENAME\":\"拖车费\",\"CLIENT\":2,\"UNIT\":\"40GP\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":800,\"SORT\":1,\"EXCHANGERATE\":1}]"));
+            var job = new MvcJob("MvcShipping/MsFeeTemplate");
+            Assert.Contains("\"total\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            Assert.Contains("\"UnitPrice\": 800", job.Call("GetDetailDataList", "TemplateID", gid));
+            WebSession.Execute("UPDATE code_fee_template SET MODIFIEDTIME='2000-01-01' WHERE GID=@p0", gid);
+            Assert.Contains(Ok, job.Call("UpdateTemplate", "templateid", gid));
+            Assert.True(Convert.ToDateTime(WebSession.Scalar("SELECT MODIFIEDTIME FROM code_fee_template WHERE GID=@p0", gid)).Year > 2000);
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void SaleProfitSharePlanKeepsItsRatesAndDeductionsAndIsGivenToASalesman()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoSaleProfitShareSet");
+            string plan = Guid.NewGuid().ToString(), name = WebSession.Unique("SP");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + plan + "\",\"PLANNAME\":\"" + name + "\",\"ISSTOPMONTH\":0,\"POORDAY\":30}",
+                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
+                "bodywork", "[{\"GID\":\"*\",\"BDAY\":0,\"EDAY\":30,\"DEDUCTIN\":1}]"));
+            Assert.Contains("\"POORDAY\": 30", job.Call("GetDataList", "condition", "PLANNAME='" + name + "'", "sort", ""));
+            Assert.Contains("\"PROFITUP\": 10000", job.Call("GetSaleProfitDetailDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
+            Assert.Contains("\"PLANREF\": \"" + name + "\"", job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + plan + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShareDetail WHERE PLANID=@p0", plan)));
+        }
+
+        [Fact]
+        public void UpdateScriptIsEnteredInTheGridChangedListedWithItsAuthorAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsSysUpdateSql");
+            string ver = WebSession.Unique("V");
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"SQLVER\":\"" + ver + "\",\"SORT\":1,\"SQLTEXT\":\"ALTER TABLE t ADD c int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_update_sql WHERE SQLVER=@p0", ver));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"SQLVER\":\"" + ver + "\",\"SORT\":2,\"SQLTEXT\":\"ALTER TABLE t ADD d int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
+            string list = job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", "");
+            Assert.Contains("ADD d int", list);
+            Assert.Contains("\"INPUTBYREF\": \"管理员\"", list);
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void ReportIsTakenFromAUserAndGivenBack()
+        {
+            var job = new MvcJob("MvcShipping/MsSysReportRangeSet");
+            string gid = Guid.NewGuid().ToString(), user = "U0000000-0000-0000-0000-000000000001";
+            WebSession.Execute("INSERT INTO sys_report (GID, RPTNAME, RPTPROP, COMPANYID) VALUES (@p0, N'利润表', 'RPT', 'C0000000-0000-0000-0000-000000000001')", gid);
+            string report = "[{\"GID\":\"" + gid + "\",\"RPTNAME\":\"利润表\",\"RPTPROP\":\"RPT\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}]";
+            Assert.Contains("\"ISUSE\": \"可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            Assert.Contains(Ok, job.Call("SetRptUseClick", "body", report, "type", "1", "userid", user));
+            Assert.Contains("\"ISUSE\": \"不可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            Assert.Contains(Ok, job.Call("SetRptUseClick", "body", report, "type", "2", "userid", user));
+            Assert.Contains("\"ISUSE\": \"可用\"", job.Call("GetUseReportList", "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'", "userid", user));
+            WebSession.Execute("DELETE FROM sys_report WHERE GID=@p0", gid);
+        }
+
+        [Fact]
+        public void HomePageModulesAreChosenByTheUserBesideTheSystemOnesAndRemoved()
+        {
+            var job = new MvcJob("MvcShipping/MsMainForm");
+            Assert.Contains("待办事项", job.Call("GetDataList", "condition", "", "sort", ""));
+            string gid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveUserSetDetail", "body", "[{\"GID\":\"" + gid + "\",\"MODULEID\":\"I0000000-0000-0000-0281-000000000002\",\"MODULEWIDTH\":100,\"SORT\":1}]"));
+            string main = job.Call("GetUserMainList", "condition", "", "sort", "");
+            Assert.True(main.IndexOf("公告") >= 0 && main.IndexOf("公告") < main.IndexOf("待办事项"));
+            Assert.Contains("\"MODULEWIDTH\": 100", job.Call("GetUserDataList", "condition", "", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeleteUserModule", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.DoesNotContain("待办事项", job.Call("GetUserMainList", "condition", "", "sort", ""));
+        }
+
+        [Fact]
+        public void CompanyIsAddedListedWithAndWithoutItsLogoChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCompanys");
+            string code = WebSession.Unique("B", 6);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛分公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}");
+            Assert.Contains(Ok, saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(Com[0-9a-f]+)\"").Groups[1].Value;
+            Assert.Contains("青岛分公司有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}"));
+            Assert.Contains("青岛公司", job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains("\"MODIFIEDUSERNAME\": \"管理员\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+        }
+
+        [Fact]
+        public void CustomerQuotationKeepsItsRatesAndCarriersAsksACarrierAndIsDeletedOnlyWithoutRates()
+        {
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("CQ"), detail = Guid.NewGuid().ToString(), carrier = Guid.NewGuid().ToString();
+            string head = "\"BLTYPE\":\"整箱\",\"BLSTATUS\":\"0\",\"SHORTNAME\":\"" + name + "\",\"PORTLOAD\":\"CNTAO\",\"PORTDISCHARGE\":\"USLAX\",\"ETD\":\"\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"2\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + detail + "\",\"LINKGID\":\"*\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNITPRICE\":120}]",
+                "CARRIERBody", "[{\"GID\":\"" + carrier + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\"}]");
+            Assert.Contains(Ok, saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            Assert.Contains(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
+            Assert.Contains("\"CARRIER\": \"COSCO\"", job.Call("GetCARRIERList", "condition", "LINKGID='" + gid + "'"));
+            Assert.Contains("\"UNITPRICE\": \"120.0000\"", job.Call("GetDetailList", "condition", "LINKGID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SetUse", "DetailBody", "[{\"GID\":\"" + detail + "\"}]"));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISUSE FROM crm_quotation_detail WHERE GID=@p0", detail)));
+
+            Assert.Contains("\"BLSTATUS_REF\": \"已询价\"", job.Call("AddChild", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\"," + head + "}"));
+            Assert.Equal("供应商报价", Convert.ToString(WebSession.Scalar("SELECT q.BLTYPE FROM CRM_QUOTATION q JOIN CRM_QUOTATION_LINK l ON l.CARRIERCQGID=q.GID WHERE l.CUSTCQGID=@p0", gid)));
+
+            Assert.Contains("请先删除她的所有报价", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains(Ok, job.Call("DelDetail", "bill", detail));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"recordscount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CQ.SHORTNAME='" + name + "'", "load", ""));
+        }
+
+        /// <summary>A sea export bill entered through its screen on vessel VESSEL, with a receivable of
+        /// RMB 2000 and a payable of USD 100 at 7 (RMB 700) entered through its fee grid.</summary>
+        static string BillWithFees(MvcJob job, string vessel, string etd = "2024-05-08")
+        {
+            string bsno = WebSession.Unique("SEI", 20);
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"报表客户\",\"ETD\":\"" + etd + "\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\",\"SALE\":\"管理员\"}" },
+                { "data2", "{\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"V9\"}" }, { "data3", "{\"PKGS\":10}" },
+                { "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]" } }));
+            string fees = "[" + Fee(1, "报表客户", 1000, 2000, "RMB", 1) + "," + Fee(2, "船公司", 50, 100, "USD", 7) + "]";
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fees } }));
+            return bsno;
+        }
+
+        static string Fee(int type, string customer, int price, int amount, string currency, int rate)
+        {
+            return "{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"*\",\"FeeType\":" + type + ",\"FeeName\":\"海运费\",\"CustomerName\":\"" + customer
+                + "\",\"Unit\":\"40HQ\",\"UnitPrice\":" + price + ",\"Quantity\":2,\"Amount\":" + amount + ",\"Currency\":\"" + currency + "\",\"ExChangerate\":" + rate
+                + ",\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
+        }
+
+        [Fact]
+        public void FeeStatusReportShowsABillsProfitFromItsFeesAndTheVesselReportItsContainers()
+        {
+            var job = new MvcJob("MvcShipping/MsRptFeeStatus");
+            string vessel = WebSession.Unique("VSL"), bsno = BillWithFees(job, vessel);
+            string row = job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"TTLDR\": 2000.", row);
+            Assert.Contains("\"TTLCR\": 700.", row);
+            Assert.Contains("\"USDPROFIT\": -100.", row);
+            Assert.Contains("\"TTLPROFIT\": 1300.", row);
+            Assert.Contains("\"PROFITRATE\": \"185.71%\"", row);
+            Assert.Contains("FROM V_OP_BILL B", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "true"));
+
+            var voy = new MvcJob("MvcShipping/MsRptVesselVoy");
+            string byVessel = voy.Call("VesselListData", "start", "0", "limit", "20", "condition", "B.VESSEL='" + vessel + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"BLCOUNT\": 1", byVessel);
+            Assert.Contains("\"TEU\": 4", byVessel);
+            Assert.Contains("\"OTCNTR\": 2", byVessel);
+        }
+
+        [Fact]
+        public void InvoiceTotalsAndFeeGroupReportSumABillsFeesByCustomer()
+        {
+            var job = new MvcJob("MvcShipping/MsRptInvTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"CUSTNAME\": \"报表客户\", \"FEETYPEREF\": \"收\", \"TTLRMB\": 2000.", System.Text.RegularExpressions.Regex.Replace(cust, "\\s+", " "));
+            Assert.Contains("\"BALINVTTL\": 2000.", cust);
+            Assert.Contains("\"FEETYPEREF\": \"付\"", job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", ""));
+            Assert.Contains(bsno, job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+
+            var template = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
+            string group = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, template.Call("Save", "opstatus", "add", "data", "{\"DM_ID\":\"" + group + "\",\"RPTNAME\":\"" + WebSession.Unique("FG") + "\",\"RPTTYPE\":\"1\"}",
+                "drbody", "[{\"FeeName\":\"海运费\",\"Currency\":\"RMB\",\"FeeCode\":\"HYF\"}]", "crbody", "[]", "bodytotal", "[{\"CURRENCY\":\"RMB\"}]"));
+            var report = new MvcJob("MvcShipping/MsRptCustFeeGroup");
+            string byCustomer = System.Text.RegularExpressions.Regex.Replace(report.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "",
+                "rptfeegroup", group, "feetype", "1", "printstr", ""), "\\s+", " ");
+            Assert.Contains("\"CUSTOMERNAME\": \"报表客户\", \"CHYF_RMB\": 2000.0000, \"TOTALRMB\": 2000.0000, \"TOTALINRMB\": 2000.", byCustomer);
+            Assert.Contains("\"CUSTOMERNAME\": \"船公司\", \"CHYF_RMB\": 0.0000, \"TOTALRMB\": 0.0000, \"TOTALINRMB\": 700.", byCustomer);
+        }
+
+        [Fact]
+        public void FeeTemplatesOutsideTheUsersRangeShowOnlyWhenPublic()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeFeeTemplate");
+            string name = WebSession.Unique("FT"), shared = Guid.NewGuid().ToString(), own = Guid.NewGuid().ToString();
+            foreach (string gid in new[] { shared, own })
+                Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\",\"ISPUBLIC\":\"" + (gid == shared ? "是" : "否") + "\"}", "body", "[]"));
+            var job = new MvcJob("MvcShipping/MsFeeTemplate");
+            Assert.Contains("\"total\": 2", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID='I0000000-0000-0000-0280-000000000001'";
+            WebSession.Execute(range, 4);
+            try
+            {
+                string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'");
+                Assert.Contains("\"total\": 1", list);
+                Assert.Contains(shared, list);
+                Assert.Contains("\"count\": 0", codes.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
+            }
+            finally { WebSession.Execute(range, 0); }
+        }
+
+        [Fact]
+        public void OutstandingFeeReportsShowEachCustomersBalanceOnABill()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            string cust = System.Text.RegularExpressions.Regex.Replace(job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""), "\\s+", " ");
+            Assert.Matches("\"CUSTNAME\": \"报表客户\"[^}]*\"RMBDR\": 2000.0000[^}]*\"BALRMBDR\": 2000.0000", cust);
+            Assert.Matches("\"CUSTNAME\": \"船公司\"[^}]*\"BALUSDCR\": 100.0000", cust);
+            string sum = job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"USDCR\": 100.0000", sum);
+            Assert.Contains("\"BALUSDCR\": 100.0000", sum);
+
+            var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
+            Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
+
+        [Fact]
+        public void ProfitTotalsByCustomerSalesmanAndOperatorShareTheBillsProfit()
+        {
+            var job = new MvcJob("MvcShipping/MsRptZjTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), where = "B.BSNO='" + bsno + "'";
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "");
+            Assert.Contains("\"CUSTOMERNAME\": \"报表客户\"", cust);
+            Assert.Contains("\"TTLPROFIT\": 1300.", cust);
+            Assert.Contains("\"TTLPROFITATS\": \"185.71%\"", cust);
+            Assert.Contains("\"TTLCRATS\": \"100.00%\"", cust);
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+            Assert.Contains("\"OP\": \"管理员\"", job.Call("OpListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+            Assert.Contains("\"TTLCR\": 700.", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+        }
+
+        [Fact]
+        public void MonthlyReportsPutABulkBillsFeesInTheMonthOfItsOperation()
+        {
+            var job = new MvcJob("MvcShipping/MsRptOpProfitMonth");
+            string bsno = WebSession.Unique("BK", 20), where = "B.BSNO='" + bsno + "'";
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpBulk/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"散货客户\",\"OPDATE\":\"2024-05-10\",\"ACCDATE\":\"2024-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + Fee(1, "散货客户", 500, 1000, "RMB", 1) + "]" } }));
+            Assert.Contains("\"MONTHFIELDNAME\": \"2024/05\"", job.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+
+            Assert.Contains("保存成功", job.Call("SaveProfitFieldSet", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"TTLDR\":true,\"TTLCR\":true,\"TTLPROFIT\":true}"));
+            Assert.Contains("\"TTLPROFIT\": true", job.Call("GetProfitFieldSet"));
+            string profit = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
+            Assert.Contains("\"ZL0TTLPROFIT\": 0.0", profit);
+            Assert.Contains("\"ZL1TTLPROFIT\": 1000.", profit);
+
+            var zou = new MvcJob("MvcShipping/MsRptOpProfitZou");
+            Assert.Matches("\"MONTHNAME\": \"2024年05月\",\\s*\"MONTHNO\": 1,\\s*\"MONTHNUM\": 1000\\.", zou.Call("SumListData", "condition", where, "sort", "", "printstr", "", "sumfieldtype", "利润", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+
+            var owed = new MvcJob("MvcShipping/MsRptNoTotalMonth");
+            string month = owed.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
+            Assert.Contains("\"ZL1RMB\": 1000.0000", month);
+            Assert.Contains("\"ZLTTLTTL\": 1000.00", month);
+        }
+
+        [Fact]
+        public void ProfitComparisonAndShareScreensOpenFromTheMenu()
+        {
+            Assert.Contains("MsRptOpProfitCompare - Index", new MvcJob("MvcShipping/MsRptOpProfitCompare").Web.Get("MvcShipping/MsRptOpProfitCompare/Index"));
+            Assert.Contains("MsRptOpProfitPerCent - Index", new MvcJob("MvcShipping/MsRptOpProfitPerCent").Web.Get("MvcShipping/MsRptOpProfitPerCent/Index"));
+        }
+
+        [Fact]
+        public void AgingReportNeedsItsBracketsThenPutsABillsBalanceInTheBracketOfItsAge()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotalZl");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"), DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd")), where = "B.BSNO='" + bsno + "'";
+            WebSession.Execute("DELETE FROM sys_zlset WHERE COMPANYID='C0000000-0000-0000-0000-000000000001'");
+            Assert.Contains("账龄参数未正确设置", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD"));
+            Assert.Contains("保存成功", job.Call("SaveZlSet", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"ZL1NAME\":\"30天内\",\"ZL1DAY\":30,\"ZL2NAME\":\"60天内\",\"ZL2DAY\":60,\"ZL3NAME\":\"90天内\",\"ZL3DAY\":90}"));
+            Assert.Contains("\"ZL2NAME\": \"60天内\"", job.Call("GetZlSet"));
+            string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD");
+            Assert.Matches("\"CUSTNAME\": \"报表客户\",[^}]*\"ZL1RMB\": 0.0,[^}]*\"ZL2RMB\": 2000.0000,[^}]*\"ZL3RMB\": 0.0,", cust);
+            Assert.Contains("\"ZLTTLTTL\": 2700.00", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "strdate", "ETD"));
+        }
+
+        [Fact]
+        public void FeeModifyReportListsApprovedChangesAndTheirEffectOnTheBill()
+        {
+            var job = new MvcJob("MvcShipping/MsRptFeeModify");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL"));
+            const string modify = "INSERT INTO ch_fee_modify (GID, BSNO, FEEID, FEENAME, [TYPE], APPLYTYPE, APPLYSTATUS, AMOUNT, EXCHANGERATE, APPLYUSER, APPLYTIME, AUDITUSER, AUDITTIME, GROUPID) "
+                + "VALUES (NEWID(), @p0, @p1, N'海运费', 1, 1, @p2, 300, 1, 'U0000000-0000-0000-0000-000000000001', '2024-05-09', 'U0000000-0000-0000-0000-000000000001', '2024-05-10', 1)";
+            WebSession.Execute(modify, bsno, Guid.NewGuid().ToString(), 2);
+            WebSession.Execute(modify, bsno, Guid.NewGuid().ToString(), 1);
+            string changes = job.Call("GetFeeModify", "condition", "ch_fee_modify.BSNO='" + bsno + "'");
+            Assert.Contains("\"sum\": 1", changes);
+            Assert.Contains("\"APPLYTYPEREF\": \"申请修改\"", changes);
+            Assert.Contains("\"AUDITUSERREF\": \"管理员\"", changes);
+            Assert.Contains("\"MODIFYPR\": -300.", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
+
+        [Fact]
+        public void ApplyServiceReportListsAServicesStepsWithTheWorkloadOfTheirWork()
+        {
+            var codes = new MvcJob("MvcShipping/MsCodeOpService");
+            string work = WebSession.Unique("W"), bsno = WebSession.Unique("AP", 20);
+            Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"OS_ID\":\"" + Guid.NewGuid() + "\",\"OPField\":\"SERVICE1\",\"SERVICENAME\":\"报关\",\"OPTYPE\":\"1\",\"SORT\":1}",
+                "body", "[]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"" + work + "\",\"WORKLOAD\":3,\"FEENAME\":\"报关费\"}]"));
+            var job = new MvcJob("MvcShipping/MsRptApplyService");
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpApplyService/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno },
+                { "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\"}" },
+                { "body", "[{\"GID\":\"\",\"SerialNo\":1,\"STATUS\":\"完成\",\"WORK\":\"" + work + "\",\"STARTDATETIME\":\"2024-05-01\",\"PLANENDTIME\":\"2024-05-02\",\"ENDDATETIME\":\"2024-05-02\",\"ENDOP\":\"管理员\"}]" } }));
+            string rows = job.Call("BsListData", "start", "0", "limit", "20", "condition", "S.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("\"ENDDATETIME\": \"2024-05-02 00:00:00\"", rows);
+            Assert.Contains("\"WORKLOAD\": 3.0000", rows.ToUpperInvariant());
+        }
+
+        [Fact]
+        public void ReceivableAgingSumsTheMonthlyBalancesByTheChosenFieldOnly()
+        {
+            var job = new MvcJob("MvcShipping/MsRptCustDrCr");
+            string customer = WebSession.Unique("账龄客户");
+            const string balance = "INSERT INTO ch_custbalance ([YEAR], [MONTH], CUSTOMERNAME, SALE, CORPID, CURRENCY, UPMONTHDRBAL, MONTHDR, MONTHDRSTL, MONTHDRBAL, UPMONTHTTLDRBAL, MONTHTTLDR, MONTHTTLDRSTL, MONTHTTLDRBAL, "
+                + "UPMONTHCRBAL, MONTHCR, MONTHCRSTL, MONTHCRBAL, UPMONTHTTLCRBAL, MONTHTTLCR, MONTHTTLCRSTL, MONTHTTLCRBAL) VALUES (2024, 5, @p0, @p1, 'C0000000-0000-0000-0000-000000000001', 'RMB', 100, @p2, 500, @p3, 100, @p2, 500, @p3, 0, 0, 0, 0, 0, 0, 0, 0)";
+            WebSession.Execute(balance, customer, "管理员", 2000, 1600);
+            WebSession.Execute(balance, customer, "业务员", 1000, 600);
+            string where = "F.CUSTOMERNAME='" + customer + "'";
+            string byCustomer = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "CUSTOMERNAME", "sort", "", "printstr", "");
+            Assert.Contains("\"sum\": 1", byCustomer);
+            Assert.Contains("\"MONTHDR\": 3000.0000", byCustomer);
+            Assert.Contains("\"MONTHDRBAL\": 2200.0000", byCustomer);
+            Assert.Contains("\"sum\": 2", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "SALE", "sort", "", "printstr", ""));
+            Assert.Contains("分组字段无效", job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "groupfield", "SALE;DROP TABLE x", "sort", "", "printstr", ""));
+            Assert.Contains("\"UPMONTHDRBAL\": 200.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", ""));
+        }
+
+        [Fact]
+        public void InvoiceReportShowsWhatOfABillsFeesWentIntoAnInvoice()
+        {
+            var job = new MvcJob("MvcShipping/MsRptChInvTotal");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), bill = WebSession.Unique("INV"), invno = WebSession.Unique("NO");
+            string fee = Convert.ToString(WebSession.Scalar("SELECT GId FROM ch_fee WHERE BsNo=@p0 AND FeeType=1", bsno));
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICEMAKETIME, INVAMOUNT, CUSTOMERNAME) VALUES (@p0, @p1, @p2, '2024-05-20', 1500, N'报表客户')", Guid.NewGuid().ToString(), bill, invno);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, BILLNO, bsno, feeid, customername, ORIGCURRENCY, ORIGAMOUNT, CURRENCY, AMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, @p3, N'报表客户', 'RMB', 1500, 'RMB', 1500, 3)",
+                Guid.NewGuid().ToString(), bill, bsno, fee);
+            string rows = job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
+            Assert.Contains("\"INVOICENO\": \"" + invno + "\"", rows);
+            Assert.Contains("\"TTLRMB\": 2000.0000", rows);
+            Assert.Contains("\"INVRMB\": 1500.0000", rows);
+            Assert.Contains("\"INVAMOUNT\": 1500.00", job.Call("InvListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"BALINVRMB\": 2000.0000", job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+        }
+
+        [Fact]
+        public void AnnouncementsListOnlyWhileIssuedAndCurrent()
+        {
+            var job = new MvcJob("MvcShipping/MsAnnounce");
+            string title = WebSession.Unique("AN");
+            string[] kinds = { "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":false", "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2021-12-31\",\"ISISSUE\":true",
+                "\"BEGINTIME\":\"2098-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":true", "\"BEGINTIME\":\"2020-01-01\",\"ENDTIME\":\"2099-12-31\",\"ISISSUE\":true,\"TYPE\":2" };
+            foreach (string kind in kinds)
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"DESCRIPTION\":\"" + title + "\",\"ANNOUNCECONTENT\":\"" + kind.Length + "\"," + kind + "}"));
+            string list = job.Call("GetDataList", "condition", "DESCRIPTION='" + title + "'", "sort", "");
+            Assert.Contains("\"totalRow\": 1", list);
+            Assert.Contains("外部公告", list);
+        }
+
+        [Fact]
+        public void CodeScreensRefuseChangesOnceTheSessionHasEnded()
+        {
+            var web = new WebSession();
+            var gone = new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "data", "{}" }, { "body", "[]" } };
+            foreach (string action in new[] { "MsCompanys/Save", "MsCodeYardDataSet/Save", "MsCodeOpStatus/Save", "MsCrmKeyCodeSet/Save", "MsCodeGoodInv/Delete" })
+                Assert.Contains("登录超时", web.Post("MvcShipping/" + action, gone));
+        }
+    }
+}
