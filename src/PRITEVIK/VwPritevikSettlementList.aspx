@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>VwPritevikSettlementList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -15,9 +16,10 @@
         <label for="tbENTERDATE">ENTERDATE</label> <input type="text" id="tbENTERDATE" runat="server" />
         <asp:Label ID="Label4" runat="server" />
         <label for="tbENTERDATE2">ENTERDATE2</label> <input type="text" id="tbENTERDATE2" runat="server" />
-        <input type="button" id="imgAdd" runat="server" value="Add" />
+        <input type="button" id="imgAdd" runat="server" value="Search" onclick="search()" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th>CUSTOMERNAME</th><th>GOODSNAME</th><th>SL</th><th>ARRATE</th><th>ARFEE</th><th>APRATE</th><th>APFEE</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />
@@ -59,9 +61,23 @@
         <div id="divKGSTH" runat="server"></div>
         <div id="divKGSVH" runat="server"></div>
         <input type="hidden" id="hd_sel" runat="server" />
-        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" value="CUSTOMERNAME&#9;GOODSNAME&#9;SL&#9;ARRATE&#9;ARFEE&#9;APRATE&#9;APFEE" />
         <input type="hidden" id="hdSQL" runat="server" />
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
     </form>
+    <script type="text/javascript">
+        function search() {
+            var sel = " AND 1=1", from = document.getElementById("tbENTERDATE").value.replace(/'/g, "''"), to = document.getElementById("tbENTERDATE2").value.replace(/'/g, "''");
+            if (from !== "") sel += " AND ENTERDATE >= '" + from + "'";
+            if (to !== "") sel += " AND ENTERDATE < DATEADD(day, 1, '" + to + "')";
+            var url = "VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=100&sel=" + encodeURIComponent(sel);
+            Grid.load("grid", url + "&handle=list", null);
+            var req = new XMLHttpRequest();
+            req.open("GET", url + "&handle=excel", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("hdSQL").value = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); };
+            req.send(null);
+        }
+        search();
+    </script>
 </body>
 </html>

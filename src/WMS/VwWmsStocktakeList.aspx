@@ -4,17 +4,43 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>VwWmsStocktakeList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        function initComboGOODSNAME() { search(); }
+        function cond(sql, column, id, like) {
+            var v = document.getElementById(id).value.replace(/'/g, "''");
+            return v === "" ? sql : sql + " AND " + column + (like ? " LIKE '%" + v + "%'" : " = '" + v + "'");
+        }
+        function option(id, value) {
+            var list = document.getElementById(id);
+            for (var i = 0; i < list.options.length; i++) if (list.options[i].value === value) return;
+            list.options.add(new Option(value, value));
+        }
+        function search() {
+            var sel = cond(cond(cond(cond("", "REMARK", "tbREMARK", true), "GOODSNAME", "ddlGOODSNAME"), "GOODSSTANDARD", "tblGOODSSTANDARD", true), "CHARGEUNIT", "ddlCHARGEUNIT");
+            var url = "VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=100&sel=" + encodeURIComponent(sel);
+            document.getElementById("hd_sel").value = sel;
+            Grid.load("grid", url + "&handle=list", null, function (rows) {
+                for (var i = 0; i < rows.length; i++) { option("ddlGOODSNAME", rows[i].data[1]); option("ddlCHARGEUNIT", rows[i].data[12]); }
+            });
+            var req = new XMLHttpRequest();
+            req.open("GET", url + "&handle=setexcel", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("hid_SQLExcel").value = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); };
+            req.send(null);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
-        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"><option value=""></option></select>
         <label for="tblGOODSSTANDARD">lGOODSSTANDARD</label> <asp:TextBox ID="tblGOODSSTANDARD" runat="server" />
-        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <select id="ddlCHARGEUNIT" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <select id="ddlCHARGEUNIT" runat="server"><option value=""></option></select>
+        <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th>REMARK</th><th>GOODSNAME</th><th>GOODSSTANDARD</th><th>GOODSSLICE</th><th>GOODSPACK</th><th>GOODSPACKACTUAL</th><th>GOODSPACKPFSL</th><th>GOODSPACKSTOCK</th><th>GOODSRKSL</th><th>GOODSRKSLACTUAL</th><th>GOODSPFSL_OUT</th><th>GOODSSTOCK</th><th>CHARGEUNIT</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />

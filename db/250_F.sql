@@ -1,0 +1,92 @@
+-- Group F (WebForms import, warehouse and the other businesses): the warehouse views that the
+-- stock, out-total, settlement and rate lists read. A lot taken into the warehouse is a row of
+-- WMS (its GID is what the outbound lines of WMS_OUT_Detail name in INBSNO); an outbound bill is a
+-- row of WMS_OUT (its BSNO is what its lines name in OUTBSNO); a month's storage fee of a client
+-- is a row of wms_fee.
+
+-- VW_WMS_STOCKTAKE: the stock of each lot taken in (NID, the lot's GID), with what went out of it
+-- and what is left, in packages (hj_GOODSPACK...) and in charged quantity (hj_GOODSRKSL...).
+CREATE VIEW [dbo].[VW_WMS_STOCKTAKE] AS
+    SELECT w.GID AS NID, w.CORPID, w.ASSOCIATEDNO, w.CUSTOMERNAME, w.STORAGENAME, w.AREANAME, w.WMSDATE, w.WMSNO, w.BLNO, w.CONTRACTNO, w.CUSTOMNO, w.GOODSGRADE, w.GOODSNAME, w.GOODSMODEL, w.GOODSSTANDARD, w.GOODSSLICE, w.CHARGEUNIT, w.REMARK,
+        ISNULL(w.GOODSPACK, 0) AS hj_GOODSPACK, ISNULL(w.GOODSPACKACTUAL, 0) AS hj_GOODSPACKACTUAL, ISNULL(o.GOODSPACKPFSL, 0) AS hj_GOODSPACKPFSL, ISNULL(w.GOODSPACK, 0) - ISNULL(o.GOODSPACKPFSL, 0) AS hj_GOODSPACKSTOCK,
+        ISNULL(w.GOODSRKSL, 0) AS hj_GOODSRKSL, ISNULL(w.GOODSRKSLACTUAL, 0) AS hj_GOODSRKSLACTUAL, ISNULL(o.GOODSPFSL, 0) AS hj_GOODSPFSL_OUT, ISNULL(w.GOODSRKSL, 0) - ISNULL(o.GOODSPFSL, 0) AS hj_GOODSSTOCK
+    FROM WMS w
+    LEFT JOIN (SELECT INBSNO, SUM(ISNULL(GOODSPFSL, 0)) AS GOODSPFSL, SUM(ISNULL(GOODSPACKPFSL, 0)) AS GOODSPACKPFSL FROM WMS_OUT_Detail GROUP BY INBSNO) o ON o.INBSNO = w.GID
+    WHERE ISNULL(w.ISDELETE, 0) = 0
+GO
+
+-- VW_WMS_STOCKTAKE_2: the same stock summed by owner (the lot's REMARK, as the list's header says:
+-- 货主（备注）), goods, standard, slice and charge unit; NID names the group.
+CREATE VIEW [dbo].[VW_WMS_STOCKTAKE_2] AS
+    SELECT ISNULL(REMARK, '') + '|' + ISNULL(GOODSNAME, '') + '|' + ISNULL(GOODSSTANDARD, '') + '|' + ISNULL(CONVERT(varchar(30), GOODSSLICE), '') + '|' + ISNULL(CHARGEUNIT, '') AS NID,
+        CORPID, REMARK, GOODSNAME, GOODSSTANDARD, GOODSSLICE, CHARGEUNIT,
+        SUM(hj_GOODSPACK) AS hj_GOODSPACK, SUM(hj_GOODSPACKACTUAL) AS hj_GOODSPACKACTUAL, SUM(hj_GOODSPACKPFSL) AS hj_GOODSPACKPFSL, SUM(hj_GOODSPACKSTOCK) AS hj_GOODSPACKSTOCK,
+        SUM(hj_GOODSRKSL) AS hj_GOODSRKSL, SUM(hj_GOODSRKSLACTUAL) AS hj_GOODSRKSLACTUAL, SUM(hj_GOODSPFSL_OUT) AS hj_GOODSPFSL_OUT, SUM(hj_GOODSSTOCK) AS hj_GOODSSTOCK
+    FROM VW_WMS_STOCKTAKE
+    GROUP BY CORPID, REMARK, GOODSNAME, GOODSSTANDARD, GOODSSLICE, CHARGEUNIT
+GO
+
+-- VW_WMS_OUT_TOTAL: the outbound lines (one row a line of WMS_OUT_Detail) with the goods'
+-- particulars that the out-total list groups by, on the outbound date.
+CREATE VIEW [dbo].[VW_WMS_OUT_TOTAL] AS
+    SELECT d.GID AS NID, d.CORPID, d.OUTBSNO, d.INBSNO, d.CUSTOMERNAME, d.STORAGENAME, d.GOODSNAME, d.GOODSMODEL,
+        ISNULL(d.GOODSSTANDARD, ISNULL(w.GOODSSTANDARD, '')) AS GOODSSTANDARD, ISNULL(d.GOODSGRADE, ISNULL(w.GOODSGRADE, '')) AS GOODSGRADE, ISNULL(d.GOODSSLICE, ISNULL(w.GOODSSLICE, 0)) AS GOODSSLICE,
+        ISNULL(d.CHARGEUNIT, ISNULL(w.CHARGEUNIT, '')) AS CHARGEUNIT, d.GOODSPACKPFSL, d.GOODSPFSL, d.DODATE, d.DODATE AS DODATE_OUT
+    FROM WMS_OUT_Detail d LEFT JOIN WMS w ON w.GID = d.INBSNO
+GO
+
+-- VW_WMS_DETAIL_ZX: each lot taken in with each outbound line taken from it (the lot alone while
+-- nothing went out), the in and out bills' handling fees, trucks and staff side by side.
+CREATE VIEW [dbo].[VW_WMS_DETAIL_ZX] AS
+    SELECT ISNULL(d.GID, w.GID) AS NID, w.GID AS WMSGID, w.CORPID, w.CUSTOMERNAME, w.STORAGENAME, w.AREANAME, w.GOODSNAME, w.GOODSMODEL, w.WMSNO, w.CLIENTBSNO, d.OUTBSNO, o.CLIENTBSNO AS CLIENTBSNO_OUT,
+        w.WMSDATE, d.DODATE AS DODATE_OUT, w.GOODSRKSL, d.GOODSPFSL AS GOODSPFSL_OUT, w.GOODSSTOCK, w.GOODSPACK, d.GOODSPACKPFSL AS GOODSPACKPFSL_OUT, w.GOODSPACKSTOCK, w.CHARGEUNIT,
+        w.ARFEE, w.APFEE, d.ARFEE AS ARFEE_OUT, d.APFEE AS APFEE_OUT, w.REMARK, d.REMARK AS REMARK_OUT, w.TRUCKNAME, o.TRUCKNAME AS TRUCKNAME_OUT, d.TRUCKNO AS TRUCKNO_OUT,
+        w.WMSOP, w.STOREMAN, o.WMSOP AS WMSOP_OUT, o.STOREMAN AS STOREMAN_OUT
+    FROM WMS w
+    LEFT JOIN WMS_OUT_Detail d ON d.INBSNO = w.GID
+    LEFT JOIN WMS_OUT o ON o.BSNO = d.OUTBSNO AND ISNULL(o.ISDELETE, 0) = 0
+    WHERE ISNULL(w.ISDELETE, 0) = 0
+GO
+
+-- VW_WMS_STOCKTAKE_ZX: the stock of each lot by client (CLIENTNAME) and goods, as the handling
+-- business's stock list shows it.
+CREATE VIEW [dbo].[VW_WMS_STOCKTAKE_ZX] AS
+    SELECT NID, CORPID, CUSTOMERNAME AS CLIENTNAME, STORAGENAME, WMSDATE, GOODSNAME, GOODSMODEL,
+        hj_GOODSRKSL AS GOODSRKSL, hj_GOODSPFSL_OUT, hj_GOODSSTOCK AS GOODSSTOCK, hj_GOODSPACK AS GOODSPACK, hj_GOODSPACKPFSL, hj_GOODSPACKSTOCK AS GOODSPACKSTOCK
+    FROM VW_WMS_STOCKTAKE
+GO
+
+-- Vw_Pritevik_Settlement: what each client is charged and paid for handling, one row a lot taken
+-- in (on its date) or an outbound line (on its date): the quantity (SL), the fees and their rate
+-- a unit.
+CREATE VIEW [dbo].[Vw_Pritevik_Settlement] AS
+    SELECT GID AS NID, CORPID, CUSTOMERNAME, GOODSNAME, WMSDATE AS ENTERDATE, ISNULL(GOODSRKSL, 0) AS SL,
+        CASE WHEN ISNULL(GOODSRKSL, 0) = 0 THEN 0 ELSE ROUND(ISNULL(ARFEE, 0) / GOODSRKSL, 2) END AS ARRATE, ISNULL(ARFEE, 0) AS ARFEE,
+        CASE WHEN ISNULL(GOODSRKSL, 0) = 0 THEN 0 ELSE ROUND(ISNULL(APFEE, 0) / GOODSRKSL, 2) END AS APRATE, ISNULL(APFEE, 0) AS APFEE
+    FROM WMS WHERE ISNULL(ISDELETE, 0) = 0
+    UNION ALL
+    SELECT GID AS NID, CORPID, CUSTOMERNAME, GOODSNAME, DODATE AS ENTERDATE, ISNULL(GOODSPFSL, 0) AS SL,
+        CASE WHEN ISNULL(GOODSPFSL, 0) = 0 THEN 0 ELSE ROUND(ISNULL(ARFEE, 0) / GOODSPFSL, 2) END AS ARRATE, ISNULL(ARFEE, 0) AS ARFEE,
+        CASE WHEN ISNULL(GOODSPFSL, 0) = 0 THEN 0 ELSE ROUND(ISNULL(APFEE, 0) / GOODSPFSL, 2) END AS APRATE, ISNULL(APFEE, 0) AS APFEE
+    FROM WMS_OUT_Detail
+GO
+
+-- VW_WMS_SUM_ZX_2: each client's income and cost by date: ccf the month's storage fee (wms_fee, on
+-- the month's first day), zxf1 the handling fee charged and zxf2 the handling fee paid on the lots
+-- taken in and the outbound lines.
+CREATE VIEW [dbo].[VW_WMS_SUM_ZX_2] AS
+    SELECT CLIENTNAME AS CUSTOMERNAME, CONVERT(datetime, CONVERT(varchar(4), FEEYEAR) + '-' + RIGHT('0' + CONVERT(varchar(2), FEEMONTH), 2) + '-01') AS ENTERDATE,
+        ISNULL(ARFEE, 0) AS ccf, CONVERT(decimal(18,4), 0) AS zxf1, CONVERT(decimal(18,4), 0) AS zxf2
+    FROM wms_fee
+    UNION ALL
+    SELECT CUSTOMERNAME, ENTERDATE, CONVERT(decimal(18,4), 0) AS ccf, ARFEE AS zxf1, APFEE AS zxf2
+    FROM Vw_Pritevik_Settlement
+GO
+
+-- VW_WmsRateList: the warehouse rate contracts, one row a client's contract and goods with its
+-- period, as the rate picker lists them.
+CREATE VIEW [dbo].[VW_WmsRateList] AS
+    SELECT CUSTOMERNAME, CONTRACTNO, MIN(STARTTIME) AS STARTTIME, MAX(ENDTIME) AS ENDTIME, GOODSNAME
+    FROM WMS_RATE
+    GROUP BY CUSTOMERNAME, CONTRACTNO, GOODSNAME
+GO

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class GroupFTests
+    {
+        private const string Corp = "C0000000-0000-0000-0000-000000000001";
+
+        /// <summary>A lot taken into the warehouse (a row of WMS), as the warehouse-in screen saves it.</summary>
+        private static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, REMARK, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, GOODSRKSLACTUAL, GOODSPACKACTUAL, ARFEE, APFEE, CORPID, ISDELETE) "
+                + "VALUES (@p0, @p1, @p2, @p3, @p4, N'一号仓', @p5, 'M1', 'S1', 'A', 2, N'吨', @p6, @p6, @p7, @p7, @p6, @p7, @p8, @p9, @p10, 0)",
+                gid, "WMS" + gid.Substring(0, 6), DateTime.Parse(date), customer, remark, goods, quantity, packs, arfee, apfee, Corp);
+            return gid;
+        }
+
+        /// <summary>An outbound line taken from a lot (a row of WMS_OUT_Detail).</summary>
+        private static string OutLine(string lot, string customer, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS_OUT_Detail (GID, INBSNO, OUTBSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSPFSL, GOODSPACKPFSL, ARFEE, APFEE, CORPID) "
+                + "VALUES (@p0, @p1, @p2, @p3, @p4, N'一号仓', @p5, 'M1', 'S1', 'A', 2, N'吨', @p6, @p7, @p8, @p9, @p10)",
+                gid, lot, "OUT" + gid.Substring(0, 6), customer, DateTime.Parse(date), goods, quantity, packs, arfee, apfee, Corp);
+            return gid;
+        }
+
+        private static string Sel(string sql)
+        {
+            return "&sel=" + Uri.EscapeDataString(sql);
+        }
+
+        [Fact]
+        public void StockListSumsAnOwnersLotsLessWhatWentOut()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("WMS/VwWmsStocktakeList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("VwWmsStocktakeList2GridSource.aspx", web.Get("WMS/VwWmsStocktakeList.aspx"));
+            string owner = WebSession.Unique("货主"), customer = WebSession.Unique("客户");
+            string lot = Lot(customer, owner, "钢材", 10, 4, 0, 0, "2026-02-01");
+            Lot(customer, owner, "钢材", 5, 2, 0, 0, "2026-02-03");
+            OutLine(lot, customer, "钢材", 3, 1, 0, 0, "2026-02-10");
+
+            const string Grid2 = "WMS/VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid2 + "&handle=list" + Sel(" AND REMARK = '" + owner + "'"));
+            Assert.Contains("data:[\"" + owner + "\",\"钢材\",\"S1\",\"2.0000\",\"6.0000\",\"6.0000\",\"1.0000\",\"5.0000\",\"15.0000\",\"15.0000\",\"3.0000\",\"12.0000\",\"吨\"]", rows);
+            Assert.Equal("1", web.Data(Grid2 + "&handle=page" + Sel(" AND REMARK = '" + owner + "'")));
+            Assert.Equal("15.0000，3.0000，12.0000，6.0000，1.0000，5.0000", web.Data(Grid2 + "&handle=getsum" + Sel(" AND REMARK = '" + owner + "'")));
+            Assert.Equal("{rows:[]}", web.Data(Grid2 + "&handle=list"));
+
+            // the stock of each lot by customer: the first lot has 7 left, the second all 5
+            const string Grid = "WMS/VwWmsStocktakeListGridSource.aspx?cur_page=1&show_page=30";
+            rows = web.Data(Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + customer + "'"));
+            Assert.StartsWith("{rows:[{id:\"" + lot + "\",data:[\"0\",\"" + customer + "\",\"一号仓\",", rows);
+            Assert.Contains("\"10.0000\",\"10.0000\",\"3.0000\",\"7.0000\",\"吨\"]}", rows);
+            Assert.Equal("2", web.Data(Grid + "&handle=page" + Sel(" AND CUSTOMERNAME = '" + customer + "'")));
+
+            // the export: the SQL that the page's script keeps for the Excel button, and the sheet it gives
+            string sql = web.Data(Grid2 + "&handle=setexcel" + Sel(" AND REMARK = '" + owner + "'"));
+            Assert.Contains("REMARK = '" + owner + "'", sql);
+            string page = web.Get("WMS/VwWmsStocktakeList.aspx");
+            string sheet = web.PostBack("WMS/VwWmsStocktakeList.aspx", page, "", new Dictionary<string, string> { { "hid_SQLExcel", sql }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            int start = sheet.IndexOf("<!DOCTYPE");
+            Assert.Contains("12.0000", sheet.Substring(0, start));
+        }
+    }
+}
