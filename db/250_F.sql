@@ -39,7 +39,7 @@ GO
 -- nothing went out), the in and out bills' handling fees, trucks and staff side by side.
 CREATE VIEW [dbo].[VW_WMS_DETAIL_ZX] AS
     SELECT ISNULL(d.GID, w.GID) AS NID, w.GID AS WMSGID, w.CORPID, w.CUSTOMERNAME, w.STORAGENAME, w.AREANAME, w.GOODSNAME, w.GOODSMODEL, w.WMSNO, w.CLIENTBSNO, d.OUTBSNO, o.CLIENTBSNO AS CLIENTBSNO_OUT,
-        w.WMSDATE, d.DODATE AS DODATE_OUT, w.GOODSRKSL, d.GOODSPFSL AS GOODSPFSL_OUT, w.GOODSSTOCK, w.GOODSPACK, d.GOODSPACKPFSL AS GOODSPACKPFSL_OUT, w.GOODSPACKSTOCK, w.CHARGEUNIT,
+        w.WMSDATE, d.DODATE AS DODATE_OUT, d.CREATETIME AS CREATETIME_OUT, w.GOODSRKSL, d.GOODSPFSL AS GOODSPFSL_OUT, w.GOODSSTOCK, w.GOODSPACK, d.GOODSPACKPFSL AS GOODSPACKPFSL_OUT, w.GOODSPACKSTOCK, w.CHARGEUNIT,
         w.ARFEE, w.APFEE, d.ARFEE AS ARFEE_OUT, d.APFEE AS APFEE_OUT, w.REMARK, d.REMARK AS REMARK_OUT, w.TRUCKNAME, o.TRUCKNAME AS TRUCKNAME_OUT, d.TRUCKNO AS TRUCKNO_OUT,
         w.WMSOP, w.STOREMAN, o.WMSOP AS WMSOP_OUT, o.STOREMAN AS STOREMAN_OUT
     FROM WMS w
@@ -71,15 +71,15 @@ CREATE VIEW [dbo].[Vw_Pritevik_Settlement] AS
     FROM WMS_OUT_Detail
 GO
 
--- VW_WMS_SUM_ZX_2: each client's income and cost by date: ccf the month's storage fee (wms_fee, on
+-- VW_WMS_SUM_ZX_2: each client's income and cost by date (nid, the row it comes from): ccf the month's storage fee (wms_fee, on
 -- the month's first day), zxf1 the handling fee charged and zxf2 the handling fee paid on the lots
 -- taken in and the outbound lines.
 CREATE VIEW [dbo].[VW_WMS_SUM_ZX_2] AS
-    SELECT CLIENTNAME AS CUSTOMERNAME, CONVERT(datetime, CONVERT(varchar(4), FEEYEAR) + '-' + RIGHT('0' + CONVERT(varchar(2), FEEMONTH), 2) + '-01') AS ENTERDATE,
+    SELECT GID AS nid, CLIENTNAME AS CUSTOMERNAME, CONVERT(datetime, CONVERT(varchar(4), FEEYEAR) + '-' + RIGHT('0' + CONVERT(varchar(2), FEEMONTH), 2) + '-01') AS ENTERDATE,
         ISNULL(ARFEE, 0) AS ccf, CONVERT(decimal(18,4), 0) AS zxf1, CONVERT(decimal(18,4), 0) AS zxf2
     FROM wms_fee
     UNION ALL
-    SELECT CUSTOMERNAME, ENTERDATE, CONVERT(decimal(18,4), 0) AS ccf, ARFEE AS zxf1, APFEE AS zxf2
+    SELECT NID AS nid, CUSTOMERNAME, ENTERDATE, CONVERT(decimal(18,4), 0) AS ccf, ARFEE AS zxf1, APFEE AS zxf2
     FROM Vw_Pritevik_Settlement
 GO
 

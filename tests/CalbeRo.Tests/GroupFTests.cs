@@ -66,5 +66,84 @@ namespace CalbeRo.Tests
             int start = sheet.IndexOf("<!DOCTYPE");
             Assert.Contains("12.0000", sheet.Substring(0, start));
         }
+
+        [Fact]
+        public void HandlingStockListShowsWhatIsLeftOfEachClientsLots()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/VwWmsStocktakeList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("PRITEVIK/VwWmsStocktakeList.aspx");
+            Assert.Contains("vw_wms_stocktake_gridsource.aspx", page);
+            string client = WebSession.Unique("装卸客户");
+            string lot = Lot(client, "", "铝锭", 10, 4, 0, 0, "2026-03-01"), gone = Lot(client, "", "铝锭", 2, 1, 0, 0, "2026-03-02");
+            OutLine(lot, client, "铝锭", 3, 1, 0, 0, "2026-03-05");
+            OutLine(gone, client, "铝锭", 2, 1, 0, 0, "2026-03-06");
+
+            const string Grid = "PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30";
+            string sel = Sel(" AND CLIENTNAME = '" + client + "'");
+            Assert.Equal("{rows:[{id:\"" + lot + "\",data:[\"" + client + "\",\"铝锭\",\"M1\",\"10.0000\",\"3.0000\",\"7.0000\",\"4.0000\",\"1.0000\",\"3.0000\"]}]}", web.Data(Grid + "&handle=list" + sel));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + sel));
+
+            string sql = web.Data(Grid + "&handle=excel" + sel);
+            string sheet = web.PostBack("PRITEVIK/VwWmsStocktakeList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains("10.0000\t3.0000\t7.0000\t4.0000\t1.0000\t3.0000", sheet);
+        }
+
+        [Fact]
+        public void HandlingSettlementSumsEachClientsFeesInTheDatesAsked()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/VwPritevikSettlementList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("PRITEVIK/VwPritevikSettlementList.aspx");
+            Assert.Contains("VwPritevikSettlementListGridSource.aspx", page);
+            string client = WebSession.Unique("结算客户");
+            string lot = Lot(client, "", "铜板", 10, 4, 50, 20, "2026-03-02");
+            OutLine(lot, client, "铜板", 4, 1, 20, 8, "2026-03-20");
+
+            const string Grid = "VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30";
+            string march = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-03-01' AND ENTERDATE < DATEADD(day, 1, '2026-03-31')");
+            string rows = web.Data("PRITEVIK/" + Grid + "&handle=list" + march);
+            Assert.Contains(",data:[\"" + client + "\",\"铜板\",\"14.0000\",\"5.00\",\"70\",\"2.00\",\"28\"]}", rows);
+            Assert.Equal("1", web.Data("PRITEVIK/" + Grid + "&handle=page" + march));
+            Assert.Contains("\"10.0000\",\"5.00\",\"50\",\"2.00\",\"20\"]}", web.Data("PRITEVIK/" + Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-03-10'")));
+            Assert.Equal("{rows:[]}", web.Data("PRITEVIK/" + Grid + "&handle=list"));
+
+            string sql = web.Data("PRITEVIK/" + Grid + "&handle=excel" + march);
+            string sheet = web.PostBack("PRITEVIK/VwPritevikSettlementList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "tbENTERDATE", "2026-03-01" }, { "tbENTERDATE2", "2026-03-31" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains("14.0000\t5.00\t70\t2.00\t28", sheet);
+        }
+
+        [Fact]
+        public void HandlingDetailListsEachLotWithItsOutboundLinesAndSums()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("明细客户");
+            string lot = Lot(client, "", "锌锭", 10, 4, 50, 20, "2026-04-02");
+            string line = OutLine(lot, client, "锌锭", 4, 1, 20, 8, "2026-04-20");
+
+            const string Grid = "PRITEVIK/VwPritevikDetailListGridSource.aspx?cur_page=1&show_page=30";
+            string sel = Sel(" AND CUSTOMERNAME = '" + client + "'");
+            string rows = web.Data(Grid + "&handle=list" + sel);
+            Assert.StartsWith("{rows:[{id:\"" + line + "\",data:[\"" + client + "\",\"一号仓\",\"\",\"锌锭\",\"M1\",", rows);
+            Assert.Contains("\"10.0000\",\"4.0000\",\"10.0000\",\"4.0000\",\"1.0000\",\"4.0000\",\"吨\",\"50.0000\",\"20.0000\",\"20.0000\",\"8.0000\"", rows);
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + sel));
+            Assert.Equal("4.0000,10.0000,50.0000,20.0000,1.0000,4.0000,20.0000,8.0000", web.Data(Grid + "&handle=getfpk" + sel));
+        }
+
+        [Fact]
+        public void HandlingIncomeSumsStorageAndHandlingFeesByClient()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("收入客户");
+            string lot = Lot(client, "", "锡锭", 10, 4, 50, 20, "2026-05-02");
+            OutLine(lot, client, "锡锭", 4, 1, 20, 8, "2026-05-20");
+            WebSession.Execute("INSERT INTO wms_fee (GID, FEEYEAR, FEEMONTH, CLIENTNAME, STORAGENAME, AREANAME, UNITPRICE, ACREAGE, ARFEE, UNIT, ISLOCK) VALUES (@p0, 2026, 5, @p1, N'一号仓', N'A区', 2, 50, 100, N'面积', 0)", Guid.NewGuid().ToString(), client);
+
+            const string Grid = "PRITEVIK/VwWmsZXsumlistGridSource.aspx?cur_page=1&show_page=30";
+            string may = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-05-01' AND ENTERDATE < '2026-06-01'");
+            Assert.Equal("{rows:[{id:\"" + client + "\",data:[\"" + client + "\",\"100\",\"70\",\"170\",\"28\",\"142\"]}]}", web.Data(Grid + "&handle=list" + may));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + may));
+            Assert.Contains("\"100\",\"50\",\"150\",\"20\",\"130\"]", web.Data(Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-05-10'")));
+        }
     }
 }
