@@ -145,5 +145,23 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "&handle=page" + may));
             Assert.Contains("\"100\",\"50\",\"150\",\"20\",\"130\"]", web.Data(Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-05-10'")));
         }
+
+        [Fact]
+        public void OutTotalSumsAClientsOutboundGoodsInTheDatesAsked()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库客户");
+            string lot = Lot(client, "", "钢卷", 20, 8, 0, 0, "2026-06-01");
+            OutLine(lot, client, "钢卷", 4, 2, 0, 0, "2026-06-05");
+            OutLine(lot, client, "钢卷", 6, 3, 0, 0, "2026-06-25");
+
+            const string Grid = "WMS/VwWmsOutTotalListGridSource.aspx?cur_page=1&show_page=30";
+            string june = "&hid_sel=" + Uri.EscapeDataString("{\"btime2\":\"2026-06-01\",\"etime2\":\"2026-06-30\",\"cus\":\"" + client + "\",\"chargeunit\":\"吨\"}");
+            Assert.Equal("{rows:[{id:\"" + client + "钢卷S1A2.0000吨\",data:[\"0\",\"" + client + "\",\"钢卷\",\"S1\",\"A\",\"2.0000\",\"5.0000\",\"10.0000\",\"吨\"]}]}", web.Data(Grid + "&handle=list" + june));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + june));
+            string early = "&hid_sel=" + Uri.EscapeDataString("{\"etime2\":\"2026-06-10\",\"cus\":\"" + client + "\"}");
+            Assert.Contains("\"2.0000\",\"4.0000\",\"吨\"]}", web.Data(Grid + "&handle=list" + early));
+            Assert.Contains("AND CUSTOMERNAME LIKE '%" + client + "%'", web.Data(Grid + "&handle=excel" + june));
+        }
     }
 }
