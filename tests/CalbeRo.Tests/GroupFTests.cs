@@ -163,5 +163,46 @@ namespace CalbeRo.Tests
             Assert.Contains("\"2.0000\",\"4.0000\",\"吨\"]}", web.Data(Grid + "&handle=list" + early));
             Assert.Contains("AND CUSTOMERNAME LIKE '%" + client + "%'", web.Data(Grid + "&handle=excel" + june));
         }
+
+        private static string Rates(string cus, params string[] rows)
+        {
+            var items = new List<string>();
+            foreach (string row in rows)
+            {
+                string[] v = row.Split('|');
+                items.Add("{\"id\":\"" + v[0] + "\",\"fgrade\":\"" + v[1] + "\",\"fscale\":\"" + v[2] + "\",\"fprice\":\"" + v[3] + "\",\"funit\":\"吨天\",\"remark\":\"" + v[4] + "\",\"cus\":\"" + cus + "\"}");
+            }
+            return "[" + string.Join(",", items) + "]";
+        }
+
+        [Fact]
+        public void RateScreenAddsChangesListsAndDeletesABusinessRates()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("RATE"), cus = WebSession.Unique("费率客户"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string path = "ZenmerioFee/WmsRateEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
+            string page = web.Get(path);
+            Assert.Contains("WmsRateGridSource.aspx", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.5|首期", second + "|2|60|0.8|") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx";
+            string rows = web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus));
+            Assert.StartsWith("{rows:[{id:\"" + first + "\",data:[\"0\",\"1.0000\",\"30.0000\",\"0.5000\",\"吨天\",\"首期\",\"管理员\",", rows);
+            Assert.Contains("{id:\"" + second + "\",data:[\"0\",\"2.0000\",\"60.0000\",\"0.8000\",", rows);
+
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.6|调价") }, { "h_post", "1" } });
+            Assert.Equal(0.6m, Convert.ToDecimal(WebSession.Scalar("SELECT FEEPRICE FROM wms_rate WHERE GID = @p0", first)));
+            Assert.Contains("\"0.6000\",\"吨天\",\"调价\"", web.Data(Grid + "?handle=getratebycus&cus=" + Uri.EscapeDataString(cus)));
+
+            // the client's rate contracts, as the client's rate list shows them
+            string client = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME) VALUES (@p0, @p1, @p2)", client, WebSession.Unique("KH"), cus);
+            WebSession.Execute("UPDATE wms_rate SET CONTRACTNO = 'HT01', GOODSNAME = N'钢材', STARTTIME = '2026-01-01', ENDTIME = '2026-12-31' WHERE BSNO = @p0", bsno);
+            Assert.Contains("getratelist", web.Get("ZenmerioFee/WmsRateList.aspx?id=" + client));
+            Assert.Contains(",data:[\"0\",\"" + cus + "\",\"HT01\",\"01/01/2026 00:00:00\",\"12/31/2026 00:00:00\",\"钢材\"]}", web.Data(Grid + "?handle=getratelist&custid=" + client));
+
+            Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + second));
+            Assert.DoesNotContain(second, web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
+        }
     }
 }
