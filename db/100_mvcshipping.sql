@@ -1088,7 +1088,7 @@ CREATE TABLE [dbo].[company_orderfee] (
 GO
 
 CREATE TABLE [dbo].[container_business] (
-    [b_id] int NOT NULL PRIMARY KEY,
+    [b_id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [box_no] nvarchar(200) NULL,
     [blno] nvarchar(200) NULL,
     [vessel] nvarchar(200) NULL,
@@ -1124,7 +1124,7 @@ CREATE TABLE [dbo].[container_info] (
     [voyage] nvarchar(200) NULL,
     [beginpostion] nvarchar(200) NULL,
     [box_no] nvarchar(200) NULL,
-    [Cntrid] int NULL
+    [Cntrid] int IDENTITY(1,1) NOT NULL
 )
 GO
 

@@ -102,8 +102,8 @@ namespace CalbeRo.EntityDA
                 }
                 else
                 {
-                    BaseClass.db.SetSqlStrNonQuery("insert into container_info (" + names + "cntrno,Cntrid) values (" + values
-                        + "@cntrno,(select isnull(max(Cntrid),0)+1 from container_info))", pers.ToArray());
+                    BaseClass.db.SetSqlStrNonQuery("insert into container_info (" + names + "cntrno) values (" + values
+                        + "@cntrno)", pers.ToArray());
                     iAdd++;
                 }
             }
@@ -152,8 +152,8 @@ namespace CalbeRo.EntityDA
                     strMissing += box[0] + " ";
                     continue;
                 }
-                BaseClass.db.SetSqlStrNonQuery("insert into container_business (b_id,box_no,blno,vessel,voyage,etd,reachtime,opertime,state,position,positionname,operman,fobport)"
-                    + " values ((select isnull(max(b_id),0)+1 from container_business),@box_no,@blno,@vessel,@voyage,@etd,@reachtime,getdate(),0,@position,@positionname,@operman,@fobport)",
+                BaseClass.db.SetSqlStrNonQuery("insert into container_business (box_no,blno,vessel,voyage,etd,reachtime,opertime,state,position,positionname,operman,fobport)"
+                    + " values (@box_no,@blno,@vessel,@voyage,@etd,@reachtime,getdate(),0,@position,@positionname,@operman,@fobport)",
                     BaseClass.db.GetParameter("box_no", box[0]), BaseClass.db.GetParameter("blno", box[1]),
                     BaseClass.db.GetParameter("vessel", vessel), BaseClass.db.GetParameter("voyage", voyage),
                     BaseClass.db.GetParameter("etd", ToDate(etd)), BaseClass.db.GetParameter("reachtime", ToDate(reachtime)),

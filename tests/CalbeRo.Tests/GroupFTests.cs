@@ -204,5 +204,55 @@ namespace CalbeRo.Tests
             Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + second));
             Assert.DoesNotContain(second, web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
         }
+
+        /// <summary>A container number as the box screens check it: four letters and seven digits.</summary>
+        private static string BoxNo()
+        {
+            return "TBOX" + (Math.Abs(Guid.NewGuid().GetHashCode()) % 10000000).ToString("D7");
+        }
+
+        private static string SaveBox(WebSession web, string path, string cntrno, string status, string remark)
+        {
+            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> {
+                { "cntrno", cntrno }, { "CnSource", "自有" }, { "Status", status }, { "Buytime", "2026-01-02" }, { "ddlPORT", "" }, { "tbREMARK", remark }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
+        }
+
+        [Fact]
+        public void ContainerScreensAddListChangeAndDeleteABox()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("box/boxlist.aspx", web.Get("Default.aspx"));
+            Assert.Contains("BoxGridSource.aspx", web.Get("box/boxlist.aspx"));
+            string cntrno = BoxNo();
+            Assert.Contains("已保存成功", SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "1", "新箱"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT Cntrid FROM container_info WHERE cntrno = @p0", cntrno));
+
+            string rows = web.Data("box/BoxGridSource.aspx?handle=list&cur_page=1&show_page=30&xh=" + cntrno);
+            Assert.StartsWith("{rows:[{id:\"" + id + "\",data:[\"0\",\"" + cntrno + "\",", rows);
+            Assert.Contains("可用", rows);
+            Assert.Equal("1", web.Data("box/BoxGridSource.aspx?handle=page&show_page=30&xh=" + cntrno));
+
+            string path = "box/BoxEdit.aspx?handle=edit&id=" + id;
+            Assert.Contains("value=\"" + cntrno + "\"", web.Get(path));
+            Assert.Contains("已保存成功", SaveBox(web, path, cntrno, "3", "维修中"));
+            Assert.Equal(3, Convert.ToInt32(WebSession.Scalar("SELECT status FROM container_info WHERE Cntrid = @p0", int.Parse(id))));
+            Assert.Equal("维修中", WebSession.Scalar("SELECT REMARK FROM container_info WHERE Cntrid = @p0", int.Parse(id)));
+
+            string list = web.Get("box/boxlist.aspx");
+            web.PostBack("box/boxlist.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_info WHERE cntrno = @p0", cntrno)));
+        }
+
+        [Fact]
+        public void ContainerScreenRefusesAMissingWrongOrRepeatedNumber()
+        {
+            var web = WebSession.Admin();
+            string cntrno = BoxNo();
+            Assert.Contains("请输入箱号", SaveBox(web, "box/BoxEdit.aspx?handle=add", "", "1", ""));
+            Assert.Contains("错误的箱号", SaveBox(web, "box/BoxEdit.aspx?handle=add", "AB12", "1", ""));
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "1", "");
+            Assert.Contains("此箱号的箱子已经录入", SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "2", ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_info WHERE cntrno = @p0 AND status = 1", cntrno)));
+        }
     }
 }
