@@ -90,3 +90,8 @@ CREATE VIEW [dbo].[VW_WmsRateList] AS
     FROM WMS_RATE
     GROUP BY CUSTOMERNAME, CONTRACTNO, GOODSNAME
 GO
+
+-- container_business: the container business list filters on the day a business was entered
+-- (inputdate), which the batch entry leaves to the default.
+ALTER TABLE [dbo].[container_business] ADD [INPUTDATE] datetime NULL DEFAULT (getdate())
+GO

@@ -254,5 +254,36 @@ namespace CalbeRo.Tests
             Assert.Contains("此箱号的箱子已经录入", SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "2", ""));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_info WHERE cntrno = @p0 AND status = 1", cntrno)));
         }
+
+        [Fact]
+        public void ContainerBusinessIsEnteredByBoxNumbersListedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("V"), voyage = WebSession.Unique("VY", 8), known = BoxNo(), unknown = BoxNo();
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL) VALUES (@p0, @p0)", vessel);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", known, "1", "");
+
+            string page = web.Get("box/BoxBusinessInputs.aspx");
+            var fields = new Dictionary<string, string> { { "Vessel", vessel }, { "Voyage", voyage }, { "Etd", "2026-07-01" }, { "ReachTime", "2026-07-09" },
+                { "ddlPORT0", "CNTAO" }, { "ddlPORT", "" }, { "hd_comboPORT", "" }, { "content", known + "\r\n" + unknown }, { "ibexcel.x", "1" }, { "ibexcel.y", "1" } };
+            Assert.Contains("请选择目的港", web.PostBack("box/BoxBusinessInputs.aspx", page, "", fields));
+            fields["ddlPORT"] = "JPTYO";
+            fields["hd_comboPORT"] = "TOKYO";
+            Assert.Contains("导入成功1个箱子，以下箱号未登记：" + unknown, web.PostBack("box/BoxBusinessInputs.aspx", page, "", fields));
+            Assert.Equal(voyage, WebSession.Scalar("SELECT voyage FROM container_info WHERE cntrno = @p0", known));
+            string id = Convert.ToString(WebSession.Scalar("SELECT b_id FROM container_business WHERE box_no = @p0 AND vessel = @p1", known, vessel));
+
+            Assert.Contains("box/BoxBusiness.aspx", web.Get("Default.aspx"));
+            Assert.Contains("BoxBusinessGridSource.aspx", web.Get("box/BoxBusiness.aspx"));
+            const string Grid = "box/BoxBusinessGridSource.aspx?cur_page=1&show_page=30&cm=";
+            string rows = web.Data(Grid + vessel + "&handle=list&hc=" + voyage + "&dsdate=2026-07-01&dedate=2026-07-31&isdate=2026-01-01");
+            Assert.StartsWith("{rows:[{id:\"" + id + "\",", rows);
+            Assert.Contains("\"" + known + "\",\"\",\"" + vessel + "\",\"" + voyage + "\",", rows);
+            Assert.Contains("\"2026-07-01\",", rows);
+            Assert.Equal("{rows:[]}", web.Data(Grid + vessel + "&handle=list&dsdate=2026-08-01"));
+
+            web.PostBack("box/BoxBusiness.aspx", web.Get("box/BoxBusiness.aspx"), "btDel", new Dictionary<string, string> { { "hid_id", id } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_business WHERE vessel = @p0", vessel)));
+        }
     }
 }
