@@ -1123,7 +1123,6 @@ CREATE TABLE [dbo].[container_info] (
     [vessel] nvarchar(200) NULL,
     [voyage] nvarchar(200) NULL,
     [beginpostion] nvarchar(200) NULL,
-    [box_no] nvarchar(200) NULL,
     [Cntrid] int IDENTITY(1,1) NOT NULL
 )
 GO

@@ -211,10 +211,10 @@ namespace CalbeRo.Tests
             return "TBOX" + (Math.Abs(Guid.NewGuid().GetHashCode()) % 10000000).ToString("D7");
         }
 
-        private static string SaveBox(WebSession web, string path, string cntrno, string status, string remark)
+        private static string SaveBox(WebSession web, string path, string cntrno, string status, string remark, string port = "", string rentEnd = "")
         {
-            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> {
-                { "cntrno", cntrno }, { "CnSource", "自有" }, { "Status", status }, { "Buytime", "2026-01-02" }, { "ddlPORT", "" }, { "tbREMARK", remark }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
+            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "cntrno", cntrno }, { "Cntype", "20GP" }, { "CnSource", "自有" }, { "Status", status },
+                { "Buytime", "2026-01-02" }, { "Rent_endtime", rentEnd }, { "ddlPORT", port }, { "tbREMARK", remark }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
         }
 
         [Fact]
@@ -284,6 +284,53 @@ namespace CalbeRo.Tests
 
             web.PostBack("box/BoxBusiness.aspx", web.Get("box/BoxBusiness.aspx"), "btDel", new Dictionary<string, string> { { "hid_id", id } });
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_business WHERE vessel = @p0", vessel)));
+        }
+
+        [Fact]
+        public void ContainerReportsCountBoxesByVoyageAndPort()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("P", 8), vessel = WebSession.Unique("V"), voyage = WebSession.Unique("VY", 8), first = BoxNo(), second = BoxNo();
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME) VALUES (@p0, @p0, @p1)", port, "港" + port);
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL) VALUES (@p0, @p0)", vessel);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", first, "1", "", port);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", second, "1", "", port);
+            web.PostBack("box/BoxBusinessInputs.aspx", web.Get("box/BoxBusinessInputs.aspx"), "", new Dictionary<string, string> { { "Vessel", vessel }, { "Voyage", voyage }, { "Etd", "2026-07-01" },
+                { "ReachTime", "2026-07-09" }, { "ddlPORT0", port }, { "ddlPORT", port }, { "hd_comboPORT", port }, { "content", first + "," + second }, { "ibexcel.x", "1" }, { "ibexcel.y", "1" } });
+
+            // by voyage: the boxes of each vessel and voyage sailing in the dates asked, by container type
+            string page = web.Get("box/BoxReport1.aspx");
+            string report = web.PostBack("box/BoxReport1.aspx", page, "btsearch", new Dictionary<string, string> { { "sdate", "2026-07-01" }, { "edate", "2026-07-02" } });
+            Assert.Matches("<td>" + vessel + voyage + "</td><td>2</td>", report);
+            string sheet = web.PostBack("box/BoxReport1.aspx", page, "", new Dictionary<string, string> { { "sdate", "2026-07-01" }, { "edate", "2026-07-02" }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
+            Assert.StartsWith("<div>", sheet.Trim());
+            Assert.Contains(vessel + voyage + "</td><td>2</td>", sheet);
+
+            // by port: the boxes where they stand
+            Assert.Contains("<td>港" + port + "</td><td>2</td>", web.Get("box/BoxReport2.aspx"));
+        }
+
+        [Fact]
+        public void ContainerRemindersListRentsEndingAndBoxesIdleBeyondTheDaysSet()
+        {
+            var web = WebSession.Admin();
+            string page = web.Get("box/boxtimeset.aspx");
+            Assert.Contains("请输入期限", web.PostBack("box/boxtimeset.aspx", page, "", new Dictionary<string, string> { { "deadline1", "" }, { "deadline2", "10" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Contains("保存成功", web.PostBack("box/boxtimeset.aspx", page, "", new Dictionary<string, string> { { "deadline1", "30" }, { "deadline2", "10" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Contains("value=\"30\"", web.Get("box/boxtimeset.aspx"));
+
+            string ending = BoxNo(), ended = BoxNo(), idle = BoxNo();
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", ending, "1", "", "", "2099-01-01");
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", ended, "1", "", "", "2000-01-01");
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", idle, "1", "", "", "2000-01-01");
+            string rents = web.Get("box/boxReport3.aspx");
+            Assert.Contains("<td>" + ending + "</td>", rents);
+            Assert.DoesNotContain(ended, rents);
+
+            WebSession.Execute("INSERT INTO container_business (box_no, vessel, voyage, opertime, state) VALUES (@p0, 'V1', 'VY1', '2020-01-01', 0)", idle);
+            string idles = web.Get("box/boxReport4.aspx");
+            Assert.Contains("<td>" + idle + "</td>", idles);
+            Assert.DoesNotContain(ending, idles);
         }
     }
 }
