@@ -332,5 +332,23 @@ namespace CalbeRo.Tests
             Assert.Contains("<td>" + idle + "</td>", idles);
             Assert.DoesNotContain(ending, idles);
         }
+
+        [Fact]
+        public void OutboundFeeCodesAreAddedChangedListedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("FEE"), gid = Guid.NewGuid().ToString(), path = "ZenmerioFee/WmsFeeCodeEdit.aspx?id=" + bsno;
+            Func<string, string> fee = price => "[{\"id\":\"" + gid + "\",\"price\":\"" + price + "\",\"remark\":\"按吨\",\"bsno\":\"" + bsno + "\"}]";
+            string page = web.Get(path);
+            Assert.Contains("handle=wmsfeecodelist", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "h_feecache", fee("12.5") }, { "h_post", "1" } });
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "h_feecache", fee("13") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"13.0000\",\"按吨\",\"管理员\",", web.Data(Grid + "wmsfeecodelist&bsno=" + bsno));
+            Assert.Equal("出库费", WebSession.Scalar("SELECT FEENAME FROM wms_feeCode WHERE GID = @p0", gid));
+            Assert.Equal("True", web.Data(Grid + "deleteWmsFeeCode&gid=" + gid));
+            Assert.Equal("{rows:[]}", web.Data(Grid + "wmsfeecodelist&bsno=" + bsno));
+        }
     }
 }
