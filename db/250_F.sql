@@ -4,6 +4,19 @@
 -- row of WMS_OUT (its BSNO is what its lines name in OUTBSNO); a month's storage fee of a client
 -- is a row of wms_fee.
 
+-- A rate's grade and the days of its step are whole numbers (the rate screens and the fee
+-- computations read them with int.Parse); a storage fee trial's row gets its GID when inserted.
+ALTER TABLE [dbo].[WMS_RATE] ALTER COLUMN [FEEGRADE] int NULL
+GO
+ALTER TABLE [dbo].[WMS_RATE] ALTER COLUMN [FEESCALE] int NULL
+GO
+ALTER TABLE [dbo].[WMS_RATE_Detail] ALTER COLUMN [FEEGRADE] int NULL
+GO
+ALTER TABLE [dbo].[WMS_RATE_Detail] ALTER COLUMN [FEESCALE] int NULL
+GO
+ALTER TABLE [dbo].[wms_wmsrate_test] ADD DEFAULT (newid()) FOR [GID]
+GO
+
 -- VW_WMS_STOCKTAKE: the stock of each lot taken in (NID, the lot's GID), with what went out of it
 -- and what is left, in packages (hj_GOODSPACK...) and in charged quantity (hj_GOODSRKSL...).
 CREATE VIEW [dbo].[VW_WMS_STOCKTAKE] AS

@@ -187,8 +187,8 @@ namespace CalbeRo.Tests
 
             const string Grid = "ZenmerioFee/WmsRateGridSource.aspx";
             string rows = web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus));
-            Assert.StartsWith("{rows:[{id:\"" + first + "\",data:[\"0\",\"1.0000\",\"30.0000\",\"0.5000\",\"吨天\",\"首期\",\"管理员\",", rows);
-            Assert.Contains("{id:\"" + second + "\",data:[\"0\",\"2.0000\",\"60.0000\",\"0.8000\",", rows);
+            Assert.StartsWith("{rows:[{id:\"" + first + "\",data:[\"0\",\"1\",\"30\",\"0.5000\",\"吨天\",\"首期\",\"管理员\",", rows);
+            Assert.Contains("{id:\"" + second + "\",data:[\"0\",\"2\",\"60\",\"0.8000\",", rows);
 
             web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.6|调价") }, { "h_post", "1" } });
             Assert.Equal(0.6m, Convert.ToDecimal(WebSession.Scalar("SELECT FEEPRICE FROM wms_rate WHERE GID = @p0", first)));
@@ -349,6 +349,25 @@ namespace CalbeRo.Tests
             Assert.Equal("出库费", WebSession.Scalar("SELECT FEENAME FROM wms_feeCode WHERE GID = @p0", gid));
             Assert.Equal("True", web.Data(Grid + "deleteWmsFeeCode&gid=" + gid));
             Assert.Equal("{rows:[]}", web.Data(Grid + "wmsfeecodelist&bsno=" + bsno));
+        }
+
+        [Fact]
+        public void StorageFeeQueryChargesEachLotsStockByItsRateSteps()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("仓租客户");
+            string lot = Lot(client, "", "钢板", 10, 4, 0, 0, "2026-08-01");
+            string rates = "ZenmerioFee/WmsRateEdit.aspx?id=" + lot + "&cust=" + Uri.EscapeDataString(client);
+            web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", Rates(client, Guid.NewGuid() + "|1|5|0|免期", Guid.NewGuid() + "|2|30|0.5|") }, { "h_post", "1" } });
+
+            Assert.Contains("ZenmerioFee/WmsFeeQuery.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=WmsFeeQuery", web.Get("ZenmerioFee/WmsFeeQuery.aspx"));
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search);
+            Assert.Contains(",data:[\"0\",\"" + client + "\",", rows);
+            // ten days in the warehouse: five free, five at 0.5 a ton a day on the 10 tons in stock
+            Assert.Contains("\"2026-08-01\",\"2026-08-10\",\"一号仓\",\"钢板\",\"M1\",\"10.0000\",\"4.0000\",\"10\",\"5\",\"25.0000\",", rows);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_wmsrate_test WHERE CUSTOMERNAME = @p0 AND GID IS NOT NULL", client)));
         }
     }
 }
