@@ -108,3 +108,11 @@ GO
 -- (inputdate), which the batch entry leaves to the default.
 ALTER TABLE [dbo].[container_business] ADD [INPUTDATE] datetime NULL DEFAULT (getdate())
 GO
+
+-- The seeded user's authority over the outbound and warehouse lists (visible and operate range 0 =
+-- all), which the outbound list and its grid source read before showing any bill.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000001', 'modWmsOutList', N'出库单', '~/ZenmerioFee/WmsOutList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000101', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000001', 0, 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000002', 'modWmsList', N'入库单', '~/ZenmerioInfo/WmsList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000102', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000002', 0, 0)
+GO

@@ -4,31 +4,34 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsOutList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu2" runat="server"></div>
-        <a id="imgAdd" runat="server"></a>
-        <a id="imgAdd2" runat="server"></a>
+        <a id="imgAdd" runat="server" href="WmsOutEdit.aspx?handle=add&amp;ischangecust=0" target="_blank">Add</a>
+        <a id="imgAdd2" runat="server" href="WmsOutEdit.aspx?handle=add&amp;ischangecust=1" target="_blank">Add2</a>
         <div id="anylinkmenu3" runat="server"></div>
-        <a id="A1" runat="server"></a>
-        <a id="A2" runat="server"></a>
+        <a id="A1" runat="server" href="javascript:edit()">Edit</a>
+        <a id="A2" runat="server" href="javascript:del()">Delete</a>
         <div id="divexcel" runat="server"></div>
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server"></a>
+        <a id="btprint" runat="server" href="javascript:excel()">Excel</a>
         <a id="btprint2" runat="server"></a>
-        <input type="button" id="btislock" runat="server" value="islock" />
-        <input type="button" id="btnotislock" runat="server" value="otislock" />
-        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <label for="sel_CLIENTNAMEOLD">CLIENTNAMEOLD</label> <select id="sel_CLIENTNAMEOLD" runat="server"></select>
-        <label for="sel_STORAGENAME">STORAGENAME</label> <select id="sel_STORAGENAME" runat="server"></select>
-        <label for="ddlISCHANGE">ISCHANGE</label> <select id="ddlISCHANGE" runat="server"></select>
-        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <input type="button" id="btislock" runat="server" value="islock" onclick="lock('islock')" />
+        <input type="button" id="btnotislock" runat="server" value="notislock" onclick="lock('notlock')" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"><option value=""></option></select>
+        <label for="sel_CLIENTNAMEOLD">CLIENTNAMEOLD</label> <select id="sel_CLIENTNAMEOLD" runat="server"><option value=""></option></select>
+        <label for="sel_STORAGENAME">STORAGENAME</label> <select id="sel_STORAGENAME" runat="server"><option value=""></option></select>
+        <label for="ddlISCHANGE">ISCHANGE</label> <select id="ddlISCHANGE" runat="server"><option value=""></option><option value="0">0</option><option value="1">1</option></select>
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"><option value=""></option></select>
         <label for="txt_goodsstandard">goodsstandard</label> <input type="text" id="txt_goodsstandard" runat="server" />
         <label for="txt_bsno">bsno</label> <input type="text" id="txt_bsno" runat="server" />
-        <input type="button" id="Button1" runat="server" value="Button1" />
-        <input type="button" id="Button2" runat="server" value="Button2" />
+        <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
+        <input type="button" id="Button2" runat="server" value="Reset" onclick="document.forms[0].reset()" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
+        <table id="grid" border="1"><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
         <div id="div2" runat="server"></div>
         <div id="divFeeTH" runat="server"></div>
         <div id="divFeeVH" runat="server"></div>
@@ -57,8 +60,34 @@
         <input type="hidden" id="h_curpage" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" value="BSNO&#9;CUSTOMERNAME&#9;DODATE&#9;STORAGENAME&#9;GOODSNAME&#9;GOODSMODEL&#9;GOODSPFSL&#9;GOODSOUTFEE&#9;GOODSPACKPFSL&#9;TRUCKNO&#9;REMARK&#9;CREATEUSER&#9;CREATETIME" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
+    <script type="text/javascript">
+        function v(id) { return document.getElementById(id).value; }
+        function query() {
+            var search = { cus: v("sel_customer"), clientnameold: v("sel_CLIENTNAMEOLD"), storagename: v("sel_STORAGENAME"), ischange: v("ddlISCHANGE"), goods: v("sel_goods"), goodsstandard: v("txt_goodsstandard"), bsno: v("txt_bsno") };
+            document.getElementById("h_searchJson").value = JSON.stringify(search);
+            return "WmsRateGridSource.aspx?bsno=" + encodeURIComponent(v("h_bsno")) + "&search=" + encodeURIComponent(JSON.stringify(search));
+        }
+        function search() {
+            Grid.load("grid", query() + "&handle=wmsoutlist&cur_page=1&show_page=100", "hid_id");
+            var req = new XMLHttpRequest();
+            req.open("GET", query() + "&handle=wmsoutlistexcel", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("hdSQL").value = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); };
+            req.send(null);
+        }
+        function call(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
+        function edit() { if (v("hid_id")) window.open("WmsOutEdit.aspx?handle=edit&outgid=" + v("hid_id").split(",")[0]); }
+        function del() { var ids = v("hid_id").split(","); for (var i = 0; i < ids.length; i++) if (ids[i]) call("WmsRateGridSource.aspx?handle=deletewmsout&wmsoutgid=" + ids[i]); search(); }
+        function lock(handle) { var msg = call("WmsRateGridSource.aspx?handle=" + handle + "&gids=" + v("hid_id")); if (msg) alert(msg); search(); }
+        function excel() { document.getElementById("btExcel1").click(); }
+        search();
+    </script>
 </body>
 </html>

@@ -369,5 +369,51 @@ namespace CalbeRo.Tests
             Assert.Contains("\"2026-08-01\",\"2026-08-10\",\"一号仓\",\"钢板\",\"M1\",\"10.0000\",\"4.0000\",\"10\",\"5\",\"25.0000\",", rows);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_wmsrate_test WHERE CUSTOMERNAME = @p0 AND GID IS NOT NULL", client)));
         }
+
+        /// <summary>An outbound bill taken from a locked lot (a row of WMS_OUT with its line), the lot's stock already reduced.</summary>
+        private static string OutBill(string lot, string client, decimal quantity, out string bsno)
+        {
+            string gid = Guid.NewGuid().ToString();
+            bsno = WebSession.Unique("CK");
+            WebSession.Execute("UPDATE WMS SET ISLOCK = 1, GOODSSTOCK = GOODSSTOCK - @p1 WHERE GID = @p0", lot, quantity);
+            WebSession.Execute("INSERT INTO WMS_OUT (GID, BSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSPFSL, GOODSPACKPFSL, TRUCKNAME, ARFEE, APFEE, ISLOCK, ISCHANGE, ISDELETE, CORPID, CREATEUSER) "
+                + "VALUES (@p0, @p1, @p2, '2026-09-05', N'一号仓', N'钢管', @p3, 1, N'运输公司', 40, 15, 0, 0, 0, @p4, 'U0000000-0000-0000-0000-000000000001')", gid, bsno, client, quantity, Corp);
+            OutLine(lot, client, "钢管", quantity, 1, 40, 15, "2026-09-05");
+            WebSession.Execute("UPDATE WMS_OUT_Detail SET OUTBSNO = @p0, ASSOCIATEDNO = @p1 WHERE INBSNO = @p2", bsno, lot, lot);
+            return gid;
+        }
+
+        [Fact]
+        public void OutboundListShowsLocksUnlocksAndDeletesABill()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库单客户"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string gid = OutBill(lot, client, 4, out bsno);
+
+            Assert.Contains("ZenmerioFee/WmsOutList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=wmsoutlist", web.Get("ZenmerioFee/WmsOutList.aspx"));
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
+            string rows = web.Data(Grid + "wmsoutlist&cur_page=1&show_page=30" + search);
+            Assert.Contains("{id:\"" + gid + "\",", rows);
+            Assert.Contains(bsno, rows);
+            Assert.Equal("1", web.Data(Grid + "wmsoutlistpage&show_page=30" + search));
+
+            // booking the bill's fees: its charge to the client and its cost to the carrier
+            Assert.StartsWith("操作成功", web.Data(Grid + "islock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal(55m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno)));
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 2 WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno);
+            Assert.Contains("不允许取消入账", web.Data(Grid + "notlock&gids=" + gid));
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno);
+            Assert.Equal("", web.Data(Grid + "notlock&gids=" + gid));
+            Assert.Equal("0", web.Data(Grid + "getislock&gids=" + gid));
+
+            // deleting the bill gives its goods back to the lot
+            Assert.Equal("1", web.Data(Grid + "deletewmsout&wmsoutgid=" + gid));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE GID = @p0", gid)));
+        }
     }
 }
