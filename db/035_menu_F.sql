@@ -1,7 +1,7 @@
 -- Group F's warehouse screens on the main menu: one parent module (仓储与装卸) with the stock,
 -- handling stock and handling settlement lists, the container and container business lists, the
--- storage fee trial and the outbound bills, each with the action that grants it to the seeded user (the shape of
--- 029_menu_r3.sql).
+-- storage fee trial and the outbound bills, each with the action that grants it to the seeded user
+-- (the shape of 029_menu_r3.sql).
 
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('F0000000-0000-0000-0035-000000000001', 'WarehouseF', N'仓储与装卸', '', 10, 0, '0', 0)
 INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('F0000000-0000-0000-0035-000000000002', 'modVwWmsStocktakeList', N'库存汇总', '~/WMS/VwWmsStocktakeList.aspx', 1, 0, 'F0000000-0000-0000-0035-000000000001', 0)
