@@ -415,5 +415,33 @@ namespace CalbeRo.Tests
             Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE GID = @p0", gid)));
         }
+
+        [Fact]
+        public void HandlingInListFindsLocksAndUnlocksALot()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/WmsList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("WmsListGridSource.aspx", web.Get("PRITEVIK/WmsList.aspx"));
+            string client = WebSession.Unique("入库客户");
+            string lot = Lot(client, "", "钢坯", 10, 4, 30, 12, "2026-10-02");
+            Lot(client, "", "钢坯", 5, 2, 0, 0, "2026-11-02");
+            // the bill's line, whose handling fees the lock books
+            WebSession.Execute("UPDATE WMS SET TRUCKNAME = N'装卸队' WHERE GID = @p0", lot);
+            WebSession.Execute("INSERT INTO WMS_IN (GID, ASSOCIATEDNO, BSNO, CUSTOMERNAME, GOODSNAME, GOODSRKSL, GOODSSTOCK, ARFEE, APFEE, ISDELETE) VALUES (@p0, @p1, @p2, @p3, N'钢坯', 10, 10, 30, 12, 0)",
+                Guid.NewGuid().ToString(), lot, WebSession.Unique("RK"), client);
+
+            const string Grid = "PRITEVIK/WmsListGridSource.aspx?cur_page=1&show_page=30&customername=";
+            string october = Grid + Uri.EscapeDataString(client) + "&wmsdate=2026-10-01&wmsdate2=2026-10-31&handle=";
+            Assert.StartsWith("{rows:[{id:\"" + lot + "\",data:[\"0\",\"0\",\"WMS" + lot.Substring(0, 6) + "\",\"\",\"2026-10-02\",\"" + client + "\",", web.Data(october + "list"));
+            Assert.Equal("1", web.Data(october + "page"));
+            Assert.Equal("2", web.Data(Grid + Uri.EscapeDataString(client) + "&handle=page"));
+
+            Assert.Equal("", web.Data(october + "islock&gids=" + lot + "&islockdate=2026-10-31"));
+            Assert.Equal("1", web.Data(october + "getislock&gids=" + lot));
+            Assert.Contains("\"1\",\"WMS" + lot.Substring(0, 6) + "\"", web.Data(october + "list"));
+            Assert.Equal(42m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE BSNO = @p0 OR WMSOUTBSNO = @p0", lot)));
+            Assert.Equal("", web.Data(october + "notlock&gids=" + lot));
+            Assert.Equal("0", web.Data(october + "getislock&gids=" + lot));
+        }
     }
 }
