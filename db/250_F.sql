@@ -17,6 +17,31 @@ GO
 ALTER TABLE [dbo].[wms_wmsrate_test] ADD DEFAULT (newid()) FOR [GID]
 GO
 
+-- The warehouse in-bills and their lines keep the types that the program reads them in (WmsDA and
+-- WmsInDA: free-storage days and line number as int, goods dimensions and values as decimal).
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [FREESTORAGEPERIOD] int NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [LINENUM] int NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [GOODSTHICKNESS] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [GOODSWIDTH] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [GOODSLENGTH] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [MARKETVALUE] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS_IN] ALTER COLUMN [BANKVALUE] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS] ALTER COLUMN [FREESTORAGEPERIOD] int NULL
+GO
+ALTER TABLE [dbo].[WMS] ALTER COLUMN [FREESTORAGEPERIODAP] int NULL
+GO
+ALTER TABLE [dbo].[WMS] ALTER COLUMN [MARKETVALUE] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[WMS] ALTER COLUMN [BANKVALUE] decimal(18,4) NULL
+GO
+
 -- VW_WMS_STOCKTAKE: the stock of each lot taken in (NID, the lot's GID), with what went out of it
 -- and what is left, in packages (hj_GOODSPACK...) and in charged quantity (hj_GOODSRKSL...).
 CREATE VIEW [dbo].[VW_WMS_STOCKTAKE] AS
@@ -115,4 +140,9 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000101', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000001', 0, 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000002', 'modWmsList', N'入库单', '~/ZenmerioInfo/WmsList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000102', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000002', 0, 0)
+GO
+
+-- The company's warehouse (a client marked ISWAREHOUSE), which the handling in-bill's lines offer
+-- as their storage and which that screen's grid source needs to list any line.
+INSERT INTO info_client (GID, CODENAME, SHORTNAME, NAME, ISWAREHOUSE, ISSTOP, CORPID) VALUES ('F0000000-0000-0000-0250-000000000201', 'CK001', N'一号仓', N'一号仓库', 1, 0, 'C0000000-0000-0000-0000-000000000001')
 GO

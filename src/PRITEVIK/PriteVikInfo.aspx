@@ -4,30 +4,47 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>PriteVikInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // Each combo: its select shows the hidden field's value, a text box beside it enters a new one.
+        function combo(name) {
+            var list = document.getElementById("ddl" + name), hidden = document.getElementById("hd_combo" + name), text = document.createElement("input");
+            if (hidden.value !== "") list.options.add(new Option(hidden.value, hidden.value, true, true));
+            text.type = "text"; text.title = name; text.value = hidden.value;
+            text.onchange = function () { hidden.value = text.value; };
+            list.onchange = function () { hidden.value = text.value = list.value; };
+            list.parentNode.insertBefore(text, list.nextSibling);
+        }
+        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME"); }
+        function initComboWMSOP() { combo("WMSOP"); }
+        function initComboSTOREMAN() { combo("STOREMAN"); }
+        function initComboTRUCK() { combo("TRUCK"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add" onclick="add()" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
         <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
-        <img id="ibPrint" runat="server" alt="" />
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
+        <img id="ibPrint" runat="server" alt="Print" />
         <asp:Label ID="Label3" runat="server" />
         <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"><option value=""></option></select>
         <asp:Label ID="Label6" runat="server" />
-        <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
+        <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"><option value=""></option></select>
         <asp:Label ID="Label4" runat="server" />
-        <label for="ddlWMSOP">WMSOP</label> <select id="ddlWMSOP" runat="server"></select>
+        <label for="ddlWMSOP">WMSOP</label> <select id="ddlWMSOP" runat="server"><option value=""></option></select>
         <asp:Label ID="Label7" runat="server" />
         <label for="tbCLIENTBSNO">CLIENTBSNO</label> <asp:TextBox ID="tbCLIENTBSNO" runat="server" />
         <asp:Label ID="Label1" runat="server" />
         <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label5" runat="server" />
-        <label for="ddlSTOREMAN">STOREMAN</label> <select id="ddlSTOREMAN" runat="server"></select>
+        <label for="ddlSTOREMAN">STOREMAN</label> <select id="ddlSTOREMAN" runat="server"><option value=""></option></select>
         <div id="mygrid_recv" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>STORAGENAME</th><th>AREANAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>CHARGEUNIT</th><th>GOODSPACK</th><th>GOODSRKSL</th><th>ARFEE</th><th>APFEE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
         <input type="hidden" id="gainContainer" runat="server" />
@@ -51,5 +68,39 @@
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
     </form>
+    <script type="text/javascript">
+        var names = ["", "WmsIn2", "WmsIn3", "WmsIn4", "WmsIn5", "WmsIn6", "WmsIn7", "WmsIn8", "WmsIn9", "WmsIn10", "WmsIn11"];
+        function load() {
+            Grid.load("grid", "PriteVikInfoGridSource.aspx?read=list&showcount=100&id=" + encodeURIComponent(document.getElementById("hdGID").value), null, function () {
+                var body = document.getElementById("grid").tBodies[0];
+                for (var i = 0; i < body.rows.length; i++)
+                    for (var j = 1; j < names.length && j < body.rows[i].cells.length; j++) body.rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + body.rows[i].cells[j].textContent + "\" />";
+            });
+        }
+        function add() {
+            var id = "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });
+            Grid.addRow("grid", names).setAttribute("data-id", id);
+        }
+        function save() {
+            var rows = Grid.json("grid", names), lines = [];
+            for (var i = 0; i < rows.length; i++) {
+                var line = { "$type": "CalbeRo.Models.JsonWmsInEntity, CalbeRo", WmsIn1: rows[i].id || "" };
+                for (var j = 1; j < names.length; j++) line[names[j]] = rows[i][names[j]];
+                lines.push(line);
+            }
+            document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo", JsonWmsInEntities: lines });
+            document.forms[0].submit();
+        }
+        function del() {
+            var ids = Grid.selected("grid");
+            for (var i = 0; i < ids.length; i++) {
+                var req = new XMLHttpRequest();
+                req.open("GET", "PriteVikInfoGridSource.aspx?read=delete&gid=" + encodeURIComponent(ids[i]), false);
+                req.send(null);
+            }
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>

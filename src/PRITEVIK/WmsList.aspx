@@ -18,6 +18,8 @@
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="Button2" runat="server" value="Delete" onclick="act('isdel')" />
         <div id="divcopyadd" runat="server"></div>
+        <input type="button" value="Add" onclick="window.open('PriteVikInfo.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="var id = document.getElementById('hid_id').value; if (id) window.open('PriteVikInfo.aspx?handle=edit&id=' + id.split(',')[0])" />
         <label for="tbislockdate">islockdate</label> <asp:TextBox ID="tbislockdate" runat="server" />
         <input type="button" id="btislock" runat="server" value="islock" onclick="act('islock')" />
         <input type="button" id="btnotislock" runat="server" value="notislock" onclick="act('notlock')" />

@@ -443,5 +443,52 @@ namespace CalbeRo.Tests
             Assert.Equal("", web.Data(october + "notlock&gids=" + lot));
             Assert.Equal("0", web.Data(october + "getislock&gids=" + lot));
         }
+
+        private static string InLines(params string[] lines)
+        {
+            var items = new List<string>();
+            foreach (string line in lines)
+            {
+                string[] v = line.Split('|');
+                items.Add("{\"$type\":\"CalbeRo.Models.JsonWmsInEntity, CalbeRo\",\"WmsIn1\":\"" + v[0] + "\",\"WmsIn2\":\"一号仓\",\"WmsIn3\":\"A区\",\"WmsIn4\":\"" + v[1]
+                    + "\",\"WmsIn5\":\"M1\",\"WmsIn6\":\"吨\",\"WmsIn7\":\"" + v[2] + "\",\"WmsIn8\":\"" + v[3] + "\",\"WmsIn9\":\"" + v[4] + "\",\"WmsIn10\":\"" + v[5] + "\",\"WmsIn11\":\"\"}");
+            }
+            return "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo\",\"JsonWmsInEntities\":[" + string.Join(",", items) + "]}";
+        }
+
+        private static string SaveInBill(WebSession web, string path, string wmsno, string client, string lines)
+        {
+            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbCLIENTBSNO", "KH1" }, { "tbWMSDATE", "2026-10-05" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboTRUCK", "装卸队" }, { "hd_comboWMSOP", "操作员" }, { "hd_comboSTOREMAN", "库管" }, { "recvContainer", lines } });
+        }
+
+        [Fact]
+        public void HandlingInBillIsEnteredWithItsLinesChangedAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("RKD"), client = WebSession.Unique("装卸客户");
+            Assert.Contains("PriteVikInfoGridSource.aspx", web.Get("PRITEVIK/PriteVikInfo.aspx?handle=add"));
+            SaveInBill(web, "PRITEVIK/PriteVikInfo.aspx?handle=add", wmsno, client, InLines(Guid.NewGuid() + "|钢坯|4|10|30|12", Guid.NewGuid() + "|铁矿|2|5|10|4"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(client, WebSession.Scalar("SELECT CUSTOMERNAME FROM WMS WHERE GID = @p0", gid));
+
+            const string Grid = "PRITEVIK/PriteVikInfoGridSource.aspx?read=list&showcount=30&id=";
+            string rows = web.Data(Grid + gid);
+            Assert.Contains("<cell>钢坯</cell><cell>M1</cell><cell>吨</cell><cell>4.0000</cell><cell>10.0000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_IN WHERE ASSOCIATEDNO = @p0 AND GOODSNAME = N'钢坯'", gid));
+
+            string edit = "PRITEVIK/PriteVikInfo.aspx?handle=edit&id=" + gid;
+            Assert.Contains("value=\"" + wmsno + "\"", web.Get(edit));
+            SaveInBill(web, edit, wmsno, client, InLines(line + "|钢坯|4|12|36|12"));
+            Assert.Equal(12m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS_IN WHERE GID = @p0", line)));
+            Assert.Contains(">46.0000<", web.Get(edit));
+
+            // a second bill may not take the same number
+            Assert.Contains("已经生成，不允许重复生成", SaveInBill(web, "PRITEVIK/PriteVikInfo.aspx?handle=add", wmsno, client, InLines(Guid.NewGuid() + "|钢坯|1|1|1|1")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE WMSNO = @p0", wmsno)));
+
+            Assert.Equal("1", web.Data("PRITEVIK/PriteVikInfoGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain("钢坯", web.Data(Grid + gid));
+        }
     }
 }
