@@ -490,5 +490,31 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("PRITEVIK/PriteVikInfoGridSource.aspx?read=delete&gid=" + line));
             Assert.DoesNotContain("钢坯", web.Data(Grid + gid));
         }
+
+        [Fact]
+        public void ImportWarehouseInListSumsLocksAndRefusesToUnlockALotWithOutbound()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("进口仓储客户"), bsno = WebSession.Unique("SI");
+            string lot = Lot(client, "", "纸浆", 10, 4, 30, 12, "2026-10-02"), other = Lot(client, "", "纸浆", 5, 2, 20, 8, "2026-10-03");
+            WebSession.Execute("UPDATE WMS SET ASSOCIATEDNO = @p0 WHERE GID IN (@p1, @p2)", bsno, lot, other);
+            Assert.Contains("WmsListGridSource.aspx", web.Get("ZenmerioInfo/WmsList.aspx?id=" + bsno));
+
+            string grid = "ZenmerioInfo/WmsListGridSource.aspx?cur_page=1&show_page=30&associatedno=" + bsno + "&customername=" + Uri.EscapeDataString(client) + "&handle=";
+            string rows = web.Data(grid + "list");
+            Assert.Contains("{id:\"" + lot + "\",", rows);
+            Assert.Contains("{id:\"" + other + "\",", rows);
+            Assert.Equal("2", web.Data(grid + "page"));
+            Assert.Equal("50.0000,20.0000,6.0000,15.0000", web.Data(grid + "getfpk"));
+            Assert.Contains("FROM wms WHERE 1=1 and ISDELETE=0", web.Data(grid + "setexcel"));
+
+            Assert.Equal("", web.Data(grid + "islock&gids=" + lot + "," + other));
+            Assert.Equal("2", web.Data(grid + "getislock&gids=" + lot + "," + other));
+            OutLine(lot, client, "纸浆", 3, 1, 0, 0, "2026-10-10");
+            Assert.Equal("有“已做出库”的入账数据，不允许取消入账！", web.Data(grid + "notlock&gids=" + lot));
+            Assert.Equal("1", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("", web.Data(grid + "notlock&gids=" + other));
+            Assert.Equal("0", web.Data(grid + "getislock&gids=" + other));
+        }
     }
 }
