@@ -498,6 +498,7 @@ namespace CalbeRo.Tests
             string client = WebSession.Unique("进口仓储客户"), bsno = WebSession.Unique("SI");
             string lot = Lot(client, "", "纸浆", 10, 4, 30, 12, "2026-10-02"), other = Lot(client, "", "纸浆", 5, 2, 20, 8, "2026-10-03");
             WebSession.Execute("UPDATE WMS SET ASSOCIATEDNO = @p0 WHERE GID IN (@p1, @p2)", bsno, lot, other);
+            Assert.Contains("ZenmerioInfo/WmsList.aspx", web.Get("Default.aspx"));
             Assert.Contains("WmsListGridSource.aspx", web.Get("ZenmerioInfo/WmsList.aspx?id=" + bsno));
 
             string grid = "ZenmerioInfo/WmsListGridSource.aspx?cur_page=1&show_page=30&associatedno=" + bsno + "&customername=" + Uri.EscapeDataString(client) + "&handle=";
