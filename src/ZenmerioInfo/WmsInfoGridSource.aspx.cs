@@ -149,7 +149,7 @@ namespace CalbeRo.ZenmerioInfo
                     Response.Write(getsealno());
                     return;
                 }
-                if (strReadXmlType.Equals("getCTNNUM"))//通过柜型取对应柜量
+                else if (strReadXmlType.Equals("getCTNNUM"))//通过柜型取对应柜量
                 {
                     Response.Write(getCTNNUM());
                 }

@@ -517,5 +517,55 @@ namespace CalbeRo.Tests
             Assert.Equal("", web.Data(grid + "notlock&gids=" + other));
             Assert.Equal("0", web.Data(grid + "getislock&gids=" + other));
         }
+
+        private static string ImportLines(params string[] lines)
+        {
+            var items = new List<string>();
+            foreach (string line in lines)
+            {
+                string[] v = line.Split('|');
+                items.Add("{\"$type\":\"CalbeRo.Models.JsonWmsInEntity2, CalbeRo\",\"WmsIn1\":\"" + v[0] + "\",\"WmsIn2\":1,\"WmsIn3\":\"1X40\",\"WmsIn4\":\"" + v[1]
+                    + "\",\"WmsIn5\":\"SEAL1\",\"WmsIn6\":\"" + v[2] + "\",\"WmsIn7\":\"" + v[3] + "\",\"WmsIn8\":\"" + v[2] + "\",\"WmsIn9\":\"" + v[3]
+                    + "\",\"WmsIn10\":\"30\",\"WmsIn11\":\"12\",\"WmsIn12\":\"0\",\"WmsIn13\":\"0\",\"WmsIn14\":\"\",\"WmsIn15\":\"整柜\"}");
+            }
+            return "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity2, CalbeRo\",\"JsonWmsInEntities\":[" + string.Join(",", items) + "]}";
+        }
+
+        [Fact]
+        public void ImportInBillIsEnteredWithItsContainersAndRatesAndRefusesARepeatedNumber()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("JKRK"), client = WebSession.Unique("进口客户"), cntr = BoxNo(), line = Guid.NewGuid().ToString(), rate = Guid.NewGuid().ToString();
+            string add = "ZenmerioInfo/WmsInfo.aspx?handle=add";
+            Func<string, Dictionary<string, string>> header = no => new Dictionary<string, string> { { "tbWMSNO", no }, { "tbBLNO", "BL" + no }, { "tbWMSDATE", "2026-10-05" },
+                { "tbSTARTBILLINGDATE", "2026-10-05" }, { "tbSTARTBILLINGDATEAP", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "5" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "吨" },
+                { "ddlGOODSSTANDARD", "" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", client }, { "hd_comboTRUCKNAME", "" } };
+            var fields = header(wmsno);
+            fields["recvContainer"] = ImportLines(line + "|" + cntr + "|4|10");
+            string page = web.Get(add);
+            Assert.Contains("WmsInfoGridSource.aspx", page);
+            web.PostBack(add, page, "", fields);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS WHERE GID = @p0", gid)));
+            Assert.Contains("<row id=\"" + line + "\"><cell>0</cell><cell>1</cell>", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+            Assert.Contains("<cell>" + cntr + "</cell><cell>SEAL1</cell><cell>4.0000</cell><cell>10.0000</cell>", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + gid;
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + wmsno + "\"", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + rate + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"30\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"首期\",\"cus\":\"" + client + "\"}]" } });
+            string rates = web.Data("ZenmerioInfo/WmsRateGridSource.aspx?read=list&showcount=30&id=" + gid);
+            Assert.Contains("<row id=\"" + rate + "\"><cell>0</cell><cell>1</cell>", rates);
+            Assert.Contains("<cell>0.5000</cell><cell>0.0000</cell><cell>0.0000</cell><cell>2026-12-31</cell><cell>首期</cell>", rates);
+
+            fields = header(wmsno);
+            fields["recvContainer"] = ImportLines(Guid.NewGuid() + "|" + BoxNo() + "|1|1");
+            Assert.Contains("已经生成，不允许重复生成", web.PostBack(add, web.Get(add), "", fields));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE WMSNO = @p0", wmsno)));
+
+            Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain(line, web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+        }
     }
 }
