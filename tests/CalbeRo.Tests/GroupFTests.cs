@@ -567,5 +567,37 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=delete&gid=" + line));
             Assert.DoesNotContain(line, web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
         }
+
+        [Fact]
+        public void LclRateScreenAddsListsAndDeletesABusinessRates()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("LRATE"), cus = WebSession.Unique("拼箱客户"), gid = Guid.NewGuid().ToString();
+            string path = "ZenmerioInfoLCL/WmsRateLCLEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
+            string page = web.Get(path);
+            Assert.Contains("WmsRateLCLGridSource.aspx", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, gid + "|1|10|1.5|拼箱") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx";
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"1\",\"10\",\"1.5000\",\"吨天\",\"拼箱\",", web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
+            Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_rate WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void LclStorageFeeQueryChargesEachLotsStockByItsRateSteps()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱仓租");
+            string lot = Lot(client, "", "纸箱", 8, 4, 0, 0, "2026-08-01");
+            string rates = "ZenmerioInfoLCL/WmsRateLCLEdit.aspx?id=" + lot + "&cust=" + Uri.EscapeDataString(client);
+            web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", Rates(client, Guid.NewGuid() + "|1|30|1|") }, { "h_post", "1" } });
+
+            Assert.Contains("handle=WmsFeeQuery", web.Get("ZenmerioInfoLCL/WmsFeeLCLQuery.aspx"));
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-04\",\"isout\":\"false\"}");
+            string rows = web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search);
+            // four days at 1 a ton a day on the 8 tons in stock
+            Assert.Contains("\"2026-08-01\",\"2026-08-04\",\"一号仓\",\"纸箱\",\"M1\",\"8.0000\",\"4.0000\",\"4\",\"0\",\"32.0000\",", rows);
+        }
     }
 }
