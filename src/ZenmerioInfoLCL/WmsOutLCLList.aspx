@@ -4,16 +4,22 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsOutLCLList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="divexcel" runat="server"></div>
-        <input type="button" id="btislock" runat="server" value="islock" />
-        <input type="button" id="btnotislock" runat="server" value="otislock" />
-        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
+        <input type="button" id="btislock" runat="server" value="islock" onclick="lock('islock')" />
+        <input type="button" id="btnotislock" runat="server" value="notislock" onclick="lock('notlock')" />
+        <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"><option value=""></option></select>
+        <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"><option value=""></option></select>
         <label for="txt_bsno">bsno</label> <input type="text" id="txt_bsno" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Delete" onclick="del()" />
+        <input type="button" value="Excel" onclick="document.getElementById('btExcel1').click()" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
+        <table id="grid" border="1"><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
         <div id="div1" runat="server"></div>
         <div id="divFeeT" runat="server"></div>
         <div id="divFeeV" runat="server"></div>
@@ -52,8 +58,29 @@
         <input type="hidden" id="h_curpage" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <input type="hidden" id="hdNAMES" runat="server" />
+        <input type="hidden" id="hdNAMES" runat="server" value="BSNO&#9;CUSTOMERNAME&#9;DODATE&#9;STORAGENAME&#9;GOODSNAME&#9;GOODSMODEL&#9;GOODSPFSL&#9;GOODSOUTFEE&#9;GOODSPACKPFSL&#9;TRUCKNO&#9;REMARK&#9;CREATEUSER&#9;CREATETIME" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
+    <script type="text/javascript">
+        function v(id) { return document.getElementById(id).value; }
+        function query() {
+            var search = { cus: v("sel_customer"), goods: v("sel_goods"), bsno: v("txt_bsno") };
+            document.getElementById("h_searchJson").value = JSON.stringify(search);
+            return "WmsRateLCLGridSource.aspx?bsno=" + encodeURIComponent(v("h_bsno")) + "&search=" + encodeURIComponent(JSON.stringify(search));
+        }
+        function call(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
+        function search() {
+            Grid.load("grid", query() + "&handle=wmsoutlist&cur_page=1&show_page=100", "hid_id");
+            document.getElementById("hdSQL").value = call(query() + "&handle=wmsoutlistexcel");
+        }
+        function del() { var ids = v("hid_id").split(","); for (var i = 0; i < ids.length; i++) if (ids[i]) call("WmsRateLCLGridSource.aspx?handle=deletewmsout&wmsoutgid=" + ids[i]); search(); }
+        function lock(handle) { var msg = call("WmsRateLCLGridSource.aspx?handle=" + handle + "&gids=" + v("hid_id")); if (msg) alert(msg); search(); }
+        search();
+    </script>
 </body>
 </html>

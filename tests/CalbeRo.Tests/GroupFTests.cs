@@ -599,5 +599,26 @@ namespace CalbeRo.Tests
             // four days at 1 a ton a day on the 8 tons in stock
             Assert.Contains("\"2026-08-01\",\"2026-08-04\",\"一号仓\",\"纸箱\",\"M1\",\"8.0000\",\"4.0000\",\"4\",\"0\",\"32.0000\",", rows);
         }
+
+        [Fact]
+        public void LclOutboundListShowsLocksUnlocksAndDeletesABill()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱出库"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string gid = OutBill(lot, client, 6, out bsno);
+
+            Assert.Contains("handle=wmsoutlist", web.Get("ZenmerioInfoLCL/WmsOutLCLList.aspx"));
+            const string Grid = "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=";
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
+            Assert.Contains("{id:\"" + gid + "\",", web.Data(Grid + "wmsoutlist&cur_page=1&show_page=30" + search));
+
+            Assert.Equal("", web.Data(Grid + "islock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal("", web.Data(Grid + "notlock&gids=" + gid));
+            Assert.Equal("0", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "deletewmsout&wmsoutgid=" + gid));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+        }
     }
 }
