@@ -620,5 +620,24 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "deletewmsout&wmsoutgid=" + gid));
             Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
         }
+
+        [Fact]
+        public void LclInListShowsABusinessLotsAndLocksAndUnlocksThem()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱入库"), bsno = WebSession.Unique("topseailcl");
+            string lot = Lot(client, "", "纸箱", 6, 3, 18, 6, "2026-10-02");
+            WebSession.Execute("UPDATE WMS SET ASSOCIATEDNO = @p0 WHERE GID = @p1", bsno, lot);
+            Assert.Contains("WmsLCLListGridData.aspx", web.Get("ZenmerioInfoLCL/WmsLCLList.aspx?id=" + bsno));
+
+            string grid = "ZenmerioInfoLCL/WmsLCLListGridData.aspx?cur_page=1&show_page=30&associatedno=" + bsno + "&handle=";
+            Assert.Contains("{id:\"" + lot + "\",", web.Data(grid + "list"));
+            Assert.Equal("1", web.Data(grid + "page"));
+            Assert.Equal("", web.Data(grid + "islock&gids=" + lot));
+            Assert.Equal("1", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("", web.Data(grid + "notlock&gids=" + lot));
+            Assert.Equal("0", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("{rows:[]}", web.Data("ZenmerioInfoLCL/WmsLCLListGridData.aspx?cur_page=1&show_page=30&handle=list&associatedno=" + WebSession.Unique("topseailcl")));
+        }
     }
 }
