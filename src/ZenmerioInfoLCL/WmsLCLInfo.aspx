@@ -4,49 +4,71 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsLCLInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // Each combo: its select shows the hidden field's value, a text box beside it enters a new one.
+        function combo(name) {
+            var list = document.getElementById("ddl" + name), hidden = document.getElementById("hd_combo" + name), text = document.createElement("input");
+            if (hidden.value !== "") list.options.add(new Option(hidden.value, hidden.value, true, true));
+            text.type = "text"; text.title = name; text.value = hidden.value;
+            text.onchange = function () { hidden.value = text.value; };
+            list.onchange = function () { hidden.value = text.value = list.value; };
+            list.parentNode.insertBefore(text, list.nextSibling);
+        }
+        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME"); }
+        function initComboSTORAGENAME() { combo("STORAGENAME"); }
+        function initComboTRUCKNAME() { combo("TRUCKNAME"); }
+        function initComboGOODSNAME() { combo("GOODSNAME"); }
+        function reloadParent(gid, handle, associatedno) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (handle !== "edit") location.href = "WmsLCLInfo.aspx?handle=edit&id=" + gid + "&associatedno=" + associatedno;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add" onclick="add('grid', lines)" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
         <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
-        <img id="ibPrint" runat="server" alt="" />
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
+        <img id="ibPrint" runat="server" alt="Print" />
         <input type="button" id="btislock" runat="server" value="islock" />
         <input type="button" id="btnotislock" runat="server" value="otislock" />
         <asp:Label ID="Label3" runat="server" />
         <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
-        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
+        <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"><option value=""></option></select>
         <asp:Label ID="Label4" runat="server" />
         <label for="tbBLNO">BLNO</label> <asp:TextBox ID="tbBLNO" runat="server" />
         <asp:Label ID="Label5" runat="server" />
         <label for="tbCONTRACTNO">CONTRACTNO</label> <asp:TextBox ID="tbCONTRACTNO" runat="server" />
         <asp:Label ID="Label7" runat="server" />
-        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"></select>
+        <label for="ddlSTORAGENAME">STORAGENAME</label> <select id="ddlSTORAGENAME" runat="server"><option value=""></option></select>
         <asp:Label ID="Label11" runat="server" />
-        <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
+        <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"><option value=""></option></select>
         <asp:Label ID="Label1" runat="server" />
         <label for="tbWMSDATE">WMSDATE</label> <asp:TextBox ID="tbWMSDATE" runat="server" />
         <asp:Label ID="Label6" runat="server" />
         <label for="tbFREESTORAGEPERIOD">FREESTORAGEPERIOD</label> <asp:TextBox ID="tbFREESTORAGEPERIOD" runat="server" />
         <asp:Label ID="Label9" runat="server" />
-        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
+        <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"><option value=""></option></select>
         <asp:Label ID="Label10" runat="server" />
         <label for="tbGOODSMODEL">GOODSMODEL</label> <asp:TextBox ID="tbGOODSMODEL" runat="server" />
         <asp:Label ID="Label8" runat="server" />
-        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <asp:DropDownList ID="ddlCHARGEUNIT" runat="server" />
+        <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <asp:DropDownList ID="ddlCHARGEUNIT" runat="server"><asp:ListItem Value=""></asp:ListItem><asp:ListItem Value="吨">吨</asp:ListItem><asp:ListItem Value="方">方</asp:ListItem><asp:ListItem Value="件">件</asp:ListItem><asp:ListItem Value="CBM">CBM</asp:ListItem></asp:DropDownList>
         <div id="mygrid_recv" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>GOODSPACK</th><th>GOODSRKSL</th><th>ARFEE</th><th>APFEE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
         <input type="hidden" id="gainContainer" runat="server" />
-        <div id="divadd_2" runat="server"></div>
-        <div id="divsave_2" runat="server"></div>
-        <div id="divdel_2" runat="server"></div>
+        <div id="divadd_2" runat="server"><input type="button" value="Add" onclick="add('rates', rates)" /></div>
+        <div id="divsave_2" runat="server"><input type="button" value="Save" onclick="saveRates()" /></div>
+        <div id="divdel_2" runat="server"><input type="button" value="Delete" onclick="delRates()" /></div>
         <div id="divrollback_2" runat="server"></div>
-        <div id="divrefresh_2" runat="server"></div>
+        <div id="divrefresh_2" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv_2" runat="server"></div>
+        <table id="rates" border="1"><thead><tr><th></th><th>FEEGRADE</th><th>FEESCALE</th><th>FEEPRICE</th><th>FEEUNIT</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="payContainer_2" runat="server" />
         <input type="hidden" id="recvContainer_2" runat="server" />
         <input type="hidden" id="gainContainer_2" runat="server" />
@@ -75,5 +97,44 @@
         <input type="hidden" id="hdEnabled" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />
     </form>
+    <script type="text/javascript">
+        var lines = ["", "WmsIn2", "WmsIn3", "WmsIn4", "WmsIn5", "WmsIn6"];
+        var rates = ["", "fgrade", "fscale", "fprice", "funit", "remark"];
+        function uuid() {
+            return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });
+        }
+        function editable(table, names) {
+            var body = document.getElementById(table).tBodies[0];
+            for (var i = 0; i < body.rows.length; i++)
+                for (var j = 1; j < names.length && j < body.rows[i].cells.length; j++)
+                    body.rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + body.rows[i].cells[j].textContent + "\" />";
+        }
+        function v(id) { return encodeURIComponent(document.getElementById(id).value); }
+        function load() {
+            Grid.load("grid", "WmsLCLInfoGridSource.ashx?read=list&showcount=100&id=" + v("hdGID"), null, function () { editable("grid", lines); });
+            Grid.load("rates", "WmsRateLCLGridSource.aspx?handle=getrate&bsno=" + v("hdGID") + "&cus=" + v("hd_comboCUSTOMERNAME"), null, function () { editable("rates", rates); });
+        }
+        function add(table, names) { Grid.addRow(table, names).setAttribute("data-id", uuid()); }
+        function save() {
+            var rows = Grid.json("grid", lines), items = [];
+            for (var i = 0; i < rows.length; i++) {
+                var item = { "$type": "CalbeRo.Models.JsonWmsInEntity3, CalbeRo", WmsIn1: rows[i].id || uuid() };
+                for (var j = 1; j < lines.length; j++) item[lines[j]] = lines[j] === "WmsIn6" ? rows[i][lines[j]] : parseFloat(rows[i][lines[j]] || "0");
+                items.push(item);
+            }
+            document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonWmsInGroupEntity3, CalbeRo", JsonWmsInEntities: items });
+            document.forms[0].submit();
+        }
+        function saveRates() {
+            var rows = Grid.json("rates", rates), cus = document.getElementById("hd_comboCUSTOMERNAME").value;
+            for (var i = 0; i < rows.length; i++) { delete rows[i][""]; rows[i].cus = cus; }
+            document.getElementById("recvContainer_2").value = JSON.stringify(rows);
+            document.forms[0].submit();
+        }
+        function call(url) { var req = new XMLHttpRequest(); req.open("GET", url, false); req.send(null); }
+        function del() { var ids = Grid.selected("grid"); for (var i = 0; i < ids.length; i++) call("WmsLCLInfoGridSource.ashx?read=delete&gid=" + encodeURIComponent(ids[i])); load(); }
+        function delRates() { var ids = Grid.selected("rates"); for (var i = 0; i < ids.length; i++) call("WmsRateLCLGridSource.aspx?handle=deleterate&gid=" + encodeURIComponent(ids[i])); load(); }
+        load();
+    </script>
 </body>
 </html>

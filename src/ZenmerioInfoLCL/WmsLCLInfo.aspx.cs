@@ -403,6 +403,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                     tempEntity.CUSTOMNO = "";
                     tempEntity.FREESTORAGEPERIODAP = 0;
                     tempEntity.STARTBILLINGDATEAP = tempEntity.WMSDATE;
+                    tempEntity.STARTBILLINGDATE = tempEntity.WMSDATE;
                     tempEntity.CORPID = strCompanyID;
                     tempEntity.CLIENTBSNO = "";
 
@@ -468,6 +469,7 @@ namespace CalbeRo.ZenmerioInfoLCL
                     tempEntity.CUSTOMNO = "";
                     tempEntity.FREESTORAGEPERIODAP = 0;
                     tempEntity.STARTBILLINGDATEAP = tempEntity.WMSDATE;
+                    tempEntity.STARTBILLINGDATE = tempEntity.WMSDATE;
                     tempEntity.ISCHANGE = false;
                     tempEntity.CORPID = strCompanyID;
                     tempEntity.CLIENTBSNO = "";

@@ -639,5 +639,32 @@ namespace CalbeRo.Tests
             Assert.Equal("0", web.Data(grid + "getislock&gids=" + lot));
             Assert.Equal("{rows:[]}", web.Data("ZenmerioInfoLCL/WmsLCLListGridData.aspx?cur_page=1&show_page=30&handle=list&associatedno=" + WebSession.Unique("topseailcl")));
         }
+
+        [Fact]
+        public void LclInBillIsEnteredWithItsLinesAndRatesAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("topseailcl"), wmsno = WebSession.Unique("LCLRK"), client = WebSession.Unique("拼箱客户"), line = Guid.NewGuid().ToString(), rate = Guid.NewGuid().ToString();
+            string add = "ZenmerioInfoLCL/WmsLCLInfo.aspx?handle=add&associatedno=" + bsno;
+            string page = web.Get(add);
+            Assert.Contains("WmsLCLInfoGridSource.ashx", page);
+            web.PostBack(add, page, "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "3" },
+                { "ddlCHARGEUNIT", "CBM" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸箱" }, { "hd_comboTRUCKNAME", "" },
+                { "recvContainer", "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity3, CalbeRo\",\"JsonWmsInEntities\":[{\"$type\":\"CalbeRo.Models.JsonWmsInEntity3, CalbeRo\",\"WmsIn1\":\"" + line
+                    + "\",\"WmsIn2\":3,\"WmsIn3\":6,\"WmsIn4\":18,\"WmsIn5\":6,\"WmsIn6\":\"拼箱货\"}]}" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(bsno, WebSession.Scalar("SELECT ASSOCIATEDNO FROM WMS WHERE GID = @p0", gid));
+            Assert.Contains("<row id=\"" + line + "\"><cell>0</cell><cell>3.0000</cell><cell>6.0000</cell><cell>18.0000</cell><cell>6.0000</cell><cell>拼箱货</cell>",
+                web.Data("ZenmerioInfoLCL/WmsLCLInfoGridSource.ashx?read=list&showcount=30&id=" + gid));
+
+            string edit = "ZenmerioInfoLCL/WmsLCLInfo.aspx?handle=edit&id=" + gid + "&associatedno=" + bsno;
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + wmsno + "\"", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + rate + "\",\"fgrade\":\"1\",\"fscale\":\"7\",\"fprice\":\"2\",\"remark\":\"首期\",\"cus\":\"" + client + "\"}]" } });
+            Assert.Contains("{id:\"" + rate + "\",data:[\"0\",\"1\",\"7\",\"2.0000\",", web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=getrate&bsno=" + gid + "&cus=" + Uri.EscapeDataString(client)));
+
+            Assert.Equal("1", web.Data("ZenmerioInfoLCL/WmsLCLInfoGridSource.ashx?read=delete&gid=" + line));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_IN WHERE GID = @p0", line)));
+        }
     }
 }
