@@ -5500,7 +5500,6 @@ CREATE TABLE [dbo].[WMS] (
     [CNTRNO] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [DODATE] datetime NULL,
-    [ENDBILLINGDATE] datetime NULL,
     [ENDBILLINGDATEAP] datetime NULL,
     [GOODSCODE] nvarchar(200) NULL,
     [GOODSGRADE] nvarchar(200) NULL,

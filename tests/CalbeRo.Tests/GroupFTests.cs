@@ -666,5 +666,29 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ZenmerioInfoLCL/WmsLCLInfoGridSource.ashx?read=delete&gid=" + line));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_IN WHERE GID = @p0", line)));
         }
+
+        [Fact]
+        public void StockRateTrialChargesAnImportBillsStockByItsRates()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("SS"), client = WebSession.Unique("试算客户"), add = "ZenmerioInfo/WmsInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-08-01" },
+                { "tbSTARTBILLINGDATE", "2026-08-01" }, { "tbSTARTBILLINGDATEAP", "2026-08-01" }, { "tbFREESTORAGEPERIOD", "0" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "吨" },
+                { "ddlGOODSSTANDARD", "" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", client },
+                { "hd_comboTRUCKNAME", "" }, { "recvContainer", ImportLines(Guid.NewGuid() + "|" + BoxNo() + "|4|10") } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + gid;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"30\","
+                + "\"funit\":\"吨天\",\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            const string Grid = "WMS/WmsWmsrateTestListGridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid + "&handle=list" + search);
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + client + "\",\"BL" + wmsno + "\",\"\",\"" + wmsno + "\",\"2026-08-01\",", rows);
+            // nine days billed at 0.5 a ton a day on the 10 tons in stock
+            Assert.Contains("\"4.0000\",\"10.0000\",\"吨\",\"10\",\"9\",\"45.0000\",", rows);
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + search));
+            Assert.Contains("FROM wms_wmsrate_test", web.Data(Grid + "&handle=setexcel" + search));
+        }
     }
 }
