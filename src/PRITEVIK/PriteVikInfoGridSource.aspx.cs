@@ -582,7 +582,7 @@ namespace CalbeRo.PRITEVIK
         {
             T_ALL_DA T_ALL_DA = new T_ALL_DA();
             DataSet ds = T_ALL_DA.GetWebCrmClient("ISWAREHOUSE", strCompanyID);
-            DataTable tableClientStatus = ds.Tables[0];
+            DataTable tableClientStatus = ds == null ? null : ds.Tables[0];
             if (tableClientStatus != null)
             {
                 //用字符串拼接方式生成Xml文件
