@@ -15,10 +15,22 @@
         <asp:ImageButton ID="img_search" runat="server" OnClick="img_search_Click" AlternateText="search" />
         <asp:ImageButton ID="img_DeleteInfo" runat="server" OnClick="img_DeleteInfo_Click" AlternateText="DeleteInfo" />
         <asp:ImageButton ID="img_btnexcel" runat="server" OnClick="img_btnexcel_Click" AlternateText="btnexcel" />
-        <asp:Repeater ID="repeaterMess" runat="server"></asp:Repeater>
+        <asp:Repeater ID="repeaterMess" runat="server">
+            <HeaderTemplate><table id="grid" border="1"><tr><th></th><th>BSNO</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTLOAD</th><th>PORTDISCHARGE</th><th>ACCDATE</th><th>FEESTATUS</th><th>OP</th><th>SALE</th><th>INPUTBY</th></tr></HeaderTemplate>
+            <ItemTemplate><tr><td><input type="checkbox" name="chk_bsno" value="<%# Eval("BSNO") %>" onclick="pick()" /></td><td><%# Eval("BSNO") %></td><td><%# Eval("CUSTOMERNAME") %></td><td><%# Eval("CUSTNO") %></td><td><%# Eval("MBLNO") %></td><td><%# Eval("VESSEL") %></td><td><%# Eval("VOYNO") %></td><td><%# ShowDateTime(Eval("ETD")) %></td><td><%# Eval("PORTLOAD") %></td><td><%# Eval("PORTDISCHARGE") %></td><td><%# Eval("ACCDATE") %></td><td><%# changeShow(Eval("FEESTATUS")) %></td><td><%# Eval("OP") %></td><td><%# Eval("SALE") %></td><td><%# Eval("INPUTBY") %></td></tr></ItemTemplate>
+            <FooterTemplate></table></FooterTemplate>
+        </asp:Repeater>
         <input type="hidden" id="hid_saveallinfo" runat="server" />
         <input type="hidden" id="hid_singlevalue" runat="server" />
         <cc1:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />
     </form>
+    <script type="text/javascript">
+        // The ticked bills' numbers, comma-separated, for the delete button.
+        function pick() {
+            var boxes = document.getElementsByName("chk_bsno"), ids = [];
+            for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value);
+            document.getElementById("hid_saveallinfo").value = ids.join(",");
+        }
+    </script>
 </body>
 </html>

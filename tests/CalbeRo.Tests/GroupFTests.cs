@@ -690,5 +690,50 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "&handle=page" + search));
             Assert.Contains("FROM wms_wmsrate_test", web.Data(Grid + "&handle=setexcel" + search));
         }
+
+        [Fact]
+        public void BulkBusinessListFindsBillsByDateAndWordAndDeletesThem()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BR"), other = WebSession.Unique("BR"), vessel = WebSession.Unique("VSL");
+            const string Insert = "INSERT INTO op_brinolor (BSNO, CUSTOMERNAME, CUSTNO, MBLNO, VESSEL, VOYNO, ETD, ACCDATE, FEESTATUS, CORPID, INPUTTIME) VALUES (@p0, N'散货客户', @p0, @p1, @p2, 'V01', @p3, '2026-07', 0, 'C0000000-0000-0000-0000-000000000001', getdate())";
+            WebSession.Execute(Insert, bsno, "MB" + bsno, vessel, new DateTime(2026, 7, 3));
+            WebSession.Execute(Insert, other, "MB" + other, vessel, new DateTime(2026, 8, 3));
+
+            Assert.Contains("BrinolorInfo/sea_base_info.aspx", web.Get("Default.aspx"));
+            string page = web.Get("BrinolorInfo/sea_base_info.aspx");
+            var search = new Dictionary<string, string> { { "txt_allsearch", vessel }, { "txt_endTime", "2026-07-01" }, { "txt_enaTime", "2026-07-31" }, { "txt_accdate", "" }, { "img_search.x", "1" }, { "img_search.y", "1" } };
+            string found = web.PostBack("BrinolorInfo/sea_base_info.aspx", page, "", search);
+            Assert.Contains("<td>" + bsno + "</td><td>散货客户</td><td>" + bsno + "</td><td>MB" + bsno + "</td><td>" + vessel + "</td><td>V01</td><td>2026-07-03</td>", found);
+            Assert.DoesNotContain(other, found);
+
+            string deleted = web.PostBack("BrinolorInfo/sea_base_info.aspx", found, "", new Dictionary<string, string> { { "hid_saveallinfo", bsno }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } });
+            Assert.Contains("删除成功", deleted);
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", bsno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", other)));
+        }
+
+        [Fact]
+        public void TruckLetterListFindsMarksDoneAndDeletesALetter()
+        {
+            var web = WebSession.Admin();
+            string le = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BR"), truck = WebSession.Unique("车队");
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, TRUCK, BSNO, CTNS, TRUCKDATE, TEAMTYPE, ISTEAMSTATUS, INPUTTIME) VALUES (@p0, @p1, @p2, '1X40', '2026-07-05', 0, 0, getdate())", le, truck, bsno);
+            WebSession.Execute("INSERT INTO op_ctn_truck (gid, LE_ID, TEAMTYPE, ISTEAMSTATUS) VALUES (@p0, @p1, 0, 0)", Guid.NewGuid().ToString(), le);
+
+            Assert.Contains("BrinolorInfo/OpLetterTruckList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("BrinolorInfo/OpLetterTruckList.aspx");
+            string found = web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", page, "", new Dictionary<string, string> { { "txt_startime", "2026-07-01" }, { "txt_endtime", "2026-07-31" },
+                { "txtmoresearch", truck }, { "img_btnsearch.x", "1" }, { "img_btnsearch.y", "1" } });
+            Assert.Contains("<td>" + le + "</td><td>" + bsno + "</td><td>" + truck + "</td><td>1X40</td><td>2026-07-05</td>", found);
+            Assert.Contains("生成单据", found);
+
+            string button = System.Text.RegularExpressions.Regex.Match(found, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value;
+            Assert.Contains("操作成功", web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", found, button, new Dictionary<string, string> { { "txtmoresearch", truck } }));
+            Assert.True((bool)WebSession.Scalar("SELECT ISTEAMSTATUS FROM op_letter_truck WHERE LE_ID = @p0", le));
+
+            Assert.Contains("删除成功", web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", found, "", new Dictionary<string, string> { { "hid_savedeleteinfo", le }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_truck WHERE LE_ID = @p0", le)));
+        }
     }
 }
