@@ -735,5 +735,47 @@ namespace CalbeRo.Tests
             Assert.Contains("删除成功", web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", found, "", new Dictionary<string, string> { { "hid_savedeleteinfo", le }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } }));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_truck WHERE LE_ID = @p0", le)));
         }
+
+        /// <summary>An import bill's fees as its fee tab books them: a receivable and a payable, in the status given.</summary>
+        private static void ImportFees(string bsno, string recv, string pay, int status)
+        {
+            const string Insert = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, COMMISSIONRATE, AMOUNT, CURRENCY, EXCHANGERATE, FEEFRT, REMARK, ISADVANCEDPAY, FEESTATUS, ENTERDATE, ENTEROPERATOR) "
+                + "VALUES (@p0, @p1, @p2, @p3, N'进口客户', N'票', @p4, 1, 1, @p4, 'RMB', 1, '', N'备注', 0, @p5, getdate(), 'U0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(Insert, recv, bsno, 1, "换单费", 300m, status);
+            WebSession.Execute(Insert, pay, bsno, 2, "港杂费", 120m, status);
+        }
+
+        private static void ImportFeeScreens(string grid, string service)
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZF"), recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            ImportFees(bsno, recv, pay, 1);
+            string recvRows = web.Data(grid + "?type=1&read=list&showcount=30&bsno=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + recv + "\"><cell>0</cell>", recvRows);
+            Assert.Contains("<cell xmlcontent=\"1\">换单费</cell><cell xmlcontent=\"1\" editable=\"1\">进口客户</cell>", recvRows);
+            Assert.DoesNotContain(pay, recvRows);
+            Assert.Contains("<row id=\"" + pay + "\">", web.Data(grid + "?type=2&read=list&showcount=30&bsno=" + bsno));
+
+            Assert.StartsWith(recv + ",,换单费,进口客户,票,300.0000,1.0000,1.0000,300.0000,RMB,1.0000,,备注,0", web.Data(service + "?handle=recover&gid=" + recv));
+            Assert.Equal("1", web.Data(service + "?handle=delete&gid=" + recv));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", recv)));
+
+            // a fee already past entry (audited: status 0) is not deleted
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", pay);
+            Assert.Equal("0", web.Data(service + "?handle=delete&gid=" + pay));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", pay)));
+        }
+
+        [Fact]
+        public void ImportFeesAreListedByKindAndDeletedOnlyWhileBeingEntered()
+        {
+            ImportFeeScreens("ZenmerioFee/ZenmerioFeeGridSource.aspx", "ZenmerioFee/ZenmerioFeeService.aspx");
+        }
+
+        [Fact]
+        public void LclImportFeesAreListedByKindAndDeletedOnlyWhileBeingEntered()
+        {
+            ImportFeeScreens("ZenmerioInfoLCL/ZenmerioFeeLCLGridSource.aspx", "ZenmerioInfoLCL/ZenmerioFeeLCLService.aspx");
+        }
     }
 }
