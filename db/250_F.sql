@@ -134,8 +134,8 @@ GO
 ALTER TABLE [dbo].[container_business] ADD [INPUTDATE] datetime NULL DEFAULT (getdate())
 GO
 
--- The seeded user's authority over the outbound and warehouse lists and the LCL import bills
--- (visible and operate range 0 = all), which those lists and their grid sources read before
+-- The seeded user's authority over the outbound and warehouse lists, the LCL import bills and the
+-- import fee report (visible and operate range 0 = all), which those lists and their grid sources read before
 -- showing any bill.
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000001', 'modWmsOutList', N'出库单', '~/ZenmerioFee/WmsOutList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000101', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000001', 0, 0)
@@ -143,4 +143,6 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000102', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000002', 0, 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000003', 'modSeaImportLCLList', N'海运进口拼箱', '~/ZenmerioInfoLCL/SeaImportLCLList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000103', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000003', 0, 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000004', 'modImportReceiptRange', N'进口费用', '~/ZenmerioFee/FeeReportGridSource.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000104', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000004', 0, 0)
 GO

@@ -777,5 +777,27 @@ namespace CalbeRo.Tests
         {
             ImportFeeScreens("ZenmerioInfoLCL/ZenmerioFeeLCLGridSource.aspx", "ZenmerioInfoLCL/ZenmerioFeeLCLService.aspx");
         }
+
+        [Fact]
+        public void ImportFeeReportListsAndSumsABillsChargesAndCosts()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MB");
+            const string Insert = "INSERT INTO VW_FEE (GID, BSNO, OPLBNAME, CUSTOMERNAME, MBLNO, FEETYPE, FEENAME, UNIT, QUANTITY, UNITPRICE, AMOUNTRMB, AMOUNTUSD, CURRENCY, EXCHANGERATE, TOTALRMB, FEESTATUS, LINENUM, CORPID) "
+                + "VALUES (@p0, @p1, N'海运进口', N'进口客户', @p1, @p2, @p3, 1, 1, @p4, @p4, 0, 'RMB', 1, @p4, 0, @p5, 'C0000000-0000-0000-0000-000000000001')";
+            string recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            WebSession.Execute(Insert, recv, mblno, "收", "换单费", 300m, 1);
+            WebSession.Execute(Insert, pay, mblno, "付", "港杂费", 120m, 2);
+
+            string sel = "&hid_sel=" + Uri.EscapeDataString(" AND MBLNO = '" + mblno + "'");
+            const string Grid = "ZenmerioFee/FeeReportGridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid + "&handle=list" + sel);
+            Assert.Contains("{id:\"" + recv + "\",", rows);
+            Assert.Contains("{id:\"" + pay + "\",", rows);
+            Assert.Contains("\"换单费\"", rows);
+            Assert.Equal("2", web.Data(Grid + "&handle=page" + sel));
+            Assert.Equal("300.0000，0.0000，300.0000，120.0000，0.0000，120.0000", web.Data(Grid + "&handle=getsum" + sel));
+            Assert.Contains("MBLNO = '" + mblno + "'", web.Data(Grid + "&handle=excel" + sel));
+        }
     }
 }
