@@ -799,5 +799,32 @@ namespace CalbeRo.Tests
             Assert.Equal("300.0000，0.0000，300.0000，120.0000，0.0000，120.0000", web.Data(Grid + "&handle=getsum" + sel));
             Assert.Contains("MBLNO = '" + mblno + "'", web.Data(Grid + "&handle=excel" + sel));
         }
+
+        [Fact]
+        public void OutboundRateDetailsAreListedByBillAndLineAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("费率明细"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string bill = OutBill(lot, client, 4, out bsno);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT_Detail WHERE OUTBSNO = @p0", bsno));
+            string free = Guid.NewGuid().ToString(), paid = Guid.NewGuid().ToString();
+            const string Insert = "INSERT INTO wms_rate_detail (GID, ASSOCIATEDNO, CUSTOMERNAME, FEETYPE, FEEGRADE, STARTBILLINGDATE, ENDBILLINGDATE, FEESCALE, FEEUNIT, FEEPRICE, GOODSPFSL, OUTFEE, REMARK, CREATETIME) "
+                + "VALUES (@p0, @p1, @p2, 1, @p3, @p4, @p5, @p6, N'吨天', @p7, 4, @p8, '', getdate())";
+            WebSession.Execute(Insert, free, line, client, 1, new DateTime(2026, 9, 1), new DateTime(2026, 9, 3), 3, 0m, 0m);
+            WebSession.Execute(Insert, paid, line, client, 2, new DateTime(2026, 9, 4), new DateTime(2026, 9, 5), 2, 0.5m, 4m);
+
+            const string Grid = "ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&associatedno=&id=";
+            string rows = web.Data(Grid + bill);
+            Assert.Contains("<row id=\"" + free + "\">", rows);
+            Assert.Contains("<row id=\"" + paid + "\">", rows);
+            Assert.Contains("2026-09-04", rows);
+            Assert.Contains(paid, web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&id=" + bill + "&associatedno=" + line));
+            Assert.DoesNotContain(free, web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&id=" + bill + "&associatedno=" + Guid.NewGuid()));
+
+            Assert.Equal("1", web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=delete&gid=" + free));
+            Assert.DoesNotContain(free, web.Data(Grid + bill));
+            Assert.Contains(paid, web.Data(Grid + bill));
+        }
     }
 }
