@@ -826,5 +826,32 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(free, web.Data(Grid + bill));
             Assert.Contains(paid, web.Data(Grid + bill));
         }
+
+        [Fact]
+        public void VolumeInBillIsEnteredWithItsContainersListedAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("CBM"), client = WebSession.Unique("体积客户"), cntr = BoxNo(), line = Guid.NewGuid().ToString(), add = "ZenmerioInfo/WmsInfoCBM.aspx?handle=add";
+            string page = web.Get(add);
+            Assert.Contains("WmsInfoCBMGridSource.aspx", page);
+            string lines = "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity4, CalbeRo\",\"JsonWmsInEntities\":[{\"$type\":\"CalbeRo.Models.JsonWmsInEntity4, CalbeRo\",\"WmsIn1\":\"" + line
+                + "\",\"WmsIn2\":\"1X40\",\"WmsIn3\":\"" + cntr + "\",\"WmsIn4\":\"SEAL1\",\"WmsIn5\":\"A\",\"WmsIn6\":\"M1\",\"WmsIn7\":\"S1\",\"WmsIn8\":\"1\",\"WmsIn9\":\"2\","
+                + "\"WmsIn10\":\"3\",\"WmsIn11\":\"4\",\"WmsIn12\":\"5\",\"WmsIn13\":\"12.5\",\"WmsIn14\":\"30\",\"WmsIn15\":\"12\",\"WmsIn16\":\"A-01\",\"WmsIn17\":\"拼柜\"}]}";
+            web.PostBack(add, page, "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-10-05" }, { "tbSTARTBILLINGDATE", "2026-10-05" },
+                { "tbSTARTBILLINGDATEAP", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "0" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "CBM" }, { "ddlGOODSSTANDARD", "" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", "" }, { "hd_comboTRUCKNAME", "" }, { "recvContainer", lines } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS WHERE GID = @p0", gid)));
+
+            string grid = "ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=list&showcount=30&goodname=" + Uri.EscapeDataString("纸浆") + "&id=" + gid;
+            string rows = web.Data(grid);
+            Assert.Contains("<row id=\"" + line + "\">", rows);
+            Assert.Contains("<cell>" + cntr + "</cell><cell>SEAL1</cell>", rows);
+            Assert.Contains("<cell>5.0000</cell><cell>12.5000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
+            Assert.Contains("value=\"" + wmsno + "\"", web.Get("ZenmerioInfo/WmsInfoCBM.aspx?handle=edit&id=" + gid));
+
+            Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain(line, web.Data(grid));
+        }
     }
 }
