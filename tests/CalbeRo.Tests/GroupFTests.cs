@@ -853,5 +853,22 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=delete&gid=" + line));
             Assert.DoesNotContain(line, web.Data(grid));
         }
+
+        [Fact]
+        public void ImportTruckGridSourceListsRecoversAndDeletesABillsTrucks()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZT"), trucker = WebSession.Unique("车队"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISTRUCK, ISSTOP, CORPID) VALUES (@p0, @p1, @p2, 1, 0, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), WebSession.Unique("CD"), trucker);
+            WebSession.Execute("INSERT INTO op_zenmerio_truck (GID, BSNO, TRUCKER, TRUCKNO, TRUCKDATE) VALUES (@p0, @p1, @p2, N'鲁B12345', '2026-10-05')", gid, bsno, trucker);
+
+            const string Grid = "ZenmerioInfo/SeaImportInfoTruckGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell xmlcontent=\"1\">" + trucker + "<option value=", rows);
+            Assert.Contains("<cell>鲁B12345</cell>", rows);
+            Assert.Equal(gid + "," + trucker + ",鲁B12345,10/05/2026 00:00:00,", web.Data(Grid + "?read=recover&GID=" + gid));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&GID=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio_truck WHERE BSNO = @p0", bsno)));
+        }
     }
 }
