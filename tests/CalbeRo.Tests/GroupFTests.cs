@@ -870,5 +870,26 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "?read=delete&GID=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio_truck WHERE BSNO = @p0", bsno)));
         }
+
+        [Fact]
+        public void ImportBusinessLettersAreListedAndDeletedWithTheirKindsRecord()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZL"), letter = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, LETTERNAME, INPUTBY, INPUTTIME) VALUES (@p0, @p1, N'电放保函', N'管理员', '2026-10-05')", letter, bsno);
+            WebSession.Execute("INSERT INTO op_letter_sur (LE_ID) VALUES (@p0)", letter);
+
+            string path = "ZenmerioInfo/SeaImportInfoBusiness.aspx?id=" + bsno;
+            string page = web.Get(path);
+            Assert.Contains("SeaImportInfoBusinessGridSource.aspx", page);
+            Assert.Contains("电放保函", web.Get("ZenmerioInfo/SeaImportInfoBusinessAdding.aspx?id=" + bsno));
+            const string Grid = "ZenmerioInfo/SeaImportInfoBusinessGridSource.aspx?cur_page=1&show_page=30&strBSNO=";
+            Assert.StartsWith("{rows:[{id:\"" + letter + "\",data:[\"电放保函\",\"管理员\",", web.Data(Grid + bsno + "&handle=list"));
+            Assert.Equal("1", web.Data(Grid + bsno + "&handle=page"));
+
+            web.PostBack(path, page, "btDel", new Dictionary<string, string> { { "hid_id", letter }, { "hid_LETTERNAME", "电放保函" } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_sur WHERE LE_ID = @p0", letter)));
+        }
     }
 }
