@@ -891,5 +891,22 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_sur WHERE LE_ID = @p0", letter)));
         }
+
+        [Fact]
+        public void ImportContainerGridSourceListsRecoversAndDeletesABillsContainers()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZC"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'整箱')", ctn, bsno, cntr);
+
+            const string Grid = "ZenmerioInfo/SeaImportInfoGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + ctn + "\"><cell xmlcontent=\"1\">20GP<option", rows);
+            Assert.Contains("<cell>1</cell><cell>" + cntr + "</cell><cell>S1</cell><cell>10</cell>", rows);
+            Assert.Contains("<cell>1000.0000</cell><cell>2200.0000</cell><cell>20.0000</cell><cell>整箱</cell></row></rows>", rows);
+            Assert.Equal(ctn + ",20GP,1," + cntr + ",S1,10,件,1000.0000,2200.0000,20.0000,整箱", web.Data(Grid + "?read=recover&CTN_ID=" + ctn));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
+        }
     }
 }
