@@ -77,8 +77,7 @@ namespace CalbeRo.ZenmerioInfoLCL
 					}
 
 				}
-
-				if (strReadXmlType.Equals("del"))
+				else if (strReadXmlType.Equals("del"))
 				{//删除
 					bool isok = T_ALL_DA.GetExecuteSqlCommand("delete from op_zenmerio where bsno='" + SqlText(strBSNO) + "'");
 					if (isok)

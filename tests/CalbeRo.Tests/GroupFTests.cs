@@ -908,5 +908,21 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
         }
+
+        [Fact]
+        public void LclContainerGridSourceListsRecoversAndDeletesABillsContainers()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("topseailcl"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'拼箱')", ctn, bsno, cntr);
+
+            const string Grid = "ZenmerioInfoLCL/SeaImportLCLInfoGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.Contains("<row id=\"" + ctn + "\">", rows);
+            Assert.Contains("<cell>" + cntr + "</cell>", rows);
+            Assert.StartsWith(ctn + ",20GP,1," + cntr + ",S1,", web.Data(Grid + "?read=recover&CTN_ID=" + ctn));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
+        }
     }
 }
