@@ -34,7 +34,7 @@
     <form id="form1" runat="server">
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"><option value=""></option></select>
-        <label for="tblGOODSSTANDARD">lGOODSSTANDARD</label> <asp:TextBox ID="tblGOODSSTANDARD" runat="server" />
+        <label for="tblGOODSSTANDARD">GOODSSTANDARD</label> <asp:TextBox ID="tblGOODSSTANDARD" runat="server" />
         <label for="ddlCHARGEUNIT">CHARGEUNIT</label> <select id="ddlCHARGEUNIT" runat="server"><option value=""></option></select>
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="imgAdd" runat="server" value="Add" />
