@@ -898,6 +898,8 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("ZC"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
             WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'整箱')", ctn, bsno, cntr);
+            // a kind of package, which the container lines offer for their packages
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN) VALUES (@p0, 1, N'件')", Guid.NewGuid().ToString());
 
             const string Grid = "ZenmerioInfo/SeaImportInfoGridSource.aspx";
             string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
@@ -915,6 +917,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("topseailcl"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
             WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'拼箱')", ctn, bsno, cntr);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN) VALUES (@p0, 1, N'件')", Guid.NewGuid().ToString());
 
             const string Grid = "ZenmerioInfoLCL/SeaImportLCLInfoGridSource.aspx";
             string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
