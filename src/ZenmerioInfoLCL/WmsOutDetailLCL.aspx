@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsOutDetailLCL</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -35,6 +36,7 @@
         <label for="txt_usd">usd</label> <input type="text" id="txt_usd" runat="server" />
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>BLNO</th><th>WMSNO</th><th>OUTBSNO</th><th>CLIENTNAMEOLD</th><th>TRUCKNAME</th><th>STORAGENAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>INDATE</th><th>OUTDATE</th><th>GOODSRKSL</th><th>GOODSSTOCK</th><th>GOODSPACKSTOCK</th><th>GOODSPACKPFSL</th><th>GOODSPFSL</th><th>ARFEE</th><th>APFEE</th><th>GOODSOUTFEE</th><th>GOODSOUTFEEAP</th><th>DAYS</th><th>FEEDAYS</th><th>TRUCKNO</th><th>CREATEUSER</th><th>CREATETIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="h_invoiceappid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_opcache" runat="server" />
@@ -44,5 +46,11 @@
         <input type="hidden" id="h_currency" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The lines of the outbound bill (wmsoutbsno) of the business (opseaibsno) that opened this page.
+        function param(name) { var m = new RegExp("[?&]" + name + "=([^&]*)").exec(location.search); return m ? m[1] : ""; }
+        document.getElementById("h_bsno").value = decodeURIComponent(param("opseaibsno"));
+        Grid.load("grid", "WmsRateLCLGridSource.aspx?handle=wmsoutdetaillist&opseaibsno=" + param("opseaibsno") + "&wmsoutbsno=" + param("wmsoutbsno"), null);
+    </script>
 </body>
 </html>

@@ -927,5 +927,34 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
         }
+
+        private static void OutboundDetailScreen(string page, string grid)
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库明细"), bsno, business = WebSession.Unique("topseailcl");
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string bill = OutBill(lot, client, 4, out bsno);
+            WebSession.Execute("UPDATE WMS_OUT_Detail SET ASSOCIATEDNO = @p0, FEEDAYS = '5' WHERE OUTBSNO = @p1", business, bsno);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT_Detail WHERE OUTBSNO = @p0", bsno));
+
+            Assert.Contains("handle=wmsoutdetaillist", web.Get(page + "?opseaibsno=" + business + "&wmsoutbsno=" + bsno));
+            string rows = web.Data(grid + "?handle=wmsoutdetaillist&opseaibsno=" + business + "&wmsoutbsno=" + bsno);
+            Assert.StartsWith("{rows:[{id:\"" + line + "\",data:[\"0\",\"\",\"WMS" + lot.Substring(0, 6) + "\",\"" + bsno + "\",", rows);
+            Assert.Contains("\"2026-09-01\",\"2026-09-05\",", rows);
+            Assert.Contains("\"1.0000\",\"4.0000\",\"40.0000\",\"15.0000\",", rows);
+            Assert.Equal("{rows:[]}", web.Data(grid + "?handle=wmsoutdetaillist&opseaibsno=" + business + "&wmsoutbsno=" + WebSession.Unique("CK")));
+        }
+
+        [Fact]
+        public void OutboundDetailScreenShowsABillsLinesWithTheirLots()
+        {
+            OutboundDetailScreen("ZenmerioFee/WmsOutDetail.aspx", "ZenmerioFee/WmsRateGridSource.aspx");
+        }
+
+        [Fact]
+        public void LclOutboundDetailScreenShowsABillsLinesWithTheirLots()
+        {
+            OutboundDetailScreen("ZenmerioInfoLCL/WmsOutDetailLCL.aspx", "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx");
+        }
     }
 }
