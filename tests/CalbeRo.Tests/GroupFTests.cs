@@ -956,5 +956,25 @@ namespace CalbeRo.Tests
         {
             OutboundDetailScreen("ZenmerioInfoLCL/WmsOutDetailLCL.aspx", "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx");
         }
+
+        [Fact]
+        public void FeeAuditListsTheBillsAndFeesAwaitingTheUsersAudit()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("AUD"), flow = Guid.NewGuid().ToString(), fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WorkFlow (GID, TYPE) VALUES (@p0, '11')", flow);
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTNO, FEESTATUS, MBLNO, HBLNO, CUSTOMERNAME, VESSEL, VOYNO, ETD, ACCDATE, DESTINATION) VALUES (@p0, @p0, 0, 'MB1', 'HB1', N'审核客户', 'V', '01', '2026-10-01', '2026-10', 'QD')", bsno);
+            const string Fee = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, AMOUNT, FEESTATUS, CURRENCY, ENTERDATE) VALUES (@p0, @p1, 1, @p2, N'审核客户', 300, @p3, 'RMB', getdate())";
+            WebSession.Execute(Fee, fee, bsno, "换单费", 2);
+            WebSession.Execute(Fee, other, bsno, "港杂费", 1);
+            WebSession.Execute("INSERT INTO workflow_do (GID, WORKFLOWID, BILLNO, BSNO, AUDITOR, ISFINISH, AUDITTIME) VALUES (@p0, @p1, @p2, @p3, 'U0000000-0000-0000-0000-000000000001', 0, getdate())", Guid.NewGuid().ToString(), flow, fee, bsno);
+
+            const string Grid = "AuditProcess/FeeAuditGridSource.aspx?";
+            Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运进口\",\"" + bsno + "\",\"未锁定\",\"MB1\",\"HB1\",\"审核客户\",\"V 01\",", web.Data(Grid + "type=1&init=0"));
+            string fees = web.Data(Grid + "type=2&handle=op_Zenmerio&init=2&bsno=" + bsno);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"1\",\"提交审核\",\"换单费\",\"审核客户\",", fees);
+            Assert.DoesNotContain(other, fees);
+            Assert.StartsWith("{\"columns\":[{\"gid\":0,\"bsno\":0,", web.Data(Grid + "type=4&bsno=" + bsno));
+        }
     }
 }
