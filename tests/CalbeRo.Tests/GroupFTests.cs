@@ -976,5 +976,26 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(other, fees);
             Assert.StartsWith("{\"columns\":[{\"gid\":0,\"bsno\":0,", web.Data(Grid + "type=4&bsno=" + bsno));
         }
+
+        [Fact]
+        public void AuditServiceLocksAnImportBillsFeesOnlyWhenAllAreAudited()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("LK"), fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, FEESTATUS, CUSTOMERNAME) VALUES (@p0, 0, N'锁定客户')", bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, AMOUNT, FEESTATUS, CURRENCY) VALUES (@p0, @p1, 1, N'换单费', 300, 2, 'RMB')", fee, bsno);
+
+            const string Service = "AuditProcess/AuditService.aspx?";
+            Assert.Equal("2", web.Data(Service + "handle=getstatus&id=" + fee));
+            // a fee still in audit keeps the bill's fees open
+            Assert.Equal("-2", web.Data(Service + "handle=lockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", fee);
+            Assert.Equal("2", web.Data(Service + "handle=lockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.True((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+            Assert.Equal("3", web.Data(Service + "handle=unlockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+        }
     }
 }
