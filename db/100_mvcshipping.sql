@@ -1123,8 +1123,7 @@ CREATE TABLE [dbo].[container_info] (
     [vessel] nvarchar(200) NULL,
     [voyage] nvarchar(200) NULL,
     [beginpostion] nvarchar(200) NULL,
-    [box_no] nvarchar(200) NULL,
-    [Cntrid] int NULL
+    [Cntrid] int IDENTITY(1,1) NOT NULL
 )
 GO
 
@@ -5429,7 +5428,6 @@ CREATE TABLE [dbo].[WMS] (
     [CNTRNO] nvarchar(200) NULL,
     [CTNALL] nvarchar(200) NULL,
     [DODATE] datetime NULL,
-    [ENDBILLINGDATE] datetime NULL,
     [ENDBILLINGDATEAP] datetime NULL,
     [GOODSCODE] nvarchar(200) NULL,
     [GOODSGRADE] nvarchar(200) NULL,

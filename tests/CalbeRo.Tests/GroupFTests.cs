@@ -1,0 +1,1001 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class GroupFTests
+    {
+        private const string Corp = "C0000000-0000-0000-0000-000000000001";
+
+        /// <summary>A lot taken into the warehouse (a row of WMS), as the warehouse-in screen saves it.</summary>
+        private static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, REMARK, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, GOODSRKSLACTUAL, GOODSPACKACTUAL, ARFEE, APFEE, CORPID, ISDELETE) "
+                + "VALUES (@p0, @p1, @p2, @p3, @p4, N'一号仓', @p5, 'M1', 'S1', 'A', 2, N'吨', @p6, @p6, @p7, @p7, @p6, @p7, @p8, @p9, @p10, 0)",
+                gid, "WMS" + gid.Substring(0, 6), DateTime.Parse(date), customer, remark, goods, quantity, packs, arfee, apfee, Corp);
+            return gid;
+        }
+
+        /// <summary>An outbound line taken from a lot (a row of WMS_OUT_Detail).</summary>
+        private static string OutLine(string lot, string customer, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS_OUT_Detail (GID, INBSNO, OUTBSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSPFSL, GOODSPACKPFSL, ARFEE, APFEE, CORPID) "
+                + "VALUES (@p0, @p1, @p2, @p3, @p4, N'一号仓', @p5, 'M1', 'S1', 'A', 2, N'吨', @p6, @p7, @p8, @p9, @p10)",
+                gid, lot, "OUT" + gid.Substring(0, 6), customer, DateTime.Parse(date), goods, quantity, packs, arfee, apfee, Corp);
+            return gid;
+        }
+
+        private static string Sel(string sql)
+        {
+            return "&sel=" + Uri.EscapeDataString(sql);
+        }
+
+        [Fact]
+        public void StockListSumsAnOwnersLotsLessWhatWentOut()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("WMS/VwWmsStocktakeList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("VwWmsStocktakeList2GridSource.aspx", web.Get("WMS/VwWmsStocktakeList.aspx"));
+            string owner = WebSession.Unique("货主"), customer = WebSession.Unique("客户");
+            string lot = Lot(customer, owner, "钢材", 10, 4, 0, 0, "2026-02-01");
+            Lot(customer, owner, "钢材", 5, 2, 0, 0, "2026-02-03");
+            OutLine(lot, customer, "钢材", 3, 1, 0, 0, "2026-02-10");
+
+            const string Grid2 = "WMS/VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid2 + "&handle=list" + Sel(" AND REMARK = '" + owner + "'"));
+            Assert.Contains("data:[\"" + owner + "\",\"钢材\",\"S1\",\"2.0000\",\"6.0000\",\"6.0000\",\"1.0000\",\"5.0000\",\"15.0000\",\"15.0000\",\"3.0000\",\"12.0000\",\"吨\"]", rows);
+            Assert.Equal("1", web.Data(Grid2 + "&handle=page" + Sel(" AND REMARK = '" + owner + "'")));
+            Assert.Equal("15.0000，3.0000，12.0000，6.0000，1.0000，5.0000", web.Data(Grid2 + "&handle=getsum" + Sel(" AND REMARK = '" + owner + "'")));
+            Assert.Equal("{rows:[]}", web.Data(Grid2 + "&handle=list"));
+
+            // the stock of each lot by customer: the first lot has 7 left, the second all 5
+            const string Grid = "WMS/VwWmsStocktakeListGridSource.aspx?cur_page=1&show_page=30";
+            rows = web.Data(Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + customer + "'"));
+            Assert.StartsWith("{rows:[{id:\"" + lot + "\",data:[\"0\",\"" + customer + "\",\"一号仓\",", rows);
+            Assert.Contains("\"10.0000\",\"10.0000\",\"3.0000\",\"7.0000\",\"吨\"]}", rows);
+            Assert.Equal("2", web.Data(Grid + "&handle=page" + Sel(" AND CUSTOMERNAME = '" + customer + "'")));
+
+            // the export: the SQL that the page's script keeps for the Excel button, and the sheet it gives
+            string sql = web.Data(Grid2 + "&handle=setexcel" + Sel(" AND REMARK = '" + owner + "'"));
+            Assert.Contains("REMARK = '" + owner + "'", sql);
+            string page = web.Get("WMS/VwWmsStocktakeList.aspx");
+            string sheet = web.PostBack("WMS/VwWmsStocktakeList.aspx", page, "", new Dictionary<string, string> { { "hid_SQLExcel", sql }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            int start = sheet.IndexOf("<!DOCTYPE");
+            Assert.Contains("12.0000", sheet.Substring(0, start));
+        }
+
+        [Fact]
+        public void HandlingStockListShowsWhatIsLeftOfEachClientsLots()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/VwWmsStocktakeList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("PRITEVIK/VwWmsStocktakeList.aspx");
+            Assert.Contains("vw_wms_stocktake_gridsource.aspx", page);
+            string client = WebSession.Unique("装卸客户");
+            string lot = Lot(client, "", "铝锭", 10, 4, 0, 0, "2026-03-01"), gone = Lot(client, "", "铝锭", 2, 1, 0, 0, "2026-03-02");
+            OutLine(lot, client, "铝锭", 3, 1, 0, 0, "2026-03-05");
+            OutLine(gone, client, "铝锭", 2, 1, 0, 0, "2026-03-06");
+
+            const string Grid = "PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30";
+            string sel = Sel(" AND CLIENTNAME = '" + client + "'");
+            Assert.Equal("{rows:[{id:\"" + lot + "\",data:[\"" + client + "\",\"铝锭\",\"M1\",\"10.0000\",\"3.0000\",\"7.0000\",\"4.0000\",\"1.0000\",\"3.0000\"]}]}", web.Data(Grid + "&handle=list" + sel));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + sel));
+
+            string sql = web.Data(Grid + "&handle=excel" + sel);
+            string sheet = web.PostBack("PRITEVIK/VwWmsStocktakeList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains("10.0000\t3.0000\t7.0000\t4.0000\t1.0000\t3.0000", sheet);
+        }
+
+        [Fact]
+        public void HandlingSettlementSumsEachClientsFeesInTheDatesAsked()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/VwPritevikSettlementList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("PRITEVIK/VwPritevikSettlementList.aspx");
+            Assert.Contains("VwPritevikSettlementListGridSource.aspx", page);
+            string client = WebSession.Unique("结算客户");
+            string lot = Lot(client, "", "铜板", 10, 4, 50, 20, "2026-03-02");
+            OutLine(lot, client, "铜板", 4, 1, 20, 8, "2026-03-20");
+
+            const string Grid = "VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30";
+            string march = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-03-01' AND ENTERDATE < DATEADD(day, 1, '2026-03-31')");
+            string rows = web.Data("PRITEVIK/" + Grid + "&handle=list" + march);
+            Assert.Contains(",data:[\"" + client + "\",\"铜板\",\"14.0000\",\"5.00\",\"70\",\"2.00\",\"28\"]}", rows);
+            Assert.Equal("1", web.Data("PRITEVIK/" + Grid + "&handle=page" + march));
+            Assert.Contains("\"10.0000\",\"5.00\",\"50\",\"2.00\",\"20\"]}", web.Data("PRITEVIK/" + Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-03-10'")));
+            Assert.Equal("{rows:[]}", web.Data("PRITEVIK/" + Grid + "&handle=list"));
+
+            string sql = web.Data("PRITEVIK/" + Grid + "&handle=excel" + march);
+            string sheet = web.PostBack("PRITEVIK/VwPritevikSettlementList.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "tbENTERDATE", "2026-03-01" }, { "tbENTERDATE2", "2026-03-31" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains("14.0000\t5.00\t70\t2.00\t28", sheet);
+        }
+
+        [Fact]
+        public void HandlingDetailListsEachLotWithItsOutboundLinesAndSums()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("明细客户");
+            string lot = Lot(client, "", "锌锭", 10, 4, 50, 20, "2026-04-02");
+            string line = OutLine(lot, client, "锌锭", 4, 1, 20, 8, "2026-04-20");
+
+            const string Grid = "PRITEVIK/VwPritevikDetailListGridSource.aspx?cur_page=1&show_page=30";
+            string sel = Sel(" AND CUSTOMERNAME = '" + client + "'");
+            string rows = web.Data(Grid + "&handle=list" + sel);
+            Assert.StartsWith("{rows:[{id:\"" + line + "\",data:[\"" + client + "\",\"一号仓\",\"\",\"锌锭\",\"M1\",", rows);
+            Assert.Contains("\"10.0000\",\"4.0000\",\"10.0000\",\"4.0000\",\"1.0000\",\"4.0000\",\"吨\",\"50.0000\",\"20.0000\",\"20.0000\",\"8.0000\"", rows);
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + sel));
+            Assert.Equal("4.0000,10.0000,50.0000,20.0000,1.0000,4.0000,20.0000,8.0000", web.Data(Grid + "&handle=getfpk" + sel));
+        }
+
+        [Fact]
+        public void HandlingIncomeSumsStorageAndHandlingFeesByClient()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("收入客户");
+            string lot = Lot(client, "", "锡锭", 10, 4, 50, 20, "2026-05-02");
+            OutLine(lot, client, "锡锭", 4, 1, 20, 8, "2026-05-20");
+            WebSession.Execute("INSERT INTO wms_fee (GID, FEEYEAR, FEEMONTH, CLIENTNAME, STORAGENAME, AREANAME, UNITPRICE, ACREAGE, ARFEE, UNIT, ISLOCK) VALUES (@p0, 2026, 5, @p1, N'一号仓', N'A区', 2, 50, 100, N'面积', 0)", Guid.NewGuid().ToString(), client);
+
+            const string Grid = "PRITEVIK/VwWmsZXsumlistGridSource.aspx?cur_page=1&show_page=30";
+            string may = Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE >= '2026-05-01' AND ENTERDATE < '2026-06-01'");
+            Assert.Equal("{rows:[{id:\"" + client + "\",data:[\"" + client + "\",\"100\",\"70\",\"170\",\"28\",\"142\"]}]}", web.Data(Grid + "&handle=list" + may));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + may));
+            Assert.Contains("\"100\",\"50\",\"150\",\"20\",\"130\"]", web.Data(Grid + "&handle=list" + Sel(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-05-10'")));
+        }
+
+        [Fact]
+        public void OutTotalSumsAClientsOutboundGoodsInTheDatesAsked()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库客户");
+            string lot = Lot(client, "", "钢卷", 20, 8, 0, 0, "2026-06-01");
+            OutLine(lot, client, "钢卷", 4, 2, 0, 0, "2026-06-05");
+            OutLine(lot, client, "钢卷", 6, 3, 0, 0, "2026-06-25");
+
+            const string Grid = "WMS/VwWmsOutTotalListGridSource.aspx?cur_page=1&show_page=30";
+            string june = "&hid_sel=" + Uri.EscapeDataString("{\"btime2\":\"2026-06-01\",\"etime2\":\"2026-06-30\",\"cus\":\"" + client + "\",\"chargeunit\":\"吨\"}");
+            Assert.Equal("{rows:[{id:\"" + client + "钢卷S1A2.0000吨\",data:[\"0\",\"" + client + "\",\"钢卷\",\"S1\",\"A\",\"2.0000\",\"5.0000\",\"10.0000\",\"吨\"]}]}", web.Data(Grid + "&handle=list" + june));
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + june));
+            string early = "&hid_sel=" + Uri.EscapeDataString("{\"etime2\":\"2026-06-10\",\"cus\":\"" + client + "\"}");
+            Assert.Contains("\"2.0000\",\"4.0000\",\"吨\"]}", web.Data(Grid + "&handle=list" + early));
+            Assert.Contains("AND CUSTOMERNAME LIKE '%" + client + "%'", web.Data(Grid + "&handle=excel" + june));
+        }
+
+        private static string Rates(string cus, params string[] rows)
+        {
+            var items = new List<string>();
+            foreach (string row in rows)
+            {
+                string[] v = row.Split('|');
+                items.Add("{\"id\":\"" + v[0] + "\",\"fgrade\":\"" + v[1] + "\",\"fscale\":\"" + v[2] + "\",\"fprice\":\"" + v[3] + "\",\"funit\":\"吨天\",\"remark\":\"" + v[4] + "\",\"cus\":\"" + cus + "\"}");
+            }
+            return "[" + string.Join(",", items) + "]";
+        }
+
+        [Fact]
+        public void RateScreenAddsChangesListsAndDeletesABusinessRates()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("RATE"), cus = WebSession.Unique("费率客户"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string path = "ZenmerioFee/WmsRateEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
+            string page = web.Get(path);
+            Assert.Contains("WmsRateGridSource.aspx", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.5|首期", second + "|2|60|0.8|") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx";
+            string rows = web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus));
+            Assert.StartsWith("{rows:[{id:\"" + first + "\",data:[\"0\",\"1\",\"30\",\"0.5000\",\"吨天\",\"首期\",\"管理员\",", rows);
+            Assert.Contains("{id:\"" + second + "\",data:[\"0\",\"2\",\"60\",\"0.8000\",", rows);
+
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "RateContainer", Rates(cus, first + "|1|30|0.6|调价") }, { "h_post", "1" } });
+            Assert.Equal(0.6m, Convert.ToDecimal(WebSession.Scalar("SELECT FEEPRICE FROM wms_rate WHERE GID = @p0", first)));
+            Assert.Contains("\"0.6000\",\"吨天\",\"调价\"", web.Data(Grid + "?handle=getratebycus&cus=" + Uri.EscapeDataString(cus)));
+
+            // the client's rate contracts, as the client's rate list shows them
+            string client = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME) VALUES (@p0, @p1, @p2)", client, WebSession.Unique("KH"), cus);
+            WebSession.Execute("UPDATE wms_rate SET CONTRACTNO = 'HT01', GOODSNAME = N'钢材', STARTTIME = '2026-01-01', ENDTIME = '2026-12-31' WHERE BSNO = @p0", bsno);
+            Assert.Contains("getratelist", web.Get("ZenmerioFee/WmsRateList.aspx?id=" + client));
+            Assert.Contains(",data:[\"0\",\"" + cus + "\",\"HT01\",\"01/01/2026 00:00:00\",\"12/31/2026 00:00:00\",\"钢材\"]}", web.Data(Grid + "?handle=getratelist&custid=" + client));
+
+            Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + second));
+            Assert.DoesNotContain(second, web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
+        }
+
+        /// <summary>A container number as the box screens check it: four letters and seven digits.</summary>
+        private static string BoxNo()
+        {
+            return "TBOX" + (Math.Abs(Guid.NewGuid().GetHashCode()) % 10000000).ToString("D7");
+        }
+
+        private static string SaveBox(WebSession web, string path, string cntrno, string status, string remark, string port = "", string rentEnd = "")
+        {
+            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "cntrno", cntrno }, { "Cntype", "20GP" }, { "CnSource", "自有" }, { "Status", status },
+                { "Buytime", "2026-01-02" }, { "Rent_endtime", rentEnd }, { "ddlPORT", port }, { "tbREMARK", remark }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
+        }
+
+        [Fact]
+        public void ContainerScreensAddListChangeAndDeleteABox()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("box/boxlist.aspx", web.Get("Default.aspx"));
+            Assert.Contains("BoxGridSource.aspx", web.Get("box/boxlist.aspx"));
+            string cntrno = BoxNo();
+            Assert.Contains("已保存成功", SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "1", "新箱"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT Cntrid FROM container_info WHERE cntrno = @p0", cntrno));
+
+            string rows = web.Data("box/BoxGridSource.aspx?handle=list&cur_page=1&show_page=30&xh=" + cntrno);
+            Assert.StartsWith("{rows:[{id:\"" + id + "\",data:[\"0\",\"" + cntrno + "\",", rows);
+            Assert.Contains("可用", rows);
+            Assert.Equal("1", web.Data("box/BoxGridSource.aspx?handle=page&show_page=30&xh=" + cntrno));
+
+            string path = "box/BoxEdit.aspx?handle=edit&id=" + id;
+            Assert.Contains("value=\"" + cntrno + "\"", web.Get(path));
+            Assert.Contains("已保存成功", SaveBox(web, path, cntrno, "3", "维修中"));
+            Assert.Equal(3, Convert.ToInt32(WebSession.Scalar("SELECT status FROM container_info WHERE Cntrid = @p0", int.Parse(id))));
+            Assert.Equal("维修中", WebSession.Scalar("SELECT REMARK FROM container_info WHERE Cntrid = @p0", int.Parse(id)));
+
+            string list = web.Get("box/boxlist.aspx");
+            web.PostBack("box/boxlist.aspx", list, "btDel", new Dictionary<string, string> { { "hid_id", id } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_info WHERE cntrno = @p0", cntrno)));
+        }
+
+        [Fact]
+        public void ContainerScreenRefusesAMissingWrongOrRepeatedNumber()
+        {
+            var web = WebSession.Admin();
+            string cntrno = BoxNo();
+            Assert.Contains("请输入箱号", SaveBox(web, "box/BoxEdit.aspx?handle=add", "", "1", ""));
+            Assert.Contains("错误的箱号", SaveBox(web, "box/BoxEdit.aspx?handle=add", "AB12", "1", ""));
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "1", "");
+            Assert.Contains("此箱号的箱子已经录入", SaveBox(web, "box/BoxEdit.aspx?handle=add", cntrno, "2", ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_info WHERE cntrno = @p0 AND status = 1", cntrno)));
+        }
+
+        [Fact]
+        public void ContainerBusinessIsEnteredByBoxNumbersListedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("V"), voyage = WebSession.Unique("VY", 8), known = BoxNo(), unknown = BoxNo();
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL) VALUES (@p0, @p0)", vessel);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", known, "1", "");
+
+            string page = web.Get("box/BoxBusinessInputs.aspx");
+            var fields = new Dictionary<string, string> { { "Vessel", vessel }, { "Voyage", voyage }, { "Etd", "2026-07-01" }, { "ReachTime", "2026-07-09" },
+                { "ddlPORT0", "CNTAO" }, { "ddlPORT", "" }, { "hd_comboPORT", "" }, { "content", known + "\r\n" + unknown }, { "ibexcel.x", "1" }, { "ibexcel.y", "1" } };
+            Assert.Contains("请选择目的港", web.PostBack("box/BoxBusinessInputs.aspx", page, "", fields));
+            fields["ddlPORT"] = "JPTYO";
+            fields["hd_comboPORT"] = "TOKYO";
+            Assert.Contains("导入成功1个箱子，以下箱号未登记：" + unknown, web.PostBack("box/BoxBusinessInputs.aspx", page, "", fields));
+            Assert.Equal(voyage, WebSession.Scalar("SELECT voyage FROM container_info WHERE cntrno = @p0", known));
+            string id = Convert.ToString(WebSession.Scalar("SELECT b_id FROM container_business WHERE box_no = @p0 AND vessel = @p1", known, vessel));
+
+            Assert.Contains("box/BoxBusiness.aspx", web.Get("Default.aspx"));
+            Assert.Contains("BoxBusinessGridSource.aspx", web.Get("box/BoxBusiness.aspx"));
+            const string Grid = "box/BoxBusinessGridSource.aspx?cur_page=1&show_page=30&cm=";
+            string rows = web.Data(Grid + vessel + "&handle=list&hc=" + voyage + "&dsdate=2026-07-01&dedate=2026-07-31&isdate=2026-01-01");
+            Assert.StartsWith("{rows:[{id:\"" + id + "\",", rows);
+            Assert.Contains("\"" + known + "\",\"\",\"" + vessel + "\",\"" + voyage + "\",", rows);
+            Assert.Contains("\"2026-07-01\",", rows);
+            Assert.Equal("{rows:[]}", web.Data(Grid + vessel + "&handle=list&dsdate=2026-08-01"));
+
+            web.PostBack("box/BoxBusiness.aspx", web.Get("box/BoxBusiness.aspx"), "btDel", new Dictionary<string, string> { { "hid_id", id } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_business WHERE vessel = @p0", vessel)));
+        }
+
+        [Fact]
+        public void ContainerReportsCountBoxesByVoyageAndPort()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("P", 8), vessel = WebSession.Unique("V"), voyage = WebSession.Unique("VY", 8), first = BoxNo(), second = BoxNo();
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME) VALUES (@p0, @p0, @p1)", port, "港" + port);
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL) VALUES (@p0, @p0)", vessel);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", first, "1", "", port);
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", second, "1", "", port);
+            web.PostBack("box/BoxBusinessInputs.aspx", web.Get("box/BoxBusinessInputs.aspx"), "", new Dictionary<string, string> { { "Vessel", vessel }, { "Voyage", voyage }, { "Etd", "2026-07-01" },
+                { "ReachTime", "2026-07-09" }, { "ddlPORT0", port }, { "ddlPORT", port }, { "hd_comboPORT", port }, { "content", first + "," + second }, { "ibexcel.x", "1" }, { "ibexcel.y", "1" } });
+
+            // by voyage: the boxes of each vessel and voyage sailing in the dates asked, by container type
+            string page = web.Get("box/BoxReport1.aspx");
+            string report = web.PostBack("box/BoxReport1.aspx", page, "btsearch", new Dictionary<string, string> { { "sdate", "2026-07-01" }, { "edate", "2026-07-02" } });
+            Assert.Matches("<td>" + vessel + voyage + "</td><td>2</td>", report);
+            string sheet = web.PostBack("box/BoxReport1.aspx", page, "", new Dictionary<string, string> { { "sdate", "2026-07-01" }, { "edate", "2026-07-02" }, { "ibsave.x", "1" }, { "ibsave.y", "1" } });
+            Assert.StartsWith("<div>", sheet.Trim());
+            Assert.Contains(vessel + voyage + "</td><td>2</td>", sheet);
+
+            // by port: the boxes where they stand
+            Assert.Contains("<td>港" + port + "</td><td>2</td>", web.Get("box/BoxReport2.aspx"));
+        }
+
+        [Fact]
+        public void ContainerRemindersListRentsEndingAndBoxesIdleBeyondTheDaysSet()
+        {
+            var web = WebSession.Admin();
+            string page = web.Get("box/boxtimeset.aspx");
+            Assert.Contains("请输入期限", web.PostBack("box/boxtimeset.aspx", page, "", new Dictionary<string, string> { { "deadline1", "" }, { "deadline2", "10" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Contains("保存成功", web.PostBack("box/boxtimeset.aspx", page, "", new Dictionary<string, string> { { "deadline1", "30" }, { "deadline2", "10" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Contains("value=\"30\"", web.Get("box/boxtimeset.aspx"));
+
+            string ending = BoxNo(), ended = BoxNo(), idle = BoxNo();
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", ending, "1", "", "", "2099-01-01");
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", ended, "1", "", "", "2000-01-01");
+            SaveBox(web, "box/BoxEdit.aspx?handle=add", idle, "1", "", "", "2000-01-01");
+            string rents = web.Get("box/boxReport3.aspx");
+            Assert.Contains("<td>" + ending + "</td>", rents);
+            Assert.DoesNotContain(ended, rents);
+
+            WebSession.Execute("INSERT INTO container_business (box_no, vessel, voyage, opertime, state) VALUES (@p0, 'V1', 'VY1', '2020-01-01', 0)", idle);
+            string idles = web.Get("box/boxReport4.aspx");
+            Assert.Contains("<td>" + idle + "</td>", idles);
+            Assert.DoesNotContain(ending, idles);
+        }
+
+        [Fact]
+        public void OutboundFeeCodesAreAddedChangedListedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("FEE"), gid = Guid.NewGuid().ToString(), path = "ZenmerioFee/WmsFeeCodeEdit.aspx?id=" + bsno;
+            Func<string, string> fee = price => "[{\"id\":\"" + gid + "\",\"price\":\"" + price + "\",\"remark\":\"按吨\",\"bsno\":\"" + bsno + "\"}]";
+            string page = web.Get(path);
+            Assert.Contains("handle=wmsfeecodelist", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "h_feecache", fee("12.5") }, { "h_post", "1" } });
+            web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "h_feecache", fee("13") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"13.0000\",\"按吨\",\"管理员\",", web.Data(Grid + "wmsfeecodelist&bsno=" + bsno));
+            Assert.Equal("出库费", WebSession.Scalar("SELECT FEENAME FROM wms_feeCode WHERE GID = @p0", gid));
+            Assert.Equal("True", web.Data(Grid + "deleteWmsFeeCode&gid=" + gid));
+            Assert.Equal("{rows:[]}", web.Data(Grid + "wmsfeecodelist&bsno=" + bsno));
+        }
+
+        [Fact]
+        public void StorageFeeQueryChargesEachLotsStockByItsRateSteps()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("仓租客户");
+            string lot = Lot(client, "", "钢板", 10, 4, 0, 0, "2026-08-01");
+            string rates = "ZenmerioFee/WmsRateEdit.aspx?id=" + lot + "&cust=" + Uri.EscapeDataString(client);
+            web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", Rates(client, Guid.NewGuid() + "|1|5|0|免期", Guid.NewGuid() + "|2|30|0.5|") }, { "h_post", "1" } });
+
+            Assert.Contains("ZenmerioFee/WmsFeeQuery.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=WmsFeeQuery", web.Get("ZenmerioFee/WmsFeeQuery.aspx"));
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search);
+            Assert.Contains(",data:[\"0\",\"" + client + "\",", rows);
+            // ten days in the warehouse: five free, five at 0.5 a ton a day on the 10 tons in stock
+            Assert.Contains("\"2026-08-01\",\"2026-08-10\",\"一号仓\",\"钢板\",\"M1\",\"10.0000\",\"4.0000\",\"10\",\"5\",\"25.0000\",", rows);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_wmsrate_test WHERE CUSTOMERNAME = @p0 AND GID IS NOT NULL", client)));
+        }
+
+        /// <summary>An outbound bill taken from a locked lot (a row of WMS_OUT with its line), the lot's stock already reduced.</summary>
+        private static string OutBill(string lot, string client, decimal quantity, out string bsno)
+        {
+            string gid = Guid.NewGuid().ToString();
+            bsno = WebSession.Unique("CK");
+            WebSession.Execute("UPDATE WMS SET ISLOCK = 1, GOODSSTOCK = GOODSSTOCK - @p1 WHERE GID = @p0", lot, quantity);
+            WebSession.Execute("INSERT INTO WMS_OUT (GID, BSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSPFSL, GOODSPACKPFSL, TRUCKNAME, ARFEE, APFEE, ISLOCK, ISCHANGE, ISDELETE, CORPID, CREATEUSER) "
+                + "VALUES (@p0, @p1, @p2, '2026-09-05', N'一号仓', N'钢管', @p3, 1, N'运输公司', 40, 15, 0, 0, 0, @p4, 'U0000000-0000-0000-0000-000000000001')", gid, bsno, client, quantity, Corp);
+            OutLine(lot, client, "钢管", quantity, 1, 40, 15, "2026-09-05");
+            WebSession.Execute("UPDATE WMS_OUT_Detail SET OUTBSNO = @p0, ASSOCIATEDNO = @p1 WHERE INBSNO = @p2", bsno, lot, lot);
+            return gid;
+        }
+
+        [Fact]
+        public void OutboundListShowsLocksUnlocksAndDeletesABill()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库单客户"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string gid = OutBill(lot, client, 4, out bsno);
+
+            Assert.Contains("ZenmerioFee/WmsOutList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=wmsoutlist", web.Get("ZenmerioFee/WmsOutList.aspx"));
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
+            string rows = web.Data(Grid + "wmsoutlist&cur_page=1&show_page=30" + search);
+            Assert.Contains("{id:\"" + gid + "\",", rows);
+            Assert.Contains(bsno, rows);
+            Assert.Equal("1", web.Data(Grid + "wmsoutlistpage&show_page=30" + search));
+
+            // booking the bill's fees: its charge to the client and its cost to the carrier
+            Assert.StartsWith("操作成功", web.Data(Grid + "islock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal(55m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno)));
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 2 WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno);
+            Assert.Contains("不允许取消入账", web.Data(Grid + "notlock&gids=" + gid));
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE BSNO = @p0 OR WMSOUTBSNO = @p1", gid, bsno);
+            Assert.Equal("", web.Data(Grid + "notlock&gids=" + gid));
+            Assert.Equal("0", web.Data(Grid + "getislock&gids=" + gid));
+
+            // deleting the bill gives its goods back to the lot
+            Assert.Equal("1", web.Data(Grid + "deletewmsout&wmsoutgid=" + gid));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void HandlingInListFindsLocksAndUnlocksALot()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/WmsList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("WmsListGridSource.aspx", web.Get("PRITEVIK/WmsList.aspx"));
+            string client = WebSession.Unique("入库客户");
+            string lot = Lot(client, "", "钢坯", 10, 4, 30, 12, "2026-10-02");
+            Lot(client, "", "钢坯", 5, 2, 0, 0, "2026-11-02");
+            // the bill's line, whose handling fees the lock books
+            WebSession.Execute("UPDATE WMS SET TRUCKNAME = N'装卸队' WHERE GID = @p0", lot);
+            WebSession.Execute("INSERT INTO WMS_IN (GID, ASSOCIATEDNO, BSNO, CUSTOMERNAME, GOODSNAME, GOODSRKSL, GOODSSTOCK, ARFEE, APFEE, ISDELETE) VALUES (@p0, @p1, @p2, @p3, N'钢坯', 10, 10, 30, 12, 0)",
+                Guid.NewGuid().ToString(), lot, WebSession.Unique("RK"), client);
+
+            const string Grid = "PRITEVIK/WmsListGridSource.aspx?cur_page=1&show_page=30&customername=";
+            string october = Grid + Uri.EscapeDataString(client) + "&wmsdate=2026-10-01&wmsdate2=2026-10-31&handle=";
+            Assert.StartsWith("{rows:[{id:\"" + lot + "\",data:[\"0\",\"0\",\"WMS" + lot.Substring(0, 6) + "\",\"\",\"2026-10-02\",\"" + client + "\",", web.Data(october + "list"));
+            Assert.Equal("1", web.Data(october + "page"));
+            Assert.Equal("2", web.Data(Grid + Uri.EscapeDataString(client) + "&handle=page"));
+
+            Assert.Equal("", web.Data(october + "islock&gids=" + lot + "&islockdate=2026-10-31"));
+            Assert.Equal("1", web.Data(october + "getislock&gids=" + lot));
+            Assert.Contains("\"1\",\"WMS" + lot.Substring(0, 6) + "\"", web.Data(october + "list"));
+            Assert.Equal(42m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE BSNO = @p0 OR WMSOUTBSNO = @p0", lot)));
+            Assert.Equal("", web.Data(october + "notlock&gids=" + lot));
+            Assert.Equal("0", web.Data(october + "getislock&gids=" + lot));
+        }
+
+        private static string InLines(params string[] lines)
+        {
+            var items = new List<string>();
+            foreach (string line in lines)
+            {
+                string[] v = line.Split('|');
+                items.Add("{\"$type\":\"CalbeRo.Models.JsonWmsInEntity, CalbeRo\",\"WmsIn1\":\"" + v[0] + "\",\"WmsIn2\":\"一号仓\",\"WmsIn3\":\"A区\",\"WmsIn4\":\"" + v[1]
+                    + "\",\"WmsIn5\":\"M1\",\"WmsIn6\":\"吨\",\"WmsIn7\":\"" + v[2] + "\",\"WmsIn8\":\"" + v[3] + "\",\"WmsIn9\":\"" + v[4] + "\",\"WmsIn10\":\"" + v[5] + "\",\"WmsIn11\":\"\"}");
+            }
+            return "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo\",\"JsonWmsInEntities\":[" + string.Join(",", items) + "]}";
+        }
+
+        private static string SaveInBill(WebSession web, string path, string wmsno, string client, string lines)
+        {
+            return web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbCLIENTBSNO", "KH1" }, { "tbWMSDATE", "2026-10-05" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboTRUCK", "装卸队" }, { "hd_comboWMSOP", "操作员" }, { "hd_comboSTOREMAN", "库管" }, { "recvContainer", lines } });
+        }
+
+        [Fact]
+        public void HandlingInBillIsEnteredWithItsLinesChangedAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("RKD"), client = WebSession.Unique("装卸客户");
+            Assert.Contains("PriteVikInfoGridSource.aspx", web.Get("PRITEVIK/PriteVikInfo.aspx?handle=add"));
+            SaveInBill(web, "PRITEVIK/PriteVikInfo.aspx?handle=add", wmsno, client, InLines(Guid.NewGuid() + "|钢坯|4|10|30|12", Guid.NewGuid() + "|铁矿|2|5|10|4"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(client, WebSession.Scalar("SELECT CUSTOMERNAME FROM WMS WHERE GID = @p0", gid));
+
+            const string Grid = "PRITEVIK/PriteVikInfoGridSource.aspx?read=list&showcount=30&id=";
+            string rows = web.Data(Grid + gid);
+            Assert.Contains("<cell>钢坯</cell><cell>M1</cell><cell>吨</cell><cell>4.0000</cell><cell>10.0000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_IN WHERE ASSOCIATEDNO = @p0 AND GOODSNAME = N'钢坯'", gid));
+
+            string edit = "PRITEVIK/PriteVikInfo.aspx?handle=edit&id=" + gid;
+            Assert.Contains("value=\"" + wmsno + "\"", web.Get(edit));
+            SaveInBill(web, edit, wmsno, client, InLines(line + "|钢坯|4|12|36|12"));
+            Assert.Equal(12m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS_IN WHERE GID = @p0", line)));
+            Assert.Contains(">46.0000<", web.Get(edit));
+
+            // a second bill may not take the same number
+            Assert.Contains("已经生成，不允许重复生成", SaveInBill(web, "PRITEVIK/PriteVikInfo.aspx?handle=add", wmsno, client, InLines(Guid.NewGuid() + "|钢坯|1|1|1|1")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE WMSNO = @p0", wmsno)));
+
+            Assert.Equal("1", web.Data("PRITEVIK/PriteVikInfoGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain("钢坯", web.Data(Grid + gid));
+        }
+
+        [Fact]
+        public void ImportWarehouseInListSumsLocksAndRefusesToUnlockALotWithOutbound()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("进口仓储客户"), bsno = WebSession.Unique("SI");
+            string lot = Lot(client, "", "纸浆", 10, 4, 30, 12, "2026-10-02"), other = Lot(client, "", "纸浆", 5, 2, 20, 8, "2026-10-03");
+            WebSession.Execute("UPDATE WMS SET ASSOCIATEDNO = @p0 WHERE GID IN (@p1, @p2)", bsno, lot, other);
+            Assert.Contains("ZenmerioInfo/WmsList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("WmsListGridSource.aspx", web.Get("ZenmerioInfo/WmsList.aspx?id=" + bsno));
+
+            string grid = "ZenmerioInfo/WmsListGridSource.aspx?cur_page=1&show_page=30&associatedno=" + bsno + "&customername=" + Uri.EscapeDataString(client) + "&handle=";
+            string rows = web.Data(grid + "list");
+            Assert.Contains("{id:\"" + lot + "\",", rows);
+            Assert.Contains("{id:\"" + other + "\",", rows);
+            Assert.Equal("2", web.Data(grid + "page"));
+            Assert.Equal("50.0000,20.0000,6.0000,15.0000", web.Data(grid + "getfpk"));
+            Assert.Contains("FROM wms WHERE 1=1 and ISDELETE=0", web.Data(grid + "setexcel"));
+
+            Assert.Equal("", web.Data(grid + "islock&gids=" + lot + "," + other));
+            Assert.Equal("2", web.Data(grid + "getislock&gids=" + lot + "," + other));
+            OutLine(lot, client, "纸浆", 3, 1, 0, 0, "2026-10-10");
+            Assert.Equal("有“已做出库”的入账数据，不允许取消入账！", web.Data(grid + "notlock&gids=" + lot));
+            Assert.Equal("1", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("", web.Data(grid + "notlock&gids=" + other));
+            Assert.Equal("0", web.Data(grid + "getislock&gids=" + other));
+        }
+
+        private static string ImportLines(params string[] lines)
+        {
+            var items = new List<string>();
+            foreach (string line in lines)
+            {
+                string[] v = line.Split('|');
+                items.Add("{\"$type\":\"CalbeRo.Models.JsonWmsInEntity2, CalbeRo\",\"WmsIn1\":\"" + v[0] + "\",\"WmsIn2\":1,\"WmsIn3\":\"1X40\",\"WmsIn4\":\"" + v[1]
+                    + "\",\"WmsIn5\":\"SEAL1\",\"WmsIn6\":\"" + v[2] + "\",\"WmsIn7\":\"" + v[3] + "\",\"WmsIn8\":\"" + v[2] + "\",\"WmsIn9\":\"" + v[3]
+                    + "\",\"WmsIn10\":\"30\",\"WmsIn11\":\"12\",\"WmsIn12\":\"0\",\"WmsIn13\":\"0\",\"WmsIn14\":\"\",\"WmsIn15\":\"整柜\"}");
+            }
+            return "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity2, CalbeRo\",\"JsonWmsInEntities\":[" + string.Join(",", items) + "]}";
+        }
+
+        [Fact]
+        public void ImportInBillIsEnteredWithItsContainersAndRatesAndRefusesARepeatedNumber()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("JKRK"), client = WebSession.Unique("进口客户"), cntr = BoxNo(), line = Guid.NewGuid().ToString(), rate = Guid.NewGuid().ToString();
+            string add = "ZenmerioInfo/WmsInfo.aspx?handle=add";
+            Func<string, Dictionary<string, string>> header = no => new Dictionary<string, string> { { "tbWMSNO", no }, { "tbBLNO", "BL" + no }, { "tbWMSDATE", "2026-10-05" },
+                { "tbSTARTBILLINGDATE", "2026-10-05" }, { "tbSTARTBILLINGDATEAP", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "5" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "吨" },
+                { "ddlGOODSSTANDARD", "" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", client }, { "hd_comboTRUCKNAME", "" } };
+            var fields = header(wmsno);
+            fields["recvContainer"] = ImportLines(line + "|" + cntr + "|4|10");
+            string page = web.Get(add);
+            Assert.Contains("WmsInfoGridSource.aspx", page);
+            web.PostBack(add, page, "", fields);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS WHERE GID = @p0", gid)));
+            Assert.Contains("<row id=\"" + line + "\"><cell>0</cell><cell>1</cell>", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+            Assert.Contains("<cell>" + cntr + "</cell><cell>SEAL1</cell><cell>4.0000</cell><cell>10.0000</cell>", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + gid;
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + wmsno + "\"", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + rate + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"30\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"首期\",\"cus\":\"" + client + "\"}]" } });
+            string rates = web.Data("ZenmerioInfo/WmsRateGridSource.aspx?read=list&showcount=30&id=" + gid);
+            Assert.Contains("<row id=\"" + rate + "\"><cell>0</cell><cell>1</cell>", rates);
+            Assert.Contains("<cell>0.5000</cell><cell>0.0000</cell><cell>0.0000</cell><cell>2026-12-31</cell><cell>首期</cell>", rates);
+
+            fields = header(wmsno);
+            fields["recvContainer"] = ImportLines(Guid.NewGuid() + "|" + BoxNo() + "|1|1");
+            Assert.Contains("已经生成，不允许重复生成", web.PostBack(add, web.Get(add), "", fields));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE WMSNO = @p0", wmsno)));
+
+            Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain(line, web.Data("ZenmerioInfo/WmsInfoGridSource.aspx?read=list&showcount=30&id=" + gid));
+        }
+
+        [Fact]
+        public void LclRateScreenAddsListsAndDeletesABusinessRates()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("LRATE"), cus = WebSession.Unique("拼箱客户"), gid = Guid.NewGuid().ToString();
+            string path = "ZenmerioInfoLCL/WmsRateLCLEdit.aspx?id=" + bsno + "&cust=" + Uri.EscapeDataString(cus);
+            string page = web.Get(path);
+            Assert.Contains("WmsRateLCLGridSource.aspx", page);
+            web.PostBack(path, page, "", new Dictionary<string, string> { { "RateContainer", Rates(cus, gid + "|1|10|1.5|拼箱") }, { "h_post", "1" } });
+
+            const string Grid = "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx";
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"1\",\"10\",\"1.5000\",\"吨天\",\"拼箱\",", web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
+            Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_rate WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void LclStorageFeeQueryChargesEachLotsStockByItsRateSteps()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱仓租");
+            string lot = Lot(client, "", "纸箱", 8, 4, 0, 0, "2026-08-01");
+            string rates = "ZenmerioInfoLCL/WmsRateLCLEdit.aspx?id=" + lot + "&cust=" + Uri.EscapeDataString(client);
+            web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", Rates(client, Guid.NewGuid() + "|1|30|1|") }, { "h_post", "1" } });
+
+            Assert.Contains("handle=WmsFeeQuery", web.Get("ZenmerioInfoLCL/WmsFeeLCLQuery.aspx"));
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-04\",\"isout\":\"false\"}");
+            string rows = web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search);
+            // four days at 1 a ton a day on the 8 tons in stock
+            Assert.Contains("\"2026-08-01\",\"2026-08-04\",\"一号仓\",\"纸箱\",\"M1\",\"8.0000\",\"4.0000\",\"4\",\"0\",\"32.0000\",", rows);
+        }
+
+        [Fact]
+        public void LclOutboundListShowsLocksUnlocksAndDeletesABill()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱出库"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string gid = OutBill(lot, client, 6, out bsno);
+
+            Assert.Contains("handle=wmsoutlist", web.Get("ZenmerioInfoLCL/WmsOutLCLList.aspx"));
+            const string Grid = "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=";
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
+            Assert.Contains("{id:\"" + gid + "\",", web.Data(Grid + "wmsoutlist&cur_page=1&show_page=30" + search));
+
+            Assert.Equal("", web.Data(Grid + "islock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal("", web.Data(Grid + "notlock&gids=" + gid));
+            Assert.Equal("0", web.Data(Grid + "getislock&gids=" + gid));
+            Assert.Equal("1", web.Data(Grid + "deletewmsout&wmsoutgid=" + gid));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+        }
+
+        [Fact]
+        public void LclInListShowsABusinessLotsAndLocksAndUnlocksThem()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("拼箱入库"), bsno = WebSession.Unique("topseailcl");
+            string lot = Lot(client, "", "纸箱", 6, 3, 18, 6, "2026-10-02");
+            WebSession.Execute("UPDATE WMS SET ASSOCIATEDNO = @p0 WHERE GID = @p1", bsno, lot);
+            Assert.Contains("WmsLCLListGridData.aspx", web.Get("ZenmerioInfoLCL/WmsLCLList.aspx?id=" + bsno));
+
+            string grid = "ZenmerioInfoLCL/WmsLCLListGridData.aspx?cur_page=1&show_page=30&associatedno=" + bsno + "&handle=";
+            Assert.Contains("{id:\"" + lot + "\",", web.Data(grid + "list"));
+            Assert.Equal("1", web.Data(grid + "page"));
+            Assert.Equal("", web.Data(grid + "islock&gids=" + lot));
+            Assert.Equal("1", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("", web.Data(grid + "notlock&gids=" + lot));
+            Assert.Equal("0", web.Data(grid + "getislock&gids=" + lot));
+            Assert.Equal("{rows:[]}", web.Data("ZenmerioInfoLCL/WmsLCLListGridData.aspx?cur_page=1&show_page=30&handle=list&associatedno=" + WebSession.Unique("topseailcl")));
+        }
+
+        [Fact]
+        public void LclInBillIsEnteredWithItsLinesAndRatesAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("topseailcl"), wmsno = WebSession.Unique("LCLRK"), client = WebSession.Unique("拼箱客户"), line = Guid.NewGuid().ToString(), rate = Guid.NewGuid().ToString();
+            string add = "ZenmerioInfoLCL/WmsLCLInfo.aspx?handle=add&associatedno=" + bsno;
+            string page = web.Get(add);
+            Assert.Contains("WmsLCLInfoGridSource.ashx", page);
+            web.PostBack(add, page, "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "3" },
+                { "ddlCHARGEUNIT", "CBM" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸箱" }, { "hd_comboTRUCKNAME", "" },
+                { "recvContainer", "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity3, CalbeRo\",\"JsonWmsInEntities\":[{\"$type\":\"CalbeRo.Models.JsonWmsInEntity3, CalbeRo\",\"WmsIn1\":\"" + line
+                    + "\",\"WmsIn2\":3,\"WmsIn3\":6,\"WmsIn4\":18,\"WmsIn5\":6,\"WmsIn6\":\"拼箱货\"}]}" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(bsno, WebSession.Scalar("SELECT ASSOCIATEDNO FROM WMS WHERE GID = @p0", gid));
+            Assert.Contains("<row id=\"" + line + "\"><cell>0</cell><cell>3.0000</cell><cell>6.0000</cell><cell>18.0000</cell><cell>6.0000</cell><cell>拼箱货</cell>",
+                web.Data("ZenmerioInfoLCL/WmsLCLInfoGridSource.ashx?read=list&showcount=30&id=" + gid));
+
+            string edit = "ZenmerioInfoLCL/WmsLCLInfo.aspx?handle=edit&id=" + gid + "&associatedno=" + bsno;
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + wmsno + "\"", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + rate + "\",\"fgrade\":\"1\",\"fscale\":\"7\",\"fprice\":\"2\",\"remark\":\"首期\",\"cus\":\"" + client + "\"}]" } });
+            Assert.Contains("{id:\"" + rate + "\",data:[\"0\",\"1\",\"7\",\"2.0000\",", web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=getrate&bsno=" + gid + "&cus=" + Uri.EscapeDataString(client)));
+
+            Assert.Equal("1", web.Data("ZenmerioInfoLCL/WmsLCLInfoGridSource.ashx?read=delete&gid=" + line));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_IN WHERE GID = @p0", line)));
+        }
+
+        [Fact]
+        public void StockRateTrialChargesAnImportBillsStockByItsRates()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("SS"), client = WebSession.Unique("试算客户"), add = "ZenmerioInfo/WmsInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-08-01" },
+                { "tbSTARTBILLINGDATE", "2026-08-01" }, { "tbSTARTBILLINGDATEAP", "2026-08-01" }, { "tbFREESTORAGEPERIOD", "0" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "吨" },
+                { "ddlGOODSSTANDARD", "" }, { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", client },
+                { "hd_comboTRUCKNAME", "" }, { "recvContainer", ImportLines(Guid.NewGuid() + "|" + BoxNo() + "|4|10") } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + gid;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"30\","
+                + "\"funit\":\"吨天\",\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+
+            string search = "&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            const string Grid = "WMS/WmsWmsrateTestListGridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid + "&handle=list" + search);
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + client + "\",\"BL" + wmsno + "\",\"\",\"" + wmsno + "\",\"2026-08-01\",", rows);
+            // nine days billed at 0.5 a ton a day on the 10 tons in stock
+            Assert.Contains("\"4.0000\",\"10.0000\",\"吨\",\"10\",\"9\",\"45.0000\",", rows);
+            Assert.Equal("1", web.Data(Grid + "&handle=page" + search));
+            Assert.Contains("FROM wms_wmsrate_test", web.Data(Grid + "&handle=setexcel" + search));
+        }
+
+        [Fact]
+        public void BulkBusinessListFindsBillsByDateAndWordAndDeletesThem()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BR"), other = WebSession.Unique("BR"), vessel = WebSession.Unique("VSL");
+            const string Insert = "INSERT INTO op_brinolor (BSNO, CUSTOMERNAME, CUSTNO, MBLNO, VESSEL, VOYNO, ETD, ACCDATE, FEESTATUS, CORPID, INPUTTIME) VALUES (@p0, N'散货客户', @p0, @p1, @p2, 'V01', @p3, '2026-07', 0, 'C0000000-0000-0000-0000-000000000001', getdate())";
+            WebSession.Execute(Insert, bsno, "MB" + bsno, vessel, new DateTime(2026, 7, 3));
+            WebSession.Execute(Insert, other, "MB" + other, vessel, new DateTime(2026, 8, 3));
+
+            Assert.Contains("BrinolorInfo/sea_base_info.aspx", web.Get("Default.aspx"));
+            string page = web.Get("BrinolorInfo/sea_base_info.aspx");
+            var search = new Dictionary<string, string> { { "txt_allsearch", vessel }, { "txt_endTime", "2026-07-01" }, { "txt_enaTime", "2026-07-31" }, { "txt_accdate", "" }, { "img_search.x", "1" }, { "img_search.y", "1" } };
+            string found = web.PostBack("BrinolorInfo/sea_base_info.aspx", page, "", search);
+            Assert.Contains("<td>" + bsno + "</td><td>散货客户</td><td>" + bsno + "</td><td>MB" + bsno + "</td><td>" + vessel + "</td><td>V01</td><td>2026-07-03</td>", found);
+            Assert.DoesNotContain(other, found);
+
+            string deleted = web.PostBack("BrinolorInfo/sea_base_info.aspx", found, "", new Dictionary<string, string> { { "hid_saveallinfo", bsno }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } });
+            Assert.Contains("删除成功", deleted);
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", bsno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", other)));
+        }
+
+        [Fact]
+        public void TruckLetterListFindsMarksDoneAndDeletesALetter()
+        {
+            var web = WebSession.Admin();
+            string le = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BR"), truck = WebSession.Unique("车队");
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, TRUCK, BSNO, CTNS, TRUCKDATE, TEAMTYPE, ISTEAMSTATUS, INPUTTIME) VALUES (@p0, @p1, @p2, '1X40', '2026-07-05', 0, 0, getdate())", le, truck, bsno);
+            WebSession.Execute("INSERT INTO op_ctn_truck (gid, LE_ID, TEAMTYPE, ISTEAMSTATUS) VALUES (@p0, @p1, 0, 0)", Guid.NewGuid().ToString(), le);
+
+            Assert.Contains("BrinolorInfo/OpLetterTruckList.aspx", web.Get("Default.aspx"));
+            string page = web.Get("BrinolorInfo/OpLetterTruckList.aspx");
+            string found = web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", page, "", new Dictionary<string, string> { { "txt_startime", "2026-07-01" }, { "txt_endtime", "2026-07-31" },
+                { "txtmoresearch", truck }, { "img_btnsearch.x", "1" }, { "img_btnsearch.y", "1" } });
+            Assert.Contains("<td>" + le + "</td><td>" + bsno + "</td><td>" + truck + "</td><td>1X40</td><td>2026-07-05</td>", found);
+            Assert.Contains("生成单据", found);
+
+            string button = System.Text.RegularExpressions.Regex.Match(found, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value;
+            Assert.Contains("操作成功", web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", found, button, new Dictionary<string, string> { { "txtmoresearch", truck } }));
+            Assert.True((bool)WebSession.Scalar("SELECT ISTEAMSTATUS FROM op_letter_truck WHERE LE_ID = @p0", le));
+
+            Assert.Contains("删除成功", web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", found, "", new Dictionary<string, string> { { "hid_savedeleteinfo", le }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_truck WHERE LE_ID = @p0", le)));
+        }
+
+        /// <summary>An import bill's fees as its fee tab books them: a receivable and a payable, in the status given.</summary>
+        private static void ImportFees(string bsno, string recv, string pay, int status)
+        {
+            const string Insert = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, COMMISSIONRATE, AMOUNT, CURRENCY, EXCHANGERATE, FEEFRT, REMARK, ISADVANCEDPAY, FEESTATUS, ENTERDATE, ENTEROPERATOR) "
+                + "VALUES (@p0, @p1, @p2, @p3, N'进口客户', N'票', @p4, 1, 1, @p4, 'RMB', 1, '', N'备注', 0, @p5, getdate(), 'U0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(Insert, recv, bsno, 1, "换单费", 300m, status);
+            WebSession.Execute(Insert, pay, bsno, 2, "港杂费", 120m, status);
+        }
+
+        private static void ImportFeeScreens(string grid, string service)
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZF"), recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            ImportFees(bsno, recv, pay, 1);
+            string recvRows = web.Data(grid + "?type=1&read=list&showcount=30&bsno=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + recv + "\"><cell>0</cell>", recvRows);
+            Assert.Contains("<cell xmlcontent=\"1\">换单费</cell><cell xmlcontent=\"1\" editable=\"1\">进口客户</cell>", recvRows);
+            Assert.DoesNotContain(pay, recvRows);
+            Assert.Contains("<row id=\"" + pay + "\">", web.Data(grid + "?type=2&read=list&showcount=30&bsno=" + bsno));
+
+            Assert.StartsWith(recv + ",,换单费,进口客户,票,300.0000,1.0000,1.0000,300.0000,RMB,1.0000,,备注,0", web.Data(service + "?handle=recover&gid=" + recv));
+            Assert.Equal("1", web.Data(service + "?handle=delete&gid=" + recv));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", recv)));
+
+            // a fee already past entry (audited: status 0) is not deleted
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", pay);
+            Assert.Equal("0", web.Data(service + "?handle=delete&gid=" + pay));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GID = @p0", pay)));
+        }
+
+        [Fact]
+        public void ImportFeesAreListedByKindAndDeletedOnlyWhileBeingEntered()
+        {
+            ImportFeeScreens("ZenmerioFee/ZenmerioFeeGridSource.aspx", "ZenmerioFee/ZenmerioFeeService.aspx");
+        }
+
+        [Fact]
+        public void LclImportFeesAreListedByKindAndDeletedOnlyWhileBeingEntered()
+        {
+            ImportFeeScreens("ZenmerioInfoLCL/ZenmerioFeeLCLGridSource.aspx", "ZenmerioInfoLCL/ZenmerioFeeLCLService.aspx");
+        }
+
+        [Fact]
+        public void ImportFeeReportListsAndSumsABillsChargesAndCosts()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MB");
+            const string Insert = "INSERT INTO VW_FEE (GID, BSNO, OPLBNAME, CUSTOMERNAME, MBLNO, FEETYPE, FEENAME, UNIT, QUANTITY, UNITPRICE, AMOUNTRMB, AMOUNTUSD, CURRENCY, EXCHANGERATE, TOTALRMB, FEESTATUS, LINENUM, CORPID) "
+                + "VALUES (@p0, @p1, N'海运进口', N'进口客户', @p1, @p2, @p3, 1, 1, @p4, @p4, 0, 'RMB', 1, @p4, 0, @p5, 'C0000000-0000-0000-0000-000000000001')";
+            string recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            WebSession.Execute(Insert, recv, mblno, "收", "换单费", 300m, 1);
+            WebSession.Execute(Insert, pay, mblno, "付", "港杂费", 120m, 2);
+
+            string sel = "&hid_sel=" + Uri.EscapeDataString(" AND MBLNO = '" + mblno + "'");
+            const string Grid = "ZenmerioFee/FeeReportGridSource.aspx?cur_page=1&show_page=30";
+            string rows = web.Data(Grid + "&handle=list" + sel);
+            Assert.Contains("{id:\"" + recv + "\",", rows);
+            Assert.Contains("{id:\"" + pay + "\",", rows);
+            Assert.Contains("\"换单费\"", rows);
+            Assert.Equal("2", web.Data(Grid + "&handle=page" + sel));
+            Assert.Equal("300.0000，0.0000，300.0000，120.0000，0.0000，120.0000", web.Data(Grid + "&handle=getsum" + sel));
+            Assert.Contains("MBLNO = '" + mblno + "'", web.Data(Grid + "&handle=excel" + sel));
+        }
+
+        [Fact]
+        public void OutboundRateDetailsAreListedByBillAndLineAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("费率明细"), bsno;
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string bill = OutBill(lot, client, 4, out bsno);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT_Detail WHERE OUTBSNO = @p0", bsno));
+            string free = Guid.NewGuid().ToString(), paid = Guid.NewGuid().ToString();
+            const string Insert = "INSERT INTO wms_rate_detail (GID, ASSOCIATEDNO, CUSTOMERNAME, FEETYPE, FEEGRADE, STARTBILLINGDATE, ENDBILLINGDATE, FEESCALE, FEEUNIT, FEEPRICE, GOODSPFSL, OUTFEE, REMARK, CREATETIME) "
+                + "VALUES (@p0, @p1, @p2, 1, @p3, @p4, @p5, @p6, N'吨天', @p7, 4, @p8, '', getdate())";
+            WebSession.Execute(Insert, free, line, client, 1, new DateTime(2026, 9, 1), new DateTime(2026, 9, 3), 3, 0m, 0m);
+            WebSession.Execute(Insert, paid, line, client, 2, new DateTime(2026, 9, 4), new DateTime(2026, 9, 5), 2, 0.5m, 4m);
+
+            const string Grid = "ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&associatedno=&id=";
+            string rows = web.Data(Grid + bill);
+            Assert.Contains("<row id=\"" + free + "\">", rows);
+            Assert.Contains("<row id=\"" + paid + "\">", rows);
+            Assert.Contains("2026-09-04", rows);
+            Assert.Contains(paid, web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&id=" + bill + "&associatedno=" + line));
+            Assert.DoesNotContain(free, web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=list&showcount=30&id=" + bill + "&associatedno=" + Guid.NewGuid()));
+
+            Assert.Equal("1", web.Data("ZenmerioFee/WmsRateDetailGridSource.aspx?read=delete&gid=" + free));
+            Assert.DoesNotContain(free, web.Data(Grid + bill));
+            Assert.Contains(paid, web.Data(Grid + bill));
+        }
+
+        [Fact]
+        public void VolumeInBillIsEnteredWithItsContainersListedAndItsLineDeleted()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("CBM"), client = WebSession.Unique("体积客户"), cntr = BoxNo(), line = Guid.NewGuid().ToString(), add = "ZenmerioInfo/WmsInfoCBM.aspx?handle=add";
+            string page = web.Get(add);
+            Assert.Contains("WmsInfoCBMGridSource.aspx", page);
+            string lines = "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity4, CalbeRo\",\"JsonWmsInEntities\":[{\"$type\":\"CalbeRo.Models.JsonWmsInEntity4, CalbeRo\",\"WmsIn1\":\"" + line
+                + "\",\"WmsIn2\":\"1X40\",\"WmsIn3\":\"" + cntr + "\",\"WmsIn4\":\"SEAL1\",\"WmsIn5\":\"A\",\"WmsIn6\":\"M1\",\"WmsIn7\":\"S1\",\"WmsIn8\":\"1\",\"WmsIn9\":\"2\","
+                + "\"WmsIn10\":\"3\",\"WmsIn11\":\"4\",\"WmsIn12\":\"5\",\"WmsIn13\":\"12.5\",\"WmsIn14\":\"30\",\"WmsIn15\":\"12\",\"WmsIn16\":\"A-01\",\"WmsIn17\":\"拼柜\"}]}";
+            web.PostBack(add, page, "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbBLNO", "BL" + wmsno }, { "tbWMSDATE", "2026-10-05" }, { "tbSTARTBILLINGDATE", "2026-10-05" },
+                { "tbSTARTBILLINGDATEAP", "2026-10-05" }, { "tbFREESTORAGEPERIOD", "0" }, { "tbFREESTORAGEPERIODAP", "0" }, { "ddlCHARGEUNIT", "CBM" }, { "ddlGOODSSTANDARD", "" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboSTORAGENAME", "一号仓" }, { "hd_comboGOODSNAME", "纸浆" }, { "hd_comboARCLIENT", "" }, { "hd_comboTRUCKNAME", "" }, { "recvContainer", lines } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSRKSL FROM WMS WHERE GID = @p0", gid)));
+
+            string grid = "ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=list&showcount=30&goodname=" + Uri.EscapeDataString("纸浆") + "&id=" + gid;
+            string rows = web.Data(grid);
+            Assert.Contains("<row id=\"" + line + "\">", rows);
+            Assert.Contains("<cell>" + cntr + "</cell><cell>SEAL1</cell>", rows);
+            Assert.Contains("<cell>5.0000</cell><cell>12.5000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
+            Assert.Contains("value=\"" + wmsno + "\"", web.Get("ZenmerioInfo/WmsInfoCBM.aspx?handle=edit&id=" + gid));
+
+            Assert.Equal("1", web.Data("ZenmerioInfo/WmsInfoCBMGridSource.aspx?read=delete&gid=" + line));
+            Assert.DoesNotContain(line, web.Data(grid));
+        }
+
+        [Fact]
+        public void ImportTruckGridSourceListsRecoversAndDeletesABillsTrucks()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZT"), trucker = WebSession.Unique("车队"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISTRUCK, ISSTOP, CORPID) VALUES (@p0, @p1, @p2, 1, 0, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), WebSession.Unique("CD"), trucker);
+            WebSession.Execute("INSERT INTO op_zenmerio_truck (GID, BSNO, TRUCKER, TRUCKNO, TRUCKDATE) VALUES (@p0, @p1, @p2, N'鲁B12345', '2026-10-05')", gid, bsno, trucker);
+
+            const string Grid = "ZenmerioInfo/SeaImportInfoTruckGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell xmlcontent=\"1\">" + trucker + "<option value=", rows);
+            Assert.Contains("<cell>鲁B12345</cell>", rows);
+            Assert.Equal(gid + "," + trucker + ",鲁B12345,10/05/2026 00:00:00,", web.Data(Grid + "?read=recover&GID=" + gid));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&GID=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio_truck WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void ImportBusinessLettersAreListedAndDeletedWithTheirKindsRecord()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZL"), letter = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, LETTERNAME, INPUTBY, INPUTTIME) VALUES (@p0, @p1, N'电放保函', N'管理员', '2026-10-05')", letter, bsno);
+            WebSession.Execute("INSERT INTO op_letter_sur (LE_ID) VALUES (@p0)", letter);
+
+            string path = "ZenmerioInfo/SeaImportInfoBusiness.aspx?id=" + bsno;
+            string page = web.Get(path);
+            Assert.Contains("SeaImportInfoBusinessGridSource.aspx", page);
+            Assert.Contains("电放保函", web.Get("ZenmerioInfo/SeaImportInfoBusinessAdding.aspx?id=" + bsno));
+            const string Grid = "ZenmerioInfo/SeaImportInfoBusinessGridSource.aspx?cur_page=1&show_page=30&strBSNO=";
+            Assert.StartsWith("{rows:[{id:\"" + letter + "\",data:[\"电放保函\",\"管理员\",", web.Data(Grid + bsno + "&handle=list"));
+            Assert.Equal("1", web.Data(Grid + bsno + "&handle=page"));
+
+            web.PostBack(path, page, "btDel", new Dictionary<string, string> { { "hid_id", letter }, { "hid_LETTERNAME", "电放保函" } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_sur WHERE LE_ID = @p0", letter)));
+        }
+
+        [Fact]
+        public void ImportContainerGridSourceListsRecoversAndDeletesABillsContainers()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZC"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'整箱')", ctn, bsno, cntr);
+            // a kind of package, which the container lines offer for their packages
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN) VALUES (@p0, 1, N'件')", Guid.NewGuid().ToString());
+
+            const string Grid = "ZenmerioInfo/SeaImportInfoGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + ctn + "\"><cell xmlcontent=\"1\">20GP<option", rows);
+            Assert.Contains("<cell>1</cell><cell>" + cntr + "</cell><cell>S1</cell><cell>10</cell>", rows);
+            Assert.Contains("<cell>1000.0000</cell><cell>2200.0000</cell><cell>20.0000</cell><cell>整箱</cell></row></rows>", rows);
+            Assert.Equal(ctn + ",20GP,1," + cntr + ",S1,10,件,1000.0000,2200.0000,20.0000,整箱", web.Data(Grid + "?read=recover&CTN_ID=" + ctn));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
+        }
+
+        [Fact]
+        public void LclContainerGridSourceListsRecoversAndDeletesABillsContainers()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("topseailcl"), ctn = Guid.NewGuid().ToString(), cntr = BoxNo();
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CTNNUM, CNTRNO, SEALNO, PKGS, KINDPKGS, KGS, TAREWEIGHT, CBM, REMARK) VALUES (@p0, @p1, '20GP', 1, @p2, 'S1', 10, N'件', 1000, 2200, 20, N'拼箱')", ctn, bsno, cntr);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, CEXPLAIN) VALUES (@p0, 1, N'件')", Guid.NewGuid().ToString());
+
+            const string Grid = "ZenmerioInfoLCL/SeaImportLCLInfoGridSource.aspx";
+            string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
+            Assert.Contains("<row id=\"" + ctn + "\">", rows);
+            Assert.Contains("<cell>" + cntr + "</cell>", rows);
+            Assert.StartsWith(ctn + ",20GP,1," + cntr + ",S1,", web.Data(Grid + "?read=recover&CTN_ID=" + ctn));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&CTN_ID=" + ctn));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE CTN_ID = @p0", ctn)));
+        }
+
+        private static void OutboundDetailScreen(string page, string grid)
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库明细"), bsno, business = WebSession.Unique("topseailcl");
+            string lot = Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01");
+            string bill = OutBill(lot, client, 4, out bsno);
+            WebSession.Execute("UPDATE WMS_OUT_Detail SET ASSOCIATEDNO = @p0, FEEDAYS = '5' WHERE OUTBSNO = @p1", business, bsno);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT_Detail WHERE OUTBSNO = @p0", bsno));
+
+            Assert.Contains("handle=wmsoutdetaillist", web.Get(page + "?opseaibsno=" + business + "&wmsoutbsno=" + bsno));
+            string rows = web.Data(grid + "?handle=wmsoutdetaillist&opseaibsno=" + business + "&wmsoutbsno=" + bsno);
+            Assert.StartsWith("{rows:[{id:\"" + line + "\",data:[\"0\",\"\",\"WMS" + lot.Substring(0, 6) + "\",\"" + bsno + "\",", rows);
+            Assert.Contains("\"2026-09-01\",\"2026-09-05\",", rows);
+            Assert.Contains("\"1.0000\",\"4.0000\",\"40.0000\",\"15.0000\",", rows);
+            Assert.Equal("{rows:[]}", web.Data(grid + "?handle=wmsoutdetaillist&opseaibsno=" + business + "&wmsoutbsno=" + WebSession.Unique("CK")));
+        }
+
+        [Fact]
+        public void OutboundDetailScreenShowsABillsLinesWithTheirLots()
+        {
+            OutboundDetailScreen("ZenmerioFee/WmsOutDetail.aspx", "ZenmerioFee/WmsRateGridSource.aspx");
+        }
+
+        [Fact]
+        public void LclOutboundDetailScreenShowsABillsLinesWithTheirLots()
+        {
+            OutboundDetailScreen("ZenmerioInfoLCL/WmsOutDetailLCL.aspx", "ZenmerioInfoLCL/WmsRateLCLGridSource.aspx");
+        }
+
+        [Fact]
+        public void FeeAuditListsTheBillsAndFeesAwaitingTheUsersAudit()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("AUD"), flow = Guid.NewGuid().ToString(), fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WorkFlow (GID, TYPE) VALUES (@p0, '11')", flow);
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTNO, FEESTATUS, MBLNO, HBLNO, CUSTOMERNAME, VESSEL, VOYNO, ETD, ACCDATE, DESTINATION) VALUES (@p0, @p0, 0, 'MB1', 'HB1', N'审核客户', 'V', '01', '2026-10-01', '2026-10', 'QD')", bsno);
+            const string Fee = "INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, AMOUNT, FEESTATUS, CURRENCY, ENTERDATE) VALUES (@p0, @p1, 1, @p2, N'审核客户', 300, @p3, 'RMB', getdate())";
+            WebSession.Execute(Fee, fee, bsno, "换单费", 2);
+            WebSession.Execute(Fee, other, bsno, "港杂费", 1);
+            WebSession.Execute("INSERT INTO workflow_do (GID, WORKFLOWID, BILLNO, BSNO, AUDITOR, ISFINISH, AUDITTIME) VALUES (@p0, @p1, @p2, @p3, 'U0000000-0000-0000-0000-000000000001', 0, getdate())", Guid.NewGuid().ToString(), flow, fee, bsno);
+
+            const string Grid = "AuditProcess/FeeAuditGridSource.aspx?";
+            Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运进口\",\"" + bsno + "\",\"未锁定\",\"MB1\",\"HB1\",\"审核客户\",\"V 01\",", web.Data(Grid + "type=1&init=0"));
+            string fees = web.Data(Grid + "type=2&handle=op_Zenmerio&init=2&bsno=" + bsno);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"1\",\"提交审核\",\"换单费\",\"审核客户\",", fees);
+            Assert.DoesNotContain(other, fees);
+            Assert.StartsWith("{\"columns\":[{\"gid\":0,\"bsno\":0,", web.Data(Grid + "type=4&bsno=" + bsno));
+        }
+
+        [Fact]
+        public void AuditServiceLocksAnImportBillsFeesOnlyWhenAllAreAudited()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("LK"), fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, FEESTATUS, CUSTOMERNAME) VALUES (@p0, 0, N'锁定客户')", bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, AMOUNT, FEESTATUS, CURRENCY) VALUES (@p0, @p1, 1, N'换单费', 300, 2, 'RMB')", fee, bsno);
+
+            const string Service = "AuditProcess/AuditService.aspx?";
+            Assert.Equal("2", web.Data(Service + "handle=getstatus&id=" + fee));
+            // a fee still in audit keeps the bill's fees open
+            Assert.Equal("-2", web.Data(Service + "handle=lockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", fee);
+            Assert.Equal("2", web.Data(Service + "handle=lockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.True((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+            Assert.Equal("3", web.Data(Service + "handle=unlockfee&oplb=op_Zenmerio&bsno=" + bsno));
+            Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+        }
+    }
+}
