@@ -1,1 +1,0 @@
-var newHeaderArgs = new Array("T55e53d79e4","VESSEL");var newWidthArgs = new Array("120","80");var newColAlignArgs = new Array("left","right");var newColSortArgs = new Array("mblno","vessel");var newColTypeArgs = new Array("ro","ed");
