@@ -1,0 +1,56 @@
+-- Group G (MvcShipping: bills, operations, fees and warehouse): the views, functions and
+-- procedures that its screens read and that no other file of db/ makes, worked out from their callers.
+
+-- V_OP_RAILWAY: the railway bills as the railway list shows them: the columns of op_railway that it reads, with
+-- the lock states' names and the bill's last operation status (what GetDataListStr reads from the
+-- table itself).
+CREATE VIEW [dbo].[v_op_railway] AS
+    SELECT B.BSNO, B.MASTERNO, B.BSSTATUS, B.FEESTATUS, B.BSDATE, B.ACCDATE, B.MBLNO, B.HBLNO,
+        B.ORDERNO, B.CUSTNO, B.TRANSNO, B.CUSTOMERNAME, B.BLTYPE, B.TRANSTYPE, B.TRANSDIRECT, B.TRAINNO,
+        B.BSSOURCE, B.BSSOURCEDETAIL, B.PLACETRANSITENAME, B.ISVOU, B.VOUNO, B.REMARK, B.CARRIER,
+        B.PlACERECEIPT, B.PLACELOADID, B.PLACELOAD, B.PLACELOADENAME, B.DESTINATIONID, B.DESTINATION,
+        B.DESTINATIONDETAIL, B.DESTINATIONENAME, B.PLACETRANSITID, B.PLACETRANSIT, B.SETOUTDATE,
+        B.TRAINREPORTDATE, B.TRAINDAY, B.STATIONTIME, B.ETA, B.PREVESSEL, B.PREVOY, B.VESSELDAY,
+        B.REPLACEDOCDATE, B.CUSTOMDATE, B.CUSTOMCLEARDATE, B.CUSTOMTRANSITCORP, B.SHENCODE, B.CODESTATUS,
+        B.SHENCODETIME, B.GIVECODETIME, B.ARRIVEPLACETRANSIT, B.SETOUTPLACETRANSIT, B.TRANSITDAY,
+        B.RETRAINNO, B.FRPLACETRANSITID, B.FRPLACETRANSIT, B.ARRIVEFRPLACETRANSIT, B.RECTNTYPE, B.RECTNDATE,
+        B.ARRIVALDATE, B.ONROADDATE, B.ONROADPLACE, B.RETURNCTNCORP, B.RETURNDATE, B.RECEIVECTNDATE,
+        B.RECEIVEYARD, B.CTNSOURCE, B.CTNALL, B.CTNNUM, B.CNTRNO, B.SEALNO, B.FRSEALNO, B.CTNWEIGHT, B.PKGS,
+        B.KINDPKGS, B.KGS, B.CBM, B.GOODSNAME, B.INPUTBY, B.OP, B.CUSTSERVICE, B.LANE, B.SALE, B.DOC,
+        B.CORPID, B.SALEDEPT, B.CREATETIME, B.STLNAME, B.STLDATE, B.ORDERTYPE, B.OPERATORCODE, B.OPERATOR,
+        B.OPERATOREMAIL, B.OPERATORTEL, B.OPERATORFAX, B.FINANCIALSTAFFCODE, B.FINANCIALSTAFF,
+        B.FINANCIALSTAFFEMAIL, B.FINANCIALSTAFFTEL, B.FINANCIALSTAFFFAX, B.ISPRINTPR
+        , (CASE B.BSSTATUS WHEN 1 THEN N'锁定' ELSE N'未锁定' END) AS BSSTATUSREF
+        , (CASE B.FEESTATUS WHEN 1 THEN N'锁定' ELSE N'未锁定' END) AS FEESTATUSREF
+        , (SELECT TOP 1 STATUS FROM op_status WHERE BSNO = B.BSNO ORDER BY COMPTIME DESC, INPUTTIME DESC) AS OPSTATUS
+    FROM op_railway B
+GO
+
+-- V_OP_BS: every business bill by its number (BSNO), with its table (OPLB), its own numbers and
+-- customer: the bills of V_OP_BILL, the customs applications and the import contracts (whose
+-- number is the contract's).
+CREATE VIEW [dbo].[v_op_bs] AS
+    SELECT BSNO, OPLB, OPLBNAME, CUSTNO, MBLNO, HBLNO, MASTERNO, CUSTOMERNAME, ACCDATE, CORPID FROM v_op_bill
+    UNION ALL
+    SELECT BSNO, CAST('op_apply' AS nvarchar(200)), CAST(N'报关业务' AS nvarchar(200)), CUSTNO, MBLNO, HBLNO, MASTERNO, CUSTOMERNAME, ACCDATE, CORPID FROM op_apply
+    UNION ALL
+    SELECT ContractNo, CAST('import_main' AS nvarchar(200)), CAST(N'进口贸易' AS nvarchar(200)), ContractNo, BillNo, CAST(NULL AS nvarchar(200)), CAST(NULL AS nvarchar(200)), customername, ACCDATE, CORPID FROM import_main
+GO
+
+-- The seeded user's visible and operate ranges (0: all) of the group's screens, which their lists
+-- read from VW_User_Authority by the authority's name (the shape of 180_mvc_jobs.sql).
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000201', 'modOpAiriList', N'空运进口', '~/MvcShipping/MsOpAiri/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000202', 'modOpOtherList', N'其他业务', '~/MvcShipping/MsOpOther/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000203', 'modOpBulkOpwt', N'散货业务', '~/MvcShipping/MsOpBulk/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000204', 'modOpRailwayOpwt', N'铁路业务', '~/MvcShipping/MsOpRailway/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000205', 'modOpApplyOpwt', N'报关业务', '~/MvcShipping/MsOpApply/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000206', 'modOpApplyService', N'报关服务', '~/MvcShipping/MsOpApplyService/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000207', 'modExchangesUnit', N'往来单位', '~/MvcShipping/MsExchangesUnit/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000208', 'modSeaeOrderList', N'海运出口订舱', '~/MvcShipping/MsSeaeOrder/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000209', 'modSeaeOrderAudit', N'订舱审核', '~/MvcShipping/MsSeaeOrder/Audit', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000210', 'modChDuiFeeList', N'对账', '~/MvcShipping/MsChDui/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000211', 'modChDuiAddBillList', N'对账添加业务', '~/MvcShipping/MsChDui/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000212', 'modOpReceiptManagement', N'单证交接', '~/MvcShipping/MsOpReceipt/TemplateAddIndex', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'G0000000-0000-0000-0036-0000000002__'
+GO
