@@ -54,3 +54,31 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'G0000000-0000-0000-0036-0000000002__'
 GO
+
+-- V_ALL_CLIENT: every use of a client's short name (CUSTNAME) on a business bill or a fee, which
+-- the client list reads before it lets a client be deleted.
+CREATE VIEW [dbo].[v_all_client] AS
+    SELECT CUSTOMERNAME AS CUSTNAME, BSNO FROM v_op_bs
+    UNION ALL
+    SELECT CUSTOMERNAME AS CUSTNAME, BSNO FROM ch_fee
+GO
+
+-- The numbering of the sea bookings (bill type 0309, crm_seaeorder), which a new booking takes
+-- its ORDNO from.
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000309', '0309', N'订舱委托', 1, 4, 1, 'SO', 1, 'YYYYMM', 0, 'crm_seaeorder')
+GO
+
+-- The sea bookings keep the AMS consignee beside the AMS shipper and notify party that the booking
+-- screen reads back.
+ALTER TABLE [dbo].[crm_seaeorder] ADD [AMSCONSIGNEE] nvarchar(max) NULL
+GO
+
+-- A client's STATUS is 0 (in use) until the client screen's code sets it: the client model does
+-- not write the column, and the client list reads it as a number.
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_STATUS] DEFAULT (0) FOR [STATUS]
+GO
+
+-- A customs service starts 未完成 (not finished), as its model does: the model finds the row by
+-- its status with its key, and does not write the status itself.
+ALTER TABLE [dbo].[op_apply_service] ADD CONSTRAINT [DF_op_apply_service_STATUS] DEFAULT (N'未完成') FOR [STATUS]
+GO

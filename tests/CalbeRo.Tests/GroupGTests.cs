@@ -77,5 +77,92 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BsNo\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE BSNO = @p0", bsno)));
         }
+            [Fact]
+        public void OperationStatusesOfABillAreSavedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpStatus");
+            string bsno = WebSession.Unique("ST", 30);
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "body", "[{\"ST_ID\":\"\",\"BSNO\":\"*\",\"STATUS\":\"已订舱\",\"ISCOMP\":true,\"COMPTIME\":\"2024-06-01\",\"ORDNO\":1}]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT ST_ID FROM op_status WHERE BSNO = @p0", bsno));
+            Assert.Contains("已订舱", job.Call("GetListData", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "bsno", bsno, "data", "[{\"ST_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_status WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void CustomsServiceIsSavedWithItsStepsLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpApplyService");
+            string bsno = WebSession.Unique("SV", 30);
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"GID\":\"" + Guid.NewGuid() + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\",\"WORK\":\"递单\"}]"));
+            Assert.Contains("未完成", job.Call("GetData", "handle", "edit", "BsNo", bsno, "OPField", "SERVICE1"));
+            Assert.Contains("递单", job.Call("GetServiceDetailList", "BsNo", bsno, "OPField", "SERVICE1", "sort", ""));
+            Assert.Contains(bsno, List(job, "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply_service WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void WarehousePricesAreEnteredInTheGridListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/WMSPrice");
+            string cust = WebSession.Unique("客户");
+            Assert.Contains(Ok, job.Call("SaveList", "data", "[{\"GID\":\"*\",\"CUSTOMERNAME\":\"" + cust + "\",\"PRICEDATE\":\"2024-06-01T00:00:00\",\"PRICE_PAY\":\"1.5\",\"PRICE_RECV\":\"2.5\",\"remark\":\"\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wmsPrice WHERE CUSTOMERNAME = @p0", cust));
+            Assert.Contains("2.5", List(job, "CUSTOMERNAME='" + cust + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
+            Assert.Contains("\"count\": 0", List(job, "CUSTOMERNAME='" + cust + "'"));
+        }
+
+        [Fact]
+        public void ExchangeUnitIsAddedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsExchangesUnit");
+            string name = WebSession.Unique("往来");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}", "data2", "{\"ADDR\":\"上海\"}", "data3", "{\"TEL\":\"021\"}", "data4", "{\"FAX\":\"022\"}", "data5", "{\"EMAIL\":\"a@b.c\"}", "data6", "{\"WEB\":\"w\"}", "data7", "{\"REMARK\":\"r\"}");
+            Assert.Contains(Ok, saved);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client WHERE SHORTNAME = @p0", name));
+            Assert.Contains(name + "有限公司", List(job, "SHORTNAME='" + name + "'"));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "GID", gid, "SHORTNAME", name));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ClientIsAddedRefusedTwiceAndNotDeletedWhileABillUsesIt()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string name = WebSession.Unique("客户"), gid = Guid.NewGuid().ToString();
+            string client = "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", client, "data2", "{}", "body", "[]"));
+            Assert.Contains(name + "有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "SHORTNAME='" + name + "'"));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("客户简称重复", job.Call("Save", "opstatus", "add", "data", client.Replace(gid, Guid.NewGuid().ToString()).Replace("有限公司", "集团"), "data2", "{}", "body", "[]"));
+
+            string bsno = WebSession.Unique("OT", 30);
+            WebSession.Execute("INSERT INTO op_other (BSNO, CUSTOMERNAME) VALUES (@p0, @p1)", bsno, name);
+            Assert.Contains("此客户已被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
+            WebSession.Execute("DELETE FROM op_other WHERE BSNO = @p0", bsno);
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void SeaBookingIsNumberedSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebSession.Unique("SO", 30);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]");
+            Assert.Contains(Ok, saved);
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+            Assert.False(string.IsNullOrEmpty(ordno));
+            Assert.Contains("40HQ", job.Call("GetBodyList", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains(bsno, List(job, "B.BSNO='" + bsno + "'"));
+            Assert.Contains("COSCO", job.Call("GetData", "handle", "edit", "condition", "B.BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_seaeorderctn WHERE ORDNO = @p0", ordno)));
+        }
     }
 }
