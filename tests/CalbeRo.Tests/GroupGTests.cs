@@ -164,5 +164,57 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_seaeorderctn WHERE ORDNO = @p0", ordno)));
         }
+    
+        [Fact]
+        public void ManifestIsSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string mfno = WebSession.Unique("MF", 30), ctn = Guid.NewGuid().ToString(), bsno = WebSession.Unique("SE", 30);
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}" },
+                { "data2", "{\"VESSEL\":\"EVER\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[{\"CTN_ID\":\"" + bsno + "\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":1}]" } }));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"MFNO\":\"" + mfno + "\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + mfno + "\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"EVER\"}",
+                "body", "[{\"CTN_ID\":\"" + ctn + "\",\"MFNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":1,\"KGS\":100,\"CBM\":10,\"GOODVALUE\":0,\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\"}]", "cargobody", "[]"));
+            Assert.Contains("M" + mfno, List(job, "MFNO='" + mfno + "'"));
+            Assert.Contains("TOYS", job.Call("GetBodyList", "condition", "MFNO='" + mfno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"MFNO\":\"" + mfno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi_ctn WHERE MFNO = @p0", mfno)));
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Delete", new Dictionary<string, string> { { "data", "{\"BSNO\":\"" + bsno + "\"}" } }));
+        }
+
+        [Fact]
+        public void AirFreightPlanIsSavedWithItsRatesListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_Freight");
+            string name = WebSession.Unique("运价");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"DESCRIPTION\":\"" + name + "\",\"CUSTOMERNAME\":\"测试客户\",\"STARTDATE\":\"2024-06-01\",\"ENDDATE\":\"2024-12-31\"}",
+                "CargoBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"PLAN_GID\":\"\",\"CARGO_NAME\":\"普货\",\"MINFEE\":\"300\",\"W_100\":\"12.5\"}]", "CargoDelBody", "[]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", name));
+            Assert.Contains(gid, List(job, "DESCRIPTION='" + name + "'"));
+            Assert.Contains("12.5", job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "PLAN_GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}", "USERID", ""));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM OpAirn_Freight_Detail WHERE PLAN_GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void AirReceiptBatchIsSavedListedAndLoaded()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_RECEIPTWMS");
+            string code = WebSession.Unique("R", 6);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"STARTNO\":\"1\",\"ENDNO\":\"10\",\"RCOUNT\":\"10\"}", "DetailBody", "", "DetailDelBody", ""));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_airn_RECEIPTWMS WHERE FIRSTCODE = @p0", code));
+            Assert.Contains(gid, List(job, "FIRSTCODE='" + code + "'"));
+            Assert.Contains(code, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+        }
+
+        [Theory]
+        [InlineData("MvcShipping/MsOpAirn_Main")]
+        [InlineData("MvcShipping/WMSMain")]
+        [InlineData("MvcShipping/WMSOUTMain")]
+        public void FrameScreenOpensFromTheMenuWithItsEditForm(string screen)
+        {
+            var job = new MvcJob(screen);
+            Assert.Contains("<form", job.Web.Get(screen + "/Edit"));
+        }
     }
 }
