@@ -82,3 +82,79 @@ GO
 -- its status with its key, and does not write the status itself.
 ALTER TABLE [dbo].[op_apply_service] ADD CONSTRAINT [DF_op_apply_service_STATUS] DEFAULT (N'未完成') FOR [STATUS]
 GO
+
+-- The customer reconciliations (ch_dui). A fee is on a reconciliation when it is debited to it
+-- (ch_fee.ISDEBIT = 1, DEBITNO = the reconciliation's number) or, already debited elsewhere, added to
+-- it as a detail (ch_dui_detail); its bills are listed in ch_dui_bill.
+
+-- V_DUI_FEE: the fees of each reconciliation (DUINO), with their unsettled balance (BALAMOUNT); an
+-- amount, settlement or rate not entered counts as 0 (a rate as 1), as the lists read them as numbers.
+CREATE VIEW [dbo].[v_dui_fee] AS
+    SELECT F.DEBITNO AS DUINO, F.GId AS GID, F.BsNo AS BSNO, F.FeeStatus AS FEESTATUS, F.FeeType AS FEETYPE, F.FeeName AS FEENAME
+        , F.CustomerName AS CUSTOMERNAME, F.Unit AS UNIT, F.UnitPrice AS UNITPRICE, F.Quantity AS QUANTITY, F.TaxRate AS TAXRATE
+        , ISNULL(F.NoTaxAmount, 0) AS NOTAXAMOUNT, ISNULL(F.Amount, 0) AS AMOUNT, F.Currency AS CURRENCY, ISNULL(F.ExChangerate, 1) AS EXCHANGERATE
+        , ISNULL(F.Settlement, 0) AS SETTLEMENT, F.Invoice AS INVOICE, F.OrderAmount AS ORDERAMOUNT, F.Remark AS REMARK
+        , ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) AS BALAMOUNT, F.ISDEBIT
+    FROM ch_fee F WHERE F.ISDEBIT = 1 AND ISNULL(F.DEBITNO, '') <> ''
+    UNION ALL
+    SELECT D.DUINO, F.GId, F.BsNo, F.FeeStatus, F.FeeType, F.FeeName, F.CustomerName, F.Unit, F.UnitPrice, F.Quantity, F.TaxRate
+        , ISNULL(F.NoTaxAmount, 0), ISNULL(F.Amount, 0), F.Currency, ISNULL(F.ExChangerate, 1), ISNULL(F.Settlement, 0), F.Invoice, F.OrderAmount, F.Remark
+        , ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0), F.ISDEBIT
+    FROM ch_dui_detail D INNER JOIN ch_fee F ON F.GId = D.CH_ID
+GO
+
+-- V_DUI_ALLFEE_SUM: a reconciliation's (DEBITNO) totals by bill (BSNO): receivable (DR) and
+-- payable (CR) in RMB, USD and the other currencies, what is settled of each (STL...), the total
+-- in RMB at the fees' rates (TTL...), and what is not yet invoiced (NOINVOICE).
+CREATE VIEW [dbo].[v_dui_allfee_sum] AS
+    SELECT DUINO AS DEBITNO, BSNO
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'RMB' THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS RMBDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'RMB' THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS RMBCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'RMB' THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLRMBDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'RMB' THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLRMBCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'USD' THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS USDDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'USD' THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS USDCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'USD' THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLUSDDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'USD' THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLUSDCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS OTDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS OTCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLOTDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(SETTLEMENT, 0) ELSE 0 END) AS STLOTCR
+        , SUM(CASE WHEN FEETYPE = 1 THEN ISNULL(AMOUNT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS TTLDR
+        , SUM(CASE WHEN FEETYPE = 2 THEN ISNULL(AMOUNT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS TTLCR
+        , SUM(CASE WHEN FEETYPE = 1 THEN ISNULL(SETTLEMENT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS STLTTLDR
+        , SUM(CASE WHEN FEETYPE = 2 THEN ISNULL(SETTLEMENT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS STLTTLCR
+        , SUM((ISNULL(AMOUNT, 0) - ISNULL(INVOICE, 0)) * ISNULL(EXCHANGERATE, 1)) AS NOINVOICE
+    FROM v_dui_fee
+    GROUP BY DUINO, BSNO
+GO
+
+-- V_DUI_OPBILL: the business bills (as V_OP_BILL has them) that have fees on a reconciliation
+-- (DUINO), which another reconciliation can take over.
+CREATE VIEW [dbo].[v_dui_opbill] AS
+    SELECT DISTINCT F.DUINO, B.BSNO, B.OPLB, B.OPLBNAME, B.BSSTATUS, B.ACCDATE, B.MBLNO, B.HBLNO, B.CUSTNO, B.ORDERNO
+        , B.CUSTOMERNAME, F.CUSTOMERNAME AS CUSTNAME, B.VESSEL, B.VOYNO, B.ETD, B.PORTLOAD, B.PORTDISCHARGE, B.INPUTBY, B.OP
+        , B.CUSTSERVICE, B.DOC, B.SALE, B.ENTERP, B.CUSTOMNO, B.CORPID
+    FROM v_dui_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BSNO
+GO
+
+-- sMsAddChDuiBill: after fees of a bill were added to a reconciliation, lists the bill on it
+-- (once); @pi_Result 1 and a message back.
+CREATE PROCEDURE [dbo].[sMsAddChDuiBill]
+    @ps_BsNo nvarchar(200),
+    @ps_DuiNo nvarchar(200),
+    @pi_Result int OUTPUT,
+    @ps_Message nvarchar(2000) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON
+    IF NOT EXISTS (SELECT 1 FROM ch_dui_bill WHERE DUINO = @ps_DuiNo AND BSNO = @ps_BsNo)
+        INSERT INTO ch_dui_bill (BSNO, DUINO) VALUES (@ps_BsNo, @ps_DuiNo)
+    SET @pi_Result = 1
+    SET @ps_Message = N'保存成功'
+END
+GO
+
+-- The numbering of the customer reconciliations (bill type 0301, ch_dui).
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000301', '0301', N'客户对账', 1, 4, 1, 'DZ', 1, 'YYYYMM', 0, 'ch_dui')
+GO

@@ -216,5 +216,43 @@ namespace CalbeRo.Tests
             var job = new MvcJob(screen);
             Assert.Contains("<form", job.Web.Get(screen + "/Edit"));
         }
+    
+        /// <summary>An other-business bill of the customer with one receivable fee, entered through their screens.</summary>
+        static string BillWithFee(WebSession web, string customer, decimal amount, out string feeGid)
+        {
+            string bsno = WebSession.Unique("OT", 30);
+            feeGid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpOther/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"" + customer + "\"}" }, { "data2", "{}" } }));
+            string fee = "[{\"GId\":\"" + feeGid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Unit\":\"票\",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"Amount\":" + amount + ",\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]";
+            Assert.Contains(Ok, web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fee } }));
+            return bsno;
+        }
+
+        [Fact]
+        public void ReconciliationTakesABillsFeesTotalsThemLocksAndIsDeletedReleasingThem()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("对账客户"), fee;
+            string bsno = BillWithFee(job.Web, cust, 800, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"六月对账\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+            Assert.StartsWith("DZ", duino);
+
+            Assert.Contains(bsno, job.Call("GetAddBillList", "start", "0", "limit", "20", "sort", "", "condition", "b.BSNO='" + bsno + "'", "duicondition", "", "isdebit", "0"));
+            Assert.Contains(Ok, job.Call("AddBill", "duino", duino, "duicust", cust, "data", "[]", "feesql", " F.BSNO='" + bsno + "'"));
+            Assert.Equal(duino, Convert.ToString(WebSession.Scalar("SELECT DEBITNO FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Contains("\"RMBDR\": 800", List(job, "DUINO='" + duino + "'"));
+            Assert.Contains(bsno, job.Call("GetBillList", "condition", "d.DUINO='" + duino + "'", "sort", ""));
+            Assert.Contains("代理费", job.Call("GetDetailList", "condition", "f.DUINO='" + duino + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("Lock", "bill", duino));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT BILLSTATUS FROM ch_dui WHERE DUINO = @p0", duino)));
+            Assert.Contains("\"Success\": true", job.Call("UnLock", "bill", duino));
+
+            Assert.Contains(Ok, job.Call("Delete", "duino", duino, "feesql", "BSNO='" + bsno + "'", "data", "{\"DUINO\":\"" + duino + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE DUINO = @p0", duino)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0 AND ISDEBIT = 1", fee)));
+        }
     }
 }
