@@ -158,3 +158,7 @@ GO
 -- The numbering of the customer reconciliations (bill type 0301, ch_dui).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000301', '0301', N'客户对账', 1, 4, 1, 'DZ', 1, 'YYYYMM', 0, 'ch_dui')
 GO
+
+-- The numbering of the branch bookings (bill type 0310, op_sub_seaorder).
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000310', '0310', N'分公司订舱', 1, 4, 1, 'SB', 1, 'YYYYMM', 0, 'op_sub_seaorder')
+GO

@@ -254,5 +254,20 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE DUINO = @p0", duino)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0 AND ISDEBIT = 1", fee)));
         }
+    
+        [Fact]
+        public void BranchBookingIsNumberedSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":3}]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            Assert.StartsWith("SB", ordno);
+            Assert.Contains(bsno, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'", "billtype", "1", "ortype", "0"));
+            Assert.Contains("20GP", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+        }
     }
 }
