@@ -4813,10 +4813,10 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrival_yard] (
 GO
 
 CREATE TABLE [dbo].[op_sub_seaorder_arrivalfee] (
-    [FEEID] nvarchar(200) NOT NULL,
+    [FEEID] nvarchar(200) NULL,
     [ORDNO] nvarchar(200) NOT NULL,
     [FeeName] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [UnitPrice] decimal(18,4) NULL,
     [Quantity] decimal(18,4) NULL,
     [EXCHANGERATE] decimal(18,4) NULL,
@@ -4826,8 +4826,7 @@ CREATE TABLE [dbo].[op_sub_seaorder_arrivalfee] (
     [REMARK] nvarchar(max) NULL,
     [SORT] int NULL,
     [Agentid] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    PRIMARY KEY ([FEEID], [ORDNO])
+    [GID] varchar(36) NOT NULL PRIMARY KEY
 )
 GO
 

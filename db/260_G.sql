@@ -162,3 +162,17 @@ GO
 -- The numbering of the branch bookings (bill type 0310, op_sub_seaorder).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000310', '0310', N'分公司订舱', 1, 4, 1, 'SB', 1, 'YYYYMM', 0, 'op_sub_seaorder')
 GO
+
+-- p_update_arrival: after a branch booking's arrival notice (ORDNO = @con_no) and its fees are
+-- saved, carries the fees' totals in yen and dollars onto the notice.
+CREATE PROCEDURE [dbo].[p_update_arrival]
+    @con_no nvarchar(200)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE op_sub_seaorder_arrival
+       SET AMOUNTJPY = (SELECT ISNULL(SUM(AmountJpy), 0) FROM op_sub_seaorder_arrivalfee WHERE ORDNO = @con_no)
+         , AMOUNTUSD = (SELECT ISNULL(SUM(AmountUsd), 0) FROM op_sub_seaorder_arrivalfee WHERE ORDNO = @con_no)
+     WHERE ORDNO = @con_no
+END
+GO

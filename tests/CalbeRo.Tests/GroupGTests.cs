@@ -256,7 +256,7 @@ namespace CalbeRo.Tests
         }
     
         [Fact]
-        public void BranchBookingIsNumberedSavedWithItsContainersListedAndDeleted()
+        public void BranchBookingIsNumberedSavedWithItsContainersAndArrivalNoticeListedAndDeleted()
         {
             var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
             string bsno = WebSession.Unique("SB", 30);
@@ -266,6 +266,12 @@ namespace CalbeRo.Tests
             Assert.StartsWith("SB", ordno);
             Assert.Contains(bsno, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'", "billtype", "1", "ortype", "0"));
             Assert.Contains("20GP", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+
+            string arrival = "{\"GID\":\"*\",\"ORDNO\":\"" + ordno + "\",\"REFNO\":\"" + ordno + "\",\"MBLNO\":\"M" + ordno + "\",\"ETA\":\"2024-07-01\",\"MARKS\":\"N/M\"}";
+            Assert.Contains(Ok, job.Call("SaveArrival", "opstatus", "add", "data", arrival,
+                "fee", "[{\"FEEID\":\"\",\"ORDNO\":\"*\",\"FeeName\":\"THC\",\"Unit\":\"票\",\"UnitPrice\":1000,\"Quantity\":2,\"AmountJpy\":2000,\"AmountUsd\":15,\"Currency\":\"JPY\",\"EXCHANGERATE\":1,\"SORT\":1}]"));
+            Assert.Equal(2000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTJPY FROM op_sub_seaorder_arrival WHERE ORDNO = @p0", ordno)));
+            Assert.Contains("THC", job.Call("GetArrivalFeeList", "condition", "ORDNO='" + ordno + "'"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
         }
