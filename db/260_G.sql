@@ -176,3 +176,34 @@ BEGIN
      WHERE ORDNO = @con_no
 END
 GO
+
+-- V_OP_BULK_KC: the movements of the bulk stations' stock, one row each: goods trucked into a
+-- station (op_Bulk_detail, BSTYPE 汽运) and railed out of it (op_Bulk_railway_detail, 火运, as
+-- negative quantities) once audited, and the stock corrections (op_Bulk_station_kc_modify, 调整),
+-- with the customer's number (CUSTNO) of their bill; the station screens sum them by STATIONNO.
+CREATE VIEW [dbo].[v_op_bulk_kc] AS
+    SELECT D.BSNO, CAST(N'汽运' AS nvarchar(20)) AS BSTYPE, D.STATIONNO, B.CUSTNO, D.EXPDATE, ISNULL(D.PKGS, 0) AS PKGS, ISNULL(D.KGS, 0) AS KGS
+    FROM op_Bulk_detail D INNER JOIN op_bulk B ON B.BSNO = D.BSNO
+    WHERE D.ACCSTATUS = 1
+    UNION ALL
+    SELECT D.BSNO, CAST(N'火运' AS nvarchar(20)), D.STATIONNO, B.CUSTNO, D.EXPDATE, -ISNULL(D.PKGS, 0), -ISNULL(D.KGS, 0)
+    FROM op_Bulk_railway_detail D INNER JOIN op_bulk B ON B.BSNO = D.BSNO
+    WHERE D.ACCSTATUS = 1
+    UNION ALL
+    SELECT M.GID, CAST(N'调整' AS nvarchar(20)), M.STATIONNO, M.CUSTNO, M.BSDATE, ISNULL(M.PKGS, 0), ISNULL(M.KGS, 0)
+    FROM op_Bulk_station_kc_modify M
+GO
+
+-- p_update_OVERKGS: after a bulk bill's truck or train details change, its over-quantity: what
+-- was trucked in beyond the bill's own weight and packages (OVERKGS, OVERPKGS).
+CREATE PROCEDURE [dbo].[p_update_OVERKGS]
+    @con_no nvarchar(200)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE op_bulk
+       SET OVERKGS = (SELECT ISNULL(SUM(KGS), 0) FROM op_Bulk_detail WHERE BSNO = @con_no) - ISNULL(KGS, 0)
+         , OVERPKGS = (SELECT ISNULL(SUM(PKGS), 0) FROM op_Bulk_detail WHERE BSNO = @con_no) - ISNULL(PKGS, 0)
+     WHERE BSNO = @con_no
+END
+GO

@@ -275,5 +275,21 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
         }
+    
+        [Fact]
+        public void BulkTruckDetailsCountInTheStationStockOnceAuditedAndSetTheOverWeight()
+        {
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string bsno = WebSession.Unique("BK", 30), station = WebSession.Unique("站");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"KGS\":50,\"PKGS\":2}", "data2", "{}"));
+            Assert.Contains(Ok, job.Call("SaveDetail", "bsno", bsno, "body", "[{\"BSNO\":\"*\",\"SerialNo\":1,\"ISTRAIN\":false,\"TRUCKNO\":\"沪A001\",\"EXPDATE\":\"\\\"2024-06-05T00:00:00\",\"STATIONNO\":\"" + station + "\",\"PKGS\":2,\"KGS\":60}]"));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT OVERKGS FROM op_bulk WHERE BSNO = @p0", bsno)));
+            Assert.Contains("沪A001", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+            Assert.DoesNotContain(station, job.Call("GetStationKcList", "condition", "STATIONNO='" + station + "'"));
+
+            Assert.Contains(Ok, job.Call("AuditDetail", "bsno", bsno, "audit", "true"));
+            Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
+            Assert.Contains(bsno, job.Call("GetStationKcDetail", "condition", "STATIONNO='" + station + "'", "sort", ""));
+        }
     }
 }
