@@ -9,6 +9,15 @@ namespace CalbeRo.Tests
     {
         const string Ok = "\"Success\": true";
 
+        /// <summary>Signs in, finds a screen that is not an Index on the menu and opens it.</summary>
+        static WebSession Screen(string path)
+        {
+            var web = new WebSession();
+            Assert.Contains("/" + path, web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get(path));
+            return web;
+        }
+
         static string List(MvcJob job, string condition, string action = "GetDataList")
         {
             return job.Call(action, "start", "0", "limit", "20", "sort", "", "condition", condition, "load", "");
@@ -290,6 +299,24 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("AuditDetail", "bsno", bsno, "audit", "true"));
             Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
             Assert.Contains(bsno, job.Call("GetStationKcDetail", "condition", "STATIONNO='" + station + "'", "sort", ""));
+        }
+    
+        [Fact]
+        public void DocumentsHandedOverOnABillAreListedInTheReportAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("单证客户"), bsno = BillWithFee(web, cust, 100, out fee), no = WebSession.Unique("RC");
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Save", new Dictionary<string, string> { { "BSNO", bsno },
+                { "OpReceiptbody", "[{\"GID\":\"\",\"BSNO\":\"*\",\"RECEIPTNO\":\"" + no + "\",\"RECEIPTTYPE\":\"提单\",\"SEND_MAN\":\"张三\",\"TRANCER\":\"顺丰\",\"TRANCNO\":\"SF1\",\"ISREPEAT\":false,\"ISRECEIVE\":false}]" } }));
+            Assert.Contains(no, web.Post("MvcShipping/MsOpReceipt/GetDataList", new Dictionary<string, string> { { "billno", bsno }, { "optype", "op_other" } }));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_receipt WHERE RECEIPTNO = @p0", no));
+
+            var report = Screen("MvcShipping/RptOpReceipt/RptOpReceiptIndex");
+            string rows = report.Post("MvcShipping/RptOpReceipt/GetDataList", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "RECEIPTNO='" + no + "'" } });
+            Assert.Contains(cust, rows);
+            Assert.Contains("\"CREATEUSER_NAME\"", rows);
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Delete", new Dictionary<string, string> { { "BSNO", bsno }, { "data", gid } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE RECEIPTNO = @p0", no)));
         }
     }
 }
