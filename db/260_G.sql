@@ -223,3 +223,13 @@ CREATE VIEW [dbo].[vw_op_receipt_sea] AS
         , (SELECT TOP 1 SHOWNAME FROM [user] WHERE GID = R.MODIFIEDUSER) AS MODIFIEDUSER_NAME
     FROM op_receipt R LEFT JOIN v_op_bill B ON B.BSNO = R.BSNO
 GO
+
+-- V_CH_FEE_GAIN: the fees that a bill's profit is summed from (every fee of ch_fee but those
+-- marked deleted), with who entered them and whether they are open to others, which the
+-- profit lists filter the user's range on.
+CREATE VIEW [dbo].[v_ch_fee_gain] AS
+    SELECT F.GId, F.BsNo, F.FeeType, F.FeeName, F.CustomerName, F.Currency, F.Amount, F.ExChangerate, F.NoTaxAmount
+        , F.FeeStatus, F.EnteroPerator AS ENTEROPERATOR, F.IsOpen AS ISOPEN, F.Settlement, F.Invoice
+    FROM ch_fee F
+    WHERE ISNULL(F.ISDELETE, 0) = 0
+GO

@@ -318,5 +318,17 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Delete", new Dictionary<string, string> { { "BSNO", bsno }, { "data", gid } }));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE RECEIPTNO = @p0", no)));
         }
+    
+        [Fact]
+        public void BillProfitIsSummedFromItsFeesByCustomerAndInTotal()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("利润客户"), bsno = BillWithFee(web, cust, 1200, out fee);
+            string gain = web.Post("MvcShipping/MsChFee/GetGainData", new Dictionary<string, string> { { "bsno", bsno } });
+            Assert.Contains("\"CUSTOMERNAME\": \"" + cust + "\"", gain);
+            Assert.Contains("\"CUSTOMERNAME\": \"合计\"", gain);
+            Assert.Contains("\"RMBPROFIT\": 1200", gain);
+            Assert.Contains("1200", web.Post("MvcShipping/MsChFee/GetOPGainList", new Dictionary<string, string> { { "bsno", bsno } }));
+        }
     }
 }
