@@ -233,3 +233,11 @@ CREATE VIEW [dbo].[v_ch_fee_gain] AS
     FROM ch_fee F
     WHERE ISNULL(F.ISDELETE, 0) = 0
 GO
+
+-- V_INFO_SHIPPER: the shippers, consignees and notify parties (info_shipper) as the bills' pickers
+-- list them, with code and name together (CodeAndName).
+CREATE VIEW [dbo].[v_info_shipper] AS
+    SELECT SHIPPERID, CODENAME, SHORTNAME, SHIPPERDETAIL, ISNULL(SHIPPERTYPE, 0) AS SHIPPERTYPE, ISNULL(ISPUBLIC, 0) AS ISPUBLIC
+        , LOADADDRESS, DELIVERADDRESS, ISNULL(CODENAME, '') + '-' + ISNULL(SHORTNAME, '') AS CodeAndName
+    FROM info_shipper
+GO

@@ -330,5 +330,17 @@ namespace CalbeRo.Tests
             Assert.Contains("\"RMBPROFIT\": 1200", gain);
             Assert.Contains("1200", web.Post("MvcShipping/MsChFee/GetOPGainList", new Dictionary<string, string> { { "bsno", bsno } }));
         }
+    
+        [Fact]
+        public void ShipperIsAddedOnTheClientScreenPickedOnASeaBillAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string id = Guid.NewGuid().ToString(), code = WebSession.Unique("SH");
+            Assert.Contains(Ok, job.Call("SaveShipper", "opstatus", "add", "data", "{\"SHIPPERID\":\"" + id + "\",\"CODENAME\":\"" + code + "\",\"SHORTNAME\":\"ACME\",\"SHIPPERDETAIL\":\"ACME LTD\\nSHANGHAI\",\"SHIPPERTYPE\":1}"));
+            Assert.Contains("ACME LTD", job.Call("GetShipperDataList", "condition", "SHIPPERID='" + id + "'"));
+            Assert.Contains("\"CodeAndName\": \"" + code + "-ACME\"", job.Web.Post("MvcShipping/MsOpSeae/GetShipperList", new Dictionary<string, string> { { "condition", "CODENAME='" + code + "'" } }));
+            Assert.Contains(Ok, job.Call("DeleteShipper", "data", "{\"SHIPPERID\":\"" + id + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_shipper WHERE SHIPPERID = @p0", id)));
+        }
     }
 }
