@@ -241,3 +241,9 @@ CREATE VIEW [dbo].[v_info_shipper] AS
         , LOADADDRESS, DELIVERADDRESS, ISNULL(CODENAME, '') + '-' + ISNULL(SHORTNAME, '') AS CodeAndName
     FROM info_shipper
 GO
+
+-- OPDATE: a bill's dates by its number (accounting period, operation date, creation time), from
+-- which the fee screens take the exchange rates of the day the company's setting names.
+CREATE VIEW [dbo].[opdate] AS
+    SELECT BSNO, ACCDATE, OPDATE, CREATETIME FROM v_op_bill
+GO
