@@ -247,3 +247,18 @@ GO
 CREATE VIEW [dbo].[opdate] AS
     SELECT BSNO, ACCDATE, OPDATE, CREATETIME FROM v_op_bill
 GO
+
+-- P_userRight: the menu modules granted to a user (@oper, through the actions of user_action),
+-- narrowed by the condition that the module tree appends (" and PARENTID='...'"), in menu order.
+CREATE PROCEDURE [dbo].[P_userRight]
+    @oper varchar(36),
+    @strCondition nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @sql nvarchar(max)
+    SET @sql = N'SELECT M.GID, M.NAME, M.DESCRIPTION, M.MODULEURL, M.SORT, M.PARENTID FROM sys_module M WHERE M.GID IN (SELECT A.MODULEID FROM [action] A INNER JOIN user_action U ON U.ACTIONID = A.GID WHERE U.USERID = '''
+        + REPLACE(@oper, '''', '''''') + N''') ' + ISNULL(@strCondition, N'') + N' ORDER BY M.SORT'
+    EXEC (@sql)
+END
+GO

@@ -342,5 +342,17 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeleteShipper", "data", "{\"SHIPPERID\":\"" + id + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_shipper WHERE SHIPPERID = @p0", id)));
         }
+    
+        [Fact]
+        public void BaseInfoListsTheUsersModuleTreeCustomersAndUsers()
+        {
+            var job = new MvcJob("MvcShipping/MsBaseInfo");
+            string tree = job.Call("GetProParentModuTreeList", "PARENTID", "G0000000-0000-0000-0036-000000000000");
+            Assert.Contains("~/MvcShipping/MsOpAiri/Index", tree);
+            Assert.DoesNotContain("~/MvcShipping/MsOpSeae/Index", tree);
+            Assert.Contains("\"DESCRIPTION\": \"业务操作\"", job.Call("GetProModuTreeList", "condition", ""));
+            Assert.Contains("测试客户", job.Call("GetCustomerRefList", "condition", ""));
+            Assert.Contains("\"DEPTNAME\":\"操作部\"", job.Call("GetUserBaseList", "condition", ""));
+        }
     }
 }
