@@ -354,5 +354,20 @@ namespace CalbeRo.Tests
             Assert.Contains("测试客户", job.Call("GetCustomerRefList", "condition", ""));
             Assert.Contains("\"DEPTNAME\":\"操作部\"", job.Call("GetUserBaseList", "condition", ""));
         }
+    
+        [Fact]
+        public void TruckLetterOfABillIsSavedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            string bsno = WebSession.Unique("LT", 30);
+            string saved = job.Call("SaveTruck", "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\"}",
+                "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"TRUCK\":\"顺达车队\",\"TRUCKFEE\":\"\"}");
+            Assert.Contains(Ok, saved);
+            string id = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter WHERE BSNO = @p0", bsno));
+            Assert.Contains("派车通知", job.Call("GetListData", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains("顺达车队", job.Call("GetTruckData", "condition", "LE_ID='" + id + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"LE_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE BSNO = @p0", bsno)));
+        }
     }
 }
