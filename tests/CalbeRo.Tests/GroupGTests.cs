@@ -369,5 +369,24 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"LE_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE BSNO = @p0", bsno)));
         }
+    
+        [Fact]
+        public void FeeScreensFindTheirBillsOfEveryKindWithTheirFees()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("费用客户"), other = BillWithFee(web, cust, 300, out fee);
+            string bills = web.Post("MvcShipping/MsOpBill/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "BSNO='" + other + "'" } });
+            Assert.Contains("\"OPLB\": \"op_other\"", bills);
+            Assert.Contains(cust, web.Post("MvcShipping/MsOpBill/GetBLData", new Dictionary<string, string> { { "condition", "BSNO='" + other + "'" } }));
+
+            string sea = WebSession.Unique("SE", 30), import = WebSession.Unique("SI", 30);
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + sea + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"" + cust + "\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}" }, { "data2", "{\"VESSEL\":\"COSCO\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } }));
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpZenmerio/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + import + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"" + cust + "\"}" }, { "data2", "{\"VESSEL\":\"EVER\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } }));
+            Assert.Contains(sea, web.Post("MvcShipping/MsSeaeFee/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CUSTOMERNAME='" + cust + "'" } }));
+            Assert.Contains(import, web.Post("MvcShipping/MsZenmerioFee/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CUSTOMERNAME='" + cust + "'" } }));
+            Assert.Contains(cust, web.Post("MvcShipping/MsZenmerioFee/GetBLData", new Dictionary<string, string> { { "condition", "BSNO='" + import + "'" } }));
+        }
     }
 }
