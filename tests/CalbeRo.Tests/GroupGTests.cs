@@ -388,5 +388,15 @@ namespace CalbeRo.Tests
             Assert.Contains(import, web.Post("MvcShipping/MsZenmerioFee/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CUSTOMERNAME='" + cust + "'" } }));
             Assert.Contains(cust, web.Post("MvcShipping/MsZenmerioFee/GetBLData", new Dictionary<string, string> { { "condition", "BSNO='" + import + "'" } }));
         }
+    
+        [Fact]
+        public void BillWithFeesIsNotDeletedUntilItsFeesAre()
+        {
+            var job = new MvcJob("MvcShipping/MsOpOther");
+            string fee, bsno = BillWithFee(job.Web, "测试客户", 50, out fee);
+            Assert.Contains("存在费用", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Contains("删除成功", job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } }));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+        }
     }
 }
