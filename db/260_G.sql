@@ -262,3 +262,38 @@ BEGIN
     EXEC (@sql)
 END
 GO
+
+-- F_WMS_CNTRNO: the container numbers of a warehouse receipt, found by the receipt's GID or by
+-- the GID of one of its issue details.
+CREATE FUNCTION [dbo].[F_WMS_CNTRNO] (@gid varchar(100))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @cntrno nvarchar(4000)
+    SELECT TOP 1 @cntrno = W.CNTRNO FROM WMS W
+     WHERE W.GID = @gid OR W.GID IN (SELECT D.INBSNO FROM WMS_OUT_Detail D WHERE D.GID = @gid)
+    RETURN ISNULL(@cntrno, '')
+END
+GO
+
+-- VW_WMS_DETAIL_IMPORT: the import warehouse's ledger, one row per receipt (WMS, NID) and each of
+-- its issues (WMS_OUT_Detail, the _OUT columns; GID is the issue's, or the receipt's while it has
+-- none), with the receipt's contract (ASSOCIATEDNO) and cargo, the cargo's cost price in its
+-- currency (COSTPRICE_EX) and in RMB at its rate (COSTPRICE), the cost of the stock (COSTCARGO),
+-- and the number of issues of the receipt (Count).
+CREATE VIEW [dbo].[vw_wms_detail_import] AS
+    SELECT W.GID AS NID, ISNULL(D.GID, W.GID) AS GID, W.ASSOCIATEDNO, W.CARGO_GID, W.BLNO, W.CUSTOMNO, W.CUSTOMERNAME
+        , W.STORAGENAME, W.GOODSNAME, W.GOODSSTANDARD, W.GOODSMODEL, W.WMSNO, D.OUTBSNO AS OUTBSNO_OUT, D.BSNO AS BSNO_OUT
+        , W.WMSDATE, D.DODATE AS DODATE_OUT, W.GOODSRKSL, W.GOODSRKSLACTUAL, D.GOODSPFSL AS GOODSPFSL_OUT, W.GOODSSTOCK
+        , W.CHARGEUNIT, D.GOODSOUTFEE AS GOODSOUTFEE_OUT, D.GOODSOUTFEEAP AS GOODSOUTFEEAP_OUT, W.ARFEE, W.APFEE
+        , D.ARFEE AS ARFEE_OUT, D.APFEE AS APFEE_OUT, W.FREESTORAGEPERIOD, W.CONTRACTNO, W.GOODSPACK, D.TRUCKNO AS TRUCKNO_OUT
+        , D.REMARK AS REMARK_OUT, W.MODIFIEDUSER, W.MODIFIEDTIME, D.CREATEUSER AS CREATEUSER_OUT, D.CREATETIME AS CREATETIME_OUT
+        , W.ISLOCK, W.LOCKTIME, W.LOCKUSER, W.CORPID
+        , C.price AS COSTPRICE_EX, C.price * ISNULL(C.Exchangerate, 1) AS COSTPRICE
+        , C.price * ISNULL(C.Exchangerate, 1) * ISNULL(W.GOODSSTOCK, 0) AS COSTCARGO
+        , (SELECT COUNT(*) FROM WMS_OUT_Detail X WHERE X.INBSNO = W.GID) AS [Count]
+    FROM WMS W
+    LEFT JOIN WMS_OUT_Detail D ON D.INBSNO = W.GID
+    LEFT JOIN Import_Cargo C ON C.GID = W.CARGO_GID
+    WHERE ISNULL(W.ISDELETE, 0) = 0
+GO

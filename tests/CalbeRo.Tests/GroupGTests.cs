@@ -398,5 +398,19 @@ namespace CalbeRo.Tests
             Assert.Contains("删除成功", job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } }));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
         }
+    
+        [Fact]
+        public void ImportWarehouseLedgerListsAReceiptEnteredOnTheWarehouseScreen()
+        {
+            var job = new MvcJob("MvcShipping/WMSImportDetail");
+            string blno = WebSession.Unique("BLI");
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/WMS/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"测试客户\",\"GOODSNAME\":\"电解铜\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + blno + "\"}" },
+                { "WMSINBody", "[]" }, { "WMSINBodyDel", "[]" }, { "WMSRATEBody", "[]" }, { "WMSRATEBodyDel", "[]" } }));
+            string rows = job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", "v.BLNO='" + blno + "'");
+            Assert.Contains("\"total\": 1", rows);
+            Assert.Contains("电解铜", rows);
+            Assert.Contains("\"GOODSRKSL\": \"10.0000\"", rows);
+        }
     }
 }
