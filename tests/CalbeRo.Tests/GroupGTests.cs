@@ -76,13 +76,14 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void CustomsApplicationIsSavedListedLoadedAndDeleted()
+        public void CustomsApplicationIsSavedListedLoadedRefusedTwiceAndDeleted()
         {
             var job = new MvcJob("MvcShipping/MsOpApply");
             string bsno = WebSession.Unique("AP", 30);
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
             Assert.Contains(bsno, List(job, "BsNo='" + bsno + "'"));
             Assert.Contains("\"CUSTOMNO\": \"" + bsno, job.Call("GetData", "handle", "edit", "condition", "BsNo='" + bsno + "'"));
+            Assert.Contains("报关单号重复", job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"X" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BsNo\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE BSNO = @p0", bsno)));
         }
