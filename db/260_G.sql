@@ -316,3 +316,8 @@ CREATE VIEW [dbo].[vw_wms_detail_inner] AS
     INNER JOIN WMS_OUT O ON O.GID = D.OUTBSNO
     WHERE ISNULL(W.ISDELETE, 0) = 0 AND ISNULL(O.ISDELETE, 0) = 0
 GO
+
+-- A fee's settled amount starts at 0: the fee screens do not write it, and the reconciliation's
+-- fee list reads amount less settlement as a number.
+ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_Settlement] DEFAULT (0) FOR [Settlement]
+GO

@@ -413,5 +413,23 @@ namespace CalbeRo.Tests
             Assert.Contains("电解铜", rows);
             Assert.Contains("\"GOODSRKSL\": \"10.0000\"", rows);
         }
+    
+        [Fact]
+        public void ReconciliationTakesSingleFeesListsTheirBillAndGivesThemBack()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("明细客户"), fee;
+            string bsno = BillWithFee(job.Web, cust, 450, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"明细\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+
+            Assert.Contains("代理费", job.Call("GetFeeDetailList", "condition", "f.BSNO='" + bsno + "'", "isdebit", "否"));
+            Assert.Contains(Ok, job.Call("AddDetail", "duino", duino, "data", "[{\"BSNO\":\"" + bsno + "\",\"CH_ID\":\"" + fee + "\"}]", "isdebit", "否"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui_bill WHERE DUINO = @p0 AND BSNO = @p1", duino, bsno)));
+            Assert.Contains("\"RMBDR\": 450", job.Call("GetBillList", "condition", "d.DUINO='" + duino + "'", "sort", ""));
+
+            Assert.Contains(Ok, job.Call("DelDetail", "feesql", "GId='" + fee + "'", "duisql", "CH_ID='" + fee + "'"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM v_dui_fee WHERE DUINO = @p0", duino)));
+        }
     }
 }
