@@ -431,5 +431,25 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DelDetail", "feesql", "GId='" + fee + "'", "duisql", "CH_ID='" + fee + "'"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM v_dui_fee WHERE DUINO = @p0", duino)));
         }
+    
+        [Fact]
+        public void SeaBookingIsSubmittedAndAuditedIntoASeaExportBillWithItsContainers()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebSession.Unique("SO", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"COSCO\",\"ETD\":\"2024-06-10\"}";
+
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Contains(bsno, job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+
+            Assert.Contains(Ok, job.Call("AuditOrder", "data", booking, "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Equal("COSCO", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT SUM(CTNNUM) FROM op_ctn WHERE BSNO = @p0", bsno)));
+        }
     }
 }
