@@ -451,5 +451,16 @@ namespace CalbeRo.Tests
             Assert.Equal("COSCO", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT SUM(CTNNUM) FROM op_ctn WHERE BSNO = @p0", bsno)));
         }
+    
+        [Fact]
+        public void RailwayStationIsAddedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("R", 8);
+            Assert.Contains(Ok, job.Call("SavePort", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"PORTID\":\"" + code + "\",\"PORTENAME\":\"ALASHANKOU\",\"PORTCNAME\":\"阿拉山口\",\"ISBORDERPORT\":true}"));
+            Assert.Contains("阿拉山口", job.Call("GetPortList", "condition", "PORTID='" + code + "'", "sort", "", "isall", "true"));
+            Assert.Contains(Ok, job.Call("DeletePort", "data", gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railwayport WHERE GID = @p0", gid)));
+        }
     }
 }
