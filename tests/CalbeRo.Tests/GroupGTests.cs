@@ -462,5 +462,20 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeletePort", "data", gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railwayport WHERE GID = @p0", gid)));
         }
+    
+        [Fact]
+        public void AirImportHouseBillsAreAddedUnderTheMasterRefusedTwiceAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAiri");
+            string master = WebSession.Unique("AI", 30), fen = WebSession.Unique("AF", 30), hbl = WebSession.Unique("HB");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + master + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5}"));
+            string house = "[{\"BSNO\":\"" + fen + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"" + fen + "\",\"HBLNO\":\"" + hbl + "\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"BLTYPE\":\"空运分票\"}]";
+            Assert.Contains(Ok, job.Call("SaveFen", "bsno", master, "fenbody", house));
+            Assert.Contains(hbl, job.Call("GetFenList", "start", "0", "limit", "20", "sort", "", "condition", "B.MASTERNO='" + master + "' AND B.BSNO<>B.MASTERNO"));
+            Assert.Contains("分提单号重复", job.Call("SaveFen", "bsno", master, "fenbody", house.Replace(fen, fen + "X")));
+            Assert.Contains(Ok, job.Call("DeleteFen", "fenbody", "[{\"BSNO\":\"" + fen + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airi WHERE BSNO = @p0", fen)));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + master + "\"}"));
+        }
     }
 }
