@@ -140,7 +140,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void ClientIsAddedRefusedTwiceAndNotDeletedWhileABillUsesIt()
+        public void ClientIsAddedWithAContactRefusedTwiceAndNotDeletedWhileABillUsesIt()
         {
             var job = new MvcJob("MvcShipping/MsInfoClient");
             string name = WebSession.Unique("客户"), gid = Guid.NewGuid().ToString();
@@ -150,10 +150,15 @@ namespace CalbeRo.Tests
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("客户简称重复", job.Call("Save", "opstatus", "add", "data", client.Replace(gid, Guid.NewGuid().ToString()).Replace("有限公司", "集团"), "data2", "{}", "body", "[]"));
 
-            string bsno = WebSession.Unique("OT", 30);
-            WebSession.Execute("INSERT INTO op_other (BSNO, CUSTOMERNAME) VALUES (@p0, @p1)", bsno, name);
+            string contact = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveContact", "opstatus", "add", "data", "{\"GID\":\"" + contact + "\",\"LINKID\":\"" + gid + "\",\"SHOWNAME\":\"李四\",\"TEL\":\"021-1\"}"));
+            Assert.Contains("李四", job.Call("GetContactDataList", "condition", "LINKID='" + gid + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeleteContact", "data", "{\"GID\":\"" + contact + "\"}"));
+
+            string fee, bsno = BillWithFee(job.Web, name, 10, out fee);
             Assert.Contains("此客户已被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
-            WebSession.Execute("DELETE FROM op_other WHERE BSNO = @p0", bsno);
+            job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } });
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpOther/Delete", new Dictionary<string, string> { { "data", "{\"BSNO\":\"" + bsno + "\"}" } }));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
         }
