@@ -292,7 +292,7 @@ namespace CalbeRo.Tests
         }
     
         [Fact]
-        public void BulkTruckDetailsCountInTheStationStockOnceAuditedAndSetTheOverWeight()
+        public void BulkTruckDetailsAndCorrectionsCountInTheStationStockOnceAuditedAndSetTheOverWeight()
         {
             var job = new MvcJob("MvcShipping/MsOpBulk");
             string bsno = WebSession.Unique("BK", 30), station = WebSession.Unique("站");
@@ -305,6 +305,12 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("AuditDetail", "bsno", bsno, "audit", "true"));
             Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
             Assert.Contains(bsno, job.Call("GetStationKcDetail", "condition", "STATIONNO='" + station + "'", "sort", ""));
+
+            string fix = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveKcModify", "opstatus", "add", "data", "{\"GID\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\",\"BSDATE\":\"2024-06-06\",\"PKGS\":0,\"KGS\":-5,\"REMARK\":\"盘亏\"}"));
+            Assert.Contains("\"KGS\": 55", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
+            Assert.Contains(Ok, job.Call("DeleteKcModify", "data", "{\"BSNO\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\"}"));
+            Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
         }
     
         [Fact]
