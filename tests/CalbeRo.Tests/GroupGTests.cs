@@ -488,5 +488,21 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airi WHERE BSNO = @p0", fen)));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + master + "\"}"));
         }
+    
+        [Fact]
+        public void BranchBookingIsSubmittedAndTurnedIntoASeaExportBill()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"BILLTYPE\":1,\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"MSC\",\"ETD\":\"2024-06-10\"}";
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Contains(bsno, job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'", "billtype", "1"));
+            Assert.Contains(Ok, job.Call("AddSeae", "data", "[" + booking + "]", "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+            Assert.Equal("MSC", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+        }
     }
 }
