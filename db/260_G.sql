@@ -73,9 +73,17 @@ GO
 ALTER TABLE [dbo].[crm_seaeorder] ADD [AMSCONSIGNEE] nvarchar(max) NULL
 GO
 
--- A client's STATUS is 0 (in use) until the client screen's code sets it: the client model does
--- not write the column, and the client list reads it as a number.
+-- A client's STATUS is 0 (in use) until the client screen's code sets it, and its credit limits
+-- and dollar rate are 0 until entered: the client model does not write the status, and the
+-- client and exchange-unit lists read all five as numbers (clients entered before, as the seeded
+-- one, get the same).
 ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_STATUS] DEFAULT (0) FOR [STATUS]
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_USDMaxAmountCredit] DEFAULT (0) FOR [USDMaxAmountCredit]
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_RMBMaxAmountCredit] DEFAULT (0) FOR [RMBMaxAmountCredit]
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_MaxAmountCredit] DEFAULT (0) FOR [MaxAmountCredit]
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_USDExchangeRate] DEFAULT (0) FOR [USDExchangeRate]
+UPDATE info_client SET STATUS = ISNULL(STATUS, 0), USDMaxAmountCredit = ISNULL(USDMaxAmountCredit, 0), RMBMaxAmountCredit = ISNULL(RMBMaxAmountCredit, 0)
+     , MaxAmountCredit = ISNULL(MaxAmountCredit, 0), USDExchangeRate = ISNULL(USDExchangeRate, 0)
 GO
 
 -- A customs service starts 未完成 (not finished), as its model does: the model finds the row by

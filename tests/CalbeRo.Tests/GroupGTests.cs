@@ -134,6 +134,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, saved);
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client WHERE SHORTNAME = @p0", name));
             Assert.Contains(name + "有限公司", List(job, "SHORTNAME='" + name + "'"));
+            Assert.Contains("测试客户有限公司", List(job, ""));
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains(Ok, job.Call("Delete", "GID", gid, "SHORTNAME", name));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
@@ -147,6 +148,7 @@ namespace CalbeRo.Tests
             string client = "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}";
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", client, "data2", "{}", "body", "[]"));
             Assert.Contains(name + "有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "SHORTNAME='" + name + "'"));
+            Assert.Contains("\"SHORTNAME\": \"测试客户\"", job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", ""));
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("客户简称重复", job.Call("Save", "opstatus", "add", "data", client.Replace(gid, Guid.NewGuid().ToString()).Replace("有限公司", "集团"), "data2", "{}", "body", "[]"));
 
