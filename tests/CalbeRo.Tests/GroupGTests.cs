@@ -126,7 +126,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void ExchangeUnitIsAddedListedLoadedAndDeleted()
+        public void ExchangeUnitIsAddedWithAContactListedLoadedAndDeleted()
         {
             var job = new MvcJob("MvcShipping/MsExchangesUnit");
             string name = WebSession.Unique("往来");
@@ -136,6 +136,10 @@ namespace CalbeRo.Tests
             Assert.Contains(name + "有限公司", List(job, "SHORTNAME='" + name + "'"));
             Assert.Contains("测试客户有限公司", List(job, ""));
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SaveContact", "LINKID", gid, "body", "[{\"GID\":\"*\",\"SHOWNAME\":\"王五\",\"MOBILE\":\"139\"}]"));
+            string contact = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0", gid));
+            Assert.Contains("王五", job.Call("GetDataListContact", "start", "0", "limit", "20", "sort", "", "condition", "LINKID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("DeleteContact", "LINKID", gid, "data", "{\"GID\":\"" + contact + "\"}"));
             Assert.Contains(Ok, job.Call("Delete", "GID", gid, "SHORTNAME", name));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
         }
