@@ -510,5 +510,18 @@ namespace CalbeRo.Tests
             Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
             Assert.Equal("MSC", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
         }
+    
+        [Theory]
+        [InlineData("SaveYard", "GetYardData", "入货通知")]
+        [InlineData("SaveSur", "GetSurData", "电放保函")]
+        public void LetterOfABillIsSavedWithItsParticularsAndLoaded(string save, string load, string letter)
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            string bsno = WebSession.Unique("LT", 30), remark = WebSession.Unique("备注");
+            Assert.Contains(Ok, job.Call(save, "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\"}", "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"REMARK\":\"" + remark + "\"}"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter WHERE BSNO = @p0", bsno));
+            Assert.Contains(letter, job.Call("GetData", "condition", "LE_ID='" + id + "'"));
+            Assert.Contains(remark, job.Call(load, "condition", "LE_ID='" + id + "'"));
+        }
     }
 }
