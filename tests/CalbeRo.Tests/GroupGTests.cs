@@ -18,9 +18,9 @@ namespace CalbeRo.Tests
             return web;
         }
 
-        static string List(MvcJob job, string condition, string action = "GetDataList")
+        static string List(MvcJob job, string condition)
         {
-            return job.Call(action, "start", "0", "limit", "20", "sort", "", "condition", condition, "load", "");
+            return job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition, "load", "");
         }
 
         [Fact]
