@@ -523,5 +523,19 @@ namespace CalbeRo.Tests
             Assert.Contains(letter, job.Call("GetData", "condition", "LE_ID='" + id + "'"));
             Assert.Contains(remark, job.Call(load, "condition", "LE_ID='" + id + "'"));
         }
+    
+        [Fact]
+        public void RailwayWaybillIsSavedWithItsTrainsListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string bsno = WebSession.Unique("RW", 30), train = WebSession.Unique("X", 8);
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"*\",\"SORTNO\":1,\"TRAINNO\":\"" + train + "\",\"KGS\":10,\"SHAFTNUM\":4,\"TRAINKGS\":20,\"AFTERKGS\":0,\"AFTERPKGS\":0}]", "bodyroad", "[]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_railway_bill WHERE BSNO = @p0", bsno));
+            Assert.Contains(id, job.Call("GetBillList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(train, job.Call("GetBodyTrainList", "condition", "BSNO='" + id + "'"));
+            Assert.Contains(Ok, job.Call("BillDelete", "data", "{\"AS_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill WHERE AS_ID = @p0", id)));
+        }
     }
 }
