@@ -218,7 +218,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void AirReceiptBatchIsSavedListedAndLoaded()
+        public void AirReceiptBatchIsSavedListedLoadedAndItsReceiptsKeepTheirHistory()
         {
             var job = new MvcJob("MvcShipping/MsOpAirn_RECEIPTWMS");
             string code = WebSession.Unique("R", 6);
@@ -226,6 +226,12 @@ namespace CalbeRo.Tests
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_airn_RECEIPTWMS WHERE FIRSTCODE = @p0", code));
             Assert.Contains(gid, List(job, "FIRSTCODE='" + code + "'"));
             Assert.Contains(code, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+
+            string receipt = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"STARTNO\":\"1\",\"ENDNO\":\"10\",\"RCOUNT\":\"10\"}",
+                "DetailBody", "[{\"GID\":\"" + receipt + "\",\"BSNO\":\"*\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"RECEIPTNO\":\"" + code + "0001\",\"RTYPE\":\"1\"}]", "DetailDelBody", "[]"));
+            Assert.Contains(code + "0001", job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + gid + "'"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airn_RECEIPTDO WHERE R_GID = @p0", receipt)));
         }
 
         [Theory]
