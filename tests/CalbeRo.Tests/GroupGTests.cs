@@ -1,0 +1,547 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group G: MvcShipping's bills, operations, fees and warehouse screens, opened from the menu.</summary>
+    public class GroupGTests
+    {
+        const string Ok = "\"Success\": true";
+
+        /// <summary>Signs in, finds a screen that is not an Index on the menu and opens it.</summary>
+        static WebSession Screen(string path)
+        {
+            var web = new WebSession();
+            Assert.Contains("/" + path, web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get(path));
+            return web;
+        }
+
+        static string List(MvcJob job, string condition)
+        {
+            return job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition, "load", "");
+        }
+
+        [Fact]
+        public void AirImportBillIsSavedListedLoadedRefusedTwiceAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAiri");
+            string bsno = WebSession.Unique("AI", 30), mblno = WebSession.Unique("MB");
+            string bill = "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"HBLNO\":\"\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", bill, "data2", "{\"PKGS\":5,\"KGS\":120}"));
+            Assert.Contains(bsno, List(job, "B.MBLNO='" + mblno + "'"));
+            Assert.Contains("\"KGS\": 120", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains("主提单号重复", job.Call("Save", "opstatus", "add", "data", bill.Replace(bsno, bsno + "B"), "data2", "{}"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airi WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void OtherBusinessBillIsSavedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpOther");
+            string bsno = WebSession.Unique("OT", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"GOODSNAME\":\"钢材\"}"));
+            Assert.Contains(bsno, List(job, "BSNO='" + bsno + "'"));
+            Assert.Contains("钢材", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_other WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void BulkBillIsSavedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string bsno = WebSession.Unique("BK", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"GOODSNAME\":\"煤炭\"}"));
+            Assert.Contains(bsno, List(job, "BSNO='" + bsno + "'"));
+            Assert.Contains("煤炭", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_bulk WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void RailwayBillIsSavedListedWithItsLockStateLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string bsno = WebSession.Unique("RW", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"TRAINNO\":\"X8001\"}", "data2", "{}", "body", "[]", "ctnbody", "[]"));
+            string list = List(job, "BSNO='" + bsno + "'");
+            Assert.Contains(bsno, list);
+            Assert.Contains("\"BSSTATUSREF\": \"未锁定\"", list);
+            Assert.Contains("X8001", job.Call("GetData", "handle", "edit", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void CustomsApplicationIsSavedListedLoadedRefusedTwiceAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpApply");
+            string bsno = WebSession.Unique("AP", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
+            Assert.Contains(bsno, List(job, "BsNo='" + bsno + "'"));
+            Assert.Contains("\"CUSTOMNO\": \"" + bsno, job.Call("GetData", "handle", "edit", "condition", "BsNo='" + bsno + "'"));
+            Assert.Contains("报关单号重复", job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"X" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BsNo\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE BSNO = @p0", bsno)));
+        }
+            [Fact]
+        public void OperationStatusesOfABillAreSavedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpStatus");
+            string bsno = WebSession.Unique("ST", 30);
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "body", "[{\"ST_ID\":\"\",\"BSNO\":\"*\",\"STATUS\":\"已订舱\",\"ISCOMP\":true,\"COMPTIME\":\"2024-06-01\",\"ORDNO\":1}]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT ST_ID FROM op_status WHERE BSNO = @p0", bsno));
+            Assert.Contains("已订舱", job.Call("GetListData", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "bsno", bsno, "data", "[{\"ST_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_status WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void CustomsServiceIsSavedWithItsStepsLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpApplyService");
+            string bsno = WebSession.Unique("SV", 30);
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"GID\":\"" + Guid.NewGuid() + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\",\"WORK\":\"递单\"}]"));
+            Assert.Contains("未完成", job.Call("GetData", "handle", "edit", "BsNo", bsno, "OPField", "SERVICE1"));
+            Assert.Contains("递单", job.Call("GetServiceDetailList", "BsNo", bsno, "OPField", "SERVICE1", "sort", ""));
+            Assert.Contains(bsno, List(job, "BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply_service WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void WarehousePricesAreEnteredInTheGridListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/WMSPrice");
+            string cust = WebSession.Unique("客户");
+            Assert.Contains(Ok, job.Call("SaveList", "data", "[{\"GID\":\"*\",\"CUSTOMERNAME\":\"" + cust + "\",\"PRICEDATE\":\"2024-06-01T00:00:00\",\"PRICE_PAY\":\"1.5\",\"PRICE_RECV\":\"2.5\",\"remark\":\"\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wmsPrice WHERE CUSTOMERNAME = @p0", cust));
+            Assert.Contains("2.5", List(job, "CUSTOMERNAME='" + cust + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
+            Assert.Contains("\"count\": 0", List(job, "CUSTOMERNAME='" + cust + "'"));
+        }
+
+        [Fact]
+        public void ExchangeUnitIsAddedWithAContactListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsExchangesUnit");
+            string name = WebSession.Unique("往来");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}", "data2", "{\"ADDR\":\"上海\"}", "data3", "{\"TEL\":\"021\"}", "data4", "{\"FAX\":\"022\"}", "data5", "{\"EMAIL\":\"a@b.c\"}", "data6", "{\"WEB\":\"w\"}", "data7", "{\"REMARK\":\"r\"}");
+            Assert.Contains(Ok, saved);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client WHERE SHORTNAME = @p0", name));
+            Assert.Contains(name + "有限公司", List(job, "SHORTNAME='" + name + "'"));
+            Assert.Contains("测试客户有限公司", List(job, ""));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SaveContact", "LINKID", gid, "body", "[{\"GID\":\"*\",\"SHOWNAME\":\"王五\",\"MOBILE\":\"139\"}]"));
+            string contact = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0", gid));
+            Assert.Contains("王五", job.Call("GetDataListContact", "start", "0", "limit", "20", "sort", "", "condition", "LINKID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("DeleteContact", "LINKID", gid, "data", "{\"GID\":\"" + contact + "\"}"));
+            Assert.Contains(Ok, job.Call("Delete", "GID", gid, "SHORTNAME", name));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ClientIsAddedWithAContactRefusedTwiceAndNotDeletedWhileABillUsesIt()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string name = WebSession.Unique("客户"), gid = Guid.NewGuid().ToString();
+            string client = "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", client, "data2", "{}", "body", "[]"));
+            Assert.Contains(name + "有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "SHORTNAME='" + name + "'"));
+            Assert.Contains("\"SHORTNAME\": \"测试客户\"", job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", ""));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains("客户简称重复", job.Call("Save", "opstatus", "add", "data", client.Replace(gid, Guid.NewGuid().ToString()).Replace("有限公司", "集团"), "data2", "{}", "body", "[]"));
+
+            string contact = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveContact", "opstatus", "add", "data", "{\"GID\":\"" + contact + "\",\"LINKID\":\"" + gid + "\",\"SHOWNAME\":\"李四\",\"TEL\":\"021-1\"}"));
+            Assert.Contains("李四", job.Call("GetContactDataList", "condition", "LINKID='" + gid + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeleteContact", "data", "{\"GID\":\"" + contact + "\"}"));
+
+            string fee, bsno = BillWithFee(job.Web, name, 10, out fee);
+            Assert.Contains("此客户已被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
+            job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } });
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpOther/Delete", new Dictionary<string, string> { { "data", "{\"BSNO\":\"" + bsno + "\"}" } }));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void SeaBookingIsNumberedSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebSession.Unique("SO", 30);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]");
+            Assert.Contains(Ok, saved);
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+            Assert.False(string.IsNullOrEmpty(ordno));
+            Assert.Contains("40HQ", job.Call("GetBodyList", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains(bsno, List(job, "B.BSNO='" + bsno + "'"));
+            Assert.Contains("COSCO", job.Call("GetData", "handle", "edit", "condition", "B.BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_seaeorderctn WHERE ORDNO = @p0", ordno)));
+        }
+    
+        [Fact]
+        public void ManifestIsSavedWithItsContainersListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string mfno = WebSession.Unique("MF", 30), ctn = Guid.NewGuid().ToString(), bsno = WebSession.Unique("SE", 30);
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}" },
+                { "data2", "{\"VESSEL\":\"EVER\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[{\"CTN_ID\":\"" + bsno + "\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":1}]" } }));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"MFNO\":\"" + mfno + "\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + mfno + "\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"EVER\"}",
+                "body", "[{\"CTN_ID\":\"" + ctn + "\",\"MFNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":1,\"KGS\":100,\"CBM\":10,\"GOODVALUE\":0,\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\"}]", "cargobody", "[]"));
+            Assert.Contains("M" + mfno, List(job, "MFNO='" + mfno + "'"));
+            Assert.Contains("TOYS", job.Call("GetBodyList", "condition", "MFNO='" + mfno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"MFNO\":\"" + mfno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi_ctn WHERE MFNO = @p0", mfno)));
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Delete", new Dictionary<string, string> { { "data", "{\"BSNO\":\"" + bsno + "\"}" } }));
+        }
+
+        [Fact]
+        public void AirFreightPlanIsSavedWithItsRatesListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_Freight");
+            string name = WebSession.Unique("运价");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"DESCRIPTION\":\"" + name + "\",\"CUSTOMERNAME\":\"测试客户\",\"STARTDATE\":\"2024-06-01\",\"ENDDATE\":\"2024-12-31\"}",
+                "CargoBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"PLAN_GID\":\"\",\"CARGO_NAME\":\"普货\",\"MINFEE\":\"300\",\"W_100\":\"12.5\"}]", "CargoDelBody", "[]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", name));
+            Assert.Contains(gid, List(job, "DESCRIPTION='" + name + "'"));
+            Assert.Contains("12.5", job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "PLAN_GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}", "USERID", ""));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM OpAirn_Freight_Detail WHERE PLAN_GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void AirReceiptBatchIsSavedListedLoadedAndItsReceiptsKeepTheirHistory()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_RECEIPTWMS");
+            string code = WebSession.Unique("R", 6);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"STARTNO\":\"1\",\"ENDNO\":\"10\",\"RCOUNT\":\"10\"}", "DetailBody", "", "DetailDelBody", ""));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_airn_RECEIPTWMS WHERE FIRSTCODE = @p0", code));
+            Assert.Contains(gid, List(job, "FIRSTCODE='" + code + "'"));
+            Assert.Contains(code, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+
+            string receipt = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"STARTNO\":\"1\",\"ENDNO\":\"10\",\"RCOUNT\":\"10\"}",
+                "DetailBody", "[{\"GID\":\"" + receipt + "\",\"BSNO\":\"*\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"RECEIPTNO\":\"" + code + "0001\",\"RTYPE\":\"1\"}]", "DetailDelBody", "[]"));
+            Assert.Contains(code + "0001", job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + gid + "'"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airn_RECEIPTDO WHERE R_GID = @p0", receipt)));
+        }
+
+        [Theory]
+        [InlineData("MvcShipping/MsOpAirn_Main")]
+        [InlineData("MvcShipping/WMSMain")]
+        [InlineData("MvcShipping/WMSOUTMain")]
+        public void FrameScreenOpensFromTheMenuWithItsEditForm(string screen)
+        {
+            var job = new MvcJob(screen);
+            Assert.Contains("<form", job.Web.Get(screen + "/Edit"));
+        }
+    
+        /// <summary>An other-business bill of the customer with one receivable fee, entered through their screens.</summary>
+        static string BillWithFee(WebSession web, string customer, decimal amount, out string feeGid)
+        {
+            string bsno = WebSession.Unique("OT", 30);
+            feeGid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpOther/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"" + customer + "\"}" }, { "data2", "{}" } }));
+            string fee = "[{\"GId\":\"" + feeGid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Unit\":\"票\",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"Amount\":" + amount + ",\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]";
+            Assert.Contains(Ok, web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fee } }));
+            return bsno;
+        }
+
+        [Fact]
+        public void ReconciliationTakesABillsFeesTotalsThemLocksAndIsDeletedReleasingThem()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("对账客户"), fee;
+            string bsno = BillWithFee(job.Web, cust, 800, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"六月对账\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+            Assert.StartsWith("DZ", duino);
+
+            Assert.Contains(bsno, job.Call("GetAddBillList", "start", "0", "limit", "20", "sort", "", "condition", "b.BSNO='" + bsno + "'", "duicondition", "", "isdebit", "0"));
+            Assert.Contains(Ok, job.Call("AddBill", "duino", duino, "duicust", cust, "data", "[]", "feesql", " F.BSNO='" + bsno + "'"));
+            Assert.Equal(duino, Convert.ToString(WebSession.Scalar("SELECT DEBITNO FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Contains("\"RMBDR\": 800", List(job, "DUINO='" + duino + "'"));
+            Assert.Contains(bsno, job.Call("GetBillList", "condition", "d.DUINO='" + duino + "'", "sort", ""));
+            Assert.Contains("代理费", job.Call("GetDetailList", "condition", "f.DUINO='" + duino + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("Lock", "bill", duino));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT BILLSTATUS FROM ch_dui WHERE DUINO = @p0", duino)));
+            Assert.Contains("\"Success\": true", job.Call("UnLock", "bill", duino));
+
+            Assert.Contains(Ok, job.Call("Delete", "duino", duino, "feesql", "BSNO='" + bsno + "'", "data", "{\"DUINO\":\"" + duino + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE DUINO = @p0", duino)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0 AND ISDEBIT = 1", fee)));
+        }
+    
+        [Fact]
+        public void BranchBookingIsNumberedSavedWithItsContainersAndArrivalNoticeListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":3}]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            Assert.StartsWith("SB", ordno);
+            Assert.Contains(bsno, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'", "billtype", "1", "ortype", "0"));
+            Assert.Contains("20GP", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+
+            string arrival = "{\"GID\":\"*\",\"ORDNO\":\"" + ordno + "\",\"REFNO\":\"" + ordno + "\",\"MBLNO\":\"M" + ordno + "\",\"ETA\":\"2024-07-01\",\"MARKS\":\"N/M\"}";
+            Assert.Contains(Ok, job.Call("SaveArrival", "opstatus", "add", "data", arrival,
+                "fee", "[{\"FEEID\":\"\",\"ORDNO\":\"*\",\"FeeName\":\"THC\",\"Unit\":\"票\",\"UnitPrice\":1000,\"Quantity\":2,\"AmountJpy\":2000,\"AmountUsd\":15,\"Currency\":\"JPY\",\"EXCHANGERATE\":1,\"SORT\":1}]"));
+            Assert.Equal(2000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTJPY FROM op_sub_seaorder_arrival WHERE ORDNO = @p0", ordno)));
+            Assert.Contains("THC", job.Call("GetArrivalFeeList", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+        }
+    
+        [Fact]
+        public void BulkTruckDetailsAndCorrectionsCountInTheStationStockOnceAuditedAndSetTheOverWeight()
+        {
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string bsno = WebSession.Unique("BK", 30), station = WebSession.Unique("站");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"KGS\":50,\"PKGS\":2}", "data2", "{}"));
+            Assert.Contains(Ok, job.Call("SaveDetail", "bsno", bsno, "body", "[{\"BSNO\":\"*\",\"SerialNo\":1,\"ISTRAIN\":false,\"TRUCKNO\":\"沪A001\",\"EXPDATE\":\"\\\"2024-06-05T00:00:00\",\"STATIONNO\":\"" + station + "\",\"PKGS\":2,\"KGS\":60}]"));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT OVERKGS FROM op_bulk WHERE BSNO = @p0", bsno)));
+            Assert.Contains("沪A001", job.Call("GetBodyList", "condition", "BSNO='" + bsno + "'"));
+            Assert.DoesNotContain(station, job.Call("GetStationKcList", "condition", "STATIONNO='" + station + "'"));
+
+            Assert.Contains(Ok, job.Call("AuditDetail", "bsno", bsno, "audit", "true"));
+            Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
+            Assert.Contains(bsno, job.Call("GetStationKcDetail", "condition", "STATIONNO='" + station + "'", "sort", ""));
+
+            string fix = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveKcModify", "opstatus", "add", "data", "{\"GID\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\",\"BSDATE\":\"2024-06-06\",\"PKGS\":0,\"KGS\":-5,\"REMARK\":\"盘亏\"}"));
+            Assert.Contains("\"KGS\": 55", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
+            Assert.Contains(Ok, job.Call("DeleteKcModify", "data", "{\"BSNO\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\"}"));
+            Assert.Contains("\"KGS\": 60", job.Call("GetStationKc", "condition", "STATIONNO='" + station + "'"));
+        }
+    
+        [Fact]
+        public void DocumentsHandedOverOnABillAreListedInTheReportAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("单证客户"), bsno = BillWithFee(web, cust, 100, out fee), no = WebSession.Unique("RC");
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Save", new Dictionary<string, string> { { "BSNO", bsno },
+                { "OpReceiptbody", "[{\"GID\":\"\",\"BSNO\":\"*\",\"RECEIPTNO\":\"" + no + "\",\"RECEIPTTYPE\":\"提单\",\"SEND_MAN\":\"张三\",\"TRANCER\":\"顺丰\",\"TRANCNO\":\"SF1\",\"ISREPEAT\":false,\"ISRECEIVE\":false}]" } }));
+            Assert.Contains(no, web.Post("MvcShipping/MsOpReceipt/GetDataList", new Dictionary<string, string> { { "billno", bsno }, { "optype", "op_other" } }));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_receipt WHERE RECEIPTNO = @p0", no));
+
+            var report = Screen("MvcShipping/RptOpReceipt/RptOpReceiptIndex");
+            string rows = report.Post("MvcShipping/RptOpReceipt/GetDataList", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "RECEIPTNO='" + no + "'" } });
+            Assert.Contains(cust, rows);
+            Assert.Contains("\"CREATEUSER_NAME\"", rows);
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Delete", new Dictionary<string, string> { { "BSNO", bsno }, { "data", gid } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE RECEIPTNO = @p0", no)));
+        }
+    
+        [Fact]
+        public void BillProfitIsSummedFromItsFeesByCustomerAndInTotal()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("利润客户"), bsno = BillWithFee(web, cust, 1200, out fee);
+            string gain = web.Post("MvcShipping/MsChFee/GetGainData", new Dictionary<string, string> { { "bsno", bsno } });
+            Assert.Contains("\"CUSTOMERNAME\": \"" + cust + "\"", gain);
+            Assert.Contains("\"CUSTOMERNAME\": \"合计\"", gain);
+            Assert.Contains("\"RMBPROFIT\": 1200", gain);
+            Assert.Contains("1200", web.Post("MvcShipping/MsChFee/GetOPGainList", new Dictionary<string, string> { { "bsno", bsno } }));
+        }
+    
+        [Fact]
+        public void ShipperIsAddedOnTheClientScreenPickedOnASeaBillAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string id = Guid.NewGuid().ToString(), code = WebSession.Unique("SH");
+            Assert.Contains(Ok, job.Call("SaveShipper", "opstatus", "add", "data", "{\"SHIPPERID\":\"" + id + "\",\"CODENAME\":\"" + code + "\",\"SHORTNAME\":\"ACME\",\"SHIPPERDETAIL\":\"ACME LTD\\nSHANGHAI\",\"SHIPPERTYPE\":1}"));
+            Assert.Contains("ACME LTD", job.Call("GetShipperDataList", "condition", "SHIPPERID='" + id + "'"));
+            Assert.Contains("\"CodeAndName\": \"" + code + "-ACME\"", job.Web.Post("MvcShipping/MsOpSeae/GetShipperList", new Dictionary<string, string> { { "condition", "CODENAME='" + code + "'" } }));
+            Assert.Contains(Ok, job.Call("DeleteShipper", "data", "{\"SHIPPERID\":\"" + id + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_shipper WHERE SHIPPERID = @p0", id)));
+        }
+    
+        [Fact]
+        public void BaseInfoListsTheUsersModuleTreeCustomersAndUsers()
+        {
+            var job = new MvcJob("MvcShipping/MsBaseInfo");
+            string tree = job.Call("GetProParentModuTreeList", "PARENTID", "G0000000-0000-0000-0036-000000000000");
+            Assert.Contains("~/MvcShipping/MsOpAiri/Index", tree);
+            Assert.DoesNotContain("~/MvcShipping/MsOpSeae/Index", tree);
+            Assert.Contains("\"DESCRIPTION\": \"业务操作\"", job.Call("GetProModuTreeList", "condition", ""));
+            Assert.Contains("测试客户", job.Call("GetCustomerRefList", "condition", ""));
+            Assert.Contains("\"DEPTNAME\":\"操作部\"", job.Call("GetUserBaseList", "condition", ""));
+        }
+    
+        [Fact]
+        public void TruckLetterOfABillIsSavedListedLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            string bsno = WebSession.Unique("LT", 30);
+            string saved = job.Call("SaveTruck", "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\"}",
+                "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"TRUCK\":\"顺达车队\",\"TRUCKFEE\":\"\"}");
+            Assert.Contains(Ok, saved);
+            string id = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter WHERE BSNO = @p0", bsno));
+            Assert.Contains("派车通知", job.Call("GetListData", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains("顺达车队", job.Call("GetTruckData", "condition", "LE_ID='" + id + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"LE_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE BSNO = @p0", bsno)));
+        }
+    
+        [Fact]
+        public void FeeScreensFindTheirBillsOfEveryKindWithTheirFees()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("费用客户"), other = BillWithFee(web, cust, 300, out fee);
+            string bills = web.Post("MvcShipping/MsOpBill/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "BSNO='" + other + "'" } });
+            Assert.Contains("\"OPLB\": \"op_other\"", bills);
+            Assert.Contains(cust, web.Post("MvcShipping/MsOpBill/GetBLData", new Dictionary<string, string> { { "condition", "BSNO='" + other + "'" } }));
+
+            string sea = WebSession.Unique("SE", 30), import = WebSession.Unique("SI", 30);
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + sea + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"" + cust + "\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}" }, { "data2", "{\"VESSEL\":\"COSCO\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } }));
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpZenmerio/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + import + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"" + cust + "\"}" }, { "data2", "{\"VESSEL\":\"EVER\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } }));
+            Assert.Contains(sea, web.Post("MvcShipping/MsSeaeFee/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CUSTOMERNAME='" + cust + "'" } }));
+            Assert.Contains(import, web.Post("MvcShipping/MsZenmerioFee/GetBLListData", new Dictionary<string, string> { { "start", "0" }, { "limit", "20" }, { "sort", "" }, { "condition", "CUSTOMERNAME='" + cust + "'" } }));
+            Assert.Contains(cust, web.Post("MvcShipping/MsZenmerioFee/GetBLData", new Dictionary<string, string> { { "condition", "BSNO='" + import + "'" } }));
+        }
+    
+        [Fact]
+        public void BillWithFeesIsNotDeletedUntilItsFeesAre()
+        {
+            var job = new MvcJob("MvcShipping/MsOpOther");
+            string fee, bsno = BillWithFee(job.Web, "测试客户", 50, out fee);
+            Assert.Contains("存在费用", job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Contains("删除成功", job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } }));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\"}"));
+        }
+    
+        [Fact]
+        public void ImportWarehouseLedgerListsAReceiptEnteredOnTheWarehouseScreen()
+        {
+            var job = new MvcJob("MvcShipping/WMSImportDetail");
+            string blno = WebSession.Unique("BLI");
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/WMS/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"测试客户\",\"GOODSNAME\":\"电解铜\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + blno + "\"}" },
+                { "WMSINBody", "[]" }, { "WMSINBodyDel", "[]" }, { "WMSRATEBody", "[]" }, { "WMSRATEBodyDel", "[]" } }));
+            string rows = job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", "v.BLNO='" + blno + "'");
+            Assert.Contains("\"total\": 1", rows);
+            Assert.Contains("电解铜", rows);
+            Assert.Contains("\"GOODSRKSL\": \"10.0000\"", rows);
+        }
+    
+        [Fact]
+        public void ReconciliationTakesSingleFeesListsTheirBillAndGivesThemBack()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("明细客户"), fee;
+            string bsno = BillWithFee(job.Web, cust, 450, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"明细\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+
+            Assert.Contains("代理费", job.Call("GetFeeDetailList", "condition", "f.BSNO='" + bsno + "'", "isdebit", "否"));
+            Assert.Contains(Ok, job.Call("AddDetail", "duino", duino, "data", "[{\"BSNO\":\"" + bsno + "\",\"CH_ID\":\"" + fee + "\"}]", "isdebit", "否"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui_bill WHERE DUINO = @p0 AND BSNO = @p1", duino, bsno)));
+            Assert.Contains("\"RMBDR\": 450", job.Call("GetBillList", "condition", "d.DUINO='" + duino + "'", "sort", ""));
+
+            Assert.Contains(Ok, job.Call("DelDetail", "feesql", "GId='" + fee + "'", "duisql", "CH_ID='" + fee + "'"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM v_dui_fee WHERE DUINO = @p0", duino)));
+        }
+    
+        [Fact]
+        public void SeaBookingIsSubmittedAndAuditedIntoASeaExportBillWithItsContainers()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebSession.Unique("SO", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"COSCO\",\"ETD\":\"2024-06-10\"}";
+
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Contains(bsno, job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+
+            Assert.Contains(Ok, job.Call("AuditOrder", "data", booking, "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Equal("COSCO", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT SUM(CTNNUM) FROM op_ctn WHERE BSNO = @p0", bsno)));
+        }
+    
+        [Fact]
+        public void RailwayStationIsAddedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string gid = Guid.NewGuid().ToString(), code = WebSession.Unique("R", 8);
+            Assert.Contains(Ok, job.Call("SavePort", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"PORTID\":\"" + code + "\",\"PORTENAME\":\"ALASHANKOU\",\"PORTCNAME\":\"阿拉山口\",\"ISBORDERPORT\":true}"));
+            Assert.Contains("阿拉山口", job.Call("GetPortList", "condition", "PORTID='" + code + "'", "sort", "", "isall", "true"));
+            Assert.Contains(Ok, job.Call("DeletePort", "data", gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railwayport WHERE GID = @p0", gid)));
+        }
+    
+        [Fact]
+        public void AirImportHouseBillsAreAddedUnderTheMasterRefusedTwiceAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAiri");
+            string master = WebSession.Unique("AI", 30), fen = WebSession.Unique("AF", 30), hbl = WebSession.Unique("HB");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + master + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5}"));
+            string house = "[{\"BSNO\":\"" + fen + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"" + fen + "\",\"HBLNO\":\"" + hbl + "\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"BLTYPE\":\"空运分票\"}]";
+            Assert.Contains(Ok, job.Call("SaveFen", "bsno", master, "fenbody", house));
+            Assert.Contains(hbl, job.Call("GetFenList", "start", "0", "limit", "20", "sort", "", "condition", "B.MASTERNO='" + master + "' AND B.BSNO<>B.MASTERNO"));
+            Assert.Contains("分提单号重复", job.Call("SaveFen", "bsno", master, "fenbody", house.Replace(fen, fen + "X")));
+            Assert.Contains(Ok, job.Call("DeleteFen", "fenbody", "[{\"BSNO\":\"" + fen + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_airi WHERE BSNO = @p0", fen)));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + master + "\"}"));
+        }
+    
+        [Fact]
+        public void BranchBookingIsSubmittedAndTurnedIntoASeaExportBill()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"BILLTYPE\":1,\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"MSC\",\"ETD\":\"2024-06-10\"}";
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Contains(bsno, job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'", "billtype", "1"));
+            Assert.Contains(Ok, job.Call("AddSeae", "data", "[" + booking + "]", "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+            Assert.Equal("MSC", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+        }
+    
+        [Theory]
+        [InlineData("SaveYard", "GetYardData", "入货通知")]
+        [InlineData("SaveSur", "GetSurData", "电放保函")]
+        public void LetterOfABillIsSavedWithItsParticularsAndLoaded(string save, string load, string letter)
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            string bsno = WebSession.Unique("LT", 30), remark = WebSession.Unique("备注");
+            Assert.Contains(Ok, job.Call(save, "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\"}", "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"REMARK\":\"" + remark + "\"}"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter WHERE BSNO = @p0", bsno));
+            Assert.Contains(letter, job.Call("GetData", "condition", "LE_ID='" + id + "'"));
+            Assert.Contains(remark, job.Call(load, "condition", "LE_ID='" + id + "'"));
+        }
+    
+        [Fact]
+        public void RailwayWaybillIsSavedWithItsTrainsListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string bsno = WebSession.Unique("RW", 30), train = WebSession.Unique("X", 8);
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"*\",\"SORTNO\":1,\"TRAINNO\":\"" + train + "\",\"KGS\":10,\"SHAFTNUM\":4,\"TRAINKGS\":20,\"AFTERKGS\":0,\"AFTERPKGS\":0}]", "bodyroad", "[]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_railway_bill WHERE BSNO = @p0", bsno));
+            Assert.Contains(id, job.Call("GetBillList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(train, job.Call("GetBodyTrainList", "condition", "BSNO='" + id + "'"));
+            Assert.Contains(Ok, job.Call("BillDelete", "data", "{\"AS_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill WHERE AS_ID = @p0", id)));
+        }
+    }
+}
