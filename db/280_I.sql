@@ -2,7 +2,6 @@
 -- read that db/ did not make.
 
 -- The seeded user's data ranges on the group's screens (VW_User_Authority of 180_mvc_jobs.sql: 0 all).
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000001', 'modCodeFeeTemplateSet', N'费用模板', '~/MvcShipping/MsCodeFeeTemplate/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000002', 'modCompanys', N'分公司管理', '~/MvcShipping/MsCompanys/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000003', 'modFeeModifyreportRange', N'运费调整', '~/MvcShipping/MsRptFeeModify/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000004', 'modFeeStatusreportRange', N'费用状态', '~/MvcShipping/MsRptFeeStatus/Index', 0)
@@ -11,7 +10,6 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000007', 'modNoTotalMonthRange', N'月度汇总统计', '~/MvcShipping/MsRptNoTotalMonth/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000008', 'modNoTotalZlRange', N'账龄汇总统计', '~/MvcShipping/MsRptNoTotalZl/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000009', 'modNoTotalreportRange', N'汇总统计', '~/MvcShipping/MsRptNoTotal/Index', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000010', 'modOpApplyService', N'委托服务统计', '~/MvcShipping/MsRptApplyService/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000011', 'modProfitCompareRange', N'利润比较', '~/MvcShipping/MsRptOpProfitCompare/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000012', 'modProfitpercentRange', N'利润占比', '~/MvcShipping/MsRptOpProfitPerCent/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000013', 'modProfitreportRange', N'业务利润统计', '~/MvcShipping/MsRptOpProfit/Index', 0)

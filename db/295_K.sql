@@ -74,9 +74,9 @@ END
 GO
 
 -- The container release application's number (MsOpCtnApplyController.Save looks the rule up by
--- its name, 放箱审批) by the business date: bill type 0301.
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000301', '0301', N'放箱审批', 1, 4, 1, 'FX', 1, 'YYYYMM', 0, 'op_ctnapply')
-INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('K0000000-0000-0000-0295-000000000302', 'C0000000-0000-0000-0000-000000000001', N'放箱审批', '', N'业务日期', '0301', 0)
+-- its name, 放箱审批) by the business date: bill type 0320.
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000301', '0320', N'放箱审批', 1, 4, 1, 'FX', 1, 'YYYYMM', 0, 'op_ctnapply')
+INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('K0000000-0000-0000-0295-000000000302', 'C0000000-0000-0000-0000-000000000001', N'放箱审批', '', N'业务日期', '0320', 0)
 GO
 
 -- The seeded user sees the container release applications that they entered or run.

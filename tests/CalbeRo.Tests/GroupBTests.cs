@@ -970,7 +970,7 @@ namespace CalbeRo.Tests
             string customer = WebSession.Unique("仓储客户"), goods = WebSession.Unique("钢卷");
             WebSession.Execute("INSERT INTO wms_rate (GID, CUSTOMERNAME, GOODSNAME, STARTTIME, ENDTIME, FEESCALE) VALUES (@p0, @p1, @p2, '2026-01-01', '2026-12-31', '30')", Guid.NewGuid().ToString(), customer, goods);
             string adapter = "FeeCodes/WmsInAdapter.aspx?handle=freestorageperiod&clientname=" + Esc(customer) + "&goodsname=" + Esc(goods) + "&dodate=";
-            Assert.Equal("30.0000", web.Data(adapter + "2026-05-01"));
+            Assert.Equal("30", web.Data(adapter + "2026-05-01"));
             Assert.Equal("0", web.Data(adapter + "2027-05-01"));
         }
 

@@ -392,7 +392,7 @@ namespace CalbeRo.Tests
                 Assert.Contains(Ok, codes.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"1\",\"FEETYPE\":1,\"NAME\":\"" + name + "\",\"ISPUBLIC\":\"" + (gid == shared ? "是" : "否") + "\"}", "body", "[]"));
             var job = new MvcJob("MvcShipping/MsFeeTemplate");
             Assert.Contains("\"total\": 2", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
-            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID='I0000000-0000-0000-0280-000000000001'";
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID='B0000000-0000-0000-0031-000000000201'";
             WebSession.Execute(range, 4);
             try
             {
