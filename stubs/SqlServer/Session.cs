@@ -470,6 +470,7 @@ namespace SqlServerStandIn
                     if (rd.RecordsAffected >= 0) { affected = rd.RecordsAffected; rowCount = affected; }
                     else rowCount = 0;
                     if (curCmd != 0xC1 && !(rd.FieldCount > 0)) DoneInStatement(affected, curCmd != 0, curCmd);
+                    else if (curCmd == 0xC1 && rd.FieldCount == 0 && rd.RecordsAffected >= 0) DoneInStatement(affected, true, 0xC1); // SELECT ... INTO: its row count
                 }
                 }
                 lastErrorNumber = 0;

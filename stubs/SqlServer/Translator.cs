@@ -197,6 +197,11 @@ namespace SqlServerStandIn
         {
             foreach (var side in new[] { node.FirstQueryExpression, node.SecondQueryExpression })
                 if (side is QuerySpecification q && q.TopRowFilter != null && !q.TopRowFilter.Percent) unionSides.Add(q);
+            // A UNION's ORDER BY names the result's columns: a table alias before them (S.OPField) goes.
+            if (node.OrderByClause != null)
+                foreach (var e in node.OrderByClause.OrderByElements)
+                    if (e.Expression is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 1)
+                        Hide(c.MultiPartIdentifier.Identifiers[0].FirstTokenIndex, c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].FirstTokenIndex - 1);
             base.ExplicitVisit(node);
         }
 
