@@ -207,12 +207,23 @@ namespace SqlServerStandIn
 
         public override void ExplicitVisit(QuerySpecification node)
         {
-            if (node.TopRowFilter != null)
+            var top = node.TopRowFilter;
+            if (top != null)
             {
-                var top = node.TopRowFilter;
                 Hide(top);
-                var expr = top.Expression;
                 top.Expression.Accept(this);
+            }
+            foreach (var e in node.SelectElements) e.Accept(this);
+            node.FromClause?.Accept(this);
+            node.WhereClause?.Accept(this);
+            node.GroupByClause?.Accept(this);
+            node.HavingClause?.Accept(this);
+            node.OrderByClause?.Accept(this);
+            node.OffsetClause?.Accept(this);
+            // The LIMIT goes after whatever the clauses above close at the query's last token.
+            if (top != null)
+            {
+                var expr = top.Expression;
                 if (top.Percent)
                     After(node.LastTokenIndex, " ");
                 else
@@ -223,13 +234,6 @@ namespace SqlServerStandIn
                     After(node.LastTokenIndex, ")");
                 }
             }
-            foreach (var e in node.SelectElements) e.Accept(this);
-            node.FromClause?.Accept(this);
-            node.WhereClause?.Accept(this);
-            node.GroupByClause?.Accept(this);
-            node.HavingClause?.Accept(this);
-            node.OrderByClause?.Accept(this);
-            node.OffsetClause?.Accept(this);
         }
 
         public override void ExplicitVisit(SelectScalarExpression node)
