@@ -197,17 +197,33 @@ namespace SqlServerStandIn
         {
             foreach (var side in new[] { node.FirstQueryExpression, node.SecondQueryExpression })
                 if (side is QuerySpecification q && q.TopRowFilter != null && !q.TopRowFilter.Percent) unionSides.Add(q);
+            // A UNION's ORDER BY names the result's columns: a table alias before them (S.OPField) goes.
+            if (node.OrderByClause != null)
+                foreach (var e in node.OrderByClause.OrderByElements)
+                    if (e.Expression is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 1)
+                        Hide(c.MultiPartIdentifier.Identifiers[0].FirstTokenIndex, c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].FirstTokenIndex - 1);
             base.ExplicitVisit(node);
         }
 
         public override void ExplicitVisit(QuerySpecification node)
         {
-            if (node.TopRowFilter != null)
+            var top = node.TopRowFilter;
+            if (top != null)
             {
-                var top = node.TopRowFilter;
                 Hide(top);
-                var expr = top.Expression;
                 top.Expression.Accept(this);
+            }
+            foreach (var e in node.SelectElements) e.Accept(this);
+            node.FromClause?.Accept(this);
+            node.WhereClause?.Accept(this);
+            node.GroupByClause?.Accept(this);
+            node.HavingClause?.Accept(this);
+            node.OrderByClause?.Accept(this);
+            node.OffsetClause?.Accept(this);
+            // The LIMIT goes after whatever the clauses above close at the query's last token.
+            if (top != null)
+            {
+                var expr = top.Expression;
                 if (top.Percent)
                     After(node.LastTokenIndex, " ");
                 else
@@ -218,13 +234,6 @@ namespace SqlServerStandIn
                     After(node.LastTokenIndex, ")");
                 }
             }
-            foreach (var e in node.SelectElements) e.Accept(this);
-            node.FromClause?.Accept(this);
-            node.WhereClause?.Accept(this);
-            node.GroupByClause?.Accept(this);
-            node.HavingClause?.Accept(this);
-            node.OrderByClause?.Accept(this);
-            node.OffsetClause?.Accept(this);
         }
 
         public override void ExplicitVisit(SelectScalarExpression node)
