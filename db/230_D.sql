@@ -1,0 +1,197 @@
+-- Group D (settlements, invoices, accounts, vouchers and cheques): the functions and the
+-- procedures that change a bill's totals after its fees changed (the WebForms lists and the MVC
+-- Account screens call the same ones).
+--
+-- A bill's lines are ch_fee_do rows under its BILLNO, one a fee (FEEID), CATEGORY telling the kind
+-- of bill: 4 pay application, 5 receivable application, 6 invoice application, 7 invoice,
+-- 8 settlement, 10 invoice write-off (ch_fee_invoicehexiao), 15 receipt process. A line's AMOUNT is
+-- in the bill's currency (CURRENCY), ORIGAMOUNT in the fee's; DOAMOUNT is what a later bill (a
+-- settlement of an application) took of it. A fee's own amounts (ch_fee.SETTLEMENT, ORDERAMOUNT,
+-- INVOICE, ORDERINVOICE) are moved by the code itself; the procedures total the bill's head.
+
+-- dbo.F_JSDH: the settlements that a receivable application (ch_fee_recvapplication.BILLNO) went
+-- into, as the application list shows them: the settlement bill numbers, comma separated, that
+-- ch_fee_do_payapplication links to the application (BILLNO = settlement, PAYBILLNO =
+-- application); '' when none.
+CREATE FUNCTION [dbo].[F_JSDH] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @Result nvarchar(4000)
+    DECLARE @StlNo nvarchar(200)
+    SET @Result = ''
+    SELECT @StlNo = MIN(p.BILLNO) FROM ch_fee_do_payapplication p
+        INNER JOIN ch_fee_Settlement s ON s.BILLNO = p.BILLNO
+        WHERE p.PAYBILLNO = @BILLNO AND ISNULL(s.ISDELETE, 0) = 0
+    WHILE @StlNo IS NOT NULL
+    BEGIN
+        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @StlNo
+        SELECT @StlNo = MIN(p.BILLNO) FROM ch_fee_do_payapplication p
+            INNER JOIN ch_fee_Settlement s ON s.BILLNO = p.BILLNO
+            WHERE p.PAYBILLNO = @BILLNO AND ISNULL(s.ISDELETE, 0) = 0 AND p.BILLNO > @StlNo
+    END
+    RETURN @Result
+END
+GO
+
+-- p_update_settlement: a settlement's totals after lines were added to it or taken off
+-- (Chfee_settlement and Chfee_Foreignsettlement AddBill/AddDetail/DelBill): AMOUNTRMB and
+-- AMOUNTUSD the sums of its RMB and its other-currency lines, AMOUNT their sum; a line of the
+-- bill's own side (@billtype 1 receivable: FEETYPE 1; 2 payable: FEETYPE 2) counts plus, of the
+-- other side minus.
+CREATE PROCEDURE [dbo].[p_update_settlement]
+    @con_no varchar(50),
+    @billtype int = 1
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_Settlement
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
+     WHERE BILLNO = @con_no
+    UPDATE ch_fee_Settlement SET AMOUNT = ISNULL(AMOUNTRMB, 0) + ISNULL(AMOUNTUSD, 0) WHERE BILLNO = @con_no
+END
+GO
+
+-- p_update_settlement_recv: the same for a receipt process (Chfee_recvprocess, a settlement of
+-- SETTLEMODE 5), whose lines are CATEGORY 15.
+CREATE PROCEDURE [dbo].[p_update_settlement_recv]
+    @con_no varchar(50),
+    @billtype int = 1
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_Settlement
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
+     WHERE BILLNO = @con_no
+    UPDATE ch_fee_Settlement SET AMOUNT = ISNULL(AMOUNTRMB, 0) + ISNULL(AMOUNTUSD, 0) WHERE BILLNO = @con_no
+END
+GO
+
+-- p_del_stlfeedo: takes one line (@feedoid) off a settlement (ChsettlementDAL.DelFeeDo): its fee
+-- (@feeid) gives back the settled amount in its own currency (ORIGAMOUNT) and its state goes back
+-- as the code's cancels put it (9 settled, 8 part settled, else 0); the line goes.
+CREATE PROCEDURE [dbo].[p_del_stlfeedo]
+    @feedoid varchar(50),
+    @feeid varchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @amount decimal(18,4)
+    SELECT @amount = ISNULL(ORIGAMOUNT, AMOUNT) FROM ch_fee_do WHERE GID = @feedoid
+    IF @amount IS NOT NULL
+    BEGIN
+        UPDATE ch_fee SET SETTLEMENT = ISNULL(SETTLEMENT, 0) - @amount WHERE GID = @feeid
+        UPDATE ch_fee SET FEESTATUS = (CASE WHEN AMOUNT <> 0 AND AMOUNT = SETTLEMENT THEN 9
+                                            WHEN AMOUNT <> 0 AND SETTLEMENT <> 0 THEN 8 ELSE 0 END)
+         WHERE GID = @feeid
+        DELETE FROM ch_fee_do WHERE GID = @feedoid
+    END
+END
+GO
+
+-- p_update_payapplycation: a pay application's totals (ch_fee_payapplication, by BILLNO) after
+-- its lines or their settlements changed: AMOUNTRMB/AMOUNTUSD the sums of its RMB and other
+-- lines (payable plus, receivable minus), SETTLERMB/SETTLEUSD what settlements took of them
+-- (DOAMOUNT).
+CREATE PROCEDURE [dbo].[p_update_payapplycation]
+    @con_no varchar(50),
+    @billtype int = 2
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_payapplication
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0),
+           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
+     WHERE BILLNO = @con_no
+END
+GO
+
+-- p_update_recvapplycation: the same for a receivable application (ch_fee_recvapplication):
+-- receivable lines plus, payable minus.
+CREATE PROCEDURE [dbo].[p_update_recvapplycation]
+    @con_no varchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_recvapplication
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0),
+           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
+           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
+     WHERE BILLNO = @con_no
+END
+GO
+
+-- p_update_invapplycation: an invoice application's amount (ch_fee_invoiceapplication, by GID,
+-- else by BILLNO): APPLYAMOUNT and FEEAMOUNT the sum of its lines in the application's currency.
+CREATE PROCEDURE [dbo].[p_update_invapplycation]
+    @con_no varchar(50),
+    @con_gid varchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @amount decimal(18,4)
+    SELECT @amount = ISNULL(SUM(d.AMOUNT), 0) FROM ch_fee_do d WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0
+    UPDATE ch_fee_invoiceapplication SET APPLYAMOUNT = @amount, FEEAMOUNT = @amount
+     WHERE BILLNO = @con_no OR GID = @con_gid
+END
+GO
+
+-- p_update_invoice: an invoice's amount (ch_fee_invoice, by GID, else by BILLNO): AMOUNT and
+-- FEEAMOUNT the sum of its lines in the invoice's currency.
+CREATE PROCEDURE [dbo].[p_update_invoice]
+    @con_no varchar(50),
+    @con_gid varchar(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @amount decimal(18,4)
+    SELECT @amount = ISNULL(SUM(d.AMOUNT), 0) FROM ch_fee_do d WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0
+    UPDATE ch_fee_invoice SET AMOUNT = @amount, FEEAMOUNT = @amount
+     WHERE BILLNO = @con_no OR GID = @con_gid
+END
+GO
+
+-- p_update_Invoicehexiao: an invoice write-off's amount (ch_fee_invoicehexiao, by BILLNO): the
+-- sum of its lines (payable plus, receivable minus).
+CREATE PROCEDURE [dbo].[p_update_Invoicehexiao]
+    @con_no varchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_invoicehexiao
+       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+                            WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0), 0)
+     WHERE BILLNO = @con_no
+END
+GO
+
+-- p_update_BalApp: a balance application's totals (ch_fee_balapplication, by BILLNO): the sums of
+-- the write-offs under it (ch_fee_invoicehexiao.BALBILLNO), RMB and other currencies apart.
+CREATE PROCEDURE [dbo].[p_update_BalApp]
+    @con_no varchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_balapplication
+       SET AMOUNTRMB = ISNULL((SELECT SUM(h.AMOUNT) FROM ch_fee_invoicehexiao h WHERE h.BALBILLNO = @con_no AND h.CURR = 'RMB'), 0),
+           AMOUNTUSD = ISNULL((SELECT SUM(h.AMOUNT) FROM ch_fee_invoicehexiao h WHERE h.BALBILLNO = @con_no AND h.CURR <> 'RMB'), 0)
+     WHERE BILLNO = @con_no
+END
+GO
