@@ -234,7 +234,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [BXGID] varchar(36) NULL,
     [TAX] decimal(18,4) NULL,
     [Reason] nvarchar(max) NULL,
-    [CHEQUENUM] decimal(18,4) NULL,
+    [CHEQUENUM] nvarchar(200) NULL,
     [IsOpen] bit NULL DEFAULT (0),
     [IsAdvancedpay] bit NULL DEFAULT (0),
     [FeeDescription] nvarchar(max) NULL,
