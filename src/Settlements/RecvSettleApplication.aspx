@@ -4,22 +4,49 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>RecvSettleApplication</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server"></a>
-        <a id="btprint2" runat="server"></a>
+        <a id="btprint" runat="server">Print</a>
+        <a id="btprint2" runat="server">Print 2</a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <input type="button" id="input1" runat="server" value="input1" />
+        <input type="button" id="input1" runat="server" value="Customer" />
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
-        <input type="button" id="input2" runat="server" value="input2" />
+        <input type="button" id="input2" runat="server" value="Search" onclick="search()" />
+        <input type="button" value="Bills" onclick="bills()" />
         <div id="mygrid_container_application" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>CUSTOMERNAME</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>APPLICANT</th><th>APPLYTIME</th><th>SETTLEMENT</th><th>REMARK</th><th>OPLB</th></tr></thead><tbody></tbody></table>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>DOAMOUNT</th><th>BALANCE</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" /><input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_mod" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_searchJson" runat="server" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        function billno() {
+            var rows = document.getElementById("grid").getElementsByTagName("tr");
+            for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected") return rows[i].cells[1].textContent;
+            return "";
+        }
+        function search() {
+            var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno"), blno: value("txt_blno"), billstatus: value("ddlBILLSTATUS") });
+            document.getElementById("h_searchJson").value = s;
+            Grid.load("grid", "RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        function bills() {
+            Grid.load("bills", "RecvSettleApplicationGridSource.aspx?handle=recvapporderlist&billno=" + encodeURIComponent(billno()), "hid_bsno", function () {
+                document.getElementById("bills").onclick = function () {
+                    Grid.load("fees", "RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + encodeURIComponent(billno()) + "&bsno=" + encodeURIComponent(value("hid_bsno")));
+                };
+            });
+        }
+        search();
+    </script>
 </body>
 </html>

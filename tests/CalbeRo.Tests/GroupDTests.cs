@@ -37,13 +37,29 @@ namespace CalbeRo.Tests
             return fee;
         }
 
+        /// <summary>A sea export bill (op_seae) under its number, with one fee of the kind given on it.</summary>
+        private static string AddBillFee(string bsno, int feetype, decimal amount)
+        {
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTOMERNAME, MBLNO, HBLNO) VALUES (@p0, N'青岛船代', @p1, @p2)", bsno, "M" + bsno, "H" + bsno);
+            return AddFee(bsno, feetype, amount, 0);
+        }
+
+        /// <summary>A line of a bill (ch_fee_do) of the category given, for the fee given.</summary>
+        private static string AddLine(string billno, string bsno, string fee, int feetype, decimal amount, decimal done, int category)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, BSNO, FEEID, FEENAME, FEETYPE, CUSTOMERNAME, CURRENCY, AMOUNT, DOAMOUNT, ORIGAMOUNT, CATEGORY, ISDELETED) "
+                + "VALUES (@p0, @p1, @p2, @p3, N'海运费', @p4, N'青岛船代', 'RMB', @p5, @p6, @p5, @p7, 0)", gid, billno, bsno, fee, feetype.ToString(), amount, done, category);
+            return gid;
+        }
+
         // Settlements/PaySettlement.aspx with its grid source RecvSettlementGridSource.aspx
         [Fact]
         public void PaySettlementListFindsABillAndItsCancelGivesTheFeeBack()
         {
             var web = WebSession.Admin();
             Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettlelist", Open(web, "Settlements/PaySettlement.aspx"));
-            string billno = WebSession.Unique("CRP"), gid = AddSettlement(billno, N("付费结算"));
+            string billno = WebSession.Unique("CRP"), gid = AddSettlement(billno, "付费结算");
             string fee = AddFee(billno, 2, 200, 200);
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT, DOAMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, 200, 200, 8)", Guid.NewGuid().ToString(), billno, fee);
 
@@ -56,7 +72,30 @@ namespace CalbeRo.Tests
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", fee)));
             Assert.Equal("{rows:[]}", web.Data(grid));
         }
+    
+        // Settlements/RecvSettleApplication.aspx with RecvSettlementGridSource.aspx (the list) and
+        // RecvSettleApplicationGridSource.aspx (the bills and fees of an application)
+        [Fact]
+        public void RecvApplicationListShowsAnApplicationWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=recvapp", Open(web, "Settlements/RecvSettleApplication.aspx"));
+            string billno = WebSession.Unique("AC"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString();
+            string fee = AddBillFee(bsno, 1, 500);
+            AddLine(billno, bsno, fee, 1, 500, 0, 5);
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTUSD, AMOUNTRMB, APPLICANT, APPLYTIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, '0', N'青岛船代', 0, 500, @p2, '2026-04-02', N'收费申请', 0)", gid, billno, Admin);
 
-        private static string N(string s) { return s; }
+            string list = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", list);
+            Assert.Contains("\"青岛船代\",\"0.0000\",\"500.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"\",\"收费申请\",\"op_seae\"]}]}", list);
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapppage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+
+            Assert.Equal("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"M" + bsno + "\",\"H" + bsno + "\"]}]}",
+                web.Data("Settlements/RecvSettleApplicationGridSource.aspx?handle=recvapporderlist&billno=" + billno));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",", web.Data("Settlements/RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + billno + "&bsno=" + bsno));
+
+            Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
+        }
     }
 }
