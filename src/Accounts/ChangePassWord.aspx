@@ -14,6 +14,27 @@
         <label for="txt_comfirm">comfirm</label> <input type="password" id="txt_comfirm" runat="server" />
         <div id="dvConfirm" runat="server"></div>
         <input type="hidden" id="h_post" runat="server" />
+        <input type="button" value="Save" onclick="save()" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        function save() {
+            document.getElementById("dvConfirm").innerHTML = "";
+            document.getElementById("dvOrigNotice").innerHTML = "";
+            if (value("txt_newpwd") === "" || value("txt_newpwd") !== value("txt_comfirm")) {
+                document.getElementById("dvConfirm").innerHTML = "两次输入的新密码不一致";
+                return;
+            }
+            var req = new XMLHttpRequest();
+            req.open("GET", "AccountService.aspx?handle=validatepwd&pwd=" + encodeURIComponent(value("txt_origpwd")), false);
+            req.send(null);
+            if (req.responseText.replace(/^\s+/, "").charAt(0) !== "1") {
+                document.getElementById("dvOrigNotice").innerHTML = "原密码不正确";
+                return;
+            }
+            document.getElementById("h_post").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

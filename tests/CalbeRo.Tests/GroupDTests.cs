@@ -97,5 +97,37 @@ namespace CalbeRo.Tests
 
             Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
         }
+    
+        /// <summary>A user of company DEMO who may sign in, with the password given.</summary>
+        private static string AddUser(string code, string password)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, @p2, N'结算员')", gid, code, password);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME, DEPTNAME) VALUES (@p0, @p1, N'演示公司', N'操作部')", Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", gid);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, 'A0000000-0000-0000-0000-000000000001', 'true')", Guid.NewGuid().ToString(), gid);
+            return gid;
+        }
+
+        // Accounts/ChangePassWord.aspx with Accounts/AccountService.aspx (the check of the old password)
+        [Fact]
+        public void ChangePasswordChecksTheOldOneAndSavesTheNewOne()
+        {
+            Open(WebSession.Admin(), "Accounts/ChangePassWord.aspx");
+            string code = WebSession.Unique("p", 6), user = AddUser(code, "old123");
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "old123");
+            string page = web.Get("Accounts/ChangePassWord.aspx");
+            Assert.Contains("AccountService.aspx?handle=validatepwd", page);
+            Assert.Equal("-1", web.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=wrong"));
+            Assert.Equal("1", web.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=old123"));
+
+            Assert.Contains("密码更改成功", web.PostBack("Accounts/ChangePassWord.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "txt_origpwd", "old123" }, { "txt_newpwd", "new456" }, { "txt_comfirm", "new456" } }));
+            Assert.Equal("new456", WebSession.Scalar("SELECT PASSWORD FROM [user] WHERE GID = @p0", user));
+            var again = new WebSession();
+            again.LogIn("DEMO", code, "new456");
+            Assert.Equal("1", again.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=new456"));
+        }
     }
 }
