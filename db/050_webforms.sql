@@ -951,7 +951,7 @@ CREATE TABLE [dbo].[eb_custreg] (
     [CREATEUSER] varchar(36) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
     [EMAIL] nvarchar(200) NULL,
-    [Gid] varchar(36) NULL,
+    [Gid] varchar(36) NULL DEFAULT (newid()),
     [ISAUDIT] bit NULL DEFAULT (0),
     [loginname] nvarchar(200) NULL,
     [LOGINPASSWORD] nvarchar(200) NULL,

@@ -195,3 +195,8 @@ BEGIN
      WHERE BILLNO = @con_no
 END
 GO
+
+-- The client registrations (eb_custreg) that Accounts/ClientSignInAuditing.aspx reads when it
+-- makes a registered client a customer: the business licence number, order number and unit price.
+ALTER TABLE [dbo].[eb_custreg] ADD [REGISTRATIONNO] nvarchar(200) NULL, [ORDERNO] nvarchar(200) NULL, [UNITPRICE] nvarchar(200) NULL
+GO

@@ -36,7 +36,18 @@
         <input type="hidden" id="hdDESCRIPTION" runat="server" />
         <input type="hidden" id="hdLOGINNAME" runat="server" />
         <input type="hidden" id="hdEMAIL" runat="server" />
+        <input type="button" value="Register" onclick="enter()" />
         <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Login" />
     </form>
+    <script type="text/javascript">
+        function enter() {
+            if (document.getElementById("tbLOGINPASSWORD").value !== document.getElementById("tbLPWACK").value) {
+                alert("两次输入的密码不一致");
+                return;
+            }
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

@@ -23,7 +23,14 @@
         <input type="hidden" id="hdMailServe" runat="server" />
         <input type="hidden" id="hdTITLEAUDIT" runat="server" />
         <input type="hidden" id="hdREMARKAUDIT" runat="server" />
-        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Login" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Audit" OnClientClick="document.getElementById('hd_comboSALE').value = document.getElementById('ddlSALE').value || document.getElementById('hd_comboSALE').value;" />
     </form>
+    <script type="text/javascript">
+        function initComboSALE() {
+            var sale = document.getElementById("ddlSALE"), value = document.getElementById("hd_comboSALE").value;
+            if (value !== "" && sale.options.length === 0) sale.options.add(new Option(value, value));
+            sale.value = value;
+        }
+    </script>
 </body>
 </html>

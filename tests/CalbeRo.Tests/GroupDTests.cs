@@ -129,5 +129,48 @@ namespace CalbeRo.Tests
             again.LogIn("DEMO", code, "new456");
             Assert.Equal("1", again.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=new456"));
         }
+    
+        private static string Register(WebSession web, string login, string email)
+        {
+            string page = web.Get("Accounts/ClientSignIn.aspx");
+            return web.PostBack("Accounts/ClientSignIn.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdEnter", "1" }, { "tbLOGINNAME", login }, { "tbLOGINPASSWORD", "pw1" }, { "tbLPWACK", "pw1" }, { "tbDESCRIPTION", "青岛注册货主有限公司" },
+                { "tbEMAIL", email }, { "tbTEL1", "86" }, { "tbTEL2", "532" }, { "tbTEL", "8888" }, { "tbADDR", "青岛" }, { "tbMSN", "" }, { "tbQQ", "123" }, { "tbSALE", "管理员" } });
+        }
+
+        // Accounts/ClientSignIn.aspx (a client registers), Accounts/ClientSignInAudit.aspx with its
+        // grid source (the registrations to audit) and Accounts/ClientSignInAuditing.aspx (the audit
+        // that makes the registration a customer)
+        [Fact]
+        public void AClientRegistersIsListedForAuditAndBecomesACustomer()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("ClientSignInAuditGridSource.aspx?handle=list", Open(web, "Accounts/ClientSignInAudit.aspx"));
+            string login = WebSession.Unique("reg"), email = login + "@example.com";
+            Register(new WebSession(), login, email);
+            string gid = (string)WebSession.Scalar("SELECT Gid FROM eb_custreg WHERE LOGINNAME = @p0 AND ISAUDIT = 0", login);
+            Assert.NotNull(gid);
+
+            string list = web.Data("Accounts/ClientSignInAuditGridSource.aspx?handle=list&cur_page=1&show_page=100&ISAUDIT=0");
+            Assert.Contains("{id:\"" + gid + "\",data:[\"" + login + "\",\"青岛注册货主有限公司\",\"" + email + "\",\"86-532-8888\",\"青岛\",\"123\",\"\",\"管理员\",", list);
+
+            string code = WebSession.Unique("K", 8), page = web.Get("Accounts/ClientSignInAuditing.aspx?uid=" + gid);
+            Assert.Contains("initComboSALE", page);
+            web.PostBack("Accounts/ClientSignInAuditing.aspx?uid=" + gid, page, "btLogin", new System.Collections.Generic.Dictionary<string, string> {
+                { "tbCODENAME", code }, { "tbSHORTNAME", "注册货主" + code } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISAUDIT FROM eb_custreg WHERE Gid = @p0", gid));
+            Assert.Equal(login, WebSession.Scalar("SELECT LOGINNAME FROM info_client WHERE CODENAME = @p0", code));
+            Assert.DoesNotContain(gid, web.Data("Accounts/ClientSignInAuditGridSource.aspx?handle=list&cur_page=1&show_page=100&ISAUDIT=0"));
+        }
+
+        [Fact]
+        public void ARegistrationWaitingForAuditOrWithoutEmailIsRefused()
+        {
+            string login = WebSession.Unique("reg");
+            Register(new WebSession(), login, login + "@example.com");
+            Assert.Contains("此信息已注册，请等待审核！", Register(new WebSession(), login, login + "@example.com"));
+            Assert.Contains("不能为空", Register(new WebSession(), WebSession.Unique("reg"), ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM eb_custreg WHERE LOGINNAME = @p0", login)));
+        }
     }
 }
