@@ -172,5 +172,25 @@ namespace CalbeRo.Tests
             Assert.Contains("不能为空", Register(new WebSession(), WebSession.Unique("reg"), ""));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM eb_custreg WHERE LOGINNAME = @p0", login)));
         }
+    
+        // cheque/ChCheckList.aspx with cheque/ChCheckListGridSource.aspx
+        [Fact]
+        public void ChequeListFindsACheckAndVoidsItFreeingItsNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("ChCheckListGridSource.aspx?handle=chchecklist", Open(web, "cheque/ChCheckList.aspx"));
+            string no = WebSession.Unique("QX"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_chequeitems (GID, CHEQUENUM, ISMAKEOUT) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), no);
+            WebSession.Execute("INSERT INTO ch_fee_cheque (GID, CHEQUENO, CUSTOMERNAME, CHEQUECUSTNAME, CHEQUEAMOUNT, CHEQUECURRENCY, CHEQUETYPE, ISPRINT, ISDELETE, MODIFIEDUSER, ModifiedTime) "
+                + "VALUES (@p0, @p1, N'青岛船代', N'青岛船代有限公司', 1000, 'RMB', '2', 0, 0, @p2, '2026-04-03')", gid, no, Admin);
+
+            string grid = "cheque/ChCheckListGridSource.aspx?handle=chchecklist&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"转账支票\",\"0\",\"0\",\"" + no + "\",\"青岛船代\",\"青岛船代有限公司\",\"1000.0000\",\"RMB\",\"管理员\",\"04/03/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+
+            Assert.Equal("1", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + gid));
+            Assert.Contains("\"0\",\"转账支票\",\"0\",\"1\",\"" + no + "\"", web.Data(grid));
+            Assert.Equal(false, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_chequeitems WHERE CHEQUENUM = @p0", no));
+            Assert.Equal("0", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + Guid.NewGuid()));
+        }
     }
 }
