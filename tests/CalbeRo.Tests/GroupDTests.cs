@@ -192,5 +192,24 @@ namespace CalbeRo.Tests
             Assert.Equal(false, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_chequeitems WHERE CHEQUENUM = @p0", no));
             Assert.Equal("0", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + Guid.NewGuid()));
         }
+    
+        // CW/CwVouchersChFeeSettlementList.aspx with CW/CwVouchersChFeeSettlementListGridSource.aspx
+        [Fact]
+        public void SettlementVoucherListShowsTheBillsWithoutAVoucherAndChecksThemBeforeOne()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist", Open(web, "CW/CwVouchersChFeeSettlementList.aspx"));
+            string billno = WebSession.Unique("ST"), gid = AddSettlement(billno, "待做凭证");
+            string grid = "CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist&cur_page=1&show_page=30";
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",\"付\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"待做凭证\"]}]}",
+                web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("1", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("没有相关的费用，不能生成凭证！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
+
+            WebSession.Execute("UPDATE ch_fee_settlement SET VOUNO = 'V-1' WHERE GID = @p0", gid);
+            Assert.Equal("{rows:[]}", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Contains("\"V-1\",\"付\",\"" + billno + "\"", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
     }
 }
