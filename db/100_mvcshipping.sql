@@ -253,7 +253,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [JKGID] varchar(36) NULL,
     [ORDERSETTLEMENT] decimal(18,4) NULL,
     [ORDERINVSETTLEMENT] decimal(18,4) NULL,
-    [INVOICENUM] decimal(18,4) NULL,
+    [INVOICENUM] nvarchar(200) NULL,
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITOPERATORREF] nvarchar(200) NULL,

@@ -211,5 +211,38 @@ namespace CalbeRo.Tests
             Assert.Contains("\"V-1\",\"付\",\"" + billno + "\"", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
             Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
         }
+    
+        // Invoice/InvoiceApplicationList.aspx with Invoice/InvoiceApplicationGridSource.aspx
+        [Fact]
+        public void InvoiceApplicationListFindsAnApplicationByItsFeesInvoiceNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=invoiceapplist", Open(web, "Invoice/InvoiceApplicationList.aspx"));
+            string billno = WebSession.Unique("IA"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString(), invoice = WebSession.Unique("FP");
+            string fee = AddBillFee(bsno, 1, 800);
+            WebSession.Execute("UPDATE ch_fee SET INVOICENUM = @p1 WHERE GID = @p0", fee, invoice);
+            AddLine(billno, bsno, fee, 1, 800, 0, 6);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, INVOICECUSTNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, N'青岛船代', N'青岛船代有限公司', 800, 'RMB', @p2, '2026-04-05', 0)", gid, billno, Admin);
+
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplist&cur_page=1&show_page=30";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", web.Data(grid + Search("{\"invoicenum\":\"" + invoice + "\"}")));
+            string row = web.Data(grid + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.Contains("\"" + invoice + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/05/2026 00:00:00\"", row);
+            Assert.Equal(row, web.Data(grid + Search("{\"mblno\":\"M" + bsno + "\"}")));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+        }
+
+        [Fact]
+        public void AnInvoiceApplicationIsNotDeletedWithoutTheRightOrWhenUnknown()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IA"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, N'青岛船代', 800, 'RMB', @p2, '2026-04-05', 0)", gid, billno, Admin);
+            Assert.Equal("-4", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + gid));
+            Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + Guid.NewGuid()));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoiceapplication WHERE GID = @p0 AND ISNULL(ISDELETE, 0) = 0", gid)));
+        }
     }
 }
