@@ -200,3 +200,11 @@ GO
 -- makes a registered client a customer: the business licence number, order number and unit price.
 ALTER TABLE [dbo].[eb_custreg] ADD [REGISTRATIONNO] nvarchar(200) NULL, [ORDERNO] nvarchar(200) NULL, [UNITPRICE] nvarchar(200) NULL
 GO
+
+-- The seeded user's rights over the invoice application and invoice screens (visible and
+-- operate range 0 = all, as 050 grants the CRM lists), which their delete and void check.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000001', 'modInvoiceAppList', N'发票申请', '~/Invoice/InvoiceApplicationList.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000002', 'modInvoiceManagement', N'开票', '~/Invoice/InvoiceMakeOutList.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
+GO

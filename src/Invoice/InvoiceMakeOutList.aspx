@@ -4,10 +4,31 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceMakeOutList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
+        <label for="txt_no">BILLNO/INVOICENO/MBLNO</label> <input type="text" id="txt_no" />
+        <label for="txt_cus">CUSTOMERNAME</label> <input type="text" id="txt_cus" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Void" onclick="run('voidinvoice')" />
+        <input type="button" value="Delete" onclick="run('deleteinvoice')" />
         <div id="mygrid_container_invoice" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>INVOICETYPE</th><th>ISNEEDFEE</th><th>ISDELETE</th><th>BILLNO</th><th>INVOICENO</th><th>CUSTOMERNAME</th><th>INVOICECUSTNAME</th><th>AMOUNT</th><th>CURRENCY</th><th>APPLICANT</th><th>APPLYTIME</th><th>OPERATOR</th><th>OPERATETIME</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
     </form>
+    <script type="text/javascript">
+        function search() {
+            var s = JSON.stringify({ no: document.getElementById("txt_no").value, cus: document.getElementById("txt_cus").value });
+            Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        function run(handle) {
+            var req = new XMLHttpRequest();
+            req.open("GET", "InvoiceApplicationGridSource.aspx?handle=" + handle + "&invoiceid=" + document.getElementById("hid_id").value, false);
+            req.send(null);
+            search();
+        }
+        search();
+    </script>
 </body>
 </html>

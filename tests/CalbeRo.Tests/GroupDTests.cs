@@ -234,15 +234,57 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void AnInvoiceApplicationIsNotDeletedWithoutTheRightOrWhenUnknown()
+        public void AnInvoiceApplicationIsDeletedUntilItIsPosted()
         {
             var web = WebSession.Admin();
-            string billno = WebSession.Unique("IA"), gid = Guid.NewGuid().ToString();
-            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
-                + "VALUES (@p0, @p1, 1, N'青岛船代', 800, 'RMB', @p2, '2026-04-05', 0)", gid, billno, Admin);
-            Assert.Equal("-4", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + gid));
+            string open = Guid.NewGuid().ToString(), posted = Guid.NewGuid().ToString();
+            foreach (var app in new[] { new { Gid = open, Status = 1 }, new { Gid = posted, Status = 2 } })
+                WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
+                    + "VALUES (@p0, @p1, @p3, N'青岛船代', 800, 'RMB', @p2, '2026-04-05', 0)", app.Gid, WebSession.Unique("IA"), Admin, app.Status);
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + open));
+            Assert.Equal("-2", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + posted));
             Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + Guid.NewGuid()));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoiceapplication WHERE GID = @p0 AND ISNULL(ISDELETE, 0) = 0", gid)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoiceapplication WHERE GID IN (@p0, @p1) AND ISNULL(ISDELETE, 0) = 0", open, posted)));
+        }
+    
+        private static string AddInvoice(string billno, string invoiceno, bool needPrint)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICETYPE, ISNEEDFEE, ISNEEDPRINT, ISDELETE, CUSTOMERNAME, INVOICECUSTNAME, AMOUNT, CURRENCY, APPLICANT, APPLYTIME) "
+                + "VALUES (@p0, @p1, @p2, 1, 1, @p3, 0, N'青岛船代', N'青岛船代有限公司', 800, 'RMB', @p4, '2026-04-06')", gid, billno, invoiceno, needPrint, Admin);
+            return gid;
+        }
+
+        // Invoice/InvoiceMakeOutList.aspx with Invoice/InvoiceApplicationGridSource.aspx
+        [Fact]
+        public void InvoiceListFindsAnInvoiceAndItsVoidGivesTheFeesBack()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=makeoutlist", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), invoiceno = WebSession.Unique("FP");
+            string fee = AddBillFee(bsno, 1, 800), gid = AddInvoice(billno, invoiceno, false);
+            WebSession.Execute("UPDATE ch_fee SET INVOICE = 800 WHERE GID = @p0", fee);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",", web.Data(grid));
+            Assert.Contains("\"1\",\"0\",\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\"", web.Data(grid));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=voidinvoice&invoiceid=" + gid));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0", fee)));
+            Assert.Contains("\"1\",\"1\",\"" + billno + "\"", web.Data(grid));
+            Assert.Equal("-2", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=voidinvoice&invoiceid=" + gid));
+        }
+
+        [Fact]
+        public void APrintedInvoiceIsNotDeletedAnUnprintedOneIs()
+        {
+            var web = WebSession.Admin();
+            string printed = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), true), fresh = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), false);
+            Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + printed));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + fresh));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE GID IN (@p0, @p1)", printed, fresh)));
         }
     }
 }
