@@ -4,14 +4,32 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ReceiveAmountVerifyList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Delete" onclick="deleteAmount()" />
         <div id="mygrid_container_recvamountverify" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>DESCRIPTION</th><th>NO</th><th>RECVAMOUNT</th><th>CUSTOMERNAME</th><th>CREATEUSER</th><th>CREATETIME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>UNSETTLEAMOUNT</th><th>SETTLETIME</th><th>SETTLEUSER</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_cachename" runat="server" />
     </form>
+    <script type="text/javascript">
+        function search() {
+            var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
+            Grid.load("grid", "SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        function deleteAmount() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SettlementGridSource.aspx?handle=deleterecvamount&recvamountid=" + document.getElementById("hid_id").value, false);
+            req.send(null);
+            search();
+        }
+        search();
+    </script>
 </body>
 </html>

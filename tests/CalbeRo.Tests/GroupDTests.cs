@@ -286,5 +286,26 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + fresh));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE GID IN (@p0, @p1)", printed, fresh)));
         }
+    
+        private static string AddReceipt(string no)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_recvamount (GID, NO, DESCRIPTION, RECVAMOUNT, DOAMOUNT, CURRENCY, CREATEUSER, CREATETIME, COMPANYID, ISDELETE, ISFINISH, REMARK) "
+                + "VALUES (@p0, @p1, N'到账', 1500, 0, 'RMB', @p2, '2026-04-07', 'C0000000-0000-0000-0000-000000000001', 0, 0, N'电汇到账')", gid, no, Admin);
+            return gid;
+        }
+
+        // Settlements/ReceiveAmountVerifyList.aspx with Settlements/SettlementGridSource.aspx
+        [Fact]
+        public void ReceivedAmountListShowsAnAmountByItsNumberAndCustomer()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSource.aspx?handle=getrecvamount", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string no = WebSession.Unique("DZ"), gid = AddReceipt(no);
+            string grid = "Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"到账\",\"" + no + "\",\"1500.0000\",\"\",\"管理员\",\"04/07/2026 00:00:00\",\"RMB\",\"0.0000\",\"1500.0000\",\"\",\"\",\"电汇到账\"]}]}", web.Data(grid));
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\"}")));
+            Assert.Equal("0", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\",\"cus\":\"无此客户\"}")));
+        }
     }
 }
