@@ -307,5 +307,31 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\"}")));
             Assert.Equal("0", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\",\"cus\":\"无此客户\"}")));
         }
+    
+        // The procedures that total a bill after its lines changed (db/230_D.sql), as the MVC
+        // Account settlement screen calls them: p_update_settlement after lines are added and
+        // p_del_stlfeedo for each line taken off
+        [Fact]
+        public void SettlingFeesTotalsTheSettlementAndTakingALineOffGivesTheFeeBack()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("ST"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 500, 0), pay = AddFee(bsno, 2, 120, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500},"
+                + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":120,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":120}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_settlement/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" }, { "billtype", "1" } }));
+            Assert.Equal(380m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+            Assert.Equal(9, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", recv)));
+
+            string line = (string)WebSession.Scalar("SELECT GID FROM ch_fee_do WHERE BILLNO = @p0 AND FEEID = @p1", billno, pay);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_settlement/DelBill", new System.Collections.Generic.Dictionary<string, string> {
+                { "data", "[{\"FEEDOID\":\"" + line + "\",\"FEEID\":\"" + pay + "\"}]" }, { "billno", billno }, { "billtype", "1" } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", pay)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", pay)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", billno)));
+        }
     }
 }
