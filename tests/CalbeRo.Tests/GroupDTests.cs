@@ -333,5 +333,22 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", pay)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", billno)));
         }
+    
+        // p_update_recvapplycation, as the MVC receivable application screen calls it after lines
+        // are added: the application's totals are those of its lines, receivable plus, payable minus
+        [Fact]
+        public void AddingFeesToAReceivableApplicationTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("AC"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, ISDELETE) VALUES (@p0, @p1, '0', N'青岛船代', 0, 0, 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 700, 0), pay = AddFee(bsno, 2, 200, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":700,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":700},"
+                + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":200,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":200}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
+        }
     }
 }
