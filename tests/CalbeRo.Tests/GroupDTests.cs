@@ -350,5 +350,35 @@ namespace CalbeRo.Tests
             Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
         }
+    
+        private static string AddRecvApplication(string billno, string bsno, decimal amount, string status)
+        {
+            string gid = Guid.NewGuid().ToString(), fee = AddBillFee(bsno, 1, amount);
+            AddLine(billno, bsno, fee, 1, amount, 0, 5);
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, SETTLETYPE, AMOUNTUSD, AMOUNTRMB, SETTLERMB, SETTLEUSD, RATE, APPLICANT, APPLYTIME, REMARK, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, @p1, @p3, N'青岛船代', 'RMB', 3, 0, @p2, 0, 0, 1, @p4, '2026-04-02', N'收费申请', 0, 'C0000000-0000-0000-0000-000000000001')", gid, billno, amount, status, Admin);
+            return gid;
+        }
+
+        // Settlements/RecvApplicationSettlement.aspx (the applications to settle) and
+        // Settlements/DoRecvApplicationSettlement.aspx, which it opens with the chosen applications
+        [Fact]
+        public void ChosenReceivableApplicationsOpenTheSettlementWithTheirTotal()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Settlements/RecvApplicationSettlement.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=recvappsettlelist", page);
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2");
+            string row = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvappsettlelist" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", row);
+            Assert.Contains("\"青岛船代\",\"电汇\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}", row);
+
+            string merged = web.PostBack("Settlements/RecvApplicationSettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_enter", "1" }, { "h_merge", gid } });
+            string cache = Regex.Match(merged, "redirectSettle\\(2,'([^']+)'\\)").Groups[1].Value;
+            Assert.NotEqual("", cache);
+            string settle = web.Get("Settlements/DoRecvApplicationSettlement.aspx?type=2&mergecachename=" + cache);
+            Assert.Contains("&quot;totalrmb&quot;:650.0000", settle);
+            Assert.Contains("value=\"青岛船代\"", settle);
+        }
     }
 }
