@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceBookEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -31,12 +32,37 @@
         <div id="txt_createuser" runat="server"></div>
         <div id="dvCreateTime" runat="server"></div>
         <div id="txt_createtime" runat="server"></div>
-        <input type="button" id="btn_create" runat="server" value="create" />
-        <input type="button" id="btn_update" runat="server" value="update" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_create" runat="server" value="Create" onclick="createBook()" />
+        <input type="button" id="btn_update" runat="server" value="Update" onclick="createBook()" />
+        <input type="button" id="btn_cancel" runat="server" value="Delete" onclick="deleteBook()" />
         <div id="mygrid_container_invoiceitem" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>INVOICENUM</th><th>ISLOCK</th><th>ISMAKEOUT</th><th>ISDELETE</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_bookid" runat="server" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        function request(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0];
+        }
+        function items() {
+            if (value("h_bookid") !== "") Grid.load("grid", "InvoiceBookGridSource.aspx?handle=itemlist&bookid=" + value("h_bookid") + "&cur_page=1&show_page=100");
+        }
+        function createBook() {
+            var post = JSON.stringify({ name: value("txt_name"), desp: value("txt_description"), creator: value("h_userid"), code: value("txt_code"),
+                start: value("txt_startnum"), end: value("txt_endnum"), comp: value("sel_company"), type: value("sel_type") });
+            var m = /bookid:"([^"]*)"/.exec(request("InvoiceBookGridSource.aspx?handle=createinvoice&bookid=" + value("h_bookid") + "&post=" + encodeURIComponent(post)));
+            if (m && m[1] !== "") { document.getElementById("h_bookid").value = m[1]; items(); }
+        }
+        function deleteBook() {
+            request("InvoiceBookGridSource.aspx?handle=deletebook&bookid=" + value("h_bookid"));
+            document.getElementById("h_bookid").value = "";
+            items();
+        }
+        items();
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ChequeBooksInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -31,12 +32,42 @@
         <div id="txt_createuser" runat="server"></div>
         <div id="dvCreateTime" runat="server"></div>
         <div id="txt_createtime" runat="server"></div>
-        <input type="button" id="btn_create" runat="server" value="create" />
-        <input type="button" id="btn_update" runat="server" value="update" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_create" runat="server" value="Create" onclick="createBook()" />
+        <input type="button" id="btn_update" runat="server" value="Books" onclick="books()" />
+        <input type="button" id="btn_cancel" runat="server" value="Delete" onclick="deleteBook()" />
         <div id="mygrid_container_Chequeitem" runat="server"></div>
+        <table id="books" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>CHEQUECODE</th><th>START</th><th>END</th><th>TOTAL</th><th>ISLOCK</th><th>ISDELETE</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>CHEQUENUM</th><th>ISLOCK</th><th>ISMAKEOUT</th><th>ISDELETE</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_bookid" runat="server" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        function request(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0];
+        }
+        function books() {
+            Grid.load("books", "ChequeBooksGridSource.aspx?handle=booklist&cur_page=1&show_page=100", "h_bookid", function () {
+                document.getElementById("books").onclick = items;
+            });
+        }
+        function items() {
+            if (value("h_bookid") !== "") Grid.load("grid", "ChequeBooksGridSource.aspx?handle=itemlist&bookid=" + value("h_bookid") + "&cur_page=1&show_page=100");
+        }
+        function createBook() {
+            var post = JSON.stringify({ name: value("txt_name"), desp: value("txt_description"), type: value("sel_type"), code: value("txt_code"), start: value("txt_startnum"),
+                end: value("txt_endnum"), comp: value("sel_company"), creator: value("h_userid"), CURRENCY: value("sel_CURRENCY") });
+            request("ChequeBooksGridSource.aspx?handle=createCheque&post=" + encodeURIComponent(post));
+            books();
+        }
+        function deleteBook() {
+            request("ChequeBooksGridSource.aspx?handle=deletebook&bookid=" + value("h_bookid"));
+            books();
+        }
+        books();
+    </script>
 </body>
 </html>
