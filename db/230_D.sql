@@ -208,3 +208,49 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
 GO
+
+-- The voucher screens' sources (CW/): a view a kind of bill that a voucher can be made from, with
+-- the columns their callers group and filter by.
+-- VW_ch_fee_settlement_do: the lines of the settlements (GID the line, GID_S its settlement), with
+-- the settlement's customer, settle type and bank accounts, and the bill each line's fee is on.
+CREATE VIEW [dbo].[VW_ch_fee_settlement_do] AS
+    SELECT d.GID, s.GID AS GID_S, s.BILLNO, CAST(d.FEETYPE AS int) AS FEETYPE, s.SETTLETYPE, s.CUSTOMERNAME, d.EXCHANGERATE, d.CURRENCY, d.AMOUNT,
+           s.ACCOUNTRMB, s.ACCOUNTUSD, s.VOUNO, d.BSNO, d.FEEID, d.FEENAME, b.CUSTNO, b.MBLNO, b.VESSEL, b.VOYNO, b.OPLBNAME
+    FROM ch_fee_Settlement s
+    INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO AND ISNULL(d.ISDELETED, 0) = 0
+    LEFT JOIN VW_Settlement b ON b.BSNO = d.BSNO
+    WHERE ISNULL(s.ISDELETE, 0) = 0
+GO
+
+-- VW_ch_fee_op: the fees of the business bills (BSNO), with the bill's particulars.
+CREATE VIEW [dbo].[VW_ch_fee_op] AS
+    SELECT f.GID, f.BSNO, f.FEETYPE, f.FEENAME, f.CUSTOMERNAME, f.CURRENCY, ISNULL(f.EXCHANGERATE, 1) AS EXCHANGERATE, f.AMOUNT,
+           f.ISADVANCEDPAY, f.ISVOU, f.VOUCHERNO, b.CUSTNO, b.MBLNO, b.VESSEL, b.VOYNO, b.OPLBNAME
+    FROM ch_fee f
+    INNER JOIN VW_Settlement b ON b.BSNO = f.BSNO
+    WHERE ISNULL(f.ISDELETE, 0) = 0
+GO
+
+-- VW_ch_fee_invoice: the lines of the invoices (GID the invoice), with the customer's financial
+-- codes, the invoice number and the kind of bill each line's fee is on (OPLBNAME_HD).
+CREATE VIEW [dbo].[VW_ch_fee_invoice] AS
+    SELECT i.GID, i.BILLNO, i.CUSTOMERNAME, i.INVOICECUSTNAME, i.INVOICENO, i.VOUCHERNO,
+           (SELECT TOP 1 c.FAPCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FAPCODE,
+           (SELECT TOP 1 c.FARCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FARCODE,
+           ISNULL(d.EXCHANGERATE, 1) AS EXCHANGERATE, d.CURRENCY, d.AMOUNT, d.BSNO, b.MBLNO, b.OPLBNAME AS OPLBNAME_HD
+    FROM ch_fee_invoice i
+    INNER JOIN ch_fee_do d ON d.BILLNO = i.BILLNO AND ISNULL(d.ISDELETED, 0) = 0
+    LEFT JOIN VW_Settlement b ON b.BSNO = d.BSNO
+    WHERE ISNULL(i.ISDELETE, 0) = 0
+GO
+
+-- VW_cw_vouchers: the vouchers with their totals, the foreign-currency amounts and the local
+-- amounts of the foreign-currency items summed from their items.
+CREATE VIEW [dbo].[VW_cw_vouchers] AS
+    SELECT v.ORDNO, v.ISEXPORT, v.VOUALLNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.VOUNO, v.PREPARED, v.VKNO, v.AMTDR, v.AMTCR, v.ISDELETE, v.ISCHECKED, v.VOUPROP,
+           ISNULL((SELECT SUM(ISNULL(i.FCYDR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO), 0) AS FCYDR,
+           ISNULL((SELECT SUM(ISNULL(i.FCYCR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO), 0) AS FCYCR,
+           ISNULL((SELECT SUM(ISNULL(i.AMTDR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO AND i.ISFCY = 1), 0) AS AMTFCYDR,
+           ISNULL((SELECT SUM(ISNULL(i.AMTCR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO AND i.ISFCY = 1), 0) AS AMTFCYCR
+    FROM cw_vouchers v
+GO
