@@ -380,5 +380,47 @@ namespace CalbeRo.Tests
             Assert.Contains("&quot;totalrmb&quot;:650.0000", settle);
             Assert.Contains("value=\"青岛船代\"", settle);
         }
+    
+        private static string AddPayApplication(string billno, string bsno, string fee, decimal amount, decimal settled)
+        {
+            string gid = Guid.NewGuid().ToString();
+            AddLine(billno, bsno, fee, 2, amount, settled, 4);
+            WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, AMOUNTRMB, AMOUNTUSD, SETTLERMB, SETTLEUSD, APPLICANT, APPLYTIME) "
+                + "VALUES (@p0, @p1, 0, N'青岛船代', 'RMB', @p2, 0, @p3, 0, @p4, '2026-04-08')", gid, billno, amount, settled, Admin);
+            return gid;
+        }
+
+        // Settlements/PayApplicationGridSource.aspx: the bills and fees of a pay application
+        [Fact]
+        public void PayApplicationSourceListsTheBillsAndFeesOfAnApplication()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300);
+            string gid = AddPayApplication(billno, bsno, fee, 300, 0);
+            string grid = "Settlements/PayApplicationGridSource.aspx?handle=";
+            Assert.Equal("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"\",\"M" + bsno + "\",\"H" + bsno + "\"]}]}", web.Data(grid + "payapporderlist&billno=" + billno));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"青岛船代\",\"海运费\",\"RMB\",\"300.0000\",", web.Data(grid + "payappfeelist&billno=" + billno + "&bsno=" + bsno));
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",", web.Data(grid + "payappopseaelist&paysettleappid=" + gid));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"海运费\",\"青岛船代\",", web.Data(grid + "payappfeelist&paysettleappid=" + gid + "&bsno=" + bsno));
+        }
+
+        // Settlements/PayAppAuditGridSource.aspx: what is left to settle of a pay application
+        [Fact]
+        public void PayApplicationAuditSourceGivesTheAmountLeftToSettle()
+        {
+            string bsno = WebSession.Unique("BS"), gid = AddPayApplication(WebSession.Unique("PA"), bsno, AddBillFee(bsno, 2, 300), 300, 100);
+            Assert.Equal("{total:[{id:\"" + gid + "\",\"rmb\":\"300.0000\",\"usd\":\"0.0000\",\"rmbsettle\":\"200.0000\",\"usdsettle\":\"0.0000\"}]}",
+                WebSession.Admin().Data("Settlements/PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + gid));
+        }
+
+        // Settlements/RecvAppAuditGridSource.aspx: what is left to settle of a receivable application
+        [Fact]
+        public void RecvApplicationAuditSourceGivesTheAmountLeftToSettle()
+        {
+            string gid = AddRecvApplication(WebSession.Unique("AC"), WebSession.Unique("BS"), 650, "1");
+            WebSession.Execute("UPDATE ch_fee_recvapplication SET SETTLERMB = 150 WHERE GID = @p0", gid);
+            Assert.Equal("{total:[{id:\"" + gid + "\",\"rmb\":\"650.0000\",\"usd\":\"0.0000\",\"rmbsettle\":\"500.0000\",\"usdsettle\":\"0.0000\"}]}",
+                WebSession.Admin().Data("Settlements/RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + gid));
+        }
     }
 }
