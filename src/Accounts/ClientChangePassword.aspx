@@ -15,7 +15,7 @@
         <label for="tbLPWNEW">LPWNEW</label> <asp:TextBox ID="tbLPWNEW" runat="server" />
         <asp:Label ID="Label4" runat="server" />
         <label for="tbLPWACK">LPWACK</label> <asp:TextBox ID="tbLPWACK" runat="server" />
-        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Login" />
+        <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Change password" />
         <input type="hidden" id="hd_comboAdd" runat="server" />
     </form>
 </body>

@@ -422,5 +422,34 @@ namespace CalbeRo.Tests
             Assert.Equal("{total:[{id:\"" + gid + "\",\"rmb\":\"650.0000\",\"usd\":\"0.0000\",\"rmbsettle\":\"500.0000\",\"usdsettle\":\"0.0000\"}]}",
                 WebSession.Admin().Data("Settlements/RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + gid));
         }
+    
+        private static string ChangeClientPassword(string login, string old, string next, string again)
+        {
+            var web = new WebSession();
+            string page = web.Get("Accounts/ClientChangePassword.aspx");
+            return web.PostBack("Accounts/ClientChangePassword.aspx", page, "btLogin", new System.Collections.Generic.Dictionary<string, string> {
+                { "tbLOGINNAME", login }, { "tbLOGINPASSWORD", old }, { "tbLPWNEW", next }, { "tbLPWACK", again } });
+        }
+
+        // Accounts/ClientChangePassword.aspx: a client changes its own password
+        [Fact]
+        public void AClientChangesItsPassword()
+        {
+            string login = WebSession.Unique("cli"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, LOGINNAME, LOGINPASSWORD, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 'old1', 0)", gid, login);
+            Assert.Contains("操作成功！", ChangeClientPassword(login, "old1", "new2", "new2"));
+            Assert.Equal("new2", WebSession.Scalar("SELECT LOGINPASSWORD FROM info_client WHERE GID = @p0", gid));
+        }
+
+        [Fact]
+        public void AClientPasswordChangeNeedsTheRightPasswordAndTheSameNewOneTwice()
+        {
+            string login = WebSession.Unique("cli");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, LOGINNAME, LOGINPASSWORD, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 'old1', 0)", Guid.NewGuid().ToString(), login);
+            Assert.Contains("两次输入的新密码不一致", ChangeClientPassword(login, "old1", "new2", "new3"));
+            Assert.Contains("不能为空", ChangeClientPassword(login, "", "new2", "new2"));
+            Assert.Contains("用户名不存在", ChangeClientPassword(login, "wrong", "new2", "new2"));
+            Assert.Equal("old1", WebSession.Scalar("SELECT LOGINPASSWORD FROM info_client WHERE LOGINNAME = @p0", login));
+        }
     }
 }
