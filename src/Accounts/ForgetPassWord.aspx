@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
         <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Send my password" />
         <asp:Label ID="lbREMARK" runat="server" />
         <input type="hidden" id="hdSender" runat="server" />
         <input type="hidden" id="hdPassWord" runat="server" />

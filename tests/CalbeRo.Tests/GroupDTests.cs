@@ -451,5 +451,26 @@ namespace CalbeRo.Tests
             Assert.Contains("用户名不存在", ChangeClientPassword(login, "wrong", "new2", "new2"));
             Assert.Equal("old1", WebSession.Scalar("SELECT LOGINPASSWORD FROM info_client WHERE LOGINNAME = @p0", login));
         }
+    
+        private static string ForgetPassword(string company)
+        {
+            var web = new WebSession();
+            string page = web.Get("Accounts/ForgetPassWord.aspx");
+            return web.PostBack("Accounts/ForgetPassWord.aspx", page, "Button1", new System.Collections.Generic.Dictionary<string, string> { { "tbDESCRIPTION", company }, { "Button1", "Button1" } });
+        }
+
+        // Accounts/ForgetPassWord.aspx: a client asks for its login by its company's full name (the
+        // mail that carries it goes to an outside host, not tried here)
+        [Fact]
+        public void AForgottenPasswordIsLookedUpByTheCompanysFullName()
+        {
+            string login = WebSession.Unique("cli"), company = "忘记密码公司" + login, nologin = "无账号公司" + login;
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, LOGINNAME, LOGINPASSWORD, EMAIL, ISSTOP) VALUES (@p0, @p1, @p1, @p2, @p1, 'pw', 'nobody@example.com', 0)", Guid.NewGuid().ToString(), login, company);
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, LOGINNAME, ISSTOP) VALUES (@p0, @p1, @p1, @p2, '', 0)", Guid.NewGuid().ToString(), login + "n", nologin);
+            Assert.DoesNotContain("alert(", ForgetPassword(company));
+            Assert.Contains("此用户无登陆系统的账号", ForgetPassword(nologin));
+            Assert.Contains("账号不存在，请重新注册！", ForgetPassword("没有这家公司" + login));
+            Assert.Contains("请输入公司全称！", ForgetPassword(""));
+        }
     }
 }
