@@ -472,5 +472,23 @@ namespace CalbeRo.Tests
             Assert.Contains("账号不存在，请重新注册！", ForgetPassword("没有这家公司" + login));
             Assert.Contains("请输入公司全称！", ForgetPassword(""));
         }
+    
+        // CW/CwInvoiceApplicationGridSource.aspx: the invoices to make vouchers of
+        [Fact]
+        public void InvoiceVoucherSourceListsTheInvoicesWithoutAVoucherAndChecksThem()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IV"), invoiceno = WebSession.Unique("FP"), gid = AddInvoice(billno, invoiceno, false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET BILLSTATUS = 1 WHERE GID = @p0", gid);
+            string grid = "CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Contains("\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\"", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("1", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+
+            WebSession.Execute("UPDATE ch_fee_invoice SET VOUCHERNO = 'V-2' WHERE GID = @p0", gid);
+            Assert.Equal("{rows:[]}", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"V-2\",", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
     }
 }
