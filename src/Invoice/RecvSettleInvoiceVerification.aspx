@@ -4,16 +4,28 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>RecvSettleInvoiceVerification</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
         <div id="mygrid_container_invoicelist" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>INVOICETYPE</th><th>ISNEEDFEE</th><th>ISDELETE</th><th>INVOICENO</th><th>MBLNO</th><th>CUSTOMERNAME</th><th>INVOICECUSTNAME</th><th>AMOUNT</th><th>CURRENCY</th><th>APPLICANT</th><th>APPLYTIME</th><th>OPERATOR</th><th>OPERATETIME</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_handle" runat="server" />
         <input type="hidden" id="h_verifycache" runat="server" />
         <input type="hidden" id="h_searchJson" runat="server" />
     </form>
+    <script type="text/javascript">
+        function search() {
+            var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
+            document.getElementById("h_searchJson").value = s;
+            Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -490,5 +490,20 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"V-2\",", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
             Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
         }
+    
+        // Invoice/RecvSettleInvoiceVerification.aspx with Invoice/InvoiceApplicationGridSource.aspx:
+        // the invoices whose fees are not yet settled against them
+        [Fact]
+        public void UnverifiedInvoiceListShowsAnInvoiceWithFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=unverifyinvoice", Open(web, "Invoice/RecvSettleInvoiceVerification.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), invoiceno = WebSession.Unique("FP");
+            string gid = AddInvoice(billno, invoiceno, false);
+            AddLine(billno, bsno, AddBillFee(bsno, 1, 800), 1, 800, 800, 7);
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"申请发票\",\"1\",\"0\",\"" + invoiceno + "\",\"\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoicepage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+        }
     }
 }
