@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SettlementEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -80,6 +81,9 @@
         <div id="mygrid_pay_2" runat="server"></div>
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th>BSSTATUS</th><th>MBLNO</th><th>HBLNO</th><th>CUSTNO</th><th>INPUTBY</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>SETTLEMENT</th><th>DOAMOUNT</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_settlementid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_opcache" runat="server" />
@@ -101,5 +105,16 @@
         <input type="hidden" id="h_enter" runat="server" />
         <input type="hidden" id="h_feetype" runat="server" />
     </form>
+    <script type="text/javascript">
+        var info = Grid.parse(document.getElementById("h_opcache").value)[0] || { opinfo: [] }, rows = [];
+        for (var i = 0; i < info.opinfo.length; i++) {
+            var op = info.opinfo[i];
+            rows.push({ id: op.bsno, data: [op.bsstatus, op.mblno, op.hblno, op.custno, op.inputby, op.ctime] });
+        }
+        Grid.fill("bills", rows, "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            Grid.load("fees", "SettlementGridSource.aspx?handle=settleeditfee&settlementid=" + document.getElementById("h_settlementid").value + "&bsno=" + document.getElementById("hid_bsno").value);
+        };
+    </script>
 </body>
 </html>

@@ -505,5 +505,23 @@ namespace CalbeRo.Tests
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"申请发票\",\"1\",\"0\",\"" + invoiceno + "\",\"\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoicepage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
         }
+    
+        // Settlements/SettlementEdit.aspx: a settlement opened from its list, with the bills its
+        // lines are on
+        [Fact]
+        public void SettlementEditShowsTheSettlementAndItsBills()
+        {
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, SETTLETYPE, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, REMARK, VOUCHERNO, ACCOUNTRMB, ACCOUNTUSD, SETTLEUSER, ISDELETE, "
+                + "ACCOUNTS_CURRENCY, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_CURRENCY, PREPAY_RATE, PREPAY_MONEY, AHSR_CURRENCY, AHSR_RATE, AHSR_MONEY, FINANCIAL_CURRENCY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_CURRENCY, ADVANCE_RATE, ADVANCE_MONEY) "
+                + "VALUES (@p0, @p1, 1, 1, 3, N'青岛船代', 500, 0, N'付费结算', '', '', '', @p2, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 0)", gid, billno, Admin);
+            AddLine(billno, bsno, AddBillFee(bsno, 2, 500), 2, 500, 0, 8);
+
+            string page = WebSession.Admin().Get("Settlements/SettlementEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"500.0000\"", page);
+            Assert.Contains("id=\"txt_billstatus\" type=\"text\" value=\"锁定\"", page);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+        }
     }
 }
