@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>PaySettlementEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -82,6 +83,9 @@
         <div id="mygrid_pay_2" runat="server"></div>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>SETTLEAMOUNT</th><th>UNSETTLED</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_settlementid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_opcache" runat="server" />
@@ -105,5 +109,12 @@
         <input type="hidden" id="h_enter" runat="server" />
         <input type="hidden" id="h_feetype" runat="server" />
     </form>
+    <script type="text/javascript">
+        var settle = document.getElementById("h_settlementid").value;
+        Grid.load("bills", "PayApplicationGridSource.aspx?handle=payasettleopseaelist&paysettleid=" + settle, "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            Grid.load("fees", "PayApplicationGridSource.aspx?handle=paysettlefeelist&paysettleid=" + settle + "&bsno=" + document.getElementById("hid_bsno").value);
+        };
+    </script>
 </body>
 </html>

@@ -506,22 +506,44 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoicepage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
         }
     
+        /// <summary>A settlement of one payable fee of 500 on a sea export bill, with all its accounts.</summary>
+        private static string AddFullSettlement(string billno, string bsno, out string fee)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, SETTLETYPE, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, REMARK, VOUCHERNO, ACCOUNTRMB, ACCOUNTUSD, SETTLEUSER, ISDELETE, "
+                + "ACCOUNTS_CURRENCY, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_CURRENCY, PREPAY_RATE, PREPAY_MONEY, AHSR_CURRENCY, AHSR_RATE, AHSR_MONEY, FINANCIAL_CURRENCY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_CURRENCY, ADVANCE_RATE, ADVANCE_MONEY) "
+                + "VALUES (@p0, @p1, 1, 1, 3, N'青岛船代', 500, 0, N'付费结算', '', '', '', @p2, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 0)", gid, billno, Admin);
+            fee = AddBillFee(bsno, 2, 500);
+            AddLine(billno, bsno, fee, 2, 500, 0, 8);
+            return gid;
+        }
+
         // Settlements/SettlementEdit.aspx: a settlement opened from its list, with the bills its
         // lines are on
         [Fact]
         public void SettlementEditShowsTheSettlementAndItsBills()
         {
-            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString();
-            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, SETTLETYPE, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, REMARK, VOUCHERNO, ACCOUNTRMB, ACCOUNTUSD, SETTLEUSER, ISDELETE, "
-                + "ACCOUNTS_CURRENCY, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_CURRENCY, PREPAY_RATE, PREPAY_MONEY, AHSR_CURRENCY, AHSR_RATE, AHSR_MONEY, FINANCIAL_CURRENCY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_CURRENCY, ADVANCE_RATE, ADVANCE_MONEY) "
-                + "VALUES (@p0, @p1, 1, 1, 3, N'青岛船代', 500, 0, N'付费结算', '', '', '', @p2, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 0)", gid, billno, Admin);
-            AddLine(billno, bsno, AddBillFee(bsno, 2, 500), 2, 500, 0, 8);
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee);
 
             string page = WebSession.Admin().Get("Settlements/SettlementEdit.aspx?id=" + gid);
             Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
             Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"500.0000\"", page);
             Assert.Contains("id=\"txt_billstatus\" type=\"text\" value=\"锁定\"", page);
             Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+        }
+    
+        // Settlements/PaySettlementEdit.aspx: a pay settlement opened from its list, its bills and
+        // fees from PayApplicationGridSource.aspx
+        [Fact]
+        public void PaySettlementEditShowsTheSettlementWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee);
+            string page = web.Get("Settlements/PaySettlementEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("PayApplicationGridSource.aspx?handle=payasettleopseaelist", page);
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"\",\"M" + bsno + "\"", web.Data("Settlements/PayApplicationGridSource.aspx?handle=payasettleopseaelist&paysettleid=" + gid));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"海运费\",\"青岛船代\",", web.Data("Settlements/PayApplicationGridSource.aspx?handle=paysettlefeelist&paysettleid=" + gid + "&bsno=" + bsno));
         }
     }
 }
