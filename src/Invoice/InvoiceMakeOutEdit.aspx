@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceMakeOutEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -38,6 +39,9 @@
         <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th>BSSTATUS</th><th>MBLNO</th><th>HBLNO</th><th>CUSTNO</th><th>INPUTBY</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>CURRENCY</th><th>AMOUNT</th><th>INVOICE</th><th>APPLIED</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_invoiceid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_opcache" runat="server" />
@@ -49,5 +53,16 @@
         <input type="hidden" id="h_exrmbtousd" runat="server" />
         <input type="hidden" id="h_exusdtormb" runat="server" />
     </form>
+    <script type="text/javascript">
+        var info = Grid.parse(document.getElementById("h_opcache").value)[0] || { opinfo: [] }, rows = [];
+        for (var i = 0; i < (info.opinfo || []).length; i++) {
+            var op = info.opinfo[i];
+            rows.push({ id: op.bsno, data: [op.bsstatus, op.mblno, op.hblno, op.custno, op.inputby, op.ctime] });
+        }
+        Grid.fill("bills", rows, "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            Grid.load("fees", "InvoiceApplicationGridSource.aspx?handle=invoiceeditfee&invoiceid=" + document.getElementById("h_invoiceid").value + "&bsno=" + document.getElementById("hid_bsno").value);
+        };
+    </script>
 </body>
 </html>

@@ -545,5 +545,21 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"\",\"M" + bsno + "\"", web.Data("Settlements/PayApplicationGridSource.aspx?handle=payasettleopseaelist&paysettleid=" + gid));
             Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"海运费\",\"青岛船代\",", web.Data("Settlements/PayApplicationGridSource.aspx?handle=paysettlefeelist&paysettleid=" + gid + "&bsno=" + bsno));
         }
+    
+        // Invoice/InvoiceApplicationEdit.aspx: an invoice application opened from its list, with the
+        // bills and fees it applies for
+        [Fact]
+        public void InvoiceApplicationEditShowsTheApplicationWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IA"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString(), fee = AddBillFee(bsno, 1, 800);
+            AddLine(billno, bsno, fee, 1, 800, 0, 6);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, INVOICENO, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, N'青岛船代', '', 800, 'RMB', @p2, '2026-04-05', N'开票申请', 0)", gid, billno, Admin);
+            string page = web.Get("Invoice/InvoiceApplicationEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"800.0000\"", page);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"收\",\"海运费\",\"青岛船代\",", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceappeditfee&invoiceappid=" + gid + "&bsno=" + bsno));
+        }
     }
 }
