@@ -11,7 +11,7 @@
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_recvamount">recvamount</label> <input type="text" id="txt_recvamount" runat="server" />
         <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"><option value="RMB" selected="selected">RMB</option><option value="USD">USD</option></select>
-        <label for="sel_settletype">settletype</label> <select id="sel_settletype" runat="server"></select>
+        <label for="sel_settletype">settletype</label> <select id="sel_settletype" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <label for="txt_voucher">voucher</label> <input type="text" id="txt_voucher" runat="server" />
         <label for="sel_bank">bank</label> <select id="sel_bank" runat="server"></select>
         <label for="sel_account">account</label> <select id="sel_account" runat="server"></select>
@@ -22,8 +22,8 @@
         <label for="txt_doamount">doamount</label> <input type="text" id="txt_doamount" runat="server" />
         <label for="txt_undoamount">undoamount</label> <input type="text" id="txt_undoamount" runat="server" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_save" runat="server" value="save" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_save" runat="server" value="Save" onclick="save()" />
+        <input type="button" id="btn_cancel" runat="server" value="Close" onclick="window.close()" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_showname" runat="server" />
         <input type="hidden" id="h_clientid" runat="server" />
@@ -35,5 +35,14 @@
         <input type="hidden" id="h_onlyread" runat="server" />
         <input type="hidden" id="h_companyid" runat="server" />
     </form>
+    <script type="text/javascript">
+        function save() {
+            if (document.getElementById("sel_customer").value !== "") document.getElementById("h_clientid").value = document.getElementById("sel_customer").value;
+            document.getElementById("h_bank").value = document.getElementById("sel_bank").value || document.getElementById("h_bank").value;
+            document.getElementById("h_account").value = document.getElementById("sel_account").value || document.getElementById("h_account").value;
+            document.getElementById("h_post").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

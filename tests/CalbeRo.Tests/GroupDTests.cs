@@ -561,5 +561,26 @@ namespace CalbeRo.Tests
             Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
             Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"收\",\"海运费\",\"青岛船代\",", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceappeditfee&invoiceappid=" + gid + "&bsno=" + bsno));
         }
+    
+        // Settlements/LaborTimeEdit.aspx (the received amount form): an amount received from a
+        // customer is entered and then listed for verification
+        [Fact]
+        public void AReceivedAmountEnteredOnItsFormIsListedForVerification()
+        {
+            var web = WebSession.Admin();
+            string client = Guid.NewGuid().ToString(), name = WebSession.Unique("到账客户");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p1, 0)", client, name);
+            string page = web.Get("Settlements/LaborTimeEdit.aspx?handle=add");
+            Assert.Contains("管理员", page);
+            string saved = web.PostBack("Settlements/LaborTimeEdit.aspx?handle=add", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_clientid", client }, { "txt_name", "到账一" }, { "txt_recvamount", "1234.5" }, { "sel_currency", "RMB" }, { "sel_settletype", "3" },
+                { "txt_voucher", "PZ1" }, { "txt_recvtime", "2026-04-09 10:00:00" }, { "txt_remark", "电汇到账" } });
+            Assert.Contains("保存成功！", saved);
+            string no = Regex.Match(saved, "id=\"dvRecvAmountNoVal\">([^<]+)<").Groups[1].Value;
+            Assert.Equal(1234.5m, Convert.ToDecimal(WebSession.Scalar("SELECT RECVAMOUNT FROM ch_fee_recvamount WHERE CLIENTID = @p0 AND NO = @p1 AND SETTLETYPE = 3", client, no)));
+
+            Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"04/09/2026 10:00:00\",\"RMB\",",
+                web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
+        }
     }
 }
