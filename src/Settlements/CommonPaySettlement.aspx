@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonPaySettlement</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -26,8 +27,14 @@
         <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
         <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <div id="dvAccDate" runat="server"></div>
+        <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_order" runat="server"></div>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>CTL</th><th>UCTL</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_fee" />
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
@@ -46,5 +53,33 @@
         <input type="hidden" id="h_totalcache" runat="server" />
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        function search() {
+            var s = JSON.stringify({ cus: value("sel_customer"), bno: value("txt_bno") });
+            Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(s), "h_bsno");
+        }
+        document.getElementById("orders").onclick = function () {
+            Grid.load("fees", "SettlementGridSource.aspx?handle=feelist&bsno=" + value("h_bsno").split(",")[0], "hid_fee");
+        };
+        // The chosen fees, as the settlement screen (DoSettlement.aspx) reads them from the session.
+        function settle() {
+            var rows = document.getElementById("fees").getElementsByTagName("tr"), fees = [];
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var c = rows[i].cells;
+                fees.push({ id: rows[i].getAttribute("data-id"), type: c[1].textContent === "收" ? "1" : "2", cur: c[4].textContent, stl: c[6].textContent, cstl: c[6].textContent,
+                    ustl: c[7].textContent, cus: c[2].textContent, fname: c[3].textContent, bsno: value("h_bsno").split(",")[0], ocstl: c[6].textContent });
+            }
+            if (fees.length === 0) return;
+            document.getElementById("h_feecache").value = JSON.stringify({ fees: fees });
+            document.getElementById("form1").submit();
+        }
+        function openDialog() {
+            window.open("DoSettlement.aspx?obj=paysettlesession&currency=" + (document.getElementById("ck_usd").checked ? "USD" : "RMB")
+                + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoSettlement</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -14,7 +15,7 @@
         <div id="dvBillStatus" runat="server"></div>
         <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <div id="dvVoucherNO" runat="server"></div>
         <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvSettleUser" runat="server"></div>
@@ -22,8 +23,9 @@
         <div id="dvSettleTime" runat="server"></div>
         <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <div id="mygrid_container_do" runat="server"></div>
+        <table id="fees" border="1"><thead><tr><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>SETTLE</th><th>BSNO</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" value="enter" />
+        <input type="button" id="btn_enter" runat="server" value="Settle" onclick="enter()" />
         <input type="button" id="btn_cancel" runat="server" value="cancel" />
         <input type="button" id="btn_print" runat="server" value="print" />
         <input type="hidden" id="h_billno" runat="server" />
@@ -39,5 +41,22 @@
         <input type="hidden" id="h_bankinfo" runat="server" />
         <input type="hidden" id="h_post" runat="server" />
     </form>
+    <script type="text/javascript">
+        var cache = document.getElementById("h_feecache").value, fees = cache ? JSON.parse(cache).fees : [], rows = [];
+        for (var i = 0; i < fees.length; i++)
+            rows.push({ id: fees[i].id, data: [fees[i].type, fees[i].cus, fees[i].fname, fees[i].cur, fees[i].cstl, fees[i].bsno] });
+        Grid.fill("fees", rows);
+        // The settlement by currency that the code-behind reads from h_settleinfo: the chosen fees' sums.
+        function enter() {
+            var sums = {}, settles = [];
+            for (var i = 0; i < fees.length; i++) sums[fees[i].cur] = (sums[fees[i].cur] || 0) + parseFloat(fees[i].cstl);
+            for (var cur in sums) settles.push({ id: cur, cur: cur, amount: String(sums[cur]), account: "", bank: "" });
+            if (settles.length === 0) return;
+            document.getElementById("h_settleinfo").value = JSON.stringify({ settles: settles });
+            document.getElementById("h_enter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+    </script>
 </body>
 </html>

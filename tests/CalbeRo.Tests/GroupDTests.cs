@@ -582,5 +582,31 @@ namespace CalbeRo.Tests
             Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"04/09/2026 10:00:00\",\"RMB\",",
                 web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
         }
+    
+        // Settlements/CommonPaySettlement.aspx (fees chosen for settling) and Settlements/DoSettlement.aspx,
+        // which it opens with them: settling makes the settlement and settles the fee
+        [Fact]
+        public void FeesChosenForSettlingAreSettledOnTheSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300);
+            WebSession.Execute("UPDATE ch_fee SET ORDERAMOUNT = 0 WHERE GID = @p0", fee);
+            string page = web.Get("Settlements/CommonPaySettlement.aspx");
+            Assert.Contains("SettlementGridSource.aspx?handle=ordersearch", page);
+            Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运出口\",\"青岛船代\"", web.Data("Settlements/SettlementGridSource.aspx?handle=ordersearch&do=paysettle" + Search("{\"bno\":\"" + bsno + "\"}")));
+            Assert.Equal("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"青岛船代\",\"海运费\",\"RMB\",\"300.0000\",\"300.0000\",\"300.0000\",\"\"]}]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+
+            string cache = "{\"fees\":[{\"id\":\"" + fee + "\",\"type\":\"2\",\"cur\":\"RMB\",\"stl\":\"300\",\"cstl\":\"300\",\"ustl\":\"300\",\"cus\":\"QDCD\",\"fname\":\"OF\",\"bsno\":\"" + bsno + "\",\"ocstl\":\"300\"}]}";
+            Assert.Contains("openDialog();", web.PostBack("Settlements/CommonPaySettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_feecache", cache } }));
+            string url = "Settlements/DoSettlement.aspx?obj=paysettlesession&currency=RMB&uex=0.15&rex=6.8", settle = web.Get(url);
+            Assert.Contains(System.Net.WebUtility.HtmlEncode(cache), settle);
+            string done = web.PostBack(url, settle, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "h_settleinfo", "{\"settles\":[{\"id\":\"RMB\",\"cur\":\"RMB\",\"amount\":\"300\",\"account\":\"\",\"bank\":\"\"}]}" } });
+            string billno = Regex.Match(done, "id=\"txt_billNO\" type=\"text\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.StartsWith("DR", billno);
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = 'QDCD' AND BILLTYPE = 2 AND SETTLETYPE = 3", billno)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal("{rows:[]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+        }
     }
 }
