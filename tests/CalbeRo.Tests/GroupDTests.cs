@@ -591,7 +591,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300);
             WebSession.Execute("UPDATE ch_fee SET ORDERAMOUNT = 0 WHERE GID = @p0", fee);
-            string page = web.Get("Settlements/CommonPaySettlement.aspx");
+            string page = Open(web, "Settlements/CommonPaySettlement.aspx");
             Assert.Contains("SettlementGridSource.aspx?handle=ordersearch", page);
             Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运出口\",\"青岛船代\"", web.Data("Settlements/SettlementGridSource.aspx?handle=ordersearch&do=paysettle" + Search("{\"bno\":\"" + bsno + "\"}")));
             Assert.Equal("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"青岛船代\",\"海运费\",\"RMB\",\"300.0000\",\"300.0000\",\"300.0000\",\"\"]}]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
