@@ -18,6 +18,7 @@
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" value="Cancel settlement" onclick="cancelSettle()" />
+        <input type="button" value="Export" onclick="exportExcel()" />
         <div id="mygrid_container_paysettlement" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>SETTLEMODE</th><th>CUSTOMERNAME</th><th>SETTLETYPE</th><th>CHEQUENUM</th><th>CHEQUENUMUSD</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>SETTLEUSER</th><th>SETTLETIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -40,6 +41,17 @@
             req.open("GET", "RecvSettlementGridSource.aspx?handle=cancelpaysettle&paysettleid=" + value("hid_id"), false);
             req.send(null);
             search();
+        }
+        // The export: the list's query from the grid source and its column names, posted back for the Excel file.
+        function exportExcel() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "RecvSettlementGridSource.aspx?handle=paysettlelistexcel&search=" + encodeURIComponent(document.getElementById("hdSearch").value), false);
+            req.send(null);
+            document.getElementById("hdSQL").value = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+            var names = [], cells = document.getElementById("grid").tHead.rows[0].cells;
+            for (var i = 1; i < cells.length; i++) names.push(cells[i].textContent);
+            document.getElementById("hdNAMES").value = names.join(",");
+            document.getElementById("ibExcel").click();
         }
         search();
     </script>

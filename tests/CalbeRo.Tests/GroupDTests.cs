@@ -14,6 +14,14 @@ namespace CalbeRo.Tests
             return "&search=" + Uri.EscapeDataString(json);
         }
 
+        /// <summary>The file an export answered with, without the page's markup that follows it.</summary>
+        private static string File(string response)
+        {
+            int page = response.IndexOf("<!DOCTYPE", StringComparison.Ordinal);
+            Assert.NotEqual(0, page);
+            return page > 0 ? response.Substring(0, page) : response;
+        }
+
         /// <summary>Opens a screen from the main menu as a user does and returns its page.</summary>
         private static string Open(WebSession web, string screen)
         {
@@ -55,10 +63,11 @@ namespace CalbeRo.Tests
 
         // Settlements/PaySettlement.aspx with its grid source RecvSettlementGridSource.aspx
         [Fact]
-        public void PaySettlementListFindsABillAndItsCancelGivesTheFeeBack()
+        public void PaySettlementListFindsABillExportsItAndItsCancelGivesTheFeeBack()
         {
             var web = WebSession.Admin();
-            Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettlelist", Open(web, "Settlements/PaySettlement.aspx"));
+            string page = Open(web, "Settlements/PaySettlement.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettlelist", page);
             string billno = WebSession.Unique("CRP"), gid = AddSettlement(billno, "付费结算");
             string fee = AddFee(billno, 2, 200, 200);
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT, DOAMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, 200, 200, 8)", Guid.NewGuid().ToString(), billno, fee);
@@ -67,6 +76,11 @@ namespace CalbeRo.Tests
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"\",\"\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"付费结算\"]}]}", web.Data(grid));
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"100\",\"amount2\":\"300\"}")));
             Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"300\"}")));
+
+            string sql = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistexcel" + Search("{\"no\":\"" + billno + "\"}"));
+            string excel = web.PostBack("Settlements/PaySettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdSQL", sql }, { "hdNAMES", "BILLNO,BILLSTATUS" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(billno, File(excel));
 
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=cancelpaysettle&paysettleid=" + gid));
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", fee)));
@@ -161,6 +175,8 @@ namespace CalbeRo.Tests
             Assert.Equal(true, WebSession.Scalar("SELECT ISAUDIT FROM eb_custreg WHERE Gid = @p0", gid));
             Assert.Equal(login, WebSession.Scalar("SELECT LOGINNAME FROM info_client WHERE CODENAME = @p0", code));
             Assert.DoesNotContain(gid, web.Data("Accounts/ClientSignInAuditGridSource.aspx?handle=list&cur_page=1&show_page=100&ISAUDIT=0"));
+            // The customer made here would show in other screens' customer lists (the warehouse fee list offers it): it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE CODENAME = @p0", code);
         }
 
         [Fact]
@@ -607,6 +623,24 @@ namespace CalbeRo.Tests
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = 'QDCD' AND BILLTYPE = 2 AND SETTLETYPE = 3", billno)));
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
             Assert.Equal("{rows:[]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+        }
+    
+        // Invoice/InvoiceMakeOut.aspx (the invoice query): the list by amount and its Excel export
+        [Fact]
+        public void InvoiceQueryListsByAmountAndExportsTheListToExcel()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Invoice/InvoiceMakeOut.aspx");
+            string billno = WebSession.Unique("IV"), invoiceno = WebSession.Unique("FP"), gid = AddInvoice(billno, invoiceno, false);
+            string search = Search("{\"no\":\"" + invoiceno + "\",\"amount1\":\"700\"}");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + search));
+            Assert.Equal("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\",\"amount1\":\"900\"}")));
+
+            string sql = web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlistexcel" + search);
+            Assert.StartsWith("SELECT CASE WHEN A.INVOICETYPE = 1", sql);
+            string excel = web.PostBack("Invoice/InvoiceMakeOut.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdSQL", sql }, { "hdNAMES", "INVOICETYPE,ISNEEDFEE,ISDELETE,BILLNO,INVOICENO" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(invoiceno, File(excel));
         }
     }
 }
