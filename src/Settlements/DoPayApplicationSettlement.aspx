@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoPayApplicationSettlement</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -27,6 +28,9 @@
         <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
         <div id="YFDiv" runat="server"></div>
+        <table id="prepays" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BILLNO</th><th>CREATETIME</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>AMOUNT</th><th>BALANCE</th></tr></thead><tbody></tbody></table>
+        <table id="prepayuse" border="1"><thead><tr><th>SETTLEBILLNO</th><th>CUSTOMERNAME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>SETTLEUSER</th><th>SETTLETIME</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_prepay" />
         <div id="Div11" runat="server"></div>
         <div id="Div14" runat="server"></div>
         <div id="Div12" runat="server"></div>
@@ -94,5 +98,15 @@
         <input type="hidden" id="recvContainer_2" runat="server" />
         <input type="hidden" id="h_feetype" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The customer's prepayments that this settlement can use, and on a click what settlements used of one.
+        var feetype = document.getElementById("h_feetype").value || "2";
+        Grid.load("prepays", "DoPayApplicationSettlementGridSource.aspx?read=init&handle=add&feetype=" + feetype + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value), "hid_prepay");
+        document.getElementById("prepays").onclick = function () {
+            var rows = this.getElementsByTagName("tr");
+            for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected")
+                Grid.load("prepayuse", "DoPayApplicationSettlementGridSource.aspx?read=getshow&feetype=" + feetype + "&billno=" + encodeURIComponent(rows[i].cells[2].textContent));
+        };
+    </script>
 </body>
 </html>

@@ -642,5 +642,23 @@ namespace CalbeRo.Tests
                 { "hdSQL", sql }, { "hdNAMES", "INVOICETYPE,ISNEEDFEE,ISDELETE,BILLNO,INVOICENO" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
             Assert.Contains(invoiceno, File(excel));
         }
+    
+        // Settlements/DoPayApplicationSettlement.aspx with its grid source: the prepayments of the
+        // customer that a settlement can use, and what settlements used of one
+        [Fact]
+        public void PaySettlementOffersTheCustomersPrepaymentsAndShowsTheirUse()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("DoPayApplicationSettlementGridSource.aspx", web.Get("Settlements/DoPayApplicationSettlement.aspx"));
+            string customer = WebSession.Unique("预付客户"), billno = WebSession.Unique("YF"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_advance_payment (GID, LINKGID, BILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, AMOUNT, DOAMOUNT, EXCHANGERATE, CREATETIME, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, '', @p1, '2', @p2, 'RMB', 1000, 200, 1, '2026-04-10', 0, 'C0000000-0000-0000-0000-000000000001')", gid, billno, customer);
+            WebSession.Execute("INSERT INTO ch_fee_advance_payment_detail (GID, BILLNO, SETTLEBILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, DOAMOUNT, SETTLEUSER, SETTLETIME, LINKGID, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, @p1, 'DR-USED', '2', @p2, 'RMB', 200, @p3, '2026-04-11', @p4, 0, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), billno, customer, Admin, gid);
+            string grid = "Settlements/DoPayApplicationSettlementGridSource.aspx?";
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>0</cell><cell>" + customer + "</cell><cell>" + billno + "</cell><cell>04/10/2026 00:00:00</cell><cell>RMB</cell><cell>1.0000</cell><cell>1000.0000</cell><cell>800.0000</cell></row></rows>",
+                web.Data(grid + "read=init&handle=add&feetype=2&customername=" + Uri.EscapeDataString(customer)));
+            Assert.Equal("{rows:[{id:\"DR-USED\",data:[\"DR-USED\",\"" + customer + "\",\"RMB\",\"200.0000\",\"管理员\",\"04/11/2026 00:00:00\"]}]}", web.Data(grid + "read=getshow&feetype=2&billno=" + billno));
+        }
     }
 }
