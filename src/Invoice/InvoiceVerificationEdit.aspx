@@ -4,15 +4,16 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceVerificationEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="btn_settle" runat="server"></div>
+        <div id="btn_settle" runat="server"><input type="button" value="Settle" onclick="settle()" /></div>
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="txt_rmbtotal">rmbtotal</label> <input type="text" id="txt_rmbtotal" runat="server" />
         <label for="txt_usdtotal">usdtotal</label> <input type="text" id="txt_usdtotal" runat="server" />
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <label for="sel_rmbbank">rmbbank</label> <select id="sel_rmbbank" runat="server"></select>
         <label for="sel_usdbank">usdbank</label> <select id="sel_usdbank" runat="server"></select>
         <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
@@ -20,6 +21,8 @@
         <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_feelist" runat="server"></div>
+        <table id="fees" border="1"><thead><tr><th></th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>FEETYPE</th><th>SETTLEMENT</th><th>UNSETTLE</th><th>INVOICE</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>ENTERDATE</th><th>BSNO</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_fee" />
         <input type="hidden" id="h_invoiceid" runat="server" />
         <input type="hidden" id="h_feelist" runat="server" />
         <input type="hidden" id="h_post" runat="server" />
@@ -31,5 +34,42 @@
         <input type="hidden" id="h_remark" runat="server" />
         <input type="hidden" id="h_settlemode" runat="server" />
     </form>
+    <script type="text/javascript">
+        function value(id) { return document.getElementById(id).value; }
+        var invoice = value("h_invoiceid"), chosen = {};
+        if (value("h_cacheid") === "") document.getElementById("h_cacheid").value = "verify" + new Date().getTime();
+        // The banks of the accounts' lists, from h_bankcache.
+        var banks = (Grid.parse(value("h_bankcache"))[0] || { banks: [] }).banks || [];
+        for (var b = 0; b < banks.length; b++)
+            document.getElementById(banks[b].cur === "USD" ? "sel_usdbank" : "sel_rmbbank").options.add(new Option(banks[b].bank + " " + banks[b].acc, banks[b].id));
+        // A fee clicked is put into (or taken out of) the verification cache; the totals come back.
+        Grid.load("fees", "InvoiceApplicationGridSource.aspx?handle=unverificationfee&invoiceid=" + invoice + "&cur_page=1&show_page=100", "hid_fee", function () {
+            document.getElementById("fees").onclick = function () {
+                var rows = this.getElementsByTagName("tr");
+                for (var i = 0; i < rows.length; i++) {
+                    var id = rows[i].getAttribute("data-id"), on = rows[i].className === "selected";
+                    if (!id || !!chosen[id] === on) continue;
+                    chosen[id] = on;
+                    var req = new XMLHttpRequest();
+                    req.open("GET", "InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + invoice + "&verifyfee=" + id + "&checktype=" + (on ? 1 : 2) + "&cachename=" + value("h_cacheid"), false);
+                    req.send(null);
+                }
+                var rmb = 0, usd = 0;
+                for (var j = 0; j < rows.length; j++) {
+                    if (rows[j].className !== "selected") continue;
+                    if (rows[j].cells[14].textContent === "USD") usd += parseFloat(rows[j].cells[7].textContent); else rmb += parseFloat(rows[j].cells[7].textContent);
+                }
+                document.getElementById("h_rmbtotal").value = document.getElementById("txt_rmbtotal").value = String(rmb);
+                document.getElementById("h_usdtotal").value = document.getElementById("txt_usdtotal").value = String(usd);
+            };
+        });
+        function settle() {
+            document.getElementById("h_settlemode").value = value("sel_settlemode");
+            document.getElementById("h_remark").value = value("txt_remark");
+            document.getElementById("h_customer").value = value("txt_customer") || value("h_customer");
+            document.getElementById("h_post").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>
