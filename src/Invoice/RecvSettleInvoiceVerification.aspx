@@ -11,6 +11,7 @@
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Verify" onclick="verify()" />
         <div id="mygrid_container_invoicelist" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>INVOICETYPE</th><th>ISNEEDFEE</th><th>ISDELETE</th><th>INVOICENO</th><th>MBLNO</th><th>CUSTOMERNAME</th><th>INVOICECUSTNAME</th><th>AMOUNT</th><th>CURRENCY</th><th>APPLICANT</th><th>APPLYTIME</th><th>OPERATOR</th><th>OPERATETIME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -24,6 +25,10 @@
             var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
             document.getElementById("h_searchJson").value = s;
             Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        function verify() {
+            var id = document.getElementById("hid_id").value.split(",")[0];
+            if (id !== "") window.open("InvoiceVerificationEdit.aspx?id=" + id);
         }
         search();
     </script>
