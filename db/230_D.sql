@@ -34,6 +34,27 @@ BEGIN
 END
 GO
 
+-- dbo.F_SQDH: the applications that a settlement (ch_fee_settlement.BILLNO) settled, as the
+-- settlement lists show them: the application bill numbers, comma separated, that
+-- ch_fee_do_payapplication links to the settlement (BILLNO = settlement, PAYBILLNO = application);
+-- '' when none.
+CREATE FUNCTION [dbo].[F_SQDH] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @Result nvarchar(4000)
+    DECLARE @AppNo nvarchar(200)
+    SET @Result = ''
+    SELECT @AppNo = MIN(p.PAYBILLNO) FROM ch_fee_do_payapplication p WHERE p.BILLNO = @BILLNO
+    WHILE @AppNo IS NOT NULL
+    BEGIN
+        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @AppNo
+        SELECT @AppNo = MIN(p.PAYBILLNO) FROM ch_fee_do_payapplication p WHERE p.BILLNO = @BILLNO AND p.PAYBILLNO > @AppNo
+    END
+    RETURN @Result
+END
+GO
+
 -- p_update_settlement: a settlement's totals after lines were added to it or taken off
 -- (Chfee_settlement and Chfee_Foreignsettlement AddBill/AddDetail/DelBill): AMOUNTRMB and
 -- AMOUNTUSD the sums of its RMB and its other-currency lines, AMOUNT their sum; a line of the

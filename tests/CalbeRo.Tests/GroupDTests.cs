@@ -683,5 +683,20 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND d.INVOICESETTLENO = @p1 AND s.SETTLEMODE = 3", fee, billno)));
             Assert.Equal("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
         }
+    
+        // Settlements/SettlementGridSourceApp.aspx: the pay settlements with the applications each
+        // settled (F_SQDH)
+        [Fact]
+        public void PaySettlementSourceListsASettlementWithTheApplicationsItSettled()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee), app = WebSession.Unique("PA");
+            WebSession.Execute("INSERT INTO ch_fee_do_payapplication (GID, BILLNO, PAYBILLNO, PAYDOAMOUNT) VALUES (@p0, @p1, @p2, 500)", Guid.NewGuid().ToString(), billno, app);
+            string grid = "Settlements/SettlementGridSourceApp.aspx?handle=";
+            string list = web.Data(grid + "settlelist&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"申请\",\"青岛船代\",\"电汇\",\"\",\"0.0000\",\"500.0000\",\"500.0000\",\"管理员\",", list);
+            Assert.EndsWith("\"" + app + "\",\"付费结算\"]}]}", list);
+            Assert.Equal("1", web.Data(grid + "settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+        }
     }
 }
