@@ -698,5 +698,21 @@ namespace CalbeRo.Tests
             Assert.EndsWith("\"" + app + "\",\"付费结算\"]}]}", list);
             Assert.Equal("1", web.Data(grid + "settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
         }
+    
+        // Settlements/FeePayAuditService.aspx: whether a pay application was settled, rejected or
+        // is still open (its audit passes go through the audit workflow, which is not set up here)
+        [Fact]
+        public void PayApplicationAuditServiceTellsWhetherAnApplicationWasSettled()
+        {
+            var web = WebSession.Admin();
+            string settled = WebSession.Unique("PA"), open = WebSession.Unique("PA"), rejected = WebSession.Unique("PA");
+            foreach (var app in new[] { new { No = settled, Status = 4 }, new { No = open, Status = 0 }, new { No = rejected, Status = 3 } })
+                WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, COMPANYID) VALUES (@p0, @p1, @p2, N'青岛船代', 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), app.No, app.Status);
+            string service = "Settlements/FeePayAuditService.aspx?handle=issettled&billno=";
+            Assert.Equal("1", web.Data(service + settled));
+            Assert.Equal("0", web.Data(service + open));
+            Assert.Equal("-2", web.Data(service + rejected));
+            Assert.Equal("-1", web.Data(service + WebSession.Unique("PA")));
+        }
     }
 }
