@@ -714,5 +714,20 @@ namespace CalbeRo.Tests
             Assert.Equal("-2", web.Data(service + rejected));
             Assert.Equal("-1", web.Data(service + WebSession.Unique("PA")));
         }
+    
+        // Invoice/InvoiceModifyGridSource.aspx: the fees of a direct invoice kept in its cache while
+        // they are added and taken off, with the invoice's total
+        [Fact]
+        public void DirectInvoiceFeesAreAddedListedAndTakenOffWithTheTotal()
+        {
+            var web = WebSession.Admin();
+            string grid = "Invoice/InvoiceModifyGridSource.aspx?settlectype=1&cachename=" + WebSession.Unique("direct") + "&handle=";
+            Assert.Equal("{total:[{\"finaltotal\":120,\"currency\":\"RMB\"}]}", web.Data(grid + "addfee&directfeeid=f1&directfeename=OF&directfeeamount=120"));
+            Assert.Equal("{total:[{\"finaltotal\":150,\"currency\":\"RMB\"}]}", web.Data(grid + "addfee&directfeeid=f2&directfeename=THC&directfeeamount=30"));
+            Assert.Equal("{invoice:[{id:\"f1\",feename:\"OF\",currency:\"RMB\",doamount:\"120\",origamount:\"120\",ftype:\"1\",origname:\"OF\"},"
+                + "{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
+            Assert.Equal("{total:[{\"finaltotal\":30,\"currency\":\"RMB\"}]}", web.Data(grid + "deletefee&directfeeid=f1"));
+            Assert.Equal("{invoice:[{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
+        }
     }
 }
