@@ -67,9 +67,9 @@ AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_Settlement
-       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
      WHERE BILLNO = @con_no
     UPDATE ch_fee_Settlement SET AMOUNT = ISNULL(AMOUNTRMB, 0) + ISNULL(AMOUNTUSD, 0) WHERE BILLNO = @con_no
@@ -85,9 +85,9 @@ AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_Settlement
-       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = CAST(@billtype AS varchar(10)) THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
      WHERE BILLNO = @con_no
     UPDATE ch_fee_Settlement SET AMOUNT = ISNULL(AMOUNTRMB, 0) + ISNULL(AMOUNTUSD, 0) WHERE BILLNO = @con_no
@@ -127,13 +127,13 @@ AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_payapplication
-       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0),
-           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
      WHERE BILLNO = @con_no
 END
@@ -147,13 +147,13 @@ AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_recvapplication
-       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 2 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 2 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0),
-           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+           SETTLERMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 2 THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '2' THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
+           SETTLEUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 2 THEN -ISNULL(d.DOAMOUNT, 0) ELSE ISNULL(d.DOAMOUNT, 0) END) FROM ch_fee_do d
                                WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
      WHERE BILLNO = @con_no
 END
@@ -197,7 +197,7 @@ AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_invoicehexiao
-       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = '1' THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
                             WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0), 0)
      WHERE BILLNO = @con_no
 END
@@ -235,7 +235,7 @@ GO
 -- VW_ch_fee_settlement_do: the lines of the settlements (GID the line, GID_S its settlement), with
 -- the settlement's customer, settle type and bank accounts, and the bill each line's fee is on.
 CREATE VIEW [dbo].[VW_ch_fee_settlement_do] AS
-    SELECT d.GID, s.GID AS GID_S, s.BILLNO, CAST(d.FEETYPE AS int) AS FEETYPE, s.SETTLETYPE, s.CUSTOMERNAME, d.EXCHANGERATE, d.CURRENCY, d.AMOUNT,
+    SELECT d.GID, s.GID AS GID_S, s.BILLNO, d.FEETYPE, s.SETTLETYPE, s.CUSTOMERNAME, d.EXCHANGERATE, d.CURRENCY, d.AMOUNT,
            s.ACCOUNTRMB, s.ACCOUNTUSD, s.VOUNO, d.BSNO, d.FEEID, d.FEENAME, b.CUSTNO, b.MBLNO, b.VESSEL, b.VOYNO, b.OPLBNAME
     FROM ch_fee_Settlement s
     INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO AND ISNULL(d.ISDELETED, 0) = 0

@@ -14,7 +14,7 @@
         <div id="dvBillStatus" runat="server"></div>
         <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <div id="dvVoucherNO" runat="server"></div>
         <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvChequeNo" runat="server"></div>
@@ -69,9 +69,9 @@
         <label for="txt_je5">je5</label> <input type="text" id="txt_je5" runat="server" />
         <div id="mygrid_recv_2" runat="server"></div>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" value="enter" />
-        <input type="button" id="btn_print" runat="server" value="print" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_enter" runat="server" value="Settle" onclick="enter()" />
+        <input type="button" id="btn_print" runat="server" value="Print" />
+        <input type="button" id="btn_cancel" runat="server" value="Close" onclick="window.close()" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -94,5 +94,13 @@
         <input type="hidden" id="recvContainer_2" runat="server" />
         <input type="hidden" id="h_feetype" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The settlement posts what h_settleinfo holds (the application's amounts, as the code-behind filled it).
+        function enter() {
+            document.getElementById("h_enter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+    </script>
 </body>
 </html>

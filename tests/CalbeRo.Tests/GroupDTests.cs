@@ -57,7 +57,7 @@ namespace CalbeRo.Tests
         {
             string gid = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, BSNO, FEEID, FEENAME, FEETYPE, CUSTOMERNAME, CURRENCY, AMOUNT, DOAMOUNT, ORIGAMOUNT, CATEGORY, ISDELETED) "
-                + "VALUES (@p0, @p1, @p2, @p3, N'海运费', @p4, N'青岛船代', 'RMB', @p5, @p6, @p5, @p7, 0)", gid, billno, bsno, fee, feetype.ToString(), amount, done, category);
+                + "VALUES (@p0, @p1, @p2, @p3, N'海运费', @p4, N'青岛船代', 'RMB', @p5, @p6, @p5, @p7, 0)", gid, billno, bsno, fee, feetype, amount, done, category);
             return gid;
         }
 
@@ -728,6 +728,26 @@ namespace CalbeRo.Tests
                 + "{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
             Assert.Equal("{total:[{\"finaltotal\":30,\"currency\":\"RMB\"}]}", web.Data(grid + "deletefee&directfeeid=f1"));
             Assert.Equal("{invoice:[{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
+        }
+    
+        // Settlements/DoRecvApplicationSettlement.aspx opened for one receivable application that was
+        // settled in part: settling it settles what is left of it and of its fee
+        [Fact]
+        public void WhatIsLeftOfAReceivableApplicationIsSettled()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "5");
+            string fee = (string)WebSession.Scalar("SELECT FEEID FROM ch_fee_do WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee_recvapplication SET SETTLERMB = 150 WHERE GID = @p0", gid);
+            WebSession.Execute("UPDATE ch_fee_do SET DOAMOUNT = 150 WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee SET SETTLEMENT = 150, FEESTATUS = 8 WHERE GID = @p0", fee);
+            string url = "Settlements/DoRecvApplicationSettlement.aspx?billno=" + billno, page = web.Get(url);
+            Assert.Contains("&quot;cur&quot;:&quot;RMB&quot;,&quot;applyamount&quot;:&quot;650.0000&quot;,&quot;amount&quot;:&quot;500.0000&quot;", page);
+
+            Assert.Contains("收费结算成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_enter", "1" }, { "sel_settlemode", "3" } }));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE GID = @p0 AND BILLSTATUS = '4'", gid)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
         }
     }
 }
