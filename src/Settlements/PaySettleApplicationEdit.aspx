@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>PaySettleApplicationEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -33,6 +34,9 @@
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>APPLIED</th><th>UNAPPLIED</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_paysettleappid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_opcache" runat="server" />
@@ -44,5 +48,12 @@
         <input type="hidden" id="h_runsettleid" runat="server" />
         <input type="hidden" id="h_checktype" runat="server" />
     </form>
+    <script type="text/javascript">
+        var app = document.getElementById("h_paysettleappid").value;
+        Grid.load("bills", "PayApplicationGridSource.aspx?handle=payappopseaelist&paysettleappid=" + app, "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            Grid.load("fees", "PayApplicationGridSource.aspx?handle=payappfeelist&paysettleappid=" + app + "&bsno=" + document.getElementById("hid_bsno").value);
+        };
+    </script>
 </body>
 </html>

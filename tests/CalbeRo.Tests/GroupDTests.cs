@@ -749,5 +749,18 @@ namespace CalbeRo.Tests
             Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
         }
+    
+        // Settlements/PaySettleApplicationEdit.aspx: a pay application opened from its list, with its
+        // bills and fees from PayApplicationGridSource.aspx
+        [Fact]
+        public void PayApplicationEditShowsTheApplicationWithItsBills()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), gid = AddPayApplication(billno, bsno, AddBillFee(bsno, 2, 300), 300, 0);
+            string page = web.Get("Settlements/PaySettleApplicationEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"300.0000\"", page);
+            Assert.Contains("PayApplicationGridSource.aspx?handle=payappopseaelist", page);
+        }
     }
 }
