@@ -762,5 +762,21 @@ namespace CalbeRo.Tests
             Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"300.0000\"", page);
             Assert.Contains("PayApplicationGridSource.aspx?handle=payappopseaelist", page);
         }
+    
+        // p_update_invapplycation, as the MVC invoice application screen calls it after fees are
+        // added: the application's amount is the sum of its lines
+        [Fact]
+        public void AddingFeesToAnInvoiceApplicationTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IA"), bsno = "topseae" + WebSession.Unique("D"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, ISDELETE) VALUES (@p0, @p1, 1, N'青岛船代', 0, 'RMB', 0)", gid, billno);
+            string fee = AddFee(bsno, 1, 500, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + fee + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/chfee_invoiceapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" }, { "islist", "false" }, { "GID", gid } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT APPLYAMOUNT FROM ch_fee_invoiceapplication WHERE GID = @p0", gid)));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
+        }
     }
 }
