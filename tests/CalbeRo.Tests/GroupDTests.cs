@@ -324,6 +324,16 @@ namespace CalbeRo.Tests
             Assert.Equal("0", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\",\"cus\":\"无此客户\"}")));
         }
     
+        /// <summary>The fees as the MVC Account screens post them (BillChfeeDetail), one a fee.</summary>
+        private static string Details(string bsno, params object[] feeTypeAmount)
+        {
+            var items = new System.Collections.Generic.List<string>();
+            for (int i = 0; i + 2 < feeTypeAmount.Length; i += 3)
+                items.Add("{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + feeTypeAmount[i] + "\",\"FeeName\":\"海运费\",\"DoAmount\":" + feeTypeAmount[i + 2]
+                    + ",\"FeeType\":" + feeTypeAmount[i + 1] + ",\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":" + feeTypeAmount[i + 2] + "}");
+            return "[" + string.Join(",", items) + "]";
+        }
+
         // The procedures that total a bill after its lines changed (db/230_D.sql), as the MVC
         // Account settlement screen calls them: p_update_settlement after lines are added and
         // p_del_stlfeedo for each line taken off
@@ -777,6 +787,24 @@ namespace CalbeRo.Tests
                 { "bill", billno }, { "data", data }, { "curr", "RMB" }, { "islist", "false" }, { "GID", gid } }));
             Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT APPLYAMOUNT FROM ch_fee_invoiceapplication WHERE GID = @p0", gid)));
             Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
+        }
+    
+        // p_update_payapplycation and p_update_invoice, as the MVC pay application and invoice screens
+        // call them after fees are added: the bill's amount is the sum of its lines
+        [Fact]
+        public void AddingFeesToAPayApplicationOrAnInvoiceTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string app = WebSession.Unique("PA"), invoice = WebSession.Unique("IV"), invoiceGid = Guid.NewGuid().ToString(), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR) VALUES (@p0, @p1, 0, N'青岛船代', 'RMB')", Guid.NewGuid().ToString(), app);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, CUSTOMERNAME, CURRENCY, AMOUNT, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 'RMB', 0, 0)", invoiceGid, invoice);
+            string pay = AddFee(bsno, 2, 300, 0), recv = AddFee(bsno, 1, 700, 0);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_payapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", app }, { "data", Details(bsno, pay, 2, 300) }, { "curr", "RMB" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_payapplication WHERE BILLNO = @p0", app)));
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_invoice/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", invoice }, { "data", Details(bsno, recv, 1, 700) }, { "curr", "RMB" }, { "islist", "false" }, { "GID", invoiceGid }, { "invoiceno", WebSession.Unique("FP") } }));
+            Assert.Equal(700m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_invoice WHERE GID = @p0", invoiceGid)));
         }
     }
 }
