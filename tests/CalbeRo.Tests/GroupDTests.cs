@@ -806,5 +806,18 @@ namespace CalbeRo.Tests
                 { "bill", invoice }, { "data", Details(bsno, recv, 1, 700) }, { "curr", "RMB" }, { "islist", "false" }, { "GID", invoiceGid }, { "invoiceno", WebSession.Unique("FP") } }));
             Assert.Equal(700m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_invoice WHERE GID = @p0", invoiceGid)));
         }
+    
+        // p_update_settlement_recv, as the MVC receipt process screen calls it after fees are added
+        [Fact]
+        public void AddingFeesToAReceiptProcessTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("SK"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 900, 0), pay = AddFee(bsno, 2, 100, 0);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvprocess/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", Details(bsno, recv, 1, 900, pay, 2, 100) }, { "curr", "RMB" }, { "billtype", "1" } }));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+        }
     }
 }
