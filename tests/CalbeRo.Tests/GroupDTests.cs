@@ -819,5 +819,24 @@ namespace CalbeRo.Tests
                 { "bill", billno }, { "data", Details(bsno, recv, 1, 900, pay, 2, 100) }, { "curr", "RMB" }, { "billtype", "1" } }));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
         }
+    
+        // Settlements/FeePayAudit.aspx with RecvSettlementGridSource.aspx: the applications waiting
+        // for the user's audit step, and a rejection
+        [Fact]
+        public void AnApplicationWaitingForTheUsersAuditIsListedAndRejected()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=payappauditlist", Open(web, "Settlements/FeePayAudit.aspx"));
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2"), step = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WorkFlow_Step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID) VALUES (@p0, N'财务审核', 1, @p1, @p0)", step, Admin);
+            WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p2, 0, @p3)", Guid.NewGuid().ToString(), billno, step, Admin);
+            string search = Search("{\"no\":\"" + billno + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"已提交\",\"青岛船代\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}",
+                web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlist&cur_page=1&show_page=30" + search));
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlistpage&show_page=30" + search));
+
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=auditreject&billno=" + billno));
+            Assert.Equal("6", WebSession.Scalar("SELECT BILLSTATUS FROM ch_fee_recvapplication WHERE GID = @p0", gid));
+        }
     }
 }
