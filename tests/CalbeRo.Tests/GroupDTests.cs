@@ -1,0 +1,842 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group D: settlements, applications, invoices, accounts, vouchers and cheques.</summary>
+    public class GroupDTests
+    {
+        private const string Admin = "U0000000-0000-0000-0000-000000000001";
+
+        private static string Search(string json)
+        {
+            return "&search=" + Uri.EscapeDataString(json);
+        }
+
+        /// <summary>The file an export answered with, without the page's markup that follows it.</summary>
+        private static string File(string response)
+        {
+            int page = response.IndexOf("<!DOCTYPE", StringComparison.Ordinal);
+            Assert.NotEqual(0, page);
+            return page > 0 ? response.Substring(0, page) : response;
+        }
+
+        /// <summary>Opens a screen from the main menu as a user does and returns its page.</summary>
+        private static string Open(WebSession web, string screen)
+        {
+            Assert.Contains(screen, web.Get("Default.aspx"));
+            return web.Get(screen);
+        }
+
+        private static string AddSettlement(string billno, string remark)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, CUSTOMERNAME, SETTLETYPE, AMOUNTUSD, AMOUNTRMB, SETTLEUSER, SETTLETIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, 2, N'青岛船代', 3, 0, 200, @p2, '2026-04-01', @p3, 0)", gid, billno, Admin, remark);
+            return gid;
+        }
+
+        private static string AddFee(string bsno, int feetype, decimal amount, decimal settled)
+        {
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, CURRENCY, AMOUNT, SETTLEMENT, FEESTATUS) VALUES (@p0, @p1, @p2, N'海运费', N'青岛船代', 'RMB', @p3, @p4, @p5)",
+                fee, bsno, feetype, amount, settled, settled == 0 ? 0 : 9);
+            return fee;
+        }
+
+        /// <summary>A sea export bill (op_seae) under its number, with one fee of the kind given on it.</summary>
+        private static string AddBillFee(string bsno, int feetype, decimal amount)
+        {
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTOMERNAME, MBLNO, HBLNO) VALUES (@p0, N'青岛船代', @p1, @p2)", bsno, "M" + bsno, "H" + bsno);
+            return AddFee(bsno, feetype, amount, 0);
+        }
+
+        /// <summary>A line of a bill (ch_fee_do) of the category given, for the fee given.</summary>
+        private static string AddLine(string billno, string bsno, string fee, int feetype, decimal amount, decimal done, int category)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, BSNO, FEEID, FEENAME, FEETYPE, CUSTOMERNAME, CURRENCY, AMOUNT, DOAMOUNT, ORIGAMOUNT, CATEGORY, ISDELETED) "
+                + "VALUES (@p0, @p1, @p2, @p3, N'海运费', @p4, N'青岛船代', 'RMB', @p5, @p6, @p5, @p7, 0)", gid, billno, bsno, fee, feetype, amount, done, category);
+            return gid;
+        }
+
+        // Settlements/PaySettlement.aspx with its grid source RecvSettlementGridSource.aspx
+        [Fact]
+        public void PaySettlementListFindsABillExportsItAndItsCancelGivesTheFeeBack()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Settlements/PaySettlement.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettlelist", page);
+            string billno = WebSession.Unique("CRP"), gid = AddSettlement(billno, "付费结算");
+            string fee = AddFee(billno, 2, 200, 200);
+            WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT, DOAMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, 200, 200, 8)", Guid.NewGuid().ToString(), billno, fee);
+
+            string grid = "Settlements/RecvSettlementGridSource.aspx?handle=paysettlelist&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"\",\"\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"付费结算\"]}]}", web.Data(grid));
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"100\",\"amount2\":\"300\"}")));
+            Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"300\"}")));
+
+            string sql = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistexcel" + Search("{\"no\":\"" + billno + "\"}"));
+            string excel = web.PostBack("Settlements/PaySettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdSQL", sql }, { "hdNAMES", "BILLNO,BILLSTATUS" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(billno, File(excel));
+
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=cancelpaysettle&paysettleid=" + gid));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", fee)));
+            Assert.Equal("{rows:[]}", web.Data(grid));
+        }
+    
+        // Settlements/RecvSettleApplication.aspx with RecvSettlementGridSource.aspx (the list) and
+        // RecvSettleApplicationGridSource.aspx (the bills and fees of an application)
+        [Fact]
+        public void RecvApplicationListShowsAnApplicationWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=recvapp", Open(web, "Settlements/RecvSettleApplication.aspx"));
+            string billno = WebSession.Unique("AC"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString();
+            string fee = AddBillFee(bsno, 1, 500);
+            AddLine(billno, bsno, fee, 1, 500, 0, 5);
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTUSD, AMOUNTRMB, APPLICANT, APPLYTIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, '0', N'青岛船代', 0, 500, @p2, '2026-04-02', N'收费申请', 0)", gid, billno, Admin);
+
+            string list = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", list);
+            Assert.Contains("\"青岛船代\",\"0.0000\",\"500.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"\",\"收费申请\",\"op_seae\"]}]}", list);
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapppage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+
+            Assert.Equal("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"M" + bsno + "\",\"H" + bsno + "\"]}]}",
+                web.Data("Settlements/RecvSettleApplicationGridSource.aspx?handle=recvapporderlist&billno=" + billno));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",", web.Data("Settlements/RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + billno + "&bsno=" + bsno));
+
+            Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
+        }
+    
+        /// <summary>A user of company DEMO who may sign in, with the password given.</summary>
+        private static string AddUser(string code, string password)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, @p2, N'结算员')", gid, code, password);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME, DEPTNAME) VALUES (@p0, @p1, N'演示公司', N'操作部')", Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", gid);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, 'A0000000-0000-0000-0000-000000000001', 'true')", Guid.NewGuid().ToString(), gid);
+            return gid;
+        }
+
+        // Accounts/ChangePassWord.aspx with Accounts/AccountService.aspx (the check of the old password)
+        [Fact]
+        public void ChangePasswordChecksTheOldOneAndSavesTheNewOne()
+        {
+            Open(WebSession.Admin(), "Accounts/ChangePassWord.aspx");
+            string code = WebSession.Unique("p", 6), user = AddUser(code, "old123");
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "old123");
+            string page = web.Get("Accounts/ChangePassWord.aspx");
+            Assert.Contains("AccountService.aspx?handle=validatepwd", page);
+            Assert.Equal("-1", web.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=wrong"));
+            Assert.Equal("1", web.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=old123"));
+
+            Assert.Contains("密码更改成功", web.PostBack("Accounts/ChangePassWord.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "txt_origpwd", "old123" }, { "txt_newpwd", "new456" }, { "txt_comfirm", "new456" } }));
+            Assert.Equal("new456", WebSession.Scalar("SELECT PASSWORD FROM [user] WHERE GID = @p0", user));
+            var again = new WebSession();
+            again.LogIn("DEMO", code, "new456");
+            Assert.Equal("1", again.Data("Accounts/AccountService.aspx?handle=validatepwd&pwd=new456"));
+        }
+    
+        private static string Register(WebSession web, string login, string email)
+        {
+            string page = web.Get("Accounts/ClientSignIn.aspx");
+            return web.PostBack("Accounts/ClientSignIn.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdEnter", "1" }, { "tbLOGINNAME", login }, { "tbLOGINPASSWORD", "pw1" }, { "tbLPWACK", "pw1" }, { "tbDESCRIPTION", "青岛注册货主有限公司" },
+                { "tbEMAIL", email }, { "tbTEL1", "86" }, { "tbTEL2", "532" }, { "tbTEL", "8888" }, { "tbADDR", "青岛" }, { "tbMSN", "" }, { "tbQQ", "123" }, { "tbSALE", "管理员" } });
+        }
+
+        // Accounts/ClientSignIn.aspx (a client registers), Accounts/ClientSignInAudit.aspx with its
+        // grid source (the registrations to audit) and Accounts/ClientSignInAuditing.aspx (the audit
+        // that makes the registration a customer)
+        [Fact]
+        public void AClientRegistersIsListedForAuditAndBecomesACustomer()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("ClientSignInAuditGridSource.aspx?handle=list", Open(web, "Accounts/ClientSignInAudit.aspx"));
+            string login = WebSession.Unique("reg"), email = login + "@example.com";
+            Register(new WebSession(), login, email);
+            string gid = (string)WebSession.Scalar("SELECT Gid FROM eb_custreg WHERE LOGINNAME = @p0 AND ISAUDIT = 0", login);
+            Assert.NotNull(gid);
+
+            string list = web.Data("Accounts/ClientSignInAuditGridSource.aspx?handle=list&cur_page=1&show_page=100&ISAUDIT=0");
+            Assert.Contains("{id:\"" + gid + "\",data:[\"" + login + "\",\"青岛注册货主有限公司\",\"" + email + "\",\"86-532-8888\",\"青岛\",\"123\",\"\",\"管理员\",", list);
+
+            string code = WebSession.Unique("K", 8), page = web.Get("Accounts/ClientSignInAuditing.aspx?uid=" + gid);
+            Assert.Contains("initComboSALE", page);
+            web.PostBack("Accounts/ClientSignInAuditing.aspx?uid=" + gid, page, "btLogin", new System.Collections.Generic.Dictionary<string, string> {
+                { "tbCODENAME", code }, { "tbSHORTNAME", "注册货主" + code } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISAUDIT FROM eb_custreg WHERE Gid = @p0", gid));
+            Assert.Equal(login, WebSession.Scalar("SELECT LOGINNAME FROM info_client WHERE CODENAME = @p0", code));
+            Assert.DoesNotContain(gid, web.Data("Accounts/ClientSignInAuditGridSource.aspx?handle=list&cur_page=1&show_page=100&ISAUDIT=0"));
+            // The customer made here would show in other screens' customer lists (the warehouse fee list offers it): it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE CODENAME = @p0", code);
+        }
+
+        [Fact]
+        public void ARegistrationWaitingForAuditOrWithoutEmailIsRefused()
+        {
+            string login = WebSession.Unique("reg");
+            Register(new WebSession(), login, login + "@example.com");
+            Assert.Contains("此信息已注册，请等待审核！", Register(new WebSession(), login, login + "@example.com"));
+            Assert.Contains("不能为空", Register(new WebSession(), WebSession.Unique("reg"), ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM eb_custreg WHERE LOGINNAME = @p0", login)));
+        }
+    
+        // cheque/ChCheckList.aspx with cheque/ChCheckListGridSource.aspx
+        [Fact]
+        public void ChequeListFindsACheckAndVoidsItFreeingItsNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("ChCheckListGridSource.aspx?handle=chchecklist", Open(web, "cheque/ChCheckList.aspx"));
+            string no = WebSession.Unique("QX"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_chequeitems (GID, CHEQUENUM, ISMAKEOUT) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), no);
+            WebSession.Execute("INSERT INTO ch_fee_cheque (GID, CHEQUENO, CUSTOMERNAME, CHEQUECUSTNAME, CHEQUEAMOUNT, CHEQUECURRENCY, CHEQUETYPE, ISPRINT, ISDELETE, MODIFIEDUSER, ModifiedTime) "
+                + "VALUES (@p0, @p1, N'青岛船代', N'青岛船代有限公司', 1000, 'RMB', '2', 0, 0, @p2, '2026-04-03')", gid, no, Admin);
+
+            string grid = "cheque/ChCheckListGridSource.aspx?handle=chchecklist&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"转账支票\",\"0\",\"0\",\"" + no + "\",\"青岛船代\",\"青岛船代有限公司\",\"1000.0000\",\"RMB\",\"管理员\",\"04/03/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+
+            Assert.Equal("1", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + gid));
+            Assert.Contains("\"0\",\"转账支票\",\"0\",\"1\",\"" + no + "\"", web.Data(grid));
+            Assert.Equal(false, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_chequeitems WHERE CHEQUENUM = @p0", no));
+            Assert.Equal("0", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + Guid.NewGuid()));
+        }
+    
+        // CW/CwVouchersChFeeSettlementList.aspx with CW/CwVouchersChFeeSettlementListGridSource.aspx
+        [Fact]
+        public void SettlementVoucherListShowsTheBillsWithoutAVoucherAndChecksThemBeforeOne()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist", Open(web, "CW/CwVouchersChFeeSettlementList.aspx"));
+            string billno = WebSession.Unique("ST"), gid = AddSettlement(billno, "待做凭证");
+            string grid = "CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist&cur_page=1&show_page=30";
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",\"付\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"待做凭证\"]}]}",
+                web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("1", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("没有相关的费用，不能生成凭证！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
+
+            WebSession.Execute("UPDATE ch_fee_settlement SET VOUNO = 'V-1' WHERE GID = @p0", gid);
+            Assert.Equal("{rows:[]}", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Contains("\"V-1\",\"付\",\"" + billno + "\"", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
+    
+        // Invoice/InvoiceApplicationList.aspx with Invoice/InvoiceApplicationGridSource.aspx
+        [Fact]
+        public void InvoiceApplicationListFindsAnApplicationByItsFeesInvoiceNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=invoiceapplist", Open(web, "Invoice/InvoiceApplicationList.aspx"));
+            string billno = WebSession.Unique("IA"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString(), invoice = WebSession.Unique("FP");
+            string fee = AddBillFee(bsno, 1, 800);
+            WebSession.Execute("UPDATE ch_fee SET INVOICENUM = @p1 WHERE GID = @p0", fee, invoice);
+            AddLine(billno, bsno, fee, 1, 800, 0, 6);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, INVOICECUSTNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, N'青岛船代', N'青岛船代有限公司', 800, 'RMB', @p2, '2026-04-05', 0)", gid, billno, Admin);
+
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplist&cur_page=1&show_page=30";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", web.Data(grid + Search("{\"invoicenum\":\"" + invoice + "\"}")));
+            string row = web.Data(grid + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.Contains("\"" + invoice + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/05/2026 00:00:00\"", row);
+            Assert.Equal(row, web.Data(grid + Search("{\"mblno\":\"M" + bsno + "\"}")));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+        }
+
+        [Fact]
+        public void AnInvoiceApplicationIsDeletedUntilItIsPosted()
+        {
+            var web = WebSession.Admin();
+            string open = Guid.NewGuid().ToString(), posted = Guid.NewGuid().ToString();
+            foreach (var app in new[] { new { Gid = open, Status = 1 }, new { Gid = posted, Status = 2 } })
+                WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, ISDELETE) "
+                    + "VALUES (@p0, @p1, @p3, N'青岛船代', 800, 'RMB', @p2, '2026-04-05', 0)", app.Gid, WebSession.Unique("IA"), Admin, app.Status);
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + open));
+            Assert.Equal("-2", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + posted));
+            Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + Guid.NewGuid()));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoiceapplication WHERE GID IN (@p0, @p1) AND ISNULL(ISDELETE, 0) = 0", open, posted)));
+        }
+    
+        private static string AddInvoice(string billno, string invoiceno, bool needPrint)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICETYPE, ISNEEDFEE, ISNEEDPRINT, ISDELETE, CUSTOMERNAME, INVOICECUSTNAME, AMOUNT, CURRENCY, APPLICANT, APPLYTIME) "
+                + "VALUES (@p0, @p1, @p2, 1, 1, @p3, 0, N'青岛船代', N'青岛船代有限公司', 800, 'RMB', @p4, '2026-04-06')", gid, billno, invoiceno, needPrint, Admin);
+            return gid;
+        }
+
+        // Invoice/InvoiceMakeOutList.aspx with Invoice/InvoiceApplicationGridSource.aspx
+        [Fact]
+        public void InvoiceListFindsAnInvoiceAndItsVoidGivesTheFeesBack()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=makeoutlist", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), invoiceno = WebSession.Unique("FP");
+            string fee = AddBillFee(bsno, 1, 800), gid = AddInvoice(billno, invoiceno, false);
+            WebSession.Execute("UPDATE ch_fee SET INVOICE = 800 WHERE GID = @p0", fee);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",", web.Data(grid));
+            Assert.Contains("\"1\",\"0\",\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\"", web.Data(grid));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=voidinvoice&invoiceid=" + gid));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0", fee)));
+            Assert.Contains("\"1\",\"1\",\"" + billno + "\"", web.Data(grid));
+            Assert.Equal("-2", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=voidinvoice&invoiceid=" + gid));
+        }
+
+        [Fact]
+        public void APrintedInvoiceIsNotDeletedAnUnprintedOneIs()
+        {
+            var web = WebSession.Admin();
+            string printed = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), true), fresh = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), false);
+            Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + printed));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + fresh));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE GID IN (@p0, @p1)", printed, fresh)));
+        }
+    
+        private static string AddReceipt(string no)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_recvamount (GID, NO, DESCRIPTION, RECVAMOUNT, DOAMOUNT, CURRENCY, CREATEUSER, CREATETIME, COMPANYID, ISDELETE, ISFINISH, REMARK) "
+                + "VALUES (@p0, @p1, N'到账', 1500, 0, 'RMB', @p2, '2026-04-07', 'C0000000-0000-0000-0000-000000000001', 0, 0, N'电汇到账')", gid, no, Admin);
+            return gid;
+        }
+
+        // Settlements/ReceiveAmountVerifyList.aspx with Settlements/SettlementGridSource.aspx
+        [Fact]
+        public void ReceivedAmountListShowsAnAmountByItsNumberAndCustomer()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSource.aspx?handle=getrecvamount", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string no = WebSession.Unique("DZ"), gid = AddReceipt(no);
+            string grid = "Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"到账\",\"" + no + "\",\"1500.0000\",\"\",\"管理员\",\"04/07/2026 00:00:00\",\"RMB\",\"0.0000\",\"1500.0000\",\"\",\"\",\"电汇到账\"]}]}", web.Data(grid));
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\"}")));
+            Assert.Equal("0", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\",\"cus\":\"无此客户\"}")));
+        }
+    
+        /// <summary>The fees as the MVC Account screens post them (BillChfeeDetail), one a fee.</summary>
+        private static string Details(string bsno, params object[] feeTypeAmount)
+        {
+            var items = new System.Collections.Generic.List<string>();
+            for (int i = 0; i + 2 < feeTypeAmount.Length; i += 3)
+                items.Add("{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + feeTypeAmount[i] + "\",\"FeeName\":\"海运费\",\"DoAmount\":" + feeTypeAmount[i + 2]
+                    + ",\"FeeType\":" + feeTypeAmount[i + 1] + ",\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":" + feeTypeAmount[i + 2] + "}");
+            return "[" + string.Join(",", items) + "]";
+        }
+
+        // The procedures that total a bill after its lines changed (db/230_D.sql), as the MVC
+        // Account settlement screen calls them: p_update_settlement after lines are added and
+        // p_del_stlfeedo for each line taken off
+        [Fact]
+        public void SettlingFeesTotalsTheSettlementAndTakingALineOffGivesTheFeeBack()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("ST"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 500, 0), pay = AddFee(bsno, 2, 120, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500},"
+                + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":120,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":120}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_settlement/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" }, { "billtype", "1" } }));
+            Assert.Equal(380m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+            Assert.Equal(9, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", recv)));
+
+            string line = (string)WebSession.Scalar("SELECT GID FROM ch_fee_do WHERE BILLNO = @p0 AND FEEID = @p1", billno, pay);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_settlement/DelBill", new System.Collections.Generic.Dictionary<string, string> {
+                { "data", "[{\"FEEDOID\":\"" + line + "\",\"FEEID\":\"" + pay + "\"}]" }, { "billno", billno }, { "billtype", "1" } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", pay)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", pay)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", billno)));
+        }
+    
+        // p_update_recvapplycation, as the MVC receivable application screen calls it after lines
+        // are added: the application's totals are those of its lines, receivable plus, payable minus
+        [Fact]
+        public void AddingFeesToAReceivableApplicationTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("AC"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, ISDELETE) VALUES (@p0, @p1, '0', N'青岛船代', 0, 0, 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 700, 0), pay = AddFee(bsno, 2, 200, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":700,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":700},"
+                + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":200,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":200}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE BILLNO = @p0", billno)));
+        }
+    
+        private static string AddRecvApplication(string billno, string bsno, decimal amount, string status)
+        {
+            string gid = Guid.NewGuid().ToString(), fee = AddBillFee(bsno, 1, amount);
+            AddLine(billno, bsno, fee, 1, amount, 0, 5);
+            WebSession.Execute("INSERT INTO ch_fee_recvapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, SETTLETYPE, AMOUNTUSD, AMOUNTRMB, SETTLERMB, SETTLEUSD, RATE, APPLICANT, APPLYTIME, REMARK, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, @p1, @p3, N'青岛船代', 'RMB', 3, 0, @p2, 0, 0, 1, @p4, '2026-04-02', N'收费申请', 0, 'C0000000-0000-0000-0000-000000000001')", gid, billno, amount, status, Admin);
+            return gid;
+        }
+
+        // Settlements/RecvApplicationSettlement.aspx (the applications to settle) and
+        // Settlements/DoRecvApplicationSettlement.aspx, which it opens with the chosen applications
+        [Fact]
+        public void ChosenReceivableApplicationsOpenTheSettlementWithTheirTotal()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Settlements/RecvApplicationSettlement.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=recvappsettlelist", page);
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2");
+            string row = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvappsettlelist" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", row);
+            Assert.Contains("\"青岛船代\",\"电汇\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}", row);
+
+            string merged = web.PostBack("Settlements/RecvApplicationSettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_enter", "1" }, { "h_merge", gid } });
+            string cache = Regex.Match(merged, "redirectSettle\\(2,'([^']+)'\\)").Groups[1].Value;
+            Assert.NotEqual("", cache);
+            string settle = web.Get("Settlements/DoRecvApplicationSettlement.aspx?type=2&mergecachename=" + cache);
+            Assert.Contains("&quot;totalrmb&quot;:650.0000", settle);
+            Assert.Contains("value=\"青岛船代\"", settle);
+        }
+    
+        private static string AddPayApplication(string billno, string bsno, string fee, decimal amount, decimal settled)
+        {
+            string gid = Guid.NewGuid().ToString();
+            AddLine(billno, bsno, fee, 2, amount, settled, 4);
+            WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, AMOUNTRMB, AMOUNTUSD, SETTLERMB, SETTLEUSD, APPLICANT, APPLYTIME) "
+                + "VALUES (@p0, @p1, 0, N'青岛船代', 'RMB', @p2, 0, @p3, 0, @p4, '2026-04-08')", gid, billno, amount, settled, Admin);
+            return gid;
+        }
+
+        // Settlements/PayApplicationGridSource.aspx: the bills and fees of a pay application
+        [Fact]
+        public void PayApplicationSourceListsTheBillsAndFeesOfAnApplication()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300);
+            string gid = AddPayApplication(billno, bsno, fee, 300, 0);
+            string grid = "Settlements/PayApplicationGridSource.aspx?handle=";
+            Assert.Equal("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"\",\"M" + bsno + "\",\"H" + bsno + "\"]}]}", web.Data(grid + "payapporderlist&billno=" + billno));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"青岛船代\",\"海运费\",\"RMB\",\"300.0000\",", web.Data(grid + "payappfeelist&billno=" + billno + "&bsno=" + bsno));
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",", web.Data(grid + "payappopseaelist&paysettleappid=" + gid));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"海运费\",\"青岛船代\",", web.Data(grid + "payappfeelist&paysettleappid=" + gid + "&bsno=" + bsno));
+        }
+
+        // Settlements/PayAppAuditGridSource.aspx: what is left to settle of a pay application
+        [Fact]
+        public void PayApplicationAuditSourceGivesTheAmountLeftToSettle()
+        {
+            string bsno = WebSession.Unique("BS"), gid = AddPayApplication(WebSession.Unique("PA"), bsno, AddBillFee(bsno, 2, 300), 300, 100);
+            Assert.Equal("{total:[{id:\"" + gid + "\",\"rmb\":\"300.0000\",\"usd\":\"0.0000\",\"rmbsettle\":\"200.0000\",\"usdsettle\":\"0.0000\"}]}",
+                WebSession.Admin().Data("Settlements/PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + gid));
+        }
+
+        // Settlements/RecvAppAuditGridSource.aspx: what is left to settle of a receivable application
+        [Fact]
+        public void RecvApplicationAuditSourceGivesTheAmountLeftToSettle()
+        {
+            string gid = AddRecvApplication(WebSession.Unique("AC"), WebSession.Unique("BS"), 650, "1");
+            WebSession.Execute("UPDATE ch_fee_recvapplication SET SETTLERMB = 150 WHERE GID = @p0", gid);
+            Assert.Equal("{total:[{id:\"" + gid + "\",\"rmb\":\"650.0000\",\"usd\":\"0.0000\",\"rmbsettle\":\"500.0000\",\"usdsettle\":\"0.0000\"}]}",
+                WebSession.Admin().Data("Settlements/RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + gid));
+        }
+    
+        private static string ChangeClientPassword(string login, string old, string next, string again)
+        {
+            var web = new WebSession();
+            string page = web.Get("Accounts/ClientChangePassword.aspx");
+            return web.PostBack("Accounts/ClientChangePassword.aspx", page, "btLogin", new System.Collections.Generic.Dictionary<string, string> {
+                { "tbLOGINNAME", login }, { "tbLOGINPASSWORD", old }, { "tbLPWNEW", next }, { "tbLPWACK", again } });
+        }
+
+        // Accounts/ClientChangePassword.aspx: a client changes its own password
+        [Fact]
+        public void AClientChangesItsPassword()
+        {
+            string login = WebSession.Unique("cli"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, LOGINNAME, LOGINPASSWORD, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 'old1', 0)", gid, login);
+            Assert.Contains("操作成功！", ChangeClientPassword(login, "old1", "new2", "new2"));
+            Assert.Equal("new2", WebSession.Scalar("SELECT LOGINPASSWORD FROM info_client WHERE GID = @p0", gid));
+        }
+
+        [Fact]
+        public void AClientPasswordChangeNeedsTheRightPasswordAndTheSameNewOneTwice()
+        {
+            string login = WebSession.Unique("cli");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, LOGINNAME, LOGINPASSWORD, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 'old1', 0)", Guid.NewGuid().ToString(), login);
+            Assert.Contains("两次输入的新密码不一致", ChangeClientPassword(login, "old1", "new2", "new3"));
+            Assert.Contains("不能为空", ChangeClientPassword(login, "", "new2", "new2"));
+            Assert.Contains("用户名不存在", ChangeClientPassword(login, "wrong", "new2", "new2"));
+            Assert.Equal("old1", WebSession.Scalar("SELECT LOGINPASSWORD FROM info_client WHERE LOGINNAME = @p0", login));
+        }
+    
+        private static string ForgetPassword(string company)
+        {
+            var web = new WebSession();
+            string page = web.Get("Accounts/ForgetPassWord.aspx");
+            return web.PostBack("Accounts/ForgetPassWord.aspx", page, "Button1", new System.Collections.Generic.Dictionary<string, string> { { "tbDESCRIPTION", company }, { "Button1", "Button1" } });
+        }
+
+        // Accounts/ForgetPassWord.aspx: a client asks for its login by its company's full name (the
+        // mail that carries it goes to an outside host, not tried here)
+        [Fact]
+        public void AForgottenPasswordIsLookedUpByTheCompanysFullName()
+        {
+            string login = WebSession.Unique("cli"), company = "忘记密码公司" + login, nologin = "无账号公司" + login;
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, LOGINNAME, LOGINPASSWORD, EMAIL, ISSTOP) VALUES (@p0, @p1, @p1, @p2, @p1, 'pw', 'nobody@example.com', 0)", Guid.NewGuid().ToString(), login, company);
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, LOGINNAME, ISSTOP) VALUES (@p0, @p1, @p1, @p2, '', 0)", Guid.NewGuid().ToString(), login + "n", nologin);
+            Assert.DoesNotContain("alert(", ForgetPassword(company));
+            Assert.Contains("此用户无登陆系统的账号", ForgetPassword(nologin));
+            Assert.Contains("账号不存在，请重新注册！", ForgetPassword("没有这家公司" + login));
+            Assert.Contains("请输入公司全称！", ForgetPassword(""));
+        }
+    
+        // CW/CwInvoiceApplicationGridSource.aspx: the invoices to make vouchers of
+        [Fact]
+        public void InvoiceVoucherSourceListsTheInvoicesWithoutAVoucherAndChecksThem()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IV"), invoiceno = WebSession.Unique("FP"), gid = AddInvoice(billno, invoiceno, false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET BILLSTATUS = 1 WHERE GID = @p0", gid);
+            string grid = "CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30";
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Contains("\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\"", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.Equal("1", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+
+            WebSession.Execute("UPDATE ch_fee_invoice SET VOUCHERNO = 'V-2' WHERE GID = @p0", gid);
+            Assert.Equal("{rows:[]}", web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"V-2\",", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
+    
+        // Invoice/RecvSettleInvoiceVerification.aspx with Invoice/InvoiceApplicationGridSource.aspx:
+        // the invoices whose fees are not yet settled against them
+        [Fact]
+        public void UnverifiedInvoiceListShowsAnInvoiceWithFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?handle=unverifyinvoice", Open(web, "Invoice/RecvSettleInvoiceVerification.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), invoiceno = WebSession.Unique("FP");
+            string gid = AddInvoice(billno, invoiceno, false);
+            AddLine(billno, bsno, AddBillFee(bsno, 1, 800), 1, 800, 800, 7);
+            string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"申请发票\",\"1\",\"0\",\"" + invoiceno + "\",\"\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoicepage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+        }
+    
+        /// <summary>A settlement of one payable fee of 500 on a sea export bill, with all its accounts.</summary>
+        private static string AddFullSettlement(string billno, string bsno, out string fee)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, SETTLETYPE, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, REMARK, VOUCHERNO, ACCOUNTRMB, ACCOUNTUSD, SETTLEUSER, ISDELETE, "
+                + "ACCOUNTS_CURRENCY, ACCOUNTS_RATE, ACCOUNTS_MONEY, PREPAY_CURRENCY, PREPAY_RATE, PREPAY_MONEY, AHSR_CURRENCY, AHSR_RATE, AHSR_MONEY, FINANCIAL_CURRENCY, FINANCIAL_RATE, FINANCIAL_MONEY, ADVANCE_CURRENCY, ADVANCE_RATE, ADVANCE_MONEY) "
+                + "VALUES (@p0, @p1, 1, 1, 3, N'青岛船代', 500, 0, N'付费结算', '', '', '', @p2, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 500, 'RMB', 1, 0, 'RMB', 1, 0)", gid, billno, Admin);
+            fee = AddBillFee(bsno, 2, 500);
+            AddLine(billno, bsno, fee, 2, 500, 0, 8);
+            return gid;
+        }
+
+        // Settlements/SettlementEdit.aspx: a settlement opened from its list, with the bills its
+        // lines are on
+        [Fact]
+        public void SettlementEditShowsTheSettlementAndItsBills()
+        {
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee);
+
+            string page = WebSession.Admin().Get("Settlements/SettlementEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"500.0000\"", page);
+            Assert.Contains("id=\"txt_billstatus\" type=\"text\" value=\"锁定\"", page);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+        }
+    
+        // Settlements/PaySettlementEdit.aspx: a pay settlement opened from its list, its bills and
+        // fees from PayApplicationGridSource.aspx
+        [Fact]
+        public void PaySettlementEditShowsTheSettlementWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee);
+            string page = web.Get("Settlements/PaySettlementEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("PayApplicationGridSource.aspx?handle=payasettleopseaelist", page);
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"\",\"M" + bsno + "\"", web.Data("Settlements/PayApplicationGridSource.aspx?handle=payasettleopseaelist&paysettleid=" + gid));
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"海运费\",\"青岛船代\",", web.Data("Settlements/PayApplicationGridSource.aspx?handle=paysettlefeelist&paysettleid=" + gid + "&bsno=" + bsno));
+        }
+    
+        // Invoice/InvoiceApplicationEdit.aspx: an invoice application opened from its list, with the
+        // bills and fees it applies for
+        [Fact]
+        public void InvoiceApplicationEditShowsTheApplicationWithItsBillsAndFees()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IA"), bsno = WebSession.Unique("BS"), gid = Guid.NewGuid().ToString(), fee = AddBillFee(bsno, 1, 800);
+            AddLine(billno, bsno, fee, 1, 800, 0, 6);
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, INVOICENO, APPLYAMOUNT, CURRENCY, APPLICANT, APPLYTIME, REMARK, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, N'青岛船代', '', 800, 'RMB', @p2, '2026-04-05', N'开票申请', 0)", gid, billno, Admin);
+            string page = web.Get("Invoice/InvoiceApplicationEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"800.0000\"", page);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"收\",\"海运费\",\"青岛船代\",", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceappeditfee&invoiceappid=" + gid + "&bsno=" + bsno));
+        }
+    
+        // Settlements/LaborTimeEdit.aspx (the received amount form): an amount received from a
+        // customer is entered and then listed for verification
+        [Fact]
+        public void AReceivedAmountEnteredOnItsFormIsListedForVerification()
+        {
+            var web = WebSession.Admin();
+            string client = Guid.NewGuid().ToString(), name = WebSession.Unique("到账客户");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p1, 0)", client, name);
+            string page = web.Get("Settlements/LaborTimeEdit.aspx?handle=add");
+            Assert.Contains("管理员", page);
+            string saved = web.PostBack("Settlements/LaborTimeEdit.aspx?handle=add", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_clientid", client }, { "txt_name", "到账一" }, { "txt_recvamount", "1234.5" }, { "sel_currency", "RMB" }, { "sel_settletype", "3" },
+                { "txt_voucher", "PZ1" }, { "txt_recvtime", "2026-04-09 10:00:00" }, { "txt_remark", "电汇到账" } });
+            Assert.Contains("保存成功！", saved);
+            string no = Regex.Match(saved, "id=\"dvRecvAmountNoVal\">([^<]+)<").Groups[1].Value;
+            Assert.Equal(1234.5m, Convert.ToDecimal(WebSession.Scalar("SELECT RECVAMOUNT FROM ch_fee_recvamount WHERE CLIENTID = @p0 AND NO = @p1 AND SETTLETYPE = 3", client, no)));
+
+            Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"04/09/2026 10:00:00\",\"RMB\",",
+                web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
+        }
+    
+        // Settlements/CommonPaySettlement.aspx (fees chosen for settling) and Settlements/DoSettlement.aspx,
+        // which it opens with them: settling makes the settlement and settles the fee
+        [Fact]
+        public void FeesChosenForSettlingAreSettledOnTheSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300);
+            WebSession.Execute("UPDATE ch_fee SET ORDERAMOUNT = 0 WHERE GID = @p0", fee);
+            string page = Open(web, "Settlements/CommonPaySettlement.aspx");
+            Assert.Contains("SettlementGridSource.aspx?handle=ordersearch", page);
+            Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运出口\",\"青岛船代\"", web.Data("Settlements/SettlementGridSource.aspx?handle=ordersearch&do=paysettle" + Search("{\"bno\":\"" + bsno + "\"}")));
+            Assert.Equal("{rows:[{id:\"" + fee + "\",data:[\"0\",\"付\",\"青岛船代\",\"海运费\",\"RMB\",\"300.0000\",\"300.0000\",\"300.0000\",\"\"]}]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+
+            string cache = "{\"fees\":[{\"id\":\"" + fee + "\",\"type\":\"2\",\"cur\":\"RMB\",\"stl\":\"300\",\"cstl\":\"300\",\"ustl\":\"300\",\"cus\":\"QDCD\",\"fname\":\"OF\",\"bsno\":\"" + bsno + "\",\"ocstl\":\"300\"}]}";
+            Assert.Contains("openDialog();", web.PostBack("Settlements/CommonPaySettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_feecache", cache } }));
+            string url = "Settlements/DoSettlement.aspx?obj=paysettlesession&currency=RMB&uex=0.15&rex=6.8", settle = web.Get(url);
+            Assert.Contains(System.Net.WebUtility.HtmlEncode(cache), settle);
+            string done = web.PostBack(url, settle, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "h_settleinfo", "{\"settles\":[{\"id\":\"RMB\",\"cur\":\"RMB\",\"amount\":\"300\",\"account\":\"\",\"bank\":\"\"}]}" } });
+            string billno = Regex.Match(done, "id=\"txt_billNO\" type=\"text\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.StartsWith("DR", billno);
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = 'QDCD' AND BILLTYPE = 2 AND SETTLETYPE = 3", billno)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal("{rows:[]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+        }
+    
+        // Invoice/InvoiceMakeOut.aspx (the invoice query): the list by amount and its Excel export
+        [Fact]
+        public void InvoiceQueryListsByAmountAndExportsTheListToExcel()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Invoice/InvoiceMakeOut.aspx");
+            string billno = WebSession.Unique("IV"), invoiceno = WebSession.Unique("FP"), gid = AddInvoice(billno, invoiceno, false);
+            string search = Search("{\"no\":\"" + invoiceno + "\",\"amount1\":\"700\"}");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + search));
+            Assert.Equal("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\",\"amount1\":\"900\"}")));
+
+            string sql = web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlistexcel" + search);
+            Assert.StartsWith("SELECT CASE WHEN A.INVOICETYPE = 1", sql);
+            string excel = web.PostBack("Invoice/InvoiceMakeOut.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdSQL", sql }, { "hdNAMES", "INVOICETYPE,ISNEEDFEE,ISDELETE,BILLNO,INVOICENO" }, { "ibExcel.x", "1" }, { "ibExcel.y", "1" } });
+            Assert.Contains(invoiceno, File(excel));
+        }
+    
+        // Settlements/DoPayApplicationSettlement.aspx with its grid source: the prepayments of the
+        // customer that a settlement can use, and what settlements used of one
+        [Fact]
+        public void PaySettlementOffersTheCustomersPrepaymentsAndShowsTheirUse()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("DoPayApplicationSettlementGridSource.aspx", web.Get("Settlements/DoPayApplicationSettlement.aspx"));
+            string customer = WebSession.Unique("预付客户"), billno = WebSession.Unique("YF"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_advance_payment (GID, LINKGID, BILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, AMOUNT, DOAMOUNT, EXCHANGERATE, CREATETIME, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, '', @p1, '2', @p2, 'RMB', 1000, 200, 1, '2026-04-10', 0, 'C0000000-0000-0000-0000-000000000001')", gid, billno, customer);
+            WebSession.Execute("INSERT INTO ch_fee_advance_payment_detail (GID, BILLNO, SETTLEBILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, DOAMOUNT, SETTLEUSER, SETTLETIME, LINKGID, ISDELETE, COMPANYID) "
+                + "VALUES (@p0, @p1, 'DR-USED', '2', @p2, 'RMB', 200, @p3, '2026-04-11', @p4, 0, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), billno, customer, Admin, gid);
+            string grid = "Settlements/DoPayApplicationSettlementGridSource.aspx?";
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>0</cell><cell>" + customer + "</cell><cell>" + billno + "</cell><cell>04/10/2026 00:00:00</cell><cell>RMB</cell><cell>1.0000</cell><cell>1000.0000</cell><cell>800.0000</cell></row></rows>",
+                web.Data(grid + "read=init&handle=add&feetype=2&customername=" + Uri.EscapeDataString(customer)));
+            Assert.Equal("{rows:[{id:\"DR-USED\",data:[\"DR-USED\",\"" + customer + "\",\"RMB\",\"200.0000\",\"管理员\",\"04/11/2026 00:00:00\"]}]}", web.Data(grid + "read=getshow&feetype=2&billno=" + billno));
+        }
+    
+        // Invoice/InvoiceVerificationEdit.aspx (opened from the unverified invoice list): the fees of
+        // an invoice chosen in the verification cache are settled against the invoice
+        [Fact]
+        public void AnInvoicesFeesAreSettledAgainstIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), invoiceno = WebSession.Unique("FP"), fee = AddBillFee(bsno, 1, 800);
+            string gid = AddInvoice(billno, invoiceno, false), cache = WebSession.Unique("verify");
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"\",\"M" + bsno + "\",\"H" + bsno + "\",\"青岛船代\",\"海运费\",\"收\",\"800.0000\",",
+                web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverificationfee&invoiceid=" + gid + "&cur_page=1&show_page=30"));
+            Assert.StartsWith("{\"verify\":[{", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + gid + "&verifyfee=" + fee + "&checktype=1&cachename=" + cache));
+
+            string page = web.Get("Invoice/InvoiceVerificationEdit.aspx?id=" + gid);
+            Assert.Contains("handle=unverificationfee", page);
+            Assert.Contains("操作成功", web.PostBack("Invoice/InvoiceVerificationEdit.aspx?id=" + gid, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_cacheid", cache }, { "ck_rmb", "on" }, { "h_rmbtotal", "800" }, { "h_usdtotal", "0" }, { "h_customer", "青岛船代" },
+                { "h_settlemode", "3" }, { "h_remark", "发票核销" }, { "txt_settleTime", "2026-04-12 09:00:00" } }));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND d.INVOICESETTLENO = @p1 AND s.SETTLEMODE = 3", fee, billno)));
+            Assert.Equal("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+        }
+    
+        // Settlements/SettlementGridSourceApp.aspx: the pay settlements with the applications each
+        // settled (F_SQDH)
+        [Fact]
+        public void PaySettlementSourceListsASettlementWithTheApplicationsItSettled()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee), app = WebSession.Unique("PA");
+            WebSession.Execute("INSERT INTO ch_fee_do_payapplication (GID, BILLNO, PAYBILLNO, PAYDOAMOUNT) VALUES (@p0, @p1, @p2, 500)", Guid.NewGuid().ToString(), billno, app);
+            string grid = "Settlements/SettlementGridSourceApp.aspx?handle=";
+            string list = web.Data(grid + "settlelist&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"申请\",\"青岛船代\",\"电汇\",\"\",\"0.0000\",\"500.0000\",\"500.0000\",\"管理员\",", list);
+            Assert.EndsWith("\"" + app + "\",\"付费结算\"]}]}", list);
+            Assert.Equal("1", web.Data(grid + "settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
+        }
+    
+        // Settlements/FeePayAuditService.aspx: whether a pay application was settled, rejected or
+        // is still open (its audit passes go through the audit workflow, which is not set up here)
+        [Fact]
+        public void PayApplicationAuditServiceTellsWhetherAnApplicationWasSettled()
+        {
+            var web = WebSession.Admin();
+            string settled = WebSession.Unique("PA"), open = WebSession.Unique("PA"), rejected = WebSession.Unique("PA");
+            foreach (var app in new[] { new { No = settled, Status = 4 }, new { No = open, Status = 0 }, new { No = rejected, Status = 3 } })
+                WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, COMPANYID) VALUES (@p0, @p1, @p2, N'青岛船代', 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), app.No, app.Status);
+            string service = "Settlements/FeePayAuditService.aspx?handle=issettled&billno=";
+            Assert.Equal("1", web.Data(service + settled));
+            Assert.Equal("0", web.Data(service + open));
+            Assert.Equal("-2", web.Data(service + rejected));
+            Assert.Equal("-1", web.Data(service + WebSession.Unique("PA")));
+        }
+    
+        // Invoice/InvoiceModifyGridSource.aspx: the fees of a direct invoice kept in its cache while
+        // they are added and taken off, with the invoice's total
+        [Fact]
+        public void DirectInvoiceFeesAreAddedListedAndTakenOffWithTheTotal()
+        {
+            var web = WebSession.Admin();
+            string grid = "Invoice/InvoiceModifyGridSource.aspx?settlectype=1&cachename=" + WebSession.Unique("direct") + "&handle=";
+            Assert.Equal("{total:[{\"finaltotal\":120,\"currency\":\"RMB\"}]}", web.Data(grid + "addfee&directfeeid=f1&directfeename=OF&directfeeamount=120"));
+            Assert.Equal("{total:[{\"finaltotal\":150,\"currency\":\"RMB\"}]}", web.Data(grid + "addfee&directfeeid=f2&directfeename=THC&directfeeamount=30"));
+            Assert.Equal("{invoice:[{id:\"f1\",feename:\"OF\",currency:\"RMB\",doamount:\"120\",origamount:\"120\",ftype:\"1\",origname:\"OF\"},"
+                + "{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
+            Assert.Equal("{total:[{\"finaltotal\":30,\"currency\":\"RMB\"}]}", web.Data(grid + "deletefee&directfeeid=f1"));
+            Assert.Equal("{invoice:[{id:\"f2\",feename:\"THC\",currency:\"RMB\",doamount:\"30\",origamount:\"30\",ftype:\"1\",origname:\"THC\"}]}", web.Data(grid + "getdirectfee"));
+        }
+    
+        // Settlements/DoRecvApplicationSettlement.aspx opened for one receivable application that was
+        // settled in part: settling it settles what is left of it and of its fee
+        [Fact]
+        public void WhatIsLeftOfAReceivableApplicationIsSettled()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "5");
+            string fee = (string)WebSession.Scalar("SELECT FEEID FROM ch_fee_do WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee_recvapplication SET SETTLERMB = 150 WHERE GID = @p0", gid);
+            WebSession.Execute("UPDATE ch_fee_do SET DOAMOUNT = 150 WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee SET SETTLEMENT = 150, FEESTATUS = 8 WHERE GID = @p0", fee);
+            string url = "Settlements/DoRecvApplicationSettlement.aspx?billno=" + billno, page = web.Get(url);
+            Assert.Contains("&quot;cur&quot;:&quot;RMB&quot;,&quot;applyamount&quot;:&quot;650.0000&quot;,&quot;amount&quot;:&quot;500.0000&quot;", page);
+
+            Assert.Contains("收费结算成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_enter", "1" }, { "sel_settlemode", "3" } }));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE GID = @p0 AND BILLSTATUS = '4'", gid)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=issettled&billno=" + billno));
+        }
+    
+        // Settlements/PaySettleApplicationEdit.aspx: a pay application opened from its list, with its
+        // bills and fees from PayApplicationGridSource.aspx
+        [Fact]
+        public void PayApplicationEditShowsTheApplicationWithItsBills()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), gid = AddPayApplication(billno, bsno, AddBillFee(bsno, 2, 300), 300, 0);
+            string page = web.Get("Settlements/PaySettleApplicationEdit.aspx?id=" + gid);
+            Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"300.0000\"", page);
+            Assert.Contains("PayApplicationGridSource.aspx?handle=payappopseaelist", page);
+        }
+    
+        // p_update_invapplycation, as the MVC invoice application screen calls it after fees are
+        // added: the application's amount is the sum of its lines
+        [Fact]
+        public void AddingFeesToAnInvoiceApplicationTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IA"), bsno = "topseae" + WebSession.Unique("D"), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee_invoiceapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, APPLYAMOUNT, CURRENCY, ISDELETE) VALUES (@p0, @p1, 1, N'青岛船代', 0, 'RMB', 0)", gid, billno);
+            string fee = AddFee(bsno, 1, 500, 0);
+            string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + fee + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500}]";
+            Assert.Contains("\"Success\": true", web.Post("Account/chfee_invoiceapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", data }, { "curr", "RMB" }, { "islist", "false" }, { "GID", gid } }));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT APPLYAMOUNT FROM ch_fee_invoiceapplication WHERE GID = @p0", gid)));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
+        }
+    
+        // p_update_payapplycation and p_update_invoice, as the MVC pay application and invoice screens
+        // call them after fees are added: the bill's amount is the sum of its lines
+        [Fact]
+        public void AddingFeesToAPayApplicationOrAnInvoiceTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string app = WebSession.Unique("PA"), invoice = WebSession.Unique("IV"), invoiceGid = Guid.NewGuid().ToString(), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR) VALUES (@p0, @p1, 0, N'青岛船代', 'RMB')", Guid.NewGuid().ToString(), app);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, CUSTOMERNAME, CURRENCY, AMOUNT, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 'RMB', 0, 0)", invoiceGid, invoice);
+            string pay = AddFee(bsno, 2, 300, 0), recv = AddFee(bsno, 1, 700, 0);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_payapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", app }, { "data", Details(bsno, pay, 2, 300) }, { "curr", "RMB" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_payapplication WHERE BILLNO = @p0", app)));
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_invoice/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", invoice }, { "data", Details(bsno, recv, 1, 700) }, { "curr", "RMB" }, { "islist", "false" }, { "GID", invoiceGid }, { "invoiceno", WebSession.Unique("FP") } }));
+            Assert.Equal(700m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_invoice WHERE GID = @p0", invoiceGid)));
+        }
+    
+        // p_update_settlement_recv, as the MVC receipt process screen calls it after fees are added
+        [Fact]
+        public void AddingFeesToAReceiptProcessTotalsIt()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("SK"), bsno = "topseae" + WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            string recv = AddFee(bsno, 1, 900, 0), pay = AddFee(bsno, 2, 100, 0);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvprocess/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", Details(bsno, recv, 1, 900, pay, 2, 100) }, { "curr", "RMB" }, { "billtype", "1" } }));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_Settlement WHERE BILLNO = @p0", billno)));
+        }
+    
+        // Settlements/FeePayAudit.aspx with RecvSettlementGridSource.aspx: the applications waiting
+        // for the user's audit step, and a rejection
+        [Fact]
+        public void AnApplicationWaitingForTheUsersAuditIsListedAndRejected()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=payappauditlist", Open(web, "Settlements/FeePayAudit.aspx"));
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2"), step = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WorkFlow_Step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID) VALUES (@p0, N'财务审核', 1, @p1, @p0)", step, Admin);
+            WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p2, 0, @p3)", Guid.NewGuid().ToString(), billno, step, Admin);
+            string search = Search("{\"no\":\"" + billno + "\"}");
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"已提交\",\"青岛船代\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}",
+                web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlist&cur_page=1&show_page=30" + search));
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlistpage&show_page=30" + search));
+
+            Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=auditreject&billno=" + billno));
+            Assert.Equal("6", WebSession.Scalar("SELECT BILLSTATUS FROM ch_fee_recvapplication WHERE GID = @p0", gid));
+        }
+    }
+}
