@@ -1,0 +1,137 @@
+-- Group A (WebForms sea export and shipping): the seeded user's data ranges on its screens, and the
+-- views that its reports and lists read (fees: FeeType 1 receivable/DR, 2 payable/CR; Amount in the
+-- fee's Currency, ExChangerate to RMB, Settlement the settled part, Invoice the invoiced part).
+
+-- The data ranges that the screens' code asks for by name (VW_User_Authority: 0 = all).
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000001', 'modSeaeOrderList', N'订舱委托', '~/Shipping/SeaeOrderList.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000002', 'modSeaeOrderAudit', N'订舱审核', '~/Shipping/SeaeOrderAudit.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000003', 'modExchangesUnit', N'往来单位', '~/Shipping/ExchangesUnit.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000004', 'modSeaExportInfoBlissuelist', N'提单签发', '~/Shipping/SeaExportInfoBlissuelist.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000005', 'modSeaExportInfoBlissueSelect', N'提单签发查询', '~/Shipping/SeaExportInfoBlissueSelect.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000006', 'modProfitreportRange', N'利润报表范围', '~/Shipping/ProfitReport.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'A0000000-0000-0000-0200-%'
+GO
+
+-- VW_OP_BLISSUE: the bill of lading issues (op_blissue) with their sea export bill's numbers,
+-- vessel and ETD, as the issue query lists and filters them.
+CREATE VIEW [dbo].[VW_OP_BLISSUE] AS
+    SELECT I.ID AS BLISSUEID, I.BSNO, I.BLNO, I.BLNAME, I.BLORDERNO, I.BLSTATUS, I.BSINKNO, I.ISSUETYPE, I.OPNAME, I.OPTIME, I.DElFLAG, I.EXPRESSCORP, I.EXPRESSNO, I.PUTSINGLE, I.PUTSINGLETIME, I.REMARK,
+           S.MBLNO, S.HBLNO, S.CUSTNO, S.ORDERNO, S.VESSEL, S.VOYNO, S.ETD, S.CUSTOMERNAME, S.CORPID, S.INPUTBY, S.OP, S.SALE
+    FROM op_blissue I INNER JOIN op_seae S ON S.BSNO = I.BSNO
+GO
+
+-- VW_OP_SEA_ALL: the sea export bills with the name of their business kind (MODULENAME, BSTYPE),
+-- and VW_OP_SEA_ALL_FEE: their fees, one row a fee, with the fee's customer (customername) and
+-- its amount, settled and invoiced part, as the booking summary filters them by the same condition.
+CREATE VIEW [dbo].[VW_OP_SEA_ALL] AS
+    SELECT BSNO, CAST(N'海运出口' AS nvarchar(200)) AS MODULENAME, CAST(N'海运出口' AS nvarchar(200)) AS BSTYPE, CUSTOMERNAME, CUSTNO, MBLNO, HBLNO, VESSEL, VOYNO, ETD, PORTLOAD, PORTDISCHARGE, CARRIER, SALE, OP, INPUTBY, CORPID, ACCDATE, BSDATE, BSSTATUS, FEESTATUS, TEU, CNTRTOTAL
+    FROM op_seae
+GO
+
+CREATE VIEW [dbo].[VW_OP_SEA_ALL_FEE] AS
+    SELECT S.BSNO, CAST(N'海运出口' AS nvarchar(200)) AS MODULENAME, CAST(N'海运出口' AS nvarchar(200)) AS BSTYPE, F.CustomerName AS CUSTOMERNAME, S.CUSTOMERNAME AS BSCUSTOMERNAME, S.CUSTNO, S.MBLNO, S.HBLNO, S.VESSEL, S.VOYNO, S.ETD, S.PORTDISCHARGE, S.SALE, S.OP, S.CORPID, S.ACCDATE,
+           F.FeeType AS FEETYPE, F.FeeName AS FEENAME, F.Currency AS CURRENCY, F.ExChangerate AS EXCHANGERATE, F.Amount AS AMOUNT, F.Settlement AS SETTLEMENT, F.Invoice AS INVOICE
+    FROM op_seae S INNER JOIN ch_fee F ON F.BsNo = S.BSNO
+GO
+
+-- VW_SUMDR / VW_SUMCR: the receivable (DR) / payable (CR) fees of every kind of business bill, one
+-- row a fee, for the summaries by customer (nid: the customer and kind), kind (bstype) and period:
+-- RMB, USD and total (at the fee's rate) amounts, settled (SS) and unsettled (WS).
+CREATE VIEW [dbo].[VW_SUMDR] AS
+    SELECT F.CustomerName + B.OPLBNAME AS nid, B.OPLBNAME AS bstype, F.CustomerName AS customername, B.ACCDATE, B.CORPID, B.BSNO,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjRMB,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBSS,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBWS,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjUSD,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDSS,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDWS,
+           ISNULL(F.Amount, 0) * ISNULL(F.ExChangerate, 1) AS hj,
+           ISNULL(F.Settlement, 0) * ISNULL(F.ExChangerate, 1) AS hjSS,
+           (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) AS hjWS
+    FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo
+    WHERE F.FeeType = 1
+GO
+
+CREATE VIEW [dbo].[VW_SUMCR] AS
+    SELECT F.CustomerName + B.OPLBNAME AS nid, B.OPLBNAME AS bstype, F.CustomerName AS customername, B.ACCDATE, B.CORPID, B.BSNO,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjRMB,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBSS,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBWS,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjUSD,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDSS,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDWS,
+           ISNULL(F.Amount, 0) * ISNULL(F.ExChangerate, 1) AS hj,
+           ISNULL(F.Settlement, 0) * ISNULL(F.ExChangerate, 1) AS hjSS,
+           (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) AS hjWS
+    FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo
+    WHERE F.FeeType = 2
+GO
+
+-- VW_OWEFEE_DR / VW_OWEFEE_CR / VW_OWEFEE: a business bill's fees owed, one row a bill and fee
+-- customer (stlCUSTOMERNAME): receivable RMB and USD (RMBDR, USDDR), received (..DRTTL, the settled
+-- part), invoiced (..DRKP) and the RMB balance still to receive (RMBBLC, at the fees' rates); payable
+-- (RMBCR, USDCR), paid (..CRTTL) and the RMB still to pay (RMBDIFF).
+CREATE VIEW [dbo].[VW_OWEFEE_DR] AS
+    SELECT B.BSNO, B.OPLBNAME AS bstype, F.CustomerName AS stlCUSTOMERNAME, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID,
+           SUM(CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS RMBDR,
+           SUM(CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS RMBDRTTL,
+           SUM(CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS RMBDRKP,
+           SUM(CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS USDDR,
+           SUM(CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS USDDRTTL,
+           SUM(CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS USDDRKP,
+           SUM((ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1)) AS RMBBLC
+    FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo LEFT JOIN op_seae S ON S.BSNO = B.BSNO
+    WHERE F.FeeType = 1
+    GROUP BY B.BSNO, B.OPLBNAME, F.CustomerName, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID
+GO
+
+CREATE VIEW [dbo].[VW_OWEFEE_CR] AS
+    SELECT B.BSNO, B.OPLBNAME AS bstype, F.CustomerName AS stlCUSTOMERNAME, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID,
+           SUM(CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS RMBCR,
+           SUM(CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS RMBCRTTL,
+           SUM(CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS USDCR,
+           SUM(CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS USDCRTTL,
+           SUM((ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1)) AS RMBDIFF
+    FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo LEFT JOIN op_seae S ON S.BSNO = B.BSNO
+    WHERE F.FeeType = 2
+    GROUP BY B.BSNO, B.OPLBNAME, F.CustomerName, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID
+GO
+
+CREATE VIEW [dbo].[VW_OWEFEE] AS
+    SELECT B.BSNO, B.OPLBNAME AS bstype, F.CustomerName AS stlCUSTOMERNAME, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS RMBDR,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS RMBDRTTL,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'RMB' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS RMBDRKP,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS USDDR,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS USDDRTTL,
+           SUM(CASE WHEN F.FeeType = 1 AND F.Currency = 'USD' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS USDDRKP,
+           SUM(CASE WHEN F.FeeType = 1 THEN (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) ELSE 0 END) AS RMBBLC,
+           SUM(CASE WHEN F.FeeType = 2 AND F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS RMBCR,
+           SUM(CASE WHEN F.FeeType = 2 AND F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS RMBCRTTL,
+           SUM(CASE WHEN F.FeeType = 2 AND F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS USDCR,
+           SUM(CASE WHEN F.FeeType = 2 AND F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS USDCRTTL,
+           SUM(CASE WHEN F.FeeType = 2 THEN (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) ELSE 0 END) AS RMBDIFF
+    FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo LEFT JOIN op_seae S ON S.BSNO = B.BSNO
+    WHERE F.FeeType IN (1, 2)
+    GROUP BY B.BSNO, B.OPLBNAME, F.CustomerName, B.CUSTOMERNAME, B.CUSTNO, B.MBLNO, B.HBLNO, S.CONTRACTNO, B.ACCDATE, B.VESSEL, B.VOYNO, B.ETD, B.PORTDISCHARGE, B.SALE, B.OP, B.INPUTBY, B.CORPID
+GO
+
+-- VW_PROFIT: a business bill of every kind with its particulars and profit: receivable and payable
+-- RMB and USD, both in RMB at the fees' rates (DRTTL, CRTTL), the profit in RMB, USD and in all
+-- (TTLPROFIT), and the profit rate (TTLPROFIT of CRTTL, in %).
+CREATE VIEW [dbo].[VW_PROFIT] AS
+    SELECT B.BSNO, B.OPLBNAME AS bstypename, B.BSSTATUS, B.FEESTATUS, B.ACCDATE, B.CUSTOMERNAME, B.MBLNO, S.CONTRACTNO, B.CUSTNO, B.HBLNO, B.BSSOURCE, B.TRADETYPE, B.GOODSNAME, B.CARRIER, B.VESSEL, B.VOYNO, B.LANE, B.FORWARDER, B.ETD,
+           S.SALEDEPT AS DEPTNAME, B.OP, B.SALE, B.INPUTBY, B.DOC, B.CUSTSERVICE, B.CORPID, B.NETWEIGHT, B.KGS, B.TEU, B.CNTRTOTAL, P.RMBDR, P.USDDR, P.RMBCR, P.USDCR, P.DRTTL, P.CRTTL,
+           P.RMBDR - P.RMBCR AS RMBPROFIT, P.USDDR - P.USDCR AS USDPROFIT, P.DRTTL - P.CRTTL AS TTLPROFIT,
+           CONVERT(varchar(20), CONVERT(decimal(18,2), (CASE WHEN P.CRTTL = 0 THEN 0 ELSE (P.DRTTL - P.CRTTL) / P.CRTTL * 100 END))) + '%' AS PROFITRATE
+    FROM v_op_bill B LEFT JOIN op_seae S ON S.BSNO = B.BSNO
+    INNER JOIN (SELECT BsNo,
+           SUM(CASE WHEN FeeType = 1 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBDR,
+           SUM(CASE WHEN FeeType = 1 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDDR,
+           SUM(CASE WHEN FeeType = 2 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBCR,
+           SUM(CASE WHEN FeeType = 2 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDCR,
+           SUM(CASE WHEN FeeType = 1 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 1) ELSE 0 END) AS DRTTL,
+           SUM(CASE WHEN FeeType = 2 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 1) ELSE 0 END) AS CRTTL
+        FROM ch_fee WHERE FeeType IN (1, 2) GROUP BY BsNo) P ON P.BsNo = B.BSNO
+GO
