@@ -37,7 +37,8 @@ GO
 
 -- VW_SUMDR / VW_SUMCR: the receivable (DR) / payable (CR) fees of every kind of business bill, one
 -- row a fee, for the summaries by customer (nid: the customer and kind), kind (bstype) and period:
--- RMB, USD and total (at the fee's rate) amounts, settled (SS) and unsettled (WS).
+-- RMB, USD and total (at the fee's rate) amounts, settled (SS) and unsettled (WS), and of the
+-- receivables the invoiced part (KP).
 CREATE VIEW [dbo].[VW_SUMDR] AS
     SELECT F.CustomerName + B.OPLBNAME AS nid, B.OPLBNAME AS bstype, F.CustomerName AS customername, B.ACCDATE, B.CORPID, B.BSNO,
            (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjRMB,
@@ -46,9 +47,12 @@ CREATE VIEW [dbo].[VW_SUMDR] AS
            (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjUSD,
            (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDSS,
            (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjUSDWS,
+           (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS hjRMBKP,
+           (CASE WHEN F.Currency = 'USD' THEN ISNULL(F.Invoice, 0) ELSE 0 END) AS hjUSDKP,
            ISNULL(F.Amount, 0) * ISNULL(F.ExChangerate, 1) AS hj,
            ISNULL(F.Settlement, 0) * ISNULL(F.ExChangerate, 1) AS hjSS,
-           (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) AS hjWS
+           (ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0)) * ISNULL(F.ExChangerate, 1) AS hjWS,
+           ISNULL(F.Invoice, 0) * ISNULL(F.ExChangerate, 1) AS hjKP
     FROM ch_fee F INNER JOIN v_op_bill B ON B.BSNO = F.BsNo
     WHERE F.FeeType = 1
 GO

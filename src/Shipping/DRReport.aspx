@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DRReport</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,7 +12,7 @@
         <label for="ddlCLIENTNAME">CLIENTNAME</label> <select id="ddlCLIENTNAME" runat="server"></select>
         <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
@@ -33,6 +34,16 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
+        <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>CUSTOMERNAME</th><th>ACCDATE</th><th>SALE</th><th>DATE</th><th>RMB</th><th>RMB SS</th><th>RMB WS</th><th>RMB KP</th><th>USD</th><th>USD SS</th><th>USD WS</th><th>USD KP</th><th>TOTAL</th><th>TOTAL SS</th><th>TOTAL WS</th><th>TOTAL KP</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function search() {
+            var sel = " and 1=1", name = document.getElementById("ddlCLIENTNAME").value, acc = document.getElementById("tbACCDATE").value;
+            if (name != "") sel += " and customername='" + name.replace(/'/g, "''") + "'";
+            if (acc != "") sel += " and ACCDATE='" + acc.replace(/'/g, "''") + "'";
+            document.getElementById("hid_sel").value = sel;
+            Grid.load("grid", "DRReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hid_sel=" + encodeURIComponent(sel));
+        }
+    </script>
 </body>
 </html>

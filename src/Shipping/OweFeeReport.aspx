@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>OweFeeReport</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -15,9 +16,9 @@
         <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
-        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
+        <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server"><asp:ListItem Value="0" Text="全部" /><asp:ListItem Value="1" Text="应收" /><asp:ListItem Value="2" Text="应付" /></asp:DropDownList>
         <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
-        <asp:CheckBox ID="CheckBox1" runat="server" Text="CheckBox1" />
+        <asp:CheckBox ID="CheckBox1" runat="server" Text="含已结清" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_CheckBox1" runat="server" />
@@ -61,6 +62,17 @@
         <div id="divSumFee9" runat="server"></div>
         <div id="div10" runat="server"></div>
         <div id="divSumFee10" runat="server"></div>
+        <input type="button" value="Search" onclick="search()" />
+        <table id="grid" border="1"><thead><tr><th>BSNO</th><th>BSTYPE</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CONTRACTNO</th><th>ACCDATE</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTDISCHARGE</th><th>SALE</th><th>RMBDR</th><th>RMBDRTTL</th><th>RMBDRKP</th><th>USDDR</th><th>USDDRTTL</th><th>USDDRKP</th><th>RMBBLC</th><th>RMBCR</th><th>RMBCRTTL</th><th>USDCR</th><th>USDCRTTL</th><th>RMBDIFF</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function search() {
+            var url = "OweFeeReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&ddlFEETYPE=" + document.getElementById("ddlFEETYPE").value
+                + "&CheckBox1=" + (document.getElementById("CheckBox1").checked ? "1" : "0");
+            var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
+            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
+            Grid.load("grid", url);
+        }
+    </script>
 </body>
 </html>

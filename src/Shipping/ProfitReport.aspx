@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ProfitReport</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -20,7 +21,7 @@
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
         <label for="ddlFeeType">FeeType</label> <asp:DropDownList ID="ddlFeeType" runat="server" />
         <label for="ddlBSSTATUS">BSSTATUS</label> <asp:DropDownList ID="ddlBSSTATUS" runat="server" />
@@ -71,6 +72,15 @@
         <div id="divSumFee10" runat="server"></div>
         <div id="div11" runat="server"></div>
         <div id="divSumCtn" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>BSSTATUS</th><th>FEESTATUS</th><th>ACCDATE</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CONTRACTNO</th><th>CUSTNO</th><th>HBLNO</th><th>BSSOURCE</th><th>TRADETYPE</th><th>GOODSNAME</th><th>CARRIER</th><th>VESSEL</th><th>VOYNO</th><th>LANE</th><th>FORWARDER</th><th>ETD</th><th>DEPTNAME</th><th>OP</th><th>SALE</th><th>NETWEIGHT</th><th>KGS</th><th>TEU</th><th>CNTRTOTAL</th><th>RMBDR</th><th>USDDR</th><th>RMBCR</th><th>USDCR</th><th>DRTTL</th><th>CRTTL</th><th>RMBPROFIT</th><th>USDPROFIT</th><th>TTLPROFIT</th><th>PROFITRATE</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function search() {
+            var url = "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&RangeViewId=" + document.getElementById("hid_rangeView").value;
+            var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
+            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
+            Grid.load("grid", url);
+        }
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaeOrderList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -30,6 +31,15 @@
         <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <table id="grid" border="1"><thead><tr><th>ORSTATUS</th><th>CUSTOMERNAME</th><th>SALE</th><th>OP</th><th>DOC</th><th>ETD</th><th>CNTRTOTAL</th><th>CARRIER</th><th>FORWARDER</th><th>INPUTBY</th><th>BSDATE</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function search() {
+            Grid.load("grid", "seaeOrderListGridSource.aspx?handle=list&cur_page=1&show_page=30&ORSTATUS=ALL&tbETD=" + escape(document.getElementById("tbETD").value)
+                + "&tbETD2=" + escape(document.getElementById("tbETD2").value), "hid_id");
+        }
+        search();
+    </script>
 </body>
 </html>
