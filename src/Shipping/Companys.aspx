@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Companys</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -14,6 +15,10 @@
         <input type="hidden" id="hid_id" runat="server" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>NAME</th><th>FULLNAME</th><th>OFFICEPHONE</th><th>FAX</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CompanysGridSource.aspx?handle=list&cur_page=1&show_page=100", "hid_id");
+    </script>
 </body>
 </html>
