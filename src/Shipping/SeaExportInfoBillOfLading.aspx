@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBillOfLading</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -21,6 +22,10 @@
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>BILLTYPE</th><th>TEMPLATE</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "SeaExportInfoBillOfLadingGridSource.aspx?handle=list&cur_page=1&show_page=100&strBSNO=" + encodeURIComponent(document.getElementById("hid_BSNO").value), "hid_id");
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoHBL</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -23,6 +24,10 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdHBLGID" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>BILLTYPE</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "SeaExportInfoHBLGridSource.aspx?handle=list&cur_page=1&show_page=100&strBSNO=" + encodeURIComponent(document.getElementById("hid_BSNO").value), "hid_id");
+    </script>
 </body>
 </html>
