@@ -31,5 +31,17 @@
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <asp:ImageButton ID="ibSelect" runat="server" OnClick="ibSelect_Click" AlternateText="Select" />
     </form>
+    <script type="text/javascript">
+        // the condition that the code-behind's Select reads (hid_sel), from the fields filled in
+        document.getElementById("form1").onsubmit = function () {
+            var sel = "", v = function (id) { return document.getElementById(id).value.replace(/'/g, "''"); };
+            if (v("ddlCUSTOMERNAME") != "") sel += " and customername='" + v("ddlCUSTOMERNAME") + "'";
+            if (v("ddlSALE") != "") sel += " and SALE='" + v("ddlSALE") + "'";
+            if (v("tbACCDATE") != "") sel += " and ACCDATE='" + v("tbACCDATE") + "'";
+            if (v("tbETD") != "") sel += " and convert(char(10),ETD,20)>='" + v("tbETD") + "'";
+            if (v("tbETD2") != "") sel += " and convert(char(10),ETD,20)<='" + v("tbETD2") + "'";
+            document.getElementById("hid_sel").value = sel == "" ? " and 1=1" : sel;
+        };
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitContractList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -20,6 +21,10 @@
         <input type="hidden" id="hd_LINKID" runat="server" />
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>CONTRACTNO</th><th>SIGNINGDATE</th><th>STARTDATE</th><th>CANCELDATE</th><th>CHIEF</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "ExchangesUnitContractListGridSource.aspx?handle=list&cur_page=1&show_page=100&LINKID=" + encodeURIComponent(document.getElementById("hd_LINKID").value), "hid_id");
+    </script>
 </body>
 </html>

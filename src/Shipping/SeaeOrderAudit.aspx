@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaeOrderAudit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -31,6 +32,17 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdRange" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <table id="grid" border="1"><thead><tr><th>ORSTATUS</th><th>CUSTOMERNAME</th><th>SALE</th><th>OP</th><th>DOC</th><th>ETD</th><th>CNTRTOTAL</th><th>CARRIER</th><th>FORWARDER</th><th>INPUTBY</th><th>BSDATE</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function search() {
+            Grid.load("grid", "seaeOrderListGridSource.aspx?handle=list&cur_page=1&show_page=30&ORSTATUS=" + document.getElementById("hd_ddlORSTATUS").value + "&tbETD=" + escape(document.getElementById("tbETD").value)
+                + "&tbETD2=" + escape(document.getElementById("tbETD2").value), "hid_id", function () {
+                document.getElementById("grid").onclick = function () { document.getElementById("hd_ORDNO").value = document.getElementById("hid_id").value; };
+            });
+        }
+        search();
+    </script>
 </body>
 </html>
