@@ -63,7 +63,7 @@
         <div id="div10" runat="server"></div>
         <div id="divSumFee10" runat="server"></div>
         <input type="button" value="Search" onclick="search()" />
-        <table id="grid" border="1"><thead><tr><th>BSNO</th><th>BSTYPE</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CONTRACTNO</th><th>ACCDATE</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTDISCHARGE</th><th>SALE</th><th>RMBDR</th><th>RMBDRTTL</th><th>RMBDRKP</th><th>USDDR</th><th>USDDRTTL</th><th>USDDRKP</th><th>RMBBLC</th><th>RMBCR</th><th>RMBCRTTL</th><th>USDCR</th><th>USDCRTTL</th><th>RMBDIFF</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>BSNO</th><th>BSTYPE</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CONTRACTNO</th><th>ACCDATE</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTDISCHARGE</th><th>SALE</th><th>RMBDR</th><th>RMBDRTTL</th><th>RMBDRKP</th><th>USDDR</th><th>USDDRTTL</th><th>USDDRKP</th><th>RMBBLC</th><th>RMBCR</th><th>RMBCRTTL</th><th>USDCR</th><th>USDCRTTL</th><th>RMBDIFF</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
         function search() {

@@ -72,7 +72,7 @@
         <div id="divSumFee10" runat="server"></div>
         <div id="div11" runat="server"></div>
         <div id="divSumCtn" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>BSSTATUS</th><th>FEESTATUS</th><th>ACCDATE</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CONTRACTNO</th><th>CUSTNO</th><th>HBLNO</th><th>BSSOURCE</th><th>TRADETYPE</th><th>GOODSNAME</th><th>CARRIER</th><th>VESSEL</th><th>VOYNO</th><th>LANE</th><th>FORWARDER</th><th>ETD</th><th>DEPTNAME</th><th>OP</th><th>SALE</th><th>NETWEIGHT</th><th>KGS</th><th>TEU</th><th>CNTRTOTAL</th><th>RMBDR</th><th>USDDR</th><th>RMBCR</th><th>USDCR</th><th>DRTTL</th><th>CRTTL</th><th>RMBPROFIT</th><th>USDPROFIT</th><th>TTLPROFIT</th><th>PROFITRATE</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>BSTYPE</th><th>BSSTATUS</th><th>FEESTATUS</th><th>ACCDATE</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CONTRACTNO</th><th>CUSTNO</th><th>HBLNO</th><th>BSSOURCE</th><th>TRADETYPE</th><th>GOODSNAME</th><th>CARRIER</th><th>VESSEL</th><th>VOYNO</th><th>LANE</th><th>FORWARDER</th><th>ETD</th><th>DEPTNAME</th><th>OP</th><th>SALE</th><th>NETWEIGHT</th><th>KGS</th><th>TEU</th><th>CNTRTOTAL</th><th>RMBDR</th><th>USDDR</th><th>RMBCR</th><th>USDCR</th><th>DRTTL</th><th>CRTTL</th><th>RMBPROFIT</th><th>USDPROFIT</th><th>TTLPROFIT</th><th>PROFITRATE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
         function search() {

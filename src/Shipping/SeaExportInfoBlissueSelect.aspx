@@ -26,16 +26,16 @@
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
         <input type="hidden" id="hdsel" runat="server" />
         <input type="button" value="Search" onclick="search()" />
-        <table id="grid" border="1"><thead><tr><th>BLSTATUS</th><th>MBLNO</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>OPNAME</th><th>OPTIME</th><th>ISSUETYPE</th><th>DElFLAG</th><th>EXPRESSCORP</th><th>EXPRESSNO</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>BLSTATUS</th><th>MBLNO</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>OPNAME</th><th>OPTIME</th><th>ISSUETYPE</th><th>DElFLAG</th><th>EXPRESSCORP</th><th>EXPRESSNO</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
         function search() {
+            document.getElementById("hdsel").value = "1";
             var url = "SeaExportInfoBlissueSelectGridSource.aspx?handle=list&cur_page=1&show_page=100&hdsel=" + document.getElementById("hdsel").value;
             var names = ["tbNO", "tbETD", "tbETD2", "ddlISSUETYPE", "ddlBLSTATUS"];
             for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
             Grid.load("grid", url + "&VESSEL=" + encodeURIComponent(document.getElementById("ddlVESSEL").value) + "&VOYNO=" + encodeURIComponent(document.getElementById("ddlVOYNO").value), "hid_id");
         }
-        search();
     </script>
 </body>
 </html>

@@ -24,7 +24,7 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdHBLGID" runat="server" />
-        <table id="grid" border="1"><thead><tr><th>BILLTYPE</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>BILLTYPE</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
         Grid.load("grid", "SeaExportInfoHBLGridSource.aspx?handle=list&cur_page=1&show_page=100&strBSNO=" + encodeURIComponent(document.getElementById("hid_BSNO").value), "hid_id");
