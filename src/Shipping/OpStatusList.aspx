@@ -4,14 +4,15 @@
 <head id="Head2" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>OpStatusList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add" onclick="addStatus()" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
         <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -20,6 +21,50 @@
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="opstatus" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>STATUS</th><th>COMPTIME</th><th>COMPOP</th><th>REMARK</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        // the bill's statuses as text boxes (a status cell also lists the statuses to choose: its first text is the value)
+        var bsno = document.getElementById("hid_associatedno").value, names = ["OpStatusList2", "OpStatusList3", "OpStatusList4", "OpStatusList5"];
+        function load() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "OpStatusListGridSource.aspx?read=view&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), false);
+            req.send(null);
+            var text = req.responseText, xml = new DOMParser().parseFromString(text.substring(0, text.search(/<!DOCTYPE/i)), "text/xml"), rows = xml.getElementsByTagName("row");
+            var body = document.getElementById("grid").tBodies[0];
+            while (body.rows.length) body.deleteRow(0);
+            for (var i = 0; i < rows.length; i++) {
+                var tr = Grid.addRow("grid", names), cells = rows[i].getElementsByTagName("cell");
+                tr.setAttribute("data-id", rows[i].getAttribute("id"));
+                tr.onclick = function () { for (var k = 0; k < body.rows.length; k++) body.rows[k].className = ""; this.className = "selected"; };
+                for (var j = 0; j < cells.length && j < names.length; j++) tr.cells[j].firstChild.value = cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
+            }
+        }
+        function addStatus() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "GuidAdapter.aspx", false);
+            req.send(null);
+            Grid.addRow("grid", names).setAttribute("data-id", req.responseText.substring(0, 36));
+        }
+        function save() {
+            var rows = Grid.json("grid", names), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var item = { "$type": "CalbeRo.Models.JsonOpStatusListEntity, CalbeRo", OpStatusList1: rows[i].id, OpStatusList6: bsno };
+                for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]] === "" ? "null" : rows[i][names[j]];
+                list.push(item);
+            }
+            document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonOpStatusListGroupEntity, CalbeRo", JsonOpStatusListEntities: list });
+            document.getElementById("form1").submit();
+        }
+        function del() {
+            var ids = Grid.selected("grid");
+            if (ids.length == 0) return;
+            var req = new XMLHttpRequest();
+            req.open("GET", "OpStatusListGridSource.aspx?read=delete&gid=" + encodeURIComponent(ids[0]), false);
+            req.send(null);
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>
