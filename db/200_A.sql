@@ -139,3 +139,8 @@ CREATE VIEW [dbo].[VW_PROFIT] AS
            SUM(CASE WHEN FeeType = 2 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 1) ELSE 0 END) AS CRTTL
         FROM ch_fee WHERE FeeType IN (1, 2) GROUP BY BsNo) P ON P.BsNo = B.BSNO
 GO
+
+-- op_seae_hs: the HS lines of a sea export bill record who entered them (SeaExportInfoHS inserts
+-- CREATEUSER with each line).
+ALTER TABLE [dbo].[op_seae_hs] ADD [CREATEUSER] varchar(36) NULL
+GO
