@@ -144,3 +144,8 @@ GO
 -- CREATEUSER with each line).
 ALTER TABLE [dbo].[op_seae_hs] ADD [CREATEUSER] varchar(36) NULL
 GO
+
+-- ch_fee_modify: a fee's modification requests keep the fee's unit as the fee does (ch_fee.Unit,
+-- text such as 票 or 箱), not as a number.
+ALTER TABLE [dbo].[ch_fee_modify] ALTER COLUMN [UNIT] nvarchar(200) NULL
+GO
