@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>FeeModify</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -12,11 +13,11 @@
         <div id="mygrid_container_new" runat="server"></div>
         <label for="txt_reason">reason</label> <textarea id="txt_reason" runat="server"></textarea>
         <div id="dvPostModify" runat="server"></div>
-        <input type="button" id="btn_save" runat="server" value="save" />
+        <input type="button" id="btn_save" runat="server" value="save" onclick="post(1)" />
         <input type="button" id="btn_cancel" runat="server" value="cancel" />
         <div id="dvAudit" runat="server"></div>
-        <input type="button" id="btn_auditpass" runat="server" value="auditpass" />
-        <input type="button" id="btn_auditreject" runat="server" value="auditreject" />
+        <input type="button" id="btn_auditpass" runat="server" value="auditpass" onclick="post(2)" />
+        <input type="button" id="btn_auditreject" runat="server" value="auditreject" onclick="post(3)" />
         <input type="button" id="btn_exit" runat="server" value="exit" />
         <div id="dvPrint" runat="server"></div>
         <input type="button" id="btn_print" runat="server" value="print" />
@@ -32,6 +33,37 @@
         <input type="hidden" id="h_loadtype" runat="server" />
         <input type="hidden" id="h_handle" runat="server" />
         <input type="hidden" id="h_applystate" runat="server" />
+        <table id="old" border="1"><thead><tr><th>STATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th></tr></thead><tbody></tbody></table>
+        <table id="new" border="1"><thead><tr><th>STATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        // the fee as it is (old) and as asked for (new, text boxes); save posts both as the JSON the code-behind reads (fee1 the fee, fee3-fee14 the columns)
+        var fields = ["fee3", "fee4", "fee5", "fee6", "fee7", "fee8", "fee9", "fee10", "fee11", "fee12", "fee13", "fee14"], numbers = ["fee6", "fee7", "fee8", "fee9", "fee11"];
+        function cells(applytype) {
+            var req = new XMLHttpRequest();
+            req.open("GET", "FeeModifySource.aspx?handle=apply&id=" + encodeURIComponent(document.getElementById("h_fee").value) + "&applytype=" + applytype
+                + "&applystate=" + document.getElementById("h_applystate").value + "&checkstate=0&_=" + new Date().getTime(), false);
+            req.send(null);
+            var text = req.responseText, cut = text.search(/<!DOCTYPE/i), row = new DOMParser().parseFromString(cut >= 0 ? text.substring(0, cut) : text, "text/xml").getElementsByTagName("row")[0], list = [];
+            if (row) for (var c = row.getElementsByTagName("cell"), i = 0; i < c.length; i++) list.push(c[i].firstChild ? c[i].firstChild.nodeValue : "");
+            return list;
+        }
+        var old = cells(1), oldRow = document.getElementById("old").tBodies[0].insertRow(-1), newRow = Grid.addRow("new", ["STATUS"].concat(fields));
+        for (var i = 0; i < old.length; i++) { oldRow.insertCell(-1).innerHTML = old[i]; if (newRow.cells[i]) newRow.cells[i].firstChild.value = old[i]; }
+        function fee(values) {
+            var item = { "$type": "CalbeRo.Models.JsonFeeEntity, CalbeRo", fee1: document.getElementById("h_fee").value };
+            for (var i = 0; i < fields.length; i++) item[fields[i]] = numbers.indexOf(fields[i]) >= 0 ? Number(values[i + 1] || 0) : fields[i] == "fee14" ? values[i + 1] == "1" || values[i + 1] == "true" : values[i + 1];
+            return JSON.stringify({ "$type": "CalbeRo.Models.JsonFeeGroupEntity, CalbeRo", JsonFeeEntities: [item] });
+        }
+        function post(todo) {
+            var asked = [];
+            for (var i = 0; i < newRow.cells.length; i++) asked.push(newRow.cells[i].firstChild.value);
+            document.getElementById("h_old").value = fee(old);
+            document.getElementById("h_new").value = fee(asked);
+            document.getElementById("h_reason").value = document.getElementById("txt_reason").value;
+            document.getElementById("h_do").value = todo;
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>
