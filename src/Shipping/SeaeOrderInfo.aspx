@@ -4,6 +4,18 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaeOrderInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        }
+        var combos = ["OP", "DOC", "SALE", "CUSTOMERNAME", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "KINDPKGS", "CARRIER", "FORWARDER", "PORTLOAD", "PORTDISCHARGE", "BLFRT", "BLTYPE"];
+        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,7 +23,7 @@
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <div id="divibEnter" runat="server"></div>
+        <div id="divibEnter" runat="server"><input type="button" value="Enter" onclick="enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
@@ -96,11 +108,11 @@
         <asp:Label ID="Label30" runat="server" />
         <label for="tbCBM">CBM</label> <asp:TextBox ID="tbCBM" runat="server" />
         <asp:Label ID="Label31" runat="server" />
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add" onclick="addCtn()" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save" onclick="saveCtn()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="delCtn()" /></div>
         <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />
@@ -141,6 +153,52 @@
         <input type="hidden" id="hdLANE" runat="server" />
         <input type="hidden" id="hdSTLNAME" runat="server" />
         <input type="hidden" id="hd_STLDATE" runat="server" />
+        <table id="grid" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        // the order's containers (CrmSeaeorderctn1 the line's GID, 2 the type, 3 the number, 4 the remark, 5 the order)
+        var order = document.getElementById("dvOrderNumVal").value, names = ["CrmSeaeorderctn2", "CrmSeaeorderctn3", "CrmSeaeorderctn4"];
+        function load() {
+            // a cell that lists choices (options) holds its value as its first text
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=view&ORDNO=" + encodeURIComponent(order) + "&_=" + new Date().getTime(), false);
+            req.send(null);
+            var text = req.responseText, xml = new DOMParser().parseFromString(text.substring(0, text.search(/<!DOCTYPE/i)), "text/xml"), rows = xml.getElementsByTagName("row");
+            var body = document.getElementById("grid").tBodies[0];
+            while (body.rows.length) body.deleteRow(0);
+            for (var i = 0; i < rows.length; i++) {
+                var tr = Grid.addRow("grid", names), cells = rows[i].getElementsByTagName("cell");
+                tr.setAttribute("data-id", rows[i].getAttribute("id"));
+                tr.onclick = function () { for (var k = 0; k < body.rows.length; k++) body.rows[k].className = ""; this.className = "selected"; };
+                for (var j = 0; j < cells.length && j < names.length; j++) tr.cells[j].firstChild.value = cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
+            }
+        }
+        function addCtn() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "GuidAdapter.aspx", false);
+            req.send(null);
+            Grid.addRow("grid", names).setAttribute("data-id", req.responseText.substring(0, 36));
+        }
+        function saveCtn() {
+            var rows = Grid.json("grid", names), list = [];
+            for (var i = 0; i < rows.length; i++)
+                list.push({ "$type": "CalbeRo.Models.JsonCrmSeaeorderctnEntity, CalbeRo", CrmSeaeorderctn1: rows[i].id, CrmSeaeorderctn2: rows[i].CrmSeaeorderctn2, CrmSeaeorderctn3: Number(rows[i].CrmSeaeorderctn3 || 0), CrmSeaeorderctn4: rows[i].CrmSeaeorderctn4, CrmSeaeorderctn5: order });
+            document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonCrmSeaeorderctnGroupEntity, CalbeRo", JsonCrmSeaeorderctnEntities: list });
+            document.getElementById("form1").submit();
+        }
+        function delCtn() {
+            var ids = Grid.selected("grid");
+            if (ids.length == 0) return;
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=delete&gid=" + encodeURIComponent(ids[0]), false);
+            req.send(null);
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>
