@@ -149,3 +149,10 @@ GO
 -- text such as 票 or 箱), not as a number.
 ALTER TABLE [dbo].[ch_fee_modify] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO
+
+-- crm_orderfee: a booking order's fees hold their kind as the fee grid reads it (FEETYPE, a number:
+-- 1 receivable, 2 payable) and the unit as text (UNIT, such as 票), as ch_fee does.
+ALTER TABLE [dbo].[crm_orderfee] ALTER COLUMN [FEETYPE] int NULL
+GO
+ALTER TABLE [dbo].[crm_orderfee] ALTER COLUMN [UNIT] nvarchar(200) NULL
+GO
