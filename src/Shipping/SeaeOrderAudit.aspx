@@ -14,8 +14,8 @@
         <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
-        <input type="button" id="btAudit" runat="server" value="Audit" />
-        <input type="button" id="btRejected" runat="server" value="Rejected" />
+        <input type="button" id="btAudit" runat="server" value="Audit" onclick="if (document.getElementById('hd_ORDNO').value != '') document.getElementById('btAudit1').click();" />
+        <input type="button" id="btRejected" runat="server" value="Rejected" onclick="if (document.getElementById('hid_id').value != '') window.open('SeaeOrderInfoRejected.aspx?ORDNO=' + encodeURIComponent(document.getElementById('hid_id').value));" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="Label1" runat="server" />
-        <label for="TextBox1">TextBox1</label> <asp:TextBox ID="TextBox1" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
-        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="Button2" />
+        <label for="TextBox1">驳回原因</label> <asp:TextBox ID="TextBox1" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="驳回" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="关闭" />
     </form>
 </body>
 </html>
