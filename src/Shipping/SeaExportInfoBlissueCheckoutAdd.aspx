@@ -12,7 +12,23 @@
         <asp:Label ID="Label2" runat="server" />
         <label for="tbEXPRESSNO">EXPRESSNO</label> <asp:TextBox ID="tbEXPRESSNO" runat="server" />
         <input type="hidden" id="hd_comboEXPRESS" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" Text="Enter" />
+        <asp:Button ID="btnEnter" runat="server" Text="Enter" OnClientClick="return enter();" />
     </form>
+    <script type="text/javascript">
+        // the express company (typed, as its combo's field) and number go back to the checkout list, which checks the chosen bills out
+        var corp = document.getElementById("hd_comboEXPRESS");
+        corp.type = "text";
+        corp.title = "EXPRESSCORP";
+        document.getElementById("ddlEXPRESSCORP").style.display = "none";
+        document.getElementById("ddlEXPRESSCORP").parentNode.insertBefore(corp, document.getElementById("ddlEXPRESSCORP"));
+        function enter() {
+            var list = window.opener.document;
+            list.getElementById("hdEXPRESSCORP").value = corp.value;
+            list.getElementById("hdEXPRESSNO").value = document.getElementById("tbEXPRESSNO").value;
+            list.getElementById("btAdd").click();
+            window.close();
+            return false;
+        }
+    </script>
 </body>
 </html>
