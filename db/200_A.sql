@@ -156,3 +156,23 @@ ALTER TABLE [dbo].[crm_orderfee] ALTER COLUMN [FEETYPE] int NULL
 GO
 ALTER TABLE [dbo].[crm_orderfee] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO
+
+-- op_blissue: an issue record gets its id and time when it is written (the sign-in, checkout and
+-- surrender inserts name neither; the lists and the surrender audit address a record by its ID).
+ALTER TABLE [dbo].[op_blissue] ADD CONSTRAINT [DF_op_blissue_ID] DEFAULT (newid()) FOR [ID]
+GO
+ALTER TABLE [dbo].[op_blissue] ADD CONSTRAINT [DF_op_blissue_OPTIME] DEFAULT (getdate()) FOR [OPTIME]
+GO
+
+-- op_seae: a sea export bill has no issue status, id, handler or handling time of its own: those
+-- are the issue records' (op_blissue). The issue lists join both tables and name these columns
+-- unqualified (BLSTATUS, id, OPNAME, OPTIME), which SQL Server refuses as ambiguous while the bill
+-- carries copies of them.
+ALTER TABLE [dbo].[op_seae] DROP COLUMN [BLSTATUS]
+GO
+ALTER TABLE [dbo].[op_seae] DROP COLUMN [id]
+GO
+ALTER TABLE [dbo].[op_seae] DROP COLUMN [OPNAME]
+GO
+ALTER TABLE [dbo].[op_seae] DROP COLUMN [OPTIME]
+GO
