@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="if (document.getElementById('hdEnabled').value != 'false') { document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit(); }" />
         <asp:Label ID="lbVESSELVOYNO" runat="server" />
         <asp:Label ID="lbETD" runat="server" />
         <asp:Label ID="lbMBLNO" runat="server" />
