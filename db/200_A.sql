@@ -176,3 +176,8 @@ ALTER TABLE [dbo].[op_seae] DROP COLUMN [OPNAME]
 GO
 ALTER TABLE [dbo].[op_seae] DROP COLUMN [OPTIME]
 GO
+
+-- info_client: a trading partner entered on its form gets its id when it is written (the form's
+-- insert names no GId; the form then reads the new partner's GId back by its code).
+ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_GId] DEFAULT (newid()) FOR [GId]
+GO

@@ -4,6 +4,19 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitInfo</title>
+    <script type="text/javascript">
+        // the salesman, operator and document clerk are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            sel.parentNode.insertBefore(hd, sel);
+            sel.style.display = "none";
+        }
+        function initComboOP() { combo("OP"); }
+        function initComboSALE() { combo("SALE"); }
+        function initComboDOC() { combo("DOC"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -80,5 +93,12 @@
         <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
     </form>
+    <script type="text/javascript">
+        // the code, short name and description are saved from the hidden fields that the code-behind reads
+        document.getElementById("form1").onsubmit = function () {
+            var names = ["CODENAME", "SHORTNAME", "DESCRIPTION"];
+            for (var i = 0; i < names.length; i++) document.getElementById("hd" + names[i]).value = document.getElementById("tb" + names[i]).value;
+        };
+    </script>
 </body>
 </html>
