@@ -4,13 +4,19 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitContract</title>
+    <script type="text/javascript">
+        // the company and department are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
+        function combo(name) { var hd = document.getElementById("hd_combo" + name); hd.type = "text"; hd.title = name; }
+        function initComboSubcompany() { combo("Subcompany"); }
+        function initComboDept() { combo("Dept"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
         <input type="button" id="btFU1" runat="server" value="FU1" />
-        <div id="divEnter" runat="server"></div>
-        <img id="iDel" runat="server" alt="" />
+        <div id="divEnter" runat="server"><input type="button" value="Enter" onclick="post('0')" /></div>
+        <img id="iDel" runat="server" alt="Del" onclick="post('1')" />
         <img id="imgDel" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hdEnabled" runat="server" />
@@ -27,5 +33,12 @@
         <label for="tbCANCELDATE">CANCELDATE</label> <input type="text" id="tbCANCELDATE" runat="server" />
         <label for="tbREMARK">REMARK</label> <textarea id="tbREMARK" runat="server"></textarea>
     </form>
+    <script type="text/javascript">
+        // Enter saves (hdEnter 0), Del deletes (1)
+        function post(todo) {
+            document.getElementById("hdEnter").value = todo;
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>
