@@ -181,3 +181,32 @@ GO
 -- insert names no GId; the form then reads the new partner's GId back by its code).
 ALTER TABLE [dbo].[info_client] ADD CONSTRAINT [DF_info_client_GId] DEFAULT (newid()) FOR [GId]
 GO
+
+-- proc_isClientRepeat: a trading partner entered twice (old) is merged into the one kept (new):
+-- the bills, booking orders and fees that name the old one by its short name name the new one, its
+-- contacts and contracts move to the new one, and the old one is removed. Returns 1 when done, 0
+-- when both are the same partner or the old one is not there.
+CREATE PROCEDURE [dbo].[proc_isClientRepeat]
+    @oldGID varchar(36),
+    @oldCODENAME varchar(20),
+    @oldSHORTNAME varchar(20),
+    @oldDESCRIPTION varchar(50),
+    @newGID varchar(36),
+    @newCODENAME varchar(20),
+    @newSHORTNAME varchar(20),
+    @newDESCRIPTION varchar(50),
+    @strUserID varchar(36),
+    @strUserName varchar(150)
+AS
+BEGIN
+    IF @oldGID = @newGID OR NOT EXISTS (SELECT GId FROM info_client WHERE GId = @oldGID)
+        RETURN 0
+    UPDATE op_seae SET CUSTOMERNAME = @newSHORTNAME WHERE CUSTOMERNAME = @oldSHORTNAME
+    UPDATE crm_seaeorder SET CUSTOMERNAME = @newSHORTNAME WHERE CUSTOMERNAME = @oldSHORTNAME
+    UPDATE ch_fee SET CustomerName = @newSHORTNAME WHERE CustomerName = @oldSHORTNAME
+    UPDATE info_client_contact SET LINKID = @newGID WHERE LINKID = @oldGID
+    UPDATE info_client_contract SET LINKID = @newGID WHERE LINKID = @oldGID
+    DELETE FROM info_client WHERE GId = @oldGID
+    RETURN 1
+END
+GO

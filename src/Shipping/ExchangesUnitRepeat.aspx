@@ -4,6 +4,25 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitRepeat</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the partner kept: the partners (ParameterSet/ATClientSetGridSource) as the choices; the chosen one's id, code, short name and description into the fields the code-behind reads
+        function initComboCUSTOMERNAME() {
+            var req = new XMLHttpRequest(), select = document.getElementById("ddlCUSTOMERNAME");
+            req.open("GET", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0", false);
+            req.send(null);
+            var rows = Grid.parse(req.responseText);
+            select.options.add(new Option("", ""));
+            for (var i = 0; i < rows.length; i++) select.options.add(new Option(rows[i].data[0] + " " + rows[i].data[1], i));
+            select.onchange = function () {
+                var row = rows[select.value] || { id: "", data: ["", "", ""] };
+                document.getElementById("hdClientID").value = row.id;
+                document.getElementById("hdCODENAME").value = row.data[0];
+                document.getElementById("hdSHORTNAME").value = row.data[1];
+                document.getElementById("hdDESCRIPTION").value = row.data[2];
+            };
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
