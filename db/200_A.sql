@@ -210,3 +210,28 @@ BEGIN
     RETURN 1
 END
 GO
+
+-- proc_isClientUpdate: a trading partner's code, short name and description change, and the
+-- bills, booking orders and fees that name it by its short name follow. Returns 1 when done, 0 when
+-- the partner is not there or another partner has the new code.
+CREATE PROCEDURE [dbo].[proc_isClientUpdate]
+    @GID varchar(36),
+    @oldCODENAME varchar(20),
+    @oldSHORTNAME varchar(20),
+    @oldDESCRIPTION varchar(50),
+    @newCODENAME varchar(20),
+    @newSHORTNAME varchar(20),
+    @newDESCRIPTION varchar(50),
+    @strUserID varchar(36),
+    @strUserName varchar(150)
+AS
+BEGIN
+    IF NOT EXISTS (SELECT GId FROM info_client WHERE GId = @GID) OR EXISTS (SELECT GId FROM info_client WHERE CODENAME = @newCODENAME AND GId <> @GID)
+        RETURN 0
+    UPDATE info_client SET CODENAME = @newCODENAME, SHORTNAME = @newSHORTNAME, DESCRIPTION = @newDESCRIPTION, MODIFIEDUSER = @strUserID, MODIFIEDTIME = GETDATE() WHERE GId = @GID
+    UPDATE op_seae SET CUSTOMERNAME = @newSHORTNAME WHERE CUSTOMERNAME = @oldSHORTNAME
+    UPDATE crm_seaeorder SET CUSTOMERNAME = @newSHORTNAME WHERE CUSTOMERNAME = @oldSHORTNAME
+    UPDATE ch_fee SET CustomerName = @newSHORTNAME WHERE CustomerName = @oldSHORTNAME
+    RETURN 1
+END
+GO
