@@ -235,3 +235,8 @@ BEGIN
     RETURN 1
 END
 GO
+
+-- info_client_share: a partner shared with a company gets the share's id when it is written (the
+-- share screen's insert names no GID; its list addresses a share by it).
+ALTER TABLE [dbo].[info_client_share] ADD CONSTRAINT [DF_info_client_share_GID] DEFAULT (newid()) FOR [GID]
+GO

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitShare</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -16,6 +17,26 @@
         <input type="hidden" id="h_checkvalue" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
+        <label for="company">COMPANY</label> <select id="company"></select> <input type="button" value="Share" onclick="share()" />
+        <table id="grid" border="1"><thead><tr><th></th><th>SHORTNAME</th><th>COMPANY</th><th>ISMASTER</th><th>ISSHARE</th><th>CREATEUSER</th><th>CREATETIME</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        // the companies (the grid source's company tree) to share the partner with, and the companies it is shared with
+        var client = document.getElementById("hdGid").value;
+        function load() { Grid.load("grid", "ExchangesUnitShareGridSource.aspx?handle=userlist&id=" + encodeURIComponent(client)); }
+        var req = new XMLHttpRequest();
+        req.open("GET", "ExchangesUnitShareGridSource.aspx?handle=comptree&_=" + new Date().getTime(), false);
+        req.send(null);
+        var text = req.responseText, tree = new Function("return (" + text.substring(0, text.search(/<!DOCTYPE/i)) + ");")();
+        for (var i = 0; tree.item && i < tree.item.length; i++) document.getElementById("company").options.add(new Option(tree.item[i].text, tree.item[i].id.split("#")[0]));
+        function share() {
+            if (document.getElementById("hdEnabled").value == "false") return;
+            var save = new XMLHttpRequest();
+            save.open("GET", "ExchangesUnitShareGridSource.aspx?handle=save&clientid=" + encodeURIComponent(client) + "&companyid=" + encodeURIComponent(document.getElementById("company").value), false);
+            save.send(null);
+            load();
+        }
+        load();
+    </script>
 </body>
 </html>
