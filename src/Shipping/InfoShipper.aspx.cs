@@ -148,7 +148,7 @@ namespace CalbeRo.Shipping
             if (this.ViewState["codename"] != null && this.ViewState["codename"].ToString().Trim() != "")
             {
                 DataSet da = T_ALL_DA.GetInfoShipper(this.ViewState["codename"].ToString().Trim());//查找
-                dlInfoShipper.DataSource = da;
+                dlInfoShipper.DataSource = da != null ? (object)da : new DataTable();
                 dlInfoShipper.DataBind();
             }
         }
