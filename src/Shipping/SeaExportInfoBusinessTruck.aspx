@@ -4,10 +4,23 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessTruck</title>
+    <script type="text/javascript">
+        // the trucker, yard and return yard are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            sel.parentNode.insertBefore(hd, sel);
+            sel.style.display = "none";
+        }
+        function initComboTRUCK() { combo("TRUCK"); }
+        function initComboYARD() { combo("YARD"); }
+        function initcomboRETURNYARD() { combo("RETURNYARD"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
         <img id="imgPrint" runat="server" alt="" />
         <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
         <label for="tbATTNFAX">ATTNFAX</label> <asp:TextBox ID="tbATTNFAX" runat="server" />
