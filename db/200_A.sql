@@ -240,3 +240,11 @@ GO
 -- share screen's insert names no GID; its list addresses a share by it).
 ALTER TABLE [dbo].[info_client_share] ADD CONSTRAINT [DF_info_client_share_GID] DEFAULT (newid()) FOR [GID]
 GO
+
+-- The company settings that the sea export entry reads when a bill is saved: whether company DEMO
+-- takes a master / house bill number that another bill already has (false: refused).
+INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, STATE, SORT, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000101', 'refSubCompanyMBLNO', N'允许主提单号重复', 'false', 'Y0000000-0000-0000-0000-000000000001', 0, 1, 0)
+INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, STATE, SORT, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000102', 'refSubCompanyHBLNO', N'允许分提单号重复', 'false', 'Y0000000-0000-0000-0000-000000000001', 0, 2, 0)
+INSERT INTO company_attribute (GID, ATTRIBUTEID, COMPANYID, VALUE, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000111', 'A0000000-0000-0000-0200-000000000101', 'C0000000-0000-0000-0000-000000000001', 'false', 0)
+INSERT INTO company_attribute (GID, ATTRIBUTEID, COMPANYID, VALUE, ISDELETE) VALUES ('A0000000-0000-0000-0200-000000000112', 'A0000000-0000-0000-0200-000000000102', 'C0000000-0000-0000-0000-000000000001', 'false', 0)
+GO
