@@ -4,10 +4,26 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessIntoGoods</title>
+    <script type="text/javascript">
+        // the contact, clerk, yards and their chiefs are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            sel.parentNode.insertBefore(hd, sel);
+            sel.style.display = "none";
+        }
+        function initComboATTN() { combo("ATTN"); }
+        function initComboDOC() { combo("DOC"); }
+        function initComboYARD1() { combo("YARD"); }
+        function initComboCHIEF() { combo("CHIEF"); }
+        function initComboYARD2() { combo("YARD2"); }
+        function initComboCHIEF21() { combo("CHIEF2"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
         <img id="imgPrint" runat="server" alt="" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
         <label for="ddlATTN">ATTN</label> <select id="ddlATTN" runat="server"></select>
