@@ -7,9 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <label for="tbDELETECAUSE">DELETECAUSE</label> <asp:TextBox ID="tbDELETECAUSE" runat="server" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="Button1" />
-        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="Button2" />
+        <label for="tbDELETECAUSE">作废原因</label> <asp:TextBox ID="tbDELETECAUSE" runat="server" />
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" Text="作废" />
+        <asp:Button ID="Button2" runat="server" OnClick="Button2_Click" Text="关闭" />
     </form>
 </body>
 </html>
