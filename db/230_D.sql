@@ -252,17 +252,24 @@ CREATE VIEW [dbo].[VW_ch_fee_op] AS
     WHERE ISNULL(f.ISDELETE, 0) = 0
 GO
 
--- VW_ch_fee_invoice: the lines of the invoices (GID the invoice), with the customer's financial
--- codes, the invoice number and the kind of bill each line's fee is on (OPLBNAME_HD).
+-- VW_ch_fee_invoice: the fees of the invoices, each fee of an invoice (ch_fee_do rows of its
+-- BILLNO) with the invoice's GID, number and voucher numbers, the customer's financial codes, the
+-- fee's currency, amount, rate and tax, and its business's bill number, kind (OPLBNAME, and
+-- OPLBNAME_HD as the WebForms voucher page names it), sales and the sales' department (read by the
+-- WebForms voucher pages and MsCwVouchersGlInvoice).
 CREATE VIEW [dbo].[VW_ch_fee_invoice] AS
-    SELECT i.GID, i.BILLNO, i.CUSTOMERNAME, i.INVOICECUSTNAME, i.INVOICENO, i.VOUCHERNO,
-           (SELECT TOP 1 c.FAPCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FAPCODE,
-           (SELECT TOP 1 c.FARCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FARCODE,
-           ISNULL(d.EXCHANGERATE, 1) AS EXCHANGERATE, d.CURRENCY, d.AMOUNT, d.BSNO, b.MBLNO, b.OPLBNAME AS OPLBNAME_HD
-    FROM ch_fee_invoice i
-    INNER JOIN ch_fee_do d ON d.BILLNO = i.BILLNO AND ISNULL(d.ISDELETED, 0) = 0
-    LEFT JOIN VW_Settlement b ON b.BSNO = d.BSNO
-    WHERE ISNULL(i.ISDELETE, 0) = 0
+SELECT i.GID, i.BILLNO, i.INVOICENO, i.VOUNO, i.VOUCHERNO, i.INVOICEMAKETIME, i.COMPANYID, i.CUSTOMERNAME, i.INVOICECUSTNAME,
+       (SELECT TOP 1 c.FAPCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FAPCODE,
+       (SELECT TOP 1 c.FARCODE FROM info_client c WHERE c.SHORTNAME = i.CUSTOMERNAME) AS FARCODE,
+       d.bsno AS BSNO, d.feeid AS FEEID, d.feename AS FEENAME, ISNULL(d.CURRENCY, f.Currency) AS CURRENCY,
+       ISNULL(d.AMOUNT, 0) AS AMOUNT, ISNULL(d.EXCHANGERATE, ISNULL(f.ExChangerate, 1)) AS EXCHANGERATE, ISNULL(f.TAX, 0) AS TAX,
+       b.MBLNO, b.OPLBNAME, b.OPLBNAME AS OPLBNAME_HD, b.SALE,
+       DEPTGID = (SELECT TOP 1 ub.DEPTGID FROM user_baseinfo ub JOIN [user] u ON u.GID = ub.USERID WHERE u.SHOWNAME = b.SALE)
+  FROM ch_fee_invoice i
+  JOIN ch_fee_do d ON d.BILLNO = i.BILLNO AND ISNULL(d.ISDELETED, 0) = 0
+  LEFT JOIN ch_fee f ON f.GId = d.feeid
+  LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
+ WHERE ISNULL(i.ISDELETE, 0) = 0
 GO
 
 -- VW_cw_vouchers: the vouchers with their totals, the foreign-currency amounts and the local

@@ -92,21 +92,6 @@ BEGIN
 END
 GO
 
--- The invoices' fees that a voucher is made from (MsCwVouchersGlInvoice): each fee of an invoice
--- (ch_fee_do rows of its BILLNO) with the invoice's GID, number and voucher number, the fee's
--- currency, amount, rate and tax, and its business's bill number, kind, sales and the sales' department.
-CREATE VIEW [dbo].[VW_ch_fee_invoice] AS
-SELECT i.GID, i.BILLNO, i.INVOICENO, i.VOUNO, i.INVOICEMAKETIME, i.COMPANYID, i.CUSTOMERNAME,
-       d.bsno AS BSNO, d.feeid AS FEEID, d.feename AS FEENAME, ISNULL(d.CURRENCY, f.Currency) AS CURRENCY,
-       ISNULL(d.AMOUNT, 0) AS AMOUNT, ISNULL(d.EXCHANGERATE, ISNULL(f.ExChangerate, 1)) AS EXCHANGERATE, ISNULL(f.TAX, 0) AS TAX,
-       b.MBLNO, b.OPLBNAME, b.SALE,
-       DEPTGID = (SELECT TOP 1 ub.DEPTGID FROM user_baseinfo ub JOIN [user] u ON u.GID = ub.USERID WHERE u.SHOWNAME = b.SALE)
-  FROM ch_fee_invoice i
-  JOIN ch_fee_do d ON d.BILLNO = i.BILLNO
-  LEFT JOIN ch_fee f ON f.GId = d.feeid
-  LEFT JOIN v_op_bill b ON b.BSNO = d.bsno
-GO
-
 -- The write-off invoices' fees that a voucher is made from (MsCwVouchersGlInvoiceHeXiao): each fee
 -- of a write-off (ch_fee_do rows of its BILLNO) with the write-off's number, invoice number and
 -- voucher number, the fee's currency, amount, rate and tax, and its business's bill number, kind,
