@@ -236,6 +236,13 @@ namespace SqlServerStandIn
             }
         }
 
+        // SQL Server sorts NULL as the lowest value; PostgreSQL as the highest.
+        public override void ExplicitVisit(ExpressionWithSortOrder node)
+        {
+            base.ExplicitVisit(node);
+            After(node.LastTokenIndex, node.SortOrder == SortOrder.Descending ? " NULLS LAST" : " NULLS FIRST");
+        }
+
         public override void ExplicitVisit(SelectScalarExpression node)
         {
             var cn = node.ColumnName;
