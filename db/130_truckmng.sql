@@ -50,7 +50,7 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [CgCount] decimal(18,4) NULL,
     [CgTotal] decimal(18,4) NULL,
@@ -82,7 +82,7 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -91,7 +91,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [JhDate] datetime NULL,
     [JhBillNo] nvarchar(200) NULL,
@@ -118,7 +118,7 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [JhCount] decimal(18,4) NULL,
     [JhTotal] decimal(18,4) NULL,
@@ -149,7 +149,7 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [Supplier] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -159,7 +159,7 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [LyTotal] decimal(18,4) NULL,
@@ -192,7 +192,7 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [WxBillNo] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -234,7 +234,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [ACCDATE] varchar(20) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -247,7 +247,7 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -271,7 +271,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL
@@ -324,7 +324,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [DELETETIME] datetime NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -381,7 +381,7 @@ GO
 CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
     [PluName] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
@@ -521,7 +521,7 @@ GO
 
 CREATE TABLE [dbo].[tmswl_port] (
     [drvcode] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -611,7 +611,7 @@ CREATE TABLE [dbo].[tmswlpchead] (
     [RefBillNoSe] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL,
+    [TimeMark] decimal(18,4) NULL DEFAULT (0),
     [TotalMil] decimal(18,4) NULL,
     [TRUCKNO] nvarchar(200) NULL,
     [VoyVeg] nvarchar(200) NULL,
@@ -1176,7 +1176,7 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [DumpPrice] decimal(18,4) NULL,
     [JZDATE] datetime NULL,
     [RPTDATE] datetime NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1227,7 +1227,7 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1281,7 +1281,7 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [OneMil] decimal(18,4) NULL,
     [OverPNum] decimal(18,4) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1373,7 +1373,7 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [JzrCode] nvarchar(200) NULL,
     [JzrName] nvarchar(200) NULL,
     [RptDate] datetime NULL,
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1529,7 +1529,7 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1551,7 +1551,7 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1763,7 +1763,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 

@@ -65,6 +65,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             strSql.Append(" select *,case IN_PROVINCE when 0 then '省外' else '省内' end IN_PROVINCE_REF from City_Distance ");
             if (!string.IsNullOrEmpty(strCondition))
             {
+                strSql.Append(" where " + strCondition);
             }
             string _sort = DatasetSort.Getsortstring(sort);
             if (!string.IsNullOrEmpty(_sort))

@@ -260,7 +260,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         {
             var head = JsonConvert.Deserialize<MsKfJhHead>(data);
             ModelObjectDB mo = new ModelObjectDB();
-            DBResult sr = mo.Delete(head, "delete from tMsKfJhBody where BillNo='" + (head.BillNo ?? "").Replace("'", "''") + "'");
+            DBResult sr = mo.Delete(head, new string[] { "delete from tMsKfJhBody where BillNo='" + (head.BillNo ?? "").Replace("'", "''") + "'" });
             var json = new JsonResponse()
             {
                 Success = sr.Success,

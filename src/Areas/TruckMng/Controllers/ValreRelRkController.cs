@@ -124,7 +124,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
             var d = JsonConvert.Deserialize<ValreRelRkHead>(data);
             var db = new HcUtility.Core.ModelObjectDB();
-            var dbResult = db.Delete(d, "delete from tValreRelRkBody where BillNo='" + (d.BillNo ?? string.Empty).Replace("'", "''") + "'");
+            var dbResult = db.Delete(d, new string[] { "delete from tValreRelRkBody where BillNo='" + (d.BillNo ?? string.Empty).Replace("'", "''") + "'" });
             var re = new JsonResponse() { Success = dbResult.Success, Message = dbResult.Message };
             return new ContentResult { Content = JsonConvert.Serialize(re) };
         }

@@ -1,0 +1,267 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Group J: the truck fleet screens of TruckMng (stores, repairs, tyres, mileage, drivers,
+    /// insurers, teams, distances...), each reached from its menu entry, with rows entered through
+    /// its own data actions and checked in the list and in the tables.
+    /// </summary>
+    public class GroupJTests
+    {
+        static string List(MvcJob job, string condition)
+        {
+            return job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition);
+        }
+
+        /// <summary>A serial number that no row of the table has yet (the screens give SerialNo themselves).</summary>
+        static int NextSerial(string table)
+        {
+            return Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(MAX(SerialNo), 0) + 1 FROM " + table));
+        }
+
+        static int Count(string sql, params object[] values)
+        {
+            return Convert.ToInt32(WebSession.Scalar(sql, values));
+        }
+
+        static string BillNoOf(string json)
+        {
+            return System.Text.RegularExpressions.Regex.Match(json, "\"BillNo\":\\s*\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        /// <summary>Saves a bill (a head and its rows) as its edit form does, and gives back the number the screen gave it.</summary>
+        static string SaveBill(MvcJob job, string head, string body)
+        {
+            string saved = job.Call("Save", "opstatus", "add", "data", head, "body", body, "delbody", "[]");
+            Assert.Matches("\"Success\":\\s*true", saved);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void RepairStandardIsSavedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfBzWx");
+            string code = WebSession.Unique("JW");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"WxLxCode\":\"" + code + "\",\"WxLxName\":\"二级保养\",\"FyTotal\":500}"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"WxLxCode\":\"" + code + "\",\"WxLxName\":\"三级保养\",\"FyTotal\":800}"));
+            string list = List(job, "WxLxCode='" + code + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("三级保养", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"WxLxCode\":\"" + code + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfBzWx WHERE WxLxCode = @p0", code));
+        }
+
+        [Fact]
+        public void SparePartFileIsSavedWithItsUnitListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsTruckPlu");
+            string plu = WebSession.Unique("JP");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"PluCode\":\"" + plu + "\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Spec\":\"4L\",\"Price\":120}");
+            Assert.Contains("\"Success\": true", saved);
+            string list = List(job, "PluCode='" + plu + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"Unit\": \"桶\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"PluCode\":\"" + plu + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsTruckPlu WHERE PluCode = @p0", plu));
+        }
+
+        [Fact]
+        public void PartsStockInIsSavedWithItsRowsAndItsBatchTakesThePrice()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string pcNo = WebSession.Unique("JPC");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\"}",
+                "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"JhCount\":4,\"JhTotal\":50,\"PcNo\":\"" + pcNo + "\"}]");
+            Assert.StartsWith("JH", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            string rows = job.Call("GetBodyList", "billno", billNo);
+            Assert.Contains("\"JhCount\": 4", rows);
+            Assert.Contains("\"Unit\": \"桶\"", rows);
+
+            // the batch of the part that came in (MsJhSparepart) shows the price of its stock-in row
+            var batch = new MvcJob("TruckMng/MsJhSparepart");
+            string saved = batch.Call("Save", "opstatus", "add", "data", "{\"PcNo\":\"" + pcNo + "\",\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"JhBillNo\":\"" + billNo + "\",\"RealMil\":100}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            Assert.Contains("\"FPrice\": 12.5", saved);
+            Assert.Contains("\"TotalProperty\": 1", List(batch, "PcNo='" + pcNo + "'"));
+            Assert.Contains("\"Success\": true", batch.Call("Delete", "data", "{\"PcNo\":\"" + pcNo + "\"}"));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfJhBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void PartsIssueIsSavedWithItsRowsListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfLy");
+            string truckNo = WebSession.Unique("J沪");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"TruckNo\":\"" + truckNo + "\"}",
+                "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"LyCount\":2,\"LyTotal\":25}]");
+            Assert.StartsWith("LY", billNo);
+            Assert.Contains("\"total\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"LyCount\": 2", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfLyHead WHERE BillNo = @p0", billNo));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfLyBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void PartsPurchaseIsSavedWithItsRowsListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/KfCg");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\"}", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"CgCount\":2}]");
+            Assert.StartsWith("CG", billNo);
+            Assert.Contains("\"totalCount\":1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"PluCode\":\"JP1\"", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\":true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tKfCgBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void StockOutAndStockInBillsAreSavedWithTheirRowsAndDeleted()
+        {
+            foreach (string screen in new[] { "ValreRelCk", "ValreRelRk" })
+            {
+                var job = new MvcJob("TruckMng/" + screen);
+                string billNo = SaveBill(job, "{\"BillNo\":\"*\"}", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5}]");
+                Assert.StartsWith(screen == "ValreRelCk" ? "CK" : "RK", billNo);
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                Assert.Contains("\"PluName\": \"机油\"", job.Call("GetBodyList", "billno", billNo));
+                Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM t" + screen + "Body WHERE BillNo = @p0", billNo));
+            }
+        }
+
+        [Fact]
+        public void BulkCargoBillIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBulk");
+            string cust = WebSession.Unique("客户");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"CustName\":\"" + cust + "\"}", "[]");
+            Assert.StartsWith("SH", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelBulkHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void FleetTruckIsSavedLoadedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/WlTruck");
+            string truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\":true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckSpec\":\"20T\",\"TruckType\":\"1\"}"));
+            Assert.Contains("\"totalCount\":1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"TruckSpec\":\"20T\"", job.Call("GetData", "handle", "edit", "condition", "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"Success\":true", job.Call("Delete", "data", "{\"TruckNo\":\"" + truckNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tWlTruck WHERE TruckNo = @p0", truckNo));
+        }
+
+        [Fact]
+        public void InsurerIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelInsureLtd");
+            string code = WebSession.Unique("JI");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"Code\":\"" + code + "\",\"Name\":\"平安保险\"}"));
+            Assert.Contains("\"Success\": false", job.Call("Save", "opstatus", "add", "data", "{\"Code\":\"" + code + "\",\"Name\":\"重复\"}"));
+            Assert.Contains("平安保险", List(job, "Code='" + code + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"Code\":\"" + code + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelInsureLtd WHERE Code = @p0", code));
+        }
+
+        [Fact]
+        public void DriverIsSavedInTheUsersCompanyListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDriver");
+            string code = WebSession.Unique("JD");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"DrvCode\":\"" + code + "\",\"DrvName\":\"张三\",\"Mobile\":\"13800000000\"}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            string list = List(job, "DrvCode='" + code + "'");
+            Assert.Contains("\"totalProperty\": 1", list);
+            string gid = (string)WebSession.Scalar("SELECT GID FROM tValreRelDriver WHERE DrvCode = @p0", code);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalProperty\": 0", List(job, "DrvCode='" + code + "'"));
+        }
+
+        [Fact]
+        public void MileageIsSavedSummedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsMlieage");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tMsMlieage");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"RptDate\":\"2026-12-01\",\"TotalMil\":1000,\"HeavyMileage\":600,\"EmptyMileage\":400}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"totalCount\": 1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"TotalMil\": 1000", job.Call("GetDataSum", "handle", "edit", "condition", "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsMlieage WHERE TruckNo = @p0", truckNo));
+        }
+
+        [Fact]
+        public void TyreRepairIsSavedInTheUsersCompanyAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreWx");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tValreRelTyreWx");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"JT1\",\"PluCode\":\"JP1\",\"WxTotal\":80,\"WxDate\":\"2026-12-01\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"TotalCount\": 1", list);
+            Assert.Contains("\"WxTotal\": 80", list);
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelTyreWx WHERE SerialNo = @p0", serial));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"TotalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void TyreFileIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreAcc");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tValreRelTyreAcc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"JT1\",\"PluCode\":\"JP1\",\"TyrePos\":\"1\",\"UseDate\":\"2026-12-01\",\"PlanMil\":100000}"));
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"PlanMil\": 100000", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void CityDistanceIsAddedListedByItsConditionAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/CityDistance");
+            string id = WebSession.Unique("JC"), name = WebSession.Unique("城");
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"id\":\"\",\"NAME\":\"" + name + "\",\"DISTANCE\":\"100\",\"PAY_DISTANCE\":\"90\",\"IN_PROVINCE\":\"1\",\"AREANAME\":\"华东\"}]", "ProjectDelBody", "[]"));
+            WebSession.Execute("UPDATE City_Distance SET id = @p0 WHERE NAME = @p1", id, name);
+            string list = List(job, "NAME='" + name + "'");
+            Assert.Contains("\"RecordCount\": 1", list);
+            Assert.Contains("\"IN_PROVINCE_REF\": \"省内\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"id\":\"" + id + "\",\"NAME\":\"" + name + "\",\"DISTANCE\":\"120\",\"IN_PROVINCE\":\"0\"}]", "ProjectDelBody", "[]"));
+            Assert.Contains("省外", List(job, "NAME='" + name + "'"));
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/CityDistance/Save", new System.Collections.Generic.Dictionary<string, string> { { "ProjectDelBody", "[{\"id\":\"" + id + "\"}]" } }));
+            Assert.Contains("\"RecordCount\": 0", List(job, "NAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void TruckTeamIsSavedAndTakesATruck()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruckTeam");
+            string gid = Guid.NewGuid().ToString(), team = WebSession.Unique("队");
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"GID\":\"" + gid + "\",\"TEAMNAME\":\"" + team + "\",\"ORGCODE\":\"DEMO\"}]", "ProjectDelBody", "[]"));
+            Assert.Contains("\"TEAMNAME\": \"" + team + "\"", List(job, "TEAMNAME='" + team + "'"));
+
+            string truckNo = WebSession.Unique("J沪");
+            job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[]" }, { "delbody", "[]" }, { "Cardbody", "[]" }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } });
+            Assert.Contains("\"totalCount\": 1", job.Call("AddTeamTruck", "TEAMGID", gid, "TRUCKNO", truckNo));
+            Assert.Equal(gid, WebSession.Scalar("SELECT TEAMGID FROM tValreRelTruck WHERE TruckNo = @p0", truckNo));
+            job.Call("DelTeamTruck", "TRUCKNO", truckNo);
+            Assert.Equal("", WebSession.Scalar("SELECT TEAMGID FROM tValreRelTruck WHERE TruckNo = @p0", truckNo));
+        }
+    }
+}
