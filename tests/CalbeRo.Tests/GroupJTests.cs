@@ -263,5 +263,76 @@ namespace CalbeRo.Tests
             job.Call("DelTeamTruck", "TRUCKNO", truckNo);
             Assert.Equal("", WebSession.Scalar("SELECT TEAMGID FROM tValreRelTruck WHERE TruckNo = @p0", truckNo));
         }
+        [Fact]
+        public void TruckRepairIsSavedWithItsItemsAndPartsAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfWx");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"TruckNo\":\"" + truckNo + "\"}",
+                "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"WxLxCode\":\"JW1\",\"FyTotal\":100}]", "delbody", "[]",
+                "bodyplu", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\"}]", "delbodyplu", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Contains("\"TotalProperty\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"WxLxCode\": \"JW1\"", job.Call("GetBodyList", "billno", billNo));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM tMsKfWxPlu WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfWxHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void StockRowIsSavedInTheUsersCompanyListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsKc");
+            int serial = NextSerial("tMsLsKc");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"JxCount\":5,\"JxTotal\":60}");
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"total\": 1", list);
+            Assert.Contains("\"JxCount\": 5", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"total\": 0", List(job, "SerialNo=" + serial));
+        }
+
+        [Fact]
+        public void StockBatchRowIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsKcPc");
+            int serial = NextSerial("tMsLsKcPc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"PcNo\":\"JPC9\",\"Unit\":\"桶\"}"));
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"PcNo\": \"JPC9\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsLsKcPc WHERE SerialNo = @p0", serial));
+        }
+
+        [Fact]
+        public void PartsLedgerRowIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsPluAcc");
+            int serial = NextSerial("tMsLsPluAcc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"TzType\":\"1\",\"BillNo\":\"JH1\",\"JxFsCount\":5}"));
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"JxFsCount\": 5", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsLsPluAcc WHERE SerialNo = @p0", serial));
+        }
+
+        [Fact]
+        public void ShortHaulBillIsNumberedSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDj");
+            string cust = WebSession.Unique("客户");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"CustName\":\"" + cust + "\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.StartsWith("DJ", billNo);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelDjHead WHERE BillNo = @p0", billNo));
+        }
     }
 }
