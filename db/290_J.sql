@@ -31,3 +31,33 @@ INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, 
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000120', '0120', N'港区作业', 1, 4, 1, 'GQ', 1, 'YYYYMM', 0, 'tValreRel_Port')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000123', '0123', N'车队加油导入', 1, 4, 1, 'JY', 1, 'YYYYMM', 0, 'tValreRel_ZALDERENFuel')
 GO
+
+-- vValreRelBizBill: the bills whose fees the fee audit (ValreRelBsAudit) checks and locks, one
+-- row a bill: the business bills (BillType 0, tValreRelBsHead, their trucks from their dispatches
+-- and their containers from tValreRelBsCtn) and the dispatches (BillType 1, tValreRelPcHead, with
+-- the business bill they were made for as BsBillNo); UserCode and OrgCode for the data range.
+CREATE VIEW [dbo].[vValreRelBizBill] AS
+SELECT '0' AS BillType, H.BsType, H.BillNo, H.BillStatus, H.FeeStatus, H.GId, H.CustName, H.DispatchName,
+       H.MblNo, H.EtDate, H.CustDate, dbo.f_bs_truckNo(H.BillNo) AS TruckNo, CAST('' AS nvarchar(200)) AS DrvName,
+       (SELECT STRING_AGG(C.ContainerNo, ',') FROM tValreRelBsCtn C WHERE C.BillNo = H.BillNo AND ISNULL(C.ContainerNo, '') <> '') AS ContainerNos,
+       H.Remark, CAST(0 AS decimal(18,4)) AS FuelQty, H.BillNo AS BsBillNo, H.DstArea, H.YardName, H.FeeOpStatus,
+       H.UserCode, H.OrgCode
+  FROM tValreRelBsHead H
+UNION ALL
+SELECT '1', P.BsType, P.BillNo, P.BillStatus, P.FeeStatus, P.gId, P.CustName, P.DispatchName,
+       P.MblNo, P.EtDate, P.LrDate, P.TruckNo, P.DrvName, P.ContainerNo,
+       P.Remark, ISNULL(P.FuelQty, 0), P.RefBillNo, P.DstArea, P.YardName, P.FeeOpStatus,
+       P.UserCode, P.OrgCode
+  FROM tValreRelPcHead P
+GO
+
+-- vValreRelPcHeadPrint: the dispatches as their print shows them (the truck, the driver, the
+-- containers and the business bill RefBillNo they were made for), by their Gid that the fees
+-- (ch_fee.BsNo) hang on; the business bill screens (ValreRelBs, ValreRelBs_HT) print a bill only
+-- when no fee of it or of its dispatches waits for the audit.
+CREATE VIEW [dbo].[vValreRelPcHeadPrint] AS
+SELECT P.gId AS Gid, P.BillNo, P.RefBillNo, P.PcBillType, P.TruckNo, P.DrvName, P.Mobile, P.CustName, P.MblNo, P.VoyVeg,
+       P.ContainerType, P.ContainerQty, P.ContainerNo, P.SealNo, P.YardName, P.DstArea, P.DetiNation, P.FactoryAddr,
+       P.ExpDate, P.Remark, P.OrgCode, P.OrgName, P.UserCode, P.UserName
+  FROM tValreRelPcHead P
+GO

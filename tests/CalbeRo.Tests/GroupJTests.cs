@@ -334,5 +334,58 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelDjHead WHERE BillNo = @p0", billNo));
         }
+        static string SaveBusinessBill(MvcJob job, string screen, string mblNo)
+        {
+            string saved = job.Web.Post("TruckMng/" + screen + "/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + mblNo + "\",\"DstArea\":\"上海\"}" },
+                { "ctnbody", "[{\"BillNo\":\"\",\"SerialNo\":1,\"ContainerType\":\"R1GP\",\"ContainerQty\":1,\"ContainerNo\":\"" + mblNo + "C\"}]" },
+                { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } });
+            Assert.Contains("\"Success\": true", saved);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void FeeAuditListsABusinessBillAndLocksItOnlyWhenItsFeesArePassed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBsAudit");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            Assert.StartsWith("TMSBS", gid);
+
+            string list = List(job, "BsBillNo='" + billNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"ContainerNos\": \"" + mblNo + "C\"", list);
+            Assert.Contains("\"BillType\": \"0\"", list);
+
+            string bill = "[{\"BillType\":\"0\",\"BillNo\":\"" + billNo + "\",\"BsBillNo\":\"" + billNo + "\"}]";
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), gid);
+            string refused = job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1");
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("费用没有全部审核通过", refused);
+
+            WebSession.Execute("UPDATE ch_fee SET FeeStatus = 0 WHERE BsNo = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1"));
+            Assert.Equal("1", WebSession.Scalar("SELECT BillStatus FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void ContractBusinessBillIsSavedListedAndPrintedOnlyWhenItsFeesArePassed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs_HT");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs_HT", mblNo);
+            Assert.StartsWith("HTTD", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "MblNo='" + mblNo + "'"));
+            Assert.Contains(mblNo + "C", job.Call("GetCtnBodyList", "billno", billNo));
+
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"success\": true", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), gid);
+            Assert.Contains("\"success\": false", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+        }
     }
 }

@@ -114,6 +114,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             if (opstatus == "add")
             {
                 obj.BillNo = PubSysDAL.GetBillNo("0112");
+                if (string.IsNullOrEmpty(obj.GId)) obj.GId = "TMSBS" + System.Guid.NewGuid().ToString("N").ToUpper();
                 obj.DbOperationType = DbOperationType.Add;
                 obj.ModelUIStatus = "I";
                 obj.UserCode = CookieConfig.GetCookie_UserCode(Request);

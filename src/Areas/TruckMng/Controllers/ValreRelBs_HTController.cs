@@ -115,6 +115,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             if (opstatus == "add")
             {
                 head.BillNo = "HT" + PubSysDAL.GetBillNo("0112");       //席位号“0112”
+                if (string.IsNullOrEmpty(head.GId)) head.GId = "TMSBS" + System.Guid.NewGuid().ToString("N").ToUpper();
                
                 head.DbOperationType = HcUtility.Comm.DbOperationType.Add;
                 head.ModelUIStatus = "I";
