@@ -647,25 +647,13 @@ CREATE TABLE [dbo].[tmswltruck_month] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswlTruckFee] (
-    [AMOUNT] decimal(18,4) NULL,
-    [FEEDATE] datetime NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [TRUCKNO] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tSavings_card] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CARDNO] nvarchar(200) NULL,
     [CARDTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
-    [REMAIN] decimal(18,4) NULL
+    [ISDELETE] bit NULL DEFAULT (0)
 )
 GO
 

@@ -61,3 +61,10 @@ SELECT P.gId AS Gid, P.BillNo, P.RefBillNo, P.PcBillType, P.TruckNo, P.DrvName, 
        P.ExpDate, P.Remark, P.OrgCode, P.OrgName, P.UserCode, P.UserName
   FROM tValreRelPcHead P
 GO
+
+-- tmswlTruckFee: the trucks' fees as the truck fee screen (ValreRelTruckFee) lists them, over
+-- tValreRelTruckFee that the same screen writes (a view, not a table of its own).
+CREATE VIEW [dbo].[tmswlTruckFee] AS
+SELECT GID, TruckNo, FeeDate, FeeName, Amount, Remark, Inserted
+  FROM tValreRelTruckFee
+GO

@@ -387,5 +387,59 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
         }
+        static void SaveTruck(MvcJob job, string truckNo, string cards)
+        {
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[]" }, { "delbody", "[]" }, { "Cardbody", cards }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } }));
+        }
+
+        [Fact]
+        public void FuelCardOfATruckTakesTopUpsAndFillsAndShowsWhatRemains()
+        {
+            var job = new MvcJob("TruckMng/Card");
+            string truckNo = WebSession.Unique("J沪"), card = Guid.NewGuid().ToString();
+            SaveTruck(job, truckNo, "[{\"GID\":\"" + card + "\",\"CARDNO\":\"YK001\",\"CARDTYPE\":\"1\",\"OWNGID\":\"\"}]");
+            Assert.Contains("\"CARDNO\": \"YK001\"", job.Call("GetDataList", "OWNGID", truckNo));
+
+            job.Call("DealCard", "BILLNO", "PC1", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "充值", "Innum", "500", "Outnum", "0");
+            job.Call("DealCard", "BILLNO", "PC2", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "加油", "Innum", "0", "Outnum", "120");
+            job.Call("DealCard", "BILLNO", "PC2", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "加油", "Innum", "0", "Outnum", "100");
+            Assert.Contains("\"data\": \"400", job.Call("GetCardRemain", "OWNID", truckNo, "CARDTYPE", "1"));
+            Assert.Contains("\"REMAIN\": \"400", job.Call("GetDataList", "OWNGID", truckNo));
+            Assert.Contains("\"totalProperty\": 2", job.Call("GetUseList", "CARDGID", card));
+            Assert.Contains("\"data\": \"2\"", job.Call("SearchCardUse", "GID", card));
+
+            string use = (string)WebSession.Scalar("SELECT GID FROM tCard_Use WHERE CARDGID = @p0 AND BILLNO = 'PC2'", card);
+            Assert.Contains("\"data\": 1", job.Call("DeleteCardUse", "GID", use));
+            Assert.Contains("\"data\": 1", job.Call("DeleteCard", "GID", card));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tSavings_card WHERE GID = @p0", card));
+        }
+
+        [Fact]
+        public void TruckFeeIsCreatedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruckFee");
+            string truckNo = WebSession.Unique("J沪");
+            SaveTruck(job, truckNo, "[]");
+            string created = job.Call("CreateTruckFee", "data", "{\"TruckNo\":\"" + truckNo + "\",\"FeeDate\":\"2026-12-01 00:00:00\",\"FeeName\":\"路桥费\",\"Amount\":150}");
+            Assert.Contains("\"Amount\": \"150", created);
+            string gid = System.Text.RegularExpressions.Regex.Match(created, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("\"Amount\": \"180", job.Call("SaveTruckFee", "data", "{\"GID\":\"" + gid + "\",\"TruckNo\":\"" + truckNo + "\",\"FeeDate\":\"2026-12-02\",\"FeeName\":\"路桥费\",\"Amount\":180}"));
+            Assert.Contains("\"totalCount\": 1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("路桥费", job.Call("GetData", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteTruckFee", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void GpsAndMonitorPointScreensOpenFromTheMenu()
+        {
+            var gps = new MvcJob("TruckMng/GPSLocation");
+            foreach (string view in new[] { "Edit", "IndexTyre", "EditTyre" })
+                Assert.Contains("GPSLocation - " + view, gps.Web.Get("TruckMng/GPSLocation/" + view));
+            var point = new MvcJob("TruckMng/ValreRel_LK_Point");
+            Assert.Contains("ValreRel_LK_Point - Edit", point.Web.Get("TruckMng/ValreRel_LK_Point/Edit"));
+        }
     }
 }
