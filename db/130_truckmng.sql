@@ -551,73 +551,12 @@ CREATE TABLE [dbo].[tmswl_port_RO] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswlbshead] (
-    [billno] nvarchar(200) NULL,
-    [containernos] nvarchar(200) NULL,
-    [custdate] datetime NULL,
-    [custname] nvarchar(200) NULL,
-    [detination] nvarchar(200) NULL,
-    [mblno] nvarchar(200) NULL,
-    [username] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[TMSWLDRIVER] (
     [DRVCODE] nvarchar(200) NULL,
     [DRVNAME] nvarchar(200) NULL,
     [JZNO] nvarchar(200) NULL,
     [ORGCODE] nvarchar(200) NULL,
     [YEARCHECKDATE] datetime NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswlpchead] (
-    [ArriveDate] datetime NULL,
-    [billno] nvarchar(200) NULL,
-    [ChangedFuel] decimal(18,4) NULL,
-    [ContainerNo] nvarchar(200) NULL,
-    [ContainerQtySe] decimal(18,4) NULL,
-    [ContainerType] nvarchar(200) NULL,
-    [ContainerTypeSe] nvarchar(200) NULL,
-    [CustCode] nvarchar(200) NULL,
-    [CustName] nvarchar(200) NULL,
-    [DDCODE] nvarchar(200) NULL,
-    [DdName] nvarchar(200) NULL,
-    [DetiNationSe] nvarchar(200) NULL,
-    [DrvCode] nvarchar(200) NULL,
-    [DstAreaSe] nvarchar(200) NULL,
-    [EndPortDateSe] nvarchar(200) NULL,
-    [EtDateSe] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [FactoryAddr] nvarchar(max) NULL,
-    [FactoryAddrSe] nvarchar(max) NULL,
-    [feestatus] int NULL,
-    [GID] varchar(36) NULL,
-    [ISBACK] decimal(18,4) NULL,
-    [isdouble] bit NULL DEFAULT (0),
-    [isend] bit NULL DEFAULT (0),
-    [ISPC] decimal(18,4) NULL,
-    [LinkManSe] nvarchar(200) NULL,
-    [LinkTelSe] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [MblNoSe] nvarchar(200) NULL,
-    [NoLoadMil] decimal(18,4) NULL,
-    [OverLoadMil] decimal(18,4) NULL,
-    [PC_BILLNO] nvarchar(200) NULL,
-    [PGID] varchar(36) NULL,
-    [RealFuel] nvarchar(200) NULL,
-    [RealMil] decimal(18,4) NULL,
-    [refbillno] nvarchar(200) NULL,
-    [RefBillNoSe] nvarchar(200) NULL,
-    [RtnYardCodeSe] nvarchar(200) NULL,
-    [RtnYardNameSe] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL DEFAULT (0),
-    [TotalMil] decimal(18,4) NULL,
-    [TRUCKNO] nvarchar(200) NULL,
-    [VoyVeg] nvarchar(200) NULL,
-    [VoyVegSe] nvarchar(200) NULL,
-    [YardCodeSe] nvarchar(200) NULL,
-    [YardNameSe] nvarchar(200) NULL
 )
 GO
 

@@ -68,3 +68,16 @@ CREATE VIEW [dbo].[tmswlTruckFee] AS
 SELECT GID, TruckNo, FeeDate, FeeName, Amount, Remark, Inserted
   FROM tValreRelTruckFee
 GO
+
+-- tmswlbshead and tmswlpchead: the business bills and the dispatches under the names that the
+-- reports and the dispatch actions (RPT_zb_lrbb, ValreRelPc SetEnd/SetPGID/AddSB,
+-- ValreRel_Ixridex) read and update, over the tables that the bill screens write; a business
+-- bill with its containers' numbers (ContainerNos).
+CREATE VIEW [dbo].[tmswlbshead] AS
+SELECT H.*, (SELECT STRING_AGG(C.ContainerNo, ',') FROM tValreRelBsCtn C WHERE C.BillNo = H.BillNo AND ISNULL(C.ContainerNo, '') <> '') AS ContainerNos
+  FROM tValreRelBsHead H
+GO
+
+CREATE VIEW [dbo].[tmswlpchead] AS
+SELECT * FROM tValreRelPcHead
+GO

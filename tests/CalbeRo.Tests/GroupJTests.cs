@@ -441,5 +441,48 @@ namespace CalbeRo.Tests
             var point = new MvcJob("TruckMng/ValreRel_LK_Point");
             Assert.Contains("ValreRel_LK_Point - Edit", point.Web.Get("TruckMng/ValreRel_LK_Point/Edit"));
         }
+        /// <summary>A business bill with one dispatch, whose fees are a land freight of 800 to receive and fuel of 300 to pay.</summary>
+        static string DispatchWithFees(MvcJob job, string mblNo)
+        {
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            string saved = job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪R1\",\"ContainerType\":\"R1GP\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-05\"}" },
+                { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } });
+            Assert.Contains("\"Success\": true", saved);
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", BillNoOf(saved));
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, '陆运费', 800)", Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 2, '油费', 300)", Guid.NewGuid().ToString(), gid);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void ProfitReportShowsEachDispatchsReceivablesPayablesAndProfit()
+        {
+            var job = new MvcJob("TruckMng/RPT_zb_lrbb");
+            string mblNo = WebSession.Unique("JMBL");
+            string pcNo = DispatchWithFees(job, mblNo);
+            string report = List(job, "h.mblno='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Contains("\"billno\": \"" + pcNo + "\"", report);
+            Assert.Contains("\"ys\": \"800", report);
+            Assert.Contains("\"yf\": \"300", report);
+            Assert.Contains("\"lr\": \"500", report);
+            Assert.Contains("\"ContainerType\": \"20GP\"", report);
+            Assert.Contains("\"success\": true", job.Call("GetDept", "condition", ""));
+        }
+
+        [Fact]
+        public void LandFreightReportSumsTheAuditedFeesOfACustomersDispatches()
+        {
+            var job = new MvcJob("TruckMng/RPT_ly");
+            string mblNo = WebSession.Unique("JMBL");
+            DispatchWithFees(job, mblNo);
+            string report = List(job, "N.MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Contains("\"CUSTOMERNAME\": \"测试客户\"", report);
+            Assert.Contains("\"lyf\": \"800", report);
+            Assert.Contains("\"zf\": \"300", report);
+            Assert.Contains("\"zong\": \"1100", report);
+        }
     }
 }
