@@ -416,28 +416,6 @@ CREATE TABLE [dbo].[tmswl_fueldateinput] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_HH_ZY] (
-    [Amount_] decimal(18,4) NULL,
-    [Amount_1] decimal(18,4) NULL,
-    [Amount_2] decimal(18,4) NULL,
-    [BillingType] int NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [Destination] nvarchar(200) NULL,
-    [DISTANCE] decimal(18,4) NULL,
-    [expdate] datetime NULL,
-    [GID] varchar(36) NULL,
-    [HZSTATUS] int NULL,
-    [In_province] decimal(18,4) NULL,
-    [Paid_Amount_] decimal(18,4) NULL,
-    [Pay_Amount_2] decimal(18,4) NULL,
-    [Price_1] nvarchar(200) NULL,
-    [Price_2] nvarchar(200) NULL,
-    [tax] decimal(18,4) NULL,
-    [Tons] decimal(18,4) NULL,
-    [TruckNo] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ACCDATE] varchar(20) NULL,

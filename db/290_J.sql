@@ -81,3 +81,29 @@ GO
 CREATE VIEW [dbo].[tmswlpchead] AS
 SELECT * FROM tValreRelPcHead
 GO
+
+-- tmswl_HH_ZY: the forwarding transfers under the name their status and settlement actions
+-- (ValreRel_HH_ZY Submit/Repeal/Reject/Audit, SetSettlement; ValreRel_Ixridex) read and update,
+-- over tValreRel_HH_ZY that the screen saves. ZY_GetContractNo and ZY_GetMBLNO: the contracts and
+-- the bills of lading of one truck's transfers of a day to one destination (the grouped list).
+CREATE VIEW [dbo].[tmswl_HH_ZY] AS
+SELECT * FROM tValreRel_HH_ZY
+GO
+
+CREATE FUNCTION [dbo].[ZY_GetContractNo] (@TruckNo nvarchar(200), @ExpDate datetime, @Destination nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN (SELECT STRING_AGG(ContractNo, ',') FROM tValreRel_HH_ZY
+             WHERE TruckNo = @TruckNo AND ExpDate = @ExpDate AND Destination = @Destination AND ISNULL(ContractNo, '') <> '')
+END
+GO
+
+CREATE FUNCTION [dbo].[ZY_GetMBLNO] (@TruckNo nvarchar(200), @ExpDate datetime, @Destination nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN (SELECT STRING_AGG(MBLNO, ',') FROM tValreRel_HH_ZY
+             WHERE TruckNo = @TruckNo AND ExpDate = @ExpDate AND Destination = @Destination AND ISNULL(MBLNO, '') <> '')
+END
+GO

@@ -484,5 +484,59 @@ namespace CalbeRo.Tests
             Assert.Contains("\"zf\": \"300", report);
             Assert.Contains("\"zong\": \"1100", report);
         }
+        /// <summary>Two transfers of one truck on one day to one destination, as the Excel import of the screen enters them (status 1, entered).</summary>
+        static string[] Transfers(string truckNo)
+        {
+            var gids = new[] { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            for (int i = 0; i < 2; i++)
+                WebSession.Execute("INSERT INTO tValreRel_HH_ZY (GID, OrgCode, Destination, ExpDate, TruckNo, ContractNo, MBLNO, Tons, Amount_1, Amount_2, Paid_Amount_1, Paid_Amount_2, HZSTATUS, In_Province, Distance, Pay_Distance)"
+                    + " VALUES (@p0, 'DEMO', N'苏州', '2026-12-03', @p1, @p2, @p3, @p4, @p5, @p6, 0, 0, 1, 1, 100, 100)", gids[i], truckNo, "HT" + i, "M" + i, 10 - 5 * i, 1000 - 500 * i, 600 - 300 * i);
+            return gids;
+        }
+
+        [Fact]
+        public void TransfersAreListedGroupedSubmittedAndSettledInTurn()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 2", list);
+            Assert.Contains("\"Remain_Amount_1\": \"1000", list);
+            string grouped = job.Call("GetDataList_2", "start", "0", "limit", "20", "sort", "", "condition", "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"ContractNo\": \"HT0,HT1\"", grouped);
+            Assert.Contains("\"Amount_1\": \"1500", grouped);
+
+            string all = "'" + gids[0] + "','" + gids[1] + "'";
+            job.Call("Submit", "GIDList", all);
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM tValreRel_HH_ZY WHERE TruckNo = @p0 AND HZSTATUS = 2", truckNo));
+
+            // 1200 received: the older bills first, the first in full, the rest on the second
+            Assert.Contains("\"Success\": true", job.Call("SetSettlement", "GIDList", all, "Amount_Settlement", "1200", "Type", "1"));
+            Assert.Equal(1000m, WebSession.Scalar("SELECT Paid_Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            Assert.Equal(200m, WebSession.Scalar("SELECT Paid_Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+
+            string row = "{\"GID\":\"" + gids[0] + "\",\"OrgCode\":\"DEMO\",\"Destination\":\"苏州\",\"ExpDate\":\"2026-12-03\",\"TruckNo\":\"" + truckNo + "\",\"ContractNo\":\"HT0\",\"MBLNO\":\"M0\",\"Tons\":\"12\",\"Amount_1\":\"1000\",\"Amount_2\":\"600\",\"Remark\":\"改吨位\"}";
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[" + row + "]", "delbody", "[]"));
+            Assert.Equal(12m, WebSession.Scalar("SELECT Tons FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+        }
+
+        [Fact]
+        public void TransferAuditPassesOnlySubmittedTransfersAndRejectsThem()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY_Audit");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            string first = "'" + gids[0] + "'", second = "'" + gids[1] + "'";
+            job.Call("Audit", "GIDList", first);
+            Assert.Equal(1, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+
+            job.Call("Submit", "GIDList", first + "," + second);
+            job.Call("Audit", "GIDList", first);
+            job.Call("Reject", "GIDList", second);
+            Assert.Equal(0, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            Assert.Equal(6, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+            Assert.Contains("\"totalProperty\": 2", List(job, "TruckNo='" + truckNo + "'"));
+        }
     }
 }

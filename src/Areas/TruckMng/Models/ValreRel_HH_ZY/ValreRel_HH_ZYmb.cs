@@ -8,7 +8,7 @@ namespace CalbeRo.Areas.TruckMng.Models.ValreRel_HH_ZY
     /// 合同运输（承运单）费用
     /// </summary>
     [JsonObject]
-    public class ValreRel_HH_ZYmb : ModelObjectBase
+    public class ValreRel_HH_ZYmb : ModelObjectBillBody
     {
         private string _GID = string.Empty;
         private string _orgCode = string.Empty;
@@ -56,6 +56,11 @@ namespace CalbeRo.Areas.TruckMng.Models.ValreRel_HH_ZY
         public ValreRel_HH_ZYmb()
         {
             this.TableName = "tValreRel_HH_ZY";
+        }
+
+        public override string GetBillNoFieldName()
+        {
+            return "GID";
         }
 
         [ModelDB(MDBType = ModelDBOprationType.AllAble, IsPrimary = true)]
