@@ -538,5 +538,45 @@ namespace CalbeRo.Tests
             Assert.Equal(6, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
             Assert.Contains("\"totalProperty\": 2", List(job, "TruckNo='" + truckNo + "'"));
         }
+        [Fact]
+        public void DispatchGridNumbersNewRowsAndTheOperationReportShowsThem()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadEdit");
+            string mblNo = WebSession.Unique("JMBL");
+            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪E1\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-06T08:00:00\",\"CustomerName\":\"客户A\",\"OrgCode\":\"X\"}";
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[" + row + "]"));
+            string list = List(job, "MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalProperty\": 1", list);
+            Assert.Contains("\"GId\": \"PC_", list);
+            Assert.Contains("\"PCSTATUSREF\": \"派车\"", list);
+            string billNo = BillNoOf(list);
+            Assert.StartsWith("PC", billNo);
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            string changed = row.Replace("\"BillNo\":\"*\"", "\"BillNo\":\"" + billNo + "\",\"GId\":\"" + WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo) + "\"").Replace("J沪E1", "J沪E2");
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[" + changed + "]"));
+            Assert.Equal("J沪E2", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            var report = new MvcJob("TruckMng/MsRptPcHeadOperate");
+            string rows = report.Call("QryData_ZALDEREN", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + mblNo + "'");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("\"TruckNo\": \"J沪E2\"", rows);
+        }
+
+        [Fact]
+        public void DispatchQueryShowsTheDispatchesOfItsKindWithTheirBusinessBill()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadQry");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            foreach (string bsType in new[] { "7", "1" })
+                Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                    { "opstatus", "add" }, { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪Q" + bsType + "\",\"BsType\":" + bsType + ",\"MblNo\":\"" + mblNo + "\"}" },
+                    { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+            string rows = job.Call("QryData", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + mblNo + "'");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("J沪Q7", rows);
+            Assert.Contains("测试客户", rows);
+        }
     }
 }
