@@ -107,3 +107,41 @@ BEGIN
              WHERE TruckNo = @TruckNo AND ExpDate = @ExpDate AND Destination = @Destination AND ISNULL(MBLNO, '') <> '')
 END
 GO
+
+-- vValreRelCheckAcc: the fleet's check of accounts (ValreRelCheckAcc) per business bill and fee
+-- type (receivable 1, payable 2): the land freight (陆运费) and the other fees of the bill and of
+-- its dispatches (ch_fee.BsNo is the GId of either), each with what of it is settled, and the
+-- bill's 40'/20' containers; OrgCode for the data range. vValreRelCheckAccPc: the same per
+-- dispatch, with the client of its business bill (WTDW).
+CREATE VIEW [dbo].[vValreRelCheckAcc] AS
+SELECT BS.BillNo, BS.CustName AS CustomerName, BS.CustLikeManName AS ContactName, BS.CustDate, BS.MblNo, BS.VoyVeg,
+       SUM(CASE WHEN F.FeeName = N'陆运费' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS Freight,
+       SUM(CASE WHEN F.FeeName = N'陆运费' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS SettleMent,
+       SUM(CASE WHEN F.FeeName <> N'陆运费' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS ExtrasFee,
+       SUM(CASE WHEN F.FeeName <> N'陆运费' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS ExSettleMent,
+       ISNULL(F.FeeType, 0) AS FeeType, BS.SendYardName, BS.DstArea, BS.DetiNation,
+       ISNULL((SELECT SUM(C.ContainerQty) FROM tValreRelBsCtn C WHERE C.BillNo = BS.BillNo AND LEFT(C.ContainerType, 2) IN ('40', '45')), 0) AS Con40Qty,
+       ISNULL((SELECT SUM(C.ContainerQty) FROM tValreRelBsCtn C WHERE C.BillNo = BS.BillNo AND LEFT(C.ContainerType, 2) = '20'), 0) AS Con20Qty,
+       BS.GId, BS.OrgCode
+  FROM tValreRelBsHead BS
+ INNER JOIN ch_fee F ON F.BsNo = BS.GId OR F.BsNo IN (SELECT P.gId FROM tValreRelPcHead P WHERE P.RefBillNo = BS.BillNo)
+ GROUP BY BS.BillNo, BS.CustName, BS.CustLikeManName, BS.CustDate, BS.MblNo, BS.VoyVeg, F.FeeType,
+          BS.SendYardName, BS.DstArea, BS.DetiNation, BS.GId, BS.OrgCode
+GO
+
+CREATE VIEW [dbo].[vValreRelCheckAccPc] AS
+SELECT BS.CustName AS WTDW, P.BillNo AS PcBillNo, BS.BillNo, P.ContainerNo, P.TruckNo, P.VoyVegSe, P.FactoryAddr,
+       P.CustomerName, BS.CustLikeManName AS ContactName, BS.CustDate, P.ExpDate, P.MblNo, P.VoyVeg,
+       SUM(CASE WHEN F.FeeName = N'陆运费' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS Freight,
+       SUM(CASE WHEN F.FeeName = N'陆运费' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS SettleMent,
+       SUM(CASE WHEN F.FeeName <> N'陆运费' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS ExtrasFee,
+       SUM(CASE WHEN F.FeeName <> N'陆运费' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS ExSettleMent,
+       ISNULL(F.FeeType, 0) AS FeeType, BS.SendYardName, P.DstArea, P.DetiNation, P.gId AS GId, P.ContainerType, ISNULL(P.ContainerQty, 0) AS ContainerQty,
+       P.UserCode, P.OrgCode
+  FROM tValreRelPcHead P
+  LEFT JOIN tValreRelBsHead BS ON BS.BillNo = P.RefBillNo
+ INNER JOIN ch_fee F ON F.BsNo = P.gId
+ GROUP BY BS.CustName, P.BillNo, BS.BillNo, P.ContainerNo, P.TruckNo, P.VoyVegSe, P.FactoryAddr, P.CustomerName, BS.CustLikeManName,
+          BS.CustDate, P.ExpDate, P.MblNo, P.VoyVeg, F.FeeType, BS.SendYardName, P.DstArea, P.DetiNation, P.gId, P.ContainerType,
+          P.ContainerQty, P.UserCode, P.OrgCode
+GO

@@ -578,5 +578,26 @@ namespace CalbeRo.Tests
             Assert.Contains("J沪Q7", rows);
             Assert.Contains("测试客户", rows);
         }
+        [Fact]
+        public void FleetCheckOfAccountsSumsTheFreightAndOtherFeesPerBillAndPerDispatch()
+        {
+            var job = new MvcJob("TruckMng/ValreRelCheckAcc");
+            string mblNo = WebSession.Unique("JMBL");
+            string pcNo = DispatchWithFees(job, mblNo);
+            WebSession.Execute("UPDATE ch_fee SET Settlement = 500 WHERE FeeName = '陆运费' AND BsNo = (SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0)", pcNo);
+
+            string bills = List(job, "MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 2", bills);
+            Assert.Contains("\"Freight\": 800", bills);
+            Assert.Contains("\"Settlement\": 500", bills);
+            Assert.Contains("\"ExtrasFee\": 300", bills);
+
+            Assert.Contains("ValreRelCheckAcc - PcIndex", job.Web.Get("TruckMng/ValreRelCheckAcc/PcIndex"));
+            string dispatches = job.Call("GetDataPcList", "start", "0", "limit", "20", "sort", "", "condition", "PcBillNo='" + pcNo + "' and FeeType=1");
+            Assert.Contains("\"totalCount\": 1", dispatches);
+            Assert.Contains("\"WTDW\": \"测试客户\"", dispatches);
+            Assert.Contains("\"TruckNo\": \"J沪R1\"", dispatches);
+            Assert.Contains("\"Freight\": 800", dispatches);
+        }
     }
 }
