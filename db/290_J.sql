@@ -145,3 +145,13 @@ SELECT BS.CustName AS WTDW, P.BillNo AS PcBillNo, BS.BillNo, P.ContainerNo, P.Tr
           BS.CustDate, P.ExpDate, P.MblNo, P.VoyVeg, F.FeeType, BS.SendYardName, P.DstArea, P.DetiNation, P.gId, P.ContainerType,
           P.ContainerQty, P.UserCode, P.OrgCode
 GO
+
+-- vValreRelTruckFuel: a truck's fuel norm per load type (tValreRelTruckFuel of the truck file)
+-- with the truck's crane fuel, from which the short-haul and bulk dispatches (GetTruckFuel)
+-- reckon a dispatch's fuel.
+CREATE VIEW [dbo].[vValreRelTruckFuel] AS
+SELECT F.TruckNo, F.SerialNo, F.LoadType, F.Ton1, F.Ton2, ISNULL(F.FuelTotal, 0) AS FuelTotal, ISNULL(F.FuelPrice, 0) AS FuelPrice,
+       ISNULL(T.CraneFuel, 0) AS CraneFuel
+  FROM tValreRelTruckFuel F
+  LEFT JOIN tValreRelTruck T ON T.TruckNo = F.TruckNo
+GO

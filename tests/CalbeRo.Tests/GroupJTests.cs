@@ -599,5 +599,28 @@ namespace CalbeRo.Tests
             Assert.Contains("\"TruckNo\": \"J沪R1\"", dispatches);
             Assert.Contains("\"Freight\": 800", dispatches);
         }
+        [Fact]
+        public void ShortHaulDispatchIsSavedListedAndReckonsItsFuelFromTheTrucksNorm()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDjPc");
+            string truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[{\"TruckNo\":\"\",\"SerialNo\":1,\"LoadType\":\"1\",\"FuelTotal\":30,\"FuelPrice\":7}]" }, { "delbody", "[]" },
+                { "Cardbody", "[]" }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } }));
+            // loaded: 100 km x 20 t x 7 / 1000 + 100 km x 30 / 100
+            Assert.Contains("\"data\": 44.0", job.Call("GetTruckFuel", "truckNo", truckNo, "loadType", "1", "ton", "20", "mil", "100"));
+
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"NoLoadMil\":40,\"OverLoadMil\":60,\"FuelQty\":44}",
+                "poundbody", "[]", "pounddelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Equal(100m, WebSession.Scalar("SELECT TotalMil FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            string list = List(job, "BillNo='" + billNo + "'");
+            Assert.Contains("\"total\": 1", list);
+            Assert.Contains("\"TruckNo\": \"" + truckNo + "\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+        }
     }
 }
