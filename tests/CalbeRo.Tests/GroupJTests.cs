@@ -622,5 +622,21 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
         }
+        [Fact]
+        public void BulkDispatchIsNumberedWithItsFuelTicketListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBulkPc");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"CustomerName\":\"散货客户\"}",
+                "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"DepartureDate\":\"2026-12-07T00:00:00\"}]", "delbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.StartsWith("PC", billNo);
+            Assert.StartsWith("YP", (string)WebSession.Scalar("SELECT oilticketno FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"count\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"SerialNo\": 1", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+        }
     }
 }

@@ -450,9 +450,9 @@ namespace CalbeRo.Areas.TruckMng.Models.ValreRelBulkPc
         /// <summary>
         /// 滴滴油票号
         /// </summary>
+        [ModelDBAttribute]
         public string OilticketNO
         {
-            // Held only in memory, with no database attribute.
             get { return _oilticketno; }
             set { _oilticketno = value; }
         }
