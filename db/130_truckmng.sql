@@ -529,15 +529,6 @@ CREATE TABLE [dbo].[tmswl_port_RO] (
 )
 GO
 
-CREATE TABLE [dbo].[TMSWLDRIVER] (
-    [DRVCODE] nvarchar(200) NULL,
-    [DRVNAME] nvarchar(200) NULL,
-    [JZNO] nvarchar(200) NULL,
-    [ORGCODE] nvarchar(200) NULL,
-    [YEARCHECKDATE] datetime NULL
-)
-GO
-
 CREATE TABLE [dbo].[TMSWLTRUCK] (
     [FLAG] nvarchar(200) NULL,
     [GID] varchar(36) NULL,

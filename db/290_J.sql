@@ -155,3 +155,9 @@ SELECT F.TruckNo, F.SerialNo, F.LoadType, F.Ton1, F.Ton2, ISNULL(F.FuelTotal, 0)
   FROM tValreRelTruckFuel F
   LEFT JOIN tValreRelTruck T ON T.TruckNo = F.TruckNo
 GO
+
+-- TMSWLDRIVER: the drivers under the name that the waybill, port and dispatch screens join
+-- them by, over tValreRelDriver that the driver screen (ValreRelDriver) writes.
+CREATE VIEW [dbo].[TMSWLDRIVER] AS
+SELECT * FROM tValreRelDriver
+GO

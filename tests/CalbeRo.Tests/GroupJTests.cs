@@ -638,5 +638,19 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
         }
+        [Fact]
+        public void MonthlyTruckAccountsListWithTheirDriversName()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_IxridexMain");
+            string drvCode = WebSession.Unique("JD"), truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelDriver/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"DrvCode\":\"" + drvCode + "\",\"DrvName\":\"李四\"}" } }));
+            // a month's row as the screen's Excel import enters it
+            WebSession.Execute("INSERT INTO tmswl_IxridexMain (GID, ACCDATE, TruckNo, DrvCode, TotalMil, FuelAmount) VALUES (@p0, '2026-12', @p1, @p2, 1000, 3000)", Guid.NewGuid().ToString(), truckNo, drvCode);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"DrvName\": \"李四\"", list);
+            Assert.Contains("\"FuelAmount\": \"3000", list);
+        }
     }
 }
