@@ -652,5 +652,23 @@ namespace CalbeRo.Tests
             Assert.Contains("\"DrvName\": \"李四\"", list);
             Assert.Contains("\"FuelAmount\": \"3000", list);
         }
+        [Fact]
+        public void WaybillDispatchIsCreatedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Ixridex");
+            string mblNo = WebSession.Unique("JWB");
+            string created = job.Call("CreatePC", "data", "{\"TruckNo\":\"J沪W1\",\"CustName\":\"运单客户\",\"ArriveDate\":\"2026-12-08T00:00:00\",\"MblNo\":\"" + mblNo + "\"}");
+            Assert.Contains("\"Success\": true", created);
+            string billNo = BillNoOf(created);
+            Assert.Equal(billNo, WebSession.Scalar("SELECT RefBillNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"totalCount\": 1", List(job, "MblNo='" + mblNo + "'"));
+
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"TruckNo\": \"J沪W2\"", job.Call("SavePC", "data", "{\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\",\"TruckNo\":\"J沪W2\",\"MblNo\":\"" + mblNo + "\"}"));
+            Assert.Equal("J沪W2", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "MblNo='" + mblNo + "'"));
+        }
     }
 }
