@@ -817,12 +817,7 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelDate] (
     [FuelType] nvarchar(200) NULL,
     [FuelQty] decimal(18,4) NULL,
     [FuelDate] datetime NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [BEGINDATE] datetime NULL,
-    [DRVNAME] nvarchar(200) NULL,
-    [ENDDATE] datetime NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [TT] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL
 )
 GO
 

@@ -161,3 +161,22 @@ GO
 CREATE VIEW [dbo].[TMSWLDRIVER] AS
 SELECT * FROM tValreRelDriver
 GO
+
+-- GetDays: the days from @BeginDate to @EndDate, one row a day, into which the port fuel price
+-- list (ValreRel_Port_FuelTruckList GetFuelPrice: insert into #t exec GetDays '...','...') lays
+-- each company's diesel and petrol price of the day.
+CREATE PROCEDURE [dbo].[GetDays] @BeginDate datetime, @EndDate datetime
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @days TABLE ([date] date)
+    DECLARE @day date
+    SET @day = @BeginDate
+    WHILE @day <= @EndDate
+    BEGIN
+        INSERT INTO @days ([date]) VALUES (@day)
+        SET @day = DATEADD(day, 1, @day)
+    END
+    SELECT [date] FROM @days ORDER BY [date]
+END
+GO

@@ -670,5 +670,27 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
             Assert.Contains("\"totalCount\": 0", List(job, "MblNo='" + mblNo + "'"));
         }
+        [Fact]
+        public void PortFuelOfATruckIsEnteredAndPricedByTheDaysPrice()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port_FuelTruckList");
+            string truckNo = WebSession.Unique("J沪"), drvCode = WebSession.Unique("JD");
+            job.Web.Post("TruckMng/ValreRelDriver/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"DrvCode\":\"" + drvCode + "\",\"DrvName\":\"王五\"}" } });
+            // a day that has no price yet (one price a day and fuel type)
+            string day = Convert.ToDateTime(WebSession.Scalar("SELECT DATEADD(day, 1, ISNULL(MAX(FuelDate), '2026-01-01')) FROM tValreRel_Port_FuelPrice")).ToString("yyyy-MM-dd");
+            string fuel = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"TRUCKNO\":\"" + truckNo + "\",\"DRVCODE\":\"" + drvCode + "\",\"FuelType\":\"柴油\",\"FuelQty\":\"100\",\"FuelDate\":\"" + day + "\"}]";
+            string price = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"FuelDate\":\"" + day + "\",\"FuelType\":\"柴油\",\"Price\":\"7.5\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}]";
+            // the screen saves one grid at a time: the trucks' fuel, then the day's prices
+            Assert.Contains("\"Success\": true", job.Call("SaveFuelDate", "FuelDate", fuel));
+            Assert.Contains("\"Success\": true", job.Call("SaveFuelDate", "FuelPrice", price));
+
+            string days = job.Call("GetFuelDate", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", days);
+            Assert.Contains("王五", days);
+            string trucks = job.Call("GetFuelTruckList", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", trucks);
+            Assert.Contains("750", trucks);
+        }
     }
 }
