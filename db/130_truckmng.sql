@@ -497,38 +497,6 @@ CREATE TABLE [dbo].[tmswl_lk_mccargo] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_port] (
-    [drvcode] nvarchar(200) NULL,
-    [TimeMark] decimal(18,4) NULL DEFAULT (0)
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_ctn] (
-    [drvcode] nvarchar(200) NULL,
-    [truckno] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_GJ] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_MovCtn] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_OTHER] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_RO] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[TMSWLTRUCK] (
     [FLAG] nvarchar(200) NULL,
     [GID] varchar(36) NULL,

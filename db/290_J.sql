@@ -180,3 +180,30 @@ BEGIN
     SELECT [date] FROM @days ORDER BY [date]
 END
 GO
+
+-- tmswl_port and its bodies: the port work bills (ValreRel_Port: containers, other work, ro-ro,
+-- outside hauls, inspections) under the names its lists read, over the tables its saves write;
+-- the head with a TimeMark of 0 (the bills have no time stamp of their own).
+CREATE VIEW [dbo].[tmswl_port] AS
+SELECT P.*, CAST(0 AS bigint) AS TimeMark FROM tValreRel_Port P
+GO
+
+CREATE VIEW [dbo].[tmswl_port_ctn] AS
+SELECT * FROM tValreRel_Port_Ctn
+GO
+
+CREATE VIEW [dbo].[tmswl_port_OTHER] AS
+SELECT * FROM tValreRel_Port_OTHER
+GO
+
+CREATE VIEW [dbo].[tmswl_port_RO] AS
+SELECT * FROM tValreRel_Port_RO
+GO
+
+CREATE VIEW [dbo].[tmswl_port_MovCtn] AS
+SELECT * FROM tValreRel_Port_MovCtn
+GO
+
+CREATE VIEW [dbo].[tmswl_port_GJ] AS
+SELECT * FROM tValreRel_Port_GJ
+GO

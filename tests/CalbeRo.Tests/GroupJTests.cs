@@ -692,5 +692,26 @@ namespace CalbeRo.Tests
             Assert.Contains("\"totalCount\": 1", trucks);
             Assert.Contains("750", trucks);
         }
+        [Fact]
+        public void PortContainerWorkIsNumberedSavedWithItsTrucksAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("SaveCtn", "opstatus", "add", "data", "{\"GID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\"}",
+                "Ctn", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Ctn20\":\"2\",\"TEU\":2,\"Amount_1\":300}]", "CtnDel", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"BODYTYPE_REF\": \"集装箱\"", saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("GQ", gid);
+
+            Assert.Contains("\"total\": 1", List(job, "P.TRUCKNO='" + truckNo + "'"));
+            string trucks = job.Call("GetCtn", "start", "0", "limit", "20", "sort", "", "GID", gid);
+            Assert.Contains("\"total\": 1", trucks);
+            Assert.Contains("\"LINKID\": \"" + gid + "\"", trucks);
+            Assert.Contains("\"Amount_1\": \"300", trucks);
+
+            Assert.Contains("\"Success\": true", job.Call("SaveCtn", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\",\"REMARK\":\"夜班\"}", "Ctn", "[]", "CtnDel", "[]"));
+            Assert.Contains("夜班", job.Call("GetData", "handle", "edit", "condition", "P.GID='" + gid + "'"));
+        }
     }
 }
