@@ -399,23 +399,6 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_adlfuel] (
-    [Amount] decimal(18,4) NULL,
-    [FuelPrice_agio] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [RealFuel] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_fueldateinput] (
-    [BSNO] nvarchar(200) NULL,
-    [CH] nvarchar(200) NULL,
-    [FUEL] decimal(18,4) NULL,
-    [gid] varchar(36) NULL,
-    [JYTIME] datetime NULL
-)
-GO
-
 CREATE TABLE [dbo].[tmswl_IxridexMain] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [ACCDATE] varchar(20) NULL,
@@ -880,9 +863,9 @@ CREATE TABLE [dbo].[tValreRel_ZALDERENFuel] (
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE_BGN] nvarchar(200) NULL,
     [EXPDATE_END] nvarchar(200) NULL,
-    [REALFUEL] nvarchar(200) NULL,
+    [REALFUEL] decimal(18,4) NULL,
     [FUELPRICE] decimal(18,4) NULL,
-    [FUELPRICE_AGIO] nvarchar(200) NULL,
+    [FUELPRICE_AGIO] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )

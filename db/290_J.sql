@@ -207,3 +207,32 @@ GO
 CREATE VIEW [dbo].[tmswl_port_GJ] AS
 SELECT * FROM tValreRel_Port_GJ
 GO
+
+-- The fleet's fuel bills (ValreRel_ZALDEREN_FuelTruckList): tmswl_adlfuel and
+-- tmswl_fueldateinput are the bills and the imported fuel-card fills under the names that
+-- MakeFuel updates and sums, over the tables that the screen saves and imports into.
+-- VW_ZALDERENFuelDate: a bill with its driver's name and the rated fuel and loaded mileage of its
+-- truck's dispatches between its first and last day (FUELRATE: rated litres per 100 km).
+CREATE VIEW [dbo].[tmswl_adlfuel] AS
+SELECT * FROM tValreRel_ZALDERENFuel
+GO
+
+CREATE VIEW [dbo].[tmswl_fueldateinput] AS
+SELECT * FROM tValreRel_FuelDateInput
+GO
+
+CREATE VIEW [dbo].[VW_ZALDERENFuelDate] AS
+SELECT Z.GID, Z.TRUCKNO, Z.DRVCODE,
+       (SELECT TOP 1 D.DrvName FROM tValreRelDriver D WHERE D.DrvCode = Z.DRVCODE) AS DRVNAME,
+       Z.EXPDATE_BGN, Z.EXPDATE_END, ISNULL(Z.REALFUEL, 0) AS REALFUEL, ISNULL(Z.FUELPRICE, 0) AS FUELPRICE,
+       ISNULL(Z.FUELPRICE_AGIO, 0) AS FUELPRICE_AGIO, ISNULL(Z.AMOUNT, 0) AS AMOUNT, Z.REMARK,
+       ISNULL((SELECT SUM(P.RatedFuel) FROM tValreRelPcHead P WHERE P.TruckNo = Z.TRUCKNO
+                  AND CONVERT(varchar(10), P.ExpDate, 23) BETWEEN Z.EXPDATE_BGN AND Z.EXPDATE_END), 0) AS RATEDFUEL,
+       ISNULL((SELECT SUM(P.OverLoadMil) FROM tValreRelPcHead P WHERE P.TruckNo = Z.TRUCKNO
+                  AND CONVERT(varchar(10), P.ExpDate, 23) BETWEEN Z.EXPDATE_BGN AND Z.EXPDATE_END), 0) AS OVERLOADMIL,
+       ISNULL((SELECT CASE WHEN SUM(P.OverLoadMil) > 0 THEN SUM(P.RatedFuel) * 100 / SUM(P.OverLoadMil) END
+                 FROM tValreRelPcHead P WHERE P.TruckNo = Z.TRUCKNO
+                  AND CONVERT(varchar(10), P.ExpDate, 23) BETWEEN Z.EXPDATE_BGN AND Z.EXPDATE_END), 0) AS FUELRATE,
+       CAST(0 AS bigint) AS TimeMark
+  FROM tValreRel_ZALDERENFuel Z
+GO

@@ -713,5 +713,39 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveCtn", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\",\"REMARK\":\"夜班\"}", "Ctn", "[]", "CtnDel", "[]"));
             Assert.Contains("夜班", job.Call("GetData", "handle", "edit", "condition", "P.GID='" + gid + "'"));
         }
+        [Fact]
+        public void FleetFuelBillWeighsTheFillsTakenAgainstTheRatedFuelOfItsDispatches()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_ZALDEREN_FuelTruckList");
+            string truckNo = WebSession.Unique("J沪");
+            // a dispatch of the truck with 50 l rated for 200 loaded km
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelDjPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"ExpDate\":\"2026-12-11\",\"RatedFuel\":50,\"OverLoadMil\":200}" },
+                { "poundbody", "[]" }, { "pounddelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE_BGN\":\"2026-12-11\",\"EXPDATE_END\":\"2026-12-11\",\"FUELPRICE\":\"5\",\"FUELPRICE_AGIO\":\"4\",\"REALFUEL\":\"0\",\"AMOUNT\":\"0\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("JY", gid);
+            Assert.Contains("\"RATEDFUEL\": \"50", saved);
+            Assert.Contains("\"FUELRATE\": \"25", saved);
+
+            // a fill of 40 l from the fuel card import, taken into the bill
+            string fill = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO tValreRel_FuelDateInput (GID, CH, FUEL, JYTIME, BSNO) VALUES (@p0, @p1, 40, '2026-12-11', '')", fill, truckNo);
+            Assert.Contains("\"totalCount\": 1", job.Call("GetFuelDateInputList", "start", "0", "limit", "20", "sort", "", "condition", "CH='" + truckNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("AddZALDERENFuel", "GID", gid, "GIDList", fill));
+            string bill = List(job, "GID='" + gid + "'");
+            Assert.Contains("\"REALFUEL\": \"40", bill);
+            Assert.Contains("\"AMOUNT\": \"40", bill);       // (50 - 40) x 4
+            Assert.Contains("\"SAVEAMOUNT\": \"10", bill);   // (5 - 4) x (50 - 40)
+
+            // a fill in a bill is not deleted as an import; out of it, it is
+            Assert.Contains("\"Success\": false", job.Call("DeleteDetail", "FuelDateInputList", fill));
+            Assert.Contains("\"Success\": true", job.Call("DelZALDERENFuel", "GID", gid, "GIDList", fill));
+            Assert.Contains("\"REALFUEL\": \"0", List(job, "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "FuelDateInputList", fill));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "GID='" + gid + "'"));
+        }
     }
 }
