@@ -236,3 +236,51 @@ SELECT Z.GID, Z.TRUCKNO, Z.DRVCODE,
        CAST(0 AS bigint) AS TimeMark
   FROM tValreRel_ZALDERENFuel Z
 GO
+
+-- proc_TMSRPT_MONTH: the monthly fleet report's row per truck of a company (TMSRPT ReMake:
+-- insert into TMSRPT_MONTH_TRUCKDETAIL (...) exec proc_TMSRPT_MONTH @GID, @COMPANYID, @FUELPRICE,
+-- @ACCDATE, '', @EXPDATEBGN, @EXPDATEEND), from the truck's dispatches between the two days:
+-- containers (TEU), rated and loaded mileage, tons, real and rated fuel, the fees received
+-- (AMOUNT) and paid (road and bridge LQF, the rest OTHERAMOUNT), the fuel at the month's price,
+-- the truck's cost and profit, and its working days against the days of the period.
+CREATE PROCEDURE [dbo].[proc_TMSRPT_MONTH]
+    @GID varchar(36), @COMPANYID varchar(36), @FUELPRICE decimal(18,4), @ACCDATE varchar(20),
+    @TRUCKNO nvarchar(200), @EXPDATEBGN datetime, @EXPDATEEND datetime
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @days decimal(18,4)
+    SET @days = DATEDIFF(day, @EXPDATEBGN, @EXPDATEEND) + 1
+    SELECT NEWID() AS GID, @GID AS LINKGID, @COMPANYID AS COMPANYID, T.TruckNo AS TRUCKNO,
+           ISNULL(P.TEU, 0) AS TEU, ISNULL(P.RATEDMIL, 0) AS RATEDMIL, ISNULL(P.OVERLOADMIL, 0) AS OVERLOADMIL,
+           ISNULL(P.TONS, 0) AS TONS, ISNULL(P.REALFUEL, 0) AS REALFUEL, ISNULL(P.RATEDFUEL, 0) AS RATEDFUEL,
+           ISNULL(P.RATEDFUEL, 0) - ISNULL(P.REALFUEL, 0) AS REMAINFUEL,
+           ISNULL(F.AMOUNT, 0) AS AMOUNT, ISNULL(F.LQF, 0) AS LQF, ISNULL(F.OTHERAMOUNT, 0) AS OTHERAMOUNT,
+           0 AS ZJF, 0 AS BXF, @FUELPRICE AS FUELPRICE, ISNULL(P.REALFUEL, 0) * @FUELPRICE AS FUELAMOUNT,
+           0 AS REPAIRDAYS, 0 AS REPAIRAMOUNT, 0 AS TYREAMOUNT, 0 AS TAX,
+           ISNULL(P.REALFUEL, 0) * @FUELPRICE + ISNULL(F.LQF, 0) + ISNULL(F.OTHERAMOUNT, 0) AS TRUCKCOST,
+           ISNULL(F.AMOUNT, 0) - (ISNULL(P.REALFUEL, 0) * @FUELPRICE + ISNULL(F.LQF, 0) + ISNULL(F.OTHERAMOUNT, 0)) AS TRUCKPROFIT_M,
+           @days AS CARDAYS, ISNULL(P.WORKDAYS, 0) AS WORKDAYS, @days AS USABLEDAYS,
+           CASE WHEN @days > 0 THEN ISNULL(P.WORKDAYS, 0) / @days ELSE 0 END AS USABLERATE,
+           CASE WHEN ISNULL(P.WORKDAYS, 0) > 0 THEN ISNULL(P.OVERLOADMIL, 0) / P.WORKDAYS ELSE 0 END AS MILPERDAY,
+           '' AS PcBillType
+      FROM tValreRelTruck T
+      LEFT JOIN (SELECT TruckNo, SUM(ISNULL(ContainerQty, 0)) AS TEU, SUM(ISNULL(RatedMil, 0)) AS RATEDMIL,
+                        SUM(ISNULL(OverLoadMil, 0)) AS OVERLOADMIL, SUM(ISNULL(AroundTon, 0)) AS TONS,
+                        SUM(ISNULL(RealFuel, 0)) AS REALFUEL, SUM(ISNULL(RatedFuel, 0)) AS RATEDFUEL,
+                        COUNT(DISTINCT CONVERT(varchar(10), ExpDate, 23)) AS WORKDAYS
+                   FROM tValreRelPcHead
+                  WHERE ExpDate >= @EXPDATEBGN AND ExpDate < DATEADD(day, 1, @EXPDATEEND)
+                  GROUP BY TruckNo) P ON P.TruckNo = T.TruckNo
+      LEFT JOIN (SELECT H.TruckNo,
+                        SUM(CASE WHEN C.FeeType = 1 THEN ISNULL(C.Amount, 0) ELSE 0 END) AS AMOUNT,
+                        SUM(CASE WHEN C.FeeType = 2 AND C.FeeName LIKE N'路桥费%' THEN ISNULL(C.Amount, 0) ELSE 0 END) AS LQF,
+                        SUM(CASE WHEN C.FeeType = 2 AND C.FeeName NOT LIKE N'路桥费%' THEN ISNULL(C.Amount, 0) ELSE 0 END) AS OTHERAMOUNT
+                   FROM tValreRelPcHead H INNER JOIN ch_fee C ON C.BsNo = H.gId
+                  WHERE H.ExpDate >= @EXPDATEBGN AND H.ExpDate < DATEADD(day, 1, @EXPDATEEND)
+                  GROUP BY H.TruckNo) F ON F.TruckNo = T.TruckNo
+     WHERE T.OrgCode IN (SELECT CODENAME FROM company WHERE GID = @COMPANYID)
+       AND (ISNULL(@TRUCKNO, '') = '' OR T.TruckNo = @TRUCKNO)
+     ORDER BY T.TruckNo
+END
+GO

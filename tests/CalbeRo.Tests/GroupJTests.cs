@@ -747,5 +747,37 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Contains("\"totalCount\": 0", List(job, "GID='" + gid + "'"));
         }
+        [Fact]
+        public void MonthlyFleetReportIsStartedSavedWithItsTrucksAndDeleted()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("TruckMng/TMSRPT/MONTH_Index"));
+            Func<string, string[], string> call = (action, fields) =>
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("TruckMng/TMSRPT/" + action, form);
+            };
+
+            string fresh = call("MONTH_GetData", new[] { "handle", "add", "condition", "" });
+            Assert.Contains("\"OP\": \"管理员\"", fresh);
+            string gid = System.Text.RegularExpressions.Regex.Match(fresh, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            string head = "{\"GID\":\"" + gid + "\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"EXPDATEBGN\":\"2026-12-01\",\"EXPDATEEND\":\"2026-12-31\",\"FUELPRICE\":\"7\",\"OP\":\"管理员\"}";
+            string truck = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"TRUCKNO\":\"J沪M1\",\"TEU\":\"10\",\"OVERLOADMIL\":\"1000\",\"AMOUNT\":\"5000\"}]";
+            string saved = call("Save", new[] { "opstatus", "add", "data", head, "body", truck, "delbody", "[]" });
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"EXPDATEEND\": \"2026-12-31\"", saved);
+            Assert.Contains("\"total\": 1", call("MONTH_GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'" }));
+            string trucks = call("GetBodyList", new[] { "start", "0", "limit", "20", "condition", "LINKGID='" + gid + "'" });
+            Assert.Contains("\"TRUCKNO\": \"J沪M1\"", trucks);
+            string company = call("GetCompanyDetailList", new[] { "start", "0", "limit", "20", "condition", "LINKGID='" + gid + "'" });
+            Assert.Contains("\"TRUCKCOUNT\": \"1\"", company);
+            Assert.Contains("\"AMOUNT\": \"5000", company);
+
+            Assert.Contains("\"Success\": true", call("Delete", new[] { "data", head }));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH WHERE GID = @p0", gid));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
+        }
     }
 }

@@ -109,7 +109,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         {
             var m = JsonConvert.Deserialize<TMSRPT_MONTH>(data);
             var mdb = new ModelObjectDB();
-            DBResult result = mdb.Delete(m, Session["USERID"].ToString(), true, "delete from TMSRPT_MONTH_TRUCKDETAIL where GID='" + SqlLiteral(m.GID) + "'");
+            DBResult result = mdb.Delete(m, Session["USERID"].ToString(), true, "delete from TMSRPT_MONTH_TRUCKDETAIL where LINKGID='" + SqlLiteral(m.GID) + "'");
             var retValue = new JsonResponse() { Success = result.Success, Message = result.Message };
             var jsonStr = JsonConvert.Serialize(retValue);
             return new ContentResult() { Content = jsonStr };
