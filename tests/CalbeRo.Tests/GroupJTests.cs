@@ -779,5 +779,33 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH WHERE GID = @p0", gid));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
         }
+        [Fact]
+        public void FeesOfABusinessBillAreSubmittedPassedOnlyInTurnAndRejected()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string fee = "[{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"\",\"FeeStatus\":1,\"FeeType\":1,\"FeeName\":\"陆运费\",\"CustomerName\":\"测试客户\",\"UnitPrice\":800,\"Quantity\":1,\"Amount\":800,\"Currency\":\"RMB\",\"ExChangerate\":1}]";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + WebSession.Unique("JMBL") + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", fee, "chfeedelbody", "[]");
+            string billNo = BillNoOf(saved);
+            Func<string, string[], string> fees = (action, fields) =>
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return job.Web.Post("TruckMng/MsChFee/" + action, form);
+            };
+            Func<string> entered = () => { string l = fees("GetDataList", new[] { "billno", billNo }); return l.Substring(l.IndexOf('[')); };
+            Assert.Contains("\"sum\": 1", fees("GetDataList", new[] { "billno", billNo }));
+            Assert.Contains("\"sum\": 0", fees("GetAuditDataList", new[] { "billno", billNo }));
+
+            string refused = fees("Audit", new[] { "newStatus", "0", "list", entered().TrimEnd('}', ' ', '\n') });
+            Assert.Contains("只有在‘提交审核’状态下才能进行此操作", refused);
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "2", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Contains("\"sum\": 1", fees("GetAuditDataList", new[] { "billno", billNo }));
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "0", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Equal(0, WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE BsNo = @p0", billNo));
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "6", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Equal(6, WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE BsNo = @p0", billNo));
+            Assert.Contains("\"sum\": 1", fees("GetAuditDataList_ALL", new[] { "billno", billNo }));
+        }
     }
 }
