@@ -19,7 +19,8 @@ GO
 -- tSysBillType): stock out 0103 and in 0102 (ValreRelCk, ValreRelRk), parts purchase 0105 (KfCg),
 -- parts stock-in 0106 (MsKfJh) and issue 0107 (MsKfLy), bulk cargo bills 0113 (ValreRelBulk),
 -- short-haul bills 0117 (ValreRelDj), fuel tickets 0118 (ValreRelBulkPc), port work 0120
--- (ValreRel_Port) and the fleet fuel imports 0123 (ValreRel_ZALDEREN_FuelTruckList).
+-- (ValreRel_Port), LCL haulage 0121 (PcHeadEdit_WFSD) and the fleet fuel imports 0123
+-- (ValreRel_ZALDEREN_FuelTruckList).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000102', '0102', N'入库单', 1, 4, 1, 'RK', 1, 'YYYYMM', 0, 'tValreRelRkHead')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000103', '0103', N'出库单', 1, 4, 1, 'CK', 1, 'YYYYMM', 0, 'tValreRelCkHead')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000105', '0105', N'配件采购', 1, 4, 1, 'CG', 1, 'YYYYMM', 0, 'tKfCgHead')
@@ -29,6 +30,7 @@ INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, 
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000117', '0117', N'短驾托单', 1, 4, 1, 'DJ', 1, 'YYYYMM', 0, 'tValreRelDjHead')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000118', '0118', N'油票', 1, 4, 1, 'YP', 1, 'YYYYMM', 0, 'tValreRelPcHead')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000120', '0120', N'港区作业', 1, 4, 1, 'GQ', 1, 'YYYYMM', 0, 'tValreRel_Port')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000121', '0121', N'拼箱运输', 1, 4, 1, 'PX', 1, 'YYYYMM', 0, 'tValreRelPcHead')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('J0000000-0000-0000-0290-000000000123', '0123', N'车队加油导入', 1, 4, 1, 'JY', 1, 'YYYYMM', 0, 'tValreRel_ZALDERENFuel')
 GO
 

@@ -807,5 +807,25 @@ namespace CalbeRo.Tests
             Assert.Equal(6, WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE BsNo = @p0", billNo));
             Assert.Contains("\"sum\": 1", fees("GetAuditDataList_ALL", new[] { "billno", billNo }));
         }
+        [Fact]
+        public void OutsourcedDispatchIsOpenedNumberedSavedListedAndAnLclHaulIsMade()
+        {
+            var job = new MvcJob("TruckMng/PcHeadEdit_WFSD");
+            string fresh = job.Call("GetData", "handle", "add", "condition", "");
+            Assert.Contains("\"BLTYPE\": \"派车单票\"", fresh);
+            string gid = System.Text.RegularExpressions.Regex.Match(fresh, "\"gId\": \"([^\"]*)\"").Groups[1].Value;
+            string mblNo = WebSession.Unique("JWF");
+            string saved = job.Call("SaveWFSD", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"gId\":\"" + gid + "\",\"PGid\":\"" + gid + "\",\"TruckNo\":\"J沪S1\",\"ExpDate\":\"2026-12-12\",\"MblNo\":\"" + mblNo + "\",\"CustomerName\":\"外协客户\"}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.StartsWith("PC", BillNoOf(saved));
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelPcHead WHERE gId = @p0", gid));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
+            Assert.Contains("\"Total\": 1", list);
+            Assert.Contains("\"CustomerName\": \"外协客户\"", list);
+
+            string lcl = WebSession.Unique("JPX");
+            Assert.Contains("\"Success\": true", job.Call("CreatePC", "MblNo", lcl, "CustomerName", "拼箱客户", "ContainerQty", "1", "Ton", "2", "LoadCount", "1"));
+            Assert.StartsWith("PX", (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE MblNo = @p0", lcl));
+        }
     }
 }
