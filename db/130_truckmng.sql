@@ -447,28 +447,6 @@ CREATE TABLE [dbo].[tmswl_lk_cargo] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_lk_cargodo] (
-    [CARGOINFO_GID] varchar(36) NULL,
-    [CARGO_GID] varchar(36) NULL,
-    [DODATE] datetime NULL,
-    [GID] varchar(36) NULL,
-    [innum] decimal(18,4) NULL,
-    [outnum] decimal(18,4) NULL,
-    [PC_BILLNO] nvarchar(200) NULL,
-    [Point_GID] varchar(36) NULL,
-    [Remark] nvarchar(max) NULL,
-    [SEQUENCE] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
-    [CARGOINFO_GID] varchar(36) NULL,
-    [cargotype] nvarchar(200) NULL,
-    [gid] varchar(36) NULL,
-    [weight] decimal(18,4) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
     [CargoCount] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,

@@ -286,3 +286,22 @@ BEGIN
      ORDER BY T.TruckNo
 END
 GO
+
+-- The LTL screens (ValreRel_LK_*): the monitor points, the points of a line, the goods and their
+-- pallet moves under the names that the line and point lists and the line's point insert use,
+-- over the tables the screens save (a line's point: its GID, line, point, remark, order, mark).
+CREATE VIEW [dbo].[tmswl_lk_point] AS
+SELECT * FROM tValreRel_LK_Point
+GO
+
+CREATE VIEW [dbo].[tmswl_lk_linedetail] AS
+SELECT GID, LINE_GID, POINT_GID, REMARK, SEQUENCE, INSERTED FROM tValreRel_LK_LineDetail
+GO
+
+CREATE VIEW [dbo].[tmswl_lk_cargoinfo] AS
+SELECT * FROM tValreRel_LK_CargoInfo
+GO
+
+CREATE VIEW [dbo].[tmswl_lk_cargodo] AS
+SELECT * FROM tValreRel_LK_CargoDo
+GO

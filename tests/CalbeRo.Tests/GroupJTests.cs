@@ -827,5 +827,26 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("CreatePC", "MblNo", lcl, "CustomerName", "拼箱客户", "ContainerQty", "1", "Ton", "2", "LoadCount", "1"));
             Assert.StartsWith("PX", (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE MblNo = @p0", lcl));
         }
+        [Fact]
+        public void LtlLineIsSavedAndTakesItsPointsInAndOut()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_Line");
+            string p1 = Guid.NewGuid().ToString(), p2 = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString(), name = WebSession.Unique("J线");
+            Assert.Contains("\"Success\": true", job.Call("SavePoint", "Body", "[{\"GID\":\"" + p1 + "\",\"NAME\":\"" + name + "A\",\"SEQUENCE\":\"1\",\"INSERTED\":\"\"},{\"GID\":\"" + p2 + "\",\"NAME\":\"" + name + "B\",\"SEQUENCE\":\"2\",\"INSERTED\":\"\"}]", "DelBody", "[]"));
+            string points = job.Call("GetPointList", "start", "0", "limit", "20", "sort", "", "condition", "P.NAME like '" + name + "%'");
+            Assert.Contains("\"totalCount\": 2", points);
+            Assert.Contains("\"托盘\": \"0\"", points);
+
+            Assert.Contains("\"Success\": true", job.Call("SaveLine", "Body", "[{\"GID\":\"" + line + "\",\"NAME\":\"" + name + "\",\"NoLoadMil\":\"10\",\"OverLoadMil\":\"20\",\"SEQUENCE\":\"1\",\"INSERTED\":\"\"}]", "DelBody", "[]"));
+            Assert.Contains("\"OverLoadMil\": \"20", List(job, "GID='" + line + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("AddLineDetail", "LINE_GID", line, "POINTGIDList", p1 + "," + p2));
+            string stops = job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line);
+            Assert.Contains("\"totalCount\": 2", stops);
+            Assert.Contains("\"NAME\": \"" + name + "B\"", stops);
+            string first = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p1);
+            Assert.Contains("\"Success\": true", job.Call("DelLineDetail", "LineDetailList", first));
+            Assert.Contains("\"totalCount\": 1", job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line));
+        }
     }
 }
