@@ -305,3 +305,64 @@ GO
 CREATE VIEW [dbo].[tmswl_lk_cargodo] AS
 SELECT * FROM tValreRel_LK_CargoDo
 GO
+
+-- V_LK_CargoInfo: the LTL goods (ValreRel_LK_CargoInfo) with the names of the goods they belong
+-- to and what of them is left in the yard: the opening count, plus what came back from the
+-- points, less what went out (tValreRel_LK_CargoDo).
+CREATE VIEW [dbo].[V_LK_CargoInfo] AS
+SELECT C.GID, C.PARENT_GID, (SELECT P.CARGONAME FROM tValreRel_LK_CargoInfo P WHERE P.GID = C.PARENT_GID) AS PARENT_NAME,
+       C.PARENT_GID2, (SELECT P.CARGONAME FROM tValreRel_LK_CargoInfo P WHERE P.GID = C.PARENT_GID2) AS PARENT_NAME2,
+       C.CARGOTYPE, C.CARGONAME, C.SPECIFICATION, C.[WEIGHT], C.BOXCOUNT, C.BOXWEIGHT, C.STARTDATE, C.STARTNUM, C.Remark,
+       CAST('' AS nvarchar(200)) AS INSERTED,
+       ISNULL(C.STARTNUM, 0) + ISNULL((SELECT SUM(ISNULL(D.INNUM, 0) - ISNULL(D.OUTNUM, 0)) FROM tValreRel_LK_CargoDo D WHERE D.CARGOINFO_GID = C.GID), 0) AS Remain,
+       C.AREA
+  FROM tValreRel_LK_CargoInfo C
+GO
+
+-- VW_JYLK_RPT: the LTL report (ValreRel_LK_RPT) one row a dispatch and point: the day, the point,
+-- the truck and driver, and the goods taken in and out there, by kind and area (市内/周边), with
+-- the pallets and frames moved.
+CREATE VIEW [dbo].[VW_JYLK_RPT] AS
+SELECT H.BillNo AS billno, CONVERT(varchar(10), H.ExpDate, 23) AS expdate, PT.NAME, H.TruckNo AS TRUCKNO, H.DrvName AS DRVNAME,
+       SUM(CASE WHEN I.CARGONAME = N'崂矿大' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [崂矿大_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'崂矿大' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [崂矿大_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'崂矿大' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [崂矿大_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'崂矿大' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [崂矿大_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'山泉大' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [山泉大_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'山泉大' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [山泉大_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'山泉大' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [山泉大_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'山泉大' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [山泉大_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'旧版矿泉' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [旧版矿泉_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'旧版矿泉' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [旧版矿泉_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'旧版矿泉' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [旧版矿泉_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'旧版矿泉' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [旧版矿泉_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'旧版山泉' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [旧版山泉_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'旧版山泉' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [旧版山泉_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'旧版山泉' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [旧版山泉_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'旧版山泉' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [旧版山泉_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'VIP矿泉' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [VIP矿泉_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'VIP矿泉' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [VIP矿泉_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'VIP矿泉' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [VIP矿泉_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'VIP矿泉' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [VIP矿泉_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'VIP山泉' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [VIP山泉_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'VIP山泉' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [VIP山泉_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'VIP山泉' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [VIP山泉_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'VIP山泉' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [VIP山泉_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'山泉桶' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [山泉桶_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'山泉桶' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [山泉桶_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'山泉桶' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [山泉桶_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'山泉桶' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [山泉桶_周边_出],
+       SUM(CASE WHEN I.CARGONAME = N'矿泉桶' AND I.AREA = N'市内' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [矿泉桶_市内_入],
+       SUM(CASE WHEN I.CARGONAME = N'矿泉桶' AND I.AREA = N'市内' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [矿泉桶_市内_出],
+       SUM(CASE WHEN I.CARGONAME = N'矿泉桶' AND I.AREA = N'周边' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [矿泉桶_周边_入],
+       SUM(CASE WHEN I.CARGONAME = N'矿泉桶' AND I.AREA = N'周边' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [矿泉桶_周边_出],
+       SUM(CASE WHEN I.CARGOTYPE = N'托盘' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [交运托盘_入],
+       SUM(CASE WHEN I.CARGOTYPE = N'托盘' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [交运托盘_出],
+       SUM(CASE WHEN I.CARGOTYPE = N'围架' THEN ISNULL(D.INNUM, 0) ELSE 0 END) AS [交运围架_入],
+       SUM(CASE WHEN I.CARGOTYPE = N'围架' THEN ISNULL(D.OUTNUM, 0) ELSE 0 END) AS [交运围架_出]
+  FROM tValreRel_LK_CargoDo D
+ INNER JOIN tValreRelPcHead H ON H.BillNo = D.PC_BILLNO
+  LEFT JOIN tValreRel_LK_CargoInfo I ON I.GID = D.CARGOINFO_GID
+  LEFT JOIN tValreRel_LK_Point PT ON PT.GID = D.POINT_GID
+ GROUP BY H.BillNo, CONVERT(varchar(10), H.ExpDate, 23), PT.NAME, H.TruckNo, H.DrvName
+GO

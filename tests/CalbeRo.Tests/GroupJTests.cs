@@ -848,5 +848,46 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("DelLineDetail", "LineDetailList", first));
             Assert.Contains("\"totalCount\": 1", job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line));
         }
+        /// <summary>LTL goods entered on their screen, a point and a dispatch, and a move of the goods at the point on the dispatch (as the dispatch's goods make it): 10 out, 3 back.</summary>
+        static string[] LtlGoodsMoved(MvcJob job, string kind, string area)
+        {
+            string cargo = Guid.NewGuid().ToString(), point = Guid.NewGuid().ToString(), name = WebSession.Unique("J点");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRel_LK_CargoInfo/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "Body", "[{\"GID\":\"" + cargo + "\",\"CARGOTYPE\":\"桶\",\"CARGONAME\":\"" + kind + "\",\"AREA\":\"" + area + "\",\"STARTNUM\":\"100\",\"INSERTED\":\"\"}]" }, { "DelBody", "[]" } }));
+            job.Web.Post("TruckMng/ValreRel_LK_Line/SavePoint", new System.Collections.Generic.Dictionary<string, string> {
+                { "Body", "[{\"GID\":\"" + point + "\",\"NAME\":\"" + name + "\",\"INSERTED\":\"\"}]" }, { "DelBody", "[]" } });
+            string truckNo = WebSession.Unique("J沪");
+            job.Web.Post("TruckMng/MsRptPcHeadEdit/SaveList", new System.Collections.Generic.Dictionary<string, string> {
+                { "data", "[{\"BillNo\":\"*\",\"TruckNo\":\"" + truckNo + "\",\"ExpDate\":\"2026-12-14T08:00:00\"}]" } });
+            string pcNo = (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE TruckNo = @p0", truckNo);
+            WebSession.Execute("INSERT INTO tValreRel_LK_CargoDo (GID, PC_BILLNO, CARGOINFO_GID, INNUM, OUTNUM, DODATE, SEQUENCE, POINT_GID) VALUES (@p0, @p1, @p2, 3, 10, '2026-12-14', 1, @p3)",
+                Guid.NewGuid().ToString(), pcNo, cargo, point);
+            return new[] { cargo, name, truckNo };
+        }
+
+        [Fact]
+        public void LtlGoodsAreEnteredAndShowWhatIsLeftInTheYard()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_CargoInfo");
+            string[] moved = LtlGoodsMoved(job, "矿泉桶", "周边");
+            string goods = List(job, "GID='" + moved[0] + "'");
+            Assert.Contains("\"totalCount\": 1", goods);
+            Assert.Contains("\"CARGONAME\": \"矿泉桶\"", goods);
+            Assert.Contains("\"Remain\": \"93", goods);    // 100 - 10 + 3
+        }
+
+        [Fact]
+        public void LtlReportCountsTheGoodsInAndOutByPointTruckAndDay()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_RPT");
+            string[] moved = LtlGoodsMoved(job, "山泉桶", "市内");
+            string byPoint = job.Call("GetCargoDoRPT_POINT", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + moved[1] + "'");
+            Assert.Contains("\"山泉桶_市内_出\": \"10", byPoint);
+            Assert.Contains("\"山泉桶_市内_入\": \"3", byPoint);
+            Assert.Contains("\"车次\": \"1\"", byPoint);
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_TRUCKNO", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
+        }
     }
 }
