@@ -889,5 +889,43 @@ namespace CalbeRo.Tests
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
         }
+        [Fact]
+        public void FeesOfABillWhoseFeesAreLockedAreNotRejected()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", WebSession.Unique("JMBL"));
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            WebSession.Execute("UPDATE tValreRelBsHead SET FeeStatus = 1 WHERE BillNo = @p0", billNo);
+            string fee = "[{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"" + gid + "\",\"FeeStatus\":0}]";
+            string refused = job.Web.Post("TruckMng/MsChFee/Audit", new System.Collections.Generic.Dictionary<string, string> { { "newStatus", "6" }, { "list", fee } });
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("单据的费用已经锁定，不允许驳回费用", refused);
+        }
+
+        [Fact]
+        public void PartsListsKeepToTheUsersDataRange()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\"}", "[]");
+            string range = "UPDATE user_authority_range SET VISIBLERANGE = {0} WHERE USERID = 'U0000000-0000-0000-0000-000000000001'"
+                + " AND AUTHORITYID = (SELECT GID FROM user_authority_info WHERE NAME = 'modTruckPj')";
+            try
+            {
+                // company range: the user's company's bills only
+                WebSession.Execute(string.Format(range, "1"));
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                WebSession.Execute("UPDATE tMsKfJhHead SET OrgCode = 'OTHER' WHERE BillNo = @p0", billNo);
+                Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + billNo + "'"));
+                // own range: the bills the user made, whatever their company
+                WebSession.Execute(string.Format(range, "3"));
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                WebSession.Execute("UPDATE tMsKfJhHead SET UserCode = 'other' WHERE BillNo = @p0", billNo);
+                Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + billNo + "'"));
+            }
+            finally
+            {
+                WebSession.Execute(string.Format(range, "0"));
+            }
+        }
     }
 }
