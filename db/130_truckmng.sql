@@ -1243,7 +1243,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [DstArea] nvarchar(200) NULL,
     [DetiNation] nvarchar(200) NULL,
     [ContainerQty] decimal(18,4) NULL DEFAULT (0),
-    [Ton] nvarchar(200) NULL,
+    [Ton] decimal(18,4) NULL DEFAULT (0),
     [LoadCount] decimal(18,4) NULL DEFAULT (0),
     [LoadPlace] nvarchar(200) NULL,
     [TruckSpec] nvarchar(200) NULL,
