@@ -50,7 +50,7 @@ CREATE TABLE [dbo].[tKfCgBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [CgCount] decimal(18,4) NULL,
     [CgTotal] decimal(18,4) NULL,
@@ -82,7 +82,7 @@ CREATE TABLE [dbo].[tKfCgHead] (
     [SdCount] decimal(18,4) NULL,
     [ZxFlag] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -91,7 +91,7 @@ CREATE TABLE [dbo].[tMsJhSparepart] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [JhDate] datetime NULL,
     [JhBillNo] nvarchar(200) NULL,
@@ -118,7 +118,7 @@ CREATE TABLE [dbo].[tMsKfJhBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [JhCount] decimal(18,4) NULL,
     [JhTotal] decimal(18,4) NULL,
@@ -149,7 +149,7 @@ CREATE TABLE [dbo].[tMsKfJhHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [Supplier] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -159,7 +159,7 @@ CREATE TABLE [dbo].[tMsKfLyBody] (
     [PluCode] nvarchar(200) NULL,
     [PluName] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [LyTotal] decimal(18,4) NULL,
@@ -192,7 +192,7 @@ CREATE TABLE [dbo].[tMsKfLyHead] (
     [Remark] nvarchar(max) NULL,
     [PluType] nvarchar(200) NULL,
     [WxBillNo] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -234,7 +234,7 @@ CREATE TABLE [dbo].[tMsKfWxHead] (
     [WORKAMOUNT] decimal(18,4) NULL,
     [TYREAMOUNT] decimal(18,4) NULL,
     [ACCDATE] varchar(20) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -247,7 +247,7 @@ CREATE TABLE [dbo].[tMsKfWxPlu] (
     [PcNo] nvarchar(200) NULL,
     [TyreType] nvarchar(200) NULL,
     [TyrePos] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Price] decimal(18,4) NULL,
     [LyCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -271,7 +271,7 @@ CREATE TABLE [dbo].[tMsLsKcPc] (
     [CkCode] nvarchar(200) NULL,
     [PluCode] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
     [JhCount] decimal(18,4) NULL
@@ -310,8 +310,8 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [COMPANYID] varchar(36) NULL,
     [ACCDATE] varchar(20) NULL,
-    [EXPDATEBGN] nvarchar(200) NULL,
-    [EXPDATEEND] nvarchar(200) NULL,
+    [EXPDATEBGN] datetime NULL,
+    [EXPDATEEND] datetime NULL,
     [FUELPRICE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [OP] nvarchar(200) NULL,
@@ -324,7 +324,7 @@ CREATE TABLE [dbo].[TMSRPT_MONTH] (
     [DELETETIME] datetime NULL,
     [COMPANYNAME] nvarchar(200) NULL,
     [LINKGID] varchar(36) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -381,7 +381,7 @@ GO
 CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCode] nvarchar(200) NOT NULL PRIMARY KEY,
     [PluName] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
@@ -396,45 +396,6 @@ CREATE TABLE [dbo].[tMsTruckPlu] (
     [PluCcYq] nvarchar(200) NULL,
     [PluType] nvarchar(200) NULL,
     [BarCode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_adlfuel] (
-    [Amount] decimal(18,4) NULL,
-    [FuelPrice_agio] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [RealFuel] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_fueldateinput] (
-    [BSNO] nvarchar(200) NULL,
-    [CH] nvarchar(200) NULL,
-    [FUEL] decimal(18,4) NULL,
-    [gid] varchar(36) NULL,
-    [JYTIME] datetime NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_HH_ZY] (
-    [Amount_] decimal(18,4) NULL,
-    [Amount_1] decimal(18,4) NULL,
-    [Amount_2] decimal(18,4) NULL,
-    [BillingType] int NULL,
-    [ContractNo] nvarchar(200) NULL,
-    [Destination] nvarchar(200) NULL,
-    [DISTANCE] decimal(18,4) NULL,
-    [expdate] datetime NULL,
-    [GID] varchar(36) NULL,
-    [HZSTATUS] int NULL,
-    [In_province] decimal(18,4) NULL,
-    [Paid_Amount_] decimal(18,4) NULL,
-    [Pay_Amount_2] decimal(18,4) NULL,
-    [Price_1] nvarchar(200) NULL,
-    [Price_2] nvarchar(200) NULL,
-    [tax] decimal(18,4) NULL,
-    [Tons] decimal(18,4) NULL,
-    [TruckNo] nvarchar(200) NULL
 )
 GO
 
@@ -486,28 +447,6 @@ CREATE TABLE [dbo].[tmswl_lk_cargo] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswl_lk_cargodo] (
-    [CARGOINFO_GID] varchar(36) NULL,
-    [CARGO_GID] varchar(36) NULL,
-    [DODATE] datetime NULL,
-    [GID] varchar(36) NULL,
-    [innum] decimal(18,4) NULL,
-    [outnum] decimal(18,4) NULL,
-    [PC_BILLNO] nvarchar(200) NULL,
-    [Point_GID] varchar(36) NULL,
-    [Remark] nvarchar(max) NULL,
-    [SEQUENCE] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_lk_cargoinfo] (
-    [CARGOINFO_GID] varchar(36) NULL,
-    [cargotype] nvarchar(200) NULL,
-    [gid] varchar(36) NULL,
-    [weight] decimal(18,4) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tmswl_lk_mccargo] (
     [CargoCount] decimal(18,4) NULL,
     [CARGOINFO_GID] varchar(36) NULL,
@@ -516,108 +455,6 @@ CREATE TABLE [dbo].[tmswl_lk_mccargo] (
     [POINT_GID] varchar(36) NULL,
     [sequence] int NULL,
     [sheetcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port] (
-    [drvcode] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_ctn] (
-    [drvcode] nvarchar(200) NULL,
-    [truckno] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_GJ] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_MovCtn] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_OTHER] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswl_port_RO] (
-    [drvcode] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswlbshead] (
-    [billno] nvarchar(200) NULL,
-    [containernos] nvarchar(200) NULL,
-    [custdate] datetime NULL,
-    [custname] nvarchar(200) NULL,
-    [detination] nvarchar(200) NULL,
-    [mblno] nvarchar(200) NULL,
-    [username] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[TMSWLDRIVER] (
-    [DRVCODE] nvarchar(200) NULL,
-    [DRVNAME] nvarchar(200) NULL,
-    [JZNO] nvarchar(200) NULL,
-    [ORGCODE] nvarchar(200) NULL,
-    [YEARCHECKDATE] datetime NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswlpchead] (
-    [ArriveDate] datetime NULL,
-    [billno] nvarchar(200) NULL,
-    [ChangedFuel] decimal(18,4) NULL,
-    [ContainerNo] nvarchar(200) NULL,
-    [ContainerQtySe] decimal(18,4) NULL,
-    [ContainerType] nvarchar(200) NULL,
-    [ContainerTypeSe] nvarchar(200) NULL,
-    [CustCode] nvarchar(200) NULL,
-    [CustName] nvarchar(200) NULL,
-    [DDCODE] nvarchar(200) NULL,
-    [DdName] nvarchar(200) NULL,
-    [DetiNationSe] nvarchar(200) NULL,
-    [DrvCode] nvarchar(200) NULL,
-    [DstAreaSe] nvarchar(200) NULL,
-    [EndPortDateSe] nvarchar(200) NULL,
-    [EtDateSe] nvarchar(200) NULL,
-    [ExpDate] datetime NULL,
-    [FactoryAddr] nvarchar(max) NULL,
-    [FactoryAddrSe] nvarchar(max) NULL,
-    [feestatus] int NULL,
-    [GID] varchar(36) NULL,
-    [ISBACK] decimal(18,4) NULL,
-    [isdouble] bit NULL DEFAULT (0),
-    [isend] bit NULL DEFAULT (0),
-    [ISPC] decimal(18,4) NULL,
-    [LinkManSe] nvarchar(200) NULL,
-    [LinkTelSe] nvarchar(200) NULL,
-    [MBLNO] nvarchar(200) NULL,
-    [MblNoSe] nvarchar(200) NULL,
-    [NoLoadMil] decimal(18,4) NULL,
-    [OverLoadMil] decimal(18,4) NULL,
-    [PC_BILLNO] nvarchar(200) NULL,
-    [PGID] varchar(36) NULL,
-    [RealFuel] nvarchar(200) NULL,
-    [RealMil] decimal(18,4) NULL,
-    [refbillno] nvarchar(200) NULL,
-    [RefBillNoSe] nvarchar(200) NULL,
-    [RtnYardCodeSe] nvarchar(200) NULL,
-    [RtnYardNameSe] nvarchar(200) NULL,
-    [TimeMark] nvarchar(200) NULL,
-    [TotalMil] decimal(18,4) NULL,
-    [TRUCKNO] nvarchar(200) NULL,
-    [VoyVeg] nvarchar(200) NULL,
-    [VoyVegSe] nvarchar(200) NULL,
-    [YardCodeSe] nvarchar(200) NULL,
-    [YardNameSe] nvarchar(200) NULL
 )
 GO
 
@@ -647,25 +484,13 @@ CREATE TABLE [dbo].[tmswltruck_month] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswlTruckFee] (
-    [AMOUNT] decimal(18,4) NULL,
-    [FEEDATE] datetime NULL,
-    [FEENAME] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [REMARK] nvarchar(max) NULL,
-    [TRUCKNO] nvarchar(200) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tSavings_card] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CARDNO] nvarchar(200) NULL,
     [CARDTYPE] nvarchar(200) NULL,
     [OP] nvarchar(200) NULL,
     [OWNGID] varchar(36) NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
-    [REMAIN] decimal(18,4) NULL
+    [ISDELETE] bit NULL DEFAULT (0)
 )
 GO
 
@@ -921,12 +746,7 @@ CREATE TABLE [dbo].[tValreRel_Port_FuelDate] (
     [FuelType] nvarchar(200) NULL,
     [FuelQty] decimal(18,4) NULL,
     [FuelDate] datetime NULL,
-    [AMOUNT] decimal(18,4) NULL,
-    [BEGINDATE] datetime NULL,
-    [DRVNAME] nvarchar(200) NULL,
-    [ENDDATE] datetime NULL,
-    [INSERTED] nvarchar(200) NULL,
-    [TT] nvarchar(200) NULL
+    [INSERTED] nvarchar(200) NULL
 )
 GO
 
@@ -1021,9 +841,9 @@ CREATE TABLE [dbo].[tValreRel_ZALDERENFuel] (
     [DRVCODE] nvarchar(200) NULL,
     [EXPDATE_BGN] nvarchar(200) NULL,
     [EXPDATE_END] nvarchar(200) NULL,
-    [REALFUEL] nvarchar(200) NULL,
+    [REALFUEL] decimal(18,4) NULL,
     [FUELPRICE] decimal(18,4) NULL,
-    [FUELPRICE_AGIO] nvarchar(200) NULL,
+    [FUELPRICE_AGIO] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL
 )
@@ -1176,7 +996,7 @@ CREATE TABLE [dbo].[tValreRelBulkHead] (
     [DumpPrice] decimal(18,4) NULL,
     [JZDATE] datetime NULL,
     [RPTDATE] datetime NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1227,7 +1047,7 @@ CREATE TABLE [dbo].[tValreRelCkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [CkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1281,7 +1101,7 @@ CREATE TABLE [dbo].[tValreRelDjHead] (
     [OneMil] decimal(18,4) NULL,
     [OverPNum] decimal(18,4) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1373,7 +1193,7 @@ CREATE TABLE [dbo].[tValreRelInsureHead] (
     [JzrCode] nvarchar(200) NULL,
     [JzrName] nvarchar(200) NULL,
     [RptDate] datetime NULL,
-    [TimeMark] nvarchar(200) NULL
+    [TimeMark] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1422,9 +1242,9 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [LinkMan] nvarchar(200) NULL,
     [DstArea] nvarchar(200) NULL,
     [DetiNation] nvarchar(200) NULL,
-    [ContainerQty] decimal(18,4) NULL,
-    [Ton] nvarchar(200) NULL,
-    [LoadCount] decimal(18,4) NULL,
+    [ContainerQty] decimal(18,4) NULL DEFAULT (0),
+    [Ton] decimal(18,4) NULL DEFAULT (0),
+    [LoadCount] decimal(18,4) NULL DEFAULT (0),
     [LoadPlace] nvarchar(200) NULL,
     [TruckSpec] nvarchar(200) NULL,
     [IsDouble] bit NULL DEFAULT (0),
@@ -1452,7 +1272,7 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [CustName] nvarchar(200) NULL,
     [CustLikeManName] nvarchar(200) NULL,
     [CustTel] nvarchar(200) NULL,
-    [RoadFee] decimal(18,4) NULL,
+    [RoadFee] decimal(18,4) NULL DEFAULT (0),
     [FactoryAddr] nvarchar(max) NULL,
     [DispatchName] nvarchar(200) NULL,
     [INVOICENO] nvarchar(200) NULL,
@@ -1464,22 +1284,22 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [OilUser] nvarchar(200) NULL,
     [DrvCode] nvarchar(200) NULL,
     [Mobile] nvarchar(200) NULL,
-    [RatedMil] decimal(18,4) NULL,
-    [RatedFuel] decimal(18,4) NULL,
-    [RealMil] decimal(18,4) NULL,
-    [RealFuel] decimal(18,4) NULL,
-    [NoLoadMil] decimal(18,4) NULL,
-    [OverLoadMil] decimal(18,4) NULL,
-    [AroundTon] decimal(18,4) NULL,
+    [RatedMil] decimal(18,4) NULL DEFAULT (0),
+    [RatedFuel] decimal(18,4) NULL DEFAULT (0),
+    [RealMil] decimal(18,4) NULL DEFAULT (0),
+    [RealFuel] decimal(18,4) NULL DEFAULT (0),
+    [NoLoadMil] decimal(18,4) NULL DEFAULT (0),
+    [OverLoadMil] decimal(18,4) NULL DEFAULT (0),
+    [AroundTon] decimal(18,4) NULL DEFAULT (0),
     [DdName] nvarchar(200) NULL,
     [BillStatus] nvarchar(200) NULL,
     [FeeStatus] int NULL,
-    [TotalMil] decimal(18,4) NULL,
+    [TotalMil] decimal(18,4) NULL DEFAULT (0),
     [EndPortDate] datetime NULL,
     [YardCode] nvarchar(200) NULL,
-    [ActualWeight] decimal(18,4) NULL,
+    [ActualWeight] decimal(18,4) NULL DEFAULT (0),
     [ContainerTypeSe] nvarchar(200) NULL,
-    [ContainerQtySe] decimal(18,4) NULL,
+    [ContainerQtySe] decimal(18,4) NULL DEFAULT (0),
     [VoyVegSe] nvarchar(200) NULL,
     [EtDateSe] nvarchar(200) NULL,
     [EndPortDateSe] nvarchar(200) NULL,
@@ -1491,12 +1311,12 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [RtnYardCode] nvarchar(200) NULL,
     [RtnYardCodeSe] nvarchar(200) NULL,
     [RtnYardNameSe] nvarchar(200) NULL,
-    [LoadFuel] decimal(18,4) NULL,
-    [NoLoadFuel] decimal(18,4) NULL,
+    [LoadFuel] decimal(18,4) NULL DEFAULT (0),
+    [NoLoadFuel] decimal(18,4) NULL DEFAULT (0),
     [BillRises1] nvarchar(200) NULL,
-    [ChangedMil] decimal(18,4) NULL,
-    [ChangedFuel] decimal(18,4) NULL,
-    [RunTimes] decimal(18,4) NULL,
+    [ChangedMil] decimal(18,4) NULL DEFAULT (0),
+    [ChangedFuel] decimal(18,4) NULL DEFAULT (0),
+    [RunTimes] decimal(18,4) NULL DEFAULT (0),
     [CustLikeManCode] nvarchar(200) NULL,
     [ArriveTime] datetime NULL,
     [ReturnTime] datetime NULL,
@@ -1508,12 +1328,12 @@ CREATE TABLE [dbo].[tValreRelPcHead] (
     [CustCode] nvarchar(200) NULL,
     [CutoffTime] datetime NULL,
     [isEnd] bit NULL DEFAULT (0),
-    [FuelPrice] decimal(18,4) NULL,
-    [ISPC] decimal(18,4) NULL,
-    [ISBACK] decimal(18,4) NULL,
+    [FuelPrice] decimal(18,4) NULL DEFAULT (0),
+    [ISPC] decimal(18,4) NULL DEFAULT (0),
+    [ISBACK] decimal(18,4) NULL DEFAULT (0),
     [FeeOpStatus] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [FUELAMOUNT] decimal(18,4) NULL,
+    [FUELAMOUNT] decimal(18,4) NULL DEFAULT (0),
     [oilticketno] nvarchar(200) NULL,
     [TimeMark] timestamp NOT NULL
 )
@@ -1529,7 +1349,7 @@ CREATE TABLE [dbo].[tValreRelRkBody] (
     [Spec] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
     [Volume] nvarchar(200) NULL,
-    [Unit] decimal(18,4) NULL,
+    [Unit] nvarchar(200) NULL,
     [PcNo] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
@@ -1551,7 +1371,7 @@ CREATE TABLE [dbo].[tValreRelRkHead] (
     [OrgName] nvarchar(200) NULL,
     [RkCount] decimal(18,4) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 
@@ -1763,7 +1583,7 @@ CREATE TABLE [dbo].[tValreRelTyreRepHead] (
     [RepCode] nvarchar(200) NULL,
     [RepName] nvarchar(200) NULL,
     [Remark] nvarchar(max) NULL,
-    [TIMEMARK] nvarchar(200) NULL
+    [TIMEMARK] decimal(18,4) NULL DEFAULT (0)
 )
 GO
 

@@ -1,0 +1,931 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Group J: the truck fleet screens of TruckMng (stores, repairs, tyres, mileage, drivers,
+    /// insurers, teams, distances...), each reached from its menu entry, with rows entered through
+    /// its own data actions and checked in the list and in the tables.
+    /// </summary>
+    public class GroupJTests
+    {
+        static string List(MvcJob job, string condition)
+        {
+            return job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition);
+        }
+
+        /// <summary>A serial number that no row of the table has yet (the screens give SerialNo themselves).</summary>
+        static int NextSerial(string table)
+        {
+            return Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(MAX(SerialNo), 0) + 1 FROM " + table));
+        }
+
+        static int Count(string sql, params object[] values)
+        {
+            return Convert.ToInt32(WebSession.Scalar(sql, values));
+        }
+
+        static string BillNoOf(string json)
+        {
+            return System.Text.RegularExpressions.Regex.Match(json, "\"BillNo\":\\s*\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        /// <summary>Saves a bill (a head and its rows) as its edit form does, and gives back the number the screen gave it.</summary>
+        static string SaveBill(MvcJob job, string head, string body)
+        {
+            string saved = job.Call("Save", "opstatus", "add", "data", head, "body", body, "delbody", "[]");
+            Assert.Matches("\"Success\":\\s*true", saved);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void RepairStandardIsSavedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfBzWx");
+            string code = WebSession.Unique("JW");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"WxLxCode\":\"" + code + "\",\"WxLxName\":\"二级保养\",\"FyTotal\":500}"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"WxLxCode\":\"" + code + "\",\"WxLxName\":\"三级保养\",\"FyTotal\":800}"));
+            string list = List(job, "WxLxCode='" + code + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("三级保养", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"WxLxCode\":\"" + code + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfBzWx WHERE WxLxCode = @p0", code));
+        }
+
+        [Fact]
+        public void SparePartFileIsSavedWithItsUnitListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsTruckPlu");
+            string plu = WebSession.Unique("JP");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"PluCode\":\"" + plu + "\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Spec\":\"4L\",\"Price\":120}");
+            Assert.Contains("\"Success\": true", saved);
+            string list = List(job, "PluCode='" + plu + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"Unit\": \"桶\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"PluCode\":\"" + plu + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsTruckPlu WHERE PluCode = @p0", plu));
+        }
+
+        [Fact]
+        public void PartsStockInIsSavedWithItsRowsAndItsBatchTakesThePrice()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string pcNo = WebSession.Unique("JPC");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\"}",
+                "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"JhCount\":4,\"JhTotal\":50,\"PcNo\":\"" + pcNo + "\"}]");
+            Assert.StartsWith("JH", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            string rows = job.Call("GetBodyList", "billno", billNo);
+            Assert.Contains("\"JhCount\": 4", rows);
+            Assert.Contains("\"Unit\": \"桶\"", rows);
+
+            // the batch of the part that came in (MsJhSparepart) shows the price of its stock-in row
+            var batch = new MvcJob("TruckMng/MsJhSparepart");
+            string saved = batch.Call("Save", "opstatus", "add", "data", "{\"PcNo\":\"" + pcNo + "\",\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"JhBillNo\":\"" + billNo + "\",\"RealMil\":100}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            Assert.Contains("\"FPrice\": 12.5", saved);
+            Assert.Contains("\"TotalProperty\": 1", List(batch, "PcNo='" + pcNo + "'"));
+            Assert.Contains("\"Success\": true", batch.Call("Delete", "data", "{\"PcNo\":\"" + pcNo + "\"}"));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfJhBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void PartsIssueIsSavedWithItsRowsListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfLy");
+            string truckNo = WebSession.Unique("J沪");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"TruckNo\":\"" + truckNo + "\"}",
+                "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"LyCount\":2,\"LyTotal\":25}]");
+            Assert.StartsWith("LY", billNo);
+            Assert.Contains("\"total\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"LyCount\": 2", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfLyHead WHERE BillNo = @p0", billNo));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfLyBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void PartsPurchaseIsSavedWithItsRowsListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/KfCg");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\"}", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5,\"CgCount\":2}]");
+            Assert.StartsWith("CG", billNo);
+            Assert.Contains("\"totalCount\":1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"PluCode\":\"JP1\"", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\":true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tKfCgBody WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void StockOutAndStockInBillsAreSavedWithTheirRowsAndDeleted()
+        {
+            foreach (string screen in new[] { "ValreRelCk", "ValreRelRk" })
+            {
+                var job = new MvcJob("TruckMng/" + screen);
+                string billNo = SaveBill(job, "{\"BillNo\":\"*\"}", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5}]");
+                Assert.StartsWith(screen == "ValreRelCk" ? "CK" : "RK", billNo);
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                Assert.Contains("\"PluName\": \"机油\"", job.Call("GetBodyList", "billno", billNo));
+                Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM t" + screen + "Body WHERE BillNo = @p0", billNo));
+            }
+        }
+
+        [Fact]
+        public void BulkCargoBillIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBulk");
+            string cust = WebSession.Unique("客户");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"CustName\":\"" + cust + "\"}", "[]");
+            Assert.StartsWith("SH", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelBulkHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void FleetTruckIsSavedLoadedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/WlTruck");
+            string truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\":true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckSpec\":\"20T\",\"TruckType\":\"1\"}"));
+            Assert.Contains("\"totalCount\":1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"TruckSpec\":\"20T\"", job.Call("GetData", "handle", "edit", "condition", "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"Success\":true", job.Call("Delete", "data", "{\"TruckNo\":\"" + truckNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tWlTruck WHERE TruckNo = @p0", truckNo));
+        }
+
+        [Fact]
+        public void InsurerIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelInsureLtd");
+            string code = WebSession.Unique("JI");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"Code\":\"" + code + "\",\"Name\":\"平安保险\"}"));
+            Assert.Contains("\"Success\": false", job.Call("Save", "opstatus", "add", "data", "{\"Code\":\"" + code + "\",\"Name\":\"重复\"}"));
+            Assert.Contains("平安保险", List(job, "Code='" + code + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"Code\":\"" + code + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelInsureLtd WHERE Code = @p0", code));
+        }
+
+        [Fact]
+        public void DriverIsSavedInTheUsersCompanyListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDriver");
+            string code = WebSession.Unique("JD");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"DrvCode\":\"" + code + "\",\"DrvName\":\"张三\",\"Mobile\":\"13800000000\"}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            string list = List(job, "DrvCode='" + code + "'");
+            Assert.Contains("\"totalProperty\": 1", list);
+            string gid = (string)WebSession.Scalar("SELECT GID FROM tValreRelDriver WHERE DrvCode = @p0", code);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalProperty\": 0", List(job, "DrvCode='" + code + "'"));
+        }
+
+        [Fact]
+        public void MileageIsSavedSummedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsMlieage");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tMsMlieage");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"RptDate\":\"2026-12-01\",\"TotalMil\":1000,\"HeavyMileage\":600,\"EmptyMileage\":400}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"totalCount\": 1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"TotalMil\": 1000", job.Call("GetDataSum", "handle", "edit", "condition", "TruckNo='" + truckNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsMlieage WHERE TruckNo = @p0", truckNo));
+        }
+
+        [Fact]
+        public void TyreRepairIsSavedInTheUsersCompanyAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreWx");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tValreRelTyreWx");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"JT1\",\"PluCode\":\"JP1\",\"WxTotal\":80,\"WxDate\":\"2026-12-01\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"TotalCount\": 1", list);
+            Assert.Contains("\"WxTotal\": 80", list);
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelTyreWx WHERE SerialNo = @p0", serial));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"TotalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void TyreFileIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreAcc");
+            string truckNo = WebSession.Unique("J沪");
+            int serial = NextSerial("tValreRelTyreAcc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"JT1\",\"PluCode\":\"JP1\",\"TyrePos\":\"1\",\"UseDate\":\"2026-12-01\",\"PlanMil\":100000}"));
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"PlanMil\": 100000", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void CityDistanceIsAddedListedByItsConditionAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/CityDistance");
+            string id = WebSession.Unique("JC"), name = WebSession.Unique("城");
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"id\":\"\",\"NAME\":\"" + name + "\",\"DISTANCE\":\"100\",\"PAY_DISTANCE\":\"90\",\"IN_PROVINCE\":\"1\",\"AREANAME\":\"华东\"}]", "ProjectDelBody", "[]"));
+            WebSession.Execute("UPDATE City_Distance SET id = @p0 WHERE NAME = @p1", id, name);
+            string list = List(job, "NAME='" + name + "'");
+            Assert.Contains("\"RecordCount\": 1", list);
+            Assert.Contains("\"IN_PROVINCE_REF\": \"省内\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"id\":\"" + id + "\",\"NAME\":\"" + name + "\",\"DISTANCE\":\"120\",\"IN_PROVINCE\":\"0\"}]", "ProjectDelBody", "[]"));
+            Assert.Contains("省外", List(job, "NAME='" + name + "'"));
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/CityDistance/Save", new System.Collections.Generic.Dictionary<string, string> { { "ProjectDelBody", "[{\"id\":\"" + id + "\"}]" } }));
+            Assert.Contains("\"RecordCount\": 0", List(job, "NAME='" + name + "'"));
+        }
+
+        [Fact]
+        public void TruckTeamIsSavedAndTakesATruck()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruckTeam");
+            string gid = Guid.NewGuid().ToString(), team = WebSession.Unique("队");
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"GID\":\"" + gid + "\",\"TEAMNAME\":\"" + team + "\",\"ORGCODE\":\"DEMO\"}]", "ProjectDelBody", "[]"));
+            Assert.Contains("\"TEAMNAME\": \"" + team + "\"", List(job, "TEAMNAME='" + team + "'"));
+
+            string truckNo = WebSession.Unique("J沪");
+            job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[]" }, { "delbody", "[]" }, { "Cardbody", "[]" }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } });
+            Assert.Contains("\"totalCount\": 1", job.Call("AddTeamTruck", "TEAMGID", gid, "TRUCKNO", truckNo));
+            Assert.Equal(gid, WebSession.Scalar("SELECT TEAMGID FROM tValreRelTruck WHERE TruckNo = @p0", truckNo));
+            job.Call("DelTeamTruck", "TRUCKNO", truckNo);
+            Assert.Equal("", WebSession.Scalar("SELECT TEAMGID FROM tValreRelTruck WHERE TruckNo = @p0", truckNo));
+        }
+        [Fact]
+        public void TruckRepairIsSavedWithItsItemsAndPartsAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsKfWx");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"TruckNo\":\"" + truckNo + "\"}",
+                "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"WxLxCode\":\"JW1\",\"FyTotal\":100}]", "delbody", "[]",
+                "bodyplu", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\"}]", "delbodyplu", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Contains("\"TotalProperty\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"WxLxCode\": \"JW1\"", job.Call("GetBodyList", "billno", billNo));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM tMsKfWxPlu WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsKfWxHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void StockRowIsSavedInTheUsersCompanyListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsKc");
+            int serial = NextSerial("tMsLsKc");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"JxCount\":5,\"JxTotal\":60}");
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"total\": 1", list);
+            Assert.Contains("\"JxCount\": 5", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Contains("\"total\": 0", List(job, "SerialNo=" + serial));
+        }
+
+        [Fact]
+        public void StockBatchRowIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsKcPc");
+            int serial = NextSerial("tMsLsKcPc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"PcNo\":\"JPC9\",\"Unit\":\"桶\"}"));
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"PcNo\": \"JPC9\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsLsKcPc WHERE SerialNo = @p0", serial));
+        }
+
+        [Fact]
+        public void PartsLedgerRowIsSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/MsLsPluAcc");
+            int serial = NextSerial("tMsLsPluAcc");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"CkCode\":\"CK1\",\"PluCode\":\"JP1\",\"TzType\":\"1\",\"BillNo\":\"JH1\",\"JxFsCount\":5}"));
+            string list = List(job, "SerialNo=" + serial);
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"JxFsCount\": 5", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"SerialNo\":" + serial + "}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tMsLsPluAcc WHERE SerialNo = @p0", serial));
+        }
+
+        [Fact]
+        public void ShortHaulBillIsNumberedSavedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDj");
+            string cust = WebSession.Unique("客户");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"CustName\":\"" + cust + "\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.StartsWith("DJ", billNo);
+            Assert.Contains("\"OrgCode\": \"DEMO\"", saved);
+            Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelDjHead WHERE BillNo = @p0", billNo));
+        }
+        static string SaveBusinessBill(MvcJob job, string screen, string mblNo)
+        {
+            string saved = job.Web.Post("TruckMng/" + screen + "/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + mblNo + "\",\"DstArea\":\"上海\"}" },
+                { "ctnbody", "[{\"BillNo\":\"\",\"SerialNo\":1,\"ContainerType\":\"R1GP\",\"ContainerQty\":1,\"ContainerNo\":\"" + mblNo + "C\"}]" },
+                { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } });
+            Assert.Contains("\"Success\": true", saved);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void FeeAuditListsABusinessBillAndLocksItOnlyWhenItsFeesArePassed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBsAudit");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            Assert.StartsWith("TMSBS", gid);
+
+            string list = List(job, "BsBillNo='" + billNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"ContainerNos\": \"" + mblNo + "C\"", list);
+            Assert.Contains("\"BillType\": \"0\"", list);
+
+            string bill = "[{\"BillType\":\"0\",\"BillNo\":\"" + billNo + "\",\"BsBillNo\":\"" + billNo + "\"}]";
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), gid);
+            string refused = job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1");
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("费用没有全部审核通过", refused);
+
+            WebSession.Execute("UPDATE ch_fee SET FeeStatus = 0 WHERE BsNo = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1"));
+            Assert.Equal("1", WebSession.Scalar("SELECT BillStatus FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+        }
+
+        [Fact]
+        public void ContractBusinessBillIsSavedListedAndPrintedOnlyWhenItsFeesArePassed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs_HT");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs_HT", mblNo);
+            Assert.StartsWith("HTTD", billNo);
+            Assert.Contains("\"totalCount\": 1", List(job, "MblNo='" + mblNo + "'"));
+            Assert.Contains(mblNo + "C", job.Call("GetCtnBodyList", "billno", billNo));
+
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"success\": true", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), gid);
+            Assert.Contains("\"success\": false", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+        }
+        static void SaveTruck(MvcJob job, string truckNo, string cards)
+        {
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[]" }, { "delbody", "[]" }, { "Cardbody", cards }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } }));
+        }
+
+        [Fact]
+        public void FuelCardOfATruckTakesTopUpsAndFillsAndShowsWhatRemains()
+        {
+            var job = new MvcJob("TruckMng/Card");
+            string truckNo = WebSession.Unique("J沪"), card = Guid.NewGuid().ToString();
+            SaveTruck(job, truckNo, "[{\"GID\":\"" + card + "\",\"CARDNO\":\"YK001\",\"CARDTYPE\":\"1\",\"OWNGID\":\"\"}]");
+            Assert.Contains("\"CARDNO\": \"YK001\"", job.Call("GetDataList", "OWNGID", truckNo));
+
+            job.Call("DealCard", "BILLNO", "PC1", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "充值", "Innum", "500", "Outnum", "0");
+            job.Call("DealCard", "BILLNO", "PC2", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "加油", "Innum", "0", "Outnum", "120");
+            job.Call("DealCard", "BILLNO", "PC2", "OWNID", truckNo, "CARDTYPE", "1", "Operate", "加油", "Innum", "0", "Outnum", "100");
+            Assert.Contains("\"data\": \"400", job.Call("GetCardRemain", "OWNID", truckNo, "CARDTYPE", "1"));
+            Assert.Contains("\"REMAIN\": \"400", job.Call("GetDataList", "OWNGID", truckNo));
+            Assert.Contains("\"totalProperty\": 2", job.Call("GetUseList", "CARDGID", card));
+            Assert.Contains("\"data\": \"2\"", job.Call("SearchCardUse", "GID", card));
+
+            string use = (string)WebSession.Scalar("SELECT GID FROM tCard_Use WHERE CARDGID = @p0 AND BILLNO = 'PC2'", card);
+            Assert.Contains("\"data\": 1", job.Call("DeleteCardUse", "GID", use));
+            Assert.Contains("\"data\": 1", job.Call("DeleteCard", "GID", card));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tSavings_card WHERE GID = @p0", card));
+        }
+
+        [Fact]
+        public void TruckFeeIsCreatedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruckFee");
+            string truckNo = WebSession.Unique("J沪");
+            SaveTruck(job, truckNo, "[]");
+            string created = job.Call("CreateTruckFee", "data", "{\"TruckNo\":\"" + truckNo + "\",\"FeeDate\":\"2026-12-01 00:00:00\",\"FeeName\":\"路桥费\",\"Amount\":150}");
+            Assert.Contains("\"Amount\": \"150", created);
+            string gid = System.Text.RegularExpressions.Regex.Match(created, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("\"Amount\": \"180", job.Call("SaveTruckFee", "data", "{\"GID\":\"" + gid + "\",\"TruckNo\":\"" + truckNo + "\",\"FeeDate\":\"2026-12-02\",\"FeeName\":\"路桥费\",\"Amount\":180}"));
+            Assert.Contains("\"totalCount\": 1", List(job, "TruckNo='" + truckNo + "'"));
+            Assert.Contains("路桥费", job.Call("GetData", "condition", "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteTruckFee", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "TruckNo='" + truckNo + "'"));
+        }
+
+        [Fact]
+        public void GpsAndMonitorPointScreensOpenFromTheMenu()
+        {
+            var gps = new MvcJob("TruckMng/GPSLocation");
+            foreach (string view in new[] { "Edit", "IndexTyre", "EditTyre" })
+                Assert.Contains("GPSLocation - " + view, gps.Web.Get("TruckMng/GPSLocation/" + view));
+            var point = new MvcJob("TruckMng/ValreRel_LK_Point");
+            Assert.Contains("ValreRel_LK_Point - Edit", point.Web.Get("TruckMng/ValreRel_LK_Point/Edit"));
+        }
+        /// <summary>A business bill with one dispatch, whose fees are a land freight of 800 to receive and fuel of 300 to pay.</summary>
+        static string DispatchWithFees(MvcJob job, string mblNo)
+        {
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            string saved = job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪R1\",\"ContainerType\":\"R1GP\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-05\"}" },
+                { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } });
+            Assert.Contains("\"Success\": true", saved);
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", BillNoOf(saved));
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, '陆运费', 800)", Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 2, '油费', 300)", Guid.NewGuid().ToString(), gid);
+            return BillNoOf(saved);
+        }
+
+        [Fact]
+        public void ProfitReportShowsEachDispatchsReceivablesPayablesAndProfit()
+        {
+            var job = new MvcJob("TruckMng/RPT_zb_lrbb");
+            string mblNo = WebSession.Unique("JMBL");
+            string pcNo = DispatchWithFees(job, mblNo);
+            string report = List(job, "h.mblno='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Contains("\"billno\": \"" + pcNo + "\"", report);
+            Assert.Contains("\"ys\": \"800", report);
+            Assert.Contains("\"yf\": \"300", report);
+            Assert.Contains("\"lr\": \"500", report);
+            Assert.Contains("\"ContainerType\": \"20GP\"", report);
+            Assert.Contains("\"success\": true", job.Call("GetDept", "condition", ""));
+        }
+
+        [Fact]
+        public void LandFreightReportSumsTheAuditedFeesOfACustomersDispatches()
+        {
+            var job = new MvcJob("TruckMng/RPT_ly");
+            string mblNo = WebSession.Unique("JMBL");
+            DispatchWithFees(job, mblNo);
+            string report = List(job, "N.MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Contains("\"CUSTOMERNAME\": \"测试客户\"", report);
+            Assert.Contains("\"lyf\": \"800", report);
+            Assert.Contains("\"zf\": \"300", report);
+            Assert.Contains("\"zong\": \"1100", report);
+        }
+        /// <summary>Two transfers of one truck on one day to one destination, as the Excel import of the screen enters them (status 1, entered).</summary>
+        static string[] Transfers(string truckNo)
+        {
+            var gids = new[] { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            for (int i = 0; i < 2; i++)
+                WebSession.Execute("INSERT INTO tValreRel_HH_ZY (GID, OrgCode, Destination, ExpDate, TruckNo, ContractNo, MBLNO, Tons, Amount_1, Amount_2, Paid_Amount_1, Paid_Amount_2, HZSTATUS, In_Province, Distance, Pay_Distance)"
+                    + " VALUES (@p0, 'DEMO', N'苏州', '2026-12-03', @p1, @p2, @p3, @p4, @p5, @p6, 0, 0, 1, 1, 100, 100)", gids[i], truckNo, "HT" + i, "M" + i, 10 - 5 * i, 1000 - 500 * i, 600 - 300 * i);
+            return gids;
+        }
+
+        [Fact]
+        public void TransfersAreListedGroupedSubmittedAndSettledInTurn()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 2", list);
+            Assert.Contains("\"Remain_Amount_1\": \"1000", list);
+            string grouped = job.Call("GetDataList_2", "start", "0", "limit", "20", "sort", "", "condition", "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"ContractNo\": \"HT0,HT1\"", grouped);
+            Assert.Contains("\"Amount_1\": \"1500", grouped);
+
+            string all = "'" + gids[0] + "','" + gids[1] + "'";
+            job.Call("Submit", "GIDList", all);
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM tValreRel_HH_ZY WHERE TruckNo = @p0 AND HZSTATUS = 2", truckNo));
+
+            // 1200 received: the older bills first, the first in full, the rest on the second
+            Assert.Contains("\"Success\": true", job.Call("SetSettlement", "GIDList", all, "Amount_Settlement", "1200", "Type", "1"));
+            Assert.Equal(1000m, WebSession.Scalar("SELECT Paid_Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            Assert.Equal(200m, WebSession.Scalar("SELECT Paid_Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+
+            string row = "{\"GID\":\"" + gids[0] + "\",\"OrgCode\":\"DEMO\",\"Destination\":\"苏州\",\"ExpDate\":\"2026-12-03\",\"TruckNo\":\"" + truckNo + "\",\"ContractNo\":\"HT0\",\"MBLNO\":\"M0\",\"Tons\":\"12\",\"Amount_1\":\"1000\",\"Amount_2\":\"600\",\"Remark\":\"改吨位\"}";
+            Assert.Contains("\"Success\": true", job.Call("Save", "body", "[" + row + "]", "delbody", "[]"));
+            Assert.Equal(12m, WebSession.Scalar("SELECT Tons FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+        }
+
+        [Fact]
+        public void TransferAuditPassesOnlySubmittedTransfersAndRejectsThem()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY_Audit");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            string first = "'" + gids[0] + "'", second = "'" + gids[1] + "'";
+            job.Call("Audit", "GIDList", first);
+            Assert.Equal(1, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+
+            job.Call("Submit", "GIDList", first + "," + second);
+            job.Call("Audit", "GIDList", first);
+            job.Call("Reject", "GIDList", second);
+            Assert.Equal(0, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            Assert.Equal(6, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+            Assert.Contains("\"totalProperty\": 2", List(job, "TruckNo='" + truckNo + "'"));
+        }
+        [Fact]
+        public void DispatchGridNumbersNewRowsAndTheOperationReportShowsThem()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadEdit");
+            string mblNo = WebSession.Unique("JMBL");
+            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪E1\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-06T08:00:00\",\"CustomerName\":\"客户A\",\"OrgCode\":\"X\"}";
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[" + row + "]"));
+            string list = List(job, "MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalProperty\": 1", list);
+            Assert.Contains("\"GId\": \"PC_", list);
+            Assert.Contains("\"PCSTATUSREF\": \"派车\"", list);
+            string billNo = BillNoOf(list);
+            Assert.StartsWith("PC", billNo);
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            string changed = row.Replace("\"BillNo\":\"*\"", "\"BillNo\":\"" + billNo + "\",\"GId\":\"" + WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo) + "\"").Replace("J沪E1", "J沪E2");
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[" + changed + "]"));
+            Assert.Equal("J沪E2", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            var report = new MvcJob("TruckMng/MsRptPcHeadOperate");
+            string rows = report.Call("QryData_ZALDEREN", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + mblNo + "'");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("\"TruckNo\": \"J沪E2\"", rows);
+        }
+
+        [Fact]
+        public void DispatchQueryShowsTheDispatchesOfItsKindWithTheirBusinessBill()
+        {
+            var job = new MvcJob("TruckMng/MsRptPcHeadQry");
+            string mblNo = WebSession.Unique("JMBL");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            foreach (string bsType in new[] { "7", "1" })
+                Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                    { "opstatus", "add" }, { "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪Q" + bsType + "\",\"BsType\":" + bsType + ",\"MblNo\":\"" + mblNo + "\"}" },
+                    { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+            string rows = job.Call("QryData", "start", "0", "limit", "20", "sort", "", "condition", "A.MblNo='" + mblNo + "'");
+            Assert.Contains("\"sum\": 1", rows);
+            Assert.Contains("J沪Q7", rows);
+            Assert.Contains("测试客户", rows);
+        }
+        [Fact]
+        public void FleetCheckOfAccountsSumsTheFreightAndOtherFeesPerBillAndPerDispatch()
+        {
+            var job = new MvcJob("TruckMng/ValreRelCheckAcc");
+            string mblNo = WebSession.Unique("JMBL");
+            string pcNo = DispatchWithFees(job, mblNo);
+            WebSession.Execute("UPDATE ch_fee SET Settlement = 500 WHERE FeeName = '陆运费' AND BsNo = (SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0)", pcNo);
+
+            string bills = List(job, "MblNo='" + mblNo + "'");
+            Assert.Contains("\"totalCount\": 2", bills);
+            Assert.Contains("\"Freight\": 800", bills);
+            Assert.Contains("\"Settlement\": 500", bills);
+            Assert.Contains("\"ExtrasFee\": 300", bills);
+
+            Assert.Contains("ValreRelCheckAcc - PcIndex", job.Web.Get("TruckMng/ValreRelCheckAcc/PcIndex"));
+            string dispatches = job.Call("GetDataPcList", "start", "0", "limit", "20", "sort", "", "condition", "PcBillNo='" + pcNo + "' and FeeType=1");
+            Assert.Contains("\"totalCount\": 1", dispatches);
+            Assert.Contains("\"WTDW\": \"测试客户\"", dispatches);
+            Assert.Contains("\"TruckNo\": \"J沪R1\"", dispatches);
+            Assert.Contains("\"Freight\": 800", dispatches);
+        }
+        [Fact]
+        public void ShortHaulDispatchIsSavedListedAndReckonsItsFuelFromTheTrucksNorm()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDjPc");
+            string truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[{\"TruckNo\":\"\",\"SerialNo\":1,\"LoadType\":\"1\",\"FuelTotal\":30,\"FuelPrice\":7}]" }, { "delbody", "[]" },
+                { "Cardbody", "[]" }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } }));
+            // loaded: 100 km x 20 t x 7 / 1000 + 100 km x 30 / 100
+            Assert.Contains("\"data\": 44.0", job.Call("GetTruckFuel", "truckNo", truckNo, "loadType", "1", "ton", "20", "mil", "100"));
+
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"NoLoadMil\":40,\"OverLoadMil\":60,\"FuelQty\":44}",
+                "poundbody", "[]", "pounddelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Equal(100m, WebSession.Scalar("SELECT TotalMil FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            string list = List(job, "BillNo='" + billNo + "'");
+            Assert.Contains("\"total\": 1", list);
+            Assert.Contains("\"TruckNo\": \"" + truckNo + "\"", list);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+        }
+        [Fact]
+        public void BulkDispatchIsNumberedWithItsFuelTicketListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBulkPc");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"CustomerName\":\"散货客户\"}",
+                "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"DepartureDate\":\"2026-12-07T00:00:00\"}]", "delbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.StartsWith("PC", billNo);
+            Assert.StartsWith("YP", (string)WebSession.Scalar("SELECT oilticketno FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"count\": 1", List(job, "BillNo='" + billNo + "'"));
+            Assert.Contains("\"SerialNo\": 1", job.Call("GetBodyList", "billno", billNo));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+        }
+        [Fact]
+        public void MonthlyTruckAccountsListWithTheirDriversName()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_IxridexMain");
+            string drvCode = WebSession.Unique("JD"), truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelDriver/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"DrvCode\":\"" + drvCode + "\",\"DrvName\":\"李四\"}" } }));
+            // a month's row as the screen's Excel import enters it
+            WebSession.Execute("INSERT INTO tmswl_IxridexMain (GID, ACCDATE, TruckNo, DrvCode, TotalMil, FuelAmount) VALUES (@p0, '2026-12', @p1, @p2, 1000, 3000)", Guid.NewGuid().ToString(), truckNo, drvCode);
+            string list = List(job, "TruckNo='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"DrvName\": \"李四\"", list);
+            Assert.Contains("\"FuelAmount\": \"3000", list);
+        }
+        [Fact]
+        public void WaybillDispatchIsCreatedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Ixridex");
+            string mblNo = WebSession.Unique("JWB");
+            string created = job.Call("CreatePC", "data", "{\"TruckNo\":\"J沪W1\",\"CustName\":\"运单客户\",\"ArriveDate\":\"2026-12-08T00:00:00\",\"MblNo\":\"" + mblNo + "\"}");
+            Assert.Contains("\"Success\": true", created);
+            string billNo = BillNoOf(created);
+            Assert.Equal(billNo, WebSession.Scalar("SELECT RefBillNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            Assert.Contains("\"totalCount\": 1", List(job, "MblNo='" + mblNo + "'"));
+
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"TruckNo\": \"J沪W2\"", job.Call("SavePC", "data", "{\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\",\"TruckNo\":\"J沪W2\",\"MblNo\":\"" + mblNo + "\"}"));
+            Assert.Equal("J沪W2", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+
+            Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "MblNo='" + mblNo + "'"));
+        }
+        [Fact]
+        public void PortFuelOfATruckIsEnteredAndPricedByTheDaysPrice()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port_FuelTruckList");
+            string truckNo = WebSession.Unique("J沪"), drvCode = WebSession.Unique("JD");
+            job.Web.Post("TruckMng/ValreRelDriver/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"DrvCode\":\"" + drvCode + "\",\"DrvName\":\"王五\"}" } });
+            // a day that has no price yet (one price a day and fuel type)
+            string day = Convert.ToDateTime(WebSession.Scalar("SELECT DATEADD(day, 1, ISNULL(MAX(FuelDate), '2026-01-01')) FROM tValreRel_Port_FuelPrice")).ToString("yyyy-MM-dd");
+            string fuel = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"TRUCKNO\":\"" + truckNo + "\",\"DRVCODE\":\"" + drvCode + "\",\"FuelType\":\"柴油\",\"FuelQty\":\"100\",\"FuelDate\":\"" + day + "\"}]";
+            string price = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"FuelDate\":\"" + day + "\",\"FuelType\":\"柴油\",\"Price\":\"7.5\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}]";
+            // the screen saves one grid at a time: the trucks' fuel, then the day's prices
+            Assert.Contains("\"Success\": true", job.Call("SaveFuelDate", "FuelDate", fuel));
+            Assert.Contains("\"Success\": true", job.Call("SaveFuelDate", "FuelPrice", price));
+
+            string days = job.Call("GetFuelDate", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", days);
+            Assert.Contains("王五", days);
+            string trucks = job.Call("GetFuelTruckList", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"totalCount\": 1", trucks);
+            Assert.Contains("750", trucks);
+        }
+        [Fact]
+        public void PortContainerWorkIsNumberedSavedWithItsTrucksAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port");
+            string truckNo = WebSession.Unique("J沪");
+            string saved = job.Call("SaveCtn", "opstatus", "add", "data", "{\"GID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\"}",
+                "Ctn", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Ctn20\":\"2\",\"TEU\":2,\"Amount_1\":300}]", "CtnDel", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"BODYTYPE_REF\": \"集装箱\"", saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("GQ", gid);
+
+            Assert.Contains("\"total\": 1", List(job, "P.TRUCKNO='" + truckNo + "'"));
+            string trucks = job.Call("GetCtn", "start", "0", "limit", "20", "sort", "", "GID", gid);
+            Assert.Contains("\"total\": 1", trucks);
+            Assert.Contains("\"LINKID\": \"" + gid + "\"", trucks);
+            Assert.Contains("\"Amount_1\": \"300", trucks);
+
+            Assert.Contains("\"Success\": true", job.Call("SaveCtn", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\",\"REMARK\":\"夜班\"}", "Ctn", "[]", "CtnDel", "[]"));
+            Assert.Contains("夜班", job.Call("GetData", "handle", "edit", "condition", "P.GID='" + gid + "'"));
+        }
+        [Fact]
+        public void FleetFuelBillWeighsTheFillsTakenAgainstTheRatedFuelOfItsDispatches()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_ZALDEREN_FuelTruckList");
+            string truckNo = WebSession.Unique("J沪");
+            // a dispatch of the truck with 50 l rated for 200 loaded km
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelDjPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"ExpDate\":\"2026-12-11\",\"RatedFuel\":50,\"OverLoadMil\":200}" },
+                { "poundbody", "[]" }, { "pounddelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE_BGN\":\"2026-12-11\",\"EXPDATE_END\":\"2026-12-11\",\"FUELPRICE\":\"5\",\"FUELPRICE_AGIO\":\"4\",\"REALFUEL\":\"0\",\"AMOUNT\":\"0\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("JY", gid);
+            Assert.Contains("\"RATEDFUEL\": \"50", saved);
+            Assert.Contains("\"FUELRATE\": \"25", saved);
+
+            // a fill of 40 l from the fuel card import, taken into the bill
+            string fill = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO tValreRel_FuelDateInput (GID, CH, FUEL, JYTIME, BSNO) VALUES (@p0, @p1, 40, '2026-12-11', '')", fill, truckNo);
+            Assert.Contains("\"totalCount\": 1", job.Call("GetFuelDateInputList", "start", "0", "limit", "20", "sort", "", "condition", "CH='" + truckNo + "'"));
+            Assert.Contains("\"Success\": true", job.Call("AddZALDERENFuel", "GID", gid, "GIDList", fill));
+            string bill = List(job, "GID='" + gid + "'");
+            Assert.Contains("\"REALFUEL\": \"40", bill);
+            Assert.Contains("\"AMOUNT\": \"40", bill);       // (50 - 40) x 4
+            Assert.Contains("\"SAVEAMOUNT\": \"10", bill);   // (5 - 4) x (50 - 40)
+
+            // a fill in a bill is not deleted as an import; out of it, it is
+            Assert.Contains("\"Success\": false", job.Call("DeleteDetail", "FuelDateInputList", fill));
+            Assert.Contains("\"Success\": true", job.Call("DelZALDERENFuel", "GID", gid, "GIDList", fill));
+            Assert.Contains("\"REALFUEL\": \"0", List(job, "GID='" + gid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "FuelDateInputList", fill));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Contains("\"totalCount\": 0", List(job, "GID='" + gid + "'"));
+        }
+        [Fact]
+        public void MonthlyFleetReportIsStartedSavedWithItsTrucksAndDeleted()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("TruckMng/TMSRPT/MONTH_Index"));
+            Func<string, string[], string> call = (action, fields) =>
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("TruckMng/TMSRPT/" + action, form);
+            };
+
+            string fresh = call("MONTH_GetData", new[] { "handle", "add", "condition", "" });
+            Assert.Contains("\"OP\": \"管理员\"", fresh);
+            string gid = System.Text.RegularExpressions.Regex.Match(fresh, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            string head = "{\"GID\":\"" + gid + "\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"EXPDATEBGN\":\"2026-12-01\",\"EXPDATEEND\":\"2026-12-31\",\"FUELPRICE\":\"7\",\"OP\":\"管理员\"}";
+            string truck = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"TRUCKNO\":\"J沪M1\",\"TEU\":\"10\",\"OVERLOADMIL\":\"1000\",\"AMOUNT\":\"5000\"}]";
+            string saved = call("Save", new[] { "opstatus", "add", "data", head, "body", truck, "delbody", "[]" });
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Contains("\"EXPDATEEND\": \"2026-12-31\"", saved);
+            Assert.Contains("\"total\": 1", call("MONTH_GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "GID='" + gid + "'" }));
+            string trucks = call("GetBodyList", new[] { "start", "0", "limit", "20", "condition", "LINKGID='" + gid + "'" });
+            Assert.Contains("\"TRUCKNO\": \"J沪M1\"", trucks);
+            string company = call("GetCompanyDetailList", new[] { "start", "0", "limit", "20", "condition", "LINKGID='" + gid + "'" });
+            Assert.Contains("\"TRUCKCOUNT\": \"1\"", company);
+            Assert.Contains("\"AMOUNT\": \"5000", company);
+
+            Assert.Contains("\"Success\": true", call("Delete", new[] { "data", head }));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH WHERE GID = @p0", gid));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
+        }
+        [Fact]
+        public void FeesOfABusinessBillAreSubmittedPassedOnlyInTurnAndRejected()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string fee = "[{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"\",\"FeeStatus\":1,\"FeeType\":1,\"FeeName\":\"陆运费\",\"CustomerName\":\"测试客户\",\"UnitPrice\":800,\"Quantity\":1,\"Amount\":800,\"Currency\":\"RMB\",\"ExChangerate\":1}]";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + WebSession.Unique("JMBL") + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", fee, "chfeedelbody", "[]");
+            string billNo = BillNoOf(saved);
+            Func<string, string[], string> fees = (action, fields) =>
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return job.Web.Post("TruckMng/MsChFee/" + action, form);
+            };
+            Func<string> entered = () => { string l = fees("GetDataList", new[] { "billno", billNo }); return l.Substring(l.IndexOf('[')); };
+            Assert.Contains("\"sum\": 1", fees("GetDataList", new[] { "billno", billNo }));
+            Assert.Contains("\"sum\": 0", fees("GetAuditDataList", new[] { "billno", billNo }));
+
+            string refused = fees("Audit", new[] { "newStatus", "0", "list", entered().TrimEnd('}', ' ', '\n') });
+            Assert.Contains("只有在‘提交审核’状态下才能进行此操作", refused);
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "2", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Contains("\"sum\": 1", fees("GetAuditDataList", new[] { "billno", billNo }));
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "0", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Equal(0, WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE BsNo = @p0", billNo));
+            Assert.Contains("\"Success\": true", fees("Audit", new[] { "newStatus", "6", "list", entered().TrimEnd('}', ' ', '\n') }));
+            Assert.Equal(6, WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE BsNo = @p0", billNo));
+            Assert.Contains("\"sum\": 1", fees("GetAuditDataList_ALL", new[] { "billno", billNo }));
+        }
+        [Fact]
+        public void OutsourcedDispatchIsOpenedNumberedSavedListedAndAnLclHaulIsMade()
+        {
+            var job = new MvcJob("TruckMng/PcHeadEdit_WFSD");
+            string fresh = job.Call("GetData", "handle", "add", "condition", "");
+            Assert.Contains("\"BLTYPE\": \"派车单票\"", fresh);
+            string gid = System.Text.RegularExpressions.Regex.Match(fresh, "\"gId\": \"([^\"]*)\"").Groups[1].Value;
+            string mblNo = WebSession.Unique("JWF");
+            string saved = job.Call("SaveWFSD", "opstatus", "add", "data", "{\"BillNo\":\"*\",\"gId\":\"" + gid + "\",\"PGid\":\"" + gid + "\",\"TruckNo\":\"J沪S1\",\"ExpDate\":\"2026-12-12\",\"MblNo\":\"" + mblNo + "\",\"CustomerName\":\"外协客户\"}");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.StartsWith("PC", BillNoOf(saved));
+            Assert.Equal("DEMO", WebSession.Scalar("SELECT OrgCode FROM tValreRelPcHead WHERE gId = @p0", gid));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
+            Assert.Contains("\"Total\": 1", list);
+            Assert.Contains("\"CustomerName\": \"外协客户\"", list);
+
+            string lcl = WebSession.Unique("JPX");
+            Assert.Contains("\"Success\": true", job.Call("CreatePC", "MblNo", lcl, "CustomerName", "拼箱客户", "ContainerQty", "1", "Ton", "2", "LoadCount", "1"));
+            Assert.StartsWith("PX", (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE MblNo = @p0", lcl));
+        }
+        [Fact]
+        public void LtlLineIsSavedAndTakesItsPointsInAndOut()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_Line");
+            string p1 = Guid.NewGuid().ToString(), p2 = Guid.NewGuid().ToString(), line = Guid.NewGuid().ToString(), name = WebSession.Unique("J线");
+            Assert.Contains("\"Success\": true", job.Call("SavePoint", "Body", "[{\"GID\":\"" + p1 + "\",\"NAME\":\"" + name + "A\",\"SEQUENCE\":\"1\",\"INSERTED\":\"\"},{\"GID\":\"" + p2 + "\",\"NAME\":\"" + name + "B\",\"SEQUENCE\":\"2\",\"INSERTED\":\"\"}]", "DelBody", "[]"));
+            string points = job.Call("GetPointList", "start", "0", "limit", "20", "sort", "", "condition", "P.NAME like '" + name + "%'");
+            Assert.Contains("\"totalCount\": 2", points);
+            Assert.Contains("\"托盘\": \"0\"", points);
+
+            Assert.Contains("\"Success\": true", job.Call("SaveLine", "Body", "[{\"GID\":\"" + line + "\",\"NAME\":\"" + name + "\",\"NoLoadMil\":\"10\",\"OverLoadMil\":\"20\",\"SEQUENCE\":\"1\",\"INSERTED\":\"\"}]", "DelBody", "[]"));
+            Assert.Contains("\"OverLoadMil\": \"20", List(job, "GID='" + line + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("AddLineDetail", "LINE_GID", line, "POINTGIDList", p1 + "," + p2));
+            string stops = job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line);
+            Assert.Contains("\"totalCount\": 2", stops);
+            Assert.Contains("\"NAME\": \"" + name + "B\"", stops);
+            string first = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p1);
+            Assert.Contains("\"Success\": true", job.Call("DelLineDetail", "LineDetailList", first));
+            Assert.Contains("\"totalCount\": 1", job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line));
+        }
+        /// <summary>LTL goods entered on their screen, a point and a dispatch, and a move of the goods at the point on the dispatch (as the dispatch's goods make it): 10 out, 3 back.</summary>
+        static string[] LtlGoodsMoved(MvcJob job, string kind, string area)
+        {
+            string cargo = Guid.NewGuid().ToString(), point = Guid.NewGuid().ToString(), name = WebSession.Unique("J点");
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRel_LK_CargoInfo/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "Body", "[{\"GID\":\"" + cargo + "\",\"CARGOTYPE\":\"桶\",\"CARGONAME\":\"" + kind + "\",\"AREA\":\"" + area + "\",\"STARTNUM\":\"100\",\"INSERTED\":\"\"}]" }, { "DelBody", "[]" } }));
+            job.Web.Post("TruckMng/ValreRel_LK_Line/SavePoint", new System.Collections.Generic.Dictionary<string, string> {
+                { "Body", "[{\"GID\":\"" + point + "\",\"NAME\":\"" + name + "\",\"INSERTED\":\"\"}]" }, { "DelBody", "[]" } });
+            string truckNo = WebSession.Unique("J沪");
+            job.Web.Post("TruckMng/MsRptPcHeadEdit/SaveList", new System.Collections.Generic.Dictionary<string, string> {
+                { "data", "[{\"BillNo\":\"*\",\"TruckNo\":\"" + truckNo + "\",\"ExpDate\":\"2026-12-14T08:00:00\"}]" } });
+            string pcNo = (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE TruckNo = @p0", truckNo);
+            WebSession.Execute("INSERT INTO tValreRel_LK_CargoDo (GID, PC_BILLNO, CARGOINFO_GID, INNUM, OUTNUM, DODATE, SEQUENCE, POINT_GID) VALUES (@p0, @p1, @p2, 3, 10, '2026-12-14', 1, @p3)",
+                Guid.NewGuid().ToString(), pcNo, cargo, point);
+            return new[] { cargo, name, truckNo };
+        }
+
+        [Fact]
+        public void LtlGoodsAreEnteredAndShowWhatIsLeftInTheYard()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_CargoInfo");
+            string[] moved = LtlGoodsMoved(job, "矿泉桶", "周边");
+            string goods = List(job, "GID='" + moved[0] + "'");
+            Assert.Contains("\"totalCount\": 1", goods);
+            Assert.Contains("\"CARGONAME\": \"矿泉桶\"", goods);
+            Assert.Contains("\"Remain\": \"93", goods);    // 100 - 10 + 3
+        }
+
+        [Fact]
+        public void LtlReportCountsTheGoodsInAndOutByPointTruckAndDay()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_RPT");
+            string[] moved = LtlGoodsMoved(job, "山泉桶", "市内");
+            string byPoint = job.Call("GetCargoDoRPT_POINT", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + moved[1] + "'");
+            Assert.Contains("\"山泉桶_市内_出\": \"10", byPoint);
+            Assert.Contains("\"山泉桶_市内_入\": \"3", byPoint);
+            Assert.Contains("\"车次\": \"1\"", byPoint);
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_TRUCKNO", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
+        }
+        [Fact]
+        public void FeesOfABillWhoseFeesAreLockedAreNotRejected()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", WebSession.Unique("JMBL"));
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            WebSession.Execute("UPDATE tValreRelBsHead SET FeeStatus = 1 WHERE BillNo = @p0", billNo);
+            string fee = "[{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"" + gid + "\",\"FeeStatus\":0}]";
+            string refused = job.Web.Post("TruckMng/MsChFee/Audit", new System.Collections.Generic.Dictionary<string, string> { { "newStatus", "6" }, { "list", fee } });
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("单据的费用已经锁定，不允许驳回费用", refused);
+        }
+
+        [Fact]
+        public void PartsListsKeepToTheUsersDataRange()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string billNo = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\"}", "[]");
+            string range = "UPDATE user_authority_range SET VISIBLERANGE = {0} WHERE USERID = 'U0000000-0000-0000-0000-000000000001'"
+                + " AND AUTHORITYID = (SELECT GID FROM user_authority_info WHERE NAME = 'modTruckPj')";
+            try
+            {
+                // company range: the user's company's bills only
+                WebSession.Execute(string.Format(range, "1"));
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                WebSession.Execute("UPDATE tMsKfJhHead SET OrgCode = 'OTHER' WHERE BillNo = @p0", billNo);
+                Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + billNo + "'"));
+                // own range: the bills the user made, whatever their company
+                WebSession.Execute(string.Format(range, "3"));
+                Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
+                WebSession.Execute("UPDATE tMsKfJhHead SET UserCode = 'other' WHERE BillNo = @p0", billNo);
+                Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + billNo + "'"));
+            }
+            finally
+            {
+                WebSession.Execute(string.Format(range, "0"));
+            }
+        }
+    }
+}
