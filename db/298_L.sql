@@ -1,0 +1,168 @@
+-- Group L (MVC Account, OA, RptMng): the data ranges, views, functions and procedures that its
+-- screens read and that db/ does not make otherwise.
+
+-- The seeded user's data range (0: all) over the fuel and repair reports (modTruckYl) and the
+-- tyre report (modTruckPj), which show nothing (1=2) to a user without a range.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000001', 'modTruckYl', N'车辆油耗', '~/RptMng/MsRptFuelQry/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000002', 'modTruckPj', N'轮胎配件', '~/RptMng/MsRptWlTyreQry/Index', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'L0000000-0000-0000-0298-%'
+GO
+
+-- dbo.F_GetFeeGroup: the total of a dispatch's fees (ch_fee by its GId as BsNo) of one kind
+-- (1 receivable, 2 payable) whose fee name belongs to the fee group given (code_fee.FEEGROUP).
+CREATE FUNCTION [dbo].[F_GetFeeGroup] (@BsNo varchar(100), @FeeType int, @FeeGroup nvarchar(200))
+RETURNS decimal(18,2)
+AS
+BEGIN
+    RETURN (SELECT ISNULL(SUM(f.Amount), 0) FROM ch_fee f
+             WHERE f.BsNo = @BsNo AND f.FeeType = @FeeType
+               AND f.FeeName IN (SELECT c.[NAME] FROM code_fee c WHERE c.FEEGROUP = @FeeGroup))
+END
+GO
+
+-- vPcFeeSum: each dispatch's (BillNo: its GId) receivable fees, the transport income of the
+-- pound-bill report (MsRptDjTrans).
+CREATE VIEW [dbo].[vPcFeeSum] AS
+SELECT BsNo AS BillNo, SUM(ISNULL(Amount, 0)) AS Amount
+  FROM ch_fee WHERE FeeType = 1
+ GROUP BY BsNo
+GO
+
+-- vValreRelTrans: the dispatches (tValreRelPcHead) with their mileage and fuel, their fixed
+-- receivable costs (tValreRelPcFixed, CreditDebit 1), the freight (fee group 运费), the other
+-- receivable fees (ExtrasFee) and the payable fees (Charge), for the transport report.
+CREATE VIEW [dbo].[vValreRelTrans] AS
+SELECT p.BillNo, p.RefBillNo, p.GId, p.TruckNo, p.DrvName, p.CustomerName, p.ExpDate, p.YardName, p.RtnYardName, p.DstArea,
+       ISNULL(p.OverLoadMil, 0) AS OverLoadMil, ISNULL(p.NoLoadMil, 0) AS NoLoadMil, ISNULL(p.RatedFuel, 0) AS RatedFuel,
+       ISNULL(p.FuelQty, 0) AS FuelQty, p.ContainerType, p.OrgCode, p.BsType,
+       ISNULL((SELECT SUM(x.FsTotal) FROM tValreRelPcFixed x WHERE x.BillNo = p.BillNo AND x.CreditDebit = '1'), 0) AS FixFsTotal,
+       ISNULL(fr.Freight, 0) AS Freight,
+       ISNULL(fs.Recv, 0) - ISNULL(fr.Freight, 0) AS ExtrasFee,
+       ISNULL(fs.Pay, 0) AS Charge
+  FROM tValreRelPcHead p
+  LEFT JOIN (SELECT BsNo, SUM(CASE WHEN FeeType = 1 THEN ISNULL(Amount, 0) ELSE 0 END) AS Recv,
+                    SUM(CASE WHEN FeeType = 2 THEN ISNULL(Amount, 0) ELSE 0 END) AS Pay
+               FROM ch_fee GROUP BY BsNo) fs ON fs.BsNo = p.GId
+  LEFT JOIN (SELECT f.BsNo, SUM(ISNULL(f.Amount, 0)) AS Freight FROM ch_fee f
+              WHERE f.FeeType = 1 AND f.FeeName IN (SELECT c.[NAME] FROM code_fee c WHERE c.FEEGROUP = N'运费')
+              GROUP BY f.BsNo) fr ON fr.BsNo = p.GId
+GO
+
+-- sp_Test: the report demo (RptMng/Demo): the trucks of the company code given (all when empty).
+CREATE PROCEDURE [dbo].[sp_Test]
+    @PS_ORGCODE nvarchar(100)
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT ORGCODE, TRUCKNO, TRUNCCLASS, NATIVEADDR, NSDQDATE FROM TMSWLTRUCK
+     WHERE (@PS_ORGCODE = '' OR ORGCODE = @PS_ORGCODE)
+     ORDER BY TRUCKNO
+END
+GO
+
+-- sMsRptKfWxQry: the repair items (tMsKfWxBody) of the repair bills (tMsKfWxHead), by company,
+-- truck, repair kind, item and repair date (yyyy-MM-dd; each filter left out when empty).
+CREATE PROCEDURE [dbo].[sMsRptKfWxQry]
+    @PS_ORGCODE nvarchar(100),
+    @PS_TRUCKNO nvarchar(100),
+    @PS_WXLXCODE nvarchar(100),
+    @PS_PGDATEBGN nvarchar(20),
+    @PS_PGDATEEND nvarchar(20),
+    @PS_WXITEM nvarchar(200)
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT h.ORGCODE, h.ORGNAME, h.TRUCKNO, h.BILLNO, CONVERT(varchar(10), h.PGDATE, 120) AS PGDATE,
+           b.WXLXCODE, (SELECT TOP 1 z.WxLxName FROM tMsKfBzWx z WHERE z.WxLxCode = b.WxLxCode) AS WXLXNAME,
+           b.WXITEM, b.QUOTAHOURS, b.REALHOURS, b.KFWXUSER, b.WORKAMOUNT, b.MATERIALAMOUNT, b.TYREAMOUNT, b.REMARK
+      FROM tMsKfWxHead h INNER JOIN tMsKfWxBody b ON b.BillNo = h.BillNo
+     WHERE (@PS_ORGCODE = '' OR h.OrgCode = @PS_ORGCODE)
+       AND (@PS_TRUCKNO = '' OR h.TruckNo = @PS_TRUCKNO)
+       AND (@PS_WXLXCODE = '' OR b.WxLxCode = @PS_WXLXCODE)
+       AND (@PS_WXITEM = '' OR b.WxItem LIKE '%' + @PS_WXITEM + '%')
+       AND (@PS_PGDATEBGN = '' OR CONVERT(varchar(10), h.PgDate, 120) >= @PS_PGDATEBGN)
+       AND (@PS_PGDATEEND = '' OR CONVERT(varchar(10), h.PgDate, 120) <= @PS_PGDATEEND)
+     ORDER BY h.TruckNo, h.BillNo, b.SerialNo
+END
+GO
+
+-- sMsRptPcStatQry: the dispatches (tValreRelPcHead) counted and summed a truck, by company,
+-- dispatch date, return date and truck (yyyy-MM-dd; each filter left out when empty).
+CREATE PROCEDURE [dbo].[sMsRptPcStatQry]
+    @PS_ORGCODE nvarchar(100),
+    @PS_EXPDATEBGN nvarchar(20),
+    @PS_EXPDATEEND nvarchar(20),
+    @PS_RETURNDATEBGN nvarchar(20),
+    @PS_RETURNDATEEND nvarchar(20),
+    @PS_TRUCKNO nvarchar(100)
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT OrgCode AS ORGCODE, TruckNo AS TRUCKNO, COUNT(*) AS PCCOUNT, SUM(ISNULL(ContainerQty, 0)) AS CONTAINERQTY,
+           SUM(ISNULL(OverLoadMil, 0) + ISNULL(NoLoadMil, 0)) AS REALMIL, SUM(ISNULL(RatedFuel, 0)) AS RATEDFUEL, SUM(ISNULL(FuelQty, 0)) AS FUELQTY
+      FROM tValreRelPcHead
+     WHERE (@PS_ORGCODE = '' OR OrgCode = @PS_ORGCODE)
+       AND (@PS_TRUCKNO = '' OR TruckNo = @PS_TRUCKNO)
+       AND (@PS_EXPDATEBGN = '' OR CONVERT(varchar(10), ExpDate, 120) >= @PS_EXPDATEBGN)
+       AND (@PS_EXPDATEEND = '' OR CONVERT(varchar(10), ExpDate, 120) <= @PS_EXPDATEEND)
+       AND (@PS_RETURNDATEBGN = '' OR CONVERT(varchar(10), ReturnDate, 120) >= @PS_RETURNDATEBGN)
+       AND (@PS_RETURNDATEEND = '' OR CONVERT(varchar(10), ReturnDate, 120) <= @PS_RETURNDATEEND)
+     GROUP BY OrgCode, TruckNo
+     ORDER BY OrgCode, TruckNo
+END
+GO
+
+-- sMsRptPcStatQry_Day: the same, a truck and dispatch day.
+CREATE PROCEDURE [dbo].[sMsRptPcStatQry_Day]
+    @PS_ORGCODE nvarchar(100),
+    @PS_EXPDATEBGN nvarchar(20),
+    @PS_EXPDATEEND nvarchar(20),
+    @PS_RETURNDATEBGN nvarchar(20),
+    @PS_RETURNDATEEND nvarchar(20),
+    @PS_TRUCKNO nvarchar(100)
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT OrgCode AS ORGCODE, CONVERT(varchar(10), ExpDate, 120) AS EXPDATE, TruckNo AS TRUCKNO, COUNT(*) AS PCCOUNT,
+           SUM(ISNULL(ContainerQty, 0)) AS CONTAINERQTY, SUM(ISNULL(OverLoadMil, 0) + ISNULL(NoLoadMil, 0)) AS REALMIL,
+           SUM(ISNULL(RatedFuel, 0)) AS RATEDFUEL, SUM(ISNULL(FuelQty, 0)) AS FUELQTY
+      FROM tValreRelPcHead
+     WHERE (@PS_ORGCODE = '' OR OrgCode = @PS_ORGCODE)
+       AND (@PS_TRUCKNO = '' OR TruckNo = @PS_TRUCKNO)
+       AND (@PS_EXPDATEBGN = '' OR CONVERT(varchar(10), ExpDate, 120) >= @PS_EXPDATEBGN)
+       AND (@PS_EXPDATEEND = '' OR CONVERT(varchar(10), ExpDate, 120) <= @PS_EXPDATEEND)
+       AND (@PS_RETURNDATEBGN = '' OR CONVERT(varchar(10), ReturnDate, 120) >= @PS_RETURNDATEBGN)
+       AND (@PS_RETURNDATEEND = '' OR CONVERT(varchar(10), ReturnDate, 120) <= @PS_RETURNDATEEND)
+     GROUP BY OrgCode, CONVERT(varchar(10), ExpDate, 120), TruckNo
+     ORDER BY OrgCode, CONVERT(varchar(10), ExpDate, 120), TruckNo
+END
+GO
+
+-- sMsRptTruckMaterial: the materials drawn for each truck (tMsKfLyHead/tMsKfLyBody) in a month
+-- (yyyy-MM), by company and truck (each filter left out when empty).
+CREATE PROCEDURE [dbo].[sMsRptTruckMaterial]
+    @PS_ORGCODE nvarchar(100),
+    @PS_TRUCKNO nvarchar(100),
+    @PS_MONTH nvarchar(10)
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT h.OrgCode AS ORGCODE, h.TruckNo AS TRUCKNO, b.PluCode AS PLUCODE, MIN(b.PluName) AS PLUNAME,
+           SUM(ISNULL(b.LyCount, 0)) AS LYCOUNT, SUM(ISNULL(b.LyTotal, 0)) AS LYTOTAL
+      FROM tMsKfLyHead h INNER JOIN tMsKfLyBody b ON b.BillNo = h.BillNo
+     WHERE (@PS_ORGCODE = '' OR h.OrgCode = @PS_ORGCODE)
+       AND (@PS_TRUCKNO = '' OR h.TruckNo = @PS_TRUCKNO)
+       AND (@PS_MONTH = '' OR CONVERT(varchar(7), h.LyDate, 120) = @PS_MONTH)
+     GROUP BY h.OrgCode, h.TruckNo, b.PluCode
+     ORDER BY h.OrgCode, h.TruckNo, b.PluCode
+END
+GO
+
+-- VW_DeptFundsLimit: every department (sys_dept) with its funds limits (OA_DeptFundsLimit) where
+-- it has them (INSERTED 1), keyed by the limits' row, else by the department.
+CREATE VIEW [dbo].[VW_DeptFundsLimit] AS
+SELECT ISNULL(l.GID, d.GID) AS GID, d.GID AS DEPTID, d.DEPTNAME, d.LINKID AS COMPANYID,
+       l.Limit_1, l.Limit_2, l.Limit_3, CASE WHEN l.GID IS NULL THEN 0 ELSE 1 END AS INSERTED
+  FROM sys_dept d LEFT JOIN OA_DeptFundsLimit l ON l.DEPTID = d.GID
+GO
