@@ -74,9 +74,10 @@ AS
 BEGIN
     SET NOCOUNT ON
     SELECT h.ORGCODE, h.ORGNAME, h.TRUCKNO, h.BILLNO, CONVERT(varchar(10), h.PGDATE, 120) AS PGDATE,
-           b.WXLXCODE, (SELECT TOP 1 z.WxLxName FROM tMsKfBzWx z WHERE z.WxLxCode = b.WxLxCode) AS WXLXNAME,
+           b.WXLXCODE, z.WxLxName AS WXLXNAME,
            b.WXITEM, b.QUOTAHOURS, b.REALHOURS, b.KFWXUSER, b.WORKAMOUNT, b.MATERIALAMOUNT, b.TYREAMOUNT, b.REMARK
       FROM tMsKfWxHead h INNER JOIN tMsKfWxBody b ON b.BillNo = h.BillNo
+      LEFT JOIN tMsKfBzWx z ON z.WxLxCode = b.WxLxCode
      WHERE (@PS_ORGCODE = '' OR h.OrgCode = @PS_ORGCODE)
        AND (@PS_TRUCKNO = '' OR h.TruckNo = @PS_TRUCKNO)
        AND (@PS_WXLXCODE = '' OR b.WxLxCode = @PS_WXLXCODE)
