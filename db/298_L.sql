@@ -161,9 +161,38 @@ END
 GO
 
 -- VW_DeptFundsLimit: every department (sys_dept) with its funds limits (OA_DeptFundsLimit) where
--- it has them (INSERTED 1), keyed by the limits' row, else by the department.
+-- it has them (INSERTED not empty: the screen saves the row as a change, else as a new row),
+-- keyed by the limits' row, else by the department.
 CREATE VIEW [dbo].[VW_DeptFundsLimit] AS
 SELECT ISNULL(l.GID, d.GID) AS GID, d.GID AS DEPTID, d.DEPTNAME, d.LINKID AS COMPANYID,
-       l.Limit_1, l.Limit_2, l.Limit_3, CASE WHEN l.GID IS NULL THEN 0 ELSE 1 END AS INSERTED
+       l.Limit_1, l.Limit_2, l.Limit_3, CASE WHEN l.GID IS NULL THEN '' ELSE '1' END AS INSERTED
   FROM sys_dept d LEFT JOIN OA_DeptFundsLimit l ON l.DEPTID = d.GID
+GO
+
+-- VW_CustomerBalance: the customers' opening balances (OA_CustomerBalance, INSERTED not empty),
+-- with the customer's fees (ch_fee by its short name) entered since the opening date: payable not
+-- yet invoiced (wkp), receivable not yet invoiced (wkys), receivable invoiced and not received
+-- (ykws), payable invoiced and not paid (ykwf) and their count. The list adds each customer with no
+-- balance after it (a union of 19 columns in this order, the first a NEWID()).
+CREATE VIEW [dbo].[VW_CustomerBalance] AS
+SELECT CAST(b.GID AS uniqueidentifier) AS GID, b.CustomerGID,
+       CAST(ISNULL(NULLIF(b.Balance_1, ''), '0') AS decimal(18,2)) AS Balance_1,
+       CAST(ISNULL(NULLIF(b.Balance_2, ''), '0') AS decimal(18,2)) AS Balance_2,
+       CAST(ISNULL(NULLIF(b.Balance_3, ''), '0') AS decimal(18,2)) AS Balance_3,
+       CAST(ISNULL(NULLIF(b.Balance_4, ''), '0') AS decimal(18,2)) AS Balance_4,
+       CAST(ISNULL(NULLIF(b.Balance_5, ''), '0') AS decimal(18,2)) AS Balance_5,
+       c.SHORTNAME AS CustomerName, CONVERT(varchar(10), b.StartTime, 120) AS StartTime, b.DeptGID, d.DEPTNAME AS DeptName, d.DEPTNO AS DeptNo,
+       c.CODENAME AS CodeName,
+       ISNULL(f.wkp, 0) AS wkp, ISNULL(f.wkys, 0) AS wkys, ISNULL(f.ykws, 0) AS ykws, ISNULL(f.ykwf, 0) AS ykwf, ISNULL(f.FeeCount, 0) AS FeeCount,
+       '1' AS INSERTED
+  FROM OA_CustomerBalance b
+  LEFT JOIN info_client c ON c.GID = b.CustomerGID
+  LEFT JOIN sys_dept d ON d.GID = b.DeptGID
+  OUTER APPLY (SELECT SUM(CASE WHEN x.FeeType = 2 THEN ISNULL(x.Amount, 0) - ISNULL(x.Invoice, 0) ELSE 0 END) AS wkp,
+                      SUM(CASE WHEN x.FeeType = 1 THEN ISNULL(x.Amount, 0) - ISNULL(x.Invoice, 0) ELSE 0 END) AS wkys,
+                      SUM(CASE WHEN x.FeeType = 1 THEN ISNULL(x.Invoice, 0) - ISNULL(x.Settlement, 0) ELSE 0 END) AS ykws,
+                      SUM(CASE WHEN x.FeeType = 2 THEN ISNULL(x.Invoice, 0) - ISNULL(x.Settlement, 0) ELSE 0 END) AS ykwf,
+                      COUNT(*) AS FeeCount
+                 FROM ch_fee x
+                WHERE x.CustomerName = c.SHORTNAME AND (b.StartTime IS NULL OR x.EnterDate >= b.StartTime)) f
 GO
