@@ -113,9 +113,9 @@ CREATE TABLE [dbo].[WorkFlow_Type] (
 GO
 
 CREATE TABLE [dbo].[WorkFlow_UserPath] (
-    [ID] nvarchar(200) NOT NULL PRIMARY KEY,
     [USERID] varchar(36) NULL,
+    [WORKFLOWTYPENO] nvarchar(200) NULL,
     [WORKFLOWID] nvarchar(200) NULL,
-    [WORKFLOWTYPENO] nvarchar(200) NULL
+    [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY
 )
 GO
