@@ -196,3 +196,8 @@ SELECT CAST(b.GID AS uniqueidentifier) AS GID, b.CustomerGID,
                  FROM ch_fee x
                 WHERE x.CustomerName = c.SHORTNAME AND (b.StartTime IS NULL OR x.EnterDate >= b.StartTime)) f
 GO
+
+-- The project list (OA/Project) reads each project's INSERTED, which tells its screen to save the
+-- row as a change: a row that the screen saved has it.
+ALTER TABLE [dbo].[OA_ProjectInfo] ADD [INSERTED] nvarchar(10) NULL DEFAULT ('1')
+GO
