@@ -201,3 +201,13 @@ GO
 -- row as a change: a row that the screen saved has it.
 ALTER TABLE [dbo].[OA_ProjectInfo] ADD [INSERTED] nvarchar(10) NULL DEFAULT ('1')
 GO
+
+-- dbo.f_VOUNO: the voucher a fee was booked in (ch_fee: its full voucher number, else its
+-- voucher number), as the fee report lists it.
+CREATE FUNCTION [dbo].[f_VOUNO] (@FeeId varchar(36))
+RETURNS nvarchar(200)
+AS
+BEGIN
+    RETURN ISNULL((SELECT TOP 1 ISNULL(NULLIF(VOUALLNO, ''), ISNULL(VOUCHERNO, '')) FROM ch_fee WHERE GId = @FeeId), '')
+END
+GO
