@@ -211,3 +211,19 @@ BEGIN
     RETURN ISNULL((SELECT TOP 1 ISNULL(NULLIF(VOUALLNO, ''), ISNULL(VOUCHERNO, '')) FROM ch_fee WHERE GId = @FeeId), '')
 END
 GO
+
+-- v_oa_chequecheck: the cheques (ch_fee_cheque) with what each paid: the expense claim
+-- (OA_Baoxiao) or loan (OA_Jiekuan) that names its number, whose maker is the cheque's user, and
+-- what of the loan the claim leaves unrepaid (JKREMAIN).
+CREATE VIEW [dbo].[v_oa_chequecheck] AS
+SELECT c.GID, c.CHEQUENO, c.BILLNO, c.CHEQUEMAKETIME, c.PRINTTIME, c.CREATETIME AS ENTERDATE, c.PASSWORD, c.CHEQUECUSTNAME,
+       c.CHEQUEAMOUNT, c.CHEQUEAMOUNTUPPER, c.COMPANYID, co.[NAME] AS COMPANYNAME,
+       ISNULL(b.CREATEUSER, j.ENTEROPERATOR) AS USERID, u.SHOWNAME, j.DEPTID, ISNULL(b.DEPTNAME, d.DEPTNAME) AS DEPTNAME,
+       b.AMOUNT AS BXAMOUNT, b.BXGID, b.BXNO, j.AMOUNT AS JKAMOUNT, ISNULL(j.AMOUNT, 0) - ISNULL(b.AMOUNT, 0) AS JKREMAIN
+  FROM ch_fee_cheque c
+  LEFT JOIN company co ON co.GID = c.COMPANYID
+  LEFT JOIN OA_Baoxiao b ON b.CHEQUENO = c.CHEQUENO AND ISNULL(b.ISDELETE, 0) = 0
+  LEFT JOIN OA_Jiekuan j ON j.CHEQUENO = c.CHEQUENO AND ISNULL(j.ISDELETE, 0) = 0
+  LEFT JOIN [user] u ON u.GID = ISNULL(b.CREATEUSER, j.ENTEROPERATOR)
+  LEFT JOIN sys_dept d ON d.GID = j.DEPTID
+GO
