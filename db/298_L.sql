@@ -227,3 +227,7 @@ SELECT c.GID, c.CHEQUENO, c.BILLNO, c.CHEQUEMAKETIME, c.PRINTTIME, c.CREATETIME 
   LEFT JOIN [user] u ON u.GID = ISNULL(b.CREATEUSER, j.ENTEROPERATOR)
   LEFT JOIN sys_dept d ON d.GID = j.DEPTID
 GO
+
+-- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601).
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
+GO
