@@ -228,6 +228,13 @@ SELECT c.GID, c.CHEQUENO, c.BILLNO, c.CHEQUEMAKETIME, c.PRINTTIME, c.CREATETIME 
   LEFT JOIN sys_dept d ON d.GID = j.DEPTID
 GO
 
--- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601).
+-- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601) and of
+-- the receipt applications (0307, where no numbering is set for 收费申请).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication')
+GO
+
+-- A receipt application starts at status 1 (未提交): its screen's model leaves BILLSTATUS out of
+-- what it saves and reads it back as a number.
+ALTER TABLE [dbo].[ch_fee_recvapplication] ADD DEFAULT (1) FOR [BILLSTATUS]
 GO
