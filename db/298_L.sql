@@ -229,13 +229,14 @@ SELECT c.GID, c.CHEQUENO, c.BILLNO, c.CHEQUEMAKETIME, c.PRINTTIME, c.CREATETIME 
 GO
 
 -- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601) and of
--- the receipt and invoice applications and the pay and receipt settlements (0307, 0306, 0304,
--- 0305, where no numbering is set for 收费申请, 发票申请, 付费结算, 收费结算).
+-- the receipt and invoice applications, the pay and receipt settlements and the invoices (0307,
+-- 0306, 0304, 0305, 0308, where no numbering is set for 收费申请, 发票申请, 付费结算, 收费结算).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000306', '0306', N'发票申请', 1, 4, 1, 'FS', 1, 'YYYYMM', 0, 'ch_fee_invoiceapplication')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000304', '0304', N'付费结算', 1, 4, 1, 'FJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000305', '0305', N'收费结算', 1, 4, 1, 'SJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000308', '0308', N'发票', 1, 4, 1, 'FP', 1, 'YYYYMM', 0, 'ch_fee_invoice')
 GO
 
 -- A receipt application starts at status 1 (未提交): its screen's model leaves BILLSTATUS out of
