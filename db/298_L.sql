@@ -229,14 +229,16 @@ SELECT c.GID, c.CHEQUENO, c.BILLNO, c.CHEQUEMAKETIME, c.PRINTTIME, c.CREATETIME 
 GO
 
 -- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601) and of
--- the receipt and invoice applications, the pay and receipt settlements and the invoices (0307,
--- 0306, 0304, 0305, 0308, where no numbering is set for 收费申请, 发票申请, 付费结算, 收费结算).
+-- the receipt and invoice applications, the pay and receipt settlements, the invoices and the
+-- foreign-currency pay applications (0307, 0306, 0304, 0305, 0308, 0303, where no numbering is set
+-- for 收费申请, 发票申请, 付费结算, 收费结算).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000306', '0306', N'发票申请', 1, 4, 1, 'FS', 1, 'YYYYMM', 0, 'ch_fee_invoiceapplication')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000304', '0304', N'付费结算', 1, 4, 1, 'FJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000305', '0305', N'收费结算', 1, 4, 1, 'SJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000308', '0308', N'发票', 1, 4, 1, 'FP', 1, 'YYYYMM', 0, 'ch_fee_invoice')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000303', '0303', N'外币付费申请', 1, 4, 1, 'WF', 1, 'YYYYMM', 0, 'ch_fee_payapplication')
 GO
 
 -- A receipt application starts at status 1 (未提交): its screen's model leaves BILLSTATUS out of
@@ -252,5 +254,66 @@ AS
 BEGIN
     RETURN ISNULL((SELECT SUM(ISNULL(f.Amount, 0) - ISNULL(f.Invoice, 0)) FROM ch_fee f
                     WHERE f.GId IN (SELECT d.FEEID FROM ch_fee_do d WHERE d.BILLNO = @BILLNO)), 0)
+END
+GO
+
+-- dbo.f_paySettBillno and dbo.F_PaySett_User: the settlements that a pay application went into
+-- (ch_fee_do_payapplication: BILLNO the settlement, PAYBILLNO the application) and who settled
+-- them, comma separated, as the foreign-currency pay application list shows them.
+CREATE FUNCTION [dbo].[f_paySettBillno] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(s.BILLNO, ',') FROM ch_fee_Settlement s
+                    WHERE s.BILLNO IN (SELECT p.BILLNO FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO)), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[F_PaySett_User] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(u.SHOWNAME, ',') FROM ch_fee_Settlement s INNER JOIN [user] u ON u.GID = s.SETTLEUSER
+                    WHERE s.BILLNO IN (SELECT p.BILLNO FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO)), '')
+END
+GO
+
+-- dbo.F_PaySett_Settdate and dbo.F_PaySett_locked: when a pay application was last settled
+-- (yyyy-MM-dd) and whether it has been (已结算), for the same list.
+CREATE FUNCTION [dbo].[F_PaySett_Settdate] (@BILLNO nvarchar(200))
+RETURNS varchar(10)
+AS
+BEGIN
+    RETURN ISNULL((SELECT CONVERT(varchar(10), MAX(s.SETTLETIME), 120) FROM ch_fee_Settlement s
+                    WHERE s.BILLNO IN (SELECT p.BILLNO FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO)), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[F_PaySett_locked] (@BILLNO nvarchar(200))
+RETURNS nvarchar(20)
+AS
+BEGIN
+    RETURN CASE WHEN EXISTS (SELECT 1 FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO) THEN N'已结算' ELSE '' END
+END
+GO
+
+-- dbo.F_chfeedo_Client and dbo.F_chfeedo_PORTDISCHARGE: the customers and the ports of discharge of
+-- the business bills whose fees a bill (ch_fee_do by its BILLNO) takes, comma separated, that the
+-- pay applications and settlements keep in BS_CUSTOMERNAME and PORTDISCHARGE.
+CREATE FUNCTION [dbo].[F_chfeedo_Client] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(t.CUSTOMERNAME, ',') FROM (SELECT DISTINCT b.CUSTOMERNAME FROM ch_fee_do d
+                    INNER JOIN v_op_bill b ON b.BSNO = d.BSNO WHERE d.BILLNO = @BILLNO AND ISNULL(b.CUSTOMERNAME, '') <> '') t), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[F_chfeedo_PORTDISCHARGE] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(t.PORTDISCHARGE, ',') FROM (SELECT DISTINCT b.PORTDISCHARGE FROM ch_fee_do d
+                    INNER JOIN v_op_bill b ON b.BSNO = d.BSNO WHERE d.BILLNO = @BILLNO AND ISNULL(b.PORTDISCHARGE, '') <> '') t), '')
 END
 GO

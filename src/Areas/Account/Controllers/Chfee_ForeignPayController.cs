@@ -332,6 +332,7 @@ namespace CalbeRo.Areas.Account.Controllers
                 ch.DbOperationType = DbOperationType.Delete;
             }
             string billno = ch.BILLNO;
+            ft.BILLNO = billno;
             if (ch.INVDATE == "") ch.INVDATE = null;
             ModelObjectDB mdbp = new ModelObjectDB();
             DBResult dbr = mdbp.Save(ch);
