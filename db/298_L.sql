@@ -317,3 +317,34 @@ BEGIN
                     INNER JOIN v_op_bill b ON b.BSNO = d.BSNO WHERE d.BILLNO = @BILLNO AND ISNULL(b.PORTDISCHARGE, '') <> '') t), '')
 END
 GO
+
+-- vw_Baoxiao: the expense claims (OA_Baoxiao) with their fees (ch_fee by BXGID) summed: the claim's
+-- amount in RMB at each fee's rate, and its RMB, USD and other-currency fees apart.
+CREATE VIEW [dbo].[vw_Baoxiao] AS
+SELECT b.BXGID, b.BSNO, b.COMPANY, b.DEPTNAME, b.CREATEUSER, b.CREATEDATE, b.ISDELETE, b.DELETEUSER, b.DELETETIME,
+       b.BXSTATUS, b.REMARK, ISNULL(f.AMOUNT, 0) AS AMOUNT, b.CHEQUENO, b.CHEQUEAMOUNT, b.BXNO, b.CHEQUENUM, b.GID, b.ISVOU, b.VOUCHERNO,
+       ISNULL(f.RMBAMOUNT, 0) AS RMBAMOUNT, ISNULL(f.USDAMOUNT, 0) AS USDAMOUNT, ISNULL(f.OTHERAMOUNT, 0) AS OTHERAMOUNT
+  FROM OA_Baoxiao b
+  LEFT JOIN (SELECT BXGID, SUM(ISNULL(Amount, 0) * ISNULL(ExChangerate, 1)) AS AMOUNT,
+                    SUM(CASE WHEN Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBAMOUNT,
+                    SUM(CASE WHEN Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDAMOUNT,
+                    SUM(CASE WHEN Currency NOT IN ('RMB', 'USD') THEN ISNULL(Amount, 0) ELSE 0 END) AS OTHERAMOUNT
+               FROM ch_fee WHERE ISNULL(BXGID, '') <> '' GROUP BY BXGID) f ON f.BXGID = b.BXGID
+GO
+
+-- p_op_gain_bybxgid: after a claim's fees change, each business bill that they belong to has its
+-- profit totals (fee_gain, p_op_gain) worked out again.
+CREATE PROCEDURE [dbo].[p_op_gain_bybxgid]
+    @bxgid varchar(36)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @bsno nvarchar(200)
+    SET @bsno = (SELECT MIN(BsNo) FROM ch_fee WHERE BXGID = @bxgid AND ISNULL(BsNo, '') <> '')
+    WHILE @bsno IS NOT NULL
+    BEGIN
+        EXEC p_op_gain @bsno, ''
+        SET @bsno = (SELECT MIN(BsNo) FROM ch_fee WHERE BXGID = @bxgid AND ISNULL(BsNo, '') <> '' AND BsNo > @bsno)
+    END
+END
+GO
