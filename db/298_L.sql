@@ -230,8 +230,8 @@ GO
 
 -- The numbering of the cheques (Account/Chfee_cheque numbers a new cheque's bill as 0601) and of
 -- the receipt and invoice applications, the pay and receipt settlements, the invoices and the
--- foreign-currency pay applications (0307, 0306, 0304, 0305, 0308, 0303, where no numbering is set
--- for 收费申请, 发票申请, 付费结算, 收费结算).
+-- foreign-currency pay applications and the invoice write-offs (0307, 0306, 0304, 0305, 0308, 0303,
+-- 0302, where no numbering is set for 收费申请, 发票申请, 付费结算, 收费结算, 发票核销).
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000306', '0306', N'发票申请', 1, 4, 1, 'FS', 1, 'YYYYMM', 0, 'ch_fee_invoiceapplication')
@@ -239,6 +239,7 @@ INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, 
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000305', '0305', N'收费结算', 1, 4, 1, 'SJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000308', '0308', N'发票', 1, 4, 1, 'FP', 1, 'YYYYMM', 0, 'ch_fee_invoice')
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000303', '0303', N'外币付费申请', 1, 4, 1, 'WF', 1, 'YYYYMM', 0, 'ch_fee_payapplication')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000302', '0302', N'发票核销', 1, 4, 1, 'HX', 1, 'YYYYMM', 0, 'ch_fee_invoicehexiao')
 GO
 
 -- A receipt application starts at status 1 (未提交): its screen's model leaves BILLSTATUS out of
@@ -346,5 +347,15 @@ BEGIN
         EXEC p_op_gain @bsno, ''
         SET @bsno = (SELECT MIN(BsNo) FROM ch_fee WHERE BXGID = @bxgid AND ISNULL(BsNo, '') <> '' AND BsNo > @bsno)
     END
+END
+GO
+
+-- dbo.GetPayNoByInvHxNo: the pay settlements that settled an invoice write-off
+-- (ch_fee_do_payapplication: BILLNO the settlement, PAYBILLNO the write-off), comma separated.
+CREATE FUNCTION [dbo].[GetPayNoByInvHxNo] (@BILLNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(t.BILLNO, ',') FROM (SELECT DISTINCT p.BILLNO FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO) t), '')
 END
 GO
