@@ -359,3 +359,47 @@ BEGIN
     RETURN ISNULL((SELECT STRING_AGG(t.BILLNO, ',') FROM (SELECT DISTINCT p.BILLNO FROM ch_fee_do_payapplication p WHERE p.PAYBILLNO = @BILLNO) t), '')
 END
 GO
+
+-- The loans (OA_Jiekuan) as the workflow loan list reads them: with a time mark, and their fees
+-- (ch_fee by JKGID) summed by currency, what they are and what of them is settled.
+ALTER TABLE [dbo].[OA_Jiekuan] ADD [TimeMark] timestamp
+GO
+
+CREATE VIEW [dbo].[VW_Jiekuan] AS
+SELECT j.GID, j.ENTEROPERATOR, j.ENTERDATE, j.COMPANYID, j.DEPTID, j.AMOUNT, j.ISDELETE, j.DELETEUSER, j.DELETETIME, j.BSNO,
+       j.JKSTATUS, j.JKTYPE, j.REMARK, j.CHEQUENO, j.EXREPAYDATE, j.TimeMark,
+       ISNULL(f.RMBAMOUNT, 0) AS RMBAMOUNT, ISNULL(f.USDAMOUNT, 0) AS USDAMOUNT, ISNULL(f.OTHERAMOUNT, 0) AS OTHERAMOUNT,
+       ISNULL(f.RMBAMOUNT_SETTLEMENT, 0) AS RMBAMOUNT_SETTLEMENT, ISNULL(f.USDAMOUNT_SETTLEMENT, 0) AS USDAMOUNT_SETTLEMENT,
+       ISNULL(f.OTHERAMOUNT_SETTLEMENT, 0) AS OTHERAMOUNT_SETTLEMENT
+  FROM OA_Jiekuan j
+  LEFT JOIN (SELECT JKGID,
+                    SUM(CASE WHEN Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBAMOUNT,
+                    SUM(CASE WHEN Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDAMOUNT,
+                    SUM(CASE WHEN Currency NOT IN ('RMB', 'USD') THEN ISNULL(Amount, 0) ELSE 0 END) AS OTHERAMOUNT,
+                    SUM(CASE WHEN Currency = 'RMB' THEN ISNULL(Settlement, 0) ELSE 0 END) AS RMBAMOUNT_SETTLEMENT,
+                    SUM(CASE WHEN Currency = 'USD' THEN ISNULL(Settlement, 0) ELSE 0 END) AS USDAMOUNT_SETTLEMENT,
+                    SUM(CASE WHEN Currency NOT IN ('RMB', 'USD') THEN ISNULL(Settlement, 0) ELSE 0 END) AS OTHERAMOUNT_SETTLEMENT
+               FROM ch_fee WHERE ISNULL(JKGID, '') <> '' GROUP BY JKGID) f ON f.JKGID = j.GID
+GO
+
+-- dbo.JK_Remark: what the list adds to a loan's remark: the expense claims (OA_Baoxiao) that its
+-- fees went into, as " 报销:<claim numbers>"; '' when none.
+CREATE FUNCTION [dbo].[JK_Remark] (@GID varchar(36))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @Claims nvarchar(4000)
+    SET @Claims = (SELECT STRING_AGG(t.BXGID, ',') FROM (SELECT DISTINCT BXGID FROM ch_fee WHERE JKGID = @GID AND ISNULL(BXGID, '') <> '') t)
+    RETURN CASE WHEN ISNULL(@Claims, '') = '' THEN '' ELSE N' 报销:' + @Claims END
+END
+GO
+
+-- dbo.BX_SETTINFO: how far a loan is repaid: its fees' settled total against their total.
+CREATE FUNCTION [dbo].[BX_SETTINFO] (@GID varchar(36))
+RETURNS nvarchar(200)
+AS
+BEGIN
+    RETURN ISNULL((SELECT CONVERT(varchar(30), CAST(SUM(ISNULL(Settlement, 0)) AS decimal(18,2))) + '/' + CONVERT(varchar(30), CAST(SUM(ISNULL(Amount, 0)) AS decimal(18,2)))
+                     FROM ch_fee WHERE JKGID = @GID), '')
+END
+GO
