@@ -403,3 +403,12 @@ BEGIN
                      FROM ch_fee WHERE JKGID = @GID), '')
 END
 GO
+
+-- v_fee_do_payapplication: what each settlement (BILLNO) settles of each application, invoice or
+-- write-off (PAYBILLNO) in each currency (ch_fee_do_payapplication summed), as the settlement
+-- screens list the bills a settlement settled.
+CREATE VIEW [dbo].[v_fee_do_payapplication] AS
+SELECT BILLNO, PAYBILLNO, curr AS CURR, SUM(ISNULL(AMOUNT, 0)) AS AMOUNT, SUM(ISNULL(DOAMOUNT, 0)) AS DOAMOUNT, SUM(ISNULL(PAYDOAMOUNT, 0)) AS PAYDOAMOUNT
+  FROM ch_fee_do_payapplication
+ GROUP BY BILLNO, PAYBILLNO, curr
+GO
