@@ -412,3 +412,14 @@ SELECT BILLNO, PAYBILLNO, curr AS CURR, SUM(ISNULL(AMOUNT, 0)) AS AMOUNT, SUM(IS
   FROM ch_fee_do_payapplication
  GROUP BY BILLNO, PAYBILLNO, curr
 GO
+
+-- v_fee_do_payinvoice: what of each pay application's fees (ch_fee_do by the application's BILLNO)
+-- is not yet invoiced, RMB and the other currencies apart, as the invoice write-off picks the
+-- applications that it can still take.
+CREATE VIEW [dbo].[v_fee_do_payinvoice] AS
+SELECT d.BILLNO,
+       SUM(CASE WHEN f.Currency = 'RMB' THEN ISNULL(f.Amount, 0) - ISNULL(f.Invoice, 0) - ISNULL(f.OrderInvoice, 0) ELSE 0 END) AS BALINVRMBAMOUNT,
+       SUM(CASE WHEN f.Currency <> 'RMB' THEN ISNULL(f.Amount, 0) - ISNULL(f.Invoice, 0) - ISNULL(f.OrderInvoice, 0) ELSE 0 END) AS BALINVUSDAMOUNT
+  FROM ch_fee_do d INNER JOIN ch_fee f ON f.GId = d.FEEID
+ GROUP BY d.BILLNO
+GO
