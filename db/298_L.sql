@@ -423,3 +423,33 @@ SELECT d.BILLNO,
   FROM ch_fee_do d INNER JOIN ch_fee f ON f.GId = d.FEEID
  GROUP BY d.BILLNO
 GO
+
+-- v_BalStlSum: the fees of the invoice write-offs (ch_fee_do_invoice) under each balance application
+-- (ch_fee_invoicehexiao.BALBILLNO), with what of each is still to pay, as the pay application picks
+-- the balance applications it can take.
+CREATE VIEW [dbo].[v_BalStlSum] AS
+SELECT h.BALBILLNO, d.BILLNO, d.FEEID, f.FeeType AS FEETYPE, f.Currency AS CURRENCY,
+       ISNULL(f.Amount, 0) - ISNULL(f.Settlement, 0) - ISNULL(f.OrderAmount, 0) + ISNULL(f.OrderSettlement, 0) AS balamount, d.ORIGAMOUNT
+  FROM ch_fee_do_invoice d
+ INNER JOIN ch_fee_invoicehexiao h ON h.BILLNO = d.BILLNO
+ INNER JOIN ch_fee f ON f.GId = d.FEEID
+ WHERE ISNULL(h.BALBILLNO, '') <> ''
+GO
+
+-- v_fee_do_invoicehexiao: what each pay application (ch_fee_do_payapplication.BILLNO) takes from
+-- the write-offs (PAYBILLNO) of each balance application, RMB and the other currencies apart.
+CREATE VIEW [dbo].[v_fee_do_invoicehexiao] AS
+SELECT p.BILLNO, h.BALBILLNO,
+       SUM(CASE WHEN d.CURRENCY = 'RMB' THEN ISNULL(p.PAYDOAMOUNT, 0) ELSE 0 END) AS RMBSTLAMOUNT,
+       SUM(CASE WHEN d.CURRENCY <> 'RMB' THEN ISNULL(p.PAYDOAMOUNT, 0) ELSE 0 END) AS USDSTLAMOUNT
+  FROM ch_fee_do_payapplication p
+ INNER JOIN ch_fee_invoicehexiao h ON h.BILLNO = p.PAYBILLNO
+  LEFT JOIN ch_fee_do d ON d.GID = p.FEEDOID
+ GROUP BY p.BILLNO, h.BALBILLNO
+GO
+
+-- The numbering of the balance applications (入账申请, made from invoice write-offs): the write-off
+-- screen numbers them only through the company's bill number settings.
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000391', '0391', N'入账申请', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'ch_fee_balapplication')
+INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('L0000000-0000-0000-0298-000000000392', 'C0000000-0000-0000-0000-000000000001', N'入账申请', '', N'业务日期', '0391', 0)
+GO
