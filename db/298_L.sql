@@ -1,10 +1,13 @@
 -- Group L (MVC Account, OA, RptMng): the data ranges, views, functions and procedures that its
 -- screens read and that db/ does not make otherwise.
 
--- The seeded user's data range (0: all) over the fuel and repair reports (modTruckYl) and the
--- tyre report (modTruckPj), which show nothing (1=2) to a user without a range.
+-- The seeded user's data range (0: all) over the fuel and repair reports (modTruckYl), the
+-- tyre report (modTruckPj) and the business and fee locks (modBlockBSSTATUS, modBlockFEESTATUS),
+-- which show nothing (1=2) to a user without a range.
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000001', 'modTruckYl', N'车辆油耗', '~/RptMng/MsRptFuelQry/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000002', 'modTruckPj', N'轮胎配件', '~/RptMng/MsRptWlTyreQry/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000003', 'modBlockBSSTATUS', N'业务锁定', '~/Account/Chfee_lock/Index', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000004', 'modBlockFEESTATUS', N'费用锁定', '~/Account/Chfee_lock/FeeLockIndex', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'L0000000-0000-0000-0298-%'
 GO
