@@ -4,12 +4,21 @@
 #                    database, then serve the site with xsp4 on http://127.0.0.1:8080 (Ctrl-C stops)
 #   ./run.sh test    build, start the same in the background, run the tests, stop everything
 #   ./run.sh stop    stop what a start left running
+# Beside them, the local servers that stand for the outside hosts (README "Local servers"): an SMTP
+# server that keeps each mail in a maildir, and an FTP server that keeps the uploaded EDI files.
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
 export MONO_IOMAP=all
 port="${WEB_PORT:-8080}"
 mkdir -p .run
+smtp_port="${SMTP_PORT:-2525}"
+mail_dir="${MAIL_DIR:-$top/.run/mail}"
+ftp_port="${FTP_PORT:-2121}"
+ftp_dir="${FTP_DIR:-$top/.run/ftp}"
+ftp_user="${FTP_USER:-edi}"
+ftp_pass="${FTP_PASS:-edi}"
+export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass"
 
 build() {
     dotnet build src/CalbeRo.csproj -nologo -v q -clp:NoSummary
@@ -18,6 +27,26 @@ build() {
 start_db() {
     bash stubs/SqlServer/db.sh start
     bash stubs/SqlServer/db.sh load
+}
+
+wait_port() {
+    for _ in $(seq 1 30); do
+        (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0
+        sleep 0.5
+    done
+    echo "$2 did not start:"; cat "$3"; return 1
+}
+
+# The local mail and FTP servers (Debian's python3-aiosmtpd and python3-pyftpdlib, run by Debian's
+# python3, whatever python3 comes first on the PATH) on 127.0.0.1.
+start_hosts() {
+    mkdir -p "$mail_dir/new" "$mail_dir/cur" "$mail_dir/tmp" "$ftp_dir"   # a maildir: new, cur and tmp
+    nohup /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$smtp_port" -c aiosmtpd.handlers.Mailbox "$mail_dir" > .run/smtp.log 2>&1 &
+    echo $! > .run/smtp.pid
+    nohup /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$ftp_port" -w -d "$ftp_dir" -u "$ftp_user" -P "$ftp_pass" > .run/ftp.log 2>&1 &
+    echo $! > .run/ftp.pid
+    wait_port "$smtp_port" "the SMTP server" .run/smtp.log
+    wait_port "$ftp_port" "the FTP server" .run/ftp.log
 }
 
 # Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
@@ -40,12 +69,15 @@ start_web() {
 
 stop() {
     if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
+    for s in smtp ftp; do
+        if [ -f ".run/$s.pid" ]; then kill "$(cat ".run/$s.pid")" 2>/dev/null || true; rm -f ".run/$s.pid"; fi
+    done
     bash stubs/SqlServer/db.sh stop || true
 }
 
 case "${1:-}" in
     start)
-        build; start_db; start_web
+        build; start_db; start_hosts; start_web
         echo "serving http://127.0.0.1:$port/Login.aspx (Ctrl-C stops)"
         trap stop EXIT INT TERM
         tail -f .run/xsp4.log
@@ -54,7 +86,7 @@ case "${1:-}" in
         build
         dotnet build tests/CalbeRo.Tests/CalbeRo.Tests.csproj -nologo -v q -clp:NoSummary
         trap stop EXIT
-        start_db; start_web
+        start_db; start_hosts; start_web
         runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
         mono "$runner" tests/CalbeRo.Tests/bin/CalbeRo.Tests.dll -noshadow -parallel none
         ;;

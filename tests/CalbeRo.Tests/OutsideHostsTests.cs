@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Issue 13: the jobs that talk to outside hosts, run from their screens against the local
+    /// servers that run.sh starts (README "Local servers"): the mail is found in the SMTP server's
+    /// maildir (MAIL_DIR), the EDI file in the FTP server's folder (FTP_DIR, on FTP_PORT).
+    /// </summary>
+    public class OutsideHostsTests
+    {
+        const string Ok = "\"Success\": true";
+        const string Company = "C0000000-0000-0000-0000-000000000001";
+
+        static readonly string Top = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OutsideHostsTests).Assembly.Location), "..", "..", ".."));
+        static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(Top, ".run", "mail");
+        static readonly string FtpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? Path.Combine(Top, ".run", "ftp");
+        static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
+        static readonly string FtpUser = Environment.GetEnvironmentVariable("FTP_USER") ?? "edi";
+        static readonly string FtpPass = Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi";
+
+        private static Dictionary<string, string> Fields(params string[] pairs)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2) d[pairs[i]] = pairs[i + 1];
+            return d;
+        }
+
+        /// <summary>A mail in the local server's maildir: its headers (unfolded, encoded words decoded) and body.</summary>
+        public class Mail
+        {
+            public Dictionary<string, string> Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            public string Body = "";
+            public string Text = "";
+        }
+
+        private static string DecodeWords(string value)
+        {
+            return Regex.Replace(value, @"=\?([^?]+)\?([BbQq])\?([^?]*)\?=\s*", m =>
+            {
+                Encoding enc = Encoding.GetEncoding(m.Groups[1].Value);
+                if (m.Groups[2].Value.ToUpperInvariant() == "B")
+                    return enc.GetString(Convert.FromBase64String(m.Groups[3].Value));
+                string q = m.Groups[3].Value.Replace('_', ' ');
+                var bytes = new List<byte>();
+                for (int i = 0; i < q.Length; i++)
+                {
+                    if (q[i] == '=' && i + 2 < q.Length) { bytes.Add(Convert.ToByte(q.Substring(i + 1, 2), 16)); i += 2; }
+                    else bytes.Add((byte)q[i]);
+                }
+                return enc.GetString(bytes.ToArray());
+            });
+        }
+
+        private static string DecodeBody(Dictionary<string, string> headers, string body)
+        {
+            string cte;
+            headers.TryGetValue("Content-Transfer-Encoding", out cte);
+            cte = (cte ?? "").Trim().ToLowerInvariant();
+            if (cte == "base64")
+                return Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(body, @"\s", "")));
+            if (cte == "quoted-printable")
+            {
+                string s = Regex.Replace(body, "=\r?\n", "");
+                var bytes = new List<byte>();
+                for (int i = 0; i < s.Length; i++)
+                {
+                    if (s[i] == '=' && i + 2 < s.Length && Uri.IsHexDigit(s[i + 1]) && Uri.IsHexDigit(s[i + 2])) { bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16)); i += 2; }
+                    else bytes.AddRange(Encoding.UTF8.GetBytes(s[i].ToString()));
+                }
+                return Encoding.UTF8.GetString(bytes.ToArray());
+            }
+            return body;
+        }
+
+        private static Mail ReadMail(string file)
+        {
+            string text = File.ReadAllText(file);
+            var mail = new Mail { Text = text };
+            int split = text.IndexOf("\n\n", StringComparison.Ordinal);
+            string head = split >= 0 ? text.Substring(0, split) : text;
+            string body = split >= 0 ? text.Substring(split + 2) : "";
+            head = Regex.Replace(head, @"\r?\n[ \t]+", " ");
+            foreach (string line in head.Split('\n'))
+            {
+                int colon = line.IndexOf(':');
+                if (colon > 0) mail.Headers[line.Substring(0, colon).Trim()] = DecodeWords(line.Substring(colon + 1).Trim());
+            }
+            mail.Body = DecodeBody(mail.Headers, body);
+            return mail;
+        }
+
+        /// <summary>Waits (up to 20 s) for the mail to the recipient with the subject given, in the local SMTP server's maildir.</summary>
+        private static Mail FindMail(string to, string subject)
+        {
+            for (int i = 0; i < 40; i++)
+            {
+                foreach (string dir in new[] { "new", "cur" })
+                {
+                    string folder = Path.Combine(MailDir, dir);
+                    if (!Directory.Exists(folder)) continue;
+                    foreach (string file in Directory.GetFiles(folder))
+                    {
+                        Mail mail = ReadMail(file);
+                        string rcpt, subj;
+                        mail.Headers.TryGetValue("X-RcptTo", out rcpt);
+                        mail.Headers.TryGetValue("Subject", out subj);
+                        if ((rcpt ?? "").IndexOf(to, StringComparison.OrdinalIgnoreCase) >= 0 && subj == subject)
+                            return mail;
+                    }
+                }
+                Thread.Sleep(500);
+            }
+            throw new Exception("no mail to " + to + " with the subject " + subject + " in " + MailDir);
+        }
+
+        /// <summary>Saves the company's mail settings (SendMail.xml) through their screen: the local SMTP server.</summary>
+        private static void SaveMailSettings(WebSession web, string sender, string title, string remark, string titleAudit, string remarkAudit)
+        {
+            const string url = "Accounts/SendMailXML.aspx";
+            string page = web.Get(url);
+            web.PostBack(url, page, "", Fields("hdExport", "1", "hdPASSWORD", "secret", "tbMAILSERVE", "127.0.0.1", "tbSENDER", sender, "tbPASSWORD", "secret",
+                "tbTITLE", title, "tbREMARK", remark, "tbTITLEAUDIT", titleAudit, "tbREMARKAUDIT", remarkAudit));
+        }
+
+        [Fact]
+        public void MailSettingsAreSavedForTheCompanyAndShownAgain()
+        {
+            var web = WebSession.Admin();
+            string title = WebSession.Unique("T"), audit = WebSession.Unique("A");
+            SaveMailSettings(web, "office@calbero.test", title, "r", audit, "ra");
+            string page = web.Get("Accounts/SendMailXML.aspx");
+            Assert.Contains("value=\"127.0.0.1\"", page);
+            Assert.Contains("value=\"" + title + "\"", page);
+            Assert.Contains("value=\"" + audit + "\"", page);
+            Assert.Contains("value=\"office@calbero.test\"", page);
+        }
+
+        [Fact]
+        public void ForgottenPasswordIsMailedToTheClientThroughTheLocalServer()
+        {
+            var admin = WebSession.Admin();
+            string title = "密码 " + WebSession.Unique("PW");
+            SaveMailSettings(admin, "office@calbero.test", title, "r", "audit", "ra");
+
+            string name = WebSession.Unique("客户"), login = WebSession.Unique("L"), email = WebSession.Unique("c").ToLowerInvariant() + "@client.test";
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, EMAIL, LOGINNAME, LOGINPASSWORD, CORPID, ISSTOP) VALUES (@p0, @p1, @p1, @p2, @p3, @p4, 'pw123', @p5, 0)",
+                Guid.NewGuid().ToString(), login, name, email, login, Company);
+
+            var web = new WebSession();
+            const string url = "Accounts/ForgetPassWord.aspx";
+            string page = web.Get(url);
+            web.PostBack(url, page, "", Fields("tbDESCRIPTION", name, "Button1", "Button1"));
+
+            Mail mail = FindMail(email, title);
+            Assert.Contains("office@calbero.test", mail.Headers["X-MailFrom"]);
+            Assert.Contains("客户登陆名称：" + login + "，密码：pw123", mail.Body);
+        }
+
+        [Fact]
+        public void AuditedRegistrationMakesTheClientAndMailsIt()
+        {
+            var admin = WebSession.Admin();
+            string audit = "审核 " + WebSession.Unique("AU"), remark = WebSession.Unique("欢迎");
+            SaveMailSettings(admin, "office@calbero.test", "t", "r", audit, remark);
+
+            string gid = Guid.NewGuid().ToString(), login = WebSession.Unique("R"), email = WebSession.Unique("r").ToLowerInvariant() + "@client.test";
+            string code = WebSession.Unique("CR", 8);
+            WebSession.Execute("INSERT INTO eb_custreg (Gid, LOGINNAME, LOGINPASSWORD, DESCRIPTION, EMAIL, TEL, ADDR, MSN, QQ, SALE, ISAUDIT) VALUES (@p0, @p1, 'pw', @p2, @p3, '1', 'addr', '', '', N'销售', 0)",
+                gid, login, WebSession.Unique("注册公司"), email);
+
+            string url = "Accounts/ClientSignInAuditing.aspx?uid=" + gid;
+            string page = admin.Get(url);
+            Assert.Contains("value=\"销售\"", page);
+            admin.PostBack(url, page, "btLogin", Fields("tbCODENAME", code, "tbSHORTNAME", code));
+
+            Mail mail = FindMail(email, audit);
+            Assert.Contains(remark, mail.Body);
+            Assert.Equal(login, Convert.ToString(WebSession.Scalar("SELECT LOGINNAME FROM info_client WHERE CODENAME=@p0", code)));
+            Assert.Equal(true, Convert.ToBoolean(WebSession.Scalar("SELECT ISAUDIT FROM eb_custreg WHERE Gid=@p0", gid)));
+        }
+    }
+}
