@@ -186,5 +186,48 @@ namespace CalbeRo.Tests
             Assert.Equal(login, Convert.ToString(WebSession.Scalar("SELECT LOGINNAME FROM info_client WHERE CODENAME=@p0", code)));
             Assert.Equal(true, Convert.ToBoolean(WebSession.Scalar("SELECT ISAUDIT FROM eb_custreg WHERE Gid=@p0", gid)));
         }
+        /// <summary>A sea export booking saved through its screen, with what an IFTMBF booking needs: ports, cargo, a container.</summary>
+        private static void SaveSeaExportBooking(MvcJob seae, string bsno, string mblno, string carrier)
+        {
+            string pkg = WebSession.Unique("CTN", 8);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
+            string saved = seae.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                "data2", "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
+                    + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
+                    + "\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
+                "data3", "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}",
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]");
+            Assert.Contains(Ok, saved);
+        }
+
+        [Fact]
+        public void BookingEdiIsUploadedToTheFtpServerOfItsSettings()
+        {
+            // the carrier's IFTMBF settings, saved through their screen: the local FTP server
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            string carrier = WebSession.Unique("CR", 8), folder = WebSession.Unique("in");
+            Directory.CreateDirectory(Path.Combine(FtpDir, folder));
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"EDINAME\":\"IFTMBF\",\"CARRIERID\":\"" + carrier
+                + "\",\"SERVERIP\":\"127.0.0.1:" + FtpPort + "\",\"FOLDERNAME\":\"" + folder + "\",\"USERNAME\":\"" + FtpUser + "\",\"PASSWORD\":\"" + FtpPass
+                + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+
+            // a sea export booking, made on its screen, then its IFTMBF sent from there
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("FT"), mblno = WebSession.Unique("MB");
+            SaveSeaExportBooking(seae, bsno, mblno, carrier);
+            string sent = seae.Call("CreateIFTMBFList", "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
+            Assert.Contains(Ok, sent);
+
+            string[] files = Directory.GetFiles(Path.Combine(FtpDir, folder));
+            Assert.Single(files);
+            Assert.StartsWith(mblno, Path.GetFileName(files[0]));
+            string edi = File.ReadAllText(files[0]);
+            Assert.StartsWith("00:IFTMBF:BOOKING:9:SNDCODE:RCVCODE:", edi);
+            Assert.Contains("14:SNDCODE::B:" + mblno + ":", edi);
+            Assert.Contains("COSCO ASIA", edi);
+            // the send is logged with the server it went to
+            Assert.Equal("127.0.0.1:" + FtpPort, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO=@p0 AND EDITYPE='IFTMBF'", bsno)));
+        }
     }
 }
