@@ -189,15 +189,17 @@ namespace CalbeRo.Tests
         /// <summary>A sea export booking saved through its screen, with what an IFTMBF booking needs: ports, cargo, a container.</summary>
         private static void SaveSeaExportBooking(MvcJob seae, string bsno, string mblno, string carrier)
         {
-            string pkg = WebSession.Unique("CTN", 8);
+            string pkg = WebSession.Unique("CTN", 8), goods = WebSession.Unique("GOODS"), ctn = WebSession.Unique("20G", 8);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '20', '22G1')", ctn);
             WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
+            WebSession.Execute("INSERT INTO code_goods (GID, GOODNAME, GOODCODE) VALUES (@p0, @p1, '9503')", Guid.NewGuid().ToString(), goods);
             string saved = seae.Call("Save", "opstatus", "add",
-                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ORDERNO\":\"ORD1\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
                 "data2", "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
                     + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
                     + "\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
-                "data3", "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}",
-                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]");
+                "data3", "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"GOODSNAME\":\"" + goods + "\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}",
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]");
             Assert.Contains(Ok, saved);
         }
 
@@ -228,6 +230,35 @@ namespace CalbeRo.Tests
             Assert.Contains("COSCO ASIA", edi);
             // the send is logged with the server it went to
             Assert.Equal("127.0.0.1:" + FtpPort, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO=@p0 AND EDITYPE='IFTMBF'", bsno)));
+        }
+        [Fact]
+        public void PilBookingIsMailedWithItsFileThroughTheLocalServer()
+        {
+            // the PIL settings (one a company), saved through their screen: who sends and who receives the mail
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME='PIL' AND CORPID=@p0", Company);
+            string gid = Guid.NewGuid().ToString(), to = WebSession.Unique("pil").ToLowerInvariant() + "@carrier.test";
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"EDINAME\":\"PIL\",\"SENDEMAIL\":\"booking@calbero.test\",\"RECEIVEEMAIL\":\"" + to
+                + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"PIL\"}"));
+
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("PL"), mblno = WebSession.Unique("PM");
+            SaveSeaExportBooking(seae, bsno, mblno, "PIL");
+            string sent = seae.Call("CreatePILList", "bsnos", bsno, "mblno", mblno, "filetype", "E", "portload", "CNSHA", "agent", "AGT", "cagent", "CAG", "forward", "FWD");
+            Assert.True(sent.Contains(Ok), sent);
+
+            // the server that the code names reaches the local one through Web.config's setting
+            Mail mail = FindMail(to, mblno + "ESI");
+            Assert.Contains("booking@calbero.test", mail.Headers["X-MailFrom"]);
+            // the PIL file that the booking made is attached, with the bill number in it
+            Match file = Regex.Match(mail.Text, "filename=\"([^\"]*)\"\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.IgnoreCase);
+            Assert.True(file.Success, mail.Text);
+            Assert.EndsWith(mblno + "ESI.pms", file.Groups[1].Value);
+            string pil = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(file.Groups[2].Value, "\\s", "")));
+            Assert.Contains("COSCO ASIA", pil);
+            Assert.Contains(mblno, pil);
+            Assert.Equal(to, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO=@p0 AND EDITYPE='PIL'", bsno)));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
         }
     }
 }
