@@ -97,6 +97,13 @@ namespace CalbeRo.Tests
             return mail;
         }
 
+        /// <summary>The base64 parts of a multipart mail (its text, then its attachments), decoded as UTF-8.</summary>
+        private static List<string> Parts(Mail mail)
+        {
+            return Regex.Matches(mail.Text, "content-transfer-encoding: base64\r?\n(?:[^\r\n]+\r?\n)*\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.IgnoreCase)
+                .Cast<Match>().Select(m => Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(m.Groups[1].Value, "\\s", "")))).ToList();
+        }
+
         /// <summary>Waits (up to 20 s) for the mail to the recipient with the subject given, in the local SMTP server's maildir.</summary>
         private static Mail FindMail(string to, string subject)
         {
@@ -259,6 +266,26 @@ namespace CalbeRo.Tests
             Assert.Contains(mblno, pil);
             Assert.Equal(to, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO=@p0 AND EDITYPE='PIL'", bsno)));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+        }
+        [Fact]
+        public void CustomsManifestRequestIsMailedWithItsFileThroughTheLocalServer()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("CU"), mblno = WebSession.Unique("CM"), remark = WebSession.Unique("RM");
+            SaveSeaExportBooking(seae, bsno, mblno, "COSCO");
+
+            var edi = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string sent = edi.Call("CustomEdiMail", "bsnos", bsno, "dcarrier", "COSCO", "iscvessel", "0", "remarks", remark);
+            Assert.True(sent.Contains(Ok), sent);
+
+            Mail mail = FindMail("service@mailhost.example", "申请发送 主提单号:" + mblno + " COSCO");
+            Assert.Contains("admin@mailhost.example", mail.Headers["X-MailFrom"]);
+            List<string> parts = Parts(mail);
+            Assert.Equal(2, parts.Count);
+            Assert.Contains("备注：" + remark, parts[0]);
+            Assert.Contains("主提单号：" + mblno, parts[0]);
+            // the customs file of the booking is attached
+            Assert.Contains(mblno, parts[1]);
         }
     }
 }
