@@ -140,7 +140,10 @@ namespace CalbeRo.Tests
         [Fact]
         public void MailSettingsAreSavedForTheCompanyAndShownAgain()
         {
-            var web = WebSession.Admin();
+            var web = new WebSession();
+            string main = web.LogIn("DEMO", "admin", "123456");
+            Assert.Contains("Accounts/SendMailXML.aspx", main);
+            Assert.Contains("Accounts/ClientSignInAudit.aspx", main);
             string title = WebSession.Unique("T"), audit = WebSession.Unique("A");
             SaveMailSettings(web, "office@calbero.test", title, "r", audit, "ra");
             string page = web.Get("Accounts/SendMailXML.aspx");

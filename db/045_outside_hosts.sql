@@ -1,0 +1,11 @@
+-- Issue 13 (the jobs that talk to outside hosts): the mail screens on the main menu, under 系统管理:
+-- the company's mail settings (the server, sender and texts that the mail jobs send with) and the
+-- audit of customers' registrations (which mails the customer), granted to the seeded admin (the
+-- shape of 038_menu_I.sql).
+
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('O0000000-0000-0000-0045-000000000001', 'SendMailXMLO', N'邮件设置', '~/Accounts/SendMailXML.aspx', 20, 0, 'M0000000-0000-0000-0000-000000000001', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('OA000000-0000-0000-0045-000000000001', 'SendMailXMLO', N'邮件设置', 'O0000000-0000-0000-0045-000000000001')
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('O0000000-0000-0000-0045-000000000002', 'ClientSignInAuditO', N'客户注册审核', '~/Accounts/ClientSignInAudit.aspx', 21, 0, 'M0000000-0000-0000-0000-000000000001', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('OA000000-0000-0000-0045-000000000002', 'ClientSignInAuditO', N'客户注册审核', 'O0000000-0000-0000-0045-000000000002')
+INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID LIKE 'OA000000-0000-0000-0045-0000000000__' AND GID NOT IN (SELECT ACTIONID FROM user_action)
+GO
