@@ -290,5 +290,28 @@ namespace CalbeRo.Tests
             // the customs file of the booking is attached
             Assert.Contains(mblno, parts[1]);
         }
+        [Fact]
+        public void CustomsManifestRequestOfABillIsMailedThroughTheLocalServer()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("CB"), mblno = WebSession.Unique("CM"), hblno = WebSession.Unique("HB"), remark = WebSession.Unique("RM");
+            SaveSeaExportBooking(seae, bsno, mblno, "COSCO");
+            // a bill of the booking, saved on the booking's screen
+            string bill = seae.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mblno + "\",\"HBLNO\":\"" + hblno
+                + "\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}", "body", "[]");
+            Assert.True(bill.Contains(Ok), bill);
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_seae_billmanage WHERE BSNO=@p0", bsno));
+
+            var edi = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string sent = edi.Call("CustomBillEdiMail", "bsnos", id, "dcarrier", "COSCO", "iscvessel", "0", "remarks", remark);
+            Assert.True(sent.Contains(Ok), sent);
+
+            Mail mail = FindMail("noreply@mailer.example", "申请发送 主提单号:" + mblno + " 分提单号：" + hblno + " COSCO");
+            Assert.Contains("support@mailer.example", mail.Headers["X-MailFrom"]);
+            List<string> parts = Parts(mail);
+            Assert.Equal(2, parts.Count);
+            Assert.Contains("备注：" + remark, parts[0]);
+            Assert.Contains(hblno, parts[1]);
+        }
     }
 }
