@@ -261,10 +261,12 @@ namespace CalbeRo.Tests
             Mail mail = FindMail(to, mblno + "ESI");
             Assert.Contains("booking@calbero.test", mail.Headers["X-MailFrom"]);
             // the PIL file that the booking made is attached, with the bill number in it
-            Match file = Regex.Match(mail.Text, "filename=\"([^\"]*)\"\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.IgnoreCase);
+            Match file = Regex.Match(mail.Text, "filename=\"?([^\"\r\n]+?)\"?\r?\n", RegexOptions.IgnoreCase);
             Assert.True(file.Success, mail.Text);
             Assert.EndsWith(mblno + "ESI.pms", file.Groups[1].Value);
-            string pil = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(file.Groups[2].Value, "\\s", "")));
+            List<string> parts = Parts(mail);
+            Assert.Equal(2, parts.Count);
+            string pil = parts[1];
             Assert.Contains("COSCO ASIA", pil);
             Assert.Contains(mblno, pil);
             Assert.Equal(to, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO=@p0 AND EDITYPE='PIL'", bsno)));
