@@ -1135,7 +1135,7 @@ CREATE TABLE [dbo].[crm_key_code] (
 GO
 
 CREATE TABLE [dbo].[CRM_QUOTATION] (
-    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [GID] varchar(50) NOT NULL PRIMARY KEY,
     [BLTYPE] nvarchar(200) NULL,
     [BLSTATUS] nvarchar(200) NULL,
     [CLIENTGID] varchar(36) NULL,
@@ -1188,11 +1188,11 @@ GO
 
 CREATE TABLE [dbo].[crm_quotation_detail] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
-    [LINKGID] varchar(36) NULL,
+    [LINKGID] varchar(50) NULL,
     [LINKGID2] nvarchar(200) NULL,
     [FEETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(20) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [CURRENCY] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,

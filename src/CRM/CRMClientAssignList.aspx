@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientAssignList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -27,6 +28,10 @@
         <input type="hidden" id="hd_comboSALE" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <asp:Button ID="btExcel2" runat="server" Text="btExcel2" OnClick="btExcel2_Click" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CRMClientAssignListGridSource.aspx?handle=list&cur_page=1&show_page=30", "");
+    </script>
 </body>
 </html>

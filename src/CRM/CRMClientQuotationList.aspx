@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientQuotationList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -25,6 +26,10 @@
         <input type="hidden" id="hd_clientgid" runat="server" />
         <input type="hidden" id="hd_exceltitle" runat="server" />
         <input type="hidden" id="hd_comboSALE" runat="server" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CRMClientQuotationListGridSource.aspx?handle=list&cur_page=1&show_page=30", "");
+    </script>
 </body>
 </html>

@@ -130,5 +130,38 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(today, rows);
             Assert.DoesNotContain(latest, web.Data("CRM/CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=100&tbDay=70"));
         }
+
+        static string AddClient(string name, string sale)
+        {
+            string client = "InfoClient" + Guid.NewGuid().ToString("N");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, SALE, OPNAME, OPTIME) VALUES (@p0, 0, @p1, @p1, N'报价客户有限公司', @p2, N'管理员', GETDATE())", client, name, sale);
+            return client;
+        }
+
+        [Fact]
+        public void AQuotationEnteredOnItsFormIsListedWithItsFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientQuotationList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientQuotationListGridSource.aspx?handle=list", web.Get("CRM/CRMClientQuotationList.aspx"));
+            string name = WebSession.Unique("报价"), client = AddClient(name, "");
+            string form = web.Get("CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=" + client);
+            Assert.Contains(name, form);
+            string saved = web.PostBack("CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=" + client, form, "", new Dictionary<string, string> {
+                { "hd_comboSALE", "管理员" }, { "tbQUOTATIONDATE", "2026-04-02" }, { "hd_comboPORTLOAD", "QINGDAO" }, { "hd_comboPORTDISCHARGE", "HAMBURG" },
+                { "tbGOODSNAME", "TOYS" }, { "h_post", "1" },
+                { "recvContainer", "{\"rows\":[{\"id\":\"\",\"fname\":\"OCEAN\",\"cust\":\"COSCO\",\"unit\":\"20GP\",\"price\":\"1200\",\"remark\":\"\"}]}" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_quotation WHERE CLIENTGID = @p0", client));
+            Assert.StartsWith("Quotation", gid);
+            Assert.Contains("reloadParent('" + gid + "','edit')", saved);
+            Assert.Equal(1200m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND UNIT = '20GP' AND FEETYPE = N'海运费及附加费'", gid)));
+
+            string rows = web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name));
+            Assert.Contains("{id:\"" + gid + "\"", rows);
+            Assert.Contains("2026-04-02", rows);
+            Assert.Equal("1", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=page&tbname=" + Uri.EscapeDataString(name)));
+            Assert.Contains("OCEAN", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=list&type=1&linkgid=" + gid));
+            Assert.Contains("TOYS", web.Get("CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid));
+        }
     }
 }
