@@ -108,7 +108,7 @@ namespace CalbeRo.EntityDA
         public string SetAssign(string strGID, string strSale, string strUser)
         {
             SqlParameter[] parms = new SqlParameter[]{
-                new SqlParameter("@gid", SqlDbType.VarChar, 36),
+                new SqlParameter("@gid", SqlDbType.VarChar, 50),
                 new SqlParameter("@sale", SqlDbType.VarChar, 50),
                 new SqlParameter("@user", SqlDbType.VarChar, 50)
             };

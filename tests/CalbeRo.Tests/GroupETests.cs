@@ -163,5 +163,29 @@ namespace CalbeRo.Tests
             Assert.Contains("OCEAN", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=list&type=1&linkgid=" + gid));
             Assert.Contains("TOYS", web.Get("CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid));
         }
+
+        [Fact]
+        public void AClientIsAssignedToASalesmanAndThenKeptFromDeletion()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientAssignList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientAssignListGridSource.aspx?handle=list", web.Get("CRM/CRMClientAssignList.aspx"));
+            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), salesman = WebSession.Unique("销售");
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', @p1)", sale, salesman);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", sale);
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES (@p0, 'issaleman', N'是否销售', 'false')", attr);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), sale, attr);
+            string name = WebSession.Unique("分配"), client = AddClient(name, "");
+
+            string list = "CRM/CRMClientAssignListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name);
+            Assert.Contains("{id:\"" + client + "\"", web.Data(list));
+            Assert.Contains(salesman, web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=issaleman"));
+            Assert.Equal("", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=setassign&gids=" + client + "&sale=" + Uri.EscapeDataString(salesman)));
+            Assert.Equal(salesman, WebSession.Scalar("SELECT SALE FROM crm_info_client WHERE GID = @p0", client));
+            Assert.Contains(salesman, web.Data(list + "&sale=" + Uri.EscapeDataString(salesman)));
+
+            Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=isdel&gids=" + client));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID = @p0", client)));
+        }
     }
 }
