@@ -187,5 +187,36 @@ namespace CalbeRo.Tests
             Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=isdel&gids=" + client));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID = @p0", client)));
         }
+
+        [Fact]
+        public void AQuestionAskedOnTheFaqFormIsListedRepliedToSolvedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("询价"), client = AddClient(name, "管理员");
+            string add = "CRM/CRMInfoFaqInfo.aspx?handle=add&LINKID=" + client, form = web.Get(add);
+            Assert.Contains(name, form);
+            web.PostBack(add, form, "", new Dictionary<string, string> {
+                { "hd_comboPORTDISCHARGE", "HAMBURG" }, { "tbCNTRTOTAL", "2*40HC" }, { "tbKGS", "1500" }, { "tbPROBLEMCONTENT", "请报价" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_faq WHERE CLIENTGID = @p0 AND PROBLEMGID = '#'", client));
+            Assert.StartsWith("CFAQ", gid);
+
+            string list = "CRM/CRMInfoFaqListGridSource.aspx?handle=list&cur_page=1&show_page=30&clientgid=" + client;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + gid + "\"", rows);
+            Assert.Contains("待解决", rows);
+            Assert.Contains("目的港：HAMBURG；箱型箱量：2*40HC；重量：1500.00；", rows);
+            Assert.Equal("1", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=page&clientgid=" + client));
+
+            string edit = "CRM/CRMInfoFaqInfo.aspx?handle=edit&id=" + gid, page = web.Get(edit);
+            Assert.Contains("请报价", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "tbPROBLEMCONTENT", "USD1200" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_faq WHERE PROBLEMGID = @p0 AND PROBLEMCONTENT = 'USD1200'", gid)));
+
+            Assert.Equal("True", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=setok&gids=" + gid));
+            Assert.Contains("已解决", web.Data(list));
+            Assert.Equal("", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=list&cur_page=1&show_page=30&istype=0&clientgid=" + client).Replace("{rows:[]}", ""));
+            Assert.Equal("", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=isdel&gids=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_faq WHERE GID = @p0", gid)));
+        }
     }
 }
