@@ -218,5 +218,25 @@ namespace CalbeRo.Tests
             Assert.Equal("", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=isdel&gids=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_faq WHERE GID = @p0", gid)));
         }
+
+        [Fact]
+        public void AContactEnteredOnItsFormIsListedUnderItsClientAndChanged()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient(WebSession.Unique("联系"), "管理员"), name = WebSession.Unique("张");
+            string add = "CRM/CRMClientContactInfo.aspx?handle=add&LINKID=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "tbSHOWNAME", name }, { "tbJOB", "经理" }, { "tbEMAIL", "z@example.com" }, { "tbTEL2", "532" }, { "tbTEL", "8888" },
+                { "cbBIRTHDAY", "on" }, { "tbBIRTHDAY", "1980-05-20" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0 AND SHOWNAME = @p1", client, name));
+            Assert.NotEqual("", gid);
+            Assert.Contains(name, web.Data("CRM/CRMClientContactAllListGridSource.aspx?handle=list&cur_page=1&show_page=30&id=" + client));
+
+            string edit = "CRM/CRMClientContactInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("z@example.com", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "tbJOB", "总监" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal("总监", WebSession.Scalar("SELECT JOB FROM info_client_contact WHERE GID = @p0", gid));
+
+        }
     }
 }
