@@ -238,5 +238,39 @@ namespace CalbeRo.Tests
             Assert.Equal("总监", WebSession.Scalar("SELECT JOB FROM info_client_contact WHERE GID = @p0", gid));
 
         }
+
+        static void SaveVisit(WebSession web, string client, string visitDate, string nextDate, string content)
+        {
+            string add = "CRM/CRMClientVisitInfo.aspx?handle=add&LINKID=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "hd_comboSALE", "管理员" }, { "hd_comboCONTACTNAME", "Li" }, { "tbVISITDATE", visitDate }, { "tbNEXTDATE", nextDate },
+                { "tbVISITCONTENT", content }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+        }
+
+        [Fact]
+        public void VisitsEnteredOnTheirFormPlanTheNextVisitAndADeletedOneLeavesThePlan()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("拜访"), client = AddClient(name, "管理员");
+            SaveVisit(web, client, "2026-03-01", "2026-03-10", "first");
+            SaveVisit(web, client, "2026-03-10", "2026-04-15", "second");
+            SaveVisit(web, client, "2026-05-10", "2026-05-01", "refused");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'refused'", client)));
+            string first = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'first'", client));
+            string second = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'second'", client));
+            Assert.Equal(name, WebSession.Scalar("SELECT SHORTNAME FROM crm_info_client_visit WHERE GID = @p0", second));
+
+            string plan = "CRM/CRMClientVisitPlanListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbtime=2026-03-01&tbtime1=2026-04-30&ddltime=" + Uri.EscapeDataString("自定义") + "&clientgid=" + client;
+            string rows = web.Data(plan);
+            Assert.Contains("{id:\"" + second + "\"", rows);
+            Assert.Contains("2026-04-15", rows);
+            Assert.DoesNotContain(first, rows);
+            Assert.Equal("{rows:[]}", web.Data(plan.Replace("2026-04-30", "2026-03-31")));
+
+            string edit = "CRM/CRMClientVisitInfo.aspx?handle=edit&id=" + second + "&LINKID=" + client;
+            Assert.Contains("删除成功", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", second)));
+            Assert.Contains("{id:\"" + first + "\"", web.Data(plan));
+        }
     }
 }
