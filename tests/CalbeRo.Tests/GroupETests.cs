@@ -272,5 +272,33 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", second)));
             Assert.Contains("{id:\"" + first + "\"", web.Data(plan));
         }
+
+        [Fact]
+        public void TheClientOverviewShowsTheClientsContactsVisitsQuestionsAndQuotations()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("概览"), client = AddClient(name, "管理员"), contact = WebSession.Unique("王");
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, JOB, ISDELETED, ISSTOP, MODIFIEDTIME) VALUES (@p0, @p1, @p2, N'经理', 0, 0, GETDATE())", Guid.NewGuid().ToString(), client, contact);
+            SaveVisit(web, client, "2026-02-03", "2026-02-17", "overview");
+            WebSession.Execute("INSERT INTO crm_info_faq (GID, PROBLEMGID, CLIENTGID, ISPROBLEM, ISTYPE, PROBLEMTYPE, PROBLEMTITLE, CREATEUSER, CREATETIME) VALUES (@p0, '#', @p1, 1, 0, N'运价', N'目的港：HAMBURG；', 'U0000000-0000-0000-0000-000000000001', GETDATE())", "CFAQ" + Guid.NewGuid().ToString("N"), client);
+            WebSession.Execute("INSERT INTO crm_quotation (GID, CLIENTGID, SHORTNAME, SALE, QUOTATIONDATE, PORTDISCHARGE) VALUES (@p0, @p1, @p2, N'管理员', '2026-02-05', 'ROTTERDAM')", "Quotation" + Guid.NewGuid().ToString("N"), client, name);
+
+            string page = web.Get("CRM/CRMClientOverview.aspx?handle=edit&id=" + client);
+            Assert.Contains("报价客户有限公司", page);
+            Assert.Contains(contact, page);
+            Assert.Contains("2026-02-17", page);
+            Assert.Contains("待解决", page);
+            Assert.Contains("ROTTERDAM", page);
+            Assert.Contains("CRM/CRMClientOverview.aspx?handle=edit&id=" + client, web.Get("CRM/CRMClientEdit.aspx?handle=edit&id=" + client));
+            Assert.Contains("CRM/CRMClientInfo.aspx?handle=add", web.Get("CRM/CRMClientEdit.aspx?handle=add"));
+        }
+
+        [Fact]
+        public void TheSalesIndexOpensFromTheMenuForTheSignedInUser()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientSaleIndex.aspx", web.Get("Default.aspx"));
+            Assert.Contains("value=\"U0000000-0000-0000-0000-000000000001\"", web.Get("CRM/CRMClientSaleIndex.aspx"));
+        }
     }
 }
