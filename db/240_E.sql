@@ -18,3 +18,26 @@ GO
 -- The FAQ form writes the shipment it asks about with the question (CRMInfoFAQEntity).
 ALTER TABLE crm_info_faq ADD PORTLOAD nvarchar(200) NULL, PORTDISCHARGE nvarchar(200) NULL, ETD datetime NULL, CNTRTOTAL nvarchar(200) NULL, ISTHROUGH bit NULL DEFAULT (0), GOODSNAME nvarchar(200) NULL, KGS decimal(18,4) NULL, PRICE decimal(18,4) NULL, SHORTNAME nvarchar(200) NULL
 GO
+
+-- V_OP_BSCARD: one row a business bill with its fees summed (the sales profit report, CRM/SaleProfitReport,
+-- reads it by these Chinese column names): the bill from V_OP_BILL, its operator's department, its
+-- company (分部名称), and receivable/payable in RMB, USD and in all (at each fee's rate) from V_OP_GAIN_SUM;
+-- the profit is what is receivable less what is payable, its rate the profit over all that is receivable.
+CREATE VIEW [dbo].[v_op_bscard] AS
+    SELECT B.BSNO AS 编号, B.OPLBNAME AS 业务类型, B.CUSTOMERNAME AS 委托单位, B.CUSTNO AS 业务编号, B.MBLNO AS 主提单号, B.HBLNO AS 分提单号
+        , B.BSSOURCE AS 业务来源, B.GOODSNAME AS 商品名称, B.CARRIER AS 船公司, B.VESSEL AS 船名, B.VOYNO AS 航次, B.LANE AS 航线, B.ETD AS 开船日期
+        , (SELECT TOP 1 U.DEPTNAME FROM vw_user U WHERE U.SHOWNAME = B.OP) AS 操作部门, B.OP AS 操作员, B.SALE AS 揽货人
+        , B.NETWEIGHT AS 净重, B.KGS AS 重量, B.TEU AS 箱TEU, B.CNTRTOTAL AS 集装箱
+        , G.RMBDR AS 应收RMB, G.USDDR AS 应收USD, G.RMBCR AS 应付RMB, G.USDCR AS 应付USD, G.TTLDR AS 合计应收, G.TTLCR AS 合计应付
+        , ISNULL(G.RMBDR, 0) - ISNULL(G.RMBCR, 0) AS 利润RMB, ISNULL(G.USDDR, 0) - ISNULL(G.USDCR, 0) AS 利润USD, ISNULL(G.TTLDR, 0) - ISNULL(G.TTLCR, 0) AS 毛利润
+        , CONVERT(varchar(20), CONVERT(decimal(18,2), CASE WHEN ISNULL(G.TTLDR, 0) = 0 THEN 0 ELSE (ISNULL(G.TTLDR, 0) - ISNULL(G.TTLCR, 0)) / G.TTLDR * 100 END)) + '%' AS 利润率
+        , C.NAME AS 分部名称
+    FROM v_op_bill B
+    LEFT JOIN v_op_gain_sum G ON G.BSNO = B.BSNO
+    LEFT JOIN company C ON C.GID = B.CORPID
+GO
+
+-- The seeded user sees every salesman's profit (the report reads this name).
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('E0000000-0000-0000-0240-000000000007', 'modSaleProfitReport', N'销售利润报表', '~/CRM/SaleProfitReport.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('E0000000-0000-0000-0240-000000000008', 'U0000000-0000-0000-0000-000000000001', 'E0000000-0000-0000-0240-000000000007', 0, 0)
+GO

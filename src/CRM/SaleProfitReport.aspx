@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SaleProfitReport</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -55,6 +56,10 @@
         <div id="divSumFee9" runat="server"></div>
         <div id="div10" runat="server"></div>
         <div id="divSumFee10" runat="server"></div>
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1", "hid_id");
+    </script>
 </body>
 </html>

@@ -300,5 +300,27 @@ namespace CalbeRo.Tests
             Assert.Contains("CRM/CRMClientSaleIndex.aspx", web.Get("Default.aspx"));
             Assert.Contains("value=\"U0000000-0000-0000-0000-000000000001\"", web.Get("CRM/CRMClientSaleIndex.aspx"));
         }
+
+        [Fact]
+        public void TheSalesProfitReportSumsABillsFeesForItsSalesman()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/SaleProfitReport.aspx", web.Get("Default.aspx"));
+            Assert.Contains("SaleProfitReportGridSource.aspx?handle=list", web.Get("CRM/SaleProfitReport.aspx"));
+            string bsno = WebSession.Unique("SPR"), custno = WebSession.Unique("NO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, VESSEL, VOYNO, ETD, SALE, OP, CORPID) VALUES (@p0, @p1, N'利润客户', 'MB001', 'EVER GIVEN', 'V1', GETDATE(), N'管理员', N'管理员', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, N'海运费', N'利润客户', @p3, @p4, @p5)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, "RMB", 1000m, 1m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, "USD", 100m, 7m);
+
+            string filter = "&hidsel=1&tbNO=" + custno + "&ddlSALE=" + Uri.EscapeDataString("管理员");
+            string rows = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30" + filter);
+            Assert.Contains(custno, rows);
+            Assert.Contains("利润客户", rows);
+            Assert.Contains("30.00%", rows);
+            Assert.Equal("1", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=page" + filter));
+            Assert.EndsWith("30.00%", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=getsum" + filter));
+            Assert.Equal("{rows:[]}", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1&tbNO=" + custno + "&ddlSALE=nobody"));
+        }
     }
 }
