@@ -322,5 +322,35 @@ namespace CalbeRo.Tests
             Assert.EndsWith("30.00%", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=getsum" + filter));
             Assert.Equal("{rows:[]}", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1&tbNO=" + custno + "&ddlSALE=nobody"));
         }
+
+        [Fact]
+        public void ASailingScheduleIsEnteredPublishedKeptFromDeletionThenWithdrawnAndDeleted()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/OpSailingDateList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("OpSailingDateListGridSource.aspx?handle=list", web.Get("PriceCarrier/OpSailingDateList.aspx"));
+            string title = WebSession.Unique("船期");
+            string add = "PriceCarrier/OpSailingDateInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "MON/THU QINGDAO-HAMBURG" }, { "hdEnter", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_sailingdate WHERE TITLE = @p0", title));
+            Assert.NotEqual("", gid);
+            string list = "PriceCarrier/OpSailingDateListGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title);
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(list));
+
+            string edit = "PriceCarrier/OpSailingDateInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("MON/THU QINGDAO-HAMBURG", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "btISISSUE", "ISISSUE" } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISISSUE FROM op_sailingdate WHERE GID = @p0", gid));
+            Assert.Contains("是", web.Data(list + "&isissue=1"));
+            Assert.Matches("<input[^>]*name=\"ibDel\"[^>]*disabled", web.Get(edit));
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETE FROM op_sailingdate WHERE GID = @p0", gid));
+
+            string page = web.Get("PriceCarrier/OpSailingDateList.aspx");
+            web.PostBack("PriceCarrier/OpSailingDateList.aspx", page, "", new Dictionary<string, string> { { "hdISISSUEGID", gid }, { "isISISSUEGID", "0" }, { "btSubmit", "Submit" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISISSUE FROM op_sailingdate WHERE GID = @p0", gid));
+            web.PostBack("PriceCarrier/OpSailingDateList.aspx", page, "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
+            Assert.Equal("{rows:[]}", web.Data(list));
+        }
     }
 }
