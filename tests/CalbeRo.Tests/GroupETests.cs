@@ -352,5 +352,26 @@ namespace CalbeRo.Tests
             web.PostBack("PriceCarrier/OpSailingDateList.aspx", page, "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
             Assert.Equal("{rows:[]}", web.Data(list));
         }
+
+        [Fact]
+        public void PublishedSailingSchedulesAreListedAndShownToReaders()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/OpSailingDateListHtml.aspx", web.Get("Default.aspx"));
+            Assert.Contains("OpSailingDateListHtmlGridSource.aspx?handle=list", web.Get("PriceCarrier/OpSailingDateListHtml.aspx"));
+            string title = WebSession.Unique("SCHED"), published = Guid.NewGuid().ToString(), draft = Guid.NewGuid().ToString();
+            string add = "INSERT INTO op_sailingdate (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周一截关', @p2, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())";
+            WebSession.Execute(add, published, title, true);
+            WebSession.Execute(add, draft, title, false);
+
+            string list = "PriceCarrier/OpSailingDateListHtmlGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + title;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + published + "\"", rows);
+            Assert.DoesNotContain(draft, rows);
+            Assert.Equal("{rows:[]}", web.Data(list + "&begintime=2026-06-02"));
+            string page = web.Get("PriceCarrier/OpSailingDateInfoHtml.aspx?id=" + published);
+            Assert.Contains(title, page);
+            Assert.Contains("周一截关", page);
+        }
     }
 }
