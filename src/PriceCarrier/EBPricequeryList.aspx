@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>EBPricequeryList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="FormEBPL" runat="server">
@@ -39,6 +40,10 @@
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
         <asp:Button ID="btSelect" runat="server" OnClick="btSelect_Click" Text="Select" />
         <asp:Button ID="btSubmit" runat="server" Text="btSubmit" OnClick="btSubmit_Click" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1", "hid_id");
+    </script>
 </body>
 </html>

@@ -373,5 +373,48 @@ namespace CalbeRo.Tests
             Assert.Contains(title, page);
             Assert.Contains("周一截关", page);
         }
+
+        [Fact]
+        public void TheBookingSiteRateQueryListsTheRatesPublishedAtTheUsersLevel()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/EBPricequeryList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("EBPricequeryListGridSource.aspx?handle=list", web.Get("PriceCarrier/EBPricequeryList.aspx"));
+            string pol = WebSession.Unique("POL"), ours = "EBPQ" + Guid.NewGuid().ToString("N"), other = "EBPQ" + Guid.NewGuid().ToString("N");
+            string add = "INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', N'欧洲线', '1350', @p2, 'C0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(add, ours, pol, "3");
+            WebSession.Execute(add, other, pol, "1");
+
+            string rows = web.Data("PriceCarrier/EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol);
+            Assert.Contains("{id:\"" + ours + "\"", rows);
+            Assert.Contains("1350", rows);
+            Assert.DoesNotContain(other, rows);
+            Assert.Equal("{rows:[]}", web.Data("PriceCarrier/EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&podload=" + pol));
+        }
+
+        [Fact]
+        public void EachPriceQueryLogListsItsOwnKindOfQuery()
+        {
+            var web = WebSession.Admin();
+            string pol = WebSession.Unique("LOG");
+            var logs = new Dictionary<string, string>();
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                logs[type] = Guid.NewGuid().ToString();
+                WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', N'欧洲线', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", logs[type], type, pol);
+            }
+            foreach (var page in new Dictionary<string, string> { { "EBPricequeryLogList", "FCL" }, { "EBPricequeryLogLCLList", "LCL" }, { "EBPricequeryLogLCList", "LC" } })
+            {
+                Assert.Contains("PriceCarrier/" + page.Key + ".aspx", web.Get("Default.aspx"));
+                Assert.Contains(page.Key + "GridSource.aspx?handle=list", web.Get("PriceCarrier/" + page.Key + ".aspx"));
+                string rows = web.Data("PriceCarrier/" + page.Key + "GridSource.aspx?handle=list&cur_page=1&show_page=1000&strsel=1&podload=" + pol);
+                foreach (var log in logs)
+                {
+                    if (log.Key == page.Value) Assert.Contains("{id:\"" + log.Value + "\"", rows);
+                    else Assert.DoesNotContain(log.Value, rows);
+                }
+                Assert.Contains("游客", rows);
+            }
+        }
     }
 }
