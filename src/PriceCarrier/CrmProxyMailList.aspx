@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmProxyMailList</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -36,6 +37,10 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CrmProxyMailListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+    </script>
 </body>
 </html>

@@ -416,5 +416,56 @@ namespace CalbeRo.Tests
                 Assert.Contains("游客", rows);
             }
         }
+
+        [Fact]
+        public void AnAgentNoticeIsEnteredPublishedKeptFromDeletionThenWithdrawnAndDeleted()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/CrmProxyMailList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CrmProxyMailListGridSource.aspx?handle=list", web.Get("PriceCarrier/CrmProxyMailList.aspx"));
+            string title = WebSession.Unique("通知");
+            string add = "PriceCarrier/CrmProxyMailInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "MON/THU QINGDAO-HAMBURG" }, { "hdEnter", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_proxy_mail WHERE TITLE = @p0", title));
+            Assert.NotEqual("", gid);
+            string list = "PriceCarrier/CrmProxyMailListGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title);
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(list));
+
+            string edit = "PriceCarrier/CrmProxyMailInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("MON/THU QINGDAO-HAMBURG", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "btISISSUE", "ISISSUE" } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISISSUE FROM crm_proxy_mail WHERE GID = @p0", gid));
+            Assert.Contains("是", web.Data(list + "&isissue=1"));
+            Assert.Matches("<input[^>]*name=\"ibDel\"[^>]*disabled", web.Get(edit));
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETE FROM crm_proxy_mail WHERE GID = @p0", gid));
+
+            string page = web.Get("PriceCarrier/CrmProxyMailList.aspx");
+            web.PostBack("PriceCarrier/CrmProxyMailList.aspx", page, "", new Dictionary<string, string> { { "hdISISSUEGID", gid }, { "isISISSUEGID", "0" }, { "btSubmit", "Submit" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISISSUE FROM crm_proxy_mail WHERE GID = @p0", gid));
+            web.PostBack("PriceCarrier/CrmProxyMailList.aspx", page, "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
+            Assert.Equal("{rows:[]}", web.Data(list));
+        }
+
+        [Fact]
+        public void PublishedAgentNoticesAreListedAndShownToReaders()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/CrmProxyMailListHtml.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CrmProxyMailListHtmlGridSource.aspx?handle=list", web.Get("PriceCarrier/CrmProxyMailListHtml.aspx"));
+            string title = WebSession.Unique("NOTICE"), published = Guid.NewGuid().ToString(), draft = Guid.NewGuid().ToString();
+            string add = "INSERT INTO crm_proxy_mail (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周一截关', @p2, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())";
+            WebSession.Execute(add, published, title, true);
+            WebSession.Execute(add, draft, title, false);
+
+            string list = "PriceCarrier/CrmProxyMailListHtmlGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + title;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + published + "\"", rows);
+            Assert.DoesNotContain(draft, rows);
+            Assert.Equal("{rows:[]}", web.Data(list + "&begintime=2026-06-02"));
+            string page = web.Get("PriceCarrier/CrmProxyMailInfoHtml.aspx?id=" + published);
+            Assert.Contains(title, page);
+            Assert.Contains("周一截关", page);
+        }
     }
 }
