@@ -467,5 +467,37 @@ namespace CalbeRo.Tests
             Assert.Contains(title, page);
             Assert.Contains("周一截关", page);
         }
+
+        [Fact]
+        public void TheBookingSiteSearchesShowVisitorsTheRatesOfTheirKindAndOnlyValidPublicContainerRates()
+        {
+            var web = new WebSession();
+            string pol = WebSession.Unique("WEB");
+            string add = "INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LCLPRICE, [LEVEL], CORPID, VALIDDATE) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', @p2, 35, @p3, 'C0000000-0000-0000-0000-000000000001', DATEADD(day, @p4, GETDATE()))";
+            var rates = new Dictionary<string, string>();
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                rates[type] = "EBPQ" + Guid.NewGuid().ToString("N");
+                WebSession.Execute(add, rates[type], type, pol, "1", 30);
+            }
+            string expired = "EBPQ" + Guid.NewGuid().ToString("N"), members = "EBPQ" + Guid.NewGuid().ToString("N");
+            WebSession.Execute(add, expired, "FCL", pol, "1", -1);
+            WebSession.Execute(add, members, "FCL", pol, "3", 30);
+
+            foreach (var service in new Dictionary<string, string> { { "HtmlSearchService", "FCL" }, { "HtmlSearchServiceLCL", "LCL" }, { "HtmlSearchServiceLC", "LC" } })
+            {
+                string rows = web.Data("PriceCarrier/" + service.Key + ".aspx?page=1&rows=100&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"load\":\"" + pol + "\",\"lane\":\"" + pol + "\"}"));
+                foreach (var rate in rates)
+                {
+                    if (rate.Key == service.Value) Assert.Contains("{\"id\":\"" + rate.Value + "\"", rows);
+                    else Assert.DoesNotContain(rate.Value, rows);
+                }
+                if (service.Value == "FCL")
+                {
+                    Assert.DoesNotContain(expired, rows);
+                    Assert.DoesNotContain(members, rows);
+                }
+            }
+        }
     }
 }
