@@ -372,6 +372,9 @@ namespace CalbeRo.Tests
             string page = web.Get("PriceCarrier/OpSailingDateInfoHtml.aspx?id=" + published);
             Assert.Contains(title, page);
             Assert.Contains("周一截关", page);
+            string site = web.Data("PriceCarrier/OpSailingDateListGridSourceHtml.aspx?page=1&rows=1000&sidx=GID&sord=asc");
+            Assert.Contains("{\"id\":\"" + published + "\",\"title\":\"" + title + "\",\"begintime\":\"2026-06-01\"}", site);
+            Assert.DoesNotContain(draft, site);
         }
 
         [Fact]
