@@ -46,3 +46,16 @@ GO
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('E0000000-0000-0000-0240-000000000009', 'modEBPricequeryLogList', N'运价查询记录', '~/PriceCarrier/EBPricequeryLogList.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('E0000000-0000-0000-0240-000000000010', 'U0000000-0000-0000-0000-000000000001', 'E0000000-0000-0000-0240-000000000009', 0, 0)
 GO
+
+-- VW_MULTIPLEBUSINESSREPORT: the sea export bills with their fee totals (fee_gain, as the bills' fee
+-- screens keep them through p_op_gain), one row a bill, which the multiple business report
+-- (Reports/ReportGridSource.aspx) lists and searches by number, customer, operator, vessel, voyage and ETD;
+-- its totals (ReportDA) sum the same two tables.
+CREATE VIEW [dbo].[VW_MultipleBusinessReport] AS
+    SELECT A.BSNO, A.CUSTNO, A.CUSTOMERNAME, A.MBLNO, A.HBLNO, A.ORDERNO, A.VESSEL, A.VOYNO, A.ETD, A.PORTLOAD, A.PORTDISCHARGE
+        , A.OP, A.SALE, A.CORPID, A.BSSTATUS, A.FEESTATUS
+        , ISNULL(B.RMBDR, 0) AS RMBDR, ISNULL(B.USDDR, 0) AS USDDR, ISNULL(B.DRTTL, 0) AS DRTTL
+        , ISNULL(B.RMBCR, 0) AS RMBCR, ISNULL(B.USDCR, 0) AS USDCR, ISNULL(B.CRTTL, 0) AS CRTTL
+        , ISNULL(B.DRTTL, 0) - ISNULL(B.CRTTL, 0) AS TTLPROFIT
+    FROM op_seae AS A LEFT JOIN fee_gain AS B ON A.BSNO = B.BSNO
+GO

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>MultipleBussinessReport</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -23,6 +24,12 @@
         <input type="hidden" id="h_vessel" runat="server" />
         <input type="hidden" id="h_voyno" runat="server" />
         <input type="hidden" id="h_operator" runat="server" />
+        <table id="grid" border="1"><tbody></tbody></table>
+        <table id="total" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "ReportGridSource.aspx?handle=multiplebusiness&cur_page=1&show_page=30", "");
+        Grid.load("total", "ReportGridSource.aspx?handle=opseaemultipletotal", "");
+    </script>
 </body>
 </html>

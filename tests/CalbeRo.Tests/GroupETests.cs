@@ -502,5 +502,27 @@ namespace CalbeRo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheMultipleBusinessReportListsABillWithItsFeeTotalsAndSumsTheBills()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("Reports/MultipleBussinessReport.aspx", web.Get("Default.aspx"));
+            Assert.Contains("ReportGridSource.aspx?handle=multiplebusiness", web.Get("Reports/MultipleBussinessReport.aspx"));
+            string bsno = WebSession.Unique("MBR"), custno = WebSession.Unique("MNO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, VESSEL, VOYNO, ETD, SALE, OP, CORPID) VALUES (@p0, @p1, N'综合客户', 'MB002', 'EVER ACE', 'V2', '2026-05-06', N'管理员', N'管理员', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, N'海运费', N'综合客户', @p3, @p4, @p5)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, "RMB", 1000m, 1m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, "USD", 100m, 7m);
+            WebSession.Execute("EXEC p_op_gain @p0, @p1", bsno, "U0000000-0000-0000-0000-000000000001");
+
+            string search = Uri.EscapeDataString("{\"no\":\"" + custno + "\"}");
+            string rows = web.Data("Reports/ReportGridSource.aspx?handle=multiplebusiness&cur_page=1&show_page=30&search=" + search);
+            Assert.Contains("{id:\"" + bsno + "\",data:[", rows);
+            Assert.Contains("\"综合客户\"", rows);
+            Assert.Matches("\"1000(\\.0+)?\",\"0(\\.0+)?\",\"1000(\\.0+)?\",\"0(\\.0+)?\",\"100(\\.0+)?\",\"700(\\.0+)?\",\"300(\\.0+)?\"", rows);
+            Assert.Equal("1", web.Data("Reports/ReportGridSource.aspx?handle=multiplebusinesspage&search=" + search));
+            Assert.Contains("海运出口", web.Data("Reports/ReportGridSource.aspx?handle=opseaemultipletotal"));
+        }
     }
 }
