@@ -524,5 +524,25 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Reports/ReportGridSource.aspx?handle=multiplebusinesspage&search=" + search));
             Assert.Contains("海运出口", web.Data("Reports/ReportGridSource.aspx?handle=opseaemultipletotal"));
         }
+
+        [Fact]
+        public void TheProfitPrintOfABillKeepsTheQueriesThatSumItsFees()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("PRT"), feeName = WebSession.Unique("运费");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEETYPE) VALUES (@p0, @p1, N'普通')", Guid.NewGuid().ToString(), feeName);
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, ETD, CORPID) VALUES (@p0, @p0, N'打印客户', '2026-05-06', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, @p3, N'打印客户', 'RMB', @p4, 1)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, feeName, 800m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, feeName, 500m);
+
+            string json = web.Data("Reports/ReportService.aspx?handle=printseaopgain&oplb=op_Seae&bsno=" + bsno);
+            string source = System.Text.RegularExpressions.Regex.Match(json, "\"sourceid\":\"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains("\"userid\":\"U0000000-0000-0000-0000-000000000001\"", json);
+            Assert.Equal(bsno, WebSession.Scalar(Convert.ToString(WebSession.Scalar("SELECT SQLSTRING1 FROM sys_report_dbsource WHERE GID = @p0", source))));
+            string gain = Convert.ToString(WebSession.Scalar("SELECT SQLSTRING4 FROM sys_report_dbsource WHERE GID = @p0", source));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT TTLPROFIT FROM (" + gain + ") T")));
+            Assert.Equal("60.00%", WebSession.Scalar("SELECT PROFITRATE FROM (" + gain + ") T"));
+        }
     }
 }
