@@ -544,5 +544,47 @@ namespace CalbeRo.Tests
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT TTLPROFIT FROM (" + gain + ") T")));
             Assert.Equal("60.00%", WebSession.Scalar("SELECT PROFITRATE FROM (" + gain + ") T"));
         }
+
+        static string PrintSource(WebSession web, string url)
+        {
+            string json = web.Data(url);
+            Assert.Contains("\"compid\":\"C0000000-0000-0000-0000-000000000001\"", json);
+            return System.Text.RegularExpressions.Regex.Match(json, "\"sourceid\":\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        static string PrintSql(string source, int n)
+        {
+            return Convert.ToString(WebSession.Scalar("SELECT SQLSTRING" + n + " FROM sys_report_dbsource WHERE GID = @p0", source));
+        }
+
+        [Fact]
+        public void TheTruckingLetterPrintFindsTheLetterAndItsBill()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("TRK"), letter = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'拖车客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, HEAD_TO, INPUTBY) VALUES (@p0, @p1, N'拖车公司', N'管理员')", letter, bsno);
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, BSNO, TRUCK, YARD) VALUES (@p0, @p1, N'拖车公司', N'前湾堆场')", letter, bsno);
+
+            string source = PrintSource(web, "Reports/BusinessTruckReports.aspx?handle=printseaebusinesstruck&bsno=" + letter);
+            Assert.Equal(bsno, WebSession.Scalar(PrintSql(source, 1)));
+            Assert.Equal(letter, WebSession.Scalar(PrintSql(source, 2)));
+        }
+
+        [Fact]
+        public void TheFeeStatementPrintOfASeaExportBillTakesTheChosenFees()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("SEA"), chosen = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'费用客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, 1, N'海运费', N'费用客户', 'RMB', @p2, 1)";
+            WebSession.Execute(fee, chosen, bsno, 800m);
+            WebSession.Execute(fee, other, bsno, 200m);
+            Assert.Contains("value=\"" + bsno + "\"", web.Get("Reports/SeaExportReport.aspx?bsno=" + bsno));
+
+            string source = PrintSource(web, "Reports/PrintReport.aspx?handle=printseaopfee&oplb=op_Seae&feetype=1&search=&bsno=" + bsno + "&feegids=" + Uri.EscapeDataString("'" + chosen + "'"));
+            Assert.Equal(bsno, WebSession.Scalar(PrintSql(source, 1)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(Amount) FROM (" + PrintSql(source, 2).Split(new[] { " order by " }, StringSplitOptions.None)[0] + ") T")));
+        }
     }
 }
