@@ -586,5 +586,19 @@ namespace CalbeRo.Tests
             Assert.Equal(bsno, WebSession.Scalar(PrintSql(source, 1)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(Amount) FROM (" + PrintSql(source, 2).Split(new[] { " order by " }, StringSplitOptions.None)[0] + ") T")));
         }
+
+        [Fact]
+        public void TheUnsettledFeesExportIsAnExcelSheetOfTheChosenBills()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("XLS"), custno = WebSession.Unique("XNO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, CORPID) VALUES (@p0, @p1, N'导出客户', 'MBXLS01', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, Settlement, ExChangerate) VALUES (@p0, @p1, 1, N'海运费', N'导出客户', 'RMB', 800, 300, 1)", Guid.NewGuid().ToString(), bsno);
+
+            string sheet = web.Get("Reports/RptExport.aspx?handle=MsRptNoTotalIndex&formname=MsRptNoTotal&condition1=" + Uri.EscapeDataString("B.BSNO='" + bsno + "'"));
+            Assert.DoesNotContain("<!DOCTYPE", sheet);
+            Assert.Contains(custno, sheet);
+            Assert.Contains("MBXLS01", sheet);
+        }
     }
 }
