@@ -596,7 +596,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, Settlement, ExChangerate) VALUES (@p0, @p1, 1, N'海运费', N'导出客户', 'RMB', 800, 300, 1)", Guid.NewGuid().ToString(), bsno);
 
             string sheet = web.Get("Reports/RptExport.aspx?handle=MsRptNoTotalIndex&formname=MsRptNoTotal&condition1=" + Uri.EscapeDataString("B.BSNO='" + bsno + "'"));
-            Assert.DoesNotContain("<!DOCTYPE", sheet);
+            Assert.False(sheet.TrimStart().StartsWith("<"));
             Assert.Contains(custno, sheet);
             Assert.Contains("MBXLS01", sheet);
         }
