@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>OpSailingDateInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
@@ -34,6 +35,10 @@
         <input type="hidden" id="hdHandle" runat="server" />
         <input type="hidden" id="hdEnter" runat="server" />
         <input type="hidden" id="hdISISSUE" runat="server" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "OpSailingDateInfoGridSource.aspx?handle=list&cur_page=1&show_page=30&linkgid=" + encodeURIComponent(document.getElementById("hdGid").value), "hid_id");
+    </script>
 </body>
 </html>

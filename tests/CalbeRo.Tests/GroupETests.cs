@@ -369,7 +369,10 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + published + "\"", rows);
             Assert.DoesNotContain(draft, rows);
             Assert.Equal("{rows:[]}", web.Data(list + "&begintime=2026-06-02"));
+            WebSession.Execute("INSERT INTO op_sailingdateurl (GID, LINKGID, AFFIXNAME, AFFIXURL, TABLENAME) VALUES (@p0, @p1, 'schedule.xls', 'FTPFiles/schedule.xls', 'op_sailingdate')", Guid.NewGuid().ToString(), published);
+            Assert.Contains("\"schedule.xls\"", web.Data("PriceCarrier/OpSailingDateInfoGridSource.aspx?handle=list&cur_page=1&show_page=30&linkgid=" + published));
             string page = web.Get("PriceCarrier/OpSailingDateInfoHtml.aspx?id=" + published);
+            Assert.Contains("schedule.xls", page);
             Assert.Contains(title, page);
             Assert.Contains("周一截关", page);
             string site = web.Data("PriceCarrier/OpSailingDateListGridSourceHtml.aspx?page=1&rows=1000&sidx=GID&sord=asc");
