@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientQuotationInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -63,6 +64,22 @@
         <input type="hidden" id="hdHandle" runat="server" />
         <input type="hidden" id="hdCLIENTGID" runat="server" />
         <input type="hidden" id="hdISCLIENTGID" runat="server" />
+        <table id="recvGrid" border="1"><tbody></tbody></table>
+        <input type="button" id="btRecvRow" value="海运费及附加费 +" onclick="Grid.addRow('recvGrid', feeNames);" />
+        <table id="payGrid" border="1"><tbody></tbody></table>
+        <input type="button" id="btPayRow" value="人民币费用 +" onclick="Grid.addRow('payGrid', feeNames);" />
+        <input type="submit" id="btSave" value="保存" onclick="return saveFees();" />
     </form>
+    <script type="text/javascript">
+        var feeNames = ["ck", "fname", "cust", "unit", "price", "remark"], linkgid = encodeURIComponent(document.getElementById("hdGID").value);
+        Grid.load("recvGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=1&linkgid=" + linkgid, "");
+        Grid.load("payGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=2&linkgid=" + linkgid, "");
+        function saveFees() {
+            document.getElementById("recvContainer").value = JSON.stringify({ rows: Grid.json("recvGrid", feeNames) });
+            document.getElementById("payContainer").value = JSON.stringify({ rows: Grid.json("payGrid", feeNames) });
+            document.getElementById("h_post").value = "1";
+            return true;
+        }
+    </script>
 </body>
 </html>

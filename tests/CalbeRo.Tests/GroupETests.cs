@@ -160,8 +160,15 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + gid + "\"", rows);
             Assert.Contains("2026-04-02", rows);
             Assert.Equal("1", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=page&tbname=" + Uri.EscapeDataString(name)));
-            Assert.Contains("OCEAN", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=list&type=1&linkgid=" + gid));
-            Assert.Contains("TOYS", web.Get("CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid));
+            Assert.Contains("<cell xmlcontent=\"1\">OCEAN</cell>", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=cells&type=1&linkgid=" + gid));
+
+            string edit = "CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid, page = web.Get(edit);
+            Assert.Contains("TOYS", page);
+            Assert.Contains("CRMClientQuotationListGridSource.aspx?handle=cells", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "tbGOODSNAME", "SHOES" }, { "h_post", "1" },
+                { "payContainer", "{\"rows\":[{\"ck\":\"\",\"fname\":\"DOC\",\"cust\":\"\",\"unit\":\"BL\",\"price\":\"450\",\"remark\":\"\"}]}" } });
+            Assert.Equal("SHOES", WebSession.Scalar("SELECT GOODSNAME FROM crm_quotation WHERE GID = @p0", gid));
+            Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND FEETYPE = N'人民币费用'", gid)));
         }
 
         [Fact]
