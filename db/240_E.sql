@@ -21,19 +21,27 @@ GO
 
 -- V_OP_BSCARD: one row a business bill with its fees summed (the sales profit report, CRM/SaleProfitReport,
 -- reads it by these Chinese column names): the bill from V_OP_BILL, its operator's department, its
--- company (分部名称), and receivable/payable in RMB, USD and in all (at each fee's rate) from V_OP_GAIN_SUM;
+-- company (分部名称), and receivable (FeeType 1) and payable (2) in RMB, USD and in all (at each fee's rate)
+-- summed from its fees in ch_fee (those not deleted);
 -- the profit is what is receivable less what is payable, its rate the profit over all that is receivable.
 CREATE VIEW [dbo].[v_op_bscard] AS
     SELECT B.BSNO AS 编号, B.OPLBNAME AS 业务类型, B.CUSTOMERNAME AS 委托单位, B.CUSTNO AS 业务编号, B.MBLNO AS 主提单号, B.HBLNO AS 分提单号
         , B.BSSOURCE AS 业务来源, B.GOODSNAME AS 商品名称, B.CARRIER AS 船公司, B.VESSEL AS 船名, B.VOYNO AS 航次, B.LANE AS 航线, B.ETD AS 开船日期
-        , (SELECT TOP 1 U.DEPTNAME FROM vw_user U WHERE U.SHOWNAME = B.OP) AS 操作部门, B.OP AS 操作员, B.SALE AS 揽货人
+        , (SELECT TOP 1 UB.DEPTNAME FROM [user] U INNER JOIN user_baseinfo UB ON UB.USERID = U.GID WHERE U.SHOWNAME = B.OP) AS 操作部门, B.OP AS 操作员, B.SALE AS 揽货人
         , B.NETWEIGHT AS 净重, B.KGS AS 重量, B.TEU AS 箱TEU, B.CNTRTOTAL AS 集装箱
         , G.RMBDR AS 应收RMB, G.USDDR AS 应收USD, G.RMBCR AS 应付RMB, G.USDCR AS 应付USD, G.TTLDR AS 合计应收, G.TTLCR AS 合计应付
         , ISNULL(G.RMBDR, 0) - ISNULL(G.RMBCR, 0) AS 利润RMB, ISNULL(G.USDDR, 0) - ISNULL(G.USDCR, 0) AS 利润USD, ISNULL(G.TTLDR, 0) - ISNULL(G.TTLCR, 0) AS 毛利润
         , CONVERT(varchar(20), CONVERT(decimal(18,2), CASE WHEN ISNULL(G.TTLDR, 0) = 0 THEN 0 ELSE (ISNULL(G.TTLDR, 0) - ISNULL(G.TTLCR, 0)) / G.TTLDR * 100 END)) + '%' AS 利润率
         , C.NAME AS 分部名称
     FROM v_op_bill B
-    LEFT JOIN v_op_gain_sum G ON G.BSNO = B.BSNO
+    LEFT JOIN (SELECT BsNo AS BSNO,
+            SUM(CASE WHEN FeeType = 1 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBDR,
+            SUM(CASE WHEN FeeType = 2 AND Currency = 'RMB' THEN ISNULL(Amount, 0) ELSE 0 END) AS RMBCR,
+            SUM(CASE WHEN FeeType = 1 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDDR,
+            SUM(CASE WHEN FeeType = 2 AND Currency = 'USD' THEN ISNULL(Amount, 0) ELSE 0 END) AS USDCR,
+            SUM(CASE WHEN FeeType = 1 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS TTLDR,
+            SUM(CASE WHEN FeeType = 2 THEN ISNULL(Amount, 0) * ISNULL(ExChangerate, 0) ELSE 0 END) AS TTLCR
+        FROM ch_fee WHERE ISNULL(ISDELETE, 0) = 0 GROUP BY BsNo) G ON G.BSNO = B.BSNO
     LEFT JOIN company C ON C.GID = B.CORPID
 GO
 
