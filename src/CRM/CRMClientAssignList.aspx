@@ -12,8 +12,8 @@
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <input type="button" id="Button4" runat="server" value="Button4" />
         <input type="button" id="Button5" runat="server" value="Button5" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <input type="button" id="btAssign" runat="server" value="Assign" />
         <input type="button" id="btISJHCU" runat="server" value="ISJHCU" />
         <div id="mygrid_log" runat="server"></div>

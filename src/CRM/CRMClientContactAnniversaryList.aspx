@@ -13,7 +13,7 @@
         <label for="tbtime">time</label> <asp:TextBox ID="tbtime" runat="server" />
         <div id="divzdy1" runat="server"></div>
         <label for="tbtime1">time1</label> <asp:TextBox ID="tbtime1" runat="server" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

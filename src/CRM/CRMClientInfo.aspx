@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" />
+        <img id="imgDel" runat="server" alt="Del" />
         <label for="txtName">Name</label> <asp:TextBox ID="txtName" runat="server" />
         <label for="txtCode">Code</label> <asp:TextBox ID="txtCode" runat="server" />
         <label for="txtShortName">ShortName</label> <asp:TextBox ID="txtShortName" runat="server" />

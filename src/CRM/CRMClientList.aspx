@@ -9,10 +9,10 @@
     <form id="form1" runat="server">
         <label for="ddlISJHCU">ISJHCU</label> <asp:DropDownList ID="ddlISJHCU" runat="server" />
         <label for="tbname">name</label> <asp:TextBox ID="tbname" runat="server" />
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <input type="button" id="btISJHCU" runat="server" value="ISJHCU" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />

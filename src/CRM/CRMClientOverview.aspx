@@ -10,13 +10,13 @@
         <asp:DataList ID="DLClient" runat="server">
             <ItemTemplate><%# Eval("CODENAME") %> | <%# Eval("SHORTNAME") %> | <%# Eval("DESCRIPTION") %> | <%# Eval("EnFullName") %> | <%# Eval("CHIEF") %> | <%# Eval("TEL") %> | <%# Eval("FAX") %> | <%# Eval("STLNAME") %> | <%# Eval("SALE") %> | <%# Eval("ADDR") %> | <%# Eval("EMAIL") %> | <%# Eval("WEB") %> | <%# Eval("REMARK") %></ItemTemplate>
         </asp:DataList>
-        <img id="imgAdd1" runat="server" alt="" />
+        <img id="imgAdd1" runat="server" alt="Add1" />
         <asp:GridView ID="gvContact" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvContact_RowDataBound" />
-        <img id="imgAdd2" runat="server" alt="" />
+        <img id="imgAdd2" runat="server" alt="Add2" />
         <asp:GridView ID="gvVisit" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvVisit_RowDataBound" />
-        <img id="imgAdd3" runat="server" alt="" />
+        <img id="imgAdd3" runat="server" alt="Add3" />
         <asp:GridView ID="gvFaq" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvFaq_RowDataBound" />
-        <img id="imgAdd4" runat="server" alt="" />
+        <img id="imgAdd4" runat="server" alt="Add4" />
         <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvQuotation_RowDataBound" />
         <input type="hidden" id="hd_Name" runat="server" />
         <input type="hidden" id="hd_ShortName" runat="server" />

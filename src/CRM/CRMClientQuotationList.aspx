@@ -12,10 +12,10 @@
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <label for="tbtime">time</label> <asp:TextBox ID="tbtime" runat="server" />
         <label for="tbtime1">time1</label> <asp:TextBox ID="tbtime1" runat="server" />
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

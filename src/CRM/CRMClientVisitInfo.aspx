@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
         <input type="button" id="btFaq" runat="server" value="Faq" />
         <input type="button" id="btQuotation" runat="server" value="Quotation" />

@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <label for="tbDay">Day</label> <asp:TextBox ID="tbDay" runat="server" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" />
         <asp:ImageButton ID="ibFresh" runat="server" OnClick="ibFresh_Click" AlternateText="Fresh" />
         <input type="button" id="imgAdd" runat="server" value="Add" />
         <input type="button" id="btCopy" runat="server" value="Copy" />

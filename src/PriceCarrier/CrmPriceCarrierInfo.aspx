@@ -14,7 +14,7 @@
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <asp:Label ID="Label6" runat="server" />
         <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
@@ -61,7 +61,7 @@
         <asp:Label ID="Label34" runat="server" />
         <label for="tbCOMMODITY">COMMODITY</label> <asp:TextBox ID="tbCOMMODITY" runat="server" />
         <asp:Label ID="Label20" runat="server" />
-        <img id="imgShow" runat="server" alt="" />
+        <img id="imgShow" runat="server" alt="Show" />
         <asp:Label ID="Label24" runat="server" />
         <label for="tb20GP0">20GP0</label> <asp:TextBox ID="tb20GP0" runat="server" />
         <asp:Label ID="Label38" runat="server" />

@@ -11,8 +11,8 @@
         <label for="ddlLOCKFLAG">LOCKFLAG</label> <asp:DropDownList ID="ddlLOCKFLAG" runat="server" />
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="divexcel" runat="server"></div>
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btLOCKFLAG0" runat="server"></a>

@@ -14,10 +14,10 @@
         <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
         <label for="ddlPORTDISCHARGE">PORTDISCHARGE</label> <select id="ddlPORTDISCHARGE" runat="server"></select>
         <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgDel" runat="server" alt="Del" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="divexcel" runat="server"></div>
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btLOCKFLAG0" runat="server"></a>

@@ -11,8 +11,8 @@
         <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
         <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
         <label for="tbBEGINTIME2">BEGINTIME2</label> <asp:TextBox ID="tbBEGINTIME2" runat="server" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
