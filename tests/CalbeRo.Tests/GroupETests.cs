@@ -18,8 +18,8 @@ namespace CalbeRo.Tests
         static WebSession Open(string page)
         {
             var web = WebSession.Admin();
-            Assert.Contains("PriceCarrier/" + page, web.Get("Default.aspx"));
-            Assert.Contains(page.Replace(".aspx", "GridSource.aspx?handle=list"), web.Get("PriceCarrier/" + page));
+            Assert.Contains(page, web.Get("Default.aspx"));
+            Assert.Contains(page.Replace("PriceCarrier/", "").Replace(".aspx", "GridSource.aspx?handle=list"), web.Get(page));
             return web;
         }
 
@@ -31,7 +31,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void LessThanContainerRatesAreListedByCarrierAndDeleted()
         {
-            var web = Open("CrmPriceCarrierLCLList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierLCLList.aspx");
             string carrier = WebSession.Unique("LCL"), lcl = AddRate(carrier, "LCL", 0), fcl = AddRate(carrier, "FCL", 0);
             string rows = Rows(web, "CrmPriceCarrierLCLList", "carrier=" + carrier);
             Assert.Contains("{id:\"" + lcl + "\"", rows);
@@ -46,7 +46,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void LocalChargesAreListedByLockState()
         {
-            var web = Open("CrmPriceCarrierLCList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierLCList.aspx");
             string carrier = WebSession.Unique("LC"), open = AddRate(carrier, "LC", 0), locked = AddRate(carrier, "LC", 1);
             string rows = Rows(web, "CrmPriceCarrierLCList", "carrier=" + carrier);
             Assert.Contains("{id:\"" + open + "\"", rows);
@@ -59,7 +59,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheSalesListShowsOnlyLockedRatesAndKeepsThemFromDeletion()
         {
-            var web = Open("CrmPriceCarrierSellList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellList.aspx");
             string carrier = WebSession.Unique("SELL"), open = AddRate(carrier, "FCL", 0), locked = AddRate(carrier, "FCL", 1);
             Assert.Equal("{rows:[]}", Rows(web, "CrmPriceCarrierSellList", "carrier=" + carrier));
             string rows = Rows(web, "CrmPriceCarrierSellList", "strsel=1&carrier=" + carrier);
@@ -74,7 +74,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheLessThanContainerSalesListShowsItsRatesWithTheirPrice()
         {
-            var web = Open("CrmPriceCarrierSellLCLList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellLCLList.aspx");
             string carrier = WebSession.Unique("SLCL"), lcl = AddRate(carrier, "LCL", 1);
             string rows = Rows(web, "CrmPriceCarrierSellLCLList", "strsel=1&carrier=" + carrier);
             Assert.Contains("{id:\"" + lcl + "\"", rows);
@@ -84,7 +84,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheLocalChargeSalesListShowsItsCharges()
         {
-            var web = Open("CrmPriceCarrierSellLCList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellLCList.aspx");
             string carrier = WebSession.Unique("SLC"), lc = AddRate(carrier, "LC", 1), fcl = AddRate(carrier, "FCL", 1);
             string rows = Rows(web, "CrmPriceCarrierSellLCList", "strsel=1&carrier=" + carrier);
             Assert.Contains("{id:\"" + lc + "\"", rows);
@@ -416,11 +416,11 @@ namespace CalbeRo.Tests
                 logs[type] = Guid.NewGuid().ToString();
                 WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', N'欧洲线', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", logs[type], type, pol);
             }
-            foreach (var page in new Dictionary<string, string> { { "EBPricequeryLogList", "FCL" }, { "EBPricequeryLogLCLList", "LCL" }, { "EBPricequeryLogLCList", "LC" } })
+            foreach (var page in new Dictionary<string, string> { { "PriceCarrier/EBPricequeryLogList", "FCL" }, { "PriceCarrier/EBPricequeryLogLCLList", "LCL" }, { "PriceCarrier/EBPricequeryLogLCList", "LC" } })
             {
-                Assert.Contains("PriceCarrier/" + page.Key + ".aspx", web.Get("Default.aspx"));
-                Assert.Contains(page.Key + "GridSource.aspx?handle=list", web.Get("PriceCarrier/" + page.Key + ".aspx"));
-                string rows = web.Data("PriceCarrier/" + page.Key + "GridSource.aspx?handle=list&cur_page=1&show_page=1000&strsel=1&podload=" + pol);
+                Assert.Contains(page.Key + ".aspx", web.Get("Default.aspx"));
+                Assert.Contains(page.Key.Replace("PriceCarrier/", "") + "GridSource.aspx?handle=list", web.Get(page.Key + ".aspx"));
+                string rows = web.Data(page.Key + "GridSource.aspx?handle=list&cur_page=1&show_page=1000&strsel=1&podload=" + pol);
                 foreach (var log in logs)
                 {
                     if (log.Key == page.Value) Assert.Contains("{id:\"" + log.Value + "\"", rows);
@@ -497,9 +497,9 @@ namespace CalbeRo.Tests
             WebSession.Execute(add, expired, "FCL", pol, "1", -1);
             WebSession.Execute(add, members, "FCL", pol, "3", 30);
 
-            foreach (var service in new Dictionary<string, string> { { "HtmlSearchService", "FCL" }, { "HtmlSearchServiceLCL", "LCL" }, { "HtmlSearchServiceLC", "LC" } })
+            foreach (var service in new Dictionary<string, string> { { "PriceCarrier/HtmlSearchService", "FCL" }, { "PriceCarrier/HtmlSearchServiceLCL", "LCL" }, { "PriceCarrier/HtmlSearchServiceLC", "LC" } })
             {
-                string rows = web.Data("PriceCarrier/" + service.Key + ".aspx?page=1&rows=100&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"load\":\"" + pol + "\",\"lane\":\"" + pol + "\"}"));
+                string rows = web.Data(service.Key + ".aspx?page=1&rows=100&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"load\":\"" + pol + "\",\"lane\":\"" + pol + "\"}"));
                 foreach (var rate in rates)
                 {
                     if (rate.Key == service.Value) Assert.Contains("{\"id\":\"" + rate.Value + "\"", rows);
