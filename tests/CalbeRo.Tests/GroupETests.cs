@@ -610,5 +610,18 @@ namespace CalbeRo.Tests
             Assert.Contains(custno, sheet);
             Assert.Contains("MBXLS01", sheet);
         }
+
+        [Fact]
+        public void AFileWrittenOnTheServerIsSentBackAsItsDownload()
+        {
+            var web = WebSession.Admin();
+            string text = WebSession.Unique("export"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), text + ".txt");
+            System.IO.File.WriteAllText(file, text);
+            try
+            {
+                Assert.Equal(text, web.Get("Reports/FileExport.aspx?filename=" + Uri.EscapeDataString(file)));
+            }
+            finally { System.IO.File.Delete(file); }
+        }
     }
 }
