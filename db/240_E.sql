@@ -67,3 +67,14 @@ CREATE VIEW [dbo].[VW_MultipleBusinessReport] AS
         , ISNULL(B.DRTTL, 0) - ISNULL(B.CRTTL, 0) AS TTLPROFIT
     FROM op_seae AS A LEFT JOIN fee_gain AS B ON A.BSNO = B.BSNO
 GO
+
+-- VW_OP_ZENMERIO: the sea import bills with their lock states in words (as MsOpBillDAL words them) and
+-- their latest operation status (op_status), which the sea import export (Reports/RptExport.aspx,
+-- MsOpZenmerioIndex) reads.
+CREATE VIEW [dbo].[VW_OP_ZENMERIO] AS
+    SELECT Z.*
+        , (CASE Z.BSSTATUS WHEN 1 THEN N'锁定' ELSE N'未锁定' END) AS BSSTATUSREF
+        , (CASE Z.FEESTATUS WHEN 1 THEN N'锁定' ELSE N'未锁定' END) AS FEESTATUSREF
+        , (SELECT TOP 1 S.STATUS FROM op_status S WHERE S.BSNO = Z.BSNO ORDER BY S.COMPTIME DESC, S.INPUTTIME DESC) AS OPSTATUS
+    FROM op_zenmerio Z
+GO

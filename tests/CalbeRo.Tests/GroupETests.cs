@@ -623,5 +623,20 @@ namespace CalbeRo.Tests
             }
             finally { System.IO.File.Delete(file); }
         }
+
+        [Fact]
+        public void TheSeaImportExportIsAnExcelSheetOfTheMatchingMasterBills()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZEN"), custno = WebSession.Unique("ZNO"), other = WebSession.Unique("ZNO");
+            string bill = "INSERT INTO op_zenmerio (BSNO, MASTERNO, CUSTNO, CUSTOMERNAME, MBLNO, BSSTATUS, CORPID, OP, SALE) VALUES (@p0, @p0, @p1, N'进口客户', 'MBZEN01', 1, 'C0000000-0000-0000-0000-000000000001', N'管理员', N'管理员')";
+            WebSession.Execute(bill, bsno, custno);
+            WebSession.Execute(bill, WebSession.Unique("ZEN"), other);
+
+            string sheet = web.Get("Reports/RptExport.aspx?handle=MsOpZenmerioIndex&formname=MsOpZenmerio&condition1=" + Uri.EscapeDataString("B.CUSTNO='" + custno + "'"));
+            Assert.False(sheet.TrimStart().StartsWith("<"));
+            Assert.Contains(custno, sheet);
+            Assert.DoesNotContain(other, sheet);
+        }
     }
 }
