@@ -4,14 +4,15 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmProxyMailListHtml</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
         <label for="tbBEGINTIME">BEGINTIME</label> <asp:TextBox ID="tbBEGINTIME" runat="server" />
         <label for="tbBEGINTIME2">BEGINTIME2</label> <asp:TextBox ID="tbBEGINTIME2" runat="server" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgEdit" runat="server" alt="Edit" />
+        <img id="imgFresh" runat="server" alt="Fresh" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -20,6 +21,10 @@
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdRange" runat="server" />
+        <table id="grid" border="1"><tbody></tbody></table>
     </form>
+    <script type="text/javascript">
+        Grid.load("grid", "CrmProxyMailListHtmlGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+    </script>
 </body>
 </html>

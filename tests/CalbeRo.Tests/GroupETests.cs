@@ -18,8 +18,8 @@ namespace CalbeRo.Tests
         static WebSession Open(string page)
         {
             var web = WebSession.Admin();
-            Assert.Contains("PriceCarrier/" + page, web.Get("Default.aspx"));
-            Assert.Contains(page.Replace(".aspx", "GridSource.aspx?handle=list"), web.Get("PriceCarrier/" + page));
+            Assert.Contains(page, web.Get("Default.aspx"));
+            Assert.Contains(page.Replace("PriceCarrier/", "").Replace(".aspx", "GridSource.aspx?handle=list"), web.Get(page));
             return web;
         }
 
@@ -31,7 +31,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void LessThanContainerRatesAreListedByCarrierAndDeleted()
         {
-            var web = Open("CrmPriceCarrierLCLList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierLCLList.aspx");
             string carrier = WebSession.Unique("LCL"), lcl = AddRate(carrier, "LCL", 0), fcl = AddRate(carrier, "FCL", 0);
             string rows = Rows(web, "CrmPriceCarrierLCLList", "carrier=" + carrier);
             Assert.Contains("{id:\"" + lcl + "\"", rows);
@@ -46,7 +46,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void LocalChargesAreListedByLockState()
         {
-            var web = Open("CrmPriceCarrierLCList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierLCList.aspx");
             string carrier = WebSession.Unique("LC"), open = AddRate(carrier, "LC", 0), locked = AddRate(carrier, "LC", 1);
             string rows = Rows(web, "CrmPriceCarrierLCList", "carrier=" + carrier);
             Assert.Contains("{id:\"" + open + "\"", rows);
@@ -59,7 +59,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheSalesListShowsOnlyLockedRatesAndKeepsThemFromDeletion()
         {
-            var web = Open("CrmPriceCarrierSellList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellList.aspx");
             string carrier = WebSession.Unique("SELL"), open = AddRate(carrier, "FCL", 0), locked = AddRate(carrier, "FCL", 1);
             Assert.Equal("{rows:[]}", Rows(web, "CrmPriceCarrierSellList", "carrier=" + carrier));
             string rows = Rows(web, "CrmPriceCarrierSellList", "strsel=1&carrier=" + carrier);
@@ -74,7 +74,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheLessThanContainerSalesListShowsItsRatesWithTheirPrice()
         {
-            var web = Open("CrmPriceCarrierSellLCLList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellLCLList.aspx");
             string carrier = WebSession.Unique("SLCL"), lcl = AddRate(carrier, "LCL", 1);
             string rows = Rows(web, "CrmPriceCarrierSellLCLList", "strsel=1&carrier=" + carrier);
             Assert.Contains("{id:\"" + lcl + "\"", rows);
@@ -84,7 +84,7 @@ namespace CalbeRo.Tests
         [Fact]
         public void TheLocalChargeSalesListShowsItsCharges()
         {
-            var web = Open("CrmPriceCarrierSellLCList.aspx");
+            var web = Open("PriceCarrier/CrmPriceCarrierSellLCList.aspx");
             string carrier = WebSession.Unique("SLC"), lc = AddRate(carrier, "LC", 1), fcl = AddRate(carrier, "FCL", 1);
             string rows = Rows(web, "CrmPriceCarrierSellLCList", "strsel=1&carrier=" + carrier);
             Assert.Contains("{id:\"" + lc + "\"", rows);
@@ -129,6 +129,514 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(old, rows);
             Assert.DoesNotContain(today, rows);
             Assert.DoesNotContain(latest, web.Data("CRM/CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=100&tbDay=70"));
+        }
+
+        static string AddClient(string name, string sale)
+        {
+            string client = "InfoClient" + Guid.NewGuid().ToString("N");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, SALE, OPNAME, OPTIME) VALUES (@p0, 0, @p1, @p1, N'报价客户有限公司', @p2, N'管理员', GETDATE())", client, name, sale);
+            return client;
+        }
+
+        [Fact]
+        public void AQuotationEnteredOnItsFormIsListedWithItsFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientQuotationList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientQuotationListGridSource.aspx?handle=list", web.Get("CRM/CRMClientQuotationList.aspx"));
+            string name = WebSession.Unique("报价"), client = AddClient(name, "");
+            string form = web.Get("CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=" + client);
+            Assert.Contains(name, form);
+            string saved = web.PostBack("CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=" + client, form, "", new Dictionary<string, string> {
+                { "hd_comboSALE", "管理员" }, { "tbQUOTATIONDATE", "2026-04-02" }, { "hd_comboPORTLOAD", "QINGDAO" }, { "hd_comboPORTDISCHARGE", "HAMBURG" },
+                { "tbGOODSNAME", "TOYS" }, { "h_post", "1" },
+                { "recvContainer", "{\"rows\":[{\"id\":\"\",\"fname\":\"OCEAN\",\"cust\":\"COSCO\",\"unit\":\"20GP\",\"price\":\"1200\",\"remark\":\"\"}]}" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_quotation WHERE CLIENTGID = @p0", client));
+            Assert.StartsWith("Quotation", gid);
+            Assert.Contains("reloadParent('" + gid + "','edit')", saved);
+            Assert.Equal(1200m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND UNIT = '20GP' AND FEETYPE = N'海运费及附加费'", gid)));
+
+            string rows = web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name));
+            Assert.Contains("{id:\"" + gid + "\"", rows);
+            Assert.Contains("2026-04-02", rows);
+            Assert.Equal("1", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=page&tbname=" + Uri.EscapeDataString(name)));
+            Assert.Contains("<cell xmlcontent=\"1\">OCEAN</cell>", web.Data("CRM/CRMClientQuotationListGridSource.aspx?handle=cells&type=1&linkgid=" + gid));
+
+            string edit = "CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid, page = web.Get(edit);
+            Assert.Contains("TOYS", page);
+            Assert.Contains("CRMClientQuotationListGridSource.aspx?handle=cells", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "tbGOODSNAME", "SHOES" }, { "h_post", "1" },
+                { "payContainer", "{\"rows\":[{\"ck\":\"\",\"fname\":\"DOC\",\"cust\":\"\",\"unit\":\"BL\",\"price\":\"450\",\"remark\":\"\"}]}" } });
+            Assert.Equal("SHOES", WebSession.Scalar("SELECT GOODSNAME FROM crm_quotation WHERE GID = @p0", gid));
+            Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND FEETYPE = N'人民币费用'", gid)));
+        }
+
+        [Fact]
+        public void AClientIsAssignedToASalesmanAndThenKeptFromDeletion()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientAssignList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CRMClientAssignListGridSource.aspx?handle=list", web.Get("CRM/CRMClientAssignList.aspx"));
+            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), salesman = WebSession.Unique("销售");
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', @p1)", sale, salesman);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", sale);
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES (@p0, 'issaleman', N'是否销售', 'false')", attr);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), sale, attr);
+            string name = WebSession.Unique("分配"), client = AddClient(name, "");
+
+            string list = "CRM/CRMClientAssignListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name);
+            Assert.Contains("{id:\"" + client + "\"", web.Data(list));
+            Assert.Contains(salesman, web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=issaleman"));
+            Assert.Equal("", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=setassign&gids=" + client + "&sale=" + Uri.EscapeDataString(salesman)));
+            Assert.Equal(salesman, WebSession.Scalar("SELECT SALE FROM crm_info_client WHERE GID = @p0", client));
+            Assert.Contains(salesman, web.Data(list + "&sale=" + Uri.EscapeDataString(salesman)));
+
+            Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=isdel&gids=" + client));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID = @p0", client)));
+        }
+
+        [Fact]
+        public void AQuestionAskedOnTheFaqFormIsListedRepliedToSolvedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("询价"), client = AddClient(name, "管理员");
+            string add = "CRM/CRMInfoFaqInfo.aspx?handle=add&LINKID=" + client, form = web.Get(add);
+            Assert.Contains(name, form);
+            web.PostBack(add, form, "", new Dictionary<string, string> {
+                { "hd_comboPORTDISCHARGE", "HAMBURG" }, { "tbCNTRTOTAL", "2*40HC" }, { "tbKGS", "1500" }, { "tbPROBLEMCONTENT", "请报价" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_faq WHERE CLIENTGID = @p0 AND PROBLEMGID = '#'", client));
+            Assert.StartsWith("CFAQ", gid);
+
+            string list = "CRM/CRMInfoFaqListGridSource.aspx?handle=list&cur_page=1&show_page=30&clientgid=" + client;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + gid + "\"", rows);
+            Assert.Contains("待解决", rows);
+            Assert.Contains("目的港：HAMBURG；箱型箱量：2*40HC；重量：1500.00；", rows);
+            Assert.Equal("1", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=page&clientgid=" + client));
+
+            string edit = "CRM/CRMInfoFaqInfo.aspx?handle=edit&id=" + gid, page = web.Get(edit);
+            Assert.Contains("请报价", page);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "tbPROBLEMCONTENT", "USD1200" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_faq WHERE PROBLEMGID = @p0 AND PROBLEMCONTENT = 'USD1200'", gid)));
+
+            Assert.Equal("True", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=setok&gids=" + gid));
+            Assert.Contains("已解决", web.Data(list));
+            Assert.Equal("", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=list&cur_page=1&show_page=30&istype=0&clientgid=" + client).Replace("{rows:[]}", ""));
+            Assert.Equal("", web.Data("CRM/CRMInfoFaqListGridSource.aspx?handle=isdel&gids=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_faq WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void AContactEnteredOnItsFormIsListedUnderItsClientAndChanged()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient(WebSession.Unique("联系"), "管理员"), name = WebSession.Unique("张");
+            string add = "CRM/CRMClientContactInfo.aspx?handle=add&LINKID=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "tbSHOWNAME", name }, { "tbJOB", "经理" }, { "tbEMAIL", "z@example.com" }, { "tbTEL2", "532" }, { "tbTEL", "8888" },
+                { "cbBIRTHDAY", "on" }, { "tbBIRTHDAY", "1980-05-20" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0 AND SHOWNAME = @p1", client, name));
+            Assert.NotEqual("", gid);
+            Assert.Contains(name, web.Data("CRM/CRMClientContactAllListGridSource.aspx?handle=list&cur_page=1&show_page=30&id=" + client));
+
+            string edit = "CRM/CRMClientContactInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("z@example.com", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "tbJOB", "总监" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal("总监", WebSession.Scalar("SELECT JOB FROM info_client_contact WHERE GID = @p0", gid));
+
+        }
+
+        static void SaveVisit(WebSession web, string client, string visitDate, string nextDate, string content)
+        {
+            string add = "CRM/CRMClientVisitInfo.aspx?handle=add&LINKID=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "hd_comboSALE", "管理员" }, { "hd_comboCONTACTNAME", "Li" }, { "tbVISITDATE", visitDate }, { "tbNEXTDATE", nextDate },
+                { "tbVISITCONTENT", content }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+        }
+
+        [Fact]
+        public void VisitsEnteredOnTheirFormPlanTheNextVisitAndADeletedOneLeavesThePlan()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("拜访"), client = AddClient(name, "管理员");
+            SaveVisit(web, client, "2026-03-01", "2026-03-10", "first");
+            SaveVisit(web, client, "2026-03-10", "2026-04-15", "second");
+            SaveVisit(web, client, "2026-05-10", "2026-05-01", "refused");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'refused'", client)));
+            string first = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'first'", client));
+            string second = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'second'", client));
+            Assert.Equal(name, WebSession.Scalar("SELECT SHORTNAME FROM crm_info_client_visit WHERE GID = @p0", second));
+
+            string plan = "CRM/CRMClientVisitPlanListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbtime=2026-03-01&tbtime1=2026-04-30&ddltime=" + Uri.EscapeDataString("自定义") + "&clientgid=" + client;
+            string rows = web.Data(plan);
+            Assert.Contains("{id:\"" + second + "\"", rows);
+            Assert.Contains("2026-04-15", rows);
+            Assert.DoesNotContain(first, rows);
+            Assert.Equal("{rows:[]}", web.Data(plan.Replace("2026-04-30", "2026-03-31")));
+
+            string edit = "CRM/CRMClientVisitInfo.aspx?handle=edit&id=" + second + "&LINKID=" + client;
+            Assert.Contains("删除成功", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", second)));
+            Assert.Contains("{id:\"" + first + "\"", web.Data(plan));
+        }
+
+        [Fact]
+        public void TheClientOverviewShowsTheClientsContactsVisitsQuestionsAndQuotations()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("概览"), client = AddClient(name, "管理员"), contact = WebSession.Unique("王");
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, JOB, ISDELETED, ISSTOP, MODIFIEDTIME) VALUES (@p0, @p1, @p2, N'经理', 0, 0, GETDATE())", Guid.NewGuid().ToString(), client, contact);
+            SaveVisit(web, client, "2026-02-03", "2026-02-17", "overview");
+            WebSession.Execute("INSERT INTO crm_info_faq (GID, PROBLEMGID, CLIENTGID, ISPROBLEM, ISTYPE, PROBLEMTYPE, PROBLEMTITLE, CREATEUSER, CREATETIME) VALUES (@p0, '#', @p1, 1, 0, N'运价', N'目的港：HAMBURG；', 'U0000000-0000-0000-0000-000000000001', GETDATE())", "CFAQ" + Guid.NewGuid().ToString("N"), client);
+            WebSession.Execute("INSERT INTO crm_quotation (GID, CLIENTGID, SHORTNAME, SALE, QUOTATIONDATE, PORTDISCHARGE) VALUES (@p0, @p1, @p2, N'管理员', '2026-02-05', 'ROTTERDAM')", "Quotation" + Guid.NewGuid().ToString("N"), client, name);
+
+            string page = web.Get("CRM/CRMClientOverview.aspx?handle=edit&id=" + client);
+            Assert.Contains("报价客户有限公司", page);
+            Assert.Contains(contact, page);
+            Assert.Contains("2026-02-17", page);
+            Assert.Contains("待解决", page);
+            Assert.Contains("ROTTERDAM", page);
+            Assert.Contains("CRM/CRMClientOverview.aspx?handle=edit&id=" + client, web.Get("CRM/CRMClientEdit.aspx?handle=edit&id=" + client));
+            Assert.Contains("CRM/CRMClientInfo.aspx?handle=add", web.Get("CRM/CRMClientEdit.aspx?handle=add"));
+        }
+
+        [Fact]
+        public void TheSalesIndexOpensFromTheMenuForTheSignedInUser()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/CRMClientSaleIndex.aspx", web.Get("Default.aspx"));
+            Assert.Contains("value=\"U0000000-0000-0000-0000-000000000001\"", web.Get("CRM/CRMClientSaleIndex.aspx"));
+        }
+
+        [Fact]
+        public void TheSalesProfitReportSumsABillsFeesForItsSalesman()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CRM/SaleProfitReport.aspx", web.Get("Default.aspx"));
+            Assert.Contains("SaleProfitReportGridSource.aspx?handle=list", web.Get("CRM/SaleProfitReport.aspx"));
+            string bsno = WebSession.Unique("SPR"), custno = WebSession.Unique("NO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, VESSEL, VOYNO, ETD, SALE, OP, CORPID) VALUES (@p0, @p1, N'利润客户', 'MB001', 'EVER GIVEN', 'V1', GETDATE(), N'管理员', N'管理员', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, N'海运费', N'利润客户', @p3, @p4, @p5)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, "RMB", 1000m, 1m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, "USD", 100m, 7m);
+
+            string filter = "&hidsel=1&tbNO=" + custno + "&ddlSALE=" + Uri.EscapeDataString("管理员");
+            string rows = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30" + filter);
+            Assert.Contains(custno, rows);
+            Assert.Contains("利润客户", rows);
+            Assert.Contains("30.00%", rows);
+            Assert.Equal("1", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=page" + filter));
+            Assert.EndsWith("30.00%", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=getsum" + filter));
+            Assert.Equal("{rows:[]}", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1&tbNO=" + custno + "&ddlSALE=nobody"));
+        }
+
+        [Fact]
+        public void ASailingScheduleIsEnteredPublishedKeptFromDeletionThenWithdrawnAndDeleted()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/OpSailingDateList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("OpSailingDateListGridSource.aspx?handle=list", web.Get("PriceCarrier/OpSailingDateList.aspx"));
+            string title = WebSession.Unique("船期");
+            string add = "PriceCarrier/OpSailingDateInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "MON/THU QINGDAO-HAMBURG" }, { "hdEnter", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_sailingdate WHERE TITLE = @p0", title));
+            Assert.NotEqual("", gid);
+            string list = "PriceCarrier/OpSailingDateListGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title);
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(list));
+
+            string edit = "PriceCarrier/OpSailingDateInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("MON/THU QINGDAO-HAMBURG", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "btISISSUE", "ISISSUE" } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISISSUE FROM op_sailingdate WHERE GID = @p0", gid));
+            Assert.Contains("是", web.Data(list + "&isissue=1"));
+            Assert.Matches("<input[^>]*name=\"ibDel\"[^>]*disabled", web.Get(edit));
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETE FROM op_sailingdate WHERE GID = @p0", gid));
+
+            string page = web.Get("PriceCarrier/OpSailingDateList.aspx");
+            web.PostBack("PriceCarrier/OpSailingDateList.aspx", page, "", new Dictionary<string, string> { { "hdISISSUEGID", gid }, { "isISISSUEGID", "0" }, { "btSubmit", "Submit" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISISSUE FROM op_sailingdate WHERE GID = @p0", gid));
+            web.PostBack("PriceCarrier/OpSailingDateList.aspx", page, "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
+            Assert.Equal("{rows:[]}", web.Data(list));
+        }
+
+        [Fact]
+        public void PublishedSailingSchedulesAreListedAndShownToReaders()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/OpSailingDateListHtml.aspx", web.Get("Default.aspx"));
+            Assert.Contains("OpSailingDateListHtmlGridSource.aspx?handle=list", web.Get("PriceCarrier/OpSailingDateListHtml.aspx"));
+            string title = WebSession.Unique("SCHED"), published = Guid.NewGuid().ToString(), draft = Guid.NewGuid().ToString();
+            string add = "INSERT INTO op_sailingdate (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周一截关', @p2, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())";
+            WebSession.Execute(add, published, title, true);
+            WebSession.Execute(add, draft, title, false);
+
+            string list = "PriceCarrier/OpSailingDateListHtmlGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + title;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + published + "\"", rows);
+            Assert.DoesNotContain(draft, rows);
+            Assert.Equal("{rows:[]}", web.Data(list + "&begintime=2026-06-02"));
+            WebSession.Execute("INSERT INTO op_sailingdateurl (GID, LINKGID, AFFIXNAME, AFFIXURL, TABLENAME) VALUES (@p0, @p1, 'schedule.xls', 'FTPFiles/schedule.xls', 'op_sailingdate')", Guid.NewGuid().ToString(), published);
+            Assert.Contains("\"schedule.xls\"", web.Data("PriceCarrier/OpSailingDateInfoGridSource.aspx?handle=list&cur_page=1&show_page=30&linkgid=" + published));
+            string page = web.Get("PriceCarrier/OpSailingDateInfoHtml.aspx?id=" + published);
+            Assert.Contains("schedule.xls", page);
+            Assert.Contains(title, page);
+            Assert.Contains("周一截关", page);
+            string site = web.Data("PriceCarrier/OpSailingDateListGridSourceHtml.aspx?page=1&rows=1000&sidx=GID&sord=asc");
+            Assert.Contains("{\"id\":\"" + published + "\",\"title\":\"" + title + "\",\"begintime\":\"2026-06-01\"}", site);
+            Assert.DoesNotContain(draft, site);
+        }
+
+        [Fact]
+        public void TheBookingSiteRateQueryListsTheRatesPublishedAtTheUsersLevel()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/EBPricequeryList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("EBPricequeryListGridSource.aspx?handle=list", web.Get("PriceCarrier/EBPricequeryList.aspx"));
+            string pol = WebSession.Unique("POL"), ours = "EBPQ" + Guid.NewGuid().ToString("N"), other = "EBPQ" + Guid.NewGuid().ToString("N");
+            string add = "INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', N'欧洲线', '1350', @p2, 'C0000000-0000-0000-0000-000000000001')";
+            WebSession.Execute(add, ours, pol, "3");
+            WebSession.Execute(add, other, pol, "1");
+
+            string rows = web.Data("PriceCarrier/EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol);
+            Assert.Contains("{id:\"" + ours + "\"", rows);
+            Assert.Contains("1350", rows);
+            Assert.DoesNotContain(other, rows);
+            Assert.Equal("{rows:[]}", web.Data("PriceCarrier/EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&podload=" + pol));
+        }
+
+        [Fact]
+        public void EachPriceQueryLogListsItsOwnKindOfQuery()
+        {
+            var web = WebSession.Admin();
+            string pol = WebSession.Unique("LOG");
+            var logs = new Dictionary<string, string>();
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                logs[type] = Guid.NewGuid().ToString();
+                WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', N'欧洲线', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", logs[type], type, pol);
+            }
+            foreach (var page in new Dictionary<string, string> { { "PriceCarrier/EBPricequeryLogList", "FCL" }, { "PriceCarrier/EBPricequeryLogLCLList", "LCL" }, { "PriceCarrier/EBPricequeryLogLCList", "LC" } })
+            {
+                Assert.Contains(page.Key + ".aspx", web.Get("Default.aspx"));
+                Assert.Contains(page.Key.Replace("PriceCarrier/", "") + "GridSource.aspx?handle=list", web.Get(page.Key + ".aspx"));
+                string rows = web.Data(page.Key + "GridSource.aspx?handle=list&cur_page=1&show_page=1000&strsel=1&podload=" + pol);
+                foreach (var log in logs)
+                {
+                    if (log.Key == page.Value) Assert.Contains("{id:\"" + log.Value + "\"", rows);
+                    else Assert.DoesNotContain(log.Value, rows);
+                }
+                Assert.Contains("游客", rows);
+            }
+        }
+
+        [Fact]
+        public void AnAgentNoticeIsEnteredPublishedKeptFromDeletionThenWithdrawnAndDeleted()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/CrmProxyMailList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CrmProxyMailListGridSource.aspx?handle=list", web.Get("PriceCarrier/CrmProxyMailList.aspx"));
+            string title = WebSession.Unique("通知");
+            string add = "PriceCarrier/CrmProxyMailInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "MON/THU QINGDAO-HAMBURG" }, { "hdEnter", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_proxy_mail WHERE TITLE = @p0", title));
+            Assert.NotEqual("", gid);
+            string list = "PriceCarrier/CrmProxyMailListGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + Uri.EscapeDataString(title);
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(list));
+
+            string edit = "PriceCarrier/CrmProxyMailInfo.aspx?handle=edit&id=" + gid, form = web.Get(edit);
+            Assert.Contains("MON/THU QINGDAO-HAMBURG", form);
+            web.PostBack(edit, form, "", new Dictionary<string, string> { { "btISISSUE", "ISISSUE" } });
+            Assert.Equal(true, WebSession.Scalar("SELECT ISISSUE FROM crm_proxy_mail WHERE GID = @p0", gid));
+            Assert.Contains("是", web.Data(list + "&isissue=1"));
+            Assert.Matches("<input[^>]*name=\"ibDel\"[^>]*disabled", web.Get(edit));
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETE FROM crm_proxy_mail WHERE GID = @p0", gid));
+
+            string page = web.Get("PriceCarrier/CrmProxyMailList.aspx");
+            web.PostBack("PriceCarrier/CrmProxyMailList.aspx", page, "", new Dictionary<string, string> { { "hdISISSUEGID", gid }, { "isISISSUEGID", "0" }, { "btSubmit", "Submit" } });
+            Assert.Equal(false, WebSession.Scalar("SELECT ISISSUE FROM crm_proxy_mail WHERE GID = @p0", gid));
+            web.PostBack("PriceCarrier/CrmProxyMailList.aspx", page, "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
+            Assert.Equal("{rows:[]}", web.Data(list));
+        }
+
+        [Fact]
+        public void PublishedAgentNoticesAreListedAndShownToReaders()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PriceCarrier/CrmProxyMailListHtml.aspx", web.Get("Default.aspx"));
+            Assert.Contains("CrmProxyMailListHtmlGridSource.aspx?handle=list", web.Get("PriceCarrier/CrmProxyMailListHtml.aspx"));
+            string title = WebSession.Unique("NOTICE"), published = Guid.NewGuid().ToString(), draft = Guid.NewGuid().ToString();
+            string add = "INSERT INTO crm_proxy_mail (GID, TITLE, CONTENTS, ISISSUE, ISDELETE, BEGINTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'周一截关', @p2, 0, '2026-06-01', 'U0000000-0000-0000-0000-000000000001', GETDATE())";
+            WebSession.Execute(add, published, title, true);
+            WebSession.Execute(add, draft, title, false);
+
+            string list = "PriceCarrier/CrmProxyMailListHtmlGridSource.aspx?handle=list&cur_page=1&show_page=30&TITLE=" + title;
+            string rows = web.Data(list);
+            Assert.Contains("{id:\"" + published + "\"", rows);
+            Assert.DoesNotContain(draft, rows);
+            Assert.Equal("{rows:[]}", web.Data(list + "&begintime=2026-06-02"));
+            string page = web.Get("PriceCarrier/CrmProxyMailInfoHtml.aspx?id=" + published);
+            Assert.Contains(title, page);
+            Assert.Contains("周一截关", page);
+        }
+
+        [Fact]
+        public void TheBookingSiteSearchesShowVisitorsTheRatesOfTheirKindAndOnlyValidPublicContainerRates()
+        {
+            var web = new WebSession();
+            string pol = WebSession.Unique("WEB");
+            string add = "INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LCLPRICE, [LEVEL], CORPID, VALIDDATE) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', @p2, 35, @p3, 'C0000000-0000-0000-0000-000000000001', DATEADD(day, @p4, GETDATE()))";
+            var rates = new Dictionary<string, string>();
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                rates[type] = "EBPQ" + Guid.NewGuid().ToString("N");
+                WebSession.Execute(add, rates[type], type, pol, "1", 30);
+            }
+            string expired = "EBPQ" + Guid.NewGuid().ToString("N"), members = "EBPQ" + Guid.NewGuid().ToString("N");
+            WebSession.Execute(add, expired, "FCL", pol, "1", -1);
+            WebSession.Execute(add, members, "FCL", pol, "3", 30);
+
+            foreach (var service in new Dictionary<string, string> { { "PriceCarrier/HtmlSearchService", "FCL" }, { "PriceCarrier/HtmlSearchServiceLCL", "LCL" }, { "PriceCarrier/HtmlSearchServiceLC", "LC" } })
+            {
+                string rows = web.Data(service.Key + ".aspx?page=1&rows=100&sidx=GID&sord=asc&searchString=" + Uri.EscapeDataString("{\"load\":\"" + pol + "\",\"lane\":\"" + pol + "\"}"));
+                foreach (var rate in rates)
+                {
+                    if (rate.Key == service.Value) Assert.Contains("{\"id\":\"" + rate.Value + "\"", rows);
+                    else Assert.DoesNotContain(rate.Value, rows);
+                }
+                if (service.Value == "FCL")
+                {
+                    Assert.DoesNotContain(expired, rows);
+                    Assert.DoesNotContain(members, rows);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheMultipleBusinessReportListsABillWithItsFeeTotalsAndSumsTheBills()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("Reports/MultipleBussinessReport.aspx", web.Get("Default.aspx"));
+            Assert.Contains("ReportGridSource.aspx?handle=multiplebusiness", web.Get("Reports/MultipleBussinessReport.aspx"));
+            string bsno = WebSession.Unique("MBR"), custno = WebSession.Unique("MNO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, VESSEL, VOYNO, ETD, SALE, OP, CORPID) VALUES (@p0, @p1, N'综合客户', 'MB002', 'EVER ACE', 'V2', '2026-05-06', N'管理员', N'管理员', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, N'海运费', N'综合客户', @p3, @p4, @p5)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, "RMB", 1000m, 1m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, "USD", 100m, 7m);
+            WebSession.Execute("EXEC p_op_gain @p0, @p1", bsno, "U0000000-0000-0000-0000-000000000001");
+
+            string search = Uri.EscapeDataString("{\"no\":\"" + custno + "\"}");
+            string rows = web.Data("Reports/ReportGridSource.aspx?handle=multiplebusiness&cur_page=1&show_page=30&search=" + search);
+            Assert.Contains("{id:\"" + bsno + "\",data:[", rows);
+            Assert.Contains("\"综合客户\"", rows);
+            Assert.Matches("\"1000(\\.0+)?\",\"0(\\.0+)?\",\"1000(\\.0+)?\",\"0(\\.0+)?\",\"100(\\.0+)?\",\"700(\\.0+)?\",\"300(\\.0+)?\"", rows);
+            Assert.Equal("1", web.Data("Reports/ReportGridSource.aspx?handle=multiplebusinesspage&search=" + search));
+            Assert.Contains("海运出口", web.Data("Reports/ReportGridSource.aspx?handle=opseaemultipletotal"));
+        }
+
+        [Fact]
+        public void TheProfitPrintOfABillKeepsTheQueriesThatSumItsFees()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("PRT"), feeName = WebSession.Unique("运费");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEETYPE) VALUES (@p0, @p1, N'普通')", Guid.NewGuid().ToString(), feeName);
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, ETD, CORPID) VALUES (@p0, @p0, N'打印客户', '2026-05-06', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, @p2, @p3, N'打印客户', 'RMB', @p4, 1)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 1, feeName, 800m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bsno, 2, feeName, 500m);
+
+            string json = web.Data("Reports/ReportService.aspx?handle=printseaopgain&oplb=op_Seae&bsno=" + bsno);
+            string source = System.Text.RegularExpressions.Regex.Match(json, "\"sourceid\":\"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains("\"userid\":\"U0000000-0000-0000-0000-000000000001\"", json);
+            Assert.Equal(bsno, WebSession.Scalar(Convert.ToString(WebSession.Scalar("SELECT SQLSTRING1 FROM sys_report_dbsource WHERE GID = @p0", source))));
+            string gain = Convert.ToString(WebSession.Scalar("SELECT SQLSTRING4 FROM sys_report_dbsource WHERE GID = @p0", source));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT TTLPROFIT FROM (" + gain + ") T")));
+            Assert.Equal("60.00%", WebSession.Scalar("SELECT PROFITRATE FROM (" + gain + ") T"));
+        }
+
+        static string PrintSource(WebSession web, string url)
+        {
+            string json = web.Data(url);
+            Assert.Contains("\"compid\":\"C0000000-0000-0000-0000-000000000001\"", json);
+            return System.Text.RegularExpressions.Regex.Match(json, "\"sourceid\":\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        static string PrintSql(string source, int n)
+        {
+            return Convert.ToString(WebSession.Scalar("SELECT SQLSTRING" + n + " FROM sys_report_dbsource WHERE GID = @p0", source));
+        }
+
+        [Fact]
+        public void TheTruckingLetterPrintFindsTheLetterAndItsBill()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("TRK"), letter = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'拖车客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, HEAD_TO, INPUTBY) VALUES (@p0, @p1, N'拖车公司', N'管理员')", letter, bsno);
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, BSNO, TRUCK, YARD) VALUES (@p0, @p1, N'拖车公司', N'前湾堆场')", letter, bsno);
+
+            string source = PrintSource(web, "Reports/BusinessTruckReports.aspx?handle=printseaebusinesstruck&bsno=" + letter);
+            Assert.Equal(bsno, WebSession.Scalar(PrintSql(source, 1)));
+            Assert.Equal(letter, WebSession.Scalar(PrintSql(source, 2)));
+        }
+
+        [Fact]
+        public void TheFeeStatementPrintOfASeaExportBillTakesTheChosenFees()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("SEA"), chosen = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'费用客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, ExChangerate) VALUES (@p0, @p1, 1, N'海运费', N'费用客户', 'RMB', @p2, 1)";
+            WebSession.Execute(fee, chosen, bsno, 800m);
+            WebSession.Execute(fee, other, bsno, 200m);
+            Assert.Contains("value=\"" + bsno + "\"", web.Get("Reports/SeaExportReport.aspx?bsno=" + bsno));
+
+            string source = PrintSource(web, "Reports/PrintReport.aspx?handle=printseaopfee&oplb=op_Seae&feetype=1&search=&bsno=" + bsno + "&feegids=" + Uri.EscapeDataString("'" + chosen + "'"));
+            Assert.Equal(bsno, WebSession.Scalar(PrintSql(source, 1)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(Amount) FROM (" + PrintSql(source, 2).Split(new[] { " order by " }, StringSplitOptions.None)[0] + ") T")));
+        }
+
+        [Fact]
+        public void TheUnsettledFeesExportIsAnExcelSheetOfTheChosenBills()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("XLS"), custno = WebSession.Unique("XNO");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, CUSTOMERNAME, MBLNO, CORPID) VALUES (@p0, @p1, N'导出客户', 'MBXLS01', 'C0000000-0000-0000-0000-000000000001')", bsno, custno);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, Amount, Settlement, ExChangerate) VALUES (@p0, @p1, 1, N'海运费', N'导出客户', 'RMB', 800, 300, 1)", Guid.NewGuid().ToString(), bsno);
+
+            string sheet = web.Get("Reports/RptExport.aspx?handle=MsRptNoTotalIndex&formname=MsRptNoTotal&condition1=" + Uri.EscapeDataString("B.BSNO='" + bsno + "'"));
+            Assert.False(sheet.TrimStart().StartsWith("<"));
+            Assert.Contains(custno, sheet);
+            Assert.Contains("MBXLS01", sheet);
+        }
+
+        [Fact]
+        public void AFileWrittenOnTheServerIsSentBackAsItsDownload()
+        {
+            var web = WebSession.Admin();
+            string text = WebSession.Unique("export"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), text + ".txt");
+            System.IO.File.WriteAllText(file, text);
+            try
+            {
+                Assert.Equal(text, web.Get("Reports/FileExport.aspx?filename=" + Uri.EscapeDataString(file)));
+            }
+            finally { System.IO.File.Delete(file); }
+        }
+
+        [Fact]
+        public void TheSeaImportExportIsAnExcelSheetOfTheMatchingMasterBills()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("ZEN"), custno = WebSession.Unique("ZNO"), other = WebSession.Unique("ZNO");
+            string bill = "INSERT INTO op_zenmerio (BSNO, MASTERNO, CUSTNO, CUSTOMERNAME, MBLNO, BSSTATUS, CORPID, OP, SALE) VALUES (@p0, @p0, @p1, N'进口客户', 'MBZEN01', 1, 'C0000000-0000-0000-0000-000000000001', N'管理员', N'管理员')";
+            WebSession.Execute(bill, bsno, custno);
+            WebSession.Execute(bill, WebSession.Unique("ZEN"), other);
+
+            string sheet = web.Get("Reports/RptExport.aspx?handle=MsOpZenmerioIndex&formname=MsOpZenmerio&condition1=" + Uri.EscapeDataString("B.CUSTNO='" + custno + "'"));
+            Assert.False(sheet.TrimStart().StartsWith("<"));
+            Assert.Contains(custno, sheet);
+            Assert.DoesNotContain(other, sheet);
         }
     }
 }
