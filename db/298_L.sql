@@ -4,8 +4,6 @@
 -- The seeded user's data range (0: all) over the fuel and repair reports (modTruckYl), the
 -- tyre report (modTruckPj) and the business and fee locks (modBlockBSSTATUS, modBlockFEESTATUS),
 -- which show nothing (1=2) to a user without a range.
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000001', 'modTruckYl', N'车辆油耗', '~/RptMng/MsRptFuelQry/Index', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000002', 'modTruckPj', N'轮胎配件', '~/RptMng/MsRptWlTyreQry/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000003', 'modBlockBSSTATUS', N'业务锁定', '~/Account/Chfee_lock/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000004', 'modBlockFEESTATUS', N'费用锁定', '~/Account/Chfee_lock/FeeLockIndex', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
@@ -178,7 +176,7 @@ GO
 -- (ykws), payable invoiced and not paid (ykwf) and their count. The list adds each customer with no
 -- balance after it (a union of 19 columns in this order, the first a NEWID()).
 CREATE VIEW [dbo].[VW_CustomerBalance] AS
-SELECT CAST(b.GID AS uniqueidentifier) AS GID, b.CustomerGID,
+SELECT b.GID, b.CustomerGID,
        CAST(ISNULL(NULLIF(b.Balance_1, ''), '0') AS decimal(18,2)) AS Balance_1,
        CAST(ISNULL(NULLIF(b.Balance_2, ''), '0') AS decimal(18,2)) AS Balance_2,
        CAST(ISNULL(NULLIF(b.Balance_3, ''), '0') AS decimal(18,2)) AS Balance_3,

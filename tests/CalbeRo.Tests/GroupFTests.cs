@@ -474,7 +474,8 @@ namespace CalbeRo.Tests
 
             const string Grid = "PRITEVIK/PriteVikInfoGridSource.aspx?read=list&showcount=30&id=";
             string rows = web.Data(Grid + gid);
-            Assert.Contains("<cell>钢坯</cell><cell>M1</cell><cell>吨</cell><cell>4.0000</cell><cell>10.0000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
+            // the goods cell offers the goods codes after the line's own goods
+            Assert.Matches("<cell[^>]*>钢坯(<option[^<]*</option>)*</cell><cell>M1</cell><cell>吨</cell><cell>4.0000</cell><cell>10.0000</cell><cell>30.0000</cell><cell>12.0000</cell>", rows);
             string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_IN WHERE ASSOCIATEDNO = @p0 AND GOODSNAME = N'钢坯'", gid));
 
             string edit = "PRITEVIK/PriteVikInfo.aspx?handle=edit&id=" + gid;

@@ -179,7 +179,7 @@ namespace CalbeRo.Tests
             var job = new MvcJob("Import/create");
             string hth = WebSession.Unique("HTC"), cargo = Guid.NewGuid().ToString();
             string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\",\"Mainstate\":\"\"}",
-                "CargoBody", "[{\"id\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"2000\"}]", "CargoDelBody", "[]");
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"2000\"}]", "CargoDelBody", "[]");
             Assert.Contains("\"Success\": true", saved);
             string no = Field(saved, "ContractNo");
             Assert.Equal(no, Convert.ToString(WebSession.Scalar("SELECT ContractNo FROM Import_cargo WHERE id = @p0", cargo)));
@@ -201,7 +201,7 @@ namespace CalbeRo.Tests
             string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + appno + "\"}",
                 "Receiptbody", "[]", "Receiptdelbody", "[]",
                 "AppstateBody", "[{\"id\":\"" + state + "\",\"app_id\":\"" + app + "\",\"cargo_id\":\"" + cargo + "\",\"weight\":1500}]", "AppstateDelBody", "[]",
-                "CargoBody", "[{\"id\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"1500\"}]", "CargoDelBody", "[]");
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"牛肉\",\"weight\":\"1500\"}]", "CargoDelBody", "[]");
             Assert.Contains("\"Success\": true", saved);
             Assert.Equal(Field(saved, "ContractNo"), Convert.ToString(WebSession.Scalar("SELECT ContractNo FROM Import_Appstate WHERE id = @p0", state)));
 
