@@ -22,7 +22,8 @@ namespace CalbeRo.Tests
             web.PostBack("PRITEVIK/PriteVikFee.aspx", page, "", new Dictionary<string, string> { { "recvContainer", json }, { "ddlFEEYEAR", "2024" }, { "ddlFEEMONTH", "03" } });
 
             string list = web.Data(Grid + "?read=list&showcount=30&year=2024&month=03");
-            Assert.Contains("<row id=\"" + gid + "\"><cell>0</cell><cell>" + client + "</cell><cell>一号仓</cell>", list);
+            // the client cell offers the warehouse clients after the row's own
+            Assert.Matches("<row id=\"" + gid + "\"><cell>0</cell><cell[^>]*>" + client + "(<option[^<]*</option>)*</cell><cell>一号仓</cell>", list);
             Assert.Contains("<cell>2.5000</cell><cell>100.0000</cell><cell>250.0000</cell>", list);
             Assert.DoesNotContain(gid, web.Data(Grid + "?read=list&showcount=30&year=2024&month=04"));
 
