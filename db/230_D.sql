@@ -17,20 +17,7 @@ CREATE FUNCTION [dbo].[F_JSDH] (@BILLNO nvarchar(200))
 RETURNS nvarchar(4000)
 AS
 BEGIN
-    DECLARE @Result nvarchar(4000)
-    DECLARE @StlNo nvarchar(200)
-    SET @Result = ''
-    SELECT @StlNo = MIN(p.BILLNO) FROM ch_fee_do_payapplication p
-        INNER JOIN ch_fee_Settlement s ON s.BILLNO = p.BILLNO
-        WHERE p.PAYBILLNO = @BILLNO AND ISNULL(s.ISDELETE, 0) = 0
-    WHILE @StlNo IS NOT NULL
-    BEGIN
-        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @StlNo
-        SELECT @StlNo = MIN(p.BILLNO) FROM ch_fee_do_payapplication p
-            INNER JOIN ch_fee_Settlement s ON s.BILLNO = p.BILLNO
-            WHERE p.PAYBILLNO = @BILLNO AND ISNULL(s.ISDELETE, 0) = 0 AND p.BILLNO > @StlNo
-    END
-    RETURN @Result
+    RETURN dbo.GetStlByPayNo(@BILLNO)
 END
 GO
 
@@ -77,20 +64,14 @@ END
 GO
 
 -- p_update_settlement_recv: the same for a receipt process (Chfee_recvprocess, a settlement of
--- SETTLEMODE 5), whose lines are CATEGORY 15.
+-- SETTLEMODE 5), whose lines are CATEGORY 15: it totals the head as p_update_settlement does.
 CREATE PROCEDURE [dbo].[p_update_settlement_recv]
     @con_no varchar(50),
     @billtype int = 1
 AS
 BEGIN
     SET NOCOUNT ON
-    UPDATE ch_fee_Settlement
-       SET AMOUNTRMB = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
-                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY = 'RMB'), 0),
-           AMOUNTUSD = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = @billtype THEN d.AMOUNT ELSE -d.AMOUNT END) FROM ch_fee_do d
-                               WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0 AND d.CURRENCY <> 'RMB'), 0)
-     WHERE BILLNO = @con_no
-    UPDATE ch_fee_Settlement SET AMOUNT = ISNULL(AMOUNTRMB, 0) + ISNULL(AMOUNTUSD, 0) WHERE BILLNO = @con_no
+    EXEC dbo.p_update_settlement @con_no, @billtype
 END
 GO
 
