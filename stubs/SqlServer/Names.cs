@@ -54,7 +54,7 @@ namespace SqlServerStandIn
             }
         }
 
-        public static void Record(NpgsqlConnection pg, Dictionary<string, string> statementNames, TSqlStatement st)
+        public static void Record(NpgsqlConnection pg, Dictionary<string, string> statementNames, TSqlStatement st, ICollection<string> bitNames = null)
         {
             var list = new List<(string name, bool bit)>();
             var blank = new List<(string key, string value)>();
@@ -68,7 +68,7 @@ namespace SqlServerStandIn
                     if (value != null) blank.Add(((table + "." + c.ColumnIdentifier.Value).ToLowerInvariant(), value));
                 }
             foreach (var kv in statementNames)
-                if (!list.Any(x => string.Equals(x.name, kv.Value, StringComparison.OrdinalIgnoreCase))) list.Add((kv.Value, false));
+                if (!list.Any(x => string.Equals(x.name, kv.Value, StringComparison.OrdinalIgnoreCase))) list.Add((kv.Value, bitNames != null && bitNames.Contains(kv.Value)));
             list = list.Where(x => !string.IsNullOrEmpty(x.name) && x.name != x.name.ToLowerInvariant() || x.bit).ToList();
             if (blank.Count > 0)
             {

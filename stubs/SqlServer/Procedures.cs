@@ -87,9 +87,31 @@ namespace SqlServerStandIn
 
         class DefaultMarker { }
 
-        void ExecStatement(ExecuteStatement ex)
+        /// <summary>INSERT INTO t [(cols)] EXEC ...: the rows of the procedure's or batch's result sets go into t.</summary>
+        void InsertExec(InsertSpecification ins, ExecuteSpecification spec)
         {
-            var spec = ex.ExecuteSpecification;
+            var rows = new List<object[]>();
+            var saved = capture;
+            capture = rows;
+            try { ExecSpec(spec); }
+            finally { capture = saved; }
+            var tr = new Translator(this, ins);
+            ins.Target.Accept(tr);
+            foreach (var c in ins.Columns) c.Accept(tr);
+            string head = "INSERT INTO " + tr.Render(ins.Target)
+                + (ins.Columns.Count > 0 ? " (" + string.Join(", ", ins.Columns.Select(c => tr.Render(c))) + ")" : "") + " VALUES ";
+            long n = 0;
+            // strings go as citext, so that compat.sql's assignment casts convert them to the columns' types
+            foreach (var r in rows)
+                n += PgCount(head + "(" + string.Join(", ", r.Select(v => v == null || v is byte[] ? Literal(v) : Literal(ToText(v)) + "::citext")) + ")");
+            rowCount = n;
+            DoneInStatement(n, true, 0xC3);
+        }
+
+        void ExecStatement(ExecuteStatement ex) => ExecSpec(ex.ExecuteSpecification);
+
+        void ExecSpec(ExecuteSpecification spec)
+        {
             switch (spec.ExecutableEntity)
             {
                 case ExecutableStringList sl:
@@ -141,6 +163,7 @@ namespace SqlServerStandIn
                         else if (lname == "sp_rename" || lname == "sp_addextendedproperty" || lname == "sp_dropextendedproperty" || lname == "sp_updateextendedproperty")
                         {
                             if (lname == "sp_rename") Rename(args);
+                            else if (lname != "sp_dropextendedproperty") Describe(args);
                         }
                         else
                         {
@@ -174,6 +197,19 @@ namespace SqlServerStandIn
                 Pg("ALTER TABLE " + Translator.Quote(parts[parts.Length - 2]) + " RENAME COLUMN " + Translator.Quote(parts[parts.Length - 1]) + " TO " + Translator.Quote(to));
             else
                 Pg("ALTER TABLE " + Translator.Quote(parts[parts.Length - 1]) + " RENAME TO " + Translator.Quote(to));
+        }
+
+        /// <summary>sp_addextendedproperty / sp_updateextendedproperty of a table or column (MS_Description): its comment,
+        /// which sys.extended_properties reads back.</summary>
+        void Describe(List<ProcArg> args)
+        {
+            string[] names = { "@name", "@value", "@level0type", "@level0name", "@level1type", "@level1name", "@level2type", "@level2name" };
+            string Arg(int i) => ToText((args.FirstOrDefault(a => string.Equals(a.Name, names[i], StringComparison.OrdinalIgnoreCase))
+                ?? (i < args.Count && args[i].Name == null ? args[i] : null))?.Value);
+            string table = Arg(5), column = Arg(7);
+            if (table == null || !string.Equals(Arg(4), "TABLE", StringComparison.OrdinalIgnoreCase) && !string.Equals(Arg(4), "VIEW", StringComparison.OrdinalIgnoreCase)) return;
+            string kind = string.Equals(Arg(4), "VIEW", StringComparison.OrdinalIgnoreCase) ? "VIEW " : "TABLE ";
+            Pg("COMMENT ON " + (column != null ? "COLUMN " + Translator.Quote(table) + "." + Translator.Quote(column) : kind + Translator.Quote(table)) + " IS " + Literal(Arg(1) ?? ""));
         }
 
         /// <summary>User functions become PostgreSQL functions: scalar ones are compiled to PL/pgSQL

@@ -364,6 +364,8 @@ namespace SqlServerStandIn
                 case CreateSynonymStatement: case CreateTypeStatement:
                     DoneInStatement(0, false);
                     return;
+                case InsertStatement ins when ins.InsertSpecification.InsertSource is ExecuteInsertSource eis:
+                    InsertExec(ins.InsertSpecification, eis.Execute); return;
                 case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.Any(e => e is SelectSetVariable):
                     AssignSelect(sel); return;
                 default:
@@ -439,7 +441,7 @@ namespace SqlServerStandIn
             ushort curCmd = st switch { SelectStatement => 0xC1, InsertStatement => 0xC3, UpdateStatement => 0xC5, DeleteStatement => 0xC4, _ => 0 };
             RunPg(sql, tr, curCmd);
             if (st is CreateTableStatement || st is CreateViewStatement || st is AlterViewStatement || st is AlterTableAddTableElementStatement)
-                Names.Record(pg, tr.Names, st);
+                Names.Record(pg, tr.Names, st, tr.BitColumns);
         }
 
         /// <summary>Runs one PostgreSQL statement; result sets go to the client.</summary>
@@ -530,6 +532,7 @@ namespace SqlServerStandIn
                 }
                 rows.Add(vals);
             }
+            if (capture != null) { capture.AddRange(rows); return rows.Count; }
             if (Quiet)
             {
                 if (PrintResults)
@@ -545,9 +548,12 @@ namespace SqlServerStandIn
             return rows.Count;
         }
 
+        /// <summary>While set (INSERT ... EXEC), result rows are kept here instead of sent.</summary>
+        List<object[]> capture;
+
         void DoneInStatement(long count, bool withCount, ushort curCmd = 0)
         {
-            if (Quiet || w == null) return;
+            if (Quiet || w == null || capture != null) return;
             ushort st = TdsWriter.DoneMore;
             if (withCount && !noCount) st |= TdsWriter.DoneCount;
             if (tranCount > 0) st |= TdsWriter.DoneInXact;
@@ -590,6 +596,29 @@ namespace SqlServerStandIn
                     if (tr.Assigned[i].Kind == AssignmentKind.Equals) Assign(tr.Assigned[i].Var, AssignmentKind.Equals, last[i]);
             rowCount = n;
             DoneInStatement(n, true, 0xC1);
+        }
+
+        /// <summary>The PostgreSQL type names of a query's result columns (parsed and described, not run); null when it doesn't parse.</summary>
+        public string[] DescribeColumns(string sql)
+        {
+            if (Log.Verbose) Log.Write("pg describe: " + sql);
+            bool sp = tranCount > 0;
+            if (sp) PgRaw("SAVEPOINT tds_describe");
+            string[] types = null;
+            try
+            {
+                using var cmd = new NpgsqlCommand(sql, pg);
+                using var rd = cmd.ExecuteReader(System.Data.CommandBehavior.SchemaOnly);
+                types = new string[rd.FieldCount];
+                for (int i = 0; i < types.Length; i++) types[i] = rd.GetDataTypeName(i);
+            }
+            catch (PostgresException)
+            {
+                if (sp) { try { PgRaw("ROLLBACK TO SAVEPOINT tds_describe"); } catch { } }
+                return null;
+            }
+            if (sp) PgRaw("RELEASE SAVEPOINT tds_describe");
+            return types;
         }
 
         static object ReadValue(NpgsqlDataReader rd, int i)

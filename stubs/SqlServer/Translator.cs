@@ -44,7 +44,8 @@ namespace SqlServerStandIn
         void After(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Add(f); }
         void After(int i, string s) => After(i, () => s);
         /// <summary>Text right after token i, ahead of what After has put there (a select item's alias).</summary>
-        void AfterFirst(int i, string s) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, () => s); }
+        void AfterFirst(int i, string s) => AfterFirst(i, () => s);
+        void AfterFirst(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, f); }
         /// <summary>Replaces the tokens from a to b (hidden) by one text.</summary>
         void ReplaceRange(int a, int b, string s) { Hide(a, b); Before(a, s); }
 
@@ -202,7 +203,94 @@ namespace SqlServerStandIn
                 foreach (var e in node.OrderByClause.OrderByElements)
                     if (e.Expression is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 1)
                         Hide(c.MultiPartIdentifier.Identifiers[0].FirstTokenIndex, c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].FirstTokenIndex - 1);
+            List<QuerySpecification> leaves = null;
+            if (!innerSetOps.Contains(node)) { leaves = new List<QuerySpecification>(); CollectLeaves(node, leaves); }
             base.ExplicitVisit(node);
+            if (leaves != null) UnionBlanks(leaves);
+        }
+
+        // ---- '' in a UNION column of numbers or dates ----
+        readonly HashSet<BinaryQueryExpression> innerSetOps = new HashSet<BinaryQueryExpression>();
+        bool describing;
+
+        void CollectLeaves(QueryExpression q, List<QuerySpecification> leaves)
+        {
+            switch (q)
+            {
+                case QueryParenthesisExpression qp: CollectLeaves(qp.QueryExpression, leaves); break;
+                case BinaryQueryExpression b:
+                    innerSetOps.Add(b);
+                    CollectLeaves(b.FirstQueryExpression, leaves); CollectLeaves(b.SecondQueryExpression, leaves); break;
+                case QuerySpecification qs: leaves.Add(qs); break;
+            }
+        }
+
+        static ScalarExpression Unparen(ScalarExpression e) { while (e is ParenthesisExpression pe) e = pe.Expression; return e; }
+
+        static bool IsBlankItem(QuerySpecification q, int i) => i < q.SelectElements.Count && q.SelectElements[i] is SelectScalarExpression se
+            && Unparen(se.Expression) is StringLiteral sl && sl.Value == "" && !q.SelectElements.Take(i).Any(e => e is SelectStarExpression);
+
+        /// <summary>SQL Server gives a UNION column the type of highest precedence among its branches, so a '' there is
+        /// 1900-01-01 beside a date and 0 beside a number; PostgreSQL refuses ''. The other branches' column types come
+        /// from PostgreSQL (the branch is described, not run).</summary>
+        void UnionBlanks(List<QuerySpecification> leaves)
+        {
+            if (leaves.Count < 2) return;
+            var types = new Dictionary<QuerySpecification, string[]>();
+            foreach (var leaf in leaves)
+                for (int i = 0; i < leaf.SelectElements.Count; i++)
+                {
+                    if (!IsBlankItem(leaf, i)) continue;
+                    var lit = Unparen(((SelectScalarExpression)leaf.SelectElements[i]).Expression);
+                    int col = i;
+                    var self = leaf;
+                    Force(lit.FirstTokenIndex, "");
+                    AfterFirst(lit.LastTokenIndex, () =>
+                    {
+                        if (describing) return "''";
+                        string blank = null;
+                        foreach (var other in leaves)
+                        {
+                            if (other == self || IsBlankItem(other, col)) continue;
+                            if (!types.TryGetValue(other, out var t)) types[other] = t = Describe(other);
+                            string b = t != null && col < t.Length ? BlankOfPgType(t[col]) : null;
+                            if (b == "'1900-01-01'") return b;
+                            blank ??= b;
+                        }
+                        return blank ?? "''";
+                    });
+                }
+        }
+
+        static string BlankOfPgType(string t)
+        {
+            if (t == null) return null;
+            if (t.StartsWith("timestamp") || t == "date") return "'1900-01-01'";
+            if (t == "integer" || t == "smallint" || t == "bigint" || t.StartsWith("numeric") || t == "double precision" || t == "real" || t == "money") return "'0'";
+            return null;
+        }
+
+        /// <summary>The PostgreSQL column types of one UNION branch, with the statement's CTEs and without its INTO.</summary>
+        string[] Describe(QuerySpecification q)
+        {
+            describing = true;
+            try
+            {
+                var with = new WithFinder(); root.Accept(with);
+                string sql = with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "";
+                var into = (root as SelectStatement)?.Into;
+                if (into != null && into.FirstTokenIndex > q.FirstTokenIndex && into.LastTokenIndex < q.LastTokenIndex)
+                    sql += Render(q.FirstTokenIndex, Prev(into.FirstTokenIndex) - 1, true) + " " + Render(into.LastTokenIndex + 1, q.LastTokenIndex, true);
+                else sql += Render(q.FirstTokenIndex, q.LastTokenIndex, true);
+                return session.DescribeColumns(sql);
+            }
+            finally { describing = false; }
+        }
+
+        class WithFinder : TSqlFragmentVisitor
+        {
+            public WithCtesAndXmlNamespaces Found;
+            public override void Visit(WithCtesAndXmlNamespaces node) { Found ??= node; }
         }
 
         public override void ExplicitVisit(QuerySpecification node)
@@ -250,6 +338,10 @@ namespace SqlServerStandIn
             while (inner is ParenthesisExpression pe) inner = pe.Expression;
             var castType = (inner as CastCall)?.DataType ?? (inner as ConvertCall)?.DataType;
             if (cn != null && castType != null && TypeName(castType) == "bit") BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
+            // ISNULL(bitcol, 0) is a bit, as its first argument
+            if (cn != null && (inner is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
+                && IsBitColumn(fc.Parameters[0]) || inner is CoalesceExpression ce && IsBitColumn(ce.Expressions[0])))
+                BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
             node.Expression.Accept(this);
             if (cn != null)
             {
@@ -275,8 +367,21 @@ namespace SqlServerStandIn
         {
             // SELECT @v = expr: the statement runs as a query and Session assigns from the last row
             int n = Assigned.Count;
-            Assigned.Add((node.Variable.Name, node.AssignmentKind));
-            Hide(node.FirstTokenIndex, node.Expression.FirstTokenIndex - 1);
+            var kind = node.AssignmentKind;
+            int from = node.Expression.FirstTokenIndex;
+            if (kind == AssignmentKind.Equals)
+            {
+                // SELECT @s = @s + x FROM rows adds up x over every row, as SQL Server does: it runs as @s += x
+                ScalarExpression e = node.Expression; BinaryExpression first = null;
+                while (e is BinaryExpression be && be.BinaryExpressionType == BinaryExpressionType.Add) { first = be; e = be.FirstExpression; }
+                if (first != null && e is VariableReference self && string.Equals(self.Name, node.Variable.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    kind = AssignmentKind.AddEquals;
+                    from = first.SecondExpression.FirstTokenIndex;
+                }
+            }
+            Assigned.Add((node.Variable.Name, kind));
+            Hide(node.FirstTokenIndex, from - 1);
             node.Expression.Accept(this);
             After(node.Expression.LastTokenIndex, " AS \"v" + n + "\"");
         }
@@ -484,7 +589,14 @@ namespace SqlServerStandIn
         {
             var list = results.Where(r => r != null).ToList();
             var typed = list.FirstOrDefault(r => !IsPlainValue(r));
-            if (typed == null) return;
+            if (typed == null)
+            {
+                // literals only: '' beside a number is 0
+                if (list.Any(r => Unparen(r) is IntegerLiteral || Unparen(r) is NumericLiteral || Unparen(r) is MoneyLiteral || Unparen(r) is RealLiteral
+                    || Unparen(r) is UnaryExpression u && u.Expression is Literal))
+                    foreach (var r in list) if (Unparen(r) is StringLiteral sl && sl.Value == "") Force(Unparen(r).FirstTokenIndex, "'0'");
+                return;
+            }
             foreach (var r0 in list)
             {
                 var r = r0;

@@ -266,6 +266,12 @@ CREATE OR REPLACE VIEW sys.columns AS
   SELECT a.attrelid::integer AS object_id, a.attname::citext AS name, a.attnum::integer AS column_id
     FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid
    WHERE c.relnamespace = 'public'::regnamespace AND a.attnum > 0 AND NOT a.attisdropped;
+-- descriptions (sp_addextendedproperty 'MS_Description') are the tables' and columns' comments
+CREATE OR REPLACE VIEW sys.extended_properties AS
+  SELECT 1 AS class, 'OBJECT_OR_COLUMN'::citext AS class_desc, d.objoid::integer AS major_id, d.objsubid AS minor_id,
+         'MS_Description'::citext AS name, d.description::citext AS value
+    FROM pg_description d JOIN pg_class c ON c.oid = d.objoid
+   WHERE d.classoid = 'pg_class'::regclass AND c.relnamespace = 'public'::regnamespace;
 CREATE OR REPLACE VIEW sysobjects AS SELECT object_id AS id, name, type AS xtype, type FROM sys.objects;
 
 -- uniqueidentifier compared with strings (SQL Server converts implicitly)
