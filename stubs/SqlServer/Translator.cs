@@ -227,47 +227,64 @@ namespace SqlServerStandIn
 
         static ScalarExpression Unparen(ScalarExpression e) { while (e is ParenthesisExpression pe) e = pe.Expression; return e; }
 
-        static bool IsBlankItem(QuerySpecification q, int i) => i < q.SelectElements.Count && q.SelectElements[i] is SelectScalarExpression se
-            && Unparen(se.Expression) is StringLiteral sl && sl.Value == "" && !q.SelectElements.Take(i).Any(e => e is SelectStarExpression);
-
-        /// <summary>SQL Server gives a UNION column the type of highest precedence among its branches, so a '' there is
-        /// 1900-01-01 beside a date and 0 beside a number; PostgreSQL refuses ''. The other branches' column types come
-        /// from PostgreSQL (the branch is described, not run).</summary>
+        /// <summary>SQL Server gives a UNION column the type of highest precedence among its branches (a date over a
+        /// number over a string) and converts the other branches to it: a '' there is 1900-01-01 or 0, a string
+        /// expression is cast; PostgreSQL refuses both. The branches' column types come from PostgreSQL (each branch
+        /// is described, not run), when the statement is rendered.</summary>
         void UnionBlanks(List<QuerySpecification> leaves)
         {
             if (leaves.Count < 2) return;
-            var types = new Dictionary<QuerySpecification, string[]>();
-            foreach (var leaf in leaves)
-                for (int i = 0; i < leaf.SelectElements.Count; i++)
+            string[][] types = null;
+            int ColumnOf(int li, int e)
+            {
+                var els = leaves[li].SelectElements;
+                int star = els.ToList().FindIndex(x => x is SelectStarExpression);
+                if (star < 0 || e < star) return e;
+                if (els.Count(x => x is SelectStarExpression) > 1 || types[li] == null) return -1;
+                return e + types[li].Length - els.Count;   // after a *, by the columns it gave
+            }
+            // the type that the branch's element e turns into, when it is a string beside a date or a number; else null
+            string Target(int li, int e)
+            {
+                if (describing) return null;
+                types ??= leaves.Select(Describe).ToArray();
+                int col = ColumnOf(li, e);
+                if (col < 0 || types[li] == null || col >= types[li].Length || !IsStringType(types[li][col])) return null;
+                string best = null; int rank = 0;
+                foreach (var t in types)
+                    if (t != null && col < t.Length && TypeRank(t[col]) > rank) { rank = TypeRank(t[col]); best = t[col]; }
+                return best;
+            }
+            for (int li = 0; li < leaves.Count; li++)
+                for (int e = 0; e < leaves[li].SelectElements.Count; e++)
                 {
-                    if (!IsBlankItem(leaf, i)) continue;
-                    var lit = Unparen(((SelectScalarExpression)leaf.SelectElements[i]).Expression);
-                    int col = i;
-                    var self = leaf;
-                    Force(lit.FirstTokenIndex, "");
-                    AfterFirst(lit.LastTokenIndex, () =>
+                    if (!(leaves[li].SelectElements[e] is SelectScalarExpression se)) continue;
+                    var x = Unparen(se.Expression);
+                    int l = li, el = e;
+                    if (x is StringLiteral sl && sl.Value == "")
                     {
-                        if (describing) return "''";
-                        string blank = null;
-                        foreach (var other in leaves)
-                        {
-                            if (other == self || IsBlankItem(other, col)) continue;
-                            if (!types.TryGetValue(other, out var t)) types[other] = t = Describe(other);
-                            string b = t != null && col < t.Length ? BlankOfPgType(t[col]) : null;
-                            if (b == "'1900-01-01'") return b;
-                            blank ??= b;
-                        }
-                        return blank ?? "''";
-                    });
+                        Force(x.FirstTokenIndex, "");
+                        AfterFirst(x.LastTokenIndex, () => { var t = Target(l, el); return t == null ? "''" : TypeRank(t) >= 10 ? "'1900-01-01'" : "'0'"; });
+                        continue;
+                    }
+                    if (x is Literal || x is VariableReference || x is GlobalVariableExpression) continue;
+                    After(Prev(se.Expression.FirstTokenIndex), () => Target(l, el) == null ? "" : "CAST((");
+                    Func<string> close = () => { var t = Target(l, el); return t == null ? "" : ") AS " + t + ")"; };
+                    bool aliasAfter = se.ColumnName != null ? se.ColumnName.FirstTokenIndex < se.Expression.FirstTokenIndex : !(se.Expression is ColumnReferenceExpression);
+                    if (!after.TryGetValue(se.Expression.LastTokenIndex, out var list)) after[se.Expression.LastTokenIndex] = list = new List<Func<string>>();
+                    // before the " AS alias" that the select item put last
+                    if (aliasAfter && list.Count > 0) list.Insert(list.Count - 1, close); else list.Add(close);
                 }
         }
 
-        static string BlankOfPgType(string t)
+        static bool IsStringType(string t) => t.EndsWith("citext") || t == "text" || t == "unknown" || t.StartsWith("character");
+
+        static int TypeRank(string t)
         {
-            if (t == null) return null;
-            if (t.StartsWith("timestamp") || t == "date") return "'1900-01-01'";
-            if (t == "integer" || t == "smallint" || t == "bigint" || t.StartsWith("numeric") || t == "double precision" || t == "real" || t == "money") return "'0'";
-            return null;
+            if (t == null) return 0;
+            if (t.StartsWith("timestamp") || t == "date") return 10;
+            switch (t) { case "double precision": return 6; case "real": return 5; case "bigint": return 3; case "integer": return 2; case "smallint": return 1; }
+            return t.StartsWith("numeric") ? 4 : 0;
         }
 
         /// <summary>The PostgreSQL column types of one UNION branch, with the statement's CTEs and without its INTO.</summary>
