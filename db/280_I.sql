@@ -12,7 +12,6 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000009', 'modNoTotalreportRange', N'汇总统计', '~/MvcShipping/MsRptNoTotal/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000011', 'modProfitCompareRange', N'利润比较', '~/MvcShipping/MsRptOpProfitCompare/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000012', 'modProfitpercentRange', N'利润占比', '~/MvcShipping/MsRptOpProfitPerCent/Index', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000013', 'modProfitreportRange', N'业务利润统计', '~/MvcShipping/MsRptOpProfit/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000014', 'modRptCustFeeGroupRange', N'客户费用分组统计', '~/MvcShipping/MsRptCustFeeGroup/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000015', 'modSaleProfitShare', N'销售提成', '~/MvcShipping/MsRptSaleBalProfitShare/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('I0000000-0000-0000-0280-000000000016', 'modProfitzouRange', N'利润走势', '~/MvcShipping/MsRptOpProfitZou/Index', 0)
@@ -83,4 +82,85 @@ GO
 -- The customers' monthly balances (ch_custbalance, written by the month close of ChMonthCloseDAL and
 -- read by the receivable aging screen MsRptCustDrCr) are kept by year and month.
 ALTER TABLE [dbo].[ch_custbalance] ADD [YEAR] int NULL, [MONTH] int NULL
+GO
+
+-- V_FEE_DO_SETTLEMENT: the settled lines (ch_fee_do) of the settlements that stand (ch_fee_Settlement,
+-- not deleted), each with its settlement's time and kind (BILLTYPE 1 receipt, 2 payment), its amount
+-- in the settlement's currency at the settlement's rate (CURRENCY, AMOUNT, EXCHANGERATE) and in the
+-- fee's own (ORIGCURRENCY, ORIGAMOUNT) at the fee's rate (ORIGEXCHANGERATE, ch_fee.ExChangerate), as
+-- the sales commission report (MsRptSaleBalProfitShare) reads the receipts of a bill.
+CREATE VIEW [dbo].[v_fee_do_settlement] AS
+SELECT D.Gid AS GID, D.BILLNO, D.bsno AS BSNO, D.feeid AS FEEID, D.feetype AS FEETYPE, D.feename AS FEENAME, D.customername AS CUSTOMERNAME,
+    D.CURRENCY, D.AMOUNT, D.EXCHANGERATE, ISNULL(D.ORIGCURRENCY, F.Currency) AS ORIGCURRENCY, D.ORIGAMOUNT,
+    ISNULL(F.ExChangerate, 1) AS ORIGEXCHANGERATE, S.SETTLETIME, S.BILLTYPE
+FROM ch_fee_do D
+INNER JOIN ch_fee_Settlement S ON S.BILLNO = D.BILLNO
+LEFT JOIN ch_fee F ON F.GId = D.feeid
+WHERE ISNULL(S.ISDELETE, 0) = 0 AND ISNULL(D.ISDELETED, 0) = 0
+GO
+
+-- V_FEE_RATE: the exchange difference of the foreign-currency fees settled in RMB (MsRptFeeSettleDiff):
+-- a line's amount in the fee's currency (ORIGAMOUNT) at the settlement's rate (EXRATE) against the
+-- fee's own rate (EXCHANGERATE); RATEDIFF the difference in RMB as the company gains it: a receivable
+-- settled at a higher rate gains, a payable settled at a higher rate loses.
+CREATE VIEW [dbo].[v_fee_rate] AS
+SELECT BSNO, FEEID, FEETYPE, FEENAME, CUSTOMERNAME, ORIGCURRENCY AS CURRENCY, ORIGEXCHANGERATE AS EXCHANGERATE, EXCHANGERATE AS EXRATE,
+    ORIGAMOUNT, CAST(ISNULL(ORIGAMOUNT, 0) * (ISNULL(EXCHANGERATE, 0) - ORIGEXCHANGERATE) * (CASE WHEN FEETYPE = 2 THEN -1 ELSE 1 END) AS decimal(18,4)) AS RATEDIFF,
+    BILLNO, SETTLETIME
+FROM v_fee_do_settlement
+WHERE CURRENCY = 'RMB' AND ORIGCURRENCY <> 'RMB'
+GO
+
+-- V_OP_GAIN_SUM_INV: the fee sums of a bill that the business profit report (MsRptOpProfit) joins to
+-- V_OP_BILL: the same columns and figures as V_OP_GAIN_SUM.
+CREATE VIEW [dbo].[v_op_gain_sum_INV] AS
+SELECT * FROM v_op_gain_sum
+GO
+
+-- V_MAX_SETTLEMENTTIME_BSDR: when a bill's receivables were last settled (the sales commission
+-- report's settlement date).
+CREATE VIEW [dbo].[V_MAX_SETTLEMENTTIME_BSDR] AS
+SELECT BSNO, MAX(SETTLETIME) AS SETTLETIME
+FROM v_fee_do_settlement
+WHERE FEETYPE = 1
+GROUP BY BSNO
+GO
+
+-- V_OP_BILL_GAIN: each bill (V_OP_BILL) with its fee sums (V_OP_GAIN_SUM, 0 without fees), its profit
+-- by currency and in all, its rate of profit on the payables (as MsRptFeeStatus shows it), what is
+-- not yet settled (NO...) and its fee lock as text, for the sales commission report.
+CREATE VIEW [dbo].[v_op_bill_gain] AS
+SELECT B.*, (CASE B.FEESTATUS WHEN 1 THEN N'锁定' ELSE N'未锁定' END) AS FEESTATUSREF,
+    ISNULL(G.RMBDR, 0) AS RMBDR, ISNULL(G.RMBCR, 0) AS RMBCR, ISNULL(G.STLRMBDR, 0) AS STLRMBDR, ISNULL(G.STLRMBCR, 0) AS STLRMBCR,
+    ISNULL(G.USDDR, 0) AS USDDR, ISNULL(G.USDCR, 0) AS USDCR, ISNULL(G.STLUSDDR, 0) AS STLUSDDR, ISNULL(G.STLUSDCR, 0) AS STLUSDCR,
+    ISNULL(G.OTDR, 0) AS OTDR, ISNULL(G.OTCR, 0) AS OTCR, ISNULL(G.STLOTDR, 0) AS STLOTDR, ISNULL(G.STLOTCR, 0) AS STLOTCR,
+    ISNULL(G.TTLDR, 0) AS TTLDR, ISNULL(G.TTLCR, 0) AS TTLCR, ISNULL(G.STLTTLDR, 0) AS STLTTLDR, ISNULL(G.STLTTLCR, 0) AS STLTTLCR,
+    ISNULL(G.USDDR - G.USDCR, 0) AS USDPROFIT, ISNULL(G.RMBDR - G.RMBCR, 0) AS RMBPROFIT, ISNULL(G.OTDR - G.OTCR, 0) AS OTPROFIT, ISNULL(G.TTLDR - G.TTLCR, 0) AS TTLPROFIT,
+    (CASE WHEN ISNULL(G.TTLCR, 0) = 0 THEN N'无法计算' ELSE ltrim(str((G.TTLDR - G.TTLCR) / G.TTLCR * 100, 10, 2)) + '%' END) AS PROFITRATE,
+    ISNULL(G.RMBDR - G.STLRMBDR, 0) AS RMBNODR, ISNULL(G.USDDR - G.STLUSDDR, 0) AS USDNODR, ISNULL(G.OTDR - G.STLOTDR, 0) AS OTNODR, ISNULL(G.TTLDR - G.STLTTLDR, 0) AS TTLNODR,
+    ISNULL(G.RMBCR - G.STLRMBCR, 0) AS RMBNOCR, ISNULL(G.USDCR - G.STLUSDCR, 0) AS USDNOCR, ISNULL(G.OTCR - G.STLOTCR, 0) AS OTNOCR, ISNULL(G.TTLCR - G.STLTTLCR, 0) AS TTLNOCR
+FROM v_op_bill B
+LEFT JOIN v_op_gain_sum G ON G.BSNO = B.BSNO
+GO
+
+-- V_FUNDS: the money that went through the company's bank accounts (MsRptCwFunds): each settlement
+-- that stands, its RMB amount on its RMB account and its foreign amount (in the settlement's currency,
+-- at its rate) on its foreign account, received (FEETYPE 1, a receipt settlement) or paid (2), dated
+-- by the settlement's bill date, with the settling user's name. FEENAME names the kind of bill
+-- ('收费结算', '付费结算', as tSysBillType names them); an opening balance would be FEENAME '期初余额',
+-- which nothing of the program enters.
+CREATE VIEW [dbo].[v_funds] AS
+SELECT S.GID, S.BILLDATE, S.BILLNO, S.CUSTOMERNAME, CAST(CASE S.BILLTYPE WHEN 1 THEN N'收费结算' ELSE N'付费结算' END AS nvarchar(200)) AS FEENAME,
+    CAST('RMB' AS nvarchar(200)) AS CURRENCY, S.ACCOUNTRMB AS ACCOUNT, S.BILLTYPE AS FEETYPE, S.BILLTYPE, S.REMARK,
+    ISNULL((SELECT TOP 1 U.SHOWNAME FROM [user] U WHERE U.GID = S.SETTLEUSER), S.SETTLEUSER) AS SETTLEUSER, S.SETTLETIME,
+    CAST(1 AS decimal(18,4)) AS EXCHANGERATE, S.AMOUNTRMB AS AMOUNT, S.COMPANYID
+FROM ch_fee_Settlement S
+WHERE ISNULL(S.ISDELETE, 0) = 0 AND ISNULL(S.AMOUNTRMB, 0) <> 0
+UNION ALL
+SELECT S.GID, S.BILLDATE, S.BILLNO, S.CUSTOMERNAME, CAST(CASE S.BILLTYPE WHEN 1 THEN N'收费结算' ELSE N'付费结算' END AS nvarchar(200)) AS FEENAME,
+    CAST(CASE WHEN ISNULL(S.CURR, 'RMB') = 'RMB' THEN 'USD' ELSE S.CURR END AS nvarchar(200)) AS CURRENCY, S.ACCOUNTUSD AS ACCOUNT, S.BILLTYPE AS FEETYPE, S.BILLTYPE, S.REMARK,
+    ISNULL((SELECT TOP 1 U.SHOWNAME FROM [user] U WHERE U.GID = S.SETTLEUSER), S.SETTLEUSER) AS SETTLEUSER, S.SETTLETIME,
+    S.RATE AS EXCHANGERATE, S.AMOUNTUSD AS AMOUNT, S.COMPANYID
+FROM ch_fee_Settlement S
+WHERE ISNULL(S.ISDELETE, 0) = 0 AND ISNULL(S.AMOUNTUSD, 0) <> 0
 GO

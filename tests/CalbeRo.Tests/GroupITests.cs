@@ -341,6 +341,140 @@ namespace CalbeRo.Tests
                 + ",\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
         }
 
+        /// <summary>A settlement entered on the Account settlement screen (billtype 1 receipt, 2 payment)
+        /// of CUSTOMER's fees on bill BSNO, in CURR on bank account ACCOUNT, the foreign fees at RATES.</summary>
+        static string Settle(MvcJob job, int billtype, string customer, string bsno, string curr, string account, string rates)
+        {
+            var web = job.Web;
+            Assert.Contains("/Account/Chfee_settlement/" + (billtype == 1 ? "RecvIndex" : "PayIndex"), web.LogIn("DEMO", "admin", "123456"));
+            var form = new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "billtype", billtype.ToString() }, { "prepaychange", "false" },
+                { "data", "{\"BILLNO\":\"\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURR\":\"" + curr + "\",\"ACCOUNT\":\"" + account + "\",\"RATE\":7.2,\"SETTLEMODE\":0,\"SETTLETYPE\":1,\"BILLTYPE\":" + billtype + ",\"BILLSTATUS\":1,\"SETTLETIME\":\"2024-06-10\",\"SETTLEUSER\":\"U0000000-0000-0000-0000-000000000001\"}" },
+                { "accountsdata", "{\"ACCOUNTS_CURRENCY\":\"" + curr + "\"}" }, { "prepaydata", "{\"PREPAY_CURRENCY\":\"RMB\"}" }, { "ahsrdata", "{\"AHSR_CURRENCY\":\"RMB\"}" },
+                { "financialdata", "{\"FINANCIAL_CURRENCY\":\"RMB\"}" }, { "advancedata", "{\"ADVANCE_CURRENCY\":\"RMB\"}" } };
+            string saved = web.Post("Account/Chfee_settlement/Save", form);
+            Assert.Contains(Ok, saved);
+            string bill = System.Text.RegularExpressions.Regex.Match(saved, "\"BILLNO\": \"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains(Ok, web.Post("Account/Chfee_settlement/AddBill", new System.Collections.Generic.Dictionary<string, string> { { "billno", bill }, { "billcust", customer },
+                { "billcurr", curr }, { "feesql", "f.BSNO='" + bsno + "'" }, { "storeCurrExrate", rates }, { "billtype", billtype.ToString() } }));
+            return bill;
+        }
+
+        static string Flat(string json)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(json, "\\s+", " ");
+        }
+
+        [Fact]
+        public void SettlementReportsShowWhatWasSettledOfABillAndTheExchangeDifferenceOfItsForeignFees()
+        {
+            var job = new MvcJob("MvcShipping/MsRptFeeSettleStatus");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), where = "B.BSNO='" + bsno + "'";
+            string recv = Settle(job, 1, "报表客户", bsno, "RMB", "", "[]");
+            string pay = Settle(job, 2, "船公司", bsno, "RMB", "", "[{\"CURR\":\"USD\",\"EXRATE\":7.2}]");
+            Assert.Equal(720m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_do WHERE BILLNO=@p0", pay)));
+
+            string bills = Flat(job.Call("BsListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"OPTYPE\": \"普通货\"", bills);
+            Assert.Matches("\"BILLNO\": \"" + recv + "\"", bills);
+            Assert.Matches("\"RMBDR\": 2000\\.0+,[^}]*\"BILLNO\": \"" + recv + "\"", bills);
+            Assert.Matches("\"USDCR\": 100\\.0+,[^}]*\"BILLNO\": \"" + pay + "\"", bills);
+            Assert.Contains("\"SETTLEMENT\": 100.0000", job.Call("FeeListData", "start", "0", "limit", "20", "condition", where + " AND s.BILLNO='" + pay + "'", "sort", "", "printstr", "", "sortstr", ""));
+            string customers = Flat(job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"CUSTNAME\": \"报表客户\", \"STLRMBDR\": 2000.0000", customers);
+            Assert.Matches("\"CUSTNAME\": \"船公司\",[^}]*\"STLUSDCR\": 100.0000", customers);
+
+            var diff = new MvcJob("MvcShipping/MsRptFeeSettleDiff");
+            string fees = Flat(diff.Call("FeeListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"sum\": 1", fees);
+            Assert.Contains("\"EXRATE\": 7.2000", fees);
+            Assert.Contains("\"RATEDIFF\": -20.0000", fees);
+            Assert.Contains("\"BILLNO\": \"" + pay + "\"", fees);
+            Assert.Matches("\"CUSTNAME\": \"船公司\",\\s*\"RATEDIFF\": -20\\.0000", diff.Call("CustListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"RATEDIFF\": -20.0000", diff.Call("BsListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+            string sum = diff.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "");
+            Assert.Contains("\"BALRMBDR\": 0.0000", sum);
+            Assert.Contains("\"STLUSDCR\": 100.0000", sum);
+        }
+
+        [Fact]
+        public void ProfitAndCommissionReportsShowABillsProfitAndWhenItsReceivablesWereSettled()
+        {
+            var job = new MvcJob("MvcShipping/MsRptOpProfit");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), where = "B.BSNO='" + bsno + "'";
+            string bill = Flat(job.Call("BsListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"OPTYPE\": \"普通货\"", bill);
+            Assert.Contains("\"PKGS\": 10.0000", bill);
+            Assert.Contains("\"TTLPROFIT\": 1300.", bill);
+            Assert.Contains("\"PROFITRATE\": 65.00", bill);
+            Assert.Contains("\"USDNOCR\": 100.0000", bill);
+            foreach (string by in new[] { "CustListData", "SaleListData", "DeptListData", "OpListData", "BsSourceListData", "BsSourceDetailListData" })
+                Assert.Matches("\"BLCOUNT\": 1,[^}]*\"TTLDR\": 2000\\.0+, \"TTLCR\": 700\\.0+,[^}]*\"TTLPROFIT\": 1300\\.", Flat(job.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "")));
+            Assert.Contains("\"TTLNODR\": 2000.", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", ""));
+
+            var share = new MvcJob("MvcShipping/MsRptSaleBalProfitShare");
+            string open = Flat(share.Call("BsListData", "start", "0", "limit", "20", "condition", where, "stlcondition", "", "isdrzero", "false", "dcondition", "", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"ISSALEFEE\": \"未发放\"", open);
+            Assert.Contains("\"BLFRT\": \"FREIGHT PREPAID\"", open);
+            Assert.Contains("\"RMBNODR\": 2000.0000", open);
+            Assert.Contains("\"PROFITRATE\": \"185.71%\"", open);
+            Assert.Contains("\"SETTLETIME\": \"\"", open);
+            Settle(share, 1, "报表客户", bsno, "RMB", "", "[]");
+            string settled = Flat(share.Call("BsListData", "start", "0", "limit", "20", "condition", where, "stlcondition", "T.SETTLETIME>='2024-06-01'", "isdrzero", "false", "dcondition", "", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"SETTLETIME\": \"2024-06-10\"", settled);
+            Assert.Contains("\"STLRMBDR\": 2000.0000, \"STLRMBCR\": 0.0, \"RMBNODR\": 0.0000", settled);
+            Assert.Contains("\"totalcount\": 0", share.Call("BsListData", "start", "0", "limit", "20", "condition", where, "stlcondition", "T.SETTLETIME>='2024-07-01'", "isdrzero", "false", "dcondition", "", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("设置完成", share.Call("SetFee", "data", "[{\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Contains("\"ISSALEFEE\": \"已发放\"", share.Call("BsListData", "start", "0", "limit", "20", "condition", where, "stlcondition", "", "isdrzero", "false", "dcondition", "", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("设置完成", share.Call("CancelSetFee", "data", "[{\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sale_proftfee WHERE BSNO=@p0", bsno)));
+            Assert.Contains("FROM v_op_bill_gain B", share.Call("GetDataListStr", "start", "0", "limit", "20", "condition", where, "stlcondition", "", "isdrzero", "true", "sort", "", "printstr", "", "sortstr", ""));
+        }
+
+        [Fact]
+        public void FundsReportRunsTheBankAccountsBalanceThroughTheSettlements()
+        {
+            var job = new MvcJob("MvcShipping/MsRptCwFunds");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), account = WebSession.Unique("ACC");
+            Assert.Contains("\"NODRTTL\": 2000.00000000, \"NOCRTTL\": 700.00000000", Flat(job.Call("SumListData", "condition", "ACCOUNT='" + account + "'", "nocondition", "B.BSNO='" + bsno + "'")));
+            string recv = Settle(job, 1, "报表客户", bsno, "RMB", account, "[]");
+            string pay = Settle(job, 2, "船公司", bsno, "USD", account, "[]");
+            string flow = Flat(job.Call("ListData", "condition", "ACCOUNT='" + account + "'", "sort", "", "startdate", "2000-01-01", "account", account, "printstr", ""));
+            Assert.Matches("\"BILLNO\": \"" + pay + "\",[^}]*\"FEENAME\": \"付费结算\", \"CURRENCY\": \"USD\",[^}]*\"FEETYPE\": \"付\",[^}]*\"AMOUNTUSDCR\": 100.0000, \"BALANCEUSD\": -100.0000", flow);
+            Assert.Matches("\"BILLNO\": \"" + recv + "\",[^}]*\"FEENAME\": \"收费结算\", \"CURRENCY\": \"RMB\",[^}]*\"AMOUNTDR\": 2000.0000,[^}]*\"BALANCE\": 2000.0000", flow);
+            Assert.Contains("\"SETTLEUSER\": \"管理员\"", flow);
+            Assert.DoesNotContain("以前结余", flow);
+            Assert.Matches("\"REMARK\": \"以前结余\",[^}]*\"BALANCE\": 2000.0000,[^}]*\"BALANCEUSD\": -100.0000", Flat(job.Call("ListData", "condition", "ACCOUNT='" + account + "'", "sort", "", "startdate", "2099-01-01", "account", account, "printstr", "")));
+            Assert.Contains("\"BALANCERMB\": 2000.0000, \"BALANCEUSD\": -100.0000, \"BALANCEHKD\": 0.0, \"BALANCETTL\": 1280.00000000, \"NODRTTL\": 0.00000000, \"NOCRTTL\": 0.00000000, \"TTL\": 1280.",
+                Flat(job.Call("SumListData", "condition", "ACCOUNT='" + account + "'", "nocondition", "B.BSNO='" + bsno + "'")));
+        }
+
+        [Fact]
+        public void ProfitAndFundsReportsKeepToTheUsersDataRange()
+        {
+            var job = new MvcJob("MvcShipping/MsRptOpProfit");
+            var funds = new MvcJob("MvcShipping/MsRptCwFunds");
+            string bsno = BillWithFees(job, WebSession.Unique("VSL")), account = WebSession.Unique("ACC");
+            Settle(funds, 1, "报表客户", bsno, "RMB", account, "[]");
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE=@p0 WHERE AUTHORITYID IN (SELECT GID FROM user_authority_info WHERE NAME=@p1)";
+            const string profit = "modProfitreportRange", cash = "modcwfundsRange";
+            try
+            {
+                WebSession.Execute(range, 4, profit);
+                Assert.Contains("\"sum\": 0", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+                WebSession.Execute(range, 3, profit);
+                Assert.Contains("\"sum\": 1", job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+                WebSession.Execute(range, 3, cash);
+                Assert.Contains("\"SETTLEUSER\": \"管理员\"", funds.Call("ListData", "condition", "ACCOUNT='" + account + "'", "sort", "", "startdate", "2000-01-01", "account", account, "printstr", ""));
+                WebSession.Execute(range, 4, cash);
+                Assert.Contains("\"data\": []", Flat(funds.Call("ListData", "condition", "ACCOUNT='" + account + "'", "sort", "", "startdate", "2000-01-01", "account", account, "printstr", "")));
+            }
+            finally
+            {
+                WebSession.Execute(range, 0, profit);
+                WebSession.Execute(range, 0, cash);
+            }
+        }
+
         [Fact]
         public void FeeStatusReportShowsABillsProfitFromItsFeesAndTheVesselReportItsContainers()
         {
