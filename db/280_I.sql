@@ -164,3 +164,12 @@ SELECT S.GID, S.BILLDATE, S.BILLNO, S.CUSTOMERNAME, CAST(CASE S.BILLTYPE WHEN 1 
 FROM ch_fee_Settlement S
 WHERE ISNULL(S.ISDELETE, 0) = 0 AND ISNULL(S.AMOUNTUSD, 0) <> 0
 GO
+
+-- V_FEE_DO_SETTLEMENT_BS: the settled lines of V_FEE_DO_SETTLEMENT with their bill's source, sales,
+-- kind and sales department, as the month close (ChMonthCloseDAL) sums a month's settlements into
+-- the customers' balances (ch_custbalance).
+CREATE VIEW [dbo].[v_fee_do_settlement_bs] AS
+SELECT S.*, B.BSSOURCE, B.BSSOURCEDETAIL, B.SALE, B.OPLBNAME, B.SALEDEPT
+FROM v_fee_do_settlement S
+INNER JOIN v_op_bill B ON B.BSNO = S.BSNO
+GO

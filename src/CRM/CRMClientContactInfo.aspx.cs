@@ -528,7 +528,7 @@ namespace CalbeRo.CRM
 
                 ViewState["strHandleType"] = "edit";
 
-                DataSet ds = T_ALL_DA.GetAllSQL("select top 1 * from info_client order by CODENAME");
+                DataSet ds = T_ALL_DA.GetAllSQL("select top 1 * from info_client_contact order by CODENAME");
                 if (ds == null) return;
                 if (ds.Tables[0].Rows[0]["ISSTOP"].ToString().Trim() == "True")
                 {

@@ -227,7 +227,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void AContactEnteredOnItsFormIsListedUnderItsClientAndChanged()
+        public void AContactEnteredOnItsFormIsListedUnderItsClientChangedAndDeleted()
         {
             var web = WebSession.Admin();
             string client = AddClient(WebSession.Unique("联系"), "管理员"), name = WebSession.Unique("张");
@@ -243,6 +243,12 @@ namespace CalbeRo.Tests
             Assert.Contains("z@example.com", form);
             web.PostBack(edit, form, "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "tbJOB", "总监" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
             Assert.Equal("总监", WebSession.Scalar("SELECT JOB FROM info_client_contact WHERE GID = @p0", gid));
+
+            string deleted = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Contains("删除成功", deleted);
+            Assert.Contains("window.opener.location.reload()", deleted);
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0", gid)));
+            Assert.DoesNotContain(name, web.Data("CRM/CRMClientContactAllListGridSource.aspx?handle=list&cur_page=1&show_page=30&id=" + client));
 
         }
 
@@ -511,6 +517,22 @@ namespace CalbeRo.Tests
                     Assert.DoesNotContain(members, rows);
                 }
             }
+        }
+
+        [Fact]
+        public void TheFeeSearchItsSettingsAndTheReportManagementListOpenFromTheMenuAsPlainPages()
+        {
+            var web = WebSession.Admin();
+            string menu = web.Get("Default.aspx");
+            foreach (string page in new[] { "Reports/MultipleFeeSearch.aspx", "Reports/MultipleFeeSearchSetting.aspx", "Reports/ReportManagementList.aspx" })
+            {
+                Assert.Contains(page, menu);
+                Assert.Contains("<form", web.Get(page));
+            }
+            string search = web.Get("Reports/MultipleFeeSearch.aspx");
+            foreach (string control in new[] { "sel_vessel", "sel_voyno", "txt_begin", "txt_end", "mygrid_container_feesearch", "h_customer" })
+                Assert.Contains("id=\"" + control + "\"", search);
+            Assert.Contains("<label for=\"txt_begin\">begin</label>", search);
         }
 
         [Fact]
