@@ -146,3 +146,9 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000004', 'modImportReceiptRange', N'进口费用', '~/ZenmerioFee/FeeReportGridSource.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000104', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000004', 0, 0)
 GO
+
+-- The warehouse numbering rules that CodeRuleSet offers (type 3, the warehouse): the outbound
+-- bill's number and its lines' numbers, counted by calendar year (自然月份) after a prefix.
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库单号', N'自然月份', 'CK')
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库明细单号', N'自然月份', 'CKMX')
+GO

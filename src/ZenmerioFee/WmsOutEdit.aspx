@@ -4,13 +4,56 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsOutEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // The lots in stock (the grid source's rows) with the outbound quantities, fees, truck and remark
+        // entered on each; the bill's fields and the lines with a quantity go to WoContainer and
+        // WoDetailContainer, h_post_2 says which save (2: outbound bill, 3: cargo right transfer).
+        var names = ["chk", "cust", "blno", "indate", "startbillingdate", "goodsname", "goodsmodel", "marketvalue", "areaname", "packstock", "stock", "outpacknum", "outnum", "arfee", "apfee", "truckno", "remark", "storage", "opseaibsno", "kgs", "outcus", "inbsno", "wmsoutdetailgid", "startbillingdateap", "chargeunit", "packstockedit", "stockedit", "marketvalue2"];
+        function v(id) { var e = document.getElementById(id); return e ? e.value : ""; }
+        // The combos are plain selects, each with a text box beside it; a saved bill opens again for editing.
+        function reloadParentEdit(gid) { location.href = "WmsOutEdit.aspx?handle=edit&outgid=" + gid; }
+        function reloadParent(gid) { reloadParentEdit(gid); }
+        function initcomboOutCustomer() { } function initComboTRUCKNAME() { } function initComboARCLIENT() { } function initcombomblnonew() { } function initComboARCLIENTWMSOUT() { }
+        function search() {
+            var edit = v("h_Handle") === "edit";
+            var query = { opseaibsno: v("h_opseaibsno"), cus: v("tb_customer2") || v("sel_customer2"), blno: v("txt_blno2"), goodsmodel: v("txt_goodsmodel2"), store: v("sel_storage2"), customno2: v("txt_customno2"), bztchno2: v("txt_bztchno2") };
+            var url = "WmsRateGridSource.aspx?handle=" + (edit ? "wmsinlistedit&wmsoutbsno=" + encodeURIComponent(v("h_outbsno")) + "&bsno=" + encodeURIComponent(v("h_opseaibsno")) : "wmsinlist&search=" + encodeURIComponent(JSON.stringify(query)));
+            Grid.load("wmsin", url, null, function () {
+                var rows = document.getElementById("wmsin").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++)
+                    for (var j = 11; j <= 16; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
+            });
+        }
+        function save() {
+            var lines = [], all = Grid.json("wmsin", names), first = null;
+            for (var i = 0; i < all.length; i++) if (+all[i].outnum > 0 || +all[i].outpacknum > 0) { lines.push(all[i]); first = first || all[i]; }
+            if (!first) { alert("no lines"); return; }
+            var outnum = 0, outpacknum = 0;
+            for (i = 0; i < lines.length; i++) { outnum += +lines[i].outnum || 0; outpacknum += +lines[i].outpacknum || 0; }
+            var bill = { cust: v("sel_customer") || v("txt_customer") || first.cust, outcus: v("tb_outcustomer") || v("sel_outcustomer"), outdate: v("txt_outdate"),
+                goodsname: v("sel_goods") || v("txt_goods") || first.goodsname, goodsmodel: v("txt_goodsmodel") || first.goodsmodel, outnum: outnum, outpacknum: outpacknum,
+                remark: v("txt_remark"), inspectionno: v("txt_inspectionno"), validdate: v("txt_validdate"), remark2: v("txt_remark2"), totalno: v("txt_totalno"),
+                clientbsno: v("txt_clientbsno"), customno: v("txt_customno"), truckno: lines[0].truckno, storage: v("sel_storage") || v("txt_storage") || first.storage,
+                arclient: v("ddlARCLIENT"), arclientwmsout: v("ddlARCLIENTWMSOUT"), truckname: v("ddlTRUCKNAME"), opseaibsno: v("h_opseaibsno") || first.opseaibsno,
+                isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate"), mblnonew: v("sel_mblnonew"),
+                chargeunit: first.chargeunit, bztchno: v("txt_bztchno"), iscollecting: document.getElementById("cbISCOLLECTING").checked };
+            for (i = 0; i < lines.length; i++) { lines[i].cust = bill.cust; lines[i].outcus = bill.outcus; lines[i].storage = bill.storage; }
+            document.getElementById("h_storage").value = bill.storage;
+            document.getElementById("WoContainer").value = JSON.stringify([bill]);
+            document.getElementById("WoDetailContainer").value = JSON.stringify(lines);
+            document.getElementById("h_post_2").value = v("h_Ischange") === "1" ? "3" : "2";
+            document.forms[0].submit();
+        }
+        window.onload = search;
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="Div7" runat="server"></div>
         <div id="Div8" runat="server"></div>
         <div id="divexcel" runat="server"></div>
-        <button type="button" id="btn_Out" runat="server"></button>
+        <button type="button" id="btn_Out" runat="server" onclick="save()">Save</button>
         <label for="ck_jsfee">jsfee</label> <input type="checkbox" id="ck_jsfee" runat="server" />
         <label for="cbISCOLLECTING">ISCOLLECTING</label> <input type="checkbox" id="cbISCOLLECTING" runat="server" />
         <input type="button" id="btislock" runat="server" value="islock" />
@@ -24,6 +67,8 @@
         <label for="txt_goodsmodel2">goodsmodel2</label> <input type="text" id="txt_goodsmodel2" runat="server" />
         <label for="txt_customno2">customno2</label> <input type="text" id="txt_customno2" runat="server" />
         <label for="txt_bztchno2">bztchno2</label> <input type="text" id="txt_bztchno2" runat="server" />
+        <label for="tb_customer2">customer2</label> <input type="text" id="tb_customer2" />
+        <input type="button" value="Search" onclick="search()" />
         <label for="txt_outbsno">outbsno</label> <input type="text" id="txt_outbsno" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
@@ -35,7 +80,7 @@
         <label for="txt_goodsmodel">goodsmodel</label> <input type="text" id="txt_goodsmodel" runat="server" />
         <label for="txt_outdate">outdate</label> <input type="text" id="txt_outdate" runat="server" />
         <label for="txt_oldcustFeeDate">oldcustFeeDate</label> <input type="text" id="txt_oldcustFeeDate" runat="server" />
-        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select>
+        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select> <input type="text" id="tb_outcustomer" title="outcustomer" />
         <label for="ddlARCLIENTWMSOUT">ARCLIENTWMSOUT</label> <select id="ddlARCLIENTWMSOUT" runat="server"></select>
         <label for="ddlARCLIENT">ARCLIENT</label> <select id="ddlARCLIENT" runat="server"></select>
         <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
@@ -49,6 +94,7 @@
         <label for="txt_totalno">totalno</label> <input type="text" id="txt_totalno" runat="server" />
         <label for="txt_remark2">remark2</label> <input type="text" id="txt_remark2" runat="server" />
         <div id="mygrid_container_wmsin" runat="server"></div>
+        <table id="wmsin" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BLNO</th><th>WMSDATE</th><th>STARTBILLINGDATE</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>MARKETVALUE</th><th>AREANAME</th><th>GOODSPACKSTOCK</th><th>GOODSSTOCK</th><th>GOODSPACKPFSL</th><th>GOODSPFSL</th><th>ARFEE</th><th>APFEE</th><th>TRUCKNO</th><th>REMARK</th><th>STORAGENAME</th><th>ASSOCIATEDNO</th><th>GOODSKGS</th><th>CLIENTNAMEOLD</th><th>INBSNO</th><th>WMSOUTDETAILGID</th><th>STARTBILLINGDATEAP</th><th>CHARGEUNIT</th><th>GOODSPACKSTOCK_EDIT</th><th>GOODSSTOCK_EDIT</th><th>MARKETVALUE2</th></tr></thead><tbody></tbody></table>
         <div id="dvRMBTotalText" runat="server"></div>
         <div id="dvRMBTotalVal" runat="server"></div>
         <div id="dvGOODSPACKText" runat="server"></div>
