@@ -152,3 +152,8 @@ GO
 INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库单号', N'自然月份', 'CK')
 INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库明细单号', N'自然月份', 'CKMX')
 GO
+
+-- code_bsstatus: the colour of a bill's state by business, which the sea import forms look up by
+-- the business's name (BSTYPE = N'海运进口') and the state's text.
+ALTER TABLE [dbo].[code_bsstatus] ALTER COLUMN [BSTYPE] nvarchar(50) NULL
+GO
