@@ -157,3 +157,35 @@ GO
 -- the business's name (BSTYPE = N'海运进口') and the state's text.
 ALTER TABLE [dbo].[code_bsstatus] ALTER COLUMN [BSTYPE] nvarchar(50) NULL
 GO
+
+-- op_brinolor: a bulk business as its form (BrinolorInfo/Opsean) enters and shows it: the way it came in,
+-- shipper and consignee, arrival, goods, weight and measurement with their units, carrier, the
+-- loading and delivery addresses, and who changed it last.
+ALTER TABLE [dbo].[op_brinolor] ADD [ORDERTYPE] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [SHIPPER] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [CONSIGNEE] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [ETA] datetime NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [GOODSNAME] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [GROSSWEIGHT] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [MEASUREMENT] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [CARRIER] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Updatepper] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Updatetime] datetime NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Grossweightunit] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Measurementunit] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [LOADADDRESS] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [DELIVERADDRESS] nvarchar(500) NULL
+GO

@@ -5,13 +5,17 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Opsean</title>
+    <script type="text/javascript">
+        // A saved business opens again for editing; a deleted one leaves an empty form.
+        function reloadParent(bsno, how) { location.href = how === "dele" ? "Opsean.aspx?handle=add" : "Opsean.aspx?handle=edit&id=" + bsno; }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="img_btnSave" runat="server" OnClick="img_btnSave_Click" AlternateText="btnSave" />
         <asp:ImageButton ID="img_btnSaveNew" runat="server" OnClick="img_btnSaveNew_Click" AlternateText="btnSaveNew" />
-        <asp:ImageButton ID="ibDel" runat="server" AlternateText="Del" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click1" AlternateText="Del" />
         <asp:Label ID="lab_bustatus" runat="server" />
         <asp:Label ID="lab_costatus" runat="server" />
         <asp:RadioButton ID="radbtn_direct" runat="server" Text="radbtn_direct" />
@@ -32,12 +36,12 @@
         <label for="dro_op">dro_op</label> <asp:DropDownList ID="dro_op" runat="server" />
         <label for="dro_goodName">dro_goodName</label> <asp:DropDownList ID="dro_goodName" runat="server" />
         <label for="txt_grossWeight">grossWeight</label> <input type="text" id="txt_grossWeight" runat="server" />
-        <label for="dro_grossWeight">dro_grossWeight</label> <asp:DropDownList ID="dro_grossWeight" runat="server" />
+        <label for="dro_grossWeight">dro_grossWeight</label> <asp:DropDownList ID="dro_grossWeight" runat="server"><asp:ListItem Value="" Text="" /><asp:ListItem>KGS</asp:ListItem><asp:ListItem>TON</asp:ListItem></asp:DropDownList>
         <label for="txt_shipper">shipper</label> <input type="text" id="txt_shipper" runat="server" />
         <label for="txt_inputBy">inputBy</label> <asp:TextBox ID="txt_inputBy" runat="server" />
         <label for="txt_consig">consig</label> <input type="text" id="txt_consig" runat="server" />
         <label for="txt_measurement">measurement</label> <input type="text" id="txt_measurement" runat="server" />
-        <label for="dro_measruement">dro_measruement</label> <asp:DropDownList ID="dro_measruement" runat="server" />
+        <label for="dro_measruement">dro_measruement</label> <asp:DropDownList ID="dro_measruement" runat="server"><asp:ListItem Value="" Text="" /><asp:ListItem>CBM</asp:ListItem></asp:DropDownList>
         <label for="loadAddress">loadAddress</label> <textarea id="loadAddress" runat="server"></textarea>
         <label for="deliverAddress">deliverAddress</label> <textarea id="deliverAddress" runat="server"></textarea>
         <input type="hidden" id="hid_BSNO" runat="server" />
