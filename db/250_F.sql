@@ -189,3 +189,14 @@ ALTER TABLE [dbo].[op_brinolor] ADD [LOADADDRESS] nvarchar(500) NULL
 GO
 ALTER TABLE [dbo].[op_brinolor] ADD [DELIVERADDRESS] nvarchar(500) NULL
 GO
+
+-- op_ctn_truck: a container's truck on a dispatch letter, with the truck's plate, driver, the
+-- driver's identity card and mobile, which the bulk dispatch screen (BrinolorCtnList) enters.
+ALTER TABLE [dbo].[op_ctn_truck] ADD [TRUCKNO] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [DRIVER] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [IDENTITYCARD] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [MOBILE] nvarchar(200) NULL
+GO

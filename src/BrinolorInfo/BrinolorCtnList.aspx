@@ -10,8 +10,8 @@
     <form id="form1" runat="server">
         <div id="span_Status" runat="server"></div>
         <label for="txt_allsearch">allsearch</label> <asp:TextBox ID="txt_allsearch" runat="server" />
-        <asp:RadioButton ID="rad_loadGood" runat="server" Text="rad_loadGood" />
-        <asp:RadioButton ID="rad_sendGood" runat="server" Text="rad_sendGood" />
+        <asp:RadioButton ID="rad_loadGood" runat="server" GroupName="goods" Text="rad_loadGood" />
+        <asp:RadioButton ID="rad_sendGood" runat="server" GroupName="goods" Text="rad_sendGood" />
         <asp:ImageButton ID="imgbtn_search" runat="server" OnClick="imgbtn_search_Click" AlternateText="btn_search" />
         <label for="drop_TRUCK">TRUCK</label> <asp:DropDownList ID="drop_TRUCK" runat="server" />
         <asp:ImageButton ID="img_MakeLetterTruck" runat="server" OnClick="img_MakeLetterTruck_Click" AlternateText="MakeLetterTruck" />

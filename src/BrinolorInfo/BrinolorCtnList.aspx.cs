@@ -319,6 +319,7 @@ namespace CalbeRo.BrinolorInfo
             gridview_ctnlist.DataSource = ctn_pdsource;
             this.gridview_ctnlist.DataKeyNames = new string[] { "CTN_ID" };//主键约束
             gridview_ctnlist.DataBind();
+            img_MakeLetterTruck.Enabled = true;
             gridViewAddAttri();
         }
         /// <summary>

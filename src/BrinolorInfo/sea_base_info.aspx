@@ -15,9 +15,10 @@
         <asp:ImageButton ID="img_search" runat="server" OnClick="img_search_Click" AlternateText="search" />
         <asp:ImageButton ID="img_DeleteInfo" runat="server" OnClick="img_DeleteInfo_Click" AlternateText="DeleteInfo" />
         <asp:ImageButton ID="img_btnexcel" runat="server" OnClick="img_btnexcel_Click" AlternateText="btnexcel" />
+        <a href="Opsean.aspx?handle=add" target="_blank">Add</a>
         <asp:Repeater ID="repeaterMess" runat="server">
             <HeaderTemplate><table id="grid" border="1"><tr><th></th><th>BSNO</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTLOAD</th><th>PORTDISCHARGE</th><th>ACCDATE</th><th>FEESTATUS</th><th>OP</th><th>SALE</th><th>INPUTBY</th></tr></HeaderTemplate>
-            <ItemTemplate><tr><td><input type="checkbox" name="chk_bsno" value="<%# Eval("BSNO") %>" onclick="pick()" /></td><td><%# Eval("BSNO") %></td><td><%# Eval("CUSTOMERNAME") %></td><td><%# Eval("CUSTNO") %></td><td><%# Eval("MBLNO") %></td><td><%# Eval("VESSEL") %></td><td><%# Eval("VOYNO") %></td><td><%# ShowDateTime(Eval("ETD")) %></td><td><%# Eval("PORTLOAD") %></td><td><%# Eval("PORTDISCHARGE") %></td><td><%# Eval("ACCDATE") %></td><td><%# changeShow(Eval("FEESTATUS")) %></td><td><%# Eval("OP") %></td><td><%# Eval("SALE") %></td><td><%# Eval("INPUTBY") %></td></tr></ItemTemplate>
+            <ItemTemplate><tr><td><input type="checkbox" name="chk_bsno" value="<%# Eval("BSNO") %>" onclick="pick()" /></td><td><a href="Opsean.aspx?handle=edit&amp;id=<%# Eval("BSNO") %>" target="_blank"><%# Eval("BSNO") %></a></td><td><%# Eval("CUSTOMERNAME") %></td><td><%# Eval("CUSTNO") %></td><td><%# Eval("MBLNO") %></td><td><%# Eval("VESSEL") %></td><td><%# Eval("VOYNO") %></td><td><%# ShowDateTime(Eval("ETD")) %></td><td><%# Eval("PORTLOAD") %></td><td><%# Eval("PORTDISCHARGE") %></td><td><%# Eval("ACCDATE") %></td><td><%# changeShow(Eval("FEESTATUS")) %></td><td><%# Eval("OP") %></td><td><%# Eval("SALE") %></td><td><%# Eval("INPUTBY") %></td></tr></ItemTemplate>
             <FooterTemplate></table></FooterTemplate>
         </asp:Repeater>
         <input type="hidden" id="hid_saveallinfo" runat="server" />

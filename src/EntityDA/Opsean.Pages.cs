@@ -14,7 +14,7 @@ namespace CalbeRo.EntityDA
     /// </summary>
     public partial class Opsean
     {
-        private const string SQL_SELECT_CTN_TRUCK = "SELECT C.*, B.CUSTNO, B.MBLNO, B.CUSTOMERNAME, B.VESSEL, B.VOYNO, T.GID, T.LE_ID, T.TEAMTYPE, T.ISTEAMSTATUS,"
+        private const string SQL_SELECT_CTN_TRUCK = "SELECT C.CTN_ID, C.BSNO, C.CTN, C.CTNNUM, C.CNTRNO, C.SEALNO, C.PKGS, C.KINDPKGS, C.KGS, C.TAREWEIGHT, C.CBM, C.REMARK, B.CUSTNO, B.MBLNO, B.CUSTOMERNAME, B.VESSEL, B.VOYNO, T.GID, T.LE_ID, T.TEAMTYPE, T.ISTEAMSTATUS,"
             + " T.TRUCKNO, T.DRIVER, T.IDENTITYCARD, T.MOBILE FROM op_ctn as C INNER JOIN op_brinolor as B ON C.BSNO = B.BSNO LEFT JOIN op_ctn_truck as T ON T.CTN_ID = C.CTN_ID ";
 
         #region 通用
@@ -523,16 +523,16 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 装货(strLoad 为 "0")、送货(strSend 为 "1")的筛选；都没选时不筛选
+        /// 装货(strLoad 为 "0")、送货(strSend 为 "1")的筛选（还没派车的集装箱两种都列）；都没选时不筛选
         /// </summary>
         private static string TeamTypeFilter(string strLoad, string strSend, string column)
         {
             bool load = strLoad == "0";
             bool send = strSend == "1";
             if (load && !send)
-                return " AND " + column + " = 0";
+                return " AND ISNULL(" + column + ", 0) = 0";
             if (send && !load)
-                return " AND " + column + " = 1";
+                return " AND ISNULL(" + column + ", 1) = 1";
             return "";
         }
 

@@ -705,7 +705,7 @@ namespace CalbeRo.Tests
             string page = web.Get("BrinolorInfo/sea_base_info.aspx");
             var search = new Dictionary<string, string> { { "txt_allsearch", vessel }, { "txt_endTime", "2026-07-01" }, { "txt_enaTime", "2026-07-31" }, { "txt_accdate", "" }, { "img_search.x", "1" }, { "img_search.y", "1" } };
             string found = web.PostBack("BrinolorInfo/sea_base_info.aspx", page, "", search);
-            Assert.Contains("<td>" + bsno + "</td><td>散货客户</td><td>" + bsno + "</td><td>MB" + bsno + "</td><td>" + vessel + "</td><td>V01</td><td>2026-07-03</td>", found);
+            Assert.Contains(">" + bsno + "</a></td><td>散货客户</td><td>" + bsno + "</td><td>MB" + bsno + "</td><td>" + vessel + "</td><td>V01</td><td>2026-07-03</td>", found);
             Assert.DoesNotContain(other, found);
 
             string deleted = web.PostBack("BrinolorInfo/sea_base_info.aspx", found, "", new Dictionary<string, string> { { "hid_saveallinfo", bsno }, { "img_DeleteInfo.x", "1" }, { "img_DeleteInfo.y", "1" } });
@@ -726,7 +726,7 @@ namespace CalbeRo.Tests
             string page = web.Get("BrinolorInfo/OpLetterTruckList.aspx");
             string found = web.PostBack("BrinolorInfo/OpLetterTruckList.aspx", page, "", new Dictionary<string, string> { { "txt_startime", "2026-07-01" }, { "txt_endtime", "2026-07-31" },
                 { "txtmoresearch", truck }, { "img_btnsearch.x", "1" }, { "img_btnsearch.y", "1" } });
-            Assert.Contains("<td>" + le + "</td><td>" + bsno + "</td><td>" + truck + "</td><td>1X40</td><td>2026-07-05</td>", found);
+            Assert.Contains(">" + le + "</a></td><td>" + bsno + "</td><td>" + truck + "</td><td>1X40</td><td>2026-07-05</td>", found);
             Assert.Contains("生成单据", found);
 
             string button = System.Text.RegularExpressions.Regex.Match(found, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value;
@@ -997,6 +997,275 @@ namespace CalbeRo.Tests
             Assert.True((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
             Assert.Equal("3", web.Data(Service + "handle=unlockfee&oplb=op_Zenmerio&bsno=" + bsno));
             Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+        }
+
+        /// <summary>Turns on a warehouse numbering rule (type 3) through CodeRuleSet, as a user chooses the type, then the number.</summary>
+        private static void WarehouseRule(WebSession web, string name, string prefix)
+        {
+            const string Rules = "ParameterSet/CodeRuleSet.aspx";
+            string page = web.PostBack(Rules, web.Get(Rules), "ddlRULETYPE", new Dictionary<string, string> { { "ddlRULETYPE", "3" } });
+            page = web.PostBack(Rules, page, "ddlRULENAME", new Dictionary<string, string> { { "ddlRULETYPE", "3" }, { "ddlRULENAME", name } });
+            Assert.Contains("成功提交", web.PostBack(Rules, page, "", new Dictionary<string, string> { { "ddlRULETYPE", "3" }, { "ddlRULENAME", name }, { "tbRULECONTENT", prefix },
+                { "ddlRULEDATE", "自然月份" }, { "ddlRULEYEAR", "4" }, { "tbRULENOLENGTH", "4" }, { "cbISSTARTUSING", "on" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+        }
+
+        // The names that the outbound form's script gives the columns of its lots grid (Grid.json).
+        private static readonly string[] OutColumns = { "chk", "cust", "blno", "indate", "startbillingdate", "goodsname", "goodsmodel", "marketvalue", "areaname", "packstock", "stock", "outpacknum", "outnum",
+            "arfee", "apfee", "truckno", "remark", "storage", "opseaibsno", "kgs", "outcus", "inbsno", "wmsoutdetailgid", "startbillingdateap", "chargeunit", "packstockedit", "stockedit", "marketvalue2" };
+
+        /// <summary>What the outbound form's script puts in WoDetailContainer: the grid source's first row, its cells named
+        /// as the script names them, with the quantities, fees and truck entered on it.</summary>
+        private static string OutLines(string rows, string outpacknum, string outnum, string arfee, string truckno, string owner)
+        {
+            var row = System.Text.RegularExpressions.Regex.Match(rows, "\\{id:\"([^\"]*)\",data:\\[(.*?)\\]\\}");
+            Assert.True(row.Success, rows);
+            var cells = System.Text.RegularExpressions.Regex.Matches(row.Groups[2].Value, "\"([^\"]*)\"");
+            var items = new List<string> { "\"id\":\"" + row.Groups[1].Value + "\"" };
+            for (int i = 0; i < OutColumns.Length; i++)
+            {
+                string value = cells[i].Groups[1].Value;
+                if (OutColumns[i] == "outpacknum") value = outpacknum;
+                if (OutColumns[i] == "outnum") value = outnum;
+                if (OutColumns[i] == "arfee") value = arfee;
+                if (OutColumns[i] == "truckno") value = truckno;
+                if (OutColumns[i] == "outcus") value = owner;
+                items.Add("\"" + OutColumns[i] + "\":\"" + value + "\"");
+            }
+            return "[{" + string.Join(",", items) + "}]";
+        }
+
+        /// <summary>What the outbound form's script puts in WoContainer: the bill's own fields.</summary>
+        private static string OutBillJson(string client, string owner, string outdate, string outnum, string outpacknum, string remark)
+        {
+            return "[{\"cust\":\"" + client + "\",\"outcus\":\"" + owner + "\",\"outdate\":\"" + outdate + "\",\"goodsname\":\"钢卷\",\"goodsmodel\":\"M1\",\"outnum\":" + outnum + ",\"outpacknum\":" + outpacknum
+                + ",\"remark\":\"" + remark + "\",\"inspectionno\":\"\",\"validdate\":\"\",\"remark2\":\"\",\"totalno\":\"\",\"clientbsno\":\"\",\"customno\":\"\",\"truckno\":\"鲁A1\",\"storage\":\"一号仓\",\"arclient\":\"\",\"arclientwmsout\":\"\",\"truckname\":\"\","
+                + "\"opseaibsno\":\"\",\"isJsFee\":false,\"oldcustfeedate\":\"" + outdate + "\",\"mblnonew\":\"\",\"chargeunit\":\"吨\",\"bztchno\":\"\",\"iscollecting\":false}]";
+        }
+
+        /// <summary>A lot of coils locked into stock (what the in-list's lock does), billed from its entry day.</summary>
+        private static string StockLot(string client)
+        {
+            string lot = Lot(client, "", "钢卷", 10, 4, 0, 0, "2026-03-01");
+            WebSession.Execute("UPDATE WMS SET ISLOCK = 1, STARTBILLINGDATE = '2026-03-01', STARTBILLINGDATEAP = '2026-03-01' WHERE GID = @p0", lot);
+            return lot;
+        }
+
+        [Fact]
+        public void OutboundBillIsEnteredFromALotInStockAndChangedOnItsForm()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("出库表单客户");
+            string lot = StockLot(client);
+
+            Assert.Contains("WmsOutEdit.aspx?handle=add", web.Get("ZenmerioFee/WmsOutList.aspx"));
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            string page = web.Get(Form);
+            Assert.Contains("Grid.json(\"wmsin\"", page);
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + lot + "\",data:[\"0\",\"" + client + "\",", rows);
+
+            // three tons in one package go out on March 10th
+            string saved = web.PostBack(Form, page, "", new Dictionary<string, string> { { "h_post_2", "2" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "出库") }, { "WoDetailContainer", OutLines(rows, "1", "3", "12", "鲁A1", "") } });
+            string gid = (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client);
+            Assert.Contains("reloadParentEdit('" + gid + "'", saved);
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", gid);
+            Assert.StartsWith("CK" + DateTime.Now.Year, bsno);
+            Assert.Equal(3m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE GID = @p0", gid)));
+            Assert.Equal(12m, Convert.ToDecimal(WebSession.Scalar("SELECT ARFEE FROM WMS_OUT WHERE GID = @p0", gid)));
+            Assert.StartsWith("CKMX" + DateTime.Now.Year, (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT_Detail WHERE OUTBSNO = @p0 AND INBSNO = @p1", bsno, lot));
+            Assert.Equal(7m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+            Assert.Equal(3m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE GID = @p0", lot)));
+
+            // the bill opens again with its line, on which five tons in two packages are entered instead
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + gid;
+            page = web.Get(edit);
+            Assert.Contains("value=\"" + bsno + "\"", page);
+            rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno);
+            Assert.Contains("\"3.0000\",\"7.0000\",\"1.0000\",\"3.0000\",\"12.0000\"", rows);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post_2", "2" }, { "txt_outbsno", bsno },
+                { "WoContainer", OutBillJson(client, "", "2026-03-12", "5", "2", "改") }, { "WoDetailContainer", OutLines(rows, "2", "5", "20", "鲁A2", "") } });
+            Assert.Equal(5m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE GID = @p0", gid)));
+            Assert.Equal("改", WebSession.Scalar("SELECT REMARK FROM WMS_OUT WHERE GID = @p0", gid));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT_Detail WHERE OUTBSNO = @p0 AND GOODSPFSL = 5 AND TRUCKNO = N'鲁A2'", bsno)));
+            Assert.Equal(5m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+            Assert.Equal(2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE GID = @p0", lot)));
+        }
+
+        [Fact]
+        public void OutboundFormRefusesALineOutBeforeItCameInAndTransfersCargoRightToANewOwner()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("货权客户"), owner = WebSession.Unique("新货主");
+            string lot = StockLot(client);
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+
+            // going out on February 20th, before the lot came in on March 1st: refused, nothing saved
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            string refused = web.PostBack(Form, web.Get(Form), "", new Dictionary<string, string> { { "h_post_2", "2" },
+                { "WoContainer", OutBillJson(client, "", "2026-02-20", "3", "1", "") }, { "WoDetailContainer", OutLines(rows, "1", "3", "0", "", "") } });
+            Assert.Contains("出库日期不能小于入库日期", refused);
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client)));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+
+            // four tons in two packages change hands: the new owner gets a lot of its own
+            const string Transfer = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=1";
+            string page = web.Get(Transfer);
+            Assert.Contains("货权转移", page);
+            web.PostBack(Transfer, page, "", new Dictionary<string, string> { { "h_post_2", "3" },
+                { "WoContainer", OutBillJson(client, owner, "2026-03-10", "4", "2", "") }, { "WoDetailContainer", OutLines(rows, "2", "4", "0", "", owner) } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND CLIENTNAMEOLD = @p1 AND ISCHANGE = 1 AND GOODSPFSL = 4", client, owner)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+            Assert.Equal(2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+        }
+
+        [Fact]
+        public void LclImportListFindsBillsByCustomerVesselAndDates()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("ZenmerioInfoLCL/SeaImportLCLList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=getopseae", web.Get("ZenmerioInfoLCL/SeaImportLCLList.aspx"));
+            string bsno = WebSession.Unique("LCL"), client = WebSession.Unique("拼箱客户");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, MBLNO, HBLNO, CUSTNO, CUSTOMERNAME, VESSEL, VOYNO, ETD, OP, INPUTBY, CORPID) VALUES (@p0, @p1, @p2, @p3, @p4, 'LCL STAR', 'V7', '2026-04-05', N'管理员', N'管理员', @p5)",
+                bsno, "MB" + bsno, "HB" + bsno, "C" + bsno, client, Corp);
+
+            const string Service = "ZenmerioInfoLCL/ZenmerioFeeLCLService.aspx?cur_page=1&show_page=30&search=";
+            string april = Uri.EscapeDataString("{\"no\":\"\",\"cus\":\"" + client + "\",\"vessel\":\"LCL STAR\",\"op\":\"\",\"btime\":\"2026-04-01\",\"etime\":\"2026-04-30\"}");
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"MB" + bsno + "\",\"HB" + bsno + "\",\"C" + bsno + "\",\"" + client + "\",\"\",\"LCL STAR\",\"V7\",", web.Data(Service + april + "&handle=getopseae"));
+            Assert.Equal("1", web.Data(Service + april + "&handle=getopseaepage"));
+            Assert.Contains("{id:\"" + bsno + "\"", web.Data(Service + Uri.EscapeDataString("{\"no\":\"HB" + bsno + "\"}") + "&handle=getopseae"));
+            Assert.Equal("{rows:[]}", web.Data(Service + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"etime\":\"2026-04-01\"}") + "&handle=getopseae"));
+        }
+
+        [Fact]
+        public void HandlingOutboundListFindsAClientsBillsAndSumsThem()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/PriteVikOutList.aspx", web.Get("Default.aspx"));
+            Assert.Contains("handle=wmsoutlist", web.Get("PRITEVIK/PriteVikOutList.aspx"));
+            string client = WebSession.Unique("装卸出库客户"), bsno;
+            string gid = OutBill(Lot(client, "", "钢管", 10, 4, 0, 0, "2026-09-01"), client, 4, out bsno);
+            WebSession.Execute("UPDATE WMS_OUT SET GOODSOUTFEE = 25, GOODSOUTFEEAP = 10 WHERE GID = @p0", gid);
+
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?search=";
+            string search = Uri.EscapeDataString("{\"bt\":\"2026-09-01\",\"et\":\"2026-09-30\",\"cus\":\"" + client + "\",\"bsno\":\"\",\"goods\":\"钢管\"}");
+            string rows = web.Data(Grid + search + "&handle=wmsoutlist&cur_page=1&show_page=100");
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"\",", rows);
+            Assert.Contains("\"" + bsno + "\"", rows);
+            Assert.Equal("1", web.Data(Grid + search + "&handle=wmsoutlistpage"));
+            Assert.Equal("25.0000,10.0000,40.0000,15.0000,1.0000,4.0000", web.Data(Grid + search + "&handle=getfpk"));
+            Assert.Equal("{rows:[]}", web.Data(Grid + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"et\":\"2026-09-04\"}") + "&handle=wmsoutlist&cur_page=1&show_page=100"));
+        }
+
+        [Fact]
+        public void SeaImportBillIsEnteredChangedAndRefusesARepeatedMasterBill()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBI");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            string page = web.Get(Add);
+            Assert.Contains("onclick=\"enter()\"", page);
+            string saved = web.PostBack(Add, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbKGS", "1200" }, { "tbREMARK", "整箱" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            Assert.Contains("reloadParent('" + bsno + "','add')", saved);
+            Assert.Equal(1200m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+            Assert.Equal(Corp, WebSession.Scalar("SELECT CORPID FROM op_zenmerio WHERE BSNO = @p0", bsno));
+
+            // opened again for editing, it takes a new weight
+            string edit = "ZenmerioInfo/SeaImportInfo.aspx?handle=edit&id=" + bsno;
+            page = web.Get(edit);
+            Assert.Contains(mblno, page);
+            Assert.Contains("reloadParent('" + bsno + "','edit')", web.PostBack(edit, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbKGS", "1500" } }));
+            Assert.Equal(1500m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+
+            // another bill with the same master bill number is refused
+            Assert.Contains("主提单号不允许重复", web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE MBLNO = @p0", mblno)));
+        }
+
+        /// <summary>A bulk business entered on its form (BrinolorInfo/Opsean), with one container saved on its grid; gives its BSNO.</summary>
+        private static string BulkBusiness(WebSession web, string mblno, string cntrno)
+        {
+            const string Add = "BrinolorInfo/Opsean.aspx?handle=add";
+            string saved = web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "txt_mblNu", mblno }, { "txt_voyNu", "V1" }, { "txt_etdTime", "2026-05-01" },
+                { "txt_grossWeight", "12.5" }, { "dro_grossWeight", "KGS" }, { "txt_measurement", "3" }, { "dro_measruement", "CBM" }, { "txt_shipper", "青岛发货人" }, { "radbtn_direct", "radbtn_direct" }, { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", mblno);
+            Assert.Contains("reloadParent('" + bsno + "','saveInfo')", saved);
+            string edit = "BrinolorInfo/Opsean.aspx?handle=edit&id=" + bsno;
+            string page = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "img_addnewcont.x", "1" }, { "img_addnewcont.y", "1" } });
+            Assert.Contains("操作成功", web.PostBack(edit, page, "gridviewContainer$ctl02$lbSave", new Dictionary<string, string> { { "gridviewContainer$ctl02$txt_ctnnum", "1" },
+                { "gridviewContainer$ctl02$txt_cntrno", cntrno }, { "gridviewContainer$ctl02$txt_sealno", "S1" }, { "gridviewContainer$ctl02$txt_pkgs", "10" }, { "gridviewContainer$ctl02$txt_kgs", "1000" },
+                { "gridviewContainer$ctl02$txt_tareweight", "2200" }, { "gridviewContainer$ctl02$txt_cbm", "30" }, { "gridviewContainer$ctl02$txt_remark", "" } }));
+            return bsno;
+        }
+
+        [Fact]
+        public void BulkBusinessIsEnteredWithAContainerChangedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("Opsean.aspx?handle=add", web.Get("BrinolorInfo/sea_base_info.aspx"));
+            string mblno = WebSession.Unique("BULK"), cntrno = WebSession.Unique("TGHU", 11);
+            string bsno = BulkBusiness(web, mblno, cntrno);
+            Assert.Equal("直接引入", WebSession.Scalar("SELECT ORDERTYPE FROM op_brinolor WHERE BSNO = @p0", bsno));
+            Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT GROSSWEIGHT FROM op_brinolor WHERE BSNO = @p0", bsno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1 AND PKGS = 10 AND KGS = 1000", bsno, cntrno)));
+
+            // opened again, it shows what was entered and takes a new shipper and weight
+            string edit = "BrinolorInfo/Opsean.aspx?handle=edit&id=" + bsno;
+            string page = web.Get(edit);
+            Assert.Contains("value=\"青岛发货人\"", page);
+            Assert.Contains("value=\"" + cntrno + "\"", page);
+            Assert.Contains("reloadParent('" + bsno + "','updateInfo')", web.PostBack(edit, page, "", new Dictionary<string, string> { { "txt_mblNu", mblno }, { "txt_shipper", "烟台发货人" },
+                { "txt_grossWeight", "20" }, { "dro_grossWeight", "TON" }, { "txt_measurement", "3" }, { "txt_etdTime", "2026-05-02" }, { "img_btnSave.x", "1" }, { "img_btnSave.y", "1" } }));
+            Assert.Equal("烟台发货人", WebSession.Scalar("SELECT SHIPPER FROM op_brinolor WHERE BSNO = @p0", bsno));
+            Assert.Equal("TON", WebSession.Scalar("SELECT Grossweightunit FROM op_brinolor WHERE BSNO = @p0", bsno));
+
+            // a second business with the same waybill number is refused
+            const string Add = "BrinolorInfo/Opsean.aspx?handle=add";
+            Assert.Contains("该运单号已经存在", web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "txt_mblNu", mblno }, { "txt_grossWeight", "1" }, { "txt_measurement", "1" },
+                { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE MBLNO = @p0", mblno)));
+
+            // deleting it takes its containers with it
+            Assert.Contains("reloadParent('" + bsno + "','dele')", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", bsno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void BulkDispatchMakesATruckLetterForAContainerAndChangesItsDriver()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("BrinolorCtnList.aspx?handdle=addItem", web.Get("BrinolorInfo/OpLetterTruckList.aspx"));
+            string mblno = WebSession.Unique("DISP"), cntrno = WebSession.Unique("MSKU", 11);
+            string bsno = BulkBusiness(web, mblno, cntrno);
+            string ctn = (string)WebSession.Scalar("SELECT CTN_ID FROM op_ctn WHERE BSNO = @p0", bsno);
+            Assert.Equal("{\"result\":\"1\"}", web.Data("BrinolorInfo/BrinolorAjax.aspx?type=mblnoisexist&mblno=" + mblno));
+            Assert.Equal("{\"result\":\"0\"}", web.Data("BrinolorInfo/BrinolorAjax.aspx?type=mblnoisexist&mblno=X" + mblno));
+
+            // the containers to load, found by waybill number; the ticked one gets its truck and driver on a new letter
+            const string List = "BrinolorInfo/BrinolorCtnList.aspx?handdle=addItem";
+            string found = web.PostBack(List, web.Get(List), "", new Dictionary<string, string> { { "goods", "rad_loadGood" }, { "txt_allsearch", mblno }, { "imgbtn_search.x", "1" }, { "imgbtn_search.y", "1" } });
+            Assert.Contains(cntrno, found);
+            string made = web.PostBack(List, found, "", new Dictionary<string, string> { { "goods", "rad_loadGood" }, { "txt_allsearch", mblno }, { "gridview_ctnlist$ctl02$checkItems", "on" },
+                { "gridview_ctnlist$ctl02$txt_TRUCKNO", "鲁B1" }, { "gridview_ctnlist$ctl02$txt_DRIVER", "张三" }, { "gridview_ctnlist$ctl02$txt_MOBILE", "139" }, { "img_MakeLetterTruck.x", "1" }, { "img_MakeLetterTruck.y", "1" } });
+            string letter = (string)WebSession.Scalar("SELECT LE_ID FROM op_ctn_truck WHERE CTN_ID = @p0 AND TEAMTYPE = 0", ctn);
+            Assert.Contains("BrinolorCtnList.aspx?id=" + letter + "&handdle=oneEdit", made);
+            Assert.Equal("鲁B1", WebSession.Scalar("SELECT TRUCKNO FROM op_ctn_truck WHERE CTN_ID = @p0", ctn));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_truck WHERE LE_ID = @p0 AND TEAMTYPE = 0 AND INPUTBY = N'管理员'", letter)));
+            Assert.Equal("{\"result\":\"\",\"teamstatus\":\"0\"}", web.Data("BrinolorInfo/BrinolorAjax.aspx?type=teamTruck&idd=" + ctn));
+
+            // the letter opens with its container, whose driver is changed on the same dispatch record
+            string one = "BrinolorInfo/BrinolorCtnList.aspx?id=" + letter + "&handdle=oneEdit";
+            string page = web.Get(one);
+            Assert.Contains("value=\"张三\"", page);
+            Assert.Contains("修改成功", web.PostBack(one, page, "gridview_ctnlist$ctl02$link_save", new Dictionary<string, string> { { "gridview_ctnlist$ctl02$txt_TRUCKNO", "鲁B2" },
+                { "gridview_ctnlist$ctl02$txt_DRIVER", "李四" }, { "gridview_ctnlist$ctl02$txt_IDENTITYCARD", "370200" }, { "gridview_ctnlist$ctl02$txt_MOBILE", "138" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn_truck WHERE CTN_ID = @p0", ctn)));
+            Assert.Equal("李四", WebSession.Scalar("SELECT DRIVER FROM op_ctn_truck WHERE CTN_ID = @p0", ctn));
         }
     }
 }
