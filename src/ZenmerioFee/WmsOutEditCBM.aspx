@@ -4,13 +4,55 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>WmsOutEditCBM</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // The in-bill lines in stock by volume (the grid source's rows) with the outbound quantities, fees, truck
+        // and remark entered on each; the bill's fields and the lines with a quantity go to WoContainer and
+        // WoDetailContainer, h_post says which save (2: outbound bill, 3: cargo right transfer).
+        var names = ["chk", "cust", "blno", "bsno", "indate", "startbillingdate", "goodsgrade", "goodsname", "goodsmodel", "goodsstandard", "thickness", "width", "length", "goodsslice", "packstock", "stock",
+            "outpacknum", "outnum", "arfee", "apfee", "truckno", "remark", "storage", "opseaibsno", "kgs", "outcus", "inbsno", "wmsoutdetailgid", "startbillingdateap", "packstockedit", "stockedit"];
+        function v(id) { var e = document.getElementById(id); return e ? e.value : ""; }
+        // The combos are plain selects, each with a text box beside it; a saved bill opens again for editing.
+        function reloadParentEdit(gid) { location.href = "WmsOutEditCBM.aspx?handle=edit&outgid=" + gid; }
+        function reloadParent(gid) { reloadParentEdit(gid); }
+        function initcomboOutCustomer() { } function initComboTRUCKNAME() { } function initComboARCLIENT() { }
+        function search() {
+            var edit = v("h_Handle") === "edit";
+            var query = { opseaibsno: v("h_opseaibsno"), cus: v("tb_customer2") || v("sel_customer2"), blno: v("txt_blno2"), goodsmodel: v("txt_goodsmodel2"), GOODSSTANDARD: v("txt_GOODSSTANDARD2"), wmsno: v("txt_wmsno2"), store: v("sel_storage2") };
+            var url = "WmsOutEditCBMGridSource.aspx?handle=" + (edit ? "wmsinlistedit&wmsoutbsno=" + encodeURIComponent(v("h_outbsno")) + "&bsno=" + encodeURIComponent(v("h_opseaibsno")) : "wmsinlist&search=" + encodeURIComponent(JSON.stringify(query)));
+            Grid.load("wmsin", url, null, function () {
+                var rows = document.getElementById("wmsin").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++)
+                    for (var j = 16; j <= 21; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
+            });
+        }
+        function save() {
+            var lines = [], all = Grid.json("wmsin", names), first = null;
+            for (var i = 0; i < all.length; i++) if (+all[i].outnum > 0 || +all[i].outpacknum > 0) { lines.push(all[i]); first = first || all[i]; }
+            if (!first) { alert("no lines"); return; }
+            var outnum = 0, outpacknum = 0;
+            for (i = 0; i < lines.length; i++) { outnum += +lines[i].outnum || 0; outpacknum += +lines[i].outpacknum || 0; }
+            var bill = { cust: v("sel_customer") || v("txt_customer") || first.cust, outcus: v("tb_outcustomer") || v("sel_outcustomer"), outdate: v("txt_outdate"),
+                goodsname: v("sel_goods") || v("txt_goods") || first.goodsname, goodsmodel: v("txt_goodsmodel") || first.goodsmodel, outnum: outnum, outpacknum: outpacknum,
+                totalno: v("txt_totalno"), remark: v("txt_remark"), inspectionno: v("txt_inspectionno"), customno: v("txt_customno"), truckno: lines[0].truckno,
+                storage: v("sel_storage") || v("txt_storage") || first.storage, arclient: v("ddlARCLIENT"), truckname: v("ddlTRUCKNAME"), opseaibsno: v("h_opseaibsno") || first.opseaibsno,
+                isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate") };
+            for (i = 0; i < lines.length; i++) { lines[i].cust = bill.cust; lines[i].outcus = bill.outcus; lines[i].storage = bill.storage; }
+            document.getElementById("h_storage").value = bill.storage;
+            document.getElementById("WoContainer").value = JSON.stringify([bill]);
+            document.getElementById("WoDetailContainer").value = JSON.stringify(lines);
+            document.getElementById("h_post").value = v("h_Ischange") === "1" ? "3" : "2";
+            document.forms[0].submit();
+        }
+        window.onload = search;
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="Div7" runat="server"></div>
         <div id="Div8" runat="server"></div>
         <div id="divexcel" runat="server"></div>
-        <button id="btn_Out" runat="server"></button>
+        <button type="button" id="btn_Out" runat="server" onclick="save()">Save</button>
         <label for="ck_jsfee">jsfee</label> <input type="checkbox" id="ck_jsfee" runat="server" />
         <input type="button" id="btislock" runat="server" value="islock" />
         <input type="button" id="btnotislock" runat="server" value="otislock" />
@@ -20,6 +62,8 @@
         <label for="txt_goodsmodel2">goodsmodel2</label> <input type="text" id="txt_goodsmodel2" runat="server" />
         <label for="txt_GOODSSTANDARD2">GOODSSTANDARD2</label> <input type="text" id="txt_GOODSSTANDARD2" runat="server" />
         <label for="txt_wmsno2">wmsno2</label> <input type="text" id="txt_wmsno2" runat="server" />
+        <label for="tb_customer2">customer2</label> <input type="text" id="tb_customer2" />
+        <input type="button" value="Search" onclick="search()" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
@@ -30,7 +74,7 @@
         <label for="txt_outbsno">outbsno</label> <input type="text" id="txt_outbsno" runat="server" />
         <label for="txt_outdate">outdate</label> <input type="text" id="txt_outdate" runat="server" />
         <label for="txt_oldcustFeeDate">oldcustFeeDate</label> <input type="text" id="txt_oldcustFeeDate" runat="server" />
-        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select>
+        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select> <input type="text" id="tb_outcustomer" title="outcustomer" />
         <label for="txt_customno">customno</label> <input type="text" id="txt_customno" runat="server" />
         <label for="sel_goods">goods</label> <select id="sel_goods" runat="server"></select>
         <label for="txt_goods">goods</label> <input type="text" id="txt_goods" runat="server" />
@@ -39,6 +83,7 @@
         <label for="txt_totalno">totalno</label> <input type="text" id="txt_totalno" runat="server" />
         <label for="txt_remark">remark</label> <input type="text" id="txt_remark" runat="server" />
         <div id="mygrid_container_wmsin" runat="server"></div>
+        <table id="wmsin" border="1"><thead><tr><th></th><th>CLIENTNAME</th><th>BLNO</th><th>BSNO</th><th>DODATE</th><th>STARTBILLINGDATE</th><th>GOODSGRADE</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSSTANDARD</th><th>GOODSTHICKNESS</th><th>GOODSWIDTH</th><th>GOODSLENGTH</th><th>GOODSSLICE</th><th>GOODSPACKSTOCK</th><th>GOODSSTOCK</th><th>GOODSPACKPFSL</th><th>GOODSPFSL</th><th>ARFEE</th><th>APFEE</th><th>TRUCKNO</th><th>REMARK</th><th>STORAGENAME</th><th>ASSOCIATEDNO</th><th>GOODSKGS</th><th>CLIENTNAMEOLD</th><th>INBSNO</th><th>WMSOUTDETAILGID</th><th>STARTBILLINGDATEAP</th><th>GOODSPACKSTOCK_EDIT</th><th>GOODSSTOCK_EDIT</th></tr></thead><tbody></tbody></table>
         <div id="dvRMBTotalText" runat="server"></div>
         <div id="dvRMBTotalVal" runat="server"></div>
         <div id="dvGOODSPACKText" runat="server"></div>

@@ -1267,5 +1267,59 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn_truck WHERE CTN_ID = @p0", ctn)));
             Assert.Equal("李四", WebSession.Scalar("SELECT DRIVER FROM op_ctn_truck WHERE CTN_ID = @p0", ctn));
         }
+
+        // The names that the volume outbound form's script gives the columns of its in-bill lines grid.
+        private static readonly string[] CbmColumns = { "chk", "cust", "blno", "bsno", "indate", "startbillingdate", "goodsgrade", "goodsname", "goodsmodel", "goodsstandard", "thickness", "width", "length",
+            "goodsslice", "packstock", "stock", "outpacknum", "outnum", "arfee", "apfee", "truckno", "remark", "storage", "opseaibsno", "kgs", "outcus", "inbsno", "wmsoutdetailgid", "startbillingdateap", "packstockedit", "stockedit" };
+
+        private static string CbmLines(string rows, string outpacknum, string outnum, string truckno)
+        {
+            var row = System.Text.RegularExpressions.Regex.Match(rows, "\\{id:\"([^\"]*)\",data:\\[(.*?)\\]\\}");
+            Assert.True(row.Success, rows);
+            var cells = System.Text.RegularExpressions.Regex.Matches(row.Groups[2].Value, "\"([^\"]*)\"");
+            var items = new List<string> { "\"id\":\"" + row.Groups[1].Value + "\"" };
+            for (int i = 0; i < CbmColumns.Length; i++)
+                items.Add("\"" + CbmColumns[i] + "\":\"" + (CbmColumns[i] == "outpacknum" ? outpacknum : CbmColumns[i] == "outnum" ? outnum : CbmColumns[i] == "truckno" ? truckno : cells[i].Groups[1].Value) + "\"");
+            return "[{" + string.Join(",", items) + "}]";
+        }
+
+        [Fact]
+        public void VolumeOutboundBillIsEnteredFromAnInBillLineAndChangedOnItsForm()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            string client = WebSession.Unique("体积出库客户"), lot = Lot(client, "", "木箱", 20, 8, 0, 0, "2026-03-01"), line = Guid.NewGuid().ToString();
+            WebSession.Execute("UPDATE WMS SET ISLOCK = 1, CHARGEUNIT = 'CBM', STARTBILLINGDATE = '2026-03-01' WHERE GID = @p0", lot);
+            WebSession.Execute("INSERT INTO wms_in (GID, BSNO, CLIENTNAME, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, ISLOCK, ISDELETE, CORPID, ASSOCIATEDNO) "
+                + "VALUES (@p0, @p1, @p2, @p2, '2026-03-01', N'一号仓', N'木箱', 'M1', 'CBM', 20, 20, 8, 8, 1, 0, @p3, @p4)", line, WebSession.Unique("IN"), client, Corp, lot);
+
+            const string Form = "ZenmerioFee/WmsOutEditCBM.aspx?handle=add&ischangecust=0";
+            string page = web.Get(Form);
+            Assert.Contains("WmsOutEditCBMGridSource.aspx?handle=", page);
+            string rows = web.Data("ZenmerioFee/WmsOutEditCBMGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + line + "\",data:[\"0\",\"" + client + "\",", rows);
+
+            // six cubic metres in two packages go out on March 10th
+            string bill = "[{\"cust\":\"" + client + "\",\"outcus\":\"\",\"outdate\":\"2026-03-10\",\"goodsname\":\"木箱\",\"goodsmodel\":\"M1\",\"outnum\":6,\"outpacknum\":2,\"totalno\":\"\",\"remark\":\"体积\",\"inspectionno\":\"\","
+                + "\"customno\":\"\",\"truckno\":\"鲁A3\",\"storage\":\"一号仓\",\"arclient\":\"\",\"truckname\":\"\",\"opseaibsno\":\"\",\"isJsFee\":false,\"oldcustfeedate\":\"2026-03-10\"}]";
+            string saved = web.PostBack(Form, page, "", new Dictionary<string, string> { { "h_post", "2" }, { "WoContainer", bill }, { "WoDetailContainer", CbmLines(rows, "2", "6", "鲁A3") } });
+            string gid = (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client);
+            Assert.Contains("reloadParentEdit('" + gid + "'", saved);
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", gid);
+            Assert.Equal("CBM", WebSession.Scalar("SELECT CHARGEUNIT FROM WMS_OUT WHERE GID = @p0", gid));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT_Detail WHERE OUTBSNO = @p0 AND INBSNO = @p1 AND GOODSPFSL = 6", bsno, line)));
+            Assert.Equal(14m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms_in WHERE GID = @p0", line)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM wms_in WHERE GID = @p0", line)));
+
+            // opened again, its line takes four cubic metres in one package instead
+            string edit = "ZenmerioFee/WmsOutEditCBM.aspx?handle=edit&outgid=" + gid;
+            page = web.Get(edit);
+            rows = web.Data("ZenmerioFee/WmsOutEditCBMGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post", "2" }, { "txt_outbsno", bsno }, { "WoContainer", bill.Replace("\"outnum\":6,\"outpacknum\":2", "\"outnum\":4,\"outpacknum\":1") },
+                { "WoDetailContainer", CbmLines(rows, "1", "4", "鲁A4") } });
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE GID = @p0", gid)));
+            Assert.Equal(16m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms_in WHERE GID = @p0", line)));
+            Assert.Equal(7m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM wms_in WHERE GID = @p0", line)));
+        }
     }
 }
