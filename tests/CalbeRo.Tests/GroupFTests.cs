@@ -1321,5 +1321,30 @@ namespace CalbeRo.Tests
             Assert.Equal(16m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms_in WHERE GID = @p0", line)));
             Assert.Equal(7m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM wms_in WHERE GID = @p0", line)));
         }
+
+        [Fact]
+        public void BillFramesNameTheFormThatOpensTheirBill()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("FRM"), lcl = WebSession.Unique("LCLF");
+            string add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, MBLNO, CUSTOMERNAME, CORPID, BSSTATUS, FEESTATUS) VALUES (@p0, @p1, N'拼箱客户', @p2, 0, 0)", lcl, "MB" + lcl, Corp);
+            string bulk = BulkBusiness(web, "B" + mblno, WebSession.Unique("TCNU", 11));
+
+            // each frame opens its bill's form in its first tab; the form shows the bill
+            var frames = new Dictionary<string, string> {
+                { "ZenmerioInfo/SeaImportEdit.aspx?handle=edit&id=" + bsno, "ZenmerioInfo/SeaImportInfo.aspx?handle=edit&id=" + bsno + "&opstatus=op_zenmerio|" + mblno },
+                { "ZenmerioInfoLCL/SeaImportLCLEdit.aspx?handle=edit&id=" + lcl, "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=edit&id=" + lcl + "|MB" + lcl },
+                { "BrinolorInfo/BrinolorEdit.aspx?handle=edit&id=" + bulk, "BrinolorInfo/Opsean.aspx?handle=edit&id=" + bulk + "|B" + mblno } };
+            foreach (var frame in frames)
+            {
+                string[] form = frame.Value.Split('|');
+                Assert.Contains("CreateTab(", web.Get(frame.Key));
+                Assert.Contains("'" + form[0] + "'", web.Get(frame.Key));
+                Assert.Contains(form[1], web.Get(form[0]));
+            }
+        }
     }
 }
