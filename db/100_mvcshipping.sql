@@ -4959,7 +4959,7 @@ CREATE TABLE [dbo].[op_zenmerio] (
     [LINKMAN] nvarchar(200) NULL,
     [VESSELID] nvarchar(200) NULL,
     [ISSUEPLACEID] nvarchar(200) NULL,
-    [UNITOFWEIGHT] decimal(18,4) NULL,
+    [UNITOFWEIGHT] nvarchar(50) NULL,
     [FBP] int NULL,
     [BMDDATE] datetime NULL,
     [MDTDATE] datetime NULL,

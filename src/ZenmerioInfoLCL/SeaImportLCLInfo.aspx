@@ -4,12 +4,17 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaImportLCLInfo</title>
+    <script type="text/javascript">
+        // Enter saves the bill (the code-behind saves when hdEnter is 0); a saved bill opens again for editing.
+        function enter() { document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
+        function reloadParent(gid) { location.href = "SeaImportLCLInfo.aspx?handle=edit&id=" + gid; }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="" />
         <img id="ibPrint" runat="server" alt="" />

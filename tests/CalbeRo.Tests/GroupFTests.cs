@@ -1346,5 +1346,32 @@ namespace CalbeRo.Tests
                 Assert.Contains(form[1], web.Get(form[0]));
             }
         }
+
+        [Fact]
+        public void LclImportBillIsEnteredChangedAndRefusesAVesselAlreadyEntered()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBL"), vessel = WebSession.Unique("VSL");
+            const string Add = "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=add";
+            string page = web.Get(Add);
+            Assert.Contains("onclick=\"enter()\"", page);
+            string saved = web.PostBack(Add, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbBSKGS", "800" }, { "hd_comboVESSEL", vessel } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            Assert.StartsWith("topseailcl", bsno);
+            Assert.Contains("reloadParent('" + bsno + "','add')", saved);
+            Assert.Equal(vessel, WebSession.Scalar("SELECT VESSEL FROM op_zenmerio WHERE BSNO = @p0", bsno));
+            Assert.Equal("吨", WebSession.Scalar("SELECT UNITOFWEIGHT FROM op_zenmerio WHERE BSNO = @p0", bsno));
+
+            // opened again, it shows the bill and takes a new bill weight
+            string edit = "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=edit&id=" + bsno;
+            page = web.Get(edit);
+            Assert.Contains(mblno, page);
+            Assert.Contains("reloadParent('" + bsno + "','edit')", web.PostBack(edit, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbBSKGS", "900" }, { "hd_comboVESSEL", vessel } }));
+            Assert.Equal(900m, Convert.ToDecimal(WebSession.Scalar("SELECT BSKGS FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+
+            // a second LCL bill on the same vessel is refused
+            Assert.Contains("船名不允许重复", web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", "X" + mblno }, { "hd_comboVESSEL", vessel } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE VESSEL = @p0", vessel)));
+        }
     }
 }
