@@ -1373,5 +1373,27 @@ namespace CalbeRo.Tests
             Assert.Contains("船名不允许重复", web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", "X" + mblno }, { "hd_comboVESSEL", vessel } }));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE VESSEL = @p0", vessel)));
         }
+
+        [Fact]
+        public void OutboundBillChargesStorageByTheLotsRateSteps()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("仓租出库客户");
+            string lot = StockLot(client);
+            // the lot's rates, entered on its in-bill: five free days to March 5th, then 0.5 a ton a day
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-03-05\",\"remark\":\"免期\",\"cus\":\"" + client + "\"},{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"feetype\":\"1\",\"fscale\":\"30\","
+                + "\"funit\":\"吨天\",\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_RATE WHERE BSNO = @p0 AND FEETYPE = 1", lot)));
+
+            // three tons out on March 10th with the storage fee reckoned: four days past the free ones
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            web.PostBack(Form, web.Get(Form), "", new Dictionary<string, string> { { "h_post_2", "2" }, { "ck_jsfee", "on" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "").Replace("\"isJsFee\":false", "\"isJsFee\":true") }, { "WoDetailContainer", OutLines(rows, "1", "3", "0", "", "") } });
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+        }
     }
 }
