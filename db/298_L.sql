@@ -454,3 +454,54 @@ GO
 INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000391', '0391', N'入账申请', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'ch_fee_balapplication')
 INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('L0000000-0000-0000-0298-000000000392', 'C0000000-0000-0000-0000-000000000001', N'入账申请', '', N'业务日期', '0391', 0)
 GO
+
+-- The bulk haul report (RptMng/MsRptBulkTrans): per truck bill (TMSWLBIL) of the period, the
+-- mileage, loads, weight, ton-km, rated fuel and freight taken when it was settled (EAT...), with
+-- the fuel of its fuel slips (TMSWLBILSL.LOADS) and of the truck cost runs (RPTTRUCKFUNCCost).
+ALTER TABLE [dbo].[TMSWLBIL] ADD [EATREALMIL] decimal(18,2) NULL, [EATOVERLODMIL] decimal(18,2) NULL, [EATNOLOADMIL] decimal(18,2) NULL,
+    [EATIN] decimal(18,2) NULL, [EATOUT] decimal(18,2) NULL, [EATNETWEIGHT] decimal(18,2) NULL, [EATTMILE] decimal(18,2) NULL,
+    [RATEDFUEL] decimal(18,2) NULL, [TRANSTOTAL] decimal(18,2) NULL
+GO
+
+CREATE TABLE [dbo].[TMSWLBILSL] (
+    [BID] varchar(36) NOT NULL PRIMARY KEY,
+    [BILLNO] nvarchar(200) NULL,
+    [TRUCKNO] nvarchar(200) NULL,
+    [BILLDATE] datetime NULL,
+    [LOADS] decimal(18,2) NULL,
+    [DELFLAG] bit NULL DEFAULT (0)
+)
+GO
+
+CREATE TABLE [dbo].[RPTTRUCKFUNCCost] (
+    [GID] varchar(36) NOT NULL PRIMARY KEY,
+    [TRUCKNO] nvarchar(200) NULL,
+    [WLCNO] nvarchar(200) NULL,
+    [CHTIME] datetime NULL,
+    [REALMIL] decimal(18,2) NULL,
+    [OVERLOADMIL] decimal(18,2) NULL,
+    [NOLOADMIL] decimal(18,2) NULL,
+    [LOADCOUNT] decimal(18,2) NULL,
+    [UNLOADCOUNT] decimal(18,2) NULL,
+    [WEIGHT] decimal(18,2) NULL,
+    [TONMIL] decimal(18,2) NULL,
+    [FUELQTY] decimal(18,2) NULL
+)
+GO
+
+-- A fee's unit price and quantity are 0 until entered (the fee report, OA/ChfeeList, reads them as numbers).
+ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_UnitPrice] DEFAULT (0) FOR [UnitPrice]
+GO
+ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_Quantity] DEFAULT (0) FOR [Quantity]
+GO
+
+-- VW_WMS_STOCKTAKE (250_F) with the lot's GID beside NID: the warehouse stock take (OA/Wms_StockTake)
+-- reads each row's GID.
+ALTER VIEW [dbo].[VW_WMS_STOCKTAKE] AS
+    SELECT w.GID AS NID, w.CORPID, w.ASSOCIATEDNO, w.CUSTOMERNAME, w.STORAGENAME, w.AREANAME, w.WMSDATE, w.WMSNO, w.BLNO, w.CONTRACTNO, w.CUSTOMNO, w.GOODSGRADE, w.GOODSNAME, w.GOODSMODEL, w.GOODSSTANDARD, w.GOODSSLICE, w.CHARGEUNIT, w.REMARK,
+        ISNULL(w.GOODSPACK, 0) AS hj_GOODSPACK, ISNULL(w.GOODSPACKACTUAL, 0) AS hj_GOODSPACKACTUAL, ISNULL(o.GOODSPACKPFSL, 0) AS hj_GOODSPACKPFSL, ISNULL(w.GOODSPACK, 0) - ISNULL(o.GOODSPACKPFSL, 0) AS hj_GOODSPACKSTOCK,
+        ISNULL(w.GOODSRKSL, 0) AS hj_GOODSRKSL, ISNULL(w.GOODSRKSLACTUAL, 0) AS hj_GOODSRKSLACTUAL, ISNULL(o.GOODSPFSL, 0) AS hj_GOODSPFSL_OUT, ISNULL(w.GOODSRKSL, 0) - ISNULL(o.GOODSPFSL, 0) AS hj_GOODSSTOCK, w.GID
+    FROM WMS w
+    LEFT JOIN (SELECT INBSNO, SUM(ISNULL(GOODSPFSL, 0)) AS GOODSPFSL, SUM(ISNULL(GOODSPACKPFSL, 0)) AS GOODSPACKPFSL FROM WMS_OUT_Detail GROUP BY INBSNO) o ON o.INBSNO = w.GID
+    WHERE ISNULL(w.ISDELETE, 0) = 0
+GO

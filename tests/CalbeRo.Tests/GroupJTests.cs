@@ -123,9 +123,10 @@ namespace CalbeRo.Tests
         [Fact]
         public void StockOutAndStockInBillsAreSavedWithTheirRowsAndDeleted()
         {
-            foreach (string screen in new[] { "ValreRelCk", "ValreRelRk" })
+            foreach (string path in new[] { "TruckMng/ValreRelCk", "TruckMng/ValreRelRk" })
             {
-                var job = new MvcJob("TruckMng/" + screen);
+                var job = new MvcJob(path);
+                string screen = path.Substring("TruckMng/".Length);
                 string billNo = SaveBill(job, "{\"BillNo\":\"*\"}", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":12.5}]");
                 Assert.StartsWith(screen == "ValreRelCk" ? "CK" : "RK", billNo);
                 Assert.Contains("\"totalCount\": 1", List(job, "BillNo='" + billNo + "'"));
@@ -691,6 +692,10 @@ namespace CalbeRo.Tests
             string trucks = job.Call("GetFuelTruckList", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
             Assert.Contains("\"totalCount\": 1", trucks);
             Assert.Contains("750", trucks);
+            // the day's prices of every company and fuel (the days from the GetDays procedure)
+            string prices = job.Call("GetFuelPrice", "start", "0", "limit", "50", "sort", "", "condition", "'" + day + "','" + day + "'", "condition2", " #t1.fueltype='柴油'");
+            Assert.Contains("\"FuelDate\": \"" + day + "\"", prices);
+            Assert.Contains("\"Price\": \"7.5", prices);
         }
         [Fact]
         public void PortContainerWorkIsNumberedSavedWithItsTrucksAndListed()
@@ -779,6 +784,33 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH WHERE GID = @p0", gid));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
         }
+        [Fact]
+        public void MonthlyFleetReportIsRemadeFromTheTrucksDispatchesOfItsPeriod()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("TruckMng/TMSRPT/MONTH_Index"));
+            string truckNo = WebSession.Unique("J沪");
+            Assert.Contains("\"Success\": true", web.Post("TruckMng/ValreRelTruck/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}" },
+                { "body", "[]" }, { "delbody", "[]" }, { "Cardbody", "[]" }, { "Carddelbody", "[]" }, { "TruckMonthbody", "[]" }, { "TruckMonthdelbody", "[]" } }));
+            // two dispatches of the truck in the period, one after it
+            foreach (string day in new[] { "2025-11-03", "2025-11-20", "2025-12-01" })
+                Assert.Contains("\"Success\": true", web.Post("TruckMng/ValreRelDjPc/Save", new System.Collections.Generic.Dictionary<string, string> {
+                    { "opstatus", "add" }, { "data", "{\"TruckNo\":\"" + truckNo + "\",\"ExpDate\":\"" + day + "\",\"RatedFuel\":50,\"RealFuel\":40,\"OverLoadMil\":200}" },
+                    { "poundbody", "[]" }, { "pounddelbody", "[]" }, { "fixbody", "[]" }, { "fixdelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" } }));
+
+            string gid = Guid.NewGuid().ToString();
+            string head = "{\"GID\":\"" + gid + "\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"ACCDATE\":\"2025-11\",\"EXPDATEBGN\":\"2025-11-01\",\"EXPDATEEND\":\"2025-11-30\",\"FUELPRICE\":\"7\"}";
+            Assert.Contains("\"Success\": true", web.Post("TruckMng/TMSRPT/ReMake", new System.Collections.Generic.Dictionary<string, string> { { "data", head } }));
+            Assert.Equal(400m, Convert.ToDecimal(WebSession.Scalar("SELECT OVERLOADMIL FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0 AND TRUCKNO = @p1", gid, truckNo)));
+            Assert.Equal(560m, Convert.ToDecimal(WebSession.Scalar("SELECT FUELAMOUNT FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0 AND TRUCKNO = @p1", gid, truckNo)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT WORKDAYS FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0 AND TRUCKNO = @p1", gid, truckNo)));
+            // made again, the report's rows are replaced, not added to
+            web.Post("TruckMng/TMSRPT/ReMake", new System.Collections.Generic.Dictionary<string, string> { { "data", head } });
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0 AND TRUCKNO = @p1", gid, truckNo));
+        }
+
         [Fact]
         public void FeesOfABusinessBillAreSubmittedPassedOnlyInTurnAndRejected()
         {
@@ -889,6 +921,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
         }
+        [Fact]
+        public void LtlDispatchDetailListsTheGoodsLoadedAndTheirTotal()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_LK_RPT");
+            string[] moved = LtlGoodsMoved(job, "纯净桶", "郊区");
+            string pcNo = (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE TruckNo = @p0", moved[2]);
+            WebSession.Execute("INSERT INTO tValreRel_LK_Cargo (GID, SEQUENCE, PC_BILLNO, CARGOINFO_GID, PalletCount, CargoCount, WEIGHT) VALUES (@p0, 1, @p1, @p2, 1, 4, 20.5)",
+                Guid.NewGuid().ToString(), pcNo, moved[0]);
+            string detail = job.Call("GetPCDetailList", "start", "0", "limit", "20", "sort", "", "condition", "c.PC_BILLNO='" + pcNo + "'");
+            Assert.Contains("\"totalCount\": 2", detail);
+            Assert.Contains("\"CARGO_NAME\": \"纯净桶\"", detail);
+            Assert.Contains("\"TruckNo\": \"" + moved[2] + "\"", detail);
+            // the total row: its blank numbers are 0, as SQL Server gives them
+            Assert.Contains("\"PC_BILLNO\": \"合计\"", detail);
+            Assert.Contains("\"SEQUENCE\": \"0\"", detail);
+            Assert.Contains("\"WEIGHT\": \"20.5", detail.Substring(detail.IndexOf("合计")));
+        }
+
         [Fact]
         public void FeesOfABillWhoseFeesAreLockedAreNotRejected()
         {
