@@ -70,6 +70,12 @@ namespace CalbeRo.Tests
             Assert.Equal(1500m, Convert.ToDecimal(WebSession.Scalar("SELECT BLC FROM ct_bank_journal WHERE GID = @p0", inflow)));
             Assert.Contains("\"BLC\": 1200", job.Call("GetData", "handle", "edit", "condition", "GID='" + outflow + "'"));
             Assert.Contains("\"Total\": 2", job.Call("GetDetailList", "condition", "ACCGID='" + acc + "'"));
+            // the journal's list: the opening balance, the entries, then the day's, the period's and the whole total
+            string journal = job.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "condition", "ACCGID='" + acc + "' and FCYNO='RMB'");
+            Assert.Contains("\"Total\": 6", journal);
+            Assert.Matches("\"BLC\": 500[^}]*\"EXPLAN\": \"（期初余额）\"", journal);
+            Assert.Matches("\"VOUDATE\": \"2024-01-05[^}]*\"DR\": 1000[^}]*\"CR\": 300[^}]*\"BLC\": 1200[^}]*\"EXPLAN\": \"本日合计\"", journal);
+            Assert.Matches("\"VOUDATE\": \"2024-01-31[^}]*\"DR\": 1000[^}]*\"CR\": 300[^}]*\"BLC\": 1200[^}]*\"EXPLAN\": \"本期合计\"", journal);
 
             var ledger = new MvcJob("MvcShipping/RptCtGenlegAccitems");
             string day = ledger.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sVOUDATE", "2024-01-05", "sACCID", accid, "sCURRENCY", "RMB");
@@ -111,6 +117,55 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", journal));
             Assert.Contains("操作完成", statement.Call("Delete", "gids", bank));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_statement WHERE GID = @p0", bank)));
+        }
+
+        [Fact]
+        public void BankReconciliationAddsWhatEachSideHasNotYetEnteredToTheOtherSidesBalance()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "农业银行", "借");
+            Opening(ct, acc, 1000);
+            Entry(job, acc, "2024-01-10", 300, 0, "J10");
+            var statement = new MvcJob("MvcShipping/MsCtBankStatement");
+            Entry(statement, acc, "2024-01-12", 0, 500, "S12");
+
+            var report = new MvcJob("MvcShipping/RptCtBankReconciliation");
+            string lines = report.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "sACCGID", acc, "sFCYNO", "RMB", "sVOUDATE", "2024-01-31");
+            Assert.Contains("\"totalCount\": 5", lines);
+            Assert.Matches("\"ITEM1\": \"银行日记账余额：\",\\s*\"AMOUNT1\": 1300", lines);
+            Assert.Matches("\"ITEM1\": \"加：银行已收企业未收\",\\s*\"AMOUNT1\": 500[^}]*\"ITEM2\": \"加：企业已收银行未收\",\\s*\"AMOUNT2\": 300", lines);
+            // what each side has not entered, line by line, beside each other
+            Assert.Matches("\"ITEM1\": \"1.  2024-01-12\",\\s*\"AMOUNT1\": 500[^}]*\"ITEM2\": \"1.  2024-01-10    （无凭证）\",\\s*\"AMOUNT2\": 300", lines);
+            Assert.Matches("\"ITEM1\": \"调节后余额（单位）\",\\s*\"AMOUNT1\": 1800", lines);
+        }
+
+        [Fact]
+        public void GeneralLedgerDetailListsTheAccountsAuditedVoucherLinesWithItsMonthsTotals()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string ordno = Voucher(job, WebSession.Unique("记", 5), "2024-04-15", bank, 600, income, 600);
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            var detail = new MvcJob("MvcShipping/RptCwGLDetail");
+            string rows = detail.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'",
+                "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB", "strACCID", bank,
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "sType", "0");
+            Assert.Contains("\"totalCount\": 4", rows);
+            Assert.Matches("\"VOUDATE\": \"04/15/2024[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"收运费\"[^}]*\"ORDNO\": \"" + ordno + "\"", rows);
+            Assert.Matches("\"VOUDATE\": \"04/30/2024[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"本期合计\"", rows);
+            Assert.Contains("\"EXPLAN\": \"本年累计\"", rows);
+            var columns = new MvcJob("MvcShipping/RptCwGLDetailColumn");
+            string cols = columns.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'",
+                "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB", "strACCID", bank,
+                "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1");
+            // the multi-column ledger: the debits under a column of the account
+            Assert.Contains("\"sum\": 4", cols);
+            Assert.Matches("\"EXPLAN\": \"收运费\"[^}]*\"银行存款借\": 600", cols);
+            Assert.Matches("\"EXPLAN\": \"本期合计\"[^}]*\"银行存款借\": 600", cols);
         }
 
         [Fact]
