@@ -5773,7 +5773,6 @@ CREATE TABLE [dbo].[wms_settlement_detail_rate_detail_temp] (
     [FEEUNIT] nvarchar(200) NULL,
     [GID] varchar(36) NULL,
     [GOODSPFSL] decimal(18,4) NULL,
-    [isChFee] bit NULL DEFAULT (0),
     [MODIFIEDUSER] varchar(36) NULL,
     [OUTFEE] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,

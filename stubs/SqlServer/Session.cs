@@ -439,14 +439,18 @@ namespace SqlServerStandIn
             }
             catch (RewriteStatement rs) { sql = rs.Sql; }
             ushort curCmd = st switch { SelectStatement => 0xC1, InsertStatement => 0xC3, UpdateStatement => 0xC5, DeleteStatement => 0xC4, _ => 0 };
-            RunPg(sql, tr, curCmd);
+            // SELECT ... INTO reports its rows as an INSERT does (SqlClient counts no SELECT's rows)
+            var into = (st as SelectStatement)?.Into;
+            if (into != null) curCmd = 0xC3;
+            RunPg(sql, tr, curCmd, into == null ? null : Translator.Quote(into.BaseIdentifier.Value));
             if (st is CreateTableStatement || st is CreateViewStatement || st is AlterViewStatement || st is AlterTableAddTableElementStatement)
                 Names.Record(pg, tr.Names, st, tr.BitColumns);
         }
 
         /// <summary>Runs one PostgreSQL statement; result sets go to the client.</summary>
-        void RunPg(string sql, Translator tr, ushort curCmd)
+        void RunPg(string sql, Translator tr, ushort curCmd, string intoTable = null)
         {
+            bool intoUncounted = false;
             if (Log.Verbose) Log.Write("pg: " + sql);
             bool sp = tranCount > 0;
             if (sp) PgRaw("SAVEPOINT tds_stmt");
@@ -471,9 +475,16 @@ namespace SqlServerStandIn
                 {
                     if (rd.RecordsAffected >= 0) { affected = rd.RecordsAffected; rowCount = affected; }
                     else rowCount = 0;
-                    if (curCmd != 0xC1 && !(rd.FieldCount > 0)) DoneInStatement(affected, curCmd != 0, curCmd);
+                    if (intoTable != null && rd.RecordsAffected < 0) intoUncounted = true;
+                    else if (curCmd != 0xC1 && !(rd.FieldCount > 0)) DoneInStatement(affected, curCmd != 0, curCmd);
                     else if (curCmd == 0xC1 && rd.FieldCount == 0 && rd.RecordsAffected >= 0) DoneInStatement(affected, true, 0xC1); // SELECT ... INTO: its row count
                 }
+                }
+                if (intoUncounted)
+                {
+                    // SELECT ... INTO counts the rows it made, as SQL Server does (Npgsql gives no count for a SELECT)
+                    rowCount = Convert.ToInt64(PgScalar("SELECT count(*) FROM " + intoTable));
+                    DoneInStatement(rowCount, true, curCmd);
                 }
                 lastErrorNumber = 0;
                 if (sp) PgRaw("RELEASE SAVEPOINT tds_stmt");

@@ -543,5 +543,39 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("BillDelete", "data", "{\"AS_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill WHERE AS_ID = @p0", id)));
         }
+    
+        [Fact]
+        public void StorageSettlementChargesTheLotsStockAtItsRateForThePeriodAndIsDeleted()
+        {
+            var web = Screen("MvcShipping/RptWms/RptWmsSettlementListIndex");
+            Func<string, string[], string> call = (action, fields) =>
+            {
+                var form = new Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post("MvcShipping/RptWms/" + action, form);
+            };
+            string lot = Guid.NewGuid().ToString(), wmsno = WebSession.Unique("RK"), bl = WebSession.Unique("BL"), customer = WebSession.Unique("G仓", 8);
+            // a lot of 1000 kg taken in on May 1st, charged 0.5 a kg a day in tiers of 30 days
+            WebSession.Execute("INSERT INTO wms (GID, WMSNO, WMSDATE, STARTBILLINGDATE, CUSTOMERNAME, BLNO, GOODSNAME, CHARGEUNIT, ISDELETE, GOODSRKSL, GOODSPACK, GOODSPACKACTUAL, GOODSRKSLACTUAL, CORPID) "
+                + "VALUES (@p0, @p1, '2026-05-01', '2026-05-01', @p2, @p3, N'冻肉', 'KGS', 0, 1000, 5, 5, 1000, 'C0000000-0000-0000-0000-000000000001')", lot, wmsno, customer, bl);
+            WebSession.Execute("INSERT INTO wms_rate (GID, BSNO, FEETYPE, FEEGRADE, FEESCALE, FEEPRICE, ADDPRICE, CAPPRICE, FEEUNIT, ENDBILLINGDATE) VALUES (@p0, @p1, 1, 1, 30, 0.5, 0, 0, N'天', '2026-12-31')", Guid.NewGuid().ToString(), lot);
+
+            string bls = call("GetBLListData", new[] { "start", "0", "limit", "20", "sort", "", "condition", "WMSNO='" + wmsno + "'", "condition2", "", "condition3", "", "condition4", "",
+                "strSTARTBILLINGDATE", "2026-05-01", "strENDBILLINGDATE", "2026-05-31" });
+            Assert.Contains("\"totalCount\": 1", bls);
+            Assert.Contains("\"BLNO\": \"" + bl + "\"", bls);
+            string saved = call("Save", new[] { "opstatus", "add", "condition", " and BLNO='" + bl + "'", "data", "{\"REMARK\":\"五月仓储费\",\"STARTBILLINGDATE\":\"2026-05-01\",\"ENDBILLINGDATE\":\"2026-05-31\"}" });
+            Assert.Contains(Ok, saved);
+            string gid = (string)WebSession.Scalar("SELECT GID FROM wms_settlement_list WHERE CUSTOMERNAME = @p0", customer);
+            Assert.StartsWith("WMSD", gid);
+            // 1000 kg x 0.5 x 30 days
+            Assert.Equal(15000m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(OUTFEE) FROM wms_settlement_detail WHERE DUIGID = @p0", gid)));
+            string list = call("GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'" });
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"REMARK\": \"五月仓储费\"", list);
+
+            Assert.Contains(Ok, call("Delete_Main", new[] { "gids", gid }));
+            Assert.Contains("\"totalCount\": 0", call("GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'" }));
+        }
     }
 }
