@@ -268,7 +268,7 @@ namespace SqlServerStandIn
                         continue;
                     }
                     if (x is Literal || x is VariableReference || x is GlobalVariableExpression) continue;
-                    After(Prev(se.Expression.FirstTokenIndex), () => Target(l, el) == null ? "" : "CAST((");
+                    After(Prev(se.Expression.FirstTokenIndex), () => Target(l, el) == null ? "" : " CAST((");
                     Func<string> close = () => { var t = Target(l, el); return t == null ? "" : ") AS " + t + ")"; };
                     bool aliasAfter = se.ColumnName != null ? se.ColumnName.FirstTokenIndex < se.Expression.FirstTokenIndex : !(se.Expression is ColumnReferenceExpression);
                     if (!after.TryGetValue(se.Expression.LastTokenIndex, out var list)) after[se.Expression.LastTokenIndex] = list = new List<Func<string>>();
