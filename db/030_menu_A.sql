@@ -46,3 +46,26 @@ GO
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('7309DD9E-3A7F-44E9-93A2-3CA571C374E9', 'ExchangesUnitInfo', N'往来单位信息', 'A0000000-0000-0000-0030-000000000010')
 INSERT INTO user_action (ACTIONID, USERID) VALUES ('7309DD9E-3A7F-44E9-93A2-3CA571C374E9', 'U0000000-0000-0000-0000-000000000001')
 GO
+
+-- The tab frames' modules (TYPE 2: sea export): a frame (Shipping/Edit and SeaeOrderListBSGenlegEdit,
+-- CompanysEdit, ExchangesUnitEdit, SeaeOrderEdit) keeps only the root module of its own fixed GID and
+-- shows that module's children as its left tree, each opening its screen in a tab for the record
+-- being edited (the frame adds ?handle=edit&id=...). Not on the main menu (TYPE 0 only).
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('0791bbcc-8079-49de-8175-6063b9826ac7', 'modSeaExportBill', N'海运出口业务', '#', 1, 0, '0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000001', 'modSeaExportInfoTab', N'委托信息', 'Shipping/SeaExportInfo.aspx', 1, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000002', 'modSeaExportInfoHBLTab', N'分单', 'Shipping/SeaExportInfoHBL.aspx', 2, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000003', 'modSeaExportInfoBillOfLadingTab', N'提单', 'Shipping/SeaExportInfoBillOfLading.aspx', 3, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000004', 'modSeaExportInfoBusinessTab', N'业务单证', 'Shipping/SeaExportInfoBusiness.aspx', 4, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000005', 'modSeaExportInfoHSTab', N'HS编码', 'Shipping/SeaExportInfoHS.aspx', 5, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000006', 'modOpStatusListTab', N'业务状态', 'Shipping/OpStatusList.aspx', 6, 0, '0791bbcc-8079-49de-8175-6063b9826ac7', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('0791bbcc-8079-49de-8175-6063b9826ac1', 'modCompanysFrame', N'公司信息', '#', 2, 0, '0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000011', 'modCompanysInfoTab', N'公司资料', 'Shipping/CompanysInfo.aspx', 1, 0, '0791bbcc-8079-49de-8175-6063b9826ac1', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000012', 'modCompanysSysDeptTab', N'部门', 'Shipping/CompanysSysDept.aspx', 2, 0, '0791bbcc-8079-49de-8175-6063b9826ac1', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000013', 'modCompanysAccountTab', N'银行账户', 'Shipping/CompanysAccount.aspx', 3, 0, '0791bbcc-8079-49de-8175-6063b9826ac1', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('0791bbcc-8079-49de-8175-6063b9826ac0', 'modExchangesUnitFrame', N'往来单位', '#', 3, 0, '0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000021', 'modExchangesUnitInfoTab', N'往来单位信息', 'Shipping/ExchangesUnitInfo.aspx', 1, 0, '0791bbcc-8079-49de-8175-6063b9826ac0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000022', 'modInfoShipperTab', N'发货人', 'Shipping/InfoShipper.aspx', 2, 0, '0791bbcc-8079-49de-8175-6063b9826ac0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000023', 'modExchangesUnitShareTab', N'共享', 'Shipping/ExchangesUnitShare.aspx', 3, 0, '0791bbcc-8079-49de-8175-6063b9826ac0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('0791bbcc-8079-49de-8175-6063b9826ac2', 'modSeaeOrderFrame', N'订舱委托', '#', 4, 0, '0', 2)
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('A0000000-0000-0000-0031-000000000031', 'modSeaeOrderInfoTab', N'委托信息', 'Shipping/SeaeOrderInfo.aspx', 1, 0, '0791bbcc-8079-49de-8175-6063b9826ac2', 2)
+GO

@@ -13,6 +13,8 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
+        <input type="button" value="Add" onclick="window.open('CompanysEdit.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="if (document.getElementById('hid_id').value) window.open('CompanysEdit.aspx?handle=edit&amp;id=' + encodeURIComponent(document.getElementById('hid_id').value))" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>NAME</th><th>FULLNAME</th><th>OFFICEPHONE</th><th>FAX</th></tr></thead><tbody></tbody></table>

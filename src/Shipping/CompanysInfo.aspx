@@ -33,7 +33,7 @@
         <label for="tbPRTHEADXML3">PRTHEADXML3</label> <asp:TextBox ID="tbPRTHEADXML3" runat="server" />
         <label for="tbPRTHEADXML4">PRTHEADXML4</label> <asp:TextBox ID="tbPRTHEADXML4" runat="server" />
         <label for="tbPRTHEADXML5">PRTHEADXML5</label> <asp:TextBox ID="tbPRTHEADXML5" runat="server" />
-        <img id="myimg" runat="server" alt="" />
+        <img id="myimg" runat="server" src="../images/logo/default.gif" alt="LOGO" />
         <label for="myFile">myFile</label> <asp:FileUpload ID="myFile" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />

@@ -13,8 +13,8 @@
         <label for="tbOPTIME2">OPTIME2</label> <asp:TextBox ID="tbOPTIME2" runat="server" />
         <label for="ddlAttribute">Attribute</label> <asp:DropDownList ID="ddlAttribute" runat="server" />
         <input type="button" id="Button1" runat="server" value="Button1" />
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('ExchangesUnitEdit.aspx?handle=add')" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="if (document.getElementById('hid_id').value) window.open('ExchangesUnitEdit.aspx?handle=edit&id=' + encodeURIComponent(document.getElementById('hid_id').value))" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="divexcel" runat="server"></div>

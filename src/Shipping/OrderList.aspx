@@ -16,7 +16,7 @@
         <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
         <label for="sel_voyno">voyno</label> <select id="sel_voyno" runat="server"></select>
         <label for="sel_bstype">bstype</label> <select id="sel_bstype" runat="server"></select>
-        <div id="divadd" runat="server"><input type="button" value="Add" onclick="window.open('SeaExportInfo.aspx?handle=add')" /></div>
+        <div id="divadd" runat="server"><input type="button" value="Add" onclick="window.open('Edit.aspx?handle=add')" /></div>
         <div id="divcopyadd" runat="server"></div>
         <div id="divdel" runat="server"></div>
         <div id="divfresh" runat="server"><input type="button" value="Refresh" onclick="search()" /></div>
@@ -40,12 +40,12 @@
         <table id="grid" border="1"><thead><tr><th></th><th>MBLNO</th><th>HBLNO</th><th>CUSTNO</th><th>CUSTOMERNAME</th><th>FORWARDER</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTLOAD</th><th>PORTDISCHARGE</th><th>CNTRTOTAL</th><th>INPUTBY</th><th>BSDATE</th><th>OP</th><th>SALE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        // the business bills of the kind (h_oplb) that the fee service lists, searched as it reads them ({"no":..,"btime":..}); a bill chosen opens in its form
+        // the business bills of the kind (h_oplb) that the fee service lists, searched as it reads them ({"no":..,"btime":..}); a bill chosen opens in its frame (Edit.aspx: its form and the tabs of its parts)
         function search() {
             var v = function (id) { return document.getElementById(id).value.replace(/[",:{}\[\]]/g, ""); };
             var cond = '{"no":"' + v("txt_no") + '","btime":"' + v("txt_beginetd") + '","etime":"' + v("txt_endetd") + '","oplb":"' + v("h_oplb") + '"}';
             Grid.load("grid", "FeeService.aspx?handle=getopseae&cur_page=1&show_page=100&oplb=" + encodeURIComponent(document.getElementById("h_oplb").value) + "&search=" + encodeURIComponent(cond), null, function () {
-                document.getElementById("grid").ondblclick = function () { var bill = Grid.selected("grid")[0]; if (bill) window.open("SeaExportInfo.aspx?handle=edit&id=" + encodeURIComponent(bill)); };
+                document.getElementById("grid").ondblclick = function () { var bill = Grid.selected("grid")[0]; if (bill) window.open("Edit.aspx?handle=edit&id=" + encodeURIComponent(bill)); };
             });
         }
         search();

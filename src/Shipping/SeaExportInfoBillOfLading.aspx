@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('SeaExportInfoBillOfLadingAdding.aspx?handle=add&id=' + encodeURIComponent(document.getElementById('hid_BSNO').value))" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="if (document.getElementById('hid_id').value) window.open('SeaExportInfoBillOfLadingAdd.aspx?handle=edit&id=' + encodeURIComponent(document.getElementById('hid_BSNO').value) + '&asid=' + encodeURIComponent(document.getElementById('hid_id').value))" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>

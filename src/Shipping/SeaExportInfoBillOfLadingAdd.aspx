@@ -4,6 +4,22 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBillOfLadingAdd</title>
+    <script type="text/javascript">
+        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        }
+        var combos = ["SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "AGENTID"];
+        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        // a bill entered: its list (the opener) shows it, and the form goes on with it as an edit
+        function reloadParent(bsno, asid) {
+            if (window.opener && !window.opener.closed) window.opener.location.reload();
+            location.href = "SeaExportInfoBillOfLadingAdd.aspx?handle=edit&id=" + encodeURIComponent(bsno) + "&asid=" + encodeURIComponent(asid);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -14,8 +14,8 @@
         <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('SeaeOrderEdit.aspx?handle=add')" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="if (document.getElementById('hid_id').value) window.open('SeaeOrderEdit.aspx?handle=edit&id=' + encodeURIComponent(document.getElementById('hid_id').value))" />
         <img id="imgDel" runat="server" alt="" />
         <img id="imgFresh" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
