@@ -283,7 +283,7 @@ namespace CalbeRo.Shipping
 
                 ArrayList arrCTN = new ArrayList();
                 string strFEI = ""; string strFEI2 = ""; string strHBL = "";
-                string filePath = strV.Substring(0, id + 5).ToString() + "\\Temp\\" + Guid.NewGuid().ToString("N") + ".txt";
+                string filePath = Server.MapPath("~/Temp/" + Guid.NewGuid().ToString("N") + ".txt");
                 FileUpload1.SaveAs(filePath);
                 if (fname == "txt")
                 {
