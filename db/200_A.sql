@@ -383,3 +383,7 @@ ALTER TABLE [dbo].[temp_op_seae_edi] ADD
     [FINANCIALSTAFFTEL] nvarchar(200) NULL,
     [FINANCIALSTAFFFAX] nvarchar(200) NULL
 GO
+
+-- A cheque's amount is written digit by digit up to 百亿 (ChFeeChequeEntity: BAIYI, SHIYI, YI, QIANWAN...): its 亿 digit.
+ALTER TABLE [dbo].[ch_fee_cheque] ADD [YI] nvarchar(200) NULL
+GO

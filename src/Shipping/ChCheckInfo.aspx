@@ -4,10 +4,63 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ChCheckInfo</title>
+    <script type="text/javascript">
+        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
+        function combo(name) {
+            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
+            hd.type = "text";
+            hd.title = name;
+            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        }
+        var combos = ["CUSTOMERNAME", "CURRENCY", "PAYBANK"];
+        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        // a cheque's date and amount in capitals, as the code-behind reads them: the date "贰零贰陆年零壹拾贰月壹拾日" into
+        // hd_tbMAKETIMEUPPER, the amount into hd_tbCHEQUEAMOUNTUPPER, its digits one a box (千万 ... 分, ¥ before the first)
+        var capital = "零壹贰叁肆伍陆柒捌玖";
+        function number(n, prefixed) {
+            var text = n < 10 ? capital.charAt(n) : (n < 20 ? "壹拾" : capital.charAt(Math.floor(n / 10)) + "拾") + (n % 10 ? capital.charAt(n % 10) : "");
+            return prefixed && (n < 10 || n % 10 == 0) ? "零" + text : text;
+        }
+        function dateUpper(value) {
+            var p = value.split("-");
+            if (p.length != 3) return "";
+            var year = "";
+            for (var i = 0; i < p[0].length; i++) year += capital.charAt(+p[0].charAt(i));
+            return year + "年" + number(+p[1], true) + "月" + number(+p[2], true) + "日";
+        }
+        function amountUpper(fen) {
+            var units = ["分", "角", "元", "拾", "佰", "仟", "万", "拾", "佰", "仟"], text = "", zero = false, digits = String(fen);
+            for (var i = 0; i < digits.length; i++) {
+                var d = +digits.charAt(i), unit = units[digits.length - 1 - i];
+                if (d == 0) { zero = true; if (unit == "元" || unit == "万") { text += unit; zero = false; } continue; }
+                if (zero && text) text += "零";
+                zero = false;
+                text += capital.charAt(d) + unit;
+            }
+            return text.replace(/^元/, "") + (fen % 100 == 0 ? "整" : (fen % 10 == 0 ? "整" : ""));
+        }
+        function fillUpper() {
+            var v = function (id) { return document.getElementById(id).value; };
+            document.getElementById("hd_tbMAKETIMEUPPER").value = document.getElementById("tbMAKETIMEUPPER").value = dateUpper(v("tbCHEQUEMAKETIME"));
+            var fen = Math.round(parseFloat(v("tbCHEQUEAMOUNT") || "0") * 100), digits = String(fen), boxes = ["qw", "bw", "sw", "w", "q", "b", "s", "y", "j", "f"];
+            document.getElementById("hd_tbCHEQUEAMOUNTUPPER").value = document.getElementById("tbCHEQUEAMOUNTUPPER").value = fen > 0 ? amountUpper(fen) : "";
+            for (var i = 0; i < boxes.length; i++) {
+                var at = i - (boxes.length - digits.length), box = at >= 0 ? digits.charAt(at) : (at == -1 ? "¥" : "");
+                document.getElementById("hd_tb" + boxes[i]).value = document.getElementById("tb" + boxes[i]).value = box;
+            }
+            document.getElementById("hd_tbUNIT").value = v("tbUNIT");
+        }
+        // Enter: the code-behind saves the cheque when hdEnter is set
+        function enter() {
+            fillUpper();
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <img id="ibPrint" runat="server" alt="" />
         <img id="imgDel" runat="server" alt="" />
         <asp:Label ID="Label5" runat="server" />
@@ -21,7 +74,7 @@
         <asp:Label ID="Label3" runat="server" />
         <label for="ddlCURRENCY">CURRENCY</label> <select id="ddlCURRENCY" runat="server"></select>
         <asp:Label ID="Label4" runat="server" />
-        <label for="ddlCHEQUETYPE">CHEQUETYPE</label> <asp:DropDownList ID="ddlCHEQUETYPE" runat="server" />
+        <label for="ddlCHEQUETYPE">CHEQUETYPE</label> <asp:DropDownList ID="ddlCHEQUETYPE" runat="server"><asp:ListItem Value="0">转帐支票</asp:ListItem><asp:ListItem Value="1">现金支票</asp:ListItem></asp:DropDownList>
         <asp:Label ID="Label6" runat="server" />
         <label for="tbCHEQUEMAKETIME">CHEQUEMAKETIME</label> <asp:TextBox ID="tbCHEQUEMAKETIME" runat="server" />
         <asp:Label ID="Label7" runat="server" />
