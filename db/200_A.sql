@@ -387,3 +387,7 @@ GO
 -- A cheque's amount is written digit by digit up to 百亿 (ChFeeChequeEntity: BAIYI, SHIYI, YI, QIANWAN...): its 亿 digit.
 ALTER TABLE [dbo].[ch_fee_cheque] ADD [YI] nvarchar(200) NULL
 GO
+
+-- A user's grid settings are read back by their kind as a number (UserSettingDA: GetInt32, an Int parameter).
+ALTER TABLE [dbo].[user_setting] ALTER COLUMN [TYPE] int NULL
+GO
