@@ -9,3 +9,21 @@ INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID
 INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('OA000000-0000-0000-0045-000000000002', 'ClientSignInAuditO', N'客户注册审核', 'O0000000-0000-0000-0045-000000000002')
 INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID LIKE 'OA000000-0000-0000-0045-0000000000__' AND GID NOT IN (SELECT ACTIONID FROM user_action)
 GO
+
+-- The web booking site's users (ShippingBox, the SHIPPINGBOX database of Web.config, here the same
+-- database): who entered a web booking (BookingCargoSpace.INPUTBY) and who audits it, with the mail
+-- address that a refused booking is mailed to and from (MsSeaeOrderDAL.SendMailLocalhost), and the
+-- company each user signs in for (a forwarder's master user audits the bookings of no set auditor).
+CREATE TABLE [dbo].[userinfo] (
+    [userid] varchar(36) NOT NULL PRIMARY KEY,
+    [username] nvarchar(100) NULL,
+    [email] varchar(100) NULL,
+    [Mobile] varchar(50) NULL,
+    [departmentID] varchar(50) NULL
+)
+GO
+CREATE TABLE [dbo].[login] (
+    [userid] varchar(36) NOT NULL,
+    [companyID] varchar(36) NULL
+)
+GO

@@ -315,5 +315,69 @@ namespace CalbeRo.Tests
             Assert.Contains("备注：" + remark, parts[0]);
             Assert.Contains(hblno, parts[1]);
         }
+        /// <summary>A customer with a contact who has a mail address (the quotation mails go to it).</summary>
+        private static string ClientWithContact(string name, string contact, string email)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP) VALUES (@p0, @p1, @p1, @p1, @p2, 0)", gid, name, Company);
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, EMAIL) VALUES (@p0, @p1, @p2, @p3)", Guid.NewGuid().ToString(), gid, contact, email);
+            return gid;
+        }
+
+        [Fact]
+        public void QuotationInquiryAndOfferAreMailedToTheCustomersContactThroughTheLocalServer()
+        {
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("询价客户"), email = WebSession.Unique("q").ToLowerInvariant() + "@client.test";
+            string client = ClientWithContact(name, "赵六", email);
+            string head = "\"BLTYPE\":\"整箱\",\"BLSTATUS\":\"0\",\"CLIENTGID\":\"" + client + "\",\"SHORTNAME\":\"" + name + "\",\"CONTACTNAME\":\"赵六\",\"PORTLOAD\":\"CNTAO\",\"PORTDISCHARGE\":\"USLAX\",\"ETD\":\"\",\"ETA\":\"\",\"REMARK\":\"\","
+                + "\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNITPRICE\":120}]",
+                "CARRIERBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\"}]");
+            Assert.Contains(Ok, saved);
+            string gid = Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+
+            // the inquiry: the form's head as entered, and as the list shows it (the ports' names)
+            string sent = job.Call("SendMailXJ", "data", "{\"GID\":\"" + gid + "\"," + head + "}", "data2", "{\"GID\":\"" + gid + "\"," + head.Replace("\"PORTLOAD\":\"CNTAO\"", "\"PORTLOAD_REF\":\"QINGDAO\"").Replace("\"PORTDISCHARGE\":\"USLAX\"", "\"PORTDISCHARGE_REF\":\"LOS ANGELES\"") + "}", "URLID", gid);
+            Assert.True(sent.Contains(Ok), sent);
+            Mail inquiry = FindMail(email, " 询价:From 演示公司 装货港QINGDAO 卸货港LOS ANGELES");
+            Assert.Contains("admin@demo.example", inquiry.Headers["X-MailFrom"]);
+            Assert.Contains("index.aspx?" + gid, inquiry.Body);
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM CRM_QUOTATION WHERE GID=@p0", gid)));
+
+            // the offer: the saved quotation, each carrier with its fees
+            sent = job.Call("SendMailBJ", "data", "{\"GID\":\"" + gid + "\"}");
+            Assert.True(sent.Contains(Ok), sent);
+            Mail offer = FindMail(email, " 报价:From 演示公司 装货港CNTAO 卸货港USLAX");
+            Assert.Contains("船公司:COSCO", offer.Body);
+            Assert.Contains("海运费:120*1&nbsp;=&nbsp;＄120", offer.Body);
+            Assert.Contains("20GP*1", offer.Body);
+
+            // a quotation of no contact is not sent
+            Assert.Contains("没有设定联系人", job.Call("SendMailXJ", "data", "{\"GID\":\"" + gid + "\",\"CONTACTNAME\":\"\"}", "data2", "{\"GID\":\"" + gid + "\"}", "URLID", gid));
+        }
+
+        [Fact]
+        public void RefusedWebBookingIsMailedBackToWhoEnteredItThroughTheLocalServer()
+        {
+            // a booking entered on the web booking site by a customer's user, for the forwarder's auditor
+            string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString(), bsno = WebSession.Unique("WB", 20);
+            string email = WebSession.Unique("w").ToLowerInvariant() + "@client.test";
+            WebSession.Execute("INSERT INTO userinfo (userid, username, email, Mobile) VALUES (@p0, N'订舱人', @p1, '139'), (@p2, N'审核人', 'audit@calbero.test', '138')", user, email, auditor);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, 'CUST', 'FWD', 'CI20150711000002')", bsno, user, auditor);
+
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string reason = WebSession.Unique("舱位已满");
+            string refused = job.Call("AuditBackWebOrder", "data", "{\"BSNO\":\"" + bsno + "\",\"ETD\":\"2026-03-01\",\"CNTRTOTAL\":\"2*40HQ\",\"DESTINATION\":\"HAMBURG\",\"REMARK\":\"\"}", "orreason", reason);
+            Assert.True(refused.Contains(Ok), refused);
+            Assert.Equal("CI20150711000005", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+            Assert.Equal(reason, Convert.ToString(WebSession.Scalar("SELECT Remark FROM BookingCargoSpaceStatus WHERE bsno=@p0", bsno)));
+
+            Mail mail = FindMail(email, " 拒绝订舱提醒:From  船期2026-03-01 箱型箱量2*40HQ 目的地HAMBURG");
+            Assert.Contains("audit@calbero.test", mail.Headers["X-MailFrom"]);
+            Assert.Contains("理由如下：<br />" + reason, mail.Body);
+            Assert.Contains("操作人：审核人", mail.Body);
+        }
     }
 }

@@ -869,6 +869,7 @@ namespace CalbeRo.MvcShipping.Controllers
             SmtpClient client = new SmtpClient();
             client.Credentials = new System.Net.NetworkCredential("smtp-user@mail.example", "<SMTP_PASSWORD>");
             client.Host = "smtpcom.263xmail.com";
+            CalbeRo.MvcShipping.DAL.DsSendmail.SendEmail.Relay(client);
             object userState = mail;
             string sBody = "";
             try
@@ -1248,6 +1249,7 @@ namespace CalbeRo.MvcShipping.Controllers
             SmtpClient client = new SmtpClient();
             client.Credentials = new System.Net.NetworkCredential("smtp-user@mail.example", "<SMTP_PASSWORD>");
             client.Host = "smtpcom.263xmail.com";
+            CalbeRo.MvcShipping.DAL.DsSendmail.SendEmail.Relay(client);
             object userState = mail;
             string sBody = "";
             try

@@ -69,20 +69,7 @@ namespace CalbeRo.MvcShipping.DAL.DsSendmail
         public void SetSmtp(string userName, string password, string host, int port, bool enableSsl, MailPriority priority)
         {
             mail.Priority = priority;
-            // A server that the callers name is reached through Web.config's setting "smtp:<host>"
-            // when it has one: "host" or "host:port" of the server that takes that server's mail.
-            string relay = System.Configuration.ConfigurationManager.AppSettings["smtp:" + host];
-            if (!string.IsNullOrEmpty(relay))
-            {
-                int colon = relay.LastIndexOf(':');
-                if (colon > 0)
-                {
-                    port = int.Parse(relay.Substring(colon + 1).Trim());
-                    relay = relay.Substring(0, colon);
-                }
-                host = relay.Trim();
-            }
-            SmtpClient client = new SmtpClient(host, port);
+            SmtpClient client = Relay(new SmtpClient(host, port));
             client.EnableSsl = enableSsl;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
             client.Credentials = new NetworkCredential(userName, password);
@@ -94,6 +81,26 @@ namespace CalbeRo.MvcShipping.DAL.DsSendmail
             {
                 mail.Dispose();
             }
+        }
+
+        /// <summary>
+        /// A server that the callers name is reached through Web.config's setting "smtp:<host>"
+        /// when it has one: "host" or "host:port" of the server that takes that server's mail.
+        /// </summary>
+        public static SmtpClient Relay(SmtpClient client)
+        {
+            string relay = System.Configuration.ConfigurationManager.AppSettings["smtp:" + client.Host];
+            if (!string.IsNullOrEmpty(relay))
+            {
+                int colon = relay.LastIndexOf(':');
+                if (colon > 0)
+                {
+                    client.Port = int.Parse(relay.Substring(colon + 1).Trim());
+                    relay = relay.Substring(0, colon);
+                }
+                client.Host = relay.Trim();
+            }
+            return client;
         }
     }
 }

@@ -1656,6 +1656,7 @@ namespace CalbeRo.MvcShipping.DAL.MsSeaeOrderDAL
 
             sc.Credentials = new System.Net.NetworkCredential("noreply@mailer.example", "SMTP_PASSWORD");
             sc.Host = "smtpcom.263xmail.com";
+            DsSendmail.SendEmail.Relay(sc);
 
             Object userState = msg;
             string s = "";
