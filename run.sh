@@ -5,7 +5,8 @@
 #   ./run.sh test    build, start the same in the background, run the tests, stop everything
 #   ./run.sh stop    stop what a start left running
 # Beside them, the local servers that stand for the outside hosts (README "Local servers"): an SMTP
-# server that keeps each mail in a maildir, and an FTP server that keeps the uploaded EDI files.
+# server that keeps each mail in a maildir, an FTP server that keeps the uploaded EDI files, and
+# the port's web site (stubs/PortSite, the HTTP proxy that Web.config's defaultProxy names).
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
@@ -18,6 +19,7 @@ ftp_port="${FTP_PORT:-2121}"
 ftp_dir="${FTP_DIR:-$top/.run/ftp}"
 ftp_user="${FTP_USER:-edi}"
 ftp_pass="${FTP_PASS:-edi}"
+port_site_port="${PORT_SITE_PORT:-8181}"
 export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass"
 
 build() {
@@ -45,8 +47,11 @@ start_hosts() {
     echo $! > .run/smtp.pid
     nohup /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$ftp_port" -w -d "$ftp_dir" -u "$ftp_user" -P "$ftp_pass" > .run/ftp.log 2>&1 &
     echo $! > .run/ftp.pid
+    nohup /usr/bin/python3 stubs/PortSite/portsite.py "$port_site_port" > .run/portsite.log 2>&1 &
+    echo $! > .run/portsite.pid
     wait_port "$smtp_port" "the SMTP server" .run/smtp.log
     wait_port "$ftp_port" "the FTP server" .run/ftp.log
+    wait_port "$port_site_port" "the port's site" .run/portsite.log
 }
 
 # Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
@@ -69,7 +74,7 @@ start_web() {
 
 stop() {
     if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
-    for s in smtp ftp; do
+    for s in smtp ftp portsite; do
         if [ -f ".run/$s.pid" ]; then kill "$(cat ".run/$s.pid")" 2>/dev/null || true; rm -f ".run/$s.pid"; fi
     done
     bash stubs/SqlServer/db.sh stop || true

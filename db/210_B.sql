@@ -90,3 +90,8 @@ GO
 -- takes the account rates.
 INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000001', 0)
 GO
+
+-- The terminal's cargo query (FeeCodes/QQCTAdapter) enters a bill's containers without their id:
+-- each gets a new one.
+ALTER TABLE [dbo].[op_ctn] ADD CONSTRAINT [DF_op_ctn_CTN_ID] DEFAULT (newid()) FOR [CTN_ID]
+GO

@@ -463,5 +463,19 @@ namespace CalbeRo.Tests
                 + "var newColSortArgs = new Array(\"mblno\",\"vessel\");var newColTypeArgs = new Array(\"ro\",\"ed\");",
                 web.Get("UserSettings/UserGridSource/" + Admin + "gridgroupc.js"));
         }
+        [Fact]
+        public void RepairPageRestoresGoodsModelsSavedAsUnicodeEscapes()
+        {
+            const string url = "Temp/SetUpdateWmsRateFEESCALE.aspx";
+            var web = FromMenu(url);
+            string tag = WebSession.Unique("M"), stockIn = Guid.NewGuid().ToString(), stockOut = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO wms_in (GID, GOODSMODEL) VALUES (@p0, @p1)", stockIn, "\\u578b\\u53f7" + tag);
+            WebSession.Execute("INSERT INTO wms_out_detail (GID, GOODSMODEL) VALUES (@p0, @p1)", stockOut, "\\u89c4\\u683c" + tag);
+            string page = web.Get(url);
+            Assert.Contains("value=\"还原型号\"", page);
+            Assert.Contains("alert('操作成功！')", web.PostBack(url, page, "", Fields("Button2", "还原型号")));
+            Assert.Equal("型号" + tag, Convert.ToString(WebSession.Scalar("SELECT GOODSMODEL FROM wms_in WHERE GID=@p0", stockIn)));
+            Assert.Equal("规格" + tag, Convert.ToString(WebSession.Scalar("SELECT GOODSMODEL FROM wms_out_detail WHERE GID=@p0", stockOut)));
+        }
     }
 }

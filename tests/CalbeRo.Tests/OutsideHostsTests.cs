@@ -379,5 +379,32 @@ namespace CalbeRo.Tests
             Assert.Contains("理由如下：<br />" + reason, mail.Body);
             Assert.Contains("操作人：审核人", mail.Body);
         }
+        [Fact]
+        public void TerminalCargoQueryEntersTheContainersThatThePortSiteHoldsForTheBill()
+        {
+            // the port's site (stubs/PortSite) holds bill QDPORT0001: two containers and their manifest
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("QC"), other = WebSession.Unique("QN");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO) VALUES (@p0, 'QDPORT0001'), (@p1, @p2)", bsno, other, WebSession.Unique("NB"));
+            Assert.Equal("", web.Data("FeeCodes/QQCTAdapter.aspx?BSNO=" + bsno));
+            Assert.Equal("40HC|S1001|500|18000.0000|60.5000|3900.0000|2", Convert.ToString(WebSession.Scalar(
+                "SELECT CTNALL + '|' + SEALNO + '|' + CONVERT(varchar, PKGS) + '|' + CONVERT(varchar, KGS) + '|' + CONVERT(varchar, CBM) + '|' + CONVERT(varchar, TAREWEIGHT) + '|' + CONVERT(varchar, TEU) FROM op_ctn WHERE BSNO=@p0 AND CNTRNO='TGHU1234567'", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO=@p0", bsno)));
+            Assert.Equal("40HC*1 / 20GP*1", Convert.ToString(WebSession.Scalar("SELECT CNTRTOTAL FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal(3, Convert.ToInt32(WebSession.Scalar("SELECT TEU FROM op_seae WHERE BSNO=@p0", bsno)));
+
+            // a bill that the site doesn't hold: nothing is entered
+            Assert.Equal("此单暂无数据！", web.Data("FeeCodes/QQCTAdapter.aspx?BSNO=" + other));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO=@p0", other)));
+        }
+
+        [Fact]
+        public void CustomsReleaseQueryShowsTheReleaseThatThePortSiteHolds()
+        {
+            var web = new WebSession();
+            Assert.Contains("WebSearchEngine/SearchEngineAdapter.aspx", web.LogIn("DEMO", "admin", "123456"));
+            string page = System.Net.WebUtility.HtmlDecode(web.Get("WebSearchEngine/SearchEngineAdapter.aspx"));
+            Assert.Contains("提单号\r\n箱号\r\n船名\r\n航次\r\n放行件数\r\n毛重\r\n放行时间\r\nCOSU6066673580\r\nCBHU1111111\r\nCOSCO ASIA\r\nV01\r\n300\r\n9000\r\n2026-02-08 10:00\r\n</textarea>", page);
+        }
     }
 }
