@@ -986,5 +986,72 @@ namespace CalbeRo.Tests
             Assert.StartsWith("主提单号：" + mblno + "，其中船舶呼号、装货港代码、卸货港代码", web.Data("FeeCodes/NpsesaEDIExportAdapter.aspx?handle=isexport&ishbl=0&ids=" + bsno));
             Assert.Equal("请注意：只能导出同一船名、航次的业务！", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + bsno + "," + other));
         }
+        private static string Hidden(string page, string id)
+        {
+            string input = System.Text.RegularExpressions.Regex.Match(page, "<input[^>]*id=\"" + id + "\"[^>]*>").Value;
+            return System.Text.RegularExpressions.Regex.Match(input, "value=\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void ArrearsModuleGetsItsFieldsAndFeesThenItsTableOnce()
+        {
+            const string url = "ParameterSet/CodeOwefeeModuleSet.aspx";
+            string fee = WebSession.Unique("欠费");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEETYPE) VALUES (@p0, @p1, N'普通')", Guid.NewGuid().ToString(), fee);
+            string page;
+            var web = FromMenu(url, out page);
+            Assert.Contains("<option value=\"mblno\">mblno</option>", page);
+            Assert.Contains("<option value=\"" + fee + "\">" + fee + "</option>", page);
+            Assert.Contains("alert('请先选择模块名！！')", web.PostBack(url, page, "", new Dictionary<string, string> { { "Button5", "保存栏位" } }));
+
+            // a new module: its table's name comes from the rule, the grid offers it to be named
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "imgadd.x", "1" }, { "imgadd.y", "1" } });
+            string module = Hidden(page, "gv_gid"), name = WebSession.Unique("模块");
+            string table = Convert.ToString(WebSession.Scalar("SELECT TABLENAME FROM code_owefee_module WHERE GID=@p0", module));
+            Assert.StartsWith("temp_owefee_module_", table);
+            string row = System.Text.RegularExpressions.Regex.Match(page, "name=\"(gvModule\\$ctl\\d+)\\$rbtSelect\"[^>]*getgvFee\\(&#39;" + module + "&#39;\\)").Groups[1].Value;
+            Assert.NotEqual("", row);
+            page = web.PostBack(url, page, row + "$lbSave", new Dictionary<string, string> { { row + "$txt_MODULENAME", name } });
+            Assert.Equal(name, Convert.ToString(WebSession.Scalar("SELECT MODULENAME FROM code_owefee_module WHERE GID=@p0", module)));
+
+            // its fields: the bill number picked from the business fields, then saved
+            page = web.PostBack(url, page, "btgvfee", new Dictionary<string, string> { { "gv_gid", module } });
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox1", "mblno" }, { "Button2", "加入栏位" } });
+            Assert.Contains("<option value=\"mblno\">mblno</option>", page.Substring(page.IndexOf("id=\"ListBox2\"")));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button5", "保存栏位" } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID=@p0 AND FIELDS='mblno' AND ISFEEFIELD=0", module)));
+
+            // a fee column, and the fee summed into it
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "imgaddfee.x", "1" }, { "imgaddfee.y", "1" } });
+            string column = Hidden(page, "gv_gidfee");
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE GID=@p0 AND LINKGID=@p1 AND ISFEEFIELD=1", column, module)));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox3", fee }, { "Button7", "加入费用" } });
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button10", "保存费用" } });
+            Assert.Equal(fee, Convert.ToString(WebSession.Scalar("SELECT FIELDNAME FROM code_owefee_module_detail_fee WHERE LINKGID=@p0", column)));
+
+            // the module's table, made once
+            Assert.Contains("alert('生成成功！！')", page = web.PostBack(url, page, "", new Dictionary<string, string> { { "btCreate", "生成表" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME=@p0 AND COLUMN_NAME='mblno'", table)));
+            Assert.Contains("alert('已经生成过，不允许重复生成！！')", page = web.PostBack(url, page, "", new Dictionary<string, string> { { "btCreate", "生成表" } }));
+
+            WebSession.Execute("DROP TABLE " + table);
+            web.PostBack(url, page, row + "$lbDelete", new Dictionary<string, string>());
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID=@p0", module)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module WHERE GID=@p0", module)));
+        }
+        [Fact]
+        public void CurrencyListShowsTheCurrenciesWithWhoEnteredThemAndRefusesADetailOfNoNumber()
+        {
+            const string url = "FeeCodes/CurrencyList.aspx";
+            string code = WebSession.Unique("K", 6), name = WebSession.Unique("币");
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, CREATEUSER) VALUES (@p0, @p1, @p2, 'Test', 6.5, 'U0000000-0000-0000-0000-000000000001')",
+                gid, code, name);
+            string page;
+            var web = FromMenu(url, out page);
+            // the row, whose double click opens its detail with the name of who entered it
+            Assert.Matches("openLink\\(&#39;" + gid + "&#39;,&#39;admin&#39;\\)[^>]*>\\s*<td>.*?</td><td>" + code + "</td><td>" + name + "</td><td>Test</td><td>6.5000</td>", page);
+            Assert.Equal("error", web.Data(url + "?getinfo=1&id=x"));
+        }
     }
 }
