@@ -5,8 +5,9 @@
 #   ./run.sh test    build, start the same in the background, run the tests, stop everything
 #   ./run.sh stop    stop what a start left running
 # Beside them, the local servers that stand for the outside hosts (README "Local servers"): an SMTP
-# server that keeps each mail in a maildir, an FTP server that keeps the uploaded EDI files, and
-# the port's web site (stubs/PortSite, the HTTP proxy that Web.config's defaultProxy names).
+# server that keeps each mail in a maildir, an FTP server that keeps the uploaded EDI files, the
+# port's web site (stubs/PortSite, the HTTP proxy that Web.config's defaultProxy names) and EF's
+# web interface (stubs/EfWebPost, keeping each posted EDI message in EF_DIR).
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
@@ -20,7 +21,9 @@ ftp_dir="${FTP_DIR:-$top/.run/ftp}"
 ftp_user="${FTP_USER:-edi}"
 ftp_pass="${FTP_PASS:-edi}"
 port_site_port="${PORT_SITE_PORT:-8181}"
-export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass"
+ef_post_port="${EF_POST_PORT:-2180}"
+ef_dir="${EF_DIR:-$top/.run/efpost}"
+export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass" EF_DIR="$ef_dir"
 
 build() {
     dotnet build src/CalbeRo.csproj -nologo -v q -clp:NoSummary
@@ -49,9 +52,12 @@ start_hosts() {
     echo $! > .run/ftp.pid
     nohup /usr/bin/python3 stubs/PortSite/portsite.py "$port_site_port" > .run/portsite.log 2>&1 &
     echo $! > .run/portsite.pid
+    nohup /usr/bin/python3 stubs/EfWebPost/efpost.py "$ef_post_port" "$ef_dir" > .run/efpost.log 2>&1 &
+    echo $! > .run/efpost.pid
     wait_port "$smtp_port" "the SMTP server" .run/smtp.log
     wait_port "$ftp_port" "the FTP server" .run/ftp.log
     wait_port "$port_site_port" "the port's site" .run/portsite.log
+    wait_port "$ef_post_port" "EF's web interface" .run/efpost.log
 }
 
 # Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
@@ -74,7 +80,7 @@ start_web() {
 
 stop() {
     if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
-    for s in smtp ftp portsite; do
+    for s in smtp ftp portsite efpost; do
         if [ -f ".run/$s.pid" ]; then kill "$(cat ".run/$s.pid")" 2>/dev/null || true; rm -f ".run/$s.pid"; fi
     done
     bash stubs/SqlServer/db.sh stop || true

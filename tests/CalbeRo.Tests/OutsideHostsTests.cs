@@ -25,6 +25,7 @@ namespace CalbeRo.Tests
         static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
         static readonly string FtpUser = Environment.GetEnvironmentVariable("FTP_USER") ?? "edi";
         static readonly string FtpPass = Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi";
+        static readonly string EfDir = Environment.GetEnvironmentVariable("EF_DIR") ?? Path.Combine(Top, ".run", "efpost");
 
         private static Dictionary<string, string> Fields(params string[] pairs)
         {
@@ -405,6 +406,57 @@ namespace CalbeRo.Tests
             Assert.Contains("WebSearchEngine/SearchEngineAdapter.aspx", web.LogIn("DEMO", "admin", "123456"));
             string page = System.Net.WebUtility.HtmlDecode(web.Get("WebSearchEngine/SearchEngineAdapter.aspx"));
             Assert.Contains("提单号\r\n箱号\r\n船名\r\n航次\r\n放行件数\r\n毛重\r\n放行时间\r\nCOSU6066673580\r\nCBHU1111111\r\nCOSCO ASIA\r\nV01\r\n300\r\n9000\r\n2026-02-08 10:00\r\n</textarea>", page);
+        }
+        [Fact]
+        public void AfrFilingIsPostedToTheEfInterfaceOfTheSettings()
+        {
+            // the company's EFAFR settings, saved through their screen (one a company)
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME='EFAFR' AND CORPID=@p0", Company);
+            string gid = Guid.NewGuid().ToString(), user = WebSession.Unique("ef").ToLowerInvariant();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"EDINAME\":\"EFAFR\",\"USERNAME\":\"" + user
+                + "\",\"SENDCODE\":\"SNDCODE\",\"SENDCOMPANYCODE\":\"CALB\",\"SENDSUBCOMPANYCODE\":\"QD\",\"RECEIVECODE\":\"EFJP\"}"));
+
+            // a manifest of a sea export bill, entered on the EDI screen
+            var edi = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string bsno = WebSession.Unique("AF", 20), mfno = WebSession.Unique("MF", 20), mblno = WebSession.Unique("AM"), ctn = WebSession.Unique("40", 8);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '40', '45G1')", ctn);
+            string bill = edi.Web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2026-06-10\",\"ACCDATE\":\"2026-06\"}" },
+                { "data2", "{\"VESSEL\":\"EVER GIVEN\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } });
+            Assert.True(bill.Contains(Ok), bill);
+            string saved = edi.Call("Save", "opstatus", "add",
+                "data", "{\"MFNO\":\"" + mfno + "\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mblno + "\",\"HBLNO\":\"\",\"PACKINGTYPE\":\"\",\"ETD\":\"2026-06-10\"}",
+                "data2", "{\"VESSEL\":\"EVER GIVEN\",\"VOYNO\":\"E01\",\"PORTLOADID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTDISCHARGEID\":\"JPTYO\",\"PORTDISCHARGE\":\"TOKYO\","
+                    + "\"SHIPPERNAME\":\"SHIPPER CO\",\"SHIPPERCOUNTRY\":\"CN\",\"CONSIGNEENAME\":\"CONSIGNEE KK\",\"CONSIGNEECOUNTRY\":\"JP\",\"CONSIGNEECITY\":\"TOKYO\",\"NOTIFYPARTYNAME\":\"SAME AS CONSIGNEE\","
+                    + "\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\",\"PKGS\":10,\"KINDPKGS\":\"CARTONS\",\"KGS\":1000,\"CBM\":5}",
+                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"MFNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"EGHU1234567\",\"SEALNO\":\"EF1\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5,\"GOODVALUE\":0,\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\"}]", "cargobody", "[]");
+            Assert.True(saved.Contains(Ok), saved);
+
+            // sent from the screen with the manifest as its list gives it
+            string row = saved.Substring(saved.IndexOf("\"Data\": ") + 8);
+            for (int depth = 0, i = 0; i < row.Length; i++)
+            {
+                depth += row[i] == '{' ? 1 : row[i] == '}' ? -1 : 0;
+                if (depth == 0) { row = row.Substring(0, i + 1); break; }
+            }
+            string sent = edi.Call("AFREFWEBSend", "headData", "[" + row + "]", "mblno", mblno);
+            Assert.True(sent.Contains(Ok), sent);
+
+            // the EF interface kept the message it was posted, under the settings' user
+            string file = Directory.GetFiles(EfDir, "*-" + user.ToUpperInvariant() + ".xml").Single();
+            string xml = File.ReadAllText(file);
+            Assert.Contains("<MessageType>EFAFR</MessageType>", xml);
+            Assert.Contains("<SenderCompanyCode>CALB</SenderCompanyCode>", xml);
+            Assert.Contains("<MasterBillNo>" + mblno + "</MasterBillNo>", xml);
+            Assert.Contains("EGHU1234567", xml);
+            Assert.Equal("已发送", Convert.ToString(WebSession.Scalar("SELECT EDISTATUS FROM op_seae_edi WHERE MFNO=@p0", mfno)));
+
+            // a filing without the consignee's city is refused before it is posted
+            string refused = edi.Call("AFREFWEBSend", "headData", "[" + row.Replace("\"CONSIGNEECITY\": \"TOKYO\"", "\"CONSIGNEECITY\": \"\"") + "]", "mblno", mblno);
+            Assert.Contains("收货人城市不能为空", refused);
+            Assert.Single(Directory.GetFiles(EfDir, "*-" + user.ToUpperInvariant() + ".xml"));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
         }
     }
 }
