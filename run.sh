@@ -6,8 +6,9 @@
 #   ./run.sh stop    stop what a start left running
 # Beside them, the local servers that stand for the outside hosts (README "Local servers"): an SMTP
 # server that keeps each mail in a maildir, an FTP server that keeps the uploaded EDI files, the
-# port's web site (stubs/PortSite, the HTTP proxy that Web.config's defaultProxy names) and EF's
-# web interface (stubs/EfWebPost, keeping each posted EDI message in EF_DIR).
+# outside web hosts (stubs/OutsideWeb: the port's site and the trading system's web service, as
+# the HTTP proxy that Web.config's defaultProxy names) and EF's web interface (stubs/EfWebPost,
+# keeping each posted EDI message in EF_DIR).
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
@@ -20,7 +21,7 @@ ftp_port="${FTP_PORT:-2121}"
 ftp_dir="${FTP_DIR:-$top/.run/ftp}"
 ftp_user="${FTP_USER:-edi}"
 ftp_pass="${FTP_PASS:-edi}"
-port_site_port="${PORT_SITE_PORT:-8181}"
+outside_web_port="${OUTSIDE_WEB_PORT:-8181}"
 ef_post_port="${EF_POST_PORT:-2180}"
 ef_dir="${EF_DIR:-$top/.run/efpost}"
 export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass" EF_DIR="$ef_dir"
@@ -50,13 +51,13 @@ start_hosts() {
     echo $! > .run/smtp.pid
     nohup /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$ftp_port" -w -d "$ftp_dir" -u "$ftp_user" -P "$ftp_pass" > .run/ftp.log 2>&1 &
     echo $! > .run/ftp.pid
-    nohup /usr/bin/python3 stubs/PortSite/portsite.py "$port_site_port" > .run/portsite.log 2>&1 &
-    echo $! > .run/portsite.pid
+    nohup /usr/bin/python3 stubs/OutsideWeb/outsideweb.py "$outside_web_port" .run/outsideweb-requests.log > .run/outsideweb.log 2>&1 &
+    echo $! > .run/outsideweb.pid
     nohup /usr/bin/python3 stubs/EfWebPost/efpost.py "$ef_post_port" "$ef_dir" > .run/efpost.log 2>&1 &
     echo $! > .run/efpost.pid
     wait_port "$smtp_port" "the SMTP server" .run/smtp.log
     wait_port "$ftp_port" "the FTP server" .run/ftp.log
-    wait_port "$port_site_port" "the port's site" .run/portsite.log
+    wait_port "$outside_web_port" "the outside web hosts" .run/outsideweb.log
     wait_port "$ef_post_port" "EF's web interface" .run/efpost.log
 }
 
@@ -80,7 +81,7 @@ start_web() {
 
 stop() {
     if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
-    for s in smtp ftp portsite efpost; do
+    for s in smtp ftp outsideweb efpost; do
         if [ -f ".run/$s.pid" ]; then kill "$(cat ".run/$s.pid")" 2>/dev/null || true; rm -f ".run/$s.pid"; fi
     done
     bash stubs/SqlServer/db.sh stop || true

@@ -27,3 +27,11 @@ CREATE TABLE [dbo].[login] (
     [companyID] varchar(36) NULL
 )
 GO
+
+-- The import documents screen (Import/GARTADOR), whose SendXML takes the documents, fees, cargo and
+-- import orders that the trading system's web service (PrineTix.asmx) holds for the company, on the
+-- menu beside the trade contracts (029_menu_r3.sql).
+INSERT INTO sys_module (GID, NAME, DESCRIPTION, MODULEURL, SORT, STATE, PARENTID, TYPE) VALUES ('O0000000-0000-0000-0045-000000000003', 'GARTADORO', N'进口单证', '~/Import/GARTADOR/Index', 20, 0, 'R3000000-0000-0000-0029-000000000000', 0)
+INSERT INTO [action] (GID, NAME, DESCRIPTION, MODULEID) VALUES ('OA000000-0000-0000-0045-000000000003', 'GARTADORO', N'进口单证', 'O0000000-0000-0000-0045-000000000003')
+INSERT INTO user_action (ACTIONID, USERID) SELECT GID, 'U0000000-0000-0000-0000-000000000001' FROM [action] WHERE GID = 'OA000000-0000-0000-0045-000000000003' AND GID NOT IN (SELECT ACTIONID FROM user_action)
+GO

@@ -42,7 +42,7 @@ namespace InvokeWebService
                 cplist.GenerateExecutable = false;
                 cplist.GenerateInMemory = true;
                 cplist.ReferencedAssemblies.Add("System.dll");
-                cplist.ReferencedAssemblies.Add("System.XML.dll");
+                cplist.ReferencedAssemblies.Add("System.Xml.dll");
                 cplist.ReferencedAssemblies.Add("System.Web.Services.dll");
                 cplist.ReferencedAssemblies.Add("System.Data.dll");
 

@@ -25,6 +25,7 @@ namespace CalbeRo.Tests
         static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
         static readonly string FtpUser = Environment.GetEnvironmentVariable("FTP_USER") ?? "edi";
         static readonly string FtpPass = Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi";
+        static readonly string OutsideWebLog = Path.Combine(Top, ".run", "outsideweb-requests.log");
         static readonly string EfDir = Environment.GetEnvironmentVariable("EF_DIR") ?? Path.Combine(Top, ".run", "efpost");
 
         private static Dictionary<string, string> Fields(params string[] pairs)
@@ -457,6 +458,23 @@ namespace CalbeRo.Tests
             Assert.Contains("收货人城市不能为空", refused);
             Assert.Single(Directory.GetFiles(EfDir, "*-" + user.ToUpperInvariant() + ".xml"));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+        }
+        [Fact]
+        public void ImportDocumentsAndFeesAreTakenFromTheTradingSystemsWebService()
+        {
+            // the trading system's web service (stubs/OutsideWeb's PrineTix.asmx) holds a document and a fee for the company
+            var job = new MvcJob("Import/GARTADOR");
+            WebSession.Execute("DELETE FROM Receipt_Doc_public WHERE GID='PT-DOC-0001'");
+            WebSession.Execute("DELETE FROM ch_fee_public WHERE GID='PT-FEE-0001'");
+            string mark = WebSession.Unique("2026-"), condition = "ETD>='" + mark + "'";
+            Assert.Contains("\"success\": true", job.Call("SendXML", "condition", condition));
+
+            Assert.Equal("提单|PTC20260001|/doc/PTC20260001/bl.pdf", Convert.ToString(WebSession.Scalar("SELECT RECEIPTTYPE + '|' + BSNO + '|' + URL FROM Receipt_Doc_public WHERE GID='PT-DOC-0001'")));
+            Assert.Equal("青岛贸易有限公司|代理费|RMB", Convert.ToString(WebSession.Scalar("SELECT CUSTOMERNAME + '|' + FEENAME + '|' + CURRENCY FROM ch_fee_public WHERE GID='PT-FEE-0001' AND AMOUNT=1000 AND UNITPRICE=500")));
+            // each method was asked with the company's name and the screen's condition
+            string[] asked = File.ReadAllLines(OutsideWebLog).Where(l => l.Contains("<condition>ETD&gt;='" + mark + "'</condition>")).ToArray();
+            foreach (string method in new[] { "ReceiveDoc_direct", "ReceiveFee_direct", "ReceiveCargo_direct", "ReceiveImportInfo_direct" })
+                Assert.Contains(asked, l => l.Contains("<" + method + " ") && l.Contains("<companyname>演示公司</companyname>"));
         }
     }
 }

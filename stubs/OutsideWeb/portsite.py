@@ -1,24 +1,14 @@
-#!/usr/bin/env python3
-"""Stand-in for the port's web site (www.qingdaoport.net), which these machines can't reach.
-
-The program reads two pages of it and parses their table cells line by line (gb2312, CRLF lines,
-one <td> a line): FeeCodes/QQCTAdapter.aspx the terminal's cargo query of a bill
+"""The port's web site (www.qingdaoport.net), for outsideweb.py: the two pages that the program reads
+and parses by their table cells line by line (gb2312, CRLF lines, one <td> a line).
+FeeCodes/QQCTAdapter.aspx asks the terminal's cargo query of a bill
 (/ywzx/qqct/dpcx/cargoDya.jsp?tdh=<bill>: the terminal's containers, then the export manifest) and
 WebSearchEngine/SearchEngineAdapter.aspx the customs release query (/ywzx/qqct/dpcx/hgfx.jsp?val=).
-This server answers them from its own small data (data.json beside it) in that form, and "暂无数据"
-for a bill it doesn't hold. The code names the site's address itself: it reaches this server as
-its HTTP proxy, through Web.config's system.net/defaultProxy (127.0.0.1:PORT_SITE_PORT).
-
-    python3 portsite.py [port]      (default: PORT_SITE_PORT, else 8181; listens on 127.0.0.1)
+They are answered from portsite.json, with "暂无数据" for a bill it doesn't hold.
 """
 import json
 import os
-import sys
-from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
-from urllib.parse import urlsplit, parse_qs
 
-HOST = "www.qingdaoport.net"
-DATA = json.load(open(os.path.join(os.path.dirname(os.path.abspath(__file__)), "data.json"), encoding="utf-8"))
+DATA = json.load(open(os.path.join(os.path.dirname(os.path.abspath(__file__)), "portsite.json"), encoding="utf-8"))
 
 
 def cells(values, head='<td align="center">'):
@@ -64,28 +54,11 @@ def customs(bill):
     return page("海关放行", lines + ["</table>"])
 
 
-class Handler(BaseHTTPRequestHandler):
-    def do_GET(self):
-        url = urlsplit(self.path)   # a proxy's request names the whole address
-        host = (url.hostname or self.headers.get("Host", "").split(":")[0]).lower()
-        query = parse_qs(url.query)
-        if host != HOST:
-            return self.answer(502, ["no such host here: " + host])
-        if url.path == "/ywzx/qqct/dpcx/cargoDya.jsp":
-            return self.answer(200, cargo(query.get("tdh", [""])[0].strip()))
-        if url.path == "/ywzx/qqct/dpcx/hgfx.jsp":
-            return self.answer(200, customs(query.get("val", [""])[0].strip()))
-        return self.answer(404, ["not found: " + url.path])
-
-    def answer(self, status, lines):
-        body = "\r\n".join(lines).encode("gb2312")
-        self.send_response(status)
-        self.send_header("Content-Type", "text/html; charset=gb2312")
-        self.send_header("Content-Length", str(len(body)))
-        self.end_headers()
-        self.wfile.write(body)
-
-
-if __name__ == "__main__":
-    port = int(sys.argv[1] if len(sys.argv) > 1 else os.environ.get("PORT_SITE_PORT", "8181"))
-    ThreadingHTTPServer(("127.0.0.1", port), Handler).serve_forever()
+def answer(method, path, query, body, headers):
+    if path == "/ywzx/qqct/dpcx/cargoDya.jsp":
+        lines = cargo(query.get("tdh", [""])[0].strip())
+    elif path == "/ywzx/qqct/dpcx/hgfx.jsp":
+        lines = customs(query.get("val", [""])[0].strip())
+    else:
+        return 404, "text/plain; charset=utf-8", ("not found: " + path).encode("utf-8")
+    return 200, "text/html; charset=gb2312", "\r\n".join(lines).encode("gb2312")
