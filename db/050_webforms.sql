@@ -1696,32 +1696,29 @@ CREATE TABLE [dbo].[workflow_condition] (
 )
 GO
 
+-- A workflow's log, one row an audit step done: its 20 columns in the order that the reject's
+-- permission check (WorkFlowDAL.DeleteWorkFlowDo) unions it with (the row's id first).
 CREATE TABLE [dbo].[workflow_do] (
-    [AMOUNTRMB] decimal(18,4) NULL,
-    [AMOUNTUSD] decimal(18,4) NULL,
-    [APPLICANT] nvarchar(200) NULL,
-    [APPLYTIME] datetime NULL,
-    [AUDITOR] nvarchar(200) NULL,
-    [AUDITTIME] datetime NULL,
+    [GID] varchar(36) NULL,
+    [WORKFLOWID] nvarchar(200) NULL,
+    [STEPID] nvarchar(200) NULL,
     [BILLNO] nvarchar(200) NULL,
-    [BILLSTATUS] nvarchar(200) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [DELETEOPERATOR] nvarchar(200) NULL,
-    [DELETESTEP] nvarchar(200) NULL,
-    [DELETESTEPNO] int NULL,
-    [DOQUERYSQL] nvarchar(max) NULL,
     [FEEID] nvarchar(200) NULL,
     [FEESTATUS] int NULL,
-    [GID] varchar(36) NULL,
-    [groupid] int NULL,
-    [ISALLFINISH] bit NULL DEFAULT (0),
-    [ISDELETE] bit NULL DEFAULT (0),
-    [ISFINISH] bit NULL DEFAULT (0),
-    [REMARK] nvarchar(max) NULL,
-    [STEPID] nvarchar(200) NULL,
+    [DOQUERYSQL] nvarchar(max) NULL,
+    [AUDITOR] nvarchar(200) NULL,
+    [AUDITTIME] datetime NULL,
     [STEPNO] int NULL,
-    [WORKFLOWID] nvarchar(200) NULL
+    [ISFINISH] bit NULL DEFAULT (0),
+    [APPLICANT] nvarchar(200) NULL,
+    [ISDELETE] bit NULL DEFAULT (0),
+    [DELETESTEP] nvarchar(200) NULL,
+    [DELETEOPERATOR] nvarchar(200) NULL,
+    [DELETESTEPNO] int NULL,
+    [ISALLFINISH] bit NULL DEFAULT (0),
+    [groupid] int NULL,
+    [REMARK] nvarchar(max) NULL
 )
 GO
 

@@ -95,3 +95,11 @@ GO
 -- each gets a new one.
 ALTER TABLE [dbo].[op_ctn] ADD CONSTRAINT [DF_op_ctn_CTN_ID] DEFAULT (newid()) FOR [CTN_ID]
 GO
+
+-- The bill of lading template settings (TSysTemplateSet) list the sea export bill's columns with
+-- their descriptions: those of the fields that a template prints.
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'主提单号', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'MBLNO'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'分提单号', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'HBLNO'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'船名', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'VESSEL'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'唛头 (提单上的标记)', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'MARKS'
+GO

@@ -1053,5 +1053,30 @@ namespace CalbeRo.Tests
             Assert.Matches("openLink\\(&#39;" + gid + "&#39;,&#39;admin&#39;\\)[^>]*>\\s*<td>.*?</td><td>" + code + "</td><td>" + name + "</td><td>Test</td><td>6.5000</td>", page);
             Assert.Equal("error", web.Data(url + "?getinfo=1&id=x"));
         }
+        [Fact]
+        public void BillTemplateSettingsListTheBillsFieldsAndAreSavedForTheChosenTemplate()
+        {
+            const string url = "ParameterSet/TSysTemplateSet.aspx";
+            string page;
+            var web = FromMenu(url, out page);
+            Assert.Contains("<option value=\"1\">标准提单</option>", page);
+            // the bill's columns with their descriptions (the first word of each)
+            Assert.Contains("<option value=\"mblno\">mblno | 主提单号</option>", page);
+            Assert.Contains("<option value=\"marks\">marks | 唛头</option>", page);
+            Assert.Contains("<option value=\"bsno\">bsno | -</option>", page);
+            Assert.Contains("alert('请先选择要设置的提单模板！')", web.PostBack(url, page, "", new Dictionary<string, string> { { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+
+            string marks = WebSession.Unique("MARKS"), description = WebSession.Unique("DESC");
+            page = web.PostBack(url, page, "ListBox1", new Dictionary<string, string> { { "ListBox1", "1" } });
+            Assert.Contains("alert('成功提交！')", web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox1", "1" }, { "TextBox1", "3" }, { "TextBox2", "2" },
+                { "TextBox3", marks }, { "TextBox4", description }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_Template_set WHERE TEMPLATEID='1'")));
+            Assert.Equal(marks + "|" + description + "|3|2", Convert.ToString(WebSession.Scalar("SELECT MARKS_SET + '|' + DESCRIPTION_SETS + '|' + KGS_DIGITAL + '|' + CBM_DIGITAL FROM sys_Template_set WHERE TEMPLATEID='1'")));
+
+            // chosen again, the template shows its settings
+            page = web.PostBack(url, web.Get(url), "ListBox1", new Dictionary<string, string> { { "ListBox1", "1" } });
+            Assert.Contains("value=\"" + marks + "\"", page);
+            Assert.Contains("value=\"" + description + "\"", page);
+        }
     }
 }

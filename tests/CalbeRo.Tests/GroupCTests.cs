@@ -477,5 +477,27 @@ namespace CalbeRo.Tests
             Assert.Equal("型号" + tag, Convert.ToString(WebSession.Scalar("SELECT GOODSMODEL FROM wms_in WHERE GID=@p0", stockIn)));
             Assert.Equal("规格" + tag, Convert.ToString(WebSession.Scalar("SELECT GOODSMODEL FROM wms_out_detail WHERE GID=@p0", stockOut)));
         }
+        [Fact]
+        public void RejectedBillGoesBackToTheStartOfItsFlowAndItsAuditIsLoggedAsRejected()
+        {
+            var web = WebSession.Admin();
+            int type = new Random().Next(1000, 1000000000); string flow = Guid.NewGuid().ToString(), bill = Guid.NewGuid().ToString(), second = NewUser("财务");
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = 'JieKuanAudit'");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, 'JieKuanAudit', N'借款审核', @p1)", Guid.NewGuid().ToString(), type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, N'借款', N'借款流程', @p1, 1)", flow, type);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 's1', 1, 1, @p1, '2', 0, @p2, N'部门', '/OA/Jiekuan2/Index')", Guid.NewGuid().ToString(), Admin, flow);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 's2', 2, 2, @p1, '0', 1, @p2, N'财务', '/OA/Jiekuan2/Index')", Guid.NewGuid().ToString(), second, flow);
+            string list = "[{\"GID\":\"" + bill + "\",\"JKTYPE\":\"1\"}]";
+            Assert.Contains("提交审核成功", web.Post("OA/Jiekuan2/SubmitAuditNew", Fields("JieKuan2List", list)));
+            Assert.Contains("审核成功", web.Post("OA/Jiekuan2/Audit", Fields("JieKuan2List", list)));
+
+            // the department's auditor takes it back: the bill starts its flow again (the loan's reject
+            // passes the workflow no reason, so an empty one is added to its reasons)
+            string reason = WebSession.Unique("金额不符");
+            string back = web.Post("OA/Jiekuan2/AuditBack", Fields("JieKuan2List", list, "reasean", reason));
+            Assert.True(back.Contains("驳回提交成功"), back);
+            Assert.Equal("0,0,;", WebSession.Scalar("SELECT CAST(currentid AS varchar(9)) + ',' + CAST(FINISHED AS varchar(9)) + ',' + reason FROM workflow_using WHERE BSNO = @p0", bill));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete = 1 AND auditor = @p1 AND deletestep = '1'", bill, Admin)));
+        }
     }
 }
