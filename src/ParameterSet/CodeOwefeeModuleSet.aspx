@@ -46,8 +46,8 @@
         <label for="ListBox3">费用名称</label> <asp:ListBox ID="ListBox3" runat="server" />
         <input type="hidden" id="gv_gid" runat="server" />
         <input type="hidden" id="gv_gidfee" runat="server" />
-        <asp:LinkButton ID="btgvfee" runat="server" OnClick="btgvfee_Click" Text="gvfee" />
-        <asp:LinkButton ID="btgvDetailFee" runat="server" OnClick="btgvDetailFee_Click" Text="gvDetailFee" />
+        <asp:LinkButton ID="btgvfee" runat="server" OnClick="btgvfee_Click" Text="载入模块栏位" />
+        <asp:LinkButton ID="btgvDetailFee" runat="server" OnClick="btgvDetailFee_Click" Text="载入栏位费用" />
         <input type="hidden" id="Hidden0" runat="server" />
         <input type="hidden" id="Hidden1" runat="server" />
     </form>
