@@ -5,7 +5,10 @@
 #   ./run.sh test    build, start the same in the background, run the tests, stop everything
 #   ./run.sh stop    stop what a start left running
 # Beside them, the local servers that stand for the outside hosts (README "Local servers"): an SMTP
-# server that keeps each mail in a maildir, and an FTP server that keeps the uploaded EDI files.
+# server that keeps each mail in a maildir, an FTP server that keeps the uploaded EDI files, the
+# outside web hosts (stubs/OutsideWeb: the port's site and the trading system's web service, as
+# the HTTP proxy that Web.config's defaultProxy names) and EF's web interface (stubs/EfWebPost,
+# keeping each posted EDI message in EF_DIR).
 set -euo pipefail
 cd "$(dirname "$0")"
 top=$(pwd)
@@ -18,7 +21,10 @@ ftp_port="${FTP_PORT:-2121}"
 ftp_dir="${FTP_DIR:-$top/.run/ftp}"
 ftp_user="${FTP_USER:-edi}"
 ftp_pass="${FTP_PASS:-edi}"
-export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass"
+outside_web_port="${OUTSIDE_WEB_PORT:-8181}"
+ef_post_port="${EF_POST_PORT:-2180}"
+ef_dir="${EF_DIR:-$top/.run/efpost}"
+export SMTP_PORT="$smtp_port" MAIL_DIR="$mail_dir" FTP_PORT="$ftp_port" FTP_DIR="$ftp_dir" FTP_USER="$ftp_user" FTP_PASS="$ftp_pass" EF_DIR="$ef_dir"
 
 build() {
     dotnet build src/CalbeRo.csproj -nologo -v q -clp:NoSummary
@@ -45,8 +51,14 @@ start_hosts() {
     echo $! > .run/smtp.pid
     nohup /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$ftp_port" -w -d "$ftp_dir" -u "$ftp_user" -P "$ftp_pass" > .run/ftp.log 2>&1 &
     echo $! > .run/ftp.pid
+    nohup /usr/bin/python3 stubs/OutsideWeb/outsideweb.py "$outside_web_port" .run/outsideweb-requests.log > .run/outsideweb.log 2>&1 &
+    echo $! > .run/outsideweb.pid
+    nohup /usr/bin/python3 stubs/EfWebPost/efpost.py "$ef_post_port" "$ef_dir" > .run/efpost.log 2>&1 &
+    echo $! > .run/efpost.pid
     wait_port "$smtp_port" "the SMTP server" .run/smtp.log
     wait_port "$ftp_port" "the FTP server" .run/ftp.log
+    wait_port "$outside_web_port" "the outside web hosts" .run/outsideweb.log
+    wait_port "$ef_post_port" "EF's web interface" .run/efpost.log
 }
 
 # Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
@@ -69,7 +81,7 @@ start_web() {
 
 stop() {
     if [ -f .run/xsp4.pid ]; then kill "$(cat .run/xsp4.pid)" 2>/dev/null || true; rm -f .run/xsp4.pid; fi
-    for s in smtp ftp; do
+    for s in smtp ftp outsideweb efpost; do
         if [ -f ".run/$s.pid" ]; then kill "$(cat ".run/$s.pid")" 2>/dev/null || true; rm -f ".run/$s.pid"; fi
     done
     bash stubs/SqlServer/db.sh stop || true

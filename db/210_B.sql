@@ -90,3 +90,16 @@ GO
 -- takes the account rates.
 INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000001', 0)
 GO
+
+-- The terminal's cargo query (FeeCodes/QQCTAdapter) enters a bill's containers without their id:
+-- each gets a new one.
+ALTER TABLE [dbo].[op_ctn] ADD CONSTRAINT [DF_op_ctn_CTN_ID] DEFAULT (newid()) FOR [CTN_ID]
+GO
+
+-- The bill of lading template settings (TSysTemplateSet) list the sea export bill's columns with
+-- their descriptions: those of the fields that a template prints.
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'主提单号', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'MBLNO'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'分提单号', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'HBLNO'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'船名', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'VESSEL'
+EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'唛头 (提单上的标记)', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'MARKS'
+GO

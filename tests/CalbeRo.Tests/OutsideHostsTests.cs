@@ -25,6 +25,8 @@ namespace CalbeRo.Tests
         static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
         static readonly string FtpUser = Environment.GetEnvironmentVariable("FTP_USER") ?? "edi";
         static readonly string FtpPass = Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi";
+        static readonly string OutsideWebLog = Path.Combine(Top, ".run", "outsideweb-requests.log");
+        static readonly string EfDir = Environment.GetEnvironmentVariable("EF_DIR") ?? Path.Combine(Top, ".run", "efpost");
 
         private static Dictionary<string, string> Fields(params string[] pairs)
         {
@@ -314,6 +316,165 @@ namespace CalbeRo.Tests
             Assert.Equal(2, parts.Count);
             Assert.Contains("备注：" + remark, parts[0]);
             Assert.Contains(hblno, parts[1]);
+        }
+        /// <summary>A customer with a contact who has a mail address (the quotation mails go to it).</summary>
+        private static string ClientWithContact(string name, string contact, string email)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, CORPID, ISSTOP) VALUES (@p0, @p1, @p1, @p1, @p2, 0)", gid, name, Company);
+            WebSession.Execute("INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, EMAIL) VALUES (@p0, @p1, @p2, @p3)", Guid.NewGuid().ToString(), gid, contact, email);
+            return gid;
+        }
+
+        [Fact]
+        public void QuotationInquiryAndOfferAreMailedToTheCustomersContactThroughTheLocalServer()
+        {
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("询价客户"), email = WebSession.Unique("q").ToLowerInvariant() + "@client.test";
+            string client = ClientWithContact(name, "赵六", email);
+            string head = "\"BLTYPE\":\"整箱\",\"BLSTATUS\":\"0\",\"CLIENTGID\":\"" + client + "\",\"SHORTNAME\":\"" + name + "\",\"CONTACTNAME\":\"赵六\",\"PORTLOAD\":\"CNTAO\",\"PORTDISCHARGE\":\"USLAX\",\"ETD\":\"\",\"ETA\":\"\",\"REMARK\":\"\","
+                + "\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNITPRICE\":120}]",
+                "CARRIERBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\"}]");
+            Assert.Contains(Ok, saved);
+            string gid = Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+
+            // the inquiry: the form's head as entered, and as the list shows it (the ports' names)
+            string sent = job.Call("SendMailXJ", "data", "{\"GID\":\"" + gid + "\"," + head + "}", "data2", "{\"GID\":\"" + gid + "\"," + head.Replace("\"PORTLOAD\":\"CNTAO\"", "\"PORTLOAD_REF\":\"QINGDAO\"").Replace("\"PORTDISCHARGE\":\"USLAX\"", "\"PORTDISCHARGE_REF\":\"LOS ANGELES\"") + "}", "URLID", gid);
+            Assert.True(sent.Contains(Ok), sent);
+            Mail inquiry = FindMail(email, " 询价:From 演示公司 装货港QINGDAO 卸货港LOS ANGELES");
+            Assert.Contains("admin@demo.example", inquiry.Headers["X-MailFrom"]);
+            Assert.Contains("index.aspx?" + gid, inquiry.Body);
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM CRM_QUOTATION WHERE GID=@p0", gid)));
+
+            // the offer: the saved quotation, each carrier with its fees
+            sent = job.Call("SendMailBJ", "data", "{\"GID\":\"" + gid + "\"}");
+            Assert.True(sent.Contains(Ok), sent);
+            Mail offer = FindMail(email, " 报价:From 演示公司 装货港CNTAO 卸货港USLAX");
+            Assert.Contains("船公司:COSCO", offer.Body);
+            Assert.Contains("海运费:120*1&nbsp;=&nbsp;＄120", offer.Body);
+            Assert.Contains("20GP*1", offer.Body);
+
+            // a quotation of no contact is not sent
+            Assert.Contains("没有设定联系人", job.Call("SendMailXJ", "data", "{\"GID\":\"" + gid + "\",\"CONTACTNAME\":\"\"}", "data2", "{\"GID\":\"" + gid + "\"}", "URLID", gid));
+        }
+
+        [Fact]
+        public void RefusedWebBookingIsMailedBackToWhoEnteredItThroughTheLocalServer()
+        {
+            // a booking entered on the web booking site by a customer's user, for the forwarder's auditor
+            string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString(), bsno = WebSession.Unique("WB", 20);
+            string email = WebSession.Unique("w").ToLowerInvariant() + "@client.test";
+            WebSession.Execute("INSERT INTO userinfo (userid, username, email, Mobile) VALUES (@p0, N'订舱人', @p1, '139'), (@p2, N'审核人', 'audit@calbero.test', '138')", user, email, auditor);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, 'CUST', 'FWD', 'CI20150711000002')", bsno, user, auditor);
+
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string reason = WebSession.Unique("舱位已满");
+            string refused = job.Call("AuditBackWebOrder", "data", "{\"BSNO\":\"" + bsno + "\",\"ETD\":\"2026-03-01\",\"CNTRTOTAL\":\"2*40HQ\",\"DESTINATION\":\"HAMBURG\",\"REMARK\":\"\"}", "orreason", reason);
+            Assert.True(refused.Contains(Ok), refused);
+            Assert.Equal("CI20150711000005", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+            Assert.Equal(reason, Convert.ToString(WebSession.Scalar("SELECT Remark FROM BookingCargoSpaceStatus WHERE bsno=@p0", bsno)));
+
+            Mail mail = FindMail(email, " 拒绝订舱提醒:From  船期2026-03-01 箱型箱量2*40HQ 目的地HAMBURG");
+            Assert.Contains("audit@calbero.test", mail.Headers["X-MailFrom"]);
+            Assert.Contains("理由如下：<br />" + reason, mail.Body);
+            Assert.Contains("操作人：审核人", mail.Body);
+        }
+        [Fact]
+        public void TerminalCargoQueryEntersTheContainersThatThePortSiteHoldsForTheBill()
+        {
+            // the port's site (stubs/PortSite) holds bill QDPORT0001: two containers and their manifest
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("QC"), other = WebSession.Unique("QN");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO) VALUES (@p0, 'QDPORT0001'), (@p1, @p2)", bsno, other, WebSession.Unique("NB"));
+            Assert.Equal("", web.Data("FeeCodes/QQCTAdapter.aspx?BSNO=" + bsno));
+            Assert.Equal("40HC|S1001|500|18000.0000|60.5000|3900.0000|2", Convert.ToString(WebSession.Scalar(
+                "SELECT CTNALL + '|' + SEALNO + '|' + CONVERT(varchar, PKGS) + '|' + CONVERT(varchar, KGS) + '|' + CONVERT(varchar, CBM) + '|' + CONVERT(varchar, TAREWEIGHT) + '|' + CONVERT(varchar, TEU) FROM op_ctn WHERE BSNO=@p0 AND CNTRNO='TGHU1234567'", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO=@p0", bsno)));
+            Assert.Equal("40HC*1 / 20GP*1", Convert.ToString(WebSession.Scalar("SELECT CNTRTOTAL FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal(3, Convert.ToInt32(WebSession.Scalar("SELECT TEU FROM op_seae WHERE BSNO=@p0", bsno)));
+
+            // a bill that the site doesn't hold: nothing is entered
+            Assert.Equal("此单暂无数据！", web.Data("FeeCodes/QQCTAdapter.aspx?BSNO=" + other));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO=@p0", other)));
+        }
+
+        [Fact]
+        public void CustomsReleaseQueryShowsTheReleaseThatThePortSiteHolds()
+        {
+            var web = new WebSession();
+            Assert.Contains("WebSearchEngine/SearchEngineAdapter.aspx", web.LogIn("DEMO", "admin", "123456"));
+            string page = System.Net.WebUtility.HtmlDecode(web.Get("WebSearchEngine/SearchEngineAdapter.aspx"));
+            Assert.Contains("提单号\r\n箱号\r\n船名\r\n航次\r\n放行件数\r\n毛重\r\n放行时间\r\nCOSU6066673580\r\nCBHU1111111\r\nCOSCO ASIA\r\nV01\r\n300\r\n9000\r\n2026-02-08 10:00\r\n</textarea>", page);
+        }
+        [Fact]
+        public void AfrFilingIsPostedToTheEfInterfaceOfTheSettings()
+        {
+            // the company's EFAFR settings, saved through their screen (one a company)
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME='EFAFR' AND CORPID=@p0", Company);
+            string gid = Guid.NewGuid().ToString(), user = WebSession.Unique("ef").ToLowerInvariant();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"EDINAME\":\"EFAFR\",\"USERNAME\":\"" + user
+                + "\",\"SENDCODE\":\"SNDCODE\",\"SENDCOMPANYCODE\":\"CALB\",\"SENDSUBCOMPANYCODE\":\"QD\",\"RECEIVECODE\":\"EFJP\"}"));
+
+            // a manifest of a sea export bill, entered on the EDI screen
+            var edi = new MvcJob("MvcShipping/MsOpSeaeEdi");
+            string bsno = WebSession.Unique("AF", 20), mfno = WebSession.Unique("MF", 20), mblno = WebSession.Unique("AM"), ctn = WebSession.Unique("40", 8);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '40', '45G1')", ctn);
+            string bill = edi.Web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2026-06-10\",\"ACCDATE\":\"2026-06\"}" },
+                { "data2", "{\"VESSEL\":\"EVER GIVEN\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } });
+            Assert.True(bill.Contains(Ok), bill);
+            string saved = edi.Call("Save", "opstatus", "add",
+                "data", "{\"MFNO\":\"" + mfno + "\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mblno + "\",\"HBLNO\":\"\",\"PACKINGTYPE\":\"\",\"ETD\":\"2026-06-10\"}",
+                "data2", "{\"VESSEL\":\"EVER GIVEN\",\"VOYNO\":\"E01\",\"PORTLOADID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTDISCHARGEID\":\"JPTYO\",\"PORTDISCHARGE\":\"TOKYO\","
+                    + "\"SHIPPERNAME\":\"SHIPPER CO\",\"SHIPPERCOUNTRY\":\"CN\",\"CONSIGNEENAME\":\"CONSIGNEE KK\",\"CONSIGNEECOUNTRY\":\"JP\",\"CONSIGNEECITY\":\"TOKYO\",\"NOTIFYPARTYNAME\":\"SAME AS CONSIGNEE\","
+                    + "\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\",\"PKGS\":10,\"KINDPKGS\":\"CARTONS\",\"KGS\":1000,\"CBM\":5}",
+                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"MFNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"EGHU1234567\",\"SEALNO\":\"EF1\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5,\"GOODVALUE\":0,\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\"}]", "cargobody", "[]");
+            Assert.True(saved.Contains(Ok), saved);
+
+            // sent from the screen with the manifest as its list gives it
+            string row = saved.Substring(saved.IndexOf("\"Data\": ") + 8);
+            for (int depth = 0, i = 0; i < row.Length; i++)
+            {
+                depth += row[i] == '{' ? 1 : row[i] == '}' ? -1 : 0;
+                if (depth == 0) { row = row.Substring(0, i + 1); break; }
+            }
+            string sent = edi.Call("AFREFWEBSend", "headData", "[" + row + "]", "mblno", mblno);
+            Assert.True(sent.Contains(Ok), sent);
+
+            // the EF interface kept the message it was posted, under the settings' user
+            string file = Directory.GetFiles(EfDir, "*-" + user.ToUpperInvariant() + ".xml").Single();
+            string xml = File.ReadAllText(file);
+            Assert.Contains("<MessageType>EFAFR</MessageType>", xml);
+            Assert.Contains("<SenderCompanyCode>CALB</SenderCompanyCode>", xml);
+            Assert.Contains("<MasterBillNo>" + mblno + "</MasterBillNo>", xml);
+            Assert.Contains("EGHU1234567", xml);
+            Assert.Equal("已发送", Convert.ToString(WebSession.Scalar("SELECT EDISTATUS FROM op_seae_edi WHERE MFNO=@p0", mfno)));
+
+            // a filing without the consignee's city is refused before it is posted
+            string refused = edi.Call("AFREFWEBSend", "headData", "[" + row.Replace("\"CONSIGNEECITY\": \"TOKYO\"", "\"CONSIGNEECITY\": \"\"") + "]", "mblno", mblno);
+            Assert.Contains("收货人城市不能为空", refused);
+            Assert.Single(Directory.GetFiles(EfDir, "*-" + user.ToUpperInvariant() + ".xml"));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
+        }
+        [Fact]
+        public void ImportDocumentsAndFeesAreTakenFromTheTradingSystemsWebService()
+        {
+            // the trading system's web service (stubs/OutsideWeb's PrineTix.asmx) holds a document and a fee for the company
+            var job = new MvcJob("Import/GARTADOR");
+            WebSession.Execute("DELETE FROM Receipt_Doc_public WHERE GID='PT-DOC-0001'");
+            WebSession.Execute("DELETE FROM ch_fee_public WHERE GID='PT-FEE-0001'");
+            string mark = WebSession.Unique("2026-"), condition = "ETD>='" + mark + "'";
+            Assert.Contains("\"success\": true", job.Call("SendXML", "condition", condition));
+
+            Assert.Equal("提单|PTC20260001|/doc/PTC20260001/bl.pdf", Convert.ToString(WebSession.Scalar("SELECT RECEIPTTYPE + '|' + BSNO + '|' + URL FROM Receipt_Doc_public WHERE GID='PT-DOC-0001'")));
+            Assert.Equal("青岛贸易有限公司|代理费|RMB", Convert.ToString(WebSession.Scalar("SELECT CUSTOMERNAME + '|' + FEENAME + '|' + CURRENCY FROM ch_fee_public WHERE GID='PT-FEE-0001' AND AMOUNT=1000 AND UNITPRICE=500")));
+            // each method was asked with the company's name and the screen's condition
+            string[] asked = File.ReadAllLines(OutsideWebLog).Where(l => l.Contains("<condition>ETD&gt;='" + mark + "'</condition>")).ToArray();
+            foreach (string method in new[] { "ReceiveDoc_direct", "ReceiveFee_direct", "ReceiveCargo_direct", "ReceiveImportInfo_direct" })
+                Assert.Contains(asked, l => l.Contains("<" + method + " ") && l.Contains("<companyname>演示公司</companyname>"));
         }
     }
 }
