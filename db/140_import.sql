@@ -369,7 +369,6 @@ GO
 CREATE TABLE [dbo].[Import_Finance_Bankdo] (
     [BANKID] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
-    [F_AMOUNT] decimal(18,4) NULL,
     [F_NO] nvarchar(200) NULL,
     [GID] varchar(36) NULL
 )

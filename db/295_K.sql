@@ -99,3 +99,163 @@ BEGIN
     RETURN ISNULL((SELECT CONVERT(varchar(10), MAX(createtime), 23) FROM ch_fee_do WHERE feeid = @FeeId AND CATEGORY = @Category), '')
 END
 GO
+
+-- A trade contract's cargo as the import lists show it in one cell: the names, factories,
+-- prices and licence validity of its cargo lines, comma-separated, and its boxes, weight,
+-- amount and paid amount summed (Import_Cargo by ContractNo).
+CREATE FUNCTION [dbo].[f_str] (@ContractNo nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(name, ',') FROM Import_Cargo WHERE ContractNo = @ContractNo AND ISNULL(name, '') <> ''), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[f_FactoryNo] (@ContractNo nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(FactoryNo, ',') FROM Import_Cargo WHERE ContractNo = @ContractNo AND ISNULL(FactoryNo, '') <> ''), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[f_price] (@ContractNo nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(CONVERT(varchar(30), CONVERT(numeric(18,2), price)), ',') FROM Import_Cargo WHERE ContractNo = @ContractNo AND price IS NOT NULL), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[f_productiondate] (@ContractNo nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(CONVERT(varchar(10), Productiondate, 23), ',') FROM Import_Cargo WHERE ContractNo = @ContractNo AND Productiondate IS NOT NULL), '')
+END
+GO
+
+-- The latest valid date of the import licences given to a contract's cargo (Import_Appstate).
+CREATE FUNCTION [dbo].[f_validdate] (@ContractNo nvarchar(200))
+RETURNS nvarchar(10)
+AS
+BEGIN
+    RETURN ISNULL((SELECT CONVERT(varchar(10), MAX(a.ValidDate), 23) FROM Import_Appstate st JOIN Import_approval a ON a.id = st.app_id WHERE st.ContractNo = @ContractNo), '')
+END
+GO
+
+CREATE FUNCTION [dbo].[f_count] (@ContractNo nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN ISNULL((SELECT SUM(BoxCount) FROM Import_Cargo WHERE ContractNo = @ContractNo), 0)
+END
+GO
+
+CREATE FUNCTION [dbo].[f_weight] (@ContractNo nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN ISNULL((SELECT SUM([weight]) FROM Import_Cargo WHERE ContractNo = @ContractNo), 0)
+END
+GO
+
+CREATE FUNCTION [dbo].[f_amount] (@ContractNo nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN ISNULL((SELECT SUM(Amount) FROM Import_Cargo WHERE ContractNo = @ContractNo), 0)
+END
+GO
+
+CREATE FUNCTION [dbo].[f_pay_Amount_single] (@ContractNo nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN ISNULL((SELECT SUM(pay_Amount) FROM Import_Cargo WHERE ContractNo = @ContractNo), 0)
+END
+GO
+
+-- A contract's profit by profit group: code_PROFIT maps a fee group of code_fee (its feename
+-- column) to the profit group (FEEGROUP: 付汇, 冷藏, 代理, 货款, 融资); a group's profit is its
+-- receivable fees less its payable ones, in RMB. vxxhprofitsum counts the fees that are entered or
+-- on their way (the audit list's gross profit counts the same statuses); vxxhprofitVoucher only the
+-- audited ones, which a voucher books.
+CREATE VIEW [dbo].[vxxhprofitsum] AS
+SELECT f.BsNo AS bsno,
+    SUM(CASE WHEN p.FEEGROUP = N'付汇' THEN f.amt ELSE 0 END) AS FHPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'冷藏' THEN f.amt ELSE 0 END) AS LCPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'代理' THEN f.amt ELSE 0 END) AS OTPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'货款' THEN f.amt ELSE 0 END) AS HK_profit,
+    SUM(CASE WHEN p.FEEGROUP = N'融资' THEN f.amt ELSE 0 END) AS RZ_profit
+FROM (SELECT BsNo, FeeName, CASE WHEN FeeType = 1 THEN 1 ELSE -1 END * ISNULL(Amount, 0) * ISNULL(ExChangerate, 1) AS amt
+      FROM ch_fee WHERE FeeType IN (1, 2) AND FeeStatus IN (0, 1, 2, 8, 9, 11)) f
+JOIN code_fee cf ON cf.NAME = f.FeeName
+JOIN code_PROFIT p ON p.feename = cf.FEEGROUP
+GROUP BY f.BsNo
+GO
+
+CREATE VIEW [dbo].[vxxhprofitVoucher] AS
+SELECT f.BsNo AS bsno,
+    SUM(CASE WHEN p.FEEGROUP = N'付汇' THEN f.amt ELSE 0 END) AS FHPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'冷藏' THEN f.amt ELSE 0 END) AS LCPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'代理' THEN f.amt ELSE 0 END) AS OTPROFIT,
+    SUM(CASE WHEN p.FEEGROUP = N'货款' THEN f.amt ELSE 0 END) AS HK_profit,
+    SUM(CASE WHEN p.FEEGROUP = N'融资' THEN f.amt ELSE 0 END) AS RZ_profit
+FROM (SELECT BsNo, FeeName, CASE WHEN FeeType = 1 THEN 1 ELSE -1 END * ISNULL(Amount, 0) * ISNULL(ExChangerate, 1) AS amt
+      FROM ch_fee WHERE FeeType IN (1, 2) AND FeeStatus IN (0, 8, 9)) f
+JOIN code_fee cf ON cf.NAME = f.FeeName
+JOIN code_PROFIT p ON p.feename = cf.FEEGROUP
+GROUP BY f.BsNo
+GO
+
+-- The contract goes to finance (GARTADOR's CWStart, from the finance lock screen): a contract in
+-- state 5 moves to 6, stamped with the time.
+CREATE PROCEDURE [dbo].[sMsCwStart]
+    @ContractNo nvarchar(200)
+AS
+BEGIN
+    UPDATE Import_main SET Mainstate = 6, MODIFIEDTIME = GETDATE() WHERE ContractNo = @ContractNo AND Mainstate = 5
+END
+GO
+
+-- Advance receipts and payments (CWAdvancePayment, ImportAdvancePayment) and financing orders
+-- (Finance) are numbered by bill types 0204 and 0206.
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000204', '0204', N'预收付款', 1, 4, 1, 'YF', 1, 'YYYYMM', 0, 'ch_fee_advance_payment')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000206', '0206', N'融资', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'Import_Finance')
+GO
+
+-- A financing order's lists read its banks' interest, the banks' names and what the customer and
+-- the banks have been repaid (FinanceDAL.GetDataList).
+ALTER TABLE [dbo].[Import_Finance] ADD [FINANCE_BANK] nvarchar(200) NULL, [BANK_INTEREST_RATE] decimal(18,4) NULL, [BANK_INTEREST] decimal(18,4) NULL,
+    [CUST_INTEREST_RATE] decimal(18,4) NULL, [CUST_INTEREST] decimal(18,4) NULL, [CUSTSTLAMOUNT] decimal(18,4) NULL, [BANKSTLAMOUNT] decimal(18,4) NULL
+GO
+
+CREATE FUNCTION [dbo].[f_financeBank] (@F_NO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(BANK, ',') FROM IMPORT_FINANCE_BANK WHERE F_NO = @F_NO AND ISNULL(BANK, '') <> ''), '')
+END
+GO
+
+-- After its repayment lines change (Import_Finance_Body: F_TYPE 1 what the customer repays, 2
+-- what is repaid to the bank) or a bank settlement takes its banks' shares (IMPORT_FINANCE_BANK's
+-- DOAMOUNT), a financing order's repaid amounts are summed again.
+CREATE PROCEDURE [dbo].[p_update_Finance]
+    @con_no nvarchar(200)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE Import_Finance
+       SET CUSTSTLAMOUNT = ISNULL((SELECT SUM(ISNULL(b.F_AMOUNT, 0)) FROM Import_Finance_Body b WHERE b.F_NO = @con_no AND b.F_TYPE = '1'), 0),
+           BANKSTLAMOUNT = ISNULL((SELECT SUM(ISNULL(b.F_AMOUNT, 0)) FROM Import_Finance_Body b WHERE b.F_NO = @con_no AND b.F_TYPE = '2'), 0)
+                         + ISNULL((SELECT SUM(ISNULL(k.DOAMOUNT, 0)) FROM IMPORT_FINANCE_BANK k WHERE k.F_NO = @con_no), 0)
+     WHERE F_NO = @con_no
+END
+GO
+
+-- An advance receipt or payment starts with nothing used of it: its remainder (AMOUNT - DOAMOUNT)
+-- is the whole amount until settlements take from it.
+ALTER TABLE [dbo].[ch_fee_advance_payment] ADD CONSTRAINT [DF_ch_fee_advance_payment_DOAMOUNT] DEFAULT (0) FOR [DOAMOUNT]
+GO

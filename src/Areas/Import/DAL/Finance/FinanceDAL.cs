@@ -1438,8 +1438,8 @@ namespace CalbeRo.Areas.Import.DAL.Finance
                 System.Data.Common.DbTransaction trans = dbConnection.BeginTransaction();
                 try
                 {
-                    System.Data.Common.DbCommand cmddo = db.GetSqlStringCommand(@"delete from Import_Finance_Bankdo where GID=@GID ");
-                    System.Data.Common.DbCommand cmdsetamt = db.GetSqlStringCommand(@"UPDATE IMPORT_FINANCE_BODY SET F_AMOUNT=(select sum(F_AMOUNT) from Import_Finance_Bankdo where ) ");
+                    System.Data.Common.DbCommand cmddo = db.GetSqlStringCommand(@"delete from Import_Finance_Bankdo where F_NO=@F_NO and BANKID=@GID ");
+                    System.Data.Common.DbCommand cmdsetamt = db.GetSqlStringCommand(@"UPDATE IMPORT_FINANCE_BODY SET F_AMOUNT=ISNULL((select sum(DOAMOUNT) from Import_Finance_Bankdo where F_NO=@F_NO),0) WHERE F_NO=@F_NO ");
                     System.Data.Common.DbCommand cmdsetbank = db.GetSqlStringCommand(@"UPDATE Import_Finance_Bank SET DOAMOUNT=0 WHERE GID=@GID ");
 
                     decimal famou = 0;
@@ -1449,7 +1449,8 @@ namespace CalbeRo.Areas.Import.DAL.Finance
                         foreach (Financemb enumValue in bodylist)
                         {
                             cmddo.Parameters.Clear();
-                            db.AddInParameter(cmddo, "@GID", DbType.String, enumValue);
+                            db.AddInParameter(cmddo, "@GID", DbType.String, enumValue.MAINNO);
+                            db.AddInParameter(cmddo, PARM_FEE_F_NO, DbType.String, billno);
 
                             db.ExecuteNonQuery(cmddo, trans);
                             famou = famou + Convert.ToDecimal(enumValue.CUST_INTEREST_RATE);
