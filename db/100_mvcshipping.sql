@@ -258,7 +258,6 @@ CREATE TABLE [dbo].[ch_fee] (
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITOPERATORREF] nvarchar(200) NULL,
     [BALAMOUNT] decimal(18,4) NULL,
-    [BILLNO] nvarchar(200) NULL,
     [BILLTYPE] nvarchar(200) NULL,
     [Cheque] decimal(18,4) NULL,
     [CH_ID] varchar(36) NULL,
@@ -274,7 +273,6 @@ CREATE TABLE [dbo].[ch_fee] (
     [feeid] nvarchar(200) NULL,
     [FEESTATUS_REF] nvarchar(200) NULL,
     [HBLNO] nvarchar(200) NULL,
-    [HTH] nvarchar(200) NULL,
     [ISAUDIT] bit NULL DEFAULT (0),
     [ISCheque] bit NULL DEFAULT (0),
     [ISCRMORDERFEE] bit NULL DEFAULT (0),
@@ -294,7 +292,6 @@ CREATE TABLE [dbo].[ch_fee] (
     [SUBMITDATE] datetime NULL,
     [TEU] decimal(18,4) NULL,
     [TVW] nvarchar(200) NULL,
-    [VESSEL] nvarchar(200) NULL,
     [VOUALLNO] nvarchar(200) NULL,
     [VOYNO] nvarchar(200) NULL
 )

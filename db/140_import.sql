@@ -556,7 +556,6 @@ CREATE TABLE [dbo].[Import_main] (
     [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
-    [feename] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,

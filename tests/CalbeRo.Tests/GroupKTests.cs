@@ -368,5 +368,372 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO ch_fee_do (feeid, BILLNO, CATEGORY, bsno) VALUES (@p0, 'AD1', 5, @p1)", fee, bsno);
             Assert.Contains("不允许驳回或撤回", Audit(6, fee, 0, 300));
         }
+            const string Company = "C0000000-0000-0000-0000-000000000001";
+
+        static string Post(WebSession web, string path, params string[] fields)
+        {
+            var form = new System.Collections.Generic.Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            return web.Post(path, form);
+        }
+
+        /// <summary>A trade contract entered on the import contract screen; its number.</summary>
+        static string NewContract(WebSession web, string seller, string cargo = "[]")
+        {
+            string saved = Post(web, "Import/ImportTrade/Save", "opstatus", "add", "data", "{\"seller\":\"" + seller + "\",\"buyer\":\"BUYER\",\"HTH\":\"" + seller + "\"}",
+                "CargoBody", cargo, "CargoDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            return Field(saved, "ContractNo");
+        }
+
+        static void Fee(string gid, string bsno, int type, string name, string customer, string currency, decimal amount, int status, decimal rate = 1)
+        {
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Currency, ExChangerate, Amount, UnitPrice, Quantity, FeeStatus, Settlement) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p7, 1, @p8, 0)",
+                gid, bsno, type, name, customer, currency, rate, amount, status);
+        }
+
+        /// <summary>The accounting design (ParameterSet/CwDesignSet, from the menu): the accounts that vouchers book to.</summary>
+        static void AccountingDesign()
+        {
+            var web = new WebSession();
+            Assert.Contains("ParameterSet/CwDesignSet.aspx", web.LogIn("DEMO", "admin", "123456"));
+            string page = web.Get("ParameterSet/CwDesignSet.aspx");
+            var fields = new System.Collections.Generic.Dictionary<string, string> { { "rblFSOFTCODE", "2" }, { "tbTVW", "记" }, { "tbAFFIXNO", "1" }, { "rblAMCODE", "2" },
+                { "tbAR", "1122" }, { "tbARFC", "112201" }, { "tbAP", "2202" }, { "tbAPFC", "220201" }, { "tbMBINCOME", "6601" },
+                { "tbDR", "1122" }, { "tbDRFC", "112201" }, { "tbCR", "2202" }, { "tbCRFC", "220201" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } };
+            Assert.Contains("操作成功", web.PostBack("ParameterSet/CwDesignSet.aspx", page, "", fields));
+        }
+
+        [Fact]
+        public void AdvanceReceiptsAreNumberedListedAndBookedToAVoucherOnceTheBankHasAnAccount()
+        {
+            AccountingDesign();
+            var job = new MvcJob("Import/CWAdvancePayment");
+            string customer = WebSession.Unique("ADV"), bank = WebSession.Unique("1002", 10);
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, FARCODE, FAPCODE) VALUES (@p0, @p1, 'FAR1', 'FAP1')", Guid.NewGuid().ToString(), customer);
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"FEETYPE\":\"1\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"AMOUNT\":\"1000\",\"EXCHANGERATE\":\"1\",\"CREATEUSER\":\"" + Admin + "\",\"COMPANYID\":\"" + Company + "\",\"BANKACCID\":\"" + bank + "\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string billno = Field(saved, "BILLNO");
+            Assert.StartsWith("YF", billno);
+            Assert.Equal("1000.00", Field(saved, "REMAIN"));
+            Assert.Contains("\"totalCount\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ap.CUSTOMERNAME='" + customer + "'"));
+            Assert.Contains(customer, job.Call("GetData", "handle", "edit", "condition", "ap.BILLNO='" + billno + "'"));
+
+            // a settlement that took part of it is listed under it
+            WebSession.Execute("INSERT INTO ch_fee_advance_payment_detail (GID, LINKGID, BILLNO, SETTLEBILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, DOAMOUNT, SETTLEUSER) VALUES (@p0, @p1, @p1, 'ST-K1', '1', @p2, 'RMB', 300, @p3)",
+                Guid.NewGuid().ToString(), billno, customer, Admin);
+            string body = job.Call("GetBodyList", "condition", billno);
+            Assert.Contains("\"SETTLEBILLNO\": \"ST-K1\"", body);
+            Assert.Contains("\"SETTLEUSERREF\": \"管理员\"", body);
+
+            Func<string> voucher = () => job.Call("CreateVoucher", "VoucherDate", "2026-03-01", "UsdExrate", "7", "User", Admin, "useRate", "1",
+                "data", "{\"BILLNO\":\"" + billno + "\",\"FEETYPE\":\"1\",\"CURRENCY\":\"RMB\",\"AMOUNT\":\"1000\",\"EXCHANGERATE\":\"1\",\"BANKACCID\":\"" + bank + "\",\"CUSTOMERNAME\":\"" + customer + "\"}");
+            Assert.Contains("银行没有对应的财务科目", voucher());
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE BLNO = @p0", billno)));
+            WebSession.Execute("INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISFCY, ISDEPTACC, ISEMPLACC, ISCORPACC, ISITEMACC) VALUES (@p0, @p1, N'银行存款', N'借', 1, 0, 0, 0, 0, 0)", Guid.NewGuid().ToString(), bank);
+            Assert.Contains("\"Success\": true", voucher());
+            string vouno = Convert.ToString(WebSession.Scalar("SELECT VOUCHERNO FROM ch_fee_advance_payment WHERE BILLNO = @p0 AND ISVOU = 1", billno));
+            Assert.StartsWith("202603", vouno);
+            Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouitems WHERE BLNO = @p0 AND ACCID = @p1", billno, bank)));
+            Assert.Equal("FAR1", Convert.ToString(WebSession.Scalar("SELECT CORPID FROM cw_vouitems WHERE BLNO = @p0 AND AMTCR = 1000", billno)));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + billno + "\",\"BILLNO\":\"" + billno + "\"}", "USERID", Admin));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ap.CUSTOMERNAME='" + customer + "'"));
+        }
+
+        [Fact]
+        public void ImportAdvancePaymentsShowWhatSalesHaveNotTakenAndDropTheirUsesWhenDeleted()
+        {
+            var job = new MvcJob("Import/ImportAdvancePayment");
+            string customer = WebSession.Unique("IADV");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"FEETYPE\":\"1\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"USD\",\"AMOUNT\":\"500\",\"EXCHANGERATE\":\"7\",\"CREATEUSER\":\"" + Admin + "\",\"COMPANYID\":\"" + Company + "\"}");
+            Assert.Contains("\"Success\": true", saved);
+            string billno = Field(saved, "BILLNO");
+            string condition = "ap.CUSTOMERNAME='" + customer + "'";
+            Assert.Equal("500.00", Field(job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", condition), "UnRKAMOUNT"));
+
+            // a sale takes 120 of it
+            WebSession.Execute("INSERT INTO SalesAdvancePay_state (GID, AD_BILLNO, DoAmount) VALUES (@p0, @p1, 120)", Guid.NewGuid().ToString(), billno);
+            string list = job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", condition);
+            Assert.Equal("120", Field(list, "RKAMOUNT").Split('.')[0]);
+            Assert.Equal("380", Field(list, "UnRKAMOUNT").Split('.')[0]);
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + billno + "\",\"LINKGID\":\"" + billno + "\",\"BILLNO\":\"" + billno + "\",\"FEETYPE\":\"1\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"USD\",\"AMOUNT\":\"600\",\"EXCHANGERATE\":\"7\",\"REMARK\":\"加收\"}"));
+            Assert.Equal("480", Field(job.Call("GetDataList_Import", "start", "0", "limit", "20", "sort", "", "condition", condition), "UnRKAMOUNT").Split('.')[0]);
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + billno + "\",\"BILLNO\":\"" + billno + "\"}", "USERID", Admin));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM SalesAdvancePay_state WHERE AD_BILLNO = @p0", billno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_advance_payment WHERE BILLNO = @p0", billno)));
+        }
+
+        [Fact]
+        public void TheFinanceReviewListsAContractsCargoAndProfitByGroupAndCorrectsItsFees()
+        {
+            var job = new MvcJob("Import/CWAudit");
+            string seller = WebSession.Unique("CWA"), cargo = Guid.NewGuid().ToString(), group = WebSession.Unique("FHG"), feeName = WebSession.Unique("汇费");
+            string no = NewContract(job.Web, seller, "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"冻羊肉\",\"weight\":\"2500\"}]");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEEGROUP) VALUES (@p0, @p1, @p2)", Guid.NewGuid().ToString(), feeName, group);
+            WebSession.Execute("INSERT INTO code_PROFIT (FEEGROUP, feename) VALUES (N'付汇', @p0)", group);
+            string income = Guid.NewGuid().ToString(), cost = Guid.NewGuid().ToString();
+            Fee(income, no, 1, feeName, seller, "RMB", 500, 0);
+            Fee(cost, no, 2, feeName, seller, "USD", 10, 1, 7);
+            Fee(Guid.NewGuid().ToString(), no, 2, feeName, seller, "RMB", 900, 6);
+
+            string list = job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
+            Assert.Contains("\"total\": 1", list);
+            Assert.Equal("冻羊肉", Field(list, "name"));
+            Assert.Equal("2500", Field(list, "weight").Split('.')[0]);
+            Assert.Equal("430", Field(list, "FHPROFIT").Split('.')[0]);
+            Assert.Equal("430", Field(list, "Maoli").Split('.')[0]);
+
+            Assert.Contains("\"Success\": true", job.Call("Save", "chfeebody", "[{\"GId\":\"" + income + "\",\"BsNo\":\"" + no + "\",\"FeeStatus\":0,\"FeeType\":1,\"FeeName\":\"" + feeName
+                + "\",\"CustomerName\":\"" + seller + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":600,\"UnitPrice\":600,\"Quantity\":1,\"Remark\":\"复核\",\"DbOperationType\":2}]"));
+            Assert.Equal(Admin, Convert.ToString(WebSession.Scalar("SELECT MODIFIEDUSER FROM ch_fee WHERE GId = @p0 AND Amount = 600", income)));
+            Assert.Equal("530", Field(job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'"), "FHPROFIT").Split('.')[0]);
+
+            WebSession.Execute("INSERT INTO ch_fee_do (GID, feeid, BILLNO, CATEGORY, bsno, DOAMOUNT) VALUES (@p0, @p1, 'STK1', 1, @p2, 200)", Guid.NewGuid().ToString(), income, no);
+            string done = job.Call("GetChFeeDo", "condition", "f.bsno='" + no + "'");
+            Assert.Contains("\"total\": 1", done);
+            Assert.Contains("\"Doamount\": \"200", done);
+        }
+
+        [Fact]
+        public void AContractGoesToFinanceOnlyFromItsDocumentsStateAndIsThenLocked()
+        {
+            var job = new MvcJob("Import/CWLock");
+            Assert.Contains("CWStart", job.Web.Get("Import/CWLock/Index"));
+            string no = NewContract(job.Web, WebSession.Unique("LOCK"));
+            Func<string> state = () => Convert.ToString(WebSession.Scalar("SELECT Mainstate FROM Import_main WHERE ContractNo = @p0", no));
+
+            Post(job.Web, "Import/GARTADOR/CWStart", "ContractNo", no);
+            Assert.NotEqual("6", state());
+            Post(job.Web, "Import/GARTADOR/SetStatus", "ContractNo", no, "NewMainstate", "5");
+            Post(job.Web, "Import/GARTADOR/CWStart", "ContractNo", no);
+            Assert.Equal("6", state());
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM Import_main WHERE ContractNo = @p0", no)));
+            Post(job.Web, "Import/GARTADOR/SetStatus", "ContractNo", no, "NewMainstate", "7");
+            Assert.Equal("7", state());
+            Assert.NotEqual("", Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM Import_main WHERE ContractNo = @p0", no)));
+        }
+
+        [Fact]
+        public void CostsAndRevenuesGetTheirAccountingPeriodByFeeByContractAndByProfitRule()
+        {
+            var job = new MvcJob("Import/CostRevenue");
+            string seller = WebSession.Unique("CRV"), group = WebSession.Unique("FHG"), feeName = WebSession.Unique("汇费"), other = WebSession.Unique("杂费");
+            string no = NewContract(job.Web, seller);
+            Post(job.Web, "Import/GARTADOR/SetStatus", "ContractNo", no, "NewMainstate", "7");
+            WebSession.Execute("INSERT INTO code_fee (GID, NAME, FEEGROUP) VALUES (@p0, @p1, @p2)", Guid.NewGuid().ToString(), feeName, group);
+            WebSession.Execute("INSERT INTO code_PROFIT (FEEGROUP, feename) VALUES (N'付汇', @p0)", group);
+            string income = Guid.NewGuid().ToString(), cost = Guid.NewGuid().ToString(), entered = Guid.NewGuid().ToString(), audited = Guid.NewGuid().ToString();
+            Fee(income, no, 1, feeName, seller, "RMB", 1000, 0);
+            Fee(cost, no, 2, feeName, seller, "RMB", 200, 0);
+            Fee(entered, no, 1, other, seller, "RMB", 50, 1);
+            Fee(audited, no, 1, other, seller, "RMB", 70, 8);
+            WebSession.Execute("INSERT INTO ch_fee_do (GID, feeid, BILLNO, CATEGORY, bsno, DOAMOUNT) VALUES (@p0, @p1, 'STCR1', 1, @p2, 1000)", Guid.NewGuid().ToString(), income, no);
+
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "cf.BsNo='" + no + "'");
+            Assert.Contains("\"totalCount\": 4", list);
+            Assert.Contains("\"HTH\": \"" + seller + "\"", list);
+            Assert.Contains("\"CR\": \"STCR1\"", list);
+            Func<string, string> period = gid => Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM ch_fee WHERE GId = @p0", gid));
+
+            Assert.Contains("\"Success\": true", job.Call("SetACCDATE", "ACCDATE", "2026-03-15", "feesql", "('" + entered + "')"));
+            Assert.Equal("2026-03", period(entered));
+            // by rule: the 付汇 fees of a locked contract whose 付汇 profit is 0 to 3000
+            Assert.Contains("\"Success\": true", job.Call("SetAllACCDATE", "ACCDATE", "2026-05-20", "condition", "cf.BsNo='" + no + "'"));
+            Assert.Equal("2026-05", period(income));
+            Assert.Equal("2026-05", period(cost));
+            Assert.Equal("", period(audited));
+            // by contract: its audited fees that have no period yet
+            Assert.Contains("\"Success\": true", job.Call("SetBusinessACCDATE", "ACCDATE", "2026-06-01", "feesql", "('" + no + "')"));
+            Assert.Equal("2026-06", period(audited));
+            Assert.Equal("2026-03", period(entered));
+            Assert.Equal("2026-05", period(income));
+        }
+
+        [Fact]
+        public void AContractsCostsAndRevenuesAreBookedToOneVoucherWithTheGrossProfitAsIncome()
+        {
+            AccountingDesign();
+            var job = new MvcJob("Import/CostRevenue");
+            string customer = WebSession.Unique("CRVC"), supplier = WebSession.Unique("CRVS");
+            string no = NewContract(job.Web, customer);
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, FARCODE, FAPCODE) VALUES (@p0, @p1, 'FARC', '')", Guid.NewGuid().ToString(), customer);
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, FARCODE, FAPCODE) VALUES (@p0, @p1, '', 'FAPS')", Guid.NewGuid().ToString(), supplier);
+            string income = Guid.NewGuid().ToString(), cost = Guid.NewGuid().ToString(), nocode = Guid.NewGuid().ToString();
+            Fee(income, no, 1, "代理费", customer, "RMB", 1000, 0);
+            Fee(cost, no, 2, "代理费", supplier, "RMB", 300, 0);
+            Fee(nocode, no, 1, "代理费", supplier, "RMB", 50, 0);
+            Func<string, string> voucher = fees => job.Call("CreateVoucher", "VoucherDate", "2026-04-10", "UsdExrate", "7", "User", Admin, "useRate", "1", "feesql", fees);
+
+            Assert.Contains("没有设置对应的财务代码", voucher("('" + nocode + "')"));
+            Assert.Contains("\"Success\": true", voucher("('" + income + "','" + cost + "')"));
+            string vouno = Convert.ToString(WebSession.Scalar("SELECT VOUCHERNO FROM ch_fee WHERE GId = @p0 AND ISVOU = 1", income));
+            Assert.StartsWith("202604", vouno);
+            Assert.Equal(vouno, Convert.ToString(WebSession.Scalar("SELECT VOUCHERNO FROM ch_fee WHERE GId = @p0", cost)));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM cw_vouchers WHERE VOUALLNO = @p0", vouno));
+            Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '1122' AND CORPID = 'FARC'", ordno)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '2202' AND CORPID = 'FAPS'", ordno)));
+            Assert.Equal(700m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '6601'", ordno)));
+        }
+
+        [Fact]
+        public void AFinancingOrderTakesItsContractsFeesIsSubmittedAndRepaid()
+        {
+            var job = new MvcJob("Import/Finance");
+            string seller = WebSession.Unique("FIN"), fee = Guid.NewGuid().ToString(), bank = Guid.NewGuid().ToString();
+            string no = NewContract(job.Web, seller);
+            Fee(fee, no, 1, "货款", seller, "USD", 3000, 10, 7);
+
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"MAINNO\":\"" + no + "\",\"F_CURRENCY\":\"USD\",\"F_AMOUNT\":0,\"CUSTOMER\":\"" + seller + "\",\"OP\":\"" + Admin + "\",\"STARTDATE\":\"2026-03-01\",\"ENDDATE\":\"2026-04-01\",\"BANKENDDATE\":\"\",\"DAYS\":31}",
+                "FinanceFee", "[]", "FinanceBank", "[{\"GID\":\"" + bank + "\",\"F_NO\":\"\",\"BANK\":\"中国银行\",\"AMOUNT\":20000,\"DOAMOUNT\":0}]");
+            Assert.Contains("\"Success\": true", saved);
+            string fno = Field(saved, "F_NO");
+            Assert.StartsWith("RZ", fno);
+            Assert.Equal("新建融资", Field(saved, "F_STATUS"));
+            Assert.Equal("中国银行", Field(saved, "BANKNAME"));
+            Assert.Contains("\"BANK\": \"中国银行\"", job.Call("GetBankList", "condition", "F_NO='" + fno + "'"));
+
+            // the contract's receivable fees waiting for financing go into it
+            string add = job.Call("GetBodyAddList", "condition", "M.contractno='" + no + "'");
+            Assert.Equal("3000", Field(add, "W_AMOUNT").Split('.')[0]);
+            Assert.Contains("\"Success\": true", job.Call("AddBill", "billno", fno, "addbody", "[{\"CONTRACTNO\":\"" + no + "\",\"CUSTOMER\":\"" + seller + "\",\"R_AMOUNT\":3000,\"W_AMOUNT\":3000}]"));
+            Assert.Equal(11, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0 AND F_NO = @p1", fee, fno)));
+            Assert.Contains("\"CONTRACTNO\": \"" + no + "\"", job.Call("GetBodyList", "condition", "c.F_NO='" + fno + "'"));
+            string condition = "f.F_NO='" + fno + "'";
+            Assert.Equal("3000", Field(job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition), "F_AMOUNT").Split('.')[0]);
+
+            Assert.Contains("\"Success\": true", job.Call("SubmitAudit", "bill", fno));
+            Assert.Equal("提交融资", Field(job.Call("GetData", "handle", "edit", "condition", condition), "F_STATUS"));
+            Assert.Contains("\"Success\": true", job.Call("SubmitAuditBack", "bill", fno));
+            Assert.Equal("新建融资", Convert.ToString(WebSession.Scalar("SELECT F_STATUS FROM Import_Finance WHERE F_NO = @p0", fno)));
+
+            // the customer repays 1000: partly repaid, and once its fees are made the order can't be deleted
+            string line = Guid.NewGuid().ToString(), body = "[{\"GID\":\"" + line + "\",\"F_NO\":\"\",\"F_AMOUNT\":1000,\"F_CURRENCY\":\"USD\",\"CUSTOMER\":\"" + seller
+                + "\",\"ISFEE\":\"0\",\"F_TYPE\":\"1\",\"ENDDATE\":\"2026-04-01\",\"DAYS\":30,\"EXCHANGERATE\":7,\"INTEREST_RATE\":0.01,\"INTEREST\":70,\"RMBVALUE\":7000,\"BSNO\":\"" + no + "\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveBody", "F_NO", fno, "body", body));
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition);
+            Assert.Equal("1000", Field(list, "CUSTSTLAMOUNT").Split('.')[0]);
+            Assert.Equal("部分归还", Field(list, "CUSTSTLSTATUS"));
+            Assert.Contains("\"total\": 1", job.Call("GetFinanceBody", "start", "0", "limit", "20", "condition", "F_NO='" + fno + "'"));
+            Assert.Contains("\"Success\": true", job.Call("CreateBodyFee", "F_NO", fno, "body", body.Replace("\"F_NO\":\"\"", "\"F_NO\":\"" + fno + "\"")));
+            Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE BsNo = @p0 AND FeeName = N'融资本金' AND FeeType = 1", fno)));
+            Assert.Equal(70m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE BsNo = @p0 AND FeeName = N'融资利息' AND Currency = 'RMB'", fno)));
+            Assert.Contains("此票业务存在费用", job.Call("Delete", "data", "{\"F_NO\":\"" + fno + "\"}"));
+
+            Assert.Contains("\"Success\": true", job.Call("DeleteBody", "F_NO", fno, "data", "'" + line + "'"));
+            Assert.Equal("未还款", Field(job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition), "CUSTSTLSTATUS"));
+            WebSession.Execute("DELETE FROM ch_fee WHERE BsNo = @p0", fno);
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"F_NO\":\"" + fno + "\"}"));
+            Assert.Equal(10, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)));
+        }
+
+        [Fact]
+        public void ABankSettlementTakesTheBanksShareOfAFinancingAndIsUndone()
+        {
+            var job = new MvcJob("Import/Finance");
+            Assert.Contains("GetBankStlDetailList", job.Web.Get("Import/Finance/BankStlIndex"));
+            Assert.Contains("AddBankStlBill", job.Web.Get("Import/Finance/BankStlEdit"));
+            string bank = Guid.NewGuid().ToString();
+            string fno = Field(job.Call("Save", "opstatus", "add", "data", "{\"MAINNO\":\"\",\"F_CURRENCY\":\"USD\",\"F_AMOUNT\":0,\"CUSTOMER\":\"C\",\"OP\":\"" + Admin + "\",\"STARTDATE\":\"\",\"ENDDATE\":\"\",\"BANKENDDATE\":\"\"}",
+                "FinanceFee", "[]", "FinanceBank", "[{\"GID\":\"" + bank + "\",\"F_NO\":\"\",\"BANK\":\"BOC\",\"AMOUNT\":10000,\"DOAMOUNT\":0}]"), "F_NO");
+
+            string head = job.Call("GetBankStlData", "handle", "add", "condition", "");
+            string gid = Field(head, "GID");
+            Assert.Equal("3", Field(head, "F_TYPE"));
+            string stl = Field(job.Call("SaveBankStl", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"F_AMOUNT\":0,\"F_CURRENCY\":\"USD\",\"CUSTOMER\":\"BOC\",\"F_TYPE\":\"3\",\"ENDDATE\":\"2026-04-01\",\"DAYS\":30,\"EXCHANGERATE\":7,\"INTERESTUSD\":50,\"OP\":\"" + Admin + "\"}"), "F_NO");
+            Assert.StartsWith("RZ", stl);
+            string open = job.Call("GetAddBankFinalList", "start", "0", "limit", "20", "sort", "", "condition", "f.F_NO='" + fno + "'");
+            Assert.Equal(bank, Field(open, "MAINNO"));
+            Assert.Equal("10000", Field(open, "CUST_INTEREST").Split('.')[0]);
+
+            Assert.Contains("\"Success\": true", job.Call("AddBankStlBill", "billno", stl, "addbody", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST\":\"10000\"}]"));
+            Assert.Equal(10000m, Convert.ToDecimal(WebSession.Scalar("SELECT BANKSTLAMOUNT FROM Import_Finance WHERE F_NO = @p0", fno)));
+            Assert.Equal(10000m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance_Body WHERE GID = @p0", gid)));
+            Assert.Contains("\"total\": 0", job.Call("GetAddBankFinalList", "start", "0", "limit", "20", "sort", "", "condition", "f.F_NO='" + fno + "'"));
+            string lines = job.Call("GetBankStlDetailList", "start", "0", "limit", "20", "sort", "", "condition", "d.F_NO='" + stl + "'");
+            Assert.Contains("\"total\": 1", lines);
+            Assert.Equal("10000", Field(lines, "CUST_INTEREST_RATE").Split('.')[0]);
+
+            string bill = "{\"GID\":\"" + gid + "\",\"F_NO\":\"" + stl + "\",\"F_AMOUNT\":10000,\"INTERESTUSD\":50,\"EXCHANGERATE\":7}";
+            Assert.Contains("\"Success\": true", job.Call("SubmitBankStl", "bill", bill, "body", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST_RATE\":\"10000\"}]"));
+            Assert.Equal("50", Convert.ToString(WebSession.Scalar("SELECT BANKINTEREST FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)).Split('.')[0]);
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISFEE FROM Import_Finance_Body WHERE GID = @p0", gid)));
+            Assert.Contains("\"Success\": true", job.Call("SubmitBackBankStl", "bill", bill));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISFEE FROM Import_Finance_Body WHERE GID = @p0", gid)));
+
+            Assert.Contains("\"Success\": true", job.Call("DeleteBankStl", "data", "{\"GID\":\"" + gid + "\",\"F_NO\":\"" + stl + "\"}"));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT BANKSTLAMOUNT FROM Import_Finance WHERE F_NO = @p0", fno)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Finance_Bankdo WHERE F_NO = @p0", stl)));
+        }
+
+        [Fact]
+        public void SubmittedFinancingIsLentOutAndMarksItsContracts()
+        {
+            var job = new MvcJob("Import/FinanceOut");
+            string seller = WebSession.Unique("FOUT"), fee = Guid.NewGuid().ToString();
+            string no = NewContract(job.Web, seller);
+            Fee(fee, no, 1, "货款", seller, "USD", 2000, 10, 7);
+            string fno = Field(Post(job.Web, "Import/Finance/Save", "opstatus", "add", "data", "{\"MAINNO\":\"" + no + "\",\"F_CURRENCY\":\"USD\",\"F_AMOUNT\":0,\"CUSTOMER\":\"" + seller + "\",\"STARTDATE\":\"\",\"ENDDATE\":\"\",\"BANKENDDATE\":\"\"}",
+                "FinanceFee", "[]", "FinanceBank", "[]"), "F_NO");
+            Post(job.Web, "Import/Finance/AddBill", "billno", fno, "addbody", "[{\"CONTRACTNO\":\"" + no + "\",\"CUSTOMER\":\"" + seller + "\",\"R_AMOUNT\":2000,\"W_AMOUNT\":2000}]");
+            Assert.Contains("\"Success\": true", Post(job.Web, "Import/Finance/SubmitAuditList", "bills", fno));
+
+            string list = Post(job.Web, "Import/Finance/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "F_STATUS='提交融资' and f.F_NO='" + fno + "'");
+            Assert.Contains("\"total\": 1", list);
+            string lent = Post(job.Web, "Import/Finance/AuditSave", "opstatus", "edit", "data", "{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + no + "\",\"F_CURRENCY\":\"USD\",\"F_AMOUNT\":2000,\"CUSTOMER\":\"" + seller
+                + "\",\"STARTDATE\":\"2026-03-01\",\"ENDDATE\":\"2026-06-01\",\"BANKENDDATE\":\"2026-06-05\",\"DAYS\":92}", "FinanceFee", "[]", "FinanceBank", "[]");
+            Assert.Contains("\"Success\": true", lent);
+            Assert.Equal("已融出", Field(lent, "F_STATUS"));
+            Assert.Equal("2026-06-05", Field(lent, "BANKENDDATE"));
+            Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT FinanceStatus FROM Import_main WHERE ContractNo = @p0", no)));
+            Assert.Contains("\"total\": 0", Post(job.Web, "Import/Finance/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "F_STATUS='提交融资' and f.F_NO='" + fno + "'"));
+        }
+
+        [Fact]
+        public void APreAuditedContractKeepsItsStatusTrail()
+        {
+            var job = new MvcJob("Import/audit");
+            string seller = WebSession.Unique("PRE"), link = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"" + seller + "\",\"HTH\":\"" + seller + "\"}", "CargoBody", "[]", "CargoDelBody", "[]",
+                "Receiptbody", "[]", "Receiptdelbody", "[]", "AppstateBody", "[]", "AppstateDelBody", "[]",
+                "AuditStatus", "[{\"GID\":\"\",\"BSNO\":\"\",\"RECEIPTNAME\":\"合同\",\"AUDITSTATUS\":\"预审\",\"CZSTATUS\":\"通过\",\"MODIFIEDTIME\":\"1\",\"MODIFIEDUSER\":\"1\"}]", "AuditStatusDel", "[]",
+                "AuditStatusBody", "[{\"GID\":\"\",\"BSNO\":\"\",\"LINKID\":\"" + link + "\",\"AUDITSTATUS\":\"预审\",\"CZSTATUS\":\"退回\",\"MODIFIEDTIME\":\"\",\"MODIFIEDUSER\":\"\"}]", "AuditStatusDelBody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string no = Field(saved, "ContractNo");
+            Assert.Equal(seller, Convert.ToString(WebSession.Scalar("SELECT seller FROM Import_main WHERE ContractNo = @p0", no)));
+            string second = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"" + seller + "\"}", "CargoBody", "[]", "CargoDelBody", "[]", "Receiptbody", "[]", "Receiptdelbody", "[]",
+                "AppstateBody", "[]", "AppstateDelBody", "[]", "AuditStatus", "[]", "AuditStatusDel", "[]", "AuditStatusBody", "[]", "AuditStatusDelBody", "[]");
+            Assert.Contains("\"Success\": true", second);
+            Assert.NotEqual(Field(saved, "id"), Field(second, "id"));
+
+            string trail = job.Call("GetAuditStatusList", "condition", "BSNO='" + no + "'");
+            Assert.Contains("\"Total\": 1", trail);
+            Assert.Contains("\"RECEIPTNAME\": \"合同\"", trail);
+            Assert.Contains("\"MODIFIEDUSER\": \"管理员\"", trail);
+            string lines = job.Call("GetAuditStatusBodyList", "condition", "BSNO='" + no + "'");
+            Assert.Contains("\"LINKID\": \"" + link + "\"", lines);
+            Assert.Contains("\"CZSTATUS\": \"退回\"", lines);
+        }
+
+        [Fact]
+        public void AContractsDocumentFilesAreSavedListedAndRemoved()
+        {
+            var job = new MvcJob("Import/ReceiptDoc");
+            string no = NewContract(job.Web, WebSession.Unique("DOC")), doc = Guid.NewGuid().ToString(), url = "/files/" + WebSession.Unique("BL") + ".pdf";
+            Assert.Contains("\"Success\": true", job.Call("SaveDoc", "BSNO", no, "DocBody", "[{\"GID\":\"" + doc + "\",\"RECEIPTTYPE\":\"正本提单\",\"R_GID\":\"\",\"BSNO\":\"\",\"URL\":\"" + url + "\",\"Driect_URL\":\"\"}]", "DocBodyDel", "[]"));
+            string docs = job.Call("GetDocList", "condition", "BSNO='" + no + "'");
+            Assert.Contains("\"totalCount\": 1", docs);
+            Assert.Contains("\"URL\": \"" + url + "\"", docs);
+
+            // the files the public library keeps for it
+            WebSession.Execute("INSERT INTO Receipt_Doc_public (GID, RECEIPTTYPE, BSNO, URL) VALUES (@p0, N'发票', @p1, '/pub/inv.pdf')", Guid.NewGuid().ToString(), no);
+            Assert.Contains("/pub/inv.pdf", job.Call("GetDocPubList", "condition", "BSNO='" + no + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveDoc", "BSNO", no, "DocBody", "", "DocBodyDel", "[{\"GID\":\"" + doc + "\",\"BSNO\":\"" + no + "\"}]"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDocList", "condition", "BSNO='" + no + "'"));
+        }
     }
 }

@@ -120,12 +120,11 @@ namespace CalbeRo.Areas.Import.Models.audit
             set { _ywtype = value; }
         }
         /// <summary>
-        /// Decimal primary key whose value the ModelDB attribute marks as CurrentTime_Double, so
-        /// the 0 default is replaced when the key is generated. This differs from approvalmb, where
-        /// the same kind of key is a string.
+        /// Decimal primary key: Import_main's identity, as for the other contract screens; a new
+        /// record starts at 0 until the database gives it.
         /// </summary>
         private decimal _id = 0;
-        [ModelDB(MDBType = ModelDBOprationType.CurrentTime_Double, IsPrimary = true)]
+        [ModelDB(MDBType = ModelDBOprationType.PrimaryKey, IsPrimary = true)]
         public decimal id
         {
             get { return _id; }

@@ -12,6 +12,14 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
 <button type="button" onclick="save()">Save</button>
 </div>
+<div id="more">
+VoucherDate <input name="VoucherDate" value="" />
+UsdExrate <input name="UsdExrate" value="" />
+User <input name="User" value="" />
+useRate <input name="useRate" value="1" />
+data <input name="data" value="" />
+<button type="button" onclick="act('<%= Url.Action("CreateVoucher") %>')">CreateVoucher</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -43,5 +51,6 @@ function save() {
         document.getElementById('out').textContent = JSON.stringify(r);
     });
 }
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

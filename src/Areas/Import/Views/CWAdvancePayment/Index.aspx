@@ -10,6 +10,18 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 <button type="button" onclick="query()">GetDataList</button>
 </div>
 <table id="grid" border="1"></table>
+<div id="more">
+condition <input name="condition" value="" />
+data <input name="data" value="" />
+USERID <input name="USERID" value="" />
+VoucherDate <input name="VoucherDate" value="" />
+UsdExrate <input name="UsdExrate" value="" />
+User <input name="User" value="" />
+useRate <input name="useRate" value="1" />
+<button type="button" onclick="act('<%= Url.Action("GetBodyList") %>')">GetBodyList</button>
+<button type="button" onclick="act('<%= Url.Action("Delete") %>')">Delete</button>
+<button type="button" onclick="act('<%= Url.Action("CreateVoucher") %>')">CreateVoucher</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -23,7 +35,7 @@ function post(url, box, more, done) {
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
     post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        var rows = r.root || r.data || r.Data || r.rows || r.bsList || r.FileNodeList || r.dataList || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
         h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
@@ -32,5 +44,6 @@ function query() {
     });
 }
 query();
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

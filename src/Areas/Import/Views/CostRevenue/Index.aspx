@@ -10,6 +10,19 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 <button type="button" onclick="query()">GetDataList</button>
 </div>
 <table id="grid" border="1"></table>
+<div id="more">
+ACCDATE <input name="ACCDATE" value="" />
+feesql <input name="feesql" value="" />
+condition <input name="condition" value="" />
+VoucherDate <input name="VoucherDate" value="" />
+UsdExrate <input name="UsdExrate" value="" />
+User <input name="User" value="" />
+useRate <input name="useRate" value="1" />
+<button type="button" onclick="act('<%= Url.Action("SetACCDATE") %>')">SetACCDATE</button>
+<button type="button" onclick="act('<%= Url.Action("SetAllACCDATE") %>')">SetAllACCDATE</button>
+<button type="button" onclick="act('<%= Url.Action("SetBusinessACCDATE") %>')">SetBusinessACCDATE</button>
+<button type="button" onclick="act('<%= Url.Action("CreateVoucher") %>')">CreateVoucher</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -23,7 +36,7 @@ function post(url, box, more, done) {
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
     post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        var rows = r.root || r.data || r.Data || r.rows || r.bsList || r.FileNodeList || r.dataList || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
         h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
@@ -32,5 +45,6 @@ function query() {
     });
 }
 query();
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

@@ -14,6 +14,13 @@ FinanceFee <input name="FinanceFee" value="<%: Request["FinanceFee"] %>" />
 FinanceBank <input name="FinanceBank" value="<%: Request["FinanceBank"] %>" />
 <button type="button" onclick="save()">Save</button>
 </div>
+<div id="more">
+opstatus <input name="opstatus" value="edit" />
+data <input name="data" value="" />
+FinanceFee <input name="FinanceFee" value="[]" />
+FinanceBank <input name="FinanceBank" value="[]" />
+<button type="button" onclick="act('<%= Url.Action("AuditSave") %>')">AuditSave</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -45,5 +52,6 @@ function save() {
         document.getElementById('out').textContent = JSON.stringify(r);
     });
 }
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

@@ -12,6 +12,22 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
 <button type="button" onclick="save()">SaveBankStl</button>
 </div>
+<div id="more">
+condition <input name="condition" value="" />
+start <input name="start" value="0" />
+limit <input name="limit" value="100" />
+sort <input name="sort" value="" />
+billno <input name="billno" value="" />
+addbody <input name="addbody" value="" />
+data <input name="data" value="" />
+bill <input name="bill" value="" />
+body <input name="body" value="" />
+<button type="button" onclick="act('<%= Url.Action("GetAddBankFinalList") %>')">GetAddBankFinalList</button>
+<button type="button" onclick="act('<%= Url.Action("AddBankStlBill") %>')">AddBankStlBill</button>
+<button type="button" onclick="act('<%= Url.Action("DelBankStlBill") %>')">DelBankStlBill</button>
+<button type="button" onclick="act('<%= Url.Action("SubmitBankStl") %>')">SubmitBankStl</button>
+<button type="button" onclick="act('<%= Url.Action("SubmitBackBankStl") %>')">SubmitBackBankStl</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -43,5 +59,6 @@ function save() {
         document.getElementById('out').textContent = JSON.stringify(r);
     });
 }
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

@@ -14,6 +14,29 @@ FinanceFee <input name="FinanceFee" value="<%: Request["FinanceFee"] %>" />
 FinanceBank <input name="FinanceBank" value="<%: Request["FinanceBank"] %>" />
 <button type="button" onclick="save()">Save</button>
 </div>
+<div id="more">
+condition <input name="condition" value="" />
+bill <input name="bill" value="" />
+billno <input name="billno" value="" />
+addbody <input name="addbody" value="" />
+data <input name="data" value="" />
+F_NO <input name="F_NO" value="" />
+body <input name="body" value="" />
+start <input name="start" value="0" />
+limit <input name="limit" value="100" />
+<button type="button" onclick="act('<%= Url.Action("GetBankList") %>')">GetBankList</button>
+<button type="button" onclick="act('<%= Url.Action("DeleteBank") %>')">DeleteBank</button>
+<button type="button" onclick="act('<%= Url.Action("GetBodyList") %>')">GetBodyList</button>
+<button type="button" onclick="act('<%= Url.Action("GetBodyAddList") %>')">GetBodyAddList</button>
+<button type="button" onclick="act('<%= Url.Action("AddBill") %>')">AddBill</button>
+<button type="button" onclick="act('<%= Url.Action("DelBill") %>')">DelBill</button>
+<button type="button" onclick="act('<%= Url.Action("SubmitAudit") %>')">SubmitAudit</button>
+<button type="button" onclick="act('<%= Url.Action("SubmitAuditBack") %>')">SubmitAuditBack</button>
+<button type="button" onclick="act('<%= Url.Action("GetFinanceBody") %>')">GetFinanceBody</button>
+<button type="button" onclick="act('<%= Url.Action("SaveBody") %>')">SaveBody</button>
+<button type="button" onclick="act('<%= Url.Action("CreateBodyFee") %>')">CreateBodyFee</button>
+<button type="button" onclick="act('<%= Url.Action("DeleteBody") %>')">DeleteBody</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -45,5 +68,6 @@ function save() {
         document.getElementById('out').textContent = JSON.stringify(r);
     });
 }
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

@@ -10,6 +10,13 @@ sort <input name="sort" value="<%: Request["sort"] %>" />
 <button type="button" onclick="query()">GetDataList</button>
 </div>
 <table id="grid" border="1"></table>
+<div id="more">
+bills <input name="bills" value="" />
+data <input name="data" value="" />
+<button type="button" onclick="act('<%= Url.Action("SubmitAuditList") %>')">SubmitAuditList</button>
+<button type="button" onclick="act('<%= Url.Action("SubmitAuditBackList") %>')">SubmitAuditBackList</button>
+<button type="button" onclick="act('<%= Url.Action("Delete") %>')">Delete</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -23,7 +30,7 @@ function post(url, box, more, done) {
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
     post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        var rows = r.root || r.data || r.Data || r.rows || r.bsList || r.FileNodeList || r.dataList || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
         h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
@@ -32,5 +39,6 @@ function query() {
     });
 }
 query();
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

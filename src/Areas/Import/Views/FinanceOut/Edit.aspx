@@ -1,8 +1,19 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="FinanceOut - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>FinanceOut - Edit</h2>
+<h2>融出 (FinanceOut - Edit)</h2>
+<div id="load">
+handle <input name="handle" value="<%: Request["handle"] %>" />
+condition <input name="condition" value="<%: Request["condition"] %>" />
+<button type="button" onclick="load()">GetData</button>
+</div>
 <table id="fields"></table>
+<div id="args">
+opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "edit" %>" />
+FinanceFee <input name="FinanceFee" value="<%: Request["FinanceFee"] %>" />
+FinanceBank <input name="FinanceBank" value="<%: Request["FinanceBank"] %>" />
+<button type="button" onclick="save()">AuditSave</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -14,8 +25,25 @@ function post(url, box, more, done) {
     x.send(p.join('&'));
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
+var fields = ["LoginUserCode", "LoginUserName", "F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "REMARK", "OP", "OPREF", "ENTERDATE", "STARTDATE", "ENDDATE", "BANKENDDATE", "DAYS", "CUSTSTLAMOUNT", "CUSTBALAMOUNT", "BANKSTLAMOUNT", "BANKBALAMOUNT", "FINANCE_BANK", "BANK_INTEREST_RATE", "BANK_INTEREST", "CUST_INTEREST_RATE", "CUST_INTEREST", "BANK_EXCHANGERATE", "CUST_EXCHANGERATE", "CUSTSTLSTATUS", "BANKNAME"], t = document.getElementById('fields');
 function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
 fields.forEach(row);
+function load() {
+    post('<%= Url.Action("GetData", "Finance") %>', 'load', '', function (r) {
+        var d = r.data || r.Data || r.root || r;
+        if (d instanceof Array) d = d[0];
+        if (!d || typeof d != 'object') return;
+        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
+        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    });
+}
+load();
+function save() {
+    var d = {};
+    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
+    post('<%= Url.Action("AuditSave", "Finance") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
+        document.getElementById('out').textContent = JSON.stringify(r);
+    });
+}
 </script>
 </asp:Content>

@@ -8,6 +8,11 @@ BSNO <input name="BSNO" value="<%: Request["BSNO"] %>" />
 DocBodyDel <input name="DocBodyDel" value="<%: Request["DocBodyDel"] %>" />
 <button type="button" onclick="save()">SaveDoc</button>
 </div>
+<div id="more">
+condition <input name="condition" value="" />
+<button type="button" onclick="act('<%= Url.Action("GetDocList") %>')">GetDocList</button>
+<button type="button" onclick="act('<%= Url.Action("GetDocPubList") %>')">GetDocPubList</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -29,5 +34,6 @@ function save() {
         document.getElementById('out').textContent = JSON.stringify(r);
     });
 }
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

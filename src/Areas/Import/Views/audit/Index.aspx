@@ -7,6 +7,10 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 <button type="button" onclick="query()">GetAuditStatusList</button>
 </div>
 <table id="grid" border="1"></table>
+<div id="more">
+condition <input name="condition" value="" />
+<button type="button" onclick="act('<%= Url.Action("GetAuditStatusBodyList") %>')">GetAuditStatusBodyList</button>
+</div>
 <pre id="out"></pre>
 <script type="text/javascript">
 function post(url, box, more, done) {
@@ -20,7 +24,7 @@ function post(url, box, more, done) {
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
     post('<%= Url.Action("GetAuditStatusList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        var rows = r.root || r.data || r.Data || r.rows || r.bsList || r.FileNodeList || r.dataList || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
         h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
@@ -29,5 +33,6 @@ function query() {
     });
 }
 query();
+function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>
