@@ -599,7 +599,8 @@ namespace CalbeRo.Tests
             Assert.Equal("3000", Field(add, "W_AMOUNT").Split('.')[0]);
             Assert.Contains("\"Success\": true", job.Call("AddBill", "billno", fno, "addbody", "[{\"CONTRACTNO\":\"" + no + "\",\"CUSTOMER\":\"" + seller + "\",\"R_AMOUNT\":3000,\"W_AMOUNT\":3000}]"));
             Assert.Equal(11, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0 AND F_NO = @p1", fee, fno)));
-            Assert.Contains("\"CONTRACTNO\": \"" + no + "\"", job.Call("GetBodyList", "condition", "c.F_NO='" + fno + "'"));
+            string contracts = job.Call("GetBodyList", "condition", "c.F_NO='" + fno + "'");
+            Assert.Contains("\"CONTRACTNO\": \"" + no + "\"", contracts);
             string condition = "f.F_NO='" + fno + "'";
             Assert.Equal("3000", Field(job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition), "F_AMOUNT").Split('.')[0]);
 
@@ -623,10 +624,15 @@ namespace CalbeRo.Tests
 
             Assert.Contains("\"Success\": true", job.Call("DeleteBody", "F_NO", fno, "data", "'" + line + "'"));
             Assert.Equal("未还款", Field(job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", condition), "CUSTSTLSTATUS"));
+            // the contract taken off again gives its fees back; the bank share is dropped; then the order goes
+            Assert.Contains("\"Success\": true", job.Call("DelBill", "billno", fno, "data", "[{\"GID\":\"" + Field(contracts, "GID") + "\",\"CONTRACTNO\":\"" + no + "\",\"W_AMOUNT\":3000}]"));
+            Assert.Equal(10, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance WHERE F_NO = @p0", fno)));
+            Assert.Contains("\"Success\": true", job.Call("DeleteBank", "F_NO", fno, "data", "'" + bank + "'"));
+            Assert.Contains("\"total\": 0", job.Call("GetBankList", "condition", "F_NO='" + fno + "'"));
             WebSession.Execute("DELETE FROM ch_fee WHERE BsNo = @p0", fno);
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"F_NO\":\"" + fno + "\"}"));
-            Assert.Equal(10, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
-            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Finance WHERE F_NO = @p0", fno)));
         }
 
         [Fact]
