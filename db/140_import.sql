@@ -369,7 +369,6 @@ GO
 CREATE TABLE [dbo].[Import_Finance_Bankdo] (
     [BANKID] nvarchar(200) NULL,
     [DOAMOUNT] decimal(18,4) NULL,
-    [F_AMOUNT] decimal(18,4) NULL,
     [F_NO] nvarchar(200) NULL,
     [GID] varchar(36) NULL
 )
@@ -557,7 +556,6 @@ CREATE TABLE [dbo].[Import_main] (
     [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
-    [feename] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
