@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -659,6 +660,157 @@ namespace CalbeRo.Tests
             Assert.False(sheet.TrimStart().StartsWith("<"));
             Assert.Contains(custno, sheet);
             Assert.DoesNotContain(other, sheet);
+        }
+
+        /// <summary>The rows that a print source's query gives, as the print program reads them.</summary>
+        static System.Data.DataTable PrintRows(string sql)
+        {
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                var table = new System.Data.DataTable();
+                new System.Data.SqlClient.SqlDataAdapter(sql, conn).Fill(table);
+                return table;
+            }
+        }
+
+        static string WmsInLines(params string[] lines)
+        {
+            var items = new List<string>();
+            foreach (string line in lines)
+            {
+                string[] v = line.Split('|');
+                items.Add("{\"$type\":\"CalbeRo.Models.JsonWmsInEntity, CalbeRo\",\"WmsIn1\":\"" + Guid.NewGuid() + "\",\"WmsIn2\":\"一号仓\",\"WmsIn3\":\"A区\",\"WmsIn4\":\"" + v[0]
+                    + "\",\"WmsIn5\":\"M1\",\"WmsIn6\":\"吨\",\"WmsIn7\":\"" + v[1] + "\",\"WmsIn8\":\"" + v[2] + "\",\"WmsIn9\":\"30\",\"WmsIn10\":\"12\",\"WmsIn11\":\"\"}");
+            }
+            return "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo\",\"JsonWmsInEntities\":[" + string.Join(",", items) + "]}";
+        }
+
+        [Fact]
+        public void TheWarehouseInPrintsListTheLinesOfABillEnteredOnItsScreenWithTheClientsFullName()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("RKP"), client = WebSession.Unique("入库打印客户");
+            WebSession.Execute("INSERT INTO info_client (GId, SHORTNAME, DESCRIPTION) VALUES (@p0, @p1, N'入库打印客户有限公司')", Guid.NewGuid().ToString(), client);
+            string form = "PRITEVIK/PriteVikInfo.aspx?handle=add";
+            web.PostBack(form, web.Get(form), "", new Dictionary<string, string> { { "tbWMSNO", wmsno }, { "tbCLIENTBSNO", "KH1" }, { "tbWMSDATE", "2026-10-05" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboTRUCK", "装卸队" }, { "hd_comboWMSOP", "操作员" }, { "hd_comboSTOREMAN", "库管" }, { "recvContainer", WmsInLines("钢坯|4|10", "铁矿|2|5") } });
+            string bill = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+
+            foreach (string handle in new[] { "printwmszxininfo", "printwmsinfo" })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + handle + "&bsno=" + bill);
+                var rows = PrintRows(PrintSql(source, 1));
+                Assert.Equal(2, rows.Rows.Count);
+                Assert.All(rows.Rows.Cast<System.Data.DataRow>(), r => Assert.Equal(wmsno, r["WMSNO"]));
+                Assert.Equal(15m, rows.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["GOODSRKSL"])));
+                Assert.Equal("入库打印客户有限公司", rows.Rows[0]["FULLNAME"]);
+            }
+        }
+
+        /// <summary>A lot in the warehouse and an outbound bill with one line taken from it, as the
+        /// warehouse screens keep them (WMS, WMS_OUT, WMS_OUT_Detail by the bill's number).</summary>
+        static string OutBill(string client, string goods, out string bsno, out string line)
+        {
+            string lot = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString();
+            bsno = WebSession.Unique("CKP");
+            line = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSGRADE, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, BLNO, CORPID, ISDELETE, ISLOCK) "
+                + "VALUES (@p0, @p1, '2026-09-01', @p2, N'一号仓', @p3, 'M1', 'A', N'吨', 10, 6, 4, @p1, 'C0000000-0000-0000-0000-000000000001', 0, 1)", lot, "WMS" + lot.Substring(0, 6), client, goods);
+            WebSession.Execute("INSERT INTO WMS_OUT (GID, BSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSPFSL, GOODSPACKPFSL, TRUCKNAME, REMARK, ISLOCK, ISCHANGE, ISDELETE, CORPID, CREATEUSER) "
+                + "VALUES (@p0, @p1, @p2, '2026-09-10', N'一号仓', @p3, 4, 1, N'运输公司', N'出库备注', 0, 0, 0, 'C0000000-0000-0000-0000-000000000001', 'U0000000-0000-0000-0000-000000000001')", gid, bsno, client, goods);
+            WebSession.Execute("INSERT INTO WMS_OUT_Detail (GID, INBSNO, OUTBSNO, BSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPFSL, GOODSPACKPFSL, ARFEE, APFEE, CORPID, CREATEUSER) "
+                + "VALUES (@p0, @p1, @p2, @p2, @p3, '2026-09-10', N'一号仓', @p4, 'M1', N'吨', 4, 1, 40, 15, 'C0000000-0000-0000-0000-000000000001', 'U0000000-0000-0000-0000-000000000001')", line, lot, bsno, client, goods);
+            return gid;
+        }
+
+        [Fact]
+        public void TheWarehouseOutPrintListsTheBillsLinesWithTheLotsTheyTakeFrom()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库打印客户"), bsno, line;
+            string bill = OutBill(client, "钢管", out bsno, out line);
+            var rows = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmszxoutinfo&bsno=" + bill), 1));
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(bsno, rows.Rows[0]["BSNO"]);
+            Assert.Equal("钢管", rows.Rows[0]["GOODSNAME_OUT"]);
+            Assert.Equal(4m, Convert.ToDecimal(rows.Rows[0]["GOODSPFSL_OUT"]));
+            Assert.StartsWith("WMS", Convert.ToString(rows.Rows[0]["WMSNO"]));
+            Assert.Equal(0, PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmszxoutinfo&bsno=" + line), 1)).Rows.Count);
+        }
+
+        [Fact]
+        public void TheOutboundListPrintTakesTheChosenBillsLinesAndTheStepsOfTheirStorageRate()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库清单客户"), bsno, line, other, otherLine;
+            string bill = OutBill(client, "钢板", out bsno, out line);
+            OutBill(client, "钢板", out other, out otherLine);
+            string step = "INSERT INTO WMS_RATE_Detail (GID, ASSOCIATEDNO, CUSTOMERNAME, FEETYPE, FEEGRADE, STARTBILLINGDATE, ENDBILLINGDATE, FEESCALE, FEEUNIT, FEEPRICE, GOODSPFSL, OUTFEE) VALUES (@p0, @p1, @p2, '1', @p3, '2026-09-01', '2026-09-10', @p4, N'吨天', @p5, 4, @p6)";
+            WebSession.Execute(step, Guid.NewGuid().ToString(), line, client, 1, 5, 0m, 0m);
+            WebSession.Execute(step, Guid.NewGuid().ToString(), line, client, 2, 30, 0.5m, 10m);
+
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\"}");
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist&search=" + search + "&bsno=" + bill);
+            var lines = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, lines.Rows.Count);
+            Assert.Equal(bsno, lines.Rows[0]["出库单号"]);
+            Assert.Equal(bill, lines.Rows[0]["出库GID"]);
+            Assert.Equal(10, Convert.ToInt32(lines.Rows[0]["仓储天数"]));
+            Assert.Equal("出库备注", lines.Rows[0]["出库备注1"]);
+            Assert.Equal(2, PrintRows(PrintSql(source, 2)).Rows.Count);
+            var steps = PrintRows(PrintSql(source, 3));
+            Assert.Equal(2, steps.Rows.Count);
+            Assert.Equal(10m, steps.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["仓储费率仓储费"])));
+
+            // without a chosen bill the list prints every bill of the client
+            Assert.Equal(2, PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist&search=" + search), 1)).Rows.Count);
+        }
+
+        [Fact]
+        public void TheStorageFeeQueryPrintTakesTheUsersLastQueryWithItsLotsGrade()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("仓租打印客户"), lot = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSGRADE, GOODSSTANDARD, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, CORPID, ISDELETE) "
+                + "VALUES (@p0, @p1, '2026-08-01', @p2, N'一号仓', N'钢板', 'M1', 'B', 'S2', N'吨', 10, 10, 4, 4, 'C0000000-0000-0000-0000-000000000001', 0)", lot, "WMS" + lot.Substring(0, 6), client);
+            string rates = "ZenmerioFee/WmsRateEdit.aspx?id=" + lot + "&cust=" + Uri.EscapeDataString(client);
+            string steps = "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"fscale\":\"5\",\"fprice\":\"0\",\"funit\":\"吨天\",\"remark\":\"\",\"cus\":\"" + client + "\"},"
+                + "{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"fscale\":\"30\",\"fprice\":\"0.5\",\"funit\":\"吨天\",\"remark\":\"\",\"cus\":\"" + client + "\"}]";
+            web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", steps }, { "h_post", "1" } });
+            string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            Assert.Contains(client, web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search));
+
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsfeequery&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            var rows = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(25m, Convert.ToDecimal(rows.Rows[0]["GOODSOUTFEE"]));
+            Assert.Equal("B", rows.Rows[0]["GOODSGRADE"]);
+            Assert.Equal("S2", rows.Rows[0]["GOODSSTANDARD"]);
+            Assert.Equal(1, PrintRows(PrintSql(source, 2)).Rows.Count);
+        }
+
+        [Fact]
+        public void TheSupplierStatementPrintListsThePayApplicationsFeesWithTheirBills()
+        {
+            var pay = new MvcJob("Account/Chfee_payapplication");
+            string bs = WebSession.Unique("topseae"), carrier = WebSession.Unique("船东"), mbl = WebSession.Unique("MBL");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, BSSTATUS, FEESTATUS) VALUES (@p0, @p0, @p1, N'委托客户', 'C0000000-0000-0000-0000-000000000001', 0, 0)", bs, mbl);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, FeeStatus, Settlement, OrderAmount, OrderSettlement, Invoice, OrderInvoice, ORDERINVSETTLEMENT, IsInvoice) VALUES (@p0, @p1, 2, @p2, @p3, @p4, 'RMB', 1, 0, 0, 0, 0, 0, 0, 0, 0)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bs, "海运费", carrier, 700m);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), bs, "港杂费", carrier, 300m);
+            Assert.Contains("\"Success\": true", pay.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + carrier + "\",\"BILLSTATUS\":1,\"CURR\":\"RMB\",\"SETTLETYPE\":1,\"PAYTYPE\":1,\"INVDATE\":\"\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}"));
+            string app = Convert.ToString(WebSession.Scalar("SELECT BILLNO FROM ch_fee_payapplication WHERE CUSTOMERNAME = @p0", carrier));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ch_fee_payapplication WHERE BILLNO = @p0", app));
+            pay.Call("AddBill", "billno", app, "billcust", carrier, "billcurr", "RMB", "feesql", "f.BSNO='" + bs + "'", "storeCurrExrate", "[]");
+
+            string source = PrintSource(pay.Web, "Reports/ReportService.aspx?handle=printpayfeeauditreport2&gids=" + gid);
+            var rows = PrintRows(PrintSql(source, 1));
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.All(rows.Rows.Cast<System.Data.DataRow>(), r => Assert.Equal(mbl, r["MBLNO"]));
+            Assert.Equal(new[] { "海运费", "港杂费" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToString(r["FEENAME"])).OrderBy(n => n.Length).ThenBy(n => n == "港杂费"));
+            Assert.Equal(1000m, rows.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["AMOUNT"])));
+            Assert.Equal(2, PrintRows(PrintSql(source, 2)).Rows.Count);
+            Assert.Equal(2, PrintRows(PrintSql(PrintSource(pay.Web, "Reports/ReportService.aspx?handle=printpayfeeauditreport&bsno=" + gid), 3)).Rows.Count);
         }
     }
 }
