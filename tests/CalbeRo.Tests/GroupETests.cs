@@ -807,7 +807,7 @@ namespace CalbeRo.Tests
             var rows = PrintRows(PrintSql(source, 1));
             Assert.Equal(2, rows.Rows.Count);
             Assert.All(rows.Rows.Cast<System.Data.DataRow>(), r => Assert.Equal(mbl, r["MBLNO"]));
-            Assert.Equal(new[] { "海运费", "港杂费" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToString(r["FEENAME"])).OrderBy(n => n.Length).ThenBy(n => n == "港杂费"));
+            Assert.Equal(new[] { "海运费", "港杂费" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToString(r["FEENAME"])).OrderBy(n => n == "港杂费"));
             Assert.Equal(1000m, rows.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["AMOUNT"])));
             Assert.Equal(2, PrintRows(PrintSql(source, 2)).Rows.Count);
             Assert.Equal(2, PrintRows(PrintSql(PrintSource(pay.Web, "Reports/ReportService.aspx?handle=printpayfeeauditreport&bsno=" + gid), 3)).Rows.Count);
