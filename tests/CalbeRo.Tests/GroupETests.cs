@@ -689,6 +689,7 @@ namespace CalbeRo.Tests
         public void TheWarehouseInPrintsListTheLinesOfABillEnteredOnItsScreenWithTheClientsFullName()
         {
             var web = WebSession.Admin();
+            Assert.Contains("PRITEVIK/WmsList.aspx", web.Get("Default.aspx"));
             string wmsno = WebSession.Unique("RKP"), client = WebSession.Unique("入库打印客户");
             WebSession.Execute("INSERT INTO info_client (GId, SHORTNAME, DESCRIPTION) VALUES (@p0, @p1, N'入库打印客户有限公司')", Guid.NewGuid().ToString(), client);
             string form = "PRITEVIK/PriteVikInfo.aspx?handle=add";
@@ -727,6 +728,7 @@ namespace CalbeRo.Tests
         public void TheWarehouseOutPrintListsTheBillsLinesWithTheLotsTheyTakeFrom()
         {
             var web = WebSession.Admin();
+            Assert.Contains("ZenmerioFee/WmsOutList.aspx", web.Get("Default.aspx"));
             string client = WebSession.Unique("出库打印客户"), bsno, line;
             string bill = OutBill(client, "钢管", out bsno, out line);
             var rows = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmszxoutinfo&bsno=" + bill), 1));
@@ -742,6 +744,7 @@ namespace CalbeRo.Tests
         public void TheOutboundListPrintTakesTheChosenBillsLinesAndTheStepsOfTheirStorageRate()
         {
             var web = WebSession.Admin();
+            Assert.Contains("handle=wmsoutlist", web.Get("ZenmerioFee/WmsOutList.aspx"));
             string client = WebSession.Unique("出库清单客户"), bsno, line, other, otherLine;
             string bill = OutBill(client, "钢板", out bsno, out line);
             OutBill(client, "钢板", out other, out otherLine);
@@ -778,6 +781,7 @@ namespace CalbeRo.Tests
                 + "{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"fscale\":\"30\",\"fprice\":\"0.5\",\"funit\":\"吨天\",\"remark\":\"\",\"cus\":\"" + client + "\"}]";
             web.PostBack(rates, web.Get(rates), "", new Dictionary<string, string> { { "RateContainer", steps }, { "h_post", "1" } });
             string search = Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"blno\":\"\",\"customno\":\"\",\"outdate\":\"2026-08-10\",\"isout\":\"false\"}");
+            Assert.Contains("ZenmerioFee/WmsFeeQuery.aspx", web.Get("Default.aspx"));
             Assert.Contains(client, web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=WmsFeeQuery&cur_page=1&show_page=30&search=" + search));
 
             string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsfeequery&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
