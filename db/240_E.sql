@@ -123,7 +123,9 @@ GO
 -- number) with the lot it takes from (WMS: WMSNO, WMSDATE, blno, contract), the bill's remarks,
 -- validity and change of ownership, the storage days (from the lot's date to the line's, both
 -- counted) and billing period, and the client's particulars from info_client (by its short name; the
--- warehouse's full name likewise).
+-- warehouse's full name likewise). GID is the line's, as the print's columns (出库明细GID) and its rate
+-- query (wms_out_detail GID in ...) read it; the print's range filter for a user who sees only their
+-- company's, department's or own bills (RangeDA) gives bills' GIDs, which match no line.
 CREATE VIEW [dbo].[VW_WmsOutList_Print] AS
     SELECT D.GID, O.GID AS OUTGID, D.OUTBSNO, D.BSNO, ISNULL(D.ASSOCIATEDNO, W.ASSOCIATEDNO) AS ASSOCIATEDNO
         , ISNULL(D.BLNO, W.BLNO) AS blno, W.WMSNO, W.WMSDATE, W.CONTRACTNO, D.CUSTOMERNAME, D.DODATE, D.STORAGENAME
