@@ -697,14 +697,14 @@ namespace CalbeRo.Tests
                 { "hd_comboCUSTOMERNAME", client }, { "hd_comboTRUCK", "装卸队" }, { "hd_comboWMSOP", "操作员" }, { "hd_comboSTOREMAN", "库管" }, { "recvContainer", WmsInLines("钢坯|4|10", "铁矿|2|5") } });
             string bill = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
 
-            foreach (string handle in new[] { "printwmszxininfo", "printwmsinfo" })
+            foreach (string handle in new[] { "printwmszxininfo", "printwmsinfo", "printwmszxin" })
             {
                 string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + handle + "&bsno=" + bill);
                 var rows = PrintRows(PrintSql(source, 1));
                 Assert.Equal(2, rows.Rows.Count);
                 Assert.All(rows.Rows.Cast<System.Data.DataRow>(), r => Assert.Equal(wmsno, r["WMSNO"]));
                 Assert.Equal(15m, rows.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["GOODSRKSL"])));
-                Assert.Equal("入库打印客户有限公司", rows.Rows[0]["FULLNAME"]);
+                if (handle != "printwmszxin") Assert.Equal("入库打印客户有限公司", rows.Rows[0]["FULLNAME"]);
             }
         }
 
