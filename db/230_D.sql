@@ -211,6 +211,19 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
   SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
 GO
 
+-- The seeded user's rights over the bills that the fee-choosing screens (Settlements/CommonSettlement,
+-- CommonPaySettleApplication, CommonRecvSettleApplication, Invoice/CommonInvoiceApplication, ImportFee)
+-- search and check for settling, applying and invoicing (range 0 = all).
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000001', 'modPaySettlementSearch', N'付费结算检索', '~/Settlements/CommonSettlement.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000002', 'modPaySettleAppSearch', N'付费申请检索', '~/Settlements/CommonPaySettleApplication.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000003', 'modRecvSettleSearch', N'收费结算检索', '~/Settlements/CommonSettlement.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000004', 'modRecvSettleAppSearch', N'收费申请检索', '~/Settlements/CommonRecvSettleApplication.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000005', 'modInvoiceAppSearch', N'发票申请检索', '~/Invoice/CommonInvoiceApplication.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000006', 'modInvoiceImport', N'发票导入费用', '~/Invoice/ImportFee.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0034-%'
+GO
+
 -- The voucher screens' sources (CW/): a view a kind of bill that a voucher can be made from, with
 -- the columns their callers group and filter by.
 -- VW_ch_fee_settlement_do: the lines of the settlements (GID the line, GID_S its settlement), with
@@ -262,4 +275,11 @@ CREATE VIEW [dbo].[VW_cw_vouchers] AS
            ISNULL((SELECT SUM(ISNULL(i.AMTDR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO AND i.ISFCY = 1), 0) AS AMTFCYDR,
            ISNULL((SELECT SUM(ISNULL(i.AMTCR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO AND i.ISFCY = 1), 0) AS AMTFCYCR
     FROM cw_vouchers v
+GO
+
+-- The fee items (XML) of an invoice application, which the invoice made out from it copies and
+-- Invoice/InvoiceMakeOutEdit.aspx lists; an invoice's own list of fee items is as long.
+ALTER TABLE [dbo].[ch_fee_invoiceapplication] ADD [FEEITEM] nvarchar(max) NULL
+GO
+ALTER TABLE [dbo].[ch_fee_invoice] ALTER COLUMN [FEEITEM] nvarchar(max) NULL
 GO

@@ -14,7 +14,7 @@ namespace CalbeRo.EntityDA
     public class InvoiceApplicationDA
     {
         private const string SQL_SELECT_INVOICE_APPLICATION = "SELECT GID,BILLNO,BILLSTATUS,CUSTOMERNAME,INVOICECUSTNAME as InvoiceCustomer,CURRENCY,INVOICENO,"
-            + "AMOUNTCAPITAL,APPLYAMOUNT,RATE,APPLICANT,APPLYTIME,COMPANYID,REMARK,BSNO,MBLNO,VESSELVOYAGE,ETD,POL,POD,ISAPPLY,ISDELETE FROM ch_fee_invoiceapplication ";
+            + "AMOUNTCAPITAL,APPLYAMOUNT,RATE,APPLICANT,APPLYTIME,COMPANYID,REMARK,BSNO,MBLNO,VESSELVOYAGE,ETD,POL,POD,ISAPPLY,ISDELETE,FEEITEM FROM ch_fee_invoiceapplication ";
 
         /// <summary>
         /// 执行sql命令
@@ -82,9 +82,9 @@ namespace CalbeRo.EntityDA
                     if (string.IsNullOrEmpty(tempInvoiceApp.BillNO))
                         tempInvoiceApp.BillNO = InvoiceDA.NewBillNO(tran, "ch_fee_invoiceapplication", "IV");
                     string strSql = "INSERT INTO ch_fee_invoiceapplication(GID,BILLNO,BILLSTATUS,CUSTOMERNAME,INVOICECUSTNAME,CURRENCY,INVOICENO,AMOUNTCAPITAL,APPLYAMOUNT,RATE,"
-                        + "APPLICANT,APPLYTIME,ENTERTIME,COMPANYID,REMARK,BSNO,MBLNO,VESSELVOYAGE,ETD,POL,POD,ISAPPLY,ISDELETE) VALUES(@gid,@bill_no,@bill_status,@customer_name,"
+                        + "APPLICANT,APPLYTIME,ENTERTIME,COMPANYID,REMARK,BSNO,MBLNO,VESSELVOYAGE,ETD,POL,POD,ISAPPLY,ISDELETE,FEEITEM) VALUES(@gid,@bill_no,@bill_status,@customer_name,"
                         + "@invoice_customer,@currency,@invoice_no,@amount_capital,@apply_amount,@rate,@applicant,GETDATE(),GETDATE(),@company_id,@remark,@bsno,@mbl_no,"
-                        + "@vessel_voyage,@etd,@pol,@pod,@is_apply,0)";
+                        + "@vessel_voyage,@etd,@pol,@pod,@is_apply,0,@fee_item)";
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strSql,
                         new SqlParameter("@gid", tempInvoiceApp.GID),
                         new SqlParameter("@bill_no", tempInvoiceApp.BillNO),
@@ -105,7 +105,8 @@ namespace CalbeRo.EntityDA
                         InvoiceDA.Parm("@etd", tempInvoiceApp.ETD),
                         InvoiceDA.Parm("@pol", tempInvoiceApp.POL),
                         InvoiceDA.Parm("@pod", tempInvoiceApp.POD),
-                        new SqlParameter("@is_apply", tempInvoiceApp.IsApply));
+                        new SqlParameter("@is_apply", tempInvoiceApp.IsApply),
+                        InvoiceDA.Parm("@fee_item", tempInvoiceApp.FeeItem));
                     foreach (FeeDoEntity feeDo in tempFeeDoEntities)
                     {
                         feeDo.BillNO = tempInvoiceApp.BillNO;

@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonInvoiceApplication</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -24,7 +25,13 @@
         <label for="sel_feetype">feetype</label> <select id="sel_feetype" runat="server"></select>
         <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
         <div id="dvACCDATE" runat="server"></div>
+        <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Apply" onclick="apply()" />
         <div id="mygrid_container_order" runat="server"></div>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <div id="dvOrderCountName" runat="server"></div>
         <div id="dvOrderCount" runat="server"></div>
@@ -57,5 +64,37 @@
         <input type="hidden" id="h_totalcache" runat="server" />
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The bills found are chosen into the session caches (InvoiceApplicationGridSource.aspx), then
+        // posted under h_postsession for the invoice application screen (InvoiceApplicationModify.aspx).
+        function value(id) { return document.getElementById(id).value; }
+        function setValue(id, v) { document.getElementById(id).value = v; }
+        function checked(id) { return document.getElementById(id).checked ? "1" : "0"; }
+        var name = "invoiceapp" + new Date().getTime();
+        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function source(handle) {
+            return "InvoiceApplicationGridSource.aspx?do=app&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+        }
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
+            req.send(null);
+        }
+        function search() { Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=app&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        function apply() {
+            get(source("postinvoiceapp"), function (text) {
+                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                window.open("InvoiceApplicationModify.aspx?postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&oplb=" + (value("sel_bstype") || "op_seae")
+                    + "&cno=" + checked("ck_custno") + "&vel=" + checked("ck_vessel") + "&mbl=" + checked("ck_mblno") + "&etd=" + checked("ck_etd")
+                    + "&pol=" + checked("ck_pol") + "&pod=" + checked("ck_pod") + "&detail=" + checked("ck_detaillist") + "&rn=" + encodeURIComponent(value("txt_rename")));
+            });
+        }
+        search();
+    </script>
 </body>
 </html>

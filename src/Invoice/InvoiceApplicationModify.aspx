@@ -4,10 +4,11 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceApplicationModify</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="btn_apply" runat="server"></div>
+        <div id="btn_apply" runat="server"><input type="button" value="Apply" onclick="apply()" /></div>
         <div id="dvInvoiceNO" runat="server"></div>
         <label for="txt_invoiceno">invoiceno</label> <input type="text" id="txt_invoiceno" runat="server" />
         <div id="dvCurrency" runat="server"></div>
@@ -31,6 +32,7 @@
         <div id="dvPod" runat="server"></div>
         <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="mygrid_container_fname" runat="server"></div>
+        <table id="fees" border="1"><thead><tr><th>FEENAME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>ORIGAMOUNT</th><th>FEETYPE</th><th>ORIGNAME</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
         <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />
@@ -75,5 +77,41 @@
         <input type="hidden" id="h_customername" runat="server" />
         <input type="hidden" id="h_invoiceappid" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The fees posted by the fee-choosing screen (InvoiceModifyGridSource.aspx reads them from the
+        // session named h_cachename), their total as "currency amount" in h_total, the invoice
+        // customer (the client's invoice titles) in h_payable; h_enter 1 applies.
+        function value(id) { return document.getElementById(id).value; }
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(new Function("return (" + req.responseText.split("<!DOCTYPE")[0] + ");")()); };
+            req.send(null);
+        }
+        var source = "InvoiceModifyGridSource.aspx?cachename=" + value("h_cachename") + "&settlectype=" + (value("h_settlecurrency") || "1") + "&handle=";
+        get(source + "getinvoiceapp", function (data) {
+            var rows = [];
+            for (var i = 0; i < data.invoice.length; i++) {
+                var f = data.invoice[i];
+                rows.push({ id: f.id, data: [f.feename, f.currency, f.doamount, f.origamount, f.ftype, f.origname] });
+            }
+            Grid.fill("fees", rows);
+        });
+        get(source + "getinvoiceapptotal", function (data) {
+            document.getElementById("txt_total").value = data.total[0].finaltotal;
+            document.getElementById("h_total").value = value("txt_currency") + " " + data.total[0].finaltotal;
+        });
+        var customer = document.getElementById("sel_customer");
+        customer.options.add(new Option(value("h_customername"), value("h_customername")));
+        get("InvoiceApplicationGridSource.aspx?handle=cuspayable&customer=" + encodeURIComponent(value("h_customername")), function (data) {
+            for (var i = 0; i < data.clients.length; i++) customer.options.add(new Option(data.clients[i].pay1, data.clients[i].pay1));
+        });
+        function apply() {
+            document.getElementById("h_payable").value = customer.value;
+            document.getElementById("h_enter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        function refresh() { }
+    </script>
 </body>
 </html>

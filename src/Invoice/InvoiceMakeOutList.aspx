@@ -11,6 +11,7 @@
         <label for="txt_no">BILLNO/INVOICENO/MBLNO</label> <input type="text" id="txt_no" />
         <label for="txt_cus">CUSTOMERNAME</label> <input type="text" id="txt_cus" />
         <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="View" onclick="view()" />
         <input type="button" value="Void" onclick="run('voidinvoice')" />
         <input type="button" value="Delete" onclick="run('deleteinvoice')" />
         <div id="mygrid_container_invoice" runat="server"></div>
@@ -22,6 +23,8 @@
             var s = JSON.stringify({ no: document.getElementById("txt_no").value, cus: document.getElementById("txt_cus").value });
             Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
         }
+        // The chosen invoice with its bills and fee items.
+        function view() { var id = document.getElementById("hid_id").value; if (id !== "") window.open("InvoiceMakeOutEdit.aspx?id=" + id.split(",")[0]); }
         function run(handle) {
             var req = new XMLHttpRequest();
             req.open("GET", "InvoiceApplicationGridSource.aspx?handle=" + handle + "&invoiceid=" + document.getElementById("hid_id").value, false);

@@ -4,10 +4,26 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceMakeOutModify</title>
+    <script type="text/javascript">
+        // The invoice number offered by the invoice book (h_invoiceno) and the invoice customer
+        // (h_customer); making out posts h_enter: 1 imported fees, 2 an application, 3 a direct invoice.
+        function value(id) { return document.getElementById(id).value; }
+        function initComboCustomer() {
+            var customer = document.getElementById("sel_customer"), no = document.getElementById("sel_invoiceno");
+            if (value("h_customer") !== "") customer.options.add(new Option(value("h_customer"), value("h_customer")));
+            if (value("h_invoiceno") !== "") no.options.add(new Option(value("h_invoiceno"), value("h_invoiceno")));
+        }
+        function makeOut() {
+            if (value("sel_invoiceno") !== "") document.getElementById("h_invoiceno").value = value("sel_invoiceno");
+            document.getElementById("h_enter").value = { "import": "1", "makeout": "2", "directmake": "3" }[value("h_handle")];
+            document.getElementById("form1").submit();
+        }
+        function refresh() { }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="btn_makeout" runat="server"></div>
+        <div id="btn_makeout" runat="server"><input type="button" value="Make out" onclick="makeOut()" /></div>
         <div id="btn_delete" runat="server"></div>
         <div id="btn_import" runat="server"></div>
         <div id="btn_createinvoice" runat="server"></div>

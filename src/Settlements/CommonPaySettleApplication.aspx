@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonPaySettleApplication</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,8 +12,10 @@
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <div id="dvBillNO" runat="server"></div>
         <div id="dvSettleTime" runat="server"></div>
-        <input type="button" id="input1" runat="server" value="input1" />
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
+        <input type="button" id="input1" runat="server" value="Search" onclick="search()" />
+        <input type="button" id="Button1" runat="server" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Apply" onclick="apply()" />
         <div id="dvVessel" runat="server"></div>
         <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
         <div id="dvVoyno" runat="server"></div>
@@ -28,6 +31,8 @@
         <div id="Div2" runat="server"></div>
         <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
         <div id="mygrid_container_order" runat="server"></div>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CUSTNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
@@ -50,5 +55,34 @@
         <input type="hidden" id="hd_comboOP" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The bills found are chosen into the session caches (SettlementGridSourceApp.aspx), then
+        // posted under h_postsession for the application screen (DoApplication.aspx) to read.
+        function value(id) { return document.getElementById(id).value; }
+        function setValue(id, v) { document.getElementById(id).value = v; }
+        var name = "payapp" + new Date().getTime();
+        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function source(handle) {
+            return "SettlementGridSourceApp.aspx?do=paysettleapp&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+        }
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
+            req.send(null);
+        }
+        function search() { Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=paysettleapp&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        function apply() {
+            get(source("postpaysettle"), function (text) {
+                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                window.open("DoApplication.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod"));
+            });
+        }
+        search();
+    </script>
 </body>
 </html>

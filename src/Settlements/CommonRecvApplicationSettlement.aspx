@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="btn_settle" runat="server"></div>
+        <div id="btn_settle" runat="server"><input type="button" value="Settle" onclick="settle()" /></div>
         <div id="dvBillNO" runat="server"></div>
         <label for="txt_billNO">billNO</label> <input type="text" id="txt_billNO" runat="server" />
         <div id="dvBillStatus" runat="server"></div>
@@ -44,5 +44,12 @@
         <input type="hidden" id="h_user" runat="server" />
         <input type="hidden" id="h_settle" runat="server" />
     </form>
+    <script type="text/javascript">
+        // Settles the application: the code-behind settles it when h_settle is 1.
+        function settle() {
+            document.getElementById("h_settle").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Settlement.2</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -26,7 +27,13 @@
         <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
         <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <div id="dvAccDate" runat="server"></div>
+        <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_order" runat="server"></div>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
@@ -48,5 +55,34 @@
         <input type="hidden" id="h_totalcache" runat="server" />
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The bills found are chosen into the session caches (SettlementGridSource.aspx), then posted
+        // under h_postsession for the pay settlement screen (DoPaySettlement.aspx) to read.
+        function value(id) { return document.getElementById(id).value; }
+        function setValue(id, v) { document.getElementById(id).value = v; }
+        var name = "settle" + new Date().getTime();
+        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function source(handle) {
+            return "SettlementGridSource.aspx?do=paysettle&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+        }
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
+            req.send(null);
+        }
+        function search() { Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        function settle() {
+            get(source("postpaysettle"), function (text) {
+                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
+            });
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -14,7 +14,7 @@
         <div id="dvBillStatus" runat="server"></div>
         <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <div id="dvVoucherNO" runat="server"></div>
         <label for="txt_voucherNO">voucherNO</label> <input type="text" id="txt_voucherNO" runat="server" />
         <div id="dvChequeNo" runat="server"></div>
@@ -27,9 +27,9 @@
         <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" value="enter" />
-        <input type="button" id="btn_post" runat="server" value="post" />
-        <asp:Button ID="btn_cancelsettle" runat="server" OnClick="btn_cancelsettle_Click" Text="cancelsettle" />
+        <input type="button" id="btn_enter" runat="server" value="Save" onclick="enter(1)" />
+        <input type="button" id="btn_post" runat="server" value="Post" onclick="enter(2)" />
+        <asp:Button ID="btn_cancelsettle" runat="server" OnClick="btn_cancelsettle_Click" Text="Cancel settlement" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -45,5 +45,12 @@
         <input type="hidden" id="h_usdaccount" runat="server" />
         <input type="hidden" id="h_rmbaccount" runat="server" />
     </form>
+    <script type="text/javascript">
+        // Save (1) keeps the chosen fees as an unsaved pay settlement, Post (2) posts it: the code-behind reads h_enter.
+        function enter(step) {
+            document.getElementById("h_enter").value = step;
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

@@ -14,7 +14,7 @@
         <div id="dvBillStatus" runat="server"></div>
         <label for="txt_billStatus">billStatus</label> <input type="text" id="txt_billStatus" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <div id="dvChequeNo" runat="server"></div>
         <label for="txt_chequeNo">chequeNo</label> <input type="text" id="txt_chequeNo" runat="server" />
         <div id="dvPayableTime" runat="server"></div>
@@ -26,7 +26,7 @@
         <label for="chequenumermark">chequenumermark</label> <asp:TextBox ID="chequenumermark" runat="server" />
         <div id="mygrid_container_payappdo" runat="server"></div>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" value="enter" />
+        <input type="button" id="btn_enter" runat="server" value="Post" onclick="enter(2)" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -40,5 +40,14 @@
         <input type="hidden" id="h_bankinfo" runat="server" />
         <input type="hidden" id="h_total" runat="server" />
     </form>
+    <script type="text/javascript">
+        // Post (2) submits the application: the code-behind reads h_enter.
+        function enter(step) {
+            document.getElementById("h_enter").value = step;
+            document.getElementById("form1").submit();
+        }
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function openAction(id) { refresh(); }
+    </script>
 </body>
 </html>

@@ -18,6 +18,7 @@
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
         <input type="button" id="input2" runat="server" value="Search" onclick="search()" />
         <input type="button" value="Bills" onclick="bills()" />
+        <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_application" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>CUSTOMERNAME</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>APPLICANT</th><th>APPLYTIME</th><th>SETTLEMENT</th><th>REMARK</th><th>OPLB</th></tr></thead><tbody></tbody></table>
         <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
@@ -45,6 +46,11 @@
                     Grid.load("fees", "RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + encodeURIComponent(billno()) + "&bsno=" + encodeURIComponent(value("hid_bsno")));
                 };
             });
+        }
+        // The chosen application on its settlement screen.
+        function settle() {
+            if (billno() === "") return;
+            window.open("CommonRecvApplicationSettlement.aspx?id=" + value("hid_id").split(",")[0] + "&billno=" + encodeURIComponent(billno()));
         }
         search();
     </script>
