@@ -79,7 +79,7 @@
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
                 window.open("DoApplication.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
-                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod"));
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=" + (value("sel_bstype") || "op_seae"));
             });
         }
         search();

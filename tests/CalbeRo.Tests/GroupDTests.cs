@@ -838,5 +838,176 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=auditreject&billno=" + billno));
             Assert.Equal("6", WebSession.Scalar("SELECT BILLSTATUS FROM ch_fee_recvapplication WHERE GID = @p0", gid));
         }
+
+        /// <summary>A sea export bill of the customer given, with one fee of the kind given on it.</summary>
+        private static string AddCustomerFee(string bsno, string customer, int feetype, decimal amount)
+        {
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTOMERNAME, MBLNO, HBLNO) VALUES (@p0, @p1, @p2, @p3)", bsno, customer, "M" + bsno, "H" + bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, CURRENCY, AMOUNT, SETTLEMENT, ORDERAMOUNT, INVOICE, ORDERINVOICE, FEESTATUS) "
+                + "VALUES (@p0, @p1, @p2, N'海运费', @p3, 'RMB', @p4, 0, 0, 0, 0, 0)", fee, bsno, feetype, customer, amount);
+            return fee;
+        }
+
+        /// <summary>What a fee-choosing screen's script does: the customer's bills found by its source, all
+        /// of them chosen into the session caches named after cache, then posted (post) under cache + "p"
+        /// for the next screen. Returns the source's address with the cache names.</summary>
+        private static string ChooseBills(WebSession web, string source, string customer, string cache, string post)
+        {
+            string search = Search("{\"cus\":\"" + customer + "\"}");
+            Assert.StartsWith("{rows:[{id:\"", web.Data(source + "&handle=ordersearch" + search));
+            string cached = source + "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p";
+            Assert.Contains("\"state\":1", web.Data(cached + "&handle=cacheorder&op=check" + search));
+            Assert.Equal("1", web.Data(cached + "&handle=" + post));
+            return cached;
+        }
+
+        // Settlements/CommonSettlement.aspx (a customer's bills chosen for paying) and
+        // Settlements/DoPaySettlement.aspx, which it opens with them: saving keeps a pay settlement
+        [Fact]
+        public void BillsChosenForPayingAreKeptAsAPaySettlement()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSource.aspx?do=paysettle", Open(web, "Settlements/CommonSettlement.aspx"));
+            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("settle");
+            Assert.Equal("-4", web.Data("Settlements/SettlementGridSource.aspx?do=paysettle&handle=postpaysettle&ordercachename=none&postsession=" + cache + "p"));
+            ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=paysettle", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoPaySettlement.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8", page = web.Get(url);
+            Assert.Contains("&quot;recvrmb&quot;:0,&quot;recvusd&quot;:0,&quot;payrmb&quot;:300.0000,&quot;payusd&quot;:0,&quot;totalrmb&quot;:300.0000", page);
+            Assert.Contains("付费结算保存成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT r.AMOUNTRMB FROM run_fee_settlement r INNER JOIN run_fee_do d ON d.RUNSETTLEID = r.GID "
+                + "WHERE d.FEEID = @p0 AND d.BSNO = @p1 AND r.CUSTOMERNAME = @p2 AND r.SETTLETYPE = 3", fee, bsno, customer)));
+        }
+
+        // Settlements/CommonPaySettleApplication.aspx (a customer's bills chosen for a pay application)
+        // and Settlements/DoApplication.aspx, which it opens with them: posting makes the application
+        [Fact]
+        public void BillsChosenForAPayApplicationAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSourceApp.aspx?do=paysettleapp", Open(web, "Settlements/CommonPaySettleApplication.aspx"));
+            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("payapp");
+            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=paysettleapp", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8&mod=&oplb=op_seae", page = web.Get(url);
+            Assert.Contains("&quot;payrmb&quot;:300.0000", page);
+            Assert.Contains("申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "付费申请" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT a.AMOUNTRMB FROM ch_fee_payapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO "
+                + "WHERE d.FEEID = @p0 AND d.DOAMOUNT = 300 AND a.CUSTOMERNAME = @p1", fee, customer)));
+        }
+
+        // Settlements/CommonRecvSettleApplication.aspx (a customer's bills chosen for a receivable
+        // application) and Settlements/DoRecvApplication.aspx, which it opens with them
+        [Fact]
+        public void BillsChosenForAReceivableApplicationAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSourceApp.aspx?do=recvsettleapp", Open(web, "Settlements/CommonRecvSettleApplication.aspx"));
+            string customer = WebSession.Unique("收费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 300), cache = WebSession.Unique("recvapp");
+            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoRecvApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8&mod=&oplb=op_seae", page = web.Get(url);
+            Assert.Contains("&quot;recvrmb&quot;:300.0000", page);
+            Assert.Contains("申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "收费申请" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT a.AMOUNTRMB FROM ch_fee_recvapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO "
+                + "WHERE d.FEEID = @p0 AND d.DOAMOUNT = 300 AND a.CUSTOMERNAME = @p1", fee, customer)));
+        }
+
+        // Settlements/CommonRecvApplicationSettlement.aspx, opened from the receivable application list
+        // (RecvSettleApplication.aspx) for the chosen application: settling it settles its fees
+        [Fact]
+        public void AReceivableApplicationIsSettledOnItsSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CommonRecvApplicationSettlement.aspx?id=", Open(web, "Settlements/RecvSettleApplication.aspx"));
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2");
+            string fee = (string)WebSession.Scalar("SELECT FEEID FROM ch_fee_do WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee_do SET DOAMOUNT = AMOUNT WHERE BILLNO = @p0", billno);
+            string url = "Settlements/CommonRecvApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
+            Assert.Contains("id=\"txt_billStatus\" type=\"text\" value=\"已提交\"", page);
+            Assert.Contains("id=\"txt_customerName\" type=\"text\" value=\"青岛船代\"", page);
+
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-02 00:00:00" } });
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE GID = @p0 AND BILLSTATUS = '4'", gid)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = N'青岛船代'", billno)));
+        }
+
+        // Settlements/CommonPayApplicationSettlement.aspx, opened for a pay application (its number and
+        // id): settling it makes the settlement and settles the application's fees
+        [Fact]
+        public void APayApplicationIsSettledOnItsSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            Open(web, "Settlements/PaySettleApplication.aspx");
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300), gid = AddPayApplication(billno, bsno, fee, 300, 300);
+            WebSession.Execute("UPDATE ch_fee_payapplication SET BILLSTATUS = 2, SETTLERMB = 0, RATE = 1, COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
+            string url = "Settlements/CommonPayApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
+            Assert.Contains("id=\"txt_billNO\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_applicant\" type=\"text\" value=\"管理员\"", page);
+
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-08 00:00:00" } });
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_payapplication WHERE GID = @p0 AND BILLSTATUS = 4", gid)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT BILLTYPE FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300", billno)));
+        }
+
+        /// <summary>An invoice application made as Invoice/CommonInvoiceApplication.aspx and
+        /// Invoice/InvoiceApplicationModify.aspx make it, for the customer's fee; returns its GID.</summary>
+        private static string ApplyForInvoice(WebSession web, string customer, string fee)
+        {
+            string cache = WebSession.Unique("invoiceapp");
+            ChooseBills(web, "Invoice/InvoiceApplicationGridSource.aspx?do=app", customer, cache, "postinvoiceapp");
+            string url = "Invoice/InvoiceApplicationModify.aspx?postsession=" + cache + "p&currency=1&uex=0.15&rex=6.8&oplb=op_seae&cno=0&vel=0&mbl=1&etd=0&pol=0&pod=0&detail=0&rn=";
+            string page = web.Get(url), grid = "Invoice/InvoiceModifyGridSource.aspx?cachename=" + cache + "p&settlectype=1&handle=";
+            Assert.Contains("value=\"" + customer + "\"", page);
+            Assert.StartsWith("{invoice:[{id:\"" + fee + "\",feename:\"海运费\",currency:\"RMB\",doamount:\"800.0000\"", web.Data(grid + "getinvoiceapp"));
+            Assert.EndsWith("\"finaltotal\":800.0000}]}", web.Data(grid + "getinvoiceapptotal"));
+            Assert.Contains("发票申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "h_total", "RMB 800.0000" }, { "h_payable", customer + "有限公司" }, { "txt_invoiceno", "" }, { "txt_remark", "开票申请" } }));
+            return (string)WebSession.Scalar("SELECT a.GID FROM ch_fee_invoiceapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO WHERE d.FEEID = @p0", fee);
+        }
+
+        // Invoice/CommonInvoiceApplication.aspx (a customer's bills chosen for an invoice) and
+        // Invoice/InvoiceApplicationModify.aspx, which it opens with them: applying makes the application
+        [Fact]
+        public void BillsChosenForAnInvoiceAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?do=app", Open(web, "Invoice/CommonInvoiceApplication.aspx"));
+            string customer = WebSession.Unique("开票客户"), fee = AddCustomerFee(WebSession.Unique("BS"), customer, 1, 800);
+            string gid = ApplyForInvoice(web, customer, fee);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT APPLYAMOUNT FROM ch_fee_invoiceapplication WHERE GID = @p0 AND CUSTOMERNAME = @p1 AND INVOICECUSTNAME = @p2 AND CURRENCY = 'RMB'",
+                gid, customer, customer + "有限公司")));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
+        }
+
+        // Invoice/InvoiceMakeOutModify.aspx, opened from the invoice application list for an application
+        // (makeout): making it out makes the invoice; Invoice/InvoiceMakeOutEdit.aspx, opened from the
+        // invoice list, shows it with its bill and fees
+        [Fact]
+        public void AnInvoiceApplicationIsMadeOutAndTheInvoiceShown()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("开票客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), app = ApplyForInvoice(web, customer, fee);
+            Assert.Contains("InvoiceMakeOutModify.aspx?handle=makeout&id=", Open(web, "Invoice/InvoiceApplicationList.aspx"));
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=makeout&id=" + app, page = web.Get(url), invoiceno = WebSession.Unique("FP");
+            Assert.Contains("id=\"txt_total\" type=\"text\" value=\"RMB 800.0000\"", page);
+            Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "h_invoiceno", invoiceno }, { "txt_total", "RMB 800.0000" }, { "txt_remark", "开票" } }));
+            string invoice = (string)WebSession.Scalar("SELECT GID FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1", invoiceno, customer);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0 AND ORDERINVOICE = 0", fee)));
+            Assert.Equal(invoiceno, WebSession.Scalar("SELECT INVOICENO FROM ch_fee_invoiceapplication WHERE GID = @p0 AND BILLSTATUS = 2", app));
+
+            Assert.Contains("InvoiceMakeOutEdit.aspx?id=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string shown = web.Get("Invoice/InvoiceMakeOutEdit.aspx?id=" + invoice);
+            Assert.Contains("id=\"txt_invoiceno\" type=\"text\" value=\"" + invoiceno + "\"", shown);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;", shown);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\"", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceeditfee&invoiceid=" + invoice + "&bsno=" + bsno));
+        }
     }
 }
