@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ImportFee</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -27,7 +28,12 @@
         <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
         <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <div id="dvAccDate" runat="server"></div>
+        <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
+        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Choose all" onclick="choose('check')" />
         <div id="mygrid_container_order" runat="server"></div>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
@@ -40,8 +46,8 @@
         <label for="ck_etd">etd</label> <input type="checkbox" id="ck_etd" runat="server" />
         <label for="ck_pol">pol</label> <input type="checkbox" id="ck_pol" runat="server" />
         <label for="ck_pod">pod</label> <input type="checkbox" id="ck_pod" runat="server" />
-        <input type="button" id="btn_import" runat="server" value="import" />
-        <input type="button" id="btn_reject" runat="server" value="reject" />
+        <input type="button" id="btn_import" runat="server" value="Make out an invoice" onclick="makeOut()" />
+        <input type="button" id="btn_reject" runat="server" value="Clear the choice" onclick="choose('uncheck')" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />
@@ -58,5 +64,37 @@
         <input type="hidden" id="h_totalcache" runat="server" />
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The bills found are chosen into the session caches (InvoiceApplicationGridSource.aspx, do=import),
+        // then posted under h_postsession for the invoice screen (InvoiceMakeOutModify.aspx, handle=import).
+        function value(id) { return document.getElementById(id).value; }
+        function setValue(id, v) { document.getElementById(id).value = v; }
+        function checked(id) { return document.getElementById(id).checked ? "1" : "0"; }
+        var name = "importfee" + new Date().getTime();
+        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function source(handle) {
+            return "InvoiceApplicationGridSource.aspx?do=import&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+        }
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
+            req.send(null);
+        }
+        function search() { Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function choose(op) { get(source("cacheorder") + "&op=" + op, function (text) { document.getElementById("totals").textContent = text; }); }
+        function makeOut() {
+            get(source("postinvoiceapp"), function (text) {
+                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                window.open("InvoiceMakeOutModify.aspx?handle=import&postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0")
+                    + "&cno=" + checked("ck_custno") + "&vel=" + checked("ck_vessel") + "&mbl=" + checked("ck_mblno") + "&etd=" + checked("ck_etd")
+                    + "&pol=" + checked("ck_pol") + "&pod=" + checked("ck_pod") + "&detail=" + checked("ck_detaillist") + "&rn=" + encodeURIComponent(value("txt_rename")));
+            });
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -8,13 +8,30 @@
         // The invoice number offered by the invoice book (h_invoiceno) and the invoice customer
         // (h_customer); making out posts h_enter: 1 imported fees, 2 an application, 3 a direct invoice.
         function value(id) { return document.getElementById(id).value; }
+        // Imported fees (h_cachename: the session the fee-choosing screen ImportFee.aspx posted) come
+        // with their total and the settling customer's invoice titles from the grid sources.
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(new Function("return (" + req.responseText.split("<!DOCTYPE")[0] + ");")()); };
+            req.send(null);
+        }
         function initComboCustomer() {
             var customer = document.getElementById("sel_customer"), no = document.getElementById("sel_invoiceno");
             if (value("h_customer") !== "") customer.options.add(new Option(value("h_customer"), value("h_customer")));
             if (value("h_invoiceno") !== "") no.options.add(new Option(value("h_invoiceno"), value("h_invoiceno")));
+            if (value("h_handle") !== "import") return;
+            customer.options.add(new Option(value("h_customername"), value("h_customername")));
+            get("InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=" + (value("h_currency") || "1") + "&cachename=" + value("h_cachename"), function (data) {
+                document.getElementById("txt_total").value = value("h_settlecurrency") + " " + data.total[0].finaltotal;
+            });
+            get("InvoiceApplicationGridSource.aspx?handle=cuspayable&customer=" + encodeURIComponent(value("h_customername")), function (data) {
+                for (var i = 0; i < data.clients.length; i++) customer.options.add(new Option(data.clients[i].pay1, data.clients[i].pay1));
+            });
         }
         function makeOut() {
             if (value("sel_invoiceno") !== "") document.getElementById("h_invoiceno").value = value("sel_invoiceno");
+            if (value("sel_customer") !== "") document.getElementById("h_customer").value = value("sel_customer");
             document.getElementById("h_enter").value = { "import": "1", "makeout": "2", "directmake": "3" }[value("h_handle")];
             document.getElementById("form1").submit();
         }

@@ -1009,5 +1009,31 @@ namespace CalbeRo.Tests
             Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;", shown);
             Assert.StartsWith("{rows:[{id:\"" + fee + "\"", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceeditfee&invoiceid=" + invoice + "&bsno=" + bsno));
         }
+
+        // Invoice/ImportFee.aspx (a customer's bills chosen for an invoice without an application) and
+        // Invoice/InvoiceMakeOutModify.aspx, which it opens with them (import): making out makes the
+        // invoice with its fee items; a cleared choice is not posted
+        [Fact]
+        public void BillsChosenForAnInvoiceAreMadeOutAtOnce()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?do=import", Open(web, "Invoice/ImportFee.aspx"));
+            string customer = WebSession.Unique("开票客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), cache = WebSession.Unique("importfee");
+            string source = ChooseBills(web, "Invoice/InvoiceApplicationGridSource.aspx?do=import", customer, cache, "postinvoiceapp");
+            Assert.EndsWith("\"finaltotal\":800.0000}]}", web.Data("Invoice/InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=1&cachename=" + cache + "p"));
+
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=import&postsession=" + cache + "p&currency=1&uex=0.15&rex=6.8&cno=0&vel=0&mbl=1&etd=0&pol=0&pod=0&detail=0&rn=";
+            string page = web.Get(url), invoiceno = WebSession.Unique("FP");
+            Assert.Contains("id=\"txt_mblno\" type=\"text\" value=\"M" + bsno + "\"", page);
+            Assert.Contains("id=\"h_customername\" type=\"hidden\" value=\"" + customer + "\"", page);
+            string made = Regex.Match(page, "id=\"txt_makeouttime\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "h_invoiceno", invoiceno }, { "h_customer", customer }, { "txt_total", "RMB 800.0000" }, { "txt_makeouttime", made }, { "txt_remark", "开票" } }));
+            string billno = (string)WebSession.Scalar("SELECT BILLNO FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1 AND FEEITEM LIKE N'%海运费%'", invoiceno, customer);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_do WHERE BILLNO = @p0 AND FEEID = @p1 AND CATEGORY = 7", billno, fee)));
+
+            Assert.Contains("\"state\":1", web.Data(source + "&handle=cacheorder&op=uncheck" + Search("{}")));
+            Assert.Equal("-4", web.Data(source + "&handle=postinvoiceapp"));
+        }
     }
 }
