@@ -1035,5 +1035,19 @@ namespace CalbeRo.Tests
             Assert.Contains("\"state\":1", web.Data(source + "&handle=cacheorder&op=uncheck" + Search("{}")));
             Assert.Equal("-4", web.Data(source + "&handle=postinvoiceapp"));
         }
+
+        // Accounts/FTPXML.aspx: the company's FTP settings saved (xml/SendFTP.xml) and shown again
+        [Fact]
+        public void FtpSettingsAreSavedAndShownAgain()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Accounts/FTPXML.aspx"), sender = WebSession.Unique("edi");
+            web.PostBack("Accounts/FTPXML.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdExport", "1" }, { "tbFTPSERVE", "127.0.0.1:2121" }, { "tbSENDER", sender }, { "tbPASSWORD", "edi" }, { "hdPASSWORD", "edi" } });
+            string again = web.Get("Accounts/FTPXML.aspx");
+            Assert.Contains("value=\"127.0.0.1:2121\"", again);
+            Assert.Contains("value=\"" + sender + "\"", again);
+            Assert.Contains("name=\"tbPASSWORD\" id=\"tbPASSWORD\" value=\"edi\"", again);
+        }
     }
 }
