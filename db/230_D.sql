@@ -283,3 +283,11 @@ ALTER TABLE [dbo].[ch_fee_invoiceapplication] ADD [FEEITEM] nvarchar(max) NULL
 GO
 ALTER TABLE [dbo].[ch_fee_invoice] ALTER COLUMN [FEEITEM] nvarchar(max) NULL
 GO
+
+-- The accounts that an invoice's voucher (CW/CwVouchersAddingInvoice.aspx) posts to, which it asks
+-- for before it makes one: main business income and its foreign-currency account, the tax accounts
+-- (AABWI, AMFCI), and the invoiced receivable in local and foreign currency (AMAR, AMARFC, which no
+-- screen of the program sets); and the number of attachments a voucher counts.
+UPDATE cw_design SET MBINCOME = '6001', TMFCI = '600101', AMAR = '1122', AMARFC = '112201', AABWI = '222101', AMFCI = '222102', AFFIXNO = 1
+ WHERE GID = 'W0000000-0000-0000-0023-000000000001'
+GO

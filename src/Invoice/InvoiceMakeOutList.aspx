@@ -12,6 +12,7 @@
         <label for="txt_cus">CUSTOMERNAME</label> <input type="text" id="txt_cus" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="View" onclick="view()" />
+        <input type="button" value="Voucher" onclick="voucher()" />
         <input type="button" value="Void" onclick="run('voidinvoice')" />
         <input type="button" value="Delete" onclick="run('deleteinvoice')" />
         <div id="mygrid_container_invoice" runat="server"></div>
@@ -25,6 +26,16 @@
         }
         // The chosen invoice with its bills and fee items.
         function view() { var id = document.getElementById("hid_id").value; if (id !== "") window.open("InvoiceMakeOutEdit.aspx?id=" + id.split(",")[0]); }
+        // A voucher of the chosen invoices, once the voucher source has checked them.
+        function voucher() {
+            var ids = document.getElementById("hid_id").value, req = new XMLHttpRequest();
+            if (ids === "") return;
+            req.open("GET", "../CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + ids, false);
+            req.send(null);
+            var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+            if (text !== "") { alert(text); return; }
+            window.open("../CW/CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=" + ids);
+        }
         function run(handle) {
             var req = new XMLHttpRequest();
             req.open("GET", "InvoiceApplicationGridSource.aspx?handle=" + handle + "&invoiceid=" + document.getElementById("hid_id").value, false);

@@ -1049,5 +1049,48 @@ namespace CalbeRo.Tests
             Assert.Contains("value=\"" + sender + "\"", again);
             Assert.Contains("name=\"tbPASSWORD\" id=\"tbPASSWORD\" value=\"edi\"", again);
         }
+
+        // CW/CwVouchersAddingInvoice.aspx, opened from the invoice list (Invoice/InvoiceMakeOutList.aspx)
+        // for the chosen invoices once the voucher source has checked them: the voucher of an invoice's
+        // fees, its number on the invoice; a voucher at no rate is refused
+        [Fact]
+        public void AnInvoicesVoucherIsMadeFromTheInvoiceList()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 1, 800), gid = AddInvoice(billno, WebSession.Unique("FP"), false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+            Assert.Equal("", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+
+            string url = "CW/CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=" + gid, page = web.Get(url);
+            Assert.Contains("initcomboPREPARED", page);
+            Assert.Contains("按照系统录入汇率", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "" }, { "hd_comboPREPARED", "管理员" } }));
+            Assert.Contains("生成凭证成功！", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT v.AMTDR FROM cw_vouchers v INNER JOIN ch_fee_invoice i ON i.VOUCHERNO = v.VOUALLNO "
+                + "WHERE i.GID = @p0 AND v.PREPARED = N'管理员' AND v.ACCYEAR = '2026' AND v.ACCMONTH = '04'", gid)));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
+
+        // CW/CwVouchersAdding.aspx, opened for sea export bills (handle op_seae, their numbers): the
+        // voucher of the bills' fees, its number on the bill
+        [Fact]
+        public void ABillsVoucherIsMadeOfItsFees()
+        {
+            var web = WebSession.Admin();
+            Open(web, "CW/CwVouchersList.aspx");
+            string bsno = WebSession.Unique("BS");
+            AddBillFee(bsno, 1, 800);
+            AddFee(bsno, 2, 300, 0);
+            string url = "CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno, page = web.Get(url);
+            Assert.Contains("id=\"tbVOUDATE\"", page);
+            Assert.Contains("生成凭证成功！", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            string vouno = (string)WebSession.Scalar("SELECT VOUNO FROM op_seae WHERE BSNO = @p0 AND ISVOU = 1", bsno);
+            Assert.StartsWith("202604", vouno);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE VOUALLNO = @p0 AND PREPARED = N'管理员'", vouno)));
+        }
     }
 }
