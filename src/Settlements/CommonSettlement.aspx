@@ -57,14 +57,15 @@
     </form>
     <script type="text/javascript">
         // The bills found are chosen into the session caches (SettlementGridSource.aspx), then posted
-        // under h_postsession for the pay settlement screen (DoPaySettlement.aspx) to read.
+        // under h_postsession for the pay settlement screen (DoPaySettlement.aspx) to read; opened with
+        // received amounts to verify (h_verifycache), the customer's receivables for DoReceiveAmountVerify.aspx.
         function value(id) { return document.getElementById(id).value; }
         function setValue(id, v) { document.getElementById(id).value = v; }
-        var name = "settle" + new Date().getTime();
+        var verify = value("h_verifycache") !== "", kind = verify ? "recvsettle" : "paysettle", name = "settle" + new Date().getTime();
         setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
         function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
         function source(handle) {
-            return "SettlementGridSource.aspx?do=paysettle&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+            return "SettlementGridSource.aspx?do=" + kind + "&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
                 + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
         }
         function get(url, done) {
@@ -73,9 +74,17 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function search() { Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=" + kind + "&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         function settle() {
+            if (verify) {
+                get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {
+                    if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                    window.open("DoReceiveAmountVerify.aspx?obj=" + value("h_postsession") + "&verifycachename=" + value("h_verifycache")
+                        + "&currency=" + (value("h_verifycur") === "USD" ? "2" : "1") + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
+                });
+                return;
+            }
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
                 window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")

@@ -12,6 +12,7 @@
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Delete" onclick="deleteAmount()" />
+        <input type="button" value="Verify" onclick="verify()" />
         <div id="mygrid_container_recvamountverify" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>DESCRIPTION</th><th>NO</th><th>RECVAMOUNT</th><th>CUSTOMERNAME</th><th>CREATEUSER</th><th>CREATETIME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>UNSETTLEAMOUNT</th><th>SETTLETIME</th><th>SETTLEUSER</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -28,6 +29,18 @@
             req.open("GET", "SettlementGridSource.aspx?handle=deleterecvamount&recvamountid=" + document.getElementById("hid_id").value, false);
             req.send(null);
             search();
+        }
+        // The chosen received amounts into a verification cache, then the fees to verify them against.
+        function verify() {
+            var rows = document.getElementById("grid").getElementsByTagName("tr"), cache = "verify" + new Date().getTime(), row = null;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var req = new XMLHttpRequest();
+                req.open("GET", "SettlementGridSource.aspx?handle=cacheverify&verifycachename=" + cache + "&recvamountid=" + rows[i].getAttribute("data-id"), false);
+                req.send(null);
+                row = row || rows[i];
+            }
+            if (row) window.open("CommonSettlement.aspx?handle=verify&verifycache=" + cache + "&cur=" + row.cells[7].textContent + "&cus=" + encodeURIComponent(row.cells[4].textContent));
         }
         search();
     </script>

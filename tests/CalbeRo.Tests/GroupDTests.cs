@@ -868,7 +868,7 @@ namespace CalbeRo.Tests
         public void BillsChosenForPayingAreKeptAsAPaySettlement()
         {
             var web = WebSession.Admin();
-            Assert.Contains("SettlementGridSource.aspx?do=paysettle", Open(web, "Settlements/CommonSettlement.aspx"));
+            Assert.Contains("DoPaySettlement.aspx?obj=", Open(web, "Settlements/CommonSettlement.aspx"));
             string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("settle");
             Assert.Equal("-4", web.Data("Settlements/SettlementGridSource.aspx?do=paysettle&handle=postpaysettle&ordercachename=none&postsession=" + cache + "p"));
             ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=paysettle", customer, cache, "postpaysettle");
@@ -1091,6 +1091,36 @@ namespace CalbeRo.Tests
             string vouno = (string)WebSession.Scalar("SELECT VOUNO FROM op_seae WHERE BSNO = @p0 AND ISVOU = 1", bsno);
             Assert.StartsWith("202604", vouno);
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE VOUALLNO = @p0 AND PREPARED = N'管理员'", vouno)));
+        }
+
+        // Settlements/DoReceiveAmountVerify.aspx: a received amount chosen on the received amount list
+        // (ReceiveAmountVerifyList.aspx) opens the fee-choosing screen (CommonSettlement.aspx) for its
+        // customer, whose chosen receivables it opens with: verifying settles them against the amount
+        [Fact]
+        public void AReceivedAmountSettlesTheCustomersChosenFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("handle=cacheverify", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string customer = WebSession.Unique("收款客户"), client = Guid.NewGuid().ToString(), no = WebSession.Unique("DZ"), received = AddReceipt(no);
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, ISSTOP) VALUES (@p0, @p1, @p2, @p2, 0)", client, no, customer);
+            WebSession.Execute("UPDATE ch_fee_recvamount SET RECVAMOUNT = 800, CLIENTID = @p1 WHERE GID = @p0", received, client);
+            string bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), cache = WebSession.Unique("verify");
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=cacheverify&verifycachename=" + cache + "v&recvamountid=" + received));
+            Assert.Equal("{rows:[{id:\"" + received + "\",data:[\"1\",\"" + customer + "\",\"RMB\",\"800.0000\",\"800.0000\"]}]}",
+                web.Data("Settlements/SettlementGridSource.aspx?handle=getverifycache&verifycachename=" + cache + "v"));
+
+            Assert.Contains("DoReceiveAmountVerify.aspx?obj=", web.Get("Settlements/CommonSettlement.aspx?handle=verify&verifycache=" + cache + "v&cur=RMB&cus=" + Uri.EscapeDataString(customer)));
+            ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=recvsettle", customer, cache, "postrecvsettle&currency=RMB&exchange=1");
+            string url = "Settlements/DoReceiveAmountVerify.aspx?obj=" + cache + "p&verifycachename=" + cache + "v&currency=1&uex=0.15&rex=6.8", page = web.Get(url);
+            Assert.Contains("{&quot;caches&quot;:[{&quot;id&quot;:&quot;" + fee + "&quot;,&quot;type&quot;:1,&quot;bsno&quot;:&quot;" + bsno + "&quot;", page);
+            string done = web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_settleTime", "2026-04-08 09:00:00" }, { "txt_remark", "到账核销" },
+                { "h_settleinfo", "{\"settles\":[{\"id\":\"RMB\",\"cur\":\"RMB\",\"amount\":\"800\",\"account\":\"\",\"bank\":\"\"}]}" },
+                { "h_recvamount", "{\"recv\":[{\"id\":\"" + received + "\",\"cur\":\"RMB\",\"cstl\":\"800\",\"ustl\":\"0\"}]}" } });
+            string billno = Regex.Match(done, "id=\"txt_billNO\" type=\"text\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = @p1 AND SETTLETYPE = 3", billno, customer)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
         }
     }
 }
