@@ -28,7 +28,9 @@
         }
         function verify() {
             var id = document.getElementById("hid_id").value.split(",")[0];
-            if (id !== "") window.open("InvoiceVerificationEdit.aspx?id=" + id);
+            var cache = document.getElementById("h_verifycache").value;
+            // opened with received amounts (h_verifycache), the invoice is verified against them
+            if (id !== "") window.open(cache !== "" ? "InvoiceRecvAmountVerify.aspx?id=" + id + "&verifycachename=" + cache : "InvoiceVerificationEdit.aspx?id=" + id);
         }
         search();
     </script>

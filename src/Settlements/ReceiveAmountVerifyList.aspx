@@ -12,7 +12,8 @@
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Delete" onclick="deleteAmount()" />
-        <input type="button" value="Verify" onclick="verify()" />
+        <input type="button" value="Verify fees" onclick="verify('CommonSettlement.aspx')" />
+        <input type="button" value="Verify invoices" onclick="verify('../Invoice/RecvSettleInvoiceVerification.aspx')" />
         <div id="mygrid_container_recvamountverify" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>DESCRIPTION</th><th>NO</th><th>RECVAMOUNT</th><th>CUSTOMERNAME</th><th>CREATEUSER</th><th>CREATETIME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>UNSETTLEAMOUNT</th><th>SETTLETIME</th><th>SETTLEUSER</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -30,8 +31,8 @@
             req.send(null);
             search();
         }
-        // The chosen received amounts into a verification cache, then the fees to verify them against.
-        function verify() {
+        // The chosen received amounts into a verification cache, then the fees (or the invoices) to verify them against.
+        function verify(target) {
             var rows = document.getElementById("grid").getElementsByTagName("tr"), cache = "verify" + new Date().getTime(), row = null;
             for (var i = 0; i < rows.length; i++) {
                 if (rows[i].className !== "selected") continue;
@@ -40,7 +41,7 @@
                 req.send(null);
                 row = row || rows[i];
             }
-            if (row) window.open("CommonSettlement.aspx?handle=verify&verifycache=" + cache + "&cur=" + row.cells[7].textContent + "&cus=" + encodeURIComponent(row.cells[4].textContent));
+            if (row) window.open(target + "?handle=verify&verifycache=" + cache + "&cur=" + row.cells[7].textContent + "&cus=" + encodeURIComponent(row.cells[4].textContent));
         }
         search();
     </script>

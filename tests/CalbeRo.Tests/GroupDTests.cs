@@ -1122,5 +1122,33 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
         }
+
+        // Invoice/InvoiceRecvAmountVerify.aspx: received amounts chosen on the received amount list open
+        // the unverified invoices (RecvSettleInvoiceVerification.aspx), which open the chosen invoice with
+        // them: verifying settles the invoice's fees against the amounts
+        [Fact]
+        public void AReceivedAmountSettlesAnInvoicesFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettleInvoiceVerification.aspx", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string client = Guid.NewGuid().ToString(), no = WebSession.Unique("DZ"), received = AddReceipt(no), cache = WebSession.Unique("verify");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 0)", client, no);
+            WebSession.Execute("UPDATE ch_fee_recvamount SET RECVAMOUNT = 800, CLIENTID = @p1 WHERE GID = @p0", received, client);
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 1, 800), invoice = AddInvoice(billno, WebSession.Unique("FP"), false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", invoice);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=cacheverify&verifycachename=" + cache + "v&recvamountid=" + received));
+
+            Assert.Contains("InvoiceRecvAmountVerify.aspx?id=", web.Get("Invoice/RecvSettleInvoiceVerification.aspx?handle=verify&verifycache=" + cache + "v&cus=" + no));
+            Assert.StartsWith("{\"verify\":[{", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + invoice + "&verifyfee=" + fee + "&checktype=1&cachename=" + cache + "c"));
+            string url = "Invoice/InvoiceRecvAmountVerify.aspx?id=" + invoice + "&verifycachename=" + cache + "v", page = web.Get(url);
+            Assert.Contains("id=\"h_verifycache\" type=\"hidden\" value=\"" + cache + "v\"", page);
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_cacheid", cache + "c" }, { "ck_rmb", "on" }, { "h_rmbtotal", "800" }, { "h_usdtotal", "0" }, { "h_customer", "青岛船代" },
+                { "txt_settleTime", "2026-04-08 09:00:00" }, { "h_recvamount", "{\"recv\":[{\"id\":\"" + received + "\",\"cur\":\"RMB\",\"cstl\":\"800\",\"ustl\":\"0\"}]}" } });
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.CUSTOMERNAME = N'青岛船代'", fee)));
+        }
     }
 }
