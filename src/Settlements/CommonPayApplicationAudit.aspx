@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="Div1" runat="server"></div>
-        <div id="btn_accept" runat="server"></div>
+        <div id="btn_accept" runat="server"><input type="button" value="Pass the audit" onclick="accept()" /></div>
         <div id="btn_reject" runat="server"></div>
         <div id="dvCustomer" runat="server"></div>
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
@@ -48,5 +48,12 @@
         <input type="hidden" id="h_audit" runat="server" />
         <input type="hidden" id="h_settlecustomer" runat="server" />
     </form>
+    <script type="text/javascript">
+        // Passes this user's audit step of the application: the code-behind does it when h_audit is 1.
+        function accept() {
+            document.getElementById("h_audit").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>

@@ -15,6 +15,7 @@
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Audit" onclick="audit()" />
         <input type="button" value="Reject" onclick="reject()" />
         <div id="mygrid_container_payaudit" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>CUSTOMERNAME</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>APPLICANT</th><th>APPLYTIME</th><th>REMARK</th><th>OPLB</th></tr></thead><tbody></tbody></table>
@@ -31,6 +32,14 @@
             var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno"), billstatus: value("ddlBILLSTATUS") });
             document.getElementById("h_searchJson").value = s;
             Grid.load("grid", "RecvSettlementGridSource.aspx?handle=payappauditlist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+        }
+        // The chosen application on its audit screen, with its business kind (the last column).
+        function audit() {
+            var rows = document.getElementById("grid").getElementsByTagName("tr");
+            for (var i = 0; i < rows.length; i++)
+                if (rows[i].className === "selected")
+                    window.open("CommonPayApplicationAudit.aspx?id=" + rows[i].getAttribute("data-id") + "&billno=" + encodeURIComponent(rows[i].cells[1].textContent)
+                        + "&oplb=" + rows[i].cells[rows[i].cells.length - 1].textContent + "&mod=" + value("h_mod"));
         }
         function reject() {
             var rows = document.getElementById("grid").getElementsByTagName("tr");

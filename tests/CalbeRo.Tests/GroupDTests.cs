@@ -1150,5 +1150,36 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.CUSTOMERNAME = N'青岛船代'", fee)));
         }
+
+        // Settlements/CommonPayApplicationAudit.aspx, opened from the audit list (FeePayAudit.aspx) for a
+        // pay application: passing the user's audit step finishes it; passed, it is not passed again
+        [Fact]
+        public void APayApplicationsAuditStepIsPassedOnce()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CommonPayApplicationAudit.aspx?id=", Open(web, "Settlements/FeePayAudit.aspx"));
+            string flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString(), billno = WebSession.Unique("PA"), gid = Guid.NewGuid().ToString();
+            // the company's pay application workflow (type 2): one step, the admin's
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'付费审核', N'付费审核', 2, 0, 'C0000000-0000-0000-0000-000000000001', 0)", flow);
+            try
+            {
+                WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID, ISLAST) VALUES (@p0, N'财务审核', 1, @p1, @p2, 1)", step, Admin, flow);
+                WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, AMOUNTRMB, AMOUNTUSD, APPLICANT, APPLYTIME, COMPANYID, REMARK) "
+                    + "VALUES (@p0, @p1, 2, N'青岛船代', 'RMB', 300, 0, @p2, '2026-04-08', 'C0000000-0000-0000-0000-000000000001', N'付费申请')", gid, billno, Admin);
+                WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p3, 0, @p4)", Guid.NewGuid().ToString(), billno, step, flow, Admin);
+
+                string url = "Settlements/CommonPayApplicationAudit.aspx?id=" + gid + "&billno=" + billno + "&oplb=op_Seae", page = web.Get(url);
+                Assert.Contains(">付费申请</textarea>", page);
+                Assert.Contains("id=\"h_settlecustomer\" type=\"hidden\" value=\"青岛船代\"", page);
+                Assert.Contains("审批完成", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
+                Assert.Equal(true, WebSession.Scalar("SELECT ISFINISH FROM workflow_do WHERE BILLNO = @p0 AND STEPID = @p1", billno, step));
+                Assert.DoesNotContain("审批完成", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM workflow_step WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
+            }
+        }
     }
 }
