@@ -291,3 +291,8 @@ GO
 UPDATE cw_design SET MBINCOME = '6001', TMFCI = '600101', AMAR = '1122', AMARFC = '112201', AABWI = '222101', AMFCI = '222102', AFFIXNO = 1
  WHERE GID = 'W0000000-0000-0000-0023-000000000001'
 GO
+
+-- A voucher's quantity flag (cw_vouchers.QTY) is text, as the voucher screens write and read it
+-- (CW/CwVouchersAddDo.aspx opened for a voucher, MsCwVouchers).
+ALTER TABLE [dbo].[cw_vouchers] ALTER COLUMN [QTY] nvarchar(200) NULL
+GO

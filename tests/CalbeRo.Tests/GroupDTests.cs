@@ -1181,5 +1181,41 @@ namespace CalbeRo.Tests
                 WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
             }
         }
+
+        /// <summary>A voucher of a sea export bill's fee, made on CW/CwVouchersAdding.aspx; returns its ORDNO.</summary>
+        private static string MakeBillVoucher(WebSession web, string bsno)
+        {
+            string url = "CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno;
+            Assert.Contains("生成凭证成功！", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            return (string)WebSession.Scalar("SELECT v.ORDNO FROM cw_vouchers v INNER JOIN op_seae o ON o.VOUNO = v.VOUALLNO WHERE o.BSNO = @p0", bsno);
+        }
+
+        // CW/CwVouchersAddDo.aspx with CW/CwVouchersAddDoGridSource.ashx, opened for a voucher (ordno, as
+        // the settlement voucher list's page opens the voucher it made): its items listed with their
+        // account choices, their explanations edited and saved
+        [Fact]
+        public void AVouchersItemsAreListedAndTheirExplanationsSaved()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersAddDo.aspx?gids=", Open(web, "CW/CwVouchersChFeeSettlementList.aspx"));
+            string bsno = WebSession.Unique("BS");
+            AddBillFee(bsno, 1, 800);
+            string ordno = MakeBillVoucher(web, bsno), url = "CW/CwVouchersAddDo.aspx?ordno=" + ordno, page = web.Get(url);
+            Assert.Contains("value=\"2026-04-06\" name=\"tbVOUDATE\"", page);
+            Assert.Contains("id=\"hd_comboPREPARED\" type=\"hidden\" value=\"管理员\"", page);
+
+            string item = (string)WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND AMTDR = 800", ordno);
+            string items = web.Data("CW/CwVouchersAddDoGridSource.ashx?read=edit&showcount=100&ordno=" + ordno);
+            Assert.Contains("<row id=\"" + item + "\"><cell>0</cell><cell>0</cell><cell></cell><cell xmlcontent=\"1\" editable=\"1\">1122<option value=\"1122\">1122 | 应收账款</option>", items);
+            Assert.Contains("<cell>800.0000</cell>", items);
+
+            string json = "{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoGroupEntity, CalbeRo\",\"JsonCwVouchersAddDoEntities\":[{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoEntity, CalbeRo\","
+                + "\"CwVouchersAddDo1\":\"" + item + "\",\"CwVouchersAddDo2\":\"0\",\"CwVouchersAddDo3\":\"海运费收入\",\"CwVouchersAddDo4\":\"1122\",\"CwVouchersAddDo5\":\"应收账款\","
+                + "\"CwVouchersAddDo6\":\"800.0000\",\"CwVouchersAddDo7\":\"0.0000\",\"CwVouchersAddDo8\":\"0.0000\",\"CwVouchersAddDo9\":\"0.0000\",\"CwVouchersAddDo10\":\"1.0000\","
+                + "\"CwVouchersAddDo11\":\"青岛船代\",\"CwVouchersAddDo12\":\"\",\"CwVouchersAddDo13\":\"\",\"CwVouchersAddDo14\":\"\"}]}";
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "recvContainer", json }, { "tbVOUDATE", "2026-04-06" } });
+            Assert.Equal("海运费收入", WebSession.Scalar("SELECT EXPLAN FROM cw_vouitems WHERE GID = @p0 AND AMTDR = 800", item));
+        }
     }
 }
