@@ -211,19 +211,6 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
   SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
 GO
 
--- The seeded user's rights over the bills that the fee-choosing screens (Settlements/CommonSettlement,
--- CommonPaySettleApplication, CommonRecvSettleApplication, Invoice/CommonInvoiceApplication, ImportFee)
--- search and check for settling, applying and invoicing (range 0 = all).
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000001', 'modPaySettlementSearch', N'付费结算检索', '~/Settlements/CommonSettlement.aspx', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000002', 'modPaySettleAppSearch', N'付费申请检索', '~/Settlements/CommonPaySettleApplication.aspx', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000003', 'modRecvSettleSearch', N'收费结算检索', '~/Settlements/CommonSettlement.aspx', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000004', 'modRecvSettleAppSearch', N'收费申请检索', '~/Settlements/CommonRecvSettleApplication.aspx', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000005', 'modInvoiceAppSearch', N'发票申请检索', '~/Invoice/CommonInvoiceApplication.aspx', 0)
-INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000006', 'modInvoiceImport', N'发票导入费用', '~/Invoice/ImportFee.aspx', 0)
-INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
-  SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0034-%'
-GO
-
 -- The voucher screens' sources (CW/): a view a kind of bill that a voucher can be made from, with
 -- the columns their callers group and filter by.
 -- VW_ch_fee_settlement_do: the lines of the settlements (GID the line, GID_S its settlement), with
