@@ -1084,13 +1084,10 @@ namespace CalbeRo.Tests
             string bsno = WebSession.Unique("BS");
             AddBillFee(bsno, 1, 800);
             AddFee(bsno, 2, 300, 0);
-            string url = "CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno, page = web.Get(url);
-            Assert.Contains("id=\"tbVOUDATE\"", page);
-            Assert.Contains("生成凭证成功！", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
-                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
-            string vouno = (string)WebSession.Scalar("SELECT VOUNO FROM op_seae WHERE BSNO = @p0 AND ISVOU = 1", bsno);
+            Assert.Contains("id=\"tbVOUDATE\"", web.Get("CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno));
+            string ordno = MakeBillVoucher(web, bsno), vouno = (string)WebSession.Scalar("SELECT VOUNO FROM op_seae WHERE BSNO = @p0 AND ISVOU = 1", bsno);
             Assert.StartsWith("202604", vouno);
-            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE VOUALLNO = @p0 AND PREPARED = N'管理员'", vouno)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE VOUALLNO = @p0 AND ORDNO = @p1 AND PREPARED = N'管理员'", vouno, ordno)));
         }
 
         // Settlements/DoReceiveAmountVerify.aspx: a received amount chosen on the received amount list
@@ -1121,6 +1118,8 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = @p1 AND SETTLETYPE = 3", billno, customer)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            // The client made here would show in other screens' client lists: it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE GID = @p0", client);
         }
 
         // Invoice/InvoiceRecvAmountVerify.aspx: received amounts chosen on the received amount list open
@@ -1149,6 +1148,8 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.CUSTOMERNAME = N'青岛船代'", fee)));
+            // The client made here would show in other screens' client lists: it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE GID = @p0", client);
         }
 
         // Settlements/CommonPayApplicationAudit.aspx, opened from the audit list (FeePayAudit.aspx) for a
