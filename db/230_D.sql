@@ -283,3 +283,12 @@ GO
 -- (CW/CwVouchersAddDo.aspx opened for a voucher, MsCwVouchers).
 ALTER TABLE [dbo].[cw_vouchers] ALTER COLUMN [QTY] nvarchar(200) NULL
 GO
+
+-- An unsaved pay settlement's kind, status and type (run_fee_settlement) are numbers, as
+-- Settlements/DoPaySettlement.aspx writes them and reads them back when it posts the settlement.
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [BILLSTATUS] int NULL
+GO
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [BILLTYPE] int NULL
+GO
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [TYPE] int NULL
+GO

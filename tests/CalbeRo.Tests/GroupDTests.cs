@@ -863,7 +863,8 @@ namespace CalbeRo.Tests
         }
 
         // Settlements/CommonSettlement.aspx (a customer's bills chosen for paying) and
-        // Settlements/DoPaySettlement.aspx, which it opens with them: saving keeps a pay settlement
+        // Settlements/DoPaySettlement.aspx, which it opens with them: saving keeps a pay settlement,
+        // posting it settles the fees
         [Fact]
         public void BillsChosenForPayingAreKeptAsAPaySettlement()
         {
@@ -875,10 +876,17 @@ namespace CalbeRo.Tests
 
             string url = "Settlements/DoPaySettlement.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8", page = web.Get(url);
             Assert.Contains("&quot;recvrmb&quot;:0,&quot;recvusd&quot;:0,&quot;payrmb&quot;:300.0000,&quot;payusd&quot;:0,&quot;totalrmb&quot;:300.0000", page);
-            Assert.Contains("付费结算保存成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
-                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } }));
+            string saved = web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } });
+            Assert.Contains("付费结算保存成功", saved);
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT r.AMOUNTRMB FROM run_fee_settlement r INNER JOIN run_fee_do d ON d.RUNSETTLEID = r.GID "
                 + "WHERE d.FEEID = @p0 AND d.BSNO = @p1 AND r.CUSTOMERNAME = @p2 AND r.SETTLETYPE = 3", fee, bsno, customer)));
+
+            // posted, the kept settlement becomes the pay settlement of the fee
+            Assert.Contains("结算提交成功", web.PostBack(url, saved, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.BILLTYPE = 2", fee)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
         }
 
         // Settlements/CommonPaySettleApplication.aspx (a customer's bills chosen for a pay application)
