@@ -49,14 +49,19 @@ namespace CalbeRo.EntityDA
         /// <summary>
         /// 直接开票：发票，费用明细，费用的开票金额(INVOICE)
         /// </summary>
-        /// <returns>1 成功，-1 失败（全部回滚）</returns>
+        /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceDirect(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
         {
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
                 try
                 {
-                    InsertInvoice(tran, tempInvoice);
+                    int made = InsertInvoice(tran, tempInvoice);
+                    if (made != 1)
+                    {
+                        tran.Rollback();
+                        return made;
+                    }
                     foreach (FeeDoEntity feeDo in tempFeeDoEntities)
                     {
                         feeDo.BillNO = tempInvoice.BillNO;
@@ -77,14 +82,19 @@ namespace CalbeRo.EntityDA
         /// <summary>
         /// 导入的发票（费用已在别处开出）：发票和它的费用明细，一个事务内
         /// </summary>
-        /// <returns>1 成功，-1 失败（全部回滚）</returns>
+        /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertImportInvoice(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
         {
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
                 try
                 {
-                    InsertInvoice(tran, tempInvoice);
+                    int made = InsertInvoice(tran, tempInvoice);
+                    if (made != 1)
+                    {
+                        tran.Rollback();
+                        return made;
+                    }
                     foreach (FeeDoEntity feeDo in tempFeeDoEntities)
                     {
                         feeDo.BillNO = tempInvoice.BillNO;
@@ -104,14 +114,19 @@ namespace CalbeRo.EntityDA
         /// <summary>
         /// 按发票申请开票：发票；申请的费用明细复制为发票的，申请开票金额转为开票金额；申请置为已开票(2)
         /// </summary>
-        /// <returns>1 成功，-1 失败（全部回滚）</returns>
+        /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceByApplication(InvoiceEntity tempInvoice, string tempInvoiceAppID, string tempInvoiceAppBillNO)
         {
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
                 try
                 {
-                    InsertInvoice(tran, tempInvoice);
+                    int made = InsertInvoice(tran, tempInvoice);
+                    if (made != 1)
+                    {
+                        tran.Rollback();
+                        return made;
+                    }
                     DataTable dt = SqlHelper.ExecuteDataset(tran, CommandType.Text,
                         "SELECT * FROM ch_fee_do WHERE BILLNO = @bill_no AND ISNULL(ISDELETED,0) = 0", new SqlParameter("@bill_no", tempInvoiceAppBillNO ?? "")).Tables[0];
                     foreach (DataRow row in dt.Rows)
@@ -229,8 +244,19 @@ namespace CalbeRo.EntityDA
             return rows > 0 ? 1 : -1;
         }
 
-        private static void InsertInvoice(SqlTransaction tran, InvoiceEntity invoice)
+        /// <returns>1 开出；-3 发票号已有未作废的发票；-4 发票册中这张发票已开出、删除或锁定（发票册中的发票开出时记为已开出）</returns>
+        private static int InsertInvoice(SqlTransaction tran, InvoiceEntity invoice)
         {
+            if (!string.IsNullOrEmpty(invoice.InvoiceNO))
+            {
+                if (Convert.ToInt32(SqlHelper.ExecuteScalar(tran, CommandType.Text, "SELECT COUNT(*) FROM ch_fee_invoice WHERE INVOICENO = @invoice_no AND ISNULL(ISDELETE,0) = 0",
+                    new SqlParameter("@invoice_no", invoice.InvoiceNO))) > 0)
+                    return -3;
+                if (Convert.ToInt32(SqlHelper.ExecuteScalar(tran, CommandType.Text, "SELECT COUNT(*) FROM ch_fee_invoiceitems WHERE INVOICENUM = @invoice_no "
+                    + "AND (ISNULL(ISMAKEOUT,0) = 1 OR ISNULL(ISDELETE,0) = 1 OR ISNULL(ISLOCK,0) = 1)", new SqlParameter("@invoice_no", invoice.InvoiceNO))) > 0)
+                    return -4;
+                SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee_invoiceitems SET ISMAKEOUT = 1 WHERE INVOICENUM = @invoice_no", new SqlParameter("@invoice_no", invoice.InvoiceNO));
+            }
             if (string.IsNullOrEmpty(invoice.GID))
                 invoice.GID = Guid.NewGuid().ToString();
             if (string.IsNullOrEmpty(invoice.BillNO))
@@ -253,6 +279,7 @@ namespace CalbeRo.EntityDA
                 new SqlParameter("@is_need_print", invoice.IsNeedPrint), new SqlParameter("@is_need_fee", invoice.IsNeedFee), Parm("@mbl_no", invoice.MBLNO),
                 new SqlParameter("@exchange_rate", invoice.ExchangeRate), Parm("@print_capital", invoice.PrintCaptial),
                 new SqlParameter("@print_amount", invoice.PrintAmount), Parm("@print_title", invoice.PrintTitle), Parm("@company_id", invoice.CompanyID));
+            return 1;
         }
 
         private static string GetBillNO(SqlTransaction tran, string tempInvoiceID)

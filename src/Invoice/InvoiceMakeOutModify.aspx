@@ -29,7 +29,16 @@
                 for (var i = 0; i < data.clients.length; i++) customer.options.add(new Option(data.clients[i].pay1, data.clients[i].pay1));
             });
         }
+        // A direct invoice's fees (directmake) go into the cache h_cachename of InvoiceModifyGridSource.aspx.
+        function addFee() {
+            if (value("h_cachename") === "") document.getElementById("h_cachename").value = "direct" + new Date().getTime();
+            get("InvoiceModifyGridSource.aspx?handle=addfee&settlectype=1&cachename=" + value("h_cachename") + "&directfeeid=" + new Date().getTime()
+                + "&directfeename=" + encodeURIComponent(value("txt_directfeename")) + "&directfeeamount=" + value("txt_directfeeamount"), function (data) {
+                document.getElementById("txt_total").value = data.total[0].currency + " " + data.total[0].finaltotal;
+            });
+        }
         function makeOut() {
+            if (value("h_handle") === "directmake" && value("txt_directcustomer") !== "") document.getElementById("h_customer").value = value("txt_directcustomer");
             if (value("sel_invoiceno") !== "") document.getElementById("h_invoiceno").value = value("sel_invoiceno");
             if (value("sel_customer") !== "") document.getElementById("h_customer").value = value("sel_customer");
             document.getElementById("h_enter").value = { "import": "1", "makeout": "2", "directmake": "3" }[value("h_handle")];
@@ -76,6 +85,10 @@
         <div id="dvPod" runat="server"></div>
         <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="mygrid_container_fname" runat="server"></div>
+        <label for="txt_directcustomer">direct invoice's customer</label> <input type="text" id="txt_directcustomer" />
+        <label for="txt_directfeename">fee name</label> <input type="text" id="txt_directfeename" />
+        <label for="txt_directfeeamount">amount</label> <input type="text" id="txt_directfeeamount" />
+        <input type="button" value="Add the fee" onclick="addFee()" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
         <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />

@@ -1226,5 +1226,34 @@ namespace CalbeRo.Tests
             web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "recvContainer", json }, { "tbVOUDATE", "2026-04-06" } });
             Assert.Equal("海运费收入", WebSession.Scalar("SELECT EXPLAN FROM cw_vouitems WHERE GID = @p0 AND AMTDR = 800", item));
         }
+
+        // Invoice/InvoiceMakeOutModify.aspx opened from the invoice list for a direct invoice (directmake):
+        // its fees added through InvoiceModifyGridSource.aspx, making it out makes the invoice and marks
+        // the invoice book's number made out; a number already made out, or locked in its book, is refused
+        [Fact]
+        public void ADirectInvoiceIsMadeOutOnceUnderAFreeNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceMakeOutModify.aspx?handle=directmake", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string no = WebSession.Unique("FP"), locked = WebSession.Unique("FP"), book = Guid.NewGuid().ToString(), customer = WebSession.Unique("直开客户");
+            foreach (var item in new[] { new { No = no, Lock = false }, new { No = locked, Lock = true } })
+                WebSession.Execute("INSERT INTO ch_fee_invoiceitems (GID, BOOKID, INVOICENUM, ISLOCK, ISDELETE, ISMAKEOUT) VALUES (@p0, @p1, @p2, @p3, 0, 0)", Guid.NewGuid().ToString(), book, item.No, item.Lock);
+
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=directmake", made = Regex.Match(web.Get(url), "id=\"txt_makeouttime\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value;
+            Func<string, string> makeOut = number =>
+            {
+                string cache = WebSession.Unique("direct"), grid = "Invoice/InvoiceModifyGridSource.aspx?settlectype=1&cachename=" + cache + "&handle=addfee";
+                web.Data(grid + "&directfeeid=f1&directfeename=OF&directfeeamount=120");
+                Assert.Equal("{total:[{\"finaltotal\":150,\"currency\":\"RMB\"}]}", web.Data(grid + "&directfeeid=f2&directfeename=THC&directfeeamount=30"));
+                return web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                    { "h_enter", "3" }, { "h_cachename", cache }, { "h_invoiceno", number }, { "h_customer", customer }, { "txt_total", "RMB 150" }, { "txt_makeouttime", made } });
+            };
+            Assert.Contains("发票开出成功", makeOut(no));
+            Assert.Equal(150m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_invoice WHERE INVOICENO = @p0 AND CUSTOMERNAME = @p1 AND FEEITEM LIKE '%THC%'", no, customer)));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_invoiceitems WHERE INVOICENUM = @p0", no));
+            Assert.Contains("因发票号重复，开出失败！", makeOut(no));
+            Assert.Contains("此发票在发票册中已开出或删除或锁定，开出失败！", makeOut(locked));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE INVOICENO IN (@p0, @p1)", no, locked)));
+        }
     }
 }
