@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>PaySettleApplication</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -12,15 +13,27 @@
         <a id="btprint2" runat="server"></a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <input type="button" id="input1" runat="server" value="input1" />
+        <input type="button" id="input1" runat="server" value="New application" onclick="window.open('CommonPaySettleApplication.aspx?mod=' + value('h_mod'))" />
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
-        <input type="button" id="input2" runat="server" value="input2" />
+        <input type="button" id="input2" runat="server" value="Search" onclick="search()" />
         <div id="mygrid_container_application" runat="server"></div>
+        <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>CUSTOMERNAME</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>APPLICANT</th><th>APPLYTIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_id" />
         <input type="hidden" id="h_mod" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_searchJson" runat="server" />
     </form>
+    <script type="text/javascript">
+        // The list as its source gives it (RecvSettlementGridSource.aspx, paysettle: the settlements).
+        function value(id) { return document.getElementById(id).value; }
+        function search() {
+            var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno"), blno: value("txt_blno"), other: value("txt_other") });
+            document.getElementById("h_searchJson").value = s;
+            Grid.load("grid", "RecvSettlementGridSource.aspx?handle=paysettle&search=" + encodeURIComponent(s), "hid_id");
+        }
+        search();
+    </script>
 </body>
 </html>

@@ -342,7 +342,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string billno = WebSession.Unique("ST"), bsno = "topseae" + WebSession.Unique("D");
-            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
             string recv = AddFee(bsno, 1, 500, 0), pay = AddFee(bsno, 2, 120, 0);
             string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500},"
                 + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":120,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":120}]";
@@ -813,7 +813,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string billno = WebSession.Unique("SK"), bsno = "topseae" + WebSession.Unique("D");
-            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
             string recv = AddFee(bsno, 1, 900, 0), pay = AddFee(bsno, 2, 100, 0);
             Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvprocess/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
                 { "bill", billno }, { "data", Details(bsno, recv, 1, 900, pay, 2, 100) }, { "curr", "RMB" }, { "billtype", "1" } }));
@@ -946,12 +946,15 @@ namespace CalbeRo.Tests
         }
 
         // Settlements/CommonPayApplicationSettlement.aspx, opened for a pay application (its number and
-        // id): settling it makes the settlement and settles the application's fees
+        // id): settling it makes the settlement and settles the application's fees; the pay application
+        // list (Settlements/PaySettleApplication.aspx, whose source reads the settlements) then shows it
         [Fact]
         public void APayApplicationIsSettledOnItsSettlementScreen()
         {
             var web = WebSession.Admin();
-            Open(web, "Settlements/PaySettleApplication.aspx");
+            string list = Open(web, "Settlements/PaySettleApplication.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettle", list);
+            Assert.Contains("CommonPaySettleApplication.aspx?mod=", list);
             string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300), gid = AddPayApplication(billno, bsno, fee, 300, 300);
             WebSession.Execute("UPDATE ch_fee_payapplication SET BILLSTATUS = 2, SETTLERMB = 0, RATE = 1, COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
             string url = "Settlements/CommonPayApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
@@ -961,7 +964,8 @@ namespace CalbeRo.Tests
             web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-08 00:00:00" } });
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_payapplication WHERE GID = @p0 AND BILLSTATUS = 4", gid)));
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
-            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT BILLTYPE FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300", billno)));
+            string settlement = (string)WebSession.Scalar("SELECT GID FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300 AND BILLTYPE = 2", billno);
+            Assert.Contains("{id:\"" + settlement + "\",data:[\"0\",\"" + billno + "\",\"", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettle"));
         }
 
         /// <summary>An invoice application made as Invoice/CommonInvoiceApplication.aspx and
