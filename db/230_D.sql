@@ -263,3 +263,32 @@ CREATE VIEW [dbo].[VW_cw_vouchers] AS
            ISNULL((SELECT SUM(ISNULL(i.AMTCR, 0)) FROM cw_vouitems i WHERE i.ORDNO = v.ORDNO AND i.ISFCY = 1), 0) AS AMTFCYCR
     FROM cw_vouchers v
 GO
+
+-- The fee items (XML) of an invoice application, which the invoice made out from it copies and
+-- Invoice/InvoiceMakeOutEdit.aspx lists; an invoice's own list of fee items is as long.
+ALTER TABLE [dbo].[ch_fee_invoiceapplication] ADD [FEEITEM] nvarchar(max) NULL
+GO
+ALTER TABLE [dbo].[ch_fee_invoice] ALTER COLUMN [FEEITEM] nvarchar(max) NULL
+GO
+
+-- The accounts that an invoice's voucher (CW/CwVouchersAddingInvoice.aspx) posts to, which it asks
+-- for before it makes one: main business income and its foreign-currency account, the tax accounts
+-- (AABWI, AMFCI), and the invoiced receivable in local and foreign currency (AMAR, AMARFC, which no
+-- screen of the program sets); and the number of attachments a voucher counts.
+UPDATE cw_design SET MBINCOME = '6001', TMFCI = '600101', AMAR = '1122', AMARFC = '112201', AABWI = '222101', AMFCI = '222102', AFFIXNO = 1
+ WHERE GID = 'W0000000-0000-0000-0023-000000000001'
+GO
+
+-- A voucher's quantity flag (cw_vouchers.QTY) is text, as the voucher screens write and read it
+-- (CW/CwVouchersAddDo.aspx opened for a voucher, MsCwVouchers).
+ALTER TABLE [dbo].[cw_vouchers] ALTER COLUMN [QTY] nvarchar(200) NULL
+GO
+
+-- An unsaved pay settlement's kind, status and type (run_fee_settlement) are numbers, as
+-- Settlements/DoPaySettlement.aspx writes them and reads them back when it posts the settlement.
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [BILLSTATUS] int NULL
+GO
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [BILLTYPE] int NULL
+GO
+ALTER TABLE [dbo].[run_fee_settlement] ALTER COLUMN [TYPE] int NULL
+GO

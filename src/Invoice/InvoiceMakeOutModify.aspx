@@ -4,10 +4,52 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceMakeOutModify</title>
+    <script type="text/javascript">
+        // The invoice number offered by the invoice book (h_invoiceno) and the invoice customer
+        // (h_customer); making out posts h_enter: 1 imported fees, 2 an application, 3 a direct invoice.
+        function value(id) { return document.getElementById(id).value; }
+        // Imported fees (h_cachename: the session the fee-choosing screen ImportFee.aspx posted) come
+        // with their total and the settling customer's invoice titles from the grid sources.
+        function get(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(new Function("return (" + req.responseText.split("<!DOCTYPE")[0] + ");")()); };
+            req.send(null);
+        }
+        function initComboCustomer() {
+            var customer = document.getElementById("sel_customer"), no = document.getElementById("sel_invoiceno");
+            if (value("h_customer") !== "") customer.options.add(new Option(value("h_customer"), value("h_customer")));
+            if (value("h_invoiceno") !== "") no.options.add(new Option(value("h_invoiceno"), value("h_invoiceno")));
+            if (value("h_handle") !== "import") return;
+            customer.options.add(new Option(value("h_customername"), value("h_customername")));
+            get("InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=" + (value("h_currency") || "1") + "&cachename=" + value("h_cachename"), function (data) {
+                document.getElementById("txt_total").value = value("h_settlecurrency") + " " + data.total[0].finaltotal;
+            });
+            get("InvoiceApplicationGridSource.aspx?handle=cuspayable&customer=" + encodeURIComponent(value("h_customername")), function (data) {
+                for (var i = 0; i < data.clients.length; i++) customer.options.add(new Option(data.clients[i].pay1, data.clients[i].pay1));
+            });
+        }
+        // A direct invoice's fees (directmake) go into the cache h_cachename of InvoiceModifyGridSource.aspx.
+        function addFee() {
+            if (value("h_cachename") === "") document.getElementById("h_cachename").value = "direct" + new Date().getTime();
+            get("InvoiceModifyGridSource.aspx?handle=addfee&settlectype=1&cachename=" + value("h_cachename") + "&directfeeid=" + new Date().getTime()
+                + "&directfeename=" + encodeURIComponent(value("txt_directfeename")) + "&directfeeamount=" + value("txt_directfeeamount"), function (data) {
+                document.getElementById("txt_total").value = data.total[0].currency + " " + data.total[0].finaltotal;
+            });
+        }
+        function makeOut() {
+            if (value("h_handle") === "directmake" && value("txt_directcustomer") !== "") document.getElementById("h_customer").value = value("txt_directcustomer");
+            if (value("sel_invoiceno") !== "") document.getElementById("h_invoiceno").value = value("sel_invoiceno");
+            if (value("sel_customer") !== "") document.getElementById("h_customer").value = value("sel_customer");
+            document.getElementById("h_enter").value = { "import": "1", "makeout": "2", "directmake": "3" }[value("h_handle")];
+            document.getElementById("form1").submit();
+        }
+        function refresh() { }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="btn_makeout" runat="server"></div>
+        <div id="btn_makeout" runat="server"><input type="button" value="Make out" onclick="makeOut()" /></div>
         <div id="btn_delete" runat="server"></div>
         <div id="btn_import" runat="server"></div>
         <div id="btn_createinvoice" runat="server"></div>
@@ -43,6 +85,10 @@
         <div id="dvPod" runat="server"></div>
         <label for="txt_pod">pod</label> <input type="text" id="txt_pod" runat="server" />
         <div id="mygrid_container_fname" runat="server"></div>
+        <label for="txt_directcustomer">direct invoice's customer</label> <input type="text" id="txt_directcustomer" />
+        <label for="txt_directfeename">fee name</label> <input type="text" id="txt_directfeename" />
+        <label for="txt_directfeeamount">amount</label> <input type="text" id="txt_directfeeamount" />
+        <input type="button" value="Add the fee" onclick="addFee()" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
         <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />

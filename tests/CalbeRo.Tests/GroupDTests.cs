@@ -342,7 +342,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string billno = WebSession.Unique("ST"), bsno = "topseae" + WebSession.Unique("D");
-            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
             string recv = AddFee(bsno, 1, 500, 0), pay = AddFee(bsno, 2, 120, 0);
             string data = "[{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + recv + "\",\"FeeName\":\"海运费\",\"DoAmount\":500,\"FeeType\":1,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":500},"
                 + "{\"BSNO\":\"" + bsno + "\",\"FeeObjName\":\"青岛船代\",\"CH_ID\":\"" + pay + "\",\"FeeName\":\"海运费\",\"DoAmount\":120,\"FeeType\":2,\"EXRATE\":1,\"Currency\":\"RMB\",\"StlAmount\":120}]";
@@ -813,7 +813,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string billno = WebSession.Unique("SK"), bsno = "topseae" + WebSession.Unique("D");
-            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 1, 5, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
             string recv = AddFee(bsno, 1, 900, 0), pay = AddFee(bsno, 2, 100, 0);
             Assert.Contains("\"Success\": true", web.Post("Account/Chfee_recvprocess/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
                 { "bill", billno }, { "data", Details(bsno, recv, 1, 900, pay, 2, 100) }, { "curr", "RMB" }, { "billtype", "1" } }));
@@ -837,6 +837,427 @@ namespace CalbeRo.Tests
 
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=auditreject&billno=" + billno));
             Assert.Equal("6", WebSession.Scalar("SELECT BILLSTATUS FROM ch_fee_recvapplication WHERE GID = @p0", gid));
+        }
+
+        /// <summary>A sea export bill of the customer given, with one fee of the kind given on it.</summary>
+        private static string AddCustomerFee(string bsno, string customer, int feetype, decimal amount)
+        {
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTOMERNAME, MBLNO, HBLNO) VALUES (@p0, @p1, @p2, @p3)", bsno, customer, "M" + bsno, "H" + bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, CURRENCY, AMOUNT, SETTLEMENT, ORDERAMOUNT, INVOICE, ORDERINVOICE, FEESTATUS) "
+                + "VALUES (@p0, @p1, @p2, N'海运费', @p3, 'RMB', @p4, 0, 0, 0, 0, 0)", fee, bsno, feetype, customer, amount);
+            return fee;
+        }
+
+        /// <summary>What a fee-choosing screen's script does: the customer's bills found by its source, all
+        /// of them chosen into the session caches named after cache, then posted (post) under cache + "p"
+        /// for the next screen. Returns the source's address with the cache names.</summary>
+        private static string ChooseBills(WebSession web, string source, string customer, string cache, string post)
+        {
+            string search = Search("{\"cus\":\"" + customer + "\"}");
+            Assert.StartsWith("{rows:[{id:\"", web.Data(source + "&handle=ordersearch" + search));
+            string cached = source + "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p";
+            Assert.Contains("\"state\":1", web.Data(cached + "&handle=cacheorder&op=check" + search));
+            Assert.Equal("1", web.Data(cached + "&handle=" + post));
+            return cached;
+        }
+
+        // Settlements/CommonSettlement.aspx (a customer's bills chosen for paying) and
+        // Settlements/DoPaySettlement.aspx, which it opens with them: saving keeps a pay settlement,
+        // posting it settles the fees
+        [Fact]
+        public void BillsChosenForPayingAreKeptAsAPaySettlement()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("DoPaySettlement.aspx?obj=", Open(web, "Settlements/CommonSettlement.aspx"));
+            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("settle");
+            Assert.Equal("-4", web.Data("Settlements/SettlementGridSource.aspx?do=paysettle&handle=postpaysettle&ordercachename=none&postsession=" + cache + "p"));
+            ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=paysettle", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoPaySettlement.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8", page = web.Get(url);
+            Assert.Contains("&quot;recvrmb&quot;:0,&quot;recvusd&quot;:0,&quot;payrmb&quot;:300.0000,&quot;payusd&quot;:0,&quot;totalrmb&quot;:300.0000", page);
+            string saved = web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } });
+            Assert.Contains("付费结算保存成功", saved);
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT r.AMOUNTRMB FROM run_fee_settlement r INNER JOIN run_fee_do d ON d.RUNSETTLEID = r.GID "
+                + "WHERE d.FEEID = @p0 AND d.BSNO = @p1 AND r.CUSTOMERNAME = @p2 AND r.SETTLETYPE = 3", fee, bsno, customer)));
+
+            // posted, the kept settlement becomes the pay settlement of the fee
+            Assert.Contains("结算提交成功", web.PostBack(url, saved, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.BILLTYPE = 2", fee)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+        }
+
+        // Settlements/CommonPaySettleApplication.aspx (a customer's bills chosen for a pay application)
+        // and Settlements/DoApplication.aspx, which it opens with them: posting makes the application
+        [Fact]
+        public void BillsChosenForAPayApplicationAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSourceApp.aspx?do=paysettleapp", Open(web, "Settlements/CommonPaySettleApplication.aspx"));
+            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("payapp");
+            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=paysettleapp", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8&mod=&oplb=op_seae", page = web.Get(url);
+            Assert.Contains("&quot;payrmb&quot;:300.0000", page);
+            Assert.Contains("申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "付费申请" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT a.AMOUNTRMB FROM ch_fee_payapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO "
+                + "WHERE d.FEEID = @p0 AND d.DOAMOUNT = 300 AND a.CUSTOMERNAME = @p1", fee, customer)));
+        }
+
+        // Settlements/CommonRecvSettleApplication.aspx (a customer's bills chosen for a receivable
+        // application) and Settlements/DoRecvApplication.aspx, which it opens with them
+        [Fact]
+        public void BillsChosenForAReceivableApplicationAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("SettlementGridSourceApp.aspx?do=recvsettleapp", Open(web, "Settlements/CommonRecvSettleApplication.aspx"));
+            string customer = WebSession.Unique("收费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 300), cache = WebSession.Unique("recvapp");
+            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp", customer, cache, "postpaysettle");
+
+            string url = "Settlements/DoRecvApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8&mod=&oplb=op_seae", page = web.Get(url);
+            Assert.Contains("&quot;recvrmb&quot;:300.0000", page);
+            Assert.Contains("申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "sel_settlemode", "3" }, { "txt_remark", "收费申请" } }));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT a.AMOUNTRMB FROM ch_fee_recvapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO "
+                + "WHERE d.FEEID = @p0 AND d.DOAMOUNT = 300 AND a.CUSTOMERNAME = @p1", fee, customer)));
+        }
+
+        // Settlements/CommonRecvApplicationSettlement.aspx, opened from the receivable application list
+        // (RecvSettleApplication.aspx) for the chosen application: settling it settles its fees
+        [Fact]
+        public void AReceivableApplicationIsSettledOnItsSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CommonRecvApplicationSettlement.aspx?id=", Open(web, "Settlements/RecvSettleApplication.aspx"));
+            string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2");
+            string fee = (string)WebSession.Scalar("SELECT FEEID FROM ch_fee_do WHERE BILLNO = @p0", billno);
+            WebSession.Execute("UPDATE ch_fee_do SET DOAMOUNT = AMOUNT WHERE BILLNO = @p0", billno);
+            string url = "Settlements/CommonRecvApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
+            Assert.Contains("id=\"txt_billStatus\" type=\"text\" value=\"已提交\"", page);
+            Assert.Contains("id=\"txt_customerName\" type=\"text\" value=\"青岛船代\"", page);
+
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-02 00:00:00" } });
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_recvapplication WHERE GID = @p0 AND BILLSTATUS = '4'", gid)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(650m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = N'青岛船代'", billno)));
+        }
+
+        // Settlements/CommonPayApplicationSettlement.aspx, opened for a pay application (its number and
+        // id): settling it makes the settlement and settles the application's fees; the pay application
+        // list (Settlements/PaySettleApplication.aspx, whose source reads the settlements) then shows it
+        [Fact]
+        public void APayApplicationIsSettledOnItsSettlementScreen()
+        {
+            var web = WebSession.Admin();
+            string list = Open(web, "Settlements/PaySettleApplication.aspx");
+            Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettle", list);
+            Assert.Contains("CommonPaySettleApplication.aspx?mod=", list);
+            string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300), gid = AddPayApplication(billno, bsno, fee, 300, 300);
+            WebSession.Execute("UPDATE ch_fee_payapplication SET BILLSTATUS = 2, SETTLERMB = 0, RATE = 1, COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
+            string url = "Settlements/CommonPayApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
+            Assert.Contains("id=\"txt_billNO\" type=\"text\" value=\"" + billno + "\"", page);
+            Assert.Contains("id=\"txt_applicant\" type=\"text\" value=\"管理员\"", page);
+
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-08 00:00:00" } });
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_payapplication WHERE GID = @p0 AND BILLSTATUS = 4", gid)));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            string settlement = (string)WebSession.Scalar("SELECT GID FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300 AND BILLTYPE = 2", billno);
+            Assert.Contains("{id:\"" + settlement + "\",data:[\"0\",\"" + billno + "\",\"", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettle"));
+        }
+
+        /// <summary>An invoice application made as Invoice/CommonInvoiceApplication.aspx and
+        /// Invoice/InvoiceApplicationModify.aspx make it, for the customer's fee; returns its GID.</summary>
+        private static string ApplyForInvoice(WebSession web, string customer, string fee)
+        {
+            string cache = WebSession.Unique("invoiceapp");
+            ChooseBills(web, "Invoice/InvoiceApplicationGridSource.aspx?do=app", customer, cache, "postinvoiceapp");
+            string url = "Invoice/InvoiceApplicationModify.aspx?postsession=" + cache + "p&currency=1&uex=0.15&rex=6.8&oplb=op_seae&cno=0&vel=0&mbl=1&etd=0&pol=0&pod=0&detail=0&rn=";
+            string page = web.Get(url), grid = "Invoice/InvoiceModifyGridSource.aspx?cachename=" + cache + "p&settlectype=1&handle=";
+            Assert.Contains("value=\"" + customer + "\"", page);
+            Assert.StartsWith("{invoice:[{id:\"" + fee + "\",feename:\"海运费\",currency:\"RMB\",doamount:\"800.0000\"", web.Data(grid + "getinvoiceapp"));
+            Assert.EndsWith("\"finaltotal\":800.0000}]}", web.Data(grid + "getinvoiceapptotal"));
+            Assert.Contains("发票申请提交成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "h_total", "RMB 800.0000" }, { "h_payable", customer + "有限公司" }, { "txt_invoiceno", "" }, { "txt_remark", "开票申请" } }));
+            return (string)WebSession.Scalar("SELECT a.GID FROM ch_fee_invoiceapplication a INNER JOIN ch_fee_do d ON d.BILLNO = a.BILLNO WHERE d.FEEID = @p0", fee);
+        }
+
+        // Invoice/CommonInvoiceApplication.aspx (a customer's bills chosen for an invoice) and
+        // Invoice/InvoiceApplicationModify.aspx, which it opens with them: applying makes the application
+        [Fact]
+        public void BillsChosenForAnInvoiceAreApplied()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?do=app", Open(web, "Invoice/CommonInvoiceApplication.aspx"));
+            string customer = WebSession.Unique("开票客户"), fee = AddCustomerFee(WebSession.Unique("BS"), customer, 1, 800);
+            string gid = ApplyForInvoice(web, customer, fee);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT APPLYAMOUNT FROM ch_fee_invoiceapplication WHERE GID = @p0 AND CUSTOMERNAME = @p1 AND INVOICECUSTNAME = @p2 AND CURRENCY = 'RMB'",
+                gid, customer, customer + "有限公司")));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
+        }
+
+        // Invoice/InvoiceMakeOutModify.aspx, opened from the invoice application list for an application
+        // (makeout): making it out makes the invoice; Invoice/InvoiceMakeOutEdit.aspx, opened from the
+        // invoice list, shows it with its bill and fees
+        [Fact]
+        public void AnInvoiceApplicationIsMadeOutAndTheInvoiceShown()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("开票客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), app = ApplyForInvoice(web, customer, fee);
+            Assert.Contains("InvoiceMakeOutModify.aspx?handle=makeout&id=", Open(web, "Invoice/InvoiceApplicationList.aspx"));
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=makeout&id=" + app, page = web.Get(url), invoiceno = WebSession.Unique("FP");
+            Assert.Contains("id=\"txt_total\" type=\"text\" value=\"RMB 800.0000\"", page);
+            Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "2" }, { "h_invoiceno", invoiceno }, { "txt_total", "RMB 800.0000" }, { "txt_remark", "开票" } }));
+            string invoice = (string)WebSession.Scalar("SELECT GID FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1", invoiceno, customer);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0 AND ORDERINVOICE = 0", fee)));
+            Assert.Equal(invoiceno, WebSession.Scalar("SELECT INVOICENO FROM ch_fee_invoiceapplication WHERE GID = @p0 AND BILLSTATUS = 2", app));
+
+            Assert.Contains("InvoiceMakeOutEdit.aspx?id=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string shown = web.Get("Invoice/InvoiceMakeOutEdit.aspx?id=" + invoice);
+            Assert.Contains("id=\"txt_invoiceno\" type=\"text\" value=\"" + invoiceno + "\"", shown);
+            Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;", shown);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\"", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceeditfee&invoiceid=" + invoice + "&bsno=" + bsno));
+        }
+
+        // Invoice/ImportFee.aspx (a customer's bills chosen for an invoice without an application) and
+        // Invoice/InvoiceMakeOutModify.aspx, which it opens with them (import): making out makes the
+        // invoice with its fee items; a cleared choice is not posted
+        [Fact]
+        public void BillsChosenForAnInvoiceAreMadeOutAtOnce()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceApplicationGridSource.aspx?do=import", Open(web, "Invoice/ImportFee.aspx"));
+            string customer = WebSession.Unique("开票客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), cache = WebSession.Unique("importfee");
+            string source = ChooseBills(web, "Invoice/InvoiceApplicationGridSource.aspx?do=import", customer, cache, "postinvoiceapp");
+            Assert.EndsWith("\"finaltotal\":800.0000}]}", web.Data("Invoice/InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=1&cachename=" + cache + "p"));
+
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=import&postsession=" + cache + "p&currency=1&uex=0.15&rex=6.8&cno=0&vel=0&mbl=1&etd=0&pol=0&pod=0&detail=0&rn=";
+            string page = web.Get(url), invoiceno = WebSession.Unique("FP");
+            Assert.Contains("id=\"txt_mblno\" type=\"text\" value=\"M" + bsno + "\"", page);
+            Assert.Contains("id=\"h_customername\" type=\"hidden\" value=\"" + customer + "\"", page);
+            string made = Regex.Match(page, "id=\"txt_makeouttime\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "h_invoiceno", invoiceno }, { "h_customer", customer }, { "txt_total", "RMB 800.0000" }, { "txt_makeouttime", made }, { "txt_remark", "开票" } }));
+            string billno = (string)WebSession.Scalar("SELECT BILLNO FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1 AND FEEITEM LIKE N'%海运费%'", invoiceno, customer);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_do WHERE BILLNO = @p0 AND FEEID = @p1 AND CATEGORY = 7", billno, fee)));
+
+            Assert.Contains("\"state\":1", web.Data(source + "&handle=cacheorder&op=uncheck" + Search("{}")));
+            Assert.Equal("-4", web.Data(source + "&handle=postinvoiceapp"));
+        }
+
+        // Accounts/FTPXML.aspx: the company's FTP settings saved (xml/SendFTP.xml) and shown again
+        [Fact]
+        public void FtpSettingsAreSavedAndShownAgain()
+        {
+            var web = WebSession.Admin();
+            string page = Open(web, "Accounts/FTPXML.aspx"), sender = WebSession.Unique("edi");
+            web.PostBack("Accounts/FTPXML.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdExport", "1" }, { "tbFTPSERVE", "127.0.0.1:2121" }, { "tbSENDER", sender }, { "tbPASSWORD", "edi" }, { "hdPASSWORD", "edi" } });
+            string again = web.Get("Accounts/FTPXML.aspx");
+            Assert.Contains("value=\"127.0.0.1:2121\"", again);
+            Assert.Contains("value=\"" + sender + "\"", again);
+            Assert.Contains("name=\"tbPASSWORD\" id=\"tbPASSWORD\" value=\"edi\"", again);
+        }
+
+        // CW/CwVouchersAddingInvoice.aspx, opened from the invoice list (Invoice/InvoiceMakeOutList.aspx)
+        // for the chosen invoices once the voucher source has checked them: the voucher of an invoice's
+        // fees, its number on the invoice; a voucher at no rate is refused
+        [Fact]
+        public void AnInvoicesVoucherIsMadeFromTheInvoiceList()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 1, 800), gid = AddInvoice(billno, WebSession.Unique("FP"), false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+            Assert.Equal("", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+
+            string url = "CW/CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=" + gid, page = web.Get(url);
+            Assert.Contains("initcomboPREPARED", page);
+            Assert.Contains("按照系统录入汇率", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "" }, { "hd_comboPREPARED", "管理员" } }));
+            Assert.Contains("生成凭证成功！", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT v.AMTDR FROM cw_vouchers v INNER JOIN ch_fee_invoice i ON i.VOUCHERNO = v.VOUALLNO "
+                + "WHERE i.GID = @p0 AND v.PREPARED = N'管理员' AND v.ACCYEAR = '2026' AND v.ACCMONTH = '04'", gid)));
+            Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
+        }
+
+        // CW/CwVouchersAdding.aspx, opened for sea export bills (handle op_seae, their numbers): the
+        // voucher of the bills' fees, its number on the bill
+        [Fact]
+        public void ABillsVoucherIsMadeOfItsFees()
+        {
+            var web = WebSession.Admin();
+            Open(web, "CW/CwVouchersList.aspx");
+            string bsno = WebSession.Unique("BS");
+            AddBillFee(bsno, 1, 800);
+            AddFee(bsno, 2, 300, 0);
+            Assert.Contains("id=\"tbVOUDATE\"", web.Get("CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno));
+            string ordno = MakeBillVoucher(web, bsno), vouno = (string)WebSession.Scalar("SELECT VOUNO FROM op_seae WHERE BSNO = @p0 AND ISVOU = 1", bsno);
+            Assert.StartsWith("202604", vouno);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE VOUALLNO = @p0 AND ORDNO = @p1 AND PREPARED = N'管理员'", vouno, ordno)));
+        }
+
+        // Settlements/DoReceiveAmountVerify.aspx: a received amount chosen on the received amount list
+        // (ReceiveAmountVerifyList.aspx) opens the fee-choosing screen (CommonSettlement.aspx) for its
+        // customer, whose chosen receivables it opens with: verifying settles them against the amount
+        [Fact]
+        public void AReceivedAmountSettlesTheCustomersChosenFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("handle=cacheverify", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string customer = WebSession.Unique("收款客户"), client = Guid.NewGuid().ToString(), no = WebSession.Unique("DZ"), received = AddReceipt(no);
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, ISSTOP) VALUES (@p0, @p1, @p2, @p2, 0)", client, no, customer);
+            WebSession.Execute("UPDATE ch_fee_recvamount SET RECVAMOUNT = 800, CLIENTID = @p1 WHERE GID = @p0", received, client);
+            string bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), cache = WebSession.Unique("verify");
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=cacheverify&verifycachename=" + cache + "v&recvamountid=" + received));
+            Assert.Equal("{rows:[{id:\"" + received + "\",data:[\"1\",\"" + customer + "\",\"RMB\",\"800.0000\",\"800.0000\"]}]}",
+                web.Data("Settlements/SettlementGridSource.aspx?handle=getverifycache&verifycachename=" + cache + "v"));
+
+            Assert.Contains("DoReceiveAmountVerify.aspx?obj=", web.Get("Settlements/CommonSettlement.aspx?handle=verify&verifycache=" + cache + "v&cur=RMB&cus=" + Uri.EscapeDataString(customer)));
+            ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=recvsettle", customer, cache, "postrecvsettle&currency=RMB&exchange=1");
+            string url = "Settlements/DoReceiveAmountVerify.aspx?obj=" + cache + "p&verifycachename=" + cache + "v&currency=1&uex=0.15&rex=6.8", page = web.Get(url);
+            Assert.Contains("{&quot;caches&quot;:[{&quot;id&quot;:&quot;" + fee + "&quot;,&quot;type&quot;:1,&quot;bsno&quot;:&quot;" + bsno + "&quot;", page);
+            string done = web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_settleTime", "2026-04-08 09:00:00" }, { "txt_remark", "到账核销" },
+                { "h_settleinfo", "{\"settles\":[{\"id\":\"RMB\",\"cur\":\"RMB\",\"amount\":\"800\",\"account\":\"\",\"bank\":\"\"}]}" },
+                { "h_recvamount", "{\"recv\":[{\"id\":\"" + received + "\",\"cur\":\"RMB\",\"cstl\":\"800\",\"ustl\":\"0\"}]}" } });
+            string billno = Regex.Match(done, "id=\"txt_billNO\" type=\"text\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = @p1 AND SETTLETYPE = 3", billno, customer)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            // The client made here would show in other screens' client lists: it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE GID = @p0", client);
+        }
+
+        // Invoice/InvoiceRecvAmountVerify.aspx: received amounts chosen on the received amount list open
+        // the unverified invoices (RecvSettleInvoiceVerification.aspx), which open the chosen invoice with
+        // them: verifying settles the invoice's fees against the amounts
+        [Fact]
+        public void AReceivedAmountSettlesAnInvoicesFees()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("RecvSettleInvoiceVerification.aspx", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string client = Guid.NewGuid().ToString(), no = WebSession.Unique("DZ"), received = AddReceipt(no), cache = WebSession.Unique("verify");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, DESCRIPTION, ISSTOP) VALUES (@p0, @p1, @p1, @p1, 0)", client, no);
+            WebSession.Execute("UPDATE ch_fee_recvamount SET RECVAMOUNT = 800, CLIENTID = @p1 WHERE GID = @p0", received, client);
+            string billno = WebSession.Unique("IV"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 1, 800), invoice = AddInvoice(billno, WebSession.Unique("FP"), false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", invoice);
+            AddLine(billno, bsno, fee, 1, 800, 800, 7);
+            Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=cacheverify&verifycachename=" + cache + "v&recvamountid=" + received));
+
+            Assert.Contains("InvoiceRecvAmountVerify.aspx?id=", web.Get("Invoice/RecvSettleInvoiceVerification.aspx?handle=verify&verifycache=" + cache + "v&cus=" + no));
+            Assert.StartsWith("{\"verify\":[{", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + invoice + "&verifyfee=" + fee + "&checktype=1&cachename=" + cache + "c"));
+            string url = "Invoice/InvoiceRecvAmountVerify.aspx?id=" + invoice + "&verifycachename=" + cache + "v", page = web.Get(url);
+            Assert.Contains("id=\"h_verifycache\" type=\"hidden\" value=\"" + cache + "v\"", page);
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_post", "1" }, { "h_cacheid", cache + "c" }, { "ck_rmb", "on" }, { "h_rmbtotal", "800" }, { "h_usdtotal", "0" }, { "h_customer", "青岛船代" },
+                { "txt_settleTime", "2026-04-08 09:00:00" }, { "h_recvamount", "{\"recv\":[{\"id\":\"" + received + "\",\"cur\":\"RMB\",\"cstl\":\"800\",\"ustl\":\"0\"}]}" } });
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM ch_fee_recvamount WHERE GID = @p0 AND ISFINISH = 1", received)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND s.CUSTOMERNAME = N'青岛船代'", fee)));
+            // The client made here would show in other screens' client lists: it goes again.
+            WebSession.Execute("DELETE FROM info_client WHERE GID = @p0", client);
+        }
+
+        // Settlements/CommonPayApplicationAudit.aspx, opened from the audit list (FeePayAudit.aspx) for a
+        // pay application: passing the user's audit step finishes it; passed, it is not passed again
+        [Fact]
+        public void APayApplicationsAuditStepIsPassedOnce()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CommonPayApplicationAudit.aspx?id=", Open(web, "Settlements/FeePayAudit.aspx"));
+            string flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString(), billno = WebSession.Unique("PA"), gid = Guid.NewGuid().ToString();
+            // the company's pay application workflow (type 2): one step, the admin's
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'付费审核', N'付费审核', 2, 0, 'C0000000-0000-0000-0000-000000000001', 0)", flow);
+            try
+            {
+                WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID, ISLAST) VALUES (@p0, N'财务审核', 1, @p1, @p2, 1)", step, Admin, flow);
+                WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, AMOUNTRMB, AMOUNTUSD, APPLICANT, APPLYTIME, COMPANYID, REMARK) "
+                    + "VALUES (@p0, @p1, 2, N'青岛船代', 'RMB', 300, 0, @p2, '2026-04-08', 'C0000000-0000-0000-0000-000000000001', N'付费申请')", gid, billno, Admin);
+                WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p3, 0, @p4)", Guid.NewGuid().ToString(), billno, step, flow, Admin);
+
+                string url = "Settlements/CommonPayApplicationAudit.aspx?id=" + gid + "&billno=" + billno + "&oplb=op_Seae", page = web.Get(url);
+                Assert.Contains(">付费申请</textarea>", page);
+                Assert.Contains("id=\"h_settlecustomer\" type=\"hidden\" value=\"青岛船代\"", page);
+                Assert.Contains("审批完成", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
+                Assert.Equal(true, WebSession.Scalar("SELECT ISFINISH FROM workflow_do WHERE BILLNO = @p0 AND STEPID = @p1", billno, step));
+                Assert.DoesNotContain("审批完成", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM workflow_step WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
+            }
+        }
+
+        /// <summary>A voucher of a sea export bill's fee, made on CW/CwVouchersAdding.aspx; returns its ORDNO.</summary>
+        private static string MakeBillVoucher(WebSession web, string bsno)
+        {
+            string url = "CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno;
+            Assert.Contains("生成凭证成功！", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            return (string)WebSession.Scalar("SELECT v.ORDNO FROM cw_vouchers v INNER JOIN op_seae o ON o.VOUNO = v.VOUALLNO WHERE o.BSNO = @p0", bsno);
+        }
+
+        // CW/CwVouchersAddDo.aspx with CW/CwVouchersAddDoGridSource.ashx, opened for a voucher (ordno, as
+        // the settlement voucher list's page opens the voucher it made): its items listed with their
+        // account choices, their explanations edited and saved
+        [Fact]
+        public void AVouchersItemsAreListedAndTheirExplanationsSaved()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("CwVouchersAddDo.aspx?gids=", Open(web, "CW/CwVouchersChFeeSettlementList.aspx"));
+            string bsno = WebSession.Unique("BS");
+            AddBillFee(bsno, 1, 800);
+            string ordno = MakeBillVoucher(web, bsno), url = "CW/CwVouchersAddDo.aspx?ordno=" + ordno, page = web.Get(url);
+            Assert.Contains("value=\"2026-04-06\" name=\"tbVOUDATE\"", page);
+            Assert.Contains("id=\"hd_comboPREPARED\" type=\"hidden\" value=\"管理员\"", page);
+
+            string item = (string)WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND AMTDR = 800", ordno);
+            string items = web.Data("CW/CwVouchersAddDoGridSource.ashx?read=edit&showcount=100&ordno=" + ordno);
+            Assert.Contains("<row id=\"" + item + "\"><cell>0</cell><cell>0</cell><cell></cell><cell xmlcontent=\"1\" editable=\"1\">1122<option value=\"1122\">1122 | 应收账款</option>", items);
+            Assert.Contains("<cell>800.0000</cell>", items);
+
+            string json = "{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoGroupEntity, CalbeRo\",\"JsonCwVouchersAddDoEntities\":[{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoEntity, CalbeRo\","
+                + "\"CwVouchersAddDo1\":\"" + item + "\",\"CwVouchersAddDo2\":\"0\",\"CwVouchersAddDo3\":\"海运费收入\",\"CwVouchersAddDo4\":\"1122\",\"CwVouchersAddDo5\":\"应收账款\","
+                + "\"CwVouchersAddDo6\":\"800.0000\",\"CwVouchersAddDo7\":\"0.0000\",\"CwVouchersAddDo8\":\"0.0000\",\"CwVouchersAddDo9\":\"0.0000\",\"CwVouchersAddDo10\":\"1.0000\","
+                + "\"CwVouchersAddDo11\":\"青岛船代\",\"CwVouchersAddDo12\":\"\",\"CwVouchersAddDo13\":\"\",\"CwVouchersAddDo14\":\"\"}]}";
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "recvContainer", json }, { "tbVOUDATE", "2026-04-06" } });
+            Assert.Equal("海运费收入", WebSession.Scalar("SELECT EXPLAN FROM cw_vouitems WHERE GID = @p0 AND AMTDR = 800", item));
+        }
+
+        // Invoice/InvoiceMakeOutModify.aspx opened from the invoice list for a direct invoice (directmake):
+        // its fees added through InvoiceModifyGridSource.aspx, making it out makes the invoice and marks
+        // the invoice book's number made out; a number already made out, or locked in its book, is refused
+        [Fact]
+        public void ADirectInvoiceIsMadeOutOnceUnderAFreeNumber()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("InvoiceMakeOutModify.aspx?handle=directmake", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
+            string no = WebSession.Unique("FP"), locked = WebSession.Unique("FP"), book = Guid.NewGuid().ToString(), customer = WebSession.Unique("直开客户");
+            foreach (var item in new[] { new { No = no, Lock = false }, new { No = locked, Lock = true } })
+                WebSession.Execute("INSERT INTO ch_fee_invoiceitems (GID, BOOKID, INVOICENUM, ISLOCK, ISDELETE, ISMAKEOUT) VALUES (@p0, @p1, @p2, @p3, 0, 0)", Guid.NewGuid().ToString(), book, item.No, item.Lock);
+
+            string url = "Invoice/InvoiceMakeOutModify.aspx?handle=directmake", made = Regex.Match(web.Get(url), "id=\"txt_makeouttime\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value;
+            Func<string, string> makeOut = number =>
+            {
+                string cache = WebSession.Unique("direct"), grid = "Invoice/InvoiceModifyGridSource.aspx?settlectype=1&cachename=" + cache + "&handle=addfee";
+                web.Data(grid + "&directfeeid=f1&directfeename=OF&directfeeamount=120");
+                Assert.Equal("{total:[{\"finaltotal\":150,\"currency\":\"RMB\"}]}", web.Data(grid + "&directfeeid=f2&directfeename=THC&directfeeamount=30"));
+                return web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                    { "h_enter", "3" }, { "h_cachename", cache }, { "h_invoiceno", number }, { "h_customer", customer }, { "txt_total", "RMB 150" }, { "txt_makeouttime", made } });
+            };
+            Assert.Contains("发票开出成功", makeOut(no));
+            Assert.Equal(150m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_invoice WHERE INVOICENO = @p0 AND CUSTOMERNAME = @p1 AND FEEITEM LIKE '%THC%'", no, customer)));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_invoiceitems WHERE INVOICENUM = @p0", no));
+            Assert.Contains("因发票号重复，开出失败！", makeOut(no));
+            Assert.Contains("此发票在发票册中已开出或删除或锁定，开出失败！", makeOut(locked));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE INVOICENO IN (@p0, @p1)", no, locked)));
         }
     }
 }
