@@ -30,7 +30,8 @@ GO
 
 -- The general ledger's vouchers line by line (MsCwVouchersGl and the ledgers and statements that
 -- read it): each entry (cw_vouitems_gl) with its voucher's number, date, period and state
--- (cw_vouchers_gl), its period as yyyy-MM, and the names of its department and cost item.
+-- (cw_vouchers_gl), its period as yyyy-MM, the names of its department and cost item, and its
+-- account's GID in the chart of the voucher's year (the bank journal's import from vouchers reads it).
 CREATE VIEW [dbo].[VW_cw_vouchers_vouitems_gl] AS
 SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCYEAR + '-' + v.ACCMONTH AS ACCDATE,
        v.ATTACHS, v.FCY, v.QTY, v.VOUPROP, v.PREPARED, v.CHECKED, v.ENTERED, v.ERRMSG, v.ISDELETE, v.DELETEUSER, v.DELETETIME,
@@ -41,7 +42,8 @@ SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCY
        i.FIELD9, i.FIELD10, i.ISSYS, i.FSETTLCODE, i.FSETTLENO, i.MODIFIEDUSER, i.MODIFIEDTIME, i.CUSTOMERNAME, i.SALE, i.BLNO,
        i.ITEMGID, i.DEPTGID,
        DEPTNAME = (SELECT TOP 1 d.DEPTNAME FROM sys_dept d WHERE d.GID = i.DEPTGID),
-       ITEMNAME = (SELECT TOP 1 c.ITEMNAME FROM cw_item c WHERE c.GID = i.ITEMGID)
+       ITEMNAME = (SELECT TOP 1 c.ITEMNAME FROM cw_item c WHERE c.GID = i.ITEMGID),
+       ACCGID = (SELECT TOP 1 a.GID FROM cw_accitems_gl a WHERE a.ACCID = i.ACCID AND a.[YEAR] = v.ACCYEAR)
   FROM cw_vouchers_gl v
   JOIN cw_vouitems_gl i ON i.ORDNO = v.ORDNO
 GO

@@ -137,6 +137,7 @@ namespace CalbeRo.Tests
             // what each side has not entered, line by line, beside each other
             Assert.Matches("\"ITEM1\": \"1.  2024-01-12\",\\s*\"AMOUNT1\": 500[^}]*\"ITEM2\": \"1.  2024-01-10    （无凭证）\",\\s*\"AMOUNT2\": 300", lines);
             Assert.Matches("\"ITEM1\": \"调节后余额（单位）\",\\s*\"AMOUNT1\": 1800", lines);
+            Assert.Contains("调节后余额（单位）|1800.", PrintRows(report.Call("GetDataListStr", "sACCGID", acc, "sFCYNO", "RMB", "sVOUDATE", "2024-01-31", "sTYPE", "1")));
         }
 
         [Fact]
@@ -166,6 +167,13 @@ namespace CalbeRo.Tests
             Assert.Contains("\"sum\": 4", cols);
             Assert.Matches("\"EXPLAN\": \"收运费\"[^}]*\"银行存款借\": 600", cols);
             Assert.Matches("\"EXPLAN\": \"本期合计\"[^}]*\"银行存款借\": 600", cols);
+            Assert.Contains("收运费|", PrintRows(detail.Call("GetDataListStr", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'", "ACCDATEbgn", " and ACCDATE='2024-04'",
+                "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB", "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "isPrint", "true")));
+            Assert.Contains("\"CODENAME\":\"综合本位币\"", detail.Call("GetCodeCurrencyList"));
+            string[] colQuery = { "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'", "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB",
+                "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
+            Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListStr", colQuery)));
+            Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListSQL", colQuery)));
         }
 
         [Fact]
@@ -221,6 +229,11 @@ namespace CalbeRo.Tests
             string sums = summary.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01");
             Assert.Matches("\"ACCID\": \"" + bank + "\",[^}]*\"DR\": 500[^}]*\"CR\": 0", sums);
             Assert.Matches("\"ACCID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", sums);
+            string[] query = { "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01" };
+            Assert.Contains("|合计：|", PrintRows(summary.Call("GetDataListStr", query)));
+            Assert.Matches("\"GID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", summary.Call("GetDataSumList", query));
+            Assert.Contains("【凭证数：1 张，附件数：1 张】", summary.Call("getlbTitle", query));
+            Assert.Matches("\"Data\": \"\\d{4}-\\d{2}-01，\\d{4}-\\d{2}-\\d{2}\"", summary.Call("GetData"));
 
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", unbalanced));
             Assert.Contains("\"Total\": 1", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'"));
@@ -241,12 +254,19 @@ namespace CalbeRo.Tests
                 "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB");
             Assert.Contains("\"totalCount\": 3", gl);
             Assert.Matches("\"CR\": 800[^}]*\"BLC\": 800[^}]*\"EXPLAN\": \"本期合计\"", gl);
+            string[] glQuery = { "condition", "LINKGID='" + incomeGid + "'", "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB" };
+            Assert.Contains("本期合计|", PrintRows(ledger.Call("GetDataListStr", glQuery)));
+            Assert.Contains("本期合计|", PrintRows(ledger.Call("GetDataListSQL", glQuery)));
+            Assert.Contains("\"CODENAME\":\"综合本位币\"", ledger.Call("GetCodeCurrencyList"));
 
             var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
             string trial = balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
                 "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "");
             Assert.Contains("\"Total\": 3", trial);
             Assert.Matches("\"AMTDR\": 800[^}]*\"AMTCR\": 800[^}]*\"LINKCODE\": \"合计：\"", trial);
+            Assert.Contains("合计：|", PrintRows(balance.Call("GetDataListStr", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "")));
+            Assert.Matches("\"Data\": \"\\d{4}-\\d{2}\"", balance.Call("GetData"));
         }
 
         [Fact]
@@ -267,7 +287,15 @@ namespace CalbeRo.Tests
             Assert.Contains("已经入账的项目不允许删除", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":true,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
             Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":false,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
             Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + capitalGid + "'"));
-            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", cashGid);
+            // an account's opening entered through its form, by currency
+            string bank = WebSession.Unique("1002", 12), bankGid = Account(bank, "银行存款", "借");
+            Assert.Contains("\"Success\": true", job.Call("SaveEdit", "data", "{\"GID\":\"" + bankGid + "\",\"ACCID\":\"" + bank + "\",\"ACCNAME\":\"银行存款\",\"DC\":\"借\",\"PACCGID\":\"0\"}",
+                "body", "[{\"GID\":\"*\",\"CURRENCY\":\"RMB\",\"DEPTACC\":\"\",\"EMPLACC\":\"\",\"CORPACC\":\"\",\"ITEMACC\":\"\",\"DR\":\"200\",\"CR\":\"0\"}]"));
+            Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTLASTBLC FROM cw_genleg_accitems WHERE LINKGID = @p0", bankGid)));
+            Assert.Matches("\"total\": 1[^$]*\"DR\": 200", job.Call("GetDataEdit", "condition", "LINKGID='" + bankGid + "'"));
+            Assert.Contains("|200.", PrintRows(job.Call("GetDataListStr", "sort", "", "condition", "LINKGID='" + bankGid + "'")));
+            Assert.Matches("\"data\": \"\\d{4}-\\d{2}\"", job.Call("GetSTARTMONTH"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID IN (@p0, @p1)", cashGid, bankGid);
         }
 
         [Fact]
@@ -286,6 +314,11 @@ namespace CalbeRo.Tests
             Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", second));
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", second));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0", second)));
+            Assert.Contains("\"VOUALLNO\": \"202405", job.Call("GetData", "handle", "edit", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("RMB，1", job.Call("GetFCYEXRATE", "FCY", "RMB", "LINKGID", ""));
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = @p1", first, income));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", first));
         }
 
         [Fact]
@@ -307,6 +340,8 @@ namespace CalbeRo.Tests
             string statement = pl.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-07");
             Assert.Contains("\"QTYLASTBLC\": \"1000.0000\"", statement);
             Assert.Contains("\"QTYBLC\": \"100.0000\"", statement);
+            Assert.Contains("|1000.", PrintRows(pl.Call("GetDataListStr", "TEMPLATE", template, "ACCDATE", "2024-07")));
+            Assert.Contains("|1000.", PrintRows(pl.Call("GetDataListSQL", "TEMPLATE", template, "ACCDATE", "2024-07")));
 
             string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_pl_template_detail WHERE LINKGID = @p0", line));
             Assert.Contains("\"Success\": true", pl.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
@@ -332,6 +367,12 @@ namespace CalbeRo.Tests
             string sheet = sofp.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-08");
             Assert.Contains("\"QTYLASTBLC\": \"750.0000\"", sheet);
             Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
+            Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListStr", "TEMPLATE", template, "ACCDATE", "2024-08")));
+            Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListSQL", "TEMPLATE", template, "ACCDATE", "2024-08")));
+            string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_sofp_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains(detail, sofp.Call("GetDetailList", "ACCDATE", "2024-08", "condition", "LINKGID='" + line + "'"));
+            Assert.Contains("\"Success\": true", sofp.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_sofp_template_detail WHERE LINKGID = @p0", line)));
         }
 
         /// <summary>A bank account and an income account of unique codes and names, and an audited voucher
@@ -412,6 +453,7 @@ namespace CalbeRo.Tests
             string[] invoice = Invoice("USD", 1000, 400);
             Assert.Matches("\"INVOICENO\": \"" + invoice[1] + "\"[^}]*\"NOSTL\": \"600.0000\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + invoice[1] + "'"));
             Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strGids", " and GID in ('" + invoice[0] + "')"));
+            Assert.Contains(invoice[1] + "|", PrintRows(job.Call("GetDataListSQL", "condition", "BILLNO='" + invoice[1] + "'")));
             Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strGids", invoice[0]));
             Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[]"));
 
@@ -430,6 +472,7 @@ namespace CalbeRo.Tests
 
             Assert.Matches("\"BILLNO\": \"" + billno + "\"[^}]*\"AMOUNT\": 800", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + billno + "'"));
             Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strBILLNOs", " and BILLNO in ('" + billno + "')"));
+            Assert.Contains(billno + "|", PrintRows(job.Call("GetDataListSQL", "condition", "BILLNO='" + billno + "'")));
             Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strBILLNOs", billno));
             Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[]"));
             WebSession.Execute("UPDATE ch_fee_invoicehexiao SET VOUNO = N'记2024020098' WHERE BILLNO = @p0", billno);
@@ -446,6 +489,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Total\": 1", list);
             Assert.Matches("\"gjUSD\": 1000[^}]*\"gjRMB\": 0[^}]*\"gkRMB\": 300[^}]*\"qtRMB\": 70", list);
             Assert.Contains("国际运费USD", job.Call("GetDataListStr", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", ""));
+            Assert.Contains(invoice[1] + "|", PrintRows(job.Call("GetDataListSQL", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", "")));
         }
 
         [Fact]
@@ -464,6 +508,24 @@ namespace CalbeRo.Tests
             Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-11"));
             Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
             Assert.Contains("方案名称不允许为空", job.Call("onAddModel", "dataDiv", ""));
+            Assert.Matches("销售商品收到的现金\\|流入\\|2024-11\\|[^|]*\\|640", PrintRows(job.Call("GetDataListStr", "sMODELGID", model, "sACCDATE", "2024-11")));
+            Assert.Contains("|销售商品收到的现金|", PrintRows(job.Call("GetDataListSQL", "sMODELGID", model, "sACCDATE", "2024-11")));
+            // an item under the line, added and deleted
+            string added = WebSession.Unique("收到的税费返还");
+            Assert.Contains("\"Success\": true", job.Call("SaveItem", "body", "[{\"GID\":\"*\",\"ITEMNAME\":\"" + added + "\",\"ITEMTYPE\":\"流入\"}]", "sMODELGID", model, "sITEMGID", item, "sLINENUM", "1"));
+            Assert.Contains("销售商品收到的现金", job.Call("GetCwCfsModelItemList", "sMODELGID", model));
+            Assert.Contains(added, job.Call("GetCwCfsModelItemList2", "sITEMGID", item));
+            string addedGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_cfs_model_item WHERE ITEMNAME = @p0", added));
+            Assert.Contains("\"Success\": true", job.Call("DeleteItem", "data", "{\"GID\":\"" + addedGid + "\",\"MODELGID\":\"" + model + "\"}"));
+            Assert.DoesNotContain(added, job.Call("GetCwCfsModelItemList2", "sITEMGID", item));
+            // the adjusting column of the line, then its formula deleted
+            Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataListTZ", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Contains("\"Success\": true", job.Call("SaveRowTZ", "data", "{\"GID\":\"" + line + "\",\"MODELGID\":\"" + model + "\",\"ITEMGID\":\"" + item + "\",\"ACCDATE\":\"2024-11\",\"QTYLASTBLC\":640,\"QTYBLC\":640,\"QTYLASTBLC_S\":0,\"QTYBLC_S\":0,\"QTYLASTBLC_H\":5,\"QTYBLC_H\":5}"));
+            Assert.Equal(5m, Convert.ToDecimal(WebSession.Scalar("SELECT QTYBLC_H FROM cw_cfs_template WHERE GID = @p0", line)));
+            string formula = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_cfs_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains(formula, job.Call("GetDetailList", "sACCDATE", "2024-11", "condition", "LINKGID='" + line + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + formula + "\",\"LINKGID\":\"" + line + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_cfs_template_detail WHERE LINKGID = @p0", line)));
         }
 
         [Fact]
@@ -550,6 +612,87 @@ namespace CalbeRo.Tests
             Assert.Contains("\"BEGRATE\": 6.5", job.Call("GetData", "currency", code));
         }
 
+        /// <summary>What a print or export action answers: the SQL that its print designer runs, run here, its rows'
+        /// values joined by '|'.</summary>
+        static string PrintRows(string answer)
+        {
+            string sql = System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(answer, "\"(?:[Dd]atas?|totalCount)\": \"(.*)\"\\s*[,}]", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+            var rows = new System.Text.StringBuilder();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                using (var reader = new System.Data.SqlClient.SqlCommand(sql, conn).ExecuteReader())
+                    while (reader.Read())
+                        for (int i = 0; i < reader.FieldCount; i++) rows.Append(Convert.ToString(reader[i])).Append('|');
+            }
+            return rows.ToString();
+        }
+
+        [Fact]
+        public void VoucherIsPagedToItsNeighboursLosesALineIsUnauditedAndItsListsPrint()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), vkno = WebSession.Unique("记", 5), where = "VKNO='" + vkno + "'";
+            Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string first = Voucher(job, vkno, "2024-06-01", bank, 70, income, 70), second = Voucher(job, vkno, "2024-06-02", bank, 30, income, 30);
+            Assert.Contains("已经没有上一张了", job.Call("setPrevious", "iTYPE", "1", "ORDNO", second, "strCondition", where));
+            Assert.Contains("\"Message\": \"" + first + "\"", job.Call("setPrevious", "iTYPE", "2", "ORDNO", second, "strCondition", where + " and ACCDATE='2024-06'"));
+            Assert.Contains("\"Message\": \"" + second + "\"", job.Call("setPrevious", "iTYPE", "1", "ORDNO", first, "strCondition", where));
+            Assert.Contains("\"ACCID\": \"" + bank + "\"", job.Call("GetDataVW", "handle", "edit", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"Total\": 4", job.Call("GetDataCwVVList", "start", "0", "limit", "20", "sort", "", "condition", where));
+            Assert.Contains(vkno + "2024060002|", PrintRows(job.Call("GetDataListStrHJ", "condition", where)));
+            Assert.Contains("|" + income + "|", PrintRows(job.Call("GetDataListStr", "condition", where)));
+            Assert.Contains("RMB，1", job.Call("GetFCYEXRATE", "FCY", "RMB", "LINKGID", ""));
+            Assert.Contains("请先设置对应的币别信息", job.Call("GetFCYEXRATE", "FCY", WebSession.Unique("X", 3), "LINKGID", ""));
+            Assert.Contains("请先设置对应的财务代码", job.Call("GetISFINANCESOFTCODE", "TYPE", "ITEMNAME", "VALUE", WebSession.Unique("费")));
+
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems_gl WHERE ORDNO = @p0 AND AMTCR = 70", first));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Contains("成功：1条，跳过：1条。问题：借贷不平衡", job.Call("setISCHECKED", "gids", first + "," + second, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", second, "iTYPE", "0", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(false, WebSession.Scalar("SELECT ISCHECKED FROM cw_vouchers_gl WHERE ORDNO = @p0", second));
+        }
+
+        [Fact]
+        public void BankJournalTakesTheLedgersBankVoucherLinesOnceAndOverwritesOneOnlyWhenAsked()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), bank = WebSession.Unique("1002", 12), acc = Account(bank, "交通银行", "借"), income = WebSession.Unique("6001", 12);
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Opening(ct, acc, 100);
+            string ordno = Voucher(new MvcJob("MvcShipping/MsCwVouchersGl"), WebSession.Unique("记", 5), "2024-01-20", bank, 250, income, 250);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems_gl WHERE ORDNO = @p0 AND ACCID = @p1", ordno, bank));
+            Assert.Contains("\"Success\": true", job.Call("isImportExcelGID", "gids", line));
+            Assert.Contains("\"Message\": \"1\"", job.Call("onImportExcelData", "condition", "ACCID='" + bank + "'"));
+            string entry = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_bank_journal WHERE VGID = @p0", line));
+            Assert.Equal(350m, Convert.ToDecimal(WebSession.Scalar("SELECT BLC FROM ct_bank_journal WHERE GID = @p0", entry)));
+            Assert.Contains("已经存在对应的日记账记录", job.Call("isImportExcelGID", "gids", line));
+            Assert.Contains("\"Message\": \"0," + line, job.Call("onImportExcelData", "condition", "ACCID='" + bank + "'"));
+            Assert.Contains("\"Success\": true", job.Call("onImportExcelGID", "gids", line, "sTYPE", "UPDATE", "sCtGID", entry));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_journal WHERE ACCGID = @p0", acc)));
+
+            // the entry on the day's ledger, the journal's and the unmatched entries' print data, the checking screen's forms
+            Assert.Contains("|250.", PrintRows(new MvcJob("MvcShipping/RptCtGenlegAccitems").Call("GetDataListStr", "sVOUDATE", "2024-01-20", "sACCID", bank, "sCURRENCY", "RMB", "sTYPE", "1")));
+            var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
+            Assert.Contains(entry, PrintRows(unmatched.Call("GetDataListStr", "condition", "ACCGID='" + acc + "'", "sTYPE", "1")));
+            Assert.Equal("", PrintRows(unmatched.Call("GetDataListStr2", "condition", "ACCGID='" + acc + "'", "sTYPE", "1")));
+            var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            Assert.Contains("\"VGID\": \"" + line + "\"", checking.Call("GetData", "handle", "edit", "condition", "GID='" + entry + "'"));
+            Assert.Contains("\"data\": {", checking.Call("GetDataStatement", "handle", "edit", "condition", "ACCGID='" + acc + "'"));
+        }
+
+        [Fact]
+        public void FinanceScreensEditFormsOpenOnTheirDataActions()
+        {
+            var web = WebSession.Admin();
+            foreach (string screen in new[] { "MsCtBankChecking", "MsCtBankDeploy", "MsCtBankJournal", "MsCtBankStatement", "MsCtCarryOver", "MsCtDesignStartusing", "MsCtExplan",
+                "MsCwCurrencyRate", "MsCwGenlegAccitems", "MsCwItem", "MsCwVouchers", "MsCwVouchersGl", "MsCwVouchersGlInvoice", "MsCwVouchersGlInvoiceHeXiao", "RptChFeeInvoiceDutyFree",
+                "RptCtBankJSChecking", "RptCtBankReconciliation", "RptCtGenlegAccitems", "RptCwCfs", "RptCwGL", "RptCwGLDetail", "RptCwGLDetailColumn", "RptCwGenlegAccitems", "RptCwPL", "RptCwSofp", "RptCwVouchersGl" })
+                Assert.Contains("/MvcShipping/" + screen + "/", web.Get("MvcShipping/" + screen + "/Edit"));
+        }
+
         [Fact]
         public void ExplanationKindIsSavedWithItsPhrasesAndDeletedWithThem()
         {
@@ -563,6 +706,11 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveDetail", "sLINKGID", gid, "data", "{\"GID\":\"*\",\"LINKGID\":\"" + gid + "\",\"EXPLAN\":\"收货款\"}"));
             string detail = job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'");
             Assert.Contains("收货款", detail);
+            Assert.Contains("\"MODULETYPE\": \"出纳\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            string phrase = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_explan_detail WHERE LINKGID = @p0", gid));
+            Assert.Contains("收货款", job.Call("GetDataDetail", "handle", "edit", "condition", "GID='" + phrase + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + phrase + "\"}"));
+            Assert.DoesNotContain("收货款", job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'"));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
         }
