@@ -479,6 +479,56 @@ namespace CalbeRo.Tests
             Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strBILLNOs", billno));
         }
 
+        /// <summary>The lines of the general ledger's voucher of the number given, as "account:debit:credit;".</summary>
+        static string VoucherLines(object vouallno)
+        {
+            var lines = new System.Text.StringBuilder();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                var cmd = new System.Data.SqlClient.SqlCommand("SELECT i.ACCID, i.AMTDR, i.AMTCR FROM cw_vouitems_gl i JOIN cw_vouchers_gl v ON v.ORDNO = i.ORDNO WHERE v.VOUALLNO = @p0 ORDER BY i.AMTDR DESC", conn);
+                cmd.Parameters.AddWithValue("@p0", vouallno);
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read()) lines.Append(reader[0]).Append(':').Append(Convert.ToDecimal(reader[1]).ToString("0")).Append(':').Append(Convert.ToDecimal(reader[2]).ToString("0")).Append(';');
+            }
+            return lines.ToString();
+        }
+
+        [Fact]
+        public void InvoiceAndWriteOffGetOneVoucherEachOnTheLedgersReceivableAndPayableAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoice");
+            FinanceSet(job);
+            string ar = WebSession.Unique("1122", 12), ap = WebSession.Unique("2202", 12), income = WebSession.Unique("6001", 12), cost = WebSession.Unique("6401", 12), tax = WebSession.Unique("2221", 12);
+            Account(ar, "应收账款", "借");
+            Account(ap, "应付账款", "贷", "FZ", "负债");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Account(cost, "主营业务成本", "借", "SY", "损益");
+            Account(tax, "应交税费", "贷", "FZ", "负债");
+            // the ledger's settings (no screen of the program keeps them): the accounts that the vouchers take
+            WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, AP = @p1, APFC = @p1, MBINCOME = @p2, TMFCI = @p2, MBSPENDING = @p3, TMSFC = @p3, OUTPUTTAX = @p4, INPUTTAX = @p4, TVW = N'记'", ar, ap, income, cost, tax);
+            try
+            {
+                string[] invoice = Invoice("RMB", 300, 0);
+                string[] args = { "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"}]" };
+                Assert.Contains("共1票发票单，生成1条凭证，失败0条凭证", job.Call("onAddCwVouchers", args));
+                Assert.Equal(ar + ":300:0;" + income + ":0:300;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoice WHERE GID = @p0", invoice[0])));
+                Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onAddCwVouchers", args));
+
+                var writeOff = new MvcJob("MvcShipping/MsCwVouchersGlInvoiceHeXiao");
+                string fee = Guid.NewGuid().ToString(), billno = WebSession.Unique("HX");
+                WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 2, N'海运费', N'船公司', 800, 'RMB', 1, 0, 0)", fee);
+                WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'RMB', N'船公司', @p0, 800, 800, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", billno);
+                WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, 'RMB', 800, 1, N'船公司')", fee, billno);
+                Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"}]"));
+                Assert.Equal(cost + ":800:0;" + ap + ":0:800;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", billno)));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, AP = NULL, APFC = NULL, MBINCOME = NULL, TMFCI = NULL, MBSPENDING = NULL, TMSFC = NULL, OUTPUTTAX = NULL, INPUTTAX = NULL, TVW = NULL");
+            }
+        }
+
         [Fact]
         public void TaxFreeInvoiceStatementSplitsTheInvoicesFeesIntoFreightPortAndOtherCharges()
         {
