@@ -99,6 +99,8 @@ namespace CalbeRo.Tests
             Assert.Equal(new DateTime(2024, 1, 8, 23, 59, 0), Convert.ToDateTime(WebSession.Scalar("SELECT VOUDATE FROM ct_bank_statement WHERE GID = @p0", bank)));
             Assert.Contains("\"CR\": 800", statement.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains("S8", statement.Call("GetData", "handle", "edit", "condition", "GID='" + bank + "'"));
+            Assert.Contains("\"GID\": \"" + bank + "\"", statement.Call("GetDetailList", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("请选择上传的文件", statement.Call("onImportExcelData", "strACCGID", acc, "strFCYNO", "RMB", "strfile", ""));
 
             var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
             Assert.Contains(journal, unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
@@ -174,6 +176,9 @@ namespace CalbeRo.Tests
                 "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
             Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListStr", colQuery)));
             Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListSQL", colQuery)));
+            Assert.Contains("\"ACCID\":\"" + bank + "\"", columns.Call("GetCwAccitemsGl", "condition", "", "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'",
+                "strCURRENCY", "RMB", "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", ""));
+            Assert.Contains("您所选的科目无法生成多栏账", columns.Call("GetIsSubject", "condition", "ACCID='" + bank + "'", "ACCDATEbgn", "2024-04"));
         }
 
         [Fact]
@@ -184,6 +189,7 @@ namespace CalbeRo.Tests
             Assert.Contains("操作成功", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
             Assert.Contains("此日期已经轧账", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
             Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetDataList", "condition", "STARTGID='" + ct + "'"));
+            Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetData", "handle", "edit", "condition", "STARTGID='" + ct + "' and ISCARRY=1"));
             Assert.Contains("[2024-01-10]已经轧账", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
             Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-11", "tablename", "ct_bank_journal"));
 
@@ -367,6 +373,7 @@ namespace CalbeRo.Tests
             string sheet = sofp.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-08");
             Assert.Contains("\"QTYLASTBLC\": \"750.0000\"", sheet);
             Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
+            Assert.Contains("资产负债表不平衡，请先调整", new MvcJob("MvcShipping/RptCwCfs").Call("onIsCwSofp", "sACCDATE", "2024-08"));
             Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListStr", "TEMPLATE", template, "ACCDATE", "2024-08")));
             Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListSQL", "TEMPLATE", template, "ACCDATE", "2024-08")));
             string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_sofp_template_detail WHERE LINKGID = @p0", line));
@@ -586,6 +593,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"" + name + "\",\"STARTMONTH\":\"2023-01-01\",\"ISENABLE\":false}]"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_design_startusing WHERE STARTNAME = @p0", name));
             Assert.Contains("\"STARTMONTH\": \"2023-01\"", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+            Assert.Contains("\"GID\": \"" + gid + "\"", job.Call("GetData", "handle", "edit", "condition", "STARTNAME='" + name + "'"));
             Assert.Contains("\"STARTMONTH\": \"" + WebSession.Scalar("SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC"), job.Call("GetSTARTMONTH", "STARTGID", gid));
 
             Assert.Contains("\"Success\": true", job.Call("onISENABLE", "data", "{\"GID\":\"" + gid + "\"}"));
@@ -603,6 +611,9 @@ namespace CalbeRo.Tests
             Assert.Contains(ct, job.Call("GetDataList", "condition", ""));
             Assert.Matches("\"data\": \".+，\\d{4}-\\d{2}\"", job.Call("GetInitData", "condition", ""));
             Assert.Equal(true, WebSession.Scalar("SELECT ISENABLE FROM ct_design_startusing WHERE GID = @p0", ct));
+            string cw = FinanceSet(job);
+            Assert.Contains("\"STARTGID\": \"" + cw + "\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + ct + "'"));
+            Assert.Contains("\"GID\": \"" + cw + "\"", job.Call("GetSTARTGID", "condition", ""));
 
             var deploy = new MvcJob("MvcShipping/MsCtBankDeploy");
             string acc = Account(WebSession.Unique("1002", 8), "银行存款", "借");
