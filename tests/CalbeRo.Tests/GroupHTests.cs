@@ -302,6 +302,17 @@ namespace CalbeRo.Tests
             Assert.Contains("|200.", PrintRows(job.Call("GetDataListStr", "sort", "", "condition", "LINKGID='" + bankGid + "'")));
             Assert.Matches("\"data\": \"\\d{4}-\\d{2}\"", job.Call("GetSTARTMONTH"));
             WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID IN (@p0, @p1)", cashGid, bankGid);
+
+            // a finance set started for an earlier year takes that year's balances, and is kept while they use it
+            string old = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_genleg_accitems (GID, [YEAR], [MONTH], LINKGID, CURRENCY, ACCDATE, STARTGID, ISDELETE, ISENABLE, CORPID) VALUES (@p0, '2019', '05', @p1, 'RMB', '2019-05', '', 0, 1, 'C0000000-0000-0000-0000-000000000001')", old, bankGid);
+            Assert.Contains("操作成功", job.Call("setSTARTMONTH", "isSTART", "1", "STARTMONTH", "2019-05"));
+            Assert.Contains("账套已经启用", job.Call("setSTARTMONTH", "isSTART", "1", "STARTMONTH", "2019-05"));
+            Assert.Equal("账套2019-05", WebSession.Scalar("SELECT STARTNAME FROM cw_design_startusing WHERE GID = (SELECT STARTGID FROM cw_genleg_accitems WHERE GID = @p0)", old));
+            Assert.Contains("账套已经被使用，不允许更改", job.Call("setSTARTMONTH", "isSTART", "0", "STARTMONTH", "2019-05"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE GID = @p0", old);
+            Assert.Contains("操作成功", job.Call("setSTARTMONTH", "isSTART", "0", "STARTMONTH", "2019-05"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design_startusing WHERE STARTMONTH = '2019-05'")));
         }
 
         [Fact]
