@@ -427,6 +427,9 @@ namespace CalbeRo.Tests
                 "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
             Assert.Contains("\"MONTHNAME\": \"" + bank[1] + "\"", job.Call("GetObjListData", query));
             Assert.Matches("\"MONTHNAME\": \"2024-10\",\\s*\"Z" + bank[1] + "\": 330", job.Call("SumListData", query));
+            // the business comparison beside it: each month of the range, with the TEU of the businesses opened in it
+            Assert.Matches("\"MONTHNAME\": \"2024年10月\",\\s*\"MONTHNO\": 0,\\s*\"MONTHNUM\": 0[\\s\\S]*\"MONTHNAME\": \"2024年11月\",\\s*\"MONTHNO\": 1",
+                job.Call("GetDataList", "condition", "B.BSNO='" + WebSession.Unique("BS") + "'", "sort", "", "printstr", "", "sumfieldtype", "TEU", "startmonth", "2024-10-01", "endmonth", "2024-11-01"));
         }
 
         /// <summary>A settlement of a customer's bill as the settlement screen leaves it: its number.</summary>
