@@ -99,6 +99,8 @@ namespace CalbeRo.Tests
             Assert.Equal(new DateTime(2024, 1, 8, 23, 59, 0), Convert.ToDateTime(WebSession.Scalar("SELECT VOUDATE FROM ct_bank_statement WHERE GID = @p0", bank)));
             Assert.Contains("\"CR\": 800", statement.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
             Assert.Contains("S8", statement.Call("GetData", "handle", "edit", "condition", "GID='" + bank + "'"));
+            Assert.Contains("\"GID\": \"" + bank + "\"", statement.Call("GetDetailList", "condition", "ACCGID='" + acc + "'"));
+            Assert.Contains("请选择上传的文件", statement.Call("onImportExcelData", "strACCGID", acc, "strFCYNO", "RMB", "strfile", ""));
 
             var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
             Assert.Contains(journal, unmatched.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "ACCGID='" + acc + "'"));
@@ -137,6 +139,7 @@ namespace CalbeRo.Tests
             // what each side has not entered, line by line, beside each other
             Assert.Matches("\"ITEM1\": \"1.  2024-01-12\",\\s*\"AMOUNT1\": 500[^}]*\"ITEM2\": \"1.  2024-01-10    （无凭证）\",\\s*\"AMOUNT2\": 300", lines);
             Assert.Matches("\"ITEM1\": \"调节后余额（单位）\",\\s*\"AMOUNT1\": 1800", lines);
+            Assert.Contains("调节后余额（单位）|1800.", PrintRows(report.Call("GetDataListStr", "sACCGID", acc, "sFCYNO", "RMB", "sVOUDATE", "2024-01-31", "sTYPE", "1")));
         }
 
         [Fact]
@@ -166,6 +169,16 @@ namespace CalbeRo.Tests
             Assert.Contains("\"sum\": 4", cols);
             Assert.Matches("\"EXPLAN\": \"收运费\"[^}]*\"银行存款借\": 600", cols);
             Assert.Matches("\"EXPLAN\": \"本期合计\"[^}]*\"银行存款借\": 600", cols);
+            Assert.Contains("收运费|", PrintRows(detail.Call("GetDataListStr", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'", "ACCDATEbgn", " and ACCDATE='2024-04'",
+                "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB", "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "isPrint", "true")));
+            Assert.Contains("\"CODENAME\":\"综合本位币\"", detail.Call("GetCodeCurrencyList"));
+            string[] colQuery = { "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'", "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB",
+                "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
+            Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListStr", colQuery)));
+            Assert.Contains("收运费|", PrintRows(columns.Call("GetDataListSQL", colQuery)));
+            Assert.Contains("\"ACCID\":\"" + bank + "\"", columns.Call("GetCwAccitemsGl", "condition", "", "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'",
+                "strCURRENCY", "RMB", "strACCID", bank, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", ""));
+            Assert.Contains("您所选的科目无法生成多栏账", columns.Call("GetIsSubject", "condition", "ACCID='" + bank + "'", "ACCDATEbgn", "2024-04"));
         }
 
         [Fact]
@@ -176,6 +189,7 @@ namespace CalbeRo.Tests
             Assert.Contains("操作成功", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
             Assert.Contains("此日期已经轧账", job.Call("onCARRYClick", "ACCDAY", "2024-01-10", "ISCARRY", "1"));
             Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetDataList", "condition", "STARTGID='" + ct + "'"));
+            Assert.Contains("\"ACCDAY\": \"2024-01-10", job.Call("GetData", "handle", "edit", "condition", "STARTGID='" + ct + "' and ISCARRY=1"));
             Assert.Contains("[2024-01-10]已经轧账", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-09", "tablename", "ct_bank_journal"));
             Assert.Contains("\"Success\": true", job.Call("onIsCARRY", "gid", "*", "voudate", "2024-01-11", "tablename", "ct_bank_journal"));
 
@@ -221,6 +235,11 @@ namespace CalbeRo.Tests
             string sums = summary.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01");
             Assert.Matches("\"ACCID\": \"" + bank + "\",[^}]*\"DR\": 500[^}]*\"CR\": 0", sums);
             Assert.Matches("\"ACCID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", sums);
+            string[] query = { "condition", "VKNO='" + vkno + "'", "strCbZKM", " or ACCID='" + bank + "'", "VOUDATEbgn", "2024-02-01" };
+            Assert.Contains("|合计：|", PrintRows(summary.Call("GetDataListStr", query)));
+            Assert.Matches("\"GID\": \"合计：\",[^}]*\"DR\": 500[^}]*\"CR\": 500", summary.Call("GetDataSumList", query));
+            Assert.Contains("【凭证数：1 张，附件数：1 张】", summary.Call("getlbTitle", query));
+            Assert.Matches("\"Data\": \"\\d{4}-\\d{2}-01，\\d{4}-\\d{2}-\\d{2}\"", summary.Call("GetData"));
 
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", unbalanced));
             Assert.Contains("\"Total\": 1", job.Call("GetDataListHJ", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + vkno + "'"));
@@ -241,12 +260,19 @@ namespace CalbeRo.Tests
                 "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB");
             Assert.Contains("\"totalCount\": 3", gl);
             Assert.Matches("\"CR\": 800[^}]*\"BLC\": 800[^}]*\"EXPLAN\": \"本期合计\"", gl);
+            string[] glQuery = { "condition", "LINKGID='" + incomeGid + "'", "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB" };
+            Assert.Contains("本期合计|", PrintRows(ledger.Call("GetDataListStr", glQuery)));
+            Assert.Contains("本期合计|", PrintRows(ledger.Call("GetDataListSQL", glQuery)));
+            Assert.Contains("\"CODENAME\":\"综合本位币\"", ledger.Call("GetCodeCurrencyList"));
 
             var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
             string trial = balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
                 "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "");
             Assert.Contains("\"Total\": 3", trial);
             Assert.Matches("\"AMTDR\": 800[^}]*\"AMTCR\": 800[^}]*\"LINKCODE\": \"合计：\"", trial);
+            Assert.Contains("合计：|", PrintRows(balance.Call("GetDataListStr", "condition", "LINKGID in ('" + bankGid + "','" + incomeGid + "')",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", "")));
+            Assert.Matches("\"Data\": \"\\d{4}-\\d{2}\"", balance.Call("GetData"));
         }
 
         [Fact]
@@ -267,7 +293,26 @@ namespace CalbeRo.Tests
             Assert.Contains("已经入账的项目不允许删除", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":true,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
             Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "dataER", "{\"GID\":\"" + capitalGid + "\",\"ISENABLE\":false,\"PACCGID\":\"0\"}", "data", "{\"GID\":\"" + row + "\"}"));
             Assert.Contains("\"total\": 0", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + capitalGid + "'"));
-            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID = @p0", cashGid);
+            // an account's opening entered through its form, by currency
+            string bank = WebSession.Unique("1002", 12), bankGid = Account(bank, "银行存款", "借");
+            Assert.Contains("\"Success\": true", job.Call("SaveEdit", "data", "{\"GID\":\"" + bankGid + "\",\"ACCID\":\"" + bank + "\",\"ACCNAME\":\"银行存款\",\"DC\":\"借\",\"PACCGID\":\"0\"}",
+                "body", "[{\"GID\":\"*\",\"CURRENCY\":\"RMB\",\"DEPTACC\":\"\",\"EMPLACC\":\"\",\"CORPACC\":\"\",\"ITEMACC\":\"\",\"DR\":\"200\",\"CR\":\"0\"}]"));
+            Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTLASTBLC FROM cw_genleg_accitems WHERE LINKGID = @p0", bankGid)));
+            Assert.Matches("\"total\": 1[^$]*\"DR\": 200", job.Call("GetDataEdit", "condition", "LINKGID='" + bankGid + "'"));
+            Assert.Contains("|200.", PrintRows(job.Call("GetDataListStr", "sort", "", "condition", "LINKGID='" + bankGid + "'")));
+            Assert.Matches("\"data\": \"\\d{4}-\\d{2}\"", job.Call("GetSTARTMONTH"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE LINKGID IN (@p0, @p1)", cashGid, bankGid);
+
+            // a finance set started for an earlier year takes that year's balances, and is kept while they use it
+            string old = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_genleg_accitems (GID, [YEAR], [MONTH], LINKGID, CURRENCY, ACCDATE, STARTGID, ISDELETE, ISENABLE, CORPID) VALUES (@p0, '2019', '05', @p1, 'RMB', '2019-05', '', 0, 1, 'C0000000-0000-0000-0000-000000000001')", old, bankGid);
+            Assert.Contains("操作成功", job.Call("setSTARTMONTH", "isSTART", "1", "STARTMONTH", "2019-05"));
+            Assert.Contains("账套已经启用", job.Call("setSTARTMONTH", "isSTART", "1", "STARTMONTH", "2019-05"));
+            Assert.Equal("账套2019-05", WebSession.Scalar("SELECT STARTNAME FROM cw_design_startusing WHERE GID = (SELECT STARTGID FROM cw_genleg_accitems WHERE GID = @p0)", old));
+            Assert.Contains("账套已经被使用，不允许更改", job.Call("setSTARTMONTH", "isSTART", "0", "STARTMONTH", "2019-05"));
+            WebSession.Execute("DELETE FROM cw_genleg_accitems WHERE GID = @p0", old);
+            Assert.Contains("操作成功", job.Call("setSTARTMONTH", "isSTART", "0", "STARTMONTH", "2019-05"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_design_startusing WHERE STARTMONTH = '2019-05'")));
         }
 
         [Fact]
@@ -286,6 +331,11 @@ namespace CalbeRo.Tests
             Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", second));
             Assert.Contains("\"Success\": true", job.Call("Delete", "gids", second));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0", second)));
+            Assert.Contains("\"VOUALLNO\": \"202405", job.Call("GetData", "handle", "edit", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("RMB，1", job.Call("GetFCYEXRATE", "FCY", "RMB", "LINKGID", ""));
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = @p1", first, income));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Contains("借贷不平衡，不能导出凭证", job.Call("getIsExport", "condition", "", "gids", first));
         }
 
         [Fact]
@@ -307,6 +357,8 @@ namespace CalbeRo.Tests
             string statement = pl.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-07");
             Assert.Contains("\"QTYLASTBLC\": \"1000.0000\"", statement);
             Assert.Contains("\"QTYBLC\": \"100.0000\"", statement);
+            Assert.Contains("|1000.", PrintRows(pl.Call("GetDataListStr", "TEMPLATE", template, "ACCDATE", "2024-07")));
+            Assert.Contains("|1000.", PrintRows(pl.Call("GetDataListSQL", "TEMPLATE", template, "ACCDATE", "2024-07")));
 
             string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_pl_template_detail WHERE LINKGID = @p0", line));
             Assert.Contains("\"Success\": true", pl.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
@@ -332,6 +384,13 @@ namespace CalbeRo.Tests
             string sheet = sofp.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "TEMPLATE", template, "ACCDATE", "2024-08");
             Assert.Contains("\"QTYLASTBLC\": \"750.0000\"", sheet);
             Assert.Contains("\"QTYLASTBLC2\": \"0.0000\"", sheet);
+            Assert.Contains("资产负债表不平衡，请先调整", new MvcJob("MvcShipping/RptCwCfs").Call("onIsCwSofp", "sACCDATE", "2024-08"));
+            Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListStr", "TEMPLATE", template, "ACCDATE", "2024-08")));
+            Assert.Contains("货币资金|750.", PrintRows(sofp.Call("GetDataListSQL", "TEMPLATE", template, "ACCDATE", "2024-08")));
+            string detail = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_sofp_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains(detail, sofp.Call("GetDetailList", "ACCDATE", "2024-08", "condition", "LINKGID='" + line + "'"));
+            Assert.Contains("\"Success\": true", sofp.Call("DeleteDetail", "data", "{\"GID\":\"" + detail + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_sofp_template_detail WHERE LINKGID = @p0", line)));
         }
 
         /// <summary>A bank account and an income account of unique codes and names, and an audited voucher
@@ -368,6 +427,9 @@ namespace CalbeRo.Tests
                 "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", "", "acctype", "1" };
             Assert.Contains("\"MONTHNAME\": \"" + bank[1] + "\"", job.Call("GetObjListData", query));
             Assert.Matches("\"MONTHNAME\": \"2024-10\",\\s*\"Z" + bank[1] + "\": 330", job.Call("SumListData", query));
+            // the business comparison beside it: each month of the range, with the TEU of the businesses opened in it
+            Assert.Matches("\"MONTHNAME\": \"2024年10月\",\\s*\"MONTHNO\": 0,\\s*\"MONTHNUM\": 0[\\s\\S]*\"MONTHNAME\": \"2024年11月\",\\s*\"MONTHNO\": 1",
+                job.Call("GetDataList", "condition", "B.BSNO='" + WebSession.Unique("BS") + "'", "sort", "", "printstr", "", "sumfieldtype", "TEU", "startmonth", "2024-10-01", "endmonth", "2024-11-01"));
         }
 
         /// <summary>A settlement of a customer's bill as the settlement screen leaves it: its number.</summary>
@@ -412,6 +474,7 @@ namespace CalbeRo.Tests
             string[] invoice = Invoice("USD", 1000, 400);
             Assert.Matches("\"INVOICENO\": \"" + invoice[1] + "\"[^}]*\"NOSTL\": \"600.0000\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + invoice[1] + "'"));
             Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strGids", " and GID in ('" + invoice[0] + "')"));
+            Assert.Contains(invoice[1] + "|", PrintRows(job.Call("GetDataListSQL", "condition", "BILLNO='" + invoice[1] + "'")));
             Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strGids", invoice[0]));
             Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[]"));
 
@@ -430,10 +493,61 @@ namespace CalbeRo.Tests
 
             Assert.Matches("\"BILLNO\": \"" + billno + "\"[^}]*\"AMOUNT\": 800", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BILLNO='" + billno + "'"));
             Assert.Contains("\"CURR\": \"USD\"", job.Call("GetCodeCurrencyList", "strBILLNOs", " and BILLNO in ('" + billno + "')"));
+            Assert.Contains(billno + "|", PrintRows(job.Call("GetDataListSQL", "condition", "BILLNO='" + billno + "'")));
             Assert.Contains("\"Success\": true", job.Call("onIsCwVouchers", "strBILLNOs", billno));
             Assert.Contains("请先设置帐套信息", job.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[]"));
             WebSession.Execute("UPDATE ch_fee_invoicehexiao SET VOUNO = N'记2024020098' WHERE BILLNO = @p0", billno);
             Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onIsCwVouchers", "strBILLNOs", billno));
+        }
+
+        /// <summary>The lines of the general ledger's voucher of the number given, as "account:debit:credit;".</summary>
+        static string VoucherLines(object vouallno)
+        {
+            var lines = new System.Text.StringBuilder();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                var cmd = new System.Data.SqlClient.SqlCommand("SELECT i.ACCID, i.AMTDR, i.AMTCR FROM cw_vouitems_gl i JOIN cw_vouchers_gl v ON v.ORDNO = i.ORDNO WHERE v.VOUALLNO = @p0 ORDER BY i.AMTDR DESC", conn);
+                cmd.Parameters.AddWithValue("@p0", vouallno);
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read()) lines.Append(reader[0]).Append(':').Append(Convert.ToDecimal(reader[1]).ToString("0")).Append(':').Append(Convert.ToDecimal(reader[2]).ToString("0")).Append(';');
+            }
+            return lines.ToString();
+        }
+
+        [Fact]
+        public void InvoiceAndWriteOffGetOneVoucherEachOnTheLedgersReceivableAndPayableAccounts()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGlInvoice");
+            FinanceSet(job);
+            string ar = WebSession.Unique("1122", 12), ap = WebSession.Unique("2202", 12), income = WebSession.Unique("6001", 12), cost = WebSession.Unique("6401", 12), tax = WebSession.Unique("2221", 12);
+            Account(ar, "应收账款", "借");
+            Account(ap, "应付账款", "贷", "FZ", "负债");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Account(cost, "主营业务成本", "借", "SY", "损益");
+            Account(tax, "应交税费", "贷", "FZ", "负债");
+            // the ledger's settings (no screen of the program keeps them): the accounts that the vouchers take
+            WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, AP = @p1, APFC = @p1, MBINCOME = @p2, TMFCI = @p2, MBSPENDING = @p3, TMSFC = @p3, OUTPUTTAX = @p4, INPUTTAX = @p4, TVW = N'记'", ar, ap, income, cost, tax);
+            try
+            {
+                string[] invoice = Invoice("RMB", 300, 0);
+                string[] args = { "strGids", invoice[0], "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-01\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"}]" };
+                Assert.Contains("共1票发票单，生成1条凭证，失败0条凭证", job.Call("onAddCwVouchers", args));
+                Assert.Equal(ar + ":300:0;" + income + ":0:300;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoice WHERE GID = @p0", invoice[0])));
+                Assert.Contains("有已经生成凭证的数据，不允许重复生成", job.Call("onAddCwVouchers", args));
+
+                var writeOff = new MvcJob("MvcShipping/MsCwVouchersGlInvoiceHeXiao");
+                string fee = Guid.NewGuid().ToString(), billno = WebSession.Unique("HX");
+                WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-H', 2, N'海运费', N'船公司', 800, 'RMB', 1, 0, 0)", fee);
+                WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BILLSTATUS, CURR, CUSTOMERNAME, INVNO, AMOUNT, INVAMOUNT, TAXRATE, TAX, INVDATE, OP, OPDATE, VOUNO) VALUES (@p0, 1, 'RMB', N'船公司', @p0, 800, 800, 0, 0, '2024-02-05', N'管理员', GETDATE(), '')", billno);
+                WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-H', @p0, N'海运费', @p1, 'RMB', 800, 1, N'船公司')", fee, billno);
+                Assert.Contains("生成1条凭证，失败0条凭证", writeOff.Call("onAddCwVouchers", "strBILLNOs", billno, "dataDiv", "{\"VKNO\":\"记\",\"VOUDATE\":\"2024-02-05\"}", "jsonBody", "[{\"CURR\":\"RMB\",\"FCYEXRATE\":\"1\"}]"));
+                Assert.Equal(cost + ":800:0;" + ap + ":0:800;", VoucherLines(WebSession.Scalar("SELECT VOUNO FROM ch_fee_invoicehexiao WHERE BILLNO = @p0", billno)));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, AP = NULL, APFC = NULL, MBINCOME = NULL, TMFCI = NULL, MBSPENDING = NULL, TMSFC = NULL, OUTPUTTAX = NULL, INPUTTAX = NULL, TVW = NULL");
+            }
         }
 
         [Fact]
@@ -446,6 +560,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Total\": 1", list);
             Assert.Matches("\"gjUSD\": 1000[^}]*\"gjRMB\": 0[^}]*\"gkRMB\": 300[^}]*\"qtRMB\": 70", list);
             Assert.Contains("国际运费USD", job.Call("GetDataListStr", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", ""));
+            Assert.Contains(invoice[1] + "|", PrintRows(job.Call("GetDataListSQL", "condition", "INVOICENO='" + invoice[1] + "'", "printstr", "")));
         }
 
         [Fact]
@@ -464,6 +579,24 @@ namespace CalbeRo.Tests
             Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-11"));
             Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
             Assert.Contains("方案名称不允许为空", job.Call("onAddModel", "dataDiv", ""));
+            Assert.Matches("销售商品收到的现金\\|流入\\|2024-11\\|[^|]*\\|640", PrintRows(job.Call("GetDataListStr", "sMODELGID", model, "sACCDATE", "2024-11")));
+            Assert.Contains("|销售商品收到的现金|", PrintRows(job.Call("GetDataListSQL", "sMODELGID", model, "sACCDATE", "2024-11")));
+            // an item under the line, added and deleted
+            string added = WebSession.Unique("收到的税费返还");
+            Assert.Contains("\"Success\": true", job.Call("SaveItem", "body", "[{\"GID\":\"*\",\"ITEMNAME\":\"" + added + "\",\"ITEMTYPE\":\"流入\"}]", "sMODELGID", model, "sITEMGID", item, "sLINENUM", "1"));
+            Assert.Contains("销售商品收到的现金", job.Call("GetCwCfsModelItemList", "sMODELGID", model));
+            Assert.Contains(added, job.Call("GetCwCfsModelItemList2", "sITEMGID", item));
+            string addedGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_cfs_model_item WHERE ITEMNAME = @p0", added));
+            Assert.Contains("\"Success\": true", job.Call("DeleteItem", "data", "{\"GID\":\"" + addedGid + "\",\"MODELGID\":\"" + model + "\"}"));
+            Assert.DoesNotContain(added, job.Call("GetCwCfsModelItemList2", "sITEMGID", item));
+            // the adjusting column of the line, then its formula deleted
+            Assert.Matches("\"QTYBLC\": 640[^}]*\"ITEMNAME\": \"销售商品收到的现金\"", job.Call("GetDataListTZ", "start", "0", "limit", "20", "sort", "", "sMODELGID", model, "sACCDATE", "2024-11"));
+            Assert.Contains("\"Success\": true", job.Call("SaveRowTZ", "data", "{\"GID\":\"" + line + "\",\"MODELGID\":\"" + model + "\",\"ITEMGID\":\"" + item + "\",\"ACCDATE\":\"2024-11\",\"QTYLASTBLC\":640,\"QTYBLC\":640,\"QTYLASTBLC_S\":0,\"QTYBLC_S\":0,\"QTYLASTBLC_H\":5,\"QTYBLC_H\":5}"));
+            Assert.Equal(5m, Convert.ToDecimal(WebSession.Scalar("SELECT QTYBLC_H FROM cw_cfs_template WHERE GID = @p0", line)));
+            string formula = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_cfs_template_detail WHERE LINKGID = @p0", line));
+            Assert.Contains(formula, job.Call("GetDetailList", "sACCDATE", "2024-11", "condition", "LINKGID='" + line + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + formula + "\",\"LINKGID\":\"" + line + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_cfs_template_detail WHERE LINKGID = @p0", line)));
         }
 
         [Fact]
@@ -474,6 +607,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"" + name + "\",\"STARTMONTH\":\"2023-01-01\",\"ISENABLE\":false}]"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_design_startusing WHERE STARTNAME = @p0", name));
             Assert.Contains("\"STARTMONTH\": \"2023-01\"", job.Call("GetDataList", "condition", "STARTNAME='" + name + "'"));
+            Assert.Contains("\"GID\": \"" + gid + "\"", job.Call("GetData", "handle", "edit", "condition", "STARTNAME='" + name + "'"));
             Assert.Contains("\"STARTMONTH\": \"" + WebSession.Scalar("SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC"), job.Call("GetSTARTMONTH", "STARTGID", gid));
 
             Assert.Contains("\"Success\": true", job.Call("onISENABLE", "data", "{\"GID\":\"" + gid + "\"}"));
@@ -491,6 +625,9 @@ namespace CalbeRo.Tests
             Assert.Contains(ct, job.Call("GetDataList", "condition", ""));
             Assert.Matches("\"data\": \".+，\\d{4}-\\d{2}\"", job.Call("GetInitData", "condition", ""));
             Assert.Equal(true, WebSession.Scalar("SELECT ISENABLE FROM ct_design_startusing WHERE GID = @p0", ct));
+            string cw = FinanceSet(job);
+            Assert.Contains("\"STARTGID\": \"" + cw + "\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + ct + "'"));
+            Assert.Contains("\"GID\": \"" + cw + "\"", job.Call("GetSTARTGID", "condition", ""));
 
             var deploy = new MvcJob("MvcShipping/MsCtBankDeploy");
             string acc = Account(WebSession.Unique("1002", 8), "银行存款", "借");
@@ -550,6 +687,87 @@ namespace CalbeRo.Tests
             Assert.Contains("\"BEGRATE\": 6.5", job.Call("GetData", "currency", code));
         }
 
+        /// <summary>What a print or export action answers: the SQL that its print designer runs, run here, its rows'
+        /// values joined by '|'.</summary>
+        static string PrintRows(string answer)
+        {
+            string sql = System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(answer, "\"(?:[Dd]atas?|totalCount)\": \"(.*)\"\\s*[,}]", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+            var rows = new System.Text.StringBuilder();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                using (var reader = new System.Data.SqlClient.SqlCommand(sql, conn).ExecuteReader())
+                    while (reader.Read())
+                        for (int i = 0; i < reader.FieldCount; i++) rows.Append(Convert.ToString(reader[i])).Append('|');
+            }
+            return rows.ToString();
+        }
+
+        [Fact]
+        public void VoucherIsPagedToItsNeighboursLosesALineIsUnauditedAndItsListsPrint()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), vkno = WebSession.Unique("记", 5), where = "VKNO='" + vkno + "'";
+            Account(bank, "银行存款", "借");
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string first = Voucher(job, vkno, "2024-06-01", bank, 70, income, 70), second = Voucher(job, vkno, "2024-06-02", bank, 30, income, 30);
+            Assert.Contains("已经没有上一张了", job.Call("setPrevious", "iTYPE", "1", "ORDNO", second, "strCondition", where));
+            Assert.Contains("\"Message\": \"" + first + "\"", job.Call("setPrevious", "iTYPE", "2", "ORDNO", second, "strCondition", where + " and ACCDATE='2024-06'"));
+            Assert.Contains("\"Message\": \"" + second + "\"", job.Call("setPrevious", "iTYPE", "1", "ORDNO", first, "strCondition", where));
+            Assert.Contains("\"ACCID\": \"" + bank + "\"", job.Call("GetDataVW", "handle", "edit", "condition", "ORDNO='" + first + "'"));
+            Assert.Contains("\"Total\": 4", job.Call("GetDataCwVVList", "start", "0", "limit", "20", "sort", "", "condition", where));
+            Assert.Contains(vkno + "2024060002|", PrintRows(job.Call("GetDataListStrHJ", "condition", where)));
+            Assert.Contains("|" + income + "|", PrintRows(job.Call("GetDataListStr", "condition", where)));
+            Assert.Contains("RMB，1", job.Call("GetFCYEXRATE", "FCY", "RMB", "LINKGID", ""));
+            Assert.Contains("请先设置对应的币别信息", job.Call("GetFCYEXRATE", "FCY", WebSession.Unique("X", 3), "LINKGID", ""));
+            Assert.Contains("请先设置对应的财务代码", job.Call("GetISFINANCESOFTCODE", "TYPE", "ITEMNAME", "VALUE", WebSession.Unique("费")));
+
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems_gl WHERE ORDNO = @p0 AND AMTCR = 70", first));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + line + "\"}"));
+            Assert.Contains("成功：1条，跳过：1条。问题：借贷不平衡", job.Call("setISCHECKED", "gids", first + "," + second, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", second, "iTYPE", "0", "iOK", "0", "iSkip", "0"));
+            Assert.Equal(false, WebSession.Scalar("SELECT ISCHECKED FROM cw_vouchers_gl WHERE ORDNO = @p0", second));
+        }
+
+        [Fact]
+        public void BankJournalTakesTheLedgersBankVoucherLinesOnceAndOverwritesOneOnlyWhenAsked()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), bank = WebSession.Unique("1002", 12), acc = Account(bank, "交通银行", "借"), income = WebSession.Unique("6001", 12);
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            Opening(ct, acc, 100);
+            string ordno = Voucher(new MvcJob("MvcShipping/MsCwVouchersGl"), WebSession.Unique("记", 5), "2024-01-20", bank, 250, income, 250);
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_vouitems_gl WHERE ORDNO = @p0 AND ACCID = @p1", ordno, bank));
+            Assert.Contains("\"Success\": true", job.Call("isImportExcelGID", "gids", line));
+            Assert.Contains("\"Message\": \"1\"", job.Call("onImportExcelData", "condition", "ACCID='" + bank + "'"));
+            string entry = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_bank_journal WHERE VGID = @p0", line));
+            Assert.Equal(350m, Convert.ToDecimal(WebSession.Scalar("SELECT BLC FROM ct_bank_journal WHERE GID = @p0", entry)));
+            Assert.Contains("已经存在对应的日记账记录", job.Call("isImportExcelGID", "gids", line));
+            Assert.Contains("\"Message\": \"0," + line, job.Call("onImportExcelData", "condition", "ACCID='" + bank + "'"));
+            Assert.Contains("\"Success\": true", job.Call("onImportExcelGID", "gids", line, "sTYPE", "UPDATE", "sCtGID", entry));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_journal WHERE ACCGID = @p0", acc)));
+
+            // the entry on the day's ledger, the journal's and the unmatched entries' print data, the checking screen's forms
+            Assert.Contains("|250.", PrintRows(new MvcJob("MvcShipping/RptCtGenlegAccitems").Call("GetDataListStr", "sVOUDATE", "2024-01-20", "sACCID", bank, "sCURRENCY", "RMB", "sTYPE", "1")));
+            var unmatched = new MvcJob("MvcShipping/RptCtBankJSChecking");
+            Assert.Contains(entry, PrintRows(unmatched.Call("GetDataListStr", "condition", "ACCGID='" + acc + "'", "sTYPE", "1")));
+            Assert.Equal("", PrintRows(unmatched.Call("GetDataListStr2", "condition", "ACCGID='" + acc + "'", "sTYPE", "1")));
+            var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            Assert.Contains("\"VGID\": \"" + line + "\"", checking.Call("GetData", "handle", "edit", "condition", "GID='" + entry + "'"));
+            Assert.Contains("\"data\": {", checking.Call("GetDataStatement", "handle", "edit", "condition", "ACCGID='" + acc + "'"));
+        }
+
+        [Fact]
+        public void FinanceScreensEditFormsOpenOnTheirDataActions()
+        {
+            var web = WebSession.Admin();
+            foreach (string screen in new[] { "MsCtBankChecking", "MsCtBankDeploy", "MsCtBankJournal", "MsCtBankStatement", "MsCtCarryOver", "MsCtDesignStartusing", "MsCtExplan",
+                "MsCwCurrencyRate", "MsCwGenlegAccitems", "MsCwItem", "MsCwVouchers", "MsCwVouchersGl", "MsCwVouchersGlInvoice", "MsCwVouchersGlInvoiceHeXiao", "RptChFeeInvoiceDutyFree",
+                "RptCtBankJSChecking", "RptCtBankReconciliation", "RptCtGenlegAccitems", "RptCwCfs", "RptCwGL", "RptCwGLDetail", "RptCwGLDetailColumn", "RptCwGenlegAccitems", "RptCwPL", "RptCwSofp", "RptCwVouchersGl" })
+                Assert.Contains("/MvcShipping/" + screen + "/", web.Get("MvcShipping/" + screen + "/Edit"));
+        }
+
         [Fact]
         public void ExplanationKindIsSavedWithItsPhrasesAndDeletedWithThem()
         {
@@ -563,6 +781,11 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveDetail", "sLINKGID", gid, "data", "{\"GID\":\"*\",\"LINKGID\":\"" + gid + "\",\"EXPLAN\":\"收货款\"}"));
             string detail = job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'");
             Assert.Contains("收货款", detail);
+            Assert.Contains("\"MODULETYPE\": \"出纳\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            string phrase = Convert.ToString(WebSession.Scalar("SELECT GID FROM ct_explan_detail WHERE LINKGID = @p0", gid));
+            Assert.Contains("收货款", job.Call("GetDataDetail", "handle", "edit", "condition", "GID='" + phrase + "'"));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "data", "{\"GID\":\"" + phrase + "\"}"));
+            Assert.DoesNotContain("收货款", job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'"));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
         }
