@@ -366,3 +366,14 @@ SELECT H.BillNo AS billno, CONVERT(varchar(10), H.ExpDate, 23) AS expdate, PT.NA
   LEFT JOIN tValreRel_LK_Point PT ON PT.GID = D.POINT_GID
  GROUP BY H.BillNo, CONVERT(varchar(10), H.ExpDate, 23), PT.NAME, H.TruckNo, H.DrvName
 GO
+
+-- getfeegroup: the account that an expense fee posts to, the fee group of its fee code (code_fee's
+-- FEEGROUP, a code of code_fee_group), as the expense claim's voucher (TruckMng/Baoxiao CreateVoucher)
+-- takes the debit account of each '费用' fee from it.
+CREATE FUNCTION [dbo].[getfeegroup] (@feename nvarchar(200))
+RETURNS nvarchar(200)
+AS
+BEGIN
+    RETURN (SELECT TOP 1 FEEGROUP FROM code_fee WHERE [NAME] = @feename)
+END
+GO

@@ -812,6 +812,37 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ExpenseClaimIsBookedAsAVoucherFromItsFeesAndItsPaymentOnlyWhenEachHasAnAccount()
+        {
+            var job = new MvcJob("TruckMng/Baoxiao");
+            string remark = WebSession.Unique("JBX"), fee = WebSession.Unique("差旅费", 9), bankCode = WebSession.Unique("JB", 8);
+            Assert.Contains("\"Success\": true", job.Web.Post("OA/Baoxiao2/Save", new System.Collections.Generic.Dictionary<string, string> {
+                { "opstatus", "add" }, { "data", "{\"BXGID\":\"\",\"COMPANY\":\"演示公司\",\"DEPTNAME\":\"操作部\",\"BXSTATUS\":\"1\"}" },
+                { "data2", "{\"REMARK\":\"" + remark + "\",\"CREATEDATE\":\"2026-06-05\"}" }, { "FeeBody", "[]" }, { "FeeDelBody", "[]" }, { "Paybody", "[]" }, { "PayDelbody", "[]" } }));
+            string bx = Convert.ToString(WebSession.Scalar("SELECT BXGID FROM OA_Baoxiao WHERE REMARK = @p0", remark));
+            // the claimed fee (a travel expense, its fee group the expense account) and its payment from a bank account
+            WebSession.Execute("INSERT INTO code_fee (GID, [NAME], FEEGROUP) VALUES (@p0, @p1, '660201')", Guid.NewGuid().ToString(), fee);
+            WebSession.Execute("INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED) SELECT @p0, '660201', N'差旅费', '借', 1 WHERE NOT EXISTS (SELECT 1 FROM cw_accitems WHERE ACCID = '660201')", Guid.NewGuid().ToString());
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, REASON, Amount, NOTAXAMOUNT, TAX, ISADVANCEDPAY, Currency, ExChangerate, FeeStatus, BXGID) VALUES (@p0, @p1, 2, @p2, N'费用', 120, 120, 0, 0, 'RMB', 1, 1, @p1)", Guid.NewGuid().ToString(), bx, fee);
+            WebSession.Execute("INSERT INTO OA_baoxiao_pay (GID, BXGID, FINANCIALCODE, AMOUNT, TICKETNO) VALUES (@p0, @p1, @p2, 120, 'T1')", Guid.NewGuid().ToString(), bx, bankCode);
+            Func<string> book = () => job.Call("CreateVoucher", "VoucherDate", "2026-06-30", "UsdExrate", "7", "User", "admin", "useRate", "1", "feesql", "('" + bx + "')", "DEPTGID", "", "zhaiyao", "报销差旅费");
+
+            // the bank account has no account of the chart yet
+            WebSession.Execute("INSERT INTO sys_bank (GID, FINANCESOFTCODE, BANKNAME, SUBJECTCODE) VALUES (@p0, @p1, N'工商银行', @p2)", Guid.NewGuid().ToString(), bankCode, bankCode);
+            Assert.Contains("贷方:工商银行 没有对应的财务科目", book());
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM OA_Baoxiao WHERE BXGID = @p0 AND ISVOU = 1", bx));
+
+            WebSession.Execute("INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED) VALUES (@p0, @p1, N'工商银行存款', '借', 1)", Guid.NewGuid().ToString(), bankCode);
+            Assert.Contains("\"Success\": true", book());
+            string voucher = Convert.ToString(WebSession.Scalar("SELECT VOUCHERNO FROM OA_Baoxiao WHERE BXGID = @p0 AND ISVOU = 1", bx));
+            Assert.StartsWith("202606", voucher);
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM cw_vouchers WHERE VOUALLNO = @p0", voucher));
+            Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE ORDNO = @p0", ordno)));
+            Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = @p1", ordno, bankCode)));
+            Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '660201'", ordno)));
+        }
+
+        [Fact]
         public void FeesOfABusinessBillAreSubmittedPassedOnlyInTurnAndRejected()
         {
             var job = new MvcJob("TruckMng/ValreRelBs");
