@@ -815,6 +815,10 @@ namespace CalbeRo.Tests
         public void ExpenseClaimIsBookedAsAVoucherFromItsFeesAndItsPaymentOnlyWhenEachHasAnAccount()
         {
             var job = new MvcJob("TruckMng/Baoxiao");
+            // the finance settings (the voucher word, the attachments...) as their screen saves them
+            string settings = job.Web.Get("ParameterSet/CwDesignSet.aspx");
+            Assert.Contains("操作成功", job.Web.PostBack("ParameterSet/CwDesignSet.aspx", settings, "", new System.Collections.Generic.Dictionary<string, string> {
+                { "rblFSOFTCODE", "2" }, { "tbTVW", "记" }, { "tbBPVW", "付" }, { "tbBRTW", "收" }, { "tbAFFIXNO", "1" }, { "rblAMCODE", "2" }, { "tbAR", "1122" }, { "tbAP", "2202" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } }));
             string remark = WebSession.Unique("JBX"), fee = WebSession.Unique("差旅费", 9), bankCode = WebSession.Unique("JB", 8);
             Assert.Contains("\"Success\": true", job.Web.Post("OA/Baoxiao2/Save", new System.Collections.Generic.Dictionary<string, string> {
                 { "opstatus", "add" }, { "data", "{\"BXGID\":\"\",\"COMPANY\":\"演示公司\",\"DEPTNAME\":\"操作部\",\"BXSTATUS\":\"1\"}" },
