@@ -9,7 +9,7 @@ namespace CalbeRo.Tests
     /// </summary>
     public class GroupITests
     {
-        const string Ok = "\"Success\": true";
+        const string Ok = "\"Success\": true", User = "U0000000-0000-0000-0000-000000000001";
 
         [Fact]
         public void AnnouncementIsIssuedListedWhileCurrentLoadedAndDeleted()
@@ -184,6 +184,7 @@ namespace CalbeRo.Tests
             Assert.Contains("报关", svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
             Assert.Contains("审单", svc.Call("GetBodyList", "condition", "OS_ID='" + os + "'"));
             Assert.Contains("\"FEENAME\": \"报关费\"", svc.Call("GetWorkList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains("\"OPField\": \"" + field + "\"", svc.Call("GetDataCtnList", "condition", "OPField='" + field + "'"));
 
             var fee = new MvcJob("MvcShipping/MsCodeServiceFeeTemplate");
             string gid = Guid.NewGuid().ToString(), detail = Guid.NewGuid().ToString(), name = WebSession.Unique("SF");
@@ -223,13 +224,19 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsInfoSaleProfitShareSet");
             string plan = Guid.NewGuid().ToString(), name = WebSession.Unique("SP");
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + plan + "\",\"PLANNAME\":\"" + name + "\",\"ISSTOPMONTH\":0,\"POORDAY\":30}",
-                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
+                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3},{\"GID\":\"*\",\"MONTHNUM\":2,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
                 "bodywork", "[{\"GID\":\"*\",\"BDAY\":0,\"EDAY\":30,\"DEDUCTIN\":1}]"));
             Assert.Contains("\"POORDAY\": 30", job.Call("GetDataList", "condition", "PLANNAME='" + name + "'", "sort", ""));
             Assert.Contains("\"PROFITUP\": 10000", job.Call("GetSaleProfitDetailDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
             Assert.Contains("\"PLANREF\": \"" + name + "\"", job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            foreach (var part in new[] { "Detail", "Lx", "Set" })
+            {
+                string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_sale_profitShare" + part + " WHERE PLANID=@p0", plan));
+                Assert.Contains(Ok, job.Call("DeleteSaleProfit" + part, "data", "{\"GID\":\"" + row + "\"}"));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShare" + part + " WHERE GID=@p0", row)));
+            }
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + plan + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShareDetail WHERE PLANID=@p0", plan)));
         }
@@ -705,6 +712,127 @@ namespace CalbeRo.Tests
             var gone = new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "data", "{}" }, { "body", "[]" } };
             foreach (string action in new[] { "MsCompanys/Save", "MsCodeYardDataSet/Save", "MsCodeOpStatus/Save", "MsCrmKeyCodeSet/Save", "MsCodeGoodInv/Delete" })
                 Assert.Contains("登录超时", web.Post("MvcShipping/" + action, gone));
+        }
+
+        [Fact]
+        public void EdiCodesOfCustomersVesselsServicesAndPortsAreSavedChangedAndDeletedAndAContainerCodeByItsForm()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeCtnEdi");
+            foreach (string grid in new[] { "Cust|code_cust_edi|CUST", "Vessel|code_vessel_edi|VESSEL", "SERVICE|code_service_edi|SERVICE", "PORTDISCHARGE|code_disport_edi|PORTDISCHARGE" })
+            {
+                string[] g = grid.Split('|');
+                string value = WebSession.Unique("E", 8), row = "\"CTN\":\"" + value + "\",\"EDINAME\":\"1\",\"PORTID\":\"CNSHA\",\"EDICODE\":";
+                Assert.Contains(Ok, job.Call("Save" + g[0] + "Detail", "body", "[{\"GID\":\"*\"," + row + "\"A1\"}]"));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + g[1] + " WHERE " + g[2] + "=@p0", value));
+                Assert.Contains(Ok, job.Call("Save" + g[0] + "Detail", "body", "[{\"GID\":\"" + gid + "\"," + row + "\"B2\"}]"));
+                Assert.Contains("\"EDICODE\": \"B2\"", job.Call("Get" + g[0] + "List", "condition", g[2] + "='" + value + "'", "sort", ""));
+                Assert.Contains(Ok, job.Call("Delete" + g[0], "data", "{\"GID\":\"" + gid + "\"}"));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM " + g[1] + " WHERE GID=@p0", gid)));
+            }
+            Assert.Contains("<form", job.Web.Get("MvcShipping/MsCodeCtnEdi/Edit"));
+            string ctn = Guid.NewGuid().ToString(), name = WebSession.Unique("C", 8);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ctn + "\",\"CTN\":\"" + name + "\",\"EDICODE\":\"22G1\",\"EDINAME\":\"1\"}"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + ctn + "\",\"CTN\":\"" + name + "\",\"EDICODE\":\"42G1\",\"EDINAME\":\"1\"}"));
+            Assert.Contains("\"EDICODE\": \"42G1\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + ctn + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + ctn + "\"}"));
+            Assert.DoesNotContain(ctn, job.Call("GetDataList", "condition", "CTN='" + name + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void BillTypesAndNumberRulesAreEnteredInTheirGridsAndAUsedNumberIsFreed()
+        {
+            var job = new MvcJob("MvcShipping/MsSysBillNoSet");
+            string code = WebSession.Unique("B"), name = WebSession.Unique("BN"), type = "\"BillCode\":\"" + code + "\",\"BillName\":\"" + name + "\",\"IsRule\":\"1\",\"SerialLen\":4,\"IsPrefix\":\"1\",\"IsDate\":\"0\",\"MaxSerial\":0,\"PrefixNo\":";
+            Assert.Contains(Ok, job.Call("SaveBillTypeDetail", "body", "[{\"GID\":\"*\"," + type + "\"BX\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM tSysBillType WHERE BillCode=@p0", code));
+            Assert.Contains(Ok, job.Call("SaveBillTypeDetail", "body", "[{\"GID\":\"" + gid + "\"," + type + "\"BY\"}]"));
+            Assert.Contains("\"PrefixNo\": \"BY\"", job.Call("GetBillTypeDataList", "condition", "BillCode='" + code + "'", "sort", ""));
+            Assert.Contains(name, job.Call("GetBillTypeData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"OPLBNAME\":\"" + name + "\",\"RULEDATETYPE\":\"业务日期\",\"BILLTYPE\":\"" + code + "\",\"ISEDIT\":\"0\"}]"));
+            string rule = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_billno_set WHERE OPLBNAME=@p0", name));
+            Assert.Contains("\"BILLTYPEREF\": \"" + name + "\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + rule + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + rule + "\"}"));
+            Assert.Contains(Ok, job.Call("DeleteBillType", "data", "{\"GID\":\"" + gid + "\"}"));
+            WebSession.Execute("INSERT INTO sys_no (BSNO, ISUSE) VALUES (@p0, 1)", code);
+            Assert.Contains(Ok, job.Call("DeleteBsNo", "custno", code));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISUSE FROM sys_no WHERE BSNO=@p0", code)));
+        }
+
+        [Fact]
+        public void CustomerQuotationIsAuditedThroughItsFlowSharesItsCarriersAndBecomesASeaExportBill()
+        {
+            string typeNo = Convert.ToString(WebSession.Scalar("SELECT ISNULL(MAX(TYPENO), 900) + 1 FROM workflow_type")), flow = Guid.NewGuid().ToString();
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = 'CRMInfoFaqInfo'");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, 'CRMInfoFaqInfo', N'询价报价', @p1)", Guid.NewGuid().ToString(), typeNo);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, 'CRMInfoFaqInfo', N'询价报价', @p1, 1)", flow, typeNo);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION) VALUES (@p0, 's1', 1, 1, @p1, '0', 1, @p2, N'经理')", Guid.NewGuid().ToString(), User, flow);
+            string lp = WebSession.Unique("L", 6), dp = WebSession.Unique("D", 6), name = WebSession.Unique("CQ");
+            WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, CNAME, EDICODE) VALUES (@p0, 'QINGDAO', N'青岛', @p0)", lp);
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME, EDICODE) VALUES (@p0, 'LOS ANGELES', N'洛杉矶', @p0)", dp);
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string head = "\"BLTYPE\":\"整箱\",\"SHORTNAME\":\"" + name + "\",\"PORTLOAD\":\"" + lp + "\",\"PORTDISCHARGE\":\"" + dp + "\",\"CARRIER\":\"COSCO\",\"ETD\":\"2024-06-01\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"BLSTATUS\":\"0\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNIT\":\"20GP\",\"UNITPRICE\":300}]",
+                "CARRIERBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\",\"FREEDAYS\":7}]");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            Func<string> status = () => Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM CRM_QUOTATION WHERE GID=@p0", gid));
+            Assert.Contains("审核成功", job.Call("StartAudit", "USERID", User, "bill", gid));
+            Assert.Equal("2", status());
+            Assert.Contains("\"BLSTATUS_REF\": \"审核中\"", job.Call("GetData", "handle", "edit", "condition", "CQ.GID='" + gid + "'", "BLTYPE", ""));
+            Assert.Contains("审核成功", job.Call("Audit", "USERID", User, "bill", gid));
+            Assert.Equal("3", status());
+            Assert.Contains("审核成功", job.Call("AuditBack", "USERID", User, "bill", gid));
+            Assert.Equal("1", status());
+            Assert.Contains("审核成功", job.Call("StartAudit", "USERID", User, "bill", gid));
+            Assert.Contains("审核成功", job.Call("ResetAudit", "USERID", User, "bill", gid));
+            Assert.Equal("1", status());
+
+            string bj = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            Assert.Contains("添加成功", job.Call("AddDetail", "BJ_GID", bj, "XJ_GID", gid, "CARRIER", "COSCO"));
+            Assert.Contains("已有船公司信息", job.Call("AddDetail", "BJ_GID", bj, "XJ_GID", gid, "CARRIER", "COSCO"));
+            Assert.Contains(Ok, job.Call("AddDetailCarrier", "DetailGID", "", "LINKGID", gid, "NEWLINKGID", other, "CARRIER", "COSCO"));
+            Assert.Equal(7, Convert.ToInt32(WebSession.Scalar("SELECT FREEDAYS FROM CRM_QUOTATION_CARRIER WHERE LINKGID=@p0", other)));
+            string carrier = Convert.ToString(WebSession.Scalar("SELECT GID FROM CRM_QUOTATION_CARRIER WHERE LINKGID=@p0 AND LINKGID2=@p1", bj, gid));
+            Assert.Contains(Ok, job.Call("DelCARRIER", "bill", carrier));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM CRM_QUOTATION_CARRIER WHERE GID=@p0", carrier)));
+
+            Assert.Contains(Ok, job.Call("MakeOpseae", "data", "{\"GID\":\"" + gid + "\",\"BLSTATUS\":\"1\"," + head + "}"));
+            string bsno = Convert.ToString(WebSession.Scalar("SELECT BSNO FROM op_seae WHERE REMARK=@p0", "通过报价单自动生成(" + gid + ")"));
+            Assert.Equal(name + lp + dp, Convert.ToString(WebSession.Scalar("SELECT CUSTOMERNAME + PORTLOADID + PORTDISCHARGEID FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BsNo=@p0 AND FeeName=N'海运费'", bsno)));
+        }
+
+        [Fact]
+        public void AirportCountryMustFieldAndYardGridsAddAndChangeTheirRows()
+        {
+            foreach (string grid in new[] { "MsCodeAirPort|code_air_port|PORTID|PORTENAME", "MsCodeCountry|code_country|COUNTRYID|COUNTRYENAME", "MsCodeOpMustField|code_opmustfield|FIELDNAME|BSTYPE", "MsCodeYardDataSet|code_yarddata_set|LOGINNAME|YARD" })
+            {
+                string[] g = grid.Split('|');
+                var job = new MvcJob("MvcShipping/" + g[0]);
+                string key = WebSession.Unique("K", 8).ToUpperInvariant(), row = "\"YARDCODE\":\"1\",\"PASSWORD\":\"p\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"ISMUST\":true,\"" + g[2] + "\":\"" + key + "\",\"" + g[3] + "\":";
+                Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\"," + row + "\"1\"}]"));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + g[1] + " WHERE " + g[2] + "=@p0", key));
+                Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\"," + row + "\"2\"}]"));
+                Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT " + g[3] + " FROM " + g[1] + " WHERE GID=@p0", gid)));
+                Assert.Contains(key, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+                Assert.Contains(Ok, job.Call("Delete", "data", g[0] == "MsCodeOpMustField" ? "[{\"GID\":\"" + gid + "\"}]" : "{\"GID\":\"" + gid + "\"}"));
+            }
+        }
+
+        [Fact]
+        public void FormsAndSecondScreensOpenOnTheirControllersActions()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeBltype");
+            foreach (string view in ("CRM_QUOTATION_CARRIER/Edit CRM_QUOTATION_CUST/Edit MsAnnounce/Edit MsCodeAirPort/Edit MsCodeBltype/Edit MsCodeCountry/Edit MsCodeDuiTemplate/Edit "
+                + "MsCodeFeeGroupTemplate/Edit MsCodeFeeTemplate/Edit MsCodeFtpSet/Edit MsCodeGoodInv/InvIndex MsCodeOpDef/Edit MsCodeOpMustField/Edit MsCodeOpService/Edit MsCodeOpStatus/Edit "
+                + "MsCodeServiceFeeTemplate/Edit MsCodeYardDataSet/Edit MsCompanys/Edit MsCompanys/MsCompanysAccountIndex MsCompanys/MsCompanysDeptIndex MsCrmKeyCodeSet/Edit MsFeeTemplate/Edit "
+                + "MsFeeTemplate/AddFeeIndex MsInfoSaleProfitShareSet/Edit MsMainForm/Edit MsRptNoFeeDetail/CrIndex MsRptNoTotal/CrIndex MsRptNoTotal/DrIndex MsRptNoTotalMonth/ZlSet "
+                + "MsRptNoTotalZl/ZlSet MsRptOpProfitMonth/ProfitFieldSet MsSysBillNoSet/Edit MsSysParamSet/Edit MsSysReportRangeSet/Edit MsSysUpdateSql/InvIndex").Split(' '))
+            {
+                string page = job.Web.Get("MvcShipping/" + view);
+                Assert.Contains("<form", page);
+                Assert.Contains("/MvcShipping/" + view.Split('/')[0] + "/", page);
+            }
         }
     }
 }

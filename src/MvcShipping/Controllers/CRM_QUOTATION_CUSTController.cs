@@ -652,7 +652,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             
                                  MsCompanysEntity models = MsCompanysDAL.GetNoPicData("GID='" + Convert.ToString(Session["COMPANYID"]) + "'");
                                  SysBillNoSet billNoSysData2 = MsSysBillNoSetDAL.GetData("OPLBNAME='海运出口'", Convert.ToString(Session["COMPANYID"]), models.DBNAME);
-                                 string billno = MsSysBillNoSetDAL.GetBillNo(billNoSysData2, model.ETD.ToString().Trim(), DateTime.Now.ToString(), models.DBNAME, "");
+                                 string billno = MsSysBillNoSetDAL.GetBillNo(billNoSysData2, model.ETD.ToString().Trim(), DateTime.Now.ToString("yyyy-MM"), models.DBNAME, "");
                                  opsea.CUSTNO = billno;
                                  if (opsea.CUSTNO == ""){
                                      opsea.CUSTNO = model.GID;
