@@ -60,6 +60,7 @@ namespace CalbeRo.Tests
             string gid = Guid.NewGuid().ToString(), remark = WebSession.Unique("OD");
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSTYPE\":\"1\",\"FIELDNAME\":\"ISSUEPLACE\",\"FIELDTYPE\":\"STR\",\"DEFVALUESTR\":\"SHANGHAI\",\"REMARKS\":\"" + remark + "\"}"));
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'");
+            Assert.Contains(remark, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"DEFVALUE\": \"SHANGHAI\"", list);
             Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'"));
@@ -84,6 +85,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\",\"STTYPE\":\"2\",\"DESCRIPTION\":\"对账\"}",
                 "body", "[{\"SerialNo\":2,\"OPSTATUS\":\"已对账\"},{\"SerialNo\":1,\"OPSTATUS\":\"未对账\"}]"));
             Assert.Contains("费用状态", job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+            Assert.Contains("对账", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             string body = job.Call("GetBodyList", "condition", "OPTYPE='" + optype + "'");
             Assert.True(body.IndexOf("未对账") < body.IndexOf("已对账"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\"}"));
@@ -100,6 +102,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"" + id + "\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "X\"}]", "condition", type));
             Assert.Contains(value + "X", job.Call("GetDataList", "condition", type));
             Assert.Contains(type, job.Call("GetCrmKeyCodeSet", "condition", "KEYTYPE='" + type + "'"));
+            Assert.Contains(value + "X", job.Call("GetData", "condition", type));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"ID\":\"" + id + "\"}"));
             Assert.DoesNotContain(id, job.Call("GetDataList", "condition", type));
         }
@@ -112,6 +115,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"运费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_inv WHERE GOODCODE=@p0", code));
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"代理费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            Assert.Contains("代理费", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("代理费", job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
@@ -144,6 +148,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CREATEUSERREF\": \"管理员\"", list);
             string body = job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "TEMPLATEID='" + gid + "'");
             Assert.Contains("\"UNIT\": \"20GP\"", body);
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"ISCTNREF\": \"是\"", body);
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
@@ -160,6 +165,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"INPUTBY\": \"管理员\"", dui.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
             Assert.Contains("拖车费", dui.Call("GetBodyList", "condition", "DM_ID='" + id + "'"));
             Assert.Contains("\"SortTypeRef\": \"升序\"", dui.Call("GetSortList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains(name, dui.Call("GetData", "handle", "edit", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains("\"MBLNO\"", dui.Call("GetFieldList", "condition", "").ToUpperInvariant());
             Assert.Contains(Ok, dui.Call("Delete", "data", "{\"DM_ID\":\"" + id + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", id)));
 
@@ -170,6 +177,7 @@ namespace CalbeRo.Tests
             Assert.Contains(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
             Assert.Contains("\"CURRENCY\": \"USD\"", group.Call("GetTotalCurrList", "condition", "DM_ID='" + gid + "'"));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", gid)));
+            Assert.Contains(rpt, group.Call("GetData", "handle", "edit", "condition", "DM_ID='" + gid + "'"));
             Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
         }
@@ -194,6 +202,7 @@ namespace CalbeRo.Tests
             string body = fee.Call("GetBodyList", "condition", "TEMPLATEID='" + gid + "'");
             Assert.Contains("\"SERVICENAME\": \"报关\"", body);
             Assert.Contains("\"Unit\": \"票\"", body);
+            Assert.Contains(name, fee.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains(Ok, fee.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_service_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
             Assert.Contains(Ok, svc.Call("Delete", "data", "{\"OS_ID\":\"" + os + "\"}"));
@@ -251,6 +260,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"SQLVER\":\"" + ver + "\",\"SORT\":2,\"SQLTEXT\":\"ALTER TABLE t ADD d int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
             string list = job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", "");
             Assert.Contains("ADD d int", list);
+            Assert.Contains("ADD d int", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"INPUTBYREF\": \"管理员\"", list);
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", ""));
@@ -294,6 +304,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, saved);
             string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(Com[0-9a-f]+)\"").Groups[1].Value;
             Assert.Contains("青岛分公司有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains("FROM [company] where", job.Call("GetDataListStr", "sort", "", "condition", "CODENAME='" + code + "'"));
             Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}"));
             Assert.Contains("青岛公司", job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
             Assert.Contains("\"MODIFIEDUSERNAME\": \"管理员\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
