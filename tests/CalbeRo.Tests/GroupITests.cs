@@ -845,5 +845,24 @@ namespace CalbeRo.Tests
                 Assert.Contains("/MvcShipping/" + view.Split('/')[0] + "/", page);
             }
         }
+
+        [Fact]
+        public void CarrierQuotationsAreSavedUnderACustomersQuotationAndChangedInItsGrid()
+        {
+            var cust = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("CQ"), head = "\"BLTYPE\":\"整箱\",\"ETD\":\"\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\",\"SHORTNAME\":\"";
+            string saved = cust.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + name + "\"}", "DetailBody", "[]", "DetailDelBody", "[]", "CARRIERBody", "[]");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            const string linked = "SELECT q.GID FROM CRM_QUOTATION q JOIN CRM_QUOTATION_LINK l ON l.CARRIERCQGID=q.GID WHERE l.CUSTCQGID=@p0 AND q.SHORTNAME=@p1";
+            Assert.Contains(Ok, cust.Call("SaveChild", "opstatus", "add", "parentgid", gid, "data", "{\"GID\":\"\"," + head + name + "A\"}", "DetailBody", "[]", "DetailDelBody", "[]"));
+            string child = Convert.ToString(WebSession.Scalar(linked, gid, name + "A"));
+            Assert.Contains(Ok, cust.Call("SaveChild2", "ChildBody", "[{\"GID\":\"" + child + "\",\"ModelUIStatus\":\"E\",\"BLSTATUS\":\"1\",\"REMARK\":\"已确认\"," + head + name + "A\"}]"));
+            Assert.Equal("已确认管理员", Convert.ToString(WebSession.Scalar("SELECT REMARK + MODIFIEDUSER FROM CRM_QUOTATION WHERE GID=@p0", child)));
+
+            var carrier = new MvcJob("MvcShipping/CRM_QUOTATION_CARRIER");
+            Assert.Contains(Ok, carrier.Call("SaveChild", "opstatus", "add", "parentgid", gid, "data", "{\"GID\":\"\",\"BLTYPE\":\"整箱\",\"ETD\":\"\",\"ETA\":\"\",\"SHORTNAME\":\"" + name + "B\"}", "DetailBody", "[]", "DetailDelBody", "[]"));
+            string other = Convert.ToString(WebSession.Scalar(linked, gid, name + "B"));
+            Assert.Contains(name + "B", carrier.Call("GetData", "handle", "edit", "condition", "CQ.GID='" + other + "'", "BLTYPE", ""));
+        }
     }
 }

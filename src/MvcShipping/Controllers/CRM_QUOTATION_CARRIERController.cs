@@ -170,7 +170,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }    
             CRM_QUOTATIONDAL.CRM_QUOTATIONDAL.ExecSql(" delete from CRM_QUOTATION_LINK where CUSTCQGID='" + SqlEscape(parentgid) + "' and CARRIERCQGID='"+ SqlEscape(mb.GID)+"'");
             CRM_QUOTATIONDAL.CRM_QUOTATIONDAL.ExecSql(" insert into CRM_QUOTATION_LINK (GID,CUSTCQGID,CARRIERCQGID) values(newid(), '" + SqlEscape(parentgid) + "','" + SqlEscape(mb.GID) + "') ");
-            return Save(opstatus,data,DetailBody,DetailDelBody);
+            return Save(opstatus,JsonConvert.Serialize(mb),DetailBody,DetailDelBody);
         }
 
         /// <summary>

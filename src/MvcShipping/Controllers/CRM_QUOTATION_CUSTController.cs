@@ -138,7 +138,7 @@ namespace CalbeRo.MvcShipping.Controllers
             List<CRM_QUOTATION_DETAILmb> detailListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_DETAILmb>>(DetailBody);
             List<CRM_QUOTATION_DETAILmb> detailDelListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_DETAILmb>>(DetailDelBody);
             List<CRM_QUOTATION_CARRIERmb> CARRIERListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_CARRIERmb>>(CARRIERBody);
-            if(opstatus == "add")
+            if(opstatus == "add" && string.IsNullOrEmpty(model.GID))
             {
               model.GID = PubSysDAL.GetBillNo("0403");
             }
@@ -237,7 +237,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CRM_QUOTATIONDAL.ExecSql(" delete from CRM_QUOTATION_LINK where CUSTCQGID='" + SqlText(parentgid) + "' and CARRIERCQGID='" + SqlText(model.GID) + "'");
             CRM_QUOTATIONDAL.ExecSql(" insert into CRM_QUOTATION_LINK (GID,CUSTCQGID,CARRIERCQGID) values(newid(), '" + SqlText(parentgid) + "','" + SqlText(model.GID) + "') ");
 
-            return Save(opstatus,data,DetailBody,DetailDelBody,null);
+            return Save(opstatus,JsonConvert.Serialize(model),DetailBody,DetailDelBody,null);
         }
 
         
