@@ -864,5 +864,22 @@ namespace CalbeRo.Tests
             string other = Convert.ToString(WebSession.Scalar(linked, gid, name + "B"));
             Assert.Contains(name + "B", carrier.Call("GetData", "handle", "edit", "condition", "CQ.GID='" + other + "'", "BLTYPE", ""));
         }
+
+        [Fact]
+        public void OutstandingReportsShowABillsBalanceByFeeSalesmanAndVessel()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotal");
+            string vessel = WebSession.Unique("VSL"), bsno = BillWithFees(job, vessel), where = "B.BSNO='" + bsno + "'";
+            string[] page = { "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "" };
+            Assert.Contains("\"AMOUNT\": 100.0000,\n      \"CURRENCY\": \"USD\"", job.Call("FeeListData", page));
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", page));
+            Assert.Contains("\"VESSEL\": \"" + vessel + "\"", job.Call("VesselVoyListData", page));
+            Assert.Contains(where, job.Call("GetSqlStr", "condition", where));
+
+            var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
+            Assert.Contains("\"AMOUNT\": 100.0000,\n      \"CURRENCY\": \"USD\"", detail.Call("FeeListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("SumListData", page));
+            Assert.Contains(where, detail.Call("GetSqlStr", "condition", where));
+        }
     }
 }
