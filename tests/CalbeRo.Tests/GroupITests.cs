@@ -400,6 +400,8 @@ namespace CalbeRo.Tests
             string customers = Flat(job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", ""));
             Assert.Contains("\"CUSTNAME\": \"报表客户\", \"STLRMBDR\": 2000.0000", customers);
             Assert.Matches("\"CUSTNAME\": \"船公司\",[^}]*\"STLUSDCR\": 100.0000", customers);
+            Assert.Contains("\"STLUSDCR\": 100.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", ""));
+            Assert.Contains(where, job.Call("GetSqlStr", "condition", where));
 
             var diff = new MvcJob("MvcShipping/MsRptFeeSettleDiff");
             string fees = Flat(diff.Call("FeeListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
@@ -412,6 +414,7 @@ namespace CalbeRo.Tests
             string sum = diff.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "");
             Assert.Contains("\"BALRMBDR\": 0.0000", sum);
             Assert.Contains("\"STLUSDCR\": 100.0000", sum);
+            Assert.Contains(where, diff.Call("GetSqlStr", "condition", where));
         }
 
         [Fact]
@@ -523,6 +526,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"BALINVTTL\": 2000.", cust);
             Assert.Contains("\"FEETYPEREF\": \"付\"", job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", ""));
             Assert.Contains(bsno, job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains(bsno, job.Call("GetSqlStr", "condition", "B.BSNO='" + bsno + "'"));
 
             var template = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
             string group = Guid.NewGuid().ToString();
@@ -533,6 +538,7 @@ namespace CalbeRo.Tests
                 "rptfeegroup", group, "feetype", "1", "printstr", ""), "\\s+", " ");
             Assert.Contains("\"CUSTOMERNAME\": \"报表客户\", \"CHYF_RMB\": 2000.0000, \"TOTALRMB\": 2000.0000, \"TOTALINRMB\": 2000.", byCustomer);
             Assert.Contains("\"CUSTOMERNAME\": \"船公司\", \"CHYF_RMB\": 0.0000, \"TOTALRMB\": 0.0000, \"TOTALINRMB\": 700.", byCustomer);
+            Assert.Contains(bsno, report.Call("GetSqlStr", "condition", "B.BSNO='" + bsno + "'"));
         }
 
         [Fact]
@@ -610,6 +616,12 @@ namespace CalbeRo.Tests
             string month = owed.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
             Assert.Contains("\"ZL1RMB\": 1000.0000", month);
             Assert.Contains("\"ZLTTLTTL\": 1000.00", month);
+            foreach (string by in new[] { "SaleListData", "SaleCustListData", "SumListData" })
+                Assert.Contains("\"ZL1RMB\": 1000.0000", owed.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            Assert.Contains("2024/05", owed.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            Assert.Contains("2024", zou.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            foreach (string by in new[] { "SaleListData", "BsSourceListData", "BsSourceDetailListData", "SumListData" })
+                Assert.Contains("\"ZL1TTLPROFIT\": 1000.", job.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
         }
 
         [Fact]
@@ -631,6 +643,8 @@ namespace CalbeRo.Tests
             string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD");
             Assert.Matches("\"CUSTNAME\": \"报表客户\",[^}]*\"ZL1RMB\": 0.0,[^}]*\"ZL2RMB\": 2000.0000,[^}]*\"ZL3RMB\": 0.0,", cust);
             Assert.Contains("\"ZLTTLTTL\": 2700.00", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "strdate", "ETD"));
+            foreach (string by in new[] { "SaleListData", "SaleCustListData" })
+                Assert.Contains("\"ZL2RMB\": 2000.0000", job.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD"));
         }
 
         [Fact]
@@ -700,6 +714,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"INVRMB\": 1500.0000", rows);
             Assert.Contains("\"INVAMOUNT\": 1500.00", job.Call("InvListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", "", "printstr", ""));
             Assert.Contains("\"BALINVRMB\": 2000.0000", job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"INVRMB\": 1500.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", ""));
+            Assert.Contains(invno, job.Call("GetSqlStr", "condition", "i.INVOICENO='" + invno + "'"));
         }
 
         [Fact]
