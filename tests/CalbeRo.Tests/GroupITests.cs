@@ -191,6 +191,7 @@ namespace CalbeRo.Tests
                 "body", "[{\"SerialNo\":1,\"NAME\":\"审单\",\"WORKLOAD\":2}]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"录入\",\"WORKLOAD\":1,\"FEENAME\":\"报关费\"}]"));
             Assert.Contains("报关", svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
             Assert.Contains("审单", svc.Call("GetBodyList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains(field, svc.Call("GetData", "handle", "edit", "condition", "OS_ID='" + os + "'"));
             Assert.Contains("\"FEENAME\": \"报关费\"", svc.Call("GetWorkList", "condition", "OS_ID='" + os + "'"));
             Assert.Contains("\"OPField\": \"" + field + "\"", svc.Call("GetDataCtnList", "condition", "OPField='" + field + "'"));
 
@@ -236,6 +237,7 @@ namespace CalbeRo.Tests
                 "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3},{\"GID\":\"*\",\"MONTHNUM\":2,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
                 "bodywork", "[{\"GID\":\"*\",\"BDAY\":0,\"EDAY\":30,\"DEDUCTIN\":1}]"));
             Assert.Contains("\"POORDAY\": 30", job.Call("GetDataList", "condition", "PLANNAME='" + name + "'", "sort", ""));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + plan + "'"));
             Assert.Contains("\"PROFITUP\": 10000", job.Call("GetSaleProfitDetailDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
