@@ -9,7 +9,7 @@ namespace CalbeRo.Tests
     /// </summary>
     public class GroupITests
     {
-        const string Ok = "\"Success\": true";
+        const string Ok = "\"Success\": true", User = "U0000000-0000-0000-0000-000000000001";
 
         [Fact]
         public void AnnouncementIsIssuedListedWhileCurrentLoadedAndDeleted()
@@ -60,6 +60,7 @@ namespace CalbeRo.Tests
             string gid = Guid.NewGuid().ToString(), remark = WebSession.Unique("OD");
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSTYPE\":\"1\",\"FIELDNAME\":\"ISSUEPLACE\",\"FIELDTYPE\":\"STR\",\"DEFVALUESTR\":\"SHANGHAI\",\"REMARKS\":\"" + remark + "\"}"));
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'");
+            Assert.Contains(remark, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"DEFVALUE\": \"SHANGHAI\"", list);
             Assert.Contains(Ok, job.Call("Delete", "data", "[{\"GID\":\"" + gid + "\"}]"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "REMARKS='" + remark + "'"));
@@ -84,6 +85,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\",\"STTYPE\":\"2\",\"DESCRIPTION\":\"对账\"}",
                 "body", "[{\"SerialNo\":2,\"OPSTATUS\":\"已对账\"},{\"SerialNo\":1,\"OPSTATUS\":\"未对账\"}]"));
             Assert.Contains("费用状态", job.Call("GetDataList", "condition", "OPTYPE='" + optype + "'"));
+            Assert.Contains("对账", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             string body = job.Call("GetBodyList", "condition", "OPTYPE='" + optype + "'");
             Assert.True(body.IndexOf("未对账") < body.IndexOf("已对账"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"OPTYPE\":\"" + optype + "\"}"));
@@ -100,6 +102,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "body", "[{\"ID\":\"" + id + "\",\"KEYTYPE\":\"" + type + "\",\"KEYVALUE\":\"" + value + "X\"}]", "condition", type));
             Assert.Contains(value + "X", job.Call("GetDataList", "condition", type));
             Assert.Contains(type, job.Call("GetCrmKeyCodeSet", "condition", "KEYTYPE='" + type + "'"));
+            Assert.Contains(value + "X", job.Call("GetData", "condition", type));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"ID\":\"" + id + "\"}"));
             Assert.DoesNotContain(id, job.Call("GetDataList", "condition", type));
         }
@@ -112,6 +115,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"运费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_inv WHERE GOODCODE=@p0", code));
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"GOODCODE\":\"" + code + "\",\"GOODNAME\":\"代理费\",\"TAXRATE\":6,\"UNIT\":\"票\"}]"));
+            Assert.Contains("代理费", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("代理费", job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "GOODCODE='" + code + "'", "sort", ""));
@@ -144,6 +148,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CREATEUSERREF\": \"管理员\"", list);
             string body = job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "TEMPLATEID='" + gid + "'");
             Assert.Contains("\"UNIT\": \"20GP\"", body);
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"ISCTNREF\": \"是\"", body);
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
@@ -160,6 +165,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"INPUTBY\": \"管理员\"", dui.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "NAME='" + name + "'"));
             Assert.Contains("拖车费", dui.Call("GetBodyList", "condition", "DM_ID='" + id + "'"));
             Assert.Contains("\"SortTypeRef\": \"升序\"", dui.Call("GetSortList", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains(name, dui.Call("GetData", "handle", "edit", "condition", "DM_ID='" + id + "'"));
+            Assert.Contains("\"MBLNO\"", dui.Call("GetFieldList", "condition", "").ToUpperInvariant());
             Assert.Contains(Ok, dui.Call("Delete", "data", "{\"DM_ID\":\"" + id + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", id)));
 
@@ -170,6 +177,7 @@ namespace CalbeRo.Tests
             Assert.Contains(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
             Assert.Contains("\"CURRENCY\": \"USD\"", group.Call("GetTotalCurrList", "condition", "DM_ID='" + gid + "'"));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_dui_format_fee WHERE DM_ID=@p0", gid)));
+            Assert.Contains(rpt, group.Call("GetData", "handle", "edit", "condition", "DM_ID='" + gid + "'"));
             Assert.Contains(Ok, group.Call("Delete", "data", "{\"DM_ID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(rpt, group.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "RPTNAME='" + rpt + "'"));
         }
@@ -183,7 +191,9 @@ namespace CalbeRo.Tests
                 "body", "[{\"SerialNo\":1,\"NAME\":\"审单\",\"WORKLOAD\":2}]", "bodywork", "[{\"SerialNo\":1,\"NAME\":\"录入\",\"WORKLOAD\":1,\"FEENAME\":\"报关费\"}]"));
             Assert.Contains("报关", svc.Call("GetDataList", "condition", "OPField='" + field + "'"));
             Assert.Contains("审单", svc.Call("GetBodyList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains(field, svc.Call("GetData", "handle", "edit", "condition", "OS_ID='" + os + "'"));
             Assert.Contains("\"FEENAME\": \"报关费\"", svc.Call("GetWorkList", "condition", "OS_ID='" + os + "'"));
+            Assert.Contains("\"OPField\": \"" + field + "\"", svc.Call("GetDataCtnList", "condition", "OPField='" + field + "'"));
 
             var fee = new MvcJob("MvcShipping/MsCodeServiceFeeTemplate");
             string gid = Guid.NewGuid().ToString(), detail = Guid.NewGuid().ToString(), name = WebSession.Unique("SF");
@@ -193,6 +203,7 @@ namespace CalbeRo.Tests
             string body = fee.Call("GetBodyList", "condition", "TEMPLATEID='" + gid + "'");
             Assert.Contains("\"SERVICENAME\": \"报关\"", body);
             Assert.Contains("\"Unit\": \"票\"", body);
+            Assert.Contains(name, fee.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains(Ok, fee.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_service_fee_templatedetail WHERE TEMPLATEID=@p0", gid)));
             Assert.Contains(Ok, svc.Call("Delete", "data", "{\"OS_ID\":\"" + os + "\"}"));
@@ -223,13 +234,20 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsInfoSaleProfitShareSet");
             string plan = Guid.NewGuid().ToString(), name = WebSession.Unique("SP");
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + plan + "\",\"PLANNAME\":\"" + name + "\",\"ISSTOPMONTH\":0,\"POORDAY\":30}",
-                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
+                "body", "[{\"GID\":\"*\",\"MONTHNUM\":1,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3},{\"GID\":\"*\",\"MONTHNUM\":2,\"PROFITDOWN\":0,\"PROFITUP\":10000,\"SHAREPR\":5,\"BEFORESHAREPR\":3}]",
                 "bodywork", "[{\"GID\":\"*\",\"BDAY\":0,\"EDAY\":30,\"DEDUCTIN\":1}]"));
             Assert.Contains("\"POORDAY\": 30", job.Call("GetDataList", "condition", "PLANNAME='" + name + "'", "sort", ""));
+            Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + plan + "'"));
             Assert.Contains("\"PROFITUP\": 10000", job.Call("GetSaleProfitDetailDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains("\"EDAY\": 30", job.Call("GetSaleProfitLxDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("SaveSaleProfitSet", "body", "[{\"GID\":\"*\",\"PLANID\":\"" + plan + "\",\"SALE\":\"管理员\",\"SALEID\":\"U0000000-0000-0000-0000-000000000001\"}]"));
             Assert.Contains("\"PLANREF\": \"" + name + "\"", job.Call("GetSaleProfitSetDataList", "condition", "PLANID='" + plan + "'", "sort", ""));
+            foreach (var part in new[] { "Detail", "Lx", "Set" })
+            {
+                string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_sale_profitShare" + part + " WHERE PLANID=@p0", plan));
+                Assert.Contains(Ok, job.Call("DeleteSaleProfit" + part, "data", "{\"GID\":\"" + row + "\"}"));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShare" + part + " WHERE GID=@p0", row)));
+            }
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + plan + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_sale_profitShareDetail WHERE PLANID=@p0", plan)));
         }
@@ -244,6 +262,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\",\"SQLVER\":\"" + ver + "\",\"SORT\":2,\"SQLTEXT\":\"ALTER TABLE t ADD d int\",\"INPUTBY\":\"U0000000-0000-0000-0000-000000000001\",\"INPUTTIME\":\"2024-05-01\"}]"));
             string list = job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", "");
             Assert.Contains("ADD d int", list);
+            Assert.Contains("ADD d int", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains("\"INPUTBYREF\": \"管理员\"", list);
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.DoesNotContain(gid, job.Call("GetDataList", "condition", "SQLVER='" + ver + "'", "sort", ""));
@@ -287,6 +306,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, saved);
             string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(Com[0-9a-f]+)\"").Groups[1].Value;
             Assert.Contains("青岛分公司有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
+            Assert.Contains("FROM [company] where", job.Call("GetDataListStr", "sort", "", "condition", "CODENAME='" + code + "'"));
             Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"CODENAME\":\"" + code + "\",\"NAME\":\"青岛公司\",\"FULLNAME\":\"青岛分公司有限公司\",\"ENNAME\":\"QINGDAO\"}"));
             Assert.Contains("青岛公司", job.Call("GetNoPicDataList", "start", "0", "limit", "20", "sort", "", "condition", "CODENAME='" + code + "'"));
             Assert.Contains("\"MODIFIEDUSERNAME\": \"管理员\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
@@ -382,6 +402,8 @@ namespace CalbeRo.Tests
             string customers = Flat(job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", ""));
             Assert.Contains("\"CUSTNAME\": \"报表客户\", \"STLRMBDR\": 2000.0000", customers);
             Assert.Matches("\"CUSTNAME\": \"船公司\",[^}]*\"STLUSDCR\": 100.0000", customers);
+            Assert.Contains("\"STLUSDCR\": 100.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", ""));
+            Assert.Contains(where, job.Call("GetSqlStr", "condition", where));
 
             var diff = new MvcJob("MvcShipping/MsRptFeeSettleDiff");
             string fees = Flat(diff.Call("FeeListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
@@ -394,6 +416,7 @@ namespace CalbeRo.Tests
             string sum = diff.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "");
             Assert.Contains("\"BALRMBDR\": 0.0000", sum);
             Assert.Contains("\"STLUSDCR\": 100.0000", sum);
+            Assert.Contains(where, diff.Call("GetSqlStr", "condition", where));
         }
 
         [Fact]
@@ -505,6 +528,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"BALINVTTL\": 2000.", cust);
             Assert.Contains("\"FEETYPEREF\": \"付\"", job.Call("SumListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", ""));
             Assert.Contains(bsno, job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains(bsno, job.Call("GetSqlStr", "condition", "B.BSNO='" + bsno + "'"));
 
             var template = new MvcJob("MvcShipping/MsCodeFeeGroupTemplate");
             string group = Guid.NewGuid().ToString();
@@ -515,6 +540,7 @@ namespace CalbeRo.Tests
                 "rptfeegroup", group, "feetype", "1", "printstr", ""), "\\s+", " ");
             Assert.Contains("\"CUSTOMERNAME\": \"报表客户\", \"CHYF_RMB\": 2000.0000, \"TOTALRMB\": 2000.0000, \"TOTALINRMB\": 2000.", byCustomer);
             Assert.Contains("\"CUSTOMERNAME\": \"船公司\", \"CHYF_RMB\": 0.0000, \"TOTALRMB\": 0.0000, \"TOTALINRMB\": 700.", byCustomer);
+            Assert.Contains(bsno, report.Call("GetSqlStr", "condition", "B.BSNO='" + bsno + "'"));
         }
 
         [Fact]
@@ -592,6 +618,12 @@ namespace CalbeRo.Tests
             string month = owed.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01");
             Assert.Contains("\"ZL1RMB\": 1000.0000", month);
             Assert.Contains("\"ZLTTLTTL\": 1000.00", month);
+            foreach (string by in new[] { "SaleListData", "SaleCustListData", "SumListData" })
+                Assert.Contains("\"ZL1RMB\": 1000.0000", owed.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            Assert.Contains("2024/05", owed.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            Assert.Contains("2024", zou.Call("GetMonthsData", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
+            foreach (string by in new[] { "SaleListData", "BsSourceListData", "BsSourceDetailListData", "SumListData" })
+                Assert.Contains("\"ZL1TTLPROFIT\": 1000.", job.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "startmonth", "2024-04-01", "endmonth", "2024-06-01"));
         }
 
         [Fact]
@@ -613,6 +645,8 @@ namespace CalbeRo.Tests
             string cust = job.Call("CustListData", "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD");
             Assert.Matches("\"CUSTNAME\": \"报表客户\",[^}]*\"ZL1RMB\": 0.0,[^}]*\"ZL2RMB\": 2000.0000,[^}]*\"ZL3RMB\": 0.0,", cust);
             Assert.Contains("\"ZLTTLTTL\": 2700.00", job.Call("SumListData", "start", "0", "limit", "20", "condition", where, "sort", "", "strdate", "ETD"));
+            foreach (string by in new[] { "SaleListData", "SaleCustListData" })
+                Assert.Contains("\"ZL2RMB\": 2000.0000", job.Call(by, "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "", "strdate", "ETD"));
         }
 
         [Fact]
@@ -682,6 +716,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"INVRMB\": 1500.0000", rows);
             Assert.Contains("\"INVAMOUNT\": 1500.00", job.Call("InvListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", "", "printstr", ""));
             Assert.Contains("\"BALINVRMB\": 2000.0000", job.Call("CustListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", ""));
+            Assert.Contains("\"INVRMB\": 1500.0000", job.Call("SumListData", "start", "0", "limit", "20", "condition", "i.INVOICENO='" + invno + "'", "sort", ""));
+            Assert.Contains(invno, job.Call("GetSqlStr", "condition", "i.INVOICENO='" + invno + "'"));
         }
 
         [Fact]
@@ -705,6 +741,163 @@ namespace CalbeRo.Tests
             var gone = new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "data", "{}" }, { "body", "[]" } };
             foreach (string action in new[] { "MsCompanys/Save", "MsCodeYardDataSet/Save", "MsCodeOpStatus/Save", "MsCrmKeyCodeSet/Save", "MsCodeGoodInv/Delete" })
                 Assert.Contains("登录超时", web.Post("MvcShipping/" + action, gone));
+        }
+
+        [Fact]
+        public void EdiCodesOfCustomersVesselsServicesAndPortsAreSavedChangedAndDeletedAndAContainerCodeByItsForm()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeCtnEdi");
+            foreach (string grid in new[] { "Cust|code_cust_edi|CUST", "Vessel|code_vessel_edi|VESSEL", "SERVICE|code_service_edi|SERVICE", "PORTDISCHARGE|code_disport_edi|PORTDISCHARGE" })
+            {
+                string[] g = grid.Split('|');
+                string value = WebSession.Unique("E", 8), row = "\"CTN\":\"" + value + "\",\"EDINAME\":\"1\",\"PORTID\":\"CNSHA\",\"EDICODE\":";
+                Assert.Contains(Ok, job.Call("Save" + g[0] + "Detail", "body", "[{\"GID\":\"*\"," + row + "\"A1\"}]"));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + g[1] + " WHERE " + g[2] + "=@p0", value));
+                Assert.Contains(Ok, job.Call("Save" + g[0] + "Detail", "body", "[{\"GID\":\"" + gid + "\"," + row + "\"B2\"}]"));
+                Assert.Contains("\"EDICODE\": \"B2\"", job.Call("Get" + g[0] + "List", "condition", g[2] + "='" + value + "'", "sort", ""));
+                Assert.Contains(Ok, job.Call("Delete" + g[0], "data", "{\"GID\":\"" + gid + "\"}"));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM " + g[1] + " WHERE GID=@p0", gid)));
+            }
+            Assert.Contains("<form", job.Web.Get("MvcShipping/MsCodeCtnEdi/Edit"));
+            string ctn = Guid.NewGuid().ToString(), name = WebSession.Unique("C", 8);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ctn + "\",\"CTN\":\"" + name + "\",\"EDICODE\":\"22G1\",\"EDINAME\":\"1\"}"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + ctn + "\",\"CTN\":\"" + name + "\",\"EDICODE\":\"42G1\",\"EDINAME\":\"1\"}"));
+            Assert.Contains("\"EDICODE\": \"42G1\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + ctn + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + ctn + "\"}"));
+            Assert.DoesNotContain(ctn, job.Call("GetDataList", "condition", "CTN='" + name + "'", "sort", ""));
+        }
+
+        [Fact]
+        public void BillTypesAndNumberRulesAreEnteredInTheirGridsAndAUsedNumberIsFreed()
+        {
+            var job = new MvcJob("MvcShipping/MsSysBillNoSet");
+            string code = WebSession.Unique("B"), name = WebSession.Unique("BN"), type = "\"BillCode\":\"" + code + "\",\"BillName\":\"" + name + "\",\"IsRule\":\"1\",\"SerialLen\":4,\"IsPrefix\":\"1\",\"IsDate\":\"0\",\"MaxSerial\":0,\"PrefixNo\":";
+            Assert.Contains(Ok, job.Call("SaveBillTypeDetail", "body", "[{\"GID\":\"*\"," + type + "\"BX\"}]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM tSysBillType WHERE BillCode=@p0", code));
+            Assert.Contains(Ok, job.Call("SaveBillTypeDetail", "body", "[{\"GID\":\"" + gid + "\"," + type + "\"BY\"}]"));
+            Assert.Contains("\"PrefixNo\": \"BY\"", job.Call("GetBillTypeDataList", "condition", "BillCode='" + code + "'", "sort", ""));
+            Assert.Contains(name, job.Call("GetBillTypeData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\",\"OPLBNAME\":\"" + name + "\",\"RULEDATETYPE\":\"业务日期\",\"BILLTYPE\":\"" + code + "\",\"ISEDIT\":\"0\"}]"));
+            string rule = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_billno_set WHERE OPLBNAME=@p0", name));
+            Assert.Contains("\"BILLTYPEREF\": \"" + name + "\"", job.Call("GetData", "handle", "edit", "condition", "GID='" + rule + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", "{\"GID\":\"" + rule + "\"}"));
+            Assert.Contains(Ok, job.Call("DeleteBillType", "data", "{\"GID\":\"" + gid + "\"}"));
+            WebSession.Execute("INSERT INTO sys_no (BSNO, ISUSE) VALUES (@p0, 1)", code);
+            Assert.Contains(Ok, job.Call("DeleteBsNo", "custno", code));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISUSE FROM sys_no WHERE BSNO=@p0", code)));
+        }
+
+        [Fact]
+        public void CustomerQuotationIsAuditedThroughItsFlowSharesItsCarriersAndBecomesASeaExportBill()
+        {
+            string typeNo = Convert.ToString(WebSession.Scalar("SELECT ISNULL(MAX(TYPENO), 900) + 1 FROM workflow_type")), flow = Guid.NewGuid().ToString();
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = 'CRMInfoFaqInfo'");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, 'CRMInfoFaqInfo', N'询价报价', @p1)", Guid.NewGuid().ToString(), typeNo);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, 'CRMInfoFaqInfo', N'询价报价', @p1, 1)", flow, typeNo);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION) VALUES (@p0, 's1', 1, 1, @p1, '0', 1, @p2, N'经理')", Guid.NewGuid().ToString(), User, flow);
+            string lp = WebSession.Unique("L", 6), dp = WebSession.Unique("D", 6), name = WebSession.Unique("CQ");
+            WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, CNAME, EDICODE) VALUES (@p0, 'QINGDAO', N'青岛', @p0)", lp);
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME, EDICODE) VALUES (@p0, 'LOS ANGELES', N'洛杉矶', @p0)", dp);
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string head = "\"BLTYPE\":\"整箱\",\"SHORTNAME\":\"" + name + "\",\"PORTLOAD\":\"" + lp + "\",\"PORTDISCHARGE\":\"" + dp + "\",\"CARRIER\":\"COSCO\",\"ETD\":\"2024-06-01\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"";
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"BLSTATUS\":\"0\"," + head + "}", "DetailDelBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"FEENAME\":\"海运费\",\"CURRENCY\":\"USD\",\"UNIT\":\"20GP\",\"UNITPRICE\":300}]",
+                "CARRIERBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\",\"FREEDAYS\":7}]");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            Func<string> status = () => Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM CRM_QUOTATION WHERE GID=@p0", gid));
+            Assert.Contains("审核成功", job.Call("StartAudit", "USERID", User, "bill", gid));
+            Assert.Equal("2", status());
+            Assert.Contains("\"BLSTATUS_REF\": \"审核中\"", job.Call("GetData", "handle", "edit", "condition", "CQ.GID='" + gid + "'", "BLTYPE", ""));
+            Assert.Contains("审核成功", job.Call("Audit", "USERID", User, "bill", gid));
+            Assert.Equal("3", status());
+            Assert.Contains("审核成功", job.Call("AuditBack", "USERID", User, "bill", gid));
+            Assert.Equal("1", status());
+            Assert.Contains("审核成功", job.Call("StartAudit", "USERID", User, "bill", gid));
+            Assert.Contains("审核成功", job.Call("ResetAudit", "USERID", User, "bill", gid));
+            Assert.Equal("1", status());
+
+            string bj = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            Assert.Contains("添加成功", job.Call("AddDetail", "BJ_GID", bj, "XJ_GID", gid, "CARRIER", "COSCO"));
+            Assert.Contains("已有船公司信息", job.Call("AddDetail", "BJ_GID", bj, "XJ_GID", gid, "CARRIER", "COSCO"));
+            Assert.Contains(Ok, job.Call("AddDetailCarrier", "DetailGID", "", "LINKGID", gid, "NEWLINKGID", other, "CARRIER", "COSCO"));
+            Assert.Equal(7, Convert.ToInt32(WebSession.Scalar("SELECT FREEDAYS FROM CRM_QUOTATION_CARRIER WHERE LINKGID=@p0", other)));
+            string carrier = Convert.ToString(WebSession.Scalar("SELECT GID FROM CRM_QUOTATION_CARRIER WHERE LINKGID=@p0 AND LINKGID2=@p1", bj, gid));
+            Assert.Contains(Ok, job.Call("DelCARRIER", "bill", carrier));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM CRM_QUOTATION_CARRIER WHERE GID=@p0", carrier)));
+
+            Assert.Contains(Ok, job.Call("MakeOpseae", "data", "{\"GID\":\"" + gid + "\",\"BLSTATUS\":\"1\"," + head + "}"));
+            string bsno = Convert.ToString(WebSession.Scalar("SELECT BSNO FROM op_seae WHERE REMARK=@p0", "通过报价单自动生成(" + gid + ")"));
+            Assert.Equal(name + lp + dp, Convert.ToString(WebSession.Scalar("SELECT CUSTOMERNAME + PORTLOADID + PORTDISCHARGEID FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BsNo=@p0 AND FeeName=N'海运费'", bsno)));
+        }
+
+        [Fact]
+        public void AirportCountryMustFieldAndYardGridsAddAndChangeTheirRows()
+        {
+            foreach (string grid in new[] { "MsCodeAirPort|code_air_port|PORTID|PORTENAME", "MsCodeCountry|code_country|COUNTRYID|COUNTRYENAME", "MsCodeOpMustField|code_opmustfield|FIELDNAME|BSTYPE", "MsCodeYardDataSet|code_yarddata_set|LOGINNAME|YARD" })
+            {
+                string[] g = grid.Split('|');
+                var job = new MvcJob("MvcShipping/" + g[0]);
+                string key = WebSession.Unique("K", 8).ToUpperInvariant(), row = "\"YARDCODE\":\"1\",\"PASSWORD\":\"p\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\",\"ISMUST\":true,\"" + g[2] + "\":\"" + key + "\",\"" + g[3] + "\":";
+                Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"*\"," + row + "\"1\"}]"));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + g[1] + " WHERE " + g[2] + "=@p0", key));
+                Assert.Contains(Ok, job.Call("SaveDetail", "body", "[{\"GID\":\"" + gid + "\"," + row + "\"2\"}]"));
+                Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT " + g[3] + " FROM " + g[1] + " WHERE GID=@p0", gid)));
+                Assert.Contains(key, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
+                Assert.Contains(Ok, job.Call("Delete", "data", g[0] == "MsCodeOpMustField" ? "[{\"GID\":\"" + gid + "\"}]" : "{\"GID\":\"" + gid + "\"}"));
+            }
+        }
+
+        [Fact]
+        public void FormsAndSecondScreensOpenOnTheirControllersActions()
+        {
+            var job = new MvcJob("MvcShipping/MsCodeBltype");
+            foreach (string view in ("CRM_QUOTATION_CARRIER/Edit CRM_QUOTATION_CUST/Edit MsAnnounce/Edit MsCodeAirPort/Edit MsCodeBltype/Edit MsCodeCountry/Edit MsCodeDuiTemplate/Edit "
+                + "MsCodeFeeGroupTemplate/Edit MsCodeFeeTemplate/Edit MsCodeFtpSet/Edit MsCodeGoodInv/InvIndex MsCodeOpDef/Edit MsCodeOpMustField/Edit MsCodeOpService/Edit MsCodeOpStatus/Edit "
+                + "MsCodeServiceFeeTemplate/Edit MsCodeYardDataSet/Edit MsCompanys/Edit MsCompanys/MsCompanysAccountIndex MsCompanys/MsCompanysDeptIndex MsCrmKeyCodeSet/Edit MsFeeTemplate/Edit "
+                + "MsFeeTemplate/AddFeeIndex MsInfoSaleProfitShareSet/Edit MsMainForm/Edit MsRptNoFeeDetail/CrIndex MsRptNoTotal/CrIndex MsRptNoTotal/DrIndex MsRptNoTotalMonth/ZlSet "
+                + "MsRptNoTotalZl/ZlSet MsRptOpProfitMonth/ProfitFieldSet MsSysBillNoSet/Edit MsSysParamSet/Edit MsSysReportRangeSet/Edit MsSysUpdateSql/InvIndex").Split(' '))
+            {
+                string page = job.Web.Get("MvcShipping/" + view);
+                Assert.Contains("<form", page);
+                Assert.Contains("/MvcShipping/" + view.Split('/')[0] + "/", page);
+            }
+        }
+
+        [Fact]
+        public void CarrierQuotationsAreSavedUnderACustomersQuotationAndChangedInItsGrid()
+        {
+            var cust = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("CQ"), head = "\"BLTYPE\":\"整箱\",\"ETD\":\"\",\"ETA\":\"\",\"_20GP\":\"1\",\"_40GP\":\"0\",\"_40HC\":\"0\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\",\"SHORTNAME\":\"";
+            string saved = cust.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\"," + head + name + "\"}", "DetailBody", "[]", "DetailDelBody", "[]", "CARRIERBody", "[]");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+            const string linked = "SELECT q.GID FROM CRM_QUOTATION q JOIN CRM_QUOTATION_LINK l ON l.CARRIERCQGID=q.GID WHERE l.CUSTCQGID=@p0 AND q.SHORTNAME=@p1";
+            Assert.Contains(Ok, cust.Call("SaveChild", "opstatus", "add", "parentgid", gid, "data", "{\"GID\":\"\"," + head + name + "A\"}", "DetailBody", "[]", "DetailDelBody", "[]"));
+            string child = Convert.ToString(WebSession.Scalar(linked, gid, name + "A"));
+            Assert.Contains(Ok, cust.Call("SaveChild2", "ChildBody", "[{\"GID\":\"" + child + "\",\"ModelUIStatus\":\"E\",\"BLSTATUS\":\"1\",\"REMARK\":\"已确认\"," + head + name + "A\"}]"));
+            Assert.Equal("已确认管理员", Convert.ToString(WebSession.Scalar("SELECT REMARK + MODIFIEDUSER FROM CRM_QUOTATION WHERE GID=@p0", child)));
+
+            var carrier = new MvcJob("MvcShipping/CRM_QUOTATION_CARRIER");
+            Assert.Contains(Ok, carrier.Call("SaveChild", "opstatus", "add", "parentgid", gid, "data", "{\"GID\":\"\",\"BLTYPE\":\"整箱\",\"ETD\":\"\",\"ETA\":\"\",\"SHORTNAME\":\"" + name + "B\"}", "DetailBody", "[]", "DetailDelBody", "[]"));
+            string other = Convert.ToString(WebSession.Scalar(linked, gid, name + "B"));
+            Assert.Contains(name + "B", carrier.Call("GetData", "handle", "edit", "condition", "CQ.GID='" + other + "'", "BLTYPE", ""));
+        }
+
+        [Fact]
+        public void OutstandingReportsShowABillsBalanceByFeeSalesmanAndVessel()
+        {
+            var job = new MvcJob("MvcShipping/MsRptNoTotal");
+            string vessel = WebSession.Unique("VSL"), bsno = BillWithFees(job, vessel), where = "B.BSNO='" + bsno + "'";
+            string[] page = { "start", "0", "limit", "20", "condition", where, "sort", "", "printstr", "", "sortstr", "" };
+            Assert.Contains("\"AMOUNT\": 100.0000,\n      \"CURRENCY\": \"USD\"", job.Call("FeeListData", page));
+            Assert.Contains("\"SALE\": \"管理员\"", job.Call("SaleListData", page));
+            Assert.Contains("\"VESSEL\": \"" + vessel + "\"", job.Call("VesselVoyListData", page));
+            Assert.Contains(where, job.Call("GetSqlStr", "condition", where));
+
+            var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
+            Assert.Contains("\"AMOUNT\": 100.0000,\n      \"CURRENCY\": \"USD\"", detail.Call("FeeListData", "start", "0", "limit", "20", "condition", "F.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", ""));
+            Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("SumListData", page));
+            Assert.Contains(where, detail.Call("GetSqlStr", "condition", where));
         }
     }
 }

@@ -138,7 +138,7 @@ namespace CalbeRo.MvcShipping.Controllers
             List<CRM_QUOTATION_DETAILmb> detailListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_DETAILmb>>(DetailBody);
             List<CRM_QUOTATION_DETAILmb> detailDelListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_DETAILmb>>(DetailDelBody);
             List<CRM_QUOTATION_CARRIERmb> CARRIERListModel = JsonConvert.Deserialize<List<CRM_QUOTATION_CARRIERmb>>(CARRIERBody);
-            if(opstatus == "add")
+            if(opstatus == "add" && string.IsNullOrEmpty(model.GID))
             {
               model.GID = PubSysDAL.GetBillNo("0403");
             }
@@ -237,7 +237,7 @@ namespace CalbeRo.MvcShipping.Controllers
             CRM_QUOTATIONDAL.ExecSql(" delete from CRM_QUOTATION_LINK where CUSTCQGID='" + SqlText(parentgid) + "' and CARRIERCQGID='" + SqlText(model.GID) + "'");
             CRM_QUOTATIONDAL.ExecSql(" insert into CRM_QUOTATION_LINK (GID,CUSTCQGID,CARRIERCQGID) values(newid(), '" + SqlText(parentgid) + "','" + SqlText(model.GID) + "') ");
 
-            return Save(opstatus,data,DetailBody,DetailDelBody,null);
+            return Save(opstatus,JsonConvert.Serialize(model),DetailBody,DetailDelBody,null);
         }
 
         
@@ -652,7 +652,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             
                                  MsCompanysEntity models = MsCompanysDAL.GetNoPicData("GID='" + Convert.ToString(Session["COMPANYID"]) + "'");
                                  SysBillNoSet billNoSysData2 = MsSysBillNoSetDAL.GetData("OPLBNAME='海运出口'", Convert.ToString(Session["COMPANYID"]), models.DBNAME);
-                                 string billno = MsSysBillNoSetDAL.GetBillNo(billNoSysData2, model.ETD.ToString().Trim(), DateTime.Now.ToString(), models.DBNAME, "");
+                                 string billno = MsSysBillNoSetDAL.GetBillNo(billNoSysData2, model.ETD.ToString().Trim(), DateTime.Now.ToString("yyyy-MM"), models.DBNAME, "");
                                  opsea.CUSTNO = billno;
                                  if (opsea.CUSTNO == ""){
                                      opsea.CUSTNO = model.GID;
