@@ -417,7 +417,7 @@ CREATE TABLE [dbo].[Import_Finance_do] (
 GO
 
 CREATE TABLE [dbo].[Import_KC] (
-    [id] nvarchar(200) NOT NULL PRIMARY KEY,
+    [id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
     [cargo_id] varchar(36) NULL,
     [czstate] int NULL,
@@ -553,20 +553,14 @@ CREATE TABLE [dbo].[Import_main] (
     [MBLNOREPEAT] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HaveCargoMark] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
-    [feename] nvarchar(200) NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
     [Inspection_DeliveryAddress] nvarchar(max) NULL,
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [sf] decimal(18,4) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
-    [yf] decimal(18,4) NULL,
-    [ys] decimal(18,4) NULL,
     [TimeMark] timestamp NOT NULL
 )
 GO
