@@ -1,0 +1,289 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group K, part 2: the import contract ledger, delivery notices, warehouse and reports.</summary>
+    public class GroupK2Tests
+    {
+        const string Admin = "U0000000-0000-0000-0000-000000000001";
+
+        static string Field(string json, string name)
+        {
+            return Regex.Match(json, "\"" + name + "\": \"?([^\",}]*)").Groups[1].Value;
+        }
+
+        static string Fee(string gid, int type, string name, string currency, decimal rate, decimal amount, int status = 0)
+        {
+            return "{\"GId\":\"" + gid + "\",\"FeeStatus\":" + status + ",\"FeeType\":" + type + ",\"FeeName\":\"" + name + "\",\"CustomerName\":\"KCUST\",\"Currency\":\"" + currency
+                + "\",\"ExChangerate\":" + rate + ",\"Amount\":" + amount + ",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"EnteroPerator\":\"" + Admin + "\"}";
+        }
+
+        static string Stock(string cargo, int state, int boxes, decimal weight, string date)
+        {
+            return "{\"id\":0,\"cargo_id\":\"" + cargo + "\",\"czstate\":\"" + state + "\",\"innum\":\"" + (state == 1 ? boxes : 0) + "\",\"outnum\":\"" + (state == 3 ? boxes : 0)
+                + "\",\"kfstate\":\"K2WH\",\"czdate\":\"" + date + "\",\"Quantity\":\"" + weight + "\"}";
+        }
+
+        /// <summary>A contract entered on the ledger (Import/GARTADOR) with one cargo of 2000 kg in 4 boxes; its contract number.</summary>
+        static string Contract(MvcJob ledger, string hth, string cargo, string stock = "[]", string fees = "[]", string more = "")
+        {
+            string saved = ledger.Call("Save", "opstatus", "add", "data", "{\"seller\":\"K2SELLER\",\"buyer\":\"K2BUYER\",\"HTH\":\"" + hth + "\"" + more + "}",
+                "Receiptbody", "[]", "Receiptdelbody", "[]",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"冻牛肉\",\"weight\":\"2000\",\"boxcount\":\"4\",\"price\":\"3.5\",\"FactoryNo\":\"F-" + hth + "\"}]",
+                "CargoDelBody", "[]", "KCBody", stock, "KCDelBody", "[]", "chfeebody", fees, "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            return Field(saved, "ContractNo");
+        }
+
+        [Fact]
+        public void AContractOnTheLedgerKeepsItsCargoStockAndFeesAndShowsItsGrossProfit()
+        {
+            var job = new MvcJob("Import/GARTADOR");
+            string hth = WebSession.Unique("K2L"), cargo = Guid.NewGuid().ToString(), agency = Guid.NewGuid().ToString(), freight = Guid.NewGuid().ToString();
+            string no = Contract(job, hth, cargo, "[" + Stock(cargo, 1, 4, 2000, "2026-03-01") + "]",
+                "[" + Fee(agency, 1, "代理费", "RMB", 1, 500) + "," + Fee(freight, 2, "海运费", "USD", 7, 100) + "]");
+
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
+            Assert.Contains("\"total\": 1", list);
+            Assert.Contains("\"HTH\": \"" + hth + "\"", list);
+            Assert.Contains("冻牛肉", list);
+            Assert.Contains("\"kfstate\": \"K2WH\"", job.Call("GetKC", "condition", "k.ContractNo='" + no + "'"));
+            string receivable = job.Call("GetFeeList", "billno", no, "Feetype", "1", "sort", "");
+            Assert.Contains(agency, receivable);
+            Assert.DoesNotContain(freight, receivable);
+
+            string profit = job.Call("GetML", "contractno", no);
+            Assert.Equal(500m, decimal.Parse(Field(profit, "RMBYS")));
+            Assert.Equal(100m, decimal.Parse(Field(profit, "USDYF")));
+            Assert.Equal(-100m, decimal.Parse(Field(profit, "USDML")));
+            Assert.Equal(-200m, decimal.Parse(Field(profit, "ML")));
+
+            string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no));
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"id\":" + id + ",\"ContractNo\":\"" + no + "\"}", "USERID", Admin));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_main WHERE ContractNo = @p0", no)));
+        }
+
+        [Fact]
+        public void AContractGoesToFinanceOnlyFromTheFifthState()
+        {
+            var job = new MvcJob("Import/GARTADOR");
+            string no = Contract(job, WebSession.Unique("K2F"), Guid.NewGuid().ToString());
+            job.Call("CWStart", "ContractNo", no);
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(Mainstate, 0) FROM Import_main WHERE ContractNo = @p0", no)));
+
+            job.Call("SetStatus", "ContractNo", no, "NewMainstate", "5");
+            job.Call("CWStart", "ContractNo", no);
+            Assert.Equal(6, Convert.ToInt32(WebSession.Scalar("SELECT Mainstate FROM Import_main WHERE ContractNo = @p0", no)));
+        }
+
+        [Fact]
+        public void TheOneLineLedgerSumsAContractsCargoAndKeepsItsReceipts()
+        {
+            var ledger = new MvcJob("Import/GARTADOR");
+            string hth = WebSession.Unique("K2S"), no = Contract(ledger, hth, Guid.NewGuid().ToString());
+
+            var job = new MvcJob("Import/GARTADOR_single");
+            string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
+            Assert.Contains("\"TotalCount\": 1", list);
+            Assert.Equal("F-" + hth, Field(list, "FactoryNo"));
+            Assert.Equal(4m, decimal.Parse(Field(list, "boxcount")));
+            Assert.Equal(2000m, decimal.Parse(Field(list, "weight")));
+            Assert.Equal("3.50", Field(list, "price"));
+
+            string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no));
+            string receiptNo = WebSession.Unique("TAX");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"id\":" + id + ",\"ContractNo\":\"" + no + "\",\"HTH\":\"" + hth + "\",\"seller\":\"K2SELLER\",\"buyer\":\"K2BUYER\"}",
+                "Receiptbody", "[{\"id\":0,\"Receiptid\":\"1\",\"ReceiptNo\":\"" + receiptNo + "\",\"state\":\"1\"}]", "Receiptdelbody", "[]",
+                "KCBody", "[]", "KCDelBody", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            Assert.Equal(no, Convert.ToString(WebSession.Scalar("SELECT ContractNo FROM Import_Receipt WHERE ReceiptNo = @p0", receiptNo)));
+            Assert.Contains(receiptNo, ledger.Call("GetReceiptList", "condition", no));
+
+            Assert.Contains("请选择上传的文件", job.Call("File"));
+        }
+
+        /// <summary>A sale (Import/ImportSales) of 10 of the cargo's kilograms in 2 boxes; the sale line's GID.</summary>
+        static string SaleLine(string contract, string cargo, string customer)
+        {
+            var sales = new MvcJob("Import/ImportSales");
+            Assert.Contains("\"Success\": true", sales.Call("Save", "opstatus", "add",
+                "data", "{\"SALESNO\":\"" + contract + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "SaleDetailList", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"SALESNO\":\"\",\"CARGO_GID\":\"" + cargo + "\",\"WEIGHT\":\"10\",\"BOXCOUNT\":\"2\",\"PRICE\":\"5\",\"AMOUNT\":\"50\"}]",
+                "chfeebody", "[]", "chfeedelbody", "[]"));
+            return Convert.ToString(WebSession.Scalar("SELECT GID FROM Import_Saledetail WHERE CARGO_GID = @p0", cargo));
+        }
+
+        [Fact]
+        public void ADeliveryNoticeTakesTheSoldGoodsLocksTheSaleAndIsDeleted()
+        {
+            string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2C");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2D"), cargo);
+            string line = SaleLine(no, cargo, customer);
+
+            var job = new MvcJob("Import/ImportDelivery");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + customer + "\",\"TRUCKNO\":\"鲁B12345\"}", "DeliveryDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string delivery = Field(saved, "DELIVERYNO"), gid = Field(saved, "GID");
+            Assert.StartsWith("CY", delivery);
+
+            Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
+            Assert.Contains("\"Success\": false", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
+            string details = job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "D.DELIVERYNO='" + delivery + "'");
+            Assert.Contains("\"Total\": 1", details);
+            Assert.Equal(10m, decimal.Parse(Field(details, "WEIGHT")));
+            Assert.Equal("冻牛肉", Field(details, "CARGONAME"));
+            Assert.Contains("\"Total\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "DELIVERYNO='" + delivery + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("LockDelivery", "DELIVERYNO", delivery));
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT SALESTATUS FROM Import_Sales WHERE SALESNO = @p0", no + "-01")));
+            Assert.Contains("\"Success\": true", job.Call("UnLockDelivery", "DELIVERYNO", delivery));
+            Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
+
+            Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"DELIVERYNO\":\"" + delivery + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery)));
+        }
+
+        [Fact]
+        public void ADeliveryIsRefusedItsSettlementWithoutPrepaymentAndItsIssueWithoutStock()
+        {
+            string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2E");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2G"), cargo);
+            string line = SaleLine(no, cargo, customer);
+            var job = new MvcJob("Import/ImportDelivery");
+            string delivery = Field(job.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + customer + "\"}", "DeliveryDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"), "DELIVERYNO");
+            job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line);
+
+            Assert.Equal("还未锁定货物生成库存", job.Call("SetWMSOUT", "DELIVERYNO", delivery, "DODATE", "2026-03-10"));
+
+            string fee = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", job.Call("SaveFee", "SALESNO", delivery, "chfeebody",
+                "[{\"GId\":\"" + fee + "\",\"FeeStatus\":0,\"FeeType\":1,\"FeeName\":\"货款\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":50}]",
+                "chfeedelbody", "[]"));
+            // the fee's delivery: its model carries DELIVERYNO without saving it, and nothing else in the code writes it
+            WebSession.Execute("UPDATE ch_fee SET DELIVERYNO = @p0 WHERE GId = @p1", delivery, fee);
+            Assert.Contains("核销的费用金额和预收取用的金额不一致", job.Call("SetSettlement", "DELIVERYNO", delivery));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE FEEID = @p0", fee)));
+        }
+
+        [Fact]
+        public void TheWarehouseReportShowsTheLockedCargosStockByLotAndByCustomer()
+        {
+            string cargo = Guid.NewGuid().ToString(), hth = WebSession.Unique("K2W"), bill = WebSession.Unique("MBL");
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, cargo, more: ",\"BillNo\":\"" + bill + "\"");
+            var trade = new MvcJob("Import/ImportTrade");
+            trade.Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + cargo + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]");
+
+            var job = new MvcJob("Import/ImportWMSRpt");
+            string lots = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "vws.ASSOCIATEDNO='" + no + "'");
+            Assert.Contains("\"totalCount\": 1", lots);
+            Assert.Equal("K2冷库", Field(lots, "STORAGENAME"));
+            Assert.Equal(hth, Field(lots, "CUSTNO"));
+            Assert.Equal(2m, decimal.Parse(Field(lots, "hj_GOODSSTOCK")));
+            Assert.Equal(4m, decimal.Parse(Field(lots, "hj_GOODSPACKSTOCK")));
+
+            string byCustomer = job.Call("GetGroupList", "start", "0", "limit", "20", "sort", "", "condition", "vws.ASSOCIATEDNO='" + no + "'", "GROUPBY", "Customer");
+            Assert.Contains("\"totalCount\": 1", byCustomer);
+            Assert.Equal("冻牛肉", Field(byCustomer, "GOODSNAME"));
+            Assert.Equal(2m, decimal.Parse(Field(byCustomer, "hj_GOODSRKSL")));
+        }
+
+        [Fact]
+        public void TheStockReportListsEachMovementAndWhatRemainsByWarehouse()
+        {
+            string cargo = Guid.NewGuid().ToString(), hth = WebSession.Unique("K2K");
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, cargo,
+                "[" + Stock(cargo, 1, 4, 2000, "2026-03-01") + "," + Stock(cargo, 3, 1, 500, "2026-03-06") + "]");
+
+            var job = new MvcJob("Import/RptImportKc");
+            string moves = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "k.ContractNo='" + no + "'");
+            Assert.Contains("\"totalCount\": 2", moves);
+            Assert.Contains("\"Weight\": \"2000.0000\"", moves);
+            Assert.Contains("\"Weight_Out\": \"500.0000\"", moves);
+
+            string stock = job.Call("GetWMSList", "start", "0", "limit", "20", "sort", "", "condition", "k.ContractNo='" + no + "'");
+            Assert.Contains("\"totalCount\": 1", stock);
+            Assert.Equal("2026-03-01", Field(stock, "InDate"));
+            Assert.Equal("2026-03-06", Field(stock, "OutDate"));
+            Assert.Equal(3m, decimal.Parse(Field(stock, "RemainNum")));
+            Assert.Equal(1500m, decimal.Parse(Field(stock, "RemainWeight")));
+        }
+
+        [Fact]
+        public void TheProfitReportSubtotalsAContractsFeesInRmb()
+        {
+            string hth = WebSession.Unique("K2P");
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString(), fees:
+                "[" + Fee(Guid.NewGuid().ToString(), 1, "代理费", "RMB", 1, 900) + "," + Fee(Guid.NewGuid().ToString(), 2, "海运费", "USD", 7, 100) + "]");
+
+            var job = new MvcJob("Import/RptProfit");
+            string report = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "c.bsno='" + no + "'");
+            Assert.Contains("\"TotalCount\": 4", report);
+            Assert.Contains("\"ys_ref\": \"900.00\"", report);
+            Assert.Contains("\"yf_ref\": \"700.00\"", report);
+            string subtotal = Regex.Match(report, "\\{[^{}]*\"FeeName\": \"小计\"[^{}]*\\}").Value;
+            Assert.Equal(hth, Field(subtotal, "HTH"));
+            Assert.Equal("200.00", Field(subtotal, "y_ref"));
+            Assert.Equal("应收节余：900.00", Field(subtotal, "FeeDate"));
+        }
+
+        [Fact]
+        public void TheBalanceReportListsOnlyAuditedFees()
+        {
+            string hth = WebSession.Unique("K2B"), audited = Guid.NewGuid().ToString(), pending = Guid.NewGuid().ToString();
+            Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString(), fees:
+                "[" + Fee(audited, 1, "代理费", "RMB", 1, 300) + "," + Fee(pending, 1, "仓储费", "RMB", 1, 80, 1) + "]");
+
+            var job = new MvcJob("Import/RptFeeTotal");
+            string report = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "tt.hth='" + hth + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Equal(audited, Field(report, "gid"));
+            Assert.Equal(300m, decimal.Parse(Field(report, "Y")));
+            Assert.DoesNotContain(pending, report);
+        }
+
+        [Fact]
+        public void TheSecondBalanceReportListsAContractsSettlementsBesideItsFees()
+        {
+            string hth = WebSession.Unique("K2T"), fee = Guid.NewGuid().ToString(), settled = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString(), fees: "[" + Fee(fee, 1, "代理费", "RMB", 1, 300) + "]");
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, customername, feeid, feetype, AMOUNT, BILLNO, CATEGORY) VALUES (@p0, @p1, 'KCUST', @p2, 1, 120, 'STL-K2', 1)", settled, no, fee);
+
+            var job = new MvcJob("Import/RptFeeTotal_2");
+            string report = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "tt.hth='" + hth + "'");
+            Assert.Contains("\"totalCount\": 2", report);
+            string settlement = Regex.Match(report, "\\{[^{}]*\"gid\": \"" + settled + "\"[^{}]*\\}").Value;
+            Assert.Equal(120m, decimal.Parse(Field(settlement, "S")));
+            Assert.Equal("", Field(settlement, "Y"));
+            Assert.Equal("", Field(settlement, "bsno"));
+            Assert.Equal(hth, Field(settlement, "HTH"));
+        }
+
+        [Fact]
+        public void TheReceiptStatusReportShowsEachReceiptHandedOverForABill()
+        {
+            string hth = WebSession.Unique("K2R"), courier = WebSession.Unique("SF");
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString());
+            var handover = new MvcJob("Import/ReceiptIO");
+            Assert.Contains("\"Success\": true", handover.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"" + courier + "\",\"OP\":\"管理员\",\"CREATETIME\":\"2026-03-03\"}",
+                "Body", "[{\"GID\":\"\",\"IO_GID\":\"\",\"BSNO\":\"" + no + "\",\"ReceiptName\":\"正本提单\",\"NeedType\":\"送单\"}]", "DelBody", "[]"));
+
+            var job = new MvcJob("Import/RptReceiptList");
+            string report = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + no + "'");
+            Assert.Contains("\"totalCount\": 1", report);
+            Assert.Equal("正本提单", Field(report, "RECEIPTNAME"));
+            Assert.Equal("送单", Field(report, "NEEDTYPE"));
+            Assert.Equal("必需", Field(report, "NEEDREF"));
+            Assert.Equal(courier, Field(report, "TRANCNO"));
+            Assert.Equal(hth, Field(report, "CUSTNO"));
+            Assert.Equal("进口贸易", Field(report, "OPLBNAME"));
+
+            string receipts = job.Call("GetBuzDataList", "billno", no, "optype", "");
+            Assert.Contains("\"RECEIPTTYPE\": \"正本提单\"", receipts);
+            Assert.Contains("\"TRANCNO\": \"" + courier + "\"", receipts);
+        }
+    }
+}
