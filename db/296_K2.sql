@@ -14,7 +14,8 @@ GO
 
 -- The contract ledger's one-line-a-contract list (GARTADOR_single): of a contract's cargo, the
 -- factory numbers and prices (comma-separated), the boxes, weight and amount to pay (summed), and
--- the earliest validity of the licences given to them (Import_Appstate to Import_approval).
+-- the earliest validity of the licences given to them (Import_Appstate to Import_approval); the
+-- cargo's amount (summed) and production dates (comma-separated), as the contract list shows them.
 CREATE FUNCTION [dbo].[f_FactoryNo] (@ContractNo nvarchar(200))
 RETURNS nvarchar(4000)
 AS
@@ -44,6 +45,22 @@ RETURNS decimal(18,4)
 AS
 BEGIN
     RETURN (SELECT ISNULL(SUM(pay_Amount), 0) FROM Import_cargo WHERE ContractNo = @ContractNo)
+END
+GO
+
+CREATE FUNCTION [dbo].[f_amount] (@ContractNo nvarchar(200))
+RETURNS decimal(18,4)
+AS
+BEGIN
+    RETURN (SELECT ISNULL(SUM(Amount), 0) FROM Import_cargo WHERE ContractNo = @ContractNo)
+END
+GO
+
+CREATE FUNCTION [dbo].[f_productiondate] (@ContractNo nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    RETURN ISNULL((SELECT STRING_AGG(CONVERT(varchar(10), Productiondate, 23), ',') FROM Import_cargo WHERE ContractNo = @ContractNo AND Productiondate IS NOT NULL AND Productiondate > '1900-01-01'), '')
 END
 GO
 

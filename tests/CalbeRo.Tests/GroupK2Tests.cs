@@ -141,6 +141,11 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("UnLockDelivery", "DELIVERYNO", delivery));
             Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
 
+            new MvcJob("Import/ImportTrade").Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + cargo + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]");
+            job.Call("SetWMSOUT", "DELIVERYNO", delivery, "DODATE", "2026-03-10");
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND STORAGENAME = N'K2冷库' AND TRUCKNO = N'鲁B12345'", customer)));
+
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"DELIVERYNO\":\"" + delivery + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery)));
