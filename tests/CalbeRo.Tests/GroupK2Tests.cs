@@ -103,6 +103,44 @@ namespace CalbeRo.Tests
             Assert.Contains("请选择上传的文件", job.Call("File"));
         }
 
+        [Fact]
+        public void TheContractListAddsATotalRowAndTakesItsEditsBack()
+        {
+            var job = new MvcJob("Import/GARTADOR");
+            string hth = WebSession.Unique("K2A"), no = Contract(job, hth, Guid.NewGuid().ToString());
+            string list = job.Call("GetDataList_ALL", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
+            Assert.Contains("\"total\": 2", list);
+            string total = Regex.Match(list, "\\{[^{}]*\"ContractNo\": \"\"[^{}]*\\}").Value;
+            Assert.Equal(2000m, decimal.Parse(Field(total, "weight")));
+            Assert.Equal(4m, decimal.Parse(Field(total, "boxcount")));
+
+            string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no));
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[{\"id\":" + id + ",\"ContractNo\":\"" + no + "\",\"HTH\":\"" + hth + "\",\"seller\":\"K2SELLER\",\"buyer\":\"K2BUYER\",\"remark\":\"已改\"}]"));
+            Assert.Equal("已改", Convert.ToString(WebSession.Scalar("SELECT remark FROM Import_main WHERE ContractNo = @p0", no)));
+            Assert.Equal(hth, Convert.ToString(WebSession.Scalar("SELECT HTH FROM Import_main WHERE ContractNo = @p0", no)));
+        }
+
+        [Fact]
+        public void TheFeeDetailReportTotalsTheFeesTheUserEnteredInRmb()
+        {
+            string hth = WebSession.Unique("K2X"), mine = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString(), fees:
+                "[" + Fee(mine, 1, "代理费", "RMB", 1, 300) + "," + Fee(Guid.NewGuid().ToString(), 2, "海运费", "USD", 7, 50) + "," + Fee(other, 1, "仓储费", "RMB", 1, 80).Replace(Admin, "U-OTHER") + "]");
+
+            var job = new MvcJob("Import/RptImportFeedetail");
+            string report = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "f.BsNo='" + no + "'");
+            Assert.Contains("\"totalCount\": 3", report);
+            Assert.Contains(mine, report);
+            Assert.DoesNotContain(other, report);
+            string fee = Regex.Match(report, "\\{[^{}]*\"GId\": \"" + mine + "\"[^{}]*\\}").Value;
+            Assert.Equal(hth, Field(fee, "HTH"));
+            Assert.Equal("冻牛肉", Field(fee, "CARGONAME"));
+            string total = Regex.Match(report, "\\{[^{}]*\"GId\": \"\"[^{}]*\\}").Value;
+            Assert.Equal(300m, decimal.Parse(Field(total, "Amount_RMBYS")));
+            Assert.Equal(350m, decimal.Parse(Field(total, "Amount_RMBYF")));
+            Assert.Equal(-50m, decimal.Parse(Field(total, "REMAIN")));
+        }
+
         /// <summary>A sale (Import/ImportSales) of 10 of the cargo's kilograms in 2 boxes; the sale line's GID.</summary>
         static string SaleLine(string contract, string cargo, string customer)
         {

@@ -147,7 +147,7 @@ namespace CalbeRo.Areas.Import.Controllers
                     model.GId = Convert.ToString(dr["GId"]);
                     model.Billno = Convert.ToString(dr["BillNo"]);
                     model.ContractNo = Convert.ToString(dr["ContractNo"]);
-                    model.HTH = Convert.ToString(dr["HTH"]);
+                    model.HTH = Convert.ToString(dr["CUSTNO"]);
                     model.creattime = Convert.ToString(dr["creattime"]);
                     model.seller = Convert.ToString(dr["seller"]);
                     model.buyer = Convert.ToString(dr["buyer"]);
