@@ -74,7 +74,7 @@ CREATE TABLE [dbo].[Import_approval] (
     [AppName] nvarchar(200) NULL,
     [Countryid] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
-    [ValidDate] datetime NULL,
+    [ValidDate] nvarchar(20) NULL,
     [isdeleted] bit NULL DEFAULT (0),
     [company] nvarchar(200) NULL,
     [depot] nvarchar(200) NULL,

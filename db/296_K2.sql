@@ -76,7 +76,7 @@ CREATE FUNCTION [dbo].[f_validdate] (@ContractNo nvarchar(200))
 RETURNS varchar(10)
 AS
 BEGIN
-    RETURN ISNULL((SELECT CONVERT(varchar(10), MIN(a.ValidDate), 23) FROM Import_Appstate st JOIN Import_approval a ON a.id = st.app_id WHERE st.ContractNo = @ContractNo), '')
+    RETURN ISNULL((SELECT LEFT(MIN(NULLIF(a.ValidDate, '')), 10) FROM Import_Appstate st JOIN Import_approval a ON a.id = st.app_id WHERE st.ContractNo = @ContractNo), '')
 END
 GO
 

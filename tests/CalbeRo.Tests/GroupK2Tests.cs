@@ -79,6 +79,30 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AContractIsOfferedTheLicencesForItsCargoCountryAndPortStillValid()
+        {
+            string info = WebSession.Unique("CI"), ciq = WebSession.Unique("CQ"), fit = WebSession.Unique("APF"), expired = WebSession.Unique("APE"), other = WebSession.Unique("APO");
+            var licences = new MvcJob("Import/approval");
+            Func<string, string, string, string> licence = (appno, port, valid) => licences.Call("Save", "opstatus", "add", "data",
+                "{\"APPNO\":\"" + appno + "\",\"Weight\":5000,\"cargoinfo_id\":\"" + info + "\",\"cargociq_id\":\"" + ciq + "\",\"Countryid\":\"AU\",\"SLJG\":\"" + port + "\",\"ValidDate\":\"" + valid + "\",\"AppName\":\"牛肉证\"}");
+            Assert.Contains("\"Success\": true", licence(fit, "QD", "2099-12-31"));
+            licence(expired, "QD", "2001-01-01");
+            licence(other, "TJ", "2099-12-31");
+
+            var job = new MvcJob("Import/GARTADOR");
+            string cargo = Guid.NewGuid().ToString();
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"K2SELLER\",\"HTH\":\"" + WebSession.Unique("K2Y") + "\",\"countryid\":\"AU\",\"port\":\"QD\",\"creattime\":\"2026-03-01\"}",
+                "Receiptbody", "[]", "Receiptdelbody", "[]",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"冻牛肉\",\"weight\":\"2000\",\"cargoinfo_id\":\"" + info + "\",\"cargociq_id\":\"" + ciq + "\"}]",
+                "CargoDelBody", "[]", "KCBody", "[]", "KCDelBody", "[]", "chfeebody", "[]", "chfeedelbody", "[]");
+            string offered = job.Call("GetApp", "condition", Field(saved, "ContractNo"));
+            Assert.Contains("\"total\": 1", offered);
+            Assert.Contains(fit, offered);
+            Assert.DoesNotContain(expired, offered);
+            Assert.DoesNotContain(other, offered);
+        }
+
+        [Fact]
         public void TheOneLineLedgerSumsAContractsCargoAndKeepsItsReceipts()
         {
             var ledger = new MvcJob("Import/GARTADOR");
