@@ -23,7 +23,7 @@ namespace CalbeRo.Tests
         static string Stock(string cargo, int state, int boxes, decimal weight, string date)
         {
             return "{\"id\":0,\"cargo_id\":\"" + cargo + "\",\"czstate\":\"" + state + "\",\"innum\":\"" + (state == 1 ? boxes : 0) + "\",\"outnum\":\"" + (state == 3 ? boxes : 0)
-                + "\",\"kfstate\":\"K2WH\",\"czdate\":\"" + date + "\",\"Quantity\":\"" + weight + "\"}";
+                + "\",\"kfstate\":\"K2WH\",\"czdate\":\"" + date + "\",\"Quantity\":\"" + weight + "\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\"}";
         }
 
         /// <summary>A contract entered on the ledger (Import/GARTADOR) with one cargo of 2000 kg in 4 boxes; its contract number.</summary>
@@ -42,14 +42,20 @@ namespace CalbeRo.Tests
         {
             var job = new MvcJob("Import/GARTADOR");
             string hth = WebSession.Unique("K2L"), cargo = Guid.NewGuid().ToString(), agency = Guid.NewGuid().ToString(), freight = Guid.NewGuid().ToString();
+            string agencyFee = WebSession.Unique("代理费"), agencyGroup = WebSession.Unique("代理组");
+            WebSession.Execute("INSERT INTO code_fee (NAME, FEEGROUP) VALUES (@p0, @p1)", agencyFee, agencyGroup);
+            WebSession.Execute("INSERT INTO code_PROFIT (FEEGROUP, feename) VALUES (N'代理', @p0)", agencyGroup);
             string no = Contract(job, hth, cargo, "[" + Stock(cargo, 1, 4, 2000, "2026-03-01") + "]",
-                "[" + Fee(agency, 1, "代理费", "RMB", 1, 500) + "," + Fee(freight, 2, "海运费", "USD", 7, 100) + "]");
+                "[" + Fee(agency, 1, agencyFee, "RMB", 1, 500) + "," + Fee(freight, 2, "海运费", "USD", 7, 100) + "]");
 
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
             Assert.Contains("\"total\": 1", list);
             Assert.Contains("\"HTH\": \"" + hth + "\"", list);
             Assert.Contains("冻牛肉", list);
             Assert.Contains("\"kfstate\": \"K2WH\"", job.Call("GetKC", "condition", "k.ContractNo='" + no + "'"));
+            string lastIn = job.Call("GetLastCZ", "handle", "", "condition", no, "id", "", "cargo_id", cargo);
+            Assert.Equal("1", Field(lastIn, "CZstate"));
+            Assert.StartsWith("03/01/2026", Field(lastIn, "CZDate"));
             string receivable = job.Call("GetFeeList", "billno", no, "Feetype", "1", "sort", "");
             Assert.Contains(agency, receivable);
             Assert.DoesNotContain(freight, receivable);
@@ -59,6 +65,8 @@ namespace CalbeRo.Tests
             Assert.Equal(100m, decimal.Parse(Field(profit, "USDYF")));
             Assert.Equal(-100m, decimal.Parse(Field(profit, "USDML")));
             Assert.Equal(-200m, decimal.Parse(Field(profit, "ML")));
+            Assert.Equal(500m, decimal.Parse(Field(profit, "OTPROFIT")));
+            Assert.Equal(0m, decimal.Parse(Field(profit, "FHPROFIT")));
 
             string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"id\":" + id + ",\"ContractNo\":\"" + no + "\"}", "USERID", Admin));
