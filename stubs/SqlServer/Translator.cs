@@ -44,7 +44,8 @@ namespace SqlServerStandIn
         void After(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Add(f); }
         void After(int i, string s) => After(i, () => s);
         /// <summary>Text right after token i, ahead of what After has put there (a select item's alias).</summary>
-        void AfterFirst(int i, string s) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, () => s); }
+        void AfterFirst(int i, string s) => AfterFirst(i, () => s);
+        void AfterFirst(int i, Func<string> f) { if (!after.TryGetValue(i, out var l)) after[i] = l = new List<Func<string>>(); l.Insert(0, f); }
         /// <summary>Replaces the tokens from a to b (hidden) by one text.</summary>
         void ReplaceRange(int a, int b, string s) { Hide(a, b); Before(a, s); }
 
@@ -202,7 +203,111 @@ namespace SqlServerStandIn
                 foreach (var e in node.OrderByClause.OrderByElements)
                     if (e.Expression is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count > 1)
                         Hide(c.MultiPartIdentifier.Identifiers[0].FirstTokenIndex, c.MultiPartIdentifier.Identifiers[c.MultiPartIdentifier.Count - 1].FirstTokenIndex - 1);
+            List<QuerySpecification> leaves = null;
+            if (!innerSetOps.Contains(node)) { leaves = new List<QuerySpecification>(); CollectLeaves(node, leaves); }
             base.ExplicitVisit(node);
+            if (leaves != null) UnionBlanks(leaves);
+        }
+
+        // ---- '' in a UNION column of numbers or dates ----
+        readonly HashSet<BinaryQueryExpression> innerSetOps = new HashSet<BinaryQueryExpression>();
+        bool describing;
+
+        void CollectLeaves(QueryExpression q, List<QuerySpecification> leaves)
+        {
+            switch (q)
+            {
+                case QueryParenthesisExpression qp: CollectLeaves(qp.QueryExpression, leaves); break;
+                case BinaryQueryExpression b:
+                    innerSetOps.Add(b);
+                    CollectLeaves(b.FirstQueryExpression, leaves); CollectLeaves(b.SecondQueryExpression, leaves); break;
+                case QuerySpecification qs: leaves.Add(qs); break;
+            }
+        }
+
+        static ScalarExpression Unparen(ScalarExpression e) { while (e is ParenthesisExpression pe) e = pe.Expression; return e; }
+
+        /// <summary>SQL Server gives a UNION column the type of highest precedence among its branches (a date over a
+        /// number over a string) and converts the other branches to it: a '' there is 1900-01-01 or 0, a string
+        /// expression is cast; PostgreSQL refuses both. The branches' column types come from PostgreSQL (each branch
+        /// is described, not run), when the statement is rendered.</summary>
+        void UnionBlanks(List<QuerySpecification> leaves)
+        {
+            if (leaves.Count < 2) return;
+            string[][] types = null;
+            int ColumnOf(int li, int e)
+            {
+                var els = leaves[li].SelectElements;
+                int star = els.ToList().FindIndex(x => x is SelectStarExpression);
+                if (star < 0 || e < star) return e;
+                if (els.Count(x => x is SelectStarExpression) > 1 || types[li] == null) return -1;
+                return e + types[li].Length - els.Count;   // after a *, by the columns it gave
+            }
+            // the type that the branch's element e turns into, when it is a string beside a date or a number; else null
+            string Target(int li, int e)
+            {
+                if (describing) return null;
+                types ??= leaves.Select(Describe).ToArray();
+                int col = ColumnOf(li, e);
+                if (col < 0 || types[li] == null || col >= types[li].Length || !IsStringType(types[li][col])) return null;
+                string best = null; int rank = 0;
+                foreach (var t in types)
+                    if (t != null && col < t.Length && TypeRank(t[col]) > rank) { rank = TypeRank(t[col]); best = t[col]; }
+                return best;
+            }
+            for (int li = 0; li < leaves.Count; li++)
+                for (int e = 0; e < leaves[li].SelectElements.Count; e++)
+                {
+                    if (!(leaves[li].SelectElements[e] is SelectScalarExpression se)) continue;
+                    var x = Unparen(se.Expression);
+                    int l = li, el = e;
+                    if (x is StringLiteral sl && sl.Value == "")
+                    {
+                        Force(x.FirstTokenIndex, "");
+                        AfterFirst(x.LastTokenIndex, () => { var t = Target(l, el); return t == null ? "''" : TypeRank(t) >= 10 ? "'1900-01-01'" : "'0'"; });
+                        continue;
+                    }
+                    if (x is Literal || x is VariableReference || x is GlobalVariableExpression) continue;
+                    After(Prev(se.Expression.FirstTokenIndex), () => Target(l, el) == null ? "" : "CAST((");
+                    Func<string> close = () => { var t = Target(l, el); return t == null ? "" : ") AS " + t + ")"; };
+                    bool aliasAfter = se.ColumnName != null ? se.ColumnName.FirstTokenIndex < se.Expression.FirstTokenIndex : !(se.Expression is ColumnReferenceExpression);
+                    if (!after.TryGetValue(se.Expression.LastTokenIndex, out var list)) after[se.Expression.LastTokenIndex] = list = new List<Func<string>>();
+                    // before the " AS alias" that the select item put last
+                    if (aliasAfter && list.Count > 0) list.Insert(list.Count - 1, close); else list.Add(close);
+                }
+        }
+
+        static bool IsStringType(string t) => t.EndsWith("citext") || t == "text" || t == "unknown" || t.StartsWith("character");
+
+        static int TypeRank(string t)
+        {
+            if (t == null) return 0;
+            if (t.StartsWith("timestamp") || t == "date") return 10;
+            switch (t) { case "double precision": return 6; case "real": return 5; case "bigint": return 3; case "integer": return 2; case "smallint": return 1; }
+            return t.StartsWith("numeric") ? 4 : 0;
+        }
+
+        /// <summary>The PostgreSQL column types of one UNION branch, with the statement's CTEs and without its INTO.</summary>
+        string[] Describe(QuerySpecification q)
+        {
+            describing = true;
+            try
+            {
+                var with = new WithFinder(); root.Accept(with);
+                string sql = with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "";
+                var into = (root as SelectStatement)?.Into;
+                if (into != null && into.FirstTokenIndex > q.FirstTokenIndex && into.LastTokenIndex < q.LastTokenIndex)
+                    sql += Render(q.FirstTokenIndex, Prev(into.FirstTokenIndex) - 1, true) + " " + Render(into.LastTokenIndex + 1, q.LastTokenIndex, true);
+                else sql += Render(q.FirstTokenIndex, q.LastTokenIndex, true);
+                return session.DescribeColumns(sql);
+            }
+            finally { describing = false; }
+        }
+
+        class WithFinder : TSqlFragmentVisitor
+        {
+            public WithCtesAndXmlNamespaces Found;
+            public override void Visit(WithCtesAndXmlNamespaces node) { Found ??= node; }
         }
 
         public override void ExplicitVisit(QuerySpecification node)
@@ -250,6 +355,10 @@ namespace SqlServerStandIn
             while (inner is ParenthesisExpression pe) inner = pe.Expression;
             var castType = (inner as CastCall)?.DataType ?? (inner as ConvertCall)?.DataType;
             if (cn != null && castType != null && TypeName(castType) == "bit") BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
+            // ISNULL(bitcol, 0) is a bit, as its first argument
+            if (cn != null && (inner is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
+                && IsBitColumn(fc.Parameters[0]) || inner is CoalesceExpression ce && IsBitColumn(ce.Expressions[0])))
+                BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
             node.Expression.Accept(this);
             if (cn != null)
             {
@@ -275,8 +384,21 @@ namespace SqlServerStandIn
         {
             // SELECT @v = expr: the statement runs as a query and Session assigns from the last row
             int n = Assigned.Count;
-            Assigned.Add((node.Variable.Name, node.AssignmentKind));
-            Hide(node.FirstTokenIndex, node.Expression.FirstTokenIndex - 1);
+            var kind = node.AssignmentKind;
+            int from = node.Expression.FirstTokenIndex;
+            if (kind == AssignmentKind.Equals)
+            {
+                // SELECT @s = @s + x FROM rows adds up x over every row, as SQL Server does: it runs as @s += x
+                ScalarExpression e = node.Expression; BinaryExpression first = null;
+                while (e is BinaryExpression be && be.BinaryExpressionType == BinaryExpressionType.Add) { first = be; e = be.FirstExpression; }
+                if (first != null && e is VariableReference self && string.Equals(self.Name, node.Variable.Name, StringComparison.OrdinalIgnoreCase))
+                {
+                    kind = AssignmentKind.AddEquals;
+                    from = first.SecondExpression.FirstTokenIndex;
+                }
+            }
+            Assigned.Add((node.Variable.Name, kind));
+            Hide(node.FirstTokenIndex, from - 1);
             node.Expression.Accept(this);
             After(node.Expression.LastTokenIndex, " AS \"v" + n + "\"");
         }
@@ -484,7 +606,14 @@ namespace SqlServerStandIn
         {
             var list = results.Where(r => r != null).ToList();
             var typed = list.FirstOrDefault(r => !IsPlainValue(r));
-            if (typed == null) return;
+            if (typed == null)
+            {
+                // literals only: '' beside a number is 0
+                if (list.Any(r => Unparen(r) is IntegerLiteral || Unparen(r) is NumericLiteral || Unparen(r) is MoneyLiteral || Unparen(r) is RealLiteral
+                    || Unparen(r) is UnaryExpression u && u.Expression is Literal))
+                    foreach (var r in list) if (Unparen(r) is StringLiteral sl && sl.Value == "") Force(Unparen(r).FirstTokenIndex, "'0'");
+                return;
+            }
             foreach (var r0 in list)
             {
                 var r = r0;
