@@ -216,7 +216,11 @@ namespace CalbeRo.Tests
             job.Call("SetWMSOUT", "DELIVERYNO", delivery, "DODATE", "2026-03-10");
             Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND STORAGENAME = N'K2冷库' AND TRUCKNO = N'鲁B12345'", customer)));
 
+            Assert.Contains("设置完成", job.Call("SetSettlement", "DELIVERYNO", delivery));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Ch_Fee_Settlement WHERE BILLNO = @p0", delivery)));
+
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"DELIVERYNO\":\"" + delivery + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Ch_Fee_Settlement WHERE BILLNO = @p0", delivery)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Delivery WHERE DELIVERYNO = @p0", delivery)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery)));
         }
