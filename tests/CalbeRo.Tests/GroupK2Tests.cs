@@ -74,10 +74,13 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void AContractGoesToFinanceOnlyFromTheFifthState()
+        public void ACargoIsTakenIntoStockAndAContractGoesToFinanceOnlyFromTheFifthState()
         {
             var job = new MvcJob("Import/GARTADOR");
-            string no = Contract(job, WebSession.Unique("K2F"), Guid.NewGuid().ToString());
+            string cargo = Guid.NewGuid().ToString(), no = Contract(job, WebSession.Unique("K2F"), cargo);
+            Assert.Equal("1", job.Call("KCStart", "cargo_id", "'" + cargo + "'"));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT InNum FROM Import_KC WHERE cargo_id = @p0 AND CZState = 1 AND ContractNo = @p1", cargo, no)));
+
             job.Call("CWStart", "ContractNo", no);
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(Mainstate, 0) FROM Import_main WHERE ContractNo = @p0", no)));
 
