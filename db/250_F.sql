@@ -146,3 +146,57 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('F0000000-0000-0000-0250-000000000004', 'modImportReceiptRange', N'进口费用', '~/ZenmerioFee/FeeReportGridSource.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('F0000000-0000-0000-0250-000000000104', 'U0000000-0000-0000-0000-000000000001', 'F0000000-0000-0000-0250-000000000004', 0, 0)
 GO
+
+-- The warehouse numbering rules that CodeRuleSet offers (type 3, the warehouse): the outbound
+-- bill's number and its lines' numbers, counted by calendar year (自然月份) after a prefix.
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库单号', N'自然月份', 'CK')
+INSERT INTO code_rule_no (RULETYPE, RULENAME, RULEBLNO, RULEDATETYPE, RULECODE) VALUES (3, N'仓储', N'出库明细单号', N'自然月份', 'CKMX')
+GO
+
+-- code_bsstatus: the colour of a bill's state by business, which the sea import forms look up by
+-- the business's name (BSTYPE = N'海运进口') and the state's text.
+ALTER TABLE [dbo].[code_bsstatus] ALTER COLUMN [BSTYPE] nvarchar(50) NULL
+GO
+
+-- op_brinolor: a bulk business as its form (BrinolorInfo/Opsean) enters and shows it: the way it came in,
+-- shipper and consignee, arrival, goods, weight and measurement with their units, carrier, the
+-- loading and delivery addresses, and who changed it last.
+ALTER TABLE [dbo].[op_brinolor] ADD [ORDERTYPE] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [SHIPPER] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [CONSIGNEE] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [ETA] datetime NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [GOODSNAME] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [GROSSWEIGHT] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [MEASUREMENT] decimal(18,4) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [CARRIER] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Updatepper] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Updatetime] datetime NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Grossweightunit] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [Measurementunit] nvarchar(50) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [LOADADDRESS] nvarchar(500) NULL
+GO
+ALTER TABLE [dbo].[op_brinolor] ADD [DELIVERADDRESS] nvarchar(500) NULL
+GO
+
+-- op_ctn_truck: a container's truck on a dispatch letter, with the truck's plate, driver, the
+-- driver's identity card and mobile, which the bulk dispatch screen (BrinolorCtnList) enters.
+ALTER TABLE [dbo].[op_ctn_truck] ADD [TRUCKNO] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [DRIVER] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [IDENTITYCARD] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_ctn_truck] ADD [MOBILE] nvarchar(200) NULL
+GO
