@@ -74,7 +74,7 @@ CREATE TABLE [dbo].[Import_approval] (
     [AppName] nvarchar(200) NULL,
     [Countryid] nvarchar(200) NULL,
     [Weight] decimal(18,4) NULL,
-    [ValidDate] datetime NULL,
+    [ValidDate] nvarchar(20) NULL,
     [isdeleted] bit NULL DEFAULT (0),
     [company] nvarchar(200) NULL,
     [depot] nvarchar(200) NULL,
@@ -416,7 +416,7 @@ CREATE TABLE [dbo].[Import_Finance_do] (
 GO
 
 CREATE TABLE [dbo].[Import_KC] (
-    [id] nvarchar(200) NOT NULL PRIMARY KEY,
+    [id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [ContractNo] nvarchar(200) NULL,
     [cargo_id] varchar(36) NULL,
     [czstate] int NULL,
@@ -552,8 +552,6 @@ CREATE TABLE [dbo].[Import_main] (
     [MBLNOREPEAT] nvarchar(200) NULL,
     [HaveContract] nvarchar(200) NULL,
     [HaveCargoMark] nvarchar(200) NULL,
-    [BSNO] nvarchar(200) NULL,
-    [customername] nvarchar(200) NULL,
     [DEPTID] nvarchar(200) NULL,
     [FeeDate] datetime NULL,
     [Inspection_Contacter] nvarchar(200) NULL,
@@ -561,10 +559,7 @@ CREATE TABLE [dbo].[Import_main] (
     [Inspection_Tel] nvarchar(200) NULL,
     [ISBONDED] bit NULL DEFAULT (0),
     [ISVOU] bit NULL DEFAULT (0),
-    [sf] decimal(18,4) NULL,
     [VOUCHERNO] nvarchar(200) NULL,
-    [yf] decimal(18,4) NULL,
-    [ys] decimal(18,4) NULL,
     [TimeMark] timestamp NOT NULL
 )
 GO
