@@ -505,3 +505,8 @@ ALTER VIEW [dbo].[VW_WMS_STOCKTAKE] AS
     LEFT JOIN (SELECT INBSNO, SUM(ISNULL(GOODSPFSL, 0)) AS GOODSPFSL, SUM(ISNULL(GOODSPACKPFSL, 0)) AS GOODSPACKPFSL FROM WMS_OUT_Detail GROUP BY INBSNO) o ON o.INBSNO = w.GID
     WHERE ISNULL(w.ISDELETE, 0) = 0
 GO
+
+-- A fee's change request is grouped by the request's own GID (Chfee_AuditDAL writes a new Guid
+-- as GROUPID when fees are sent back or their changes applied for), so the group is text.
+ALTER TABLE [dbo].[ch_fee_modify] ALTER COLUMN [GROUPID] varchar(50) NULL
+GO
