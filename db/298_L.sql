@@ -510,3 +510,9 @@ GO
 -- as GROUPID when fees are sent back or their changes applied for), so the group is text.
 ALTER TABLE [dbo].[ch_fee_modify] ALTER COLUMN [GROUPID] varchar(50) NULL
 GO
+
+-- The seeded user's data range (0: all) over the fee audit's bills (modFeeAudit), which show
+-- nothing (1=2) to a user without a range.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000005', 'modFeeAudit', N'费用审核', '~/Account/Chfee_Audit/Index', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('L0000000-0000-0000-0298-000000000105', 'U0000000-0000-0000-0000-000000000001', 'L0000000-0000-0000-0298-000000000005', 0, 0)
+GO
