@@ -516,3 +516,23 @@ GO
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000005', 'modFeeAudit', N'费用审核', '~/Account/Chfee_Audit/Index', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('L0000000-0000-0000-0298-000000000105', 'U0000000-0000-0000-0000-000000000001', 'L0000000-0000-0000-0298-000000000005', 0, 0)
 GO
+
+-- dbo.GetBalNoByPayNo: the balance applications (入账申请, ch_fee_invoicehexiao.BALBILLNO) whose
+-- write-offs a pay application (BILLNO) takes, as its audit list shows them (BALBILLNO): their
+-- numbers, comma separated; '' when none.
+CREATE FUNCTION [dbo].[GetBalNoByPayNo] (@PAYNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @Result nvarchar(4000)
+    DECLARE @BalNo nvarchar(200)
+    SET @Result = ''
+    SELECT @BalNo = MIN(BALBILLNO) FROM v_fee_do_invoicehexiao WHERE BILLNO = @PAYNO
+    WHILE @BalNo IS NOT NULL
+    BEGIN
+        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @BalNo
+        SELECT @BalNo = MIN(BALBILLNO) FROM v_fee_do_invoicehexiao WHERE BILLNO = @PAYNO AND BALBILLNO > @BalNo
+    END
+    RETURN @Result
+END
+GO
