@@ -2,6 +2,14 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>Chfee_Audit - Index</h2>
+<div id="bills">
+start <input name="start" value="0" />
+limit <input name="limit" value="100" />
+sort <input name="sort" value="" />
+condition <input name="condition" value="" />
+<button type="button" onclick="bills()">GetBLListData</button>
+</div>
+<table id="blgrid" border="1"></table>
 <div id="args">
 bsno <input name="bsno" value="<%: Request["bsno"] %>" />
 type <input name="type" value="<%: Request["type"] ?? "0" %>" />
@@ -32,6 +40,18 @@ function query() {
         document.getElementById('grid').innerHTML = h;
     });
 }
+function bills() {
+    post('<%= Url.Action("GetBLListData") %>', 'bills', '', function (r) {
+        var rows = r.data || [], cols = [], h = '', box = document.getElementById('args').getElementsByTagName('input');
+        for (var c in rows[0] || {}) cols.push(c);
+        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
+        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
+        var t = document.getElementById('blgrid');
+        t.innerHTML = h;
+        for (var i = 1; i < t.rows.length; i++) (function (o) { t.rows[i].onclick = function () { box.bsno.value = o.BSNO; box.optype.value = o.OPLB; box.isAll.value = '1'; query(); }; })(rows[i - 1]);
+    });
+}
+bills();
 query();
 </script>
 </asp:Content>
