@@ -505,3 +505,48 @@ ALTER VIEW [dbo].[VW_WMS_STOCKTAKE] AS
     LEFT JOIN (SELECT INBSNO, SUM(ISNULL(GOODSPFSL, 0)) AS GOODSPFSL, SUM(ISNULL(GOODSPACKPFSL, 0)) AS GOODSPACKPFSL FROM WMS_OUT_Detail GROUP BY INBSNO) o ON o.INBSNO = w.GID
     WHERE ISNULL(w.ISDELETE, 0) = 0
 GO
+
+-- A fee's change request is grouped by the request's own GID (Chfee_AuditDAL writes a new Guid
+-- as GROUPID when fees are sent back or their changes applied for), so the group is text.
+ALTER TABLE [dbo].[ch_fee_modify] ALTER COLUMN [GROUPID] varchar(50) NULL
+GO
+
+-- The seeded user's data range (0: all) over the fee audit's bills (modFeeAudit), which show
+-- nothing (1=2) to a user without a range.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('L0000000-0000-0000-0298-000000000005', 'modFeeAudit', N'费用审核', '~/Account/Chfee_Audit/Index', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE) VALUES ('L0000000-0000-0000-0298-000000000105', 'U0000000-0000-0000-0000-000000000001', 'L0000000-0000-0000-0298-000000000005', 0, 0)
+GO
+
+-- dbo.GetBalNoByPayNo: the balance applications (入账申请, ch_fee_invoicehexiao.BALBILLNO) whose
+-- write-offs a pay application (BILLNO) takes, as its audit list shows them (BALBILLNO): their
+-- numbers, comma separated; '' when none.
+CREATE FUNCTION [dbo].[GetBalNoByPayNo] (@PAYNO nvarchar(200))
+RETURNS nvarchar(4000)
+AS
+BEGIN
+    DECLARE @Result nvarchar(4000)
+    DECLARE @BalNo nvarchar(200)
+    SET @Result = ''
+    SELECT @BalNo = MIN(BALBILLNO) FROM v_fee_do_invoicehexiao WHERE BILLNO = @PAYNO
+    WHILE @BalNo IS NOT NULL
+    BEGIN
+        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @BalNo
+        SELECT @BalNo = MIN(BALBILLNO) FROM v_fee_do_invoicehexiao WHERE BILLNO = @PAYNO AND BALBILLNO > @BalNo
+    END
+    RETURN @Result
+END
+GO
+
+-- p_update_Invoicehexiao (230_D): a write-off's lines are ch_fee_do_invoice's (ChinvoicehexiaoDAL
+-- adds them there), so its amount sums those (payable plus, receivable minus).
+ALTER PROCEDURE [dbo].[p_update_Invoicehexiao]
+    @con_no varchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE ch_fee_invoicehexiao
+       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do_invoice d
+                            WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0), 0)
+     WHERE BILLNO = @con_no
+END
+GO
