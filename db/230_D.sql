@@ -171,14 +171,14 @@ END
 GO
 
 -- p_update_Invoicehexiao: an invoice write-off's amount (ch_fee_invoicehexiao, by BILLNO): the
--- sum of its lines (payable plus, receivable minus).
+-- sum of its lines, which ChinvoicehexiaoDAL adds to ch_fee_do_invoice (payable plus, receivable minus).
 CREATE PROCEDURE [dbo].[p_update_Invoicehexiao]
     @con_no varchar(50)
 AS
 BEGIN
     SET NOCOUNT ON
     UPDATE ch_fee_invoicehexiao
-       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do d
+       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do_invoice d
                             WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0), 0)
      WHERE BILLNO = @con_no
 END

@@ -537,16 +537,3 @@ BEGIN
 END
 GO
 
--- p_update_Invoicehexiao (230_D): a write-off's lines are ch_fee_do_invoice's (ChinvoicehexiaoDAL
--- adds them there), so its amount sums those (payable plus, receivable minus).
-ALTER PROCEDURE [dbo].[p_update_Invoicehexiao]
-    @con_no varchar(50)
-AS
-BEGIN
-    SET NOCOUNT ON
-    UPDATE ch_fee_invoicehexiao
-       SET AMOUNT = ISNULL((SELECT SUM(CASE WHEN d.FEETYPE = 1 THEN -d.AMOUNT ELSE d.AMOUNT END) FROM ch_fee_do_invoice d
-                            WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0), 0)
-     WHERE BILLNO = @con_no
-END
-GO
