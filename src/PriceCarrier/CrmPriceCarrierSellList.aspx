@@ -42,6 +42,8 @@
     </form>
     <script type="text/javascript">
         Grid.load("grid", "CrmPriceCarrierSellListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+        var sql = new XMLHttpRequest(); sql.open("GET", "CrmPriceCarrierSellListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1", true); // the export's query, for btExcel1
+        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
     </script>
 </body>
 </html>

@@ -99,7 +99,7 @@ namespace CalbeRo.PriceCarrier
                 if (item.GID != null)
                 {
                     string isLock = item.LOCKFLAG.ToString().Trim();
-                    if (isLock.Trim().Equals("1"))
+                    if (isLock.Trim().Equals(bool.TrueString))
                     {
                         Response.Write("<script>alert('业务已锁定，不允许删除！');history.back();</script>");
                         return;

@@ -253,6 +253,9 @@ namespace CalbeRo.Tests
             Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0 AND TYPE = 1 AND ISISSUE = 0", gid));
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"内部公告\",\"" + text + "\",\"01/01/2026 00:00:00\",\"12/31/2099 00:00:00\",\"管理员\"",
                 web.Data("Message/SysAnnounceListGridSource.aspx?handle=list&cur_page=1&show_page=30&description=" + Uri.EscapeDataString(text)));
+            // the Excel button takes the grid source's export query (as the page's script fetches it) into a sheet; its Chinese cells are UTF-16
+            string sql = web.Data("Message/SysAnnounceListGridSource.aspx?handle=excel&description=" + Uri.EscapeDataString(text));
+            Assert.Contains(string.Join("\0", text.Substring(2).ToCharArray()), web.PostBack("Message/SysAnnounceList.aspx", list, "", Fields("hdSQL", sql, "hdNAMES", "公告", "btExcel1", "Excel1")));
 
             Assert.Contains("操作成功", web.PostBack("Message/SysAnnounceList.aspx", list, "btSubmit", Fields("hdISISSUEGID", gid, "isISISSUEGID", "1")));
             Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISISSUE FROM sys_announce WHERE GID = @p0", gid)));

@@ -816,5 +816,54 @@ namespace CalbeRo.Tests
             Assert.Equal(2, PrintRows(PrintSql(source, 2)).Rows.Count);
             Assert.Equal(2, PrintRows(PrintSql(PrintSource(pay.Web, "Reports/ReportService.aspx?handle=printpayfeeauditreport&bsno=" + gid), 3)).Rows.Count);
         }
+        /// <summary>What a list's Excel button sends back: its grid source's export query (as the page's script fetches it) run into a sheet.</summary>
+        static string Export(WebSession web, string page, string filter)
+        {
+            Assert.Contains("GridSource.aspx?handle=excel", web.Get(page + ".aspx"));
+            string sql = web.Data(page + "GridSource.aspx?handle=excel&strsel=1&" + filter);
+            return web.PostBack(page + ".aspx", web.Get(page + ".aspx"), "", new Dictionary<string, string> { { "hdSQL", sql }, { "hdNAMES", "NAMES" }, { "btExcel1", "Excel1" } });
+        }
+
+        [Fact]
+        public void EachRateListAndQueryLogExportsItsChosenRowsAsASheet()
+        {
+            var web = WebSession.Admin();
+            string carrier = WebSession.Unique("XLS");
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                AddRate(carrier, type, 0); AddRate(carrier, type, 1);
+                WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', 'EU', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), type, carrier);
+            }
+            // the rate lists take both rates of their kind, the sales lists only the locked one; each log its own kind
+            foreach (var list in new Dictionary<string, int> { { "CrmPriceCarrierList", 2 }, { "CrmPriceCarrierLCLList", 2 }, { "CrmPriceCarrierLCList", 2 }, { "CrmPriceCarrierSellList", 1 },
+                { "CrmPriceCarrierSellLCLList", 1 }, { "CrmPriceCarrierSellLCList", 1 }, { "EBPricequeryLogList", 1 }, { "EBPricequeryLogLCLList", 1 }, { "EBPricequeryLogLCList", 1 } })
+            {
+                string sheet = Export(web, "PriceCarrier/" + list.Key, (list.Key.StartsWith("EB") ? "podload=" : "carrier=") + carrier);
+                Assert.StartsWith("NAMES", sheet);
+                Assert.Equal(list.Value, sheet.Split('\n').Count(l => l.Contains(carrier)));
+            }
+        }
+
+        [Fact]
+        public void TheBookingSiteRateListLocksKeepsFromDeletionUnlocksDeletesLogsAQueryAndExports()
+        {
+            var web = Open("PriceCarrier/EBPricequeryList.aspx");
+            const string page = "PriceCarrier/EBPricequeryList.aspx";
+            string pol = WebSession.Unique("EBQ"), rate = AddRate(pol, "FCL", 0), form = web.Get(page);
+            Func<string, string, string> post = (button, value) => web.PostBack(page, form, "", new Dictionary<string, string> { { "hdLOCKFLAGGID", rate }, { "isLOCKFLAGGID", value }, { "hid_id", rate }, { button, button } });
+            Assert.Contains("操作成功", post("btSubmit", "1"));
+            Assert.Contains("业务已锁定，不允许删除", post("btDel", ""));
+            Assert.Contains("操作成功", post("btSubmit", "0"));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT LOCKFLAG FROM crm_price_carrier WHERE GID = @p0", rate)));
+            post("btDel", "");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0", rate)));
+            Assert.Contains("删除出错", post("btDel", ""));
+
+            // a search by port of loading is logged as a visitor's query of full containers
+            web.PostBack(page, form, "", new Dictionary<string, string> { { "hd_comboPODLOAD", pol }, { "btSelect", "Select" } });
+            Assert.Contains("\"" + pol + "\"", web.Data("PriceCarrier/EBPricequeryLogListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol));
+            WebSession.Execute("INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', 'EU', '1350', '3', 'C0000000-0000-0000-0000-000000000001')", "EBPQ" + Guid.NewGuid().ToString("N"), pol);
+            Assert.Contains("\t1350\t", Export(web, "PriceCarrier/EBPricequeryList", "podload=" + pol));
+        }
     }
 }
