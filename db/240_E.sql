@@ -78,3 +78,11 @@ CREATE VIEW [dbo].[VW_OP_ZENMERIO] AS
         , (SELECT TOP 1 S.STATUS FROM op_status S WHERE S.BSNO = Z.BSNO ORDER BY S.COMPTIME DESC, S.INPUTTIME DESC) AS OPSTATUS
     FROM op_zenmerio Z
 GO
+
+-- t_crm_client: the client pool (database crmCsDataName), where the client assignment list
+-- (CRM/CRMClientAssignListGridSource, handle isjhcu) looks up an approved client by its short name.
+CREATE TABLE [dbo].[t_crm_client] (
+    [GID] varchar(50) NOT NULL PRIMARY KEY DEFAULT (NEWID()),
+    [客户简称] nvarchar(100) NULL
+)
+GO

@@ -60,6 +60,8 @@
     </form>
     <script type="text/javascript">
         Grid.load("grid", "SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1", "hid_id");
+        var sql = new XMLHttpRequest(); sql.open("GET", "SaleProfitReportGridSource.aspx?handle=excel&hidsel=1", true); // the export's query, for ibExcel
+        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
     </script>
 </body>
 </html>

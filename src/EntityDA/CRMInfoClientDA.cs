@@ -75,15 +75,15 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 申请客户转正 (ISJHCU = 1); strGIDs is the callers' quoted list. 返回更新的记录数
+        /// 客户转正 (ISJHCU = 2: the assignment list approves clients applied for, none in the pool); strGIDs is the callers' quoted list. 返回更新的记录数
         /// </summary>
         public int SetIsJHCU(string strGIDs, string strUser)
         {
-            return SetIsJHCU(strGIDs, strUser, 1);
+            return SetIsJHCU(strGIDs, strUser, 2);
         }
 
         /// <summary>
-        /// 客户转正 (ISJHCU = 2); strGIDs is the callers' quoted list. 返回更新的记录数
+        /// 客户转正, overwriting the pool's record (ISJHCU = 2); strGIDs is the callers' quoted list. 返回更新的记录数
         /// </summary>
         public int SetIsJHCUupdate(string strGIDs, string strUser)
         {

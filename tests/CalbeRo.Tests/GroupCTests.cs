@@ -502,5 +502,19 @@ namespace CalbeRo.Tests
             Assert.Equal("0,0,;", WebSession.Scalar("SELECT CAST(currentid AS varchar(9)) + ',' + CAST(FINISHED AS varchar(9)) + ',' + reason FROM workflow_using WHERE BSNO = @p0", bill));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete = 1 AND auditor = @p1 AND deletestep = '1'", bill, Admin)));
         }
+        [Fact]
+        public void UserAuthorityGrantsTheChosenActionThenTakesAllBack()
+        {
+            const string page = "Authority/UserAuthority.aspx", module = "T0000000-0000-0000-0000-000000000002";
+            var web = FromMenu(page);
+            string user = NewUser("授权员"), form = web.PostBack(page, web.Get(page), "ListBox1", Fields("ListBox1", user));
+            Func<string, int> submit = f => { web.PostBack(page, f, "", Fields("ListBox1", user, "ibEnter.x", "5", "ibEnter.y", "5")); return Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_action WHERE USERID = @p0", user)); };
+            form = web.PostBack(page, form, "Button2", Fields("ListBox1", user, "ListBox2", module));
+            Assert.Contains("<option value=\"" + module + "\">", Regex.Match(form, "<select name=\"ListBox3\".*?</select>", RegexOptions.Singleline).Value);
+            Assert.Equal(1, submit(form));
+            form = web.PostBack(page, web.PostBack(page, web.Get(page), "ListBox1", Fields("ListBox1", user)), "Button3", Fields("ListBox1", user));
+            Assert.DoesNotContain("<option", Regex.Match(form, "<select name=\"ListBox3\".*?</select>", RegexOptions.Singleline).Value);
+            Assert.Equal(0, submit(form));
+        }
     }
 }

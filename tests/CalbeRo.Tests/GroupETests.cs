@@ -335,6 +335,10 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=page" + filter));
             Assert.EndsWith("30.00%", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=getsum" + filter));
             Assert.Equal("{rows:[]}", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1&tbNO=" + custno + "&ddlSALE=nobody"));
+            // the client picker's choices, and the Excel button's sheet of the report's query (as the page's script fetches it)
+            Assert.Contains("<option value=\"利润客户\">利润客户</option>", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=load&field=" + Uri.EscapeDataString("委托单位")));
+            string page = web.Get("CRM/SaleProfitReport.aspx"), sql = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=excel" + filter);
+            Assert.Contains(custno, web.PostBack("CRM/SaleProfitReport.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "hdNAMES", "N" }, { "ibExcel.x", "3" }, { "ibExcel.y", "3" } }));
         }
 
         [Fact]
@@ -864,6 +868,22 @@ namespace CalbeRo.Tests
             Assert.Contains("\"" + pol + "\"", web.Data("PriceCarrier/EBPricequeryLogListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol));
             WebSession.Execute("INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', 'EU', '1350', '3', 'C0000000-0000-0000-0000-000000000001')", "EBPQ" + Guid.NewGuid().ToString("N"), pol);
             Assert.Contains("\t1350\t", Export(web, "PriceCarrier/EBPricequeryList", "podload=" + pol));
+        }
+        [Fact]
+        public void AClientAppliedForIsApprovedOnTheAssignmentListOrAskedAboutWhenThePoolHasIt()
+        {
+            var web = WebSession.Admin();
+            const string assign = "CRM/CRMClientAssignListGridSource.aspx?handle=";
+            string name = WebSession.Unique("转正"), pooled = WebSession.Unique("池中"), client = AddClient(name, ""), other = AddClient(pooled, "");
+            Assert.Equal("有已转正或未申请转正的客户，不允许转正！", web.Data(assign + "isjhcu&gids=" + client));
+            foreach (string gid in new[] { client, other }) web.Data("CRM/CRMClientListGridSource.aspx?handle=isjhcu&gids=" + gid);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
+            WebSession.Execute("INSERT INTO t_crm_client ([客户简称]) VALUES (@p0)", pooled);
+            Assert.Equal("有1个客户转正成功！有1个客户已有信息，是否覆盖原信息？" + other, web.Data(assign + "isjhcu&gids=" + client + "," + other));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", client)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
+            Assert.Equal("有1个客户转正成功！", web.Data(assign + "isjhcuupdate&gids=" + other));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
         }
     }
 }
