@@ -885,5 +885,26 @@ namespace CalbeRo.Tests
             Assert.Equal("有1个客户转正成功！", web.Data(assign + "isjhcuupdate&gids=" + other));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
         }
+        [Fact]
+        public void TheBillAndLetterPrintsOfASeaBillKeepQueriesThatFindIt()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("PRB"), letter = Guid.NewGuid().ToString(), order = Guid.NewGuid().ToString(), bl = WebSession.Unique("BLI");
+            foreach (string table in new[] { "op_seae", "op_zenmerio" })
+                WebSession.Execute("INSERT INTO " + table + " (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'打印客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, HEAD_TO, INPUTBY) VALUES (@p0, @p1, N'收件方', N'管理员')", letter, bsno);
+            foreach (string table in new[] { "op_letter_change", "op_letter_yard", "op_letter_sur", "op_letter_truck" })
+                WebSession.Execute("INSERT INTO " + table + " (LE_ID) VALUES (@p0)", letter);
+            WebSession.Execute("INSERT INTO op_seae_billmanage (AS_ID, BSNO) VALUES (@p0, @p1)", order, bsno);
+            WebSession.Execute("INSERT INTO op_blissue (BSINKNO, BSNO, BLSTATUS, DELFLAG) VALUES (@p0, @p1, N'申请提单', 0)", bl, bsno);
+            // each print's first query finds the bill from the id it is given; its other queries run too
+            foreach (var print in new Dictionary<string, string> { { "printseaop", bsno }, { "printseai", bsno }, { "printseaebilloflading", order }, { "printseaebusinesschange", letter },
+                { "printseaebusinessintogoods", letter }, { "printseaebusinesssur", letter }, { "printseaibusinesstruck", letter }, { "printseaeblissue", bl } })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + print.Key + "&oplb=op_Seae&bsno=" + print.Value);
+                Assert.Equal(bsno, PrintRows(PrintSql(source, 1)).Rows[0]["BSNO"]);
+                for (int n = 2; n <= 6; n++) if (PrintSql(source, n) != "") PrintRows(PrintSql(source, n));
+            }
+        }
     }
 }
