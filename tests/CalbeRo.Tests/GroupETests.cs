@@ -170,6 +170,12 @@ namespace CalbeRo.Tests
                 { "payContainer", "{\"rows\":[{\"ck\":\"\",\"fname\":\"DOC\",\"cust\":\"\",\"unit\":\"BL\",\"price\":\"450\",\"remark\":\"\"}]}" } });
             Assert.Equal("SHOES", WebSession.Scalar("SELECT GOODSNAME FROM crm_quotation WHERE GID = @p0", gid));
             Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND FEETYPE = N'人民币费用'", gid)));
+
+            // its print takes the quotation, its freight (none since the edit sent none) and its RMB fees
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printquotation&bsno=" + gid);
+            Assert.Equal("SHOES", PrintRows(PrintSql(source, 1)).Rows[0]["GOODSNAME"]);
+            Assert.Equal(0, PrintRows(PrintSql(source, 2)).Rows.Count);
+            Assert.Equal("DOC", PrintRows(PrintSql(source, 3)).Rows[0]["FEENAME"]);
         }
 
         [Fact]
