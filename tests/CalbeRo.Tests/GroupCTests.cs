@@ -516,5 +516,27 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("<option", Regex.Match(form, "<select name=\"ListBox3\".*?</select>", RegexOptions.Singleline).Value);
             Assert.Equal(0, submit(form));
         }
+        [Fact]
+        public void FeeAuditMessagesGoToTheAuditorsStillToAuditAndBackToTheApplicantOnRejection()
+        {
+            var web = WebSession.Admin();
+            string company = Convert.ToString(WebSession.Scalar("SELECT GID FROM company WHERE CODENAME = 'DEMO'"));
+            string flow = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM workflow WHERE TYPE = 1 AND ISNULL(COMPANYID, '') = @p0", company));
+            if (flow == "") WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, COMPANYID, ISDEFAULT) VALUES (@p0, N'费用审核', N'费用审核', 1, @p1, 1)", flow = Guid.NewGuid().ToString(), company);
+            string bill = Guid.NewGuid().ToString(), applicant = NewUser("申请人"), mbl = WebSession.Unique("MBL");
+            string step = "INSERT INTO workflow_do (GID, WORKFLOWID, BILLNO, AUDITOR, APPLICANT, ISFINISH, ISDELETE, ISALLFINISH, STEPNO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, 0, 0, 1)";
+            WebSession.Execute(step, Guid.NewGuid().ToString(), flow, bill, Admin, applicant, 0);
+            WebSession.Execute(step, Guid.NewGuid().ToString(), flow, bill, NewUser("已审"), applicant, 1);
+            Func<string, int> sent = receiver => Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", receiver, "%" + mbl + "%"));
+            web.Data("Message/MessageService.aspx?handle=postmessage&type=1&oplb=op_Seae&billno=" + bill + "&mblno=" + mbl);
+            Assert.Equal(1, sent(Admin));
+            Assert.Contains("主提单号为：" + mbl + " 的[海运出口应收应付费用审核]", Convert.ToString(WebSession.Scalar("SELECT MESSAGECONTENT FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", Admin, "%" + mbl + "%")));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE MESSAGECONTENT LIKE @p0 AND RECEIVER <> @p1", "%" + mbl + "%", Admin)));
+            string msg = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", Admin, "%" + mbl + "%"));
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=markread&id=" + msg));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISREAD FROM sys_message WHERE GID = @p0", msg)));
+            web.Data("Message/MessageService.aspx?handle=postmessage&type=8&oplb=op_Seae&billno=" + bill);
+            Assert.Contains("驳回 [海运出口应收应付费用审核]", Convert.ToString(WebSession.Scalar("SELECT TOP 1 MESSAGECONTENT FROM sys_message WHERE RECEIVER = @p0", applicant)));
+        }
     }
 }
