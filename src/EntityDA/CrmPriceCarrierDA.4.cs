@@ -159,8 +159,8 @@ namespace CalbeRo.EntityDA
             string strEffectivedateSql = "EFFECTIVEDATE=";
             SqlParameter[] allParms = new SqlParameter[parms.Length + 2];
             parms.CopyTo(allParms, 0);
-            allParms[parms.Length] = new SqlParameter("@VALIDDATE", (object)infoEntity.VALIDDATE ?? DBNull.Value);
-            allParms[parms.Length + 1] = new SqlParameter("@EFFECTIVEDATE", (object)infoEntity.EFFECTIVEDATE ?? DBNull.Value);
+            allParms[parms.Length] = new SqlParameter("@VALIDDATE", infoEntity.VALIDDATE == DateTime.MinValue ? DBNull.Value : (object)infoEntity.VALIDDATE);
+            allParms[parms.Length + 1] = new SqlParameter("@EFFECTIVEDATE", infoEntity.EFFECTIVEDATE == DateTime.MinValue ? DBNull.Value : (object)infoEntity.EFFECTIVEDATE);
             string strUpdateSql = string.Format(SQL_UPDATE_INFO, strValiddateSql, strValiddateValue, strEffectivedateSql, strEffectivedateValue);
             using (SqlConnection conn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
             {

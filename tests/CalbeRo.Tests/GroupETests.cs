@@ -912,5 +912,33 @@ namespace CalbeRo.Tests
                 for (int n = 2; n <= 6; n++) if (PrintSql(source, n) != "") PrintRows(PrintSql(source, n));
             }
         }
+        [Fact]
+        public void ARateEnteredOnItsFormIsChangedCopiedAndAFreshFormOffered()
+        {
+            var web = WebSession.Admin();
+            string carrier = WebSession.Unique("FRM"), add = "PriceCarrier/CrmPriceCarrierInfo.aspx?handle=add", form = web.Get(add);
+            string gid = System.Text.RegularExpressions.Regex.Match(form, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Func<string, string, string, IDictionary<string, string>, string> post = (url, page, value, more) => {
+                var fields = new Dictionary<string, string> { { "hdEnter", "1" }, { "tb20GP0", value } };
+                foreach (var f in more) fields[f.Key] = f.Value;
+                return web.PostBack(url, page, "", fields); };
+            Assert.Contains("reloadParent('" + gid + "','add')", post(add, form, "1100", new Dictionary<string, string> { { "hd_comboCARRIER", carrier }, { "hd_comboPODLOAD", "QINGDAO" }, { "tbEFFECTIVEDATE", "2026-03-01" } }));
+            Func<string, decimal> price = id => Convert.ToDecimal(WebSession.Scalar("SELECT [20GP0] FROM crm_price_carrier WHERE GID = @p0 AND CARRIER = @p1 AND TYPE = 'FCL'", id, carrier));
+            Assert.Equal(1100m, price(gid));
+
+            // a change saves without the dates that were left empty; the full copy is a new rate with the form's values
+            string edit = "PriceCarrier/CrmPriceCarrierInfo.aspx?handle=edit&isenabled=1&id=" + gid, changed = post(edit, web.Get(edit), "1150", new Dictionary<string, string> { { "tbEFFECTIVEDATE", "" } });
+            Assert.Contains("reloadParent('" + gid + "','edit')", changed);
+            Assert.Equal(1150m, price(gid));
+            Assert.Null(WebSession.Scalar("SELECT EFFECTIVEDATE FROM crm_price_carrier WHERE GID = @p0", gid) as DateTime?);
+            string copy = web.PostBack(edit, changed, "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            string copied = System.Text.RegularExpressions.Regex.Match(copy, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual(gid, copied);
+            string saved = post(edit, copy, "1200", new Dictionary<string, string>());
+            Assert.Contains("reloadParent('" + copied + "','addfull')", saved);
+            Assert.Equal(1200m, price(copied));
+            Assert.Equal(1150m, price(gid));
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"add\"", web.PostBack(edit, saved, "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } }));
+        }
     }
 }
