@@ -538,5 +538,18 @@ namespace CalbeRo.Tests
             web.Data("Message/MessageService.aspx?handle=postmessage&type=8&oplb=op_Seae&billno=" + bill);
             Assert.Contains("驳回 [海运出口应收应付费用审核]", Convert.ToString(WebSession.Scalar("SELECT TOP 1 MESSAGECONTENT FROM sys_message WHERE RECEIVER = @p0", applicant)));
         }
+        [Fact]
+        public void AnnouncementIsCopiedInFullUnderANewDescription()
+        {
+            var web = FromMenu("Message/SysAnnounceList.aspx");
+            string text = WebSession.Unique("原告"), copyText = WebSession.Unique("副本"), add = "Message/SysAnnounceInfo.aspx?handle=add", form = web.Get(add);
+            string gid = Regex.Match(form, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value, edit = "Message/SysAnnounceInfo.aspx?handle=edit&id=" + gid;
+            web.PostBack(add, form, "", Fields("hdEnter", "1", "rblTYPE", "2", "tbDESCRIPTION", text, "tbANNOUNCECONTENT", "停电通知", "tbBEGINTIME", "2026-01-01", "tbENDTIME", "2099-12-31"));
+            string copy = web.PostBack(edit, web.Get(edit), "", Fields("ibFullAdd.x", "1", "ibFullAdd.y", "1"));
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"addfull\"", copy);
+            web.PostBack(edit, copy, "", Fields("hdEnter", "1", "tbDESCRIPTION", copyText));
+            Assert.Equal("停电通知", WebSession.Scalar("SELECT ANNOUNCECONTENT FROM sys_announce WHERE DESCRIPTION = @p0 AND GID <> @p1 AND TYPE = 2", copyText, gid));
+            Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", gid));
+        }
     }
 }

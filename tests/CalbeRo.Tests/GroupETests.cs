@@ -940,5 +940,21 @@ namespace CalbeRo.Tests
             Assert.Equal(1150m, price(gid));
             Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"add\"", web.PostBack(edit, saved, "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } }));
         }
+        [Fact]
+        public void ASailingScheduleAndAnAgentNoticeAreCopiedInFullUnderANewTitle()
+        {
+            var web = WebSession.Admin();
+            foreach (var kind in new Dictionary<string, string> { { "PriceCarrier/OpSailingDateInfo.aspx", "op_sailingdate" }, { "PriceCarrier/CrmProxyMailInfo.aspx", "crm_proxy_mail" } })
+            {
+                string title = WebSession.Unique("原"), copyTitle = WebSession.Unique("副本"), add = kind.Key + "?handle=add";
+                web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "TUE QINGDAO-ROTTERDAM" }, { "hdEnter", "1" } });
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + kind.Value + " WHERE TITLE = @p0", title)), edit = kind.Key + "?handle=edit&id=" + gid;
+                string copy = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+                Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"addfull\"", copy);
+                web.PostBack(edit, copy, "", new Dictionary<string, string> { { "tbTITLE", copyTitle }, { "hdEnter", "1" } });
+                Assert.Equal("TUE QINGDAO-ROTTERDAM", WebSession.Scalar("SELECT CONTENTS FROM " + kind.Value + " WHERE TITLE = @p0 AND GID <> @p1", copyTitle, gid));
+                Assert.Equal(title, WebSession.Scalar("SELECT TITLE FROM " + kind.Value + " WHERE GID = @p0", gid));
+            }
+        }
     }
 }
