@@ -335,6 +335,11 @@ namespace CalbeRo.Tests
             Assert.EndsWith("/Default.aspx", web.LastUrl);
             Assert.Contains("Users/UserList.aspx", web.Get("Default.aspx"));
 
+            // the sign-in page's link leads to the customers' sign-in
+            web = new WebSession();
+            web.PostBack("Login.aspx", web.Get("Login.aspx"), "lbLoginEB", Fields());
+            Assert.EndsWith("/LoginEB.aspx", web.LastUrl);
+
             web = new WebSession();
             page = web.Get("Login_new1.aspx");
             Assert.Contains("公司名称、用户名、密码不能为空", web.PostBack("Login_new1.aspx", page, "btnLogin", Fields("list_subcompany_new", "", "list_CODENAME_new", "admin", "tbpassword_new", "123456")));

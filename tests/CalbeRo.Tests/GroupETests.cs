@@ -956,5 +956,17 @@ namespace CalbeRo.Tests
                 Assert.Equal(title, WebSession.Scalar("SELECT TITLE FROM " + kind.Value + " WHERE GID = @p0", gid));
             }
         }
+        [Fact]
+        public void TheInvoiceSettlementAndWarehousePrintsKeepQueriesTheDatabaseRuns()
+        {
+            var web = WebSession.Admin();
+            string id = WebSession.Unique("PRQ"), query = "&bsno=" + id + "&billno=" + id + "&invoiceid=" + id + "&oldfeeid=" + id + "&newfeeid=" + id + "&gids=&search=" + Uri.EscapeDataString("{\"cus\":\"" + id + "\"}");
+            foreach (string print in new[] { "printinvoice", "printinvoiceapplication", "printinvoicedetail", "printrecvappsettle", "printrecvsettle", "printrecvsettlelist", "printpaysettle",
+                "printpayappsettle", "printpaysettlelist", "printmodify", "printrecvfeeauditlist", "printpayfeeauditlist", "printwmsin", "printwmsout", "printwmsDetailstock" })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + print + query);
+                for (int n = 1; n <= 8; n++) if (PrintSql(source, n) != "") Assert.NotNull(PrintRows(PrintSql(source, n)));
+            }
+        }
     }
 }
