@@ -556,5 +556,26 @@ namespace CalbeRo.Tests
             Assert.Equal("停电通知", WebSession.Scalar("SELECT ANNOUNCECONTENT FROM sys_announce WHERE DESCRIPTION = @p0 AND GID <> @p1 AND TYPE = 2", copyText, gid));
             Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", gid));
         }
+        [Fact]
+        public void ModuleManagementFindsAUserGivesAndTakesBackItsModulesOnce()
+        {
+            var web = FromMenu("Modules/ModuleManagement.aspx");
+            const string grid = "Modules/ModuleGridSource.aspx?handle=", root = "M0000000-0000-0000-0000-000000000001", module = "M0000000-0000-0000-0000-000000000002";
+            string name = WebSession.Unique("模块员"), user = NewUser(name), pick = "&seluser=" + user + "&selmod=";
+            Assert.Equal("{\"users\":[{\"gid\":\"" + user + "\",\"showname\":\"" + name + "\"}]}", web.Data(grid + "checkuser&searchuser=" + Uri.EscapeDataString(name)));
+            Assert.Contains("\"deptname\":\"操作部\"", web.Data(grid + "checkdept&searchdept=" + Uri.EscapeDataString("操作")));
+            Assert.Contains("{\"gid\":\"" + module + "\",\"modname\":\"ModuleManage\"}", web.Data(grid + "checkmod&searchmod=" + Uri.EscapeDataString("模块管理")));
+            Assert.Equal("{id:0}", web.Data(grid + "modusertree&seluser=" + user));
+            // each module's actions are given once (-2 the second time) and show in the user's tree under its root
+            Assert.Equal("1", web.Data(grid + "addmod" + pick + root));
+            Assert.Equal("1", web.Data(grid + "addmod" + pick + module));
+            Assert.Equal("-2", web.Data(grid + "addmod" + pick + module));
+            Assert.StartsWith("{id:0,item:[{id:\"" + root + "\",text:\"系统管理\",item:[", web.Data(grid + "modusertree&seluser=" + user));
+            Assert.Contains(module, web.Data(grid + "modusertree&seluser=" + user));
+            Assert.Equal("1", web.Data(grid + "validusermod&id=" + module));
+            Assert.Equal("1", web.Data(grid + "removemod" + pick + module));
+            Assert.Equal("-2", web.Data(grid + "removemod" + pick + module));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_action WHERE USERID = @p0", user)));
+        }
     }
 }
