@@ -277,12 +277,19 @@ namespace CalbeRo.Tests
             var web = FromMenu("Message/SysAnnounceClient.aspx");
             Assert.Contains("SysAnnounceClientGridSource.aspx?handle=messagelist", web.Get("Message/SysAnnounceClient.aspx"));
             string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("公告");
+            Func<int> side = () => int.Parse(web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getlbgg").Replace("公告(", "").Replace(")", ""));
+            int before = side();
             WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, '2100-01-01')", gid, text, Admin);
+            // the side bar counts it unread, the totals list it, the pop-up stays open
+            Assert.Equal(before + 1, side());
+            Assert.Contains("{\"gid\":\"" + gid + "\",\"unread\":1,\"description\":\"" + text + "\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal"));
+            Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=isclose"));
             string unread = "messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"1\"}");
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"01/01/2026 00:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
             Assert.Equal("正文", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getmessageinfo&id=" + gid));
 
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + gid));
+            Assert.Equal(before, side());
             Assert.DoesNotContain(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
