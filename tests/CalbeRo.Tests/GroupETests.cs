@@ -968,5 +968,26 @@ namespace CalbeRo.Tests
                 for (int n = 1; n <= 8; n++) if (PrintSql(source, n) != "") Assert.NotNull(PrintRows(PrintSql(source, n)));
             }
         }
+        [Fact]
+        public void AClientIsDeletedFromItsFormUnlessASalesmanHasIt()
+        {
+            var web = WebSession.Admin();
+            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), salesman = WebSession.Unique("销售");
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', @p1)", sale, salesman);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", sale);
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES (@p0, 'issaleman', N'是否销售', 'false')", attr);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), sale, attr);
+            Func<string> add = () => {
+                string code = WebSession.Unique("DK"), form = web.Get("CRM/CRMClientInfo.aspx?handle=add");
+                web.PostBack("CRM/CRMClientInfo.aspx?handle=add", form, "", new Dictionary<string, string> { { "btnEnter", "save" }, { "hd_Code", code }, { "hd_Name", "删除客户有限公司" }, { "hd_ShortName", code } });
+                return Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client WHERE CODENAME = @p0", code)); };
+            string kept = add(), gone = add();
+            Assert.Equal("", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=setassign&gids=" + kept + "&sale=" + Uri.EscapeDataString(salesman)));
+            Func<string, string> delete = gid => { string edit = "CRM/CRMClientInfo.aspx?handle=edit&id=" + gid; return web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }); };
+            Assert.Contains("已经分配销售的客户，不允许删除", delete(kept));
+            Assert.Contains("删除成功", delete(gone));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID IN (@p0, @p1)", kept, gone)));
+            Assert.Equal(kept, WebSession.Scalar("SELECT GID FROM crm_info_client WHERE GID IN (@p0, @p1)", kept, gone));
+        }
     }
 }
