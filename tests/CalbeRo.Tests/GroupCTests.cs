@@ -106,6 +106,10 @@ namespace CalbeRo.Tests
             string company = Convert.ToString(WebSession.Scalar("SELECT GID FROM company WHERE CODENAME = 'DEMO'"));
             Assert.Contains("value=\"" + company + "\"", web.Get("WorkFlow/CompanyTree.aspx?compid=" + company));
             Assert.Contains("{id:\"" + company + "\",text:\"演示公司\"}", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=companytree"));
+            // the auditor pickers: the company's departments, and under them their users
+            Assert.Contains("{id:\"" + company + "#comp\",text:\"演示公司\",item:[", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=depttree"));
+            Assert.Contains("{id:\"D0000000-0000-0000-0000-000000000001#dept\",text:\"操作部\"}", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=depttree"));
+            Assert.Contains("{id:\"D0000000-0000-0000-0000-000000000001#dept\",text:\"操作部\",item:[{id:\"" + Admin + "#user\",text:\"管理员", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=usertree"));
         }
 
         /// <summary>
@@ -253,6 +257,9 @@ namespace CalbeRo.Tests
             Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0 AND TYPE = 1 AND ISISSUE = 0", gid));
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"内部公告\",\"" + text + "\",\"01/01/2026 00:00:00\",\"12/31/2099 00:00:00\",\"管理员\"",
                 web.Data("Message/SysAnnounceListGridSource.aspx?handle=list&cur_page=1&show_page=30&description=" + Uri.EscapeDataString(text)));
+            // the Excel button takes the grid source's export query (as the page's script fetches it) into a sheet; its Chinese cells are UTF-16
+            string sql = web.Data("Message/SysAnnounceListGridSource.aspx?handle=excel&description=" + Uri.EscapeDataString(text));
+            Assert.Contains(string.Join("\0", text.Substring(2).ToCharArray()), web.PostBack("Message/SysAnnounceList.aspx", list, "", Fields("hdSQL", sql, "hdNAMES", "公告", "btExcel1", "Excel1")));
 
             Assert.Contains("操作成功", web.PostBack("Message/SysAnnounceList.aspx", list, "btSubmit", Fields("hdISISSUEGID", gid, "isISISSUEGID", "1")));
             Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISISSUE FROM sys_announce WHERE GID = @p0", gid)));
@@ -274,12 +281,19 @@ namespace CalbeRo.Tests
             var web = FromMenu("Message/SysAnnounceClient.aspx");
             Assert.Contains("SysAnnounceClientGridSource.aspx?handle=messagelist", web.Get("Message/SysAnnounceClient.aspx"));
             string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("公告");
+            Func<int> side = () => int.Parse(web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getlbgg").Replace("公告(", "").Replace(")", ""));
+            int before = side();
             WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, '2100-01-01')", gid, text, Admin);
+            // the side bar counts it unread, the totals list it, the pop-up stays open
+            Assert.Equal(before + 1, side());
+            Assert.Contains("{\"gid\":\"" + gid + "\",\"unread\":1,\"description\":\"" + text + "\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal"));
+            Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=isclose"));
             string unread = "messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"1\"}");
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"01/01/2026 00:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
             Assert.Equal("正文", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getmessageinfo&id=" + gid));
 
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + gid));
+            Assert.Equal(before, side());
             Assert.DoesNotContain(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
@@ -331,6 +345,11 @@ namespace CalbeRo.Tests
             web.PostBack("Login_old.aspx", page, "btLogin", Fields("list_subcompany", "DEMO", "list_CODENAME", "admin", "tbpassword", "123456"));
             Assert.EndsWith("/Default.aspx", web.LastUrl);
             Assert.Contains("Users/UserList.aspx", web.Get("Default.aspx"));
+
+            // the sign-in page's link leads to the customers' sign-in
+            web = new WebSession();
+            web.PostBack("Login.aspx", web.Get("Login.aspx"), "lbLoginEB", Fields());
+            Assert.EndsWith("/LoginEB.aspx", web.LastUrl);
 
             web = new WebSession();
             page = web.Get("Login_new1.aspx");
@@ -498,6 +517,76 @@ namespace CalbeRo.Tests
             Assert.True(back.Contains("驳回提交成功"), back);
             Assert.Equal("0,0,;", WebSession.Scalar("SELECT CAST(currentid AS varchar(9)) + ',' + CAST(FINISHED AS varchar(9)) + ',' + reason FROM workflow_using WHERE BSNO = @p0", bill));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete = 1 AND auditor = @p1 AND deletestep = '1'", bill, Admin)));
+        }
+        [Fact]
+        public void UserAuthorityGrantsTheChosenActionThenTakesAllBack()
+        {
+            const string page = "Authority/UserAuthority.aspx", module = "T0000000-0000-0000-0000-000000000002";
+            var web = FromMenu(page);
+            string user = NewUser("授权员"), form = web.PostBack(page, web.Get(page), "ListBox1", Fields("ListBox1", user));
+            Func<string, int> submit = f => { web.PostBack(page, f, "", Fields("ListBox1", user, "ibEnter.x", "5", "ibEnter.y", "5")); return Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_action WHERE USERID = @p0", user)); };
+            form = web.PostBack(page, form, "Button2", Fields("ListBox1", user, "ListBox2", module));
+            Assert.Contains("<option value=\"" + module + "\">", Regex.Match(form, "<select name=\"ListBox3\".*?</select>", RegexOptions.Singleline).Value);
+            Assert.Equal(1, submit(form));
+            form = web.PostBack(page, web.PostBack(page, web.Get(page), "ListBox1", Fields("ListBox1", user)), "Button3", Fields("ListBox1", user));
+            Assert.DoesNotContain("<option", Regex.Match(form, "<select name=\"ListBox3\".*?</select>", RegexOptions.Singleline).Value);
+            Assert.Equal(0, submit(form));
+        }
+        [Fact]
+        public void FeeAuditMessagesGoToTheAuditorsStillToAuditAndBackToTheApplicantOnRejection()
+        {
+            var web = WebSession.Admin();
+            string company = Convert.ToString(WebSession.Scalar("SELECT GID FROM company WHERE CODENAME = 'DEMO'"));
+            string flow = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM workflow WHERE TYPE = 1 AND ISNULL(COMPANYID, '') = @p0", company));
+            if (flow == "") WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, COMPANYID, ISDEFAULT) VALUES (@p0, N'费用审核', N'费用审核', 1, @p1, 1)", flow = Guid.NewGuid().ToString(), company);
+            string bill = Guid.NewGuid().ToString(), applicant = NewUser("申请人"), mbl = WebSession.Unique("MBL");
+            string step = "INSERT INTO workflow_do (GID, WORKFLOWID, BILLNO, AUDITOR, APPLICANT, ISFINISH, ISDELETE, ISALLFINISH, STEPNO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, 0, 0, 1)";
+            WebSession.Execute(step, Guid.NewGuid().ToString(), flow, bill, Admin, applicant, 0);
+            WebSession.Execute(step, Guid.NewGuid().ToString(), flow, bill, NewUser("已审"), applicant, 1);
+            Func<string, int> sent = receiver => Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", receiver, "%" + mbl + "%"));
+            web.Data("Message/MessageService.aspx?handle=postmessage&type=1&oplb=op_Seae&billno=" + bill + "&mblno=" + mbl);
+            Assert.Equal(1, sent(Admin));
+            Assert.Contains("主提单号为：" + mbl + " 的[海运出口应收应付费用审核]", Convert.ToString(WebSession.Scalar("SELECT MESSAGECONTENT FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", Admin, "%" + mbl + "%")));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_message WHERE MESSAGECONTENT LIKE @p0 AND RECEIVER <> @p1", "%" + mbl + "%", Admin)));
+            string msg = Convert.ToString(WebSession.Scalar("SELECT GID FROM sys_message WHERE RECEIVER = @p0 AND MESSAGECONTENT LIKE @p1", Admin, "%" + mbl + "%"));
+            Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=markread&id=" + msg));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISREAD FROM sys_message WHERE GID = @p0", msg)));
+            web.Data("Message/MessageService.aspx?handle=postmessage&type=8&oplb=op_Seae&billno=" + bill);
+            Assert.Contains("驳回 [海运出口应收应付费用审核]", Convert.ToString(WebSession.Scalar("SELECT TOP 1 MESSAGECONTENT FROM sys_message WHERE RECEIVER = @p0", applicant)));
+        }
+        [Fact]
+        public void AnnouncementIsCopiedInFullUnderANewDescription()
+        {
+            var web = FromMenu("Message/SysAnnounceList.aspx");
+            string text = WebSession.Unique("原告"), copyText = WebSession.Unique("副本"), add = "Message/SysAnnounceInfo.aspx?handle=add", form = web.Get(add);
+            string gid = Regex.Match(form, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value, edit = "Message/SysAnnounceInfo.aspx?handle=edit&id=" + gid;
+            web.PostBack(add, form, "", Fields("hdEnter", "1", "rblTYPE", "2", "tbDESCRIPTION", text, "tbANNOUNCECONTENT", "停电通知", "tbBEGINTIME", "2026-01-01", "tbENDTIME", "2099-12-31"));
+            string copy = web.PostBack(edit, web.Get(edit), "", Fields("ibFullAdd.x", "1", "ibFullAdd.y", "1"));
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"addfull\"", copy);
+            web.PostBack(edit, copy, "", Fields("hdEnter", "1", "tbDESCRIPTION", copyText));
+            Assert.Equal("停电通知", WebSession.Scalar("SELECT ANNOUNCECONTENT FROM sys_announce WHERE DESCRIPTION = @p0 AND GID <> @p1 AND TYPE = 2", copyText, gid));
+            Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", gid));
+        }
+        [Fact]
+        public void ModuleManagementFindsAUserGivesAndTakesBackItsModulesOnce()
+        {
+            var web = FromMenu("Modules/ModuleManagement.aspx");
+            const string grid = "Modules/ModuleGridSource.aspx?handle=", root = "M0000000-0000-0000-0000-000000000001", module = "M0000000-0000-0000-0000-000000000002";
+            string name = WebSession.Unique("模块员"), user = NewUser(name), pick = "&seluser=" + user + "&selmod=";
+            Assert.Equal("{\"users\":[{\"gid\":\"" + user + "\",\"showname\":\"" + name + "\"}]}", web.Data(grid + "checkuser&searchuser=" + Uri.EscapeDataString(name)));
+            Assert.Contains("\"deptname\":\"操作部\"", web.Data(grid + "checkdept&searchdept=" + Uri.EscapeDataString("操作")));
+            Assert.Contains("{\"gid\":\"" + module + "\",\"modname\":\"ModuleManage\"}", web.Data(grid + "checkmod&searchmod=" + Uri.EscapeDataString("模块管理")));
+            Assert.Equal("{id:0}", web.Data(grid + "modusertree&seluser=" + user));
+            // each module's actions are given once (-2 the second time) and show in the user's tree under its root
+            Assert.Equal("1", web.Data(grid + "addmod" + pick + root));
+            Assert.Equal("1", web.Data(grid + "addmod" + pick + module));
+            Assert.Equal("-2", web.Data(grid + "addmod" + pick + module));
+            Assert.StartsWith("{id:0,item:[{id:\"" + root + "\",text:\"系统管理\",item:[", web.Data(grid + "modusertree&seluser=" + user));
+            Assert.Contains(module, web.Data(grid + "modusertree&seluser=" + user));
+            Assert.Equal("1", web.Data(grid + "validusermod&id=" + module));
+            Assert.Equal("1", web.Data(grid + "removemod" + pick + module));
+            Assert.Equal("-2", web.Data(grid + "removemod" + pick + module));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_action WHERE USERID = @p0", user)));
         }
     }
 }

@@ -170,6 +170,12 @@ namespace CalbeRo.Tests
                 { "payContainer", "{\"rows\":[{\"ck\":\"\",\"fname\":\"DOC\",\"cust\":\"\",\"unit\":\"BL\",\"price\":\"450\",\"remark\":\"\"}]}" } });
             Assert.Equal("SHOES", WebSession.Scalar("SELECT GOODSNAME FROM crm_quotation WHERE GID = @p0", gid));
             Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT UNITPRICE FROM crm_quotation_detail WHERE LINKGID = @p0 AND FEETYPE = N'人民币费用'", gid)));
+
+            // its print takes the quotation, its freight (none since the edit sent none) and its RMB fees
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printquotation&bsno=" + gid);
+            Assert.Equal("SHOES", PrintRows(PrintSql(source, 1)).Rows[0]["GOODSNAME"]);
+            Assert.Equal(0, PrintRows(PrintSql(source, 2)).Rows.Count);
+            Assert.Equal("DOC", PrintRows(PrintSql(source, 3)).Rows[0]["FEENAME"]);
         }
 
         [Fact]
@@ -335,6 +341,10 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=page" + filter));
             Assert.EndsWith("30.00%", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=getsum" + filter));
             Assert.Equal("{rows:[]}", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1&tbNO=" + custno + "&ddlSALE=nobody"));
+            // the client picker's choices, and the Excel button's sheet of the report's query (as the page's script fetches it)
+            Assert.Contains("<option value=\"利润客户\">利润客户</option>", web.Data("CRM/SaleProfitReportGridSource.aspx?handle=load&field=" + Uri.EscapeDataString("委托单位")));
+            string page = web.Get("CRM/SaleProfitReport.aspx"), sql = web.Data("CRM/SaleProfitReportGridSource.aspx?handle=excel" + filter);
+            Assert.Contains(custno, web.PostBack("CRM/SaleProfitReport.aspx", page, "", new Dictionary<string, string> { { "hdSQL", sql }, { "hdNAMES", "N" }, { "ibExcel.x", "3" }, { "ibExcel.y", "3" } }));
         }
 
         [Fact]
@@ -815,6 +825,169 @@ namespace CalbeRo.Tests
             Assert.Equal(1000m, rows.Rows.Cast<System.Data.DataRow>().Sum(r => Convert.ToDecimal(r["AMOUNT"])));
             Assert.Equal(2, PrintRows(PrintSql(source, 2)).Rows.Count);
             Assert.Equal(2, PrintRows(PrintSql(PrintSource(pay.Web, "Reports/ReportService.aspx?handle=printpayfeeauditreport&bsno=" + gid), 3)).Rows.Count);
+        }
+        /// <summary>What a list's Excel button sends back: its grid source's export query (as the page's script fetches it) run into a sheet.</summary>
+        static string Export(WebSession web, string page, string filter)
+        {
+            Assert.Contains("GridSource.aspx?handle=excel", web.Get(page + ".aspx"));
+            string sql = web.Data(page + "GridSource.aspx?handle=excel&strsel=1&" + filter);
+            return web.PostBack(page + ".aspx", web.Get(page + ".aspx"), "", new Dictionary<string, string> { { "hdSQL", sql }, { "hdNAMES", "NAMES" }, { "btExcel1", "Excel1" } });
+        }
+
+        [Fact]
+        public void EachRateListAndQueryLogExportsItsChosenRowsAsASheet()
+        {
+            var web = WebSession.Admin();
+            string carrier = WebSession.Unique("XLS");
+            foreach (string type in new[] { "FCL", "LCL", "LC" })
+            {
+                AddRate(carrier, type, 0); AddRate(carrier, type, 1);
+                WebSession.Execute("INSERT INTO crm_price_carrier_log (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, LOGTIME, CORPID) VALUES (@p0, @p1, @p2, 'HAMBURG', 'COSCO', 'EU', GETDATE(), 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), type, carrier);
+            }
+            // the rate lists take both rates of their kind, the sales lists only the locked one; each log its own kind
+            foreach (var list in new Dictionary<string, int> { { "CrmPriceCarrierList", 2 }, { "CrmPriceCarrierLCLList", 2 }, { "CrmPriceCarrierLCList", 2 }, { "CrmPriceCarrierSellList", 1 },
+                { "CrmPriceCarrierSellLCLList", 1 }, { "CrmPriceCarrierSellLCList", 1 }, { "EBPricequeryLogList", 1 }, { "EBPricequeryLogLCLList", 1 }, { "EBPricequeryLogLCList", 1 } })
+            {
+                string sheet = Export(web, "PriceCarrier/" + list.Key, (list.Key.StartsWith("EB") ? "podload=" : "carrier=") + carrier);
+                Assert.StartsWith("NAMES", sheet);
+                Assert.Equal(list.Value, sheet.Split('\n').Count(l => l.Contains(carrier)));
+            }
+        }
+
+        [Fact]
+        public void TheBookingSiteRateListLocksKeepsFromDeletionUnlocksDeletesLogsAQueryAndExports()
+        {
+            var web = Open("PriceCarrier/EBPricequeryList.aspx");
+            const string page = "PriceCarrier/EBPricequeryList.aspx";
+            string pol = WebSession.Unique("EBQ"), rate = AddRate(pol, "FCL", 0), form = web.Get(page);
+            Func<string, string, string> post = (button, value) => web.PostBack(page, form, "", new Dictionary<string, string> { { "hdLOCKFLAGGID", rate }, { "isLOCKFLAGGID", value }, { "hid_id", rate }, { button, button } });
+            Assert.Contains("操作成功", post("btSubmit", "1"));
+            Assert.Contains("业务已锁定，不允许删除", post("btDel", ""));
+            Assert.Contains("操作成功", post("btSubmit", "0"));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT LOCKFLAG FROM crm_price_carrier WHERE GID = @p0", rate)));
+            post("btDel", "");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE GID = @p0", rate)));
+            Assert.Contains("删除出错", post("btDel", ""));
+
+            // a search by port of loading is logged as a visitor's query of full containers
+            web.PostBack(page, form, "", new Dictionary<string, string> { { "hd_comboPODLOAD", pol }, { "btSelect", "Select" } });
+            Assert.Contains("\"" + pol + "\"", web.Data("PriceCarrier/EBPricequeryLogListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1&podload=" + pol));
+            WebSession.Execute("INSERT INTO eb_pricequery (GID, TYPE, PODLOAD, PORTDISCHARGE, CARRIER, LANE, [20GP], [LEVEL], CORPID) VALUES (@p0, 'FCL', @p1, 'HAMBURG', 'COSCO', 'EU', '1350', '3', 'C0000000-0000-0000-0000-000000000001')", "EBPQ" + Guid.NewGuid().ToString("N"), pol);
+            Assert.Contains("\t1350\t", Export(web, "PriceCarrier/EBPricequeryList", "podload=" + pol));
+        }
+        [Fact]
+        public void AClientAppliedForIsApprovedOnTheAssignmentListOrAskedAboutWhenThePoolHasIt()
+        {
+            var web = WebSession.Admin();
+            const string assign = "CRM/CRMClientAssignListGridSource.aspx?handle=";
+            string name = WebSession.Unique("转正"), pooled = WebSession.Unique("池中"), client = AddClient(name, ""), other = AddClient(pooled, "");
+            Assert.Equal("有已转正或未申请转正的客户，不允许转正！", web.Data(assign + "isjhcu&gids=" + client));
+            foreach (string gid in new[] { client, other }) web.Data("CRM/CRMClientListGridSource.aspx?handle=isjhcu&gids=" + gid);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
+            WebSession.Execute("INSERT INTO t_crm_client ([客户简称]) VALUES (@p0)", pooled);
+            Assert.Equal("有1个客户转正成功！有1个客户已有信息，是否覆盖原信息？" + other, web.Data(assign + "isjhcu&gids=" + client + "," + other));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", client)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
+            Assert.Equal("有1个客户转正成功！", web.Data(assign + "isjhcuupdate&gids=" + other));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT ISJHCU FROM crm_info_client WHERE GID = @p0", other)));
+        }
+        [Fact]
+        public void TheBillAndLetterPrintsOfASeaBillKeepQueriesThatFindIt()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("PRB"), letter = Guid.NewGuid().ToString(), order = Guid.NewGuid().ToString(), bl = WebSession.Unique("BLI");
+            foreach (string table in new[] { "op_seae", "op_zenmerio" })
+                WebSession.Execute("INSERT INTO " + table + " (BSNO, CUSTNO, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, N'打印客户', 'C0000000-0000-0000-0000-000000000001')", bsno);
+            WebSession.Execute("INSERT INTO op_letter (LE_ID, BSNO, HEAD_TO, INPUTBY) VALUES (@p0, @p1, N'收件方', N'管理员')", letter, bsno);
+            foreach (string table in new[] { "op_letter_change", "op_letter_yard", "op_letter_sur", "op_letter_truck" })
+                WebSession.Execute("INSERT INTO " + table + " (LE_ID) VALUES (@p0)", letter);
+            WebSession.Execute("INSERT INTO op_seae_billmanage (AS_ID, BSNO) VALUES (@p0, @p1)", order, bsno);
+            WebSession.Execute("INSERT INTO op_blissue (BSINKNO, BSNO, BLSTATUS, DELFLAG) VALUES (@p0, @p1, N'申请提单', 0)", bl, bsno);
+            // each print's first query finds the bill from the id it is given; its other queries run too
+            foreach (var print in new Dictionary<string, string> { { "printseaop", bsno }, { "printseai", bsno }, { "printseaebilloflading", order }, { "printseaebusinesschange", letter },
+                { "printseaebusinessintogoods", letter }, { "printseaebusinesssur", letter }, { "printseaibusinesstruck", letter }, { "printseaeblissue", bl } })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + print.Key + "&oplb=op_Seae&bsno=" + print.Value);
+                Assert.Equal(bsno, PrintRows(PrintSql(source, 1)).Rows[0]["BSNO"]);
+                for (int n = 2; n <= 6; n++) if (PrintSql(source, n) != "") PrintRows(PrintSql(source, n));
+            }
+        }
+        [Fact]
+        public void ARateEnteredOnItsFormIsChangedCopiedAndAFreshFormOffered()
+        {
+            var web = WebSession.Admin();
+            string carrier = WebSession.Unique("FRM"), add = "PriceCarrier/CrmPriceCarrierInfo.aspx?handle=add", form = web.Get(add);
+            string gid = System.Text.RegularExpressions.Regex.Match(form, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Func<string, string, string, IDictionary<string, string>, string> post = (url, page, value, more) => {
+                var fields = new Dictionary<string, string> { { "hdEnter", "1" }, { "tb20GP0", value } };
+                foreach (var f in more) fields[f.Key] = f.Value;
+                return web.PostBack(url, page, "", fields); };
+            Assert.Contains("reloadParent('" + gid + "','add')", post(add, form, "1100", new Dictionary<string, string> { { "hd_comboCARRIER", carrier }, { "hd_comboPODLOAD", "QINGDAO" }, { "tbEFFECTIVEDATE", "2026-03-01" } }));
+            Func<string, decimal> price = id => Convert.ToDecimal(WebSession.Scalar("SELECT [20GP0] FROM crm_price_carrier WHERE GID = @p0 AND CARRIER = @p1 AND TYPE = 'FCL'", id, carrier));
+            Assert.Equal(1100m, price(gid));
+
+            // a change saves without the dates that were left empty; the full copy is a new rate with the form's values
+            string edit = "PriceCarrier/CrmPriceCarrierInfo.aspx?handle=edit&isenabled=1&id=" + gid, changed = post(edit, web.Get(edit), "1150", new Dictionary<string, string> { { "tbEFFECTIVEDATE", "" } });
+            Assert.Contains("reloadParent('" + gid + "','edit')", changed);
+            Assert.Equal(1150m, price(gid));
+            Assert.Null(WebSession.Scalar("SELECT EFFECTIVEDATE FROM crm_price_carrier WHERE GID = @p0", gid) as DateTime?);
+            string copy = web.PostBack(edit, changed, "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            string copied = System.Text.RegularExpressions.Regex.Match(copy, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual(gid, copied);
+            string saved = post(edit, copy, "1200", new Dictionary<string, string>());
+            Assert.Contains("reloadParent('" + copied + "','addfull')", saved);
+            Assert.Equal(1200m, price(copied));
+            Assert.Equal(1150m, price(gid));
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"add\"", web.PostBack(edit, saved, "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } }));
+        }
+        [Fact]
+        public void ASailingScheduleAndAnAgentNoticeAreCopiedInFullUnderANewTitle()
+        {
+            var web = WebSession.Admin();
+            foreach (var kind in new Dictionary<string, string> { { "PriceCarrier/OpSailingDateInfo.aspx", "op_sailingdate" }, { "PriceCarrier/CrmProxyMailInfo.aspx", "crm_proxy_mail" } })
+            {
+                string title = WebSession.Unique("原"), copyTitle = WebSession.Unique("副本"), add = kind.Key + "?handle=add";
+                web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbTITLE", title }, { "tbCONTENTS", "TUE QINGDAO-ROTTERDAM" }, { "hdEnter", "1" } });
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM " + kind.Value + " WHERE TITLE = @p0", title)), edit = kind.Key + "?handle=edit&id=" + gid;
+                string copy = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+                Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"addfull\"", copy);
+                web.PostBack(edit, copy, "", new Dictionary<string, string> { { "tbTITLE", copyTitle }, { "hdEnter", "1" } });
+                Assert.Equal("TUE QINGDAO-ROTTERDAM", WebSession.Scalar("SELECT CONTENTS FROM " + kind.Value + " WHERE TITLE = @p0 AND GID <> @p1", copyTitle, gid));
+                Assert.Equal(title, WebSession.Scalar("SELECT TITLE FROM " + kind.Value + " WHERE GID = @p0", gid));
+            }
+        }
+        [Fact]
+        public void TheInvoiceSettlementAndWarehousePrintsKeepQueriesTheDatabaseRuns()
+        {
+            var web = WebSession.Admin();
+            string id = WebSession.Unique("PRQ"), query = "&bsno=" + id + "&billno=" + id + "&invoiceid=" + id + "&oldfeeid=" + id + "&newfeeid=" + id + "&gids=&search=" + Uri.EscapeDataString("{\"cus\":\"" + id + "\"}");
+            foreach (string print in new[] { "printinvoice", "printinvoiceapplication", "printinvoicedetail", "printrecvappsettle", "printrecvsettle", "printrecvsettlelist", "printpaysettle",
+                "printpayappsettle", "printpaysettlelist", "printmodify", "printrecvfeeauditlist", "printpayfeeauditlist", "printwmsin", "printwmsout", "printwmsDetailstock" })
+            {
+                string source = PrintSource(web, "Reports/ReportService.aspx?handle=" + print + query);
+                for (int n = 1; n <= 8; n++) if (PrintSql(source, n) != "") Assert.NotNull(PrintRows(PrintSql(source, n)));
+            }
+        }
+        [Fact]
+        public void AClientIsDeletedFromItsFormUnlessASalesmanHasIt()
+        {
+            var web = WebSession.Admin();
+            string sale = Guid.NewGuid().ToString(), attr = Guid.NewGuid().ToString(), salesman = WebSession.Unique("销售");
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, '1', @p1)", sale, salesman);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", sale);
+            WebSession.Execute("INSERT INTO user_attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE) VALUES (@p0, 'issaleman', N'是否销售', 'false')", attr);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, @p2, 'true')", Guid.NewGuid().ToString(), sale, attr);
+            Func<string> add = () => {
+                string code = WebSession.Unique("DK"), form = web.Get("CRM/CRMClientInfo.aspx?handle=add");
+                web.PostBack("CRM/CRMClientInfo.aspx?handle=add", form, "", new Dictionary<string, string> { { "btnEnter", "save" }, { "hd_Code", code }, { "hd_Name", "删除客户有限公司" }, { "hd_ShortName", code } });
+                return Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_info_client WHERE CODENAME = @p0", code)); };
+            string kept = add(), gone = add();
+            Assert.Equal("", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=setassign&gids=" + kept + "&sale=" + Uri.EscapeDataString(salesman)));
+            Func<string, string> delete = gid => { string edit = "CRM/CRMClientInfo.aspx?handle=edit&id=" + gid; return web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }); };
+            Assert.Contains("已经分配销售的客户，不允许删除", delete(kept));
+            Assert.Contains("删除成功", delete(gone));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client WHERE GID IN (@p0, @p1)", kept, gone)));
+            Assert.Equal(kept, WebSession.Scalar("SELECT GID FROM crm_info_client WHERE GID IN (@p0, @p1)", kept, gone));
         }
     }
 }
