@@ -54,6 +54,7 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000210', 'modChDuiFeeList', N'对账', '~/MvcShipping/MsChDui/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000211', 'modChDuiAddBillList', N'对账添加业务', '~/MvcShipping/MsChDui/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000212', 'modOpReceiptManagement', N'单证交接', '~/MvcShipping/MsOpReceipt/TemplateAddIndex', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000213', 'modRptWmsSettlementListIndex', N'仓储结算', '~/MvcShipping/RptWms/RptWmsSettlementListIndex', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'G0000000-0000-0000-0036-0000000002__'
 GO
@@ -331,4 +332,8 @@ GO
 -- A fee's settled amount starts at 0: the fee screens do not write it, and the reconciliation's
 -- fee list reads amount less settlement as a number.
 ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_Settlement] DEFAULT (0) FOR [Settlement]
+GO
+
+-- A booking's fee unit is a name (票, 箱...), as in ch_fee: the booking fees' save writes it.
+ALTER TABLE [dbo].[ch_fee_order] ALTER COLUMN [Unit] nvarchar(200) NULL
 GO

@@ -95,6 +95,11 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "body", "[{\"ST_ID\":\"\",\"BSNO\":\"*\",\"STATUS\":\"已订舱\",\"ISCOMP\":true,\"COMPTIME\":\"2024-06-01\",\"ORDNO\":1}]"));
             string id = Convert.ToString(WebSession.Scalar("SELECT ST_ID FROM op_status WHERE BSNO = @p0", bsno));
             Assert.Contains("已订舱", job.Call("GetListData", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains("已订舱", job.Call("GetData", "condition", "ST_ID='" + id + "'"));
+            string other = WebSession.Unique("ST", 30);
+            Assert.Contains(Ok, job.Call("PiliangSave", "bill", "[{\"BSNO\":\"" + bsno + "\"},{\"BSNO\":\"" + other + "\"}]", "body", "[{\"STATUS\":\"已装船\",\"ISCOMP\":true,\"COMPTIME\":\"2024-06-05\",\"ORDNO\":2}]"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_status WHERE BSNO IN (@p0, @p1) AND STATUS = N'已装船'", bsno, other)));
+            WebSession.Execute("DELETE FROM op_status WHERE BSNO = @p0 AND STATUS = N'已装船'", bsno);
             Assert.Contains(Ok, job.Call("Delete", "bsno", bsno, "data", "[{\"ST_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}]"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_status WHERE BSNO = @p0", bsno)));
         }
@@ -150,7 +155,11 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsInfoClient");
             string name = WebSession.Unique("客户"), gid = Guid.NewGuid().ToString();
             string client = "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}";
-            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", client, "data2", "{}", "body", "[]"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", client, "data2", "{}", "body", "[{\"GID\":\"\",\"LINKID\":\"\",\"BANKNAME\":\"中国银行\",\"ACCOUNT\":\"6222\",\"CURRENCY\":\"RMB\"}]"));
+            Assert.Contains("中国银行", job.Call("GetBankList", "condition", "LINKID='" + gid + "'", "isedit", "", "sort", ""));
+            string bank = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_bank WHERE LINKID = @p0", gid));
+            Assert.Contains(Ok, job.Call("DeleteBank", "data", "{\"GID\":\"" + bank + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client_bank WHERE LINKID = @p0", gid)));
             Assert.Contains(name + "有限公司", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "SHORTNAME='" + name + "'"));
             Assert.Contains("\"SHORTNAME\": \"测试客户\"", job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", ""));
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
@@ -162,6 +171,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeleteContact", "data", "{\"GID\":\"" + contact + "\"}"));
 
             string fee, bsno = BillWithFee(job.Web, name, 10, out fee);
+            Assert.Contains("不允许修改此客户简称", job.Call("ISUSE", "cust", name));
             Assert.Contains("此客户已被使用", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\"}"));
             job.Web.Post("MvcShipping/MsChFee/Delete", new Dictionary<string, string> { { "bsno", bsno }, { "data", fee } });
             Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpOther/Delete", new Dictionary<string, string> { { "data", "{\"BSNO\":\"" + bsno + "\"}" } }));
@@ -299,6 +309,9 @@ namespace CalbeRo.Tests
                 "fee", "[{\"FEEID\":\"\",\"ORDNO\":\"*\",\"FeeName\":\"THC\",\"Unit\":\"票\",\"UnitPrice\":1000,\"Quantity\":2,\"AmountJpy\":2000,\"AmountUsd\":15,\"Currency\":\"JPY\",\"EXCHANGERATE\":1,\"SORT\":1}]"));
             Assert.Equal(2000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTJPY FROM op_sub_seaorder_arrival WHERE ORDNO = @p0", ordno)));
             Assert.Contains("THC", job.Call("GetArrivalFeeList", "condition", "ORDNO='" + ordno + "'"));
+            string arrivalGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_sub_seaorder_arrival WHERE ORDNO = @p0", ordno));
+            Assert.Contains(Ok, job.Call("DeleteArrival", "data", "{\"GID\":\"" + arrivalGid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder_arrival WHERE ORDNO = @p0", ordno)));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
         }
@@ -520,6 +533,7 @@ namespace CalbeRo.Tests
         [Theory]
         [InlineData("SaveYard", "GetYardData", "入货通知")]
         [InlineData("SaveSur", "GetSurData", "电放保函")]
+        [InlineData("SaveChange", "GetChangeData", "更改通知")]
         public void LetterOfABillIsSavedWithItsParticularsAndLoaded(string save, string load, string letter)
         {
             var job = new MvcJob("MvcShipping/MsOpLetter");
@@ -574,8 +588,171 @@ namespace CalbeRo.Tests
             Assert.Contains("\"totalCount\": 1", list);
             Assert.Contains("\"REMARK\": \"五月仓储费\"", list);
 
+            Assert.Contains(Ok, call("setislock", new[] { "gids", gid }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms_settlement_list WHERE GID = @p0", gid)));
+            Assert.Equal(15000m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE WMSOUTBSNO = @p0", gid)));
+            Assert.Contains(Ok, call("setnotlock", new[] { "gids", gid }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE WMSOUTBSNO = @p0", gid)));
             Assert.Contains(Ok, call("Delete_Main", new[] { "gids", gid }));
             Assert.Contains("\"totalCount\": 0", call("GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'" }));
+        }
+
+        static string Json(string json, string name)
+        {
+            var m = System.Text.RegularExpressions.Regex.Match(json, "\"" + name + "\": \"?([^\",}]*)");
+            return m.Success ? m.Groups[1].Value : null;
+        }
+
+        [Fact]
+        public void WarehouseReceiptIsBookedTakenOutKeptBookedWhileOutAndReleased()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
+            string gid = Json(job.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}"), "GID");
+            Assert.Contains("已经费用入账", job.Call("Lock", "data", "[{\"GID\":\"" + gid + "\"}]", "LOCK", "1"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
+
+            string head = "{\"GID\":\"\",\"BSNO\":\"" + outno + "\",\"ASSOCIATEDNO\":\"\",\"INGIDNEW\":\"\",\"ISCHANGE\":\"False\",\"DODATE\":\"2024-06-10\",\"CUSTOMERNAME\":\"" + cust + "\"}";
+            string line = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"INBSNO\":\"" + gid + "\",\"OUTBSNO\":\"*\",\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSPFSL\":4,\"GOODSPACKPFSL\":0,\"STARTBILLINGDATE\":\"2024-06-01\",\"ENDBILLINGDATE\":\"2024-06-10\",\"ENDBILLINGDATEAP\":\"2024-06-10\"}]";
+            Assert.Contains(Ok, job.Call("SaveWMSOUT", "opstatus", "add", "data", head, "WMSOUTDetailBody", line, "WMSOUTDetailBodyDel", "[]"));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms WHERE GID = @p0", gid)));
+            Assert.Contains(outno, job.Call("GetWMSOUTList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + outno + "'"));
+            Assert.Contains(gid, job.Call("GetWMSOUTDetailList", "start", "0", "limit", "20", "sort", "", "WMSOUTBSNO", outno, "ASSOCIATEDNO", "", "condition", "", "ONLYINWMSOUT", "1"));
+            Assert.Contains("已有出库操作", job.Call("LockWMSList", "WMSGIDList", gid, "LOCK", "0"));
+
+            string outGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_out WHERE BSNO = @p0", outno));
+            Assert.Contains(Ok, job.Call("DeleteOUT", "data", head.Replace("\"GID\":\"\"", "\"GID\":\"" + outGid + "\""), "USERID", "U0000000-0000-0000-0000-000000000001"));
+            Assert.Equal(10m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM wms WHERE GID = @p0", gid)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_out_detail WHERE OUTBSNO = @p0", outno)));
+            Assert.Contains("已经取消费用入账", job.Call("LockWMSList", "WMSGIDList", gid, "LOCK", "0"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void SeaBookingIsSentBackRejectedWithAReasonAndLosesAContainer()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebSession.Unique("SO", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2},{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1}]"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"COSCO\",\"ETD\":\"2024-06-10\"}";
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Contains(Ok, job.Call("SubmitAuditBack", "data", booking));
+            Assert.Equal("9", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Contains(Ok, job.Call("AuditBackOrder", "data", booking, "orreason", "船期不符"));
+            Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Contains("船期不符", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+
+            string ctn = Convert.ToString(WebSession.Scalar("SELECT CTN_ID FROM crm_seaeorderctn WHERE ORDNO = @p0 AND CTNALL = '20GP'", ordno));
+            Assert.Contains(Ok, job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + ctn + "\",\"ORDNO\":\"" + ordno + "\"}"));
+            Assert.DoesNotContain("20GP", job.Call("GetBodyList", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains(Ok, job.Call("Delete", "data", booking));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void FeeAmendmentAddsItsFeeKeepsItsRecordAndIsDeleted()
+        {
+            var web = WebSession.Admin();
+            string fee, cust = WebSession.Unique("修正客户"), bsno = BillWithFee(web, cust, 100, out fee), amend = Guid.NewGuid().ToString(), added = Guid.NewGuid().ToString();
+            Func<string, string[], string> call = (action, f) => { var form = new Dictionary<string, string>(); for (int i = 0; i + 1 < f.Length; i += 2) form[f[i]] = f[i + 1]; return web.Post("MvcShipping/MsChFee/" + action, form); };
+            Assert.Contains("<form", web.Get("MvcShipping/MsOpOther/FeeAmendEdit?handle=edit&bsno=" + bsno));
+            string drfee = "[{\"GId\":\"" + added + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"改单费\",\"CustomerName\":\"" + cust + "\",\"Unit\":\"票\",\"UnitPrice\":30,\"Quantity\":1,\"Amount\":30,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]";
+            Assert.Contains("更新成功", call("SaveAmend", new[] { "bsno", bsno, "chdrfeebody", drfee, "chcrfeebody", "[]",
+                "data", "{\"GID\":\"" + amend + "\",\"BSNO\":\"" + bsno + "\",\"PARENTID\":\"" + bsno + "\",\"ACCDATE\":\"2024-06-30\",\"REASON\":\"补收改单费\",\"CREATETIME\":\"\"}" }));
+            Assert.Equal(30m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee WHERE GID = @p0", added)));
+            string list = call("GetAmendList", new[] { "billno", bsno });
+            Assert.Contains("补收改单费", list);
+            Assert.Contains("\"ACCDATE\": \"2024-06\"", list);
+            Assert.Contains(Ok, call("DeleteAmend", new[] { "data", "{\"GID\":\"" + amend + "\",\"BSNO\":\"" + bsno + "\",\"PARENTID\":\"" + bsno + "\"}" }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_amend WHERE GID = @p0", amend)));
+        }
+
+        [Fact]
+        public void BookingFeesAreSavedListedAndDeleted()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("OF", 30), gid = Guid.NewGuid().ToString();
+            Func<string, string[], string> call = (action, f) => { var form = new Dictionary<string, string>(); for (int i = 0; i + 1 < f.Length; i += 2) form[f[i]] = f[i + 1]; return web.Post("MvcShipping/MsChFee/" + action, form); };
+            Assert.Contains("更新成功", call("OrderSave", new[] { "bsno", bsno, "type", "1", "chfeebody",
+                "[{\"GId\":\"" + gid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"订舱费\",\"CustomerName\":\"测试客户\",\"Unit\":\"票\",\"UnitPrice\":80,\"Quantity\":2,\"Amount\":160,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]" }));
+            Assert.Contains("订舱费", call("GetOrderDataList", new[] { "billno", bsno, "type", "1", "optype", "op_seae" }));
+            Assert.Equal(160m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee_order WHERE GID = @p0", gid)));
+            Assert.Contains("删除成功", call("OrderDelete", new[] { "bsno", bsno, "data", gid }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_order WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ClientContractIsAddedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string gid = Guid.NewGuid().ToString(), link = Guid.NewGuid().ToString(), no = WebSession.Unique("HT");
+            Assert.Contains("<form", job.Web.Get("MvcShipping/MsInfoClient/ContractEdit?handle=add&linkid=" + link));
+            string contract = "{\"GID\":\"" + gid + "\",\"LINKID\":\"" + link + "\",\"CONTRACTNO\":\"" + no + "\",\"SIGNINGDATE\":\"2024-01-05\",\"STARTDATE\":\"\",\"CANCELDATE\":\"\",\"CHIEF\":\"张三\",\"REMARK\":\"年度\"}";
+            Assert.Contains(no, job.Call("SaveContract", "opstatus", "add", "data", contract));
+            Assert.Contains(Ok, job.Call("SaveContract", "opstatus", "edit", "data", contract.Replace("张三", "李四")));
+            Assert.Contains("李四", job.Call("GetContractDataList", "condition", "LINKID='" + link + "'", "sort", ""));
+            Assert.Contains(no, job.Call("GetContractData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("DeleteContract", "data", contract));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client_contract WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ReconciliationGivesABillBackAndIsLockedAndUnlockedFromTheList()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("列表客户"), fee, bsno = BillWithFee(job.Web, cust, 200, out fee);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"甲\",\"DC\":\"收\"}"));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"乙\",\"DC\":\"收\"}"));
+            string first = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0 AND DUINAME = N'甲'", cust));
+            string second = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0 AND DUINAME = N'乙'", cust));
+            Assert.Contains(Ok, job.Call("AddBill", "duino", first, "duicust", cust, "data", "[]", "feesql", " F.BSNO='" + bsno + "'"));
+            Assert.Contains(Ok, job.Call("DelBill", "duino", first, "feesql", "BSNO='" + bsno + "'"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui_bill WHERE DUINO = @p0", first)));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT DEBITNO FROM ch_fee WHERE GId = @p0", fee)));
+
+            Assert.Contains(Ok, job.Call("LockList", "bills", first + "," + second));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE CUSTNAME = @p0 AND BILLSTATUS = 1", cust)));
+            Assert.Contains(Ok, job.Call("UnLockList", "bills", first + "," + second));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE CUSTNAME = @p0 AND BILLSTATUS = 1", cust)));
+        }
+
+        [Fact]
+        public void ArrivalYardIsAddedChangedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string code = WebSession.Unique("YD", 12);
+            string saved = job.Call("SaveArrivalYard", "opstatus", "add", "data", "{\"GID\":\"*\",\"YARDCODE\":\"" + code + "\",\"DESCRIP\":\"大井码头\"}");
+            Assert.Contains(Ok, saved);
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_sub_seaorder_arrival_yard WHERE YARDCODE = @p0", code));
+            Assert.Contains(Ok, job.Call("SaveArrivalYard", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"YARDCODE\":\"" + code + "\",\"DESCRIP\":\"青海码头\"}"));
+            Assert.Contains("青海码头", job.Call("GetArrivalYardList", "condition", "YARDCODE='" + code + "'"));
+            Assert.Contains(code, job.Call("GetArrivalYardData", "handle", "edit", "condition", "GID='" + gid + "'"));
+            Assert.Contains(Ok, job.Call("DeleteArrivalYard", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder_arrival_yard WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void RailwayTrackingCodesAndForeignStationsAreKeptMarkedFrequentAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string a = Guid.NewGuid().ToString(), b = Guid.NewGuid().ToString(), code = WebSession.Unique("T", 10);
+            Assert.Contains(Ok, job.Call("SaveCodeTracking", "body", "[{\"GID\":\"" + a + "\",\"TRACKINGCODE\":\"" + code + "A\",\"REMARK\":\"已发车\"},{\"GID\":\"" + b + "\",\"TRACKINGCODE\":\"" + code + "B\",\"REMARK\":\"已到站\"}]"));
+            Assert.Contains("已到站", job.Call("GetCodeTrackingList", "condition", "TRACKINGCODE LIKE '" + code + "%'"));
+            b = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_railwaytracking WHERE TRACKINGCODE = @p0", code + "B"));
+            Assert.Contains(Ok, job.Call("DeleteCodeTracking", "data", "[{\"GID\":\"" + b + "\"}]"));
+            Assert.DoesNotContain("已到站", job.Call("GetCodeTrackingList", "condition", "TRACKINGCODE LIKE '" + code + "%'"));
+
+            string port = Guid.NewGuid().ToString(), id = WebSession.Unique("F", 8);
+            Assert.Contains("MALASZEWICZE", job.Call("SaveFrPort", "opstatus", "add", "data", "{\"GID\":\"" + port + "\",\"PORTID\":\"" + id + "\",\"PORTENAME\":\"MALASZEWICZE\",\"PORTCNAME\":\"马拉舍维奇\",\"PORTTYPE\":\"F\",\"ISOFTEN\":false}"));
+            Assert.DoesNotContain(id, job.Call("GetFrPortList", "condition", "PORTID='" + id + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("UpFrPortOffen", "data", "[{\"GID\":\"" + port + "\",\"ISOFTEN\":true}]"));
+            Assert.Contains("马拉舍维奇", job.Call("GetFrPortList", "condition", "PORTID='" + id + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeleteFrPort", "data", port));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railway_frport WHERE GID = @p0", port)));
         }
     }
 }

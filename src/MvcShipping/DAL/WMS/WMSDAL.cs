@@ -90,6 +90,7 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                 while (reader.Read())
                 {
                     WMSmb model = new WMSmb();
+                    model.ModelUIStatus = "E";
 
                     model.GID = Convert.ToString(reader["GID"]);
                     model.WMSNO = Convert.ToString(reader["WMSNO"]);

@@ -157,12 +157,13 @@ namespace CalbeRo.MvcShipping.Models.MsSeaeOrder
         [ModelDBAttribute(MDBType = ModelDBOprationType.New)]
 		public string BSNO { get { return _bsno; } set { _bsno = value;} }
         /// <summary>
-        /// The status code is stored in the table, but the matching text ORSTATUSREF and ORREASON
-        /// are not tagged, so they are lost unless filled in again after a load.
+        /// The status code and the reason of a rejection are stored in the table; the matching text
+        /// ORSTATUSREF is not tagged, so it is lost unless filled in again after a load.
         /// </summary>
         [ModelDBAttribute]
         public string ORSTATUS { get { return _ORSTATUS; } set { _ORSTATUS = value; } }
         public string ORSTATUSREF { get { return _ORSTATUSREF; } set { _ORSTATUSREF = value; } }
+        [ModelDBAttribute]
         public string ORREASON { get { return _ORREASON; } set { _ORREASON = value; } }
         [ModelDBAttribute(MDBType = ModelDBOprationType.New)]
 		public System.DateTime BSDATE { get { return _bsdate; } set { _bsdate = value;} }
