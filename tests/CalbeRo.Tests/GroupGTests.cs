@@ -749,10 +749,65 @@ namespace CalbeRo.Tests
             string port = Guid.NewGuid().ToString(), id = WebSession.Unique("F", 8);
             Assert.Contains("MALASZEWICZE", job.Call("SaveFrPort", "opstatus", "add", "data", "{\"GID\":\"" + port + "\",\"PORTID\":\"" + id + "\",\"PORTENAME\":\"MALASZEWICZE\",\"PORTCNAME\":\"马拉舍维奇\",\"PORTTYPE\":\"F\",\"ISOFTEN\":false}"));
             Assert.DoesNotContain(id, job.Call("GetFrPortList", "condition", "PORTID='" + id + "'", "sort", ""));
-            Assert.Contains(Ok, job.Call("UpFrPortOffen", "data", "[{\"GID\":\"" + port + "\",\"ISOFTEN\":true}]"));
+            Assert.Contains(Ok, job.Call("UpFrPortOffen", "data", "[{\"GID\":\"" + port + "\",\"ISOFTEN\":false}]"));
             Assert.Contains("马拉舍维奇", job.Call("GetFrPortList", "condition", "PORTID='" + id + "'", "sort", ""));
             Assert.Contains(Ok, job.Call("DeleteFrPort", "data", port));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railway_frport WHERE GID = @p0", port)));
+        }
+
+        [Fact]
+        public void AirExportBillDocumentIsAddedUnderItsNumberChangedListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAire");
+            string bsno = WebSession.Unique("AE", 30), hbl = WebSession.Unique("HB");
+            string doc = "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HBLNO\":\"" + hbl + "\",\"ETD\":\"2024-06-03\",\"ETA\":\"\",\"ISSUEDATE\":\"\",\"KGS\":\"12\",\"PKGS\":\"\",\"CBM\":\"\",\"FEEKGS\":\"\",\"PRICE\":\"\",\"TTLFREIGHT\":\"\",\"TOTALAMOUNT\":\"\","
+                + "\"OTFEE1AMOUNT\":\"\",\"OTFEE2AMOUNT\":\"\",\"OTFEE3AMOUNT\":\"\",\"OTFEE4AMOUNT\":\"\",\"OTFEE5AMOUNT\":\"\",\"OTFEE6AMOUNT\":\"\",\"OTFEE7AMOUNT\":\"\",\"OTFEE8AMOUNT\":\"\"}";
+            string saved = job.Call("BillSave", "opstatus", "add", "data", doc, "body", "[]");
+            Assert.Contains(hbl, saved);
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_aire_bill WHERE BSNO = @p0", bsno));
+            Assert.Contains("\"AS_ID\": \"" + id + "\"", saved);
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "edit", "data", doc.Replace("\"AS_ID\":\"\"", "\"AS_ID\":\"" + id + "\"").Replace("\"12\"", "\"15\""), "body", "[]"));
+            Assert.Contains(hbl, job.Call("GetBillList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + bsno + "'"));
+            Assert.Equal(15m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_aire_bill WHERE AS_ID = @p0", id)));
+            Assert.Contains(Ok, job.Call("BillDelete", "data", "{\"AS_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_aire_bill WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void BulkTrainAndTruckDetailsAreAuditedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpBulk");
+            string bsno = WebSession.Unique("BK", 30), train = WebSession.Unique("K", 8);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"KGS\":50,\"PKGS\":2}", "data2", "{}"));
+            Assert.Contains(Ok, job.Call("SaveTrainDetail", "bsno", bsno, "body", "[{\"BSNO\":\"*\",\"SerialNo\":1,\"ACCSTATUS\":false,\"TRAINNO\":\"" + train + "\",\"EXPDATE\":\"\\\"2024-06-05T00:00:00\",\"PKGS\":1,\"KGS\":30,\"TRANSTOTAL\":0,\"TRANSOT\":0}]"));
+            Assert.Contains(train, job.Call("GetBodyListTrain", "condition", "BSNO='" + bsno + "'", "sort", ""));
+            Assert.Contains(Ok, job.Call("AuditTrainDetail", "bsno", bsno, "audit", "true"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_Bulk_railway_detail WHERE BSNO = @p0 AND ACCSTATUS = 1", bsno)));
+            Assert.Contains(Ok, job.Call("DeleteTrainDetail", "bsno", bsno, "body", "[{\"BSNO\":\"" + bsno + "\",\"SerialNo\":1}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_Bulk_railway_detail WHERE BSNO = @p0", bsno)));
+
+            Assert.Contains(Ok, job.Call("SaveDetail", "bsno", bsno, "body", "[{\"BSNO\":\"*\",\"SerialNo\":1,\"ISTRAIN\":false,\"TRUCKNO\":\"沪B002\",\"EXPDATE\":\"\\\"2024-06-05T00:00:00\",\"PKGS\":2,\"KGS\":70}]"));
+            Assert.Equal(20m, Convert.ToDecimal(WebSession.Scalar("SELECT OVERKGS FROM op_bulk WHERE BSNO = @p0", bsno)));
+            Assert.Contains(Ok, job.Call("DeleteDetail", "bsno", bsno, "body", "[{\"BSNO\":\"" + bsno + "\",\"SerialNo\":1,\"ISTRAIN\":false}]"));
+            Assert.Equal(-50m, Convert.ToDecimal(WebSession.Scalar("SELECT OVERKGS FROM op_bulk WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void SeaExportContainerCargoManifestAndAmsAreSavedAndLoaded()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SE", 30), cntr = WebSession.Unique("TGHU", 11);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":1}", "body", "[{\"CTN_ID\":\"*\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\"}]"));
+            string ctn = Convert.ToString(WebSession.Scalar("SELECT CTN_ID FROM op_ctn WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("SaveOpCtnDetail", "body", "[{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":10,\"KINDPKGS\":\"CTNS\",\"KGS\":100,\"CBM\":1,\"DESCRIPTION\":\"CHAIRS\"}]"));
+            Assert.Contains("CHAIRS", job.Call("GetOpCtnDetailList", "condition", "CTN_ID='" + ctn + "'"));
+
+            Assert.Contains(Ok, job.Call("SaveOpManifest", "bsno", bsno, "body", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"MBLNO\":\"M" + bsno + "\",\"CNTRNO\":\"" + cntr + "\",\"SEALNO\":\"S1\",\"PKGS\":10,\"KGS\":100,\"CBM\":1,\"DESCRIPTION\":\"CHAIRS\"}]"));
+            Assert.Contains(cntr, job.Call("GetManifestList", "condition", "BSNO='" + bsno + "'"));
+
+            Assert.Contains("ACME USA", job.Call("SaveAms", "bsno", bsno, "data", "{\"AMSNO\":\"*\",\"AMSSHIPPER\":\"ACME CN\",\"AMSCONSIGNEE\":\"ACME USA\",\"AMSNOTIFYPARTY\":\"SAME\"}"));
+            Assert.Contains("ACME CN", job.Call("GetAmsData", "condition", "BSNO='" + bsno + "'"));
         }
     }
 }

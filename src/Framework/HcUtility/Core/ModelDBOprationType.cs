@@ -67,7 +67,6 @@ namespace HcUtility.Core
         ModelMode_Select = Select,
         OnlyNotInsertAndUpdate = Select,
         Not = Select,
-        AttributeColumn = Select,
         SelectNeeded = Select,
         SelectIf = Select,
         LikeString = Select,
@@ -173,6 +172,9 @@ namespace HcUtility.Core
         PrimaryAndReserveAndNoSetValue = Primary,
         KeyHasValue = Primary,
         UpdateAndWhereFlag = Primary,
+
+        /// <summary>A column the record is given when it is added (its link, creator, company), read afterwards.</summary>
+        AttributeColumn = Insert | Select,
 
         /// <summary>An identity key: filled by the database, finds the row afterwards.</summary>
         PrimaryIdentity = Identity | Select | Where,

@@ -140,7 +140,9 @@ namespace HcUtility.Core
             {
                 get
                 {
-                    if ((Attribute.MDBType & ModelDBOprationType.Identity) != 0)
+                    // Only a number can be an identity that the database fills; a text key flagged so
+                    // is written with the value that the code gives it (or a new Guid, below).
+                    if ((Attribute.MDBType & ModelDBOprationType.Identity) != 0 && Property.PropertyType != typeof(string))
                         return false;
                     return Attribute.IsPrimary || (Attribute.MDBType & ModelDBOprationType.Insert) != 0;
                 }

@@ -36,11 +36,11 @@ namespace CalbeRo.MvcShipping.Models.MsOpSeae
         // 提单号
         string _bsno = "";
         /// <summary>
-        /// BSNO is marked UPDATE, unlike the plain ModelDB() fields. It is also the bill-number
-        /// field named by GetBillNoFieldName, so renaming the property means changing that method
-        /// too.
+        /// BSNO, the bill the AMS belongs to, is written when the AMS is added and when it is
+        /// changed. It is also the bill-number field named by GetBillNoFieldName, so renaming the
+        /// property means changing that method too.
         /// </summary>
-        [ModelDB(MDBType = ModelDBOprationType.UPDATE)]
+        [ModelDB(MDBType = ModelDBOprationType.INSERT | ModelDBOprationType.UPDATE)]
         public string BSNO
         {
             get { return _bsno; }
