@@ -845,5 +845,44 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0", bsno)));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"ORDERTYPE\":\"\"}"));
         }
+
+        [Fact]
+        public void WarehouseRatesOfAReceiptAreSavedListedAndDeletedAndItsOutCountIsRead()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string gid = Json(job.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"测试客户\",\"GOODSNAME\":\"棉纱\",\"GOODSRKSL\":5,\"GOODSSTOCK\":5,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}"), "GID");
+            string rate = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveRate", "BSNONAME", "BSNO", "BSNO", gid, "WMSRATEBodyDel", "[]",
+                "WMSRATEBody", "[{\"GID\":\"" + rate + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":1,\"FEESCALE\":30,\"FEEPRICE\":0.8,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\"}]"));
+            Assert.Contains("\"FEEPRICE\": \"0.8", job.Call("GetWMSRATE", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + gid + "'"));
+            Assert.Contains("\"data\": 0", job.Call("GetCargoOut", "WMSGID", gid));
+            Assert.Contains(Ok, job.Call("DelRate", "BSNONAME", "BSNO", "BSNO", gid, "WMSRATEBodyDel", "[{\"GID\":\"" + rate + "\",\"BSNO\":\"" + gid + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_rate WHERE BSNO = @p0", gid)));
+        }
+
+        [Fact]
+        public void BranchBookingLosesAFeeAndAContainerAndIsSentBack()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"40GP\",\"CTNNUM\":1}]", "feecarrier", "[]", "ortype", "0",
+                "fee", "[{\"FEEID\":\"\",\"BSNO\":\"*\",\"FeeName\":\"文件费\",\"UnitPrice\":50,\"Quantity\":1,\"Amount\":50,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeFrt\":\"PP\",\"SORT\":1}]"));
+            string fees = job.Call("GetFeeList", "condition", "BSNO='" + bsno + "'", "agentfee", "1");
+            Assert.Contains("文件费", fees);
+            string feeId = Convert.ToString(WebSession.Scalar("SELECT FEEID FROM op_sub_seaorder_fee WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("DeleteFeeDetail", "data", "{\"FEEID\":\"" + feeId + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder_fee WHERE BSNO = @p0", bsno)));
+            string ctn = Convert.ToString(WebSession.Scalar("SELECT CTN_ID FROM op_seaorder_ctn WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"" + bsno + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seaorder_ctn WHERE BSNO = @p0", bsno)));
+
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"BILLTYPE\":1,\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"MSC\",\"ETD\":\"2024-06-10\"}";
+            Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+            Assert.Contains(Ok, job.Call("SubmitAuditBack", "data", booking));
+            Assert.Equal("9", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+        }
     }
 }
