@@ -83,6 +83,11 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
             Assert.Contains(bsno, List(job, "BsNo='" + bsno + "'"));
             Assert.Contains("\"CUSTOMNO\": \"" + bsno, job.Call("GetData", "handle", "edit", "condition", "BsNo='" + bsno + "'"));
+            string head = "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", head, "data2", "{}", "body", "[{\"BsNo\":\"*\",\"SerialNo\":1,\"GoodsCode\":\"7308\",\"GoodsName\":\"钢结构\",\"Pkgs\":3,\"Price\":10,\"Total\":30,\"Currency\":\"USD\"}]"));
+            Assert.Contains("钢结构", job.Call("GetBodyList", "BsNo", bsno));
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "edit", "data", head, "data2", "{}", "body", "[]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply_detail WHERE BSNO = @p0", bsno)));
             Assert.Contains("报关单号重复", job.Call("Save", "opstatus", "add", "data", "{\"BsNo\":\"X" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}", "data2", "{}", "body", "[]"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BsNo\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE BSNO = @p0", bsno)));
@@ -883,6 +888,18 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
             Assert.Contains(Ok, job.Call("SubmitAuditBack", "data", booking));
             Assert.Equal("9", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void ClientContactsAreEnteredInTheGridListedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string link = Guid.NewGuid().ToString(), name = WebSession.Unique("王");
+            Assert.Contains(Ok, job.Call("SaveBillTypeDetail", "gid", link, "body", "[{\"GID\":\"*\",\"LINKID\":\"" + link + "\",\"SHOWNAME\":\"" + name + "\",\"TEL\":\"021-2\",\"EMAIL\":\"w@x.cn\"}]"));
+            Assert.Contains(name, job.Call("GetContactDataList", "condition", "LINKID='" + link + "'", "sort", ""));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0", link));
+            Assert.Contains(Ok, job.Call("DeleteBillType", "data", "{\"GID\":\"" + gid + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client_contact WHERE LINKID = @p0", link)));
         }
     }
 }
