@@ -598,6 +598,8 @@ namespace CalbeRo.Tests
             Assert.Equal(15000m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(AMOUNT) FROM ch_fee WHERE WMSOUTBSNO = @p0", gid)));
             Assert.Contains(Ok, call("setnotlock", new[] { "gids", gid }));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE WMSOUTBSNO = @p0", gid)));
+            Assert.Contains(Ok, call("Delete_Detail", new[] { "DUIGID", " and DUIGID='" + gid + "'", "strBLNOs", " and BLNO='" + bl + "'", "data", "{}" }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_settlement_detail WHERE DUIGID = @p0 AND ISDELETE = 0", gid)));
             Assert.Contains(Ok, call("Delete_Main", new[] { "gids", gid }));
             Assert.Contains("\"totalCount\": 0", call("GetDataList", new[] { "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + customer + "'" }));
         }
