@@ -903,5 +903,16 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, job.Call("DeleteBillType", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client_contact WHERE LINKID = @p0", link)));
         }
+
+        [Fact]
+        public void UsersQuerySettingOfAScreenIsSavedReplacedAndRead()
+        {
+            var job = new MvcJob("MvcShipping/MsBaseInfo");
+            string form = WebSession.Unique("frm", 20);
+            Assert.Contains(Ok, job.Call("SaveUserQuerySetting", "formname", form, "isvisible", "true", "issavevalue", "true", "querydetail", "ETD>=2024-01-01"));
+            Assert.Contains(Ok, job.Call("SaveUserQuerySetting", "formname", form, "isvisible", "true", "issavevalue", "false", "querydetail", "ETD>=2024-06-01"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_query_setting WHERE FORMNAME = @p0", form)));
+            Assert.Contains("2024-06-01", job.Call("GetUserQuerySetting", "formname", form));
+        }
     }
 }
