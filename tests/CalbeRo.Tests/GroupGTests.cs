@@ -653,6 +653,12 @@ namespace CalbeRo.Tests
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
             Assert.Contains("船期不符", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
 
+            // the edit form's buttons send the form's two halves and its containers
+            Assert.Contains(Ok, job.Call("SubmitAuditForm", "data", booking, "data2", "{\"REMARK\":\"加急\"}", "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"45HQ\",\"CTNNUM\":1}]"));
+            Assert.Equal("1", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+            Assert.Contains("45HQ", job.Call("GetBodyList", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains(Ok, job.Call("SubmitAuditBackForm", "data", booking, "data2", "{\"REMARK\":\"加急\"}", "body", "[]"));
+            Assert.Equal("9", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
             string ctn = Convert.ToString(WebSession.Scalar("SELECT CTN_ID FROM crm_seaeorderctn WHERE ORDNO = @p0 AND CTNALL = '20GP'", ordno));
             Assert.Contains(Ok, job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + ctn + "\",\"ORDNO\":\"" + ordno + "\"}"));
             Assert.DoesNotContain("20GP", job.Call("GetBodyList", "condition", "ORDNO='" + ordno + "'"));
