@@ -334,6 +334,8 @@ GO
 ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_Settlement] DEFAULT (0) FOR [Settlement]
 GO
 
--- A booking's fee unit is a name (票, 箱...), as in ch_fee: the booking fees' save writes it.
+-- A booking's fee unit is a name (票, 箱...), as in ch_fee: the booking fees' save and the
+-- company's booking fee list write it.
 ALTER TABLE [dbo].[ch_fee_order] ALTER COLUMN [Unit] nvarchar(200) NULL
+ALTER TABLE [dbo].[company_orderfee] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO

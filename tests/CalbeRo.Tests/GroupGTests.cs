@@ -920,5 +920,18 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_query_setting WHERE FORMNAME = @p0", form)));
             Assert.Contains("2024-06-01", job.Call("GetUserQuerySetting", "formname", form));
         }
+
+        [Fact]
+        public void CompanysBookingFeesAreReplacedAsAWholeAndListed()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string a = WebSession.Unique("费"), b = WebSession.Unique("费");
+            Func<string, int, string> fee = (name, sort) => "{\"GID\":\"" + Guid.NewGuid() + "\",\"FEENAME\":\"" + name + "\",\"UNIT\":\"票\",\"CURRENCY\":\"USD\",\"UNITPRICE\":25,\"EXCHANGERATE\":7,\"SORT\":" + sort + ",\"AGENTFEE\":0}";
+            Assert.Contains(b, job.Call("SaveCompanyFee", "fee", "[" + fee(a, 1) + "," + fee(b, 2) + "]"));
+            Assert.Contains(a, job.Call("GetCompanyFeeList", "condition", "FEENAME='" + a + "'"));
+            Assert.Contains(Ok, job.Call("SaveCompanyFee", "fee", "[" + fee(b, 1) + "]"));
+            Assert.DoesNotContain(a, job.Call("GetCompanyFeeList", "condition", ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM company_orderfee WHERE FEENAME IN (@p0, @p1)", a, b)));
+        }
     }
 }
