@@ -933,5 +933,20 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(a, job.Call("GetCompanyFeeList", "condition", ""));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM company_orderfee WHERE FEENAME IN (@p0, @p1)", a, b)));
         }
+
+        [Fact]
+        public void ContainerStatusOfABookingIsRecordedOnceAndUpdatedAndListed()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30), vessel = WebSession.Unique("V", 10), cntr = "MSCU" + (Convert.ToInt64(WebSession.Unique("", 12).Substring(2), 16) % 10000000).ToString("D7");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"" + vessel + "\"}",
+                "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\"}]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            Assert.Contains(cntr, job.Call("GetCtnStatusList", "condition", "c.BSNO='" + bsno + "'", "billtype", "1"));
+            Func<string, string> status = mbl => "[{\"CNTRNO\":\"" + cntr + "\",\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"001E\",\"MBLNO\":\"" + mbl + "\",\"ETD\":\"2024-06-10\",\"ETA\":\"2024-06-20\",\"STATUS\":\"重\",\"PORTLOAD\":\"\",\"PORTDISCHARGE\":\"\"}]";
+            Assert.Contains(Ok, job.Call("UpdateCtnStatus", "data", status("MB1"), "type", "1"));
+            Assert.Contains(Ok, job.Call("UpdateCtnStatus", "data", status("MB2"), "type", "1"));
+            Assert.Equal("MB2", Convert.ToString(WebSession.Scalar("SELECT blno FROM container_business WHERE box_no = @p0 AND vessel = @p1", cntr, vessel)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_business WHERE box_no = @p0 AND vessel = @p1", cntr, vessel)));
+        }
     }
 }
