@@ -339,3 +339,32 @@ GO
 ALTER TABLE [dbo].[ch_fee_order] ALTER COLUMN [Unit] nvarchar(200) NULL
 ALTER TABLE [dbo].[company_orderfee] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO
+
+-- A reconciliation's bills (ch_dui_bill) are numbered by their own id, which its print reads first.
+ALTER TABLE [dbo].[ch_dui_bill] ADD [DB_ID] varchar(36) NULL DEFAULT (newid())
+GO
+
+-- dbo.GetOtherFee: the fees of a bill in a reconciliation (v_dui_fee) of one side (1 receivable, 2
+-- payable) that the reconciliation's print format (code_dui_format_fee) gives no column of, as
+-- "name:currency amount" one after the other, for the print's "other fees" column: what is left to
+-- settle of each when @ISNOSTL is 'B', else its amount.
+CREATE FUNCTION [dbo].[GetOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
+RETURNS nvarchar(max)
+AS
+BEGIN
+    DECLARE @TEXT nvarchar(max)
+    DECLARE @GID nvarchar(200)
+    SET @TEXT = ''
+    SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE
+        AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    WHILE @GID IS NOT NULL
+    BEGIN
+        SELECT @TEXT = @TEXT + (CASE WHEN @TEXT = '' THEN '' ELSE ' ' END) + ISNULL(FEENAME, '') + ':' + ISNULL(CURRENCY, '')
+            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT ELSE AMOUNT END AS decimal(18,2)) AS nvarchar(50))
+          FROM v_dui_fee WHERE DUINO = @DUINO AND GID = @GID
+        SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE AND F.GID > @GID
+            AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    END
+    RETURN @TEXT
+END
+GO

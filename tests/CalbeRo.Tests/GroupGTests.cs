@@ -292,6 +292,10 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT BILLSTATUS FROM ch_dui WHERE DUINO = @p0", duino)));
             Assert.Contains("\"Success\": true", job.Call("UnLock", "bill", duino));
 
+            // the print's data: the statement that the print runs, with the fees no format column takes
+            string print = System.Text.RegularExpressions.Regex.Match(job.Call("GetPrintStr", "data", "{\"DUINO\":\"" + duino + "\",\"DM_ID\":\"\",\"ISNOSTL\":\"A\"}"), "\"Data\": \"((?:[^\"\\\\]|\\\\.)*)\"").Groups[1].Value;
+            Assert.Equal("代理费:RMB800.00", Convert.ToString(WebSession.Scalar("SELECT OTHERDRFEESTR FROM (" + System.Text.RegularExpressions.Regex.Unescape(print) + ") P")));
+
             Assert.Contains(Ok, job.Call("Delete", "duino", duino, "feesql", "BSNO='" + bsno + "'", "data", "{\"DUINO\":\"" + duino + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_dui WHERE DUINO = @p0", duino)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0 AND ISDEBIT = 1", fee)));
