@@ -54,6 +54,7 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000210', 'modChDuiFeeList', N'对账', '~/MvcShipping/MsChDui/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000211', 'modChDuiAddBillList', N'对账添加业务', '~/MvcShipping/MsChDui/Index', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000212', 'modOpReceiptManagement', N'单证交接', '~/MvcShipping/MsOpReceipt/TemplateAddIndex', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('G0000000-0000-0000-0036-000000000213', 'modRptWmsSettlementListIndex', N'仓储结算', '~/MvcShipping/RptWms/RptWmsSettlementListIndex', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'G0000000-0000-0000-0036-0000000002__'
 GO
@@ -331,4 +332,39 @@ GO
 -- A fee's settled amount starts at 0: the fee screens do not write it, and the reconciliation's
 -- fee list reads amount less settlement as a number.
 ALTER TABLE [dbo].[ch_fee] ADD CONSTRAINT [DF_ch_fee_Settlement] DEFAULT (0) FOR [Settlement]
+GO
+
+-- A booking's fee unit is a name (票, 箱...), as in ch_fee: the booking fees' save and the
+-- company's booking fee list write it.
+ALTER TABLE [dbo].[ch_fee_order] ALTER COLUMN [Unit] nvarchar(200) NULL
+ALTER TABLE [dbo].[company_orderfee] ALTER COLUMN [UNIT] nvarchar(200) NULL
+GO
+
+-- A reconciliation's bills (ch_dui_bill) are numbered by their own id, which its print reads first.
+ALTER TABLE [dbo].[ch_dui_bill] ADD [DB_ID] varchar(36) NULL DEFAULT (newid())
+GO
+
+-- dbo.GetOtherFee: the fees of a bill in a reconciliation (v_dui_fee) of one side (1 receivable, 2
+-- payable) that the reconciliation's print format (code_dui_format_fee) gives no column of, as
+-- "name:currency amount" one after the other, for the print's "other fees" column: what is left to
+-- settle of each when @ISNOSTL is 'B', else its amount.
+CREATE FUNCTION [dbo].[GetOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
+RETURNS nvarchar(max)
+AS
+BEGIN
+    DECLARE @TEXT nvarchar(max)
+    DECLARE @GID nvarchar(200)
+    SET @TEXT = ''
+    SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE
+        AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    WHILE @GID IS NOT NULL
+    BEGIN
+        SELECT @TEXT = @TEXT + (CASE WHEN @TEXT = '' THEN '' ELSE ' ' END) + ISNULL(FEENAME, '') + ':' + ISNULL(CURRENCY, '')
+            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT ELSE AMOUNT END AS decimal(18,2)) AS nvarchar(50))
+          FROM v_dui_fee WHERE DUINO = @DUINO AND GID = @GID
+        SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE AND F.GID > @GID
+            AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    END
+    RETURN @TEXT
+END
 GO
