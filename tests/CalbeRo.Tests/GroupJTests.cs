@@ -1012,5 +1012,60 @@ namespace CalbeRo.Tests
                 WebSession.Execute(string.Format(range, "0"));
             }
         }
+
+        static System.Collections.Generic.Dictionary<string, string> Form(params string[] fields)
+        {
+            var form = new System.Collections.Generic.Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            return form;
+        }
+
+        /// <summary>A one-step flow of the admin for the bills of a workflow name (as OA/WorkFlow sets it up).</summary>
+        static void OneStepFlow(string name)
+        {
+            string flow = Guid.NewGuid().ToString(), type = new Random().Next(1000, 1000000000).ToString();
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = @p0", name);
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, @p1, @p1, @p2)", Guid.NewGuid().ToString(), name, type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, @p1, @p1, @p2, 1)", flow, name, type);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 's1', 1, 1, 'U0000000-0000-0000-0000-000000000001', '0', 1, @p1, 's1', '')", Guid.NewGuid().ToString(), flow);
+        }
+
+        [Fact]
+        public void MonthlyFleetReportTakesLastMonthsFixedCostsAndItsInsuranceAndGoesThroughItsAudit()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            Func<string, string[], string> call = (action, fields) => web.Post("TruckMng/TMSRPT/" + action, Form(fields));
+            string company = Guid.NewGuid().ToString(), truckNo = WebSession.Unique("J沪"), gid = Guid.NewGuid().ToString();
+            Func<string, string, string, string> head = (g, m, last) => "{\"GID\":\"" + g + "\",\"COMPANYID\":\"" + company + "\",\"ACCDATE\":\"" + m
+                + "\",\"EXPDATEBGN\":\"" + m + "-01\",\"EXPDATEEND\":\"" + m + "-" + last + "\",\"FUELPRICE\":\"7\"}";
+            Func<string, string> truck = amount => "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"\",\"COMPANYID\":\"" + company + "\",\"TRUCKNO\":\"" + truckNo + "\",\"ZJF\":\"" + amount + "\",\"SBF\":\"" + amount + "\",\"GJJ\":\"0\"}]";
+            Assert.Contains("\"Success\": true", call("Save", new[] { "opstatus", "add", "data", head(Guid.NewGuid().ToString(), "2026-09", "30"), "body", truck("300"), "delbody", "[]" }));
+            string month = head(gid, "2026-10", "31");
+            Assert.Contains("\"Success\": true", call("Save", new[] { "opstatus", "add", "data", month, "body", truck("0"), "delbody", "[]" }));
+            Func<string, decimal> fee = column => Convert.ToDecimal(WebSession.Scalar("SELECT " + column + " FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
+
+            // the fixed costs of the month before; the part of the truck's insurance that falls in the month
+            Assert.Contains("审核成功", call("LoadBeforeFee", new[] { "data", month }));
+            Assert.Equal(300m, fee("ZJF"));
+            Assert.Equal(300m, fee("SBF"));
+            string policy = WebSession.Unique("JBX");
+            WebSession.Execute("INSERT INTO tValreRelInsureHead (BillNo, TruckNo, NoticeDays, InsureBgnDate, InsureEndDate) VALUES (@p0, @p1, 30, '2026-10-01', '2026-10-31')", policy, truckNo);
+            WebSession.Execute("INSERT INTO tValreRelInsureBody (BillNo, SerialNo, InsureType, InsureTotal, InsureAmount) VALUES (@p0, 1, N'交强险', 310, 100000)", policy);
+            Assert.Contains("\"Success\": true", call("MakeBX", new[] { "data", month }));
+            Assert.Equal(310m, fee("BXF"));
+
+            // its audit: submitted, passed, sent back, submitted again and withdrawn (once)
+            OneStepFlow("TMSRPT_MONTHAudit");
+            Func<string> status = () => Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM TMSRPT_MONTH WHERE GID = @p0", gid));
+            string[] bill = { "USERID", "U0000000-0000-0000-0000-000000000001", "bill", gid };
+            call("StartAudit", bill); Assert.Equal("1", status());
+            Assert.Contains("审核成功", call("Audit", bill)); Assert.Equal("2", status());
+            Assert.Contains("审核成功", call("AuditBack", bill)); Assert.Equal("4", status());
+            call("StartAudit", bill); Assert.Equal("1", status());
+            Assert.Contains("撤回成功", call("ResetAudit", bill)); Assert.Equal("0", status());
+            Assert.Contains("撤回失败", call("ResetAudit", bill));
+        }
+
     }
 }
