@@ -1,6 +1,7 @@
 -- TruckMng area: the tables its models save and its DAL reads.
 
 CREATE TABLE [dbo].[BS_PC_Status] (
+    [GID] varchar(36) NULL,
     [BS_BILLNO] nvarchar(200) NULL,
     [PC_BILLNO] nvarchar(200) NULL
 )

@@ -1067,5 +1067,41 @@ namespace CalbeRo.Tests
             Assert.Contains("撤回失败", call("ResetAudit", bill));
         }
 
+        [Fact]
+        public void DispatchIsPairedWithASecondBillMarkedAndDeletedOnlyWithoutFees()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = WebSession.Unique("JMBL"), first = SaveBusinessBill(job, "ValreRelBs", mblNo), second = SaveBusinessBill(job, "ValreRelBs", mblNo + "B");
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            string saved = pc("Save", new[] { "opstatus", "add", "data", "{\"RefBillNo\":\"" + first + "\",\"TruckNo\":\"J沪R1\",\"MblNo\":\"" + mblNo + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" });
+            string pcNo = BillNoOf(saved), gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelPcHead WHERE BillNo = @p0", pcNo);
+            Func<string, string> column = name => Convert.ToString(WebSession.Scalar("SELECT " + name + " FROM tValreRelPcHead WHERE BillNo = @p0", pcNo));
+
+            // the second bill carried back on the same trip, and taken off again
+            Assert.Contains("添加双背路单成功", pc("AddSB", new[] { "BS_BILLNO", second, "PC_BILLNO", pcNo }));
+            Assert.Equal("True", column("IsDouble"));
+            Assert.Equal(mblNo + "B", column("MblNoSe"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM BS_PC_Status WHERE PC_BILLNO = @p0 AND BS_BILLNO = @p1", pcNo, second));
+            string head = "{\"BillNo\":\"" + pcNo + "\",\"GId\":\"" + gid + "\",\"RefBillNo\":\"" + first + "\"}";
+            Assert.Contains("删除双背路单成功", pc("DeletePC", new[] { "BS_BILLNO", second, "data", head }));
+            Assert.Equal("False", column("IsDouble"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM BS_PC_Status WHERE PC_BILLNO = @p0", pcNo));
+
+            // marked as finished and given a group id, in a list of quoted ids
+            Assert.Contains("\"rows\": \"1\"", pc("SetEnd", new[] { "GIDList", "'" + gid + "'", "isEnd", "1" }));
+            Assert.Equal("True", column("isEnd"));
+            string group = Guid.NewGuid().ToString();
+            Assert.Contains("\"rows\": \"1\"", pc("SetPGID", new[] { "GIDList", "'" + gid + "'", "PGID", group }));
+            Assert.Equal(group, column("PGid"));
+
+            // a dispatch with a fee is not deleted; without it, deleted from its own bill it is
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, N'陆运费', 800)", fee, gid);
+            Assert.Contains("此票业务存在费用", pc("DeletePC", new[] { "BS_BILLNO", first, "data", head }));
+            WebSession.Execute("DELETE FROM ch_fee WHERE GId = @p0", fee);
+            Assert.Contains("\"Success\": true", pc("DeletePC", new[] { "BS_BILLNO", first, "data", head }));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", pcNo));
+        }
     }
 }
