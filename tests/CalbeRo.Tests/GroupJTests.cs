@@ -1103,5 +1103,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", pc("DeletePC", new[] { "BS_BILLNO", first, "data", head }));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", pcNo));
         }
+
+        [Fact]
+        public void TransfersArePricedByTonAndDistanceAndASubmissionIsWithdrawn()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            WebSession.Execute("UPDATE tValreRel_HH_ZY SET BillingType = 0 WHERE TruckNo = @p0", truckNo);
+            // priced 2 a ton-kilometre to receive; paid a fixed 300
+            Assert.Contains("保存成功", job.Call("SetPrice", "Price_1", "2", "Price_2", "", "Price_3", "", "Pay_Amount_2", "300", "GIdSql", "('" + gids[0] + "','" + gids[1] + "')"));
+            Assert.Equal(2000m, WebSession.Scalar("SELECT Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));   // 10 t x 100 km x 2
+            Assert.Equal(1000m, WebSession.Scalar("SELECT Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+            Assert.Equal(300m, WebSession.Scalar("SELECT Pay_Amount_2 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+
+            job.Call("Submit", "GIDList", "'" + gids[0] + "'");
+            Assert.Equal(2, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            job.Call("Repeal", "GIDList", "'" + gids[0] + "','" + gids[1] + "'");   // the entered one stays as it is
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM tValreRel_HH_ZY WHERE TruckNo = @p0 AND HZSTATUS = 1", truckNo));
+        }
     }
 }
