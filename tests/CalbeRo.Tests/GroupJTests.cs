@@ -1122,5 +1122,26 @@ namespace CalbeRo.Tests
             job.Call("Repeal", "GIDList", "'" + gids[0] + "','" + gids[1] + "'");   // the entered one stays as it is
             Assert.Equal(2, Count("SELECT COUNT(*) FROM tValreRel_HH_ZY WHERE TruckNo = @p0 AND HZSTATUS = 1", truckNo));
         }
+
+        [Fact]
+        public void PortOtherReturnContainerMoveAndPortFeeWorkIsSavedWithItsTrucksAndLoaded()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port");
+            foreach (string kind in new[] { "Other", "RO", "MovCtn", "GJ" })
+            {
+                Assert.Contains("<form", job.Web.Get("TruckMng/ValreRel_Port/" + kind));
+                string truckNo = WebSession.Unique("J沪");
+                string saved = job.Call("Save" + kind, "opstatus", "add", "data", "{\"GID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"" + kind.ToLower() + "\"}",
+                    kind, "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Amount_1\":250}]", kind + "Del", "[]");
+                Assert.Contains("\"Success\": true", saved);
+                string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+                Assert.StartsWith("GQ", gid);
+                Assert.Contains("\"total\": 1", List(job, "P.TRUCKNO='" + truckNo + "'"));
+                string trucks = job.Call("Get" + kind, "start", "0", "limit", "20", "sort", "", "GID", gid);
+                Assert.Contains("\"LINKID\": \"" + gid + "\"", trucks);
+                Assert.Contains("\"Amount_1\": \"250", trucks);
+                Assert.Contains(truckNo, job.Call("Get" + kind + "Data", "handle", "edit", "condition", gid));
+            }
+        }
     }
 }
