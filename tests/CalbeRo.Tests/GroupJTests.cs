@@ -1143,5 +1143,34 @@ namespace CalbeRo.Tests
                 Assert.Contains(truckNo, job.Call("Get" + kind + "Data", "handle", "edit", "condition", gid));
             }
         }
+
+        [Fact]
+        public void WaybillRepairDispatchTakesItsFeesAndAMonthsSummaryIsChangedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Ixridex");
+            string mblNo = WebSession.Unique("JWX");
+            string created = job.Call("CreateWXPC", "data", "{\"TruckNo\":\"J沪W1\",\"CustName\":\"运单客户\",\"ArriveDate\":\"2026-12-08T00:00:00\",\"MblNo\":\"" + mblNo + "\"}");
+            Assert.Contains("\"Success\": true", created);
+            string billNo = BillNoOf(created), gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Equal(billNo, WebSession.Scalar("SELECT RefBillNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            // the dispatch's fees (entered on its fee grid) changed and dropped from this screen
+            string[] fees = { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            for (int i = 0; i < 2; i++)
+                WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, @p2, N'运费', 600)", fees[i], gid, i + 1);
+            Func<int, string, string> fee = (i, amount) => "[{\"GId\":\"" + fees[i] + "\",\"BsNo\":\"" + gid + "\",\"FeeType\":\"" + (i + 1) + "\",\"FeeName\":\"运费\",\"Amount\":\"" + amount + "\",\"FeeStatus\":\"0\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveCHFEE", "ChFeeBody", fee(0, "700"), "ChFeeDelBody", "[]", "ChFee_YFBody", "[]", "ChFee_YFDelBody", fee(1, "600")));
+            Assert.Equal(700m, WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", fees[0]));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", fees[1]));
+            WebSession.Execute("DELETE FROM ch_fee WHERE BsNo = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+
+            // a month's summary of a truck as the Excel import enters it, changed and deleted from the screen
+            string summary = Guid.NewGuid().ToString(), truckNo = WebSession.Unique("J沪");
+            WebSession.Execute("INSERT INTO tValreRel_IxridexMain (GID, ACCDATE, TruckNo, TotalMil, FuelAmount) VALUES (@p0, '2026-12', @p1, 1000, 3000)", summary, truckNo);
+            Assert.Contains("\"Success\": true", job.Call("SaveYDHZ", "data", "{\"GID\":\"" + summary + "\",\"ACCDATE\":\"2026-12\",\"TruckNo\":\"" + truckNo + "\",\"TotalMil\":\"1200\",\"FuelAmount\":\"3000\"}"));
+            Assert.Equal(1200m, WebSession.Scalar("SELECT TotalMil FROM tValreRel_IxridexMain WHERE GID = @p0", summary));
+            Assert.Contains("\"Success\": true", job.Call("DeleteYDHZ", "data", "{\"GID\":\"" + summary + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRel_IxridexMain WHERE GID = @p0", summary));
+        }
     }
 }

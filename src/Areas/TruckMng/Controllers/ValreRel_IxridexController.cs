@@ -484,7 +484,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             rModel.ModelUIStatus = "E";
             ModelObjectRepository oda = new ModelObjectRepository();
             DBResult oDBResult = oda.Save(rModel);
-            JsonResponse response = new JsonResponse { Success = oDBResult.Success, Message = oDBResult.Message, Data = GetData(" M.gid= '" + SqlText(rModel.GID) + "'") };
+            JsonResponse response = new JsonResponse { Success = oDBResult.Success, Message = oDBResult.Message, Data = ValreRel_IxridexMainController.GetData(" M.gid= '" + SqlText(rModel.GID) + "'") };
             return new ContentResult { Content = JsonConvert.Serialize<JsonResponse>(response) };
         }
         #endregion

@@ -371,25 +371,11 @@ namespace CalbeRo.TruckMng.Helper.Repository
             }
             DealList(dataList2, dataDelList2);
 
-            
+            // every grid's rows and deletions, each list in turn
             DBResult res = new DBResult();
-            if (dataList != null)
-            {
-                res = dbop.Save(dataList, "");
-            }
-            else if (dataDelList != null)
-            {
-               
-                    res = dbop.Save(dataDelList, "");
-
-            }else if (dataList2 != null)
-            {
-                 res = dbop.Save(dataList2, "");
-            }
-            else
-            {
-                res = dbop.Save(dataDelList2, "");
-            }
+            res.Success = true;
+            foreach (var list in new[] { dataList, dataDelList, dataList2, dataDelList2 })
+                if (list != null && list.Count > 0 && res.Success) res = dbop.Save(list, "");
             return res;
         }
 
