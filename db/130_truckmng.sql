@@ -27,7 +27,7 @@ CREATE TABLE [dbo].[info_files] (
     [FILETYPE] nvarchar(200) NULL,
     [FILENAME] nvarchar(200) NULL,
     [FILEPATH] nvarchar(max) NULL,
-    [IMGFILE] nvarchar(200) NULL
+    [IMGFILE] image NULL
 )
 GO
 

@@ -1172,5 +1172,30 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("DeleteYDHZ", "data", "{\"GID\":\"" + summary + "\"}"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRel_IxridexMain WHERE GID = @p0", summary));
         }
+
+        [Fact]
+        public void DriversAttachmentIsListedUploadedRenamedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDriver");
+            string code = WebSession.Unique("JD");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"DrvCode\":\"" + code + "\",\"DrvName\":\"赵六\"}"));
+            string driver = (string)WebSession.Scalar("SELECT GID FROM tValreRelDriver WHERE DrvCode = @p0", code), file = Guid.NewGuid().ToString();
+            Func<string, string, string> row = (pid, name) => "[{\"GID\":\"" + file + "\",\"PID\":\"" + pid + "\",\"FILENAME\":\"" + name + "\",\"FILETYPE\":\"jpg\",\"UPLOADEMPLY\":\"admin\",\"UPLOADDATE\":\"2026-12-01\"}]";
+            Assert.Contains("更新成功", job.Call("SaveFile", "bsno", driver, "body", row("*", "驾驶证.jpg")));
+            Assert.Contains("驾驶证.jpg", job.Call("GetFileList", "PID", driver));
+
+            // the picture itself, posted as the upload form does
+            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(job.Web);
+            var form = new System.Net.Http.MultipartFormDataContent();
+            form.Add(new System.Net.Http.StringContent(file), "fileGid");
+            form.Add(new System.Net.Http.ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }), "LoadImage", "\"licence.jpg\"");
+            Assert.Contains("上传成功", client.PostAsync("TruckMng/ValreRelDriver/UploadFile", form).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal(4, Count("SELECT DATALENGTH(IMGFILE) FROM info_files WHERE GID = @p0", file));
+
+            Assert.Contains("更新成功", job.Call("SaveFile", "bsno", driver, "body", row(driver, "行驶证.jpg")));
+            Assert.Equal("行驶证.jpg", WebSession.Scalar("SELECT FILENAME FROM info_files WHERE GID = @p0", file));
+            Assert.Contains("删除成功", job.Call("DeleteUploadFile", "data", "'" + file + "'"));
+            Assert.Contains("\"totalProperty\": 0", job.Call("GetFileList", "PID", driver));
+        }
     }
 }
