@@ -1197,5 +1197,18 @@ namespace CalbeRo.Tests
             Assert.Contains("删除成功", job.Call("DeleteUploadFile", "data", "'" + file + "'"));
             Assert.Contains("\"totalProperty\": 0", job.Call("GetFileList", "PID", driver));
         }
+
+        [Fact]
+        public void CardUseRowIsEnteredOnTheCardAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/Card");
+            string truckNo = WebSession.Unique("J沪"), card = Guid.NewGuid().ToString(), use = Guid.NewGuid().ToString();
+            SaveTruck(job, truckNo, "[{\"GID\":\"" + card + "\",\"CARDNO\":\"YK002\",\"CARDTYPE\":\"1\",\"OWNGID\":\"\"}]");
+            string row = "[{\"GID\":\"" + use + "\",\"CARDGID\":\"\",\"CARDNO\":\"YK002\",\"BILLNO\":\"PC9\",\"OPERATE\":\"充值\",\"INNUM\":\"300\",\"OUTNUM\":\"0\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveCardUse", "CARDGID", card, "CardUsebody", row, "CardUseDelbody", "[]"));
+            Assert.Contains("\"data\": \"300", job.Call("GetCardRemain", "OWNID", truckNo, "CARDTYPE", "1"));
+            Assert.Contains("\"Success\": true", job.Call("SaveCardUse", "CARDGID", card, "CardUseDelbody", row.Replace("\"CARDGID\":\"\"", "\"CARDGID\":\"" + card + "\"")));
+            Assert.Contains("\"totalProperty\": 0", job.Call("GetUseList", "CARDGID", card));
+        }
     }
 }
