@@ -377,3 +377,32 @@ BEGIN
     RETURN (SELECT TOP 1 FEEGROUP FROM code_fee WHERE [NAME] = @feename)
 END
 GO
+
+-- sMsTyreJhGd: a repaired tyre taken back into the store (ValreRelTyreWx TyreJhGd, with the
+-- repair's @ps_SerialNo and the user's code and name): a tyre return stock-in (tMsKfJhHead of
+-- PluType 2, the list of MsKfJh IndexTyreGd), numbered as the stock-in screen numbers its bills
+-- (0106), with one row: the repaired tyre's batch, part, size and kind at its repair cost.
+-- Answers the new bill's number; no row for a repair that isn't there.
+CREATE PROCEDURE [dbo].[sMsTyreJhGd]
+    @ps_SerialNo decimal(18,4), @ps_UserCode nvarchar(200), @ps_UserName nvarchar(200)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @BillNo varchar(20), @OrgCode varchar(20), @Today varchar(20)
+    SET @OrgCode = (SELECT OrgCode FROM tValreRelTyreWx WHERE SerialNo = @ps_SerialNo)
+    IF @OrgCode IS NULL
+    BEGIN
+        SELECT BillNo FROM tMsKfJhHead WHERE 1 = 0
+        RETURN
+    END
+    SET @Today = CONVERT(varchar(10), GETDATE(), 23)
+    EXEC sSysGetBillNo_new '0106', @OrgCode, @ps_UserCode, @Today, @BillNo OUTPUT
+    INSERT INTO tMsKfJhHead (BillNo, LrDate, UserCode, UserName, OrgCode, BillType, CkCode, JhDate, JhrCode, JhrName, JhCount, JhTotal, Remark, PluType, TIMEMARK)
+    SELECT @BillNo, GETDATE(), @ps_UserCode, @ps_UserName, OrgCode, '0', '*', GETDATE(), @ps_UserCode, @ps_UserName, 1, ISNULL(WxTotal, 0), TruckNo, '2', 0
+      FROM tValreRelTyreWx WHERE SerialNo = @ps_SerialNo
+    INSERT INTO tMsKfJhBody (BillNo, SerialNo, PluCode, PluName, Spec, Price, JhCount, JhTotal, Remark, PcNo, TyreType, RealMil)
+    SELECT @BillNo, 1, PluCode, PLUNAME, Spec, ISNULL(WxTotal, 0), 1, ISNULL(WxTotal, 0), TyrePos, PcNo, TyreType, 0
+      FROM tValreRelTyreWx WHERE SerialNo = @ps_SerialNo
+    SELECT @BillNo AS BillNo
+END
+GO

@@ -1210,5 +1210,24 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveCardUse", "CARDGID", card, "CardUseDelbody", row.Replace("\"CARDGID\":\"\"", "\"CARDGID\":\"" + card + "\"")));
             Assert.Contains("\"totalProperty\": 0", job.Call("GetUseList", "CARDGID", card));
         }
+
+        [Fact]
+        public void RepairedTyreIsTakenBackIntoTheStoreAsATyreReturn()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreWx");
+            string truckNo = WebSession.Unique("J沪"), pcNo = WebSession.Unique("JT");
+            int serial = NextSerial("tValreRelTyreWx");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"" + pcNo + "\",\"PluCode\":\"JP2\",\"PLUNAME\":\"轮胎\",\"TyreType\":\"1\",\"WxTotal\":80,\"WxDate\":\"2026-12-01\"}"));
+            string taken = job.Call("TyreJhGd", "data", "{\"SerialNo\":" + serial + "}");
+            string billNo = System.Text.RegularExpressions.Regex.Match(taken, "\"BillNo\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("JH", billNo);
+            // the tyre returns' list (MsKfJh IndexTyreGd) shows it, with the tyre's batch at its repair cost
+            var returns = new MvcJob("TruckMng/MsKfJh");
+            Assert.Contains("<form", returns.Web.Get("TruckMng/MsKfJh/IndexTyreGd"));
+            Assert.Contains("\"totalCount\": 1", returns.Call("GetDataListTyreGd", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + billNo + "'"));
+            string rows = returns.Call("GetBodyList", "billno", billNo);
+            Assert.Contains("\"PcNo\": \"" + pcNo + "\"", rows);
+            Assert.Contains("\"JhTotal\": 80", rows);
+        }
     }
 }
