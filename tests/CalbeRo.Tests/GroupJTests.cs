@@ -1229,5 +1229,25 @@ namespace CalbeRo.Tests
             Assert.Contains("\"PcNo\": \"" + pcNo + "\"", rows);
             Assert.Contains("\"JhTotal\": 80", rows);
         }
+
+        [Fact]
+        public void OutsourcedDispatchGridNumbersNewRowsChangesThemAndSplitsShowTheirFreight()
+        {
+            var job = new MvcJob("TruckMng/PcHeadEdit_WFSD");
+            string mblNo = WebSession.Unique("JWF");
+            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪S2\",\"ExpDate\":\"2026-12-13T08:00:00\",\"MblNo\":\"" + mblNo + "\",\"CustomerName\":\"外协客户\"}";
+            Assert.Contains("\"Success\": true", job.Call("SaveWFSDList", "data", "[" + row + "]"));
+            string billNo = (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE MblNo = @p0", mblNo), gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE MblNo = @p0", mblNo);
+            Assert.StartsWith("PC", billNo);
+            Assert.StartsWith("PC_", gid);
+            Assert.Contains("\"Success\": true", job.Call("SaveWFSDList", "data", "[" + row.Replace("\"BillNo\":\"*\"", "\"BillNo\":\"" + billNo + "\",\"gId\":\"" + gid + "\"").Replace("J沪S2", "J沪S3") + "]"));
+            Assert.Equal("J沪S3", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE gId = @p0", gid));
+
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, N'运费', 900)", Guid.NewGuid().ToString(), gid);
+            string split = job.Call("GetDataFenList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
+            Assert.Contains("\"Total\": 1", split);
+            Assert.Contains("\"YUNFEI\": \"900", split);
+            Assert.Contains("\"TotalFee\": \"900", split);
+        }
     }
 }
