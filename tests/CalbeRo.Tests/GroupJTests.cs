@@ -1249,5 +1249,43 @@ namespace CalbeRo.Tests
             Assert.Contains("\"YUNFEI\": \"900", split);
             Assert.Contains("\"TotalFee\": \"900", split);
         }
+
+        [Fact]
+        public void SecondaryViewsOfTheTruckScreensOpen()
+        {
+            var web = WebSession.Admin();
+            foreach (string view in new[] { "MsKfJh/HCIndex", "MsKfJh/HCEdit", "MsKfJh/EditTyreGd", "MsKfLy/HCIndex", "MsKfLy/HCEdit", "PcHeadEdit_WFSD/FeeEdit", "TMSRPT/MONTH_Edit",
+                "TMSRPT/MONTH_View", "ValreRelBulkPc/IndexChache", "ValreRelBulkPc/IndexQuery", "ValreRelBulkPc/EditChache", "ValreRelPc/Edit_ZALDEREN" })
+                Assert.Contains("<form", web.Get("TruckMng/" + view));
+        }
+
+        [Fact]
+        public void TyreStockInsAndIssuesAndBulkDraftsAndPoundsHaveTheirOwnLists()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string menu = job.Web.LogIn("DEMO", "admin", "123456");
+            foreach (string entry in new[] { "MsKfJh/IndexTyre", "MsKfJh/IndexTyreGd", "MsKfLy/IndexTyre", "ValreRelBulkPc/IndexQuery", "ValreRelBulkPc/IndexChache" })
+            {
+                Assert.Contains("/TruckMng/" + entry, menu);
+                Assert.Contains("<form", job.Web.Get("TruckMng/" + entry));
+            }
+            // a tyre stock-in and a tyre issue are in the tyre lists, not in the parts lists
+            string jh = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\"}", "[]");
+            Assert.Contains("\"totalCount\": 1", job.Call("GetDataListTyre", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + jh + "'"));
+            Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + jh + "'"));
+            Assert.Contains("\"PluType\": \"1\"", job.Call("GetDataTyre", "handle", "add", "condition", ""));
+            var issue = new MvcJob("TruckMng/MsKfLy");
+            string ly = SaveBill(issue, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\",\"TruckNo\":\"J沪T1\"}", "[]");
+            Assert.Contains("\"total\": 1", issue.Call("GetDataListTyre", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + ly + "'"));
+            Assert.Contains("\"total\": 0", List(issue, "BillNo='" + ly + "'"));
+
+            // a bulk dispatch kept as a draft, and a dispatch's pounds in the pound query
+            var bulk = new MvcJob("TruckMng/ValreRelBulkPc");
+            string truckNo = WebSession.Unique("J沪");
+            string draft = BillNoOf(bulk.Call("Save", "opstatus", "add", "chache", "true", "data", "{\"TruckNo\":\"" + truckNo + "\"}", "body", "[]", "delbody", "[]"));
+            Assert.Contains(draft, bulk.Call("GetChacheDataList", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + draft + "'"));
+            string pc = BillNoOf(bulk.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"PcBillType\":\"1\"}", "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"DepartureDate\":\"2026-12-07T00:00:00\"}]", "delbody", "[]"));
+            Assert.Contains(pc, bulk.Call("GetDataQueryList", "start", "0", "limit", "20", "sort", "", "condition", "p.BillNo='" + pc + "'"));
+        }
     }
 }
