@@ -914,6 +914,10 @@ namespace CalbeRo.Tests
             string first = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p1);
             Assert.Contains("\"Success\": true", job.Call("DelLineDetail", "LineDetailList", first));
             Assert.Contains("\"totalCount\": 1", job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line));
+            // the remaining stop's order and remark changed on the line's grid
+            string second = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p2);
+            Assert.Contains("\"Success\": true", job.Call("SaveLineDetail", "Body", "[{\"GID\":\"" + second + "\",\"LINE_GID\":\"" + line + "\",\"POINT_GID\":\"" + p2 + "\",\"SEQUENCE\":\"1\",\"REMARK\":\"首站\",\"INSERTED\":\"" + WebSession.Scalar("SELECT INSERTED FROM tValreRel_LK_LineDetail WHERE GID = @p0", second) + "\"}]", "DelBody", "[]"));
+            Assert.Equal("首站", WebSession.Scalar("SELECT REMARK FROM tValreRel_LK_LineDetail WHERE GID = @p0", second));
         }
         /// <summary>LTL goods entered on their screen, a point and a dispatch, and a move of the goods at the point on the dispatch (as the dispatch's goods make it): 10 out, 3 back.</summary>
         static string[] LtlGoodsMoved(MvcJob job, string kind, string area)
