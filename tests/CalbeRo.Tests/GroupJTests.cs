@@ -692,6 +692,7 @@ namespace CalbeRo.Tests
             string trucks = job.Call("GetFuelTruckList", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
             Assert.Contains("\"totalCount\": 1", trucks);
             Assert.Contains("750", trucks);
+            Assert.Contains("王五", job.Call("GetFuelTruck", "handle", "edit", "condition", "TRUCKNO='" + truckNo + "'"));
             // the day's prices of every company and fuel (the days from the GetDays procedure)
             string prices = job.Call("GetFuelPrice", "start", "0", "limit", "50", "sort", "", "condition", "'" + day + "','" + day + "'", "condition2", " #t1.fueltype='柴油'");
             Assert.Contains("\"FuelDate\": \"" + day + "\"", prices);
@@ -957,6 +958,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"山泉桶_市内_入\": \"3", byPoint);
             Assert.Contains("\"车次\": \"1\"", byPoint);
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_TRUCKNO", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_DRVNAME", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
         }
