@@ -475,16 +475,6 @@ CREATE TABLE [dbo].[TMSWLTRUCK] (
 )
 GO
 
-CREATE TABLE [dbo].[tmswltruck_month] (
-    [ACCDATE] varchar(20) NULL,
-    [BXF] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [GZCR] nvarchar(200) NULL,
-    [TRUCKNO] nvarchar(200) NULL,
-    [ZJF] decimal(18,4) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tSavings_card] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [CARDNO] nvarchar(200) NULL,
@@ -1433,6 +1423,11 @@ CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
 )
+GO
+
+-- tmswltruck_month: a truck's monthly costs, as the truck screen saves them, under the name its list reads
+CREATE VIEW [dbo].[tmswltruck_month] AS
+SELECT GID, TRUCKNO, ACCDATE, ZJF, BXF, GZCR FROM tValreRelTruck_Month
 GO
 
 CREATE TABLE [dbo].[tValreRelTruckFee] (

@@ -1293,5 +1293,19 @@ namespace CalbeRo.Tests
             string pc = BillNoOf(bulk.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"PcBillType\":\"1\"}", "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"DepartureDate\":\"2026-12-07T00:00:00\"}]", "delbody", "[]"));
             Assert.Contains(pc, bulk.Call("GetDataQueryList", "start", "0", "limit", "20", "sort", "", "condition", "p.BillNo='" + pc + "'"));
         }
+
+        [Fact]
+        public void TrucksMonthlyCostsAreSavedWithItAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruck");
+            string truckNo = WebSession.Unique("J沪");
+            string month = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"TRUCKNO\":\"\",\"ACCDATE\":\"2026-11\",\"ZJF\":\"1200\",\"BXF\":\"300\",\"GZCR\":\"500\"}]";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}",
+                "body", "[]", "delbody", "[]", "Cardbody", "[]", "Carddelbody", "[]", "TruckMonthbody", month, "TruckMonthdelbody", "[]"));
+            string months = job.Call("GetTruckMonthList", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"ACCDATE\": \"2026-11\"", months);
+            Assert.Contains("\"ZJF\": \"1200", months);
+            Assert.Contains("\"success\": true", job.Call("GetDrvCodeList"));
+        }
     }
 }
