@@ -1307,5 +1307,28 @@ namespace CalbeRo.Tests
             Assert.Contains("\"ZJF\": \"1200", months);
             Assert.Contains("\"success\": true", job.Call("GetDrvCodeList"));
         }
+
+        [Fact]
+        public void SeaExportTruckLetterIsDispatchedAndItsStatusFollowsTheTruck()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            Assert.Contains("<form", job.Web.Get("TruckMng/ValreRelPc/Edit_ZALDEREN"));
+            string letter = Guid.NewGuid().ToString(), mblNo = WebSession.Unique("JZD");
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, TRUCKSTATUS) VALUES (@p0, N'待派车')", letter);
+            Func<string, string, string, string> save = (status, truck, more) => job.Web.Post("TruckMng/ValreRelPc/Save_ZALDEREN", Form("opstatus", status,
+                "data", "{\"RefBillNo\":\"" + letter + "\",\"TruckNo\":\"" + truck + "\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-14\",\"NoLoadMil\":10,\"OverLoadMil\":30" + more + "}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            string saved = save("add", "J沪Z1", "");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Equal(40m, WebSession.Scalar("SELECT TotalMil FROM tValreRelPcHead WHERE BillNo = @p0", billNo));   // empty and loaded
+            Assert.Equal("已派车", WebSession.Scalar("SELECT TRUCKSTATUS FROM op_letter_truck WHERE LE_ID = @p0", letter));
+            Assert.Contains("\"totalCount\": 1", job.Web.Post("TruckMng/ValreRelPc/GetDataList_ZALDEREN", Form("condition", "MblNo='" + mblNo + "'")));
+
+            // the truck taken off again: the letter waits for one
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"Success\": true", save("edit", "", ",\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\""));
+            Assert.Equal("待派车", WebSession.Scalar("SELECT TRUCKSTATUS FROM op_letter_truck WHERE LE_ID = @p0", letter));
+        }
     }
 }
