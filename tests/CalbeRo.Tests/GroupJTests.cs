@@ -1330,5 +1330,25 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", save("edit", "", ",\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\""));
             Assert.Equal("待派车", WebSession.Scalar("SELECT TRUCKSTATUS FROM op_letter_truck WHERE LE_ID = @p0", letter));
         }
+
+        [Fact]
+        public void DispatchTakesTheTrucksRatedFuelForItsLoadAndOnlyFreeTrucks()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruck");
+            string truckNo = WebSession.Unique("J沪");
+            // 30 l a hundred km loaded from 10 to 40 t
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}",
+                "body", "[{\"TruckNo\":\"\",\"SerialNo\":1,\"LoadType\":\"1\",\"Ton1\":10,\"Ton2\":40,\"FuelTotal\":30}]", "delbody", "[]", "Cardbody", "[]", "Carddelbody", "[]", "TruckMonthbody", "[]", "TruckMonthdelbody", "[]"));
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            Assert.Contains("\"data\": 60", pc("GetTruckFuel", new[] { "truckNo", truckNo, "loadType", "1", "ton", "20", "mil", "200" }));
+            Assert.Contains("\"data\": 0", pc("GetTruckFuel", new[] { "truckNo", truckNo, "loadType", "1", "ton", "50", "mil", "200" }));
+            string condition = " and A.TruckNo='" + truckNo + "'";
+            Assert.Contains(truckNo, pc("GetTruckNoCanUse", new[] { "condition", condition }));
+            // on an unfinished dispatch the truck is no longer free
+            Assert.Contains("\"Success\": true", pc("Save", new[] { "opstatus", "add", "data", "{\"RefBillNo\":\"\",\"TruckNo\":\"" + truckNo + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" }));
+            Assert.DoesNotContain(truckNo, pc("GetTruckNoCanUse", new[] { "condition", condition }));
+            Assert.Contains(truckNo, pc("GetTruckNoList", new[] { "condition", "A.TruckNo='" + truckNo + "'" }));
+        }
     }
 }
