@@ -368,6 +368,9 @@ namespace CalbeRo.Tests
             WebSession.Execute("UPDATE ch_fee SET FeeStatus = 0 WHERE BsNo = @p0", gid);
             Assert.Contains("\"Success\": true", job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1"));
             Assert.Equal("1", WebSession.Scalar("SELECT BillStatus FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+            // its fixed fees by the kind of bill; a kind it doesn't know is refused
+            Assert.Contains("\"Success\": true", job.Call("GetFixFeeDataList", "billno", billNo, "billtype", "0"));
+            Assert.Contains("输入的类型不存在", job.Call("GetFixFeeDataList", "billno", billNo, "billtype", "9"));
         }
 
         [Fact]
