@@ -1,6 +1,7 @@
 -- TruckMng area: the tables its models save and its DAL reads.
 
 CREATE TABLE [dbo].[BS_PC_Status] (
+    [GID] varchar(36) NULL,
     [BS_BILLNO] nvarchar(200) NULL,
     [PC_BILLNO] nvarchar(200) NULL
 )
@@ -26,7 +27,7 @@ CREATE TABLE [dbo].[info_files] (
     [FILETYPE] nvarchar(200) NULL,
     [FILENAME] nvarchar(200) NULL,
     [FILEPATH] nvarchar(max) NULL,
-    [IMGFILE] nvarchar(200) NULL
+    [IMGFILE] image NULL
 )
 GO
 
@@ -471,16 +472,6 @@ CREATE TABLE [dbo].[TMSWLTRUCK] (
     [TRUNCCLASS] nvarchar(200) NULL,
     [trunkbrand] nvarchar(200) NULL,
     [WORKNO] nvarchar(200) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tmswltruck_month] (
-    [ACCDATE] varchar(20) NULL,
-    [BXF] nvarchar(200) NULL,
-    [GID] varchar(36) NULL,
-    [GZCR] nvarchar(200) NULL,
-    [TRUCKNO] nvarchar(200) NULL,
-    [ZJF] decimal(18,4) NULL
 )
 GO
 
@@ -1432,6 +1423,11 @@ CREATE TABLE [dbo].[tValreRelTruck_Month] (
     [BXF] nvarchar(200) NULL,
     [GZCR] nvarchar(200) NULL
 )
+GO
+
+-- tmswltruck_month: a truck's monthly costs, as the truck screen saves them, under the name its list reads
+CREATE VIEW [dbo].[tmswltruck_month] AS
+SELECT GID, TRUCKNO, ACCDATE, ZJF, BXF, GZCR FROM tValreRelTruck_Month
 GO
 
 CREATE TABLE [dbo].[tValreRelTruckFee] (

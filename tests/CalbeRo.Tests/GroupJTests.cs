@@ -368,6 +368,9 @@ namespace CalbeRo.Tests
             WebSession.Execute("UPDATE ch_fee SET FeeStatus = 0 WHERE BsNo = @p0", gid);
             Assert.Contains("\"Success\": true", job.Call("Lock", "jsonbilllist", bill, "lockType", "1", "newStatus", "1"));
             Assert.Equal("1", WebSession.Scalar("SELECT BillStatus FROM tValreRelBsHead WHERE BillNo = @p0", billNo));
+            // its fixed fees by the kind of bill; a kind it doesn't know is refused
+            Assert.Contains("\"Success\": true", job.Call("GetFixFeeDataList", "billno", billNo, "billtype", "0"));
+            Assert.Contains("输入的类型不存在", job.Call("GetFixFeeDataList", "billno", billNo, "billtype", "9"));
         }
 
         [Fact]
@@ -692,6 +695,7 @@ namespace CalbeRo.Tests
             string trucks = job.Call("GetFuelTruckList", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + truckNo + "'");
             Assert.Contains("\"totalCount\": 1", trucks);
             Assert.Contains("750", trucks);
+            Assert.Contains("王五", job.Call("GetFuelTruck", "handle", "edit", "condition", "TRUCKNO='" + truckNo + "'"));
             // the day's prices of every company and fuel (the days from the GetDays procedure)
             string prices = job.Call("GetFuelPrice", "start", "0", "limit", "50", "sort", "", "condition", "'" + day + "','" + day + "'", "condition2", " #t1.fueltype='柴油'");
             Assert.Contains("\"FuelDate\": \"" + day + "\"", prices);
@@ -914,6 +918,10 @@ namespace CalbeRo.Tests
             string first = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p1);
             Assert.Contains("\"Success\": true", job.Call("DelLineDetail", "LineDetailList", first));
             Assert.Contains("\"totalCount\": 1", job.Call("GetLineDetailList", "start", "0", "limit", "20", "sort", "", "LINE_GID", line));
+            // the remaining stop's order and remark changed on the line's grid
+            string second = (string)WebSession.Scalar("SELECT GID FROM tValreRel_LK_LineDetail WHERE LINE_GID = @p0 AND POINT_GID = @p1", line, p2);
+            Assert.Contains("\"Success\": true", job.Call("SaveLineDetail", "Body", "[{\"GID\":\"" + second + "\",\"LINE_GID\":\"" + line + "\",\"POINT_GID\":\"" + p2 + "\",\"SEQUENCE\":\"1\",\"REMARK\":\"首站\",\"INSERTED\":\"" + WebSession.Scalar("SELECT INSERTED FROM tValreRel_LK_LineDetail WHERE GID = @p0", second) + "\"}]", "DelBody", "[]"));
+            Assert.Equal("首站", WebSession.Scalar("SELECT REMARK FROM tValreRel_LK_LineDetail WHERE GID = @p0", second));
         }
         /// <summary>LTL goods entered on their screen, a point and a dispatch, and a move of the goods at the point on the dispatch (as the dispatch's goods make it): 10 out, 3 back.</summary>
         static string[] LtlGoodsMoved(MvcJob job, string kind, string area)
@@ -953,6 +961,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"山泉桶_市内_入\": \"3", byPoint);
             Assert.Contains("\"车次\": \"1\"", byPoint);
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_TRUCKNO", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
+            Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_DRVNAME", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains("\"山泉桶_市内_出\": \"10", job.Call("GetCargoDoRPT_EXPDATE", "start", "0", "limit", "20", "sort", "", "condition", "TRUCKNO='" + moved[2] + "'"));
             Assert.Contains(moved[1], job.Call("GetCargoDoList", "start", "0", "limit", "20", "sort", "", "condition", "D.CARGOINFO_GID='" + moved[0] + "'"));
         }
@@ -1011,6 +1020,338 @@ namespace CalbeRo.Tests
             {
                 WebSession.Execute(string.Format(range, "0"));
             }
+        }
+
+        static System.Collections.Generic.Dictionary<string, string> Form(params string[] fields)
+        {
+            var form = new System.Collections.Generic.Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            return form;
+        }
+
+        /// <summary>A one-step flow of the admin for the bills of a workflow name (as OA/WorkFlow sets it up).</summary>
+        static void OneStepFlow(string name)
+        {
+            string flow = Guid.NewGuid().ToString(), type = new Random().Next(1000, 1000000000).ToString();
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = @p0", name);
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, @p1, @p1, @p2)", Guid.NewGuid().ToString(), name, type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, @p1, @p1, @p2, 1)", flow, name, type);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 's1', 1, 1, 'U0000000-0000-0000-0000-000000000001', '0', 1, @p1, 's1', '')", Guid.NewGuid().ToString(), flow);
+        }
+
+        [Fact]
+        public void MonthlyFleetReportTakesLastMonthsFixedCostsAndItsInsuranceAndGoesThroughItsAudit()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            Func<string, string[], string> call = (action, fields) => web.Post("TruckMng/TMSRPT/" + action, Form(fields));
+            string company = Guid.NewGuid().ToString(), truckNo = WebSession.Unique("J沪"), gid = Guid.NewGuid().ToString();
+            Func<string, string, string, string> head = (g, m, last) => "{\"GID\":\"" + g + "\",\"COMPANYID\":\"" + company + "\",\"ACCDATE\":\"" + m
+                + "\",\"EXPDATEBGN\":\"" + m + "-01\",\"EXPDATEEND\":\"" + m + "-" + last + "\",\"FUELPRICE\":\"7\"}";
+            Func<string, string> truck = amount => "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"\",\"COMPANYID\":\"" + company + "\",\"TRUCKNO\":\"" + truckNo + "\",\"ZJF\":\"" + amount + "\",\"SBF\":\"" + amount + "\",\"GJJ\":\"0\"}]";
+            Assert.Contains("\"Success\": true", call("Save", new[] { "opstatus", "add", "data", head(Guid.NewGuid().ToString(), "2026-09", "30"), "body", truck("300"), "delbody", "[]" }));
+            string month = head(gid, "2026-10", "31");
+            Assert.Contains("\"Success\": true", call("Save", new[] { "opstatus", "add", "data", month, "body", truck("0"), "delbody", "[]" }));
+            Func<string, decimal> fee = column => Convert.ToDecimal(WebSession.Scalar("SELECT " + column + " FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
+
+            // the fixed costs of the month before; the part of the truck's insurance that falls in the month
+            Assert.Contains("审核成功", call("LoadBeforeFee", new[] { "data", month }));
+            Assert.Equal(300m, fee("ZJF"));
+            Assert.Equal(300m, fee("SBF"));
+            string policy = WebSession.Unique("JBX");
+            WebSession.Execute("INSERT INTO tValreRelInsureHead (BillNo, TruckNo, NoticeDays, InsureBgnDate, InsureEndDate) VALUES (@p0, @p1, 30, '2026-10-01', '2026-10-31')", policy, truckNo);
+            WebSession.Execute("INSERT INTO tValreRelInsureBody (BillNo, SerialNo, InsureType, InsureTotal, InsureAmount) VALUES (@p0, 1, N'交强险', 310, 100000)", policy);
+            Assert.Contains("\"Success\": true", call("MakeBX", new[] { "data", month }));
+            Assert.Equal(310m, fee("BXF"));
+
+            // its audit: submitted, passed, sent back, submitted again and withdrawn (once)
+            OneStepFlow("TMSRPT_MONTHAudit");
+            Func<string> status = () => Convert.ToString(WebSession.Scalar("SELECT BLSTATUS FROM TMSRPT_MONTH WHERE GID = @p0", gid));
+            string[] bill = { "USERID", "U0000000-0000-0000-0000-000000000001", "bill", gid };
+            call("StartAudit", bill); Assert.Equal("1", status());
+            Assert.Contains("审核成功", call("Audit", bill)); Assert.Equal("2", status());
+            Assert.Contains("审核成功", call("AuditBack", bill)); Assert.Equal("4", status());
+            call("StartAudit", bill); Assert.Equal("1", status());
+            Assert.Contains("撤回成功", call("ResetAudit", bill)); Assert.Equal("0", status());
+            Assert.Contains("撤回失败", call("ResetAudit", bill));
+        }
+
+        [Fact]
+        public void DispatchIsPairedWithASecondBillMarkedAndDeletedOnlyWithoutFees()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = WebSession.Unique("JMBL"), first = SaveBusinessBill(job, "ValreRelBs", mblNo), second = SaveBusinessBill(job, "ValreRelBs", mblNo + "B");
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            string saved = pc("Save", new[] { "opstatus", "add", "data", "{\"RefBillNo\":\"" + first + "\",\"TruckNo\":\"J沪R1\",\"MblNo\":\"" + mblNo + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" });
+            string pcNo = BillNoOf(saved), gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelPcHead WHERE BillNo = @p0", pcNo);
+            Func<string, string> column = name => Convert.ToString(WebSession.Scalar("SELECT " + name + " FROM tValreRelPcHead WHERE BillNo = @p0", pcNo));
+
+            // the second bill carried back on the same trip, and taken off again
+            Assert.Contains("添加双背路单成功", pc("AddSB", new[] { "BS_BILLNO", second, "PC_BILLNO", pcNo }));
+            Assert.Equal("True", column("IsDouble"));
+            Assert.Equal(mblNo + "B", column("MblNoSe"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM BS_PC_Status WHERE PC_BILLNO = @p0 AND BS_BILLNO = @p1", pcNo, second));
+            string head = "{\"BillNo\":\"" + pcNo + "\",\"GId\":\"" + gid + "\",\"RefBillNo\":\"" + first + "\"}";
+            Assert.Contains("删除双背路单成功", pc("DeletePC", new[] { "BS_BILLNO", second, "data", head }));
+            Assert.Equal("False", column("IsDouble"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM BS_PC_Status WHERE PC_BILLNO = @p0", pcNo));
+
+            // marked as finished and given a group id, in a list of quoted ids
+            Assert.Contains("\"rows\": \"1\"", pc("SetEnd", new[] { "GIDList", "'" + gid + "'", "isEnd", "1" }));
+            Assert.Equal("True", column("isEnd"));
+            string group = Guid.NewGuid().ToString();
+            Assert.Contains("\"rows\": \"1\"", pc("SetPGID", new[] { "GIDList", "'" + gid + "'", "PGID", group }));
+            Assert.Equal(group, column("PGid"));
+
+            // a dispatch with a fee is not deleted; without it, deleted from its own bill it is
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, N'陆运费', 800)", fee, gid);
+            Assert.Contains("此票业务存在费用", pc("DeletePC", new[] { "BS_BILLNO", first, "data", head }));
+            WebSession.Execute("DELETE FROM ch_fee WHERE GId = @p0", fee);
+            Assert.Contains("\"Success\": true", pc("DeletePC", new[] { "BS_BILLNO", first, "data", head }));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", pcNo));
+        }
+
+        [Fact]
+        public void TransfersArePricedByTonAndDistanceAndASubmissionIsWithdrawn()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_HH_ZY");
+            string truckNo = WebSession.Unique("J沪");
+            string[] gids = Transfers(truckNo);
+            WebSession.Execute("UPDATE tValreRel_HH_ZY SET BillingType = 0 WHERE TruckNo = @p0", truckNo);
+            // priced 2 a ton-kilometre to receive; paid a fixed 300
+            Assert.Contains("保存成功", job.Call("SetPrice", "Price_1", "2", "Price_2", "", "Price_3", "", "Pay_Amount_2", "300", "GIdSql", "('" + gids[0] + "','" + gids[1] + "')"));
+            Assert.Equal(2000m, WebSession.Scalar("SELECT Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));   // 10 t x 100 km x 2
+            Assert.Equal(1000m, WebSession.Scalar("SELECT Amount_1 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+            Assert.Equal(300m, WebSession.Scalar("SELECT Pay_Amount_2 FROM tValreRel_HH_ZY WHERE GID = @p0", gids[1]));
+
+            job.Call("Submit", "GIDList", "'" + gids[0] + "'");
+            Assert.Equal(2, WebSession.Scalar("SELECT HZSTATUS FROM tValreRel_HH_ZY WHERE GID = @p0", gids[0]));
+            job.Call("Repeal", "GIDList", "'" + gids[0] + "','" + gids[1] + "'");   // the entered one stays as it is
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM tValreRel_HH_ZY WHERE TruckNo = @p0 AND HZSTATUS = 1", truckNo));
+        }
+
+        [Fact]
+        public void PortOtherReturnContainerMoveAndPortFeeWorkIsSavedWithItsTrucksAndLoaded()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port");
+            foreach (string kind in new[] { "Other", "RO", "MovCtn", "GJ" })
+            {
+                Assert.Contains("<form", job.Web.Get("TruckMng/ValreRel_Port/" + kind));
+                string truckNo = WebSession.Unique("J沪");
+                string saved = job.Call("Save" + kind, "opstatus", "add", "data", "{\"GID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"" + kind.ToLower() + "\"}",
+                    kind, "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Amount_1\":250}]", kind + "Del", "[]");
+                Assert.Contains("\"Success\": true", saved);
+                string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+                Assert.StartsWith("GQ", gid);
+                Assert.Contains("\"total\": 1", List(job, "P.TRUCKNO='" + truckNo + "'"));
+                string trucks = job.Call("Get" + kind, "start", "0", "limit", "20", "sort", "", "GID", gid);
+                Assert.Contains("\"LINKID\": \"" + gid + "\"", trucks);
+                Assert.Contains("\"Amount_1\": \"250", trucks);
+                Assert.Contains(truckNo, job.Call("Get" + kind + "Data", "handle", "edit", "condition", gid));
+            }
+        }
+
+        [Fact]
+        public void WaybillRepairDispatchTakesItsFeesAndAMonthsSummaryIsChangedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Ixridex");
+            string mblNo = WebSession.Unique("JWX");
+            string created = job.Call("CreateWXPC", "data", "{\"TruckNo\":\"J沪W1\",\"CustName\":\"运单客户\",\"ArriveDate\":\"2026-12-08T00:00:00\",\"MblNo\":\"" + mblNo + "\"}");
+            Assert.Contains("\"Success\": true", created);
+            string billNo = BillNoOf(created), gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Equal(billNo, WebSession.Scalar("SELECT RefBillNo FROM tValreRelPcHead WHERE BillNo = @p0", billNo));
+            // the dispatch's fees (entered on its fee grid) changed and dropped from this screen
+            string[] fees = { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            for (int i = 0; i < 2; i++)
+                WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, @p2, N'运费', 600)", fees[i], gid, i + 1);
+            Func<int, string, string> fee = (i, amount) => "[{\"GId\":\"" + fees[i] + "\",\"BsNo\":\"" + gid + "\",\"FeeType\":\"" + (i + 1) + "\",\"FeeName\":\"运费\",\"Amount\":\"" + amount + "\",\"FeeStatus\":\"0\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveCHFEE", "ChFeeBody", fee(0, "700"), "ChFeeDelBody", "[]", "ChFee_YFBody", "[]", "ChFee_YFDelBody", fee(1, "600")));
+            Assert.Equal(700m, WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", fees[0]));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", fees[1]));
+            WebSession.Execute("DELETE FROM ch_fee WHERE BsNo = @p0", gid);
+            Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+
+            // a month's summary of a truck as the Excel import enters it, changed and deleted from the screen
+            string summary = Guid.NewGuid().ToString(), truckNo = WebSession.Unique("J沪");
+            WebSession.Execute("INSERT INTO tValreRel_IxridexMain (GID, ACCDATE, TruckNo, TotalMil, FuelAmount) VALUES (@p0, '2026-12', @p1, 1000, 3000)", summary, truckNo);
+            Assert.Contains("\"Success\": true", job.Call("SaveYDHZ", "data", "{\"GID\":\"" + summary + "\",\"ACCDATE\":\"2026-12\",\"TruckNo\":\"" + truckNo + "\",\"TotalMil\":\"1200\",\"FuelAmount\":\"3000\"}"));
+            Assert.Equal(1200m, WebSession.Scalar("SELECT TotalMil FROM tValreRel_IxridexMain WHERE GID = @p0", summary));
+            Assert.Contains("\"Success\": true", job.Call("DeleteYDHZ", "data", "{\"GID\":\"" + summary + "\"}"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM tValreRel_IxridexMain WHERE GID = @p0", summary));
+        }
+
+        [Fact]
+        public void DriversAttachmentIsListedUploadedRenamedAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/ValreRelDriver");
+            string code = WebSession.Unique("JD");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"DrvCode\":\"" + code + "\",\"DrvName\":\"赵六\"}"));
+            string driver = (string)WebSession.Scalar("SELECT GID FROM tValreRelDriver WHERE DrvCode = @p0", code), file = Guid.NewGuid().ToString();
+            Func<string, string, string> row = (pid, name) => "[{\"GID\":\"" + file + "\",\"PID\":\"" + pid + "\",\"FILENAME\":\"" + name + "\",\"FILETYPE\":\"jpg\",\"UPLOADEMPLY\":\"admin\",\"UPLOADDATE\":\"2026-12-01\"}]";
+            Assert.Contains("更新成功", job.Call("SaveFile", "bsno", driver, "body", row("*", "驾驶证.jpg")));
+            Assert.Contains("驾驶证.jpg", job.Call("GetFileList", "PID", driver));
+
+            // the picture itself, posted as the upload form does
+            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(job.Web);
+            var form = new System.Net.Http.MultipartFormDataContent();
+            form.Add(new System.Net.Http.StringContent(file), "fileGid");
+            form.Add(new System.Net.Http.ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }), "LoadImage", "\"licence.jpg\"");
+            Assert.Contains("上传成功", client.PostAsync("TruckMng/ValreRelDriver/UploadFile", form).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal(4, Count("SELECT DATALENGTH(IMGFILE) FROM info_files WHERE GID = @p0", file));
+
+            Assert.Contains("更新成功", job.Call("SaveFile", "bsno", driver, "body", row(driver, "行驶证.jpg")));
+            Assert.Equal("行驶证.jpg", WebSession.Scalar("SELECT FILENAME FROM info_files WHERE GID = @p0", file));
+            Assert.Contains("删除成功", job.Call("DeleteUploadFile", "data", "'" + file + "'"));
+            Assert.Contains("\"totalProperty\": 0", job.Call("GetFileList", "PID", driver));
+        }
+
+        [Fact]
+        public void CardUseRowIsEnteredOnTheCardAndDeleted()
+        {
+            var job = new MvcJob("TruckMng/Card");
+            string truckNo = WebSession.Unique("J沪"), card = Guid.NewGuid().ToString(), use = Guid.NewGuid().ToString();
+            SaveTruck(job, truckNo, "[{\"GID\":\"" + card + "\",\"CARDNO\":\"YK002\",\"CARDTYPE\":\"1\",\"OWNGID\":\"\"}]");
+            string row = "[{\"GID\":\"" + use + "\",\"CARDGID\":\"\",\"CARDNO\":\"YK002\",\"BILLNO\":\"PC9\",\"OPERATE\":\"充值\",\"INNUM\":\"300\",\"OUTNUM\":\"0\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveCardUse", "CARDGID", card, "CardUsebody", row, "CardUseDelbody", "[]"));
+            Assert.Contains("\"data\": \"300", job.Call("GetCardRemain", "OWNID", truckNo, "CARDTYPE", "1"));
+            Assert.Contains("\"Success\": true", job.Call("SaveCardUse", "CARDGID", card, "CardUseDelbody", row.Replace("\"CARDGID\":\"\"", "\"CARDGID\":\"" + card + "\"")));
+            Assert.Contains("\"totalProperty\": 0", job.Call("GetUseList", "CARDGID", card));
+        }
+
+        [Fact]
+        public void RepairedTyreIsTakenBackIntoTheStoreAsATyreReturn()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTyreWx");
+            string truckNo = WebSession.Unique("J沪"), pcNo = WebSession.Unique("JT");
+            int serial = NextSerial("tValreRelTyreWx");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SerialNo\":" + serial + ",\"TruckNo\":\"" + truckNo + "\",\"PcNo\":\"" + pcNo + "\",\"PluCode\":\"JP2\",\"PLUNAME\":\"轮胎\",\"TyreType\":\"1\",\"WxTotal\":80,\"WxDate\":\"2026-12-01\"}"));
+            string taken = job.Call("TyreJhGd", "data", "{\"SerialNo\":" + serial + "}");
+            string billNo = System.Text.RegularExpressions.Regex.Match(taken, "\"BillNo\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("JH", billNo);
+            // the tyre returns' list (MsKfJh IndexTyreGd) shows it, with the tyre's batch at its repair cost
+            var returns = new MvcJob("TruckMng/MsKfJh");
+            Assert.Contains("<form", returns.Web.Get("TruckMng/MsKfJh/IndexTyreGd"));
+            Assert.Contains("\"totalCount\": 1", returns.Call("GetDataListTyreGd", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + billNo + "'"));
+            string rows = returns.Call("GetBodyList", "billno", billNo);
+            Assert.Contains("\"PcNo\": \"" + pcNo + "\"", rows);
+            Assert.Contains("\"JhTotal\": 80", rows);
+        }
+
+        [Fact]
+        public void OutsourcedDispatchGridNumbersNewRowsChangesThemAndSplitsShowTheirFreight()
+        {
+            var job = new MvcJob("TruckMng/PcHeadEdit_WFSD");
+            string mblNo = WebSession.Unique("JWF");
+            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪S2\",\"ExpDate\":\"2026-12-13T08:00:00\",\"MblNo\":\"" + mblNo + "\",\"CustomerName\":\"外协客户\"}";
+            Assert.Contains("\"Success\": true", job.Call("SaveWFSDList", "data", "[" + row + "]"));
+            string billNo = (string)WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE MblNo = @p0", mblNo), gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE MblNo = @p0", mblNo);
+            Assert.StartsWith("PC", billNo);
+            Assert.StartsWith("PC_", gid);
+            Assert.Contains("\"Success\": true", job.Call("SaveWFSDList", "data", "[" + row.Replace("\"BillNo\":\"*\"", "\"BillNo\":\"" + billNo + "\",\"gId\":\"" + gid + "\"").Replace("J沪S2", "J沪S3") + "]"));
+            Assert.Equal("J沪S3", WebSession.Scalar("SELECT TruckNo FROM tValreRelPcHead WHERE gId = @p0", gid));
+
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, FeeType, FeeName, Amount) VALUES (@p0, @p1, 0, 1, N'运费', 900)", Guid.NewGuid().ToString(), gid);
+            string split = job.Call("GetDataFenList", "start", "0", "limit", "20", "sort", "", "condition", "MblNo='" + mblNo + "'");
+            Assert.Contains("\"Total\": 1", split);
+            Assert.Contains("\"YUNFEI\": \"900", split);
+            Assert.Contains("\"TotalFee\": \"900", split);
+        }
+
+        [Fact]
+        public void SecondaryViewsOfTheTruckScreensOpen()
+        {
+            var web = WebSession.Admin();
+            foreach (string view in new[] { "MsKfJh/HCIndex", "MsKfJh/HCEdit", "MsKfJh/EditTyreGd", "MsKfLy/HCIndex", "MsKfLy/HCEdit", "PcHeadEdit_WFSD/FeeEdit", "TMSRPT/MONTH_Edit",
+                "TMSRPT/MONTH_View", "ValreRelBulkPc/IndexChache", "ValreRelBulkPc/IndexQuery", "ValreRelBulkPc/EditChache", "ValreRelPc/Edit_ZALDEREN" })
+                Assert.Contains("<form", web.Get("TruckMng/" + view));
+        }
+
+        [Fact]
+        public void TyreStockInsAndIssuesAndBulkDraftsAndPoundsHaveTheirOwnLists()
+        {
+            var job = new MvcJob("TruckMng/MsKfJh");
+            string menu = job.Web.LogIn("DEMO", "admin", "123456");
+            foreach (string entry in new[] { "MsKfJh/IndexTyre", "MsKfJh/IndexTyreGd", "MsKfLy/IndexTyre", "ValreRelBulkPc/IndexQuery", "ValreRelBulkPc/IndexChache" })
+            {
+                Assert.Contains("/TruckMng/" + entry, menu);
+                Assert.Contains("<form", job.Web.Get("TruckMng/" + entry));
+            }
+            // a tyre stock-in and a tyre issue are in the tyre lists, not in the parts lists
+            string jh = SaveBill(job, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\"}", "[]");
+            Assert.Contains("\"totalCount\": 1", job.Call("GetDataListTyre", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + jh + "'"));
+            Assert.Contains("\"totalCount\": 0", List(job, "BillNo='" + jh + "'"));
+            Assert.Contains("\"PluType\": \"1\"", job.Call("GetDataTyre", "handle", "add", "condition", ""));
+            var issue = new MvcJob("TruckMng/MsKfLy");
+            string ly = SaveBill(issue, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"1\",\"TruckNo\":\"J沪T1\"}", "[]");
+            Assert.Contains("\"total\": 1", issue.Call("GetDataListTyre", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + ly + "'"));
+            Assert.Contains("\"total\": 0", List(issue, "BillNo='" + ly + "'"));
+
+            // a bulk dispatch kept as a draft, and a dispatch's pounds in the pound query
+            var bulk = new MvcJob("TruckMng/ValreRelBulkPc");
+            string truckNo = WebSession.Unique("J沪");
+            string draft = BillNoOf(bulk.Call("Save", "opstatus", "add", "chache", "true", "data", "{\"TruckNo\":\"" + truckNo + "\"}", "body", "[]", "delbody", "[]"));
+            Assert.Contains(draft, bulk.Call("GetChacheDataList", "start", "0", "limit", "20", "sort", "", "condition", "BillNo='" + draft + "'"));
+            string pc = BillNoOf(bulk.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"PcBillType\":\"1\"}", "body", "[{\"BillNo\":\"\",\"SerialNo\":1,\"DepartureDate\":\"2026-12-07T00:00:00\"}]", "delbody", "[]"));
+            Assert.Contains(pc, bulk.Call("GetDataQueryList", "start", "0", "limit", "20", "sort", "", "condition", "p.BillNo='" + pc + "'"));
+        }
+
+        [Fact]
+        public void TrucksMonthlyCostsAreSavedWithItAndListed()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruck");
+            string truckNo = WebSession.Unique("J沪");
+            string month = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"TRUCKNO\":\"\",\"ACCDATE\":\"2026-11\",\"ZJF\":\"1200\",\"BXF\":\"300\",\"GZCR\":\"500\"}]";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}",
+                "body", "[]", "delbody", "[]", "Cardbody", "[]", "Carddelbody", "[]", "TruckMonthbody", month, "TruckMonthdelbody", "[]"));
+            string months = job.Call("GetTruckMonthList", "condition", "TRUCKNO='" + truckNo + "'");
+            Assert.Contains("\"ACCDATE\": \"2026-11\"", months);
+            Assert.Contains("\"ZJF\": \"1200", months);
+            Assert.Contains("\"success\": true", job.Call("GetDrvCodeList"));
+        }
+
+        [Fact]
+        public void SeaExportTruckLetterIsDispatchedAndItsStatusFollowsTheTruck()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            Assert.Contains("<form", job.Web.Get("TruckMng/ValreRelPc/Edit_ZALDEREN"));
+            string letter = Guid.NewGuid().ToString(), mblNo = WebSession.Unique("JZD");
+            WebSession.Execute("INSERT INTO op_letter_truck (LE_ID, TRUCKSTATUS) VALUES (@p0, N'待派车')", letter);
+            Func<string, string, string, string> save = (status, truck, more) => job.Web.Post("TruckMng/ValreRelPc/Save_ZALDEREN", Form("opstatus", status,
+                "data", "{\"RefBillNo\":\"" + letter + "\",\"TruckNo\":\"" + truck + "\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-14\",\"NoLoadMil\":10,\"OverLoadMil\":30" + more + "}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            string saved = save("add", "J沪Z1", "");
+            Assert.Contains("\"Success\": true", saved);
+            string billNo = BillNoOf(saved);
+            Assert.Equal(40m, WebSession.Scalar("SELECT TotalMil FROM tValreRelPcHead WHERE BillNo = @p0", billNo));   // empty and loaded
+            Assert.Equal("已派车", WebSession.Scalar("SELECT TRUCKSTATUS FROM op_letter_truck WHERE LE_ID = @p0", letter));
+            Assert.Contains("\"totalCount\": 1", job.Web.Post("TruckMng/ValreRelPc/GetDataList_ZALDEREN", Form("condition", "MblNo='" + mblNo + "'")));
+
+            // the truck taken off again: the letter waits for one
+            string gid = (string)WebSession.Scalar("SELECT gId FROM tValreRelPcHead WHERE BillNo = @p0", billNo);
+            Assert.Contains("\"Success\": true", save("edit", "", ",\"BillNo\":\"" + billNo + "\",\"GId\":\"" + gid + "\""));
+            Assert.Equal("待派车", WebSession.Scalar("SELECT TRUCKSTATUS FROM op_letter_truck WHERE LE_ID = @p0", letter));
+        }
+
+        [Fact]
+        public void DispatchTakesTheTrucksRatedFuelForItsLoadAndOnlyFreeTrucks()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruck");
+            string truckNo = WebSession.Unique("J沪");
+            // 30 l a hundred km loaded from 10 to 40 t
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"TruckNo\":\"" + truckNo + "\",\"TruckType\":\"1\"}",
+                "body", "[{\"TruckNo\":\"\",\"SerialNo\":1,\"LoadType\":\"1\",\"Ton1\":10,\"Ton2\":40,\"FuelTotal\":30}]", "delbody", "[]", "Cardbody", "[]", "Carddelbody", "[]", "TruckMonthbody", "[]", "TruckMonthdelbody", "[]"));
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            Assert.Contains("\"data\": 60", pc("GetTruckFuel", new[] { "truckNo", truckNo, "loadType", "1", "ton", "20", "mil", "200" }));
+            Assert.Contains("\"data\": 0", pc("GetTruckFuel", new[] { "truckNo", truckNo, "loadType", "1", "ton", "50", "mil", "200" }));
+            string condition = " and A.TruckNo='" + truckNo + "'";
+            Assert.Contains(truckNo, pc("GetTruckNoCanUse", new[] { "condition", condition }));
+            // on an unfinished dispatch the truck is no longer free
+            Assert.Contains("\"Success\": true", pc("Save", new[] { "opstatus", "add", "data", "{\"RefBillNo\":\"\",\"TruckNo\":\"" + truckNo + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" }));
+            Assert.DoesNotContain(truckNo, pc("GetTruckNoCanUse", new[] { "condition", condition }));
+            Assert.Contains(truckNo, pc("GetTruckNoList", new[] { "condition", "A.TruckNo='" + truckNo + "'" }));
         }
     }
 }
