@@ -200,3 +200,23 @@ ALTER TABLE [dbo].[op_ctn_truck] ADD [IDENTITYCARD] nvarchar(200) NULL
 GO
 ALTER TABLE [dbo].[op_ctn_truck] ADD [MOBILE] nvarchar(200) NULL
 GO
+
+-- PrineTix.asmx's UpdateCustomMainfast stores the manifest's fields as the XML gives them (text):
+-- its send time (bound from the function code), the port dates, the package kind code, the contact number
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [XmlSendTime] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [ETADATETIME] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [ETDDATETIME] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [LOADPORTDATE] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [UNLOADPORTDATE] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [KINDPKGS] nvarchar(200) NULL
+GO
+ALTER TABLE [dbo].[op_custom_manifest] ALTER COLUMN [UNDGContactNum] nvarchar(200) NULL
+GO
+-- LoadCustomMainfastStatus marks a status row sent by its number (CH_ID, bound as an int)
+ALTER TABLE [dbo].[op_custom_status] ALTER COLUMN [CH_ID] int NULL
+GO

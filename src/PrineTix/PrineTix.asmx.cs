@@ -94,9 +94,10 @@ namespace PrineTix
 
         private static string PathInFolder(string folder, string fileName)
         {
-            string root = Path.GetFullPath(folder);
+            string root = Path.GetFullPath(folder.Replace('\\', Path.DirectorySeparatorChar));
             if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 root += Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(root);
             string full = Path.GetFullPath(Path.Combine(root, fileName));
             if (!full.StartsWith(root, StringComparison.OrdinalIgnoreCase))
                 throw new ArgumentException("Invalid Mblno", "Mblno");

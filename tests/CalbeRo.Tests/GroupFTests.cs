@@ -1395,5 +1395,68 @@ namespace CalbeRo.Tests
             Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client)));
             Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
         }
+
+        [Fact]
+        public void BoxExcelImportOpensFromTheBusinessListAndRefusesMissingFields()
+        {
+            var web = WebSession.Admin();
+            string vessel = WebSession.Unique("V");
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL) VALUES (@p0, @p0)", vessel);
+            Assert.Contains("BoxBusinessExcel.aspx", web.Get("box/BoxBusiness.aspx"));
+            string page = web.Get("box/BoxBusinessExcel.aspx");
+            Assert.Contains("<option value=\"" + vessel + "\">", page);
+            var fields = new Dictionary<string, string> { { "Vessel", "" }, { "Voyage", "" }, { "Etd", "2026-07-01" }, { "ReachTime", "2026-07-09" },
+                { "ddlPORT0", "CNTAO" }, { "ddlPORT", "" }, { "ibexcel", "excel" } };
+            Assert.Contains("请选择船名", web.PostBack("box/BoxBusinessExcel.aspx", page, "", fields));
+            fields["Vessel"] = vessel;
+            Assert.Contains("请输入航次", web.PostBack("box/BoxBusinessExcel.aspx", page, "", fields));
+            fields["Voyage"] = "V1";
+            Assert.Contains("请选择目的港", web.PostBack("box/BoxBusinessExcel.aspx", page, "", fields));
+            fields["ddlPORT"] = "JPTYO";
+            Assert.Contains("请选择要导入的文件", web.PostBack("box/BoxBusinessExcel.aspx", page, "", fields));
+        }
+
+        private static string Soap(WebSession web, string method, Dictionary<string, string> fields)
+        {
+            string body = web.Post("PrineTix/PrineTix.asmx/" + method, fields);
+            return System.Net.WebUtility.HtmlDecode(body.Substring(body.IndexOf("<string")));
+        }
+
+        [Fact]
+        public void ManifestServiceStoresABillWithItsCopyAndHandsEachStatusOutOnce()
+        {
+            var web = new WebSession();
+            Assert.Contains("UpdateCustomMainfast", web.Get("PrineTix/PrineTix.asmx?wsdl"));
+            string mbl = WebSession.Unique("MB"), cntr = WebSession.Unique("CN");
+            string party = "<Address><Line>L</Line><CityName>C</CityName><CountryCode>CN</CountryCode></Address>";
+            string xml = "<Manifest xmlns=\"urn:Declaration:datamodel:standard:CN:MT2101:1\"><Head><MessageID>M" + mbl + "</MessageID><FunctionCode>9</FunctionCode><SendTime>20260101</SendTime></Head>"
+                + "<Declaration><ExitCustomsOffice><ID>4200</ID></ExitCustomsOffice><Agent><ID>AG</ID></Agent><Carrier><ID>CA</ID></Carrier><BorderTransportMeans><JourneyID>V001</JourneyID><Name>SHIP</Name><ArrivalDateTime>20260201</ArrivalDateTime></BorderTransportMeans>"
+                + "<Consignment><TransportContractDocument><ID>" + mbl + "</ID><ConditionCode>CY</ConditionCode><ChangeReasonCode>R1</ChangeReasonCode></TransportContractDocument><GrossVolumeMeasure>12</GrossVolumeMeasure>"
+                + "<LoadingLocation><ID>CNTAO</ID></LoadingLocation><UnloadingLocation><ID>USLAX</ID></UnloadingLocation><GoodsReceiptPlace><ID>CNTAO</ID></GoodsReceiptPlace><FreightPayment><MethodCode>PP</MethodCode></FreightPayment>"
+                + "<ConsignmentPackaging><QuantityQuantity>10</QuantityQuantity><TypeCode>CT</TypeCode></ConsignmentPackaging><Consignee><Name>CNEE</Name>" + party + "</Consignee><Consignor><Name>SHPR</Name>" + party + "</Consignor><NotifyParty><Name>NTFY</Name>" + party + "</NotifyParty>"
+                + "<TransportEquipment><EquipmentIdentification><ID>" + cntr + "</ID></EquipmentIdentification><FullnessCode>5</FullnessCode><SealID>SEAL1</SealID></TransportEquipment>"
+                + "<ConsignmentItem><SequenceNumeric>1</SequenceNumeric><ConsignmentItemPackaging><QuantityQuantity>10</QuantityQuantity><TypeCode>CT</TypeCode></ConsignmentItemPackaging><Commodity><CargoDescription>TOYS</CargoDescription></Commodity>"
+                + "<GoodsMeasure><GrossMassMeasure>1000.5</GrossMassMeasure></GoodsMeasure><EquipmentIdentification><ID>" + cntr + "</ID></EquipmentIdentification></ConsignmentItem></Consignment><RepresentativePerson><Name>REP</Name></RepresentativePerson></Declaration></Manifest>";
+            var fields = new Dictionary<string, string> { { "Xdoc", xml }, { "XdocAfter", "1" }, { "Corpid", Corp }, { "SenderOp", "op" }, { "SenderHandphone", "139" }, { "SenderEmail", "e@x" }, { "SenderFax", "f" }, { "Mblno", mbl } };
+            Assert.Contains(">成功<", Soap(web, "UpdateCustomMainfast", fields));
+            // the bill, and its copy sent after it (function code 0, message id with an A in front), with the bill's container and cargo line
+            const string Bill = "SELECT XmlMessageID + '|' + KINDPKGS + '|' + CONSIGNEE + '|' + SHIPPER + '|' + ZipFileName FROM op_custom_manifest WHERE MBLNO = @p0 AND XmlFunctionCode = @p1";
+            Assert.Equal("M" + mbl + "|CT|CNEE|SHPR|" + mbl, Convert.ToString(WebSession.Scalar(Bill, mbl, "9")));
+            Assert.Equal("AM" + mbl + "|CT|CNEE|SHPR|" + mbl, Convert.ToString(WebSession.Scalar(Bill, mbl, "0")));
+            Assert.Equal("SEAL1|TOYS|1000.5", Convert.ToString(WebSession.Scalar("SELECT c.SEALNO + '|' + g.GOODSNAME + '|' + CAST(CAST(g.GROSSWEIGHT AS decimal(18,1)) AS varchar(20)) FROM op_custom_manifest m JOIN op_custom_manifest_ctn c ON c.BSNO = m.GID JOIN op_custom_manifest_cargo g ON g.BSNO = m.GID AND g.CNTRNO = c.CNTRNO WHERE m.MBLNO = @p0 AND m.XmlFunctionCode = '9'", mbl)));
+            fields["Mblno"] = "../" + mbl;
+            Assert.Contains("Invalid Mblno", Soap(web, "UpdateCustomMainfast", fields));
+
+            int id = Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(MAX(CH_ID), 0) + 1 FROM op_custom_status"));
+            WebSession.Execute("INSERT INTO op_custom_status (CH_ID, MBLNO, CNTRNO, STATUS, VOYNO) VALUES (@p0, @p1, @p2, N'放行', 'V001'), (@p0 + 1, @p1, NULL, N'退单', 'V001')", id, mbl, cntr);
+            string status = Soap(web, "LoadCustomMainfastStatus", new Dictionary<string, string> { { "Mblno", mbl } });
+            Assert.Contains("<CH_ID>" + id + "</CH_ID>", status);
+            Assert.Contains("<STATUS>放行</STATUS>", status);
+            Assert.Contains("<CNTRNO>" + cntr + "</CNTRNO>", status);
+            Assert.Contains("<STATUS>退单</STATUS>", status);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_custom_status WHERE MBLNO = @p0 AND ISPOSTED = 1", mbl)));
+            Assert.DoesNotContain("<BillStatus>", Soap(web, "LoadCustomMainfastStatus", new Dictionary<string, string> { { "Mblno", mbl } }));
+            Assert.Equal("<string xmlns=\"PrineTix\" />", Soap(web, "LoadCustomMainfastStatus", new Dictionary<string, string> { { "Mblno", "" } }));
+        }
     }
 }

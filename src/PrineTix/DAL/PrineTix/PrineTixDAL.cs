@@ -339,10 +339,9 @@ namespace CalbeRo.PrineTix.DAL.PrineTix
             if (Manistatus != null)
             {
                 string GUID = Guid.NewGuid().ToString();
-                // The serialized status goes to a temporary file under a fixed folder, which must
-                // already exist. It is then loaded back and deleted, and the text is taken from
-                // the loaded document.
-                string fileName = "d:\\Manifest\\" + GUID + ".XML";
+                // The serialized status goes to a temporary file in the temp folder. It is then
+                // loaded back and deleted, and the text is taken from the loaded document.
+                string fileName = Path.Combine(Path.GetTempPath(), GUID + ".XML");
                 StreamWriter sw = new StreamWriter(fileName);
 
                 try
