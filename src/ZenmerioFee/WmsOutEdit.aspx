@@ -14,6 +14,14 @@
         // The combos are plain selects, each with a text box beside it; a saved bill opens again for editing.
         function reloadParentEdit(gid) { location.href = "WmsOutEdit.aspx?handle=edit&outgid=" + gid; }
         function reloadParent(gid) { reloadParentEdit(gid); }
+        function lockBill(handle) {
+            var req = new XMLHttpRequest();
+            req.open("GET", "WmsRateGridSource.aspx?handle=" + handle + "&gids=" + encodeURIComponent(v("h_outgid")), false);
+            req.send(null);
+            var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+            if (text) alert(text);
+            reloadParentEdit(v("h_outgid"));
+        }
         function initcomboOutCustomer() { } function initComboTRUCKNAME() { } function initComboARCLIENT() { } function initcombomblnonew() { } function initComboARCLIENTWMSOUT() { }
         function search() {
             var edit = v("h_Handle") === "edit";
@@ -56,8 +64,8 @@
         <button type="button" id="btn_Out" runat="server" onclick="save()">Save</button>
         <label for="ck_jsfee">jsfee</label> <input type="checkbox" id="ck_jsfee" runat="server" />
         <label for="cbISCOLLECTING">ISCOLLECTING</label> <input type="checkbox" id="cbISCOLLECTING" runat="server" />
-        <input type="button" id="btislock" runat="server" value="islock" />
-        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <input type="button" id="btislock" runat="server" value="islock" onclick="lockBill('islock')" />
+        <input type="button" id="btnotislock" runat="server" value="otislock" onclick="lockBill('notlock')" />
         <input type="button" id="btOldCustFeeDate" runat="server" value="OldCustFeeDate" />
         <input type="button" id="btUpdateGOODSOUTFEE" runat="server" value="UpdateGOODSOUTFEE" />
         <label for="txt_oldcustFeeDate1">oldcustFeeDate1</label> <input type="text" id="txt_oldcustFeeDate1" runat="server" />
