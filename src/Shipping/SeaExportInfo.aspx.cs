@@ -3251,11 +3251,11 @@ namespace CalbeRo.Shipping
 
                 if (rowCount < 10)
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key16", "<script>initComboMidwayAdd('" + e.Row.Cells[0].ClientID.ToString().Trim().Substring(0, 12) + "','0" + rowCount + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key16", "<script>initComboMidwayAdd('" + gvMidway.Rows[0].Cells[0].ClientID.ToString().Trim().Substring(0, 12) + "','0" + rowCount + "');</script>");
                 }
                 else
                 {
-                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key17", "<script>initComboMidwayAdd('" + e.Row.Cells[0].ClientID.ToString().Trim().Substring(0, 12) + "','" + rowCount + "');</script>");
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key17", "<script>initComboMidwayAdd('" + gvMidway.Rows[0].Cells[0].ClientID.ToString().Trim().Substring(0, 12) + "','" + rowCount + "');</script>");
                 }
             }
         }
