@@ -87,7 +87,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeLanesSetGridSource.aspx?handle=list", list);
             string id = WebSession.Unique("L"), lane = WebSession.Unique("航线");
             string saved = Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=add", "tbLANEID", id, "tbLANE", lane, "hdLANE", lane, "tbLANEEN", "EUROPE", "tbEDICODE", "EU");
-            Assert.Contains("reloadParent(", saved);
+            Assert.Contains("<script>reloadParent(", saved);
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_lanes WHERE LANEID = @p0", id));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + id + "\",\"" + lane + "\",\"EUROPE\",\"EU\"]}]}",
                 web.Data("ParameterSet/CodeLanesSetGridSource.aspx?handle=list&LANE=" + Esc(lane)));
@@ -109,7 +109,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeFrtSet.aspx", out list);
             Assert.Contains("CodeFrtSetGridSource.aspx?handle=list", list);
             string frt = WebSession.Unique("PREPAID "), cname = WebSession.Unique("预付");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", cname, "tbEDICODE", "P"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", cname, "tbEDICODE", "P"));
             string id = Convert.ToString(WebSession.Scalar("SELECT FEID FROM code_frt WHERE FRT = @p0", frt));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + frt + "\",\"" + cname + "\",\"P\"]}]}",
                 web.Data("ParameterSet/CodeFrtSetGridSource.aspx?handle=list&FRTCNAME=" + Esc(cname)));
@@ -127,7 +127,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeGoodsTypeSet.aspx", out list);
             Assert.Contains("CodeGoodsTypeSetGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("GT"), name = WebSession.Unique("危险品");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "DG"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "DG"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_GoodsType WHERE GoodsTypeCode = @p0", code));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"DG\"]}]}",
                 web.Data("ParameterSet/CodeGoodsTypeSetGridSource.aspx?handle=list&GoodsTypeName=" + Esc(name)));
@@ -144,7 +144,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeServiceSet.aspx", out list);
             Assert.Contains("CodeServiceSetGridSource.aspx?handle=list", list);
             string service = WebSession.Unique("CY-CY ");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
             Assert.Contains("运输条款不允许重复", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_service WHERE SERVICE = @p0", service));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + service + "\"]}]}",
@@ -159,7 +159,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string port = WebSession.Unique("NINGBO "), cname = WebSession.Unique("宁波");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "tbEDICODE", "CNNGB"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "tbEDICODE", "CNNGB"));
             string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_loadport WHERE PORT = @p0", port));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"CNNGB\"]}]}",
                 web.Data("ParameterSet/CodeLoadportSetGridSource.aspx?handle=list&CNAME=" + Esc(cname)));
@@ -167,7 +167,7 @@ namespace CalbeRo.Tests
             Assert.Contains("港口英文名称或中文名称不允许为空", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port + "2", "tbCNAME", ""));
 
             string pkgs = WebSession.Unique("WOODEN CASES "), text = WebSession.Unique("木箱");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text, "tbEDICODE", "WC"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text, "tbEDICODE", "WC"));
             Assert.Contains("包装类型英文名称不允许重复", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_package WHERE PKGS = @p0", pkgs));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + pkgs + "\",\"" + text + "\",\"WC\"]}]}",
@@ -185,7 +185,7 @@ namespace CalbeRo.Tests
             // the form's type picker offers the types as "code | name"
             Assert.Contains("<option value=\"" + type + "\">" + type + " | " + type + "</option>", web.Data("FeeCodes/TcoodeGoodsTypeAdapter.aspx?mask=" + type + "&pos=0"));
 
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name, "hd_comboGoodsTypeName", type,
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name, "hd_comboGoodsTypeName", type,
                 "tbARRATE", "1.5", "tbAPRATE", "2", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods WHERE GOODCODE = @p0", code));
             Assert.Contains("{id:\"" + gid + "\",data:[\"\",\"" + type + "\",\"" + code + "\",\"" + name + "\",\"1.5000\",\"2.0000\"",
@@ -194,7 +194,7 @@ namespace CalbeRo.Tests
 
             string detail = WebSession.Unique("螺纹钢");
             Assert.Contains("mygrid_container", web.Get("ParameterSet/CodeGoodsDetailSet.aspx"));
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail, "tbREMARK", "HRB400"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail, "tbREMARK", "HRB400"));
             Assert.Contains("同一品名的品牌不允许重复", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail));
             string detailGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_detail WHERE LINKGID = @p0", gid));
             Assert.Equal("{rows:[{id:\"" + detailGid + "\",data:[\"" + name + "\",\"" + detail + "\"]}]}",
@@ -210,7 +210,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeFeeSetListGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("F"), name = WebSession.Unique("海运费");
             string form = "ParameterSet/CodeFeeSetInfo.aspx?handle=add";
-            Assert.Contains("reloadParent(", Enter(web, form, "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "USD",
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "USD",
                 "cbISSEA", "on", "ddlDEFAULTUNIT", "5", "ddlDEFAULTDEBIT", "5", "ddlDEFAULTCREDIT", "1", "hd_comboFEEGROUP", "OF"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE FEECODE = @p0", code));
             Assert.Contains("{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"USD\",\"1\",\"0\",\"0\",\"0\",\"0\",\"TEU\",\"委托单位\",\"船公司\",\"管理员\"",
@@ -231,7 +231,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string lane = Guid.NewGuid().ToString(), laneName = WebSession.Unique("地中海"), port = WebSession.Unique("GENOA "), cname = WebSession.Unique("热那亚");
             WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, @p1)", lane, laneName);
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY",
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY",
                 "hd_comboCHAU", "欧洲", "ddlPORTTYPE", "1", "tbCOUNTRYID", "IT", "hd_comboLANEGID", lane, "tbEDICODE", "ITGOA"));
             string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_disport WHERE PORT = @p0", port));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"ITALY\",\"欧洲\",\"1\",\"" + laneName + "\",\"ITGOA\"]}]}",
@@ -248,7 +248,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string vessel = WebSession.Unique("EVER "), voyage = WebSession.Unique("V", 6);
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbCNAME", "长荣", "hd_comboCARRIER", "EMC", "tbEDICODE", "EVR"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbCNAME", "长荣", "hd_comboCARRIER", "EMC", "tbEDICODE", "EVR"));
             Assert.Contains("船名英文名称不允许重复", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel));
             string vsid = Convert.ToString(WebSession.Scalar("SELECT VSID FROM code_vessel WHERE VESSEL = @p0", vessel));
             Assert.Contains("{id:\"" + vsid + "\",data:[\"" + vessel + "\",\"长荣\",\"EMC\",\"EVR\"]}",
@@ -256,7 +256,7 @@ namespace CalbeRo.Tests
 
             string form = "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid;
             Assert.Contains(vessel, web.Get(form));
-            Assert.Contains("reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
             string voyages = web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=list&cur_page=1&show_page=30&hid_strSel=" + Esc(" and VSID='" + vsid + "'"));
             Assert.Contains("data:[\"0\",\"" + vessel + "\",\"" + voyage + "\",\"QINGDAO\",\"\",\"ROTTERDAM\",\"05/01/2026 00:00:00\"", voyages);
 
@@ -271,7 +271,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeSourceSet.aspx", out list);
             Assert.Contains("CodeSourceSetGridSource.aspx?handle=list", list);
             string source = WebSession.Unique("来源"), detail = WebSession.Unique("展会");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
             Assert.Contains("市场来源大类不允许重复", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
             string id = Convert.ToString(WebSession.Scalar("SELECT SOURCEID FROM code_source WHERE SOURCENAME = @p0", source));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + source + "\",\"\"]}]}",
@@ -279,7 +279,7 @@ namespace CalbeRo.Tests
 
             string form = "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id;
             Assert.Contains(source, web.Get(form));
-            Assert.Contains("reloadParent(", Enter(web, form, "tbSOURCEDETAIL", detail));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbSOURCEDETAIL", detail));
             Assert.Contains("市场来源细类不允许重复", Enter(web, form, "tbSOURCEDETAIL", detail));
             string detailId = Convert.ToString(WebSession.Scalar("SELECT SOURCEDETAILID FROM code_source_detail WHERE SOURCEID = @p0", id));
             Assert.Equal("{rows:[{id:\"" + detailId + "\",data:[\"0\",\"" + source + "\",\"" + detail + "\"]}]}",
@@ -299,7 +299,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeWmsStorageAreaSetListGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("A"), name = WebSession.Unique("一号库区");
             string form = "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=add";
-            Assert.Contains("reloadParent(", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name, "tbACREAGE", "120", "cbISENABLE", "on"));
+            Assert.Contains("<script>reloadParent(", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name, "tbACREAGE", "120", "cbISENABLE", "on"));
             Assert.Contains("代码不允许重复", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name + "2"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_storage_area WHERE AREACODE = @p0", code));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"一号仓库\",\"" + code + "\",\"" + name + "\",\"120.0000\",\"是\"]}]}",
@@ -315,7 +315,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string currency = Guid.NewGuid().ToString(), code = WebSession.Unique("K", 6);
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'港币', 'HK Dollar', 0.9)", currency, code);
-            Assert.Contains("reloadParent(", Click(web, "ParameterSet/ExchangeRateInfo.aspx?handle=add", "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.91", "ddlTYPE", "shipping",
+            Assert.Contains("<script>reloadParent(", Click(web, "ParameterSet/ExchangeRateInfo.aspx?handle=add", "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.91", "ddlTYPE", "shipping",
                 "tbSTARTTIME", "2026-01-01", "tbENDTIME", "2026-12-31"));
             string rate = Convert.ToString(WebSession.Scalar("SELECT GID FROM currency_exchange WHERE CURRENCYID = @p0", currency));
             Assert.Equal("shipping", WebSession.Scalar("SELECT TYPE FROM currency_exchange WHERE GID = @p0", rate));
@@ -1077,6 +1077,46 @@ namespace CalbeRo.Tests
             page = web.PostBack(url, web.Get(url), "ListBox1", new Dictionary<string, string> { { "ListBox1", "1" } });
             Assert.Contains("value=\"" + marks + "\"", page);
             Assert.Contains("value=\"" + description + "\"", page);
+        }
+
+        /// <summary>Adds through a code form and returns the new row's id, read back by its unique column.</summary>
+        private static string Added(WebSession web, string form, string table, string idColumn, string column, string value, params string[] fields)
+        {
+            var all = new List<string>(fields) { "tb" + column, value };
+            Assert.Contains("<script>reloadParent(", Enter(web, form, all.ToArray()));
+            return Convert.ToString(WebSession.Scalar("SELECT " + idColumn + " FROM " + table + " WHERE " + column + " = @p0", value));
+        }
+
+        [Fact]
+        public void CodeFormsOpenedOnARowChangeItAndRefuseTheNameOfAnother()
+        {
+            var web = WebSession.Admin();
+            string a = WebSession.Unique("PORT "), b = a + "B";
+            string port = Added(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "code_loadport", "PORTID", "PORT", a, "tbCNAME", a + "港");
+            Added(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "code_loadport", "PORTID", "PORT", b, "tbCNAME", b + "港");
+            string form = "ParameterSet/CodeLoadportSetInfo.aspx?handle=edit&id=" + port;
+            Assert.Contains("value=\"" + a + "\"", web.Get(form));
+            Assert.Contains("港口英文名称不允许重复", Enter(web, form, "tbPORT", b, "tbCNAME", a + "港"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbPORT", a + "X", "tbCNAME", a + "新", "tbEDICODE", "E1"));
+            Assert.Equal(a + "新|E1", WebSession.Scalar("SELECT CNAME + '|' + EDICODE FROM code_loadport WHERE PORT = @p0", a + "X"));
+
+            string pkgs = WebSession.Unique("BAGS ");
+            string gid = Added(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "code_package", "GID", "PKGS", pkgs, "tbCEXPLAIN", "袋");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=edit&id=" + gid, "tbPKGS", pkgs, "tbCEXPLAIN", "麻袋", "tbEDICODE", "BG"));
+            Assert.Equal("麻袋|BG", WebSession.Scalar("SELECT CEXPLAIN + '|' + EDICODE FROM code_package WHERE GID = @p0", gid));
+
+            string service = WebSession.Unique("CFS ");
+            gid = Added(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "code_service", "GID", "SERVICE", service);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=edit&id=" + gid, "tbSERVICE", service + "-DOOR"));
+            Assert.Equal(service + "-DOOR", WebSession.Scalar("SELECT SERVICE FROM code_service WHERE GID = @p0", gid));
+
+            string source = WebSession.Unique("来源");
+            string id = Added(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "code_source", "SOURCEID", "SOURCENAME", source);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=edit&id=" + id, "tbSOURCENAME", source + "改"));
+            Assert.Equal(source + "改", WebSession.Scalar("SELECT SOURCENAME FROM code_source WHERE SOURCEID = @p0", id));
+            string detail = Added(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id, "code_source_detail", "SOURCEDETAILID", "SOURCEDETAIL", source + "展会");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=edit&SOURCEID=" + id + "&id=" + detail, "tbSOURCEDETAIL", source + "网络"));
+            Assert.Equal(source + "网络", WebSession.Scalar("SELECT SOURCEDETAIL FROM code_source_detail WHERE SOURCEDETAILID = @p0", detail));
         }
     }
 }
