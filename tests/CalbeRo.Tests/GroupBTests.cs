@@ -326,6 +326,12 @@ namespace CalbeRo.Tests
             Assert.Equal(0.92m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE GID = @p0", rate)));
             Assert.Equal(DBNull.Value, WebSession.Scalar("SELECT ENDTIME FROM currency_exchange WHERE GID = @p0", rate));
 
+            // its copy button keeps the fields for a new rate, saved beside the first
+            string copy = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            Assert.Contains("<script>reloadParent(", web.PostBack(edit, copy, "", new Dictionary<string, string> { { "ibEnter.x", "1" }, { "ibEnter.y", "1" },
+                { "hd_comboCURRENCY", code }, { "tbVALUE", "0.93" }, { "ddlTYPE", "shipping" }, { "tbSTARTTIME", "2027-01-01" } }));
+            Assert.Equal(0.93m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE CURRENCYID = @p0 AND GID <> @p1", currency, rate)));
+
             Click(web, edit, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE GID = @p0", rate)));
         }
@@ -1117,6 +1123,25 @@ namespace CalbeRo.Tests
             string detail = Added(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id, "code_source_detail", "SOURCEDETAILID", "SOURCEDETAIL", source + "展会");
             Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=edit&SOURCEID=" + id + "&id=" + detail, "tbSOURCEDETAIL", source + "网络"));
             Assert.Equal(source + "网络", WebSession.Scalar("SELECT SOURCEDETAIL FROM code_source_detail WHERE SOURCEDETAILID = @p0", detail));
+
+            string code = WebSession.Unique("G"), name = WebSession.Unique("铝材");
+            gid = Added(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "code_goods", "GID", "GOODCODE", code, "tbGOODNAME", name, "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0");
+            Added(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "code_goods", "GID", "GOODCODE", code + "B", "tbGOODNAME", name + "B", "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0");
+            form = "ParameterSet/CodeGoodsSetInfo.aspx?handle=edit&id=" + gid;
+            Assert.Contains("品名编号不允许重复", Enter(web, form, "tbGOODCODE", code + "B", "tbGOODNAME", name));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbGOODCODE", code, "tbGOODNAME", name + "锭", "tbARRATE", "3", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
+            Assert.Equal(name + "锭|3.0000", WebSession.Scalar("SELECT GOODNAME + '|' + CONVERT(varchar(20), ARRATE) FROM code_goods WHERE GID = @p0", gid));
+            string brand = Added(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "code_goods_detail", "GID", "GOODSDETAILNAME", name + "甲", "hd_comboGOODSNAME", name + "锭");
+            Added(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "code_goods_detail", "GID", "GOODSDETAILNAME", name + "乙", "hd_comboGOODSNAME", name + "锭");
+            form = "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=edit&id=" + brand;
+            Assert.Contains("同一品名的品牌不允许重复", Enter(web, form, "hd_comboGOODSNAME", name + "锭", "tbGOODSDETAILNAME", name + "乙"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "hd_comboGOODSNAME", name + "锭", "tbGOODSDETAILNAME", name + "丙", "tbREMARK", "6063"));
+            Assert.Equal(name + "丙|6063", WebSession.Scalar("SELECT GOODSDETAILNAME + '|' + REMARK FROM code_goods_detail WHERE GID = @p0", brand));
+
+            string vessel = WebSession.Unique("MSC "), vsid = Added(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "code_vessel", "VSID", "VESSEL", vessel);
+            string voyage = Added(web, "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, "code_voyno", "VOID", "VOYNO", WebSession.Unique("W", 6), "tbVESSEL", vessel);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVoynoSet.aspx?handle=edit&vsid=" + vsid + "&id=" + voyage, "tbVESSEL", vessel, "tbVOYNO", "W2", "hd_comboPORTLOAD", "XIAMEN", "tbETD", "2026-06-01"));
+            Assert.Equal("W2|XIAMEN", WebSession.Scalar("SELECT VOYNO + '|' + PORTLOAD FROM code_voyno WHERE VOID = @p0", voyage));
         }
     }
 }
