@@ -1031,9 +1031,20 @@ namespace CalbeRo.Tests
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "imgaddfee.x", "1" }, { "imgaddfee.y", "1" } });
             string column = Hidden(page, "gv_gidfee");
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE GID=@p0 AND LINKGID=@p1 AND ISFEEFIELD=1", column, module)));
+            Func<string, string, string> box = (html, id) => System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\"[^>]*>(.*?)</select>", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button6", "全部费用" } });
+            Assert.Contains(">" + fee + "</option>", box(page, "ListBox4"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox4", fee }, { "Button9", "移除费用" } });
+            Assert.DoesNotContain(fee, box(page, "ListBox4"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button6", "全部费用" } });
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button8", "清空费用" } });
+            Assert.Equal("", box(page, "ListBox4").Trim());
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox3", fee }, { "Button7", "加入费用" } });
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button10", "保存费用" } });
             Assert.Equal(fee, Convert.ToString(WebSession.Scalar("SELECT FIELDNAME FROM code_owefee_module_detail_fee WHERE LINKGID=@p0", column)));
+            // the fee column chosen again shows its saved fee; the fields' list emptied by its clear button
+            Assert.Contains(">" + fee + "</option>", box(web.PostBack(url, page, "btgvDetailFee", new Dictionary<string, string> { { "gv_gidfee", column } }), "ListBox4"));
+            Assert.Equal("", box(web.PostBack(url, page, "", new Dictionary<string, string> { { "Button3", "清空栏位" } }), "ListBox2").Trim());
 
             // the module's table, made once
             Assert.Contains("alert('生成成功！！')", page = web.PostBack(url, page, "", new Dictionary<string, string> { { "btCreate", "生成表" } }));
@@ -1142,6 +1153,17 @@ namespace CalbeRo.Tests
             string voyage = Added(web, "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, "code_voyno", "VOID", "VOYNO", WebSession.Unique("W", 6), "tbVESSEL", vessel);
             Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVoynoSet.aspx?handle=edit&vsid=" + vsid + "&id=" + voyage, "tbVESSEL", vessel, "tbVOYNO", "W2", "hd_comboPORTLOAD", "XIAMEN", "tbETD", "2026-06-01"));
             Assert.Equal("W2|XIAMEN", WebSession.Scalar("SELECT VOYNO + '|' + PORTLOAD FROM code_voyno WHERE VOID = @p0", voyage));
+        }
+
+        [Fact]
+        public void GoodsListServiceDescribesItselfWithNoOperations()
+        {
+            // the service's class is a page with no web methods: its description and WSDL name no operation
+            var web = WebSession.Admin();
+            Assert.Contains("OpZenmerioTruckAdapter Web Service", web.Get("FeeCodes/OpSeaIcGoodsListService.asmx"));
+            string wsdl = web.Get("FeeCodes/OpSeaIcGoodsListService.asmx?wsdl");
+            Assert.Contains("<wsdl:service name=\"OpZenmerioTruckAdapter\" />", wsdl);
+            Assert.DoesNotContain("operation", wsdl);
         }
     }
 }
