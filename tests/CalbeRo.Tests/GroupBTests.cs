@@ -1165,5 +1165,19 @@ namespace CalbeRo.Tests
             Assert.Contains("<wsdl:service name=\"OpZenmerioTruckAdapter\" />", wsdl);
             Assert.DoesNotContain("operation", wsdl);
         }
+
+        [Fact]
+        public void BillIssueButtonsOfTheSourceAndVesselListsUpdateNothingWithTheRowFilterTheyHold()
+        {
+            // the buttons run "update op_blissue set " + the row filter that the list's script keeps: refused as an error
+            var web = WebSession.Admin();
+            foreach (string list in new[] { "ParameterSet/CodeSourceSet.aspx", "ParameterSet/CodeVesselSet.aspx" })
+            {
+                string page = web.Get(list);
+                Assert.DoesNotContain("alert(", web.PostBack(list, page, "", new Dictionary<string, string> { { "btBLORDERNO", "BLORDERNO" } }));
+                foreach (string button in new[] { "btBLORDERNO", "btISSUETYPE", "btREMARK" })
+                    Assert.Contains("alert('提单签发管理表op_blissue更新操作出错！');history.back();", web.PostBack(list, page, "", new Dictionary<string, string> { { button, button.Substring(2) }, { "hid_strSel", " and SOURCEID='S1'" } }));
+            }
+        }
     }
 }
