@@ -655,6 +655,7 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/TCodeSourceDetailAdapter.aspx?mask=W&pos=0&strSOURCEID=" + sourceId));
             Assert.Equal("STEEL COILS", web.Data("FeeCodes/GOODCODEAdapter.aspx?GOODCODE=" + code));
             Assert.Contains("<option value=\"" + chau + "\">" + chau + "</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=chau"));
+            Assert.Contains("<option value=\"ZQ\">ZQ | ZQLAND</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=guo"));
         }
 
         [Fact]
@@ -938,6 +939,10 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO op_blissue (BSNO, BLNO, BLSTATUS) VALUES (@p0, @p1, N'放单申请')", bsno, mblno);
             Assert.Equal(mblno, web.Data("FeeCodes/SeaExportInfoBlissueCheckoutAdapter.aspx?handle=put&bsno=" + bsno));
             Assert.Equal("如果不是本业务的销售，则不允许操作！", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=put&BSNO=" + bsno));
+            // the release form's state: telex issue?, releases asked, telex asked (2), fees still open
+            Assert.Equal("0,1,0,1", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=feestatus&BSNO=" + bsno));
+            WebSession.Execute("INSERT INTO op_blissue (BSNO, BLNO, BLSTATUS, DElFLAG) VALUES (@p0, @p1, N'申请电放', 0)", bsno, mblno);
+            Assert.Equal("0,1,2,1", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=feestatus&BSNO=" + bsno));
 
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
@@ -963,6 +968,13 @@ namespace CalbeRo.Tests
             Assert.Equal("{quantity:[{value:12500.0000,name:\"重量\"}]}", web.Data(unit + bsno + "&unittype=2"));
             Assert.Equal("{quantity:[{value:28.5000,name:\"尺码\"}]}", web.Data(unit + bsno + "&unittype=3"));
             Assert.Equal("{quantity:[{value:2,name:\"TEU\"}]}", web.Data(unit + bsno + "&unittype=5"));
+            // an import bill's: its net weight, measurement and TEU
+            string import = WebSession.Unique("BI");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, NETWEIGHT, CBM, TEU) VALUES (@p0, 800, 3.5, 1)", import);
+            const string seai = "FeeCodes/FeeUnitService.aspx?handle=quantityseai&type=2&oplb=op_Zenmerio&bsno=";
+            Assert.Equal("{quantity:[{value:800.0000,name:\"重量\"}]}", web.Data(seai + import + "&unittype=2"));
+            Assert.Equal("{quantity:[{value:3.5000,name:\"计费吨\"}]}", web.Data(seai + import + "&unittype=4"));
+            Assert.Equal("{quantity:[{value:1,name:\"TEU\"}]}", web.Data(seai + import + "&unittype=5"));
 
             // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
