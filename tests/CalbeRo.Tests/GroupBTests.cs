@@ -970,7 +970,7 @@ namespace CalbeRo.Tests
             Assert.Equal("{quantity:[{value:2,name:\"TEU\"}]}", web.Data(unit + bsno + "&unittype=5"));
             // an import bill's: its net weight, measurement and TEU
             string import = WebSession.Unique("BI");
-            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, NETWEIGHT, CBM, TEU) VALUES (@p0, 800, 3.5, 1)", import);
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, NETWEIGHT, CBM, TEU, ACCDATE) VALUES (@p0, 800, 3.5, 1, '2026-05')", import);
             const string seai = "FeeCodes/FeeUnitService.aspx?handle=quantityseai&type=2&oplb=op_Zenmerio&bsno=";
             Assert.Equal("{quantity:[{value:800.0000,name:\"重量\"}]}", web.Data(seai + import + "&unittype=2"));
             Assert.Equal("{quantity:[{value:3.5000,name:\"计费吨\"}]}", web.Data(seai + import + "&unittype=4"));
@@ -979,6 +979,14 @@ namespace CalbeRo.Tests
             // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
             Assert.Equal("0", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code + "X"));
+            // an import bill's by its accounting month; a booking order's (type 2): the shipping rate of its ETD, else the currency's default
+            Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Zenmerio&bsno=" + import + "&currency=" + code));
+            string order = WebSession.Unique("BO");
+            WebSession.Execute("INSERT INTO crm_seaeorder (ordno, BSNO, BSDATE, ETD) VALUES (@p0, @p0, '2027-03-01', '2027-03-05')", order);
+            Assert.Equal("7.0000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
+            WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE, CREATETIME) VALUES (@p0, @p1, '7.2', 'shipping', '2027-03-01', '2027-03-31', 'C0000000-0000-0000-0000-000000000001', 0, GETDATE())",
+                Guid.NewGuid().ToString(), currency);
+            Assert.Equal("7.2000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
         }
 
         [Fact]
