@@ -1199,5 +1199,31 @@ namespace CalbeRo.Tests
                     Assert.Contains("alert('提单签发管理表op_blissue更新操作出错！');history.back();", web.PostBack(list, page, "", new Dictionary<string, string> { { button, button.Substring(2) }, { "hid_strSel", " and SOURCEID='S1'" } }));
             }
         }
+
+        [Fact]
+        public void FeeTemplatesPickedForABillKeepTheirCheckedFeesUntilImported()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), fee1 = Guid.NewGuid().ToString(), fee2 = Guid.NewGuid().ToString(), name = WebSession.Unique("拼箱模板"), cache = WebSession.Unique("c", 12);
+            WebSession.Execute("INSERT INTO code_fee_template (GID, OPTYPE, FEETYPE, NAME, DESCRIPTION, CREATEUSER, CREATETIME) VALUES (@p0, 1, 1, @p1, 'LCL', 'U0000000-0000-0000-0000-000000000001', GETDATE())", gid, name);
+            foreach (var f in new[] { new[] { fee1, "拼箱费", "1" }, new[] { fee2, "文件费", "2" } })
+                WebSession.Execute("INSERT INTO code_fee_templatedetail (GID, TEMPLATEID, FEENAME, CLIENT, UNIT, UNITPRICE, CURRENCY, EXCHANGERATE, SORT, FEETYPE, CREATEUSER) VALUES (@p0, @p1, @p2, 1, N'单票', 100, 'RMB', 1, @p3, '1', 'U0000000-0000-0000-0000-000000000001')", f[0], gid, f[1], f[2]);
+            const string src = "ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=";
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(src + "poptemplate&type=1&cur_page=1&show_page=500"));
+            Assert.DoesNotContain(gid, web.Data(src + "poptemplate&type=2&cur_page=1&show_page=500"));
+            Assert.True(int.Parse(web.Data(src + "poptemplatepage&type=1&cur_page=1&show_page=500")) >= 1);
+
+            // nothing picked yet; a template checked checks its fees; a fee unchecked is left out; the template unchecked leaves none
+            Assert.Equal("-1", web.Data(src + "importfee&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "checktemplate&op=check&id=" + gid + "&cachename=" + cache));
+            string fees = web.Data(src + "popfee&id=" + gid + "&cachename=" + cache);
+            Assert.Contains("{id:\"" + fee1 + "\",data:[\"1\",\"拼箱费\"", fees);
+            Assert.Contains("{id:\"" + fee2 + "\",data:[\"1\",\"文件费\"", fees);
+            Assert.Equal("1", web.Data(src + "checkfee&op=uncheck&detailid=" + fee2 + "&cachename=" + cache));
+            Assert.Contains("{id:\"" + fee2 + "\",data:[\"0\"", web.Data(src + "popfee&id=" + gid + "&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "importfee&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "checktemplate&op=uncheck&id=" + gid + "&cachename=" + cache));
+            Assert.Equal("-2", web.Data(src + "importfee&cachename=" + cache));
+        }
     }
 }
