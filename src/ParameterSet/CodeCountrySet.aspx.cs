@@ -126,7 +126,7 @@ namespace CalbeRo.ParameterSet
                     tempUserSettingEntity.Name = "CodeCountrySetGridSetting";
                     tempUserSettingEntity.Description = "国家Grid设置";
                     tempUserSettingEntity.UserID = strUserID;
-                    tempUserSettingEntity.Type = 1;
+                    tempUserSettingEntity.Type = int.Parse(strType);
                     string strURL = Request.Url.ToString();
 
                     string url = strURL.Substring(0, strURL.LastIndexOf("/"));

@@ -176,7 +176,7 @@ namespace CalbeRo.ParameterSet
                     userSettingEntity.Name = "CodeFeeSetListGridSetting";
                     userSettingEntity.Description = "费用代码Grid设置";
                     userSettingEntity.UserID = this.strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
 
                     //分解URL
                     string requestUrl = Request.Url.ToString();

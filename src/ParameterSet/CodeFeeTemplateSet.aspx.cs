@@ -148,7 +148,7 @@ namespace CalbeRo.ParameterSet
                     userSettingEntity.Name = "VwWmsStocktakeListGridSetting";
                     userSettingEntity.Description = "库存盘点Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
                     //处理URl
                     string streUrl = this.Request.Url.ToString();
                     string strUrl0 = streUrl.Substring(0, streUrl.LastIndexOf("/"));

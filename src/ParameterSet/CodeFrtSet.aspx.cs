@@ -166,7 +166,7 @@ namespace CalbeRo.ParameterSet
                     userSettingEntity.Name = "CodeFrtSetGridSetting";
                     userSettingEntity.Description = "付费方式Grid设置";
                     userSettingEntity.UserID = this.strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
 
                     //分解URL
                     string requestUrl = Request.Url.ToString();

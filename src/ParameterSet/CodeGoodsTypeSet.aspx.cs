@@ -132,7 +132,7 @@ namespace CalbeRo.ParameterSet
                     tempUserSettingEntity.Name = "CodeGoodsTypeSetGridSetting";
                     tempUserSettingEntity.Description = "品名类型Grid设置";
                     tempUserSettingEntity.UserID = strUserID;
-                    tempUserSettingEntity.Type = 1;
+                    tempUserSettingEntity.Type = int.Parse(strType);
                     String url = Request.Url.ToString();
                     String realurl = url.Substring(0, url.LastIndexOf("/"));
                     String page = url.Substring(url.LastIndexOf("/") + 1, url.Length - url.LastIndexOf("/") - 1);

@@ -146,7 +146,7 @@ namespace CalbeRo.ParameterSet
                     userSettingEntity.Name = "CodeLanesSetGridSetting";
                     userSettingEntity.Description = "航线Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
                     //功能Url网页地址
                     string strNetUrl = Request.Url.ToString();
                     string strWebUrl = strNetUrl.Substring(0, strNetUrl.LastIndexOf("/"));

@@ -145,7 +145,7 @@ namespace CalbeRo.ParameterSet
                     userSettingEntity.Name = "CodeLoadportSetGridSetting";
                     userSettingEntity.Description = "起运港口Grid设置";
                     userSettingEntity.UserID = strUserID;
-                    userSettingEntity.Type = 1;
+                    userSettingEntity.Type = int.Parse(strType);
                     //功能Url网页地址
                     string strNetUrl = Request.Url.ToString();
                     string strWebUrl = strNetUrl.Substring(0, strNetUrl.LastIndexOf("/"));

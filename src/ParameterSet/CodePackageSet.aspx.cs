@@ -119,7 +119,7 @@ namespace CalbeRo.ParameterSet
                     uEntity.Name = "CodePackageSetGridSetting";
                     uEntity.Description = "包装类型Grid设置";
                     uEntity.UserID = strUserID;
-                    uEntity.Type = 1;                    
+                    uEntity.Type = int.Parse(strType);                    
                     string currentURL = Request.Url.ToString();
                     string serverURL = currentURL.Substring(0, currentURL.LastIndexOf("/"));
                     string pageName = currentURL.Substring(currentURL.LastIndexOf("/") + 1, currentURL.Length - currentURL.LastIndexOf("/") - 1);

@@ -330,7 +330,7 @@ namespace CalbeRo.ParameterSet
                     setEntity.Name = "CodeSourceSetGridSetting";
                     setEntity.Description = "市场来源大类管理Grid设置";
                     setEntity.UserID = strUserID;
-                    setEntity.Type = 1;
+                    setEntity.Type = int.Parse(strType);
                     string strUrl = Request.Url.ToString();
                     string strDirUrl = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string strPage = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);
@@ -572,7 +572,7 @@ namespace CalbeRo.ParameterSet
                     setEntity.Name = "CodeSourceSetGridSetting_2";
                     setEntity.Description = "市场来源细类管理_2Grid设置";
                     setEntity.UserID = strUserID;
-                    setEntity.Type = 1;
+                    setEntity.Type = int.Parse(strType2);
                     string strUrl = Request.Url.ToString();
                     string strDirUrl = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string strPage = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);

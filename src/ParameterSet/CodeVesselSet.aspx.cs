@@ -296,7 +296,7 @@ namespace CalbeRo.ParameterSet
                     tempUserSettingEntity.Name = "CodeVesselSetGridSetting";
                     tempUserSettingEntity.Description = "船名管理Grid设置";
                     tempUserSettingEntity.UserID = strUserID;
-                    tempUserSettingEntity.Type = 1;
+                    tempUserSettingEntity.Type = int.Parse(strType);
                     string strUrl = Request.Url.ToString();
                     string tempUrl = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string tempPage = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);
@@ -490,7 +490,7 @@ namespace CalbeRo.ParameterSet
                     tempUserSettingEntity.Name = "CodeVesselSetGridSetting_2";
                     tempUserSettingEntity.Description = "航次管理_2Grid设置";
                     tempUserSettingEntity.UserID = strUserID;
-                    tempUserSettingEntity.Type = 1;
+                    tempUserSettingEntity.Type = int.Parse(strType2);
                     string strUrl = Request.Url.ToString();
                     string tempUrl = strUrl.Substring(0, strUrl.LastIndexOf("/"));
                     string tempPage = strUrl.Substring(strUrl.LastIndexOf("/") + 1, strUrl.Length - strUrl.LastIndexOf("/") - 1);

@@ -1225,5 +1225,27 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data(src + "checktemplate&op=uncheck&id=" + gid + "&cachename=" + cache));
             Assert.Equal("-2", web.Data(src + "importfee&cachename=" + cache));
         }
+
+        [Fact]
+        public void ListColumnSettingsSavedForTheUserReadBackRenamedAndChanged()
+        {
+            // as the list's column dialog posts them: per column its name, description, index, width, visibility (-1: the built-in default)
+            Func<int, string, string> settings = (show, width) => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":" + show + ",\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"COUNTRYID\",\"col3\":\"国家代码\",\"col4\":0,\"col5\":" + width + ",\"col6\":-1},"
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"2\",\"col2\":\"COUNTRY\",\"col3\":\"国家名称\",\"col4\":1,\"col5\":120,\"col6\":-1}]}";
+            const string admin = "U0000000-0000-0000-0000-000000000001";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin);
+            var web = WebSession.Admin();
+            const string list = "ParameterSet/CodeCountrySet.aspx", source = "ParameterSet/CodeCountrySetGridSource.aspx?handle=";
+            Assert.Equal("-3", web.Data(source + "setting"));
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", settings(20, "80") } });
+            Assert.Equal("{\"show\":20,\"columns\":[{\"name\":\"COUNTRYID\",\"description\":\"国家代码\",\"index\":0,\"width\":80,\"visible\":0},{\"name\":\"COUNTRY\",\"description\":\"国家名称\",\"index\":1,\"width\":120,\"visible\":0}]}", web.Data(source + "setting"));
+            Assert.Equal("1", web.Data(source + "rename&old_header=" + Esc("国家名称") + "&new_header=" + Esc("国名")));
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", settings(50, "90") } });
+            string shown = web.Data(source + "setting");
+            Assert.StartsWith("{\"show\":50,\"columns\":[{\"name\":\"COUNTRYID\",\"description\":\"国家代码\",\"index\":0,\"width\":90,", shown);
+            Assert.Contains("\"description\":\"国名\"", shown);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin)));
+        }
     }
 }
