@@ -317,6 +317,7 @@ namespace CalbeRo.ParameterSet
             {
                 strSQL = string.Format(@"SELECT COUNT(*) FROM code_source_detail where 1<0 ", "");
             }
+            iReturn = lad.GetPageTotal(strSQL);
             return iReturn;
         }
         #endregion

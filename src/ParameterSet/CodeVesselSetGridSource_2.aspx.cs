@@ -419,6 +419,7 @@ namespace CalbeRo.ParameterSet
             {
                 strSql = string.Format("SELECT COUNT(*) FROM code_voyno where 1<0 ");
             }
+            pageInfo = logDA.GetPageTotal(strSql);
 
             return pageInfo;
         }

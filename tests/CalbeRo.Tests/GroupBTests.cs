@@ -1173,6 +1173,15 @@ namespace CalbeRo.Tests
             string voyage = Added(web, "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, "code_voyno", "VOID", "VOYNO", WebSession.Unique("W", 6), "tbVESSEL", vessel);
             Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVoynoSet.aspx?handle=edit&vsid=" + vsid + "&id=" + voyage, "tbVESSEL", vessel, "tbVOYNO", "W2", "hd_comboPORTLOAD", "XIAMEN", "tbETD", "2026-06-01"));
             Assert.Equal("W2|XIAMEN", WebSession.Scalar("SELECT VOYNO + '|' + PORTLOAD FROM code_voyno WHERE VOID = @p0", voyage));
+
+            // the lists' page counts: the rows their filter finds
+            Assert.Equal("1", web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=page&CEXPLAIN=" + Esc(pkgs)));
+            Assert.Equal("1", web.Data("ParameterSet/CodeServiceSetGridSource.aspx?handle=page&SERVICE=" + Esc(service)));
+            Assert.Equal("2", web.Data("ParameterSet/CodeGoodsSetGridSource.aspx?handle=page&GOODNAME=" + Esc(name)));
+            Assert.Equal("2", web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=page&GOODSNAME=" + Esc(name + "锭")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeSourceSetGridSource.aspx?handle=page&strSel=" + Esc(" and SOURCEID='" + id + "'")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeSourceSetGridSource_2.aspx?handle=page&hid_strSel=" + Esc(" and SOURCEID='" + id + "'")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=page&hid_strSel=" + Esc(" and VSID='" + vsid + "'")));
         }
 
         [Fact]
