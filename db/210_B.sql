@@ -103,3 +103,8 @@ EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'分提单号',
 EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'船名', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'VESSEL'
 EXEC sp_addextendedproperty @name = N'MS_Description', @value = N'唛头 (提单上的标记)', @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'TABLE', @level1name = N'op_seae', @level2type = N'COLUMN', @level2name = N'MARKS'
 GO
+
+-- The container types' display setting (CodeCtnSet's ten box types shown on the bill forms) is one
+-- row that the screen changes in place.
+INSERT INTO code_ctn_disp (ID) VALUES ('1')
+GO

@@ -119,7 +119,7 @@ namespace CalbeRo.ParameterSet
                 {
                     CodeCtnSetEntity CodeCtnSetEntity = new CodeCtnSetEntity();
                     CodeCtnSetEntity = CodeCtnSetDA.GetCodeCtnSetByID(tempGid);
-                    if (CodeCtnSetEntity.CTNID != null)
+                    if (CodeCtnSetEntity != null && CodeCtnSetEntity.CTNID != null)
                     {
                         iResult = CodeCtnSetDA.DeleteCodeCtnSetByGid(CodeCtnSetEntity.CTNID);
                     }

@@ -1256,5 +1256,34 @@ namespace CalbeRo.Tests
             Assert.Contains("\"description\":\"国名\"", shown);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin)));
         }
+
+        [Fact]
+        public void ContainerTypesSavedThroughTheEditedGridChangedDeletedAndShownOnTheBills()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CodeCtnSet.aspx", out page);
+            const string grid = "ParameterSet/CodeCtnSetGridSource.aspx?read=";
+            Assert.Contains("<row id=\"", web.Data(grid + "add"));
+            Assert.Equal("管理员", web.Data(grid + "addname"));
+            Assert.Matches("^\\d{1,4}/\\d{1,2}/\\d{1,4}$", web.Data(grid + "addrq"));  // today, its date part
+            Assert.Equal("1", web.Data(grid + "exist"));
+
+            string id = Guid.NewGuid().ToString(), ctn = WebSession.Unique("FR", 8);
+            Func<string, string> row = weight => GridJson("JsonCodeCtnSetGroupEntity", "JsonCodeCtnSetEntities", "JsonCodeCtnSetEntity", "CodeCtnSet", new[] { id, "40", "FR", ctn, "45P3", weight, "Flat rack", "框架箱" });
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row("5.2"));
+            Assert.Contains("<cell>" + ctn + "</cell><cell>45P3</cell>", web.Data(grid + "1"));
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row("5.5"));
+            Assert.Equal(5.5m, Convert.ToDecimal(WebSession.Scalar("SELECT CTNWEIGHT FROM code_ctn WHERE CTNID = @p0", id)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ctn WHERE CTN = @p0", ctn)));
+
+            // the box types the bill forms show
+            page = web.PostBack("ParameterSet/CodeCtnSet.aspx", page, "", new Dictionary<string, string> { { "hdCTN", "1" }, { "hd_comboCTN1", "20GP" }, { "hd_comboCTN2", ctn } });
+            Assert.Equal(ctn, WebSession.Scalar("SELECT CNT2 FROM code_ctn_disp"));
+            Assert.Contains("value=\"" + ctn + "\"", web.Get("ParameterSet/CodeCtnSet.aspx"));
+
+            Assert.Equal("1", web.Data(grid + "delete&gid=" + id));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ctn WHERE CTNID = @p0", id)));
+            Assert.Equal("-3", web.Data(grid + "delete&gid=" + id));
+        }
     }
 }
