@@ -108,3 +108,8 @@ GO
 -- row that the screen changes in place.
 INSERT INTO code_ctn_disp (ID) VALUES ('1')
 GO
+
+-- The voyages' grid (CodeVesselSetGridSource_2, handle=save) gives a voyage's bills applied for
+-- their order number, issue type and remark: by the voyage's bill number and status.
+ALTER TABLE [dbo].[code_voyno] ADD [BLNO] nvarchar(200) NULL, [ISSUETYPE] nvarchar(200) NULL, [BLSTATUS] nvarchar(200) NULL
+GO

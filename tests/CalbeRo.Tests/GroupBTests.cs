@@ -1196,7 +1196,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void BillIssueButtonsOfTheSourceAndVesselListsUpdateNothingWithTheRowFilterTheyHold()
+        public void BillIssueButtonsRefuseTheListsRowFilterAndVoyagesGiveTheirBillsOrderNumbers()
         {
             // the buttons run "update op_blissue set " + the row filter that the list's script keeps: refused as an error
             var web = WebSession.Admin();
@@ -1207,6 +1207,14 @@ namespace CalbeRo.Tests
                 foreach (string button in new[] { "btBLORDERNO", "btISSUETYPE", "btREMARK" })
                     Assert.Contains("alert('提单签发管理表op_blissue更新操作出错！');history.back();", web.PostBack(list, page, "", new Dictionary<string, string> { { button, button.Substring(2) }, { "hid_strSel", " and SOURCEID='S1'" } }));
             }
+            // the voyages' grid gives order numbers to a voyage's bills applied for; another bill's number changes nothing
+            string vsid = Guid.NewGuid().ToString(), bl = WebSession.Unique("BL");
+            WebSession.Execute("INSERT INTO code_voyno (VOID, VSID, VOYNO, BLNO, BLSTATUS) VALUES (@p0, @p1, 'V1', @p2, N'申请提单')", Guid.NewGuid().ToString(), vsid, bl);
+            const string save = "ParameterSet/CodeVesselSetGridSource_2.aspx?handle=save&save=";
+            Assert.Equal("", web.Data(save + Esc(vsid + "," + bl + ",7,正本,-1;")));
+            Assert.Equal("7|正本|", WebSession.Scalar("SELECT BLORDERNO + '|' + ISSUETYPE + '|' + REMARK FROM code_voyno WHERE VSID = @p0", vsid));
+            Assert.Equal("", web.Data(save + Esc(vsid + "," + bl + "X,8,-1,-1;")));
+            Assert.Equal("7", WebSession.Scalar("SELECT BLORDERNO FROM code_voyno WHERE VSID = @p0", vsid));
         }
 
         [Fact]
