@@ -1263,6 +1263,11 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{\"show\":50,\"columns\":[{\"name\":\"COUNTRYID\",\"description\":\"国家代码\",\"index\":0,\"width\":90,", shown);
             Assert.Contains("\"description\":\"国名\"", shown);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin)));
+            // the list then shows only the chosen columns; the admin's default list is put back
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, CAPITAL) VALUES (@p0, 'ZC', 'ZCLAND', 'ZCITY')", gid);
+            Assert.Contains("{id:\"" + gid + "\",data:[\"ZC\",\"ZCLAND\"]}", web.Data(source + "list"));
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin);
         }
 
         [Fact]
