@@ -87,7 +87,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeLanesSetGridSource.aspx?handle=list", list);
             string id = WebSession.Unique("L"), lane = WebSession.Unique("航线");
             string saved = Enter(web, "ParameterSet/CodeLanesSetInfo.aspx?handle=add", "tbLANEID", id, "tbLANE", lane, "hdLANE", lane, "tbLANEEN", "EUROPE", "tbEDICODE", "EU");
-            Assert.Contains("reloadParent(", saved);
+            Assert.Contains("<script>reloadParent(", saved);
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_lanes WHERE LANEID = @p0", id));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + id + "\",\"" + lane + "\",\"EUROPE\",\"EU\"]}]}",
                 web.Data("ParameterSet/CodeLanesSetGridSource.aspx?handle=list&LANE=" + Esc(lane)));
@@ -109,7 +109,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeFrtSet.aspx", out list);
             Assert.Contains("CodeFrtSetGridSource.aspx?handle=list", list);
             string frt = WebSession.Unique("PREPAID "), cname = WebSession.Unique("预付");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", cname, "tbEDICODE", "P"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeFrtSetInfoEdit.aspx?handle=add", "tbFRT", frt, "tbFRTCNAME", cname, "tbEDICODE", "P"));
             string id = Convert.ToString(WebSession.Scalar("SELECT FEID FROM code_frt WHERE FRT = @p0", frt));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + frt + "\",\"" + cname + "\",\"P\"]}]}",
                 web.Data("ParameterSet/CodeFrtSetGridSource.aspx?handle=list&FRTCNAME=" + Esc(cname)));
@@ -127,7 +127,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeGoodsTypeSet.aspx", out list);
             Assert.Contains("CodeGoodsTypeSetGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("GT"), name = WebSession.Unique("危险品");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "DG"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsTypeSetInfo.aspx?handle=add", "tbGoodsTypeCode", code, "tbGoodsTypeName", name, "tbDescription", "DG"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_GoodsType WHERE GoodsTypeCode = @p0", code));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"DG\"]}]}",
                 web.Data("ParameterSet/CodeGoodsTypeSetGridSource.aspx?handle=list&GoodsTypeName=" + Esc(name)));
@@ -144,7 +144,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeServiceSet.aspx", out list);
             Assert.Contains("CodeServiceSetGridSource.aspx?handle=list", list);
             string service = WebSession.Unique("CY-CY ");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
             Assert.Contains("运输条款不允许重复", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_service WHERE SERVICE = @p0", service));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + service + "\"]}]}",
@@ -159,7 +159,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string port = WebSession.Unique("NINGBO "), cname = WebSession.Unique("宁波");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "tbEDICODE", "CNNGB"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "tbEDICODE", "CNNGB"));
             string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_loadport WHERE PORT = @p0", port));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"CNNGB\"]}]}",
                 web.Data("ParameterSet/CodeLoadportSetGridSource.aspx?handle=list&CNAME=" + Esc(cname)));
@@ -167,7 +167,7 @@ namespace CalbeRo.Tests
             Assert.Contains("港口英文名称或中文名称不允许为空", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port + "2", "tbCNAME", ""));
 
             string pkgs = WebSession.Unique("WOODEN CASES "), text = WebSession.Unique("木箱");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text, "tbEDICODE", "WC"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text, "tbEDICODE", "WC"));
             Assert.Contains("包装类型英文名称不允许重复", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", text));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_package WHERE PKGS = @p0", pkgs));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"" + pkgs + "\",\"" + text + "\",\"WC\"]}]}",
@@ -185,7 +185,7 @@ namespace CalbeRo.Tests
             // the form's type picker offers the types as "code | name"
             Assert.Contains("<option value=\"" + type + "\">" + type + " | " + type + "</option>", web.Data("FeeCodes/TcoodeGoodsTypeAdapter.aspx?mask=" + type + "&pos=0"));
 
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name, "hd_comboGoodsTypeName", type,
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", name, "hd_comboGoodsTypeName", type,
                 "tbARRATE", "1.5", "tbAPRATE", "2", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods WHERE GOODCODE = @p0", code));
             Assert.Contains("{id:\"" + gid + "\",data:[\"\",\"" + type + "\",\"" + code + "\",\"" + name + "\",\"1.5000\",\"2.0000\"",
@@ -194,7 +194,7 @@ namespace CalbeRo.Tests
 
             string detail = WebSession.Unique("螺纹钢");
             Assert.Contains("mygrid_container", web.Get("ParameterSet/CodeGoodsDetailSet.aspx"));
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail, "tbREMARK", "HRB400"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail, "tbREMARK", "HRB400"));
             Assert.Contains("同一品名的品牌不允许重复", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", name, "tbGOODSDETAILNAME", detail));
             string detailGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_detail WHERE LINKGID = @p0", gid));
             Assert.Equal("{rows:[{id:\"" + detailGid + "\",data:[\"" + name + "\",\"" + detail + "\"]}]}",
@@ -210,7 +210,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeFeeSetListGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("F"), name = WebSession.Unique("海运费");
             string form = "ParameterSet/CodeFeeSetInfo.aspx?handle=add";
-            Assert.Contains("reloadParent(", Enter(web, form, "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "USD",
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbFEECODE", code, "tbNAME", name, "hdNAME", name, "hd_comboDEFAULTCURR", "USD",
                 "cbISSEA", "on", "ddlDEFAULTUNIT", "5", "ddlDEFAULTDEBIT", "5", "ddlDEFAULTCREDIT", "1", "hd_comboFEEGROUP", "OF"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE FEECODE = @p0", code));
             Assert.Contains("{id:\"" + gid + "\",data:[\"" + code + "\",\"" + name + "\",\"USD\",\"1\",\"0\",\"0\",\"0\",\"0\",\"TEU\",\"委托单位\",\"船公司\",\"管理员\"",
@@ -231,7 +231,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string lane = Guid.NewGuid().ToString(), laneName = WebSession.Unique("地中海"), port = WebSession.Unique("GENOA "), cname = WebSession.Unique("热那亚");
             WebSession.Execute("INSERT INTO code_lanes (GID, LANE) VALUES (@p0, @p1)", lane, laneName);
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY",
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", cname, "hd_comboCOUNTRY", "ITALY",
                 "hd_comboCHAU", "欧洲", "ddlPORTTYPE", "1", "tbCOUNTRYID", "IT", "hd_comboLANEGID", lane, "tbEDICODE", "ITGOA"));
             string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_disport WHERE PORT = @p0", port));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + port + "\",\"" + cname + "\",\"ITALY\",\"欧洲\",\"1\",\"" + laneName + "\",\"ITGOA\"]}]}",
@@ -248,7 +248,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string vessel = WebSession.Unique("EVER "), voyage = WebSession.Unique("V", 6);
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbCNAME", "长荣", "hd_comboCARRIER", "EMC", "tbEDICODE", "EVR"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel, "tbCNAME", "长荣", "hd_comboCARRIER", "EMC", "tbEDICODE", "EVR"));
             Assert.Contains("船名英文名称不允许重复", Enter(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "tbVESSEL", vessel));
             string vsid = Convert.ToString(WebSession.Scalar("SELECT VSID FROM code_vessel WHERE VESSEL = @p0", vessel));
             Assert.Contains("{id:\"" + vsid + "\",data:[\"" + vessel + "\",\"长荣\",\"EMC\",\"EVR\"]}",
@@ -256,7 +256,7 @@ namespace CalbeRo.Tests
 
             string form = "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid;
             Assert.Contains(vessel, web.Get(form));
-            Assert.Contains("reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
             string voyages = web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=list&cur_page=1&show_page=30&hid_strSel=" + Esc(" and VSID='" + vsid + "'"));
             Assert.Contains("data:[\"0\",\"" + vessel + "\",\"" + voyage + "\",\"QINGDAO\",\"\",\"ROTTERDAM\",\"05/01/2026 00:00:00\"", voyages);
 
@@ -271,7 +271,7 @@ namespace CalbeRo.Tests
             var web = FromMenu("ParameterSet/CodeSourceSet.aspx", out list);
             Assert.Contains("CodeSourceSetGridSource.aspx?handle=list", list);
             string source = WebSession.Unique("来源"), detail = WebSession.Unique("展会");
-            Assert.Contains("reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
             Assert.Contains("市场来源大类不允许重复", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "tbSOURCENAME", source));
             string id = Convert.ToString(WebSession.Scalar("SELECT SOURCEID FROM code_source WHERE SOURCENAME = @p0", source));
             Assert.Equal("{rows:[{id:\"" + id + "\",data:[\"" + source + "\",\"\"]}]}",
@@ -279,7 +279,7 @@ namespace CalbeRo.Tests
 
             string form = "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id;
             Assert.Contains(source, web.Get(form));
-            Assert.Contains("reloadParent(", Enter(web, form, "tbSOURCEDETAIL", detail));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbSOURCEDETAIL", detail));
             Assert.Contains("市场来源细类不允许重复", Enter(web, form, "tbSOURCEDETAIL", detail));
             string detailId = Convert.ToString(WebSession.Scalar("SELECT SOURCEDETAILID FROM code_source_detail WHERE SOURCEID = @p0", id));
             Assert.Equal("{rows:[{id:\"" + detailId + "\",data:[\"0\",\"" + source + "\",\"" + detail + "\"]}]}",
@@ -299,7 +299,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CodeWmsStorageAreaSetListGridSource.aspx?handle=list", list);
             string code = WebSession.Unique("A"), name = WebSession.Unique("一号库区");
             string form = "ParameterSet/CodeWmsStorageAreaSet.aspx?handle=add";
-            Assert.Contains("reloadParent(", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name, "tbACREAGE", "120", "cbISENABLE", "on"));
+            Assert.Contains("<script>reloadParent(", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name, "tbACREAGE", "120", "cbISENABLE", "on"));
             Assert.Contains("代码不允许重复", Click(web, form, "ibEnter", "hd_comboSTORAGENAME", "一号仓库", "tbAREACODE", code, "tbAREANAME", name + "2"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_storage_area WHERE AREACODE = @p0", code));
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"一号仓库\",\"" + code + "\",\"" + name + "\",\"120.0000\",\"是\"]}]}",
@@ -315,7 +315,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string currency = Guid.NewGuid().ToString(), code = WebSession.Unique("K", 6);
             WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'港币', 'HK Dollar', 0.9)", currency, code);
-            Assert.Contains("reloadParent(", Click(web, "ParameterSet/ExchangeRateInfo.aspx?handle=add", "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.91", "ddlTYPE", "shipping",
+            Assert.Contains("<script>reloadParent(", Click(web, "ParameterSet/ExchangeRateInfo.aspx?handle=add", "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.91", "ddlTYPE", "shipping",
                 "tbSTARTTIME", "2026-01-01", "tbENDTIME", "2026-12-31"));
             string rate = Convert.ToString(WebSession.Scalar("SELECT GID FROM currency_exchange WHERE CURRENCYID = @p0", currency));
             Assert.Equal("shipping", WebSession.Scalar("SELECT TYPE FROM currency_exchange WHERE GID = @p0", rate));
@@ -325,6 +325,12 @@ namespace CalbeRo.Tests
             Click(web, edit, "ibEnter", "hd_comboCURRENCY", code, "tbVALUE", "0.92", "ddlTYPE", "shipping", "tbSTARTTIME", "2026-01-01", "tbENDTIME", "");
             Assert.Equal(0.92m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE GID = @p0", rate)));
             Assert.Equal(DBNull.Value, WebSession.Scalar("SELECT ENDTIME FROM currency_exchange WHERE GID = @p0", rate));
+
+            // its copy button keeps the fields for a new rate, saved beside the first
+            string copy = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            Assert.Contains("<script>reloadParent(", web.PostBack(edit, copy, "", new Dictionary<string, string> { { "ibEnter.x", "1" }, { "ibEnter.y", "1" },
+                { "hd_comboCURRENCY", code }, { "tbVALUE", "0.93" }, { "ddlTYPE", "shipping" }, { "tbSTARTTIME", "2027-01-01" } }));
+            Assert.Equal(0.93m, Convert.ToDecimal(WebSession.Scalar("SELECT VALUE FROM currency_exchange WHERE CURRENCYID = @p0 AND GID <> @p1", currency, rate)));
 
             Click(web, edit, "ibDel");
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE GID = @p0", rate)));
@@ -649,6 +655,7 @@ namespace CalbeRo.Tests
                 web.Data("FeeCodes/TCodeSourceDetailAdapter.aspx?mask=W&pos=0&strSOURCEID=" + sourceId));
             Assert.Equal("STEEL COILS", web.Data("FeeCodes/GOODCODEAdapter.aspx?GOODCODE=" + code));
             Assert.Contains("<option value=\"" + chau + "\">" + chau + "</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=chau"));
+            Assert.Contains("<option value=\"ZQ\">ZQ | ZQLAND</option>", web.Data("FeeCodes/CodeCountrySetAdapter.aspx?mask=Z&pos=0&type=guo"));
         }
 
         [Fact]
@@ -932,6 +939,10 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO op_blissue (BSNO, BLNO, BLSTATUS) VALUES (@p0, @p1, N'放单申请')", bsno, mblno);
             Assert.Equal(mblno, web.Data("FeeCodes/SeaExportInfoBlissueCheckoutAdapter.aspx?handle=put&bsno=" + bsno));
             Assert.Equal("如果不是本业务的销售，则不允许操作！", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=put&BSNO=" + bsno));
+            // the release form's state: telex issue?, releases asked, telex asked (2), fees still open
+            Assert.Equal("0,1,0,1", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=feestatus&BSNO=" + bsno));
+            WebSession.Execute("INSERT INTO op_blissue (BSNO, BLNO, BLSTATUS, DElFLAG) VALUES (@p0, @p1, N'申请电放', 0)", bsno, mblno);
+            Assert.Equal("0,1,2,1", web.Data("FeeCodes/OpBlissueAdapter.aspx?handle=feestatus&BSNO=" + bsno));
 
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
@@ -957,10 +968,25 @@ namespace CalbeRo.Tests
             Assert.Equal("{quantity:[{value:12500.0000,name:\"重量\"}]}", web.Data(unit + bsno + "&unittype=2"));
             Assert.Equal("{quantity:[{value:28.5000,name:\"尺码\"}]}", web.Data(unit + bsno + "&unittype=3"));
             Assert.Equal("{quantity:[{value:2,name:\"TEU\"}]}", web.Data(unit + bsno + "&unittype=5"));
+            // an import bill's: its net weight, measurement and TEU
+            string import = WebSession.Unique("BI");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, NETWEIGHT, CBM, TEU, ACCDATE) VALUES (@p0, 800, 3.5, 1, '2026-05')", import);
+            const string seai = "FeeCodes/FeeUnitService.aspx?handle=quantityseai&type=2&oplb=op_Zenmerio&bsno=";
+            Assert.Equal("{quantity:[{value:800.0000,name:\"重量\"}]}", web.Data(seai + import + "&unittype=2"));
+            Assert.Equal("{quantity:[{value:3.5000,name:\"计费吨\"}]}", web.Data(seai + import + "&unittype=4"));
+            Assert.Equal("{quantity:[{value:1,name:\"TEU\"}]}", web.Data(seai + import + "&unittype=5"));
 
             // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
             Assert.Equal("0", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code + "X"));
+            // an import bill's by its accounting month; a booking order's (type 2): the shipping rate of its ETD, else the currency's default
+            Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Zenmerio&bsno=" + import + "&currency=" + code));
+            string order = WebSession.Unique("BO");
+            WebSession.Execute("INSERT INTO crm_seaeorder (ordno, BSNO, BSDATE, ETD) VALUES (@p0, @p0, '2027-03-01', '2027-03-05')", order);
+            Assert.Equal("7.0000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
+            WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE, CREATETIME) VALUES (@p0, @p1, '7.2', 'shipping', '2027-03-01', '2027-03-31', 'C0000000-0000-0000-0000-000000000001', 0, GETDATE())",
+                Guid.NewGuid().ToString(), currency);
+            Assert.Equal("7.2000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
         }
 
         [Fact]
@@ -1025,9 +1051,20 @@ namespace CalbeRo.Tests
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "imgaddfee.x", "1" }, { "imgaddfee.y", "1" } });
             string column = Hidden(page, "gv_gidfee");
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE GID=@p0 AND LINKGID=@p1 AND ISFEEFIELD=1", column, module)));
+            Func<string, string, string> box = (html, id) => System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\"[^>]*>(.*?)</select>", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button6", "全部费用" } });
+            Assert.Contains(">" + fee + "</option>", box(page, "ListBox4"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox4", fee }, { "Button9", "移除费用" } });
+            Assert.DoesNotContain(fee, box(page, "ListBox4"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button6", "全部费用" } });
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button8", "清空费用" } });
+            Assert.Equal("", box(page, "ListBox4").Trim());
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox3", fee }, { "Button7", "加入费用" } });
             page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button10", "保存费用" } });
             Assert.Equal(fee, Convert.ToString(WebSession.Scalar("SELECT FIELDNAME FROM code_owefee_module_detail_fee WHERE LINKGID=@p0", column)));
+            // the fee column chosen again shows its saved fee; the fields' list emptied by its clear button
+            Assert.Contains(">" + fee + "</option>", box(web.PostBack(url, page, "btgvDetailFee", new Dictionary<string, string> { { "gv_gidfee", column } }), "ListBox4"));
+            Assert.Equal("", box(web.PostBack(url, page, "", new Dictionary<string, string> { { "Button3", "清空栏位" } }), "ListBox2").Trim());
 
             // the module's table, made once
             Assert.Contains("alert('生成成功！！')", page = web.PostBack(url, page, "", new Dictionary<string, string> { { "btCreate", "生成表" } }));
@@ -1077,6 +1114,189 @@ namespace CalbeRo.Tests
             page = web.PostBack(url, web.Get(url), "ListBox1", new Dictionary<string, string> { { "ListBox1", "1" } });
             Assert.Contains("value=\"" + marks + "\"", page);
             Assert.Contains("value=\"" + description + "\"", page);
+        }
+
+        /// <summary>Adds through a code form and returns the new row's id, read back by its unique column.</summary>
+        private static string Added(WebSession web, string form, string table, string idColumn, string column, string value, params string[] fields)
+        {
+            var all = new List<string>(fields) { "tb" + column, value };
+            Assert.Contains("<script>reloadParent(", Enter(web, form, all.ToArray()));
+            return Convert.ToString(WebSession.Scalar("SELECT " + idColumn + " FROM " + table + " WHERE " + column + " = @p0", value));
+        }
+
+        [Fact]
+        public void CodeFormsOpenedOnARowChangeItAndRefuseTheNameOfAnother()
+        {
+            var web = WebSession.Admin();
+            string a = WebSession.Unique("PORT "), b = a + "B";
+            string port = Added(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "code_loadport", "PORTID", "PORT", a, "tbCNAME", a + "港");
+            Added(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "code_loadport", "PORTID", "PORT", b, "tbCNAME", b + "港");
+            string form = "ParameterSet/CodeLoadportSetInfo.aspx?handle=edit&id=" + port;
+            Assert.Contains("value=\"" + a + "\"", web.Get(form));
+            Assert.Contains("港口英文名称不允许重复", Enter(web, form, "tbPORT", b, "tbCNAME", a + "港"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbPORT", a + "X", "tbCNAME", a + "新", "tbEDICODE", "E1"));
+            Assert.Equal(a + "新|E1", WebSession.Scalar("SELECT CNAME + '|' + EDICODE FROM code_loadport WHERE PORT = @p0", a + "X"));
+
+            string pkgs = WebSession.Unique("BAGS ");
+            string gid = Added(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "code_package", "GID", "PKGS", pkgs, "tbCEXPLAIN", "袋");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=edit&id=" + gid, "tbPKGS", pkgs, "tbCEXPLAIN", "麻袋", "tbEDICODE", "BG"));
+            Assert.Equal("麻袋|BG", WebSession.Scalar("SELECT CEXPLAIN + '|' + EDICODE FROM code_package WHERE GID = @p0", gid));
+
+            string service = WebSession.Unique("CFS ");
+            gid = Added(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "code_service", "GID", "SERVICE", service);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=edit&id=" + gid, "tbSERVICE", service + "-DOOR"));
+            Assert.Equal(service + "-DOOR", WebSession.Scalar("SELECT SERVICE FROM code_service WHERE GID = @p0", gid));
+
+            string source = WebSession.Unique("来源");
+            string id = Added(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=add", "code_source", "SOURCEID", "SOURCENAME", source);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceSetInfo.aspx?handle=edit&id=" + id, "tbSOURCENAME", source + "改"));
+            Assert.Equal(source + "改", WebSession.Scalar("SELECT SOURCENAME FROM code_source WHERE SOURCEID = @p0", id));
+            string detail = Added(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=add&SOURCEID=" + id, "code_source_detail", "SOURCEDETAILID", "SOURCEDETAIL", source + "展会");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeSourceDetailInfo.aspx?handle=edit&SOURCEID=" + id + "&id=" + detail, "tbSOURCEDETAIL", source + "网络"));
+            Assert.Equal(source + "网络", WebSession.Scalar("SELECT SOURCEDETAIL FROM code_source_detail WHERE SOURCEDETAILID = @p0", detail));
+
+            string code = WebSession.Unique("G"), name = WebSession.Unique("铝材");
+            gid = Added(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "code_goods", "GID", "GOODCODE", code, "tbGOODNAME", name, "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0");
+            Added(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "code_goods", "GID", "GOODCODE", code + "B", "tbGOODNAME", name + "B", "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0");
+            form = "ParameterSet/CodeGoodsSetInfo.aspx?handle=edit&id=" + gid;
+            Assert.Contains("品名编号不允许重复", Enter(web, form, "tbGOODCODE", code + "B", "tbGOODNAME", name));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "tbGOODCODE", code, "tbGOODNAME", name + "锭", "tbARRATE", "3", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
+            Assert.Equal(name + "锭|3.0000", WebSession.Scalar("SELECT GOODNAME + '|' + CONVERT(varchar(20), ARRATE) FROM code_goods WHERE GID = @p0", gid));
+            string brand = Added(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "code_goods_detail", "GID", "GOODSDETAILNAME", name + "甲", "hd_comboGOODSNAME", name + "锭");
+            Added(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "code_goods_detail", "GID", "GOODSDETAILNAME", name + "乙", "hd_comboGOODSNAME", name + "锭");
+            form = "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=edit&id=" + brand;
+            Assert.Contains("同一品名的品牌不允许重复", Enter(web, form, "hd_comboGOODSNAME", name + "锭", "tbGOODSDETAILNAME", name + "乙"));
+            Assert.Contains("<script>reloadParent(", Enter(web, form, "hd_comboGOODSNAME", name + "锭", "tbGOODSDETAILNAME", name + "丙", "tbREMARK", "6063"));
+            Assert.Equal(name + "丙|6063", WebSession.Scalar("SELECT GOODSDETAILNAME + '|' + REMARK FROM code_goods_detail WHERE GID = @p0", brand));
+
+            string vessel = WebSession.Unique("MSC "), vsid = Added(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=add", "code_vessel", "VSID", "VESSEL", vessel);
+            string voyage = Added(web, "ParameterSet/CodeVoynoSet.aspx?handle=add&vsid=" + vsid, "code_voyno", "VOID", "VOYNO", WebSession.Unique("W", 6), "tbVESSEL", vessel);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeVoynoSet.aspx?handle=edit&vsid=" + vsid + "&id=" + voyage, "tbVESSEL", vessel, "tbVOYNO", "W2", "hd_comboPORTLOAD", "XIAMEN", "tbETD", "2026-06-01"));
+            Assert.Equal("W2|XIAMEN", WebSession.Scalar("SELECT VOYNO + '|' + PORTLOAD FROM code_voyno WHERE VOID = @p0", voyage));
+
+            // the lists' page counts: the rows their filter finds
+            Assert.Equal("1", web.Data("ParameterSet/CodePackageSetGridSource.aspx?handle=page&CEXPLAIN=" + Esc(pkgs)));
+            Assert.Equal("1", web.Data("ParameterSet/CodeServiceSetGridSource.aspx?handle=page&SERVICE=" + Esc(service)));
+            Assert.Equal("2", web.Data("ParameterSet/CodeGoodsSetGridSource.aspx?handle=page&GOODNAME=" + Esc(name)));
+            Assert.Equal("2", web.Data("ParameterSet/CodeGoodsDetailSetGridSource.aspx?handle=page&GOODSNAME=" + Esc(name + "锭")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeSourceSetGridSource.aspx?handle=page&strSel=" + Esc(" and SOURCEID='" + id + "'")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeSourceSetGridSource_2.aspx?handle=page&hid_strSel=" + Esc(" and SOURCEID='" + id + "'")));
+            Assert.Equal("1", web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=page&hid_strSel=" + Esc(" and VSID='" + vsid + "'")));
+        }
+
+        [Fact]
+        public void GoodsListServiceDescribesItselfWithNoOperations()
+        {
+            // the service's class is a page with no web methods: its description and WSDL name no operation
+            var web = WebSession.Admin();
+            Assert.Contains("OpZenmerioTruckAdapter Web Service", web.Get("FeeCodes/OpSeaIcGoodsListService.asmx"));
+            string wsdl = web.Get("FeeCodes/OpSeaIcGoodsListService.asmx?wsdl");
+            Assert.Contains("<wsdl:service name=\"OpZenmerioTruckAdapter\" />", wsdl);
+            Assert.DoesNotContain("operation", wsdl);
+        }
+
+        [Fact]
+        public void BillIssueButtonsRefuseTheListsRowFilterAndVoyagesGiveTheirBillsOrderNumbers()
+        {
+            // the buttons run "update op_blissue set " + the row filter that the list's script keeps: refused as an error
+            var web = WebSession.Admin();
+            foreach (string list in new[] { "ParameterSet/CodeSourceSet.aspx", "ParameterSet/CodeVesselSet.aspx" })
+            {
+                string page = web.Get(list);
+                Assert.DoesNotContain("alert(", web.PostBack(list, page, "", new Dictionary<string, string> { { "btBLORDERNO", "BLORDERNO" } }));
+                foreach (string button in new[] { "btBLORDERNO", "btISSUETYPE", "btREMARK" })
+                    Assert.Contains("alert('提单签发管理表op_blissue更新操作出错！');history.back();", web.PostBack(list, page, "", new Dictionary<string, string> { { button, button.Substring(2) }, { "hid_strSel", " and SOURCEID='S1'" } }));
+            }
+            // the voyages' grid gives order numbers to a voyage's bills applied for; another bill's number changes nothing
+            string vsid = Guid.NewGuid().ToString(), bl = WebSession.Unique("BL");
+            WebSession.Execute("INSERT INTO code_voyno (VOID, VSID, VOYNO, BLNO, BLSTATUS) VALUES (@p0, @p1, 'V1', @p2, N'申请提单')", Guid.NewGuid().ToString(), vsid, bl);
+            const string save = "ParameterSet/CodeVesselSetGridSource_2.aspx?handle=save&save=";
+            Assert.Equal("", web.Data(save + Esc(vsid + "," + bl + ",7,正本,-1;")));
+            Assert.Equal("7|正本|", WebSession.Scalar("SELECT BLORDERNO + '|' + ISSUETYPE + '|' + REMARK FROM code_voyno WHERE VSID = @p0", vsid));
+            Assert.Equal("", web.Data(save + Esc(vsid + "," + bl + "X,8,-1,-1;")));
+            Assert.Equal("7", WebSession.Scalar("SELECT BLORDERNO FROM code_voyno WHERE VSID = @p0", vsid));
+        }
+
+        [Fact]
+        public void FeeTemplatesPickedForABillKeepTheirCheckedFeesUntilImported()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), fee1 = Guid.NewGuid().ToString(), fee2 = Guid.NewGuid().ToString(), name = WebSession.Unique("拼箱模板"), cache = WebSession.Unique("c", 12);
+            WebSession.Execute("INSERT INTO code_fee_template (GID, OPTYPE, FEETYPE, NAME, DESCRIPTION, CREATEUSER, CREATETIME) VALUES (@p0, 1, 1, @p1, 'LCL', 'U0000000-0000-0000-0000-000000000001', GETDATE())", gid, name);
+            foreach (var f in new[] { new[] { fee1, "拼箱费", "1" }, new[] { fee2, "文件费", "2" } })
+                WebSession.Execute("INSERT INTO code_fee_templatedetail (GID, TEMPLATEID, FEENAME, CLIENT, UNIT, UNITPRICE, CURRENCY, EXCHANGERATE, SORT, FEETYPE, CREATEUSER) VALUES (@p0, @p1, @p2, 1, N'单票', 100, 'RMB', 1, @p3, '1', 'U0000000-0000-0000-0000-000000000001')", f[0], gid, f[1], f[2]);
+            const string src = "ParameterSet/CodeFeeTemplateSetGridSource.aspx?handle=";
+            Assert.Contains("{id:\"" + gid + "\"", web.Data(src + "poptemplate&type=1&cur_page=1&show_page=500"));
+            Assert.DoesNotContain(gid, web.Data(src + "poptemplate&type=2&cur_page=1&show_page=500"));
+            Assert.True(int.Parse(web.Data(src + "poptemplatepage&type=1&cur_page=1&show_page=500")) >= 1);
+
+            // nothing picked yet; a template checked checks its fees; a fee unchecked is left out; the template unchecked leaves none
+            Assert.Equal("-1", web.Data(src + "importfee&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "checktemplate&op=check&id=" + gid + "&cachename=" + cache));
+            string fees = web.Data(src + "popfee&id=" + gid + "&cachename=" + cache);
+            Assert.Contains("{id:\"" + fee1 + "\",data:[\"1\",\"拼箱费\"", fees);
+            Assert.Contains("{id:\"" + fee2 + "\",data:[\"1\",\"文件费\"", fees);
+            Assert.Equal("1", web.Data(src + "checkfee&op=uncheck&detailid=" + fee2 + "&cachename=" + cache));
+            Assert.Contains("{id:\"" + fee2 + "\",data:[\"0\"", web.Data(src + "popfee&id=" + gid + "&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "importfee&cachename=" + cache));
+            Assert.Equal("1", web.Data(src + "checktemplate&op=uncheck&id=" + gid + "&cachename=" + cache));
+            Assert.Equal("-2", web.Data(src + "importfee&cachename=" + cache));
+        }
+
+        [Fact]
+        public void ListColumnSettingsSavedForTheUserReadBackRenamedAndChanged()
+        {
+            // as the list's column dialog posts them: per column its name, description, index, width, visibility (-1: the built-in default)
+            Func<int, string, string> settings = (show, width) => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":" + show + ",\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"COUNTRYID\",\"col3\":\"国家代码\",\"col4\":0,\"col5\":" + width + ",\"col6\":-1},"
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"2\",\"col2\":\"COUNTRY\",\"col3\":\"国家名称\",\"col4\":1,\"col5\":120,\"col6\":-1}]}";
+            const string admin = "U0000000-0000-0000-0000-000000000001";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin);
+            var web = WebSession.Admin();
+            const string list = "ParameterSet/CodeCountrySet.aspx", source = "ParameterSet/CodeCountrySetGridSource.aspx?handle=";
+            Assert.Equal("-3", web.Data(source + "setting"));
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", settings(20, "80") } });
+            Assert.Equal("{\"show\":20,\"columns\":[{\"name\":\"COUNTRYID\",\"description\":\"国家代码\",\"index\":0,\"width\":80,\"visible\":0},{\"name\":\"COUNTRY\",\"description\":\"国家名称\",\"index\":1,\"width\":120,\"visible\":0}]}", web.Data(source + "setting"));
+            Assert.Equal("1", web.Data(source + "rename&old_header=" + Esc("国家名称") + "&new_header=" + Esc("国名")));
+            web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", settings(50, "90") } });
+            string shown = web.Data(source + "setting");
+            Assert.StartsWith("{\"show\":50,\"columns\":[{\"name\":\"COUNTRYID\",\"description\":\"国家代码\",\"index\":0,\"width\":90,", shown);
+            Assert.Contains("\"description\":\"国名\"", shown);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin)));
+            // the list then shows only the chosen columns; the admin's default list is put back
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, CAPITAL) VALUES (@p0, 'ZC', 'ZCLAND', 'ZCITY')", gid);
+            Assert.Contains("{id:\"" + gid + "\",data:[\"ZC\",\"ZCLAND\"]}", web.Data(source + "list"));
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 41", admin);
+        }
+
+        [Fact]
+        public void ContainerTypesSavedThroughTheEditedGridChangedDeletedAndShownOnTheBills()
+        {
+            string page;
+            var web = FromMenu("ParameterSet/CodeCtnSet.aspx", out page);
+            const string grid = "ParameterSet/CodeCtnSetGridSource.aspx?read=";
+            Assert.Contains("<row id=\"", web.Data(grid + "add"));
+            Assert.Equal("管理员", web.Data(grid + "addname"));
+            Assert.Matches("^\\d{1,4}/\\d{1,2}/\\d{1,4}$", web.Data(grid + "addrq"));  // today, its date part
+            Assert.Equal("1", web.Data(grid + "exist"));
+
+            string id = Guid.NewGuid().ToString(), ctn = WebSession.Unique("FR", 8);
+            Func<string, string> row = weight => GridJson("JsonCodeCtnSetGroupEntity", "JsonCodeCtnSetEntities", "JsonCodeCtnSetEntity", "CodeCtnSet", new[] { id, "40", "FR", ctn, "45P3", weight, "Flat rack", "框架箱" });
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row("5.2"));
+            Assert.Contains("<cell>" + ctn + "</cell><cell>45P3</cell>", web.Data(grid + "1"));
+            SaveGrid(web, "ParameterSet/CodeCtnSet.aspx", row("5.5"));
+            Assert.Equal(5.5m, Convert.ToDecimal(WebSession.Scalar("SELECT CTNWEIGHT FROM code_ctn WHERE CTNID = @p0", id)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ctn WHERE CTN = @p0", ctn)));
+
+            // the box types the bill forms show
+            page = web.PostBack("ParameterSet/CodeCtnSet.aspx", page, "", new Dictionary<string, string> { { "hdCTN", "1" }, { "hd_comboCTN1", "20GP" }, { "hd_comboCTN2", ctn } });
+            Assert.Equal(ctn, WebSession.Scalar("SELECT CNT2 FROM code_ctn_disp"));
+            Assert.Contains("value=\"" + ctn + "\"", web.Get("ParameterSet/CodeCtnSet.aspx"));
+
+            Assert.Equal("1", web.Data(grid + "delete&gid=" + id));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ctn WHERE CTNID = @p0", id)));
+            Assert.Equal("-3", web.Data(grid + "delete&gid=" + id));
         }
     }
 }
