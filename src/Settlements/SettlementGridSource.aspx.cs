@@ -2164,6 +2164,8 @@ namespace CalbeRo.Settlements
             if (Session[tempCacheName] != null)
             {
                 tempTable = (DataTable)Session[tempCacheName];
+                // the select-all cache (cacheorder) has no EXCHANGERATE, which a ticked bill's fees add
+                if (!tempTable.Columns.Contains("EXCHANGERATE")) tempTable.Columns.Add("EXCHANGERATE");
 
                 if (tempCheckType.Trim().ToLower().Equals("check"))
                 {

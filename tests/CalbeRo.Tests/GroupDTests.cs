@@ -127,7 +127,9 @@ namespace CalbeRo.Tests
         [Fact]
         public void ChangePasswordChecksTheOldOneAndSavesTheNewOne()
         {
-            Open(WebSession.Admin(), "Accounts/ChangePassWord.aspx");
+            var admin = WebSession.Admin();
+            Open(admin, "Accounts/ChangePassWord.aspx");
+            Assert.StartsWith("{base:[{uname:\"admin\",\"fax\":\"0532-80000001\",\"office\":\"0532-80000000\",", admin.Data("Accounts/AccountService.aspx?handle=getbaseinfo"));
             string code = WebSession.Unique("p", 6), user = AddUser(code, "old123");
             var web = new WebSession();
             web.LogIn("DEMO", code, "old123");
@@ -203,7 +205,19 @@ namespace CalbeRo.Tests
             string grid = "cheque/ChCheckListGridSource.aspx?handle=chchecklist&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
             Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"转账支票\",\"0\",\"0\",\"" + no + "\",\"青岛船代\",\"青岛船代有限公司\",\"1000.0000\",\"RMB\",\"管理员\",\"04/03/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
 
+            string source = "cheque/ChCheckListGridSource.aspx?handle=";
+            Assert.Equal("-1", web.Data(source + "print&Chequeid=" + gid));
+            Assert.Equal("1", web.Data(source + "validatechcheck"));
+            Assert.Equal("1", web.Data(source + "validatechequeapp"));
             Assert.Equal("1", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + gid));
+            Assert.Equal("-2", web.Data(source + "print&Chequeid=" + gid));
+            Assert.Equal("0", web.Data(source + "print&Chequeid=" + Guid.NewGuid()));
+            // the payee titles of the customer and the company's bank accounts in the cheque's currency
+            string customer = WebSession.Unique("支票客户"), bank = WebSession.Unique("银行");
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, BILLRISES1, BILLRISES2) VALUES (@p0, @p1, N'抬头一', N'抬头二')", Guid.NewGuid().ToString(), customer);
+            Assert.EndsWith("\"pay1\":\"抬头一\",\"pay2\":\"抬头二\"}]}", web.Data(source + "cuspayable&customer=" + Uri.EscapeDataString(customer)));
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, BANKNAME, ACCOUNT, CURRENCY) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, '6222', 'HKD')", Guid.NewGuid().ToString(), bank);
+            Assert.Contains("\"bank\":\"" + bank + "\",\"account\":\"6222\",\"currency\":\"HKD\"}", web.Data(source + "bankinfo&currency=hkd"));
             Assert.Contains("\"0\",\"转账支票\",\"0\",\"1\",\"" + no + "\"", web.Data(grid));
             Assert.Equal(false, WebSession.Scalar("SELECT ISMAKEOUT FROM ch_fee_chequeitems WHERE CHEQUENUM = @p0", no));
             Assert.Equal("0", web.Data("cheque/ChCheckListGridSource.aspx?handle=voidcheque&Chequeid=" + Guid.NewGuid()));
@@ -298,9 +312,15 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string printed = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), true), fresh = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), false);
-            Assert.Equal("-1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + printed));
-            Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=deleteinvoice&invoiceid=" + fresh));
+            string source = "Invoice/InvoiceApplicationGridSource.aspx?handle=", printedLater = AddInvoice(WebSession.Unique("IV"), WebSession.Unique("FP"), false);
+            Assert.Equal("-1", web.Data(source + "deleteinvoice&invoiceid=" + printed));
+            Assert.Equal("1", web.Data(source + "deleteinvoice&invoiceid=" + fresh));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE GID IN (@p0, @p1)", printed, fresh)));
+            // printed from the invoice list, an invoice is kept; a voided one is not printed
+            Assert.Equal("1", web.Data(source + "print&invoiceid=" + printedLater));
+            Assert.Equal("-1", web.Data(source + "deleteinvoice&invoiceid=" + printedLater));
+            WebSession.Execute("UPDATE ch_fee_invoice SET ISDELETE = 1 WHERE GID = @p0", printed);
+            Assert.Equal("-2", web.Data(source + "print&invoiceid=" + printed));
         }
     
         private static string AddReceipt(string no)
@@ -607,6 +627,10 @@ namespace CalbeRo.Tests
 
             Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"04/09/2026 10:00:00\",\"RMB\",",
                 web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
+
+            // unverified, it is listed as such
+            string gid = (string)WebSession.Scalar("SELECT GID FROM ch_fee_recvamount WHERE CLIENTID = @p0", client);
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"到账一\",\"1234.5000\",\"" + name + "\"", web.Data("Settlements/SettlementGridSource.aspx?handle=getunverfiyrecvamount&cur_page=1&show_page=30"));
         }
     
         // Settlements/CommonPaySettlement.aspx (fees chosen for settling) and Settlements/DoSettlement.aspx,
@@ -1187,6 +1211,15 @@ namespace CalbeRo.Tests
                 Assert.Contains("审批完成", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
                 Assert.Equal(true, WebSession.Scalar("SELECT ISFINISH FROM workflow_do WHERE BILLNO = @p0 AND STEPID = @p1", billno, step));
                 Assert.DoesNotContain("审批完成", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> { { "h_audit", "1" } }));
+
+                // the audit service (FeePayAuditService.aspx) passes another application's step once
+                string other = WebSession.Unique("PA"), service = "Settlements/FeePayAuditService.aspx?handle=auditpass&oplb=op_seae&billno=" + other;
+                WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, AMOUNTRMB, APPLICANT, APPLYTIME, COMPANYID) "
+                    + "VALUES (@p0, @p1, 2, N'青岛船代', 'RMB', 300, @p2, '2026-04-08', 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), other, Admin);
+                WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p3, 0, @p4)", Guid.NewGuid().ToString(), other, step, flow, Admin);
+                Assert.Equal("1", web.Data(service));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT BILLSTATUS FROM ch_fee_payapplication WHERE BILLNO = @p0", other)));
+                Assert.Equal("-4", web.Data(service));
             }
             finally
             {
@@ -1258,6 +1291,112 @@ namespace CalbeRo.Tests
             Assert.Contains("因发票号重复，开出失败！", makeOut(no));
             Assert.Contains("此发票在发票册中已开出或删除或锁定，开出失败！", makeOut(locked));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_invoice WHERE INVOICENO IN (@p0, @p1)", no, locked)));
+        }
+
+        /// <summary>A customer's pay settlement kept unposted on Settlements/DoPaySettlement.aspx (300 RMB); returns the customer.</summary>
+        private static string KeepPaySettlement(WebSession web)
+        {
+            string customer = WebSession.Unique("付费客户"), cache = WebSession.Unique("settle");
+            AddCustomerFee(WebSession.Unique("BS"), customer, 2, 300);
+            ChooseBills(web, "Settlements/SettlementGridSource.aspx?do=paysettle", customer, cache, "postpaysettle");
+            string url = "Settlements/DoPaySettlement.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8";
+            Assert.Contains("付费结算保存成功", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "txt_remark", "付费结算" } }));
+            return customer;
+        }
+
+        // Settlements/RecvSettlementGridSource.aspx: a kept pay settlement is posted (it settles its
+        // fees) or deleted (its fees stay open), each once; the user's settling rights
+        [Fact]
+        public void AKeptPaySettlementIsPostedOrDeletedOnce()
+        {
+            var web = WebSession.Admin();
+            string source = "Settlements/RecvSettlementGridSource.aspx?handle=", run = "SELECT GID FROM run_fee_settlement WHERE CUSTOMERNAME = @p0";
+            string posted = KeepPaySettlement(web), deleted = KeepPaySettlement(web), postedRun = (string)WebSession.Scalar(run, posted), deletedRun = (string)WebSession.Scalar(run, deleted);
+            Assert.Equal("1", web.Data(source + "postunsavedpaysettle&runsettleid=" + postedRun));
+            Assert.Null(WebSession.Scalar(run, posted));
+            Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO INNER JOIN ch_fee f ON f.GID = d.FEEID "
+                + "WHERE f.CUSTOMERNAME = @p0 AND f.SETTLEMENT = 300 AND s.BILLTYPE = 2", posted)));
+            Assert.Equal("-1", web.Data(source + "postunsavedpaysettle&runsettleid=" + postedRun));
+
+            Assert.Equal("1", web.Data(source + "deleteunsavedpaysettle&runsettleid=" + deletedRun));
+            Assert.Null(WebSession.Scalar(run, deleted));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE CUSTOMERNAME = @p0", deleted)));
+            Assert.Equal("-3", web.Data(source + "deleteunsavedpaysettle&runsettleid=" + deletedRun));
+            Assert.Equal("1", web.Data(source + "validatepaysettleapp"));
+            Assert.Equal("1", web.Data(source + "validaterecvsettlement"));
+        }
+
+        // Invoice/InvoiceApplicationGridSource.aspx: an invoice application posted for making out (by
+        // its id or number) is listed for it, once; a voided one gives its fees back; the invoice
+        // payers of the customer and the user's invoicing rights
+        [Fact]
+        public void AnInvoiceApplicationIsPostedForMakingOutOnceOrVoided()
+        {
+            var web = WebSession.Admin();
+            string source = "Invoice/InvoiceApplicationGridSource.aspx?handle=", customer = WebSession.Unique("开票客户");
+            string byId = ApplyForInvoice(web, customer, AddCustomerFee(WebSession.Unique("BS"), customer, 1, 800));
+            string byNo = ApplyForInvoice(web, customer, AddCustomerFee(WebSession.Unique("BS"), customer, 1, 800));
+            string voidFee = AddCustomerFee(WebSession.Unique("BS"), customer, 1, 800), voided = ApplyForInvoice(web, customer, voidFee);
+            WebSession.Execute("UPDATE ch_fee_invoiceapplication SET BILLSTATUS = 1, ISAPPLY = 0 WHERE GID IN (@p0, @p1)", byId, byNo);
+            Assert.Equal("1", web.Data(source + "postapply&appid=" + byId));
+            Assert.Equal("-2", web.Data(source + "postapply&appid=" + byId));
+            Assert.Equal("-1", web.Data(source + "postapply&appid=" + Guid.NewGuid()));
+            Assert.Equal("1", web.Data(source + "postapplybillno&billno=" + WebSession.Scalar("SELECT BILLNO FROM ch_fee_invoiceapplication WHERE GID = @p0", byNo)));
+            string list = web.Data(source + "makeoutapp");
+            Assert.Contains("{id:\"" + byId + "\",data:[\"0\",\"", list);
+            Assert.Contains("{id:\"" + byNo + "\",data:[\"0\",\"", list);
+
+            Assert.Equal("1", web.Data(source + "voidinvoiceapp&invoiceappid=" + voided));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", voidFee)));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISDELETE FROM ch_fee_invoiceapplication WHERE GID = @p0", voided));
+            Assert.Equal("-3", web.Data(source + "voidinvoiceapp&invoiceappid=" + Guid.NewGuid()));
+
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, DESCRIPTION, BILLRISES1, BILLRISES2) VALUES (@p0, @p1, @p2, '', N'第二抬头')", Guid.NewGuid().ToString(), customer, customer + "有限公司");
+            Assert.Contains("\"pay1\":\"" + customer + "有限公司\",\"pay2\":\"第二抬头\"}]}", web.Data(source + "cuspayable&customer=" + Uri.EscapeDataString(customer)));
+            Assert.Equal("1", web.Data(source + "validatemakeout"));
+            Assert.Equal("1", web.Data(source + "validateinvoiceapp"));
+        }
+            // Settlements/SettlementGridSource.aspx (CommonSettlement.aspx's source): a customer's bills
+        // chosen, then another customer's bill ticked: the check before posting finds two customers
+        [Fact]
+        public void FeesOfTwoCustomersChosenTogetherAreRefusedBeforePosting()
+        {
+            var web = WebSession.Admin();
+            string prefix = WebSession.Unique("结算客户"), cache = WebSession.Unique("settle"), source = "Settlements/SettlementGridSource.aspx?do=paysettle&handle=";
+            AddCustomerFee(WebSession.Unique("BS"), prefix + "甲", 2, 300);
+            string other = WebSession.Unique("BS");
+            AddCustomerFee(other, prefix + "乙", 2, 200);
+            string cached = "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&op=check";
+            Assert.Contains("\"payrmb\":300", web.Data(source + "cacheorder" + cached + Search("{\"cus\":\"" + prefix + "甲\"}")));
+            Assert.Contains("\"payrmb\":500", web.Data(source + "checkorder&bsno=" + other + cached + Search("{\"cus\":\"" + prefix + "乙\"}")));
+            Assert.StartsWith("{\"validates\":[{\"diffcust\":1,\"diffcurr\":0,", web.Data(source + "validatepost" + cached));
+            Assert.Contains("\"state\":1", web.Data(source + "cacheorder&ordercachename=" + cache + "x&bsnocachename=" + cache + "y&totalcachename=" + cache + "z&op=check" + Search("{\"cus\":\"" + prefix + "甲\"}")));
+            Assert.StartsWith("{\"validates\":[{\"diffcust\":0,\"diffcurr\":0,", web.Data(source + "validatepost&ordercachename=" + cache + "x"));
+            Assert.StartsWith("{\"validates\":[{\"diffcust\":-2,", web.Data(source + "validatepost&ordercachename=" + cache + "none"));
+        }
+            // CW/CwVouchersInfo.aspx's buttons: "add" saves the line and opens an empty one, "full add"
+        // saves it and opens a copy, which Enter saves; "del" deletes the line opened for editing
+        [Fact]
+        public void VoucherLinesAreSavedCopiedAndDeletedWithTheFormsButtons()
+        {
+            var web = WebSession.Admin();
+            string ordno = WebSession.Unique("ORD"), add = "CW/CwVouchersInfo.aspx?handle=add&hdenabled=true&ordno=" + ordno, count = "SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0";
+            Func<string, string, System.Collections.Generic.Dictionary<string, string>> line = (button, explan) => new System.Collections.Generic.Dictionary<string, string> {
+                { button + ".x", "1" }, { button + ".y", "1" }, { "tbEXPLAN", explan }, { "hd_comboACCID", "6601" }, { "tbACCNAME", "销售费用" }, { "tbAMTDR", "250" },
+                { "tbAMTCR", "0" }, { "tbFCYDR", "0" }, { "tbFCYCR", "0" }, { "tbFCYEXRATE", "1" } };
+            string page = web.PostBack(add, web.Get(add), "", line("ibAdd", "付海运费"));
+            Assert.DoesNotContain("value=\"付海运费\"", page);
+            page = web.PostBack(add, page, "", line("ibFullAdd", "付内陆运费"));
+            Assert.Contains("value=\"付内陆运费\"", page);
+            web.PostBack(add, page, "", new System.Collections.Generic.Dictionary<string, string> { { "hdEnter", "0" } });
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar(count + " AND EXPLAN = N'付内陆运费'", ordno)));
+
+            string first = (string)WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND EXPLAN = N'付海运费'", ordno);
+            string edit = "CW/CwVouchersInfo.aspx?handle=edit&hdenabled=true&ordno=" + ordno + "&id=" + first;
+            web.PostBack(edit, web.Get(edit), "", new System.Collections.Generic.Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar(count, ordno)));
+            Assert.Null(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE GID = @p0", first));
         }
     }
 }
