@@ -571,11 +571,14 @@ namespace CalbeRo.Tests
         {
             string billno = WebSession.Unique("DR"), bsno = WebSession.Unique("BS"), fee, gid = AddFullSettlement(billno, bsno, out fee);
 
-            string page = WebSession.Admin().Get("Settlements/SettlementEdit.aspx?id=" + gid);
+            var web = WebSession.Admin();
+            string page = web.Get("Settlements/SettlementEdit.aspx?id=" + gid);
             Assert.Contains("id=\"txt_billno\" type=\"text\" value=\"" + billno + "\"", page);
             Assert.Contains("id=\"txt_rmb\" type=\"text\" value=\"500.0000\"", page);
             Assert.Contains("id=\"txt_billstatus\" type=\"text\" value=\"锁定\"", page);
             Assert.Contains("{opinfo:[{bsno:&quot;" + bsno + "&quot;,&quot;bsstatus&quot;:&quot;未锁定&quot;,&quot;mblno&quot;:&quot;M" + bsno + "&quot;", page);
+            Assert.Contains("SettlementGridSource.aspx?handle=settleeditfee", page);
+            Assert.StartsWith("{rows:[{id:\"" + fee + "\"", web.Data("Settlements/SettlementGridSource.aspx?handle=settleeditfee&settlementid=" + gid + "&bsno=" + bsno));
         }
     
         // Settlements/PaySettlementEdit.aspx: a pay settlement opened from its list, its bills and
@@ -1033,6 +1036,7 @@ namespace CalbeRo.Tests
             Assert.Contains("InvoiceMakeOutModify.aspx?handle=makeout&id=", Open(web, "Invoice/InvoiceApplicationList.aspx"));
             string url = "Invoice/InvoiceMakeOutModify.aspx?handle=makeout&id=" + app, page = web.Get(url), invoiceno = WebSession.Unique("FP");
             Assert.Contains("id=\"txt_total\" type=\"text\" value=\"RMB 800.0000\"", page);
+            Assert.Contains("feename:\"海运费\",currency:\"RMB\",doamount:\"800.0000\"", web.Data("Invoice/InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + app));
             Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
                 { "h_enter", "2" }, { "h_invoiceno", invoiceno }, { "txt_total", "RMB 800.0000" }, { "txt_remark", "开票" } }));
             string invoice = (string)WebSession.Scalar("SELECT GID FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1", invoiceno, customer);
