@@ -699,7 +699,8 @@ namespace CalbeRo.Tests
         }
     
         // Invoice/InvoiceVerificationEdit.aspx (opened from the unverified invoice list): the fees of
-        // an invoice chosen in the verification cache are settled against the invoice
+        // an invoice chosen in the verification cache, their amounts changed there, are settled against
+        // the invoice, which stays on the unverified list while part of it is open
         [Fact]
         public void AnInvoicesFeesAreSettledAgainstIt()
         {
@@ -710,15 +711,17 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"0\",\"\",\"M" + bsno + "\",\"H" + bsno + "\",\"青岛船代\",\"海运费\",\"收\",\"800.0000\",",
                 web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverificationfee&invoiceid=" + gid + "&cur_page=1&show_page=30"));
             Assert.StartsWith("{\"verify\":[{", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + gid + "&verifyfee=" + fee + "&checktype=1&cachename=" + cache));
+            // the amount settled against the invoice changed to 500 in the chosen fees
+            Assert.StartsWith("{\"verify\":[{", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=editverifyfee&invoiceid=" + gid + "&verifyfee=" + fee + "&doamount=500&unamount=300&cachename=" + cache));
 
             string page = web.Get("Invoice/InvoiceVerificationEdit.aspx?id=" + gid);
             Assert.Contains("handle=unverificationfee", page);
             Assert.Contains("操作成功", web.PostBack("Invoice/InvoiceVerificationEdit.aspx?id=" + gid, page, "", new System.Collections.Generic.Dictionary<string, string> {
-                { "h_post", "1" }, { "h_cacheid", cache }, { "ck_rmb", "on" }, { "h_rmbtotal", "800" }, { "h_usdtotal", "0" }, { "h_customer", "青岛船代" },
+                { "h_post", "1" }, { "h_cacheid", cache }, { "ck_rmb", "on" }, { "h_rmbtotal", "500" }, { "h_usdtotal", "0" }, { "h_customer", "青岛船代" },
                 { "h_settlemode", "3" }, { "h_remark", "发票核销" }, { "txt_settleTime", "2026-04-12 09:00:00" } }));
-            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
-            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND d.INVOICESETTLENO = @p1 AND s.SETTLEMODE = 3", fee, billno)));
-            Assert.Equal("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 8", fee)));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT s.AMOUNTRMB FROM ch_fee_settlement s INNER JOIN ch_fee_do d ON d.BILLNO = s.BILLNO WHERE d.FEEID = @p0 AND d.INVOICESETTLENO = @p1 AND s.SETTLEMODE = 3", fee, billno)));
+            Assert.DoesNotContain("{rows:[]}", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
         }
     
         // Settlements/SettlementGridSourceApp.aspx: the pay settlements with the applications each
