@@ -1405,5 +1405,18 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar(count, ordno)));
             Assert.Null(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE GID = @p0", first));
         }
+            // Settlements/SettlementGridSource.aspx: a chosen bill's fee settled in part (its amount to
+        // settle changed), listed with the bill's fees; the bill's fees all unticked leave nothing
+        [Fact]
+        public void AChosenFeesAmountIsChangedAndItsBillUnticked()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("settle");
+            string source = "Settlements/SettlementGridSource.aspx?do=paysettle&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&bsno=" + bsno + "&handle=";
+            Assert.Contains("\"payrmb\":300", web.Data(source + "cacheorder&op=check" + Search("{\"cus\":\"" + customer + "\"}")));
+            Assert.Contains("\"payrmb\":120", web.Data(source + "changefee&feeid=" + fee + "&cstl=120&ustl=0"));
+            Assert.Contains(fee, web.Data(source + "orderfee"));
+            Assert.Contains("\"payrmb\":0,", web.Data(source + "checkallfee&op=uncheck" + Search("{\"cus\":\"" + customer + "\"}")));
+        }
     }
 }
