@@ -204,8 +204,9 @@ ALTER TABLE [dbo].[eb_custreg] ADD [REGISTRATIONNO] nvarchar(200) NULL, [ORDERNO
 GO
 
 -- The seeded user's rights over the invoice application, invoice, receivable settlement and cheque
--- screens and the pay settlement's fee choosing (visible and operate range 0 = all, as 050 grants
--- the CRM lists), which their delete, void and rights checks and the ticking of a single bill read.
+-- screens and the pay settlement's and invoice application's fee choosing (visible and operate
+-- range 0 = all, as 050 grants the CRM lists), which their delete, void and rights checks and
+-- the ticking or changing of a single bill read.
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000001', 'modInvoiceAppList', N'发票申请', '~/Invoice/InvoiceApplicationList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000002', 'modInvoiceManagement', N'开票', '~/Invoice/InvoiceMakeOutList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000003', 'modRecvSettleAppList', N'收费申请', '~/Settlements/RecvSettleApplication.aspx', 0)
@@ -213,6 +214,7 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000005', 'modChequeManagement', N'支票管理', '~/cheque/ChCheckList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000006', 'modChequeAppList', N'支票申请', '~/cheque/ChCheckList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000007', 'modPaySettlementSearch', N'付费结算选择费用', '~/Settlements/CommonSettlement.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000011', 'modInvoiceAppSearch', N'发票申请选择费用', '~/Invoice/CommonInvoiceApplication.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
 GO

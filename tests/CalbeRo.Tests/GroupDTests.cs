@@ -1405,18 +1405,32 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar(count, ordno)));
             Assert.Null(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE GID = @p0", first));
         }
-            // Settlements/SettlementGridSource.aspx: a chosen bill's fee settled in part (its amount to
-        // settle changed), listed with the bill's fees; the bill's fees all unticked leave nothing
+            /// <summary>What a fee-choosing screen's script does when a chosen fee's amount is changed and its
+        /// bill is unticked, on the source given (its do=) for a fee of the kind given; returns the bill.
+        /// The pay settlement's source answers a change with the new totals, the invoice's with nothing.</summary>
+        private static string ChangeAndUntickAFee(WebSession web, string source, int feetype, string total)
+        {
+            string customer = WebSession.Unique("选费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, feetype, 300), cache = WebSession.Unique("choose");
+            string search = Search("{\"cus\":\"" + customer + "\"}");
+            source += "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&bsno=" + bsno + "&handle=";
+            Assert.Contains("\"" + total + "\":300", web.Data(source + "cacheorder&op=check" + search));
+            string changed = web.Data(source + "changefee&feeid=" + fee + "&cstl=120&ustl=0");
+            if (feetype == 2) Assert.Contains("\"" + total + "\":120", changed);
+            Assert.Contains(fee, web.Data(source + "orderfee"));
+            Assert.Contains("\"" + total + "\":0,", web.Data(source + "checkallfee&op=uncheck" + search));
+            return bsno;
+        }
+
+        // Settlements/SettlementGridSource.aspx and Invoice/InvoiceApplicationGridSource.aspx: a chosen
+        // bill's fee taken in part (its amount changed), listed with the bill's fees; the bill's fees
+        // all unticked leave nothing chosen; the invoice source shows the chosen bill's particulars
         [Fact]
         public void AChosenFeesAmountIsChangedAndItsBillUnticked()
         {
             var web = WebSession.Admin();
-            string customer = WebSession.Unique("付费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 2, 300), cache = WebSession.Unique("settle");
-            string source = "Settlements/SettlementGridSource.aspx?do=paysettle&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&bsno=" + bsno + "&handle=";
-            Assert.Contains("\"payrmb\":300", web.Data(source + "cacheorder&op=check" + Search("{\"cus\":\"" + customer + "\"}")));
-            Assert.Contains("\"payrmb\":120", web.Data(source + "changefee&feeid=" + fee + "&cstl=120&ustl=0"));
-            Assert.Contains(fee, web.Data(source + "orderfee"));
-            Assert.Contains("\"payrmb\":0,", web.Data(source + "checkallfee&op=uncheck" + Search("{\"cus\":\"" + customer + "\"}")));
+            ChangeAndUntickAFee(web, "Settlements/SettlementGridSource.aspx?do=paysettle", 2, "payrmb");
+            string bsno = ChangeAndUntickAFee(web, "Invoice/InvoiceApplicationGridSource.aspx?do=app", 1, "recvrmb");
+            Assert.Contains("M" + bsno, web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=opseae&bsno=" + bsno));
         }
     }
 }
