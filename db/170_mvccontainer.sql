@@ -497,7 +497,7 @@ CREATE TABLE [dbo].[op_price_items] (
     [LINKGID] varchar(36) NULL,
     [ITEMSNO] int NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [CHANGERATE] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,

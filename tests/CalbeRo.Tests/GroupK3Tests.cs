@@ -7,6 +7,8 @@ namespace CalbeRo.Tests
     /// warehouse's booking of its bills (CommMng/PubSys Account).</summary>
     public class GroupK3Tests
     {
+        const string Admin = "U0000000-0000-0000-0000-000000000001";
+
         static string Field(string json, string name)
         {
             return System.Text.RegularExpressions.Regex.Match(json, "\"" + name + "\":\\s*\"?([^\",}]*)").Groups[1].Value;
@@ -109,6 +111,173 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tMsLsPluAcc WHERE BillNo = @p0", issue)));
             Assert.Contains("单据尚未记账", Account(issues.Web, issue, "3"));
             Assert.Contains("单据不存在", Account(issues.Web, WebSession.Unique("JH"), "0"));
+        }
+        static string Cards(string gid) { return "[{\"GID\":\"" + gid + "\"}]"; }
+
+        [Fact]
+        public void AContainerCardsClearingRepairAndPickUpRowsAreSavedAuditedAndDeletedAndTheCardLockedAndReleased()
+        {
+            var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
+            string gid = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BC");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSNO\":\"" + bsno + "\",\"CTNNO\":\"" + WebSession.Unique("TK") + "\"}",
+                "data2", "{\"DESTPORT\":\"HAMBURG\"}", "data3", "{\"CURSTATOIN\":\"\"}", "data4", "{\"REMARKS\":\"\"}"));
+            string card = "LINKGID='" + gid + "'";
+            foreach (var kind in new[] { new[] { "Clearing", "{\"GID\":\"*\",\"INSTATOINTIME\":\"2026-03-01\",\"CLEARTIME\":\"\",\"AUDITTIME\":\"\",\"FEENAME\":\"清关费\",\"CURRENCY\":\"RMB\",\"AMOUNT\":150}" },
+                new[] { "Repair", "{\"GID\":\"*\",\"REPAIRITEMS\":\"阀门\",\"REPAIRTIME\":\"2026-03-02\",\"FEENAME\":\"修箱费\",\"CURRENCY\":\"RMB\",\"AMOUNT\":80}" },
+                new[] { "Delivery", "{\"GID\":\"*\",\"CHECKITEMS\":\"外观\",\"REMARKS\":\"提箱\"}" } })
+            {
+                Assert.Contains("保存成功", job.Call("SaveOpCtn" + kind[0], "body", "[" + kind[1] + "]", "PID", gid));
+                string list = job.Call("GetOpCtn" + kind[0] + "List", "condition", card, "sort", "");
+                Assert.Contains("\"totalcount\": 1", list);
+                string row = Field(list, "GID");
+                if (kind[0] != "Delivery")
+                {
+                    Assert.Equal("录入状态", Field(list, "AUDITSTATUS"));
+                    Assert.Contains("\"Success\": true", job.Call("AuditOpCtn" + kind[0], "data", Cards(row), "type", "1"));
+                    Assert.Equal("提交审核", WebSession.Scalar("SELECT AUDITSTATUS FROM op_ctn" + kind[0] + " WHERE GID = @p0", row));
+                    Assert.Contains("\"Success\": true", job.Call("AuditOpCtn" + kind[0], "data", Cards(row), "type", "0"));
+                    list = job.Call("GetOpCtn" + kind[0] + "List", "condition", card, "sort", "");
+                    Assert.Equal("审核通过", Field(list, "AUDITSTATUS"));
+                    Assert.Equal("管理员", Field(list, "AUDITBY"));
+                }
+                Assert.Contains("删除成功", job.Call("DeleteOpCtn" + kind[0], "data", Cards(row)));
+                Assert.Contains("\"totalcount\": 0", job.Call("GetOpCtn" + kind[0] + "List", "condition", card, "sort", ""));
+            }
+
+            // the card's repair audit is submitted and passed; the card is locked and its container put out, then both taken back
+            Assert.Contains("提交审核成功", job.Call("SubmitAudit", "bill", gid, "type", "1"));
+            Assert.Equal("提交审核", WebSession.Scalar("SELECT REPAIRSTATUS FROM op_ctnbscard WHERE GID = @p0", gid));
+            job.Call("Audit", "bill", gid, "type", "4");
+            Assert.Equal("驳回提交", WebSession.Scalar("SELECT CLEARINGSTATUS FROM op_ctnbscard WHERE GID = @p0", gid));
+            Assert.Contains("保存成功", job.Call("LockBs", "data", Cards(gid)));
+            Assert.Contains("保存成功", job.Call("PutCtn", "data", Cards(gid), "PutDate", "2026-03-05"));
+            Assert.Equal(11, Convert.ToInt32(WebSession.Scalar("SELECT ISCLOSE * 10 + IS_PUTCTN FROM op_ctnbscard WHERE GID = @p0", gid)));
+            Assert.Equal(new DateTime(2026, 3, 5), Convert.ToDateTime(WebSession.Scalar("SELECT PUTCTNDATE FROM op_ctnbscard WHERE GID = @p0", gid)));
+            job.Call("CancelLockBs", "data", Cards(gid));
+            job.Call("CancelPutCtn", "data", Cards(gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISCLOSE * 10 + IS_PUTCTN FROM op_ctnbscard WHERE GID = @p0", gid)));
+        }
+        [Fact]
+        public void AReleaseApplicationsCostsAreSubmittedRejectedPassedByTheManagerAndItsContainersMatched()
+        {
+            var web = new WebSession();
+            Assert.Contains("/MvcContainer/MsOpCtnApply/CostIndex", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("MvcContainer/MsOpCtnApply/CostIndex"));
+            string Call(string action, params string[] f)
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < f.Length; i += 2) form[f[i]] = f[i + 1];
+                return web.Post("MvcContainer/MsOpCtnApply/" + action, form);
+            }
+            string gid = Guid.NewGuid().ToString(), head = "{\"GID\":\"" + gid + "\"}";
+            string State() { return Convert.ToString(WebSession.Scalar("SELECT COSTAUDITSTATUS + '|' + ISNULL(MNGAUDITSTATUS, '') + '|' + BSSTATUS FROM op_ctnapply WHERE GID = @p0", gid)); }
+            Assert.Contains("\"Success\": true", Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"" + WebSession.Unique("CA") + "\",\"PLANCTNDATE\":\"\"}", "body", "[]"));
+            Assert.Contains("\"Success\": true", Call("SubmitCostAudit", "data", head, "data2", "{\"CTN_PRICE\":500}", "data3", "{\"AGENTNAME\":\"箱代理\"}", "Audit", "true",
+                "body", "[{\"GID\":\"\",\"LINKGID\":\"*\",\"PRICETYPE\":\"4\",\"FEENAME\":\"箱使费\",\"UNITPRICE\":100,\"QUANTITY\":2,\"AMOUNT\":200,\"CURRENCY\":\"USD\",\"EXCHANGERATE\":7,\"CUSTOMERNAME\":\"箱代理\"}]"));
+            Assert.Equal("提交审核||提交成本审核", State());
+            string costs = Call("GetCtnApplyCostItemsList", "condition", "LINKGID='" + gid + "'", "sort", "");
+            Assert.Contains("\"totalCount\": 1", costs);
+            Assert.Equal(200m, decimal.Parse(Field(costs, "AMOUNT")));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT CTN_PRICE FROM op_ctnapply WHERE GID = @p0", gid)));
+
+            Call("AuditCostBack", "data", head, "data2", "{\"CTN_PRICE\":500}", "data3", "{\"COSTAUDITRESULT\":\"价低\"}");
+            Assert.StartsWith("驳回提交|未提交|成本审核驳回", State());
+            Call("AuditCostPass", "data", head, "data2", "{\"CTN_PRICE\":600}", "data3", "{\"AGENTNAME\":\"箱代理\"}");
+            Assert.StartsWith("审核通过|提交审核|成本审核通过", State());
+            Call("MNGAuditBack", "data", head, "data2", "{\"AGENTNAME\":\"箱代理\"}", "data3", "{\"MNGAUDITRESULT\":\"重报\"}");
+            Assert.StartsWith("驳回提交|驳回提交|总经理审核驳回", State());
+            Call("MNGAuditPass", "data", head, "data2", "{\"AGENTNAME\":\"箱代理\"}", "data3", "{\"MNGAUDITRESULT\":\"\"}");
+            Assert.EndsWith("|审核通过|总经理审核通过", State());
+            Call("SubmitAddCtn", "bill", gid);
+            Assert.EndsWith("|配箱完成", State());
+            Call("SubmitBackAddCtn", "bill", gid);
+            Assert.EndsWith("|总经理审核通过", State());
+            Assert.Contains("撤销审核成功", Call("SubmitCostAuditBack", "bill", gid));
+            Assert.StartsWith("未提交|", State());
+            Call("DeleteOpCtnApplyCostItems", "data", "[{\"GID\":\"" + Field(costs, "GID") + "\"}]");
+            Assert.Contains("\"totalCount\": 0", Call("GetCtnApplyCostItemsList", "condition", "LINKGID='" + gid + "'", "sort", ""));
+        }
+        [Fact]
+        public void AContainerPricesFeesAreAddedSubmittedAuditedRepricedInBulkAndDeleted()
+        {
+            var job = new MvcJob("MvcContainer/MsOpPrice");
+            foreach (string screen in new[] { "AgentIndex", "YardIndex", "ZenmerioIndex", "AuditYardIndex" })
+                Assert.Contains("<form", job.Web.Get("MvcContainer/MsOpPrice/" + screen));
+            string gid = Guid.NewGuid().ToString(), owner = "LINKGID='" + gid + "'";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"PRICETYPE\":\"2\",\"OP\":\"" + Admin + "\",\"CARRIER\":\"" + WebSession.Unique("PC") + "\",\"PRICEDATE\":\"\",\"VALIDETD\":\"\"}", "body", "[]"));
+            Assert.Contains("\"Success\": true", job.Call("SavePriceItems", "PID", gid,
+                "body", "[{\"LINKGID\":\"*\",\"ITEMSNO\":1,\"FEENAME\":\"海运费\",\"UNIT\":\"20GP\",\"UNITPRICE\":800,\"CURRENCY\":\"USD\",\"CHANGERATE\":7,\"FEESTATUS\":1,\"VALIDETD\":\"\"}]"));
+            string items = job.Call("GetPriceItemsList", "condition", owner, "sort", "");
+            Assert.Contains("\"RecTotal\": 1", items);
+            string fee = "[{\"GID\":\"" + Field(items, "GID") + "\"}]";
+            short Status() { return Convert.ToInt16(WebSession.Scalar("SELECT FEESTATUS FROM op_price_items WHERE LINKGID = @p0", gid)); }
+            job.Call("SubmitAudit", "feebody", fee);
+            Assert.Equal(2, Status());
+            job.Call("AuditFee", "data", fee);
+            Assert.Equal(0, Status());
+            Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOPERATOR FROM op_price_items WHERE LINKGID = @p0", gid));
+            job.Call("AuditBackFee", "data", fee);
+            Assert.Equal(6, Status());
+            Assert.Contains("20GP", job.Call("GetUNITLIST", "condition", "b." + owner.Replace("LINKGID", "GID")));
+
+            Assert.Contains("\"Success\": true", job.Call("PiliangFee", "bill", "[{\"GID\":\"" + gid + "\"}]", "fee", "[{\"FEENAME\":\"海运费\",\"UNIT\":\"20GP\",\"UNITPRICE\":950}]"));
+            string fees = job.Call("GetFeeListData", "start", "0", "limit", "20", "pricetype", "2", "condition", "f." + owner, "sort", "");
+            Assert.Contains("\"sum\": 1", fees);
+            Assert.Equal(950m, decimal.Parse(Field(fees, "UNITPRICE")));
+            job.Call("DeletePriceItems", "data", fee);
+            Assert.Contains("\"RecTotal\": 0", job.Call("GetPriceItemsList", "condition", owner, "sort", ""));
+        }
+        [Fact]
+        public void ATanksInspectionInsuranceAndBarredLaneRowsAreSavedListedAndDeletedAndAnOverdueInspectionIsReported()
+        {
+            var job = new MvcJob("MvcContainer/MsCodeCtnTk");
+            Assert.Contains("<form", job.Web.Get("MvcContainer/MsCodeCtnTk/RptDateIndex"));
+            string gid = Guid.NewGuid().ToString(), tank = WebSession.Unique("TKD"), owner = "LINKGID='" + gid + "'";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CTNNO\":\"" + tank + "\",\"MADEDATE\":\"\"}",
+                "body", "[]", "Inspectbody", "[]", "Insurancebody", "[]"));
+            string overdue = "c.CTNNO='" + tank + "'";
+            Assert.Contains("\"totalCount\": 0", job.Call("GetDatadDateList", "start", "0", "limit", "20", "sort", "", "condition", overdue));
+            foreach (var kind in new[] { new[] { "Inspect", "{\"LINKGID\":\"*\",\"INSPECTDATE\":\"2020-01-05\",\"DEPOTDATE\":\"\",\"INSPECTCORP\":\"BV\"}" },
+                new[] { "Insurance", "{\"LINKGID\":\"*\",\"BSNO\":\"INS-9\",\"BEGINDATE\":\"2026-01-01\",\"ENDDATE\":\"2026-12-31\"}" },
+                new[] { "NoLane", "{\"LINKGID\":\"*\",\"LANEGID\":\"L-ASIA\"}" } })
+            {
+                Assert.Contains("\"Success\": true", job.Call("SaveCodeCtnTk" + kind[0] + "Items", "body", "[" + kind[1] + "]", "PID", gid));
+                string list = job.Call("GetCodeCtnTk" + kind[0] + "ItemsList", "condition", owner, "sort", "");
+                Assert.Contains("\"totalCount\": 1", list);
+                if (kind[0] == "Inspect")
+                {
+                    string report = job.Call("GetDatadDateList", "start", "0", "limit", "20", "sort", "", "condition", overdue);
+                    Assert.Contains("\"totalCount\": 1", report);
+                    Assert.Contains("2020-01-05", report);
+                }
+                Assert.Contains("\"Success\": true", job.Call("DeleteCodeCtnTk" + kind[0] + "Items", "data", "[{\"GID\":\"" + Field(list, "GID") + "\"}]"));
+                Assert.Contains("\"totalCount\": 0", job.Call("GetCodeCtnTk" + kind[0] + "ItemsList", "condition", owner, "sort", ""));
+            }
+        }
+        [Fact]
+        public void AnMsdsFactoriesAreAddedChangedAndDeletedAndItsRejectedGoodsListedByName()
+        {
+            var job = new MvcJob("MvcContainer/MsCodeMsds");
+            Assert.Contains("<form", job.Web.Get("MvcContainer/MsCodeMsds/MsdsView"));
+            string msds = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), factory = WebSession.Unique("FAC");
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + msds + "\",\"GOODNAME\":\"ETHANOL\",\"CHEMICALCGOODSNAME\":\"乙醇\",\"UNNO\":\"1170\"}");
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + other + "\",\"GOODNAME\":\"CHLORINE\",\"CHEMICALCGOODSNAME\":\"氯\",\"UNNO\":\"1017\"}");
+            Assert.Contains("\"Success\": true", job.Call("SaveFactry", "opstatus", "add", "MSDSID", msds, "data", "{\"FACTORYNAME\":\"" + factory + "\",\"CONSIGNEE\":\"收货人\"}"));
+            string owner = "MSDSID='" + msds + "'";
+            string list = job.Call("GetFactryList", "condition", owner, "sort", "");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("管理员", list);
+            string fgid = Field(list, "GID");
+            Assert.Contains("\"Success\": true", job.Call("SaveFactry", "opstatus", "edit", "MSDSID", msds, "data", "{\"GID\":\"" + fgid + "\",\"MSDSID\":\"" + msds + "\",\"FACTORYNAME\":\"" + factory + "\",\"CONSIGNEE\":\"新收货人\"}"));
+            Assert.Contains("新收货人", job.Call("GetFactryData", "handle", "edit", "condition", "GID='" + fgid + "'"));
+            Assert.Contains("\"Success\": true", job.Call("Deletefactry", "data", "[{\"GID\":\"" + fgid + "\"}]"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetFactryList", "condition", owner, "sort", ""));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveDetail", "MSDSID", msds, "body", "[{\"GID\":\"*\",\"REJECTID\":\"" + other + "\"}]"));
+            string rejected = job.Call("GetRejectionList", "condition", owner, "sort", "");
+            Assert.Contains("氯-CHLORINE", rejected);
+            Assert.Contains("\"Success\": true", job.Call("DeleteRejection", "data", "[{\"GID\":\"" + Field(rejected, "GID") + "\"}]"));
+            Assert.Contains("\"totalCount\": 0", job.Call("GetRejectionList", "condition", owner, "sort", ""));
         }
     }
 }
