@@ -367,5 +367,48 @@ namespace CalbeRo.Tests
             Assert.Contains("\"RECEIPTTYPE\": \"正本提单\"", receipts);
             Assert.Contains("\"TRANCNO\": \"" + courier + "\"", receipts);
         }
+        [Fact]
+        public void ASalesLinesAreAddedFromTheContractsCargoOnceAndDeletedAndItsPrepaymentUseIsAuditedAndItsSettlementUndone()
+        {
+            string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2S");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2A"), cargo);
+            var job = new MvcJob("Import/ImportSales");
+            string salesno = Field(job.Call("GetSALESNO", "BSNO", no), "Data");
+            Assert.Equal(no + "-01", salesno);
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SALESNO\":\"" + no + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "SaleDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            Assert.Equal(no + "-02", Field(job.Call("GetSALESNO", "BSNO", no), "Data"));
+            Assert.Contains("\"TotalCount\": 1", job.Call("GetCargoList", "start", "0", "limit", "20", "sort", "", "condition", "c.GID='" + cargo + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("AddSales", "SALESNO", salesno, "CargoList", cargo));
+            Assert.Contains("\"Success\": false", job.Call("AddSales", "SALESNO", salesno, "CargoList", cargo));
+            string lines = job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "s.SALESNO='" + salesno + "'");
+            Assert.Contains("\"TotalCount\": 1", lines);
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "SALESNO", salesno, "GIDList", Field(lines, "GID")));
+            Assert.Contains("\"TotalCount\": 0", job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "s.SALESNO='" + salesno + "'"));
+
+            // the sale takes 100 from a prepayment; the use is passed on the audit screen
+            Assert.Contains("<form", job.Web.Get("Import/ImportSales/Audit"));
+            string use = Guid.NewGuid().ToString(), prepayment = WebSession.Unique("YS");
+            Assert.Contains("\"Success\": true", job.Call("SaveSalesState", "YSYFNO", prepayment, "SalesStateBody", "[{\"GID\":\"" + use + "\",\"SALESNO\":\"" + salesno + "\",\"DOAMOUNT\":\"100\",\"AD_BILLNO\":\"\"}]", "SalesStateDelBody", "[]"));
+            string state = job.Call("GetSalesStateDataList", "start", "0", "limit", "20", "sort", "", "condition", "st.SALESNO='" + salesno + "'");
+            Assert.Contains("\"TotalCount\": 1", state);
+            Assert.Equal(prepayment, Field(state, "AD_BILLNO"));
+            Assert.Equal("未审核", Field(state, "PASSED_REF"));
+            Assert.Equal(customer, Field(state, "CUSTOMERNAME"));
+            job.Call("SetRKState", "GID", use, "PASSED", "1");
+            Assert.Equal("通过", Field(job.Call("GetSalesStateDataList", "start", "0", "limit", "20", "sort", "", "condition", "st.SALESNO='" + salesno + "'"), "PASSED_REF"));
+
+            // a settlement with a voucher stays; without one it is undone and its fee's settled amount given back
+            string fee = Guid.NewGuid().ToString(), bill = WebSession.Unique("JS");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Settlement, Currency, ExChangerate) VALUES (@p0, @p1, 1, N'货款', @p2, 300, 300, 'RMB', 1)", fee, salesno, customer);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, BILLNO, feeid, Doamount) VALUES (@p0, @p1, @p2, 300)", Guid.NewGuid().ToString(), bill, fee);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, VOUNO) VALUES (@p0, @p1, 'V-1')", Guid.NewGuid().ToString(), bill);
+            Assert.Contains("该次结算已经生成凭证，不能撤销", job.Call("SetUnSettlement", "BILLNO", bill));
+            WebSession.Execute("UPDATE ch_fee_Settlement SET VOUNO = NULL WHERE BILLNO = @p0", bill);
+            Assert.Contains("设置成功", job.Call("SetUnSettlement", "BILLNO", bill));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT Settlement FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", bill)));
+        }
     }
 }
