@@ -410,5 +410,31 @@ namespace CalbeRo.Tests
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT Settlement FROM ch_fee WHERE GId = @p0", fee)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", bill)));
         }
+        [Fact]
+        public void AContractsTaxDifferenceBooksTopUpsAndRefundsAndItsLockedCargosWarehouseEntryIsDeleted()
+        {
+            string cargo = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2T"), cargo, more: ",\"Agent\":\"K2报关行\"");
+            var job = new MvcJob("Import/ImportTrade");
+            Assert.Contains("\"Success\": true", job.Call("MakeTax", "ContractNo", no, "tax", "1000", "tax_zz", "500"));
+            string fee = "SELECT SUM(Amount) FROM ch_fee WHERE BsNo = @p0 AND FeeName = @p1 AND Remark = @p2";
+            Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar(fee, no, "补税", "关税")));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar(fee, no, "补税", "增值税")));
+            job.Call("MakeTax", "ContractNo", no, "tax", "800", "tax_zz", "500");
+            Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar(fee, no, "退税", "关税")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BsNo = @p0 AND Remark = N'增值税'", no)));
+
+            job.Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + cargo + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]");
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms WHERE CARGO_GID = @p0", cargo)));
+            Assert.Contains("\"Data\": 0", job.Call("GetCargoOut", "CARGO_GID", cargo));
+            WebSession.Execute("UPDATE wms SET ISLOCK = 1 WHERE CARGO_GID = @p0", cargo); // locked on the warehouse screen
+            Assert.Contains("\"Data\": 1", job.Call("GetLocked", "CARGO_GID", cargo));
+            Assert.Contains("\"Success\": true", job.Call("DeleteWMS", "CARGO_GID", cargo));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms WHERE CARGO_GID = @p0", cargo)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(ISLOCKED, 0) FROM Import_cargo WHERE GID = @p0", cargo)));
+            Assert.Contains("\"Data\": 0", job.Call("GetLocked", "CARGO_GID", cargo));
+            Assert.Contains("无所属入库信息", job.Call("DeleteWMS", "CARGO_GID", cargo));
+        }
     }
 }
