@@ -661,6 +661,14 @@ namespace CalbeRo.Tests
             string lines = job.Call("GetBankStlDetailList", "start", "0", "limit", "20", "sort", "", "condition", "d.F_NO='" + stl + "'");
             Assert.Contains("\"total\": 1", lines);
             Assert.Equal("10000", Field(lines, "CUST_INTEREST_RATE").Split('.')[0]);
+            // taken off the settlement and put back
+            string line = "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST_RATE\":\"10000\"}]";
+            Assert.Contains("\"Success\": true", job.Call("DelBankStlBill", "billno", stl, "data", line));
+            Assert.Contains("\"total\": 0", job.Call("GetBankStlDetailList", "start", "0", "limit", "20", "sort", "", "condition", "d.F_NO='" + stl + "'"));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance_Body WHERE GID = @p0", gid)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)));
+            job.Call("AddBankStlBill", "billno", stl, "addbody", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST\":\"10000\"}]");
+            Assert.Equal(10000m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance_Body WHERE GID = @p0", gid)));
 
             string bill = "{\"GID\":\"" + gid + "\",\"F_NO\":\"" + stl + "\",\"F_AMOUNT\":10000,\"INTERESTUSD\":50,\"EXCHANGERATE\":7}";
             Assert.Contains("\"Success\": true", job.Call("SubmitBankStl", "bill", bill, "body", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST_RATE\":\"10000\"}]"));
@@ -686,6 +694,9 @@ namespace CalbeRo.Tests
                 "FinanceFee", "[]", "FinanceBank", "[]"), "F_NO");
             Post(job.Web, "Import/Finance/AddBill", "billno", fno, "addbody", "[{\"CONTRACTNO\":\"" + no + "\",\"CUSTOMER\":\"" + seller + "\",\"R_AMOUNT\":2000,\"W_AMOUNT\":2000}]");
             Assert.Contains("\"Success\": true", Post(job.Web, "Import/Finance/SubmitAuditList", "bills", fno));
+            Assert.Contains("撤销提交成功", Post(job.Web, "Import/Finance/SubmitAuditBackList", "bills", fno));
+            Assert.Equal("新建融资", WebSession.Scalar("SELECT F_STATUS FROM IMPORT_FINANCE WHERE F_NO = @p0", fno));
+            Post(job.Web, "Import/Finance/SubmitAuditList", "bills", fno);
 
             string list = Post(job.Web, "Import/Finance/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "F_STATUS='提交融资' and f.F_NO='" + fno + "'");
             Assert.Contains("\"total\": 1", list);
