@@ -752,5 +752,23 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveDoc", "BSNO", no, "DocBody", "", "DocBodyDel", "[{\"GID\":\"" + doc + "\",\"BSNO\":\"" + no + "\"}]"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetDocList", "condition", "BSNO='" + no + "'"));
         }
+        [Fact]
+        public void AnAmendmentAtThePortIsNumberedWithItsFeesAndChanged()
+        {
+            var job = new MvcJob("Import/PortOperate");
+            string parent = WebSession.Unique("AMP"), fee = Guid.NewGuid().ToString(), reason = WebSession.Unique("改单");
+            string feeJson = "[{\"GId\":\"" + fee + "\",\"BsNo\":\"\",\"FeeStatus\":1,\"FeeType\":2,\"FeeName\":\"改单费\",\"CustomerName\":\"船代\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":150,\"UnitPrice\":150,\"Quantity\":1}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveAmend", "ContractNo", parent, "data", "{\"BSNO\":\"\",\"PARENTID\":\"" + parent + "\",\"ACCDATE\":\"2026-03-15\",\"REASON\":\"" + reason + "\"}",
+                "chfeeBody", feeJson, "chfeeBodyDel", "[]"));
+            string bsno = Convert.ToString(WebSession.Scalar("SELECT BSNO FROM op_amend WHERE REASON = @p0", reason));
+            Assert.StartsWith("RZ", bsno);
+            Assert.Equal("2026-03", Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM op_amend WHERE BSNO = @p0", bsno)));
+            Assert.Equal(150m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1", fee, bsno)));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveAmend", "ContractNo", parent, "data", "{\"GID\":\"" + WebSession.Scalar("SELECT GID FROM op_amend WHERE BSNO = @p0", bsno) + "\",\"BSNO\":\"" + bsno + "\",\"PARENTID\":\"" + parent + "\",\"ACCDATE\":\"2026-04-01\",\"REASON\":\"" + reason + "2\"}",
+                "chfeeBody", "[]", "chfeeBodyDel", feeJson.Replace("\"BsNo\":\"\"", "\"BsNo\":\"" + bsno + "\"")));
+            Assert.Equal(reason + "2", Convert.ToString(WebSession.Scalar("SELECT REASON FROM op_amend WHERE BSNO = @p0", bsno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", fee)));
+        }
     }
 }
