@@ -209,6 +209,16 @@ namespace CalbeRo.Tests
             Assert.Equal("1500", Field(list, "selected").Split('.')[0]);
             Assert.Equal("3500", Field(list, "canbeused").Split('.')[0]);
             Assert.Contains(Field(saved, "ContractNo"), licences.Call("GetUsing", "start", "0", "limit", "20", "sort", "", "condition", "st.app_id='" + app + "'"));
+            string state2 = job.Call("GetHTState", "contractno", Field(saved, "ContractNo"));
+            Assert.Contains("\"totalcount\": 1", state2);
+            Assert.Equal(appno, Field(state2, "APPNO"));
+            Assert.Equal("1500", Field(state2, "USEDWEIGHT").Split('.')[0]);
+            Assert.Equal("1500", Field(job.Call("Getused", "cargo_id", cargo), "Count").Split('.')[0]);
+            Assert.Equal("0", Field(job.Call("Getused", "cargo_id", Guid.NewGuid().ToString()), "Count").Split('.')[0]);
+            WebSession.Execute("UPDATE Import_cargo SET cargoinfo_id = 7, cargociq_id = 8 WHERE id = @p0", cargo);
+            Assert.Equal("0", Field(job.Call("GetAppCargo", "app_id", app, "cargo_id", cargo), "Match"));
+            WebSession.Execute("UPDATE Import_approval SET cargoinfo_id = 7, cargociq_id = 8 WHERE id = @p0", app);
+            Assert.Equal("1", Field(job.Call("GetAppCargo", "app_id", app, "cargo_id", cargo), "Match"));
         }
 
         [Fact]
