@@ -202,6 +202,10 @@ namespace CalbeRo.Tests
 
             Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
             Assert.Contains("\"Success\": false", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
+            string taken = Convert.ToString(WebSession.Scalar("SELECT GID FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "DELIVERYNO", delivery, "GIDList", taken));
+            Assert.Contains("\"Success\": false", job.Call("DeleteDetail", "DELIVERYNO", delivery, "GIDList", taken));
+            Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
             string details = job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "D.DELIVERYNO='" + delivery + "'");
             Assert.Contains("\"Total\": 1", details);
             Assert.Equal(10m, decimal.Parse(Field(details, "WEIGHT")));
