@@ -186,6 +186,11 @@ namespace CalbeRo.Tests
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
             Assert.Contains("\"Total\": 1", list);
             Assert.StartsWith("2", Field(list, "weight"));
+            // the list's rows edited in place: the contract's seller and its cargo's name
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[{\"id\":\"" + WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no)
+                + "\",\"ContractNo\":\"" + no + "\",\"seller\":\"S2\",\"HTH\":\"" + hth + "\",\"cgid\":\"" + cargo + "\",\"name\":\"羊肉\"}]"));
+            Assert.Equal("S2", Convert.ToString(WebSession.Scalar("SELECT seller FROM Import_main WHERE ContractNo = @p0", no)));
+            Assert.Equal("羊肉", Convert.ToString(WebSession.Scalar("SELECT name FROM Import_cargo WHERE id = @p0", cargo)));
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
         }
 

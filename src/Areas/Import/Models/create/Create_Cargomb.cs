@@ -7,17 +7,17 @@ namespace CalbeRo.Areas.Import.Models.create
     [JsonObject]
     public class Create_Cargomb : ModelObjectBillBody
     {
-        private decimal _id = 0;
-        private decimal _cgid = 0;
+        private string _id = string.Empty;
+        private string _cgid = string.Empty;
         private string _name = string.Empty;
         private string _ContractNo = string.Empty;
        [ModelDBAttribute(MDBType = ModelDBOprationType.DB_PrimaryKey, IsPrimary = true)]
-        public decimal id
+        public string id
         {
             get { return _id; }
             set { _id = value; }
         }
-        public decimal cgid
+        public string cgid
         {
             get { return _cgid; }
             set { _cgid = value; }

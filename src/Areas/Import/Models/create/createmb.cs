@@ -35,7 +35,7 @@ namespace CalbeRo.Areas.Import.Models.create
         private string _BUZTYPEREF = string.Empty;
         private string _HaveContract = string.Empty;
         private string _HaveCargoMark = string.Empty;
-        private decimal _cgid = 0;
+        private string _cgid = string.Empty;
         private string _CargoType = string.Empty;
         private string _remark_2 = string.Empty;
         private string _CTN = string.Empty;
@@ -217,7 +217,7 @@ namespace CalbeRo.Areas.Import.Models.create
             get { return _HaveCargoMark; }
             set { _HaveCargoMark = value; }
         }
-        public decimal cgid
+        public string cgid
         {
             get { return _cgid; }
             set { _cgid = value; }
