@@ -440,5 +440,29 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Data\": 0", job.Call("GetLocked", "CARGO_GID", cargo));
             Assert.Contains("无所属入库信息", job.Call("DeleteWMS", "CARGO_GID", cargo));
         }
+        [Fact]
+        public void TheLedgersPickersListAContractsCargoFeesAndCountsAndTheOutsideListAnswersItsCallback()
+        {
+            string cargo = Guid.NewGuid().ToString(), hth = WebSession.Unique("K2P");
+            var job = new MvcJob("Import/GARTADOR");
+            string no = Contract(job, hth, cargo, fees: "[" + Fee(Guid.NewGuid().ToString(), 1, "货款", "RMB", 1, 800) + "]");
+            foreach (string picker in new[] { "GetCargoList", "GetCargoList2", "GetCargoList_Audit" })
+            {
+                string cargoes = job.Call(picker, "condition", no);
+                Assert.Contains("\"total\": 1", cargoes);
+                Assert.Contains("冻牛肉", cargoes);
+            }
+            Assert.Contains("\"total\": 0", job.Call("GetAppstate", "condition", no));
+            string one = "M.ContractNo='" + no + "'";
+            foreach (string list in new[] { "GetDataList_ALL_single", "GetEditList_ALL" })
+                Assert.Contains(hth, job.Call(list, "start", "0", "limit", "20", "sort", "", "condition", one));
+            string outside = job.Call("GetDataList_ALL_OUT", "start", "0", "limit", "20", "sort", "", "condition", one, "callback", "cb");
+            Assert.StartsWith("cb(", outside);
+            Assert.Contains(hth, outside);
+            Assert.Equal("1", Field(job.Call("GetDataList_HT", "start", "0", "limit", "20", "sort", "", "condition", "HTH='" + hth + "'"), "Count"));
+            Assert.Equal("0", Field(job.Call("GetData_HT", "handle", "edit", "condition", "HTH='" + WebSession.Unique("K2X") + "'"), "Count"));
+            Assert.Equal("1", Field(job.Call("GetChfee", "handle", "edit", "condition", "BsNo='" + no + "'"), "Count"));
+            Assert.Contains(hth, job.Call("GetField", "tablename", "import_main", "fieldid", "ContractNo", "fieldvalue", "HTH"));
+        }
     }
 }
