@@ -171,6 +171,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CUSTNO\": \"" + hth + "\"", job.Call("GetBodyList", "GID", Field(saved, "GID")));
 
             Assert.Contains("没有指定单据类型", job.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"X\"}", "Body", "[" + line.Replace("正本提单", "") + "]", "DelBody", "[]"));
+            WebSession.Execute("UPDATE Import_main SET receiptremark = N'正本待寄' WHERE ContractNo = @p0", no);
+            Assert.Contains("\"Remark\": \"正本待寄\"", job.Call("GetRemark", "BSNO", no));
         }
 
         [Fact]
@@ -379,6 +381,9 @@ namespace CalbeRo.Tests
             string audited = web.Post("Import/MsChFee/GetAuditDataList", new System.Collections.Generic.Dictionary<string, string> { { "billno", bsno }, { "sort", "" } });
             Assert.Contains(fee, audited);
             Assert.DoesNotContain(blank, audited);
+            string all = web.Post("Import/MsChFee/GetAuditDataList_ALL", new System.Collections.Generic.Dictionary<string, string> { { "billno", bsno }, { "sort", "" } });
+            Assert.Contains("\"totalCount\": 2", all);
+            Assert.Contains(blank, all);
 
             WebSession.Execute("INSERT INTO ch_fee_do (feeid, BILLNO, CATEGORY, bsno) VALUES (@p0, 'AD1', 5, @p1)", fee, bsno);
             Assert.Contains("不允许驳回或撤回", Audit(6, fee, 0, 300));
