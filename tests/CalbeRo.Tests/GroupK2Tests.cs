@@ -202,6 +202,10 @@ namespace CalbeRo.Tests
 
             Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
             Assert.Contains("\"Success\": false", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
+            string taken = Convert.ToString(WebSession.Scalar("SELECT GID FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery));
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "DELIVERYNO", delivery, "GIDList", taken));
+            Assert.Contains("\"Success\": false", job.Call("DeleteDetail", "DELIVERYNO", delivery, "GIDList", taken));
+            Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
             string details = job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "D.DELIVERYNO='" + delivery + "'");
             Assert.Contains("\"Total\": 1", details);
             Assert.Equal(10m, decimal.Parse(Field(details, "WEIGHT")));
@@ -366,6 +370,99 @@ namespace CalbeRo.Tests
             string receipts = job.Call("GetBuzDataList", "billno", no, "optype", "");
             Assert.Contains("\"RECEIPTTYPE\": \"正本提单\"", receipts);
             Assert.Contains("\"TRANCNO\": \"" + courier + "\"", receipts);
+        }
+        [Fact]
+        public void ASalesLinesAreAddedFromTheContractsCargoOnceAndDeletedAndItsPrepaymentUseIsAuditedAndItsSettlementUndone()
+        {
+            string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2S");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2A"), cargo);
+            var job = new MvcJob("Import/ImportSales");
+            string salesno = Field(job.Call("GetSALESNO", "BSNO", no), "Data");
+            Assert.Equal(no + "-01", salesno);
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SALESNO\":\"" + no + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "SaleDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            Assert.Equal(no + "-02", Field(job.Call("GetSALESNO", "BSNO", no), "Data"));
+            Assert.Contains("\"TotalCount\": 1", job.Call("GetCargoList", "start", "0", "limit", "20", "sort", "", "condition", "c.GID='" + cargo + "'"));
+
+            Assert.Contains("\"Success\": true", job.Call("AddSales", "SALESNO", salesno, "CargoList", cargo));
+            Assert.Contains("\"Success\": false", job.Call("AddSales", "SALESNO", salesno, "CargoList", cargo));
+            string lines = job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "s.SALESNO='" + salesno + "'");
+            Assert.Contains("\"TotalCount\": 1", lines);
+            Assert.Contains("\"Success\": true", job.Call("DeleteDetail", "SALESNO", salesno, "GIDList", Field(lines, "GID")));
+            Assert.Contains("\"TotalCount\": 0", job.Call("GetDetailList", "start", "0", "limit", "20", "sort", "", "condition", "s.SALESNO='" + salesno + "'"));
+
+            // the sale takes 100 from a prepayment; the use is passed on the audit screen
+            Assert.Contains("<form", job.Web.Get("Import/ImportSales/Audit"));
+            string use = Guid.NewGuid().ToString(), prepayment = WebSession.Unique("YS");
+            Assert.Contains("\"Success\": true", job.Call("SaveSalesState", "YSYFNO", prepayment, "SalesStateBody", "[{\"GID\":\"" + use + "\",\"SALESNO\":\"" + salesno + "\",\"DOAMOUNT\":\"100\",\"AD_BILLNO\":\"\"}]", "SalesStateDelBody", "[]"));
+            string state = job.Call("GetSalesStateDataList", "start", "0", "limit", "20", "sort", "", "condition", "st.SALESNO='" + salesno + "'");
+            Assert.Contains("\"TotalCount\": 1", state);
+            Assert.Equal(prepayment, Field(state, "AD_BILLNO"));
+            Assert.Equal("未审核", Field(state, "PASSED_REF"));
+            Assert.Equal(customer, Field(state, "CUSTOMERNAME"));
+            job.Call("SetRKState", "GID", use, "PASSED", "1");
+            Assert.Equal("通过", Field(job.Call("GetSalesStateDataList", "start", "0", "limit", "20", "sort", "", "condition", "st.SALESNO='" + salesno + "'"), "PASSED_REF"));
+
+            // a settlement with a voucher stays; without one it is undone and its fee's settled amount given back
+            string fee = Guid.NewGuid().ToString(), bill = WebSession.Unique("JS");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Settlement, Currency, ExChangerate) VALUES (@p0, @p1, 1, N'货款', @p2, 300, 300, 'RMB', 1)", fee, salesno, customer);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, BILLNO, feeid, Doamount) VALUES (@p0, @p1, @p2, 300)", Guid.NewGuid().ToString(), bill, fee);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, VOUNO) VALUES (@p0, @p1, 'V-1')", Guid.NewGuid().ToString(), bill);
+            Assert.Contains("该次结算已经生成凭证，不能撤销", job.Call("SetUnSettlement", "BILLNO", bill));
+            WebSession.Execute("UPDATE ch_fee_Settlement SET VOUNO = NULL WHERE BILLNO = @p0", bill);
+            Assert.Contains("设置成功", job.Call("SetUnSettlement", "BILLNO", bill));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT Settlement FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", bill)));
+        }
+        [Fact]
+        public void AContractsTaxDifferenceBooksTopUpsAndRefundsAndItsLockedCargosWarehouseEntryIsDeleted()
+        {
+            string cargo = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2T"), cargo, more: ",\"Agent\":\"K2报关行\"");
+            var job = new MvcJob("Import/ImportTrade");
+            Assert.Contains("\"Success\": true", job.Call("MakeTax", "ContractNo", no, "tax", "1000", "tax_zz", "500"));
+            string fee = "SELECT SUM(Amount) FROM ch_fee WHERE BsNo = @p0 AND FeeName = @p1 AND Remark = @p2";
+            Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar(fee, no, "补税", "关税")));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar(fee, no, "补税", "增值税")));
+            job.Call("MakeTax", "ContractNo", no, "tax", "800", "tax_zz", "500");
+            Assert.Equal(200m, Convert.ToDecimal(WebSession.Scalar(fee, no, "退税", "关税")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BsNo = @p0 AND Remark = N'增值税'", no)));
+
+            job.Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + cargo + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]");
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms WHERE CARGO_GID = @p0", cargo)));
+            Assert.Contains("\"Data\": 0", job.Call("GetCargoOut", "CARGO_GID", cargo));
+            WebSession.Execute("UPDATE wms SET ISLOCK = 1 WHERE CARGO_GID = @p0", cargo); // locked on the warehouse screen
+            Assert.Contains("\"Data\": 1", job.Call("GetLocked", "CARGO_GID", cargo));
+            Assert.Contains("\"Success\": true", job.Call("DeleteWMS", "CARGO_GID", cargo));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms WHERE CARGO_GID = @p0", cargo)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISNULL(ISLOCKED, 0) FROM Import_cargo WHERE GID = @p0", cargo)));
+            Assert.Contains("\"Data\": 0", job.Call("GetLocked", "CARGO_GID", cargo));
+            Assert.Contains("无所属入库信息", job.Call("DeleteWMS", "CARGO_GID", cargo));
+        }
+        [Fact]
+        public void TheLedgersPickersListAContractsCargoFeesAndCountsAndTheOutsideListAnswersItsCallback()
+        {
+            string cargo = Guid.NewGuid().ToString(), hth = WebSession.Unique("K2P");
+            var job = new MvcJob("Import/GARTADOR");
+            string no = Contract(job, hth, cargo, fees: "[" + Fee(Guid.NewGuid().ToString(), 1, "货款", "RMB", 1, 800) + "]");
+            foreach (string picker in new[] { "GetCargoList", "GetCargoList2", "GetCargoList_Audit" })
+            {
+                string cargoes = job.Call(picker, "condition", no);
+                Assert.Contains("\"total\": 1", cargoes);
+                Assert.Contains("冻牛肉", cargoes);
+            }
+            Assert.Contains("\"total\": 0", job.Call("GetAppstate", "condition", no));
+            string one = "M.ContractNo='" + no + "'";
+            foreach (string list in new[] { "GetDataList_ALL_single", "GetEditList_ALL" })
+                Assert.Contains(hth, job.Call(list, "start", "0", "limit", "20", "sort", "", "condition", one));
+            string outside = job.Call("GetDataList_ALL_OUT", "start", "0", "limit", "20", "sort", "", "condition", one, "callback", "cb");
+            Assert.StartsWith("cb(", outside);
+            Assert.Contains(hth, outside);
+            Assert.Equal("1", Field(job.Call("GetDataList_HT", "start", "0", "limit", "20", "sort", "", "condition", "HTH='" + hth + "'"), "Count"));
+            Assert.Equal("0", Field(job.Call("GetData_HT", "handle", "edit", "condition", "HTH='" + WebSession.Unique("K2X") + "'"), "Count"));
+            Assert.Equal("1", Field(job.Call("GetChfee", "handle", "edit", "condition", "BsNo='" + no + "'"), "Count"));
+            Assert.Contains(hth, job.Call("GetField", "tablename", "import_main", "fieldid", "ContractNo", "fieldvalue", "HTH"));
         }
     }
 }

@@ -171,6 +171,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"CUSTNO\": \"" + hth + "\"", job.Call("GetBodyList", "GID", Field(saved, "GID")));
 
             Assert.Contains("没有指定单据类型", job.Call("Save", "opstatus", "add", "data", "{\"TRANCNO\":\"X\"}", "Body", "[" + line.Replace("正本提单", "") + "]", "DelBody", "[]"));
+            WebSession.Execute("UPDATE Import_main SET receiptremark = N'正本待寄' WHERE ContractNo = @p0", no);
+            Assert.Contains("\"Remark\": \"正本待寄\"", job.Call("GetRemark", "BSNO", no));
         }
 
         [Fact]
@@ -186,6 +188,11 @@ namespace CalbeRo.Tests
             string list = job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'");
             Assert.Contains("\"Total\": 1", list);
             Assert.StartsWith("2", Field(list, "weight"));
+            // the list's rows edited in place: the contract's seller and its cargo's name
+            Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[{\"id\":\"" + WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", no)
+                + "\",\"ContractNo\":\"" + no + "\",\"seller\":\"S2\",\"HTH\":\"" + hth + "\",\"cgid\":\"" + cargo + "\",\"name\":\"羊肉\"}]"));
+            Assert.Equal("S2", Convert.ToString(WebSession.Scalar("SELECT seller FROM Import_main WHERE ContractNo = @p0", no)));
+            Assert.Equal("羊肉", Convert.ToString(WebSession.Scalar("SELECT name FROM Import_cargo WHERE id = @p0", cargo)));
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"seller\":\"S\",\"HTH\":\"" + hth + "\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
         }
 
@@ -209,6 +216,16 @@ namespace CalbeRo.Tests
             Assert.Equal("1500", Field(list, "selected").Split('.')[0]);
             Assert.Equal("3500", Field(list, "canbeused").Split('.')[0]);
             Assert.Contains(Field(saved, "ContractNo"), licences.Call("GetUsing", "start", "0", "limit", "20", "sort", "", "condition", "st.app_id='" + app + "'"));
+            string state2 = job.Call("GetHTState", "contractno", Field(saved, "ContractNo"));
+            Assert.Contains("\"totalcount\": 1", state2);
+            Assert.Equal(appno, Field(state2, "APPNO"));
+            Assert.Equal("1500", Field(state2, "USEDWEIGHT").Split('.')[0]);
+            Assert.Equal("1500", Field(job.Call("Getused", "cargo_id", cargo), "Count").Split('.')[0]);
+            Assert.Equal("0", Field(job.Call("Getused", "cargo_id", Guid.NewGuid().ToString()), "Count").Split('.')[0]);
+            WebSession.Execute("UPDATE Import_cargo SET cargoinfo_id = 7, cargociq_id = 8 WHERE id = @p0", cargo);
+            Assert.Equal("0", Field(job.Call("GetAppCargo", "app_id", app, "cargo_id", cargo), "Match"));
+            WebSession.Execute("UPDATE Import_approval SET cargoinfo_id = 7, cargociq_id = 8 WHERE id = @p0", app);
+            Assert.Equal("1", Field(job.Call("GetAppCargo", "app_id", app, "cargo_id", cargo), "Match"));
         }
 
         [Fact]
@@ -364,6 +381,9 @@ namespace CalbeRo.Tests
             string audited = web.Post("Import/MsChFee/GetAuditDataList", new System.Collections.Generic.Dictionary<string, string> { { "billno", bsno }, { "sort", "" } });
             Assert.Contains(fee, audited);
             Assert.DoesNotContain(blank, audited);
+            string all = web.Post("Import/MsChFee/GetAuditDataList_ALL", new System.Collections.Generic.Dictionary<string, string> { { "billno", bsno }, { "sort", "" } });
+            Assert.Contains("\"totalCount\": 2", all);
+            Assert.Contains(blank, all);
 
             WebSession.Execute("INSERT INTO ch_fee_do (feeid, BILLNO, CATEGORY, bsno) VALUES (@p0, 'AD1', 5, @p1)", fee, bsno);
             Assert.Contains("不允许驳回或撤回", Audit(6, fee, 0, 300));
@@ -661,6 +681,14 @@ namespace CalbeRo.Tests
             string lines = job.Call("GetBankStlDetailList", "start", "0", "limit", "20", "sort", "", "condition", "d.F_NO='" + stl + "'");
             Assert.Contains("\"total\": 1", lines);
             Assert.Equal("10000", Field(lines, "CUST_INTEREST_RATE").Split('.')[0]);
+            // taken off the settlement and put back
+            string line = "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST_RATE\":\"10000\"}]";
+            Assert.Contains("\"Success\": true", job.Call("DelBankStlBill", "billno", stl, "data", line));
+            Assert.Contains("\"total\": 0", job.Call("GetBankStlDetailList", "start", "0", "limit", "20", "sort", "", "condition", "d.F_NO='" + stl + "'"));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance_Body WHERE GID = @p0", gid)));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT DOAMOUNT FROM IMPORT_FINANCE_BANK WHERE GID = @p0", bank)));
+            job.Call("AddBankStlBill", "billno", stl, "addbody", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST\":\"10000\"}]");
+            Assert.Equal(10000m, Convert.ToDecimal(WebSession.Scalar("SELECT F_AMOUNT FROM Import_Finance_Body WHERE GID = @p0", gid)));
 
             string bill = "{\"GID\":\"" + gid + "\",\"F_NO\":\"" + stl + "\",\"F_AMOUNT\":10000,\"INTERESTUSD\":50,\"EXCHANGERATE\":7}";
             Assert.Contains("\"Success\": true", job.Call("SubmitBankStl", "bill", bill, "body", "[{\"F_NO\":\"" + fno + "\",\"MAINNO\":\"" + bank + "\",\"CUST_INTEREST_RATE\":\"10000\"}]"));
@@ -686,6 +714,9 @@ namespace CalbeRo.Tests
                 "FinanceFee", "[]", "FinanceBank", "[]"), "F_NO");
             Post(job.Web, "Import/Finance/AddBill", "billno", fno, "addbody", "[{\"CONTRACTNO\":\"" + no + "\",\"CUSTOMER\":\"" + seller + "\",\"R_AMOUNT\":2000,\"W_AMOUNT\":2000}]");
             Assert.Contains("\"Success\": true", Post(job.Web, "Import/Finance/SubmitAuditList", "bills", fno));
+            Assert.Contains("撤销提交成功", Post(job.Web, "Import/Finance/SubmitAuditBackList", "bills", fno));
+            Assert.Equal("新建融资", WebSession.Scalar("SELECT F_STATUS FROM IMPORT_FINANCE WHERE F_NO = @p0", fno));
+            Post(job.Web, "Import/Finance/SubmitAuditList", "bills", fno);
 
             string list = Post(job.Web, "Import/Finance/GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "F_STATUS='提交融资' and f.F_NO='" + fno + "'");
             Assert.Contains("\"total\": 1", list);
@@ -740,6 +771,24 @@ namespace CalbeRo.Tests
 
             Assert.Contains("\"Success\": true", job.Call("SaveDoc", "BSNO", no, "DocBody", "", "DocBodyDel", "[{\"GID\":\"" + doc + "\",\"BSNO\":\"" + no + "\"}]"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetDocList", "condition", "BSNO='" + no + "'"));
+        }
+        [Fact]
+        public void AnAmendmentAtThePortIsNumberedWithItsFeesAndChanged()
+        {
+            var job = new MvcJob("Import/PortOperate");
+            string parent = WebSession.Unique("AMP"), fee = Guid.NewGuid().ToString(), reason = WebSession.Unique("改单");
+            string feeJson = "[{\"GId\":\"" + fee + "\",\"BsNo\":\"\",\"FeeStatus\":1,\"FeeType\":2,\"FeeName\":\"改单费\",\"CustomerName\":\"船代\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":150,\"UnitPrice\":150,\"Quantity\":1}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveAmend", "ContractNo", parent, "data", "{\"BSNO\":\"\",\"PARENTID\":\"" + parent + "\",\"ACCDATE\":\"2026-03-15\",\"REASON\":\"" + reason + "\"}",
+                "chfeeBody", feeJson, "chfeeBodyDel", "[]"));
+            string bsno = Convert.ToString(WebSession.Scalar("SELECT BSNO FROM op_amend WHERE REASON = @p0", reason));
+            Assert.StartsWith("RZ", bsno);
+            Assert.Equal("2026-03", Convert.ToString(WebSession.Scalar("SELECT ACCDATE FROM op_amend WHERE BSNO = @p0", bsno)));
+            Assert.Equal(150m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1", fee, bsno)));
+
+            Assert.Contains("\"Success\": true", job.Call("SaveAmend", "ContractNo", parent, "data", "{\"GID\":\"" + WebSession.Scalar("SELECT GID FROM op_amend WHERE BSNO = @p0", bsno) + "\",\"BSNO\":\"" + bsno + "\",\"PARENTID\":\"" + parent + "\",\"ACCDATE\":\"2026-04-01\",\"REASON\":\"" + reason + "2\"}",
+                "chfeeBody", "[]", "chfeeBodyDel", feeJson.Replace("\"BsNo\":\"\"", "\"BsNo\":\"" + bsno + "\"")));
+            Assert.Equal(reason + "2", Convert.ToString(WebSession.Scalar("SELECT REASON FROM op_amend WHERE BSNO = @p0", bsno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", fee)));
         }
     }
 }
