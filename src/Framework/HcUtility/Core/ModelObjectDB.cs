@@ -141,7 +141,7 @@ namespace HcUtility.Core
                 get
                 {
                     // Only a number can be an identity that the database fills; a text key flagged so
-                    // is written with the value that the code gives it (or a new Guid, below).
+                    // is written with the value that the code gives it (left to the database while empty).
                     if ((Attribute.MDBType & ModelDBOprationType.Identity) != 0 && Property.PropertyType != typeof(string))
                         return false;
                     return Attribute.IsPrimary || (Attribute.MDBType & ModelDBOprationType.Insert) != 0;
@@ -181,13 +181,14 @@ namespace HcUtility.Core
             int index = 0;
             // A lone key that is still 0 is the table's identity: the database gives it, and the
             // model reads it back (a new record starts at 0 until an id is assigned); a lone text
-            // key still empty takes a new Guid.
+            // key still empty takes a new Guid, unless it is flagged as the table's identity.
             List<Column> keys = columns.FindAll(c => c.IsKey);
             Column identity = keys.Count == 1
                 && (keys[0].Attribute.MDBType & ModelDBOprationType.CurrentTime_Double) != ModelDBOprationType.CurrentTime_Double
                 && (Convert.ToString(keys[0].Property.GetValue(data, null)) ?? "").Trim() is string unset
                 && (unset == "" || unset == "0" || (IsNumeric(keys[0].Property.PropertyType) && Convert.ToDecimal(unset) == 0m)) ? keys[0] : null;
             if (operation == DbOperationType.Insert && identity != null && identity.Property.PropertyType == typeof(string)
+                && (identity.Attribute.MDBType & ModelDBOprationType.Identity) == 0
                 && (Convert.ToString(identity.Property.GetValue(data, null)) ?? "").Trim() == "")
             {
                 identity.Property.SetValue(data, Guid.NewGuid().ToString(), null);
