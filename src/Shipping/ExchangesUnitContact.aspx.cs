@@ -488,7 +488,7 @@ namespace CalbeRo.Shipping
             {
                 ScriptManager.RegisterStartupScript(this.UpdatePanel3, this.GetType(), "unReport50", "alert('删除成功！');window.opener.location.reload();history.back();", true);
                 this.ViewState["strHandleType"] = "edit";//设置处理类型为“编辑”
-                DataSet ds = T_ALL_DA.GetAllSQL("select top 1 * from info_client order by CODENAME");
+                DataSet ds = T_ALL_DA.GetAllSQL("select top 1 * from info_client_contact where ISDELETED=0 order by CODENAME");
                 if (ds == null)
                 {
                     return;
