@@ -1312,7 +1312,7 @@ GO
 CREATE TABLE [dbo].[op_seae_midway] (
     [BSNO] nvarchar(200) NULL,
     [ETD] datetime NULL,
-    [MID] nvarchar(200) NULL,
+    [MID] int IDENTITY(1,1) NOT NULL,
     [MIDNUM] decimal(18,4) NULL,
     [PORTDISCHAGE] nvarchar(200) NULL,
     [TRANTYPE] nvarchar(200) NULL,

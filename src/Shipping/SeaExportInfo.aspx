@@ -170,7 +170,7 @@
         <label for="ddlSERVICE">SERVICE</label> <asp:DropDownList ID="ddlSERVICE" runat="server" />
         <asp:Label ID="Label5" runat="server" />
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
-        <asp:UpdatePanel ID="UpdatePanel4" runat="server" />
+        <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate>
         <asp:Label ID="Label63" runat="server" />
         <asp:ImageButton ID="ibMidway" runat="server" OnClick="ibMidway_Click" AlternateText="Midway" />
         <asp:Label ID="Label64" runat="server" />
@@ -208,6 +208,7 @@
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
+        </ContentTemplate></asp:UpdatePanel>
         <asp:Label ID="Label65" runat="server" />
         <label for="ddlCARGOID">CARGOID</label> <asp:DropDownList ID="ddlCARGOID" runat="server"><asp:ListItem Value="S" Selected="True">普通货</asp:ListItem><asp:ListItem Value="D">危险品</asp:ListItem><asp:ListItem Value="R">冷冻品</asp:ListItem></asp:DropDownList>
         <asp:CheckBox ID="cbISCONTAINERSOC" runat="server" Text="ISCONTAINERSOC" />

@@ -3245,7 +3245,7 @@ namespace CalbeRo.Shipping
         #region 事件
         protected void gvMidway_RowCreated(object sender, GridViewRowEventArgs e)
         {
-            if (e.Row.RowType == DataControlRowType.Footer)
+            if (e.Row.RowType == DataControlRowType.Footer && gvMidway.Rows.Count > 0) // Mono lists the data rows only after the footer is made
             {
                 int rowCount = this.gvMidway.Rows.Count + 2;
 
