@@ -2345,7 +2345,7 @@ CREATE TABLE [dbo].[fee_gain] (
     [DRTTL] decimal(18,4) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,
-    [PROFITRATE] decimal(18,4) NULL,
+    [PROFITRATE] nvarchar(200) NULL,
     [RMB] nvarchar(200) NULL,
     [STLCROT] nvarchar(200) NULL,
     [STLCRRMB] decimal(18,4) NULL,
