@@ -84,6 +84,8 @@ CREATE OR REPLACE FUNCTION dateadd(u text, n numeric, d timestamp) RETURNS times
     WHEN 'second' THEN d + trunc(n) * interval '1 second'
     WHEN 'millisecond' THEN d + trunc(n) * interval '1 millisecond'
     ELSE d + trunc(n) * interval '1 day' END $$;
+-- a float count (DATEADD(dd, -convert(float, '3'), d)) is truncated to a whole number, as SQL Server does
+CREATE OR REPLACE FUNCTION dateadd(u text, n double precision, d timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT dateadd(u, n::numeric, d) $$;
 
 CREATE OR REPLACE FUNCTION datediff(u text, a timestamp, b timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$
   SELECT (CASE tds_unit(u)
@@ -497,6 +499,7 @@ EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 
 -- date functions given a string (ACCDATE + '-01', a CONVERT(varchar) ...): SQL Server converts it to datetime first
 CREATE OR REPLACE FUNCTION dateadd(u text, n numeric, d text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT dateadd(u, n, tds_as_timestamp(d)) $$;
+CREATE OR REPLACE FUNCTION dateadd(u text, n double precision, d text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$ SELECT dateadd(u, n::numeric, tds_as_timestamp(d)) $$;
 CREATE OR REPLACE FUNCTION datediff(u text, a text, b timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, tds_as_timestamp(a), b) $$;
 CREATE OR REPLACE FUNCTION datediff(u text, a timestamp, b text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, a, tds_as_timestamp(b)) $$;
 CREATE OR REPLACE FUNCTION datediff(u text, a text, b text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT datediff(u, tds_as_timestamp(a), tds_as_timestamp(b)) $$;
