@@ -368,6 +368,7 @@ namespace SqlServerStandIn
                     InsertExec(ins.InsertSpecification, eis.Execute); return;
                 case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.Any(e => e is SelectSetVariable):
                     AssignSelect(sel); return;
+                case UpdateStatement up when UpdateThroughView(up): return;
                 default:
                     RunTranslated(st);
                     return;
