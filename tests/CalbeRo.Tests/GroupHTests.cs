@@ -789,5 +789,33 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
         }
+
+        [Fact]
+        public void AutomaticMatchingPairsStatementAndJournalEntriesOfOneAmountWithinTheDaysGiven()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "农业银行", "借");
+            Opening(ct, acc, 0);
+            string near = Entry(job, acc, "2024-01-08", 800, 0, "A1"), far = Entry(job, acc, "2024-01-08", 500, 0, "A2");
+            var statement = new MvcJob("MvcShipping/MsCtBankStatement");
+            string bankNear = Entry(statement, acc, "2024-01-10", 0, 800, "B1"), bankFar = Entry(statement, acc, "2024-01-20", 0, 500, "A2");
+            var checking = new MvcJob("MvcShipping/MsCtBankChecking");
+            Func<string, string, string> auto = (days, billno) => checking.Call("onAutoClick", "sACCGID", acc, "sVOUDATE", "2024-01-31", "sVOUDATEend", "2024-01-31",
+                "sDaysOf", days, "sCbSETTLETYPE", "0", "sCbBILLNO", billno, "sCbVOUDATE", "0");
+            const string checkingOf = "SELECT ISNULL(CHECKINGGID, '') FROM ct_bank_statement WHERE GID = @p0";
+
+            // bill numbers asked to agree: B1 is not A1, and the A2s are twelve days apart
+            Assert.Contains("没有符合条件的对账单记录！", auto("3", "1"));
+            // by amount within three days: the 800s (two days apart), not the 500s
+            Assert.Contains("成功对账 1对对账单记录！", auto("3", "0"));
+            string ck = Convert.ToString(WebSession.Scalar(checkingOf, bankNear));
+            Assert.StartsWith("auto", ck);
+            Assert.Equal(ck, Convert.ToString(WebSession.Scalar("SELECT CHECKINGGID FROM ct_bank_journal WHERE GID = @p0", near)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_bank_checking WHERE GID = @p0 AND VOUDATE = '2024-01-31'", ck)));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar(checkingOf, bankFar)));
+            // twelve days reach the 500s, whose bill numbers agree
+            Assert.Contains("成功对账 1对对账单记录！", auto("12", "1"));
+            Assert.Equal(Convert.ToString(WebSession.Scalar(checkingOf, bankFar)), Convert.ToString(WebSession.Scalar("SELECT CHECKINGGID FROM ct_bank_journal WHERE GID = @p0", far)));
+        }
     }
 }
