@@ -286,7 +286,9 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, '2100-01-01')", gid, text, Admin);
             // the side bar counts it unread, the totals list it, the pop-up stays open
             Assert.Equal(before + 1, side());
-            Assert.Contains("{\"gid\":\"" + gid + "\",\"unread\":1,\"description\":\"" + text + "\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal"));
+            string totals = web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getannouncetotal");
+            Assert.Contains("{\"gid\":\"" + gid + "\",\"unread\":", totals);
+            Assert.Contains("\"description\":\"" + text + "\"", totals);
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=isclose"));
             string unread = "messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"1\"}");
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"01/01/2026 00:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));

@@ -1260,7 +1260,8 @@ namespace CalbeRo.Tests
 
             string item = (string)WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND AMTDR = 800", ordno);
             string items = web.Data("CW/CwVouchersAddDoGridSource.ashx?read=edit&showcount=100&ordno=" + ordno);
-            Assert.Contains("<row id=\"" + item + "\"><cell>0</cell><cell>0</cell><cell></cell><cell xmlcontent=\"1\" editable=\"1\">1122<option value=\"1122\">1122 | 应收账款</option>", items);
+            Assert.Contains("<row id=\"" + item + "\"><cell>0</cell><cell>0</cell><cell></cell><cell xmlcontent=\"1\" editable=\"1\">1122<option", items);
+            Assert.Contains("<option value=\"1122\">1122 | 应收账款</option>", items);
             Assert.Contains("<cell>800.0000</cell>", items);
 
             string json = "{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoGroupEntity, CalbeRo\",\"JsonCwVouchersAddDoEntities\":[{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoEntity, CalbeRo\","

@@ -144,7 +144,7 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, saved);
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client WHERE SHORTNAME = @p0", name));
             Assert.Contains(name + "有限公司", List(job, "SHORTNAME='" + name + "'"));
-            Assert.Contains("测试客户有限公司", List(job, ""));
+            Assert.Contains("测试客户有限公司", List(job, "SHORTNAME='测试客户'"));
             Assert.Contains(name, job.Call("GetData", "handle", "edit", "condition", "GID='" + gid + "'"));
             Assert.Contains(Ok, job.Call("SaveContact", "LINKID", gid, "body", "[{\"GID\":\"*\",\"SHOWNAME\":\"王五\",\"MOBILE\":\"139\"}]"));
             string contact = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0", gid));

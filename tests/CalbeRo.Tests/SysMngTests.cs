@@ -86,7 +86,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"GID\": \"B0000000-0000-0000-0000-000000000001\"", body);
 
             string saved = job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"U0000000-0000-0000-0000-000000000001\",\"PASSWORD\":\"\"}",
-                "body", "[{\"GID\":\"B0000000-0000-0000-0000-000000000001\",\"USERID\":\"U0000000-0000-0000-0000-000000000001\",\"MOBILE\":\"" + phone + "\",\"QQ\":\"10001\"}]",
+                "body", "[{\"GID\":\"B0000000-0000-0000-0000-000000000001\",\"USERID\":\"U0000000-0000-0000-0000-000000000001\",\"OFFICEPHONE\":\"0532-80000000\",\"FAX\":\"0532-80000001\",\"EMAIL1\":\"admin@demo.example\",\"MOBILE\":\"" + phone + "\",\"QQ\":\"10001\"}]",
                 "Delbody", "[]");
             Assert.Contains("\"Success\": true", saved);
             Assert.Contains("\"MOBILE\": \"" + phone + "\"", job.Call("GetUSERINFOBodyList"));
