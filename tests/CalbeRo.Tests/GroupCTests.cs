@@ -282,6 +282,7 @@ namespace CalbeRo.Tests
             Assert.Contains("SysAnnounceClientGridSource.aspx?handle=messagelist", web.Get("Message/SysAnnounceClient.aspx"));
             string gid = Guid.NewGuid().ToString(), text = WebSession.Unique("公告");
             Func<int> side = () => int.Parse(web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getlbgg").Replace("公告(", "").Replace(")", ""));
+            web.Data("Message/SysAnnounceClientGridSource.aspx?handle=isclose"); // other tests' announcements are seen: the pop-up below sees only this one
             int before = side();
             WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p2, '2100-01-01')", gid, text, Admin);
             // the side bar counts it unread, the totals list it, the pop-up stays open
