@@ -364,10 +364,12 @@ namespace CalbeRo.Tests
         public void RefusedWebBookingIsMailedBackToWhoEnteredItThroughTheLocalServer()
         {
             // a booking entered on the web booking site by a customer's user, for the forwarder's auditor
+            // (no customer company: this database's company table has no companyID, so the mail's
+            // company lookup would match every company)
             string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString(), bsno = WebSession.Unique("WB", 20);
             string email = WebSession.Unique("w").ToLowerInvariant() + "@client.test";
             WebSession.Execute("INSERT INTO userinfo (userid, username, email, Mobile) VALUES (@p0, N'订舱人', @p1, '139'), (@p2, N'审核人', 'audit@calbero.test', '138')", user, email, auditor);
-            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, 'CUST', 'FWD', 'CI20150711000002')", bsno, user, auditor);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, NULL, 'FWD', 'CI20150711000002')", bsno, user, auditor);
 
             var job = new MvcJob("MvcShipping/MsSeaeOrder");
             string reason = WebSession.Unique("舱位已满");
