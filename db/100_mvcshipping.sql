@@ -4795,7 +4795,7 @@ CREATE TABLE [dbo].[op_sub_seaorder_fee] (
     [QUANTITY] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL,
     [SORT] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL
 )
 GO

@@ -117,7 +117,8 @@ GO
 
 -- V_DUI_ALLFEE_SUM: a reconciliation's (DEBITNO) totals by bill (BSNO): receivable (DR) and
 -- payable (CR) in RMB, USD and the other currencies, what is settled of each (STL...), the total
--- in RMB at the fees' rates (TTL...), and what is not yet invoiced (NOINVOICE).
+-- in RMB at the fees' rates (TTL...), what is not yet invoiced (NOINVOICE), and the amounts without
+-- tax (NOTAX...) that the print without tax shows.
 CREATE VIEW [dbo].[v_dui_allfee_sum] AS
     SELECT DUINO AS DEBITNO, BSNO
         , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'RMB' THEN ISNULL(AMOUNT, 0) ELSE 0 END) AS RMBDR
@@ -137,6 +138,12 @@ CREATE VIEW [dbo].[v_dui_allfee_sum] AS
         , SUM(CASE WHEN FEETYPE = 1 THEN ISNULL(SETTLEMENT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS STLTTLDR
         , SUM(CASE WHEN FEETYPE = 2 THEN ISNULL(SETTLEMENT, 0) * ISNULL(EXCHANGERATE, 1) ELSE 0 END) AS STLTTLCR
         , SUM((ISNULL(AMOUNT, 0) - ISNULL(INVOICE, 0)) * ISNULL(EXCHANGERATE, 1)) AS NOINVOICE
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'RMB' THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXRMBDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'RMB' THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXRMBCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY = 'USD' THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXUSDDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY = 'USD' THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXUSDCR
+        , SUM(CASE WHEN FEETYPE = 1 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXOTDR
+        , SUM(CASE WHEN FEETYPE = 2 AND CURRENCY NOT IN ('RMB', 'USD') THEN ISNULL(NOTAXAMOUNT, 0) ELSE 0 END) AS NOTAXOTCR
     FROM v_dui_fee
     GROUP BY DUINO, BSNO
 GO
@@ -367,4 +374,35 @@ BEGIN
     END
     RETURN @TEXT
 END
+GO
+
+-- dbo.GetNoTaxOtherFee: as dbo.GetOtherFee, for the reconciliation's print without tax: each fee
+-- that the print format gives no column of, with what is left to settle of it when @ISNOSTL is 'B',
+-- else its amount without tax.
+CREATE FUNCTION [dbo].[GetNoTaxOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
+RETURNS nvarchar(max)
+AS
+BEGIN
+    DECLARE @TEXT nvarchar(max)
+    DECLARE @GID nvarchar(200)
+    SET @TEXT = ''
+    SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE
+        AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    WHILE @GID IS NOT NULL
+    BEGIN
+        SELECT @TEXT = @TEXT + (CASE WHEN @TEXT = '' THEN '' ELSE ' ' END) + ISNULL(FEENAME, '') + ':' + ISNULL(CURRENCY, '')
+            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT ELSE NOTAXAMOUNT END AS decimal(18,2)) AS nvarchar(50))
+          FROM v_dui_fee WHERE DUINO = @DUINO AND GID = @GID
+        SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE AND F.GID > @GID
+            AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
+    END
+    RETURN @TEXT
+END
+GO
+
+-- The warehouse receipts' lock audit (WMSDAL's submit, audit, send-back and cancel, flow type
+-- WMSLOCKAudit): one default flow of one step, audited by the seeded admin, the last.
+INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES ('G0000000-0000-0000-0260-000000000001', 'WMSLOCKAudit', N'仓储锁定审核', 260)
+INSERT INTO workflow (GID, NAME, DESCRIPTION, [TYPE], ISDEFAULT, ISDELETE, CREATEUSER) VALUES ('G0000000-0000-0000-0260-000000000002', N'仓储锁定审核', N'仓储锁定审核', 260, 1, 0, 'U0000000-0000-0000-0000-000000000001')
+INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION) VALUES ('G0000000-0000-0000-0260-000000000003', N'审核', 1, 1, 'U0000000-0000-0000-0000-000000000001', '0', 1, 'G0000000-0000-0000-0260-000000000002', N'审核')
 GO

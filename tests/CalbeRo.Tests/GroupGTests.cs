@@ -952,5 +952,34 @@ namespace CalbeRo.Tests
             Assert.Equal("MB2", Convert.ToString(WebSession.Scalar("SELECT blno FROM container_business WHERE box_no = @p0 AND vessel = @p1", cntr, vessel)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM container_business WHERE box_no = @p0 AND vessel = @p1", cntr, vessel)));
         }
+
+        [Fact]
+        public void WarehouseReceiptIsSubmittedAuditedSentBackAndCancelledThroughItsLockAudit()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string gid = Json(job.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"测试客户\",\"GOODSNAME\":\"锌锭\",\"GOODSRKSL\":8,\"GOODSSTOCK\":8,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}"), "GID");
+            string list = "[{\"GID\":\"" + gid + "\"}]";
+            Func<string, object> state = column => WebSession.Scalar("SELECT " + column + " FROM workflow_using WHERE BSNO = @p0", gid);
+
+            Assert.Contains(Ok, job.Call("SubmitAudit", "WMSList", list, "optype", ""));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));   // 2 (submitted) in a bit column
+            Assert.Equal(2, Convert.ToInt32(state("STEPNO")));   // waiting on step 1
+            Assert.Equal(0, Convert.ToInt32(state("FINISHED")));
+
+            Assert.Contains(Ok, job.Call("Audit", "WMSList", list, "bill", ""));
+            Assert.Equal("U0000000-0000-0000-0000-000000000001", Convert.ToString(WebSession.Scalar("SELECT LOCKUSER FROM wms WHERE GID = @p0", gid)));
+            Assert.Equal(1, Convert.ToInt32(state("FINISHED")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE BILLNO = @p0 AND STEPNO = 1", gid)));
+
+            Assert.Contains(Ok, job.Call("AuditBack", "WMSList", list, "bill", "", "reasean", "件数不符"));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT LOCKUSER FROM wms WHERE GID = @p0", gid)));
+            Assert.Equal(0, Convert.ToInt32(state("FINISHED")));
+            Assert.Equal("件数不符;", Convert.ToString(state("REASON")));
+
+            Assert.Contains(Ok, job.Call("CancelAudit", "WMSList", list, "optype", ""));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_using WHERE BSNO = @p0", gid)));
+        }
     }
 }

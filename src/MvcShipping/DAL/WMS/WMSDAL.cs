@@ -2277,7 +2277,7 @@ namespace CalbeRo.MvcShipping.DAL.WMS
                 {
                     foreach (WMSmb model in billList)
                     {
-                        Resultmb workfloreault = WorkFlowDAL.DeleteWorkFlowDo(strFlowName, model.GID, USERID, "");
+                        Resultmb workfloreault = WorkFlowDAL.DeleteWorkFlowDo(strFlowName, model.GID, USERID, reasean);
                         if (workfloreault.Success)
                         {
 
