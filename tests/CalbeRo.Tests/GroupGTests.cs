@@ -260,13 +260,13 @@ namespace CalbeRo.Tests
         }
     
         /// <summary>An other-business bill of the customer with one receivable fee, entered through their screens.</summary>
-        static string BillWithFee(WebSession web, string customer, decimal amount, out string feeGid)
+        static string BillWithFee(WebSession web, string customer, decimal amount, out string feeGid, string more = "")
         {
             string bsno = WebSession.Unique("OT", 30);
             feeGid = Guid.NewGuid().ToString();
             Assert.Contains(Ok, web.Post("MvcShipping/MsOpOther/Save", new Dictionary<string, string> { { "opstatus", "add" },
                 { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"" + customer + "\"}" }, { "data2", "{}" } }));
-            string fee = "[{\"GId\":\"" + feeGid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Unit\":\"票\",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"Amount\":" + amount + ",\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]";
+            string fee = "[{\"GId\":\"" + feeGid + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Unit\":\"票\",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"Amount\":" + amount + ",\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"" + more + "}]";
             Assert.Contains(Ok, web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", fee } }));
             return bsno;
         }
@@ -301,6 +301,24 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0 AND ISDEBIT = 1", fee)));
         }
     
+        [Fact]
+        public void ReconciliationsPrintWithoutTaxShowsTheFeesAmountsWithoutTax()
+        {
+            var job = new MvcJob("MvcShipping/MsChDui");
+            string cust = WebSession.Unique("未税客户"), fee;
+            string bsno = BillWithFee(job.Web, cust, 848, out fee, ",\"TaxRate\":6,\"NoTaxAmount\":800");
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"DUINO\":\"\",\"CUSTNAME\":\"" + cust + "\",\"DUINAME\":\"未税对账\",\"DC\":\"收\"}"));
+            string duino = Convert.ToString(WebSession.Scalar("SELECT DUINO FROM ch_dui WHERE CUSTNAME = @p0", cust));
+            Assert.Contains(Ok, job.Call("AddBill", "duino", duino, "duicust", cust, "data", "[]", "feesql", " F.BSNO='" + bsno + "'"));
+
+            Func<string, string> print = isnostl => System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(
+                job.Call("GetNoTaxPrintStr", "data", "{\"DUINO\":\"" + duino + "\",\"DM_ID\":\"\",\"ISNOSTL\":\"" + isnostl + "\"}"), "\"Data\": \"((?:[^\"\\\\]|\\\\.)*)\"").Groups[1].Value);
+            Assert.Equal("代理费:RMB800.00", Convert.ToString(WebSession.Scalar("SELECT OTHERDRFEESTR FROM (" + print("A") + ") P")));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT RMBDR FROM (" + print("A") + ") P")));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT OTHERCRFEESTR FROM (" + print("A") + ") P")));
+            Assert.Equal("代理费:RMB848.00", Convert.ToString(WebSession.Scalar("SELECT OTHERDRFEESTR FROM (" + print("B") + ") P")));   // what is left to settle
+        }
+
         [Fact]
         public void BranchBookingIsNumberedSavedWithItsContainersAndArrivalNoticeListedAndDeleted()
         {
@@ -888,6 +906,8 @@ namespace CalbeRo.Tests
                 "fee", "[{\"FEEID\":\"\",\"BSNO\":\"*\",\"FeeName\":\"文件费\",\"UnitPrice\":50,\"Quantity\":1,\"Amount\":50,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeFrt\":\"PP\",\"SORT\":1}]"));
             string fees = job.Call("GetFeeList", "condition", "BSNO='" + bsno + "'", "agentfee", "1");
             Assert.Contains("文件费", fees);
+            WebSession.Execute("UPDATE op_sub_seaorder_fee SET UNIT = N'票' WHERE BSNO = @p0", bsno);   // a fee's unit is a name, as the list reads it
+            Assert.Contains("\"Unit\": \"票\"", job.Call("GetFeeList", "condition", "BSNO='" + bsno + "'", "agentfee", "1"));
             string feeId = Convert.ToString(WebSession.Scalar("SELECT FEEID FROM op_sub_seaorder_fee WHERE BSNO = @p0", bsno));
             Assert.Contains(Ok, job.Call("DeleteFeeDetail", "data", "{\"FEEID\":\"" + feeId + "\",\"BSNO\":\"" + bsno + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder_fee WHERE BSNO = @p0", bsno)));
