@@ -899,5 +899,37 @@ namespace CalbeRo.Tests
             Assert.Contains("\"BALRMBDR\": 2000.0000", detail.Call("SumListData", page));
             Assert.Contains(where, detail.Call("GetSqlStr", "condition", where));
         }
+
+        /// <summary>A client entered on the client screen with its settlement terms, and a bulk bill
+        /// operated on 2024-05-08 with a receivable of 2000 RMB to that client, entered through their screens.</summary>
+        static string BillOfClientOnTerms(MvcJob job, string client, string terms)
+        {
+            var web = job.Web;
+            Assert.Contains(Ok, web.Post("MvcShipping/MsInfoClient/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" }, { "body", "[]" }, { "data2", "{}" },
+                { "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"SHORTNAME\":\"" + client + "\",\"CODENAME\":\"" + client + "\",\"DESCRIPTION\":\"" + client + "有限公司\"," + terms + "}" } }));
+            string bsno = WebSession.Unique("BK", 20);
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpBulk/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"" + client + "\",\"OPDATE\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
+            Assert.Contains(Ok, web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + Fee(1, client, 1000, 2000, "RMB", 1) + "]" } }));
+            return bsno;
+        }
+
+        [Fact]
+        public void OutstandingBillListsCountTheDaysToTheClientsSettlementDay()
+        {
+            // monthly: the 10th day after the month of the operation's first (2024-06-11), 34 days after 2024-05-08
+            var job = new MvcJob("MvcShipping/MsRptNoTotal");
+            string client = WebSession.Unique("月结客户"), bsno = BillOfClientOnTerms(job, client, "\"STLNAME\":\"月结\",\"STLDATE\":\"10\"");
+            Assert.Equal(10, Convert.ToInt32(WebSession.Scalar("SELECT STLDATE FROM info_client WHERE SHORTNAME = @p0", client)));
+            string[] page = { "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "", "sortstr", "" };
+            Assert.Matches("\"CUSTNAME\": \"" + client + "\"[^}]*\"BALRMBDR\": 2000.0000[^}]*\"NODAY\": 34\\b", job.Call("BsListData", page));
+
+            // half-monthly: the first half's day (36 days from the 1st) and the middle day (5 days into the next month) both give 2024-06-06
+            var detail = new MvcJob("MvcShipping/MsRptNoFeeDetail");
+            client = WebSession.Unique("半月结客户");
+            bsno = BillOfClientOnTerms(detail, client, "\"STLNAME\":\"半月结\",\"STLFIRSTHALFDATE\":\"36\",\"STLMIDDLEDATE\":\"5\"");
+            page[5] = "B.BSNO='" + bsno + "'";
+            Assert.Matches("\"CUSTNAME\": \"" + client + "\"[^}]*\"BALRMBDR\": 2000.0000[^}]*\"NODAY\": 29\\b", detail.Call("BsListData", page));
+        }
     }
 }
