@@ -1001,5 +1001,76 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_using WHERE BSNO = @p0", gid)));
         }
+
+        [Fact]
+        public void TruckLettersOfABillAreSavedWithTheirTruckAndTruckJobs()
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            string bsno = WebSession.Unique("LT", 30);
+            Assert.Contains(Ok, job.Call("SaveBLTruck", "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HEAD_TO\":\"顺达车队\"}", "body", "{\"LE_ID\":\"\",\"BSNO\":\"\",\"YARD\":\"一号堆场\"}"));
+            Assert.Equal("顺达车队", Convert.ToString(WebSession.Scalar("SELECT TRUCK FROM op_letter_truck WHERE BSNO = @p0 AND YARD = N'一号堆场'", bsno)));
+            Assert.Equal("派车通知", Convert.ToString(WebSession.Scalar("SELECT LETTERNAME FROM op_letter WHERE BSNO = @p0", bsno)));
+
+            // a land transport job of its own, its destination the letter's place and factory (sea export)
+            bsno = WebSession.Unique("LS", 30);
+            Assert.Contains(Ok, job.Call("SaveLSTruck", "opstatus", "add", "oplb", "海运出口", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HEAD_TO\":\"顺达车队\"}", "body", "{\"CustName\":\"上海港\",\"FactoryAddr\":\"工厂路1号\"}"));
+            string letter = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter WHERE BSNO = @p0", bsno));
+            Assert.Equal("顺达车队|上海港|工厂路1号", Convert.ToString(WebSession.Scalar("SELECT F_CustomerName + '|' + DstArea + '|' + DetiNation FROM tValreRelPcHead WHERE RefBillNo = @p0 AND RefBillNoSe = @p1", bsno, letter)));
+
+            // the dispatch from the booking: the letter, its truck and a truck job with the bill's voyage and containers
+            bsno = WebSession.Unique("PC", 30);
+            Assert.Contains(Ok, job.Call("SavePC", "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HEAD_TO\":\"顺达车队\"}", "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"CTNS\":\"40HQ*2\"}",
+                "bs", "{\"BSNO\":\"" + bsno + "\",\"VESSEL\":\"COSCO\",\"VOYNO\":\"V1\",\"MBLNO\":\"M1\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-01\"}"));
+            letter = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter_truck WHERE BSNO = @p0 AND CTNS = '40HQ*2'", bsno));
+            Assert.Equal("COSCO V1|40HQ|2|海运出口", Convert.ToString(WebSession.Scalar("SELECT VoyVeg + '|' + ContainerType + '|' + CAST(CAST(ContainerQty AS int) AS nvarchar(10)) + '|' + MblNoSe FROM tValreRelPcHead WHERE RefBillNo = @p0 AND RefBillNoSe = @p1", bsno, letter)));
+        }
+
+        /// <summary>A receipt of 10 (entered 2024-06-01, charged from then at 0.8 a day), locked, and an issue of 4
+        /// of it on 2024-06-10 with its release fees (120 to the customer, 50 to the truck), entered through the screen.</summary>
+        static string ReceiptWithIssue(MvcJob job, string cust, string outno)
+        {
+            string gid = Json(job.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"STARTBILLINGDATE\":\"2024-06-01\",\"FREESTORAGEPERIOD\":0,\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}"), "GID");
+            Assert.Contains(Ok, job.Call("SaveRate", "BSNONAME", "BSNO", "BSNO", gid, "WMSRATEBodyDel", "[]",
+                "WMSRATEBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":1,\"FEESCALE\":30,\"FEEPRICE\":0.8,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\",\"ENDBILLINGDATE\":\"2024-12-31\"}]"));
+            Assert.Contains("已经费用入账", job.Call("Lock", "data", "[{\"GID\":\"" + gid + "\"}]", "LOCK", "1"));
+            string head = "{\"GID\":\"\",\"BSNO\":\"" + outno + "\",\"ASSOCIATEDNO\":\"\",\"INGIDNEW\":\"\",\"ISCHANGE\":\"False\",\"DODATE\":\"2024-06-10\",\"CUSTOMERNAME\":\"" + cust + "\",\"TRUCKNAME\":\"顺达车队\",\"ARFEE\":\"120\",\"APFEE\":\"50\"}";
+            string line = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"INBSNO\":\"" + gid + "\",\"OUTBSNO\":\"*\",\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSPFSL\":4,\"GOODSPACKPFSL\":0,\"STARTBILLINGDATE\":\"2024-06-01\",\"ENDBILLINGDATE\":\"2024-06-10\",\"ENDBILLINGDATEAP\":\"2024-06-10\"}]";
+            Assert.Contains(Ok, job.Call("SaveWMSOUT", "opstatus", "add", "data", head, "WMSOUTDetailBody", line, "WMSOUTDetailBodyDel", "[]"));
+            return gid;
+        }
+
+        [Fact]
+        public void WarehouseIssueIsBookedToItsReleaseFeesAndReleased()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
+            ReceiptWithIssue(job, cust, outno);
+            string issue = "[{\"GID\":\"" + Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_out WHERE BSNO = @p0", outno)) + "\"}]";
+            Assert.Contains("已经费用入账", job.Call("LockOut", "data", issue, "LOCK", "1"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms_out WHERE BSNO = @p0", outno)));
+            Assert.Equal(120m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee WHERE WMSOUTBSNO = @p0 AND FEETYPE = 1 AND CUSTOMERNAME = @p1", outno, cust)));
+            Assert.Equal(50m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee WHERE WMSOUTBSNO = @p0 AND FEETYPE = 2 AND CUSTOMERNAME = N'顺达车队'", outno)));
+            Assert.Contains("已经取消费用入账", job.Call("LockOut", "data", issue, "LOCK", "0"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms_out WHERE BSNO = @p0", outno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE WMSOUTBSNO = @p0", outno)));
+        }
+
+        [Fact]
+        public void WarehouseFeeIsWorkedOutFromTheReceiptsRateAndAgainFromANewBillingStart()
+        {
+            var job = new MvcJob("MvcShipping/WMS");
+            string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
+            string gid = ReceiptWithIssue(job, cust, outno);
+            // 4 issued from 2024-06-01 to 2024-06-10: 9 days at 0.8
+            string fee = job.Call("SetWMSFee", "strSTARTBILLINGDATE", "2024-06-01", "strOLDCUSTFEEDATE", "2024-06-10", "strINBSNO", gid, "strCUSTOMERNAME", cust, "outnums", "4", "strASSOCIATEDNO", Guid.NewGuid().ToString(), "strFEETYPE", "1",
+                "strUserID", "U0000000-0000-0000-0000-000000000001", "strShowName", "管理员", "sBillno", outno, "ck_jsfee", "true", "isKuCun", "false");
+            Assert.Contains("\"sumfee\": \"28.8", fee);
+            Assert.Contains("\"feedays\": \"9\"", fee);
+            // charged from 2024-06-03 instead: the issue's fee is 7 days at 0.8
+            Assert.Contains(Ok, job.Call("SetNewWMSBillingDate", "WMSGID", gid, "WMSDATE", "2024-06-01", "STARTBILLINGDATE", "2024-06-03", "STARTBILLINGDATEAP", "2024-06-03"));
+            Assert.Equal(22.4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM wms_out_detail WHERE INBSNO = @p0", gid)));
+            Assert.Equal(new DateTime(2024, 6, 3), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM wms WHERE GID = @p0", gid)));
+        }
     }
 }
