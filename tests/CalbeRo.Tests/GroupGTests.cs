@@ -981,6 +981,8 @@ namespace CalbeRo.Tests
                 "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"CUSTOMERNAME\":\"测试客户\",\"GOODSNAME\":\"锌锭\",\"GOODSRKSL\":8,\"GOODSSTOCK\":8,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}"), "GID");
             string list = "[{\"GID\":\"" + gid + "\"}]";
             Func<string, object> state = column => WebSession.Scalar("SELECT " + column + " FROM workflow_using WHERE BSNO = @p0", gid);
+            job.Call("Audit", "WMSList", list, "bill", "");   // not submitted: the flow has no step of it to pass, so the bill stays open
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
 
             Assert.Contains(Ok, job.Call("SubmitAudit", "WMSList", list, "optype", ""));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));   // 2 (submitted) in a bit column
