@@ -1712,7 +1712,7 @@ CREATE TABLE [dbo].[workflow_do] (
     [STEPNO] int NULL,
     [ISFINISH] bit NULL DEFAULT (0),
     [APPLICANT] nvarchar(200) NULL,
-    [ISDELETE] bit NULL DEFAULT (0),
+    [ISDELETE] bit NULL,
     [DELETESTEP] nvarchar(200) NULL,
     [DELETEOPERATOR] nvarchar(200) NULL,
     [DELETESTEPNO] int NULL,

@@ -519,7 +519,8 @@ namespace CalbeRo.Tests
             string back = web.Post("OA/Jiekuan2/AuditBack", Fields("JieKuan2List", list, "reasean", reason));
             Assert.True(back.Contains("驳回提交成功"), back);
             Assert.Equal("0,0,;", WebSession.Scalar("SELECT CAST(currentid AS varchar(9)) + ',' + CAST(FINISHED AS varchar(9)) + ',' + reason FROM workflow_using WHERE BSNO = @p0", bill));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete = 1 AND auditor = @p1 AND deletestep = '1'", bill, Admin)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete = 1 AND auditor = @p1 AND deletestep = '1'", bill, Admin)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete IS NULL", bill)));
         }
         [Fact]
         public void UserAuthorityGrantsTheChosenActionThenTakesAllBack()
