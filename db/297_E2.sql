@@ -46,7 +46,8 @@ GO
 -- number) with the lot it takes from (WMS: WMSNO, WMSDATE, blno, contract), the bill's remarks,
 -- validity and change of ownership, the storage days (from the lot's date to the line's, both
 -- counted) and billing period, and the client's particulars from info_client (by its short name; the
--- warehouse's full name likewise). GID is the line's, as the print's columns (出库明细GID) and its rate
+-- warehouse's full name likewise), and the client the bill's storage fee is charged to (ARCLIENTWMSOUT,
+-- as the out form saves it). GID is the line's, as the print's columns (出库明细GID) and its rate
 -- query (wms_out_detail GID in ...) read it; the print's range filter for a user who sees only their
 -- company's, department's or own bills (RangeDA) gives bills' GIDs, which match no line.
 CREATE VIEW [dbo].[VW_WmsOutList_Print] AS
@@ -62,7 +63,7 @@ CREATE VIEW [dbo].[VW_WmsOutList_Print] AS
         , ISNULL(D.ENDBILLINGDATE, D.DODATE) AS ENDBILLINGDATE, DATEDIFF(DAY, W.WMSDATE, D.DODATE) + 1 AS wmsdays, D.FEEDAYS, W.FREESTORAGEPERIOD
         , C.DESCRIPTION, C.EnFullName, C.NAME, C.ADDR, C.EMAIL, C.WEB, C.TEL, C.FAX, C.CHIEF
         , O.TOTALNO, O.REMARK2 AS REMARK2_OUT, O.VALIDDATE, O.REMARK AS REMARK_OUT, ISNULL(D.MBLNONEW, O.MBLNONEW) AS MBLNONEW
-        , ISNULL(D.BZTCHNO, O.BZTCHNO) AS BZTCHNO, ISNULL(O.ISCHANGE, 0) AS ISCHANGE
+        , ISNULL(D.BZTCHNO, O.BZTCHNO) AS BZTCHNO, ISNULL(O.ISCHANGE, 0) AS ISCHANGE, O.ARCLIENTWMSOUT
     FROM WMS_OUT_Detail D
     INNER JOIN WMS_OUT O ON O.BSNO = D.OUTBSNO
     LEFT JOIN WMS W ON W.GID = D.INBSNO

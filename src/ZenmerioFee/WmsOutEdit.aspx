@@ -33,7 +33,7 @@
                     for (var j = 11; j <= 16; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
             });
         }
-        function save() {
+        function save(kind) {
             var lines = [], all = Grid.json("wmsin", names), first = null;
             for (var i = 0; i < all.length; i++) if (+all[i].outnum > 0 || +all[i].outpacknum > 0) { lines.push(all[i]); first = first || all[i]; }
             if (!first) { alert("no lines"); return; }
@@ -50,10 +50,53 @@
             document.getElementById("h_storage").value = bill.storage;
             document.getElementById("WoContainer").value = JSON.stringify([bill]);
             document.getElementById("WoDetailContainer").value = JSON.stringify(lines);
-            document.getElementById("h_post_2").value = v("h_Ischange") === "1" ? "3" : "2";
+            document.getElementById("h_post_2").value = kind || (v("h_Ischange") === "1" ? "3" : "2");
             document.forms[0].submit();
         }
-        window.onload = search;
+        // The old owner's last fee day, entered beside its button: the transfer is saved again with its
+        // fees reckoned to that day (h_isOldCustFeeDateEnter); the fee update takes each line's billing
+        // start from its lot again (h_isUpdateSTARTBILLINGDATE) and reckons the storage fee.
+        function oldCustFeeDate() {
+            document.getElementById("txt_oldcustFeeDate").value = v("txt_oldcustFeeDate1");
+            document.getElementById("h_isOldCustFeeDateEnter").value = "1";
+            document.getElementById("ck_jsfee").checked = true;
+            save("3");
+        }
+        function updateFee() {
+            document.getElementById("h_isUpdateSTARTBILLINGDATE").value = "1";
+            document.getElementById("ck_jsfee").checked = true;
+            save();
+        }
+        // The bill's fee grids (an out bill's fees carry its GID, h_bsno): receivable (1) and payable (2),
+        // from the fee service; their rows, edited or added, go to recvContainer and payContainer (h_post 1).
+        var feeNames = ["chk", "fname", "cust", "unit", "price", "quant", "com", "amount", "cur", "rate", "frt", "remark", "isadv"];
+        function loadFees() {
+            if (v("h_Handle") !== "edit") return;
+            for (var t = 1; t <= 2; t++) (function (type) {
+                var id = type === 1 ? "recv" : "pay";
+                Grid.load(id, "ZenmerioFeeService.aspx?handle=getfee&feetype=" + type + "&bsno=" + encodeURIComponent(v("h_bsno")) + "&cur_page=1&show_page=100", null, function () {
+                    var rows = document.getElementById(id).tBodies[0].rows;
+                    for (var i = 0; i < rows.length; i++)
+                        for (var j = 1; j < feeNames.length; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + feeNames[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
+                });
+            })(t);
+        }
+        function addFee(id) { Grid.addRow(id, feeNames); }
+        function newId() { return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); }); }
+        function saveFees() {
+            var ids = ["recv", "pay"];
+            for (var k = 0; k < 2; k++) {
+                var rows = Grid.json(ids[k], feeNames);
+                for (var i = 0; i < rows.length; i++) {
+                    rows[i].id = rows[i].id || newId(); rows[i].type = k + 1; rows[i].bsno = v("h_bsno"); rows[i].outbsno = v("h_outbsno");
+                    rows[i].isadv = /^(1|true)$/i.test(rows[i].isadv) ? 1 : 0; delete rows[i].chk;
+                }
+                document.getElementById(ids[k] + "Container").value = rows.length ? JSON.stringify(rows) : "";
+            }
+            document.getElementById("h_post").value = "1";
+            document.forms[0].submit();
+        }
+        window.onload = function () { search(); loadFees(); };
     </script>
 </head>
 <body>
@@ -66,8 +109,8 @@
         <label for="cbISCOLLECTING">ISCOLLECTING</label> <input type="checkbox" id="cbISCOLLECTING" runat="server" />
         <input type="button" id="btislock" runat="server" value="islock" onclick="lockBill('islock')" />
         <input type="button" id="btnotislock" runat="server" value="otislock" onclick="lockBill('notlock')" />
-        <input type="button" id="btOldCustFeeDate" runat="server" value="OldCustFeeDate" />
-        <input type="button" id="btUpdateGOODSOUTFEE" runat="server" value="UpdateGOODSOUTFEE" />
+        <input type="button" id="btOldCustFeeDate" runat="server" value="OldCustFeeDate" onclick="oldCustFeeDate()" />
+        <input type="button" id="btUpdateGOODSOUTFEE" runat="server" value="UpdateGOODSOUTFEE" onclick="updateFee()" />
         <label for="txt_oldcustFeeDate1">oldcustFeeDate1</label> <input type="text" id="txt_oldcustFeeDate1" runat="server" />
         <label for="sel_customer2">customer2</label> <select id="sel_customer2" runat="server"></select>
         <label for="txt_blno2">blno2</label> <input type="text" id="txt_blno2" runat="server" />
@@ -121,7 +164,12 @@
         <div id="mygrid_recv_2" runat="server"></div>
         <div id="divchfee" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
+        <table id="recv" border="1"><thead><tr><th></th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SHOWNAME</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Add receivable" onclick="addFee('recv')" />
         <div id="mygrid_container_pay" runat="server"></div>
+        <table id="pay" border="1"><thead><tr><th></th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SHOWNAME</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Add payable" onclick="addFee('pay')" />
+        <input type="button" value="Save fees" onclick="saveFees()" />
         <input type="hidden" id="h_post_2" runat="server" />
         <input type="hidden" id="WoContainer" runat="server" />
         <input type="hidden" id="payContainer_3" runat="server" />

@@ -780,6 +780,63 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheOutboundListsSecondPrintNamesTheClientChargedForStorageOnABillEnteredOnItsForm()
+        {
+            var web = WebSession.Admin();
+            GroupFTests.WarehouseRule(web, "出库单号", "CK");
+            GroupFTests.WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("出库二打印客户"), payer = WebSession.Unique("仓储费客户"), other = WebSession.Unique("出库二打印客户");
+            GroupFTests.StockLot(client);
+            GroupFTests.StockLot(other);
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            foreach (string owner in new[] { client, other })
+            {
+                string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + owner + "\"}"));
+                web.PostBack(Form, web.Get(Form), "", new Dictionary<string, string> { { "h_post_2", "2" },
+                    { "WoContainer", GroupFTests.OutBillJson(owner, "", "2026-03-10", "3", "1", "出库").Replace("\"arclientwmsout\":\"\"", "\"arclientwmsout\":\"" + payer + "\"") },
+                    { "WoDetailContainer", GroupFTests.OutLines(rows, "1", "3", "12", "鲁A1", "") } });
+            }
+            string bill = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client));
+
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist2&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            var lines = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, lines.Rows.Count);
+            Assert.Equal(payer, lines.Rows[0]["仓储费应收客户名称"]);
+            Assert.Equal(client, lines.Rows[0]["货主"]);
+            Assert.Equal(WebSession.Scalar("SELECT D.GID FROM WMS_OUT_Detail D JOIN WMS_OUT O ON O.BSNO = D.OUTBSNO WHERE O.GID = @p0", bill), lines.Rows[0]["OUTGID"]);
+            Assert.Equal(3m, Convert.ToDecimal(lines.Rows[0]["出库量"]));
+            Assert.Equal(12m, Convert.ToDecimal(lines.Rows[0]["应收账款"]));
+            // the bills chosen on the list (their GIDs), whatever the client
+            var chosen = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist2&search=" + Uri.EscapeDataString("{\"cus\":\"出库二打印客户\"}") + "&bsno=" + bill), 1));
+            Assert.Equal(1, chosen.Rows.Count);
+            Assert.Equal(client, chosen.Rows[0]["货主"]);
+        }
+
+        [Fact]
+        public void TheWarehouseDetailPrintTakesTheClientsLinesOfTheDaysAskedWithTheirLotsRates()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("明细打印客户"), lot = GroupFTests.Lot(client, "", "钢材", 10, 4, 0, 0, "2026-05-01");
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+            string may = Guid.NewGuid().ToString(), june = Guid.NewGuid().ToString();
+            const string Line = "INSERT INTO VW_WMS_DETAIL (NID, CORPID, CLIENTNAME, CUSTOMERNAME, STORAGENAME, GOODSNAME, WMSNO, BLNO, DODATE, INBSNO_OUT, GOODSRKSL, GOODSSTOCK) "
+                + "VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p1, N'一号仓', N'钢材', 'WMS1', @p2, @p3, @p4, 10, 4)";
+            WebSession.Execute(Line, may, client, "BL" + may.Substring(0, 6), DateTime.Parse("2026-05-10"), lot);
+            WebSession.Execute(Line, june, client, "BL" + june.Substring(0, 6), DateTime.Parse("2026-06-10"), lot);
+
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsdetail&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"btime\":\"2026-05-01\",\"etime\":\"2026-05-31\"}"));
+            var rows = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(may, rows.Rows[0]["NID"]);
+            var rates = PrintRows(PrintSql(source, 2));
+            Assert.Equal(1, rates.Rows.Count);
+            Assert.Equal(0.5m, Convert.ToDecimal(rates.Rows[0]["FEEPRICE"]));
+            Assert.Equal(2, PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsdetail&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}")), 1)).Rows.Count);
+        }
+
+        [Fact]
         public void TheStorageFeeQueryPrintTakesTheUsersLastQueryWithItsLotsGrade()
         {
             var web = WebSession.Admin();

@@ -9,7 +9,7 @@ namespace CalbeRo.Tests
         private const string Corp = "C0000000-0000-0000-0000-000000000001";
 
         /// <summary>A lot taken into the warehouse (a row of WMS), as the warehouse-in screen saves it.</summary>
-        private static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        internal static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
         {
             string gid = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, REMARK, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, GOODSRKSLACTUAL, GOODSPACKACTUAL, ARFEE, APFEE, CORPID, ISDELETE) "
@@ -1000,7 +1000,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>Turns on a warehouse numbering rule (type 3) through CodeRuleSet, as a user chooses the type, then the number.</summary>
-        private static void WarehouseRule(WebSession web, string name, string prefix)
+        internal static void WarehouseRule(WebSession web, string name, string prefix)
         {
             const string Rules = "ParameterSet/CodeRuleSet.aspx";
             string page = web.PostBack(Rules, web.Get(Rules), "ddlRULETYPE", new Dictionary<string, string> { { "ddlRULETYPE", "3" } });
@@ -1015,7 +1015,7 @@ namespace CalbeRo.Tests
 
         /// <summary>What the outbound form's script puts in WoDetailContainer: the grid source's first row, its cells named
         /// as the script names them, with the quantities, fees and truck entered on it.</summary>
-        private static string OutLines(string rows, string outpacknum, string outnum, string arfee, string truckno, string owner)
+        internal static string OutLines(string rows, string outpacknum, string outnum, string arfee, string truckno, string owner)
         {
             var row = System.Text.RegularExpressions.Regex.Match(rows, "\\{id:\"([^\"]*)\",data:\\[(.*?)\\]\\}");
             Assert.True(row.Success, rows);
@@ -1035,7 +1035,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>What the outbound form's script puts in WoContainer: the bill's own fields.</summary>
-        private static string OutBillJson(string client, string owner, string outdate, string outnum, string outpacknum, string remark)
+        internal static string OutBillJson(string client, string owner, string outdate, string outnum, string outpacknum, string remark)
         {
             return "[{\"cust\":\"" + client + "\",\"outcus\":\"" + owner + "\",\"outdate\":\"" + outdate + "\",\"goodsname\":\"钢卷\",\"goodsmodel\":\"M1\",\"outnum\":" + outnum + ",\"outpacknum\":" + outpacknum
                 + ",\"remark\":\"" + remark + "\",\"inspectionno\":\"\",\"validdate\":\"\",\"remark2\":\"\",\"totalno\":\"\",\"clientbsno\":\"\",\"customno\":\"\",\"truckno\":\"鲁A1\",\"storage\":\"一号仓\",\"arclient\":\"\",\"arclientwmsout\":\"\",\"truckname\":\"\","
@@ -1043,7 +1043,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>A lot of coils locked into stock (what the in-list's lock does), billed from its entry day.</summary>
-        private static string StockLot(string client)
+        internal static string StockLot(string client)
         {
             string lot = Lot(client, "", "钢卷", 10, 4, 0, 0, "2026-03-01");
             WebSession.Execute("UPDATE WMS SET ISLOCK = 1, STARTBILLINGDATE = '2026-03-01', STARTBILLINGDATEAP = '2026-03-01' WHERE GID = @p0", lot);
@@ -1120,6 +1120,57 @@ namespace CalbeRo.Tests
             Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
             Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
             Assert.Equal(2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+        }
+
+        /// <summary>An outbound bill of three tons out on March 10th, entered on the outbound form opened from the
+        /// business bill it goes out for (bsno, the sea import bill; none when empty); its GID.</summary>
+        private static string OutBill(WebSession web, string client, string business)
+        {
+            string form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0" + (business == "" ? "" : "&bsno=" + business);
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            web.PostBack(form, web.Get(form), "", new Dictionary<string, string> { { "h_post_2", "2" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "").Replace("\"opseaibsno\":\"\"", "\"opseaibsno\":\"" + business + "\"") }, { "WoDetailContainer", OutLines(rows, "1", "3", "0", "", "") } });
+            return (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client);
+        }
+
+        /// <summary>A fee row as the outbound form's fee grids send it (recvContainer, payContainer).</summary>
+        private static string Fee(string gid, int type, string bill, string name, string client, decimal amount)
+        {
+            return "[{\"id\":\"" + gid + "\",\"type\":\"" + type + "\",\"bsno\":\"" + bill + "\",\"outbsno\":\"\",\"fname\":\"" + name + "\",\"cust\":\"" + client + "\",\"unit\":\"吨\",\"price\":\"2\","
+                + "\"quant\":\"3\",\"com\":\"0\",\"amount\":\"" + amount + "\",\"cur\":\"RMB\",\"rate\":\"1\",\"frt\":\"\",\"remark\":\"\",\"isadv\":\"0\"}]";
+        }
+
+        [Fact]
+        public void OutboundBillsFeeGridSavesAndListsTheFeesOfItsImportBillAndRefusesABillOfNoBusiness()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库费用客户"), import = WebSession.Unique("SEAI");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTNO, FEESTATUS, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, 0, @p1, @p2)", import, client, Corp);
+            StockLot(client);
+            string bill = OutBill(web, client, import);
+            Assert.Equal(import, WebSession.Scalar("SELECT ASSOCIATEDNO FROM WMS_OUT WHERE GID = @p0", bill));
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("ZenmerioFeeService.aspx?handle=getfee", page);
+            Assert.Contains("id=\"h_bsno\" type=\"hidden\" value=\"" + import + "\"", page);
+            string recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post", "1" },
+                { "recvContainer", Fee(recv, 1, import, "仓储费", client, 6m) }, { "payContainer", Fee(pay, 2, import, "装卸费", "装卸队", 4m) } });
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1 AND FeeType = 1", recv, import)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1 AND FeeType = 2", pay, import)));
+
+            string fees = "ZenmerioFee/ZenmerioFeeService.aspx?handle=getfee&cur_page=1&show_page=30&bsno=" + import + "&feetype=";
+            string listed = web.Data(fees + "1");
+            Assert.StartsWith("{rows:[{id:\"" + recv + "\",data:[\"0\",\"仓储费\",\"" + client + "\"", listed);
+            Assert.DoesNotContain(pay, listed);
+            Assert.Contains("{id:\"" + pay + "\"", web.Data(fees + "2"));
+
+            // an outbound bill that goes out for no business bill has no bill to put fees on: refused
+            string alone = WebSession.Unique("出库费用客户"), refused = Guid.NewGuid().ToString();
+            StockLot(alone);
+            edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + OutBill(web, alone, "");
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "h_post", "1" }, { "recvContainer", Fee(refused, 1, "", "仓储费", alone, 6m) } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", refused)));
         }
 
         [Fact]
