@@ -35,7 +35,12 @@
         }
         function save(kind) {
             var lines = [], all = Grid.json("wmsin", names), first = null;
-            for (var i = 0; i < all.length; i++) if (+all[i].outnum > 0 || +all[i].outpacknum > 0) { lines.push(all[i]); first = first || all[i]; }
+            // each line names its lot (inbsno) first: the code-behind reads the lot's billing start by it
+            for (var i = 0; i < all.length; i++) if (+all[i].outnum > 0 || +all[i].outpacknum > 0) {
+                var line = { inbsno: all[i].inbsno };
+                for (var k in all[i]) line[k] = all[i][k];
+                lines.push(line); first = first || line;
+            }
             if (!first) { alert("no lines"); return; }
             var outnum = 0, outpacknum = 0;
             for (i = 0; i < lines.length; i++) { outnum += +lines[i].outnum || 0; outpacknum += +lines[i].outpacknum || 0; }

@@ -1173,6 +1173,84 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", refused)));
         }
 
+        /// <summary>A lot of coils in stock with its storage rates entered on its in-bill: five free days to March 5th,
+        /// then 0.5 a ton a day.</summary>
+        private static string RatedLot(WebSession web, string client)
+        {
+            string lot = StockLot(client), edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-03-05\",\"remark\":\"免期\",\"cus\":\"" + client + "\"},{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"feetype\":\"1\",\"fscale\":\"30\","
+                + "\"funit\":\"吨天\",\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+            return lot;
+        }
+
+        [Fact]
+        public void OutboundFormsFeeUpdateTakesEachLinesBillingStartFromItsLotAgainAndReckonsTheStorageFee()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("仓租更新客户");
+            string lot = RatedLot(web, client);
+            string bill = OutBill(web, client, "");
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", bill);
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("onclick=\"updateFee()\"", page);
+            Assert.Contains("h_isUpdateSTARTBILLINGDATE", page);
+            // the line's billing start was changed to March 8th: within the free days, no fee
+            string lines = OutLines(web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno), "1", "3", "0", "", "");
+            lines = System.Text.RegularExpressions.Regex.Replace(lines, "\"startbillingdate\":\"[^\"]*\"", "\"startbillingdate\":\"2026-03-08\"");
+            // as the form's script sends a line: its lot (inbsno) first
+            string inbsno = System.Text.RegularExpressions.Regex.Match(lines, "\"inbsno\":\"[^\"]*\",").Value;
+            lines = "[{" + inbsno + lines.Substring(2).Replace(inbsno, "");
+            var fields = new Dictionary<string, string> { { "h_post_2", "2" }, { "txt_outbsno", bsno }, { "ck_jsfee", "on" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "").Replace("\"isJsFee\":false", "\"isJsFee\":true") }, { "WoDetailContainer", lines } };
+            web.PostBack(edit, page, "", fields);
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+
+            // the fee update: from the lot's billing start, March 1st, four days past the free ones
+            fields["h_isUpdateSTARTBILLINGDATE"] = "1";
+            web.PostBack(edit, web.Get(edit), "", fields);
+            Assert.Equal(new DateTime(2026, 3, 1), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE GID = @p0", bill)));
+        }
+
+        [Fact]
+        public void OutboundFormsOldOwnersFeeDayReckonsATransfersStorageFeeToThatDayWithoutMovingTheNewOwnersLot()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("上家客户"), owner = WebSession.Unique("下家货主");
+            string lot = RatedLot(web, client);
+            const string Transfer = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=1";
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            web.PostBack(Transfer, web.Get(Transfer), "", new Dictionary<string, string> { { "h_post_2", "3" },
+                { "WoContainer", OutBillJson(client, owner, "2026-03-10", "4", "2", "") }, { "WoDetailContainer", OutLines(rows, "2", "4", "0", "", owner) } });
+            string bill = (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND ISCHANGE = 1", client);
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", bill);
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT ISNULL(GOODSOUTFEE, 0) FROM WMS_OUT WHERE GID = @p0", bill)));
+
+            // the old owner bears the storage to March 8th: the program reckons two days past the free ones, on four tons
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("onclick=\"oldCustFeeDate()\"", page);
+            string lines = OutLines(web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno), "2", "4", "0", "", owner);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post_2", "3" }, { "txt_outbsno", bsno }, { "ck_jsfee", "on" }, { "h_isOldCustFeeDateEnter", "1" },
+                { "txt_oldcustFeeDate1", "2026-03-08" }, { "txt_oldcustFeeDate", "2026-03-08" },
+                { "WoContainer", OutBillJson(client, owner, "2026-03-10", "4", "2", "").Replace("\"isJsFee\":false", "\"isJsFee\":true").Replace("\"oldcustfeedate\":\"2026-03-10\"", "\"oldcustfeedate\":\"2026-03-08\"") },
+                { "WoDetailContainer", lines } });
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT OLDCUSTFEEDATE FROM WMS_OUT WHERE GID = @p0", bill)));
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT ENDBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE GID = @p0", bill)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
+        }
+
         [Fact]
         public void LclImportListFindsBillsByCustomerVesselAndDates()
         {
