@@ -645,6 +645,40 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheTrialBalanceExportIsAnExcelSheetOfTheAccountsFiguresInThePeriodAsked()
+        {
+            // a voucher of March 2024 entered and audited on its screen, on two new accounts of the finance set
+            var vouchers = new MvcJob("MvcShipping/MsCwVouchersGl");
+            if (WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0") == null)
+                vouchers.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> { { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"E账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), incomeGid = Guid.NewGuid().ToString();
+            const string Account = "INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)";
+            WebSession.Execute(Account, Guid.NewGuid().ToString(), bank, "银行存款", "借", "ZC", "资产");
+            WebSession.Execute(Account, incomeGid, income, "主营业务收入", "贷", "SY", "损益");
+            string saved = vouchers.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + WebSession.Unique("记", 5) + "\",\"VOUDATE\":\"2024-03-15\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + bank + "\",\"ACCALL\":\"" + bank + "-银行存款\",\"AMTDR\":800,\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + income + "\",\"ACCALL\":\"" + income + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":800,\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+            Assert.Contains("成功：1条", vouchers.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            // the trial balance's Excel button sends the screen's own query parts: the account filter (condition1), the period's
+            // first and last month as the screen's GetDataList gets them (ACCDATEbgn, ACCDATEend: " and ACCDATE='yyyy-MM'"),
+            // the accounting items (strCbHSKM), the currency and the closing kind (strCbJZFS)
+            var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
+            Assert.Contains("\"AMTCR\": 800", balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + incomeGid + "'",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", ""));
+            string Export(string month) => balance.Web.Get("Reports/RptExport.aspx?handle=RptCwGenlegAccitemsIndex&formname=RptCwGenlegAccitems&condition1=" + Uri.EscapeDataString("LINKGID='" + incomeGid + "'")
+                + "&condition2=" + Uri.EscapeDataString(" and ACCDATE='" + month + "'") + "&condition3=" + Uri.EscapeDataString(" and ACCDATE='" + month + "'") + "&condition4=&condition5=RMB&condition6=");
+            string march = Export("2024-03");
+            Assert.False(march.TrimStart().StartsWith("<"));
+            Assert.Contains(income, march);
+            Assert.Contains("800.0000", march);
+            string february = Export("2024-02");
+            Assert.Contains(income, february);
+            Assert.DoesNotContain("800.0000", february);
+        }
+
+        [Fact]
         public void AFileWrittenOnTheServerIsSentBackAsItsDownload()
         {
             var web = WebSession.Admin();
