@@ -645,6 +645,40 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheTrialBalanceExportIsAnExcelSheetOfTheAccountsFiguresInThePeriodAsked()
+        {
+            // a voucher of March 2024 entered and audited on its screen, on two new accounts of the finance set
+            var vouchers = new MvcJob("MvcShipping/MsCwVouchersGl");
+            if (WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0") == null)
+                vouchers.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> { { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"E账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12), incomeGid = Guid.NewGuid().ToString();
+            const string Account = "INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)";
+            WebSession.Execute(Account, Guid.NewGuid().ToString(), bank, "银行存款", "借", "ZC", "资产");
+            WebSession.Execute(Account, incomeGid, income, "主营业务收入", "贷", "SY", "损益");
+            string saved = vouchers.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + WebSession.Unique("记", 5) + "\",\"VOUDATE\":\"2024-03-15\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + bank + "\",\"ACCALL\":\"" + bank + "-银行存款\",\"AMTDR\":800,\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + income + "\",\"ACCALL\":\"" + income + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":800,\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+            Assert.Contains("成功：1条", vouchers.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            // the trial balance's Excel button sends the screen's own query parts: the account filter (condition1), the period's
+            // first and last month as the screen's GetDataList gets them (ACCDATEbgn, ACCDATEend: " and ACCDATE='yyyy-MM'"),
+            // the accounting items (strCbHSKM), the currency and the closing kind (strCbJZFS)
+            var balance = new MvcJob("MvcShipping/RptCwGenlegAccitems");
+            Assert.Contains("\"AMTCR\": 800", balance.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "LINKGID='" + incomeGid + "'",
+                "ACCDATEbgn", " and ACCDATE='2024-03'", "ACCDATEend", " and ACCDATE='2024-03'", "strCbHSKM", "", "strCURRENCY", "RMB", "strCbJZFS", ""));
+            string Export(string month) => balance.Web.Get("Reports/RptExport.aspx?handle=RptCwGenlegAccitemsIndex&formname=RptCwGenlegAccitems&condition1=" + Uri.EscapeDataString("LINKGID='" + incomeGid + "'")
+                + "&condition2=" + Uri.EscapeDataString(" and ACCDATE='" + month + "'") + "&condition3=" + Uri.EscapeDataString(" and ACCDATE='" + month + "'") + "&condition4=&condition5=RMB&condition6=");
+            string march = Export("2024-03");
+            Assert.False(march.TrimStart().StartsWith("<"));
+            Assert.Contains(income, march);
+            Assert.Contains("800.0000", march);
+            string february = Export("2024-02");
+            Assert.Contains(income, february);
+            Assert.DoesNotContain("800.0000", february);
+        }
+
+        [Fact]
         public void AFileWrittenOnTheServerIsSentBackAsItsDownload()
         {
             var web = WebSession.Admin();
@@ -777,6 +811,63 @@ namespace CalbeRo.Tests
 
             // without a chosen bill the list prints every bill of the client
             Assert.Equal(2, PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist&search=" + search), 1)).Rows.Count);
+        }
+
+        [Fact]
+        public void TheOutboundListsSecondPrintNamesTheClientChargedForStorageOnABillEnteredOnItsForm()
+        {
+            var web = WebSession.Admin();
+            GroupFTests.WarehouseRule(web, "出库单号", "CK");
+            GroupFTests.WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("出库二打印客户"), payer = WebSession.Unique("仓储费客户"), other = WebSession.Unique("出库二打印客户");
+            GroupFTests.StockLot(client);
+            GroupFTests.StockLot(other);
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            foreach (string owner in new[] { client, other })
+            {
+                string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + owner + "\"}"));
+                web.PostBack(Form, web.Get(Form), "", new Dictionary<string, string> { { "h_post_2", "2" },
+                    { "WoContainer", GroupFTests.OutBillJson(owner, "", "2026-03-10", "3", "1", "出库").Replace("\"arclientwmsout\":\"\"", "\"arclientwmsout\":\"" + payer + "\"") },
+                    { "WoDetailContainer", GroupFTests.OutLines(rows, "1", "3", "12", "鲁A1", "") } });
+            }
+            string bill = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client));
+
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist2&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            var lines = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, lines.Rows.Count);
+            Assert.Equal(payer, lines.Rows[0]["仓储费应收客户名称"]);
+            Assert.Equal(client, lines.Rows[0]["货主"]);
+            Assert.Equal(WebSession.Scalar("SELECT D.GID FROM WMS_OUT_Detail D JOIN WMS_OUT O ON O.BSNO = D.OUTBSNO WHERE O.GID = @p0", bill), lines.Rows[0]["OUTGID"]);
+            Assert.Equal(3m, Convert.ToDecimal(lines.Rows[0]["出库量"]));
+            Assert.Equal(12m, Convert.ToDecimal(lines.Rows[0]["应收账款"]));
+            // the bills chosen on the list (their GIDs), whatever the client
+            var chosen = PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsoutlist2&search=" + Uri.EscapeDataString("{\"cus\":\"出库二打印客户\"}") + "&bsno=" + bill), 1));
+            Assert.Equal(1, chosen.Rows.Count);
+            Assert.Equal(client, chosen.Rows[0]["货主"]);
+        }
+
+        [Fact]
+        public void TheWarehouseDetailPrintTakesTheClientsLinesOfTheDaysAskedWithTheirLotsRates()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("明细打印客户"), lot = GroupFTests.Lot(client, "", "钢材", 10, 4, 0, 0, "2026-05-01");
+            string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+            string may = Guid.NewGuid().ToString(), june = Guid.NewGuid().ToString();
+            const string Line = "INSERT INTO VW_WMS_DETAIL (NID, CORPID, CLIENTNAME, CUSTOMERNAME, STORAGENAME, GOODSNAME, WMSNO, BLNO, DODATE, INBSNO_OUT, GOODSRKSL, GOODSSTOCK) "
+                + "VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p1, N'一号仓', N'钢材', 'WMS1', @p2, @p3, @p4, 10, 4)";
+            WebSession.Execute(Line, may, client, "BL" + may.Substring(0, 6), DateTime.Parse("2026-05-10"), lot);
+            WebSession.Execute(Line, june, client, "BL" + june.Substring(0, 6), DateTime.Parse("2026-06-10"), lot);
+
+            string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsdetail&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"btime\":\"2026-05-01\",\"etime\":\"2026-05-31\"}"));
+            var rows = PrintRows(PrintSql(source, 1));
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(may, rows.Rows[0]["NID"]);
+            var rates = PrintRows(PrintSql(source, 2));
+            Assert.Equal(1, rates.Rows.Count);
+            Assert.Equal(0.5m, Convert.ToDecimal(rates.Rows[0]["FEEPRICE"]));
+            Assert.Equal(2, PrintRows(PrintSql(PrintSource(web, "Reports/ReportService.aspx?handle=printwmsdetail&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}")), 1)).Rows.Count);
         }
 
         [Fact]

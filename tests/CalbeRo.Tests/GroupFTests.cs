@@ -9,7 +9,7 @@ namespace CalbeRo.Tests
         private const string Corp = "C0000000-0000-0000-0000-000000000001";
 
         /// <summary>A lot taken into the warehouse (a row of WMS), as the warehouse-in screen saves it.</summary>
-        private static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        internal static string Lot(string customer, string remark, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
         {
             string gid = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, REMARK, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSRKSL, GOODSSTOCK, GOODSPACK, GOODSPACKSTOCK, GOODSRKSLACTUAL, GOODSPACKACTUAL, ARFEE, APFEE, CORPID, ISDELETE) "
@@ -1000,7 +1000,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>Turns on a warehouse numbering rule (type 3) through CodeRuleSet, as a user chooses the type, then the number.</summary>
-        private static void WarehouseRule(WebSession web, string name, string prefix)
+        internal static void WarehouseRule(WebSession web, string name, string prefix)
         {
             const string Rules = "ParameterSet/CodeRuleSet.aspx";
             string page = web.PostBack(Rules, web.Get(Rules), "ddlRULETYPE", new Dictionary<string, string> { { "ddlRULETYPE", "3" } });
@@ -1015,7 +1015,7 @@ namespace CalbeRo.Tests
 
         /// <summary>What the outbound form's script puts in WoDetailContainer: the grid source's first row, its cells named
         /// as the script names them, with the quantities, fees and truck entered on it.</summary>
-        private static string OutLines(string rows, string outpacknum, string outnum, string arfee, string truckno, string owner)
+        internal static string OutLines(string rows, string outpacknum, string outnum, string arfee, string truckno, string owner)
         {
             var row = System.Text.RegularExpressions.Regex.Match(rows, "\\{id:\"([^\"]*)\",data:\\[(.*?)\\]\\}");
             Assert.True(row.Success, rows);
@@ -1035,7 +1035,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>What the outbound form's script puts in WoContainer: the bill's own fields.</summary>
-        private static string OutBillJson(string client, string owner, string outdate, string outnum, string outpacknum, string remark)
+        internal static string OutBillJson(string client, string owner, string outdate, string outnum, string outpacknum, string remark)
         {
             return "[{\"cust\":\"" + client + "\",\"outcus\":\"" + owner + "\",\"outdate\":\"" + outdate + "\",\"goodsname\":\"钢卷\",\"goodsmodel\":\"M1\",\"outnum\":" + outnum + ",\"outpacknum\":" + outpacknum
                 + ",\"remark\":\"" + remark + "\",\"inspectionno\":\"\",\"validdate\":\"\",\"remark2\":\"\",\"totalno\":\"\",\"clientbsno\":\"\",\"customno\":\"\",\"truckno\":\"鲁A1\",\"storage\":\"一号仓\",\"arclient\":\"\",\"arclientwmsout\":\"\",\"truckname\":\"\","
@@ -1043,7 +1043,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>A lot of coils locked into stock (what the in-list's lock does), billed from its entry day.</summary>
-        private static string StockLot(string client)
+        internal static string StockLot(string client)
         {
             string lot = Lot(client, "", "钢卷", 10, 4, 0, 0, "2026-03-01");
             WebSession.Execute("UPDATE WMS SET ISLOCK = 1, STARTBILLINGDATE = '2026-03-01', STARTBILLINGDATEAP = '2026-03-01' WHERE GID = @p0", lot);
@@ -1120,6 +1120,135 @@ namespace CalbeRo.Tests
             Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
             Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
             Assert.Equal(2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+        }
+
+        /// <summary>An outbound bill of three tons out on March 10th, entered on the outbound form opened from the
+        /// business bill it goes out for (bsno, the sea import bill; none when empty); its GID.</summary>
+        private static string OutBill(WebSession web, string client, string business)
+        {
+            string form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0" + (business == "" ? "" : "&bsno=" + business);
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            web.PostBack(form, web.Get(form), "", new Dictionary<string, string> { { "h_post_2", "2" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "").Replace("\"opseaibsno\":\"\"", "\"opseaibsno\":\"" + business + "\"") }, { "WoDetailContainer", OutLines(rows, "1", "3", "0", "", "") } });
+            return (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0", client);
+        }
+
+        /// <summary>A fee row as the outbound form's fee grids send it (recvContainer, payContainer).</summary>
+        private static string Fee(string gid, int type, string bill, string name, string client, decimal amount)
+        {
+            return "[{\"id\":\"" + gid + "\",\"type\":\"" + type + "\",\"bsno\":\"" + bill + "\",\"outbsno\":\"\",\"fname\":\"" + name + "\",\"cust\":\"" + client + "\",\"unit\":\"吨\",\"price\":\"2\","
+                + "\"quant\":\"3\",\"com\":\"0\",\"amount\":\"" + amount + "\",\"cur\":\"RMB\",\"rate\":\"1\",\"frt\":\"\",\"remark\":\"\",\"isadv\":\"0\"}]";
+        }
+
+        [Fact]
+        public void OutboundBillsFeeGridSavesAndListsTheFeesOfItsImportBillAndRefusesABillOfNoBusiness()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("出库费用客户"), import = WebSession.Unique("SEAI");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CUSTNO, FEESTATUS, CUSTOMERNAME, CORPID) VALUES (@p0, @p0, 0, @p1, @p2)", import, client, Corp);
+            StockLot(client);
+            string bill = OutBill(web, client, import);
+            Assert.Equal(import, WebSession.Scalar("SELECT ASSOCIATEDNO FROM WMS_OUT WHERE GID = @p0", bill));
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("ZenmerioFeeService.aspx?handle=getfee", page);
+            Assert.Contains("id=\"h_bsno\" type=\"hidden\" value=\"" + import + "\"", page);
+            string recv = Guid.NewGuid().ToString(), pay = Guid.NewGuid().ToString();
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post", "1" },
+                { "recvContainer", Fee(recv, 1, import, "仓储费", client, 6m) }, { "payContainer", Fee(pay, 2, import, "装卸费", "装卸队", 4m) } });
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1 AND FeeType = 1", recv, import)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0 AND BsNo = @p1 AND FeeType = 2", pay, import)));
+
+            string fees = "ZenmerioFee/ZenmerioFeeService.aspx?handle=getfee&cur_page=1&show_page=30&bsno=" + import + "&feetype=";
+            string listed = web.Data(fees + "1");
+            Assert.StartsWith("{rows:[{id:\"" + recv + "\",data:[\"0\",\"仓储费\",\"" + client + "\"", listed);
+            Assert.DoesNotContain(pay, listed);
+            Assert.Contains("{id:\"" + pay + "\"", web.Data(fees + "2"));
+
+            // an outbound bill that goes out for no business bill has no bill to put fees on: refused
+            string alone = WebSession.Unique("出库费用客户"), refused = Guid.NewGuid().ToString();
+            StockLot(alone);
+            edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + OutBill(web, alone, "");
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "h_post", "1" }, { "recvContainer", Fee(refused, 1, "", "仓储费", alone, 6m) } });
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", refused)));
+        }
+
+        /// <summary>A lot of coils in stock with its storage rates entered on its in-bill: five free days to March 5th,
+        /// then 0.5 a ton a day.</summary>
+        private static string RatedLot(WebSession web, string client)
+        {
+            string lot = StockLot(client), edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
+            web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
+                + "\"fprice\":\"0\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-03-05\",\"remark\":\"免期\",\"cus\":\"" + client + "\"},{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"2\",\"feetype\":\"1\",\"fscale\":\"30\","
+                + "\"funit\":\"吨天\",\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
+            return lot;
+        }
+
+        [Fact]
+        public void OutboundFormsFeeUpdateTakesEachLinesBillingStartFromItsLotAgainAndReckonsTheStorageFee()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("仓租更新客户");
+            string lot = RatedLot(web, client);
+            string bill = OutBill(web, client, "");
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", bill);
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("onclick=\"updateFee()\"", page);
+            Assert.Contains("h_isUpdateSTARTBILLINGDATE", page);
+            // the line's billing start was changed to March 8th: within the free days, no fee
+            string lines = OutLines(web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno), "1", "3", "0", "", "");
+            lines = System.Text.RegularExpressions.Regex.Replace(lines, "\"startbillingdate\":\"[^\"]*\"", "\"startbillingdate\":\"2026-03-08\"");
+            // as the form's script sends a line: its lot (inbsno) first
+            string inbsno = System.Text.RegularExpressions.Regex.Match(lines, "\"inbsno\":\"[^\"]*\",").Value;
+            lines = "[{" + inbsno + lines.Substring(2).Replace(inbsno, "");
+            var fields = new Dictionary<string, string> { { "h_post_2", "2" }, { "txt_outbsno", bsno }, { "ck_jsfee", "on" },
+                { "WoContainer", OutBillJson(client, "", "2026-03-10", "3", "1", "").Replace("\"isJsFee\":false", "\"isJsFee\":true") }, { "WoDetailContainer", lines } };
+            web.PostBack(edit, page, "", fields);
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+
+            // the fee update: from the lot's billing start, March 1st, four days past the free ones
+            fields["h_isUpdateSTARTBILLINGDATE"] = "1";
+            web.PostBack(edit, web.Get(edit), "", fields);
+            Assert.Equal(new DateTime(2026, 3, 1), Convert.ToDateTime(WebSession.Scalar("SELECT STARTBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE GID = @p0", bill)));
+        }
+
+        [Fact]
+        public void OutboundFormsOldOwnersFeeDayReckonsATransfersStorageFeeToThatDayWithoutMovingTheNewOwnersLot()
+        {
+            var web = WebSession.Admin();
+            WarehouseRule(web, "出库单号", "CK");
+            WarehouseRule(web, "出库明细单号", "CKMX");
+            string client = WebSession.Unique("上家客户"), owner = WebSession.Unique("下家货主");
+            string lot = RatedLot(web, client);
+            const string Transfer = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=1";
+            string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+            web.PostBack(Transfer, web.Get(Transfer), "", new Dictionary<string, string> { { "h_post_2", "3" },
+                { "WoContainer", OutBillJson(client, owner, "2026-03-10", "4", "2", "") }, { "WoDetailContainer", OutLines(rows, "2", "4", "0", "", owner) } });
+            string bill = (string)WebSession.Scalar("SELECT GID FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND ISCHANGE = 1", client);
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE GID = @p0", bill);
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT ISNULL(GOODSOUTFEE, 0) FROM WMS_OUT WHERE GID = @p0", bill)));
+
+            // the old owner bears the storage to March 8th: the program reckons two days past the free ones, on four tons
+            string edit = "ZenmerioFee/WmsOutEdit.aspx?handle=edit&outgid=" + bill;
+            string page = web.Get(edit);
+            Assert.Contains("onclick=\"oldCustFeeDate()\"", page);
+            string lines = OutLines(web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlistedit&bsno=&wmsoutbsno=" + bsno), "2", "4", "0", "", owner);
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "h_post_2", "3" }, { "txt_outbsno", bsno }, { "ck_jsfee", "on" }, { "h_isOldCustFeeDateEnter", "1" },
+                { "txt_oldcustFeeDate1", "2026-03-08" }, { "txt_oldcustFeeDate", "2026-03-08" },
+                { "WoContainer", OutBillJson(client, owner, "2026-03-10", "4", "2", "").Replace("\"isJsFee\":false", "\"isJsFee\":true").Replace("\"oldcustfeedate\":\"2026-03-10\"", "\"oldcustfeedate\":\"2026-03-08\"") },
+                { "WoDetailContainer", lines } });
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT OLDCUSTFEEDATE FROM WMS_OUT WHERE GID = @p0", bill)));
+            Assert.Equal(new DateTime(2026, 3, 8), Convert.ToDateTime(WebSession.Scalar("SELECT ENDBILLINGDATE FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM WMS_OUT WHERE GID = @p0", bill)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+            Assert.Equal(4m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE CUSTOMERNAME = @p0", owner)));
+            Assert.Equal(6m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSSTOCK FROM WMS WHERE GID = @p0", lot)));
         }
 
         [Fact]
