@@ -478,5 +478,31 @@ namespace CalbeRo.Tests
             foreach (string method in new[] { "ReceiveDoc_direct", "ReceiveFee_direct", "ReceiveCargo_direct", "ReceiveImportInfo_direct" })
                 Assert.Contains(asked, l => l.Contains("<" + method + " ") && l.Contains("<companyname>演示公司</companyname>"));
         }
+
+        [Fact]
+        public void ImportOrdersAndTheirCargoAreTakenFromTheTradingSystemsWebServiceWithTheirTaxes()
+        {
+            // the trading system's web service (stubs/OutsideWeb's PrineTix.asmx) holds contract PTC20260001 and its cargo for the company
+            var job = new MvcJob("Import/GARTADOR");
+            WebSession.Execute("DELETE FROM import_cargo_public WHERE GID='PT-CARGO-0001'");
+            WebSession.Execute("DELETE FROM Import_main_public WHERE ContractNo='PTC20260001'");
+            string condition = "ETD>='" + WebSession.Unique("2026-") + "'";
+            Assert.Contains("\"success\": true", job.Call("SendXML", "condition", condition));
+
+            // the cargo with its duties and taxes (the second pair is saved from the first, as the code does)
+            Assert.Equal("PTC20260001|冷冻牛肉|88200.0000|107016.0000|88300.0000|107100.0000|88300.0000|107100.0000|12", Convert.ToString(WebSession.Scalar(
+                "SELECT ContractNo + '|' + Name + '|' + CONVERT(varchar, tax) + '|' + CONVERT(varchar, tax_zz) + '|' + CONVERT(varchar, tax_1) + '|' + CONVERT(varchar, tax_zz_1)"
+                + " + '|' + CONVERT(varchar, tax_2) + '|' + CONVERT(varchar, tax_zz_2) + '|' + CONVERT(varchar, tariff) FROM import_cargo_public WHERE GID='PT-CARGO-0001'")));
+            // the import order, new here, so not yet marked as received
+            Assert.Equal("HT-PT-0001|青岛贸易有限公司|PTBL0001|MAERSK ESSEN|0", Convert.ToString(WebSession.Scalar(
+                "SELECT HTH + '|' + buyer + '|' + BillNo + '|' + Vessel + '|' + CONVERT(varchar, CONVERT(int, received)) FROM Import_main_public WHERE ContractNo='PTC20260001'")));
+
+            // taken again: the same rows, changed where the trading system changed them, and the order marked as received
+            WebSession.Execute("UPDATE import_cargo_public SET tax_1=0 WHERE GID='PT-CARGO-0001'");
+            Assert.Contains("\"success\": true", job.Call("SendXML", "condition", condition));
+            Assert.Equal(88300m, Convert.ToDecimal(WebSession.Scalar("SELECT tax_1 FROM import_cargo_public WHERE GID='PT-CARGO-0001'")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM import_cargo_public WHERE GID='PT-CARGO-0001'")));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT received FROM Import_main_public WHERE ContractNo='PTC20260001'")));
+        }
     }
 }
