@@ -1353,5 +1353,99 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain(truckNo, pc("GetTruckNoCanUse", new[] { "condition", condition }));
             Assert.Contains(truckNo, pc("GetTruckNoList", new[] { "condition", "A.TruckNo='" + truckNo + "'" }));
         }
+
+        static string PartRow(string plu, string price, string field, string count)
+        {
+            return "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"" + plu + "\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"Price\":" + price + ",\"" + field + "\":" + count + "}]";
+        }
+
+        [Fact]
+        public void PartsIssueOffersThePricesOfThePartsPostedStockInsWithWhatIsLeft()
+        {
+            var jh = new MvcJob("TruckMng/MsKfJh");
+            string plu = WebSession.Unique("JP"), posted = ",\"JzDate\":\"2026-12-01T00:00:00\"";
+            // posted stock-ins of the part at two prices, and one at a third price not posted yet
+            SaveBill(jh, "{\"BillNo\":\"*\",\"BillType\":\"0\"" + posted + "}", PartRow(plu, "12.5", "JhCount", "4"));
+            SaveBill(jh, "{\"BillNo\":\"*\",\"BillType\":\"0\"" + posted + "}", PartRow(plu, "15", "JhCount", "2"));
+            SaveBill(jh, "{\"BillNo\":\"*\",\"BillType\":\"0\"}", PartRow(plu, "20", "JhCount", "9"));
+            // a posted issue of one at the first price
+            var ly = new MvcJob("TruckMng/MsKfLy");
+            SaveBill(ly, "{\"BillNo\":\"*\",\"BillType\":\"0\",\"TruckNo\":\"J沪L1\"" + posted + "}", PartRow(plu, "12.5", "LyCount", "1"));
+
+            string prices = ly.Call("GetPrice", "PluCode", plu);
+            Assert.Matches("\"Price\": 12\\.50*,", prices);
+            Assert.Matches("\"Price\": 15(\\.0*)?,", prices);
+            Assert.DoesNotMatch("\"Price\": 20", prices);
+            string left = ly.Call("GetPriceJxCountList", "PluCode", plu);
+            Assert.Matches("\"PriceAndJxCount\": \"12\\.50*-剩余数量3(\\.0*)?\"", left);
+            Assert.Matches("\"PriceAndJxCount\": \"15(\\.0*)?-剩余数量2(\\.0*)?\"", left);
+            Assert.Equal("[]", System.Text.RegularExpressions.Regex.Match(ly.Call("GetPrice", "PluCode", WebSession.Unique("JP")), "\"data\": (\\[\\])").Groups[1].Value);
+        }
+
+        [Fact]
+        public void StockInRowsOfAPartAreListedWithThePartsName()
+        {
+            var part = new MvcJob("TruckMng/MsTruckPlu");
+            string plu = WebSession.Unique("JP"), name = WebSession.Unique("刹车片");
+            Assert.Contains("\"Success\": true", part.Call("Save", "opstatus", "add", "data", "{\"PluCode\":\"" + plu + "\",\"PluName\":\"" + name + "\",\"Unit\":\"套\",\"Price\":300}"));
+            var jh = new MvcJob("TruckMng/MsKfJh");
+            string billNo = SaveBill(jh, "{\"BillNo\":\"*\",\"BillType\":\"0\"}", PartRow(plu, "300", "JhCount", "2"));
+
+            string rows = jh.Call("GetBodyInfoList", "condition", "PluCode='" + plu + "'");
+            Assert.Contains("\"totalCount\": 1", rows);
+            Assert.Contains("\"BillNo\": \"" + billNo + "\"", rows);
+            Assert.Contains("\"PluCode_Ref\": \"" + name + "\"", rows);
+            Assert.Contains("\"JhCount\": 2", rows);
+            Assert.Contains("\"totalCount\": 0", jh.Call("GetBodyInfoList", "condition", "PluCode='" + WebSession.Unique("JP") + "'"));
+        }
+
+        [Fact]
+        public void DispatchFormOffersTheBillsContainersNotYetDispatchedTheirSealsAndTheDrivers()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = WebSession.Unique("JMBL"), drvCode = WebSession.Unique("JD");
+            string billNo = SaveBusinessBill(job, "ValreRelBs", mblNo);
+            // its containers as the bill's Excel import enters them (under the bill's GId, where the pickers look)
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
+            WebSession.Execute("INSERT INTO tValreRelBsCtn (BillNo, SerialNo, ContainerType, ContainerQty, ContainerNo, SealNo) VALUES (@p0, 1, 'R1GP', 1, @p1, 'SA'), (@p0, 2, 'R1GP', 1, @p2, 'SB')",
+                gid, mblNo + "A", mblNo + "B");
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            // the first container dispatched
+            string pcNo = BillNoOf(pc("Save", new[] { "opstatus", "add", "data", "{\"RefBillNo\":\"" + billNo + "\",\"TruckNo\":\"J沪C1\",\"ContainerNo\":\"" + mblNo + "A\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" }));
+
+            // a new dispatch is offered the other container; the first dispatch itself, both
+            string offered = pc("GetContainerNoList", new[] { "pcbillNo", "", "bsBillNo", billNo });
+            Assert.Contains("\"totalCount\": 1", offered);
+            Assert.Contains("\"ContainerNo\": \"" + mblNo + "B\"", offered);
+            Assert.Contains("\"totalCount\": 2", pc("GetContainerNoList", new[] { "pcbillNo", pcNo, "bsBillNo", billNo }));
+            // each container's seal
+            string seals = pc("GetSealNoList", new[] { "bsBillNo", billNo });
+            Assert.Contains("\"totalCount\": 2", seals);
+            Assert.Matches("\"ContainerNo\": \"" + mblNo + "A\",\\s*\"SealNo\": \"SA\"", seals);
+
+            // the drivers, each as code and name
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/ValreRelDriver/Save", Form("opstatus", "add", "data", "{\"DrvCode\":\"" + drvCode + "\",\"DrvName\":\"钱七\",\"Mobile\":\"137\"}")));
+            Assert.Contains("\"CodeAndName\": \"" + drvCode + "-钱七\"", pc("GetDrvNameList", new[] { "condition", "" }));
+        }
+
+        [Fact]
+        public void RepairDispatchIsNumberedInTheDispatchSeries()
+        {
+            // the number the dispatch series (bill type 0111) gives next, as tSysBillType keeps it
+            Func<string> last = () => Convert.ToString(WebSession.Scalar("SELECT PrefixNo + YearNo + MonthNo + RIGHT('0000' + CONVERT(varchar, MaxSerial), 4) FROM tSysBillType WHERE BillCode = '0111'"));
+            var job = new MvcJob("TruckMng/ValreRel_Ixridex");
+            string mblNo = WebSession.Unique("JWX");
+            foreach (string truck in new[] { "J沪X1", "J沪X2" })
+            {
+                string created = job.Call("CreateWXPC", "data", "{\"TruckNo\":\"" + truck + "\",\"CustName\":\"维修\",\"MblNo\":\"" + mblNo + "\"}");
+                Assert.Contains("\"Success\": true", created);
+                string billNo = BillNoOf(created);
+                Assert.Equal(last(), billNo);
+                Assert.StartsWith("PC", billNo);
+                Assert.Equal(billNo, WebSession.Scalar("SELECT RefBillNo FROM tValreRelPcHead WHERE BillNo = @p0 AND TruckNo = @p1", billNo, truck));
+                Assert.Contains("\"Success\": true", job.Call("DeletePC", "data", "{\"BillNo\":\"" + billNo + "\"}"));
+            }
+        }
     }
 }
