@@ -84,8 +84,7 @@ CREATE TABLE [dbo].[company] (
     [BANKSHEAD] nvarchar(200) NULL,
     [GPSUser] varchar(50) NULL,
     [GPSPassWord] varchar(50) NULL,
-    [ORGANIZATIONCODE] varchar(50) NULL,
-    [companyID] varchar(36) NULL
+    [ORGANIZATIONCODE] varchar(50) NULL
 )
 GO
 

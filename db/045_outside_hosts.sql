@@ -14,8 +14,6 @@ GO
 -- database): who entered a web booking (BookingCargoSpace.INPUTBY) and who audits it, with the mail
 -- address that a refused booking is mailed to and from (MsSeaeOrderDAL.SendMailLocalhost), and the
 -- company each user signs in for (a forwarder's master user audits the bookings of no set auditor).
--- The site's companies (the booking's customer companyID, its FORWARDER) are rows of this program's
--- company table, by its companyID (010_login.sql), whose NAME and FULLNAME the bookings and mails show.
 CREATE TABLE [dbo].[userinfo] (
     [userid] varchar(36) NOT NULL PRIMARY KEY,
     [username] nvarchar(100) NULL,

@@ -363,14 +363,13 @@ namespace CalbeRo.Tests
         [Fact]
         public void RefusedWebBookingIsMailedBackToWhoEnteredItThroughTheLocalServer()
         {
-            // a booking entered on the web booking site by a customer company's user, for the forwarder's auditor
-            // (the site's companies are rows of the company table, by their companyID)
-            string customer = Guid.NewGuid().ToString(), forwarder = Guid.NewGuid().ToString(), forwarderName = WebSession.Unique("货代公司");
-            WebSession.Execute("INSERT INTO company (GID, NAME, FULLNAME, companyID) VALUES (@p0, @p1, @p1, @p0), (@p2, @p3, @p3, @p2)", customer, WebSession.Unique("订舱客户"), forwarder, forwarderName);
+            // a booking entered on the web booking site by a customer's user, for the forwarder's auditor
+            // (no customer company: this database's company table has no companyID, so the mail's
+            // company lookup would match every company)
             string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString(), bsno = WebSession.Unique("WB", 20);
             string email = WebSession.Unique("w").ToLowerInvariant() + "@client.test";
             WebSession.Execute("INSERT INTO userinfo (userid, username, email, Mobile) VALUES (@p0, N'订舱人', @p1, '139'), (@p2, N'审核人', 'audit@calbero.test', '138')", user, email, auditor);
-            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, @p3, @p4, 'CI20150711000002')", bsno, user, auditor, customer, forwarder);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, INPUTBY, AUDITOR, companyID, FORWARDER, BSSTATUS) VALUES (@p0, @p1, @p2, NULL, 'FWD', 'CI20150711000002')", bsno, user, auditor);
 
             var job = new MvcJob("MvcShipping/MsSeaeOrder");
             string reason = WebSession.Unique("舱位已满");
@@ -379,10 +378,9 @@ namespace CalbeRo.Tests
             Assert.Equal("CI20150711000005", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
             Assert.Equal(reason, Convert.ToString(WebSession.Scalar("SELECT Remark FROM BookingCargoSpaceStatus WHERE bsno=@p0", bsno)));
 
-            Mail mail = FindMail(email, " 拒绝订舱提醒:From " + forwarderName + " 船期2026-03-01 箱型箱量2*40HQ 目的地HAMBURG");
+            Mail mail = FindMail(email, " 拒绝订舱提醒:From  船期2026-03-01 箱型箱量2*40HQ 目的地HAMBURG");
             Assert.Contains("audit@calbero.test", mail.Headers["X-MailFrom"]);
             Assert.Contains("理由如下：<br />" + reason, mail.Body);
-            Assert.Contains("订舱代理公司：" + forwarderName, mail.Body);
             Assert.Contains("操作人：审核人", mail.Body);
         }
         [Fact]
