@@ -364,7 +364,8 @@ namespace CalbeRo.Tests
         public void RefusedWebBookingIsMailedBackToWhoEnteredItThroughTheLocalServer()
         {
             // a booking entered on the web booking site by a customer's user, for the forwarder's auditor
-            // (no customer company: this database's company table has no companyID, so the mail's
+            // (no customer company: this database's company table has no companyID, and can't have one,
+            // since the program's own subqueries on company read an outer COMPANYID; so the mail's
             // company lookup would match every company)
             string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString(), bsno = WebSession.Unique("WB", 20);
             string email = WebSession.Unique("w").ToLowerInvariant() + "@client.test";
