@@ -1430,6 +1430,34 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void DoubleTripPickerOffersOtherBillsDispatchesDueTheDayTheBillIsToArrive()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string mblNo = WebSession.Unique("JMBL");
+            Func<string, string> bill = mbl => BillNoOf(job.Web.Post("TruckMng/ValreRelBs/Save", Form("opstatus", "add",
+                "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + mbl + "\",\"NeedArriveDate\":\"2026-12-20\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]")));
+            string first = bill(mblNo + "A"), second = bill(mblNo + "B");
+            Func<string, string[], string> pc = (action, fields) => job.Web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            Func<string, string, string, string> dispatch = (refBill, truck, expDate) => BillNoOf(pc("Save", new[] { "opstatus", "add",
+                "data", "{\"RefBillNo\":\"" + refBill + "\",\"TruckNo\":\"" + truck + "\",\"ExpDate\":\"" + expDate + "\",\"MblNo\":\"" + mblNo + "\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[]", "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" }));
+            string own = dispatch(first, "J沪S1", "2026-12-20");
+            string sameDay = dispatch(second, "J沪S2", "2026-12-20");
+            string otherDay = dispatch(second, "J沪S3", "2026-12-21");
+
+            // the first bill's dispatch may carry back a dispatch of another bill due the day the first bill is to arrive
+            string offered = pc("GetSBPC", new[] { "condition", "MblNo='" + mblNo + "'", "refbillno", first });
+            Assert.Contains("\"totalCount\": 1", offered);
+            Assert.Contains("\"BillNo\": \"" + sameDay + "\"", offered);
+            Assert.DoesNotContain(otherDay, offered);
+            Assert.DoesNotContain(own, offered);
+            // once it carries the first bill back, it is no longer offered
+            Assert.Contains("添加双背路单成功", pc("AddSB", new[] { "BS_BILLNO", first, "PC_BILLNO", sameDay }));
+            Assert.Contains("\"totalCount\": 0", pc("GetSBPC", new[] { "condition", "MblNo='" + mblNo + "'", "refbillno", first }));
+        }
+
+        [Fact]
         public void RepairDispatchIsNumberedInTheDispatchSeries()
         {
             // the number the dispatch series (bill type 0111) gives next, as tSysBillType keeps it
