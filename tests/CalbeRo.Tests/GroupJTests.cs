@@ -1400,6 +1400,21 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void DispatchsFixedFeeIsListedOnItsGridAtTheStartingStatus()
+        {
+            var web = new MvcJob("TruckMng/ValreRelBs").Web;
+            Func<string, string[], string> pc = (action, fields) => web.Post("TruckMng/ValreRelPc/" + action, Form(fields));
+            string fee = "[{\"GId\":\"" + Guid.NewGuid() + "\",\"SerialNo\":1,\"CreditDebit\":\"1\",\"FeeTypeName\":\"" + WebSession.Unique("过路费") + "\",\"DistCount\":10,\"Price\":3,\"FsTotal\":30}]";
+            string pcNo = BillNoOf(pc("Save", new[] { "opstatus", "add", "data", "{\"TruckNo\":\"J沪C2\"}",
+                "ctnbody", "[]", "ctndelbody", "[]", "fixbody", fee, "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" }));
+            string key = (string)WebSession.Scalar("SELECT f.BillNo FROM tValreRelPcFixed f JOIN tValreRelPcHead h ON f.BillNo IN (h.GId, h.BillNo) WHERE h.BillNo = @p0", pcNo);
+            string grid = pc("GetFeeFixBodyList", new[] { "billno", key });
+            Assert.Contains("\"totalCount\": 1", grid);
+            Assert.Contains("\"FsTotal\": 30", grid);
+            Assert.Contains("\"FeeStatus\": 0", grid);
+        }
+
+        [Fact]
         public void DispatchFormOffersTheBillsContainersNotYetDispatchedTheirSealsAndTheDrivers()
         {
             var job = new MvcJob("TruckMng/ValreRelBs");
