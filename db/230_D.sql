@@ -204,9 +204,10 @@ ALTER TABLE [dbo].[eb_custreg] ADD [REGISTRATIONNO] nvarchar(200) NULL, [ORDERNO
 GO
 
 -- The seeded user's rights over the invoice application, invoice, receivable settlement and cheque
--- screens and the pay settlement's and invoice application's fee choosing (visible and operate
--- range 0 = all, as 050 grants the CRM lists), which their delete, void and rights checks and
--- the ticking or changing of a single bill read.
+-- screens and the fee choosing of the pay and receivable settlement, the pay application, the
+-- invoice application and the direct invoice (ImportFee) (visible and operate range 0 = all, as 050
+-- grants the CRM lists), which their delete, void and rights checks and the ticking or changing of
+-- a single bill read.
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000001', 'modInvoiceAppList', N'发票申请', '~/Invoice/InvoiceApplicationList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000002', 'modInvoiceManagement', N'开票', '~/Invoice/InvoiceMakeOutList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000003', 'modRecvSettleAppList', N'收费申请', '~/Settlements/RecvSettleApplication.aspx', 0)
@@ -215,8 +216,22 @@ INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VA
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000006', 'modChequeAppList', N'支票申请', '~/cheque/ChCheckList.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000007', 'modPaySettlementSearch', N'付费结算选择费用', '~/Settlements/CommonSettlement.aspx', 0)
 INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000011', 'modInvoiceAppSearch', N'发票申请选择费用', '~/Invoice/CommonInvoiceApplication.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000012', 'modRecvSettleSearch', N'收费结算选择费用', '~/Settlements/CommonSettlement.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000013', 'modPaySettleAppSearch', N'付费申请选择费用', '~/Settlements/CommonPaySettleApplication.aspx', 0)
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0033-000000000014', 'modInvoiceImport', N'直接开票选择费用', '~/Invoice/ImportFee.aspx', 0)
 INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
   SELECT 'DG' + SUBSTRING(GID, 3, 34), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'DK000000-0000-0000-0033-%'
+GO
+
+-- The receivable application's fee choosing (modRecvSettleAppSearch): operate range 0 = all, which the
+-- ticking of a single bill needs (SettlementGridSourceApp; its range check ignores the range itself),
+-- and visible range 3, which both readers take as the user's own bills: the WebForms screens
+-- (UserAuthorityManage: 0 all, 1 branch, 2 department, 3 own, 4 none) and the Account receipt
+-- application (ChrecvapplicationDAL: 0 all, 1 company, 2 department, 3 group = own, 4 own, its
+-- default when the right is missing), whose lists range 0 would widen to every user's bills.
+INSERT INTO user_authority_info (GID, NAME, DESCRIPTION, MODULEURL, ISDELETE) VALUES ('DK000000-0000-0000-0034-000000000001', 'modRecvSettleAppSearch', N'收费申请选择费用', '~/Settlements/CommonRecvSettleApplication.aspx', 0)
+INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERATERANGE)
+  VALUES ('DG000000-0000-0000-0034-000000000001', 'U0000000-0000-0000-0000-000000000001', 'DK000000-0000-0000-0034-000000000001', 3, 0)
 GO
 
 -- The voucher screens' sources (CW/): a view a kind of bill that a voucher can be made from, with

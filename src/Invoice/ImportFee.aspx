@@ -31,6 +31,7 @@
         <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Choose all" onclick="choose('check')" />
+        <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <div id="mygrid_container_order" runat="server"></div>
         <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
@@ -85,6 +86,8 @@
         }
         function search() { Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
         function choose(op) { get(source("cacheorder") + "&op=" + op, function (text) { document.getElementById("totals").textContent = text; }); }
+        // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
+        function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function makeOut() {
             get(source("postinvoiceapp"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(text); return; }

@@ -172,7 +172,7 @@ namespace CalbeRo.Invoice
                 // = 1 and INVOICE (null counts as 0) differs from AMOUNT, or when ISINVOICE = 0
                 // and ORDERINVOICE differs from AMOUNT. Only FEESTATUS 0, 8 and 9 count. The
                 // shipment-level filters in {2} are then applied to the view.
-                string tempBSNOSQL = string.Format(" SELECT BSNO,OPLBNAME, CUSTOMERNAME,CUSTNO,MBLNO,HBLNO,CUSTOMNO FROM VW_Settlement WHERE 1 > 0 AND BSNO IN (" +
+                string tempBSNOSQL = string.Format(" SELECT BSNO,OPLBNAME, CUSTOMERNAME,CUSTNO,MBLNO,HBLNO,CUSTOMNO,CUSTOMNO2 FROM VW_Settlement WHERE 1 > 0 AND BSNO IN (" +
                                                     "   SELECT BSNO FROM ch_fee WHERE ((ISINVOICE = 1 AND ISNULL(INVOICE,0) <> AMOUNT) OR (ISINVOICE = 0 AND ISNULL(ORDERINVOICE,0) <> AMOUNT)) " +
                                                     " AND (FEESTATUS = 0 OR FEESTATUS = 8 OR FEESTATUS = 9) {0} {1} ) {2} ORDER BY OPLB,CUSTOMERNAME DESC ", tempWhereSQL, tempWhereSQL3, tempWhereSQL2);
 

@@ -15,6 +15,7 @@
         <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
         <input type="button" id="input1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="Button1" runat="server" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <input type="button" value="Apply" onclick="apply()" />
         <div id="dvVessel" runat="server"></div>
         <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
@@ -75,6 +76,8 @@
         }
         function search() { Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=paysettleapp&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
+        function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function apply() {
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(text); return; }

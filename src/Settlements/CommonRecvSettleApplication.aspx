@@ -15,6 +15,7 @@
         <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
         <input type="button" id="input1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="Button1" runat="server" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <input type="button" value="Apply" onclick="apply()" />
         <div id="dvVessel" runat="server"></div>
         <label for="sel_vessel">vessel</label> <select id="sel_vessel" runat="server"></select>
@@ -63,8 +64,9 @@
         var name = "recvapp" + new Date().getTime();
         setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
         function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        // bstype: the business type the user's range narrows the bills to (0 = every type)
         function source(handle) {
-            return "SettlementGridSourceApp.aspx?do=recvsettleapp&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
+            return "SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
                 + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
         }
         function get(url, done) {
@@ -73,8 +75,10 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=recvsettleapp&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        function search() { Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=recvsettleapp&bstype=0&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
+        function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function apply() {
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(text); return; }

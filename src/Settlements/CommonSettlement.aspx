@@ -30,6 +30,7 @@
         <label for="txt_bno">BSNO/MBLNO</label> <input type="text" id="txt_bno" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Choose all" onclick="chooseAll()" />
+        <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_order" runat="server"></div>
         <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
@@ -76,6 +77,8 @@
         }
         function search() { Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=" + kind + "&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
+        // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
+        function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function settle() {
             if (verify) {
                 get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {

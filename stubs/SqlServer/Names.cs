@@ -30,7 +30,7 @@ namespace SqlServerStandIn
 
         public static string OutputName(string pgName, Dictionary<string, string> statementNames)
         {
-            if (pgName == "?column?") return "";
+            if (pgName.StartsWith("?column?")) return "";   // unnamed (?column?bit: an unnamed bit)
             if (statementNames != null && statementNames.TryGetValue(pgName, out var s)) return s;
             lock (gate) if (names.TryGetValue(pgName, out var g)) return g;
             return pgName;

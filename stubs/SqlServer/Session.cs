@@ -649,6 +649,9 @@ namespace SqlServerStandIn
             throw new SqlError(137, $"Must declare the scalar variable \"{name}\".", 15);
         }
 
+        /// <summary>The declared T-SQL type of a variable of the batch (null when there is none).</summary>
+        public string GetVariableType(string name) => frame != null && frame.Vars.TryGetValue(name, out var v) ? v.SqlType : null;
+
         public object GetGlobal(string name)
         {
             switch (name.ToUpperInvariant())

@@ -355,10 +355,14 @@ namespace SqlServerStandIn
             while (inner is ParenthesisExpression pe) inner = pe.Expression;
             var castType = (inner as CastCall)?.DataType ?? (inner as ConvertCall)?.DataType;
             if (cn != null && castType != null && TypeName(castType) == "bit") BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
-            // ISNULL(bitcol, 0) is a bit, as its first argument
-            if (cn != null && (inner is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
-                && IsBitColumn(fc.Parameters[0]) || inner is CoalesceExpression ce && IsBitColumn(ce.Expressions[0])))
-                BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
+            // ISNULL(bitcol, 0) is a bit, as its first argument (named or not)
+            bool bitNull = inner is FunctionCall fc && fc.FunctionName.Value.Equals("isnull", StringComparison.OrdinalIgnoreCase) && fc.Parameters.Count == 2
+                && IsBitColumn(fc.Parameters[0]) || inner is CoalesceExpression ce && IsBitColumn(ce.Expressions[0]);
+            // a bit variable (SELECT @changeusing changeusing) is a bit too
+            bool bitVar = inner is VariableReference bv && VariableText == null && session.GetVariableType(bv.Name) == "bit";
+            if (bitVar) After(inner.LastTokenIndex, "::tsql_bit");
+            bitNull |= bitVar;
+            if (cn != null && bitNull) BitColumns.Add(cn.Value ?? cn.Identifier?.Value ?? "");
             node.Expression.Accept(this);
             if (cn != null)
             {
@@ -377,7 +381,10 @@ namespace SqlServerStandIn
                 }
             }
             else if (!(node.Expression is ColumnReferenceExpression))
-                After(node.Expression.LastTokenIndex, " AS \"?column?\"");
+            {
+                if (bitNull) BitColumns.Add("?column?bit");
+                After(node.Expression.LastTokenIndex, bitNull ? " AS \"?column?bit\"" : " AS \"?column?\"");
+            }
         }
 
         public override void ExplicitVisit(SelectSetVariable node)

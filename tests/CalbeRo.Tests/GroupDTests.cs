@@ -945,7 +945,9 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             Assert.Contains("SettlementGridSourceApp.aspx?do=recvsettleapp", Open(web, "Settlements/CommonRecvSettleApplication.aspx"));
             string customer = WebSession.Unique("收费客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 300), cache = WebSession.Unique("recvapp");
-            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp", customer, cache, "postpaysettle");
+            // the admin's range here is its own bills (db/230_D.sql, modRecvSettleAppSearch): the admin operates this one
+            WebSession.Execute("UPDATE op_seae SET OP = N'管理员' WHERE BSNO = @p0", bsno);
+            ChooseBills(web, "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0", customer, cache, "postpaysettle");
 
             string url = "Settlements/DoRecvApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=6.8&mod=&oplb=op_seae", page = web.Get(url);
             Assert.Contains("&quot;recvrmb&quot;:300.0000", page);
@@ -1432,6 +1434,102 @@ namespace CalbeRo.Tests
             ChangeAndUntickAFee(web, "Settlements/SettlementGridSource.aspx?do=paysettle", 2, "payrmb");
             string bsno = ChangeAndUntickAFee(web, "Invoice/InvoiceApplicationGridSource.aspx?do=app", 1, "recvrmb");
             Assert.Contains("M" + bsno, web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=opseae&bsno=" + bsno));
+        }
+
+        // Settlements/ReceiveAmountVerifyList.aspx's delete (SettlementGridSource.aspx, deleterecvamount):
+        // an amount entered on its form (LaborTimeEdit.aspx) is deleted; one partly settled, or marked
+        // deleted, is kept (ReceiveAmountDA reads its ISNULL(ISFINISH, 0) and ISNULL(ISDELETE, 0) as bits)
+        [Fact]
+        public void AReceivedAmountIsDeletedFromTheVerificationListUntilItIsSettled()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("handle=deleterecvamount&recvamountid=", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
+            string client = Guid.NewGuid().ToString(), name = WebSession.Unique("删除到账");
+            WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME, ISSTOP) VALUES (@p0, @p1, @p1, 0)", client, name);
+            string Enter(string description)
+            {
+                string form = web.Get("Settlements/LaborTimeEdit.aspx?handle=add");
+                Assert.Contains("保存成功！", web.PostBack("Settlements/LaborTimeEdit.aspx?handle=add", form, "", new System.Collections.Generic.Dictionary<string, string> {
+                    { "h_post", "1" }, { "h_clientid", client }, { "txt_name", description }, { "txt_recvamount", "600" }, { "sel_currency", "RMB" }, { "sel_settletype", "3" },
+                    { "txt_voucher", "PZ2" }, { "txt_recvtime", "2026-04-10 10:00:00" }, { "txt_remark", "电汇到账" } }));
+                return (string)WebSession.Scalar("SELECT GID FROM ch_fee_recvamount WHERE CLIENTID = @p0 AND DESCRIPTION = @p1", client, description);
+            }
+            string kept = Enter("到账留"), gone = Enter("到账删");
+            string delete = "Settlements/SettlementGridSource.aspx?handle=deleterecvamount&recvamountid=";
+
+            WebSession.Execute("UPDATE ch_fee_recvamount SET DOAMOUNT = 100 WHERE GID = @p0", kept);
+            Assert.Equal("-3", web.Data(delete + kept));
+            WebSession.Execute("UPDATE ch_fee_recvamount SET DOAMOUNT = 0, ISDELETE = 1 WHERE GID = @p0", kept);
+            Assert.Equal("-4", web.Data(delete + kept));
+            WebSession.Execute("UPDATE ch_fee_recvamount SET ISDELETE = 0, ISFINISH = 1 WHERE GID = @p0", kept);
+            Assert.Equal("-2", web.Data(delete + kept));
+            Assert.Equal("1", web.Data(delete + gone));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_recvamount WHERE GID = @p0", gone)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_recvamount WHERE GID = @p0", kept)));
+            Assert.DoesNotContain("到账删", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
+            WebSession.Execute("DELETE FROM info_client WHERE GID = @p0", client);
+        }
+
+        // CommMng/WorkFlow (待办事项, a module of the home page, MsMainForm), GetCanChange: a step may
+        // change while no bill waits on it alone; once a bill waits on it alone it may not
+        [Fact]
+        public void AWorkflowStepThatABillWaitsOnAloneCannotBeChanged()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("<form", web.Get("CommMng/WorkFlow/Index"));
+            string Call(string action, string gid) => web.Post("CommMng/WorkFlow/" + action, new System.Collections.Generic.Dictionary<string, string> { { "GID", gid } });
+            string flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString(), bill = WebSession.Unique("WF");
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION) VALUES (@p0, 'd2', 2, 1, @p1, '0', 1, @p2, N'审核')", step, Admin, flow);
+            Assert.Contains("\"Success\":true", Call("GetCanChange", step).Replace(" ", ""));
+            WebSession.Execute("INSERT INTO workflow_using (BSNO, WORKFLOWID, STEPNO, currentid, FINISHED, op) VALUES (@p0, @p1, 4, 1, 0, @p2)", bill, flow, Admin);
+            string refused = Call("GetCanChange", step).Replace(" ", "");
+            Assert.Contains("\"Success\":false", refused);
+            Assert.Contains("不能修改，还有业务等待此步骤审核", refused);
+        }
+
+        // Invoice/CommonInvoiceApplication.aspx: a bill unticked and ticked again after "choose all"
+        // (the select-all cache of bills) is applied for with the others
+        [Fact]
+        public void ABillTickedAgainAfterChoosingAllIsAppliedForAnInvoice()
+        {
+            var web = WebSession.Admin();
+            Assert.Contains("source(\"checkorder\")", Open(web, "Invoice/CommonInvoiceApplication.aspx"));
+            string customer = WebSession.Unique("开票客户"), one = WebSession.Unique("BS"), two = WebSession.Unique("BS"), cache = WebSession.Unique("invoiceapp");
+            AddCustomerFee(one, customer, 1, 800);
+            AddCustomerFee(two, customer, 1, 200);
+            string source = "Invoice/InvoiceApplicationGridSource.aspx?do=app&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p"
+                + Search("{\"cus\":\"" + customer + "\"}") + "&handle=";
+            Assert.Contains("\"recvrmb\":1000", web.Data(source + "cacheorder&op=check"));
+            Assert.Contains("\"recvrmb\":800", web.Data(source + "checkorder&op=uncheck&bsno=" + two));
+            Assert.Contains("\"recvrmb\":1000", web.Data(source + "checkorder&op=check&bsno=" + two));
+            Assert.Equal("1", web.Data(source + "postinvoiceapp"));
+            web.Get("Invoice/InvoiceApplicationModify.aspx?postsession=" + cache + "p&currency=1&uex=0.15&rex=6.8&oplb=op_seae&cno=0&vel=0&mbl=1&etd=0&pol=0&pod=0&detail=0&rn=");
+            Assert.EndsWith("\"finaltotal\":1000.0000}]}", web.Data("Invoice/InvoiceModifyGridSource.aspx?cachename=" + cache + "p&settlectype=1&handle=getinvoiceapptotal"));
+        }
+
+        /// <summary>A bill of a new customer's fee ticked alone on a fee choosing screen's source, then posted.</summary>
+        private static void TickABill(WebSession web, string page, string source, int feetype, string total, string post)
+        {
+            Assert.Contains("source(\"checkorder\")", Open(web, page));
+            string customer = WebSession.Unique("选单客户"), bsno = WebSession.Unique("BS"), cache = WebSession.Unique("tick");
+            AddCustomerFee(bsno, customer, feetype, 300);
+            source += "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p" + Search("{\"cus\":\"" + customer + "\"}") + "&handle=";
+            Assert.Contains("\"" + total + "\":300", web.Data(source + "checkorder&op=check&bsno=" + bsno));
+            Assert.Equal("1", web.Data(source + post));
+        }
+
+        // Settlements/CommonSettlement.aspx opened with received amounts (receivable settlement),
+        // Settlements/CommonRecvSettleApplication.aspx, Settlements/CommonPaySettleApplication.aspx and
+        // Invoice/ImportFee.aspx: a bill ticked alone is chosen for the admin (the rights
+        // modRecvSettleSearch, modRecvSettleAppSearch, modPaySettleAppSearch and modInvoiceImport)
+        [Fact]
+        public void ABillTickedAloneIsChosenOnTheFeeChoosingScreens()
+        {
+            var web = WebSession.Admin();
+            TickABill(web, "Settlements/CommonSettlement.aspx", "Settlements/SettlementGridSource.aspx?do=recvsettle", 1, "recvrmb", "postrecvsettle&currency=RMB&exchange=1");
+            TickABill(web, "Settlements/CommonRecvSettleApplication.aspx", "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0", 1, "recvrmb", "postpaysettle");
+            TickABill(web, "Settlements/CommonPaySettleApplication.aspx", "Settlements/SettlementGridSourceApp.aspx?do=paysettleapp", 2, "payrmb", "postpaysettle");
+            TickABill(web, "Invoice/ImportFee.aspx", "Invoice/InvoiceApplicationGridSource.aspx?do=import", 1, "recvrmb", "postinvoiceapp");
         }
     }
 }
