@@ -1507,13 +1507,17 @@ namespace CalbeRo.Tests
             Assert.EndsWith("\"finaltotal\":1000.0000}]}", web.Data("Invoice/InvoiceModifyGridSource.aspx?cachename=" + cache + "p&settlectype=1&handle=getinvoiceapptotal"));
         }
 
-        /// <summary>A bill of a new customer's fee ticked alone on a fee choosing screen's source, then posted.</summary>
+        /// <summary>A bill of a new customer's fee ticked alone on a fee choosing screen's source, unticked, ticked
+        /// again, then posted.</summary>
         private static void TickABill(WebSession web, string page, string source, int feetype, string total, string post)
         {
             Assert.Contains("source(\"checkorder\")", Open(web, page));
             string customer = WebSession.Unique("选单客户"), bsno = WebSession.Unique("BS"), cache = WebSession.Unique("tick");
-            AddCustomerFee(bsno, customer, feetype, 300);
+            // with its exchange rate, as the fee screens enter it (a ticked bill's fees keep it)
+            WebSession.Execute("UPDATE ch_fee SET EXCHANGERATE = 1 WHERE GID = @p0", AddCustomerFee(bsno, customer, feetype, 300));
             source += "&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p" + Search("{\"cus\":\"" + customer + "\"}") + "&handle=";
+            Assert.Contains("\"" + total + "\":300", web.Data(source + "checkorder&op=check&bsno=" + bsno));
+            Assert.Contains("\"" + total + "\":0,", web.Data(source + "checkorder&op=uncheck&bsno=" + bsno));
             Assert.Contains("\"" + total + "\":300", web.Data(source + "checkorder&op=check&bsno=" + bsno));
             Assert.Equal("1", web.Data(source + post));
         }
