@@ -5322,49 +5322,8 @@ CREATE TABLE [dbo].[VW_FEE] (
 )
 GO
 
-CREATE TABLE [dbo].[VW_WMS_DETAIL] (
-    [NID] nvarchar(200) NOT NULL PRIMARY KEY,
-    [APFEE] decimal(18,4) NULL,
-    [APFEE_OUT] decimal(18,4) NULL,
-    [ARFEE] decimal(18,4) NULL,
-    [ARFEE_OUT] decimal(18,4) NULL,
-    [BLNO] nvarchar(200) NULL,
-    [BSNO_OUT] nvarchar(200) NULL,
-    [CHARGEUNIT] nvarchar(200) NULL,
-    [CNTRNO] nvarchar(200) NULL,
-    [CONTRACTNO] nvarchar(200) NULL,
-    [CORPID] nvarchar(200) NULL,
-    [CREATETIME_OUT] nvarchar(200) NULL,
-    [CREATEUSER_OUT] nvarchar(200) NULL,
-    [CUSTNO] nvarchar(200) NULL,
-    [CUSTOMERNAME] nvarchar(200) NULL,
-    [CUSTOMERNAME_OUT] nvarchar(200) NULL,
-    [CUSTOMNO] nvarchar(200) NULL,
-    [DODATE_OUT] nvarchar(200) NULL,
-    [FREESTOR] nvarchar(200) NULL,
-    [FREESTORAGEPERIOD] decimal(18,4) NULL,
-    [gid] varchar(36) NULL,
-    [GOODSMODEL] nvarchar(200) NULL,
-    [GOODSNAME] nvarchar(200) NULL,
-    [GOODSOUTFEEAP_OUT] decimal(18,4) NULL,
-    [GOODSOUTFEE_OUT] decimal(18,4) NULL,
-    [GOODSPACK] decimal(18,4) NULL,
-    [GOODSPFSL_OUT] decimal(18,4) NULL,
-    [GOODSRKSL] decimal(18,4) NULL,
-    [GOODSRKSLACTUAL] decimal(18,4) NULL,
-    [GOODSSTANDARD] nvarchar(200) NULL,
-    [GOODSSTOCK] decimal(18,4) NULL,
-    [INBSNO_OUT] nvarchar(200) NULL,
-    [MODIFIEDTIME] datetime NULL,
-    [MODIFIEDUSER] varchar(36) NULL,
-    [OUTBSNO_OUT] nvarchar(200) NULL,
-    [REMARK_OUT] nvarchar(max) NULL,
-    [STORAGENAME] nvarchar(200) NULL,
-    [TRUCKNO_OUT] nvarchar(200) NULL,
-    [WMSDATE] datetime NULL,
-    [WMSNO] nvarchar(200) NULL
-)
-GO
+-- VW_WMS_DETAIL (the warehouse's lots and their issues) is a view over WMS and WMS_OUT_Detail,
+-- made in 295_K.sql: 250_F changes WMS.FREESTORAGEPERIOD's type, which a view on it would forbid.
 
 CREATE TABLE [dbo].[WMS] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,

@@ -47,14 +47,24 @@ CREATE TABLE [dbo].[ch_fee_public] (
 )
 GO
 
-CREATE TABLE [dbo].[ch_fee_total] (
-    [auditdate] datetime NULL,
-    [customername] nvarchar(200) NULL,
-    [dotype] int NULL,
-    [dotyperef] nvarchar(200) NULL,
-    [parid] nvarchar(200) NULL,
-    [total] int NULL
-)
+-- ch_fee_total: each customer's running totals, as the import balance reports read them: one row an
+-- audited fee (parid its GId, dotype its type: 1 receivable, 2 payable, total all of the customer's
+-- fees of that type audited by its audit date) and one row a settlement line (ch_fee_do, dotype
+-- 3 received or 4 paid, total all that was settled of that type by its time).
+CREATE VIEW [dbo].[ch_fee_total] AS
+    SELECT f.AuditDate AS auditdate, f.CustomerName AS customername, f.FeeType AS dotype
+        , CASE f.FeeType WHEN 1 THEN N'应收' ELSE N'应付' END AS dotyperef, f.GId AS parid
+        , (SELECT SUM(x.Amount) FROM ch_fee x WHERE x.CustomerName = f.CustomerName AND x.FeeType = f.FeeType
+            AND x.FeeStatus IN (0, 8, 9) AND x.AuditDate <= f.AuditDate) AS total
+    FROM ch_fee f
+    WHERE f.FeeStatus IN (0, 8, 9)
+    UNION ALL
+    SELECT d.createtime AS auditdate, d.customername, d.feetype + 2 AS dotype
+        , CASE d.feetype WHEN 1 THEN N'实收' ELSE N'实付' END AS dotyperef, d.Gid AS parid
+        , (SELECT SUM(y.AMOUNT) FROM ch_fee_do y WHERE y.customername = d.customername AND y.feetype = d.feetype
+            AND ISNULL(y.ISDELETED, 0) <> 1 AND y.createtime <= d.createtime) AS total
+    FROM ch_fee_do d
+    WHERE ISNULL(d.ISDELETED, 0) <> 1
 GO
 
 CREATE TABLE [dbo].[code_PROFIT] (

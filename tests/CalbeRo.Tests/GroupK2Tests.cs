@@ -14,9 +14,9 @@ namespace CalbeRo.Tests
             return Regex.Match(json, "\"" + name + "\": \"?([^\",}]*)").Groups[1].Value;
         }
 
-        static string Fee(string gid, int type, string name, string currency, decimal rate, decimal amount, int status = 0)
+        static string Fee(string gid, int type, string name, string currency, decimal rate, decimal amount, int status = 0, string customer = "KCUST")
         {
-            return "{\"GId\":\"" + gid + "\",\"FeeStatus\":" + status + ",\"FeeType\":" + type + ",\"FeeName\":\"" + name + "\",\"CustomerName\":\"KCUST\",\"Currency\":\"" + currency
+            return "{\"GId\":\"" + gid + "\",\"FeeStatus\":" + status + ",\"FeeType\":" + type + ",\"FeeName\":\"" + name + "\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"" + currency
                 + "\",\"ExChangerate\":" + rate + ",\"Amount\":" + amount + ",\"UnitPrice\":" + amount + ",\"Quantity\":1,\"EnteroPerator\":\"" + Admin + "\"}";
         }
 
@@ -246,10 +246,8 @@ namespace CalbeRo.Tests
 
             string fee = Guid.NewGuid().ToString();
             Assert.Contains("\"Success\": true", job.Call("SaveFee", "SALESNO", delivery, "chfeebody",
-                "[{\"GId\":\"" + fee + "\",\"FeeStatus\":0,\"FeeType\":1,\"FeeName\":\"货款\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":50}]",
+                "[{\"GId\":\"" + fee + "\",\"FeeStatus\":0,\"FeeType\":1,\"FeeName\":\"货款\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":50,\"DELIVERYNO\":\"" + delivery + "\"}]",
                 "chfeedelbody", "[]"));
-            // the fee's delivery: its model carries DELIVERYNO without saving it, and nothing else in the code writes it
-            WebSession.Execute("UPDATE ch_fee SET DELIVERYNO = @p0 WHERE GId = @p1", delivery, fee);
             Assert.Contains("核销的费用金额和预收取用的金额不一致", job.Call("SetSettlement", "DELIVERYNO", delivery));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE FEEID = @p0", fee)));
         }
@@ -463,6 +461,101 @@ namespace CalbeRo.Tests
             Assert.Equal("0", Field(job.Call("GetData_HT", "handle", "edit", "condition", "HTH='" + WebSession.Unique("K2X") + "'"), "Count"));
             Assert.Equal("1", Field(job.Call("GetChfee", "handle", "edit", "condition", "BsNo='" + no + "'"), "Count"));
             Assert.Contains(hth, job.Call("GetField", "tablename", "import_main", "fieldid", "ContractNo", "fieldvalue", "HTH"));
+        }
+
+        [Fact]
+        public void ADeliverysFeeListShowsTheFeesSavedForItsLines()
+        {
+            string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2F");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2H"), cargo);
+            string line = SaleLine(no, cargo, customer);
+            var job = new MvcJob("Import/ImportDelivery");
+            string delivery = Field(job.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + customer + "\"}", "DeliveryDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"), "DELIVERYNO");
+            Assert.Contains("\"Success\": true", job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", line));
+            string taken = Convert.ToString(WebSession.Scalar("SELECT GID FROM Import_Deliverydetail WHERE DELIVERYNO = @p0", delivery));
+
+            // a fee for the delivery's line, and one of the same sale for no line
+            string fee = Guid.NewGuid().ToString(), loose = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", job.Call("SaveFee", "SALESNO", delivery, "chfeedelbody", "[]", "chfeebody",
+                "[{\"GId\":\"" + fee + "\",\"FeeStatus\":1,\"FeeType\":1,\"FeeName\":\"运费\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":80,\"DELIVERYNO\":\"" + taken + "\"},"
+                + "{\"GId\":\"" + loose + "\",\"FeeStatus\":1,\"FeeType\":1,\"FeeName\":\"杂费\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":5,\"DELIVERYNO\":\"\"}]"));
+            string fees = job.Call("GetFeeList", "DELIVERYNO", delivery, "sort", "");
+            Assert.Contains("\"Total\": 1", fees);
+            Assert.Equal(fee, Field(fees, "GId"));
+            Assert.Equal(80m, decimal.Parse(Field(fees, "Amount")));
+            Assert.DoesNotContain(loose, fees);
+        }
+
+        [Fact]
+        public void TheBalanceReportRunsEachCustomersAuditedFeesLessWhatWasSettled()
+        {
+            string hth = WebSession.Unique("K2Y"), customer = WebSession.Unique("K2余额"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), hth, Guid.NewGuid().ToString(), fees:
+                "[" + Fee(first, 1, "代理费", "RMB", 1, 300, 1, customer) + "," + Fee(second, 1, "仓储费", "RMB", 1, 200, 1, customer) + "]");
+            var web = WebSession.Admin();
+            Action<string, decimal> audit = (gid, amount) =>
+            {
+                foreach (var step in new[] { new[] { "2", "1" }, new[] { "0", "2" } })
+                    Assert.Contains("\"success\": true", web.Post("Import/MsChFee/Audit", new System.Collections.Generic.Dictionary<string, string> {
+                        { "newStatus", step[0] }, { "USERID", Admin }, { "CanDo", "True" },
+                        { "list", "[{\"GId\":\"" + gid + "\",\"BsNo\":\"" + no + "\",\"FeeStatus\":" + step[1] + ",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":" + amount + "}]" } }));
+            };
+            var report = new MvcJob("Import/RptFeeTotal");
+            Func<string> rows = () => report.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "tt.hth='" + hth + "'");
+            Assert.Contains("\"totalCount\": 0", rows());
+
+            // the first fee audited, then settled from a prepayment that the sale takes, then the second audited
+            audit(first, 300);
+            System.Threading.Thread.Sleep(1100);
+            var prepay = new MvcJob("Import/ImportAdvancePayment");
+            string billno = Field(prepay.Call("Save", "opstatus", "add", "data", "{\"FEETYPE\":\"1\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"AMOUNT\":\"300\",\"EXCHANGERATE\":\"1\",\"CREATEUSER\":\"" + Admin + "\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}"), "BILLNO");
+            var sales = new MvcJob("Import/ImportSales");
+            Assert.Contains("\"Success\": true", sales.Call("Save", "opstatus", "add", "data", "{\"SALESNO\":\"" + no + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "SaleDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            string salesno = no + "-01", use = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", sales.Call("SaveSalesState", "YSYFNO", billno, "SalesStateBody", "[{\"GID\":\"" + use + "\",\"SALESNO\":\"" + salesno + "\",\"DOAMOUNT\":\"300\",\"AD_BILLNO\":\"\"}]", "SalesStateDelBody", "[]"));
+            sales.Call("SetRKState", "GID", use, "PASSED", "1");
+            Assert.Contains("\"Success\": true", sales.Call("SetSettlement", "SALESNO", salesno, "chfeebody",
+                "[{\"GId\":\"" + first + "\",\"BsNo\":\"" + no + "\",\"FeeType\":1,\"FeeName\":\"代理费\",\"CustomerName\":\"" + customer + "\",\"Currency\":\"RMB\",\"ExChangerate\":1,\"Amount\":300}]"));
+            string settled = Convert.ToString(WebSession.Scalar("SELECT Gid FROM ch_fee_do WHERE feeid = @p0", first));
+            System.Threading.Thread.Sleep(1100);
+            audit(second, 200);
+
+            string report2 = rows();
+            Assert.Contains("\"totalCount\": 3", report2);
+            Func<string, string> row = gid => Regex.Match(report2, "\\{[^{}]*\"gid\": \"" + gid + "\"[^{}]*\\}").Value;
+            // each fee: all the customer's audited receivables by its audit, less what was received by then
+            Assert.Equal("应收结余：", Field(row(first), "name"));
+            Assert.Equal(300m, decimal.Parse(Field(row(first), "jy")));
+            Assert.Equal(200m, decimal.Parse(Field(row(second), "jy")));
+            // the settlement: the receivables audited before it less all received
+            Assert.Equal("实际结算 实收", Field(row(settled), "dotyperef"));
+            Assert.Equal(300m, decimal.Parse(Field(row(settled), "S")));
+            Assert.Equal(0m, decimal.Parse(Field(row(settled), "jy")));
+        }
+
+        [Fact]
+        public void ASalesPrepaymentUseIsDeletedWhileItsOtherUsesAreSaved()
+        {
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2U"), Guid.NewGuid().ToString()), customer = WebSession.Unique("K2V");
+            var job = new MvcJob("Import/ImportSales");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"SALESNO\":\"" + no + "\",\"CUSTOMERNAME\":\"" + customer + "\",\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":\"1\"}",
+                "SaleDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"));
+            string salesno = no + "-01", prepayment = WebSession.Unique("YS"), kept = Guid.NewGuid().ToString(), dropped = Guid.NewGuid().ToString();
+            Func<string, string> use = gid => "{\"GID\":\"" + gid + "\",\"SALESNO\":\"" + salesno + "\",\"DOAMOUNT\":\"50\",\"AD_BILLNO\":\"\"}";
+            Func<string> state = () => job.Call("GetSalesStateDataList", "start", "0", "limit", "20", "sort", "", "condition", "st.SALESNO='" + salesno + "'");
+            Assert.Contains("\"Success\": true", job.Call("SaveSalesState", "YSYFNO", prepayment, "SalesStateBody", "[" + use(kept) + "," + use(dropped) + "]", "SalesStateDelBody", "[]"));
+            Assert.Contains("\"TotalCount\": 2", state());
+
+            // the grid sends the use it keeps (now 80) and the one deleted from it
+            string changed = use(kept).Replace("\"AD_BILLNO\":\"\"", "\"AD_BILLNO\":\"" + prepayment + "\"").Replace("\"50\"", "\"80\"");
+            Assert.Contains("\"Success\": true", job.Call("SaveSalesState", "YSYFNO", prepayment, "SalesStateBody", "[" + changed + "]",
+                "SalesStateDelBody", "[" + use(dropped).Replace("\"AD_BILLNO\":\"\"", "\"AD_BILLNO\":\"" + prepayment + "\"") + "]"));
+            string left = state();
+            Assert.Contains("\"TotalCount\": 1", left);
+            Assert.Contains(kept, left);
+            Assert.DoesNotContain(dropped, left);
+            Assert.Equal(80m, decimal.Parse(Field(left, "DOAMOUNT")));
         }
     }
 }

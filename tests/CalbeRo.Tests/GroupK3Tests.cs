@@ -3,8 +3,9 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Group K: the container business card's profit list and bill picker, and the truck
-    /// warehouse's booking of its bills (CommMng/PubSys Account).</summary>
+    /// <summary>Group K: the container business card's profit list and bill picker, the truck
+    /// warehouse's booking of its bills (CommMng/PubSys Account), the stock reports' details, the
+    /// release applications' tanks and the container price list.</summary>
     public class GroupK3Tests
     {
         const string Admin = "U0000000-0000-0000-0000-000000000001";
@@ -278,6 +279,133 @@ namespace CalbeRo.Tests
             Assert.Contains("氯-CHLORINE", rejected);
             Assert.Contains("\"Success\": true", job.Call("DeleteRejection", "data", "[{\"GID\":\"" + Field(rejected, "GID") + "\"}]"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetRejectionList", "condition", owner, "sort", ""));
+        }
+
+        /// <summary>A lot of 10 taken in on the warehouse screen (MvcShipping/WMS) under the bill of lading,
+        /// and an issue of 4 from it on the same screen's out bill; the issue line's GID.</summary>
+        static string LotWithIssue(string bl, string outno)
+        {
+            var wms = new MvcJob("MvcShipping/WMS");
+            string lot = Field(wms.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2026-04-01\",\"CUSTOMERNAME\":\"K3库存客户\",\"STORAGENAME\":\"K3仓\",\"GOODSNAME\":\"冻虾\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + bl + "\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\"}"), "GID");
+            string line = Guid.NewGuid().ToString();
+            Assert.Contains("\"Success\": true", wms.Call("SaveWMSOUT", "opstatus", "add", "WMSOUTDetailBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"BSNO\":\"" + outno + "\",\"ASSOCIATEDNO\":\"\",\"INGIDNEW\":\"\",\"ISCHANGE\":\"False\",\"DODATE\":\"2026-04-10\",\"CUSTOMERNAME\":\"K3库存客户\"}",
+                "WMSOUTDetailBody", "[{\"GID\":\"" + line + "\",\"INBSNO\":\"" + lot + "\",\"OUTBSNO\":\"*\",\"CUSTOMERNAME\":\"K3库存客户\",\"GOODSNAME\":\"冻虾\",\"GOODSPFSL\":4,\"GOODSPACKPFSL\":0,\"TRUCKNO\":\"鲁K3\",\"STARTBILLINGDATE\":\"2026-04-01\",\"ENDBILLINGDATE\":\"2026-04-10\",\"ENDBILLINGDATEAP\":\"2026-04-10\"}]"));
+            return line;
+        }
+
+        /// <summary>The detail shows the lot once with its issue beside it: what went out, on which
+        /// bill and truck, and the stock left.</summary>
+        static void AssertIssueRow(string detail, string line, string bl, string outno)
+        {
+            Assert.Equal(line, Field(detail, "NID"));
+            Assert.Equal(bl, Field(detail, "BLNO"));
+            Assert.Equal("K3仓", Field(detail, "STORAGENAME"));
+            Assert.Equal(outno, Field(detail, "OUTBSNO_OUT"));
+            Assert.Equal("鲁K3", Field(detail, "TRUCKNO_OUT"));
+            Assert.Equal(10m, decimal.Parse(Field(detail, "GOODSRKSL")));
+            Assert.Equal(4m, decimal.Parse(Field(detail, "GOODSPFSL_OUT")));
+            Assert.Equal(6m, decimal.Parse(Field(detail, "GOODSSTOCK")));
+        }
+
+        [Fact]
+        public void TheImportStockReportsDetailShowsALotsIssuesEnteredOnTheWarehouseScreen()
+        {
+            string bl = WebSession.Unique("K3D"), outno = WebSession.Unique("K3O", 20), line = LotWithIssue(bl, outno);
+            var job = new MvcJob("Import/ImportWMSRpt");
+            Assert.Contains("GetWMSDetailList", job.Web.Get("Import/ImportWMSRpt/Edit"));
+            string detail = job.Call("GetWMSDetailList", "sort", "", "condition", "BLNO='" + bl + "'");
+            Assert.Contains("\"totalCount\": 1", detail);
+            AssertIssueRow(detail, line, bl, outno);
+        }
+
+        [Fact]
+        public void TheOaStockReportsDetailShowsALotsIssuesEnteredOnTheWarehouseScreen()
+        {
+            string bl = WebSession.Unique("K3R"), outno = WebSession.Unique("K3P", 20), line = LotWithIssue(bl, outno);
+            var web = WebSession.Admin();
+            Assert.Contains("/OA/RptWms/RptVwWmsStocktakeIndex", web.Get("Default.aspx"));
+            Assert.Contains("<form", web.Get("OA/RptWms/RptVwWmsStocktakeIndex"));
+            string detail = web.Post("OA/RptWms/GetVwWmsDetailDataList", new System.Collections.Generic.Dictionary<string, string> { { "sort", "" }, { "condition", "BLNO='" + bl + "'" } });
+            Assert.Contains("\"totalCount\": 1", detail);
+            AssertIssueRow(detail, line, bl, outno);
+        }
+
+        [Fact]
+        public void TheStockTakesDetailShowsALotsIssuesEnteredOnTheWarehouseScreen()
+        {
+            string bl = WebSession.Unique("K3S"), outno = WebSession.Unique("K3Q", 20), line = LotWithIssue(bl, outno);
+            var job = new MvcJob("OA/Wms_StockTake");
+            string detail = job.Call("GetWMSDetailList", "sort", "", "condition", "BLNO='" + bl + "'");
+            Assert.Contains("\"TotalCount\": 1", detail);
+            AssertIssueRow(detail, line, bl, outno);
+        }
+
+        [Fact]
+        public void AReleaseApplicationIsMatchedWithATankWhichIsThenTakenAndGetsItsBusinessCard()
+        {
+            var tanks = new MvcJob("MvcContainer/MsCodeCtnTk");
+            string tank = WebSession.Unique("TKM");
+            tanks.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + tank + "\",\"CTNPROP\":\"T11\",\"MADEDATE\":\"\",\"CTNSTATUS\":\"可用\"}",
+                "body", "[]", "Inspectbody", "[]", "Insurancebody", "[]");
+            var web = new WebSession();
+            Assert.Contains("/MvcContainer/MsOpCtnApply/AddCtn", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("MvcContainer/MsOpCtnApply/AddCtn"));
+            string Call(string action, params string[] f)
+            {
+                var form = new System.Collections.Generic.Dictionary<string, string>();
+                for (int i = 0; i + 1 < f.Length; i += 2) form[f[i]] = f[i + 1];
+                return web.Post("MvcContainer/MsOpCtnApply/" + action, form);
+            }
+            string gid = Guid.NewGuid().ToString(), owner = "LINKGID='" + gid + "'";
+            string bsno = Field(Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"" + WebSession.Unique("CM") + "\",\"PLANCTNDATE\":\"\",\"OP\":\"管理员\",\"CTNNUM\":1,\"PORTLOAD\":\"QINGDAO\"}", "body", "[]"), "BSNO");
+
+            Assert.Contains("\"Success\": true", Call("SaveCtnApplyCtnItems", "PID", gid,
+                "body", "[{\"GID\":\"*\",\"ITEMSNO\":1,\"CTNNO\":\"" + tank + "\",\"CURPORT\":\"QINGDAO\",\"INSPECTION_EXPIRE_DATE\":\"\",\"INSURANCE_EXPIRE_DATE\":\"\"}]"));
+            string matched = Call("GetCtnApplyCtnItemsList", "condition", owner, "sort", "");
+            Assert.Contains("\"totalCount\": 1", matched);
+            Assert.Equal(tank, Field(matched, "CTNNO"));
+            Assert.Equal("T11", Field(matched, "CTNPROP"));
+            Assert.Equal("不可用", Convert.ToString(WebSession.Scalar("SELECT CTNSTATUS FROM code_ctntk WHERE CTNNO = @p0", tank)));
+
+            Assert.Contains("生成成功", Call("CtnCreateBill", "PID", gid, "data", "[{\"GID\":\"" + Field(matched, "GID") + "\",\"CTNNO\":\"" + tank + "\",\"CTNPROP\":\"T11\"}]"));
+            // the tank's card, numbered after the application and its container count, from the application's port
+            Assert.Equal(bsno + "-1-01|QINGDAO", Convert.ToString(WebSession.Scalar("SELECT BSNO + '|' + PORTLOAD FROM op_ctnbscard WHERE CTNNO = @p0", tank)));
+            Assert.Equal("生成业务卡", Field(Call("GetCtnApplyCtnItemsList", "condition", owner, "sort", ""), "AUDITSTATUS"));
+
+            Assert.Contains("删除成功", Call("DeleteOpCtnApplyCtnItems", "data", "[{\"GID\":\"" + Field(matched, "GID") + "\"}]"));
+            Assert.Contains("\"totalCount\": 0", Call("GetCtnApplyCtnItemsList", "condition", owner, "sort", ""));
+        }
+
+        [Fact]
+        public void TheContainerPriceListSumsEachPricesFeesByCurrencyAndTheRepairFeesAreNamed()
+        {
+            var job = new MvcJob("MvcContainer/MsOpPrice");
+            string gid = Guid.NewGuid().ToString(), carrier = WebSession.Unique("PL"), repair = "0维修工时", storageFee = WebSession.Unique("0堆存");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"PRICETYPE\":\"2\",\"FEETYPE\":\"维修\",\"OP\":\"" + Admin + "\",\"CARRIER\":\"" + carrier + "\",\"PORTLOAD\":\"QINGDAO\",\"PRICEDATE\":\"\",\"VALIDETD\":\"\"}", "body", "[]"));
+            Assert.Contains("\"Success\": true", job.Call("SavePriceItems", "PID", gid, "body", "["
+                + "{\"LINKGID\":\"*\",\"ITEMSNO\":1,\"FEENAME\":\"海运费\",\"UNIT\":\"20GP\",\"UNITPRICE\":800,\"CURRENCY\":\"USD\",\"CHANGERATE\":7,\"FEESTATUS\":1,\"VALIDETD\":\"\"},"
+                + "{\"LINKGID\":\"*\",\"ITEMSNO\":2,\"FEENAME\":\"" + repair + "\",\"UNIT\":\"20GP\",\"UNITPRICE\":150,\"CURRENCY\":\"RMB\",\"CHANGERATE\":1,\"FEESTATUS\":1,\"VALIDETD\":\"\"},"
+                + "{\"LINKGID\":\"*\",\"ITEMSNO\":3,\"FEENAME\":\"洗箱费\",\"UNIT\":\"20GP\",\"UNITPRICE\":50,\"CURRENCY\":\"USD\",\"CHANGERATE\":7,\"FEESTATUS\":1,\"VALIDETD\":\"\"}]"));
+
+            string list = job.Call("GetListData", "start", "0", "limit", "20", "pricetype", "2", "condition", "b.CARRIER='" + carrier + "'", "sort", "");
+            Assert.Contains("\"sum\": 1", list);
+            Assert.Equal(gid, Field(list, "GID"));
+            Assert.Equal("QINGDAO", Field(list, "PORTLOAD"));
+            Assert.Equal(800m, decimal.Parse(Field(list, "HYF20GPUSD")));
+            Assert.Equal(150m, decimal.Parse(Field(list, "OTRMB")));
+            Assert.Equal(50m, decimal.Parse(Field(list, "OTUSD")));
+            Assert.Equal(850m, decimal.Parse(Field(list, "TOTALUSD")));
+            Assert.Equal("管理员", Field(list, "OPREF"));
+
+            // the repair fee picker names the fees of repair prices (the first hundred by name)
+            string storage = Guid.NewGuid().ToString();
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + storage + "\",\"PRICETYPE\":\"2\",\"FEETYPE\":\"堆存\",\"OP\":\"" + Admin + "\",\"CARRIER\":\"" + carrier + "\",\"PRICEDATE\":\"\",\"VALIDETD\":\"\"}",
+                "body", "[{\"LINKGID\":\"*\",\"ITEMSNO\":1,\"FEENAME\":\"" + storageFee + "\",\"UNIT\":\"20GP\",\"UNITPRICE\":10,\"CURRENCY\":\"RMB\",\"CHANGERATE\":1,\"FEESTATUS\":1,\"VALIDETD\":\"\"}]");
+            string repairs = job.Call("GetWXFEELIST", "condition", "");
+            Assert.Contains("\"FEENAME\": \"" + repair + "\"", repairs);
+            Assert.DoesNotContain(storageFee, repairs);
         }
     }
 }

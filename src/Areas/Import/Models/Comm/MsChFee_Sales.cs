@@ -5,7 +5,7 @@ using HcUtility.Core;
 namespace CalbeRo.Areas.Import.Models.Comm
 {
     /// <summary>
-    /// Only SALESNO is marked for saving here; DELIVERYNO, AMOUNTRMB and SETTLEBILLNO travel with
+    /// SALESNO and DELIVERYNO are marked for saving here; AMOUNTRMB and SETTLEBILLNO travel with
     /// the model but are not mapped to columns by this class.
     /// </summary>
     [Newtonsoft.Json.JsonObjectAttribute]
@@ -21,6 +21,7 @@ namespace CalbeRo.Areas.Import.Models.Comm
         }
 
         private string _DELIVERYNO = string.Empty;
+        [ModelDB]
         public string DELIVERYNO
         {
             get { return _DELIVERYNO; }
