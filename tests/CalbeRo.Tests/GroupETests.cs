@@ -850,15 +850,13 @@ namespace CalbeRo.Tests
         public void TheWarehouseDetailPrintTakesTheClientsLinesOfTheDaysAskedWithTheirLotsRates()
         {
             var web = WebSession.Admin();
-            string client = WebSession.Unique("明细打印客户"), lot = GroupFTests.Lot(client, "", "钢材", 10, 4, 0, 0, "2026-05-01");
+            string client = WebSession.Unique("明细打印客户"), lot = GroupFTests.Lot(client, "", "钢材", 10, 4, 0, 0, "2026-05-10");
             string edit = "ZenmerioInfo/WmsInfo.aspx?handle=edit&id=" + lot;
             web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "recvContainer_2", "[{\"id\":\"" + Guid.NewGuid() + "\",\"fgrade\":\"1\",\"feetype\":\"1\",\"fscale\":\"5\",\"funit\":\"吨天\","
                 + "\"fprice\":\"0.5\",\"addprice\":\"0\",\"capprice\":\"0\",\"endbillingdate\":\"2026-12-31\",\"remark\":\"\",\"cus\":\"" + client + "\"}]" } });
-            string may = Guid.NewGuid().ToString(), june = Guid.NewGuid().ToString();
-            const string Line = "INSERT INTO VW_WMS_DETAIL (NID, CORPID, CLIENTNAME, CUSTOMERNAME, STORAGENAME, GOODSNAME, WMSNO, BLNO, DODATE, INBSNO_OUT, GOODSRKSL, GOODSSTOCK) "
-                + "VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, @p1, N'一号仓', N'钢材', 'WMS1', @p2, @p3, @p4, 10, 4)";
-            WebSession.Execute(Line, may, client, "BL" + may.Substring(0, 6), DateTime.Parse("2026-05-10"), lot);
-            WebSession.Execute(Line, june, client, "BL" + june.Substring(0, 6), DateTime.Parse("2026-06-10"), lot);
+            // the lot taken in on May 10th and one taken in on June 10th, each with an issue
+            string may = GroupFTests.OutLine(lot, client, "钢材", 2, 1, 0, 0, "2026-05-20");
+            GroupFTests.OutLine(GroupFTests.Lot(client, "", "钢材", 5, 2, 0, 0, "2026-06-10"), client, "钢材", 1, 1, 0, 0, "2026-06-20");
 
             string source = PrintSource(web, "Reports/ReportService.aspx?handle=printwmsdetail&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\",\"btime\":\"2026-05-01\",\"etime\":\"2026-05-31\"}"));
             var rows = PrintRows(PrintSql(source, 1));

@@ -19,7 +19,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>An outbound line taken from a lot (a row of WMS_OUT_Detail).</summary>
-        private static string OutLine(string lot, string customer, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
+        internal static string OutLine(string lot, string customer, string goods, decimal quantity, decimal packs, decimal arfee, decimal apfee, string date)
         {
             string gid = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO WMS_OUT_Detail (GID, INBSNO, OUTBSNO, CUSTOMERNAME, DODATE, STORAGENAME, GOODSNAME, GOODSMODEL, GOODSSTANDARD, GOODSGRADE, GOODSSLICE, CHARGEUNIT, GOODSPFSL, GOODSPACKPFSL, ARFEE, APFEE, CORPID) "
