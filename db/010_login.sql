@@ -64,6 +64,7 @@ CREATE TABLE [dbo].[company] (
     [FAX] varchar(50) NULL,
     [EMAIL] varchar(100) NULL,
     [WEBSITEURL] varchar(200) NULL,
+    [FTPURL] varchar(200) NULL,
     [LICENSECODE] varchar(50) NULL,
     [TAXCODE] varchar(50) NULL,
     [BillRises] nvarchar(200) NULL,

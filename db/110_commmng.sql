@@ -81,35 +81,13 @@ CREATE TABLE [dbo].[tSysEnumValue] (
 )
 GO
 
-CREATE TABLE [dbo].[vMsTruckClient] (
-    [GId] varchar(36) NULL,
-    [CustCode] nvarchar(200) NOT NULL PRIMARY KEY,
-    [CustName] nvarchar(200) NULL,
-    [ISCARRIER] bit NULL DEFAULT (0),
-    [ISBOOKING] bit NULL DEFAULT (0),
-    [ISYARD] bit NULL DEFAULT (0),
-    [ISTRUCK] bit NULL DEFAULT (0),
-    [ISCONTROLLER] bit NULL DEFAULT (0),
-    [ISCUSTOM] bit NULL DEFAULT (0),
-    [ISAGENT] bit NULL DEFAULT (0),
-    [ISAGENTCN] bit NULL DEFAULT (0),
-    [ISEXPRESS] bit NULL DEFAULT (0),
-    [ISAIRLINES] bit NULL DEFAULT (0),
-    [ISSHIPPER] bit NULL DEFAULT (0),
-    [ISCONSIGNEE] bit NULL DEFAULT (0),
-    [ISNOTIFYPARTY] bit NULL DEFAULT (0),
-    [ISWAREHOUSE] bit NULL DEFAULT (0),
-    [CodeAndName] nvarchar(200) NULL,
-    [BillRises1] nvarchar(200) NULL,
-    [ADDR] nvarchar(max) NULL,
-    [CODENAME] nvarchar(200) NULL,
-    [DESCRIPTION] nvarchar(max) NULL,
-    [ENFULLNAME] nvarchar(200) NULL,
-    [ISSTOP] bit NULL DEFAULT (0),
-    [RTNYARDCODE] nvarchar(200) NULL,
-    [SHORTNAME] nvarchar(200) NULL,
-    [YARDCODE] nvarchar(200) NULL
-)
+-- The clients as the truck screens and the lookups name them (code, short name, code-name).
+CREATE VIEW [dbo].[vMsTruckClient] AS
+SELECT GID AS GId, CODENAME AS CustCode, SHORTNAME AS CustName, ISCARRIER, ISBOOKING, ISYARD, ISTRUCK, ISCONTROLLER,
+    ISCUSTOM, ISAGENT, ISAGENTCN, ISEXPRESS, ISAIRLINES, ISSHIPPER, ISCONSIGNEE, ISNOTIFYPARTY, ISWAREHOUSE,
+    CODENAME + '-' + SHORTNAME AS CodeAndName, DESCRIPTION AS BillRises1, ADDR, CODENAME, DESCRIPTION, ENFULLNAME,
+    ISSTOP, CAST(NULL AS nvarchar(200)) AS RTNYARDCODE, SHORTNAME, YardCode AS YARDCODE
+FROM info_client
 GO
 
 CREATE TABLE [dbo].[WorkFlow] (
