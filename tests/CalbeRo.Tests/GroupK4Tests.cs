@@ -269,6 +269,7 @@ namespace CalbeRo.Tests
                 string view = job.Web.Get("MvcContainer/MsOpCtnBsCard/" + screen);
                 Assert.Contains("<form", view);
                 Assert.Contains(screen == "CtnStatusDetail" ? "GetDataList" : screen == "CtnStatusEdit" ? "GetRptCtnStatusData" : "GetRptCtnStatusList", view);
+                if (screen != "CtnStatusEdit") Assert.Contains("r.records", view);   // the lists answer their rows as records
             }
             string tank = WebSession.Unique("TKS"), first = WebSession.Unique("BS1"), second = WebSession.Unique("BS2");
             Assert.Contains("\"Success\": true", SaveCard(job, Guid.NewGuid().ToString(), first, tank, "2026-01-05", "2026-01-30"));

@@ -23,7 +23,7 @@ function post(url, box, more, done) {
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
     post('<%= Url.Action("GetRptCtnStatusList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
+        var rows = r.root || r.data || r.Data || r.rows || r.list || r.records || r.dataList || r.Datas || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
         h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
