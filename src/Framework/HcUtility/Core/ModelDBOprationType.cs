@@ -16,6 +16,7 @@ namespace HcUtility.Core
         Insert = 1,
         /// <summary>Read, and given when the row is added (the owner, the creator), never changed by an update.</summary>
         ReadOnly = Insert | 4,
+        LikeString = ReadOnly,
         insert = Insert,
         INSERT = Insert,
         Add = Insert,
@@ -69,7 +70,6 @@ namespace HcUtility.Core
         Not = Select,
         SelectNeeded = Select,
         SelectIf = Select,
-        LikeString = Select,
         FilterString = Select,
         GREATER = Select,
 
