@@ -2047,7 +2047,8 @@ CREATE TABLE [dbo].[cw_genleg_accitems] (
     [PFACR] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [ACCDATE] varchar(20) NULL,
-    [IsInitialEntry] bit NULL DEFAULT (0)
+    [IsInitialEntry] bit NULL DEFAULT (0),
+    [ACCNAME] nvarchar(200) NULL
 )
 GO
 

@@ -28,15 +28,16 @@ GO
 
 -- V_OP_BS: every business bill by its number (BSNO), with its table (OPLB), its own numbers and
 -- customer: the bills of V_OP_BILL, the customs applications and the import trade contracts
--- (whose bill number is the contract number and whose own number the contract's HTH).
+-- (whose bill number is the contract number and whose own number the contract's HTH), and who
+-- entered it (INPUTBY; a contract's creator), which the expense claims' bill picker reads.
 CREATE VIEW [dbo].[v_op_bs] AS
-    SELECT BSNO, OPLB, OPLBNAME, CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, MASTERNO, CAST(NULL AS nvarchar(200)) AS ContractNo, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, ACCDATE, BSDATE, CREATETIME
+    SELECT BSNO, OPLB, OPLBNAME, CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, MASTERNO, CAST(NULL AS nvarchar(200)) AS ContractNo, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, ACCDATE, BSDATE, CREATETIME, INPUTBY
     FROM v_op_bill
     UNION ALL
-    SELECT BSNO, CAST('op_apply' AS nvarchar(200)), CAST(N'报关业务' AS nvarchar(200)), CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, MASTERNO, CONTRACTNO, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, ACCDATE, BSDATE, CREATETIME
+    SELECT BSNO, CAST('op_apply' AS nvarchar(200)), CAST(N'报关业务' AS nvarchar(200)), CUSTNO, CUSTOMERNAME, MBLNO, HBLNO, MASTERNO, CONTRACTNO, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, OP, CORPID, ACCDATE, BSDATE, CREATETIME, INPUTBY
     FROM op_apply
     UNION ALL
-    SELECT ContractNo, CAST('import_main' AS nvarchar(200)), CAST(N'进口贸易' AS nvarchar(200)), HTH, buyer, BillNo, CAST(NULL AS nvarchar(200)), CAST(NULL AS nvarchar(200)), ContractNo, Vessel, Voyage, Ex_sailingdate, ArrivalDate, CAST(NULL AS nvarchar(200)), port, OP, CORPID, ACCDATE, creattime, creattime
+    SELECT ContractNo, CAST('import_main' AS nvarchar(200)), CAST(N'进口贸易' AS nvarchar(200)), HTH, buyer, BillNo, CAST(NULL AS nvarchar(200)), CAST(NULL AS nvarchar(200)), ContractNo, Vessel, Voyage, Ex_sailingdate, ArrivalDate, CAST(NULL AS nvarchar(200)), port, OP, CORPID, ACCDATE, creattime, creattime, creator
     FROM Import_main
 GO
 

@@ -817,5 +817,71 @@ namespace CalbeRo.Tests
             Assert.Contains("成功对账 1对对账单记录！", auto("12", "1"));
             Assert.Equal(Convert.ToString(WebSession.Scalar(checkingOf, bankFar)), Convert.ToString(WebSession.Scalar("SELECT CHECKINGGID FROM ct_bank_journal WHERE GID = @p0", far)));
         }
+        [Fact]
+        public void BalanceRowIsSavedOnItsFormLinkedByTheNameGivenChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsCwGenlegAccitems");
+            string name = WebSession.Unique("科目"), linked = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString();
+            // the row of that name that the form's single-row save links the new row to (cw_genleg_accitems.ACCNAME)
+            WebSession.Execute("INSERT INTO cw_genleg_accitems (GID, [YEAR], [MONTH], ACCNAME, CURRENCY, ISDELETE, ISENABLE, CORPID) VALUES (@p0, '2024', '05', @p1, 'RMB', 1, 0, 'C0000000-0000-0000-0000-000000000001')", linked, name);
+            Func<string, decimal, string> save = (opstatus, amount) => job.Call("Save", "opstatus", opstatus, "data", "{\"GID\":\"" + gid + "\",\"YEAR\":\"2024\",\"MONTH\":\"05\",\"LINKNAME\":\"" + name
+                + "\",\"DEPTACC\":\"\",\"EMPLACC\":\"\",\"CORPACC\":\"\",\"ITEMACC\":\"\",\"CURRENCY\":\"RMB\",\"AMTYEARDR\":" + amount + ",\"ACCDATE\":\"2024-05\"}");
+            Assert.Matches("\"Success\": true[^$]*\"GID\": \"" + gid + "\"[^$]*\"LINKGID\": \"" + linked + "\"", save("add", 150));
+            Assert.Contains("\"DR\": 180", save("edit", 180));
+            Assert.Equal(180m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTYEARDR FROM cw_genleg_accitems WHERE GID = @p0 AND LINKGID = @p1", gid, linked)));
+            Assert.Contains("\"Success\": true", save("delete", 180));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_genleg_accitems WHERE GID = @p0", gid)));
+        }
+
+        [Fact]
+        public void MultiColumnLedgerOffersTheCustomersOfTheAccountsLinesOrTheAccountItselfAsItsColumns()
+        {
+            var job = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(job);
+            string ar = WebSession.Unique("1122", 12), income = WebSession.Unique("6001", 12), customer = WebSession.Unique("客户");
+            WebSession.Execute("UPDATE cw_accitems_gl SET ISCORPACC = 1 WHERE GID = @p0", Account(ar, "应收账款", "借"));
+            Account(income, "主营业务收入", "贷", "SY", "损益");
+            string saved = job.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + WebSession.Unique("记", 5) + "\",\"VOUDATE\":\"2024-04-18\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"应收运费\",\"ACCID\":\"" + ar + "\",\"ACCALL\":\"" + ar + "-应收账款▁" + customer + "\",\"AMTDR\":450,\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"应收运费\",\"ACCID\":\"" + income + "\",\"ACCALL\":\"" + income + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":450,\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+            Assert.Contains("成功：1条", job.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+
+            var columns = new MvcJob("MvcShipping/RptCwGLDetailColumn");
+            Func<string, string> subjects = kind => columns.Call("GetSubject", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'", "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'",
+                "strCURRENCY", "RMB", "strACCID", ar, "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "strSubjectAccount", kind);
+            Assert.Matches("\"DC\":\"借\",\"NAME\":\"" + customer + "\"", subjects("客户"));
+            Assert.Matches("\"DC\":\"借\",\"NAME\":\"应收账款\"", subjects("科目"));
+            Assert.Matches("\"DC\":\"借\",\"NAME\":\"应收账款\"", subjects(""));
+            Assert.Contains("\"success\":false", subjects("部门"));
+        }
+
+        const string DefaultCashFlowScheme = "H0000000-0000-0000-0270-000000000100";
+
+        [Fact]
+        public void CashFlowBalancingPutsTheBalanceSheetsCashOnTheDefaultSchemesClosingLineThroughOtherOperatingCash()
+        {
+            var job = new MvcJob("MvcShipping/RptCwCfs");
+            // the balance sheet of 2023-12 as its screen leaves it: cash 100 at the month's end, 40 at the year's start, balanced
+            WebSession.Execute("INSERT INTO cw_sofp_template (GID, TEMPLATE, ACCDATE, LINENUM, LINENUM1, ACCTYPE, QTYLASTBLC, QTYYEARBLC, LINENUM2, ACCTYPE2, QTYLASTBLC2, QTYYEARBLC2, STARTGID, CORPID) "
+                + "VALUES (NEWID(), N'资产负债表', '2023-12', 2, 2, N'货币资金', '100', '40', 2, N'短期借款', 100, 0, '', 'C0000000-0000-0000-0000-000000000001')");
+            Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", DefaultCashFlowScheme, "sACCDATE", "2023-12"));
+            Assert.Contains("操作成功", job.Call("onAutoLevel", "sMODELGID", DefaultCashFlowScheme, "sACCDATE", "2023-12"));
+            string lines = job.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "sMODELGID", DefaultCashFlowScheme, "sACCDATE", "2023-12");
+            Assert.Contains("\"TotalCount\": 25", lines);
+            Assert.Matches("\"QTYLASTBLC\": 100(\\.0+)?,\\s*\"QTYBLC\": 40(\\.0+)?,[^}]*\"ITEMNAME\": \"收到其他与经营活动有关的现金\"", lines);
+            Assert.Matches("\"QTYLASTBLC\": 100(\\.0+)?,\\s*\"QTYBLC\": 40(\\.0+)?,[^}]*\"ITEMNAME\": \"经营活动产生的现金流量净额\"", lines);
+            Assert.Matches("\"QTYLASTBLC\": 100(\\.0+)?,\\s*\"QTYBLC\": 40(\\.0+)?,[^}]*\"ITEMNAME\": \"五、期末现金余额\"", lines);
+        }
+
+        [Fact]
+        public void CashFlowSchemeIsAddedFromTheDefaultOneUnderItsName()
+        {
+            var job = new MvcJob("MvcShipping/RptCwCfs");
+            string cw = FinanceSet(job), name = WebSession.Unique("方案");
+            Assert.Contains("操作成功", job.Call("onAddModel", "dataDiv", name));
+            Assert.Matches("\"MODELNAME\": \"" + name + "\"[^}]*\"ISDEFAULT\": false", job.Call("GetCwCfsModelList", "condition", "MODELNAME='" + name + "'"));
+            Assert.Equal(cw, WebSession.Scalar("SELECT STARTGID FROM cw_cfs_model WHERE MODELNAME = @p0", name));
+        }
     }
 }

@@ -1111,7 +1111,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnDAL
             }
             //科目核算 begin
             string WhereSubjectAccount = "";
-            string indexSubjectAccount = "";
+            string indexSubjectAccount = "ACCNAME";//科目: the account itself
             if (!string.IsNullOrEmpty(strSubjectAccount))
             {
                 if (strSubjectAccount.Trim() == "客户")
@@ -1137,7 +1137,7 @@ namespace CalbeRo.MvcShipping.DAL.RptCwGLDetailColumnDAL
                 else//科目
                 {
                     WhereSubjectAccount = "";
-                    indexSubjectAccount = "";
+                    indexSubjectAccount = "ACCNAME";
                 }
             }
             //科目核算 end
