@@ -148,6 +148,7 @@ GO
 -- that with the opening cash into 五、期末现金余额, the other operating payments that the balancing
 -- adjusts), their lines of 2024-01, and a formula of the opening cash line (期初数) that names no
 -- account yet: the chart's accounts, which nothing seeds, are added to a line's formulas on the screen.
+-- It belongs to no finance set (STARTGID ''), so no set's list of schemes shows it.
 INSERT INTO cw_cfs_model (GID, MODELNAME, ISDEFAULT, STARTGID, CORPID) VALUES ('H0000000-0000-0000-0270-000000000100', N'现金流量表', 1, '', 'C0000000-0000-0000-0000-000000000001')
 INSERT INTO cw_cfs_model_item (GID, MODELGID, ITEMNAME, LINENUM, DETAILED, ISALTER, PACCGID, ITEMTYPE) VALUES
     ('H0000000-0000-0000-0270-000000000101', 'H0000000-0000-0000-0270-000000000100', N'一、经营活动产生的现金流量：', 1, 0, 0, '0', N''),
