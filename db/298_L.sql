@@ -37,7 +37,7 @@ CREATE VIEW [dbo].[vValreRelTrans] AS
 SELECT p.BillNo, p.RefBillNo, p.GId, p.TruckNo, p.DrvName, p.CustomerName, p.ExpDate, p.YardName, p.RtnYardName, p.DstArea,
        ISNULL(p.OverLoadMil, 0) AS OverLoadMil, ISNULL(p.NoLoadMil, 0) AS NoLoadMil, ISNULL(p.RatedFuel, 0) AS RatedFuel,
        ISNULL(p.FuelQty, 0) AS FuelQty, p.ContainerType, p.OrgCode, p.BsType,
-       ISNULL((SELECT SUM(x.FsTotal) FROM tValreRelPcFixed x WHERE x.BillNo = p.BillNo AND x.CreditDebit = '1'), 0) AS FixFsTotal,
+       ISNULL((SELECT SUM(x.FsTotal) FROM tValreRelPcFixed x WHERE x.BillNo = p.GId AND x.CreditDebit = '1'), 0) AS FixFsTotal,
        ISNULL(fr.Freight, 0) AS Freight,
        ISNULL(fs.Recv, 0) - ISNULL(fr.Freight, 0) AS ExtrasFee,
        ISNULL(fs.Pay, 0) AS Charge

@@ -128,6 +128,7 @@ END $$;
 
 -- strings
 CREATE OR REPLACE FUNCTION len(s text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT length(rtrim(s)) $$;
+CREATE OR REPLACE FUNCTION len(n numeric) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT length(n::text) $$;
 CREATE OR REPLACE FUNCTION datalength(s text) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT octet_length(s) $$;
 CREATE OR REPLACE FUNCTION datalength(b bytea) RETURNS integer LANGUAGE sql IMMUTABLE AS $$ SELECT octet_length(b) $$;
 CREATE OR REPLACE FUNCTION charindex(sub text, s text, start integer DEFAULT 1) RETURNS integer LANGUAGE sql IMMUTABLE AS $$

@@ -882,6 +882,10 @@ namespace CalbeRo.Tests
             Assert.Contains("操作成功", job.Call("onAddModel", "dataDiv", name));
             Assert.Matches("\"MODELNAME\": \"" + name + "\"[^}]*\"ISDEFAULT\": false", job.Call("GetCwCfsModelList", "condition", "MODELNAME='" + name + "'"));
             Assert.Equal(cw, WebSession.Scalar("SELECT STARTGID FROM cw_cfs_model WHERE MODELNAME = @p0", name));
+            string model = Convert.ToString(WebSession.Scalar("SELECT GID FROM cw_cfs_model WHERE MODELNAME = @p0", name));
+            Assert.Equal(25, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_cfs_model_item WHERE MODELGID = @p0", model)));
+            Assert.Contains("操作成功", job.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-05"));
+            Assert.Contains("\"TotalCount\": 25", job.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "sMODELGID", model, "sACCDATE", "2024-05"));
         }
     }
 }

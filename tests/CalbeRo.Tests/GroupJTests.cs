@@ -1412,6 +1412,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"totalCount\": 1", grid);
             Assert.Contains("\"FsTotal\": 30", grid);
             Assert.Contains("\"FeeStatus\": 0", grid);
+            // the transport report counts it among the dispatch's fixed costs
+            Assert.Contains("\"FixFsTotal\": 30", new MvcJob("RptMng/MsRptWlTrans").Call("GetDataList", "start", "0", "limit", "10", "sort", "", "condition", "BillNo='" + pcNo + "'"));
         }
 
         [Fact]
