@@ -245,6 +245,9 @@ namespace CalbeRo.Tests
             Assert.Contains("业务编号不能为空", save("", "2026-01-01", "2026-01-20"));
             Assert.Contains("\"Success\": true", save(bsno, "2026-01-01", "2026-01-20"));
             Assert.Contains("业务编号重复", save(bsno, "2026-01-01", "2026-01-20"));
+            // the card keeps who entered it and for which company
+            Assert.Equal("U0000000-0000-0000-0000-000000000001|C0000000-0000-0000-0000-000000000001",
+                WebSession.Scalar("SELECT INPUTBY + '|' + COMPANYID FROM op_ctnbscard WHERE BSNO = @p0", bsno));
 
             Assert.Contains("\"totalcount\": 1", job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "b.BSNO='" + bsno + "'", "pricetype", ""));
             Assert.Equal("可用", Convert.ToString(WebSession.Scalar("SELECT CTNSTATUS FROM code_ctntk WHERE CTNNO = @p0", tank)));
