@@ -10,7 +10,7 @@ condition <input name="condition" value="<%: Request["condition"] %>" />
 condition2 <input name="condition2" value="<%: Request["condition2"] %>" />
 condition3 <input name="condition3" value="<%: Request["condition3"] %>" />
 condition4 <input name="condition4" value="<%: Request["condition4"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<button type="button" onclick="query()">GetVwWmsDetailDataList</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
@@ -25,7 +25,7 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
+    post('<%= Url.Action("GetVwWmsDetailDataList") %>', 'args', '', function (r) {
         var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);

@@ -7,7 +7,7 @@ start <input name="start" value="<%: Request["start"] ?? "0" %>" />
 limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
 sort <input name="sort" value="<%: Request["sort"] %>" />
 condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<button type="button" onclick="query()">GetWMSDetailList</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
@@ -22,7 +22,7 @@ function post(url, box, more, done) {
 }
 function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
 function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
+    post('<%= Url.Action("GetWMSDetailList") %>', 'args', '', function (r) {
         var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
         if (!(rows instanceof Array)) rows = [rows];
         for (var c in rows[0] || {}) cols.push(c);
