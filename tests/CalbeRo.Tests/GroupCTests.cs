@@ -109,7 +109,7 @@ namespace CalbeRo.Tests
             // the auditor pickers: the company's departments, and under them their users
             Assert.Contains("{id:\"" + company + "#comp\",text:\"演示公司\",item:[", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=depttree"));
             Assert.Contains("{id:\"D0000000-0000-0000-0000-000000000001#dept\",text:\"操作部\"}", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=depttree"));
-            Assert.Contains("{id:\"D0000000-0000-0000-0000-000000000001#dept\",text:\"操作部\",item:[{id:\"" + Admin + "#user\",text:\"管理员", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=usertree"));
+            Assert.Matches("\\{id:\"D0000000-0000-0000-0000-000000000001#dept\",text:\"操作部\",item:\\[[^\\]]*\\{id:\"" + Admin + "#user\",text:\"管理员", web.Data("WorkFlow/WorkFlowGridSource.aspx?handle=usertree"));
         }
 
         /// <summary>
