@@ -187,9 +187,10 @@ namespace CalbeRo.Tests
                     Assert.Contains("请选择已锁定，且未生成凭证的单据", job.Call("GetIsVoucherJK", "strGids", gid));
                     string curr = WebSession.Unique("C", 6), currGid = Guid.NewGuid().ToString();
                     WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DEFAULTRATE) VALUES (@p0, @p1, @p1, 3)", currGid, curr);
-                    WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, [VALUE], [TYPE], STARTTIME, ENDTIME, COMPANYID, ISDELETE) VALUES (@p0, @p1, 3.25, 'common', '1990-01-01', @p2, @p3, 0)",
-                        Guid.NewGuid().ToString(), currGid, "1990-12-" + (10 + new Random().Next(18)), Company);
-                    string rate = job.Call("GetCodeCurrencyListJK", "sVOUDATE", "1990-01-05");
+                    string day = new DateTime(1901, 1, 1).AddDays(new Random().Next(30000)).ToString("yyyy-MM-dd"); // a day no other rate covers
+                    WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, [VALUE], [TYPE], STARTTIME, ENDTIME, COMPANYID, ISDELETE) VALUES (@p0, @p1, 3.25, 'common', @p2, @p2, @p3, 0)",
+                        Guid.NewGuid().ToString(), currGid, day, Company);
+                    string rate = job.Call("GetCodeCurrencyListJK", "sVOUDATE", day);
                     Assert.Contains("\"CURR\": \"" + curr + "\"", rate);
                     Assert.Contains("\"FCYEXRATE\": \"3.2500\"", rate);
                 }

@@ -897,7 +897,7 @@ namespace CalbeRo.Areas.Account.Controllers
         #region 应付发票调整
         public ContentResult GetPayInvList(int start, int limit, string sort, string condition)
         {
-            List<ChInvoicehexiao> recentList = ChsettlementDAL.GetPayInvDataList(condition, Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+            List<ChInvoicehexiao> recentList = ChsettlementDAL.GetPayInvDataList(condition, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             var arr = recentList.Skip(start).Take(limit);
             string json = JsonConvert.Serialize(new { IsSuccess = true, Message = "查询成功", TotalProperty = recentList.Count, Root = arr.ToList() });
             return new ContentResult { Content = json };

@@ -927,7 +927,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
             List<ChInvoicehexiao> list = new List<ChInvoicehexiao>();
             list = ChsettlementDAL.GetPayInvDataList(condition, Convert.ToString(Session["USERID"]),
-                CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]), sort);
+                Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]), sort);
             IEnumerable<ChInvoicehexiao> list1 = list.Skip(start).Take(limit);
 
             string strResult = JsonConvert.Serialize(new { success = true, message = "查询成功", totalCount = list.Count, root = list1.ToList() });
