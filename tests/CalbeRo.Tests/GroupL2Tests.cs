@@ -248,6 +248,7 @@ namespace CalbeRo.Tests
         public void FeesOfBillsAreCheckedAndSubmittedInBulkAndABillIsLockedOnSubmitWhenSetSo()
         {
             var job = new MvcJob("Account/Chfee_Audit");
+            Assert.Contains("<h2>Chfee_Audit - PiLiangSubmit</h2>", job.Web.Get("Account/Chfee_Audit/PiLiangSubmit"));
             OneStepFlow("FeeRecvPayAudit");
             string bs = WebSession.Unique("topseae"), customer = WebSession.Unique("客户");
             string done = Fee(bs, customer, 1, 100), blank = Fee(bs, customer, 2, 40);
@@ -370,6 +371,47 @@ namespace CalbeRo.Tests
             Assert.Contains("\"NAME\":\"部门\"", kinds);
             Assert.DoesNotContain("人员", kinds);
             Assert.DoesNotContain("\"NAME\":\"客户\"", ledger.Call("GetSubjectAccount", "condition", "ACCID='" + accid + "'", "ACCDATEbgn", "2025-04"));
+        }
+            [Fact]
+        public void SettlementsAskTheFinanceSettingsWhetherSettledAmountsGoIntoVouchers()
+        {
+            var job = new Screen("Account/Chfee_settlement", "PayIndex");
+            foreach (string check in new[] { "onIsSettlementsopen|cw_design_gl", "onIsSettlementsopenJK|cw_design" })
+            {
+                string[] c = check.Split('|');
+                bool open = Convert.ToBoolean(WebSession.Scalar("SELECT TOP 1 ISSETTLEMENTSOPEN FROM " + c[1]));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM " + c[1]));
+                Assert.Contains("\"Success\": " + (open ? "true" : "false"), job.Call(c[0]));
+                try
+                {
+                    WebSession.Execute("UPDATE " + c[1] + " SET ISSETTLEMENTSOPEN = @p1 WHERE GID = @p0", gid, !open);
+                    Assert.Contains("\"Success\": " + (open ? "false" : "true"), job.Call(c[0]));
+                }
+                finally { WebSession.Execute("UPDATE " + c[1] + " SET ISSETTLEMENTSOPEN = @p1 WHERE GID = @p0", gid, open); }
+            }
+        }
+
+        [Fact]
+        public void ALockedPaySettlementBecomesOneVoucherForTheFinanceSoftware()
+        {
+            var job = new Screen("Account/Chfee_settlement", "PayIndex");
+            string bs = WebSession.Unique("topseae"), carrier = WebSession.Unique("船东");
+            Fee(bs, carrier, 2, 450);
+            job.Call("Save", SettlementHead("add", "{\"BILLNO\":\"\",\"CUSTOMERNAME\":\"" + carrier + "\",\"CURR\":\"RMB\",\"SETTLEMODE\":0,\"SETTLETYPE\":1,\"BILLTYPE\":2,\"BILLSTATUS\":1,\"SETTLETIME\":\"2026-06-01\"}"));
+            string bill = Convert.ToString(WebSession.Scalar("SELECT BILLNO FROM ch_fee_settlement WHERE CUSTOMERNAME = @p0", carrier));
+            job.Call("AddBill", "billno", bill, "billcust", carrier, "billcurr", "RMB", "feesql", "f.BSNO='" + bs + "'", "storeCurrExrate", "[]", "billtype", "2");
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM ch_fee_settlement WHERE BILLNO = @p0", bill));
+            string head = "{\"VKNO\":\"记\",\"VOUDATE\":\"2026-06-01\",\"PREPARED\":\"admin\",\"RATE\":\"7\",\"ISRATE\":false,\"ButtSettlement\":false}";
+            string made = job.Call("onAddCwVouchersJK", "strGids", gid, "dataDiv", head, "jsonBody", "[]");
+            Assert.Contains("操作完成", made);
+            string vouno = Convert.ToString(WebSession.Scalar("SELECT VOUNO FROM ch_fee_settlement WHERE GID = @p0", gid));
+            Assert.StartsWith("202606", vouno);
+            Assert.Contains("\"Data\": \"" + vouno + "\"", made);
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM cw_vouchers WHERE VOUALLNO = @p0", vouno));
+            Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE ORDNO = @p0", ordno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0 AND EXPLAN = @p1", ordno, "付款 " + bill)));
+            // once only
+            Assert.Contains("请选择已锁定，且未生成凭证的单据", job.Call("onAddCwVouchersJK", "strGids", gid, "dataDiv", head, "jsonBody", "[]"));
         }
     }
 }
