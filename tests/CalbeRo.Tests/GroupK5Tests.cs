@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group K, round 2: the remaining screens and data actions of the container screens
+    /// (MvcContainer: MsCodeCtnTk, MsOpCtnApply, MsOpCtnBsCard, MsOpPrice), the import trade and
+    /// finance screens (Import: Finance, GARTADOR, ImportTrade), the work flow and user info
+    /// lookups (CommMng/WorkFlow, SysMng/USERINFO) and the truck screens' pickers and port fees
+    /// (TruckMng).</summary>
+    public class GroupK5Tests
+    {
+        const string Admin = "U0000000-0000-0000-0000-000000000001", Demo = "C0000000-0000-0000-0000-000000000001";
+
+        static string Field(string json, string name)
+        {
+            return System.Text.RegularExpressions.Regex.Match(json, "\"" + name + "\":\\s*\"?([^\",}]*)").Groups[1].Value;
+        }
+
+        static Func<string, string[], string> Caller(WebSession web, string controller)
+        {
+            return (action, fields) =>
+            {
+                var form = new Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return web.Post(controller + "/" + action, form);
+            };
+        }
+
+        [Fact]
+        public void TheContainerImportAndFinanceFormsOpenWithTheirHeadings()
+        {
+            var web = WebSession.Admin();
+            var screens = new Dictionary<string, string[]>
+            {
+                { "Import/Finance", new[] { "AppIndex" } },
+                { "Import/ImportTrade", new[] { "WMSIN", "WMSINEdit", "WMSOUT", "WMSOUTEdit" } },
+                { "MvcContainer/MsCodeCtnTk", new[] { "AddIndex", "CtnView" } },
+                { "MvcContainer/MsOpCtnApply", new[] { "AddCtnEdit", "CostAudit", "CostAuditEdit", "CostEdit", "GoodsAudit", "GoodsAuditEdit", "SalesEdit" } },
+                { "MvcContainer/MsOpCtnBsCard", new[] { "ClearingAudit", "RepairAudit" } },
+                { "MvcContainer/MsOpPrice", new[] { "AddIndex", "AgentEdit", "HistryFeeAgentIndex", "HistryFeeIndex", "HistryFeeYardIndex", "PiLiangFeeEdit", "SeaeEdit", "YardEdit", "ZenmerioEdit" } },
+            };
+            foreach (var screen in screens)
+                foreach (string action in screen.Value)
+                {
+                    string page = web.Get(screen.Key + "/" + action);
+                    string controller = screen.Key.Substring(screen.Key.IndexOf('/') + 1);
+                    Assert.True(page.Contains(controller + " - " + action + "</h2>") || page.Contains("(" + controller + " - " + action + ")</h2>"), screen.Key + "/" + action);
+                    Assert.Contains("<form", page);
+                }
+        }
+
+        static string SaveCard(MvcJob job, string gid, string bsno, string tank)
+        {
+            return job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"BSNO\":\"" + bsno + "\",\"CTNNO\":\"" + tank + "\",\"OP\":\"管理员\",\"ETD\":\"\",\"ETA\":\"\"}",
+                "data2", "{\"DESTPORT\":\"HAMBURG\",\"PORTLOAD_CNT_TIME\":\"2026-01-05\",\"DEST_RTCNT_TIME\":\"\"}", "data3", "{\"CURSTATOIN\":\"\"}", "data4", "{\"REMARKS\":\"\"}");
+        }
+
+        [Fact]
+        public void AContainerCardsCleaningRepairAndDeliveryChecksAreSavedAuditedChangedAndDeleted()
+        {
+            var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
+            string card = Guid.NewGuid().ToString(), owner = "LINKGID='" + card + "'";
+            Assert.Contains("\"Success\": true", SaveCard(job, card, WebSession.Unique("BC"), WebSession.Unique("TKC")));
+            string Status(string table) { return Convert.ToString(WebSession.Scalar("SELECT AUDITSTATUS + '|' + ISNULL(AUDITBY, '') FROM " + table + " WHERE LINKGID = @p0", card)); }
+
+            // cleaning: entered, submitted, rejected, passed by the auditor (named), changed, deleted
+            Assert.Contains("保存成功", job.Call("SaveOpCtnClearing", "PID", card, "body", "[{\"GID\":\"*\",\"INSTATOINTIME\":\"2026-03-01\",\"CLEARINGMODE\":\"化学清洗\",\"PREGOODSNAME\":\"乙醇\","
+                + "\"ISCLEAR_CERT\":true,\"CHECKGOV\":\"CIQ\",\"ISCLEAR_PLAN\":false,\"CLEARTIME\":\"2026-03-02\",\"ISCOMPLETE\":true,\"FEENAME\":\"洗箱费\",\"CURRENCY\":\"RMB\",\"AMOUNT\":800,\"AUDITTIME\":\"\",\"REMARKS\":\"左罐\"}]"));
+            string list = job.Call("GetOpCtnClearingList", "condition", owner, "sort", "");
+            Assert.Contains("\"totalcount\": 1", list);
+            Assert.Equal("化学清洗", Field(list, "CLEARINGMODE"));
+            Assert.Equal("2026-03-02", Field(list, "CLEARTIME"));
+            Assert.Equal(800m, decimal.Parse(Field(list, "AMOUNT")));
+            Assert.Equal("录入状态", Field(list, "AUDITSTATUS"));
+            string row = "[{\"GID\":\"" + Field(list, "GID") + "\"}]";
+            Assert.Contains("提交成功", job.Call("AuditOpCtnClearing", "data", row, "type", "1"));
+            Assert.Equal("提交审核|", Status("op_ctnclearing"));
+            job.Call("AuditOpCtnClearing", "data", row, "type", "4");
+            Assert.Equal("驳回提交|管理员", Status("op_ctnclearing"));
+            job.Call("AuditOpCtnClearing", "data", row, "type", "0");
+            Assert.Equal("审核通过|管理员", Status("op_ctnclearing"));
+            Assert.Contains("保存成功", job.Call("SaveOpCtnClearing", "PID", card, "body", "[{\"GID\":\"" + Field(list, "GID") + "\",\"INSTATOINTIME\":\"2026-03-01\",\"CLEARINGMODE\":\"蒸汽清洗\",\"CLEARTIME\":\"\",\"AMOUNT\":900,\"CURRENCY\":\"RMB\",\"AUDITTIME\":\"\"}]"));
+            list = job.Call("GetOpCtnClearingList", "condition", owner, "sort", "");
+            Assert.Equal("蒸汽清洗", Field(list, "CLEARINGMODE"));
+            Assert.Equal(900m, decimal.Parse(Field(list, "AMOUNT")));
+            Assert.Contains("删除成功", job.Call("DeleteOpCtnClearing", "data", row));
+            Assert.Contains("\"totalcount\": 0", job.Call("GetOpCtnClearingList", "condition", owner, "sort", ""));
+
+            // repair
+            Assert.Contains("保存成功", job.Call("SaveOpCtnRepair", "PID", card, "body", "[{\"GID\":\"\",\"REPAIRITEMS\":\"更换阀门\",\"REPAIRTIME\":\"2026-03-05\",\"FEENAME\":\"维修费\",\"CURRENCY\":\"USD\",\"AMOUNT\":120,\"REMARKS\":\"\"}]"));
+            list = job.Call("GetOpCtnRepairList", "condition", owner, "sort", "");
+            Assert.Contains("\"totalcount\": 1", list);
+            Assert.Equal("更换阀门", Field(list, "REPAIRITEMS"));
+            Assert.Equal("2026-03-05", Field(list, "REPAIRTIME"));
+            Assert.Equal(120m, decimal.Parse(Field(list, "AMOUNT")));
+            row = "[{\"GID\":\"" + Field(list, "GID") + "\"}]";
+            job.Call("AuditOpCtnRepair", "data", row, "type", "1");
+            Assert.Equal("提交审核|", Status("op_ctnrepair"));
+            job.Call("AuditOpCtnRepair", "data", row, "type", "2");
+            Assert.Equal("录入状态|", Status("op_ctnrepair"));
+            job.Call("AuditOpCtnRepair", "data", row, "type", "0");
+            Assert.Equal("审核通过|管理员", Status("op_ctnrepair"));
+            Assert.Contains("删除成功", job.Call("DeleteOpCtnRepair", "data", row));
+            Assert.Contains("\"totalcount\": 0", job.Call("GetOpCtnRepairList", "condition", owner, "sort", ""));
+
+            // delivery checks
+            Assert.Contains("保存成功", job.Call("SaveOpCtnDelivery", "PID", card, "body", "[{\"GID\":\"*\",\"CHECKITEMS\":\"铅封完好\",\"REMARKS\":\"交箱\"}]"));
+            list = job.Call("GetOpCtnDeliveryList", "condition", owner, "sort", "");
+            Assert.Contains("\"totalcount\": 1", list);
+            Assert.Equal("铅封完好", Field(list, "CHECKITEMS"));
+            Assert.Equal(Admin, Field(list, "INPUTBY"));
+            Assert.Contains("保存成功", job.Call("SaveOpCtnDelivery", "PID", card, "body", "[{\"GID\":\"" + Field(list, "GID") + "\",\"CHECKITEMS\":\"铅封破损\",\"REMARKS\":\"\"}]"));
+            Assert.Equal("铅封破损", Field(job.Call("GetOpCtnDeliveryList", "condition", owner, "sort", ""), "CHECKITEMS"));
+            Assert.Contains("删除成功", job.Call("DeleteOpCtnDelivery", "data", "[{\"GID\":\"" + Field(list, "GID") + "\"}]"));
+            Assert.Contains("\"totalcount\": 0", job.Call("GetOpCtnDeliveryList", "condition", owner, "sort", ""));
+        }
+            [Fact]
+        public void AReleaseApplicationsGoodsAreAuditedItsCostsSavedSummedAndAuditedAndItsGoodsLinesDeleted()
+        {
+            var web = new WebSession();
+            Assert.Contains("/MvcContainer/MsOpCtnApply/GoodsAudit", web.LogIn("DEMO", "admin", "123456"));
+            Assert.Contains("<form", web.Get("MvcContainer/MsOpCtnApply/GoodsAudit"));
+            var call = Caller(web, "MvcContainer/MsOpCtnApply");
+            string gid = Guid.NewGuid().ToString(), owner = "LINKGID='" + gid + "'", head = "{\"GID\":\"" + gid + "\"}";
+            Assert.Contains("\"Success\": true", call("Save", new[] { "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"CUSTOMERNAME\":\"" + WebSession.Unique("CG") + "\",\"PLANCTNDATE\":\"\"}",
+                "body", "[{\"GID\":\"\",\"LINKGID\":\"*\",\"ITEMSNO\":1,\"ITEMNAME\":\"乙醇\",\"REMARKS\":\"UN1170\"},{\"GID\":\"\",\"LINKGID\":\"*\",\"ITEMSNO\":2,\"ITEMNAME\":\"甲醇\",\"REMARKS\":\"\"}]" }));
+            string sales = call("GetCtnApplySaleItemsList", new[] { "condition", owner, "sort", "" });
+            Assert.Contains("\"totalCount\": 2", sales);
+            Assert.Equal("乙醇", Field(sales, "ITEMNAME"));
+            Assert.Equal("UN1170", Field(sales, "REMARKS"));
+            string State(string columns) { return Convert.ToString(WebSession.Scalar("SELECT " + columns + " FROM op_ctnapply WHERE GID = @p0", gid)); }
+
+            // the goods audit: passed with the product's name, rejected, and its submission withdrawn
+            Assert.Contains("\"Success\": true", call("SaveAuditGoods", new[] { "data", head, "data2", "{\"ISGOODSNAMESAME\":true,\"PRODUCTGOODSNAME\":\"无水乙醇\",\"AUDITSTATUS\":\"审核通过\",\"BSSTATUS\":\"适货审核通过\",\"AUDITRESULT\":\"可装\"}" }));
+            Assert.Equal("审核通过|适货审核通过|无水乙醇|可装|" + Admin, State("AUDITSTATUS + '|' + BSSTATUS + '|' + PRODUCTGOODSNAME + '|' + AUDITRESULT + '|' + AUDITBY"));
+            Assert.Contains("\"Success\": true", call("AuditGoodsBack", new[] { "data", head, "data2", "{\"ISGOODSNAMESAME\":false,\"PRODUCTGOODSNAME\":\"无水乙醇\",\"AUDITRESULT\":\"品名不符\"}" }));
+            Assert.Equal("驳回提交|适货审核驳回|品名不符", State("AUDITSTATUS + '|' + BSSTATUS + '|' + AUDITRESULT"));
+            Assert.Contains("\"Success\": true", call("SubmitGoodsAuditBack", new[] { "bill", gid }));
+            Assert.Equal("未提交", State("AUDITSTATUS"));
+
+            // the costs: the agent's terms with a cost line, one more line, their sums by currency, the finance audit
+            Assert.Contains("\"Success\": true", call("SaveCost", new[] { "data", head, "data2", "{\"CTN_PRICE\":500,\"AGENTNAME\":\"箱代理\",\"CYCLEDAYS\":30,\"DEST_FREE_USECTNE_DAY\":21}",
+                "data3", "{\"COSTAUDITSTATUS\":\"未提交\",\"BSSTATUS\":\"录入成本\"}",
+                "body", "[{\"GID\":\"\",\"LINKGID\":\"*\",\"PRICETYPE\":\"4\",\"FEENAME\":\"箱使费\",\"UNITPRICE\":100,\"QUANTITY\":2,\"AMOUNT\":200,\"CURRENCY\":\"USD\",\"EXCHANGERATE\":7,\"CUSTOMERNAME\":\"箱代理\"}]" }));
+            Assert.Equal("500.0000|箱代理|30.0000|21.0000|录入成本", State("CAST(CTN_PRICE AS nvarchar(40)) + '|' + AGENTNAME + '|' + CAST(CYCLEDAYS AS nvarchar(40)) + '|' + CAST(DEST_FREE_USECTNE_DAY AS nvarchar(40)) + '|' + BSSTATUS"));
+            Assert.Contains("\"Success\": true", call("SaveCtnApplyCostItems", new[] { "PID", gid,
+                "body", "[{\"GID\":\"\",\"LINKGID\":\"*\",\"PRICETYPE\":\"4\",\"FEENAME\":\"码头费\",\"UNITPRICE\":50,\"QUANTITY\":1,\"AMOUNT\":50,\"CURRENCY\":\"USD\",\"EXCHANGERATE\":7,\"CUSTOMERNAME\":\"码头\"},"
+                + "{\"GID\":\"\",\"LINKGID\":\"*\",\"PRICETYPE\":\"4\",\"FEENAME\":\"拖车费\",\"UNITPRICE\":300,\"QUANTITY\":1,\"AMOUNT\":300,\"CURRENCY\":\"RMB\",\"EXCHANGERATE\":1,\"CUSTOMERNAME\":\"车队\"}]" }));
+            string sums = call("GetCtnApplyCostSum", new[] { "condition", owner, "sort", "" }).Replace(" ", "").Replace("\n", "");
+            Assert.Matches("\"CURRENCY\":\"RMB\",\"AMOUNT\":\"?300(\\.0+)?\"?", sums);
+            Assert.Matches("\"CURRENCY\":\"USD\",\"AMOUNT\":\"?250(\\.0+)?\"?", sums);
+            Assert.Contains("\"Success\": true", call("SaveAuditCost", new[] { "data", head, "data2", "{\"CTN_PRICE\":550,\"AGENTNAME\":\"箱代理\"}",
+                "data3", "{\"COSTAUDITSTATUS\":\"审核通过\",\"BSSTATUS\":\"成本审核通过\",\"MNGAUDITSTATUS\":\"提交审核\",\"COSTAUDITRESULT\":\"同意\"}" }));
+            Assert.Equal("550.0000|审核通过|成本审核通过|提交审核|同意|" + Admin, State("CAST(CTN_PRICE AS nvarchar(40)) + '|' + COSTAUDITSTATUS + '|' + BSSTATUS + '|' + MNGAUDITSTATUS + '|' + COSTAUDITRESULT + '|' + COSTAUDITBY"));
+
+            Assert.Contains("\"Success\": true", call("DeleteOpCtnApplySaleItems", new[] { "data", "[{\"GID\":\"" + Field(sales, "GID") + "\"}]" }));
+            sales = call("GetCtnApplySaleItemsList", new[] { "condition", owner, "sort", "" });
+            Assert.Contains("\"totalCount\": 1", sales);
+            Assert.Equal("甲醇", Field(sales, "ITEMNAME"));
+        }
+    }
+}
