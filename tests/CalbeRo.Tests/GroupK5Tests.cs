@@ -160,5 +160,63 @@ namespace CalbeRo.Tests
             Assert.Contains("\"totalCount\": 1", sales);
             Assert.Equal("甲醇", Field(sales, "ITEMNAME"));
         }
+            [Fact]
+        public void TheImportContractScreensListTheCountriesAndCountABillsSales()
+        {
+            var ledger = new MvcJob("Import/GARTADOR");
+            var gartador = Caller(ledger.Web, "Import/GARTADOR");
+            var trade = Caller(ledger.Web, "Import/ImportTrade");
+            string country = WebSession.Unique("K5C"), bsno = WebSession.Unique("K5S");
+            WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, COUNTRYENAME) VALUES (@p0, @p1, N'测试国K5', 'K5LAND')", Guid.NewGuid().ToString(), country);
+            Assert.Matches("\"countryid\":\\s*\"" + country + "\",\\s*\"country\":\\s*\"测试国K5\"", gartador("GetCountry", new[] { "condition", "" }));
+            Assert.Matches("\"countryid\":\\s*\"" + country + "\",\\s*\"country\":\\s*\"测试国K5\"", trade("GetCountry", new[] { "condition", "" }));
+
+            // the contract's fee and sales counts: the sales' count is the one answered
+            string sale = "INSERT INTO Import_Saledetail (GID, SALESNO, BSNO, WEIGHT, PRICE, AMOUNT) VALUES (@p0, @p1, @p2, 10, 5, 50)";
+            WebSession.Execute(sale, Guid.NewGuid().ToString(), bsno + "-1", bsno);
+            WebSession.Execute(sale, Guid.NewGuid().ToString(), bsno + "-2", bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, FeeStatus) VALUES (@p0, @p1, 1, N'代理费', 'CUST', 300, 'RMB', 1, 1)", Guid.NewGuid().ToString(), bsno);
+            Assert.Equal("2", Field(gartador("GetChfeeAndSaleDetail", new[] { "sql1", "BsNo='" + bsno + "'", "sql2", "BSNO='" + bsno + "'" }), "Count"));
+            Assert.Equal("0", Field(gartador("GetChfeeAndSaleDetail", new[] { "sql1", "BsNo='" + bsno + "'", "sql2", "BSNO='" + bsno + "X'" }), "Count"));
+            Assert.Equal("", gartador("KCEnterDate", new[] { "contractno", bsno, "OutDate", "2026-01-01" }));
+            Assert.Equal("", trade("KCEnterDate", new[] { "contractno", bsno, "OutDate", "2026-01-01" }));
+        }
+
+        [Fact]
+        public void TheWorkFlowListsTheExpenseBillsAtAStepAndRefusesToChangeAUsersPathWhileABillWaitsOnIt()
+        {
+            var info = new MvcJob("SysMng/USERINFO");
+            string mine = info.Call("GetUSERINFOData");
+            Assert.Contains("\"Success\": true", mine);
+            Assert.Equal("B0000000-0000-0000-0000-000000000001", Field(mine, "GID"));
+            Assert.Equal(Admin, Field(mine, "USERID"));
+
+            var flow = Caller(info.Web, "CommMng/WorkFlow");
+            int type = new Random().Next(1000, 1000000000);
+            string name = WebSession.Unique("K5WF"), usual = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), user = Guid.NewGuid().ToString();
+            string bill = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BX");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, @p1, N'报销审核', @p2)", Guid.NewGuid().ToString(), name, type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, N'报销', N'报销流程', @p1, 1)", usual, type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, N'报销2', N'报销流程2', @p1, 0)", other, type);
+
+            Assert.Contains("\"success\":false", flow("GetWorkFlowBSNO", new[] { "WorkFlowName", name, "STEPNO", "1" }).Replace(" ", ""));
+            WebSession.Execute("INSERT INTO OA_Baoxiao (BXGID, BSNO, AMOUNT) VALUES (@p0, @p1, 100)", bill, bsno);
+            WebSession.Execute("INSERT INTO workflow_do (GID, WORKFLOWID, BILLNO, STEPNO) VALUES (@p0, @p1, @p2, 1)", Guid.NewGuid().ToString(), usual, bill);
+            string atStep = flow("GetWorkFlowBSNO", new[] { "WorkFlowName", name, "STEPNO", "1" }).Replace(" ", "");
+            Assert.Contains("\"success\":true", atStep);
+            Assert.Equal(bsno, Field(atStep, "BSNO"));
+            Assert.Equal(usual, Field(atStep, "WORKFLOWID"));
+            Assert.Contains("\"success\":false", flow("GetWorkFlowBSNO", new[] { "WorkFlowName", name, "STEPNO", "2" }).Replace(" ", ""));
+
+            string Change(string to) { return flow("GetCanChange_UserPath", new[] { "USERID", user, "TYPENO", type.ToString(), "NewWorkFlowID", to }); }
+            Assert.Contains("\"Success\": true", Change(other));
+            WebSession.Execute("INSERT INTO workflow_using (BSNO, WORKFLOWID, STEPNO, FINISHED, op) VALUES (@p0, @p1, 1, 0, @p2)", bsno, usual, user);
+            string refused = Change(other);
+            Assert.Contains("\"Success\": false", refused);
+            Assert.Contains("还有业务等待此步骤审核", refused);
+            Assert.Contains("\"Success\": true", Change(usual));
+            WebSession.Execute("UPDATE workflow_using SET FINISHED = 1 WHERE BSNO = @p0", bsno);
+            Assert.Contains("\"Success\": true", Change(other));
+        }
     }
 }
