@@ -866,10 +866,10 @@ CREATE TABLE [dbo].[tValreRelBsFixed] (
     [AUDITDATE] datetime NULL,
     [AUDITOPERATOR] nvarchar(200) NULL,
     [AUDITSTATUS] decimal(18,4) NULL DEFAULT (0),
-    [DISTCOUNT] decimal(18,4) NULL,
+    [DISTCOUNT] decimal(18,4) NULL DEFAULT (0),
     [FEESTATUS_REF] nvarchar(200) NULL,
-    [JSTOTAL] decimal(18,4) NULL,
-    [PRICE] decimal(18,4) NULL,
+    [JSTOTAL] decimal(18,4) NULL DEFAULT (0),
+    [PRICE] decimal(18,4) NULL DEFAULT (0),
     [SUBMITDATE] datetime NULL,
     PRIMARY KEY ([BillNo], [SerialNo])
 )

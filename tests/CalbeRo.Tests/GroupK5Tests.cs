@@ -218,5 +218,102 @@ namespace CalbeRo.Tests
             WebSession.Execute("UPDATE workflow_using SET FINISHED = 1 WHERE BSNO = @p0", bsno);
             Assert.Contains("\"Success\": true", Change(other));
         }
+            static string BillNoOf(string json)
+        {
+            return System.Text.RegularExpressions.Regex.Match(json, "\"BillNo\":\\s*\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void TheTruckScreensPickersListTheOrgsUnitsOpenBillsAndABillsPartsAndFixedFees()
+        {
+            var stock = new MvcJob("TruckMng/MsLsKc");
+            var call = Caller(stock.Web, "TruckMng");
+            foreach (string picker in new[] { "MsLsKc/GetCkCodeList", "MsLsKc/GetOrgCodeList", "MsLsPluAcc/GetCkCodeList", "MsLsPluAcc/GetOrgCodeList" })
+                Assert.Matches("\"OrgCode\":\\s*\"DEMO\",\\s*\"OrgName\":\\s*\"演示公司\"", call(picker, new string[0]));
+            string unit = WebSession.Unique("U", 8);
+            WebSession.Execute("INSERT INTO tSysEnumValue (EnumTypeID, EnumValueID, EnumValueName, LangId, DispIndex) VALUES (99003, @p0, N'箱K5', 0, 99)", unit);
+            string units = call("MsTruckPlu/GetUnitList", new string[0]);
+            Assert.Contains("\"EnumValueName\": \"箱K5\",\n      \"EnumValueID\": \"" + unit + "\",\n      \"CodeAndName\": \"" + unit + "-箱K5\"", units);
+
+            // a repair's parts
+            string repair = BillNoOf(call("MsKfWx/Save", new[] { "opstatus", "add", "data", "{\"BillNo\":\"*\",\"TruckNo\":\"" + WebSession.Unique("J沪") + "\"}",
+                "body", "[]", "delbody", "[]", "bodyplu", "[{\"BillNo\":\"\",\"SerialNo\":1,\"PluCode\":\"JP1\",\"PluName\":\"机油\",\"Unit\":\"桶\",\"LyCount\":2}]", "delbodyplu", "[]" }));
+            string parts = call("MsKfWx/GetWxPluList", new[] { "billno", repair });
+            Assert.Contains("\"TotalProperty\": 1", parts);
+            Assert.Equal("机油", Field(parts, "PluName"));
+            Assert.Contains("\"TotalProperty\": 0", call("MsKfWx/GetWxPluList", new[] { "billno", repair + "X" }));
+
+            // a tyre return's form: a new one is a tyre bill of the user's company; a saved one loads
+            string fresh = call("MsKfJh/GetDataTyreGd", new[] { "handle", "add", "condition", "" });
+            Assert.Equal("2", Field(fresh, "PluType"));
+            Assert.Equal("DEMO", Field(fresh, "OrgCode"));
+            Assert.Equal("*", Field(fresh, "CkCode"));
+            string tyres = BillNoOf(call("MsKfJh/Save", new[] { "opstatus", "add", "data", "{\"BillNo\":\"*\",\"BillType\":\"0\",\"PluType\":\"2\",\"Remark\":\"轮胎退回K5\"}", "body", "[]", "delbody", "[]" }));
+            string loaded = call("MsKfJh/GetDataTyreGd", new[] { "handle", "edit", "condition", "BillNo='" + tyres + "'" });
+            Assert.Equal(tyres, BillNoOf(loaded));
+            Assert.Equal("轮胎退回K5", Field(loaded, "Remark"));
+
+            // the dispatch screens' pickers of the open bulk and short-haul bills
+            string bulk = BillNoOf(call("ValreRelBulk/Save", new[] { "opstatus", "add", "data", "{\"BillNo\":\"*\",\"CustName\":\"" + WebSession.Unique("客户") + "\"}", "body", "[]", "delbody", "[]" }));
+            string shortHaul = BillNoOf(call("ValreRelDj/Save", new[] { "opstatus", "add", "data", "{\"BillNo\":\"*\",\"CustName\":\"" + WebSession.Unique("客户") + "\"}", "body", "[]", "delbody", "[]" }));
+            Assert.StartsWith("SH", bulk);
+            Assert.StartsWith("DJ", shortHaul);
+            Assert.Contains("\"BillNo\": \"" + bulk + "\"", call("ValreRelBulkPc/GetBulkBillNoList", new[] { "condition", "" }));
+            Assert.Contains("\"BillNo\": \"" + shortHaul + "\"", call("ValreRelDjPc/GetDjBillNoList", new[] { "condition", "" }));
+            WebSession.Execute("UPDATE tValreRelDjHead SET BillStatus = '9' WHERE BillNo = @p0", shortHaul);
+            Assert.DoesNotContain("\"BillNo\": \"" + shortHaul + "\"", call("ValreRelDjPc/GetDjBillNoList", new[] { "condition", "" }));
+
+            // a business bill's fixed fees, on both business screens
+            foreach (string screen in new[] { "ValreRelBs", "ValreRelBs_HT" })
+            {
+                string saved = call(screen + "/Save", new[] { "opstatus", "add", "data", "{\"CustCode\":\"KH001\",\"CustName\":\"测试客户\",\"MblNo\":\"" + WebSession.Unique("JMBL") + "\"}",
+                    "ctnbody", "[]", "ctndelbody", "[]", "fixbody", "[{\"BillNo\":\"\",\"SerialNo\":1,\"CreditDebit\":\"1\",\"FeeTypeCode\":\"F01\",\"FeeTypeName\":\"过路费\",\"DistCount\":2,\"Price\":50,\"FsTotal\":100,\"JsTotal\":100,\"Remark\":\"K5\"}]",
+                    "fixdelbody", "[]", "chfeebody", "[]", "chfeedelbody", "[]" });
+                Assert.Contains("\"Success\": true", saved);
+                string fixes = call(screen + "/GetFeeBodyList", new[] { "billno", BillNoOf(saved) }).Replace(" ", "");
+                Assert.Contains("\"success\":true", fixes);
+                Assert.Matches("\"total(Count)?\":1,", fixes);   // ValreRelBs answers total and list, ValreRelBs_HT totalCount and data
+                Assert.Contains("\"FeeTypeName\":\"过路费\"", fixes);
+                Assert.Contains("\"FsTotal\":100", fixes);
+            }
+        }
+            [Fact]
+        public void TruckTeamsChangedAndDeletedInOneSaveOfTheGridAreBothKept()
+        {
+            var job = new MvcJob("TruckMng/ValreRelTruckTeam");
+            string kept = Guid.NewGuid().ToString(), dropped = Guid.NewGuid().ToString(), last = Guid.NewGuid().ToString(), team = WebSession.Unique("队");
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"GID\":\"" + kept + "\",\"TEAMNAME\":\"" + team + "A\",\"ORGCODE\":\"DEMO\"},"
+                + "{\"GID\":\"" + dropped + "\",\"TEAMNAME\":\"" + team + "B\",\"ORGCODE\":\"DEMO\"},{\"GID\":\"" + last + "\",\"TEAMNAME\":\"" + team + "C\",\"ORGCODE\":\"DEMO\"}]", "ProjectDelBody", "[]"));
+            int Teams(string gid) { return Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelTruckTeam WHERE GID = @p0", gid)); }
+            Assert.Equal(1, Teams(dropped));
+
+            // the grid sends its changed rows and its deleted rows together
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[{\"GID\":\"" + kept + "\",\"TEAMNAME\":\"" + team + "A2\",\"ORGCODE\":\"DEMO\",\"INSERTED\":\"1\"}]",
+                "ProjectDelBody", "[{\"GID\":\"" + dropped + "\",\"TEAMNAME\":\"" + team + "B\",\"ORGCODE\":\"DEMO\"}]"));
+            Assert.Equal(team + "A2", WebSession.Scalar("SELECT TEAMNAME FROM tValreRelTruckTeam WHERE GID = @p0", kept));
+            Assert.Equal(0, Teams(dropped));
+            // and with no changed rows
+            Assert.Contains("\"Success\": true", job.Call("Save", "ProjectBody", "[]", "ProjectDelBody", "[{\"GID\":\"" + last + "\",\"TEAMNAME\":\"" + team + "C\",\"ORGCODE\":\"DEMO\"}]"));
+            Assert.Equal(0, Teams(last));
+            Assert.Equal(1, Teams(kept));
+        }
+
+        [Fact]
+        public void APortContainerWorksTruckRowLoadsForEditAndIsDeletedFromTheGrid()
+        {
+            var job = new MvcJob("TruckMng/ValreRel_Port");
+            string truckNo = WebSession.Unique("J沪"), row = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            string saved = job.Call("SaveCtn", "opstatus", "add", "data", "{\"GID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\"}",
+                "Ctn", "[{\"GID\":\"" + row + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Ctn20\":\"2\",\"TEU\":2,\"Amount_1\":300},{\"GID\":\"" + other + "\",\"LINKID\":\"\",\"TRUCKNO\":\"" + truckNo + "\",\"Ctn40\":\"1\",\"TEU\":2,\"Amount_1\":400}]", "CtnDel", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("\"total\": 2", job.Call("GetCtn", "start", "0", "limit", "20", "sort", "", "GID", gid));
+            Assert.Contains("\"TRUCKNO\": \"" + truckNo + "\"", job.Call("GetCtnData", "handle", "edit", "condition", gid));
+            Assert.Contains("\"Success\": true", job.Call("SaveCtn", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"TRUCKNO\":\"" + truckNo + "\",\"EXPDATE\":\"2026-12-10\",\"ACCDATE\":\"2026-12\",\"BODYTYPE\":\"ctn\"}",
+                "Ctn", "[]", "CtnDel", "[{\"GID\":\"" + row + "\",\"LINKID\":\"" + gid + "\"}]"));
+            string left = job.Call("GetCtn", "start", "0", "limit", "20", "sort", "", "GID", gid);
+            Assert.Contains("\"total\": 1", left);
+            Assert.Contains("\"Amount_1\": \"400", left);
+        }
     }
 }

@@ -222,7 +222,7 @@ namespace CalbeRo.TruckMng.Helper.Repository
             {
                 res = dbop.Save(dataList, "");
             }
-            else
+            if (dataDelList != null && (dataList == null || res.Success))
             {
                 res = dbop.Save(dataDelList, "");
             }
