@@ -315,5 +315,31 @@ namespace CalbeRo.Tests
             Assert.Contains("\"total\": 1", left);
             Assert.Contains("\"Amount_1\": \"400", left);
         }
+            [Fact]
+        public void AContractsInfoDocumentsCargoAndItsBuyersFeesAreCopiedToTheSharedTables()
+        {
+            var ledger = new MvcJob("Import/GARTADOR");
+            string contract = WebSession.Unique("K5HT"), buyer = WebSession.Unique("买方");
+            WebSession.Execute("INSERT INTO Import_main (ContractNo, HTH, buyer, Mainstate, OP) VALUES (@p0, @p1, @p2, 0, 'admin')", contract, contract + "H", buyer);
+            string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_main WHERE ContractNo = @p0", contract));
+            WebSession.Execute("INSERT INTO Receipt_Doc (GID, RECEIPTTYPE, BSNO, URL) VALUES (@p0, N'发票', @p1, '/doc/inv.pdf')", Guid.NewGuid().ToString(), contract);
+            WebSession.Execute("INSERT INTO Import_Cargo (id, GID, ContractNo, name, weight) VALUES (@p0, @p0, @p1, N'冻牛肉', 20000)", Guid.NewGuid().ToString(), contract);
+            string fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, UnitPrice, Amount, Currency, ExChangerate, FeeStatus) VALUES (@p0, @p1, 1, @p2, @p3, 300, 300, 'RMB', 1, 1)";
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), contract, "代理费", buyer);
+            WebSession.Execute(fee, Guid.NewGuid().ToString(), contract, "港杂费", "OTHER");
+            int Copies(string table, string column) { return Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM " + table + " WHERE " + column + " = @p0", contract)); }
+
+            for (int round = 0; round < 2; round++)   // a second upload replaces the first
+            {
+                Assert.NotEqual("0", ledger.Web.Post("Import/GARTADOR/UploadInfo", new Dictionary<string, string> { { "idList", id } }));
+                Assert.Equal(1, Copies("Import_main_public", "ContractNo"));
+                Assert.Equal(1, Copies("Receipt_Doc_Public", "BSNO"));
+                Assert.Equal(1, Copies("Import_cargo_public", "ContractNo"));
+                Assert.NotEqual("0", ledger.Web.Post("Import/GARTADOR/UploadFee", new Dictionary<string, string> { { "idList", id } }));
+                Assert.Equal(1, Copies("CH_FEE_Public", "BSNO"));
+                Assert.Equal("代理费", WebSession.Scalar("SELECT FEENAME FROM CH_FEE_Public WHERE BSNO = @p0", contract));
+            }
+            Assert.Equal(contract + "H", WebSession.Scalar("SELECT HTH FROM Import_main_public WHERE ContractNo = @p0", contract));
+        }
     }
 }
