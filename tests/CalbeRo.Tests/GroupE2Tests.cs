@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group E, round 2: Reports/RptExport's finance exports, handed the query that their screen's
+    /// data action gives (GetDataListSQL / GetDataListStr), and the E and F pages' untested handles.</summary>
+    public class GroupE2Tests
+    {
+        static void FinanceSet(MvcJob job)
+        {
+            if (WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0") == null)
+                job.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> {
+                    { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"E账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+        }
+
+        static string Account(string accid, string name, string dc, string kind, string attribute)
+        {
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID, ACCATTRIBUTE) VALUES (@p0, @p1, @p2, 1, @p3, '2024', '01', 1, 0, @p4, @p5)", gid, accid, name, dc, kind, attribute);
+            return gid;
+        }
+
+        /// <summary>A bank and an income account of unique codes, and a voucher between them entered and audited
+        /// on the voucher screen: the two accounts' codes and GIDs.</summary>
+        static string[] AuditedIncome(string day, decimal amount)
+        {
+            var vouchers = new MvcJob("MvcShipping/MsCwVouchersGl");
+            FinanceSet(vouchers);
+            string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
+            string bankGid = Account(bank, "银行存款", "借", "ZC", "资产"), incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
+            string saved = vouchers.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + WebSession.Unique("记", 5) + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
+                "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + bank + "\",\"ACCALL\":\"" + bank + "-银行存款\",\"AMTDR\":" + amount + ",\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
+                + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + income + "\",\"ACCALL\":\"" + income + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":" + amount + ",\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
+            string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
+            Assert.Contains("成功：1条", vouchers.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
+            return new[] { bank, bankGid, income, incomeGid };
+        }
+
+        /// <summary>The query that a screen's data action answers with (its "Data").</summary>
+        static string Query(string answer)
+        {
+            string sql = System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(answer, "\"(?:[Dd]ata|totalCount)\": \"(.*)\"\\s*[,}]", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+            Assert.NotEqual("", sql);
+            return sql;
+        }
+
+        /// <summary>RptExport's sheet for a handle, handed the screen's whole query as condition1.</summary>
+        static string Export(WebSession web, string handle, string form, string sql)
+        {
+            string sheet = web.Get("Reports/RptExport.aspx?handle=" + handle + "&formname=" + form + "&condition1=" + Uri.EscapeDataString(sql));
+            Assert.False(sheet.TrimStart().StartsWith("<"), sheet.Length > 400 ? sheet.Substring(0, 400) : sheet);
+            // the page's own markup follows the sheet (it echoes the query in its form's address)
+            int page = sheet.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase);
+            return page >= 0 ? sheet.Substring(0, page) : sheet;
+        }
+
+        [Fact]
+        public void TheLedgerAndTheDetailLedgerExportsAreSheetsOfTheQueriesTheirScreensGive()
+        {
+            string[] acc = AuditedIncome("2024-09-12", 813);
+
+            // the general ledger: its screen asks GetDataListSQL for the query of what it lists, and hands it to the export
+            var ledger = new MvcJob("MvcShipping/RptCwGL");
+            string sheet = Export(ledger.Web, "RptCwGLIndex", "RptCwGL", Query(ledger.Call("GetDataListSQL", "condition", "LINKGID='" + acc[3] + "'",
+                "ACCDATEbgn", " and ACCDATE='2024-09'", "ACCDATEend", "", "strCbHSKM", "", "strCURRENCY", "RMB")));
+            Assert.Contains(acc[2], sheet);
+            Assert.Contains("813.0000", sheet);
+            Assert.DoesNotContain(acc[0], sheet);
+
+            // the detail ledger: its list fills the user's rows, GetDataListStr gives the query of them
+            var detail = new MvcJob("MvcShipping/RptCwGLDetail");
+            string[] query = { "condition", "ACCDATE>='2024-09' and ACCDATE<='2024-09'", "ACCDATEbgn", " and ACCDATE='2024-09'", "ACCDATEend", " and ACCDATE='2024-09'",
+                "strCURRENCY", "RMB", "strACCID", acc[0], "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "" };
+            Assert.Contains("\"DR\": 813", detail.Call("GetDataList", new[] { "start", "0", "limit", "50", "sort", "", "sType", "0" }.Concat(query).ToArray()));
+            string rows = Export(detail.Web, "RptCwGLDetailIndex", "RptCwGLDetail", Query(detail.Call("GetDataListStr", query.Concat(new[] { "isPrint", "false" }).ToArray())));
+            Assert.Contains("813.0000", rows);
+        }
+
+        [Fact]
+        public void TheStatementExportsAreSheetsOfTheFiguresTheirScreensShow()
+        {
+            string[] acc = AuditedIncome("2024-10-09", 427);
+            const string Corp = "C0000000-0000-0000-0000-000000000001";
+
+            // the balance sheet: a line of a new template on the bank account's balance, counted again, then its query exported
+            string sofpTemplate = WebSession.Unique("资产负债表"), sofpLine = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_sofp_template (GID, TEMPLATE, ACCDATE, LINENUM, LINENUM1, ACCTYPE, QTYLASTBLC, QTYYEARBLC, LINENUM2, ACCTYPE2, QTYLASTBLC2, QTYYEARBLC2, STARTGID, CORPID) "
+                + "VALUES (@p0, @p1, '2024-10', 2, 2, N'货币资金', '0', '0', 3, N'短期借款', 0, 0, '', @p2)", sofpLine, sofpTemplate, Corp);
+            var sofp = new MvcJob("MvcShipping/RptCwSofp");
+            Assert.Contains(acc[0] + "-银行存款", sofp.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + acc[1] + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"余额\"}", "LINKGID", sofpLine, "LINKNUM", "2", "ACCDATE", "2024-10"));
+            Assert.Contains("操作成功", sofp.Call("GetRecount", "TEMPLATE", sofpTemplate, "ACCDATE", "2024-10"));
+            string sheet = Export(sofp.Web, "RptCwSofpIndex", "RptCwSofp", Query(sofp.Call("GetDataListSQL", "TEMPLATE", sofpTemplate, "ACCDATE", "2024-10")));
+            Assert.Contains("2024-10", sheet);
+            Assert.Contains("427.0000", sheet);
+
+            // the income statement: a line on the income account, the month's and the year's figures
+            string plTemplate = WebSession.Unique("利润表"), plLine = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_pl_template (GID, TEMPLATE, ACCDATE, LINENUM, ACCTYPE, QTYLASTBLC, QTYBLC, STARTGID, CORPID) VALUES (@p0, @p1, '2024-10', 1, N'一、营业收入', '0', '0', '', @p2)", plLine, plTemplate, Corp);
+            var pl = new MvcJob("MvcShipping/RptCwPL");
+            Assert.Contains(acc[2] + "-主营业务收入", pl.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + acc[3] + "\",\"OPERATORS\":\"+\"}", "LINKGID", plLine, "ACCDATE", "2024-10"));
+            Assert.Contains("操作成功", pl.Call("GetRecount", "TEMPLATE", plTemplate, "ACCDATE", "2024-10"));
+            string statement = Export(pl.Web, "RptCwPLIndex", "RptCwPL", Query(pl.Call("GetDataListSQL", "TEMPLATE", plTemplate, "ACCDATE", "2024-10")));
+            Assert.Contains("427.0000", statement);
+
+            // the cash flow statement: a line of a new scheme on the bank account's debits
+            string model = Guid.NewGuid().ToString(), item = Guid.NewGuid().ToString(), cfsLine = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO cw_cfs_model (GID, MODELNAME, ISDEFAULT, STARTGID, CORPID) VALUES (@p0, @p1, 0, (SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC), @p2)", model, WebSession.Unique("现金流量"), Corp);
+            WebSession.Execute("INSERT INTO cw_cfs_model_item (GID, MODELGID, ITEMNAME, LINENUM, DETAILED, ISALTER, PACCGID, ITEMTYPE) VALUES (@p0, @p1, N'销售商品收到的现金', 1, 1, 0, '0', N'流入')", item, model);
+            WebSession.Execute("INSERT INTO cw_cfs_template (GID, MODELGID, ITEMGID, ACCDATE, QTYLASTBLC, QTYBLC, QTYLASTBLC_S, QTYBLC_S, QTYLASTBLC_H, QTYBLC_H, CORPID) VALUES (@p0, @p1, @p2, '2024-10', 0, 0, 0, 0, 0, 0, @p3)", cfsLine, model, item, Corp);
+            var cfs = new MvcJob("MvcShipping/RptCwCfs");
+            Assert.Contains(acc[0] + "-银行存款", cfs.Call("SaveEdit", "data", "{\"ACCNAME\":\"" + acc[1] + "\",\"OPERATORS\":\"+\",\"ACCESS\":\"借方发生额\"}", "LINKGID", cfsLine, "sACCDATE", "2024-10"));
+            Assert.Contains("操作成功", cfs.Call("GetRecount", "sMODELGID", model, "sACCDATE", "2024-10"));
+            string flows = Export(cfs.Web, "RptCwCfsIndex", "RptCwCfs", Query(cfs.Call("GetDataListSQL", "sMODELGID", model, "sACCDATE", "2024-10")));
+            Assert.Contains("2024-10", flows);
+            Assert.Contains("427.0000", flows);
+        }
+    }
+}
