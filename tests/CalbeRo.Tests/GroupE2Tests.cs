@@ -31,12 +31,36 @@ namespace CalbeRo.Tests
             FinanceSet(vouchers);
             string bank = WebSession.Unique("1002", 12), income = WebSession.Unique("6001", 12);
             string bankGid = Account(bank, "银行存款", "借", "ZC", "资产"), incomeGid = Account(income, "主营业务收入", "贷", "SY", "损益");
-            string saved = vouchers.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + WebSession.Unique("记", 5) + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
+            string vkno = WebSession.Unique("记", 5);
+            string saved = vouchers.Call("SaveEdit", "opstatus", "add", "data", "{\"ORDNO\":\"*\",\"VOUNO\":\"1\",\"VKNO\":\"" + vkno + "\",\"VOUDATE\":\"" + day + "\",\"ATTACHS\":1}",
                 "body", "[{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + bank + "\",\"ACCALL\":\"" + bank + "-银行存款\",\"AMTDR\":" + amount + ",\"AMTCR\":0,\"DC\":\"借\",\"FCYNO\":\"RMB\"},"
                 + "{\"GID\":\"*\",\"EXPLAN\":\"收运费\",\"ACCID\":\"" + income + "\",\"ACCALL\":\"" + income + "-主营业务收入\",\"AMTDR\":0,\"AMTCR\":" + amount + ",\"DC\":\"贷\",\"FCYNO\":\"RMB\"}]", "DelBody", "[]");
             string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
             Assert.Contains("成功：1条", vouchers.Call("setISCHECKED", "gids", ordno, "iTYPE", "1", "iOK", "0", "iSkip", "0"));
-            return new[] { bank, bankGid, income, incomeGid };
+            return new[] { bank, bankGid, income, incomeGid, vkno, ordno };
+        }
+
+        [Fact]
+        public void TheVoucherExportsAreSheetsOfTheVouchersAndTheirSums()
+        {
+            string[] acc = AuditedIncome("2024-12-04", 591);
+            var web = WebSession.Admin();
+            // the audited vouchers' list: its lines, and one line a voucher
+            string lines = Export(web, "MsCwVouchersGlIndex", "MsCwVouchersGl", "ORDNO='" + acc[5] + "'");
+            Assert.Contains("591.0000", lines);
+            string sums = Export(web, "MsCwVouchersGlIndexHJ", "MsCwVouchersGl", "ORDNO='" + acc[5] + "'");
+            Assert.Contains("591.0000", sums);
+            Assert.DoesNotContain("591.0000", web.Get("Reports/RptExport.aspx?handle=MsCwVouchersGlIndex&formname=MsCwVouchersGl&condition1=" + Uri.EscapeDataString("ORDNO='" + acc[5] + "' and AMTDR > 600")));
+
+            // the voucher summary: its list fills the user's rows; the export takes the accounts' filter (condition2)
+            var summary = new MvcJob("MvcShipping/RptCwVouchersGl");
+            Assert.Matches("\"ACCID\": \"" + acc[0] + "\",[^}]*\"DR\": 591", summary.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "VKNO='" + acc[4] + "'",
+                "strCbZKM", " or ACCID='" + acc[0] + "'", "VOUDATEbgn", "2024-12-01"));
+            string sheet = web.Get("Reports/RptExport.aspx?handle=RptCwVouchersGlIndex&formname=RptCwVouchersGl&condition1=" + Uri.EscapeDataString("VKNO='" + acc[4] + "'")
+                + "&condition2=" + Uri.EscapeDataString(" or ACCID='" + acc[0] + "'") + "&condition3=2024-12-01");
+            sheet = sheet.Substring(0, sheet.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(acc[0], sheet);
+            Assert.Contains("591.0000", sheet);
         }
 
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
