@@ -66,7 +66,7 @@ namespace CalbeRo.Tests
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
-            string sql = System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(answer, "\"(?:[Dd]ata|totalCount)\": \"(.*)\"\\s*[,}]", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
+            string sql = System.Text.RegularExpressions.Regex.Unescape(System.Text.RegularExpressions.Regex.Match(answer, "\"(?:[Dd]atas?|totalCount)\": \"(.*)\"\\s*[,}]", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value);
             Assert.NotEqual("", sql);
             return sql;
         }
@@ -101,6 +101,15 @@ namespace CalbeRo.Tests
             Assert.Contains("\"DR\": 813", detail.Call("GetDataList", new[] { "start", "0", "limit", "50", "sort", "", "sType", "0" }.Concat(query).ToArray()));
             string rows = Export(detail.Web, "RptCwGLDetailIndex", "RptCwGLDetail", Query(detail.Call("GetDataListStr", query.Concat(new[] { "isPrint", "false" }).ToArray())));
             Assert.Contains("813.0000", rows);
+
+            // the multi-column ledger: GetDataListSQL's query, and the account's columns that the screen shows (condition2)
+            var columns = new MvcJob("MvcShipping/RptCwGLDetailColumn");
+            string[] colQuery = query.Concat(new[] { "strSubjectAccount", "", "acctype", "1" }).ToArray();
+            Assert.Matches("\"EXPLAN\": \"收运费\"[^}]*\"银行存款借\": 813", columns.Call("GetDataList", new[] { "start", "0", "limit", "50", "sort", "" }.Concat(colQuery).ToArray()));
+            string sheet2 = columns.Web.Get("Reports/RptExport.aspx?handle=RptCwGLDetailColumnIndex&formname=RptCwGLDetailColumn&condition1=" + Uri.EscapeDataString(Query(columns.Call("GetDataListSQL", colQuery)))
+                + "&condition2=" + Uri.EscapeDataString(",[银行存款借]"));
+            Assert.False(sheet2.TrimStart().StartsWith("<"));
+            Assert.Contains("813.0000", sheet2.Substring(0, sheet2.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase)));
         }
 
         [Fact]
