@@ -63,6 +63,22 @@ namespace CalbeRo.Tests
             Assert.Contains("591.0000", sheet);
         }
 
+        [Fact]
+        public void TheTaxFreeInvoiceExportIsASheetOfTheInvoicesChargesByKind()
+        {
+            // an invoice of a freight fee (no screen here enters an invoice and its fees without the invoice program)
+            string fee = Guid.NewGuid().ToString(), billno = WebSession.Unique("INV");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, Settlement, TAX) VALUES (@p0, 'BS-E2', 1, N'海运费', N'测试客户', 1234, 'USD', 1, 0, 0)", fee);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, CUSTOMERNAME, CURRENCY, AMOUNT, BILLSTATUS, INVOICETYPE, COMPANYID, OPERATETIME, VOUNO) VALUES (@p0, @p1, @p1, N'测试客户', 'USD', 1234, 1, 1, 'C0000000-0000-0000-0000-000000000001', GETDATE(), '')", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, feeid, feename, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, customername) VALUES (NEWID(), 'BS-E2', @p0, N'海运费', @p1, 'USD', 1234, 1, N'测试客户'), (NEWID(), 'BS-E2', NEWID(), N'港杂费', @p1, 'RMB', 321, 1, N'测试客户')", fee, billno);
+
+            var job = new MvcJob("MvcShipping/RptChFeeInvoiceDutyFree");
+            string sheet = Export(job.Web, "RptChFeeInvoiceDutyFreeIndex", "RptChFeeInvoiceDutyFree", Query(job.Call("GetDataListSQL", "condition", "INVOICENO='" + billno + "'", "printstr", "")));
+            Assert.Contains(billno, sheet);
+            Assert.Contains("1234", sheet);
+            Assert.Contains("321", sheet);
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
