@@ -79,6 +79,33 @@ namespace CalbeRo.Tests
             Assert.Contains("321", sheet);
         }
 
+        [Fact]
+        public void TheStockTakeExportIsASheetOfTheLotsInOutAndLeft()
+        {
+            // a lot of 10 entered on the warehouse screen, 4 of it issued
+            string bl = WebSession.Unique("E2S"), outno = WebSession.Unique("E2O", 20);
+            var wms = new MvcJob("MvcShipping/WMS");
+            string lot = System.Text.RegularExpressions.Regex.Match(wms.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2026-04-01\",\"CUSTOMERNAME\":\"E2库存客户\",\"STORAGENAME\":\"E2仓\",\"GOODSNAME\":\"冻虾\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + bl + "\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\"}"),
+                "\"GID\":\\s*\"([^\"]*)").Groups[1].Value;
+            Assert.Contains("\"Success\": true", wms.Call("SaveWMSOUT", "opstatus", "add", "WMSOUTDetailBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"BSNO\":\"" + outno + "\",\"ASSOCIATEDNO\":\"\",\"INGIDNEW\":\"\",\"ISCHANGE\":\"False\",\"DODATE\":\"2026-04-10\",\"CUSTOMERNAME\":\"E2库存客户\"}",
+                "WMSOUTDetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"INBSNO\":\"" + lot + "\",\"OUTBSNO\":\"*\",\"CUSTOMERNAME\":\"E2库存客户\",\"GOODSNAME\":\"冻虾\",\"GOODSPFSL\":4,\"GOODSPACKPFSL\":0,\"TRUCKNO\":\"鲁E2\",\"STARTBILLINGDATE\":\"2026-04-01\",\"ENDBILLINGDATE\":\"2026-04-10\",\"ENDBILLINGDATEAP\":\"2026-04-10\"}]"));
+
+            // the OA stock report's export: condition1 filters the lot tables (wms, and wms_in joined to wms, where a bare BLNO is
+            // ambiguous), condition2 and condition4 the issues counted in the period and in all, condition3 the lots' rows
+            var web = WebSession.Admin();
+            Assert.Contains("<form", web.Get("OA/RptWms/RptVwWmsStocktakeIndex"));
+            string sheet = web.Get("Reports/RptExport.aspx?handle=RptVwWmsStocktakeIndex&formname=RptVwWmsStocktake&condition1=&condition2=&condition3=" + Uri.EscapeDataString("BLNO='" + bl + "'") + "&condition4=");
+            Assert.False(sheet.TrimStart().StartsWith("<"));
+            sheet = sheet.Substring(0, sheet.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(bl, sheet);
+            // in 10, out 4, left 6
+            Assert.Contains("10.0000", sheet);
+            Assert.Contains("4.0000", sheet);
+            Assert.Contains("6.0000", sheet);
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
