@@ -106,6 +106,43 @@ namespace CalbeRo.Tests
             Assert.Contains("6.0000", sheet);
         }
 
+        [Fact]
+        public void TheCashierExportsAreSheetsOfTheBankJournalAndItsDaysAndMonthsBalances()
+        {
+            // a cashier set enabled on its screen, a bank account opened with 500, and 1000 entered on the bank journal's screen
+            var journal = new MvcJob("MvcShipping/MsCtBankJournal");
+            FinanceSet(journal);
+            string cw = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC"));
+            journal.Web.Post("MvcShipping/MsCtDesignStartusing/Save", new Dictionary<string, string> { { "body", "[{\"GID\":\"*\",\"STARTMONTH\":\"2024-01-01\",\"STARTGID\":\"" + cw + "\",\"ISENABLE\":false}]" } });
+            string ct = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM ct_design_startusing WHERE STARTGID = @p0 AND ISDELETE = 0 ORDER BY CREATETIME DESC", cw));
+            Assert.Contains("\"Success\": true", journal.Web.Post("MvcShipping/MsCtDesignStartusing/onISENABLE", new Dictionary<string, string> { { "data", "{\"GID\":\"" + ct + "\"}" } }));
+            string accid = WebSession.Unique("1002", 12), acc = Account(accid, "工商银行", "借", "ZC", "资产"), billno = WebSession.Unique("JE");
+            WebSession.Execute("INSERT INTO ct_genleg_accitems (GID, [YEAR], [MONTH], [DAY], LINKGID, CURRENCY, AMTYEARDR, AMTYEARCR, AMTYEARBLC, AMTDR, AMTCR, AMTBLC, AMTLASTDR, AMTLASTCR, AMTLASTBLC, "
+                + "FCYYEARDR, FCYYEARCR, FCYYEARBLC, FCYDR, FCYCR, FCYBLC, FCYLASTDR, FCYLASTCR, FCYLASTBLC, QTYYEARDR, QTYYEARCR, QTYYEARBLC, QTYDR, QTYCR, QTYBLC, QTYLASTDR, QTYLASTCR, QTYLASTBLC, IsInitialEntry, ACCDATE, STARTGID) "
+                + "VALUES (NEWID(), '2024', '01', '01', @p0, 'RMB', 500, 0, 500, 0, 0, 0, 500, 0, 500, 0, 0, 0, 0, 0, 0, 0, 0, 0, 500, 0, 500, 0, 0, 0, 500, 0, 500, 1, '2024-01', @p1)", acc, ct);
+            WebSession.Execute("INSERT INTO ct_initial_balance (GID, ACCGID, CURRENCY, STARTGID, QTYYEARBLC_D, AMTYEARBLC_D, QTYYEARCR_D, QTYYEARDR_D, QTYYEARBLC_DH, QTYYEARBLC_B, QTYYEARDR_B, QTYYEARCR_B, QTYYEARBLC_BH) "
+                + "VALUES (NEWID(), @p0, 'RMB', @p1, 500, 500, 0, 0, 500, 500, 0, 0, 500)", acc, ct);
+            Assert.Contains("\"Success\": true", journal.Call("SaveEdit", "body", "[{\"GID\":\"*\",\"ISINITIAL\":false,\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"VOUDATE\":\"2024-01-05\",\"ACCDATE\":\"2024-01\",\"SETTLETYPE\":0,"
+                + "\"BILLNO\":\"" + billno + "\",\"SVOUDATE\":\"2024-01-05\",\"DC\":\"借\",\"DR\":1000,\"CR\":0,\"FCYEXRATE\":1,\"EXPLAN\":\"货款\",\"ENTERED\":\"管理员\",\"FENTRYID\":0}]"));
+            var web = journal.Web;
+
+            // the unmatched entries' export (RptCtBankJSChecking): the journal's side, by the account's filter
+            string unmatched = web.Get("Reports/RptExport.aspx?handle=RptCtBankJSCheckingIndex&formname=RptCtBankJSChecking&condition1=" + Uri.EscapeDataString("ACCGID='" + acc + "' and FCYNO='RMB'") + "&condition2=" + Uri.EscapeDataString("银行日记账"));
+            unmatched = unmatched.Substring(0, unmatched.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(billno, unmatched);
+            Assert.Contains("1000.0000", unmatched);
+
+            // the day's ledger (RptCtGenlegAccitems): the day, the account, the currency; and the months' ledger from month to month
+            string day = web.Get("Reports/RptExport.aspx?handle=RptCtGenlegAccitemsIndex&formname=RptCtGenlegAccitems&condition1=2024-01-05&condition2=" + accid + "&condition3=RMB");
+            day = day.Substring(0, day.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(accid, day);
+            Assert.Contains("1500.0000", day);
+            string months = web.Get("Reports/RptExport.aspx?handle=RptCtGenlegAccitemsMonthIndex&formname=RptCtGenlegAccitemsMonth&condition1=2024-01&condition2=2024-01&condition3=" + accid + "&condition4=RMB");
+            months = months.Substring(0, months.IndexOf("<!DOCTYPE", StringComparison.OrdinalIgnoreCase));
+            Assert.Contains(accid, months);
+            Assert.Contains("1500.0000", months);
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
