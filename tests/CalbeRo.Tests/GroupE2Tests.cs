@@ -143,6 +143,35 @@ namespace CalbeRo.Tests
             Assert.Contains("1500.0000", months);
         }
 
+        [Fact]
+        public void TheOutboundFormsLookupsFindTheLotsNumbersTheImportBillsCustomerAndTheStorageFee()
+        {
+            // a lot entered on the warehouse screen with its customs and permit numbers and its rates: 5 free days, then 2 a day
+            string customno = WebSession.Unique("BG"), bztchno = WebSession.Unique("BZ"), mbl = WebSession.Unique("MBE2");
+            var wms = new MvcJob("MvcShipping/WMS");
+            string lot = System.Text.RegularExpressions.Regex.Match(wms.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBodyDel", "[]",
+                "WMSRATEBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":1,\"FEESCALE\":5,\"FEEPRICE\":0,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\"},"
+                + "{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":2,\"FEESCALE\":999,\"FEEPRICE\":2,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\"}]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2026-04-01\",\"CUSTOMERNAME\":\"E2货主\",\"STORAGENAME\":\"E2仓\",\"GOODSNAME\":\"冻虾\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + mbl + "\","
+                + "\"CUSTOMNO\":\"" + customno + "\",\"BZTCHNO\":\"" + bztchno + "\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\"}"),
+                "\"GID\":\\s*\"([^\"]*)").Groups[1].Value;
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_rate WHERE BSNO = @p0", lot)));
+            // the sea import bill that the goods came on (the import screens' own tests enter such bills)
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, MASTERNO, CUSTNO, CUSTOMERNAME, MBLNO, APPROVENO, BSSTATUS, CORPID) VALUES (@p0, @p0, @p0, N'E2进口客户', @p1, 'SJ-E2', 1, 'C0000000-0000-0000-0000-000000000001')", WebSession.Unique("ZE2"), mbl);
+
+            var web = wms.Web;
+            Assert.Contains("WmsRateGridSource.aspx", web.Get("ZenmerioFee/WmsOutEdit.aspx"));
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            Assert.Equal(customno, web.Data(Grid + "getCustomno&id=" + lot));
+            Assert.Equal(bztchno, web.Data(Grid + "getBztchno&id=" + lot));
+            Assert.Equal("E2进口客户", web.Data(Grid + "getoutcustomer&mblnonew=" + mbl));
+            Assert.Equal("SJ-E2", web.Data(Grid + "getinspectionno&mblnonew=" + mbl));
+            // 4 going out after 10 days: 5 free days, then 5 days at 2
+            Assert.Equal("{wmsfee:[{bsno:\"" + lot + "\",\"jsdays\":\"5\",\"totaloutfee\":\"40.0000\"}]}", web.Data(Grid + "getWmsFeeAndFeeDays&bsno=" + lot + "&outnums=4&feedays=10"));
+            // a lot not taken in through an import change has no locked lot behind it
+            Assert.Equal("0", web.Data(Grid + "getiswmsin&gids=" + lot));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
