@@ -172,6 +172,39 @@ namespace CalbeRo.Tests
             Assert.Equal("0", web.Data(Grid + "getiswmsin&gids=" + lot));
         }
 
+        /// <summary>A lot entered on the warehouse screen for a business bill: its GID.</summary>
+        static string Lot(MvcJob wms, string associatedno, string day, int quantity, int packs)
+        {
+            string saved = wms.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"" + day + "\",\"CUSTOMERNAME\":\"E2货主\",\"STORAGENAME\":\"E2仓\",\"GOODSNAME\":\"纸浆\",\"GOODSRKSL\":" + quantity + ",\"GOODSSTOCK\":" + quantity
+                + ",\"GOODSPACK\":" + packs + ",\"GOODSPACKSTOCK\":" + packs + ",\"ASSOCIATEDNO\":\"" + associatedno + "\",\"BLNO\":\"\",\"CORPID\":\"C0000000-0000-0000-0000-000000000001\"}");
+            Assert.Contains("\"Success\": true", saved);
+            return System.Text.RegularExpressions.Regex.Match(saved, "\"GID\":\\s*\"([^\"]*)").Groups[1].Value;
+        }
+
+        [Fact]
+        public void TheImportWarehouseListsSumTheirShownPage()
+        {
+            // two lots of an import bill and two of an LCL import bill, entered on the warehouse screen on two days
+            var wms = new MvcJob("MvcShipping/WMS");
+            string bsno = WebSession.Unique("SI"), lcl = WebSession.Unique("topseailcl");
+            Lot(wms, bsno, "2026-10-02", 10, 3);
+            Lot(wms, bsno, "2026-10-03", 5, 2);
+            Lot(wms, lcl, "2026-10-02", 7, 1);
+            Lot(wms, lcl, "2026-10-03", 4, 6);
+            var web = wms.Web;
+
+            // the list's page sums (getfpk2): the newest lot on page 1 of one row, the other on page 2; the whole list on a page of 30
+            string Sums(string grid, int page, int rows) => string.Join(",", web.Data(grid + "&cur_page=" + page + "&show_page=" + rows + "&handle=getfpk2").Split(',').Skip(2));
+            string import = "ZenmerioInfo/WmsListGridSource.aspx?associatedno=" + bsno;
+            Assert.Equal("2.0000,5.0000", Sums(import, 1, 1));
+            Assert.Equal("3.0000,10.0000", Sums(import, 2, 1));
+            Assert.Equal("5.0000,15.0000", Sums(import, 1, 30));
+            string lclList = "ZenmerioInfoLCL/WmsLCLListGridData.aspx?associatedno=" + lcl;
+            Assert.Equal("6.0000,4.0000", Sums(lclList, 1, 1));
+            Assert.Equal("1.0000,7.0000", Sums(lclList, 2, 1));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
