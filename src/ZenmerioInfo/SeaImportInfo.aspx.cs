@@ -1695,6 +1695,7 @@ namespace CalbeRo.ZenmerioInfo
         protected void ibAddHblno_Click(object sender, System.EventArgs e)
         {
             this.ViewState["strHandleType"] = "addhblno"; hdHandle.Value = this.ViewState["strHandleType"].ToString().Trim();
+            TopZenmerioEntity = SeaImportInfoDA.GetID(this.ViewState["GID"].ToString().Trim());
 
             #region 业务公共回车
             hdMASTERNO.Value = TopZenmerioEntity.MASTERNO.ToString().Trim();

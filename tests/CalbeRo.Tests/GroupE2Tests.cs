@@ -205,6 +205,35 @@ namespace CalbeRo.Tests
             Assert.Equal("1.0000,7.0000", Sums(lclList, 2, 1));
         }
 
+        [Fact]
+        public void ASeaImportBillsFormAddsAHouseBillUnderItACopyAndANewBill()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBH"), hbl = WebSession.Unique("HB"), copy = WebSession.Unique("MBC");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbKGS", "1200" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            string edit = "ZenmerioInfo/SeaImportInfo.aspx?handle=edit&id=" + bsno;
+
+            // the house bill button: a new bill under the master, numbered after the master's bills
+            string house = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibAddHblno.x", "1" }, { "ibAddHblno.y", "1" } });
+            Assert.Contains("value=\"addhblno\"", house);
+            Assert.Contains("value=\"" + mblno + "-1\"", house);
+            web.PostBack(edit, house, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno + "-1" }, { "tbHBLNO", hbl } });
+            Assert.Equal(bsno, WebSession.Scalar("SELECT PARENTID FROM op_zenmerio WHERE HBLNO = @p0", hbl));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT LEVELS FROM op_zenmerio WHERE HBLNO = @p0", hbl)));
+
+            // the copy button keeps the bill's fields for a new bill; the add button clears them
+            string full = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            Assert.Contains("value=\"addfull\"", full);
+            web.PostBack(edit, full, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", copy } });
+            Assert.Equal(1200m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_zenmerio WHERE MBLNO = @p0", copy)));
+            Assert.NotEqual(bsno, WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", copy));
+            string blank = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } });
+            Assert.Contains("value=\"add\"", blank);
+            Assert.DoesNotContain("value=\"" + mblno + "\"", blank);
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
