@@ -234,6 +234,28 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("value=\"" + mblno + "\"", blank);
         }
 
+        [Fact]
+        public void AQuotationsFormOffersTheContainerKindsFindsItsFeesAndDeletesOne()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("报价"), client = "InfoClient" + Guid.NewGuid().ToString("N");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, SALE, OPNAME, OPTIME) VALUES (@p0, 0, @p1, @p1, N'报价客户有限公司', N'', N'管理员', GETDATE())", client, name);
+            string add = "CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "hd_comboSALE", "管理员" }, { "tbQUOTATIONDATE", "2026-04-02" }, { "hd_comboPORTLOAD", "QINGDAO" }, { "hd_comboPORTDISCHARGE", "HAMBURG" }, { "tbGOODSNAME", "TOYS" }, { "h_post", "1" },
+                { "recvContainer", "{\"rows\":[{\"id\":\"\",\"fname\":\"OCEAN\",\"cust\":\"COSCO\",\"unit\":\"20GP\",\"price\":\"1200\",\"remark\":\"\"}]}" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_quotation WHERE CLIENTGID = @p0", client));
+            string fee = Convert.ToString(WebSession.Scalar("SELECT GID FROM crm_quotation_detail WHERE LINKGID = @p0", gid));
+            Assert.NotEqual("", fee);
+
+            const string Grid = "CRM/CRMClientQuotationListGridSource.aspx?";
+            Assert.Contains("{name:\"20GP\",num:20}", web.Data(Grid + "handle=getctn"));
+            Assert.Equal("1", web.Data(Grid + "handle=exist&type=1&linkgid=" + gid));
+            Assert.Equal("1", web.Data(Grid + "handle=delete&feegid=" + fee));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_quotation_detail WHERE GID = @p0", fee)));
+            Assert.DoesNotContain("OCEAN", web.Data(Grid + "handle=cells&type=1&linkgid=" + gid));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
