@@ -256,6 +256,26 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("OCEAN", web.Data(Grid + "handle=cells&type=1&linkgid=" + gid));
         }
 
+        [Fact]
+        public void AWarehouseFeeRowIsRecoveredAndDeletedOnItsGrid()
+        {
+            // a month's fee row saved on the warehouse fee screen
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), client = WebSession.Unique("仓储客户");
+            string json = "{\"$type\":\"CalbeRo.Models.JsonPriteVikFeeGroupEntity, CalbeRo\",\"JsonPriteVikFeeEntities\":[{\"$type\":\"CalbeRo.Models.JsonPriteVikFeeEntity, CalbeRo\","
+                + "\"PriteVikFee1\":\"" + gid + "\",\"PriteVikFee2\":\"" + client + "\",\"PriteVikFee3\":\"一号仓\",\"PriteVikFee4\":\"A区\",\"PriteVikFee5\":\"2.5\",\"PriteVikFee6\":\"100\","
+                + "\"PriteVikFee7\":\"250\",\"PriteVikFee8\":\"面积\",\"PriteVikFee9\":\"月租\"}]}";
+            web.PostBack("PRITEVIK/PriteVikFee.aspx", web.Get("PRITEVIK/PriteVikFee.aspx"), "", new Dictionary<string, string> { { "recvContainer", json }, { "ddlFEEYEAR", "2024" }, { "ddlFEEMONTH", "06" } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_fee WHERE GID = @p0", gid)));
+
+            // the row's undo (recover) gives back its saved cells; delete removes it
+            const string Grid = "PRITEVIK/PriteVikFeeGridSource.aspx";
+            Assert.Equal(gid + ",0," + client + ",一号仓,A区,2.5000,100.0000,250.0000,面积,月租,否", web.Data(Grid + "?read=recover&gid=" + gid));
+            Assert.Equal("1", web.Data(Grid + "?read=delete&gid=" + gid));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_fee WHERE GID = @p0", gid)));
+            Assert.Equal("-3", web.Data(Grid + "?read=recover&gid=" + gid));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
