@@ -276,6 +276,28 @@ namespace CalbeRo.Tests
             Assert.Equal("-3", web.Data(Grid + "?read=recover&gid=" + gid));
         }
 
+        [Fact]
+        public void TheImportFeeServiceCountsABillsFeesByKindAndTellsWhetherItsFeesAreLocked()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBF");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            // two charges and a cost of the bill (as its fee grid saves them)
+            const string Fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Unit, UnitPrice, Quantity, Amount, Currency, ExChangerate, FeeStatus, EnterOperator) VALUES (NEWID(), @p0, @p1, @p2, N'进口客户', N'票', 300, 1, 300, 'RMB', 1, 1, N'管理员')";
+            WebSession.Execute(Fee, bsno, 1, "换单费");
+            WebSession.Execute(Fee, bsno, 1, "港杂费");
+            WebSession.Execute(Fee, bsno, 2, "运费");
+
+            const string Service = "ZenmerioFee/ZenmerioFeeService.aspx?handle=";
+            Assert.Equal("2", web.Data(Service + "getfeepage&feetype=1&bsno=" + bsno));
+            Assert.Equal("1", web.Data(Service + "getfeepage&feetype=2&bsno=" + bsno));
+            Assert.Equal("{\"valid\":[{\"opstatus\":1,\"feestatus\":1}]}", web.Data(Service + "checkopstatus&bsno=" + bsno));
+            WebSession.Execute("UPDATE op_zenmerio SET FEESTATUS = 1 WHERE BSNO = @p0", bsno);
+            Assert.Equal("{\"valid\":[{\"opstatus\":1,\"feestatus\":-1}]}", web.Data(Service + "checkopstatus&bsno=" + bsno));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
