@@ -298,6 +298,32 @@ namespace CalbeRo.Tests
             Assert.Equal("{\"valid\":[{\"opstatus\":1,\"feestatus\":-1}]}", web.Data(Service + "checkopstatus&bsno=" + bsno));
         }
 
+        [Fact]
+        public void AContactIsDeletedFromTheContactListAndAnotherIsAddedFromAContactsForm()
+        {
+            var web = WebSession.Admin();
+            string client = "InfoClient" + Guid.NewGuid().ToString("N"), name = WebSession.Unique("王"), other = WebSession.Unique("李");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, SALE, OPNAME, OPTIME) VALUES (@p0, 0, @p1, @p1, N'联系客户有限公司', N'管理员', N'管理员', GETDATE())", client, WebSession.Unique("联系"));
+            string add = "CRM/CRMClientContactInfo.aspx?handle=add&LINKID=" + client;
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "tbJOB", "经理" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM info_client_contact WHERE LINKID = @p0 AND SHOWNAME = @p1", client, name));
+            Assert.NotEqual("", gid);
+
+            // the contact form's add button: a blank form for a new contact of the same client
+            string edit = "CRM/CRMClientContactInfo.aspx?handle=edit&id=" + gid;
+            string blank = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } });
+            Assert.DoesNotContain("value=\"" + name + "\"", blank);
+            web.PostBack(edit, blank, "", new Dictionary<string, string> { { "tbSHOWNAME", other }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal(client, WebSession.Scalar("SELECT LINKID FROM info_client_contact WHERE SHOWNAME = @p0", other));
+            Assert.Equal(name, WebSession.Scalar("SELECT SHOWNAME FROM info_client_contact WHERE GID = @p0", gid));
+
+            // the contact list's delete button, on the chosen row
+            const string List = "CRM/CRMClientContactList.aspx";
+            web.PostBack(List, web.Get(List), "", new Dictionary<string, string> { { "hid_id", gid }, { "btDel", "Del" } });
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0", gid)));
+            Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISNULL(ISDELETED, 0) FROM info_client_contact WHERE SHOWNAME = @p0", other)));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
