@@ -170,6 +170,12 @@ namespace CalbeRo.Tests
             Assert.Equal("{wmsfee:[{bsno:\"" + lot + "\",\"jsdays\":\"5\",\"totaloutfee\":\"40.0000\"}]}", web.Data(Grid + "getWmsFeeAndFeeDays&bsno=" + lot + "&outnums=4&feedays=10"));
             // a lot not taken in through an import change has no locked lot behind it
             Assert.Equal("0", web.Data(Grid + "getiswmsin&gids=" + lot));
+            // an owner typed on the form (the goods' new owner) is added to the clients once, coded by its name's initials
+            string owner = WebSession.Unique("转移");
+            web.Data(Grid + "setaddclient&client=" + Uri.EscapeDataString(owner));
+            Assert.StartsWith("ZY", Convert.ToString(WebSession.Scalar("SELECT CODENAME FROM info_client WHERE SHORTNAME = @p0", owner)));
+            Assert.Equal("0", web.Data(Grid + "setaddclient&client=" + Uri.EscapeDataString(owner)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE SHORTNAME = @p0", owner)));
         }
 
         /// <summary>A lot entered on the warehouse screen for a business bill: its GID.</summary>
