@@ -149,7 +149,9 @@ namespace CalbeRo.Tests
             // a lot entered on the warehouse screen with its customs and permit numbers and its rates: 5 free days, then 2 a day
             string customno = WebSession.Unique("BG"), bztchno = WebSession.Unique("BZ"), mbl = WebSession.Unique("MBE2");
             var wms = new MvcJob("MvcShipping/WMS");
-            string lot = System.Text.RegularExpressions.Regex.Match(wms.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBodyDel", "[]",
+            string line = Guid.NewGuid().ToString();
+            string lot = System.Text.RegularExpressions.Regex.Match(wms.Call("Save", "opstatus", "add", "WMSINBodyDel", "[]", "WMSRATEBodyDel", "[]",
+                "WMSINBody", "[{\"GID\":\"" + line + "\",\"ASSOCIATEDNO\":\"*\",\"GOODSNAME\":\"冻虾\",\"GOODSPACK\":\"10\",\"DODATE\":\"2026-04-01\"}]",
                 "WMSRATEBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":1,\"FEESCALE\":5,\"FEEPRICE\":0,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\"},"
                 + "{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":2,\"FEESCALE\":999,\"FEEPRICE\":2,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\"}]",
                 "data", "{\"GID\":\"\",\"WMSDATE\":\"2026-04-01\",\"CUSTOMERNAME\":\"E2货主\",\"STORAGENAME\":\"E2仓\",\"GOODSNAME\":\"冻虾\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\",\"BLNO\":\"" + mbl + "\","
@@ -170,6 +172,11 @@ namespace CalbeRo.Tests
             Assert.Equal("{wmsfee:[{bsno:\"" + lot + "\",\"jsdays\":\"5\",\"totaloutfee\":\"40.0000\"}]}", web.Data(Grid + "getWmsFeeAndFeeDays&bsno=" + lot + "&outnums=4&feedays=10"));
             // a lot not taken in through an import change has no locked lot behind it
             Assert.Equal("0", web.Data(Grid + "getiswmsin&gids=" + lot));
+            // the LCL and the cubic-metre outbound forms ask their own grid sources the same (the latter by the lot's line)
+            Assert.Equal("{wmsfee:[{bsno:\"" + lot + "\",\"jsdays\":\"5\",\"totaloutfee\":\"40.0000\"}]}", web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=getWmsFeeAndFeeDays&bsno=" + lot + "&outnums=4&feedays=10"));
+            Assert.Equal("0", web.Data("ZenmerioInfoLCL/WmsRateLCLGridSource.aspx?handle=getiswmsin&gids=" + lot));
+            Assert.Equal(customno, web.Data("ZenmerioFee/WmsOutEditCBMGridSource.aspx?handle=getCustomno&id=" + line));
+            Assert.Equal("0", web.Data("ZenmerioFee/WmsOutEditCBMGridSource.aspx?handle=getiswmsin&gids=" + lot));
             // an owner typed on the form (the goods' new owner) is added to the clients once, coded by its name's initials
             string owner = WebSession.Unique("转移");
             web.Data(Grid + "setaddclient&client=" + Uri.EscapeDataString(owner));
