@@ -337,6 +337,31 @@ namespace CalbeRo.Tests
             Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISNULL(ISDELETED, 0) FROM info_client_contact WHERE SHOWNAME = @p0", other)));
         }
 
+        [Fact]
+        public void ABulkBusinessesCheckedContainerIsDeletedFromItsGrid()
+        {
+            // a bulk business entered on its form, with one container saved on its grid
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("BULK"), cntrno = WebSession.Unique("TGHU", 11);
+            const string Add = "BrinolorInfo/Opsean.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "txt_mblNu", mblno }, { "txt_voyNu", "V1" }, { "txt_etdTime", "2026-05-01" },
+                { "txt_grossWeight", "12.5" }, { "dro_grossWeight", "KGS" }, { "txt_measurement", "3" }, { "dro_measruement", "CBM" }, { "radbtn_direct", "radbtn_direct" }, { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", mblno);
+            string edit = "BrinolorInfo/Opsean.aspx?handle=edit&id=" + bsno;
+            string page = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "img_addnewcont.x", "1" }, { "img_addnewcont.y", "1" } });
+            Assert.Contains("操作成功", web.PostBack(edit, page, "gridviewContainer$ctl02$lbSave", new Dictionary<string, string> { { "gridviewContainer$ctl02$txt_ctnnum", "1" },
+                { "gridviewContainer$ctl02$txt_cntrno", cntrno }, { "gridviewContainer$ctl02$txt_sealno", "S1" }, { "gridviewContainer$ctl02$txt_pkgs", "10" }, { "gridviewContainer$ctl02$txt_kgs", "1000" },
+                { "gridviewContainer$ctl02$txt_tareweight", "2200" }, { "gridviewContainer$ctl02$txt_cbm", "30" }, { "gridviewContainer$ctl02$txt_remark", "" } }));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0", bsno)));
+
+            // the delete button with no container checked says so; with the container checked it deletes it
+            page = web.Get(edit);
+            Assert.Contains("您没有选择要删除项", web.PostBack(edit, page, "", new Dictionary<string, string> { { "Img_deleContain.x", "1" }, { "Img_deleContain.y", "1" } }));
+            Assert.Contains("操作成功", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "gridviewContainer$ctl02$checkitems", "on" }, { "Img_deleContain.x", "1" }, { "Img_deleContain.y", "1" } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0", bsno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", bsno)));
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
