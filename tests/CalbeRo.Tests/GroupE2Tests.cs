@@ -290,7 +290,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void TheImportFeeServiceCountsABillsFeesByKindAndTellsWhetherItsFeesAreLocked()
+        public void TheImportFeeServiceCountsABillsFeesByKindTellsWhetherItsFeesAreLockedAndAFeeIsSentToAudit()
         {
             var web = WebSession.Admin();
             string mblno = WebSession.Unique("MBF");
@@ -307,6 +307,14 @@ namespace CalbeRo.Tests
             Assert.Equal("2", web.Data(Service + "getfeepage&feetype=1&bsno=" + bsno));
             Assert.Equal("1", web.Data(Service + "getfeepage&feetype=2&bsno=" + bsno));
             Assert.Equal("{\"valid\":[{\"opstatus\":1,\"feestatus\":1}]}", web.Data(Service + "checkopstatus&bsno=" + bsno));
+            // a fee sent to audit where the company has no import fee audit flow is audited at once (10), and not sent twice (-1)
+            const string Audit = "AuditProcess/AuditService.aspx?oplb=op_Zenmerio&handle=";
+            string fee = Convert.ToString(WebSession.Scalar("SELECT GId FROM ch_fee WHERE BsNo = @p0 AND FeeType = 2", bsno));
+            Assert.Equal("0", web.Data(Audit + "existmodify&id=" + fee));
+            Assert.Equal("0", web.Data(Audit + "history&id=" + fee));
+            Assert.Equal("10", web.Data(Audit + "audit&id=" + fee));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal("-1", web.Data(Audit + "audit&id=" + fee));
             WebSession.Execute("UPDATE op_zenmerio SET FEESTATUS = 1 WHERE BSNO = @p0", bsno);
             Assert.Equal("{\"valid\":[{\"opstatus\":1,\"feestatus\":-1}]}", web.Data(Service + "checkopstatus&bsno=" + bsno));
         }
