@@ -370,6 +370,24 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_brinolor WHERE BSNO = @p0", bsno)));
         }
 
+        [Fact]
+        public void ALotsFormTakesItsFieldsFromTheImportBillOfAMasterBillNumberAndClearsThem()
+        {
+            // an import bill entered on its form
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBW");
+            const string Bill = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Bill, web.Get(Bill), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbKGS", "1200" } });
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE MBLNO = @p0", mblno)));
+
+            // the lot form's find button (Button2) fills the lot from the bill of the master bill number typed; the clear button (Button1) empties it
+            const string Add = "ZenmerioInfo/WmsInfo.aspx?handle=add";
+            string found = web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "txt_blno2", mblno }, { "Button2", "Button2" } });
+            Assert.Matches("id=\"tbBLNO\"[^>]*value=\"" + mblno + "\"|value=\"" + mblno + "\"[^>]*id=\"tbBLNO\"", found);
+            string cleared = web.PostBack(Add, found, "", new Dictionary<string, string> { { "txt_blno2", mblno }, { "Button1", "Button1" } });
+            Assert.DoesNotContain("value=\"" + mblno + "\"", cleared);
+        }
+
         /// <summary>The query that a screen's data action answers with (its "Data").</summary>
         static string Query(string answer)
         {
