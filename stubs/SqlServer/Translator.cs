@@ -318,7 +318,9 @@ namespace SqlServerStandIn
                 Hide(top);
                 top.Expression.Accept(this);
             }
+            specs.Push(node);
             foreach (var e in node.SelectElements) e.Accept(this);
+            specs.Pop();
             node.FromClause?.Accept(this);
             node.WhereClause?.Accept(this);
             node.GroupByClause?.Accept(this);
@@ -648,6 +650,54 @@ namespace SqlServerStandIn
             }
         }
 
+        readonly Stack<QuerySpecification> specs = new Stack<QuerySpecification>();
+        readonly Dictionary<QuerySpecification, List<ScalarExpression>> caseResults = new Dictionary<QuerySpecification, List<ScalarExpression>>();
+        readonly Dictionary<QuerySpecification, string[]> caseTypes = new Dictionary<QuerySpecification, string[]>();
+
+        /// <summary>SQL Server gives a CASE the type of highest precedence among its results (a number over a string) and
+        /// converts the others to it; PostgreSQL can't match citext and a number. Where a select item's CASE mixes a subquery
+        /// with another expression, its results are described by PostgreSQL (over the query's FROM, not run) when the
+        /// statement is rendered, and its string results are cast to the highest type.</summary>
+        void CaseTypes(IEnumerable<ScalarExpression> results)
+        {
+            var list = results.Where(r => r != null && !IsPlainValue(r)).ToList();
+            if (describing || specs.Count == 0 || specs.Peek().FromClause == null || list.Count < 2
+                || !list.Any(r => Unparen(r) is ScalarSubquery) || list.All(r => Unparen(r) is ScalarSubquery)) return;
+            var q = specs.Peek();
+            if (!caseResults.TryGetValue(q, out var all)) caseResults[q] = all = new List<ScalarExpression>();
+            int first = all.Count;
+            all.AddRange(list);
+            string Target(int k)
+            {
+                if (describing) return null;
+                if (!caseTypes.TryGetValue(q, out var types)) caseTypes[q] = types = DescribeResults(q);
+                if (types == null || !IsStringType(types[first + k])) return null;
+                string best = null; int rank = 0;
+                for (int j = 0; j < list.Count; j++) if (TypeRank(types[first + j]) > rank) { rank = TypeRank(types[first + j]); best = types[first + j]; }
+                return best;
+            }
+            for (int k = 0; k < list.Count; k++)
+            {
+                int kk = k;
+                After(Prev(list[k].FirstTokenIndex), () => Target(kk) == null ? "" : " CAST((");
+                After(list[k].LastTokenIndex, () => { var t = Target(kk); return t == null ? "" : ") AS " + t + ")"; });
+            }
+        }
+
+        string[] DescribeResults(QuerySpecification q)
+        {
+            describing = true;
+            try
+            {
+                var with = new WithFinder(); root.Accept(with);
+                string sql = (with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "")
+                    + "SELECT " + string.Join(", ", caseResults[q].Select(r => Render(r))) + " " + Render(q.FromClause);
+                var types = session.DescribeColumns(sql);
+                return types != null && types.Length == caseResults[q].Count ? types : null;
+            }
+            finally { describing = false; }
+        }
+
         public override void ExplicitVisit(CoalesceExpression node)
         {
             foreach (var e in node.Expressions) e.Accept(this);
@@ -660,12 +710,14 @@ namespace SqlServerStandIn
             // CASE bitcol WHEN 'True' ...: the WHEN values are compared with the input as with =
             foreach (var w in node.WhenClauses) BitValue(node.InputExpression, w.WhenExpression);
             LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+            CaseTypes(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
         }
 
         public override void ExplicitVisit(SearchedCaseExpression node)
         {
             base.ExplicitVisit(node);
             LooseIntegers(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
+            CaseTypes(node.WhenClauses.Select(w => w.ThenExpression).Append(node.ElseExpression));
         }
 
         /// <summary>A string literal or string variable given to a column (INSERT VALUES, UPDATE SET) goes as citext, so
