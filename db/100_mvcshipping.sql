@@ -4158,7 +4158,7 @@ CREATE TABLE [dbo].[op_seae] (
     [CNTRSEALNO] nvarchar(200) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] decimal(18,4) NULL,
+    [GROSSWEIGHT] nvarchar(200) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group G, round 3: the untested actions of MvcShipping's bases, fees, clients, letters, bills,
+    /// receipts, web bookings and warehouse screens.</summary>
+    public class GroupG3Tests
+    {
+        const string Ok = "\"Success\": true";
+
+        /// <summary>A booking as the web booking site enters it (its own tables, in the same database): the booking,
+        /// a change its customer asked for (weight and vessel), one container line of a box type of the site.</summary>
+        static string WebBooking(string status, out string vessel, out string boxType)
+        {
+            string bsno = WebSession.Unique("WB", 20);
+            vessel = WebSession.Unique("V");
+            boxType = WebSession.Unique("BT");
+            WebSession.Execute("INSERT INTO BoxTypeInfo (boxType, boxTypeID, del_sign) VALUES ('40HQ', @p0, 0)", boxType);
+            // its entering user and auditor, whom a refusal is mailed to and from (no customer company: see OutsideHostsTests)
+            string user = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO userinfo (userid, username, email, Mobile) VALUES (@p0, N'订舱人', @p1, '139'), (@p2, N'审核人', 'audit@calbero.test', '138')",
+                user, WebSession.Unique("w").ToLowerInvariant() + "@client.test", auditor);
+            WebSession.Execute("INSERT INTO BookingCargoSpace (BSNO, BSDATE, BSSTATUS, FORWARDER, MBLNO, VESSEL, VOYNO, PKGS, KGS, CBM, ETD, INPUTBY, AUDITOR) VALUES (@p0, '2026-03-01', @p1, 'FWD', @p2, 'OLD', 'V1', 10, 120.5, 3.2, '2026-03-10', @p3, @p4)",
+                bsno, status, "M" + bsno, user, auditor);
+            WebSession.Execute("INSERT INTO BookingCargoSpaceChange (BSNO, changeID, del_sign, fieldName, fieldValue, isContainer, userID) VALUES (@p0, @p1, 0, 'KGS', '130', 0, 'u'), (@p0, @p1, 0, 'VESSEL', @p2, 0, 'u')",
+                bsno, Guid.NewGuid().ToString(), vessel);
+            WebSession.Execute("INSERT INTO BookingCargoContainer (CTN_ID, BSNO, CTN, CTNNUM, PKGS, KGS, CBM, del_sign) VALUES (@p0, @p1, @p2, 2, 10, 130, 3.2, 0)", Guid.NewGuid().ToString(), bsno, boxType);
+            return bsno;
+        }
+
+        [Fact]
+        public void WebBookingIsListedWithItsChangesAcceptedAsASeaExportBillAndItsBillConfirmedAndRefused()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebBooking("CI20150711000002", out string vessel, out string boxType);
+            string status = WebSession.Unique("待审核");
+            WebSession.Execute("INSERT INTO InfoClass (classID, className, parentID) VALUES (@p0, @p1, 'CI20150711000001')", Guid.NewGuid().ToString(), status);
+
+            // the list shows the booking with its customer's changes (the weight is a number, as the booking's column)
+            string list = job.Call("GetWebDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"KGS\": 130", list);
+            Assert.Contains("\"VESSEL\": \"" + vessel + "\"", list);
+            string one = job.Call("GetWebData", "condition", "BSNO='" + bsno + "'");
+            Assert.Contains("\"GROSSWEIGHT\": \"130KGS\"", one);
+            Assert.Contains("\"CTNALL\": \"40HQ\"", job.Call("GetWebBodyList", "condition", "BSNO='" + bsno + "'"));
+            Assert.Contains(status, job.Call("GetOrderStatus", "condition", ""));
+
+            // accepted: a sea export bill of the booking, with its containers; the booking is marked accepted
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + bsno + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"V1\",\"ETD\":\"2026-03-10\",\"PKGS\":10,\"NOPKGS\":\"10\",\"KINDPKGS\":\"CTNS\",\"KGS\":130,\"GROSSWEIGHT\":\"130KGS\",\"CBM\":3.2,\"MEASUREMENT\":\"3.2CBM\"}";
+            Assert.Contains(Ok, job.Call("AuditWebOrder", "data", booking, "accdate", "2026-03", "op", "DEMO-OP", "custservice", "DEMO-CS"));
+            Assert.Equal("130KGS", Convert.ToString(WebSession.Scalar("SELECT GROSSWEIGHT FROM op_seae WHERE BSNO=@p0 AND ORDERTYPE=N'网上订舱' AND OP='DEMO-OP' AND VESSEL=@p1", bsno, vessel)));
+            Assert.Equal("40HQ*2", Convert.ToString(WebSession.Scalar("SELECT CNTRTOTAL FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT CTNNUM FROM op_ctn WHERE BSNO=@p0 AND CTNALL='40HQ'", bsno)));
+            Assert.Equal("CI20150711000006", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+            string custno = Convert.ToString(WebSession.Scalar("SELECT CUSTNO FROM op_seae WHERE BSNO=@p0", bsno));
+            Assert.Contains("\"VESSEL\": \"" + vessel + "\"", job.Call("GetWebBillData", "condition", "BSNO='" + bsno + "'"));
+
+            // the customer sends its bill: the vessel it asks for is taken, the weight it doesn't tick is not
+            WebSession.Execute("UPDATE BookingCargoSpace SET BSSTATUS='CI_BLC_Send' WHERE BSNO=@p0", bsno);
+            string confirmed = job.Call("AuditWebOrderBillForm", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + bsno + "\",\"VESSEL\":\"BILL" + vessel + "\",\"UPVESSEL\":true}",
+                "data2", "{\"KGS\":999,\"GROSSWEIGHT\":\"999KGS\",\"UPKGS\":false}", "body", "[]", "accdate", "2026-03", "op", "DEMO-OP", "custservice", "DEMO-CS");
+            Assert.True(confirmed.Contains(Ok), confirmed);
+            Assert.Equal("BILL" + vessel, Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO=@p0 AND GROSSWEIGHT='130KGS' AND CUSTNO=@p1", bsno, custno)));
+            Assert.Equal("CI_BLC_Rec", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+
+            string reason = WebSession.Unique("提单有误");
+            Assert.Contains(Ok, job.Call("AuditBackWebOrderBill", "data", "{\"BSNO\":\"" + bsno + "\"}", "orreason", reason));
+            Assert.Equal("CI_BLC_Refuse", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM BookingCargoSpaceStatus WHERE bsno=@p0 AND Remark=@p1", bsno, reason)));
+        }
+
+        [Fact]
+        public void WebBookingFormIsAcceptedWithItsAmsPartiesOrRefused()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string bsno = WebBooking("CI20150711000002", out string vessel, out string boxType);
+            string body = "[{\"CTN_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"CTN\":\"" + boxType + "\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2,\"PKGS\":10,\"KGS\":130,\"CBM\":3.2}]";
+            string shipper = WebSession.Unique("AMS SHIPPER ");
+            string accepted = job.Call("AuditWebOrderForm", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + bsno + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"" + vessel + "\",\"VOYNO\":\"V1\",\"ETD\":\"2026-03-10\"}",
+                "data2", "{\"KGS\":130,\"GROSSWEIGHT\":\"130KGS\",\"AMSShipper\":\"" + shipper + "\"}", "body", body, "accdate", "2026-03", "op", "DEMO-OP", "custservice", "DEMO-CS", "type", "海运出口");
+            Assert.True(accepted.Contains(Ok), accepted);
+            Assert.Contains("\"BSNO\": \"" + bsno + "\"", accepted);
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE BSNO=@p0 AND VESSEL=@p1", bsno, vessel)));
+            Assert.Equal(shipper, Convert.ToString(WebSession.Scalar("SELECT AMSSHIPPER FROM op_seae_ams WHERE BSNO=@p0", bsno)));
+            Assert.Equal("40HQ*2", Convert.ToString(WebSession.Scalar("SELECT CNTRTOTAL FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal("CI20150711000006", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", bsno)));
+
+            string other = WebBooking("CI20150711000002", out vessel, out boxType), reason = WebSession.Unique("舱位已满");
+            string refused = job.Call("AuditBackWebOrderForm", "data", "{\"BSNO\":\"" + other + "\",\"ETD\":\"2026-03-10\"}", "data2", "{\"DESTINATION\":\"HAMBURG\"}", "orreason", reason);
+            Assert.True(refused.Contains(Ok), refused);
+            Assert.Equal("CI20150711000005", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", other)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM BookingCargoSpaceStatus WHERE bsno=@p0 AND Remark=@p1", other, reason)));
+        }
+    }
+}
