@@ -94,5 +94,68 @@ namespace CalbeRo.Tests
             Assert.Equal("CI20150711000005", Convert.ToString(WebSession.Scalar("SELECT BSSTATUS FROM BookingCargoSpace WHERE BSNO=@p0", other)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM BookingCargoSpaceStatus WHERE bsno=@p0 AND Remark=@p1", other, reason)));
         }
+
+        [Fact]
+        public void ViewsOfTheFeesClientsLettersBillsBookingsAndUnitsOpenWithTheirForms()
+        {
+            var web = new WebSession();
+            web.LogIn("DEMO", "admin", "123456");
+            foreach (string view in new[] { "MsChFee/TemplateAddIndex", "MsInfoClient/ContactIndex", "MsInfoClient/ContactEdit", "MsInfoClient/ContractIndex",
+                "MsInfoClient/ShipperIndex", "MsInfoClient/ShipperEdit", "MsInfoClient/ClientView", "MsOpLetter/PcLSEdit", "MsOpLetter/YardEdit",
+                "MsOpLetter/TruckEdit", "MsOpLetter/TruckView", "MsOpLetter/TruckLSEdit", "MsOpLetter/SurEdit", "MsOpLetter/ChangeEdit",
+                "MsOpBill/MsFeeHistoryView", "MsOpBill/MsOpFeeView", "MsOpReceipt/TemplateAddIndex", "MsSeaeFee/AmendEdit", "MsSeaeFee/HistryIndex",
+                "MsZenmerioFee/AmendEdit", "MsZenmerioFee/HistryIndex", "MsSeaeOrder/WebAudit", "MsSeaeOrder/WebEdit", "MsSeaeOrder/WebBillEdit",
+                "RptWms/RptWmsSettlementListEdit", "MsExchangesUnit/MsExchangesUnitAccountIndex", "MsExchangesUnit/MsExchangesUnitContactIndex" })
+            {
+                string page = web.Get("MvcShipping/" + view);
+                Assert.True(page.Contains(view.Replace("/", " - ")) && page.Contains("<form"), view);
+            }
+        }
+
+        [Fact]
+        public void BaseInfoPickersListTheRowsEnteredForThem()
+        {
+            var job = new MvcJob("MvcShipping/MsBaseInfo");
+            string port = WebSession.Unique("P", 8), goods = WebSession.Unique("G", 8), bank = WebSession.Unique("BK"), form = WebSession.Unique("F"), group = WebSession.Unique("RG", 30), mfno = WebSession.Unique("MF", 20);
+            WebSession.Execute("INSERT INTO code_disport (PORTID, PORT, CNAME) VALUES (@p0, 'HAMBURG', N'汉堡')", port);
+            WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, CNAME) VALUES (@p0, 'QINGDAO', N'青岛')", port);
+            WebSession.Execute("INSERT INTO code_goods (GID, GOODCODE, GOODNAME) VALUES (@p0, @p1, N'玩具')", Guid.NewGuid().ToString(), goods);
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, CODENAME, CURRENCY, BANKNAME, ACCOUNT, ACCOUNTNAME, ISSTOP) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001', @p1, 'RMB', N'中国银行', '6222', N'演示公司', 0)", Guid.NewGuid().ToString(), bank);
+            WebSession.Execute("INSERT INTO sys_queryfield_setting (GID, FORMNAME, FIELDCNAME, FIELDTYPE, FIELDNAME, SORT) VALUES (@p0, @p1, N'提单号', 'string', 'MBLNO', '1')", Guid.NewGuid().ToString(), form);
+            WebSession.Execute("INSERT INTO code_feegroup_format (DM_ID, RPTNAME, RPTTYPE, INPUTBY) VALUES (@p0, N'费用分组', '1', 'admin')", group);
+            WebSession.Execute("INSERT INTO op_edi_log (MFNO, BSNO, EDITYPE, FILETYPE, CARRIER, SENDER, SENDDATE) VALUES (@p0, @p0, '1', 'B', 'COSCO', 'admin', '2026-03-01')", mfno);
+
+            Assert.Contains("\"PORT\": \"HAMBURG\"", job.Call("GetPortRefList", "condition", "PORTID='" + port + "'"));
+            Assert.Contains("\"PORT\": \"QINGDAO\"", job.Call("GetOurPortRefList", "condition", "PORTID='" + port + "'"));
+            Assert.Contains("\"GOODNAME\": \"玩具\"", job.Call("GetGoodsRefList", "condition", "GOODCODE='" + goods + "'"));
+            Assert.Contains("\"CODENAME\": \"" + bank + "\"", job.Call("GetBANKList", "condition", "CODENAME='" + bank + "'"));
+            Assert.Contains("\"CODENAME\": \"" + bank + "\"", job.Call("GetAllBANKList", "condition", "CODENAME='" + bank + "'"));
+            Assert.Contains("\"FIELDNAME\":\"MBLNO\"", job.Call("GetQueryFieldSetting", "formname", form));
+            Assert.Contains("\"RPTNAME\": \"费用分组\"", job.Call("GetCodeRptFeeGroup", "condition", "DM_ID='" + group + "'"));
+            Assert.Contains("\"FILETYPE\": \"订舱\"", job.Call("GetOpEdiLog", "condition", "MFNO='" + mfno + "'"));
+            Assert.Contains("\"STLNAME\": \"现金\"", job.Call("GetStlModeList", "condition", ""));
+            Assert.Contains("\"NAME\":\"演示公司\"", job.Call("GetCompanyEN", "condition", "1=1"));
+            Assert.Contains("\"GID\":\"C0000000-0000-0000-0000-000000000001\"", job.Call("GetCompanyGps", "condition", ""));
+            Assert.DoesNotContain("演示公司", job.Call("GetOTCompanyEN", "condition", "1=1"));
+            Assert.Contains("\"NAME\": \"modSeaExpo", job.Call("GetModuTreeRefList", "PARENTID", "0"));
+            Assert.Contains("\"NAME\": \"BaseSet\"", job.Call("GetUserModuTreeList", "condition", ""));
+            Assert.Contains("\"Total\": ", job.Call("GetSysModuleList", "condition", ""));
+            Assert.Contains("\"OPID\": \"管理员\"", job.Call("GetOpRang", "optype", "modSeaeOrderSearch"));
+            Assert.Contains("\"OPID\": \"", job.Call("GetOpIDRang", "optype", "modSeaeOrderSearch"));
+            Assert.Contains(Ok, job.Call("GetOpRang4", "optype", "modSeaeOrderSearch"));
+            Assert.Contains("我的消息", job.Call("GetMessageStr"));
+            Assert.Contains("\"VALUE\": \"测试客户\"", job.Call("GetQueryListValue", "type", "CUST"));
+            Assert.Contains("\"Success\": false", job.Call("GetUserModuleEnable", "modulename", WebSession.Unique("mod")));
+            string rule = WebSession.Unique("规则");
+            Assert.Contains(Ok, job.Call("GetRuleEdit", "rulename", rule, "ruletype", "1"));
+            WebSession.Execute("INSERT INTO code_rule (GID, RULENAME, RULETYPE, ISSTARTUSING, ISALLOWEDITS) VALUES (@p0, @p1, '1', 1, 0)", Guid.NewGuid().ToString(), rule);
+            Assert.Contains("\"Success\": false", job.Call("GetRuleEdit", "rulename", rule, "ruletype", "1"));
+
+            // the voucher numbers of the finance set (one is made through its screen when there is none)
+            if (WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0") == null)
+                job.Web.Post("MvcShipping/MsCwDesignStartusing/Save", new Dictionary<string, string> { { "body", "[{\"GID\":\"*\",\"STARTNAME\":\"G3账套\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]" } });
+            Assert.Matches("\"Data\": \"\\d{4}~\\d{2}~\\d+~\\d{4}~", job.Call("GetVOUNO", "VKNO", "记"));
+            Assert.Matches("\"Data\": \"\\d{4}~\\d{2}~\\d+~\\d{4}~", job.Call("GetCwVOUNO", "VKNO", "记"));
+        }
     }
 }
