@@ -157,5 +157,58 @@ namespace CalbeRo.Tests
             Assert.Matches("\"Data\": \"\\d{4}~\\d{2}~\\d+~\\d{4}~", job.Call("GetVOUNO", "VKNO", "记"));
             Assert.Matches("\"Data\": \"\\d{4}~\\d{2}~\\d+~\\d{4}~", job.Call("GetCwVOUNO", "VKNO", "记"));
         }
+
+        [Fact]
+        public void FeeScreenReadsABillsContainersUnitsCurrenciesGainsAndModifyApplications()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SE", 30), fee = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\",\"OP\":\"管理员\"}",
+                "data2", "{\"VESSEL\":\"COSCO\",\"VOYNO\":\"V1\"}", "data3", "{\"PKGS\":10}", "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody",
+                "[{\"GId\":\"" + fee + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"海运费\",\"CustomerName\":\"测试客户\",\"Unit\":\"40HQ\",\"UnitPrice\":1000,\"Quantity\":2,\"Amount\":2000,\"Currency\":\"USD\",\"ExChangerate\":6.5,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]" } }));
+            Func<string, string[], string> call = (action, fields) =>
+            {
+                var form = new Dictionary<string, string>();
+                for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+                return job.Web.Post("MvcShipping/MsChFee/" + action, form);
+            };
+
+            // the bill's container units and a fee's default unit
+            string units = call("GetCtnUnitList", new[] { "bsno", bsno, "bstype", "op_Seae" });
+            Assert.Matches("\"UNIT\": \"40HQ\",\\s*\"SUNIT\": \"[^\"]*\",\\s*\"QUANTITY\": 2", units);
+            Assert.Matches("\"UNIT\": \"件数\",\\s*\"SUNIT\": \"[^\"]*\",\\s*\"QUANTITY\": 10", units);
+            string unit = call("GetFeeDefaultUnit", new[] { "BSNO", bsno, "FEENAME", "海运费" });
+            Assert.Contains("\"CTNALL\": \"40HQ\"", unit);
+            Assert.Contains("\"TEU\": \"4\"", unit);
+
+            // currencies and the rates in force (a currency of its own, with rates over every date)
+            string code = WebSession.Unique("C", 5), currency = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'测试币', 'Test', 6.9)", currency, code);
+            WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, CRVALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE) VALUES (@p0, @p1, 6.88, 6.86, '1', '2000-01-01', '2999-12-31', 'C0000000-0000-0000-0000-000000000001', 0)", Guid.NewGuid().ToString(), currency);
+            WebSession.Execute("INSERT INTO currency_exchange_inv (GID, CURRENCYID, VALUE, STARTTIME, ENDTIME) VALUES (@p0, @p1, 6.87, '2000-01-01', '2999-12-31')", Guid.NewGuid().ToString(), currency);
+            Assert.Contains("\"CURR\": \"" + code + "\"", call("GetFeeCurrList", new[] { "condition", "" }));
+            Assert.Contains("\"CURR\": \"" + code + "\"", call("GetCurrList", new string[0]));
+            Assert.Matches("\"CURR\": \"" + code + "\",\\s*\"DEFRATE\": 6.88", call("GetFeeNowCurrList", new string[0]));
+            Assert.Matches("\"CURR\": \"" + code + "\",\\s*\"DEFRATE\": 6.87", call("GetFeeNowInvCurrList", new string[0]));
+            // by the bill's date only where the company sets which date (attribute refSubCompanyExchangeRate): here none
+            Assert.Contains("\"Data\": []", call("GetFeeDateCurrList", new[] { "optype", "op_Seae", "bsno", bsno }));
+
+            // the operators the fee screen may pick, the bill's gain, its imported fees
+            Assert.Contains("\"OPID\": \"", call("GetFeeOpRang", new[] { "optype", "op_Seae" }));
+            Assert.Contains(Ok, call("GetGainPrint", new[] { "bsno", bsno, "oplb", "op_Seae" }));
+            Assert.Contains("\"TotalCount\": ", call("GetOrderGainList", new[] { "bsno", bsno }));
+            Assert.Contains("\"GId\": \"" + fee + "\"", call("GetImportDataList", new[] { "billno", bsno, "type", "1", "optype", "op_Seae" }));
+
+            // a change asked for the fee: listed when approved (status 1), every one in the full list
+            const string modify = "INSERT INTO ch_fee_modify (GID, BSNO, FEEID, FEENAME, [TYPE], APPLYTYPE, APPLYSTATUS, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, REASON) VALUES (@p0, @p1, @p2, N'海运费', 1, '1', @p3, N'测试客户', '40HQ', 900, 2, 1800, 'USD', 6.5, N'改价')";
+            WebSession.Execute(modify, Guid.NewGuid().ToString(), bsno, fee, 1);
+            WebSession.Execute(modify, Guid.NewGuid().ToString(), bsno, fee, 0);
+            Assert.Contains("\"TotalCount\": 1", call("GetModifyData", new[] { "FeeID", fee, "ApplyType", "1" }));
+            string all = call("GetModifyAllData", new[] { "FeeID", fee, "ApplyType", "1" });
+            Assert.Contains("\"TotalCount\": 2", all);
+            Assert.Contains("\"Amount\": 1800", all);
+        }
     }
 }
