@@ -105,7 +105,7 @@ namespace CalbeRo.Tests
                 "MsOpLetter/TruckEdit", "MsOpLetter/TruckView", "MsOpLetter/TruckLSEdit", "MsOpLetter/SurEdit", "MsOpLetter/ChangeEdit",
                 "MsOpBill/MsFeeHistoryView", "MsOpBill/MsOpFeeView", "MsOpReceipt/TemplateAddIndex", "MsSeaeFee/AmendEdit", "MsSeaeFee/HistryIndex",
                 "MsZenmerioFee/AmendEdit", "MsZenmerioFee/HistryIndex", "MsSeaeOrder/WebAudit", "MsSeaeOrder/WebEdit", "MsSeaeOrder/WebBillEdit",
-                "RptWms/RptWmsSettlementListEdit", "MsExchangesUnit/MsExchangesUnitAccountIndex", "MsExchangesUnit/MsExchangesUnitContactIndex" })
+                "RptWms/RptWmsSettlementListEdit", "MsExchangesUnit/MsExchangesUnitAccountIndex", "MsExchangesUnit/MsExchangesUnitContactIndex", "MsOpStatus/PiLiang" })
             {
                 string page = web.Get("MvcShipping/" + view);
                 Assert.True(page.Contains(view.Replace("/", " - ")) && page.Contains("<form"), view);
@@ -209,6 +209,29 @@ namespace CalbeRo.Tests
             string all = call("GetModifyAllData", new[] { "FeeID", fee, "ApplyType", "1" });
             Assert.Contains("\"TotalCount\": 2", all);
             Assert.Contains("\"Amount\": 1800", all);
+        }
+
+        [Fact]
+        public void DispatchesOfSeaAndAirBillsAreSavedWithTheirTrucksListedAndADispatchDeletedWithItsLetter()
+        {
+            var job = new MvcJob("MvcShipping/MsOpLetter");
+            foreach (var kind in new[] { new[] { "SavePC_SH", "海运出口", "COSCO V1" }, new[] { "SaveAirPC", "空运出口", "CA" }, new[] { "SaveAirPC_SH", "空运出口", "CA" } })
+            {
+                string bsno = WebSession.Unique("PC", 30);
+                string saved = job.Call(kind[0], "opstatus", "add", "data", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HEAD_TO\":\"顺达车队\"}", "body", "{\"LE_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"CTNS\":\"40HQ*2\"}",
+                    "bs", "{\"BSNO\":\"" + bsno + "\",\"VESSEL\":\"" + kind[2].Split(' ')[0] + "\",\"VOYNO\":\"V1\",\"MBLNO\":\"M1\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-01\"}");
+                Assert.True(saved.Contains(Ok), kind[0] + ": " + saved);
+                string letter = Convert.ToString(WebSession.Scalar("SELECT LE_ID FROM op_letter_truck WHERE BSNO = @p0 AND CTNS = '40HQ*2'", bsno));
+                Assert.Equal(kind[2] + "|" + kind[1], Convert.ToString(WebSession.Scalar("SELECT VoyVeg + '|' + MblNoSe FROM tValreRelPcHead WHERE RefBillNo = @p0", bsno)));
+                Assert.Contains("\"LE_ID\": \"" + letter + "\"", job.Call("GetTruckList", "condition", "BSNO='" + bsno + "'"));
+
+                if (kind[0] != "SaveAirPC_SH") continue;
+                string billNo = Convert.ToString(WebSession.Scalar("SELECT BillNo FROM tValreRelPcHead WHERE RefBillNo = @p0", bsno));
+                string gid = Convert.ToString(WebSession.Scalar("SELECT GId FROM tValreRelPcHead WHERE RefBillNo = @p0", bsno));
+                Assert.Contains(Ok, job.Call("DeleteLS", "data", "{\"BillNo\":\"" + billNo + "\",\"gId\":\"" + gid + "\",\"RefBillNose\":\"" + letter + "\"}"));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelPcHead WHERE BillNo = @p0", billNo)));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));
+            }
         }
     }
 }
