@@ -233,5 +233,22 @@ namespace CalbeRo.Tests
                 Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter WHERE LE_ID = @p0", letter)));
             }
         }
+
+        [Fact]
+        public void ClientScreenLoadsAClientsContactAndShipperAndListsItAmongAllAndItsGroup()
+        {
+            var job = new MvcJob("MvcShipping/MsInfoClient");
+            string name = WebSession.Unique("客户"), gid = Guid.NewGuid().ToString(), contact = Guid.NewGuid().ToString(), shipper = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"SHORTNAME\":\"" + name + "\",\"CODENAME\":\"" + name + "\",\"DESCRIPTION\":\"" + name + "有限公司\"}", "data2", "{}", "body", "[]"));
+            Assert.Contains(Ok, job.Call("SaveContact", "opstatus", "add", "data", "{\"GID\":\"" + contact + "\",\"LINKID\":\"" + gid + "\",\"SHOWNAME\":\"李四\",\"TEL\":\"021-1\"}"));
+            Assert.Contains(Ok, job.Call("SaveShipper", "opstatus", "add", "data", "{\"SHIPPERID\":\"" + shipper + "\",\"CODENAME\":\"" + name + "\",\"SHORTNAME\":\"ACME\",\"SHIPPERDETAIL\":\"ACME LTD\",\"SHIPPERTYPE\":1}"));
+
+            string one = job.Call("GetContactData", "handle", "edit", "condition", "GID='" + contact + "'");
+            Assert.Contains("\"SHOWNAME\": \"李四\"", one);
+            Assert.Contains("\"LINKID\": \"" + gid + "\"", one);
+            Assert.Contains("\"SHIPPERDETAIL\": \"ACME LTD\"", job.Call("GetShipperData", "handle", "edit", "condition", "SHIPPERID='" + shipper + "'"));
+            Assert.Contains("\"SHORTNAME\": \"" + name + "\"", job.Call("GetDataListAll", "condition", "SHORTNAME='" + name + "'", "sort", ""));
+            Assert.Contains("\"CodeAndName\": \"" + name + "-" + name + "\"", job.Call("GetClientGroupList", "condition", "SHORTNAME='" + name + "'"));
+        }
     }
 }
