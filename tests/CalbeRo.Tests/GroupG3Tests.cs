@@ -250,5 +250,29 @@ namespace CalbeRo.Tests
             Assert.Contains("\"SHORTNAME\": \"" + name + "\"", job.Call("GetDataListAll", "condition", "SHORTNAME='" + name + "'", "sort", ""));
             Assert.Contains("\"CodeAndName\": \"" + name + "-" + name + "\"", job.Call("GetClientGroupList", "condition", "SHORTNAME='" + name + "'"));
         }
+
+        [Fact]
+        public void DocumentsOfABillAreMarkedSentReceivedRepeatedAndReturned()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("OT", 30), no = WebSession.Unique("RC");
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpOther/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}" }, { "data2", "{}" } }));
+            Assert.Contains(Ok, web.Post("MvcShipping/MsOpReceipt/Save", new Dictionary<string, string> { { "BSNO", bsno },
+                { "OpReceiptbody", "[{\"GID\":\"\",\"BSNO\":\"*\",\"RECEIPTNO\":\"" + no + "A\",\"RECEIPTTYPE\":\"提单\",\"ISREPEAT\":false,\"ISRECEIVE\":false},"
+                    + "{\"GID\":\"\",\"BSNO\":\"*\",\"RECEIPTNO\":\"" + no + "B\",\"RECEIPTTYPE\":\"发票\",\"ISREPEAT\":false,\"ISRECEIVE\":false}]" } }));
+            string a = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_receipt WHERE RECEIPTNO = @p0", no + "A"));
+            string b = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_receipt WHERE RECEIPTNO = @p0", no + "B"));
+            Func<string, string, string> set = (gids, type) => web.Post("MvcShipping/MsOpReceipt/onSetRECEIPT", new Dictionary<string, string> { { "strBSNO", bsno }, { "gids", gids }, { "onSetType", type } });
+
+            Assert.Contains(Ok, set("'" + a + "','" + b + "'", "SEND"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE BSNO = @p0 AND SEND_MAN = N'管理员' AND SEND_DATE IS NOT NULL", bsno)));
+            Assert.Contains(Ok, set("'" + a + "'", "RECEIVE"));
+            Assert.Contains(Ok, set("'" + a + "'", "REPEAT"));
+            Assert.Contains(Ok, set("'" + b + "'", "RETURN"));
+            Assert.Equal("管理员|1|0", Convert.ToString(WebSession.Scalar("SELECT RECEIVE_MAN + '|' + CAST(CAST(ISREPEAT AS int) AS varchar(1)) + '|' + CAST(CAST(ISNULL(ISRECEIVE, 0) AS int) AS varchar(1)) FROM op_receipt WHERE GID = @p0", a)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE GID = @p0 AND ISRECEIVE = 1 AND RETURN_MAN = N'管理员' AND ISNULL(RECEIVE_MAN, '') = ''", b)));
+            Assert.Contains("\"OPID\": \"U0000000-0000-0000-0000-000000000001\"", web.Post("MvcShipping/MsOpReceipt/GetReceiptOpRang", new Dictionary<string, string>()));
+        }
     }
 }
