@@ -274,5 +274,42 @@ namespace CalbeRo.Tests
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_receipt WHERE GID = @p0 AND ISRECEIVE = 1 AND RETURN_MAN = N'管理员' AND ISNULL(RECEIVE_MAN, '') = ''", b)));
             Assert.Contains("\"OPID\": \"U0000000-0000-0000-0000-000000000001\"", web.Post("MvcShipping/MsOpReceipt/GetReceiptOpRang", new Dictionary<string, string>()));
         }
+
+        [Fact]
+        public void WarehouseIssueIsLoadedItsFeeWorkedOutAgainDeletedAndItsReceiptUnlocked()
+        {
+            // a receipt of 10 (charged from 2024-06-01 at 0.8 a day), booked, and an issue of 4 of it on 2024-06-10, entered through the screen
+            var job = new MvcJob("MvcShipping/WMS");
+            string cust = WebSession.Unique("出库客户"), outno = WebSession.Unique("CK", 20);
+            string saved = job.Call("Save", "opstatus", "add", "WMSINBody", "[]", "WMSINBodyDel", "[]", "WMSRATEBody", "[]", "WMSRATEBodyDel", "[]",
+                "data", "{\"GID\":\"\",\"WMSDATE\":\"2024-06-01\",\"STARTBILLINGDATE\":\"2024-06-01\",\"FREESTORAGEPERIOD\":0,\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSRKSL\":10,\"GOODSSTOCK\":10,\"GOODSPACKSTOCK\":0,\"ASSOCIATEDNO\":\"\"}");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]+)\"").Groups[1].Value;
+            string rate = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveRate", "BSNONAME", "BSNO", "BSNO", gid, "WMSRATEBodyDel", "[]",
+                "WMSRATEBody", "[{\"GID\":\"" + rate + "\",\"BSNO\":\"\",\"FEETYPE\":1,\"FEEGRADE\":1,\"FEESCALE\":30,\"FEEPRICE\":0.8,\"ADDPRICE\":0,\"CAPPRICE\":0,\"FEEUNIT\":\"天\",\"ENDBILLINGDATE\":\"2024-12-31\"}]"));
+            Assert.Contains("已经费用入账", job.Call("LockWMS", "WMSGID", gid, "USERID", "U0000000-0000-0000-0000-000000000001", "LOCK", "1"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
+            string head = "{\"GID\":\"\",\"BSNO\":\"" + outno + "\",\"ASSOCIATEDNO\":\"\",\"INGIDNEW\":\"\",\"ISCHANGE\":\"False\",\"DODATE\":\"2024-06-10\",\"CUSTOMERNAME\":\"" + cust + "\",\"TRUCKNAME\":\"顺达车队\"}";
+            string line = "[{\"GID\":\"" + Guid.NewGuid() + "\",\"INBSNO\":\"" + gid + "\",\"OUTBSNO\":\"*\",\"CUSTOMERNAME\":\"" + cust + "\",\"GOODSNAME\":\"铝锭\",\"GOODSPFSL\":4,\"GOODSPACKPFSL\":0,\"STARTBILLINGDATE\":\"2024-06-01\",\"ENDBILLINGDATE\":\"2024-06-10\",\"ENDBILLINGDATEAP\":\"2024-06-10\"}]";
+            Assert.Contains(Ok, job.Call("SaveWMSOUT", "opstatus", "add", "data", head, "WMSOUTDetailBody", line, "WMSOUTDetailBodyDel", "[]"));
+
+            Assert.Contains("\"CUSTOMERNAME\": \"" + cust + "\"", job.Call("GetWMSOUTData", "handle", "edit", "condition", "BSNO='" + outno + "'"));
+
+            // the issue's storage fee worked out again from the receipt's rate: 9 days of 4 at 0.8
+            WebSession.Execute("UPDATE wms_out_detail SET GOODSOUTFEE = 0 WHERE INBSNO = @p0", gid);
+            Assert.Contains(Ok, job.Call("SetNewWMSFee", "WMSGID", gid));
+            Assert.Equal(28.8m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSOUTFEE FROM wms_out_detail WHERE INBSNO = @p0", gid)));
+            string details = job.Call("GetWMSRATEDetailList", "start", "0", "limit", "20", "sort", "", "condition", "CUSTOMERNAME='" + cust + "'");
+            Assert.Contains("\"FEETYPEREF\": \"收\"", details);
+            Assert.Contains("\"OUTFEE\": \"28.8000\"", details);
+
+            // the receipt can't be unbooked while it has an issue; the issue deleted, it can
+            Assert.Contains("已有出库操作", job.Call("LockWMS", "WMSGID", gid, "USERID", "U0000000-0000-0000-0000-000000000001", "LOCK", "0"));
+            Assert.Contains(Ok, job.Call("DeleteOUTByBSNO", "BSNO", outno));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_out WHERE BSNO = @p0", outno)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM wms_out_detail WHERE INBSNO = @p0", gid)));
+            Assert.Contains("已经取消费用入账", job.Call("LockWMS", "WMSGID", gid, "USERID", "U0000000-0000-0000-0000-000000000001", "LOCK", "0"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
+        }
     }
 }
