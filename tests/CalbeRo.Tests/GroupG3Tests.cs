@@ -182,6 +182,9 @@ namespace CalbeRo.Tests
             string unit = call("GetFeeDefaultUnit", new[] { "BSNO", bsno, "FEENAME", "海运费" });
             Assert.Contains("\"CTNALL\": \"40HQ\"", unit);
             Assert.Contains("\"TEU\": \"4\"", unit);
+            // the sea fee screens' container unit: the bill's TEU, the import fee screen's: its container type
+            Assert.Matches("\"UNIT\": \"TEU\",\\s*\"QUANTITY\": 4", job.Web.Post("MvcShipping/MsSeaeFee/GetCtnUnitList", new Dictionary<string, string> { { "condition", "BSNO='" + bsno + "'" } }));
+            Assert.Matches("\"UNIT\": \"40HQ\",\\s*\"QUANTITY\": 2", job.Web.Post("MvcShipping/MsZenmerioFee/GetCtnUnitList", new Dictionary<string, string> { { "condition", "BSNO='" + bsno + "'" } }));
 
             // currencies and the rates in force (a currency of its own, with rates over every date)
             string code = WebSession.Unique("C", 5), currency = Guid.NewGuid().ToString();
@@ -200,6 +203,10 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, call("GetGainPrint", new[] { "bsno", bsno, "oplb", "op_Seae" }));
             Assert.Contains("\"TotalCount\": ", call("GetOrderGainList", new[] { "bsno", bsno }));
             Assert.Contains("\"GId\": \"" + fee + "\"", call("GetImportDataList", new[] { "billno", bsno, "type", "1", "optype", "op_Seae" }));
+
+            // the reconciliation screen's totals of the fees chosen (the bill's) and of those already reconciled (none)
+            Assert.Matches("\"CURRENCY\": \"USD\",\\s*\"DR\": 2000(\\.0+)?,\\s*\"NODR\": 2000(\\.0+)?,\\s*\"CR\": 0", job.Web.Post("MvcShipping/MsChDui/GetSelectSum",
+                new Dictionary<string, string> { { "duino", "" }, { "duistr", " F.BSNO='" + bsno + "' " }, { "feesql", "F.BSNO='" + bsno + "'" } }));
 
             // a change asked for the fee: listed when approved (status 1), every one in the full list
             const string modify = "INSERT INTO ch_fee_modify (GID, BSNO, FEEID, FEENAME, [TYPE], APPLYTYPE, APPLYSTATUS, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, REASON) VALUES (@p0, @p1, @p2, N'海运费', 1, '1', @p3, N'测试客户', '40HQ', 900, 2, 1800, 'USD', 6.5, N'改价')";
