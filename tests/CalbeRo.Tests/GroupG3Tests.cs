@@ -318,5 +318,20 @@ namespace CalbeRo.Tests
             Assert.Contains("已经取消费用入账", job.Call("LockWMS", "WMSGID", gid, "USERID", "U0000000-0000-0000-0000-000000000001", "LOCK", "0"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT ISLOCK FROM wms WHERE GID = @p0", gid)));
         }
+
+        [Fact]
+        public void ServicesOfACustomsApplicationAreListedWithTheApplicationAndLoaded()
+        {
+            var job = new MvcJob("MvcShipping/MsOpApplyService");
+            string bsno = WebSession.Unique("AP", 30);
+            Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpApply/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"M" + bsno + "\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}" }, { "data2", "{}" }, { "body", "[]" } }));
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"GID\":\"" + Guid.NewGuid() + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\",\"WORK\":\"递单\"}]"));
+            string list = job.Call("GetDataViewList", "start", "0", "limit", "20", "sort", "", "condition", "S.BSNO='" + bsno + "'");
+            Assert.Contains("\"totalCount\": 1", list);
+            Assert.Contains("\"MBLNO\": \"M" + bsno + "\"", list);
+            Assert.Contains("\"CUSTOMERNAME\": \"测试客户\"", job.Call("GetViewData", "handle", "edit", "BsNo", bsno));
+        }
     }
 }
