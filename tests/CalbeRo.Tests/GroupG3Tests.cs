@@ -333,5 +333,21 @@ namespace CalbeRo.Tests
             Assert.Contains("\"MBLNO\": \"M" + bsno + "\"", list);
             Assert.Contains("\"CUSTOMERNAME\": \"测试客户\"", job.Call("GetViewData", "handle", "edit", "BsNo", bsno));
         }
+
+        [Fact]
+        public void AirReceiptBatchMakesItsReceiptLines()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_RECEIPTWMS");
+            string code = WebSession.Unique("R", 6);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"STARTNO\":\"1\",\"ENDNO\":\"2\",\"RCOUNT\":\"2\"}", "DetailBody", "", "DetailDelBody", ""));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_airn_RECEIPTWMS WHERE FIRSTCODE = @p0", code));
+            string made = job.Call("MakeDetail", "BSNO", gid, "DetailBody",
+                "[{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"RECEIPTNO\":\"" + code + "0001\",\"RTYPE\":\"1\"},"
+                + "{\"GID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CUSTOMERNAME\":\"测试客户\",\"FIRSTCODE\":\"" + code + "\",\"RECEIPTNO\":\"" + code + "0002\",\"RTYPE\":\"1\"}]", "DetailDelBody", "[]");
+            Assert.True(made.Contains(Ok), made);
+            string lines = job.Call("GetBodyList", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + gid + "'");
+            Assert.Contains(code + "0001", lines);
+            Assert.Contains(code + "0002", lines);
+        }
     }
 }
