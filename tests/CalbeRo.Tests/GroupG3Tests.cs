@@ -349,5 +349,36 @@ namespace CalbeRo.Tests
             Assert.Contains(code + "0001", lines);
             Assert.Contains(code + "0002", lines);
         }
+
+        [Fact]
+        public void SeaBookingFormIsAuditedIntoASeaExportBillOrRejected()
+        {
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            foreach (bool accept in new[] { true, false })
+            {
+                string bsno = WebSession.Unique("SO", 30);
+                Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"COSCO\"}",
+                    "body", "[{\"CTN_ID\":\"\",\"ORDNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+                string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM crm_seaeorder WHERE BSNO = @p0", bsno));
+                string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\"}";
+                Assert.Contains(Ok, job.Call("SubmitAudit", "data", booking));
+                if (accept)
+                {
+                    string audited = job.Call("AuditOrderForm", "data", booking, "data2", "{\"VESSEL\":\"EVER\",\"VOYNO\":\"V2\"}", "accdate", "2024-06", "op", "管理员", "custservice", "管理员");
+                    Assert.True(audited.Contains(Ok), audited);
+                    Assert.Equal("0", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+                    Assert.Equal("EVER", Convert.ToString(WebSession.Scalar("SELECT VESSEL FROM op_seae WHERE BSNO = @p0", bsno)));
+                    Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT SUM(CTNNUM) FROM op_ctn WHERE BSNO = @p0", bsno)));
+                }
+                else
+                {
+                    string reason = WebSession.Unique("船期不符");
+                    Assert.Contains(Ok, job.Call("AuditBackOrderForm", "data", booking, "data2", "{\"VESSEL\":\"COSCO\"}", "orreason", reason));
+                    Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE BSNO = @p0", bsno)));
+                    Assert.Contains(reason, job.Call("GetDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + bsno + "'"));
+                    Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE BSNO = @p0", bsno)));
+                }
+            }
+        }
     }
 }
