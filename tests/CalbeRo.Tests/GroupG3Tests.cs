@@ -380,5 +380,27 @@ namespace CalbeRo.Tests
                 }
             }
         }
+
+        [Fact]
+        public void BillScreenListsAFeesSettlementsAndInvoiceWriteOffs()
+        {
+            // a fee's settlement and its invoice write-off, as the settlement and invoice screens record them
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("OT", 30), fee = Guid.NewGuid().ToString(), settlement = WebSession.Unique("ST", 20), writeOff = WebSession.Unique("HX", 20), inv = WebSession.Unique("INV");
+            WebSession.Execute("INSERT INTO ch_fee_settlement (GID, BILLNO, BILLDATE, SETTLEUSER) VALUES (@p0, @p1, '2024-06-05', 'U0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), settlement);
+            WebSession.Execute("INSERT INTO ch_fee_do (Gid, bsno, customername, feeid, feename, Doamount, feetype, createtime, BILLNO, CURRENCY, AMOUNT, CATEGORY, EXCHANGERATE, ORIGCURRENCY, ORIGAMOUNT, ISDELETED) "
+                + "VALUES (@p0, @p1, N'测试客户', @p2, N'海运费', 800, 1, '2024-06-05', @p3, 'RMB', 1000, 1, 1, 'RMB', 800, 0)", Guid.NewGuid().ToString(), bsno, fee, settlement);
+            WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, INVNO, INVDATE, OP) VALUES (@p0, @p1, '2024-06-06', N'管理员')", writeOff, inv);
+            WebSession.Execute("INSERT INTO ch_fee_do_invoice (GID, BSNO, CUSTOMERNAME, FEEID, FEENAME, DOAMOUNT, FEETYPE, CREATETIME, BILLNO, CURRENCY, AMOUNT, EXCHANGERATE, ORIGCURRENCY, ORIGAMOUNT, ISDELETED) "
+                + "VALUES (@p0, @p1, N'测试客户', @p2, N'海运费', 800, '1', '2024-06-06', @p3, 'RMB', 1000, 1, 'RMB', 800, 0)", Guid.NewGuid().ToString(), bsno, fee, writeOff);
+
+            string done = web.Post("MvcShipping/MsOpBill/GetFeeDoList", new Dictionary<string, string> { { "condition", "c.FEEID='" + fee + "'" }, { "dotype", "1" } });
+            Assert.Contains("\"num\": 1", done);
+            Assert.Contains("\"BILLNO\": \"" + settlement + "\"", done);
+            Assert.Contains("\"BILLUSER\": \"管理员\"", done);
+            string written = web.Post("MvcShipping/MsOpBill/GetInvHXFeeDoList", new Dictionary<string, string> { { "condition", "c.FEEID='" + fee + "'" } });
+            Assert.Contains("\"INVNO\": \"" + inv + "\"", written);
+            Assert.Contains("\"BILLUSER\": \"管理员\"", written);
+        }
     }
 }
