@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group G, round 2: the forms, lists and views that MvcShipping's bill screens open (sea, air,
+    /// railway, bulk, other business, customs, sea import, branch bookings), and their data actions.</summary>
+    public class GroupG2Tests
+    {
+        const string Ok = "\"Success\": true";
+
+        static string Call(WebSession web, string path, params string[] fields)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
+            return web.Post("MvcShipping/" + path, form);
+        }
+
+        static string Compact(string json)
+        {
+            return json.Replace(" ", "").Replace("\n", "").Replace("\r", "");
+        }
+
+        [Fact]
+        public void TheBillScreensOpenTheirFormsListsAndViews()
+        {
+            var web = WebSession.Admin();
+            var views = new Dictionary<string, string>
+            {
+                { "MsOpSeae", "SaleEdit SaleIndex FenList SeaeFeeView ReceiptEdit BillEdit BillLSEdit FenEdit RptCtnList PiLiangFeeEdit PiLiangFeeLREdit PiLiangOpBillEdit HistryFeeIndex HistryBillIndex HistryFenIndex FenBillList PiLiangFenFee FenAdd EditView OpCtnDetailEdit" },
+                { "MsOpAire", "SaleEdit SaleIndex FenList SeaeFeeView ReceiptEdit BillEdit FenEdit PiLiangFeeEdit HistryFeeIndex HistryBillIndex FenBillList PiLiangFenFee PiLiangOpBill EditView" },
+                { "MsOpAiri", "SaleEdit SaleIndex FenList AiriFeeView ReceiptEdit BillEdit FenEdit PiLiangFeeEdit HistryFeeIndex HistryBillIndex FenBillList PiLiangFenFee EditView" },
+                { "MsOpAirn", "FenList SeaeFeeView ReceiptEdit BillEdit FenEdit PiLiangFeeEdit HistryFeeIndex HistryBillIndex FenBillList PiLiangFenFee PiLiangOpBill EditView" },
+                { "MsOpRailway", "HistryFeeIndex FenList RailwayFeeView ReceiptEdit BillEdit FenEdit PiLiangFeeEdit PortIndex PortEdit FrPortIndex FrPortEdit TrackingEdit PiLiangTracking OrderIndex OrderEdit" },
+                { "MsOpBulk", "HistryFeeIndex StationKc ApplyFeeView StationKcDetail StationKcModify ReceiptEdit PiLiangFeeEdit" },
+                { "MsOpOther", "HistryFeeIndex OtherFeeView ReceiptEdit PiLiangFeeEdit PiLiangServiceFeeEdit" },
+                { "MsOpApply", "HistryFeeIndex ApplyFeeView ReceiptEdit PiLiangFeeEdit PiLiangServiceFeeEdit LSEdit" },
+                { "MsOpZenmerio", "HistryFeeIndex ZenmerioFeeView ReceiptEdit WMSIN WMSINEdit WMSOUT WMSOUTEdit PiLiangFeeEdit EditView SaleIndex SaleEdit" },
+                { "MsOpSubSeaOrder", "AuditImport CtnStatus CtnStatusImport Import AgentImport AgentExport EditAgentExport CtnStatusA CtnStatusAImport CompanyOrderFeeEdit EditArrival ArrivalList ArrivalYardList EditArrivalYard" },
+            };
+            var failed = new List<string>();
+            foreach (var screen in views)
+                foreach (string action in screen.Value.Split(' '))
+                {
+                    string page = web.Get("MvcShipping/" + screen.Key + "/" + action);
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(page, "<h2>[^<]*" + screen.Key + " - " + action + "\\b") || !page.Contains("<form"))
+                        failed.Add(screen.Key + "/" + action);
+                }
+            Assert.Empty(failed);
+        }
+
+        [Fact]
+        public void RailwayWaybillTrainsRoadsTrackingContainersAndStationsAreKeptLoadedAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string bsno = WebSession.Unique("RW", 30), train = WebSession.Unique("X", 8), carrier = WebSession.Unique("汽运");
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"REMARK\":\"整列\"}",
+                "body", "[{\"GID\":\"\",\"BSNO\":\"*\",\"SORTNO\":1,\"TRAINNO\":\"" + train + "\",\"KGS\":10,\"SHAFTNUM\":4,\"TRAINKGS\":20,\"AFTERKGS\":0,\"AFTERPKGS\":0}]",
+                "bodyroad", "[{\"GID\":\"\",\"BSNO\":\"*\",\"SORTNO\":1,\"CARRIER\":\"" + carrier + "\",\"FRSTATION\":\"阿拉山口\",\"TOSTATION\":\"多斯特克\"}]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_railway_bill WHERE BSNO = @p0", bsno));
+            Assert.Contains("\"BSNO\": \"" + bsno + "\"", job.Call("GetBillData", "handle", "edit", "condition", "AS_ID='" + id + "'"));
+            Assert.Contains("多斯特克", job.Call("GetBodyRoadList", "condition", "BSNO='" + id + "'"));
+            string road = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_railway_bill_road WHERE BSNO = @p0", id)),
+                trainGid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_railway_bill_train WHERE BSNO = @p0", id));
+            Assert.Contains(Ok, job.Call("DeleteBillRoadDetail", "data", "{\"GID\":\"" + road + "\",\"BSNO\":\"" + id + "\"}"));
+            Assert.Contains(Ok, job.Call("DeleteBillTrainDetail", "data", "{\"GID\":\"" + trainGid + "\",\"BSNO\":\"" + id + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill_road WHERE BSNO = @p0", id)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill_train WHERE BSNO = @p0", id)));
+
+            Assert.Contains(Ok, job.Call("SaveTrackingDetail", "bsno", bsno, "body", "[{\"TK_ID\":\"\",\"BSNO\":\"*\",\"SORTNO\":1,\"TRAINNO\":\"" + train + "\",\"INPUTDATE\":\"\",\"TRACKDATE\":\"2024-06-05\",\"ACTIVITY\":\"已到站\",\"LOCATION\":\"霍尔果斯\",\"DISTANCE\":100,\"DISTANCEDEST\":900}]"));
+            Assert.Contains("霍尔果斯", job.Call("GetBodyTrackingList", "condition", "BSNO='" + bsno + "'", "isfirst", "false"));
+            string track = Convert.ToString(WebSession.Scalar("SELECT TK_ID FROM op_railway_tracking WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("DeleteTrackingDetail", "body", "{\"TK_ID\":\"" + track + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_tracking WHERE BSNO = @p0", bsno)));
+
+            string cntr = WebSession.Unique("TGHU", 11);
+            Assert.Contains(Ok, job.Call("SaveCtnDetail", "bsno", bsno, "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\",\"KGS\":5}]"));
+            Assert.Equal(cntr, Convert.ToString(WebSession.Scalar("SELECT CNTRNO FROM op_ctn WHERE BSNO = @p0", bsno)));
+
+            string port = Guid.NewGuid().ToString(), code = WebSession.Unique("R", 8);
+            Assert.Contains(Ok, job.Call("SavePort", "opstatus", "add", "data", "{\"GID\":\"" + port + "\",\"PORTID\":\"" + code + "\",\"PORTENAME\":\"KHORGOS\",\"PORTCNAME\":\"霍尔果斯\",\"ISBORDERPORT\":true}"));
+            Assert.Contains("\"PORTID\": \"" + code + "\"", job.Call("GetPortData", "handle", "edit", "condition", "GID='" + port + "'"));
+            Assert.Contains(Ok, job.Call("UpPortOffen", "data", "[{\"GID\":\"" + port + "\",\"ISOFTEN\":false}]"));
+            Assert.Contains(code, job.Call("GetAllPortList", "condition", "1=0", "sort", ""));
+            Assert.Contains(Ok, job.Call("DeletePort", "data", port));
+            string fr = Guid.NewGuid().ToString(), frCode = WebSession.Unique("F", 8);
+            Assert.Contains("BREST", job.Call("SaveFrPort", "opstatus", "add", "data", "{\"GID\":\"" + fr + "\",\"PORTID\":\"" + frCode + "\",\"PORTENAME\":\"BREST\",\"PORTCNAME\":\"布列斯特\",\"PORTTYPE\":\"F\",\"ISOFTEN\":false}"));
+            Assert.Contains("布列斯特", job.Call("GetFrPortData", "handle", "edit", "condition", "GID='" + fr + "'"));
+            Assert.Contains(Ok, job.Call("DeleteFrPort", "data", fr));
+            Assert.Contains(Ok, job.Call("BillDelete", "data", "{\"AS_ID\":\"" + id + "\",\"BSNO\":\"" + bsno + "\"}"));
+        }
+
+        [Fact]
+        public void SeaExportBillsAreSummedForOperationsAndSalesTurnedIntoACustomsApplicationCancelledAndDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SE", 30), mbl = WebSession.Unique("MB"), cntr = WebSession.Unique("TGHU", 11), cond = "B.BSNO='" + bsno + "'";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mbl + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\",\"SALE\":\"管理员\"}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":7,\"KGS\":700}", "body", "[{\"CTN_ID\":\"*\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\"}]"));
+            string sum = job.Call("GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", cond);
+            Assert.Contains("\"NOBILL\": 1", sum);
+            Assert.Contains("\"KGS\": 700", sum);
+            Assert.Contains(bsno, job.Call("GetSaleDataList", "start", "0", "limit", "20", "sort", "", "condition", cond, "load", ""));
+            Assert.Contains("\"KGS\": 700", job.Call("GetSaleDataListSum", "start", "0", "limit", "20", "sort", "", "condition", cond));
+            Assert.Contains("\"C20GP\":1,", Compact(job.Call("GetCtnSum", "condition", cond)));
+            Assert.Contains("\"C20GP\":1,", Compact(job.Call("GetSaleCtnSum", "condition", cond)));
+            Assert.Contains(cntr, job.Call("GetOpCtnList", "start", "0", "limit", "20", "sort", "", "condition", cond));
+
+            Assert.Contains(Ok, job.Call("SaveBG", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mbl + "\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":7,\"KGS\":700}"));
+            Assert.Equal(mbl, Convert.ToString(WebSession.Scalar("SELECT MBLNO FROM op_apply WHERE MASTERNO = @p0", bsno)));
+            Assert.Contains(Ok, job.Call("CancelShippingOrderList", "data", "[{\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Equal("退舱", Convert.ToString(WebSession.Scalar("SELECT STATUS FROM op_status WHERE BSNO = @p0", bsno)));
+            Assert.Contains("删除成功", job.Call("DeleteList", "data", "[{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"ORDERTYPE\":\"\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void BranchBookingsArrivalNoticeIsListedItsFeeDeletedAndTheBookingTurnedIntoASeaImportBill()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = WebSession.Unique("SB", 30);
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
+                "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":2}]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("SaveArrival", "opstatus", "add", "data", "{\"GID\":\"*\",\"ORDNO\":\"" + ordno + "\",\"REFNO\":\"" + ordno + "\",\"MBLNO\":\"M" + ordno + "\",\"ETA\":\"2024-07-01\",\"MARKS\":\"N/M\"}",
+                "fee", "[{\"FEEID\":\"\",\"ORDNO\":\"*\",\"FeeName\":\"THC\",\"Unit\":\"票\",\"UnitPrice\":1000,\"Quantity\":2,\"AmountJpy\":2000,\"AmountUsd\":15,\"Currency\":\"JPY\",\"EXCHANGERATE\":1,\"SORT\":1}]"));
+            Assert.Contains("\"MBLNO\": \"M" + ordno + "\"", job.Call("GetArrivaList", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO='" + ordno + "'"));
+            Assert.Contains("op_sub_seaorder_arrival", job.Call("GetArrivaListStr", "condition", "ORDNO='" + ordno + "'", "sort", ""));
+            Assert.Contains("\"MARKS\": \"N/M\"", job.Call("GetArrivalData", "handle", "edit", "condition", "ORDNO='" + ordno + "'", "ordno", ordno));
+            string fee = Convert.ToString(WebSession.Scalar("SELECT f.GID FROM op_sub_seaorder_arrivalfee f WHERE f.ORDNO IN (SELECT GID FROM op_sub_seaorder_arrival WHERE ORDNO = @p0) OR f.ORDNO = @p0", ordno));
+            Assert.Contains(Ok, job.Call("DeleteArrivalFeeDetail", "data", "{\"FEEID\":\"" + fee + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_sub_seaorder_arrivalfee WHERE GID = @p0", fee)));
+
+            string booking = "{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"BILLTYPE\":1,\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"MSC\",\"ETD\":\"2024-06-10\",\"BLTYPE\":\"整箱\"}";
+            Assert.Contains(Ok, job.Call("AddZenmerio", "data", "[" + booking + "]", "accdate", "2024-06", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("分部订舱", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+            Assert.Equal("20GP", Convert.ToString(WebSession.Scalar("SELECT CTNALL FROM op_ctn WHERE BSNO = @p0", bsno)));
+        }
+
+        static string AirDoc(string bsno, string hbl)
+        {
+            return "{\"AS_ID\":\"\",\"BSNO\":\"" + bsno + "\",\"HBLNO\":\"" + hbl + "\",\"ETD\":\"2024-06-03\",\"ETA\":\"\",\"ISSUEDATE\":\"\",\"KGS\":\"12\",\"PKGS\":\"\",\"CBM\":\"\",\"FEEKGS\":\"\",\"PRICE\":\"\",\"TTLFREIGHT\":\"\",\"TOTALAMOUNT\":\"\","
+                + "\"OTFEE1AMOUNT\":\"\",\"OTFEE2AMOUNT\":\"\",\"OTFEE3AMOUNT\":\"\",\"OTFEE4AMOUNT\":\"\",\"OTFEE5AMOUNT\":\"\",\"OTFEE6AMOUNT\":\"\",\"OTFEE7AMOUNT\":\"\",\"OTFEE8AMOUNT\":\"\"}";
+        }
+
+        [Fact]
+        public void AirBillsAreListedForSalesSummedTheirDocumentsLoadedAndTurnedIntoCustomsApplications()
+        {
+            var web = WebSession.Admin();
+            string ae = WebSession.Unique("AE", 30), ai = WebSession.Unique("AI", 30), an = WebSession.Unique("AN", 30), fen = WebSession.Unique("AF", 30);
+            string head = "{\"BSNO\":\"{0}\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ETA\":\"2024-06-04\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"SALE\":\"管理员\"}";
+            Assert.Contains(Ok, Call(web, "MsOpAire/Save", "opstatus", "add", "data", head.Replace("{0}", ae), "data2", "{\"PKGS\":5,\"KGS\":120}"));
+            Assert.Contains(ae, Call(web, "MsOpAire/GetSaleDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + ae + "'", "load", ""));
+            string hbl = WebSession.Unique("HB");
+            Assert.Contains(hbl, Call(web, "MsOpAire/BillSave", "opstatus", "add", "data", AirDoc(ae, hbl), "body", "[]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_aire_bill WHERE BSNO = @p0", ae));
+            Assert.Contains("\"HBLNO\": \"" + hbl + "\"", Call(web, "MsOpAire/GetBillData", "handle", "edit", "condition", "AS_ID='" + id + "'"));
+            Assert.Contains(Ok, Call(web, "MsOpAire/SaveBG", "data", head.Replace("{0}", ae), "data2", "{\"PKGS\":5,\"KGS\":120}"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE MASTERNO = @p0", ae)));
+
+            Assert.Contains(Ok, Call(web, "MsOpAiri/Save", "opstatus", "add", "data", head.Replace("{0}", ai), "data2", "{\"PKGS\":5,\"KGS\":120}"));
+            Assert.Contains(ai, Call(web, "MsOpAiri/GetSaleDataList", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + ai + "'", "load", ""));
+            Assert.Contains("\"KGS\": 120", Call(web, "MsOpAiri/GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", "B.BSNO='" + ai + "'"));
+            Assert.Contains(Ok, Call(web, "MsOpAiri/SaveBG", "data", head.Replace("{0}", ai), "data2", "{\"PKGS\":5,\"KGS\":120}"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE MASTERNO = @p0", ai)));
+            Assert.Contains(Ok, Call(web, "MsOpAiri/SaveFen", "bsno", ai, "fenbody", "[{\"BSNO\":\"" + fen + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"" + fen + "\",\"HBLNO\":\"" + WebSession.Unique("HB") + "\",\"ETA\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"BLTYPE\":\"空运分票\"}]"));
+            Assert.Equal(ai, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", fen)));
+            Assert.Contains(Ok, Call(web, "MsOpAiri/CancelFenAdd", "data", "[{\"BSNO\":\"" + fen + "\"}]"));
+            Assert.Equal(fen, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", fen)));
+
+            Assert.Contains(Ok, Call(web, "MsOpAirn/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + an + "\",\"BLTYPE\":\"国内分单\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"MASTERNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-05-08\",\"ACCDATE\":\"2024-05\"}",
+                "data2", "{\"PKGS\":5}", "data3", "{\"KGS\":12.5}", "CargoBody", "[]", "CargoDelBody", "[]"));
+            string nhbl = WebSession.Unique("HN");
+            Assert.Contains(Ok, Call(web, "MsOpAirn/BillSave", "opstatus", "add", "data", AirDoc(an, nhbl), "body", "[]"));
+            string nid = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_aire_bill WHERE BSNO = @p0", an));
+            Assert.Contains("\"HBLNO\": \"" + nhbl + "\"", Call(web, "MsOpAirn/GetBillData", "handle", "edit", "condition", "AS_ID='" + nid + "'"));
+            Assert.Contains(Ok, Call(web, "MsOpAirn/SaveBG", "data", "{\"BSNO\":\"" + an + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5}"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_apply WHERE MASTERNO = @p0", an)));
+
+            string plan = WebSession.Unique("运价");
+            Assert.Contains(Ok, Call(web, "MsOpAirn_Freight/Save", "opstatus", "add", "data", "{\"GID\":\"\",\"DESCRIPTION\":\"" + plan + "\",\"CUSTOMERNAME\":\"测试客户\",\"STARTDATE\":\"2024-06-01\",\"ENDDATE\":\"2024-12-31\"}",
+                "CargoBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"PLAN_GID\":\"\",\"CARGO_NAME\":\"普货\",\"MINFEE\":\"300\",\"W_100\":\"12.5\"}]", "CargoDelBody", "[]"));
+            string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", plan));
+            Assert.Contains("12.5", Call(web, "MsOpAirn/GetFreightList", "start", "0", "limit", "20", "sort", "", "condition", "PLAN_GID='" + gid + "'"));
+        }
+
+        [Fact]
+        public void SeaImportBillIsListedForSalesItsContainersSummedAndTurnedIntoACustomsApplication()
+        {
+            var job = new MvcJob("MvcShipping/MsOpZenmerio");
+            string bsno = WebSession.Unique("SI", 30), mbl = WebSession.Unique("MB"), cond = "B.BSNO='" + bsno + "'";
+            string head = "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mbl + "\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"SALE\":\"管理员\"}";
+            Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", head, "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":3,\"KGS\":300}",
+                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+            Assert.Contains(bsno, job.Call("GetSaleDataList", "start", "0", "limit", "20", "sort", "", "condition", cond, "load", ""));
+            Assert.Contains("\"C40HQ\":2,", Compact(job.Call("GetCtnSum", "condition", cond)));
+            Assert.Contains("\"C40HQ\":2,", Compact(job.Call("GetSaleCtnSum", "condition", cond)));
+            Assert.Contains(Ok, job.Call("SaveBG", "data", head, "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":3,\"KGS\":300}"));
+            Assert.Equal(mbl, Convert.ToString(WebSession.Scalar("SELECT MBLNO FROM op_apply WHERE MASTERNO = @p0", bsno)));
+        }
+
+        [Fact]
+        public void OtherAndCustomsBillsAreSummedTheirDeclarantsListedAndABulkStockCorrectionLoaded()
+        {
+            var web = WebSession.Admin();
+            string other = WebSession.Unique("OT", 30), apply = WebSession.Unique("AP", 30), enterp = WebSession.Unique("报关行"), station = WebSession.Unique("站");
+            Assert.Contains(Ok, Call(web, "MsOpOther/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + other + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"IsSERVICE3\":\"1\"}", "data2", "{\"GOODSNAME\":\"钢材\"}"));
+            Assert.Contains("\"NOBILL\":1,\"SERVICE1\":0,\"SERVICE2\":0,\"SERVICE3\":1,", Compact(Call(web, "MsOpOther/GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + other + "'")));
+            Assert.Contains(Ok, Call(web, "MsOpApply/Save", "opstatus", "add", "data", "{\"BsNo\":\"" + apply + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + apply + "\",\"ENTERP\":\"" + enterp + "\",\"ENTERPID\":\"" + enterp + "ID\",\"CUSTOMSNUM\":3,\"IsSERVICE2\":\"1\"}", "data2", "{}", "body", "[]"));
+            Assert.Contains("\"NOBILL\":1,\"CUSTOMSNUM\":3,\"SERVICE1\":0,\"SERVICE2\":1,", Compact(Call(web, "MsOpApply/GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", "BsNo='" + apply + "'")));
+            Assert.Contains(enterp + "ID", Call(web, "MsOpApply/GetENTERPLIST"));
+            Assert.Contains(enterp + "ID", Call(web, "MsOpOther/GetENTERPLIST"));
+
+            string fix = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, Call(web, "MsOpBulk/SaveKcModify", "opstatus", "add", "data", "{\"GID\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\",\"BSDATE\":\"2024-06-06\",\"PKGS\":0,\"KGS\":-5,\"REMARK\":\"盘亏\"}"));
+            Assert.Contains("盘亏", Call(web, "MsOpBulk/GetKcModifyData", "handle", "edit", "condition", "GID='" + fix + "'"));
+        }
+    }
+}
