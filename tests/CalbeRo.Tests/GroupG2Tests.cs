@@ -192,10 +192,10 @@ namespace CalbeRo.Tests
             string bsno = WebSession.Unique("SI", 30), mbl = WebSession.Unique("MB"), cond = "B.BSNO='" + bsno + "'";
             string head = "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mbl + "\",\"HBLNO\":\"\",\"ETD\":\"2024-06-20\",\"ETA\":\"2024-07-01\",\"BSDATE\":\"2024-06-18\",\"ACCDATE\":\"2024-07\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"SALE\":\"管理员\"}";
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", head, "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":3,\"KGS\":300}",
-                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"40HQ\",\"CTNNUM\":2}]"));
+                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":2}]"));
             Assert.Contains(bsno, job.Call("GetSaleDataList", "start", "0", "limit", "20", "sort", "", "condition", cond, "load", ""));
-            Assert.Contains("\"C40HQ\":2,", Compact(job.Call("GetCtnSum", "condition", cond)));
-            Assert.Contains("\"C40HQ\":2,", Compact(job.Call("GetSaleCtnSum", "condition", cond)));
+            Assert.Contains("\"C20GP\":2,", Compact(job.Call("GetCtnSum", "condition", cond)));
+            Assert.Contains("\"C20GP\":2,", Compact(job.Call("GetSaleCtnSum", "condition", cond)));
             Assert.Contains(Ok, job.Call("SaveBG", "data", head, "data2", "{\"VESSEL\":\"EVER\"}", "data3", "{\"PKGS\":3,\"KGS\":300}"));
             Assert.Equal(mbl, Convert.ToString(WebSession.Scalar("SELECT MBLNO FROM op_apply WHERE MASTERNO = @p0", bsno)));
         }
@@ -205,12 +205,12 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string other = WebSession.Unique("OT", 30), apply = WebSession.Unique("AP", 30), enterp = WebSession.Unique("报关行"), station = WebSession.Unique("站");
-            Assert.Contains(Ok, Call(web, "MsOpOther/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + other + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"IsSERVICE3\":\"1\"}", "data2", "{\"GOODSNAME\":\"钢材\"}"));
+            Assert.Contains(Ok, Call(web, "MsOpOther/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + other + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\",\"IsSERVICE3\":\"1\",\"ENTERP\":\"" + enterp + "O\"}", "data2", "{\"GOODSNAME\":\"钢材\"}"));
             Assert.Contains("\"NOBILL\":1,\"SERVICE1\":0,\"SERVICE2\":0,\"SERVICE3\":1,", Compact(Call(web, "MsOpOther/GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", "BSNO='" + other + "'")));
             Assert.Contains(Ok, Call(web, "MsOpApply/Save", "opstatus", "add", "data", "{\"BsNo\":\"" + apply + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + apply + "\",\"ENTERP\":\"" + enterp + "\",\"ENTERPID\":\"" + enterp + "ID\",\"CUSTOMSNUM\":3,\"IsSERVICE2\":\"1\"}", "data2", "{}", "body", "[]"));
             Assert.Contains("\"NOBILL\":1,\"CUSTOMSNUM\":3,\"SERVICE1\":0,\"SERVICE2\":1,", Compact(Call(web, "MsOpApply/GetDataListSum", "start", "0", "limit", "20", "sort", "", "condition", "BsNo='" + apply + "'")));
             Assert.Contains(enterp + "ID", Call(web, "MsOpApply/GetENTERPLIST"));
-            Assert.Contains(enterp + "ID", Call(web, "MsOpOther/GetENTERPLIST"));
+            Assert.Contains(enterp + "O\"", Call(web, "MsOpOther/GetENTERPLIST"));
 
             string fix = Guid.NewGuid().ToString();
             Assert.Contains(Ok, Call(web, "MsOpBulk/SaveKcModify", "opstatus", "add", "data", "{\"GID\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\",\"BSDATE\":\"2024-06-06\",\"PKGS\":0,\"KGS\":-5,\"REMARK\":\"盘亏\"}"));
