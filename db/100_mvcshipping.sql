@@ -3571,7 +3571,7 @@ CREATE TABLE [dbo].[op_ctn_fen] (
     [CTN_ID] varchar(36) NULL,
     [GID] varchar(36) NULL,
     [KGS] decimal(18,4) NULL,
-    [KINDPKGS] decimal(18,4) NULL,
+    [KINDPKGS] nvarchar(200) NULL,
     [MASTERNO] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [REMARK] nvarchar(max) NULL

@@ -216,5 +216,55 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, Call(web, "MsOpBulk/SaveKcModify", "opstatus", "add", "data", "{\"GID\":\"" + fix + "\",\"STATIONNO\":\"" + station + "\",\"BSDATE\":\"2024-06-06\",\"PKGS\":0,\"KGS\":-5,\"REMARK\":\"盘亏\"}"));
             Assert.Contains("盘亏", Call(web, "MsOpBulk/GetKcModifyData", "handle", "edit", "condition", "GID='" + fix + "'"));
         }
+
+        static string SeaBill(MvcJob job, string bsno, string body)
+        {
+            return job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":1}", "body", body);
+        }
+
+        [Fact]
+        public void SeaExportHouseBillIsAddedToAMasterWithItsContainerShareChangedAndCancelledAndTheBillsDetailsDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string master = WebSession.Unique("SM", 30), house = WebSession.Unique("SH", 30), cntr = WebSession.Unique("TGHU", 11);
+            string ctn = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, SeaBill(job, master, "[{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\"}]"));
+            Assert.Contains(Ok, SeaBill(job, house, "[]"));
+
+            Assert.Contains(Ok, job.Call("AddFenAdd", "bsno", master, "ctnid", ctn, "data", "[{\"BSNO\":\"" + house + "\",\"PKGS\":3,\"KGS\":30,\"CBM\":1,\"KINDPKGS\":\"CTNS\"}]"));
+            Assert.Equal(master, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_seae WHERE BSNO = @p0", house)));
+            string share = job.Call("GetFenCtnList", "condition", "f.MASTERNO='" + master + "'");
+            Assert.Contains(cntr, share);
+            Assert.Contains("\"BSNO\": \"" + house + "\"", share);
+            string first = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_ctn_fen WHERE BSNO = @p0", house)), second = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveFenCtn", "bsno", master, "fenbody", "[{\"GID\":\"" + first + "\",\"MASTERNO\":\"" + master + "\",\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"" + house + "\",\"PKGS\":3,\"KGS\":35,\"CBM\":1},"
+                + "{\"GID\":\"" + second + "\",\"MASTERNO\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"" + house + "\",\"PKGS\":1,\"KGS\":10,\"CBM\":0}]"));
+            Assert.Equal(45m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(KGS) FROM op_ctn_fen WHERE BSNO = @p0", house)));
+            Assert.Contains(Ok, job.Call("DeleteFenCtn", "data", "{\"GID\":\"" + second + "\"}"));
+            Assert.Equal(35m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(KGS) FROM op_ctn_fen WHERE BSNO = @p0", house)));
+            Assert.Contains(Ok, job.Call("CancelFenAdd", "data", "[{\"BSNO\":\"" + house + "\"}]"));
+            Assert.Equal(house, Convert.ToString(WebSession.Scalar("SELECT MASTERNO FROM op_seae WHERE BSNO = @p0", house)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn_fen WHERE BSNO = @p0", house)));
+
+            Assert.Contains(Ok, job.Call("modify", "data", "[{\"BSNO\":\"" + master + "\"},{\"BSNO\":\"" + house + "\"}]", "modifydata", "{\"YARD\":\"前湾堆场\",\"LANE\":\"欧洲线\"}"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE BSNO IN (@p0, @p1) AND YARD = N'前湾堆场' AND LANE = N'欧洲线'", master, house)));
+
+            Assert.Contains(Ok, job.Call("SaveOpCtnDetail", "body", "[{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":10,\"KINDPKGS\":\"CTNS\",\"KGS\":100,\"CBM\":1,\"DESCRIPTION\":\"CHAIRS\"}]"));
+            string line = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_ctn_detail WHERE CTN_ID = @p0", ctn));
+            Assert.Contains(Ok, job.Call("DeleteOpCtnDetail", "data", "{\"GID\":\"" + line + "\",\"CTN_ID\":\"" + ctn + "\"}"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn_detail WHERE CTN_ID = @p0", ctn)));
+            string manifest = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, job.Call("SaveOpManifest", "bsno", master, "body", "[{\"GID\":\"" + manifest + "\",\"BSNO\":\"*\",\"MBLNO\":\"M" + master + "\",\"CNTRNO\":\"" + cntr + "\",\"SEALNO\":\"S1\",\"PKGS\":10,\"KGS\":100,\"CBM\":1,\"DESCRIPTION\":\"CHAIRS\"}]"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_manifest WHERE BSNO = @p0", master)));
+            string saved = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_manifest WHERE BSNO = @p0", master));
+            Assert.Contains("删除成功", job.Call("DeleteOpManifestDetail", "data", "[{\"GID\":\"" + saved + "\",\"BSNO\":\"" + master + "\"}]"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_manifest WHERE BSNO = @p0", master)));
+
+            string hbl = WebSession.Unique("HB");
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + master + "\",\"MBLNO\":\"M" + master + "\",\"HBLNO\":\"" + hbl + "\",\"SHIPPER\":\"SHIPPER CO\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}", "body", "[]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_seae_billmanage WHERE BSNO = @p0", master));
+            Assert.Contains("\"HBLNO\": \"" + hbl + "\"", job.Call("GetBillData", "handle", "edit", "condition", "AS_ID='" + id + "'"));
+        }
     }
 }
