@@ -3529,7 +3529,7 @@ CREATE TABLE [dbo].[op_ctn] (
     [TAREWEIGHT] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [WEIGHTYPE] nvarchar(200) NULL,
-    [WEIGHKGS] decimal(18,4) NULL,
+    [WEIGHKGS] decimal(18,4) NULL DEFAULT (0),
     [WEIGHATTN] nvarchar(200) NULL,
     [WEIGHTEL] nvarchar(200) NULL,
     [WEIGHSIGN] nvarchar(200) NULL,

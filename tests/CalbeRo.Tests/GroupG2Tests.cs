@@ -266,5 +266,44 @@ namespace CalbeRo.Tests
             string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_seae_billmanage WHERE BSNO = @p0", master));
             Assert.Contains("\"HBLNO\": \"" + hbl + "\"", job.Call("GetBillData", "handle", "edit", "condition", "AS_ID='" + id + "'"));
         }
+
+        [Fact]
+        public void SeaExportBookingEdiFileIsWrittenForDownloadAndAnImportBillsIsRefusedWithoutAContainerStatus()
+        {
+            var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
+            string carrier = WebSession.Unique("CR", 8), ftpGid = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ftpGid + "\",\"EDINAME\":\"IFTMBF\",\"CARRIERID\":\"" + carrier
+                + "\",\"SERVERIP\":\"\",\"FOLDERNAME\":\"\",\"USERNAME\":\"\",\"PASSWORD\":\"\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("FT"), mblno = WebSession.Unique("MB"), pkg = WebSession.Unique("CTN", 8), goods = WebSession.Unique("GOODS"), ctn = WebSession.Unique("20G", 8);
+            WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '20', '22G1')", ctn);
+            WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
+            WebSession.Execute("INSERT INTO code_goods (GID, GOODNAME, GOODCODE) VALUES (@p0, @p1, '9503')", Guid.NewGuid().ToString(), goods);
+            string data2 = "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
+                + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
+                + "\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
+                data3 = "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"GOODSNAME\":\"" + goods + "\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}";
+            Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ORDERNO\":\"ORD1\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                "data2", data2, "data3", data3,
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
+            string saved = seae.Call("SaveIFTMBFList", "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
+            Assert.Contains(Ok, saved);
+            string file = System.Text.RegularExpressions.Regex.Match(saved, "\"Message\": \"([^\"]+)\"").Groups[1].Value;
+            Assert.StartsWith(mblno, file);
+            string edi = seae.Web.Get("EDIFiles/SeaeEdi/" + file);
+            Assert.StartsWith("00:IFTMBF:BOOKING:9:SNDCODE:RCVCODE:", edi);
+            Assert.Contains("14:SNDCODE::B:" + mblno + ":", edi);
+
+            // a sea import bill's booking file: its containers are kept without a container status, which the file needs
+            var import = new MvcJob("MvcShipping/MsOpZenmerio");
+            string ibsno = WebSession.Unique("ZI"), imbl = WebSession.Unique("MB");
+            Assert.Contains(Ok, import.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + ibsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + imbl + "\",\"HBLNO\":\"\",\"BLTYPE\":\"整箱\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"BSDATE\":\"2026-02-03\",\"ACCDATE\":\"2026-02\",\"INPUTBY\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
+                "data2", data2, "data3", data3,
+                "body", "[{\"CTN_ID\":\"" + ibsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU7654321\",\"SEALNO\":\"S2\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
+            Assert.Contains("提单号：" + imbl + "箱状态不能为空", import.Call("SaveIFTMBFList", "bsnos", ibsno, "mblno", imbl, "filerole", "9", "carrier", carrier));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ftpGid + "\"}"));
+        }
     }
 }
