@@ -116,13 +116,16 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void BranchBookingsArrivalNoticeIsListedItsFeeDeletedAndTheBookingTurnedIntoASeaImportBill()
+        public void BranchBookingsContainerIsMarkedReceivedItsArrivalNoticeListedItsFeeDeletedAndTheBookingTurnedIntoASeaImportBill()
         {
             var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
             string bsno = WebSession.Unique("SB", 30);
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"BILLTYPE\":1,\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"MSC\"}",
                 "body", "[{\"CTN_ID\":\"\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":2}]", "fee", "[]", "feecarrier", "[]", "ortype", "0"));
             string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            string ctn = Convert.ToString(WebSession.Scalar("SELECT CTN_ID FROM op_seaorder_ctn WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("CtnOpStatus", "data", "[{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"" + bsno + "\"}]", "type", "2", "opdatetime", "2024-06-05 10:00"));
+            Assert.Equal(" Receipt ON 2024-06-05 10:00", Convert.ToString(WebSession.Scalar("SELECT CTNSTATUS FROM op_seaorder_ctn WHERE CTN_ID = @p0", ctn)));
             Assert.Contains(Ok, job.Call("SaveArrival", "opstatus", "add", "data", "{\"GID\":\"*\",\"ORDNO\":\"" + ordno + "\",\"REFNO\":\"" + ordno + "\",\"MBLNO\":\"M" + ordno + "\",\"ETA\":\"2024-07-01\",\"MARKS\":\"N/M\"}",
                 "fee", "[{\"FEEID\":\"\",\"ORDNO\":\"*\",\"FeeName\":\"THC\",\"Unit\":\"票\",\"UnitPrice\":1000,\"Quantity\":2,\"AmountJpy\":2000,\"AmountUsd\":15,\"Currency\":\"JPY\",\"EXCHANGERATE\":1,\"SORT\":1}]"));
             Assert.Contains("\"MBLNO\": \"M" + ordno + "\"", job.Call("GetArrivaList", "start", "0", "limit", "20", "sort", "", "condition", "ORDNO='" + ordno + "'"));
