@@ -308,5 +308,28 @@ namespace CalbeRo.Tests
             Assert.Contains("提单号：" + imbl + "箱状态不能为空", import.Call("SaveIFTMBFList", "bsnos", ibsno, "mblno", imbl, "filerole", "9", "carrier", carrier));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ftpGid + "\"}"));
         }
+
+        [Fact]
+        public void ServiceFeeTemplateChargesTheBillsChosenServicesOnceForCustomsAndOtherBills()
+        {
+            var web = WebSession.Admin();
+            string template = Guid.NewGuid().ToString(), customs = Guid.NewGuid().ToString(), trucking = Guid.NewGuid().ToString(), name = WebSession.Unique("SF");
+            Assert.Contains(Ok, Call(web, "MsCodeServiceFeeTemplate/Save", "opstatus", "add", "data", "{\"GID\":\"" + template + "\",\"OPTYPE\":\"1\",\"CUSTOMERNAME\":\"测试客户\",\"NAME\":\"" + name + "\"}",
+                "body", "[{\"GID\":\"" + customs + "\",\"TemplateID\":\"*\",\"FEENAME\":\"报关费\",\"OPField\":\"SERVICE2\",\"CustomerType\":\"委托单位\",\"CUSTOMERNAME\":\"\",\"UNIT\":\"票\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":150,\"TAXRATE\":6,\"EXCHANGERATE\":1,\"FEETYPE\":1},"
+                    + "{\"GID\":\"" + trucking + "\",\"TemplateID\":\"*\",\"FEENAME\":\"拖车费\",\"OPField\":\"SERVICE3\",\"CustomerType\":\"委托单位\",\"CUSTOMERNAME\":\"\",\"UNIT\":\"票\",\"CURRENCY\":\"RMB\",\"UNITPRICE\":80,\"TAXRATE\":0,\"EXCHANGERATE\":1,\"FEETYPE\":1}]"));
+            string fee = "[{\"GID\":\"" + customs + "\",\"TemplateID\":\"" + template + "\"}]";
+
+            string apply = WebSession.Unique("AP", 30), other = WebSession.Unique("OT", 30), cust = WebSession.Unique("客户");
+            Assert.Contains(Ok, Call(web, "MsOpApply/Save", "opstatus", "add", "data", "{\"BsNo\":\"" + apply + "\",\"CustNo\":\"\",\"Mblno\":\"\",\"AccDate\":\"2024-06\",\"CustomerName\":\"" + cust + "\",\"CUSTOMNO\":\"" + apply + "\",\"IsSERVICE2\":\"1\"}", "data2", "{}", "body", "[]"));
+            Assert.Contains(Ok, Call(web, "MsOpApply/PiliangServiceFee", "bill", "[{\"BSNO\":\"" + apply + "\",\"CUSTOMERNAME\":\"" + cust + "\"}]", "fee", fee));
+            Assert.Contains(Ok, Call(web, "MsOpApply/PiliangServiceFee", "bill", "[{\"BSNO\":\"" + apply + "\",\"CUSTOMERNAME\":\"" + cust + "\"}]", "fee", fee));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BSNO = @p0", apply)));
+            Assert.Equal(159m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNT FROM ch_fee WHERE BSNO = @p0 AND FEENAME = N'报关费' AND CUSTOMERNAME = @p1", apply, cust)));
+
+            Assert.Contains(Ok, Call(web, "MsOpOther/Save", "opstatus", "add", "data", "{\"BSNO\":\"" + other + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"OPLBNAME\":\"综合业务\",\"ETD\":\"2024-06-03\",\"BSDATE\":\"2024-06-01\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"" + cust + "\",\"IsSERVICE2\":\"1\",\"IsSERVICE3\":\"1\"}", "data2", "{}"));
+            Assert.Contains(Ok, Call(web, "MsOpOther/PiliangServiceFee", "bill", "[{\"BSNO\":\"" + other + "\",\"CUSTOMERNAME\":\"" + cust + "\"}]", "fee", fee));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BSNO = @p0 AND CUSTOMERNAME = @p1", other, cust)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do_service WHERE BSNO = @p0 AND TEMPLATEID = @p1", other, template)));
+        }
     }
 }
