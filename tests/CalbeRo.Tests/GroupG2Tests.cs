@@ -331,5 +331,17 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BSNO = @p0 AND CUSTOMERNAME = @p1", other, cust)));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do_service WHERE BSNO = @p0 AND TEMPLATEID = @p1", other, template)));
         }
+
+        [Fact]
+        public void SeaExportBillIsImportedAsAFullContainerBranchBookingWithItsContainers()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SX", 30), mbl = WebSession.Unique("MB"), cntr = WebSession.Unique("TGHU", 11);
+            Assert.Contains(Ok, SeaBill(seae, bsno, "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\"}]"));
+            string imported = Call(seae.Web, "MsOpSubSeaOrder/ImportSeae", "data", "[{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mbl + "\",\"CUSTOMERNAME\":\"测试客户\",\"VESSEL\":\"COSCO\",\"ETD\":\"2024-06-10\",\"AGENTID\":\"\",\"ISSUEDATE\":\"\"}]");
+            Assert.Contains(Ok, imported);
+            Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT ORTYPE FROM op_sub_seaorder WHERE BSNO = @p0 AND MBLNO = @p1", bsno, mbl)));
+            Assert.Equal(cntr, Convert.ToString(WebSession.Scalar("SELECT CNTRNO FROM op_seaorder_ctn WHERE BSNO = @p0", bsno)));
+        }
     }
 }
