@@ -333,7 +333,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void SeaExportBillIsImportedAsAFullContainerBranchBookingWithItsContainers()
+        public void SeaExportBillIsImportedAsAFullContainerBranchBookingWithItsContainersAndItsManifestFilesWritten()
         {
             var seae = new MvcJob("MvcShipping/MsOpSeae");
             string bsno = WebSession.Unique("SX", 30), mbl = WebSession.Unique("MB"), cntr = WebSession.Unique("TGHU", 11);
@@ -342,6 +342,19 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, imported);
             Assert.Equal("2", Convert.ToString(WebSession.Scalar("SELECT ORTYPE FROM op_sub_seaorder WHERE BSNO = @p0 AND MBLNO = @p1", bsno, mbl)));
             Assert.Equal(cntr, Convert.ToString(WebSession.Scalar("SELECT CNTRNO FROM op_seaorder_ctn WHERE BSNO = @p0", bsno)));
+
+            // its manifest files, written for download from the booking as the screen sends it
+            string ordno = Convert.ToString(WebSession.Scalar("SELECT ORDNO FROM op_sub_seaorder WHERE BSNO = @p0", bsno));
+            string head = "[{\"BSNO\":\"" + bsno + "\",\"ORDNO\":\"" + ordno + "\",\"MBLNO\":\"" + mbl + "\",\"BLFRT\":\"FREIGHT PREPAID\",\"VESSEL\":\"COSCO\",\"VOYNO\":\"V1\",\"PORTLOADID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\","
+                + "\"ETD\":\"2024-06-10\",\"PORTDISCHARGEID\":\"JPTYO\",\"PORTDISCHARGE\":\"TOKYO\",\"DESTINATION\":\"TOKYO\",\"CARGOID\":\"S\",\"DESCRIPTION\":\"TOYS\",\"MARKS\":\"N/M\",\"PKGS\":10,\"KGS\":100,\"CBM\":1}]";
+            Func<string, string> file = saved => seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(saved, "\"Message\": \"([^\"]+)\"").Groups[1].Value);
+            string manifest = file(Call(seae.Web, "MsOpSubSeaOrder/SaveEDIList", "headData", head, "mblno", mbl));
+            Assert.Contains("00:PENSUM:MANIFEST:9:", manifest);
+            Assert.Contains("12:" + mbl + "::::CNTAO:QINGDAO:", manifest);
+            Assert.Contains(":" + cntr + "::20GP:", manifest);
+            string cn1101 = file(Call(seae.Web, "MsOpSubSeaOrder/SaveEDIList2", "headData", head, "mblno", mbl));
+            Assert.Contains("00:CN1101::9:", cn1101);
+            Assert.Contains("42:" + cntr, cn1101);
         }
     }
 }
