@@ -271,7 +271,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void SeaExportBookingEdiFileIsWrittenForDownloadAndAnImportBillsIsRefusedWithoutAContainerStatus()
+        public void SeaExportBookingManifestAndVgmEdiFilesAreWrittenForDownloadAndAnImportBillsRefusedWithoutAContainerStatus()
         {
             var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
             string carrier = WebSession.Unique("CR", 8), ftpGid = Guid.NewGuid().ToString();
@@ -290,7 +290,8 @@ namespace CalbeRo.Tests
             Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
                 "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ORDERNO\":\"ORD1\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
                 "data2", data2, "data3", data3,
-                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
+                "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5,"
+                    + "\"WEIGHTYPE\":\"SM1\",\"WEIGHKGS\":3200,\"WEIGHATTN\":\"LI MING\",\"WEIGHTEL\":\"0532-1234\",\"WEIGHSIGN\":\"LI MING\",\"WEIGHDATE\":\"2026-02-08\"}]"));
             string saved = seae.Call("SaveIFTMBFList", "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
             Assert.Contains(Ok, saved);
             string file = System.Text.RegularExpressions.Regex.Match(saved, "\"Message\": \"([^\"]+)\"").Groups[1].Value;
@@ -298,6 +299,15 @@ namespace CalbeRo.Tests
             string edi = seae.Web.Get("EDIFiles/SeaeEdi/" + file);
             Assert.StartsWith("00:IFTMBF:BOOKING:9:SNDCODE:RCVCODE:", edi);
             Assert.Contains("14:SNDCODE::B:" + mblno + ":", edi);
+            Func<string, string> download = answer => seae.Web.Get("EDIFiles/SeaeEdi/" + System.Text.RegularExpressions.Regex.Match(answer, "\"Message\": \"([^\"]+)\"").Groups[1].Value);
+            string manifest = download(seae.Call("SaveEDIList", "bsnos", bsno, "mblno", mblno, "type", "MANIFEST", "filetype", "9", "filerole", "9", "isbill", "0", "isnoctn", "0", "portload", "CNTAO", "portdischarge", "DEHAM", "receiverop", ""));
+            Assert.StartsWith("00:IFCSUM:MANIFEST:9:", manifest.TrimStart('\uFEFF'));
+            Assert.Contains("12:" + mblno + "::::::CNTAO:QINGDAO:CY-CY:", manifest);
+            if (Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ftpset WHERE EDINAME = 'CMAVGM' AND SENDCODE <> ''")) == 0)
+                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"EDINAME\":\"CMAVGM\",\"CARRIERID\":\"CMA\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"CMACGM\"}"));
+            string vgm = seae.Call("SaveCMAVGMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
+            Assert.True(vgm.Contains(Ok), vgm);
+            Assert.Contains("TGHU1234567", download(vgm));
 
             // a sea import bill's booking file: its containers are kept without a container status, which the file needs
             var import = new MvcJob("MvcShipping/MsOpZenmerio");
