@@ -222,8 +222,8 @@ namespace CalbeRo.Tests
 
         static string SeaBill(MvcJob job, string bsno, string body)
         {
-            return job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}",
-                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":1}", "body", body);
+            return job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\",\"CARRIER\":\"COSCO\"}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":1,\"DESCRIPTION\":\"CHAIRS\"}", "body", body);
         }
 
         [Fact]
@@ -265,9 +265,21 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_manifest WHERE BSNO = @p0", master)));
 
             string hbl = WebSession.Unique("HB");
-            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + master + "\",\"MBLNO\":\"M" + master + "\",\"HBLNO\":\"" + hbl + "\",\"SHIPPER\":\"SHIPPER CO\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}", "body", "[]"));
+            Assert.Contains(Ok, job.Call("BillSave", "opstatus", "add", "data", "{\"AS_ID\":\"\",\"BSNO\":\"" + master + "\",\"MBLNO\":\"M" + master + "\",\"HBLNO\":\"" + hbl + "\",\"SHIPPER\":\"SHIPPER CO\",\"PKGS\":1,\"KGS\":0,\"CBM\":0}",
+                "body", "[{\"CTN_ID\":\"" + Guid.NewGuid() + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\",\"SEALNO\":\"S1\",\"PKGS\":1,\"KGS\":0,\"CBM\":0}]"));
             string id = Convert.ToString(WebSession.Scalar("SELECT AS_ID FROM op_seae_billmanage WHERE BSNO = @p0", master));
             Assert.Contains("\"HBLNO\": \"" + hbl + "\"", job.Call("GetBillData", "handle", "edit", "condition", "AS_ID='" + id + "'"));
+
+            // the customs and AFR manifests, of the bill and of its bill document
+            Assert.Contains("生成成功", job.Call("CreateCustomList", "bsnos", master, "type", "1"));
+            Assert.Contains("生成成功", job.Call("CreateAfrList", "bsnos", master, "type", "1"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi WHERE BSNO = @p0 AND HBLNO <> @p1 AND EDITYPE = 'CN'", master, hbl)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi WHERE BSNO = @p0 AND HBLNO <> @p1 AND EDITYPE = 'AFR'", master, hbl)));
+            string fen = job.Call("CreateCustomListFen", "bsnos", id, "type", "1", "bsno", master);
+            Assert.True(fen.Contains("生成成功"), fen);
+            Assert.Contains("生成成功", job.Call("CreateAfrListFen", "bsnos", id, "type", "1", "bsno", master));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi WHERE BSNO = @p0 AND HBLNO = @p1 AND EDITYPE = 'CN'", master, hbl)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi WHERE BSNO = @p0 AND MASTERNO = @p1 AND HBLNO = @p2 AND EDITYPE = 'AFR'", id, master, hbl)));
         }
 
         [Fact]
