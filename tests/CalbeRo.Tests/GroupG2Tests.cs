@@ -283,7 +283,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void SeaExportBookingManifestAndVgmEdiFilesAreWrittenForDownloadAndAnImportBillsRefusedWithoutAContainerStatus()
+        public void SeaExportEdiFilesAreWrittenForDownloadOrSentByFtpAndAnImportBillsRefusedWithoutAContainerStatus()
         {
             var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
             string carrier = WebSession.Unique("CR", 8), ftpGid = Guid.NewGuid().ToString();
@@ -315,6 +315,23 @@ namespace CalbeRo.Tests
             string manifest = download(seae.Call("SaveEDIList", "bsnos", bsno, "mblno", mblno, "type", "MANIFEST", "filetype", "9", "filerole", "9", "isbill", "0", "isnoctn", "0", "portload", "CNTAO", "portdischarge", "DEHAM", "receiverop", ""));
             Assert.StartsWith("00:IFCSUM:MANIFEST:9:", manifest.TrimStart('\uFEFF'));
             Assert.Contains("12:" + mblno + "::::::CNTAO:QINGDAO:CY-CY:", manifest);
+
+            // the same manifest sent to the FTP server of its settings (the local one)
+            string top = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupG2Tests).Assembly.Location), "..", "..", ".."));
+            string ftpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? System.IO.Path.Combine(top, ".run", "ftp"), folder = WebSession.Unique("mf");
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, folder));
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'MANIFEST' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
+            string manifestFtp = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + manifestFtp + "\",\"EDINAME\":\"MANIFEST\",\"CARRIERID\":\"\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
+                + "\",\"FOLDERNAME\":\"" + folder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+            string sent = seae.Call("CreateEDIList", "bsnos", bsno, "mblno", mblno, "type", "MANIFEST", "filetype", "9", "filerole", "9", "isbill", "0", "isnoctn", "0", "portload", "CNTAO", "portdischarge", "DEHAM", "recerverop", "");
+            Assert.True(sent.Contains(Ok), sent);
+            string[] sentFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, folder));
+            Assert.Single(sentFiles);
+            Assert.Contains("12:" + mblno + "::::::CNTAO:QINGDAO:CY-CY:", System.IO.File.ReadAllText(sentFiles[0]));
+            Assert.Equal("127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121"), Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO = @p0 AND EDITYPE = 'MANIFEST'", bsno)));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + manifestFtp + "\"}"));
+
             if (Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ftpset WHERE EDINAME = 'CMAVGM' AND SENDCODE <> ''")) == 0)
                 Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"EDINAME\":\"CMAVGM\",\"CARRIERID\":\"CMA\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"CMACGM\"}"));
             string vgm = seae.Call("SaveCMAVGMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
