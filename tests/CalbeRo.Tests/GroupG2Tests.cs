@@ -337,6 +337,19 @@ namespace CalbeRo.Tests
             string vgm = seae.Call("SaveCMAVGMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
             Assert.True(vgm.Contains(Ok), vgm);
             Assert.Contains("TGHU1234567", download(vgm));
+            foreach (string edi2 in new[] { "HANJINVGM", "PIL" })
+                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", edi2);
+            string hanjinFtp = Guid.NewGuid().ToString(), pilFtp = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + hanjinFtp + "\",\"EDINAME\":\"HANJINVGM\",\"CARRIERID\":\"HANJIN\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"HJSC\"}"));
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + pilFtp + "\",\"EDINAME\":\"PIL\",\"SENDEMAIL\":\"booking@calbero.test\",\"RECEIVEEMAIL\":\"pil@carrier.test\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"PIL\"}"));
+            string hanjin = seae.Call("SaveHANJINList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0");
+            Assert.True(hanjin.Contains(Ok), hanjin);
+            Assert.Contains("TGHU1234567", download(hanjin));
+            string pil = seae.Call("SavePILList", "bsnos", bsno, "mblno", mblno, "filetype", "E", "portload", "CNSHA", "agent", "AGT", "cagent", "CAG", "forward", "FWD");
+            Assert.True(pil.Contains(Ok), pil);
+            Assert.Contains(mblno, download(pil));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + hanjinFtp + "\"}"));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + pilFtp + "\"}"));
 
             // a sea import bill's booking file: its containers are kept without a container status, which the file needs
             var import = new MvcJob("MvcShipping/MsOpZenmerio");
