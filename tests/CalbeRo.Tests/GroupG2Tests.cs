@@ -298,7 +298,7 @@ namespace CalbeRo.Tests
             string data2 = "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
                 + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
                 + "\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
-                data3 = "{\"CARGOID\":\"S\",\"SHIPPER\":\"SHIPPER CO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"GOODSNAME\":\"" + goods + "\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}";
+                data3 = "{\"CARGOID\":\"S\",\"SHIPPER\":\"QINGDAO SHIPPER TRADING CO LTD\\nNO 1 HONGKONG ROAD QINGDAO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"GOODSNAME\":\"" + goods + "\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}";
             Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
                 "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ORDERNO\":\"ORD1\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
                 "data2", data2, "data3", data3,
@@ -337,11 +337,23 @@ namespace CalbeRo.Tests
             string vgm = seae.Call("SaveCMAVGMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
             Assert.True(vgm.Contains(Ok), vgm);
             Assert.Contains("TGHU1234567", download(vgm));
-            foreach (string edi2 in new[] { "HANJINVGM", "PIL" })
+            foreach (string edi2 in new[] { "HANJINVGM", "PIL", "YTVGM", "HMMVGM" })
                 WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", edi2);
             string hanjinFtp = Guid.NewGuid().ToString(), pilFtp = Guid.NewGuid().ToString();
             Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + hanjinFtp + "\",\"EDINAME\":\"HANJINVGM\",\"CARRIERID\":\"HANJIN\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"HJSC\"}"));
             Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + pilFtp + "\",\"EDINAME\":\"PIL\",\"SENDEMAIL\":\"booking@calbero.test\",\"RECEIVEEMAIL\":\"pil@carrier.test\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"PIL\"}"));
+            string ytFtp = Guid.NewGuid().ToString(), hmmFtp = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ytFtp + "\",\"EDINAME\":\"YTVGM\",\"CARRIERID\":\"YML\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"YMLU\"}"));
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + hmmFtp + "\",\"EDINAME\":\"HMMVGM\",\"CARRIERID\":\"HMM\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"HDMU\"}"));
+            // the YT and HMM VGM files give the shipper's first two 35-character lines
+            foreach (string yt in new[] { seae.Call("SaveYTList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0", "carrier", carrier),
+                seae.Call("SaveHMMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0") })
+            {
+                Assert.True(yt.Contains(Ok), yt);
+                Assert.Contains("TGHU1234567", download(yt));
+            }
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ytFtp + "\"}"));
+            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + hmmFtp + "\"}"));
             string hanjin = seae.Call("SaveHANJINList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0");
             Assert.True(hanjin.Contains(Ok), hanjin);
             Assert.Contains("TGHU1234567", download(hanjin));
