@@ -332,35 +332,34 @@ namespace CalbeRo.Tests
             Assert.Equal("127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121"), Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO = @p0 AND EDITYPE = 'MANIFEST'", bsno)));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + manifestFtp + "\"}"));
 
-            if (Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_ftpset WHERE EDINAME = 'CMAVGM' AND SENDCODE <> ''")) == 0)
-                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"EDINAME\":\"CMAVGM\",\"CARRIERID\":\"CMA\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"CMACGM\"}"));
-            string vgm = seae.Call("SaveCMAVGMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "tbWEIGHCompany", "QD WEIGH", "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test");
-            Assert.True(vgm.Contains(Ok), vgm);
-            Assert.Contains("TGHU1234567", download(vgm));
-            foreach (string edi2 in new[] { "HANJINVGM", "PIL", "YTVGM", "HMMVGM" })
-                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", edi2);
-            string hanjinFtp = Guid.NewGuid().ToString(), pilFtp = Guid.NewGuid().ToString();
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + hanjinFtp + "\",\"EDINAME\":\"HANJINVGM\",\"CARRIERID\":\"HANJIN\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"HJSC\"}"));
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + pilFtp + "\",\"EDINAME\":\"PIL\",\"SENDEMAIL\":\"booking@calbero.test\",\"RECEIVEEMAIL\":\"pil@carrier.test\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"PIL\"}"));
-            string ytFtp = Guid.NewGuid().ToString(), hmmFtp = Guid.NewGuid().ToString();
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ytFtp + "\",\"EDINAME\":\"YTVGM\",\"CARRIERID\":\"YML\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"YMLU\"}"));
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + hmmFtp + "\",\"EDINAME\":\"HMMVGM\",\"CARRIERID\":\"HMM\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"HDMU\"}"));
-            // the YT and HMM VGM files give the shipper's first two 35-character lines
-            foreach (string yt in new[] { seae.Call("SaveYTList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0", "carrier", carrier),
-                seae.Call("SaveHMMList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0") })
+            // the carriers' VGM files (the YT and HMM ones give the shipper's first two 35-character lines): written, then sent to the FTP server of their settings
+            string weigh = "QD WEIGH";
+            foreach (string[] vgm in new[] { new[] { "CMAVGM", "SaveCMAVGMList", "CreateCMAVGMList" }, new[] { "HANJINVGM", "SaveHANJINList", "CreateHANJINList" },
+                new[] { "YTVGM", "SaveYTList", "CreateYTList" }, new[] { "HMMVGM", "SaveHMMList", "CreateHMMList" } })
             {
-                Assert.True(yt.Contains(Ok), yt);
-                Assert.Contains("TGHU1234567", download(yt));
+                string vgmFolder = WebSession.Unique("vgm"), vgmFtp = Guid.NewGuid().ToString();
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, vgmFolder));
+                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", vgm[0]);
+                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + vgmFtp + "\",\"EDINAME\":\"" + vgm[0] + "\",\"CARRIERID\":\"\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
+                    + "\",\"FOLDERNAME\":\"" + vgmFolder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+                string[] fields = { "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0", "carrier", carrier,
+                    "tbWEIGHCompany", weigh, "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test" };
+                string written = seae.Call(vgm[1], fields);
+                Assert.True(written.Contains(Ok), vgm[1] + ": " + written);
+                Assert.Contains("TGHU1234567", download(written));
+                string vgmSent = seae.Call(vgm[2], fields);
+                Assert.True(vgmSent.Contains(Ok), vgm[2] + ": " + vgmSent);
+                string[] vgmFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, vgmFolder));
+                Assert.Single(vgmFiles);
+                Assert.Contains("TGHU1234567", System.IO.File.ReadAllText(vgmFiles[0]));
+                Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + vgmFtp + "\"}"));
             }
-            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ytFtp + "\"}"));
-            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + hmmFtp + "\"}"));
-            string hanjin = seae.Call("SaveHANJINList", "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0");
-            Assert.True(hanjin.Contains(Ok), hanjin);
-            Assert.Contains("TGHU1234567", download(hanjin));
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'PIL' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
+            string pilFtp = Guid.NewGuid().ToString();
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + pilFtp + "\",\"EDINAME\":\"PIL\",\"SENDEMAIL\":\"booking@calbero.test\",\"RECEIVEEMAIL\":\"pil@carrier.test\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"PIL\"}"));
             string pil = seae.Call("SavePILList", "bsnos", bsno, "mblno", mblno, "filetype", "E", "portload", "CNSHA", "agent", "AGT", "cagent", "CAG", "forward", "FWD");
             Assert.True(pil.Contains(Ok), pil);
             Assert.Contains(mblno, download(pil));
-            Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + hanjinFtp + "\"}"));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + pilFtp + "\"}"));
 
             // a sea import bill's booking file: its containers are kept without a container status, which the file needs
