@@ -295,9 +295,12 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO code_ctn (CTN, CTNALL, CTNSIZE, EDICODE) VALUES (@p0, @p0, '20', '22G1')", ctn);
             WebSession.Execute("INSERT INTO code_package (GID, PKGS, EDICODE) VALUES (@p0, @p1, 'CT')", Guid.NewGuid().ToString(), pkg);
             WebSession.Execute("INSERT INTO code_goods (GID, GOODNAME, GOODCODE) VALUES (@p0, @p1, '9503')", Guid.NewGuid().ToString(), goods);
+            string prepaid = WebSession.Unique("PP");
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, EDICODE) VALUES (@p0, @p1, @p1, 'CRX')", Guid.NewGuid().ToString(), carrier);
+            WebSession.Execute("INSERT INTO code_loadport (PORTID, PORT, EDICODE) VALUES (@p0, @p0, 'CNPPX')", prepaid);
             string data2 = "{\"VESSEL\":\"COSCO ASIA\",\"VESSELID\":\"UN9\",\"VOYNO\":\"V01\",\"PLACERECEIPT\":\"QINGDAO\",\"PLACERECEIPTID\":\"CNTAO\",\"PORTLOAD\":\"QINGDAO\",\"PORTLOADID\":\"CNTAO\","
                 + "\"PORTDISCHARGE\":\"HAMBURG\",\"PORTDISCHARGEID\":\"DEHAM\",\"PLACEDELIVERY\":\"HAMBURG\",\"PLACEDELIVERYID\":\"DEHAM\",\"DESTINATION\":\"HAMBURG\",\"DESTINATIONID\":\"DEHAM\","
-                + "\"BLFRT\":\"FREIGHT PREPAID\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
+                + "\"BLFRT\":\"FREIGHT PREPAID\",\"PREPARDAT\":\"" + prepaid + "\",\"SERVICE\":\"CY-CY\",\"ISSUEPLACE\":\"QINGDAO\",\"ISSUEPLACEID\":\"CNTAO\",\"CONTRACTNO\":\"SC1\"}",
                 data3 = "{\"CARGOID\":\"S\",\"SHIPPER\":\"QINGDAO SHIPPER TRADING CO LTD\\nNO 1 HONGKONG ROAD QINGDAO\",\"CONSIGNEE\":\"CONSIGNEE CO\",\"NOTIFYPARTY\":\"NOTIFY CO\",\"DESCRIPTION\":\"TOYS\",\"GOODSNAME\":\"" + goods + "\",\"MARKS\":\"N/M\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}";
             Assert.Contains(Ok, seae.Call("Save", "opstatus", "add",
                 "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"" + mblno + "\",\"BLTYPE\":\"整箱\",\"CUSTOMERNAME\":\"测试客户\",\"BSDATE\":\"2026-02-03\",\"ETD\":\"2026-02-10\",\"ETA\":\"2026-03-20\",\"ORDERNO\":\"ORD1\",\"ACCDATE\":\"2026-02\",\"OP\":\"管理员\",\"CARRIER\":\"" + carrier + "\"}",
@@ -353,6 +356,13 @@ namespace CalbeRo.Tests
                 Assert.Single(vgmFiles);
                 Assert.Contains("TGHU1234567", System.IO.File.ReadAllText(vgmFiles[0]));
                 Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + vgmFtp + "\"}"));
+            }
+            // the Maersk and OOCL booking files, with the carrier's and the prepaid place's EDI codes
+            foreach (string booking in new[] { "SaveMAERSKList", "SaveOOCLList" })
+            {
+                string written = seae.Call(booking, "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
+                Assert.True(written.Contains(Ok), booking + ": " + written);
+                Assert.Contains(mblno, download(written));
             }
             WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'PIL' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
             string pilFtp = Guid.NewGuid().ToString();
