@@ -319,6 +319,16 @@ namespace CalbeRo.Tests
             Assert.StartsWith("00:IFCSUM:MANIFEST:9:", manifest.TrimStart('\uFEFF'));
             Assert.Contains("12:" + mblno + "::::::CNTAO:QINGDAO:CY-CY:", manifest);
 
+            // the manifest, read back as a new bill under another bill number (the screen's EDI import)
+            string copy = WebSession.Unique("MI");
+            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(seae.Web);
+            var upload = new System.Net.Http.MultipartFormDataContent();
+            upload.Add(new System.Net.Http.ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, copy))), "file", "\"" + copy + ".txt\"");
+            string read = client.PostAsync("MvcShipping/MsOpSeae/ImportEdi", upload).Result.Content.ReadAsStringAsync().Result;
+            Assert.True(read.Contains("导入成功1票"), read);
+            Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_seae WHERE MBLNO = @p0", copy)));
+            Assert.Equal("TGHU1234567", Convert.ToString(WebSession.Scalar("SELECT C.CNTRNO FROM op_ctn C JOIN op_seae B ON B.BSNO = C.BSNO WHERE B.MBLNO = @p0", copy)));
+
             // the same manifest sent to the FTP server of its settings (the local one)
             string top = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupG2Tests).Assembly.Location), "..", "..", ".."));
             string ftpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? System.IO.Path.Combine(top, ".run", "ftp"), folder = WebSession.Unique("mf");
