@@ -283,7 +283,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void SeaExportEdiFilesAreWrittenForDownloadOrSentByFtpAndAnImportBillsRefusedWithoutAContainerStatus()
+        public void SeaEdiFilesAreWrittenSentByFtpAndReadBackAndAnImportBillsRefusedWithoutAContainerStatus()
         {
             var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
             string carrier = WebSession.Unique("CR", 8), ftpGid = Guid.NewGuid().ToString();
@@ -328,6 +328,13 @@ namespace CalbeRo.Tests
             Assert.True(read.Contains("导入成功1票"), read);
             Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_seae WHERE MBLNO = @p0", copy)));
             Assert.Equal("TGHU1234567", Convert.ToString(WebSession.Scalar("SELECT C.CNTRNO FROM op_ctn C JOIN op_seae B ON B.BSNO = C.BSNO WHERE B.MBLNO = @p0", copy)));
+            // and by the sea import screen's EDI import, as a sea import bill
+            string arriving = WebSession.Unique("MZ");
+            var importUpload = new System.Net.Http.MultipartFormDataContent();
+            importUpload.Add(new System.Net.Http.ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, arriving))), "file", "\"" + arriving + ".txt\"");
+            string imported = client.PostAsync("MvcShipping/MsOpZenmerio/ImportEdi", importUpload).Result.Content.ReadAsStringAsync().Result;
+            Assert.True(imported.Contains("导入成功1票"), imported);
+            Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_zenmerio WHERE MBLNO = @p0", arriving)));
 
             // the same manifest sent to the FTP server of its settings (the local one)
             string top = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupG2Tests).Assembly.Location), "..", "..", ".."));
