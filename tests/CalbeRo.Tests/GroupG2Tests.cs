@@ -374,12 +374,24 @@ namespace CalbeRo.Tests
                 Assert.Contains("TGHU1234567", System.IO.File.ReadAllText(vgmFiles[0]));
                 Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + vgmFtp + "\"}"));
             }
-            // the Maersk and OOCL booking files, with the carrier's and the prepaid place's EDI codes
-            foreach (string booking in new[] { "SaveMAERSKList", "SaveOOCLList" })
+            // the Maersk and OOCL booking files, with the carrier's and the prepaid place's EDI codes: written, then sent to the FTP server of their settings
+            foreach (string[] booking in new[] { new[] { "MAERSK", "SaveMAERSKList", "CreateMAERSKList" }, new[] { "OOCL", "SaveOOCLList", "CreateOOCLList" } })
             {
-                string written = seae.Call(booking, "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
-                Assert.True(written.Contains(Ok), booking + ": " + written);
+                string bookingFolder = WebSession.Unique("bk"), bookingFtp = Guid.NewGuid().ToString();
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, bookingFolder));
+                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", booking[0]);
+                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + bookingFtp + "\",\"EDINAME\":\"" + booking[0] + "\",\"CARRIERID\":\"" + carrier + "\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
+                    + "\",\"FOLDERNAME\":\"" + bookingFolder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+                string[] fields = { "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier };
+                string written = seae.Call(booking[1], fields);
+                Assert.True(written.Contains(Ok), booking[1] + ": " + written);
                 Assert.Contains(mblno, download(written));
+                string bookingSent = seae.Call(booking[2], fields);
+                Assert.True(bookingSent.Contains(Ok), booking[2] + ": " + bookingSent);
+                string[] bookingFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, bookingFolder));
+                Assert.Single(bookingFiles);
+                Assert.Contains(mblno, System.IO.File.ReadAllText(bookingFiles[0]));
+                Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + bookingFtp + "\"}"));
             }
             WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'PIL' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
             string pilFtp = Guid.NewGuid().ToString();
