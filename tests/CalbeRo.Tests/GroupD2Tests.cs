@@ -63,5 +63,132 @@ namespace CalbeRo.Tests
             Assert.Equal("0", WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE ORDNO = @p0", ordno));
             Assert.Equal(customer, WebSession.Scalar("SELECT CUSTOMERNAME FROM op_seae WHERE BSNO = @p0 AND ORDERTYPE = N'销售订舱' AND OP = N'李四'", ordno));
         }
+            // Shipping/ExchangesUnitContact.aspx: a partner's contact entered through the form, then its Del button
+        [Fact]
+        public void AContactEnteredOnItsFormIsDeletedThere()
+        {
+            var web = WebSession.Admin();
+            string partner = Guid.NewGuid().ToString(), name = WebSession.Unique("钱"), screen = "Shipping/ExchangesUnitContact.aspx?handle=add&LINKID=" + partner;
+            string page = web.Get(screen);
+            string gid = System.Text.RegularExpressions.Regex.Match(page, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            page = web.PostBack(screen, page, "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "cbISOPERATOR", "on" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } });
+            Assert.Contains("成功提交", page);
+            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0 AND LINKID = @p1 AND SHOWNAME = @p2", gid, partner, name));
+
+            Assert.Contains("删除成功", web.PostBack(screen, page, "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
+            Assert.Equal(true, WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0", gid));
+            Assert.Equal("{rows:[]}", web.Data("Shipping/Exchanges_Unit_ContactListGridSource.aspx?handle=list&cur_page=1&show_page=30&LINKID=" + partner));
+        }
+
+        /// <summary>Opens a code form and saves it as its Enter button does (hdEnter set, the fields given).</summary>
+        private static string Enter(WebSession web, string form, params string[] fields)
+        {
+            var values = new Dictionary<string, string> { { "hdEnter", "1" } };
+            for (int i = 0; i + 1 < fields.Length; i += 2) values[fields[i]] = fields[i + 1];
+            return web.PostBack(form, web.Get(form), "", values);
+        }
+
+        /// <summary>A code list's Del button as its script presses it: the chosen row's id in hid_id.</summary>
+        private static string DeleteFromList(WebSession web, string list, string id, params string[] fields)
+        {
+            var values = new Dictionary<string, string> { { "hid_id", id }, { "btDel", "Del" } };
+            for (int i = 0; i + 1 < fields.Length; i += 2) values[fields[i]] = fields[i + 1];
+            return web.PostBack(list, web.Get(list), "", values);
+        }
+
+        private static int Count(string table, string column, string value)
+        {
+            return Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM " + table + " WHERE " + column + " = @p0", value));
+        }
+
+        // ParameterSet code lists (ports, packages, goods and their details, fees, storage areas, countries):
+        // a row entered through its form is deleted with the list's Del button; a fee in use is kept
+        [Fact]
+        public void CodesEnteredThroughTheirFormsAreDeletedFromTheirLists()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("DPORT ");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeDisportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", port + "港", "hd_comboCOUNTRY", "ITALY"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_disport WHERE PORT = @p0", port));
+            DeleteFromList(web, "ParameterSet/CodeDisportSet.aspx", id);
+            Assert.Equal(0, Count("code_disport", "PORTID", id));
+
+            port = WebSession.Unique("LPORT ");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", port + "港"));
+            id = Convert.ToString(WebSession.Scalar("SELECT PORTID FROM code_loadport WHERE PORT = @p0", port));
+            DeleteFromList(web, "ParameterSet/CodeLoadportSet.aspx", id);
+            Assert.Equal(0, Count("code_loadport", "PORTID", id));
+
+            string pkgs = WebSession.Unique("PK", 8);
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", "木箱"));
+            id = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_package WHERE PKGS = @p0", pkgs));
+            DeleteFromList(web, "ParameterSet/CodePackageSet.aspx", id);
+            Assert.Equal(0, Count("code_package", "GID", id));
+
+            string code = WebSession.Unique("G"), goods = WebSession.Unique("钢管"), detail = WebSession.Unique("无缝管");
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsSetInfo.aspx?handle=add", "tbGOODCODE", code, "tbGOODNAME", goods,
+                "tbARRATE", "1", "tbAPRATE", "1", "tbAROUTRATE", "0", "tbAPOUTRATE", "0"));
+            Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeGoodsDetailSetInfo.aspx?handle=add", "hd_comboGOODSNAME", goods, "tbGOODSDETAILNAME", detail));
+            id = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods WHERE GOODCODE = @p0", code));
+            string detailId = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_goods_detail WHERE LINKGID = @p0", id));
+            DeleteFromList(web, "ParameterSet/CodeGoodsDetailSet.aspx", detailId);
+            Assert.Equal(0, Count("code_goods_detail", "GID", detailId));
+            DeleteFromList(web, "ParameterSet/CodeGoodsSet.aspx", id);
+            Assert.Equal(0, Count("code_goods", "GID", id));
+
+            // a fee whose name a bill's fee uses is kept; an unused one goes
+            string used = WebSession.Unique("用费"), unused = WebSession.Unique("闲费");
+            foreach (string fee in new[] { used, unused })
+                Assert.Contains("<script>reloadParent(", Enter(web, "ParameterSet/CodeFeeSetInfo.aspx?handle=add", "tbFEECODE", WebSession.Unique("F"), "tbNAME", fee, "hdNAME", fee,
+                    "hd_comboDEFAULTCURR", "RMB", "ddlDEFAULTUNIT", "5", "ddlDEFAULTDEBIT", "5", "ddlDEFAULTCREDIT", "1"));
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, CURRENCY, AMOUNT) VALUES (@p0, @p1, 1, @p2, N'客户', 'RMB', 10)", Guid.NewGuid().ToString(), WebSession.Unique("BS"), used);
+            string usedId = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE NAME = @p0", used)), unusedId = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_fee WHERE NAME = @p0", unused));
+            Assert.Contains("费用名称已经启用，因此不允许删除", DeleteFromList(web, "ParameterSet/CodeFeeSetList.aspx", usedId));
+            Assert.Equal(1, Count("code_fee", "GID", usedId));
+            DeleteFromList(web, "ParameterSet/CodeFeeSetList.aspx", unusedId);
+            Assert.Equal(0, Count("code_fee", "GID", unusedId));
+
+            // a storage area that a stock-in names is kept; once unused it goes
+            string area = WebSession.Unique("库区"), areaCode = WebSession.Unique("A");
+            var values = new Dictionary<string, string> { { "hd_comboSTORAGENAME", "一号仓库" }, { "tbAREACODE", areaCode }, { "tbAREANAME", area }, { "tbACREAGE", "50" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } };
+            Assert.Contains("<script>reloadParent(", web.PostBack("ParameterSet/CodeWmsStorageAreaSet.aspx?handle=add", web.Get("ParameterSet/CodeWmsStorageAreaSet.aspx?handle=add"), "", values));
+            id = Convert.ToString(WebSession.Scalar("SELECT GID FROM wms_storage_area WHERE AREACODE = @p0", areaCode));
+            string stockIn = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO wms_in (GID, AREANAME) VALUES (@p0, @p1)", stockIn, area);
+            Assert.Contains("库位名称已经启用，因此不允许删除", DeleteFromList(web, "ParameterSet/CodeWmsStorageAreaSetList.aspx", id));
+            Assert.Equal(1, Count("wms_storage_area", "GID", id));
+            WebSession.Execute("DELETE FROM wms_in WHERE GID = @p0", stockIn);
+            DeleteFromList(web, "ParameterSet/CodeWmsStorageAreaSetList.aspx", id);
+            Assert.Equal(0, Count("wms_storage_area", "GID", id));
+
+            // countries have no form of their own: the list's row is the reference row
+            string country = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO code_country (GID, COUNTRYID, COUNTRY, CAPITAL) VALUES (@p0, 'ZD', @p1, 'ZDCITY')", country, WebSession.Unique("ZD"));
+            DeleteFromList(web, "ParameterSet/CodeCountrySet.aspx", country);
+            Assert.Equal(0, Count("code_country", "GID", country));
+        }
+
+        // ParameterSet code forms (loading ports, packages, services): a row entered, opened again and
+        // deleted with the form's Del button
+        [Fact]
+        public void CodesEnteredThroughTheirFormsAreDeletedOnThem()
+        {
+            var web = WebSession.Admin();
+            string port = WebSession.Unique("LPORT "), pkgs = WebSession.Unique("PK", 8), service = WebSession.Unique("服务");
+            Enter(web, "ParameterSet/CodeLoadportSetInfo.aspx?handle=add", "tbPORT", port, "tbCNAME", port + "港");
+            Enter(web, "ParameterSet/CodePackageSetInfo.aspx?handle=add", "tbPKGS", pkgs, "tbCEXPLAIN", "纸箱");
+            Enter(web, "ParameterSet/CodeServiceSetInfo.aspx?handle=add", "tbSERVICE", service);
+            foreach (string[] row in new[] {
+                new[] { "CodeLoadportSetInfo", "code_loadport", "PORTID", "PORT", port },
+                new[] { "CodePackageSetInfo", "code_package", "GID", "PKGS", pkgs },
+                new[] { "CodeServiceSetInfo", "code_service", "GID", "SERVICE", service } })
+            {
+                string id = Convert.ToString(WebSession.Scalar("SELECT " + row[2] + " FROM " + row[1] + " WHERE " + row[3] + " = @p0", row[4]));
+                Assert.NotEqual("", id);
+                string form = "ParameterSet/" + row[0] + ".aspx?handle=edit&id=" + id;
+                web.PostBack(form, web.Get(form), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } });
+                Assert.Equal(0, Count(row[1], row[2], id));
+            }
+        }
     }
 }
