@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group E, round 3: AuditProcess/AuditService's steps through a company's fee audit flow.</summary>
+    public class GroupE3Tests
+    {
+        const string Admin = "U0000000-0000-0000-0000-000000000001", Company = "C0000000-0000-0000-0000-000000000001";
+
+        // A sea export bill's fees go through the company's export fee audit flow (type 1, one step, the admin's),
+        // made for the test and removed after it, so that other tests still find no flow.
+        [Fact]
+        public void ASeaExportFeeGoesThroughTheCompanysAuditFlowAndItsModifyAndDeleteApplications()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("AF"), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
+            string fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, OP) VALUES (@p0, @p0, @p0, N'审批客户', @p1, N'管理员')", bsno, Company);
+            const string Fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Unit, UnitPrice, Quantity, Amount, Currency, ExChangerate, FeeStatus, EnterOperator) VALUES (@p0, @p1, 1, @p2, N'审批客户', N'票', 300, 1, 300, 'RMB', 1, 1, N'管理员')";
+            WebSession.Execute(Fee, fee, bsno, "订舱费");
+            WebSession.Execute(Fee, other, bsno, "文件费");
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'出口费用审核', N'出口费用审核', 1, 0, @p1, 0)", flow, Company);
+            try
+            {
+                WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID, ISLAST) VALUES (@p0, N'财务审核', 1, @p1, @p2, 1)", step, Admin, flow);
+                const string Audit = "AuditProcess/AuditService.aspx?oplb=op_Seae&handle=";
+                Func<string, int> status = id => Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", id));
+
+                // sent to audit, the fee waits for the step's auditor; passed, it is audited, and not passed twice
+                Assert.Equal("1", web.Data(Audit + "audit&id=" + fee));
+                Assert.Equal(2, status(fee));
+                Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOR FROM workflow_do WHERE WORKFLOWID = @p0 AND BILLNO = @p1 AND ISFINISH = 0", flow, fee));
+                Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
+                Assert.Equal(0, status(fee));
+                Assert.Equal("-1", web.Data(Audit + "auditpass&id=" + fee));
+
+                // rejected, it goes back to the enterer (6), is sent again, and the bill's fees are passed at once
+                Assert.Equal("6", web.Data(Audit + "reject&id=" + fee));
+                Assert.Equal(6, status(fee));
+                Assert.Equal("1", web.Data(Audit + "audit&id=" + fee));
+                Assert.Equal("1", web.Data(Audit + "audit&id=" + other));
+                Assert.Equal("1", web.Data(Audit + "batchpass&bsno=" + bsno));
+                Assert.Equal(0, status(fee));
+                Assert.Equal(0, status(other));
+
+                // its invoice lock
+                Assert.Equal("1", web.Data(Audit + "LockFeeisinvoice&bsno=" + fee));
+                Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISINVOICE FROM ch_fee WHERE GId = @p0", fee)));
+                Assert.Equal("1", web.Data(Audit + "unlockfeeisinvoice&bsno=" + fee));
+                Assert.False(Convert.ToBoolean(WebSession.Scalar("SELECT ISINVOICE FROM ch_fee WHERE GId = @p0", fee)));
+
+                // an application to change the fee (its old and new lines): passed, the fee takes the new amount
+                const string Modify = "INSERT INTO ch_fee_modify (GID, FEEID, BSNO, TYPE, APPLYTYPE, APPLYSTATUS, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, APPLYUSER, APPLYTIME) "
+                    + "VALUES (NEWID(), @p0, @p1, 1, @p2, 1, N'订舱费', N'审批客户', N'票', @p3, 1, @p3, 'RMB', 1, @p4, GETDATE())";
+                WebSession.Execute(Modify, fee, bsno, 1, 300, Admin);
+                WebSession.Execute(Modify, fee, bsno, 2, 450, Admin);
+                Assert.Equal("1", web.Data(Audit + "existmodify&id=" + fee));
+                Assert.Equal("1", web.Data(Audit + "modifypass&type=1&id=" + fee));
+                Assert.Equal(450m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", fee)));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_modify WHERE FEEID = @p0 AND APPLYSTATUS <> 2", fee)));
+
+                // a change and a delete rejected leave the fee (7); a delete passed removes it
+                WebSession.Execute(Modify, other, bsno, 2, 500, Admin);
+                Assert.Equal("1", web.Data(Audit + "modifyreject&id=" + other));
+                Assert.Equal(7, status(other));
+                Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", other)));
+                WebSession.Execute(Modify, other, bsno, 3, 300, Admin);
+                Assert.Equal("1", web.Data(Audit + "deletereject&id=" + other));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_modify WHERE FEEID = @p0 AND APPLYSTATUS = 3", other)));
+                WebSession.Execute(Modify, other, bsno, 3, 300, Admin);
+                Assert.Equal("1", web.Data(Audit + "deletepass&id=" + other));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", other)));
+
+                // the bill copied for amendment: a new bill, both recorded as amendments of the old
+                Assert.Equal("1", web.Data(Audit + "amend&bsno=" + bsno));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_amend WHERE PARENTID = @p0", bsno)));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM workflow_do WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow_step WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
+            }
+        }
+    }
+}
