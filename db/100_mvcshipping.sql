@@ -239,7 +239,7 @@ CREATE TABLE [dbo].[ch_fee] (
     [IsAdvancedpay] bit NULL DEFAULT (0),
     [FeeDescription] nvarchar(max) NULL,
     [EnterDate] datetime NULL,
-    [Sort] nvarchar(200) NULL,
+    [Sort] int NULL,
     [FeeFrt] nvarchar(200) NULL,
     [MODIFIEDTIME] datetime NULL,
     [MODIFIEDUSER] varchar(36) NULL,

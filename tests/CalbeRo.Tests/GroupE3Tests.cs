@@ -18,9 +18,11 @@ namespace CalbeRo.Tests
             string bsno = WebSession.Unique("AF"), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
             string fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, OP) VALUES (@p0, @p0, @p0, N'审批客户', @p1, N'管理员')", bsno, Company);
-            const string Fee = "INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Unit, UnitPrice, Quantity, Amount, Currency, ExChangerate, FeeStatus, EnterOperator) VALUES (@p0, @p1, 1, @p2, N'审批客户', N'票', 300, 1, 300, 'RMB', 1, 1, N'管理员')";
-            WebSession.Execute(Fee, fee, bsno, "订舱费");
-            WebSession.Execute(Fee, other, bsno, "文件费");
+            // its two charges, saved as its fee grid saves them
+            string fees = "";
+            foreach (var f in new[] { new[] { fee, "订舱费" }, new[] { other, "文件费" } })
+                fees += (fees == "" ? "" : ",") + "{\"GId\":\"" + f[0] + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"" + f[1] + "\",\"CustomerName\":\"审批客户\",\"Unit\":\"票\",\"UnitPrice\":300,\"Quantity\":1,\"Amount\":300,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
+            Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + fees + "]" } }));
             WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'出口费用审核', N'出口费用审核', 1, 0, @p1, 0)", flow, Company);
             try
             {
@@ -32,7 +34,16 @@ namespace CalbeRo.Tests
                 Assert.Equal("1", web.Data(Audit + "audit&id=" + fee));
                 Assert.Equal(2, status(fee));
                 Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOR FROM workflow_do WHERE WORKFLOWID = @p0 AND BILLNO = @p1 AND ISFINISH = 0", flow, fee));
+                // the audit screen's lists: the bill awaiting the admin, and its receivable fee awaiting the step
+                const string Grid = "AuditProcess/FeeAuditGridSource.aspx?";
+                Assert.Contains("\"海运出口\",\"" + bsno + "\",\"未锁定\",\"" + bsno + "\"", web.Data(Grid + "type=1&init=1"));
+                string waiting = web.Data(Grid + "type=2&handle=op_Seae&init=0&bsno=" + bsno);
+                Assert.Contains("{id:\"" + fee + "\"", waiting);
+                Assert.DoesNotContain(other, waiting);
+                Assert.DoesNotContain(fee, web.Data(Grid + "type=3&handle=op_Seae&init=0&bsno=" + bsno));
                 Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
+                Assert.DoesNotContain(fee, web.Data(Grid + "type=2&handle=op_Seae&init=0&bsno=" + bsno));
+                Assert.Contains("{id:\"" + fee + "\"", web.Data(Grid + "type=2&handle=op_Seae&init=2&bsno=" + bsno));
                 Assert.Equal(0, status(fee));
                 Assert.Equal("-1", web.Data(Audit + "auditpass&id=" + fee));
 
