@@ -95,5 +95,36 @@ namespace CalbeRo.Tests
                 WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
             }
         }
+
+        // ZenmerioFee/ZenmerioFeeService.aspx: the import fee screen's bill list, its fee rights check, and a booking
+        // order's fee shown to be taken over (recovercrmfee) and deleted (deletecrmfee)
+        [Fact]
+        public void TheImportFeeServiceListsBillsChecksAFeesRightAndTakesOverOrDeletesAnOrdersFee()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBG");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            const string Service = "ZenmerioFee/ZenmerioFeeService.aspx?handle=";
+
+            string bills = web.Data(Service + "getopseae&search=" + Uri.EscapeDataString("{\"no\":\"" + mblno + "\"}"));
+            Assert.StartsWith("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"" + mblno + "\"", bills);
+            Assert.Contains(bsno, web.Data(Service + "getopseae&cur_page=1&show_page=100000&search=" + Uri.EscapeDataString("{\"no\":\"" + mblno + "\"}")));
+
+            string fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Unit, UnitPrice, Quantity, Amount, Currency, ExChangerate, FeeStatus, EnterOperator) VALUES (@p0, @p1, 1, N'换单费', N'进口客户', N'票', 300, 1, 300, 'RMB', 1, 1, N'管理员')", fee, bsno);
+            Assert.Equal("1", web.Data(Service + "validateop&feetype=1&gid=" + fee));
+            Assert.Equal("1", web.Data(Service + "validateop&feetype=2&gid=" + fee));
+
+            string crm = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO crm_orderfee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, FEESTATUS, ENTERDATE) "
+                + "VALUES (@p0, @p1, 1, N'海运费', N'订舱客户', N'票', 50, 2, 100, 'USD', 6.5, 1, '2026-12-01')", crm, bsno);
+            Assert.StartsWith(crm + ",,海运费,订舱客户,票,50", web.Data(Service + "recovercrmfee&crmfee=" + crm));
+            Assert.Equal("1", web.Data(Service + "deletecrmfee&crmfee=" + crm));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_orderfee WHERE GID = @p0", crm)));
+            Assert.Equal("0", web.Data(Service + "recovercrmfee&crmfee=" + crm));
+            Assert.Equal("0", web.Data(Service + "deletecrmfee&crmfee=" + crm));
+        }
     }
 }
