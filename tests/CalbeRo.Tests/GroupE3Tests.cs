@@ -126,5 +126,38 @@ namespace CalbeRo.Tests
             Assert.Equal("0", web.Data(Service + "recovercrmfee&crmfee=" + crm));
             Assert.Equal("0", web.Data(Service + "deletecrmfee&crmfee=" + crm));
         }
+
+        // ZenmerioFee/WmsRateGridSource.aspx: the outbound and rate forms' goods picker, the import bill's bill numbers
+        // picker, the rate list searched by contract and goods, and an import bill's attachments
+        [Fact]
+        public void TheWarehouseRateSourceListsGoodsBillNumbersRatesAndAttachments()
+        {
+            var web = WebSession.Admin();
+            const string Grid = "ZenmerioFee/WmsRateGridSource.aspx?handle=";
+            string code = WebSession.Unique("G"), name = WebSession.Unique("钢卷");
+            const string Goods = "ParameterSet/CodeGoodsSetInfo.aspx?handle=add";
+            web.PostBack(Goods, web.Get(Goods), "", new Dictionary<string, string> { { "hdEnter", "1" }, { "tbGOODCODE", code }, { "tbGOODNAME", name }, { "tbARRATE", "1" }, { "tbAPRATE", "1" }, { "tbAROUTRATE", "0" }, { "tbAPOUTRATE", "0" } });
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data(Grid + "goodslist"));
+
+            string mblno = WebSession.Unique("MBW");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            Assert.Contains("<option value=\"" + mblno + "\">" + mblno + "</option>", web.Data(Grid + "mblnonew&opseaibsno=" + bsno));
+
+            // a contract's rate (as the rate form saves it), found by its contract number and goods
+            string contract = WebSession.Unique("HT"), rate = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO wms_rate (GID, CUSTOMERNAME, FEETYPE, FEEGRADE, FEESCALE, FEEPRICE, FEEUNIT, CREATEUSER, CONTRACTNO, GOODSNAME, REMARK) VALUES (@p0, N'仓储客户', 1, 1, 5, 2, N'天', N'管理员', @p1, @p2, N'合同费率')", rate, contract, name);
+            string search = Uri.EscapeDataString("{\"no\":\"" + contract + "\",\"goods\":\"" + name + "\"}");
+            Assert.StartsWith("{rows:[{id:\"" + rate + "\",data:[\"0\",\"" + name + "\",\"1\",\"5", web.Data(Grid + "getratebysearch&search=" + search));
+            Assert.Contains(rate, web.Data(Grid + "getratebysearch&cur_page=1&show_page=30&search=" + search));
+            Assert.DoesNotContain(rate, web.Data(Grid + "getratebysearch&search=" + Uri.EscapeDataString("{\"no\":\"" + contract + "X\"}")));
+
+            // the bill's attachment list
+            string affix = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_sailingdateurl (GID, AFFIXNAME, AFFIXURL, AFFIXSIZE, LINKGID, TABLENAME) VALUES (@p0, N'提单.pdf', '/upload/tidan.pdf', '12', @p1, 'op_zenmerio')", affix, bsno);
+            Assert.Equal("{rows:[{id:\"" + affix + "\",data:[\"0\",\"提单.pdf^/upload/tidan.pdf\",\"提单.pdf\",\"/upload/tidan.pdf\",\"" + bsno + "\",\"12\",\"op_zenmerio\"]}]}",
+                web.Data(Grid + "opseaifujian&tb=op_zenmerio&linkgid=" + bsno));
+        }
     }
 }
