@@ -138,6 +138,7 @@ namespace CalbeRo.Tests
             const string Goods = "ParameterSet/CodeGoodsSetInfo.aspx?handle=add";
             web.PostBack(Goods, web.Get(Goods), "", new Dictionary<string, string> { { "hdEnter", "1" }, { "tbGOODCODE", code }, { "tbGOODNAME", name }, { "tbARRATE", "1" }, { "tbAPRATE", "1" }, { "tbAROUTRATE", "0" }, { "tbAPOUTRATE", "0" } });
             Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data(Grid + "goodslist"));
+            Assert.Contains("<option value=\"" + code + "\">" + code + " | " + name + "</option>", web.Data("ZenmerioFee/WmsOutEditCBMGridSource.aspx?handle=goodslist"));
 
             string mblno = WebSession.Unique("MBW");
             const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
@@ -158,6 +159,20 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO op_sailingdateurl (GID, AFFIXNAME, AFFIXURL, AFFIXSIZE, LINKGID, TABLENAME) VALUES (@p0, N'提单.pdf', '/upload/tidan.pdf', '12', @p1, 'op_zenmerio')", affix, bsno);
             Assert.Equal("{rows:[{id:\"" + affix + "\",data:[\"0\",\"提单.pdf^/upload/tidan.pdf\",\"提单.pdf\",\"/upload/tidan.pdf\",\"" + bsno + "\",\"12\",\"op_zenmerio\"]}]}",
                 web.Data(Grid + "opseaifujian&tb=op_zenmerio&linkgid=" + bsno));
+        }
+
+        // PRITEVIK/VwPritevikDetailListGridSource.aspx's page sums (getfpk2): the lot and its outbound line on the page asked
+        [Fact]
+        public void TheHandlingDetailListSumsTheLinesOfThePageShown()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("分页客户");
+            string lot = GroupFTests.Lot(client, "", "铝锭", 10, 4, 50, 20, "2026-04-02");
+            GroupFTests.OutLine(lot, client, "铝锭", 4, 1, 20, 8, "2026-04-20");
+            string sel = "&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + client + "'");
+            const string Grid = "PRITEVIK/VwPritevikDetailListGridSource.aspx?handle=getfpk2&show_page=30";
+            Assert.Equal("4.0000,10.0000,50.0000,20.0000,1.0000,4.0000,20.0000,8.0000", web.Data(Grid + "&cur_page=1" + sel));
+            Assert.Equal("0,0,0,0,0,0,0,0", web.Data(Grid + "&cur_page=2" + sel));
         }
     }
 }
