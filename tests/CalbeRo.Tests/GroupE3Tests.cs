@@ -174,5 +174,72 @@ namespace CalbeRo.Tests
             Assert.Equal("4.0000,10.0000,50.0000,20.0000,1.0000,4.0000,20.0000,8.0000", web.Data(Grid + "&cur_page=1" + sel));
             Assert.Equal("0,0,0,0,0,0,0,0", web.Data(Grid + "&cur_page=2" + sel));
         }
+
+        // The import, LCL import and bulk bill frames opened to copy a bill (handle=addfull) open its form so, and each form
+        // shows the bill to copy and saves the copy as a new bill; the LCL form's copy and add buttons
+        [Fact]
+        public void ABillOpenedForCopyingShowsTheBillAndSavesANewOne()
+        {
+            var web = WebSession.Admin();
+
+            // an import bill
+            string mblno = WebSession.Unique("MBK"), copy = WebSession.Unique("MBK");
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno }, { "tbKGS", "1300" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            Assert.Contains("'ZenmerioInfo/SeaImportInfo.aspx?handle=addfull&id=" + bsno + "&opstatus=op_zenmerio'", web.Get("ZenmerioInfo/SeaImportEdit.aspx?handle=addfull&id=" + bsno));
+            string form = "ZenmerioInfo/SeaImportInfo.aspx?handle=addfull&id=" + bsno + "&opstatus=op_zenmerio", page = web.Get(form);
+            Assert.Contains("value=\"" + mblno + "\"", page);
+            web.PostBack(form, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", copy } });
+            Assert.Equal(1300m, Convert.ToDecimal(WebSession.Scalar("SELECT KGS FROM op_zenmerio WHERE MBLNO = @p0", copy)));
+            Assert.NotEqual(bsno, WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", copy));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE MBLNO = @p0", mblno)));
+
+            // an LCL import bill
+            string lclmbl = WebSession.Unique("MBL"), vessel = WebSession.Unique("VSL");
+            const string LclAdd = "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=add";
+            web.PostBack(LclAdd, web.Get(LclAdd), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", lclmbl }, { "tbBSKGS", "800" }, { "hd_comboVESSEL", vessel } });
+            string lcl = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", lclmbl);
+            Assert.Contains("'ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=addfull&id=" + lcl + "'", web.Get("ZenmerioInfoLCL/SeaImportLCLEdit.aspx?handle=addfull&id=" + lcl));
+            form = "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=addfull&id=" + lcl;
+            page = web.Get(form);
+            Assert.Contains("value=\"" + lclmbl + "\"", page);
+            string lclcopy = WebSession.Unique("MBL"), saved = web.PostBack(form, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", lclcopy }, { "hd_comboVESSEL", vessel + "B" } });
+            string copied = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", lclcopy);
+            Assert.StartsWith("topseailcl", copied);
+            Assert.Contains("reloadParent('" + copied + "','addfull')", saved);
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT BSKGS FROM op_zenmerio WHERE BSNO = @p0", copied)));
+            // on the bill's form, the copy button keeps the fields for a new bill, the add button clears them
+            string edit = "ZenmerioInfoLCL/SeaImportLCLInfo.aspx?handle=edit&id=" + lcl;
+            page = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibFullAdd.x", "1" }, { "ibFullAdd.y", "1" } });
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"addfull\"", page);
+            Assert.Contains("value=\"" + lclmbl + "\"", page);
+            string third = WebSession.Unique("MBL");
+            web.PostBack(edit, page, "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", third }, { "hd_comboVESSEL", vessel + "C" } });
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT BSKGS FROM op_zenmerio WHERE MBLNO = @p0", third)));
+            Assert.Equal(lclmbl, WebSession.Scalar("SELECT MBLNO FROM op_zenmerio WHERE BSNO = @p0", lcl));
+            page = web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibAdd.x", "1" }, { "ibAdd.y", "1" } });
+            Assert.Contains("id=\"hdHandle\" type=\"hidden\" value=\"add\"", page);
+            Assert.DoesNotContain("value=\"" + vessel + "\"", page);
+
+            // a bulk business
+            string bulkmbl = WebSession.Unique("BULK"), bulkcopy = WebSession.Unique("BULK");
+            const string BulkAdd = "BrinolorInfo/Opsean.aspx?handle=add";
+            web.PostBack(BulkAdd, web.Get(BulkAdd), "", new Dictionary<string, string> { { "txt_mblNu", bulkmbl }, { "txt_voyNu", "V7" }, { "txt_etdTime", "2026-05-01" },
+                { "txt_grossWeight", "12.5" }, { "dro_grossWeight", "KGS" }, { "txt_measurement", "3" }, { "dro_measruement", "CBM" }, { "radbtn_direct", "radbtn_direct" }, { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } });
+            string bulk = (string)WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", bulkmbl);
+            Assert.Contains("'BrinolorInfo/Opsean.aspx?handle=addfull&id=" + bulk + "'", web.Get("BrinolorInfo/BrinolorEdit.aspx?handle=addfull&id=" + bulk));
+            form = "BrinolorInfo/Opsean.aspx?handle=addfull&id=" + bulk;
+            page = web.Get(form);
+            Assert.Contains("value=\"V7\"", page);
+            // the browser sends the form's boxes as shown
+            var boxes = new Dictionary<string, string> { { "txt_mblNu", bulkcopy }, { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } };
+            foreach (string box in new[] { "txt_voyNu", "txt_etdTime", "txt_grossWeight", "txt_measurement" })
+                boxes[box] = System.Text.RegularExpressions.Regex.Match(page, "<input[^>]*id=\"" + box + "\"[^>]*>").Value is string tag && tag.Contains("value=\"") ? System.Text.RegularExpressions.Regex.Match(tag, "value=\"([^\"]*)\"").Groups[1].Value : "";
+            Assert.Equal("12.5000", boxes["txt_grossWeight"]);
+            web.PostBack(form, page, "", boxes);
+            Assert.Equal("V7", WebSession.Scalar("SELECT VOYNO FROM op_brinolor WHERE MBLNO = @p0", bulkcopy));
+            Assert.NotEqual(bulk, WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", bulkcopy));
+        }
     }
 }
