@@ -241,5 +241,32 @@ namespace CalbeRo.Tests
             Assert.Equal("V7", WebSession.Scalar("SELECT VOYNO FROM op_brinolor WHERE MBLNO = @p0", bulkcopy));
             Assert.NotEqual(bulk, WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", bulkcopy));
         }
+
+        // BrinolorInfo/BrinolorAjax.aspx's container list print (PrintBrinolorAndCtnLists): the checked bulk businesses'
+        // (printPart) or all the company's (printALL) queries kept for the report, which the database runs
+        [Fact]
+        public void TheBulkContainerListPrintKeepsTheQueriesOfTheCheckedOrAllBusinesses()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("BULK");
+            const string Add = "BrinolorInfo/Opsean.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "txt_mblNu", mblno }, { "txt_voyNu", "V1" }, { "txt_etdTime", "2026-05-01" },
+                { "txt_grossWeight", "12.5" }, { "dro_grossWeight", "KGS" }, { "txt_measurement", "3" }, { "dro_measruement", "CBM" }, { "radbtn_direct", "radbtn_direct" }, { "img_btnSaveNew.x", "1" }, { "img_btnSaveNew.y", "1" } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_brinolor WHERE MBLNO = @p0", mblno);
+
+            const string Print = "BrinolorInfo/BrinolorAjax.aspx?type=PrintBrinolorAndCtnLists&handle=";
+            string json = web.Data(Print + "printPart&BSNOS=" + bsno + ",");
+            string source = System.Text.RegularExpressions.Regex.Match(json, "^\\{\"result\":\\[\\{\"compid\":\"" + Company + "\",\"sourceid\":\"([^\"]+)\",\"userid\":\"" + Admin + "\"\\}\\]\\}$").Groups[1].Value;
+            Assert.NotEqual("", source);
+            Func<int, string> sql = n => (string)WebSession.Scalar("SELECT SQLSTRING" + n + " FROM sys_report_dbsource WHERE GID = @p0 AND TYPE = 'PrintBrinolorAndCtnList'", source);
+            Assert.Equal(mblno, WebSession.Scalar("SELECT MBLNO FROM (" + sql(1) + ") P"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM (" + sql(1) + ") P")));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM (" + sql(2) + ") P")));
+
+            Assert.Contains("\"sourceid\":\"" + source + "\"", web.Data(Print + "printALL&BSNOS="));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM (" + sql(1) + ") P WHERE BSNO = @p0", bsno)));
+            WebSession.Scalar("SELECT COUNT(*) FROM (" + sql(2) + ") P");
+            Assert.Equal("{\"result\":\"no\"}", web.Data(Print + "printPart&BSNOS="));
+        }
     }
 }
