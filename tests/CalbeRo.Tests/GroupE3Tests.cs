@@ -268,5 +268,31 @@ namespace CalbeRo.Tests
             WebSession.Scalar("SELECT COUNT(*) FROM (" + sql(2) + ") P");
             Assert.Equal("{\"result\":\"no\"}", web.Data(Print + "printPart&BSNOS="));
         }
+
+        // PRITEVIK/PriteVikInfo.aspx opened for a copy (handle=addfull) of a handling in-bill: a blank bill (no number, no GID)
+        // dated today with the user as its operator, which saves as a new bill beside the first
+        [Fact]
+        public void AHandlingInBillOpenedForCopyingOffersABlankBillThatSavesAsANewOne()
+        {
+            var web = WebSession.Admin();
+            string wmsno = WebSession.Unique("RKF"), other = WebSession.Unique("RKF"), client = WebSession.Unique("装卸复制");
+            string lines = "{\"$type\":\"CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo\",\"JsonWmsInEntities\":[{\"$type\":\"CalbeRo.Models.JsonWmsInEntity, CalbeRo\",\"WmsIn1\":\"" + Guid.NewGuid()
+                + "\",\"WmsIn2\":\"一号仓\",\"WmsIn3\":\"A区\",\"WmsIn4\":\"钢坯\",\"WmsIn5\":\"M1\",\"WmsIn6\":\"吨\",\"WmsIn7\":\"4\",\"WmsIn8\":\"10\",\"WmsIn9\":\"30\",\"WmsIn10\":\"12\",\"WmsIn11\":\"\"}]}";
+            Func<string, string, string> save = (path, no) => web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "tbWMSNO", no }, { "tbCLIENTBSNO", "KH1" }, { "tbWMSDATE", "2026-10-05" },
+                { "hd_comboCUSTOMERNAME", client }, { "hd_comboTRUCK", "装卸队" }, { "hd_comboWMSOP", "操作员" }, { "hd_comboSTOREMAN", "库管" }, { "recvContainer", lines } });
+            save("PRITEVIK/PriteVikInfo.aspx?handle=add", wmsno);
+            string bill = Convert.ToString(WebSession.Scalar("SELECT GID FROM WMS WHERE WMSNO = @p0", wmsno));
+            Assert.NotEqual("", bill);
+
+            string copy = "PRITEVIK/PriteVikInfo.aspx?handle=addfull&id=" + bill, page = web.Get(copy);
+            string gid = System.Text.RegularExpressions.Regex.Match(page, "<input[^>]*id=\"hdGID\"[^>]*>").Value;
+            Assert.NotEqual("", gid);
+            Assert.DoesNotContain(bill, gid);
+            Assert.DoesNotContain(wmsno, page);
+            Assert.Contains("value=\"管理员\"", page);
+            save(copy, other);
+            Assert.Equal(client, WebSession.Scalar("SELECT CUSTOMERNAME FROM WMS WHERE WMSNO = @p0 AND GID <> @p1", other, bill));
+            Assert.Equal(wmsno, WebSession.Scalar("SELECT WMSNO FROM WMS WHERE GID = @p0", bill));
+        }
     }
 }
