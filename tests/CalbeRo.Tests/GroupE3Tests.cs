@@ -96,6 +96,39 @@ namespace CalbeRo.Tests
             }
         }
 
+        // An import bill's fee sent to audit from the import fee screen (Seaiaudit) through the company's import fee audit
+        // flow (type 11, one step, the admin's), made for the test and removed after it
+        [Fact]
+        public void AnImportFeeGoesThroughTheCompanysImportFeeAuditFlow()
+        {
+            var web = WebSession.Admin();
+            string mblno = WebSession.Unique("MBA"), fee = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString();
+            const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
+            web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
+            string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
+            Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody",
+                "[{\"GId\":\"" + fee + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"换单费\",\"CustomerName\":\"进口客户\",\"Unit\":\"票\",\"UnitPrice\":300,\"Quantity\":1,\"Amount\":300,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]" } }));
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'进口费用审核', N'进口费用审核', 11, 0, @p1, 0)", flow, Company);
+            try
+            {
+                WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID, ISLAST) VALUES (@p0, N'财务审核', 1, @p1, @p2, 1)", Guid.NewGuid().ToString(), Admin, flow);
+                const string Audit = "AuditProcess/AuditService.aspx?oplb=op_Zenmerio&handle=";
+                Assert.Equal("0", web.Data(Audit + "Seaiexistmodify&id=" + fee));
+                Assert.Equal("1", web.Data(Audit + "Seaiaudit&id=" + fee));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+                Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOR FROM workflow_do WHERE WORKFLOWID = @p0 AND BILLNO = @p1 AND ISFINISH = 0", flow, fee));
+                Assert.Equal("-1", web.Data(Audit + "Seaiaudit&id=" + fee));
+                Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM workflow_do WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow_step WHERE WORKFLOWID = @p0", flow);
+                WebSession.Execute("DELETE FROM workflow WHERE GID = @p0", flow);
+            }
+        }
+
         // ZenmerioFee/ZenmerioFeeService.aspx: the import fee screen's bill list, its fee rights check, and a booking
         // order's fee shown to be taken over (recovercrmfee) and deleted (deletecrmfee)
         [Fact]
