@@ -9,25 +9,26 @@ namespace CalbeRo.Tests
     {
         const string Admin = "U0000000-0000-0000-0000-000000000001", Company = "C0000000-0000-0000-0000-000000000001";
 
-        // A sea export bill's fees go through the company's export fee audit flow (type 1, one step, the admin's),
-        // made for the test and removed after it, so that other tests still find no flow.
+        // A bulk cargo bill's fees go through the company's bulk fee audit flow (type 104, one step, the admin's), made
+        // for the test and removed after it, so that other tests still find no flow.
         [Fact]
-        public void ASeaExportFeeGoesThroughTheCompanysAuditFlowAndItsModifyAndDeleteApplications()
+        public void ABulkFeeGoesThroughTheCompanysAuditFlowAndItsModifyAndDeleteApplications()
         {
             var web = WebSession.Admin();
-            string bsno = WebSession.Unique("AF"), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
+            string bsno = WebSession.Unique("AF", 20), flow = Guid.NewGuid().ToString(), step = Guid.NewGuid().ToString();
             string fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString();
-            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, OP) VALUES (@p0, @p0, @p0, N'审批客户', @p1, N'管理员')", bsno, Company);
-            // its two charges, saved as its fee grid saves them
+            // the bill and its two charges, saved on the bulk business screen and its fee grid
+            Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsOpBulk/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"" + bsno + "\",\"CUSTOMERNAME\":\"审批客户\",\"OPDATE\":\"2026-05-10\",\"ACCDATE\":\"2026-05\",\"SALE\":\"管理员\",\"OP\":\"管理员\"}" }, { "data2", "{\"GOODSNAME\":\"煤\"}" } }));
             string fees = "";
             foreach (var f in new[] { new[] { fee, "订舱费" }, new[] { other, "文件费" } })
                 fees += (fees == "" ? "" : ",") + "{\"GId\":\"" + f[0] + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"" + f[1] + "\",\"CustomerName\":\"审批客户\",\"Unit\":\"票\",\"UnitPrice\":300,\"Quantity\":1,\"Amount\":300,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
             Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + fees + "]" } }));
-            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'出口费用审核', N'出口费用审核', 1, 0, @p1, 0)", flow, Company);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'散货费用审核', N'散货费用审核', 104, 0, @p1, 0)", flow, Company);
             try
             {
                 WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID, ISLAST) VALUES (@p0, N'财务审核', 1, @p1, @p2, 1)", step, Admin, flow);
-                const string Audit = "AuditProcess/AuditService.aspx?oplb=op_Seae&handle=";
+                const string Audit = "AuditProcess/AuditService.aspx?oplb=op_Bulk&handle=";
                 Func<string, int> status = id => Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", id));
 
                 // sent to audit, the fee waits for the step's auditor; passed, it is audited, and not passed twice
@@ -36,23 +37,24 @@ namespace CalbeRo.Tests
                 Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOR FROM workflow_do WHERE WORKFLOWID = @p0 AND BILLNO = @p1 AND ISFINISH = 0", flow, fee));
                 // the audit screen's lists: the bill awaiting the admin, and its receivable fee awaiting the step
                 const string Grid = "AuditProcess/FeeAuditGridSource.aspx?";
-                Assert.Contains("\"海运出口\",\"" + bsno + "\",\"未锁定\",\"" + bsno + "\"", web.Data(Grid + "type=1&init=1"));
-                string waiting = web.Data(Grid + "type=2&handle=op_Seae&init=0&bsno=" + bsno);
+                Assert.Contains("\"大宗散货\",\"" + bsno + "\",\"未锁定\",\"\",\"\",\"审批客户\"", web.Data(Grid + "type=1&init=1"));
+                string waiting = web.Data(Grid + "type=2&handle=op_Bulk&init=0&bsno=" + bsno);
                 Assert.Contains("{id:\"" + fee + "\"", waiting);
                 Assert.DoesNotContain(other, waiting);
-                Assert.DoesNotContain(fee, web.Data(Grid + "type=3&handle=op_Seae&init=0&bsno=" + bsno));
+                Assert.DoesNotContain(fee, web.Data(Grid + "type=3&handle=op_Bulk&init=0&bsno=" + bsno));
                 Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
-                Assert.DoesNotContain(fee, web.Data(Grid + "type=2&handle=op_Seae&init=0&bsno=" + bsno));
-                Assert.Contains("{id:\"" + fee + "\"", web.Data(Grid + "type=2&handle=op_Seae&init=2&bsno=" + bsno));
+                Assert.DoesNotContain(fee, web.Data(Grid + "type=2&handle=op_Bulk&init=0&bsno=" + bsno));
+                Assert.Contains("{id:\"" + fee + "\"", web.Data(Grid + "type=2&handle=op_Bulk&init=2&bsno=" + bsno));
                 Assert.Equal(0, status(fee));
                 Assert.Equal("-1", web.Data(Audit + "auditpass&id=" + fee));
 
-                // rejected, it goes back to the enterer (6), is sent again, and the bill's fees are passed at once
+                // rejected, it goes back to the enterer (6), and is sent and passed again; the other fee too
                 Assert.Equal("6", web.Data(Audit + "reject&id=" + fee));
                 Assert.Equal(6, status(fee));
                 Assert.Equal("1", web.Data(Audit + "audit&id=" + fee));
+                Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
                 Assert.Equal("1", web.Data(Audit + "audit&id=" + other));
-                Assert.Equal("1", web.Data(Audit + "batchpass&bsno=" + bsno));
+                Assert.Equal("0", web.Data(Audit + "auditpass&id=" + other));
                 Assert.Equal(0, status(fee));
                 Assert.Equal(0, status(other));
 
@@ -84,9 +86,12 @@ namespace CalbeRo.Tests
                 Assert.Equal("1", web.Data(Audit + "deletepass&id=" + other));
                 Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE GId = @p0", other)));
 
-                // the bill copied for amendment: a new bill, both recorded as amendments of the old
-                Assert.Equal("1", web.Data(Audit + "amend&bsno=" + bsno));
-                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_amend WHERE PARENTID = @p0", bsno)));
+                // a sea export bill copied for amendment: a new bill, both recorded as amendments of the old
+                string seae = WebSession.Unique("AM");
+                WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, OP) VALUES (@p0, @p0, @p0, N'审批客户', @p1, N'管理员')", seae, Company);
+                Assert.Equal("1", web.Data("AuditProcess/AuditService.aspx?oplb=op_Seae&handle=amend&bsno=" + seae));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_amend WHERE PARENTID = @p0", seae)));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE MBLNO = @p0", seae)));
             }
             finally
             {
@@ -96,18 +101,20 @@ namespace CalbeRo.Tests
             }
         }
 
-        // An import bill's fee sent to audit from the import fee screen (Seaiaudit) through the company's import fee audit
-        // flow (type 11, one step, the admin's), made for the test and removed after it
+        // An import bill's fees sent to audit from the import fee screen (Seaiaudit) through the company's import fee audit
+        // flow (type 11, one step, the admin's), made for the test and removed after it, and passed together (batchpass)
         [Fact]
-        public void AnImportFeeGoesThroughTheCompanysImportFeeAuditFlow()
+        public void AnImportBillsFeesGoThroughTheCompanysImportFeeAuditFlowAndArePassedTogether()
         {
             var web = WebSession.Admin();
-            string mblno = WebSession.Unique("MBA"), fee = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString();
+            string mblno = WebSession.Unique("MBA"), fee = Guid.NewGuid().ToString(), other = Guid.NewGuid().ToString(), flow = Guid.NewGuid().ToString();
             const string Add = "ZenmerioInfo/SeaImportInfo.aspx?handle=add";
             web.PostBack(Add, web.Get(Add), "", new Dictionary<string, string> { { "hdEnter", "0" }, { "tbMBLNO", mblno } });
             string bsno = (string)WebSession.Scalar("SELECT BSNO FROM op_zenmerio WHERE MBLNO = @p0", mblno);
-            Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody",
-                "[{\"GId\":\"" + fee + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"换单费\",\"CustomerName\":\"进口客户\",\"Unit\":\"票\",\"UnitPrice\":300,\"Quantity\":1,\"Amount\":300,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}]" } }));
+            string fees = "";
+            foreach (var f in new[] { new[] { fee, "换单费" }, new[] { other, "港杂费" } })
+                fees += (fees == "" ? "" : ",") + "{\"GId\":\"" + f[0] + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"" + f[1] + "\",\"CustomerName\":\"进口客户\",\"Unit\":\"票\",\"UnitPrice\":300,\"Quantity\":1,\"Amount\":300,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"IsOpen\":\"0\",\"IsAdvancedpay\":\"0\"}";
+            Assert.Contains("\"Success\": true", web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bsno }, { "chfeebody", "[" + fees + "]" } }));
             WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT, COMPANYID, ISDELETE) VALUES (@p0, N'进口费用审核', N'进口费用审核', 11, 0, @p1, 0)", flow, Company);
             try
             {
@@ -118,8 +125,11 @@ namespace CalbeRo.Tests
                 Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
                 Assert.Equal(Admin, WebSession.Scalar("SELECT AUDITOR FROM workflow_do WHERE WORKFLOWID = @p0 AND BILLNO = @p1 AND ISFINISH = 0", flow, fee));
                 Assert.Equal("-1", web.Data(Audit + "Seaiaudit&id=" + fee));
-                Assert.Equal("0", web.Data(Audit + "auditpass&id=" + fee));
-                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee)));
+                // the bill's fees awaiting the admin are passed at once
+                Assert.Equal("1", web.Data(Audit + "Seaiaudit&id=" + other));
+                Assert.Equal("1", web.Data(Audit + "batchpass&bsno=" + bsno));
+                Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE BsNo = @p0 AND FeeStatus <> 0", bsno)));
+                Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE WORKFLOWID = @p0 AND ISFINISH = 1", flow)));
             }
             finally
             {
