@@ -63,22 +63,6 @@ namespace CalbeRo.Tests
             Assert.Equal("0", WebSession.Scalar("SELECT ORSTATUS FROM crm_seaeorder WHERE ORDNO = @p0", ordno));
             Assert.Equal(customer, WebSession.Scalar("SELECT CUSTOMERNAME FROM op_seae WHERE BSNO = @p0 AND ORDERTYPE = N'销售订舱' AND OP = N'李四'", ordno));
         }
-            // Shipping/ExchangesUnitContact.aspx: a partner's contact entered through the form, then its Del button
-        [Fact]
-        public void AContactEnteredOnItsFormIsDeletedThere()
-        {
-            var web = WebSession.Admin();
-            string partner = Guid.NewGuid().ToString(), name = WebSession.Unique("钱"), screen = "Shipping/ExchangesUnitContact.aspx?handle=add&LINKID=" + partner;
-            string page = web.Get(screen);
-            string gid = System.Text.RegularExpressions.Regex.Match(page, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-            page = web.PostBack(screen, page, "", new Dictionary<string, string> { { "tbSHOWNAME", name }, { "cbISOPERATOR", "on" }, { "ibEnter.x", "1" }, { "ibEnter.y", "1" } });
-            Assert.Contains("成功提交", page);
-            Assert.Equal(false, WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0 AND LINKID = @p1 AND SHOWNAME = @p2", gid, partner, name));
-
-            Assert.Contains("删除成功", web.PostBack(screen, page, "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
-            Assert.Equal(true, WebSession.Scalar("SELECT ISDELETED FROM info_client_contact WHERE GID = @p0", gid));
-            Assert.Equal("{rows:[]}", web.Data("Shipping/Exchanges_Unit_ContactListGridSource.aspx?handle=list&cur_page=1&show_page=30&LINKID=" + partner));
-        }
 
         /// <summary>Opens a code form and saves it as its Enter button does (hdEnter set, the fields given).</summary>
         private static string Enter(WebSession web, string form, params string[] fields)

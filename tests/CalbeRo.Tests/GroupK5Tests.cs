@@ -242,6 +242,8 @@ namespace CalbeRo.Tests
             Assert.Contains("\"TotalProperty\": 1", parts);
             Assert.Equal("机油", Field(parts, "PluName"));
             Assert.Contains("\"TotalProperty\": 0", call("MsKfWx/GetWxPluList", new[] { "billno", repair + "X" }));
+            // deleted again: the repair series is numbered per month and other tests number it again
+            Assert.Contains("\"Success\": true", call("MsKfWx/Delete", new[] { "data", "{\"BillNo\":\"" + repair + "\"}" }));
 
             // a tyre return's form: a new one is a tyre bill of the user's company; a saved one loads
             string fresh = call("MsKfJh/GetDataTyreGd", new[] { "handle", "add", "condition", "" });
