@@ -352,11 +352,11 @@ GO
 ALTER TABLE [dbo].[ch_dui_bill] ADD [DB_ID] varchar(36) NULL DEFAULT (newid())
 GO
 
--- dbo.GetOtherFee: the fees of a bill in a reconciliation (v_dui_fee) of one side (1 receivable, 2
+-- dbo.OtherFeeText: the fees of a bill in a reconciliation (v_dui_fee) of one side (1 receivable, 2
 -- payable) that the reconciliation's print format (code_dui_format_fee) gives no column of, as
 -- "name:currency amount" one after the other, for the print's "other fees" column: what is left to
--- settle of each when @ISNOSTL is 'B', else its amount.
-CREATE FUNCTION [dbo].[GetOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
+-- settle of each when @ISNOSTL is 'B', else its amount (without tax when @NOTAX is 1).
+CREATE FUNCTION [dbo].[OtherFeeText] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20), @NOTAX bit)
 RETURNS nvarchar(max)
 AS
 BEGIN
@@ -368,7 +368,7 @@ BEGIN
     WHILE @GID IS NOT NULL
     BEGIN
         SELECT @TEXT = @TEXT + (CASE WHEN @TEXT = '' THEN '' ELSE ' ' END) + ISNULL(FEENAME, '') + ':' + ISNULL(CURRENCY, '')
-            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT ELSE AMOUNT END AS decimal(18,2)) AS nvarchar(50))
+            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT WHEN @NOTAX = 1 THEN NOTAXAMOUNT ELSE AMOUNT END AS decimal(18,2)) AS nvarchar(50))
           FROM v_dui_fee WHERE DUINO = @DUINO AND GID = @GID
         SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE AND F.GID > @GID
             AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
@@ -377,27 +377,21 @@ BEGIN
 END
 GO
 
--- dbo.GetNoTaxOtherFee: as dbo.GetOtherFee, for the reconciliation's print without tax: each fee
--- that the print format gives no column of, with what is left to settle of it when @ISNOSTL is 'B',
--- else its amount without tax.
+-- dbo.GetOtherFee and dbo.GetNoTaxOtherFee: the other fees of the reconciliation's print, with and
+-- without tax (dbo.OtherFeeText).
+CREATE FUNCTION [dbo].[GetOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
+RETURNS nvarchar(max)
+AS
+BEGIN
+    RETURN dbo.OtherFeeText(@BSNO, @DUINO, @DM_ID, @FEETYPE, @ISNOSTL, 0)
+END
+GO
+
 CREATE FUNCTION [dbo].[GetNoTaxOtherFee] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20))
 RETURNS nvarchar(max)
 AS
 BEGIN
-    DECLARE @TEXT nvarchar(max)
-    DECLARE @GID nvarchar(200)
-    SET @TEXT = ''
-    SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE
-        AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
-    WHILE @GID IS NOT NULL
-    BEGIN
-        SELECT @TEXT = @TEXT + (CASE WHEN @TEXT = '' THEN '' ELSE ' ' END) + ISNULL(FEENAME, '') + ':' + ISNULL(CURRENCY, '')
-            + CAST(CAST(CASE WHEN @ISNOSTL = 'B' THEN BALAMOUNT ELSE NOTAXAMOUNT END AS decimal(18,2)) AS nvarchar(50))
-          FROM v_dui_fee WHERE DUINO = @DUINO AND GID = @GID
-        SELECT @GID = MIN(F.GID) FROM v_dui_fee F WHERE F.DUINO = @DUINO AND F.BSNO = @BSNO AND F.FEETYPE = @FEETYPE AND F.GID > @GID
-            AND NOT EXISTS (SELECT 1 FROM code_dui_format_fee M WHERE M.DM_ID = @DM_ID AND M.FEENAME = F.FEENAME AND M.FEETYPE = F.FEETYPE AND M.CURRENCY = F.CURRENCY)
-    END
-    RETURN @TEXT
+    RETURN dbo.OtherFeeText(@BSNO, @DUINO, @DM_ID, @FEETYPE, @ISNOSTL, 1)
 END
 GO
 

@@ -250,10 +250,7 @@ namespace SqlServerStandIn
                 types ??= leaves.Select(Describe).ToArray();
                 int col = ColumnOf(li, e);
                 if (col < 0 || types[li] == null || col >= types[li].Length || !IsStringType(types[li][col])) return null;
-                string best = null; int rank = 0;
-                foreach (var t in types)
-                    if (t != null && col < t.Length && TypeRank(t[col]) > rank) { rank = TypeRank(t[col]); best = t[col]; }
-                return best;
+                return Highest(types.Where(t => t != null && col < t.Length).Select(t => t[col]));
             }
             for (int li = 0; li < leaves.Count; li++)
                 for (int e = 0; e < leaves[li].SelectElements.Count; e++)
@@ -279,6 +276,21 @@ namespace SqlServerStandIn
 
         static bool IsStringType(string t) => t.EndsWith("citext") || t == "text" || t == "unknown" || t.StartsWith("character");
 
+        /// <summary>The type of highest precedence of those given (null when none is a number or a date).</summary>
+        static string Highest(IEnumerable<string> types)
+        {
+            string best = null; int rank = 0;
+            foreach (var t in types) if (TypeRank(t) > rank) { rank = TypeRank(t); best = t; }
+            return best;
+        }
+
+        /// <summary>The statement's WITH clause when it stands before q, to put before a query described on its own.</summary>
+        string CtePrefix(TSqlFragment q)
+        {
+            var with = new WithFinder(); root.Accept(with);
+            return with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "";
+        }
+
         static int TypeRank(string t)
         {
             if (t == null) return 0;
@@ -293,8 +305,7 @@ namespace SqlServerStandIn
             describing = true;
             try
             {
-                var with = new WithFinder(); root.Accept(with);
-                string sql = with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "";
+                string sql = CtePrefix(q);
                 var into = (root as SelectStatement)?.Into;
                 if (into != null && into.FirstTokenIndex > q.FirstTokenIndex && into.LastTokenIndex < q.LastTokenIndex)
                     sql += Render(q.FirstTokenIndex, Prev(into.FirstTokenIndex) - 1, true) + " " + Render(into.LastTokenIndex + 1, q.LastTokenIndex, true);
@@ -672,9 +683,7 @@ namespace SqlServerStandIn
                 if (describing) return null;
                 if (!caseTypes.TryGetValue(q, out var types)) caseTypes[q] = types = DescribeResults(q);
                 if (types == null || !IsStringType(types[first + k])) return null;
-                string best = null; int rank = 0;
-                for (int j = 0; j < list.Count; j++) if (TypeRank(types[first + j]) > rank) { rank = TypeRank(types[first + j]); best = types[first + j]; }
-                return best;
+                return Highest(types.Skip(first).Take(list.Count));
             }
             for (int k = 0; k < list.Count; k++)
             {
@@ -689,9 +698,7 @@ namespace SqlServerStandIn
             describing = true;
             try
             {
-                var with = new WithFinder(); root.Accept(with);
-                string sql = (with.Found != null && with.Found.LastTokenIndex < q.FirstTokenIndex ? Render(with.Found) + " " : "")
-                    + "SELECT " + string.Join(", ", caseResults[q].Select(r => Render(r))) + " " + Render(q.FromClause);
+                string sql = CtePrefix(q) + "SELECT " + string.Join(", ", caseResults[q].Select(r => Render(r))) + " " + Render(q.FromClause);
                 var types = session.DescribeColumns(sql);
                 return types != null && types.Length == caseResults[q].Count ? types : null;
             }
