@@ -356,7 +356,7 @@ GO
 -- payable) that the reconciliation's print format (code_dui_format_fee) gives no column of, as
 -- "name:currency amount" one after the other, for the print's "other fees" column: what is left to
 -- settle of each when @ISNOSTL is 'B', else its amount (without tax when @NOTAX is 1).
-CREATE FUNCTION [dbo].[OtherFeeText] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20), @NOTAX bit)
+CREATE FUNCTION [dbo].[OtherFeeText] (@BSNO nvarchar(200), @DUINO nvarchar(200), @DM_ID nvarchar(200), @FEETYPE int, @ISNOSTL nvarchar(20), @NOTAX int)
 RETURNS nvarchar(max)
 AS
 BEGIN
