@@ -1,7 +1,7 @@
 // Stand-in for Excel's COM interface (Microsoft.Office.Interop.Excel), which needs Excel itself as
 // the host program and which no registry serves: only the members that the application calls, doing
-// the work on the workbook file with NPOI. Excel is started through COM activation by the callers;
-// on a host without Excel that activation fails before any of this code runs.
+// the work on the workbook file with NPOI. The callers create it with `new Application()` (with
+// Excel's embedded interop types that `new` is COM activation by class id, which Mono can't do).
 using System;
 
 namespace Microsoft.Office.Interop.Excel

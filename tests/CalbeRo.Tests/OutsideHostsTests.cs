@@ -317,6 +317,65 @@ namespace CalbeRo.Tests
             Assert.Contains("备注：" + remark, parts[0]);
             Assert.Contains(hblno, parts[1]);
         }
+        /// <summary>
+        /// Part 5: the inquiry's workbook (getXJ) made by the Excel stand-in from the XJ.xls template:
+        /// a row a detail line of the quotation, with the head's agent, carrier, sailing day and transit time.
+        /// </summary>
+        [Fact]
+        public void QuotationInquiryIsWrittenToAWorkbookFromItsTemplate()
+        {
+            var job = new MvcJob("MvcShipping/CRM_QUOTATION_CUST");
+            string name = WebSession.Unique("询价表"), remark = WebSession.Unique("R");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"BLTYPE\":\"整箱\",\"BLSTATUS\":\"0\",\"SHORTNAME\":\"" + name + "\",\"PORTLOAD\":\"CNTAO\",\"PORTDISCHARGE\":\"USLAX\",\"ETD\":\"\",\"ETA\":\"\",\"REMARK\":\"\","
+                + "\"_20GP\":\"0\",\"_40GP\":\"0\",\"_40HC\":\"1\",\"_45\":\"0\",\"CTNNUM\":\"0\",\"CTNNUM2\":\"0\"}",
+                "DetailDelBody", "[]", "CARRIERBody", "[]",
+                "DetailBody", "[{\"GID\":\"" + Guid.NewGuid() + "\",\"LINKGID\":\"*\",\"CARRIER\":\"COSCO\",\"FEENAME\":\"海运费\",\"CTN\":\"40HC\",\"REMARK\":\"" + remark + "\"}]");
+            Assert.Contains(Ok, saved);
+            string gid = Regex.Match(saved, "\"GID\": \"(QC\\d{10})\"").Groups[1].Value;
+
+            string path = job.Call("getXJ", "head.GID", gid, "head.SHORTNAME", name, "head.CARRIER", "COSCO", "head.ETD", "2026-12-20 00:00:00", "head.TT", "25", "head2.GID", gid);
+            Assert.EndsWith("/CRM_QUOTATION_EXCEL/output/" + gid + ".xls", path);
+            NPOI.SS.UserModel.ISheet sheet;
+            using (var fs = File.OpenRead(Path.Combine(Top, "src", "CRM_QUOTATION_EXCEL", "output", gid + ".xls")))
+                sheet = NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0);
+            Assert.Equal("代理", sheet.GetRow(0).GetCell(0).StringCellValue);
+            Assert.Equal(new[] { name, "COSCO", "2026-12-20", "25", "40HC" }, Enumerable.Range(0, 5).Select(c => sheet.GetRow(1).GetCell(c).StringCellValue));
+            Assert.Equal(remark, sheet.GetRow(1).GetCell(9).StringCellValue);
+            Assert.Null(sheet.GetRow(2));
+        }
+
+        /// <summary>
+        /// Part 5: a sea export master bill written to the carrier's workbook (SaveCoscoExcel) from the
+        /// COSCO.xls template: the parties split into name and address, a row a container share.
+        /// </summary>
+        [Fact]
+        public void SeaExportMasterBillIsWrittenToTheCarriersWorkbookFromItsTemplate()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSeae");
+            string master = WebSession.Unique("SC", 30), house = WebSession.Unique("SD", 30), cntr = WebSession.Unique("CSNU", 11), ctn = Guid.NewGuid().ToString();
+            Func<string, string, string, string> bill = (bsno, parties, body) => job.Call("Save", "opstatus", "add",
+                "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"M" + bsno + "\",\"HBLNO\":\"H" + bsno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\",\"CARRIER\":\"COSCO\"" + parties + "}",
+                "data2", "{\"VESSEL\":\"COSCO\"}", "data3", "{\"PKGS\":1,\"DESCRIPTION\":\"CHAIRS\"}", "body", body);
+            Assert.Contains(Ok, bill(master, ",\"SHIPPER\":\"QINGDAO TRADING CO\\nNO.1 HAIER ROAD\\nQINGDAO\",\"CONSIGNEE\":\"LA IMPORTS INC\\n1 OCEAN BLVD\",\"NOTIFYPARTY\":\"SAME AS CONSIGNEE\"",
+                "[{\"CTN_ID\":\"" + ctn + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\",\"SEALNO\":\"S1\"}]"));
+            Assert.Contains(Ok, bill(house, "", "[]"));
+            Assert.Contains(Ok, job.Call("AddFenAdd", "bsno", master, "ctnid", ctn, "data", "[{\"BSNO\":\"" + house + "\",\"PKGS\":3,\"KGS\":30,\"CBM\":1,\"KINDPKGS\":\"CTNS\"}]"));
+
+            string saved = job.Call("SaveCoscoExcel", "mbill", master, "fenbody", "");
+            string file = Regex.Match(saved, "\"Data\": \"\\.\\./\\.\\./ExcelExp/(M" + master + "\\d{17}\\.xls)\"").Groups[1].Value;
+            Assert.True(file != "", saved);
+            NPOI.SS.UserModel.ISheet sheet;
+            using (var fs = File.OpenRead(Path.Combine(Top, "src", "ExcelExp", file)))
+                sheet = NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0);
+            Func<int, int, string> cell = (r, c) => sheet.GetRow(r - 1).GetCell(c - 1).ToString();
+            Assert.Equal("MB/L No.", cell(3, 1));
+            Assert.Equal(new[] { "M" + master, "QINGDAO TRADING CO", "NO.1 HAIER ROAD QINGDAO", "LA IMPORTS INC", "1 OCEAN BLVD", "SAME AS CONSIGNEE" }, Enumerable.Range(1, 6).Select(c => cell(4, c)));
+            Assert.Equal(new[] { "M" + house, "H" + house, cntr, "S1" }, Enumerable.Range(1, 4).Select(c => cell(6, c)));
+            Assert.Equal(new[] { 3.0, 30.0, 1.0 }, Enumerable.Range(6, 3).Select(c => sheet.GetRow(5).GetCell(c - 1).NumericCellValue));
+            Assert.Equal(new[] { "GC-General", "CTNS" }, new[] { cell(6, 11), cell(6, 12) });
+            Assert.Null(sheet.GetRow(6));
+        }
+
         /// <summary>A customer with a contact who has a mail address (the quotation mails go to it).</summary>
         private static string ClientWithContact(string name, string contact, string email)
         {

@@ -901,7 +901,7 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             List<CRM_QUOTATION_DETAILmb> detailData = CRM_QUOTATIONDAL.GetDetailList(" LINKGID ='" + SqlText(head2.GID) + "' ");
             Excel.Application excelApp;
-            excelApp = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            excelApp = new Excel.Application();
             string strDirectoryName = Server.MapPath("../../CRM_QUOTATION_EXCEL/output");
             string strFilePath = Server.MapPath("../../CRM_QUOTATION_EXCEL/model/");
 

@@ -75,7 +75,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 ajaxModel.Message = "上传的Excel不包含数据01";
                 return new ContentResult { Content = JsonConvert.Serialize(ajaxModel) };
             }
-            Application ExcelObj = (Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new System.Guid("00024500-0000-0000-C000-000000000046")));
+            Application ExcelObj = new Application();
             if (ExcelObj == null)
             {
                 ajaxModel.Success = false;
