@@ -56,6 +56,8 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public int UpdateInfo(CrmSeaeorderEntity entity)
         {
+            // the edit form does not carry the booking date: the order keeps the one it was entered on
+            if (entity.BSDATE == DateTime.MinValue) entity.BSDATE = GetID(entity.ORDNO).BSDATE;
             return EntityRowMapper.Update(TABLE, "ORDNO", entity, null) > 0 ? 1 : -1;
         }
 

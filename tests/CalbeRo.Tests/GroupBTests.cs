@@ -982,7 +982,7 @@ namespace CalbeRo.Tests
             // an import bill's by its accounting month; a booking order's (type 2): the shipping rate of its ETD, else the currency's default
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Zenmerio&bsno=" + import + "&currency=" + code));
             string order = WebSession.Unique("BO");
-            WebSession.Execute("INSERT INTO crm_seaeorder (ordno, BSNO, BSDATE, ETD) VALUES (@p0, @p0, '2027-03-01', '2027-03-05')", order);
+            WebSession.Execute("INSERT INTO crm_seaeorder (ordno, BSNO, BSDATE, ETD, PKGS, KGS, CBM, CUSTOMSNUM) VALUES (@p0, @p0, '2027-03-01', '2027-03-05', 0, 0, 0, 0)", order);
             Assert.Equal("7.0000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
             WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE, CREATETIME) VALUES (@p0, @p1, '7.2', 'shipping', '2027-03-01', '2027-03-31', 'C0000000-0000-0000-0000-000000000001', 0, GETDATE())",
                 Guid.NewGuid().ToString(), currency);

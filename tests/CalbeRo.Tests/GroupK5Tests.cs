@@ -343,5 +343,22 @@ namespace CalbeRo.Tests
             }
             Assert.Equal(contract + "H", WebSession.Scalar("SELECT HTH FROM Import_main_public WHERE ContractNo = @p0", contract));
         }
+
+        [Fact]
+        public void TheSeaBookingListWithoutAConditionReadsEveryBookingAnEditedOneToo()
+        {
+            // a booking entered, then edited, on the booking screen keeps its date, which the MVC list reads on every row
+            var job = new MvcJob("MvcShipping/MsSeaeOrder");
+            string add = "Shipping/SeaeOrderInfo.aspx?handle=add", page = job.Web.Get(add);
+            string ordno = System.Text.RegularExpressions.Regex.Match(page, "id=\"hdGid\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            var fields = new Dictionary<string, string> { { "hdEnter", "1" }, { "hd_comboOP", "李四" }, { "hd_comboDOC", "王五" }, { "hd_comboCUSTOMERNAME", WebSession.Unique("客户") }, { "tbKGS", "" }, { "tbCBM", "" } };
+            job.Web.PostBack(add, page, "", fields);
+            string edit = "Shipping/SeaeOrderInfo.aspx?handle=edit&id=" + ordno;
+            Assert.Contains("reloadParent('" + ordno + "','edit')", job.Web.PostBack(edit, job.Web.Get(edit), "", fields));
+
+            string list = job.Call("GetDataList", "start", "0", "limit", "100000", "sort", "", "condition", "");
+            Assert.Contains("\"success\": true", list);
+            Assert.Contains("\"ORDNO\": \"" + ordno + "\"", list);
+        }
     }
 }
