@@ -64,6 +64,7 @@ namespace CalbeRo.ParameterSet
 
                 sqlTab1 = "select GID,FEECODE,[NAME] from code_fee order by [NAME]";
                 dsTab1 = T_ALL_DA.GetAllSQL(sqlTab1);
+                if (dsTab1 != null)
                 foreach (DataTable dtTab1 in dsTab1.Tables)
                 {
                     foreach (DataRow drTab1 in dtTab1.Rows)

@@ -175,6 +175,41 @@ namespace CalbeRo.Tests
             }
         }
 
+        // ParameterSet/CodeOwefeeModuleSet.aspx (its page loads with or without fee codes): a new module's fields,
+        // all the business fields taken at once (全部栏位), one removed (移除栏位), the rest saved and loaded again
+        [Fact]
+        public void AnArrearsModuleTakesAllFieldsLessTheOneRemoved()
+        {
+            var web = WebSession.Admin();
+            const string url = "ParameterSet/CodeOwefeeModuleSet.aspx";
+            Func<string, string, string> box = (html, id) => System.Text.RegularExpressions.Regex.Match(html, "id=\"" + id + "\"[^>]*>(.*?)</select>", System.Text.RegularExpressions.RegexOptions.Singleline).Groups[1].Value;
+            Func<string, int> options = html => System.Text.RegularExpressions.Regex.Matches(html, "<option ").Count;
+            string page = web.Get(url);
+            int fields = options(box(page, "ListBox1"));
+            Assert.Contains("<option value=\"hblno\">hblno</option>", box(page, "ListBox1"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "imgadd.x", "1" }, { "imgadd.y", "1" } });
+            string module = System.Text.RegularExpressions.Regex.Match(System.Text.RegularExpressions.Regex.Match(page, "<input[^>]*id=\"gv_gid\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Equal(1, Count("code_owefee_module", "GID", module));
+            page = web.PostBack(url, page, "btgvfee", new Dictionary<string, string> { { "gv_gid", module } });
+            Assert.Equal(0, options(box(page, "ListBox2")));
+
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button1", "全部栏位" } });
+            Assert.Equal(fields, options(box(page, "ListBox2")));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "ListBox2", "hblno" }, { "Button4", "移除栏位" } });
+            Assert.DoesNotContain("\"hblno\"", box(page, "ListBox2"));
+            Assert.Contains("<option value=\"mblno\">mblno</option>", box(page, "ListBox2"));
+            page = web.PostBack(url, page, "", new Dictionary<string, string> { { "Button5", "保存栏位" } });
+            Assert.Equal(fields - 1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID = @p0 AND ISFEEFIELD = 0", module)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID = @p0 AND FIELDS = 'mblno' AND FIELDNAME = 'mblno' AND ISFEEFIELD = 0", module)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID = @p0 AND FIELDS = 'hblno'", module)));
+            // the module chosen again lists the saved fields
+            page = web.PostBack(url, page, "btgvfee", new Dictionary<string, string> { { "gv_gid", module } });
+            Assert.Equal(fields - 1, options(box(page, "ListBox2")));
+            Assert.DoesNotContain("\"hblno\"", box(page, "ListBox2"));
+            WebSession.Execute("DELETE FROM code_owefee_module_detail WHERE LINKGID = @p0", module);
+            WebSession.Execute("DELETE FROM code_owefee_module WHERE GID = @p0", module);
+        }
+
         // Message/SysAnnounceInfo.aspx: an announcement entered through the form, then issued and withdrawn
         // with its 发布 button
         [Fact]
