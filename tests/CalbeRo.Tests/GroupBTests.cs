@@ -1072,6 +1072,8 @@ namespace CalbeRo.Tests
             Assert.Contains("alert('已经生成过，不允许重复生成！！')", page = web.PostBack(url, page, "", new Dictionary<string, string> { { "btCreate", "生成表" } }));
 
             WebSession.Execute("DROP TABLE " + table);
+            // the grid is ordered by name: the renamed module's row is found again among the other modules
+            row = System.Text.RegularExpressions.Regex.Match(page, "name=\"(gvModule\\$ctl\\d+)\\$rbtSelect\"[^>]*getgvFee\\(&#39;" + module + "&#39;\\)").Groups[1].Value;
             web.PostBack(url, page, row + "$lbDelete", new Dictionary<string, string>());
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module_detail WHERE LINKGID=@p0", module)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_owefee_module WHERE GID=@p0", module)));
