@@ -337,19 +337,13 @@ namespace CalbeRo.Tests
             Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_zenmerio WHERE MBLNO = @p0", arriving)));
 
             // the same manifest sent to the FTP server of its settings (the local one)
-            string top = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupG2Tests).Assembly.Location), "..", "..", ".."));
-            string ftpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? System.IO.Path.Combine(top, ".run", "ftp"), folder = WebSession.Unique("mf");
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, folder));
-            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'MANIFEST' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
-            string manifestFtp = Guid.NewGuid().ToString();
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + manifestFtp + "\",\"EDINAME\":\"MANIFEST\",\"CARRIERID\":\"\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
-                + "\",\"FOLDERNAME\":\"" + folder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+            string manifestFtp = Guid.NewGuid().ToString(), folder = OutsideHostsTests.LocalFtpSetting(ftp, manifestFtp, "MANIFEST", "");
             string sent = seae.Call("CreateEDIList", "bsnos", bsno, "mblno", mblno, "type", "MANIFEST", "filetype", "9", "filerole", "9", "isbill", "0", "isnoctn", "0", "portload", "CNTAO", "portdischarge", "DEHAM", "recerverop", "");
             Assert.True(sent.Contains(Ok), sent);
-            string[] sentFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, folder));
+            string[] sentFiles = System.IO.Directory.GetFiles(folder);
             Assert.Single(sentFiles);
             Assert.Contains("12:" + mblno + "::::::CNTAO:QINGDAO:CY-CY:", System.IO.File.ReadAllText(sentFiles[0]));
-            Assert.Equal("127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121"), Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO = @p0 AND EDITYPE = 'MANIFEST'", bsno)));
+            Assert.Equal("127.0.0.1:" + OutsideHostsTests.FtpPort, Convert.ToString(WebSession.Scalar("SELECT TOP 1 EDISERVICE FROM op_edi_log WHERE BSNO = @p0 AND EDITYPE = 'MANIFEST'", bsno)));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + manifestFtp + "\"}"));
 
             // the carriers' VGM files (the YT and HMM ones give the shipper's first two 35-character lines): written, then sent to the FTP server of their settings
@@ -357,11 +351,7 @@ namespace CalbeRo.Tests
             foreach (string[] vgm in new[] { new[] { "CMAVGM", "SaveCMAVGMList", "CreateCMAVGMList" }, new[] { "HANJINVGM", "SaveHANJINList", "CreateHANJINList" },
                 new[] { "YTVGM", "SaveYTList", "CreateYTList" }, new[] { "HMMVGM", "SaveHMMList", "CreateHMMList" } })
             {
-                string vgmFolder = WebSession.Unique("vgm"), vgmFtp = Guid.NewGuid().ToString();
-                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, vgmFolder));
-                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", vgm[0]);
-                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + vgmFtp + "\",\"EDINAME\":\"" + vgm[0] + "\",\"CARRIERID\":\"\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
-                    + "\",\"FOLDERNAME\":\"" + vgmFolder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+                string vgmFtp = Guid.NewGuid().ToString(), vgmFolder = OutsideHostsTests.LocalFtpSetting(ftp, vgmFtp, vgm[0], "");
                 string[] fields = { "bsnos", bsno, "mblno", mblno, "filetype", "V", "filerole", "9", "isbill", "0", "carrier", carrier,
                     "tbWEIGHCompany", weigh, "tbWEIGHATTN", "LI MING", "tbWEIGHAddr", "QINGDAO", "tbWEIGHTE", "0532-1234", "tbWEIGHEM", "vgm@weigh.test" };
                 string written = seae.Call(vgm[1], fields);
@@ -369,7 +359,7 @@ namespace CalbeRo.Tests
                 Assert.Contains("TGHU1234567", download(written));
                 string vgmSent = seae.Call(vgm[2], fields);
                 Assert.True(vgmSent.Contains(Ok), vgm[2] + ": " + vgmSent);
-                string[] vgmFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, vgmFolder));
+                string[] vgmFiles = System.IO.Directory.GetFiles(vgmFolder);
                 Assert.Single(vgmFiles);
                 Assert.Contains("TGHU1234567", System.IO.File.ReadAllText(vgmFiles[0]));
                 Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + vgmFtp + "\"}"));
@@ -377,18 +367,14 @@ namespace CalbeRo.Tests
             // the Maersk and OOCL booking files, with the carrier's and the prepaid place's EDI codes: written, then sent to the FTP server of their settings
             foreach (string[] booking in new[] { new[] { "MAERSK", "SaveMAERSKList", "CreateMAERSKList" }, new[] { "OOCL", "SaveOOCLList", "CreateOOCLList" } })
             {
-                string bookingFolder = WebSession.Unique("bk"), bookingFtp = Guid.NewGuid().ToString();
-                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, bookingFolder));
-                WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = @p0 AND CORPID = 'C0000000-0000-0000-0000-000000000001'", booking[0]);
-                Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + bookingFtp + "\",\"EDINAME\":\"" + booking[0] + "\",\"CARRIERID\":\"" + carrier + "\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
-                    + "\",\"FOLDERNAME\":\"" + bookingFolder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+                string bookingFtp = Guid.NewGuid().ToString(), bookingFolder = OutsideHostsTests.LocalFtpSetting(ftp, bookingFtp, booking[0], carrier);
                 string[] fields = { "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier };
                 string written = seae.Call(booking[1], fields);
                 Assert.True(written.Contains(Ok), booking[1] + ": " + written);
                 Assert.Contains(mblno, download(written));
                 string bookingSent = seae.Call(booking[2], fields);
                 Assert.True(bookingSent.Contains(Ok), booking[2] + ": " + bookingSent);
-                string[] bookingFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, bookingFolder));
+                string[] bookingFiles = System.IO.Directory.GetFiles(bookingFolder);
                 Assert.Single(bookingFiles);
                 Assert.Contains(mblno, System.IO.File.ReadAllText(bookingFiles[0]));
                 Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + bookingFtp + "\"}"));

@@ -30,12 +30,7 @@ namespace CalbeRo.Tests
                 "body", "[{\"CTN_ID\":\"" + bsno + "-1\",\"BSNO\":\"*\",\"CTNALL\":\"" + ctn + "\",\"CTNNUM\":1,\"CNTRNO\":\"TGHU1234567\",\"SEALNO\":\"S1\",\"CTNSTATUS\":\"F\",\"KINDPKGS\":\"" + pkg + "\",\"PKGS\":10,\"KGS\":1000,\"CBM\":5}]"));
             string[] fields = { "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier, "IsNADFW", "0", "tbNADFWID", "", "tbNADFW", "" };
             // the company's INTTR settings (MsCodeFtpSet): the local FTP server, a folder of this test's own
-            string top = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(GroupG4Tests).Assembly.Location), "..", "..", ".."));
-            string ftpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? System.IO.Path.Combine(top, ".run", "ftp"), folder = WebSession.Unique("it"), ftpGid = Guid.NewGuid().ToString();
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(ftpDir, folder));
-            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME = 'INTTR' AND CORPID = 'C0000000-0000-0000-0000-000000000001'");
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + ftpGid + "\",\"EDINAME\":\"INTTR\",\"CARRIERID\":\"\",\"SERVERIP\":\"127.0.0.1:" + (Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121")
-                + "\",\"FOLDERNAME\":\"" + folder + "\",\"USERNAME\":\"" + (Environment.GetEnvironmentVariable("FTP_USER") ?? "edi") + "\",\"PASSWORD\":\"" + (Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi") + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\",\"SENDNAME\":\"QD FORWARDER\"}"));
+            string ftpGid = Guid.NewGuid().ToString(), folder = OutsideHostsTests.LocalFtpSetting(ftp, ftpGid, "INTTR", "", ",\"SENDNAME\":\"QD FORWARDER\"");
 
             string written = seae.Call("SaveINTTRList", fields);
             Assert.True(written.Contains(Ok), written);
@@ -46,7 +41,7 @@ namespace CalbeRo.Tests
 
             string sent = seae.Call("CreateINTTRList", fields);
             Assert.True(sent.Contains(Ok), sent);
-            string[] files = System.IO.Directory.GetFiles(System.IO.Path.Combine(ftpDir, folder));
+            string[] files = System.IO.Directory.GetFiles(folder);
             Assert.Single(files);
             Assert.Contains("RFF+BN:" + mblno + "'", System.IO.File.ReadAllText(files[0]));
             Assert.Contains(Ok, ftp.Call("Delete", "data", "{\"GID\":\"" + ftpGid + "\"}"));

@@ -22,11 +22,33 @@ namespace CalbeRo.Tests
         static readonly string Top = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(OutsideHostsTests).Assembly.Location), "..", "..", ".."));
         static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? Path.Combine(Top, ".run", "mail");
         static readonly string FtpDir = Environment.GetEnvironmentVariable("FTP_DIR") ?? Path.Combine(Top, ".run", "ftp");
-        static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
+        internal static readonly string FtpPort = Environment.GetEnvironmentVariable("FTP_PORT") ?? "2121";
         static readonly string FtpUser = Environment.GetEnvironmentVariable("FTP_USER") ?? "edi";
         static readonly string FtpPass = Environment.GetEnvironmentVariable("FTP_PASS") ?? "edi";
         static readonly string OutsideWebLog = Path.Combine(Top, ".run", "outsideweb-requests.log");
         static readonly string EfDir = Environment.GetEnvironmentVariable("EF_DIR") ?? Path.Combine(Top, ".run", "efpost");
+
+        /// <summary>
+        /// Saves an EDI kind's settings on MsCodeFtpSet (the company's earlier rows of that kind go first):
+        /// the local FTP server, and a new folder of their own, whose path it returns.
+        /// </summary>
+        internal static string LocalFtpSetting(MvcJob ftp, string gid, string ediName, string carrier, string more = "")
+        {
+            string folder = Path.Combine(FtpDir, WebSession.Unique("ftp"));
+            Directory.CreateDirectory(folder);
+            WebSession.Execute("DELETE FROM code_ftpset WHERE EDINAME=@p0 AND CORPID=@p1", ediName, Company);
+            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + gid + "\",\"EDINAME\":\"" + ediName + "\",\"CARRIERID\":\"" + carrier
+                + "\",\"SERVERIP\":\"127.0.0.1:" + FtpPort + "\",\"FOLDERNAME\":\"" + Path.GetFileName(folder) + "\",\"USERNAME\":\"" + FtpUser + "\",\"PASSWORD\":\"" + FtpPass
+                + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"" + more + "}"));
+            return folder;
+        }
+
+        /// <summary>The first sheet of a workbook that the program wrote under src/.</summary>
+        private static NPOI.SS.UserModel.ISheet FirstSheet(params string[] path)
+        {
+            using (var fs = File.OpenRead(Path.Combine(Top, "src", Path.Combine(path))))
+                return NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0);
+        }
 
         private static Dictionary<string, string> Fields(params string[] pairs)
         {
@@ -220,11 +242,7 @@ namespace CalbeRo.Tests
         {
             // the carrier's IFTMBF settings, saved through their screen: the local FTP server
             var ftp = new MvcJob("MvcShipping/MsCodeFtpSet");
-            string carrier = WebSession.Unique("CR", 8), folder = WebSession.Unique("in");
-            Directory.CreateDirectory(Path.Combine(FtpDir, folder));
-            Assert.Contains(Ok, ftp.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"EDINAME\":\"IFTMBF\",\"CARRIERID\":\"" + carrier
-                + "\",\"SERVERIP\":\"127.0.0.1:" + FtpPort + "\",\"FOLDERNAME\":\"" + folder + "\",\"USERNAME\":\"" + FtpUser + "\",\"PASSWORD\":\"" + FtpPass
-                + "\",\"SENDCODE\":\"SNDCODE\",\"RECEIVECODE\":\"RCVCODE\"}"));
+            string carrier = WebSession.Unique("CR", 8), folder = LocalFtpSetting(ftp, Guid.NewGuid().ToString(), "IFTMBF", carrier);
 
             // a sea export booking, made on its screen, then its IFTMBF sent from there
             var seae = new MvcJob("MvcShipping/MsOpSeae");
@@ -233,7 +251,7 @@ namespace CalbeRo.Tests
             string sent = seae.Call("CreateIFTMBFList", "bsnos", bsno, "mblno", mblno, "filetype", "B", "filerole", "9", "isbill", "0", "carrier", carrier);
             Assert.Contains(Ok, sent);
 
-            string[] files = Directory.GetFiles(Path.Combine(FtpDir, folder));
+            string[] files = Directory.GetFiles(folder);
             Assert.Single(files);
             Assert.StartsWith(mblno, Path.GetFileName(files[0]));
             string edi = File.ReadAllText(files[0]);
@@ -335,9 +353,7 @@ namespace CalbeRo.Tests
 
             string path = job.Call("getXJ", "head.GID", gid, "head.SHORTNAME", name, "head.CARRIER", "COSCO", "head.ETD", "2026-12-20 00:00:00", "head.TT", "25", "head2.GID", gid);
             Assert.EndsWith("/CRM_QUOTATION_EXCEL/output/" + gid + ".xls", path);
-            NPOI.SS.UserModel.ISheet sheet;
-            using (var fs = File.OpenRead(Path.Combine(Top, "src", "CRM_QUOTATION_EXCEL", "output", gid + ".xls")))
-                sheet = NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0);
+            NPOI.SS.UserModel.ISheet sheet = FirstSheet("CRM_QUOTATION_EXCEL", "output", gid + ".xls");
             Assert.Equal("代理", sheet.GetRow(0).GetCell(0).StringCellValue);
             Assert.Equal(new[] { name, "COSCO", "2026-12-20", "25", "40HC" }, Enumerable.Range(0, 5).Select(c => sheet.GetRow(1).GetCell(c).StringCellValue));
             Assert.Equal(remark, sheet.GetRow(1).GetCell(9).StringCellValue);
@@ -364,9 +380,7 @@ namespace CalbeRo.Tests
             string saved = job.Call("SaveCoscoExcel", "mbill", master, "fenbody", "");
             string file = Regex.Match(saved, "\"Data\": \"\\.\\./\\.\\./ExcelExp/(M" + master + "\\d{17}\\.xls)\"").Groups[1].Value;
             Assert.True(file != "", saved);
-            NPOI.SS.UserModel.ISheet sheet;
-            using (var fs = File.OpenRead(Path.Combine(Top, "src", "ExcelExp", file)))
-                sheet = NPOI.SS.UserModel.WorkbookFactory.Create(fs).GetSheetAt(0);
+            NPOI.SS.UserModel.ISheet sheet = FirstSheet("ExcelExp", file);
             Func<int, int, string> cell = (r, c) => sheet.GetRow(r - 1).GetCell(c - 1).ToString();
             Assert.Equal("MB/L No.", cell(3, 1));
             Assert.Equal(new[] { "M" + master, "QINGDAO TRADING CO", "NO.1 HAIER ROAD QINGDAO", "LA IMPORTS INC", "1 OCEAN BLVD", "SAME AS CONSIGNEE" }, Enumerable.Range(1, 6).Select(c => cell(4, c)));
