@@ -86,3 +86,65 @@ var Grid = {
         return list;
     }
 };
+
+// A combo of the pages (what the code-behind's initComboX() starts): a labelled text box with a
+// datalist of the choices that its adapter or grid source answers for what is typed (dhtmlx combo
+// XML <complete><option value>text</option></complete>, sent ?mask=typed&pos=0), written beside the
+// hidden field hd_comboX; the chosen option's value (or the text typed) goes into hd_comboX as the
+// user chooses, so it is there when the form is sent. Combo.init("OP", "../FeeCodes/OPAdapter.aspx?userID=1")
+var Combo = {
+    init: function (name, url, hiddenId) {
+        var hidden = document.getElementById(hiddenId || "hd_combo" + name);
+        if (!hidden || document.getElementById("combo_" + name)) return;
+        var box = document.createElement("span"), list = "list_" + name;
+        box.innerHTML = "<label for=\"combo_" + name + "\">" + name + "</label> <input type=\"text\" id=\"combo_" + name +
+            "\" list=\"" + list + "\" autocomplete=\"off\" /><datalist id=\"" + list + "\"></datalist>";
+        hidden.parentNode.insertBefore(box, hidden);
+        var input = document.getElementById("combo_" + name), options = document.getElementById(list), asked = null;
+        input.value = hidden.value;
+        var fetch = function () {
+            if (asked === input.value) return;
+            asked = input.value;
+            var req = new XMLHttpRequest();
+            req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4) return;
+                options.innerHTML = "";
+                Combo.options(req.responseText).forEach(function (o) {
+                    var opt = document.createElement("option");
+                    opt.value = o.text === "" ? o.value : o.text;
+                    opt.setAttribute("data-value", o.value);
+                    options.appendChild(opt);
+                });
+            };
+            req.send(null);
+        };
+        input.onfocus = fetch;
+        input.oninput = function () {
+            hidden.value = Combo.valueOf(options, input.value);
+            fetch();
+        };
+        input.onchange = input.oninput;
+    },
+
+    // The adapter's options as [{value, text}], from its combo XML or a grid source's rows.
+    options: function (text) {
+        var cut = text.search(/<!DOCTYPE/i), xml, list, out = [];
+        text = (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "");
+        if (text.indexOf("<complete") < 0) {
+            return Grid.parse(text).map(function (r) { return { value: r.data[0], text: r.data[1] === undefined ? r.data[0] : r.data[1] }; });
+        }
+        xml = new DOMParser().parseFromString(text.replace(/^<\?xml[^>]*>/, ""), "text/xml");
+        list = xml.getElementsByTagName("option");
+        for (var i = 0; i < list.length; i++) if (list[i].getAttribute("value") !== "" || list[i].textContent !== "")
+            out.push({ value: list[i].getAttribute("value"), text: list[i].textContent });
+        return out;
+    },
+
+    // The value of the option whose text (or value) is typed; the typed text where none is.
+    valueOf: function (options, typed) {
+        for (var i = 0; i < options.options.length; i++)
+            if (options.options[i].value === typed) return options.options[i].getAttribute("data-value");
+        return typed;
+    }
+};
