@@ -1,34 +1,29 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeCountry - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>国家代码维护 (MsCodeCountry - Index)</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="search">
+<label>COUNTRYID <input name="COUNTRYID" /></label>
+<label>COUNTRY <input name="COUNTRY" /></label>
+<label>COUNTRYENAME <input name="COUNTRYENAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="del()">删除</button>
+<button type="button" onclick="saveDetail()">保存选中行 (SaveDetail)</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.list("grid", '<%= Url.Action("GetDataList") %>', { condition: View.condition("search"), sort: "" }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", row.GID)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+function del() {
+    var rows = View.need("grid");
+    if (rows && confirm("删除?")) View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function saveDetail() { var rows = View.need("grid"); if (rows) View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows) }, query); }
+document.getElementById("grid").onopen = openRow;
 query();
 </script>
 </asp:Content>

@@ -1,0 +1,127 @@
+// The plain MVC views' common part (the first commit has no views): posting to the controller's
+// actions, a table of rows that a click chooses, and the form of one row. Each view names only its own
+// actions and fields, e.g.
+//   View.list("grid", "GetDataList", { condition: View.condition("search"), sort: "" }, "data");
+//   View.post("Delete", { data: JSON.stringify(View.chosen("grid")[0]) }, function () { ... });
+var View = {
+    // POSTs the fields to the action (form-encoded); the answer's JSON to done, its message shown in #out.
+    post: function (url, fields, done) {
+        var req = new XMLHttpRequest(), body = [];
+        for (var k in fields || {}) if (fields[k] !== undefined && fields[k] !== null) body.push(encodeURIComponent(k) + "=" + encodeURIComponent(fields[k]));
+        req.open("POST", url, true);
+        req.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
+        req.onreadystatechange = function () {
+            if (req.readyState !== 4) return;
+            var answer = null;
+            try { answer = JSON.parse(req.responseText); } catch (e) { }
+            View.say(answer === null ? req.responseText : (answer.message || answer.Message || (answer.success === false || answer.Success === false ? "失败" : "")));
+            if (answer !== null && done) done(answer);
+        };
+        req.send(body.join("&"));
+    },
+
+    say: function (text) {
+        var out = document.getElementById("out");
+        if (out) out.textContent = text === undefined ? "" : String(text);
+    },
+
+    // The rows of an answer: its data, root, rows or the answer itself, as an array.
+    rows: function (answer) {
+        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer);
+        if (rows && rows.data instanceof Array) rows = rows.data;
+        return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
+    },
+
+    // Loads an action's rows into the table; returns through done(rows).
+    list: function (tableId, url, fields, done) {
+        View.post(url, fields, function (answer) {
+            var rows = View.rows(answer);
+            View.table(tableId, rows);
+            if (done) done(rows, answer);
+        });
+    },
+
+    // Rows (objects) into a table, a column a member; a click chooses a row (Ctrl adds to the choice),
+    // a double click calls the table's onopen(row) where the view set one.
+    table: function (tableId, rows) {
+        var table = document.getElementById(tableId), cols = [], html = [];
+        for (var c in rows[0] || {}) cols.push(c);
+        table.rowsData = rows;
+        html.push("<thead><tr><th>" + cols.join("</th><th>") + "</th></tr></thead><tbody>");
+        for (var i = 0; i < rows.length; i++) {
+            html.push("<tr data-index=\"" + i + "\">");
+            for (var j = 0; j < cols.length; j++) html.push("<td>" + View.escape(View.text(rows[i][cols[j]])) + "</td>");
+            html.push("</tr>");
+        }
+        table.innerHTML = html.join("") + "</tbody>";
+        var trs = table.tBodies[0].rows;
+        for (var r = 0; r < trs.length; r++) {
+            trs[r].onclick = function (e) {
+                if (!(e || window.event).ctrlKey) for (var k = 0; k < trs.length; k++) if (trs[k] !== this) trs[k].className = "";
+                this.className = this.className === "selected" ? "" : "selected";
+            };
+            trs[r].ondblclick = function () { if (table.onopen) table.onopen(rows[this.getAttribute("data-index")]); };
+        }
+    },
+
+    // The chosen rows of a table, as the objects that it was filled with.
+    chosen: function (tableId) {
+        var table = document.getElementById(tableId), list = [];
+        if (!table.tBodies[0]) return list;
+        for (var i = 0; i < table.tBodies[0].rows.length; i++)
+            if (table.tBodies[0].rows[i].className === "selected") list.push(table.rowsData[i]);
+        return list;
+    },
+
+    // The chosen rows, or an alert where none is chosen (returns null then).
+    need: function (tableId) {
+        var list = View.chosen(tableId);
+        if (!list.length) { alert("请选择记录"); return null; }
+        return list;
+    },
+
+    // A search box's labelled inputs as a condition: a text box named COL gives COL like '%value%',
+    // one with data-op="=" (or a select) gives COL='value', data-op=">=" / "<=" compare; empty ones are left out.
+    condition: function (boxId) {
+        var parts = [], inputs = document.getElementById(boxId).querySelectorAll("input[name],select[name]");
+        for (var i = 0; i < inputs.length; i++) {
+            var v = inputs[i].value, op = inputs[i].getAttribute("data-op") || (inputs[i].tagName === "SELECT" ? "=" : "like");
+            if (v === "" || inputs[i].type === "button") continue;
+            v = v.replace(/'/g, "''");
+            parts.push(inputs[i].name + (op === "like" ? " like '%" + v + "%'" : op + "'" + v + "'"));
+        }
+        return parts.join(" and ");
+    },
+
+    // A form of labelled text boxes, one a field, in the table fieldsId.
+    form: function (fieldsId, names) {
+        var table = document.getElementById(fieldsId);
+        for (var i = 0; i < names.length; i++)
+            table.insertRow(-1).innerHTML = "<td><label for=\"f_" + names[i] + "\">" + names[i] + "</label></td><td><input id=\"f_" + names[i] + "\" name=\"" + names[i] + "\" /></td>";
+    },
+
+    fill: function (fieldsId, data) {
+        var inputs = document.getElementById(fieldsId).getElementsByTagName("input");
+        for (var i = 0; i < inputs.length; i++) if (data && inputs[i].name in data) inputs[i].value = View.text(data[inputs[i].name]);
+    },
+
+    // The form's fields as an object (empty ones left out, as the model's defaults stand for them).
+    read: function (fieldsId, keep) {
+        var d = keep ? JSON.parse(JSON.stringify(keep)) : {}, inputs = document.getElementById(fieldsId).getElementsByTagName("input");
+        for (var i = 0; i < inputs.length; i++) if (inputs[i].value !== "") d[inputs[i].name] = inputs[i].value; else if (keep) delete d[inputs[i].name];
+        return d;
+    },
+
+    // A key's condition, as the controller's code builds it: View.key("GID", row.GID) gives GID='...'.
+    key: function (column, value) {
+        return column + "='" + String(value === null || value === undefined ? "" : value).replace(/'/g, "''") + "'";
+    },
+
+    query: function (name) {
+        var m = new RegExp("[?&]" + name + "=([^&]*)").exec(location.search);
+        return m ? decodeURIComponent(m[1].replace(/\+/g, " ")) : "";
+    },
+
+    text: function (v) { return v === null || v === undefined ? "" : typeof v === "object" ? JSON.stringify(v) : String(v); },
+    escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
+};
