@@ -63,8 +63,8 @@ start_hosts() {
 
 # Debian's xsp4 can't start on Mono 6.8 (stubs/xsp4 says why): serve with the copy it writes.
 xsp4_exe() {
-    if [ ! -f src/bin/xsp4.exe ] || [ /usr/lib/mono/4.5/xsp4.exe -nt src/bin/xsp4.exe ]; then
-        dotnet run --project stubs/xsp4 -v q -- /usr/lib/mono/4.5/xsp4.exe src/bin/xsp4.exe > .run/xsp4-patch.log 2>&1 \
+    if [ ! -f src/bin/xsp4.exe ] || [ ! -f src/bin/XspPathCase.dll ] || [ /usr/lib/mono/4.5/xsp4.exe -nt src/bin/xsp4.exe ]; then
+        { dotnet build stubs/xsp4/PathCase -nologo -v q -o src/bin && dotnet run --project stubs/xsp4 -v q -- /usr/lib/mono/4.5/xsp4.exe src/bin/xsp4.exe; } > .run/xsp4-patch.log 2>&1 \
             || { cat .run/xsp4-patch.log; return 1; }
     fi
 }

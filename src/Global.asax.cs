@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
@@ -13,6 +14,14 @@ namespace CalbeRo
     {
         protected void Application_Start(object sender, EventArgs e)
         {
+            // The regional settings of the server that the code was written for: Chinese, dates as
+            // yyyy-M-d and times as H:mm:ss (the code reads dates as text, year first, split at '-').
+            CultureInfo culture = (CultureInfo)CultureInfo.GetCultureInfo("zh-CN").Clone();
+            culture.DateTimeFormat.DateSeparator = "-";
+            culture.DateTimeFormat.ShortDatePattern = "yyyy-M-d";
+            culture.DateTimeFormat.LongTimePattern = "H:mm:ss";
+            CultureInfo.DefaultThreadCurrentCulture = culture;
+            CultureInfo.DefaultThreadCurrentUICulture = culture;
             string strisly = ConfigurationSettings.AppSettings["isly"].ToString();
             if (strisly == "1")
             {

@@ -4,6 +4,8 @@
 // field and parameter signatures point at framework types of the same shape, and the two code
 // paths that only serve https (--https) are cut. Plain http serving is unchanged. The copy is not
 // strong-named, so the application's domain loads it from the site's bin/ rather than the GAC.
+// Each request's path mapping is handed to XspPathCase (PathCase/, built into the same bin/) first,
+// so that an address finds its file whatever its case, as on IIS.
 //   dotnet run --project stubs/xsp4 -- /usr/lib/mono/4.5/xsp4.exe src/bin/xsp4.exe
 using System;
 using System.Linq;
@@ -11,6 +13,7 @@ using Mono.Cecil;
 using Mono.Cecil.Cil;
 
 var module = ModuleDefinition.ReadModule(args[0]);
+AttachPathCase(module);
 if (!module.GetTypeReferences().Any(t => t.Namespace == "Mono.Security.Protocol.Tls"))
 {
     module.Write(args[1]);
@@ -58,3 +61,27 @@ module.Assembly.Name.PublicKey = null;
 module.Assembly.Name.HasPublicKey = false;
 module.Attributes &= ~ModuleAttributes.StrongNameSigned;
 module.Write(args[1]);
+
+// XSPWorkerRequest's constructors end by calling XspPathCase.Attach(this).
+static void AttachPathCase(ModuleDefinition module)
+{
+    var assembly = new AssemblyNameReference("XspPathCase", new Version(0, 0, 0, 0));
+    module.AssemblyReferences.Add(assembly);
+    var webServer = module.AssemblyReferences.First(a => a.Name == "Mono.WebServer2");
+    var pathCase = new TypeReference("Mono.WebServer", "XspPathCase", module, assembly);
+    var attach = new MethodReference("Attach", module.TypeSystem.Void, pathCase);
+    attach.Parameters.Add(new ParameterDefinition(new TypeReference("Mono.WebServer", "MonoWorkerRequest", module, webServer)));
+    var request = module.Types.First(t => t.FullName == "Mono.WebServer.XSPWorkerRequest");
+    foreach (var ctor in request.Methods.Where(m => m.IsConstructor && !m.IsStatic && m.HasBody))
+    {
+        var il = ctor.Body.GetILProcessor();
+        foreach (var ret in ctor.Body.Instructions.Where(i => i.OpCode == OpCodes.Ret).ToList())
+        {
+            // the ret becomes the ldarg.0 (branches to it still land there), then the call and a ret
+            ret.OpCode = OpCodes.Ldarg_0;
+            var call = il.Create(OpCodes.Call, attach);
+            il.InsertAfter(ret, call);
+            il.InsertAfter(call, il.Create(OpCodes.Ret));
+        }
+    }
+}

@@ -258,7 +258,7 @@ namespace CalbeRo.Tests
             Assert.Contains(vessel, web.Get(form));
             Assert.Contains("<script>reloadParent(", Enter(web, form, "tbVESSEL", vessel, "tbVOYNO", voyage, "hd_comboPORTLOAD", "QINGDAO", "hd_comboPORTDISCHARGE", "ROTTERDAM", "tbETD", "2026-05-01"));
             string voyages = web.Data("ParameterSet/CodeVesselSetGridSource_2.aspx?handle=list&cur_page=1&show_page=30&hid_strSel=" + Esc(" and VSID='" + vsid + "'"));
-            Assert.Contains("data:[\"0\",\"" + vessel + "\",\"" + voyage + "\",\"QINGDAO\",\"\",\"ROTTERDAM\",\"05/01/2026 00:00:00\"", voyages);
+            Assert.Contains("data:[\"0\",\"" + vessel + "\",\"" + voyage + "\",\"QINGDAO\",\"\",\"ROTTERDAM\",\"2026-5-1 0:00:00\"", voyages);
 
             Assert.Contains("请先删除相关的航线信息", Click(web, "ParameterSet/CodeVesselSetInfo.aspx?handle=edit&id=" + vsid, "ibDel"));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_vessel WHERE VSID = @p0", vsid)));

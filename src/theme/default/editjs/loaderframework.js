@@ -6,17 +6,13 @@
 // an empty tab bar (<ul id="tags">) and content box (<div id="dvContent">), then calls CreateTab for
 // its first tab.
 //   CreateTab(title, kind, url): opens url in a tab of its own, or shows (and reloads) the tab of that
-//     title. A url written from the site's root ('shipping/SeaExportInfo.aspx') is taken from there,
-//     its first folder spelled as the frame's own folder where they differ only in case (the frames
-//     write 'shipping/' for Shipping/, and this server's folders are case-sensitive); one starting
-//     with ../ or / is taken from the frame's folder.
+//     title. A url written from the site's root ('shipping/SeaExportInfo.aspx') is taken from there
+//     (the server finds a folder whatever its case); one starting with ../ or / is taken from the
+//     frame's folder.
 //   selectmainMenu(li): shows the tree of the left menu's entry li, its nodes as links.
 function CreateTab(title, kind, url) {
     var tags = document.getElementById("tags"), content = document.getElementById("dvContent");
-    if (!/^(\.\.\/|\/|[a-z]+:)/i.test(url)) {
-        var path = location.pathname.split("/"), folder = path[path.length - 2] || "";
-        url = "../" + url.replace(/^[^\/?]+(?=\/)/, function (first) { return first.toLowerCase() === folder.toLowerCase() ? folder : first; });
-    }
+    if (!/^(\.\.\/|\/|[a-z]+:)/i.test(url)) url = "../" + url;
     var tabs = tags.getElementsByTagName("li"), tab = null;
     for (var i = 0; i < tabs.length; i++) if (tabs[i].getAttribute("data-title") === title) tab = tabs[i];
     if (!tab) {
