@@ -4,12 +4,36 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the name, code and short name are required and no other client may have them
+        function enter() {
+            var fields = [["txtName", "hd_Name", "description", "客户全称"], ["txtCode", "hd_Code", "codename", "客户代码"], ["txtShortName", "hd_ShortName", "shortname", "客户简称"]];
+            for (var i = 0; i < fields.length; i++) {
+                var value = document.getElementById(fields[i][0]).value.replace(/^\s+|\s+$/g, "");
+                if (value === "") { alert(fields[i][3] + "不能为空！"); return; }
+                var who = Grid.text("../FeeCodes/CRMClientInfoAdapter.aspx?handle=" + fields[i][2] + "&" + fields[i][2] + "=" + encodeURIComponent(value) + "&gid=" + document.getElementById("hdGid").value);
+                if (who) { alert(fields[i][3] + "已经由" + who + "录入，不能重复！"); return; }
+                document.getElementById(fields[i][1]).value = value;
+            }
+            document.getElementById("btnEnter").click();
+        }
+        function del() {
+            if (confirm("删除这个客户？")) document.getElementById("ibDel").click();
+        }
+        // after a save: the list that opened the form shows the client; a new client's frame opens it for editing
+        function reloadParent(id) {
+            var list = window.opener || (window.parent.opener);
+            if (list && list.search) list.search();
+            if (window.parent !== window && document.getElementById("hdhandle").value === "add") window.parent.location.href = "CRMClientEdit.aspx?handle=edit&id=" + id;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="Enter" />
-        <img id="imgDel" runat="server" alt="Del" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
+        <img id="imgDel" runat="server" alt="Del" onclick="del()" />
         <label for="txtName">Name</label> <asp:TextBox ID="txtName" runat="server" />
         <label for="txtCode">Code</label> <asp:TextBox ID="txtCode" runat="server" />
         <label for="txtShortName">ShortName</label> <asp:TextBox ID="txtShortName" runat="server" />

@@ -148,3 +148,13 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group E ---
+// Sends url (a grid source's handle) and answers its text ahead of the page's own markup, trimmed:
+// the code's message, or "" where it has none. if (Grid.text("XGridSource.aspx?handle=isdel&gids=" + id)) ...
+Grid.text = function (url) {
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), false);
+    req.send(null);
+    return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+};
