@@ -4,14 +4,33 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientVisitInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        function initComboSHORTNAME() {
+            Combo.initName("SHORTNAME", "CRMClientVisitListGridSource.aspx?handle=getshortname");
+            document.getElementById("combo_SHORTNAME").addEventListener("input", initComboCONTACTNAME);
+        }
+        // the chosen client's contacts
+        function initComboCONTACTNAME() {
+            var old = document.getElementById("combo_CONTACTNAME");
+            if (old) old.parentNode.parentNode.removeChild(old.parentNode);
+            Combo.init("CONTACTNAME", "CRMClientVisitListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value));
+        }
+        function initComboSALE() {
+            Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + document.getElementById("hdUserID").value);
+        }
+        function openLinked(page, key) {
+            window.open(page + "?handle=add&" + key + "=" + document.getElementById("hdLINKID").value);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="Enter" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="document.getElementById('btnEnter').click()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
-        <input type="button" id="btFaq" runat="server" value="Faq" />
-        <input type="button" id="btQuotation" runat="server" value="Quotation" />
+        <input type="button" id="btFaq" runat="server" value="Faq" onclick="openLinked('CRMInfoFaqInfo.aspx', 'LINKID')" />
+        <input type="button" id="btQuotation" runat="server" value="Quotation" onclick="openLinked('CRMClientQuotationInfo.aspx', 'clientgid')" />
         <label for="ddlSHORTNAME">SHORTNAME</label> <select id="ddlSHORTNAME" runat="server"></select>
         <label for="ddlCONTACTNAME">CONTACTNAME</label> <select id="ddlCONTACTNAME" runat="server"></select>
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>

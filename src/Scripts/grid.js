@@ -158,3 +158,13 @@ Grid.text = function (url) {
     req.send(null);
     return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
 };
+// A combo whose options read "code | name" where the form keeps the name (a client's short name, a
+// salesman's shown name): Combo.init, and the part after " | " into hd_comboX.
+Combo.initName = function (name, url) {
+    Combo.init(name, url);
+    var input = document.getElementById("combo_" + name), hidden = document.getElementById("hd_combo" + name);
+    if (input) input.addEventListener("input", function () {
+        var at = input.value.indexOf(" | ");
+        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
+    });
+};
