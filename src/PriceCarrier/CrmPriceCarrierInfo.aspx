@@ -4,6 +4,32 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmPriceCarrierInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the values that the rates already use, from the rate adapter
+        function rates(name, kind) { Combo.init(name, "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value); }
+        function initcomboCARRIER() { rates("CARRIER", "webcrmclientadapter"); }
+        function initComboFORWARDER() { rates("FORWARDER", "forwarder"); }
+        function initComboPODLOAD() { rates("PODLOAD", "tcodeloadportadapter"); }
+        function initcomboVIA() { rates("VIA", "via"); }
+        function initComboPIRICEVIAPORT() { rates("PIRICEVIAPORT", "piriceviaport"); }
+        function initComboPORTDISCHARGE() { rates("PORTDISCHARGE", "tcodedisportadapter"); }
+        function initcomboDESTINATION() { rates("DESTINATION", "destination"); }
+        function initComboSVC() { rates("SVC", "svc"); }
+        function initComboLANE() { rates("LANE", "tcodelanesadapter"); }
+        function initcomboETD() { Combo.plain("ETD"); }
+        function initcomboSICUT() { Combo.plain("SICUT"); }
+        function initcomboCUSCLSG() { Combo.plain("CUSCLSG"); }
+        function initcomboCYCLSG() { Combo.plain("CYCLSG"); }
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        // the list that opened this form shows the saved row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,10 +37,10 @@
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <div id="divibEnter" runat="server"></div>
+        <div id="divibEnter" runat="server"><input type="button" value="Enter" onclick="if (!this.parentNode.hasAttribute('disabled')) enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = 'CrmPriceCarrierInfo.aspx?handle=edit&id=' + document.getElementById('hdGid').value" />
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <asp:Label ID="Label6" runat="server" />
         <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>

@@ -168,3 +168,15 @@ Combo.initName = function (name, url) {
         hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
     });
 };
+// A combo whose choices no code names (a day, a cut-off typed freely): a labelled text box whose
+// text goes into hd_comboX.
+Combo.plain = function (name) {
+    var hidden = document.getElementById("hd_combo" + name);
+    if (!hidden || document.getElementById("combo_" + name)) return;
+    var box = document.createElement("span");
+    box.innerHTML = "<label for=\"combo_" + name + "\">" + name + "</label> <input type=\"text\" id=\"combo_" + name + "\" />";
+    hidden.parentNode.insertBefore(box, hidden);
+    var input = document.getElementById("combo_" + name);
+    input.value = hidden.value;
+    input.oninput = function () { hidden.value = input.value; };
+};
