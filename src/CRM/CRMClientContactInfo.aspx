@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="Enter" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="document.getElementById('btnEnter').click()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
         <asp:CheckBox ID="cbISSTOP" runat="server" Text="ISSTOP" />
         <label for="tbSHOWNAME">SHOWNAME</label> <asp:TextBox ID="tbSHOWNAME" runat="server" />

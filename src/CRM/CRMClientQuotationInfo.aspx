@@ -5,6 +5,29 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientQuotationInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        function initComboSHORTNAME() {
+            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname");
+            document.getElementById("combo_SHORTNAME").addEventListener("input", initComboCONTACTNAME);
+        }
+        // the chosen client's contacts
+        function initComboCONTACTNAME() {
+            var old = document.getElementById("combo_CONTACTNAME");
+            if (old) old.parentNode.parentNode.removeChild(old.parentNode);
+            Combo.init("CONTACTNAME", "CRMClientQuotationListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value));
+        }
+        function initComboSALE() { Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman"); }
+        function initComboPORTLOAD() { Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
+        function initComboPORTDISCHARGE() { Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboENTREPORT() { Combo.init("ENTREPORT", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboLANE() { Combo.init("LANE", "../FeeCodes/TCodeLanesAdapter.aspx"); }
+        function initComboCARRIER() { Combo.init("CARRIER", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER"); }
+        // after a save: the list that opened the form shows the quotation, and the form opens it with its fees
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location.href = "CRMClientQuotationInfo.aspx?handle=edit&id=" + id;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

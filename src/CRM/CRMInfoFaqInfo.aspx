@@ -4,13 +4,27 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMInfoFaqInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the form's combos: the client, the ports and the one who answers
+        function getonload2() {
+            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname");
+            Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx");
+            Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx");
+            Combo.initName("FAQREPLYMAN", "CRMInfoFaqListGridSource.aspx?handle=getfaqreplyman");
+        }
+        // the question's title, into the reply box
+        function copyTitle() {
+            document.getElementById("tbPROBLEMCONTENT").value = Grid.text("CRMInfoFaqListGridSource.aspx?handle=copyto&gids=" + document.getElementById("hdGID").value);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="ibEnter" runat="server" alt="Enter" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="document.getElementById('btnEnter').click()" />
         <asp:ImageButton ID="ibFresh" runat="server" OnClick="ibFresh_Click" AlternateText="Fresh" />
-        <input type="button" id="imgAdd" runat="server" value="Add" />
-        <input type="button" id="btCopy" runat="server" value="Copy" />
+        <input type="button" id="imgAdd" runat="server" value="Add" onclick="location.href = 'CRMInfoFaqInfo.aspx?handle=add&LINKID=' + document.getElementById('hdLINKID').value" />
+        <input type="button" id="btCopy" runat="server" value="Copy" onclick="copyTitle()" />
         <asp:Panel ID="Panel2" runat="server"></asp:Panel>
         <asp:Label ID="Label5" runat="server" />
         <label for="ddlSHORTNAME">SHORTNAME</label> <select id="ddlSHORTNAME" runat="server"></select>
@@ -39,7 +53,7 @@
         </asp:DataList>
         <asp:Panel ID="Panel3" runat="server"></asp:Panel>
         <label for="tbPROBLEMCONTENT">PROBLEMCONTENT</label> <asp:TextBox ID="tbPROBLEMCONTENT" runat="server" />
-        <input type="button" id="tbEnter" runat="server" value="Enter" />
+        <input type="button" id="tbEnter" runat="server" value="Enter" onclick="document.getElementById('btnEnter').click()" />
         <input type="hidden" id="hd_CREATEUSER" runat="server" />
         <input type="hidden" id="hdGID" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
