@@ -7,21 +7,21 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function initComboSHORTNAME() {
-            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname");
+            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname", "hd_comboSHORTNAME");
             document.getElementById("combo_SHORTNAME").addEventListener("input", initComboCONTACTNAME);
         }
         // the chosen client's contacts
         function initComboCONTACTNAME() {
             var old = document.getElementById("combo_CONTACTNAME");
             if (old) old.parentNode.parentNode.removeChild(old.parentNode);
-            Combo.init("CONTACTNAME", "CRMClientQuotationListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value));
+            Combo.init("CONTACTNAME", "CRMClientQuotationListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value), "hd_comboCONTACTNAME");
         }
-        function initComboSALE() { Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman"); }
-        function initComboPORTLOAD() { Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
-        function initComboPORTDISCHARGE() { Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboENTREPORT() { Combo.init("ENTREPORT", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboLANE() { Combo.init("LANE", "../FeeCodes/TCodeLanesAdapter.aspx"); }
-        function initComboCARRIER() { Combo.init("CARRIER", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER"); }
+        function initComboSALE() { Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman", "hd_comboSALE"); }
+        function initComboPORTLOAD() { Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"); }
+        function initComboPORTDISCHARGE() { Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE"); }
+        function initComboENTREPORT() { Combo.init("ENTREPORT", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboENTREPORT"); }
+        function initComboLANE() { Combo.init("LANE", "../FeeCodes/TCodeLanesAdapter.aspx", "hd_comboLANE"); }
+        function initComboCARRIER() { Combo.init("CARRIER", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER", "hd_comboCARRIER"); }
         // after a save: the list that opened the form shows the quotation, and the form opens it with its fees
         function reloadParent(id, handle) {
             if (window.opener && window.opener.search) window.opener.search();

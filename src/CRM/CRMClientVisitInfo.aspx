@@ -7,17 +7,17 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function initComboSHORTNAME() {
-            Combo.initName("SHORTNAME", "CRMClientVisitListGridSource.aspx?handle=getshortname");
+            Combo.initName("SHORTNAME", "CRMClientVisitListGridSource.aspx?handle=getshortname", "hd_comboSHORTNAME");
             document.getElementById("combo_SHORTNAME").addEventListener("input", initComboCONTACTNAME);
         }
         // the chosen client's contacts
         function initComboCONTACTNAME() {
             var old = document.getElementById("combo_CONTACTNAME");
             if (old) old.parentNode.parentNode.removeChild(old.parentNode);
-            Combo.init("CONTACTNAME", "CRMClientVisitListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value));
+            Combo.init("CONTACTNAME", "CRMClientVisitListGridSource.aspx?handle=getcontactname&clientname=" + encodeURIComponent(document.getElementById("hd_comboSHORTNAME").value), "hd_comboCONTACTNAME");
         }
         function initComboSALE() {
-            Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + document.getElementById("hdUserID").value);
+            Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + document.getElementById("hdUserID").value, "hd_comboSALE");
         }
         function openLinked(page, key) {
             window.open(page + "?handle=add&" + key + "=" + document.getElementById("hdLINKID").value);

@@ -7,7 +7,7 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function initComboSALE() {
-            Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman");
+            Combo.initName("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman", "hd_comboSALE");
         }
     </script>
 </head>

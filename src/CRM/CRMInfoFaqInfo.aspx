@@ -8,10 +8,10 @@
     <script type="text/javascript">
         // the form's combos: the client, the ports and the one who answers
         function getonload2() {
-            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname");
-            Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx");
-            Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx");
-            Combo.initName("FAQREPLYMAN", "CRMInfoFaqListGridSource.aspx?handle=getfaqreplyman");
+            Combo.initName("SHORTNAME", "CRMClientQuotationListGridSource.aspx?handle=getshortname", "hd_comboSHORTNAME");
+            Combo.init("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD");
+            Combo.init("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE");
+            Combo.initName("FAQREPLYMAN", "CRMInfoFaqListGridSource.aspx?handle=getfaqreplyman", "hd_comboFAQREPLYMAN");
         }
         // the question's title, into the reply box
         function copyTitle() {

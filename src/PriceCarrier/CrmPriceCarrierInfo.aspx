@@ -7,20 +7,20 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the values that the rates already use, from the rate adapter
-        function rates(name, kind) { Combo.init(name, "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value); }
-        function initcomboCARRIER() { rates("CARRIER", "webcrmclientadapter"); }
-        function initComboFORWARDER() { rates("FORWARDER", "forwarder"); }
-        function initComboPODLOAD() { rates("PODLOAD", "tcodeloadportadapter"); }
-        function initcomboVIA() { rates("VIA", "via"); }
-        function initComboPIRICEVIAPORT() { rates("PIRICEVIAPORT", "piriceviaport"); }
-        function initComboPORTDISCHARGE() { rates("PORTDISCHARGE", "tcodedisportadapter"); }
-        function initcomboDESTINATION() { rates("DESTINATION", "destination"); }
-        function initComboSVC() { rates("SVC", "svc"); }
-        function initComboLANE() { rates("LANE", "tcodelanesadapter"); }
-        function initcomboETD() { Combo.plain("ETD"); }
-        function initcomboSICUT() { Combo.plain("SICUT"); }
-        function initcomboCUSCLSG() { Combo.plain("CUSCLSG"); }
-        function initcomboCYCLSG() { Combo.plain("CYCLSG"); }
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        function initcomboCARRIER() { Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER"); }
+        function initComboFORWARDER() { Combo.init("FORWARDER", rates("forwarder"), "hd_comboFORWARDER"); }
+        function initComboPODLOAD() { Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD"); }
+        function initcomboVIA() { Combo.init("VIA", rates("via"), "hd_comboVIA"); }
+        function initComboPIRICEVIAPORT() { Combo.init("PIRICEVIAPORT", rates("piriceviaport"), "hd_comboPIRICEVIAPORT"); }
+        function initComboPORTDISCHARGE() { Combo.init("PORTDISCHARGE", rates("tcodedisportadapter"), "hd_comboPORTDISCHARGE"); }
+        function initcomboDESTINATION() { Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION"); }
+        function initComboSVC() { Combo.init("SVC", rates("svc"), "hd_comboSVC"); }
+        function initComboLANE() { Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE"); }
+        function initcomboETD() { Combo.plain("ETD", "hd_comboETD"); }
+        function initcomboSICUT() { Combo.plain("SICUT", "hd_comboSICUT"); }
+        function initcomboCUSCLSG() { Combo.plain("CUSCLSG", "hd_comboCUSCLSG"); }
+        function initcomboCYCLSG() { Combo.plain("CYCLSG", "hd_comboCYCLSG"); }
         function enter() {
             document.getElementById("hdEnter").value = "1";
             document.getElementById("form1").submit();

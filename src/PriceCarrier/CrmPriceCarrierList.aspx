@@ -60,9 +60,9 @@
         <table id="grid" border="1"><thead><tr><th></th><th>LOCKFLAG</th><th>ISISSUE</th><th>CARRIER</th><th>PODLOAD</th><th>PORTDISCHARGE</th><th>DESTINATION</th><th>PIRICEVIAPORT</th><th>VIA</th><th>ETD</th><th>TT</th><th>LANE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        function rates(name, kind) { Combo.init(name, "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value); }
-        rates("CARRIER", "webcrmclientadapter"); rates("LANE", "tcodelanesadapter"); rates("PODLOAD", "tcodeloadportadapter");
-        rates("PORTDISCHARGE", "tcodedisportadapter"); rates("DESTINATION", "destination");
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER"); Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE"); Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD");
+        Combo.init("PORTDISCHARGE", rates("tcodedisportadapter"), "hd_comboPORTDISCHARGE"); Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION");
         // the search's conditions, as the grid source and the adapter read them
         function filters() {
             var v = function (id) { return escape(document.getElementById(id).value); };

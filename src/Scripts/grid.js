@@ -159,19 +159,19 @@ Grid.text = function (url) {
     return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
 };
 // A combo whose options read "code | name" where the form keeps the name (a client's short name, a
-// salesman's shown name): Combo.init, and the part after " | " into hd_comboX.
-Combo.initName = function (name, url) {
-    Combo.init(name, url);
-    var input = document.getElementById("combo_" + name), hidden = document.getElementById("hd_combo" + name);
+// salesman's shown name): Combo.init, and the part after " | " into hd_comboX (or hiddenId).
+Combo.initName = function (name, url, hiddenId) {
+    Combo.init(name, url, hiddenId);
+    var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
     if (input) input.addEventListener("input", function () {
         var at = input.value.indexOf(" | ");
         hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
     });
 };
 // A combo whose choices no code names (a day, a cut-off typed freely): a labelled text box whose
-// text goes into hd_comboX.
-Combo.plain = function (name) {
-    var hidden = document.getElementById("hd_combo" + name);
+// text goes into hd_comboX (or hiddenId).
+Combo.plain = function (name, hiddenId) {
+    var hidden = document.getElementById(hiddenId || "hd_combo" + name);
     if (!hidden || document.getElementById("combo_" + name)) return;
     var box = document.createElement("span");
     box.innerHTML = "<label for=\"combo_" + name + "\">" + name + "</label> <input type=\"text\" id=\"combo_" + name + "\" />";
