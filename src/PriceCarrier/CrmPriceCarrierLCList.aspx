@@ -8,22 +8,23 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <label for="ddlLOCKFLAG">LOCKFLAG</label> <asp:DropDownList ID="ddlLOCKFLAG" runat="server" />
+        <label for="ddlLOCKFLAG">LOCKFLAG</label> <asp:DropDownList ID="ddlLOCKFLAG" runat="server"><asp:ListItem Value="9" Selected="True">全部</asp:ListItem><asp:ListItem Value="0">未锁定</asp:ListItem><asp:ListItem Value="1">已锁定</asp:ListItem></asp:DropDownList>
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <img id="imgDel" runat="server" alt="Del" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <input type="button" value="Search" onclick="search()" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length && confirm('删除选中的运价？')) document.getElementById('btDel').click()" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
         <div id="divexcel" runat="server"></div>
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btLOCKFLAG0" runat="server"></a>
-        <a id="btLOCKFLAG1" runat="server"></a>
-        <a id="btLOCKFLAG2" runat="server"></a>
-        <a id="btLOCKFLAG3" runat="server"></a>
+        <a id="btLOCKFLAG0" runat="server" href="javascript:lock(0)">解锁选中</a>
+        <a id="btLOCKFLAG1" runat="server" href="javascript:lock(1)">锁定选中</a>
+        <a id="btLOCKFLAG2" runat="server" href="javascript:lock(2)">锁定全部</a>
+        <a id="btLOCKFLAG3" runat="server" href="javascript:lock(3)">解锁全部</a>
         <div id="anylinkmenu2" runat="server"></div>
-        <a id="ibIssue0" runat="server"></a>
-        <a id="ibIssue1" runat="server"></a>
-        <a id="ibIssue2" runat="server"></a>
-        <a id="ibIssue3" runat="server"></a>
+        <a id="ibIssue0" runat="server" href="javascript:issue(0)">取消发布选中</a>
+        <a id="ibIssue1" runat="server" href="javascript:issue(1)">发布选中</a>
+        <a id="ibIssue2" runat="server" href="javascript:issue(2)">发布全部</a>
+        <a id="ibIssue3" runat="server" href="javascript:issue(3)">取消发布全部</a>
         <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
         <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" Text="Excel2" />
         <input type="button" id="btERAR" runat="server" value="ERAR" />
@@ -49,9 +50,28 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CrmPriceCarrierLCListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
-        var sql = new XMLHttpRequest(); sql.open("GET", "CrmPriceCarrierLCListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1", true); // the export's query, for btExcel1
-        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER");
+        Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE");
+        // the search's conditions, as the grid source and the adapter read them
+        function filters() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            return "&carrier=" + v("hd_comboCARRIER") + "&lane=" + v("hd_comboLANE") + "&lockflag=" + v("ddlLOCKFLAG");
+        }
+        function search() {
+            Grid.load("grid", "CrmPriceCarrierLCListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+            // the export's query, for btExcel1
+            document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierLCListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
+        }
+        // lock or unlock (the selected rates, all that the search finds), publish or withdraw them
+        function adapter(query) {
+            var text = Grid.text("../FeeCodes/CrmPriceCarrierLCListAdapter.aspx?" + query + filters());
+            if (text) alert(text);
+            search();
+        }
+        function lock(kind) { adapter("handle=btSubmit&isLOCKFLAGGID=" + kind + "&hdLOCKFLAGGID=" + Grid.selected("grid").join(",")); }
+        function issue(kind) { adapter("handle=btIssue&isISSUE=" + kind + "&hdISSUEGID=" + Grid.selected("grid").join(",")); }
+        search();
     </script>
 </body>
 </html>
