@@ -8,14 +8,17 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <label for="ddlISISSUE">ISISSUE</label> <asp:DropDownList ID="ddlISISSUE" runat="server" />
+        <label for="ddlISISSUE">ISISSUE</label> <asp:DropDownList ID="ddlISISSUE" runat="server"><asp:ListItem Value="9" Selected="True">全部</asp:ListItem><asp:ListItem Value="0">未发布</asp:ListItem><asp:ListItem Value="1">已发布</asp:ListItem></asp:DropDownList>
         <label for="tbTITLE">TITLE</label> <asp:TextBox ID="tbTITLE" runat="server" />
         <label for="tbCREATETIME">CREATETIME</label> <asp:TextBox ID="tbCREATETIME" runat="server" />
         <label for="tbCREATETIME2">CREATETIME2</label> <asp:TextBox ID="tbCREATETIME2" runat="server" />
-        <img id="imgAdd" runat="server" alt="Add" />
-        <img id="imgEdit" runat="server" alt="Edit" />
-        <img id="imgDel" runat="server" alt="Del" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <input type="button" value="Search" onclick="search()" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('CrmProxyMailInfo.aspx?handle=add')" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="edit()" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length && confirm('删除选中的通知？')) document.getElementById('btDel').click()" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
+        <input type="button" value="发布" onclick="issue('1')" />
+        <input type="button" value="取消发布" onclick="issue('0')" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -40,7 +43,24 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CrmProxyMailListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
+        function search() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            Grid.load("grid", "CrmProxyMailListGridSource.aspx?handle=list&cur_page=1&show_page=100&TITLE=" + v("tbTITLE") + "&createtime=" + v("tbCREATETIME")
+                + "&createtime2=" + v("tbCREATETIME2") + "&isissue=" + v("ddlISISSUE"), "hid_id");
+        }
+        function edit() {
+            var id = Grid.selected("grid")[0];
+            if (id) window.open("CrmProxyMailInfo.aspx?handle=edit&id=" + id);
+        }
+        // publish (1) or withdraw (0) the selected notices
+        function issue(kind) {
+            var ids = Grid.selected("grid");
+            if (ids.length === 0) return;
+            document.getElementById("hdISISSUEGID").value = ids.join(",");
+            document.getElementById("isISISSUEGID").value = kind;
+            document.getElementById("btSubmit").click();
+        }
+        search();
     </script>
 </body>
 </html>
