@@ -13,7 +13,8 @@
         <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <img id="imgEdit" runat="server" alt="Edit" />
+        <input type="button" value="Search" onclick="search()" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="edit()" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -41,9 +42,25 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CrmPriceCarrierSellListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
-        var sql = new XMLHttpRequest(); sql.open("GET", "CrmPriceCarrierSellListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1", true); // the export's query, for btExcel1
-        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER"); Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE"); Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD");
+        Combo.init("PORTDISCHARGE", rates("tcodedisportadapter"), "hd_comboPORTDISCHARGE"); Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION");
+        function filters() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            return "&carrier=" + v("hd_comboCARRIER") + "&podload=" + v("hd_comboPODLOAD") + "&portdischarge=" + v("hd_comboPORTDISCHARGE")
+                + "&destination=" + v("hd_comboDESTINATION") + "&lane=" + v("hd_comboLANE");
+        }
+        function search() {
+            Grid.load("grid", "CrmPriceCarrierSellListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+            // the export's query, for btExcel1
+            document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierSellListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
+        }
+        // the rate's form, where its selling prices are
+        function edit() {
+            var id = Grid.selected("grid")[0];
+            if (id) window.open("CrmPriceCarrierInfo.aspx?handle=edit&id=" + id);
+        }
+        search();
     </script>
 </body>
 </html>

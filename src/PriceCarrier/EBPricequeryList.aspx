@@ -43,9 +43,18 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=30&strsel=1", "hid_id");
-        var sql = new XMLHttpRequest(); sql.open("GET", "EBPricequeryListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1", true); // the export's query, for btExcel1
-        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
+        // the published rates' ports, carriers and lanes; Select sends them (the query's log) and the list shows what they find
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind; }
+        Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER"); Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE"); Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD");
+        Combo.init("PORTDISCHARGE", rates("tcodedisportadapter"), "hd_comboPORTDISCHARGE"); Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION");
+        function filters() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            return "&carrier=" + v("hd_comboCARRIER") + "&podload=" + v("hd_comboPODLOAD") + "&portdischarge=" + v("hd_comboPORTDISCHARGE")
+                + "&destination=" + v("hd_comboDESTINATION") + "&lane=" + v("hd_comboLANE");
+        }
+        Grid.load("grid", "EBPricequeryListGridSource.aspx?handle=list&cur_page=1&show_page=100&strsel=1" + filters(), "hid_id");
+        // the export's query, for btExcel1
+        document.getElementById("hdSQL").value = Grid.text("EBPricequeryListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
     </script>
 </body>
 </html>
