@@ -8,12 +8,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <label for="ddltime">time</label> <asp:DropDownList ID="ddltime" runat="server" />
+        <label for="ddltime">time</label> <asp:DropDownList ID="ddltime" runat="server"><asp:ListItem Value="本周">本周</asp:ListItem><asp:ListItem Value="最近两周">最近两周</asp:ListItem><asp:ListItem Value="本月" Selected="True">本月</asp:ListItem><asp:ListItem Value="自定义">自定义</asp:ListItem></asp:DropDownList>
         <div id="divzdy" runat="server"></div>
         <label for="tbtime">time</label> <asp:TextBox ID="tbtime" runat="server" />
         <div id="divzdy1" runat="server"></div>
         <label for="tbtime1">time1</label> <asp:TextBox ID="tbtime1" runat="server" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -26,7 +26,12 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=30&ddltime=%E6%9C%AC%E6%9C%88", "hid_id");
+        // the contacts whose days fall in the chosen time (自定义: from tbtime to tbtime1)
+        function search() {
+            var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
+            Grid.load("grid", "CRMClientContactAnniversaryListGridSource.aspx?handle=list&cur_page=1&show_page=100&ddltime=" + v("ddltime") + "&tbtime=" + v("tbtime") + "&tbtime1=" + v("tbtime1"));
+        }
+        search();
     </script>
 </body>
 </html>

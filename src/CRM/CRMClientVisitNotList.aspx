@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <label for="tbDay">Day</label> <asp:TextBox ID="tbDay" runat="server" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
         <div id="mygrid_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -22,7 +22,11 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbDay=30", "hid_id");
+        // the clients not visited for tbDay days (30 where it is empty)
+        function search() {
+            Grid.load("grid", "CRMClientVisitNotListGridSource.aspx?handle=list&cur_page=1&show_page=100&tbDay=" + encodeURIComponent(document.getElementById("tbDay").value || "30"));
+        }
+        search();
     </script>
 </body>
 </html>

@@ -18,7 +18,7 @@
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button1" runat="server" value="Button1" onclick="search()" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
@@ -59,9 +59,26 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=30&hidsel=1", "hid_id");
-        var sql = new XMLHttpRequest(); sql.open("GET", "SaleProfitReportGridSource.aspx?handle=excel&hidsel=1", true); // the export's query, for ibExcel
-        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
+        // each choice list: the values of its column in the business view
+        function fill(id, field) {
+            var select = document.getElementById(id);
+            select.options.add(new Option("", ""));
+            Combo.options(Grid.text("SaleProfitReportGridSource.aspx?handle=load&type=1&field=" + encodeURIComponent(field))).forEach(function (o) {
+                if (o.value !== "") select.options.add(new Option(o.text, o.value));
+            });
+        }
+        fill("ddlCUSTOMERNAME", "委托单位"); fill("ddlSALE", "揽货人"); fill("ddlVESSEL", "船名"); fill("ddlGOODSNAME", "商品名称"); fill("list_subcompany", "分部名称");
+        // the businesses, their totals (divSumFee1..10 in getsum's order) and the export's query (for ibExcel)
+        function search() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            var query = "&hidsel=1&ddlBSTYPE=" + v("ddlBSTYPE") + "&tbETD=" + v("tbETD") + "&tbETD2=" + v("tbETD2") + "&goodname=" + v("ddlGOODSNAME")
+                + "&ddlCUSTOMERNAME=" + v("ddlCUSTOMERNAME") + "&ddlSALE=" + v("ddlSALE") + "&ddlVESSEL=" + v("ddlVESSEL") + "&subcompany=" + v("list_subcompany");
+            Grid.load("grid", "SaleProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100" + query);
+            var sums = Grid.text("SaleProfitReportGridSource.aspx?handle=getsum" + query).split("，");
+            for (var i = 0; i < 10; i++) document.getElementById("divSumFee" + (i + 1)).innerHTML = sums[i] || "";
+            document.getElementById("hdSQL").value = Grid.text("SaleProfitReportGridSource.aspx?handle=excel" + query);
+        }
+        search();
     </script>
 </body>
 </html>
