@@ -24,12 +24,23 @@
         <input type="hidden" id="h_vessel" runat="server" />
         <input type="hidden" id="h_voyno" runat="server" />
         <input type="hidden" id="h_operator" runat="server" />
+        <input type="button" value="Search" onclick="search()" />
+        <span id="count"></span>
         <table id="grid" border="1"><tbody></tbody></table>
         <table id="total" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "ReportGridSource.aspx?handle=multiplebusiness&cur_page=1&show_page=30", "");
-        Grid.load("total", "ReportGridSource.aspx?handle=opseaemultipletotal", "");
+        Combo.plain("customer", "h_customer"); Combo.plain("vessel", "h_vessel"); Combo.plain("voyno", "h_voyno"); Combo.plain("operator", "h_operator");
+        // the bills that the conditions find (as the grid source reads its search), how many they are, and the totals by business
+        function search() {
+            var v = function (id) { return document.getElementById(id).value.replace(/["{}\[\],:]/g, " "); };
+            var query = "&search=" + encodeURIComponent('{"no":"' + v("txt_no") + '","btime":"' + v("txt_beginetd") + '","etime":"' + v("txt_endetd") + '","cus":"' + v("h_customer")
+                + '","vessel":"' + v("h_vessel") + '","voyno":"' + v("h_voyno") + '","op":"' + v("h_operator") + '"}');
+            Grid.load("grid", "ReportGridSource.aspx?handle=multiplebusiness&cur_page=1&show_page=100" + query);
+            document.getElementById("count").innerHTML = Grid.text("ReportGridSource.aspx?handle=multiplebusinesspage" + query);
+            Grid.load("total", "ReportGridSource.aspx?handle=opseaemultipletotal" + query);
+        }
+        search();
     </script>
 </body>
 </html>
