@@ -12,6 +12,7 @@
         <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
+        <input type="button" value="Search" onclick="search()" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -38,9 +39,21 @@
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=list&cur_page=1&show_page=30", "hid_id");
-        var sql = new XMLHttpRequest(); sql.open("GET", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1", true); // the export's query, for btExcel1
-        sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER");
+        Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD");
+        Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION");
+        Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE");
+        function filters() {
+            var v = function (id) { return escape(document.getElementById(id).value); };
+            return "&carrier=" + v("hd_comboCARRIER") + "&podload=" + v("hd_comboPODLOAD") + "&destination=" + v("hd_comboDESTINATION") + "&lane=" + v("hd_comboLANE");
+        }
+        function search() {
+            Grid.load("grid", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+            // the export's query, for btExcel1
+            document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierSellLCLListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
+        }
+        search();
     </script>
 </body>
 </html>
