@@ -148,3 +148,35 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group E ---
+// Sends url (a grid source's handle) and answers its text ahead of the page's own markup, trimmed:
+// the code's message, or "" where it has none. if (Grid.text("XGridSource.aspx?handle=isdel&gids=" + id)) ...
+Grid.text = function (url) {
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), false);
+    req.send(null);
+    return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+};
+// A combo whose options read "code | name" where the form keeps the name (a client's short name, a
+// salesman's shown name): Combo.init, and the part after " | " into hd_comboX (or hiddenId).
+Combo.initName = function (name, url, hiddenId) {
+    Combo.init(name, url, hiddenId);
+    var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
+    if (input) input.addEventListener("input", function () {
+        var at = input.value.indexOf(" | ");
+        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
+    });
+};
+// A combo whose choices no code names (a day, a cut-off typed freely): a labelled text box whose
+// text goes into hd_comboX (or hiddenId).
+Combo.plain = function (name, hiddenId) {
+    var hidden = document.getElementById(hiddenId || "hd_combo" + name);
+    if (!hidden || document.getElementById("combo_" + name)) return;
+    var box = document.createElement("span");
+    box.innerHTML = "<label for=\"combo_" + name + "\">" + name + "</label> <input type=\"text\" id=\"combo_" + name + "\" />";
+    hidden.parentNode.insertBefore(box, hidden);
+    var input = document.getElementById("combo_" + name);
+    input.value = hidden.value;
+    input.oninput = function () { hidden.value = input.value; };
+};
