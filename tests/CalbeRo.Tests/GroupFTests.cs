@@ -199,7 +199,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO info_client (GID, CODENAME, SHORTNAME) VALUES (@p0, @p1, @p2)", client, WebSession.Unique("KH"), cus);
             WebSession.Execute("UPDATE wms_rate SET CONTRACTNO = 'HT01', GOODSNAME = N'钢材', STARTTIME = '2026-01-01', ENDTIME = '2026-12-31' WHERE BSNO = @p0", bsno);
             Assert.Contains("getratelist", web.Get("ZenmerioFee/WmsRateList.aspx?id=" + client));
-            Assert.Contains(",data:[\"0\",\"" + cus + "\",\"HT01\",\"01/01/2026 00:00:00\",\"12/31/2026 00:00:00\",\"钢材\"]}", web.Data(Grid + "?handle=getratelist&custid=" + client));
+            Assert.Contains(",data:[\"0\",\"" + cus + "\",\"HT01\",\"2026-1-1 0:00:00\",\"2026-12-31 0:00:00\",\"钢材\"]}", web.Data(Grid + "?handle=getratelist&custid=" + client));
 
             Assert.Equal("True", web.Data(Grid + "?handle=deleterate&gid=" + second));
             Assert.DoesNotContain(second, web.Data(Grid + "?handle=getrate&bsno=" + bsno + "&cus=" + Uri.EscapeDataString(cus)));
@@ -867,7 +867,7 @@ namespace CalbeRo.Tests
             string rows = web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno);
             Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell xmlcontent=\"1\">" + trucker + "<option value=", rows);
             Assert.Contains("<cell>鲁B12345</cell>", rows);
-            Assert.Equal(gid + "," + trucker + ",鲁B12345,10/05/2026 00:00:00,", web.Data(Grid + "?read=recover&GID=" + gid));
+            Assert.Equal(gid + "," + trucker + ",鲁B12345,2026-10-5 0:00:00,", web.Data(Grid + "?read=recover&GID=" + gid));
             Assert.Equal("1", web.Data(Grid + "?read=delete&GID=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio_truck WHERE BSNO = @p0", bsno)));
         }

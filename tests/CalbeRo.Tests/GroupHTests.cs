@@ -158,8 +158,8 @@ namespace CalbeRo.Tests
                 "ACCDATEbgn", " and ACCDATE='2024-04'", "ACCDATEend", " and ACCDATE='2024-04'", "strCURRENCY", "RMB", "strACCID", bank,
                 "strCustNAME", "", "strDeptName", "", "strSALE", "", "strITEMNAME", "", "sType", "0");
             Assert.Contains("\"totalCount\": 4", rows);
-            Assert.Matches("\"VOUDATE\": \"04/15/2024[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"收运费\"[^}]*\"ORDNO\": \"" + ordno + "\"", rows);
-            Assert.Matches("\"VOUDATE\": \"04/30/2024[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"本期合计\"", rows);
+            Assert.Matches("\"VOUDATE\": \"2024-4-15[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"收运费\"[^}]*\"ORDNO\": \"" + ordno + "\"", rows);
+            Assert.Matches("\"VOUDATE\": \"2024-4-30[^}]*\"DR\": 600[^}]*\"BLC\": 600[^}]*\"EXPLAN\": \"本期合计\"", rows);
             Assert.Contains("\"EXPLAN\": \"本年累计\"", rows);
             var columns = new MvcJob("MvcShipping/RptCwGLDetailColumn");
             string cols = columns.Call("GetDataList", "start", "0", "limit", "50", "sort", "", "condition", "ACCDATE>='2024-04' and ACCDATE<='2024-04'",

@@ -55,7 +55,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"kfstate\": \"K2WH\"", job.Call("GetKC", "condition", "k.ContractNo='" + no + "'"));
             string lastIn = job.Call("GetLastCZ", "handle", "", "condition", no, "id", "", "cargo_id", cargo);
             Assert.Equal("1", Field(lastIn, "CZstate"));
-            Assert.StartsWith("03/01/2026", Field(lastIn, "CZDate"));
+            Assert.StartsWith("2026-3-1", Field(lastIn, "CZDate"));
             string receivable = job.Call("GetFeeList", "billno", no, "Feetype", "1", "sort", "");
             Assert.Contains(agency, receivable);
             Assert.DoesNotContain(freight, receivable);

@@ -23,7 +23,7 @@ namespace CalbeRo.Tests
             web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts("0", "已收", "顺丰") } });
             string id = Convert.ToString(WebSession.Scalar("SELECT id FROM Import_Receipt WHERE BSNO = @p0", bsno));
 
-            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + id + "\"><cell>正本提单</cell><cell>RN1</cell><cell>已收</cell><cell>01/05/2026</cell><cell>01/08/2026</cell>"
+            Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + id + "\"><cell>正本提单</cell><cell>RN1</cell><cell>已收</cell><cell>2026/1/5</cell><cell>2026/1/8</cell>"
                 + "<cell>顺丰</cell><cell>SF100</cell><cell>加急</cell><cell>管理员</cell>", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
 
             web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", Receipts(id, "已寄", "EMS") } });
