@@ -167,7 +167,12 @@ namespace System.Data.OleDb
             bool hadColumns = dataTable.Columns.Count > 0;
             if (!hadColumns)
                 foreach (DataColumn c in columns)
-                    dataTable.Columns.Add(c.ColumnName, c.DataType);
+                {
+                    // a column selected twice comes back as name, name1, name2 ..., as DbDataAdapter names them
+                    string name = c.ColumnName;
+                    for (int n = 1; dataTable.Columns.Contains(name); n++) name = c.ColumnName + n;
+                    dataTable.Columns.Add(name, c.DataType);
+                }
             int count = 0;
             foreach (DataRow source in sheet.Rows)
             {

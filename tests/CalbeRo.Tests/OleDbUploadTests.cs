@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>The Excel uploads that read their workbook through OLEDB (issue 38, stubs/OleDb):
+    /// each test makes a small workbook, uploads it as the screen does and checks the rows that land.</summary>
+    public class OleDbUploadTests
+    {
+        /// <summary>A workbook of one sheet "Sheet1" (or the name given by a leading "!name" row), one row an array.</summary>
+        static byte[] Workbook(bool xlsx, params object[][] rows)
+        {
+            IWorkbook book = xlsx ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet(rows.Length > 0 && rows[0].Length == 1 && ("" + rows[0][0]).StartsWith("!") ? ("" + rows[0][0]).Substring(1) : "Sheet1");
+            int first = sheet.SheetName == "Sheet1" ? 0 : 1;
+            for (int r = first; r < rows.Length; r++)
+            {
+                IRow row = sheet.CreateRow(r - first);
+                for (int c = 0; c < rows[r].Length; c++)
+                {
+                    if (rows[r][c] == null) continue;
+                    if (rows[r][c] is double || rows[r][c] is int) row.CreateCell(c).SetCellValue(Convert.ToDouble(rows[r][c]));
+                    else row.CreateCell(c).SetCellValue("" + rows[r][c]);
+                }
+            }
+            var ms = new MemoryStream();
+            book.Write(ms);
+            return ms.ToArray();
+        }
+
+        static System.Net.Http.HttpClient Client(WebSession web)
+        {
+            return (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+        }
+
+        /// <summary>Posts a form with the file, as the screen's upload form sends it; for a WebForms page, its hidden fields too.</summary>
+        static string Upload(WebSession web, string path, string page, string fileField, string fileName, byte[] content, params string[] fields)
+        {
+            var form = new System.Net.Http.MultipartFormDataContent();
+            var given = new HashSet<string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) given.Add(fields[i]);
+            if (page != null)
+                foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\"[^>]*>"))
+                    if (!given.Contains(m.Groups[1].Value)) form.Add(new System.Net.Http.StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+            for (int i = 0; i + 1 < fields.Length; i += 2) form.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
+            var file = new System.Net.Http.ByteArrayContent(content);
+            file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/vnd.ms-excel");
+            form.Add(file, fileField, "\"" + fileName + "\"");
+            return Client(web).PostAsync(path, form).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void ImportDemoShowsTheRowsOfTheUploadedSheet()
+        {
+            var web = WebSession.Admin();
+            string code = WebSession.Unique("D");
+            string page = web.Get("ImportDemo.aspx");
+            string answer = Upload(web, "ImportDemo.aspx", page, "import_file", "demo.xls",
+                Workbook(false, new object[] { "CODE", "NAME", "QTY" }, new object[] { code, "第一行", 3 }, new object[] { code + "B", null, 4.5 }),
+                "btn_import", "import");
+            Assert.Contains("<td>" + code + "</td><td>第一行</td><td>3</td>", answer);
+            Assert.Contains("<td>" + code + "B</td><td>&nbsp;</td><td>4.5</td>", answer);
+        }
+            static string BoxNo()
+        {
+            return "TOLE" + (Math.Abs(Guid.NewGuid().GetHashCode()) % 10000000).ToString("D7");
+        }
+
+        [Fact]
+        public void BoxListImportsTheContainersOfTheSheetAndSkipsAWrongNumber()
+        {
+            var web = WebSession.Admin();
+            string a = BoxNo(), b = BoxNo();
+            string answer = Upload(web, "box/boxlist.aspx", web.Get("box/boxlist.aspx"), "file", "boxes.xls",
+                Workbook(false, new object[] { "cntrno", "cntype", "status", "REMARK" }, new object[] { a, "20GP", 1, "新箱" },
+                    new object[] { "AB12", "40HQ", 1, "错号" }, new object[] { b, "40HQ", 2, null }), "Button1", "Import");
+            Assert.Contains("导入完成：新增2个，更新0个，跳过1行", answer);
+            Assert.Equal("20GP/1/新箱", WebSession.Scalar("SELECT cntype + '/' + CAST(status AS varchar(5)) + '/' + REMARK FROM container_info WHERE cntrno = @p0", a));
+            Assert.Equal("40HQ", WebSession.Scalar("SELECT cntype FROM container_info WHERE cntrno = @p0 AND status = 2 AND REMARK IS NULL", b));
+        }
+
+        [Fact]
+        public void BoxBusinessExcelRecordsABusinessForEachRegisteredContainerOfTheSheet()
+        {
+            var web = WebSession.Admin();
+            string a = BoxNo(), missing = BoxNo(), voyage = WebSession.Unique("V");
+            WebSession.Execute("INSERT INTO container_info (cntrno, cntype, status) VALUES (@p0, '20GP', 1)", a);
+            string vessel = WebSession.Unique("VS");
+            WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL, CNAME) VALUES (@p0, @p1, N'测试船')", Guid.NewGuid().ToString(), vessel);
+            string answer = Upload(web, "box/BoxBusinessExcel.aspx", web.Get("box/BoxBusinessExcel.aspx"), "file", "business.xls",
+                Workbook(false, new object[] { "box_no", "blno" }, new object[] { a, "BL" + voyage }, new object[] { missing, "BL2" }),
+                "Vessel", vessel, "Voyage", voyage, "Etd", "2026-03-01", "ReachTime", "2026-03-20", "ddlPORT0", "CNTAO", "ddlPORT", "DEHAM", "hd_comboPORT", "HAMBURG", "ibexcel", "excel");
+            Assert.Contains("导入成功1个箱子，以下箱号未登记：" + missing, answer);
+            Assert.Equal("BL" + voyage, WebSession.Scalar("SELECT blno FROM container_business WHERE box_no = @p0 AND voyage = @p1 AND position = 'DEHAM' AND fobport = 'CNTAO'", a, voyage));
+            Assert.Equal(voyage, WebSession.Scalar("SELECT voyage FROM container_info WHERE cntrno = @p0 AND positionname = 'HAMBURG'", a));
+        }
+    }
+}
