@@ -99,5 +99,20 @@ namespace CalbeRo.Tests
             Assert.Equal("BL" + voyage, WebSession.Scalar("SELECT blno FROM container_business WHERE box_no = @p0 AND voyage = @p1 AND position = 'DEHAM' AND fobport = 'CNTAO'", a, voyage));
             Assert.Equal(voyage, WebSession.Scalar("SELECT voyage FROM container_info WHERE cntrno = @p0 AND positionname = 'HAMBURG'", a));
         }
+            [Fact]
+        public void TheLcRateListImportsTheRowsFlaggedY()
+        {
+            var web = WebSession.Admin();
+            string lane = WebSession.Unique("LN");
+            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierLCList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCList.aspx"), "import_file", "lc.xls",
+                Workbook(false, new object[] { "FLAG", "CARRIER", "CARRIERCN", "LANE", "EFFECTIVEDATE", "BOOKINGFEE", "CTNFEE", "THCFEE", "FILEFEE", "REMARK", "REMARK2" },
+                    new object[] { "Y", "MSK", "马士基", lane, "2026-04-01", 100, 20, 370, 50, "拼箱", null },
+                    new object[] { "N", "CMA", "达飞", lane, "2026-04-01", 90, 20, 370, 50, "不导入", null },
+                    new object[] { "Y", "COSCO", "中远", lane, null, 80.5, 10, 300, 40, null, "备注2" }), "btExcel2", "Excel2");
+            Assert.Contains("导入完毕", answer);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_price_carrier WHERE LANE = @p0 AND TYPE = 'LC'", lane)));
+            Assert.Equal("100/370", WebSession.Scalar("SELECT BOOKINGFEE + '/' + THCFEE FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'MSK'", lane));
+            Assert.Equal("80.5/备注2", WebSession.Scalar("SELECT BOOKINGFEE + '/' + REMARK2 FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'COSCO'", lane));
+        }
     }
 }
