@@ -114,5 +114,18 @@ namespace CalbeRo.Tests
             Assert.Equal("100/370", WebSession.Scalar("SELECT BOOKINGFEE + '/' + THCFEE FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'MSK'", lane));
             Assert.Equal("80.5/备注2", WebSession.Scalar("SELECT BOOKINGFEE + '/' + REMARK2 FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'COSCO'", lane));
         }
+            [Fact]
+        public void SeaExportImportsTheContainersOfAnXlsxSheet()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), a = BoxNo(), b = BoxNo();
+            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportCtn", null, "LoadExcel", "ctn.xlsx",
+                Workbook(true, new object[] { "箱号", "铅封号", "尺寸类型", "件数", "重量", "包装单位", "尺码" },
+                    new object[] { a, "S1", "40HC", 10, 1200.5, "CARTONS", 20 }, new object[] { b, "S2", "20GP", 5, 800, "CARTONS", 10.5 }),
+                "bsno", bsno);
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("01/40/HC/2/S1/10/1200.5", WebSession.Scalar("SELECT CTNCODE + '/' + CAST([SIZE] AS varchar(5)) + '/' + CTN + '/' + CAST(TEU AS varchar(5)) + '/' + SEALNO + '/' + CAST(PKGS AS varchar(10)) + '/' + CAST(CAST(KGS AS decimal(10,1)) AS varchar(20)) FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, a));
+            Assert.Equal("02", WebSession.Scalar("SELECT CTNCODE FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1 AND CTNALL = '20GP'", bsno, b));
+        }
     }
 }
