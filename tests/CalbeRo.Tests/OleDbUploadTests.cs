@@ -127,5 +127,18 @@ namespace CalbeRo.Tests
             Assert.Equal("01/40/HC/2/S1/10/1200.5", WebSession.Scalar("SELECT CTNCODE + '/' + CAST([SIZE] AS varchar(5)) + '/' + CTN + '/' + CAST(TEU AS varchar(5)) + '/' + SEALNO + '/' + CAST(PKGS AS varchar(10)) + '/' + CAST(CAST(KGS AS decimal(10,1)) AS varchar(20)) FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, a));
             Assert.Equal("02", WebSession.Scalar("SELECT CTNCODE FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1 AND CTNALL = '20GP'", bsno, b));
         }
+            [Fact]
+        public void TheContainerSetImportsItsInsurancePoliciesAndSkipsARowWithoutNumber()
+        {
+            var web = WebSession.Admin();
+            string head = Guid.NewGuid().ToString(), policy = WebSession.Unique("PI");
+            string answer = Upload(web, "MvcContainer/MsCodeCtnTk/ImportCtnTkInsurance", null, "LoadExcel", "insurance.xls",
+                Workbook(false, new object[] { "保险编号", "开始时间", "结束时间", "保险企业" }, new object[] { policy + "A", "2026-01-01", "2026-12-31", "人保" },
+                    new object[] { null, "2026-01-01", "2026-12-31", "无编号" }, new object[] { policy + "B", "2026-02-01", "2027-01-31", "平安" }),
+                "bsno", head);
+            Assert.Contains("上传成功", answer);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Code_CtnTkInsurance WHERE LINKGID = @p0", head)));
+            Assert.Equal("平安", WebSession.Scalar("SELECT CORPSNAME FROM Code_CtnTkInsurance WHERE LINKGID = @p0 AND BSNO = @p1 AND ENDDATE = '2027-01-31'", head, policy + "B"));
+        }
     }
 }
