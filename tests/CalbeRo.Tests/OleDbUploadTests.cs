@@ -140,5 +140,21 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Code_CtnTkInsurance WHERE LINKGID = @p0", head)));
             Assert.Equal("平安", WebSession.Scalar("SELECT CORPSNAME FROM Code_CtnTkInsurance WHERE LINKGID = @p0 AND BSNO = @p1 AND ENDDATE = '2027-01-31'", head, policy + "B"));
         }
+            [Fact]
+        public void TheColdStoreUploadBooksTheStockMovesAndNamesAnUnknownWarehouse()
+        {
+            var web = WebSession.Admin();
+            string contract = WebSession.Unique("HT"), box = BoxNo(), store = WebSession.Unique("KF");
+            WebSession.Execute("INSERT INTO import_main (ContractNo, HTH, buyer, ContainerNo) VALUES (@p0, @p1, N'买家', @p2)", contract, "H" + contract, box);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, ISWAREHOUSE) VALUES (@p0, @p1, @p1, 1)", Guid.NewGuid().ToString(), store);
+            string answer = Upload(web, "Import/GARTADOR_single/File", null, "file", "kc.xls",
+                Workbook(false, new object[] { "序号", "入库日期", "操作日期", "库房", "箱号", "货物", "操作", "件数", "数量", "单价", "金额", "备注" },
+                    new object[] { 1, "2026/03/01", "2026/03/05", store, box, "C1", "入库", 100, 100, 2, 200, "首批" },
+                    new object[] { 2, "2026/03/01", "2026/03/06", "没有的库房", box, "C1", "出库", 10, 10, 2, 20, null }),
+                "hidden", "");
+            Assert.Contains("新增1个", answer);
+            Assert.Contains("H" + contract + ":没有的库房", answer);
+            Assert.Equal("5/100.0000/200", WebSession.Scalar("SELECT days + '/' + CAST(innum AS varchar(20)) + '/' + CAST(CAST(Amount AS int) AS varchar(10)) FROM import_kc WHERE ContractNo = @p0 AND kfstate = @p1 AND czstate = 1", contract, store));
+        }
     }
 }
