@@ -159,7 +159,7 @@ namespace CalbeRo.Reports
             {
                 CwVouitemsDA objDA = new CwVouitemsDA();
 
-                int iFsoft = objDA.setExcelReport1(strCondition, pPath, sTableName);
+                int iFsoft = setExcelReport1(strCondition, pPath, sTableName);
 
                 if (iFsoft > 0)
                 {
@@ -210,7 +210,7 @@ namespace CalbeRo.Reports
             {
                 CwVouitemsDA objDA = new CwVouitemsDA();
 
-                int iFsoft = objDA.setExcelReport2(strCondition, pPath, sTableName);
+                int iFsoft = setExcelReport2(strCondition, pPath, sTableName);
 
                 if (iFsoft > 0)
                 {
@@ -259,7 +259,7 @@ namespace CalbeRo.Reports
             {
                 CwVouitemsDA objDA = new CwVouitemsDA();
 
-                int iFsoft = objDA.setExcelReport3(strCondition, pPath, sTableName);
+                int iFsoft = setExcelReport3(strCondition, pPath, sTableName);
 
                 if (iFsoft > 0)
                 {

@@ -364,6 +364,10 @@ namespace SqlServerStandIn
                 case CreateSynonymStatement: case CreateTypeStatement:
                     DoneInStatement(0, false);
                     return;
+                case InsertStatement ins when ins.InsertSpecification.Target is AdHocTableReference dbf:
+                    DbfInsert(ins.InsertSpecification, dbf); return;
+                case DeleteStatement del when del.DeleteSpecification.Target is AdHocTableReference dbf:
+                    DbfDelete(dbf); return;
                 case InsertStatement ins when ins.InsertSpecification.InsertSource is ExecuteInsertSource eis:
                     InsertExec(ins.InsertSpecification, eis.Execute); return;
                 case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.Any(e => e is SelectSetVariable):

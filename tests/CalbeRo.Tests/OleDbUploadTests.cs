@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -155,6 +156,46 @@ namespace CalbeRo.Tests
             Assert.Contains("新增1个", answer);
             Assert.Contains("H" + contract + ":没有的库房", answer);
             Assert.Equal("5/100.0000/200", WebSession.Scalar("SELECT days + '/' + CAST(innum AS varchar(20)) + '/' + CAST(CAST(Amount AS int) AS varchar(10)) FROM import_kc WHERE ContractNo = @p0 AND kfstate = @p1 AND czstate = 1", contract, store));
+        }
+            /// <summary>A dBASE file's records, each a field name to its text (trimmed), as a dBASE reader gives them.</summary>
+        static List<Dictionary<string, string>> DbfRows(byte[] dbf)
+        {
+            int count = BitConverter.ToInt32(dbf, 4), headLength = BitConverter.ToUInt16(dbf, 8), recordLength = BitConverter.ToUInt16(dbf, 10);
+            var fields = new List<Tuple<string, int, int>>();
+            for (int p = 32, at = 1; dbf[p] != 0x0D; at += dbf[p + 16], p += 32)
+                fields.Add(Tuple.Create(System.Text.Encoding.ASCII.GetString(dbf, p, 11).TrimEnd('\0'), at, (int)dbf[p + 16]));
+            var gbk = System.Text.Encoding.GetEncoding(936);
+            var rows = new List<Dictionary<string, string>>();
+            for (int r = 0; r < count; r++)
+            {
+                var row = new Dictionary<string, string>();
+                foreach (var f in fields) row[f.Item1] = gbk.GetString(dbf, headLength + r * recordLength + f.Item2, f.Item3).Trim();
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void TheFinanceSoftwareExportSendsTheChosenVoucherAsADbfFile()
+        {
+            string chosen = WebSession.Unique("VOU"), other = WebSession.Unique("VOU"), client = WebSession.Unique("KH");
+            WebSession.Execute("UPDATE cw_design SET FSOFTCODE = 2");
+            foreach (string ordno in new[] { chosen, other })
+            {
+                WebSession.Execute("INSERT INTO cw_vouchers (ORDNO, VOUNO, VKNO, VOUDATE, ACCYEAR, ACCMONTH, ATTACHS, PREPARED) VALUES (@p0, '12', N'记', '2026-03-15', '2026', '03', 2, N'张三')", ordno);
+                WebSession.Execute("INSERT INTO cw_vouitems (GID, ORDNO, ITEMNO, ACCID, DC, AMTDR, AMTCR, FCYNO, FCYEXRATE, FCYDR, FCYCR, EXPLAN, CORPID, CUSTOMERNAME, CORPACC, BLNO) " +
+                    "VALUES (@p0, @p1, 1, '1122', N'借', 650.5, 0, 'USD', 6.5, 100.08, 0, N'应收运费', @p2, N'测试客户', N'客户', 'BL001')", Guid.NewGuid().ToString(), ordno, client);
+                WebSession.Execute("INSERT INTO cw_vouitems (GID, ORDNO, ITEMNO, ACCID, DC, AMTDR, AMTCR, FCYNO, FCYEXRATE, FCYDR, FCYCR, EXPLAN) " +
+                    "VALUES (@p0, @p1, 2, '6001', N'贷', 0, 650.5, 'RMB', 1, 0, 0, N'运费收入')", Guid.NewGuid().ToString(), ordno);
+            }
+            var web = WebSession.Admin();
+            var response = Client(web).GetAsync("Reports/RptExport.aspx?handle=MsCwVouchersIndex&formname=MsCwVouchers&gids=" + chosen).Result;
+            Assert.Contains("vouitems.dbf", response.Content.Headers.ContentDisposition?.ToString() ?? response.Content.Headers.ToString());
+            var rows = DbfRows(response.Content.ReadAsByteArrayAsync().Result);
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("20260315|3|记|12|1|应收运费|1122|客户|" + client + "|测试客户|BL001|USD|6.50000000|借|100.08|650.50|0.00|张三|2|F", string.Join("|", new[] { "FDATE", "FPERIOD", "FGROUP", "FNUM", "FENTRYID", "FEXP", "FACCTID", "FCLSNAME1", "FOBJID1", "FOBJNAME1", "FTRANSID", "FCYID", "FEXCHRATE", "FDC", "FFCYAMT", "FDEBIT", "FCREDIT", "FPREPARE", "FATTCHMENT", "FPOSTED" }.Select(f => rows[0][f])));
+            Assert.Equal("2|运费收入|6001|贷|650.50|0.00|650.50", string.Join("|", new[] { "FENTRYID", "FEXP", "FACCTID", "FDC", "FFCYAMT", "FDEBIT", "FCREDIT" }.Select(f => rows[1][f])));
+            Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISEXPORT FROM cw_vouchers WHERE ORDNO = @p0", chosen)));
         }
     }
 }
