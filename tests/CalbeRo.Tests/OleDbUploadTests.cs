@@ -197,5 +197,20 @@ namespace CalbeRo.Tests
             Assert.Equal("2|运费收入|6001|贷|650.50|0.00|650.50", string.Join("|", new[] { "FENTRYID", "FEXP", "FACCTID", "FDC", "FFCYAMT", "FDEBIT", "FCREDIT" }.Select(f => rows[1][f])));
             Assert.True(Convert.ToBoolean(WebSession.Scalar("SELECT ISEXPORT FROM cw_vouchers WHERE ORDNO = @p0", chosen)));
         }
+            [Fact]
+        public void TheTruckingBookingUploadMakesABookingWithItsContainersForEachRowWithACustomer()
+        {
+            var web = WebSession.Admin();
+            string mbl = WebSession.Unique("YD"), a = BoxNo(), b = BoxNo();
+            string answer = Upload(web, "TruckMng/ValreRelBs/File", null, "file", "bs.xls",
+                Workbook(false, new object[] { "委托单位", "委托日期", "船名/航次", "运单号", "送货地", "目的地", "联系人", "电话", "备注", "货名", "类型", "箱号/封号", "箱型" },
+                    new object[] { "演示客户", "2026-03-01", "COSCO/001E", mbl + "A", "青岛港", "济南", "李四", "13800000000", "急", "轮胎", "出口", a + "/S1 " + b + "/S2", "40HC" },
+                    new object[] { null, "2026-03-01", "COSCO/001E", mbl + "X", "青岛港", "济南", null, null, "无委托单位", "轮胎", "出口", a + "/S9", "20GP" },
+                    new object[] { "演示客户", "2026-03-02", "COSCO/002E", mbl + "B", "青岛港", "潍坊", "王五", "13900000000", null, "钢材", "进口", b + "/S3", "20GP" }));
+            Assert.Contains("上传成功，共生成2个托单", answer);
+            Assert.Equal("演示客户/轮胎/济南/2026-03-01", WebSession.Scalar("SELECT CustName + '/' + GoodsName + '/' + DstArea + '/' + CONVERT(varchar(10), CustDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "A"));
+            Assert.Equal(a + "/S1," + b + "/S2", string.Join(",", new[] { 1, 2 }.Select(n => WebSession.Scalar("SELECT c.ContainerNo + '/' + c.SealNo FROM tValreRelBsCtn c JOIN tValreRelBsHead h ON h.GId = c.BillNo WHERE h.MblNo = @p0 AND c.SerialNo = @p1", mbl + "A", n))));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "X")));
+        }
     }
 }
