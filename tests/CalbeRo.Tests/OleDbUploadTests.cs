@@ -212,5 +212,20 @@ namespace CalbeRo.Tests
             Assert.Equal(a + "/S1," + b + "/S2", string.Join(",", new[] { 1, 2 }.Select(n => WebSession.Scalar("SELECT c.ContainerNo + '/' + c.SealNo FROM tValreRelBsCtn c JOIN tValreRelBsHead h ON h.GId = c.BillNo WHERE h.MblNo = @p0 AND c.SerialNo = @p1", mbl + "A", n))));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "X")));
         }
+            [Fact]
+        public void TheBankStatementUploadReadsTheRowsOfItsLayoutAndSkipsARowWithoutDate()
+        {
+            var web = WebSession.Admin();
+            string acc = Guid.NewGuid().ToString(), explan = WebSession.Unique("LS");
+            WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE) VALUES (@p0, @p1, N'银行存款', 1, N'借', '2024', '01', 1, 0)", acc, WebSession.Unique("1002", 12));
+            WebSession.Execute("INSERT INTO ct_bank_deploy (GID, ACCGID, FCYNO, STARTROW, VOUDATE, VOUTIME, EXPLAN, DR, CR, BLC) VALUES (@p0, @p1, 'RMB', 'A2:E', 'F1', '', 'F2', 'F3', 'F4', 'F5')", Guid.NewGuid().ToString(), acc);
+            string answer = Upload(web, "MvcShipping/MsCtBankStatement/onImportExcelData", null, "file", "statement.xls",
+                Workbook(false, new object[] { "交易日期", "摘要", "收入", "支出", "余额" }, new object[] { "20240110", explan + "收", 1000, "--", 1000 },
+                    new object[] { null, "合计", 1000, 300, null }, new object[] { "2024-01-11", explan + "付", null, 300, 700 }),
+                "strACCGID", acc, "strFCYNO", "RMB");
+            Assert.Contains("共处理2条流水,其中新增2条,失败0条", answer);
+            Assert.Equal("借/1000/0/1000", WebSession.Scalar("SELECT DC + '/' + CAST(CAST(DR AS int) AS varchar(10)) + '/' + CAST(CAST(CR AS int) AS varchar(10)) + '/' + CAST(CAST(BLC AS int) AS varchar(10)) FROM ct_bank_statement WHERE ACCGID = @p0 AND EXPLAN = @p1 AND VOUDATE = '2024-01-10'", acc, explan + "收"));
+            Assert.Equal("贷/300/700", WebSession.Scalar("SELECT DC + '/' + CAST(CAST(CR AS int) AS varchar(10)) + '/' + CAST(CAST(BLC AS int) AS varchar(10)) FROM ct_bank_statement WHERE ACCGID = @p0 AND EXPLAN = @p1 AND ACCDATE = '2024-01'", acc, explan + "付"));
+        }
     }
 }
