@@ -227,5 +227,22 @@ namespace CalbeRo.Tests
             Assert.Equal("借/1000/0/1000", WebSession.Scalar("SELECT DC + '/' + CAST(CAST(DR AS int) AS varchar(10)) + '/' + CAST(CAST(CR AS int) AS varchar(10)) + '/' + CAST(CAST(BLC AS int) AS varchar(10)) FROM ct_bank_statement WHERE ACCGID = @p0 AND EXPLAN = @p1 AND VOUDATE = '2024-01-10'", acc, explan + "收"));
             Assert.Equal("贷/300/700", WebSession.Scalar("SELECT DC + '/' + CAST(CAST(CR AS int) AS varchar(10)) + '/' + CAST(CAST(BLC AS int) AS varchar(10)) FROM ct_bank_statement WHERE ACCGID = @p0 AND EXPLAN = @p1 AND ACCDATE = '2024-01'", acc, explan + "付"));
         }
+            [Fact]
+        public void SeaExportImportsABillFromTheCellsOfTheBookingSheet()
+        {
+            var web = WebSession.Admin();
+            string mbl = WebSession.Unique("MB");
+            var rows = new object[29][];
+            for (int r = 0; r < rows.Length; r++) rows[r] = new object[0];
+            rows[0] = new object[] { "BOOKING" };
+            rows[2] = new object[] { "QINGDAO SHIPPER CO" };
+            rows[9] = new object[] { "HAMBURG CONSIGNEE GMBH" };
+            rows[23] = new object[] { "COSCO STAR", null, null, "QINGDAO", null, "HAMBURG" };
+            rows[25] = new object[] { null, null, null, null, null, mbl };
+            rows[28] = new object[] { "N/M", null, "10CARTONS", "TYRES" };
+            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportBill", null, "LoadExcel", "bill.xls", Workbook(false, rows), "bsno", "");
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("QINGDAO SHIPPER CO/HAMBURG CONSIGNEE GMBH/COSCO STAR/HAMBURG/10/CARTONS/TYRES", WebSession.Scalar("SELECT SHIPPER + '/' + CONSIGNEE + '/' + VESSEL + '/' + PORTDISCHARGE + '/' + CAST(CAST(PKGS AS int) AS varchar(5)) + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_seae WHERE MBLNO = @p0", mbl));
+        }
     }
 }
