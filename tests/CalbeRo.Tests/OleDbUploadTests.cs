@@ -244,5 +244,20 @@ namespace CalbeRo.Tests
             Assert.Contains("上传成功", answer);
             Assert.Equal("QINGDAO SHIPPER CO/HAMBURG CONSIGNEE GMBH/COSCO STAR/HAMBURG/10/CARTONS/TYRES", WebSession.Scalar("SELECT SHIPPER + '/' + CONSIGNEE + '/' + VESSEL + '/' + PORTDISCHARGE + '/' + CAST(CAST(PKGS AS int) AS varchar(5)) + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_seae WHERE MBLNO = @p0", mbl));
         }
+            [Fact]
+        public void SeaExportImportsTheManifestLinesOfItsBill()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), hbl = WebSession.Unique("HB"), box = BoxNo();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, DESCRIPTION, BSSTATUS, FEESTATUS, BSDATE) VALUES (@p0, @p1, 'TYRES', 0, 0, '2026-03-01')", bsno, WebSession.Unique("MB"));
+            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportMN", null, "LoadExcel", "mn.xls",
+                Workbook(false, new object[] { "分单号", "箱号", "铅封号", "件", "重", "包装", "尺", "品名" },
+                    new object[] { hbl + "1", box, "S1", 10, 1200.5, "CARTONS", 20, "STEEL" }, new object[] { null, box, "S1", 3, 30, "CARTONS", 1, "无分单号" },
+                    new object[] { hbl + "2", box, "S1", 5, 800, "PALLETS", 10, null }), "bsno", bsno);
+            Assert.Contains("上传成功", answer);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_manifest WHERE BSNO = @p0", bsno)));
+            Assert.Equal(box + "/CARTONS/STEEL", WebSession.Scalar("SELECT CNTRNO + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_manifest WHERE BSNO = @p0 AND MBLNO = @p1", bsno, hbl + "1"));
+            Assert.Equal("PALLETS/TYRES", WebSession.Scalar("SELECT KINDPKGS + '/' + DESCRIPTION FROM op_manifest WHERE BSNO = @p0 AND MBLNO = @p1", bsno, hbl + "2"));
+        }
     }
 }
