@@ -259,5 +259,18 @@ namespace CalbeRo.Tests
             Assert.Equal(box + "/CARTONS/STEEL", WebSession.Scalar("SELECT CNTRNO + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_manifest WHERE BSNO = @p0 AND MBLNO = @p1", bsno, hbl + "1"));
             Assert.Equal("PALLETS/TYRES", WebSession.Scalar("SELECT KINDPKGS + '/' + DESCRIPTION FROM op_manifest WHERE BSNO = @p0 AND MBLNO = @p1", bsno, hbl + "2"));
         }
+            [Fact]
+        public void TheBulkBillImportsItsWeighingLinesAndSkipsARowWithoutDate()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BK");
+            string answer = Upload(web, "MvcShipping/MsOpBulk/ImportDetail", null, "LoadExcel", "bulk.xls",
+                Workbook(false, new object[] { "序号", "日期", "车号", "袋数", "毛重", "净重", "皮重", "包装物重", "磅单编号" },
+                    new object[] { 1, "2026-03-01", "鲁B12345", 100, 31000, 30000, 900, 100, "P001" }, new object[] { 2, null, "合计", 100, 31000, 30000, 900, 100, null },
+                    new object[] { 3, "2026-03-02", "鲁B54321", 50, 16000, 15500, 450, 50, "P002" }), "bsno", bsno, "updatetype", "1");
+            Assert.Contains("上传成功", answer);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_Bulk_detail WHERE BSNO = @p0", bsno)));
+            Assert.Equal("鲁B54321/P002/15500", WebSession.Scalar("SELECT TruckNo + '/' + POUNDNO + '/' + CAST(CAST(NETKGS AS int) AS varchar(10)) FROM op_Bulk_detail WHERE BSNO = @p0 AND SerialNo = 3 AND ExpDate = '2026-03-02'", bsno));
+        }
     }
 }
