@@ -272,5 +272,20 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_Bulk_detail WHERE BSNO = @p0", bsno)));
             Assert.Equal("鲁B54321/P002/15500", WebSession.Scalar("SELECT TruckNo + '/' + POUNDNO + '/' + CAST(CAST(NETKGS AS int) AS varchar(10)) FROM op_Bulk_detail WHERE BSNO = @p0 AND SerialNo = 3 AND ExpDate = '2026-03-02'", bsno));
         }
+            [Fact]
+        public void TheRailwayImportsItsForeignStationsAndSkipsARowWithoutEnglishName()
+        {
+            var web = WebSession.Admin();
+            string code = WebSession.Unique("ST");
+            string answer = Upload(web, "MvcShipping/MsOpRailway/ImportFrPort", null, "LoadExcel", "stations.xls",
+                Workbook(false, new object[] { "Code", "英文站名", "俄文站名", "中文站名", "国家代码", "国家代码俄文", "国家铁路简称", "国家", "国家名俄文", "所属城市", "铁路局", "地址" },
+                    new object[] { code + "A", "MOSCOW " + code, "Москва", "莫斯科", "RU", "РФ", "RZD", "RUSSIA", "Россия", "MOSCOW", "MSK", "地址1" },
+                    new object[] { code + "X", null, "Нет", "无英文名", "RU", "РФ", "RZD", "RUSSIA", "Россия", null, null, null },
+                    new object[] { code + "B", "MINSK " + code, "Минск", "明斯克", "BY", "РБ", "BCH", "BELARUS", "Беларусь", "MINSK", "BCH", null }));
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("莫斯科/Москва/RU/MOSCOW", WebSession.Scalar("SELECT PORTCNAME + '/' + PORTRNAME + '/' + COUNTRY + '/' + CITYENAME FROM code_railway_frport WHERE PORTID = @p0", code + "A"));
+            Assert.Equal("明斯克", WebSession.Scalar("SELECT PORTCNAME FROM code_railway_frport WHERE PORTID = @p0", code + "B"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railway_frport WHERE PORTID = @p0", code + "X")));
+        }
     }
 }
