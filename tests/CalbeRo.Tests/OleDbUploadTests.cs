@@ -287,5 +287,17 @@ namespace CalbeRo.Tests
             Assert.Equal("明斯克", WebSession.Scalar("SELECT PORTCNAME FROM code_railway_frport WHERE PORTID = @p0", code + "B"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_railway_frport WHERE PORTID = @p0", code + "X")));
         }
+            [Fact]
+        public void TheSubOrderImportsTheContainerListOfTheTerminal()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("SO"), a = BoxNo(), b = BoxNo();
+            string answer = Upload(web, "MvcShipping/MsOpSubSeaOrder/ImportDetail", null, "LoadExcel", "ecu.xls",
+                Workbook(false, new object[] { "CONTAINER NO", "SIZE", "TYPE", "STATUS" }, new object[] { a, 22, "DR", "F" },
+                    new object[] { null, 40, "HC", "E" }, new object[] { b, 42, "HC", "E" }), "bsno", bsno);
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("1/20GP/F", WebSession.Scalar("SELECT CTNCODE + '/' + CTNALL + '/' + STATUS FROM op_seaorder_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, a));
+            Assert.Equal("3/40HC", WebSession.Scalar("SELECT CTNCODE + '/' + CTNALL FROM op_seaorder_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, b));
+        }
     }
 }
