@@ -299,5 +299,23 @@ namespace CalbeRo.Tests
             Assert.Equal("1/20GP/F", WebSession.Scalar("SELECT CTNCODE + '/' + CTNALL + '/' + STATUS FROM op_seaorder_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, a));
             Assert.Equal("3/40HC", WebSession.Scalar("SELECT CTNCODE + '/' + CTNALL FROM op_seaorder_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, b));
         }
+            [Fact]
+        public void TheAirFreightPlanImportsItsRatesAndNamesAnUnknownCargoCode()
+        {
+            var web = WebSession.Admin();
+            string plan = Guid.NewGuid().ToString(), airline = WebSession.Unique("AL"), cargo = WebSession.Unique("CG"), client = Guid.NewGuid().ToString(), cargoGid = Guid.NewGuid().ToString();
+            string pol = WebSession.Unique("P", 5), pod = WebSession.Unique("Q", 5);
+            WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME) VALUES (@p0, @p1, @p1)", client, airline);
+            WebSession.Execute("INSERT INTO Import_CargoName (GID, CLIENTGID, CODENAME, CNNAME) VALUES (@p0, @p1, @p2, N'手机')", cargoGid, client, cargo);
+            WebSession.Execute("INSERT INTO code_air_port (GID, PORTID, PORTENAME) VALUES (@p0, @p1, 'QINGDAO'), (@p2, @p3, 'FRANKFURT')", Guid.NewGuid().ToString(), pol, Guid.NewGuid().ToString(), pod);
+            Func<string, string, object[]> rate = (flight, code) => new object[] { 1, pol, pod, null, null, flight, code, null, null, "备注2", "备注3", 300, 50, 45, 40, 35, 30, 28, 26, 24, null, null, null, 45 };
+            var head = new object[24];
+            for (int c = 0; c < head.Length; c++) head[c] = "列" + (c + 1);
+            string answer = Upload(web, "MvcShipping/MsOpAirn_Freight/File", null, "file", "rates.xls",
+                Workbook(false, new object[] { "运价表" }, head, rate("CA931", cargo), rate("CA933", "NOSUCH"), rate("CA935", cargo)), "GID", plan, "AIRLINES", airline);
+            Assert.Contains("新增2个", answer);
+            Assert.Contains("NOSUCH", answer);
+            Assert.Equal(cargoGid + "/300/24/45/" + pol, WebSession.Scalar("SELECT CARGOGID + '/' + CAST(CAST(MINFEE AS int) AS varchar(10)) + '/' + CAST(CAST(W_1000 AS int) AS varchar(10)) + '/' + CAST(CAST(MINWEIGHT AS int) AS varchar(10)) + '/' + PORTLOADID FROM OpAirn_Freight_Detail WHERE PLAN_GID = @p0 AND VESSEL = 'CA931'", plan));
+        }
     }
 }
