@@ -317,5 +317,17 @@ namespace CalbeRo.Tests
             Assert.Contains("NOSUCH", answer);
             Assert.Equal(cargoGid + "/300/24/45/" + pol, WebSession.Scalar("SELECT CARGOGID + '/' + CAST(CAST(MINFEE AS int) AS varchar(10)) + '/' + CAST(CAST(W_1000 AS int) AS varchar(10)) + '/' + CAST(CAST(MINWEIGHT AS int) AS varchar(10)) + '/' + PORTLOADID FROM OpAirn_Freight_Detail WHERE PLAN_GID = @p0 AND VESSEL = 'CA931'", plan));
         }
+            [Fact]
+        public void TheContainerSetImportsItsInspectionsAndSkipsARowWithoutDepot()
+        {
+            var web = WebSession.Admin();
+            string head = Guid.NewGuid().ToString();
+            string answer = Upload(web, "MvcContainer/MsCodeCtnTk/ImportCtnTkInspect", null, "LoadExcel", "inspect.xlsx",
+                Workbook(true, new object[] { "场站", "入场时间", "年检时间", "周期", "年检企业", "场站费用", "场站币别", "年检费用", "年检币别" },
+                    new object[] { "前湾堆场", "2026-01-05", "2026-01-10", 12, "船级社", 150, "RMB", null, "USD" },
+                    new object[] { null, "2026-01-06", "2026-01-11", 12, "无场站", 100, "RMB", 50, "USD" }), "bsno", head);
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("前湾堆场/12/150/0/2026-01-10", WebSession.Scalar("SELECT DEPOT + '/' + CAST(CAST(CYCLE AS int) AS varchar(5)) + '/' + CAST(CAST(DEPOTAMOUNT AS int) AS varchar(10)) + '/' + CAST(CAST(INSPECTAMOUNT AS int) AS varchar(10)) + '/' + CONVERT(varchar(10), INSPECTDATE, 120) FROM Code_CtnTkInspect WHERE LINKGID = @p0", head));
+        }
     }
 }
