@@ -268,7 +268,7 @@ namespace CalbeRo.PriceCarrier
                             = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties=Excel 5.0;Data Source="
                                 + loadpath + strServerFileName + sFileName);
                                    
-                            OleDbDataAdapter mycommand = new OleDbDataAdapter("SELECT [FLAG],[LANE],[DESTINATION],[CARRIER],[LCLCOST],[LCLPRICE],[ETD],[TT],[VIA],[EFFECTIVEDATE],[CISF],[REMARK],[REMARK2] FROM [Sheet1$] where FLAG='Y'"
+                            OleDbDataAdapter mycommand = new OleDbDataAdapter("SELECT [FLAG],[LANE],[DESTINATION],[CARRIER],[LCLCOST],[LCLPRICE],[ETD],[TT],[VIA],[EFFECTIVEDATE],[CISF],[REMARK],[REMARK2],[PIRICEVIAPORT] FROM [Sheet1$] where FLAG='Y'"
                                 ,con);
 
                             DataSet ds = new DataSet();

@@ -34,6 +34,7 @@
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
         <asp:Button ID="btExcel2" runat="server" Text="btExcel2" OnClick="btExcel2_Click" />
         <table id="grid" border="1"><tbody></tbody></table>
     </form>

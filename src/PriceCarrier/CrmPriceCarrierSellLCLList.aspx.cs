@@ -196,7 +196,7 @@ namespace CalbeRo.PriceCarrier
                     sPaths = strPath;
                     string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties=Excel 5.0;Data Source=" + tempPath2 + dirName + fileName;//Excel 5.0也可以换成"Excel 8.0"
                     OleDbConnection conn = new OleDbConnection(strConn);
-                    OleDbDataAdapter ada = new OleDbDataAdapter("SELECT [FLAG],[LANE],[DESTINATION],[CARRIER],[LCLCOST],[LCLPRICE],[ETD],[TT],[VIA],[EFFECTIVEDATE],[CISF],[REMARK],[REMARK2] FROM [Sheet1$] where FLAG='Y'", conn);
+                    OleDbDataAdapter ada = new OleDbDataAdapter("SELECT [FLAG],[LANE],[DESTINATION],[CARRIER],[LCLCOST],[LCLPRICE],[ETD],[TT],[VIA],[EFFECTIVEDATE],[CISF],[REMARK],[REMARK2],[PIRICEVIAPORT] FROM [Sheet1$] where FLAG='Y'", conn);
                     DataSet ds = new DataSet();
                     ada.Fill(ds);
                     if (ds == null)

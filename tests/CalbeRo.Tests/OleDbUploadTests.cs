@@ -329,5 +329,17 @@ namespace CalbeRo.Tests
             Assert.Contains("上传成功", answer);
             Assert.Equal("前湾堆场/12/150/0/2026-01-10", WebSession.Scalar("SELECT DEPOT + '/' + CAST(CAST(CYCLE AS int) AS varchar(5)) + '/' + CAST(CAST(DEPOTAMOUNT AS int) AS varchar(10)) + '/' + CAST(CAST(INSPECTAMOUNT AS int) AS varchar(10)) + '/' + CONVERT(varchar(10), INSPECTDATE, 120) FROM Code_CtnTkInspect WHERE LINKGID = @p0", head));
         }
+            [Fact]
+        public void TheLclRateListImportsTheRowsFlaggedY()
+        {
+            var web = WebSession.Admin();
+            string destination = WebSession.Unique("DS");
+            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierLCLList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCLList.aspx"), "import_file", "lcl.xls",
+                Workbook(false, new object[] { "FLAG", "LANE", "DESTINATION", "CARRIER", "LCLCOST", "LCLPRICE", "ETD", "TT", "VIA", "EFFECTIVEDATE", "CISF", "REMARK", "REMARK2", "PIRICEVIAPORT" },
+                    new object[] { "Y", "欧洲线", destination, "MSK", 35, 45, "周三", 30, "SIN", "2026-04-01", 10, "拼箱", null, "SINGAPORE" },
+                    new object[] { "N", "欧洲线", destination, "CMA", 30, 40, "周五", 32, null, "2026-04-01", 10, "不导入", null, null }), "btExcel2", "Excel2");
+            Assert.Contains("导入完毕", answer);
+            Assert.Equal("MSK/35/45/周三/SIN/SINGAPORE", WebSession.Scalar("SELECT CARRIER + '/' + CAST(LCLCOST AS varchar(10)) + '/' + CAST(LCLPRICE AS varchar(10)) + '/' + ETD + '/' + VIA + '/' + PIRICEVIAPORT FROM crm_price_carrier WHERE DESTINATION = @p0 AND TYPE = 'LCL'", destination));
+        }
     }
 }
