@@ -341,5 +341,20 @@ namespace CalbeRo.Tests
             Assert.Contains("导入完毕", answer);
             Assert.Equal("MSK/35/45/周三/SIN/SINGAPORE", WebSession.Scalar("SELECT CARRIER + '/' + CAST(LCLCOST AS varchar(10)) + '/' + CAST(LCLPRICE AS varchar(10)) + '/' + ETD + '/' + VIA + '/' + PIRICEVIAPORT FROM crm_price_carrier WHERE DESTINATION = @p0 AND TYPE = 'LCL'", destination));
         }
+            [Fact]
+        public void TheFclRateListImportsTheRowsFlaggedY()
+        {
+            var web = WebSession.Admin();
+            string pod = WebSession.Unique("PD");
+            string[] heads = "FLAG,LANE,COUNTRY,PORTDISCHARGE,DESTINATION,20GP1,40GP1,40HQ1,40RH1,45HQ1,CARRIER,ETD,TT,VIA,SVC,CARRIERLANE,POC,COMMODITY,OWS,EFFECTIVEDATE,VALIDDATE,REMARK,20GP0,40GP0,40HQ0,40RH0,45HQ0,PROFIT20GP1,PROFIT40GP1,PROFIT40HQ1,PROFIT40RH1,PROFIT45HQ1,OF20GP,OF40GP,OF40HQ,OF40RH,OF45HQ,BAF20GP,BAF40GP,BAF40HQ,BAF40RH,BAF45HQ,CAF20GP,CAF40GP,CAF40HQ,CAF40RH,CAF45HQ,PSS20GP,PSS40GP,PSS40HQ,PSS40RH,PSS45HQ,GRI20GP,GRI40GP,GRI40HQ,GRI40RH,GRI45HQ,INLAND20GP,INLAND40GP,INLAND40HQ,INLAND40RH,INLAND45HQ,ISPS20GP,ISPS40GP,ISPS40HQ,ISPS40RH,ISPS45HQ,SZ20GP,SZ40GP,SZ40HQ,SZ40RH,SZ45HQ,AG20GP,AG40GP,AG40HQ,AG40RH,AG45HQ,MODIFYTIME,PIRICEVIAPORT,PODLOAD,20RS0,20RS1,PROFIT20RS1,OF20RS,BAF20RS,CAF20RS,PSS20RS,GRI20RS,INLAND20RS,ISPS20RS,SZ20RS,AG20RS,40NOR0,40NOR1,PROFIT40NOR1,OF40NOR,BAF40NOR,CAF40NOR,PSS40NOR,GRI40NOR,INLAND40NOR,ISPS40NOR,SZ40NOR,AG40NOR".Split(',');
+            var text = new Dictionary<string, string> { { "LANE", "欧洲线" }, { "COUNTRY", "GERMANY" }, { "PORTDISCHARGE", pod }, { "DESTINATION", "HAMBURG" }, { "CARRIER", "MSK" },
+                { "ETD", "周三" }, { "TT", "30" }, { "VIA", "DIRECT" }, { "SVC", "AE1" }, { "CARRIERLANE", "AE" }, { "POC", "" }, { "COMMODITY", "FAK" }, { "OWS", "" },
+                { "EFFECTIVEDATE", "2026-04-01" }, { "VALIDDATE", "2026-04-30" }, { "REMARK", "整箱" }, { "MODIFYTIME", "" }, { "PIRICEVIAPORT", "" }, { "PODLOAD", "QINGDAO" } };
+            Func<string, object[]> rate = flag => heads.Select(h => h == "FLAG" ? flag : text.ContainsKey(h) ? (object)text[h] : h == "20GP1" ? 1200 : 10).ToArray();
+            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierList.aspx", web.Get("PriceCarrier/CrmPriceCarrierList.aspx"), "import_file", "fcl.xls",
+                Workbook(false, heads, rate("Y"), rate("N")), "btExcel2", "Excel2");
+            Assert.Contains("导入完毕", answer);
+            Assert.Equal("MSK/HAMBURG/1200/FAK", WebSession.Scalar("SELECT CARRIER + '/' + DESTINATION + '/' + CAST(CAST([20GP1] AS int) AS varchar(10)) + '/' + COMMODITY FROM crm_price_carrier WHERE PORTDISCHARGE = @p0 AND TYPE = 'FCL'", pod));
+        }
     }
 }
