@@ -356,5 +356,19 @@ namespace CalbeRo.Tests
             Assert.Contains("导入完毕", answer);
             Assert.Equal("MSK/HAMBURG/1200/FAK", WebSession.Scalar("SELECT CARRIER + '/' + DESTINATION + '/' + CAST(CAST([20GP1] AS int) AS varchar(10)) + '/' + COMMODITY FROM crm_price_carrier WHERE PORTDISCHARGE = @p0 AND TYPE = 'FCL'", pod));
         }
+            [Fact]
+        public void TheTruckingPortListUploadDatesTheBookingsOfItsWaybills()
+        {
+            var web = WebSession.Admin();
+            string mbl = WebSession.Unique("YD");
+            foreach (string n in new[] { "A", "B" })
+                WebSession.Execute("INSERT INTO tValreRelBsHead (BillNo, GId, MblNo, CustName) VALUES (@p0, @p1, @p2, N'演示客户')", WebSession.Unique("BN"), WebSession.Unique("TMSBS"), mbl + n);
+            string answer = Upload(web, "TruckMng/ValreRelBs_HT/File", null, "file", "port.xls",
+                Workbook(false, new object[] { "运单号", "二程船名航次", "到港日期", "截港日期" }, new object[] { mbl + "A", "MSC ANNA/012W", "2026-03-20", "2026-03-18" },
+                    new object[] { mbl + "B", "MSC LISA/013W", "2026-03-27", null }));
+            Assert.Contains("上传成功", answer);
+            Assert.Equal("MSC ANNA/012W/2026-03-20/2026-03-18", WebSession.Scalar("SELECT VoyVegSe + '/' + CONVERT(varchar(10), EtDate, 120) + '/' + CONVERT(varchar(10), EndPortDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "A"));
+            Assert.Equal("MSC LISA/013W/2026-03-27", WebSession.Scalar("SELECT VoyVegSe + '/' + CONVERT(varchar(10), EtDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "B"));
+        }
     }
 }
