@@ -370,5 +370,23 @@ namespace CalbeRo.Tests
             Assert.Equal("MSC ANNA/012W/2026-03-20/2026-03-18", WebSession.Scalar("SELECT VoyVegSe + '/' + CONVERT(varchar(10), EtDate, 120) + '/' + CONVERT(varchar(10), EndPortDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "A"));
             Assert.Equal("MSC LISA/013W/2026-03-27", WebSession.Scalar("SELECT VoyVegSe + '/' + CONVERT(varchar(10), EtDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "B"));
         }
+            [Fact]
+        public void TheHaulageUploadRecordsEachContractOfAKnownTruckAndPlace()
+        {
+            var web = WebSession.Admin();
+            string truck = WebSession.Unique("鲁B", 7), city = WebSession.Unique("城"), contract = WebSession.Unique("HT");
+            WebSession.Execute("INSERT INTO tValreRelTruck (TruckNo) VALUES (@p0)", truck);
+            WebSession.Execute("INSERT INTO City_Distance (id, NAME, DISTANCE, PAY_DISTANCE) VALUES (@p0, @p1, 120, 100)", Guid.NewGuid().ToString(), city);
+            var rows = new object[][] { new object[] { "海运自营运输明细" }, new object[0], new object[] { "承运单号", "发运日期", "承运车辆", "客户名称", "合同号", "合同数量" },
+                new object[] { "单号", "日期", "车辆", "地点", "合同", "数量" },
+                new object[] { "N001", "2026/03/05", truck, city, contract + "A", 1500 },
+                new object[] { null, "2026/03/05", "鲁X0000", city, contract + "X", 500 },
+                new object[] { null, null, truck, city, contract + "B", 1000 } };
+            string answer = Upload(web, "TruckMng/ValreRel_HH_ZY/File", null, "file", "haulage.xls", Workbook(false, rows), "_Price_1", "0.5", "_Price_2", "0.4", "_Price_3", "0");
+            Assert.Contains("新增2个", answer);
+            Assert.Contains("鲁X0000", answer);
+            Assert.Equal("N001/2026-03-05/30/120", WebSession.Scalar("SELECT MBLNO + '/' + CONVERT(varchar(10), ExpDate, 120) + '/' + CAST(CAST(Tons AS int) AS varchar(10)) + '/' + CAST(CAST(Distance AS int) AS varchar(10)) FROM tValreRel_HH_ZY WHERE ContractNo = @p0", contract + "A"));
+            Assert.Equal("N001/20", WebSession.Scalar("SELECT MBLNO + '/' + CAST(CAST(Tons AS int) AS varchar(10)) FROM tValreRel_HH_ZY WHERE ContractNo = @p0", contract + "B"));
+        }
     }
 }
