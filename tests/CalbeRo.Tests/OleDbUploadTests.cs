@@ -388,5 +388,22 @@ namespace CalbeRo.Tests
             Assert.Equal("N001/2026-03-05/30/120", WebSession.Scalar("SELECT MBLNO + '/' + CONVERT(varchar(10), ExpDate, 120) + '/' + CAST(CAST(Tons AS int) AS varchar(10)) + '/' + CAST(CAST(Distance AS int) AS varchar(10)) FROM tValreRel_HH_ZY WHERE ContractNo = @p0", contract + "A"));
             Assert.Equal("N001/20", WebSession.Scalar("SELECT MBLNO + '/' + CAST(CAST(Tons AS int) AS varchar(10)) FROM tValreRel_HH_ZY WHERE ContractNo = @p0", contract + "B"));
         }
+            [Fact]
+        public void TheTruckCostUploadRecordsTheMonthOfEachKnownTruckAndDriver()
+        {
+            var web = WebSession.Admin();
+            string truck = WebSession.Unique("鲁C", 7), driver = WebSession.Unique("司机"), code = WebSession.Unique("D");
+            WebSession.Execute("INSERT INTO tValreRelTruck (TruckNo) VALUES (@p0)", truck);
+            WebSession.Execute("INSERT INTO tValreRelDriver (GID, DrvCode, DrvName) VALUES (@p0, @p1, @p2)", Guid.NewGuid().ToString(), code, driver);
+            var head = new object[27];
+            head[0] = "序号"; head[1] = "车号"; head[2] = "驾驶员";
+            for (int c = 3; c < head.Length; c++) head[c] = "项目" + c;
+            Func<string, string, object[]> cost = (no, name) => { var r = new object[27]; r[0] = 1; r[1] = no; r[2] = name; for (int c = 3; c < r.Length; c++) r[c] = c * 10; return r; };
+            string answer = Upload(web, "TruckMng/ValreRel_IxridexMain/File", null, "file", "cost.xls",
+                Workbook(false, new object[] { "车辆成本" }, new object[0], head, cost(truck, driver), cost(truck, "没有的司机")), "ACCDATE", "2026-03");
+            Assert.Contains("新增1个", answer);
+            Assert.Contains("没有的司机", answer);
+            Assert.Equal("30/40/260", WebSession.Scalar("SELECT CAST(CAST(TotalMil AS int) AS varchar(10)) + '/' + CAST(CAST(FuelAmount AS int) AS varchar(10)) + '/' + CAST(CAST(Amount_3 AS int) AS varchar(10)) FROM tmswl_IxridexMain WHERE TruckNo = @p0 AND DrvCode = @p1 AND ACCDATE = '2026-03'", truck, code));
+        }
     }
 }
