@@ -24,3 +24,11 @@ SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCY
   FROM cw_vouchers v
   JOIN cw_vouitems i ON i.ORDNO = v.ORDNO
 GO
+
+-- ValreRel_Port's upload prices each truck by the fuel price of its fuel type: the subquery
+-- `(select enumvaluename from tSysEnumValue where EnumTypeID='99034' and EnumValueID=fueltype)` reads the
+-- truck's FuelType (tValreRelTruck), which a column fueltype of tSysEnumValue would hide; the enum table
+-- has none.
+IF COL_LENGTH('tSysEnumValue', 'fueltype') IS NOT NULL
+    ALTER TABLE [dbo].[tSysEnumValue] DROP COLUMN [fueltype]
+GO

@@ -405,5 +405,23 @@ namespace CalbeRo.Tests
             Assert.Contains("没有的司机", answer);
             Assert.Equal("30/40/260", WebSession.Scalar("SELECT CAST(CAST(TotalMil AS int) AS varchar(10)) + '/' + CAST(CAST(FuelAmount AS int) AS varchar(10)) + '/' + CAST(CAST(Amount_3 AS int) AS varchar(10)) FROM tmswl_IxridexMain WHERE TruckNo = @p0 AND DrvCode = @p1 AND ACCDATE = '2026-03'", truck, code));
         }
+            [Fact]
+        public void ThePortContainerUploadCountsTheBoxesOfEachTruckByItsWorkNumber()
+        {
+            var web = WebSession.Admin();
+            string truck = WebSession.Unique("鲁D", 7), work = WebSession.Unique("W", 8), fuel = WebSession.Unique("F", 8), bsno = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO tSysEnumValue (EnumTypeID, EnumValueID, EnumValueName) VALUES ('99034', @p0, @p0)", fuel);
+            WebSession.Execute("INSERT INTO tValreRelTruck (TruckNo, WORKNO, FuelType) VALUES (@p0, @p1, @p2)", truck, work, fuel);
+            WebSession.Execute("INSERT INTO tValreRel_Port_FuelPrice (GID, FuelDate, FuelType, Price) VALUES (@p0, '2026-01-01', @p1, 7.5)", Guid.NewGuid().ToString(), fuel);
+            var rows = new object[][] { new object[] { "港内倒箱" }, new object[0], new object[0],
+                new object[] { null, "工作编号", "车号", "司机", "部门", "20尺", "40尺", "45尺", "合计", "移箱", "备注" },
+                new object[] { null, "T-" + work, truck, "张三", "车队", 10, 5, 2, 17, 3, null },
+                new object[] { null, "T-NOSUCH", "鲁X0000", "李四", "车队", 1, 1, 0, 2, 0, null } };
+            string answer = Upload(web, "TruckMng/ValreRel_Port/File", null, "file", "port.xls", Workbook(false, rows),
+                "BSNO", bsno, "priceAdd", "0", "priceCut", "0", "priceMul", "1", "_20GPMul", "2", "_40GPMul", "3");
+            Assert.Contains("新增1个", answer);
+            Assert.Contains("NOSUCH", answer);
+            Assert.Equal("10/5/2/24.5/41/7.5", WebSession.Scalar("SELECT Ctn20 + '/' + Ctn40 + '/' + Ctn45 + '/' + CAST(CAST(TEU AS decimal(10,1)) AS varchar(10)) + '/' + CAST(CAST(Amount_2 AS int) AS varchar(10)) + '/' + AvrOil FROM tValreRel_Port_Ctn WHERE LINKID = @p0 AND TRUCKNO = @p1", bsno, truck));
+        }
     }
 }
