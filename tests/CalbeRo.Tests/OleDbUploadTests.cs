@@ -423,5 +423,21 @@ namespace CalbeRo.Tests
             Assert.Contains("NOSUCH", answer);
             Assert.Equal("10/5/2/24.5/41/7.5", WebSession.Scalar("SELECT Ctn20 + '/' + Ctn40 + '/' + Ctn45 + '/' + CAST(CAST(TEU AS decimal(10,1)) AS varchar(10)) + '/' + CAST(CAST(Amount_2 AS int) AS varchar(10)) + '/' + AvrOil FROM tValreRel_Port_Ctn WHERE LINKID = @p0 AND TRUCKNO = @p1", bsno, truck));
         }
+            [Fact]
+        public void TheFuelCardUploadKeepsTheFillsOfKnownTrucks()
+        {
+            var web = WebSession.Admin();
+            string truck = WebSession.Unique("鲁E", 7), card = WebSession.Unique("K");
+            WebSession.Execute("INSERT INTO tValreRelTruck (TruckNo) VALUES (@p0)", truck);
+            var head = new object[22];
+            for (int c = 0; c < head.Length; c++) head[c] = "列" + c;
+            Func<string, string, object[]> fill = (no, time) => new object[] { "中石化一站", "B1", null, card, null, "主卡", "张三", no, "JH1", "0#", null, 200, null, 7.5, 1500, 0, null, 1500, 3000, 0, "车队", time };
+            string answer = Upload(web, "TruckMng/ValreRel_ZALDEREN_FuelTruckList/File", null, "file", "fuel.xls",
+                Workbook(false, head, fill(truck, "2026-03-05 10:00:00"), fill("鲁X0000", "2026-03-05 11:00:00"), fill(truck, "2026-03-06 09:30:00")));
+            Assert.Contains("新增2个", answer);
+            Assert.Contains("鲁X0000", answer);
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRel_FuelDateInput WHERE CH = @p0 AND ZH = @p1", truck, card)));
+            Assert.Equal("中石化一站/200/7.50/1500", WebSession.Scalar("SELECT STATION + '/' + CAST(CAST(FUEL AS int) AS varchar(10)) + '/' + CAST(CAST(PRICE AS decimal(10,2)) AS varchar(10)) + '/' + CAST(CAST(AMOUNT AS int) AS varchar(10)) FROM tValreRel_FuelDateInput WHERE CH = @p0 AND JYTIME = '2026-03-06 09:30:00'", truck));
+        }
     }
 }
