@@ -3,7 +3,7 @@
 // (its OleDbConnection throws NotImplementedException) and the Jet/ACE provider is outside code
 // that can't run here. Only the members that the application calls, reading the .xls/.xlsx file
 // named by "Data Source" with NPOI: the sheets as TABLE rows (TABLE_NAME "Sheet1$", in name order
-// as Jet lists them), and the SELECT forms the callers send: "*" or a bracketed column list, from
+// as Jet lists them, '.' as '#'), and the SELECT forms the callers send: "*" or a bracketed column list, from
 // [Sheet1$] or [Sheet1$A1:N] (a cell range, its end row optional), an optional
 // "where COLUMN='value' [and ...]". HDR=Yes (the default) takes the first row of the range as the
 // column names (blank ones F1, F2 ..., '.' as '#', as Jet does); HDR=No names them F1, F2 ....
@@ -97,7 +97,7 @@ namespace System.Data.OleDb
             List<string> names = new List<string>();
             for (int i = 0; i < book.NumberOfSheets; i++)
             {
-                string name = book.GetSheetName(i) + "$";
+                string name = book.GetSheetName(i).Replace('.', '#') + "$";
                 names.Add(Regex.IsMatch(name, @"[^\w$]") ? "'" + name + "'" : name);
             }
             names.Sort(StringComparer.OrdinalIgnoreCase);
@@ -146,7 +146,7 @@ namespace System.Data.OleDb
         {
             Match m = Regex.Match(select ?? "", @"^\s*select\s+(.+?)\s+from\s+\[([^\]]+)\](?:\s+where\s+(.+?))?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (!m.Success) throw new OleDbException("Syntax error in query: " + select);
-            DataTable sheet = ReadSheet(m.Groups[2].Value.Trim().Trim('\''));
+            DataTable sheet = ReadSheet(m.Groups[2].Value.Trim().Replace("'", ""));
             List<KeyValuePair<string, string>> filter = new List<KeyValuePair<string, string>>();
             if (m.Groups[3].Success)
             {
@@ -217,7 +217,7 @@ namespace System.Data.OleDb
             string sheetName = source.Substring(0, dollar).Trim('\'');
             string range = source.Substring(dollar + 1);
             IWorkbook book = connection.OpenWorkbook();
-            ISheet sheet = book.GetSheet(sheetName);
+            ISheet sheet = book.GetSheet(sheetName) ?? book.GetSheet(sheetName.Replace('#', '.'));
             if (sheet == null) throw new OleDbException("The Microsoft Jet database engine could not find the object '" + source + "'.");
 
             int firstRow = sheet.FirstRowNum, lastRow = sheet.LastRowNum, firstCol = 0, lastCol = -1;
@@ -240,7 +240,6 @@ namespace System.Data.OleDb
             else if (range.Length > 0) throw new OleDbException("The Microsoft Jet database engine could not find the object '" + source + "'.");
 
             // the cells, trailing empty rows dropped
-            DataFormatter formatter = new DataFormatter(CultureInfo.InvariantCulture);
             List<object[]> rows = new List<object[]>();
             int width = Math.Max(0, lastCol - firstCol + 1);
             for (int r = firstRow; r <= lastRow; r++)
@@ -248,7 +247,7 @@ namespace System.Data.OleDb
                 object[] values = new object[width];
                 IRow row = sheet.GetRow(r);
                 for (int c = 0; c < width; c++)
-                    values[c] = row == null ? null : CellValue(row.GetCell(firstCol + c), formatter);
+                    values[c] = row == null ? null : CellValue(row.GetCell(firstCol + c));
                 rows.Add(values);
             }
             while (rows.Count > 0 && Array.TrueForAll(rows[rows.Count - 1], v => v == null)) rows.RemoveAt(rows.Count - 1);
@@ -291,7 +290,7 @@ namespace System.Data.OleDb
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
-        private static object CellValue(ICell cell, DataFormatter formatter)
+        private static object CellValue(ICell cell)
         {
             if (cell == null) return null;
             CellType type = cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
