@@ -2,6 +2,9 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBulk - Edit</h2>
+<div id="upImportDetail">ImportDetail <input type="file" name="LoadExcel" /> bsno <input name="bsno" value="<%: Request["bsno"] %>" /> updatetype <input name="updatetype" value="<%: Request["updatetype"] %>" /> <button type="button" onclick="upload('<%= Url.Action("ImportDetail") %>', 'upImportDetail')">ImportDetail</button></div>
+<pre id="upload"></pre>
+<script type="text/javascript">function upload(url, box) { var d = new FormData(), f = document.getElementById(box).getElementsByTagName('input'), x = new XMLHttpRequest(); for (var i = 0; i < f.length; i++) if (f[i].type != 'file') d.append(f[i].name, f[i].value); else if (f[i].files.length) d.append(f[i].name, f[i].files[0]); x.open('POST', url); x.onload = function () { document.getElementById('upload').textContent = x.responseText; }; x.send(d); }</script>
 <div id="load">
 handle <input name="handle" value="<%: Request["handle"] %>" />
 condition <input name="condition" value="<%: Request["condition"] %>" />

@@ -2,6 +2,9 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>港口参照视图 (MsOpRailway - FrPortIndex)</h2>
+<div id="upImportFrPort">ImportFrPort <input type="file" name="LoadExcel" /> <button type="button" onclick="upload('<%= Url.Action("ImportFrPort") %>', 'upImportFrPort')">ImportFrPort</button></div>
+<pre id="upload"></pre>
+<script type="text/javascript">function upload(url, box) { var d = new FormData(), f = document.getElementById(box).getElementsByTagName('input'), x = new XMLHttpRequest(); for (var i = 0; i < f.length; i++) if (f[i].type != 'file') d.append(f[i].name, f[i].value); else if (f[i].files.length) d.append(f[i].name, f[i].files[0]); x.open('POST', url); x.onload = function () { document.getElementById('upload').textContent = x.responseText; }; x.send(d); }</script>
 <div id="args">
 condition <input name="condition" value="<%: Request["condition"] %>" />
 sort <input name="sort" value="<%: Request["sort"] %>" />

@@ -2,6 +2,9 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>GARTADOR_single - Index</h2>
+<div id="upFile">File <input type="file" name="file" /> <button type="button" onclick="upload('<%= Url.Action("File") %>', 'upFile')">File</button></div>
+<pre id="upload"></pre>
+<script type="text/javascript">function upload(url, box) { var d = new FormData(), f = document.getElementById(box).getElementsByTagName('input'), x = new XMLHttpRequest(); for (var i = 0; i < f.length; i++) if (f[i].type != 'file') d.append(f[i].name, f[i].value); else if (f[i].files.length) d.append(f[i].name, f[i].files[0]); x.open('POST', url); x.onload = function () { document.getElementById('upload').textContent = x.responseText; }; x.send(d); }</script>
 <div id="args">
 start <input name="start" value="<%: Request["start"] ?? "0" %>" />
 limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
