@@ -10,10 +10,9 @@
     <form id="form1" runat="server">
         <label for="ddlBSSOURCE">BSSOURCE</label> <select id="ddlBSSOURCE" runat="server"></select>
         <label for="ddlBSSOURCEDETAIL">BSSOURCEDETAIL</label> <select id="ddlBSSOURCEDETAIL" runat="server"></select>
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('CodeSourceSetInfo.aspx?handle=add')" />
+        <img id="imgDel" runat="server" alt="Del" onclick="document.getElementById('btDel').click()" />
         <input type="button" value="Search" onclick="search()" />
-        <input type="button" value="Add" onclick="window.open('CodeSourceSetInfo.aspx?handle=add')" />
         <input type="button" value="Edit" onclick="edit()" />
         <table id="grid" border="1"><thead><tr><th>SOURCENAME</th><th>CORPID</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log" runat="server"></div>
@@ -26,10 +25,9 @@
         <input type="hidden" id="hd_comboBSSOURCEDETAIL" runat="server" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
-        <img id="imgAdd2" runat="server" alt="" />
-        <img id="imgDel2" runat="server" alt="" />
+        <img id="imgAdd2" runat="server" alt="Add detail" onclick="addDetail()" />
+        <img id="imgDel2" runat="server" alt="Del detail" onclick="document.getElementById('btDel2').click()" />
         <input type="button" value="Details" onclick="details()" />
-        <input type="button" value="Add detail" onclick="addDetail()" />
         <table id="grid2" border="1"><thead><tr><th></th><th>SOURCENAME</th><th>SOURCEDETAIL</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log2" runat="server"></div>
         <input type="hidden" id="hid_setting2" runat="server" />
@@ -53,7 +51,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeSourceSetGridSource.aspx?handle=list&cur_page=1&show_page=100", "hid_id");
+            Grid.load("grid", "CodeSourceSetGridSource.aspx?handle=list&cur_page=1&show_page=100&strSel=", "hid_id");
         }
         function selected() {
             return document.getElementById("hid_id").value.split(",")[0];

@@ -10,10 +10,9 @@
     <form id="form1" runat="server">
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('CodeVesselSetInfo.aspx?handle=add')" />
+        <img id="imgDel" runat="server" alt="Del" onclick="document.getElementById('btDel').click()" />
         <input type="button" value="Search" onclick="search()" />
-        <input type="button" value="Add" onclick="window.open('CodeVesselSetInfo.aspx?handle=add')" />
         <input type="button" value="Edit" onclick="edit()" />
         <table id="grid" border="1"><thead><tr><th>VESSEL</th><th>CNAME</th><th>CARRIER</th><th>EDICODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log" runat="server"></div>
@@ -25,10 +24,9 @@
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
-        <img id="imgAdd2" runat="server" alt="" />
-        <img id="imgDel2" runat="server" alt="" />
+        <img id="imgAdd2" runat="server" alt="Add detail" onclick="addDetail()" />
+        <img id="imgDel2" runat="server" alt="Del detail" onclick="document.getElementById('btDel2').click()" />
         <input type="button" value="Details" onclick="details()" />
-        <input type="button" value="Add detail" onclick="addDetail()" />
         <table id="grid2" border="1"><thead><tr><th></th><th>VESSEL</th><th>VOYNO</th><th>PORTLOAD</th><th>ENTREPORT</th><th>PORTDISCHARGE</th><th>ETD</th><th>CLOSINGDATE</th><th>ETA</th><th>YARDID</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_log2" runat="server"></div>
         <input type="hidden" id="hid_setting2" runat="server" />
@@ -52,7 +50,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            Grid.load("grid", "CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=100", "hid_id");
+            Grid.load("grid", "CodeVesselSetGridSource.aspx?handle=list&cur_page=1&show_page=100&strSel=", "hid_id");
         }
         function selected() {
             return document.getElementById("hid_id").value.split(",")[0];
