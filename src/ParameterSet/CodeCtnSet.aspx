@@ -5,6 +5,16 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeCtnSet</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the ten containers that the bills show (code_ctn_disp), each a combo of the container codes
+        function freshCTN1() {
+            for (var i = 1; i <= 10; i++) Combo.init("CTN" + i, "../FeeCodes/TopCtnAdapter.aspx?ddl=1");
+        }
+        function saveCTN() {
+            document.getElementById("hdCTN").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -27,28 +37,19 @@
         <div id="div2" runat="server"></div>
         <div id="div5" runat="server"></div>
         <asp:Label ID="Label4" runat="server" />
-        <label for="ddlCTN1">CTN1</label> <select id="ddlCTN1" runat="server"></select>
         <asp:Label ID="Label5" runat="server" />
-        <label for="ddlCTN2">CTN2</label> <select id="ddlCTN2" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <label for="ddlCTN3">CTN3</label> <select id="ddlCTN3" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <label for="ddlCTN4">CTN4</label> <select id="ddlCTN4" runat="server"></select>
         <asp:Label ID="Label8" runat="server" />
-        <label for="ddlCTN5">CTN5</label> <select id="ddlCTN5" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <label for="ddlCTN6">CTN6</label> <select id="ddlCTN6" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <label for="ddlCTN7">CTN7</label> <select id="ddlCTN7" runat="server"></select>
         <asp:Label ID="Label11" runat="server" />
-        <label for="ddlCTN8">CTN8</label> <select id="ddlCTN8" runat="server"></select>
         <asp:Label ID="Label12" runat="server" />
-        <label for="ddlCTN9">CTN9</label> <select id="ddlCTN9" runat="server"></select>
         <asp:Label ID="Label13" runat="server" />
-        <label for="ddlCTN10">CTN10</label> <select id="ddlCTN10" runat="server"></select>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdCTN" runat="server" />
+        <input type="button" value="Save shown containers" onclick="saveCTN()" />
         <input type="hidden" id="hd_comboCTN1" runat="server" />
         <input type="hidden" id="hd_comboCTN2" runat="server" />
         <input type="hidden" id="hd_comboCTN3" runat="server" />
