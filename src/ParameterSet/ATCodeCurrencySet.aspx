@@ -13,6 +13,7 @@
         <div id="divrefresh" runat="server"></div>
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'CodeCurrencySetGridSource.aspx', 'recover')" />
         <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>NAME</th><th>DESCRIPTION</th><th>DEFAULTRATE</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />

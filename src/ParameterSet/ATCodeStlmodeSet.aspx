@@ -13,6 +13,7 @@
         <div id="divrefresh" runat="server"></div>
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'CodeStlmodeSetGridSource.aspx', 'recover')" />
         <table id="grid" border="1"><thead><tr><th>STLCODE</th><th>STLNAME</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />

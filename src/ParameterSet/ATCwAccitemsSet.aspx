@@ -16,6 +16,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Add" onclick="add()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'ATCwAccitemsSetGridSource.aspx', 'recover')" />
         <input type="button" value="Delete" onclick="del()" />
         <table id="grid" border="1"><thead><tr><th>ACCID</th><th>ACCNAME</th><th>DC</th><th>ISFCY</th><th>ISDEPTACC</th><th>ISEMPLACC</th><th>ISCORPACC</th><th>ISITEMACC</th><th>REMARKS</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>

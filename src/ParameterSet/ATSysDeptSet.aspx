@@ -14,6 +14,7 @@
         <div id="divrefresh" runat="server"></div>
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'ATSysDeptSetGridSource.aspx', 'recover')" />
         <table id="grid" border="1"><thead><tr><th>NAME</th><th>DEPTNAME</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />

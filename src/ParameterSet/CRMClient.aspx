@@ -14,6 +14,7 @@
         <div id="divrefresh" runat="server"></div>
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'ATClientSetGridSource.aspx', 'recover')" />
         <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>SHORTNAME</th><th>DESCRIPTION</th><th>FARCODE</th><th>FAPCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="payContainer" runat="server" />

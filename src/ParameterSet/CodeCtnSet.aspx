@@ -8,7 +8,17 @@
     <script type="text/javascript">
         // the ten containers that the bills show (code_ctn_disp), each a combo of the container codes
         function freshCTN1() {
-            for (var i = 1; i <= 10; i++) Combo.init("CTN" + i, "../FeeCodes/TopCtnAdapter.aspx?ddl=1");
+            var url = "../FeeCodes/TopCtnAdapter.aspx?ddl=1";
+            Combo.init("CTN1", url, "hd_comboCTN1");
+            Combo.init("CTN2", url, "hd_comboCTN2");
+            Combo.init("CTN3", url, "hd_comboCTN3");
+            Combo.init("CTN4", url, "hd_comboCTN4");
+            Combo.init("CTN5", url, "hd_comboCTN5");
+            Combo.init("CTN6", url, "hd_comboCTN6");
+            Combo.init("CTN7", url, "hd_comboCTN7");
+            Combo.init("CTN8", url, "hd_comboCTN8");
+            Combo.init("CTN9", url, "hd_comboCTN9");
+            Combo.init("CTN10", url, "hd_comboCTN10");
         }
         function saveCTN() {
             document.getElementById("hdCTN").value = "1";
@@ -28,6 +38,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Add" onclick="add()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'CodeCtnSetGridSource.aspx', 'recover')" />
         <input type="button" value="Delete" onclick="del()" />
         <table id="grid" border="1"><thead><tr><th>CTNSIZE</th><th>CTNTYPE</th><th>CTN</th><th>EDICODE</th><th>CTNWEIGHT</th><th>EEXPLAIN</th><th>CEXPLAIN</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>

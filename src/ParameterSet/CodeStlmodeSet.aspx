@@ -16,6 +16,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Add" onclick="add()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'CodeStlmodeSetGridSource.aspx', 'recover')" />
         <input type="button" value="Delete" onclick="del()" />
         <table id="grid" border="1"><thead><tr><th>STLCODE</th><th>STLNAME</th><th>FINANCESOFTCODE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>

@@ -148,3 +148,23 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group BC ---
+// An edited grid's rollback: each selected row's cells get back what the grid source reads from the
+// database for it (?read=recover&gid=id answers "id,value1,value2,..." in the table's column order).
+Grid.recover = function (tableId, url, read) {
+    var rows = document.getElementById(tableId).getElementsByTagName("tr");
+    for (var i = 0; i < rows.length; i++) {
+        if (rows[i].className !== "selected") continue;
+        var req = new XMLHttpRequest();
+        req.open("GET", url + "?read=" + read + "&gid=" + encodeURIComponent(rows[i].getAttribute("data-id")), false);
+        req.send(null);
+        var text = req.responseText, cut = text.search(/<!DOCTYPE/i);
+        var values = (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "").split(",");
+        if (values.length < 2) continue;
+        for (var j = 1; j < values.length && j - 1 < rows[i].cells.length; j++) {
+            var cell = rows[i].cells[j - 1], input = cell.getElementsByTagName("input")[0] || cell.getElementsByTagName("select")[0];
+            if (input) input.value = values[j]; else cell.textContent = values[j];
+        }
+    }
+};
