@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="imgExport" runat="server" value="Export" />
+        <input type="button" id="imgExport" runat="server" value="Export" onclick="exportEdi()" />
         <input type="button" id="Button1" runat="server" value="Button1" />
         <asp:Label ID="Label2" runat="server" />
         <label for="Edit1">Edit1</label> <asp:TextBox ID="Edit1" runat="server" />
@@ -30,7 +30,8 @@
         <asp:Label ID="Label10" runat="server" />
         <label for="RadioGroup1">RadioGroup1</label> <asp:RadioButtonList ID="RadioGroup1" runat="server"><asp:ListItem Value="0" Selected="True">订舱</asp:ListItem><asp:ListItem Value="1">提单补料</asp:ListItem></asp:RadioButtonList>
         <asp:Label ID="Label11" runat="server" />
-        <img id="imgShow" runat="server" alt="" />
+        <img id="imgShow" runat="server" alt="FTP settings" onclick="var d = document.getElementById('ftp'); d.style.display = d.style.display == 'none' ? '' : 'none';" />
+        <div id="ftp">
         <asp:Label ID="Label31" runat="server" />
         <label for="tbAddr">Addr</label> <asp:TextBox ID="tbAddr" runat="server" />
         <asp:Label ID="Label32" runat="server" />
@@ -39,9 +40,29 @@
         <label for="tbPassword">Password</label> <asp:TextBox ID="tbPassword" runat="server" />
         <asp:Label ID="Label37" runat="server" />
         <label for="tbFile">File</label> <asp:TextBox ID="tbFile" runat="server" />
+        </div>
         <input type="hidden" id="hdGIDS" runat="server" />
         <input type="hidden" id="hdExport" runat="server" />
         <input type="hidden" id="hdBSNO" runat="server" />
     </form>
+    <script type="text/javascript">
+        function checked(name) {
+            var list = document.getElementsByName(name);
+            for (var i = 0; i < list.length; i++) if (list[i].checked) return list[i].value;
+            return "";
+        }
+        // the adapter names what the bills still lack (nothing when they can go); then the file is written
+        function exportEdi() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "../FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + encodeURIComponent(document.getElementById("hdGIDS").value)
+                + "&sRadioGroup1=" + checked("RadioGroup1") + "&sRadioGroup3=" + checked("RadioGroup3") + "&bsno=" + encodeURIComponent(document.getElementById("hdBSNO").value), false);
+            req.send(null);
+            var text = req.responseText.replace(/^\s+|\s+$/g, "");
+            if (req.status != 200 || text != "") { alert(req.status == 200 ? text : "出错"); return; }
+            document.getElementById("hdExport").value = "1";
+            document.getElementById("form1").submit();
+            document.getElementById("hdExport").value = "";
+        }
+    </script>
 </body>
 </html>
