@@ -44,9 +44,9 @@
         var columns = [["MBLNO", "str"], ["CUSTOMERNAME", "str"], ["VESSEL", "str"], ["VOYNO", "str"], ["BSDATE", "sdate"], ["TEU", "int"]];
         var equals = ["=", "in", "notin", "null", "notnull", "&lt", "&gt"];
         for (var i = 1; i <= 6; i++) {
-            var name = document.getElementById("sel_name" + i), equal = document.getElementById("sel_equal" + i), option = document.getElementById("sel_option" + i);
-            name.options.add(new Option("", ""));
-            for (var j = 0; j < columns.length; j++) name.options.add(new Option(columns[j][0], columns[j][0]));
+            var field = document.getElementById("sel_name" + i), equal = document.getElementById("sel_equal" + i), option = document.getElementById("sel_option" + i);
+            field.options.add(new Option("", ""));
+            for (var j = 0; j < columns.length; j++) field.options.add(new Option(columns[j][0], columns[j][0]));
             for (var j = 0; j < equals.length; j++) equal.options.add(new Option(equals[j], equals[j]));
             option.options.add(new Option("AND", "1")); option.options.add(new Option("OR", "2"));
         }
