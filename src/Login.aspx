@@ -25,5 +25,25 @@
             </td></tr>
         </table>
     </form>
+    <script type="text/javascript">
+        // the company's name for its code, the user's name for the company and user codes
+        function lookup(url, data, target, field) {
+            var req = new XMLHttpRequest();
+            req.open("POST", url, true);
+            req.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4 || req.status !== 200) return;
+                var rows = JSON.parse(req.responseText);
+                document.getElementById(target).value = rows.length && rows[0][field] ? rows[0][field] : "";
+            };
+            req.send(data);
+        }
+        document.getElementById("list_subcompany").onchange = function () {
+            lookup("Handler/CompanyCodeName.ashx", "ce=" + encodeURIComponent(this.value), "lb_subcompany", "NAME");
+        };
+        document.getElementById("list_CODENAME").onchange = function () {
+            lookup("Handler/UserCodeName.ashx", "ce=" + encodeURIComponent(document.getElementById("list_subcompany").value) + "&ue=" + encodeURIComponent(this.value), "lb_CODENAME", "SHOWNAME");
+        };
+    </script>
 </body>
 </html>

@@ -35,6 +35,7 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public int InserInfo(SysAnnounceEntity entity)
         {
+            if (entity.CREATETIME == DateTime.MinValue) entity.CREATETIME = DateTime.Now; // the column's default, getdate(), for a form that leaves it unset
             return EntityRowMapper.Insert(TABLE, entity, null) > 0 ? 1 : -1;
         }
 
@@ -47,11 +48,11 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 执行更新语句; 更新的记录数
+        /// 执行更新语句; 有记录更新返回1, 否则返回-1 (as its callers check)
         /// </summary>
         public int UpdateInfoCNTRTOTAL(string strSql, string strUserID)
         {
-            return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, null);
+            return SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, null) > 0 ? 1 : -1;
         }
 
         /// <summary>

@@ -4,6 +4,12 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SysAnnounceInfo</title>
+    <script type="text/javascript">
+        // Save: Page_Load saves the form when hdEnter is set
+        function enter() { document.getElementById("hdEnter").value = "1"; }
+        // after a save: the list that opened the form shows the new rows
+        function reloadParent(gid, handle) { if (window.opener) window.opener.location.reload(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -14,7 +20,7 @@
         <div id="divibEnter" runat="server"></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
         <asp:Button ID="btISISSUE" runat="server" OnClick="btISISSUE_Click" Text="ISISSUE" />
         <asp:Label ID="Label6" runat="server" />
         <label for="rblTYPE">TYPE</label> <asp:RadioButtonList ID="rblTYPE" runat="server"><asp:ListItem Value="1">内部公告</asp:ListItem><asp:ListItem Value="2">外部公告</asp:ListItem></asp:RadioButtonList>
@@ -44,11 +50,7 @@
         <input type="hidden" id="hd_comboVIA" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdLANE" runat="server" />
-        <input type="submit" value="Save" onclick="document.getElementById('hdEnter').value = '1';" />
+        <input type="submit" value="Save" onclick="enter()" />
     </form>
-    <script type="text/javascript">
-        // after a save: the list that opened the form shows the new rows
-        function reloadParent(gid, handle) { if (window.opener) window.opener.location.reload(); }
-    </script>
 </body>
 </html>
