@@ -366,7 +366,7 @@ namespace CalbeRo.Attributes
             {
                 if (iCurrentPage == 1) //当在第一页
                 {
-                    strSql = string.Format(" SELECT {0} A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, CREATETIME "
+                    strSql = string.Format(" SELECT {0} A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, A.CREATETIME "
                                          + " FROM  attribute_type as A LEFT JOIN [user] as B ON A.CREATEUSER = B.GID " 
                                          + " WHERE 1 > 0 " + strFilter + " ORDER BY CREATETIME DESC ", "top " + iShowPage.ToString());
                 }
@@ -374,7 +374,7 @@ namespace CalbeRo.Attributes
                 {
                     strEndRows = "top " + (iShowPage * (iCurrentPage - 1)).ToString();
                     strTopRows = "top " + iShowPage.ToString(); ;
-                    strSql = string.Format(" SELECT {0} A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, CREATETIME "
+                    strSql = string.Format(" SELECT {0} A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, A.CREATETIME "
                                          + " FROM attribute_type as A LEFT JOIN [user] as B ON A.CREATEUSER = B.GID "
                                          + " WHERE A.GID NOT IN "
                                          + " (SELECT {1} GID FROM attribute_type  WHERE 1 > 0 " + strFilter + " ORDER BY CREATETIME DESC ) "
@@ -383,7 +383,7 @@ namespace CalbeRo.Attributes
             }
             else //不使用分页功能
             {
-                strSql = " SELECT A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, CREATETIME "
+                strSql = " SELECT A.GID, A.NAME, A.DESCRIPTION, B.SHOWNAME AS CREATEUSER, A.CREATETIME "
                        + " FROM  attribute_type as A LEFT JOIN [user] as B ON A.CREATEUSER = B.GID "
                        + " WHERE 1 > 0 " + strFilter + " ORDER BY CREATETIME DESC ";
             }

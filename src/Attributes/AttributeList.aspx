@@ -12,12 +12,24 @@
         <div id="mygrid_container_attributelist" runat="server"></div>
         <input type="hidden" id="h_customer" runat="server" />
         <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>TYPENAME</th><th>DEFAULTVALUE</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
+        <label for="total">Total</label> <span id="total"></span>
         <input type="hidden" id="hid_id" />
         <input type="button" value="Add" onclick="window.open('AttributeEdit.aspx')" />
+        <input type="button" value="Edit" onclick="window.open('AttributeEdit.aspx?id=' + document.getElementById('hid_id').value)" />
         <input type="button" value="Delete" onclick="del()" />
     </form>
     <script type="text/javascript">
-        function load() { Grid.load("grid", "AttributeGridSource.aspx?handle=attrlist", "hid_id"); }
+        function load() {
+            Grid.load("grid", "AttributeGridSource.aspx?handle=attrlist", "hid_id");
+            total("AttributeGridSource.aspx?handle=attrlistpage");
+        }
+        // the rows' total (the grid source's page count)
+        function total(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            document.getElementById("total").textContent = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+        }
         function del() {
             var req = new XMLHttpRequest();
             req.open("GET", "AttributeGridSource.aspx?handle=deleteattr&attrid=" + document.getElementById("hid_id").value, false);
