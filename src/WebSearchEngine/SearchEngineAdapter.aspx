@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="btn_request" runat="server" value="request" />
+        <input type="button" id="btn_request" runat="server" value="request" onclick="document.getElementById('form1').submit()" />
         <label for="txt_val">val</label> <textarea id="txt_val" runat="server"></textarea>
     </form>
 </body>
