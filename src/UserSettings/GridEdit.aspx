@@ -25,6 +25,11 @@
     <script type="text/javascript">
         // the grid's columns, one row each, saved as the JSON that the save reads from h_gridcache
         var names = ["title", "name", "index", "type", "width", "sort", "remark", "gtype", "align", "pk", "close"];
+        // the template's columns (UserGridSource/Template<name>Grid.js) as the table's first rows
+        for (var i = 0; window.templateColumns && i < templateColumns.length; i++) {
+            var tr = Grid.addRow("grid", names);
+            for (var j = 0; j < names.length; j++) tr.cells[j].getElementsByTagName("input")[0].value = templateColumns[i][names[j]];
+        }
         var added = document.getElementById("btn_new");
         if (added) added.onclick = function () { Grid.addRow("grid", names); };
         document.getElementById("btn_save").onclick = function () {
