@@ -21,9 +21,9 @@
         <div id="dvBlissue" runat="server"></div>
         <div id="dvOpStatus" runat="server"></div>
         <div id="mygrid_container_recvfee" runat="server"></div>
-        <table id="recvfee" border="1"><caption>recv fees</caption><thead><tr><th></th><th>FEESTATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SETTLEMENT</th><th>INVOICE</th><th>INVOICENUM</th><th>ENTEROPERATOR</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
+        <table id="recvfee" border="1"><caption>recv fees <span id="recvtotal"></span></caption><thead><tr><th></th><th>FEESTATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SETTLEMENT</th><th>INVOICE</th><th>INVOICENUM</th><th>ENTEROPERATOR</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_payfee" runat="server"></div>
-        <table id="payfee" border="1"><caption>pay fees</caption><thead><tr><th></th><th>FEESTATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SETTLEMENT</th><th>INVOICE</th><th>INVOICENUM</th><th>ENTEROPERATOR</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
+        <table id="payfee" border="1"><caption>pay fees <span id="paytotal"></span></caption><thead><tr><th></th><th>FEESTATUS</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>COMMISSIONRATE</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>FEEFRT</th><th>REMARK</th><th>ISADVANCEDPAY</th><th>SETTLEMENT</th><th>INVOICE</th><th>INVOICENUM</th><th>ENTEROPERATOR</th><th>ENTERDATE</th></tr></thead><tbody></tbody></table>
         <div id="dvRMBText" runat="server"></div>
         <div id="dvRMBValue" runat="server"></div>
         <div id="dvRecvRMBText" runat="server"></div>
@@ -65,8 +65,15 @@
     <script type="text/javascript">
         // the bill's receivable (feetype 1) and payable (feetype 2) fees, where the user may see them
         var bsno = encodeURIComponent(document.getElementById("h_bsno").value);
-        if (document.getElementById("h_recvauthority").value !== "0") Grid.load("recvfee", "OpZenmerioBaseInfoGridSource.aspx?handle=getfee&feetype=1&cur_page=1&show_page=100&bsno=" + bsno);
-        if (document.getElementById("h_payauthority").value !== "0") Grid.load("payfee", "OpZenmerioBaseInfoGridSource.aspx?handle=getfee&feetype=2&cur_page=1&show_page=100&bsno=" + bsno);
+        function fees(table, feetype, total) {
+            Grid.load(table, "OpZenmerioBaseInfoGridSource.aspx?handle=getfee&feetype=" + feetype + "&cur_page=1&show_page=100&bsno=" + bsno);
+            var req = new XMLHttpRequest(); // how many fees of the kind (the grid source's page count)
+            req.open("GET", "OpZenmerioBaseInfoGridSource.aspx?handle=getfeepage&feetype=" + feetype + "&bsno=" + bsno, false);
+            req.send(null);
+            document.getElementById(total).textContent = "(" + req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "") + ")";
+        }
+        if (document.getElementById("h_recvauthority").value !== "0") fees("recvfee", 1, "recvtotal");
+        if (document.getElementById("h_payauthority").value !== "0") fees("payfee", 2, "paytotal");
     </script>
 </body>
 </html>
