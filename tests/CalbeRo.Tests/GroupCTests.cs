@@ -194,7 +194,7 @@ namespace CalbeRo.Tests
             string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("LOG");
             // the newest log of all, as the list shows the newest first
             WebSession.Execute("INSERT INTO sys_log (GID, NAME, LOGTYPE, LOGTIME, LOGCONTENT, CREATEUSER) SELECT @p0, @p1, N'登录', DATEADD(day, 1, ISNULL(MAX(LOGTIME), GETDATE())), N'登录成功', @p2 FROM sys_log", gid, name, Admin);
-            string time = ((DateTime)WebSession.Scalar("SELECT LOGTIME FROM sys_log WHERE GID = @p0", gid)).ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            string time = ((DateTime)WebSession.Scalar("SELECT LOGTIME FROM sys_log WHERE GID = @p0", gid)).ToString("yyyy-M-d H:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"" + name + "\",\"登录\",\"" + time + "\",\"登录成功\",\"管理员\"]}", web.Data("LogManage/LogGrid.aspx?handle=list&cur_page=1&show_page=1"));
             Assert.DoesNotContain(gid, web.Data("LogManage/LogGrid.aspx?handle=list&cur_page=2&show_page=1"));
             int count = Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_log"));
@@ -255,7 +255,7 @@ namespace CalbeRo.Tests
             Assert.NotEqual("", gid);
             web.PostBack("Message/SysAnnounceInfo.aspx?handle=add", form, "", Fields("hdEnter", "1", "rblTYPE", "1", "tbDESCRIPTION", text, "tbANNOUNCECONTENT", "正文", "tbBEGINTIME", "2026-01-01", "tbENDTIME", "2099-12-31"));
             Assert.Equal(text, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0 AND TYPE = 1 AND ISISSUE = 0", gid));
-            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"内部公告\",\"" + text + "\",\"01/01/2026 00:00:00\",\"12/31/2099 00:00:00\",\"管理员\"",
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"否\",\"内部公告\",\"" + text + "\",\"2026-1-1 0:00:00\",\"2099-12-31 0:00:00\",\"管理员\"",
                 web.Data("Message/SysAnnounceListGridSource.aspx?handle=list&cur_page=1&show_page=30&description=" + Uri.EscapeDataString(text)));
             // the Excel button takes the grid source's export query (as the page's script fetches it) into a sheet; its Chinese cells are UTF-16
             string sql = web.Data("Message/SysAnnounceListGridSource.aspx?handle=excel&description=" + Uri.EscapeDataString(text));
@@ -292,7 +292,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"description\":\"" + text + "\"", totals);
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=isclose"));
             string unread = "messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"1\"}");
-            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"01/01/2026 00:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + text + "\",\"2026-1-1 0:00:00\"]}", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=" + unread));
             Assert.Equal("正文", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getmessageinfo&id=" + gid));
 
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + gid));
