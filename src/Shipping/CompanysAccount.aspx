@@ -16,6 +16,7 @@
         <input type="button" value="Add" onclick="addAccount()" />
         <input type="button" value="Save" onclick="saveAccounts()" />
         <input type="button" value="Delete" onclick="delAccount()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', '../ComBase/CompanysAccountGridSource.aspx', 'recover')" />
         <table id="grid" border="1"><thead><tr><th>CODENAME</th><th>CURRENCY</th><th>BANKNAME</th><th>ACCOUNT</th><th>SubjectCode</th><th>FINANCESOFTCODE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
