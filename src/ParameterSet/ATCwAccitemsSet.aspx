@@ -30,7 +30,7 @@
         // the grid's columns, as the code-behind's JsonATCwAccitemsSetEntity names them (ATCwAccitemsSet1 is the row's id)
         var names = ["ATCwAccitemsSet2", "ATCwAccitemsSet3", "ATCwAccitemsSet4", "ATCwAccitemsSet5", "ATCwAccitemsSet6", "ATCwAccitemsSet7", "ATCwAccitemsSet8", "ATCwAccitemsSet9", "ATCwAccitemsSet10"];
         function search() {
-            Grid.load("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
+            Grid.loadChoices("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
                 // DC: the value, then its choices (借/贷)

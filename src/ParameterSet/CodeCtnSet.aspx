@@ -76,7 +76,7 @@
         // the grid's columns, as the code-behind's JsonCodeCtnSetEntity names them (CodeCtnSet1 is the row's id)
         var names = ["CodeCtnSet2", "CodeCtnSet3", "CodeCtnSet4", "CodeCtnSet5", "CodeCtnSet6", "CodeCtnSet7", "CodeCtnSet8"];
         function search() {
-            Grid.load("grid", "CodeCtnSetGridSource.aspx?read=1", null, function () {
+            Grid.loadChoices("grid", "CodeCtnSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
             });
@@ -86,8 +86,9 @@
             var rows = Grid.json("grid", names), list = [];
             for (var i = 0; i < rows.length; i++) {
                 var item = { "$type": "CalbeRo.Models.JsonCodeCtnSetEntity, CalbeRo" };
-                item["CodeCtnSet1"] = rows[i].id;
+                item["CodeCtnSet1"] = rows[i].id || "";
                 for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                item["CodeCtnSet6"] = item["CodeCtnSet6"] || "0"; // the weight is a number (decimal) to the code-behind
                 list.push(item);
             }
             var group = { "$type": "CalbeRo.Models.JsonCodeCtnSetGroupEntity, CalbeRo" };

@@ -200,3 +200,31 @@ Grid.recover = function (tableId, url, read) {
         }
     }
 };
+// A grid source's dhtmlx XML whose cells carry their editor's choices (<cell xmlcontent="1">value<option
+// value="v">text</option>...</cell>): loaded as Grid.load does, each such cell then a select of its
+// options set to the cell's own value, so an edited grid (Grid.json) sends the chosen value.
+Grid.loadChoices = function (tableId, url, hiddenId, done) {
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
+    req.onreadystatechange = function () {
+        if (req.readyState !== 4) return;
+        var rows = Grid.parse(req.responseText), text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+        Grid.fill(tableId, rows, hiddenId);
+        var list = text.charAt(0) === "<" ? new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row") : [];
+        var trs = document.getElementById(tableId).tBodies[0].rows;
+        for (var i = 0; i < list.length && i < trs.length; i++) {
+            var cells = list[i].getElementsByTagName("cell");
+            for (var j = 0; j < cells.length && j < trs[i].cells.length; j++) {
+                var options = cells[j].getElementsByTagName("option"), value = "", select = document.createElement("select");
+                if (!options.length) continue;
+                for (var k = 0; k < cells[j].childNodes.length; k++) if (cells[j].childNodes[k].nodeType === 3) value += cells[j].childNodes[k].nodeValue;
+                for (var k = 0; k < options.length; k++) select.options.add(new Option(options[k].textContent, options[k].getAttribute("value")));
+                select.value = value.replace(/^\s+|\s+$/g, "");
+                trs[i].cells[j].innerHTML = "";
+                trs[i].cells[j].appendChild(select);
+            }
+        }
+        if (done) done(rows);
+    };
+    req.send(null);
+};
