@@ -5,6 +5,26 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeCtnSet</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the ten containers that the bills show (code_ctn_disp), each a combo of the container codes
+        function freshCTN1() {
+            var url = "../FeeCodes/TopCtnAdapter.aspx?ddl=1";
+            Combo.init("CTN1", url, "hd_comboCTN1");
+            Combo.init("CTN2", url, "hd_comboCTN2");
+            Combo.init("CTN3", url, "hd_comboCTN3");
+            Combo.init("CTN4", url, "hd_comboCTN4");
+            Combo.init("CTN5", url, "hd_comboCTN5");
+            Combo.init("CTN6", url, "hd_comboCTN6");
+            Combo.init("CTN7", url, "hd_comboCTN7");
+            Combo.init("CTN8", url, "hd_comboCTN8");
+            Combo.init("CTN9", url, "hd_comboCTN9");
+            Combo.init("CTN10", url, "hd_comboCTN10");
+        }
+        function saveCTN() {
+            document.getElementById("hdCTN").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -18,6 +38,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Add" onclick="add()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'CodeCtnSetGridSource.aspx', 'recover')" />
         <input type="button" value="Delete" onclick="del()" />
         <table id="grid" border="1"><thead><tr><th>CTNSIZE</th><th>CTNTYPE</th><th>CTN</th><th>EDICODE</th><th>CTNWEIGHT</th><th>EEXPLAIN</th><th>CEXPLAIN</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
@@ -27,28 +48,19 @@
         <div id="div2" runat="server"></div>
         <div id="div5" runat="server"></div>
         <asp:Label ID="Label4" runat="server" />
-        <label for="ddlCTN1">CTN1</label> <select id="ddlCTN1" runat="server"></select>
         <asp:Label ID="Label5" runat="server" />
-        <label for="ddlCTN2">CTN2</label> <select id="ddlCTN2" runat="server"></select>
         <asp:Label ID="Label6" runat="server" />
-        <label for="ddlCTN3">CTN3</label> <select id="ddlCTN3" runat="server"></select>
         <asp:Label ID="Label7" runat="server" />
-        <label for="ddlCTN4">CTN4</label> <select id="ddlCTN4" runat="server"></select>
         <asp:Label ID="Label8" runat="server" />
-        <label for="ddlCTN5">CTN5</label> <select id="ddlCTN5" runat="server"></select>
         <asp:Label ID="Label9" runat="server" />
-        <label for="ddlCTN6">CTN6</label> <select id="ddlCTN6" runat="server"></select>
         <asp:Label ID="Label10" runat="server" />
-        <label for="ddlCTN7">CTN7</label> <select id="ddlCTN7" runat="server"></select>
         <asp:Label ID="Label11" runat="server" />
-        <label for="ddlCTN8">CTN8</label> <select id="ddlCTN8" runat="server"></select>
         <asp:Label ID="Label12" runat="server" />
-        <label for="ddlCTN9">CTN9</label> <select id="ddlCTN9" runat="server"></select>
         <asp:Label ID="Label13" runat="server" />
-        <label for="ddlCTN10">CTN10</label> <select id="ddlCTN10" runat="server"></select>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
         <input type="hidden" id="hdCTN" runat="server" />
+        <input type="button" value="Save shown containers" onclick="saveCTN()" />
         <input type="hidden" id="hd_comboCTN1" runat="server" />
         <input type="hidden" id="hd_comboCTN2" runat="server" />
         <input type="hidden" id="hd_comboCTN3" runat="server" />
@@ -64,7 +76,7 @@
         // the grid's columns, as the code-behind's JsonCodeCtnSetEntity names them (CodeCtnSet1 is the row's id)
         var names = ["CodeCtnSet2", "CodeCtnSet3", "CodeCtnSet4", "CodeCtnSet5", "CodeCtnSet6", "CodeCtnSet7", "CodeCtnSet8"];
         function search() {
-            Grid.load("grid", "CodeCtnSetGridSource.aspx?read=1", null, function () {
+            Grid.loadChoices("grid", "CodeCtnSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
             });
@@ -74,8 +86,9 @@
             var rows = Grid.json("grid", names), list = [];
             for (var i = 0; i < rows.length; i++) {
                 var item = { "$type": "CalbeRo.Models.JsonCodeCtnSetEntity, CalbeRo" };
-                item["CodeCtnSet1"] = rows[i].id;
+                item["CodeCtnSet1"] = rows[i].id || "";
                 for (var j = 0; j < names.length; j++) item[names[j]] = rows[i][names[j]];
+                item["CodeCtnSet6"] = item["CodeCtnSet6"] || "0"; // the weight is a number (decimal) to the code-behind
                 list.push(item);
             }
             var group = { "$type": "CalbeRo.Models.JsonCodeCtnSetGroupEntity, CalbeRo" };
