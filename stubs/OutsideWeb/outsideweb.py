@@ -8,6 +8,10 @@ directly), and it answers for the hosts it stands in for, each from its own modu
   203.0.113.10:54972       the trading system's web service PrineTix.asmx, its WSDL and its SOAP
                            methods ReceiveDoc_direct, ReceiveFee_direct, ReceiveCargo_direct and
                            ReceiveImportInfo_direct (prinetix.py)
+  cdp.qdcdc.com, 56.qdcdc.com, bizweb.qdcdc.com
+                           the port data centre: its login, the export bill manifest query and the
+                           check word picture (qdcdc.py)
+  www.cargotrack.example   the air cargo tracking page (cargotrack.py)
 
 Any other host answers 502. Each request that it answers is logged in OUTSIDE_WEB_LOG (a line of
 JSON: host, path, and what was sent), so that a test can read back what the program sent.
@@ -25,8 +29,12 @@ from urllib.parse import urlsplit, parse_qs
 sys.path.insert(0, os.path.dirname(os.path.abspath(__file__)))
 import portsite   # noqa: E402
 import prinetix   # noqa: E402
+import qdcdc      # noqa: E402
+import cargotrack # noqa: E402
 
-HOSTS = {"www.qingdaoport.net": portsite.answer, "203.0.113.10:54972": prinetix.answer}
+HOSTS = {"www.qingdaoport.net": portsite.answer, "203.0.113.10:54972": prinetix.answer,
+         "cdp.qdcdc.com": qdcdc.answer, "56.qdcdc.com": qdcdc.answer, "bizweb.qdcdc.com": qdcdc.answer,
+         "www.cargotrack.example": cargotrack.answer}
 PORT = int(sys.argv[1] if len(sys.argv) > 1 else os.environ.get("OUTSIDE_WEB_PORT", "8181"))
 LOG = sys.argv[2] if len(sys.argv) > 2 else os.environ.get("OUTSIDE_WEB_LOG", os.path.join(".run", "outsideweb-requests.log"))
 LOCK = threading.Lock()
@@ -53,11 +61,13 @@ class Handler(BaseHTTPRequestHandler):
             with open(LOG, "a", encoding="utf-8") as f:
                 f.write(json.dumps({"host": host, "method": self.command, "path": url.path, "query": url.query,
                                     "body": body.decode("utf-8", "replace")}, ensure_ascii=False) + "\n")
-        status, ctype, data = handler(self.command, url.path, parse_qs(url.query), body, self.headers)
-        self.reply(status, ctype, data)
+        answer = handler(self.command, url.path, parse_qs(url.query), body, self.headers)
+        self.reply(*answer)   # status, type, data and, from some hosts, more headers
 
-    def reply(self, status, ctype, data):
+    def reply(self, status, ctype, data, headers=()):
         self.send_response(status)
+        for name, value in headers:
+            self.send_header(name, value)
         self.send_header("Content-Type", ctype)
         self.send_header("Content-Length", str(len(data)))
         self.end_headers()

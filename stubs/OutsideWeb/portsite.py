@@ -3,10 +3,16 @@ and parses by their table cells line by line (gb2312, CRLF lines, one <td> a lin
 FeeCodes/QQCTAdapter.aspx asks the terminal's cargo query of a bill
 (/ywzx/qqct/dpcx/cargoDya.jsp?tdh=<bill>: the terminal's containers, then the export manifest) and
 WebSearchEngine/SearchEngineAdapter.aspx the customs release query (/ywzx/qqct/dpcx/hgfx.jsp?val=).
-They are answered from portsite.json, with "暂无数据" for a bill it doesn't hold.
+MvcShipping/MsOpSeae shows four of the port's query pages whole, cut from the first "<table"
+(the site's banner, closed by "</TBODY>\r\n</TABLE>") and its <form>: the terminals' bill queries
+qqctDp.jsp (GET tdh, GetQQCTBILL) and qqctuDp.jsp (POST tdh, GetQQCTUBILL), the customs release
+hgfx.jsp (POST val and s_type, GetQQCTQQCTUBILL) and the vessel schedule shipcx.jsp (POST
+vessel_name and voyage_number, GetQDVESSEL).
+They are answered from portsite.json, with "暂无数据" for a bill or a vessel it doesn't hold.
 """
 import json
 import os
+from urllib.parse import parse_qs
 
 DATA = json.load(open(os.path.join(os.path.dirname(os.path.abspath(__file__)), "portsite.json"), encoding="utf-8"))
 
@@ -15,9 +21,20 @@ def cells(values, head='<td align="center">'):
     return ["<tr>"] + [head + v + "</td>" for v in values] + ["</tr>"]
 
 
-def page(title, body):
-    return ["<html>", "<head>", '<meta http-equiv="Content-Type" content="text/html; charset=gb2312">',
-            "<title>" + title + "</title>", "</head>", "<body>"] + body + ["</body>", "</html>"]
+def page(title, body, form=None):
+    head = ["<html>", "<head>", '<meta http-equiv="Content-Type" content="text/html; charset=gb2312">',
+            "<title>" + title + "</title>",
+            '<link href="/common/css/style2009.css" rel="stylesheet" type="text/css">',
+            '<link href="/common/css/table.css" rel="stylesheet" type="text/css">',
+            '<script src="/common/js/common.js" type="text/javascript"></script>', "</head>", "<body>"]
+    if form:   # the site's banner and the query's form, which the program cuts off
+        action, fields = form
+        head += ['<table width="100%" border="0" cellspacing="0" cellpadding="0">', "<TBODY>",
+                 '<tr><td class="banner">青岛港 业务中心</td></tr>', "</TBODY>", "</TABLE>",
+                 '<form name="form1" method="post" action="%s">' % action]
+        head += ['%s<input type="text" name="%s" value="">' % (label, name) for label, name in fields]
+        head += ['<input type="submit" value="查询">', "</form>"]
+    return head + body + ["</body>", "</html>"]
 
 
 def none_found():
@@ -44,18 +61,53 @@ def cargo(bill):
     return page("货物动态", lines)
 
 
-def customs(bill):
+def customs(bill, form=None):
     rows = DATA["customs"].get(bill)
     if rows is None:
-        return page("海关放行", none_found())
+        return page("海关放行", none_found(), form)
     lines = ["<table>"] + cells(["提单号", "箱号", "船名", "航次", "放行件数", "毛重", "放行时间"], '<td align="center" bgcolor="#EFF2FF">')
     for r in rows:
         lines += cells([bill, r["cntrno"], r["vessel"], r["voyage"], r["pkgs"], r["kgs"], r["released"]], '<td height="24" align="center">')
-    return page("海关放行", lines + ["</table>"])
+    return page("海关放行", lines + ["</table>"], form)
+
+
+def terminal(title, action, bill):
+    """A terminal's bill query: the bill's containers in the terminal (from the cargo records)."""
+    form = (action, [("提单号", "tdh")])
+    b = DATA["cargo"].get(bill)
+    if b is None:
+        return page(title, none_found(), form)
+    lines = ["<table>"] + cells(["提单号", "船名", "航次", "箱号", "尺寸", "箱型", "铅封号", "整箱重", "进港时间"])
+    for c in b["containers"]:
+        lines += cells([bill, b["vessel"], b["voyage"], c["cntrno"], c["size"], c["type"], c["seal"], c["gross"], b["received"]])
+    return page(title, lines + ["</table>"], form)
+
+
+def schedule(vessel, voyage):
+    """The vessel schedule: the calls of a vessel (and voyage, when given) that the records hold."""
+    form = ("shipcx.jsp", [("船名", "vessel_name"), ("航次", "voyage_number")])
+    calls = [v for v in DATA["vessels"] if v["vessel"] == vessel.upper() and (voyage == "" or v["voyage"] == voyage.upper())]
+    if not vessel or not calls:
+        return page("船期查询", none_found(), form)
+    lines = ["<table>"] + cells(["船名", "航次", "码头", "泊位", "预计抵港", "预计离港", "截港时间", "实际离港"])
+    for v in calls:
+        lines += cells([v["vessel"], v["voyage"], v["terminal"], v["berth"], v["eta"], v["etd"], v["closing"], v["departed"]])
+    return page("船期查询", lines + ["</table>"], form)
 
 
 def answer(method, path, query, body, headers):
-    if path == "/ywzx/qqct/dpcx/cargoDya.jsp":
+    if method == "POST":   # the form's fields, as the program posts them (gb2312, not escaped)
+        query = dict(query, **parse_qs(body.decode("gb2312", "replace")))
+    one = lambda name: query.get(name, [""])[0].strip()
+    if path == "/ywzx/qqct/dpcx/hgfx.jsp" and "s_type" in query:
+        lines = customs(one("val"), ("hgfx.jsp", [("提单号", "val")]))
+    elif path == "/ywzx/qqct/dpcx/qqctDp.jsp":
+        lines = terminal("前湾集装箱码头 提单查询", "qqctDp.jsp", one("tdh"))
+    elif path == "/ywzx/qqctu/qqctuDp.jsp":
+        lines = terminal("前湾联合集装箱码头 提单查询", "qqctuDp.jsp", one("tdh"))
+    elif path == "/ywzx/ship/shipcx.jsp":
+        lines = schedule(one("vessel_name"), one("voyage_number"))
+    elif path == "/ywzx/qqct/dpcx/cargoDya.jsp":
         lines = cargo(query.get("tdh", [""])[0].strip())
     elif path == "/ywzx/qqct/dpcx/hgfx.jsp":
         lines = customs(query.get("val", [""])[0].strip())

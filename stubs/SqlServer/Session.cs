@@ -72,6 +72,19 @@ namespace SqlServerStandIn
         /// connection string: each incarnation of the database gets a connection string of its own.</summary>
         void OpenPg()
         {
+            if (!string.IsNullOrEmpty(DatabaseName) && !DatabaseName.Equals("shippingweb", StringComparison.OrdinalIgnoreCase))
+            {
+                // a login to another database (a branch company's, by its own connection string): that one, by its name
+                var other = new NpgsqlConnectionStringBuilder(config.PgConnectionString) { Database = DatabaseName };
+                pg = new NpgsqlConnection(other.ConnectionString);
+                pg.Open();
+                using (var cmd = new NpgsqlCommand("SELECT oid::bigint FROM pg_database WHERE datname = current_database()", pg))
+                    other.ApplicationName = "standin-" + (long)cmd.ExecuteScalar();
+                pg.Dispose();
+                pg = new NpgsqlConnection(other.ConnectionString);
+                pg.Open();
+                return;
+            }
             pg = new NpgsqlConnection(currentConnectionString ?? config.PgConnectionString);
             pg.Open();
             long oid;

@@ -505,7 +505,7 @@ namespace SqlServerStandIn
             if (requested >= 512 && requested <= 32767) packetSize = requested;
             try
             {
-                session = new Session(Program.Config);
+                session = new Session(Program.Config) { DatabaseName = database };
                 session.Open();
             }
             catch (Exception ex)

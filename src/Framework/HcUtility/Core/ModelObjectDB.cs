@@ -24,10 +24,11 @@ namespace HcUtility.Core
             return Save(data, string.Empty);
         }
 
-        /// <summary>Saves the model; a non-empty sql runs after it in the same transaction.</summary>
-        public DBResult Save(ModelObjectBase data, string sql)
+        /// <summary>Saves the model into the database of the connection string named dbName (a company's
+        /// DBNAME, as SubCompSave gives it; the callers that give "" save into the default one).</summary>
+        public DBResult Save(ModelObjectBase data, string dbName)
         {
-            return Save(new List<ModelObjectBase> { data }, sql);
+            return Run(new List<ModelObjectBase> { data }, null, new string[0], SaveSuccessMessage, dbName);
         }
 
         public DBResult Save(IEnumerable<ModelObjectBase> dataList)
@@ -68,10 +69,10 @@ namespace HcUtility.Core
             return Run(new List<ModelObjectBase>(dataList), DbOperationType.Delete, new string[0], DeleteSuccessMessage);
         }
 
-        DBResult Run(List<ModelObjectBase> dataList, DbOperationType? operation, string[] sqls, string successMessage)
+        DBResult Run(List<ModelObjectBase> dataList, DbOperationType? operation, string[] sqls, string successMessage, string dbName = "")
         {
             DBResult result = new DBResult();
-            Database db = DatabaseFactory.CreateDatabase();
+            Database db = string.IsNullOrEmpty(dbName) ? DatabaseFactory.CreateDatabase() : DatabaseFactory.CreateDatabase(dbName);
             using (DbConnection connection = db.CreateConnection())
             {
                 connection.Open();
