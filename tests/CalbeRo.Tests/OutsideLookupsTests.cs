@@ -1,0 +1,105 @@
+using System;
+using System.Data.SqlClient;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>
+    /// Issue 39: the sea export bill's lookups of the port's, the data centre's and the cargo
+    /// tracking sites, answered by stubs/OutsideWeb from its records (portsite.json, qdcdc.json,
+    /// cargotrack.json), and a bill copied into a branch company's own database.
+    /// </summary>
+    public class OutsideLookupsTests
+    {
+        static string Decoded(string json)
+        {
+            return System.Text.RegularExpressions.Regex.Unescape(json);
+        }
+
+        [Fact]
+        public void TerminalBillQueryShowsTheTerminalsPageForTheBill()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string page = Decoded(seae.Call("GetQQCTBILL", "mblno", "QDPORT0001", "bsno", "x"));
+            Assert.Contains("TGHU1234567", page);
+            Assert.DoesNotContain("<form", page);
+            Assert.Contains("暂无数据", Decoded(seae.Call("GetQQCTBILL", "mblno", WebSession.Unique("NB"), "bsno", "x")));
+        }
+
+        [Fact]
+        public void UnitedTerminalBillQueryShowsItsPageForTheBill()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            Assert.Contains("TGHU7654321", Decoded(seae.Call("GetQQCTUBILL", "mblno", "QDPORT0001", "bsno", "x")));
+            Assert.Contains("暂无数据", Decoded(seae.Call("GetQQCTUBILL", "mblno", WebSession.Unique("NB"), "bsno", "x")));
+        }
+
+        [Fact]
+        public void CustomsReleaseOfTheBillShowsThePortsReleasePage()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            Assert.Contains("CBHU1111111", Decoded(seae.Call("GetQQCTQQCTUBILL", "mblno", "COSU6066673580", "bsno", "x")));
+            Assert.Contains("暂无数据", Decoded(seae.Call("GetQQCTQQCTUBILL", "mblno", WebSession.Unique("NB"), "bsno", "x")));
+        }
+
+        [Fact]
+        public void VesselScheduleShowsTheVoyagesCall()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            Assert.Contains("2026-02-08 12:00", Decoded(seae.Call("GetQDVESSEL", "vessel", "COSCO ASIA", "voyno", "V01")));
+            Assert.Contains("暂无数据", Decoded(seae.Call("GetQDVESSEL", "vessel", "COSCO ASIA", "voyno", "V99")));
+        }
+
+        [Fact]
+        public void AirWaybillStatusShowsTheTrackingSitesEvents()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string page = Decoded(seae.Call("GetEFSTATUS", "mblnohead", "784", "mblother", "12345675"));
+            Assert.Contains("<title>主单货物状态及跟踪</title>", page);
+            Assert.Contains("已配载 CZ6096", page);
+            Assert.Contains("没有找到该主单的信息", Decoded(seae.Call("GetEFSTATUS", "mblnohead", "784", "mblother", "99999999")));
+        }
+
+        [Fact]
+        public void SeaExportClearanceStatusOnlyFetchesTheCheckWordAndFails()
+        {
+            // the code saves the data centre's check word picture and parses an empty text: it always fails
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            Assert.Contains("提取数据过程中发生错误", Decoded(seae.Call("Get56CDCSTATUSList", "mblno", "QDCDC0001", "bsno", "x")));
+        }
+
+        [Fact]
+        public void SeaExportClearanceRefreshStoresTheStageThatTheDataCentreShows()
+        {
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("CD"), other = WebSession.Unique("CN");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO) VALUES (@p0, 'QDCDC0001'), (@p1, @p2)", bsno, other, WebSession.Unique("NB"));
+            Assert.Contains("更新成功", seae.Call("Refresh56CDCSTATUSList", "data", "[{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"QDCDC0001\"},{\"BSNO\":\"" + other + "\",\"MBLNO\":\"NONE\"}]"));
+            Assert.Equal("3", Convert.ToString(WebSession.Scalar("SELECT MANIFESTSTATUS FROM op_seae WHERE BSNO=@p0", bsno)));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT ISNULL(MANIFESTSTATUS, '') FROM op_seae WHERE BSNO=@p0", other)));
+        }
+
+        [Fact]
+        public void ApplyClearanceStatusNamesAndStoresTheStage()
+        {
+            var apply = new MvcJob("MvcShipping/MsOpApply");
+            string bsno = WebSession.Unique("AP"), other = WebSession.Unique("AN");
+            WebSession.Execute("INSERT INTO op_apply (BSNO, MBLNO) VALUES (@p0, 'QDCDC0001'), (@p1, @p2)", bsno, other, WebSession.Unique("NB"));
+            Assert.Contains("\"报关放行\"", Decoded(apply.Call("Get56CDCSTATUSList", "mblno", "QDCDC0001", "bsno", bsno)));
+            Assert.Equal("3", Convert.ToString(WebSession.Scalar("SELECT MANIFESTSTATUS FROM op_apply WHERE BSNO=@p0", bsno)));
+            Assert.Contains("暂无相关数据", Decoded(apply.Call("Get56CDCSTATUSList", "mblno", "NONE", "bsno", other)));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT ISNULL(MANIFESTSTATUS, '') FROM op_apply WHERE BSNO=@p0", other)));
+        }
+
+        [Fact]
+        public void ApplyClearanceRefreshStoresTheStage()
+        {
+            var apply = new MvcJob("MvcShipping/MsOpApply");
+            string bsno = WebSession.Unique("AR"), other = WebSession.Unique("AQ");
+            WebSession.Execute("INSERT INTO op_apply (BSNO, MBLNO) VALUES (@p0, 'QDCDC0001'), (@p1, @p2)", bsno, other, WebSession.Unique("NB"));
+            Assert.Contains("更新成功", apply.Call("Refresh56CDCSTATUSList", "data", "[{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"QDCDC0001\"},{\"BSNO\":\"" + other + "\",\"MBLNO\":\"NONE\"}]"));
+            Assert.Equal("3", Convert.ToString(WebSession.Scalar("SELECT MANIFESTSTATUS FROM op_apply WHERE BSNO=@p0", bsno)));
+            Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT ISNULL(MANIFESTSTATUS, '') FROM op_apply WHERE BSNO=@p0", other)));
+        }
+    }
+}
