@@ -101,5 +101,27 @@ namespace CalbeRo.Tests
             Assert.Equal("3", Convert.ToString(WebSession.Scalar("SELECT MANIFESTSTATUS FROM op_apply WHERE BSNO=@p0", bsno)));
             Assert.Equal("", Convert.ToString(WebSession.Scalar("SELECT ISNULL(MANIFESTSTATUS, '') FROM op_apply WHERE BSNO=@p0", other)));
         }
+
+        [Fact]
+        public void BillSentToTheBranchCompanyLandsInItsOwnDatabase()
+        {
+            // the branch company (db/308) names the connection SHIPPINGBRANCH: its own database
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string bsno = WebSession.Unique("SB"), mblno = WebSession.Unique("TJ"), cntr = WebSession.Unique("BR", 11);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, FEESTATUS) VALUES (NEWID(), @p0, 1, N'海运费', N'演示客户', 100, 2, 200, 'USD', 6.5, 1)", bsno);
+            string answer = seae.Call("SubCompSave", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mblno + "\"}",
+                "data2", "{\"CUSTOMERNAME\":\"演示客户\",\"BLTYPE\":\"整箱\"}", "data3", "{\"ETD\":\"2026-03-01\",\"ACCDATE\":\"2026-03\"}",
+                "body", "[{\"BSNO\":\"*\",\"CTN_ID\":\"*\",\"CTNALL\":\"40GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\",\"SEALNO\":\"S1\"}]",
+                "comp", "C0000000-0000-0000-0308-000000000001", "op", "演示操作", "custservice", "演示客服");
+            Assert.Contains("\"Success\": true", answer);
+            using (var branch = new SqlConnection(WebSession.Database.Replace("database=shippingweb", "database=shippingbranch")))
+            {
+                branch.Open();
+                var cmd = new SqlCommand("SELECT s.OP + '|' + s.CORPID + '|' + c.CNTRNO + '|' + f.FEENAME + '|' + CONVERT(varchar, f.AMOUNT) FROM op_seae s JOIN op_ctn c ON c.BSNO = s.BSNO JOIN ch_fee f ON f.BSNO = s.BSNO WHERE s.MBLNO = @p0", branch);
+                cmd.Parameters.AddWithValue("@p0", mblno);
+                Assert.Equal("演示操作|C0000000-0000-0000-0308-000000000001|" + cntr + "|海运费|200.0000", Convert.ToString(cmd.ExecuteScalar()));
+            }
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE MBLNO=@p0", mblno)));
+        }
     }
 }

@@ -424,9 +424,9 @@ namespace CalbeRo.MvcShipping.Controllers
                 if (result.Success)
                 {
                     if (opSeae.BLTYPE == "拼箱分票" || opSeae.BLTYPE == "拼箱单票")
-                        result = MsOpSeaeDAL.SaveDetail(bsno, list, Convert.ToString(Session["USERID"]), false, entity.DBNAME);
+                        result = MsOpSeaeDAL.SaveDetail(orderNo, list, Convert.ToString(Session["USERID"]), false, entity.DBNAME);
                     else
-                        result = MsOpSeaeDAL.SaveDetail(bsno, list, Convert.ToString(Session["USERID"]), true, entity.DBNAME);
+                        result = MsOpSeaeDAL.SaveDetail(orderNo, list, Convert.ToString(Session["USERID"]), true, entity.DBNAME);
 
                     List<MsChFee> fee = MsChFeeDAL.GetAllDataList("BSNO='" + (bsno ?? "").Replace("'", "''") + "'");
                     if (fee != null)
