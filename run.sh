@@ -33,6 +33,8 @@ build() {
 start_db() {
     bash stubs/SqlServer/db.sh start
     bash stubs/SqlServer/db.sh load
+    # the branch company's own database (Web.config's SHIPPINGBRANCH, db/308), of the same schema
+    STANDIN_DATABASE=shippingbranch bash stubs/SqlServer/db.sh load > .run/sqlserver-load-branch.log
 }
 
 wait_port() {
