@@ -8,6 +8,8 @@ MvcShipping/MsOpSeae shows four of the port's query pages whole, cut from the fi
 qqctDp.jsp (GET tdh, GetQQCTBILL) and qqctuDp.jsp (POST tdh, GetQQCTUBILL), the customs release
 hgfx.jsp (POST val and s_type, GetQQCTQQCTUBILL) and the vessel schedule shipcx.jsp (POST
 vessel_name and voyage_number, GetQDVESSEL).
+MsOpSeaeDAL's yard MGCZ (GetyardidctnList) posts tdh to cargoDyaMgcz.jsp and reads its "实际装货信息"
+table by plain <td> cells (its title's row open, two rows of heads; type before size: it writes CTNALL as cell 5 + cell 4).
 They are answered from portsite.json, with "暂无数据" for a bill or a vessel it doesn't hold.
 """
 import json
@@ -83,6 +85,20 @@ def terminal(title, action, bill):
     return page(title, lines + ["</table>"], form)
 
 
+def loaded(bill):
+    """The yard MGCZ's page: the containers loaded for the bill."""
+    b = DATA["cargo"].get(bill)
+    if b is None:
+        return page("货物动态", none_found())
+    # the title's row is left open (the program's first row is the heads after it), two rows of heads
+    lines = ["<table>", '<tr><td class="title" colspan="10"><b>实际装货信息</b></td>',
+             "<tr>" + "".join("<td>%s</td>" % h for h in ["序号", "提单号", "箱号", "箱型", "尺寸", "铅封号", "件数", "包装", "重量", "体积"]) + "</tr>",
+             "<tr>" + "".join("<td>%s</td>" % h for h in ["NO.", "B/L NO.", "CNTR NO.", "TYPE", "SIZE", "SEAL NO.", "PKGS", "KIND", "KGS", "CBM"]) + "</tr>"]
+    for i, c in enumerate(b["containers"], 1):
+        lines.append("<tr>" + "".join("<td>%s</td>" % v for v in [str(i), bill, c["cntrno"], c["type"], c["size"], c["seal"], c["pkgs"], "CARTONS", c["kgs"], c["cbm"]]) + "</tr>")
+    return page("货物动态", lines + ["</table>"])
+
+
 def schedule(vessel, voyage):
     """The vessel schedule: the calls of a vessel (and voyage, when given) that the records hold."""
     form = ("shipcx.jsp", [("船名", "vessel_name"), ("航次", "voyage_number")])
@@ -105,6 +121,8 @@ def answer(method, path, query, body, headers):
         lines = terminal("前湾集装箱码头 提单查询", "qqctDp.jsp", one("tdh"))
     elif path == "/ywzx/qqctu/qqctuDp.jsp":
         lines = terminal("前湾联合集装箱码头 提单查询", "qqctuDp.jsp", one("tdh"))
+    elif path == "/ywzx/qqct/dpcx/cargoDyaMgcz.jsp":
+        lines = loaded(one("tdh"))
     elif path == "/ywzx/ship/shipcx.jsp":
         lines = schedule(one("vessel_name"), one("voyage_number"))
     elif path == "/ywzx/qqct/dpcx/cargoDya.jsp":

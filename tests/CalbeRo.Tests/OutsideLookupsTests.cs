@@ -123,5 +123,30 @@ namespace CalbeRo.Tests
             }
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae WHERE MBLNO=@p0", mblno)));
         }
+
+        [Fact]
+        public void YardContainersOfTheBillComeFromTheYardsPage()
+        {
+            // the yard MGCZ's page on the port's site lists what was loaded for QDPORT0001
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string list = seae.Call("GetyardidctnList", "bsno", "x", "mblno", "QDPORT0001", "yardid", "MGCZ");
+            Assert.Contains("\"CNTRNO\": \"TGHU1234567\"", list);
+            Assert.Contains("\"CTNALL\": \"40HC\"", list);
+            Assert.Contains("\"blData\": []", seae.Call("GetyardidctnList", "bsno", "x", "mblno", WebSession.Unique("NB"), "yardid", "MGCZ"));
+        }
+
+        [Fact]
+        public void YardNamedOnTheBillIsAskedThroughItsCodeAfterItsLogin()
+        {
+            // the company's yard settings name the yard's site (KEYUN, whose page needs the session of its login page)
+            var yards = new MvcJob("MvcShipping/MsCodeYardDataSet");
+            string yard = WebSession.Unique("场站");
+            Assert.Contains("\"Success\": true", yards.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"YARDCODE\":\"KEYUN\",\"YARD\":\"" + yard + "\",\"LOGINNAME\":\"\",\"PASSWORD\":\"\"}"));
+            var seae = new MvcJob("MvcShipping/MsOpSeae");
+            string list = seae.Call("GetyardctnList", "bsno", "x", "mblno", "KYBILL0001", "yard", yard);
+            Assert.Contains("\"CNTRNO\": \"KYCU1000002\"", list);
+            Assert.Contains("\"SEALNO\": \"KY002\"", list);
+            Assert.Contains("\"blData\": []", seae.Call("GetyardctnList", "bsno", "x", "mblno", WebSession.Unique("NB"), "yard", yard));
+        }
     }
 }
