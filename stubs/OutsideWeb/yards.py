@@ -16,8 +16,21 @@ yard's page lists for a bill.
   www.stx-keyun.com   STXKEYUN: GET query/search_bl_no.asp?BL_NO1=<bill> (after a first GET of
                       the page): the table after "装箱信息</font><br>", cells <TD ...>...</td>.
 
-Answered from yards.json (a yard's bills and their containers: number, size, type, seal, tare,
-packages, weight, volume); a bill it doesn't hold gives the page without its tables.
+  www.gfqd.com.cn     MJCZ: GET qdmj.asp?bl=<bill>: a <table> of one "<name>value" cell a row,
+                      each container from 箱号 to 集港时间.
+  www.qingdaoportec.net
+                      XINBADA: POST spcll/spclltdList.action (tdh); MGDG: GET then POST
+                      nqoct/qoctdList.action (tdh); the tables "集货动态" and "实际装货信息", a title
+                      row, then the containers (XINBADA's number in a link). RUNHAI: GET
+                      rhtdList.action?billNo=: the table whose heads name 船名, the packages,
+                      weight and volume in cells 4-6.
+  www.qqct.com.cn     QQCT: GET cn/yewuxinxi_02_02.aspx?Panel=13&paramstr=strMTJCKHW%3d<bill>: the
+                      table "tableGrid" (number after a checkbox, type in cell 5, weight in cell 11).
+  www.medlog.com.cn   GLCZ: GET querydata/billquerysearch.aspx (its __VIEWSTATE), POST the bill
+                      (ctl00$Maincontent$txtBillNo): "实际装货信息" up to "合计", or "暂无相关数据".
+
+Answered from yards.json (each bill, the yard that holds it and its containers: number, size,
+type, seal, tare, packages, weight, volume); another bill gives the page without its rows.
 """
 import json
 import os
@@ -27,6 +40,12 @@ from urllib.parse import parse_qs
 DATA = json.load(open(os.path.join(os.path.dirname(os.path.abspath(__file__)), "yards.json"), encoding="utf-8"))
 SESSIONS = set()
 HTML = "text/html; charset=utf-8"
+
+
+def held(yard, bill):
+    """The containers of a bill that the records give to this yard, None for any other bill."""
+    b = DATA["bills"].get(bill)
+    return b["containers"] if b and b["yard"] == yard else None
 
 
 def aspx_page(title, body, sid=None):
@@ -64,7 +83,7 @@ def qqctu(method, path, query, body, headers):
     if method != "POST" or cookie(headers, "JSESSIONID") not in SESSIONS:   # the first visit: the form and a session
         return gbk_page("提单查询", form, new_session("JSESSIONID"))
     bill = parse_qs(body.decode("gbk", "replace")).get("billNo", [""])[0].strip()
-    ctns = DATA["qqctu"].get(bill)
+    ctns = held("qqctu", bill)
     if ctns is None:
         return gbk_page("提单查询", form + ['<div class="msg">没有查询到该提单的信息</div>'])
     cell = '<td align="center">%s&nbsp;</td>'
@@ -81,7 +100,7 @@ def stxkeyun(method, path, query, body, headers):
     form = ['<form name="form1" method="get" action="search_bl_no.asp">', '<input type="text" name="BL_NO1">',
             '<input type="submit" name="submit1" value="查询">', "</form>"]
     bill = query.get("BL_NO1", [""])[0].strip()
-    ctns = DATA["stxkeyun"].get(bill)
+    ctns = held("stxkeyun", bill)
     if not bill:
         return gbk_page("提单查询", form, new_session("ASPSESSIONIDQQ"))
     if ctns is None:
@@ -92,6 +111,87 @@ def stxkeyun(method, path, query, body, headers):
         values = [str(i), c["cntrno"], c["size"] + c["type"], c["seal"], "STX", c["pkgs"], "CTNS", c["kgs"], "KGS", c["cbm"], c["tare"]]
         lines.append("<tr>" + "".join('<TD align="center">%s</td>' % v for v in values) + "</tr>")
     return gbk_page("提单查询", lines + ["</table>"])
+
+
+def not_found(path):
+    return 404, "text/plain; charset=utf-8", ("not found: " + path).encode("utf-8"), []
+
+
+def form_of(body, encoding="gbk"):
+    return {k: v[0] for k, v in parse_qs(body.decode(encoding, "replace")).items()}
+
+
+def gfqd(method, path, query, body, headers):
+    if path != "/qdmj.asp":
+        return not_found(path)
+    ctns = held("mjcz", query.get("bl", [""])[0].strip()) or []
+    lines = ["<table>"]
+    for c in ctns:
+        for name, value in [("箱号", c["cntrno"]), ("尺寸", c["size"]), ("箱型", c["type"]), ("皮重", c["tare"]), ("件数", c["pkgs"]),
+                            ("重量", c["kgs"]), ("尺码", c["cbm"]), ("铅封号", c["seal"]), ("集港时间", "2026-02-05 09:00")]:
+            lines.append("<tr><td><%s>%s</td></tr>" % (name, value))
+    return gbk_page("集港查询", lines + ["</table>"])
+
+
+def collected_and_loaded(ctns, first):
+    """The two tables of the port's yard pages: containers in, then loaded; first wraps the number."""
+    cell = '<td align="center">%s</td>'
+    lines = ['<table class="list">', '<tr><td class="title" colspan="5">集货动态</td></tr>']
+    lines += ["<tr>" + first(c["cntrno"]) + "".join(cell % c[k] for k in ("size", "type", "tare", "seal")) + "</tr>" for c in ctns]
+    lines += ["</table>", '<table class="list">', '<tr><td class="title" colspan="5">实际装货信息</td></tr>']
+    lines += ["<tr>" + first(c["cntrno"]) + "".join(cell % c[k] for k in ("seal", "pkgs", "kgs", "cbm")) + "</tr>" for c in ctns]
+    return lines + ["</table>"]
+
+
+def portec(method, path, query, body, headers):
+    form = form_of(body) if method == "POST" else {}
+    if path == "/spcll/spclltdList.action":   # XINBADA: the number in a link after a checkbox
+        ctns = held("xinbada", form.get("tdh", "").strip())
+        link = lambda n: '<td align="center"><input type="checkbox" name="ids"><a href="ctnDetail.action?xh=%s">%s</a></td>' % (n, n)
+        return gbk_page("新霸达 提单查询", collected_and_loaded(ctns, link) if ctns else ["<div>暂无数据</div>"])
+    if path == "/nqoct/qoctdList.action":     # MGDG: a session from the first GET, then the query
+        if method != "POST":
+            return gbk_page("提单查询", ['<form method="post" action="qoctdList.action"><input name="tdh"></form>'], new_session("JSESSIONID"))
+        ctns = held("mgdg", form.get("tdh", "").strip())
+        return gbk_page("提单查询", collected_and_loaded(ctns, lambda n: '<td align="center">%s</td>' % n) if ctns else ["<div>暂无数据</div>"])
+    if path == "/rhtdList.action":             # RUNHAI: heads always, a row a container held
+        ctns = held("runhai", query.get("billNo", [""])[0].strip()) or []
+        lines = ['<table width="100%" border="0" cellpadding="0" cellspacing="1" class="list" style="border-collapse:collapse; font-size:12px; color:#333333">',
+                 "<tr><td class=\"head\">提单号</td><td class=\"head\">箱号</td><td class=\"head\">船名</td><td class=\"head\">件数</td><td class=\"head\">重量</td><td class=\"head\">体积</td></tr>"]
+        lines += ["<tr>" + "".join("<td>%s&nbsp;</td>" % v for v in (c["bill"], c["cntrno"], "RUNHAI", c["pkgs"], c["kgs"], c["cbm"])) + "</tr>"
+                  for c in [dict(x, bill=query.get("billNo", [""])[0].strip()) for x in ctns]]
+        return gbk_page("润海 提单查询", lines + ["</table>"])
+    return not_found(path)
+
+
+def qqct(method, path, query, body, headers):
+    if path != "/cn/yewuxinxi_02_02.aspx":
+        return not_found(path)
+    bill = query.get("paramstr", [""])[0]
+    bill = bill[len("strMTJCKHW="):] if bill.startswith("strMTJCKHW=") else ""
+    lines = ['<table id="tableGrid" class="grid">',
+             "<tr>" + "".join("<th>%s</th>" % h for h in ["箱号", "提单号", "铅封号", "尺寸", "箱型", "持箱人", "进场时间", "船名", "航次", "卸货港", "重量"]) + "</tr>"]
+    for c in held("qqct", bill.strip()) or []:
+        lines.append("<tr>" + '<td><input type="checkbox" name="sel">%s</td>' % c["cntrno"] + "".join("<td>%s</td>" % v for v in (
+            bill, c["seal"], c["size"], c["size"] + c["type"], "QQCT", "2026-02-05 09:00", "COSCO ASIA", "V01", "HAMBURG", c["kgs"])) + "</tr>")
+    return aspx_page("前湾集装箱码头", lines + ["</table>"])
+
+
+def medlog(method, path, query, body, headers):
+    if path != "/querydata/billquerysearch.aspx":
+        return not_found(path)
+    if method != "POST":
+        return aspx_page("提单查询", ['<input name="ctl00$Maincontent$txtBillNo" type="text" />'], uuid.uuid4().hex)
+    bill = form_of(body, "utf-8").get("ctl00$Maincontent$txtBillNo", "").strip()
+    ctns = held("glcz", bill)
+    # under its title row the containers straight away (序号, 箱号, 尺寸, 箱型, 铅封号, 件数, 包装), then 合计
+    lines = ['<table class="grid">', '<tr><td colspan="7"><b>实际装货信息</b></td></tr>']
+    if not ctns:
+        lines.append('<tr><td><b style="color:Red">暂无相关数据</b></td></tr>')
+    for i, c in enumerate(ctns or [], 1):
+        lines.append("<tr><td><span>%d</span></td>" % i + "".join("<td>%s</td>" % v for v in (c["cntrno"], c["size"], c["type"], c["seal"], c["pkgs"], "CARTONS")) + "</tr>")
+    lines += ['<tr><td><span>合计：</span></td><td colspan="6">%d</td></tr>' % len(ctns or []), "</table>"]
+    return aspx_page("提单查询", lines)
 
 
 def keyun(method, path, query, body, headers):
@@ -109,7 +209,7 @@ def keyun(method, path, query, body, headers):
         form = {k: v[0] for k, v in parse_qs(body.decode("utf-8", "replace")).items()}
         bill = form.get("ctl00$ContentPlaceHolder1$txtTDH", "").strip()
         lines = ['<input name="ctl00$ContentPlaceHolder1$txtTDH" type="text" value="%s" />' % bill, "<h3>装箱信息</h3>"]
-        ctns = DATA["keyun"].get(bill)
+        ctns = held("keyun", bill)
         if ctns is None:
             lines.append('<span id="ctl00_ContentPlaceHolder1_lblMsg">没有该提单的装箱信息</span>')
         else:
