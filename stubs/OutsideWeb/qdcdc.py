@@ -56,7 +56,7 @@ def bill_table(bill):
                  b["prepared"], b["preparedstatus"], b["arrival"], b["arrivalstatus"], b["customs"], b["billclear"], b["billclearstatus"],
                  "", b["load"], b["loadstatus"]]
         rows.append('<tr class="row">' + "".join('<td align="center">%s</td>' % c for c in cells) + "</tr>")
-        rows.append('<tr class="total"><td><span>合计：</span></td><td colspan="19">1</td></tr>')
+        rows.append('<tr class="total"><td>合计：</td><td colspan="19">1</td></tr>')
     return rows + ["</table>"]
 
 

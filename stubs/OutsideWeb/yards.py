@@ -28,6 +28,19 @@ yard's page lists for a bill.
                       table "tableGrid" (number after a checkbox, type in cell 5, weight in cell 11).
   www.medlog.com.cn   GLCZ: GET querydata/billquerysearch.aspx (its __VIEWSTATE), POST the bill
                       (ctl00$Maincontent$txtBillNo): "实际装货信息" up to "合计", or "暂无相关数据".
+  www.qdzh-logistics.com
+                      ZHENGHUA: GET then POST search/searchBillCase!findByBillNo (tidan): the
+                      table after the heads' last "特殊用箱要求", a 总计 row at its end.
+  www.worldex.com.cn  YIHANG (also YZH, LUYI): GET glj/querydata/billquerysearch.aspx (its
+                      __VIEWSTATE), POST the bill: "实际装货信息", its heads, then the containers
+                      or '<b style="color:Red">暂无相关数据</b>', then 合计.
+  www.ssqd.cn         SSCZ: GET agentui.aspx?bl=<bill>: a <table> of one <name>value</name> cell a
+                      row, each container from 箱号 to 集港时间.
+  www.sjhlco.com      JINHENG: GET InfoService, POST InfoService/blinfo (BL_NO): after
+                      "集装箱信息" the containers' table and the loading table, plain <td> cells.
+  www.ictsiyantai.com YANTAIYARD: POST search/index_common_ingate.asp, index_me_gate.asp and
+                      index_gi_container.asp (bill_no), then index_common_ship.asp (container_no)
+                      for each container: the table "dgdList6" of each.
 
 Answered from yards.json (each bill, the yard that holds it and its containers: number, size,
 type, seal, tare, packages, weight, volume); another bill gives the page without its rows.
@@ -192,6 +205,96 @@ def medlog(method, path, query, body, headers):
         lines.append("<tr><td><span>%d</span></td>" % i + "".join("<td>%s</td>" % v for v in (c["cntrno"], c["size"], c["type"], c["seal"], c["pkgs"], "CARTONS")) + "</tr>")
     lines += ['<tr><td><span>合计：</span></td><td colspan="6">%d</td></tr>' % len(ctns or []), "</table>"]
     return aspx_page("提单查询", lines)
+
+
+def qdzh(method, path, query, body, headers):
+    if path != "/search/searchBillCase!findByBillNo":
+        return not_found(path)
+    heads = ["序号", "提单号", "尺寸", "箱型", "箱号", "铅封号", "皮重", "件数", "重量", "体积", "特殊用箱要求"]
+    lines = ['<table class="list">', "<tr>" + "".join("<th>%s</th>" % h for h in heads) + "</tr>"]
+    if method == "POST":
+        bill = form_of(body, "utf-8").get("tidan", "").strip()
+        ctns = held("zhenghua", bill) or []
+        for i, c in enumerate(ctns, 1):
+            lines.append("<tr>" + "".join("<td>%s</td>" % v for v in (i, bill, c["size"], c["type"], c["cntrno"], c["seal"], c["tare"], c["pkgs"], c["kgs"], c["cbm"], "")) + "</tr>")
+        lines.append("<tr><td></td><td>总计：</td><td></td><td></td><td>%d</td><td></td><td></td><td></td><td></td><td></td><td></td></tr>" % len(ctns))
+    return aspx_page("正华物流 提单查询", lines + ["</table>"], None if method == "POST" else uuid.uuid4().hex)
+
+
+def worldex(method, path, query, body, headers):
+    if path != "/glj/querydata/billquerysearch.aspx":
+        return not_found(path)
+    if method != "POST":
+        return aspx_page("提单查询", ['<input name="ctl00$Maincontent$txtBillNo" type="text" />'], uuid.uuid4().hex)
+    bill = form_of(body, "utf-8").get("ctl00$Maincontent$txtBillNo", "").strip()
+    ctns = held("yihang", bill)
+    lines = ['<table id="tbZHXX" class="grid">', '<tr><td colspan="9"><b>实际装货信息</b></td></tr>',
+             "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "尺寸", "箱型", "铅封号", "件数", "包装", "重量", "体积"]) + "</tr>"]
+    if not ctns:
+        lines.append('<tr><td colspan="9"><b style="color:Red">暂无相关数据</b></td></tr>')
+    for i, c in enumerate(ctns or [], 1):
+        lines.append("<tr><td><span>%d</span></td>" % i + "".join("<td>%s</td>" % c[k] for k in ("cntrno", "size", "type", "seal", "pkgs")) +
+                     "<td>CARTONS</td>" + "".join("<td>%s</td>" % c[k] for k in ("kgs", "cbm")) + "</tr>")
+    lines += ['<tr><td>合计：</td><td colspan="8">%d</td></tr>' % len(ctns or []), "</table>"]
+    return aspx_page("提单查询", lines)
+
+
+def ssqd(method, path, query, body, headers):
+    if path != "/agentui.aspx":
+        return not_found(path)
+    lines = ["<table>"]
+    for c in held("sscz", query.get("bl", [""])[0].strip()) or []:
+        for name, value in [("箱号", c["cntrno"]), ("尺寸", c["size"]), ("箱型", c["type"]), ("皮重", c["tare"]), ("总件数", c["pkgs"]),
+                            ("重量", c["kgs"]), ("总尺码", c["cbm"]), ("铅封号", c["seal"]), ("集港时间", "2026-02-05 09:00")]:
+            lines.append("<tr><td><%s>%s</%s></td></tr>" % (name, value, name))
+    return aspx_page("集港查询", lines + ["</table>"])
+
+
+def sjhl(method, path, query, body, headers):
+    if path == "/InfoService":
+        return 200, HTML, b"<html><body><form method=\"post\" action=\"InfoService/blinfo\"><input name=\"BL_NO\"></form></body></html>", \
+            new_session("JSESSIONID")
+    if path != "/InfoService/blinfo":
+        return not_found(path)
+    ctns = held("jinheng", form_of(body, "utf-8").get("BL_NO", "").strip()) or []
+    lines = ["<h3>集装箱信息</h3>", "<table>",
+             "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "尺寸", "箱型", "持箱人", "空重", "铅封号", "进场时间", "出场时间", "堆位", "状态", "皮重"]) + "</tr>"]
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], c["size"], c["type"], "SJHL", "E", c["seal"], "2026-02-03 08:00", "", "A01", "重", c["tare"])) + "</tr>"
+              for i, c in enumerate(ctns, 1)]
+    lines += ["</table>", "<h3>装箱信息</h3>", "<table>",
+              "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "尺寸", "箱型", "铅封号", "件数", "重量", "体积", "包装", "皮重"]) + "</tr>"]
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], c["size"], c["type"], c["seal"], c["pkgs"], c["kgs"], c["cbm"], "CTNS", c["tare"])) + "</tr>"
+              for i, c in enumerate(ctns, 1)]
+    lines.append("</table>")
+    return 200, HTML, "\r\n".join(["<html>", "<body>"] + lines + ["</body>", "</html>"]).encode("utf-8"), []
+
+
+def ictsi(method, path, query, body, headers):
+    form = form_of(body, "gb2312")
+    kinds = {"普通箱": "GP", "超高箱": "HC"}
+    name = {v: k for k, v in kinds.items()}
+    cell = "<td>%s</td>"
+    lines = ['<table id="dgdList6" class="list">']
+    if path in ("/search/index_common_ingate.asp", "/search/index_me_gate.asp", "/search/index_gi_container.asp"):
+        bill = form.get("bill_no", "").strip()
+        b = DATA["bills"].get(bill) if held("yantaiyard", bill) else None
+        lines.append("<tr>" + "".join("<th>%s</th>" % h for h in range(1, 20)) + "</tr>")
+        for i, c in enumerate(b["containers"] if b else [], 1):
+            if path.endswith("gi_container.asp"):   # the yard's containers: status in cell 12, seal in 19
+                values = [i, c["cntrno"], c["size"], name[c["type"]], "", "", "", "", "", "", "", "重箱", "", "", "", "", "", "", c["seal"]]
+            else:                                     # the gates: in or out, vessel, voyage, truck
+                values = [i, c["cntrno"], c["size"], name[c["type"]], "", b["gate"], "", b["vessel"], b["voyage"], "", "", "", "", b["truck"], "集卡"]
+            lines.append("<tr>" + "".join(cell % v for v in values) + "</tr>")
+    elif path == "/search/index_common_ship.asp":   # a container's loading: its bill, on board and departure
+        cntr = form.get("container_no", "").strip()
+        lines.append("<tr>" + "".join("<th>%s</th>" % h for h in range(1, 10)) + "</tr>")
+        for bill, b in DATA["bills"].items():
+            for c in b["containers"] if b["yard"] == "yantaiyard" else []:
+                if c["cntrno"] == cntr:
+                    lines.append('<tr class="row">' + "".join(cell % v for v in (1, "", bill, cntr, "", "", "", b["onboard"], b["etd"])) + "</tr>")
+    else:
+        return not_found(path)
+    return gbk_page("烟台港集装箱查询", lines + ["</table>"])
 
 
 def keyun(method, path, query, body, headers):
