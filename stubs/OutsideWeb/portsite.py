@@ -8,8 +8,10 @@ MvcShipping/MsOpSeae shows four of the port's query pages whole, cut from the fi
 qqctDp.jsp (GET tdh, GetQQCTBILL) and qqctuDp.jsp (POST tdh, GetQQCTUBILL), the customs release
 hgfx.jsp (POST val and s_type, GetQQCTQQCTUBILL) and the vessel schedule shipcx.jsp (POST
 vessel_name and voyage_number, GetQDVESSEL).
-MsOpSeaeDAL's yard MGCZ (GetyardidctnList) posts tdh to cargoDyaMgcz.jsp and reads its "实际装货信息"
+MsOpSeaeDAL's yards MGCZ and GLR (GetyardidctnList) post tdh to cargoDyaMgcz.jsp and cargoDyaGlr.jsp
+and read their "实际装货信息"
 table by plain <td> cells (its title's row open, two rows of heads; type before size: it writes CTNALL as cell 5 + cell 4).
+CHANGRONG posts tdh to crpcx.jsp: "装箱单信息" as that page (the number in a link after a checkbox).
 They are answered from portsite.json, with "暂无数据" for a bill or a vessel it doesn't hold.
 """
 import json
@@ -99,6 +101,21 @@ def loaded(bill):
     return page("货物动态", lines + ["</table>"])
 
 
+def packed(bill):
+    """The yard CHANGRONG's packing list of the bill."""
+    b = DATA["cargo"].get(bill)
+    if b is None:
+        return page("装箱单", none_found())
+    # as the loading page: the title's row open, two rows of heads
+    lines = ["<table>", '<tr><td class="title" colspan="13"><b>装箱单信息</b></td>',
+             "<tr>" + "".join("<td>%s</td>" % h for h in ["箱号", "提单号", "船名", "航次", "尺寸", "箱型", "箱主", "皮重", "包装", "件数", "重量", "体积", "铅封号"]) + "</tr>",
+             "<tr>" + "".join("<td>%s</td>" % h for h in ["CNTR NO.", "B/L NO.", "VESSEL", "VOYAGE", "SIZE", "TYPE", "OWNER", "TARE", "KIND", "PKGS", "KGS", "CBM", "SEAL NO."]) + "</tr>"]
+    for c in b["containers"]:
+        lines.append("<tr>" + '<td><input type="checkbox" name="xh"><a href="#">%s</a></td>' % c["cntrno"] + "".join("<td>%s</td>" % v for v in (
+            bill, b["vessel"], b["voyage"], c["size"], c["type"], c["owner"], c["tare"], "CARTONS", c["pkgs"], c["kgs"], c["cbm"], c["seal"])) + "</tr>")
+    return page("装箱单", lines + ["</table>"])
+
+
 def schedule(vessel, voyage):
     """The vessel schedule: the calls of a vessel (and voyage, when given) that the records hold."""
     form = ("shipcx.jsp", [("船名", "vessel_name"), ("航次", "voyage_number")])
@@ -121,8 +138,10 @@ def answer(method, path, query, body, headers):
         lines = terminal("前湾集装箱码头 提单查询", "qqctDp.jsp", one("tdh"))
     elif path == "/ywzx/qqctu/qqctuDp.jsp":
         lines = terminal("前湾联合集装箱码头 提单查询", "qqctuDp.jsp", one("tdh"))
-    elif path == "/ywzx/qqct/dpcx/cargoDyaMgcz.jsp":
+    elif path in ("/ywzx/qqct/dpcx/cargoDyaMgcz.jsp", "/ywzx/qqct/dpcx/cargoDyaGlr.jsp"):
         lines = loaded(one("tdh"))
+    elif path == "/ywzx/qqct/dpcx/crpcx.jsp":
+        lines = packed(one("tdh"))
     elif path == "/ywzx/ship/shipcx.jsp":
         lines = schedule(one("vessel_name"), one("voyage_number"))
     elif path == "/ywzx/qqct/dpcx/cargoDya.jsp":

@@ -41,6 +41,15 @@ yard's page lists for a bill.
   www.ictsiyantai.com YANTAIYARD: POST search/index_common_ingate.asp, index_me_gate.asp and
                       index_gi_container.asp (bill_no), then index_common_ship.asp (container_no)
                       for each container: the table "dgdList6" of each.
+  sd.sinotrans.com    WAIYUN: GET sdweb/HomePage/CntrYardQuery/QueryByBlno.aspx?Blno= (then
+                      QueryByBlnoHistory.aspx): "装箱单信息", "箱动态信息", "重箱返场信息", each a table
+                      or "No Record...". The code names the host www.sd.sinotrans.com, and so does
+                      GANGWAN's query of www.penavicogw.com (提单查询-2/?billno=), which therefore
+                      reaches this host: after "备注：" the tables of containers (C) and of
+                      cargo (E).
+  www.qdxdf.net       XDF: GET SystemQuery.aspx (its __VIEWSTATE), POST the bill
+                      (ctl00$ContentPlaceHolder1$BillNoTextBox): the grid GridView4 as KEYUN's.
+  www.szx.net.cn      SZX: POST Default.aspx (ctl00$Maincontent$txtBillNo): "实际装货信息".
 
 Answered from yards.json (each bill, the yard that holds it and its containers: number, size,
 type, seal, tare, packages, weight, volume); another bill gives the page without its rows.
@@ -297,6 +306,66 @@ def ictsi(method, path, query, body, headers):
     return gbk_page("烟台港集装箱查询", lines + ["</table>"])
 
 
+def grid4(bill, ctns):
+    """The ASP.NET grid ctl00_ContentPlaceHolder1_GridView4 of KEYUN's and XDF's pages."""
+    lines = ['<table cellspacing="0" rules="all" border="1" id="ctl00_ContentPlaceHolder1_GridView4">',
+             "<tr><th>序号</th><th>提单号</th><th>箱号</th><th>铅封号</th><th>箱型</th><th>件数</th><th>重量</th><th>体积</th></tr>"]
+    for i, c in enumerate(ctns, 1):
+        lines.append("<tr>" + "".join("<td>%s</td>" % v for v in ['<span>%d</span>' % i, bill, c["cntrno"], c["seal"], c["size"] + "'" + c["type"],
+                                                                  c["pkgs"], c["kgs"], c["cbm"]]) + "</tr>")
+    return lines + ["</table>"]
+
+
+def sinotrans(method, path, query, body, headers):
+    none = '<table class="grid"><tr><td>No Record...</td></tr></table>'
+    if path.endswith("/CntrYardQuery/QueryByBlno.aspx") or path.endswith("/CntrYardQuery/QueryByBlnoHistory.aspx"):
+        bill = query.get("Blno", [""])[0].strip()
+        ctns = held("waiyun", bill) if path.endswith("QueryByBlno.aspx") else None
+        lines = ["<div>装箱单信息</div>"]
+        if ctns:
+            lines += ['<table class="grid">', "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "铅封号", "尺寸", "箱型", "提单号", "件数", "重量", "体积"]) + "</tr>"]
+            lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], c["seal"], c["size"], c["type"], bill, c["pkgs"] + ".00", c["kgs"], c["cbm"])) + "</tr>"
+                      for i, c in enumerate(ctns, 1)]
+            lines.append("</table>")
+        else:
+            lines.append(none)
+        lines += ["<div>箱动态信息</div>", none, "<div>重箱返场信息</div>", none]
+        return gbk_page("外运 堆场查询", lines)
+    if path == "/%E6%8F%90%E5%8D%95%E6%9F%A5%E8%AF%A2-2/" or path == "/提单查询-2/":   # GANGWAN (penavicogw.com)
+        bill = query.get("billno", [""])[0].strip()
+        ctns = held("gangwan", bill)
+        if ctns is None:
+            return 200, HTML, "<html><body><p>没有找到提单信息</p><form></form></body></html>".encode("utf-8"), []
+        lines = ['<table class="bill"><tr><td>提单号</td><td>%s</td></tr><tr><td>备注：</td><td></td></tr></table>' % bill,
+                 '<table class="c">', "<tr><th>序号</th><th>箱号</th><th>尺寸</th><th>箱型</th><th>皮重</th><th>铅封号</th></tr>"]
+        lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], c["size"], c["type"], c["tare"], c["seal"])) + "</tr>" for i, c in enumerate(ctns, 1)]
+        lines += ["</table>", '<table class="e">', "<tr><th>箱号</th><th>提单号</th><th>件数</th><th>重量</th><th>体积</th></tr>"]
+        lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (c["cntrno"], bill, c["pkgs"], c["kgs"], c["cbm"])) + "</tr>" for c in ctns]
+        lines += ["</table>", '<div class="foot">港湾物流</div>', '<form method="get"><input name="billno" value="%s"></form>' % bill]
+        return 200, HTML, "\r\n".join(["<html>", "<body>"] + lines + ["</body>", "</html>"]).encode("utf-8"), []
+    return not_found(path)
+
+
+def qdxdf(method, path, query, body, headers):
+    if path != "/SystemQuery.aspx":
+        return not_found(path)
+    if method != "POST":
+        return aspx_page("现代物流 系统查询", ['<input name="ctl00$ContentPlaceHolder1$BillNoTextBox" type="text" />'], uuid.uuid4().hex)
+    bill = form_of(body, "utf-8").get("ctl00$ContentPlaceHolder1$BillNoTextBox", "").strip()
+    ctns = held("xdf", bill)
+    return aspx_page("现代物流 系统查询", ["<h3>装箱信息</h3>"] + (grid4(bill, ctns) if ctns else ["<span>没有该提单的装箱信息</span>"]))
+
+
+def szx(method, path, query, body, headers):
+    if path != "/Default.aspx":
+        return not_found(path)
+    bill = form_of(body, "utf-8").get("ctl00$Maincontent$txtBillNo", "").strip() if method == "POST" else ""
+    lines = ['<table class="GridView">', '<tr><td colspan="9"><b>实际装货信息</b></td></tr>']
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in ('<span>%d</span>' % i, c["cntrno"], c["size"], c["type"], c["seal"], c["pkgs"], "CTNS", c["kgs"], c["cbm"])) + "</tr>"
+              for i, c in enumerate(held("szx", bill) or [], 1)]
+    return aspx_page("四站 提单查询", lines + ["</table>"])
+
+
 def keyun(method, path, query, body, headers):
     if path == "/Login.aspx":
         sid = None
@@ -313,14 +382,6 @@ def keyun(method, path, query, body, headers):
         bill = form.get("ctl00$ContentPlaceHolder1$txtTDH", "").strip()
         lines = ['<input name="ctl00$ContentPlaceHolder1$txtTDH" type="text" value="%s" />' % bill, "<h3>装箱信息</h3>"]
         ctns = held("keyun", bill)
-        if ctns is None:
-            lines.append('<span id="ctl00_ContentPlaceHolder1_lblMsg">没有该提单的装箱信息</span>')
-        else:
-            lines += ['<table cellspacing="0" rules="all" border="1" id="ctl00_ContentPlaceHolder1_GridView4">',
-                      "<tr><th>序号</th><th>提单号</th><th>箱号</th><th>铅封号</th><th>箱型</th><th>件数</th><th>重量</th><th>体积</th></tr>"]
-            for i, c in enumerate(ctns, 1):
-                lines.append("<tr>" + "".join("<td>%s</td>" % v for v in ['<span>%d</span>' % i, bill, c["cntrno"], c["seal"], c["size"] + "'" + c["type"],
-                                                                          c["pkgs"], c["kgs"], c["cbm"]]) + "</tr>")
-            lines.append("</table>")
+        lines += grid4(bill, ctns) if ctns else ['<span id="ctl00_ContentPlaceHolder1_lblMsg">没有该提单的装箱信息</span>']
         return aspx_page("出口提单装箱信息", lines)
     return 404, "text/plain; charset=utf-8", ("not found: " + path).encode("utf-8"), []
