@@ -50,9 +50,19 @@ yard's page lists for a bill.
   www.qdxdf.net       XDF: GET SystemQuery.aspx (its __VIEWSTATE), POST the bill
                       (ctl00$ContentPlaceHolder1$BillNoTextBox): the grid GridView4 as KEYUN's.
   www.szx.net.cn      SZX: POST Default.aspx (ctl00$Maincontent$txtBillNo): "实际装货信息".
+  www.yydy.com        DAYA: GET dyxt/ (its hidden fields), POST them with tdh: the grid GridView8
+                      (the number in a link in cell 2, packages as 0.000).
+  www.jetty-b.example JIEFENG: GET Search/YD_BLQueryGrid.aspx?blno=: the grid id="Grid3".
+  203.0.113.15:8086   LUHAI: POST root/jsp/mainframe.jsp (strlogname, strpwd: the login; a wrong
+                      one is refused without a session), then search/search0402.jsp (BillNo) with
+                      the session: the table "table5", each cell's value in a <font>.
+  www.jetty-e.example ZHONGCHUANG: GET WebApp/LoginNew.aspx (the session), POST
+                      zcxt/query/ExportUsual.aspx (_ctl0:ContentPlaceHolder1:TextBox1): the grids
+                      gvExprestu (containers) and gvShiZhuang (their cargo), heads in <th>.
 
 Answered from yards.json (each bill, the yard that holds it and its containers: number, size,
-type, seal, tare, packages, weight, volume); another bill gives the page without its rows.
+type, seal, tare, packages, weight, volume; the accounts a yard's login lets in); another bill
+gives the page without its rows.
 """
 import json
 import os
@@ -364,6 +374,72 @@ def szx(method, path, query, body, headers):
     lines += ["<tr>" + "".join("<td>%s</td>" % v for v in ('<span>%d</span>' % i, c["cntrno"], c["size"], c["type"], c["seal"], c["pkgs"], "CTNS", c["kgs"], c["cbm"])) + "</tr>"
               for i, c in enumerate(held("szx", bill) or [], 1)]
     return aspx_page("四站 提单查询", lines + ["</table>"])
+
+
+def yydy(method, path, query, body, headers):
+    if path != "/dyxt/":
+        return not_found(path)
+    if method != "POST":
+        return aspx_page("大亚 单据查询", ['<input type="text" name="tdh" />'], uuid.uuid4().hex)
+    bill = form_of(body, "utf-8").get("tdh", "").strip()
+    ctns = held("daya", bill)
+    if not ctns:
+        return aspx_page("大亚 单据查询", ["<span>没有找到该提单</span>"])
+    lines = ['<table class="GridViewStyle" cellspacing="0" rules="all" border="1" id="GridView8">',
+             "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "提单号", "箱型", "持箱人", "皮重", "铅封号", "包装", "件数", "重量", "体积"]) + "</tr>"]
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, '<a href="#">%s</a>' % c["cntrno"], bill, c["size"] + c["type"], "DAYA", c["tare"], c["seal"],
+                                                           "CARTONS", c["pkgs"] + ".000", c["kgs"], c["cbm"])) + "</tr>" for i, c in enumerate(ctns, 1)]
+    return aspx_page("大亚 单据查询", lines + ["</table>"])
+
+
+def jettyb(method, path, query, body, headers):
+    if path != "/Search/YD_BLQueryGrid.aspx":
+        return not_found(path)
+    ctns = held("jiefeng", query.get("blno", [""])[0].strip())
+    lines = ['<table id="Grid3" class="grid">' if ctns else "<div>无数据</div>"]
+    if ctns:
+        lines.append("<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "箱型", "尺寸", "铅封号", "件数", "包装", "重量", "体积"]) + "</tr>")
+        lines += ["<tr>" + "".join("<td>%s</td>" % v for v in ("<span>%d</span>" % i, c["cntrno"], c["type"], c["size"], c["seal"], c["pkgs"], "CTNS", c["kgs"], c["cbm"])) + "</tr>"
+                  for i, c in enumerate(ctns, 1)]
+        lines.append("</table>")
+    return aspx_page("杰丰码头 提单查询", lines)
+
+
+def luhai(method, path, query, body, headers):
+    form = form_of(body, "gb2312")
+    if path == "/root/jsp/mainframe.jsp":
+        if method == "POST" and form.get("strlogname") and DATA["accounts"]["luhai"].get(form["strlogname"]) == form.get("strpwd"):
+            return gbk_page("路海码头", ["<frameset><frame src=\"search/search0402.jsp\"></frameset>"], new_session("JSESSIONID"))
+        return gbk_page("路海码头 登录", ['<font color="red">用户名或密码错误</font>', '<form method="post" action="mainframe.jsp">',
+                                        '<input name="strlogname"><input name="strpwd" type="password"></form>'])
+    if path != "/root/jsp/search/search0402.jsp":
+        return not_found(path)
+    if cookie(headers, "JSESSIONID") not in SESSIONS:   # not signed in: the login page
+        return gbk_page("路海码头 登录", ['<form method="post" action="../mainframe.jsp"><input name="strlogname"><input name="strpwd" type="password"></form>'])
+    bill = form.get("BillNo", "").strip()
+    font = "<td><font>%s</font></td>"
+    lines = ['<table id="table5" width="100%" border="1">',
+             "<tr>" + "".join(font % h for h in ["序号", "箱号", "提单号", "尺寸", "箱型", "铅封号", "皮重", "船名", "航次", "件数", "重量", "体积"]) + "</tr>"]
+    lines += ["<tr>" + "".join(font % v for v in (i, c["cntrno"], bill, c["size"], c["type"], c["seal"], c["tare"], "COSCO ASIA", "V01", c["pkgs"], c["kgs"], c["cbm"])) + "</tr>"
+              for i, c in enumerate(held("luhai", bill) or [], 1)]
+    return gbk_page("路海码头 提单查询", lines + ["</table>"])
+
+
+def jettye(method, path, query, body, headers):
+    if path == "/WebApp/LoginNew.aspx":
+        return aspx_page("中创 登录", ['<input name="txtUser" type="text" />'], uuid.uuid4().hex)
+    if path != "/zcxt/query/ExportUsual.aspx":
+        return not_found(path)
+    bill = form_of(body, "utf-8").get("_ctl0:ContentPlaceHolder1:TextBox1", "").strip()
+    ctns = held("zhongchuang", bill) or []
+    lines = ['<table id="_ctl0_ContentPlaceHolder1_gvExprestu" class="grid">',
+             "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "提单号", "箱型", "持箱人", "铅封号"]) + "</tr>"]
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], bill, c["size"] + c["type"], "ZC", c["seal"])) + "</tr>" for i, c in enumerate(ctns, 1)]
+    lines += ["</table>", '<table id="_ctl0_ContentPlaceHolder1_gvShiZhuang" class="grid">',
+              "<tr>" + "".join("<th>%s</th>" % h for h in ["序号", "箱号", "提单号", "铅封号", "船名", "皮重", "航次", "卸货港", "包装", "件数", "重量", "体积"]) + "</tr>"]
+    lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], bill, c["seal"], "COSCO ASIA", c["tare"], "V01", "HAMBURG", "CTNS", c["pkgs"], c["kgs"], c["cbm"])) + "</tr>"
+              for i, c in enumerate(ctns, 1)]
+    return aspx_page("中创 出口查询", lines + ["</table>"])
 
 
 def keyun(method, path, query, body, headers):
