@@ -15,7 +15,8 @@ directly), and it answers for the hosts it stands in for, each from its own modu
   203.0.113.67:8088, www.qqctu.cc, www.stx-keyun.com, www.gfqd.com.cn, www.qingdaoportec.net,
   www.qqct.com.cn, www.medlog.com.cn, www.qdzh-logistics.com, www.worldex.com.cn, www.ssqd.cn,
   www.sjhlco.com, www.ictsiyantai.com, sd.sinotrans.com, www.penavicogw.com, www.qdxdf.net,
-  www.szx.net.cn, www.yydy.com, www.jetty-b.example, 203.0.113.15:8086, www.jetty-e.example
+  www.szx.net.cn, www.yydy.com, www.jetty-b.example, 203.0.113.15:8086, www.jetty-e.example,
+  222.173.95.226:8889
                            the yards' bill queries (yards.py)
 
 Any other host answers 502. Each request that it answers is logged in OUTSIDE_WEB_LOG (a line of
@@ -47,7 +48,7 @@ HOSTS = {"www.qingdaoport.net": portsite.answer, "203.0.113.10:54972": prinetix.
          "www.sjhlco.com": yards.sjhl, "www.ictsiyantai.com": yards.ictsi, "sd.sinotrans.com": yards.sinotrans,
          "www.sd.sinotrans.com": yards.sinotrans, "www.penavicogw.com": yards.sinotrans, "www.qdxdf.net": yards.qdxdf,
          "www.szx.net.cn": yards.szx, "www.yydy.com": yards.yydy, "www.jetty-b.example": yards.jettyb,
-         "203.0.113.15:8086": yards.luhai, "www.jetty-e.example": yards.jettye}
+         "203.0.113.15:8086": yards.luhai, "www.jetty-e.example": yards.jettye, "222.173.95.226:8889": yards.hanjin}
 PORT = int(sys.argv[1] if len(sys.argv) > 1 else os.environ.get("OUTSIDE_WEB_PORT", "8181"))
 LOG = sys.argv[2] if len(sys.argv) > 2 else os.environ.get("OUTSIDE_WEB_LOG", os.path.join(".run", "outsideweb-requests.log"))
 LOCK = threading.Lock()

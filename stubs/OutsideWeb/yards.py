@@ -59,6 +59,8 @@ yard's page lists for a bill.
   www.jetty-e.example ZHONGCHUANG: GET WebApp/LoginNew.aspx (the session), POST
                       zcxt/query/ExportUsual.aspx (_ctl0:ContentPlaceHolder1:TextBox1): the grids
                       gvExprestu (containers) and gvShiZhuang (their cargo), heads in <th>.
+  222.173.95.226:8889 HANJIN: POST cntaoyd/renew/CheckBlNo.jsp (frm_bl_no): the containers after
+                      "集装箱信息：" and the cargo table id="table1" with its 合计 row.
 
 Answered from yards.json (each bill, the yard that holds it and its containers: number, size,
 type, seal, tare, packages, weight, volume; the accounts a yard's login lets in); another bill
@@ -440,6 +442,25 @@ def jettye(method, path, query, body, headers):
     lines += ["<tr>" + "".join("<td>%s</td>" % v for v in (i, c["cntrno"], bill, c["seal"], "COSCO ASIA", c["tare"], "V01", "HAMBURG", "CTNS", c["pkgs"], c["kgs"], c["cbm"])) + "</tr>"
               for i, c in enumerate(ctns, 1)]
     return aspx_page("中创 出口查询", lines + ["</table>"])
+
+
+def hanjin(method, path, query, body, headers):
+    if path != "/cntaoyd/renew/CheckBlNo.jsp":
+        return not_found(path)
+    bill = form_of(body).get("frm_bl_no", "").strip()
+    ctns = held("hanjin", bill)
+    if not ctns:
+        return gbk_page("提单查询", ["<p>提单号 %s 不存在</p>" % bill])
+    pick = '<td><input type="radio" name="cntr">%s</td>'
+    lines = ["<p>集装箱信息：</p>", '<table border="1">', "<tr><th>序号</th><th>箱号</th><th>铅封号</th><th>尺寸</th><th>箱型</th><th>皮重</th></tr>"]
+    lines += ["<tr><td>%d</td>" % i + pick % c["cntrno"] + "".join("<td>%s</td>" % v for v in (c["seal"], c["size"], c["size"] + c["type"], c["tare"])) + "</tr>"
+              for i, c in enumerate(ctns, 1)]
+    lines += ["</table>", '<table id="table1" border="1">',
+              "<tr><th>序号</th><th>提单号</th><th>船名</th><th>箱号</th><th>铅封号</th><th>包装</th><th>件数</th><th>重量</th><th>体积</th></tr>"]
+    lines += ["<tr><td>%d</td>" % i + "".join("<td>%s</td>" % v for v in (bill, "HANJIN")) + pick % c["cntrno"] +
+              "".join("<td>%s</td>" % v for v in (c["seal"], "CTNS", c["pkgs"], "{:,}".format(int(c["kgs"])), c["cbm"])) + "</tr>" for i, c in enumerate(ctns, 1)]
+    lines += ["<tr><td><b>合计</b></td><td></td><td></td><td></td><td></td><td></td><td>%d</td><td></td><td></td></tr>" % sum(int(c["pkgs"]) for c in ctns), "</table>"]
+    return gbk_page("提单查询", lines)
 
 
 def keyun(method, path, query, body, headers):
