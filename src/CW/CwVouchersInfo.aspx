@@ -4,15 +4,54 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CwVouchersInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // A voucher line of the voucher hdORDNO: Enter sets hdEnter, which Page_Load saves by; the
+        // salesman from the sales staff (OPAdapter, isSaleMan), the client by its short name (the
+        // code finds the client by SHORTNAME), the account from ACCIDAdapter, whose accid handle
+        // gives the account's name.
+        function value(id) { return document.getElementById(id).value; }
+        function enter() {
+            if (value("hdEnabled") === "false") return;
+            document.getElementById("hdEnter").value = "0";
+            document.getElementById("form1").submit();
+        }
+        function initComboSALE() { Combo.init("SALE", "../FeeCodes/OPAdapter.aspx?rName=isSaleMan&userID=" + value("hdUserID")); }
+        function initComboCUSTOMERNAME() {
+            Combo.init("CUSTOMERNAME", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0");
+            var input = document.getElementById("combo_CUSTOMERNAME"), set = input.oninput;
+            input.oninput = input.onchange = function () { set(); document.getElementById("hd_comboCUSTOMERNAME").value = input.value; };
+        }
+        function initComboACCID() {
+            Combo.init("ACCID", "../FeeCodes/ACCIDAdapter.aspx");
+            var input = document.getElementById("combo_ACCID"), set = input.oninput;
+            input.oninput = input.onchange = function () {
+                set();
+                var req = new XMLHttpRequest();
+                req.open("GET", "../FeeCodes/ACCIDAdapter.aspx?handle=accid&accid=" + encodeURIComponent(value("hd_comboACCID")), true);
+                req.onreadystatechange = function () {
+                    var name = req.readyState === 4 ? req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") : "";
+                    if (name !== "") document.getElementById("tbACCNAME").value = name;
+                };
+                req.send(null);
+            };
+        }
+        // After a save: the voucher's list (the opener) reloads, and a new line opens for editing.
+        function reloadParent(gid, handle) {
+            if (window.opener && window.opener.loadLines) window.opener.loadLines();
+            if (handle !== "edit" && handle !== "adds")
+                location.href = "CwVouchersInfo.aspx?handle=edit&hdenabled=true&id=" + gid + "&ordno=" + encodeURIComponent(value("hdORDNO"));
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href" />
+        <img id="ibPrint" runat="server" alt="Print" />
         <asp:Label ID="Label1" runat="server" />
         <label for="tbITEMNO">ITEMNO</label> <asp:TextBox ID="tbITEMNO" runat="server" />
         <asp:Label ID="Label41" runat="server" />
