@@ -148,3 +148,28 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group D ---
+// The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement
+// pages' DoPayApplicationSettlementGridSource.aspx (read=init; its rows end with the balance), each
+// with a text box added for the amount this settlement uses of it; and those rows as the JSON that
+// the code-behind reads from recvContainer_2: {"prepays":[{"GID","CUSTOMERNAME","BILLNO","CURRENCY",
+// "AMOUNT","DOAMOUNT2" (the balance),"DOAMOUNT" (used now),"ISFINISH" (1 when the balance is used up)}]}.
+var Prepay = {
+    load: function (tableId, query) {
+        Grid.load(tableId, "DoPayApplicationSettlementGridSource.aspx?read=init&" + query, null, function () {
+            var rows = document.getElementById(tableId).tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) rows[i].insertCell(-1).innerHTML = "<input type=\"text\" title=\"DOAMOUNT\" />";
+        });
+    },
+    json: function (tableId) {
+        var list = Grid.json(tableId, ["", "CUSTOMERNAME", "BILLNO", "CREATETIME", "CURRENCY", "EXCHANGERATE", "AMOUNT", "DOAMOUNT2", "DOAMOUNT"]), prepays = [];
+        for (var i = 0; i < list.length; i++) {
+            var p = list[i], used = parseFloat(p.DOAMOUNT) || 0;
+            if (used === 0) continue;
+            prepays.push({ GID: p.id, CUSTOMERNAME: p.CUSTOMERNAME, BILLNO: p.BILLNO, CURRENCY: p.CURRENCY, AMOUNT: p.AMOUNT, DOAMOUNT2: p.DOAMOUNT2,
+                DOAMOUNT: String(used), ISFINISH: used === parseFloat(p.DOAMOUNT2) ? "1" : "0" });
+        }
+        return JSON.stringify({ prepays: prepays });
+    }
+};

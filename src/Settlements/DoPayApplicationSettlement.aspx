@@ -5,6 +5,12 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoPayApplicationSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // What the code-behind calls after a settlement: the opener's list reloads; the voucher of the
+        // settlement is made on the voucher page (cw_design's ISSETTLEMENTSOPEN).
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function cwvouchersadd(gids) { window.open("../CW/CwVouchersAddDo.aspx?gids=" + gids); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -28,7 +34,7 @@
         <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
         <div id="YFDiv" runat="server"></div>
-        <table id="prepays" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BILLNO</th><th>CREATETIME</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>AMOUNT</th><th>BALANCE</th></tr></thead><tbody></tbody></table>
+        <table id="prepays" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BILLNO</th><th>CREATETIME</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>AMOUNT</th><th>BALANCE</th><th>DOAMOUNT</th></tr></thead><tbody></tbody></table>
         <table id="prepayuse" border="1"><thead><tr><th>SETTLEBILLNO</th><th>CUSTOMERNAME</th><th>CURRENCY</th><th>DOAMOUNT</th><th>SETTLEUSER</th><th>SETTLETIME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_prepay" />
         <div id="Div11" runat="server"></div>
@@ -40,7 +46,7 @@
         <div id="Div23" runat="server"></div>
         <div id="Div24" runat="server"></div>
         <div id="Div25" runat="server"></div>
-        <input type="button" id="btAccess" runat="server" value="Access" />
+        <input type="button" id="btAccess" runat="server" value="Access" onclick="access()" />
         <div id="Div2" runat="server"></div>
         <label for="ddl_bb1">bb1</label> <select id="ddl_bb1" runat="server"></select>
         <div id="Div3" runat="server"></div>
@@ -73,9 +79,9 @@
         <label for="txt_je5">je5</label> <input type="text" id="txt_je5" runat="server" />
         <div id="mygrid_recv_2" runat="server"></div>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
-        <input type="button" id="btn_enter" runat="server" value="enter" />
-        <input type="button" id="btn_print" runat="server" value="print" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_enter" runat="server" value="enter" onclick="enter()" />
+        <input type="button" id="btn_print" runat="server" value="print" onclick="printSettle()" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" onclick="window.close()" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -102,6 +108,17 @@
         // The customer's prepayments that this settlement can use, and on a click what settlements used of one.
         var feetype = document.getElementById("h_feetype").value || "2";
         Grid.load("prepays", "DoPayApplicationSettlementGridSource.aspx?read=init&handle=add&feetype=" + feetype + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value), "hid_prepay");
+        // Access: this settlement uses prepayments, the amounts typed beside them (recvContainer_2).
+        function access() {
+            document.getElementById("h_isAccess").value = "1";
+            Prepay.load("prepays", "handle=add&feetype=" + feetype + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value));
+        }
+        function enter() {
+            if (document.getElementById("h_isAccess").value === "1") document.getElementById("recvContainer_2").value = Prepay.json("prepays");
+            document.getElementById("h_enter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printpayappsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
         document.getElementById("prepays").onclick = function () {
             var rows = this.getElementsByTagName("tr");
             for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected")

@@ -4,6 +4,14 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoPaySettlement</title>
+    <script type="text/javascript">
+        // What the code-behind calls after a save or post: the opener's list reloads; the voucher of the
+        // settlement is made on the voucher page (cw_design's ISSETTLEMENTSOPEN); a cancelled
+        // settlement's window closes.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function cwvouchersadd(gids) { window.open("../CW/CwVouchersAddDo.aspx?gids=" + gids); }
+        function closeAction() { refresh(); window.close(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

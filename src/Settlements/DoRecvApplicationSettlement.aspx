@@ -4,6 +4,13 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoRecvApplicationSettlement</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // What the code-behind calls after a settlement: the opener's list reloads; the voucher of the
+        // settlement is made on the voucher page (cw_design's ISSETTLEMENTSOPEN).
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function cwvouchersadd(gids) { window.open("../CW/CwVouchersAddDo.aspx?gids=" + gids); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -36,7 +43,8 @@
         <div id="Div23" runat="server"></div>
         <div id="Div24" runat="server"></div>
         <div id="Div25" runat="server"></div>
-        <input type="button" id="btAccess" runat="server" value="Access" />
+        <input type="button" id="btAccess" runat="server" value="Access" onclick="access()" />
+        <table id="prepays" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BILLNO</th><th>CREATETIME</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>AMOUNT</th><th>BALANCE</th><th>DOAMOUNT</th></tr></thead><tbody></tbody></table>
         <div id="Div2" runat="server"></div>
         <label for="ddl_bb1">bb1</label> <select id="ddl_bb1" runat="server"></select>
         <div id="Div3" runat="server"></div>
@@ -70,7 +78,7 @@
         <div id="mygrid_recv_2" runat="server"></div>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Settle" onclick="enter()" />
-        <input type="button" id="btn_print" runat="server" value="Print" />
+        <input type="button" id="btn_print" runat="server" value="Print" onclick="printSettle()" />
         <input type="button" id="btn_cancel" runat="server" value="Close" onclick="window.close()" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
@@ -97,10 +105,16 @@
     <script type="text/javascript">
         // The settlement posts what h_settleinfo holds (the application's amounts, as the code-behind filled it).
         function enter() {
+            if (document.getElementById("h_isAccess").value === "1") document.getElementById("recvContainer_2").value = Prepay.json("prepays");
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        function refresh() { if (window.opener) window.opener.location.reload(); }
+        // Access: this settlement uses the customer's prepayments, the amounts typed beside them.
+        function access() {
+            document.getElementById("h_isAccess").value = "1";
+            Prepay.load("prepays", "handle=add&feetype=" + (document.getElementById("h_feetype").value || "1") + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value));
+        }
+        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printrecvappsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
     </script>
 </body>
 </html>

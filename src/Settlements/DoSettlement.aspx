@@ -5,6 +5,12 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // What the code-behind calls after a settlement: the opener's list reloads; the voucher of the
+        // settlement is made on the voucher page (cw_design's ISSETTLEMENTSOPEN).
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function cwvouchersadd(gids) { window.open("../CW/CwVouchersAddDo.aspx?gids=" + gids); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -26,8 +32,8 @@
         <table id="fees" border="1"><thead><tr><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>SETTLE</th><th>BSNO</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Settle" onclick="enter()" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
-        <input type="button" id="btn_print" runat="server" value="print" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" onclick="window.close()" />
+        <input type="button" id="btn_print" runat="server" value="print" onclick="printSettle()" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -56,7 +62,7 @@
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printrecvsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
     </script>
 </body>
 </html>
