@@ -43,10 +43,11 @@
         <div id="Div13" runat="server"></div>
         <div id="Div15" runat="server"></div>
         <div id="Div24" runat="server"></div>
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button1" runat="server" value="Save" onclick="save()" />
         <div id="Div26" runat="server"></div>
         <div id="Div27" runat="server"></div>
-        <input type="button" id="btAccess" runat="server" value="Access" />
+        <input type="button" id="btAccess" runat="server" value="Access" onclick="access()" />
+        <table id="prepays" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BILLNO</th><th>CREATETIME</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>AMOUNT</th><th>BALANCE</th><th>DOAMOUNT</th></tr></thead><tbody></tbody></table>
         <div id="Div3" runat="server"></div>
         <label for="ddl_bb1">bb1</label> <select id="ddl_bb1" runat="server"></select>
         <div id="Div4" runat="server"></div>
@@ -115,6 +116,18 @@
         document.getElementById("bills").onclick = function () {
             Grid.load("fees", "PayApplicationGridSource.aspx?handle=paysettlefeelist&paysettleid=" + settle + "&bsno=" + document.getElementById("hid_bsno").value);
         };
+        // Access: the prepayments this settlement used are given back and it uses those typed beside
+        // them instead (recvContainer_2); Save (h_enter 1) keeps that and the prepaid amounts.
+        function access() {
+            document.getElementById("h_isAccess").value = "1";
+            Prepay.load("prepays", "handle=edit&feetype=" + (document.getElementById("h_feetype").value || "2") + "&settlementid=" + document.getElementById("h_settlementid").value
+                + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value));
+        }
+        function save() {
+            if (document.getElementById("h_isAccess").value === "1") document.getElementById("recvContainer_2").value = Prepay.json("prepays");
+            document.getElementById("h_enter").value = "1";
+            document.getElementById("form1").submit();
+        }
     </script>
 </body>
 </html>
