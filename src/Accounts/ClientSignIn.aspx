@@ -4,6 +4,10 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ClientSignIn</title>
+    <script type="text/javascript">
+        // After a client's registration is kept: back to the clients' login (LoginEB reads info_client's LOGINNAME).
+        function getlbClien() { location.href = "../LoginEB.aspx"; }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -4,6 +4,14 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ClientSignInAuditing</title>
+    <script type="text/javascript">
+        // Called by the code-behind inside the form, so defined ahead of it.
+        function initComboSALE() {
+            var sale = document.getElementById("ddlSALE"), value = document.getElementById("hd_comboSALE").value;
+            if (value !== "" && sale.options.length === 0) sale.options.add(new Option(value, value));
+            sale.value = value;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -26,11 +34,6 @@
         <asp:LinkButton ID="btLogin" runat="server" OnClick="btLogin_Click" Text="Audit" OnClientClick="document.getElementById('hd_comboSALE').value = document.getElementById('ddlSALE').value || document.getElementById('hd_comboSALE').value;" />
     </form>
     <script type="text/javascript">
-        function initComboSALE() {
-            var sale = document.getElementById("ddlSALE"), value = document.getElementById("hd_comboSALE").value;
-            if (value !== "" && sale.options.length === 0) sale.options.add(new Option(value, value));
-            sale.value = value;
-        }
     </script>
 </body>
 </html>

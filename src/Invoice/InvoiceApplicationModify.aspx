@@ -5,6 +5,10 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceApplicationModify</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // After an application is saved or posted: the list that opened this page reloads.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -111,7 +115,6 @@
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        function refresh() { }
     </script>
 </body>
 </html>

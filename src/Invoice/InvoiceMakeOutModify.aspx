@@ -44,7 +44,8 @@
             document.getElementById("h_enter").value = { "import": "1", "makeout": "2", "directmake": "3" }[value("h_handle")];
             document.getElementById("form1").submit();
         }
-        function refresh() { }
+        // After a making out: the list that opened this page reloads.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
     </script>
 </head>
 <body>

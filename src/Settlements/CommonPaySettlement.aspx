@@ -5,6 +5,13 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonPaySettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // Called by the code-behind once the chosen fees are kept (inside the form, so defined ahead of it).
+        function openDialog() {
+            window.open("DoSettlement.aspx?obj=paysettlesession&currency=" + (document.getElementById("ck_usd").checked ? "USD" : "RMB")
+                + "&uex=" + (document.getElementById("h_exrmbtousd").value || "0") + "&rex=" + (document.getElementById("h_exusdtormb").value || "0"));
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -74,10 +81,6 @@
             if (fees.length === 0) return;
             document.getElementById("h_feecache").value = JSON.stringify({ fees: fees });
             document.getElementById("form1").submit();
-        }
-        function openDialog() {
-            window.open("DoSettlement.aspx?obj=paysettlesession&currency=" + (document.getElementById("ck_usd").checked ? "USD" : "RMB")
-                + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
         }
         search();
     </script>

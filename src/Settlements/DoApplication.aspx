@@ -4,6 +4,11 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoApplication</title>
+    <script type="text/javascript">
+        // Called by the code-behind after a save or post, inside the form, so defined ahead of it.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function openAction(id) { refresh(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -48,8 +53,6 @@
             document.getElementById("h_enter").value = step;
             document.getElementById("form1").submit();
         }
-        function refresh() { if (window.opener) window.opener.location.reload(); }
-        function openAction(id) { refresh(); }
     </script>
 </body>
 </html>

@@ -4,6 +4,11 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoRecvApplication</title>
+    <script type="text/javascript">
+        // Called by the code-behind after a post, inside the form, so defined ahead of it.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function openAction(id) { refresh(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -46,8 +51,6 @@
             document.getElementById("h_enter").value = step;
             document.getElementById("form1").submit();
         }
-        function refresh() { if (window.opener) window.opener.location.reload(); }
-        function openAction(id) { refresh(); }
     </script>
 </body>
 </html>

@@ -5,6 +5,12 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>RecvApplicationSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // Called by the code-behind with the chosen applications, inside the form, so defined ahead of it.
+        function redirectSettle(type, cache) {
+            window.location.href = "DoRecvApplicationSettlement.aspx?type=" + type + "&mergecachename=" + cache;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -31,9 +37,6 @@
             if (document.getElementById("h_merge").value === "") return;
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
-        }
-        function redirectSettle(type, cache) {
-            window.location.href = "DoRecvApplicationSettlement.aspx?type=" + type + "&mergecachename=" + cache;
         }
         if (document.getElementById("h_enter").value === "") search();
     </script>
