@@ -21,6 +21,7 @@
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"></div>
         <input type="button" id="imgAdd" runat="server" value="Refresh" onclick="load()" />
+        <input type="button" value="Recover" onclick="recover()" />
         <asp:Label ID="Label2" runat="server" />
         <label for="ddlPREPARED">PREPARED</label> <select id="ddlPREPARED" runat="server"></select>
         <asp:Label ID="Label1" runat="server" />
@@ -82,6 +83,18 @@
             }
             document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonCwVouchersAddDoGroupEntity, CalbeRo", JsonCwVouchersAddDoEntities: items });
             document.getElementById("form1").submit();
+        }
+        // Recover: each item's explanation back to what is saved (the source's recover gives the item's
+        // saved values, comma-separated: GID, ITEMNO, EXPLAN, ...).
+        function recover() {
+            var rows = document.getElementById("items").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                var req = new XMLHttpRequest();
+                req.open("GET", "CwVouchersAddDoGridSource.ashx?read=recover&gid=" + rows[i].getAttribute("data-id"), false);
+                req.send(null);
+                var saved = req.responseText.split(",");
+                if (saved.length > 2) rows[i].cells[1].firstChild.value = saved[2];
+            }
         }
         load();
     </script>

@@ -16,7 +16,7 @@
             document.getElementById("hdEnter").value = "0";
             document.getElementById("form1").submit();
         }
-        function initComboSALE() { Combo.init("SALE", "../FeeCodes/OPAdapter.aspx?rName=isSaleMan&userID=" + value("hdUserID")); }
+        function initComboSALE() { Combo.init("SALE", "../FeeCodes/OPAdapter.aspx?rName=isSaleMan&userID=" + value("hdUserID"), "hd_comboSALE"); }
         function initComboCUSTOMERNAME() {
             Combo.init("CUSTOMERNAME", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0");
             var input = document.getElementById("combo_CUSTOMERNAME"), set = input.oninput;
