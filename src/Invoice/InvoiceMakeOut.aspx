@@ -16,6 +16,7 @@
         <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Export" onclick="exportExcel()" />
+        <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <div id="mygrid_container_invoicelist" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>INVOICETYPE</th><th>ISNEEDFEE</th><th>ISDELETE</th><th>BILLNO</th><th>INVOICENO</th><th>CUSTOMERNAME</th><th>INVOICECUSTNAME</th><th>AMOUNT</th><th>CURRENCY</th><th>APPLICANT</th><th>APPLYTIME</th><th>OPERATOR</th><th>OPERATETIME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -31,7 +32,11 @@
         }
         function search() {
             document.getElementById("hdSearch").value = searchJson();
-            Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30&search=" + encodeURIComponent(searchJson()), "hid_id");
+            Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=" + (parseInt(value("txt_page"), 10) || 1) + "&show_page=30&search=" + encodeURIComponent(searchJson()), "hid_id");
+            var req = new XMLHttpRequest();
+            req.open("GET", "InvoiceApplicationGridSource.aspx?handle=makeoutlistpage&search=" + encodeURIComponent(searchJson()), false);
+            req.send(null);
+            document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
         // The export: the list's query from the grid source and its column names, posted back for the Excel file.
         function exportExcel() {
