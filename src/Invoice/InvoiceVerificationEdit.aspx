@@ -18,10 +18,14 @@
         <label for="sel_usdbank">usdbank</label> <select id="sel_usdbank" runat="server"></select>
         <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
         <label for="txt_rate">rate</label> <input type="text" id="txt_rate" runat="server" />
+        <input type="button" value="Recalculate" onclick="recalculate()" />
         <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_feelist" runat="server"></div>
         <table id="fees" border="1"><thead><tr><th></th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>FEETYPE</th><th>SETTLEMENT</th><th>UNSETTLE</th><th>INVOICE</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>ENTERDATE</th><th>BSNO</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <span id="records"></span>
+        <label for="txt_doamount">amount verified of the chosen fee</label> <input type="text" id="txt_doamount" />
+        <input type="button" value="Change amount" onclick="changeAmount()" />
         <input type="hidden" id="hid_fee" />
         <input type="hidden" id="h_invoiceid" runat="server" />
         <input type="hidden" id="h_feelist" runat="server" />
@@ -63,6 +67,35 @@
                 document.getElementById("h_usdtotal").value = document.getElementById("txt_usdtotal").value = String(usd);
             };
         });
+        // The verification's totals as the source computes them ({verify:[{rmb,usd}]}), at the rate typed,
+        // settled in USD (2) when ticked, else in RMB (1).
+        function settleType() { return document.getElementById("ck_usd").checked ? 2 : 1; }
+        function showTotals(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url + "&cachename=" + value("h_cacheid") + "&rate=" + (parseFloat(value("txt_rate")) || 1) + "&settletype=" + settleType(), false);
+            req.send(null);
+            var total = (Grid.parse(req.responseText)[0] || {}).verify;
+            if (!total) return;
+            document.getElementById("h_rmbtotal").value = document.getElementById("txt_rmbtotal").value = String(total[0].rmb);
+            document.getElementById("h_usdtotal").value = document.getElementById("txt_usdtotal").value = String(total[0].usd);
+        }
+        function recalculate() { showTotals("InvoiceApplicationGridSource.aspx?handle=verifyfeerate"); }
+        // The chosen fee verified in part: the amount typed, the rest left unsettled.
+        function changeAmount() {
+            var id = value("hid_fee").split(",")[0], amount = parseFloat(value("txt_doamount"));
+            if (id === "" || isNaN(amount)) return;
+            var rows = document.getElementById("fees").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].getAttribute("data-id") !== id) continue;
+                var unsettled = parseFloat(rows[i].cells[8].textContent) - amount;
+                showTotals("InvoiceApplicationGridSource.aspx?handle=editverifyfee&invoiceid=" + invoice + "&verifyfee=" + id + "&doamount=" + amount + "&unamount=" + unsettled);
+                rows[i].cells[7].textContent = String(amount);
+            }
+        }
+        var count = new XMLHttpRequest();
+        count.open("GET", "InvoiceApplicationGridSource.aspx?handle=unverificationfeepage&invoiceid=" + invoice, false);
+        count.send(null);
+        document.getElementById("records").textContent = count.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " fees";
         function settle() {
             document.getElementById("h_settlemode").value = value("sel_settlemode");
             document.getElementById("h_remark").value = value("txt_remark");
