@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>InvoiceMakeOutModify</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // The invoice number offered by the invoice book (h_invoiceno) and the invoice customer
         // (h_customer); making out posts h_enter: 1 imported fees, 2 an application, 3 a direct invoice.
@@ -35,6 +36,26 @@
             get("InvoiceModifyGridSource.aspx?handle=addfee&settlectype=1&cachename=" + value("h_cachename") + "&directfeeid=" + new Date().getTime()
                 + "&directfeename=" + encodeURIComponent(value("txt_directfeename")) + "&directfeeamount=" + value("txt_directfeeamount"), function (data) {
                 document.getElementById("txt_total").value = data.total[0].currency + " " + data.total[0].finaltotal;
+                showDirectFees();
+            });
+        }
+        // The invoice's fees: an application's (getinvoiceappmake) or a direct invoice's as added
+        // (getdirectfee); a direct fee chosen in the list is taken out again (deletefee).
+        function showFees(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            var data = Grid.parse(req.responseText)[0] || {}, fees = data.invoice || [], rows = [];
+            for (var i = 0; i < fees.length; i++) rows.push({ id: fees[i].id, data: [fees[i].feename, fees[i].currency, fees[i].doamount] });
+            Grid.fill("fees", rows, "hid_fee");
+        }
+        function showDirectFees() { showFees("InvoiceModifyGridSource.aspx?handle=getdirectfee&settlectype=1&cachename=" + value("h_cachename")); }
+        function deleteFee() {
+            var fee = value("hid_fee").split(",")[0];
+            if (fee === "") return;
+            get("InvoiceModifyGridSource.aspx?handle=deletefee&settlectype=1&cachename=" + value("h_cachename") + "&directfeeid=" + fee, function (data) {
+                document.getElementById("txt_total").value = data.total[0].currency + " " + data.total[0].finaltotal;
+                showDirectFees();
             });
         }
         function makeOut() {
@@ -90,6 +111,9 @@
         <label for="txt_directfeename">fee name</label> <input type="text" id="txt_directfeename" />
         <label for="txt_directfeeamount">amount</label> <input type="text" id="txt_directfeeamount" />
         <input type="button" value="Add the fee" onclick="addFee()" />
+        <input type="button" value="Delete the fee" onclick="deleteFee()" />
+        <table id="fees" border="1"><thead><tr><th>FEENAME</th><th>CURRENCY</th><th>DOAMOUNT</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_fee" />
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="dvAmountCapital" runat="server"></div>
         <label for="txt_amountcapital">amountcapital</label> <input type="text" id="txt_amountcapital" runat="server" />
@@ -145,5 +169,9 @@
         <input type="hidden" id="h_customername" runat="server" />
         <input type="hidden" id="h_invoiceno" runat="server" />
     </form>
+    <script type="text/javascript">
+        if (value("h_handle") === "makeout") showFees("InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + value("h_invoiceappid"));
+        if (value("h_handle") === "directmake" && value("h_cachename") !== "") showDirectFees();
+    </script>
 </body>
 </html>
