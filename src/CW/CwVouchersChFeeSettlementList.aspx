@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Customer" />
+        <input type="button" id="Button1" runat="server" value="Customer" onclick="fillCustomers('sel_customer')" />
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <label for="txt_vouno">vouno</label> <input type="text" id="txt_vouno" runat="server" />
         <asp:CheckBox ID="cbISVOUCHERNO" runat="server" Text="ISVOUCHERNO" />

@@ -173,3 +173,29 @@ var Prepay = {
         return JSON.stringify({ prepays: prepays });
     }
 };
+
+// The "Customer" button of the settlement lists: the clients' short names (the name their searches
+// take, ParameterSet/ATClientSetGridSource read=view) as the choices of their customer select.
+function fillCustomers(selectId) {
+    var select = document.getElementById(selectId), chosen = select.value, req = new XMLHttpRequest();
+    req.open("GET", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0", false);
+    req.send(null);
+    var rows = Grid.parse(req.responseText);
+    select.options.length = 0;
+    select.options.add(new Option("", ""));
+    for (var i = 0; i < rows.length; i++) select.options.add(new Option(rows[i].data[1], rows[i].data[1]));
+    select.value = chosen;
+}
+
+// The settlement lists' print links: the print source of the report (Reports/ReportService.aspx,
+// what the print program reads) for the list as searched (h_searchJson) and the chosen rows (their
+// ids; the first one's number, the list's second column, as billno).
+function printList(handle) {
+    var rows = document.getElementById("grid").getElementsByTagName("tr"), ids = [], billno = "";
+    for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected") {
+        ids.push(rows[i].getAttribute("data-id"));
+        if (billno === "") billno = rows[i].cells[1].textContent;
+    }
+    window.open("../Reports/ReportService.aspx?handle=" + handle + "&billno=" + encodeURIComponent(billno) + "&gids=" + ids.join(",")
+        + "&search=" + encodeURIComponent(document.getElementById("h_searchJson").value));
+}

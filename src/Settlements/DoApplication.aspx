@@ -33,7 +33,7 @@
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Post" onclick="enter(2)" />
         <input type="button" id="btn_save" runat="server" value="Save" onclick="enter(1)" />
-        <input type="button" id="btn_print" runat="server" value="Print" />
+        <input type="button" id="btn_print" runat="server" value="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printpayappsettle&amp;billno=' + encodeURIComponent(document.getElementById('txt_billNO').value))" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />

@@ -118,7 +118,7 @@
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printpayappsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
+        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printpaysettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
         document.getElementById("prepays").onclick = function () {
             var rows = this.getElementsByTagName("tr");
             for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected")

@@ -114,7 +114,7 @@
             document.getElementById("h_isAccess").value = "1";
             Prepay.load("prepays", "handle=add&feetype=" + (document.getElementById("h_feetype").value || "1") + "&customername=" + encodeURIComponent(document.getElementById("txt_customerName").value));
         }
-        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printrecvappsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
+        function printSettle() { window.open("../Reports/ReportService.aspx?handle=printrecvsettle&billno=" + encodeURIComponent(document.getElementById("txt_billNO").value)); }
     </script>
 </body>
 </html>

@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server">Print</a>
-        <a id="btprint2" runat="server">Print 2</a>
+        <a id="btprint" runat="server" onclick="printList('printpayfeeauditlist')">Print</a>
+        <a id="btprint2" runat="server" onclick="printList('printpayfeeauditreport')">Print 2</a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />

@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server"></a>
-        <a id="btprint2" runat="server"></a>
+        <a id="btprint" runat="server" onclick="printList('printpaysettlelist')">Print</a>
+        <a id="btprint2" runat="server" onclick="printList('printpaysettle')">Print 2</a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <input type="button" id="input1" runat="server" value="New application" onclick="window.open('CommonPaySettleApplication.aspx?mod=' + value('h_mod'))" />

@@ -11,7 +11,7 @@
         <div id="divexcel" runat="server"></div>
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
-        <input type="button" id="input1" runat="server" value="Customer" />
+        <input type="button" id="input1" runat="server" value="Customer" onclick="fillCustomers('sel_customer')" />
         <label for="txt_amount1">amount1</label> <input type="text" id="txt_amount1" runat="server" />
         <label for="txt_amount2">amount2</label> <input type="text" id="txt_amount2" runat="server" />
         <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />

@@ -9,11 +9,11 @@
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server">Print</a>
-        <a id="btprint2" runat="server">Print 2</a>
+        <a id="btprint" runat="server" onclick="printList('printrecvfeeauditlist')">Print</a>
+        <a id="btprint2" runat="server" onclick="printList('printrecvappsettle')">Print 2</a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <input type="button" id="input1" runat="server" value="Customer" />
+        <input type="button" id="input1" runat="server" value="Customer" onclick="fillCustomers('sel_customer')" />
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
         <input type="button" id="input2" runat="server" value="Search" onclick="search()" />
