@@ -36,6 +36,7 @@
         <div id="mygrid_container_fee" runat="server"></div>
         <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>APPLIED</th><th>UNAPPLIED</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Post again" onclick="repost()" />
         <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_paysettleappid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
@@ -54,6 +55,14 @@
         document.getElementById("bills").onclick = function () {
             Grid.load("fees", "PayApplicationGridSource.aspx?handle=payappfeelist&paysettleappid=" + app + "&bsno=" + document.getElementById("hid_bsno").value);
         };
+        // A rejected application (status 6) sent to audit again.
+        function repost() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "RecvSettlementGridSource.aspx?handle=repostpayapp&id=" + app, false);
+            req.send(null);
+            alert(req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") === "1" ? "提交成功" : "只有被驳回的申请可以再提交");
+            if (window.opener) window.opener.location.reload();
+        }
     </script>
 </body>
 </html>

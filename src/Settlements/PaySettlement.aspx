@@ -18,6 +18,7 @@
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" value="Cancel settlement" onclick="cancelSettle()" />
+        <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <input type="button" value="Export" onclick="exportExcel()" />
         <div id="mygrid_container_paysettlement" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>SETTLEMODE</th><th>CUSTOMERNAME</th><th>SETTLETYPE</th><th>CHEQUENUM</th><th>CHEQUENUMUSD</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>SETTLEUSER</th><th>SETTLETIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
@@ -34,7 +35,11 @@
         function search() {
             var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno") || value("txt_mblno"), amount1: value("txt_amount1"), amount2: value("txt_amount2") });
             document.getElementById("hdSearch").value = s;
-            Grid.load("grid", "RecvSettlementGridSource.aspx?handle=paysettlelist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            Grid.load("grid", "RecvSettlementGridSource.aspx?handle=paysettlelist&cur_page=" + (parseInt(value("txt_page"), 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            var req = new XMLHttpRequest();
+            req.open("GET", "RecvSettlementGridSource.aspx?handle=paysettlelistpage&search=" + encodeURIComponent(s), false);
+            req.send(null);
+            document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
         function cancelSettle() {
             var req = new XMLHttpRequest();

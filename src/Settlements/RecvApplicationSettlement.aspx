@@ -38,7 +38,13 @@
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        if (document.getElementById("h_enter").value === "") search();
+        if (document.getElementById("h_enter").value === "") {
+            var check = new XMLHttpRequest();
+            check.open("GET", "RecvSettlementGridSource.aspx?handle=validaterecvsettlement", false);
+            check.send(null);
+            if (check.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") === "-1") alert("没有收费结算的权限");
+            search();
+        }
     </script>
 </body>
 </html>

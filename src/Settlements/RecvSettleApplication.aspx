@@ -48,10 +48,18 @@
             });
         }
         // The chosen application on its settlement screen.
+        function get(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
         function settle() {
             if (billno() === "") return;
+            if (get("RecvSettlementGridSource.aspx?handle=issettled&billno=" + encodeURIComponent(billno())) === "1") { alert("此申请已被结算"); return; }
             window.open("CommonRecvApplicationSettlement.aspx?id=" + value("hid_id").split(",")[0] + "&billno=" + encodeURIComponent(billno()));
         }
+        if (get("RecvSettlementGridSource.aspx?handle=validatepaysettleapp") === "-1") alert("没有收费申请的权限");
         search();
     </script>
 </body>
