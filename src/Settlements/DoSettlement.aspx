@@ -30,6 +30,8 @@
         <label for="txt_settleTime">settleTime</label> <input type="text" id="txt_settleTime" runat="server" />
         <div id="mygrid_container_do" runat="server"></div>
         <table id="fees" border="1"><thead><tr><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>SETTLE</th><th>BSNO</th></tr></thead><tbody></tbody></table>
+        <label for="sel_rmbaccount">RMB account</label> <select id="sel_rmbaccount"><option value=""></option></select>
+        <label for="sel_usdaccount">USD account</label> <select id="sel_usdaccount"><option value=""></option></select>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Settle" onclick="enter()" />
         <input type="button" id="btn_cancel" runat="server" value="cancel" onclick="window.close()" />
@@ -52,11 +54,24 @@
         for (var i = 0; i < fees.length; i++)
             rows.push({ id: fees[i].id, data: [fees[i].type, fees[i].cus, fees[i].fname, fees[i].cur, fees[i].cstl, fees[i].bsno] });
         Grid.fill("fees", rows);
+        // The company's bank accounts by currency (the source's bankinfo), the one chosen for each currency.
+        var banks = (Grid.parse((function () {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SettlementGridSource.aspx?handle=bankinfo", false);
+            req.send(null);
+            return req.responseText;
+        })())[0] || {}).banks || [];
+        for (var b = 0; b < banks.length; b++)
+            document.getElementById(banks[b].cur === "USD" ? "sel_usdaccount" : "sel_rmbaccount").options.add(new Option(banks[b].bank + " " + banks[b].acc, b));
+        function account(cur) {
+            var chosen = document.getElementById(cur === "USD" ? "sel_usdaccount" : "sel_rmbaccount").value;
+            return chosen === "" ? { acc: "", bank: "" } : banks[chosen];
+        }
         // The settlement by currency that the code-behind reads from h_settleinfo: the chosen fees' sums.
         function enter() {
             var sums = {}, settles = [];
             for (var i = 0; i < fees.length; i++) sums[fees[i].cur] = (sums[fees[i].cur] || 0) + parseFloat(fees[i].cstl);
-            for (var cur in sums) settles.push({ id: cur, cur: cur, amount: String(sums[cur]), account: "", bank: "" });
+            for (var cur in sums) settles.push({ id: cur, cur: cur, amount: String(sums[cur]), account: account(cur).acc, bank: account(cur).bank });
             if (settles.length === 0) return;
             document.getElementById("h_settleinfo").value = JSON.stringify({ settles: settles });
             document.getElementById("h_enter").value = "1";
