@@ -10,7 +10,9 @@
     <form id="form1" runat="server">
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
-        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Search" onclick="search('getrecvamount')" />
+        <input type="button" value="Unverified" onclick="search('getunverfiyrecvamount')" />
+        <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <input type="button" value="Delete" onclick="deleteAmount()" />
         <input type="button" value="Verify fees" onclick="verify('CommonSettlement.aspx')" />
         <input type="button" value="Verify invoices" onclick="verify('../Invoice/RecvSettleInvoiceVerification.aspx')" />
@@ -21,9 +23,16 @@
         <input type="hidden" id="h_cachename" runat="server" />
     </form>
     <script type="text/javascript">
-        function search() {
+        // The received amounts (or those not yet verified), a page of 30 at a time with their count.
+        var list = "getrecvamount";
+        function search(handle) {
+            list = handle || list;
             var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
-            Grid.load("grid", "SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            Grid.load("grid", "SettlementGridSource.aspx?handle=" + list + "&cur_page=" + (parseInt(document.getElementById("txt_page").value, 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            var req = new XMLHttpRequest();
+            req.open("GET", "SettlementGridSource.aspx?handle=" + (list === "getrecvamount" ? "getrecvamountpage" : "getunverfiyrecvamountpage") + "&search=" + encodeURIComponent(s), false);
+            req.send(null);
+            document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
         function deleteAmount() {
             var req = new XMLHttpRequest();

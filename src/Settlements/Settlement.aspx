@@ -17,6 +17,7 @@
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" value="Cancel settlement" onclick="cancelSettle()" />
+        <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <div id="mygrid_container_settlement" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>SETTLEMODE</th><th>CUSTOMERNAME</th><th>SETTLETYPE</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>SETTLEUSER</th><th>SETTLETIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
@@ -24,9 +25,17 @@
     </form>
     <script type="text/javascript">
         function value(id) { return document.getElementById(id).value; }
+        function get(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
+        // The settlements a page of 30 at a time with their count.
         function search() {
             var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno") });
-            Grid.load("grid", "SettlementGridSource.aspx?handle=settlelist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            Grid.load("grid", "SettlementGridSource.aspx?handle=settlelist&cur_page=" + (parseInt(value("txt_page"), 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            document.getElementById("records").textContent = get("SettlementGridSource.aspx?handle=settlelistpage&search=" + encodeURIComponent(s)) + " records";
         }
         function cancelSettle() {
             var rows = document.getElementById("grid").getElementsByTagName("tr");
