@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonPayApplicationAudit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -31,6 +32,9 @@
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>DOAMOUNT</th><th>DOAMOUNT</th><th>BSNO</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />
@@ -50,6 +54,15 @@
     </form>
     <script type="text/javascript">
         // Passes this user's audit step of the application: the code-behind does it when h_audit is 1.
+        // The application's bills, and the fees of the bill clicked that the application holds (payauditfeelist).
+        var billno = document.getElementById("h_billno").value;
+        Grid.load("bills", "PayApplicationGridSource.aspx?handle=payapporderlist&billno=" + encodeURIComponent(billno), "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            setTimeout(function () {
+                Grid.load("fees", "SettlementGridSource.aspx?handle=payauditfeelist&bsno=" + encodeURIComponent(document.getElementById("hid_bsno").value.split(",")[0])
+                    + "&fsearch=" + encodeURIComponent(JSON.stringify({ billno: billno })));
+            }, 0);
+        };
         function accept() {
             document.getElementById("h_audit").value = "1";
             document.getElementById("form1").submit();
