@@ -28,6 +28,10 @@
             req.send(null);
             search();
         }
+        var check = new XMLHttpRequest();
+        check.open("GET", "ChCheckListGridSource.aspx?handle=validatechcheck", false);
+        check.send(null);
+        if (check.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") === "-1") alert("没有支票管理的权限");
         search();
     </script>
 </body>
