@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="imgExport" runat="server" value="Export" />
+        <input type="button" id="imgExport" runat="server" value="Save" onclick="save()" />
         <label for="tbMAILSERVE">MAILSERVE</label> <asp:TextBox ID="tbMAILSERVE" runat="server" />
         <label for="tbSENDER">SENDER</label> <asp:TextBox ID="tbSENDER" runat="server" />
         <label for="tbPASSWORD">PASSWORD</label> <asp:TextBox ID="tbPASSWORD" runat="server" />
@@ -18,5 +18,13 @@
         <input type="hidden" id="hdExport" runat="server" />
         <input type="hidden" id="hdPASSWORD" runat="server" />
     </form>
+    <script type="text/javascript">
+        // Saves the mail settings: the code-behind writes them when hdExport is set, the password from hdPASSWORD.
+        function save() {
+            document.getElementById("hdPASSWORD").value = document.getElementById("tbPASSWORD").value;
+            document.getElementById("hdExport").value = "1";
+            document.getElementById("form1").submit();
+        }
+    </script>
 </body>
 </html>
