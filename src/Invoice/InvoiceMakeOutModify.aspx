@@ -80,7 +80,8 @@
         <div id="dvInvoiceNO" runat="server"></div>
         <label for="sel_invoiceno">invoiceno</label> <select id="sel_invoiceno" runat="server"></select>
         <div id="dvCurrency" runat="server"></div>
-        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server"></select>
+        <label for="sel_currency">currency</label> <select id="sel_currency" runat="server" onchange="showBanks()"></select>
+        <label for="sel_bank">bank</label> <select id="sel_bank" onchange="chooseBank()"></select>
         <div id="dvInvoiceType" runat="server"></div>
         <label for="txt_type">type</label> <input type="text" id="txt_type" runat="server" />
         <label for="ck_deleted">deleted</label> <input type="checkbox" id="ck_deleted" runat="server" />
@@ -170,6 +171,25 @@
         <input type="hidden" id="h_invoiceno" runat="server" />
     </form>
     <script type="text/javascript">
+        // The company's banks in the invoice's currency (bankinfo); the account of the bank chosen (getaccount) into h_account.
+        function currency() { return value("sel_currency") === "2" || value("sel_currency") === "USD" ? "USD" : "RMB"; }
+        function showBanks() {
+            var req = new XMLHttpRequest(), bank = document.getElementById("sel_bank");
+            req.open("GET", "InvoiceApplicationGridSource.aspx?handle=bankinfo&currency=" + currency(), false);
+            req.send(null);
+            var banks = (Grid.parse(req.responseText)[0] || {}).banks || [];
+            bank.options.length = 0;
+            bank.options.add(new Option("", ""));
+            for (var i = 0; i < banks.length; i++) bank.options.add(new Option(banks[i].bank, banks[i].bank));
+        }
+        function chooseBank() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "InvoiceApplicationGridSource.aspx?handle=getaccount&currency=" + currency() + "&bankname=" + encodeURIComponent(value("sel_bank")), false);
+            req.send(null);
+            var banks = (Grid.parse(req.responseText)[0] || {}).banks || [];
+            document.getElementById("h_account").value = banks.length ? banks[0].account : "";
+        }
+        showBanks();
         if (value("h_handle") === "makeout") showFees("InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + value("h_invoiceappid"));
         if (value("h_handle") === "directmake" && value("h_cachename") !== "") showDirectFees();
     </script>
