@@ -28,7 +28,7 @@
         function search(handle) {
             list = handle || list;
             var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
-            Grid.load("grid", "SettlementGridSource.aspx?handle=" + list + "&cur_page=" + (parseInt(document.getElementById("txt_page").value, 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            Grid.load("grid", (list === "getrecvamount" ? "SettlementGridSource.aspx?handle=getrecvamount" : "SettlementGridSource.aspx?handle=getunverfiyrecvamount") + "&cur_page=" + (parseInt(document.getElementById("txt_page").value, 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
             var req = new XMLHttpRequest();
             req.open("GET", "SettlementGridSource.aspx?handle=" + (list === "getrecvamount" ? "getrecvamountpage" : "getunverfiyrecvamountpage") + "&search=" + encodeURIComponent(s), false);
             req.send(null);
