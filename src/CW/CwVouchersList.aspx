@@ -1,7 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="CwVouchersList.aspx.cs" Inherits="CalbeRo.CW.CwVouchersList" %>
 <!DOCTYPE html>
 <html>
-<head runat="server"><title>CwVouchersList</title>
+<head runat="server">
+    <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+    <title>CwVouchersList</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
