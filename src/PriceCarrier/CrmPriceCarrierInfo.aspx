@@ -4,6 +4,32 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CrmPriceCarrierInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the values that the rates already use, from the rate adapter
+        function rates(kind) { return "../FeeCodes/CrmPriceCarrierAdapter.aspx?yunjia=" + kind + "&companyid=" + document.getElementById("hdCompanyid").value; }
+        function initcomboCARRIER() { Combo.init("CARRIER", rates("webcrmclientadapter"), "hd_comboCARRIER"); }
+        function initComboFORWARDER() { Combo.init("FORWARDER", rates("forwarder"), "hd_comboFORWARDER"); }
+        function initComboPODLOAD() { Combo.init("PODLOAD", rates("tcodeloadportadapter"), "hd_comboPODLOAD"); }
+        function initcomboVIA() { Combo.init("VIA", rates("via"), "hd_comboVIA"); }
+        function initComboPIRICEVIAPORT() { Combo.init("PIRICEVIAPORT", rates("piriceviaport"), "hd_comboPIRICEVIAPORT"); }
+        function initComboPORTDISCHARGE() { Combo.init("PORTDISCHARGE", rates("tcodedisportadapter"), "hd_comboPORTDISCHARGE"); }
+        function initcomboDESTINATION() { Combo.init("DESTINATION", rates("destination"), "hd_comboDESTINATION"); }
+        function initComboSVC() { Combo.init("SVC", rates("svc"), "hd_comboSVC"); }
+        function initComboLANE() { Combo.init("LANE", rates("tcodelanesadapter"), "hd_comboLANE"); }
+        function initcomboETD() { Combo.plain("ETD", "hd_comboETD"); }
+        function initcomboSICUT() { Combo.plain("SICUT", "hd_comboSICUT"); }
+        function initcomboCUSCLSG() { Combo.plain("CUSCLSG", "hd_comboCUSCLSG"); }
+        function initcomboCYCLSG() { Combo.plain("CYCLSG", "hd_comboCYCLSG"); }
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        // the list that opened this form shows the saved row
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -11,10 +37,10 @@
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <div id="divibEnter" runat="server"></div>
+        <div id="divibEnter" runat="server"><input type="button" value="Enter" onclick="if (!this.parentNode.hasAttribute('disabled')) enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="Fresh" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = 'CrmPriceCarrierInfo.aspx?handle=edit&id=' + document.getElementById('hdGid').value" />
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <asp:Label ID="Label6" runat="server" />
         <label for="ddlPODLOAD">PODLOAD</label> <select id="ddlPODLOAD" runat="server"></select>
