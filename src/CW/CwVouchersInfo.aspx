@@ -7,21 +7,27 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // A voucher line of the voucher hdORDNO: Enter sets hdEnter, which Page_Load saves by; the
-        // salesman from the sales staff (OPAdapter, isSaleMan), the client by its short name (the
-        // code finds the client by SHORTNAME), the account from ACCIDAdapter, whose accid handle
-        // gives the account's name.
+        // salesman from the sales staff (OPAdapter, isSaleMan) by the name shown, the client by its
+        // short name (the code finds the client by SHORTNAME), the account from ACCIDAdapter, whose
+        // accid handle gives the account's name.
         function value(id) { return document.getElementById(id).value; }
         function enter() {
             if (value("hdEnabled") === "false") return;
             document.getElementById("hdEnter").value = "0";
             document.getElementById("form1").submit();
         }
-        function initComboSALE() { Combo.init("SALE", "../FeeCodes/OPAdapter.aspx?rName=isSaleMan&userID=" + value("hdUserID"), "hd_comboSALE"); }
-        function initComboCUSTOMERNAME() {
-            Combo.init("CUSTOMERNAME", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0");
-            var input = document.getElementById("combo_CUSTOMERNAME"), set = input.oninput;
-            input.oninput = input.onchange = function () { set(); document.getElementById("hd_comboCUSTOMERNAME").value = input.value; };
+        // The name chosen (the part after "code | "), as typed or picked and when the box is left.
+        function byName(name, hiddenId, url) {
+            Combo.init(name, url, hiddenId);
+            var input = document.getElementById("combo_" + name), set = input.oninput;
+            input.oninput = input.onchange = function () {
+                set();
+                var at = input.value.indexOf(" | ");
+                document.getElementById(hiddenId).value = at >= 0 ? input.value.substring(at + 3) : input.value;
+            };
         }
+        function initComboSALE() { byName("SALE", "hd_comboSALE", "../FeeCodes/OPAdapter.aspx?rName=isSaleMan&userID=" + value("hdUserID")); }
+        function initComboCUSTOMERNAME() { byName("CUSTOMERNAME", "hd_comboCUSTOMERNAME", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0"); }
         function initComboACCID() {
             Combo.init("ACCID", "../FeeCodes/ACCIDAdapter.aspx");
             var input = document.getElementById("combo_ACCID"), set = input.oninput;
