@@ -73,7 +73,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT, DOAMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, 200, 200, 8)", Guid.NewGuid().ToString(), billno, fee);
 
             string grid = "Settlements/RecvSettlementGridSource.aspx?handle=paysettlelist&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"\",\"\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"付费结算\"]}]}", web.Data(grid));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"\",\"\",\"0.0000\",\"200.0000\",\"管理员\",\"2026-4-1 0:00:00\",\"付费结算\"]}]}", web.Data(grid));
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"100\",\"amount2\":\"300\"}")));
             Assert.Equal("0", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\",\"amount1\":\"300\"}")));
 
@@ -102,7 +102,7 @@ namespace CalbeRo.Tests
 
             string list = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30" + Search("{\"no\":\"" + billno + "\"}"));
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", list);
-            Assert.Contains("\"青岛船代\",\"0.0000\",\"500.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"\",\"收费申请\",\"op_seae\"]}]}", list);
+            Assert.Contains("\"青岛船代\",\"0.0000\",\"500.0000\",\"管理员\",\"2026-4-2 0:00:00\",\"\",\"收费申请\",\"op_seae\"]}]}", list);
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvapppage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
 
             Assert.Equal("{rows:[{id:\"" + bsno + "\",data:[\"0\",\"青岛船代\",\"M" + bsno + "\",\"H" + bsno + "\"]}]}",
@@ -203,7 +203,7 @@ namespace CalbeRo.Tests
                 + "VALUES (@p0, @p1, N'青岛船代', N'青岛船代有限公司', 1000, 'RMB', '2', 0, 0, @p2, '2026-04-03')", gid, no, Admin);
 
             string grid = "cheque/ChCheckListGridSource.aspx?handle=chchecklist&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"转账支票\",\"0\",\"0\",\"" + no + "\",\"青岛船代\",\"青岛船代有限公司\",\"1000.0000\",\"RMB\",\"管理员\",\"04/03/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"转账支票\",\"0\",\"0\",\"" + no + "\",\"青岛船代\",\"青岛船代有限公司\",\"1000.0000\",\"RMB\",\"管理员\",\"2026-4-3 0:00:00\",\"\",\"\"]}]}", web.Data(grid));
 
             string source = "cheque/ChCheckListGridSource.aspx?handle=";
             Assert.Equal("-1", web.Data(source + "print&Chequeid=" + gid));
@@ -231,7 +231,7 @@ namespace CalbeRo.Tests
             Assert.Contains("CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist", Open(web, "CW/CwVouchersChFeeSettlementList.aspx"));
             string billno = WebSession.Unique("ST"), gid = AddSettlement(billno, "待做凭证");
             string grid = "CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelist&cur_page=1&show_page=30";
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",\"付\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"0.0000\",\"200.0000\",\"管理员\",\"04/01/2026 00:00:00\",\"待做凭证\"]}]}",
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"\",\"付\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛船代\",\"电汇\",\"0.0000\",\"200.0000\",\"管理员\",\"2026-4-1 0:00:00\",\"待做凭证\"]}]}",
                 web.Data(grid + Search("{\"no\":\"" + billno + "\"}")));
             Assert.Equal("1", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=settlelistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
             Assert.Equal("没有相关的费用，不能生成凭证！", web.Data("CW/CwVouchersChFeeSettlementListGridSource.aspx?handle=isvouchers&gids=" + gid));
@@ -258,7 +258,7 @@ namespace CalbeRo.Tests
             string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplist&cur_page=1&show_page=30";
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", web.Data(grid + Search("{\"invoicenum\":\"" + invoice + "\"}")));
             string row = web.Data(grid + Search("{\"no\":\"" + billno + "\"}"));
-            Assert.Contains("\"" + invoice + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/05/2026 00:00:00\"", row);
+            Assert.Contains("\"" + invoice + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"2026-4-5 0:00:00\"", row);
             Assert.Equal(row, web.Data(grid + Search("{\"mblno\":\"M" + bsno + "\"}")));
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=invoiceapplistpage&show_page=30" + Search("{\"no\":\"" + billno + "\"}")));
         }
@@ -298,7 +298,7 @@ namespace CalbeRo.Tests
 
             string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",", web.Data(grid));
-            Assert.Contains("\"1\",\"0\",\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\"", web.Data(grid));
+            Assert.Contains("\"1\",\"0\",\"" + billno + "\",\"" + invoiceno + "\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"2026-4-6 0:00:00\"", web.Data(grid));
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
 
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=voidinvoice&invoiceid=" + gid));
@@ -339,7 +339,7 @@ namespace CalbeRo.Tests
             Assert.Contains("SettlementGridSource.aspx?handle=getrecvamount", Open(web, "Settlements/ReceiveAmountVerifyList.aspx"));
             string no = WebSession.Unique("DZ"), gid = AddReceipt(no);
             string grid = "Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"no\":\"" + no + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"到账\",\"" + no + "\",\"1500.0000\",\"\",\"管理员\",\"04/07/2026 00:00:00\",\"RMB\",\"0.0000\",\"1500.0000\",\"\",\"\",\"电汇到账\"]}]}", web.Data(grid));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"到账\",\"" + no + "\",\"1500.0000\",\"\",\"管理员\",\"2026-4-7 0:00:00\",\"RMB\",\"0.0000\",\"1500.0000\",\"\",\"\",\"电汇到账\"]}]}", web.Data(grid));
             Assert.Equal("1", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\"}")));
             Assert.Equal("0", web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamountpage&show_page=30" + Search("{\"no\":\"" + no + "\",\"cus\":\"无此客户\"}")));
         }
@@ -417,7 +417,7 @@ namespace CalbeRo.Tests
             string billno = WebSession.Unique("AC"), gid = AddRecvApplication(billno, WebSession.Unique("BS"), 650, "2");
             string row = web.Data("Settlements/RecvSettlementGridSource.aspx?handle=recvappsettlelist" + Search("{\"no\":\"" + billno + "\"}"));
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",", row);
-            Assert.Contains("\"青岛船代\",\"电汇\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}", row);
+            Assert.Contains("\"青岛船代\",\"电汇\",\"0.0000\",\"650.0000\",\"管理员\",\"2026-4-2 0:00:00\",\"收费申请\",\"op_seae\"]}]}", row);
 
             string merged = web.PostBack("Settlements/RecvApplicationSettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_enter", "1" }, { "h_merge", gid } });
             string cache = Regex.Match(merged, "redirectSettle\\(2,'([^']+)'\\)").Groups[1].Value;
@@ -548,7 +548,7 @@ namespace CalbeRo.Tests
             string gid = AddInvoice(billno, invoiceno, false);
             AddLine(billno, bsno, AddBillFee(bsno, 1, 800), 1, 800, 800, 7);
             string grid = "Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoice&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"申请发票\",\"1\",\"0\",\"" + invoiceno + "\",\"\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"04/06/2026 00:00:00\",\"\",\"\"]}]}", web.Data(grid));
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"申请发票\",\"1\",\"0\",\"" + invoiceno + "\",\"\",\"青岛船代\",\"青岛船代有限公司\",\"800.0000\",\"RMB\",\"管理员\",\"2026-4-6 0:00:00\",\"\",\"\"]}]}", web.Data(grid));
             Assert.Equal("1", web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=unverifyinvoicepage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
         }
     
@@ -628,7 +628,7 @@ namespace CalbeRo.Tests
             string no = Regex.Match(saved, "id=\"dvRecvAmountNoVal\">([^<]+)<").Groups[1].Value;
             Assert.Equal(1234.5m, Convert.ToDecimal(WebSession.Scalar("SELECT RECVAMOUNT FROM ch_fee_recvamount WHERE CLIENTID = @p0 AND NO = @p1 AND SETTLETYPE = 3", client, no)));
 
-            Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"04/09/2026 10:00:00\",\"RMB\",",
+            Assert.Contains("\"到账一\",\"" + no + "\",\"1234.5000\",\"" + name + "\",\"管理员\",\"2026-4-9 10:00:00\",\"RMB\",",
                 web.Data("Settlements/SettlementGridSource.aspx?handle=getrecvamount&cur_page=1&show_page=30" + Search("{\"cus\":\"" + name + "\"}")));
 
             // unverified, it is listed as such
@@ -693,9 +693,9 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO ch_fee_advance_payment_detail (GID, BILLNO, SETTLEBILLNO, FEETYPE, CUSTOMERNAME, CURRENCY, DOAMOUNT, SETTLEUSER, SETTLETIME, LINKGID, ISDELETE, COMPANYID) "
                 + "VALUES (@p0, @p1, 'DR-USED', '2', @p2, 'RMB', 200, @p3, '2026-04-11', @p4, 0, 'C0000000-0000-0000-0000-000000000001')", Guid.NewGuid().ToString(), billno, customer, Admin, gid);
             string grid = "Settlements/DoPayApplicationSettlementGridSource.aspx?";
-            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>0</cell><cell>" + customer + "</cell><cell>" + billno + "</cell><cell>04/10/2026 00:00:00</cell><cell>RMB</cell><cell>1.0000</cell><cell>1000.0000</cell><cell>800.0000</cell></row></rows>",
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><rows><row id=\"" + gid + "\"><cell>0</cell><cell>" + customer + "</cell><cell>" + billno + "</cell><cell>2026-4-10 0:00:00</cell><cell>RMB</cell><cell>1.0000</cell><cell>1000.0000</cell><cell>800.0000</cell></row></rows>",
                 web.Data(grid + "read=init&handle=add&feetype=2&customername=" + Uri.EscapeDataString(customer)));
-            Assert.Equal("{rows:[{id:\"DR-USED\",data:[\"DR-USED\",\"" + customer + "\",\"RMB\",\"200.0000\",\"管理员\",\"04/11/2026 00:00:00\"]}]}", web.Data(grid + "read=getshow&feetype=2&billno=" + billno));
+            Assert.Equal("{rows:[{id:\"DR-USED\",data:[\"DR-USED\",\"" + customer + "\",\"RMB\",\"200.0000\",\"管理员\",\"2026-4-11 0:00:00\"]}]}", web.Data(grid + "read=getshow&feetype=2&billno=" + billno));
         }
     
         // Invoice/InvoiceVerificationEdit.aspx (opened from the unverified invoice list): the fees of
@@ -861,7 +861,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO WorkFlow_Step (GID, NAME, STEPNO, AUDITOR, WORKFLOWID) VALUES (@p0, N'财务审核', 1, @p1, @p0)", step, Admin);
             WebSession.Execute("INSERT INTO workflow_do (GID, BILLNO, STEPID, STEPNO, WORKFLOWID, ISFINISH, AUDITOR) VALUES (@p0, @p1, @p2, 1, @p2, 0, @p3)", Guid.NewGuid().ToString(), billno, step, Admin);
             string search = Search("{\"no\":\"" + billno + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"已提交\",\"青岛船代\",\"0.0000\",\"650.0000\",\"管理员\",\"04/02/2026 00:00:00\",\"收费申请\",\"op_seae\"]}]}",
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"已提交\",\"青岛船代\",\"0.0000\",\"650.0000\",\"管理员\",\"2026-4-2 0:00:00\",\"收费申请\",\"op_seae\"]}]}",
                 web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlist&cur_page=1&show_page=30" + search));
             Assert.Equal("1", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=payappauditlistpage&show_page=30" + search));
 

@@ -27,7 +27,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, FEEID, AMOUNT) VALUES (@p0, @p1, @p2, 300)", Guid.NewGuid().ToString(), billno, fee);
 
             string search = "&search=" + Uri.EscapeDataString("{\"no\":\"" + billno + "\"}");
-            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛客户\",\"电汇\",\"0.0000\",\"300.0000\",\"管理员\",\"03/02/2026 00:00:00\",\"海运费结算\"]}]}",
+            Assert.Equal("{rows:[{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"锁定\",\"自由\",\"青岛客户\",\"电汇\",\"0.0000\",\"300.0000\",\"管理员\",\"2026-3-2 0:00:00\",\"海运费结算\"]}]}",
                 web.Data(Grid + "?handle=settlelist&cur_page=1&show_page=30" + search));
             Assert.Equal("1", web.Data(Grid + "?handle=settlelistpage&show_page=30" + search));
 
