@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonPayApplicationAudit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -28,9 +29,13 @@
         <div id="divCHEQUENUMREMARK" runat="server"></div>
         <label for="txt_CHEQUENUMREMARK">CHEQUENUMREMARK</label> <input type="text" id="txt_CHEQUENUMREMARK" runat="server" />
         <div id="mygrid_container_total" runat="server"></div>
+        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB settled</th><th>USD settled</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>DOAMOUNT</th><th>DOAMOUNT</th><th>BSNO</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />
@@ -50,6 +55,21 @@
     </form>
     <script type="text/javascript">
         // Passes this user's audit step of the application: the code-behind does it when h_audit is 1.
+        // The application's bills, and the fees of the bill clicked that the application holds (payauditfeelist).
+        var billno = document.getElementById("h_billno").value;
+        // The application's amounts and what is settled of them (PayAppAuditGridSource payapptotal).
+        var total = new XMLHttpRequest();
+        total.open("GET", "PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + document.getElementById("h_id").value, false);
+        total.send(null);
+        var t = ((Grid.parse(total.responseText)[0] || {}).total || [])[0];
+        if (t) Grid.fill("total", [{ id: t.id, data: [t.rmb, t.usd, t.rmbsettle, t.usdsettle] }]);
+        Grid.load("bills", "PayApplicationGridSource.aspx?handle=payapporderlist&billno=" + encodeURIComponent(billno), "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            setTimeout(function () {
+                Grid.load("fees", "SettlementGridSource.aspx?handle=payauditfeelist&bsno=" + encodeURIComponent(document.getElementById("hid_bsno").value.split(",")[0])
+                    + "&fsearch=" + encodeURIComponent(JSON.stringify({ billno: billno })));
+            }, 0);
+        };
         function accept() {
             document.getElementById("h_audit").value = "1";
             document.getElementById("form1").submit();

@@ -4,6 +4,11 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DoApplication</title>
+    <script type="text/javascript">
+        // Called by the code-behind after a save or post, inside the form, so defined ahead of it.
+        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function openAction(id) { refresh(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -28,7 +33,7 @@
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Post" onclick="enter(2)" />
         <input type="button" id="btn_save" runat="server" value="Save" onclick="enter(1)" />
-        <input type="button" id="btn_print" runat="server" value="Print" />
+        <input type="button" id="btn_print" runat="server" value="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printpayappsettle&amp;billno=' + encodeURIComponent(document.getElementById('txt_billNO').value))" />
         <input type="hidden" id="h_billno" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
         <input type="hidden" id="h_settlecurrency" runat="server" />
@@ -48,8 +53,6 @@
             document.getElementById("h_enter").value = step;
             document.getElementById("form1").submit();
         }
-        function refresh() { if (window.opener) window.opener.location.reload(); }
-        function openAction(id) { refresh(); }
     </script>
 </body>
 </html>

@@ -5,6 +5,12 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>RecvApplicationSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // Called by the code-behind with the chosen applications, inside the form, so defined ahead of it.
+        function redirectSettle(type, cache) {
+            window.location.href = "DoRecvApplicationSettlement.aspx?type=" + type + "&mergecachename=" + cache;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -32,10 +38,13 @@
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }
-        function redirectSettle(type, cache) {
-            window.location.href = "DoRecvApplicationSettlement.aspx?type=" + type + "&mergecachename=" + cache;
+        if (document.getElementById("h_enter").value === "") {
+            var check = new XMLHttpRequest();
+            check.open("GET", "RecvSettlementGridSource.aspx?handle=validaterecvsettlement", false);
+            check.send(null);
+            if (check.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") === "-1") alert("没有收费结算的权限");
+            search();
         }
-        if (document.getElementById("h_enter").value === "") search();
     </script>
 </body>
 </html>
