@@ -4,9 +4,11 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaImportInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // Enter saves the bill (the code-behind saves when hdEnter is 0); a saved bill opens again for editing.
-        function enter() { document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
+        // Enter saves the bill (the code-behind saves when hdEnter is 0) with its containers (recvContainer);
+        // a saved bill opens again for editing.
+        function enter() { writeContainers(); document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
         function reloadParent(gid) { location.href = "SeaImportInfo.aspx?handle=edit&id=" + gid; }
     </script>
 </head>
@@ -17,8 +19,8 @@
         <asp:ImageButton ID="ibAddHblno" runat="server" OnClick="ibAddHblno_Click" AlternateText="AddHblno" />
         <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.reload()" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -105,7 +107,7 @@
         <asp:Label ID="labelCBM" runat="server" />
         <label for="tbCBM">CBM</label> <asp:TextBox ID="tbCBM" runat="server" />
         <asp:Label ID="Label37" runat="server" />
-        <label for="ddlWMSTYPE">WMSTYPE</label> <select id="ddlWMSTYPE" runat="server"></select>
+        <label for="ddlWMSTYPE">WMSTYPE</label> <select id="ddlWMSTYPE" runat="server"></select> <input type="text" id="tbWMSTYPE" title="WMSTYPE" oninput="document.getElementById('hd_comboWMSTYPE').value = this.value" />
         <asp:Label ID="Label30" runat="server" />
         <label for="tbIMPORTVALUE">IMPORTVALUE</label> <asp:TextBox ID="tbIMPORTVALUE" runat="server" />
         <asp:Label ID="Label31" runat="server" />
@@ -141,6 +143,11 @@
         <div id="divrefresh" runat="server"></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
+        <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames)" />
+        <input type="button" value="Delete container" onclick="deleteContainer()" />
+        <table id="trucks" border="1"><thead><tr><th>TRUCKER</th><th>TRUCKNO</th><th>TRUCKDATE</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Delete truck" onclick="deleteTruck()" />
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -148,10 +155,11 @@
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <asp:Label ID="Label26" runat="server" />
         <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU" runat="server" value="FU" />
+        <input type="button" id="btFU" runat="server" value="Upload" onclick="upload()" />
         <img id="imgDel" runat="server" alt="" />
         <img id="img1" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
+        <table id="files" border="1"><thead><tr><th>URL</th><th>AFFIXNAME</th><th>AFFIXURL</th><th>LINKGID</th><th>AFFIXSIZE</th><th>TABLENAME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
@@ -197,5 +205,102 @@
         <input type="hidden" id="hd_comboTRUCKER" runat="server" />
         <input type="hidden" id="hd_comboWMSTYPE" runat="server" />
     </form>
+    <script type="text/javascript">
+        function v(id) { return document.getElementById(id).value; }
+        var bsno = v("hdGid"), user = encodeURIComponent(v("hdUserID"));
+        // Each combo offers its adapter's choices and writes the one chosen into hd_comboX; it stands beside its select.
+        var combos = {
+            CUSTOMERNAME: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", TradingAgency: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRADINGAGENCY",
+            BSSOURCE: "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + user, BSSOURCEDETAIL: "../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(v("hd_comboBSSOURCE")),
+            CustContact: "../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")),
+            OP: "../FeeCodes/OPAdapter.aspx?userID=" + user, SALE: "../FeeCodes/SALEAdapter.aspx?userID=" + user, CUSTSERVICE: "../FeeCodes/OPAdapter.aspx?userID=" + user,
+            SALEDEPT: "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + user, VESSEL: "../FeeCodes/TCodeVesselAdapter.aspx",
+            VOYNO: "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(v("hd_comboVESSEL")),
+            PORTLOAD: "../FeeCodes/TCodeLoadportAdapter.aspx", PORTDISCHARGE: "../FeeCodes/TCodeLoadportAdapter.aspx", CARRIER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER",
+            BLTYPE: "../FeeCodes/BLTYPEAdapter.aspx", GOODSNAME: "../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", GoodsType: "../FeeCodes/TcoodeGoodsTypeAdapter.aspx",
+            TradeType: "../FeeCodes/TRANTYPEAdapter.aspx", KINDPKGS: "../FeeCodes/TCodePackageAdapter.aspx",
+            CUSTOMSER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", INSPECTION: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", TRUCKER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK"
+        };
+        for (var name in combos) {
+            var hidden = name === "GoodsType" ? "hd_comboGoodsTypeName" : "hd_combo" + name;
+            Combo.init(name, combos[name], hidden);
+            var select = document.getElementById("ddl" + name), box = document.getElementById("combo_" + name).parentNode;
+            select.parentNode.insertBefore(box, select);
+        }
+
+        document.getElementById("tbWMSTYPE").value = v("hd_comboWMSTYPE");
+
+        // The bill's containers (SeaImportInfoGridSource), edited in place; new lines get an id of their own.
+        var ctnNames = ["CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "TAREWEIGHT", "CBM", "REMARK"];
+        function loadContainers() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaImportInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), true);
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4) return;
+                var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+/, ""), body = document.getElementById("ctn").tBodies[0];
+                body.innerHTML = "";
+                if (text.charAt(0) !== "<") return;
+                var rows = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
+                for (var i = 0; i < rows.length; i++) {
+                    var tr = Grid.addRow("ctn", ctnNames), cells = rows[i].getElementsByTagName("cell");
+                    tr.setAttribute("data-id", rows[i].getAttribute("id"));
+                    tr.onclick = function () { this.className = this.className === "selected" ? "" : "selected"; };
+                    // a cell's value is its first text (the container type and package cells list their choices after it)
+                    for (var j = 0; j < ctnNames.length; j++) tr.cells[j].firstChild.value = cells[j] && cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
+                }
+            };
+            req.send(null);
+        }
+        function guid() { return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); }); }
+        function writeContainers() {
+            var rows = Grid.json("ctn", ctnNames), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var r = rows[i];
+                if (!r.id && !r.CTNALL && !r.CNTRNO) continue;
+                list.push({ "$type": "CalbeRo.Models.JsonTopCtnEntity, CalbeRo", TopCtn1: r.id || guid(), TopCtn2: r.CTNALL, TopCtn3: +r.CTNNUM || 0, TopCtn4: r.CNTRNO, TopCtn5: r.SEALNO,
+                    TopCtn6: +r.PKGS || 0, TopCtn7: r.KINDPKGS, TopCtn8: +r.KGS || 0, TopCtn9: +r.TAREWEIGHT || 0, TopCtn10: +r.CBM || 0, TopCtn11: r.REMARK, TopCtn12: "" });
+            }
+            document.getElementById("recvContainer").value = list.length ? JSON.stringify({ "$type": "CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo", JsonTopCtnEntities: list }) : "";
+        }
+        function ask(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "")); };
+            req.send(null);
+        }
+        // A saved container is deleted by the grid source (it answers -1 where the container is in use); a new line is dropped.
+        function deleteContainer() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = rows.length - 1; i >= 0; i--) {
+                if (rows[i].className !== "selected") continue;
+                var id = rows[i].getAttribute("data-id");
+                if (!id) { rows[i].parentNode.removeChild(rows[i]); continue; }
+                ask("SeaImportInfoGridSource.aspx?read=delete&BSNO=" + encodeURIComponent(bsno) + "&CTN_ID=" + encodeURIComponent(id), function (r) { if (r !== "1") alert(r); loadContainers(); });
+            }
+        }
+        // the truck grid source answers -3 where the bill has no trucks
+        function loadTrucks() {
+            ask("SeaImportInfoTruckGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), function (text) {
+                Grid.fill("trucks", text.charAt(0) === "<" ? Grid.parse(text) : [], "");
+            });
+        }
+        function deleteTruck() {
+            var ids = Grid.selected("trucks");
+            for (var i = 0; i < ids.length; i++) ask("SeaImportInfoTruckGridSource.aspx?read=delete&GID=" + encodeURIComponent(ids[i]), loadTrucks);
+        }
+        // Upload sends the chosen file as the bill's attachment (the code-behind saves it when recvContainer_3 is set).
+        function upload() {
+            if (!document.getElementById("FileUpload1").value) { alert("FileUpload1"); return; }
+            document.getElementById("recvContainer_3").value = "1";
+            document.forms[0].submit();
+        }
+        function loadFiles() {
+            Grid.load("files", "../ZenmerioFee/WmsRateGridSource.aspx?handle=opseaifujian&tb=op_zenmerio&cur_page=1&show_page=100&linkgid=" + encodeURIComponent(bsno), null, function () {
+                var rows = document.getElementById("files").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++) rows[i].cells[1].innerHTML = "<a href=\"" + rows[i].cells[2].textContent + "\" target=\"_blank\">" + rows[i].cells[1].innerHTML + "</a>";
+            });
+        }
+        loadContainers(); loadTrucks(); loadFiles();
+    </script>
 </body>
 </html>

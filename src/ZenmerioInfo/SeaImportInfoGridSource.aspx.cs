@@ -429,7 +429,7 @@ namespace CalbeRo.ZenmerioInfo
             T_ALL_DA T_ALL_DA = new T_ALL_DA();
             DataSet queryDataSetCtnType = T_ALL_DA.GetTCodePackage();
             strWriteXML.Append("<cell xmlcontent=\"1\">" + strKINDPKGS);
-            for (int i = 0; i < queryDataSetCtnType.Tables[0].Rows.Count; i++)
+            for (int i = 0; queryDataSetCtnType != null && i < queryDataSetCtnType.Tables[0].Rows.Count; i++)
             {
                 if (!queryDataSetCtnType.Tables[0].Rows[i]["PKGS"].ToString().Trim().Equals(""))
                 {
