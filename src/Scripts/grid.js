@@ -148,3 +148,19 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group F ---
+// Some grid sources answer a bare number (-3...) where a bill has no rows: Grid.loadRows is Grid.load
+// that reads such an answer as no rows.
+Grid.loadRows = function (tableId, url, hiddenId, done) {
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
+    req.onreadystatechange = function () {
+        if (req.readyState !== 4) return;
+        var text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+        var rows = /^-?\d*$/.test(text) ? [] : Grid.parse(text);
+        Grid.fill(tableId, rows, hiddenId);
+        if (done) done(rows);
+    };
+    req.send(null);
+};

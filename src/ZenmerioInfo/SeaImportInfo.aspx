@@ -146,6 +146,7 @@
         <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames)" />
         <input type="button" value="Delete container" onclick="deleteContainer()" />
+        <input type="button" value="Recover container" onclick="recoverContainer()" />
         <table id="trucks" border="1"><thead><tr><th>TRUCKER</th><th>TRUCKNO</th><th>TRUCKDATE</th></tr></thead><tbody></tbody></table>
         <input type="button" value="Delete truck" onclick="deleteTruck()" />
         <input type="hidden" id="dvOrderNumVal" runat="server" />
@@ -210,20 +211,19 @@
         var bsno = v("hdGid"), user = encodeURIComponent(v("hdUserID"));
         // Each combo offers its adapter's choices and writes the one chosen into hd_comboX; it stands beside its select.
         var combos = {
-            CUSTOMERNAME: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", TradingAgency: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRADINGAGENCY",
-            BSSOURCE: "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + user, BSSOURCEDETAIL: "../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(v("hd_comboBSSOURCE")),
-            CustContact: "../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")),
-            OP: "../FeeCodes/OPAdapter.aspx?userID=" + user, SALE: "../FeeCodes/SALEAdapter.aspx?userID=" + user, CUSTSERVICE: "../FeeCodes/OPAdapter.aspx?userID=" + user,
-            SALEDEPT: "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + user, VESSEL: "../FeeCodes/TCodeVesselAdapter.aspx",
-            VOYNO: "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(v("hd_comboVESSEL")),
-            PORTLOAD: "../FeeCodes/TCodeLoadportAdapter.aspx", PORTDISCHARGE: "../FeeCodes/TCodeLoadportAdapter.aspx", CARRIER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER",
-            BLTYPE: "../FeeCodes/BLTYPEAdapter.aspx", GOODSNAME: "../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", GoodsType: "../FeeCodes/TcoodeGoodsTypeAdapter.aspx",
-            TradeType: "../FeeCodes/TRANTYPEAdapter.aspx", KINDPKGS: "../FeeCodes/TCodePackageAdapter.aspx",
-            CUSTOMSER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", INSPECTION: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", TRUCKER: "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK"
+            CUSTOMERNAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"], TradingAgency: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRADINGAGENCY", "hd_comboTradingAgency"],
+            BSSOURCE: ["../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + user, "hd_comboBSSOURCE"], BSSOURCEDETAIL: ["../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(v("hd_comboBSSOURCE")), "hd_comboBSSOURCEDETAIL"],
+            CustContact: ["../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")), "hd_comboCustContact"],
+            OP: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboOP"], SALE: ["../FeeCodes/SALEAdapter.aspx?userID=" + user, "hd_comboSALE"], CUSTSERVICE: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboCUSTSERVICE"],
+            SALEDEPT: ["../FeeCodes/SALEDEPTAdapter.aspx?userID=" + user, "hd_comboSALEDEPT"], VESSEL: ["../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL"],
+            VOYNO: ["../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(v("hd_comboVESSEL")), "hd_comboVOYNO"],
+            PORTLOAD: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"], PORTDISCHARGE: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTDISCHARGE"], CARRIER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER", "hd_comboCARRIER"],
+            BLTYPE: ["../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"], GOODSNAME: ["../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", "hd_comboGOODSNAME"], GoodsType: ["../FeeCodes/TcoodeGoodsTypeAdapter.aspx", "hd_comboGoodsTypeName"],
+            TradeType: ["../FeeCodes/TRANTYPEAdapter.aspx", "hd_comboTradeType"], KINDPKGS: ["../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"],
+            CUSTOMSER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboCUSTOMSER"], INSPECTION: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboINSPECTION"], TRUCKER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKER"]
         };
         for (var name in combos) {
-            var hidden = name === "GoodsType" ? "hd_comboGoodsTypeName" : "hd_combo" + name;
-            Combo.init(name, combos[name], hidden);
+            Combo.init(name, combos[name][0], combos[name][1]);
             var select = document.getElementById("ddl" + name), box = document.getElementById("combo_" + name).parentNode;
             select.parentNode.insertBefore(box, select);
         }
@@ -268,6 +268,7 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "")); };
             req.send(null);
         }
+        function ctnUrl(read, id) { return "SeaImportInfoGridSource.aspx?read=" + read + "&BSNO=" + encodeURIComponent(bsno) + "&CTN_ID=" + encodeURIComponent(id); }
         // A saved container is deleted by the grid source (it answers -1 where the container is in use); a new line is dropped.
         function deleteContainer() {
             var rows = document.getElementById("ctn").tBodies[0].rows;
@@ -275,15 +276,25 @@
                 if (rows[i].className !== "selected") continue;
                 var id = rows[i].getAttribute("data-id");
                 if (!id) { rows[i].parentNode.removeChild(rows[i]); continue; }
-                ask("SeaImportInfoGridSource.aspx?read=delete&BSNO=" + encodeURIComponent(bsno) + "&CTN_ID=" + encodeURIComponent(id), function (r) { if (r !== "1") alert(r); loadContainers(); });
+                ask(ctnUrl("delete", id), function (r) { if (r !== "1") alert(r); loadContainers(); });
             }
         }
-        // the truck grid source answers -3 where the bill has no trucks
-        function loadTrucks() {
-            ask("SeaImportInfoTruckGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), function (text) {
-                Grid.fill("trucks", text.charAt(0) === "<" ? Grid.parse(text) : [], "");
-            });
+        // A selected saved container gets back its saved values (the grid source's recover answers them comma-separated).
+        function recoverContainer() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                var id = rows[i].getAttribute("data-id");
+                if (rows[i].className !== "selected" || !id) continue;
+                (function (row) {
+                    ask(ctnUrl("recover", id), function (r) {
+                        var values = r.split(",");
+                        if (values.length < 11) return;
+                        for (var j = 0; j < ctnNames.length; j++) row.cells[j].firstChild.value = values[j + 1];
+                    });
+                })(rows[i]);
+            }
         }
+        function loadTrucks() { Grid.loadRows("trucks", "SeaImportInfoTruckGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno)); }
         function deleteTruck() {
             var ids = Grid.selected("trucks");
             for (var i = 0; i < ids.length; i++) ask("SeaImportInfoTruckGridSource.aspx?read=delete&GID=" + encodeURIComponent(ids[i]), loadTrucks);
@@ -297,7 +308,11 @@
         function loadFiles() {
             Grid.load("files", "../ZenmerioFee/WmsRateGridSource.aspx?handle=opseaifujian&tb=op_zenmerio&cur_page=1&show_page=100&linkgid=" + encodeURIComponent(bsno), null, function () {
                 var rows = document.getElementById("files").tBodies[0].rows;
-                for (var i = 0; i < rows.length; i++) rows[i].cells[1].innerHTML = "<a href=\"" + rows[i].cells[2].textContent + "\" target=\"_blank\">" + rows[i].cells[1].innerHTML + "</a>";
+                for (var i = 0; i < rows.length; i++) {
+                    var link = document.createElement("a");
+                    link.href = rows[i].cells[2].textContent; link.target = "_blank"; link.textContent = rows[i].cells[1].textContent;
+                    rows[i].cells[1].innerHTML = ""; rows[i].cells[1].appendChild(link);
+                }
             });
         }
         loadContainers(); loadTrucks(); loadFiles();

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaImportLCLInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // Enter saves the bill (the code-behind saves when hdEnter is 0); a saved bill opens again for editing.
         function enter() { document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
@@ -16,8 +17,8 @@
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
         <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.reload()" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -79,6 +80,10 @@
         <asp:Label ID="Label10" runat="server" />
         <label for="tbWATERDENSITY">WATERDENSITY</label> <asp:TextBox ID="tbWATERDENSITY" runat="server" />
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
+        <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Delete container" onclick="deleteContainer()" />
+        <table id="recv" border="1"><caption>receivable</caption><tbody></tbody></table>
+        <table id="pay" border="1"><caption>payable</caption><tbody></tbody></table>
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdHandle" runat="server" />
@@ -94,5 +99,53 @@
         <input type="hidden" id="hd_comboINSPECTION" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
     </form>
+    <script type="text/javascript">
+        function v(id) { return document.getElementById(id).value; }
+        var bsno = v("hdGid");
+        // Each combo offers its adapter's choices and writes the one chosen into hd_comboX; it stands beside its select.
+        var combos = {
+            CUSTOMERNAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"], VESSEL: ["../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL"],
+            GOODSNAME: ["WmsRateLCLGridSource.aspx?handle=goodslist", "hd_comboGOODSNAME"], CUSTOMSER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboCUSTOMSER"],
+            INSPECTION: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboINSPECTION"], YARD: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISYARD", "hd_comboYARD"],
+            STORAGENAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISWAREHOUSE", "hd_comboSTORAGENAME"]
+        };
+        for (var name in combos) {
+            Combo.init(name, combos[name][0], combos[name][1]);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
+        }
+        // The bill's containers (the first text of a cell is its value; the type and package cells list their choices after it).
+        function loadContainers() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaImportLCLInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), true);
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4) return;
+                var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+/, ""), rows = [];
+                if (text.charAt(0) === "<") {
+                    var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
+                    for (var i = 0; i < list.length; i++) {
+                        var cells = list[i].getElementsByTagName("cell"), data = [];
+                        for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild ? cells[j].firstChild.nodeValue : "");
+                        rows.push({ id: list[i].getAttribute("id"), data: data });
+                    }
+                }
+                Grid.fill("ctn", rows, "");
+            };
+            req.send(null);
+        }
+        function deleteContainer() {
+            var ids = Grid.selected("ctn");
+            for (var i = 0; i < ids.length; i++) {
+                var req = new XMLHttpRequest();
+                req.open("GET", "SeaImportLCLInfoGridSource.aspx?read=delete&BSNO=" + encodeURIComponent(bsno) + "&CTN_ID=" + encodeURIComponent(ids[i]), false);
+                req.send(null);
+            }
+            loadContainers();
+        }
+        // The bill's receivable (type 1) and payable (type 2) fees.
+        Grid.loadRows("recv", "ZenmerioFeeLCLGridSource.aspx?read=list&showcount=100&type=1&bsno=" + encodeURIComponent(bsno));
+        Grid.loadRows("pay", "ZenmerioFeeLCLGridSource.aspx?read=list&showcount=100&type=2&bsno=" + encodeURIComponent(bsno));
+        loadContainers();
+    </script>
 </body>
 </html>

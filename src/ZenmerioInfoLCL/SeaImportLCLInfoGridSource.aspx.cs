@@ -443,7 +443,7 @@ namespace CalbeRo.ZenmerioInfoLCL
 			//包装类型
 			DataSet ds = T_ALL_DA.GetTCodePackage();
 			ssAppend.Append("<cell xmlcontent=\"1\">" + strKINDPKGS);
-			for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
+			for (int i = 0; ds != null && i < ds.Tables[0].Rows.Count; i++)
 			{
 				if (!ds.Tables[0].Rows[i]["PKGS"].ToString().Trim().Equals(""))
 				{
