@@ -144,7 +144,7 @@
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
-        <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames)" />
+        <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames).onclick = choose" />
         <input type="button" value="Delete container" onclick="deleteContainer()" />
         <input type="button" value="Recover container" onclick="recoverContainer()" />
         <table id="trucks" border="1"><thead><tr><th>TRUCKER</th><th>TRUCKNO</th><th>TRUCKDATE</th></tr></thead><tbody></tbody></table>
@@ -244,12 +244,18 @@
                 for (var i = 0; i < rows.length; i++) {
                     var tr = Grid.addRow("ctn", ctnNames), cells = rows[i].getElementsByTagName("cell");
                     tr.setAttribute("data-id", rows[i].getAttribute("id"));
-                    tr.onclick = function () { this.className = this.className === "selected" ? "" : "selected"; };
+                    tr.onclick = choose;
                     // a cell's value is its first text (the container type and package cells list their choices after it)
                     for (var j = 0; j < ctnNames.length; j++) tr.cells[j].firstChild.value = cells[j] && cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
                 }
             };
             req.send(null);
+        }
+        // a click on a container line (or into one of its boxes) makes it the chosen line
+        function choose() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) rows[i].className = "";
+            this.className = "selected";
         }
         function guid() { return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); }); }
         function writeContainers() {
