@@ -6,20 +6,17 @@
     <title>WmsInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // Each combo: its select shows the hidden field's value, a text box beside it enters a new one.
-        function combo(name) {
-            var list = document.getElementById("ddl" + name), hidden = document.getElementById("hd_combo" + name), text = document.createElement("input");
-            if (hidden.value !== "") list.options.add(new Option(hidden.value, hidden.value, true, true));
-            text.type = "text"; text.title = name; text.value = hidden.value;
-            text.onchange = function () { hidden.value = text.value; };
-            list.onchange = function () { hidden.value = text.value = list.value; };
-            list.parentNode.insertBefore(text, list.nextSibling);
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into hd_comboX.
+        function combo(name, url, hidden) {
+            Combo.init(name, url, hidden);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
-        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME"); }
-        function initComboSTORAGENAME() { combo("STORAGENAME"); }
-        function initComboARCLIENT() { combo("ARCLIENT"); }
-        function initComboTRUCKNAME() { combo("TRUCKNAME"); }
-        function initComboGOODSNAME() { combo("GOODSNAME"); }
+        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"); }
+        function initComboSTORAGENAME() { combo("STORAGENAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISWAREHOUSE", "hd_comboSTORAGENAME"); }
+        function initComboARCLIENT() { combo("ARCLIENT", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboARCLIENT"); }
+        function initComboTRUCKNAME() { combo("TRUCKNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKNAME"); }
+        function initComboGOODSNAME() { combo("GOODSNAME", "../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", "hd_comboGOODSNAME"); }
         function reloadParent(gid, handle, associatedno) {
             if (window.opener && window.opener.search) window.opener.search();
             if (handle !== "edit") location.href = "WmsInfo.aspx?handle=edit&id=" + gid + "&associatedno=" + associatedno;
@@ -30,13 +27,13 @@
     <form id="form1" runat="server">
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="add('grid', lines)" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
-        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del('grid', 'WmsInfoGridSource.aspx')" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del('grid', 'WmsInfoGridSource.aspx')" /> <input type="button" value="Recover" onclick="recover('grid', 'WmsInfoGridSource.aspx')" /></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
-        <img id="ibPrint" runat="server" alt="Print" />
-        <input type="button" id="btislock" runat="server" value="islock" />
-        <input type="button" id="btnotislock" runat="server" value="otislock" />
-        <input type="button" id="btSTARTBILLINGDATE" runat="server" value="STARTBILLINGDATE" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
+        <input type="button" id="btislock" runat="server" value="islock" onclick="lock('islock')" />
+        <input type="button" id="btnotislock" runat="server" value="notislock" onclick="lock('notlock')" /> <span id="lockstate"></span>
+        <input type="button" id="btSTARTBILLINGDATE" runat="server" value="STARTBILLINGDATE" onclick="setStartBillingDate()" />
         <label for="tbSTARTBILLINGDATE1">STARTBILLINGDATE1</label> <input type="text" id="tbSTARTBILLINGDATE1" runat="server" />
         <label for="txt_blno2">blno2</label> <input type="text" id="txt_blno2" runat="server" />
         <label for="txt_customno2">customno2</label> <input type="text" id="txt_customno2" runat="server" />
@@ -103,7 +100,7 @@
         <input type="hidden" id="gainContainer" runat="server" />
         <div id="divadd2" runat="server"><input type="button" value="Add" onclick="add('rates', rates)" /></div>
         <div id="divsave2" runat="server"><input type="button" value="Save" onclick="saveRates()" /></div>
-        <div id="divdel2" runat="server"><input type="button" value="Delete" onclick="del('rates', 'WmsRateGridSource.aspx')" /></div>
+        <div id="divdel2" runat="server"><input type="button" value="Delete" onclick="del('rates', 'WmsRateGridSource.aspx')" /> <input type="button" value="Recover" onclick="recover('rates', 'WmsRateGridSource.aspx')" /></div>
         <div id="divrefresh2" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_recv_2" runat="server"></div>
         <table id="rates" border="1"><thead><tr><th></th><th>FEEGRADE</th><th>FEETYPE</th><th>FEESCALE</th><th>FEEUNIT</th><th>FEEPRICE</th><th>ADDPRICE</th><th>CAPPRICE</th><th>ENDBILLINGDATE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
@@ -163,7 +160,8 @@
             var rows = Grid.json("grid", lines), items = [];
             for (var i = 0; i < rows.length; i++) {
                 var item = { "$type": "CalbeRo.Models.JsonWmsInEntity2, CalbeRo", WmsIn1: rows[i].id || uuid() };
-                for (var j = 1; j < lines.length; j++) item[lines[j]] = lines[j] === "WmsIn2" ? parseInt(rows[i][lines[j]] || "0", 10) : rows[i][lines[j]];
+                // WmsIn2 (the line number) is a whole number and WmsIn6 to WmsIn13 (quantities, fees, values) are numbers: an empty box is 0
+                for (var j = 1; j < lines.length; j++) item[lines[j]] = lines[j] === "WmsIn2" ? parseInt(rows[i][lines[j]] || "0", 10) : j >= 5 && j <= 12 ? +rows[i][lines[j]] || 0 : rows[i][lines[j]];
                 items.push(item);
             }
             document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonWmsInGroupEntity2, CalbeRo", JsonWmsInEntities: items });
@@ -184,7 +182,45 @@
             }
             load();
         }
+        // A chosen saved line gets back its saved values (recover answers its id, 0, then its cells, comma-separated).
+        function recover(table, source) {
+            var rows = document.getElementById(table).tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var req = new XMLHttpRequest();
+                req.open("GET", source + "?read=recover&gid=" + encodeURIComponent(rows[i].getAttribute("data-id")), false);
+                req.send(null);
+                var values = req.responseText.split("<!DOCTYPE")[0].split(",");
+                for (var j = 1; j < rows[i].cells.length && j + 1 < values.length; j++) {
+                    var input = rows[i].cells[j].getElementsByTagName("input")[0];
+                    if (input) input.value = values[j + 1];
+                }
+            }
+        }
+        // The bill's lock (books its fees) and unlock, through the in-bill list's grid source; getislock tells whether it is locked.
+        function answer(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
+        function showLock() { document.getElementById("lockstate").innerHTML = answer("WmsListGridSource.aspx?handle=getislock&gids=" + encodeURIComponent(document.getElementById("hdGID").value)) === "1" ? "locked" : "not locked"; }
+        function lock(handle) {
+            var msg = answer("WmsListGridSource.aspx?handle=" + handle + "&gids=" + encodeURIComponent(document.getElementById("hdGID").value));
+            if (msg) alert(msg);
+            showLock();
+        }
+        // The lot's receivable billing start date (tbSTARTBILLINGDATE1) and free days, set on its lines and outbound bills.
+        function setStartBillingDate() {
+            var date = document.getElementById("tbSTARTBILLINGDATE1").value;
+            if (!date) { alert("STARTBILLINGDATE1"); return; }
+            var msg = answer("WmsInfoGridSource.aspx?read=setstartbillingdate&id=" + encodeURIComponent(document.getElementById("hdGID").value) + "&startbillingdate=" + encodeURIComponent(date) +
+                "&freestorageperiod=" + encodeURIComponent(document.getElementById("tbFREESTORAGEPERIOD").value));
+            if (msg) alert(msg);
+            document.getElementById("tbSTARTBILLINGDATE").value = date;
+        }
         load();
+        showLock();
     </script>
 </body>
 </html>

@@ -65,11 +65,16 @@
         function search() {
             Grid.load("grid", query() + "&handle=list", "hid_id");
             document.getElementById("hid_SQLExcel").value = text(query() + "&handle=setexcel");
-            var sums = text(query() + "&handle=getfpk").split(",");
+            // the shown page's sums (getfpk2) and all the found lots' sums (getfpk)
+            var sums = text(query() + "&handle=getfpk2").split(","), all = text(query() + "&handle=getfpk").split(",");
             document.getElementById("divFeeV3").innerHTML = sums[0];
             document.getElementById("divFeeV4").innerHTML = sums[1];
             document.getElementById("divPACKV").innerHTML = sums[2];
             document.getElementById("divKGSV").innerHTML = sums[3];
+            document.getElementById("divFeeVH3").innerHTML = all[0];
+            document.getElementById("divFeeVH4").innerHTML = all[1];
+            document.getElementById("divPACKVH").innerHTML = all[2];
+            document.getElementById("divKGSVH").innerHTML = all[3];
         }
         function act(handle) {
             var msg = text("WmsListGridSource.aspx?handle=" + handle + "&gids=" + v("hid_id"));
