@@ -6,19 +6,16 @@
     <title>WmsLCLInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // Each combo: its select shows the hidden field's value, a text box beside it enters a new one.
-        function combo(name) {
-            var list = document.getElementById("ddl" + name), hidden = document.getElementById("hd_combo" + name), text = document.createElement("input");
-            if (hidden.value !== "") list.options.add(new Option(hidden.value, hidden.value, true, true));
-            text.type = "text"; text.title = name; text.value = hidden.value;
-            text.onchange = function () { hidden.value = text.value; };
-            list.onchange = function () { hidden.value = text.value = list.value; };
-            list.parentNode.insertBefore(text, list.nextSibling);
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into hd_comboX.
+        function combo(name, url, hidden) {
+            Combo.init(name, url, hidden);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
-        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME"); }
-        function initComboSTORAGENAME() { combo("STORAGENAME"); }
-        function initComboTRUCKNAME() { combo("TRUCKNAME"); }
-        function initComboGOODSNAME() { combo("GOODSNAME"); }
+        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"); }
+        function initComboSTORAGENAME() { combo("STORAGENAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISWAREHOUSE", "hd_comboSTORAGENAME"); }
+        function initComboTRUCKNAME() { combo("TRUCKNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKNAME"); }
+        function initComboGOODSNAME() { combo("GOODSNAME", "WmsRateLCLGridSource.aspx?handle=goodslist", "hd_comboGOODSNAME"); }
         function reloadParent(gid, handle, associatedno) {
             if (window.opener && window.opener.search) window.opener.search();
             if (handle !== "edit") location.href = "WmsLCLInfo.aspx?handle=edit&id=" + gid + "&associatedno=" + associatedno;
@@ -32,9 +29,9 @@
         <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
-        <img id="ibPrint" runat="server" alt="Print" />
-        <input type="button" id="btislock" runat="server" value="islock" />
-        <input type="button" id="btnotislock" runat="server" value="otislock" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
+        <input type="button" id="btislock" runat="server" value="islock" onclick="lock('islock')" />
+        <input type="button" id="btnotislock" runat="server" value="notislock" onclick="lock('notlock')" /> <span id="lockstate"></span>
         <asp:Label ID="Label3" runat="server" />
         <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -134,7 +131,21 @@
         function call(url) { var req = new XMLHttpRequest(); req.open("GET", url, false); req.send(null); }
         function del() { var ids = Grid.selected("grid"); for (var i = 0; i < ids.length; i++) call("WmsLCLInfoGridSource.ashx?read=delete&gid=" + encodeURIComponent(ids[i])); load(); }
         function delRates() { var ids = Grid.selected("rates"); for (var i = 0; i < ids.length; i++) call("WmsRateLCLGridSource.aspx?handle=deleterate&gid=" + encodeURIComponent(ids[i])); load(); }
+        // The lot's lock (books its fees) and unlock, through the in-bill list's grid source; getislock tells whether it is locked.
+        function answer(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
+        function showLock() { document.getElementById("lockstate").innerHTML = answer("WmsLCLListGridData.aspx?handle=getislock&gids=" + v("hdGID")) === "1" ? "locked" : "not locked"; }
+        function lock(handle) {
+            var msg = answer("WmsLCLListGridData.aspx?handle=" + handle + "&gids=" + v("hdGID"));
+            if (msg) alert(msg);
+            showLock();
+        }
         load();
+        showLock();
     </script>
 </body>
 </html>
