@@ -22,16 +22,49 @@
             if (text) alert(text);
             reloadParentEdit(v("h_outgid"));
         }
-        function initcomboOutCustomer() { } function initComboTRUCKNAME() { } function initComboARCLIENT() { } function initcombomblnonew() { } function initComboARCLIENTWMSOUT() { }
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field.
+        function combo(name, url, hidden, select) {
+            Combo.init(name, url, hidden);
+            select = document.getElementById(select);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
+        }
+        function initcomboOutCustomer() { combo("OutCustomer", "../FeeCodes/WebCrmClientAdapter.aspx", "h_outcustomer", "sel_outcustomer"); }
+        function initComboTRUCKNAME() { combo("TRUCKNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKNAME", "ddlTRUCKNAME"); }
+        function initComboARCLIENT() { combo("ARCLIENT", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboARCLIENT", "ddlARCLIENT"); }
+        function initComboARCLIENTWMSOUT() { combo("ARCLIENTWMSOUT", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboARCLIENTWMSOUT", "ddlARCLIENTWMSOUT"); }
+        // The master bill numbers of the import bill and its house bills; a chosen one brings its customer and inspection number.
+        function initcombomblnonew() {
+            combo("mblnonew", "WmsRateGridSource.aspx?handle=mblnonew&opseaibsno=" + encodeURIComponent(v("h_opseaibsno")), "h_mblnonew", "sel_mblnonew");
+            document.getElementById("combo_mblnonew").addEventListener("change", function () {
+                var mbl = "&mblnonew=" + encodeURIComponent(v("h_mblnonew"));
+                if (!v("h_outcustomer")) document.getElementById("combo_OutCustomer").value = document.getElementById("h_outcustomer").value = answer("WmsRateGridSource.aspx?handle=getoutcustomer" + mbl);
+                if (!v("txt_inspectionno")) document.getElementById("txt_inspectionno").value = answer("WmsRateGridSource.aspx?handle=getinspectionno" + mbl);
+            });
+        }
+        function answer(url) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, false);
+            req.send(null);
+            return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
+        }
         function search() {
             var edit = v("h_Handle") === "edit";
             var query = { opseaibsno: v("h_opseaibsno"), cus: v("tb_customer2") || v("sel_customer2"), blno: v("txt_blno2"), goodsmodel: v("txt_goodsmodel2"), store: v("sel_storage2"), customno2: v("txt_customno2"), bztchno2: v("txt_bztchno2") };
-            var url = "WmsRateGridSource.aspx?handle=" + (edit ? "wmsinlistedit&wmsoutbsno=" + encodeURIComponent(v("h_outbsno")) + "&bsno=" + encodeURIComponent(v("h_opseaibsno")) : "wmsinlist&search=" + encodeURIComponent(JSON.stringify(query)));
+            var url = edit ? "WmsRateGridSource.aspx?handle=wmsinlistedit&wmsoutbsno=" + encodeURIComponent(v("h_outbsno")) + "&bsno=" + encodeURIComponent(v("h_opseaibsno"))
+                : "WmsRateGridSource.aspx?handle=wmsinlist&search=" + encodeURIComponent(JSON.stringify(query));
             Grid.load("wmsin", url, null, function () {
                 var rows = document.getElementById("wmsin").tBodies[0].rows;
-                for (var i = 0; i < rows.length; i++)
+                for (var i = 0; i < rows.length; i++) {
                     for (var j = 11; j <= 16; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
+                    rows[i].addEventListener("click", lotChosen);
+                }
             });
+        }
+        // A chosen lot brings its customs and inspection batch numbers where the bill has none.
+        function lotChosen() {
+            var id = encodeURIComponent(this.getAttribute("data-id"));
+            if (!v("txt_customno")) document.getElementById("txt_customno").value = answer("WmsRateGridSource.aspx?handle=getCustomno&id=" + id);
+            if (!v("txt_bztchno")) document.getElementById("txt_bztchno").value = answer("WmsRateGridSource.aspx?handle=getBztchno&id=" + id);
         }
         function save(kind) {
             var lines = [], all = Grid.json("wmsin", names), first = null;
@@ -44,12 +77,12 @@
             if (!first) { alert("no lines"); return; }
             var outnum = 0, outpacknum = 0;
             for (i = 0; i < lines.length; i++) { outnum += +lines[i].outnum || 0; outpacknum += +lines[i].outpacknum || 0; }
-            var bill = { cust: v("sel_customer") || v("txt_customer") || first.cust, outcus: v("tb_outcustomer") || v("sel_outcustomer"), outdate: v("txt_outdate"),
+            var bill = { cust: v("sel_customer") || v("txt_customer") || first.cust, outcus: v("h_outcustomer") || v("sel_outcustomer"), outdate: v("txt_outdate"),
                 goodsname: v("sel_goods") || v("txt_goods") || first.goodsname, goodsmodel: v("txt_goodsmodel") || first.goodsmodel, outnum: outnum, outpacknum: outpacknum,
                 remark: v("txt_remark"), inspectionno: v("txt_inspectionno"), validdate: v("txt_validdate"), remark2: v("txt_remark2"), totalno: v("txt_totalno"),
                 clientbsno: v("txt_clientbsno"), customno: v("txt_customno"), truckno: lines[0].truckno, storage: v("sel_storage") || v("txt_storage") || first.storage,
-                arclient: v("ddlARCLIENT"), arclientwmsout: v("ddlARCLIENTWMSOUT"), truckname: v("ddlTRUCKNAME"), opseaibsno: v("h_opseaibsno") || first.opseaibsno,
-                isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate"), mblnonew: v("sel_mblnonew"),
+                arclient: v("hd_comboARCLIENT"), arclientwmsout: v("hd_comboARCLIENTWMSOUT"), truckname: v("hd_comboTRUCKNAME"), opseaibsno: v("h_opseaibsno") || first.opseaibsno,
+                isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate"), mblnonew: v("h_mblnonew"),
                 chargeunit: first.chargeunit, bztchno: v("txt_bztchno"), iscollecting: document.getElementById("cbISCOLLECTING").checked };
             for (i = 0; i < lines.length; i++) { lines[i].cust = bill.cust; lines[i].outcus = bill.outcus; lines[i].storage = bill.storage; }
             document.getElementById("h_storage").value = bill.storage;
@@ -101,7 +134,42 @@
             document.getElementById("h_post").value = "1";
             document.forms[0].submit();
         }
-        window.onload = function () { search(); loadFees(); };
+        // The out bill's storage fee by rate steps (WmsRateDetailGridSource): the steps' dates, quantities, prices and fees
+        // are edited and charged again (recvContainer_2, h_post_2 4); a chosen line is deleted or gets back its saved values.
+        var rateNames = ["chk", "fgrade", "feetype", "startbillingdate", "endbillingdate", "fscale", "funit", "fprice", "goodspfsl", "outfee", "remark", "modifieduser", "modifiedtime", "associatedno"];
+        function loadRateDetails() {
+            if (v("h_Handle") !== "edit") return;
+            Grid.load("rated", "WmsRateDetailGridSource.aspx?read=list&showcount=100&associatedno=&id=" + encodeURIComponent(v("h_outgid")), "", function () {
+                var rows = document.getElementById("rated").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++)
+                    for (var j = 3; j <= 10; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + rateNames[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
+            });
+        }
+        function saveRateDetails() {
+            var rows = Grid.json("rated", rateNames), cus = v("sel_customer") || v("txt_customer");
+            for (var i = 0; i < rows.length; i++) {
+                rows[i].cus = cus; rows[i].feetype = rows[i].feetype === "收" ? 1 : 2;
+                delete rows[i].chk; delete rows[i].modifieduser; delete rows[i].modifiedtime;
+                for (var k in rows[i]) if (k !== "cus" && k !== "remark" && /^(fgrade|fscale|fprice|goodspfsl|outfee)$/.test(k)) rows[i][k] = +rows[i][k] || 0;
+            }
+            if (!rows.length) return;
+            document.getElementById("recvContainer_2").value = JSON.stringify(rows);
+            document.getElementById("h_post_2").value = "4";
+            document.forms[0].submit();
+        }
+        function rateDetail(read) {
+            var rows = document.getElementById("rated").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var text = answer("WmsRateDetailGridSource.aspx?read=" + read + "&gid=" + encodeURIComponent(rows[i].getAttribute("data-id")));
+                if (read === "recover") {
+                    var values = text.split(",");
+                    for (var j = 3; j <= 10 && j + 1 < values.length; j++) rows[i].cells[j].firstChild.value = values[j + 1];
+                }
+            }
+            if (read === "delete") loadRateDetails();
+        }
+        window.onload = function () { search(); loadFees(); loadRateDetails(); };
     </script>
 </head>
 <body>
@@ -136,7 +204,7 @@
         <label for="txt_goodsmodel">goodsmodel</label> <input type="text" id="txt_goodsmodel" runat="server" />
         <label for="txt_outdate">outdate</label> <input type="text" id="txt_outdate" runat="server" />
         <label for="txt_oldcustFeeDate">oldcustFeeDate</label> <input type="text" id="txt_oldcustFeeDate" runat="server" />
-        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select> <input type="text" id="tb_outcustomer" title="outcustomer" />
+        <label for="sel_outcustomer">outcustomer</label> <select id="sel_outcustomer" runat="server"></select>
         <label for="ddlARCLIENTWMSOUT">ARCLIENTWMSOUT</label> <select id="ddlARCLIENTWMSOUT" runat="server"></select>
         <label for="ddlARCLIENT">ARCLIENT</label> <select id="ddlARCLIENT" runat="server"></select>
         <label for="ddlTRUCKNAME">TRUCKNAME</label> <select id="ddlTRUCKNAME" runat="server"></select>
@@ -151,6 +219,10 @@
         <label for="txt_remark2">remark2</label> <input type="text" id="txt_remark2" runat="server" />
         <div id="mygrid_container_wmsin" runat="server"></div>
         <table id="wmsin" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>BLNO</th><th>WMSDATE</th><th>STARTBILLINGDATE</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>MARKETVALUE</th><th>AREANAME</th><th>GOODSPACKSTOCK</th><th>GOODSSTOCK</th><th>GOODSPACKPFSL</th><th>GOODSPFSL</th><th>ARFEE</th><th>APFEE</th><th>TRUCKNO</th><th>REMARK</th><th>STORAGENAME</th><th>ASSOCIATEDNO</th><th>GOODSKGS</th><th>CLIENTNAMEOLD</th><th>INBSNO</th><th>WMSOUTDETAILGID</th><th>STARTBILLINGDATEAP</th><th>CHARGEUNIT</th><th>GOODSPACKSTOCK_EDIT</th><th>GOODSSTOCK_EDIT</th><th>MARKETVALUE2</th></tr></thead><tbody></tbody></table>
+        <table id="rated" border="1"><caption>rate details</caption><thead><tr><th></th><th>FEEGRADE</th><th>FEETYPE</th><th>STARTBILLINGDATE</th><th>ENDBILLINGDATE</th><th>FEESCALE</th><th>FEEUNIT</th><th>FEEPRICE</th><th>GOODSPFSL</th><th>OUTFEE</th><th>REMARK</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th><th>ASSOCIATEDNO</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Charge" onclick="saveRateDetails()" />
+        <input type="button" value="Delete rate line" onclick="rateDetail('delete')" />
+        <input type="button" value="Recover rate line" onclick="rateDetail('recover')" />
         <div id="dvRMBTotalText" runat="server"></div>
         <div id="dvRMBTotalVal" runat="server"></div>
         <div id="dvGOODSPACKText" runat="server"></div>
