@@ -128,6 +128,8 @@
                 for (var i = 0; i < rows.length; i++) {
                     rows[i].id = rows[i].id || newId(); rows[i].type = k + 1; rows[i].bsno = v("h_bsno"); rows[i].outbsno = v("h_outbsno");
                     rows[i].isadv = /^(1|true)$/i.test(rows[i].isadv) ? 1 : 0; delete rows[i].chk;
+                    // the code-behind reads the price, quantity, commission, amount and rate as numbers: an empty box is 0
+                    ["price", "quant", "com", "amount", "rate"].forEach(function (n) { rows[i][n] = rows[i][n] === "" ? "0" : rows[i][n]; });
                 }
                 document.getElementById(ids[k] + "Container").value = rows.length ? JSON.stringify(rows) : "";
             }
