@@ -197,7 +197,7 @@ namespace CalbeRo.PRITEVIK
         /// <returns></returns>
         private string setCopy()
         {
-            string strSql = "insert into wms_fee select newid() as [GID],"
+            string strSql = "insert into wms_fee ([GID],[FEEYEAR],[FEEMONTH],[CLIENTNAME],[STORAGENAME],[AREANAME],[UNITPRICE],[ACREAGE],[ARFEE],[APFEE],[REMARK],[ISLOCK],[LOCKTIME],[LOCKUSER],[CREATEUSER],[CREATETIME],[MODIFIEDUSER],[MODIFIEDTIME],[UNIT]) select newid() as [GID],"
                             + SqlNumber(stryear2) + " as [FEEYEAR]," + SqlNumber(strmonth2) + " as [FEEMONTH]"
             + ",[CLIENTNAME],[STORAGENAME],[AREANAME],[UNITPRICE],[ACREAGE],[ARFEE],[APFEE],[REMARK],0 as [ISLOCK],getdate() as [LOCKTIME],'' as [LOCKUSER],'" + SqlText(strUserID) + "' as [CREATEUSER],getdate() as [CREATETIME],'" + SqlText(strUserID) + "' as [MODIFIEDUSER],getdate() as [MODIFIEDTIME],[UNIT] from wms_fee where [FEEYEAR]=" + SqlNumber(stryear1) + " and [FEEMONTH]=" + SqlNumber(strmonth1);
 

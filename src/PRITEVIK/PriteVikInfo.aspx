@@ -6,29 +6,27 @@
     <title>PriteVikInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // Each combo: its select shows the hidden field's value, a text box beside it enters a new one.
-        function combo(name) {
-            var list = document.getElementById("ddl" + name), hidden = document.getElementById("hd_combo" + name), text = document.createElement("input");
-            if (hidden.value !== "") list.options.add(new Option(hidden.value, hidden.value, true, true));
-            text.type = "text"; text.title = name; text.value = hidden.value;
-            text.onchange = function () { hidden.value = text.value; };
-            list.onchange = function () { hidden.value = text.value = list.value; };
-            list.parentNode.insertBefore(text, list.nextSibling);
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into hd_comboX.
+        function combo(name, url, hidden) {
+            Combo.init(name, url, hidden);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
-        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME"); }
-        function initComboWMSOP() { combo("WMSOP"); }
-        function initComboSTOREMAN() { combo("STOREMAN"); }
-        function initComboTRUCK() { combo("TRUCK"); }
+        function user() { return encodeURIComponent(document.getElementById("hdUserID").value); }
+        function initComboCUSTOMERNAME() { combo("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"); }
+        function initComboWMSOP() { combo("WMSOP", "../FeeCodes/OPAdapter.aspx?userID=" + user(), "hd_comboWMSOP"); }
+        function initComboSTOREMAN() { combo("STOREMAN", "../FeeCodes/OPAdapter.aspx?userID=" + user(), "hd_comboSTOREMAN"); }
+        function initComboTRUCK() { combo("TRUCK", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCK"); }
     </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="add()" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
-        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /> <input type="button" value="Recover" onclick="recover()" /></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
-        <img id="ibPrint" runat="server" alt="Print" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
         <asp:Label ID="Label3" runat="server" />
         <label for="tbWMSNO">WMSNO</label> <asp:TextBox ID="tbWMSNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -99,6 +97,21 @@
                 req.send(null);
             }
             load();
+        }
+        // A chosen saved line gets back its saved values (recover answers its id, 0, then its cells, comma-separated).
+        function recover() {
+            var rows = document.getElementById("grid").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var req = new XMLHttpRequest();
+                req.open("GET", "PriteVikInfoGridSource.aspx?read=recover&gid=" + encodeURIComponent(rows[i].getAttribute("data-id")), false);
+                req.send(null);
+                var values = req.responseText.split("<!DOCTYPE")[0].split(",");
+                for (var j = 1; j < rows[i].cells.length && j + 1 < values.length; j++) {
+                    var input = rows[i].cells[j].getElementsByTagName("input")[0];
+                    if (input) input.value = values[j + 1];
+                }
+            }
         }
         load();
     </script>
