@@ -16,20 +16,11 @@
             return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
         }
         function refreshRecv() {
-            var text = answer("PriteVikFeeGridSource.aspx?read=list&showcount=100&year=" + v("ddlFEEYEAR") + "&month=" + v("ddlFEEMONTH")), rows = [];
-            if (text.charAt(0) === "<") {
-                var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
-                for (var i = 0; i < list.length; i++) {
-                    // a cell's value is its first text (the client, storage, area and unit cells list their choices after it)
-                    var cells = list[i].getElementsByTagName("cell"), data = [];
-                    for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild ? cells[j].firstChild.nodeValue : "");
-                    rows.push({ id: list[i].getAttribute("id"), data: data });
-                }
-            }
-            Grid.fill("grid", rows, "");
-            var body = document.getElementById("grid").tBodies[0];
-            for (var r = 0; r < body.rows.length; r++)
-                for (var c = 1; c < names.length; c++) body.rows[r].cells[c].innerHTML = "<input type=\"text\" title=\"" + names[c] + "\" value=\"" + body.rows[r].cells[c].textContent + "\" />";
+            Grid.loadRows("grid", "PriteVikFeeGridSource.aspx?read=list&showcount=100&year=" + v("ddlFEEYEAR") + "&month=" + v("ddlFEEMONTH"), "", function () {
+                var body = document.getElementById("grid").tBodies[0];
+                for (var r = 0; r < body.rows.length; r++)
+                    for (var c = 1; c < names.length; c++) body.rows[r].cells[c].innerHTML = "<input type=\"text\" title=\"" + names[c] + "\" value=\"" + body.rows[r].cells[c].textContent + "\" />";
+            });
         }
         function addFee() {
             var id = "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });

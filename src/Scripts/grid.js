@@ -150,15 +150,23 @@ var Combo = {
 };
 
 // --- group F ---
-// Some grid sources answer a bare number (-3...) where a bill has no rows: Grid.loadRows is Grid.load
-// that reads such an answer as no rows.
+// Grid.loadRows is Grid.load for the grid sources whose cells list their choices after their value
+// (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value. A bare number
+// answer (-3...), which some grid sources give where a bill has no rows, is no rows.
 Grid.loadRows = function (tableId, url, hiddenId, done) {
     var req = new XMLHttpRequest();
     req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
     req.onreadystatechange = function () {
         if (req.readyState !== 4) return;
-        var text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
-        var rows = /^-?\d*$/.test(text) ? [] : Grid.parse(text);
+        var text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, ""), rows = [];
+        if (text.charAt(0) === "<") {
+            var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
+            for (var i = 0; i < list.length; i++) {
+                var cells = list[i].getElementsByTagName("cell"), data = [];
+                for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild && cells[j].firstChild.nodeType === 3 ? cells[j].firstChild.nodeValue : "");
+                rows.push({ id: list[i].getAttribute("id"), data: data });
+            }
+        } else if (!/^-?\d*$/.test(text)) rows = Grid.parse(text);
         Grid.fill(tableId, rows, hiddenId);
         if (done) done(rows);
     };

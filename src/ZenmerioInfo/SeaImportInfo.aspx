@@ -147,6 +147,9 @@
         <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames).onclick = choose" />
         <input type="button" value="Delete container" onclick="deleteContainer()" />
         <input type="button" value="Recover container" onclick="recoverContainer()" />
+        <table id="recv" border="1"><caption>receivable</caption><tbody></tbody></table>
+        <table id="pay" border="1"><caption>payable</caption><tbody></tbody></table>
+        <a href="javascript:openTab('ImportReceiptList.aspx')">Receipts</a> <a href="javascript:openTab('SeaImportInfoBusiness.aspx')">Letters</a>
         <table id="trucks" border="1"><thead><tr><th>TRUCKER</th><th>TRUCKNO</th><th>TRUCKDATE</th></tr></thead><tbody></tbody></table>
         <input type="button" value="Delete truck" onclick="deleteTruck()" />
         <input type="hidden" id="dvOrderNumVal" runat="server" />
@@ -233,23 +236,13 @@
         // The bill's containers (SeaImportInfoGridSource), edited in place; new lines get an id of their own.
         var ctnNames = ["CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "TAREWEIGHT", "CBM", "REMARK"];
         function loadContainers() {
-            var req = new XMLHttpRequest();
-            req.open("GET", "SeaImportInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), true);
-            req.onreadystatechange = function () {
-                if (req.readyState !== 4) return;
-                var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+/, ""), body = document.getElementById("ctn").tBodies[0];
-                body.innerHTML = "";
-                if (text.charAt(0) !== "<") return;
-                var rows = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
+            Grid.loadRows("ctn", "SeaImportInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno), "", function () {
+                var rows = document.getElementById("ctn").tBodies[0].rows;
                 for (var i = 0; i < rows.length; i++) {
-                    var tr = Grid.addRow("ctn", ctnNames), cells = rows[i].getElementsByTagName("cell");
-                    tr.setAttribute("data-id", rows[i].getAttribute("id"));
-                    tr.onclick = choose;
-                    // a cell's value is its first text (the container type and package cells list their choices after it)
-                    for (var j = 0; j < ctnNames.length; j++) tr.cells[j].firstChild.value = cells[j] && cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
+                    rows[i].onclick = choose;
+                    for (var j = 0; j < ctnNames.length; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" name=\"" + ctnNames[j] + "\" title=\"" + ctnNames[j] + "\" value=\"" + rows[i].cells[j].textContent + "\" />";
                 }
-            };
-            req.send(null);
+            });
         }
         // a click on a container line (or into one of its boxes) makes it the chosen line
         function choose() {
@@ -321,6 +314,10 @@
                 }
             });
         }
+        // The bill's receivable (type 1) and payable (type 2) fees; its document receipts and letters open beside it.
+        Grid.loadRows("recv", "../ZenmerioFee/ZenmerioFeeGridSource.aspx?read=list&showcount=100&type=1&bsno=" + encodeURIComponent(bsno));
+        Grid.loadRows("pay", "../ZenmerioFee/ZenmerioFeeGridSource.aspx?read=list&showcount=100&type=2&bsno=" + encodeURIComponent(bsno));
+        function openTab(page) { window.open(page + "?id=" + encodeURIComponent(bsno)); }
         loadContainers(); loadTrucks(); loadFiles();
     </script>
 </body>

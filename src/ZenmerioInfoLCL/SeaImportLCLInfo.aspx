@@ -114,25 +114,8 @@
             var select = document.getElementById("ddl" + name);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
-        // The bill's containers (the first text of a cell is its value; the type and package cells list their choices after it).
-        function loadContainers() {
-            var req = new XMLHttpRequest();
-            req.open("GET", "SeaImportLCLInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno) + "&_=" + new Date().getTime(), true);
-            req.onreadystatechange = function () {
-                if (req.readyState !== 4) return;
-                var text = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+/, ""), rows = [];
-                if (text.charAt(0) === "<") {
-                    var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
-                    for (var i = 0; i < list.length; i++) {
-                        var cells = list[i].getElementsByTagName("cell"), data = [];
-                        for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild ? cells[j].firstChild.nodeValue : "");
-                        rows.push({ id: list[i].getAttribute("id"), data: data });
-                    }
-                }
-                Grid.fill("ctn", rows, "");
-            };
-            req.send(null);
-        }
+        // The bill's containers.
+        function loadContainers() { Grid.loadRows("ctn", "SeaImportLCLInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno), ""); }
         function deleteContainer() {
             var ids = Grid.selected("ctn");
             for (var i = 0; i < ids.length; i++) {
