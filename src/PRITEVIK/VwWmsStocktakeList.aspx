@@ -6,7 +6,11 @@
     <title>VwWmsStocktakeList</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        function initComboCLIENTNAME() { }
+        // The client combo: its choices are the clients of the stock listed; a chosen one goes into hd_comboCLIENTNAME and lists its stock.
+        function initComboCLIENTNAME() {
+            var list = document.getElementById("ddlCLIENTNAME");
+            list.onchange = function () { document.getElementById("hd_comboCLIENTNAME").value = list.value; search(); };
+        }
         function initComboGOODSNAME() { search(); }
         function option(id, value) {
             var list = document.getElementById(id);

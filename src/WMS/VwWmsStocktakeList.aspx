@@ -16,12 +16,18 @@
             for (var i = 0; i < list.options.length; i++) if (list.options[i].value === value) return;
             list.options.add(new Option(value, value));
         }
+        // A chosen goods line of the stock shows the lots it sums (each lot's stock by customer).
+        function lots() {
+            var goods = this.cells[1].textContent.replace(/'/g, "''");
+            Grid.load("lots", "VwWmsStocktakeListGridSource.aspx?cur_page=1&show_page=100&handle=list&sel=" + encodeURIComponent(cond(" AND GOODSNAME = '" + goods + "'", "CHARGEUNIT", "ddlCHARGEUNIT")));
+        }
         function search() {
             var sel = cond(cond(cond(cond("", "REMARK", "tbREMARK", true), "GOODSNAME", "ddlGOODSNAME"), "GOODSSTANDARD", "tblGOODSSTANDARD", true), "CHARGEUNIT", "ddlCHARGEUNIT");
             var url = "VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=100&sel=" + encodeURIComponent(sel);
             document.getElementById("hd_sel").value = sel;
             Grid.load("grid", url + "&handle=list", null, function (rows) {
-                for (var i = 0; i < rows.length; i++) { option("ddlGOODSNAME", rows[i].data[1]); option("ddlCHARGEUNIT", rows[i].data[12]); }
+                var body = document.getElementById("grid").tBodies[0];
+                for (var i = 0; i < rows.length; i++) { option("ddlGOODSNAME", rows[i].data[1]); option("ddlCHARGEUNIT", rows[i].data[12]); body.rows[i].addEventListener("click", lots); }
             });
             var req = new XMLHttpRequest();
             req.open("GET", url + "&handle=setexcel", true);
@@ -41,6 +47,7 @@
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th>REMARK</th><th>GOODSNAME</th><th>GOODSSTANDARD</th><th>GOODSSLICE</th><th>GOODSPACK</th><th>GOODSPACKACTUAL</th><th>GOODSPACKPFSL</th><th>GOODSPACKSTOCK</th><th>GOODSRKSL</th><th>GOODSRKSLACTUAL</th><th>GOODSPFSL_OUT</th><th>GOODSSTOCK</th><th>CHARGEUNIT</th></tr></thead><tbody></tbody></table>
+        <table id="lots" border="1"><caption>lots</caption><thead><tr><th></th><th>CUSTOMERNAME</th><th>STORAGENAME</th><th>WMSDATE</th><th>BLNO</th><th>CONTRACTNO</th><th>CUSTOMNO</th><th>GOODSGRADE</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSSTANDARD</th><th>GOODSSLICE</th><th>hj_GOODSPACK</th><th>hj_GOODSPACKACTUAL</th><th>hj_GOODSPACKPFSL</th><th>hj_GOODSPACKSTOCK</th><th>hj_GOODSRKSL</th><th>hj_GOODSRKSLACTUAL</th><th>hj_GOODSPFSL_OUT</th><th>hj_GOODSSTOCK</th><th>CHARGEUNIT</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />
