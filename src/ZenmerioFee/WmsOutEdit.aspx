@@ -57,8 +57,20 @@
                 for (var i = 0; i < rows.length; i++) {
                     for (var j = 11; j <= 16; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + rows[i].cells[j].textContent.replace(/^\s+|\s+$/g, "") + "\" />";
                     rows[i].addEventListener("click", lotChosen);
+                    rows[i].cells[12].firstChild.addEventListener("change", storageFee);
                 }
             });
+        }
+        // The outbound quantity of a lot's line reckons its storage fee by the lot's rate steps over the days from its
+        // billing start to the out date (getWmsFeeAndFeeDays), into the line's receivable fee.
+        function storageFee() {
+            var row = this.parentNode.parentNode, start = row.cells[4].textContent.replace(/^\s+|\s+$/g, ""), out = v("txt_outdate");
+            if (!start || !out || !+this.value) return;
+            var days = Math.round((new Date(out.substring(0, 10)) - new Date(start.substring(0, 10))) / 86400000) + 1;
+            var answer1 = answer("WmsRateGridSource.aspx?handle=getWmsFeeAndFeeDays&bsno=" + encodeURIComponent(row.cells[21].textContent) + "&outnums=" + (+this.value) + "&feedays=" + days);
+            if (answer1.charAt(0) !== "{") return;
+            var fee = new Function("return (" + answer1 + ");")().wmsfee[0];
+            row.cells[13].firstChild.value = fee.totaloutfee;
         }
         // A chosen lot brings its customs and inspection batch numbers where the bill has none.
         function lotChosen() {
@@ -85,6 +97,10 @@
                 isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate"), mblnonew: v("h_mblnonew"),
                 chargeunit: first.chargeunit, bztchno: v("txt_bztchno"), iscollecting: document.getElementById("cbISCOLLECTING").checked };
             for (i = 0; i < lines.length; i++) { lines[i].cust = bill.cust; lines[i].outcus = bill.outcus; lines[i].storage = bill.storage; }
+            // a new owner that is no client yet is entered as one (setaddclient)
+            var known = false, options = document.getElementById("list_OutCustomer").options;
+            for (i = 0; i < options.length; i++) known = known || options[i].getAttribute("data-value") === bill.outcus;
+            if (bill.outcus && !known) answer("WmsRateGridSource.aspx?handle=setaddclient&client=" + encodeURIComponent(bill.outcus));
             document.getElementById("h_storage").value = bill.storage;
             document.getElementById("WoContainer").value = JSON.stringify([bill]);
             document.getElementById("WoDetailContainer").value = JSON.stringify(lines);
@@ -171,7 +187,12 @@
             }
             if (read === "delete") loadRateDetails();
         }
-        window.onload = function () { search(); loadFees(); loadRateDetails(); };
+        // The Excel button exports the bill's lines (wmsoutexcel).
+        function excelSql() {
+            if (v("h_Handle") === "edit")
+                document.getElementById("hdSQL").value = answer("WmsRateGridSource.aspx?handle=wmsoutexcel&opseaibsno=" + encodeURIComponent(v("h_opseaibsno")) + "&wmsoutbsno=" + encodeURIComponent(v("h_outbsno")));
+        }
+        window.onload = function () { search(); loadFees(); loadRateDetails(); excelSql(); };
     </script>
 </head>
 <body>

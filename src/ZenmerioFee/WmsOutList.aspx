@@ -30,6 +30,7 @@
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" id="Button2" runat="server" value="Reset" onclick="document.forms[0].reset()" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
+        <span id="count"></span>
         <table id="grid" border="1"><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <div id="div2" runat="server"></div>
@@ -70,7 +71,15 @@
             document.getElementById("h_searchJson").value = JSON.stringify(search);
             return "WmsRateGridSource.aspx?bsno=" + encodeURIComponent(v("h_bsno")) + "&search=" + encodeURIComponent(JSON.stringify(search));
         }
+        // the count of the bills found (wmsoutlistpage)
+        function count() {
+            var req = new XMLHttpRequest();
+            req.open("GET", query() + "&handle=wmsoutlistpage", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("count").innerHTML = "count: " + req.responseText.split("<!DOCTYPE")[0]; };
+            req.send(null);
+        }
         function search() {
+            count();
             Grid.load("grid", query() + "&handle=wmsoutlist&cur_page=1&show_page=100", "hid_id");
             var req = new XMLHttpRequest();
             req.open("GET", query() + "&handle=wmsoutlistexcel", true);

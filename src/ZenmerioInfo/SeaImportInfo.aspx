@@ -163,6 +163,7 @@
         <img id="imgDel" runat="server" alt="" />
         <img id="img1" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
+        <span id="filecount"></span>
         <table id="files" border="1"><thead><tr><th>URL</th><th>AFFIXNAME</th><th>AFFIXURL</th><th>LINKGID</th><th>AFFIXSIZE</th><th>TABLENAME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -305,6 +306,7 @@
             document.forms[0].submit();
         }
         function loadFiles() {
+            ask("../ZenmerioFee/WmsRateGridSource.aspx?handle=page&tb=op_zenmerio&linkgid=" + encodeURIComponent(bsno), function (n) { document.getElementById("filecount").innerHTML = "attachments: " + n; });
             Grid.load("files", "../ZenmerioFee/WmsRateGridSource.aspx?handle=opseaifujian&tb=op_zenmerio&cur_page=1&show_page=100&linkgid=" + encodeURIComponent(bsno), null, function () {
                 var rows = document.getElementById("files").tBodies[0].rows;
                 for (var i = 0; i < rows.length; i++) {

@@ -18,6 +18,7 @@
         <input type="button" value="Delete" onclick="del()" />
         <input type="button" value="Excel" onclick="document.getElementById('btExcel1').click()" />
         <div id="mygrid_container_invoiceapp" runat="server"></div>
+        <span id="count"></span>
         <table id="grid" border="1"><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <div id="div1" runat="server"></div>
@@ -74,7 +75,15 @@
             req.send(null);
             return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
         }
+        // the count of the bills found (wmsoutlistpage)
+        function count() {
+            var req = new XMLHttpRequest();
+            req.open("GET", query() + "&handle=wmsoutlistpage", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("count").innerHTML = "count: " + req.responseText.split("<!DOCTYPE")[0]; };
+            req.send(null);
+        }
         function search() {
+            count();
             Grid.load("grid", query() + "&handle=wmsoutlist&cur_page=1&show_page=100", "hid_id");
             document.getElementById("hdSQL").value = call(query() + "&handle=wmsoutlistexcel");
         }
