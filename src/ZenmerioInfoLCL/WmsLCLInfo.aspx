@@ -26,7 +26,7 @@
     <form id="form1" runat="server">
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="add('grid', lines)" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
-        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /> <input type="button" value="Recover" onclick="recover()" /></div>
         <div id="divrollback" runat="server"></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
@@ -131,6 +131,15 @@
         function call(url) { var req = new XMLHttpRequest(); req.open("GET", url, false); req.send(null); }
         function del() { var ids = Grid.selected("grid"); for (var i = 0; i < ids.length; i++) call("WmsLCLInfoGridSource.ashx?read=delete&gid=" + encodeURIComponent(ids[i])); load(); }
         function delRates() { var ids = Grid.selected("rates"); for (var i = 0; i < ids.length; i++) call("WmsRateLCLGridSource.aspx?handle=deleterate&gid=" + encodeURIComponent(ids[i])); load(); }
+        // A chosen saved line gets back its saved values (recover answers its id, 0, then its cells, comma-separated).
+        function recover() {
+            var rows = document.getElementById("grid").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                if (rows[i].className !== "selected") continue;
+                var values = answer("WmsLCLInfoGridSource.ashx?read=recover&gid=" + encodeURIComponent(rows[i].getAttribute("data-id"))).split(",");
+                for (var j = 1; j < rows[i].cells.length && j + 1 < values.length; j++) rows[i].cells[j].firstChild.value = values[j + 1];
+            }
+        }
         // The lot's lock (books its fees) and unlock, through the in-bill list's grid source; getislock tells whether it is locked.
         function answer(url) {
             var req = new XMLHttpRequest();
