@@ -69,7 +69,7 @@
     <script type="text/javascript">
         var names = ["", "WmsIn2", "WmsIn3", "WmsIn4", "WmsIn5", "WmsIn6", "WmsIn7", "WmsIn8", "WmsIn9", "WmsIn10", "WmsIn11"];
         function load() {
-            Grid.load("grid", "PriteVikInfoGridSource.aspx?read=list&showcount=100&id=" + encodeURIComponent(document.getElementById("hdGID").value), null, function () {
+            Grid.loadRows("grid", "PriteVikInfoGridSource.aspx?read=list&showcount=100&id=" + encodeURIComponent(document.getElementById("hdGID").value), null, function () {
                 var body = document.getElementById("grid").tBodies[0];
                 for (var i = 0; i < body.rows.length; i++)
                     for (var j = 1; j < names.length && j < body.rows[i].cells.length; j++) body.rows[i].cells[j].innerHTML = "<input type=\"text\" title=\"" + names[j] + "\" value=\"" + body.rows[i].cells[j].textContent + "\" />";

@@ -137,8 +137,8 @@
         }
         function load() {
             var id = encodeURIComponent(document.getElementById("hdGID").value);
-            Grid.load("grid", "WmsInfoCBMGridSource.aspx?read=list&showcount=100&id=" + id + "&goodname=" + encodeURIComponent(document.getElementById("hd_comboGOODSNAME").value), null, function () { editable("grid", lines); });
-            Grid.load("rates", "WmsRateGridSource.aspx?read=list&showcount=100&id=" + id, null, function () { editable("rates", rates); });
+            Grid.loadRows("grid", "WmsInfoCBMGridSource.aspx?read=list&showcount=100&id=" + id + "&goodname=" + encodeURIComponent(document.getElementById("hd_comboGOODSNAME").value), null, function () { editable("grid", lines); });
+            Grid.loadRows("rates", "WmsRateGridSource.aspx?read=list&showcount=100&id=" + id, null, function () { editable("rates", rates); });
         }
         function add(table, names) { Grid.addRow(table, names).setAttribute("data-id", uuid()); }
         function save() {

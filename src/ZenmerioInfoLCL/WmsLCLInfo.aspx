@@ -108,8 +108,8 @@
         }
         function v(id) { return encodeURIComponent(document.getElementById(id).value); }
         function load() {
-            Grid.load("grid", "WmsLCLInfoGridSource.ashx?read=list&showcount=100&id=" + v("hdGID"), null, function () { editable("grid", lines); });
-            Grid.load("rates", "WmsRateLCLGridSource.aspx?handle=getrate&bsno=" + v("hdGID") + "&cus=" + v("hd_comboCUSTOMERNAME"), null, function () { editable("rates", rates); });
+            Grid.loadRows("grid", "WmsLCLInfoGridSource.ashx?read=list&showcount=100&id=" + v("hdGID"), null, function () { editable("grid", lines); });
+            Grid.loadRows("rates", "WmsRateLCLGridSource.aspx?handle=getrate&bsno=" + v("hdGID") + "&cus=" + v("hd_comboCUSTOMERNAME"), null, function () { editable("rates", rates); });
         }
         function add(table, names) { Grid.addRow(table, names).setAttribute("data-id", uuid()); }
         function save() {
