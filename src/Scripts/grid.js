@@ -179,6 +179,7 @@ Combo.plain = function (name, hiddenId) {
     var input = document.getElementById("combo_" + name);
     input.value = hidden.value;
     input.oninput = function () { hidden.value = input.value; };
+};
 
 // --- group F ---
 // Grid.loadRows is Grid.load for the grid sources whose cells list their choices after their value
