@@ -204,3 +204,13 @@ Grid.loadRows = function (tableId, url, hiddenId, done) {
     };
     req.send(null);
 };
+// Combo.keepName is Combo.initName whose name stays in hd_comboX also when a choice is confirmed
+// (the change event, where Combo.init writes the option's code).
+Combo.keepName = function (name, url, hiddenId) {
+    Combo.initName(name, url, hiddenId);
+    var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
+    if (input) input.addEventListener("change", function () {
+        var at = input.value.indexOf(" | ");
+        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
+    });
+};

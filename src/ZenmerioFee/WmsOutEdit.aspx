@@ -22,9 +22,10 @@
             if (text) alert(text);
             reloadParentEdit(v("h_outgid"));
         }
-        // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field.
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field
+        // (the form keeps names: the part after " | " of a client's choice).
         function combo(name, url, hidden, select) {
-            Combo.init(name, url, hidden);
+            Combo.keepName(name, url, hidden);
             select = document.getElementById(select);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
@@ -97,10 +98,8 @@
                 isJsFee: document.getElementById("ck_jsfee").checked, oldcustfeedate: v("txt_oldcustFeeDate") || v("txt_outdate"), mblnonew: v("h_mblnonew"),
                 chargeunit: first.chargeunit, bztchno: v("txt_bztchno"), iscollecting: document.getElementById("cbISCOLLECTING").checked };
             for (i = 0; i < lines.length; i++) { lines[i].cust = bill.cust; lines[i].outcus = bill.outcus; lines[i].storage = bill.storage; }
-            // a new owner that is no client yet is entered as one (setaddclient)
-            var known = false, options = document.getElementById("list_OutCustomer").options;
-            for (i = 0; i < options.length; i++) known = known || options[i].getAttribute("data-value") === bill.outcus;
-            if (bill.outcus && !known) answer("WmsRateGridSource.aspx?handle=setaddclient&client=" + encodeURIComponent(bill.outcus));
+            // a new owner that is no client yet is entered as one (setaddclient adds only a short name it lacks)
+            if (bill.outcus) answer("WmsRateGridSource.aspx?handle=setaddclient&client=" + encodeURIComponent(bill.outcus));
             document.getElementById("h_storage").value = bill.storage;
             document.getElementById("WoContainer").value = JSON.stringify([bill]);
             document.getElementById("WoDetailContainer").value = JSON.stringify(lines);

@@ -15,9 +15,10 @@
         // The combos are plain selects, each with a text box beside it; a saved bill opens again for editing.
         function reloadParentEdit(gid) { location.href = "WmsOutEditCBM.aspx?handle=edit&outgid=" + gid; }
         function reloadParent(gid) { reloadParentEdit(gid); }
-        // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field.
+        // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field
+        // (the form keeps names: the part after " | " of a client's choice).
         function combo(name, url, hidden, select) {
-            Combo.init(name, url, hidden);
+            Combo.keepName(name, url, hidden);
             select = document.getElementById(select);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }

@@ -226,11 +226,31 @@
             TradeType: ["../FeeCodes/TRANTYPEAdapter.aspx", "hd_comboTradeType"], KINDPKGS: ["../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"],
             CUSTOMSER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboCUSTOMSER"], INSPECTION: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboINSPECTION"], TRUCKER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKER"]
         };
-        for (var name in combos) {
-            Combo.init(name, combos[name][0], combos[name][1]);
-            var select = document.getElementById("ddl" + name), box = document.getElementById("combo_" + name).parentNode;
-            select.parentNode.insertBefore(box, select);
+        // the form keeps names (a client's short name, a user's shown name, a vessel's name): the part after " | " of a choice
+        function combo(name) {
+            var old = document.getElementById("combo_" + name);
+            if (old) old.parentNode.parentNode.removeChild(old.parentNode);
+            Combo.keepName(name, combos[name][0], combos[name][1]);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
+        for (var name in combos) combo(name);
+        // The voyages of the chosen vessel, the details of the chosen source and the contacts of the chosen customer:
+        // a child combo is made again with its parent's choice (a vessel's and a source's id, a customer's name).
+        function chosenId(name) {
+            var options = document.getElementById("list_" + name).options, text = document.getElementById("combo_" + name).value;
+            for (var i = 0; i < options.length; i++) if (options[i].value === text) return options[i].getAttribute("data-value");
+            return "";
+        }
+        function follow(parent, child, url) {
+            document.getElementById("combo_" + parent).addEventListener("change", function () {
+                combos[child][0] = url();
+                combo(child);
+            });
+        }
+        follow("VESSEL", "VOYNO", function () { return "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(chosenId("VESSEL")); });
+        follow("BSSOURCE", "BSSOURCEDETAIL", function () { return "../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(chosenId("BSSOURCE")); });
+        follow("CUSTOMERNAME", "CustContact", function () { return "../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")); });
 
         document.getElementById("tbWMSTYPE").value = v("hd_comboWMSTYPE");
 
