@@ -164,7 +164,7 @@
         <img id="img1" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
         <span id="filecount"></span>
-        <table id="files" border="1"><thead><tr><th>URL</th><th>AFFIXNAME</th><th>AFFIXURL</th><th>LINKGID</th><th>AFFIXSIZE</th><th>TABLENAME</th></tr></thead><tbody></tbody></table>
+        <table id="files" border="1"><thead><tr><th></th><th>URL</th><th>AFFIXNAME</th><th>AFFIXURL</th><th>LINKGID</th><th>AFFIXSIZE</th><th>TABLENAME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
@@ -331,8 +331,8 @@
                 var rows = document.getElementById("files").tBodies[0].rows;
                 for (var i = 0; i < rows.length; i++) {
                     var link = document.createElement("a");
-                    link.href = rows[i].cells[2].textContent; link.target = "_blank"; link.textContent = rows[i].cells[1].textContent;
-                    rows[i].cells[1].innerHTML = ""; rows[i].cells[1].appendChild(link);
+                    link.href = rows[i].cells[3].textContent; link.target = "_blank"; link.textContent = rows[i].cells[2].textContent;
+                    rows[i].cells[2].innerHTML = ""; rows[i].cells[2].appendChild(link);
                 }
             });
         }
