@@ -279,3 +279,37 @@ function printList(handle) {
     window.open("../Reports/ReportService.aspx?handle=" + handle + "&billno=" + encodeURIComponent(billno) + "&gids=" + ids.join(",")
         + "&search=" + encodeURIComponent(document.getElementById("h_searchJson").value));
 }
+
+// --- group F ---
+// Grid.loadRows is Grid.load for the grid sources whose cells list their choices after their value
+// (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value. A bare number
+// answer (-3...), which some grid sources give where a bill has no rows, is no rows.
+Grid.loadRows = function (tableId, url, hiddenId, done) {
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
+    req.onreadystatechange = function () {
+        if (req.readyState !== 4) return;
+        var text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, ""), rows = [];
+        if (text.charAt(0) === "<") {
+            var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
+            for (var i = 0; i < list.length; i++) {
+                var cells = list[i].getElementsByTagName("cell"), data = [];
+                for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild && cells[j].firstChild.nodeType === 3 ? cells[j].firstChild.nodeValue : "");
+                rows.push({ id: list[i].getAttribute("id"), data: data });
+            }
+        } else if (!/^-?\d*$/.test(text)) rows = Grid.parse(text);
+        Grid.fill(tableId, rows, hiddenId);
+        if (done) done(rows);
+    };
+    req.send(null);
+};
+// Combo.keepName is Combo.initName whose name stays in hd_comboX also when a choice is confirmed
+// (the change event, where Combo.init writes the option's code).
+Combo.keepName = function (name, url, hiddenId) {
+    Combo.initName(name, url, hiddenId);
+    var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
+    if (input) input.addEventListener("change", function () {
+        var at = input.value.indexOf(" | ");
+        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
+    });
+};

@@ -4,9 +4,11 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaImportInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // Enter saves the bill (the code-behind saves when hdEnter is 0); a saved bill opens again for editing.
-        function enter() { document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
+        // Enter saves the bill (the code-behind saves when hdEnter is 0) with its containers (recvContainer);
+        // a saved bill opens again for editing.
+        function enter() { writeContainers(); document.getElementById("hdEnter").value = "0"; document.forms[0].submit(); }
         function reloadParent(gid) { location.href = "SeaImportInfo.aspx?handle=edit&id=" + gid; }
     </script>
 </head>
@@ -17,8 +19,8 @@
         <asp:ImageButton ID="ibAddHblno" runat="server" OnClick="ibAddHblno_Click" AlternateText="AddHblno" />
         <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.reload()" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.print()" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -105,7 +107,7 @@
         <asp:Label ID="labelCBM" runat="server" />
         <label for="tbCBM">CBM</label> <asp:TextBox ID="tbCBM" runat="server" />
         <asp:Label ID="Label37" runat="server" />
-        <label for="ddlWMSTYPE">WMSTYPE</label> <select id="ddlWMSTYPE" runat="server"></select>
+        <label for="ddlWMSTYPE">WMSTYPE</label> <select id="ddlWMSTYPE" runat="server"></select> <input type="text" id="tbWMSTYPE" title="WMSTYPE" oninput="document.getElementById('hd_comboWMSTYPE').value = this.value" />
         <asp:Label ID="Label30" runat="server" />
         <label for="tbIMPORTVALUE">IMPORTVALUE</label> <asp:TextBox ID="tbIMPORTVALUE" runat="server" />
         <asp:Label ID="Label31" runat="server" />
@@ -141,6 +143,15 @@
         <div id="divrefresh" runat="server"></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
+        <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames).onclick = choose" />
+        <input type="button" value="Delete container" onclick="deleteContainer()" />
+        <input type="button" value="Recover container" onclick="recoverContainer()" />
+        <table id="recv" border="1"><caption>receivable</caption><tbody></tbody></table>
+        <table id="pay" border="1"><caption>payable</caption><tbody></tbody></table>
+        <a href="javascript:openTab('ImportReceiptList.aspx')">Receipts</a> <a href="javascript:openTab('SeaImportInfoBusiness.aspx')">Letters</a>
+        <table id="trucks" border="1"><thead><tr><th>TRUCKER</th><th>TRUCKNO</th><th>TRUCKDATE</th></tr></thead><tbody></tbody></table>
+        <input type="button" value="Delete truck" onclick="deleteTruck()" />
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -148,10 +159,12 @@
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <asp:Label ID="Label26" runat="server" />
         <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU" runat="server" value="FU" />
+        <input type="button" id="btFU" runat="server" value="Upload" onclick="upload()" />
         <img id="imgDel" runat="server" alt="" />
         <img id="img1" runat="server" alt="" />
         <div id="mygrid_container_log" runat="server"></div>
+        <span id="filecount"></span>
+        <table id="files" border="1"><thead><tr><th></th><th>URL</th><th>AFFIXNAME</th><th>AFFIXURL</th><th>LINKGID</th><th>AFFIXSIZE</th><th>TABLENAME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
@@ -197,5 +210,137 @@
         <input type="hidden" id="hd_comboTRUCKER" runat="server" />
         <input type="hidden" id="hd_comboWMSTYPE" runat="server" />
     </form>
+    <script type="text/javascript">
+        function v(id) { return document.getElementById(id).value; }
+        var bsno = v("hdGid"), user = encodeURIComponent(v("hdUserID"));
+        // Each combo offers its adapter's choices and writes the one chosen into hd_comboX; it stands beside its select.
+        var combos = {
+            CUSTOMERNAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"], TradingAgency: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRADINGAGENCY", "hd_comboTradingAgency"],
+            BSSOURCE: ["../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + user, "hd_comboBSSOURCE"], BSSOURCEDETAIL: ["../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(v("hd_comboBSSOURCE")), "hd_comboBSSOURCEDETAIL"],
+            CustContact: ["../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")), "hd_comboCustContact"],
+            OP: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboOP"], SALE: ["../FeeCodes/SALEAdapter.aspx?userID=" + user, "hd_comboSALE"], CUSTSERVICE: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboCUSTSERVICE"],
+            SALEDEPT: ["../FeeCodes/SALEDEPTAdapter.aspx?userID=" + user, "hd_comboSALEDEPT"], VESSEL: ["../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL"],
+            VOYNO: ["../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(v("hd_comboVESSEL")), "hd_comboVOYNO"],
+            PORTLOAD: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"], PORTDISCHARGE: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTDISCHARGE"], CARRIER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER", "hd_comboCARRIER"],
+            BLTYPE: ["../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"], GOODSNAME: ["../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", "hd_comboGOODSNAME"], GoodsType: ["../FeeCodes/TcoodeGoodsTypeAdapter.aspx", "hd_comboGoodsTypeName"],
+            TradeType: ["../FeeCodes/TRANTYPEAdapter.aspx", "hd_comboTradeType"], KINDPKGS: ["../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"],
+            CUSTOMSER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboCUSTOMSER"], INSPECTION: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCUSTOM", "hd_comboINSPECTION"], TRUCKER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCKER"]
+        };
+        // the form keeps names (a client's short name, a user's shown name, a vessel's name): the part after " | " of a choice
+        function combo(name) {
+            var old = document.getElementById("combo_" + name);
+            if (old) old.parentNode.parentNode.removeChild(old.parentNode);
+            Combo.keepName(name, combos[name][0], combos[name][1]);
+            var select = document.getElementById("ddl" + name);
+            select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
+        }
+        for (var name in combos) combo(name);
+        // The voyages of the chosen vessel, the details of the chosen source and the contacts of the chosen customer:
+        // a child combo is made again with its parent's choice (a vessel's and a source's id, a customer's name).
+        function chosenId(name) {
+            var options = document.getElementById("list_" + name).options, text = document.getElementById("combo_" + name).value;
+            for (var i = 0; i < options.length; i++) if (options[i].value === text) return options[i].getAttribute("data-value");
+            return "";
+        }
+        function follow(parent, child, url) {
+            document.getElementById("combo_" + parent).addEventListener("change", function () {
+                combos[child][0] = url();
+                combo(child);
+            });
+        }
+        follow("VESSEL", "VOYNO", function () { return "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(chosenId("VESSEL")); });
+        follow("BSSOURCE", "BSSOURCEDETAIL", function () { return "../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(chosenId("BSSOURCE")); });
+        follow("CUSTOMERNAME", "CustContact", function () { return "../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")); });
+
+        document.getElementById("tbWMSTYPE").value = v("hd_comboWMSTYPE");
+
+        // The bill's containers (SeaImportInfoGridSource), edited in place; new lines get an id of their own.
+        var ctnNames = ["CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "TAREWEIGHT", "CBM", "REMARK"];
+        function loadContainers() {
+            Grid.loadRows("ctn", "SeaImportInfoGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno), "", function () {
+                var rows = document.getElementById("ctn").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++) {
+                    rows[i].onclick = choose;
+                    for (var j = 0; j < ctnNames.length; j++) rows[i].cells[j].innerHTML = "<input type=\"text\" name=\"" + ctnNames[j] + "\" title=\"" + ctnNames[j] + "\" value=\"" + rows[i].cells[j].textContent + "\" />";
+                }
+            });
+        }
+        // a click on a container line (or into one of its boxes) makes it the chosen line
+        function choose() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) rows[i].className = "";
+            this.className = "selected";
+        }
+        function guid() { return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); }); }
+        function writeContainers() {
+            var rows = Grid.json("ctn", ctnNames), list = [];
+            for (var i = 0; i < rows.length; i++) {
+                var r = rows[i];
+                if (!r.id && !r.CTNALL && !r.CNTRNO) continue;
+                list.push({ "$type": "CalbeRo.Models.JsonTopCtnEntity, CalbeRo", TopCtn1: r.id || guid(), TopCtn2: r.CTNALL, TopCtn3: +r.CTNNUM || 0, TopCtn4: r.CNTRNO, TopCtn5: r.SEALNO,
+                    TopCtn6: +r.PKGS || 0, TopCtn7: r.KINDPKGS, TopCtn8: +r.KGS || 0, TopCtn9: +r.TAREWEIGHT || 0, TopCtn10: +r.CBM || 0, TopCtn11: r.REMARK, TopCtn12: "" });
+            }
+            document.getElementById("recvContainer").value = list.length ? JSON.stringify({ "$type": "CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo", JsonTopCtnEntities: list }) : "";
+        }
+        function ask(url, done) {
+            var req = new XMLHttpRequest();
+            req.open("GET", url, true);
+            req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "")); };
+            req.send(null);
+        }
+        function ctnUrl(read, id) { return "SeaImportInfoGridSource.aspx?read=" + read + "&BSNO=" + encodeURIComponent(bsno) + "&CTN_ID=" + encodeURIComponent(id); }
+        // A saved container is deleted by the grid source (it answers -1 where the container is in use); a new line is dropped.
+        function deleteContainer() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = rows.length - 1; i >= 0; i--) {
+                if (rows[i].className !== "selected") continue;
+                var id = rows[i].getAttribute("data-id");
+                if (!id) { rows[i].parentNode.removeChild(rows[i]); continue; }
+                ask(ctnUrl("delete", id), function (r) { if (r !== "1") alert(r); loadContainers(); });
+            }
+        }
+        // A selected saved container gets back its saved values (the grid source's recover answers them comma-separated).
+        function recoverContainer() {
+            var rows = document.getElementById("ctn").tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) {
+                var id = rows[i].getAttribute("data-id");
+                if (rows[i].className !== "selected" || !id) continue;
+                (function (row) {
+                    ask(ctnUrl("recover", id), function (r) {
+                        var values = r.split(",");
+                        if (values.length < 11) return;
+                        for (var j = 0; j < ctnNames.length; j++) row.cells[j].firstChild.value = values[j + 1];
+                    });
+                })(rows[i]);
+            }
+        }
+        function loadTrucks() { Grid.loadRows("trucks", "SeaImportInfoTruckGridSource.aspx?read=list&showcount=100&BSNO=" + encodeURIComponent(bsno)); }
+        function deleteTruck() {
+            var ids = Grid.selected("trucks");
+            for (var i = 0; i < ids.length; i++) ask("SeaImportInfoTruckGridSource.aspx?read=delete&GID=" + encodeURIComponent(ids[i]), loadTrucks);
+        }
+        // Upload sends the chosen file as the bill's attachment (the code-behind saves it when recvContainer_3 is set).
+        function upload() {
+            if (!document.getElementById("FileUpload1").value) { alert("FileUpload1"); return; }
+            document.getElementById("recvContainer_3").value = "1";
+            document.forms[0].submit();
+        }
+        function loadFiles() {
+            ask("../ZenmerioFee/WmsRateGridSource.aspx?handle=page&tb=op_zenmerio&linkgid=" + encodeURIComponent(bsno), function (n) { document.getElementById("filecount").innerHTML = "attachments: " + n; });
+            Grid.load("files", "../ZenmerioFee/WmsRateGridSource.aspx?handle=opseaifujian&tb=op_zenmerio&cur_page=1&show_page=100&linkgid=" + encodeURIComponent(bsno), null, function () {
+                var rows = document.getElementById("files").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++) {
+                    var link = document.createElement("a");
+                    link.href = rows[i].cells[3].textContent; link.target = "_blank"; link.textContent = rows[i].cells[2].textContent;
+                    rows[i].cells[2].innerHTML = ""; rows[i].cells[2].appendChild(link);
+                }
+            });
+        }
+        // The bill's receivable (type 1) and payable (type 2) fees; its document receipts and letters open beside it.
+        Grid.loadRows("recv", "../ZenmerioFee/ZenmerioFeeGridSource.aspx?read=list&showcount=100&type=1&bsno=" + encodeURIComponent(bsno));
+        Grid.loadRows("pay", "../ZenmerioFee/ZenmerioFeeGridSource.aspx?read=list&showcount=100&type=2&bsno=" + encodeURIComponent(bsno));
+        function openTab(page) { window.open(page + "?id=" + encodeURIComponent(bsno)); }
+        loadContainers(); loadTrucks(); loadFiles();
+    </script>
 </body>
 </html>
