@@ -148,3 +148,30 @@ var Combo = {
         return typed;
     }
 };
+
+// --- group A ---
+// Combo.at: a combo (Combo.init) put where the page's empty select ddlX stands for its field (the
+// select and its label give way to the combo's labelled text box). Combo.name: the same, for a
+// field that keeps the chosen option's name, the text after the adapter's "CODE | " (or the whole
+// text), as a sea export bill keeps its OP, CUSTOMERNAME, VESSEL, PORTLOAD... by name.
+Combo.at = function (name, url, hiddenId) {
+    var hidden = document.getElementById(hiddenId || "hd_combo" + name), select = document.getElementById("ddl" + name);
+    if (hidden && select && !hiddenId && !document.getElementById("combo_" + name)) {
+        select.parentNode.insertBefore(hidden, select);
+        select.style.display = "none";
+        var label = document.querySelector("label[for=ddl" + name + "]");
+        if (label) label.style.display = "none";
+    }
+    Combo.init(name, url, hiddenId);
+    return document.getElementById("combo_" + name);
+};
+Combo.name = function (name, url, hiddenId) {
+    var input = Combo.at(name, url, hiddenId), hidden = document.getElementById(hiddenId || "hd_combo" + name);
+    if (!input || input.named) return;
+    var write = input.oninput;
+    input.named = true;
+    input.oninput = input.onchange = function () {
+        write();
+        hidden.value = input.value.replace(/^.* \| /, "");
+    };
+};

@@ -4,16 +4,78 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the bill's combos (the code-behind calls initComboX): people, clients and codes from their adapters
+        function v(id) { return encodeURIComponent(document.getElementById(id).value); }
+        function user(name, rName) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName=" + (rName || "")); }
+        function client(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : "")); }
+        function shipper(name, type) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME")); }
+        function contact(name, rName) { Combo.name(name, "../FeeCodes/OPERATORAdapter.aspx?rName=" + rName + "&CUSTOMERNAME=" + v("hd_comboCUSTOMERNAME")); }
+        function initComboOP() { user("OP"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
+        function initComboDOC() { user("DOC"); }
+        function initComboCUSTSERVICE() { user("CUSTSERVICE"); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3); }
+        function initComboAGENTID() { shipper("AGENTID", 4); }
+        function initComboGOODSNAME() { Combo.name("GOODSNAME", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx"); }
+        function initComboYARD() { client("YARD", "ISYARD"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING"); }
+        function initComboCUSTOMSER() { client("CUSTOMSER", "ISCUSTOM"); }
+        function initComboWAREHOUSE() { client("WAREHOUSE", "ISWAREHOUSE"); }
+        function initComboTRUCKER() { client("TRUCKER", "ISTRUCK"); }
+        function initComboLANE() { Combo.name("LANE", "../FeeCodes/TCodeLanesAdapter.aspx"); }
+        function initComboVESSEL() {
+            Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx");
+            Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + v("hd_comboVESSEL"));
+        }
+        function initComboPORTLOAD() { Combo.name("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
+        function initcomboPLA() { Combo.name("PLA", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
+        function initComboPORTDISCHARGE() { Combo.name("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboDESTINATION() { Combo.name("DESTINATION", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboPLACEDELIVERY() { Combo.name("PLACEDELIVERY", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboPACKINGTYPE() { Combo.name("PACKINGTYPE", "../FeeCodes/PACKINGTYPEAdapter.aspx"); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx"); }
+        function initComboBSSOURCE() {
+            Combo.name("BSSOURCE", "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + v("hdUserID"));
+            Combo.name("BSSOURCEDETAIL", "../FeeCodes/TCodeSourceDetailAdapter.aspx");
+        }
+        function initComboOPERATOR() { contact("OPERATOR", "ISOPERATOR"); }
+        function initComboFINANCIALSTAFF() { contact("FINANCIALSTAFF", "ISFINANCIALSTAFF"); }
+        function initComboSALEDEPT() { Combo.name("SALEDEPT", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + v("hdUserID")); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx"); }
+        // the midway legs' grid: the new (footer) row's combos, its ids prefix + row number + _hd_comboX
+        function initComboMidwayAdd(prefix, row) {
+            Combo.name("MIDNUM" + row, "../FeeCodes/MIDNUMAdapter.aspx", prefix + row + "_hd_comboMIDNUM");
+            Combo.name("TRANTYPE" + row, "../FeeCodes/TRANTYPEAdapter.aspx", prefix + row + "_hd_comboTRANTYPE");
+            Combo.name("PORTDISCHAGE" + row, "../FeeCodes/TCodeDisportAdapter2.aspx", prefix + row + "_hd_comboPORTDISCHAGE");
+        }
+        // Enter: Page_Load saves the bill when hdEnter is set
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        // after a save: the tab frame (Edit.aspx) opens the saved bill in all its tabs; alone, the form reopens it
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "Edit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "SeaExportInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter();" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.open('../Reports/SeaExportReport.aspx?bsno=' + v('hdGid'));" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />
