@@ -4,6 +4,13 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoHBLAdd</title>
+    <script type="text/javascript">
+        // after a save: the house bill list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, asid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoHBLAdd.aspx?handle=edit&id=" + encodeURIComponent(id) + "&asid=" + encodeURIComponent(asid);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
