@@ -16,8 +16,8 @@
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <img id="imgAdd" runat="server" alt="Add" onclick="window.open('SeaeOrderEdit.aspx?handle=add')" />
         <img id="imgEdit" runat="server" alt="Edit" onclick="if (document.getElementById('hid_id').value) window.open('SeaeOrderEdit.aspx?handle=edit&id=' + encodeURIComponent(document.getElementById('hid_id').value))" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length &amp;&amp; confirm('Delete?')) document.getElementById('btDel').click();" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search();" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
