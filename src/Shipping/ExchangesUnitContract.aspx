@@ -4,11 +4,16 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitContract</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the company and department are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
-        function combo(name) { var hd = document.getElementById("hd_combo" + name); hd.type = "text"; hd.title = name; }
-        function initComboSubcompany() { combo("Subcompany"); }
-        function initComboDept() { combo("Dept"); }
+        // the contract's company and department, by name (Enter looks their ids up from the names)
+        function initComboSubcompany() { Combo.name("Subcompany", "../FeeCodes/CompanysAdapter.aspx"); }
+        function initComboDept() { Combo.name("Dept", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + encodeURIComponent(document.getElementById("hdUserID").value)); }
+        // after a save: the contract list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "ExchangesUnitContract.aspx?handle=edit&id=" + encodeURIComponent(id) + "&LINKID=" + encodeURIComponent(new URLSearchParams(location.search).get("LINKID") || "");
+        }
     </script>
 </head>
 <body>

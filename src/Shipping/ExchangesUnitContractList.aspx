@@ -8,10 +8,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgAdd" runat="server" alt="" />
-        <img id="imgEdit" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgAdd" runat="server" alt="Add" onclick="window.open('ExchangesUnitContract.aspx?handle=add&LINKID=' + linkid());" />
+        <img id="imgEdit" runat="server" alt="Edit" onclick="edit();" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length &amp;&amp; confirm('Delete?')) document.getElementById('btDel').click();" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="search();" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
@@ -24,7 +24,13 @@
         <table id="grid" border="1"><thead><tr><th>CONTRACTNO</th><th>SIGNINGDATE</th><th>STARTDATE</th><th>CANCELDATE</th><th>CHIEF</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        Grid.load("grid", "ExchangesUnitContractListGridSource.aspx?handle=list&cur_page=1&show_page=100&LINKID=" + encodeURIComponent(document.getElementById("hd_LINKID").value), "hid_id");
+        function linkid() { return encodeURIComponent(document.getElementById("hd_LINKID").value); }
+        function search() { Grid.load("grid", "ExchangesUnitContractListGridSource.aspx?handle=list&cur_page=1&show_page=100&LINKID=" + linkid(), "hid_id"); }
+        function edit() {
+            var id = Grid.selected("grid")[0];
+            if (id) window.open("ExchangesUnitContract.aspx?handle=edit&id=" + encodeURIComponent(id) + "&LINKID=" + linkid()); else alert("Select a contract");
+        }
+        search();
     </script>
 </body>
 </html>
