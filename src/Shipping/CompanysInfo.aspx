@@ -4,6 +4,14 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CompanysInfo</title>
+    <script type="text/javascript">
+        // after a save: the tab frame (CompanysEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
+        function reloadParent(id) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "CompanysEdit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "CompanysInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">

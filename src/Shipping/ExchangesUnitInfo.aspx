@@ -16,6 +16,12 @@
         function initComboOP() { combo("OP"); }
         function initComboSALE() { combo("SALE"); }
         function initComboDOC() { combo("DOC"); }
+        // after a save: the tab frame (ExchangesUnitEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
+        function reloadParent(id) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "ExchangesUnitEdit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "ExchangesUnitInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
     </script>
 </head>
 <body>

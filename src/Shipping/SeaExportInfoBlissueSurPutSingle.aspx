@@ -4,6 +4,13 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBlissueSurPutSingle</title>
+    <script type="text/javascript">
+        // after a save: the list that opened this form shows it, and the form reopens the line for editing
+        function reloadParent(bsno, id) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBlissueSurPutSingle.aspx?handle=edit&bsno=" + encodeURIComponent(bsno) + "&id=" + encodeURIComponent(id);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -19,6 +19,11 @@
         function initComboCHIEF() { combo("CHIEF"); }
         function initComboYARD2() { combo("YARD2"); }
         function initComboCHIEF21() { combo("CHIEF2"); }
+        // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, leid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBusinessIntoGoods.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
+        }
     </script>
 </head>
 <body>

@@ -4,6 +4,13 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessSur</title>
+    <script type="text/javascript">
+        // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, leid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBusinessSur.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">

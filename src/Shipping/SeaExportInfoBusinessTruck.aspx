@@ -16,6 +16,11 @@
         function initComboTRUCK() { combo("TRUCK"); }
         function initComboYARD() { combo("YARD"); }
         function initcomboRETURNYARD() { combo("RETURNYARD"); }
+        // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, leid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBusinessTruck.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
+        }
     </script>
 </head>
 <body>

@@ -6,15 +6,42 @@
     <title>SeaeOrderInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        // the order's combos (the code-behind calls initComboX) over their adapters, each chosen name into hd_comboX
+        function v(id) { return encodeURIComponent(document.getElementById(id).value); }
+        function user(name) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
+        function client(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : "")); }
+        function shipper(name, type) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME")); }
+        // a port's code (hd_comboXID) is asked of its adapter (?edicode=port) when the port is chosen
+        function port(name, adapter) {
+            var input = Combo.name(name, adapter) || document.getElementById("combo_" + name), write = input.onchange;
+            input.oninput = input.onchange = function () {
+                write();
+                var req = new XMLHttpRequest();
+                req.open("GET", adapter + "?edicode=" + v("hd_combo" + name), true);
+                req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("hd_combo" + name + "ID").value = req.responseText.split("<")[0].replace(/^\s+|\s+$/g, ""); };
+                req.send(null);
+            };
         }
-        var combos = ["OP", "DOC", "SALE", "CUSTOMERNAME", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "KINDPKGS", "CARRIER", "FORWARDER", "PORTLOAD", "PORTDISCHARGE", "BLFRT", "BLTYPE"];
-        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        function initComboOP() { user("OP"); }
+        function initComboDOC() { user("DOC"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING"); }
+        function initComboPORTLOAD() { port("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
+        function initComboPORTDISCHARGE() { port("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
+        function initComboBLFRT() { Combo.name("BLFRT", "../FeeCodes/TCodeFrtAdapter.aspx"); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx"); }
+        // after a save: the tab frame (SeaeOrderEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
+        function reloadParent(id) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "SeaeOrderEdit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "SeaeOrderInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
     </script>
 </head>
 <body>
@@ -26,13 +53,13 @@
         <div id="divibEnter" runat="server"><input type="button" value="Enter" onclick="enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
         <div id="divbtsSubmit" runat="server"></div>
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <div id="divbtAudit" runat="server"></div>
         <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" Text="Audit" />
         <div id="divbtRejected" runat="server"></div>
-        <input type="button" id="btRejected" runat="server" value="Rejected" />
+        <input type="button" id="btRejected" runat="server" value="Rejected" onclick="window.open('SeaeOrderInfoRejected.aspx?ORDNO=' + v('hdGid'));" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbORSTATUS" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
