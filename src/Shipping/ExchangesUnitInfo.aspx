@@ -4,18 +4,19 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the salesman, operator and document clerk are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            sel.parentNode.insertBefore(hd, sel);
-            sel.style.display = "none";
+        // the salesman, operator and document clerk, by name, from the company's users
+        function user(name) { Combo.name(name, "../FeeCodes/" + (name == "SALE" ? "SALEAdapter" : "OPAdapter") + ".aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value)); }
+        function initComboOP() { user("OP"); }
+        function initComboSALE() { user("SALE"); }
+        function initComboDOC() { user("DOC"); }
+        // Enter: the code-behind saves the code, short name and title from hdCODENAME, hdSHORTNAME and hdDESCRIPTION
+        function enter() {
+            var names = ["CODENAME", "SHORTNAME", "DESCRIPTION"];
+            for (var i = 0; i < names.length; i++) document.getElementById("hd" + names[i]).value = document.getElementById("tb" + names[i]).value;
+            document.getElementById("btnEnter").click();
         }
-        function initComboOP() { combo("OP"); }
-        function initComboSALE() { combo("SALE"); }
-        function initComboDOC() { combo("DOC"); }
         // after a save: the tab frame (ExchangesUnitEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
         function reloadParent(id) {
             if (window.opener && window.opener.search) window.opener.search();
@@ -27,8 +28,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="btnAdd_Click" AlternateText="Add" />
-        <img id="ibEnter" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter();" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (confirm('Delete?')) document.getElementById('ibDel').click();" />
         <asp:CheckBox ID="cbISSTOP" runat="server" Text="ISSTOP" />
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
