@@ -4,16 +4,12 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ChCheckInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
-        }
-        var combos = ["CUSTOMERNAME", "CURRENCY", "PAYBANK"];
-        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        // the cheque's customer, currency and paying bank (of that currency), by name, from their adapters
+        function initComboCUSTOMERNAME() { Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx"); }
+        function initComboCURRENCY() { Combo.name("CURRENCY", "../FeeCodes/CURRENCYIDAdapter.aspx"); }
+        function initComboPAYBANK() { Combo.name("PAYBANK", "../FeeCodes/SysBankAdapter.aspx?strIS=" + encodeURIComponent(document.getElementById("hd_comboCURRENCY").value)); }
         // a cheque's date and amount in capitals, as the code-behind reads them: the date "贰零贰陆年零壹拾贰月壹拾日" into
         // hd_tbMAKETIMEUPPER, the amount into hd_tbCHEQUEAMOUNTUPPER, its digits one a box (千万 ... 分, ¥ before the first)
         var capital = "零壹贰叁肆伍陆柒捌玖";
