@@ -75,7 +75,7 @@
         <img id="ibEnter" runat="server" alt="Enter" onclick="enter();" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
-        <img id="ibPrint" runat="server" alt="Print" onclick="window.open('../Reports/SeaExportReport.aspx?bsno=' + v('hdGid'));" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaop&bsno=' + v('hdGid'));" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />

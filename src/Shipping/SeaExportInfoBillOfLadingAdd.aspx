@@ -26,7 +26,7 @@
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <asp:UpdatePanel ID="UpdatePanel3" runat="server" />
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebilloflading&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('asid') || ''));" />
         <asp:Label ID="Label1" runat="server" />
         <label for="tbMBLNO">MBLNO</label> <asp:TextBox ID="tbMBLNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />

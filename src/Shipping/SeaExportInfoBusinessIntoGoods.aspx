@@ -29,7 +29,7 @@
 <body>
     <form id="form1" runat="server">
         <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinessintogoods&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
         <label for="ddlATTN">ATTN</label> <select id="ddlATTN" runat="server"></select>
         <label for="tbATTNTEL">ATTNTEL</label> <asp:TextBox ID="tbATTNTEL" runat="server" />

@@ -15,7 +15,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinesssur&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
         <label for="tbATTN">ATTN</label> <asp:TextBox ID="tbATTN" runat="server" />
         <label for="tbFM">FM</label> <asp:TextBox ID="tbFM" runat="server" />

@@ -4,18 +4,13 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessTruck</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the trucker, yard and return yard are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            sel.parentNode.insertBefore(hd, sel);
-            sel.style.display = "none";
-        }
-        function initComboTRUCK() { combo("TRUCK"); }
-        function initComboYARD() { combo("YARD"); }
-        function initcomboRETURNYARD() { combo("RETURNYARD"); }
+        // the trucker, yard and return yard, by name, from the trading partners of their kind
+        function partner(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx?strIS=" + kind); }
+        function initComboTRUCK() { partner("TRUCK", "ISTRUCK"); }
+        function initComboYARD() { partner("YARD", "ISYARD"); }
+        function initcomboRETURNYARD() { partner("RETURNYARD", "ISYARD"); }
         // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
         function reloadParent(id, leid) {
             if (window.opener && window.opener.search) window.opener.search();
@@ -26,7 +21,7 @@
 <body>
     <form id="form1" runat="server">
         <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinesstruck&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
         <label for="tbATTNFAX">ATTNFAX</label> <asp:TextBox ID="tbATTNFAX" runat="server" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
