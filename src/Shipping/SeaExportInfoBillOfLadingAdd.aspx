@@ -4,16 +4,17 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBillOfLadingAdd</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        // the parties, from the bill's customer's shippers, consignees, notify parties and agents (shippertype 2, 1, 3, 4)
+        function shipper(name, type) {
+            Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&CODENAME=" + encodeURIComponent(document.getElementById("hd_comboCUSTOMERCODE").value)
+                + "&SHORTNAME=" + encodeURIComponent(document.getElementById("hd_comboCUSTOMERNAME").value));
         }
-        var combos = ["SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "AGENTID"];
-        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3); }
+        function initComboAGENTID() { shipper("AGENTID", 4); }
         // a bill entered: its list (the opener) shows it, and the form goes on with it as an edit
         function reloadParent(bsno, asid) {
             if (window.opener && !window.opener.closed) window.opener.location.reload();

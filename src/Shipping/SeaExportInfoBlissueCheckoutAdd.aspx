@@ -4,6 +4,17 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBlissueCheckoutAdd</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the express company, by name, from the trading partners that are express companies, where the page has its select
+        function initComboEXPRESS() {
+            var sel = document.getElementById("ddlEXPRESSCORP");
+            sel.parentNode.insertBefore(document.getElementById("hd_comboEXPRESS"), sel);
+            sel.style.display = "none";
+            document.querySelector("label[for=ddlEXPRESSCORP]").style.display = "none";
+            Combo.name("EXPRESS", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISEXPRESS");
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -15,12 +26,8 @@
         <asp:Button ID="btnEnter" runat="server" Text="Enter" OnClientClick="return enter();" />
     </form>
     <script type="text/javascript">
-        // the express company (typed, as its combo's field) and number go back to the checkout list, which checks the chosen bills out
+        // the express company (its combo's field) and number go back to the checkout list, which checks the chosen bills out
         var corp = document.getElementById("hd_comboEXPRESS");
-        corp.type = "text";
-        corp.title = "EXPRESSCORP";
-        document.getElementById("ddlEXPRESSCORP").style.display = "none";
-        document.getElementById("ddlEXPRESSCORP").parentNode.insertBefore(corp, document.getElementById("ddlEXPRESSCORP"));
         function enter() {
             var list = window.opener.document;
             list.getElementById("hdEXPRESSCORP").value = corp.value;
