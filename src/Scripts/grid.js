@@ -156,7 +156,7 @@ var Combo = {
 // text), as a sea export bill keeps its OP, CUSTOMERNAME, VESSEL, PORTLOAD... by name.
 Combo.at = function (name, url, hiddenId) {
     var hidden = document.getElementById(hiddenId || "hd_combo" + name), select = document.getElementById("ddl" + name);
-    if (hidden && select && !hiddenId && !document.getElementById("combo_" + name)) {
+    if (hidden && select && !document.getElementById("combo_" + name)) {
         select.parentNode.insertBefore(hidden, select);
         select.style.display = "none";
         var label = document.querySelector("label[for=ddl" + name + "]");
@@ -167,11 +167,12 @@ Combo.at = function (name, url, hiddenId) {
 };
 Combo.name = function (name, url, hiddenId) {
     var input = Combo.at(name, url, hiddenId), hidden = document.getElementById(hiddenId || "hd_combo" + name);
-    if (!input || input.named) return;
+    if (!input || input.named) return input;
     var write = input.oninput;
     input.named = true;
     input.oninput = input.onchange = function () {
         write();
         hidden.value = input.value.replace(/^.* \| /, "");
     };
+    return input;
 };

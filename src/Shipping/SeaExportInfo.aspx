@@ -6,48 +6,64 @@
     <title>SeaExportInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the bill's combos (the code-behind calls initComboX): people, clients and codes from their adapters
+        // the bill's combos (the code-behind calls initComboX): people, clients and codes from their adapters,
+        // each chosen name into its field hd_comboX
         function v(id) { return encodeURIComponent(document.getElementById(id).value); }
-        function user(name, rName) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName=" + (rName || "")); }
-        function client(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : "")); }
-        function shipper(name, type) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME")); }
-        function contact(name, rName) { Combo.name(name, "../FeeCodes/OPERATORAdapter.aspx?rName=" + rName + "&CUSTOMERNAME=" + v("hd_comboCUSTOMERNAME")); }
-        function initComboOP() { user("OP"); }
-        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
-        function initComboDOC() { user("DOC"); }
-        function initComboCUSTSERVICE() { user("CUSTSERVICE"); }
-        function initComboCUSTOMERNAME() { client("CUSTOMERNAME"); }
-        function initComboSHIPPERID() { shipper("SHIPPERID", 2); }
-        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1); }
-        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3); }
-        function initComboAGENTID() { shipper("AGENTID", 4); }
-        function initComboGOODSNAME() { Combo.name("GOODSNAME", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx"); }
-        function initComboYARD() { client("YARD", "ISYARD"); }
-        function initComboCARRIER() { client("CARRIER", "ISCARRIER"); }
-        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING"); }
-        function initComboCUSTOMSER() { client("CUSTOMSER", "ISCUSTOM"); }
-        function initComboWAREHOUSE() { client("WAREHOUSE", "ISWAREHOUSE"); }
-        function initComboTRUCKER() { client("TRUCKER", "ISTRUCK"); }
-        function initComboLANE() { Combo.name("LANE", "../FeeCodes/TCodeLanesAdapter.aspx"); }
+        function user(name, field) { return Combo.name(name, "../FeeCodes/OPAdapter.aspx?rName=&userID=" + v("hdUserID"), field); }
+        function client(name, kind, field) { return Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : ""), field); }
+        function shipper(name, type, field) { return Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME"), field); }
+        // a customer's contact (operator, financial staff): the name, its code (the option's value) and its tel, fax and email
+        function contact(name, rName, field, codeField) {
+            var input = Combo.name(name, "../FeeCodes/OPERATORAdapter.aspx?rName=" + rName + "&CUSTOMERNAME=" + v("hd_comboCUSTOMERNAME"), field), write = input.oninput;
+            input.oninput = input.onchange = function () {
+                write();
+                var code = Combo.valueOf(document.getElementById("list_" + name), input.value), req = new XMLHttpRequest();
+                document.getElementById(codeField).value = code === input.value ? "" : code;
+                req.open("GET", "../FeeCodes/OPERATORCODEAdapter.aspx?rName=" + rName + "&SHOWNAME=" + v(field), true);
+                req.onreadystatechange = function () {
+                    if (req.readyState !== 4) return;
+                    var parts = req.responseText.split("<")[0].split("&&"), boxes = ["TEL", "FAX", "EMAIL"];
+                    if (parts.length === 3) for (var i = 0; i < 3; i++) document.getElementById("tb" + name + boxes[i]).value = parts[i];
+                };
+                req.send(null);
+            };
+        }
+        function initComboOP() { user("OP", "hd_comboOP"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + v("hdUserID"), "hd_comboSALE"); }
+        function initComboDOC() { user("DOC", "hd_comboDOC"); }
+        function initComboCUSTSERVICE() { user("CUSTSERVICE", "hd_comboCUSTSERVICE"); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2, "hd_comboSHIPPERID"); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1, "hd_comboCONSIGNEEID"); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3, "hd_comboNOTIFYPARTYID"); }
+        function initComboAGENTID() { shipper("AGENTID", 4, "hd_comboAGENTID"); }
+        function initComboGOODSNAME() { Combo.name("GOODSNAME", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx", "hd_comboGOODSNAME"); }
+        function initComboYARD() { client("YARD", "ISYARD", "hd_comboYARD"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER", "hd_comboCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING", "hd_comboFORWARDER"); }
+        function initComboCUSTOMSER() { client("CUSTOMSER", "ISCUSTOM", "hd_comboCUSTOMSER"); }
+        function initComboWAREHOUSE() { client("WAREHOUSE", "ISWAREHOUSE", "hd_comboWAREHOUSE"); }
+        function initComboTRUCKER() { client("TRUCKER", "ISTRUCK", "hd_comboTRUCKER"); }
+        function initComboLANE() { Combo.name("LANE", "../FeeCodes/TCodeLanesAdapter.aspx", "hd_comboLANE"); }
         function initComboVESSEL() {
-            Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx");
-            Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + v("hd_comboVESSEL"));
+            Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+            Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + v("hd_comboVESSEL"), "hd_comboVOYNO");
         }
-        function initComboPORTLOAD() { Combo.name("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
-        function initcomboPLA() { Combo.name("PLA", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
-        function initComboPORTDISCHARGE() { Combo.name("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboDESTINATION() { Combo.name("DESTINATION", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboPLACEDELIVERY() { Combo.name("PLACEDELIVERY", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboPACKINGTYPE() { Combo.name("PACKINGTYPE", "../FeeCodes/PACKINGTYPEAdapter.aspx"); }
-        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx"); }
+        function initComboPORTLOAD() { Combo.name("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"); }
+        function initcomboPLA() { Combo.name("PLA", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPLA"); }
+        function initComboPORTDISCHARGE() { Combo.name("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE"); }
+        function initComboDESTINATION() { Combo.name("DESTINATION", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboDESTINATION"); }
+        function initComboPLACEDELIVERY() { Combo.name("PLACEDELIVERY", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPLACEDELIVERY"); }
+        function initComboPACKINGTYPE() { Combo.name("PACKINGTYPE", "../FeeCodes/PACKINGTYPEAdapter.aspx", "hd_comboPACKINGTYPE"); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"); }
         function initComboBSSOURCE() {
-            Combo.name("BSSOURCE", "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + v("hdUserID"));
-            Combo.name("BSSOURCEDETAIL", "../FeeCodes/TCodeSourceDetailAdapter.aspx");
+            Combo.name("BSSOURCE", "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + v("hdUserID"), "hd_comboBSSOURCE");
+            Combo.name("BSSOURCEDETAIL", "../FeeCodes/TCodeSourceDetailAdapter.aspx", "hd_comboBSSOURCEDETAIL");
         }
-        function initComboOPERATOR() { contact("OPERATOR", "ISOPERATOR"); }
-        function initComboFINANCIALSTAFF() { contact("FINANCIALSTAFF", "ISFINANCIALSTAFF"); }
-        function initComboSALEDEPT() { Combo.name("SALEDEPT", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + v("hdUserID")); }
-        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx"); }
+        function initComboOPERATOR() { contact("OPERATOR", "ISOPERATOR", "hd_comboOPERATOR", "hd_comboOPERATORCODE"); }
+        function initComboFINANCIALSTAFF() { contact("FINANCIALSTAFF", "ISFINANCIALSTAFF", "hd_comboFINANCIALSTAFF", "hd_comboFINANCIALSTAFFCODE"); }
+        function initComboSALEDEPT() { Combo.name("SALEDEPT", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + v("hdUserID"), "hd_comboSALEDEPT"); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"); }
         // the midway legs' grid: the new (footer) row's combos, its ids prefix + row number + _hd_comboX
         function initComboMidwayAdd(prefix, row) {
             Combo.name("MIDNUM" + row, "../FeeCodes/MIDNUMAdapter.aspx", prefix + row + "_hd_comboMIDNUM");
@@ -56,8 +72,57 @@
         }
         // Enter: Page_Load saves the bill when hdEnter is set
         function enter() {
+            saveCtn();
             document.getElementById("hdEnter").value = "1";
             document.getElementById("form1").submit();
+        }
+        // the bill's containers (SeaExportInfoGridSource, read=view): a table of their lines, new lines added with a new
+        // id, the lines sent with Enter in recvContainer (TopCtn1 the id, 2-11 the columns, 12 the bill), a line deleted
+        // by the grid source (read=delete)
+        var ctnNames = ["CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "TAREWEIGHT", "CBM", "REMARK"];
+        function loadCtn() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=view&BSNO=" + v("hdGid") + "&_=" + new Date().getTime(), true);
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4) return;
+                var text = req.responseText.split(/<!DOCTYPE/i)[0], body = document.getElementById("ctn").tBodies[0];
+                var rows = new DOMParser().parseFromString(text.replace(/^\s+/, ""), "text/xml").getElementsByTagName("row");
+                while (body.rows.length) body.deleteRow(0);
+                for (var i = 0; i < rows.length; i++) {
+                    var tr = addCtn(rows[i].getAttribute("id")), cells = rows[i].getElementsByTagName("cell");
+                    // a cell that lists its choices holds its value as its first text
+                    for (var j = 0; j < cells.length && j < ctnNames.length; j++) tr.cells[j].firstChild.value = cells[j].firstChild && cells[j].firstChild.nodeType === 3 ? cells[j].firstChild.nodeValue : "";
+                }
+            };
+            req.send(null);
+        }
+        function addCtn(id) {
+            if (!id) {
+                var req = new XMLHttpRequest();
+                req.open("GET", "GuidAdapter.aspx", false);
+                req.send(null);
+                id = req.responseText.substring(0, 36);
+            }
+            var tr = Grid.addRow("ctn", ctnNames), body = document.getElementById("ctn").tBodies[0];
+            tr.setAttribute("data-id", id);
+            tr.onclick = function () { for (var k = 0; k < body.rows.length; k++) body.rows[k].className = ""; this.className = "selected"; };
+            return tr;
+        }
+        function delCtn() {
+            var id = Grid.selected("ctn")[0], req = new XMLHttpRequest();
+            if (!id || !confirm("Delete?")) return;
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=delete&CTN_ID=" + encodeURIComponent(id), false);
+            req.send(null);
+            loadCtn();
+        }
+        function saveCtn() {
+            var rows = Grid.json("ctn", ctnNames), list = [], n = function (x) { return Number(x) || 0; };
+            for (var i = 0; i < rows.length; i++) {
+                var r = rows[i];
+                list.push({ "$type": "CalbeRo.Models.JsonTopCtnEntity, CalbeRo", TopCtn1: r.id, TopCtn2: r.CTNALL, TopCtn3: n(r.CTNNUM), TopCtn4: r.CNTRNO, TopCtn5: r.SEALNO,
+                    TopCtn6: n(r.PKGS), TopCtn7: r.KINDPKGS, TopCtn8: n(r.KGS), TopCtn9: n(r.TAREWEIGHT), TopCtn10: n(r.CBM), TopCtn11: r.REMARK, TopCtn12: document.getElementById("hdGid").value });
+            }
+            document.getElementById("recvContainer").value = list.length ? JSON.stringify({ "$type": "CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo", JsonTopCtnEntities: list }) : "";
         }
         // after a save: the tab frame (Edit.aspx) opens the saved bill in all its tabs; alone, the form reopens it
         function reloadParent(id, handle) {
@@ -154,6 +219,8 @@
         <div id="divrefresh" runat="server"></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
+        <input type="button" value="Add container" onclick="addCtn();" /> <input type="button" value="Delete container" onclick="delCtn();" />
+        <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -364,5 +431,6 @@
         <input type="hidden" id="hdSTLNAME" runat="server" />
         <input type="hidden" id="hdSTLDATE" runat="server" />
     </form>
+    <script type="text/javascript">loadCtn();</script>
 </body>
 </html>
