@@ -7,9 +7,9 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the cheque's customer, currency and paying bank (of that currency), by name, from their adapters
-        function initComboCUSTOMERNAME() { Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx"); }
-        function initComboCURRENCY() { Combo.name("CURRENCY", "../FeeCodes/CURRENCYIDAdapter.aspx"); }
-        function initComboPAYBANK() { Combo.name("PAYBANK", "../FeeCodes/SysBankAdapter.aspx?strIS=" + encodeURIComponent(document.getElementById("hd_comboCURRENCY").value)); }
+        function initComboCUSTOMERNAME() { Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME"); }
+        function initComboCURRENCY() { Combo.name("CURRENCY", "../FeeCodes/CURRENCYIDAdapter.aspx", "hd_comboCURRENCY"); }
+        function initComboPAYBANK() { Combo.name("PAYBANK", "../FeeCodes/SysBankAdapter.aspx?strIS=" + encodeURIComponent(document.getElementById("hd_comboCURRENCY").value), "hd_comboPAYBANK"); }
         // a cheque's date and amount in capitals, as the code-behind reads them: the date "贰零贰陆年零壹拾贰月壹拾日" into
         // hd_tbMAKETIMEUPPER, the amount into hd_tbCHEQUEAMOUNTUPPER, its digits one a box (千万 ... 分, ¥ before the first)
         var capital = "零壹贰叁肆伍陆柒捌玖";

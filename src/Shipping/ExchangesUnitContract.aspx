@@ -7,8 +7,8 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the contract's company and department, by name (Enter looks their ids up from the names)
-        function initComboSubcompany() { Combo.name("Subcompany", "../FeeCodes/CompanysAdapter.aspx"); }
-        function initComboDept() { Combo.name("Dept", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + encodeURIComponent(document.getElementById("hdUserID").value)); }
+        function initComboSubcompany() { Combo.name("Subcompany", "../FeeCodes/CompanysAdapter.aspx", "hd_comboSubcompany"); }
+        function initComboDept() { Combo.name("Dept", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboDept"); }
         // after a save: the contract list that opened this form shows it, and the form reopens it for editing
         function reloadParent(id, handle) {
             if (window.opener && window.opener.search) window.opener.search();

@@ -7,10 +7,10 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the salesman, operator and document clerk, by name, from the company's users
-        function user(name) { Combo.name(name, "../FeeCodes/" + (name == "SALE" ? "SALEAdapter" : "OPAdapter") + ".aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value)); }
-        function initComboOP() { user("OP"); }
-        function initComboSALE() { user("SALE"); }
-        function initComboDOC() { user("DOC"); }
+        function user(name, field) { Combo.name(name, "../FeeCodes/" + (name == "SALE" ? "SALEAdapter" : "OPAdapter") + ".aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), field); }
+        function initComboOP() { user("OP", "hd_comboOP"); }
+        function initComboSALE() { user("SALE", "hd_comboSALE"); }
+        function initComboDOC() { user("DOC", "hd_comboDOC"); }
         // Enter: the code-behind saves the code, short name and title from hdCODENAME, hdSHORTNAME and hdDESCRIPTION
         function enter() {
             var names = ["CODENAME", "SHORTNAME", "DESCRIPTION"];

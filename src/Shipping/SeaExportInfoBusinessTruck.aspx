@@ -7,10 +7,10 @@
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the trucker, yard and return yard, by name, from the trading partners of their kind
-        function partner(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx?strIS=" + kind); }
-        function initComboTRUCK() { partner("TRUCK", "ISTRUCK"); }
-        function initComboYARD() { partner("YARD", "ISYARD"); }
-        function initcomboRETURNYARD() { partner("RETURNYARD", "ISYARD"); }
+        function partner(name, kind, field) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx?strIS=" + kind, field); }
+        function initComboTRUCK() { partner("TRUCK", "ISTRUCK", "hd_comboTRUCK"); }
+        function initComboYARD() { partner("YARD", "ISYARD", "hd_comboYARD"); }
+        function initcomboRETURNYARD() { partner("RETURNYARD", "ISYARD", "hd_comboRETURNYARD"); }
         // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
         function reloadParent(id, leid) {
             if (window.opener && window.opener.search) window.opener.search();

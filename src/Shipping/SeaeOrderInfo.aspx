@@ -8,34 +8,34 @@
     <script type="text/javascript">
         // the order's combos (the code-behind calls initComboX) over their adapters, each chosen name into hd_comboX
         function v(id) { return encodeURIComponent(document.getElementById(id).value); }
-        function user(name) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
-        function client(name, kind) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : "")); }
-        function shipper(name, type) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME")); }
+        function user(name, field) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName=", field); }
+        function client(name, kind, field) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : ""), field); }
+        function shipper(name, type, field) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME"), field); }
         // a port's code (hd_comboXID) is asked of its adapter (?edicode=port) when the port is chosen
-        function port(name, adapter) {
-            var input = Combo.name(name, adapter) || document.getElementById("combo_" + name), write = input.onchange;
+        function port(name, adapter, field, idField) {
+            var input = Combo.name(name, adapter, field), write = input.onchange;
             input.oninput = input.onchange = function () {
                 write();
                 var req = new XMLHttpRequest();
-                req.open("GET", adapter + "?edicode=" + v("hd_combo" + name), true);
-                req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById("hd_combo" + name + "ID").value = req.responseText.split("<")[0].replace(/^\s+|\s+$/g, ""); };
+                req.open("GET", adapter + "?edicode=" + v(field), true);
+                req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById(idField).value = req.responseText.split("<")[0].replace(/^\s+|\s+$/g, ""); };
                 req.send(null);
             };
         }
-        function initComboOP() { user("OP"); }
-        function initComboDOC() { user("DOC"); }
-        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName="); }
-        function initComboCUSTOMERNAME() { client("CUSTOMERNAME"); }
-        function initComboSHIPPERID() { shipper("SHIPPERID", 2); }
-        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1); }
-        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3); }
-        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx"); }
-        function initComboCARRIER() { client("CARRIER", "ISCARRIER"); }
-        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING"); }
-        function initComboPORTLOAD() { port("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx"); }
-        function initComboPORTDISCHARGE() { port("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx"); }
-        function initComboBLFRT() { Combo.name("BLFRT", "../FeeCodes/TCodeFrtAdapter.aspx"); }
-        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx"); }
+        function initComboOP() { user("OP", "hd_comboOP"); }
+        function initComboDOC() { user("DOC", "hd_comboDOC"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName=", "hd_comboSALE"); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2, "hd_comboSHIPPERID"); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1, "hd_comboCONSIGNEEID"); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3, "hd_comboNOTIFYPARTYID"); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER", "hd_comboCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING", "hd_comboFORWARDER"); }
+        function initComboPORTLOAD() { port("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD", "hd_comboPORTLOADID"); }
+        function initComboPORTDISCHARGE() { port("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE", "hd_comboPORTDISCHARGEID"); }
+        function initComboBLFRT() { Combo.name("BLFRT", "../FeeCodes/TCodeFrtAdapter.aspx", "hd_comboBLFRT"); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"); }
         // after a save: the tab frame (SeaeOrderEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
         function reloadParent(id) {
             if (window.opener && window.opener.search) window.opener.search();
