@@ -115,6 +115,15 @@
             req.send(null);
             loadCtn();
         }
+        // Undo: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
+        function recoverCtn() {
+            var tr = document.querySelector("#ctn tr.selected"), req = new XMLHttpRequest();
+            if (!tr) return;
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=recover&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.send(null);
+            var parts = req.responseText.split("<")[0].split(",");
+            if (parts.length > ctnNames.length) for (var j = 0; j < ctnNames.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
+        }
         function saveCtn() {
             var rows = Grid.json("ctn", ctnNames), list = [], n = function (x) { return Number(x) || 0; };
             for (var i = 0; i < rows.length; i++) {
@@ -212,14 +221,13 @@
         <label for="ddlNOTIFYPARTYID">NOTIFYPARTYID</label> <select id="ddlNOTIFYPARTYID" runat="server"></select>
         <label for="tbNOTIFYPARTY">NOTIFYPARTY</label> <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
-        <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add container" onclick="addCtn();" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save containers" onclick="enter();" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete container" onclick="delCtn();" /></div>
+        <div id="divrollback" runat="server"><input type="button" value="Rollback container" onclick="recoverCtn();" /></div>
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh containers" onclick="loadCtn();" /></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
-        <input type="button" value="Add container" onclick="addCtn();" /> <input type="button" value="Delete container" onclick="delCtn();" />
         <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />

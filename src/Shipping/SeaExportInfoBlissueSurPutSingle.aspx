@@ -10,11 +10,17 @@
             if (window.opener && window.opener.search) window.opener.search();
             location = "SeaExportInfoBlissueSurPutSingle.aspx?handle=edit&bsno=" + encodeURIComponent(bsno) + "&id=" + encodeURIComponent(id);
         }
+        // Enter: Page_Load saves the application when hdEnter is 1 (not on a bill opened read only)
+        function enter() {
+            if (document.getElementById("hdEnabled").value == "false") return;
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
     </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="Enter" onclick="if (document.getElementById('hdEnabled').value != 'false') { document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit(); }" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="enter();" />
         <asp:Label ID="lbVESSELVOYNO" runat="server" />
         <asp:Label ID="lbETD" runat="server" />
         <asp:Label ID="lbMBLNO" runat="server" />

@@ -16,11 +16,16 @@
             if (window.opener && window.opener.search) window.opener.search();
             location = "SeaExportInfoBusinessTruck.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
         }
+        // Enter: Page_Load saves the letter when hdEnter is 1
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
     </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="enter();" />
         <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinesstruck&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
         <label for="tbATTNFAX">ATTNFAX</label> <asp:TextBox ID="tbATTNFAX" runat="server" />

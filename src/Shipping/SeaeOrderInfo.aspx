@@ -138,7 +138,7 @@
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="addCtn()" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="saveCtn()" /></div>
         <div id="divdel" runat="server"><input type="button" value="Delete" onclick="delCtn()" /></div>
-        <div id="divrollback" runat="server"></div>
+        <div id="divrollback" runat="server"><input type="button" value="Rollback" onclick="recoverCtn()" /></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
@@ -217,11 +217,20 @@
             document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonCrmSeaeorderctnGroupEntity, CalbeRo", JsonCrmSeaeorderctnEntities: list });
             document.getElementById("form1").submit();
         }
+        // Undo: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
+        function recoverCtn() {
+            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest();
+            if (!tr) return;
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=recover&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.send(null);
+            var parts = req.responseText.split("<")[0].split(",");
+            if (parts.length > names.length) for (var j = 0; j < names.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
+        }
         function delCtn() {
             var ids = Grid.selected("grid");
             if (ids.length == 0) return;
             var req = new XMLHttpRequest();
-            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=delete&gid=" + encodeURIComponent(ids[0]), false);
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=delete&CTN_ID=" + encodeURIComponent(ids[0]), false);
             req.send(null);
             load();
         }
