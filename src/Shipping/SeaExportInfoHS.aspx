@@ -11,7 +11,7 @@
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="addLine()" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="save()" /></div>
         <div id="divdel" runat="server"><input type="button" value="Delete" onclick="del()" /></div>
-        <div id="divrollback" runat="server"></div>
+        <div id="divrollback" runat="server"><input type="button" value="Rollback" onclick="recover()" /></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
@@ -40,6 +40,15 @@
                 tr.onclick = function () { for (var k = 0; k < body.rows.length; k++) body.rows[k].className = ""; this.className = "selected"; };
                 for (var j = 0; j < cells.length && j < names.length; j++) tr.cells[j].firstChild.value = cells[j].firstChild ? cells[j].firstChild.nodeValue : "";
             }
+        }
+        // Rollback: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
+        function recover() {
+            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest();
+            if (!tr) return;
+            req.open("GET", "SeaExportInfoHSGridSource.aspx?read=recover&gid=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.send(null);
+            var parts = req.responseText.split("<")[0].split(",");
+            if (parts.length > names.length) for (var j = 0; j < names.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
         }
         function addLine() {
             var req = new XMLHttpRequest();
