@@ -14,13 +14,13 @@
         <label for="txt_reason">reason</label> <textarea id="txt_reason" runat="server"></textarea>
         <div id="dvPostModify" runat="server"></div>
         <input type="button" id="btn_save" runat="server" value="save" onclick="post(1)" />
-        <input type="button" id="btn_cancel" runat="server" value="cancel" />
+        <input type="button" id="btn_cancel" runat="server" value="cancel" onclick="cancel()" />
         <div id="dvAudit" runat="server"></div>
         <input type="button" id="btn_auditpass" runat="server" value="auditpass" onclick="post(2)" />
         <input type="button" id="btn_auditreject" runat="server" value="auditreject" onclick="post(3)" />
-        <input type="button" id="btn_exit" runat="server" value="exit" />
+        <input type="button" id="btn_exit" runat="server" value="exit" onclick="window.close()" />
         <div id="dvPrint" runat="server"></div>
-        <input type="button" id="btn_print" runat="server" value="print" />
+        <input type="button" id="btn_print" runat="server" value="print" onclick="printModify()" />
         <input type="hidden" id="h_fee" runat="server" />
         <input type="hidden" id="h_type" runat="server" />
         <input type="hidden" id="h_oplb" runat="server" />
@@ -46,6 +46,7 @@
             req.send(null);
             var text = req.responseText, cut = text.search(/<!DOCTYPE/i), row = new DOMParser().parseFromString(cut >= 0 ? text.substring(0, cut) : text, "text/xml").getElementsByTagName("row")[0], list = [];
             if (row) for (var c = row.getElementsByTagName("cell"), i = 0; i < c.length; i++) list.push(c[i].firstChild ? c[i].firstChild.nodeValue : "");
+            list.id = row ? row.getAttribute("id") : "";
             return list;
         }
         var old = cells(1), oldRow = document.getElementById("old").tBodies[0].insertRow(-1), newRow = Grid.addRow("new", ["STATUS"].concat(fields));
@@ -54,6 +55,15 @@
             var item = { "$type": "CalbeRo.Models.JsonFeeEntity, CalbeRo", fee1: document.getElementById("h_fee").value };
             for (var i = 0; i < fields.length; i++) item[fields[i]] = numbers.indexOf(fields[i]) >= 0 ? Number(values[i + 1] || 0) : fields[i] == "fee14" ? values[i + 1] == "1" || values[i + 1] == "true" : values[i + 1];
             return JSON.stringify({ "$type": "CalbeRo.Models.JsonFeeGroupEntity, CalbeRo", JsonFeeEntities: [item] });
+        }
+        // cancel: the asked-for values back to the fee as it is
+        function cancel() {
+            for (var i = 0; i < old.length; i++) if (newRow.cells[i]) newRow.cells[i].firstChild.value = old[i];
+        }
+        // print: the original and the asked-for records of the change, from the report service (printmodify)
+        function printModify() {
+            var asked = cells(2);
+            window.open("../Reports/ReportService.aspx?handle=printmodify&oldfeeid=" + encodeURIComponent(old.id) + "&newfeeid=" + encodeURIComponent(asked.id));
         }
         function post(todo) {
             var asked = [];

@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server"></a>
+        <a id="btprint" runat="server" href="javascript:printGain();">Print</a>
         <a id="btprint2" runat="server"></a>
         <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
         <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
@@ -75,6 +75,11 @@
         <table id="grid" border="1"><thead><tr><th></th><th>BSTYPE</th><th>BSSTATUS</th><th>FEESTATUS</th><th>ACCDATE</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CONTRACTNO</th><th>CUSTNO</th><th>HBLNO</th><th>BSSOURCE</th><th>TRADETYPE</th><th>GOODSNAME</th><th>CARRIER</th><th>VESSEL</th><th>VOYNO</th><th>LANE</th><th>FORWARDER</th><th>ETD</th><th>DEPTNAME</th><th>OP</th><th>SALE</th><th>NETWEIGHT</th><th>KGS</th><th>TEU</th><th>CNTRTOTAL</th><th>RMBDR</th><th>USDDR</th><th>RMBCR</th><th>USDCR</th><th>DRTTL</th><th>CRTTL</th><th>RMBPROFIT</th><th>USDPROFIT</th><th>TTLPROFIT</th><th>PROFITRATE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
+        // Print: the chosen bill's profit, from the report service (printseaopgain)
+        function printGain() {
+            var id = Grid.selected("grid")[0];
+            if (id) window.open("../Reports/ReportService.aspx?handle=printseaopgain&bsno=" + encodeURIComponent(id)); else alert("Select a bill");
+        }
         function search() {
             var url = "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&RangeViewId=" + document.getElementById("hid_rangeView").value;
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
