@@ -19,7 +19,7 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU1" runat="server" value="FU1" />
+        <input type="button" id="btFU1" runat="server" value="Upload" onclick="post('0')" />
         <div id="divEnter" runat="server"><input type="button" value="Enter" onclick="post('0')" /></div>
         <img id="iDel" runat="server" alt="Del" onclick="post('1')" />
         <img id="imgDel" runat="server" alt="" />

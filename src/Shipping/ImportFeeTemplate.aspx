@@ -11,7 +11,7 @@
         <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
         <label for="tbNAME">NAME</label> <asp:TextBox ID="tbNAME" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
-        <input type="button" id="imgAdd" runat="server" value="Add" />
+        <input type="button" id="imgAdd" runat="server" value="Add" onclick="window.open('../ParameterSet/CodeFeeTemplateSetEdit.aspx?handle=add')" />
         <div id="mygrid_container_feetemplate" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <table id="feetemplate" border="1"><thead><tr><th>checked</th><th>OPTYPE</th><th>FEETYPE</th><th>NAME</th><th>DESCRIPTION</th><th>CREATEUSER</th></tr></thead><tbody></tbody></table>
