@@ -15,11 +15,11 @@
         <input type="button" id="Button1" runat="server" value="Button1" />
         <img id="imgAdd" runat="server" alt="Add" onclick="window.open('ExchangesUnitEdit.aspx?handle=add')" />
         <img id="imgEdit" runat="server" alt="Edit" onclick="if (document.getElementById('hid_id').value) window.open('ExchangesUnitEdit.aspx?handle=edit&id=' + encodeURIComponent(document.getElementById('hid_id').value))" />
-        <img id="imgDel" runat="server" alt="" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="Del" onclick="if (document.getElementById('hid_id').value &amp;&amp; confirm('Delete?')) document.getElementById('btDel').click();" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
         <div id="divexcel" runat="server"></div>
-        <input type="button" id="btUpdate" runat="server" value="Update" />
-        <input type="button" id="btRepeat" runat="server" value="Repeat" />
+        <input type="button" id="btUpdate" runat="server" value="Update" onclick="var id = document.getElementById('hid_id').value; if (id) window.open('ExchangesUnitUpdate.aspx?id=' + encodeURIComponent(id));" />
+        <input type="button" id="btRepeat" runat="server" value="Repeat" onclick="var id = document.getElementById('hid_id').value; if (id) window.open('ExchangesUnitRepeat.aspx?id=' + encodeURIComponent(id));" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="button" id="btRepeat" runat="server" value="Repeat" />
+        <input type="button" id="btRepeat" runat="server" value="Repeat" onclick="document.getElementById('btnEnter').click();" />
         <asp:Label ID="Label2" runat="server" />
         <asp:Label ID="tbCODENAME" runat="server" />
         <asp:Label ID="Label3" runat="server" />
