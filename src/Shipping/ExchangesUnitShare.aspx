@@ -29,12 +29,22 @@
         req.send(null);
         var text = req.responseText, tree = new Function("return (" + text.substring(0, text.search(/<!DOCTYPE/i)) + ");")();
         for (var i = 0; tree.item && i < tree.item.length; i++) document.getElementById("company").options.add(new Option(tree.item[i].text, tree.item[i].id.split("#")[0]));
+        // the companies it is already shared with (iscompanyid: "companyid#comp,...") are marked in the list
+        function marks() {
+            var ask = new XMLHttpRequest(), options = document.getElementById("company").options;
+            ask.open("GET", "ExchangesUnitShareGridSource.aspx?handle=iscompanyid&clientid=" + encodeURIComponent(client) + "&_=" + new Date().getTime(), false);
+            ask.send(null);
+            var shared = "," + ask.responseText.split("<")[0] + ",";
+            for (var i = 0; i < options.length; i++) options[i].text = options[i].text.replace(/ \(shared\)$/, "") + (shared.indexOf("," + options[i].value + "#comp,") >= 0 ? " (shared)" : "");
+        }
+        marks();
         function share() {
             if (document.getElementById("hdEnabled").value == "false") return;
             var save = new XMLHttpRequest();
             save.open("GET", "ExchangesUnitShareGridSource.aspx?handle=save&clientid=" + encodeURIComponent(client) + "&companyid=" + encodeURIComponent(document.getElementById("company").value), false);
             save.send(null);
             load();
+            marks();
         }
         load();
     </script>
