@@ -32,6 +32,18 @@
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
+        <table id="contacts" border="1"><thead><tr><th>SHOWNAME</th><th>TEL</th><th>EMAIL</th><th>ADDR</th><th>ISFINANCIALSTAFF</th><th>ISOPERATOR</th><th>ISSALEMAN</th><th>ISOTHER</th><th>ISSTOP</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th></tr></thead><tbody></tbody></table>
     </form>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the partner's (LINKID) contacts; a click opens that contact in this form
+        var partner = new URLSearchParams(location.search).get("LINKID") || "";
+        Grid.load("contacts", "Exchanges_Unit_ContactListGridSource.aspx?handle=list&cur_page=1&show_page=100&LINKID=" + encodeURIComponent(partner), null, function () {
+            document.getElementById("contacts").onclick = function () {
+                var id = Grid.selected("contacts")[0];
+                if (id) location = "ExchangesUnitContact.aspx?handle=edit&id=" + encodeURIComponent(id) + "&LINKID=" + encodeURIComponent(partner);
+            };
+        });
+    </script>
 </body>
 </html>
