@@ -33,15 +33,15 @@
     <script type="text/javascript">
         // the bill's issue records; Apply asks for its surrender (btSQDF), Put opens the release of the chosen record
         var bsno = document.getElementById("hid_BSNO").value, names = ["BLSTATUS", "OPTIME", "OPNAME", "REMARK"];
-        function ask(query) {
+        function ask(url) {
             var req = new XMLHttpRequest();
-            req.open("GET", "SeaExportInfoBlissueSurGridSource.aspx?" + query + "&_=" + new Date().getTime(), false);
+            req.open("GET", url + "&_=" + new Date().getTime(), false);
             req.send(null);
             return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
         }
         // the records (with none the grid source answers -3)
         function load() {
-            var text = ask("read=view&BSNO=" + encodeURIComponent(bsno));
+            var text = ask("SeaExportInfoBlissueSurGridSource.aspx?read=view&BSNO=" + encodeURIComponent(bsno));
             Grid.fill("grid", text.charAt(0) === "<" ? Grid.parse(text) : []);
         }
         // Add: a new record's line, its time and handler asked of the grid source (addrq, addname); Save sends the new
@@ -52,8 +52,8 @@
             req.send(null);
             var tr = Grid.addRow("lines", names);
             tr.setAttribute("data-id", req.responseText.substring(0, 36));
-            tr.cells[1].firstChild.value = ask("read=addrq");
-            tr.cells[2].firstChild.value = ask("read=addname");
+            tr.cells[1].firstChild.value = ask("SeaExportInfoBlissueSurGridSource.aspx?read=addrq");
+            tr.cells[2].firstChild.value = ask("SeaExportInfoBlissueSurGridSource.aspx?read=addname");
         }
         function save() {
             var rows = Grid.json("lines", names), list = [];
@@ -67,7 +67,7 @@
         function del() {
             var id = Grid.selected("grid")[0];
             if (!id || !confirm("Delete?")) return;
-            ask("read=delete&gid=" + encodeURIComponent(id));
+            ask("SeaExportInfoBlissueSurGridSource.aspx?read=delete&gid=" + encodeURIComponent(id));
             load();
         }
         load();
