@@ -58,7 +58,7 @@
     <form id="form1" runat="server">
         <img id="ibEnter" runat="server" alt="Enter" onclick="enter()" />
         <img id="ibPrint" runat="server" alt="" />
-        <img id="imgDel" runat="server" alt="" />
+        <img id="imgDel" runat="server" alt="Del" onclick="window.open('ChCheckInfoRepeal.aspx?GID=' + encodeURIComponent(document.getElementById('hdGid').value));" />
         <asp:Label ID="Label5" runat="server" />
         <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <asp:CheckBox ID="cbISPRINT" runat="server" Text="ISPRINT" />
