@@ -64,11 +64,26 @@
         function initComboFINANCIALSTAFF() { contact("FINANCIALSTAFF", "ISFINANCIALSTAFF", "hd_comboFINANCIALSTAFF", "hd_comboFINANCIALSTAFFCODE"); }
         function initComboSALEDEPT() { Combo.name("SALEDEPT", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + v("hdUserID"), "hd_comboSALEDEPT"); }
         function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"); }
-        // the midway legs' grid: the new (footer) row's combos, its ids prefix + row number + _hd_comboX
-        function initComboMidwayAdd(prefix, row) {
-            Combo.name("MIDNUM" + row, "../FeeCodes/MIDNUMAdapter.aspx", prefix + row + "_hd_comboMIDNUM");
-            Combo.name("TRANTYPE" + row, "../FeeCodes/TRANTYPEAdapter.aspx", prefix + row + "_hd_comboTRANTYPE");
-            Combo.name("PORTDISCHAGE" + row, "../FeeCodes/TCodeDisportAdapter2.aspx", prefix + row + "_hd_comboPORTDISCHAGE");
+        // the midway legs' grid (gvMidway): a row's combos, its fields' ids prefix + hd_comboX (prefix "gvMidway_ctlNN_");
+        // the new (footer) row is started by initComboMidwayAdd(prefix, row), a row being edited by initComboMidway(prefix),
+        // and any row whose combos no call started when the page is shown
+        function midway(prefix) {
+            var n = prefix.replace(/\D/g, "");
+            // the leg (前程, 二程 ... in the adapter's order) is kept as its number, as the table's MIDNUM column holds it
+            var leg = Combo.name("MIDNUM" + n, "../FeeCodes/MIDNUMAdapter.aspx", prefix + "hd_comboMIDNUM"), write = leg.oninput;
+            leg.oninput = leg.onchange = function () {
+                write();
+                var options = document.getElementById("list_MIDNUM" + n).options, field = document.getElementById(prefix + "hd_comboMIDNUM");
+                for (var i = 0; i < options.length; i++) if (options[i].value === leg.value) field.value = i + 1;
+            };
+            Combo.name("TRANTYPE" + n, "../FeeCodes/TRANTYPEAdapter.aspx", prefix + "hd_comboTRANTYPE");
+            Combo.name("PORTDISCHAGE" + n, "../FeeCodes/TCodeDisportAdapter2.aspx", prefix + "hd_comboPORTDISCHAGE");
+        }
+        function initComboMidwayAdd(prefix, row) { midway(prefix + row + "_"); }
+        function initComboMidway(prefix) { midway(prefix.replace(/_?$/, "_")); }
+        function midwayRows() {
+            var fields = document.querySelectorAll("input[id^=gvMidway_][id$=_hd_comboMIDNUM]");
+            for (var i = 0; i < fields.length; i++) midway(fields[i].id.replace(/hd_comboMIDNUM$/, ""));
         }
         // Enter: Page_Load saves the bill when hdEnter is set
         function enter() {
@@ -439,6 +454,11 @@
         <input type="hidden" id="hdSTLNAME" runat="server" />
         <input type="hidden" id="hdSTLDATE" runat="server" />
     </form>
-    <script type="text/javascript">loadCtn();</script>
+    <script type="text/javascript">
+        loadCtn();
+        midwayRows();
+        // the midway grid is redrawn by its UpdatePanel's partial postbacks: its rows' combos again after each
+        if (window.Sys && Sys.WebForms) Sys.WebForms.PageRequestManager.getInstance().add_endRequest(midwayRows);
+    </script>
 </body>
 </html>
