@@ -42,9 +42,9 @@
         }
         // Rollback: the selected status's saved values (read=recover answers the id, the bill, then the columns, comma-separated) back into its cells
         function recover() {
-            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest();
+            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest(), handle = "recover";
             if (!tr) return;
-            req.open("GET", "OpStatusListGridSource.aspx?read=recover&gid=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.open("GET", "OpStatusListGridSource.aspx?read=" + handle + "&gid=" + encodeURIComponent(tr.getAttribute("data-id")), false);
             req.send(null);
             var parts = req.responseText.split("<")[0].split(",");
             if (parts.length >= names.length + 2) for (var j = 0; j < names.length; j++) tr.cells[j].firstChild.value = parts[j + 2];

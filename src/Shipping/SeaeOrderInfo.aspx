@@ -219,9 +219,9 @@
         }
         // Undo: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
         function recoverCtn() {
-            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest();
+            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest(), handle = "recover";
             if (!tr) return;
-            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=recover&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=" + handle + "&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
             req.send(null);
             var parts = req.responseText.split("<")[0].split(",");
             if (parts.length > names.length) for (var j = 0; j < names.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
