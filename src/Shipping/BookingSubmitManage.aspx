@@ -12,7 +12,7 @@
         <label for="ddlCUSTOMERNAME">CUSTOMERNAME</label> <select id="ddlCUSTOMERNAME" runat="server"></select>
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
-        <input type="button" id="Button1" runat="server" value="Button1" />
+        <input type="button" id="Button1" runat="server" value="Search" onclick="document.getElementById('ibSelect').click();" />
         <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
         <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server" />
