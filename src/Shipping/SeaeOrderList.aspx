@@ -35,9 +35,14 @@
         <table id="grid" border="1"><thead><tr><th>ORSTATUS</th><th>CUSTOMERNAME</th><th>SALE</th><th>OP</th><th>DOC</th><th>ETD</th><th>CNTRTOTAL</th><th>CARRIER</th><th>FORWARDER</th><th>INPUTBY</th><th>BSDATE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
+        // the customer, vessel and voyage to search by, chosen from their adapters (by name) where the page has their selects
+        Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
+        Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
         function search() {
+            var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
             Grid.load("grid", "seaeOrderListGridSource.aspx?handle=list&cur_page=1&show_page=30&ORSTATUS=ALL&tbETD=" + escape(document.getElementById("tbETD").value)
-                + "&tbETD2=" + escape(document.getElementById("tbETD2").value), "hid_id");
+                + "&tbETD2=" + escape(document.getElementById("tbETD2").value) + "&CUSTOMERNAME=" + v("hd_comboCUSTOMERNAME") + "&VESSEL=" + v("hd_comboVESSEL") + "&VOYNO=" + v("hd_comboVOYNO"), "hid_id");
         }
         search();
     </script>
