@@ -31,12 +31,16 @@
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <asp:ImageButton ID="ibSelect" runat="server" OnClick="ibSelect_Click" AlternateText="Select" />
     </form>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
+        // the filters chosen from their adapters (by name), where the page has their empty selects
+        Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
         // the condition that the code-behind's Select reads (hid_sel), from the fields filled in
         document.getElementById("form1").onsubmit = function () {
             var sel = "", v = function (id) { return document.getElementById(id).value.replace(/'/g, "''"); };
-            if (v("ddlCUSTOMERNAME") != "") sel += " and customername='" + v("ddlCUSTOMERNAME") + "'";
-            if (v("ddlSALE") != "") sel += " and SALE='" + v("ddlSALE") + "'";
+            if (v("hd_comboCUSTOMERNAME") != "") sel += " and customername='" + v("hd_comboCUSTOMERNAME") + "'";
+            if (v("hd_comboSALE") != "") sel += " and SALE='" + v("hd_comboSALE") + "'";
             if (v("tbACCDATE") != "") sel += " and ACCDATE='" + v("tbACCDATE") + "'";
             if (v("tbETD") != "") sel += " and convert(char(10),ETD,20)>='" + v("tbETD") + "'";
             if (v("tbETD2") != "") sel += " and convert(char(10),ETD,20)<='" + v("tbETD2") + "'";

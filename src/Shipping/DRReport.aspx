@@ -5,6 +5,11 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>DRReport</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the filters chosen from their adapters (by name), where the page has their empty selects (the code-behind calls initComboX)
+        function initComboCLIENTNAME() { Combo.name("CLIENTNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCLIENTNAME"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -38,7 +43,7 @@
     </form>
     <script type="text/javascript">
         function search() {
-            var sel = " and 1=1", name = document.getElementById("ddlCLIENTNAME").value, acc = document.getElementById("tbACCDATE").value;
+            var sel = " and 1=1", name = document.getElementById("hd_comboCLIENTNAME").value, acc = document.getElementById("tbACCDATE").value;
             if (name != "") sel += " and customername='" + name.replace(/'/g, "''") + "'";
             if (acc != "") sel += " and ACCDATE='" + acc.replace(/'/g, "''") + "'";
             document.getElementById("hid_sel").value = sel;

@@ -66,11 +66,16 @@
         <table id="grid" border="1"><thead><tr><th></th><th>BSNO</th><th>BSTYPE</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CONTRACTNO</th><th>ACCDATE</th><th>VESSEL</th><th>VOYNO</th><th>ETD</th><th>PORTDISCHARGE</th><th>SALE</th><th>RMBDR</th><th>RMBDRTTL</th><th>RMBDRKP</th><th>USDDR</th><th>USDDRTTL</th><th>USDDRKP</th><th>RMBBLC</th><th>RMBCR</th><th>RMBCRTTL</th><th>USDCR</th><th>USDCRTTL</th><th>RMBDIFF</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
+        // the filters chosen from their adapters (by name), where the page has their empty selects
+        Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
         function search() {
             var url = "OweFeeReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&ddlFEETYPE=" + document.getElementById("ddlFEETYPE").value
                 + "&CheckBox1=" + (document.getElementById("CheckBox1").checked ? "1" : "0");
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
-            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
+            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent((document.getElementById(names[i].replace(/^ddl/, "hd_combo")) || document.getElementById(names[i])).value);
             Grid.load("grid", url);
         }
     </script>

@@ -80,10 +80,15 @@
             var id = Grid.selected("grid")[0];
             if (id) window.open("../Reports/ReportService.aspx?handle=printseaopgain&bsno=" + encodeURIComponent(id)); else alert("Select a bill");
         }
+        // the filters chosen from their adapters (by name), where the page has their empty selects
+        Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
         function search() {
             var url = "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&RangeViewId=" + document.getElementById("hid_rangeView").value;
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
-            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
+            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent((document.getElementById(names[i].replace(/^ddl/, "hd_combo")) || document.getElementById(names[i])).value);
             Grid.load("grid", url);
         }
     </script>
