@@ -16,6 +16,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Add" onclick="add()" />
         <input type="button" value="Save" onclick="save()" />
+        <input type="button" value="Rollback" onclick="Grid.recover('grid', 'ATCwAccitemsSetGridSource.aspx', 'recover')" />
         <input type="button" value="Delete" onclick="del()" />
         <table id="grid" border="1"><thead><tr><th>ACCID</th><th>ACCNAME</th><th>DC</th><th>ISFCY</th><th>ISDEPTACC</th><th>ISEMPLACC</th><th>ISCORPACC</th><th>ISITEMACC</th><th>REMARKS</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_recv" runat="server"></div>
@@ -29,7 +30,7 @@
         // the grid's columns, as the code-behind's JsonATCwAccitemsSetEntity names them (ATCwAccitemsSet1 is the row's id)
         var names = ["ATCwAccitemsSet2", "ATCwAccitemsSet3", "ATCwAccitemsSet4", "ATCwAccitemsSet5", "ATCwAccitemsSet6", "ATCwAccitemsSet7", "ATCwAccitemsSet8", "ATCwAccitemsSet9", "ATCwAccitemsSet10"];
         function search() {
-            Grid.load("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
+            Grid.loadChoices("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
                 // DC: the value, then its choices (借/贷)

@@ -72,6 +72,19 @@ namespace SqlServerStandIn
         /// connection string: each incarnation of the database gets a connection string of its own.</summary>
         void OpenPg()
         {
+            if (!string.IsNullOrEmpty(DatabaseName) && !DatabaseName.Equals("shippingweb", StringComparison.OrdinalIgnoreCase))
+            {
+                // a login to another database (a branch company's, by its own connection string): that one, by its name
+                var other = new NpgsqlConnectionStringBuilder(config.PgConnectionString) { Database = DatabaseName };
+                pg = new NpgsqlConnection(other.ConnectionString);
+                pg.Open();
+                using (var cmd = new NpgsqlCommand("SELECT oid::bigint FROM pg_database WHERE datname = current_database()", pg))
+                    other.ApplicationName = "standin-" + (long)cmd.ExecuteScalar();
+                pg.Dispose();
+                pg = new NpgsqlConnection(other.ConnectionString);
+                pg.Open();
+                return;
+            }
             pg = new NpgsqlConnection(currentConnectionString ?? config.PgConnectionString);
             pg.Open();
             long oid;
@@ -364,6 +377,10 @@ namespace SqlServerStandIn
                 case CreateSynonymStatement: case CreateTypeStatement:
                     DoneInStatement(0, false);
                     return;
+                case InsertStatement ins when ins.InsertSpecification.Target is AdHocTableReference dbf:
+                    DbfInsert(ins.InsertSpecification, dbf); return;
+                case DeleteStatement del when del.DeleteSpecification.Target is AdHocTableReference dbf:
+                    DbfDelete(dbf); return;
                 case InsertStatement ins when ins.InsertSpecification.InsertSource is ExecuteInsertSource eis:
                     InsertExec(ins.InsertSpecification, eis.Execute); return;
                 case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.Any(e => e is SelectSetVariable):
