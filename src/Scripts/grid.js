@@ -227,6 +227,59 @@ Grid.loadChoices = function (tableId, url, hiddenId, done) {
         if (done) done(rows);
     };
     req.send(null);
+};
+
+// --- group D ---
+// The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement
+// pages' DoPayApplicationSettlementGridSource.aspx (read=init; its rows end with the balance), each
+// with a text box added for the amount this settlement uses of it; and those rows as the JSON that
+// the code-behind reads from recvContainer_2: {"prepays":[{"GID","CUSTOMERNAME","BILLNO","CURRENCY",
+// "AMOUNT","DOAMOUNT2" (the balance),"DOAMOUNT" (used now),"ISFINISH" (1 when the balance is used up)}]}.
+var Prepay = {
+    load: function (tableId, query) {
+        Grid.load(tableId, "DoPayApplicationSettlementGridSource.aspx?read=init&" + query, null, function () {
+            var rows = document.getElementById(tableId).tBodies[0].rows;
+            for (var i = 0; i < rows.length; i++) rows[i].insertCell(-1).innerHTML = "<input type=\"text\" title=\"DOAMOUNT\" />";
+        });
+    },
+    json: function (tableId) {
+        var list = Grid.json(tableId, ["", "CUSTOMERNAME", "BILLNO", "CREATETIME", "CURRENCY", "EXCHANGERATE", "AMOUNT", "DOAMOUNT2", "DOAMOUNT"]), prepays = [];
+        for (var i = 0; i < list.length; i++) {
+            var p = list[i], used = parseFloat(p.DOAMOUNT) || 0;
+            if (used === 0) continue;
+            prepays.push({ GID: p.id, CUSTOMERNAME: p.CUSTOMERNAME, BILLNO: p.BILLNO, CURRENCY: p.CURRENCY, AMOUNT: p.AMOUNT, DOAMOUNT2: p.DOAMOUNT2,
+                DOAMOUNT: String(used), ISFINISH: used === parseFloat(p.DOAMOUNT2) ? "1" : "0" });
+        }
+        return JSON.stringify({ prepays: prepays });
+    }
+};
+
+// The "Customer" button of the settlement lists: the clients' short names (the name their searches
+// take, ParameterSet/ATClientSetGridSource read=view) as the choices of their customer select.
+function fillCustomers(selectId) {
+    var select = document.getElementById(selectId), chosen = select.value, req = new XMLHttpRequest();
+    req.open("GET", "../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0", false);
+    req.send(null);
+    var rows = Grid.parse(req.responseText);
+    select.options.length = 0;
+    select.options.add(new Option("", ""));
+    for (var i = 0; i < rows.length; i++) select.options.add(new Option(rows[i].data[1], rows[i].data[1]));
+    select.value = chosen;
+}
+
+// The settlement lists' print links: the print source of the report (Reports/ReportService.aspx,
+// what the print program reads) for the list as searched (h_searchJson) and the chosen rows (their
+// ids; the first one's number, the list's second column, as billno).
+function printList(handle) {
+    var rows = document.getElementById("grid").getElementsByTagName("tr"), ids = [], billno = "";
+    for (var i = 0; i < rows.length; i++) if (rows[i].className === "selected") {
+        ids.push(rows[i].getAttribute("data-id"));
+        if (billno === "") billno = rows[i].cells[1].textContent;
+    }
+    window.open("../Reports/ReportService.aspx?handle=" + handle + "&billno=" + encodeURIComponent(billno) + "&gids=" + ids.join(",")
+        + "&search=" + encodeURIComponent(document.getElementById("h_searchJson").value));
+}
+
 // --- group A ---
 // Combo.at: a combo (Combo.init) put where the page's empty select ddlX stands for its field (the
 // select and its label give way to the combo's labelled text box). Combo.name: the same, for a
