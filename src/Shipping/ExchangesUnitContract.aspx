@@ -4,17 +4,22 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>ExchangesUnitContract</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the company and department are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
-        function combo(name) { var hd = document.getElementById("hd_combo" + name); hd.type = "text"; hd.title = name; }
-        function initComboSubcompany() { combo("Subcompany"); }
-        function initComboDept() { combo("Dept"); }
+        // the contract's company and department, by name (Enter looks their ids up from the names)
+        function initComboSubcompany() { Combo.name("Subcompany", "../FeeCodes/CompanysAdapter.aspx", "hd_comboSubcompany"); }
+        function initComboDept() { Combo.name("Dept", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboDept"); }
+        // after a save: the contract list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "ExchangesUnitContract.aspx?handle=edit&id=" + encodeURIComponent(id) + "&LINKID=" + encodeURIComponent(new URLSearchParams(location.search).get("LINKID") || "");
+        }
     </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <label for="FileUpload1">FileUpload1</label> <asp:FileUpload ID="FileUpload1" runat="server" />
-        <input type="button" id="btFU1" runat="server" value="FU1" />
+        <input type="button" id="btFU1" runat="server" value="Upload" onclick="post('0')" />
         <div id="divEnter" runat="server"><input type="button" value="Enter" onclick="post('0')" /></div>
         <img id="iDel" runat="server" alt="Del" onclick="post('1')" />
         <img id="imgDel" runat="server" alt="" />

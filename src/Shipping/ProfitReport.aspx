@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="anylinkmenu1" runat="server"></div>
-        <a id="btprint" runat="server"></a>
+        <a id="btprint" runat="server" href="javascript:printGain();">Print</a>
         <a id="btprint2" runat="server"></a>
         <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
         <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
@@ -75,10 +75,20 @@
         <table id="grid" border="1"><thead><tr><th></th><th>BSTYPE</th><th>BSSTATUS</th><th>FEESTATUS</th><th>ACCDATE</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CONTRACTNO</th><th>CUSTNO</th><th>HBLNO</th><th>BSSOURCE</th><th>TRADETYPE</th><th>GOODSNAME</th><th>CARRIER</th><th>VESSEL</th><th>VOYNO</th><th>LANE</th><th>FORWARDER</th><th>ETD</th><th>DEPTNAME</th><th>OP</th><th>SALE</th><th>NETWEIGHT</th><th>KGS</th><th>TEU</th><th>CNTRTOTAL</th><th>RMBDR</th><th>USDDR</th><th>RMBCR</th><th>USDCR</th><th>DRTTL</th><th>CRTTL</th><th>RMBPROFIT</th><th>USDPROFIT</th><th>TTLPROFIT</th><th>PROFITRATE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
+        // Print: the chosen bill's profit, from the report service (printseaopgain)
+        function printGain() {
+            var id = Grid.selected("grid")[0];
+            if (id) window.open("../Reports/ReportService.aspx?handle=printseaopgain&bsno=" + encodeURIComponent(id)); else alert("Select a bill");
+        }
+        // the filters chosen from their adapters (by name), where the page has their empty selects
+        Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
         function search() {
             var url = "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&RangeViewId=" + document.getElementById("hid_rangeView").value;
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
-            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent(document.getElementById(names[i]).value);
+            for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent((document.getElementById(names[i].replace(/^ddl/, "hd_combo")) || document.getElementById(names[i])).value);
             Grid.load("grid", url);
         }
     </script>

@@ -4,16 +4,167 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
+    <script type="text/javascript">
+        // the bill's combos (the code-behind calls initComboX): people, clients and codes from their adapters,
+        // each chosen name into its field hd_comboX
+        function v(id) { return encodeURIComponent(document.getElementById(id).value); }
+        function user(name, field) { return Combo.name(name, "../FeeCodes/OPAdapter.aspx?rName=&userID=" + v("hdUserID"), field); }
+        function client(name, kind, field) { return Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : ""), field); }
+        function shipper(name, type, field) { return Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME"), field); }
+        // a customer's contact (operator, financial staff): the name, its code (the option's value) and its tel, fax and email
+        function contact(name, rName, field, codeField) {
+            var input = Combo.name(name, "../FeeCodes/OPERATORAdapter.aspx?rName=" + rName + "&CUSTOMERNAME=" + v("hd_comboCUSTOMERNAME"), field), write = input.oninput;
+            input.oninput = input.onchange = function () {
+                write();
+                var code = Combo.valueOf(document.getElementById("list_" + name), input.value), req = new XMLHttpRequest();
+                document.getElementById(codeField).value = code === input.value ? "" : code;
+                req.open("GET", "../FeeCodes/OPERATORCODEAdapter.aspx?rName=" + rName + "&SHOWNAME=" + v(field), true);
+                req.onreadystatechange = function () {
+                    if (req.readyState !== 4) return;
+                    var parts = req.responseText.split("<")[0].split("&&"), boxes = ["TEL", "FAX", "EMAIL"];
+                    if (parts.length === 3) for (var i = 0; i < 3; i++) document.getElementById("tb" + name + boxes[i]).value = parts[i];
+                };
+                req.send(null);
+            };
+        }
+        function initComboOP() { user("OP", "hd_comboOP"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + v("hdUserID"), "hd_comboSALE"); }
+        function initComboDOC() { user("DOC", "hd_comboDOC"); }
+        function initComboCUSTSERVICE() { user("CUSTSERVICE", "hd_comboCUSTSERVICE"); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2, "hd_comboSHIPPERID"); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1, "hd_comboCONSIGNEEID"); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3, "hd_comboNOTIFYPARTYID"); }
+        function initComboAGENTID() { shipper("AGENTID", 4, "hd_comboAGENTID"); }
+        function initComboGOODSNAME() { Combo.name("GOODSNAME", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx", "hd_comboGOODSNAME"); }
+        function initComboYARD() { client("YARD", "ISYARD", "hd_comboYARD"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER", "hd_comboCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING", "hd_comboFORWARDER"); }
+        function initComboCUSTOMSER() { client("CUSTOMSER", "ISCUSTOM", "hd_comboCUSTOMSER"); }
+        function initComboWAREHOUSE() { client("WAREHOUSE", "ISWAREHOUSE", "hd_comboWAREHOUSE"); }
+        function initComboTRUCKER() { client("TRUCKER", "ISTRUCK", "hd_comboTRUCKER"); }
+        function initComboLANE() { Combo.name("LANE", "../FeeCodes/TCodeLanesAdapter.aspx", "hd_comboLANE"); }
+        function initComboVESSEL() {
+            Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
+            Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + v("hd_comboVESSEL"), "hd_comboVOYNO");
+        }
+        function initComboPORTLOAD() { Combo.name("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"); }
+        function initcomboPLA() { Combo.name("PLA", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPLA"); }
+        function initComboPORTDISCHARGE() { Combo.name("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE"); }
+        function initComboDESTINATION() { Combo.name("DESTINATION", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboDESTINATION"); }
+        function initComboPLACEDELIVERY() { Combo.name("PLACEDELIVERY", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPLACEDELIVERY"); }
+        function initComboPACKINGTYPE() { Combo.name("PACKINGTYPE", "../FeeCodes/PACKINGTYPEAdapter.aspx", "hd_comboPACKINGTYPE"); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"); }
+        function initComboBSSOURCE() {
+            Combo.name("BSSOURCE", "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + v("hdUserID"), "hd_comboBSSOURCE");
+            Combo.name("BSSOURCEDETAIL", "../FeeCodes/TCodeSourceDetailAdapter.aspx", "hd_comboBSSOURCEDETAIL");
+        }
+        function initComboOPERATOR() { contact("OPERATOR", "ISOPERATOR", "hd_comboOPERATOR", "hd_comboOPERATORCODE"); }
+        function initComboFINANCIALSTAFF() { contact("FINANCIALSTAFF", "ISFINANCIALSTAFF", "hd_comboFINANCIALSTAFF", "hd_comboFINANCIALSTAFFCODE"); }
+        function initComboSALEDEPT() { Combo.name("SALEDEPT", "../FeeCodes/SALEDEPTAdapter.aspx?userID=" + v("hdUserID"), "hd_comboSALEDEPT"); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"); }
+        // the midway legs' grid (gvMidway): a row's combos, its fields' ids prefix + hd_comboX (prefix "gvMidway_ctlNN_");
+        // the new (footer) row is started by initComboMidwayAdd(prefix, row), a row being edited by initComboMidway(prefix),
+        // and any row whose combos no call started when the page is shown
+        function midway(prefix) {
+            var n = prefix.replace(/\D/g, "");
+            // the leg (前程, 二程 ... in the adapter's order) is kept as its number, as the table's MIDNUM column holds it
+            var leg = Combo.name("MIDNUM" + n, "../FeeCodes/MIDNUMAdapter.aspx", prefix + "hd_comboMIDNUM"), write = leg.oninput;
+            leg.oninput = leg.onchange = function () {
+                write();
+                var options = document.getElementById("list_MIDNUM" + n).options, field = document.getElementById(prefix + "hd_comboMIDNUM");
+                for (var i = 0; i < options.length; i++) if (options[i].value === leg.value) field.value = i + 1;
+            };
+            Combo.name("TRANTYPE" + n, "../FeeCodes/TRANTYPEAdapter.aspx", prefix + "hd_comboTRANTYPE");
+            Combo.name("PORTDISCHAGE" + n, "../FeeCodes/TCodeDisportAdapter2.aspx", prefix + "hd_comboPORTDISCHAGE");
+        }
+        function initComboMidwayAdd(prefix, row) { midway(prefix + row + "_"); }
+        function initComboMidway(prefix) { midway(prefix.replace(/_?$/, "_")); }
+        function midwayRows() {
+            var fields = document.querySelectorAll("input[id^=gvMidway_][id$=_hd_comboMIDNUM]");
+            for (var i = 0; i < fields.length; i++) midway(fields[i].id.replace(/hd_comboMIDNUM$/, ""));
+        }
+        // Enter: Page_Load saves the bill when hdEnter is set
+        function enter() {
+            saveCtn();
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
+        // the bill's containers (SeaExportInfoGridSource, read=view): a table of their lines, new lines added with a new
+        // id, the lines sent with Enter in recvContainer (TopCtn1 the id, 2-11 the columns, 12 the bill), a line deleted
+        // by the grid source (read=delete)
+        var ctnNames = ["CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "TAREWEIGHT", "CBM", "REMARK"];
+        function loadCtn() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=view&BSNO=" + v("hdGid") + "&_=" + new Date().getTime(), true);
+            req.onreadystatechange = function () {
+                if (req.readyState !== 4) return;
+                var text = req.responseText.split(/<!DOCTYPE/i)[0], body = document.getElementById("ctn").tBodies[0];
+                var rows = new DOMParser().parseFromString(text.replace(/^\s+/, ""), "text/xml").getElementsByTagName("row");
+                while (body.rows.length) body.deleteRow(0);
+                for (var i = 0; i < rows.length; i++) {
+                    var tr = addCtn(rows[i].getAttribute("id")), cells = rows[i].getElementsByTagName("cell");
+                    // a cell that lists its choices holds its value as its first text
+                    for (var j = 0; j < cells.length && j < ctnNames.length; j++) tr.cells[j].firstChild.value = cells[j].firstChild && cells[j].firstChild.nodeType === 3 ? cells[j].firstChild.nodeValue : "";
+                }
+            };
+            req.send(null);
+        }
+        function addCtn(id) {
+            if (!id) {
+                var req = new XMLHttpRequest();
+                req.open("GET", "GuidAdapter.aspx", false);
+                req.send(null);
+                id = req.responseText.substring(0, 36);
+            }
+            var tr = Grid.addRow("ctn", ctnNames), body = document.getElementById("ctn").tBodies[0];
+            tr.setAttribute("data-id", id);
+            tr.onclick = function () { for (var k = 0; k < body.rows.length; k++) body.rows[k].className = ""; this.className = "selected"; };
+            return tr;
+        }
+        function delCtn() {
+            var id = Grid.selected("ctn")[0], req = new XMLHttpRequest();
+            if (!id || !confirm("Delete?")) return;
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=delete&CTN_ID=" + encodeURIComponent(id), false);
+            req.send(null);
+            loadCtn();
+        }
+        // Undo: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
+        function recoverCtn() {
+            var tr = document.querySelector("#ctn tr.selected"), req = new XMLHttpRequest(), handle = "recover";
+            if (!tr) return;
+            req.open("GET", "SeaExportInfoGridSource.aspx?read=" + handle + "&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.send(null);
+            var parts = req.responseText.split("<")[0].split(",");
+            if (parts.length > ctnNames.length) for (var j = 0; j < ctnNames.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
+        }
+        function saveCtn() {
+            var rows = Grid.json("ctn", ctnNames), list = [], n = function (x) { return Number(x) || 0; };
+            for (var i = 0; i < rows.length; i++) {
+                var r = rows[i];
+                list.push({ "$type": "CalbeRo.Models.JsonTopCtnEntity, CalbeRo", TopCtn1: r.id, TopCtn2: r.CTNALL, TopCtn3: n(r.CTNNUM), TopCtn4: r.CNTRNO, TopCtn5: r.SEALNO,
+                    TopCtn6: n(r.PKGS), TopCtn7: r.KINDPKGS, TopCtn8: n(r.KGS), TopCtn9: n(r.TAREWEIGHT), TopCtn10: n(r.CBM), TopCtn11: r.REMARK, TopCtn12: document.getElementById("hdGid").value });
+            }
+            document.getElementById("recvContainer").value = list.length ? JSON.stringify({ "$type": "CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo", JsonTopCtnEntities: list }) : "";
+        }
+        // after a save: the tab frame (Edit.aspx) opens the saved bill in all its tabs; alone, the form reopens it
+        function reloadParent(id, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "Edit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "SeaExportInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <img id="ibEnter" runat="server" alt="" />
+        <img id="ibEnter" runat="server" alt="Enter" onclick="enter();" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
-        <img id="ibPrint" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
+        <img id="ibPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaop&bsno=' + v('hdGid'));" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbBSSTATUS" runat="server" />
         <asp:Label ID="Label2" runat="server" />
@@ -85,13 +236,14 @@
         <label for="ddlNOTIFYPARTYID">NOTIFYPARTYID</label> <select id="ddlNOTIFYPARTYID" runat="server"></select>
         <label for="tbNOTIFYPARTY">NOTIFYPARTY</label> <asp:TextBox ID="tbNOTIFYPARTY" runat="server" />
         <asp:Label ID="Label34" runat="server" />
-        <div id="divadd" runat="server"></div>
-        <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
-        <div id="divrollback" runat="server"></div>
-        <div id="divrefresh" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add container" onclick="addCtn();" /></div>
+        <div id="divsave" runat="server"><input type="button" value="Save containers" onclick="enter();" /></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete container" onclick="delCtn();" /></div>
+        <div id="divrollback" runat="server"><input type="button" value="Rollback container" onclick="recoverCtn();" /></div>
+        <div id="divrefresh" runat="server"><input type="button" value="Refresh containers" onclick="loadCtn();" /></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
+        <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
@@ -302,5 +454,11 @@
         <input type="hidden" id="hdSTLNAME" runat="server" />
         <input type="hidden" id="hdSTLDATE" runat="server" />
     </form>
+    <script type="text/javascript">
+        loadCtn();
+        midwayRows();
+        // the midway grid is redrawn by its UpdatePanel's partial postbacks: its rows' combos again after each
+        if (window.Sys && Sys.WebForms) Sys.WebForms.PageRequestManager.getInstance().add_endRequest(midwayRows);
+    </script>
 </body>
 </html>

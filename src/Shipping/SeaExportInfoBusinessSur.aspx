@@ -4,11 +4,18 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessSur</title>
+    <script type="text/javascript">
+        // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, leid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBusinessSur.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinesssur&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />
         <label for="tbATTN">ATTN</label> <asp:TextBox ID="tbATTN" runat="server" />
         <label for="tbFM">FM</label> <asp:TextBox ID="tbFM" runat="server" />

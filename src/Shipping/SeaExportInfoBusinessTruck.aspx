@@ -4,24 +4,29 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBusinessTruck</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // the trucker, yard and return yard are the hidden fields the code-behind reads, shown as text boxes (it calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            sel.parentNode.insertBefore(hd, sel);
-            sel.style.display = "none";
+        // the trucker, yard and return yard, by name, from the trading partners of their kind
+        function partner(name, kind, field) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx?strIS=" + kind, field); }
+        function initComboTRUCK() { partner("TRUCK", "ISTRUCK", "hd_comboTRUCK"); }
+        function initComboYARD() { partner("YARD", "ISYARD", "hd_comboYARD"); }
+        function initcomboRETURNYARD() { partner("RETURNYARD", "ISYARD", "hd_comboRETURNYARD"); }
+        // after a save: the bill's letter list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, leid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoBusinessTruck.aspx?handle=edit&id=" + encodeURIComponent(id) + "&leid=" + encodeURIComponent(leid);
         }
-        function initComboTRUCK() { combo("TRUCK"); }
-        function initComboYARD() { combo("YARD"); }
-        function initcomboRETURNYARD() { combo("RETURNYARD"); }
+        // Enter: Page_Load saves the letter when hdEnter is 1
+        function enter() {
+            document.getElementById("hdEnter").value = "1";
+            document.getElementById("form1").submit();
+        }
     </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <img id="imgEnter" runat="server" alt="Enter" onclick="document.getElementById('hdEnter').value = '1'; document.getElementById('form1').submit();" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgEnter" runat="server" alt="Enter" onclick="enter();" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebusinesstruck&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('leid') || ''));" />
         <label for="ddlTRUCK">TRUCK</label> <select id="ddlTRUCK" runat="server"></select>
         <label for="tbATTNFAX">ATTNFAX</label> <asp:TextBox ID="tbATTNFAX" runat="server" />
         <label for="tbTO">TO</label> <asp:TextBox ID="tbTO" runat="server" />

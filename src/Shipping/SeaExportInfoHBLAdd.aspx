@@ -4,13 +4,20 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoHBLAdd</title>
+    <script type="text/javascript">
+        // after a save: the house bill list that opened this form shows it, and the form reopens it for editing
+        function reloadParent(id, asid) {
+            if (window.opener && window.opener.search) window.opener.search();
+            location = "SeaExportInfoHBLAdd.aspx?handle=edit&id=" + encodeURIComponent(id) + "&asid=" + encodeURIComponent(asid);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <asp:UpdatePanel ID="UpdatePanel3" runat="server" />
         <asp:ImageButton ID="ibEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
-        <img id="imgPrint" runat="server" alt="" />
+        <img id="imgPrint" runat="server" alt="Print" onclick="window.open('../Reports/ReportService.aspx?handle=printseaebilloflading&bsno=' + encodeURIComponent(new URLSearchParams(location.search).get('asid') || ''));" />
         <asp:Label ID="Label1" runat="server" />
         <label for="tbMBLNO">MBLNO</label> <asp:TextBox ID="tbMBLNO" runat="server" />
         <asp:Label ID="Label2" runat="server" />

@@ -6,15 +6,42 @@
     <title>SeaeOrderInfo</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // each combo of the form is the hidden field its code-behind reads, shown as a text box (the code-behind calls initComboXXX)
-        function combo(name) {
-            var hd = document.getElementById("hd_combo" + name), sel = document.getElementById("ddl" + name);
-            hd.type = "text";
-            hd.title = name;
-            if (sel) { sel.parentNode.insertBefore(hd, sel); sel.style.display = "none"; }
+        // the order's combos (the code-behind calls initComboX) over their adapters, each chosen name into hd_comboX
+        function v(id) { return encodeURIComponent(document.getElementById(id).value); }
+        function user(name, field) { Combo.name(name, "../FeeCodes/OPAdapter.aspx?userID=" + v("hdUserID") + "&rName=", field); }
+        function client(name, kind, field) { Combo.name(name, "../FeeCodes/WebCrmClientAdapter.aspx" + (kind ? "?strIS=" + kind : ""), field); }
+        function shipper(name, type, field) { Combo.at(name, "../FeeCodes/InfoShipperAdapter.aspx?shippertype=" + type + "&SHORTNAME=" + v("hd_comboCUSTOMERNAME"), field); }
+        // a port's code (hd_comboXID) is asked of its adapter (?edicode=port) when the port is chosen
+        function port(name, adapter, field, idField) {
+            var input = Combo.name(name, adapter, field), write = input.onchange;
+            input.oninput = input.onchange = function () {
+                write();
+                var req = new XMLHttpRequest();
+                req.open("GET", adapter + "?edicode=" + v(field), true);
+                req.onreadystatechange = function () { if (req.readyState === 4) document.getElementById(idField).value = req.responseText.split("<")[0].replace(/^\s+|\s+$/g, ""); };
+                req.send(null);
+            };
         }
-        var combos = ["OP", "DOC", "SALE", "CUSTOMERNAME", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "KINDPKGS", "CARRIER", "FORWARDER", "PORTLOAD", "PORTDISCHARGE", "BLFRT", "BLTYPE"];
-        for (var c = 0; c < combos.length; c++) window["initCombo" + combos[c]] = (function (name) { return function () { combo(name); }; })(combos[c]);
+        function initComboOP() { user("OP", "hd_comboOP"); }
+        function initComboDOC() { user("DOC", "hd_comboDOC"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName=", "hd_comboSALE"); }
+        function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }
+        function initComboSHIPPERID() { shipper("SHIPPERID", 2, "hd_comboSHIPPERID"); }
+        function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1, "hd_comboCONSIGNEEID"); }
+        function initComboNOTIFYPARTYID() { shipper("NOTIFYPARTYID", 3, "hd_comboNOTIFYPARTYID"); }
+        function initComboKINDPKGS() { Combo.name("KINDPKGS", "../FeeCodes/TCodePackageAdapter.aspx", "hd_comboKINDPKGS"); }
+        function initComboCARRIER() { client("CARRIER", "ISCARRIER", "hd_comboCARRIER"); }
+        function initComboFORWARDER() { client("FORWARDER", "ISBOOKING", "hd_comboFORWARDER"); }
+        function initComboPORTLOAD() { port("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD", "hd_comboPORTLOADID"); }
+        function initComboPORTDISCHARGE() { port("PORTDISCHARGE", "../FeeCodes/TCodeDisportAdapter2.aspx", "hd_comboPORTDISCHARGE", "hd_comboPORTDISCHARGEID"); }
+        function initComboBLFRT() { Combo.name("BLFRT", "../FeeCodes/TCodeFrtAdapter.aspx", "hd_comboBLFRT"); }
+        function initComboBLTYPE() { Combo.name("BLTYPE", "../FeeCodes/BLTYPEAdapter.aspx", "hd_comboBLTYPE"); }
+        // after a save: the tab frame (SeaeOrderEdit.aspx) opens the saved record in all its tabs; alone, the form reopens it
+        function reloadParent(id) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (parent !== window) parent.location = "SeaeOrderEdit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "SeaeOrderInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+        }
     </script>
 </head>
 <body>
@@ -26,13 +53,13 @@
         <div id="divibEnter" runat="server"><input type="button" value="Enter" onclick="enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
-        <img id="imgFresh" runat="server" alt="" />
+        <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
         <div id="divbtsSubmit" runat="server"></div>
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <div id="divbtAudit" runat="server"></div>
         <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" Text="Audit" />
         <div id="divbtRejected" runat="server"></div>
-        <input type="button" id="btRejected" runat="server" value="Rejected" />
+        <input type="button" id="btRejected" runat="server" value="Rejected" onclick="window.open('SeaeOrderInfoRejected.aspx?ORDNO=' + v('hdGid'));" />
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbORSTATUS" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />
@@ -111,7 +138,7 @@
         <div id="divadd" runat="server"><input type="button" value="Add" onclick="addCtn()" /></div>
         <div id="divsave" runat="server"><input type="button" value="Save" onclick="saveCtn()" /></div>
         <div id="divdel" runat="server"><input type="button" value="Delete" onclick="delCtn()" /></div>
-        <div id="divrollback" runat="server"></div>
+        <div id="divrollback" runat="server"><input type="button" value="Rollback" onclick="recoverCtn()" /></div>
         <div id="divrefresh" runat="server"><input type="button" value="Refresh" onclick="load()" /></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <input type="hidden" id="dvOrderNumVal" runat="server" />
@@ -190,11 +217,20 @@
             document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonCrmSeaeorderctnGroupEntity, CalbeRo", JsonCrmSeaeorderctnEntities: list });
             document.getElementById("form1").submit();
         }
+        // Undo: the selected line's saved values (read=recover answers them comma-separated, the id first) back into its cells
+        function recoverCtn() {
+            var tr = document.querySelector("#grid tr.selected"), req = new XMLHttpRequest(), handle = "recover";
+            if (!tr) return;
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=" + handle + "&CTN_ID=" + encodeURIComponent(tr.getAttribute("data-id")), false);
+            req.send(null);
+            var parts = req.responseText.split("<")[0].split(",");
+            if (parts.length > names.length) for (var j = 0; j < names.length; j++) tr.cells[j].firstChild.value = parts[j + 1];
+        }
         function delCtn() {
             var ids = Grid.selected("grid");
             if (ids.length == 0) return;
             var req = new XMLHttpRequest();
-            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=delete&gid=" + encodeURIComponent(ids[0]), false);
+            req.open("GET", "SeaeOrderInfoGridSource.aspx?read=delete&CTN_ID=" + encodeURIComponent(ids[0]), false);
             req.send(null);
             load();
         }
