@@ -125,3 +125,67 @@ var View = {
     text: function (v) { return v === null || v === undefined ? "" : typeof v === "object" ? JSON.stringify(v) : String(v); },
     escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
 };
+
+// --- gJKL ---
+// The rows that an action works on are the chosen rows of the table last clicked (the list, a sub-list
+// or an action's answer); an action's argument is its labelled input, else that column of the chosen row.
+View.last = "";
+document.addEventListener("click", function (e) {
+    for (var t = e.target; t; t = t.parentNode) if (t.tagName === "TABLE" && t.rowsData) { View.last = t.id; return; }
+});
+// A row's column by name, in any case ("billno" finds BILLNO).
+View.col = function (row, name) {
+    for (var k in row || {}) if (k.toLowerCase() === name.toLowerCase()) return View.text(row[k]);
+    return "";
+};
+// The rows' column joined by commas (quoted: 'a','b').
+View.cols = function (rows, name, quoted) {
+    var list = [];
+    for (var i = 0; i < rows.length; i++) list.push(quoted ? "'" + View.col(rows[i], name).replace(/'/g, "''") + "'" : View.col(rows[i], name));
+    return list.join(",");
+};
+View.val = function (id, row, name) {
+    var e = document.getElementById(id);
+    return e && e.value !== "" ? e.value : View.col(row, name);
+};
+// A file or printed answer in a new window: the fields posted by a form.
+View.open = function (url, fields) {
+    var f = document.createElement("form");
+    f.method = "post"; f.action = url; f.target = "_blank";
+    for (var k in fields) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = fields[k]; f.appendChild(i); }
+    document.body.appendChild(f); f.submit(); document.body.removeChild(f);
+};
+// A field's picker: its choices listed in the table "result"; a double click on one fills the field
+// (with the choice's column of the field's name, else its first ...name column, else its first column).
+View.picker = function (field, url, fields) {
+    View.list("result", url, fields);
+    document.getElementById("result").onopen = function (row) {
+        var v = View.col(row, field);
+        for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
+        for (var c in row) { if (v === "") v = View.text(row[c]); break; }
+        document.getElementById("f_" + field).value = v;
+    };
+};
+// A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.
+View.exportGrid = function (tableId, file) {
+    var html = "<table>" + document.getElementById(tableId).innerHTML + "</table>";
+    View.open("/CommMng/PubSys/ExportGrid", { ExportContent: btoa(unescape(encodeURIComponent(html))), ExportFile: file || "export.xls" });
+};
+// The print screen (CommMng/Print/Index) for a bill, in a new window.
+View.print = function (type, billno) {
+    window.open("/CommMng/Print/Index?type=" + encodeURIComponent(type) + "&billno=" + encodeURIComponent(billno || ""));
+};
+// A box's named inputs as an object, empty ones too (a report's condition of named values).
+View.all = function (boxId) {
+    var d = {}, inputs = document.getElementById(boxId).querySelectorAll("input[name],select[name]");
+    for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
+    return d;
+};
+// View.list for the answers that name their rows Root (the truck area's lists) as well.
+View.load = function (tableId, url, fields, done) {
+    View.post(url, fields, function (answer) {
+        var rows = View.rows(answer && answer.Root !== undefined ? answer.Root : answer);
+        View.table(tableId, rows);
+        if (done) done(rows, answer);
+    });
+};
