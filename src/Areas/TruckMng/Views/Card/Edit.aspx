@@ -1,48 +1,38 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Card - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Card - Edit</h2>
-<div id="load">
-OWNID <input name="OWNID" value="<%: Request["OWNID"] %>" />
-CARDTYPE <input name="CARDTYPE" value="<%: Request["CARDTYPE"] %>" />
-<button type="button" onclick="load()">GetCardRemain</button>
-</div>
+<h2>(Card - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-CARDGID <input name="CARDGID" value="<%: Request["CARDGID"] %>" />
-CardUseDelbody <input name="CardUseDelbody" value="<%: Request["CardUseDelbody"] ?? "[]" %>" />
-<button type="button" onclick="save()">SaveCardUse</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div> <button type="button" onclick="DeleteCard()">DeleteCard 查询卡使用记录</button></div>
+<div> <button type="button" onclick="DeleteCardUse()">DeleteCardUse</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["GID", "CARDGID", "CARDNO", "BILLNO", "OPERATE", "INNUM", "OUTNUM", "OPTIME", "REMARK"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "CARDGID", "CARDNO", "BILLNO", "OPERATE", "INNUM", "OUTNUM", "OPTIME", "REMARK"]);
 function load() {
-    post('<%= Url.Action("GetCardRemain") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetCardRemain") %>', { OWNID: View.query("OWNID"), CARDTYPE: View.query("CARDTYPE") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("SaveCardUse") %>', { CARDGID: (View.col(loaded, "CARDGID") || View.col(loaded, "GID")), CardUsebody: JSON.stringify([View.read("fields", loaded)]), CardUseDelbody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function DeleteCard() {
+    if (!confirm("DeleteCard?")) return;
+    View.post('<%= Url.Action("DeleteCard") %>', { GID: View.col(loaded, "GID") }, load);
+}
+function DeleteCardUse() {
+    if (!confirm("DeleteCardUse?")) return;
+    View.post('<%= Url.Action("DeleteCardUse") %>', { GID: View.col(loaded, "GID") }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveCardUse") %>', 'args', 'CardUsebody=' + encodeURIComponent(JSON.stringify([d])), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

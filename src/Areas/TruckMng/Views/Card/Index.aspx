@@ -1,32 +1,39 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Card - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Card - Index</h2>
-<div id="args">
-OWNGID <input name="OWNGID" value="<%: Request["OWNGID"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(Card - Index)</h2>
+<div id="search">
+<label>CARDNO <input name="CARDNO" /></label>
+<label>OWNGID <input id="q_OWNGID" value="<%: Request["OWNGID"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Card.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div><label>OWNID <input id="a_DealCard_OWNID" value="" /></label> <label>CARDTYPE <input id="a_DealCard_CARDTYPE" value="" /></label> <label>Operate <input id="a_DealCard_Operate" value="" /></label> <label>Innum <input id="a_DealCard_Innum" value="" /></label> <label>Outnum <input id="a_DealCard_Outnum" value="" /></label> <button type="button" onclick="DealCard()">DealCard</button></div>
+<div> <button type="button" onclick="GetUseList()">GetUseList 获取使用记录</button></div>
+<div> <button type="button" onclick="SearchCardUse()">SearchCardUse 查询卡使用记录</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { OWNGID: View.val("q_OWNGID") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function DealCard() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("DealCard") %>', { BILLNO: View.col(rows[0], "BILLNO"), OWNID: View.val("a_DealCard_OWNID", View.chosen(View.last || "grid")[0], "OWNID"), CARDTYPE: View.val("a_DealCard_CARDTYPE", View.chosen(View.last || "grid")[0], "CARDTYPE"), Operate: View.val("a_DealCard_Operate", View.chosen(View.last || "grid")[0], "Operate"), Innum: View.val("a_DealCard_Innum", View.chosen(View.last || "grid")[0], "Innum"), Outnum: View.val("a_DealCard_Outnum", View.chosen(View.last || "grid")[0], "Outnum") }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetUseList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetUseList") %>', { CARDGID: (View.col(rows[0], "CARDGID") || View.col(rows[0], "GID")) });
+}
+function SearchCardUse() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SearchCardUse") %>', { GID: View.col(rows[0], "GID") });
 }
 query();
 </script>

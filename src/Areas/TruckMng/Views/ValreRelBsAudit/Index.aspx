@@ -1,35 +1,30 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelBsAudit - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRelBsAudit - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(ValreRelBsAudit - Index)</h2>
+<div id="search">
+<label>BillType <input name="BillType" /></label>
+<label>BillType_Ref <input name="BillType_Ref" /></label>
+<label>BsType <input name="BsType" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRelBsAudit.xls')">导出</button>
+</div>
+<div id="acts">
+<div><label>lockType <input id="a_Lock_lockType" value="" /></label> <label>newStatus <input id="a_Lock_newStatus" value="" /></label> <button type="button" onclick="Lock()">Lock 锁定或解锁数据</button></div>
+<div><label>billtype <input id="a_GetFixFeeDataList_billtype" value="" /></label> <button type="button" onclick="GetFixFeeDataList()">GetFixFeeDataList</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function Lock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Lock") %>', { jsonbilllist: JSON.stringify(rows), lockType: View.val("a_Lock_lockType", View.chosen(View.last || "grid")[0], "lockType"), newStatus: View.val("a_Lock_newStatus", View.chosen(View.last || "grid")[0], "newStatus") }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetFixFeeDataList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetFixFeeDataList") %>', { billno: View.col(rows[0], "billno"), billtype: View.val("a_GetFixFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 query();
 </script>

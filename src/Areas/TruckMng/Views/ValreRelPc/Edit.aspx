@@ -1,54 +1,117 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelPc - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRelPc - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-refbillno <input name="refbillno" value="<%: Request["refbillno"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(ValreRelPc - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-ctnbody <input name="ctnbody" value="<%: Request["ctnbody"] ?? "[]" %>" />
-ctndelbody <input name="ctndelbody" value="<%: Request["ctndelbody"] ?? "[]" %>" />
-fixbody <input name="fixbody" value="<%: Request["fixbody"] ?? "[]" %>" />
-fixdelbody <input name="fixdelbody" value="<%: Request["fixdelbody"] ?? "[]" %>" />
-chfeebody <input name="chfeebody" value="<%: Request["chfeebody"] ?? "[]" %>" />
-chfeedelbody <input name="chfeedelbody" value="<%: Request["chfeedelbody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<label>ctnbody <input id="a_Save_ctnbody" value="" /></label>
+<label>ctndelbody <input id="a_Save_ctndelbody" value="" /></label>
+<button type="button" onclick="save()">保存</button>
+<div id="acts">
+<div><label>refbillno <input id="a_GetDataList_refbillno" value="" /></label> <button type="button" onclick="GetDataList()">GetDataList 取得主票派车</button></div>
+<div> <button type="button" onclick="GetDataList_ZALDEREN()">GetDataList_ZALDEREN 取得联单派车</button></div>
+<div><label>refbillno <input id="a_GetSBPC_refbillno" value="" /></label> <button type="button" onclick="GetSBPC()">GetSBPC 取可双背路单派车列表</button></div>
+<div><label>ctnbody <input id="a_Save_ZALDEREN_ctnbody" value="" /></label> <label>ctndelbody <input id="a_Save_ZALDEREN_ctndelbody" value="" /></label> <button type="button" onclick="Save_ZALDEREN()">Save_ZALDEREN 保存联单派车单</button></div>
+<div> <button type="button" onclick="Delete()">Delete 删除派车单</button></div>
+<div><label>PC_BILLNO <input id="a_AddSB_PC_BILLNO" value="" /></label> <button type="button" onclick="AddSB()">AddSB 派车双背路单</button></div>
+<div> <button type="button" onclick="DeletePC()">DeletePC 删除</button></div>
+<div><label>PGID <input id="a_SetPGID_PGID" value="" /></label> <button type="button" onclick="SetPGID()">SetPGID 批量设置派车单pgid字段</button></div>
+<div><label>isEnd <input id="a_SetEnd_isEnd" value="" /></label> <button type="button" onclick="SetEnd()">SetEnd 批量设置派车单完成状态</button></div>
+<div> <button type="button" onclick="GetFeeFixBodyList()">GetFeeFixBodyList</button></div>
+<div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList</button></div>
+<div> <button type="button" onclick="GetTruckNoCanUse()">GetTruckNoCanUse</button></div>
+<div> <button type="button" onclick="GetDrvNameList()">GetDrvNameList</button></div>
+<div><label>truckNo <input id="a_GetTruckFuel_truckNo" value="" /></label> <label>loadType <input id="a_GetTruckFuel_loadType" value="" /></label> <label>ton <input id="a_GetTruckFuel_ton" value="0" /></label> <label>mil <input id="a_GetTruckFuel_mil" value="0" /></label> <button type="button" onclick="GetTruckFuel()">GetTruckFuel</button></div>
+<div><label>pcbillNo <input id="a_GetContainerNoList_pcbillNo" value="" /></label> <button type="button" onclick="GetContainerNoList()">GetContainerNoList</button></div>
+<div> <button type="button" onclick="GetSealNoList()">GetSealNoList</button></div>
+<div> <button type="button" onclick="MsChFee_GetDataList()">MsChFee_GetDataList 获取确认费用</button></div>
+<div> <button type="button" onclick="MsChFee_GetAuditDataList()">MsChFee_GetAuditDataList 获取审核确认费用</button></div>
+<div> <button type="button" onclick="MsChFee_GetAuditDataList_ALL()">MsChFee_GetAuditDataList_ALL 获取审核确认费用</button></div>
+<div><label>newStatus <input id="a_MsChFee_Audit_newStatus" value="0" /></label> <button type="button" onclick="MsChFee_Audit()">MsChFee_Audit 审核费用</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: View.query("refbillno") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: "[]", fixdelbody: "[]", chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function GetDataList() {
+    View.load("result", '<%= Url.Action("GetDataList") %>', { refbillno: View.val("a_GetDataList_refbillno", loaded, "refbillno") });
+}
+function GetDataList_ZALDEREN() {
+    View.load("result", '<%= Url.Action("GetDataList_ZALDEREN") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) });
+}
+function GetSBPC() {
+    View.load("result", '<%= Url.Action("GetSBPC") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), refbillno: View.val("a_GetSBPC_refbillno", loaded, "refbillno") });
+}
+function Save_ZALDEREN() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Save_ZALDEREN") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ZALDEREN_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ZALDEREN_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(rows), fixdelbody: "[]", chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(View.read("fields", loaded)) }, load);
+}
+function AddSB() {
+    View.post('<%= Url.Action("AddSB") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), PC_BILLNO: View.val("a_AddSB_PC_BILLNO", loaded, "PC_BILLNO") }, load);
+}
+function DeletePC() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeletePC?")) return;
+    View.post('<%= Url.Action("DeletePC") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), data: JSON.stringify(View.read("fields", loaded)) }, load);
+}
+function SetPGID() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetPGID") %>', { GIDList: View.cols(rows, "GID"), PGID: View.val("a_SetPGID_PGID", loaded, "PGID") }, load);
+}
+function SetEnd() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetEnd") %>', { GIDList: View.cols(rows, "GID"), isEnd: View.val("a_SetEnd_isEnd", loaded, "isEnd") }, load);
+}
+function GetFeeFixBodyList() {
+    View.load("result", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") });
+}
+function GetTruckNoList() {
+    View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), query: View.key("BillNo", View.col(loaded, "BillNo")) });
+}
+function GetTruckNoCanUse() {
+    View.load("result", '<%= Url.Action("GetTruckNoCanUse") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), query: View.key("BillNo", View.col(loaded, "BillNo")) });
+}
+function GetDrvNameList() {
+    View.load("result", '<%= Url.Action("GetDrvNameList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) });
+}
+function GetTruckFuel() {
+    View.load("result", '<%= Url.Action("GetTruckFuel") %>', { truckNo: View.val("a_GetTruckFuel_truckNo", loaded, "truckNo"), loadType: View.val("a_GetTruckFuel_loadType", loaded, "loadType"), ton: View.val("a_GetTruckFuel_ton", loaded, "ton"), mil: View.val("a_GetTruckFuel_mil", loaded, "mil") });
+}
+function GetContainerNoList() {
+    View.load("result", '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.val("a_GetContainerNoList_pcbillNo", loaded, "pcbillNo"), bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) });
+}
+function GetSealNoList() {
+    View.load("result", '<%= Url.Action("GetSealNoList") %>', { bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) });
+}
+function MsChFee_GetDataList() {
+    View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+}
+function MsChFee_GetAuditDataList() {
+    View.load("result", '<%= Url.Action("GetAuditDataList", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+}
+function MsChFee_GetAuditDataList_ALL() {
+    View.load("result", '<%= Url.Action("GetAuditDataList_ALL", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+}
+function MsChFee_Audit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows) }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

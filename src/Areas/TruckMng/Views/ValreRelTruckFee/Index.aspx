@@ -1,35 +1,40 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelTruckFee - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>首页 (ValreRelTruckFee - Index)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="search">
+<label>TruckNo <input name="TruckNo" /></label>
+<label>FeeDate <input name="FeeDate" /></label>
+<label>FeeName <input name="FeeName" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRelTruckFee.xls')">导出</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetData()">GetData 获取数据，Condition : &quot;TrackNo = &#x27;&quot;+ TrackNo +&quot;&#x27;) And (FeeDate = &#x27;&quot;+ FeeDate +&quot;&#x27;&quot;</button></div>
+<div> <button type="button" onclick="CreateTruckFee()">CreateTruckFee 保存：新增，编辑（传入Json参数）</button></div>
+<div> <button type="button" onclick="DeleteTruckFee()">DeleteTruckFee 删除(传入Ture的数据)</button></div>
+<div> <button type="button" onclick="SaveTruckFee()">SaveTruckFee 修改(传入Ture的数据)</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function GetData() {
+    View.load("result", '<%= Url.Action("GetData") %>', { condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function CreateTruckFee() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function DeleteTruckFee() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteTruckFee?")) return;
+    View.post('<%= Url.Action("DeleteTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function SaveTruckFee() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
 }
 query();
 </script>

@@ -1,35 +1,62 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_HH_ZY_Audit - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_HH_ZY_Audit - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(ValreRel_HH_ZY_Audit - Index)</h2>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRel_HH_ZY_Audit.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetDataList_2()">GetDataList_2</button></div>
+<form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("File") %>" onsubmit="return File_fields(this)"><label>File 文件 <input type="file" name="file" /></label>  <button type="submit">File</button></form>
+<div><label>Price_1 <input id="a_SetPrice_Price_1" value="" /></label> <label>Price_2 <input id="a_SetPrice_Price_2" value="" /></label> <label>Amount_2 <input id="a_SetPrice_Amount_2" value="" /></label> <button type="button" onclick="SetPrice()">SetPrice</button></div>
+<div><label>Amount_Settlement <input id="a_SetSettlement_Amount_Settlement" value="" /></label> <label>Type <input id="a_SetSettlement_Type" value="" /></label> <button type="button" onclick="SetSettlement()">SetSettlement</button></div>
+<div> <button type="button" onclick="Submit()">Submit</button></div>
+<div> <button type="button" onclick="Repeal()">Repeal</button></div>
+<div> <button type="button" onclick="Reject()">Reject</button></div>
+<div> <button type="button" onclick="Audit()">Audit</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function GetDataList_2() {
+    View.load("result", '<%= Url.Action("GetDataList_2") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function File_fields(form) {
+    var f = {};
+    for (var k in f) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = f[k]; form.appendChild(i); }
+    return true;
+}
+function SetPrice() {
+    View.post('<%= Url.Action("SetPrice") %>', { Price_1: View.val("a_SetPrice_Price_1", View.chosen(View.last || "grid")[0], "Price_1"), Price_2: View.val("a_SetPrice_Price_2", View.chosen(View.last || "grid")[0], "Price_2"), Amount_2: View.val("a_SetPrice_Amount_2", View.chosen(View.last || "grid")[0], "Amount_2"), GIdSql: View.condition("search") }, query);
+}
+function SetSettlement() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetSettlement") %>', { GIDList: View.cols(rows, "GID"), Amount_Settlement: View.val("a_SetSettlement_Amount_Settlement", View.chosen(View.last || "grid")[0], "Amount_Settlement"), Type: View.val("a_SetSettlement_Type", View.chosen(View.last || "grid")[0], "Type") }, query);
+}
+function Submit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Submit") %>', { GIDList: View.cols(rows, "GID") }, query);
+}
+function Repeal() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Repeal") %>', { GIDList: View.cols(rows, "GID") }, query);
+}
+function Reject() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Reject") %>', { GIDList: View.cols(rows, "GID") }, query);
+}
+function Audit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Audit") %>', { GIDList: View.cols(rows, "GID") }, query);
 }
 query();
 </script>

@@ -1,35 +1,61 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Ixridex - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_Ixridex - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>运单处理 (ValreRel_Ixridex - Index)</h2>
+<div id="search">
+<label>BillNo <input name="BillNo" /></label>
+<label>LrDate <input name="LrDate" /></label>
+<label>JzDate <input name="JzDate" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRel_Ixridex.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="QryData()">QryData 运单处理</button></div>
+<div> <button type="button" onclick="CreatePC()">CreatePC 新建派车单</button></div>
+<div> <button type="button" onclick="CreateWXPC()">CreateWXPC 新建维修派车单</button></div>
+<div> <button type="button" onclick="DeletePC()">DeletePC 删除派车单</button></div>
+<div> <button type="button" onclick="SaveCHFEE()">SaveCHFEE 保存收款单</button></div>
+<div> <button type="button" onclick="DeleteYDHZ()">DeleteYDHZ 删除移动汇总</button></div>
+<div> <button type="button" onclick="SaveYDHZ()">SaveYDHZ 保存移动汇总</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function QryData() {
+    View.load("result", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function CreatePC() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreatePC") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function CreateWXPC() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateWXPC") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function DeletePC() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeletePC?")) return;
+    View.post('<%= Url.Action("DeletePC") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function SaveCHFEE() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveCHFEE") %>', { ChFeeBody: JSON.stringify(rows), ChFeeDelBody: "[]", ChFee_YFBody: JSON.stringify(rows), ChFee_YFDelBody: "[]" }, query);
+}
+function DeleteYDHZ() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteYDHZ?")) return;
+    View.post('<%= Url.Action("DeleteYDHZ") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function SaveYDHZ() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveYDHZ") %>', { data: JSON.stringify(rows[0]) }, query);
 }
 query();
 </script>

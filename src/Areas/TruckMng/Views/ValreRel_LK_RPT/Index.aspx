@@ -1,35 +1,40 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_LK_RPT - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_LK_RPT - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetPCDetailList</button>
+<h2>(ValreRel_LK_RPT - Index)</h2>
+<div id="search">
+<label>DdName <input name="DdName" /></label>
+<label>ExpDate <input name="ExpDate" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRel_LK_RPT.xls')">导出</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetCargoDoList()">GetCargoDoList 信保单品匹配统计 （通用单证差异统计）</button></div>
+<div> <button type="button" onclick="GetCargoDoRPT_EXPDATE()">GetCargoDoRPT_EXPDATE 信保单品匹配统计（装柜时间差异统计）</button></div>
+<div> <button type="button" onclick="GetCargoDoRPT_POINT()">GetCargoDoRPT_POINT 信保单品匹配统计 (装柜英文地点名)</button></div>
+<div> <button type="button" onclick="GetCargoDoRPT_TRUCKNO()">GetCargoDoRPT_TRUCKNO 信保单品匹配统计 (车牌不一致部分统计)</button></div>
+<div> <button type="button" onclick="GetCargoDoRPT_DRVNAME()">GetCargoDoRPT_DRVNAME 信保单品匹配统计 (司机姓名不一致部分统计)</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetPCDetailList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function GetCargoDoList() {
+    View.load("result", '<%= Url.Action("GetCargoDoList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetPCDetailList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetCargoDoRPT_EXPDATE() {
+    View.load("result", '<%= Url.Action("GetCargoDoRPT_EXPDATE") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetCargoDoRPT_POINT() {
+    View.load("result", '<%= Url.Action("GetCargoDoRPT_POINT") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetCargoDoRPT_TRUCKNO() {
+    View.load("result", '<%= Url.Action("GetCargoDoRPT_TRUCKNO") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetCargoDoRPT_DRVNAME() {
+    View.load("result", '<%= Url.Action("GetCargoDoRPT_DRVNAME") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 query();
 </script>

@@ -1,35 +1,79 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Port - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_Port - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(ValreRel_Port - Index)</h2>
+<div id="search">
+<label>TRUCKNO <input name="TRUCKNO" /></label>
+<label>DRVNAME <input name="DRVNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Ctn") %>'">Ctn</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("GJ") %>'">GJ</button>
+<button type="button" onclick="location.href = '<%= Url.Action("MovCtn") %>'">MovCtn</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Other") %>'">Other</button>
+<button type="button" onclick="location.href = '<%= Url.Action("RO") %>'">RO</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetCtnData()">GetCtnData</button></div>
+<div> <button type="button" onclick="GetOtherData()">GetOtherData</button></div>
+<div> <button type="button" onclick="GetROData()">GetROData</button></div>
+<div> <button type="button" onclick="GetMovCtnData()">GetMovCtnData</button></div>
+<div> <button type="button" onclick="GetGJData()">GetGJData</button></div>
+<div> <button type="button" onclick="SaveOther()">SaveOther</button></div>
+<div> <button type="button" onclick="SaveRO()">SaveRO</button></div>
+<div> <button type="button" onclick="SaveMovCtn()">SaveMovCtn</button></div>
+<div> <button type="button" onclick="SaveGJ()">SaveGJ</button></div>
+<div><label>DATE <input id="a_GetFuelPrice_DATE" value="" /></label> <label>TruckNo <input id="a_GetFuelPrice_TruckNo" value="" /></label> <button type="button" onclick="GetFuelPrice()">GetFuelPrice</button></div>
+<form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("File") %>" onsubmit="return File_fields(this)"><label>File 文件 <input type="file" name="file" /></label>  <button type="submit">File</button></form>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function GetCtnData() {
+    View.load("result", '<%= Url.Action("GetCtnData") %>', { handle: "edit", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetOtherData() {
+    View.load("result", '<%= Url.Action("GetOtherData") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetROData() {
+    View.load("result", '<%= Url.Action("GetROData") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetMovCtnData() {
+    View.load("result", '<%= Url.Action("GetMovCtnData") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetGJData() {
+    View.load("result", '<%= Url.Action("GetGJData") %>', { handle: "edit", condition: View.condition("search") });
+}
+function SaveOther() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveOther") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), Other: JSON.stringify(rows), OtherDel: "[]" }, query);
+}
+function SaveRO() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveRO") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), RO: JSON.stringify(rows), RODel: "[]" }, query);
+}
+function SaveMovCtn() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveMovCtn") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MovCtn: JSON.stringify(rows), MovCtnDel: "[]" }, query);
+}
+function SaveGJ() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveGJ") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), GJ: JSON.stringify(rows), GJDel: "[]" }, query);
+}
+function GetFuelPrice() {
+    View.load("result", '<%= Url.Action("GetFuelPrice") %>', { DATE: View.val("a_GetFuelPrice_DATE", View.chosen(View.last || "grid")[0], "DATE"), TruckNo: View.val("a_GetFuelPrice_TruckNo", View.chosen(View.last || "grid")[0], "TruckNo") });
+}
+function File_fields(form) {
+    var f = {};
+    for (var k in f) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = f[k]; form.appendChild(i); }
+    return true;
 }
 query();
 </script>

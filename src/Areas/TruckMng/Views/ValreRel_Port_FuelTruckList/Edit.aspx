@@ -1,50 +1,29 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Port_FuelTruckList - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_Port_FuelTruckList - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetFuelTruck</button>
-</div>
+<h2>(ValreRel_Port_FuelTruckList - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-FuelDate <input name="FuelDate" value="<%: Request["FuelDate"] %>" />
-FuelDateDel <input name="FuelDateDel" value="<%: Request["FuelDateDel"] %>" />
-FuelPrice <input name="FuelPrice" value="<%: Request["FuelPrice"] %>" />
-FuelPriceDel <input name="FuelPriceDel" value="<%: Request["FuelPriceDel"] %>" />
-<button type="button" onclick="save()">SaveFuelDate</button>
-</div>
+<label>FuelDate <input id="a_SaveFuelDate_FuelDate" value="" /></label>
+<label>FuelDateDel <input id="a_SaveFuelDate_FuelDateDel" value="" /></label>
+<label>FuelPrice <input id="a_SaveFuelDate_FuelPrice" value="" /></label>
+<label>FuelPriceDel <input id="a_SaveFuelDate_FuelPriceDel" value="" /></label>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["TRUCKNO", "DRVCODE", "FuelType", "FuelQty", "begindate", "enddate", "Amount"]);
 function load() {
-    post('<%= Url.Action("GetFuelTruck") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetFuelTruck") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+    });
+}
+function save() {
+    View.post('<%= Url.Action("SaveFuelDate") %>', { FuelDate: View.val("a_SaveFuelDate_FuelDate", loaded, "FuelDate"), FuelDateDel: View.val("a_SaveFuelDate_FuelDateDel", loaded, "FuelDateDel"), FuelPrice: View.val("a_SaveFuelDate_FuelPrice", loaded, "FuelPrice"), FuelPriceDel: View.val("a_SaveFuelDate_FuelPriceDel", loaded, "FuelPriceDel") }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveFuelDate") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,35 +1,56 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_ZALDEREN_FuelTruckList - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRel_ZALDEREN_FuelTruckList - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>车队加油导入 (ValreRel_ZALDEREN_FuelTruckList - Index)</h2>
+<div id="search">
+<label>TRUCKNO <input name="TRUCKNO" /></label>
+<label>DRVNAME <input name="DRVNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ValreRel_ZALDEREN_FuelTruckList.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="Delete()">Delete 删除</button></div>
+<div><label>FuelDateInputList <input id="a_DeleteDetail_FuelDateInputList" value="" /></label> <button type="button" onclick="DeleteDetail()">DeleteDetail 从数据导入列表中删掉取消，以免以后重复导入</button></div>
+<div> <button type="button" onclick="GetFuelDateInputList()">GetFuelDateInputList 取得数据</button></div>
+<form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("File") %>" onsubmit="return File_fields(this)"><label>File 文件 <input type="file" name="file" /></label>  <button type="submit">File 导入Excel文件到数据库</button></form>
+<div> <button type="button" onclick="AddZALDERENFuel()">AddZALDERENFuel</button></div>
+<div> <button type="button" onclick="DelZALDERENFuel()">DelZALDERENFuel</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.Root || r.Items || r.myObject || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function DeleteDetail() {
+    if (!confirm("DeleteDetail?")) return;
+    View.post('<%= Url.Action("DeleteDetail") %>', { FuelDateInputList: View.val("a_DeleteDetail_FuelDateInputList", View.chosen(View.last || "grid")[0], "FuelDateInputList") }, query);
+}
+function GetFuelDateInputList() {
+    View.load("result", '<%= Url.Action("GetFuelDateInputList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function File_fields(form) {
+    var f = {};
+    for (var k in f) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = f[k]; form.appendChild(i); }
+    return true;
+}
+function AddZALDERENFuel() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, query);
+}
+function DelZALDERENFuel() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelZALDERENFuel?")) return;
+    View.post('<%= Url.Action("DelZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, query);
 }
 query();
 </script>
