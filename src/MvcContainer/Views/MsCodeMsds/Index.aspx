@@ -1,35 +1,71 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeMsds - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsCodeMsds - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(MsCodeMsds - Index)</h2>
+<div id="search">
+<label>GOODNAME <input name="GOODNAME" /></label>
+<label>TRADEGOODSNAME <input name="TRADEGOODSNAME" /></label>
+<label>CHEMICALGOODSNAME <input name="CHEMICALGOODSNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'MsCodeMsds.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("MsdsView") %>')">MsdsView</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetDataListStr()">GetDataListStr 获取Str数据</button></div>
+<div> <button type="button" onclick="Delete()">Delete</button></div>
+<div> <button type="button" onclick="GetFactryList()">GetFactryList 获取Factry</button></div>
+<div> <button type="button" onclick="GetFactryData()">GetFactryData 获取Factry信息(编辑界面使用)</button></div>
+<div><label>MSDSID <input id="a_SaveFactry_MSDSID" value="" /></label> <button type="button" onclick="SaveFactry()">SaveFactry 保存Factry信息</button></div>
+<div> <button type="button" onclick="GetRejectionList()">GetRejectionList 获取拒收信息</button></div>
+<div><label>MSDSID <input id="a_SaveDetail_MSDSID" value="" /></label> <button type="button" onclick="SaveDetail()">SaveDetail 保存结构体</button></div>
+<div> <button type="button" onclick="Deletefactry()">Deletefactry 删除制造商</button></div>
+<div> <button type="button" onclick="DeleteRejection()">DeleteRejection 删除制造商</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function GetDataListStr() {
+    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+}
+function GetFactryList() {
+    View.load("result", '<%= Url.Action("GetFactryList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFactryData() {
+    View.load("result", '<%= Url.Action("GetFactryData") %>', { handle: "edit", condition: View.condition("search") });
+}
+function SaveFactry() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, query);
+}
+function GetRejectionList() {
+    View.load("result", '<%= Url.Action("GetRejectionList") %>', { condition: View.condition("search"), sort: "" });
+}
+function SaveDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, query);
+}
+function Deletefactry() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Deletefactry?")) return;
+    View.post('<%= Url.Action("Deletefactry") %>', { data: JSON.stringify(rows) }, query);
+}
+function DeleteRejection() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteRejection?")) return;
+    View.post('<%= Url.Action("DeleteRejection") %>', { data: JSON.stringify(rows) }, query);
 }
 query();
 </script>

@@ -1,36 +1,115 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - AddCtn" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpCtnApply - AddCtn</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-pricetype <input name="pricetype" value="<%: Request["pricetype"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(MsOpCtnApply - AddCtn)</h2>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>pricetype <input id="q_pricetype" value="<%: Request["pricetype"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'MsOpCtnApply.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AddCtnEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("CostAudit") %>'">CostAudit</button>
+<button type="button" onclick="openView('<%= Url.Action("CostAuditEdit") %>')">CostAuditEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("CostEdit") %>')">CostEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("CostIndex") %>'">CostIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("GoodsAudit") %>'">GoodsAudit</button>
+<button type="button" onclick="openView('<%= Url.Action("GoodsAuditEdit") %>')">GoodsAuditEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("SalesEdit") %>')">SalesEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("SalesIndex") %>'">SalesIndex</button>
+</div>
+<div id="acts">
+<div><label>pricetype <input id="a_GetDataListStr_pricetype" value="" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
+<div> <button type="button" onclick="Delete()">Delete</button></div>
+<div><label>data2 <input id="a_SaveAuditGoods_data2" value="" /></label> <button type="button" onclick="SaveAuditGoods()">SaveAuditGoods</button></div>
+<div><label>data2 <input id="a_AuditGoodsPass_data2" value="" /></label> <button type="button" onclick="AuditGoodsPass()">AuditGoodsPass</button></div>
+<div><label>data2 <input id="a_AuditGoodsBack_data2" value="" /></label> <button type="button" onclick="AuditGoodsBack()">AuditGoodsBack</button></div>
+<div><label>data2 <input id="a_SubmitCostAudit_data2" value="" /></label> <label>data3 <input id="a_SubmitCostAudit_data3" value="" /></label> <label>body <input id="a_SubmitCostAudit_body" value="" /></label> <label>Audit <input id="a_SubmitCostAudit_Audit" value="false" /></label> <button type="button" onclick="SubmitCostAudit()">SubmitCostAudit</button></div>
+<div><label>data2 <input id="a_SaveAuditCost_data2" value="" /></label> <label>data3 <input id="a_SaveAuditCost_data3" value="" /></label> <button type="button" onclick="SaveAuditCost()">SaveAuditCost</button></div>
+<div><label>data2 <input id="a_AuditCostPass_data2" value="" /></label> <label>data3 <input id="a_AuditCostPass_data3" value="" /></label> <button type="button" onclick="AuditCostPass()">AuditCostPass</button></div>
+<div><label>data2 <input id="a_AuditCostBack_data2" value="" /></label> <label>data3 <input id="a_AuditCostBack_data3" value="" /></label> <button type="button" onclick="AuditCostBack()">AuditCostBack</button></div>
+<div><label>data2 <input id="a_MNGAuditPass_data2" value="" /></label> <label>data3 <input id="a_MNGAuditPass_data3" value="" /></label> <button type="button" onclick="MNGAuditPass()">MNGAuditPass</button></div>
+<div><label>data2 <input id="a_MNGAuditBack_data2" value="" /></label> <label>data3 <input id="a_MNGAuditBack_data3" value="" /></label> <button type="button" onclick="MNGAuditBack()">MNGAuditBack</button></div>
+<div> <button type="button" onclick="GetCtnApplySaleItemsList()">GetCtnApplySaleItemsList 获取货物明细数据源</button></div>
+<div> <button type="button" onclick="GetCtnApplyCtnItemsList()">GetCtnApplyCtnItemsList 获取集装箱明细数据源</button></div>
+<div> <button type="button" onclick="DeleteOpCtnApplySaleItems()">DeleteOpCtnApplySaleItems</button></div>
+<div> <button type="button" onclick="DeleteOpCtnApplyCostItems()">DeleteOpCtnApplyCostItems</button></div>
+<div> <button type="button" onclick="DeleteOpCtnApplyCtnItems()">DeleteOpCtnApplyCtnItems</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
+function openRow(row) { location.href = '<%= Url.Action("AddCtnEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function GetDataListStr() {
+    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+}
+function SaveAuditGoods() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAuditGoods") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditGoods_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+}
+function AuditGoodsPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditGoodsPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsPass_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+}
+function AuditGoodsBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditGoodsBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsBack_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+}
+function SubmitCostAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitCostAudit") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SubmitCostAudit_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SubmitCostAudit_data3", View.chosen(View.last || "grid")[0], "data3"), body: View.val("a_SubmitCostAudit_body", View.chosen(View.last || "grid")[0], "body"), Audit: View.val("a_SubmitCostAudit_Audit", View.chosen(View.last || "grid")[0], "Audit") }, query);
+}
+function SaveAuditCost() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function AuditCostPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function AuditCostBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function MNGAuditPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("MNGAuditPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function MNGAuditBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("MNGAuditBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function GetCtnApplySaleItemsList() {
+    View.load("result", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetCtnApplyCtnItemsList() {
+    View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
+function DeleteOpCtnApplySaleItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteOpCtnApplySaleItems?")) return;
+    View.post('<%= Url.Action("DeleteOpCtnApplySaleItems") %>', { data: JSON.stringify(rows) }, query);
+}
+function DeleteOpCtnApplyCostItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteOpCtnApplyCostItems?")) return;
+    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, query);
+}
+function DeleteOpCtnApplyCtnItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteOpCtnApplyCtnItems?")) return;
+    View.post('<%= Url.Action("DeleteOpCtnApplyCtnItems") %>', { data: JSON.stringify(rows) }, query);
 }
 query();
 </script>

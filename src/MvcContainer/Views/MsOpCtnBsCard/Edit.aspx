@@ -1,52 +1,65 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnBsCard - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpCtnBsCard - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(MsOpCtnBsCard - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-data3 <input name="data3" value="<%: Request["data3"] %>" />
-data4 <input name="data4" value="<%: Request["data4"] %>" />
-iscreatefee <input name="iscreatefee" value="<%: Request["iscreatefee"] ?? "false" %>" />
-feetype <input name="feetype" value="<%: Request["feetype"] ?? "2" %>" />
-<button type="button" onclick="save()">Save</button>
+<label>data2 <input id="a_Save_data2" value="" /></label>
+<label>data3 <input id="a_Save_data3" value="" /></label>
+<label>data4 <input id="a_Save_data4" value="" /></label>
+<label>iscreatefee <input id="a_Save_iscreatefee" value="false" /></label>
+<label>feetype <input id="a_Save_feetype" value="2" /></label>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_GOODSNAME()">选择 GOODSNAME (GetCargoRefList)</button></div>
+<div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_PORTLOAD()">选择 PORTLOAD (GetCodeLoadportList)</button></div>
+<div><label>type <input id="a_SubmitAudit_type" value="" /></label> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
+<div> <button type="button" onclick="SaveOpCtnClearing()">SaveOpCtnClearing</button></div>
+<div> <button type="button" onclick="SaveOpCtnRepair()">SaveOpCtnRepair</button></div>
+<div> <button type="button" onclick="SaveOpCtnRepairImg()">SaveOpCtnRepairImg</button></div>
+<div> <button type="button" onclick="SaveOpCtnDelivery()">SaveOpCtnDelivery</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "CTNNO", "CTNPROP", "BSNO", "FEESTATUS", "APPLYNO", "CUSTOMERNAME", "GOODSNAME", "PREGOODSNAME", "ETD", "NETD", "ETA", "AGENTNAME", "CUR_PORT", "CUR_DATE", "CYCLE_DAY", "CYCLE_CNTDAY", "IS_RETURE_EMPTY", "IS_POD_CLEAN", "IS_BOOKING", "I_CUSTNO", "I_ETD", "I_ETA", "I_MBLNO", "I_CUSTNAME", "I_CARRIER", "I_CONTRACT", "I_PORTLOAD_CNT_TIME", "I_PORTLOAD", "I_ARRIVALDATE", "I_DEST_CNT_TIME", "I_DEST_RTCNT_TIME", "I_DESTPORT_STATOIN", "I_DESTPORT", "CUSTNO", "OP", "BOOKGOODNAME", "TRUCKNAME", "TRUCKLINKNAME", "TRUCKLINKTEL", "CURSTATOIN", "LOADADDR", "CUSTOMGOODNAME", "MBLNO", "CARRIER", "PORTLOAD_STATOIN", "PORTLOAD_CNT_TIME", "NPORTLOAD_CNT_TIME", "LOADFACTORY", "PORTLOAD", "PORTLOAD_FREE_DAYS", "PORTLOAD_OVER_DAYS", "PORTLOAD_OVER_DAYS_FEE", "PORTLOAD_OVER_DAYS_AMT", "DESTPORT", "ARRIVALDATE", "DESTAGENTNAME", "DEST_CNT_TIME", "DEST_RTCNT_TIME", "DESTPORT_STATOIN", "DESTPORT_FREE_DAYS", "DESTPORT_OVER_DAYS", "DESTPORT_OVER_DAYS_FEE", "DESTPORT_OVER_DAYS_AMT", "DETAIN_CTN_DAYS", "PRE_CNT_TIME", "REMARKS", "INPUTBY", "INPUTBYREF", "INPUTTIME", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "ISCLOSE", "CLOSEDATE", "IS_PUTCTN", "PUTCTNDATE", "REPAIRSTATUS", "CLEARINGSTATUS", "COMPANYID", "RMBDR", "RMBCR", "USDDR", "USDCR", "XSFUSDDR", "OTUSDDR", "XSFRMBDR", "OTRMBDR", "XSFDRTTLINUSD", "GXFUSDDR", "HDFDR", "OTDRTTLINUSD", "TTLDRINUSD", "TTLCRINUSD", "PROFITINUSD", "DAYPROFITINUSD", "OPPROFITINUSD", "CTNRENT", "RENTPROFITINUSD", "ACPROFITINUSD", "LINES", "RTCNT_TIME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "CTNNO", "CTNPROP", "BSNO", "FEESTATUS", "APPLYNO", "CUSTOMERNAME", "GOODSNAME", "PREGOODSNAME", "ETD", "NETD", "ETA", "AGENTNAME", "CUR_PORT", "CUR_DATE", "CYCLE_DAY", "CYCLE_CNTDAY", "IS_RETURE_EMPTY", "IS_POD_CLEAN", "IS_BOOKING", "I_CUSTNO", "I_ETD", "I_ETA", "I_MBLNO", "I_CUSTNAME", "I_CARRIER", "I_CONTRACT", "I_PORTLOAD_CNT_TIME", "I_PORTLOAD", "I_ARRIVALDATE", "I_DEST_CNT_TIME", "I_DEST_RTCNT_TIME", "I_DESTPORT_STATOIN", "I_DESTPORT", "CUSTNO", "OP", "BOOKGOODNAME", "TRUCKNAME", "TRUCKLINKNAME", "TRUCKLINKTEL", "CURSTATOIN", "LOADADDR", "CUSTOMGOODNAME", "MBLNO", "CARRIER", "PORTLOAD_STATOIN", "PORTLOAD_CNT_TIME", "NPORTLOAD_CNT_TIME", "LOADFACTORY", "PORTLOAD", "PORTLOAD_FREE_DAYS", "PORTLOAD_OVER_DAYS", "PORTLOAD_OVER_DAYS_FEE", "PORTLOAD_OVER_DAYS_AMT", "DESTPORT", "ARRIVALDATE", "DESTAGENTNAME", "DEST_CNT_TIME", "DEST_RTCNT_TIME", "DESTPORT_STATOIN", "DESTPORT_FREE_DAYS", "DESTPORT_OVER_DAYS", "DESTPORT_OVER_DAYS_FEE", "DESTPORT_OVER_DAYS_AMT", "DETAIN_CTN_DAYS", "PRE_CNT_TIME", "REMARKS", "INPUTBY", "INPUTBYREF", "INPUTTIME", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "ISCLOSE", "CLOSEDATE", "IS_PUTCTN", "PUTCTNDATE", "REPAIRSTATUS", "CLEARINGSTATUS", "COMPANYID", "RMBDR", "RMBCR", "USDDR", "USDCR", "XSFUSDDR", "OTUSDDR", "XSFRMBDR", "OTRMBDR", "XSFDRTTLINUSD", "GXFUSDDR", "HDFDR", "OTDRTTLINUSD", "TTLDRINUSD", "TTLCRINUSD", "PROFITINUSD", "DAYPROFITINUSD", "OPPROFITINUSD", "CTNRENT", "RENTPROFITINUSD", "ACPROFITINUSD", "LINES", "RTCNT_TIME"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), data2: View.val("a_Save_data2", loaded, "data2"), data3: View.val("a_Save_data3", loaded, "data3"), data4: View.val("a_Save_data4", loaded, "data4"), iscreatefee: View.val("a_Save_iscreatefee", loaded, "iscreatefee"), feetype: View.val("a_Save_feetype", loaded, "feetype") }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_GOODSNAME() { View.picker("GOODSNAME", '<%= Url.Action("GetCargoRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
+function SubmitAudit() {
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), type: View.val("a_SubmitAudit_type", loaded, "type") }, load);
+}
+function SaveOpCtnClearing() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveOpCtnClearing") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function SaveOpCtnRepair() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveOpCtnRepair") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function SaveOpCtnRepairImg() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveOpCtnRepairImg") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function SaveOpCtnDelivery() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveOpCtnDelivery") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,36 +1,81 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpPrice - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-pricetype <input name="pricetype" value="<%: Request["pricetype"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(MsOpPrice - Index)</h2>
+<div id="search">
+<label>PRICETYPE <input name="PRICETYPE" /></label>
+<label>LINE <input name="LINE" /></label>
+<label>COUNTRY <input name="COUNTRY" /></label>
+<label>pricetype <input id="q_pricetype" value="<%: Request["pricetype"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'MsOpPrice.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AddIndex") %>'">AddIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AgentEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AgentIndex") %>'">AgentIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AuditYardIndex") %>'">AuditYardIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("HistryFeeAgentIndex") %>'">HistryFeeAgentIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("HistryFeeIndex") %>'">HistryFeeIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("HistryFeeYardIndex") %>'">HistryFeeYardIndex</button>
+<button type="button" onclick="openView('<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("SeaeEdit") %>')">SeaeEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("YardEdit") %>')">YardEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("YardIndex") %>'">YardIndex</button>
+<button type="button" onclick="openView('<%= Url.Action("ZenmerioEdit") %>')">ZenmerioEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("ZenmerioIndex") %>'">ZenmerioIndex</button>
+</div>
+<div id="acts">
+<div><label>data <input id="a_AuditBackFee_data" value="" /></label> <button type="button" onclick="AuditBackFee()">AuditBackFee</button></div>
+<div><label>data <input id="a_AuditFee_data" value="" /></label> <button type="button" onclick="AuditFee()">AuditFee</button></div>
+<div><label>data <input id="a_Delete_data" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
+<div><label>data <input id="a_DeletePriceItems_data" value="" /></label> <button type="button" onclick="DeletePriceItems()">DeletePriceItems</button></div>
+<div><label>pricetype <input id="a_GetDataListStr_pricetype" value="" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
+<div><label>pricetype <input id="a_GetListData_pricetype" value="" /></label> <label>printstr <input id="a_GetListData_printstr" value="false" /></label> <button type="button" onclick="GetListData()">GetListData</button></div>
+<div> <button type="button" onclick="GetPriceItemsList()">GetPriceItemsList</button></div>
+<div> <button type="button" onclick="GetUNITLIST()">GetUNITLIST</button></div>
+<div> <button type="button" onclick="GetWXFEELIST()">GetWXFEELIST</button></div>
+<div><label>feebody <input id="a_SubmitAudit_feebody" value="" /></label> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
+function openRow(row) { location.href = '<%= Url.Action("AgentEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function AuditBackFee() {
+    View.post('<%= Url.Action("AuditBackFee") %>', { data: View.val("a_AuditBackFee_data", View.chosen(View.last || "grid")[0], "data") }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function AuditFee() {
+    View.post('<%= Url.Action("AuditFee") %>', { data: View.val("a_AuditFee_data", View.chosen(View.last || "grid")[0], "data") }, query);
+}
+function Delete() {
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: View.val("a_Delete_data", View.chosen(View.last || "grid")[0], "data") }, query);
+}
+function DeletePriceItems() {
+    if (!confirm("DeletePriceItems?")) return;
+    View.post('<%= Url.Action("DeletePriceItems") %>', { data: View.val("a_DeletePriceItems_data", View.chosen(View.last || "grid")[0], "data") }, query);
+}
+function GetDataListStr() {
+    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
+}
+function GetListData() {
+    View.load("result", '<%= Url.Action("GetListData") %>', { start: 0, limit: 100, pricetype: View.val("a_GetListData_pricetype", View.chosen(View.last || "grid")[0], "pricetype"), condition: View.condition("search"), sort: "", printstr: View.val("a_GetListData_printstr", View.chosen(View.last || "grid")[0], "printstr") });
+}
+function GetPriceItemsList() {
+    View.load("result", '<%= Url.Action("GetPriceItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetUNITLIST() {
+    View.load("result", '<%= Url.Action("GetUNITLIST") %>', { condition: View.condition("search") });
+}
+function GetWXFEELIST() {
+    View.load("result", '<%= Url.Action("GetWXFEELIST") %>', { condition: View.condition("search") });
+}
+function SubmitAudit() {
+    View.post('<%= Url.Action("SubmitAudit") %>', { feebody: View.val("a_SubmitAudit_feebody", View.chosen(View.last || "grid")[0], "feebody") }, query);
 }
 query();
 </script>

@@ -1,32 +1,46 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="WorkFlow - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>WorkFlow - Index</h2>
-<div id="args">
-WorkFlowName <input name="WorkFlowName" value="<%: Request["WorkFlowName"] %>" />
-<button type="button" onclick="query()">GetWorkFlowStep</button>
+<h2>(WorkFlow - Index)</h2>
+<div id="search">
+<label>WorkFlowName <input id="q_WorkFlowName" value="<%: Request["WorkFlowName"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'WorkFlow.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div><label>WorkFlowName <input id="a_WrokFlowReset_WorkFlowName" value="" /></label> <label>USERID <input id="a_WrokFlowReset_USERID" value="" /></label> <button type="button" onclick="WrokFlowReset()">WrokFlowReset</button></div>
+<div><label>WorkFlowName <input id="a_GetWorkFlowBSNO_WorkFlowName" value="" /></label> <label>STEPNO <input id="a_GetWorkFlowBSNO_STEPNO" value="" /></label> <button type="button" onclick="GetWorkFlowBSNO()">GetWorkFlowBSNO</button></div>
+<div><label>WORKFLOWID <input id="a_GetBSNOWorkFlowState_WORKFLOWID" value="" /></label> <button type="button" onclick="GetBSNOWorkFlowState()">GetBSNOWorkFlowState</button></div>
+<div> <button type="button" onclick="GetCanChange()">GetCanChange</button></div>
+<div><label>USERID <input id="a_GetCanChange_UserPath_USERID" value="" /></label> <label>TYPENO <input id="a_GetCanChange_UserPath_TYPENO" value="" /></label> <label>NewWorkFlowID <input id="a_GetCanChange_UserPath_NewWorkFlowID" value="" /></label> <button type="button" onclick="GetCanChange_UserPath()">GetCanChange_UserPath</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetWorkFlowStep") %>', { WorkFlowName: View.val("q_WorkFlowName") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function WrokFlowReset() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("WrokFlowReset") %>', { WorkFlowName: View.val("a_WrokFlowReset_WorkFlowName", View.chosen(View.last || "grid")[0], "WorkFlowName"), BSNO: View.col(rows[0], "BSNO"), USERID: View.val("a_WrokFlowReset_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetWorkFlowStep") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetWorkFlowBSNO() {
+    View.load("result", '<%= Url.Action("GetWorkFlowBSNO") %>', { WorkFlowName: View.val("a_GetWorkFlowBSNO_WorkFlowName", View.chosen(View.last || "grid")[0], "WorkFlowName"), STEPNO: View.val("a_GetWorkFlowBSNO_STEPNO", View.chosen(View.last || "grid")[0], "STEPNO") });
+}
+function GetBSNOWorkFlowState() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetBSNOWorkFlowState") %>', { WORKFLOWID: View.val("a_GetBSNOWorkFlowState_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), BSNO: View.col(rows[0], "BSNO") });
+}
+function GetCanChange() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetCanChange") %>', { GID: View.col(rows[0], "GID") });
+}
+function GetCanChange_UserPath() {
+    View.load("result", '<%= Url.Action("GetCanChange_UserPath") %>', { USERID: View.val("a_GetCanChange_UserPath_USERID", View.chosen(View.last || "grid")[0], "USERID"), TYPENO: View.val("a_GetCanChange_UserPath_TYPENO", View.chosen(View.last || "grid")[0], "TYPENO"), NewWorkFlowID: View.val("a_GetCanChange_UserPath_NewWorkFlowID", View.chosen(View.last || "grid")[0], "NewWorkFlowID") });
 }
 query();
 </script>

@@ -1,50 +1,36 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="CostRevenue - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>成本收入查询 (CostRevenue - Index)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'CostRevenue.xls')">导出</button>
+</div>
+<div id="acts">
+<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成成本收入凭证</button></div>
+<div><label>ACCDATE <input id="a_SetACCDATE_ACCDATE" value="" /></label> <button type="button" onclick="SetACCDATE()">SetACCDATE 会计期间</button></div>
+<div><label>ACCDATE <input id="a_SetAllACCDATE_ACCDATE" value="" /></label> <button type="button" onclick="SetAllACCDATE()">SetAllACCDATE 按查询条件串设置会计期间</button></div>
+<div><label>ACCDATE <input id="a_SetBusinessACCDATE_ACCDATE" value="" /></label> <button type="button" onclick="SetBusinessACCDATE()">SetBusinessACCDATE 按选中的业务设置会计期间</button></div>
 </div>
 <table id="grid" border="1"></table>
-<div id="more">
-ACCDATE <input name="ACCDATE" value="" />
-feesql <input name="feesql" value="" />
-condition <input name="condition" value="" />
-VoucherDate <input name="VoucherDate" value="" />
-UsdExrate <input name="UsdExrate" value="" />
-User <input name="User" value="" />
-useRate <input name="useRate" value="1" />
-<button type="button" onclick="act('<%= Url.Action("SetACCDATE") %>')">SetACCDATE</button>
-<button type="button" onclick="act('<%= Url.Action("SetAllACCDATE") %>')">SetAllACCDATE</button>
-<button type="button" onclick="act('<%= Url.Action("SetBusinessACCDATE") %>')">SetBusinessACCDATE</button>
-<button type="button" onclick="act('<%= Url.Action("CreateVoucher") %>')">CreateVoucher</button>
-</div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function CreateVoucher() {
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search") }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.bsList || r.FileNodeList || r.dataList || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function SetACCDATE() {
+    View.post('<%= Url.Action("SetACCDATE") %>', { ACCDATE: View.val("a_SetACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: View.condition("search") }, query);
+}
+function SetAllACCDATE() {
+    View.post('<%= Url.Action("SetAllACCDATE") %>', { ACCDATE: View.val("a_SetAllACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), condition: View.condition("search") }, query);
+}
+function SetBusinessACCDATE() {
+    View.post('<%= Url.Action("SetBusinessACCDATE") %>', { ACCDATE: View.val("a_SetBusinessACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: View.condition("search") }, query);
 }
 query();
-function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

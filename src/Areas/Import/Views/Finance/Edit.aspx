@@ -1,73 +1,94 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Finance - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Finance - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-FinanceFee <input name="FinanceFee" value="<%: Request["FinanceFee"] %>" />
-FinanceBank <input name="FinanceBank" value="<%: Request["FinanceBank"] %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMER()">选择 CUSTOMER (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_BANKNAME()">选择 BANKNAME (GetBank)</button></div>
+<div> <button type="button" onclick="AddBill()">AddBill</button></div>
+<div> <button type="button" onclick="DelBill()">DelBill</button></div>
+<div> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
+<div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack</button></div>
+<div><label>data <input id="a_DeleteBank_data" value="" /></label> <button type="button" onclick="DeleteBank()">DeleteBank</button></div>
+<div> <button type="button" onclick="AddBankStlBill()">AddBankStlBill</button></div>
+<div> <button type="button" onclick="DelBankStlBill()">DelBankStlBill</button></div>
+<div> <button type="button" onclick="SubmitBankStl()">SubmitBankStl</button></div>
+<div> <button type="button" onclick="SubmitBackBankStl()">SubmitBackBankStl</button></div>
+<div> <button type="button" onclick="SaveBody()">SaveBody</button></div>
+<div> <button type="button" onclick="CreateBodyFee()">CreateBodyFee</button></div>
+<div><label>data <input id="a_DeleteBody_data" value="" /></label> <button type="button" onclick="DeleteBody()">DeleteBody</button></div>
 </div>
-<div id="more">
-condition <input name="condition" value="" />
-bill <input name="bill" value="" />
-billno <input name="billno" value="" />
-addbody <input name="addbody" value="" />
-data <input name="data" value="" />
-F_NO <input name="F_NO" value="" />
-body <input name="body" value="" />
-start <input name="start" value="0" />
-limit <input name="limit" value="100" />
-<button type="button" onclick="act('<%= Url.Action("GetBankList") %>')">GetBankList</button>
-<button type="button" onclick="act('<%= Url.Action("DeleteBank") %>')">DeleteBank</button>
-<button type="button" onclick="act('<%= Url.Action("GetBodyList") %>')">GetBodyList</button>
-<button type="button" onclick="act('<%= Url.Action("GetBodyAddList") %>')">GetBodyAddList</button>
-<button type="button" onclick="act('<%= Url.Action("AddBill") %>')">AddBill</button>
-<button type="button" onclick="act('<%= Url.Action("DelBill") %>')">DelBill</button>
-<button type="button" onclick="act('<%= Url.Action("SubmitAudit") %>')">SubmitAudit</button>
-<button type="button" onclick="act('<%= Url.Action("SubmitAuditBack") %>')">SubmitAuditBack</button>
-<button type="button" onclick="act('<%= Url.Action("GetFinanceBody") %>')">GetFinanceBody</button>
-<button type="button" onclick="act('<%= Url.Action("SaveBody") %>')">SaveBody</button>
-<button type="button" onclick="act('<%= Url.Action("CreateBodyFee") %>')">CreateBodyFee</button>
-<button type="button" onclick="act('<%= Url.Action("DeleteBody") %>')">DeleteBody</button>
-</div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "REMARK", "OP", "OPREF", "ENTERDATE", "STARTDATE", "ENDDATE", "BANKENDDATE", "DAYS", "CUSTSTLAMOUNT", "CUSTBALAMOUNT", "BANKSTLAMOUNT", "BANKBALAMOUNT", "FINANCE_BANK", "BANK_INTEREST_RATE", "BANK_INTEREST", "CUST_INTEREST_RATE", "CUST_INTEREST", "BANK_EXCHANGERATE", "CUST_EXCHANGERATE", "CUSTSTLSTATUS", "BANKNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "REMARK", "OP", "OPREF", "ENTERDATE", "STARTDATE", "ENDDATE", "BANKENDDATE", "DAYS", "CUSTSTLAMOUNT", "CUSTBALAMOUNT", "BANKSTLAMOUNT", "BANKBALAMOUNT", "FINANCE_BANK", "BANK_INTEREST_RATE", "BANK_INTEREST", "CUST_INTEREST_RATE", "CUST_INTEREST", "BANK_EXCHANGERATE", "CUST_EXCHANGERATE", "CUSTSTLSTATUS", "BANKNAME"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FinanceFee: "[]", FinanceBank: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_CUSTOMER() { View.picker("CUSTOMER", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_BANKNAME() { View.picker("BANKNAME", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), addbody: JSON.stringify(rows) }, load);
+}
+function DelBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBill?")) return;
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function SubmitAudit() {
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function SubmitAuditBack() {
+    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function DeleteBank() {
+    if (!confirm("DeleteBank?")) return;
+    View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBank_data", loaded, "data") }, load);
+}
+function AddBankStlBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: View.col(loaded, "billno"), addbody: JSON.stringify(rows) }, load);
+}
+function DelBankStlBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBankStlBill?")) return;
+    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function SubmitBankStl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitBankStl") %>', { bill: JSON.stringify(rows[0]), body: JSON.stringify(rows) }, load);
+}
+function SubmitBackBankStl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitBackBankStl") %>', { bill: JSON.stringify(rows[0]) }, load);
+}
+function SaveBody() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveBody") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, load);
+}
+function CreateBodyFee() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateBodyFee") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, load);
+}
+function DeleteBody() {
+    if (!confirm("DeleteBody?")) return;
+    View.post('<%= Url.Action("DeleteBody") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBody_data", loaded, "data") }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
-function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); }); }
 </script>
 </asp:Content>

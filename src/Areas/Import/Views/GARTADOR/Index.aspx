@@ -1,35 +1,115 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="GARTADOR - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>GARTADOR - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(GARTADOR - Index)</h2>
+<div id="search">
+<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'GARTADOR.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetDataList_ALL()">GetDataList_ALL 获取数据集合</button></div>
+<div><label>callback <input id="a_GetDataList_ALL_OUT_callback" value="" /></label> <button type="button" onclick="GetDataList_ALL_OUT()">GetDataList_ALL_OUT 获取数据集合</button></div>
+<div> <button type="button" onclick="GetEditList_ALL()">GetEditList_ALL</button></div>
+<div> <button type="button" onclick="GetDataList_ALL_single()">GetDataList_ALL_single 获取数据集合</button></div>
+<div> <button type="button" onclick="GetDataList_HT()">GetDataList_HT 获取一票合同数据集合</button></div>
+<div> <button type="button" onclick="GetData_HT()">GetData_HT 一票合同数据</button></div>
+<div><label>id <input id="a_GetLastCZ_id" value="" /></label> <label>cargo_id <input id="a_GetLastCZ_cargo_id" value="" /></label> <button type="button" onclick="GetLastCZ()">GetLastCZ 获取最近一次存仓明细数据集合</button></div>
+<div> <button type="button" onclick="GetML()">GetML 获取码料数据集合</button></div>
+<div> <button type="button" onclick="SaveList()">SaveList 返回修改</button></div>
+<div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
+<div> <button type="button" onclick="GetReceiptList()">GetReceiptList</button></div>
+<div> <button type="button" onclick="GetCargoList()">GetCargoList</button></div>
+<div> <button type="button" onclick="GetCargoList2()">GetCargoList2</button></div>
+<div> <button type="button" onclick="GetCargoList_Audit()">GetCargoList_Audit</button></div>
+<div> <button type="button" onclick="GetAppstate()">GetAppstate</button></div>
+<div> <button type="button" onclick="GetKC()">GetKC</button></div>
+<div><label>tablename <input id="a_GetField_tablename" value="" /></label> <label>fieldid <input id="a_GetField_fieldid" value="" /></label> <label>fieldvalue <input id="a_GetField_fieldvalue" value="" /></label> <button type="button" onclick="GetField()">GetField</button></div>
+<div> <button type="button" onclick="GetChfee()">GetChfee</button></div>
+<div><label>sql1 <input id="a_GetChfeeAndSaleDetail_sql1" value="" /></label> <label>sql2 <input id="a_GetChfeeAndSaleDetail_sql2" value="" /></label> <button type="button" onclick="GetChfeeAndSaleDetail()">GetChfeeAndSaleDetail 获取前面费用和保底合计</button></div>
+<div> <button type="button" onclick="GetApp()">GetApp 获取匹配的申请状态数据集合</button></div>
+<div> <button type="button" onclick="GetCountry()">GetCountry</button></div>
+<div> <button type="button" onclick="SendXML()">SendXML 基本信息导入</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("ywtype", View.col(row, "ywtype"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function GetDataList_ALL() {
+    View.load("result", '<%= Url.Action("GetDataList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetDataList_ALL_OUT() {
+    View.load("result", '<%= Url.Action("GetDataList_ALL_OUT") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), callback: View.val("a_GetDataList_ALL_OUT_callback", View.chosen(View.last || "grid")[0], "callback") });
+}
+function GetEditList_ALL() {
+    View.load("result", '<%= Url.Action("GetEditList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetDataList_ALL_single() {
+    View.load("result", '<%= Url.Action("GetDataList_ALL_single") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetDataList_HT() {
+    View.load("result", '<%= Url.Action("GetDataList_HT") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetData_HT() {
+    View.load("result", '<%= Url.Action("GetData_HT") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetLastCZ() {
+    View.load("result", '<%= Url.Action("GetLastCZ") %>', { handle: "edit", condition: View.condition("search"), id: View.val("a_GetLastCZ_id", View.chosen(View.last || "grid")[0], "id"), cargo_id: View.val("a_GetLastCZ_cargo_id", View.chosen(View.last || "grid")[0], "cargo_id") });
+}
+function GetML() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetML") %>', { contractno: View.col(rows[0], "contractno") });
+}
+function SaveList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+}
+function GetReceiptList() {
+    View.load("result", '<%= Url.Action("GetReceiptList") %>', { condition: View.condition("search") });
+}
+function GetCargoList() {
+    View.load("result", '<%= Url.Action("GetCargoList") %>', { condition: View.condition("search") });
+}
+function GetCargoList2() {
+    View.load("result", '<%= Url.Action("GetCargoList2") %>', { condition: View.condition("search") });
+}
+function GetCargoList_Audit() {
+    View.load("result", '<%= Url.Action("GetCargoList_Audit") %>', { condition: View.condition("search") });
+}
+function GetAppstate() {
+    View.load("result", '<%= Url.Action("GetAppstate") %>', { condition: View.condition("search") });
+}
+function GetKC() {
+    View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.condition("search") });
+}
+function GetField() {
+    View.load("result", '<%= Url.Action("GetField") %>', { tablename: View.val("a_GetField_tablename", View.chosen(View.last || "grid")[0], "tablename"), fieldid: View.val("a_GetField_fieldid", View.chosen(View.last || "grid")[0], "fieldid"), fieldvalue: View.val("a_GetField_fieldvalue", View.chosen(View.last || "grid")[0], "fieldvalue") });
+}
+function GetChfee() {
+    View.load("result", '<%= Url.Action("GetChfee") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetChfeeAndSaleDetail() {
+    View.load("result", '<%= Url.Action("GetChfeeAndSaleDetail") %>', { sql1: View.val("a_GetChfeeAndSaleDetail_sql1", View.chosen(View.last || "grid")[0], "sql1"), sql2: View.val("a_GetChfeeAndSaleDetail_sql2", View.chosen(View.last || "grid")[0], "sql2") });
+}
+function GetApp() {
+    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.condition("search") });
+}
+function GetCountry() {
+    View.load("result", '<%= Url.Action("GetCountry") %>', { condition: View.condition("search") });
+}
+function SendXML() {
+    View.post('<%= Url.Action("SendXML") %>', { condition: View.condition("search") }, query);
 }
 query();
 </script>

@@ -1,33 +1,23 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="GridPanelShow - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>GridPanelShow - Edit</h2>
+<h2>(GridPanelShow - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-USERID <input name="USERID" value="<%: Request["USERID"] %>" />
-FORMNAME <input name="FORMNAME" value="<%: Request["FORMNAME"] %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<label>USERID <input id="a_Save_USERID" value="" /></label>
+<label>FORMNAME <input id="a_Save_FORMNAME" value="" /></label>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["id", "USERID", "FORMNAME", "DATAORDER", "dataIndex", "header", "width", "hidden", "sortable"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["id", "USERID", "FORMNAME", "DATAORDER", "dataIndex", "header", "width", "hidden", "sortable"]);
+function load() { loaded = loaded || {}; }
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'GridPanelBody=' + encodeURIComponent(JSON.stringify([d])), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { GridPanelBody: JSON.stringify([View.read("fields", loaded)]), USERID: View.val("a_Save_USERID", loaded, "USERID"), FORMNAME: View.val("a_Save_FORMNAME", loaded, "FORMNAME") }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+load();
 </script>
 </asp:Content>

@@ -1,49 +1,43 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportTrade - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ImportTrade - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(ImportTrade - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-CargoBody <input name="CargoBody" value="<%: Request["CargoBody"] ?? "[]" %>" />
-CargoDelBody <input name="CargoDelBody" value="<%: Request["CargoDelBody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
+<div><button type="button" onclick="pick_KINDPKGS()">选择 KINDPKGS (GetCodePackageList)</button></div>
+<div> <button type="button" onclick="DeleteWMS()">DeleteWMS</button></div>
+<div> <button type="button" onclick="GetCargoOut()">GetCargoOut</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "ywtype", "country", "cgid", "name", "AppNo", "ValidDate", "weight_t", "weight", "AutoAPPRef", "printedRef", "WriteoffsRef", "AppName", "APPREMARK", "id", "ContractNo", "HTH", "company", "companyname", "seller", "buyer", "STT", "countryid", "creator", "Auditor", "AuditorREF", "Mainstate", "MainstateRef", "Printed", "AutoAPP", "ShipCompany_id", "ShipCompanyRef", "BillNo", "BillType", "BillTypeREF", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "TransactionMethodRef", "PaymentMethodsRef", "SecurityDeposit", "CustomsReleaseDate", "SamplingDate_Plan", "SamplingDate_Act", "inspection_Signup_date", "inspection_no", "inspection_date", "creattime", "Audittime", "Freetime", "CIQ_licence", "CIQ_canbesearch", "tax_date", "tax_paydate", "port", "remark", "Writeoffs", "Paydate", "Prepaydate", "E_Billtime", "HDtime", "FinanceStatus", "FinanceStatusREF", "remark_2", "remark_3", "remark_4", "Sampling_need", "Sampling_needREF", "DeclareNumber", "Inspection_Storage", "Inspection_StorageREF", "DeliveryDate", "DeliveryAddress", "Contacter", "Tel", "Overfilled", "ReceiptStatus", "Receiptremark", "TRADINGAGENCY", "KCClear", "RCVMode", "RCVModeREF", "ACCDATE", "ContractStatus", "ISVOU", "VOUCHERNO", "OwnApp", "portRef", "TimeMark", "cicode", "ciname", "CIQ_canbesearchRef", "ReceiptStatusRef", "FactoryNo", "OP", "Maoli", "FHPROFIT", "LCPROFIT", "OTPROFIT", "HK_profit", "RZ_profit", "ZMQ", "MZBZ", "MZBZREF", "RecDate", "PortDays", "BUZTYPE", "BUZTYPEREF", "APPWEIGHT", "SELLERFULLNAME", "Exporter", "Exporter2", "Inspection_Buyer", "Inspection_BuyerRef", "Inspection_Contacter", "Inspection_Tel", "Inspection_DeliveryAddress", "Inspection_Email", "Inspection_Code", "HaveContract", "HaveCargoMark", "Productiondate", "BZTCHNO", "appusedweight", "HAVESAMPLE", "CHECKSAMPLE", "price", "price_agio", "CTN", "BILLTRANCNO", "SBYS", "BILL_RECEIVE_DATE", "BILL_SEND_DATE", "LOCK_EXCHANGERATE", "EXCHANGERATE", "Unsealdate", "ISREFORM", "InspectionNo", "IsRongZi", "MBLNOREPEAT", "LOADFINISH", "Agent", "Agent2", "Agent3", "CreateTime_2", "ResendTime", "Dock", "Customs_broker", "inspection_broker", "Selled_Ref", "Supplier_Billno", "Other_Billno", "Owner_Ref", "Buy_Type", "Buy_Op", "Country_Ref", "shipcompany_Ref", "Bill_ExpressNo", "paydate_ref", "paydate_b_ref", "Agents_paydate", "Agents_b_paydate", "CargoType", "CargoType_Ref", "CargoName", "Ename", "BoxCount", "KINDPKGS", "Weight", "weight_Ref", "factoryno", "productiondate_min", "productiondate_max", "price_limit", "amount", "pay_amount", "pay_amount_RMBes", "Currency", "Price", "price_RMBes", "STORAGENAME", "GOODSPACK", "GOODSPACKSTOCK_Ref", "GOODSSTOCK_Ref", "StoreDays", "CargoDays", "PreProportion", "Prepayments", "prepayments_RMBes", "prepayments_RMB", "Exchange_Pre", "Prepaydate_Agent", "Balance", "Balance_RMBes", "Balance_RMB", "Exchange_Balance", "Balancepaydate", "Balancepaydate_Agent", "Prepaydate_sett", "Balancepaydate_sett", "AllCostes", "BasePricees", "AllCost", "BasePrice", "AllPayment", "FundsUsed", "FEESTATUS", "tax_1", "tax_zz_1", "tax_1_es", "tax_zz_1_es", "tax", "tax_bt", "BSNO", "OPLBNAME", "CORPID", "GID", "SEQUENCE", "PUBLIC_AMOUNT", "PUBLIC_SETTLEMENT", "PUBLIC_REMAIN", "LOCAL_AMOUNT", "LOCAL_SETTLEMENT", "LOCAL_REMAIN", "WEIGHT_ACT", "WEIGHT_REMAIN", "BOXCOUNT_ACT", "BOXCOUNT_REMAIN", "WEIGHT_HT", "BOXCOUNT_HT", "DZCE", "ExpirationDate", "SALEINFO", "SPECIFICATIONS", "remark_5", "remark_6", "WMSDATE", "DeliveryInfo", "STOCKDATE_1", "STOCKDATE_2", "FUNDDATE_1", "FUNDDATE_2", "PAYCOMPANY", "MOREORLESS", "MOREORLESSCOUNT"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", "weight_t", "weight", "AutoAPPRef", "printedRef", "WriteoffsRef", "AppName", "APPREMARK", "id", "ContractNo", "HTH", "company", "companyname", "seller", "buyer", "STT", "countryid", "creator", "Auditor", "AuditorREF", "Mainstate", "MainstateRef", "Printed", "AutoAPP", "ShipCompany_id", "ShipCompanyRef", "BillNo", "BillType", "BillTypeREF", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "TransactionMethodRef", "PaymentMethodsRef", "SecurityDeposit", "CustomsReleaseDate", "SamplingDate_Plan", "SamplingDate_Act", "inspection_Signup_date", "inspection_no", "inspection_date", "creattime", "Audittime", "Freetime", "CIQ_licence", "CIQ_canbesearch", "tax_date", "tax_paydate", "port", "remark", "Writeoffs", "Paydate", "Prepaydate", "E_Billtime", "HDtime", "FinanceStatus", "FinanceStatusREF", "remark_2", "remark_3", "remark_4", "Sampling_need", "Sampling_needREF", "DeclareNumber", "Inspection_Storage", "Inspection_StorageREF", "DeliveryDate", "DeliveryAddress", "Contacter", "Tel", "Overfilled", "ReceiptStatus", "Receiptremark", "TRADINGAGENCY", "KCClear", "RCVMode", "RCVModeREF", "ACCDATE", "ContractStatus", "ISVOU", "VOUCHERNO", "OwnApp", "portRef", "TimeMark", "cicode", "ciname", "CIQ_canbesearchRef", "ReceiptStatusRef", "FactoryNo", "OP", "Maoli", "FHPROFIT", "LCPROFIT", "OTPROFIT", "HK_profit", "RZ_profit", "ZMQ", "MZBZ", "MZBZREF", "RecDate", "PortDays", "BUZTYPE", "BUZTYPEREF", "APPWEIGHT", "SELLERFULLNAME", "Exporter", "Exporter2", "Inspection_Buyer", "Inspection_BuyerRef", "Inspection_Contacter", "Inspection_Tel", "Inspection_DeliveryAddress", "Inspection_Email", "Inspection_Code", "HaveContract", "HaveCargoMark", "Productiondate", "BZTCHNO", "appusedweight", "HAVESAMPLE", "CHECKSAMPLE", "price", "price_agio", "CTN", "BILLTRANCNO", "SBYS", "BILL_RECEIVE_DATE", "BILL_SEND_DATE", "LOCK_EXCHANGERATE", "EXCHANGERATE", "Unsealdate", "ISREFORM", "InspectionNo", "IsRongZi", "MBLNOREPEAT", "LOADFINISH", "Agent", "Agent2", "Agent3", "CreateTime_2", "ResendTime", "Dock", "Customs_broker", "inspection_broker", "Selled_Ref", "Supplier_Billno", "Other_Billno", "Owner_Ref", "Buy_Type", "Buy_Op", "Country_Ref", "shipcompany_Ref", "Bill_ExpressNo", "paydate_ref", "paydate_b_ref", "Agents_paydate", "Agents_b_paydate", "CargoType", "CargoType_Ref", "CargoName", "Ename", "BoxCount", "KINDPKGS", "Weight", "weight_Ref", "factoryno", "productiondate_min", "productiondate_max", "price_limit", "amount", "pay_amount", "pay_amount_RMBes", "Currency", "Price", "price_RMBes", "STORAGENAME", "GOODSPACK", "GOODSPACKSTOCK_Ref", "GOODSSTOCK_Ref", "StoreDays", "CargoDays", "PreProportion", "Prepayments", "prepayments_RMBes", "prepayments_RMB", "Exchange_Pre", "Prepaydate_Agent", "Balance", "Balance_RMBes", "Balance_RMB", "Exchange_Balance", "Balancepaydate", "Balancepaydate_Agent", "Prepaydate_sett", "Balancepaydate_sett", "AllCostes", "BasePricees", "AllCost", "BasePrice", "AllPayment", "FundsUsed", "FEESTATUS", "tax_1", "tax_zz_1", "tax_1_es", "tax_zz_1_es", "tax", "tax_bt", "BSNO", "OPLBNAME", "CORPID", "GID", "SEQUENCE", "PUBLIC_AMOUNT", "PUBLIC_SETTLEMENT", "PUBLIC_REMAIN", "LOCAL_AMOUNT", "LOCAL_SETTLEMENT", "LOCAL_REMAIN", "WEIGHT_ACT", "WEIGHT_REMAIN", "BOXCOUNT_ACT", "BOXCOUNT_REMAIN", "WEIGHT_HT", "BOXCOUNT_HT", "DZCE", "ExpirationDate", "SALEINFO", "SPECIFICATIONS", "remark_5", "remark_6", "WMSDATE", "DeliveryInfo", "STOCKDATE_1", "STOCKDATE_2", "FUNDDATE_1", "FUNDDATE_2", "PAYCOMPANY", "MOREORLESS", "MOREORLESSCOUNT"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_KINDPKGS() { View.picker("KINDPKGS", '<%= Url.Action("GetCodePackageList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
+function DeleteWMS() {
+    if (!confirm("DeleteWMS?")) return;
+    View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: View.col(loaded, "CARGO_GID") }, load);
+}
+function GetCargoOut() {
+    View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: View.col(loaded, "CARGO_GID") });
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,35 +1,103 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportTrade - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ImportTrade - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList_ALL</button>
+<h2>(ImportTrade - Index)</h2>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("WMSIN") %>'">WMSIN</button>
+<button type="button" onclick="openView('<%= Url.Action("WMSINEdit") %>')">WMSINEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("WMSOUT") %>'">WMSOUT</button>
+<button type="button" onclick="openView('<%= Url.Action("WMSOUTEdit") %>')">WMSOUTEdit</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetEditList_ALL()">GetEditList_ALL</button></div>
+<div> <button type="button" onclick="GetDataList_ALL_single()">GetDataList_ALL_single</button></div>
+<div> <button type="button" onclick="GetData_HT()">GetData_HT</button></div>
+<div> <button type="button" onclick="GetML()">GetML</button></div>
+<div> <button type="button" onclick="Delete()">Delete</button></div>
+<div> <button type="button" onclick="GetCargoList()">GetCargoList</button></div>
+<div> <button type="button" onclick="GetCargoList2()">GetCargoList2</button></div>
+<div><label>CUSTOMERNAME <input id="a_LockCargo_CUSTOMERNAME" value="" /></label> <label>STORAGENAME <input id="a_LockCargo_STORAGENAME" value="" /></label> <label>WMSDATE <input id="a_LockCargo_WMSDATE" value="" /></label> <button type="button" onclick="LockCargo()">LockCargo</button></div>
+<div> <button type="button" onclick="GetLocked()">GetLocked</button></div>
+<div> <button type="button" onclick="GetApp()">GetApp</button></div>
+<div> <button type="button" onclick="GetCountry()">GetCountry</button></div>
+<div> <button type="button" onclick="GetAmsData()">GetAmsData</button></div>
+<div> <button type="button" onclick="SaveAms()">SaveAms</button></div>
+<form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("UploadFile") %>" onsubmit="return UploadFile_fields(this)"><label>UploadFile 文件 <input type="file" name="file" /></label>  <button type="submit">UploadFile</button></form>
+<div><label>data <input id="a_DeleteUploadFile_data" value="" /></label> <button type="button" onclick="DeleteUploadFile()">DeleteUploadFile</button></div>
+<div><label>tax <input id="a_MakeTax_tax" value="" /></label> <label>tax_zz <input id="a_MakeTax_tax_zz" value="" /></label> <button type="button" onclick="MakeTax()">MakeTax</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function GetEditList_ALL() {
+    View.load("result", '<%= Url.Action("GetEditList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList_ALL") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetDataList_ALL_single() {
+    View.load("result", '<%= Url.Action("GetDataList_ALL_single") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetData_HT() {
+    View.load("result", '<%= Url.Action("GetData_HT") %>', { handle: "edit", condition: View.condition("search") });
+}
+function GetML() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetML") %>', { contractno: View.col(rows[0], "contractno") });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function GetCargoList() {
+    View.load("result", '<%= Url.Action("GetCargoList") %>', { condition: View.condition("search") });
+}
+function GetCargoList2() {
+    View.load("result", '<%= Url.Action("GetCargoList2") %>', { condition: View.condition("search") });
+}
+function LockCargo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("a_LockCargo_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows) }, query);
+}
+function GetLocked() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetLocked") %>', { CARGO_GID: View.col(rows[0], "CARGO_GID") });
+}
+function GetApp() {
+    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.condition("search") });
+}
+function GetCountry() {
+    View.load("result", '<%= Url.Action("GetCountry") %>', { condition: View.condition("search") });
+}
+function GetAmsData() {
+    View.load("result", '<%= Url.Action("GetAmsData") %>', { condition: View.condition("search") });
+}
+function SaveAms() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAms") %>', { data: JSON.stringify(rows[0]), bsno: View.col(rows[0], "bsno") }, query);
+}
+function UploadFile_fields(form) {
+    var f = {};
+    for (var k in f) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = f[k]; form.appendChild(i); }
+    return true;
+}
+function DeleteUploadFile() {
+    if (!confirm("DeleteUploadFile?")) return;
+    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, query);
+}
+function MakeTax() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("MakeTax") %>', { ContractNo: View.col(rows[0], "ContractNo"), tax: View.val("a_MakeTax_tax", View.chosen(View.last || "grid")[0], "tax"), tax_zz: View.val("a_MakeTax_tax_zz", View.chosen(View.last || "grid")[0], "tax_zz") }, query);
 }
 query();
 </script>

@@ -1,32 +1,30 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Payment - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Payment - Edit</h2>
+<h2>(Payment - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-PaymentDelBody <input name="PaymentDelBody" value="<%: Request["PaymentDelBody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_COMPANYNAME()">选择 COMPANYNAME (GetcompanyList)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"]);
+function load() { loaded = loaded || {}; }
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'PaymentBody=' + encodeURIComponent(JSON.stringify([d])), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { PaymentBody: JSON.stringify([View.read("fields", loaded)]), PaymentDelBody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+load();
 </script>
 </asp:Content>

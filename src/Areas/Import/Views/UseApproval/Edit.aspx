@@ -1,53 +1,30 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="UseApproval - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>UseApproval - Edit</h2>
-<div id="load">
-app_id <input name="app_id" value="<%: Request["app_id"] %>" />
-cargo_id <input name="cargo_id" value="<%: Request["cargo_id"] %>" />
-<button type="button" onclick="load()">GetAppCargo</button>
-</div>
+<h2>(UseApproval - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-Receiptbody <input name="Receiptbody" value="<%: Request["Receiptbody"] ?? "[]" %>" />
-Receiptdelbody <input name="Receiptdelbody" value="<%: Request["Receiptdelbody"] ?? "[]" %>" />
-AppstateBody <input name="AppstateBody" value="<%: Request["AppstateBody"] ?? "[]" %>" />
-AppstateDelBody <input name="AppstateDelBody" value="<%: Request["AppstateDelBody"] ?? "[]" %>" />
-CargoBody <input name="CargoBody" value="<%: Request["CargoBody"] ?? "[]" %>" />
-CargoDelBody <input name="CargoDelBody" value="<%: Request["CargoDelBody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "country", "cgid", "name", "AppNo", "ValidDate", "weight", "ywtype", "id", "ContractNo", "HTH", "company", "companyname", "countryid", "creator", "Mainstate", "MainstateRef", "Writeoffs", "Printed", "AutoAPP", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "creattime", "port", "remark", "OwnApp", "portRef", "TimeMark", "CTN", "MODIFIEDUSER", "MODIFIEDTIME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["country", "cgid", "name", "AppNo", "ValidDate", "weight", "ywtype", "id", "ContractNo", "HTH", "company", "companyname", "countryid", "creator", "Mainstate", "MainstateRef", "Writeoffs", "Printed", "AutoAPP", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "creattime", "port", "remark", "OwnApp", "portRef", "TimeMark", "CTN", "MODIFIEDUSER", "MODIFIEDTIME"]);
 function load() {
-    post('<%= Url.Action("GetAppCargo") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetAppCargo") %>', { app_id: View.query("app_id"), cargo_id: View.query("cargo_id") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
 }
-load();
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", AppstateBody: "[]", AppstateDelBody: "[]", CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+load();
 </script>
 </asp:Content>

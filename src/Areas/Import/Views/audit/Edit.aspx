@@ -1,42 +1,26 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="audit - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>audit - Edit</h2>
+<h2>预校验预审页面(外贸) (audit - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-CargoBody <input name="CargoBody" value="<%: Request["CargoBody"] ?? "[]" %>" />
-CargoDelBody <input name="CargoDelBody" value="<%: Request["CargoDelBody"] ?? "[]" %>" />
-Receiptbody <input name="Receiptbody" value="<%: Request["Receiptbody"] ?? "[]" %>" />
-Receiptdelbody <input name="Receiptdelbody" value="<%: Request["Receiptdelbody"] ?? "[]" %>" />
-AppstateBody <input name="AppstateBody" value="<%: Request["AppstateBody"] ?? "[]" %>" />
-AppstateDelBody <input name="AppstateDelBody" value="<%: Request["AppstateDelBody"] ?? "[]" %>" />
-AuditStatus <input name="AuditStatus" value="<%: Request["AuditStatus"] %>" />
-AuditStatusDel <input name="AuditStatusDel" value="<%: Request["AuditStatusDel"] %>" />
-AuditStatusBody <input name="AuditStatusBody" value="<%: Request["AuditStatusBody"] ?? "[]" %>" />
-AuditStatusDelBody <input name="AuditStatusDelBody" value="<%: Request["AuditStatusDelBody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "cgid", "name", "country", "AppNo", "ValidDate", "weight", "Inspection_Buyer", "Inspection_Contacter", "Inspection_Tel", "Inspection_Email", "Inspection_Code", "Inspection_DeliveryAddress", "CTN", "BILLTRANCNO", "ywtype", "id", "ContractNo", "HTH", "seller", "company", "companyname", "buyer", "STT", "countryid", "creator", "Auditor", "Mainstate", "MainstateRef", "ShipCompany_id", "BillNo", "BillType", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "SecurityDeposit", "TimeMark", "cicode", "ciname", "creattime", "Audittime", "Freetime", "port", "remark", "portRef", "CIQ_licence", "CIQ_canbesearch", "TRADINGAGENCY", "MZBZ", "HaveContract", "HaveCargoMark", "HAVESAMPLE", "CHECKSAMPLE", "MBLNOREPEAT", "MODIFIEDUSER", "MODIFIEDTIME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["cgid", "name", "country", "AppNo", "ValidDate", "weight", "Inspection_Buyer", "Inspection_Contacter", "Inspection_Tel", "Inspection_Email", "Inspection_Code", "Inspection_DeliveryAddress", "CTN", "BILLTRANCNO", "ywtype", "id", "ContractNo", "HTH", "seller", "company", "companyname", "buyer", "STT", "countryid", "creator", "Auditor", "Mainstate", "MainstateRef", "ShipCompany_id", "BillNo", "BillType", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "SecurityDeposit", "TimeMark", "cicode", "ciname", "creattime", "Audittime", "Freetime", "port", "remark", "portRef", "CIQ_licence", "CIQ_canbesearch", "TRADINGAGENCY", "MZBZ", "HaveContract", "HaveCargoMark", "HAVESAMPLE", "CHECKSAMPLE", "MBLNOREPEAT", "MODIFIEDUSER", "MODIFIEDTIME"]);
+function load() { loaded = loaded || {}; }
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: "[]", CargoDelBody: "[]", Receiptbody: "[]", Receiptdelbody: "[]", AppstateBody: "[]", AppstateDelBody: "[]", AuditStatus: "[]", AuditStatusDel: "[]", AuditStatusBody: "[]", AuditStatusDelBody: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+load();
 </script>
 </asp:Content>
