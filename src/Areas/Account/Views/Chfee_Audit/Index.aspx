@@ -1,57 +1,136 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Audit - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Audit - Index</h2>
-<div id="bills">
-start <input name="start" value="0" />
-limit <input name="limit" value="100" />
-sort <input name="sort" value="" />
-condition <input name="condition" value="" />
-<button type="button" onclick="bills()">GetBLListData</button>
+<h2>(Chfee_Audit - Index)</h2>
+<div id="search">
+<label>GId <input name="GId" /></label>
+<label>BsNo <input name="BsNo" /></label>
+<label>FeeStatus <input name="FeeStatus" /></label>
+<label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
+<label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>
+<label>optype <input id="q_optype" value="<%: Request["optype"] ?? "" %>" /></label>
+<label>isAll <input id="q_isAll" value="<%: Request["isAll"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_Audit.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PiLiangSubmit") %>'">PiLiangSubmit</button>
 </div>
-<table id="blgrid" border="1"></table>
-<div id="args">
-bsno <input name="bsno" value="<%: Request["bsno"] %>" />
-type <input name="type" value="<%: Request["type"] ?? "0" %>" />
-optype <input name="optype" value="<%: Request["optype"] %>" />
-isAll <input name="isAll" value="<%: Request["isAll"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="acts">
+<div> <button type="button" onclick="GetBLListData()">GetBLListData</button></div>
+<div> <button type="button" onclick="GetBLData()">GetBLData</button></div>
+<div><label>optype <input id="a_Audit_optype" value="" /></label> <button type="button" onclick="Audit()">Audit 审核</button></div>
+<div><label>optype <input id="a_AuditBack_optype" value="" /></label> <label>reasean <input id="a_AuditBack_reasean" value="" /></label> <button type="button" onclick="AuditBack()">AuditBack 审批退回</button></div>
+<div><label>optype <input id="a_SubmitAudit_optype" value="" /></label> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交当选和批量提交</button></div>
+<div><label>optype <input id="a_SubmitAuditNew_optype" value="" /></label> <button type="button" onclick="SubmitAuditNew()">SubmitAuditNew 提交当选和批量提交</button></div>
+<div><label>optype <input id="a_SubmitAuditBL_optype" value="" /></label> <button type="button" onclick="SubmitAuditBL()">SubmitAuditBL</button></div>
+<div><label>optype <input id="a_GetErrorFeeMbl_optype" value="" /></label> <label>feetype <input id="a_GetErrorFeeMbl_feetype" value="0" /></label> <button type="button" onclick="GetErrorFeeMbl()">GetErrorFeeMbl</button></div>
+<div><label>optype <input id="a_PiliangSubmitAudit_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAudit_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAudit()">PiliangSubmitAudit</button></div>
+<div><label>bsnos1 <input id="a_PiliangSubmitAuditlist_bsnos1" value="" /></label> <label>bsnos2 <input id="a_PiliangSubmitAuditlist_bsnos2" value="" /></label> <label>bsnos3 <input id="a_PiliangSubmitAuditlist_bsnos3" value="" /></label> <label>bsnos4 <input id="a_PiliangSubmitAuditlist_bsnos4" value="" /></label> <label>bsnos5 <input id="a_PiliangSubmitAuditlist_bsnos5" value="" /></label> <label>optype <input id="a_PiliangSubmitAuditlist_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
+<div><label>optype <input id="a_CancelAudit_optype" value="" /></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
+<div><label>optype <input id="a_ShenModify_optype" value="" /></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
+<div><label>optype <input id="a_ShenDelete_optype" value="" /></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
+<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /></label> <label>optype <input id="a_CancelShen_optype" value="" /></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
+<div><label>optype <input id="a_AuditBackShen_optype" value="" /></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen</button></div>
+<div><label>optype <input id="a_AuditShen_optype" value="" /></label> <label>Feestatus <input id="a_AuditShen_Feestatus" value="0" /></label> <button type="button" onclick="AuditShen()">AuditShen</button></div>
+<div><label>optype <input id="a_AuditShenNew_optype" value="" /></label> <button type="button" onclick="AuditShenNew()">AuditShenNew 结算审批</button></div>
+<div> <button type="button" onclick="NoIvoice()">NoIvoice 费用无需开票</button></div>
+<div><label>optype <input id="a_UpLock_optype" value="" /></label> <button type="button" onclick="UpLock()">UpLock 提交时上锁</button></div>
+<div> <button type="button" onclick="CancelNoIvoice()">CancelNoIvoice 取消费用无需开票</button></div>
+<div> <button type="button" onclick="SelAudit()">SelAudit 选中审核</button></div>
+<div> <button type="button" onclick="AllAudit()">AllAudit 全选审核</button></div>
+<div><label>newStatus <input id="a_AccountAudit_Audit_newStatus" value="0" /></label> <button type="button" onclick="AccountAudit_Audit()">AccountAudit_Audit 费用审核。</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("q_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
+function GetBLListData() {
+    View.load("result", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetBLData() {
+    View.load("result", '<%= Url.Action("GetBLData") %>', { condition: View.condition("search") });
 }
-function bills() {
-    post('<%= Url.Action("GetBLListData") %>', 'bills', '', function (r) {
-        var rows = r.data || [], cols = [], h = '', box = document.getElementById('args').getElementsByTagName('input');
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        var t = document.getElementById('blgrid');
-        t.innerHTML = h;
-        for (var i = 1; i < t.rows.length; i++) (function (o) { t.rows[i].onclick = function () { box.bsno.value = o.BSNO; box.optype.value = o.OPLB; box.isAll.value = '1'; query(); }; })(rows[i - 1]);
-    });
+function Audit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Audit") %>', { optype: View.val("a_Audit_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
 }
-bills();
+function AuditBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditBack") %>', { optype: View.val("a_AuditBack_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows), reasean: View.val("a_AuditBack_reasean", View.chosen(View.last || "grid")[0], "reasean") }, query);
+}
+function SubmitAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_SubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function SubmitAuditNew() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitAuditNew") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditNew_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function SubmitAuditBL() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitAuditBL") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditBL_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function GetErrorFeeMbl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetErrorFeeMbl") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_GetErrorFeeMbl_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_GetErrorFeeMbl_feetype", View.chosen(View.last || "grid")[0], "feetype") });
+}
+function PiliangSubmitAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("PiliangSubmitAudit") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_PiliangSubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAudit_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
+}
+function PiliangSubmitAuditlist() {
+    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.val("a_PiliangSubmitAuditlist_bsnos1", View.chosen(View.last || "grid")[0], "bsnos1"), bsnos2: View.val("a_PiliangSubmitAuditlist_bsnos2", View.chosen(View.last || "grid")[0], "bsnos2"), bsnos3: View.val("a_PiliangSubmitAuditlist_bsnos3", View.chosen(View.last || "grid")[0], "bsnos3"), bsnos4: View.val("a_PiliangSubmitAuditlist_bsnos4", View.chosen(View.last || "grid")[0], "bsnos4"), bsnos5: View.val("a_PiliangSubmitAuditlist_bsnos5", View.chosen(View.last || "grid")[0], "bsnos5"), optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
+}
+function CancelAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CancelAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_CancelAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function ShenModify() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(rows[0]), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function ShenDelete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(rows[0]), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function CancelShen() {
+    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen(View.last || "grid")[0], "Feeid"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function AuditBackShen() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditBackShen") %>', { optype: View.val("a_AuditBackShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), reasean: View.val("a_AuditBackShen_reasean", View.chosen(View.last || "grid")[0], "reasean") }, query);
+}
+function AuditShen() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditShen") %>', { optype: View.val("a_AuditShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), Feestatus: View.val("a_AuditShen_Feestatus", View.chosen(View.last || "grid")[0], "Feestatus"), bsno: View.col(rows[0], "bsno") }, query);
+}
+function AuditShenNew() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditShenNew") %>', { optype: View.val("a_AuditShenNew_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows) }, query);
+}
+function NoIvoice() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("NoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
+function UpLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UpLock") %>', { bsno: View.col(rows[0], "bsno"), optype: View.val("a_UpLock_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+}
+function CancelNoIvoice() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CancelNoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
+function SelAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelAudit") %>', { data: JSON.stringify(rows) });
+}
+function AllAudit() {
+    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, query);
+}
+function AccountAudit_Audit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Audit", "AccountAudit") %>', { newStatus: View.val("a_AccountAudit_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, query);
+}
 query();
 </script>
 </asp:Content>

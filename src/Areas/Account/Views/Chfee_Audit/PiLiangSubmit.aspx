@@ -1,37 +1,22 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Audit - PiLiangSubmit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Audit - PiLiangSubmit</h2>
-<div id="args">
-bsno <input name="bsno" value="<%: Request["bsno"] %>" />
-type <input name="type" value="<%: Request["type"] ?? "0" %>" />
-optype <input name="optype" value="<%: Request["optype"] %>" />
-isAll <input name="isAll" value="<%: Request["isAll"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(Chfee_Audit - PiLiangSubmit)</h2>
+<div id="search">
+<label>GId <input name="GId" /></label>
+<label>BsNo <input name="BsNo" /></label>
+<label>FeeStatus <input name="FeeStatus" /></label>
+<label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
+<label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>
+<label>optype <input id="q_optype" value="<%: Request["optype"] ?? "" %>" /></label>
+<label>isAll <input id="q_isAll" value="<%: Request["isAll"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_Audit.xls')">导出</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("q_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
 query();
 </script>
 </asp:Content>

@@ -1,35 +1,92 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_ForeignPay - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>/Account/Chfee_ForeignPay/Index (Chfee_ForeignPay - Index)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_ForeignPay.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
+<button type="button" onclick="openView('<%= Url.Action("BLEdit") %>')">BLEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetBillList()">GetBillList 账单明显列表</button></div>
+<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 账单明显列表</button></div>
+<div> <button type="button" onclick="GetBillSum()">GetBillSum 账单明显统计</button></div>
+<div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 加载费用列表数据</button></div>
+<div> <button type="button" onclick="GetBillDataList()">GetBillDataList 添加账单时查询费用</button></div>
+<div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 加载明细列表数据</button></div>
+<div> <button type="button" onclick="GetAddSum()">GetAddSum 加载费用统计</button></div>
+<div> <button type="button" onclick="SaveList()">SaveList 保存列表修改</button></div>
+<div> <button type="button" onclick="Delete()">Delete 删除</button></div>
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交审核</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量撤销审核</button></div>
+<div> <button type="button" onclick="AuditList()">AuditList 审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 撤销审核</button></div>
+<div> <button type="button" onclick="AuditPass()">AuditPass 审核</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetBillAuditList() {
+    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetBillSum() {
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetBillDataList() {
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetFeeDetailList() {
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+}
+function GetAddSum() {
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.condition("search") });
+}
+function SaveList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function AuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+}
+function AuditPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditPass") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
 }
 query();
 </script>

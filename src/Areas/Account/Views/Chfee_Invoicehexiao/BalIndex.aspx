@@ -1,36 +1,28 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - BalIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Invoicehexiao - BalIndex</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetBalPayList</button>
+<h2>(Chfee_Invoicehexiao - BalIndex)</h2>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_Invoicehexiao.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("BalEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("Edit") %>')">Edit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
+<button type="button" onclick="openView('<%= Url.Action("PayEdit") %>')">PayEdit</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetBalPayList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function query() { View.load("grid", '<%= Url.Action("GetBalPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("BalEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 query();
 </script>
 </asp:Content>

@@ -1,47 +1,76 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Invoicehexiao - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Chfee_Invoicehexiao - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
+<div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail 新增核销明细</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <button type="button" onclick="AddBill()">AddBill 新增应付核销</button></div>
+<div> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
+<div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交</button></div>
+<div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 反提交</button></div>
+<div> <button type="button" onclick="DelBalBill()">DelBalBill 删除入账单账单</button></div>
+<div> <button type="button" onclick="AddBalList()">AddBalList 新增入账单账单</button></div>
+<div><label>billcurr <input id="a_AddPayBill_billcurr" value="" /></label> <button type="button" onclick="AddPayBill()">AddPayBill</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BILLNO", "BILLSTATUS", "CURR", "CUSTOMERNAME", "INVOICECUSTNAME", "INVNO", "AMOUNT", "INVAMOUNT", "TAXRATE", "TAX", "INVDATE", "TAXCODE", "ADDRTEL", "BANK", "REMARKS", "ISAPP", "OP", "OPDATE", "BALBILLNO", "PAYBILLNO"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BILLNO", "BILLSTATUS", "CURR", "CUSTOMERNAME", "INVOICECUSTNAME", "INVNO", "AMOUNT", "INVAMOUNT", "TAXRATE", "TAX", "INVDATE", "TAXCODE", "ADDRTEL", "BANK", "REMARKS", "ISAPP", "OP", "OPDATE", "BALBILLNO", "PAYBILLNO"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function AddDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: View.col(loaded, "mblno") }, load);
+}
+function AddBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows) }, load);
+}
+function DelBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBill?")) return;
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function SubmitAudit() {
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function SubmitAuditBack() {
+    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function DelBalBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBalBill?")) return;
+    View.post('<%= Url.Action("DelBalBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function AddBalList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AddBalList") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") });
+}
+function AddPayBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,35 +1,102 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Invoicehexiao - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(Chfee_Invoicehexiao - Index)</h2>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_Invoicehexiao.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
+<button type="button" onclick="openView('<%= Url.Action("BalEdit") %>')">BalEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("BalIndex") %>'">BalIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("PayEdit") %>')">PayEdit</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetBillList()">GetBillList 获取核销应付信息</button></div>
+<div> <button type="button" onclick="GetBillSum()">GetBillSum</button></div>
+<div><label>duicondition <input id="a_GetBLListData_duicondition" value="" /></label> <label>isdebit <input id="a_GetBLListData_isdebit" value="" /></label> <button type="button" onclick="GetBLListData()">GetBLListData 获取对冲数据</button></div>
+<div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取费用数据</button></div>
+<div> <button type="button" onclick="Delete()">Delete 删除核销发票</button></div>
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量反提交</button></div>
+<div> <button type="button" onclick="AuditList()">AuditList 批量审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 批量反审核</button></div>
+<div> <button type="button" onclick="DeleteBal()">DeleteBal 删除入账主表及明细表</button></div>
+<div> <button type="button" onclick="CreateBal()">CreateBal 新增入账申请</button></div>
+<div> <button type="button" onclick="LockBalList()">LockBalList 入账</button></div>
+<div> <button type="button" onclick="UnLockBalList()">UnLockBalList 反入账</button></div>
+<div> <button type="button" onclick="GetPayListData()">GetPayListData 反入账</button></div>
+<div><label>type <input id="a_UpdateApp_type" value="" /></label> <button type="button" onclick="UpdateApp()">UpdateApp</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BILLNO", View.col(row, "BILLNO"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("BILLNO", View.col(rows[0], "BILLNO"))); }
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetBillSum() {
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+}
+function GetBLListData() {
+    View.load("result", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), duicondition: View.val("a_GetBLListData_duicondition", View.chosen(View.last || "grid")[0], "duicondition"), isdebit: View.val("a_GetBLListData_isdebit", View.chosen(View.last || "grid")[0], "isdebit") });
+}
+function GetFeeDetailList() {
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { condition: View.condition("search") });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function AuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+}
+function DeleteBal() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteBal?")) return;
+    View.post('<%= Url.Action("DeleteBal") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function CreateBal() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateBal") %>', { data: JSON.stringify(rows) }, query);
+}
+function LockBalList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("LockBalList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function UnLockBalList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("UnLockBalList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function GetPayListData() {
+    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.condition("search"), sort: "" });
+}
+function UpdateApp() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UpdateApp") %>', { bills: View.cols(rows, "BILLNO"), type: View.val("a_UpdateApp_type", View.chosen(View.last || "grid")[0], "type") }, query);
 }
 query();
 </script>

@@ -1,47 +1,30 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_cheque - BookEdit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_cheque - BookEdit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetBookData</button>
-</div>
+<h2>(Chfee_cheque - BookEdit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-<button type="button" onclick="save()">SaveBook</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "NAME", "DESCRIPTION", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "CHEQUECODE", "CHEQUENUMSTART", "CHEQUENUMEND", "CHEQUETOTAL", "ISDELETE", "DELETEUSER", "DELETEUSERREF", "DELETETIME", "ISLOCK", "TYPE", "CURRENCY", "COMPANYID", "BANKID", "ACCOUNTNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "NAME", "DESCRIPTION", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "CHEQUECODE", "CHEQUENUMSTART", "CHEQUENUMEND", "CHEQUETOTAL", "ISDELETE", "DELETEUSER", "DELETEUSERREF", "DELETETIME", "ISLOCK", "TYPE", "CURRENCY", "COMPANYID", "BANKID", "ACCOUNTNAME"]);
 function load() {
-    post('<%= Url.Action("GetBookData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetBookData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
 }
-load();
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveBook") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("SaveBook") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+load();
 </script>
 </asp:Content>

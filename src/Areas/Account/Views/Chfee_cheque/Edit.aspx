@@ -1,47 +1,32 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_cheque - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_cheque - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Chfee_cheque - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_CHEQUENO()">选择 CHEQUENO (GetUnusedCHEQUENUM)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "BILLNO", "CUSTOMERNAME", "CHEQUENO", "CHEQUECUSTNAME", "CHEQUEMAKETIME", "YEAR", "MONTH", "DAY", "YEARUPPER", "MONTHUPPER", "DAYUPPER", "MAKETIMEUPPER", "CHEQUECURRENCY", "CHEQUEAMOUNT", "CHEQUETYPE", "PURPOSE", "PASSWORD", "CHEQUEAMOUNTUPPER", "BAIYI", "SHIYI", "QIANWAN", "BAIWAN", "SHIWAN", "WAN", "QIAN", "BAI", "SHI", "YUAN", "JIAO", "FEN", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "ISPRINT", "PAYBANK", "PAYBANKACCOUNT", "PAYEEBANK", "PAYEEBANKACCOUNT", "PAYEEADR", "ISAUDIT", "AUDITOPERATOR", "AUDITDATE", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "REMARK", "COMPANYID", "BILLSTATUS", "BILLSTATUSREF", "BANKID"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "BILLNO", "CUSTOMERNAME", "CHEQUENO", "CHEQUECUSTNAME", "CHEQUEMAKETIME", "YEAR", "MONTH", "DAY", "YEARUPPER", "MONTHUPPER", "DAYUPPER", "MAKETIMEUPPER", "CHEQUECURRENCY", "CHEQUEAMOUNT", "CHEQUETYPE", "PURPOSE", "PASSWORD", "CHEQUEAMOUNTUPPER", "BAIYI", "SHIYI", "QIANWAN", "BAIWAN", "SHIWAN", "WAN", "QIAN", "BAI", "SHI", "YUAN", "JIAO", "FEN", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "ISPRINT", "PAYBANK", "PAYBANKACCOUNT", "PAYEEBANK", "PAYEEBANKACCOUNT", "PAYEEADR", "ISAUDIT", "AUDITOPERATOR", "AUDITDATE", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "REMARK", "COMPANYID", "BILLSTATUS", "BILLSTATUSREF", "BANKID"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
 }
-load();
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
+load();
 </script>
 </asp:Content>

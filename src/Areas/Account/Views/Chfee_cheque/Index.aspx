@@ -1,35 +1,101 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_cheque - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_cheque - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(Chfee_cheque - Index)</h2>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="var r = View.need('grid'); if (r) View.print('Chfee_cheque', View.col(r[0], 'BILLNO'))">打印</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_cheque.xls')">导出</button>
+<button type="button" onclick="openView('<%= Url.Action("BookEdit") %>')">BookEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("BookIndex") %>'">BookIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="Delete()">Delete</button></div>
+<div> <button type="button" onclick="DeleteUp()">DeleteUp</button></div>
+<div> <button type="button" onclick="GetChequeNo()">GetChequeNo</button></div>
+<div> <button type="button" onclick="Lock()">Lock</button></div>
+<div> <button type="button" onclick="UnLock()">UnLock</button></div>
+<div> <button type="button" onclick="LockList()">LockList</button></div>
+<div> <button type="button" onclick="UnLockList()">UnLockList</button></div>
+<div> <button type="button" onclick="UpdatePrint()">UpdatePrint</button></div>
+<div> <button type="button" onclick="DeleteBook()">DeleteBook</button></div>
+<div> <button type="button" onclick="CreateBookitems()">CreateBookitems</button></div>
+<div> <button type="button" onclick="LockBookitems()">LockBookitems</button></div>
+<div> <button type="button" onclick="CancelLockBookitems()">CancelLockBookitems</button></div>
+<div> <button type="button" onclick="GetBookitemsDataList()">GetBookitemsDataList</button></div>
+<div> <button type="button" onclick="DeleteUpBook()">DeleteUpBook</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function DeleteUp() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteUp?")) return;
+    View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function GetChequeNo() {
+    View.load("result", '<%= Url.Action("GetChequeNo") %>', { condition: View.condition("search") });
+}
+function Lock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
+function UnLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
+function LockList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function UnLockList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function UpdatePrint() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, query);
+}
+function DeleteBook() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteBook?")) return;
+    View.post('<%= Url.Action("DeleteBook") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function CreateBookitems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateBookitems") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function LockBookitems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("LockBookitems") %>', { data: JSON.stringify(rows) }, query);
+}
+function CancelLockBookitems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("CancelLockBookitems") %>', { data: JSON.stringify(rows) }, query);
+}
+function GetBookitemsDataList() {
+    View.load("result", '<%= Url.Action("GetBookitemsDataList") %>', { condition: View.condition("search"), sort: "" });
+}
+function DeleteUpBook() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteUpBook?")) return;
+    View.post('<%= Url.Action("DeleteUpBook") %>', { data: JSON.stringify(rows[0]) }, query);
 }
 query();
 </script>

@@ -1,49 +1,77 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_invoice - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_invoice - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-isapp <input name="isapp" value="<%: Request["isapp"] ?? "false" %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Chfee_invoice - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-body <input name="body" value="<%: Request["body"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_APPLICANT()">选择 APPLICANT (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_OPERATOR()">选择 OPERATOR (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_OPERATORNAME()">选择 OPERATORNAME (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
+<div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
+<div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>islist <input id="a_AddDetail_islist" value="false" /></label> <label>invoiceno <input id="a_AddDetail_invoiceno" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail</button></div>
+<div><label>islist <input id="a_AddBill_islist" value="false" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill</button></div>
+<div> <button type="button" onclick="DelBill()">DelBill</button></div>
+<div><label>invoiceno <input id="a_AddAppDetail_invoiceno" value="" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail</button></div>
+<div> <button type="button" onclick="DelAppBill()">DelAppBill</button></div>
+<div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "BILLNO", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICECUSTNAME", "INVOICETYPE", "INVOICETYPEREF", "BILLSTATUS", "BILLSTATUSREF", "INVOICECATEGORY", "INVOICECATEGORYREF", "INVAMOUNT", "AMOUNT", "OTCURRAMOUNT", "AMOUNTCAPITAL", "EXCHANGERATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "INVOICEMAKETIME", "OPERATOR", "OPERATORNAME", "OPERATETIME", "COMPANYID", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "BANK", "ACCOUNT", "LICENSECODE", "TAXCODE", "ISNEEDPRINT", "ISNEEDFEE", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "VOUCHERNO", "VOUNO", "NOSTL", "FEEAMOUNT"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "BILLNO", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICECUSTNAME", "INVOICETYPE", "INVOICETYPEREF", "BILLSTATUS", "BILLSTATUSREF", "INVOICECATEGORY", "INVOICECATEGORYREF", "INVAMOUNT", "AMOUNT", "OTCURRAMOUNT", "AMOUNTCAPITAL", "EXCHANGERATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "INVOICEMAKETIME", "OPERATOR", "OPERATORNAME", "OPERATETIME", "COMPANYID", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "BANK", "ACCOUNT", "LICENSECODE", "TAXCODE", "ISNEEDPRINT", "ISNEEDFEE", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "VOUCHERNO", "VOUNO", "NOSTL", "FEEAMOUNT"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), isapp: View.query("isapp") || "false" }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]" }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_APPLICANT() { View.picker("APPLICANT", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_OPERATOR() { View.picker("OPERATOR", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_OPERATORNAME() { View.picker("OPERATORNAME", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), invoiceno: View.val("a_AddDetail_invoiceno", loaded, "invoiceno") }, load);
+}
+function AddBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBill") %>', { bill: JSON.stringify(View.read("fields", loaded)), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, load);
+}
+function DelBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBill?")) return;
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
+}
+function AddAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), invoiceno: View.val("a_AddAppDetail_invoiceno", loaded, "invoiceno"), GID: View.col(loaded, "GID") }, load);
+}
+function DelAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelAppBill?")) return;
+    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
+}
+function DelInvDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelInvDetail?")) return;
+    View.post('<%= Url.Action("DelInvDetail") %>', { billno: View.col(loaded, "billno"), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

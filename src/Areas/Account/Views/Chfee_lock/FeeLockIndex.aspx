@@ -1,35 +1,21 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_lock - FeeLockIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>业务锁定 (Chfee_lock - FeeLockIndex)</h2>
-<div id="args">
-data <input name="data" value="<%: Request["data"] %>" />
-isAccDate <input name="isAccDate" value="<%: Request["isAccDate"] %>" />
-AccDate <input name="AccDate" value="<%: Request["AccDate"] %>" />
-<button type="button" onclick="query()">SelFeeLock</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>data <input id="q_data" value="<%: Request["data"] ?? "" %>" /></label>
+<label>isAccDate <input id="q_isAccDate" value="<%: Request["isAccDate"] ?? "" %>" /></label>
+<label>AccDate <input id="q_AccDate" value="<%: Request["AccDate"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_lock.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Chfee_lockDetail") %>'">Chfee_lockDetail</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("SelFeeLock") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function query() { View.load("grid", '<%= Url.Action("SelFeeLock") %>', { data: View.val("q_data"), isAccDate: View.val("q_isAccDate"), AccDate: View.val("q_AccDate") }); }
 query();
 </script>
 </asp:Content>

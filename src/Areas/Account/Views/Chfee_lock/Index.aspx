@@ -1,37 +1,72 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_lock - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_lock - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-type <input name="type" value="<%: Request["type"] %>" />
-printstr <input name="printstr" value="<%: Request["printstr"] %>" />
-<button type="button" onclick="query()">BsListData</button>
+<h2>(Chfee_lock - Index)</h2>
+<div id="search">
+<label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
+<label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_lock.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Chfee_lockDetail") %>'">Chfee_lockDetail</button>
+<button type="button" onclick="location.href = '<%= Url.Action("FeeLockIndex") %>'">FeeLockIndex</button>
+</div>
+<div id="acts">
+<div><label>type <input id="a_SelLock_type" value="0" /></label> <button type="button" onclick="SelLock()">SelLock 提单锁定</button></div>
+<div><label>AccDate <input id="a_SelDownMonth_AccDate" value="" /></label> <button type="button" onclick="SelDownMonth()">SelDownMonth 批量修改业务月份</button></div>
+<div><label>type <input id="a_SelLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelLockBsNo()">SelLockBsNo 锁定选中单票提单</button></div>
+<div><label>isAccDate <input id="a_SelFeeLockBsNo_isAccDate" value="" /></label> <label>AccDate <input id="a_SelFeeLockBsNo_AccDate" value="" /></label> <label>oplb <input id="a_SelFeeLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelFeeLockBsNo()">SelFeeLockBsNo 费用锁定选中单票提单</button></div>
+<div><label>type <input id="a_AllLock_type" value="0" /></label> <button type="button" onclick="AllLock()">AllLock 锁定全部提单</button></div>
+<div><label>isAccDate <input id="a_onFeeLockAll_isAccDate" value="" /></label> <label>AccDate <input id="a_onFeeLockAll_AccDate" value="" /></label> <button type="button" onclick="onFeeLockAll()">onFeeLockAll 费用锁定锁定全部</button></div>
+<div><label>type <input id="a_SelUnLock_type" value="0" /></label> <button type="button" onclick="SelUnLock()">SelUnLock 撤销锁定选中提单</button></div>
+<div><label>type <input id="a_SelUnLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelUnLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelUnLockBsNo()">SelUnLockBsNo 撤销锁定选中单票提单</button></div>
+<div><label>type <input id="a_AllUnLock_type" value="0" /></label> <button type="button" onclick="AllUnLock()">AllUnLock 撤销锁定全部提单</button></div>
+<div><label>type <input id="a_isAllUnLock_type" value="0" /></label> <button type="button" onclick="isAllUnLock()">isAllUnLock</button></div>
+<div> <button type="button" onclick="isSelUnLock()">isSelUnLock</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
+function SelLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelLock") %>', { data: JSON.stringify(rows), type: View.val("a_SelLock_type", View.chosen(View.last || "grid")[0], "type") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("BsListData") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function SelDownMonth() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelDownMonth") %>', { data: JSON.stringify(rows), AccDate: View.val("a_SelDownMonth_AccDate", View.chosen(View.last || "grid")[0], "AccDate") });
+}
+function SelLockBsNo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), type: View.val("a_SelLockBsNo_type", View.chosen(View.last || "grid")[0], "type"), oplb: View.val("a_SelLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
+}
+function SelFeeLockBsNo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelFeeLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), isAccDate: View.val("a_SelFeeLockBsNo_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_SelFeeLockBsNo_AccDate", View.chosen(View.last || "grid")[0], "AccDate"), oplb: View.val("a_SelFeeLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
+}
+function AllLock() {
+    View.post('<%= Url.Action("AllLock") %>', { billsql: View.condition("search"), type: View.val("a_AllLock_type", View.chosen(View.last || "grid")[0], "type") }, query);
+}
+function onFeeLockAll() {
+    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, query);
+}
+function SelUnLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelUnLock") %>', { data: JSON.stringify(rows), type: View.val("a_SelUnLock_type", View.chosen(View.last || "grid")[0], "type") });
+}
+function SelUnLockBsNo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelUnLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), type: View.val("a_SelUnLockBsNo_type", View.chosen(View.last || "grid")[0], "type"), oplb: View.val("a_SelUnLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
+}
+function AllUnLock() {
+    View.post('<%= Url.Action("AllUnLock") %>', { billsql: View.condition("search"), type: View.val("a_AllUnLock_type", View.chosen(View.last || "grid")[0], "type") }, query);
+}
+function isAllUnLock() {
+    View.load("result", '<%= Url.Action("isAllUnLock") %>', { billsql: View.condition("search"), type: View.val("a_isAllUnLock_type", View.chosen(View.last || "grid")[0], "type") });
+}
+function isSelUnLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("isSelUnLock") %>', { strGids: View.cols(rows, "GID") });
 }
 query();
 </script>

@@ -1,47 +1,38 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvapplication - BLEdit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_recvapplication - BLEdit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Chfee_recvapplication - BLEdit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-<button type="button" onclick="save()">Save</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_APPLICANT()">选择 APPLICANT (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_SETTLEUSER()">选择 SETTLEUSER (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "CURR", "INVOICETITLE", "SETTLETYPE", "SETTLETYPEREF", "RECVTIME", "AMOUNTRMB", "RATE", "AMOUNTUSD", "SETTLERMB", "SETTLEUSD", "SETTLERATE", "APPLICANT", "APPLICANTNAME", "SETTLEUSER", "AUDITUSER", "PREAMOUNTRMB", "PREAMOUNTUSD", "BALAMOUNTRMB", "BALAMOUNTUSD", "COMPANYID", "REMARK", "INVOICENUMREMARK"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "CURR", "INVOICETITLE", "SETTLETYPE", "SETTLETYPEREF", "RECVTIME", "AMOUNTRMB", "RATE", "AMOUNTUSD", "SETTLERMB", "SETTLEUSD", "SETTLERATE", "APPLICANT", "APPLICANTNAME", "SETTLEUSER", "AUDITUSER", "PREAMOUNTRMB", "PREAMOUNTUSD", "BALAMOUNTRMB", "BALAMOUNTUSD", "COMPANYID", "REMARK", "INVOICENUMREMARK"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
 }
-load();
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_APPLICANT() { View.picker("APPLICANT", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_SETTLEUSER() { View.picker("SETTLEUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+load();
 </script>
 </asp:Content>

@@ -1,36 +1,47 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvprocess - Audit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_recvprocess - Audit</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-self <input name="self" value="<%: Request["self"] ?? "0" %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>收业务应收作业控制器 (Chfee_recvprocess - Audit)</h2>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>self <input id="q_self" value="<%: Request["self"] ?? "0" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_recvprocess.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("EditIndex") %>')">EditIndex</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Entry") %>'">Entry</button>
+<button type="button" onclick="location.href = '<%= Url.Action("EntryIndex") %>'">EntryIndex</button>
+</div>
+<div id="acts">
+<div><label>CUSTOMERNAME <input id="a_SaveInfo_CUSTOMERNAME" value="" /></label> <label>SETTLEUSER <input id="a_SaveInfo_SETTLEUSER" value="" /></label> <button type="button" onclick="SaveInfo()">SaveInfo</button></div>
+<div> <button type="button" onclick="Delete()">Delete 删除账单</button></div>
+<div><label>status <input id="a_UpdateStatus_status" value="" /></label> <button type="button" onclick="UpdateStatus()">UpdateStatus 更改账单确认状态</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), self: View.val("q_self") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function SaveInfo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SaveInfo") %>', { BILLNO: View.col(rows[0], "BILLNO"), CUSTOMERNAME: View.val("a_SaveInfo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), SETTLEUSER: View.val("a_SaveInfo_SETTLEUSER", View.chosen(View.last || "grid")[0], "SETTLEUSER") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+}
+function UpdateStatus() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UpdateStatus") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), status: View.val("a_UpdateStatus_status", View.chosen(View.last || "grid")[0], "status") }, query);
 }
 query();
 </script>

@@ -1,54 +1,125 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_settlement - PayAppEdit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_settlement - PayAppEdit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Chfee_settlement - PayAppEdit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-accountsdata <input name="accountsdata" value="<%: Request["accountsdata"] %>" />
-prepaydata <input name="prepaydata" value="<%: Request["prepaydata"] %>" />
-ahsrdata <input name="ahsrdata" value="<%: Request["ahsrdata"] %>" />
-financialdata <input name="financialdata" value="<%: Request["financialdata"] %>" />
-advancedata <input name="advancedata" value="<%: Request["advancedata"] %>" />
-billtype <input name="billtype" value="<%: Request["billtype"] ?? "0" %>" />
-prepaychange <input name="prepaychange" value="<%: Request["prepaychange"] %>" />
-<button type="button" onclick="save()">Save</button>
+<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
+<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
+<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
+<label>financialdata <input id="a_Save_financialdata" value="" /></label>
+<label>advancedata <input id="a_Save_advancedata" value="" /></label>
+<label>billtype <input id="a_Save_billtype" value="0" /></label>
+<label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
+<button type="button" onclick="save()">保存</button>
+<div id="acts">
+<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><button type="button" onclick="pick_SETTLEUSER()">选择 SETTLEUSER (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_BS_CUSTOMERNAME()">选择 BS_CUSTOMERNAME (GetCustomRefList)</button></div>
+<div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
+<div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
+<div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="0" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账款费用数据</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="0" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账款费用客户</button></div>
+<div><label>billtype <input id="a_DelBill_billtype" value="0" /></label> <button type="button" onclick="DelBill()">DelBill 删除账款</button></div>
+<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
+<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 应收结算添加账款</button></div>
+<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail 应付发票核销添加账款</button></div>
+<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddRecvInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvInvAppDetail()">AddRecvInvAppDetail 应收发票核销添加账款</button></div>
+<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill 删除账款</button></div>
+<div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_SETTLEUSER() { View.picker("SETTLEUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), billtype: View.val("a_AddDetail_billtype", loaded, "billtype") }, load);
+}
+function AddBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddBill_billtype", loaded, "billtype"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, load);
+}
+function DelBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBill?")) return;
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelBill_billtype", loaded, "billtype") }, load);
+}
+function AddAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddAppDetail_billtype", loaded, "billtype") }, load);
+}
+function AddAppDCDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddAppDCDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddAppDCDetail_addcurr", loaded, "addcurr") }, load);
+}
+function DelAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelAppBill?")) return;
+    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelAppBill_billtype", loaded, "billtype") }, load);
+}
+function AddRecvAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddRecvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddRecvAppDetail_billtype", loaded, "billtype") }, load);
+}
+function AddRecvAppDCDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddRecvAppDCDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddRecvAppDCDetail_addcurr", loaded, "addcurr") }, load);
+}
+function DelRecvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelRecvAppBill?")) return;
+    View.post('<%= Url.Action("DelRecvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvAppBill_billtype", loaded, "billtype") }, load);
+}
+function AddPayInvAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, load);
+}
+function DelPayInvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelPayInvAppBill?")) return;
+    View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, load);
+}
+function AddRecvInvAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, load);
+}
+function DelRecvInvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelRecvInvAppBill?")) return;
+    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
+}
+function AddAPDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddAPDetail") %>', { billno: View.col(loaded, "billno"), data: JSON.stringify(rows), stlnogid: View.val("a_AddAPDetail_stlnogid", loaded, "stlnogid"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,35 +1,177 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_settlement - PayIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_settlement - PayIndex</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetPayList</button>
+<h2>(Chfee_settlement - PayIndex)</h2>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_settlement.xls')">导出</button>
+<button type="button" onclick="openView('<%= Url.Action("PayAppEdit") %>')">PayAppEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("PayBLEdit") %>')">PayBLEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PayEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="openView('<%= Url.Action("PayInvEdit") %>')">PayInvEdit</button>
+<button type="button" onclick="openView('<%= Url.Action("SettementView") %>')">SettementView</button>
+</div>
+<div id="acts">
+<div><label>billtype <input id="a_GetDataListStr_billtype" value="0" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr 获取结算费用列表</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
+<div> <button type="button" onclick="GetBillSum()">GetBillSum 明细汇总</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
+<div><label>billtype <input id="a_GetBillDataList_billtype" value="0" /></label> <button type="button" onclick="GetBillDataList()">GetBillDataList 添加账款费用中客户信息</button></div>
+<div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取结算费用列表</button></div>
+<div><label>billtype <input id="a_GetAddSum_billtype" value="0" /></label> <button type="button" onclick="GetAddSum()">GetAddSum 统计账款CNY/USD费用金额总和</button></div>
+<div><label>settlemode <input id="a_Delete_settlemode" value="0" /></label> <button type="button" onclick="Delete()">Delete 删除结算与明细数据</button></div>
+<div><label>settlemode <input id="a_DeleteRecv_settlemode" value="0" /></label> <button type="button" onclick="DeleteRecv()">DeleteRecv 删除结算与明细数据</button></div>
+<div><label>remark <input id="a_Lock_remark" value="" /></label> <button type="button" onclick="Lock()">Lock 结算单锁定</button></div>
+<div> <button type="button" onclick="UnLock()">UnLock 结算单解锁</button></div>
+<div> <button type="button" onclick="LockList()">LockList 结算单锁定</button></div>
+<div> <button type="button" onclick="UnLockList()">UnLockList 结算单解锁</button></div>
+<div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
+<div> <button type="button" onclick="GetPaydetailList()">GetPaydetailList 获取应付结算明细</button></div>
+<div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 应收付结算添加账款</button></div>
+<div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
+<div> <button type="button" onclick="GetRecvdetailList()">GetRecvdetailList 获取应收结算明细</button></div>
+<div> <button type="button" onclick="GetPayInvList()">GetPayInvList 获取应付发票核销结算主表信息</button></div>
+<div> <button type="button" onclick="GetPayInvdetailList()">GetPayInvdetailList 获取应付发票核销结算明细</button></div>
+<div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList 获取应收发票核销结算主表信息</button></div>
+<div> <button type="button" onclick="GetRecvInvdetailList()">GetRecvInvdetailList 获取应收发票核销结算明细</button></div>
+<div> <button type="button" onclick="GetAPBodyList()">GetAPBodyList 获取预付款</button></div>
+<div> <button type="button" onclick="DelAPBill()">DelAPBill 删除预付款</button></div>
+<div> <button type="button" onclick="GetCodeCurrencyList()">GetCodeCurrencyList 结算单生成凭证时依据金蝶凭证类型选择科目和币制</button></div>
+<div> <button type="button" onclick="onAddCwVouchers()">onAddCwVouchers 结算单生成凭证</button></div>
+<div> <button type="button" onclick="GetIsVoucher()">GetIsVoucher 检查选择的结算单中是否已经生成凭证</button></div>
+<div> <button type="button" onclick="onIsSettlementsopen()">onIsSettlementsopen 检查掌控板是否启动发送数据过程</button></div>
+<div><label>jsonBody <input id="a_onAddCwVouchersJK_jsonBody" value="" /></label> <button type="button" onclick="onAddCwVouchersJK()">onAddCwVouchersJK 结算单生成凭证</button></div>
+<div> <button type="button" onclick="GetIsVoucherJK()">GetIsVoucherJK 检查选择的结算单中是否已经生成凭证</button></div>
+<div><label>sVOUDATE <input id="a_GetCodeCurrencyListJK_sVOUDATE" value="" /></label> <button type="button" onclick="GetCodeCurrencyListJK()">GetCodeCurrencyListJK 结算单生成凭证时依据金蝶凭证类型选择科目和币制</button></div>
+<div> <button type="button" onclick="onIsSettlementsopenJK()">onIsSettlementsopenJK 检查掌控板是否启动发送数据过程</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function GetDataListStr() {
+    View.load("result", '<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetDataListStr_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetPayList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetBillSum() {
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+}
+function GetBillDataList() {
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+}
+function GetFeeDetailList() {
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+}
+function GetAddSum() {
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.condition("search"), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_Delete_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
+}
+function DeleteRecv() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteRecv?")) return;
+    View.post('<%= Url.Action("DeleteRecv") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_DeleteRecv_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
+}
+function Lock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), remark: View.val("a_Lock_remark", View.chosen(View.last || "grid")[0], "remark") }, query);
+}
+function UnLock() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
+function LockList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function UnLockList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function GetPayDCList() {
+    View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetPaydetailList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(rows[0], "billno") });
+}
+function GetAppBodyList() {
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.condition("search") });
+}
+function GetRecvDCList() {
+    View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetRecvdetailList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetRecvdetailList") %>', { billno: View.col(rows[0], "billno") });
+}
+function GetPayInvList() {
+    View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetPayInvdetailList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(rows[0], "billno") });
+}
+function GetRecvInvList() {
+    View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetRecvInvdetailList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: View.col(rows[0], "billno") });
+}
+function GetAPBodyList() {
+    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: View.condition("search") });
+}
+function DelAPBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelAPBill?")) return;
+    View.post('<%= Url.Action("DelAPBill") %>', { data: JSON.stringify(rows) }, query);
+}
+function GetCodeCurrencyList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetCodeCurrencyList") %>', { strGids: View.cols(rows, "GID") });
+}
+function onAddCwVouchers() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("onAddCwVouchers") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: JSON.stringify(rows) }, query);
+}
+function GetIsVoucher() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetIsVoucher") %>', { strGids: View.cols(rows, "GID") });
+}
+function onIsSettlementsopen() {
+    View.post('<%= Url.Action("onIsSettlementsopen") %>', {}, query);
+}
+function onAddCwVouchersJK() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("onAddCwVouchersJK") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: View.val("a_onAddCwVouchersJK_jsonBody", View.chosen(View.last || "grid")[0], "jsonBody") }, query);
+}
+function GetIsVoucherJK() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetIsVoucherJK") %>', { strGids: View.cols(rows, "GID") });
+}
+function GetCodeCurrencyListJK() {
+    View.load("result", '<%= Url.Action("GetCodeCurrencyListJK") %>', { sVOUDATE: View.val("a_GetCodeCurrencyListJK_sVOUDATE", View.chosen(View.last || "grid")[0], "sVOUDATE") });
+}
+function onIsSettlementsopenJK() {
+    View.post('<%= Url.Action("onIsSettlementsopenJK") %>', {}, query);
 }
 query();
 </script>

@@ -1,35 +1,56 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Baoxiao - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>(Baoxiao - Index)</h2>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Baoxiao.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetPayList()">GetPayList 获取付款账号</button></div>
+<div><label>COMPANYID <input id="a_GetBSNO_COMPANYID" value="" /></label> <button type="button" onclick="GetBSNO()">GetBSNO 获取分公司的结算单号</button></div>
+<div> <button type="button" onclick="GetAllBSNO()">GetAllBSNO 获取所有的结算单号</button></div>
+<div><label>COMPANYID <input id="a_GetTruckMBLNO_COMPANYID" value="" /></label> <button type="button" onclick="GetTruckMBLNO()">GetTruckMBLNO 获取集卡运输单号</button></div>
+<div> <button type="button" onclick="GetTruckBSNO()">GetTruckBSNO 获取集卡运输某单对应的结算单号</button></div>
+<div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
+<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <label>DEPTGID <input id="a_CreateVoucher_DEPTGID" value="" /></label> <label>zhaiyao <input id="a_CreateVoucher_zhaiyao" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", View.col(row, "BSNO"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function GetPayList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetPayList") %>', { BXGID: (View.col(rows[0], "BXGID") || View.col(rows[0], "GID")) });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetBSNO() {
+    View.load("result", '<%= Url.Action("GetBSNO") %>', { COMPANYID: View.val("a_GetBSNO_COMPANYID", View.chosen(View.last || "grid")[0], "COMPANYID") });
+}
+function GetAllBSNO() {
+    View.load("result", '<%= Url.Action("GetAllBSNO") %>', { condition: View.condition("search") });
+}
+function GetTruckMBLNO() {
+    View.load("result", '<%= Url.Action("GetTruckMBLNO") %>', { COMPANYID: View.val("a_GetTruckMBLNO_COMPANYID", View.chosen(View.last || "grid")[0], "COMPANYID") });
+}
+function GetTruckBSNO() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetTruckBSNO") %>', { MBLNO: View.col(rows[0], "MBLNO") });
+}
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+}
+function CreateVoucher() {
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search"), DEPTGID: View.val("a_CreateVoucher_DEPTGID", View.chosen(View.last || "grid")[0], "DEPTGID"), zhaiyao: View.val("a_CreateVoucher_zhaiyao", View.chosen(View.last || "grid")[0], "zhaiyao") }, query);
 }
 query();
 </script>

@@ -1,52 +1,49 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao2 - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Baoxiao2 - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>(Baoxiao2 - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-FeeBody <input name="FeeBody" value="<%: Request["FeeBody"] ?? "[]" %>" />
-FeeDelBody <input name="FeeDelBody" value="<%: Request["FeeDelBody"] ?? "[]" %>" />
-Paybody <input name="Paybody" value="<%: Request["Paybody"] ?? "[]" %>" />
-PayDelbody <input name="PayDelbody" value="<%: Request["PayDelbody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
+<label>data2 <input id="a_Save_data2" value="" /></label>
+<label>FeeBody <input id="a_Save_FeeBody" value="" /></label>
+<label>FeeDelBody <input id="a_Save_FeeDelBody" value="" /></label>
+<label>Paybody <input id="a_Save_Paybody" value="" /></label>
+<label>PayDelbody <input id="a_Save_PayDelbody" value="" /></label>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="acts">
+<div><button type="button" onclick="pick_DEPTNAME()">选择 DEPTNAME (GetDeptList)</button></div>
+<div><button type="button" onclick="pick_CHEQUENO()">选择 CHEQUENO (GetUnusedCHEQUENUM)</button></div>
+<div> <button type="button" onclick="GetFeeList()">GetFeeList</button></div>
+<div> <button type="button" onclick="GetThisFee()">GetThisFee</button></div>
+<div><label>FeeList <input id="a_AddJKFee_FeeList" value="" /></label> <button type="button" onclick="AddJKFee()">AddJKFee</button></div>
 </div>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BXGID", "BSNO", "COMPANY", "DEPTNAME", "CREATEUSER", "CREATEDATE", "ISDELETE", "DELETEUSER", "DELETETIME", "BXSTATUS", "BXSTATUS_REF", "REMARK", "AMOUNT", "CHEQUENO", "CHEQUEAMOUNT", "ISVOU", "ISVOU_REF", "VOUCHERNO", "BXNO", "ISPAYED", "WORKFLOWID", "WORKFLOWUSING_GID", "RMBAMOUNT", "USDAMOUNT", "OTHERAMOUNT", "AUDITOR", "AUDITTIME", "ISJK"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BXGID", "BSNO", "COMPANY", "DEPTNAME", "CREATEUSER", "CREATEDATE", "ISDELETE", "DELETEUSER", "DELETETIME", "BXSTATUS", "BXSTATUS_REF", "REMARK", "AMOUNT", "CHEQUENO", "CHEQUEAMOUNT", "ISVOU", "ISVOU_REF", "VOUCHERNO", "BXNO", "ISPAYED", "WORKFLOWID", "WORKFLOWUSING_GID", "RMBAMOUNT", "USDAMOUNT", "OTHERAMOUNT", "AUDITOR", "AUDITTIME", "ISJK"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
     });
+}
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), data2: View.val("a_Save_data2", loaded, "data2"), FeeBody: View.val("a_Save_FeeBody", loaded, "FeeBody"), FeeDelBody: View.val("a_Save_FeeDelBody", loaded, "FeeDelBody"), Paybody: View.val("a_Save_Paybody", loaded, "Paybody"), PayDelbody: View.val("a_Save_PayDelbody", loaded, "PayDelbody") }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
+function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
+function GetFeeList() {
+    View.load("result", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) });
+}
+function GetThisFee() {
+    View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: View.col(loaded, "MBLNO") });
+}
+function AddJKFee() {
+    View.post('<%= Url.Action("AddJKFee") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")), FeeList: View.val("a_AddJKFee_FeeList", loaded, "FeeList") }, load);
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>

@@ -1,38 +1,24 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptWms - RptVwWmsStocktakeEdit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>RptWms - RptVwWmsStocktakeEdit</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-condition2 <input name="condition2" value="<%: Request["condition2"] %>" />
-condition3 <input name="condition3" value="<%: Request["condition3"] %>" />
-condition4 <input name="condition4" value="<%: Request["condition4"] %>" />
-<button type="button" onclick="query()">GetVwWmsDetailDataList</button>
+<h2>(RptWms - RptVwWmsStocktakeEdit)</h2>
+<div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>CONTRACTNO <input name="CONTRACTNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'RptWms.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("RptVwWmsStocktakeIndex") %>'">RptVwWmsStocktakeIndex</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetDataListSum()">GetDataListSum</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetVwWmsDetailDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function query() { View.load("grid", '<%= Url.Action("GetVwWmsDetailDataList") %>', { condition: View.condition("search"), sort: "" }); }
+function GetDataListSum() {
+    View.load("result", '<%= Url.Action("GetDataListSum") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), condition2: View.condition("search"), condition3: View.condition("search"), condition4: View.condition("search") });
 }
 query();
 </script>

@@ -1,35 +1,62 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="WorkFlow - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>WorkFlow - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetTypeList</button>
+<h2>(WorkFlow - Index)</h2>
+<div id="search">
+<label>NAME <input name="NAME" /></label>
+<label>DESCRIPTION <input name="DESCRIPTION" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'WorkFlow.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetWorkFlowList()">GetWorkFlowList 获取WorkFlow列表</button></div>
+<div><label>WorkFlowID <input id="a_GetStepList_WorkFlowID" value="" /></label> <button type="button" onclick="GetStepList()">GetStepList 获取获取对应Modle</button></div>
+<div><label>WorkFlowID <input id="a_GetUserStateList_WorkFlowID" value="" /></label> <button type="button" onclick="GetUserStateList()">GetUserStateList 获取获取对应Modle</button></div>
+<div><label>WorkFlowID <input id="a_GetUserPathList_WorkFlowID" value="" /></label> <button type="button" onclick="GetUserPathList()">GetUserPathList 获取获取对应Modle</button></div>
+<div> <button type="button" onclick="SaveStep()">SaveStep 保存实体</button></div>
+<div><label>USERID <input id="a_DeleteWorkFlow_USERID" value="" /></label> <button type="button" onclick="DeleteWorkFlow()">DeleteWorkFlow 删除工作流</button></div>
+<div><label>WORKFLOWTYPENO <input id="a_SaveUserPath_WORKFLOWTYPENO" value="" /></label> <label>WORKFLOWID <input id="a_SaveUserPath_WORKFLOWID" value="" /></label> <button type="button" onclick="SaveUserPath()">SaveUserPath</button></div>
+<div><label>WORKFLOWTYPENO <input id="a_DelUserPath_WORKFLOWTYPENO" value="" /></label> <label>WORKFLOWID <input id="a_DelUserPath_WORKFLOWID" value="" /></label> <button type="button" onclick="DelUserPath()">DelUserPath</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetTypeList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function GetWorkFlowList() {
+    View.load("result", '<%= Url.Action("GetWorkFlowList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetTypeList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function GetStepList() {
+    View.load("result", '<%= Url.Action("GetStepList") %>', { WorkFlowID: View.val("a_GetStepList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+}
+function GetUserStateList() {
+    View.load("result", '<%= Url.Action("GetUserStateList") %>', { WorkFlowID: View.val("a_GetUserStateList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+}
+function GetUserPathList() {
+    View.load("result", '<%= Url.Action("GetUserPathList") %>', { WorkFlowID: View.val("a_GetUserPathList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+}
+function SaveStep() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveStep") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), StepBody: JSON.stringify(rows), StepDel: "[]" }, query);
+}
+function DeleteWorkFlow() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteWorkFlow?")) return;
+    View.post('<%= Url.Action("DeleteWorkFlow") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_DeleteWorkFlow_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+}
+function SaveUserPath() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveUserPath") %>', { WORKFLOWTYPENO: View.val("a_SaveUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_SaveUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, query);
+}
+function DelUserPath() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelUserPath?")) return;
+    View.post('<%= Url.Action("DelUserPath") %>', { WORKFLOWTYPENO: View.val("a_DelUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_DelUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, query);
 }
 query();
 </script>

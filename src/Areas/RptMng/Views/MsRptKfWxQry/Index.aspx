@@ -1,34 +1,27 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsRptKfWxQry - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsRptKfWxQry - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">QryData</button>
+<h2>(MsRptKfWxQry - Index)</h2>
+<div id="search">
+<label>PS_ORGCODE <input name="PS_ORGCODE" /></label>
+<label>PS_TRUCKNO <input name="PS_TRUCKNO" /></label>
+<label>PS_WXLXCODE <input name="PS_WXLXCODE" /></label>
+<label>PS_PGDATEBGN <input name="PS_PGDATEBGN" /></label>
+<label>PS_PGDATEEND <input name="PS_PGDATEEND" /></label>
+<label>PS_WXITEM <input name="PS_WXITEM" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'MsRptKfWxQry.xls')">导出</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetWxLxCodeList()">GetWxLxCodeList 取得故障类型列表</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("QryData") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: JSON.stringify(View.all("search")) }); }
+function GetWxLxCodeList() {
+    View.load("result", '<%= Url.Action("GetWxLxCodeList") %>', { condition: View.condition("search") });
 }
 query();
 </script>
