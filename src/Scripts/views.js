@@ -181,11 +181,47 @@ View.all = function (boxId) {
     for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
     return d;
 };
-// View.list for the answers that name their rows Root (the truck area's lists) as well.
+// View.list for the answers that name their rows otherwise (Root, list, dataList...) as well.
 View.load = function (tableId, url, fields, done) {
     View.post(url, fields, function (answer) {
-        var rows = View.rows(answer && answer.Root !== undefined ? answer.Root : answer);
+        var names = ["Root", "list", "List", "dataList", "DataRows"], own = answer;
+        for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
+        var rows = View.rows(own);
         View.table(tableId, rows);
         if (done) done(rows, answer);
     });
+};
+// A sub-list edited in place: its cells typed into (each change goes into the row), rows added with the
+// columns given, chosen rows taken out into the table's deleted list (what a save's delete body sends).
+View.editable = function (tableId) {
+    var t = document.getElementById(tableId), trs = t.tBodies[0] ? t.tBodies[0].rows : [], cols = [];
+    t.deleted = t.deleted || [];
+    for (var c in (t.rowsData || [])[0] || {}) cols.push(c);
+    for (var i = 0; i < trs.length; i++)
+        for (var j = 0; j < trs[i].cells.length; j++) {
+            trs[i].cells[j].contentEditable = "true";
+            trs[i].cells[j].oninput = (function (row, col) { return function () { row[col] = this.textContent; }; })(t.rowsData[i], cols[j]);
+        }
+};
+View.addRow = function (tableId, cols) {
+    var t = document.getElementById(tableId), rows = t.rowsData || [], row = {};
+    for (var c in rows[0] || {}) row[c] = "";
+    for (var i = 0; i < cols.length; i++) if (!(cols[i] in row)) row[cols[i]] = "";
+    rows.push(row); View.table(tableId, rows); View.editable(tableId);
+};
+View.delRows = function (tableId) {
+    var t = document.getElementById(tableId), gone = View.need(tableId);
+    if (!gone) return;
+    t.deleted = (t.deleted || []).concat(gone);
+    View.table(tableId, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); View.editable(tableId);
+};
+// A sub-list's rows for a save (empty cells left out, as the model's defaults stand for them).
+View.rowsOf = function (tableId) {
+    var rows = document.getElementById(tableId).rowsData || [], list = [];
+    for (var i = 0; i < rows.length; i++) {
+        var d = {};
+        for (var k in rows[i]) if (rows[i][k] !== "" && rows[i][k] !== null) d[k] = rows[i][k];
+        list.push(d);
+    }
+    return list;
 };

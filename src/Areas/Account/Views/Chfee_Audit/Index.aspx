@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(Chfee_Audit - Index)</h2>
 <div id="search">
-<label>GId <input name="GId" /></label>
 <label>BsNo <input name="BsNo" /></label>
-<label>FeeStatus <input name="FeeStatus" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
 <label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
 <label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>
 <label>optype <input id="q_optype" value="<%: Request["optype"] ?? "" %>" /></label>

@@ -3,7 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>成本收入查询 (CostRevenue - Index)</h2>
 <div id="search">
+<label>BillNo <input name="BillNo" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>ContractNo <input name="ContractNo" /></label>
 <label>VOUCHERNO <input name="VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'CostRevenue.xls')">导出</button>

@@ -5,10 +5,13 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFeeList</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeList', ['GID', 'VISIBLERANGE', 'OPERATERANGE'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
-<div><label>Feetype <input id="a_GetFeeList_Feetype" value="" /></label> <button type="button" onclick="GetFeeList()">GetFeeList</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -18,19 +21,19 @@ View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", 
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeList();
     });
 }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { billno: View.col(loaded, "billno"), Feetype: View.val("a_GetFeeList_Feetype", loaded, "Feetype"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", CargoBody: "[]", CargoDelBody: "[]", KCBody: "[]", KCDelBody: "[]", chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", CargoBody: "[]", CargoDelBody: "[]", KCBody: "[]", KCDelBody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeList();
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { billno: View.col(loaded, "billno"), Feetype: View.val("a_GetFeeList_Feetype", loaded, "Feetype"), sort: "" });
-}
 load();
 </script>
 </asp:Content>

@@ -3,6 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(GARTADOR - Index)</h2>
 <div id="search">
+<label>BillNo <input name="BillNo" /></label>
+<label>name <input name="name" /></label>
+<label>ContractNo <input name="ContractNo" /></label>
 <label>VOUCHERNO <input name="VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'GARTADOR.xls')">导出</button>
@@ -38,7 +41,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("ywtype", View.col(row, "ywtype"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetDataList_ALL() {

@@ -7,12 +7,15 @@
 <label>chfeedelbody <input id="a_Save_chfeedelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFeeList</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeList', ['GID', 'VISIBLERANGE', 'OPERATERANGE'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CONTACT()">选择 CONTACT (GetCustomContactList)</button></div>
 <div><label>DetailList <input id="a_AddDetail_DetailList" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail</button></div>
-<div> <button type="button" onclick="GetFeeList()">GetFeeList</button></div>
 <div> <button type="button" onclick="SaveFee()">SaveFee</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -23,12 +26,15 @@ View.form("fields", ["GID", "SALESNO", "DELIVERYNO", "DELIVERYDATE", "CUSTOMERNA
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeList();
     });
 }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { DELIVERYNO: View.col(loaded, "DELIVERYNO"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), DeliveryDetailList: "[]", chfeebody: View.val("a_Save_chfeebody", loaded, "chfeebody"), chfeedelbody: View.val("a_Save_chfeedelbody", loaded, "chfeedelbody") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeList();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
@@ -36,9 +42,6 @@ function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicD
 function pick_CONTACT() { View.picker("CONTACT", '<%= Url.Action("GetCustomContactList", "BasicDataRef", new { area = "CommMng" }) %>', { custCode: View.col(loaded, "custCode") }); }
 function AddDetail() {
     View.post('<%= Url.Action("AddDetail") %>', { DELIVERYNO: View.col(loaded, "DELIVERYNO"), DetailList: View.val("a_AddDetail_DetailList", loaded, "DetailList") }, load);
-}
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { DELIVERYNO: View.col(loaded, "DELIVERYNO"), sort: "" });
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -7,13 +7,16 @@
 <label>chfeedelbody <input id="a_Save_chfeedelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFeeList 费用列表</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeList', ['GID', 'VISIBLERANGE', 'OPERATERANGE'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CARGONAME()">选择 CARGONAME (GetCargoRefList)</button></div>
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
 <div><label>CargoList <input id="a_AddSales_CargoList" value="" /></label> <button type="button" onclick="AddSales()">AddSales</button></div>
-<div> <button type="button" onclick="GetFeeList()">GetFeeList 费用列表</button></div>
 <div> <button type="button" onclick="SaveFee()">SaveFee</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -24,12 +27,15 @@ View.form("fields", ["GID", "SALESNO", "CUSTOMERNAME", "OP", "SALER", "CORPID", 
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeList();
     });
 }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { SALESNO: View.col(loaded, "SALESNO"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), SaleDetailList: "[]", chfeebody: View.val("a_Save_chfeebody", loaded, "chfeebody"), chfeedelbody: View.val("a_Save_chfeedelbody", loaded, "chfeedelbody") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeList();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
@@ -38,9 +44,6 @@ function pick_CARGONAME() { View.picker("CARGONAME", '<%= Url.Action("GetCargoRe
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddSales() {
     View.post('<%= Url.Action("AddSales") %>', { SALESNO: View.col(loaded, "SALESNO"), CargoList: View.val("a_AddSales_CargoList", loaded, "CargoList") }, load);
-}
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { SALESNO: View.col(loaded, "SALESNO"), sort: "" });
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -4,6 +4,7 @@
 <h2>(ImportTrade - Index)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
+<label>CargoName <input name="CargoName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

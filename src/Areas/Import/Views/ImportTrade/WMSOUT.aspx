@@ -4,6 +4,7 @@
 <h2>(ImportTrade - WMSOUT)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
+<label>CargoName <input name="CargoName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
 </div>

@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(PortOperate - Index)</h2>
 <div id="search">
-<label>country <input name="country" /></label>
-<label>cgid <input name="cgid" /></label>
+<label>BillNo <input name="BillNo" /></label>
 <label>name <input name="name" /></label>
+<label>ContractNo <input name="ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -19,7 +19,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("LoginUserCode", View.col(row, "LoginUserCode"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function SaveAmend() {

@@ -5,9 +5,12 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetBodyList 获得收费项目</h3>
+<button type="button" onclick="View.addRow('sub_GetBodyList', [])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<table id="sub_GetBodyList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
-<div> <button type="button" onclick="GetBodyList()">GetBodyList 获得收费项目</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -17,18 +20,18 @@ View.form("fields", ["GID", "TRANCNO", "CORPID", "DEPTGID", "OP", "CREATETIME", 
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetBodyList();
     });
 }
+function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { GID: View.col(loaded, "GID") }, function () { View.editable("sub_GetBodyList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Body: "[]", DelBody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Body: JSON.stringify(View.rowsOf("sub_GetBodyList")), DelBody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetBodyList();
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
-function GetBodyList() {
-    View.load("result", '<%= Url.Action("GetBodyList") %>', { GID: View.col(loaded, "GID") });
-}
 load();
 </script>
 </asp:Content>

@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(RptImportKc - Index)</h2>
 <div id="search">
-<label>Id <input name="Id" /></label>
+<label>Billno <input name="Billno" /></label>
 <label>ContractNo <input name="ContractNo" /></label>
-<label>HTH <input name="HTH" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RptImportKc.xls')">导出</button>
 </div>

@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(cargoinfo - Index)</h2>
 <div id="search">
-<label>ID <input name="ID" /></label>
-<label>Code <input name="Code" /></label>
 <label>Name <input name="Name" /></label>
+<label>Code <input name="Code" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'cargoinfo.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -5,10 +5,13 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFeeList 获取报销明细</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeList', ['GId', 'BsNo', 'FeeStatus', 'FeeStatus_Ref', 'FeeType', 'FeeType_Ref', 'FeeName', 'FeeName_Ref', 'FeeDescription', 'CustomerType', 'CustomerName', 'CustomerName_Ref', 'Unit', 'UnitPrice', 'Quantity', 'Currency', 'ExChangerate', 'Reason', 'Remark', 'Commissionrate', 'Settlement', 'Invoice', 'OrderAmount', 'OrderInvoice', 'SubmitDate', 'Auditoperator', 'AuditDate', 'EnteroPerator', 'EnterDate', 'MODIFIEDTIME', 'MODIFIEDUSER', 'DebitNo', 'IsDebit', 'IsOpen', 'IsAdvancedpay', 'Sort', 'IsInvoice', 'FeeFrt', 'IsCrmOrderFee', 'AuditStatus', 'InvoiceNum', 'ChequeNum', 'WmsOutBsNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_DEPTNAME()">选择 DEPTNAME (GetDeptList)</button></div>
 <div><button type="button" onclick="pick_CHEQUENO()">选择 CHEQUENO (GetUnusedCHEQUENUM)</button></div>
-<div> <button type="button" onclick="GetFeeList()">GetFeeList 获取报销明细</button></div>
 <div> <button type="button" onclick="GetThisFee()">GetThisFee 获取该报销的费用</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -19,19 +22,19 @@ View.form("fields", ["BXGID", "BSNO", "COMPANY", "DEPTNAME", "CREATEUSER", "CREA
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeList();
     });
 }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FeeBody: "[]", FeeDelBody: "[]", Paybody: "[]", PayDelbody: "[]", feeUnUnionBody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FeeBody: JSON.stringify(View.rowsOf("sub_GetFeeList")), FeeDelBody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []), Paybody: "[]", PayDelbody: "[]", feeUnUnionBody: JSON.stringify(View.rowsOf("sub_GetFeeList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeList();
     });
 }
 function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) });
-}
 function GetThisFee() {
     View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: View.col(loaded, "MBLNO") });
 }

@@ -10,10 +10,13 @@
 <label>PayDelbody <input id="a_Save_PayDelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFeeList</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeList', [])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_DEPTNAME()">选择 DEPTNAME (GetDeptList)</button></div>
 <div><button type="button" onclick="pick_CHEQUENO()">选择 CHEQUENO (GetUnusedCHEQUENUM)</button></div>
-<div> <button type="button" onclick="GetFeeList()">GetFeeList</button></div>
 <div> <button type="button" onclick="GetThisFee()">GetThisFee</button></div>
 <div><label>FeeList <input id="a_AddJKFee_FeeList" value="" /></label> <button type="button" onclick="AddJKFee()">AddJKFee</button></div>
 </div>
@@ -25,19 +28,19 @@ View.form("fields", ["BXGID", "BSNO", "COMPANY", "DEPTNAME", "CREATEUSER", "CREA
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeList();
     });
 }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), data2: View.val("a_Save_data2", loaded, "data2"), FeeBody: View.val("a_Save_FeeBody", loaded, "FeeBody"), FeeDelBody: View.val("a_Save_FeeDelBody", loaded, "FeeDelBody"), Paybody: View.val("a_Save_Paybody", loaded, "Paybody"), PayDelbody: View.val("a_Save_PayDelbody", loaded, "PayDelbody") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeList();
     });
 }
 function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) });
-}
 function GetThisFee() {
     View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: View.col(loaded, "MBLNO") });
 }

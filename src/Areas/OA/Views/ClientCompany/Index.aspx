@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>客户单位   对应  管理单位 (ClientCompany - Index)</h2>
 <div id="search">
-<label>CustomerGID <input name="CustomerGID" /></label>
-<label>CompanyID <input name="CompanyID" /></label>
-<label>RelationShipName <input name="RelationShipName" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ClientCompany.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(CustomerBalance - Index)</h2>
 <div id="search">
-<label>CustomerGID <input name="CustomerGID" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
-<label>CodeName <input name="CodeName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'CustomerBalance.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

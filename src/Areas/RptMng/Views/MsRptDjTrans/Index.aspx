@@ -4,8 +4,6 @@
 <h2>主页面 (MsRptDjTrans - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
-<label>ExpDate <input name="ExpDate" /></label>
-<label>RealMil <input name="RealMil" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptDjTrans.xls')">导出</button>
 </div>

@@ -4,6 +4,7 @@
 <h2>运输报表 (MsRptWlTrans - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
 <label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>

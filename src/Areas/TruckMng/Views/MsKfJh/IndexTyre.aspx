@@ -4,8 +4,7 @@
 <h2>(MsKfJh - IndexTyre)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>LrDate <input name="LrDate" /></label>
-<label>JzDate <input name="JzDate" /></label>
+<label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsKfJh.xls')">导出</button>
 </div>

@@ -4,8 +4,8 @@
 <h2>(MsKfLy - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>LrDate <input name="LrDate" /></label>
-<label>JzDate <input name="JzDate" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsKfLy.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

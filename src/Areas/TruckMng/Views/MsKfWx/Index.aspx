@@ -4,8 +4,8 @@
 <h2>列表页 (MsKfWx - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>LrDate <input name="LrDate" /></label>
-<label>JzDate <input name="JzDate" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsKfWx.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -22,7 +22,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("LoginUserCode", View.col(row, "LoginUserCode"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function Delete() {

@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(MsLsPluAcc - Index)</h2>
 <div id="search">
-<label>SerialNo <input name="SerialNo" /></label>
-<label>JzDate <input name="JzDate" /></label>
-<label>UserCode <input name="UserCode" /></label>
+<label>BillNo <input name="BillNo" /></label>
+<label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsLsPluAcc.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -21,7 +20,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("SerialNo", View.col(row, "SerialNo"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function Delete() {

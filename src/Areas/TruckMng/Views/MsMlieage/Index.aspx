@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>基础 (MsMlieage - Index)</h2>
 <div id="search">
-<label>SerialNo <input name="SerialNo" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
-<label>TruckNo_Ref <input name="TruckNo_Ref" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsMlieage.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -4,8 +4,9 @@
 <h2>车辆管理-》派车单 (MsRptPcHeadEdit - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>YwType <input name="YwType" /></label>
-<label>TimeMark <input name="TimeMark" /></label>
+<label>MblNo <input name="MblNo" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadEdit.xls')">导出</button>
 </div>

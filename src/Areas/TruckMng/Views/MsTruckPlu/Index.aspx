@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>单据列表 (MsTruckPlu - Index)</h2>
 <div id="search">
-<label>PluCode <input name="PluCode" /></label>
-<label>PluName <input name="PluName" /></label>
-<label>Unit <input name="Unit" /></label>
+<label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsTruckPlu.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -3,7 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(PcHeadEdit_WFSD - Index)</h2>
 <div id="search">
+<label>BillNo <input name="BillNo" /></label>
+<label>MblNo <input name="MblNo" /></label>
 <label>CUSTNO <input name="CUSTNO" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'PcHeadEdit_WFSD.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -20,10 +23,10 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("gId", View.col(row, "gId"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("BillNo", View.col(rows[0], "BillNo"))); }
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("gId", View.col(rows[0], "gId"))); }
 function GetDataFenList() {
     View.load("result", '<%= Url.Action("GetDataFenList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }

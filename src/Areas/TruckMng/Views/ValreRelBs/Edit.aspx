@@ -5,11 +5,14 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<div id="acts">
-<div> <button type="button" onclick="GetCtnBodyList()">GetCtnBodyList</button></div>
-<div> <button type="button" onclick="GetFeeBodyList()">GetFeeBodyList</button></div>
-</div>
-<table id="result" border="1"></table>
+<h3>GetCtnBodyList</h3>
+<button type="button" onclick="View.addRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetCtnBodyList')">删除行</button>
+<table id="sub_GetCtnBodyList" border="1"></table>
+<h3>GetFeeBodyList</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeBodyList')">删除行</button>
+<table id="sub_GetFeeBodyList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -17,19 +20,19 @@ View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgC
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetCtnBodyList();
+        load_GetFeeBodyList();
     });
 }
+function load_GetCtnBodyList() { View.load("sub_GetCtnBodyList", '<%= Url.Action("GetCtnBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetCtnBodyList"); }); }
+function load_GetFeeBodyList() { View.load("sub_GetFeeBodyList", '<%= Url.Action("GetFeeBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeBodyList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: "[]", ctndelbody: "[]", fixbody: "[]", fixdelbody: "[]", chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: JSON.stringify(View.rowsOf("sub_GetCtnBodyList")), ctndelbody: JSON.stringify(document.getElementById("sub_GetCtnBodyList").deleted || []), fixbody: "[]", fixdelbody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetCtnBodyList();
+        if (r.Success || r.success) load_GetFeeBodyList();
     });
-}
-function GetCtnBodyList() {
-    View.load("result", '<%= Url.Action("GetCtnBodyList") %>', { billno: View.col(loaded, "billno") });
-}
-function GetFeeBodyList() {
-    View.load("result", '<%= Url.Action("GetFeeBodyList") %>', { billno: View.col(loaded, "billno") });
 }
 load();
 </script>

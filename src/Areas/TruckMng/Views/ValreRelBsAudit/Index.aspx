@@ -3,9 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRelBsAudit - Index)</h2>
 <div id="search">
-<label>BillType <input name="BillType" /></label>
-<label>BillType_Ref <input name="BillType_Ref" /></label>
-<label>BsType <input name="BsType" /></label>
+<label>BillNo <input name="BillNo" /></label>
+<label>MblNo <input name="MblNo" /></label>
+<label>CustName <input name="CustName" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBsAudit.xls')">导出</button>
 </div>

@@ -4,8 +4,9 @@
 <h2>(ValreRelBulkPc - IndexChache)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>LrDate <input name="LrDate" /></label>
-<label>JzDate <input name="JzDate" /></label>
+<label>MblNo <input name="MblNo" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
+<label>CustName <input name="CustName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBulkPc.xls')">导出</button>
 </div>

@@ -4,8 +4,9 @@
 <h2>(ValreRelBulkPc - IndexQuery)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
-<label>SerialNo <input name="SerialNo" /></label>
-<label>BulkBillNo <input name="BulkBillNo" /></label>
+<label>CustName <input name="CustName" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBulkPc.xls')">导出</button>
 </div>

@@ -5,11 +5,14 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<div id="acts">
-<div> <button type="button" onclick="GetBodyList()">GetBodyList 获取数据列表（Body）</button></div>
-<div> <button type="button" onclick="GetFeeFixBodyList()">GetFeeFixBodyList 获取数据列表（BodyFix）</button></div>
-</div>
-<table id="result" border="1"></table>
+<h3>GetBodyList 获取数据列表（Body）</h3>
+<button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'DjBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'ClsName', 'DepartureDate', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'PNum', 'PKgs', 'Weight', 'RatedFuel', 'RealFuel', 'TonMil', 'WorkTime'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<table id="sub_GetBodyList" border="1"></table>
+<h3>GetFeeFixBodyList 获取数据列表（BodyFix）</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
+<table id="sub_GetFeeFixBodyList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -17,19 +20,19 @@ View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgC
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetBodyList();
+        load_GetFeeFixBodyList();
     });
 }
+function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: "[]", pounddelbody: "[]", fixbody: "[]", fixdelbody: "[]", chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: "[]", pounddelbody: "[]", fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetBodyList();
+        if (r.Success || r.success) load_GetFeeFixBodyList();
     });
-}
-function GetBodyList() {
-    View.load("result", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") });
-}
-function GetFeeFixBodyList() {
-    View.load("result", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") });
 }
 load();
 </script>

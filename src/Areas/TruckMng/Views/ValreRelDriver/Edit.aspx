@@ -5,8 +5,11 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetFileList 获取文件图片信息列表</h3>
+<button type="button" onclick="View.addRow('sub_GetFileList', [])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFileList')">删除行</button>
+<table id="sub_GetFileList" border="1"></table>
 <div id="acts">
-<div> <button type="button" onclick="GetFileList()">GetFileList 获取文件图片信息列表</button></div>
 <div> <button type="button" onclick="SaveFile()">SaveFile 保存上传的文件</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -17,16 +20,16 @@ View.form("fields", ["RowNumber", "GID", "OrgCode", "DrvCode", "DrvName", "DrvCl
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFileList();
     });
 }
+function load_GetFileList() { View.load("sub_GetFileList", '<%= Url.Action("GetFileList") %>', { PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFileList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFileList();
     });
-}
-function GetFileList() {
-    View.load("result", '<%= Url.Action("GetFileList") %>', { PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) });
 }
 function SaveFile() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

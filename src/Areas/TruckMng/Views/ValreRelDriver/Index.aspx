@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRelDriver - Index)</h2>
 <div id="search">
-<label>RowNumber <input name="RowNumber" /></label>
-<label>OrgCode <input name="OrgCode" /></label>
-<label>DrvCode <input name="DrvCode" /></label>
+<label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelDriver.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -6,6 +6,18 @@
 <label>ctnbody <input id="a_Save_ctnbody" value="" /></label>
 <label>ctndelbody <input id="a_Save_ctndelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<h3>GetFeeFixBodyList</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
+<table id="sub_GetFeeFixBodyList" border="1"></table>
+<h3>GetContainerNoList</h3>
+<button type="button" onclick="View.addRow('sub_GetContainerNoList', ['ContainerNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetContainerNoList')">删除行</button>
+<table id="sub_GetContainerNoList" border="1"></table>
+<h3>GetSealNoList</h3>
+<button type="button" onclick="View.addRow('sub_GetSealNoList', ['ContainerNo', 'SealNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetSealNoList')">删除行</button>
+<table id="sub_GetSealNoList" border="1"></table>
 <div id="acts">
 <div><label>refbillno <input id="a_GetDataList_refbillno" value="" /></label> <button type="button" onclick="GetDataList()">GetDataList 取得主票派车</button></div>
 <div> <button type="button" onclick="GetDataList_ZALDEREN()">GetDataList_ZALDEREN 取得联单派车</button></div>
@@ -16,13 +28,10 @@
 <div> <button type="button" onclick="DeletePC()">DeletePC 删除</button></div>
 <div><label>PGID <input id="a_SetPGID_PGID" value="" /></label> <button type="button" onclick="SetPGID()">SetPGID 批量设置派车单pgid字段</button></div>
 <div><label>isEnd <input id="a_SetEnd_isEnd" value="" /></label> <button type="button" onclick="SetEnd()">SetEnd 批量设置派车单完成状态</button></div>
-<div> <button type="button" onclick="GetFeeFixBodyList()">GetFeeFixBodyList</button></div>
 <div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList</button></div>
 <div> <button type="button" onclick="GetTruckNoCanUse()">GetTruckNoCanUse</button></div>
 <div> <button type="button" onclick="GetDrvNameList()">GetDrvNameList</button></div>
 <div><label>truckNo <input id="a_GetTruckFuel_truckNo" value="" /></label> <label>loadType <input id="a_GetTruckFuel_loadType" value="" /></label> <label>ton <input id="a_GetTruckFuel_ton" value="0" /></label> <label>mil <input id="a_GetTruckFuel_mil" value="0" /></label> <button type="button" onclick="GetTruckFuel()">GetTruckFuel</button></div>
-<div><label>pcbillNo <input id="a_GetContainerNoList_pcbillNo" value="" /></label> <button type="button" onclick="GetContainerNoList()">GetContainerNoList</button></div>
-<div> <button type="button" onclick="GetSealNoList()">GetSealNoList</button></div>
 <div> <button type="button" onclick="MsChFee_GetDataList()">MsChFee_GetDataList 获取确认费用</button></div>
 <div> <button type="button" onclick="MsChFee_GetAuditDataList()">MsChFee_GetAuditDataList 获取审核确认费用</button></div>
 <div> <button type="button" onclick="MsChFee_GetAuditDataList_ALL()">MsChFee_GetAuditDataList_ALL 获取审核确认费用</button></div>
@@ -36,12 +45,21 @@ View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgC
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: View.query("refbillno") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetFeeFixBodyList();
+        load_GetContainerNoList();
+        load_GetSealNoList();
     });
 }
+function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
+function load_GetContainerNoList() { View.load("sub_GetContainerNoList", '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.val("a_GetContainerNoList_pcbillNo", loaded, "pcbillNo"), bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetContainerNoList"); }); }
+function load_GetSealNoList() { View.load("sub_GetSealNoList", '<%= Url.Action("GetSealNoList") %>', { bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetSealNoList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: "[]", fixdelbody: "[]", chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetFeeFixBodyList();
+        if (r.Success || r.success) load_GetContainerNoList();
+        if (r.Success || r.success) load_GetSealNoList();
     });
 }
 function GetDataList() {
@@ -78,9 +96,6 @@ function SetEnd() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("SetEnd") %>', { GIDList: View.cols(rows, "GID"), isEnd: View.val("a_SetEnd_isEnd", loaded, "isEnd") }, load);
 }
-function GetFeeFixBodyList() {
-    View.load("result", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") });
-}
 function GetTruckNoList() {
     View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), query: View.key("BillNo", View.col(loaded, "BillNo")) });
 }
@@ -92,12 +107,6 @@ function GetDrvNameList() {
 }
 function GetTruckFuel() {
     View.load("result", '<%= Url.Action("GetTruckFuel") %>', { truckNo: View.val("a_GetTruckFuel_truckNo", loaded, "truckNo"), loadType: View.val("a_GetTruckFuel_loadType", loaded, "loadType"), ton: View.val("a_GetTruckFuel_ton", loaded, "ton"), mil: View.val("a_GetTruckFuel_mil", loaded, "mil") });
-}
-function GetContainerNoList() {
-    View.load("result", '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.val("a_GetContainerNoList_pcbillNo", loaded, "pcbillNo"), bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) });
-}
-function GetSealNoList() {
-    View.load("result", '<%= Url.Action("GetSealNoList") %>', { bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) });
 }
 function MsChFee_GetDataList() {
     View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: View.col(loaded, "billno") });

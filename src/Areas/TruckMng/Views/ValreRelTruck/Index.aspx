@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRelTruck - Index)</h2>
 <div id="search">
-<label>RowNumber <input name="RowNumber" /></label>
-<label>Emissions <input name="Emissions" /></label>
-<label>Emissions_Ref <input name="Emissions_Ref" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelTruck.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -4,8 +4,6 @@
 <h2>首页 (ValreRelTruckFee - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
-<label>FeeDate <input name="FeeDate" /></label>
-<label>FeeName <input name="FeeName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelTruckFee.xls')">导出</button>
 </div>

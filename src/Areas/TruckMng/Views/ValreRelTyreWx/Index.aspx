@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRelTyreWx - Index)</h2>
 <div id="search">
-<label>SerialNo <input name="SerialNo" /></label>
-<label>OrgCode <input name="OrgCode" /></label>
-<label>OrgCode_Ref <input name="OrgCode_Ref" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelTyreWx.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

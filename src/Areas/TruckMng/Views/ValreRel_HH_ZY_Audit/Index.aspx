@@ -4,6 +4,8 @@
 <h2>(ValreRel_HH_ZY_Audit - Index)</h2>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
+<label>TruckNo <input name="TruckNo" /></label>
+<label>ContractNo <input name="ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_HH_ZY_Audit.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRel_IxridexMain - Index)</h2>
 <div id="search">
-<label>ACCDATE <input name="ACCDATE" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
-<label>DrvCode <input name="DrvCode" /></label>
+<label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_IxridexMain.xls')">导出</button>
 </div>

@@ -3,9 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRel_LK_RPT - Index)</h2>
 <div id="search">
-<label>DdName <input name="DdName" /></label>
-<label>ExpDate <input name="ExpDate" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
+<label>DrvName <input name="DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_LK_RPT.xls')">导出</button>
 </div>

@@ -3,9 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>车辆管理 (WlTruck - Index)</h2>
 <div id="search">
-<label>OrgCode <input name="OrgCode" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
-<label>TruckSpec <input name="TruckSpec" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'WlTruck.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
