@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeCtnTk - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsCodeCtnTk - Edit)</h2>
+<h2>罐箱资料 (MsCodeCtnTk - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -9,6 +9,9 @@
 <div> <button type="button" onclick="SaveCodeCtnTkNoLaneItems()">SaveCodeCtnTkNoLaneItems</button></div>
 <div> <button type="button" onclick="SaveCodeCtnTkInspectItems()">SaveCodeCtnTkInspectItems</button></div>
 <div> <button type="button" onclick="SaveCodeCtnTkInsuranceItems()">SaveCodeCtnTkInsuranceItems</button></div>
+<div> <button type="button" onclick="GetCodeCtnTkNoLaneItemsList()">GetCodeCtnTkNoLaneItemsList</button></div>
+<div> <button type="button" onclick="GetCodeCtnTkInspectItemsList()">GetCodeCtnTkInspectItemsList</button></div>
+<div> <button type="button" onclick="GetCodeCtnTkInsuranceItemsList()">GetCodeCtnTkInsuranceItemsList</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -37,6 +40,15 @@ function SaveCodeCtnTkInspectItems() {
 function SaveCodeCtnTkInsuranceItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("SaveCodeCtnTkInsuranceItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function GetCodeCtnTkNoLaneItemsList() {
+    View.load("result", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetCodeCtnTkInspectItemsList() {
+    View.load("result", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetCodeCtnTkInsuranceItemsList() {
+    View.load("result", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.condition("search"), sort: "" });
 }
 load();
 </script>

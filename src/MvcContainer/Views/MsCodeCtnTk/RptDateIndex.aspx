@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeCtnTk - RptDateIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsCodeCtnTk - RptDateIndex)</h2>
+<h2>罐箱检验到期 (MsCodeCtnTk - RptDateIndex)</h2>
 <div id="search">
 <label>CTNNO <input name="CTNNO" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeMsds - MsdsView" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsCodeMsds - MsdsView)</h2>
+<h2>危险品资料 (MsCodeMsds - MsdsView)</h2>
 <div id="search">
 <label>GOODNAME <input name="GOODNAME" /></label>
 <label>TRADEGOODSNAME <input name="TRADEGOODSNAME" /></label>

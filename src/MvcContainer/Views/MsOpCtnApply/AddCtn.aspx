@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - AddCtn" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpCtnApply - AddCtn)</h2>
+<h2>放箱配箱 (MsOpCtnApply - AddCtn)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -25,16 +25,11 @@
 <div><label>data2 <input id="a_SaveAuditGoods_data2" value="" /></label> <button type="button" onclick="SaveAuditGoods()">SaveAuditGoods</button></div>
 <div><label>data2 <input id="a_AuditGoodsPass_data2" value="" /></label> <button type="button" onclick="AuditGoodsPass()">AuditGoodsPass</button></div>
 <div><label>data2 <input id="a_AuditGoodsBack_data2" value="" /></label> <button type="button" onclick="AuditGoodsBack()">AuditGoodsBack</button></div>
-<div><label>data2 <input id="a_SubmitCostAudit_data2" value="" /></label> <label>data3 <input id="a_SubmitCostAudit_data3" value="" /></label> <label>body <input id="a_SubmitCostAudit_body" value="" /></label> <label>Audit <input id="a_SubmitCostAudit_Audit" value="false" /></label> <button type="button" onclick="SubmitCostAudit()">SubmitCostAudit</button></div>
-<div><label>data2 <input id="a_SaveAuditCost_data2" value="" /></label> <label>data3 <input id="a_SaveAuditCost_data3" value="" /></label> <button type="button" onclick="SaveAuditCost()">SaveAuditCost</button></div>
-<div><label>data2 <input id="a_AuditCostPass_data2" value="" /></label> <label>data3 <input id="a_AuditCostPass_data3" value="" /></label> <button type="button" onclick="AuditCostPass()">AuditCostPass</button></div>
-<div><label>data2 <input id="a_AuditCostBack_data2" value="" /></label> <label>data3 <input id="a_AuditCostBack_data3" value="" /></label> <button type="button" onclick="AuditCostBack()">AuditCostBack</button></div>
 <div><label>data2 <input id="a_MNGAuditPass_data2" value="" /></label> <label>data3 <input id="a_MNGAuditPass_data3" value="" /></label> <button type="button" onclick="MNGAuditPass()">MNGAuditPass</button></div>
 <div><label>data2 <input id="a_MNGAuditBack_data2" value="" /></label> <label>data3 <input id="a_MNGAuditBack_data3" value="" /></label> <button type="button" onclick="MNGAuditBack()">MNGAuditBack</button></div>
 <div> <button type="button" onclick="GetCtnApplySaleItemsList()">GetCtnApplySaleItemsList 获取货物明细数据源</button></div>
 <div> <button type="button" onclick="GetCtnApplyCtnItemsList()">GetCtnApplyCtnItemsList 获取集装箱明细数据源</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplySaleItems()">DeleteOpCtnApplySaleItems</button></div>
-<div> <button type="button" onclick="DeleteOpCtnApplyCostItems()">DeleteOpCtnApplyCostItems</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplyCtnItems()">DeleteOpCtnApplyCtnItems</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -66,22 +61,6 @@ function AuditGoodsBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("AuditGoodsBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsBack_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
 }
-function SubmitCostAudit() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitCostAudit") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SubmitCostAudit_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SubmitCostAudit_data3", View.chosen(View.last || "grid")[0], "data3"), body: View.val("a_SubmitCostAudit_body", View.chosen(View.last || "grid")[0], "body"), Audit: View.val("a_SubmitCostAudit_Audit", View.chosen(View.last || "grid")[0], "Audit") }, query);
-}
-function SaveAuditCost() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
-}
-function AuditCostPass() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
-}
-function AuditCostBack() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
-}
 function MNGAuditPass() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("MNGAuditPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
@@ -100,11 +79,6 @@ function DeleteOpCtnApplySaleItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnApplySaleItems?")) return;
     View.post('<%= Url.Action("DeleteOpCtnApplySaleItems") %>', { data: JSON.stringify(rows) }, query);
-}
-function DeleteOpCtnApplyCostItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteOpCtnApplyCostItems?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, query);
 }
 function DeleteOpCtnApplyCtnItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -12,14 +12,11 @@
 <div><button type="button" onclick="pick_PORTDISCHARGE()">选择 PORTDISCHARGE (GetCodeDisportList)</button></div>
 <div><button type="button" onclick="pick_CTNALL()">选择 CTNALL (GetCtnRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
-<div> <button type="button" onclick="SubmitGoodsAudit()">SubmitGoodsAudit</button></div>
-<div> <button type="button" onclick="SubmitGoodsAuditBack()">SubmitGoodsAuditBack</button></div>
-<div> <button type="button" onclick="SubmitCostAuditBack()">SubmitCostAuditBack</button></div>
 <div> <button type="button" onclick="SubmitAddCtn()">SubmitAddCtn</button></div>
 <div> <button type="button" onclick="SubmitBackAddCtn()">SubmitBackAddCtn</button></div>
-<div> <button type="button" onclick="SaveCtnApplyCostItems()">SaveCtnApplyCostItems 获取集装箱明细数据源</button></div>
 <div> <button type="button" onclick="SaveCtnApplyCtnItems()">SaveCtnApplyCtnItems</button></div>
 <div> <button type="button" onclick="CtnCreateBill()">CtnCreateBill</button></div>
+<div> <button type="button" onclick="GetCtnApplyCtnItemsList()">GetCtnApplyCtnItemsList 获取集装箱明细数据源</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -44,24 +41,11 @@ function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadp
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function SubmitGoodsAudit() {
-    View.post('<%= Url.Action("SubmitGoodsAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
-}
-function SubmitGoodsAuditBack() {
-    View.post('<%= Url.Action("SubmitGoodsAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
-}
-function SubmitCostAuditBack() {
-    View.post('<%= Url.Action("SubmitCostAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
-}
 function SubmitAddCtn() {
     View.post('<%= Url.Action("SubmitAddCtn") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
 }
 function SubmitBackAddCtn() {
     View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
-}
-function SaveCtnApplyCostItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCtnApplyCostItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
 }
 function SaveCtnApplyCtnItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -70,6 +54,9 @@ function SaveCtnApplyCtnItems() {
 function CtnCreateBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function GetCtnApplyCtnItemsList() {
+    View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });
 }
 load();
 </script>

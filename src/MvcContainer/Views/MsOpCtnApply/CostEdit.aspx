@@ -15,6 +15,8 @@
 <div><button type="button" onclick="pick_PORTDISCHARGE()">选择 PORTDISCHARGE (GetCodeDisportList)</button></div>
 <div><button type="button" onclick="pick_CTNALL()">选择 CTNALL (GetCtnRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div> <button type="button" onclick="SaveCtnApplyCostItems()">SaveCtnApplyCostItems 获取集装箱明细数据源</button></div>
+<div> <button type="button" onclick="GetCtnApplyCostItemsList()">GetCtnApplyCostItemsList 获取费用明细数据源</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -39,6 +41,13 @@ function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadp
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function SaveCtnApplyCostItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveCtnApplyCostItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+}
+function GetCtnApplyCostItemsList() {
+    View.load("result", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.condition("search"), sort: "" });
+}
 load();
 </script>
 </asp:Content>

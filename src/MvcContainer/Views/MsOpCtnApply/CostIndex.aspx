@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - CostIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpCtnApply - CostIndex)</h2>
+<h2>放箱成本录入 (MsOpCtnApply - CostIndex)</h2>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
@@ -15,7 +15,14 @@
 <button type="button" onclick="location.href = '<%= Url.Action("GoodsAudit") %>'">GoodsAudit</button>
 <button type="button" onclick="openView('<%= Url.Action("GoodsAuditEdit") %>')">GoodsAuditEdit</button>
 </div>
+<div id="acts">
+<div><label>data2 <input id="a_SaveAuditCost_data2" value="" /></label> <label>data3 <input id="a_SaveAuditCost_data3" value="" /></label> <button type="button" onclick="SaveAuditCost()">SaveAuditCost</button></div>
+<div><label>data2 <input id="a_AuditCostPass_data2" value="" /></label> <label>data3 <input id="a_AuditCostPass_data3" value="" /></label> <button type="button" onclick="AuditCostPass()">AuditCostPass</button></div>
+<div><label>data2 <input id="a_AuditCostBack_data2" value="" /></label> <label>data3 <input id="a_AuditCostBack_data3" value="" /></label> <button type="button" onclick="AuditCostBack()">AuditCostBack</button></div>
+<div> <button type="button" onclick="DeleteOpCtnApplyCostItems()">DeleteOpCtnApplyCostItems</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.condition("search"), sort: "" }); }
@@ -23,6 +30,23 @@ function openRow(row) { location.href = '<%= Url.Action("CostEdit") %>?handle=ed
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function SaveAuditCost() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function AuditCostPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function AuditCostBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+}
+function DeleteOpCtnApplyCostItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteOpCtnApplyCostItems?")) return;
+    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, query);
+}
 query();
 </script>
 </asp:Content>

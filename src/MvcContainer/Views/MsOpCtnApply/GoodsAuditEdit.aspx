@@ -12,6 +12,8 @@
 <div><button type="button" onclick="pick_PORTDISCHARGE()">选择 PORTDISCHARGE (GetCodeDisportList)</button></div>
 <div><button type="button" onclick="pick_CTNALL()">选择 CTNALL (GetCtnRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
+<div> <button type="button" onclick="SubmitGoodsAudit()">SubmitGoodsAudit</button></div>
+<div> <button type="button" onclick="SubmitGoodsAuditBack()">SubmitGoodsAuditBack</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -36,6 +38,12 @@ function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadp
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function SubmitGoodsAudit() {
+    View.post('<%= Url.Action("SubmitGoodsAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function SubmitGoodsAuditBack() {
+    View.post('<%= Url.Action("SubmitGoodsAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
 load();
 </script>
 </asp:Content>

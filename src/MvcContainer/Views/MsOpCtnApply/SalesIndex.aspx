@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - SalesIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpCtnApply - SalesIndex)</h2>
+<h2>放箱审批 (MsOpCtnApply - SalesIndex)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>

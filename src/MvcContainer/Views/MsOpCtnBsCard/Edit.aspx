@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnBsCard - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpCtnBsCard - Edit)</h2>
+<h2>箱业务卡 (MsOpCtnBsCard - Edit)</h2>
 <table id="fields"></table>
 <label>data2 <input id="a_Save_data2" value="" /></label>
 <label>data3 <input id="a_Save_data3" value="" /></label>

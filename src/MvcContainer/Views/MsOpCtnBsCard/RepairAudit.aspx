@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnBsCard - RepairAudit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpCtnBsCard - RepairAudit)</h2>
+<h2>修箱审核 (MsOpCtnBsCard - RepairAudit)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - AgentEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpPrice - AgentEdit)</h2>
+<h2>箱价格 (MsOpPrice - AgentEdit)</h2>
 <table id="fields"></table>
 <label>body <input id="a_Save_body" value="" /></label>
 <button type="button" onclick="save()">保存</button>
@@ -13,7 +13,6 @@
 <div><button type="button" onclick="pick_SERVICE()">选择 SERVICE (GetCodeSERVICEList)</button></div>
 <div><button type="button" onclick="pick_YARD()">选择 YARD (GetCustomYardRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
-<div><label>fee <input id="a_PiliangFee_fee" value="" /></label> <button type="button" onclick="PiliangFee()">PiliangFee</button></div>
 <div><label>body <input id="a_SavePriceItems_body" value="" /></label> <button type="button" onclick="SavePriceItems()">SavePriceItems</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -38,9 +37,6 @@ function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("Ge
 function pick_SERVICE() { View.picker("SERVICE", '<%= Url.Action("GetCodeSERVICEList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_YARD() { View.picker("YARD", '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
-function PiliangFee() {
-    View.post('<%= Url.Action("PiliangFee") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), fee: View.val("a_PiliangFee_fee", loaded, "fee") }, load);
-}
 function SavePriceItems() {
     View.post('<%= Url.Action("SavePriceItems") %>', { body: View.val("a_SavePriceItems_body", loaded, "body"), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
 }

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - AgentIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpPrice - AgentIndex)</h2>
+<h2>代理箱价格 (MsOpPrice - AgentIndex)</h2>
 <div id="search">
 <label>PRICETYPE <input name="PRICETYPE" /></label>
 <label>LINE <input name="LINE" /></label>

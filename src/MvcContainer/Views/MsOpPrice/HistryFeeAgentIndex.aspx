@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - HistryFeeAgentIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpPrice - HistryFeeAgentIndex)</h2>
+<h2>箱价格 (MsOpPrice - HistryFeeAgentIndex)</h2>
 <div id="search">
 <label>pricetype <input id="q_pricetype" value="<%: Request["pricetype"] ?? "" %>" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "false" %>" /></label>

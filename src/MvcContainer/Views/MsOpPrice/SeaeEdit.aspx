@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - SeaeEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpPrice - SeaeEdit)</h2>
+<h2>箱价格 (MsOpPrice - SeaeEdit)</h2>
 <table id="fields"></table>
 <label>body <input id="a_Save_body" value="" /></label>
 <button type="button" onclick="save()">保存</button>

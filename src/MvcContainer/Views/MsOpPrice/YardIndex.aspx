@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpPrice - YardIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsOpPrice - YardIndex)</h2>
+<h2>堆场箱价格 (MsOpPrice - YardIndex)</h2>
 <div id="search">
 <label>PRICETYPE <input name="PRICETYPE" /></label>
 <label>LINE <input name="LINE" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Account_MonthLock - Chfee_lockDetail" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Account_MonthLock - Chfee_lockDetail)</h2>
+<h2>月度锁定 (Account_MonthLock - Chfee_lockDetail)</h2>
 <div id="search">
 <label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>

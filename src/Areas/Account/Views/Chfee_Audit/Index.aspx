@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Audit - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Audit - Index)</h2>
+<h2>费用审核 (Chfee_Audit - Index)</h2>
 <div id="search">
 <label>BsNo <input name="BsNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
@@ -22,8 +22,6 @@
 <div><label>optype <input id="a_SubmitAuditNew_optype" value="" /></label> <button type="button" onclick="SubmitAuditNew()">SubmitAuditNew 提交当选和批量提交</button></div>
 <div><label>optype <input id="a_SubmitAuditBL_optype" value="" /></label> <button type="button" onclick="SubmitAuditBL()">SubmitAuditBL</button></div>
 <div><label>optype <input id="a_GetErrorFeeMbl_optype" value="" /></label> <label>feetype <input id="a_GetErrorFeeMbl_feetype" value="0" /></label> <button type="button" onclick="GetErrorFeeMbl()">GetErrorFeeMbl</button></div>
-<div><label>optype <input id="a_PiliangSubmitAudit_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAudit_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAudit()">PiliangSubmitAudit</button></div>
-<div><label>bsnos1 <input id="a_PiliangSubmitAuditlist_bsnos1" value="" /></label> <label>bsnos2 <input id="a_PiliangSubmitAuditlist_bsnos2" value="" /></label> <label>bsnos3 <input id="a_PiliangSubmitAuditlist_bsnos3" value="" /></label> <label>bsnos4 <input id="a_PiliangSubmitAuditlist_bsnos4" value="" /></label> <label>bsnos5 <input id="a_PiliangSubmitAuditlist_bsnos5" value="" /></label> <label>optype <input id="a_PiliangSubmitAuditlist_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
 <div><label>optype <input id="a_CancelAudit_optype" value="" /></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
 <div><label>optype <input id="a_ShenModify_optype" value="" /></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
 <div><label>optype <input id="a_ShenDelete_optype" value="" /></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
@@ -72,13 +70,6 @@ function SubmitAuditBL() {
 function GetErrorFeeMbl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("GetErrorFeeMbl") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_GetErrorFeeMbl_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_GetErrorFeeMbl_feetype", View.chosen(View.last || "grid")[0], "feetype") });
-}
-function PiliangSubmitAudit() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("PiliangSubmitAudit") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_PiliangSubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAudit_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
-}
-function PiliangSubmitAuditlist() {
-    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.val("a_PiliangSubmitAuditlist_bsnos1", View.chosen(View.last || "grid")[0], "bsnos1"), bsnos2: View.val("a_PiliangSubmitAuditlist_bsnos2", View.chosen(View.last || "grid")[0], "bsnos2"), bsnos3: View.val("a_PiliangSubmitAuditlist_bsnos3", View.chosen(View.last || "grid")[0], "bsnos3"), bsnos4: View.val("a_PiliangSubmitAuditlist_bsnos4", View.chosen(View.last || "grid")[0], "bsnos4"), bsnos5: View.val("a_PiliangSubmitAuditlist_bsnos5", View.chosen(View.last || "grid")[0], "bsnos5"), optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
 }
 function CancelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Audit - PiLiangSubmit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Audit - PiLiangSubmit)</h2>
+<h2>费用审核 (Chfee_Audit - PiLiangSubmit)</h2>
 <div id="search">
 <label>BsNo <input name="BsNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
@@ -12,10 +12,22 @@
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_Audit.xls')">导出</button>
 </div>
+<div id="acts">
+<div><label>optype <input id="a_PiliangSubmitAudit_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAudit_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAudit()">PiliangSubmitAudit</button></div>
+<div><label>bsnos1 <input id="a_PiliangSubmitAuditlist_bsnos1" value="" /></label> <label>bsnos2 <input id="a_PiliangSubmitAuditlist_bsnos2" value="" /></label> <label>bsnos3 <input id="a_PiliangSubmitAuditlist_bsnos3" value="" /></label> <label>bsnos4 <input id="a_PiliangSubmitAuditlist_bsnos4" value="" /></label> <label>bsnos5 <input id="a_PiliangSubmitAuditlist_bsnos5" value="" /></label> <label>optype <input id="a_PiliangSubmitAuditlist_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("q_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
+function PiliangSubmitAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("PiliangSubmitAudit") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_PiliangSubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAudit_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
+}
+function PiliangSubmitAuditlist() {
+    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.val("a_PiliangSubmitAuditlist_bsnos1", View.chosen(View.last || "grid")[0], "bsnos1"), bsnos2: View.val("a_PiliangSubmitAuditlist_bsnos2", View.chosen(View.last || "grid")[0], "bsnos2"), bsnos3: View.val("a_PiliangSubmitAuditlist_bsnos3", View.chosen(View.last || "grid")[0], "bsnos3"), bsnos4: View.val("a_PiliangSubmitAuditlist_bsnos4", View.chosen(View.last || "grid")[0], "bsnos4"), bsnos5: View.val("a_PiliangSubmitAuditlist_bsnos5", View.chosen(View.last || "grid")[0], "bsnos5"), optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, query);
+}
 query();
 </script>
 </asp:Content>

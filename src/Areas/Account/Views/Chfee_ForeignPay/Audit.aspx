@@ -10,10 +10,42 @@
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_ForeignPay.xls')">导出</button>
 </div>
+<div id="acts">
+<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 账单明显列表</button></div>
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交审核</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量撤销审核</button></div>
+<div> <button type="button" onclick="AuditList()">AuditList 审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 撤销审核</button></div>
+<div> <button type="button" onclick="AuditPass()">AuditPass 审核</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), isaudit: View.val("q_isaudit") }); }
+function GetBillAuditList() {
+    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
+}
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function AuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+}
+function AuditPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditPass") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+}
 query();
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_ForeignPay - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>/Account/Chfee_ForeignPay/Index (Chfee_ForeignPay - Index)</h2>
+<h2>外币付费申请 (Chfee_ForeignPay - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -15,7 +15,6 @@
 </div>
 <div id="acts">
 <div> <button type="button" onclick="GetBillList()">GetBillList 账单明显列表</button></div>
-<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 账单明显列表</button></div>
 <div> <button type="button" onclick="GetBillSum()">GetBillSum 账单明显统计</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 加载费用列表数据</button></div>
 <div> <button type="button" onclick="GetBillDataList()">GetBillDataList 添加账单时查询费用</button></div>
@@ -23,11 +22,6 @@
 <div> <button type="button" onclick="GetAddSum()">GetAddSum 加载费用统计</button></div>
 <div> <button type="button" onclick="SaveList()">SaveList 保存列表修改</button></div>
 <div> <button type="button" onclick="Delete()">Delete 删除</button></div>
-<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交审核</button></div>
-<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量撤销审核</button></div>
-<div> <button type="button" onclick="AuditList()">AuditList 审核</button></div>
-<div> <button type="button" onclick="AuditBackList()">AuditBackList 撤销审核</button></div>
-<div> <button type="button" onclick="AuditPass()">AuditPass 审核</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -40,9 +34,6 @@ document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
-}
-function GetBillAuditList() {
-    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
 }
 function GetBillSum() {
     View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
@@ -67,26 +58,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function SubmitAuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function SubmitAuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function AuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
-}
-function AuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
-}
-function AuditPass() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditPass") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
 }
 query();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Foreignsettlement - PayIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Foreignsettlement - PayIndex)</h2>
+<h2>外币付费结算 (Chfee_Foreignsettlement - PayIndex)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -25,20 +25,13 @@
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 取得费用資料</button></div>
 <div><label>billtype <input id="a_GetAddSum_billtype" value="0" /></label> <button type="button" onclick="GetAddSum()">GetAddSum 取得费用資料</button></div>
 <div><label>settlemode <input id="a_Delete_settlemode" value="0" /></label> <button type="button" onclick="Delete()">Delete 删除账单</button></div>
-<div><label>settlemode <input id="a_DeleteRecv_settlemode" value="0" /></label> <button type="button" onclick="DeleteRecv()">DeleteRecv 删除账单</button></div>
 <div><label>remark <input id="a_Lock_remark" value="" /></label> <button type="button" onclick="Lock()">Lock 锁定账单</button></div>
 <div> <button type="button" onclick="UnLock()">UnLock 解锁账单</button></div>
 <div> <button type="button" onclick="LockList()">LockList 锁定多个账单</button></div>
 <div> <button type="button" onclick="UnLockList()">UnLockList 解锁多个账单</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 取得支付单汇总表头数据</button></div>
-<div> <button type="button" onclick="GetPaydetailList()">GetPaydetailList 取得调整费用明细表身数据</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 取得收付费用调整&quot;调整费用&quot;数据</button></div>
-<div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 取得应收单汇总表头数据</button></div>
-<div> <button type="button" onclick="GetRecvdetailList()">GetRecvdetailList 取得调整费用明细表身数据</button></div>
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList</button></div>
-<div> <button type="button" onclick="GetPayInvdetailList()">GetPayInvdetailList</button></div>
-<div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList</button></div>
-<div> <button type="button" onclick="GetRecvInvdetailList()">GetRecvInvdetailList</button></div>
 <div> <button type="button" onclick="GetAdvancePayment()">GetAdvancePayment</button></div>
 <div> <button type="button" onclick="GetAPBodyList()">GetAPBodyList</button></div>
 <div> <button type="button" onclick="DelAPBill()">DelAPBill 删除预付款</button></div>
@@ -81,11 +74,6 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_Delete_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
 }
-function DeleteRecv() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteRecv?")) return;
-    View.post('<%= Url.Action("DeleteRecv") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_DeleteRecv_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
-}
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), remark: View.val("a_Lock_remark", View.chosen(View.last || "grid")[0], "remark") }, query);
@@ -105,33 +93,11 @@ function UnLockList() {
 function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function GetPaydetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(rows[0], "billno") });
-}
 function GetAppBodyList() {
     View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.condition("search") });
 }
-function GetRecvDCList() {
-    View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetRecvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetRecvdetailList") %>', { billno: View.col(rows[0], "billno") });
-}
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetPayInvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(rows[0], "billno") });
-}
-function GetRecvInvList() {
-    View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetRecvInvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: View.col(rows[0], "billno") });
 }
 function GetAdvancePayment() {
     View.load("result", '<%= Url.Action("GetAdvancePayment") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

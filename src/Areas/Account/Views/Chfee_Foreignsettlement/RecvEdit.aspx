@@ -14,6 +14,20 @@
 <label>Childdata <input id="a_Save_Childdata" value="" /></label>
 <label>ChildDeldata <input id="a_Save_ChildDeldata" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+</div>
+<h3>GetRecvdetailList 取得调整费用明细表身数据</h3>
+<button type="button" onclick="View.addRow('sub_GetRecvdetailList', ['CUSTACCOUNTGID', 'CUSTBANKNAME', 'CUSTACCOUNT', 'GID', 'BILLNO', 'BILLSTATUS', 'BILLSTATUSREF', 'CUSTOMERNAME', 'CURR', 'PAYABLETIME', 'AMOUNT', 'DOAMOUNT', 'STLAMOUNT', 'BALAMOUNT', 'USDAMOUNT', 'USDDOAMOUNT', 'USDSTLAMOUNT', 'USDBALAMOUNT', 'EXCHANGERATE', 'APPLICANT', 'APPLICANTNAME', 'APPLYTIME', 'ENTERTIME', 'SETTLEUSER', 'SETTLETIME', 'COMPANYID', 'REMARK'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetRecvdetailList')">删除行</button>
+<table id="sub_GetRecvdetailList" border="1"></table>
+<h3>GetRecvInvdetailList</h3>
+<button type="button" onclick="View.addRow('sub_GetRecvInvdetailList', ['GID', 'BILLNO', 'CUSTOMERNAME', 'ACTUALCUSTOMERNAME', 'CURRENCY', 'RECVCURR', 'INVOICENO', 'INVOICECUSTNAME', 'INVOICETYPE', 'INVOICETYPEREF', 'BILLSTATUS', 'BILLSTATUSREF', 'INVOICECATEGORY', 'INVOICECATEGORYREF', 'INVAMOUNT', 'AMOUNT', 'OTCURRAMOUNT', 'AMOUNTCAPITAL', 'EXCHANGERATE', 'APPLICANT', 'APPLICANTNAME', 'APPLYTIME', 'INVOICEMAKETIME', 'OPERATOR', 'OPERATORNAME', 'OPERATETIME', 'COMPANYID', 'REMARK', 'BSNO', 'MBLNO', 'VESSELVOYAGE', 'ETD', 'POL', 'POD', 'CUSTRATENO', 'CUSTADDRTEL', 'CUSTBANK', 'BANK', 'ACCOUNT', 'LICENSECODE', 'TAXCODE', 'ISNEEDPRINT', 'ISNEEDFEE', 'ISDELETE', 'DELETEOPERATOR', 'DELOPERATORNAME', 'DELETETIME', 'VOUCHERNO', 'VOUNO', 'NOSTL', 'FEEAMOUNT'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetRecvInvdetailList')">删除行</button>
+<table id="sub_GetRecvInvdetailList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -23,6 +37,8 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill</button></div>
+<div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -32,12 +48,18 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetRecvdetailList();
+        load_GetRecvInvdetailList();
     });
 }
+function load_GetRecvdetailList() { View.load("sub_GetRecvdetailList", '<%= Url.Action("GetRecvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetRecvdetailList"); }); }
+function load_GetRecvInvdetailList() { View.load("sub_GetRecvInvdetailList", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetRecvInvdetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetRecvdetailList();
+        if (r.Success || r.success) load_GetRecvInvdetailList();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
@@ -48,6 +70,14 @@ function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action
 function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function DelRecvInvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelRecvInvAppBill?")) return;
+    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
+}
+function GetRecvInvList() {
+    View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
 load();
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Invoicehexiao - Edit)</h2>
+<h2>发票核销 (Chfee_Invoicehexiao - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -15,9 +15,6 @@
 <div> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 反提交</button></div>
-<div> <button type="button" onclick="DelBalBill()">DelBalBill 删除入账单账单</button></div>
-<div> <button type="button" onclick="AddBalList()">AddBalList 新增入账单账单</button></div>
-<div><label>billcurr <input id="a_AddPayBill_billcurr" value="" /></label> <button type="button" onclick="AddPayBill()">AddPayBill</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -57,19 +54,6 @@ function SubmitAudit() {
 }
 function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
-}
-function DelBalBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelBalBill?")) return;
-    View.post('<%= Url.Action("DelBalBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
-}
-function AddBalList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AddBalList") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") });
-}
-function AddPayBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, load);
 }
 load();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Invoicehexiao - Index)</h2>
+<h2>发票核销 (Chfee_Invoicehexiao - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -21,14 +21,6 @@
 <div><label>duicondition <input id="a_GetBLListData_duicondition" value="" /></label> <label>isdebit <input id="a_GetBLListData_isdebit" value="" /></label> <button type="button" onclick="GetBLListData()">GetBLListData 获取对冲数据</button></div>
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取费用数据</button></div>
 <div> <button type="button" onclick="Delete()">Delete 删除核销发票</button></div>
-<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交</button></div>
-<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量反提交</button></div>
-<div> <button type="button" onclick="AuditList()">AuditList 批量审核</button></div>
-<div> <button type="button" onclick="AuditBackList()">AuditBackList 批量反审核</button></div>
-<div> <button type="button" onclick="DeleteBal()">DeleteBal 删除入账主表及明细表</button></div>
-<div> <button type="button" onclick="CreateBal()">CreateBal 新增入账申请</button></div>
-<div> <button type="button" onclick="LockBalList()">LockBalList 入账</button></div>
-<div> <button type="button" onclick="UnLockBalList()">UnLockBalList 反入账</button></div>
 <div> <button type="button" onclick="GetPayListData()">GetPayListData 反入账</button></div>
 <div><label>type <input id="a_UpdateApp_type" value="" /></label> <button type="button" onclick="UpdateApp()">UpdateApp</button></div>
 </div>
@@ -57,39 +49,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function SubmitAuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function SubmitAuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function AuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
-}
-function AuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
-}
-function DeleteBal() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteBal?")) return;
-    View.post('<%= Url.Action("DeleteBal") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function CreateBal() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateBal") %>', { data: JSON.stringify(rows) }, query);
-}
-function LockBalList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("LockBalList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function UnLockBalList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("UnLockBalList") %>', { bills: View.cols(rows, "BILLNO") });
 }
 function GetPayListData() {
     View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.condition("search"), sort: "" });

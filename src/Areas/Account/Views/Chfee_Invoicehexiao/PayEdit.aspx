@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Invoicehexiao - PayEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_Invoicehexiao - PayEdit)</h2>
+<h2>发票核销 (Chfee_Invoicehexiao - PayEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -10,6 +10,8 @@
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><label>billcurr <input id="a_AddPayBill_billcurr" value="" /></label> <button type="button" onclick="AddPayBill()">AddPayBill</button></div>
+<div> <button type="button" onclick="GetPayListData()">GetPayListData 反入账</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -31,6 +33,13 @@ function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList"
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function AddPayBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, load);
+}
+function GetPayListData() {
+    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.condition("search"), sort: "" });
+}
 load();
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_cheque - BookEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_cheque - BookEdit)</h2>
+<h2>支票管理 (Chfee_cheque - BookEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>

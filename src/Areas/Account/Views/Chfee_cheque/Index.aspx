@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_cheque - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_cheque - Index)</h2>
+<h2>支票管理 (Chfee_cheque - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -23,12 +23,6 @@
 <div> <button type="button" onclick="LockList()">LockList</button></div>
 <div> <button type="button" onclick="UnLockList()">UnLockList</button></div>
 <div> <button type="button" onclick="UpdatePrint()">UpdatePrint</button></div>
-<div> <button type="button" onclick="DeleteBook()">DeleteBook</button></div>
-<div> <button type="button" onclick="CreateBookitems()">CreateBookitems</button></div>
-<div> <button type="button" onclick="LockBookitems()">LockBookitems</button></div>
-<div> <button type="button" onclick="CancelLockBookitems()">CancelLockBookitems</button></div>
-<div> <button type="button" onclick="GetBookitemsDataList()">GetBookitemsDataList</button></div>
-<div> <button type="button" onclick="DeleteUpBook()">DeleteUpBook</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -71,31 +65,6 @@ function UnLockList() {
 function UpdatePrint() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, query);
-}
-function DeleteBook() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteBook?")) return;
-    View.post('<%= Url.Action("DeleteBook") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function CreateBookitems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateBookitems") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function LockBookitems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockBookitems") %>', { data: JSON.stringify(rows) }, query);
-}
-function CancelLockBookitems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelLockBookitems") %>', { data: JSON.stringify(rows) }, query);
-}
-function GetBookitemsDataList() {
-    View.load("result", '<%= Url.Action("GetBookitemsDataList") %>', { condition: View.condition("search"), sort: "" });
-}
-function DeleteUpBook() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteUpBook?")) return;
-    View.post('<%= Url.Action("DeleteUpBook") %>', { data: JSON.stringify(rows[0]) }, query);
 }
 query();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_invoice - AppEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_invoice - AppEdit)</h2>
+<h2>发票管理 (Chfee_invoice - AppEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -14,6 +14,8 @@
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>invoiceno <input id="a_AddAppDetail_invoiceno" value="" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail</button></div>
+<div> <button type="button" onclick="DelAppBill()">DelAppBill</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -39,6 +41,15 @@ function pick_OPERATORNAME() { View.picker("OPERATORNAME", '<%= Url.Action("GetU
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), invoiceno: View.val("a_AddAppDetail_invoiceno", loaded, "invoiceno"), GID: View.col(loaded, "GID") }, load);
+}
+function DelAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelAppBill?")) return;
+    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
+}
 load();
 </script>
 </asp:Content>

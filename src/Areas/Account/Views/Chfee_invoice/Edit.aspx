@@ -1,10 +1,16 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_invoice - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_invoice - Edit)</h2>
+<h2>发票管理 (Chfee_invoice - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
@@ -17,9 +23,10 @@
 <div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>islist <input id="a_AddDetail_islist" value="false" /></label> <label>invoiceno <input id="a_AddDetail_invoiceno" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail</button></div>
 <div><label>islist <input id="a_AddBill_islist" value="false" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill</button></div>
 <div> <button type="button" onclick="DelBill()">DelBill</button></div>
-<div><label>invoiceno <input id="a_AddAppDetail_invoiceno" value="" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail</button></div>
-<div> <button type="button" onclick="DelAppBill()">DelAppBill</button></div>
 <div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
+<div> <button type="button" onclick="GetDetailList()">GetDetailList</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList</button></div>
+<div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -58,19 +65,19 @@ function DelBill() {
     if (!confirm("DelBill?")) return;
     View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
 }
-function AddAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), invoiceno: View.val("a_AddAppDetail_invoiceno", loaded, "invoiceno"), GID: View.col(loaded, "GID") }, load);
-}
-function DelAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelAppBill?")) return;
-    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
-}
 function DelInvDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelInvDetail?")) return;
     View.post('<%= Url.Action("DelInvDetail") %>', { billno: View.col(loaded, "billno"), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, load);
+}
+function GetDetailList() {
+    View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) });
+}
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_invoice - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_invoice - Index)</h2>
+<h2>发票管理 (Chfee_invoice - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>BSNO <input name="BSNO" /></label>

@@ -12,10 +12,22 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Chfee_lockDetail") %>'">Chfee_lockDetail</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
 </div>
+<div id="acts">
+<div><label>isAccDate <input id="a_SelFeeLockBsNo_isAccDate" value="" /></label> <label>AccDate <input id="a_SelFeeLockBsNo_AccDate" value="" /></label> <label>oplb <input id="a_SelFeeLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelFeeLockBsNo()">SelFeeLockBsNo 费用锁定选中单票提单</button></div>
+<div><label>isAccDate <input id="a_onFeeLockAll_isAccDate" value="" /></label> <label>AccDate <input id="a_onFeeLockAll_AccDate" value="" /></label> <button type="button" onclick="onFeeLockAll()">onFeeLockAll 费用锁定锁定全部</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("SelFeeLock") %>', { data: View.val("q_data"), isAccDate: View.val("q_isAccDate"), AccDate: View.val("q_AccDate") }); }
+function SelFeeLockBsNo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelFeeLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), isAccDate: View.val("a_SelFeeLockBsNo_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_SelFeeLockBsNo_AccDate", View.chosen(View.last || "grid")[0], "AccDate"), oplb: View.val("a_SelFeeLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
+}
+function onFeeLockAll() {
+    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, query);
+}
 query();
 </script>
 </asp:Content>

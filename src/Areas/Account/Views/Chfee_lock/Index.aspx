@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_lock - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_lock - Index)</h2>
+<h2>费用锁定 (Chfee_lock - Index)</h2>
 <div id="search">
 <label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
@@ -14,9 +14,7 @@
 <div><label>type <input id="a_SelLock_type" value="0" /></label> <button type="button" onclick="SelLock()">SelLock 提单锁定</button></div>
 <div><label>AccDate <input id="a_SelDownMonth_AccDate" value="" /></label> <button type="button" onclick="SelDownMonth()">SelDownMonth 批量修改业务月份</button></div>
 <div><label>type <input id="a_SelLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelLockBsNo()">SelLockBsNo 锁定选中单票提单</button></div>
-<div><label>isAccDate <input id="a_SelFeeLockBsNo_isAccDate" value="" /></label> <label>AccDate <input id="a_SelFeeLockBsNo_AccDate" value="" /></label> <label>oplb <input id="a_SelFeeLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelFeeLockBsNo()">SelFeeLockBsNo 费用锁定选中单票提单</button></div>
 <div><label>type <input id="a_AllLock_type" value="0" /></label> <button type="button" onclick="AllLock()">AllLock 锁定全部提单</button></div>
-<div><label>isAccDate <input id="a_onFeeLockAll_isAccDate" value="" /></label> <label>AccDate <input id="a_onFeeLockAll_AccDate" value="" /></label> <button type="button" onclick="onFeeLockAll()">onFeeLockAll 费用锁定锁定全部</button></div>
 <div><label>type <input id="a_SelUnLock_type" value="0" /></label> <button type="button" onclick="SelUnLock()">SelUnLock 撤销锁定选中提单</button></div>
 <div><label>type <input id="a_SelUnLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelUnLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelUnLockBsNo()">SelUnLockBsNo 撤销锁定选中单票提单</button></div>
 <div><label>type <input id="a_AllUnLock_type" value="0" /></label> <button type="button" onclick="AllUnLock()">AllUnLock 撤销锁定全部提单</button></div>
@@ -40,15 +38,8 @@ function SelLockBsNo() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("SelLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), type: View.val("a_SelLockBsNo_type", View.chosen(View.last || "grid")[0], "type"), oplb: View.val("a_SelLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
 }
-function SelFeeLockBsNo() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SelFeeLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), isAccDate: View.val("a_SelFeeLockBsNo_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_SelFeeLockBsNo_AccDate", View.chosen(View.last || "grid")[0], "AccDate"), oplb: View.val("a_SelFeeLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
-}
 function AllLock() {
     View.post('<%= Url.Action("AllLock") %>', { billsql: View.condition("search"), type: View.val("a_AllLock_type", View.chosen(View.last || "grid")[0], "type") }, query);
-}
-function onFeeLockAll() {
-    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, query);
 }
 function SelUnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_management - CMView" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_management - CMView)</h2>
+<h2>管理费用 (Chfee_management - CMView)</h2>
 <div id="search">
 <label>FEEDATE <input name="FEEDATE" /></label>
 <label>CREATEDATE <input name="CREATEDATE" /></label>

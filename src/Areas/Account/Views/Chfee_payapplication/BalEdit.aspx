@@ -1,10 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_payapplication - BalEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_payapplication - BalEdit)</h2>
+<h2>付费申请 (Chfee_payapplication - BalEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -14,6 +19,8 @@
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
 <div><button type="button" onclick="pick_BS_CUSTOMERNAME()">选择 BS_CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_PORTDISCHARGE()">选择 PORTDISCHARGE (GetCodeDisportList)</button></div>
+<div> <button type="button" onclick="AddBalDetail()">AddBalDetail 余额核销保存费用明细</button></div>
+<div> <button type="button" onclick="GetBalAddList()">GetBalAddList 余额核销客户申请记录</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -39,6 +46,13 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
+function AddBalDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBalDetail") %>', { billno: View.col(loaded, "billno"), data: JSON.stringify(rows) }, load);
+}
+function GetBalAddList() {
+    View.load("result", '<%= Url.Action("GetBalAddList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
 load();
 </script>
 </asp:Content>

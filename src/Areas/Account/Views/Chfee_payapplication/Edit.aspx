@@ -1,10 +1,16 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_payapplication - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_payapplication - Edit)</h2>
+<h2>付费申请 (Chfee_payapplication - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -19,8 +25,11 @@
 <div> <button type="button" onclick="DelBill()">DelBill 付费申请删除账单</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 付费申请提交审核</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 付费申请取消提交审核</button></div>
-<div> <button type="button" onclick="AddBalDetail()">AddBalDetail 余额核销保存费用明细</button></div>
 <div> <button type="button" onclick="DelAppBill()">DelAppBill 余额核销删除账单</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList 付费申请获取合单列表</button></div>
+<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 付费申请审核获取合单列表</button></div>
+<div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 付费申请选择合并账单获取费用下级列表</button></div>
+<div> <button type="button" onclick="GetBalAddList()">GetBalAddList 余额核销客户申请记录</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -65,14 +74,22 @@ function SubmitAudit() {
 function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
 }
-function AddBalDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBalDetail") %>', { billno: View.col(loaded, "billno"), data: JSON.stringify(rows) }, load);
-}
 function DelAppBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelAppBill?")) return;
     View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetBillAuditList() {
+    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetBalAddList() {
+    View.load("result", '<%= Url.Action("GetBalAddList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

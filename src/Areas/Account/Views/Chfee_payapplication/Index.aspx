@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_payapplication - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_payapplication - Index)</h2>
+<h2>付费申请 (Chfee_payapplication - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -16,19 +16,13 @@
 </div>
 <div id="acts">
 <div> <button type="button" onclick="GetBillList()">GetBillList 付费申请获取合单列表</button></div>
-<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 付费申请审核获取合单列表</button></div>
 <div> <button type="button" onclick="GetBillSum()">GetBillSum 付费申请合计数据</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 付费申请选择合并账单获取费用下级列表</button></div>
 <div> <button type="button" onclick="GetBillDataList()">GetBillDataList 付费申请选择账单获取费用下级列表</button></div>
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 付费申请获取收费明细</button></div>
 <div> <button type="button" onclick="GetAddSum()">GetAddSum 根据汇率失效日期获得合单合计</button></div>
 <div> <button type="button" onclick="Delete()">Delete 付费申请删除数据</button></div>
-<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 付费申请列表批量提交审核</button></div>
-<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 付费申请取消提交审核</button></div>
 <div><label>type <input id="a_UpdateApp_type" value="" /></label> <button type="button" onclick="UpdateApp()">UpdateApp 付费申请列表批量打印上传</button></div>
-<div> <button type="button" onclick="AuditList()">AuditList 付费申请批量审核</button></div>
-<div> <button type="button" onclick="AuditBackList()">AuditBackList 付费申请批量取消审核</button></div>
-<div> <button type="button" onclick="AllAudit()">AllAudit 付费申请全部审核</button></div>
 <div> <button type="button" onclick="GetBalList()">GetBalList 根据账单获得余额核销客户申请记录</button></div>
 <div> <button type="button" onclick="GetBalAddList()">GetBalAddList 余额核销客户申请记录</button></div>
 <div> <button type="button" onclick="GetBalFeeDetailList()">GetBalFeeDetailList 余额核销获取收费明细</button></div>
@@ -44,9 +38,6 @@ document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
-}
-function GetBillAuditList() {
-    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
 }
 function GetBillSum() {
     View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
@@ -68,28 +59,9 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
 }
-function SubmitAuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function SubmitAuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
-}
 function UpdateApp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("UpdateApp") %>', { bills: View.cols(rows, "BILLNO"), type: View.val("a_UpdateApp_type", View.chosen(View.last || "grid")[0], "type") }, query);
-}
-function AuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
-}
-function AuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
-}
-function AllAudit() {
-    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, query);
 }
 function GetBalList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

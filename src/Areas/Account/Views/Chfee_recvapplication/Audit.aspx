@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvapplication - Audit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_recvapplication - Audit)</h2>
+<h2>收费申请 (Chfee_recvapplication - Audit)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -9,10 +9,28 @@
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_recvapplication.xls')">导出</button>
 </div>
+<div id="acts">
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量审核</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量取消审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 批量取消终审</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+}
 query();
 </script>
 </asp:Content>

@@ -1,10 +1,16 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvapplication - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_recvapplication - Edit)</h2>
+<h2>收费申请 (Chfee_recvapplication - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -16,6 +22,8 @@
 <div> <button type="button" onclick="DelBill()">DelBill 删除应收</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交审核</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 取消审核</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList</button></div>
+<div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -56,6 +64,12 @@ function SubmitAudit() {
 }
 function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvapplication - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_recvapplication - Index)</h2>
+<h2>收费申请 (Chfee_recvapplication - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -21,9 +21,6 @@
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList</button></div>
 <div> <button type="button" onclick="GetAddSum()">GetAddSum</button></div>
 <div> <button type="button" onclick="Delete()">Delete 删除数据</button></div>
-<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量审核</button></div>
-<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量取消审核</button></div>
-<div> <button type="button" onclick="AuditBackList()">AuditBackList 批量取消终审</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -56,18 +53,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function SubmitAuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function SubmitAuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function AuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
 }
 query();
 </script>

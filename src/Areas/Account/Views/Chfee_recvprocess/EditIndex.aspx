@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_recvprocess - EditIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>收业务应收作业控制器 (Chfee_recvprocess - EditIndex)</h2>
+<h2>收费处理 (Chfee_recvprocess - EditIndex)</h2>
 <table id="fields"></table>
 <label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
 <label>prepaydata <input id="a_Save_prepaydata" value="" /></label>

@@ -11,6 +11,12 @@
 <label>billtype <input id="a_Save_billtype" value="0" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -26,14 +32,15 @@
 <div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
 <div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
 <div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
-<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 应收结算添加账款</button></div>
-<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加账款</button></div>
-<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账款</button></div>
-<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail 应付发票核销添加账款</button></div>
-<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill 删除账款</button></div>
-<div><label>curr <input id="a_AddRecvInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvInvAppDetail()">AddRecvInvAppDetail 应收发票核销添加账款</button></div>
-<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill 删除账款</button></div>
 <div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
+<div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
+<div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
+<div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 应收付结算添加账款</button></div>
+<div> <button type="button" onclick="GetRecvList()">GetRecvList 获取应收结算主表信息</button></div>
+<div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
+<div> <button type="button" onclick="GetAdvancePayment()">GetAdvancePayment 获取预付款</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -85,40 +92,33 @@ function DelAppBill() {
     if (!confirm("DelAppBill?")) return;
     View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelAppBill_billtype", loaded, "billtype") }, load);
 }
-function AddRecvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddRecvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddRecvAppDetail_billtype", loaded, "billtype") }, load);
-}
-function AddRecvAppDCDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddRecvAppDCDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddRecvAppDCDetail_addcurr", loaded, "addcurr") }, load);
-}
-function DelRecvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelRecvAppBill?")) return;
-    View.post('<%= Url.Action("DelRecvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvAppBill_billtype", loaded, "billtype") }, load);
-}
-function AddPayInvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, load);
-}
-function DelPayInvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelPayInvAppBill?")) return;
-    View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, load);
-}
-function AddRecvInvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, load);
-}
-function DelRecvInvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelRecvInvAppBill?")) return;
-    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
-}
 function AddAPDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("AddAPDetail") %>', { billno: View.col(loaded, "billno"), data: JSON.stringify(rows), stlnogid: View.val("a_AddAPDetail_stlnogid", loaded, "stlnogid"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, load);
+}
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") });
+}
+function GetPayList() {
+    View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetPayDCList() {
+    View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetAppBodyList() {
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) });
+}
+function GetRecvList() {
+    View.load("result", '<%= Url.Action("GetRecvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetRecvDCList() {
+    View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetAdvancePayment() {
+    View.load("result", '<%= Url.Action("GetAdvancePayment") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

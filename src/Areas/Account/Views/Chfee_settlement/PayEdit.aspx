@@ -11,6 +11,19 @@
 <label>billtype <input id="a_Save_billtype" value="0" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+</div>
+<h3>GetPaydetailList 获取应付结算明细</h3>
+<button type="button" onclick="View.addRow('sub_GetPaydetailList', ['CUSTACCOUNTGID', 'CUSTBANKNAME', 'CUSTACCOUNT', 'GID', 'BILLNO', 'BILLSTATUS', 'BILLSTATUSREF', 'CUSTOMERNAME', 'CURR', 'PAYABLETIME', 'AMOUNT', 'DOAMOUNT', 'STLAMOUNT', 'BALAMOUNT', 'USDAMOUNT', 'USDDOAMOUNT', 'USDSTLAMOUNT', 'USDBALAMOUNT', 'EXCHANGERATE', 'APPLICANT', 'APPLICANTNAME', 'APPLYTIME', 'ENTERTIME', 'SETTLEUSER', 'SETTLETIME', 'COMPANYID', 'REMARK'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetPaydetailList')">删除行</button>
+<table id="sub_GetPaydetailList" border="1"></table>
+<h3>GetPayInvdetailList 获取应付发票核销结算明细</h3>
+<button type="button" onclick="View.addRow('sub_GetPayInvdetailList', ['BILLNO', 'BILLSTATUS', 'CURR', 'CUSTOMERNAME', 'INVOICECUSTNAME', 'INVNO', 'AMOUNT', 'INVAMOUNT', 'TAXRATE', 'TAX', 'INVDATE', 'TAXCODE', 'ADDRTEL', 'BANK', 'REMARKS', 'ISAPP', 'OP', 'OPDATE', 'BALBILLNO', 'PAYBILLNO'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetPayInvdetailList')">删除行</button>
+<table id="sub_GetPayInvdetailList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -20,6 +33,9 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail 应付发票核销添加账款</button></div>
+<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill 删除账款</button></div>
+<div> <button type="button" onclick="GetPayInvList()">GetPayInvList 获取应付发票核销结算主表信息</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -29,12 +45,18 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.post('<%= Url.Action("GetAdvancePayment") %>', { start: View.query("start") || "0", limit: View.query("limit") || "0", sort: View.query("sort"), condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetPaydetailList();
+        load_GetPayInvdetailList();
     });
 }
+function load_GetPaydetailList() { View.load("sub_GetPaydetailList", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPaydetailList"); }); }
+function load_GetPayInvdetailList() { View.load("sub_GetPayInvdetailList", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPayInvdetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetPaydetailList();
+        if (r.Success || r.success) load_GetPayInvdetailList();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
@@ -45,6 +67,18 @@ function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action
 function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddPayInvAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, load);
+}
+function DelPayInvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelPayInvAppBill?")) return;
+    View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, load);
+}
+function GetPayInvList() {
+    View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
 load();
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_settlement - PayIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Chfee_settlement - PayIndex)</h2>
+<h2>付费结算 (Chfee_settlement - PayIndex)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
@@ -24,20 +24,13 @@
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取结算费用列表</button></div>
 <div><label>billtype <input id="a_GetAddSum_billtype" value="0" /></label> <button type="button" onclick="GetAddSum()">GetAddSum 统计账款CNY/USD费用金额总和</button></div>
 <div><label>settlemode <input id="a_Delete_settlemode" value="0" /></label> <button type="button" onclick="Delete()">Delete 删除结算与明细数据</button></div>
-<div><label>settlemode <input id="a_DeleteRecv_settlemode" value="0" /></label> <button type="button" onclick="DeleteRecv()">DeleteRecv 删除结算与明细数据</button></div>
 <div><label>remark <input id="a_Lock_remark" value="" /></label> <button type="button" onclick="Lock()">Lock 结算单锁定</button></div>
 <div> <button type="button" onclick="UnLock()">UnLock 结算单解锁</button></div>
 <div> <button type="button" onclick="LockList()">LockList 结算单锁定</button></div>
 <div> <button type="button" onclick="UnLockList()">UnLockList 结算单解锁</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
-<div> <button type="button" onclick="GetPaydetailList()">GetPaydetailList 获取应付结算明细</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 应收付结算添加账款</button></div>
-<div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
-<div> <button type="button" onclick="GetRecvdetailList()">GetRecvdetailList 获取应收结算明细</button></div>
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList 获取应付发票核销结算主表信息</button></div>
-<div> <button type="button" onclick="GetPayInvdetailList()">GetPayInvdetailList 获取应付发票核销结算明细</button></div>
-<div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList 获取应收发票核销结算主表信息</button></div>
-<div> <button type="button" onclick="GetRecvInvdetailList()">GetRecvInvdetailList 获取应收发票核销结算明细</button></div>
 <div> <button type="button" onclick="GetAPBodyList()">GetAPBodyList 获取预付款</button></div>
 <div> <button type="button" onclick="DelAPBill()">DelAPBill 删除预付款</button></div>
 <div> <button type="button" onclick="GetCodeCurrencyList()">GetCodeCurrencyList 结算单生成凭证时依据金蝶凭证类型选择科目和币制</button></div>
@@ -84,11 +77,6 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_Delete_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
 }
-function DeleteRecv() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteRecv?")) return;
-    View.post('<%= Url.Action("DeleteRecv") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_DeleteRecv_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
-}
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), remark: View.val("a_Lock_remark", View.chosen(View.last || "grid")[0], "remark") }, query);
@@ -108,33 +96,11 @@ function UnLockList() {
 function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
-function GetPaydetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(rows[0], "billno") });
-}
 function GetAppBodyList() {
     View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.condition("search") });
 }
-function GetRecvDCList() {
-    View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetRecvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetRecvdetailList") %>', { billno: View.col(rows[0], "billno") });
-}
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetPayInvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(rows[0], "billno") });
-}
-function GetRecvInvList() {
-    View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
-}
-function GetRecvInvdetailList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: View.col(rows[0], "billno") });
 }
 function GetAPBodyList() {
     View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: View.condition("search") });

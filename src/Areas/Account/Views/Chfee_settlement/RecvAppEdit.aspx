@@ -11,6 +11,11 @@
 <label>billtype <input id="a_Save_billtype" value="0" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -20,6 +25,13 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
+<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 应收结算添加账款</button></div>
+<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账款</button></div>
+<div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
+<div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
+<div> <button type="button" onclick="GetRecvList()">GetRecvList 获取应收结算主表信息</button></div>
+<div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -45,6 +57,31 @@ function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action
 function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function AddRecvAppDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddRecvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddRecvAppDetail_billtype", loaded, "billtype") }, load);
+}
+function AddRecvAppDCDetail() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddRecvAppDCDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddRecvAppDCDetail_addcurr", loaded, "addcurr") }, load);
+}
+function DelRecvAppBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelRecvAppBill?")) return;
+    View.post('<%= Url.Action("DelRecvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvAppBill_billtype", loaded, "billtype") }, load);
+}
+function GetPayList() {
+    View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetPayDCList() {
+    View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetRecvList() {
+    View.load("result", '<%= Url.Action("GetRecvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
+function GetRecvDCList() {
+    View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+}
 load();
 </script>
 </asp:Content>

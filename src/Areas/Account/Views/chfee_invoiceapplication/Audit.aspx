@@ -11,10 +11,33 @@
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'chfee_invoiceapplication.xls')">导出</button>
 </div>
+<div id="acts">
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 审核批准</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList</button></div>
+<div> <button type="button" onclick="AuditList()">AuditList 状态审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 审核批准</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), isaudit: View.val("q_isaudit") }); }
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+}
+function AuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+}
 query();
 </script>
 </asp:Content>

@@ -5,6 +5,12 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+</div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
@@ -17,6 +23,9 @@
 <div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交审核</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 审核批准</button></div>
+<div> <button type="button" onclick="GetDetailList()">GetDetailList 获得账单明细列表</button></div>
+<div> <button type="button" onclick="GetBillList()">GetBillList 获得账单组成明细列表</button></div>
+<div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获得账单费用明细</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -62,6 +71,15 @@ function SubmitAudit() {
 }
 function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+}
+function GetDetailList() {
+    View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetBillList() {
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+}
+function GetFeeDataList() {
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="chfee_invoiceapplication - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>发票申请主界面显示 (chfee_invoiceapplication - Index)</h2>
+<h2>发票申请 (chfee_invoiceapplication - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>BSNO <input name="BSNO" /></label>
@@ -23,10 +23,6 @@
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获得账单费用明细</button></div>
 <div> <button type="button" onclick="GetAddSum()">GetAddSum 获得账单添加界面合计信息</button></div>
 <div> <button type="button" onclick="Delete()">Delete 删除数据</button></div>
-<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 审核批准</button></div>
-<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList</button></div>
-<div> <button type="button" onclick="AuditList()">AuditList 状态审核</button></div>
-<div> <button type="button" onclick="AuditBackList()">AuditBackList 审核批准</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -62,22 +58,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
-}
-function SubmitAuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function SubmitAuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
-}
-function AuditList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
-}
-function AuditBackList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
 }
 query();
 </script>

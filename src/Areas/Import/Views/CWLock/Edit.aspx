@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="CWLock - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(CWLock - Edit)</h2>
+<h2>财务锁定 (CWLock - Edit)</h2>
 <div id="search">
 <button type="button" onclick="query()">查询</button>
 </div>

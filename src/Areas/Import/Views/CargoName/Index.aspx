@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="CargoName - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(CargoName - Index)</h2>
+<h2>客户品名 (CargoName - Index)</h2>
 <div id="search">
 <label>CLIENTGID <input name="CLIENTGID" /></label>
 <label>FACTORYNO <input name="FACTORYNO" /></label>

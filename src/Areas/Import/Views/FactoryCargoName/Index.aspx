@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="FactoryCargoName - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(FactoryCargoName - Index)</h2>
+<h2>工厂品名 (FactoryCargoName - Index)</h2>
 <div id="search">
 <label>FACTORYNO <input name="FACTORYNO" /></label>
 <label>REMARK <input name="REMARK" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - AppIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Finance - AppIndex)</h2>
+<h2>融资审批 (Finance - AppIndex)</h2>
 <div id="search">
 <label>F_NO <input name="F_NO" /></label>
 <label>MAINNO <input name="MAINNO" /></label>

@@ -1,13 +1,17 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - BankStlEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Finance - BankStlEdit)</h2>
+<h2>融资 (Finance - BankStlEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMER()">选择 CUSTOMER (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div> <button type="button" onclick="AddBankStlBill()">AddBankStlBill</button></div>
+<div> <button type="button" onclick="DelBankStlBill()">DelBankStlBill</button></div>
+<div> <button type="button" onclick="SubmitBankStl()">SubmitBankStl</button></div>
+<div> <button type="button" onclick="SubmitBackBankStl()">SubmitBackBankStl</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -27,6 +31,23 @@ function save() {
 }
 function pick_CUSTOMER() { View.picker("CUSTOMER", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function AddBankStlBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: View.col(loaded, "billno"), addbody: JSON.stringify(rows) }, load);
+}
+function DelBankStlBill() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DelBankStlBill?")) return;
+    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+}
+function SubmitBankStl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(rows) }, load);
+}
+function SubmitBackBankStl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitBackBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)) }, load);
+}
 load();
 </script>
 </asp:Content>

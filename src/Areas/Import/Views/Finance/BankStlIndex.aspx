@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - BankStlIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Finance - BankStlIndex)</h2>
+<h2>融资银行结算 (Finance - BankStlIndex)</h2>
 <div id="search">
 <label>F_NO <input name="F_NO" /></label>
 <label>MAINNO <input name="MAINNO" /></label>
@@ -13,7 +13,11 @@
 <button type="button" onclick="openView('<%= Url.Action("Edit") %>')">Edit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
 </div>
+<div id="acts">
+<div> <button type="button" onclick="DeleteBankStl()">DeleteBankStl</button></div>
+</div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetBankStlDetailList") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
@@ -21,6 +25,11 @@ function openRow(row) { location.href = '<%= Url.Action("BankStlEdit") %>?handle
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("LoginUserCode", View.col(rows[0], "LoginUserCode"))); }
+function DeleteBankStl() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteBankStl?")) return;
+    View.post('<%= Url.Action("DeleteBankStl") %>', { data: JSON.stringify(rows[0]) }, query);
+}
 query();
 </script>
 </asp:Content>

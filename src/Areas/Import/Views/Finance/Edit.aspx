@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Finance - Edit)</h2>
+<h2>融资 (Finance - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -14,10 +14,6 @@
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack</button></div>
 <div><label>data <input id="a_DeleteBank_data" value="" /></label> <button type="button" onclick="DeleteBank()">DeleteBank</button></div>
-<div> <button type="button" onclick="AddBankStlBill()">AddBankStlBill</button></div>
-<div> <button type="button" onclick="DelBankStlBill()">DelBankStlBill</button></div>
-<div> <button type="button" onclick="SubmitBankStl()">SubmitBankStl</button></div>
-<div> <button type="button" onclick="SubmitBackBankStl()">SubmitBackBankStl</button></div>
 <div> <button type="button" onclick="SaveBody()">SaveBody</button></div>
 <div> <button type="button" onclick="CreateBodyFee()">CreateBodyFee</button></div>
 <div><label>data <input id="a_DeleteBody_data" value="" /></label> <button type="button" onclick="DeleteBody()">DeleteBody</button></div>
@@ -59,23 +55,6 @@ function SubmitAuditBack() {
 function DeleteBank() {
     if (!confirm("DeleteBank?")) return;
     View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBank_data", loaded, "data") }, load);
-}
-function AddBankStlBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: View.col(loaded, "billno"), addbody: JSON.stringify(rows) }, load);
-}
-function DelBankStlBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelBankStlBill?")) return;
-    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
-}
-function SubmitBankStl() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitBankStl") %>', { bill: JSON.stringify(rows[0]), body: JSON.stringify(rows) }, load);
-}
-function SubmitBackBankStl() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitBackBankStl") %>', { bill: JSON.stringify(rows[0]) }, load);
 }
 function SaveBody() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Finance - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Finance - Index)</h2>
+<h2>融资 (Finance - Index)</h2>
 <div id="search">
 <label>F_NO <input name="F_NO" /></label>
 <label>MAINNO <input name="MAINNO" /></label>
@@ -24,7 +24,6 @@
 <div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList</button></div>
 <div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList</button></div>
 <div> <button type="button" onclick="GetBankList()">GetBankList</button></div>
-<div> <button type="button" onclick="DeleteBankStl()">DeleteBankStl</button></div>
 <div> <button type="button" onclick="GetAddBankFinalList()">GetAddBankFinalList</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -64,11 +63,6 @@ function SubmitAuditBackList() {
 }
 function GetBankList() {
     View.load("result", '<%= Url.Action("GetBankList") %>', { condition: View.condition("search") });
-}
-function DeleteBankStl() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DeleteBankStl?")) return;
-    View.post('<%= Url.Action("DeleteBankStl") %>', { data: JSON.stringify(rows[0]) }, query);
 }
 function GetAddBankFinalList() {
     View.load("result", '<%= Url.Action("GetAddBankFinalList") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });

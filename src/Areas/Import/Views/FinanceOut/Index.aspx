@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="FinanceOut - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Returns the view matching the action name, with no model. (FinanceOut - Index)</h2>
+<h2>融出 (FinanceOut - Index)</h2>
 <div id="search">
 <label>F_NO <input name="F_NO" /></label>
 <label>MAINNO <input name="MAINNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="GARTADOR_single - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(GARTADOR_single - Index)</h2>
+<h2>进口合同单票 (GARTADOR_single - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
 <label>name <input name="name" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="GridPanelShow - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(GridPanelShow - Edit)</h2>
+<h2>列表栏目设置 (GridPanelShow - Edit)</h2>
 <table id="fields"></table>
 <label>USERID <input id="a_Save_USERID" value="" /></label>
 <label>FORMNAME <input id="a_Save_FORMNAME" value="" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="GridPanelShow - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(GridPanelShow - Index)</h2>
+<h2>列表栏目设置 (GridPanelShow - Index)</h2>
 <div id="search">
 <label>id <input name="id" /></label>
 <label>USERID <input name="USERID" /></label>

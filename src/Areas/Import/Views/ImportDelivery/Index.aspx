@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportDelivery - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>出运通知控制器 (ImportDelivery - Index)</h2>
+<h2>出运通知 (ImportDelivery - Index)</h2>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>TRUCKNO <input name="TRUCKNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportSales - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ImportSales - Edit)</h2>
+<h2>销售订单 (ImportSales - Edit)</h2>
 <table id="fields"></table>
 <label>chfeebody <input id="a_Save_chfeebody" value="" /></label>
 <label>chfeedelbody <input id="a_Save_chfeedelbody" value="" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportSales - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ImportSales - Index)</h2>
+<h2>销售订单 (ImportSales - Index)</h2>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>CARGONAME <input name="CARGONAME" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportTrade - WMSOUT" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ImportTrade - WMSOUT)</h2>
+<h2>贸易合同 (ImportTrade - WMSOUT)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>CargoName <input name="CargoName" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ImportWMSRpt - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ImportWMSRpt - Index)</h2>
+<h2>进口库存报表 (ImportWMSRpt - Index)</h2>
 <div id="search">
 <label>COUNTRY <input name="COUNTRY" /></label>
 <label>FACTORYNO <input name="FACTORYNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="Payment - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Payment - Index)</h2>
+<h2>付款差价 (Payment - Index)</h2>
 <div id="search">
 <label>COMPANY <input name="COMPANY" /></label>
 <label>HTH <input name="HTH" /></label>

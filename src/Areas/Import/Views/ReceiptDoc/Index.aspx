@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ReceiptDoc - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ReceiptDoc - Index)</h2>
+<h2>单证文件 (ReceiptDoc - Index)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <button type="button" onclick="query()">查询</button>

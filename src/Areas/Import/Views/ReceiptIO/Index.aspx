@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="ReceiptIO - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ReceiptIO - Index)</h2>
+<h2>单证收发 (ReceiptIO - Index)</h2>
 <div id="search">
 <label>TRANCNO <input name="TRANCNO" /></label>
 <label>CORPID <input name="CORPID" /></label>

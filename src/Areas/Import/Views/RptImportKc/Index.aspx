@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptImportKc - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(RptImportKc - Index)</h2>
+<h2>进口存仓报表 (RptImportKc - Index)</h2>
 <div id="search">
 <label>Billno <input name="Billno" /></label>
 <label>ContractNo <input name="ContractNo" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="UseApproval - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(UseApproval - Index)</h2>
+<h2>许可证使用 (UseApproval - Index)</h2>
 <div id="search">
 <label>Match <input name="Match" /></label>
 <label>app_id <input id="q_app_id" value="<%: Request["app_id"] ?? "" %>" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="cargoinfo - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(cargoinfo - Index)</h2>
+<h2>商品信息 (cargoinfo - Index)</h2>
 <div id="search">
 <label>Name <input name="Name" /></label>
 <label>Code <input name="Code" /></label>

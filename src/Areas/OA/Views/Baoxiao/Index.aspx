@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Baoxiao - Index)</h2>
+<h2>费用报销 (Baoxiao - Index)</h2>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>VOUCHERNO <input name="VOUCHERNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao2 - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Baoxiao2 - Edit)</h2>
+<h2>报销(流程) (Baoxiao2 - Edit)</h2>
 <table id="fields"></table>
 <label>data2 <input id="a_Save_data2" value="" /></label>
 <label>FeeBody <input id="a_Save_FeeBody" value="" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao2 - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Baoxiao2 - Index)</h2>
+<h2>报销(流程) (Baoxiao2 - Index)</h2>
 <div id="search">
 <label>RMBAMOUNT <input name="RMBAMOUNT" /></label>
 <label>USDAMOUNT <input name="USDAMOUNT" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="CustomerBalance - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(CustomerBalance - Index)</h2>
+<h2>客户余额 (CustomerBalance - Index)</h2>
 <div id="search">
 <label>CustomerName <input name="CustomerName" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="DeptFundsLimit - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>界面1 (DeptFundsLimit - Index)</h2>
+<h2>部门资金额度 (DeptFundsLimit - Index)</h2>
 <div id="search">
 <label>DEPTID <input name="DEPTID" /></label>
 <label>DEPTNAME <input name="DEPTNAME" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Jiekuan2 - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Jiekuan2 - Index)</h2>
+<h2>借款(流程) (Jiekuan2 - Index)</h2>
 <div id="search">
 <label>JKTYPE <input name="JKTYPE" /></label>
 <label>JKTYPE_REF <input name="JKTYPE_REF" /></label>

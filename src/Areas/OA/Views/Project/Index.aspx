@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Project - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>查询 (Project - Index)</h2>
+<h2>项目 (Project - Index)</h2>
 <div id="search">
 <label>PROJECTNO <input name="PROJECTNO" /></label>
 <label>BLNO <input name="BLNO" /></label>

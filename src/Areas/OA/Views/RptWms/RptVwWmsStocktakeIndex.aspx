@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptWms - RptVwWmsStocktakeIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(RptWms - RptVwWmsStocktakeIndex)</h2>
+<h2>库存盘点报表 (RptWms - RptVwWmsStocktakeIndex)</h2>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>CONTRACTNO <input name="CONTRACTNO" /></label>

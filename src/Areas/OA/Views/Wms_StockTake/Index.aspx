@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Wms_StockTake - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Wms_StockTakeController (Wms_StockTake - Index)</h2>
+<h2>库存盘点 (Wms_StockTake - Index)</h2>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
 <label>CUSTNO <input name="CUSTNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="WorkFlow - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(WorkFlow - Index)</h2>
+<h2>审批流程 (WorkFlow - Index)</h2>
 <div id="search">
 <label>NAME <input name="NAME" /></label>
 <label>DESCRIPTION <input name="DESCRIPTION" /></label>

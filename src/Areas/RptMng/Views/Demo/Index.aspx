@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Demo - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>功能：报表Demo (Demo - Index)</h2>
+<h2>报表示例 (Demo - Index)</h2>
 <div id="search">
 <label>PS_ORGCODE <input name="PS_ORGCODE" /></label>
 <button type="button" onclick="query()">查询</button>

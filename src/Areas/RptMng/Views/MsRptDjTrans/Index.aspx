@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsRptDjTrans - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>主页面 (MsRptDjTrans - Index)</h2>
+<h2>车辆运输统计 (MsRptDjTrans - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsRptKfWxQry - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsRptKfWxQry - Index)</h2>
+<h2>库房维修查询 (MsRptKfWxQry - Index)</h2>
 <div id="search">
 <label>PS_ORGCODE <input name="PS_ORGCODE" /></label>
 <label>PS_TRUCKNO <input name="PS_TRUCKNO" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsRptPcStatQry - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsRptPcStatQry - Index)</h2>
+<h2>派车统计 (MsRptPcStatQry - Index)</h2>
 <div id="search">
 <label>PS_ORGCODE <input name="PS_ORGCODE" /></label>
 <label>PS_EXPDATEBGN <input name="PS_EXPDATEBGN" /></label>

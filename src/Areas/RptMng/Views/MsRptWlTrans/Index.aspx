@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/RptMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsRptWlTrans - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>运输报表 (MsRptWlTrans - Index)</h2>
+<h2>物流运输明细 (MsRptWlTrans - Index)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Enum - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Enum - Index)</h2>
+<h2>系统枚举 (Enum - Index)</h2>
 <div id="search">
 <label>LangID <input name="LangID" /></label>
 <label>EnumTypeID <input name="EnumTypeID" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Baoxiao - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Baoxiao - Edit)</h2>
+<h2>报销单 (Baoxiao - Edit)</h2>
 <div id="search">
 <button type="button" onclick="query()">查询</button>
 </div>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Card - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(Card - Index)</h2>
+<h2>油卡管理 (Card - Index)</h2>
 <div id="search">
 <label>CARDNO <input name="CARDNO" /></label>
 <label>OWNGID <input id="q_OWNGID" value="<%: Request["OWNGID"] ?? "" %>" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsJhSparepart - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>列表页 (MsJhSparepart - Index)</h2>
+<h2>配件信息 (MsJhSparepart - Index)</h2>
 <div id="search">
 <label>PcNo <input name="PcNo" /></label>
 <label>PluCode <input name="PluCode" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsKfBzWx - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>基础 (MsKfBzWx - Index)</h2>
+<h2>保养维修标准 (MsKfBzWx - Index)</h2>
 <div id="search">
 <label>WxLxCode <input name="WxLxCode" /></label>
 <label>WxLxName <input name="WxLxName" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsKfJh - HCIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsKfJh - HCIndex)</h2>
+<h2>配件入库 (MsKfJh - HCIndex)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
 <label>UserName <input name="UserName" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsKfJh - IndexTyreGd" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(MsKfJh - IndexTyreGd)</h2>
+<h2>轮胎回库 (MsKfJh - IndexTyreGd)</h2>
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
 <label>UserName <input name="UserName" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsLsKcPc - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>单据列表 (MsLsKcPc - Index)</h2>
+<h2>库存批次 (MsLsKcPc - Index)</h2>
 <div id="search">
 <label>SerialNo <input name="SerialNo" /></label>
 <label>OrgCode <input name="OrgCode" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsMlieage - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>基础 (MsMlieage - Index)</h2>
+<h2>车辆里程 (MsMlieage - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsTruckPlu - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>单据列表 (MsTruckPlu - Index)</h2>
+<h2>配件档案 (MsTruckPlu - Index)</h2>
 <div id="search">
 <label>UserName <input name="UserName" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RPT_ly - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(RPT_ly - Index)</h2>
+<h2>领用报表 (RPT_ly - Index)</h2>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>

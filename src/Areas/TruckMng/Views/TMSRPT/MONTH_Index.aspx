@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="TMSRPT - MONTH_Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(TMSRPT - MONTH_Index)</h2>
+<h2>车队月报 (TMSRPT - MONTH_Index)</h2>
 <div id="search">
 <label>COMPANYID <input name="COMPANYID" /></label>
 <label>COMPANYNAME <input name="COMPANYNAME" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelBulkPc - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRelBulkPc - Edit)</h2>
+<h2>散货派车 (ValreRelBulkPc - Edit)</h2>
 <table id="fields"></table>
 <label>chache <input id="a_Save_chache" value="false" /></label>
 <button type="button" onclick="save()">保存</button>

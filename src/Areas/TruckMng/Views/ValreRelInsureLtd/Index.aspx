@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelInsureLtd - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRelInsureLtd - Index)</h2>
+<h2>保险公司 (ValreRelInsureLtd - Index)</h2>
 <div id="search">
 <label>Name <input name="Name" /></label>
 <label>Code <input name="Code" /></label>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelTruckTeam - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRelTruckTeam - Index)</h2>
+<h2>车队编组 (ValreRelTruckTeam - Index)</h2>
 <div id="search">
 <label>ORGCODE <input name="ORGCODE" /></label>
 <label>COMPANYNAME <input name="COMPANYNAME" /></label>

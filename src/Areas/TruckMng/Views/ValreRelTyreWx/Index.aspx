@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelTyreWx - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRelTyreWx - Index)</h2>
+<h2>轮胎维修 (ValreRelTyreWx - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>

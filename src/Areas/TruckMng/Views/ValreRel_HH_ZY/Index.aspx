@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_HH_ZY - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_HH_ZY - Index)</h2>
+<h2>货代转运 (ValreRel_HH_ZY - Index)</h2>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
 <label>TruckNo <input name="TruckNo" /></label>

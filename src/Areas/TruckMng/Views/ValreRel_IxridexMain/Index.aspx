@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_IxridexMain - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_IxridexMain - Index)</h2>
+<h2>运单列表 (ValreRel_IxridexMain - Index)</h2>
 <div id="search">
 <label>TruckNo <input name="TruckNo" /></label>
 <label>DrvName <input name="DrvName" /></label>

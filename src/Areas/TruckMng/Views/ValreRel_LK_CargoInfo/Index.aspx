@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_LK_CargoInfo - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_LK_CargoInfo - Index)</h2>
+<h2>零担货物 (ValreRel_LK_CargoInfo - Index)</h2>
 <div id="search">
 <label>CARGONAME <input name="CARGONAME" /></label>
 <button type="button" onclick="query()">查询</button>

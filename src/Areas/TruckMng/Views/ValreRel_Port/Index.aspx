@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Port - Index" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_Port - Index)</h2>
+<h2>港区作业 (ValreRel_Port - Index)</h2>
 <div id="search">
 <label>TRUCKNO <input name="TRUCKNO" /></label>
 <label>DRVNAME <input name="DRVNAME" /></label>
@@ -16,14 +16,9 @@
 <button type="button" onclick="location.href = '<%= Url.Action("RO") %>'">RO</button>
 </div>
 <div id="acts">
-<div> <button type="button" onclick="GetCtnData()">GetCtnData</button></div>
-<div> <button type="button" onclick="GetOtherData()">GetOtherData</button></div>
 <div> <button type="button" onclick="GetROData()">GetROData</button></div>
-<div> <button type="button" onclick="GetMovCtnData()">GetMovCtnData</button></div>
 <div> <button type="button" onclick="GetGJData()">GetGJData</button></div>
-<div> <button type="button" onclick="SaveOther()">SaveOther</button></div>
 <div> <button type="button" onclick="SaveRO()">SaveRO</button></div>
-<div> <button type="button" onclick="SaveMovCtn()">SaveMovCtn</button></div>
 <div> <button type="button" onclick="SaveGJ()">SaveGJ</button></div>
 <div><label>DATE <input id="a_GetFuelPrice_DATE" value="" /></label> <label>TruckNo <input id="a_GetFuelPrice_TruckNo" value="" /></label> <button type="button" onclick="GetFuelPrice()">GetFuelPrice</button></div>
 <form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("File") %>" onsubmit="return File_fields(this)"><label>File 文件 <input type="file" name="file" /></label>  <button type="submit">File</button></form>
@@ -36,32 +31,15 @@ function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function GetCtnData() {
-    View.load("result", '<%= Url.Action("GetCtnData") %>', { handle: "edit", condition: View.condition("search") });
-}
-function GetOtherData() {
-    View.load("result", '<%= Url.Action("GetOtherData") %>', { handle: "edit", condition: View.condition("search") });
-}
 function GetROData() {
     View.load("result", '<%= Url.Action("GetROData") %>', { handle: "edit", condition: View.condition("search") });
-}
-function GetMovCtnData() {
-    View.load("result", '<%= Url.Action("GetMovCtnData") %>', { handle: "edit", condition: View.condition("search") });
 }
 function GetGJData() {
     View.load("result", '<%= Url.Action("GetGJData") %>', { handle: "edit", condition: View.condition("search") });
 }
-function SaveOther() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveOther") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), Other: JSON.stringify(rows), OtherDel: "[]" }, query);
-}
 function SaveRO() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("SaveRO") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), RO: JSON.stringify(rows), RODel: "[]" }, query);
-}
-function SaveMovCtn() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveMovCtn") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MovCtn: JSON.stringify(rows), MovCtnDel: "[]" }, query);
 }
 function SaveGJ() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

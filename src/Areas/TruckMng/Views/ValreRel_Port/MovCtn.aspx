@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Port - MovCtn" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_Port - MovCtn)</h2>
+<h2>港区作业 (ValreRel_Port - MovCtn)</h2>
 <div id="search">
 <label>TRUCKNO <input name="TRUCKNO" /></label>
 <label>DRVNAME <input name="DRVNAME" /></label>

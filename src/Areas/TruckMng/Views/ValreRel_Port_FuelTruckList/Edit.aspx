@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRel_Port_FuelTruckList - Edit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>(ValreRel_Port_FuelTruckList - Edit)</h2>
+<h2>港区加油 (ValreRel_Port_FuelTruckList - Edit)</h2>
 <table id="fields"></table>
 <label>FuelDate <input id="a_SaveFuelDate_FuelDate" value="" /></label>
 <label>FuelDateDel <input id="a_SaveFuelDate_FuelDateDel" value="" /></label>
