@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>费用审核 (Chfee_Audit - Index)</h2>
 <div id="search">
-<label>BsNo <input name="BsNo" /></label>
+<label>BsNo <input name="ch_fee.BsNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
 <label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
 <label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>

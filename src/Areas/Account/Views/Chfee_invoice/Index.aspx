@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>发票管理 (Chfee_invoice - Index)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
+<label>BILLNO <input name="cm.BILLNO" /></label>
 <label>BSNO <input name="BSNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>

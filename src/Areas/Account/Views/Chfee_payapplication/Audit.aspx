@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>付费申请 (Chfee_payapplication - Audit)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<label>BILLNO <input name="i.BILLNO" /></label>
+<label>CUSTOMERNAME <input name="i.CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="i.BILLSTATUS" /></label>
 <label>isaudit <input id="q_isaudit" value="<%: Request["isaudit"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_payapplication.xls')">导出</button>

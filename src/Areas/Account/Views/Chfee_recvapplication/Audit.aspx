@@ -5,7 +5,7 @@
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<label>BILLSTATUS <input name="cm.BILLSTATUS" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_recvapplication.xls')">导出</button>
 </div>

@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>收费录入 (Chfee_recvprocess - EntryIndex)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
+<label>BILLNO <input name="cm.BILLNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>BILLSTATUS <input name="BILLSTATUS" /></label>
+<label>BILLSTATUS <input name="cm.BILLSTATUS" /></label>
 <label>VOUCHERNO <input name="VOUCHERNO" /></label>
 <label>self <input id="q_self" value="<%: Request["self"] ?? "0" %>" /></label>
 <button type="button" onclick="query()">查询</button>

@@ -3,10 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>发票申请编辑界面显示 (chfee_invoiceapplication - Audit)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
-<label>BSNO <input name="BSNO" /></label>
-<label>MBLNO <input name="MBLNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLNO <input name="i.BILLNO" /></label>
+<label>BSNO <input name="i.BSNO" /></label>
+<label>MBLNO <input name="i.MBLNO" /></label>
+<label>CUSTOMERNAME <input name="i.CUSTOMERNAME" /></label>
 <label>isaudit <input id="q_isaudit" value="<%: Request["isaudit"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'chfee_invoiceapplication.xls')">导出</button>

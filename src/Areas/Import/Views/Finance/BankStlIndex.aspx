@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>融资银行结算 (Finance - BankStlIndex)</h2>
 <div id="search">
-<label>F_NO <input name="F_NO" /></label>
+<label>F_NO <input name="f.F_NO" /></label>
 <label>MAINNO <input name="MAINNO" /></label>
-<label>F_STATUS <input name="F_STATUS" /></label>
+<label>F_STATUS <input name="f.F_STATUS" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Finance.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("BankStlEdit") %>?handle=add'">新增</button>
@@ -21,10 +21,10 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetBankStlDetailList") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
-function openRow(row) { location.href = '<%= Url.Action("BankStlEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("LoginUserCode", View.col(row, "LoginUserCode"))); }
+function openRow(row) { location.href = '<%= Url.Action("BankStlEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("F_NO", View.col(row, "F_NO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("LoginUserCode", View.col(rows[0], "LoginUserCode"))); }
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("F_NO", View.col(rows[0], "F_NO"))); }
 function DeleteBankStl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteBankStl?")) return;

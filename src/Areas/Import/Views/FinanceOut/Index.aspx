@@ -14,7 +14,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("LoginUserCode", View.col(row, "LoginUserCode"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("F_NO", View.col(row, "F_NO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 </script>

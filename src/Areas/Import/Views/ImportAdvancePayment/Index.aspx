@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>进口预收付款 (ImportAdvancePayment - Index)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>BILLNO <input name="ap.BILLNO" /></label>
+<label>CUSTOMERNAME <input name="ap.CUSTOMERNAME" /></label>
+<label>VOUCHERNO <input name="ap.VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportAdvancePayment.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -21,7 +21,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList_Import") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("ap.GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetBodyList() {

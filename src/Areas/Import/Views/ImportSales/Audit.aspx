@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>预收取用审核 (ImportSales - Audit)</h2>
 <div id="search">
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>CARGONAME <input name="CARGONAME" /></label>
-<label>SALESNO <input name="SALESNO" /></label>
+<label>CUSTOMERNAME <input name="s.CUSTOMERNAME" /></label>
+<label>CARGONAME <input name="s.CARGONAME" /></label>
+<label>SALESNO <input name="st.SALESNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportSales.xls')">导出</button>
 </div>

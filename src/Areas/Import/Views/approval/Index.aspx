@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>进口许可证 (approval - Index)</h2>
 <div id="search">
-<label>name <input name="name" /></label>
-<label>code <input name="code" /></label>
+<label>name <input name="cp.name" /></label>
+<label>code <input name="ci.code" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'approval.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -19,7 +19,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("gid", View.col(row, "gid"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("cp.gid", View.col(row, "gid"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetUsing() {

@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>费用报销 (Baoxiao - Index)</h2>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>BSNO <input name="bx.BSNO" /></label>
+<label>VOUCHERNO <input name="BX.VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Baoxiao.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -24,7 +24,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", View.col(row, "BSNO"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("bx.BSNO", View.col(row, "BSNO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetPayList() {

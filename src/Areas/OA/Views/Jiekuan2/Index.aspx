@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>借款(流程) (Jiekuan2 - Index)</h2>
 <div id="search">
-<label>JKTYPE <input name="JKTYPE" /></label>
+<label>JKTYPE <input name="jk.JKTYPE" /></label>
 <label>JKTYPE_REF <input name="JKTYPE_REF" /></label>
-<label>TimeMark <input name="TimeMark" /></label>
+<label>TimeMark <input name="jk.TimeMark" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Jiekuan2.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -23,7 +23,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("JKTYPE", View.col(row, "JKTYPE"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("jk.CHEQUENO", View.col(row, "CHEQUENO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetJieKuan2Body() {

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>领用报表 (RPT_ly - Index)</h2>
 <div id="search">
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>CUSTOMERNAME <input name="X.CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RPT_ly.xls')">导出</button>
 </div>

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>散货派车 (ValreRelBulkPc - Index)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
+<label>BillNo <input name="p.BillNo" /></label>
 <label>MblNo <input name="MblNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
 <label>CustName <input name="CustName" /></label>
@@ -27,7 +27,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GId", View.col(row, "GId"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("p.GId", View.col(row, "GId"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GId", View.col(rows[0], "GId"))); }

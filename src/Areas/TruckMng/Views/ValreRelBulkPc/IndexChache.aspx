@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>散货派车暂存 (ValreRelBulkPc - IndexChache)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
+<label>BillNo <input name="p.BillNo" /></label>
 <label>MblNo <input name="MblNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
 <label>CustName <input name="CustName" /></label>

@@ -3,10 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>散货磅单查询 (ValreRelBulkPc - IndexQuery)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
-<label>CustName <input name="CustName" /></label>
-<label>TruckNo <input name="TruckNo" /></label>
-<label>DrvName <input name="DrvName" /></label>
+<label>BillNo <input name="b.BillNo" /></label>
+<label>CustName <input name="b.CustName" /></label>
+<label>TruckNo <input name="p.TruckNo" /></label>
+<label>DrvName <input name="p.DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBulkPc.xls')">导出</button>
 </div>

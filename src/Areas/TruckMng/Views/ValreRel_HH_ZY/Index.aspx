@@ -4,7 +4,7 @@
 <h2>货代转运 (ValreRel_HH_ZY - Index)</h2>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
-<label>TruckNo <input name="TruckNo" /></label>
+<label>TruckNo <input name="hz.TruckNo" /></label>
 <label>ContractNo <input name="ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_HH_ZY.xls')">导出</button>

@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>零担报表 (ValreRel_LK_RPT - Index)</h2>
 <div id="search">
-<label>TruckNo <input name="TruckNo" /></label>
-<label>DrvName <input name="DrvName" /></label>
+<label>TruckNo <input name="h.TruckNo" /></label>
+<label>DrvName <input name="h.DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_LK_RPT.xls')">导出</button>
 </div>

@@ -4,7 +4,7 @@
 <h2>港区作业 (ValreRel_Port - Index)</h2>
 <div id="search">
 <label>TRUCKNO <input name="TRUCKNO" /></label>
-<label>DRVNAME <input name="DRVNAME" /></label>
+<label>DRVNAME <input name="d.DRVNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Ctn") %>'">Ctn</button>

@@ -4,7 +4,7 @@
 <h2>港区作业 (ValreRel_Port - MovCtn)</h2>
 <div id="search">
 <label>TRUCKNO <input name="TRUCKNO" /></label>
-<label>DRVNAME <input name="DRVNAME" /></label>
+<label>DRVNAME <input name="d.DRVNAME" /></label>
 <label>GID <input id="q_GID" value="<%: Request["GID"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
