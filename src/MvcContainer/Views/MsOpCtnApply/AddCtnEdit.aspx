@@ -42,10 +42,10 @@ function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("Ge
 function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function SubmitAddCtn() {
-    View.post('<%= Url.Action("SubmitAddCtn") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+    View.post('<%= Url.Action("SubmitAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, load);
 }
 function SubmitBackAddCtn() {
-    View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+    View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, load);
 }
 function SaveCtnApplyCtnItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

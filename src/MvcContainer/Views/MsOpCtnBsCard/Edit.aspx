@@ -42,7 +42,7 @@ function pick_GOODSNAME() { View.picker("GOODSNAME", '<%= Url.Action("GetCargoRe
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), type: View.val("a_SubmitAudit_type", loaded, "type") }, load);
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), type: View.val("a_SubmitAudit_type", loaded, "type") }, load);
 }
 function SaveOpCtnClearing() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -38,7 +38,7 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: View.col(loaded, "mblno") }, load);
+    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: (View.col(loaded, "mblno") || View.col(loaded, "BILLNO")) }, load);
 }
 function AddBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -54,7 +54,7 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), invoiceno: View.val("a_AddDetail_invoiceno", loaded, "invoiceno") }, load);
+    View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), invoiceno: View.val("a_AddDetail_invoiceno", loaded, "invoiceno") }, load);
 }
 function AddBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -63,12 +63,12 @@ function AddBill() {
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBill?")) return;
-    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), GID: View.col(loaded, "GID") }, load);
 }
 function DelInvDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelInvDetail?")) return;
-    View.post('<%= Url.Action("DelInvDetail") %>', { billno: View.col(loaded, "billno"), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("DelInvDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, load);
 }
 function GetDetailList() {
     View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) });

@@ -49,8 +49,8 @@ function load() {
         load_GetPayInvdetailList();
     });
 }
-function load_GetPaydetailList() { View.load("sub_GetPaydetailList", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPaydetailList"); }); }
-function load_GetPayInvdetailList() { View.load("sub_GetPayInvdetailList", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPayInvdetailList"); }); }
+function load_GetPaydetailList() { View.load("sub_GetPaydetailList", '<%= Url.Action("GetPaydetailList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetPaydetailList"); }); }
+function load_GetPayInvdetailList() { View.load("sub_GetPayInvdetailList", '<%= Url.Action("GetPayInvdetailList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetPayInvdetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
         var d = r.Data || r.data;
@@ -69,12 +69,12 @@ function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "B
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddPayInvAppDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, load);
+    View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, load);
 }
 function DelPayInvAppBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelPayInvAppBill?")) return;
-    View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, load);
+    View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, load);
 }
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

@@ -50,8 +50,8 @@ function load() {
         load_GetRecvInvdetailList();
     });
 }
-function load_GetRecvdetailList() { View.load("sub_GetRecvdetailList", '<%= Url.Action("GetRecvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetRecvdetailList"); }); }
-function load_GetRecvInvdetailList() { View.load("sub_GetRecvInvdetailList", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetRecvInvdetailList"); }); }
+function load_GetRecvdetailList() { View.load("sub_GetRecvdetailList", '<%= Url.Action("GetRecvdetailList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetRecvdetailList"); }); }
+function load_GetRecvInvdetailList() { View.load("sub_GetRecvInvdetailList", '<%= Url.Action("GetRecvInvdetailList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetRecvInvdetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
         var d = r.Data || r.data;
@@ -70,12 +70,12 @@ function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "B
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddRecvInvAppDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, load);
+    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, load);
 }
 function DelRecvInvAppBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelRecvInvAppBill?")) return;
-    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno"), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
+    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
 }
 function GetRecvInvList() {
     View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

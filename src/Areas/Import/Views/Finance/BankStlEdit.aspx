@@ -33,12 +33,12 @@ function pick_CUSTOMER() { View.picker("CUSTOMER", '<%= Url.Action("GetCustomRef
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function AddBankStlBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: View.col(loaded, "billno"), addbody: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), addbody: JSON.stringify(rows) }, load);
 }
 function DelBankStlBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBankStlBill?")) return;
-    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, load);
 }
 function SubmitBankStl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

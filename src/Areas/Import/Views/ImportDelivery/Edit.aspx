@@ -29,7 +29,7 @@ function load() {
         load_GetFeeList();
     });
 }
-function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { DELIVERYNO: View.col(loaded, "DELIVERYNO"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { DELIVERYNO: (View.col(loaded, "DELIVERYNO") || View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), DeliveryDetailList: "[]", chfeebody: View.val("a_Save_chfeebody", loaded, "chfeebody"), chfeedelbody: View.val("a_Save_chfeedelbody", loaded, "chfeedelbody") }, function (r) {
         var d = r.Data || r.data;
@@ -41,11 +41,11 @@ function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetC
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CONTACT() { View.picker("CONTACT", '<%= Url.Action("GetCustomContactList", "BasicDataRef", new { area = "CommMng" }) %>', { custCode: View.col(loaded, "custCode") }); }
 function AddDetail() {
-    View.post('<%= Url.Action("AddDetail") %>', { DELIVERYNO: View.col(loaded, "DELIVERYNO"), DetailList: View.val("a_AddDetail_DetailList", loaded, "DetailList") }, load);
+    View.post('<%= Url.Action("AddDetail") %>', { DELIVERYNO: (View.col(loaded, "DELIVERYNO") || View.col(loaded, "GID")), DetailList: View.val("a_AddDetail_DetailList", loaded, "DetailList") }, load);
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: View.col(loaded, "SALESNO"), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
 }
 load();
 </script>

@@ -30,7 +30,7 @@ function load() {
         load_GetFeeList();
     });
 }
-function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { SALESNO: View.col(loaded, "SALESNO"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), SaleDetailList: "[]", chfeebody: View.val("a_Save_chfeebody", loaded, "chfeebody"), chfeedelbody: View.val("a_Save_chfeedelbody", loaded, "chfeedelbody") }, function (r) {
         var d = r.Data || r.data;
@@ -43,11 +43,11 @@ function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicD
 function pick_CARGONAME() { View.picker("CARGONAME", '<%= Url.Action("GetCargoRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddSales() {
-    View.post('<%= Url.Action("AddSales") %>', { SALESNO: View.col(loaded, "SALESNO"), CargoList: View.val("a_AddSales_CargoList", loaded, "CargoList") }, load);
+    View.post('<%= Url.Action("AddSales") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), CargoList: View.val("a_AddSales_CargoList", loaded, "CargoList") }, load);
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: View.col(loaded, "SALESNO"), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
 }
 load();
 </script>

@@ -33,10 +33,10 @@ function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "Basic
 function pick_KINDPKGS() { View.picker("KINDPKGS", '<%= Url.Action("GetCodePackageList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function DeleteWMS() {
     if (!confirm("DeleteWMS?")) return;
-    View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: View.col(loaded, "CARGO_GID") }, load);
+    View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, load);
 }
 function GetCargoOut() {
-    View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: View.col(loaded, "CARGO_GID") });
+    View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) });
 }
 load();
 </script>

@@ -34,13 +34,13 @@ function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicD
 function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_KINDPKGS() { View.picker("KINDPKGS", '<%= Url.Action("GetCodePackageList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function MsChFee_GetDataList() {
-    View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: View.col(loaded, "billno"), sort: "" });
+    View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), sort: "" });
 }
 function MsChFee_GetAuditDataList() {
-    View.load("result", '<%= Url.Action("GetAuditDataList", "MsChFee") %>', { billno: View.col(loaded, "billno"), sort: "" });
+    View.load("result", '<%= Url.Action("GetAuditDataList", "MsChFee") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), sort: "" });
 }
 function MsChFee_GetAuditDataList_ALL() {
-    View.load("result", '<%= Url.Action("GetAuditDataList_ALL", "MsChFee") %>', { billno: View.col(loaded, "billno"), sort: "" });
+    View.load("result", '<%= Url.Action("GetAuditDataList_ALL", "MsChFee") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), sort: "" });
 }
 function MsChFee_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "R_GID", "RECEIPTTYPE", "BSNO", "URL", "Driect_URL", "MODIFIEDUSER", "MODIFIEDUSERRef", "MODIFIEDTIME"]);
 function load() { loaded = loaded || {}; }
 function save() {
-    View.post('<%= Url.Action("SaveDoc") %>', { BSNO: View.col(loaded, "BSNO"), DocBody: JSON.stringify([View.read("fields", loaded)]), DocBodyDel: "[]" }, function (r) {
+    View.post('<%= Url.Action("SaveDoc") %>', { BSNO: (View.col(loaded, "BSNO") || View.col(loaded, "GID")), DocBody: JSON.stringify([View.read("fields", loaded)]), DocBodyDel: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });

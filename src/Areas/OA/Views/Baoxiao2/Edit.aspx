@@ -42,7 +42,7 @@ function save() {
 function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
 function GetThisFee() {
-    View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: View.col(loaded, "MBLNO") });
+    View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: (View.col(loaded, "MBLNO") || View.col(loaded, "BXGID")) });
 }
 function AddJKFee() {
     View.post('<%= Url.Action("AddJKFee") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")), FeeList: View.val("a_AddJKFee_FeeList", loaded, "FeeList") }, load);

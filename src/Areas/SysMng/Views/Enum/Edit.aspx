@@ -19,7 +19,7 @@ function load() {
         load_GetBodyList();
     });
 }
-function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "EnumTypeID")) }, function () { View.editable("sub_GetBodyList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), Delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;

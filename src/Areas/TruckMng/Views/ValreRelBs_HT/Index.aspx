@@ -8,7 +8,7 @@
 <label>CustName <input name="CustName" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="var r = View.need('grid'); if (r) View.print('ValreRelBs_HT', View.col(r[0], 'GId'))">打印</button>
+<button type="button" onclick="var r = View.need('grid'); if (r) View.print('ValreRelBs_HT', View.col(r[0], 'BillNo'))">打印</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBs_HT.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -24,7 +24,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GId", View.col(row, "GId"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetIsPrint() {
