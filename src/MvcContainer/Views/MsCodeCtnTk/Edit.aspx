@@ -31,15 +31,15 @@ function save() {
 }
 function SaveCodeCtnTkNoLaneItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkNoLaneItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SaveCodeCtnTkNoLaneItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveCodeCtnTkInspectItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkInspectItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SaveCodeCtnTkInspectItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveCodeCtnTkInsuranceItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkInsuranceItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SaveCodeCtnTkInsuranceItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCodeCtnTkNoLaneItemsList() {
     View.load("result", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.condition("search"), sort: "" });

@@ -38,12 +38,12 @@ function GetDataListStr() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteCodeCtnTkNoLaneItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkNoLaneItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCodeCtnTkInspectItemsList() {
     View.load("result", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.condition("search"), sort: "" });
@@ -51,7 +51,7 @@ function GetCodeCtnTkInspectItemsList() {
 function DeleteCodeCtnTkInspectItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkInspectItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkInspectItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteCodeCtnTkInspectItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCodeCtnTkInsuranceItemsList() {
     View.load("result", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.condition("search"), sort: "" });
@@ -59,7 +59,7 @@ function GetCodeCtnTkInsuranceItemsList() {
 function DeleteCodeCtnTkInsuranceItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkInsuranceItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkInsuranceItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteCodeCtnTkInsuranceItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function ImportCtnTkInsurance_fields(form) {
     var f = {};

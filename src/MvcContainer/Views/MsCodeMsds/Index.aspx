@@ -38,7 +38,7 @@ function GetDataListStr() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFactryList() {
     View.load("result", '<%= Url.Action("GetFactryList") %>', { condition: View.condition("search"), sort: "" });
@@ -48,24 +48,24 @@ function GetFactryData() {
 }
 function SaveFactry() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, query);
+    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetRejectionList() {
     View.load("result", '<%= Url.Action("GetRejectionList") %>', { condition: View.condition("search"), sort: "" });
 }
 function SaveDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, query);
+    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Deletefactry() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Deletefactry?")) return;
-    View.post('<%= Url.Action("Deletefactry") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Deletefactry") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteRejection() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteRejection?")) return;
-    View.post('<%= Url.Action("DeleteRejection") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteRejection") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -47,27 +47,27 @@ function GetDataListStr() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveAuditGoods() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAuditGoods") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditGoods_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+    View.post('<%= Url.Action("SaveAuditGoods") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditGoods_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditGoodsPass() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditGoodsPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsPass_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+    View.post('<%= Url.Action("AuditGoodsPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsPass_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditGoodsBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditGoodsBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsBack_data2", View.chosen(View.last || "grid")[0], "data2") }, query);
+    View.post('<%= Url.Action("AuditGoodsBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsBack_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
 }
 function MNGAuditPass() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MNGAuditPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+    View.post('<%= Url.Action("MNGAuditPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditPass_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
 function MNGAuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MNGAuditBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+    View.post('<%= Url.Action("MNGAuditBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditBack_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCtnApplySaleItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.condition("search"), sort: "" });
@@ -78,12 +78,12 @@ function GetCtnApplyCtnItemsList() {
 function DeleteOpCtnApplySaleItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnApplySaleItems?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnApplySaleItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnApplySaleItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteOpCtnApplyCtnItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnApplyCtnItems?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnApplyCtnItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnApplyCtnItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -42,18 +42,18 @@ function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("Ge
 function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function SubmitAddCtn() {
-    View.post('<%= Url.Action("SubmitAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SubmitAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitBackAddCtn() {
-    View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveCtnApplyCtnItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCtnApplyCtnItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SaveCtnApplyCtnItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function CtnCreateBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCtnApplyCtnItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });

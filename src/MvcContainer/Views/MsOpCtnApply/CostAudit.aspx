@@ -19,7 +19,7 @@
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
 function SubmitCostAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitCostAudit") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SubmitCostAudit_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SubmitCostAudit_data3", View.chosen(View.last || "grid")[0], "data3"), body: View.val("a_SubmitCostAudit_body", View.chosen(View.last || "grid")[0], "body"), Audit: View.val("a_SubmitCostAudit_Audit", View.chosen(View.last || "grid")[0], "Audit") }, query);
+    View.post('<%= Url.Action("SubmitCostAudit") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SubmitCostAudit_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SubmitCostAudit_data3", View.chosen(View.last || "grid")[0], "data3"), body: View.val("a_SubmitCostAudit_body", View.chosen(View.last || "grid")[0], "body"), Audit: View.val("a_SubmitCostAudit_Audit", View.chosen(View.last || "grid")[0], "Audit") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

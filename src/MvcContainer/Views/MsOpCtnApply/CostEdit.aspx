@@ -43,7 +43,7 @@ function pick_CTNALL() { View.picker("CTNALL", '<%= Url.Action("GetCtnRefList", 
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function SaveCtnApplyCostItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCtnApplyCostItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SaveCtnApplyCostItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCtnApplyCostItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.condition("search"), sort: "" });

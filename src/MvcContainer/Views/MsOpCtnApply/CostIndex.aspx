@@ -32,20 +32,20 @@ document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function SaveAuditCost() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditCostPass() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditCostBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, query);
+    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteOpCtnApplyCostItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnApplyCostItems?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

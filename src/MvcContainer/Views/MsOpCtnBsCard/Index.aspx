@@ -56,27 +56,27 @@ function GetDataListStr() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), type: View.val("a_Audit_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("Audit") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), type: View.val("a_Audit_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function PutCtn() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("PutCtn") %>', { data: JSON.stringify(rows), PutDate: View.val("a_PutCtn_PutDate", View.chosen(View.last || "grid")[0], "PutDate") }, query);
+    View.post('<%= Url.Action("PutCtn") %>', { data: JSON.stringify(rows), PutDate: View.val("a_PutCtn_PutDate", View.chosen(View.last || "grid")[0], "PutDate") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelPutCtn() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelPutCtn") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("CancelPutCtn") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockBs() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockBs") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("LockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelLockBs() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelLockBs") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("CancelLockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetOpCtnClearingList() {
     View.load("result", '<%= Url.Action("GetOpCtnClearingList") %>', { condition: View.condition("search"), sort: "" });
@@ -98,30 +98,30 @@ function UploadFile_fields(form) {
 function DeleteOpCtnClearing() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnClearing?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnClearing") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnClearing") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteOpCtnDelivery() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnDelivery?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnDelivery") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnDelivery") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteOpCtnRepair() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnRepair?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnRepair") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnRepair") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteOpCtnRepairImg() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnRepairImg?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnRepairImg") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DeleteOpCtnRepairImg") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditOpCtnClearing() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditOpCtnClearing") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnClearing_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("AuditOpCtnClearing") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnClearing_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditOpCtnRepair() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditOpCtnRepair") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnRepair_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("AuditOpCtnRepair") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnRepair_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBsList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -38,7 +38,7 @@ function pick_SERVICE() { View.picker("SERVICE", '<%= Url.Action("GetCodeSERVICE
 function pick_YARD() { View.picker("YARD", '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function SavePriceItems() {
-    View.post('<%= Url.Action("SavePriceItems") %>', { body: View.val("a_SavePriceItems_body", loaded, "body"), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("SavePriceItems") %>', { body: View.val("a_SavePriceItems_body", loaded, "body"), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

@@ -46,18 +46,18 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function AuditBackFee() {
-    View.post('<%= Url.Action("AuditBackFee") %>', { data: View.val("a_AuditBackFee_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("AuditBackFee") %>', { data: View.val("a_AuditBackFee_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditFee() {
-    View.post('<%= Url.Action("AuditFee") %>', { data: View.val("a_AuditFee_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("AuditFee") %>', { data: View.val("a_AuditFee_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete() {
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: View.val("a_Delete_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: View.val("a_Delete_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeletePriceItems() {
     if (!confirm("DeletePriceItems?")) return;
-    View.post('<%= Url.Action("DeletePriceItems") %>', { data: View.val("a_DeletePriceItems_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("DeletePriceItems") %>', { data: View.val("a_DeletePriceItems_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
@@ -75,7 +75,7 @@ function GetWXFEELIST() {
     View.load("result", '<%= Url.Action("GetWXFEELIST") %>', { condition: View.condition("search") });
 }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { feebody: View.val("a_SubmitAudit_feebody", View.chosen(View.last || "grid")[0], "feebody") }, query);
+    View.post('<%= Url.Action("SubmitAudit") %>', { feebody: View.val("a_SubmitAudit_feebody", View.chosen(View.last || "grid")[0], "feebody") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -38,7 +38,7 @@ function pick_SERVICE() { View.picker("SERVICE", '<%= Url.Action("GetCodeSERVICE
 function pick_YARD() { View.picker("YARD", '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function PiliangFee() {
-    View.post('<%= Url.Action("PiliangFee") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), fee: View.val("a_PiliangFee_fee", loaded, "fee") }, load);
+    View.post('<%= Url.Action("PiliangFee") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), fee: View.val("a_PiliangFee_fee", loaded, "fee") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

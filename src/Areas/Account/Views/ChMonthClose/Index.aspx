@@ -16,7 +16,7 @@
 function query() { View.load("grid", '<%= Url.Action("GetNowPeriod") %>', { condition: View.condition("search") }); }
 function Save() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Save") %>', { data: JSON.stringify(rows[0]), type: View.val("a_Save_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("Save") %>', { data: JSON.stringify(rows[0]), type: View.val("a_Save_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

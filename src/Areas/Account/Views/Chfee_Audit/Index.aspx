@@ -49,23 +49,23 @@ function GetBLData() {
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { optype: View.val("a_Audit_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("Audit") %>', { optype: View.val("a_Audit_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBack") %>', { optype: View.val("a_AuditBack_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows), reasean: View.val("a_AuditBack_reasean", View.chosen(View.last || "grid")[0], "reasean") }, query);
+    View.post('<%= Url.Action("AuditBack") %>', { optype: View.val("a_AuditBack_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows), reasean: View.val("a_AuditBack_reasean", View.chosen(View.last || "grid")[0], "reasean") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_SubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("SubmitAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_SubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditNew() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAuditNew") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditNew_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("SubmitAuditNew") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditNew_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditBL() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAuditBL") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditBL_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("SubmitAuditBL") %>', { feebody: JSON.stringify(rows), optype: View.val("a_SubmitAuditBL_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetErrorFeeMbl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -73,53 +73,53 @@ function GetErrorFeeMbl() {
 }
 function CancelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_CancelAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("CancelAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_CancelAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ShenModify() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(rows[0]), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(rows[0]), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ShenDelete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(rows[0]), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(rows[0]), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelShen() {
-    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen(View.last || "grid")[0], "Feeid"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen(View.last || "grid")[0], "Feeid"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBackShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBackShen") %>', { optype: View.val("a_AuditBackShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), reasean: View.val("a_AuditBackShen_reasean", View.chosen(View.last || "grid")[0], "reasean") }, query);
+    View.post('<%= Url.Action("AuditBackShen") %>', { optype: View.val("a_AuditBackShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), reasean: View.val("a_AuditBackShen_reasean", View.chosen(View.last || "grid")[0], "reasean") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditShen") %>', { optype: View.val("a_AuditShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), Feestatus: View.val("a_AuditShen_Feestatus", View.chosen(View.last || "grid")[0], "Feestatus"), bsno: View.col(rows[0], "bsno") }, query);
+    View.post('<%= Url.Action("AuditShen") %>', { optype: View.val("a_AuditShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), Feestatus: View.val("a_AuditShen_Feestatus", View.chosen(View.last || "grid")[0], "Feestatus"), bsno: View.col(rows[0], "bsno") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditShenNew() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditShenNew") %>', { optype: View.val("a_AuditShenNew_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("AuditShenNew") %>', { optype: View.val("a_AuditShenNew_optype", View.chosen(View.last || "grid")[0], "optype"), bill: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function NoIvoice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("NoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("NoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UpLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpLock") %>', { bsno: View.col(rows[0], "bsno"), optype: View.val("a_UpLock_optype", View.chosen(View.last || "grid")[0], "optype") }, query);
+    View.post('<%= Url.Action("UpLock") %>', { bsno: View.col(rows[0], "bsno"), optype: View.val("a_UpLock_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelNoIvoice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelNoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("CancelNoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("SelAudit") %>', { data: JSON.stringify(rows) });
 }
 function AllAudit() {
-    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, query);
+    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AccountAudit_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit", "AccountAudit") %>', { newStatus: View.val("a_AccountAudit_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Audit", "AccountAudit") %>', { newStatus: View.val("a_AccountAudit_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -52,12 +52,12 @@ function GetAddSum() {
 }
 function SaveList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) });
+    View.post('<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

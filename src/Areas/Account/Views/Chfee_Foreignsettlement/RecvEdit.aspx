@@ -73,7 +73,7 @@ function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCus
 function DelRecvInvAppBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelRecvInvAppBill?")) return;
-    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, load);
+    View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetRecvInvList() {
     View.load("result", '<%= Url.Action("GetRecvInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

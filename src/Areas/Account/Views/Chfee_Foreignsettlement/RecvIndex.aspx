@@ -32,7 +32,7 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function DeleteRecv() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteRecv?")) return;
-    View.post('<%= Url.Action("DeleteRecv") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_DeleteRecv_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
+    View.post('<%= Url.Action("DeleteRecv") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_DeleteRecv_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetRecvDCList() {
     View.load("result", '<%= Url.Action("GetRecvDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

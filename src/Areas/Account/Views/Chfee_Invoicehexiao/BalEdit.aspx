@@ -44,11 +44,11 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function DelBalBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBalBill?")) return;
-    View.post('<%= Url.Action("DelBalBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("DelBalBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBalList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AddBalList") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) });
+    View.post('<%= Url.Action("AddBalList") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetDataList() {
     View.load("result", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

@@ -33,19 +33,19 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function DeleteBal() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteBal?")) return;
-    View.post('<%= Url.Action("DeleteBal") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteBal") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateBal() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateBal") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("CreateBal") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockBalList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("LockBalList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("LockBalList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLockBalList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("UnLockBalList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("UnLockBalList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -38,22 +38,22 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: (View.col(loaded, "mblno") || View.col(loaded, "BILLNO")) }, load);
+    View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: (View.col(loaded, "mblno") || View.col(loaded, "BILLNO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBill?")) return;
-    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, load);
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAuditBack() {
-    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, load);
+    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

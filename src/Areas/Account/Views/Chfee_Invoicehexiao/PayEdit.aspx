@@ -35,7 +35,7 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function AddPayBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetPayListData() {
     View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.condition("search"), sort: "" });

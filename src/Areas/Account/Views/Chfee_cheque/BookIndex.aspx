@@ -33,19 +33,19 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function DeleteBook() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteBook?")) return;
-    View.post('<%= Url.Action("DeleteBook") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteBook") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateBookitems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateBookitems") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("CreateBookitems") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockBookitems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockBookitems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("LockBookitems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelLockBookitems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelLockBookitems") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("CancelLockBookitems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBookitemsDataList() {
     View.load("result", '<%= Url.Action("GetBookitemsDataList") %>', { condition: View.condition("search"), sort: "" });
@@ -53,7 +53,7 @@ function GetBookitemsDataList() {
 function DeleteUpBook() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteUpBook?")) return;
-    View.post('<%= Url.Action("DeleteUpBook") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteUpBook") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -36,35 +36,35 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteUp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteUp?")) return;
-    View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetChequeNo() {
     View.load("result", '<%= Url.Action("GetChequeNo") %>', { condition: View.condition("search") });
 }
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UpdatePrint() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, query);
+    View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -43,12 +43,12 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddAppDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), invoiceno: View.val("a_AddAppDetail_invoiceno", loaded, "invoiceno"), GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("AddAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), invoiceno: View.val("a_AddAppDetail_invoiceno", loaded, "invoiceno"), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelAppBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelAppBill?")) return;
-    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

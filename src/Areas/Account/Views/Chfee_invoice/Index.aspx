@@ -70,31 +70,31 @@ function GetAddSum() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteUp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteUp?")) return;
-    View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetInvoiceNo() {
     View.load("result", '<%= Url.Action("GetInvoiceNo") %>', { condition: View.condition("search") });
 }
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ExpInv() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -106,13 +106,13 @@ function ExpInvForm() {
 }
 function UpdatePrint() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, query);
+    View.post('<%= Url.Action("UpdatePrint") %>', { billno: View.col(rows[0], "billno") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetRemarksTemplate() {
     View.load("result", '<%= Url.Action("GetRemarksTemplate") %>', {});
 }
 function SaveRemarksTemplate() {
-    View.post('<%= Url.Action("SaveRemarksTemplate") %>', { Template: View.val("a_SaveRemarksTemplate_Template", View.chosen(View.last || "grid")[0], "Template") }, query);
+    View.post('<%= Url.Action("SaveRemarksTemplate") %>', { Template: View.val("a_SaveRemarksTemplate_Template", View.chosen(View.last || "grid")[0], "Template") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetRemarksData() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -26,7 +26,7 @@ function SelFeeLockBsNo() {
     View.load("result", '<%= Url.Action("SelFeeLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), isAccDate: View.val("a_SelFeeLockBsNo_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_SelFeeLockBsNo_AccDate", View.chosen(View.last || "grid")[0], "AccDate"), oplb: View.val("a_SelFeeLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
 }
 function onFeeLockAll() {
-    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, query);
+    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -39,7 +39,7 @@ function SelLockBsNo() {
     View.load("result", '<%= Url.Action("SelLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), type: View.val("a_SelLockBsNo_type", View.chosen(View.last || "grid")[0], "type"), oplb: View.val("a_SelLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
 }
 function AllLock() {
-    View.post('<%= Url.Action("AllLock") %>', { billsql: View.condition("search"), type: View.val("a_AllLock_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("AllLock") %>', { billsql: View.condition("search"), type: View.val("a_AllLock_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SelUnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -50,7 +50,7 @@ function SelUnLockBsNo() {
     View.load("result", '<%= Url.Action("SelUnLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), type: View.val("a_SelUnLockBsNo_type", View.chosen(View.last || "grid")[0], "type"), oplb: View.val("a_SelUnLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
 }
 function AllUnLock() {
-    View.post('<%= Url.Action("AllUnLock") %>', { billsql: View.condition("search"), type: View.val("a_AllUnLock_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("AllUnLock") %>', { billsql: View.condition("search"), type: View.val("a_AllUnLock_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function isAllUnLock() {
     View.load("result", '<%= Url.Action("isAllUnLock") %>', { billsql: View.condition("search"), type: View.val("a_isAllUnLock_type", View.chosen(View.last || "grid")[0], "type") });

@@ -28,22 +28,22 @@ function GetBillAuditList() {
 }
 function SubmitAuditList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditBackList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) });
+    View.post('<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBackList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) });
+    View.post('<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AllAudit() {
-    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, query);
+    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

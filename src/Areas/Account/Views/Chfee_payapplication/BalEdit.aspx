@@ -48,7 +48,7 @@ function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function AddBalDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBalDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddBalDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBalAddList() {
     View.load("result", '<%= Url.Action("GetBalAddList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

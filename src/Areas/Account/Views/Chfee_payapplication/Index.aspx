@@ -57,11 +57,11 @@ function GetAddSum() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UpdateApp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpdateApp") %>', { bills: View.cols(rows, "BILLNO"), type: View.val("a_UpdateApp_type", View.chosen(View.last || "grid")[0], "type") }, query);
+    View.post('<%= Url.Action("UpdateApp") %>', { bills: View.cols(rows, "BILLNO"), type: View.val("a_UpdateApp_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBalList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

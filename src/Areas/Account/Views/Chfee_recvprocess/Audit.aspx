@@ -32,16 +32,16 @@ document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function SaveInfo() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SaveInfo") %>', { BILLNO: View.col(rows[0], "BILLNO"), CUSTOMERNAME: View.val("a_SaveInfo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), SETTLEUSER: View.val("a_SaveInfo_SETTLEUSER", View.chosen(View.last || "grid")[0], "SETTLEUSER") });
+    View.post('<%= Url.Action("SaveInfo") %>', { BILLNO: View.col(rows[0], "BILLNO"), CUSTOMERNAME: View.val("a_SaveInfo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), SETTLEUSER: View.val("a_SaveInfo_SETTLEUSER", View.chosen(View.last || "grid")[0], "SETTLEUSER") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UpdateStatus() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpdateStatus") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), status: View.val("a_UpdateStatus_status", View.chosen(View.last || "grid")[0], "status") }, query);
+    View.post('<%= Url.Action("UpdateStatus") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), status: View.val("a_UpdateStatus_status", View.chosen(View.last || "grid")[0], "status") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -75,23 +75,23 @@ function GetAddSum() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_Delete_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), settlemode: View.val("a_Delete_settlemode", View.chosen(View.last || "grid")[0], "settlemode") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), remark: View.val("a_Lock_remark", View.chosen(View.last || "grid")[0], "remark") }, query);
+    View.post('<%= Url.Action("Lock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), remark: View.val("a_Lock_remark", View.chosen(View.last || "grid")[0], "remark") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("UnLock") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("LockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLockList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("UnLockList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
@@ -108,7 +108,7 @@ function GetAPBodyList() {
 function DelAPBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelAPBill?")) return;
-    View.post('<%= Url.Action("DelAPBill") %>', { data: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("DelAPBill") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCodeCurrencyList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -116,18 +116,18 @@ function GetCodeCurrencyList() {
 }
 function onAddCwVouchers() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("onAddCwVouchers") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("onAddCwVouchers") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetIsVoucher() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("GetIsVoucher") %>', { strGids: View.cols(rows, "GID") });
 }
 function onIsSettlementsopen() {
-    View.post('<%= Url.Action("onIsSettlementsopen") %>', {}, query);
+    View.post('<%= Url.Action("onIsSettlementsopen") %>', {}, function (r) { if (r.Success || r.success) query(); });
 }
 function onAddCwVouchersJK() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("onAddCwVouchersJK") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: View.val("a_onAddCwVouchersJK_jsonBody", View.chosen(View.last || "grid")[0], "jsonBody") }, query);
+    View.post('<%= Url.Action("onAddCwVouchersJK") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: View.val("a_onAddCwVouchersJK_jsonBody", View.chosen(View.last || "grid")[0], "jsonBody") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetIsVoucherJK() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -137,7 +137,7 @@ function GetCodeCurrencyListJK() {
     View.load("result", '<%= Url.Action("GetCodeCurrencyListJK") %>', { sVOUDATE: View.val("a_GetCodeCurrencyListJK_sVOUDATE", View.chosen(View.last || "grid")[0], "sVOUDATE") });
 }
 function onIsSettlementsopenJK() {
-    View.post('<%= Url.Action("onIsSettlementsopenJK") %>', {}, query);
+    View.post('<%= Url.Action("onIsSettlementsopenJK") %>', {}, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

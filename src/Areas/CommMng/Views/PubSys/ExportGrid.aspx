@@ -73,7 +73,7 @@ function RptPluInfoQryData() {
 }
 function Account() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Account") %>', { billno: View.col(rows[0], "billno"), ywtype: View.val("a_Account_ywtype", View.chosen(View.last || "grid")[0], "ywtype") }, query);
+    View.post('<%= Url.Action("Account") %>', { billno: View.col(rows[0], "billno"), ywtype: View.val("a_Account_ywtype", View.chosen(View.last || "grid")[0], "ywtype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetUserRightRange() {
     View.load("result", '<%= Url.Action("GetUserRightRange") %>', { rangeValues: View.val("a_GetUserRightRange_rangeValues", View.chosen(View.last || "grid")[0], "rangeValues") });
@@ -219,7 +219,7 @@ function BasicDataRef_GetEXPLAN() {
     View.load("result", '<%= Url.Action("GetEXPLAN", "BasicDataRef") %>', { condition: View.condition("search") });
 }
 function BasicDataRef_GeneralSelect() {
-    View.post('<%= Url.Action("GeneralSelect", "BasicDataRef") %>', { condition: View.condition("search") }, query);
+    View.post('<%= Url.Action("GeneralSelect", "BasicDataRef") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

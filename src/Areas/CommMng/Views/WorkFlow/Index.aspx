@@ -26,7 +26,7 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function WrokFlowReset() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("WrokFlowReset") %>', { WorkFlowName: View.val("a_WrokFlowReset_WorkFlowName", View.chosen(View.last || "grid")[0], "WorkFlowName"), BSNO: View.col(rows[0], "BSNO"), USERID: View.val("a_WrokFlowReset_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("WrokFlowReset") %>', { WorkFlowName: View.val("a_WrokFlowReset_WorkFlowName", View.chosen(View.last || "grid")[0], "WorkFlowName"), BSNO: View.col(rows[0], "BSNO"), USERID: View.val("a_WrokFlowReset_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetWorkFlowBSNO() {
     View.load("result", '<%= Url.Action("GetWorkFlowBSNO") %>', { WorkFlowName: View.val("a_GetWorkFlowBSNO_WorkFlowName", View.chosen(View.last || "grid")[0], "WorkFlowName"), STEPNO: View.val("a_GetWorkFlowBSNO_STEPNO", View.chosen(View.last || "grid")[0], "STEPNO") });

@@ -33,20 +33,20 @@ function pick_CUSTOMER() { View.picker("CUSTOMER", '<%= Url.Action("GetCustomRef
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function AddBankStlBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), addbody: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddBankStlBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), addbody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBankStlBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBankStlBill?")) return;
-    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("DelBankStlBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitBankStl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("SubmitBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitBackBankStl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitBackBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)) }, load);
+    View.post('<%= Url.Action("SubmitBackBankStl") %>', { bill: JSON.stringify(View.read("fields", loaded)) }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

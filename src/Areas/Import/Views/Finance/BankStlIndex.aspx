@@ -28,7 +28,7 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function DeleteBankStl() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteBankStl?")) return;
-    View.post('<%= Url.Action("DeleteBankStl") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteBankStl") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

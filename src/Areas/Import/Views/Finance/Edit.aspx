@@ -39,34 +39,34 @@ function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicD
 function pick_BANKNAME() { View.picker("BANKNAME", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")), addbody: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")), addbody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBill?")) return;
-    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")) }, load);
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "F_NO")) }, load);
+    View.post('<%= Url.Action("SubmitAudit") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "F_NO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAuditBack() {
-    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "F_NO")) }, load);
+    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "F_NO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DeleteBank() {
     if (!confirm("DeleteBank?")) return;
-    View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBank_data", loaded, "data") }, load);
+    View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBank_data", loaded, "data") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveBody() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveBody") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("SaveBody") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function CreateBodyFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateBodyFee") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("CreateBodyFee") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DeleteBody() {
     if (!confirm("DeleteBody?")) return;
-    View.post('<%= Url.Action("DeleteBody") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBody_data", loaded, "data") }, load);
+    View.post('<%= Url.Action("DeleteBody") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBody_data", loaded, "data") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

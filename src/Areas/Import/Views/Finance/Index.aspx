@@ -38,11 +38,11 @@ function openView(url) { var rows = View.need("grid"); if (rows) location.href =
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditSave() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditSave") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), FinanceFee: JSON.stringify(rows), FinanceBank: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("AuditSave") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), FinanceFee: JSON.stringify(rows), FinanceBank: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFinanceBody() {
     View.load("result", '<%= Url.Action("GetFinanceBody") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });
@@ -55,11 +55,11 @@ function GetBodyAddList() {
 }
 function SubmitAuditList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditBackList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") });
+    View.post('<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBankList() {
     View.load("result", '<%= Url.Action("GetBankList") %>', { condition: View.condition("search") });

@@ -71,12 +71,12 @@ function GetML() {
 }
 function SaveList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) });
+    View.post('<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetReceiptList() {
     View.load("result", '<%= Url.Action("GetReceiptList") %>', { condition: View.condition("search") });
@@ -112,7 +112,7 @@ function GetCountry() {
     View.load("result", '<%= Url.Action("GetCountry") %>', { condition: View.condition("search") });
 }
 function SendXML() {
-    View.post('<%= Url.Action("SendXML") %>', { condition: View.condition("search") }, query);
+    View.post('<%= Url.Action("SendXML") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

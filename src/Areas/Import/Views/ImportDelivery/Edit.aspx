@@ -41,11 +41,11 @@ function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetC
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CONTACT() { View.picker("CONTACT", '<%= Url.Action("GetCustomContactList", "BasicDataRef", new { area = "CommMng" }) %>', { custCode: View.col(loaded, "custCode") }); }
 function AddDetail() {
-    View.post('<%= Url.Action("AddDetail") %>', { DELIVERYNO: (View.col(loaded, "DELIVERYNO") || View.col(loaded, "GID")), DetailList: View.val("a_AddDetail_DetailList", loaded, "DetailList") }, load);
+    View.post('<%= Url.Action("AddDetail") %>', { DELIVERYNO: (View.col(loaded, "DELIVERYNO") || View.col(loaded, "GID")), DetailList: View.val("a_AddDetail_DetailList", loaded, "DetailList") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

@@ -39,28 +39,28 @@ function GetDetailList() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteDetail?")) return;
-    View.post('<%= Url.Action("DeleteDetail") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO"), GIDList: View.cols(rows, "GID") }, query);
+    View.post('<%= Url.Action("DeleteDetail") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function LockDelivery() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockDelivery") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, query);
+    View.post('<%= Url.Action("LockDelivery") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UnLockDelivery() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UnLockDelivery") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, query);
+    View.post('<%= Url.Action("UnLockDelivery") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetSettlement() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetSettlement") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, query);
+    View.post('<%= Url.Action("SetSettlement") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetWMSOUT() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetWMSOUT") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO"), DODATE: View.val("a_SetWMSOUT_DODATE", View.chosen(View.last || "grid")[0], "DODATE") }, query);
+    View.post('<%= Url.Action("SetWMSOUT") %>', { DELIVERYNO: View.col(rows[0], "DELIVERYNO"), DODATE: View.val("a_SetWMSOUT_DODATE", View.chosen(View.last || "grid")[0], "DODATE") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

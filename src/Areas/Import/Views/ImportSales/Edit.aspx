@@ -43,11 +43,11 @@ function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicD
 function pick_CARGONAME() { View.picker("CARGONAME", '<%= Url.Action("GetCargoRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddSales() {
-    View.post('<%= Url.Action("AddSales") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), CargoList: View.val("a_AddSales_CargoList", loaded, "CargoList") }, load);
+    View.post('<%= Url.Action("AddSales") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), CargoList: View.val("a_AddSales_CargoList", loaded, "CargoList") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+    View.post('<%= Url.Action("SaveFee") %>', { SALESNO: (View.col(loaded, "SALESNO") || View.col(loaded, "GID")), chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

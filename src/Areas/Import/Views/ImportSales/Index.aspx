@@ -43,28 +43,28 @@ function GetDetailList() {
 function DeleteDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteDetail?")) return;
-    View.post('<%= Url.Action("DeleteDetail") %>', { SALESNO: View.col(rows[0], "SALESNO"), GIDList: View.cols(rows, "GID") }, query);
+    View.post('<%= Url.Action("DeleteDetail") %>', { SALESNO: View.col(rows[0], "SALESNO"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetSettlement() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetSettlement") %>', { SALESNO: View.col(rows[0], "SALESNO"), chfeebody: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("SetSettlement") %>', { SALESNO: View.col(rows[0], "SALESNO"), chfeebody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetUnSettlement() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetUnSettlement") %>', { BILLNO: View.col(rows[0], "BILLNO") }, query);
+    View.post('<%= Url.Action("SetUnSettlement") %>', { BILLNO: View.col(rows[0], "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetSaleStatus() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetSaleStatus") %>', { SALESNO: View.col(rows[0], "SALESNO"), SALESTATUS: View.val("a_SetSaleStatus_SALESTATUS", View.chosen(View.last || "grid")[0], "SALESTATUS") }, query);
+    View.post('<%= Url.Action("SetSaleStatus") %>', { SALESNO: View.col(rows[0], "SALESNO"), SALESTATUS: View.val("a_SetSaleStatus_SALESTATUS", View.chosen(View.last || "grid")[0], "SALESTATUS") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetRKState() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetRKState") %>', { GID: View.col(rows[0], "GID"), PASSED: View.val("a_SetRKState_PASSED", View.chosen(View.last || "grid")[0], "PASSED") }, query);
+    View.post('<%= Url.Action("SetRKState") %>', { GID: View.col(rows[0], "GID"), PASSED: View.val("a_SetRKState_PASSED", View.chosen(View.last || "grid")[0], "PASSED") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetSALESNO() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -72,7 +72,7 @@ function GetSALESNO() {
 }
 function SaveSalesState() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveSalesState") %>', { YSYFNO: View.val("a_SaveSalesState_YSYFNO", View.chosen(View.last || "grid")[0], "YSYFNO"), SalesStateBody: JSON.stringify(rows), SalesStateDelBody: "[]" }, query);
+    View.post('<%= Url.Action("SaveSalesState") %>', { YSYFNO: View.val("a_SaveSalesState_YSYFNO", View.chosen(View.last || "grid")[0], "YSYFNO"), SalesStateBody: JSON.stringify(rows), SalesStateDelBody: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

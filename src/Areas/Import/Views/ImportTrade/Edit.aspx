@@ -33,7 +33,7 @@ function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "Basic
 function pick_KINDPKGS() { View.picker("KINDPKGS", '<%= Url.Action("GetCodePackageList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function DeleteWMS() {
     if (!confirm("DeleteWMS?")) return;
-    View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, load);
+    View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCargoOut() {
     View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) });

@@ -44,7 +44,7 @@ function MsChFee_GetAuditDataList_ALL() {
 }
 function MsChFee_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows), USERID: View.val("a_MsChFee_Audit_USERID", loaded, "USERID"), CanDo: View.val("a_MsChFee_Audit_CanDo", loaded, "CanDo") }, load);
+    View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows), USERID: View.val("a_MsChFee_Audit_USERID", loaded, "USERID"), CanDo: View.val("a_MsChFee_Audit_CanDo", loaded, "CanDo") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

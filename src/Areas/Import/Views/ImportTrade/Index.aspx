@@ -58,7 +58,7 @@ function GetML() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCargoList() {
     View.load("result", '<%= Url.Action("GetCargoList") %>', { condition: View.condition("search") });
@@ -68,7 +68,7 @@ function GetCargoList2() {
 }
 function LockCargo() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("a_LockCargo_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("a_LockCargo_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetLocked() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -85,7 +85,7 @@ function GetAmsData() {
 }
 function SaveAms() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAms") %>', { data: JSON.stringify(rows[0]), bsno: View.col(rows[0], "bsno") }, query);
+    View.post('<%= Url.Action("SaveAms") %>', { data: JSON.stringify(rows[0]), bsno: View.col(rows[0], "bsno") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UploadFile_fields(form) {
     var f = {};
@@ -94,11 +94,11 @@ function UploadFile_fields(form) {
 }
 function DeleteUploadFile() {
     if (!confirm("DeleteUploadFile?")) return;
-    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 function MakeTax() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MakeTax") %>', { ContractNo: View.col(rows[0], "ContractNo"), tax: View.val("a_MakeTax_tax", View.chosen(View.last || "grid")[0], "tax"), tax_zz: View.val("a_MakeTax_tax_zz", View.chosen(View.last || "grid")[0], "tax_zz") }, query);
+    View.post('<%= Url.Action("MakeTax") %>', { ContractNo: View.col(rows[0], "ContractNo"), tax: View.val("a_MakeTax_tax", View.chosen(View.last || "grid")[0], "tax"), tax_zz: View.val("a_MakeTax_tax_zz", View.chosen(View.last || "grid")[0], "tax_zz") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

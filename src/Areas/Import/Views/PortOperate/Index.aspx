@@ -24,11 +24,11 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function SaveAmend() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAmend") %>', { ContractNo: View.col(rows[0], "ContractNo"), data: JSON.stringify(rows[0]), chfeeBody: JSON.stringify(rows), chfeeBodyDel: "[]" }, query);
+    View.post('<%= Url.Action("SaveAmend") %>', { ContractNo: View.col(rows[0], "ContractNo"), data: JSON.stringify(rows[0]), chfeeBody: JSON.stringify(rows), chfeeBodyDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetPrice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetPrice") %>', { _price: View.val("a_SetPrice__price", View.chosen(View.last || "grid")[0], "_price"), _price_agio: View.val("a_SetPrice__price_agio", View.chosen(View.last || "grid")[0], "_price_agio"), _price_limit: View.val("a_SetPrice__price_limit", View.chosen(View.last || "grid")[0], "_price_limit"), _weight: View.val("a_SetPrice__weight", View.chosen(View.last || "grid")[0], "_weight"), _BoxCount: View.val("a_SetPrice__BoxCount", View.chosen(View.last || "grid")[0], "_BoxCount"), _Exchangerate: View.val("a_SetPrice__Exchangerate", View.chosen(View.last || "grid")[0], "_Exchangerate"), _Exchangerate_Customs: View.val("a_SetPrice__Exchangerate_Customs", View.chosen(View.last || "grid")[0], "_Exchangerate_Customs"), _PreProportion: View.val("a_SetPrice__PreProportion", View.chosen(View.last || "grid")[0], "_PreProportion"), CargoBody: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("SetPrice") %>', { _price: View.val("a_SetPrice__price", View.chosen(View.last || "grid")[0], "_price"), _price_agio: View.val("a_SetPrice__price_agio", View.chosen(View.last || "grid")[0], "_price_agio"), _price_limit: View.val("a_SetPrice__price_limit", View.chosen(View.last || "grid")[0], "_price_limit"), _weight: View.val("a_SetPrice__weight", View.chosen(View.last || "grid")[0], "_weight"), _BoxCount: View.val("a_SetPrice__BoxCount", View.chosen(View.last || "grid")[0], "_BoxCount"), _Exchangerate: View.val("a_SetPrice__Exchangerate", View.chosen(View.last || "grid")[0], "_Exchangerate"), _Exchangerate_Customs: View.val("a_SetPrice__Exchangerate_Customs", View.chosen(View.last || "grid")[0], "_Exchangerate_Customs"), _PreProportion: View.val("a_SetPrice__PreProportion", View.chosen(View.last || "grid")[0], "_PreProportion"), CargoBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 </script>
 </asp:Content>

@@ -25,7 +25,7 @@ document.getElementById("grid").onopen = openRow;
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBodyList() {
     View.load("result", '<%= Url.Action("GetBodyList") %>', { cargoid: View.val("a_GetBodyList_cargoid", View.chosen(View.last || "grid")[0], "cargoid") });

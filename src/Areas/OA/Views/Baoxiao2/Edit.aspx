@@ -45,7 +45,7 @@ function GetThisFee() {
     View.load("result", '<%= Url.Action("GetThisFee") %>', { MBLNO: (View.col(loaded, "MBLNO") || View.col(loaded, "BXGID")) });
 }
 function AddJKFee() {
-    View.post('<%= Url.Action("AddJKFee") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")), FeeList: View.val("a_AddJKFee_FeeList", loaded, "FeeList") }, load);
+    View.post('<%= Url.Action("AddJKFee") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")), FeeList: View.val("a_AddJKFee_FeeList", loaded, "FeeList") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

@@ -32,16 +32,16 @@ function GetCHEQUE() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Delete2() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete2?")) return;
-    View.post('<%= Url.Action("Delete2") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete2_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("Delete2") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete2_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { newStatus: View.val("a_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Audit") %>', { newStatus: View.val("a_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

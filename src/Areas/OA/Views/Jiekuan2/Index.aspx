@@ -32,19 +32,19 @@ function GetJieKuan2Body() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditNew() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAuditNew") %>', { JieKuan2List: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("SubmitAuditNew") %>', { JieKuan2List: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { JieKuan2List: JSON.stringify(rows) }, query);
+    View.post('<%= Url.Action("Audit") %>', { JieKuan2List: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBack") %>', { JieKuan2List: JSON.stringify(rows), reasean: View.val("a_AuditBack_reasean", View.chosen(View.last || "grid")[0], "reasean") }, query);
+    View.post('<%= Url.Action("AuditBack") %>', { JieKuan2List: JSON.stringify(rows), reasean: View.val("a_AuditBack_reasean", View.chosen(View.last || "grid")[0], "reasean") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -42,21 +42,21 @@ function GetUserPathList() {
 }
 function SaveStep() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveStep") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), StepBody: JSON.stringify(rows), StepDel: "[]" }, query);
+    View.post('<%= Url.Action("SaveStep") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), StepBody: JSON.stringify(rows), StepDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteWorkFlow() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteWorkFlow?")) return;
-    View.post('<%= Url.Action("DeleteWorkFlow") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_DeleteWorkFlow_USERID", View.chosen(View.last || "grid")[0], "USERID") }, query);
+    View.post('<%= Url.Action("DeleteWorkFlow") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_DeleteWorkFlow_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveUserPath() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveUserPath") %>', { WORKFLOWTYPENO: View.val("a_SaveUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_SaveUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, query);
+    View.post('<%= Url.Action("SaveUserPath") %>', { WORKFLOWTYPENO: View.val("a_SaveUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_SaveUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DelUserPath() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelUserPath?")) return;
-    View.post('<%= Url.Action("DelUserPath") %>', { WORKFLOWTYPENO: View.val("a_DelUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_DelUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, query);
+    View.post('<%= Url.Action("DelUserPath") %>', { WORKFLOWTYPENO: View.val("a_DelUserPath_WORKFLOWTYPENO", View.chosen(View.last || "grid")[0], "WORKFLOWTYPENO"), WORKFLOWID: View.val("a_DelUserPath_WORKFLOWID", View.chosen(View.last || "grid")[0], "WORKFLOWID"), USERIDList: View.cols(rows, "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

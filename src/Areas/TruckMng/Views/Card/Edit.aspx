@@ -27,11 +27,11 @@ function save() {
 }
 function DeleteCard() {
     if (!confirm("DeleteCard?")) return;
-    View.post('<%= Url.Action("DeleteCard") %>', { GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("DeleteCard") %>', { GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DeleteCardUse() {
     if (!confirm("DeleteCardUse?")) return;
-    View.post('<%= Url.Action("DeleteCardUse") %>', { GID: View.col(loaded, "GID") }, load);
+    View.post('<%= Url.Action("DeleteCardUse") %>', { GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

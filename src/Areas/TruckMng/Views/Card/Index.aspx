@@ -25,7 +25,7 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function DealCard() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("DealCard") %>', { BILLNO: View.col(rows[0], "BILLNO"), OWNID: View.val("a_DealCard_OWNID", View.chosen(View.last || "grid")[0], "OWNID"), CARDTYPE: View.val("a_DealCard_CARDTYPE", View.chosen(View.last || "grid")[0], "CARDTYPE"), Operate: View.val("a_DealCard_Operate", View.chosen(View.last || "grid")[0], "Operate"), Innum: View.val("a_DealCard_Innum", View.chosen(View.last || "grid")[0], "Innum"), Outnum: View.val("a_DealCard_Outnum", View.chosen(View.last || "grid")[0], "Outnum") }, query);
+    View.post('<%= Url.Action("DealCard") %>', { BILLNO: View.col(rows[0], "BILLNO"), OWNID: View.val("a_DealCard_OWNID", View.chosen(View.last || "grid")[0], "OWNID"), CARDTYPE: View.val("a_DealCard_CARDTYPE", View.chosen(View.last || "grid")[0], "CARDTYPE"), Operate: View.val("a_DealCard_Operate", View.chosen(View.last || "grid")[0], "Operate"), Innum: View.val("a_DealCard_Innum", View.chosen(View.last || "grid")[0], "Innum"), Outnum: View.val("a_DealCard_Outnum", View.chosen(View.last || "grid")[0], "Outnum") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetUseList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

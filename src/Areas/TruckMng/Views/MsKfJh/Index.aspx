@@ -40,7 +40,7 @@ function GetDataTyreGd() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBodyInfoList() {
     View.load("result", '<%= Url.Action("GetBodyInfoList") %>', { condition: View.condition("search") });

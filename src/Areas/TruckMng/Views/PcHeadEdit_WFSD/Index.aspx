@@ -32,11 +32,11 @@ function GetDataFenList() {
 }
 function SaveWFSDList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("SaveWFSDList") %>', { data: JSON.stringify(rows) });
+    View.post('<%= Url.Action("SaveWFSDList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreatePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreatePC") %>', { MblNo: View.col(rows[0], "MblNo"), CustomerName: View.val("a_CreatePC_CustomerName", View.chosen(View.last || "grid")[0], "CustomerName"), ContainerQty: View.val("a_CreatePC_ContainerQty", View.chosen(View.last || "grid")[0], "ContainerQty"), Ton: View.val("a_CreatePC_Ton", View.chosen(View.last || "grid")[0], "Ton"), LoadCount: View.val("a_CreatePC_LoadCount", View.chosen(View.last || "grid")[0], "LoadCount") }, query);
+    View.post('<%= Url.Action("CreatePC") %>', { MblNo: View.col(rows[0], "MblNo"), CustomerName: View.val("a_CreatePC_CustomerName", View.chosen(View.last || "grid")[0], "CustomerName"), ContainerQty: View.val("a_CreatePC_ContainerQty", View.chosen(View.last || "grid")[0], "ContainerQty"), Ton: View.val("a_CreatePC_Ton", View.chosen(View.last || "grid")[0], "Ton"), LoadCount: View.val("a_CreatePC_LoadCount", View.chosen(View.last || "grid")[0], "LoadCount") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -40,7 +40,7 @@ function MONTH_GetData() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetBodyList() {
     View.load("result", '<%= Url.Action("GetBodyList") %>', { start: 0, limit: 100, condition: View.condition("search") });
@@ -50,7 +50,7 @@ function GetCompanyDetailList() {
 }
 function ReMake() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ReMake") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("ReMake") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function LoadBeforeFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -58,23 +58,23 @@ function LoadBeforeFee() {
 }
 function MakeBX() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MakeBX") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("MakeBX") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function StartAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("StartAudit") %>', { USERID: View.val("a_StartAudit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("StartAudit") %>', { USERID: View.val("a_StartAudit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function ResetAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ResetAudit") %>', { USERID: View.val("a_ResetAudit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("ResetAudit") %>', { USERID: View.val("a_ResetAudit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { USERID: View.val("a_Audit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("Audit") %>', { USERID: View.val("a_Audit_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBack") %>', { USERID: View.val("a_AuditBack_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, query);
+    View.post('<%= Url.Action("AuditBack") %>', { USERID: View.val("a_AuditBack_USERID", View.chosen(View.last || "grid")[0], "USERID"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

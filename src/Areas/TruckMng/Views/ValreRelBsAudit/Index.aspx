@@ -21,7 +21,7 @@
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Lock") %>', { jsonbilllist: JSON.stringify(rows), lockType: View.val("a_Lock_lockType", View.chosen(View.last || "grid")[0], "lockType"), newStatus: View.val("a_Lock_newStatus", View.chosen(View.last || "grid")[0], "newStatus") }, query);
+    View.post('<%= Url.Action("Lock") %>', { jsonbilllist: JSON.stringify(rows), lockType: View.val("a_Lock_lockType", View.chosen(View.last || "grid")[0], "lockType"), newStatus: View.val("a_Lock_newStatus", View.chosen(View.last || "grid")[0], "newStatus") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFixFeeDataList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

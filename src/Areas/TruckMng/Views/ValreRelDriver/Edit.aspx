@@ -33,7 +33,7 @@ function save() {
 }
 function SaveFile() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFile") %>', { bsno: (View.col(loaded, "bsno") || View.col(loaded, "GID")), body: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("SaveFile") %>', { bsno: (View.col(loaded, "bsno") || View.col(loaded, "GID")), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

@@ -25,7 +25,7 @@ document.getElementById("grid").onopen = openRow;
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function UploadFile_fields(form) {
     var f = {};
@@ -34,7 +34,7 @@ function UploadFile_fields(form) {
 }
 function DeleteUploadFile() {
     if (!confirm("DeleteUploadFile?")) return;
-    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, query);
+    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -73,28 +73,28 @@ function GetSBPC() {
 }
 function Save_ZALDEREN() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Save_ZALDEREN") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ZALDEREN_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ZALDEREN_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(rows), fixdelbody: "[]", chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, load);
+    View.post('<%= Url.Action("Save_ZALDEREN") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ZALDEREN_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ZALDEREN_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(rows), fixdelbody: "[]", chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, function (r) { if (r.Success || r.success) load(); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(View.read("fields", loaded)) }, load);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(View.read("fields", loaded)) }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddSB() {
-    View.post('<%= Url.Action("AddSB") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), PC_BILLNO: View.val("a_AddSB_PC_BILLNO", loaded, "PC_BILLNO") }, load);
+    View.post('<%= Url.Action("AddSB") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), PC_BILLNO: View.val("a_AddSB_PC_BILLNO", loaded, "PC_BILLNO") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DeletePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeletePC?")) return;
-    View.post('<%= Url.Action("DeletePC") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), data: JSON.stringify(View.read("fields", loaded)) }, load);
+    View.post('<%= Url.Action("DeletePC") %>', { BS_BILLNO: (View.col(loaded, "BS_BILLNO") || View.col(loaded, "BILLNO")), data: JSON.stringify(View.read("fields", loaded)) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SetPGID() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetPGID") %>', { GIDList: View.cols(rows, "GID"), PGID: View.val("a_SetPGID_PGID", loaded, "PGID") }, load);
+    View.post('<%= Url.Action("SetPGID") %>', { GIDList: View.cols(rows, "GID"), PGID: View.val("a_SetPGID_PGID", loaded, "PGID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SetEnd() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetEnd") %>', { GIDList: View.cols(rows, "GID"), isEnd: View.val("a_SetEnd_isEnd", loaded, "isEnd") }, load);
+    View.post('<%= Url.Action("SetEnd") %>', { GIDList: View.cols(rows, "GID"), isEnd: View.val("a_SetEnd_isEnd", loaded, "isEnd") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetTruckNoList() {
     View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), query: View.key("BillNo", View.col(loaded, "BillNo")) });
@@ -119,7 +119,7 @@ function MsChFee_GetAuditDataList_ALL() {
 }
 function MsChFee_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows) }, load);
+    View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

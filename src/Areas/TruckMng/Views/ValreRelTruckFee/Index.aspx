@@ -23,16 +23,16 @@ function GetData() {
 }
 function CreateTruckFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("CreateTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteTruckFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteTruckFee?")) return;
-    View.post('<%= Url.Action("DeleteTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveTruckFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveTruckFee") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("SaveTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

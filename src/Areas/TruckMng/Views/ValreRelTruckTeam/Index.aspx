@@ -25,11 +25,11 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function AddTeamTruck() {
-    View.post('<%= Url.Action("AddTeamTruck") %>', { TEAMGID: View.val("a_AddTeamTruck_TEAMGID", View.chosen(View.last || "grid")[0], "TEAMGID"), TRUCKNO: View.val("a_AddTeamTruck_TRUCKNO", View.chosen(View.last || "grid")[0], "TRUCKNO") }, query);
+    View.post('<%= Url.Action("AddTeamTruck") %>', { TEAMGID: View.val("a_AddTeamTruck_TEAMGID", View.chosen(View.last || "grid")[0], "TEAMGID"), TRUCKNO: View.val("a_AddTeamTruck_TRUCKNO", View.chosen(View.last || "grid")[0], "TRUCKNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DelTeamTruck() {
     if (!confirm("DelTeamTruck?")) return;
-    View.post('<%= Url.Action("DelTeamTruck") %>', { TRUCKNO: View.val("a_DelTeamTruck_TRUCKNO", View.chosen(View.last || "grid")[0], "TRUCKNO") }, query);
+    View.post('<%= Url.Action("DelTeamTruck") %>', { TRUCKNO: View.val("a_DelTeamTruck_TRUCKNO", View.chosen(View.last || "grid")[0], "TRUCKNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetTruckNoList() {
     View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: View.condition("search") });

@@ -34,29 +34,29 @@ function QryData() {
 }
 function CreatePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreatePC") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("CreatePC") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateWXPC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateWXPC") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("CreateWXPC") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeletePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeletePC?")) return;
-    View.post('<%= Url.Action("DeletePC") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeletePC") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveCHFEE() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCHFEE") %>', { ChFeeBody: JSON.stringify(rows), ChFeeDelBody: "[]", ChFee_YFBody: JSON.stringify(rows), ChFee_YFDelBody: "[]" }, query);
+    View.post('<%= Url.Action("SaveCHFEE") %>', { ChFeeBody: JSON.stringify(rows), ChFeeDelBody: "[]", ChFee_YFBody: JSON.stringify(rows), ChFee_YFDelBody: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteYDHZ() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteYDHZ?")) return;
-    View.post('<%= Url.Action("DeleteYDHZ") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("DeleteYDHZ") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveYDHZ() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveYDHZ") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("SaveYDHZ") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

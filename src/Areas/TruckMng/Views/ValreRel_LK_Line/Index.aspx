@@ -30,21 +30,21 @@ function GetPointList() {
 }
 function SavePoint() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SavePoint") %>', { Body: JSON.stringify(rows), DelBody: "[]" }, query);
+    View.post('<%= Url.Action("SavePoint") %>', { Body: JSON.stringify(rows), DelBody: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetLineDetailList() {
     View.load("result", '<%= Url.Action("GetLineDetailList") %>', { start: 0, limit: 100, sort: "", LINE_GID: View.val("a_GetLineDetailList_LINE_GID", View.chosen(View.last || "grid")[0], "LINE_GID") });
 }
 function SaveLineDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveLineDetail") %>', { Body: JSON.stringify(rows), DelBody: "[]" }, query);
+    View.post('<%= Url.Action("SaveLineDetail") %>', { Body: JSON.stringify(rows), DelBody: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function AddLineDetail() {
-    View.post('<%= Url.Action("AddLineDetail") %>', { LINE_GID: View.val("a_AddLineDetail_LINE_GID", View.chosen(View.last || "grid")[0], "LINE_GID"), POINTGIDList: View.val("a_AddLineDetail_POINTGIDList", View.chosen(View.last || "grid")[0], "POINTGIDList") }, query);
+    View.post('<%= Url.Action("AddLineDetail") %>', { LINE_GID: View.val("a_AddLineDetail_LINE_GID", View.chosen(View.last || "grid")[0], "LINE_GID"), POINTGIDList: View.val("a_AddLineDetail_POINTGIDList", View.chosen(View.last || "grid")[0], "POINTGIDList") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DelLineDetail() {
     if (!confirm("DelLineDetail?")) return;
-    View.post('<%= Url.Action("DelLineDetail") %>', { LineDetailList: View.val("a_DelLineDetail_LineDetailList", View.chosen(View.last || "grid")[0], "LineDetailList") }, query);
+    View.post('<%= Url.Action("DelLineDetail") %>', { LineDetailList: View.val("a_DelLineDetail_LineDetailList", View.chosen(View.last || "grid")[0], "LineDetailList") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

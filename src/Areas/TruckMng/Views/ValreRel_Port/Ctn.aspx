@@ -27,7 +27,7 @@ function GetMovCtnData() {
 }
 function SaveMovCtn() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveMovCtn") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MovCtn: JSON.stringify(rows), MovCtnDel: "[]" }, query);
+    View.post('<%= Url.Action("SaveMovCtn") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MovCtn: JSON.stringify(rows), MovCtnDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -39,11 +39,11 @@ function GetGJData() {
 }
 function SaveRO() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveRO") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), RO: JSON.stringify(rows), RODel: "[]" }, query);
+    View.post('<%= Url.Action("SaveRO") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), RO: JSON.stringify(rows), RODel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveGJ() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveGJ") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), GJ: JSON.stringify(rows), GJDel: "[]" }, query);
+    View.post('<%= Url.Action("SaveGJ") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), GJ: JSON.stringify(rows), GJDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFuelPrice() {
     View.load("result", '<%= Url.Action("GetFuelPrice") %>', { DATE: View.val("a_GetFuelPrice_DATE", View.chosen(View.last || "grid")[0], "DATE"), TruckNo: View.val("a_GetFuelPrice_TruckNo", View.chosen(View.last || "grid")[0], "TruckNo") });

@@ -23,7 +23,7 @@ function GetOtherData() {
 }
 function SaveOther() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveOther") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), Other: JSON.stringify(rows), OtherDel: "[]" }, query);
+    View.post('<%= Url.Action("SaveOther") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), Other: JSON.stringify(rows), OtherDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

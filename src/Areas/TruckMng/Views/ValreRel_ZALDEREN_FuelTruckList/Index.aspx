@@ -29,11 +29,11 @@ document.getElementById("grid").onopen = openRow;
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, query);
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteDetail() {
     if (!confirm("DeleteDetail?")) return;
-    View.post('<%= Url.Action("DeleteDetail") %>', { FuelDateInputList: View.val("a_DeleteDetail_FuelDateInputList", View.chosen(View.last || "grid")[0], "FuelDateInputList") }, query);
+    View.post('<%= Url.Action("DeleteDetail") %>', { FuelDateInputList: View.val("a_DeleteDetail_FuelDateInputList", View.chosen(View.last || "grid")[0], "FuelDateInputList") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFuelDateInputList() {
     View.load("result", '<%= Url.Action("GetFuelDateInputList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
@@ -45,12 +45,12 @@ function File_fields(form) {
 }
 function AddZALDERENFuel() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, query);
+    View.post('<%= Url.Action("AddZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DelZALDERENFuel() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelZALDERENFuel?")) return;
-    View.post('<%= Url.Action("DelZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, query);
+    View.post('<%= Url.Action("DelZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
