@@ -16,9 +16,7 @@
 <div> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
 <div> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="DeleteCodeCtnTkNoLaneItems()">DeleteCodeCtnTkNoLaneItems</button></div>
-<div> <button type="button" onclick="GetCodeCtnTkInspectItemsList()">GetCodeCtnTkInspectItemsList</button></div>
 <div> <button type="button" onclick="DeleteCodeCtnTkInspectItems()">DeleteCodeCtnTkInspectItems</button></div>
-<div> <button type="button" onclick="GetCodeCtnTkInsuranceItemsList()">GetCodeCtnTkInsuranceItemsList</button></div>
 <div> <button type="button" onclick="DeleteCodeCtnTkInsuranceItems()">DeleteCodeCtnTkInsuranceItems</button></div>
 <form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("ImportCtnTkInsurance") %>" onsubmit="return ImportCtnTkInsurance_fields(this)"><label>ImportCtnTkInsurance 文件 <input type="file" name="file" /></label>  <button type="submit">ImportCtnTkInsurance 导入货柜险</button></form>
 <form method="post" enctype="multipart/form-data" target="_blank" action="<%= Url.Action("ImportCtnTkInspect") %>" onsubmit="return ImportCtnTkInspect_fields(this)"><label>ImportCtnTkInspect 文件 <input type="file" name="file" /></label>  <button type="submit">ImportCtnTkInspect 导入商检</button></form>
@@ -45,16 +43,10 @@ function DeleteCodeCtnTkNoLaneItems() {
     if (!confirm("DeleteCodeCtnTkNoLaneItems?")) return;
     View.post('<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
-function GetCodeCtnTkInspectItemsList() {
-    View.load("result", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.condition("search"), sort: "" });
-}
 function DeleteCodeCtnTkInspectItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkInspectItems?")) return;
     View.post('<%= Url.Action("DeleteCodeCtnTkInspectItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
-}
-function GetCodeCtnTkInsuranceItemsList() {
-    View.load("result", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.condition("search"), sort: "" });
 }
 function DeleteCodeCtnTkInsuranceItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -27,7 +27,6 @@
 <div><label>data2 <input id="a_AuditGoodsBack_data2" value="" /></label> <button type="button" onclick="AuditGoodsBack()">AuditGoodsBack</button></div>
 <div><label>data2 <input id="a_MNGAuditPass_data2" value="" /></label> <label>data3 <input id="a_MNGAuditPass_data3" value="" /></label> <button type="button" onclick="MNGAuditPass()">MNGAuditPass</button></div>
 <div><label>data2 <input id="a_MNGAuditBack_data2" value="" /></label> <label>data3 <input id="a_MNGAuditBack_data3" value="" /></label> <button type="button" onclick="MNGAuditBack()">MNGAuditBack</button></div>
-<div> <button type="button" onclick="GetCtnApplySaleItemsList()">GetCtnApplySaleItemsList 获取货物明细数据源</button></div>
 <div> <button type="button" onclick="GetCtnApplyCtnItemsList()">GetCtnApplyCtnItemsList 获取集装箱明细数据源</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplySaleItems()">DeleteOpCtnApplySaleItems</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplyCtnItems()">DeleteOpCtnApplyCtnItems</button></div>
@@ -68,9 +67,6 @@ function MNGAuditPass() {
 function MNGAuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("MNGAuditBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditBack_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
-}
-function GetCtnApplySaleItemsList() {
-    View.load("result", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.condition("search"), sort: "" });
 }
 function GetCtnApplyCtnItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });

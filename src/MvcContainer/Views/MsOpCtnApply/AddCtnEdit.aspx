@@ -4,6 +4,10 @@
 <h2>(MsOpCtnApply - AddCtnEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
+<h3>GetCtnApplySaleItemsList 获取货物明细数据源</h3>
+<button type="button" onclick="View.addRow('sub_GetCtnApplySaleItemsList', ['GID', 'LINKGID', 'ITEMSNO', 'ITEMNAME', 'REMARKS', 'INPUTBY', 'INPUTBYREF', 'INPUTTIME'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetCtnApplySaleItemsList')">删除行</button>
+<table id="sub_GetCtnApplySaleItemsList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_SALE()">选择 SALE (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
@@ -26,12 +30,15 @@ View.form("fields", ["GID", "BSNO", "BSDATE", "SALE", "BSSTATUS", "OP", "GOODSNA
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetCtnApplySaleItemsList();
     });
 }
+function load_GetCtnApplySaleItemsList() { View.load("sub_GetCtnApplySaleItemsList", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetCtnApplySaleItemsList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetCtnApplySaleItemsList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetCtnApplySaleItemsList();
     });
 }
 function pick_SALE() { View.picker("SALE", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

@@ -16,7 +16,6 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div> <button type="button" onclick="GetDetailList()">GetDetailList</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList</button></div>
 <div> <button type="button" onclick="GetBillSum()">GetBillSum</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList</button></div>
@@ -46,9 +45,6 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
-function GetDetailList() {
-    View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.condition("search") });
-}
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
 }

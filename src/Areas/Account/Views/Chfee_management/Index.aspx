@@ -14,7 +14,6 @@
 </div>
 <div id="acts">
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete 删除</button></div>
-<div> <button type="button" onclick="GetFeeList()">GetFeeList</button></div>
 <div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -30,9 +29,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
-}
-function GetFeeList() {
-    View.load("result", '<%= Url.Action("GetFeeList") %>', { condition: View.condition("search") });
 }
 function CreateVoucher() {
     View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });

@@ -11,6 +11,10 @@
 <label>HBLNO <input name="HBLNO" /></label>
 <label>CUSTNO <input name="CUSTNO" /></label>
 </div>
+<h3>GetDetailList 获得账单明细列表</h3>
+<button type="button" onclick="View.addRow('sub_GetDetailList', ['GID', 'PID', 'SERIALNO', 'GOODSNAME', 'GOODSNAMEREF', 'SPEC', 'UNIT', 'PKGS', 'TAXPRICE', 'PRICE', 'TAXRATE', 'AMOUNT', 'TAX', 'REMARK', 'GOODCODE'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetDetailList')">删除行</button>
+<table id="sub_GetDetailList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
@@ -23,7 +27,6 @@
 <div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交审核</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 审核批准</button></div>
-<div> <button type="button" onclick="GetDetailList()">GetDetailList 获得账单明细列表</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获得账单组成明细列表</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获得账单费用明细</button></div>
 </div>
@@ -35,12 +38,15 @@ View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNA
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetDetailList();
     });
 }
+function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetDetailList();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
@@ -71,9 +77,6 @@ function SubmitAudit() {
 }
 function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
-}
-function GetDetailList() {
-    View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.condition("search"), sort: "" });
 }
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });

@@ -15,7 +15,6 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div> <button type="button" onclick="GetDetailList()">GetDetailList 获得账单明细列表</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获得账单组成明细列表</button></div>
 <div> <button type="button" onclick="GetBillDataList()">GetBillDataList 获得添加账单信息</button></div>
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获得添加账单数值</button></div>
@@ -33,9 +32,6 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
-function GetDetailList() {
-    View.load("result", '<%= Url.Action("GetDetailList") %>', { condition: View.condition("search"), sort: "" });
-}
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
 }

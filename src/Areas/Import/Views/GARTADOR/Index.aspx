@@ -24,9 +24,6 @@
 <div> <button type="button" onclick="SaveList()">SaveList 返回修改</button></div>
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="GetReceiptList()">GetReceiptList</button></div>
-<div> <button type="button" onclick="GetCargoList()">GetCargoList</button></div>
-<div> <button type="button" onclick="GetCargoList2()">GetCargoList2</button></div>
-<div> <button type="button" onclick="GetCargoList_Audit()">GetCargoList_Audit</button></div>
 <div> <button type="button" onclick="GetAppstate()">GetAppstate</button></div>
 <div> <button type="button" onclick="GetKC()">GetKC</button></div>
 <div><label>tablename <input id="a_GetField_tablename" value="" /></label> <label>fieldid <input id="a_GetField_fieldid" value="" /></label> <label>fieldvalue <input id="a_GetField_fieldvalue" value="" /></label> <button type="button" onclick="GetField()">GetField</button></div>
@@ -79,19 +76,12 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetReceiptList() {
-    View.load("result", '<%= Url.Action("GetReceiptList") %>', { condition: View.condition("search") });
-}
-function GetCargoList() {
-    View.load("result", '<%= Url.Action("GetCargoList") %>', { condition: View.condition("search") });
-}
-function GetCargoList2() {
-    View.load("result", '<%= Url.Action("GetCargoList2") %>', { condition: View.condition("search") });
-}
-function GetCargoList_Audit() {
-    View.load("result", '<%= Url.Action("GetCargoList_Audit") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetReceiptList") %>', { condition: View.col(rows[0], "ContractNo") });
 }
 function GetAppstate() {
-    View.load("result", '<%= Url.Action("GetAppstate") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetAppstate") %>', { condition: View.col(rows[0], "ContractNo") });
 }
 function GetKC() {
     View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.condition("search") });
@@ -106,7 +96,8 @@ function GetChfeeAndSaleDetail() {
     View.load("result", '<%= Url.Action("GetChfeeAndSaleDetail") %>', { sql1: View.val("a_GetChfeeAndSaleDetail_sql1", View.chosen(View.last || "grid")[0], "sql1"), sql2: View.val("a_GetChfeeAndSaleDetail_sql2", View.chosen(View.last || "grid")[0], "sql2") });
 }
 function GetApp() {
-    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.col(rows[0], "contractno") });
 }
 function GetCountry() {
     View.load("result", '<%= Url.Action("GetCountry") %>', { condition: View.condition("search") });

@@ -5,6 +5,14 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetCargoList</h3>
+<button type="button" onclick="View.addRow('sub_GetCargoList', ['id', 'cgid', 'GID', 'ContractNo', 'cargoinfo_id', 'cargociq_id', 'name', 'Unit', 'UnitRate', 'U_PRICE', 'U_weight', 'weight', 'm_weight', 'price', 'price_agio', 'price_limit', 'Amount', 'tax_Amount', 'tax_Amount_RMB', 'pay_Amount', 'BoxCount', 'BoxWeight', 'Exporter', 'FactoryNo', 'Productiondate', 'currid', 'prepayments', 'balance', 'pay_prepayments', 'pay_balance', 'Paypart', 'tariff', 'tax', 'tax_zz', 'Declarenumber', 'Exchangerate', 'Exchangerate_Customs', 'tax_2', 'tax_zz_1', 'tax_zz_2', 'PreProportion', 'AMOUNT_WRITEOFFS', 'SEQUENCE', 'NAME_REF', 'Ename', 'SBYS', 'BZTCHNO', 'CargoType', 'REMARK', 'cicode', 'ciname', 'cicodeandname', 'ciqcode', 'ciqname', 'ciqcodeandname', 'UnitRef', 'paypartRef', 'codename', 'defaultrate', 'SPECIFICATIONS'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetCargoList')">删除行</button>
+<table id="sub_GetCargoList" border="1"></table>
+<h3>GetCargoList2</h3>
+<button type="button" onclick="View.addRow('sub_GetCargoList2', ['CargoType', 'KINDPKGS', 'WEIGHT_ACT', 'BOXCOUNT_ACT', 'BOXCOUNT_REMAIN', 'Productiondate_min', 'Productiondate_max', 'ExpirationDate', 'AGENCRATE', 'MOREORLESS', 'WEIGHT_HT', 'BOXCOUNT_HT', 'Exchangerate_Cust', 'AGENCRATE_Cust', 'STOCKDATE_1', 'STOCKDATE_2'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetCargoList2')">删除行</button>
+<table id="sub_GetCargoList2" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
@@ -20,12 +28,18 @@ View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", 
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetCargoList();
+        load_GetCargoList2();
     });
 }
+function load_GetCargoList() { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); }); }
+function load_GetCargoList2() { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList")), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetCargoList();
+        if (r.Success || r.success) load_GetCargoList2();
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

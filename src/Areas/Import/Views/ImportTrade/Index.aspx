@@ -21,8 +21,6 @@
 <div> <button type="button" onclick="GetData_HT()">GetData_HT</button></div>
 <div> <button type="button" onclick="GetML()">GetML</button></div>
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div> <button type="button" onclick="GetCargoList()">GetCargoList</button></div>
-<div> <button type="button" onclick="GetCargoList2()">GetCargoList2</button></div>
 <div><label>CUSTOMERNAME <input id="a_LockCargo_CUSTOMERNAME" value="" /></label> <label>STORAGENAME <input id="a_LockCargo_STORAGENAME" value="" /></label> <label>WMSDATE <input id="a_LockCargo_WMSDATE" value="" /></label> <button type="button" onclick="LockCargo()">LockCargo</button></div>
 <div> <button type="button" onclick="GetLocked()">GetLocked</button></div>
 <div> <button type="button" onclick="GetApp()">GetApp</button></div>
@@ -60,12 +58,6 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
-function GetCargoList() {
-    View.load("result", '<%= Url.Action("GetCargoList") %>', { condition: View.condition("search") });
-}
-function GetCargoList2() {
-    View.load("result", '<%= Url.Action("GetCargoList2") %>', { condition: View.condition("search") });
-}
 function LockCargo() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("a_LockCargo_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
@@ -75,7 +67,8 @@ function GetLocked() {
     View.load("result", '<%= Url.Action("GetLocked") %>', { CARGO_GID: View.col(rows[0], "CARGO_GID") });
 }
 function GetApp() {
-    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetApp") %>', { condition: View.col(rows[0], "contractno") });
 }
 function GetCountry() {
     View.load("result", '<%= Url.Action("GetCountry") %>', { condition: View.condition("search") });

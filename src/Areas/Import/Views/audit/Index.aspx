@@ -9,20 +9,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
-<div id="acts">
-<div> <button type="button" onclick="GetAuditStatusBodyList()">GetAuditStatusBodyList 获取轨迹表体数据列表(外贸)</button></div>
-</div>
 <table id="grid" border="1"></table>
-<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetAuditStatusList") %>', { condition: View.condition("search") }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("m.GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function GetAuditStatusBodyList() {
-    View.load("result", '<%= Url.Action("GetAuditStatusBodyList") %>', { condition: View.condition("search") });
-}
 query();
 </script>
 </asp:Content>

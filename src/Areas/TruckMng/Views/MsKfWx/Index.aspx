@@ -15,7 +15,6 @@
 <div> <button type="button" onclick="Delete()">Delete 删除数据</button></div>
 <div> <button type="button" onclick="GetWxPluList()">GetWxPluList 获取维修配件（引用页面）List</button></div>
 <div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList 获取车头列表</button></div>
-<div> <button type="button" onclick="GetWxLxCodeList()">GetWxLxCodeList 获取维修类型列表</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -36,9 +35,6 @@ function GetWxPluList() {
 }
 function GetTruckNoList() {
     View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: View.condition("search") });
-}
-function GetWxLxCodeList() {
-    View.load("result", '<%= Url.Action("GetWxLxCodeList") %>', { condition: View.condition("search") });
 }
 query();
 </script>

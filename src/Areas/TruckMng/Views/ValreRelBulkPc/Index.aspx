@@ -19,7 +19,6 @@
 <div> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList</button></div>
 <div> <button type="button" onclick="GetDrvNameList()">GetDrvNameList</button></div>
-<div> <button type="button" onclick="GetBulkBillNoList()">GetBulkBillNoList</button></div>
 <div><label>truckNo <input id="a_GetTruckFuel_truckNo" value="" /></label> <label>overmil <input id="a_GetTruckFuel_overmil" value="0" /></label> <label>ton <input id="a_GetTruckFuel_ton" value="0" /></label> <label>mil <input id="a_GetTruckFuel_mil" value="0" /></label> <label>unloadcount <input id="a_GetTruckFuel_unloadcount" value="0" /></label> <button type="button" onclick="GetTruckFuel()">GetTruckFuel</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -41,9 +40,6 @@ function GetTruckNoList() {
 }
 function GetDrvNameList() {
     View.load("result", '<%= Url.Action("GetDrvNameList") %>', { condition: View.condition("search") });
-}
-function GetBulkBillNoList() {
-    View.load("result", '<%= Url.Action("GetBulkBillNoList") %>', { condition: View.condition("search") });
 }
 function GetTruckFuel() {
     View.load("result", '<%= Url.Action("GetTruckFuel") %>', { truckNo: View.val("a_GetTruckFuel_truckNo", View.chosen(View.last || "grid")[0], "truckNo"), overmil: View.val("a_GetTruckFuel_overmil", View.chosen(View.last || "grid")[0], "overmil"), ton: View.val("a_GetTruckFuel_ton", View.chosen(View.last || "grid")[0], "ton"), mil: View.val("a_GetTruckFuel_mil", View.chosen(View.last || "grid")[0], "mil"), unloadcount: View.val("a_GetTruckFuel_unloadcount", View.chosen(View.last || "grid")[0], "unloadcount") });

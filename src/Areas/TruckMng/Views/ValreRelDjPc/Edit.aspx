@@ -13,6 +13,10 @@
 <button type="button" onclick="View.addRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
 <table id="sub_GetFeeFixBodyList" border="1"></table>
+<h3>GetDjBillNoList 获得集装箱磅码单号列表</h3>
+<button type="button" onclick="View.addRow('sub_GetDjBillNoList', ['BillNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetDjBillNoList')">删除行</button>
+<table id="sub_GetDjBillNoList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -22,16 +26,19 @@ function load() {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
         load_GetFeeFixBodyList();
+        load_GetDjBillNoList();
     });
 }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
 function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
+function load_GetDjBillNoList() { View.load("sub_GetDjBillNoList", '<%= Url.Action("GetDjBillNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetDjBillNoList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: "[]", pounddelbody: "[]", fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetBodyList();
         if (r.Success || r.success) load_GetFeeFixBodyList();
+        if (r.Success || r.success) load_GetDjBillNoList();
     });
 }
 load();

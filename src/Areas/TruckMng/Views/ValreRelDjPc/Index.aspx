@@ -16,7 +16,6 @@
 <div> <button type="button" onclick="Delete()">Delete 删除</button></div>
 <div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList 获得车号列表</button></div>
 <div> <button type="button" onclick="GetDrvNameList()">GetDrvNameList 获得司机列表</button></div>
-<div> <button type="button" onclick="GetDjBillNoList()">GetDjBillNoList 获得集装箱磅码单号列表</button></div>
 <div><label>truckNo <input id="a_GetTruckFuel_truckNo" value="" /></label> <label>loadType <input id="a_GetTruckFuel_loadType" value="" /></label> <label>ton <input id="a_GetTruckFuel_ton" value="0" /></label> <label>mil <input id="a_GetTruckFuel_mil" value="0" /></label> <button type="button" onclick="GetTruckFuel()">GetTruckFuel 获得设置的车队加油价</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -37,9 +36,6 @@ function GetTruckNoList() {
 }
 function GetDrvNameList() {
     View.load("result", '<%= Url.Action("GetDrvNameList") %>', { condition: View.condition("search") });
-}
-function GetDjBillNoList() {
-    View.load("result", '<%= Url.Action("GetDjBillNoList") %>', { condition: View.condition("search") });
 }
 function GetTruckFuel() {
     View.load("result", '<%= Url.Action("GetTruckFuel") %>', { truckNo: View.val("a_GetTruckFuel_truckNo", View.chosen(View.last || "grid")[0], "truckNo"), loadType: View.val("a_GetTruckFuel_loadType", View.chosen(View.last || "grid")[0], "loadType"), ton: View.val("a_GetTruckFuel_ton", View.chosen(View.last || "grid")[0], "ton"), mil: View.val("a_GetTruckFuel_mil", View.chosen(View.last || "grid")[0], "mil") });

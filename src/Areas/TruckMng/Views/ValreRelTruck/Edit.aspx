@@ -9,6 +9,10 @@
 <button type="button" onclick="View.addRow('sub_GetBodyList', [])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
 <table id="sub_GetBodyList" border="1"></table>
+<h3>GetTruckMonthList 获取卡月历史记录</h3>
+<button type="button" onclick="View.addRow('sub_GetTruckMonthList', ['GID', 'TRUCKNO', 'ACCDATE', 'ZJF', 'BXF', 'GZCR', 'XLCR', 'ZCR'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetTruckMonthList')">删除行</button>
+<table id="sub_GetTruckMonthList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -17,14 +21,17 @@ function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
+        load_GetTruckMonthList();
     });
 }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "TruckNo")) }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetTruckMonthList() { View.load("sub_GetTruckMonthList", '<%= Url.Action("GetTruckMonthList") %>', { condition: View.key("TruckNo", View.col(loaded, "TruckNo")) }, function () { View.editable("sub_GetTruckMonthList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []), Cardbody: "[]", Carddelbody: "[]", TruckMonthbody: "[]", TruckMonthdelbody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", delbody: "[]", Cardbody: "[]", Carddelbody: "[]", TruckMonthbody: JSON.stringify(View.rowsOf("sub_GetTruckMonthList")), TruckMonthdelbody: JSON.stringify(document.getElementById("sub_GetTruckMonthList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetBodyList();
+        if (r.Success || r.success) load_GetTruckMonthList();
     });
 }
 load();

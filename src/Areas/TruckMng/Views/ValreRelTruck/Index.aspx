@@ -13,7 +13,6 @@
 <div id="acts">
 <div> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="GetDrvCodeList()">GetDrvCodeList</button></div>
-<div> <button type="button" onclick="GetTruckMonthList()">GetTruckMonthList 获取卡月历史记录</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -30,9 +29,6 @@ function Delete() {
 }
 function GetDrvCodeList() {
     View.load("result", '<%= Url.Action("GetDrvCodeList") %>', {});
-}
-function GetTruckMonthList() {
-    View.load("result", '<%= Url.Action("GetTruckMonthList") %>', { condition: View.condition("search") });
 }
 query();
 </script>
