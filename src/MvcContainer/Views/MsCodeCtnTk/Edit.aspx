@@ -35,9 +35,9 @@ function load() {
         load_GetCodeCtnTkInsuranceItemsList();
     });
 }
-function load_GetCodeCtnTkNoLaneItemsList() { View.load("sub_GetCodeCtnTkNoLaneItemsList", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetCodeCtnTkNoLaneItemsList"); }); }
-function load_GetCodeCtnTkInspectItemsList() { View.load("sub_GetCodeCtnTkInspectItemsList", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInspectItemsList"); }); }
-function load_GetCodeCtnTkInsuranceItemsList() { View.load("sub_GetCodeCtnTkInsuranceItemsList", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInsuranceItemsList"); }); }
+function load_GetCodeCtnTkNoLaneItemsList() { View.load("sub_GetCodeCtnTkNoLaneItemsList", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkNoLaneItemsList"); }); }
+function load_GetCodeCtnTkInspectItemsList() { View.load("sub_GetCodeCtnTkInspectItemsList", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInspectItemsList"); }); }
+function load_GetCodeCtnTkInsuranceItemsList() { View.load("sub_GetCodeCtnTkInsuranceItemsList", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInsuranceItemsList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", Inspectbody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInspectItemsList")), Insurancebody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInsuranceItemsList")) }, function (r) {
         var d = r.Data || r.data;

@@ -33,7 +33,7 @@ function load() {
         load_GetCtnApplySaleItemsList();
     });
 }
-function load_GetCtnApplySaleItemsList() { View.load("sub_GetCtnApplySaleItemsList", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.condition("search"), sort: "" }, function () { View.editable("sub_GetCtnApplySaleItemsList"); }); }
+function load_GetCtnApplySaleItemsList() { View.load("sub_GetCtnApplySaleItemsList", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCtnApplySaleItemsList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetCtnApplySaleItemsList")) }, function (r) {
         var d = r.Data || r.data;
@@ -63,7 +63,7 @@ function CtnCreateBill() {
     View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCtnApplyCtnItemsList() {
-    View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" });
 }
 load();
 </script>

@@ -46,7 +46,7 @@ function SaveCtnApplyCostItems() {
     View.post('<%= Url.Action("SaveCtnApplyCostItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCtnApplyCostItemsList() {
-    View.load("result", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" });
 }
 load();
 </script>

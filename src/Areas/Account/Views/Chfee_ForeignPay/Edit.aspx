@@ -73,10 +73,10 @@ function SubmitAuditBack() {
     View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetBillAuditList() {
-    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
     View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

@@ -38,7 +38,7 @@ function AddPayBill() {
     View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetPayListData() {
-    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 load();
 </script>

@@ -77,7 +77,7 @@ function DelInvDetail() {
     View.post('<%= Url.Action("DelInvDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
     View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

@@ -97,7 +97,7 @@ function AddAPDetail() {
     View.post('<%= Url.Action("AddAPDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows), stlnogid: View.val("a_AddAPDetail_stlnogid", loaded, "stlnogid"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
     View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") });
