@@ -181,10 +181,10 @@ View.all = function (boxId) {
     for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
     return d;
 };
-// View.list for the answers that name their rows otherwise (Root, list, dataList...) as well.
+// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well.
 View.load = function (tableId, url, fields, done) {
     View.post(url, fields, function (answer) {
-        var names = ["Root", "list", "List", "dataList", "DataRows"], own = answer;
+        var names = ["Root", "list", "List", "dataList", "DataRows", "records"], own = answer;
         for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
         var rows = View.rows(own);
         View.table(tableId, rows);

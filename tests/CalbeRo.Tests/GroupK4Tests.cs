@@ -264,12 +264,13 @@ namespace CalbeRo.Tests
         public void TheContainerStatusScreensListEachTanksLatestCardWithTheNextLoadingOfTheEarlierOne()
         {
             var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
+            Assert.Contains("\"records\"", job.Web.Get("Scripts/views.js"));
             foreach (string screen in new[] { "CtnStatusIndex", "CtnStatusEdit", "CtnStatusDetail", "RptCtnStatus" })
             {
                 string view = job.Web.Get("MvcContainer/MsOpCtnBsCard/" + screen);
                 Assert.Contains("<form", view);
                 Assert.Contains(screen == "CtnStatusDetail" ? "GetDataList" : screen == "CtnStatusEdit" ? "GetRptCtnStatusData" : "GetRptCtnStatusList", view);
-                if (screen != "CtnStatusEdit") Assert.Contains("r.records", view);   // the lists answer their rows as records
+                if (screen != "CtnStatusEdit") Assert.Contains("views.js", view);   // the lists answer their rows as records, which views.js reads
             }
             string tank = WebSession.Unique("TKS"), first = WebSession.Unique("BS1"), second = WebSession.Unique("BS2");
             Assert.Contains("\"Success\": true", SaveCard(job, Guid.NewGuid().ToString(), first, tank, "2026-01-05", "2026-01-30"));

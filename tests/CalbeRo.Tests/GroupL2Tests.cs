@@ -248,7 +248,7 @@ namespace CalbeRo.Tests
         public void FeesOfBillsAreCheckedAndSubmittedInBulkAndABillIsLockedOnSubmitWhenSetSo()
         {
             var job = new MvcJob("Account/Chfee_Audit");
-            Assert.Contains("<h2>Chfee_Audit - PiLiangSubmit</h2>", job.Web.Get("Account/Chfee_Audit/PiLiangSubmit"));
+            Assert.Contains("(Chfee_Audit - PiLiangSubmit)</h2>", job.Web.Get("Account/Chfee_Audit/PiLiangSubmit"));
             OneStepFlow("FeeRecvPayAudit");
             string bs = WebSession.Unique("topseae"), customer = WebSession.Unique("客户");
             string done = Fee(bs, customer, 1, 100), blank = Fee(bs, customer, 2, 40);

@@ -14,7 +14,7 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetFeeListData") %>', { start: 0, limit: 100, pricetype: View.val("q_pricetype"), condition: View.condition("search"), sort: "", printstr: View.val("q_printstr") }); }
+function query() { View.load("grid", '<%= Url.Action("GetFeeListData") %>', { start: 0, limit: 100, pricetype: View.val("q_pricetype"), condition: View.condition("search") || "1=1", sort: "", printstr: View.val("q_printstr") }); }
 function openRow(row) { location.href = '<%= Url.Action("AgentEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;

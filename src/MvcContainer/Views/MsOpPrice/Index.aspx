@@ -63,7 +63,7 @@ function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
 }
 function GetListData() {
-    View.load("result", '<%= Url.Action("GetListData") %>', { start: 0, limit: 100, pricetype: View.val("a_GetListData_pricetype", View.chosen(View.last || "grid")[0], "pricetype"), condition: View.condition("search"), sort: "", printstr: View.val("a_GetListData_printstr", View.chosen(View.last || "grid")[0], "printstr") });
+    View.load("result", '<%= Url.Action("GetListData") %>', { start: 0, limit: 100, pricetype: View.val("a_GetListData_pricetype", View.chosen(View.last || "grid")[0], "pricetype"), condition: View.condition("search") || "1=1", sort: "", printstr: View.val("a_GetListData_printstr", View.chosen(View.last || "grid")[0], "printstr") });
 }
 function GetPriceItemsList() {
     View.load("result", '<%= Url.Action("GetPriceItemsList") %>', { condition: View.condition("search"), sort: "" });

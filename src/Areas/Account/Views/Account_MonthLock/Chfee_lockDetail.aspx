@@ -11,7 +11,7 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
+function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
 query();
 </script>
 </asp:Content>

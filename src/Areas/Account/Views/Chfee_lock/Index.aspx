@@ -25,7 +25,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
+function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
 function SelLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("SelLock") %>', { data: JSON.stringify(rows), type: View.val("a_SelLock_type", View.chosen(View.last || "grid")[0], "type") });

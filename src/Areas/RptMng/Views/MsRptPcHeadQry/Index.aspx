@@ -13,9 +13,9 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
+function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" }); }
 function QryData_ZALDEREN() {
-    View.load("result", '<%= Url.Action("QryData_ZALDEREN") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("QryData_ZALDEREN") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" });
 }
 query();
 </script>

@@ -9,7 +9,7 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("QryData_ZALDEREN") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
+function query() { View.load("grid", '<%= Url.Action("QryData_ZALDEREN") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" }); }
 query();
 </script>
 </asp:Content>

@@ -13,7 +13,7 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetChacheDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetChacheDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") || "1=1" }); }
 query();
 </script>
 </asp:Content>

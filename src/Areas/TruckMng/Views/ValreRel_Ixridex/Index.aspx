@@ -30,7 +30,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function QryData() {
-    View.load("result", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" });
 }
 function CreatePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

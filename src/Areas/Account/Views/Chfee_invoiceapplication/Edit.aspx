@@ -4,7 +4,7 @@
 <h2>发票申请编辑界面显示 (chfee_invoiceapplication - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index", "chfee_invoiceapplication") %>'">返回</button>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>
@@ -36,14 +36,14 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICENOREF", "INVOICECUSTNAME", "INVOICECATEGORY", "INVOICECATEGORYREF", "APPLYAMOUNT", "OTCURRAMOUNT", "INVAMOUNT", "AMOUNTCAPITAL", "RATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "OPERATOR", "OPERATETIME", "COMPANYID", "ISAPPLY", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "PAYCOMPANYID", "PAYCOMPANYREF", "FEEAMOUNT"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.post('<%= Url.Action("GetData", "chfee_invoiceapplication") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetDetailList();
     });
 }
-function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
+function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList", "chfee_invoiceapplication") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
+    View.post('<%= Url.Action("Save", "chfee_invoiceapplication") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetDetailList();
@@ -56,33 +56,33 @@ function pick_OPERATOR() { View.picker("OPERATOR", '<%= Url.Action("GetUserRefLi
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddDetail_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("AddDetail", "chfee_invoiceapplication") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddDetail_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("AddBill", "chfee_invoiceapplication") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBill?")) return;
-    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DelBill", "chfee_invoiceapplication") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelInvDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelInvDetail?")) return;
-    View.post('<%= Url.Action("DelInvDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DelInvDetail", "chfee_invoiceapplication") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), body: JSON.stringify(rows), GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("SubmitAudit", "chfee_invoiceapplication") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SubmitAuditBack() {
-    View.post('<%= Url.Action("SubmitAuditBack") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("SubmitAuditBack", "chfee_invoiceapplication") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList", "chfee_invoiceapplication") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 load();
 </script>

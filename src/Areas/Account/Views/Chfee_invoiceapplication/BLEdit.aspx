@@ -4,7 +4,7 @@
 <h2>发票申请编辑界面显示 (chfee_invoiceapplication - BLEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index", "chfee_invoiceapplication") %>'">返回</button>
 <h3>GetDetailList 获得账单明细列表</h3>
 <button type="button" onclick="View.addRow('sub_GetDetailList', ['GID', 'PID', 'SERIALNO', 'GOODSNAME', 'GOODSNAMEREF', 'SPEC', 'UNIT', 'PKGS', 'TAXPRICE', 'PRICE', 'TAXRATE', 'AMOUNT', 'TAX', 'REMARK', 'GOODCODE'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetDetailList')">删除行</button>
@@ -22,14 +22,14 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICENOREF", "INVOICECUSTNAME", "INVOICECATEGORY", "INVOICECATEGORYREF", "APPLYAMOUNT", "OTCURRAMOUNT", "INVAMOUNT", "AMOUNTCAPITAL", "RATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "OPERATOR", "OPERATETIME", "COMPANYID", "ISAPPLY", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "PAYCOMPANYID", "PAYCOMPANYREF", "FEEAMOUNT"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.post('<%= Url.Action("GetData", "chfee_invoiceapplication") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetDetailList();
     });
 }
-function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
+function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList", "chfee_invoiceapplication") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
+    View.post('<%= Url.Action("Save", "chfee_invoiceapplication") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetDetailList();

@@ -9,9 +9,9 @@
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'chfee_invoiceapplication.xls')">导出</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
-<button type="button" onclick="openView('<%= Url.Action("BLEdit") %>')">BLEdit</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Audit", "chfee_invoiceapplication") %>'">Audit</button>
+<button type="button" onclick="openView('<%= Url.Action("BLEdit", "chfee_invoiceapplication") %>')">BLEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit", "chfee_invoiceapplication") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
@@ -27,33 +27,33 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit", "chfee_invoiceapplication") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList", "chfee_invoiceapplication") %>', { condition: View.condition("search"), sort: "" });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDetailList", "chfee_invoiceapplication") %>', { sort: "", condition: View.condition("search") });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillSum", "chfee_invoiceapplication") %>', { condition: View.condition("search") });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAddSum", "chfee_invoiceapplication") %>', { condition: View.condition("search") });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete", "chfee_invoiceapplication") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -21,22 +21,22 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), isaudit: View.val("q_isaudit") }); }
+function query() { View.load("grid", '<%= Url.Action("GetAuditDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), isaudit: View.val("q_isaudit") }); }
 function SubmitAuditList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SubmitAuditList", "chfee_invoiceapplication") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SubmitAuditBackList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SubmitAuditBackList", "chfee_invoiceapplication") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditList", "chfee_invoiceapplication") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBackList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditBackList", "chfee_invoiceapplication") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
