@@ -125,3 +125,118 @@ var View = {
     text: function (v) { return v === null || v === undefined ? "" : typeof v === "object" ? JSON.stringify(v) : String(v); },
     escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
 };
+
+// --- gJKL ---
+// The rows that an action works on are the chosen rows of the table last clicked (the list, a sub-list
+// or an action's answer); an action's argument is its labelled input, else that column of the chosen row.
+View.last = "";
+document.addEventListener("click", function (e) {
+    for (var t = e.target; t; t = t.parentNode) if (t.tagName === "TABLE" && t.rowsData) { View.last = t.id; return; }
+});
+// A row's column by name, in any case ("billno" finds BILLNO).
+View.col = function (row, name) {
+    for (var k in row || {}) if (k.toLowerCase() === name.toLowerCase()) return View.text(row[k]);
+    return "";
+};
+// The rows' column joined by commas (quoted: 'a','b').
+View.cols = function (rows, name, quoted) {
+    var list = [];
+    for (var i = 0; i < rows.length; i++) list.push(quoted ? "'" + View.col(rows[i], name).replace(/'/g, "''") + "'" : View.col(rows[i], name));
+    return list.join(",");
+};
+View.val = function (id, row, name) {
+    var e = document.getElementById(id);
+    return e && e.value !== "" ? e.value : View.col(row, name);
+};
+// A file or printed answer in a new window: the fields posted by a form.
+View.open = function (url, fields) {
+    var f = document.createElement("form");
+    f.method = "post"; f.action = url; f.target = "_blank";
+    for (var k in fields) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = fields[k]; f.appendChild(i); }
+    document.body.appendChild(f); f.submit(); document.body.removeChild(f);
+};
+// A field's picker: its choices listed in the table "result"; a double click on one fills the field
+// (with the choice's column of the field's name, else its first ...name column, else its first column).
+View.picker = function (field, url, fields) {
+    View.list("result", url, fields);
+    document.getElementById("result").onopen = function (row) {
+        var v = View.col(row, field);
+        for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
+        for (var c in row) { if (v === "") v = View.text(row[c]); break; }
+        document.getElementById("f_" + field).value = v;
+    };
+};
+// A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.
+View.exportGrid = function (tableId, file) {
+    var html = "<table>" + document.getElementById(tableId).innerHTML + "</table>";
+    View.open("/CommMng/PubSys/ExportGrid", { ExportContent: btoa(unescape(encodeURIComponent(html))), ExportFile: file || "export.xls" });
+};
+// The print screen (CommMng/Print/Index) for a bill, in a new window.
+View.print = function (type, billno) {
+    window.open("/CommMng/Print/Index?type=" + encodeURIComponent(type) + "&billno=" + encodeURIComponent(billno || ""));
+};
+// A box's named inputs as an object, empty ones too (a report's condition of named values).
+View.all = function (boxId) {
+    var d = {}, inputs = document.getElementById(boxId).querySelectorAll("input[name],select[name]");
+    for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
+    return d;
+};
+// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well.
+View.load = function (tableId, url, fields, done) {
+    View.post(url, fields, function (answer) {
+        var names = ["Root", "list", "List", "dataList", "DataRows", "records"], own = answer;
+        for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
+        var rows = View.rows(own);
+        View.table(tableId, rows);
+        if (done) done(rows, answer);
+    });
+};
+// A sub-list edited in place: its cells typed into (each change goes into the row), rows added with the
+// columns given, chosen rows taken out into the table's deleted list (what a save's delete body sends).
+View.editable = function (tableId) {
+    var t = document.getElementById(tableId), trs = t.tBodies[0] ? t.tBodies[0].rows : [], cols = [];
+    t.deleted = t.deleted || [];
+    for (var c in (t.rowsData || [])[0] || {}) cols.push(c);
+    for (var i = 0; i < trs.length; i++)
+        for (var j = 0; j < trs[i].cells.length; j++) {
+            trs[i].cells[j].contentEditable = "true";
+            trs[i].cells[j].oninput = (function (row, col) { return function () { row[col] = this.textContent; }; })(t.rowsData[i], cols[j]);
+        }
+};
+View.addRow = function (tableId, cols) {
+    var t = document.getElementById(tableId), rows = t.rowsData || [], row = {};
+    for (var c in rows[0] || {}) row[c] = "";
+    for (var i = 0; i < cols.length; i++) if (!(cols[i] in row)) row[cols[i]] = "";
+    rows.push(row); View.table(tableId, rows); View.editable(tableId);
+};
+View.delRows = function (tableId) {
+    var t = document.getElementById(tableId), gone = View.need(tableId);
+    if (!gone) return;
+    t.deleted = (t.deleted || []).concat(gone);
+    View.table(tableId, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); View.editable(tableId);
+};
+// A sub-list's rows for a save (empty cells left out, as the model's defaults stand for them).
+View.rowsOf = function (tableId) {
+    var rows = document.getElementById(tableId).rowsData || [], list = [];
+    for (var i = 0; i < rows.length; i++) {
+        var d = {};
+        for (var k in rows[i]) if (rows[i][k] !== "" && rows[i][k] !== null) d[k] = rows[i][k];
+        list.push(d);
+    }
+    return list;
+};
+
+// --- uploads ---
+// Sends a box's file and fields to an upload action (multipart, as a form with a file input posts it),
+// and shows its answer in #out: View.upload('/TruckMng/ValreRelBs/File', 'upFile').
+View.upload = function (url, box) {
+    var data = new FormData(), req = new XMLHttpRequest(), inputs = (typeof box === "string" ? document.getElementById(box) : box).getElementsByTagName("input");
+    for (var i = 0; i < inputs.length; i++) {
+        var name = inputs[i].name || inputs[i].id;
+        if (inputs[i].type === "file") { if (inputs[i].files.length) data.append(name, inputs[i].files[0]); }
+        else if (name) data.append(name, inputs[i].value);
+    }
+    req.open("POST", url, true);
+    req.onreadystatechange = function () { if (req.readyState === 4) View.say(req.responseText); };
+    req.send(data);
+};

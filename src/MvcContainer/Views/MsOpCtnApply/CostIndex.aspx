@@ -1,33 +1,51 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpCtnApply - CostIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpCtnApply - CostIndex</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-<button type="button" onclick="query()">GetCtnApplyCostItemsList</button>
+<h2>放箱成本录入 (MsOpCtnApply - CostIndex)</h2>
+<div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'MsOpCtnApply.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("AddCtn") %>'">AddCtn</button>
+<button type="button" onclick="openView('<%= Url.Action("AddCtnEdit") %>')">AddCtnEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("CostAudit") %>'">CostAudit</button>
+<button type="button" onclick="openView('<%= Url.Action("CostAuditEdit") %>')">CostAuditEdit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("CostEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("GoodsAudit") %>'">GoodsAudit</button>
+<button type="button" onclick="openView('<%= Url.Action("GoodsAuditEdit") %>')">GoodsAuditEdit</button>
+</div>
+<div id="acts">
+<div><label>data2 <input id="a_SaveAuditCost_data2" value="" /></label> <label>data3 <input id="a_SaveAuditCost_data3" value="" /></label> <button type="button" onclick="SaveAuditCost()">SaveAuditCost</button></div>
+<div><label>data2 <input id="a_AuditCostPass_data2" value="" /></label> <label>data3 <input id="a_AuditCostPass_data3" value="" /></label> <button type="button" onclick="AuditCostPass()">AuditCostPass</button></div>
+<div><label>data2 <input id="a_AuditCostBack_data2" value="" /></label> <label>data3 <input id="a_AuditCostBack_data3" value="" /></label> <button type="button" onclick="AuditCostBack()">AuditCostBack</button></div>
+<div> <button type="button" onclick="DeleteOpCtnApplyCostItems()">DeleteOpCtnApplyCostItems</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.condition("search"), sort: "" }); }
+function openRow(row) { location.href = '<%= Url.Action("CostEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function SaveAuditCost() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAuditCost") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditCost_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SaveAuditCost_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetCtnApplyCostItemsList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function AuditCostPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostPass_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
+}
+function AuditCostBack() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditCostBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditCostBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_AuditCostBack_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
+}
+function DeleteOpCtnApplyCostItems() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("DeleteOpCtnApplyCostItems?")) return;
+    View.post('<%= Url.Action("DeleteOpCtnApplyCostItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

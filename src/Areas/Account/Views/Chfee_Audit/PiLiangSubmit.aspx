@@ -1,36 +1,32 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_Audit - PiLiangSubmit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>Chfee_Audit - PiLiangSubmit</h2>
-<div id="args">
-bsno <input name="bsno" value="<%: Request["bsno"] %>" />
-type <input name="type" value="<%: Request["type"] ?? "0" %>" />
-optype <input name="optype" value="<%: Request["optype"] %>" />
-isAll <input name="isAll" value="<%: Request["isAll"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>费用审核 (Chfee_Audit - PiLiangSubmit)</h2>
+<div id="search">
+<label>BsNo <input name="ch_fee.BsNo" /></label>
+<label>CustomerName <input name="CustomerName" /></label>
+<label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
+<label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>
+<label>optype <input id="q_optype" value="<%: Request["optype"] ?? "" %>" /></label>
+<label>isAll <input id="q_isAll" value="<%: Request["isAll"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_Audit.xls')">导出</button>
+</div>
+<div id="acts">
+<div><label>optype <input id="a_PiliangSubmitAudit_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAudit_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAudit()">PiliangSubmitAudit</button></div>
+<div><label>bsnos1 <input id="a_PiliangSubmitAuditlist_bsnos1" value="" /></label> <label>bsnos2 <input id="a_PiliangSubmitAuditlist_bsnos2" value="" /></label> <label>bsnos3 <input id="a_PiliangSubmitAuditlist_bsnos3" value="" /></label> <label>bsnos4 <input id="a_PiliangSubmitAuditlist_bsnos4" value="" /></label> <label>bsnos5 <input id="a_PiliangSubmitAuditlist_bsnos5" value="" /></label> <label>optype <input id="a_PiliangSubmitAuditlist_optype" value="" /></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("q_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
+function PiliangSubmitAudit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("PiliangSubmitAudit") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_PiliangSubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAudit_feetype", View.chosen(View.last || "grid")[0], "feetype") }, function (r) { if (r.Success || r.success) query(); });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function PiliangSubmitAuditlist() {
+    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.val("a_PiliangSubmitAuditlist_bsnos1", View.chosen(View.last || "grid")[0], "bsnos1"), bsnos2: View.val("a_PiliangSubmitAuditlist_bsnos2", View.chosen(View.last || "grid")[0], "bsnos2"), bsnos3: View.val("a_PiliangSubmitAuditlist_bsnos3", View.chosen(View.last || "grid")[0], "bsnos3"), bsnos4: View.val("a_PiliangSubmitAuditlist_bsnos4", View.chosen(View.last || "grid")[0], "bsnos4"), bsnos5: View.val("a_PiliangSubmitAuditlist_bsnos5", View.chosen(View.last || "grid")[0], "bsnos5"), optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -1,36 +1,50 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_ForeignPay - Audit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>/Account/Chfee_ForeignPay/Audit (Chfee_ForeignPay - Audit)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-isaudit <input name="isaudit" value="<%: Request["isaudit"] %>" />
-<button type="button" onclick="query()">GetAuditDataList</button>
+<div id="search">
+<label>BILLNO <input name="i.BILLNO" /></label>
+<label>CUSTOMERNAME <input name="i.CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="i.BILLSTATUS" /></label>
+<label>isaudit <input id="q_isaudit" value="<%: Request["isaudit"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_ForeignPay.xls')">导出</button>
+</div>
+<div id="acts">
+<div> <button type="button" onclick="GetBillAuditList()">GetBillAuditList 账单明显列表</button></div>
+<div> <button type="button" onclick="SubmitAuditList()">SubmitAuditList 批量提交审核</button></div>
+<div> <button type="button" onclick="SubmitAuditBackList()">SubmitAuditBackList 批量撤销审核</button></div>
+<div> <button type="button" onclick="AuditList()">AuditList 审核</button></div>
+<div> <button type="button" onclick="AuditBackList()">AuditBackList 撤销审核</button></div>
+<div> <button type="button" onclick="AuditPass()">AuditPass 审核</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), isaudit: View.val("q_isaudit") }); }
+function GetBillAuditList() {
+    View.load("result", '<%= Url.Action("GetBillAuditList") %>', { condition: View.condition("search"), sort: "" });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetAuditDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function SubmitAuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitAuditList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
+}
+function SubmitAuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SubmitAuditBackList") %>', { bills: View.cols(rows, "BILLNO") }, function (r) { if (r.Success || r.success) query(); });
+}
+function AuditList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+}
+function AuditBackList() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditBackList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+}
+function AuditPass() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditPass") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -1,34 +1,32 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="Chfee_lock - FeeLockIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>业务锁定 (Chfee_lock - FeeLockIndex)</h2>
-<div id="args">
-data <input name="data" value="<%: Request["data"] %>" />
-isAccDate <input name="isAccDate" value="<%: Request["isAccDate"] %>" />
-AccDate <input name="AccDate" value="<%: Request["AccDate"] %>" />
-<button type="button" onclick="query()">SelFeeLock</button>
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>data <input id="q_data" value="<%: Request["data"] ?? "" %>" /></label>
+<label>isAccDate <input id="q_isAccDate" value="<%: Request["isAccDate"] ?? "" %>" /></label>
+<label>AccDate <input id="q_AccDate" value="<%: Request["AccDate"] ?? "" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_lock.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Chfee_lockDetail") %>'">Chfee_lockDetail</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
+</div>
+<div id="acts">
+<div><label>isAccDate <input id="a_SelFeeLockBsNo_isAccDate" value="" /></label> <label>AccDate <input id="a_SelFeeLockBsNo_AccDate" value="" /></label> <label>oplb <input id="a_SelFeeLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelFeeLockBsNo()">SelFeeLockBsNo 费用锁定选中单票提单</button></div>
+<div><label>isAccDate <input id="a_onFeeLockAll_isAccDate" value="" /></label> <label>AccDate <input id="a_onFeeLockAll_AccDate" value="" /></label> <button type="button" onclick="onFeeLockAll()">onFeeLockAll 费用锁定锁定全部</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+function query() { View.load("grid", '<%= Url.Action("SelFeeLock") %>', { data: View.val("q_data"), isAccDate: View.val("q_isAccDate"), AccDate: View.val("q_AccDate") }); }
+function SelFeeLockBsNo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("SelFeeLockBsNo") %>', { bsno: View.col(rows[0], "bsno"), isAccDate: View.val("a_SelFeeLockBsNo_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_SelFeeLockBsNo_AccDate", View.chosen(View.last || "grid")[0], "AccDate"), oplb: View.val("a_SelFeeLockBsNo_oplb", View.chosen(View.last || "grid")[0], "oplb") });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("SelFeeLock") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function onFeeLockAll() {
+    View.post('<%= Url.Action("onFeeLockAll") %>', { billsql: View.condition("search"), isAccDate: View.val("a_onFeeLockAll_isAccDate", View.chosen(View.last || "grid")[0], "isAccDate"), AccDate: View.val("a_onFeeLockAll_AccDate", View.chosen(View.last || "grid")[0], "AccDate") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -1,43 +1,33 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/Import/Views/Shared/SiteChild.Master" Inherits="System.Web.Mvc.ViewPage" Title="CWLock - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>财务锁定 (CWLock - Index)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] ?? "M.Mainstate in (5,6)" %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<div id="search">
+<label>ContractNo <input name="M.ContractNo" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'CWLock.xls')">导出</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="acts">
+<div><button type="button" onclick="CWStart()">CWStart 财务开始</button></div>
+<div><label>NewMainstate <input id="a_SetStatus_NewMainstate" value="7" /></label> <button type="button" onclick="SetStatus()">SetStatus</button></div>
 </div>
 <table id="grid" border="1"></table>
-<div id="more">
-ContractNo <input name="ContractNo" value="" />
-NewMainstate <input name="NewMainstate" value="7" />
-<button type="button" onclick="act('<%= Url.Action("CWStart", "GARTADOR") %>')">CWStart</button>
-<button type="button" onclick="act('<%= Url.Action("SetStatus", "GARTADOR") %>')">SetStatus</button>
-</div>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
+// the contracts in the finance states (5, 6), as the screen lists them
+function query() { var c = View.condition("search"); View.load("grid", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 100, sort: "", condition: "M.Mainstate in (5,6)" + (c ? " and " + c : "") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.ContractNo", View.col(row, "ContractNo"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function CWStart() {
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("CWStart", "GARTADOR") %>', { ContractNo: View.col(rows[0], "ContractNo") }, function (r) { View.say(r); query(); });
 }
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList", "GARTADOR") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
+function SetStatus() {
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetStatus", "GARTADOR") %>', { ContractNo: View.col(rows[0], "ContractNo"), NewMainstate: View.val("a_SetStatus_NewMainstate") }, function (r) { View.say(r); query(); });
 }
 query();
-function act(url) { post(url, 'more', '', function (r) { document.getElementById('out').textContent = JSON.stringify(r); query(); }); }
 </script>
 </asp:Content>

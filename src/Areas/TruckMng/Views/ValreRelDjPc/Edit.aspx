@@ -1,53 +1,46 @@
 <%@ Page Language="C#" MasterPageFile="~/Areas/TruckMng/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="ValreRelDjPc - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>ValreRelDjPc - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>短驾派车 (ValreRelDjPc - Edit)</h2>
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-poundbody <input name="poundbody" value="<%: Request["poundbody"] ?? "[]" %>" />
-pounddelbody <input name="pounddelbody" value="<%: Request["pounddelbody"] ?? "[]" %>" />
-fixbody <input name="fixbody" value="<%: Request["fixbody"] ?? "[]" %>" />
-fixdelbody <input name="fixdelbody" value="<%: Request["fixdelbody"] ?? "[]" %>" />
-chfeebody <input name="chfeebody" value="<%: Request["chfeebody"] ?? "[]" %>" />
-chfeedelbody <input name="chfeedelbody" value="<%: Request["chfeedelbody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetBodyList 获取数据列表（Body）</h3>
+<button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'DjBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'ClsName', 'DepartureDate', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'PNum', 'PKgs', 'Weight', 'RatedFuel', 'RealFuel', 'TonMil', 'WorkTime'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<table id="sub_GetBodyList" border="1"></table>
+<h3>GetFeeFixBodyList 获取数据列表（BodyFix）</h3>
+<button type="button" onclick="View.addRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
+<table id="sub_GetFeeFixBodyList" border="1"></table>
+<h3>GetDjBillNoList 获得集装箱磅码单号列表</h3>
+<button type="button" onclick="View.addRow('sub_GetDjBillNoList', ['BillNo'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetDjBillNoList')">删除行</button>
+<table id="sub_GetDjBillNoList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"]);
 function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_GetBodyList();
+        load_GetFeeFixBodyList();
+        load_GetDjBillNoList();
+    });
+}
+function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
+function load_GetDjBillNoList() { View.load("sub_GetDjBillNoList", '<%= Url.Action("GetDjBillNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetDjBillNoList"); }); }
+function save() {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: "[]", pounddelbody: "[]", fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
+        var d = r.Data || r.data;
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetBodyList();
+        if (r.Success || r.success) load_GetFeeFixBodyList();
+        if (r.Success || r.success) load_GetDjBillNoList();
     });
 }
 load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
 </script>
 </asp:Content>
