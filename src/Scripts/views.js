@@ -125,3 +125,48 @@ var View = {
     text: function (v) { return v === null || v === undefined ? "" : typeof v === "object" ? JSON.stringify(v) : String(v); },
     escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
 };
+
+// --- gGHI ---
+// The rows of an answer, whatever member holds them (results, list, data...): its first array member.
+View.found = function (answer) {
+    if (answer instanceof Array) return answer;
+    for (var k in answer || {}) if (answer[k] instanceof Array) return answer[k];
+    return View.rows(answer);
+};
+// The record of an answer (GetData's data, dates, Data...): its first member that is an object.
+View.record = function (answer) {
+    for (var k in answer || {}) if (answer[k] && typeof answer[k] === "object" && !(answer[k] instanceof Array)) return answer[k];
+    return null;
+};
+// A record as the parts that the code joins back into one (Save(data, data2, data3...)): n JSON objects, its members shared out in order.
+View.parts = function (record, n) {
+    var keys = [], parts = [];
+    for (var k in record || {}) keys.push(k);
+    for (var i = 0; i < n; i++) {
+        var o = {}, from = Math.floor(keys.length * i / n), to = Math.floor(keys.length * (i + 1) / n);
+        for (var j = from; j < to; j++) o[keys[j]] = record[keys[j]];
+        parts.push(JSON.stringify(o));
+    }
+    return parts;
+};
+// A sub-list's row form: a double click on a row fills it; addRow puts its values in as a new chosen row, setRow into the chosen row.
+View.rowForm = function (tableId, formId, names) {
+    View.form(formId, names);
+    document.getElementById(tableId).onopen = function (row) { View.fill(formId, row); };
+};
+View.addRow = function (tableId, formId, keep) {
+    var table = document.getElementById(tableId), rows = (table.rowsData || []).slice();
+    var row = View.read(formId);
+    for (var k in keep || {}) if (!(k in row)) row[k] = keep[k];
+    rows.push(row);
+    View.table(tableId, rows);
+    table.tBodies[0].rows[rows.length - 1].className = "selected";
+};
+View.setRow = function (tableId, formId) {
+    var table = document.getElementById(tableId), list = View.need(tableId);
+    if (!list) return;
+    var i = table.rowsData.indexOf(list[0]), rows = table.rowsData.slice();
+    rows[i] = View.read(formId, list[0]);
+    View.table(tableId, rows);
+    table.tBodies[0].rows[i].className = "selected";
+};

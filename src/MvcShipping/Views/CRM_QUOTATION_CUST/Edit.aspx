@@ -1,51 +1,39 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="CRM_QUOTATION_CUST - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>CRM_QUOTATION_CUST - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-BLTYPE <input name="BLTYPE" value="<%: Request["BLTYPE"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-DetailBody <input name="DetailBody" value="<%: Request["DetailBody"] ?? "[]" %>" />
-DetailDelBody <input name="DetailDelBody" value="<%: Request["DetailDelBody"] ?? "[]" %>" />
-CARRIERBody <input name="CARRIERBody" value="<%: Request["CARRIERBody"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetCARRIERList</h3><div>
+<button type="button" onclick="load_GetCARRIERList()">GetCARRIERList</button>
+<fieldset id="p_DelCARRIER"><legend>DelCARRIER</legend><label>bill <input name="bill" /></label> <button type="button" onclick="act_DelCARRIER()">DelCARRIER</button></fieldset>
+</div><table id="t_GetCARRIERList" border="1"></table>
+<table id="r_GetCARRIERList"></table><button type="button" onclick="View.addRow('t_GetCARRIERList', 'r_GetCARRIERList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetCARRIERList', 'r_GetCARRIERList')">改行</button>
+<h3>GetDetailList</h3><div>
+<button type="button" onclick="load_GetDetailList()">GetDetailList</button>
+<fieldset id="p_AddDetail"><legend>AddDetail</legend><label>BJ_GID <input name="BJ_GID" /></label> <label>XJ_GID <input name="XJ_GID" /></label> <label>CARRIER <input name="CARRIER" /></label> <button type="button" onclick="act_AddDetail()">AddDetail</button></fieldset>
+<fieldset id="p_DelDetail"><legend>DelDetail</legend><label>bill <input name="bill" /></label> <button type="button" onclick="act_DelDetail()">DelDetail</button></fieldset>
+</div><table id="t_GetDetailList" border="1"></table>
+<table id="r_GetDetailList"></table><button type="button" onclick="View.addRow('t_GetDetailList', 'r_GetDetailList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetDetailList', 'r_GetDetailList')">改行</button>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "BLTYPE", "BLSTATUS_REF", "BLSTATUS", "CLIENTGID", "SHORTNAME", "DESCRIPTION", "SALE", "QUOTATIONDATE", "ASKDATE", "CORPID", "PORTLOAD", "PORTDISCHARGE", "LANE", "CARRIER", "ETD", "ETA", "ENTREPORT", "TT", "GOODSNAME", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CONTACTNAME", "VALIDDATE", "WEEK", "TimeMark", "PORTLOAD_REF", "PORTDISCHARGE_REF", "TEL", "EMAIL", "CTN", "CTNNUM", "CTN2", "CTNNUM2", "_20GP", "_40GP", "_40HC", "_45", "VALIDDATE_END", "GETBJ"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "BLTYPE", "BLSTATUS_REF", "BLSTATUS", "CLIENTGID", "SHORTNAME", "DESCRIPTION", "SALE", "QUOTATIONDATE", "ASKDATE", "CORPID", "PORTLOAD", "PORTDISCHARGE", "LANE", "CARRIER", "ETD", "ETA", "ENTREPORT", "TT", "GOODSNAME", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CONTACTNAME", "VALIDDATE", "WEEK", "TimeMark", "PORTLOAD_REF", "PORTDISCHARGE_REF", "TEL", "EMAIL", "CTN", "CTNNUM", "CTN2", "CTNNUM2", "_20GP", "_40GP", "_40HC", "_45", "VALIDDATE_END", "GETBJ"]);
+View.rowForm("t_GetCARRIERList", "r_GetCARRIERList", ["GID", "LINKGID", "LINKGID2", "CARRIER", "FREEDAYS", "REMARK", "VALIDDATE", "VALIDDATE_END"]);
+function load_GetCARRIERList() { if (loaded) View.post('<%= Url.Action("GetCARRIERList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetCARRIERList", View.found(a)); }); }
+View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "LINKGID2", "FEETYPE", "FEENAME", "UNIT", "UNITPRICE", "CURRENCY", "CARRIER", "CARRIER_REF", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CTN", "CTNNUM", "CTN2", "CTNPRICE", "CTNPRICE2", "ETD", "SHORTNAME", "ISUSE", "_20GP", "_40GP", "_40HC", "_45"]);
+function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetCARRIERList(); load_GetDetailList(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), DetailBody: JSON.stringify(View.chosen("t_GetDetailList")), DetailDelBody: JSON.stringify(View.chosen("t_GetDetailList")), CARRIERBody: JSON.stringify(View.chosen("t_GetCARRIERList")) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
+function act_DelCARRIER() { if (!confirm("DelCARRIER?")) return; var f = View.read("p_DelCARRIER"); View.post('<%= Url.Action("DelCARRIER") %>', f, function () { load_GetCARRIERList(); }); }
+function act_AddDetail() { var f = View.read("p_AddDetail"); if (!f.CARRIER) f.CARRIER = loaded.CARRIER; View.post('<%= Url.Action("AddDetail") %>', f, function () { load_GetDetailList(); }); }
+function act_DelDetail() { if (!confirm("DelDetail?")) return; var f = View.read("p_DelDetail"); View.post('<%= Url.Action("DelDetail") %>', f, function () { load_GetDetailList(); }); }
 </script>
 </asp:Content>

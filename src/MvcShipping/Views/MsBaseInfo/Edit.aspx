@@ -1,49 +1,35 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsBaseInfo - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>编辑舱单 (MsBaseInfo - Edit)</h2>
-<div id="load">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetOpEdiLog</button>
-</div>
+<h2>MsBaseInfo - Edit</h2>
+
 <table id="fields"></table>
-<div id="args">
-formname <input name="formname" value="<%: Request["formname"] %>" />
-isvisible <input name="isvisible" value="<%: Request["isvisible"] %>" />
-issavevalue <input name="issavevalue" value="<%: Request["issavevalue"] %>" />
-querydetail <input name="querydetail" value="<%: Request["querydetail"] %>" />
-<button type="button" onclick="save()">SaveUserQuerySetting</button>
-</div>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetCustomerRefList</h3><div>
+<button type="button" onclick="load_GetCustomerRefList()">GetCustomerRefList</button>
+</div><table id="t_GetCustomerRefList" border="1"></table>
+<h3>GetBANKList</h3><div>
+<button type="button" onclick="load_GetBANKList()">GetBANKList</button>
+</div><table id="t_GetBANKList" border="1"></table>
+<h3>GetAllBANKList</h3><div>
+<button type="button" onclick="load_GetAllBANKList()">GetAllBANKList</button>
+</div><table id="t_GetAllBANKList" border="1"></table>
+<h3>GetUserModuTreeList</h3><div>
+<button type="button" onclick="load_GetUserModuTreeList()">GetUserModuTreeList</button>
+</div><table id="t_GetUserModuTreeList" border="1"></table>
+<h3>GetSysModuleList</h3><div>
+<button type="button" onclick="load_GetSysModuleList()">GetSysModuleList</button>
+</div><table id="t_GetSysModuleList" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetOpEdiLog") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveUserQuerySetting") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", []);
+function load_GetCustomerRefList() { if (loaded) View.post('<%= Url.Action("GetCustomerRefList") %>', { condition: View.key("GId", loaded.GID) }, function (a) { View.table("t_GetCustomerRefList", View.found(a)); }); }
+function load_GetBANKList() { if (loaded) View.post('<%= Url.Action("GetBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBANKList", View.found(a)); }); }
+function load_GetAllBANKList() { if (loaded) View.post('<%= Url.Action("GetAllBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetAllBANKList", View.found(a)); }); }
+function load_GetUserModuTreeList() { if (loaded) View.post('<%= Url.Action("GetUserModuTreeList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetUserModuTreeList", View.found(a)); }); }
+function load_GetSysModuleList() { if (loaded) View.post('<%= Url.Action("GetSysModuleList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetSysModuleList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetCustomerRefList(); load_GetBANKList(); load_GetAllBANKList(); load_GetUserModuTreeList(); load_GetSysModuleList(); }
+loaded = {}; View.fill("fields", loaded);
 </script>
 </asp:Content>

@@ -1,34 +1,34 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCodeGoodInv - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>载入视图商品主控台 (MsCodeGoodInv - Index)</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>MsCodeGoodInv - Index</h2>
+
+<div id="search">
+<label>GOODCODE <input name="GOODCODE" /></label>
+<label>GOODNAME <input name="GOODNAME" /></label>
+<label>GOOCODEDNAME <input name="GOOCODEDNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('InvIndex', '<%= Url.Action("InvIndex") %>')">InvIndex</button>
+</div>
+<div id="actions">
+<fieldset id="p_GetData"><legend>GetData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetData()">GetData</button></fieldset>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.list || r.records || r.dataList || r.Datas || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search"), sort: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { }
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_GetData() { var f = View.read("p_GetData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetData") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
 query();
 </script>
 </asp:Content>

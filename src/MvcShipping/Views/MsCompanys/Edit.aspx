@@ -1,46 +1,24 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCompanys - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCompanys - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetNoPicDataList</h3><div>
+<button type="button" onclick="load_GetNoPicDataList()">GetNoPicDataList</button>
+</div><table id="t_GetNoPicDataList" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "CODENAME", "NAME", "FULLNAME", "ENNAME", "ADDRESS", "ENADDRESS", "POSTCODE", "OFFICEPHONE", "FAX", "EMAIL", "WEBSITEURL", "LICENSECODE", "TAXCODE", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETED", "ISDISABLE", "PARENTID", "BILLRISES", "CHEQUEPAYABLE", "PRTHEADXML1", "PRTHEADXML2", "PRTHEADXML3", "PRTHEADXML4", "PRTHEADXML5", "BANKSHEAD", "GPSUser", "GPSPassWord", "ORGANIZATIONCODE", "MODIFIEDUSERNAME", "LOGOURL", "DBNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "CODENAME", "NAME", "FULLNAME", "ENNAME", "ADDRESS", "ENADDRESS", "POSTCODE", "OFFICEPHONE", "FAX", "EMAIL", "WEBSITEURL", "LICENSECODE", "TAXCODE", "LOGO", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETED", "ISDISABLE", "PARENTID", "BILLRISES", "CHEQUEPAYABLE", "PRTHEADXML1", "PRTHEADXML2", "PRTHEADXML3", "PRTHEADXML4", "PRTHEADXML5", "BANKSHEAD", "GPSUser", "GPSPassWord", "ORGANIZATIONCODE", "MODIFIEDUSERNAME", "LOGOURL", "DBNAME"]);
+function load_GetNoPicDataList() { if (loaded) View.post('<%= Url.Action("GetNoPicDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetNoPicDataList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetNoPicDataList(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -1,46 +1,19 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCtBankStatement - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCtBankStatement - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-<button type="button" onclick="save()">SaveEdit</button>
-</div>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetDetailList</h3><div>
+<button type="button" onclick="load_GetDetailList()">GetDetailList</button>
+</div><table id="t_GetDetailList" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "ACCDATE", "SETTLETYPE", "BILLNO", "DC", "DR", "CR", "FCYEXRATE", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISIMPORT", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "SETTLETYPENAME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "ISCHECKING", "VOUDATE_C", "ISIMPORTNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveEdit") %>', 'args', 'body=' + encodeURIComponent(JSON.stringify([d])), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "ACCDATE", "SETTLETYPE", "BILLNO", "DC", "DR", "CR", "FCYEXRATE", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISIMPORT", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "SETTLETYPENAME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "ISCHECKING", "VOUDATE_C", "ISIMPORTNAME"]);
+function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetDetailList(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

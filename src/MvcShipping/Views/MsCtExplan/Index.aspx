@@ -1,33 +1,38 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCtExplan - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCtExplan - Index</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>EXPLANTYPE <input name="EXPLANTYPE" /></label>
+<label>MODULETYPE <input name="MODULETYPE" /></label>
+<label>STARTGID <input name="STARTGID" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_GetDataListDetail"><button type="button" onclick="act_GetDataListDetail()">GetDataListDetail</button></span>
+<fieldset id="p_GetDataDetail"><legend>GetDataDetail</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetDataDetail()">GetDataDetail</button></fieldset>
+<fieldset id="p_SaveDetail"><legend>SaveDetail</legend><label>sLINKGID <input name="sLINKGID" /></label> <button type="button" onclick="act_SaveDetail()">SaveDetail</button></fieldset>
+<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.Datas || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetDataListDetail() { var f = View.read("p_GetDataListDetail"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListDetail") %>', f, shown); }
+function act_GetDataDetail() { var f = View.read("p_GetDataDetail"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataDetail") %>', f, shown); }
+function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
+function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
 query();
 </script>
 </asp:Content>

@@ -1,33 +1,44 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCwDesignStartusing - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCwDesignStartusing - Index</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>STARTNAME <input name="STARTNAME" /></label>
+<label>STARTMONTH <input name="STARTMONTH" /></label>
+<label>ISENABLE <input name="ISENABLE" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="add()">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_onISENABLE"><button type="button" onclick="act_onISENABLE()">onISENABLE</button></span>
+<fieldset id="p_setSTARTMONTH"><legend>setSTARTMONTH</legend><label>isSTART <input name="isSTART" /></label> <label>STARTMONTH <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
+<fieldset id="p_GetSTARTMONTH"><legend>GetSTARTMONTH</legend><label>STARTGID <input name="STARTGID" /></label> <button type="button" onclick="act_GetSTARTMONTH()">GetSTARTMONTH</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+var handle = "add", loaded = null;
+View.form("fields", ["GID", "STARTNAME", "STARTMONTH", "ISENABLE", "ISLOGIN", "CORPID", "ISDELETE", "DELETEUSER", "DELETETIME", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME", "CORPNAME"]);
+function load(h, cond) { handle = h; View.post('<%= Url.Action("GetData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function add() { load("add", ""); }
+function openRow(row) { load("edit", keyOf(row), row); }
+function save() { View.post('<%= Url.Action("Save") %>', { body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_onISENABLE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onISENABLE"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("onISENABLE") %>', f, query); }
+function act_setSTARTMONTH() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_setSTARTMONTH"); if (!f.STARTMONTH) f.STARTMONTH = rows[0].STARTMONTH; View.post('<%= Url.Action("setSTARTMONTH") %>', f, query); }
+function act_GetSTARTMONTH() { var f = View.read("p_GetSTARTMONTH"); View.post('<%= Url.Action("GetSTARTMONTH") %>', f, shown); }
 query();
+add();
 </script>
 </asp:Content>

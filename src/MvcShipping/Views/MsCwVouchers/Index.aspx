@@ -1,33 +1,38 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCwVouchers - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>index (MsCwVouchers - Index)</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDetailList</button>
+<h2>MsCwVouchers - Index</h2>
+
+<div id="search">
+<label>VOUNO <input name="VOUNO" /></label>
+<label>VKNO <input name="VKNO" /></label>
+<label>VOUDATE <input name="VOUDATE" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<fieldset id="p_GetFCYEXRATE"><legend>GetFCYEXRATE</legend><label>FCY <input name="FCY" /></label> <label>LINKGID <input name="LINKGID" /></label> <button type="button" onclick="act_GetFCYEXRATE()">GetFCYEXRATE</button></fieldset>
+<fieldset id="p_GetISFINANCESOFTCODE"><legend>GetISFINANCESOFTCODE</legend><label>TYPE <input name="TYPE" /></label> <label>VALUE <input name="VALUE" /></label> <button type="button" onclick="act_GetISFINANCESOFTCODE()">GetISFINANCESOFTCODE</button></fieldset>
+<fieldset id="p_getIsExport"><legend>getIsExport</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_getIsExport()">getIsExport</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDetailList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataListHJ") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("ORDNO", row.ORDNO); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows); f.DelBody = JSON.stringify(rows); View.post('<%= Url.Action("SaveEdit") %>', f, query); }
+function act_Delete() { if (!confirm("Delete?")) return; var f = View.read("p_Delete"); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetFCYEXRATE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetFCYEXRATE"); if (!f.FCY) f.FCY = rows[0].FCY; View.post('<%= Url.Action("GetFCYEXRATE") %>', f, shown); }
+function act_GetISFINANCESOFTCODE() { var f = View.read("p_GetISFINANCESOFTCODE"); View.post('<%= Url.Action("GetISFINANCESOFTCODE") %>', f, shown); }
+function act_getIsExport() { var f = View.read("p_getIsExport"); f.condition = View.condition("search"); View.post('<%= Url.Action("getIsExport") %>', f, shown); }
 query();
 </script>
 </asp:Content>

@@ -1,52 +1,20 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsExchangesUnit - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsExchangesUnit - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-data3 <input name="data3" value="<%: Request["data3"] %>" />
-data4 <input name="data4" value="<%: Request["data4"] %>" />
-data5 <input name="data5" value="<%: Request["data5"] %>" />
-data6 <input name="data6" value="<%: Request["data6"] %>" />
-data7 <input name="data7" value="<%: Request["data7"] %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "CODENAME", "SHORTNAME", "DESCRIPTION", "NAME", "EnFullName", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "SALE", "OP", "DOC", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "COUNTRY", "PROVINCE", "CITY", "CORPID", "BLCONTENT", "ISSTOP", "BillRises1", "BillRises2", "USDBillRises", "RMBBillRises", "RMBBank", "RMBAccount", "RMBOnlineNO", "USDBank", "USDAccount", "USDOnlineNO", "CustomAttributes1", "CustomAttributes2", "USDMaxAmountCredit", "RMBMaxAmountCredit", "MaxAmountCredit", "STLNAME", "OPNAME", "OPTIME", "REMARK", "USDExchangeRate", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "MODIFIEDUSERNAME", "MODIFIEDUSER", "MODIFIEDTIME", "ISWHARF", "ISSHIPPINGAGENT", "FARCODE", "FAPCODE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "OTHERS", "UNITPRICE", "REGISTRATIONNO", "ORDERNO", "ISENTERP", "TAXNO", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "RMBBankAddress", "USDBankAddress"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "CODENAME", "SHORTNAME", "DESCRIPTION", "NAME", "EnFullName", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "SALE", "OP", "DOC", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "COUNTRY", "PROVINCE", "CITY", "CORPID", "BLCONTENT", "ISSTOP", "BillRises1", "BillRises2", "USDBillRises", "RMBBillRises", "RMBBank", "RMBAccount", "RMBOnlineNO", "USDBank", "USDAccount", "USDOnlineNO", "CustomAttributes1", "CustomAttributes2", "USDMaxAmountCredit", "RMBMaxAmountCredit", "MaxAmountCredit", "STLNAME", "OPNAME", "OPTIME", "REMARK", "USDExchangeRate", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "MODIFIEDUSERNAME", "MODIFIEDUSER", "MODIFIEDTIME", "ISWHARF", "ISSHIPPINGAGENT", "FARCODE", "FAPCODE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "OTHERS", "UNITPRICE", "REGISTRATIONNO", "ORDERNO", "ISENTERP", "TAXNO", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "RMBBankAddress", "USDBankAddress"]);
+function subs() { if (handle !== "edit") return;  }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    var parts = View.parts(View.read("fields", loaded), 7); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], data4: parts[3], data5: parts[4], data6: parts[5], data7: parts[6] }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -1,36 +1,43 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsExchangesUnit - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsExchangesUnit - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>CODENAME <input name="CODENAME" /></label>
+<label>SHORTNAME <input name="SHORTNAME" /></label>
+<label>DESCRIPTION <input name="DESCRIPTION" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('MsExchangesUnitAccountIndex', '<%= Url.Action("MsExchangesUnitAccountIndex") %>')">MsExchangesUnitAccountIndex</button>
+<button type="button" onclick="openView('MsExchangesUnitContactIndex', '<%= Url.Action("MsExchangesUnitContactIndex") %>')">MsExchangesUnitContactIndex</button>
+</div>
+<div id="actions">
+<span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<fieldset id="p_Delete"><legend>Delete</legend><label>GID <input name="GID" /></label> <label>SHORTNAME <input name="SHORTNAME" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<span id="p_GetDataListContact"><button type="button" onclick="act_GetDataListContact()">GetDataListContact</button></span>
+<fieldset id="p_SaveContact"><legend>SaveContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_SaveContact()">SaveContact</button></fieldset>
+<fieldset id="p_DeleteContact"><legend>DeleteContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_DeleteContact()">DeleteContact</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.GID) f.GID = rows[0].GID; if (!f.SHORTNAME) f.SHORTNAME = rows[0].SHORTNAME; View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetDataListContact() { var f = View.read("p_GetDataListContact"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListContact") %>', f, shown); }
+function act_SaveContact() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveContact"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveContact") %>', f, query); }
+function act_DeleteContact() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteContact?")) return; var f = View.read("p_DeleteContact"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteContact") %>', f, query); }
 query();
 </script>
 </asp:Content>

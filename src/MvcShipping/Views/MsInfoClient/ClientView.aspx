@@ -1,33 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsInfoClient - ClientView" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsInfoClient - ClientView</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetClientGroupList</button>
-</div>
-<table id="grid" border="1"></table>
+
+<table id="fields"></table>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetClientGroupList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
-query();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
+function subs() { }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

@@ -1,31 +1,23 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsMainForm - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>修改视图 (MsMainForm - Edit)</h2>
+<h2>系统界面主界面设置 (MsMainForm - Edit)</h2>
+
 <table id="fields"></table>
-<div id="args">
-<button type="button" onclick="save()">SaveUserSetDetail</button>
-</div>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetUserDataList</h3><div>
+<button type="button" onclick="load_GetUserDataList()">GetUserDataList</button>
+</div><table id="t_GetUserDataList" border="1"></table>
+<h3>GetUserMainList</h3><div>
+<button type="button" onclick="load_GetUserMainList()">GetUserMainList</button>
+</div><table id="t_GetUserMainList" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "MODULEID", "USERID", "MODULENAME", "MODULETITLE", "MODULEURL", "MODULEWIDTH", "SORT", "ISSYS"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveUserSetDetail") %>', 'args', 'body=' + encodeURIComponent(JSON.stringify([d])), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "MODULENAME", "MODULETITLE", "MODULEURL", "MODULEWIDTH", "ISUSE", "ISSYS"]);
+function load_GetUserDataList() { if (loaded) View.post('<%= Url.Action("GetUserDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserDataList", View.found(a)); }); }
+function load_GetUserMainList() { if (loaded) View.post('<%= Url.Action("GetUserMainList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserMainList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetUserDataList(); load_GetUserMainList(); }
+loaded = {}; View.fill("fields", loaded);
 </script>
 </asp:Content>

@@ -1,37 +1,59 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpAirn - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAirn - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-load <input name="load" value="<%: Request["load"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>ORDERTYPE <input name="ORDERTYPE" /></label>
+<label>MASTERNO <input name="MASTERNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="openView('FenList', '<%= Url.Action("FenList") %>')">FenList</button>
+<button type="button" onclick="openView('SeaeFeeView', '<%= Url.Action("SeaeFeeView") %>')">SeaeFeeView</button>
+<button type="button" onclick="openView('FeeAmendEdit', '<%= Url.Action("FeeAmendEdit") %>')">FeeAmendEdit</button>
+<button type="button" onclick="openView('ReceiptEdit', '<%= Url.Action("ReceiptEdit") %>')">ReceiptEdit</button>
+<button type="button" onclick="openView('BillEdit', '<%= Url.Action("BillEdit") %>')">BillEdit</button>
+<button type="button" onclick="openView('FenEdit', '<%= Url.Action("FenEdit") %>')">FenEdit</button>
+<button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
+<button type="button" onclick="openView('HistryFeeIndex', '<%= Url.Action("HistryFeeIndex") %>')">HistryFeeIndex</button>
+<button type="button" onclick="openView('HistryBillIndex', '<%= Url.Action("HistryBillIndex") %>')">HistryBillIndex</button>
+<button type="button" onclick="openView('FenBillList', '<%= Url.Action("FenBillList") %>')">FenBillList</button>
+<button type="button" onclick="openView('PiLiangFenFee', '<%= Url.Action("PiLiangFenFee") %>')">PiLiangFenFee</button>
+<button type="button" onclick="openView('PiLiangOpBill', '<%= Url.Action("PiLiangOpBill") %>')">PiLiangOpBill</button>
+<button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
+</div>
+<div id="actions">
+<span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_GetFreightList"><button type="button" onclick="act_GetFreightList()">GetFreightList</button></span>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
+<fieldset id="p_BillSave"><legend>BillSave</legend><label>opstatus <input name="opstatus" /></label> <label>body <input name="body" /></label> <button type="button" onclick="act_BillSave()">BillSave</button></fieldset>
+<span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
+<span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("BSNO", row.BSNO); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetFreightList() { var f = View.read("p_GetFreightList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFreightList") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
+function act_BillSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillSave") %>', f, query); }
+function act_BillDelete() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillDelete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillDelete") %>', f, query); }
+function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
 </script>
 </asp:Content>

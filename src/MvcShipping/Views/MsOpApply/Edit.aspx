@@ -1,48 +1,28 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpApply - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpApply - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>报关业务 (MsOpApply - Edit)</h2>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-body <input name="body" value="<%: Request["body"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetBodyList</h3><div>
+<button type="button" onclick="load_GetBodyList()">GetBodyList</button>
+</div><table id="t_GetBodyList" border="1"></table>
+<h3>Get56CDCSTATUSList</h3><div>
+<button type="button" onclick="load_Get56CDCSTATUSList()">Get56CDCSTATUSList</button>
+</div><table id="t_Get56CDCSTATUSList" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "DRFEESTATUS", "CRFEESTATUS", "MANIFESTSTATUS", "BSDATE", "ACCDATE", "OPDATE", "MBLNO", "HBLNO", "CUSTNO", "BSCUSTNO", "CUSTOMERNAME", "BSTYPE", "BSTYPEREF", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "CUSTOMSER", "BSSOURCE", "BSSOURCEDETAIL", "CORPID", "SALEDEPT", "PKGS", "KGS", "NETWEIGHT", "CBM", "CUSTOMNO", "BSCUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "INVNO", "CONTRACTNO", "ARCOUNTRY", "GOODSOURCE", "DOCNO", "TRADETYPE", "REMARK", "BOOKNO", "BYCUSTOM", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "INSPECTSERVICE", "ISMOREGOOD", "CUSTOMSNUM", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "TRADETERM", "ISPRINTPR"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "DRFEESTATUS", "CRFEESTATUS", "MANIFESTSTATUS", "BSDATE", "ACCDATE", "OPDATE", "MBLNO", "HBLNO", "CUSTNO", "BSCUSTNO", "CUSTOMERNAME", "BSTYPE", "BSTYPEREF", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "CUSTOMSER", "BSSOURCE", "BSSOURCEDETAIL", "CORPID", "SALEDEPT", "PKGS", "KGS", "NETWEIGHT", "CBM", "CUSTOMNO", "BSCUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "INVNO", "CONTRACTNO", "ARCOUNTRY", "GOODSOURCE", "DOCNO", "TRADETYPE", "REMARK", "BOOKNO", "BYCUSTOM", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "INSPECTSERVICE", "ISMOREGOOD", "CUSTOMSNUM", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "TRADETERM", "ISPRINTPR"]);
+function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { BsNo: loaded.BSNO }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_Get56CDCSTATUSList() { if (loaded) View.post('<%= Url.Action("Get56CDCSTATUSList") %>', { mblno: loaded.MBLNO, bsno: loaded.BSNO }, function (a) { View.table("t_Get56CDCSTATUSList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetBodyList(); load_Get56CDCSTATUSList(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    var parts = View.parts(View.read("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

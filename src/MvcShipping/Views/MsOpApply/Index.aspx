@@ -1,36 +1,51 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpApply - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpApply - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+<h2>报关业务 (MsOpApply - Index)</h2>
+
+<div id="search">
+<label>MASTERNO <input name="MASTERNO" /></label>
+<label>TimeMark <input name="TimeMark" /></label>
+<label>BSSTATUS <input name="BSSTATUS" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('HistryFeeIndex', '<%= Url.Action("HistryFeeIndex") %>')">HistryFeeIndex</button>
+<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="openView('ApplyFeeView', '<%= Url.Action("ApplyFeeView") %>')">ApplyFeeView</button>
+<button type="button" onclick="openView('FeeAmendEdit', '<%= Url.Action("FeeAmendEdit") %>')">FeeAmendEdit</button>
+<button type="button" onclick="openView('ReceiptEdit', '<%= Url.Action("ReceiptEdit") %>')">ReceiptEdit</button>
+<button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
+<button type="button" onclick="openView('PiLiangServiceFeeEdit', '<%= Url.Action("PiLiangServiceFeeEdit") %>')">PiLiangServiceFeeEdit</button>
+<button type="button" onclick="openView('LSEdit', '<%= Url.Action("LSEdit") %>')">LSEdit</button>
+</div>
+<div id="actions">
+<span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_GetENTERPLIST"><button type="button" onclick="act_GetENTERPLIST()">GetENTERPLIST</button></span>
+<span id="p_PiliangServiceFee"><button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button></span>
+<span id="p_Refresh56CDCSTATUSList"><button type="button" onclick="act_Refresh56CDCSTATUSList()">Refresh56CDCSTATUSList</button></span>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("BSNO", row.BSNO); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetENTERPLIST() { var f = View.read("p_GetENTERPLIST"); View.post('<%= Url.Action("GetENTERPLIST") %>', f, shown); }
+function act_PiliangServiceFee() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_PiliangServiceFee"); f.bill = JSON.stringify(rows); f.fee = JSON.stringify(rows); View.post('<%= Url.Action("PiliangServiceFee") %>', f, query); }
+function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
 query();
 </script>
 </asp:Content>

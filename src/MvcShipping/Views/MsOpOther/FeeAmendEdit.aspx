@@ -1,48 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpOther - FeeAmendEdit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>补充费用 (MsOpOther - FeeAmendEdit)</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+<h2>MsOpOther - FeeAmendEdit</h2>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "BSNO", "OPLB", "OPLBNAME", "BSSTATUS", "FEESTATUS", "BSSTATUSREF", "FEESTATUSREF", "CUSTNO", "MBLNO", "HBLNO", "CONTRACTNO", "CUSTOMERNAME", "BSDATE", "ACCDATE", "BSSOURCE", "BSSOURCEDETAIL", "OP", "CUSTSERVICE", "SALE", "CORPID", "TRANSTYPE", "VESSEL", "VOYNO", "ETD", "PORTLOAD", "PORTDISCHARGE", "TRADETYPE", "GOODSNAME", "KGS", "NETWEIGHT", "PKGS", "KINDPKGS", "CBM", "CTNALL", "CTNNUM", "ENTERP", "ISVOU", "VOUNO", "STLNAME", "STLDATE", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "BOOKNO", "ORDERNO", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BSNO", "OPLB", "OPLBNAME", "BSSTATUS", "FEESTATUS", "BSSTATUSREF", "FEESTATUSREF", "CUSTNO", "MBLNO", "HBLNO", "CONTRACTNO", "CUSTOMERNAME", "BSDATE", "ACCDATE", "BSSOURCE", "BSSOURCEDETAIL", "OP", "CUSTSERVICE", "SALE", "CORPID", "TRANSTYPE", "VESSEL", "VOYNO", "ETD", "PORTLOAD", "PORTDISCHARGE", "TRADETYPE", "GOODSNAME", "KGS", "NETWEIGHT", "PKGS", "KINDPKGS", "CBM", "CTNALL", "CTNNUM", "ENTERP", "ISVOU", "VOUNO", "STLNAME", "STLDATE", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "BOOKNO", "ORDERNO", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
+function subs() { }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

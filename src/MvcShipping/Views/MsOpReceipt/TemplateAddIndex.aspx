@@ -1,34 +1,45 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpReceipt - TemplateAddIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpReceipt - TemplateAddIndex</h2>
-<div id="args">
-billno <input name="billno" value="<%: Request["billno"] %>" />
-optype <input name="optype" value="<%: Request["optype"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>RECEIPTNO <input name="RECEIPTNO" /></label>
+<label>RECEIPTTYPE <input name="RECEIPTTYPE" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="add()">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<fieldset id="p_Delete"><legend>Delete</legend><label>BSNO <input name="BSNO" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<fieldset id="p_onSetRECEIPT"><legend>onSetRECEIPT</legend><label>strBSNO <input name="strBSNO" /></label> <label>gids <input name="gids" /></label> <label>onSetType <input name="onSetType" /></label> <button type="button" onclick="act_onSetRECEIPT()">onSetRECEIPT</button></fieldset>
+<span id="p_UploadFile"><button type="button" onclick="act_UploadFile()">UploadFile</button></span>
+<fieldset id="p_DeleteUploadFile"><legend>DeleteUploadFile</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeleteUploadFile()">DeleteUploadFile</button></fieldset>
+<span id="p_GetReceiptOpRang"><button type="button" onclick="act_GetReceiptOpRang()">GetReceiptOpRang</button></span>
 </div>
 <table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { billno: "", optype: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+var handle = "add", loaded = null;
+View.form("fields", ["GID", "BSNO", "RECEIPTNO", "RECEIPTTYPE", "RECEIVE_MAN", "RECEIVE_DATE", "SEND_MAN", "SEND_DATE", "TRANCER", "TRANCNO", "ISREPEAT", "REPEAT_MAN", "REPEAT_DATE", "ISRECEIVE", "RETURN_MAN", "RETURN_DATE", "RETURN_TRANCER", "RETURN_TRANCNO", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "RECEIVE_TRANCNO", "REPEAT_TRANCNO"]);
+function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
+function add() { load("add", ""); }
+function openRow(row) { load("edit", keyOf(row), row); }
+function save() { View.post('<%= Url.Action("Save") %>', { BSNO: "", OpReceiptbody: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.BSNO) f.BSNO = rows[0].BSNO; View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_onSetRECEIPT() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onSetRECEIPT"); if (!f.gids) f.gids = rows.map(function (r) { return r.GID; }).join(","); View.post('<%= Url.Action("onSetRECEIPT") %>', f, query); }
+function act_UploadFile() { var f = View.read("p_UploadFile"); View.post('<%= Url.Action("UploadFile") %>', f, query); }
+function act_DeleteUploadFile() { if (!confirm("DeleteUploadFile?")) return; var f = View.read("p_DeleteUploadFile"); View.post('<%= Url.Action("DeleteUploadFile") %>', f, query); }
+function act_GetReceiptOpRang() { var f = View.read("p_GetReceiptOpRang"); View.post('<%= Url.Action("GetReceiptOpRang") %>', f, shown); }
 query();
 </script>
 </asp:Content>

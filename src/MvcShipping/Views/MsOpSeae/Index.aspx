@@ -1,37 +1,183 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpSeae - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSeae - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-load <input name="load" value="<%: Request["load"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>ORDERTYPE <input name="ORDERTYPE" /></label>
+<label>MASTERNO <input name="MASTERNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('SaleEdit', '<%= Url.Action("SaleEdit") %>')">SaleEdit</button>
+<button type="button" onclick="openView('SaleIndex', '<%= Url.Action("SaleIndex") %>')">SaleIndex</button>
+<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="openView('FenList', '<%= Url.Action("FenList") %>')">FenList</button>
+<button type="button" onclick="openView('SeaeFeeView', '<%= Url.Action("SeaeFeeView") %>')">SeaeFeeView</button>
+<button type="button" onclick="openView('FeeAmendEdit', '<%= Url.Action("FeeAmendEdit") %>')">FeeAmendEdit</button>
+<button type="button" onclick="openView('ReceiptEdit', '<%= Url.Action("ReceiptEdit") %>')">ReceiptEdit</button>
+<button type="button" onclick="openView('BillEdit', '<%= Url.Action("BillEdit") %>')">BillEdit</button>
+<button type="button" onclick="openView('BillLSEdit', '<%= Url.Action("BillLSEdit") %>')">BillLSEdit</button>
+<button type="button" onclick="openView('FenEdit', '<%= Url.Action("FenEdit") %>')">FenEdit</button>
+<button type="button" onclick="openView('RptCtnList', '<%= Url.Action("RptCtnList") %>')">RptCtnList</button>
+<button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
+<button type="button" onclick="openView('PiLiangFeeLREdit', '<%= Url.Action("PiLiangFeeLREdit") %>')">PiLiangFeeLREdit</button>
+<button type="button" onclick="openView('PiLiangOpBillEdit', '<%= Url.Action("PiLiangOpBillEdit") %>')">PiLiangOpBillEdit</button>
+<button type="button" onclick="openView('HistryFeeIndex', '<%= Url.Action("HistryFeeIndex") %>')">HistryFeeIndex</button>
+<button type="button" onclick="openView('HistryBillIndex', '<%= Url.Action("HistryBillIndex") %>')">HistryBillIndex</button>
+<button type="button" onclick="openView('HistryFenIndex', '<%= Url.Action("HistryFenIndex") %>')">HistryFenIndex</button>
+<button type="button" onclick="openView('FenBillList', '<%= Url.Action("FenBillList") %>')">FenBillList</button>
+<button type="button" onclick="openView('PiLiangFenFee', '<%= Url.Action("PiLiangFenFee") %>')">PiLiangFenFee</button>
+<button type="button" onclick="openView('FenAdd', '<%= Url.Action("FenAdd") %>')">FenAdd</button>
+<button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
+<button type="button" onclick="openView('OpCtnDetailEdit', '<%= Url.Action("OpCtnDetailEdit") %>')">OpCtnDetailEdit</button>
+</div>
+<div id="actions">
+<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_DeleteList"><button type="button" onclick="act_DeleteList()">DeleteList</button></span>
+<span id="p_DeleteOpCtnDetail"><button type="button" onclick="act_DeleteOpCtnDetail()">DeleteOpCtnDetail</button></span>
+<span id="p_DeleteOpManifestDetail"><button type="button" onclick="act_DeleteOpManifestDetail()">DeleteOpManifestDetail</button></span>
+<span id="p_CancelShippingOrderList"><button type="button" onclick="act_CancelShippingOrderList()">CancelShippingOrderList</button></span>
+<span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
+<fieldset id="p_AddFenAdd"><legend>AddFenAdd</legend><label>bsno <input name="bsno" /></label> <label>ctnid <input name="ctnid" /></label> <button type="button" onclick="act_AddFenAdd()">AddFenAdd</button></fieldset>
+<fieldset id="p_SaveCoscoExcel"><legend>SaveCoscoExcel</legend><label>mbill <input name="mbill" /></label> <label>fenbody <input name="fenbody" /></label> <button type="button" onclick="act_SaveCoscoExcel()">SaveCoscoExcel</button></fieldset>
+<span id="p_modify"><button type="button" onclick="act_modify()">modify</button></span>
+<span id="p_GetShipperList"><button type="button" onclick="act_GetShipperList()">GetShipperList</button></span>
+<fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
+<fieldset id="p_BillSave"><legend>BillSave</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_BillSave()">BillSave</button></fieldset>
+<span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
+<fieldset id="p_CreateAfrList"><legend>CreateAfrList</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <button type="button" onclick="act_CreateAfrList()">CreateAfrList</button></fieldset>
+<fieldset id="p_CreateCustomList"><legend>CreateCustomList</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <button type="button" onclick="act_CreateCustomList()">CreateCustomList</button></fieldset>
+<fieldset id="p_CreateCustomListFen"><legend>CreateCustomListFen</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_CreateCustomListFen()">CreateCustomListFen</button></fieldset>
+<fieldset id="p_CreateAfrListFen"><legend>CreateAfrListFen</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_CreateAfrListFen()">CreateAfrListFen</button></fieldset>
+<span id="p_ImportEdi"><button type="button" onclick="act_ImportEdi()">ImportEdi</button></span>
+<fieldset id="p_CreateEDIList"><legend>CreateEDIList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <label>portload <input name="portload" /></label> <label>portdischarge <input name="portdischarge" /></label> <label>recerverop <input name="recerverop" /></label> <button type="button" onclick="act_CreateEDIList()">CreateEDIList</button></fieldset>
+<fieldset id="p_SaveEDIList"><legend>SaveEDIList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <label>portload <input name="portload" /></label> <label>portdischarge <input name="portdischarge" /></label> <label>receiverop <input name="receiverop" /></label> <button type="button" onclick="act_SaveEDIList()">SaveEDIList</button></fieldset>
+<fieldset id="p_CreateINTTRList"><legend>CreateINTTRList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <label>IsNADFW <input name="IsNADFW" /></label> <label>tbNADFWID <input name="tbNADFWID" /></label> <label>tbNADFW <input name="tbNADFW" /></label> <button type="button" onclick="act_CreateINTTRList()">CreateINTTRList</button></fieldset>
+<fieldset id="p_SaveINTTRList"><legend>SaveINTTRList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <label>IsNADFW <input name="IsNADFW" /></label> <label>tbNADFWID <input name="tbNADFWID" /></label> <label>tbNADFW <input name="tbNADFW" /></label> <button type="button" onclick="act_SaveINTTRList()">SaveINTTRList</button></fieldset>
+<fieldset id="p_CreateMAERSKList"><legend>CreateMAERSKList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateMAERSKList()">CreateMAERSKList</button></fieldset>
+<fieldset id="p_SaveMAERSKList"><legend>SaveMAERSKList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveMAERSKList()">SaveMAERSKList</button></fieldset>
+<fieldset id="p_CreateOOCLList"><legend>CreateOOCLList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateOOCLList()">CreateOOCLList</button></fieldset>
+<fieldset id="p_SaveOOCLList"><legend>SaveOOCLList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveOOCLList()">SaveOOCLList</button></fieldset>
+<fieldset id="p_CreateHANJINList"><legend>CreateHANJINList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <button type="button" onclick="act_CreateHANJINList()">CreateHANJINList</button></fieldset>
+<fieldset id="p_SaveHANJINList"><legend>SaveHANJINList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <button type="button" onclick="act_SaveHANJINList()">SaveHANJINList</button></fieldset>
+<fieldset id="p_CreateYTList"><legend>CreateYTList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateYTList()">CreateYTList</button></fieldset>
+<fieldset id="p_SaveYTList"><legend>SaveYTList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveYTList()">SaveYTList</button></fieldset>
+<fieldset id="p_CreateHMMList"><legend>CreateHMMList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <button type="button" onclick="act_CreateHMMList()">CreateHMMList</button></fieldset>
+<fieldset id="p_SaveHMMList"><legend>SaveHMMList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <button type="button" onclick="act_SaveHMMList()">SaveHMMList</button></fieldset>
+<fieldset id="p_CreateCMAVGMList"><legend>CreateCMAVGMList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>tbWEIGHCompany <input name="tbWEIGHCompany" /></label> <label>tbWEIGHATTN <input name="tbWEIGHATTN" /></label> <label>tbWEIGHAddr <input name="tbWEIGHAddr" /></label> <label>tbWEIGHTE <input name="tbWEIGHTE" /></label> <label>tbWEIGHEM <input name="tbWEIGHEM" /></label> <button type="button" onclick="act_CreateCMAVGMList()">CreateCMAVGMList</button></fieldset>
+<fieldset id="p_SaveCMAVGMList"><legend>SaveCMAVGMList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>tbWEIGHCompany <input name="tbWEIGHCompany" /></label> <label>tbWEIGHATTN <input name="tbWEIGHATTN" /></label> <label>tbWEIGHAddr <input name="tbWEIGHAddr" /></label> <label>tbWEIGHTE <input name="tbWEIGHTE" /></label> <label>tbWEIGHEM <input name="tbWEIGHEM" /></label> <button type="button" onclick="act_SaveCMAVGMList()">SaveCMAVGMList</button></fieldset>
+<fieldset id="p_CreateIFTMBFList"><legend>CreateIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateIFTMBFList()">CreateIFTMBFList</button></fieldset>
+<fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
+<fieldset id="p_CreatePILList"><legend>CreatePILList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>portload <input name="portload" /></label> <label>agent <input name="agent" /></label> <label>cagent <input name="cagent" /></label> <label>forward <input name="forward" /></label> <button type="button" onclick="act_CreatePILList()">CreatePILList</button></fieldset>
+<fieldset id="p_SavePILList"><legend>SavePILList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype <input name="filetype" /></label> <label>portload <input name="portload" /></label> <label>agent <input name="agent" /></label> <label>cagent <input name="cagent" /></label> <label>forward <input name="forward" /></label> <button type="button" onclick="act_SavePILList()">SavePILList</button></fieldset>
+<span id="p_GetCtnSum"><button type="button" onclick="act_GetCtnSum()">GetCtnSum</button></span>
+<span id="p_GetSaleCtnSum"><button type="button" onclick="act_GetSaleCtnSum()">GetSaleCtnSum</button></span>
+<span id="p_GetCtnList"><button type="button" onclick="act_GetCtnList()">GetCtnList</button></span>
+<span id="p_GetOpCtnList"><button type="button" onclick="act_GetOpCtnList()">GetOpCtnList</button></span>
+<fieldset id="p_GetyardctnList"><legend>GetyardctnList</legend><label>bsno <input name="bsno" /></label> <label>mblno <input name="mblno" /></label> <label>yard <input name="yard" /></label> <label>isweb <input name="isweb" /></label> <button type="button" onclick="act_GetyardctnList()">GetyardctnList</button></fieldset>
+<fieldset id="p_GetyardidctnList"><legend>GetyardidctnList</legend><label>bsno <input name="bsno" /></label> <label>mblno <input name="mblno" /></label> <label>yardid <input name="yardid" /></label> <button type="button" onclick="act_GetyardidctnList()">GetyardidctnList</button></fieldset>
+<fieldset id="p_GetQQCTBILL"><legend>GetQQCTBILL</legend><label>mblno <input name="mblno" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetQQCTBILL()">GetQQCTBILL</button></fieldset>
+<fieldset id="p_GetQQCTUBILL"><legend>GetQQCTUBILL</legend><label>mblno <input name="mblno" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetQQCTUBILL()">GetQQCTUBILL</button></fieldset>
+<fieldset id="p_GetQQCTQQCTUBILL"><legend>GetQQCTQQCTUBILL</legend><label>mblno <input name="mblno" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetQQCTQQCTUBILL()">GetQQCTQQCTUBILL</button></fieldset>
+<fieldset id="p_GetQDVESSEL"><legend>GetQDVESSEL</legend><label>vessel <input name="vessel" /></label> <label>voyno <input name="voyno" /></label> <button type="button" onclick="act_GetQDVESSEL()">GetQDVESSEL</button></fieldset>
+<span id="p_Refresh56CDCSTATUSList"><button type="button" onclick="act_Refresh56CDCSTATUSList()">Refresh56CDCSTATUSList</button></span>
+<fieldset id="p_GetEFSTATUS"><legend>GetEFSTATUS</legend><label>mblnohead <input name="mblnohead" /></label> <label>mblother <input name="mblother" /></label> <button type="button" onclick="act_GetEFSTATUS()">GetEFSTATUS</button></fieldset>
+<span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
+<fieldset id="p_SubCompSave"><legend>SubCompSave</legend><label>opstatus <input name="opstatus" /></label> <label>comp <input name="comp" /></label> <label>op <input name="op" /></label> <label>custservice <input name="custservice" /></label> <button type="button" onclick="act_SubCompSave()">SubCompSave</button></fieldset>
+<span id="p_ImportBill"><button type="button" onclick="act_ImportBill()">ImportBill</button></span>
+<span id="p_ImportCtn"><button type="button" onclick="act_ImportCtn()">ImportCtn</button></span>
+<span id="p_ImportMN"><button type="button" onclick="act_ImportMN()">ImportMN</button></span>
+<fieldset id="p_GetSaleDataList"><legend>GetSaleDataList</legend><label>load <input name="load" /></label> <button type="button" onclick="act_GetSaleDataList()">GetSaleDataList</button></fieldset>
+<span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
+<span id="p_GetSaleDataListSum"><button type="button" onclick="act_GetSaleDataListSum()">GetSaleDataListSum</button></span>
+<span id="p_GetOpCtnDetailList"><button type="button" onclick="act_GetOpCtnDetailList()">GetOpCtnDetailList</button></span>
+<span id="p_SaveOpCtnDetail"><button type="button" onclick="act_SaveOpCtnDetail()">SaveOpCtnDetail</button></span>
+<fieldset id="p_SaveOpManifest"><legend>SaveOpManifest</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveOpManifest()">SaveOpManifest</button></fieldset>
+<span id="p_GetAmsData"><button type="button" onclick="act_GetAmsData()">GetAmsData</button></span>
+<fieldset id="p_SaveAms"><legend>SaveAms</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAms()">SaveAms</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("BSNO", row.BSNO); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_DeleteList() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteList?")) return; var f = View.read("p_DeleteList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("DeleteList") %>', f, query); }
+function act_DeleteOpCtnDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpCtnDetail?")) return; var f = View.read("p_DeleteOpCtnDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteOpCtnDetail") %>', f, query); }
+function act_DeleteOpManifestDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpManifestDetail?")) return; var f = View.read("p_DeleteOpManifestDetail"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("DeleteOpManifestDetail") %>', f, query); }
+function act_CancelShippingOrderList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelShippingOrderList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelShippingOrderList") %>', f, query); }
+function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
+function act_AddFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AddFenAdd"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddFenAdd") %>', f, query); }
+function act_SaveCoscoExcel() { var f = View.read("p_SaveCoscoExcel"); View.post('<%= Url.Action("SaveCoscoExcel") %>', f, query); }
+function act_modify() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_modify"); f.data = JSON.stringify(rows); f.modifydata = JSON.stringify(rows[0]); View.post('<%= Url.Action("modify") %>', f, query); }
+function act_GetShipperList() { var f = View.read("p_GetShipperList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetShipperList") %>', f, shown); }
+function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
+function act_BillSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows); View.post('<%= Url.Action("BillSave") %>', f, query); }
+function act_BillDelete() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillDelete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillDelete") %>', f, query); }
+function act_CreateAfrList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateAfrList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); View.post('<%= Url.Action("CreateAfrList") %>', f, query); }
+function act_CreateCustomList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateCustomList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); View.post('<%= Url.Action("CreateCustomList") %>', f, query); }
+function act_CreateCustomListFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateCustomListFen"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("CreateCustomListFen") %>', f, query); }
+function act_CreateAfrListFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateAfrListFen"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("CreateAfrListFen") %>', f, query); }
+function act_ImportEdi() { var f = View.read("p_ImportEdi"); View.post('<%= Url.Action("ImportEdi") %>', f, query); }
+function act_CreateEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateEDIList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.portdischarge) f.portdischarge = rows[0].PORTDISCHARGE; View.post('<%= Url.Action("CreateEDIList") %>', f, query); }
+function act_SaveEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEDIList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.portdischarge) f.portdischarge = rows[0].PORTDISCHARGE; View.post('<%= Url.Action("SaveEDIList") %>', f, query); }
+function act_CreateINTTRList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateINTTRList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateINTTRList") %>', f, query); }
+function act_SaveINTTRList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveINTTRList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveINTTRList") %>', f, query); }
+function act_CreateMAERSKList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateMAERSKList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateMAERSKList") %>', f, query); }
+function act_SaveMAERSKList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveMAERSKList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveMAERSKList") %>', f, query); }
+function act_CreateOOCLList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateOOCLList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateOOCLList") %>', f, query); }
+function act_SaveOOCLList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveOOCLList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveOOCLList") %>', f, query); }
+function act_CreateHANJINList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateHANJINList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("CreateHANJINList") %>', f, query); }
+function act_SaveHANJINList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveHANJINList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("SaveHANJINList") %>', f, query); }
+function act_CreateYTList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateYTList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateYTList") %>', f, query); }
+function act_SaveYTList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveYTList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveYTList") %>', f, query); }
+function act_CreateHMMList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateHMMList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("CreateHMMList") %>', f, query); }
+function act_SaveHMMList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveHMMList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("SaveHMMList") %>', f, query); }
+function act_CreateCMAVGMList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateCMAVGMList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("CreateCMAVGMList") %>', f, query); }
+function act_SaveCMAVGMList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveCMAVGMList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("SaveCMAVGMList") %>', f, query); }
+function act_CreateIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateIFTMBFList") %>', f, query); }
+function act_SaveIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveIFTMBFList") %>', f, query); }
+function act_CreatePILList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreatePILList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.agent) f.agent = rows[0].AGENT; View.post('<%= Url.Action("CreatePILList") %>', f, query); }
+function act_SavePILList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePILList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.agent) f.agent = rows[0].AGENT; View.post('<%= Url.Action("SavePILList") %>', f, query); }
+function act_GetCtnSum() { var f = View.read("p_GetCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnSum") %>', f, shown); }
+function act_GetSaleCtnSum() { var f = View.read("p_GetSaleCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleCtnSum") %>', f, shown); }
+function act_GetCtnList() { var f = View.read("p_GetCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnList") %>', f, shown); }
+function act_GetOpCtnList() { var f = View.read("p_GetOpCtnList"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetOpCtnList") %>', f, shown); }
+function act_GetyardctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.yard) f.yard = rows[0].YARD; View.post('<%= Url.Action("GetyardctnList") %>', f, shown); }
+function act_GetyardidctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardidctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("GetyardidctnList") %>', f, shown); }
+function act_GetQQCTBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTBILL") %>', f, shown); }
+function act_GetQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTUBILL") %>', f, shown); }
+function act_GetQQCTQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTQQCTUBILL") %>', f, shown); }
+function act_GetQDVESSEL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQDVESSEL"); if (!f.vessel) f.vessel = rows[0].VESSEL; if (!f.voyno) f.voyno = rows[0].VOYNO; View.post('<%= Url.Action("GetQDVESSEL") %>', f, shown); }
+function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
+function act_GetEFSTATUS() { var f = View.read("p_GetEFSTATUS"); View.post('<%= Url.Action("GetEFSTATUS") %>', f, shown); }
+function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
+function act_SubCompSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SubCompSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; f.body = JSON.stringify(rows); if (!f.op) f.op = rows[0].OP; if (!f.custservice) f.custservice = rows[0].CUSTSERVICE; View.post('<%= Url.Action("SubCompSave") %>', f, query); }
+function act_ImportBill() { var f = View.read("p_ImportBill"); View.post('<%= Url.Action("ImportBill") %>', f, query); }
+function act_ImportCtn() { var f = View.read("p_ImportCtn"); View.post('<%= Url.Action("ImportCtn") %>', f, query); }
+function act_ImportMN() { var f = View.read("p_ImportMN"); View.post('<%= Url.Action("ImportMN") %>', f, query); }
+function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataList") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
+function act_GetSaleDataListSum() { var f = View.read("p_GetSaleDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataListSum") %>', f, shown); }
+function act_GetOpCtnDetailList() { var f = View.read("p_GetOpCtnDetailList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetOpCtnDetailList") %>', f, shown); }
+function act_SaveOpCtnDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveOpCtnDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveOpCtnDetail") %>', f, query); }
+function act_SaveOpManifest() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveOpManifest"); f.body = JSON.stringify(rows); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("SaveOpManifest") %>', f, query); }
+function act_GetAmsData() { var f = View.read("p_GetAmsData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetAmsData") %>', f, shown); }
+function act_SaveAms() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveAms"); f.data = JSON.stringify(rows[0]); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("SaveAms") %>', f, query); }
 query();
 </script>
 </asp:Content>

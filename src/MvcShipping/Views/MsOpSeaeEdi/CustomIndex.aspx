@@ -1,36 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpSeaeEdi - CustomIndex" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>自定义编制EDI列表页面 (MsOpSeaeEdi - CustomIndex)</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
-</div>
-<table id="grid" border="1"></table>
+<h2>MsOpSeaeEdi - CustomIndex</h2>
+
+<table id="fields"></table>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
-query();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["MFNO", "CORPID", "BSNO", "MASTERNO", "EDITYPE", "EDISTATUS", "INPUTBY", "INPUTDATE", "CUSTNO", "MBLNO", "HBLNO", "SHIPPERNAME", "SHIPPERADDR1", "SHIPPERADDR2", "SHIPPERADDR3", "SHIPPERCITY", "SHIPPERPROVINCE", "SHIPPERPOSTCODE", "SHIPPERCOUNTRY", "SHIPPERATTN", "SHIPPERTEL", "CONSIGNEENAME", "CONSIGNEEADDR1", "CONSIGNEEADDR2", "CONSIGNEEADDR3", "CONSIGNEECITY", "CONSIGNEEPROVINCE", "CONSIGNEEPOSTCODE", "CONSIGNEECOUNTRY", "CONSIGNEEATTN", "CONSIGNEETEL", "ISSAMECONSIGNEE", "NOTIFYPARTYNAME", "NOTIFYPARTYADDR1", "NOTIFYPARTYADDR2", "NOTIFYPARTYADDR3", "NOTIFYPARTYCITY", "NOTIFYPARTYPROVINCE", "NOTIFYPARTYPOSTCODE", "NOTIFYPARTYCOUNTRY", "NOTIFYPARTYATTN", "NOTIFYPARTYTEL", "NOTIFYPARTY2NAME", "NOTIFYPARTY2ADDR1", "NOTIFYPARTY2ADDR2", "NOTIFYPARTY2ADDR3", "NOTIFYPARTY2CITY", "NOTIFYPARTY2PROVINCE", "NOTIFYPARTY2POSTCODE", "NOTIFYPARTY2COUNTRY", "NOTIFYPARTY2ATTN", "NOTIFYPARTY2TEL", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "SERVICE", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "KGS", "CBM", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "HUMIDITY", "FREIGHTAGMNO", "SHIPIMO", "CARRIERID", "ORDERNO", "FILEROLE", "PACKINGTYPE", "SHIPSERVICENO", "TRANSTYPE", "FILETYPE", "ISLASTHBL", "BLFRT", "ISSUEPLACE", "ETDTIME", "AGENTID", "CNTRSEALNO", "SENDTIME", "STATUS", "YARD", "CHANGERESON", "CARRIER", "DCARRIER", "FORWARDER", "CNTRNO", "CTNNUM", "REMARKS", "ARVESSEL", "ARVOYNO", "ARSHIPSERVICENO", "ARSHIPIMO"]);
+function subs() { }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

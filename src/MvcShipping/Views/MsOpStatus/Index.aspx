@@ -1,36 +1,43 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpStatus - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpStatus - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetListData</button>
+
+<div id="search">
+<label>BSNO <input name="BSNO" /></label>
+<label>STATUS <input name="STATUS" /></label>
+<label>ISCOMP <input name="ISCOMP" /></label>
+<button type="button" onclick="add()">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('PiLiang', '<%= Url.Action("PiLiang") %>')">PiLiang</button>
+</div>
+<div id="actions">
+<span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
+<span id="p_PiliangSave"><button type="button" onclick="act_PiliangSave()">PiliangSave</button></span>
+<fieldset id="p_Delete"><legend>Delete</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetListData") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
-query();
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("ST_ID", row.ST_ID); }
+var handle = "add", loaded = null;
+View.form("fields", ["ST_ID", "BSNO", "STATUS", "ISCOMP", "COMPTIME", "COMPOP", "INPUTBY", "INPUTTIME", "ORDNO", "REMARK", "STATUS_OPSEAE"]);
+function load(h, cond) { handle = h; View.post('<%= Url.Action("GetData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function add() { load("add", ""); }
+function openRow(row) { load("edit", keyOf(row), row); }
+function save() { View.post('<%= Url.Action("Save") %>', { bsno: "", body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); }  }); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&st_id=" + encodeURIComponent(rows[0].ST_ID) : "?handle=add"); }
+function act_GetListData() { var f = View.read("p_GetListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetListData") %>', f, shown); }
+function act_PiliangSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_PiliangSave"); f.bill = JSON.stringify(rows); f.body = JSON.stringify(rows); View.post('<%= Url.Action("PiliangSave") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("Delete") %>', f, shown); }
+add();
 </script>
 </asp:Content>

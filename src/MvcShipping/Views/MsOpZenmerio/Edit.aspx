@@ -1,49 +1,34 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpZenmerio - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpZenmerio - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-opstatus <input name="opstatus" value="<%: Request["opstatus"] ?? "add" %>" />
-data2 <input name="data2" value="<%: Request["data2"] %>" />
-data3 <input name="data3" value="<%: Request["data3"] %>" />
-body <input name="body" value="<%: Request["body"] ?? "[]" %>" />
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetSaleDataList</h3><div>
+<button type="button" onclick="load_GetSaleDataList()">GetSaleDataList</button>
+</div><table id="t_GetSaleDataList" border="1"></table>
+<h3>GetFenList</h3><div>
+<button type="button" onclick="load_GetFenList()">GetFenList</button>
+</div><table id="t_GetFenList" border="1"></table>
+<h3>GetBodyList</h3><div>
+<button type="button" onclick="load_GetBodyList()">GetBodyList</button>
+</div><table id="t_GetBodyList" border="1"></table>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.BSNO })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["BSNO", "BSSTATUS", "FEESTATUS", "BSDATE", "ACCDATE", "MBLNO", "HBLNO", "CUSTNO", "TRANSNO", "CUSTOMERNAME", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "AGENTID", "YARD", "VESSEL", "VOYNO", "ETD", "CREATETIME", "CLOSINGDATE", "ETA", "PORTDISCHARGEID", "PORTLOAD", "PORTDISCHARGE", "BLFRT", "SERVICE", "CNTRTOTAL", "INPUTBY", "OP", "CUSTSERVICE", "LANE", "SALE", "CARRIER", "FORWARDER", "CUSTOMSER", "TRUCKER", "BSSOURCE", "BSSOURCEDETAIL", "ORDTYPE", "ORDERNO", "CORPID", "SALEDEPT", "MBLFRT", "PKGS", "KGS", "CBM", "NETWEIGHT", "GOODSNAME", "TRADETYPE"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "ENTERP", "CORPID", "SALEDEPT", "CREATETIME", "VESSEL", "VOYNO", "ETD", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "COUNTRYOFORIGIN", "NUMBERPLATE", "CONTRACTNO", "UNITS", "BALES", "KGS", "NETWEIGHT", "CUSTOMSER", "CUSTOMNO", "CUSTOMDATE", "INSPECTION", "INSPECTIONNO", "INSPECTIONDATE", "TRANSNO", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "CLOSINGDATE", "ETA", "PlACERECEIPT", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "DPAGE", "DLABEL", "LINKMAN", "VESSELID", "ISSUEPLACEID", "UNITOFWEIGHT", "FBP", "BMDDATE", "MDTDATE", "MT", "TRADINGAGENCY", "GOODSTYPENAME", "TRADETYPE", "SHOWNAME", "EMAIL", "TEL", "FAX", "TARRIFSPAIEDTIEM", "APPROVENO", "GRADE", "NOR", "STORAGENAME", "ISFORCEDTODESPATCH", "BSKGS", "ACTUALKGS", "DRAFTKGS", "WHARFSKGS", "WMSINKGS", "WMSOUTKGS", "DIFFERENCEKGS", "WATERCONTENT", "WATERDENSITY", "IMPORTVALUE", "UNITPRICE", "CURRENCY", "UPDATETIME", "LEVELS", "BSTYPE", "PARENTID", "WMSTYPE", "OPSTATUS", "CHANGEDOCDATE", "TRADETERM", "FENPIAO", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
+function load_GetSaleDataList() { if (loaded) View.post('<%= Url.Action("GetSaleDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetSaleDataList", View.found(a)); }); }
+function load_GetFenList() { if (loaded) View.post('<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetFenList", View.found(a)); }); }
+View.rowForm("t_GetBodyList", "r_GetBodyList", ["CTN_ID", "BSNO", "CTNCODE", "SIZE", "CTN", "CTNNUM", "TEU", "CTNALL", "CNTRNO", "SEALNO", "PKGS", "KGS", "CBM", "REMARK", "KINDPKGS", "TAREWEIGHT", "GOODSNAME"]);
+function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetSaleDataList(); load_GetFenList(); load_GetBodyList(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    var parts = View.parts(View.read("fields", loaded), 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(View.chosen("t_GetBodyList")) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

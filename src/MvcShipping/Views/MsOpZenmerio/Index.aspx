@@ -1,36 +1,68 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpZenmerio - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpZenmerio - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>ORDERTYPE <input name="ORDERTYPE" /></label>
+<label>MASTERNO <input name="MASTERNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('HistryFeeIndex', '<%= Url.Action("HistryFeeIndex") %>')">HistryFeeIndex</button>
+<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="openView('ZenmerioFeeView', '<%= Url.Action("ZenmerioFeeView") %>')">ZenmerioFeeView</button>
+<button type="button" onclick="openView('FeeAmendEdit', '<%= Url.Action("FeeAmendEdit") %>')">FeeAmendEdit</button>
+<button type="button" onclick="openView('ReceiptEdit', '<%= Url.Action("ReceiptEdit") %>')">ReceiptEdit</button>
+<button type="button" onclick="openView('WMSIN', '<%= Url.Action("WMSIN") %>')">WMSIN</button>
+<button type="button" onclick="openView('WMSINEdit', '<%= Url.Action("WMSINEdit") %>')">WMSINEdit</button>
+<button type="button" onclick="openView('WMSOUT', '<%= Url.Action("WMSOUT") %>')">WMSOUT</button>
+<button type="button" onclick="openView('WMSOUTEdit', '<%= Url.Action("WMSOUTEdit") %>')">WMSOUTEdit</button>
+<button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
+<button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
+<button type="button" onclick="openView('SaleIndex', '<%= Url.Action("SaleIndex") %>')">SaleIndex</button>
+<button type="button" onclick="openView('SaleEdit', '<%= Url.Action("SaleEdit") %>')">SaleEdit</button>
+</div>
+<div id="actions">
+<span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_GetCtnSum"><button type="button" onclick="act_GetCtnSum()">GetCtnSum</button></span>
+<span id="p_GetSaleCtnSum"><button type="button" onclick="act_GetSaleCtnSum()">GetSaleCtnSum</button></span>
+<span id="p_GetCtnList"><button type="button" onclick="act_GetCtnList()">GetCtnList</button></span>
+<span id="p_ImportEdi"><button type="button" onclick="act_ImportEdi()">ImportEdi</button></span>
+<fieldset id="p_CreateEDIList"><legend>CreateEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <button type="button" onclick="act_CreateEDIList()">CreateEDIList</button></fieldset>
+<fieldset id="p_SaveEDIList"><legend>SaveEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <button type="button" onclick="act_SaveEDIList()">SaveEDIList</button></fieldset>
+<fieldset id="p_CreateIFTMBFList"><legend>CreateIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateIFTMBFList()">CreateIFTMBFList</button></fieldset>
+<fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
+<span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("BSNO", row.BSNO); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetCtnSum() { var f = View.read("p_GetCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnSum") %>', f, shown); }
+function act_GetSaleCtnSum() { var f = View.read("p_GetSaleCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleCtnSum") %>', f, shown); }
+function act_GetCtnList() { var f = View.read("p_GetCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnList") %>', f, shown); }
+function act_ImportEdi() { var f = View.read("p_ImportEdi"); View.post('<%= Url.Action("ImportEdi") %>', f, query); }
+function act_CreateEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateEDIList"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("CreateEDIList") %>', f, query); }
+function act_SaveEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEDIList"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("SaveEDIList") %>', f, query); }
+function act_CreateIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateIFTMBFList") %>', f, query); }
+function act_SaveIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveIFTMBFList") %>', f, query); }
+function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
 </script>
 </asp:Content>

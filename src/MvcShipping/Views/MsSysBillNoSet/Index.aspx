@@ -1,34 +1,42 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsSysBillNoSet - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsSysBillNoSet - Index</h2>
-<div id="args">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>COMPANYID <input name="COMPANYID" /></label>
+<label>OPLBNAME <input name="OPLBNAME" /></label>
+<label>RULEBLNO <input name="RULEBLNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
+<fieldset id="p_GetBillTypeData"><legend>GetBillTypeData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillTypeData()">GetBillTypeData</button></fieldset>
+<fieldset id="p_SaveBillType"><legend>SaveBillType</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveBillType()">SaveBillType</button></fieldset>
+<span id="p_DeleteBillType"><button type="button" onclick="act_DeleteBillType()">DeleteBillType</button></span>
+<span id="p_SaveBillTypeDetail"><button type="button" onclick="act_SaveBillTypeDetail()">SaveBillTypeDetail</button></span>
+<fieldset id="p_DeleteBsNo"><legend>DeleteBsNo</legend><label>custno <input name="custno" /></label> <button type="button" onclick="act_DeleteBsNo()">DeleteBsNo</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search"), sort: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
+function act_GetBillTypeData() { var f = View.read("p_GetBillTypeData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillTypeData") %>', f, shown); }
+function act_SaveBillType() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBillType"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveBillType") %>', f, query); }
+function act_DeleteBillType() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteBillType?")) return; var f = View.read("p_DeleteBillType"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteBillType") %>', f, query); }
+function act_SaveBillTypeDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBillTypeDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveBillTypeDetail") %>', f, query); }
+function act_DeleteBsNo() { if (!confirm("DeleteBsNo?")) return; var f = View.read("p_DeleteBsNo"); View.post('<%= Url.Action("DeleteBsNo") %>', f, query); }
 query();
 </script>
 </asp:Content>

@@ -1,35 +1,19 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsZenmerioFee - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>海运费编辑 (MsZenmerioFee - Edit)</h2>
-<div id="load">
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetBLData</button>
-</div>
+<h2>MsZenmerioFee - Edit</h2>
+
 <table id="fields"></table>
+<button type="button" onclick="location.href = '<%= Url.Action("HistryIndex") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetBLListData</h3><div>
+<button type="button" onclick="load_GetBLListData()">GetBLListData</button>
+</div><table id="t_GetBLListData" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetBLData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", []);
+function load_GetBLListData() { if (loaded) View.post('<%= Url.Action("GetBLListData") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBLListData", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetBLListData(); }
+loaded = {}; View.fill("fields", loaded);
 </script>
 </asp:Content>

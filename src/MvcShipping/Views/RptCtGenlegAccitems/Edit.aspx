@@ -1,35 +1,15 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptCtGenlegAccitems - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>修改视图 (RptCtGenlegAccitems - Edit)</h2>
-<div id="load">
+<h2>RptCtGenlegAccitems - Edit</h2>
 
-<button type="button" onclick="load()">GetData</button>
-</div>
 <table id="fields"></table>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = [], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "YEAR", "MONTH", "DAY", "LINKGID", "CURRENCY", "AMTYEARDR", "AMTYEARCR", "AMTYEARBLC", "AMTDR", "AMTCR", "AMTBLC", "AMTLASTDR", "AMTLASTCR", "AMTLASTBLC", "FCYYEARDR", "FCYYEARCR", "FCYYEARBLC", "FCYDR", "FCYCR", "FCYBLC", "FCYLASTDR", "FCYLASTCR", "FCYLASTBLC", "QTYYEARDR", "QTYYEARCR", "QTYYEARBLC", "QTYDR", "QTYCR", "QTYBLC", "QTYLASTDR", "QTYLASTCR", "QTYLASTBLC", "IsInitialEntry", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ACCDATE", "STARTGID", "LINKCODE", "LINKNAME", "DC", "DC2", "iDR", "iCR"]);
+function subs() { if (handle !== "edit") return;  }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

@@ -1,48 +1,23 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptCwPL - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwPL - Edit</h2>
-<div id="load">
-TEMPLATE <input name="TEMPLATE" value="<%: Request["TEMPLATE"] %>" />
-ACCDATE <input name="ACCDATE" value="<%: Request["ACCDATE"] %>" />
-<button type="button" onclick="load()">GetRecount</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-LINKGID <input name="LINKGID" value="<%: Request["LINKGID"] %>" />
-ACCDATE <input name="ACCDATE" value="<%: Request["ACCDATE"] %>" />
-<button type="button" onclick="save()">SaveEdit</button>
-</div>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetDetailList</h3><div>
+<button type="button" onclick="load_GetDetailList()">GetDetailList</button>
+<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
+</div><table id="t_GetDetailList" border="1"></table>
+<table id="r_GetDetailList"></table><button type="button" onclick="View.addRow('t_GetDetailList', 'r_GetDetailList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetDetailList', 'r_GetDetailList')">改行</button>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "LINKGID", "ACCGID", "LINENUM", "OPERATORS", "QTYLASTBLC", "QTYBLC", "MODIFIEDUSER", "MODIFIEDTIME", "ACCNAME", "ACCDATE", "ACCIDNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetRecount") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
-function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("SaveEdit") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
-    });
-}
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "TEMPLATE", "ACCDATE", "LINENUM", "ACCTYPE", "QTYLASTBLC", "QTYBLC", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME"]);
+View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "ACCGID", "LINENUM", "OPERATORS", "QTYLASTBLC", "QTYBLC", "MODIFIEDUSER", "MODIFIEDTIME", "ACCNAME", "ACCDATE", "ACCIDNAME"]);
+function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { ACCDATE: loaded.ACCDATE, condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetDetailList(); }
+loaded = {}; View.fill("fields", loaded);
+function act_DeleteDetail() { var rows = View.need("t_GetDetailList"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, function () { load_GetDetailList(); }); }
 </script>
 </asp:Content>

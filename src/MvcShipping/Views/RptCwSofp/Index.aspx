@@ -1,37 +1,36 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="RptCwSofp - Index" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwSofp - Index</h2>
-<div id="args">
-start <input name="start" value="<%: Request["start"] ?? "0" %>" />
-limit <input name="limit" value="<%: Request["limit"] ?? "100" %>" />
-sort <input name="sort" value="<%: Request["sort"] %>" />
-TEMPLATE <input name="TEMPLATE" value="<%: Request["TEMPLATE"] %>" />
-ACCDATE <input name="ACCDATE" value="<%: Request["ACCDATE"] %>" />
-<button type="button" onclick="query()">GetDataList</button>
+
+<div id="search">
+<label>TEMPLATE <input name="TEMPLATE" /></label>
+<label>ACCDATE <input name="ACCDATE" /></label>
+<label>LINENUM <input name="LINENUM" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="actions">
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
+<fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>LINKGID <input name="LINKGID" /></label> <label>LINKNUM <input name="LINKNUM" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
+<fieldset id="p_GetRecount"><legend>GetRecount</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetRecount()">GetRecount</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-function query() {
-    post('<%= Url.Action("GetDataList") %>', 'args', '', function (r) {
-        var rows = r.root || r.data || r.Data || r.rows || r.currPageList || r, cols = [], h = '';
-        if (!(rows instanceof Array)) rows = [rows];
-        for (var c in rows[0] || {}) cols.push(c);
-        h = '<tr><th>' + cols.join('</th><th>') + '</th></tr>';
-        rows.forEach(function (o) { h += '<tr>' + cols.map(function (c) { var d = document.createElement('td'); d.textContent = text(o[c]); return d.outerHTML; }).join('') + '</tr>'; });
-        document.getElementById('grid').innerHTML = h;
-    });
-}
+function shown(a) { View.table("res", View.found(a)); }
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", TEMPLATE: "", ACCDATE: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetDataListStr() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListStr"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListSQL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListSQL"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
+function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("SaveEdit") %>', f, query); }
+function act_GetRecount() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetRecount"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetRecount") %>', f, shown); }
 query();
 </script>
 </asp:Content>
