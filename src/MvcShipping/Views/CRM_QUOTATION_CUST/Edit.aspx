@@ -26,9 +26,9 @@ function load_GetCARRIERList() { if (loaded) View.post('<%= Url.Action("GetCARRI
 View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "LINKGID2", "FEETYPE", "FEENAME", "UNIT", "UNITPRICE", "CURRENCY", "CARRIER", "CARRIER_REF", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CTN", "CTNNUM", "CTN2", "CTNPRICE", "CTNPRICE2", "ETD", "SHORTNAME", "ISUSE", "_20GP", "_40GP", "_40HC", "_45"]);
 function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetCARRIERList(); load_GetDetailList(); }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), DetailBody: JSON.stringify(View.chosen("t_GetDetailList")), DetailDelBody: JSON.stringify(View.chosen("t_GetDetailList")), CARRIERBody: JSON.stringify(View.chosen("t_GetCARRIERList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(View.chosen("t_GetDetailList")), DetailDelBody: JSON.stringify(View.chosen("t_GetDetailList")), CARRIERBody: JSON.stringify(View.chosen("t_GetCARRIERList")) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -29,7 +29,7 @@ function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetail
 function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -7,12 +7,16 @@
 <label>BsNo <input name="BsNo" /></label>
 <label>FeeStatus <input name="FeeStatus" /></label>
 <label>FeeStatus_Ref <input name="FeeStatus_Ref" /></label>
+</div><div id="qargs">
+<label>billno <input name="billno" value="" /></label>
+<label>type <input name="type" value="0" /></label>
+<label>optype <input name="optype" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="actions">
-<fieldset id="p_GetImportDataList"><legend>GetImportDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" /></label> <label>optype <input name="optype" /></label> <label>Fields <input name="Fields" /></label> <label>Values <input name="Values" /></label> <button type="button" onclick="act_GetImportDataList()">GetImportDataList</button></fieldset>
+<fieldset id="p_GetImportDataList"><legend>GetImportDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" value="0" /></label> <label>optype <input name="optype" /></label> <label>Fields <input name="Fields" /></label> <label>Values <input name="Values" /></label> <button type="button" onclick="act_GetImportDataList()">GetImportDataList</button></fieldset>
 <fieldset id="p_GetGainData"><legend>GetGainData</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetGainData()">GetGainData</button></fieldset>
 <fieldset id="p_GetModifyData"><legend>GetModifyData</legend><label>FeeID <input name="FeeID" /></label> <label>ApplyType <input name="ApplyType" /></label> <button type="button" onclick="act_GetModifyData()">GetModifyData</button></fieldset>
 <fieldset id="p_GetModifyAllData"><legend>GetModifyAllData</legend><label>FeeID <input name="FeeID" /></label> <label>ApplyType <input name="ApplyType" /></label> <button type="button" onclick="act_GetModifyAllData()">GetModifyAllData</button></fieldset>
@@ -21,7 +25,7 @@
 <fieldset id="p_Delete"><legend>Delete</legend><label>bsno <input name="bsno" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <span id="p_DeleteAmend"><button type="button" onclick="act_DeleteAmend()">DeleteAmend</button></span>
 <fieldset id="p_SaveAmend"><legend>SaveAmend</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAmend()">SaveAmend</button></fieldset>
-<fieldset id="p_Audit"><legend>Audit</legend><label>newStatus <input name="newStatus" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
+<fieldset id="p_Audit"><legend>Audit</legend><label>newStatus <input name="newStatus" value="0" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
 <fieldset id="p_GetCtnUnitList"><legend>GetCtnUnitList</legend><label>bsno <input name="bsno" /></label> <label>bstype <input name="bstype" /></label> <button type="button" onclick="act_GetCtnUnitList()">GetCtnUnitList</button></fieldset>
 <span id="p_GetFeeCurrList"><button type="button" onclick="act_GetFeeCurrList()">GetFeeCurrList</button></span>
 <span id="p_GetFeeTypeRefList"><button type="button" onclick="act_GetFeeTypeRefList()">GetFeeTypeRefList</button></span>
@@ -32,7 +36,7 @@
 <span id="p_GetCurrList"><button type="button" onclick="act_GetCurrList()">GetCurrList</button></span>
 <fieldset id="p_GetFeeDefaultUnit"><legend>GetFeeDefaultUnit</legend><label>BSNO <input name="BSNO" /></label> <label>FEENAME <input name="FEENAME" /></label> <button type="button" onclick="act_GetFeeDefaultUnit()">GetFeeDefaultUnit</button></fieldset>
 <fieldset id="p_GetGainPrint"><legend>GetGainPrint</legend><label>bsno <input name="bsno" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_GetGainPrint()">GetGainPrint</button></fieldset>
-<fieldset id="p_GetOrderDataList"><legend>GetOrderDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" /></label> <label>optype <input name="optype" /></label> <button type="button" onclick="act_GetOrderDataList()">GetOrderDataList</button></fieldset>
+<fieldset id="p_GetOrderDataList"><legend>GetOrderDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" value="0" /></label> <label>optype <input name="optype" /></label> <button type="button" onclick="act_GetOrderDataList()">GetOrderDataList</button></fieldset>
 <fieldset id="p_OrderSave"><legend>OrderSave</legend><label>bsno <input name="bsno" /></label> <label>type <input name="type" /></label> <button type="button" onclick="act_OrderSave()">OrderSave</button></fieldset>
 <fieldset id="p_OrderDelete"><legend>OrderDelete</legend><label>bsno <input name="bsno" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_OrderDelete()">OrderDelete</button></fieldset>
 <fieldset id="p_GetOrderGainList"><legend>GetOrderGainList</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetOrderGainList()">GetOrderGainList</button></fieldset>
@@ -44,7 +48,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { billno: "", type: "", optype: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GId", row.GId); }
 var handle = "add", loaded = null;
 View.form("fields", ["GId", "BsNo", "FeeStatus", "FeeStatus_Ref", "FeeType", "FeeName", "FeeDescription", "CustomerType", "CustomerName", "Unit", "UnitPrice", "TaxUnitPrice", "Quantity", "TaxRate", "NoTaxAmount", "Amount", "PreAmount", "INPUTMODE", "AccTaxRate", "Currency", "ExChangerate", "Reason", "Remark", "Commissionrate", "Settlement", "Invoice", "OrderAmount", "OrderInvoice", "SubmitDate", "Auditoperator", "AuditDate", "EnteroPerator", "OpName", "AuditName", "EnterDate", "DebitNo", "IsDebit", "IsOpen", "IsAdvancedpay", "Sort", "IsInvoice", "FeeFrt", "IsCrmOrderFee", "AuditStatus", "InvoiceNum", "ChequeNum", "WmsOutBsNo", "LineNum", "IsAudit", "MODIFIEDUSER", "MODIFIEDTIME", "UNINVOICE"]);

@@ -19,7 +19,7 @@ function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList
 function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.chosen("t_GetBodyList")), bodywork: "" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(View.chosen("t_GetBodyList")), bodywork: "" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -11,7 +11,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "LINKGID", "ACCDATE", "BEGRATE", "ENDRATE", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETE", "DELETEUSER", "DELETETIME"]);
 function subs() { if (handle !== "edit") return;  }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), currency: View.query("currency") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     View.post('<%= Url.Action("Save") %>', { body: "[]", currency: "" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }

@@ -3,10 +3,13 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCwCurrencyRate - Index</h2>
 
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 <label>LINKGID <input name="LINKGID" /></label>
 <label>ACCDATE <input name="ACCDATE" /></label>
 <label>BEGRATE <input name="BEGRATE" /></label>
+</div><div id="qargs">
+<label>currency <input name="currency" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -19,9 +22,9 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { currency: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs");  View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&currency=" + encodeURIComponent(View.read("qargs").currency || ""); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_GetACCDATE() { var f = View.read("p_GetACCDATE"); View.post('<%= Url.Action("GetACCDATE") %>', f, shown); }

@@ -24,11 +24,11 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "STARTNAME", "STARTMONTH", "ISENABLE", "ISLOGIN", "CORPID", "ISDELETE", "DELETEUSER", "DELETETIME", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME", "CORPNAME"]);
-function load(h, cond) { handle = h; View.post('<%= Url.Action("GetData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
 function save() { View.post('<%= Url.Action("Save") %>', { body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }

@@ -19,15 +19,15 @@
 <fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <fieldset id="p_GetFCYEXRATE"><legend>GetFCYEXRATE</legend><label>FCY <input name="FCY" /></label> <label>LINKGID <input name="LINKGID" /></label> <button type="button" onclick="act_GetFCYEXRATE()">GetFCYEXRATE</button></fieldset>
 <fieldset id="p_GetISFINANCESOFTCODE"><legend>GetISFINANCESOFTCODE</legend><label>TYPE <input name="TYPE" /></label> <label>VALUE <input name="VALUE" /></label> <button type="button" onclick="act_GetISFINANCESOFTCODE()">GetISFINANCESOFTCODE</button></fieldset>
-<fieldset id="p_setISCHECKED"><legend>setISCHECKED</legend><label>gids <input name="gids" /></label> <label>iTYPE <input name="iTYPE" /></label> <label>iOK <input name="iOK" /></label> <label>iSkip <input name="iSkip" /></label> <button type="button" onclick="act_setISCHECKED()">setISCHECKED</button></fieldset>
-<fieldset id="p_setPrevious"><legend>setPrevious</legend><label>iTYPE <input name="iTYPE" /></label> <label>ORDNO <input name="ORDNO" /></label> <label>strCondition <input name="strCondition" /></label> <button type="button" onclick="act_setPrevious()">setPrevious</button></fieldset>
+<fieldset id="p_setISCHECKED"><legend>setISCHECKED</legend><label>gids <input name="gids" /></label> <label>iTYPE <input name="iTYPE" /></label> <label>iOK <input name="iOK" value="0" /></label> <label>iSkip <input name="iSkip" value="0" /></label> <button type="button" onclick="act_setISCHECKED()">setISCHECKED</button></fieldset>
+<fieldset id="p_setPrevious"><legend>setPrevious</legend><label>iTYPE <input name="iTYPE" value="0" /></label> <label>ORDNO <input name="ORDNO" /></label> <label>strCondition <input name="strCondition" /></label> <button type="button" onclick="act_setPrevious()">setPrevious</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataListHJ") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListHJ") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("ORDNO", row.ORDNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

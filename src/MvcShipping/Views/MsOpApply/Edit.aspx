@@ -21,7 +21,7 @@ function load_Get56CDCSTATUSList() { if (loaded) View.post('<%= Url.Action("Get5
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_Get56CDCSTATUSList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var parts = View.parts(View.read("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
+    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -21,9 +21,9 @@ View.rowForm("t_GetServiceDetailList", "r_GetServiceDetailList", ["GID", "BSNO",
 function load_GetServiceDetailList() { if (loaded) View.post('<%= Url.Action("GetServiceDetailList") %>', { BsNo: loaded.BSNO, OPField: loaded.OPFIELD, sort: "" }, function (a) { View.table("t_GetServiceDetailList", View.found(a)); }); }
 function load_GetDataViewList() { if (loaded) View.post('<%= Url.Action("GetDataViewList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDataViewList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetServiceDetailList(); load_GetDataViewList(); }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BsNo: View.query("BsNo"), OPField: View.query("OPField") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.chosen("t_GetServiceDetailList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(View.chosen("t_GetServiceDetailList")) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -7,6 +7,9 @@
 <label>BSNO <input name="BSNO" /></label>
 <label>OPFIELD <input name="OPFIELD" /></label>
 <label>STATUS <input name="STATUS" /></label>
+</div><div id="qargs">
+<label>BsNo <input name="BsNo" value="" /></label>
+<label>OPField <input name="OPField" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -20,9 +23,9 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&BsNo=" + encodeURIComponent(View.read("qargs").BsNo || "") + "&OPField=" + encodeURIComponent(View.read("qargs").OPField || ""); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_GetViewData() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetViewData"); if (!f.BsNo) f.BsNo = rows[0].BSNO; View.post('<%= Url.Action("GetViewData") %>', f, shown); }

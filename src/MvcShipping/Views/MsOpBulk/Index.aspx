@@ -27,10 +27,10 @@
 <span id="p_GetStationKcList"><button type="button" onclick="act_GetStationKcList()">GetStationKcList</button></span>
 <span id="p_GetStationKcDetail"><button type="button" onclick="act_GetStationKcDetail()">GetStationKcDetail</button></span>
 <fieldset id="p_SaveDetail"><legend>SaveDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveDetail()">SaveDetail</button></fieldset>
-<fieldset id="p_AuditDetail"><legend>AuditDetail</legend><label>bsno <input name="bsno" /></label> <label>audit <input name="audit" /></label> <button type="button" onclick="act_AuditDetail()">AuditDetail</button></fieldset>
+<fieldset id="p_AuditDetail"><legend>AuditDetail</legend><label>bsno <input name="bsno" /></label> <label>audit <input name="audit" value="false" /></label> <button type="button" onclick="act_AuditDetail()">AuditDetail</button></fieldset>
 <fieldset id="p_DeleteDetail"><legend>DeleteDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></fieldset>
 <fieldset id="p_SaveTrainDetail"><legend>SaveTrainDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveTrainDetail()">SaveTrainDetail</button></fieldset>
-<fieldset id="p_AuditTrainDetail"><legend>AuditTrainDetail</legend><label>bsno <input name="bsno" /></label> <label>audit <input name="audit" /></label> <button type="button" onclick="act_AuditTrainDetail()">AuditTrainDetail</button></fieldset>
+<fieldset id="p_AuditTrainDetail"><legend>AuditTrainDetail</legend><label>bsno <input name="bsno" /></label> <label>audit <input name="audit" value="false" /></label> <button type="button" onclick="act_AuditTrainDetail()">AuditTrainDetail</button></fieldset>
 <fieldset id="p_DeleteTrainDetail"><legend>DeleteTrainDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_DeleteTrainDetail()">DeleteTrainDetail</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <fieldset id="p_GetKcModifyData"><legend>GetKcModifyData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetKcModifyData()">GetKcModifyData</button></fieldset>
@@ -43,7 +43,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

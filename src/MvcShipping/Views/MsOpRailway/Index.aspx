@@ -7,6 +7,8 @@
 <label>MASTERNO <input name="MASTERNO" /></label>
 <label>CUSTNO <input name="CUSTNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>
+</div><div id="qargs">
+<label>load <input name="load" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -34,7 +36,7 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <fieldset id="p_SaveCtnDetail"><legend>SaveCtnDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveCtnDetail()">SaveCtnDetail</button></fieldset>
-<fieldset id="p_GetBodyTrackingList"><legend>GetBodyTrackingList</legend><label>isfirst <input name="isfirst" /></label> <button type="button" onclick="act_GetBodyTrackingList()">GetBodyTrackingList</button></fieldset>
+<fieldset id="p_GetBodyTrackingList"><legend>GetBodyTrackingList</legend><label>isfirst <input name="isfirst" value="false" /></label> <button type="button" onclick="act_GetBodyTrackingList()">GetBodyTrackingList</button></fieldset>
 <fieldset id="p_SaveTrackingDetail"><legend>SaveTrackingDetail</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveTrackingDetail()">SaveTrackingDetail</button></fieldset>
 <span id="p_DeleteTrackingDetail"><button type="button" onclick="act_DeleteTrackingDetail()">DeleteTrackingDetail</button></span>
 <span id="p_GetCodeTrackingList"><button type="button" onclick="act_GetCodeTrackingList()">GetCodeTrackingList</button></span>
@@ -48,15 +50,15 @@
 <span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
 <span id="p_DeleteBillTrainDetail"><button type="button" onclick="act_DeleteBillTrainDetail()">DeleteBillTrainDetail</button></span>
 <span id="p_DeleteBillRoadDetail"><button type="button" onclick="act_DeleteBillRoadDetail()">DeleteBillRoadDetail</button></span>
-<fieldset id="p_GetPortList"><legend>GetPortList</legend><label>isall <input name="isall" /></label> <button type="button" onclick="act_GetPortList()">GetPortList</button></fieldset>
-<fieldset id="p_GetPortData"><legend>GetPortData</legend><label>handle <input name="handle" /></label> <label>isall <input name="isall" /></label> <button type="button" onclick="act_GetPortData()">GetPortData</button></fieldset>
+<fieldset id="p_GetPortList"><legend>GetPortList</legend><label>isall <input name="isall" value="false" /></label> <button type="button" onclick="act_GetPortList()">GetPortList</button></fieldset>
+<fieldset id="p_GetPortData"><legend>GetPortData</legend><label>handle <input name="handle" /></label> <label>isall <input name="isall" value="false" /></label> <button type="button" onclick="act_GetPortData()">GetPortData</button></fieldset>
 <fieldset id="p_SavePort"><legend>SavePort</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SavePort()">SavePort</button></fieldset>
 <fieldset id="p_DeletePort"><legend>DeletePort</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeletePort()">DeletePort</button></fieldset>
 <span id="p_UpPortOffen"><button type="button" onclick="act_UpPortOffen()">UpPortOffen</button></span>
 <span id="p_UpFrPortOffen"><button type="button" onclick="act_UpFrPortOffen()">UpFrPortOffen</button></span>
 <span id="p_GetAllPortList"><button type="button" onclick="act_GetAllPortList()">GetAllPortList</button></span>
-<fieldset id="p_GetFrPortList"><legend>GetFrPortList</legend><label>isall <input name="isall" /></label> <button type="button" onclick="act_GetFrPortList()">GetFrPortList</button></fieldset>
-<fieldset id="p_GetFrPortData"><legend>GetFrPortData</legend><label>handle <input name="handle" /></label> <label>isall <input name="isall" /></label> <button type="button" onclick="act_GetFrPortData()">GetFrPortData</button></fieldset>
+<fieldset id="p_GetFrPortList"><legend>GetFrPortList</legend><label>isall <input name="isall" value="false" /></label> <button type="button" onclick="act_GetFrPortList()">GetFrPortList</button></fieldset>
+<fieldset id="p_GetFrPortData"><legend>GetFrPortData</legend><label>handle <input name="handle" /></label> <label>isall <input name="isall" value="false" /></label> <button type="button" onclick="act_GetFrPortData()">GetFrPortData</button></fieldset>
 <span id="p_ImportFrPort"><button type="button" onclick="act_ImportFrPort()">ImportFrPort</button></span>
 <fieldset id="p_SaveFrPort"><legend>SaveFrPort</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveFrPort()">SaveFrPort</button></fieldset>
 <fieldset id="p_DeleteFrPort"><legend>DeleteFrPort</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeleteFrPort()">DeleteFrPort</button></fieldset>
@@ -66,7 +68,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -7,6 +7,9 @@
 <label>BSNO <input name="BSNO" /></label>
 <label>RECEIPTNO <input name="RECEIPTNO" /></label>
 <label>RECEIPTTYPE <input name="RECEIPTTYPE" /></label>
+</div><div id="qargs">
+<label>billno <input name="billno" value="" /></label>
+<label>optype <input name="optype" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -25,7 +28,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { billno: "", optype: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs");  View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "BSNO", "RECEIPTNO", "RECEIPTTYPE", "RECEIVE_MAN", "RECEIVE_DATE", "SEND_MAN", "SEND_DATE", "TRANCER", "TRANCNO", "ISREPEAT", "REPEAT_MAN", "REPEAT_DATE", "ISRECEIVE", "RETURN_MAN", "RETURN_DATE", "RETURN_TRANCER", "RETURN_TRANCNO", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "RECEIVE_TRANCNO", "REPEAT_TRANCNO"]);

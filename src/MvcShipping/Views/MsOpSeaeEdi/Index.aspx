@@ -35,17 +35,17 @@
 <fieldset id="p_CustomEdiSend"><legend>CustomEdiSend</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filerole <input name="filerole" /></label> <button type="button" onclick="act_CustomEdiSend()">CustomEdiSend</button></fieldset>
 <fieldset id="p_CustomEdiSenddata"><legend>CustomEdiSenddata</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filerole <input name="filerole" /></label> <button type="button" onclick="act_CustomEdiSenddata()">CustomEdiSenddata</button></fieldset>
 <fieldset id="p_CustomEdiSave"><legend>CustomEdiSave</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filerole <input name="filerole" /></label> <button type="button" onclick="act_CustomEdiSave()">CustomEdiSave</button></fieldset>
-<fieldset id="p_CustomEdiMail"><legend>CustomEdiMail</legend><label>bsnos <input name="bsnos" /></label> <label>dcarrier <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" /></label> <label>remarks <input name="remarks" /></label> <button type="button" onclick="act_CustomEdiMail()">CustomEdiMail</button></fieldset>
-<fieldset id="p_CustomBillEdiMail"><legend>CustomBillEdiMail</legend><label>bsnos <input name="bsnos" /></label> <label>dcarrier <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" /></label> <label>remarks <input name="remarks" /></label> <button type="button" onclick="act_CustomBillEdiMail()">CustomBillEdiMail</button></fieldset>
-<fieldset id="p_onExportManifest"><legend>onExportManifest</legend><label>bsnos <input name="bsnos" /></label> <label>FILEROLE <input name="FILEROLE" /></label> <button type="button" onclick="act_onExportManifest()">onExportManifest</button></fieldset>
-<fieldset id="p_onExportXmlManifest"><legend>onExportXmlManifest</legend><label>sBSNO <input name="sBSNO" /></label> <label>strGIDs <input name="strGIDs" /></label> <label>FILEROLE <input name="FILEROLE" /></label> <button type="button" onclick="act_onExportXmlManifest()">onExportXmlManifest</button></fieldset>
+<fieldset id="p_CustomEdiMail"><legend>CustomEdiMail</legend><label>bsnos <input name="bsnos" /></label> <label>dcarrier <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" value="0" /></label> <label>remarks <input name="remarks" /></label> <button type="button" onclick="act_CustomEdiMail()">CustomEdiMail</button></fieldset>
+<fieldset id="p_CustomBillEdiMail"><legend>CustomBillEdiMail</legend><label>bsnos <input name="bsnos" /></label> <label>dcarrier <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" value="0" /></label> <label>remarks <input name="remarks" /></label> <button type="button" onclick="act_CustomBillEdiMail()">CustomBillEdiMail</button></fieldset>
+<fieldset id="p_onExportManifest"><legend>onExportManifest</legend><label>bsnos <input name="bsnos" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportManifest()">onExportManifest</button></fieldset>
+<fieldset id="p_onExportXmlManifest"><legend>onExportXmlManifest</legend><label>sBSNO <input name="sBSNO" /></label> <label>strGIDs <input name="strGIDs" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportXmlManifest()">onExportXmlManifest</button></fieldset>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("MFNO", row.MFNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -28,7 +28,7 @@ function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("ST_ID", row.ST_ID); }
 var handle = "add", loaded = null;
 View.form("fields", ["ST_ID", "BSNO", "STATUS", "ISCOMP", "COMPTIME", "COMPOP", "INPUTBY", "INPUTTIME", "ORDNO", "REMARK", "STATUS_OPSEAE"]);
-function load(h, cond) { handle = h; View.post('<%= Url.Action("GetData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
 function save() { View.post('<%= Url.Action("Save") %>', { bsno: "", body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); }  }); }

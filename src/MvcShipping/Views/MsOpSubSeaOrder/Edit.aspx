@@ -25,9 +25,9 @@ function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList
 function load_GetCtnStatusList() { if (loaded) View.post('<%= Url.Action("GetCtnStatusList") %>', { condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetCtnStatusList", View.found(a)); }); }
 function load_GetAuditDataList() { if (loaded) View.post('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_GetAuditDataList(); }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var parts = View.parts(View.read("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.chosen("t_GetBodyList")), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
+    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.chosen("t_GetBodyList")), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

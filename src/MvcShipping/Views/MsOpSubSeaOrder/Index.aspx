@@ -7,6 +7,9 @@
 <label>ORDNO <input name="ORDNO" /></label>
 <label>COMPANYID <input name="COMPANYID" /></label>
 <label>COMPANY <input name="COMPANY" /></label>
+</div><div id="qargs">
+<label>billtype <input name="billtype" value="" /></label>
+<label>ortype <input name="ortype" value="0" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -29,8 +32,8 @@
 <button type="button" onclick="openView('EditArrivalYard', '<%= Url.Action("EditArrivalYard") %>')">EditArrivalYard</button>
 </div>
 <div id="actions">
-<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>billtype <input name="billtype" /></label> <label>ortype <input name="ortype" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
-<fieldset id="p_GetFeeList"><legend>GetFeeList</legend><label>agentfee <input name="agentfee" /></label> <button type="button" onclick="act_GetFeeList()">GetFeeList</button></fieldset>
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>billtype <input name="billtype" /></label> <label>ortype <input name="ortype" value="0" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetFeeList"><legend>GetFeeList</legend><label>agentfee <input name="agentfee" value="0" /></label> <button type="button" onclick="act_GetFeeList()">GetFeeList</button></fieldset>
 <span id="p_GetArrivaList"><button type="button" onclick="act_GetArrivaList()">GetArrivaList</button></span>
 <span id="p_GetArrivaListStr"><button type="button" onclick="act_GetArrivaListStr()">GetArrivaListStr</button></span>
 <fieldset id="p_GetArrivalData"><legend>GetArrivalData</legend><label>handle <input name="handle" /></label> <label>ordno <input name="ordno" /></label> <button type="button" onclick="act_GetArrivalData()">GetArrivalData</button></fieldset>
@@ -65,9 +68,9 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), billtype: "", ortype: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&billtype=" + encodeURIComponent(View.read("qargs").billtype || "") + "&ortype=" + encodeURIComponent(View.read("qargs").ortype || ""); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }

@@ -34,8 +34,8 @@
 <span id="p_GetSaleCtnSum"><button type="button" onclick="act_GetSaleCtnSum()">GetSaleCtnSum</button></span>
 <span id="p_GetCtnList"><button type="button" onclick="act_GetCtnList()">GetCtnList</button></span>
 <span id="p_ImportEdi"><button type="button" onclick="act_ImportEdi()">ImportEdi</button></span>
-<fieldset id="p_CreateEDIList"><legend>CreateEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <button type="button" onclick="act_CreateEDIList()">CreateEDIList</button></fieldset>
-<fieldset id="p_SaveEDIList"><legend>SaveEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" /></label> <label>isnoctn <input name="isnoctn" /></label> <button type="button" onclick="act_SaveEDIList()">SaveEDIList</button></fieldset>
+<fieldset id="p_CreateEDIList"><legend>CreateEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" value="0" /></label> <label>isnoctn <input name="isnoctn" value="0" /></label> <button type="button" onclick="act_CreateEDIList()">CreateEDIList</button></fieldset>
+<fieldset id="p_SaveEDIList"><legend>SaveEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" value="0" /></label> <label>isnoctn <input name="isnoctn" value="0" /></label> <button type="button" onclick="act_SaveEDIList()">SaveEDIList</button></fieldset>
 <fieldset id="p_CreateIFTMBFList"><legend>CreateIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateIFTMBFList()">CreateIFTMBFList</button></fieldset>
 <fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
@@ -45,7 +45,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -4,10 +4,14 @@
 <h2>MsRptSaleBalProfitShare - Index</h2>
 
 <div id="search">
+</div><div id="qargs">
+<label>stlcondition <input name="stlcondition" value="" /></label>
+<label>isdrzero <input name="isdrzero" value="false" /></label>
+<label>printstr <input name="printstr" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="actions">
-<fieldset id="p_BsListData"><legend>BsListData</legend><label>stlcondition <input name="stlcondition" /></label> <label>isdrzero <input name="isdrzero" /></label> <label>dcondition <input name="dcondition" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
+<fieldset id="p_BsListData"><legend>BsListData</legend><label>stlcondition <input name="stlcondition" /></label> <label>isdrzero <input name="isdrzero" value="false" /></label> <label>dcondition <input name="dcondition" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 <span id="p_SetFee"><button type="button" onclick="act_SetFee()">SetFee</button></span>
 <span id="p_CancelSetFee"><button type="button" onclick="act_CancelSetFee()">CancelSetFee</button></span>
 </div>
@@ -16,7 +20,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 1000, condition: View.condition("search"), stlcondition: "", isdrzero: "", sort: "", printstr: "", sortstr: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_BsListData() { var f = View.read("p_BsListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsListData") %>', f, shown); }

@@ -7,6 +7,10 @@
 <label>ITEM1 <input name="ITEM1" /></label>
 <label>AMOUNT1 <input name="AMOUNT1" /></label>
 <label>LINENUM1 <input name="LINENUM1" /></label>
+</div><div id="qargs">
+<label>sACCGID <input name="sACCGID" value="" /></label>
+<label>sFCYNO <input name="sFCYNO" value="" /></label>
+<label>sVOUDATE <input name="sVOUDATE" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -19,7 +23,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", sACCGID: "", sFCYNO: "", sVOUDATE: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

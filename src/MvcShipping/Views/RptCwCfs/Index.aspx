@@ -3,10 +3,14 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwCfs - Index</h2>
 
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 <label>MODELGID <input name="MODELGID" /></label>
 <label>ITEMGID <input name="ITEMGID" /></label>
 <label>ACCDATE <input name="ACCDATE" /></label>
+</div><div id="qargs">
+<label>sMODELGID <input name="sMODELGID" value="" /></label>
+<label>sACCDATE <input name="sACCDATE" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -33,7 +37,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", sMODELGID: "", sACCDATE: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

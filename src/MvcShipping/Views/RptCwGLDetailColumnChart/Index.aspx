@@ -3,7 +3,20 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwGLDetailColumnChart - Index</h2>
 
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
+</div><div id="qargs">
+<label>strACCDATE <input name="strACCDATE" value="" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
+<label>strACCID <input name="strACCID" value="" /></label>
+<label>strCustNAME <input name="strCustNAME" value="" /></label>
+<label>strDeptName <input name="strDeptName" value="" /></label>
+<label>strSALE <input name="strSALE" value="" /></label>
+<label>strITEMNAME <input name="strITEMNAME" value="" /></label>
+<label>strSubjectAccount <input name="strSubjectAccount" value="" /></label>
+<label>acctype <input name="acctype" value="" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="" /></label>
+<label>isDETAILED <input name="isDETAILED" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="actions">
@@ -13,7 +26,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", strACCDATE: "", strCURRENCY: "", strACCID: "", strCustNAME: "", strDeptName: "", strSALE: "", strITEMNAME: "", strSubjectAccount: "", acctype: "", sumfieldtype: "", isDETAILED: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 query();

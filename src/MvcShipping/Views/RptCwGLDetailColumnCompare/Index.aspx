@@ -3,9 +3,15 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwGLDetailColumnCompare - Index</h2>
 
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 <label>MONTHNO <input name="MONTHNO" /></label>
 <label>MONTHNUM <input name="MONTHNUM" /></label>
+</div><div id="qargs">
+<label>printstr <input name="printstr" value="" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="" /></label>
+<label>startmonth <input name="startmonth" value="" /></label>
+<label>endmonth <input name="endmonth" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="actions">
@@ -18,7 +24,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { condition: View.condition("search"), sort: "", printstr: "", sumfieldtype: "", startmonth: "", endmonth: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("MONTHNAME", row.MONTHNAME); }
 function openRow(row) { }
 function act_GetObjListData() { var f = View.read("p_GetObjListData"); View.post('<%= Url.Action("GetObjListData") %>', f, shown); }

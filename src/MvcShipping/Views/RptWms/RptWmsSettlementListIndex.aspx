@@ -32,14 +32,14 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "ISLOCK", "DUINO", "CUSTOMERNAME", "STARTBILLINGDATE", "ENDBILLINGDATE", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "ISMAKEOUT", "MAKEOUTUSER", "MAKEOUTTIME"]);
-function load(h, cond) { handle = h; View.post('<%= Url.Action("GetData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { View.post('<%= Url.Action("Save") %>', { condition: "", opstatus: handle, data: JSON.stringify(View.read("fields", loaded)) }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function save() { View.post('<%= Url.Action("Save") %>', { condition: "", opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
