@@ -177,3 +177,15 @@ View.entered = function (fieldsId, keep) {
         if (inputs[i].value === "" && keep && (typeof keep[inputs[i].name] === "string" || keep[inputs[i].name] === null)) d[inputs[i].name] = "";
     return d;
 };
+// Posts like View.post, but a list's "查询成功" leaves the last action's message standing in #out.
+View.fetch = function (url, fields, done) {
+    var out = document.getElementById("out"), before = out ? out.textContent : "";
+    View.post(url, fields, function (answer) {
+        if (out && answer && answer.success !== false && answer.Success !== false) out.textContent = before;
+        if (done) done(answer);
+    });
+};
+// A new row's key, as the models' own constructors make one (a Guid).
+View.guid = function () {
+    return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });
+};

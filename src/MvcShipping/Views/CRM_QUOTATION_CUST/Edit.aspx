@@ -22,13 +22,13 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BLTYPE", "BLSTATUS_REF", "BLSTATUS", "CLIENTGID", "SHORTNAME", "DESCRIPTION", "SALE", "QUOTATIONDATE", "ASKDATE", "CORPID", "PORTLOAD", "PORTDISCHARGE", "LANE", "CARRIER", "ETD", "ETA", "ENTREPORT", "TT", "GOODSNAME", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CONTACTNAME", "VALIDDATE", "WEEK", "TimeMark", "PORTLOAD_REF", "PORTDISCHARGE_REF", "TEL", "EMAIL", "CTN", "CTNNUM", "CTN2", "CTNNUM2", "_20GP", "_40GP", "_40HC", "_45", "VALIDDATE_END", "GETBJ"]);
 View.rowForm("t_GetCARRIERList", "r_GetCARRIERList", ["GID", "LINKGID", "LINKGID2", "CARRIER", "FREEDAYS", "REMARK", "VALIDDATE", "VALIDDATE_END"]);
-function load_GetCARRIERList() { if (loaded) View.post('<%= Url.Action("GetCARRIERList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetCARRIERList", View.found(a)); }); }
+function load_GetCARRIERList() { if (loaded) View.fetch('<%= Url.Action("GetCARRIERList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetCARRIERList", View.found(a)); }); }
 View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "LINKGID2", "FEETYPE", "FEENAME", "UNIT", "UNITPRICE", "CURRENCY", "CARRIER", "CARRIER_REF", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CTN", "CTNNUM", "CTN2", "CTNPRICE", "CTNPRICE2", "ETD", "SHORTNAME", "ISUSE", "_20GP", "_40GP", "_40HC", "_45"]);
-function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetCARRIERList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(View.chosen("t_GetDetailList")), DetailDelBody: JSON.stringify(View.chosen("t_GetDetailList")), CARRIERBody: JSON.stringify(View.chosen("t_GetCARRIERList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), CARRIERBody: JSON.stringify(document.getElementById("t_GetCARRIERList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

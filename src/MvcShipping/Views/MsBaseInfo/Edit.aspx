@@ -24,11 +24,11 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", []);
-function load_GetCustomerRefList() { if (loaded) View.post('<%= Url.Action("GetCustomerRefList") %>', { condition: View.key("GId", loaded.GID) }, function (a) { View.table("t_GetCustomerRefList", View.found(a)); }); }
-function load_GetBANKList() { if (loaded) View.post('<%= Url.Action("GetBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBANKList", View.found(a)); }); }
-function load_GetAllBANKList() { if (loaded) View.post('<%= Url.Action("GetAllBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetAllBANKList", View.found(a)); }); }
-function load_GetUserModuTreeList() { if (loaded) View.post('<%= Url.Action("GetUserModuTreeList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetUserModuTreeList", View.found(a)); }); }
-function load_GetSysModuleList() { if (loaded) View.post('<%= Url.Action("GetSysModuleList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetSysModuleList", View.found(a)); }); }
+function load_GetCustomerRefList() { if (loaded) View.fetch('<%= Url.Action("GetCustomerRefList") %>', { condition: View.key("GId", loaded.GID) }, function (a) { View.table("t_GetCustomerRefList", View.found(a)); }); }
+function load_GetBANKList() { if (loaded) View.fetch('<%= Url.Action("GetBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBANKList", View.found(a)); }); }
+function load_GetAllBANKList() { if (loaded) View.fetch('<%= Url.Action("GetAllBANKList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetAllBANKList", View.found(a)); }); }
+function load_GetUserModuTreeList() { if (loaded) View.fetch('<%= Url.Action("GetUserModuTreeList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetUserModuTreeList", View.found(a)); }); }
+function load_GetSysModuleList() { if (loaded) View.fetch('<%= Url.Action("GetSysModuleList") %>', { condition: View.key("PARENTID", loaded.GID) }, function (a) { View.table("t_GetSysModuleList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetCustomerRefList(); load_GetBANKList(); load_GetAllBANKList(); load_GetUserModuTreeList(); load_GetSysModuleList(); }
 loaded = {}; View.fill("fields", loaded);
 </script>

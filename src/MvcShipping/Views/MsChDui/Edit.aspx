@@ -23,9 +23,9 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["DUINO", "CUSTNAME", "DUIDATE", "DM_ID", "OP", "DUINAME", "DC", "ISNOSTL", "ISNOTAX", "REMARKS", "BILLSTATUS", "BILLSTATUSREF", "ISINVOICE", "RMBDR", "RMBCR", "BALRMBDR", "BALRMBCR", "USDDR", "USDCR", "BALUSDDR", "BALUSDCR", "OTDR", "BALOTDR", "OTCR", "BALOTCR", "TTLDR", "BALTTLDR", "TTLCR", "BALTTLCR"]);
 View.rowForm("t_GetBillList", "r_GetBillList", ["DUINO", "BSNO", "ISDEBIT", "MBLNO", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "VESSEL", "VOYNO", "BSDATE", "ACCDATE", "ETD", "CNTRTOTAL", "BSSOURCE", "BSSOURCEDETAIL", "SALE", "OP", "RMBDR", "RMBCR", "BALRMBDR", "BALRMBCR", "USDDR", "USDCR", "BALUSDDR", "BALUSDCR", "OTDR", "BALOTDR", "OTCR", "BALOTCR", "TTLDR", "BALTTLDR", "TTLCR", "BALTTLCR", "DOC", "CUSTSERVICE", "PORTLOAD", "PORTDISCHARGE", "OPLB", "OPLBNAME", "FEEOBJNAME", "CUSTOMNO"]);
-function load_GetBillList() { if (loaded) View.post('<%= Url.Action("GetBillList") %>', { condition: View.key("DUINO", loaded.DUINO), sort: "" }, function (a) { View.table("t_GetBillList", View.found(a)); }); }
+function load_GetBillList() { if (loaded) View.fetch('<%= Url.Action("GetBillList") %>', { condition: View.key("DUINO", loaded.DUINO), sort: "" }, function (a) { View.table("t_GetBillList", View.found(a)); }); }
 View.rowForm("t_GetDetailList", "r_GetDetailList", ["DUINO", "BSNO", "CH_ID", "FeeType_Ref", "FeeName", "CustomerName", "Amount", "NoTaxAmount", "BalAmount", "Currency", "ExChangerate"]);
-function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("DUINO", loaded.DUINO) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { condition: View.key("DUINO", loaded.DUINO) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

@@ -48,7 +48,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GId", row.GId); }
 var handle = "add", loaded = null;
 View.form("fields", ["GId", "BsNo", "FeeStatus", "FeeStatus_Ref", "FeeType", "FeeName", "FeeDescription", "CustomerType", "CustomerName", "Unit", "UnitPrice", "TaxUnitPrice", "Quantity", "TaxRate", "NoTaxAmount", "Amount", "PreAmount", "INPUTMODE", "AccTaxRate", "Currency", "ExChangerate", "Reason", "Remark", "Commissionrate", "Settlement", "Invoice", "OrderAmount", "OrderInvoice", "SubmitDate", "Auditoperator", "AuditDate", "EnteroPerator", "OpName", "AuditName", "EnterDate", "DebitNo", "IsDebit", "IsOpen", "IsAdvancedpay", "Sort", "IsInvoice", "FeeFrt", "IsCrmOrderFee", "AuditStatus", "InvoiceNum", "ChequeNum", "WmsOutBsNo", "LineNum", "IsAudit", "MODIFIEDUSER", "MODIFIEDTIME", "UNINVOICE"]);

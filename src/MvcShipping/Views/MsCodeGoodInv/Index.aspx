@@ -22,7 +22,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }

@@ -19,7 +19,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("OS_ID", row.OS_ID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -12,7 +12,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "ACCDATE", "SETTLETYPE", "BILLNO", "DC", "DR", "CR", "FCYEXRATE", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISIMPORT", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "SETTLETYPENAME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "ISCHECKING", "VOUDATE_C", "ISIMPORTNAME"]);
-function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>

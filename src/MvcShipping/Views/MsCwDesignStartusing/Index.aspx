@@ -24,7 +24,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "STARTNAME", "STARTMONTH", "ISENABLE", "ISLOGIN", "CORPID", "ISDELETE", "DELETEUSER", "DELETETIME", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME", "CORPNAME"]);

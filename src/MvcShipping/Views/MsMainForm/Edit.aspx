@@ -15,8 +15,8 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "MODULENAME", "MODULETITLE", "MODULEURL", "MODULEWIDTH", "ISUSE", "ISSYS"]);
-function load_GetUserDataList() { if (loaded) View.post('<%= Url.Action("GetUserDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserDataList", View.found(a)); }); }
-function load_GetUserMainList() { if (loaded) View.post('<%= Url.Action("GetUserMainList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserMainList", View.found(a)); }); }
+function load_GetUserDataList() { if (loaded) View.fetch('<%= Url.Action("GetUserDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserDataList", View.found(a)); }); }
+function load_GetUserMainList() { if (loaded) View.fetch('<%= Url.Action("GetUserMainList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserMainList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetUserDataList(); load_GetUserMainList(); }
 loaded = {}; View.fill("fields", loaded);
 </script>

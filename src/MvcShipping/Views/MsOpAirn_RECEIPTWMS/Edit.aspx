@@ -15,11 +15,11 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CUSTCODE", "CUSTOMERNAME", "RTYPE", "FIRSTCODE", "STARTNO", "ENDNO", "RCOUNT", "ISBAOCANG", "DEPTGID", "OP", "OPDATE", "REMARK", "STATUS", "TimeMark"]);
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "BSNO", "CUSTOMERNAME", "FIRSTCODE", "RECEIPTNO", "RTYPE", "ISBAOCANG", "RSTATUS", "OP", "OPDATE", "REMARK", "ISWMS", "TOTALNO"]);
-function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(View.chosen("t_GetBodyList")), DetailDelBody: JSON.stringify(View.chosen("t_GetBodyList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

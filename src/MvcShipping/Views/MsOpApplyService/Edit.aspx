@@ -10,7 +10,7 @@
 <h3>GetServiceDetailList</h3><div>
 <button type="button" onclick="load_GetServiceDetailList()">GetServiceDetailList</button>
 </div><table id="t_GetServiceDetailList" border="1"></table>
-<table id="r_GetServiceDetailList"></table><button type="button" onclick="View.addRow('t_GetServiceDetailList', 'r_GetServiceDetailList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetServiceDetailList', 'r_GetServiceDetailList')">改行</button>
+<table id="r_GetServiceDetailList"></table><button type="button" onclick="View.addRow('t_GetServiceDetailList', 'r_GetServiceDetailList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetServiceDetailList', 'r_GetServiceDetailList')">改行</button>
 <h3>GetDataViewList</h3><div>
 <button type="button" onclick="load_GetDataViewList()">GetDataViewList</button>
 </div><table id="t_GetDataViewList" border="1"></table>
@@ -18,12 +18,12 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "OPFIELD", "GID", "STATUS", "OP", "INPUTBY", "SERVICE", "STARTDATETIME", "ENDOP", "PLANENDTIME", "ENDDATETIME", "REMARK"]);
 View.rowForm("t_GetServiceDetailList", "r_GetServiceDetailList", ["GID", "BSNO", "OPFIELD", "SerialNo", "STATUS", "WORK", "STARTDATETIME", "NOFINISHRESON", "NEXTPLAN", "OTADVICE", "HELPOP", "ENDOP", "PLANENDTIME", "ENDDATETIME", "REMARK"]);
-function load_GetServiceDetailList() { if (loaded) View.post('<%= Url.Action("GetServiceDetailList") %>', { BsNo: loaded.BSNO, OPField: loaded.OPFIELD, sort: "" }, function (a) { View.table("t_GetServiceDetailList", View.found(a)); }); }
-function load_GetDataViewList() { if (loaded) View.post('<%= Url.Action("GetDataViewList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDataViewList", View.found(a)); }); }
+function load_GetServiceDetailList() { if (loaded) View.fetch('<%= Url.Action("GetServiceDetailList") %>', { BsNo: loaded.BSNO, OPField: loaded.OPFIELD, sort: "" }, function (a) { View.table("t_GetServiceDetailList", View.found(a)); }); }
+function load_GetDataViewList() { if (loaded) View.fetch('<%= Url.Action("GetDataViewList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDataViewList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetServiceDetailList(); load_GetDataViewList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BsNo: View.query("BsNo"), OPField: View.query("OPField") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(View.chosen("t_GetServiceDetailList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(document.getElementById("t_GetServiceDetailList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

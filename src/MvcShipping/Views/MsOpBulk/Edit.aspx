@@ -16,8 +16,8 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function load_GetBodyListTrain() { if (loaded) View.post('<%= Url.Action("GetBodyListTrain") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyListTrain", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetBodyListTrain() { if (loaded) View.fetch('<%= Url.Action("GetBodyListTrain") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyListTrain", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetBodyListTrain(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

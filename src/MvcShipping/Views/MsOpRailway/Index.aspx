@@ -4,9 +4,9 @@
 <h2>MsOpRailway - Index</h2>
 
 <div id="search">
-<label>MASTERNO <input name="MASTERNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 </div><div id="qargs">
 <label>load <input name="load" value="" /></label>
 <button type="button" onclick="query()">查询</button>
@@ -68,7 +68,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

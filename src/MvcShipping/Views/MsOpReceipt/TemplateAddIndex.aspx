@@ -28,7 +28,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs");  View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs");  View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "BSNO", "RECEIPTNO", "RECEIPTTYPE", "RECEIVE_MAN", "RECEIVE_DATE", "SEND_MAN", "SEND_DATE", "TRANCER", "TRANCNO", "ISREPEAT", "REPEAT_MAN", "REPEAT_DATE", "ISRECEIVE", "RETURN_MAN", "RETURN_DATE", "RETURN_TRANCER", "RETURN_TRANCNO", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "RECEIVE_TRANCNO", "REPEAT_TRANCNO"]);

@@ -10,7 +10,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.BSNO })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { BSNO: \'*\', CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <h3>GetCtnStatusList</h3><div>
 <button type="button" onclick="load_GetCtnStatusList()">GetCtnStatusList</button>
 </div><table id="t_GetCtnStatusList" border="1"></table>
@@ -21,13 +21,13 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "ORDNO", "COMPANYID", "COMPANY", "BILLTYPE", "ORTYPE", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "HBLNO", "CUSTOMERNAME", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "REMARK", "AUDITOPERATOR", "AUDITDATE", "AGENTID", "AGENT", "SPCHARGE"]);
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["CTN_ID", "BSNO", "CTNCODE", "CTNALL", "STATUS", "CNTRNO", "SEALNO", "PKGS", "KGS", "CBM", "REMARK", "CTNSTATUS", "CTNSTATUSDATE", "CTNSOURCE"]);
-function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function load_GetCtnStatusList() { if (loaded) View.post('<%= Url.Action("GetCtnStatusList") %>', { condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetCtnStatusList", View.found(a)); }); }
-function load_GetAuditDataList() { if (loaded) View.post('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetCtnStatusList() { if (loaded) View.fetch('<%= Url.Action("GetCtnStatusList") %>', { condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetCtnStatusList", View.found(a)); }); }
+function load_GetAuditDataList() { if (loaded) View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_GetAuditDataList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.chosen("t_GetBodyList")), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
+    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -4,9 +4,9 @@
 <h2>MsOpSubSeaOrder - Index</h2>
 
 <div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>ORDNO <input name="ORDNO" /></label>
-<label>COMPANYID <input name="COMPANYID" /></label>
-<label>COMPANY <input name="COMPANY" /></label>
 </div><div id="qargs">
 <label>billtype <input name="billtype" value="" /></label>
 <label>ortype <input name="ortype" value="0" /></label>
@@ -68,7 +68,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&billtype=" + encodeURIComponent(View.read("qargs").billtype || "") + "&ortype=" + encodeURIComponent(View.read("qargs").ortype || ""); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -12,7 +12,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", []);
-function load_GetBLListData() { if (loaded) View.post('<%= Url.Action("GetBLListData") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBLListData", View.found(a)); }); }
+function load_GetBLListData() { if (loaded) View.fetch('<%= Url.Action("GetBLListData") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBLListData", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBLListData(); }
 loaded = {}; View.fill("fields", loaded);
 </script>

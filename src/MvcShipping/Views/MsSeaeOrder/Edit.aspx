@@ -10,7 +10,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { ORDNO: loaded.ORDNO })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { ORDNO: \'*\', CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <h3>GetAuditDataList</h3><div>
 <button type="button" onclick="load_GetAuditDataList()">GetAuditDataList</button>
 </div><table id="t_GetAuditDataList" border="1"></table>
@@ -24,14 +24,14 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ORDNO", "BSNO", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "CUSTNO", "CUSTOMERNAME", "ORDTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "INVNO", "CARGOID", "DCLASS", "HSCODE", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "STLNAME", "STLDATE", "OCEANFEE", "ISUSD", "ISCOMMISSIONBACK", "SALE", "CARRIER", "CARRIERATTN", "CARRIERTEL", "CARRIEREMAIL", "FORWARDER", "FORWARDERATTN", "FORWARDERTEL", "FORWARDEREMAIL", "PACKINGTYPE", "OP", "CUSTSERVICE", "DOC", "AUDITOPERATOR", "AUDITDATE", "OPERATORTEL", "OPERATOREMAIL", "ContractNo", "AMSShipper", "AMSConsignee", "AMSNotifyparty"]);
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["CTN_ID", "ORDNO", "CTNNUM", "CTNALL", "REMARK"]);
-function load_GetBodyList() { if (loaded) View.post('<%= Url.Action("GetBodyList") %>', { condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function load_GetAuditDataList() { if (loaded) View.post('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
-function load_GetWebDataList() { if (loaded) View.post('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebDataList", View.found(a)); }); }
-function load_GetWebBodyList() { if (loaded) View.post('<%= Url.Action("GetWebBodyList") %>', { condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebBodyList", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetAuditDataList() { if (loaded) View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
+function load_GetWebDataList() { if (loaded) View.fetch('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebDataList", View.found(a)); }); }
+function load_GetWebBodyList() { if (loaded) View.fetch('<%= Url.Action("GetWebBodyList") %>', { condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebBodyList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetAuditDataList(); load_GetWebDataList(); load_GetWebBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.chosen("t_GetBodyList")) }, function (r) {
+    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

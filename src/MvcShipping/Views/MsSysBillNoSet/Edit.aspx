@@ -13,7 +13,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "OPLBNAME", "RULEBLNO", "RULEDATETYPE", "BILLTYPE", "BILLTYPEREF", "ISEDIT"]);
-function load_GetBillTypeDataList() { if (loaded) View.post('<%= Url.Action("GetBillTypeDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetBillTypeDataList", View.found(a)); }); }
+function load_GetBillTypeDataList() { if (loaded) View.fetch('<%= Url.Action("GetBillTypeDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetBillTypeDataList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBillTypeDataList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

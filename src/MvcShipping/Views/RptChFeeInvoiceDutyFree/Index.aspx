@@ -4,9 +4,9 @@
 <h2>RptChFeeInvoiceDutyFree - Index</h2>
 
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
-<label>CUSTOMERNAME_d <input name="CUSTOMERNAME_d" /></label>
-<label>BSTYPE <input name="BSTYPE" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 </div><div id="qargs">
 <label>ACCDATEbgn <input name="ACCDATEbgn" value="" /></label>
 <label>ACCDATEend <input name="ACCDATEend" value="" /></label>
@@ -25,7 +25,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

@@ -12,7 +12,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "MODELGID", "ITEMGID", "ACCDATE", "QTYLASTBLC", "QTYBLC", "QTYLASTBLC_S", "QTYBLC_S", "QTYLASTBLC_H", "QTYBLC_H", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME", "MODELNAME", "ISDEFAULT", "ITEMNAME", "LINENUM", "DETAILED", "ISALTER", "PACCGID", "ITEMTYPE"]);
-function load_GetCwCfsModelList() { if (loaded) View.post('<%= Url.Action("GetCwCfsModelList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetCwCfsModelList", View.found(a)); }); }
+function load_GetCwCfsModelList() { if (loaded) View.fetch('<%= Url.Action("GetCwCfsModelList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetCwCfsModelList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetCwCfsModelList(); }
 loaded = {}; View.fill("fields", loaded);
 </script>

@@ -24,7 +24,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.read("qargs"); f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("MONTHNAME", row.MONTHNAME); }
 function openRow(row) { }
 function act_GetObjListData() { var f = View.read("p_GetObjListData"); View.post('<%= Url.Action("GetObjListData") %>', f, shown); }

@@ -15,7 +15,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "TEMPLATE", "ACCDATE", "LINENUM", "ACCTYPE", "QTYLASTBLC", "QTYBLC", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME"]);
 View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "ACCGID", "LINENUM", "OPERATORS", "QTYLASTBLC", "QTYBLC", "MODIFIEDUSER", "MODIFIEDTIME", "ACCNAME", "ACCDATE", "ACCIDNAME"]);
-function load_GetDetailList() { if (loaded) View.post('<%= Url.Action("GetDetailList") %>', { ACCDATE: loaded.ACCDATE, condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { ACCDATE: loaded.ACCDATE, condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetDetailList(); }
 loaded = {}; View.fill("fields", loaded);
 function act_DeleteDetail() { var rows = View.need("t_GetDetailList"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, function () { load_GetDetailList(); }); }

@@ -4,9 +4,9 @@
 <h2>RptOpReceipt - RptOpReceiptIndex</h2>
 
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>RECEIPTNO <input name="RECEIPTNO" /></label>
-<label>RECEIPTTYPE <input name="RECEIPTTYPE" /></label>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="actions">
@@ -17,7 +17,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_Delete_Main() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete_Main?")) return; var f = View.read("p_Delete_Main"); if (!f.gids) f.gids = rows.map(function (r) { return r.GID; }).join(","); View.post('<%= Url.Action("Delete_Main") %>', f, query); }

@@ -4,9 +4,9 @@
 <h2>RptWms - RptWmsSettlementListIndex</h2>
 
 <div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>ISLOCK <input name="ISLOCK" /></label>
 <label>DUINO <input name="DUINO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -32,7 +32,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "ISLOCK", "DUINO", "CUSTOMERNAME", "STARTBILLINGDATE", "ENDBILLINGDATE", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "ISMAKEOUT", "MAKEOUTUSER", "MAKEOUTTIME"]);
