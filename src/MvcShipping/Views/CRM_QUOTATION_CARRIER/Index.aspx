@@ -14,13 +14,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_SaveChild"><legend>SaveChild</legend><label>opstatus <input name="opstatus" /></label> <label>parentgid <input name="parentgid" /></label> <label>DetailBody <input name="DetailBody" /></label> <label>DetailDelBody <input name="DetailDelBody" /></label> <button type="button" onclick="act_SaveChild()">SaveChild</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_GetDetailList"><button type="button" onclick="act_GetDetailList()">GetDetailList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

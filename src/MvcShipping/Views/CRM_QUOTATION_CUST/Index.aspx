@@ -14,6 +14,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_SaveChild"><legend>SaveChild</legend><label>opstatus <input name="opstatus" /></label> <label>parentgid <input name="parentgid" /></label> <label>DetailBody <input name="DetailBody" /></label> <label>DetailDelBody <input name="DetailDelBody" /></label> <button type="button" onclick="act_SaveChild()">SaveChild</button></fieldset>
 <span id="p_SetUse"><button type="button" onclick="act_SetUse()">SetUse</button></span>
@@ -29,8 +31,6 @@
 <fieldset id="p_Audit"><legend>Audit</legend><label>USERID <input name="USERID" /></label> <label>bill <input name="bill" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
 <fieldset id="p_AuditBack"><legend>AuditBack</legend><label>USERID <input name="USERID" /></label> <label>bill <input name="bill" /></label> <button type="button" onclick="act_AuditBack()">AuditBack</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -7,6 +7,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetPortRefList"><button type="button" onclick="act_GetPortRefList()">GetPortRefList</button></span>
 <span id="p_GetOurPortRefList"><button type="button" onclick="act_GetOurPortRefList()">GetOurPortRefList</button></span>
@@ -35,8 +37,6 @@
 <span id="p_GetCwAccitemsCurrencyList"><button type="button" onclick="act_GetCwAccitemsCurrencyList()">GetCwAccitemsCurrencyList</button></span>
 <fieldset id="p_GetQueryListValue"><legend>GetQueryListValue</legend><label>type <input name="type" /></label> <button type="button" onclick="act_GetQueryListValue()">GetQueryListValue</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetBLListData"><legend>GetBLListData</legend><label>duicondition <input name="duicondition" /></label> <label>isdebit <input name="isdebit" /></label> <button type="button" onclick="act_GetBLListData()">GetBLListData</button></fieldset>
 <fieldset id="p_GetAddBillList"><legend>GetAddBillList</legend><label>duicondition <input name="duicondition" /></label> <label>isdebit <input name="isdebit" /></label> <button type="button" onclick="act_GetAddBillList()">GetAddBillList</button></fieldset>
@@ -24,8 +26,6 @@
 <fieldset id="p_UnLock"><legend>UnLock</legend><label>bill <input name="bill" /></label> <button type="button" onclick="act_UnLock()">UnLock</button></fieldset>
 <fieldset id="p_UnLockList"><legend>UnLockList</legend><label>bills <input name="bills" /></label> <button type="button" onclick="act_UnLockList()">UnLockList</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

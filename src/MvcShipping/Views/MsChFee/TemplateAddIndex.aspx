@@ -15,6 +15,10 @@
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <div id="actions">
 <fieldset id="p_GetImportDataList"><legend>GetImportDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" value="0" /></label> <label>optype <input name="optype" /></label> <label>Fields <input name="Fields" /></label> <label>Values <input name="Values" /></label> <button type="button" onclick="act_GetImportDataList()">GetImportDataList</button></fieldset>
 <fieldset id="p_GetGainData"><legend>GetGainData</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetGainData()">GetGainData</button></fieldset>
@@ -41,10 +45,6 @@
 <fieldset id="p_OrderDelete"><legend>OrderDelete</legend><label>bsno <input name="bsno" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_OrderDelete()">OrderDelete</button></fieldset>
 <fieldset id="p_GetOrderGainList"><legend>GetOrderGainList</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetOrderGainList()">GetOrderGainList</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<table id="fields"></table>
-<button type="button" onclick="save()">保存</button>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

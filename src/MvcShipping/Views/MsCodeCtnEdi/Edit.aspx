@@ -12,31 +12,31 @@
 <span id="p_SaveCustDetail"><button type="button" onclick="act_SaveCustDetail()">SaveCustDetail</button></span>
 <span id="p_DeleteCust"><button type="button" onclick="act_DeleteCust()">DeleteCust</button></span>
 </div><table id="t_GetCustList" border="1"></table>
-<table id="r_GetCustList"></table><button type="button" onclick="View.addRow('t_GetCustList', 'r_GetCustList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetCustList', 'r_GetCustList')">改行</button>
+<table id="r_GetCustList"></table><button type="button" onclick="View.addRow('t_GetCustList', 'r_GetCustList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetCustList', 'r_GetCustList')">改行</button>
 <h3>GetPkgsList</h3><div>
 <button type="button" onclick="load_GetPkgsList()">GetPkgsList</button>
 <span id="p_SavePkgsDetail"><button type="button" onclick="act_SavePkgsDetail()">SavePkgsDetail</button></span>
 <span id="p_DeletePkgs"><button type="button" onclick="act_DeletePkgs()">DeletePkgs</button></span>
 </div><table id="t_GetPkgsList" border="1"></table>
-<table id="r_GetPkgsList"></table><button type="button" onclick="View.addRow('t_GetPkgsList', 'r_GetPkgsList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetPkgsList', 'r_GetPkgsList')">改行</button>
+<table id="r_GetPkgsList"></table><button type="button" onclick="View.addRow('t_GetPkgsList', 'r_GetPkgsList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetPkgsList', 'r_GetPkgsList')">改行</button>
 <h3>GetVesselList</h3><div>
 <button type="button" onclick="load_GetVesselList()">GetVesselList</button>
 <span id="p_SaveVesselDetail"><button type="button" onclick="act_SaveVesselDetail()">SaveVesselDetail</button></span>
 <span id="p_DeleteVessel"><button type="button" onclick="act_DeleteVessel()">DeleteVessel</button></span>
 </div><table id="t_GetVesselList" border="1"></table>
-<table id="r_GetVesselList"></table><button type="button" onclick="View.addRow('t_GetVesselList', 'r_GetVesselList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetVesselList', 'r_GetVesselList')">改行</button>
+<table id="r_GetVesselList"></table><button type="button" onclick="View.addRow('t_GetVesselList', 'r_GetVesselList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetVesselList', 'r_GetVesselList')">改行</button>
 <h3>GetSERVICEList</h3><div>
 <button type="button" onclick="load_GetSERVICEList()">GetSERVICEList</button>
 <span id="p_SaveSERVICEDetail"><button type="button" onclick="act_SaveSERVICEDetail()">SaveSERVICEDetail</button></span>
 <span id="p_DeleteSERVICE"><button type="button" onclick="act_DeleteSERVICE()">DeleteSERVICE</button></span>
 </div><table id="t_GetSERVICEList" border="1"></table>
-<table id="r_GetSERVICEList"></table><button type="button" onclick="View.addRow('t_GetSERVICEList', 'r_GetSERVICEList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetSERVICEList', 'r_GetSERVICEList')">改行</button>
+<table id="r_GetSERVICEList"></table><button type="button" onclick="View.addRow('t_GetSERVICEList', 'r_GetSERVICEList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetSERVICEList', 'r_GetSERVICEList')">改行</button>
 <h3>GetPORTDISCHARGEList</h3><div>
 <button type="button" onclick="load_GetPORTDISCHARGEList()">GetPORTDISCHARGEList</button>
 <span id="p_SavePORTDISCHARGEDetail"><button type="button" onclick="act_SavePORTDISCHARGEDetail()">SavePORTDISCHARGEDetail</button></span>
 <span id="p_DeletePORTDISCHARGE"><button type="button" onclick="act_DeletePORTDISCHARGE()">DeletePORTDISCHARGE</button></span>
 </div><table id="t_GetPORTDISCHARGEList" border="1"></table>
-<table id="r_GetPORTDISCHARGEList"></table><button type="button" onclick="View.addRow('t_GetPORTDISCHARGEList', 'r_GetPORTDISCHARGEList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetPORTDISCHARGEList', 'r_GetPORTDISCHARGEList')">改行</button>
+<table id="r_GetPORTDISCHARGEList"></table><button type="button" onclick="View.addRow('t_GetPORTDISCHARGEList', 'r_GetPORTDISCHARGEList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetPORTDISCHARGEList', 'r_GetPORTDISCHARGEList')">改行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CTN", "EDICODE", "EDINAME", "EDINAMEREF", "REMARK", "CREATEUSER", "PORTID"]);

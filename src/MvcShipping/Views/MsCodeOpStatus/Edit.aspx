@@ -10,7 +10,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { GID: \'*\', SerialNo: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { GID: '*', SerialNo: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CORPID", "DESCRIPTION", "OPTYPE", "OPTYPESTR", "STTYPE", "STTYPESTR", "CREATEUSER"]);

@@ -11,11 +11,11 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -15,12 +15,12 @@
 <button type="button" onclick="openView('MsCompanysAccountIndex', '<%= Url.Action("MsCompanysAccountIndex") %>')">MsCompanysAccountIndex</button>
 <button type="button" onclick="openView('MsCompanysDeptIndex', '<%= Url.Action("MsCompanysDeptIndex") %>')">MsCompanysDeptIndex</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

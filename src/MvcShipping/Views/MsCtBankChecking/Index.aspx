@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStatement"><button type="button" onclick="act_GetDataListStatement()">GetDataListStatement</button></span>
 <fieldset id="p_GetDataStatement"><legend>GetDataStatement</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetDataStatement()">GetDataStatement</button></fieldset>
@@ -18,8 +20,6 @@
 <fieldset id="p_onAddClick"><legend>onAddClick</legend><label>gidJ <input name="gidJ" /></label> <label>gidS <input name="gidS" /></label> <label>sACCGID <input name="sACCGID" /></label> <label>sVOUDATE <input name="sVOUDATE" /></label> <button type="button" onclick="act_onAddClick()">onAddClick</button></fieldset>
 <fieldset id="p_Delete"><legend>Delete</legend><label>gidJ <input name="gidJ" /></label> <label>gidS <input name="gidS" /></label> <label>sql <input name="sql" /></label> <label>sCbVOUDATE <input name="sCbVOUDATE" /></label> <label>sACCGID <input name="sACCGID" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetInitData"><legend>GetInitData</legend><label>isInitial <input name="isInitial" /></label> <button type="button" onclick="act_GetInitData()">GetInitData</button></fieldset>
 <span id="p_SaveEdit"><button type="button" onclick="act_SaveEdit()">SaveEdit</button></span>
@@ -19,8 +21,6 @@
 <fieldset id="p_isImportExcelGID"><legend>isImportExcelGID</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_isImportExcelGID()">isImportExcelGID</button></fieldset>
 <fieldset id="p_onImportExcelGID"><legend>onImportExcelGID</legend><label>gids <input name="gids" /></label> <label>sTYPE <input name="sTYPE" /></label> <label>sCtGID <input name="sCtGID" /></label> <button type="button" onclick="act_onImportExcelGID()">onImportExcelGID</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,13 +11,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_SaveEdit"><button type="button" onclick="act_SaveEdit()">SaveEdit</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <fieldset id="p_onImportExcelData"><legend>onImportExcelData</legend><label>strACCGID <input name="strACCGID" /></label> <label>strFCYNO <input name="strFCYNO" /></label> <label>strfile <input name="strfile" /></label> <button type="button" onclick="act_onImportExcelData()">onImportExcelData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,13 +11,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_onCARRYClick"><legend>onCARRYClick</legend><label>ACCDAY <input name="ACCDAY" /></label> <label>ISCARRY <input name="ISCARRY" /></label> <button type="button" onclick="act_onCARRYClick()">onCARRYClick</button></fieldset>
 <fieldset id="p_onRETURNClick"><legend>onRETURNClick</legend><label>ACCDAY <input name="ACCDAY" /></label> <button type="button" onclick="act_onRETURNClick()">onRETURNClick</button></fieldset>
 <fieldset id="p_onIsCARRY"><legend>onIsCARRY</legend><label>gid <input name="gid" /></label> <label>voudate <input name="voudate" /></label> <label>tablename <input name="tablename" /></label> <button type="button" onclick="act_onIsCARRY()">onIsCARRY</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_GetDataListDetail"><button type="button" onclick="act_GetDataListDetail()">GetDataListDetail</button></span>
@@ -18,8 +20,6 @@
 <fieldset id="p_SaveDetail"><legend>SaveDetail</legend><label>sLINKGID <input name="sLINKGID" /></label> <button type="button" onclick="act_SaveDetail()">SaveDetail</button></fieldset>
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,16 +11,16 @@
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_onISENABLE"><button type="button" onclick="act_onISENABLE()">onISENABLE</button></span>
 <fieldset id="p_setSTARTMONTH"><legend>setSTARTMONTH</legend><label>isSTART <input name="isSTART" /></label> <label>STARTMONTH <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
 <fieldset id="p_GetSTARTMONTH"><legend>GetSTARTMONTH</legend><label>STARTGID <input name="STARTGID" /></label> <button type="button" onclick="act_GetSTARTMONTH()">GetSTARTMONTH</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<table id="fields"></table>
-<button type="button" onclick="save()">保存</button>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

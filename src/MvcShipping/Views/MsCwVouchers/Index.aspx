@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
 <fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
@@ -18,8 +20,6 @@
 <fieldset id="p_GetISFINANCESOFTCODE"><legend>GetISFINANCESOFTCODE</legend><label>TYPE <input name="TYPE" /></label> <label>VALUE <input name="VALUE" /></label> <button type="button" onclick="act_GetISFINANCESOFTCODE()">GetISFINANCESOFTCODE</button></fieldset>
 <fieldset id="p_getIsExport"><legend>getIsExport</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_getIsExport()">getIsExport</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataVW"><legend>GetDataVW</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetDataVW()">GetDataVW</button></fieldset>
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
@@ -22,8 +24,6 @@
 <fieldset id="p_setISCHECKED"><legend>setISCHECKED</legend><label>gids <input name="gids" /></label> <label>iTYPE <input name="iTYPE" /></label> <label>iOK <input name="iOK" value="0" /></label> <label>iSkip <input name="iSkip" value="0" /></label> <button type="button" onclick="act_setISCHECKED()">setISCHECKED</button></fieldset>
 <fieldset id="p_setPrevious"><legend>setPrevious</legend><label>iTYPE <input name="iTYPE" value="0" /></label> <label>ORDNO <input name="ORDNO" /></label> <label>strCondition <input name="strCondition" /></label> <button type="button" onclick="act_setPrevious()">setPrevious</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

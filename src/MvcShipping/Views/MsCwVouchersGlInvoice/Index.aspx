@@ -11,14 +11,14 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListSQL"><button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></span>
 <fieldset id="p_GetCodeCurrencyList"><legend>GetCodeCurrencyList</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_GetCodeCurrencyList()">GetCodeCurrencyList</button></fieldset>
 <fieldset id="p_onIsCwVouchers"><legend>onIsCwVouchers</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_onIsCwVouchers()">onIsCwVouchers</button></fieldset>
 <fieldset id="p_onAddCwVouchers"><legend>onAddCwVouchers</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_onAddCwVouchers()">onAddCwVouchers</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -19,10 +19,10 @@
 <button type="button" onclick="openView('PayAppEdit', '<%= Url.Action("PayAppEdit") %>')">PayAppEdit</button>
 <button type="button" onclick="openView('PayBLEdit', '<%= Url.Action("PayBLEdit") %>')">PayBLEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -15,6 +15,8 @@
 <button type="button" onclick="openView('MsExchangesUnitAccountIndex', '<%= Url.Action("MsExchangesUnitAccountIndex") %>')">MsExchangesUnitAccountIndex</button>
 <button type="button" onclick="openView('MsExchangesUnitContactIndex', '<%= Url.Action("MsExchangesUnitContactIndex") %>')">MsExchangesUnitContactIndex</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>GID <input name="GID" /></label> <label>SHORTNAME <input name="SHORTNAME" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
@@ -22,8 +24,6 @@
 <fieldset id="p_SaveContact"><legend>SaveContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_SaveContact()">SaveContact</button></fieldset>
 <fieldset id="p_DeleteContact"><legend>DeleteContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_DeleteContact()">DeleteContact</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

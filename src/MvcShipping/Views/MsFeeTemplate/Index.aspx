@@ -14,13 +14,13 @@
 <div id="views">
 <button type="button" onclick="openView('AddFeeIndex', '<%= Url.Action("AddFeeIndex") %>')">AddFeeIndex</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDetailDataList"><legend>GetDetailDataList</legend><label>TemplateID <input name="TemplateID" /></label> <button type="button" onclick="act_GetDetailDataList()">GetDetailDataList</button></fieldset>
 <fieldset id="p_UpdateTemplate"><legend>UpdateTemplate</legend><label>templateid <input name="templateid" /></label> <button type="button" onclick="act_UpdateTemplate()">UpdateTemplate</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -20,6 +20,8 @@
 <button type="button" onclick="openView('ShipperEdit', '<%= Url.Action("ShipperEdit") %>')">ShipperEdit</button>
 <button type="button" onclick="openView('ClientView', '<%= Url.Action("ClientView") %>')">ClientView</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListAll"><button type="button" onclick="act_GetDataListAll()">GetDataListAll</button></span>
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
@@ -46,8 +48,6 @@
 <fieldset id="p_DeleteUploadFile"><legend>DeleteUploadFile</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeleteUploadFile()">DeleteUploadFile</button></fieldset>
 <span id="p_GetClientGroupList"><button type="button" onclick="act_GetClientGroupList()">GetClientGroupList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -10,11 +10,11 @@
 <h3>GetSaleProfitDetailDataList</h3><div>
 <button type="button" onclick="load_GetSaleProfitDetailDataList()">GetSaleProfitDetailDataList</button>
 </div><table id="t_GetSaleProfitDetailDataList" border="1"></table>
-<table id="r_GetSaleProfitDetailDataList"></table><button type="button" onclick="View.addRow('t_GetSaleProfitDetailDataList', 'r_GetSaleProfitDetailDataList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetSaleProfitDetailDataList', 'r_GetSaleProfitDetailDataList')">改行</button>
+<table id="r_GetSaleProfitDetailDataList"></table><button type="button" onclick="View.addRow('t_GetSaleProfitDetailDataList', 'r_GetSaleProfitDetailDataList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetSaleProfitDetailDataList', 'r_GetSaleProfitDetailDataList')">改行</button>
 <h3>GetSaleProfitLxDataList</h3><div>
 <button type="button" onclick="load_GetSaleProfitLxDataList()">GetSaleProfitLxDataList</button>
 </div><table id="t_GetSaleProfitLxDataList" border="1"></table>
-<table id="r_GetSaleProfitLxDataList"></table><button type="button" onclick="View.addRow('t_GetSaleProfitLxDataList', 'r_GetSaleProfitLxDataList', { GID: \'*\' })">新行</button><button type="button" onclick="View.setRow('t_GetSaleProfitLxDataList', 'r_GetSaleProfitLxDataList')">改行</button>
+<table id="r_GetSaleProfitLxDataList"></table><button type="button" onclick="View.addRow('t_GetSaleProfitLxDataList', 'r_GetSaleProfitLxDataList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetSaleProfitLxDataList', 'r_GetSaleProfitLxDataList')">改行</button>
 <h3>GetSaleProfitSetDataList</h3><div>
 <button type="button" onclick="load_GetSaleProfitSetDataList()">GetSaleProfitSetDataList</button>
 </div><table id="t_GetSaleProfitSetDataList" border="1"></table>

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_DeleteSaleProfitDetail"><button type="button" onclick="act_DeleteSaleProfitDetail()">DeleteSaleProfitDetail</button></span>
@@ -18,8 +20,6 @@
 <span id="p_DeleteSaleProfitSet"><button type="button" onclick="act_DeleteSaleProfitSet()">DeleteSaleProfitSet</button></span>
 <span id="p_SaveSaleProfitSet"><button type="button" onclick="act_SaveSaleProfitSet()">SaveSaleProfitSet</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -30,6 +30,8 @@
 <button type="button" onclick="openView('PiLiangFenFee', '<%= Url.Action("PiLiangFenFee") %>')">PiLiangFenFee</button>
 <button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetSaleDataList"><legend>GetSaleDataList</legend><label>load <input name="load" /></label> <button type="button" onclick="act_GetSaleDataList()">GetSaleDataList</button></fieldset>
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
@@ -38,8 +40,6 @@
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -30,6 +30,8 @@
 <button type="button" onclick="openView('PiLiangOpBill', '<%= Url.Action("PiLiangOpBill") %>')">PiLiangOpBill</button>
 <button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetFreightList"><button type="button" onclick="act_GetFreightList()">GetFreightList</button></span>
@@ -39,8 +41,6 @@
 <span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

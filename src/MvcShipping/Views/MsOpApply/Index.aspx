@@ -21,6 +21,8 @@
 <button type="button" onclick="openView('PiLiangServiceFeeEdit', '<%= Url.Action("PiLiangServiceFeeEdit") %>')">PiLiangServiceFeeEdit</button>
 <button type="button" onclick="openView('LSEdit', '<%= Url.Action("LSEdit") %>')">LSEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
@@ -29,8 +31,6 @@
 <span id="p_PiliangServiceFee"><button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button></span>
 <span id="p_Refresh56CDCSTATUSList"><button type="button" onclick="act_Refresh56CDCSTATUSList()">Refresh56CDCSTATUSList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -10,13 +10,13 @@
 <div id="views">
 <button type="button" onclick="openView('MsOpFeeView', '<%= Url.Action("MsOpFeeView") %>')">MsOpFeeView</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
 <fieldset id="p_GetFeeDoList"><legend>GetFeeDoList</legend><label>dotype <input name="dotype" /></label> <button type="button" onclick="act_GetFeeDoList()">GetFeeDoList</button></fieldset>
 <span id="p_GetInvHXFeeDoList"><button type="button" onclick="act_GetInvHXFeeDoList()">GetInvHXFeeDoList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -21,6 +21,8 @@
 <button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
 <button type="button" onclick="openView('FeeAmendEdit', '<%= Url.Action("FeeAmendEdit") %>')">FeeAmendEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetStationKc"><button type="button" onclick="act_GetStationKc()">GetStationKc</button></span>
@@ -38,8 +40,6 @@
 <span id="p_DeleteKcModify"><button type="button" onclick="act_DeleteKcModify()">DeleteKcModify</button></span>
 <span id="p_ImportDetail"><button type="button" onclick="act_ImportDetail()">ImportDetail</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

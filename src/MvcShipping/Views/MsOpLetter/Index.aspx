@@ -17,6 +17,8 @@
 <button type="button" onclick="openView('SurEdit', '<%= Url.Action("SurEdit") %>')">SurEdit</button>
 <button type="button" onclick="openView('ChangeEdit', '<%= Url.Action("ChangeEdit") %>')">ChangeEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
 <span id="p_GetData"><button type="button" onclick="act_GetData()">GetData</button></span>
@@ -38,8 +40,6 @@
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_DeleteLS"><button type="button" onclick="act_DeleteLS()">DeleteLS</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -20,6 +20,8 @@
 <button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
 <button type="button" onclick="openView('PiLiangServiceFeeEdit', '<%= Url.Action("PiLiangServiceFeeEdit") %>')">PiLiangServiceFeeEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
@@ -27,8 +29,6 @@
 <span id="p_GetENTERPLIST"><button type="button" onclick="act_GetENTERPLIST()">GetENTERPLIST</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

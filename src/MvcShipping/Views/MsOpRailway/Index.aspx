@@ -32,6 +32,8 @@
 <button type="button" onclick="openView('OrderIndex', '<%= Url.Action("OrderIndex") %>')">OrderIndex</button>
 <button type="button" onclick="openView('OrderEdit', '<%= Url.Action("OrderEdit") %>')">OrderEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -63,8 +65,6 @@
 <fieldset id="p_SaveFrPort"><legend>SaveFrPort</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveFrPort()">SaveFrPort</button></fieldset>
 <fieldset id="p_DeleteFrPort"><legend>DeleteFrPort</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeleteFrPort()">DeleteFrPort</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

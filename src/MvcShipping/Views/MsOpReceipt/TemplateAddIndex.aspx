@@ -14,6 +14,10 @@
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <div id="actions">
 <fieldset id="p_Delete"><legend>Delete</legend><label>BSNO <input name="BSNO" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <fieldset id="p_onSetRECEIPT"><legend>onSetRECEIPT</legend><label>strBSNO <input name="strBSNO" /></label> <label>gids <input name="gids" /></label> <label>onSetType <input name="onSetType" /></label> <button type="button" onclick="act_onSetRECEIPT()">onSetRECEIPT</button></fieldset>
@@ -21,10 +25,6 @@
 <fieldset id="p_DeleteUploadFile"><legend>DeleteUploadFile</legend><label>data <input name="data" /></label> <button type="button" onclick="act_DeleteUploadFile()">DeleteUploadFile</button></fieldset>
 <span id="p_GetReceiptOpRang"><button type="button" onclick="act_GetReceiptOpRang()">GetReceiptOpRang</button></span>
 </div>
-<table id="grid" border="1"></table>
-<table id="fields"></table>
-<button type="button" onclick="save()">保存</button>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -37,6 +37,8 @@
 <button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
 <button type="button" onclick="openView('OpCtnDetailEdit', '<%= Url.Action("OpCtnDetailEdit") %>')">OpCtnDetailEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -104,8 +106,6 @@
 <span id="p_GetAmsData"><button type="button" onclick="act_GetAmsData()">GetAmsData</button></span>
 <fieldset id="p_SaveAms"><legend>SaveAms</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAms()">SaveAms</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

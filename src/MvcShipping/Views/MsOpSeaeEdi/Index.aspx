@@ -15,6 +15,8 @@
 <button type="button" onclick="openView('CustomIndex', '<%= Url.Action("CustomIndex") %>')">CustomIndex</button>
 <button type="button" onclick="openView('CustomEdit', '<%= Url.Action("CustomEdit") %>')">CustomEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetBodyList"><button type="button" onclick="act_GetBodyList()">GetBodyList</button></span>
@@ -40,8 +42,6 @@
 <fieldset id="p_onExportManifest"><legend>onExportManifest</legend><label>bsnos <input name="bsnos" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportManifest()">onExportManifest</button></fieldset>
 <fieldset id="p_onExportXmlManifest"><legend>onExportXmlManifest</legend><label>sBSNO <input name="sBSNO" /></label> <label>strGIDs <input name="strGIDs" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportXmlManifest()">onExportXmlManifest</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

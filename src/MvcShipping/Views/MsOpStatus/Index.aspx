@@ -13,15 +13,15 @@
 <div id="views">
 <button type="button" onclick="openView('PiLiang', '<%= Url.Action("PiLiang") %>')">PiLiang</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <div id="actions">
 <span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
 <span id="p_PiliangSave"><button type="button" onclick="act_PiliangSave()">PiliangSave</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<table id="fields"></table>
-<button type="button" onclick="save()">保存</button>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -31,6 +31,8 @@
 <button type="button" onclick="openView('ArrivalYardList', '<%= Url.Action("ArrivalYardList") %>')">ArrivalYardList</button>
 <button type="button" onclick="openView('EditArrivalYard', '<%= Url.Action("EditArrivalYard") %>')">EditArrivalYard</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>billtype <input name="billtype" /></label> <label>ortype <input name="ortype" value="0" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetFeeList"><legend>GetFeeList</legend><label>agentfee <input name="agentfee" value="0" /></label> <button type="button" onclick="act_GetFeeList()">GetFeeList</button></fieldset>
@@ -63,8 +65,6 @@
 <fieldset id="p_SaveEDIList2"><legend>SaveEDIList2</legend><label>mblno <input name="mblno" /></label> <button type="button" onclick="act_SaveEDIList2()">SaveEDIList2</button></fieldset>
 <span id="p_ImportDetail"><button type="button" onclick="act_ImportDetail()">ImportDetail</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -26,6 +26,8 @@
 <button type="button" onclick="openView('SaleIndex', '<%= Url.Action("SaleIndex") %>')">SaleIndex</button>
 <button type="button" onclick="openView('SaleEdit', '<%= Url.Action("SaleEdit") %>')">SaleEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
@@ -40,8 +42,6 @@
 <fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

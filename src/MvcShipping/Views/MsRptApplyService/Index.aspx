@@ -5,11 +5,11 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_BsListData"><legend>BsListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -5,12 +5,12 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>groupfield <input name="groupfield" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <span id="p_SumListData"><button type="button" onclick="act_SumListData()">SumListData</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -5,12 +5,12 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_ListData"><legend>ListData</legend><label>startdate <input name="startdate" /></label> <label>account <input name="account" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_ListData()">ListData</button></fieldset>
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>nocondition <input name="nocondition" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

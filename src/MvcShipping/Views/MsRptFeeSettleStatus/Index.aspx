@@ -5,6 +5,8 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_BsListData"><legend>BsListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 <span id="p_GetSqlStr"><button type="button" onclick="act_GetSqlStr()">GetSqlStr</button></span>
@@ -12,8 +14,6 @@
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <span id="p_SumListData"><button type="button" onclick="act_SumListData()">SumListData</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -9,6 +9,8 @@
 <button type="button" onclick="openView('DrIndex', '<%= Url.Action("DrIndex") %>')">DrIndex</button>
 <button type="button" onclick="openView('CrIndex', '<%= Url.Action("CrIndex") %>')">CrIndex</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_BsListData"><legend>BsListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 <span id="p_GetSqlStr"><button type="button" onclick="act_GetSqlStr()">GetSqlStr</button></span>
@@ -18,8 +20,6 @@
 <fieldset id="p_VesselVoyListData"><legend>VesselVoyListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_VesselVoyListData()">VesselVoyListData</button></fieldset>
 <span id="p_SumListData"><button type="button" onclick="act_SumListData()">SumListData</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

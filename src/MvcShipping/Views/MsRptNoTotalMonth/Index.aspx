@@ -8,6 +8,8 @@
 <div id="views">
 <button type="button" onclick="openView('ZlSet', '<%= Url.Action("ZlSet") %>')">ZlSet</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
@@ -15,8 +17,6 @@
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

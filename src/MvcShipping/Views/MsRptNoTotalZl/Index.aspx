@@ -8,6 +8,8 @@
 <div id="views">
 <button type="button" onclick="openView('ZlSet', '<%= Url.Action("ZlSet") %>')">ZlSet</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>strdate <input name="strdate" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>strdate <input name="strdate" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
@@ -16,8 +18,6 @@
 <span id="p_GetZlSet"><button type="button" onclick="act_GetZlSet()">GetZlSet</button></span>
 <span id="p_SaveZlSet"><button type="button" onclick="act_SaveZlSet()">SaveZlSet</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -5,6 +5,8 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_BsListData"><legend>BsListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
@@ -15,8 +17,6 @@
 <fieldset id="p_BsSourceDetailListData"><legend>BsSourceDetailListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsSourceDetailListData()">BsSourceDetailListData</button></fieldset>
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -8,6 +8,8 @@
 <div id="views">
 <button type="button" onclick="openView('ProfitFieldSet', '<%= Url.Action("ProfitFieldSet") %>')">ProfitFieldSet</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
@@ -18,8 +20,6 @@
 <span id="p_GetProfitFieldSet"><button type="button" onclick="act_GetProfitFieldSet()">GetProfitFieldSet</button></span>
 <span id="p_SaveProfitFieldSet"><button type="button" onclick="act_SaveProfitFieldSet()">SaveProfitFieldSet</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

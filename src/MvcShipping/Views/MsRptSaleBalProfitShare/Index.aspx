@@ -10,13 +10,13 @@
 <label>printstr <input name="printstr" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_BsListData"><legend>BsListData</legend><label>stlcondition <input name="stlcondition" /></label> <label>isdrzero <input name="isdrzero" value="false" /></label> <label>dcondition <input name="dcondition" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
 <span id="p_SetFee"><button type="button" onclick="act_SetFee()">SetFee</button></span>
 <span id="p_CancelSetFee"><button type="button" onclick="act_CancelSetFee()">CancelSetFee</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -5,14 +5,14 @@
 
 <div id="search">
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
 <fieldset id="p_OpListData"><legend>OpListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_OpListData()">OpListData</button></fieldset>
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -10,12 +10,12 @@
 <div id="views">
 <button type="button" onclick="openView('AmendEdit', '<%= Url.Action("AmendEdit") %>')">AmendEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
 <span id="p_GetCtnUnitList"><button type="button" onclick="act_GetCtnUnitList()">GetCtnUnitList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -17,6 +17,8 @@
 <button type="button" onclick="openView('WebEdit', '<%= Url.Action("WebEdit") %>')">WebEdit</button>
 <button type="button" onclick="openView('WebBillEdit', '<%= Url.Action("WebBillEdit") %>')">WebBillEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -38,8 +40,6 @@
 <fieldset id="p_AuditWebOrderBillForm"><legend>AuditWebOrderBillForm</legend><label>accdate <input name="accdate" /></label> <label>op <input name="op" /></label> <label>custservice <input name="custservice" /></label> <button type="button" onclick="act_AuditWebOrderBillForm()">AuditWebOrderBillForm</button></fieldset>
 <fieldset id="p_AuditBackWebOrderBill"><legend>AuditBackWebOrderBill</legend><label>orreason <input name="orreason" /></label> <button type="button" onclick="act_AuditBackWebOrderBill()">AuditBackWebOrderBill</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

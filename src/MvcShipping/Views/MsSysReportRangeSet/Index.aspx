@@ -7,12 +7,12 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetUseReportList"><legend>GetUseReportList</legend><label>userid <input name="userid" /></label> <button type="button" onclick="act_GetUseReportList()">GetUseReportList</button></fieldset>
 <fieldset id="p_SetRptUseClick"><legend>SetRptUseClick</legend><label>type <input name="type" /></label> <label>userid <input name="userid" /></label> <button type="button" onclick="act_SetRptUseClick()">SetRptUseClick</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -12,13 +12,13 @@
 <div id="views">
 <button type="button" onclick="openView('InvIndex', '<%= Url.Action("InvIndex") %>')">InvIndex</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetData"><legend>GetData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetData()">GetData</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

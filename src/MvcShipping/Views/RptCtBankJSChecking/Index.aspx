@@ -11,13 +11,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataList2"><button type="button" onclick="act_GetDataList2()">GetDataList2</button></span>
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>sTYPE <input name="sTYPE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetDataListStr2"><legend>GetDataListStr2</legend><label>sTYPE <input name="sTYPE" /></label> <button type="button" onclick="act_GetDataListStr2()">GetDataListStr2</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -15,6 +15,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>sMODELGID <input name="sMODELGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>sMODELGID <input name="sMODELGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
@@ -32,8 +34,6 @@
 <fieldset id="p_onIsCwSofp"><legend>onIsCwSofp</legend><label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_onIsCwSofp()">onIsCwSofp</button></fieldset>
 <fieldset id="p_onAutoLevel"><legend>onAutoLevel</legend><label>sMODELGID <input name="sMODELGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_onAutoLevel()">onAutoLevel</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

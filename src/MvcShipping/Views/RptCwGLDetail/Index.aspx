@@ -19,12 +19,12 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>isPrint <input name="isPrint" value="false" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <span id="p_GetCodeCurrencyList"><button type="button" onclick="act_GetCodeCurrencyList()">GetCodeCurrencyList</button></span>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -20,6 +20,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>strSubjectAccount <input name="strSubjectAccount" /></label> <label>acctype <input name="acctype" value="0" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>strSubjectAccount <input name="strSubjectAccount" /></label> <label>acctype <input name="acctype" value="0" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
@@ -29,8 +31,6 @@
 <fieldset id="p_GetCwAccitemsGl"><legend>GetCwAccitemsGl</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <button type="button" onclick="act_GetCwAccitemsGl()">GetCwAccitemsGl</button></fieldset>
 <fieldset id="p_GetSubject"><legend>GetSubject</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>strSubjectAccount <input name="strSubjectAccount" /></label> <button type="button" onclick="act_GetSubject()">GetSubject</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -14,13 +14,13 @@
 <label>endmonth <input name="endmonth" value="" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetObjListData"><legend>GetObjListData</legend><label>OBJNAME <input name="OBJNAME" /></label> <label>sumfieldtype <input name="sumfieldtype" /></label> <label>strACCDATEbgn <input name="strACCDATEbgn" /></label> <label>strACCDATEend <input name="strACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>strSubjectAccount <input name="strSubjectAccount" /></label> <label>acctype <input name="acctype" /></label> <button type="button" onclick="act_GetObjListData()">GetObjListData</button></fieldset>
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>OBJNAME <input name="OBJNAME" /></label> <label>sumfieldtype <input name="sumfieldtype" /></label> <label>strACCDATEbgn <input name="strACCDATEbgn" /></label> <label>strACCDATEend <input name="strACCDATEend" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strACCID <input name="strACCID" /></label> <label>strCustNAME <input name="strCustNAME" /></label> <label>strDeptName <input name="strDeptName" /></label> <label>strSALE <input name="strSALE" /></label> <label>strITEMNAME <input name="strITEMNAME" /></label> <label>strSubjectAccount <input name="strSubjectAccount" /></label> <label>acctype <input name="acctype" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -15,14 +15,14 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
 <fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>LINKGID <input name="LINKGID" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
 <fieldset id="p_GetRecount"><legend>GetRecount</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetRecount()">GetRecount</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

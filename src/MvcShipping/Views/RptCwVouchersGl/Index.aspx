@@ -12,13 +12,13 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>strCbZKM <input name="strCbZKM" /></label> <label>VOUDATEbgn <input name="VOUDATEbgn" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 <fieldset id="p_GetDataSumList"><legend>GetDataSumList</legend><label>strCbZKM <input name="strCbZKM" /></label> <label>VOUDATEbgn <input name="VOUDATEbgn" /></label> <button type="button" onclick="act_GetDataSumList()">GetDataSumList</button></fieldset>
 <fieldset id="p_getlbTitle"><legend>getlbTitle</legend><label>strCbZKM <input name="strCbZKM" /></label> <label>VOUDATEbgn <input name="VOUDATEbgn" /></label> <button type="button" onclick="act_getlbTitle()">getlbTitle</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -9,11 +9,11 @@
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <fieldset id="p_Delete_Main"><legend>Delete_Main</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete_Main()">Delete_Main</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -14,6 +14,10 @@
 <div id="views">
 <button type="button" onclick="openView('RptWmsSettlementListEdit', '<%= Url.Action("RptWmsSettlementListEdit") %>')">RptWmsSettlementListEdit</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <div id="actions">
 <fieldset id="p_GetBLListData"><legend>GetBLListData</legend><label>condition2 <input name="condition2" /></label> <label>condition3 <input name="condition3" /></label> <label>condition4 <input name="condition4" /></label> <label>strSTARTBILLINGDATE <input name="strSTARTBILLINGDATE" /></label> <label>strENDBILLINGDATE <input name="strENDBILLINGDATE" /></label> <button type="button" onclick="act_GetBLListData()">GetBLListData</button></fieldset>
 <fieldset id="p_GetMblnoDetailList"><legend>GetMblnoDetailList</legend><label>condition2 <input name="condition2" /></label> <button type="button" onclick="act_GetMblnoDetailList()">GetMblnoDetailList</button></fieldset>
@@ -25,10 +29,6 @@
 <fieldset id="p_setislock"><legend>setislock</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_setislock()">setislock</button></fieldset>
 <fieldset id="p_setnotlock"><legend>setnotlock</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_setnotlock()">setnotlock</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<table id="fields"></table>
-<button type="button" onclick="save()">保存</button>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -11,6 +11,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetWMSOUTList"><button type="button" onclick="act_GetWMSOUTList()">GetWMSOUTList</button></span>
 <fieldset id="p_GetWMSOUTData"><legend>GetWMSOUTData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetWMSOUTData()">GetWMSOUTData</button></fieldset>
@@ -39,8 +41,6 @@
 <fieldset id="p_Audit"><legend>Audit</legend><label>bill <input name="bill" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
 <fieldset id="p_AuditBack"><legend>AuditBack</legend><label>bill <input name="bill" /></label> <label>reasean <input name="reasean" /></label> <button type="button" onclick="act_AuditBack()">AuditBack</button></fieldset>
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -9,10 +9,10 @@
 <label>COSTPRICE <input name="COSTPRICE" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
+<pre id="out"></pre>
+<table id="grid" border="1"></table>
 <div id="actions">
 </div>
-<table id="grid" border="1"></table>
-<pre id="out"></pre>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
