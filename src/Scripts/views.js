@@ -189,3 +189,10 @@ View.fetch = function (url, fields, done) {
 View.guid = function () {
     return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });
 };
+// Whether the record a Save answers with is the one sent: the same key, or (a new one) the same values in the named fields.
+View.same = function (record, sent, key, names) {
+    if (!record) return false;
+    if (sent[key] !== undefined && sent[key] !== "*" && sent[key] !== "") return String(record[key]) === String(sent[key]);
+    for (var i = 0; i < names.length; i++) if (sent[names[i]] !== undefined && String(record[names[i]]) !== String(sent[names[i]])) return false;
+    return true;
+};

@@ -28,8 +28,8 @@ function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetai
 function subs() { if (handle !== "edit") return; load_GetCARRIERList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), DetailBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), CARRIERBody: JSON.stringify(document.getElementById("t_GetCARRIERList").rowsData || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), CARRIERBody: JSON.stringify(document.getElementById("t_GetCARRIERList").rowsData || []) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BLTYPE", "BLSTATUS_REF", "BLSTATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 function act_DelCARRIER() { if (!confirm("DelCARRIER?")) return; var f = View.read("p_DelCARRIER"); View.post('<%= Url.Action("DelCARRIER") %>', f, function () { load_GetCARRIERList(); }); }

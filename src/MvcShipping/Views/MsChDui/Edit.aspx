@@ -29,8 +29,8 @@ function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetai
 function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "DUINO", ["CUSTNAME", "DUIDATE", "DM_ID"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 function act_AddBill() { var rows = View.need("t_GetBillList"); if (!rows) return; var f = View.read("p_AddBill"); if (!f.duino) f.duino = loaded.DUINO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddBill") %>', f, function () { load_GetBillList(); }); }

@@ -55,7 +55,7 @@ View.form("fields", ["GId", "BsNo", "FeeStatus", "FeeStatus_Ref", "FeeType", "Fe
 function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { View.post('<%= Url.Action("Save") %>', { bsno: "", chfeebody: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { bsno: "", chfeebody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GId", ["BsNo", "FeeStatus", "FeeStatus_Ref"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_GetImportDataList() { var f = View.read("p_GetImportDataList"); View.post('<%= Url.Action("GetImportDataList") %>', f, shown); }

@@ -53,8 +53,8 @@ function load_GetPORTDISCHARGEList() { if (loaded) View.fetch('<%= Url.Action("G
 function subs() { if (handle !== "edit") return; load_GetCustList(); load_GetPkgsList(); load_GetVesselList(); load_GetSERVICEList(); load_GetPORTDISCHARGEList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CTN", "EDICODE", "EDINAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 function act_SaveCustDetail() { var rows = View.need("t_GetCustList"); if (!rows) return; var f = View.read("p_SaveCustDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveCustDetail") %>', f, function () { load_GetCustList(); }); }

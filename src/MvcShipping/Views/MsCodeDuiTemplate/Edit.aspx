@@ -13,8 +13,8 @@ View.form("fields", ["DM_ID", "NAME", "REMARKS", "INPUTBY", "INPUTDATE"]);
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), body: "[]", bodywork: "[]" }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]", bodywork: "[]" }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "DM_ID", ["NAME", "REMARKS", "INPUTBY"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

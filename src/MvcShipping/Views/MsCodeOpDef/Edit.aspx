@@ -13,8 +13,8 @@ View.form("fields", ["GID", "BSTYPE", "FIELDNAME", "DEFVALUE", "DEFVALUESTR", "D
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSTYPE", "FIELDNAME", "DEFVALUE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -31,7 +31,7 @@ View.form("fields", ["GID", "STARTNAME", "STARTMONTH", "ISENABLE", "ISLOGIN", "C
 function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { View.post('<%= Url.Action("Save") %>', { body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function save() { var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["STARTNAME", "STARTMONTH", "ISENABLE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }

@@ -29,8 +29,8 @@ function load_GetSaleProfitSetDataList() { if (loaded) View.fetch('<%= Url.Actio
 function subs() { if (handle !== "edit") return; load_GetSaleProfitDetailDataList(); load_GetSaleProfitLxDataList(); load_GetSaleProfitSetDataList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(document.getElementById("t_GetSaleProfitDetailDataList").rowsData || []), bodywork: JSON.stringify(document.getElementById("t_GetSaleProfitLxDataList").rowsData || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: JSON.stringify(document.getElementById("t_GetSaleProfitDetailDataList").rowsData || []), bodywork: JSON.stringify(document.getElementById("t_GetSaleProfitLxDataList").rowsData || []) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["PLANNAME", "ISSTOPMONTH", "POORDAY"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

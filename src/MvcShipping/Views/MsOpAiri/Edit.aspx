@@ -21,8 +21,8 @@ function load_GetFenList() { if (loaded) View.fetch('<%= Url.Action("GetFenList"
 function subs() { if (handle !== "edit") return; load_GetFenList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var parts = View.parts(View.entered("fields", loaded), 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1] }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1] }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 function act_SaveFen() { var rows = View.need("t_GetFenList"); if (!rows) return; var f = View.read("p_SaveFen"); if (!f.bsno) f.bsno = loaded.BSNO; f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("SaveFen") %>', f, function () { load_GetFenList(); }); }

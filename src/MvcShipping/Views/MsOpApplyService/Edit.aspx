@@ -23,8 +23,8 @@ function load_GetDataViewList() { if (loaded) View.fetch('<%= Url.Action("GetDat
 function subs() { if (handle !== "edit") return; load_GetServiceDetailList(); load_GetDataViewList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BsNo: View.query("BsNo"), OPField: View.query("OPField") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(View.entered("fields", loaded)), body: JSON.stringify(document.getElementById("t_GetServiceDetailList").rowsData || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && d) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(rec), body: JSON.stringify(document.getElementById("t_GetServiceDetailList").rowsData || []) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "OPFIELD", "STATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -31,7 +31,7 @@ View.form("fields", ["ST_ID", "BSNO", "STATUS", "ISCOMP", "COMPTIME", "COMPOP", 
 function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { View.post('<%= Url.Action("Save") %>', { bsno: "", body: "[]" }, function (r) { var d = View.record(r); if (d) { loaded = d; handle = "edit"; View.fill("fields", loaded); }  }); }
+function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { bsno: "", body: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ST_ID", ["BSNO", "STATUS", "ISCOMP"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); }  }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&st_id=" + encodeURIComponent(rows[0].ST_ID) : "?handle=add"); }
