@@ -7,19 +7,13 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<h3>GetBodyList</h3><div>
-<button type="button" onclick="load_GetBodyList()">GetBodyList</button>
-</div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "OPTYPE", "FEETYPE", "OPTYPEREF", "FEETYPEREF", "NAME", "DESCRIPTION", "CREATEUSER", "CREATEUSERREF", "CORPID", "ISPUBLIC", "CREATETIME", "REMARK"]);
-View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "TEMPLATEID", "FEENAME", "SORT", "CLIENT", "CLIENTREF", "CUSTOMERNAME", "UNIT", "CURRENCY", "UNITPRICE", "EXCHANGERATE", "CREATEUSER", "CREATETIME", "REMARK", "ISCTN", "ISCTNREF", "ISINVOICE", "ISADVANCEDPAY"]);
-function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetBodyList(); }
+function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["OPTYPE", "FEETYPE", "OPTYPEREF"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -15,6 +15,7 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
+<span id="p_GetBodyList"><button type="button" onclick="act_GetBodyList()">GetBodyList</button></span>
 <span id="p_GetFeeUnit"><button type="button" onclick="act_GetFeeUnit()">GetFeeUnit</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -26,6 +27,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_GetBodyList() { var f = View.read("p_GetBodyList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBodyList") %>', f, shown); }
 function act_GetFeeUnit() { var f = View.read("p_GetFeeUnit"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetFeeUnit") %>', f, shown); }
 query();
 </script>

@@ -14,6 +14,9 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
+<span id="p_GetDataCtnList"><button type="button" onclick="act_GetDataCtnList()">GetDataCtnList</button></span>
+<span id="p_GetBodyList"><button type="button" onclick="act_GetBodyList()">GetBodyList</button></span>
+<span id="p_GetWorkList"><button type="button" onclick="act_GetWorkList()">GetWorkList</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -24,6 +27,9 @@ function keyOf(row) { return View.key("OS_ID", row.OS_ID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
+function act_GetDataCtnList() { var f = View.read("p_GetDataCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataCtnList") %>', f, shown); }
+function act_GetBodyList() { var f = View.read("p_GetBodyList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBodyList") %>', f, shown); }
+function act_GetWorkList() { var f = View.read("p_GetWorkList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetWorkList") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>

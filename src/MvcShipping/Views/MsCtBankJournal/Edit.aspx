@@ -12,7 +12,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "VGID", "VKNO", "VOUNO", "FENTRYID", "ACCDATE", "SETTLETYPE", "SETTLETYPENAME", "BILLNO", "SVOUDATE", "DC", "DR", "CR", "FCYEXRATE", "QTYDR", "QTYCR", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISCHECKING", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "VOUDATE_C", "QTYBLC"]);
-function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
+function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>

@@ -15,10 +15,7 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<span id="p_GetDataListDetail"><button type="button" onclick="act_GetDataListDetail()">GetDataListDetail</button></span>
 <fieldset id="p_GetDataDetail"><legend>GetDataDetail</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetDataDetail()">GetDataDetail</button></fieldset>
-<fieldset id="p_SaveDetail"><legend>SaveDetail</legend><label>sLINKGID <input name="sLINKGID" /></label> <button type="button" onclick="act_SaveDetail()">SaveDetail</button></fieldset>
-<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -29,10 +26,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_GetDataListDetail() { var f = View.read("p_GetDataListDetail"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListDetail") %>', f, shown); }
 function act_GetDataDetail() { var f = View.read("p_GetDataDetail"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataDetail") %>', f, shown); }
-function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
-function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
 query();
 </script>
 </asp:Content>

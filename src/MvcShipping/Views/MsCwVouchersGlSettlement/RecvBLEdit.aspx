@@ -3,13 +3,35 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCwVouchersGlSettlement - RecvBLEdit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
+<div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLNO <input name="BILLNO" /></label>
+<label>BILLDATE <input name="BILLDATE" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('RecvAppEdit', '<%= Url.Action("RecvAppEdit") %>')">RecvAppEdit</button>
+<button type="button" onclick="openView('RecvInvEdit', '<%= Url.Action("RecvInvEdit") %>')">RecvInvEdit</button>
+<button type="button" onclick="openView('RecvBLEdit', '<%= Url.Action("RecvBLEdit") %>')">RecvBLEdit</button>
+<button type="button" onclick="openView('PayAppEdit', '<%= Url.Action("PayAppEdit") %>')">PayAppEdit</button>
+<button type="button" onclick="openView('PayBLEdit', '<%= Url.Action("PayBLEdit") %>')">PayBLEdit</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNT", "DOAMOUNT", "ACCOUNT", "ACCOUNTREF", "AMOUNTRMB", "ACCOUNTRMB", "RATE", "AMOUNTUSD", "ACCOUNTUSD", "BILLTYPE", "BILLTYPENAME", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
-function subs() { }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+query();
 </script>
 </asp:Content>

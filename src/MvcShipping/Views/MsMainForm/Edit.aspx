@@ -3,21 +3,34 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>系统界面主界面设置 (MsMainForm - Edit)</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>MODULENAME <input name="MODULENAME" /></label>
+<label>MODULETITLE <input name="MODULETITLE" /></label>
+<label>MODULEURL <input name="MODULEURL" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
-<h3>GetUserDataList</h3><div>
-<button type="button" onclick="load_GetUserDataList()">GetUserDataList</button>
-</div><table id="t_GetUserDataList" border="1"></table>
-<h3>GetUserMainList</h3><div>
-<button type="button" onclick="load_GetUserMainList()">GetUserMainList</button>
-</div><table id="t_GetUserMainList" border="1"></table>
+<table id="grid" border="1"></table>
+<div id="actions">
+<span id="p_GetUserDataList"><button type="button" onclick="act_GetUserDataList()">GetUserDataList</button></span>
+<span id="p_GetUserMainList"><button type="button" onclick="act_GetUserMainList()">GetUserMainList</button></span>
+<span id="p_SaveUserSetDetail"><button type="button" onclick="act_SaveUserSetDetail()">SaveUserSetDetail</button></span>
+<span id="p_DeleteUserModule"><button type="button" onclick="act_DeleteUserModule()">DeleteUserModule</button></span>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "MODULENAME", "MODULETITLE", "MODULEURL", "MODULEWIDTH", "ISUSE", "ISSYS"]);
-function load_GetUserDataList() { if (loaded) View.fetch('<%= Url.Action("GetUserDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserDataList", View.found(a)); }); }
-function load_GetUserMainList() { if (loaded) View.fetch('<%= Url.Action("GetUserMainList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetUserMainList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetUserDataList(); load_GetUserMainList(); }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetUserDataList() { var f = View.read("p_GetUserDataList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserDataList") %>', f, shown); }
+function act_GetUserMainList() { var f = View.read("p_GetUserMainList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserMainList") %>', f, shown); }
+function act_SaveUserSetDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveUserSetDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveUserSetDetail") %>', f, query); }
+function act_DeleteUserModule() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteUserModule?")) return; var f = View.read("p_DeleteUserModule"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteUserModule") %>', f, query); }
+query();
 </script>
 </asp:Content>

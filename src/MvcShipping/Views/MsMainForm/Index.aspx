@@ -14,6 +14,8 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
+<span id="p_GetUserDataList"><button type="button" onclick="act_GetUserDataList()">GetUserDataList</button></span>
+<span id="p_GetUserMainList"><button type="button" onclick="act_GetUserMainList()">GetUserMainList</button></span>
 <span id="p_SaveUserSetDetail"><button type="button" onclick="act_SaveUserSetDetail()">SaveUserSetDetail</button></span>
 <span id="p_DeleteUserModule"><button type="button" onclick="act_DeleteUserModule()">DeleteUserModule</button></span>
 </div>
@@ -25,6 +27,8 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
+function act_GetUserDataList() { var f = View.read("p_GetUserDataList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserDataList") %>', f, shown); }
+function act_GetUserMainList() { var f = View.read("p_GetUserMainList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserMainList") %>', f, shown); }
 function act_SaveUserSetDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveUserSetDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveUserSetDetail") %>', f, query); }
 function act_DeleteUserModule() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteUserModule?")) return; var f = View.read("p_DeleteUserModule"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteUserModule") %>', f, query); }
 query();

@@ -35,7 +35,10 @@
 <div id="actions">
 <fieldset id="p_GetSaleDataList"><legend>GetSaleDataList</legend><label>load <input name="load" /></label> <button type="button" onclick="act_GetSaleDataList()">GetSaleDataList</button></fieldset>
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
+<fieldset id="p_SaveFen"><legend>SaveFen</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveFen()">SaveFen</button></fieldset>
+<span id="p_DeleteFen"><button type="button" onclick="act_DeleteFen()">DeleteFen</button></span>
 <span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
@@ -51,7 +54,10 @@ document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
 function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataList") %>', f, shown); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
+function act_SaveFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveFen"); if (!f.bsno) f.bsno = rows[0].BSNO; f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("SaveFen") %>', f, query); }
+function act_DeleteFen() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteFen?")) return; var f = View.read("p_DeleteFen"); f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("DeleteFen") %>', f, query); }
 function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; View.post('<%= Url.Action("SaveBG") %>', f, query); }

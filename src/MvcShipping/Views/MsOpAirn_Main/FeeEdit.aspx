@@ -3,14 +3,24 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAirn_Main - FeeEdit</h2>
 
-<p><a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?bsno=<%: Request["gid"] %>">费用 (MsChFee)</a></p>
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
-function subs() { }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
 </script>
 </asp:Content>

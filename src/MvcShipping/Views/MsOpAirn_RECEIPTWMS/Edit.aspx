@@ -10,12 +10,12 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.GID, GID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CUSTCODE", "CUSTOMERNAME", "RTYPE", "FIRSTCODE", "STARTNO", "ENDNO", "RCOUNT", "ISBAOCANG", "DEPTGID", "OP", "OPDATE", "REMARK", "STATUS", "TimeMark"]);
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "BSNO", "CUSTOMERNAME", "FIRSTCODE", "RECEIPTNO", "RTYPE", "ISBAOCANG", "RSTATUS", "OP", "OPDATE", "REMARK", "ISWMS", "TOTALNO"]);
-function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

@@ -7,18 +7,10 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<h3>GetBodyList</h3><div>
-<button type="button" onclick="load_GetBodyList()">GetBodyList</button>
-</div><table id="t_GetBodyList" border="1"></table>
-<h3>GetBodyListTrain</h3><div>
-<button type="button" onclick="load_GetBodyListTrain()">GetBodyListTrain</button>
-</div><table id="t_GetBodyListTrain" border="1"></table>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function load_GetBodyListTrain() { if (loaded) View.fetch('<%= Url.Action("GetBodyListTrain") %>', { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_GetBodyListTrain", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetBodyListTrain(); }
+function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.BSNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1] }, function (r) {

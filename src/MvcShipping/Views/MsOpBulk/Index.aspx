@@ -25,6 +25,8 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
+<span id="p_GetBodyList"><button type="button" onclick="act_GetBodyList()">GetBodyList</button></span>
+<span id="p_GetBodyListTrain"><button type="button" onclick="act_GetBodyListTrain()">GetBodyListTrain</button></span>
 <span id="p_GetStationKc"><button type="button" onclick="act_GetStationKc()">GetStationKc</button></span>
 <span id="p_GetStationKcList"><button type="button" onclick="act_GetStationKcList()">GetStationKcList</button></span>
 <span id="p_GetStationKcDetail"><button type="button" onclick="act_GetStationKcDetail()">GetStationKcDetail</button></span>
@@ -50,6 +52,8 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetBodyList() { var f = View.read("p_GetBodyList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetBodyList") %>', f, shown); }
+function act_GetBodyListTrain() { var f = View.read("p_GetBodyListTrain"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetBodyListTrain") %>', f, shown); }
 function act_GetStationKc() { var f = View.read("p_GetStationKc"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetStationKc") %>', f, shown); }
 function act_GetStationKcList() { var f = View.read("p_GetStationKcList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetStationKcList") %>', f, shown); }
 function act_GetStationKcDetail() { var f = View.read("p_GetStationKcDetail"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetStationKcDetail") %>', f, shown); }

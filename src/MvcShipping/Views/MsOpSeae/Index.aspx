@@ -46,6 +46,9 @@
 <span id="p_DeleteOpCtnDetail"><button type="button" onclick="act_DeleteOpCtnDetail()">DeleteOpCtnDetail</button></span>
 <span id="p_DeleteOpManifestDetail"><button type="button" onclick="act_DeleteOpManifestDetail()">DeleteOpManifestDetail</button></span>
 <span id="p_CancelShippingOrderList"><button type="button" onclick="act_CancelShippingOrderList()">CancelShippingOrderList</button></span>
+<span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
+<fieldset id="p_SaveFen"><legend>SaveFen</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveFen()">SaveFen</button></fieldset>
+<span id="p_DeleteFen"><button type="button" onclick="act_DeleteFen()">DeleteFen</button></span>
 <span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
 <fieldset id="p_AddFenAdd"><legend>AddFenAdd</legend><label>bsno <input name="bsno" /></label> <label>ctnid <input name="ctnid" /></label> <button type="button" onclick="act_AddFenAdd()">AddFenAdd</button></fieldset>
 <fieldset id="p_SaveCoscoExcel"><legend>SaveCoscoExcel</legend><label>mbill <input name="mbill" /></label> <label>fenbody <input name="fenbody" /></label> <button type="button" onclick="act_SaveCoscoExcel()">SaveCoscoExcel</button></fieldset>
@@ -121,6 +124,9 @@ function act_DeleteList() { var rows = View.need("grid"); if (!rows) return; if 
 function act_DeleteOpCtnDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpCtnDetail?")) return; var f = View.read("p_DeleteOpCtnDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteOpCtnDetail") %>', f, query); }
 function act_DeleteOpManifestDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpManifestDetail?")) return; var f = View.read("p_DeleteOpManifestDetail"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("DeleteOpManifestDetail") %>', f, query); }
 function act_CancelShippingOrderList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelShippingOrderList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelShippingOrderList") %>', f, query); }
+function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
+function act_SaveFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveFen"); if (!f.bsno) f.bsno = rows[0].BSNO; f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("SaveFen") %>', f, query); }
+function act_DeleteFen() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteFen?")) return; var f = View.read("p_DeleteFen"); f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("DeleteFen") %>', f, query); }
 function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
 function act_AddFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AddFenAdd"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddFenAdd") %>', f, query); }
 function act_SaveCoscoExcel() { var f = View.read("p_SaveCoscoExcel"); View.post('<%= Url.Action("SaveCoscoExcel") %>', f, query); }

@@ -3,13 +3,35 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsRptNoTotal - CrIndex</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+</div>
+<div id="views">
+<button type="button" onclick="openView('DrIndex', '<%= Url.Action("DrIndex") %>')">DrIndex</button>
+<button type="button" onclick="openView('CrIndex', '<%= Url.Action("CrIndex") %>')">CrIndex</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_BsListData"><legend>BsListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_BsListData()">BsListData</button></fieldset>
+<span id="p_GetSqlStr"><button type="button" onclick="act_GetSqlStr()">GetSqlStr</button></span>
+<fieldset id="p_FeeListData"><legend>FeeListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_FeeListData()">FeeListData</button></fieldset>
+<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
+<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_VesselVoyListData"><legend>VesselVoyListData</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_VesselVoyListData()">VesselVoyListData</button></fieldset>
+<span id="p_SumListData"><button type="button" onclick="act_SumListData()">SumListData</button></span>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
-function subs() { }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { }
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_BsListData() { var f = View.read("p_BsListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsListData") %>', f, shown); }
+function act_GetSqlStr() { var f = View.read("p_GetSqlStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSqlStr") %>', f, shown); }
+function act_FeeListData() { var f = View.read("p_FeeListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("FeeListData") %>', f, shown); }
+function act_SaleListData() { var f = View.read("p_SaleListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleListData") %>', f, shown); }
+function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("CustListData") %>', f, shown); }
+function act_VesselVoyListData() { var f = View.read("p_VesselVoyListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("VesselVoyListData") %>', f, shown); }
+function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
 </script>
 </asp:Content>

@@ -3,13 +3,36 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsRptOpProfitMonth - ProfitFieldSet</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+</div>
+<div id="views">
+<button type="button" onclick="openView('ProfitFieldSet', '<%= Url.Action("ProfitFieldSet") %>')">ProfitFieldSet</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
+<fieldset id="p_BsSourceListData"><legend>BsSourceListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_BsSourceListData()">BsSourceListData</button></fieldset>
+<fieldset id="p_BsSourceDetailListData"><legend>BsSourceDetailListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_BsSourceDetailListData()">BsSourceDetailListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
+<span id="p_GetProfitFieldSet"><button type="button" onclick="act_GetProfitFieldSet()">GetProfitFieldSet</button></span>
+<span id="p_SaveProfitFieldSet"><button type="button" onclick="act_SaveProfitFieldSet()">SaveProfitFieldSet</button></span>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
-function subs() { }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { }
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("CustListData") %>', f, shown); }
+function act_SaleListData() { var f = View.read("p_SaleListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleListData") %>', f, shown); }
+function act_BsSourceListData() { var f = View.read("p_BsSourceListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsSourceListData") %>', f, shown); }
+function act_BsSourceDetailListData() { var f = View.read("p_BsSourceDetailListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsSourceDetailListData") %>', f, shown); }
+function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
+function act_GetMonthsData() { var f = View.read("p_GetMonthsData"); View.post('<%= Url.Action("GetMonthsData") %>', f, shown); }
+function act_GetProfitFieldSet() { var f = View.read("p_GetProfitFieldSet"); View.post('<%= Url.Action("GetProfitFieldSet") %>', f, shown); }
+function act_SaveProfitFieldSet() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveProfitFieldSet"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveProfitFieldSet") %>', f, shown); }
 </script>
 </asp:Content>

@@ -7,14 +7,10 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<h3>GetBillTypeDataList</h3><div>
-<button type="button" onclick="load_GetBillTypeDataList()">GetBillTypeDataList</button>
-</div><table id="t_GetBillTypeDataList" border="1"></table>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "OPLBNAME", "RULEBLNO", "RULEDATETYPE", "BILLTYPE", "BILLTYPEREF", "ISEDIT"]);
-function load_GetBillTypeDataList() { if (loaded) View.fetch('<%= Url.Action("GetBillTypeDataList") %>', { condition: View.key("GID", loaded.GID), sort: "" }, function (a) { View.table("t_GetBillTypeDataList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetBillTypeDataList(); }
+function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec) }, function (r) {

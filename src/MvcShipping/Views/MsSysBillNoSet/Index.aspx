@@ -16,6 +16,7 @@
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
+<span id="p_GetBillTypeDataList"><button type="button" onclick="act_GetBillTypeDataList()">GetBillTypeDataList</button></span>
 <fieldset id="p_GetBillTypeData"><legend>GetBillTypeData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillTypeData()">GetBillTypeData</button></fieldset>
 <fieldset id="p_SaveBillType"><legend>SaveBillType</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveBillType()">SaveBillType</button></fieldset>
 <span id="p_DeleteBillType"><button type="button" onclick="act_DeleteBillType()">DeleteBillType</button></span>
@@ -32,6 +33,7 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
+function act_GetBillTypeDataList() { var f = View.read("p_GetBillTypeDataList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetBillTypeDataList") %>', f, shown); }
 function act_GetBillTypeData() { var f = View.read("p_GetBillTypeData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillTypeData") %>', f, shown); }
 function act_SaveBillType() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBillType"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveBillType") %>', f, query); }
 function act_DeleteBillType() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteBillType?")) return; var f = View.read("p_DeleteBillType"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteBillType") %>', f, query); }

@@ -3,13 +3,24 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsSysReportRangeSet - Edit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_GetUseReportList"><legend>GetUseReportList</legend><label>userid <input name="userid" /></label> <button type="button" onclick="act_GetUseReportList()">GetUseReportList</button></fieldset>
+<fieldset id="p_SetRptUseClick"><legend>SetRptUseClick</legend><label>type <input name="type" /></label> <label>userid <input name="userid" /></label> <button type="button" onclick="act_SetRptUseClick()">SetRptUseClick</button></fieldset>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
-function subs() { if (handle !== "edit") return;  }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetUseReportList() { var f = View.read("p_GetUseReportList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetUseReportList") %>', f, shown); }
+function act_SetRptUseClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SetRptUseClick"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SetRptUseClick") %>', f, shown); }
 </script>
 </asp:Content>

@@ -3,13 +3,28 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsZenmerioFee - AmendEdit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("HistryIndex") %>'">返回</button>
+<div id="search">
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
+<div id="views">
+<button type="button" onclick="openView('AmendEdit', '<%= Url.Action("AmendEdit") %>')">AmendEdit</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
+<span id="p_GetCtnUnitList"><button type="button" onclick="act_GetCtnUnitList()">GetCtnUnitList</button></span>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
-function subs() { }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_GetBLData() { var f = View.read("p_GetBLData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLData") %>', f, shown); }
+function act_GetCtnUnitList() { var f = View.read("p_GetCtnUnitList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnUnitList") %>', f, shown); }
 </script>
 </asp:Content>

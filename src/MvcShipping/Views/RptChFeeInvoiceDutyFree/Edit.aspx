@@ -3,13 +3,35 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptChFeeInvoiceDutyFree - Edit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+</div><div id="qargs">
+<label>ACCDATEbgn <input name="ACCDATEbgn" value="" /></label>
+<label>ACCDATEend <input name="ACCDATEend" value="" /></label>
+<label>strCbHSKM <input name="strCbHSKM" value="" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>printstr <input name="printstr" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "BILLNO", "CUSTOMERNAME_d", "BSTYPE", "FEEID", "FEENAME", "CURRENCY_d", "AMOUNT_d", "DOAMOUNT", "FEETYPE", "CATEGORY", "BILLSTATUS_d", "REMARK_d", "ISDELETED", "EXCHANGERATE_d", "ORIGCURRENCY", "ORIGAMOUNT", "INVOICESETTLENO", "ORIGSTLAMOUNT", "BSNO", "OPTYPE", "OPLB", "OPLBNAME", "CUSTOMERNAME", "CUSTNO", "ORDERNO", "MBLNO", "HBLNO", "ETD", "VESSEL", "VOYNO", "INPUTBY", "CREATETIME", "BSSTATUS", "SALE", "OP", "DOC", "CUSTSERVICE", "PORTLOAD", "PORTDISCHARGE", "CUSTOMNO", "ACCDATE", "CARRIER", "BSSOURCE", "BSSOURCEDETAIL", "LANE", "FORWARDER", "NETWEIGHT", "KGS", "TEU", "CNTRTOTAL", "CORPID", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TRADETYPE", "GOODSNAME", "FEESTATUS", "OPDATE", "CUSTOMDATE", "ENTERP", "GID_i", "INVOICENO", "CUSTOMERNAME_i", "INVOICECUSTNAME", "INVOICEMAKETIME", "BANK", "ACCOUNT", "AMOUNT", "AMOUNTCAPITAL", "CURRENCY", "REMARK", "COMPANYID", "KEYVALUE_k1", "KEYVALUE_k2", "gjUSD", "gjRMB", "gkRMB", "qtRMB"]);
-function subs() { if (handle !== "edit") return;  }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListSQL() { var f = View.read("p_GetDataListSQL"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
+query();
 </script>
 </asp:Content>

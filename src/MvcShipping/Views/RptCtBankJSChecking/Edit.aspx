@@ -3,13 +3,32 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCtBankJSChecking - Edit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>ACCGID <input name="ACCGID" /></label>
+<label>FCYNO <input name="FCYNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<span id="p_GetDataList2"><button type="button" onclick="act_GetDataList2()">GetDataList2</button></span>
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>sTYPE <input name="sTYPE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetDataListStr2"><legend>GetDataListStr2</legend><label>sTYPE <input name="sTYPE" /></label> <button type="button" onclick="act_GetDataListStr2()">GetDataListStr2</button></fieldset>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "VGID", "VKNO", "VOUNO", "FENTRYID", "ACCDATE", "SETTLETYPE", "SETTLETYPENAME", "BILLNO", "SVOUDATE", "DC", "DR", "CR", "FCYEXRATE", "QTYDR", "QTYCR", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISCHECKING", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "VOUDATE_C", "QTYBLC"]);
-function subs() { if (handle !== "edit") return;  }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetDataList2() { var f = View.read("p_GetDataList2"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataList2") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr2() { var f = View.read("p_GetDataListStr2"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr2") %>', f, shown); }
+query();
 </script>
 </asp:Content>

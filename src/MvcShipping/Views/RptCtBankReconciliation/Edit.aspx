@@ -3,13 +3,32 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCtBankReconciliation - Edit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>ITEM1 <input name="ITEM1" /></label>
+<label>AMOUNT1 <input name="AMOUNT1" /></label>
+<label>LINENUM1 <input name="LINENUM1" /></label>
+</div><div id="qargs">
+<label>sACCGID <input name="sACCGID" value="" /></label>
+<label>sFCYNO <input name="sFCYNO" value="" /></label>
+<label>sVOUDATE <input name="sVOUDATE" value="" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>sACCGID <input name="sACCGID" /></label> <label>sFCYNO <input name="sFCYNO" /></label> <label>sVOUDATE <input name="sVOUDATE" /></label> <label>sTYPE <input name="sTYPE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "ITEM1", "AMOUNT1", "LINENUM1", "ROWNUM1", "ITEM2", "AMOUNT2", "LINENUM2", "ROWNUM2", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME"]);
-function subs() { if (handle !== "edit") return;  }
-loaded = {}; View.fill("fields", loaded);
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+query();
 </script>
 </asp:Content>

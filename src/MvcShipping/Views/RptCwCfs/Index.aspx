@@ -26,6 +26,7 @@
 <fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>LINKGID <input name="LINKGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 <fieldset id="p_GetRecount"><legend>GetRecount</legend><label>sMODELGID <input name="sMODELGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_GetRecount()">GetRecount</button></fieldset>
+<span id="p_GetCwCfsModelList"><button type="button" onclick="act_GetCwCfsModelList()">GetCwCfsModelList</button></span>
 <fieldset id="p_GetCwCfsModelItemList"><legend>GetCwCfsModelItemList</legend><label>sMODELGID <input name="sMODELGID" /></label> <button type="button" onclick="act_GetCwCfsModelItemList()">GetCwCfsModelItemList</button></fieldset>
 <fieldset id="p_GetCwCfsModelItemList2"><legend>GetCwCfsModelItemList2</legend><label>sITEMGID <input name="sITEMGID" /></label> <button type="button" onclick="act_GetCwCfsModelItemList2()">GetCwCfsModelItemList2</button></fieldset>
 <span id="p_DeleteItem"><button type="button" onclick="act_DeleteItem()">DeleteItem</button></span>
@@ -50,6 +51,7 @@ function act_GetDetailList() { var f = View.read("p_GetDetailList"); f.condition
 function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveEdit") %>', f, query); }
 function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
 function act_GetRecount() { var f = View.read("p_GetRecount"); View.post('<%= Url.Action("GetRecount") %>', f, shown); }
+function act_GetCwCfsModelList() { var f = View.read("p_GetCwCfsModelList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCwCfsModelList") %>', f, shown); }
 function act_GetCwCfsModelItemList() { var f = View.read("p_GetCwCfsModelItemList"); View.post('<%= Url.Action("GetCwCfsModelItemList") %>', f, shown); }
 function act_GetCwCfsModelItemList2() { var f = View.read("p_GetCwCfsModelItemList2"); View.post('<%= Url.Action("GetCwCfsModelItemList2") %>', f, shown); }
 function act_DeleteItem() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteItem?")) return; var f = View.read("p_DeleteItem"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteItem") %>', f, query); }

@@ -3,21 +3,38 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>RptCwPL - Edit</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
+<div id="search">
+<label>TEMPLATE <input name="TEMPLATE" /></label>
+<label>ACCDATE <input name="ACCDATE" /></label>
+<label>LINENUM <input name="LINENUM" /></label>
+</div><div id="qargs">
+<label>TEMPLATE <input name="TEMPLATE" value="" /></label>
+<label>ACCDATE <input name="ACCDATE" value="" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+</div>
 <pre id="out"></pre>
-<h3>GetDetailList</h3><div>
-<button type="button" onclick="load_GetDetailList()">GetDetailList</button>
-<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
-</div><table id="t_GetDetailList" border="1"></table>
-<table id="r_GetDetailList"></table><button type="button" onclick="View.addRow('t_GetDetailList', 'r_GetDetailList', { GID: loaded.GID })">新行</button><button type="button" onclick="View.setRow('t_GetDetailList', 'r_GetDetailList')">改行</button>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
+<fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>LINKGID <input name="LINKGID" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
+<fieldset id="p_GetRecount"><legend>GetRecount</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetRecount()">GetRecount</button></fieldset>
+</div>
+<table id="res" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "TEMPLATE", "ACCDATE", "LINENUM", "ACCTYPE", "QTYLASTBLC", "QTYBLC", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME"]);
-View.rowForm("t_GetDetailList", "r_GetDetailList", ["GID", "LINKGID", "ACCGID", "LINENUM", "OPERATORS", "QTYLASTBLC", "QTYBLC", "MODIFIEDUSER", "MODIFIEDTIME", "ACCNAME", "ACCDATE", "ACCIDNAME"]);
-function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetailList") %>', { ACCDATE: loaded.ACCDATE, condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDetailList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetDetailList(); }
-loaded = {}; View.fill("fields", loaded);
-function act_DeleteDetail() { var rows = View.need("t_GetDetailList"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, function () { load_GetDetailList(); }); }
+function shown(a) { View.table("res", View.found(a)); }
+function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("GID", row.GID); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act_GetDataListStr() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListStr"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListSQL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListSQL"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
+function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("SaveEdit") %>', f, query); }
+function act_GetRecount() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetRecount"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetRecount") %>', f, shown); }
+query();
 </script>
 </asp:Content>
