@@ -8,9 +8,9 @@
 <label>FeeStatus <input name="FeeStatus" /></label>
 <label>FeeStatus_Ref <input name="FeeStatus_Ref" /></label>
 </div><div id="qargs">
-<label>billno <input name="billno" value="" /></label>
-<label>type <input name="type" value="0" /></label>
-<label>optype <input name="optype" value="" /></label>
+<label>billno <input name="billno" value="<%: Request["billno"] ?? "" %>" /></label>
+<label>type <input name="type" value="<%: Request["type"] ?? "0" %>" /></label>
+<label>optype <input name="optype" value="<%: Request["optype"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -8,8 +8,7 @@
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>BILLNO <input name="BILLNO" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -24,9 +23,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetDataListSQL() { var f = View.read("p_GetDataListSQL"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
 function act_GetCodeCurrencyList() { var f = View.read("p_GetCodeCurrencyList"); View.post('<%= Url.Action("GetCodeCurrencyList") %>', f, shown); }
 function act_onIsCwVouchers() { var f = View.read("p_onIsCwVouchers"); View.post('<%= Url.Action("onIsCwVouchers") %>', f, query); }

@@ -4,13 +4,13 @@
 <h2>MsCwVouchersGlSettlement - PayAppEdit</h2>
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
+<p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>BILLNO <input name="BILLNO" /></label>
 <label>BILLDATE <input name="BILLDATE" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <div id="views">
 <button type="button" onclick="openView('RecvAppEdit', '<%= Url.Action("RecvAppEdit") %>')">RecvAppEdit</button>
@@ -28,9 +28,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
 query();
 </script>

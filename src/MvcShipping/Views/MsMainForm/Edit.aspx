@@ -3,13 +3,13 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>系统界面主界面设置 (MsMainForm - Edit)</h2>
 
+<p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 <label>MODULENAME <input name="MODULENAME" /></label>
 <label>MODULETITLE <input name="MODULETITLE" /></label>
 <label>MODULEURL <input name="MODULEURL" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -24,9 +24,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetUserDataList() { var f = View.read("p_GetUserDataList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserDataList") %>', f, shown); }
 function act_GetUserMainList() { var f = View.read("p_GetUserMainList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserMainList") %>', f, shown); }
 function act_SaveUserSetDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveUserSetDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveUserSetDetail") %>', f, query); }

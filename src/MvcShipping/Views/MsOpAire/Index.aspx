@@ -8,7 +8,7 @@
 <label>CUSTNO <input name="CUSTNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 </div><div id="qargs">
-<label>load <input name="load" value="" /></label>
+<label>load <input name="load" value="<%: Request["load"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

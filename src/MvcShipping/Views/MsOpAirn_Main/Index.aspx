@@ -4,8 +4,7 @@
 <h2>MsOpAirn_Main - Index</h2>
 
 <div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <div id="views">
 <button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
@@ -18,9 +17,7 @@
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
 </script>
 </asp:Content>

@@ -8,8 +8,8 @@
 <label>OPFIELD <input name="OPFIELD" /></label>
 <label>STATUS <input name="STATUS" /></label>
 </div><div id="qargs">
-<label>BsNo <input name="BsNo" value="" /></label>
-<label>OPField <input name="OPField" value="" /></label>
+<label>BsNo <input name="BsNo" value="<%: Request["BsNo"] ?? "" %>" /></label>
+<label>OPField <input name="OPField" value="<%: Request["OPField"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -8,8 +8,8 @@
 <label>RECEIPTNO <input name="RECEIPTNO" /></label>
 <label>RECEIPTTYPE <input name="RECEIPTTYPE" /></label>
 </div><div id="qargs">
-<label>billno <input name="billno" value="" /></label>
-<label>optype <input name="optype" value="" /></label>
+<label>billno <input name="billno" value="<%: Request["billno"] ?? "" %>" /></label>
+<label>optype <input name="optype" value="<%: Request["optype"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>

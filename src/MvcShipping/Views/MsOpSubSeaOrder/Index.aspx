@@ -8,8 +8,8 @@
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>ORDNO <input name="ORDNO" /></label>
 </div><div id="qargs">
-<label>billtype <input name="billtype" value="" /></label>
-<label>ortype <input name="ortype" value="0" /></label>
+<label>billtype <input name="billtype" value="<%: Request["billtype"] ?? "0" %>" /></label>
+<label>ortype <input name="ortype" value="<%: Request["ortype"] ?? "0" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -3,6 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsRptNoTotal - DrIndex</h2>
 
+<p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 </div>
 <div id="views">

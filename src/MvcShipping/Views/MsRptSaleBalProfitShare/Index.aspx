@@ -5,9 +5,9 @@
 
 <div id="search">
 </div><div id="qargs">
-<label>stlcondition <input name="stlcondition" value="" /></label>
-<label>isdrzero <input name="isdrzero" value="false" /></label>
-<label>printstr <input name="printstr" value="" /></label>
+<label>stlcondition <input name="stlcondition" value="<%: Request["stlcondition"] ?? "" %>" /></label>
+<label>isdrzero <input name="isdrzero" value="<%: Request["isdrzero"] ?? "false" %>" /></label>
+<label>printstr <input name="printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>

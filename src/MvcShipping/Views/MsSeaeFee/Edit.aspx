@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsSeaeFee - Edit</h2>
 
+<p><a href="<%= Url.Action("HistryIndex") %>">HistryIndex</a></p>
 <div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <div id="views">
 <button type="button" onclick="openView('AmendEdit', '<%= Url.Action("AmendEdit") %>')">AmendEdit</button>
@@ -13,6 +13,7 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
+<span id="p_GetBLListData"><button type="button" onclick="act_GetBLListData()">GetBLListData</button></span>
 <span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
 <span id="p_GetCtnUnitList"><button type="button" onclick="act_GetCtnUnitList()">GetCtnUnitList</button></span>
 </div>
@@ -20,10 +21,9 @@
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function act_GetBLListData() { var f = View.read("p_GetBLListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLListData") %>', f, shown); }
 function act_GetBLData() { var f = View.read("p_GetBLData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLData") %>', f, shown); }
 function act_GetCtnUnitList() { var f = View.read("p_GetCtnUnitList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnUnitList") %>', f, shown); }
 </script>

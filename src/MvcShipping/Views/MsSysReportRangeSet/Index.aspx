@@ -4,8 +4,7 @@
 <h2>MsSysReportRangeSet - Index</h2>
 
 <div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -17,9 +16,7 @@
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetUseReportList() { var f = View.read("p_GetUseReportList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetUseReportList") %>', f, shown); }
 function act_SetRptUseClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SetRptUseClick"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SetRptUseClick") %>', f, shown); }
 </script>

@@ -8,13 +8,12 @@
 <label>CUSTNO <input name="CUSTNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 </div><div id="qargs">
-<label>ACCDATEbgn <input name="ACCDATEbgn" value="" /></label>
-<label>ACCDATEend <input name="ACCDATEend" value="" /></label>
-<label>strCbHSKM <input name="strCbHSKM" value="" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
+<label>ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
+<label>ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
+<label>strCbHSKM <input name="strCbHSKM" value="<%: Request["strCbHSKM"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -27,9 +26,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataListSQL() { var f = View.read("p_GetDataListSQL"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
 query();

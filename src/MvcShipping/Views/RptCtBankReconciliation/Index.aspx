@@ -8,12 +8,11 @@
 <label>AMOUNT1 <input name="AMOUNT1" /></label>
 <label>LINENUM1 <input name="LINENUM1" /></label>
 </div><div id="qargs">
-<label>sACCGID <input name="sACCGID" value="" /></label>
-<label>sFCYNO <input name="sFCYNO" value="" /></label>
-<label>sVOUDATE <input name="sVOUDATE" value="" /></label>
+<label>sACCGID <input name="sACCGID" value="<%: Request["sACCGID"] ?? "" %>" /></label>
+<label>sFCYNO <input name="sFCYNO" value="<%: Request["sFCYNO"] ?? "" %>" /></label>
+<label>sVOUDATE <input name="sVOUDATE" value="<%: Request["sVOUDATE"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -25,9 +24,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 query();
 </script>

@@ -8,9 +8,9 @@
 <label>MONTH <input name="MONTH" /></label>
 <label>DAY <input name="DAY" /></label>
 </div><div id="qargs">
-<label>sVOUDATE <input name="sVOUDATE" value="" /></label>
-<label>sACCID <input name="sACCID" value="" /></label>
-<label>sCURRENCY <input name="sCURRENCY" value="" /></label>
+<label>sVOUDATE <input name="sVOUDATE" value="<%: Request["sVOUDATE"] ?? "" %>" /></label>
+<label>sACCID <input name="sACCID" value="<%: Request["sACCID"] ?? "" %>" /></label>
+<label>sCURRENCY <input name="sCURRENCY" value="<%: Request["sCURRENCY"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -4,16 +4,16 @@
 <h2>RptCwCfs - Edit</h2>
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
+<p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 <label>MODELGID <input name="MODELGID" /></label>
 <label>ITEMGID <input name="ITEMGID" /></label>
 <label>ACCDATE <input name="ACCDATE" /></label>
 </div><div id="qargs">
-<label>sMODELGID <input name="sMODELGID" value="" /></label>
-<label>sACCDATE <input name="sACCDATE" value="" /></label>
+<label>sMODELGID <input name="sMODELGID" value="<%: Request["sMODELGID"] ?? "" %>" /></label>
+<label>sACCDATE <input name="sACCDATE" value="<%: Request["sACCDATE"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -40,9 +40,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataListSQL() { var f = View.read("p_GetDataListSQL"); View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
 function act_GetDataListTZ() { var f = View.read("p_GetDataListTZ"); f.start = 0; f.limit = 1000; f.sort = ""; View.post('<%= Url.Action("GetDataListTZ") %>', f, shown); }

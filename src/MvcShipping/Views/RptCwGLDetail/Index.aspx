@@ -6,18 +6,17 @@
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 </div><div id="qargs">
-<label>ACCDATEbgn <input name="ACCDATEbgn" value="" /></label>
-<label>ACCDATEend <input name="ACCDATEend" value="" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
-<label>strACCID <input name="strACCID" value="" /></label>
-<label>strCustNAME <input name="strCustNAME" value="" /></label>
-<label>strDeptName <input name="strDeptName" value="" /></label>
-<label>strSALE <input name="strSALE" value="" /></label>
-<label>strITEMNAME <input name="strITEMNAME" value="" /></label>
-<label>sType <input name="sType" value="" /></label>
+<label>ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
+<label>ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
+<label>strACCID <input name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label>
+<label>strCustNAME <input name="strCustNAME" value="<%: Request["strCustNAME"] ?? "" %>" /></label>
+<label>strDeptName <input name="strDeptName" value="<%: Request["strDeptName"] ?? "" %>" /></label>
+<label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
+<label>strITEMNAME <input name="strITEMNAME" value="<%: Request["strITEMNAME"] ?? "" %>" /></label>
+<label>sType <input name="sType" value="<%: Request["sType"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -30,9 +29,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
-function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
-document.getElementById("grid").onopen = openRow;
+function openRow(row) { }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetCodeCurrencyList() { var f = View.read("p_GetCodeCurrencyList"); View.post('<%= Url.Action("GetCodeCurrencyList") %>', f, shown); }
 query();

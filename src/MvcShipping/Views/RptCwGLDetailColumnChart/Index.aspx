@@ -6,17 +6,17 @@
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 </div><div id="qargs">
-<label>strACCDATE <input name="strACCDATE" value="" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
-<label>strACCID <input name="strACCID" value="" /></label>
-<label>strCustNAME <input name="strCustNAME" value="" /></label>
-<label>strDeptName <input name="strDeptName" value="" /></label>
-<label>strSALE <input name="strSALE" value="" /></label>
-<label>strITEMNAME <input name="strITEMNAME" value="" /></label>
-<label>strSubjectAccount <input name="strSubjectAccount" value="" /></label>
-<label>acctype <input name="acctype" value="" /></label>
-<label>sumfieldtype <input name="sumfieldtype" value="" /></label>
-<label>isDETAILED <input name="isDETAILED" value="" /></label>
+<label>strACCDATE <input name="strACCDATE" value="<%: Request["strACCDATE"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
+<label>strACCID <input name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label>
+<label>strCustNAME <input name="strCustNAME" value="<%: Request["strCustNAME"] ?? "" %>" /></label>
+<label>strDeptName <input name="strDeptName" value="<%: Request["strDeptName"] ?? "" %>" /></label>
+<label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
+<label>strITEMNAME <input name="strITEMNAME" value="<%: Request["strITEMNAME"] ?? "" %>" /></label>
+<label>strSubjectAccount <input name="strSubjectAccount" value="<%: Request["strSubjectAccount"] ?? "" %>" /></label>
+<label>acctype <input name="acctype" value="<%: Request["acctype"] ?? "" %>" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "" %>" /></label>
+<label>isDETAILED <input name="isDETAILED" value="<%: Request["isDETAILED"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>

@@ -8,10 +8,10 @@
 <label>MONTHNO <input name="MONTHNO" /></label>
 <label>MONTHNUM <input name="MONTHNUM" /></label>
 </div><div id="qargs">
-<label>printstr <input name="printstr" value="" /></label>
-<label>sumfieldtype <input name="sumfieldtype" value="" /></label>
-<label>startmonth <input name="startmonth" value="" /></label>
-<label>endmonth <input name="endmonth" value="" /></label>
+<label>printstr <input name="printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "" %>" /></label>
+<label>startmonth <input name="startmonth" value="<%: Request["startmonth"] ?? "" %>" /></label>
+<label>endmonth <input name="endmonth" value="<%: Request["endmonth"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>

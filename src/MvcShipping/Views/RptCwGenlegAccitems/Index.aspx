@@ -9,11 +9,11 @@
 <label>MONTH <input name="MONTH" /></label>
 <label>LINKGID <input name="LINKGID" /></label>
 </div><div id="qargs">
-<label>ACCDATEbgn <input name="ACCDATEbgn" value="" /></label>
-<label>ACCDATEend <input name="ACCDATEend" value="" /></label>
-<label>strCbHSKM <input name="strCbHSKM" value="" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="" /></label>
-<label>strCbJZFS <input name="strCbJZFS" value="" /></label>
+<label>ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
+<label>ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
+<label>strCbHSKM <input name="strCbHSKM" value="<%: Request["strCbHSKM"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
+<label>strCbJZFS <input name="strCbJZFS" value="<%: Request["strCbJZFS"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -6,8 +6,8 @@
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 </div><div id="qargs">
-<label>strCbZKM <input name="strCbZKM" value="" /></label>
-<label>VOUDATEbgn <input name="VOUDATEbgn" value="" /></label>
+<label>strCbZKM <input name="strCbZKM" value="<%: Request["strCbZKM"] ?? "" %>" /></label>
+<label>VOUDATEbgn <input name="VOUDATEbgn" value="<%: Request["VOUDATEbgn"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
