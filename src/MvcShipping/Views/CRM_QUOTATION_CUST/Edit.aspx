@@ -28,7 +28,7 @@ function load_GetDetailList() { if (loaded) View.fetch('<%= Url.Action("GetDetai
 function subs() { if (handle !== "edit") return; load_GetCARRIERList(); load_GetDetailList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), CARRIERBody: JSON.stringify(document.getElementById("t_GetCARRIERList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetDetailList").rowsData || []), DetailDelBody: "[]", CARRIERBody: JSON.stringify(document.getElementById("t_GetCARRIERList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BLTYPE", "BLSTATUS_REF", "BLSTATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -23,7 +23,7 @@ function load_GetCargoList() { if (loaded) View.fetch('<%= Url.Action("GetCargoL
 function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetCargoList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], CargoBody: JSON.stringify(document.getElementById("t_GetCargoList").rowsData || []), CargoDelBody: JSON.stringify(document.getElementById("t_GetCargoList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], CargoBody: JSON.stringify(document.getElementById("t_GetCargoList").rowsData || []), CargoDelBody: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
