@@ -170,11 +170,11 @@ View.setRow = function (tableId, formId) {
     View.table(tableId, rows);
     table.tBodies[0].rows[i].className = "selected";
 };
-// The form's fields for a Save that compares them with "": like read, but an emptied field whose loaded value was text (or null) is sent as "".
+// The form's fields for a Save that compares them with "": like read, but an emptied field whose loaded value was text is sent as "".
 View.entered = function (fieldsId, keep) {
     var d = View.read(fieldsId, keep), inputs = document.getElementById(fieldsId).getElementsByTagName("input");
     for (var i = 0; i < inputs.length; i++)
-        if (inputs[i].value === "" && keep && (typeof keep[inputs[i].name] === "string" || keep[inputs[i].name] === null)) d[inputs[i].name] = "";
+        if (inputs[i].value === "" && keep && typeof keep[inputs[i].name] === "string") d[inputs[i].name] = "";
     return d;
 };
 // Posts like View.post, but a list's "查询成功" leaves the last action's message standing in #out.
