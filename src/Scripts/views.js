@@ -240,3 +240,74 @@ View.upload = function (url, box) {
     req.onreadystatechange = function () { if (req.readyState === 4) View.say(req.responseText); };
     req.send(data);
 };
+
+// --- gGHI ---
+// The rows of an answer, whatever member holds them (results, list, data...): its first array member.
+View.found = function (answer) {
+    if (answer instanceof Array) return answer;
+    for (var k in answer || {}) if (answer[k] instanceof Array) return answer[k];
+    return View.rows(answer);
+};
+// The record of an answer (GetData's data, dates, Data...): its first member that is an object.
+View.record = function (answer) {
+    for (var k in answer || {}) if (answer[k] && typeof answer[k] === "object" && !(answer[k] instanceof Array)) return answer[k];
+    return null;
+};
+// A record as the parts that the code joins back into one (Save(data, data2, data3...)): n JSON objects, its members shared out in order.
+View.parts = function (record, n) {
+    var keys = [], parts = [];
+    for (var k in record || {}) keys.push(k);
+    for (var i = 0; i < n; i++) {
+        var o = {}, from = Math.floor(keys.length * i / n), to = Math.floor(keys.length * (i + 1) / n);
+        for (var j = from; j < to; j++) o[keys[j]] = record[keys[j]];
+        parts.push(JSON.stringify(o));
+    }
+    return parts;
+};
+// A sub-list's row form: a double click on a row fills it; addFormRow puts its values in as a new chosen row, setRow into the chosen row.
+View.rowForm = function (tableId, formId, names) {
+    View.form(formId, names);
+    document.getElementById(tableId).onopen = function (row) { View.fill(formId, row); };
+};
+View.addFormRow = function (tableId, formId, keep) {
+    var table = document.getElementById(tableId), rows = (table.rowsData || []).slice();
+    var row = View.read(formId);
+    for (var k in keep || {}) if (!(k in row)) row[k] = keep[k];
+    rows.push(row);
+    View.table(tableId, rows);
+    table.tBodies[0].rows[rows.length - 1].className = "selected";
+};
+View.setRow = function (tableId, formId) {
+    var table = document.getElementById(tableId), list = View.need(tableId);
+    if (!list) return;
+    var i = table.rowsData.indexOf(list[0]), rows = table.rowsData.slice();
+    rows[i] = View.read(formId, list[0]);
+    View.table(tableId, rows);
+    table.tBodies[0].rows[i].className = "selected";
+};
+// The form's fields for a Save that compares them with "": like read, but an emptied field whose loaded value was text is sent as "".
+View.entered = function (fieldsId, keep) {
+    var d = View.read(fieldsId, keep), inputs = document.getElementById(fieldsId).getElementsByTagName("input");
+    for (var i = 0; i < inputs.length; i++)
+        if (inputs[i].value === "" && keep && typeof keep[inputs[i].name] === "string") d[inputs[i].name] = "";
+    return d;
+};
+// Posts like View.post, but a list's "查询成功" leaves the last action's message standing in #out.
+View.fetch = function (url, fields, done) {
+    var out = document.getElementById("out"), before = out ? out.textContent : "";
+    View.post(url, fields, function (answer) {
+        if (out && answer && answer.success !== false && answer.Success !== false) out.textContent = before;
+        if (done) done(answer);
+    });
+};
+// A new row's key, as the models' own constructors make one (a Guid).
+View.guid = function () {
+    return "xxxxxxxx-xxxx-4xxx-yxxx-xxxxxxxxxxxx".replace(/[xy]/g, function (c) { var r = Math.random() * 16 | 0; return (c === "x" ? r : (r & 3 | 8)).toString(16); });
+};
+// Whether the record a Save answers with is the one sent: the same key, or (a new one) the same values in the named fields.
+View.same = function (record, sent, key, names) {
+    if (!record) return false;
+    if (sent[key] !== undefined && sent[key] !== "*" && sent[key] !== "") return String(record[key]) === String(sent[key]);
+    for (var i = 0; i < names.length; i++) if (sent[names[i]] !== undefined && String(record[names[i]]) !== String(sent[names[i]])) return false;
+    return true;
+};

@@ -1,46 +1,31 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsCtExplan - Edit" %>
-<asp:Content ContentPlaceHolderID="head" runat="server"></asp:Content>
+<asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCtExplan - Edit</h2>
-<div id="load">
-handle <input name="handle" value="<%: Request["handle"] %>" />
-condition <input name="condition" value="<%: Request["condition"] %>" />
-<button type="button" onclick="load()">GetData</button>
-</div>
+
 <table id="fields"></table>
-<div id="args">
-<button type="button" onclick="save()">Save</button>
-</div>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetDataListDetail</h3><div>
+<button type="button" onclick="load_GetDataListDetail()">GetDataListDetail</button>
+<fieldset id="p_SaveDetail"><legend>SaveDetail</legend><label>sLINKGID <input name="sLINKGID" /></label> <button type="button" onclick="act_SaveDetail()">SaveDetail</button></fieldset>
+<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
+</div><table id="t_GetDataListDetail" border="1"></table>
+<table id="r_GetDataListDetail"></table><button type="button" onclick="View.addFormRow('t_GetDataListDetail', 'r_GetDataListDetail', { LINKGID: loaded.GID, GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetDataListDetail', 'r_GetDataListDetail')">改行</button>
 <script type="text/javascript">
-function post(url, box, more, done) {
-    var x = new XMLHttpRequest(), f = box ? document.getElementById(box).getElementsByTagName('input') : [], p = more ? [more] : [];
-    for (var i = 0; i < f.length; i++) p.push(f[i].name + '=' + encodeURIComponent(f[i].value));
-    x.open('POST', url);
-    x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
-    x.onload = function () { var r; try { r = JSON.parse(x.responseText); } catch (e) { r = null; } document.getElementById('out').textContent = r ? '' : x.responseText; if (r) done(r); };
-    x.send(p.join('&'));
-}
-function text(v) { return v == null ? '' : typeof v == 'object' ? JSON.stringify(v) : String(v); }
-var fields = ["LoginUserCode", "LoginUserName", "GID", "EXPLANTYPE", "MODULETYPE", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME"], t = document.getElementById('fields');
-function row(f) { t.insertRow(-1).innerHTML = '<td>' + f + '</td><td><input id="f_' + f + '" /></td>'; }
-fields.forEach(row);
-function load() {
-    post('<%= Url.Action("GetData") %>', 'load', '', function (r) {
-        var d = r.data || r.Data || r.root || r;
-        if (d instanceof Array) d = d[0];
-        if (!d || typeof d != 'object') return;
-        if (!fields.length) for (var k in d) { fields.push(k); row(k); }
-        fields.forEach(function (f) { document.getElementById('f_' + f).value = text(d[f]); });
-    });
-}
-load();
+var handle = View.query("handle") || "add", loaded = null;
+View.form("fields", ["GID", "EXPLANTYPE", "MODULETYPE", "STARTGID", "CORPID", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME"]);
+View.rowForm("t_GetDataListDetail", "r_GetDataListDetail", ["GID", "LINKGID", "EXPLAN", "MODIFIEDUSER", "MODIFIEDTIME", "MODIFIEDUSERNAME"]);
+function load_GetDataListDetail() { if (loaded) View.fetch('<%= Url.Action("GetDataListDetail") %>', { condition: View.key("LINKGID", loaded.GID) }, function (a) { View.table("t_GetDataListDetail", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetDataListDetail(); }
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var d = {};
-    fields.forEach(function (f) { var v = document.getElementById('f_' + f).value; if (v !== '') d[f] = v; });
-    post('<%= Url.Action("Save") %>', 'args', 'data=' + encodeURIComponent(JSON.stringify(d)), function (r) {
-        document.getElementById('out').textContent = JSON.stringify(r);
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { data: JSON.stringify(rec) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["EXPLANTYPE", "MODULETYPE", "STARTGID"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
+function act_SaveDetail() { var rows = View.need("t_GetDataListDetail"); if (!rows) return; var f = View.read("p_SaveDetail"); f.data = JSON.stringify(rows[0]); if (!f.sLINKGID) f.sLINKGID = loaded.GID; View.post('<%= Url.Action("SaveDetail") %>', f, function () { load_GetDataListDetail(); }); }
+function act_DeleteDetail() { var rows = View.need("t_GetDataListDetail"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, function () { load_GetDataListDetail(); }); }
 </script>
 </asp:Content>
