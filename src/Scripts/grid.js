@@ -162,11 +162,19 @@ Grid.text = function (url) {
 // salesman's shown name): Combo.init, and the part after " | " into hd_comboX (or hiddenId).
 Combo.initName = function (name, url, hiddenId) {
     Combo.init(name, url, hiddenId);
+    return Combo.keepsName(name, hiddenId);
+};
+// The started combo X writes the name part of its text, as it is typed and as a choice is confirmed.
+Combo.keepsName = function (name, hiddenId) {
     var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
-    if (input) input.addEventListener("input", function () {
-        var at = input.value.indexOf(" | ");
-        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
-    });
+    if (!input || input.named) return input;
+    var write = input.oninput;
+    input.named = true;
+    input.oninput = input.onchange = function () {
+        write();
+        hidden.value = input.value.replace(/^.* \| /, "");
+    };
+    return input;
 };
 // A combo whose choices no code names (a day, a cut-off typed freely): a labelled text box whose
 // text goes into hd_comboX (or hiddenId).
@@ -303,16 +311,6 @@ Grid.loadRows = function (tableId, url, hiddenId, done) {
     };
     req.send(null);
 };
-// Combo.keepName is Combo.initName whose name stays in hd_comboX also when a choice is confirmed
-// (the change event, where Combo.init writes the option's code).
-Combo.keepName = function (name, url, hiddenId) {
-    Combo.initName(name, url, hiddenId);
-    var input = document.getElementById("combo_" + name), hidden = document.getElementById(hiddenId || "hd_combo" + name);
-    if (input) input.addEventListener("change", function () {
-        var at = input.value.indexOf(" | ");
-        hidden.value = at >= 0 ? input.value.substring(at + 3) : input.value;
-    });
-};
 
 // --- group A ---
 // Combo.at: a combo (Combo.init) put where the page's empty select ddlX stands for its field (the
@@ -331,13 +329,6 @@ Combo.at = function (name, url, hiddenId) {
     return document.getElementById("combo_" + name);
 };
 Combo.name = function (name, url, hiddenId) {
-    var input = Combo.at(name, url, hiddenId), hidden = document.getElementById(hiddenId || "hd_combo" + name);
-    if (!input || input.named) return input;
-    var write = input.oninput;
-    input.named = true;
-    input.oninput = input.onchange = function () {
-        write();
-        hidden.value = input.value.replace(/^.* \| /, "");
-    };
-    return input;
+    Combo.at(name, url, hiddenId);
+    return Combo.keepsName(name, hiddenId);
 };

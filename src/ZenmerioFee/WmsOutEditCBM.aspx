@@ -18,7 +18,7 @@
         // Each combo offers its adapter's choices beside its select and writes the one chosen into its hidden field
         // (the form keeps names: the part after " | " of a client's choice).
         function combo(name, url, hidden, select) {
-            Combo.keepName(name, url, hidden);
+            Combo.initName(name, url, hidden);
             select = document.getElementById(select);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }

@@ -230,7 +230,7 @@
         function combo(name) {
             var old = document.getElementById("combo_" + name);
             if (old) old.parentNode.parentNode.removeChild(old.parentNode);
-            Combo.keepName(name, combos[name][0], combos[name][1]);
+            Combo.initName(name, combos[name][0], combos[name][1]);
             var select = document.getElementById("ddl" + name);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }

@@ -110,7 +110,7 @@
             STORAGENAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISWAREHOUSE", "hd_comboSTORAGENAME"]
         };
         for (var name in combos) {
-            Combo.keepName(name, combos[name][0], combos[name][1]);
+            Combo.initName(name, combos[name][0], combos[name][1]);
             var select = document.getElementById("ddl" + name);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }

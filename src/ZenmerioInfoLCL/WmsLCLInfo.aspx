@@ -9,7 +9,7 @@
         // Each combo offers its adapter's choices beside its select and writes the one chosen into hd_comboX
         // (the form keeps names: the part after " | " of a client's, a user's or a goods' choice).
         function combo(name, url, hidden) {
-            Combo.keepName(name, url, hidden);
+            Combo.initName(name, url, hidden);
             var select = document.getElementById("ddl" + name);
             select.parentNode.insertBefore(document.getElementById("combo_" + name).parentNode, select);
         }
