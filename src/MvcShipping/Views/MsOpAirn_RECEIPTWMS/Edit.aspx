@@ -11,7 +11,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.GID, GID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.GID, GID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CUSTCODE", "CUSTOMERNAME", "RTYPE", "FIRSTCODE", "STARTNO", "ENDNO", "RCOUNT", "ISBAOCANG", "DEPTGID", "OP", "OPDATE", "REMARK", "STATUS", "TimeMark"]);

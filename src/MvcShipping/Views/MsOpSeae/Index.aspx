@@ -53,7 +53,7 @@
 <fieldset id="p_AddFenAdd"><legend>AddFenAdd</legend><label>bsno <input name="bsno" /></label> <label>ctnid <input name="ctnid" /></label> <button type="button" onclick="act_AddFenAdd()">AddFenAdd</button></fieldset>
 <fieldset id="p_SaveCoscoExcel"><legend>SaveCoscoExcel</legend><label>mbill <input name="mbill" /></label> <label>fenbody <input name="fenbody" /></label> <button type="button" onclick="act_SaveCoscoExcel()">SaveCoscoExcel</button></fieldset>
 <span id="p_modify"><button type="button" onclick="act_modify()">modify</button></span>
-<span id="p_GetShipperList"><button type="button" onclick="act_GetShipperList()">GetShipperList</button></span>
+<span id="p_GetShipperList"><label>SHORTNAME <input name="SHORTNAME" /></label> <button type="button" onclick="act_GetShipperList()">GetShipperList</button></span>
 <fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
 <fieldset id="p_BillSave"><legend>BillSave</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_BillSave()">BillSave</button></fieldset>
 <span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
@@ -128,7 +128,7 @@ function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; v
 function act_AddFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AddFenAdd"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddFenAdd") %>', f, query); }
 function act_SaveCoscoExcel() { var f = View.read("p_SaveCoscoExcel"); View.post('<%= Url.Action("SaveCoscoExcel") %>', f, query); }
 function act_modify() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_modify"); f.data = JSON.stringify(rows); f.modifydata = JSON.stringify(rows[0]); View.post('<%= Url.Action("modify") %>', f, query); }
-function act_GetShipperList() { var f = View.read("p_GetShipperList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetShipperList") %>', f, shown); }
+function act_GetShipperList() { var f = { condition: View.condition("p_GetShipperList") }; View.post('<%= Url.Action("GetShipperList") %>', f, shown); }
 function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
 function act_BillSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows); View.post('<%= Url.Action("BillSave") %>', f, query); }
 function act_BillDelete() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillDelete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillDelete") %>', f, query); }
