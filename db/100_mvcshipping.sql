@@ -533,7 +533,7 @@ CREATE TABLE [dbo].[ch_fee_Settlement] (
     [ACCOUNTRMB] nvarchar(200) NULL,
     [RATE] decimal(18,4) NULL,
     [ACCOUNTUSD] nvarchar(200) NULL,
-    [BILLTYPE] int NULL,
+    [BILLTYPE] int NULL DEFAULT (0),
     [VOUCHERNO] nvarchar(200) NULL,
     [SETTLEUSER] nvarchar(200) NULL,
     [SETTLETIME] datetime NULL,
@@ -2262,6 +2262,7 @@ CREATE TABLE [dbo].[cw_vouitems] (
     [BLNO] nvarchar(200) NULL,
     [ITEMGID] varchar(36) NULL,
     [DEPTGID] varchar(36) NULL,
+    [CORPACC] nvarchar(200) NULL,
     [ACCALL] nvarchar(200) NULL
 )
 GO

@@ -65,7 +65,6 @@ CREATE TABLE [dbo].[tSysEnumValue] (
     [DispIndex] decimal(18,4) NULL,
     [FeeStatus] int NULL,
     [FeeType] nvarchar(200) NULL,
-    [fueltype] nvarchar(200) NULL,
     [HZSTATUS] int NULL,
     [Inspection_Storage] int NULL,
     [IsDefault] bit NULL DEFAULT (0),

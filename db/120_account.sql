@@ -327,7 +327,7 @@ CREATE TABLE [dbo].[ch_fee_recvapplication] (
     [CUSTOMERNAME] nvarchar(200) NULL,
     [CURR] nvarchar(200) NULL,
     [INVOICETITLE] nvarchar(200) NULL,
-    [SETTLETYPE] int NULL,
+    [SETTLETYPE] int NULL DEFAULT (0),
     [RECVTIME] datetime NULL,
     [APPLICANT] nvarchar(200) NULL,
     [APPLYTIME] datetime NULL,
