@@ -29,13 +29,13 @@ INSERT INTO cw_design_gl (GID, ISFILLSERIALNO, ISSETTLEMENTSOPEN, CORPID) VALUES
 GO
 
 -- The general ledger's vouchers line by line (MsCwVouchersGl and the ledgers and statements that
--- read it): each entry (cw_vouitems_gl) with its voucher's number, date, period and state
+-- read it): each entry (cw_vouitems_gl) with its voucher's number, date, period, state and checker
 -- (cw_vouchers_gl), its period as yyyy-MM, the names of its department and cost item, and its
 -- account's GID in the chart of the voucher's year (the bank journal's import from vouchers reads it).
 CREATE VIEW [dbo].[VW_cw_vouchers_vouitems_gl] AS
 SELECT i.GID, v.ORDNO, v.VOUNO, v.VKNO, v.VOUDATE, v.ACCYEAR, v.ACCMONTH, v.ACCYEAR + '-' + v.ACCMONTH AS ACCDATE,
        v.ATTACHS, v.FCY, v.QTY, v.VOUPROP, v.PREPARED, v.CHECKED, v.ENTERED, v.ERRMSG, v.ISDELETE, v.DELETEUSER, v.DELETETIME,
-       v.VOUALLNO, v.ISEXPORT, v.ISCHECKED, v.CHECKEDTIME, v.CarryOverType,
+       v.VOUALLNO, v.ISEXPORT, v.ISCHECKED, v.CHECKEDTIME, v.CHECKED AS CHECKEDGID, v.CarryOverType,
        i.ITEMNO, i.ACCID, i.PACCID, i.ACCNAME, i.ACCALL, i.PROPERTY, i.GRADE, i.DC, i.AMTDR, i.AMTCR, i.ISFCY, i.FCYNO, i.FCYNAME,
        i.FCYEXRATE, i.FCYDR, i.FCYCR, i.FCYAMT, i.QTYUNIT, i.QTYDR, i.QTYCR, i.EXPLAN, i.ISDEPTACC, i.ISEMPLACC, i.ISCORPACC, i.ISITEMACC,
        i.DEPTID, i.EMPLID, i.CORPID, i.PITEMID, i.ITEMID, i.FIELD1, i.FIELD2, i.FIELD3, i.FIELD4, i.FIELD5, i.FIELD6, i.FIELD7, i.FIELD8,

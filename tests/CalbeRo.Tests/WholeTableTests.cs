@@ -97,5 +97,51 @@ namespace CalbeRo.Tests
             Assert.Contains("alert('操作完成！')", Press("Button4", "凭证科目全称"));
             Assert.Equal("应收账款▁青岛船代", WebSession.Scalar("SELECT ACCALL FROM cw_vouitems WHERE GID = @p0", item));
         }
+
+        // The repair page's 生成台账凭证 (Button5): each voucher number that fees carry is made again from its
+        // fees through the ledger's settings (cw_design_gl: its accounts, income in full), in the year of the books' month: the voucher's
+        // old entries go, and it gets the receivable and the income of its fees under its own number
+        [Fact]
+        public void LedgerVouchersAreMadeAgainFromTheirFees()
+        {
+            const string month = "SELECT ISNULL((SELECT TOP 1 SUBSTRING(CONVERT(varchar, DATEADD(month, 1, (ACCDATE + '-01')), 23), 1, 7) FROM cw_carry_over ORDER BY ACCDATE DESC), (SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 OR ISDELETE IS NULL ORDER BY STARTMONTH DESC))";
+            if (WebSession.Scalar(month) == DBNull.Value)
+                new MvcJob("MvcShipping/MsCwDesignStartusing").Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"台账\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]");
+            string year = Convert.ToString(WebSession.Scalar(month)).Substring(0, 4);
+            string ar = WebSession.Unique("1122", 12), income = WebSession.Unique("6001", 12), ap = WebSession.Unique("2202", 12), cost = WebSession.Unique("6401", 12);
+            foreach (var account in new[] { new[] { ar, "应收账款", "借", "ZC" }, new[] { income, "主营业务收入", "贷", "SY" }, new[] { ap, "应付账款", "贷", "FZ" }, new[] { cost, "主营业务成本", "借", "SY" } })
+                WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID) VALUES (NEWID(), @p0, @p1, 1, @p2, @p3, '01', 1, 0, @p4)", account[0], account[1], account[2], year, account[3]);
+            string fee = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BS"), ordno = Guid.NewGuid().ToString(), vouallno = WebSession.Unique("记");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, VOUALLNO) VALUES (@p0, @p1, 1, N'海运费', N'青岛船代', 500, 'RMB', 1, @p2)", fee, bsno, vouallno);
+            WebSession.Execute("INSERT INTO VW_FEE (GID, BSNO, FEETYPE, FEENAME, SETTLEMENTNAME, AMOUNT, CURRENCY, EXCHANGERATE, VOUALLNO) VALUES (@p0, @p1, N'收', N'海运费', N'青岛船代', 500, 'RMB', 1, @p2)", fee, bsno, vouallno);
+            WebSession.Execute("INSERT INTO cw_vouchers_gl (ORDNO, VOUNO, VKNO, VOUALLNO, VOUDATE, ACCYEAR, ACCMONTH, PREPARED, ISCHECKED, ISDELETE) VALUES (@p0, '0001', N'记', @p1, @p2, @p3, '01', N'管理员', 0, 0)", ordno, vouallno, year + "-01-15", year);
+            WebSession.Execute("INSERT INTO cw_vouitems_gl (GID, ORDNO, ITEMNO, ACCID, AMTDR, AMTCR, MODIFIEDTIME) VALUES (NEWID(), @p0, 1, '9999', 1, 0, @p1)", ordno, year + "-01-15");
+            WebSession.Execute("UPDATE cw_design_gl SET AR = @p0, ARFC = @p0, MBINCOME = @p1, TMFCI = @p1, AP = @p2, APFC = @p2, MBSPENDING = @p3, TMSFC = @p3, TVW = N'记', AMCODE = N'全额'", ar, income, ap, cost);
+            try
+            {
+                Assert.Contains("alert('操作完成！')", Press("Button5", "生成台账凭证"));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, MBINCOME = NULL, TMFCI = NULL, AP = NULL, APFC = NULL, MBSPENDING = NULL, TMSFC = NULL, TVW = NULL, AMCODE = NULL");
+            }
+            Assert.Equal(ar + ":500:0;" + income + ":0:500;", Lines(ordno));
+            Assert.Equal(vouallno, WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", ordno));
+        }
+
+        /// <summary>A ledger voucher's entries, as "account:debit:credit;", debits first.</summary>
+        static string Lines(string ordno)
+        {
+            var lines = new System.Text.StringBuilder();
+            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
+            {
+                conn.Open();
+                var cmd = new System.Data.SqlClient.SqlCommand("SELECT ACCID, AMTDR, AMTCR FROM cw_vouitems_gl WHERE ORDNO = @p0 ORDER BY AMTDR DESC", conn);
+                cmd.Parameters.AddWithValue("@p0", ordno);
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read()) lines.Append(reader[0]).Append(':').Append(Convert.ToDecimal(reader[1]).ToString("0")).Append(':').Append(Convert.ToDecimal(reader[2]).ToString("0")).Append(';');
+            }
+            return lines.ToString();
+        }
     }
 }
