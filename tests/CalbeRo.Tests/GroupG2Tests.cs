@@ -321,18 +321,13 @@ namespace CalbeRo.Tests
 
             // the manifest, read back as a new bill under another bill number (the screen's EDI import)
             string copy = WebSession.Unique("MI");
-            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(seae.Web);
-            var upload = new System.Net.Http.MultipartFormDataContent();
-            upload.Add(new System.Net.Http.ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, copy))), "file", "\"" + copy + ".txt\"");
-            string read = client.PostAsync("MvcShipping/MsOpSeae/ImportEdi", upload).Result.Content.ReadAsStringAsync().Result;
+            string read = seae.Web.Upload("MvcShipping/MsOpSeae/ImportEdi", null, "file", copy + ".txt", System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, copy)));
             Assert.True(read.Contains("导入成功1票"), read);
             Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_seae WHERE MBLNO = @p0", copy)));
             Assert.Equal("TGHU1234567", Convert.ToString(WebSession.Scalar("SELECT C.CNTRNO FROM op_ctn C JOIN op_seae B ON B.BSNO = C.BSNO WHERE B.MBLNO = @p0", copy)));
             // and by the sea import screen's EDI import, as a sea import bill
             string arriving = WebSession.Unique("MZ");
-            var importUpload = new System.Net.Http.MultipartFormDataContent();
-            importUpload.Add(new System.Net.Http.ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, arriving))), "file", "\"" + arriving + ".txt\"");
-            string imported = client.PostAsync("MvcShipping/MsOpZenmerio/ImportEdi", importUpload).Result.Content.ReadAsStringAsync().Result;
+            string imported = seae.Web.Upload("MvcShipping/MsOpZenmerio/ImportEdi", null, "file", arriving + ".txt", System.Text.Encoding.UTF8.GetBytes(manifest.Replace(mblno, arriving)));
             Assert.True(imported.Contains("导入成功1票"), imported);
             Assert.Equal("EDI导入", Convert.ToString(WebSession.Scalar("SELECT ORDERTYPE FROM op_zenmerio WHERE MBLNO = @p0", arriving)));
 

@@ -10,7 +10,7 @@ namespace CalbeRo.Tests
     {
         /// <summary>The finance set (总账账套) that the screens work in: the newest one, made through its
         /// screen when there is none.</summary>
-        static string FinanceSet(MvcJob job)
+        internal static string FinanceSet(MvcJob job)
         {
             const string newest = "SELECT TOP 1 GID FROM cw_design_startusing WHERE ISDELETE = 0 ORDER BY STARTMONTH DESC";
             if (WebSession.Scalar(newest) == null)
@@ -501,7 +501,7 @@ namespace CalbeRo.Tests
         }
 
         /// <summary>The lines of the general ledger's voucher of the number given, as "account:debit:credit;".</summary>
-        static string VoucherLines(object vouallno)
+        internal static string VoucherLines(object vouallno)
         {
             var lines = new System.Text.StringBuilder();
             using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))

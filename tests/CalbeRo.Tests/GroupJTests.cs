@@ -1194,11 +1194,7 @@ namespace CalbeRo.Tests
             Assert.Contains("驾驶证.jpg", job.Call("GetFileList", "PID", driver));
 
             // the picture itself, posted as the upload form does
-            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(job.Web);
-            var form = new System.Net.Http.MultipartFormDataContent();
-            form.Add(new System.Net.Http.StringContent(file), "fileGid");
-            form.Add(new System.Net.Http.ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }), "LoadImage", "\"licence.jpg\"");
-            Assert.Contains("上传成功", client.PostAsync("TruckMng/ValreRelDriver/UploadFile", form).Result.Content.ReadAsStringAsync().Result);
+            Assert.Contains("上传成功", job.Web.Upload("TruckMng/ValreRelDriver/UploadFile", null, "LoadImage", "licence.jpg", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, "fileGid", file));
             Assert.Equal(4, Count("SELECT DATALENGTH(IMGFILE) FROM info_files WHERE GID = @p0", file));
 
             Assert.Contains("更新成功", job.Call("SaveFile", "bsno", driver, "body", row(driver, "行驶证.jpg")));

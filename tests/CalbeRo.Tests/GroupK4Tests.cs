@@ -27,15 +27,6 @@ namespace CalbeRo.Tests
             };
         }
 
-        static string Upload(WebSession web, string path, string fileField, string fileName, params string[] fields)
-        {
-            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
-            var form = new System.Net.Http.MultipartFormDataContent();
-            for (int i = 0; i + 1 < fields.Length; i += 2) form.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
-            form.Add(new System.Net.Http.ByteArrayContent(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }), fileField, "\"" + fileName + "\"");
-            return client.PostAsync(path, form).Result.Content.ReadAsStringAsync().Result;
-        }
-
         [Fact]
         public void TheShippingCodeLookupsFindTheContainerLanePortVesselPackageCurrencyAndCountryCodesEntered()
         {
@@ -194,6 +185,9 @@ namespace CalbeRo.Tests
             Assert.Contains("{\"OPLB\":\"op_seae\",\"OPLBNAME\":\"海运出口\"}", call("GetOPLBList", new[] { "condition", "BSNO='" + bsno + "'" }));
         }
 
+        /// <summary>The smallest JPEG file (start and end of image), as the upload forms send a picture.</summary>
+        static readonly byte[] Jpeg = { 0xFF, 0xD8, 0xFF, 0xD9 };
+
         [Fact]
         public void TheRightFlowAndQueryLookupsAnswerForTheRowsEnteredAndAFileIsUploaded()
         {
@@ -225,7 +219,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"success\":false", call("GetWorkFlowStep", new[] { "WorkFlowName", WebSession.Unique("流程") }));
             Assert.Contains("{\"GID\":\"" + flow + "\",\"NAME\":\"" + flowName + "\",\"TYPENO\":\"" + typeNo + "\"", call("GetTYPENO", new[] { "condition", "NAME='" + flowName + "'" }));
 
-            Assert.Contains("文件上传成功", Upload(web, "CommMng/BasicDataRef/File", "file", "附件.jpg", "FilePath", "~/UploadFiles/Common"));
+            Assert.Contains("文件上传成功", web.Upload("CommMng/BasicDataRef/File", null, "file", "附件.jpg", Jpeg, "FilePath", "~/UploadFiles/Common"));
             Assert.Contains("请选择上传的文件", web.Post("CommMng/BasicDataRef/File", new Dictionary<string, string> { { "FilePath", "~/UploadFiles/Common" } }));
         }
 
@@ -234,8 +228,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string cell = WebSession.Unique("CELL");
-            var client = (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
-            var sheet = client.PostAsync("CommMng/PubSys/ExportGrid", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> {
+            var sheet = web.Client.PostAsync("CommMng/PubSys/ExportGrid", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> {
                 { "ExportContent", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("<table><tr><td>" + cell + "</td></tr></table>")) }, { "ExportFile", "车辆.xls" } })).Result;
             Assert.Equal("application/vnd.ms-excel", sheet.Content.Headers.ContentType.MediaType);
             Assert.Contains("attachment", string.Join(";", sheet.Content.Headers.GetValues("Content-Disposition")));
@@ -298,7 +291,7 @@ namespace CalbeRo.Tests
             Assert.Equal(Admin, Field(list, "INPUTBY"));
             string img = Field(list, "GID");
 
-            Assert.Contains("\"success\": true", Upload(job.Web, "MvcContainer/MsOpCtnBsCard/UploadFile", "LoadFile", "valve.jpg", "GID", img, "BSNO", bsno, "type", "1"));
+            Assert.Contains("\"success\": true", job.Web.Upload("MvcContainer/MsOpCtnBsCard/UploadFile", null, "LoadFile", "valve.jpg", Jpeg, "GID", img, "BSNO", bsno, "type", "1"));
             list = job.Call("GetOpCtnRepairListImg", "condition", owner, "sort", "");
             Assert.Equal("valve.jpg", Field(list, "IMAGE1"));
             Assert.StartsWith("../../UploadFiles/MsOpFiles/" + bsno + "/", Field(list, "IMAGE_LINDADDR1"));
@@ -330,7 +323,7 @@ namespace CalbeRo.Tests
             string doc = Guid.NewGuid().ToString();
             Assert.Contains("\"Success\": true", job.Web.Post("Import/ReceiptDoc/SaveDoc", new Dictionary<string, string> { { "BSNO", contract }, { "DocBodyDel", "[]" },
                 { "DocBody", "[{\"GID\":\"" + doc + "\",\"RECEIPTTYPE\":\"单据\",\"R_GID\":\"\",\"BSNO\":\"\",\"URL\":\"\",\"Driect_URL\":\"\"}]" } }));
-            Assert.Contains("上传成功", Upload(job.Web, "Import/ImportTrade/UploadFile", "LoadImage", "invoice.pdf", "fileGid", doc, "HTH", contract, "RECEIPTTYPE", "单据", "fileName_EX", "发票"));
+            Assert.Contains("上传成功", job.Web.Upload("Import/ImportTrade/UploadFile", null, "LoadImage", "invoice.pdf", Jpeg, "fileGid", doc, "HTH", contract, "RECEIPTTYPE", "单据", "fileName_EX", "发票"));
             string url = Convert.ToString(WebSession.Scalar("SELECT URL FROM Receipt_Doc WHERE GID = @p0", doc));
             Assert.StartsWith(contract + "发票_", url);
             Assert.Equal("ftp://selsalin:@/单据/" + contract + "/" + url + ".pdf", Convert.ToString(WebSession.Scalar("SELECT Driect_URL FROM Receipt_Doc WHERE GID = @p0", doc)));

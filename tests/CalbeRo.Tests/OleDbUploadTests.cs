@@ -34,34 +34,13 @@ namespace CalbeRo.Tests
             return ms.ToArray();
         }
 
-        static System.Net.Http.HttpClient Client(WebSession web)
-        {
-            return (System.Net.Http.HttpClient)typeof(WebSession).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
-        }
-
-        /// <summary>Posts a form with the file, as the screen's upload form sends it; for a WebForms page, its hidden fields too.</summary>
-        static string Upload(WebSession web, string path, string page, string fileField, string fileName, byte[] content, params string[] fields)
-        {
-            var form = new System.Net.Http.MultipartFormDataContent();
-            var given = new HashSet<string>();
-            for (int i = 0; i + 1 < fields.Length; i += 2) given.Add(fields[i]);
-            if (page != null)
-                foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]*)\"[^>]*value=\"([^\"]*)\"[^>]*>"))
-                    if (!given.Contains(m.Groups[1].Value)) form.Add(new System.Net.Http.StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
-            for (int i = 0; i + 1 < fields.Length; i += 2) form.Add(new System.Net.Http.StringContent(fields[i + 1]), fields[i]);
-            var file = new System.Net.Http.ByteArrayContent(content);
-            file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/vnd.ms-excel");
-            form.Add(file, fileField, "\"" + fileName + "\"");
-            return Client(web).PostAsync(path, form).Result.Content.ReadAsStringAsync().Result;
-        }
-
         [Fact]
         public void ImportDemoShowsTheRowsOfTheUploadedSheet()
         {
             var web = WebSession.Admin();
             string code = WebSession.Unique("D");
             string page = web.Get("ImportDemo.aspx");
-            string answer = Upload(web, "ImportDemo.aspx", page, "import_file", "demo.xls",
+            string answer = web.Upload("ImportDemo.aspx", page, "import_file", "demo.xls",
                 Workbook(false, new object[] { "CODE", "NAME", "QTY" }, new object[] { code, "第一行", 3 }, new object[] { code + "B", null, 4.5 }),
                 "btn_import", "import");
             Assert.Contains("<td>" + code + "</td><td>第一行</td><td>3</td>", answer);
@@ -77,7 +56,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string a = BoxNo(), b = BoxNo();
-            string answer = Upload(web, "box/boxlist.aspx", web.Get("box/boxlist.aspx"), "file", "boxes.xls",
+            string answer = web.Upload("box/boxlist.aspx", web.Get("box/boxlist.aspx"), "file", "boxes.xls",
                 Workbook(false, new object[] { "cntrno", "cntype", "status", "REMARK" }, new object[] { a, "20GP", 1, "新箱" },
                     new object[] { "AB12", "40HQ", 1, "错号" }, new object[] { b, "40HQ", 2, null }), "Button1", "Import");
             Assert.Contains("导入完成：新增2个，更新0个，跳过1行", answer);
@@ -93,7 +72,7 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO container_info (cntrno, cntype, status) VALUES (@p0, '20GP', 1)", a);
             string vessel = WebSession.Unique("VS");
             WebSession.Execute("INSERT INTO code_vessel (VSID, VESSEL, CNAME) VALUES (@p0, @p1, N'测试船')", Guid.NewGuid().ToString(), vessel);
-            string answer = Upload(web, "box/BoxBusinessExcel.aspx", web.Get("box/BoxBusinessExcel.aspx"), "file", "business.xls",
+            string answer = web.Upload("box/BoxBusinessExcel.aspx", web.Get("box/BoxBusinessExcel.aspx"), "file", "business.xls",
                 Workbook(false, new object[] { "box_no", "blno" }, new object[] { a, "BL" + voyage }, new object[] { missing, "BL2" }),
                 "Vessel", vessel, "Voyage", voyage, "Etd", "2026-03-01", "ReachTime", "2026-03-20", "ddlPORT0", "CNTAO", "ddlPORT", "DEHAM", "hd_comboPORT", "HAMBURG", "ibexcel", "excel");
             Assert.Contains("导入成功1个箱子，以下箱号未登记：" + missing, answer);
@@ -105,7 +84,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string lane = WebSession.Unique("LN");
-            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierLCList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCList.aspx"), "import_file", "lc.xls",
+            string answer = web.Upload("PriceCarrier/CrmPriceCarrierLCList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCList.aspx"), "import_file", "lc.xls",
                 Workbook(false, new object[] { "FLAG", "CARRIER", "CARRIERCN", "LANE", "EFFECTIVEDATE", "BOOKINGFEE", "CTNFEE", "THCFEE", "FILEFEE", "REMARK", "REMARK2" },
                     new object[] { "Y", "MSK", "马士基", lane, "2026-04-01", 100, 20, 370, 50, "拼箱", null },
                     new object[] { "N", "CMA", "达飞", lane, "2026-04-01", 90, 20, 370, 50, "不导入", null },
@@ -120,7 +99,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("BS"), a = BoxNo(), b = BoxNo();
-            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportCtn", null, "LoadExcel", "ctn.xlsx",
+            string answer = web.Upload("MvcShipping/MsOpSeae/ImportCtn", null, "LoadExcel", "ctn.xlsx",
                 Workbook(true, new object[] { "箱号", "铅封号", "尺寸类型", "件数", "重量", "包装单位", "尺码" },
                     new object[] { a, "S1", "40HC", 10, 1200.5, "CARTONS", 20 }, new object[] { b, "S2", "20GP", 5, 800, "CARTONS", 10.5 }),
                 "bsno", bsno);
@@ -133,7 +112,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string head = Guid.NewGuid().ToString(), policy = WebSession.Unique("PI");
-            string answer = Upload(web, "MvcContainer/MsCodeCtnTk/ImportCtnTkInsurance", null, "LoadExcel", "insurance.xls",
+            string answer = web.Upload("MvcContainer/MsCodeCtnTk/ImportCtnTkInsurance", null, "LoadExcel", "insurance.xls",
                 Workbook(false, new object[] { "保险编号", "开始时间", "结束时间", "保险企业" }, new object[] { policy + "A", "2026-01-01", "2026-12-31", "人保" },
                     new object[] { null, "2026-01-01", "2026-12-31", "无编号" }, new object[] { policy + "B", "2026-02-01", "2027-01-31", "平安" }),
                 "bsno", head);
@@ -148,7 +127,7 @@ namespace CalbeRo.Tests
             string contract = WebSession.Unique("HT"), box = BoxNo(), store = WebSession.Unique("KF");
             WebSession.Execute("INSERT INTO import_main (ContractNo, HTH, buyer, ContainerNo) VALUES (@p0, @p1, N'买家', @p2)", contract, "H" + contract, box);
             WebSession.Execute("INSERT INTO info_client (GId, CODENAME, SHORTNAME, ISWAREHOUSE) VALUES (@p0, @p1, @p1, 1)", Guid.NewGuid().ToString(), store);
-            string answer = Upload(web, "Import/GARTADOR_single/File", null, "file", "kc.xls",
+            string answer = web.Upload("Import/GARTADOR_single/File", null, "file", "kc.xls",
                 Workbook(false, new object[] { "序号", "入库日期", "操作日期", "库房", "箱号", "货物", "操作", "件数", "数量", "单价", "金额", "备注" },
                     new object[] { 1, "2026/03/01", "2026/03/05", store, box, "C1", "入库", 100, 100, 2, 200, "首批" },
                     new object[] { 2, "2026/03/01", "2026/03/06", "没有的库房", box, "C1", "出库", 10, 10, 2, 20, null }),
@@ -189,7 +168,7 @@ namespace CalbeRo.Tests
                     "VALUES (@p0, @p1, 2, '6001', N'贷', 0, 650.5, 'RMB', 1, 0, 0, N'运费收入')", Guid.NewGuid().ToString(), ordno);
             }
             var web = WebSession.Admin();
-            var response = Client(web).GetAsync("Reports/RptExport.aspx?handle=MsCwVouchersIndex&formname=MsCwVouchers&gids=" + chosen).Result;
+            var response = web.Client.GetAsync("Reports/RptExport.aspx?handle=MsCwVouchersIndex&formname=MsCwVouchers&gids=" + chosen).Result;
             Assert.Contains("vouitems.dbf", response.Content.Headers.ContentDisposition?.ToString() ?? response.Content.Headers.ToString());
             var rows = DbfRows(response.Content.ReadAsByteArrayAsync().Result);
             Assert.Equal(2, rows.Count);
@@ -202,7 +181,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string mbl = WebSession.Unique("YD"), a = BoxNo(), b = BoxNo();
-            string answer = Upload(web, "TruckMng/ValreRelBs/File", null, "file", "bs.xls",
+            string answer = web.Upload("TruckMng/ValreRelBs/File", null, "file", "bs.xls",
                 Workbook(false, new object[] { "委托单位", "委托日期", "船名/航次", "运单号", "送货地", "目的地", "联系人", "电话", "备注", "货名", "类型", "箱号/封号", "箱型" },
                     new object[] { "演示客户", "2026-03-01", "COSCO/001E", mbl + "A", "青岛港", "济南", "李四", "13800000000", "急", "轮胎", "出口", a + "/S1 " + b + "/S2", "40HC" },
                     new object[] { null, "2026-03-01", "COSCO/001E", mbl + "X", "青岛港", "济南", null, null, "无委托单位", "轮胎", "出口", a + "/S9", "20GP" },
@@ -219,7 +198,7 @@ namespace CalbeRo.Tests
             string acc = Guid.NewGuid().ToString(), explan = WebSession.Unique("LS");
             WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE) VALUES (@p0, @p1, N'银行存款', 1, N'借', '2024', '01', 1, 0)", acc, WebSession.Unique("1002", 12));
             WebSession.Execute("INSERT INTO ct_bank_deploy (GID, ACCGID, FCYNO, STARTROW, VOUDATE, VOUTIME, EXPLAN, DR, CR, BLC) VALUES (@p0, @p1, 'RMB', 'A2:E', 'F1', '', 'F2', 'F3', 'F4', 'F5')", Guid.NewGuid().ToString(), acc);
-            string answer = Upload(web, "MvcShipping/MsCtBankStatement/onImportExcelData", null, "file", "statement.xls",
+            string answer = web.Upload("MvcShipping/MsCtBankStatement/onImportExcelData", null, "file", "statement.xls",
                 Workbook(false, new object[] { "交易日期", "摘要", "收入", "支出", "余额" }, new object[] { "20240110", explan + "收", 1000, "--", 1000 },
                     new object[] { null, "合计", 1000, 300, null }, new object[] { "2024-01-11", explan + "付", null, 300, 700 }),
                 "strACCGID", acc, "strFCYNO", "RMB");
@@ -240,7 +219,7 @@ namespace CalbeRo.Tests
             rows[23] = new object[] { "COSCO STAR", null, null, "QINGDAO", null, "HAMBURG" };
             rows[25] = new object[] { null, null, null, null, null, mbl };
             rows[28] = new object[] { "N/M", null, "10CARTONS", "TYRES" };
-            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportBill", null, "LoadExcel", "bill.xls", Workbook(false, rows), "bsno", "");
+            string answer = web.Upload("MvcShipping/MsOpSeae/ImportBill", null, "LoadExcel", "bill.xls", Workbook(false, rows), "bsno", "");
             Assert.Contains("上传成功", answer);
             Assert.Equal("QINGDAO SHIPPER CO/HAMBURG CONSIGNEE GMBH/COSCO STAR/HAMBURG/10/CARTONS/TYRES", WebSession.Scalar("SELECT SHIPPER + '/' + CONSIGNEE + '/' + VESSEL + '/' + PORTDISCHARGE + '/' + CAST(CAST(PKGS AS int) AS varchar(5)) + '/' + KINDPKGS + '/' + DESCRIPTION FROM op_seae WHERE MBLNO = @p0", mbl));
         }
@@ -250,7 +229,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("BS"), hbl = WebSession.Unique("HB"), box = BoxNo();
             WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO, DESCRIPTION, BSSTATUS, FEESTATUS, BSDATE) VALUES (@p0, @p1, 'TYRES', 0, 0, '2026-03-01')", bsno, WebSession.Unique("MB"));
-            string answer = Upload(web, "MvcShipping/MsOpSeae/ImportMN", null, "LoadExcel", "mn.xls",
+            string answer = web.Upload("MvcShipping/MsOpSeae/ImportMN", null, "LoadExcel", "mn.xls",
                 Workbook(false, new object[] { "分单号", "箱号", "铅封号", "件", "重", "包装", "尺", "品名" },
                     new object[] { hbl + "1", box, "S1", 10, 1200.5, "CARTONS", 20, "STEEL" }, new object[] { null, box, "S1", 3, 30, "CARTONS", 1, "无分单号" },
                     new object[] { hbl + "2", box, "S1", 5, 800, "PALLETS", 10, null }), "bsno", bsno);
@@ -264,7 +243,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("BK");
-            string answer = Upload(web, "MvcShipping/MsOpBulk/ImportDetail", null, "LoadExcel", "bulk.xls",
+            string answer = web.Upload("MvcShipping/MsOpBulk/ImportDetail", null, "LoadExcel", "bulk.xls",
                 Workbook(false, new object[] { "序号", "日期", "车号", "袋数", "毛重", "净重", "皮重", "包装物重", "磅单编号" },
                     new object[] { 1, "2026-03-01", "鲁B12345", 100, 31000, 30000, 900, 100, "P001" }, new object[] { 2, null, "合计", 100, 31000, 30000, 900, 100, null },
                     new object[] { 3, "2026-03-02", "鲁B54321", 50, 16000, 15500, 450, 50, "P002" }), "bsno", bsno, "updatetype", "1");
@@ -277,7 +256,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string code = WebSession.Unique("ST");
-            string answer = Upload(web, "MvcShipping/MsOpRailway/ImportFrPort", null, "LoadExcel", "stations.xls",
+            string answer = web.Upload("MvcShipping/MsOpRailway/ImportFrPort", null, "LoadExcel", "stations.xls",
                 Workbook(false, new object[] { "Code", "英文站名", "俄文站名", "中文站名", "国家代码", "国家代码俄文", "国家铁路简称", "国家", "国家名俄文", "所属城市", "铁路局", "地址" },
                     new object[] { code + "A", "MOSCOW " + code, "Москва", "莫斯科", "RU", "РФ", "RZD", "RUSSIA", "Россия", "MOSCOW", "MSK", "地址1" },
                     new object[] { code + "X", null, "Нет", "无英文名", "RU", "РФ", "RZD", "RUSSIA", "Россия", null, null, null },
@@ -292,7 +271,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("SO"), a = BoxNo(), b = BoxNo();
-            string answer = Upload(web, "MvcShipping/MsOpSubSeaOrder/ImportDetail", null, "LoadExcel", "ecu.xls",
+            string answer = web.Upload("MvcShipping/MsOpSubSeaOrder/ImportDetail", null, "LoadExcel", "ecu.xls",
                 Workbook(false, new object[] { "CONTAINER NO", "SIZE", "TYPE", "STATUS" }, new object[] { a, 22, "DR", "F" },
                     new object[] { null, 40, "HC", "E" }, new object[] { b, 42, "HC", "E" }), "bsno", bsno);
             Assert.Contains("上传成功", answer);
@@ -311,7 +290,7 @@ namespace CalbeRo.Tests
             Func<string, string, object[]> rate = (flight, code) => new object[] { 1, pol, pod, null, null, flight, code, null, null, "备注2", "备注3", 300, 50, 45, 40, 35, 30, 28, 26, 24, null, null, null, 45 };
             var head = new object[24];
             for (int c = 0; c < head.Length; c++) head[c] = "列" + (c + 1);
-            string answer = Upload(web, "MvcShipping/MsOpAirn_Freight/File", null, "file", "rates.xls",
+            string answer = web.Upload("MvcShipping/MsOpAirn_Freight/File", null, "file", "rates.xls",
                 Workbook(false, new object[] { "运价表" }, head, rate("CA931", cargo), rate("CA933", "NOSUCH"), rate("CA935", cargo)), "GID", plan, "AIRLINES", airline);
             Assert.Contains("新增2个", answer);
             Assert.Contains("NOSUCH", answer);
@@ -322,7 +301,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string head = Guid.NewGuid().ToString();
-            string answer = Upload(web, "MvcContainer/MsCodeCtnTk/ImportCtnTkInspect", null, "LoadExcel", "inspect.xlsx",
+            string answer = web.Upload("MvcContainer/MsCodeCtnTk/ImportCtnTkInspect", null, "LoadExcel", "inspect.xlsx",
                 Workbook(true, new object[] { "场站", "入场时间", "年检时间", "周期", "年检企业", "场站费用", "场站币别", "年检费用", "年检币别" },
                     new object[] { "前湾堆场", "2026-01-05", "2026-01-10", 12, "船级社", 150, "RMB", null, "USD" },
                     new object[] { null, "2026-01-06", "2026-01-11", 12, "无场站", 100, "RMB", 50, "USD" }), "bsno", head);
@@ -334,7 +313,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string destination = WebSession.Unique("DS");
-            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierLCLList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCLList.aspx"), "import_file", "lcl.xls",
+            string answer = web.Upload("PriceCarrier/CrmPriceCarrierLCLList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCLList.aspx"), "import_file", "lcl.xls",
                 Workbook(false, new object[] { "FLAG", "LANE", "DESTINATION", "CARRIER", "LCLCOST", "LCLPRICE", "ETD", "TT", "VIA", "EFFECTIVEDATE", "CISF", "REMARK", "REMARK2", "PIRICEVIAPORT" },
                     new object[] { "Y", "欧洲线", destination, "MSK", 35, 45, "周三", 30, "SIN", "2026-04-01", 10, "拼箱", null, "SINGAPORE" },
                     new object[] { "N", "欧洲线", destination, "CMA", 30, 40, "周五", 32, null, "2026-04-01", 10, "不导入", null, null }), "btExcel2", "Excel2");
@@ -351,7 +330,7 @@ namespace CalbeRo.Tests
                 { "ETD", "周三" }, { "TT", "30" }, { "VIA", "DIRECT" }, { "SVC", "AE1" }, { "CARRIERLANE", "AE" }, { "POC", "" }, { "COMMODITY", "FAK" }, { "OWS", "" },
                 { "EFFECTIVEDATE", "2026-04-01" }, { "VALIDDATE", "2026-04-30" }, { "REMARK", "整箱" }, { "MODIFYTIME", "" }, { "PIRICEVIAPORT", "" }, { "PODLOAD", "QINGDAO" } };
             Func<string, object[]> rate = flag => heads.Select(h => h == "FLAG" ? flag : text.ContainsKey(h) ? (object)text[h] : h == "20GP1" ? 1200 : 10).ToArray();
-            string answer = Upload(web, "PriceCarrier/CrmPriceCarrierList.aspx", web.Get("PriceCarrier/CrmPriceCarrierList.aspx"), "import_file", "fcl.xls",
+            string answer = web.Upload("PriceCarrier/CrmPriceCarrierList.aspx", web.Get("PriceCarrier/CrmPriceCarrierList.aspx"), "import_file", "fcl.xls",
                 Workbook(false, heads, rate("Y"), rate("N")), "btExcel2", "Excel2");
             Assert.Contains("导入完毕", answer);
             Assert.Equal("MSK/HAMBURG/1200/FAK", WebSession.Scalar("SELECT CARRIER + '/' + DESTINATION + '/' + CAST(CAST([20GP1] AS int) AS varchar(10)) + '/' + COMMODITY FROM crm_price_carrier WHERE PORTDISCHARGE = @p0 AND TYPE = 'FCL'", pod));
@@ -363,7 +342,7 @@ namespace CalbeRo.Tests
             string mbl = WebSession.Unique("YD");
             foreach (string n in new[] { "A", "B" })
                 WebSession.Execute("INSERT INTO tValreRelBsHead (BillNo, GId, MblNo, CustName) VALUES (@p0, @p1, @p2, N'演示客户')", WebSession.Unique("BN"), WebSession.Unique("TMSBS"), mbl + n);
-            string answer = Upload(web, "TruckMng/ValreRelBs_HT/File", null, "file", "port.xls",
+            string answer = web.Upload("TruckMng/ValreRelBs_HT/File", null, "file", "port.xls",
                 Workbook(false, new object[] { "运单号", "二程船名航次", "到港日期", "截港日期" }, new object[] { mbl + "A", "MSC ANNA/012W", "2026-03-20", "2026-03-18" },
                     new object[] { mbl + "B", "MSC LISA/013W", "2026-03-27", null }));
             Assert.Contains("上传成功", answer);
@@ -382,7 +361,7 @@ namespace CalbeRo.Tests
                 new object[] { "N001", "2026/03/05", truck, city, contract + "A", 1500 },
                 new object[] { null, "2026/03/05", "鲁X0000", city, contract + "X", 500 },
                 new object[] { null, null, truck, city, contract + "B", 1000 } };
-            string answer = Upload(web, "TruckMng/ValreRel_HH_ZY/File", null, "file", "haulage.xls", Workbook(false, rows), "_Price_1", "0.5", "_Price_2", "0.4", "_Price_3", "0");
+            string answer = web.Upload("TruckMng/ValreRel_HH_ZY/File", null, "file", "haulage.xls", Workbook(false, rows), "_Price_1", "0.5", "_Price_2", "0.4", "_Price_3", "0");
             Assert.Contains("新增2个", answer);
             Assert.Contains("鲁X0000", answer);
             Assert.Equal("N001/2026-03-05/30/120", WebSession.Scalar("SELECT MBLNO + '/' + CONVERT(varchar(10), ExpDate, 120) + '/' + CAST(CAST(Tons AS int) AS varchar(10)) + '/' + CAST(CAST(Distance AS int) AS varchar(10)) FROM tValreRel_HH_ZY WHERE ContractNo = @p0", contract + "A"));
@@ -399,7 +378,7 @@ namespace CalbeRo.Tests
             head[0] = "序号"; head[1] = "车号"; head[2] = "驾驶员";
             for (int c = 3; c < head.Length; c++) head[c] = "项目" + c;
             Func<string, string, object[]> cost = (no, name) => { var r = new object[27]; r[0] = 1; r[1] = no; r[2] = name; for (int c = 3; c < r.Length; c++) r[c] = c * 10; return r; };
-            string answer = Upload(web, "TruckMng/ValreRel_IxridexMain/File", null, "file", "cost.xls",
+            string answer = web.Upload("TruckMng/ValreRel_IxridexMain/File", null, "file", "cost.xls",
                 Workbook(false, new object[] { "车辆成本" }, new object[0], head, cost(truck, driver), cost(truck, "没有的司机")), "ACCDATE", "2026-03");
             Assert.Contains("新增1个", answer);
             Assert.Contains("没有的司机", answer);
@@ -417,7 +396,7 @@ namespace CalbeRo.Tests
                 new object[] { null, "工作编号", "车号", "司机", "部门", "20尺", "40尺", "45尺", "合计", "移箱", "备注" },
                 new object[] { null, "T-" + work, truck, "张三", "车队", 10, 5, 2, 17, 3, null },
                 new object[] { null, "T-NOSUCH", "鲁X0000", "李四", "车队", 1, 1, 0, 2, 0, null } };
-            string answer = Upload(web, "TruckMng/ValreRel_Port/File", null, "file", "port.xls", Workbook(false, rows),
+            string answer = web.Upload("TruckMng/ValreRel_Port/File", null, "file", "port.xls", Workbook(false, rows),
                 "BSNO", bsno, "priceAdd", "0", "priceCut", "0", "priceMul", "1", "_20GPMul", "2", "_40GPMul", "3");
             Assert.Contains("新增1个", answer);
             Assert.Contains("NOSUCH", answer);
@@ -432,7 +411,7 @@ namespace CalbeRo.Tests
             var head = new object[22];
             for (int c = 0; c < head.Length; c++) head[c] = "列" + c;
             Func<string, string, object[]> fill = (no, time) => new object[] { "中石化一站", "B1", null, card, null, "主卡", "张三", no, "JH1", "0#", null, 200, null, 7.5, 1500, 0, null, 1500, 3000, 0, "车队", time };
-            string answer = Upload(web, "TruckMng/ValreRel_ZALDEREN_FuelTruckList/File", null, "file", "fuel.xls",
+            string answer = web.Upload("TruckMng/ValreRel_ZALDEREN_FuelTruckList/File", null, "file", "fuel.xls",
                 Workbook(false, head, fill(truck, "2026-03-05 10:00:00"), fill("鲁X0000", "2026-03-05 11:00:00"), fill(truck, "2026-03-06 09:30:00")));
             Assert.Contains("新增2个", answer);
             Assert.Contains("鲁X0000", answer);

@@ -26,6 +26,9 @@ namespace CalbeRo.Tests
 
         public string LastUrl { get; private set; }
 
+        /// <summary>The session's own client, for a request with headers of its own or an answer's headers.</summary>
+        public HttpClient Client { get { return client; } }
+
         public string Get(string path)
         {
             return Read(client.GetAsync(path).Result);
@@ -49,6 +52,24 @@ namespace CalbeRo.Tests
             form["__EVENTARGUMENT"] = "";
             foreach (var f in fields) form[f.Key] = f.Value;
             return Post(path, form);
+        }
+
+        /// <summary>Posts a form with a file as a browser sends it (multipart): a WebForms page's hidden fields as
+        /// rendered (page null for none), the given name/value pairs on top, then the file; the answer as it comes.</summary>
+        public string Upload(string path, string page, string fileField, string fileName, byte[] content, params string[] fields)
+        {
+            var form = new MultipartFormDataContent();
+            var given = new HashSet<string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2) given.Add(fields[i]);
+            if (page != null)
+                foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+                {
+                    string name = Attr(m.Value, "name");
+                    if (name != null && !given.Contains(name)) form.Add(new StringContent(WebUtility.HtmlDecode(Attr(m.Value, "value") ?? "")), name);
+                }
+            for (int i = 0; i + 1 < fields.Length; i += 2) form.Add(new StringContent(fields[i + 1]), fields[i]);
+            form.Add(new ByteArrayContent(content), fileField, "\"" + fileName + "\"");
+            return client.PostAsync(path, form).Result.Content.ReadAsStringAsync().Result;
         }
 
         /// <summary>Signs in through Login.aspx with the seeded company, user and password.</summary>

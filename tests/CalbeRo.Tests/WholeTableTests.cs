@@ -104,10 +104,9 @@ namespace CalbeRo.Tests
         [Fact]
         public void LedgerVouchersAreMadeAgainFromTheirFees()
         {
-            const string month = "SELECT ISNULL((SELECT TOP 1 SUBSTRING(CONVERT(varchar, DATEADD(month, 1, (ACCDATE + '-01')), 23), 1, 7) FROM cw_carry_over ORDER BY ACCDATE DESC), (SELECT TOP 1 STARTMONTH FROM cw_design_startusing WHERE ISDELETE = 0 OR ISDELETE IS NULL ORDER BY STARTMONTH DESC))";
-            if (WebSession.Scalar(month) == DBNull.Value)
-                new MvcJob("MvcShipping/MsCwDesignStartusing").Call("Save", "body", "[{\"GID\":\"*\",\"STARTNAME\":\"台账\",\"STARTMONTH\":\"2024-01-01\",\"ISENABLE\":false}]");
-            string year = Convert.ToString(WebSession.Scalar(month)).Substring(0, 4);
+            var rates = new MvcJob("MvcShipping/MsCwCurrencyRate");
+            GroupHTests.FinanceSet(rates);
+            string year = System.Text.RegularExpressions.Regex.Match(rates.Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
             string ar = WebSession.Unique("1122", 12), income = WebSession.Unique("6001", 12), ap = WebSession.Unique("2202", 12), cost = WebSession.Unique("6401", 12);
             foreach (var account in new[] { new[] { ar, "应收账款", "借", "ZC" }, new[] { income, "主营业务收入", "贷", "SY" }, new[] { ap, "应付账款", "贷", "FZ" }, new[] { cost, "主营业务成本", "借", "SY" } })
                 WebSession.Execute("INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, [YEAR], [MONTH], ISENABLE, ISDELETE, PACCGID) VALUES (NEWID(), @p0, @p1, 1, @p2, @p3, '01', 1, 0, @p4)", account[0], account[1], account[2], year, account[3]);
@@ -125,23 +124,8 @@ namespace CalbeRo.Tests
             {
                 WebSession.Execute("UPDATE cw_design_gl SET AR = NULL, ARFC = NULL, MBINCOME = NULL, TMFCI = NULL, AP = NULL, APFC = NULL, MBSPENDING = NULL, TMSFC = NULL, TVW = NULL, AMCODE = NULL");
             }
-            Assert.Equal(ar + ":500:0;" + income + ":0:500;", Lines(ordno));
+            Assert.Equal(ar + ":500:0;" + income + ":0:500;", GroupHTests.VoucherLines(vouallno));
             Assert.Equal(vouallno, WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers_gl WHERE ORDNO = @p0", ordno));
-        }
-
-        /// <summary>A ledger voucher's entries, as "account:debit:credit;", debits first.</summary>
-        static string Lines(string ordno)
-        {
-            var lines = new System.Text.StringBuilder();
-            using (var conn = new System.Data.SqlClient.SqlConnection(WebSession.Database))
-            {
-                conn.Open();
-                var cmd = new System.Data.SqlClient.SqlCommand("SELECT ACCID, AMTDR, AMTCR FROM cw_vouitems_gl WHERE ORDNO = @p0 ORDER BY AMTDR DESC", conn);
-                cmd.Parameters.AddWithValue("@p0", ordno);
-                using (var reader = cmd.ExecuteReader())
-                    while (reader.Read()) lines.Append(reader[0]).Append(':').Append(Convert.ToDecimal(reader[1]).ToString("0")).Append(':').Append(Convert.ToDecimal(reader[2]).ToString("0")).Append(';');
-            }
-            return lines.ToString();
         }
     }
 }
