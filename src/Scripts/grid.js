@@ -5,10 +5,15 @@
 //   Grid.load("tbGrid", "XxxGridSource.aspx?handle=list", "hid_id");
 //   document.getElementById("recvContainer").value = JSON.stringify(Grid.json("tbGrid", ["GID", "NAME"]));
 var Grid = {
+    // What a grid source wrote ahead of its page's own markup, trimmed.
+    head: function (text) {
+        var cut = text.search(/<!DOCTYPE/i);
+        return (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "");
+    },
+
     // What a grid source wrote ahead of its page's own markup, as [{id, data:[...]}].
     parse: function (text) {
-        var cut = text.search(/<!DOCTYPE/i);
-        text = (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "");
+        text = Grid.head(text);
         if (text === "") return [];
         if (text.charAt(0) === "<") {
             var xml = new DOMParser().parseFromString(text, "text/xml"), rows = [];
@@ -25,15 +30,16 @@ var Grid = {
     },
 
     // Loads url's rows into the table; a click on a row selects it (Ctrl adds to the selection)
-    // and puts the selected rows' ids, comma-separated, into the hidden field hiddenId.
-    load: function (tableId, url, hiddenId, done) {
+    // and puts the selected rows' ids, comma-separated, into the hidden field hiddenId. done gets the
+    // rows and the answer's text; parse, where given, reads the rows instead of Grid.parse.
+    load: function (tableId, url, hiddenId, done, parse) {
         var req = new XMLHttpRequest();
         req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
         req.onreadystatechange = function () {
             if (req.readyState !== 4) return;
-            var rows = Grid.parse(req.responseText);
+            var rows = (parse || Grid.parse)(req.responseText);
             Grid.fill(tableId, rows, hiddenId);
-            if (done) done(rows);
+            if (done) done(rows, req.responseText);
         };
         req.send(null);
     },
@@ -156,7 +162,7 @@ Grid.text = function (url) {
     var req = new XMLHttpRequest();
     req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), false);
     req.send(null);
-    return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
+    return Grid.head(req.responseText);
 };
 // A combo whose options read "code | name" where the form keeps the name (a client's short name, a
 // salesman's shown name): Combo.init, and the part after " | " into hd_comboX (or hiddenId).
@@ -199,8 +205,7 @@ Grid.recover = function (tableId, url, read) {
         var req = new XMLHttpRequest();
         req.open("GET", url + "?read=" + read + "&gid=" + encodeURIComponent(rows[i].getAttribute("data-id")), false);
         req.send(null);
-        var text = req.responseText, cut = text.search(/<!DOCTYPE/i);
-        var values = (cut >= 0 ? text.substring(0, cut) : text).replace(/^\s+|\s+$/g, "").split(",");
+        var values = Grid.head(req.responseText).split(",");
         if (values.length < 2) continue;
         for (var j = 1; j < values.length && j - 1 < rows[i].cells.length; j++) {
             var cell = rows[i].cells[j - 1], input = cell.getElementsByTagName("input")[0] || cell.getElementsByTagName("select")[0];
@@ -212,12 +217,8 @@ Grid.recover = function (tableId, url, read) {
 // value="v">text</option>...</cell>): loaded as Grid.load does, each such cell then a select of its
 // options set to the cell's own value, so an edited grid (Grid.json) sends the chosen value.
 Grid.loadChoices = function (tableId, url, hiddenId, done) {
-    var req = new XMLHttpRequest();
-    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
-    req.onreadystatechange = function () {
-        if (req.readyState !== 4) return;
-        var rows = Grid.parse(req.responseText), text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
-        Grid.fill(tableId, rows, hiddenId);
+    Grid.load(tableId, url, hiddenId, function (rows, text) {
+        text = Grid.head(text);
         var list = text.charAt(0) === "<" ? new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row") : [];
         var trs = document.getElementById(tableId).tBodies[0].rows;
         for (var i = 0; i < list.length && i < trs.length; i++) {
@@ -233,8 +234,7 @@ Grid.loadChoices = function (tableId, url, hiddenId, done) {
             }
         }
         if (done) done(rows);
-    };
-    req.send(null);
+    });
 };
 
 // --- group D ---
@@ -293,11 +293,8 @@ function printList(handle) {
 // (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value. A bare number
 // answer (-3...), which some grid sources give where a bill has no rows, is no rows.
 Grid.loadRows = function (tableId, url, hiddenId, done) {
-    var req = new XMLHttpRequest();
-    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "_=" + new Date().getTime(), true);
-    req.onreadystatechange = function () {
-        if (req.readyState !== 4) return;
-        var text = req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, ""), rows = [];
+    Grid.load(tableId, url, hiddenId, done, function (answer) {
+        var text = Grid.head(answer), rows = [];
         if (text.charAt(0) === "<") {
             var list = new DOMParser().parseFromString(text, "text/xml").getElementsByTagName("row");
             for (var i = 0; i < list.length; i++) {
@@ -306,10 +303,8 @@ Grid.loadRows = function (tableId, url, hiddenId, done) {
                 rows.push({ id: list[i].getAttribute("id"), data: data });
             }
         } else if (!/^-?\d*$/.test(text)) rows = Grid.parse(text);
-        Grid.fill(tableId, rows, hiddenId);
-        if (done) done(rows);
-    };
-    req.send(null);
+        return rows;
+    });
 };
 
 // --- group A ---
