@@ -41,8 +41,8 @@ var View = {
         });
     },
 
-    // Rows (objects) into a table, a column a member; a click chooses a row (Ctrl adds to the choice),
-    // a double click calls the table's onopen(row) where the view set one.
+    // Rows (objects) into a table, a column a member; a click chooses a row (Ctrl adds to the choice; a click
+    // into an edited cell of a chosen row leaves it chosen), a double click calls the table's onopen(row) where the view set one.
     table: function (tableId, rows) {
         var table = document.getElementById(tableId), cols = [], html = [];
         for (var c in rows[0] || {}) cols.push(c);
@@ -57,7 +57,9 @@ var View = {
         var trs = table.tBodies[0].rows;
         for (var r = 0; r < trs.length; r++) {
             trs[r].onclick = function (e) {
-                if (!(e || window.event).ctrlKey) for (var k = 0; k < trs.length; k++) if (trs[k] !== this) trs[k].className = "";
+                e = e || window.event;
+                if (e.target.isContentEditable && this.className === "selected") return;   // typing into a chosen row keeps it chosen
+                if (!e.ctrlKey) for (var k = 0; k < trs.length; k++) if (trs[k] !== this) trs[k].className = "";
                 this.className = this.className === "selected" ? "" : "selected";
             };
             trs[r].ondblclick = function () { if (table.onopen) table.onopen(rows[this.getAttribute("data-index")]); };
