@@ -34,7 +34,6 @@
         <input type="hidden" id="recvContainer" runat="server" />
         <input type="hidden" id="h_post" runat="server" />
         <input type="hidden" id="h_feecache" runat="server" />
-    </form>
     <script type="text/javascript">
         function keytype() {
             return document.getElementById("ddlKEYTYPE").value;
@@ -71,5 +70,6 @@
         }
         search();
     </script>
+    </form>
 </body>
 </html>

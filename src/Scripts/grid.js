@@ -14,7 +14,7 @@ var Grid = {
     // What a grid source wrote ahead of its page's own markup, as [{id, data:[...]}].
     parse: function (text) {
         text = Grid.head(text);
-        if (text === "") return [];
+        if (/^-?\d*$/.test(text)) return []; // "", or a bare number (-3...) that a grid source answers for no rows
         if (text.charAt(0) === "<") {
             var xml = new DOMParser().parseFromString(text, "text/xml"), rows = [];
             var list = xml.getElementsByTagName("row");
@@ -109,10 +109,11 @@ var Combo = {
         var input = document.getElementById("combo_" + name), options = document.getElementById(list), asked = null;
         input.value = hidden.value;
         var fetch = function () {
-            if (asked === input.value) return;
-            asked = input.value;
+            var where = typeof url === "function" ? url() : url; // a url made when asked (the voyages of the vessel chosen now)
+            if (asked === where + input.value) return;
+            asked = where + input.value;
             var req = new XMLHttpRequest();
-            req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
+            req.open("GET", where + (where.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
             req.onreadystatechange = function () {
                 if (req.readyState !== 4) return;
                 options.innerHTML = "";
@@ -290,8 +291,7 @@ function printList(handle) {
 
 // --- group F ---
 // Grid.loadRows is Grid.load for the grid sources whose cells list their choices after their value
-// (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value. A bare number
-// answer (-3...), which some grid sources give where a bill has no rows, is no rows.
+// (<cell>20GP<option>...</option></cell>): a cell shows its first text, its value.
 Grid.loadRows = function (tableId, url, hiddenId, done) {
     Grid.load(tableId, url, hiddenId, done, function (answer) {
         var text = Grid.head(answer), rows = [];
@@ -302,7 +302,7 @@ Grid.loadRows = function (tableId, url, hiddenId, done) {
                 for (var j = 0; j < cells.length; j++) data.push(cells[j].firstChild && cells[j].firstChild.nodeType === 3 ? cells[j].firstChild.nodeValue : "");
                 rows.push({ id: list[i].getAttribute("id"), data: data });
             }
-        } else if (!/^-?\d*$/.test(text)) rows = Grid.parse(text);
+        } else rows = Grid.parse(text);
         return rows;
     });
 };
@@ -326,4 +326,24 @@ Combo.at = function (name, url, hiddenId) {
 Combo.name = function (name, url, hiddenId) {
     Combo.at(name, url, hiddenId);
     return Combo.keepsName(name, hiddenId);
+};
+// Combo.chosenId: the id (the option's value) of what combo X shows, asked of its adapter url where
+// its list does not hold it yet (a bill opened with its vessel's name). Combo.voyages: the combo
+// VOYNO over the voyages of the vessel chosen in combo VESSEL (its adapter asks them by the id).
+Combo.chosenId = function (name, url) {
+    var input = document.getElementById("combo_" + name), text = input ? input.value : "", options, i;
+    if (text === "") return "";
+    options = document.getElementById("list_" + name).options;
+    for (i = 0; i < options.length; i++) if (options[i].value === text) return options[i].getAttribute("data-value");
+    var req = new XMLHttpRequest();
+    req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(text) + "&pos=0", false);
+    req.send(null);
+    options = Combo.options(req.responseText);
+    for (i = 0; i < options.length; i++) if (options[i].text === text || options[i].value === text) return options[i].value;
+    return "";
+};
+Combo.voyages = function (hiddenId) {
+    return Combo.name("VOYNO", function () {
+        return "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(Combo.chosenId("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx"));
+    }, hiddenId);
 };

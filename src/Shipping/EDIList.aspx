@@ -17,12 +17,12 @@
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdDOCGID" runat="server" />
         <table id="grid" border="1"><thead><tr><th>ISOK</th><th>MBLNO</th><th>VESSEL</th><th>VOYNO</th><th>PORTLOAD</th><th>PORTDISCHARGE</th><th>PKGS</th><th>CARRIER</th><th>KGS</th><th>CBM</th></tr></thead><tbody></tbody></table>
-    </form>
     <script type="text/javascript">
         // the bills of the EDI file just imported (hdDOCGID: its document id), each done or with its error (the code-behind calls ShowDetailFresh)
         function ShowDetailFresh() {
             Grid.load("grid", "EDIListGridSource.aspx?handle=list&cur_page=1&show_page=100&DOCGID=" + encodeURIComponent(document.getElementById("hdDOCGID").value), "hid_id");
         }
     </script>
+    </form>
 </body>
 </html>

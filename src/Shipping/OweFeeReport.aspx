@@ -70,7 +70,7 @@
         Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
         Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
         Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
-        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
+        Combo.voyages("hd_comboVOYNO");
         function search() {
             var url = "OweFeeReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&ddlFEETYPE=" + document.getElementById("ddlFEETYPE").value
                 + "&CheckBox1=" + (document.getElementById("CheckBox1").checked ? "1" : "0");

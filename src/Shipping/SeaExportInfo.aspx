@@ -47,7 +47,7 @@
         function initComboLANE() { Combo.name("LANE", "../FeeCodes/TCodeLanesAdapter.aspx", "hd_comboLANE"); }
         function initComboVESSEL() {
             Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
-            Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + v("hd_comboVESSEL"), "hd_comboVOYNO");
+            Combo.voyages("hd_comboVOYNO");
         }
         function initComboPORTLOAD() { Combo.name("PORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"); }
         function initcomboPLA() { Combo.name("PLA", "../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPLA"); }

@@ -12,7 +12,6 @@
         <label for="ddlAdd">Add</label> <select id="ddlAdd" runat="server"></select>
         <input type="hidden" id="hd_comboAdd" runat="server" />
         <asp:Button ID="btnEnter" runat="server" Text="Enter" OnClientClick="enter(); return false;" />
-    </form>
     <script type="text/javascript">
         // the bill's kind (0 主单, 1 分单) and template chosen here open the bill of lading's form for the
         // business (id) it was asked for from: SeaExportInfoBillOfLadingAdd.aspx?handle=&id=&BILLTYPE=&TEMPLATE=&strIS=
@@ -32,5 +31,6 @@
                 + (query.asid ? "&asid=" + encodeURIComponent(query.asid) : "");
         }
     </script>
+    </form>
 </body>
 </html>

@@ -29,7 +29,6 @@
         <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
         <table id="grid" border="1"><thead><tr><th>BLSTATUS</th><th>BLNO</th><th>OPNAME</th><th>ISADD</th><th>DElFLAG</th><th>OPTIME</th></tr></thead><tbody></tbody></table>
         <table id="lines" border="1"><thead><tr><th>BLSTATUS</th><th>OPTIME</th><th>OPNAME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
-    </form>
     <script type="text/javascript">
         // the bill's issue records; Apply asks for its surrender (btSQDF), Put opens the release of the chosen record
         var bsno = document.getElementById("hid_BSNO").value, names = ["BLSTATUS", "OPTIME", "OPNAME", "REMARK"];
@@ -70,7 +69,10 @@
             ask("SeaExportInfoBlissueSurGridSource.aspx?read=delete&gid=" + encodeURIComponent(id));
             load();
         }
+        // after Apply or Save the code-behind shows the records again
+        function ShowDetailFresh() { load(); }
         load();
     </script>
+    </form>
 </body>
 </html>

@@ -34,7 +34,6 @@
         <input type="hidden" id="hdRange" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <table id="grid" border="1"><thead><tr><th>ORSTATUS</th><th>CUSTOMERNAME</th><th>SALE</th><th>OP</th><th>DOC</th><th>ETD</th><th>CNTRTOTAL</th><th>CARRIER</th><th>FORWARDER</th><th>INPUTBY</th><th>BSDATE</th></tr></thead><tbody></tbody></table>
-    </form>
     <script type="text/javascript">
         function search() {
             Grid.load("grid", "seaeOrderListGridSource.aspx?handle=list&cur_page=1&show_page=30&ORSTATUS=" + document.getElementById("hd_ddlORSTATUS").value + "&tbETD=" + escape(document.getElementById("tbETD").value)
@@ -42,7 +41,10 @@
                 document.getElementById("grid").onclick = function () { document.getElementById("hd_ORDNO").value = document.getElementById("hid_id").value; };
             });
         }
+        // after an audit the code-behind shows the orders again
+        function ShowDetailFresh() { search(); }
         search();
     </script>
+    </form>
 </body>
 </html>

@@ -38,7 +38,7 @@
         // the customer, vessel and voyage to search by, chosen from their adapters (by name) where the page has their selects
         Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
         Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
-        Combo.name("VOYNO", "../FeeCodes/TCodeVoynoAdapter.aspx", "hd_comboVOYNO");
+        Combo.voyages("hd_comboVOYNO");
         function search() {
             var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
             Grid.load("grid", "seaeOrderListGridSource.aspx?handle=list&cur_page=1&show_page=30&ORSTATUS=ALL&tbETD=" + escape(document.getElementById("tbETD").value)
