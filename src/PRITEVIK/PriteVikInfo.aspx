@@ -18,6 +18,11 @@
         function initComboWMSOP() { combo("WMSOP", "../FeeCodes/OPAdapter.aspx?userID=" + user(), "hd_comboWMSOP"); }
         function initComboSTOREMAN() { combo("STOREMAN", "../FeeCodes/OPAdapter.aspx?userID=" + user(), "hd_comboSTOREMAN"); }
         function initComboTRUCK() { combo("TRUCK", "../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRUCK", "hd_comboTRUCK"); }
+        // After a save: the list that opened the form shows it, and a new lot opens as the lot saved.
+        function reloadParent(gid, handle) {
+            if (window.opener && window.opener.search) window.opener.search();
+            if (handle !== "edit") location.href = "PriteVikInfo.aspx?handle=edit&id=" + gid;
+        }
     </script>
 </head>
 <body>

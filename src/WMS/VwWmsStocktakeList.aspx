@@ -6,7 +6,15 @@
     <title>VwWmsStocktakeList</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        function initComboGOODSNAME() { search(); }
+        // The goods are the goods adapter's names (the part after "CODE | "), the charge units those that the in forms offer.
+        function initComboGOODSNAME() {
+            var req = new XMLHttpRequest();
+            req.open("GET", "../ZenmerioFee/WmsRateGridSource.aspx?handle=goodslist", true);
+            req.onreadystatechange = function () { if (req.readyState === 4) Combo.options(req.responseText).forEach(function (o) { if (o.text !== "") option("ddlGOODSNAME", o.text.split(" | ").pop()); }); };
+            req.send(null);
+            ["吨", "方", "件", "CBM"].forEach(function (unit) { option("ddlCHARGEUNIT", unit); });
+            search();
+        }
         function cond(sql, column, id, like) {
             var v = document.getElementById(id).value.replace(/'/g, "''");
             return v === "" ? sql : sql + " AND " + column + (like ? " LIKE '%" + v + "%'" : " = '" + v + "'");
@@ -27,7 +35,7 @@
             document.getElementById("hd_sel").value = sel;
             Grid.load("grid", url + "&handle=list", null, function (rows) {
                 var body = document.getElementById("grid").tBodies[0];
-                for (var i = 0; i < rows.length; i++) { option("ddlGOODSNAME", rows[i].data[1]); option("ddlCHARGEUNIT", rows[i].data[12]); body.rows[i].addEventListener("click", lots); }
+                for (var i = 0; i < rows.length; i++) body.rows[i].addEventListener("click", lots);
             });
             var req = new XMLHttpRequest();
             req.open("GET", url + "&handle=setexcel", true);
