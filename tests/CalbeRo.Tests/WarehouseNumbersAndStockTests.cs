@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group F's warehouse mends: the seeded number rules give each out bill its own number and
+    /// lines; the stock views read a handling lot's lines and a lot's owner as the forms write them.</summary>
+    public class WarehouseNumbersAndStockTests
+    {
+        private const string Corp = "C0000000-0000-0000-0000-000000000001";
+
+        [Fact]
+        public void TwoOutBillsKeepTheirOwnNumbersLinesAndTotals()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("两张出库单客户");
+            string lot = GroupFTests.StockLot(client);
+            const string Form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0";
+            string[] bsno = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string page = web.Get(Form);
+                string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
+                string packs = (i + 2).ToString(), tons = (i + 1).ToString();
+                web.PostBack(Form, page, "", new Dictionary<string, string> { { "h_post_2", "2" },
+                    { "WoContainer", GroupFTests.OutBillJson(client, "", "2026-03-1" + i, tons, packs, "出库") }, { "WoDetailContainer", GroupFTests.OutLines(rows, packs, tons, "0", "鲁A" + i, "") } });
+                bsno[i] = (string)WebSession.Scalar("SELECT BSNO FROM WMS_OUT WHERE CUSTOMERNAME = @p0 AND DODATE = @p1", client, new DateTime(2026, 3, 10 + i));
+                Assert.StartsWith("CK" + DateTime.Now.Year, bsno[i]);
+                Assert.Equal(i + 1m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPFSL FROM WMS_OUT WHERE BSNO = @p0", bsno[i])));
+                Assert.Equal(i + 2m, Convert.ToDecimal(WebSession.Scalar("SELECT GOODSPACKPFSL FROM WMS_OUT WHERE BSNO = @p0", bsno[i])));
+                Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT_Detail WHERE OUTBSNO = @p0", bsno[i])));
+            }
+            Assert.NotEqual(bsno[0], bsno[1]);
+            Assert.Equal(8m, Convert.ToDecimal(WebSession.Scalar("SELECT SUM(GOODSPFSL) + SUM(GOODSPACKPFSL) FROM WMS_OUT_Detail WHERE INBSNO = @p0", lot)));
+        }
+
+        [Fact]
+        public void HandlingLotIsInStockByItsLines()
+        {
+            var web = WebSession.Admin();
+            string client = WebSession.Unique("装卸行客户"), lot = Guid.NewGuid().ToString();
+            // as PRITEVIK/PriteVikInfo saves a lot: the header without goods or quantities, the goods on its lines
+            WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, GOODSNAME, GOODSPACK, GOODSRKSL, CORPID, ISDELETE) VALUES (@p0, @p1, '2026-03-01', @p2, '', 0, 0, @p3, 0)",
+                lot, "ZX" + lot.Substring(0, 6), client, Corp);
+            foreach (var line in new[] { new[] { "6", "4" }, new[] { "2", "1" } })
+                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'木箱', 'X1', N'吨', @p3, @p4, 0, @p5)",
+                    Guid.NewGuid().ToString(), lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), Corp);
+            GroupFTests.OutLine(lot, client, "木箱", 2, 3, 0, 0, "2026-03-05");
+
+            string rows = web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CLIENTNAME = '" + client + "'"));
+            Assert.Equal("{rows:[{id:\"" + lot + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"5.0000\",\"2.0000\",\"3.0000\",\"8.0000\",\"3.0000\",\"5.0000\"]}]}", rows);
+        }
+
+        [Fact]
+        public void StockListSumsByTheCustomerWhereALotHasNoRemark()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("无备注货主");
+            GroupFTests.Lot(customer, "", "线材", 9, 3, 0, 0, "2026-02-01");
+            string rows = web.Data("WMS/VwWmsStocktakeList2GridSource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND REMARK LIKE '%" + customer + "%'"));
+            Assert.Contains("data:[\"" + customer + "\",\"线材\",", rows);
+            Assert.Contains("\"9.0000\",\"9.0000\",\"0\",\"9.0000\",\"吨\"]", rows);
+        }
+    }
+}
