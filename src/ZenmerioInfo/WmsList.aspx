@@ -82,9 +82,9 @@
             search();
         }
         function open1(handle) {
-            // a locked lot (its ISLOCK 1) opens read-only, where only its start of billing is set (isenabled=false)
+            // a locked lot (its ISLOCK cell 1) opens read-only, where only its start of billing is set (isenabled=false)
             var id = document.getElementById("hid_id").value.split(",")[0], row = document.querySelector("#grid tr.selected");
-            var locked = handle === "edit" && row && row.cells[0].textContent === "1";
+            var locked = handle === "edit" && row && row.cells[1].textContent === "1";
             window.open("WmsInfo.aspx?handle=" + handle + (handle === "edit" ? "&id=" + id : "") + "&associatedno=" + v("hid_associatedno") + (locked ? "&isenabled=false" : ""));
         }
         search();
