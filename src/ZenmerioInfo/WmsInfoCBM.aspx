@@ -154,7 +154,11 @@
         }
         function saveRates() {
             var rows = Grid.json("rates", rates), cus = document.getElementById("hd_comboCUSTOMERNAME").value;
-            for (var i = 0; i < rows.length; i++) { delete rows[i][""]; rows[i].cus = cus; }
+            // the grade, type and step days are whole numbers and the prices numbers: an empty box is 0
+            for (var i = 0; i < rows.length; i++) {
+                delete rows[i][""]; rows[i].cus = cus;
+                for (var k = 1; k < rates.length; k++) if (rates[k] !== "funit" && rates[k] !== "endbillingdate" && rates[k] !== "remark" && rows[i][rates[k]] === "") rows[i][rates[k]] = "0";
+            }
             document.getElementById("recvContainer_2").value = JSON.stringify(rows);
             document.forms[0].submit();
         }
