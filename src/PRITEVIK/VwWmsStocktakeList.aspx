@@ -24,7 +24,7 @@
             var url = "vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=100&sel=" + encodeURIComponent(sel);
             document.getElementById("hd_sel").value = sel;
             Grid.load("grid", url + "&handle=list", null, function (rows) {
-                for (var i = 0; i < rows.length; i++) { option("ddlCLIENTNAME", rows[i].data[1]); option("ddlGOODSNAME", rows[i].data[2]); }
+                for (var i = 0; i < rows.length; i++) { option("ddlCLIENTNAME", rows[i].data[0]); option("ddlGOODSNAME", rows[i].data[1]); }
             });
             var req = new XMLHttpRequest();
             req.open("GET", url + "&handle=excel", true);
@@ -41,7 +41,7 @@
         <input type="button" id="imgAdd" runat="server" value="Add" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>CLIENTNAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSRKSL</th><th>GOODSPFSL_OUT</th><th>GOODSSTOCK</th><th>GOODSPACK</th><th>GOODSPACKPFSL</th><th>GOODSPACKSTOCK</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th>CLIENTNAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSRKSL</th><th>GOODSPFSL_OUT</th><th>GOODSSTOCK</th><th>GOODSPACK</th><th>GOODSPACKPFSL</th><th>GOODSPACKSTOCK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_associatedno" runat="server" />

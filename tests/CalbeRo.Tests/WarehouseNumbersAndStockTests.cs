@@ -36,7 +36,7 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void HandlingLotIsInStockByItsLines()
+        public void HandlingLotIsInStockAndSettledByItsLines()
         {
             var web = WebSession.Admin();
             string client = WebSession.Unique("装卸行客户"), lot = Guid.NewGuid().ToString();
@@ -44,12 +44,16 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, GOODSNAME, GOODSPACK, GOODSRKSL, CORPID, ISDELETE) VALUES (@p0, @p1, '2026-03-01', @p2, '', 0, 0, @p3, 0)",
                 lot, "ZX" + lot.Substring(0, 6), client, Corp);
             foreach (var line in new[] { new[] { "6", "4" }, new[] { "2", "1" } })
-                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'木箱', 'X1', N'吨', @p3, @p4, 0, @p5)",
-                    Guid.NewGuid().ToString(), lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), Corp);
+                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ARFEE, APFEE, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'木箱', 'X1', N'吨', @p3, @p4, @p5, 0, 0, @p6)",
+                    Guid.NewGuid().ToString(), lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), decimal.Parse(line[1]) * 10, Corp);
             GroupFTests.OutLine(lot, client, "木箱", 2, 3, 0, 0, "2026-03-05");
 
             string rows = web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CLIENTNAME = '" + client + "'"));
             Assert.Equal("{rows:[{id:\"" + lot + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"5.0000\",\"2.0000\",\"3.0000\",\"8.0000\",\"3.0000\",\"5.0000\"]}]}", rows);
+
+            // the handling settlement: the lot's quantity and fee from its lines (5 t, 50 at 10 a ton)
+            rows = web.Data("PRITEVIK/VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-03-02'"));
+            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"5.0000\",\"10.00\",\"50\",", rows);
         }
 
         [Fact]
