@@ -159,7 +159,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID);
+                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID, "CR");
                     FeePaySettleDA.SettleApplication(tran, "ch_fee_payapplication", tempFeeSettlement, tempApplication.GID, tempApplication.BillNO, tempFeeDoEntities, strUserID);
                     FeePaySettleDA.InsertAfterFees(tran, tempAfterFees, tempSqls);
                     tran.Commit();

@@ -35,7 +35,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    InsertSettlement(tran, tempFeeSettlement, tempFeeSettlement.SettleUser, tempFeeSettlement.CompanyID);
+                    InsertSettlement(tran, tempFeeSettlement, tempFeeSettlement.SettleUser, tempFeeSettlement.CompanyID, "CR");
                     foreach (FeeDoEntity feeDo in tempFeeDoEntities)
                         SettleFeeDo(tran, feeDo, tempFeeSettlement.BillNO, false);
                     tran.Commit();
@@ -78,7 +78,7 @@ namespace CalbeRo.EntityDA
                     settle.BillType = 2;
                     settle.BillStatus = 1;
                     settle.Remark = string.IsNullOrEmpty(tempRemark) ? run["REMARK"].ToString() : tempRemark;
-                    InsertSettlement(tran, settle, strUserID, tempCompanyID);
+                    InsertSettlement(tran, settle, strUserID, tempCompanyID, "CR");
                     foreach (FeeDoEntity feeDo in GetRunFeeDos(tran, tempRunSettleID, tempCompanyID))
                         SettleFeeDo(tran, feeDo, settle.BillNO, false);
                     DeleteRunSettle(tran, tempRunSettleID);
@@ -142,7 +142,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID);
+                    InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID, "CR");
                     foreach (FeePayApplicationEntity app in tempApplications)
                         SettleApplication(tran, "ch_fee_payapplication", tempFeeSettlement, app.GID, app.BillNO, null, strUserID);
                     tran.Commit();
@@ -158,14 +158,14 @@ namespace CalbeRo.EntityDA
 
         #region 结算步骤
         /// <summary>
-        /// 结算单：没有GID、单号时给新的（单号 ST+年月+顺序号）
+        /// 结算单：没有GID、单号时给新的（单号 公司BANKSHEAD+kind(收费DR、付费CR)+年月+四位顺序号，结算单列表按DR/CR读）
         /// </summary>
-        internal static void InsertSettlement(SqlTransaction tran, FeeSettlementEntity settle, string strUserID, string tempCompanyID)
+        internal static void InsertSettlement(SqlTransaction tran, FeeSettlementEntity settle, string strUserID, string tempCompanyID, string kind)
         {
             if (string.IsNullOrEmpty(settle.GID))
                 settle.GID = Guid.NewGuid().ToString();
             if (string.IsNullOrEmpty(settle.BillNO))
-                settle.BillNO = InvoiceDA.NewBillNO(tran, "ch_fee_settlement", "ST");
+                settle.BillNO = NewSettleNO(tran, kind, tempCompanyID);
             if (string.IsNullOrEmpty(settle.SettleUser))
                 settle.SettleUser = strUserID;
             if (string.IsNullOrEmpty(settle.CompanyID))
@@ -175,6 +175,18 @@ namespace CalbeRo.EntityDA
             if (settle.BillDate == DateTime.MinValue)
                 settle.BillDate = DateTime.Now;
             EntityRowMapper.InsertColumns("ch_fee_settlement", settle, tran);
+        }
+
+        internal static string NewSettleNO(SqlTransaction tran, string kind, string tempCompanyID)
+        {
+            object bankshead = SqlHelper.ExecuteScalar(tran, CommandType.Text, "SELECT TOP 1 BANKSHEAD FROM company WHERE GID = @gid", new SqlParameter("@gid", tempCompanyID ?? ""));
+            string head = (bankshead == null || bankshead == DBNull.Value ? "" : bankshead.ToString().Trim()) + kind + DateTime.Now.ToString("yyyyMM");
+            object last = SqlHelper.ExecuteScalar(tran, CommandType.Text,
+                "SELECT MAX(BILLNO) FROM (SELECT BILLNO FROM ch_fee_settlement WHERE BILLNO LIKE @head UNION SELECT BILLNO FROM ch_fee_do WHERE BILLNO LIKE @head) as A", new SqlParameter("@head", head + "%"));
+            int seq = 0;
+            if (last != null && last != DBNull.Value)
+                int.TryParse(last.ToString().Substring(Math.Min(head.Length, last.ToString().Length)), out seq);
+            return head + (seq + 1).ToString("0000");
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID);
+                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID, "DR");
                     FeePaySettleDA.SettleApplication(tran, "ch_fee_recvapplication", tempFeeSettlement, tempApplication.GID, tempApplication.BILLNO, tempFeeDoEntities, strUserID);
                     FeePaySettleDA.InsertAfterFees(tran, tempAfterFees, tempSqls);
                     tran.Commit();
@@ -47,7 +47,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID);
+                    FeePaySettleDA.InsertSettlement(tran, tempFeeSettlement, strUserID, tempCompanyID, "DR");
                     foreach (ChFeeRecvApplicationEntity app in tempApplications)
                         FeePaySettleDA.SettleApplication(tran, "ch_fee_recvapplication", tempFeeSettlement, app.GID, app.BILLNO, null, strUserID);
                     tran.Commit();

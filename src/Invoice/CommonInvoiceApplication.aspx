@@ -124,13 +124,14 @@
             if (v && v[0].diffcurr === 1 && !confirm("所选费用的币别与开票币别不同，继续？")) return;
             if (v && v[0].ismaxline === 1) { alert("所选费用超过发票的最大行数 " + v[0].maxline); return; }
             get(source("postinvoiceapp"), function (text) {
-                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("InvoiceApplicationModify.aspx?postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&oplb=" + (value("sel_bstype") || "op_seae")
                     + "&cno=" + checked("ck_custno") + "&vel=" + checked("ck_vessel") + "&mbl=" + checked("ck_mblno") + "&etd=" + checked("ck_etd")
                     + "&pol=" + checked("ck_pol") + "&pod=" + checked("ck_pod") + "&detail=" + checked("ck_detaillist") + "&rn=" + encodeURIComponent(value("txt_rename")));
             });
         }
+        fillRates();
         search();
     </script>
 </body>

@@ -90,13 +90,14 @@
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function makeOut() {
             get(source("postinvoiceapp"), function (text) {
-                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("InvoiceMakeOutModify.aspx?handle=import&postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0")
                     + "&cno=" + checked("ck_custno") + "&vel=" + checked("ck_vessel") + "&mbl=" + checked("ck_mblno") + "&etd=" + checked("ck_etd")
                     + "&pol=" + checked("ck_pol") + "&pod=" + checked("ck_pod") + "&detail=" + checked("ck_detaillist") + "&rn=" + encodeURIComponent(value("txt_rename")));
             });
         }
+        fillRates();
         search();
     </script>
 </body>

@@ -262,6 +262,26 @@ var Prepay = {
     }
 };
 
+// The exchange rates that the fee pickers send to their settlement, application and invoice screens
+// (uex, rex): the latest common US dollar rate of FeeCodes/ExchangeRateList (RMB a dollar) into
+// h_exusdtormb, and its inverse into h_exrmbtousd. With no rate entered they stay empty (sent as 0).
+function fillRates() {
+    var rows = Grid.parse(Grid.text("../FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist")), rate = 0;
+    for (var i = rows.length - 1; i >= 0; i--) {
+        var d = rows[i].data;
+        if (String(d[1]).toUpperCase() === "USD" && parseFloat(d[3]) > 0 && (rate === 0 || d[4] === "common")) rate = parseFloat(d[3]);
+    }
+    if (rate === 0) return;
+    document.getElementById("h_exusdtormb").value = String(rate);
+    document.getElementById("h_exrmbtousd").value = String(Math.round(10000 / rate) / 10000);
+}
+
+// The fee pickers' post answers (their grid sources' GetPostResult codes) as the user's message.
+function postNotice(text) {
+    var notices = { "-1": "所选费用的客户不同", "-2": "所选费用的币别不同", "-3": "所选费用超过最大行数", "-4": "没有选中的费用（请先选择业务和费用）" };
+    return notices[text.replace(/\s/g, "")] || text;
+}
+
 // The "Customer" button of the settlement lists: the clients' short names (the name their searches
 // take, ParameterSet/ATClientSetGridSource read=view) as the choices of their customer select.
 function fillCustomers(selectId) {

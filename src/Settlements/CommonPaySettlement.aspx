@@ -82,6 +82,7 @@
             document.getElementById("h_feecache").value = JSON.stringify({ fees: fees });
             document.getElementById("form1").submit();
         }
+        fillRates();
         search();
     </script>
 </body>

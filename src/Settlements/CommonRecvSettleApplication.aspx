@@ -81,11 +81,12 @@
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function apply() {
             get(source("postpaysettle"), function (text) {
-                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("DoRecvApplication.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=" + (value("sel_bstype") || "op_seae"));
             });
         }
+        fillRates();
         search();
     </script>
 </body>

@@ -79,21 +79,24 @@
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
+        // The settlement's currency (DoPaySettlement): RMB (1), USD (2), or both kept apart (3) when both are ticked.
+        function currency() { var rmb = document.getElementById("ck_rmb").checked, usd = document.getElementById("ck_usd").checked; return rmb && usd ? "3" : usd ? "2" : "1"; }
         function settle() {
             if (verify) {
                 get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {
-                    if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                    if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                     window.open("DoReceiveAmountVerify.aspx?obj=" + value("h_postsession") + "&verifycachename=" + value("h_verifycache")
                         + "&currency=" + (value("h_verifycur") === "USD" ? "2" : "1") + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
                 });
                 return;
             }
             get(source("postpaysettle"), function (text) {
-                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
-                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
+                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + currency()
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
             });
         }
+        fillRates();
         search();
     </script>
 </body>

@@ -13,7 +13,7 @@
         <a id="btprint2" runat="server" onclick="printList('printpaysettle')">Print 2</a>
         <label for="ddlBILLSTATUS">BILLSTATUS</label> <asp:DropDownList ID="ddlBILLSTATUS" runat="server" />
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
-        <input type="button" id="input1" runat="server" value="New application" onclick="window.open('CommonPaySettleApplication.aspx?mod=' + value('h_mod'))" />
+        <input type="button" id="input1" runat="server" value="New application" onclick="window.open('CommonPaySettleApplication.aspx?mod=' + document.getElementById('h_mod').value)" />
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <label for="txt_blno">blno</label> <input type="text" id="txt_blno" runat="server" />
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />

@@ -19,7 +19,7 @@
         <input type="button" value="Cancel settlement" onclick="cancelSettle()" />
         <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <div id="mygrid_container_settlement" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>SETTLEMODE</th><th>CUSTOMERNAME</th><th>SETTLETYPE</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>SETTLEUSER</th><th>SETTLETIME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>SETTLEMODE</th><th>CUSTOMERNAME</th><th>SETTLETYPE</th><th>INVOICENUM</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>AHSR_MONEY</th><th>SETTLEUSER</th><th>SETTLETIME</th><th>SQDH</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <input type="hidden" id="h_customer" runat="server" />
     </form>
@@ -31,18 +31,18 @@
             req.send(null);
             return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
         }
-        // The settlements a page of 30 at a time with their count.
+        // The receivable (DR) settlements a page of 30 at a time with their count.
         function search() {
-            var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno") });
-            Grid.load("grid", "SettlementGridSource.aspx?handle=settlelist&cur_page=" + (parseInt(value("txt_page"), 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
-            document.getElementById("records").textContent = get("SettlementGridSource.aspx?handle=settlelistpage&search=" + encodeURIComponent(s)) + " records";
+            var s = JSON.stringify({ cus: value("sel_customer"), no: value("txt_billno"), amount1: value("txt_amount1"), amount2: value("txt_amount2"), mblno: value("txt_mblno"), other: value("txt_other") });
+            Grid.load("grid", "SettlementGridSourceApp.aspx?handle=settlelist&cur_page=" + (parseInt(value("txt_page"), 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
+            document.getElementById("records").textContent = get("SettlementGridSourceApp.aspx?handle=settlelistpage&search=" + encodeURIComponent(s)) + " records";
         }
         function cancelSettle() {
             var rows = document.getElementById("grid").getElementsByTagName("tr");
             for (var i = 0; i < rows.length; i++) {
                 if (rows[i].className !== "selected") continue;
                 var req = new XMLHttpRequest();
-                req.open("GET", "SettlementGridSource.aspx?handle=cancelrecvsettle&billno=" + encodeURIComponent(rows[i].cells[1].textContent), false);
+                req.open("GET", "SettlementGridSourceApp.aspx?handle=cancelrecvsettle&billno=" + encodeURIComponent(rows[i].cells[1].textContent), false);
                 req.send(null);
             }
             search();
