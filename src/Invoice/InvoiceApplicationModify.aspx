@@ -92,7 +92,8 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(new Function("return (" + req.responseText.split("<!DOCTYPE")[0] + ");")()); };
             req.send(null);
         }
-        var source = "InvoiceModifyGridSource.aspx?cachename=" + value("h_cachename") + "&settlectype=" + (value("h_settlecurrency") || "1") + "&handle=";
+        var source = "InvoiceModifyGridSource.aspx?cachename=" + value("h_cachename") + "&settlectype=" + (value("h_settlecurrency") || "1")
+            + "&rate=" + (((value("h_settlecurrency") || "1") === "1" ? value("h_usdtormb") : value("h_rmbtousd")) || "0") + "&handle=";
         get(source + "getinvoiceapp", function (data) {
             var rows = [];
             for (var i = 0; i < data.invoice.length; i++) {

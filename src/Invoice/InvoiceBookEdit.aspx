@@ -54,8 +54,9 @@
         function createBook() {
             var post = JSON.stringify({ name: value("txt_name"), desp: value("txt_description"), creator: value("h_userid"), code: value("txt_code"),
                 start: value("txt_startnum"), end: value("txt_endnum"), comp: value("sel_company"), type: value("sel_type") });
-            var m = /bookid:"([^"]*)"/.exec(request("InvoiceBookGridSource.aspx?handle=createinvoice&bookid=" + value("h_bookid") + "&post=" + encodeURIComponent(post)));
+            var text = request("InvoiceBookGridSource.aspx?handle=createinvoice&bookid=" + value("h_bookid") + "&post=" + encodeURIComponent(post)), m = /bookid:"([^"]*)"/.exec(text);
             if (m && m[1] !== "") { document.getElementById("h_bookid").value = m[1]; items(); }
+            else if (/result:-3/.test(text)) alert("发票代码已存在");
         }
         function deleteBook() {
             request("InvoiceBookGridSource.aspx?handle=deletebook&bookid=" + value("h_bookid"));

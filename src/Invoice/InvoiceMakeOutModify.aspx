@@ -23,7 +23,8 @@
             if (value("h_invoiceno") !== "") no.options.add(new Option(value("h_invoiceno"), value("h_invoiceno")));
             if (value("h_handle") !== "import") return;
             customer.options.add(new Option(value("h_customername"), value("h_customername")));
-            get("InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=" + (value("h_currency") || "1") + "&cachename=" + value("h_cachename"), function (data) {
+            get("InvoiceModifyGridSource.aspx?handle=getinvoiceapptotal&settlectype=" + (value("h_currency") || "1") + "&cachename=" + value("h_cachename")
+                + "&rate=" + (((value("h_currency") || "1") === "1" ? value("h_usdtormb") : value("h_rmbtousd")) || "0"), function (data) {
                 document.getElementById("txt_total").value = value("h_settlecurrency") + " " + data.total[0].finaltotal;
             });
             get("InvoiceApplicationGridSource.aspx?handle=cuspayable&customer=" + encodeURIComponent(value("h_customername")), function (data) {
