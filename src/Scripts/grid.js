@@ -276,6 +276,13 @@ function fillRates() {
     document.getElementById("h_exrmbtousd").value = String(Math.round(10000 / rate) / 10000);
 }
 
+// The currency that a settlement or application picker sends (DoPaySettlement, DoApplication,
+// DoRecvApplication): RMB (1), USD (2), or both kept apart (3) when both ck_rmb and ck_usd are ticked.
+function settleCurrency() {
+    var rmb = document.getElementById("ck_rmb").checked, usd = document.getElementById("ck_usd").checked;
+    return rmb && usd ? "3" : usd ? "2" : "1";
+}
+
 // The fee pickers' post answers (their grid sources' GetPostResult codes) as the user's message.
 function postNotice(text) {
     var notices = { "-1": "所选费用的客户不同", "-2": "所选费用的币别不同", "-3": "所选费用超过最大行数", "-4": "没有选中的费用（请先选择业务和费用）" };

@@ -81,7 +81,7 @@
         function apply() {
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
-                window.open("DoApplication.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                window.open("DoApplication.aspx?obj=" + value("h_postsession") + "&currency=" + settleCurrency()
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=" + (value("sel_bstype") || "op_seae"));
             });
         }

@@ -79,8 +79,6 @@
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
-        // The settlement's currency (DoPaySettlement): RMB (1), USD (2), or both kept apart (3) when both are ticked.
-        function currency() { var rmb = document.getElementById("ck_rmb").checked, usd = document.getElementById("ck_usd").checked; return rmb && usd ? "3" : usd ? "2" : "1"; }
         function settle() {
             if (verify) {
                 get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {
@@ -92,7 +90,7 @@
             }
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
-                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + currency()
+                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + settleCurrency()
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
             });
         }
