@@ -17,6 +17,7 @@
         <label for="txt_mblno">mblno</label> <input type="text" id="txt_mblno" runat="server" />
         <label for="txt_other">other</label> <input type="text" id="txt_other" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
+        <input type="button" value="View" onclick="if (Grid.selected('grid').length) window.open('PaySettlementEdit.aspx?id=' + Grid.selected('grid')[0])" />
         <input type="button" value="Cancel settlement" onclick="cancelSettle()" />
         <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <input type="button" value="Export" onclick="exportExcel()" />
