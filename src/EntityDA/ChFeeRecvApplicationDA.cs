@@ -33,7 +33,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 保存收费申请：新单号（RA+年月+顺序号），申请，费用明细，费用的申请金额
+        /// 保存收费申请：新单号（RA+年月+顺序号），申请（币种CURR：只有美元时USD，否则RMB），费用明细，费用的申请金额
         /// </summary>
         /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int InsertFeeRecvApplication(IList<FeeDoEntity> tempFeeDoEntities, ChFeeRecvApplicationEntity tempApplication)
@@ -48,6 +48,8 @@ namespace CalbeRo.EntityDA
                         tempApplication.BILLNO = InvoiceDA.NewBillNO(tran, "ch_fee_recvapplication", "RA");
                     if (tempApplication.APPLYTIME == DateTime.MinValue)
                         tempApplication.APPLYTIME = DateTime.Now;
+                    if (string.IsNullOrEmpty(tempApplication.CURRENCY))
+                        tempApplication.CURRENCY = tempApplication.AMOUNTUSD != 0 && tempApplication.AMOUNTRMB == 0 ? "USD" : "RMB";
                     EntityRowMapper.InsertColumns("ch_fee_recvapplication", tempApplication, tran);
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee_recvapplication SET CURR = @curr WHERE GID = @gid",
                         InvoiceDA.Parm("@curr", tempApplication.CURRENCY), new SqlParameter("@gid", tempApplication.GID));

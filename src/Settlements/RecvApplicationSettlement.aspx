@@ -33,8 +33,15 @@
             document.getElementById("hdSearch").value = s;
             Grid.load("grid", "RecvSettlementGridSource.aspx?handle=recvappsettlelist&search=" + encodeURIComponent(s), "h_merge");
         }
+        // One application chosen: its settlement (DoRecvApplicationSettlement, billno); several: merged (the code-behind's redirectSettle).
         function settle() {
-            if (document.getElementById("h_merge").value === "") return;
+            var chosen = document.getElementById("h_merge").value;
+            if (chosen === "") return;
+            if (chosen.indexOf(",") < 0) {
+                var rows = document.getElementById("grid").tBodies[0].rows;
+                for (var i = 0; i < rows.length; i++) if (rows[i].getAttribute("data-id") === chosen) window.open("DoRecvApplicationSettlement.aspx?billno=" + encodeURIComponent(rows[i].cells[1].textContent));
+                return;
+            }
             document.getElementById("h_enter").value = "1";
             document.getElementById("form1").submit();
         }

@@ -46,6 +46,33 @@ namespace CalbeRo.Tests
             Assert.Contains("\"2630.0000\"", list);
         }
 
+        // Settlements/DoRecvApplication.aspx (ChFeeRecvApplicationDA) keeps a receivable application in RMB with CURR
+        // RMB, which Settlements/DoRecvApplicationSettlement.aspx (opened for it from RecvApplicationSettlement)
+        // reads: settling it gives a DR settlement of the application's amount, on the receivable list
+        [Fact]
+        public void AReceivableApplicationInRMBIsSettledIntoADRSettlement()
+        {
+            var web = WebSession.Admin();
+            string customer = WebSession.Unique("收费客户"), bsno = WebSession.Unique("BS"), cache = WebSession.Unique("recvcur");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTOMERNAME, MBLNO, HBLNO, OP) VALUES (@p0, @p1, @p2, @p3, N'管理员')", bsno, customer, "M" + bsno, "H" + bsno);
+            AddFee(bsno, customer, 1, "RMB", 300);
+            AddFee(bsno, customer, 1, "USD", 100);
+            string source = "Settlements/SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0&ordercachename=" + cache + "o&bsnocachename=" + cache + "b&totalcachename=" + cache + "t&postsession=" + cache + "p"
+                + "&search=" + Uri.EscapeDataString("{\"cus\":\"" + customer + "\"}");
+            Assert.Contains("\"state\":1", web.Data(source + "&handle=cacheorder&op=check"));
+            Assert.Equal("1", web.Data(source + "&handle=postpaysettle"));
+            string url = "Settlements/DoRecvApplication.aspx?obj=" + cache + "p&currency=1&uex=0.15&rex=7&mod=&oplb=op_seae";
+            Assert.Contains("申请提交成功", web.PostBack(url, web.Get(url), "", new Dictionary<string, string> { { "h_enter", "2" }, { "sel_settlemode", "3" } }));
+            string billno = Convert.ToString(WebSession.Scalar("SELECT BILLNO FROM ch_fee_recvapplication WHERE CUSTOMERNAME = @p0 AND CURR = 'RMB' AND AMOUNTRMB = 1000", customer));
+            Assert.NotEqual("", billno);
+
+            url = "Settlements/DoRecvApplicationSettlement.aspx?billno=" + billno;
+            Assert.Contains("收费结算成功", web.PostBack(url, web.Get(url), "", new Dictionary<string, string> { { "h_enter", "1" }, { "sel_settlemode", "3" } }));
+            string settle = Convert.ToString(WebSession.Scalar("SELECT BILLNO FROM ch_fee_settlement WHERE CUSTOMERNAME = @p0 AND AMOUNTRMB = 1000", customer));
+            Assert.Matches("DR[0-9]{10}$", settle);
+            Assert.Contains("\"" + settle + "\"", web.Data("Settlements/SettlementGridSourceApp.aspx?handle=settlelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"no\":\"" + settle + "\"}")));
+        }
+
         // Settlements/Settlement.aspx (menu 收费结算) lists the receivable settlements, numbered DR
         // (SettlementGridSourceApp settlelist), and not the pay ones
         [Fact]
