@@ -18,7 +18,7 @@
         <label for="ddlSALE">SALE</label> <select id="ddlSALE" runat="server"></select>
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
-        <input type="button" id="Button1" runat="server" value="Button1" onclick="search()" />
+        <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hid_sel" runat="server" />

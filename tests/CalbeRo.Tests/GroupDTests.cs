@@ -827,7 +827,7 @@ namespace CalbeRo.Tests
             var web = WebSession.Admin();
             string app = WebSession.Unique("PA"), invoice = WebSession.Unique("IV"), invoiceGid = Guid.NewGuid().ToString(), bsno = "topseae" + WebSession.Unique("D");
             WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR) VALUES (@p0, @p1, 0, N'青岛船代', 'RMB')", Guid.NewGuid().ToString(), app);
-            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, CUSTOMERNAME, CURRENCY, AMOUNT, ISDELETE) VALUES (@p0, @p1, N'青岛船代', 'RMB', 0, 0)", invoiceGid, invoice);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, CUSTOMERNAME, CURRENCY, AMOUNT, ISDELETE, INVOICETYPE) VALUES (@p0, @p1, N'青岛船代', 'RMB', 0, 0, 2)", invoiceGid, invoice);
             string pay = AddFee(bsno, 2, 300, 0), recv = AddFee(bsno, 1, 700, 0);
             Assert.Contains("\"Success\": true", web.Post("Account/Chfee_payapplication/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
                 { "bill", app }, { "data", Details(bsno, pay, 2, 300) }, { "curr", "RMB" } }));
