@@ -110,17 +110,21 @@ namespace CalbeRo.Tests
         }
 
         // The menu's invoice book (db/023: Invoice/InvoiceBookEdit.aspx?handle=add) offers the user's company, and
-        // a book made for it gives a make-out (Invoice/InvoiceMakeOutModify.aspx) its first free number (the lowest)
+        // a book made for it (its COMPANYID) gives a make-out (Invoice/InvoiceMakeOutModify.aspx) the company's first free number
         [Fact]
         public void AnInvoiceBookFromTheMenuGivesTheMakeOutItsNumber()
         {
             var web = WebSession.Admin();
             Assert.Equal("~/Invoice/InvoiceBookEdit.aspx?handle=add", WebSession.Scalar("SELECT MODULEURL FROM sys_module WHERE NAME = 'modInvoiceBook'"));
             Assert.Contains("value=\"" + Company + "\"", web.Get("Invoice/InvoiceBookEdit.aspx?handle=add"));
+            int first = Math.Abs(Guid.NewGuid().GetHashCode()) % 90000000 + 10000000;
             string code = WebSession.Unique("IC", 12), post = "{\"name\":\"发票簿\",\"desp\":\"\",\"creator\":\"U0000000-0000-0000-0000-000000000001\",\"code\":\"" + code
-                + "\",\"start\":\"0000000001\",\"end\":\"0000000002\",\"comp\":\"" + Company + "\",\"type\":\"\"}";
+                + "\",\"start\":\"" + first + "\",\"end\":\"" + (first + 1) + "\",\"comp\":\"" + Company + "\",\"type\":\"\"}";
             Assert.Contains("{result:1,", web.Data("Invoice/InvoiceBookGridSource.aspx?handle=createinvoice&bookid=&post=" + Uri.EscapeDataString(post)));
-            Assert.Contains("id=\"h_invoiceno\" type=\"hidden\" value=\"0000000001\"", web.Get("Invoice/InvoiceMakeOutModify.aspx?handle=directmake"));
+            Assert.Equal(Company, WebSession.Scalar("SELECT COMPANYID FROM ch_fee_invoicebooks WHERE INVOICECODE = @p0", code));
+            string free = Convert.ToString(WebSession.Scalar("SELECT TOP 1 A.INVOICENUM FROM ch_fee_invoiceitems A INNER JOIN ch_fee_invoicebooks B ON A.BOOKID = B.GID "
+                + "WHERE A.ISLOCK <> 1 AND A.ISDELETE <> 1 AND A.ISMAKEOUT <> 1 AND B.COMPANYID = @p0 ORDER BY A.INVOICENUM", Company));
+            Assert.Contains("id=\"h_invoiceno\" type=\"hidden\" value=\"" + free + "\"", web.Get("Invoice/InvoiceMakeOutModify.aspx?handle=directmake"));
         }
 
         // CRM/CRMClientEdit.aspx (the client list's Edit): the frame's module (db/034) gives its left tree the client's
