@@ -82,18 +82,19 @@
         function settle() {
             if (verify) {
                 get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {
-                    if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
+                    if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                     window.open("DoReceiveAmountVerify.aspx?obj=" + value("h_postsession") + "&verifycachename=" + value("h_verifycache")
                         + "&currency=" + (value("h_verifycur") === "USD" ? "2" : "1") + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
                 });
                 return;
             }
             get(source("postpaysettle"), function (text) {
-                if (text.replace(/\s/g, "") !== "1") { alert(text); return; }
-                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
+                if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
+                window.open("DoPaySettlement.aspx?obj=" + value("h_postsession") + "&currency=" + settleCurrency()
                     + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));
             });
         }
+        fillRates();
         search();
     </script>
 </body>
