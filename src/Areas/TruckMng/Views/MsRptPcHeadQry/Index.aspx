@@ -7,6 +7,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadQry.xls')">导出</button>
 </div>
 <div id="acts">
+<div><button type="button" onclick="location.href = '<%= Url.Action("Edit", "ValreRelPc") %>?handle=add'">新增派车 (ValreRelPc_Edit)</button></div>
 <div><button type="button" onclick="openView('<%= Url.Action("Edit", "ValreRelPc") %>')">ValreRelPc_Edit</button></div>
 <div><button type="button" onclick="openView('<%= Url.Action("Edit_ZALDEREN", "ValreRelPc") %>')">ValreRelPc_Edit_ZALDEREN</button></div>
 </div>

@@ -5,6 +5,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="if (View.col(loaded, 'BillNo')) location.href = '<%= Url.Action("Edit", "ValreRelPc") %>?handle=add&refbillno=' + encodeURIComponent(View.col(loaded, 'BillNo')); else alert('请先保存托单')">派车 (ValreRelPc)</button>
 <h3>GetCtnBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetCtnBodyList')">删除行</button>
@@ -27,7 +28,7 @@ function load() {
 function load_GetCtnBodyList() { View.load("sub_GetCtnBodyList", '<%= Url.Action("GetCtnBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetCtnBodyList"); }); }
 function load_GetFeeBodyList() { View.load("sub_GetFeeBodyList", '<%= Url.Action("GetFeeBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeBodyList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: JSON.stringify(View.rowsOf("sub_GetCtnBodyList")), ctndelbody: JSON.stringify(document.getElementById("sub_GetCtnBodyList").deleted || []), fixbody: "[]", fixdelbody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeBodyList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: JSON.stringify(View.rowsOf("sub_GetCtnBodyList")), ctndelbody: JSON.stringify(document.getElementById("sub_GetCtnBodyList").deleted || []), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeBodyList").deleted || []), chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetCtnBodyList();

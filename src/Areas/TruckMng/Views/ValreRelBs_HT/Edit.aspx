@@ -27,7 +27,7 @@ function load() {
 function load_GetCtnBodyList() { View.load("sub_GetCtnBodyList", '<%= Url.Action("GetCtnBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetCtnBodyList"); }); }
 function load_GetFeeBodyList() { View.load("sub_GetFeeBodyList", '<%= Url.Action("GetFeeBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeBodyList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: JSON.stringify(View.rowsOf("sub_GetCtnBodyList")), ctndelbody: JSON.stringify(document.getElementById("sub_GetCtnBodyList").deleted || []), fixbody: "[]", fixdelbody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeBodyList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: JSON.stringify(View.rowsOf("sub_GetCtnBodyList")), ctndelbody: JSON.stringify(document.getElementById("sub_GetCtnBodyList").deleted || []), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeBodyList").deleted || []), chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetCtnBodyList();

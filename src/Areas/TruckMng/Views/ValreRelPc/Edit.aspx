@@ -3,6 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(ValreRelPc - Edit)</h2>
 <table id="fields"></table>
+<button type="button" onclick="pickBill()">选择托单 (RefBillNo)</button>
 <label>ctnbody <input id="a_Save_ctnbody" value="" /></label>
 <label>ctndelbody <input id="a_Save_ctndelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
@@ -41,10 +42,10 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"]);
-function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: View.query("refbillno") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus", "RefBillNo", "BsType"]);
+function load(refbillno) {
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: refbillno || View.query("refbillno") }, function (r) {
+        loaded = View.rows(r)[0] || {}; if (handle === "add") loaded.RefBillNo = refbillno || View.query("refbillno"); View.fill("fields", loaded);
         load_GetFeeFixBodyList();
         load_GetContainerNoList();
         load_GetSealNoList();
@@ -54,7 +55,7 @@ function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.
 function load_GetContainerNoList() { View.load("sub_GetContainerNoList", '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.val("a_GetContainerNoList_pcbillNo", loaded, "pcbillNo"), bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetContainerNoList"); }); }
 function load_GetSealNoList() { View.load("sub_GetSealNoList", '<%= Url.Action("GetSealNoList") %>', { bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetSealNoList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetFeeFixBodyList();
@@ -120,6 +121,13 @@ function MsChFee_GetAuditDataList_ALL() {
 function MsChFee_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("Audit", "MsChFee") %>', { newStatus: View.val("a_MsChFee_Audit_newStatus", loaded, "newStatus"), list: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
+}
+// The bill (ValreRelBs) a dispatch is made from: chosen from the bills' list; a new dispatch takes the bill's fields (GetData's refbillno).
+function pickBill() {
+    View.load("result", '<%= Url.Action("GetDataList", "ValreRelBs") %>', { start: 0, limit: 100, sort: "", condition: "" });
+    document.getElementById("result").onopen = function (row) {
+        if (handle === "add") load(View.col(row, "BillNo")); else document.getElementById("f_RefBillNo").value = View.col(row, "BillNo");
+    };
 }
 load();
 </script>
