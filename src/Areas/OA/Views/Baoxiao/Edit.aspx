@@ -6,7 +6,7 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetFeeList 获取报销明细</h3>
-<button type="button" onclick="View.addRow('sub_GetFeeList', ['GId', 'BsNo', 'FeeStatus', 'FeeStatus_Ref', 'FeeType', 'FeeType_Ref', 'FeeName', 'FeeName_Ref', 'FeeDescription', 'CustomerType', 'CustomerName', 'CustomerName_Ref', 'Unit', 'UnitPrice', 'Quantity', 'Currency', 'ExChangerate', 'Reason', 'Remark', 'Commissionrate', 'Settlement', 'Invoice', 'OrderAmount', 'OrderInvoice', 'SubmitDate', 'Auditoperator', 'AuditDate', 'EnteroPerator', 'EnterDate', 'MODIFIEDTIME', 'MODIFIEDUSER', 'DebitNo', 'IsDebit', 'IsOpen', 'IsAdvancedpay', 'Sort', 'IsInvoice', 'FeeFrt', 'IsCrmOrderFee', 'AuditStatus', 'InvoiceNum', 'ChequeNum', 'WmsOutBsNo'])">添加行</button>
+<button type="button" onclick="View.addRow('sub_GetFeeList', ['GId', 'BsNo', 'FeeStatus', 'FeeStatus_Ref', 'FeeType', 'FeeType_Ref', 'FeeName', 'FeeName_Ref', 'FeeDescription', 'CustomerType', 'CustomerName', 'CustomerName_Ref', 'Unit', 'UnitPrice', 'Quantity', 'Amount', 'Currency', 'ExChangerate', 'Reason', 'Remark', 'Commissionrate', 'Settlement', 'Invoice', 'OrderAmount', 'OrderInvoice', 'SubmitDate', 'Auditoperator', 'AuditDate', 'EnteroPerator', 'EnterDate', 'MODIFIEDTIME', 'MODIFIEDUSER', 'DebitNo', 'IsDebit', 'IsOpen', 'IsAdvancedpay', 'Sort', 'IsInvoice', 'FeeFrt', 'IsCrmOrderFee', 'AuditStatus', 'InvoiceNum', 'ChequeNum', 'WmsOutBsNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
 <table id="sub_GetFeeList" border="1"></table>
 <div id="acts">
@@ -27,7 +27,10 @@ function load() {
 }
 function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FeeBody: JSON.stringify(View.rowsOf("sub_GetFeeList")), FeeDelBody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []), Paybody: "[]", PayDelbody: "[]", feeUnUnionBody: JSON.stringify(View.rowsOf("sub_GetFeeList")) }, function (r) {
+    var fees = View.rowsOf("sub_GetFeeList"), sum = 0;   // the claim's AMOUNT: its fee rows' Amount
+    for (var i = 0; i < fees.length; i++) sum += Number(fees[i].Amount) || 0;
+    document.getElementById("f_AMOUNT").value = sum;
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FeeBody: JSON.stringify(View.rowsOf("sub_GetFeeList")), FeeDelBody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []), Paybody: "[]", PayDelbody: "[]", feeUnUnionBody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetFeeList();
