@@ -21,7 +21,7 @@
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: JSON.stringify(View.all("search")) }); }
 function QryData_Day() {
-    View.load("result", '<%= Url.Action("QryData_Day") %>', { start: 0, limit: 100, condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("QryData_Day") %>', { start: 0, limit: 100, condition: JSON.stringify(View.all("search")) });
 }
 query();
 </script>
