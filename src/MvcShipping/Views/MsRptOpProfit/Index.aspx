@@ -4,6 +4,16 @@
 <h2>MsRptOpProfit - Index</h2>
 
 <div id="search">
+<label>ETD 从 <input name="B.ETD" data-op=">=" placeholder="2026-01-01" /></label>
+<label>ETD 到 <input name="B.ETD" data-op="<=" placeholder="2026-12-31" /></label>
+<label>OPDATE 从 <input name="B.OPDATE" data-op=">=" /></label>
+<label>OPDATE 到 <input name="B.OPDATE" data-op="<=" /></label>
+<label>ACCDATE (会计期间) <input name="B.ACCDATE" data-op="=" placeholder="2026-12" /></label>
+<label>BSNO <input name="B.BSNO" /></label>
+<label>MBLNO <input name="B.MBLNO" /></label>
+<label>CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
+<label>SALE <input name="B.SALE" /></label>
+<label>OP <input name="B.OP" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>

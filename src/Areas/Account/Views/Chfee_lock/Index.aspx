@@ -3,7 +3,11 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>费用锁定 (Chfee_lock - Index)</h2>
 <div id="search">
-<label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
+<label>type <select id="q_type"><option value="BS"<%= Request["type"] == "FEE" ? "" : " selected" %>>BS 业务锁定的范围</option><option value="FEE"<%= Request["type"] == "FEE" ? " selected" : "" %>>FEE 费用锁定的范围</option></select></label>
+<label>BSNO <input name="B.BSNO" /></label>
+<label>MBLNO <input name="B.MBLNO" /></label>
+<label>CUSTNO <input name="B.CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_lock.xls')">导出</button>
@@ -11,14 +15,14 @@
 <button type="button" onclick="location.href = '<%= Url.Action("FeeLockIndex") %>'">FeeLockIndex</button>
 </div>
 <div id="acts">
-<div><label>type <input id="a_SelLock_type" value="0" /></label> <button type="button" onclick="SelLock()">SelLock 提单锁定</button></div>
+<div><label>type <select id="a_SelLock_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <button type="button" onclick="SelLock()">SelLock 提单锁定</button></div>
 <div><label>AccDate <input id="a_SelDownMonth_AccDate" value="" /></label> <button type="button" onclick="SelDownMonth()">SelDownMonth 批量修改业务月份</button></div>
-<div><label>type <input id="a_SelLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelLockBsNo()">SelLockBsNo 锁定选中单票提单</button></div>
-<div><label>type <input id="a_AllLock_type" value="0" /></label> <button type="button" onclick="AllLock()">AllLock 锁定全部提单</button></div>
-<div><label>type <input id="a_SelUnLock_type" value="0" /></label> <button type="button" onclick="SelUnLock()">SelUnLock 撤销锁定选中提单</button></div>
-<div><label>type <input id="a_SelUnLockBsNo_type" value="0" /></label> <label>oplb <input id="a_SelUnLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelUnLockBsNo()">SelUnLockBsNo 撤销锁定选中单票提单</button></div>
-<div><label>type <input id="a_AllUnLock_type" value="0" /></label> <button type="button" onclick="AllUnLock()">AllUnLock 撤销锁定全部提单</button></div>
-<div><label>type <input id="a_isAllUnLock_type" value="0" /></label> <button type="button" onclick="isAllUnLock()">isAllUnLock</button></div>
+<div><label>type <select id="a_SelLockBsNo_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <label>oplb <input id="a_SelLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelLockBsNo()">SelLockBsNo 锁定选中单票提单</button></div>
+<div><label>type <select id="a_AllLock_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <button type="button" onclick="AllLock()">AllLock 锁定全部提单</button></div>
+<div><label>type <select id="a_SelUnLock_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <button type="button" onclick="SelUnLock()">SelUnLock 撤销锁定选中提单</button></div>
+<div><label>type <select id="a_SelUnLockBsNo_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <label>oplb <input id="a_SelUnLockBsNo_oplb" value="" /></label> <button type="button" onclick="SelUnLockBsNo()">SelUnLockBsNo 撤销锁定选中单票提单</button></div>
+<div><label>type <select id="a_AllUnLock_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <button type="button" onclick="AllUnLock()">AllUnLock 撤销锁定全部提单</button></div>
+<div><label>type <select id="a_isAllUnLock_type"><option value="2">2 业务锁定 (BSSTATUS)</option><option value="1">1 费用锁定 (FEESTATUS)</option></select></label> <button type="button" onclick="isAllUnLock()">isAllUnLock</button></div>
 <div> <button type="button" onclick="isSelUnLock()">isSelUnLock</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -57,7 +61,7 @@ function isAllUnLock() {
 }
 function isSelUnLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("isSelUnLock") %>', { strGids: View.cols(rows, "GID") });
+    View.load("result", '<%= Url.Action("isSelUnLock") %>', { strGids: View.cols(rows, "BSNO") });
 }
 query();
 </script>
