@@ -158,14 +158,16 @@ View.open = function (url, fields) {
     document.body.appendChild(f); f.submit(); document.body.removeChild(f);
 };
 // A field's picker: its choices listed in the table "result"; a double click on one fills the field
-// (with the choice's column of the field's name, else its first ...name column, else its first column).
-View.picker = function (field, url, fields) {
+// (with the choice's column of the field's name, else its first ...name column, else its first column);
+// also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" })).
+View.picker = function (field, url, fields, also) {
     View.list("result", url, fields);
     document.getElementById("result").onopen = function (row) {
         var v = View.col(row, field);
         for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
         for (var c in row) { if (v === "") v = View.text(row[c]); break; }
         document.getElementById("f_" + field).value = v;
+        for (var f in also || {}) document.getElementById("f_" + f).value = View.col(row, also[f]);
     };
 };
 // A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.
@@ -183,9 +185,10 @@ View.all = function (boxId) {
     for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
     return d;
 };
-// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well.
+// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well;
+// a list's "查询成功" leaves the last action's message (a save's, a delete's) standing.
 View.load = function (tableId, url, fields, done) {
-    View.post(url, fields, function (answer) {
+    View.fetch(url, fields, function (answer) {
         var names = ["Root", "list", "List", "dataList", "DataRows", "records"], own = answer;
         for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
         var rows = View.rows(own);

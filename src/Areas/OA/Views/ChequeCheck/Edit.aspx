@@ -16,7 +16,10 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CHEQUENO", "BILLNO", "CHEQUEMAKETIME", "PRINTTIME", "ENTERDATE", "PASSWORD", "CHEQUECUSTNAME", "CHEQUEAMOUNT", "CHEQUEAMOUNTUPPER", "COMPANYNAME", "DEPTNAME", "SHOWNAME", "BXAMOUNT", "BXGID", "BXNO", "CUSTNO", "COMPANYID", "DEPTID", "USERID", "JKAMOUNT", "JKREMAIN"]);
-function load() { loaded = loaded || {}; }
+function load() {   // a row to change: the list's row of its key (the controller has no GetData)
+    loaded = {};
+    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { ChequeBody: JSON.stringify([View.read("fields", loaded)]) }, function (r) {
         var d = r.Data || r.data;
@@ -24,9 +27,9 @@ function save() {
     });
 }
 function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
-function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_SHOWNAME() { View.picker("SHOWNAME", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { COMPANYID: "gid" }); }
+function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { DEPTID: "GID" }); }
+function pick_SHOWNAME() { View.picker("SHOWNAME", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }, { USERID: "GID" }); }
 load();
 </script>
 </asp:Content>

@@ -3,11 +3,12 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>借款(流程) (Jiekuan2 - Edit)</h2>
 <table id="fields"></table>
-<label>data2 <input id="a_Save_data2" value="" /></label>
-<label>Jiekuan2Body <input id="a_Save_Jiekuan2Body" value="" /></label>
-<label>Jiekuan2DelBody <input id="a_Save_Jiekuan2DelBody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetJieKuan2Body 借款明细</h3>
+<button type="button" onclick="View.addRow('sub_body', ['FEENAME', 'CURRENCY', 'AMOUNT', 'Remark'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_body')">删除行</button>
+<table id="sub_body" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_DEPTNAME()">选择 DEPTNAME (GetDeptList)</button></div>
 <div><button type="button" onclick="pick_SHOWNAME()">选择 SHOWNAME (GetUserRefList)</button></div>
@@ -21,15 +22,19 @@ View.form("fields", ["GID", "ENTEROPERATOR", "ENTERDATE", "COMPANYID", "DEPTID",
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_body();
     });
 }
+function load_body() { if (!View.col(loaded, "GID")) return View.table("sub_body", []); View.load("sub_body", '<%= Url.Action("GetJieKuan2Body") %>', { condition: View.key("JKGID", View.col(loaded, "GID")) }, function () { View.editable("sub_body"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), data2: View.val("a_Save_data2", loaded, "data2"), Jiekuan2Body: View.val("a_Save_Jiekuan2Body", loaded, "Jiekuan2Body"), Jiekuan2DelBody: View.val("a_Save_Jiekuan2DelBody", loaded, "Jiekuan2DelBody") }, function (r) {
+    var parts = View.parts(View.read("fields", loaded), 2);   // the record as the two parts that Save joins
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], Jiekuan2Body: JSON.stringify(View.rowsOf("sub_body")), Jiekuan2DelBody: JSON.stringify(document.getElementById("sub_body").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) { document.getElementById("sub_body").deleted = []; load_body(); }
     });
 }
-function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_DEPTNAME() { View.picker("DEPTNAME", '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { DEPTID: "GID" }); }
 function pick_SHOWNAME() { View.picker("SHOWNAME", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CHEQUENO() { View.picker("CHEQUENO", '<%= Url.Action("GetUnusedCHEQUENUM", "BasicDataRef", new { area = "CommMng" }) %>', { DEPTID: View.col(loaded, "DEPTID"), BXGID: View.col(loaded, "BXGID") }); }
 load();

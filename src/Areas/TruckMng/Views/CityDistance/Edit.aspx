@@ -9,7 +9,10 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["id", "NAME", "DISTANCE", "PAY_DISTANCE", "IN_PROVINCE", "IN_PROVINCE_REF", "WEIGHTPRICE", "DISTANCEPRICE", "AREANAME"]);
-function load() { loaded = loaded || {}; }
+function load() {   // a row to change is the list's row of its key (GetDataList's Items)
+    loaded = {};
+    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = (r.Items || [])[0] || {}; View.fill("fields", loaded); });
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { ProjectBody: JSON.stringify([View.read("fields", loaded)]), ProjectDelBody: "[]" }, function (r) {
         var d = r.Data || r.data;
