@@ -25,7 +25,7 @@ function load() {
         load_GetFeeList();
     });
 }
-function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFeeList"); }); }
+function load_GetFeeList() { if (!View.col(loaded, "BXGID")) return View.table("sub_GetFeeList", []); View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { BXGID: (View.col(loaded, "BXGID") || View.col(loaded, "GID")) }, function () { View.editable("sub_GetFeeList"); }); }
 function save() {
     var fees = View.rowsOf("sub_GetFeeList"), sum = 0;   // the claim's AMOUNT: its fee rows' Amount
     for (var i = 0; i < fees.length; i++) sum += Number(fees[i].Amount) || 0;
