@@ -161,13 +161,23 @@ View.open = function (url, fields) {
 // (with the choice's column of the field's name, else its first ...name column, else its first column);
 // also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" })).
 View.picker = function (field, url, fields, also) {
-    View.list("result", url, fields);
+    View.load("result", url, fields);
     document.getElementById("result").onopen = function (row) {
         var v = View.col(row, field);
         for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
         for (var c in row) { if (v === "") v = View.text(row[c]); break; }
         document.getElementById("f_" + field).value = v;
         for (var f in also || {}) document.getElementById("f_" + f).value = View.col(row, also[f]);
+    };
+};
+// A sub-list's cells chosen from a list: its choices in the table "result"; a double click on one puts
+// its columns into the chosen row (map = { rowColumn: choiceColumn }).
+View.pickCell = function (tableId, url, fields, map) {
+    View.load("result", url, fields);
+    document.getElementById("result").onopen = function (row) {
+        var list = View.need(tableId); if (!list) return;
+        for (var c in map) list[0][c] = View.col(row, map[c]);
+        View.table(tableId, document.getElementById(tableId).rowsData); View.editable(tableId);
     };
 };
 // A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.

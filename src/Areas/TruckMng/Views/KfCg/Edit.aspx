@@ -8,7 +8,9 @@
 <h3>GetBodyList 表身列表</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'CgCount', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: '', condition: '' }, { PluCode: 'PluCode', PluName: 'PluName', Spec: 'Spec', Unit: 'Unit' })">选中行的 PluCode (MsTruckPlu)</button>
 <table id="sub_GetBodyList" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;

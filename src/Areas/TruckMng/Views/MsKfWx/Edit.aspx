@@ -5,14 +5,17 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<h3>GetBodyList 获取维修（引用页面）List</h3>
-<button type="button" onclick="View.addRow('sub_GetBodyList', [])">添加行</button>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' })">选择 TruckNo (GetTruckNoList)</button>
+<h3>GetBodyList 维修项目</h3>
+<button type="button" onclick="View.addRow('sub_GetBodyList', ['WxLxCode', 'WxItem', 'QuotaHours', 'RealHours', 'SkillUser', 'KfWxUser', 'WORKAMOUNT', 'MATERIALAMOUNT', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetWxLxCodeList") %>', { condition: '' }, { WxLxCode: 'WxLxCode' })">选中行的 WxLxCode (GetWxLxCodeList)</button>
 <table id="sub_GetBodyList" border="1"></table>
-<h3>GetWxLxCodeList 获取维修类型列表</h3>
-<button type="button" onclick="View.addRow('sub_GetWxLxCodeList', ['WxLxCode', 'WxLxName', 'CodeAndName'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetWxLxCodeList')">删除行</button>
-<table id="sub_GetWxLxCodeList" border="1"></table>
+<h3>GetWxPluList 维修配件</h3>
+<button type="button" onclick="View.addRow('sub_GetWxPluList', ['PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'LyCount', 'Remark'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetWxPluList')">删除行</button>
+<table id="sub_GetWxPluList" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -21,17 +24,17 @@ function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
-        load_GetWxLxCodeList();
+        load_GetWxPluList();
     });
 }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
-function load_GetWxLxCodeList() { View.load("sub_GetWxLxCodeList", '<%= Url.Action("GetWxLxCodeList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetWxLxCodeList"); }); }
+function load_GetWxPluList() { View.load("sub_GetWxPluList", '<%= Url.Action("GetWxPluList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetWxPluList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", delbody: "[]", bodyplu: "[]", delbodyplu: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []), bodyplu: JSON.stringify(View.rowsOf("sub_GetWxPluList")), delbodyplu: JSON.stringify(document.getElementById("sub_GetWxPluList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetBodyList();
-        if (r.Success || r.success) load_GetWxLxCodeList();
+        if (r.Success || r.success) load_GetWxPluList();
     });
 }
 load();
