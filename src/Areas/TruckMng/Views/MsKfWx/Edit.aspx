@@ -5,7 +5,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' })">选择 TruckNo (GetTruckNoList)</button>
+<button type="button" onclick="pick_TruckNo()">选择 TruckNo (GetTruckNoList)</button>
 <h3>GetBodyList 维修项目</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['WxLxCode', 'WxItem', 'QuotaHours', 'RealHours', 'SkillUser', 'KfWxUser', 'WORKAMOUNT', 'MATERIALAMOUNT', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
@@ -37,6 +37,7 @@ function save() {
         if (r.Success || r.success) load_GetWxPluList();
     });
 }
+function pick_TruckNo() { View.picker("TruckNo", '<%= Url.Action("GetTruckNoList") %>', { condition: "" }); }
 load();
 </script>
 </asp:Content>
