@@ -5,6 +5,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="pick_PluCode()">选择 PluCode</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -20,6 +22,7 @@ function save() {
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_PluCode() { View.picker("PluCode", '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: "", condition: "" }, { PluName: "PluName", Spec: "Spec", Unit: "Unit" }); }
 load();
 </script>
 </asp:Content>
