@@ -3,6 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>驾驶员年审查询 (MsRptDriverCheck - Index)</h2>
 <div id="search">
+<label>DrvCode <input name="DRVCODE" /></label>
+<label>DrvName <input name="DRVNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptDriverCheck.xls')">导出</button>
 </div>

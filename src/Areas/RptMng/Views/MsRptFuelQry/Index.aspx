@@ -3,6 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>油耗查询 (MsRptFuelQry - Index)</h2>
 <div id="search">
+<label>TruckNo <input name="A.TRUCKNO" /></label>
+<label>ExpDate 从 <input name="A.ExpDate" data-op="&gt;=" /></label>
+<label>ExpDate 到 <input name="A.ExpDate" data-op="&lt;=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptFuelQry.xls')">导出</button>
 </div>

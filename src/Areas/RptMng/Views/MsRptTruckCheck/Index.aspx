@@ -3,6 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>车辆年审查询 (MsRptTruckCheck - Index)</h2>
 <div id="search">
+<label>TruckNo <input name="TRUCKNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptTruckCheck.xls')">导出</button>
 </div>

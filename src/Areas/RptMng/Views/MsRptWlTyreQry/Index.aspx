@@ -3,6 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>轮胎查询 (MsRptWlTyreQry - Index)</h2>
 <div id="search">
+<label>TruckNo <input name="A.TRUCKNO" /></label>
+<label>PcNo <input name="A.PCNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptWlTyreQry.xls')">导出</button>
 </div>

@@ -3,6 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>维修工时查询 (MsRptWxQry - Index)</h2>
 <div id="search">
+<label>TruckNo <input name="A.TruckNo" /></label>
+<label>PgDate 从 <input name="A.PgDate" data-op="&gt;=" /></label>
+<label>PgDate 到 <input name="A.PgDate" data-op="&lt;=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptWxQry.xls')">导出</button>
 </div>

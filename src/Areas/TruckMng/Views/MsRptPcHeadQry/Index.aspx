@@ -3,6 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>派车单查询 (MsRptPcHeadQry - Index)</h2>
 <div id="search">
+<label>BillNo <input name="A.BillNo" /></label>
+<label>TruckNo <input name="A.TruckNo" /></label>
+<label>RefBillNo <input name="A.RefBillNo" /></label>
+<label>MblNo <input name="B.MblNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadQry.xls')">导出</button>
 </div>
