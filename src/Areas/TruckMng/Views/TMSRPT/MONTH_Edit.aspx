@@ -13,14 +13,16 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "COMPANYNAME", "ACCDATE", "EXPDATEBGN", "EXPDATEEND", "FUELPRICE", "REMARK", "OP", "OPDATE", "AUDITOR", "AUDITTIME", "BLSTATUS", "BLSTATUS_REF", "ISDELETE", "DELETEUSER", "DELETETIME", "TimeMark"]);
-function load() { loaded = loaded || {}; }
+function load() {
+    View.post('<%= Url.Action("MONTH_GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); });
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", delbody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
-function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { COMPANYID: "gid" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 load();
 </script>

@@ -13,9 +13,14 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "PARENT_GID", "PARENT_NAME", "PARENT_GID2", "PARENT_NAME2", "CARGOTYPE", "CARGONAME", "SPECIFICATION", "WEIGHT", "BOXCOUNT", "BOXWEIGHT", "STARTDATE", "STARTNUM", "Remark", "INSERTED", "Remain", "AREA"]);
-function load() { loaded = loaded || {}; }
+function load() {   // a row to change: the list's row of its key (the controller has no GetData)
+    loaded = {};
+    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+}
 function save() {
-    View.post('<%= Url.Action("Save") %>', { Body: JSON.stringify([View.read("fields", loaded)]), DelBody: "[]" }, function (r) {
+    var d = View.read("fields", loaded);
+    if (handle === "edit") d.INSERTED = d.INSERTED || "1";   // a saved row (INSERTED, its bill-number field, not empty) is updated, not added
+    View.post('<%= Url.Action("Save") %>', { Body: JSON.stringify([d]), DelBody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
