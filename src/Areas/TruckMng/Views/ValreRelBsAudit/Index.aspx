@@ -11,7 +11,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBsAudit.xls')">导出</button>
 </div>
 <div id="acts">
-<div><label>lockType <input id="a_Lock_lockType" value="" /></label> <label>newStatus <input id="a_Lock_newStatus" value="" /></label> <button type="button" onclick="Lock()">Lock 锁定或解锁数据</button></div>
+<div><label>lockType <select id="a_Lock_lockType"><option value="0">0 费用 (FeeStatus)</option><option value="1">1 单据 (BillStatus)</option></select></label> <label>newStatus <select id="a_Lock_newStatus"><option value="1">1 锁定</option><option value="0">0 解锁</option></select></label> <button type="button" onclick="Lock()">Lock 锁定或解锁数据</button></div>
 <div><label>billtype <input id="a_GetFixFeeDataList_billtype" value="" /></label> <button type="button" onclick="GetFixFeeDataList()">GetFixFeeDataList</button></div>
 </div>
 <table id="grid" border="1"></table>
