@@ -7,7 +7,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'ChMonthClose.xls')">导出</button>
 </div>
 <div id="acts">
-<div><label>type <input id="a_Save_type" value="" /></label> <button type="button" onclick="Save()">Save</button></div>
+<div><label>type <select id="a_Save_type"><option value="1">1 结账 (本月关账)</option><option value="-1">-1 反结账 (删除本月)</option></select></label> <button type="button" onclick="Save()">Save</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
