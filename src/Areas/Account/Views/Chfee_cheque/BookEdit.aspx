@@ -7,6 +7,8 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <div id="acts">
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
+<div><button type="button" onclick="pick_BANKID()">选择 BANKID (GetBank)</button></div>
+<div><button type="button" onclick="pick_COMPANYID()">选择 COMPANYID (GetcompanyList)</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -25,6 +27,8 @@ function save() {
     });
 }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function pick_BANKID() { View.picker("BANKID", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { BANKID: "gid" }); }
+function pick_COMPANYID() { View.picker("COMPANYID", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { COMPANYID: "gid" }); }
 load();
 </script>
 </asp:Content>
