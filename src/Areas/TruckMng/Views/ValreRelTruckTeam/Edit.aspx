@@ -21,7 +21,10 @@ function load() {   // the team: the list's row of its key (GetData answers a tr
     loaded = {};
     if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_trucks(); });
 }
-function load_trucks() { View.load("sub_trucks", '<%= Url.Action("GetTruckNoList") %>', { condition: View.key("A.TEAMGID", View.col(loaded, "GID")) }); }
+function load_trucks() {   // a double click on a truck shows its record (GetData)
+    View.load("sub_trucks", '<%= Url.Action("GetTruckNoList") %>', { condition: View.key("A.TEAMGID", View.col(loaded, "GID")) });
+    document.getElementById("sub_trucks").onopen = function (row) { View.load("result", '<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("TruckNo", View.col(row, "TruckNo")) }); };
+}
 function addTruck() {
     if (!View.col(loaded, "GID")) return alert("请先保存车队");
     View.load("result", '<%= Url.Action("GetTruckNoList") %>', { condition: "" });
