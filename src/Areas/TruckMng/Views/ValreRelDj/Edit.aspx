@@ -5,6 +5,9 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="pick_CustCode()">选择 CustCode (GetCustomRefList)</button>
+<button type="button" onclick="pick_SalesCode()">选择 SalesCode (GetUserRefList)</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
@@ -20,6 +23,8 @@ function save() {
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
 }
+function pick_CustCode() { View.picker("CustCode", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustName: "CustName" }); }
+function pick_SalesCode() { View.picker("SalesCode", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { SalesCode: "UserCode", SalesName: "UserName" }); }
 load();
 </script>
 </asp:Content>
