@@ -3,10 +3,15 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>派车单查询 (MsRptPcHeadQry - Index)</h2>
 <div id="search">
+<label>BillNo <input name="A.BillNo" /></label>
+<label>TruckNo <input name="A.TruckNo" /></label>
+<label>RefBillNo <input name="A.RefBillNo" /></label>
+<label>MblNo <input name="B.MblNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadQry.xls')">导出</button>
 </div>
 <div id="acts">
+<div><button type="button" onclick="location.href = '<%= Url.Action("Edit", "ValreRelPc") %>?handle=add'">新增派车 (ValreRelPc_Edit)</button></div>
 <div><button type="button" onclick="openView('<%= Url.Action("Edit", "ValreRelPc") %>')">ValreRelPc_Edit</button></div>
 <div><button type="button" onclick="openView('<%= Url.Action("Edit_ZALDEREN", "ValreRelPc") %>')">ValreRelPc_Edit_ZALDEREN</button></div>
 </div>
