@@ -4109,7 +4109,7 @@ CREATE TABLE [dbo].[op_seae] (
     [HBLNO] nvarchar(200) NULL,
     [BSSTATUS] bit NULL DEFAULT (0),
     [FEESTATUS] bit NULL DEFAULT (0),
-    [BSDATE] datetime NULL,
+    [BSDATE] datetime NULL DEFAULT (getdate()),
     [ACCDATE] varchar(20) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [BSSOURCE] nvarchar(200) NULL,

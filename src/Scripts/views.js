@@ -14,7 +14,7 @@ var View = {
             if (req.readyState !== 4) return;
             var answer = null;
             try { answer = JSON.parse(req.responseText); } catch (e) { }
-            View.say(answer === null ? req.responseText : (answer.message || answer.Message || (answer.success === false || answer.Success === false ? "失败" : "")));
+            View.say(answer === null ? req.responseText : (answer.message || answer.Message || answer.msg || (answer.success === false || answer.Success === false ? "失败" : "")));
             if (answer !== null && done) done(answer);
         };
         req.send(body.join("&"));

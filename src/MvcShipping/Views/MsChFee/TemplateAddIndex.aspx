@@ -8,8 +8,8 @@
 <label>FeeStatus <input name="FeeStatus" /></label>
 <label>FeeStatus_Ref <input name="FeeStatus_Ref" /></label>
 </div><div id="qargs">
-<label>billno <input name="billno" value="<%: Request["billno"] ?? "" %>" /></label>
-<label>type <input name="type" value="<%: Request["type"] ?? "0" %>" /></label>
+<label>billno <input name="billno" value="<%: Request["billno"] ?? Request["bsno"] ?? "" %>" /></label>
+<label>type (1 应收, 2 应付) <input name="type" value="<%: Request["type"] ?? "1" %>" /></label>
 <label>optype <input name="optype" value="<%: Request["optype"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="add()">新增</button>
@@ -19,6 +19,9 @@
 <table id="grid" border="1"></table>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
+<button type="button" onclick="pick_FeeName()">选择 FeeName (GetFeeTypeRefList)</button>
+<button type="button" onclick="pick_CustomerName()">选择 CustomerName (GetCustomRefList)</button>
+<table id="result" border="1"></table>
 <div id="actions">
 <fieldset id="p_GetImportDataList"><legend>GetImportDataList</legend><label>billno <input name="billno" /></label> <label>type <input name="type" value="0" /></label> <label>optype <input name="optype" /></label> <label>Fields <input name="Fields" /></label> <label>Values <input name="Values" /></label> <button type="button" onclick="act_GetImportDataList()">GetImportDataList</button></fieldset>
 <fieldset id="p_GetGainData"><legend>GetGainData</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetGainData()">GetGainData</button></fieldset>
@@ -29,7 +32,7 @@
 <fieldset id="p_Delete"><legend>Delete</legend><label>bsno <input name="bsno" /></label> <label>data <input name="data" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <span id="p_DeleteAmend"><button type="button" onclick="act_DeleteAmend()">DeleteAmend</button></span>
 <fieldset id="p_SaveAmend"><legend>SaveAmend</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAmend()">SaveAmend</button></fieldset>
-<fieldset id="p_Audit"><legend>Audit</legend><label>newStatus <input name="newStatus" value="0" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
+<fieldset id="p_Audit"><legend>Audit</legend><label>newStatus (2 提交审核, 0 审核通过, 6 驳回, 8 取消审核) <input name="newStatus" value="2" /></label> <button type="button" onclick="act_Audit()">Audit</button></fieldset>
 <fieldset id="p_GetCtnUnitList"><legend>GetCtnUnitList</legend><label>bsno <input name="bsno" /></label> <label>bstype <input name="bstype" /></label> <button type="button" onclick="act_GetCtnUnitList()">GetCtnUnitList</button></fieldset>
 <span id="p_GetFeeCurrList"><button type="button" onclick="act_GetFeeCurrList()">GetFeeCurrList</button></span>
 <span id="p_GetFeeTypeRefList"><button type="button" onclick="act_GetFeeTypeRefList()">GetFeeTypeRefList</button></span>
@@ -53,9 +56,12 @@ function keyOf(row) { return View.key("GId", row.GId); }
 var handle = "add", loaded = null;
 View.form("fields", ["GId", "BsNo", "FeeStatus", "FeeStatus_Ref", "FeeType", "FeeName", "FeeDescription", "CustomerType", "CustomerName", "Unit", "UnitPrice", "TaxUnitPrice", "Quantity", "TaxRate", "NoTaxAmount", "Amount", "PreAmount", "INPUTMODE", "AccTaxRate", "Currency", "ExChangerate", "Reason", "Remark", "Commissionrate", "Settlement", "Invoice", "OrderAmount", "OrderInvoice", "SubmitDate", "Auditoperator", "AuditDate", "EnteroPerator", "OpName", "AuditName", "EnterDate", "DebitNo", "IsDebit", "IsOpen", "IsAdvancedpay", "Sort", "IsInvoice", "FeeFrt", "IsCrmOrderFee", "AuditStatus", "InvoiceNum", "ChequeNum", "WmsOutBsNo", "LineNum", "IsAudit", "MODIFIEDUSER", "MODIFIEDTIME", "UNINVOICE"]);
 function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
-function add() { load("add", ""); }
+function add() { var q = View.read("qargs"); load("add", "", { GId: View.guid(), BsNo: "*", FeeType: q.type, FeeStatus: 1 }); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { bsno: "", chfeebody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GId", ["BsNo", "FeeStatus", "FeeStatus_Ref"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+// A new fee (BsNo "*") goes in under the bill of billno; a listed one is updated under its own BsNo.
+function save() { var rec = View.entered("fields", loaded), bill = rec.BsNo && rec.BsNo !== "*" ? rec.BsNo : View.read("qargs").billno; View.post('<%= Url.Action("Save") %>', { bsno: bill, chfeebody: JSON.stringify([rec]) }, function (r) { if (r.Success !== false && r.success !== false) { rec.BsNo = bill; loaded = rec; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList") %>', { condition: "" }); }
+function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_GetImportDataList() { var f = View.read("p_GetImportDataList"); View.post('<%= Url.Action("GetImportDataList") %>', f, shown); }
@@ -64,7 +70,7 @@ function act_GetModifyData() { var f = View.read("p_GetModifyData"); View.post('
 function act_GetModifyAllData() { var f = View.read("p_GetModifyAllData"); View.post('<%= Url.Action("GetModifyAllData") %>', f, shown); }
 function act_GetOPGainList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetOPGainList"); if (!f.bsno) f.bsno = rows[0].BsNo; View.post('<%= Url.Action("GetOPGainList") %>', f, shown); }
 function act_GetAmendList() { var f = View.read("p_GetAmendList"); View.post('<%= Url.Action("GetAmendList") %>', f, shown); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.bsno) f.bsno = rows[0].BsNo; View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.bsno) f.bsno = rows[0].BsNo; if (!f.data) f.data = View.cols(rows, "GId", true); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_DeleteAmend() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteAmend?")) return; var f = View.read("p_DeleteAmend"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteAmend") %>', f, query); }
 function act_SaveAmend() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveAmend"); if (!f.bsno) f.bsno = rows[0].BsNo; f.data = JSON.stringify(rows[0]); f.chdrfeebody = JSON.stringify(rows); f.chcrfeebody = JSON.stringify(rows); View.post('<%= Url.Action("SaveAmend") %>', f, query); }
 function act_Audit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Audit"); f.list = JSON.stringify(rows); View.post('<%= Url.Action("Audit") %>', f, query); }

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpRailway - FeeEdit</h2>
 
-<p><a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?bsno=<%: Request["bsno"] %>">费用 (MsChFee)</a></p>
+<p><a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_railway&amp;type=1">应收费用 (MsChFee)</a> <a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_railway&amp;type=2">应付费用 (MsChFee)</a></p>
 <table id="fields"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>

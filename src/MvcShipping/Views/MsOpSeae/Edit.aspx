@@ -39,10 +39,10 @@ function load_Get56CDCSTATUSList() { if (loaded) View.fetch('<%= Url.Action("Get
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "CTN_ID", "BSNO", "MASTERNO", "CTNCODE", "SIZE", "CTN", "CTNNUM", "TEU", "CTNALL", "CNTRNO", "SEALNO", "PKGS", "KGS", "CBM", "REMARK", "KINDPKGS", "TAREWEIGHT", "GOODSNAME", "WEIGHTYPE", "WEIGHKGS", "WEIGHATTN", "WEIGHTEL", "WEIGHSIGN", "WEIGHDATE", "EXITDOOR", "ENTERDOOR", "CTNSTATUS", "VESSEL", "VOYNO", "MBLNO", "TRUCKNO", "TRUCKTYPE", "ONBORD", "ETD"]);
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function load_GetManifestList() { if (loaded) View.fetch('<%= Url.Action("GetManifestList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetManifestList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetFenCtnList(); load_GetBillList(); load_Get56CDCSTATUSList(); load_GetBodyList(); load_GetManifestList(); }
+function subs() { if (handle !== "edit") return; load_GetFenCtnList(); load_GetBillList(); load_GetBodyList(); load_GetManifestList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.BSNO = "*"; var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); if (rec.ETD === undefined) rec.ETD = ""; var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

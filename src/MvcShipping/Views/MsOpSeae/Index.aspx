@@ -107,8 +107,11 @@
 <fieldset id="p_SaveAms"><legend>SaveAms</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAms()">SaveAms</button></fieldset>
 </div>
 <table id="res" border="1"></table>
+<iframe id="page" sandbox="" style="width:100%;height:400px;border:1px solid"></iframe>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
+// A lookup's answered page (blData) as the site shows it; other answers as rows.
+function page(a) { if (typeof a.blData !== "string") return shown(a); View.table("res", []); document.getElementById("page").srcdoc = a.blData; }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
@@ -161,14 +164,14 @@ function act_GetCtnSum() { var f = View.read("p_GetCtnSum"); f.condition = View.
 function act_GetSaleCtnSum() { var f = View.read("p_GetSaleCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleCtnSum") %>', f, shown); }
 function act_GetCtnList() { var f = View.read("p_GetCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnList") %>', f, shown); }
 function act_GetOpCtnList() { var f = View.read("p_GetOpCtnList"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetOpCtnList") %>', f, shown); }
-function act_GetyardctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.yard) f.yard = rows[0].YARD; View.post('<%= Url.Action("GetyardctnList") %>', f, shown); }
-function act_GetyardidctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardidctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("GetyardidctnList") %>', f, shown); }
-function act_GetQQCTBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTBILL") %>', f, shown); }
-function act_GetQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTUBILL") %>', f, shown); }
-function act_GetQQCTQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTQQCTUBILL") %>', f, shown); }
-function act_GetQDVESSEL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQDVESSEL"); if (!f.vessel) f.vessel = rows[0].VESSEL; if (!f.voyno) f.voyno = rows[0].VOYNO; View.post('<%= Url.Action("GetQDVESSEL") %>', f, shown); }
+function act_GetyardctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.yard) f.yard = rows[0].YARD; View.post('<%= Url.Action("GetyardctnList") %>', f, page); }
+function act_GetyardidctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardidctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("GetyardidctnList") %>', f, page); }
+function act_GetQQCTBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTBILL") %>', f, page); }
+function act_GetQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTUBILL") %>', f, page); }
+function act_GetQQCTQQCTUBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTQQCTUBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTQQCTUBILL") %>', f, page); }
+function act_GetQDVESSEL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQDVESSEL"); if (!f.vessel) f.vessel = rows[0].VESSEL; if (!f.voyno) f.voyno = rows[0].VOYNO; View.post('<%= Url.Action("GetQDVESSEL") %>', f, page); }
 function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
-function act_GetEFSTATUS() { var f = View.read("p_GetEFSTATUS"); View.post('<%= Url.Action("GetEFSTATUS") %>', f, shown); }
+function act_GetEFSTATUS() { var f = View.read("p_GetEFSTATUS"); View.post('<%= Url.Action("GetEFSTATUS") %>', f, page); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 function act_SubCompSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SubCompSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; f.body = JSON.stringify(rows); if (!f.op) f.op = rows[0].OP; if (!f.custservice) f.custservice = rows[0].CUSTSERVICE; View.post('<%= Url.Action("SubCompSave") %>', f, query); }
 function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataList") %>', f, shown); }
