@@ -9,6 +9,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('CUSTOMERNAME', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' })">选择 CUSTOMERNAME (GetCustomRefList)</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <h3>GetFenCtnList</h3><div>
 <button type="button" onclick="load_GetFenCtnList()">GetFenCtnList</button>
@@ -25,7 +27,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { BSNO: '*', CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { BSNO: '*', CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button><button type="button" onclick="delBody()">删行</button><button type="button" onclick="pickCtn()">选择 CTNALL (GetCodeCtnList)</button>
 <h3>GetManifestList</h3><div>
 <button type="button" onclick="load_GetManifestList()">GetManifestList</button>
 </div><table id="t_GetManifestList" border="1"></table>
@@ -38,6 +40,9 @@ function load_GetBillList() { if (loaded) View.fetch('<%= Url.Action("GetBillLis
 function load_Get56CDCSTATUSList() { if (loaded) View.fetch('<%= Url.Action("Get56CDCSTATUSList") %>', { mblno: loaded.MBLNO, bsno: loaded.BSNO }, function (a) { View.table("t_Get56CDCSTATUSList", View.found(a)); }); }
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "CTN_ID", "BSNO", "MASTERNO", "CTNCODE", "SIZE", "CTN", "CTNNUM", "TEU", "CTNALL", "CNTRNO", "SEALNO", "PKGS", "KGS", "CBM", "REMARK", "KINDPKGS", "TAREWEIGHT", "GOODSNAME", "WEIGHTYPE", "WEIGHKGS", "WEIGHATTN", "WEIGHTEL", "WEIGHSIGN", "WEIGHDATE", "EXITDOOR", "ENTERDOOR", "CTNSTATUS", "VESSEL", "VOYNO", "MBLNO", "TRUCKNO", "TRUCKTYPE", "ONBORD", "ETD"]);
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+// A container row's type (CTNALL) from the container codes; a chosen row leaves the list that the next save sends.
+function pickCtn() { View.list("result", '<%= Url.Action("GetCodeCtnList", "BasicDataRef", new { area = "CommMng" }) %>', {}); document.getElementById("result").onopen = function (row) { document.querySelector("#r_GetBodyList [name=CTNALL]").value = row.CTN; }; }
+function delBody() { var t = document.getElementById("t_GetBodyList"), gone = View.need("t_GetBodyList"); if (gone) View.table("t_GetBodyList", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); }
 function load_GetManifestList() { if (loaded) View.fetch('<%= Url.Action("GetManifestList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetManifestList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetFenCtnList(); load_GetBillList(); load_GetBodyList(); load_GetManifestList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });

@@ -38,6 +38,7 @@
 <button type="button" onclick="openView('OpCtnDetailEdit', '<%= Url.Action("OpCtnDetailEdit") %>')">OpCtnDetailEdit</button>
 </div>
 <pre id="out"></pre>
+<iframe id="page" sandbox="" style="width:100%;height:400px;border:1px solid"></iframe>
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
@@ -107,11 +108,10 @@
 <fieldset id="p_SaveAms"><legend>SaveAms</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAms()">SaveAms</button></fieldset>
 </div>
 <table id="res" border="1"></table>
-<iframe id="page" sandbox="" style="width:100%;height:400px;border:1px solid"></iframe>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 // A lookup's answered page (blData) as the site shows it; other answers as rows.
-function page(a) { if (typeof a.blData !== "string") return shown(a); View.table("res", []); document.getElementById("page").srcdoc = a.blData; }
+function page(a) { if (typeof a.blData !== "string") return shown(a); View.table("res", []); var f = document.getElementById("page"); f.srcdoc = a.blData; f.scrollIntoView(); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
