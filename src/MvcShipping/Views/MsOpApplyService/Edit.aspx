@@ -4,6 +4,9 @@
 <h2>MsOpApplyService - Edit</h2>
 
 <table id="fields"></table>
+<span id="p_bill"><label>bsno (报关业务) <input id="f_bsno" name="bsno" value="<%: Request["BsNo"] %>" /></label> <button type="button" onclick="View.picker('bsno', '<%= Url.Action("GetDataList", "MsOpApply") %>', { start: 0, limit: 100, sort: '', condition: '' })">选择 bsno (MsOpApply)</button>
+<button type="button" onclick="View.picker('OPFIELD', '<%= Url.Action("GetDataList", "MsCodeOpService") %>', { start: 0, limit: 100, sort: '', condition: '' })">选择 OPFIELD (MsCodeOpService)</button></span>
+<table id="result" border="1"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
@@ -23,7 +26,7 @@ function load_GetDataViewList() { if (loaded) View.fetch('<%= Url.Action("GetDat
 function subs() { if (handle !== "edit") return; load_GetServiceDetailList(); load_GetDataViewList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BsNo: View.query("BsNo"), OPField: View.query("OPField") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { bsno: loaded && loaded.BSNO, data: JSON.stringify(rec), body: JSON.stringify(document.getElementById("t_GetServiceDetailList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add" && !rec.GID) rec.GID = View.guid(); View.post('<%= Url.Action("Save") %>', { bsno: rec.BSNO === "*" ? View.read("p_bill").bsno : rec.BSNO, data: JSON.stringify(rec), body: JSON.stringify(document.getElementById("t_GetServiceDetailList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "OPFIELD", "STATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

@@ -13,7 +13,7 @@ View.form("fields", ["MFNO", "CORPID", "BSNO", "MASTERNO", "EDITYPE", "EDISTATUS
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.MFNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]", cargobody: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]", cargobody: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "MFNO", ["MBLNO", "CUSTNO", "CORPID"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

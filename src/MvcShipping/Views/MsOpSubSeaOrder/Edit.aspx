@@ -28,7 +28,7 @@ function load_GetAuditDataList() { if (loaded) View.fetch('<%= Url.Action("GetAu
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_GetAuditDataList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.BSNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), fee: "[]", feecarrier: "[]", ortype: loaded && loaded.ORTYPE }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTOMERNAME", "ORDNO"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
