@@ -294,11 +294,11 @@ View.entered = function (fieldsId, keep) {
         if (inputs[i].value === "" && keep && typeof keep[inputs[i].name] === "string") d[inputs[i].name] = "";
     return d;
 };
-// Posts like View.post, but a list's "查询成功" leaves the last action's message standing in #out.
+// Posts like View.post, but a list's "查询成功" (or an empty list's bare success: false) leaves the last action's message standing in #out.
 View.fetch = function (url, fields, done) {
     var out = document.getElementById("out"), before = out ? out.textContent : "";
     View.post(url, fields, function (answer) {
-        if (out && answer && answer.success !== false && answer.Success !== false) out.textContent = before;
+        if (out && answer && ((answer.success !== false && answer.Success !== false) || !(answer.message || answer.Message || answer.msg))) out.textContent = before;
         if (done) done(answer);
     });
 };
