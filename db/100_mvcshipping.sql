@@ -1257,7 +1257,7 @@ CREATE TABLE [dbo].[crm_seaeorder] (
     [MARKS] nvarchar(max) NULL,
     [NOPKGS] nvarchar(200) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [GROSSWEIGHT] decimal(18,4) NULL,
+    [GROSSWEIGHT] nvarchar(200) NULL,
     [MEASUREMENT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [KINDPKGS] nvarchar(200) NULL,

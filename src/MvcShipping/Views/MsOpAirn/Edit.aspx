@@ -21,7 +21,7 @@ function load_GetBillList() { if (loaded) View.fetch('<%= Url.Action("GetBillLis
 View.rowForm("t_GetCargoList", "r_GetCargoList", ["GID", "BSNO", "SEQUENCE", "CARGOGID", "CARGO_CODE", "CARGONAME", "BOXCOUNT", "M_WEIGHT", "WEIGHT", "CBM", "CBM_REMARK", "PRICETYPE", "PRICE", "AMOUNT", "PRICE_2", "AMOUNT_2", "PACKAGE", "TH1", "TH2"]);
 function load_GetCargoList() { if (loaded) View.fetch('<%= Url.Action("GetCargoList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetCargoList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetCargoList(); }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); if (handle === "add" && View.query("BLTYPE")) document.getElementById("f_BLTYPE").value = View.query("BLTYPE"); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], CargoBody: JSON.stringify(document.getElementById("t_GetCargoList").rowsData || []), CargoDelBody: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }

@@ -11,7 +11,8 @@
 <label>load <input name="load" value="<%: Request["load"] ?? "" %>" /></label>
 <label>BLTYPE <input name="BLTYPE" value="<%: Request["BLTYPE"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add&BLTYPE=' + encodeURIComponent('国内主单')">新增 国内主单</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add&BLTYPE=' + encodeURIComponent('国内分单')">新增 国内分单</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="views">
