@@ -33,9 +33,9 @@ function save() {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "DUINO", ["CUSTNAME", "DUIDATE", "DM_ID"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
-function act_AddBill() { var rows = View.need("t_GetBillList"); if (!rows) return; var f = View.read("p_AddBill"); if (!f.duino) f.duino = loaded.DUINO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddBill") %>', f, function () { load_GetBillList(); }); }
-function act_DelBill() { if (!confirm("DelBill?")) return; var f = View.read("p_DelBill"); if (!f.duino) f.duino = loaded.DUINO; View.post('<%= Url.Action("DelBill") %>', f, function () { load_GetBillList(); }); }
+function act_AddBill() { var rows = View.need("t_GetBillList"); if (!rows) return; var f = View.read("p_AddBill"); if (!f.duino) f.duino = loaded.DUINO; if (!f.duicust) f.duicust = loaded.CUSTNAME; if (!f.feesql) f.feesql = "BSNO in (" + View.cols(rows, "BSNO", true) + ")"; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddBill") %>', f, function () { load_GetBillList(); }); }
+function act_DelBill() { var rows = View.need("t_GetBillList"); if (!rows) return; if (!confirm("DelBill?")) return; var f = View.read("p_DelBill"); if (!f.duino) f.duino = loaded.DUINO; if (!f.feesql) f.feesql = "BSNO in (" + View.cols(rows, "BSNO", true) + ")"; View.post('<%= Url.Action("DelBill") %>', f, function () { load_GetBillList(); }); }
 function act_AddDetail() { var rows = View.need("t_GetDetailList"); if (!rows) return; var f = View.read("p_AddDetail"); if (!f.duino) f.duino = loaded.DUINO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddDetail") %>', f, function () { load_GetDetailList(); }); }
-function act_DelDetail() { if (!confirm("DelDetail?")) return; var f = View.read("p_DelDetail"); View.post('<%= Url.Action("DelDetail") %>', f, function () { load_GetDetailList(); }); }
+function act_DelDetail() { var rows = View.need("t_GetDetailList"); if (!rows) return; if (!confirm("DelDetail?")) return; var f = View.read("p_DelDetail"); if (!f.feesql) f.feesql = "GID in (" + View.cols(rows, "CH_ID", true) + ")"; if (!f.duisql) f.duisql = "DUINO='" + loaded.DUINO.replace(/'/g, "''") + "' and CH_ID in (" + View.cols(rows, "CH_ID", true) + ")"; View.post('<%= Url.Action("DelDetail") %>', f, function () { load_GetDetailList(); }); }
 </script>
 </asp:Content>

@@ -18,7 +18,7 @@
 <fieldset id="p_GetAddBillList"><legend>GetAddBillList</legend><label>duicondition <input name="duicondition" /></label> <label>isdebit <input name="isdebit" /></label> <button type="button" onclick="act_GetAddBillList()">GetAddBillList</button></fieldset>
 <fieldset id="p_GetFeeDetailList"><legend>GetFeeDetailList</legend><label>isdebit <input name="isdebit" /></label> <button type="button" onclick="act_GetFeeDetailList()">GetFeeDetailList</button></fieldset>
 <fieldset id="p_GetSelectSum"><legend>GetSelectSum</legend><label>duino <input name="duino" /></label> <label>duistr <input name="duistr" /></label> <label>feesql <input name="feesql" /></label> <button type="button" onclick="act_GetSelectSum()">GetSelectSum</button></fieldset>
-<fieldset id="p_Delete"><legend>Delete</legend><label>duino <input name="duino" /></label> <label>feesql <input name="feesql" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><label>duino <input name="duino" /></label> <label>feesql (its fees: all) <input name="feesql" value="1=1" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <span id="p_GetPrintStr"><button type="button" onclick="act_GetPrintStr()">GetPrintStr</button></span>
 <span id="p_GetNoTaxPrintStr"><button type="button" onclick="act_GetNoTaxPrintStr()">GetNoTaxPrintStr</button></span>
 <fieldset id="p_Lock"><legend>Lock</legend><label>bill <input name="bill" /></label> <button type="button" onclick="act_Lock()">Lock</button></fieldset>
