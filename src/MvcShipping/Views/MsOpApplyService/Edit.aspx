@@ -22,7 +22,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "OPFIELD", "GID", "STATUS", "OP", "INPUTBY", "SERVICE", "STARTDATETIME", "ENDOP", "PLANENDTIME", "ENDDATETIME", "REMARK"]);
 View.rowForm("t_GetServiceDetailList", "r_GetServiceDetailList", ["GID", "BSNO", "OPFIELD", "SerialNo", "STATUS", "WORK", "STARTDATETIME", "NOFINISHRESON", "NEXTPLAN", "OTADVICE", "HELPOP", "ENDOP", "PLANENDTIME", "ENDDATETIME", "REMARK"]);
 function load_GetServiceDetailList() { if (loaded) View.fetch('<%= Url.Action("GetServiceDetailList") %>', { BsNo: loaded.BSNO, OPField: loaded.OPFIELD, sort: "" }, function (a) { View.table("t_GetServiceDetailList", View.found(a)); }); }
-function load_GetDataViewList() { if (loaded) View.fetch('<%= Url.Action("GetDataViewList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetDataViewList", View.found(a)); }); }
+function load_GetDataViewList() { if (loaded) View.fetch('<%= Url.Action("GetDataViewList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("s.GID", loaded.GID) }, function (a) { View.table("t_GetDataViewList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetServiceDetailList(); load_GetDataViewList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BsNo: View.query("BsNo"), OPField: View.query("OPField") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
