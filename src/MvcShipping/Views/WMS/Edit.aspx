@@ -7,13 +7,22 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>GetWMSINList</h3><div>
+<button type="button" onclick="load_GetWMSINList()">GetWMSINList</button>
+</div><table id="t_GetWMSINList" border="1"></table>
+<table id="r_GetWMSINList"></table><button type="button" onclick="View.addFormRow('t_GetWMSINList', 'r_GetWMSINList', { GID: View.guid(), ASSOCIATEDNO: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetWMSINList', 'r_GetWMSINList')">改行</button><button type="button" onclick="delIn()">删行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "WMSNO", "WMSDATE", "CUSTOMERNAME", "WMSOP", "STOREMAN", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETE", "DELETEUSER", "DELETETIME", "ARCLIENT", "TRUCKNAME", "ISLOCK", "LOCKTIME", "LOCKUSER", "GOODSNAME", "GOODSMODEL", "CHARGEUNIT", "GOODSPACK", "GOODSPACKSTOCK", "GOODSRKSL", "GOODSSTOCK", "ARFEE", "APFEE", "FREESTORAGEPERIOD", "ASSOCIATEDNO", "BLNO", "CONTRACTNO", "CLIENTCODEOLD", "CLIENTNAMEOLD", "STORAGENAME", "CORPID", "STARTBILLINGDATE", "CUSTOMNO", "CUSTNO", "GOODSSTANDARD", "GOODSPACKACTUAL", "GOODSRKSLACTUAL", "FREESTORAGEPERIODAP", "STARTBILLINGDATEAP", "ISCHANGE", "AREANAME", "MARKETVALUE", "BANKVALUE", "BZTCHNO", "CLIENTBSNO", "CARGO_GID"]);
-function subs() { if (handle !== "edit") return;  }
+// The receipt's goods lines (WMS_IN, under its ASSOCIATEDNO): a new line's bill number is * (inserted), a taken-out line goes in WMSINBodyDel.
+View.rowForm("t_GetWMSINList", "r_GetWMSINList", ["GID", "ASSOCIATEDNO", "BLNO", "CNTRNO", "GOODSNAME", "GOODSRKSL", "KINDPKGS", "STORAGENAME", "AREANAME", "REMARK"]);
+var inDel = [];
+function load_GetWMSINList() { if (loaded) View.fetch('<%= Url.Action("GetWMSINList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("ASSOCIATEDNO", loaded.ASSOCIATEDNO || loaded.GID) }, function (a) { View.table("t_GetWMSINList", View.found(a)); inDel = []; }); }
+function delIn() { var t = document.getElementById("t_GetWMSINList"), gone = View.need("t_GetWMSINList"); if (!gone) return; inDel = inDel.concat(gone.filter(function (r) { return r.ASSOCIATEDNO !== "*"; })); View.table("t_GetWMSINList", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); }
+function subs() { if (handle !== "edit") return; load_GetWMSINList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), WMSINBody: "[]", WMSINBodyDel: "[]", WMSRATEBody: "[]", WMSRATEBodyDel: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), WMSINBody: JSON.stringify(document.getElementById("t_GetWMSINList").rowsData || []), WMSINBodyDel: JSON.stringify(inDel), WMSRATEBody: "[]", WMSRATEBodyDel: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTNO", "CUSTOMERNAME", "WMSNO"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
