@@ -7,6 +7,7 @@
 <label>BSNO <input name="BSNO" /></label>
 <label>HEAD_TO <input name="HEAD_TO" /></label>
 <label>HEAD_ATTN <input name="HEAD_ATTN" /></label>
+<button type="button" onclick="query()">查询</button>
 </div>
 <div id="views">
 <button type="button" onclick="openView('PcLSEdit', '<%= Url.Action("PcLSEdit") %>')">PcLSEdit</button>
@@ -44,6 +45,8 @@
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("LE_ID", row.LE_ID); }
+// The letters listed on opening and by the search box (GetListData); a row is chosen for the views above.
+function query() { View.fetch('<%= Url.Action("GetListData") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
 function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&le_id=" + encodeURIComponent(rows[0].LE_ID) : "?handle=add"); }
 function act_GetListData() { var f = View.read("p_GetListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetListData") %>', f, shown); }
@@ -65,5 +68,6 @@ function act_SaveSur() { var rows = View.need("grid"); if (!rows) return; var f 
 function act_SaveChange() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveChange"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveChange") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, shown); }
 function act_DeleteLS() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteLS?")) return; var f = View.read("p_DeleteLS"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteLS") %>', f, shown); }
+query();
 </script>
 </asp:Content>
