@@ -25,9 +25,9 @@ var View = {
         if (out) out.textContent = text === undefined ? "" : String(text);
     },
 
-    // The rows of an answer: its data, root, rows or the answer itself, as an array.
+    // The rows of an answer: its data, root, rows, results or the answer itself, as an array.
     rows: function (answer) {
-        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer);
+        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
         if (rows && rows.data instanceof Array) rows = rows.data;
         return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
     },
