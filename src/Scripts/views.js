@@ -14,7 +14,7 @@ var View = {
             if (req.readyState !== 4) return;
             var answer = null;
             try { answer = JSON.parse(req.responseText); } catch (e) { }
-            View.say(answer === null ? req.responseText : (answer.message || answer.Message || (answer.success === false || answer.Success === false ? "失败" : "")));
+            View.say(answer === null ? req.responseText : (answer.message || answer.Message || answer.msg || (answer.success === false || answer.Success === false ? "失败" : "")));
             if (answer !== null && done) done(answer);
         };
         req.send(body.join("&"));
@@ -25,9 +25,9 @@ var View = {
         if (out) out.textContent = text === undefined ? "" : String(text);
     },
 
-    // The rows of an answer: its data, root, rows or the answer itself, as an array.
+    // The rows of an answer: its data, root, rows, results or the answer itself, as an array.
     rows: function (answer) {
-        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer);
+        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
         if (rows && rows.data instanceof Array) rows = rows.data;
         return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
     },
@@ -307,11 +307,11 @@ View.entered = function (fieldsId, keep) {
         if (inputs[i].value === "" && keep && typeof keep[inputs[i].name] === "string") d[inputs[i].name] = "";
     return d;
 };
-// Posts like View.post, but a list's "查询成功" leaves the last action's message standing in #out.
+// Posts like View.post, but a list's "查询成功" (or an empty list's bare success: false) leaves the last action's message standing in #out.
 View.fetch = function (url, fields, done) {
     var out = document.getElementById("out"), before = out ? out.textContent : "";
     View.post(url, fields, function (answer) {
-        if (out && answer && answer.success !== false && answer.Success !== false) out.textContent = before;
+        if (out && answer && ((answer.success !== false && answer.Success !== false) || !(answer.message || answer.Message || answer.msg))) out.textContent = before;
         if (done) done(answer);
     });
 };
