@@ -14,11 +14,8 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
-<fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
-<fieldset id="p_GetFCYEXRATE"><legend>GetFCYEXRATE</legend><label>FCY <input name="FCY" /></label> <label>LINKGID <input name="LINKGID" /></label> <button type="button" onclick="act_GetFCYEXRATE()">GetFCYEXRATE</button></fieldset>
-<fieldset id="p_GetISFINANCESOFTCODE"><legend>GetISFINANCESOFTCODE</legend><label>TYPE <input name="TYPE" /></label> <label>VALUE <input name="VALUE" /></label> <button type="button" onclick="act_GetISFINANCESOFTCODE()">GetISFINANCESOFTCODE</button></fieldset>
-<fieldset id="p_getIsExport"><legend>getIsExport</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_getIsExport()">getIsExport</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<fieldset id="p_getIsExport"><legend>getIsExport</legend><button type="button" onclick="act_getIsExport()">getIsExport</button> <button type="button" onclick="act_export()">导出 (RptExport)</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -28,11 +25,11 @@ function keyOf(row) { return View.key("ORDNO", row.ORDNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows); f.DelBody = JSON.stringify(rows); View.post('<%= Url.Action("SaveEdit") %>', f, query); }
-function act_Delete() { if (!confirm("Delete?")) return; var f = View.read("p_Delete"); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_GetFCYEXRATE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetFCYEXRATE"); if (!f.FCY) f.FCY = rows[0].FCY; View.post('<%= Url.Action("GetFCYEXRATE") %>', f, shown); }
-function act_GetISFINANCESOFTCODE() { var f = View.read("p_GetISFINANCESOFTCODE"); View.post('<%= Url.Action("GetISFINANCESOFTCODE") %>', f, shown); }
-function act_getIsExport() { var f = View.read("p_getIsExport"); f.condition = View.condition("search"); View.post('<%= Url.Action("getIsExport") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; View.post('<%= Url.Action("Delete") %>', { gids: View.cols(rows, "ORDNO") }, query); }
+function exported() { return { condition: View.condition("search"), gids: View.cols(View.chosen("grid"), "ORDNO") }; }
+function act_getIsExport(done) { var f = exported(); View.post('<%= Url.Action("getIsExport") %>', f, function (a) { if (a.Success) { View.say("可以导出"); if (done) done(f); } }); }
+// The finance-software export of the chosen vouchers (or of the search's condition where none is chosen), once getIsExport passes them.
+function act_export() { act_getIsExport(function (f) { window.open('<%= Url.Content("~/Reports/RptExport.aspx") %>?handle=MsCwVouchersIndex&formname=MsCwVouchers&condition1=' + encodeURIComponent(f.condition) + '&gids=' + encodeURIComponent(f.gids)); }); }
 query();
 </script>
 </asp:Content>
