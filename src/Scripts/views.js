@@ -313,3 +313,15 @@ View.same = function (record, sent, key, names) {
     for (var i = 0; i < names.length; i++) if (sent[names[i]] !== undefined && String(record[names[i]]) !== String(sent[names[i]])) return false;
     return true;
 };
+
+// --- i47b (H, I) ---
+// A picker that fills the field with the chosen row's column col (a key such as GID or a code), and shows the row's name columns.
+View.pickCol = function (field, url, fields, col) {
+    View.load("result", url, fields);
+    document.getElementById("result").onopen = function (row) {
+        var names = [];
+        for (var k in row) if (/name$/i.test(k)) names.push(View.text(row[k]));
+        document.getElementById("f_" + field).value = View.col(row, col);
+        View.say(field + ": " + names.join(" "));
+    };
+};

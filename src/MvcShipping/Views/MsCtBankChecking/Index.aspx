@@ -5,7 +5,7 @@
 
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
-<label>ACCGID <input name="ACCGID" /></label>
+<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
 <label>FCYNO <input name="FCYNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -13,12 +13,14 @@
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
+<table id="result" border="1"></table>
+<h3>GetDataListStatement</h3><table id="t_statement" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStatement"><button type="button" onclick="act_GetDataListStatement()">GetDataListStatement</button></span>
-<fieldset id="p_GetDataStatement"><legend>GetDataStatement</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetDataStatement()">GetDataStatement</button></fieldset>
-<fieldset id="p_onAutoClick"><legend>onAutoClick</legend><label>sACCGID <input name="sACCGID" /></label> <label>sVOUDATE <input name="sVOUDATE" /></label> <label>sVOUDATEend <input name="sVOUDATEend" /></label> <label>sDaysOf <input name="sDaysOf" /></label> <label>sCbSETTLETYPE <input name="sCbSETTLETYPE" /></label> <label>sCbBILLNO <input name="sCbBILLNO" /></label> <label>sCbVOUDATE <input name="sCbVOUDATE" /></label> <button type="button" onclick="act_onAutoClick()">onAutoClick</button></fieldset>
-<fieldset id="p_onAddClick"><legend>onAddClick</legend><label>gidJ <input name="gidJ" /></label> <label>gidS <input name="gidS" /></label> <label>sACCGID <input name="sACCGID" /></label> <label>sVOUDATE <input name="sVOUDATE" /></label> <button type="button" onclick="act_onAddClick()">onAddClick</button></fieldset>
-<fieldset id="p_Delete"><legend>Delete</legend><label>gidJ <input name="gidJ" /></label> <label>gidS <input name="gidS" /></label> <label>sql <input name="sql" /></label> <label>sCbVOUDATE <input name="sCbVOUDATE" /></label> <label>sACCGID <input name="sACCGID" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<span id="p_GetDataStatement"><button type="button" onclick="act_GetDataStatement()">GetDataStatement</button></span>
+<fieldset id="p_onAutoClick"><legend>onAutoClick</legend><label>sVOUDATE <input name="sVOUDATE" /></label> <label>sVOUDATEend <input name="sVOUDATEend" /></label> <label>sDaysOf <input name="sDaysOf" value="0" /></label> <label>sCbSETTLETYPE <input name="sCbSETTLETYPE" value="0" /></label> <label>sCbBILLNO <input name="sCbBILLNO" value="0" /></label> <label>sCbVOUDATE <input name="sCbVOUDATE" value="0" /></label> <button type="button" onclick="act_onAutoClick()">onAutoClick</button></fieldset>
+<fieldset id="p_onAddClick"><legend>onAddClick</legend><label>sVOUDATE <input name="sVOUDATE" /></label> <button type="button" onclick="act_onAddClick()">onAddClick</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><label>sCbVOUDATE <input name="sCbVOUDATE" value="0" /></label> <label>sql <input name="sql" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -28,11 +30,13 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetDataListStatement() { var f = View.read("p_GetDataListStatement"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStatement") %>', f, shown); }
-function act_GetDataStatement() { var f = View.read("p_GetDataStatement"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataStatement") %>', f, shown); }
-function act_onAutoClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onAutoClick"); if (!f.sVOUDATE) f.sVOUDATE = rows[0].SVOUDATE; View.post('<%= Url.Action("onAutoClick") %>', f, query); }
-function act_onAddClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onAddClick"); if (!f.gidS) f.gidS = rows.map(function (r) { return r.GID; }).join(","); if (!f.sVOUDATE) f.sVOUDATE = rows[0].SVOUDATE; View.post('<%= Url.Action("onAddClick") %>', f, query); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.gidS) f.gidS = rows.map(function (r) { return r.GID; }).join(","); View.post('<%= Url.Action("Delete") %>', f, query); }
-query();
+function act_GetDataListStatement() { var f = { start: 0, limit: 1000, sort: "", condition: View.condition("search") }; View.fetch('<%= Url.Action("GetDataListStatement") %>', f, function (a) { View.table("t_statement", View.found(a)); }); }
+function act_GetDataStatement() { var rows = View.need("t_statement"); if (!rows) return; View.post('<%= Url.Action("GetDataStatement") %>', { handle: "edit", condition: View.key("GID", rows[0].GID) }, shown); }
+// The journal's chosen entries (the list) and the bank statement's (its list below), of the searched account.
+function pair() { var j = View.chosen("grid"), s = View.chosen("t_statement"); if (!j.length || !s.length) { alert("请选择记录"); return null; } return { gidJ: View.cols(j, "GID"), gidS: View.cols(s, "GID"), sACCGID: j[0].ACCGID, day: String(s[0].VOUDATE).substring(0, 10) }; }
+function act_onAutoClick() { var f = View.read("p_onAutoClick"); f.sACCGID = document.getElementById("f_ACCGID").value; if (!f.sACCGID) { alert("ACCGID?"); return; } View.post('<%= Url.Action("onAutoClick") %>', f, function () { query(); act_GetDataListStatement(); }); }
+function act_onAddClick() { var p = pair(); if (!p) return; var f = View.read("p_onAddClick"); View.post('<%= Url.Action("onAddClick") %>', { gidJ: p.gidJ, gidS: p.gidS, sACCGID: p.sACCGID, sVOUDATE: f.sVOUDATE || p.day }, function () { query(); act_GetDataListStatement(); }); }
+function act_Delete() { var p = pair(); if (!p) return; if (!confirm("Delete?")) return; var f = View.all("p_Delete"); View.post('<%= Url.Action("Delete") %>', { gidJ: p.gidJ, gidS: p.gidS, sql: f.sql, sCbVOUDATE: f.sCbVOUDATE, sACCGID: p.sACCGID }, function () { query(); act_GetDataListStatement(); }); }
+query(); act_GetDataListStatement();
 </script>
 </asp:Content>

@@ -4,9 +4,9 @@
 <h2>MsCtBankJournal - Index</h2>
 
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
-<label>ACCGID <input name="ACCGID" /></label>
-<label>FCYNO <input name="FCYNO" /></label>
+<label>ACCDATE <input name="ACCDATE" data-op="=" /></label>
+<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
+<label>FCYNO <input name="FCYNO" data-op="=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -16,11 +16,12 @@
 <div id="actions">
 <fieldset id="p_GetInitData"><legend>GetInitData</legend><label>isInitial <input name="isInitial" /></label> <button type="button" onclick="act_GetInitData()">GetInitData</button></fieldset>
 <span id="p_SaveEdit"><button type="button" onclick="act_SaveEdit()">SaveEdit</button></span>
-<fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><button type="button" onclick="act_Delete()">Delete</button></fieldset>
 <span id="p_onImportExcelData"><button type="button" onclick="act_onImportExcelData()">onImportExcelData</button></span>
 <fieldset id="p_isImportExcelGID"><legend>isImportExcelGID</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_isImportExcelGID()">isImportExcelGID</button></fieldset>
 <fieldset id="p_onImportExcelGID"><legend>onImportExcelGID</legend><label>gids <input name="gids" /></label> <label>sTYPE <input name="sTYPE" /></label> <label>sCtGID <input name="sCtGID" /></label> <button type="button" onclick="act_onImportExcelGID()">onImportExcelGID</button></fieldset>
 </div>
+<table id="result" border="1"></table>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }

@@ -2,12 +2,12 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCtBankStatement - Index</h2>
-<div id="uponImportExcelData">onImportExcelData <input type="file" name="file" /> strACCGID <input name="strACCGID" value="<%: Request["strACCGID"] %>" /> strFCYNO <input name="strFCYNO" value="<%: Request["strFCYNO"] %>" /> <button type="button" onclick="View.upload('<%= Url.Action("onImportExcelData") %>', 'uponImportExcelData')">onImportExcelData</button></div>
+<div id="uponImportExcelData">onImportExcelData <input type="file" name="file" /> strACCGID <input id="f_strACCGID" name="strACCGID" value="<%: Request["strACCGID"] %>" /> strFCYNO <input name="strFCYNO" value="<%: Request["strFCYNO"] %>" /> <button type="button" onclick="View.pickCol('strACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 strACCGID</button> <button type="button" onclick="View.upload('<%= Url.Action("onImportExcelData") %>', 'uponImportExcelData')">onImportExcelData</button></div>
 
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
-<label>ACCGID <input name="ACCGID" /></label>
-<label>FCYNO <input name="FCYNO" /></label>
+<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
+<label>FCYNO <input name="FCYNO" data-op="=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -16,9 +16,9 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_SaveEdit"><button type="button" onclick="act_SaveEdit()">SaveEdit</button></span>
-<fieldset id="p_Delete"><legend>Delete</legend><label>gids <input name="gids" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
-<fieldset id="p_onImportExcelData"><legend>onImportExcelData</legend><label>strACCGID <input name="strACCGID" /></label> <label>strFCYNO <input name="strFCYNO" /></label> <label>strfile <input name="strfile" /></label> <button type="button" onclick="act_onImportExcelData()">onImportExcelData</button></fieldset>
+<fieldset id="p_Delete"><legend>Delete</legend><button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
+<table id="result" border="1"></table>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
