@@ -325,3 +325,17 @@ View.pickCol = function (field, url, fields, col) {
         View.say(field + ": " + names.join(" "));
     };
 };
+// The ledger reports' months: a month typed as yyyy-MM goes as the code's fragment " and ACCDATE='yyyy-MM'";
+// empty month boxes start with the books' month (MsCwCurrencyRate's GetACCDATE), then done() runs the first query.
+View.months = function (f, names) {
+    for (var i = 0; i < names.length; i++) if (f[names[i]] && f[names[i]].indexOf("ACCDATE") < 0) f[names[i]] = " and ACCDATE='" + f[names[i]].replace(/'/g, "''") + "'";
+    return f;
+};
+View.booksMonth = function (boxId, names, done) {
+    View.post("/MvcShipping/MsCwCurrencyRate/GetACCDATE", {}, function (a) {
+        var inputs = document.getElementById(boxId).querySelectorAll("input[name]");
+        for (var i = 0; i < inputs.length; i++) if (names.indexOf(inputs[i].name) >= 0 && inputs[i].value === "") inputs[i].value = a.data || "";
+        View.say("");
+        if (done) done();
+    });
+};

@@ -9,10 +9,10 @@
 <label>MONTH <input name="MONTH" /></label>
 <label>LINKGID <input name="LINKGID" /></label>
 </div><div id="qargs">
-<label>ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
-<label>ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
+<label>ACCDATEbgn (yyyy-MM) <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
+<label>ACCDATEend (yyyy-MM) <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
 <label>strCbHSKM <input name="strCbHSKM" value="<%: Request["strCbHSKM"] ?? "" %>" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "RMB" %>" /></label>
 <label>strCbJZFS <input name="strCbJZFS" value="<%: Request["strCbJZFS"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -21,17 +21,19 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>ACCDATEbgn <input name="ACCDATEbgn" /></label> <label>ACCDATEend <input name="ACCDATEend" /></label> <label>strCbHSKM <input name="strCbHSKM" /></label> <label>strCURRENCY <input name="strCURRENCY" /></label> <label>strCbJZFS <input name="strCbJZFS" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
+<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+// the report's arguments, as its actions read them
+function qa() { var f = View.months(View.all("qargs"), ["ACCDATEbgn", "ACCDATEend"]); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); return f; }
+function query() { var f = qa(); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
-query();
+function act_GetDataListStr() { var f = qa(); delete f.start; delete f.limit; delete f.sort; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+View.booksMonth("qargs", ["ACCDATEbgn"], query);
 </script>
 </asp:Content>
