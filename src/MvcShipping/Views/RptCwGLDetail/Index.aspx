@@ -33,7 +33,7 @@ function qa() { var f = View.all("qargs"); f.start = 0; f.limit = 1000; f.sort =
 function query() { var f = qa(); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
-function act_GetDataListStr() { var f = qa(); delete f.start; delete f.limit; delete f.sort; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr() { var f = qa(); delete f.start; delete f.limit; delete f.sort; f.isPrint = "false"; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetCodeCurrencyList() { var f = View.read("p_GetCodeCurrencyList"); View.post('<%= Url.Action("GetCodeCurrencyList") %>', f, shown); }
 View.booksMonth("qargs", ["ACCDATEbgn"], query);
 </script>

@@ -15,7 +15,7 @@
 <label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
 <label>strITEMNAME <input name="strITEMNAME" value="<%: Request["strITEMNAME"] ?? "" %>" /></label>
 <label>strSubjectAccount <input name="strSubjectAccount" value="<%: Request["strSubjectAccount"] ?? "" %>" /></label>
-<label>acctype <input name="acctype" value="<%: Request["acctype"] ?? "0" %>" /></label>
+<label>acctype (1 常规多栏账) <input name="acctype" value="<%: Request["acctype"] ?? "1" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
