@@ -13,7 +13,7 @@ View.form("fields", ["ID", "KEYTYPE", "KEYVALUE"]);
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.ID = "*"; View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]), condition: "" }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.ID = "*"; View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]), condition: rec.KEYTYPE || "" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ID", ["KEYTYPE", "KEYVALUE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
