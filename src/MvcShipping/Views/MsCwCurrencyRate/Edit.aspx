@@ -3,6 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCwCurrencyRate - Edit</h2>
 
+<!-- Save links the rates to the currency that it is sent by name (currency), not to a typed LINKGID -->
+<div id="cur"><label>currency <input id="f_currency" name="currency" value="<%: Request["currency"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('currency', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'CODENAME')">选 currency</button></div>
+<table id="result" border="1"></table>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
@@ -13,7 +16,7 @@ View.form("fields", ["GID", "LINKGID", "ACCDATE", "BEGRATE", "ENDRATE", "CORPID"
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), currency: View.query("currency") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]), currency: "" }, function (r) {
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]), currency: document.getElementById("f_currency").value }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["LINKGID", "ACCDATE", "BEGRATE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

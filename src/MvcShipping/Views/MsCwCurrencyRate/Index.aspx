@@ -9,7 +9,7 @@
 <label>ACCDATE <input name="ACCDATE" /></label>
 <label>BEGRATE <input name="BEGRATE" /></label>
 </div><div id="qargs">
-<label>currency <input name="currency" value="<%: Request["currency"] ?? "" %>" /></label>
+<label>currency <input id="f_currency" name="currency" value="<%: Request["currency"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('currency', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'CODENAME')">选 currency</button>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -19,6 +19,7 @@
 <div id="actions">
 <span id="p_GetACCDATE"><button type="button" onclick="act_GetACCDATE()">GetACCDATE</button></span>
 </div>
+<table id="result" border="1"></table>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
