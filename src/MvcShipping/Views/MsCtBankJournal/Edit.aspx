@@ -8,6 +8,7 @@
 <button type="button" onclick="View.pickCol('SETTLETYPE', '<%= Url.Action("GetStlModeList", "MsBaseInfo") %>', { condition: '' }, 'STLCODE')">选 SETTLETYPE</button>
 <button type="button" onclick="View.pickCol('FCYNO', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'CODENAME')">选 FCYNO</button>
 <table id="result" border="1"></table>
+<button type="button" onclick="initial()">期初余额 (ISINITIAL, GetInitData 1)</button>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
@@ -25,6 +26,8 @@ if (handle === "add") {
     View.post('<%= Url.Action("GetInitData", "MsCtBankJournal") %>', { isInitial: "0" }, function (a) { var p = String(a.Data || "").split("，"); if (p.length > 3) { loaded.ACCDATE = p[1]; loaded.VOUDATE = p[3]; loaded.SVOUDATE = p[3]; View.fill("fields", loaded); } });
 } else openEntry(View.query("condition"));
 function openEntry(cond) { View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: cond }, function (r) { loaded = View.record(r); handle = "edit"; View.fill("fields", loaded); subs(); }); }
+// an account's opening balance, which its first entries need: an initial entry on the day before the cashier set starts
+function initial() { View.post('<%= Url.Action("GetInitData") %>', { isInitial: "1" }, function (a) { var p = String(a.Data || "").split("，"); if (p.length > 3) { loaded = View.read("fields", loaded); loaded.ISINITIAL = true; loaded.ACCDATE = p[1]; loaded.VOUDATE = p[2]; loaded.SVOUDATE = p[2]; View.fill("fields", loaded); } }); }
 // SaveEdit takes a list of entries: the form's, a new one with GID *; the saved entry is then read back by its account, bill number and explanation.
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("SaveEdit") %>', { body: JSON.stringify([rec]) }, function (r) {
