@@ -4,6 +4,11 @@
 <h2>MsRptInvTotal - Index</h2>
 
 <div id="search">
+<!-- the reports' lists read V_OP_BILL as B: the condition names its columns so -->
+<label>B.ETD &gt;= <input name="B.ETD" data-op="&gt;=" /></label>
+<label>B.ETD &lt;= <input name="B.ETD" data-op="&lt;=" /></label>
+<label>B.CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
+<label>B.MBLNO <input name="B.MBLNO" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>

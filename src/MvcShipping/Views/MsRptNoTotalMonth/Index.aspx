@@ -4,6 +4,11 @@
 <h2>MsRptNoTotalMonth - Index</h2>
 
 <div id="search">
+<!-- the reports' lists read V_OP_BILL as B: the condition names its columns so -->
+<label>B.ETD &gt;= <input name="B.ETD" data-op="&gt;=" /></label>
+<label>B.ETD &lt;= <input name="B.ETD" data-op="&lt;=" /></label>
+<label>B.CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
+<label>B.MBLNO <input name="B.MBLNO" /></label>
 </div>
 <div id="views">
 <button type="button" onclick="openView('ZlSet', '<%= Url.Action("ZlSet") %>')">ZlSet</button>
@@ -11,11 +16,11 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
-<fieldset id="p_SaleCustListData"><legend>SaleCustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleCustListData()">SaleCustListData</button></fieldset>
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
-<fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
+<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
+<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_SaleCustListData"><legend>SaleCustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SaleCustListData()">SaleCustListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
