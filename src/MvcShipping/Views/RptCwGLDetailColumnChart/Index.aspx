@@ -6,29 +6,30 @@
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
 </div><div id="qargs">
-<label>strACCDATE <input name="strACCDATE" value="<%: Request["strACCDATE"] ?? "" %>" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "" %>" /></label>
-<label>strACCID <input name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label>
+<label>strACCDATE (yyyy-MM) <input name="strACCDATE" value="<%: Request["strACCDATE"] ?? "" %>" /></label>
+<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "RMB" %>" /></label>
+<label>strACCID <input id="f_strACCID" name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'ACCID')">选 strACCID</button>
 <label>strCustNAME <input name="strCustNAME" value="<%: Request["strCustNAME"] ?? "" %>" /></label>
 <label>strDeptName <input name="strDeptName" value="<%: Request["strDeptName"] ?? "" %>" /></label>
 <label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
 <label>strITEMNAME <input name="strITEMNAME" value="<%: Request["strITEMNAME"] ?? "" %>" /></label>
 <label>strSubjectAccount <input name="strSubjectAccount" value="<%: Request["strSubjectAccount"] ?? "" %>" /></label>
-<label>acctype <input name="acctype" value="<%: Request["acctype"] ?? "" %>" /></label>
-<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "" %>" /></label>
-<label>isDETAILED <input name="isDETAILED" value="<%: Request["isDETAILED"] ?? "" %>" /></label>
+<label>acctype <input name="acctype" value="<%: Request["acctype"] ?? "1" %>" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "本期合计" %>" /></label>
+<label>isDETAILED <input name="isDETAILED" value="<%: Request["isDETAILED"] ?? "true" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
 </div>
+<table id="result" border="1"></table>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.all("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
-query();
+View.booksMonth("qargs", ["strACCDATE"]);   // the chart needs its account (strACCID) before it answers
 </script>
 </asp:Content>

@@ -9,9 +9,9 @@
 <label>MONTHNUM <input name="MONTHNUM" /></label>
 </div><div id="qargs">
 <label>printstr <input name="printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
-<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "" %>" /></label>
-<label>startmonth <input name="startmonth" value="<%: Request["startmonth"] ?? "" %>" /></label>
-<label>endmonth <input name="endmonth" value="<%: Request["endmonth"] ?? "" %>" /></label>
+<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "TEU" %>" /></label>
+<label>startmonth (yyyy-MM-01) <input name="startmonth" value="<%: Request["startmonth"] ?? "" %>" /></label>
+<label>endmonth (yyyy-MM-01) <input name="endmonth" value="<%: Request["endmonth"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>
@@ -30,6 +30,6 @@ function openRow(row) { }
 function act_GetObjListData() { var f = View.read("p_GetObjListData"); View.post('<%= Url.Action("GetObjListData") %>', f, shown); }
 function act_SumListData() { var f = View.read("p_SumListData"); View.post('<%= Url.Action("SumListData") %>', f, shown); }
 function act_GetMonthsData() { var f = View.read("p_GetMonthsData"); View.post('<%= Url.Action("GetMonthsData") %>', f, shown); }
-query();
+// the comparison answers once its months are given
 </script>
 </asp:Content>

@@ -5,9 +5,10 @@
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
+<label>VKNO <input name="VKNO" data-op="=" /></label>
 </div><div id="qargs">
 <label>strCbZKM <input name="strCbZKM" value="<%: Request["strCbZKM"] ?? "" %>" /></label>
-<label>VOUDATEbgn <input name="VOUDATEbgn" value="<%: Request["VOUDATEbgn"] ?? "" %>" /></label>
+<label>VOUDATEbgn (yyyy-MM-dd) <input name="VOUDATEbgn" value="<%: Request["VOUDATEbgn"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -22,7 +23,7 @@
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+function query() { var f = View.all("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
@@ -30,6 +31,7 @@ document.getElementById("grid").onopen = openRow;
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataSumList() { var f = View.read("p_GetDataSumList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataSumList") %>', f, shown); }
 function act_getlbTitle() { var f = View.read("p_getlbTitle"); f.condition = View.condition("search"); View.post('<%= Url.Action("getlbTitle") %>', f, shown); }
-query();
+// the summary's first day: the books' month (GetData answers its first and last day)
+View.post('<%= Url.Action("GetData") %>', {}, function (a) { var b = document.querySelector('#qargs input[name=VOUDATEbgn]'); if (!b.value) b.value = String(a.Data || "").split("，")[0]; query(); });
 </script>
 </asp:Content>
