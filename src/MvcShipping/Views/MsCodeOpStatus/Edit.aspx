@@ -13,7 +13,7 @@ View.form("fields", ["GID", "CORPID", "DESCRIPTION", "OPTYPE", "OPTYPESTR", "STT
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = View.guid(); /* Save keeps the key it is sent (the model's own default is *) */ View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CORPID", "DESCRIPTION", "OPTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
