@@ -25,7 +25,7 @@ function subs() { if (handle !== "edit") return; loadDetail(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(View.rowsOf("t_detail")), DetailDelBody: JSON.stringify(document.getElementById("t_detail").deleted || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BLTYPE", "BLSTATUS_REF", "BLSTATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d && d.GID) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -34,7 +34,7 @@ function save() {
     // Save writes the box counts into its SQL as numbers: an empty one goes as 0
     ["_20GP", "_40GP", "_40HC", "_45", "CTNNUM", "CTNNUM2"].forEach(function (k) { if (!rec[k]) rec[k] = "0"; });
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(View.rowsOf("t_GetDetailList")), DetailDelBody: "[]", CARRIERBody: JSON.stringify(View.rowsOf("t_GetCARRIERList")) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BLTYPE", "BLSTATUS_REF", "BLSTATUS"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+        var d = View.record(r); if (r.Success !== false && r.success !== false && d && d.GID) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 // the client is chosen from the clients' list: its GID and short name
