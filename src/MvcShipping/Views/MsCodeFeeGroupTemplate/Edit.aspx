@@ -13,7 +13,7 @@ View.form("fields", ["DM_ID", "RPTNAME", "RPTTYPE", "INPUTBY", "INPUTDATE", "REM
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), drbody: "[]", crbody: "[]", bodytotal: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.DM_ID = View.guid(); /* Save keeps the key it is sent */ View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), drbody: "[]", crbody: "[]", bodytotal: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "DM_ID", ["RPTNAME", "RPTTYPE", "INPUTBY"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
