@@ -340,10 +340,13 @@ View.booksMonth = function (boxId, names, done) {
     });
 };
 // A sub-list that a Save replaces as a whole (it deletes the record's rows and inserts its body): its table
-// (id), row form (r_ + id) and buttons in the box boxId; View.subList loads it, View.rowsOf(id) is the body to send.
-View.subList = function (boxId, id, names) {
+// (id), row form (r_ + id) and buttons in the box boxId, a new row taking the members of keep (its key: GID *...);
+// View.rowsOf(id) is the body to send.
+View.keeps = {};
+View.subList = function (boxId, id, names, keep) {
+    View.keeps[id] = keep || {};
     document.getElementById(boxId).innerHTML = "<table id=\"" + id + "\" border=\"1\"></table><table id=\"r_" + id + "\"></table>"
-        + "<button type=\"button\" onclick=\"View.addFormRow('" + id + "', 'r_" + id + "', {})\">新行</button>"
+        + "<button type=\"button\" onclick=\"View.addFormRow('" + id + "', 'r_" + id + "', View.keeps['" + id + "'])\">新行</button>"
         + "<button type=\"button\" onclick=\"View.setRow('" + id + "', 'r_" + id + "')\">改行</button>"
         + "<button type=\"button\" onclick=\"View.dropRows('" + id + "')\">删行</button>";
     View.rowForm(id, "r_" + id, names);
