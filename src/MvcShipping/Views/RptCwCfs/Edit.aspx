@@ -4,16 +4,15 @@
 <h2>RptCwCfs - Edit</h2>
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
-<p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 <label>MODELGID <input name="MODELGID" /></label>
 <label>ITEMGID <input name="ITEMGID" /></label>
 <label>ACCDATE <input name="ACCDATE" /></label>
 </div><div id="qargs">
-<label>sMODELGID <input name="sMODELGID" value="<%: Request["sMODELGID"] ?? "" %>" /></label>
-<label>sACCDATE <input name="sACCDATE" value="<%: Request["sACCDATE"] ?? "" %>" /></label>
+<label>sMODELGID <input id="f_sMODELGID" name="sMODELGID" value="<%: Request["sMODELGID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('sMODELGID', '<%= Url.Action("GetCwCfsModelList") %>', { condition: '' }, 'GID')">选 sMODELGID</button>
+<label>sACCDATE (yyyy-MM) <input name="sACCDATE" value="<%: Request["sACCDATE"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -35,6 +34,7 @@
 <fieldset id="p_onIsCwSofp"><legend>onIsCwSofp</legend><label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_onIsCwSofp()">onIsCwSofp</button></fieldset>
 <fieldset id="p_onAutoLevel"><legend>onAutoLevel</legend><label>sMODELGID <input name="sMODELGID" /></label> <label>sACCDATE <input name="sACCDATE" /></label> <button type="button" onclick="act_onAutoLevel()">onAutoLevel</button></fieldset>
 </div>
+<table id="result" border="1"></table>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
@@ -57,6 +57,6 @@ function act_SaveItem() { var rows = View.need("grid"); if (!rows) return; var f
 function act_onAddModel() { var f = View.read("p_onAddModel"); View.post('<%= Url.Action("onAddModel") %>', f, query); }
 function act_onIsCwSofp() { var f = View.read("p_onIsCwSofp"); View.post('<%= Url.Action("onIsCwSofp") %>', f, query); }
 function act_onAutoLevel() { var f = View.read("p_onAutoLevel"); View.post('<%= Url.Action("onAutoLevel") %>', f, query); }
-query();
+View.booksMonth("qargs", ["sACCDATE"]);   // the cash flow statement needs its scheme (sMODELGID) before it answers
 </script>
 </asp:Content>
