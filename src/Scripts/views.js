@@ -326,3 +326,45 @@ View.same = function (record, sent, key, names) {
     for (var i = 0; i < names.length; i++) if (sent[names[i]] !== undefined && String(record[names[i]]) !== String(sent[names[i]])) return false;
     return true;
 };
+
+// --- i47b (H, I) ---
+// A picker that fills the field with the chosen row's column col (a key such as GID or a code), and shows the row's name columns.
+View.pickCol = function (field, url, fields, col) {
+    View.load("result", url, fields);
+    document.getElementById("result").onopen = function (row) {
+        var names = [];
+        for (var k in row) if (/name$/i.test(k)) names.push(View.text(row[k]));
+        document.getElementById("f_" + field).value = View.col(row, col);
+        View.say(field + ": " + names.join(" "));
+    };
+};
+// The ledger reports' months: a month typed as yyyy-MM goes as the code's fragment " and ACCDATE='yyyy-MM'";
+// empty month boxes start with the books' month (MsCwCurrencyRate's GetACCDATE), then done() runs the first query.
+View.months = function (f, names) {
+    for (var i = 0; i < names.length; i++) if (f[names[i]] && f[names[i]].indexOf("ACCDATE") < 0) f[names[i]] = " and ACCDATE='" + f[names[i]].replace(/'/g, "''") + "'";
+    return f;
+};
+View.booksMonth = function (boxId, names, done) {
+    View.post("/MvcShipping/MsCwCurrencyRate/GetACCDATE", {}, function (a) {
+        var inputs = document.getElementById(boxId).querySelectorAll("input[name]");
+        for (var i = 0; i < inputs.length; i++) if (names.indexOf(inputs[i].name) >= 0 && inputs[i].value === "") inputs[i].value = a.data || "";
+        View.say("");
+        if (done) done();
+    });
+};
+// A sub-list that a Save replaces as a whole (it deletes the record's rows and inserts its body): its table
+// (id), row form (r_ + id) and buttons in the box boxId, a new row taking the members of keep (its key: GID *...);
+// View.rowsOf(id) is the body to send.
+View.keeps = {};
+View.subList = function (boxId, id, names, keep) {
+    View.keeps[id] = keep || {};
+    document.getElementById(boxId).innerHTML = "<table id=\"" + id + "\" border=\"1\"></table><table id=\"r_" + id + "\"></table>"
+        + "<button type=\"button\" onclick=\"View.addFormRow('" + id + "', 'r_" + id + "', View.keeps['" + id + "'])\">新行</button>"
+        + "<button type=\"button\" onclick=\"View.setRow('" + id + "', 'r_" + id + "')\">改行</button>"
+        + "<button type=\"button\" onclick=\"View.dropRows('" + id + "')\">删行</button>";
+    View.rowForm(id, "r_" + id, names);
+};
+View.dropRows = function (id) {
+    var t = document.getElementById(id), gone = View.need(id);
+    if (gone) View.table(id, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; }));
+};
