@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeFeeSetInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function enter() {
             document.getElementById("hdNAME").value = document.getElementById("tbNAME").value;
@@ -14,9 +15,11 @@
         }
         function initComboDEFAULTCURR() {
             document.getElementById("comboDEFAULTCURR").value = document.getElementById("hd_comboDEFAULTCURR").value;
+            Combo.offer("comboDEFAULTCURR", "../FeeCodes/CURRENCYIDAdapter.aspx");
         }
         function initComboFEEGROUP() {
             document.getElementById("comboFEEGROUP").value = document.getElementById("hd_comboFEEGROUP").value;
+            Combo.offer("comboFEEGROUP", "../FeeCodes/FeeGroupAdapter.aspx");
         }
         // the list that opened this form shows the saved or deleted row
         function reloadParent(id, handle) {

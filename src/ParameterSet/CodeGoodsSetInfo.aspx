@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeGoodsSetInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function enter() {
             document.getElementById("hd_comboGoodsTypeName").value = document.getElementById("comboGoodsTypeName").value;
@@ -12,6 +13,7 @@
         }
         function initComboGoodsTypeName() {
             document.getElementById("comboGoodsTypeName").value = document.getElementById("hd_comboGoodsTypeName").value;
+            Combo.offer("comboGoodsTypeName", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx");
         }
         // the list that opened this form shows the saved or deleted row
         function reloadParent(id, handle) {

@@ -17,7 +17,7 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" Text="Del" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click1" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
     </form>
     <script type="text/javascript">

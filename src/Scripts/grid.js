@@ -237,6 +237,33 @@ Grid.loadChoices = function (tableId, url, hiddenId, done) {
         if (done) done(rows);
     });
 };
+// A form's own text box for a combo (comboX, which its enter() copies into hd_comboX) offered the
+// choices of the adapter that the code names for X, as the form keeps them: an option's name part (the
+// text after "CODE | "), or its value where byValue. Combo.offer("comboCOUNTRY", "../FeeCodes/COUNTRYIDAdapter.aspx")
+Combo.offer = function (inputId, url, byValue) {
+    var input = document.getElementById(inputId), list = document.createElement("datalist");
+    if (!input || input.getAttribute("list")) return;
+    list.id = inputId + "_list";
+    input.parentNode.insertBefore(list, input.nextSibling);
+    input.setAttribute("list", list.id);
+    input.setAttribute("autocomplete", "off");
+    var ask = function () {
+        var req = new XMLHttpRequest();
+        req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
+        req.onreadystatechange = function () {
+            if (req.readyState !== 4) return;
+            list.innerHTML = "";
+            Combo.options(req.responseText).forEach(function (o) {
+                var opt = document.createElement("option");
+                opt.value = byValue ? o.value : (o.text || o.value).replace(/^.* \| /, "");
+                if (opt.value) list.appendChild(opt);
+            });
+        };
+        req.send(null);
+    };
+    input.onfocus = ask;
+    input.oninput = ask;
+};
 
 // --- group D ---
 // The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement
