@@ -35,9 +35,10 @@ INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-021
 GO
 
 -- The currencies that ATCodeCurrencySet keeps the finance codes of and the fee codes, rates and fees
--- choose from (no screen adds one; CURRENCYIDAdapter answers a server error while there are none).
-INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES ('B0000000-0000-0000-0210-000000000101', 'RMB', N'人民币', 'Renminbi', 1)
-INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES ('B0000000-0000-0000-0210-000000000102', 'USD', N'美元', 'US Dollar', 6.5)
+-- choose from (no screen adds one; CURRENCYIDAdapter answers a server error while there are none),
+-- entered by the seeded admin (FeeCodes/CurrencyList lists those of a known user).
+INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, CREATEUSER) VALUES ('B0000000-0000-0000-0210-000000000101', 'RMB', N'人民币', 'Renminbi', 1, 'U0000000-0000-0000-0000-000000000001')
+INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, CREATEUSER) VALUES ('B0000000-0000-0000-0210-000000000102', 'USD', N'美元', 'US Dollar', 6.5, 'U0000000-0000-0000-0000-000000000001')
 GO
 
 -- The bill of lading templates that TSysTemplateSet sets up.

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CodeDisportSetInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         function enter() {
             document.getElementById("hd_comboCOUNTRY").value = document.getElementById("comboCOUNTRY").value;
@@ -15,9 +16,11 @@
         }
         function initComboCHAU() {
             document.getElementById("comboCHAU").value = document.getElementById("hd_comboCHAU").value;
+            Combo.offer("comboCHAU", "../FeeCodes/CodeCountrySetAdapter.aspx?type=chau");
         }
         function initComboCOUNTRY() {
             document.getElementById("comboCOUNTRY").value = document.getElementById("hd_comboCOUNTRY").value;
+            Combo.offer("comboCOUNTRY", "../FeeCodes/CodeCountrySetAdapter.aspx?type=guo");
         }
         function initComboLANEGID() {
             document.getElementById("comboLANEGID").value = document.getElementById("hd_comboLANEGID").value;
