@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>PreferencesSet</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the pickers' values into the hidden fields that the code-behind reads
         function enter() {
@@ -18,16 +19,20 @@
         }
         function initComboSubCompany() {
             document.getElementById("comboSubCompanyID").value = document.getElementById("hd_comboSubCompanyID").value;
+            Combo.offer("comboSubCompanyID", "../FeeCodes/CompanysAdapter.aspx", true);
         }
         function initComboPORTLOAD() {
             document.getElementById("comboPORTLOADID").value = document.getElementById("hd_comboPORTLOADID").value;
             document.getElementById("comboPORTLOAD").value = document.getElementById("hd_comboPORTLOAD").value;
+            Combo.offer("comboPORTLOAD", "../FeeCodes/TCodeLoadportAdapter.aspx");
         }
         function initComboBLFRT() {
             document.getElementById("comboBLFRT").value = document.getElementById("hd_comboBLFRT").value;
+            Combo.offer("comboBLFRT", "../FeeCodes/TCodeFrtAdapter.aspx");
         }
         function initComboSERVICE() {
             document.getElementById("comboSERVICE").value = document.getElementById("hd_comboSERVICE").value;
+            Combo.offer("comboSERVICE", "../FeeCodes/TcodeServiceAdapter.aspx");
         }
         // the weight to show: 毛重 (gross) or 净重 (net)
         function setValueComboKGS() {
