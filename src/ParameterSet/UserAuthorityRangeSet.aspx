@@ -16,8 +16,8 @@
         <asp:DataList ID="dllist" runat="server" DataKeyField="AUTHORITYID" OnItemDataBound="dllist_ItemDataBound">
             <ItemTemplate>
                 <%# Eval("DESCRIPTION") %>
-                <label for="RadioButtonList1">RadioButtonList1</label> <asp:RadioButtonList ID="RadioButtonList1" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
-                <label for="RadioButtonList2">RadioButtonList2</label> <asp:RadioButtonList ID="RadioButtonList2" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
+                <label for="RadioButtonList1">RadioButtonList1</label> <asp:RadioButtonList ID="RadioButtonList1" runat="server" RepeatDirection="Horizontal" SelectedValue='<%# Eval("VISIBLERANGE2").ToString() == "5" ? null : Eval("VISIBLERANGE2").ToString() %>'><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
+                <label for="RadioButtonList2">RadioButtonList2</label> <asp:RadioButtonList ID="RadioButtonList2" runat="server" RepeatDirection="Horizontal" SelectedValue='<%# Eval("OPERATERANGE2").ToString() == "5" ? null : Eval("OPERATERANGE2").ToString() %>'><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">部门</asp:ListItem><asp:ListItem Value="3">个人</asp:ListItem><asp:ListItem Value="4">无</asp:ListItem></asp:RadioButtonList>
             </ItemTemplate>
         </asp:DataList>
     </form>
