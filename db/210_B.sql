@@ -95,7 +95,7 @@ GO
 -- The company attribute by which the fee forms' exchange rate lookup (CurrencyCodeService) picks
 -- the rate type of a bill's currency (account, shipping...); a company without its own value
 -- takes the account rates.
-INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000001', 0)
+INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000003', 0)
 GO
 
 -- The terminal's cargo query (FeeCodes/QQCTAdapter) enters a bill's containers without their id:

@@ -101,3 +101,9 @@ GO
 -- of SysAnnounceSetEntity, its CreateTime too.
 ALTER TABLE [dbo].[sys_announce_set] ADD [CREATETIME] datetime NULL
 GO
+
+-- The kinds of value that a company attribute takes: AttributeCompanyEdit reads a value by the name
+-- of its attribute's type, a check box for bool and a text for string.
+INSERT INTO attribute_type (GID, NAME, DESCRIPTION, SORT, ISDELETE) VALUES ('Y0000000-0000-0000-0000-000000000002', 'bool', N'是否', 2, 0)
+INSERT INTO attribute_type (GID, NAME, DESCRIPTION, SORT, ISDELETE) VALUES ('Y0000000-0000-0000-0000-000000000003', 'string', N'文本', 3, 0)
+GO

@@ -11,5 +11,13 @@ namespace CalbeRo.Tests
             Assert.Contains("<option value=\"RMB\">RMB</option>", choices);
             Assert.Contains("<option value=\"USD\">USD</option>", choices);
         }
+
+        [Fact]
+        public void TheSeededExchangeRateTypeIsGivenToTheCompanyAsText()
+        {
+            const string attr = "B0000000-0000-0000-0210-000000000021";
+            // the company form takes the attribute's type from its list (the list's fourth cell) and reads a text for "string", a check box for "bool"
+            Assert.Contains("{id:\"" + attr + "\",data:[\"0\",\"refSubCompanyExchangeRate\",\"分公司费用汇率类型\",\"string\"", WebSession.Admin().Data("Attributes/AttributeGridSource.aspx?handle=attrlist"));
+        }
     }
 }
