@@ -41,8 +41,8 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
-        <input type="button" value="Publish" onclick="submit('1')" />
-        <input type="button" value="Withdraw" onclick="submit('0')" />
+        <input type="button" value="Publish" onclick="publish('1')" />
+        <input type="button" value="Withdraw" onclick="publish('0')" />
         <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
     </form>
     <script type="text/javascript">
@@ -55,7 +55,7 @@
             sql.onreadystatechange = function () { if (sql.readyState === 4) document.getElementById("hdSQL").value = sql.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, ""); }; sql.send(null);
         }
         // the selected rows are the ones a publish (1) or a withdrawal (0) acts on
-        function submit(issue) {
+        function publish(issue) {
             document.getElementById("hdISISSUEGID").value = document.getElementById("hid_id").value;
             document.getElementById("isISISSUEGID").value = issue;
             document.getElementById("btSubmit").click();
