@@ -34,6 +34,13 @@ INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-021
 INSERT INTO crm_key_code (ID, KEYTYPE, KEYVALUE) VALUES ('B0000000-0000-0000-0210-000000000004', N'询价报价问题类型', '')
 GO
 
+-- The currencies that ATCodeCurrencySet keeps the finance codes of and the fee codes, rates and fees
+-- choose from (no screen adds one; CURRENCYIDAdapter answers a server error while there are none),
+-- entered by the seeded admin (FeeCodes/CurrencyList lists those of a known user).
+INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, CREATEUSER) VALUES ('B0000000-0000-0000-0210-000000000101', 'RMB', N'人民币', 'Renminbi', 1, 'U0000000-0000-0000-0000-000000000001')
+INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE, CREATEUSER) VALUES ('B0000000-0000-0000-0210-000000000102', 'USD', N'美元', 'US Dollar', 6.5, 'U0000000-0000-0000-0000-000000000001')
+GO
+
 -- The bill of lading templates that TSysTemplateSet sets up.
 INSERT INTO code_Template (TEMPLATEID, TEMPLATE) VALUES ('1', N'标准提单')
 GO
@@ -88,7 +95,7 @@ GO
 -- The company attribute by which the fee forms' exchange rate lookup (CurrencyCodeService) picks
 -- the rate type of a bill's currency (account, shipping...); a company without its own value
 -- takes the account rates.
-INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000001', 0)
+INSERT INTO attribute (GID, NAME, DESCRIPTION, DEFAULTVALUE, TYPEID, ISDELETE) VALUES ('B0000000-0000-0000-0210-000000000021', 'refSubCompanyExchangeRate', N'分公司费用汇率类型', 'account', 'Y0000000-0000-0000-0000-000000000003', 0)
 GO
 
 -- The terminal's cargo query (FeeCodes/QQCTAdapter) enters a bill's containers without their id:
