@@ -32,14 +32,14 @@ function load() {
         load_GetCargoList2();
     });
 }
-function load_GetCargoList() { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); }); }
-function load_GetCargoList2() { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); }); }
+function load_GetCargoList(said) { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); if (said) View.say(said); }); }
+function load_GetCargoList2(said) { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); if (said) View.say(said); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList")), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList").map(function (c) { if (!c.GID) c.GID = View.guid(); return c; })), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
-        if (r.Success || r.success) load_GetCargoList();
-        if (r.Success || r.success) load_GetCargoList2();
+        if (r.Success || r.success) load_GetCargoList(r.Message || r.message);
+        if (r.Success || r.success) load_GetCargoList2(r.Message || r.message);
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

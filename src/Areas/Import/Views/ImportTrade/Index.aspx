@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>贸易合同 (ImportTrade - Index)</h2>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>CargoName <input name="CargoName" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
+<label>CargoName <input name="c.name" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -36,7 +36,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("c.GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.ContractNo", View.col(row, "ContractNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
