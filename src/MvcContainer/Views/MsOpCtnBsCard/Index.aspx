@@ -23,7 +23,7 @@
 <div id="acts">
 <div><label>pricetype <input id="a_GetDataListStr_pricetype" value="" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>type <input id="a_Audit_type" value="" /></label> <button type="button" onclick="Audit()">Audit</button></div>
+<div><label>type <select id="a_Audit_type"><option value="1">1 修箱审核通过</option><option value="2">2 洗箱审核通过</option><option value="3">3 修箱驳回</option><option value="4">4 洗箱驳回</option></select></label> <button type="button" onclick="Audit()">Audit</button></div>
 <div><label>PutDate <input id="a_PutCtn_PutDate" value="" /></label> <button type="button" onclick="PutCtn()">PutCtn</button></div>
 <div> <button type="button" onclick="CancelPutCtn()">CancelPutCtn</button></div>
 <div> <button type="button" onclick="LockBs()">LockBs</button></div>
@@ -39,44 +39,44 @@
 <div> <button type="button" onclick="DeleteOpCtnRepairImg()">DeleteOpCtnRepairImg</button></div>
 <div><label>type <input id="a_AuditOpCtnClearing_type" value="" /></label> <button type="button" onclick="AuditOpCtnClearing()">AuditOpCtnClearing</button></div>
 <div><label>type <input id="a_AuditOpCtnRepair_type" value="" /></label> <button type="button" onclick="AuditOpCtnRepair()">AuditOpCtnRepair</button></div>
-<div> <button type="button" onclick="GetBsList()">GetBsList</button></div>
+<div><label>保险单号 (bsno) <input id="a_GetBsList_bsno" value="" /></label> <button type="button" onclick="GetBsList()">GetBsList</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetDataListStr() {
-    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
+    View.post('<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") }, function (r) { View.say(r.records); });   // the list's query text
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), type: View.val("a_Audit_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Audit") %>', { bill: View.col(rows[0], "GID"), type: View.val("a_Audit_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function PutCtn() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("PutCtn") %>', { data: JSON.stringify(rows), PutDate: View.val("a_PutCtn_PutDate", View.chosen(View.last || "grid")[0], "PutDate") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("PutCtn") %>', { data: JSON.stringify(rows), PutDate: View.val("a_PutCtn_PutDate", View.chosen(View.last || "grid")[0], "PutDate") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function CancelPutCtn() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelPutCtn") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CancelPutCtn") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function LockBs() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("LockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function CancelLockBs() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelLockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CancelLockBs") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetOpCtnClearingList() {
     View.load("result", '<%= Url.Action("GetOpCtnClearingList") %>', { condition: View.condition("search"), sort: "" });
@@ -98,34 +98,33 @@ function UploadFile_fields(form) {
 function DeleteOpCtnClearing() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnClearing?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnClearing") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteOpCtnClearing") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteOpCtnDelivery() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnDelivery?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnDelivery") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteOpCtnDelivery") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteOpCtnRepair() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnRepair?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnRepair") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteOpCtnRepair") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteOpCtnRepairImg() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteOpCtnRepairImg?")) return;
-    View.post('<%= Url.Action("DeleteOpCtnRepairImg") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteOpCtnRepairImg") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function AuditOpCtnClearing() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditOpCtnClearing") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnClearing_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditOpCtnClearing") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnClearing_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function AuditOpCtnRepair() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditOpCtnRepair") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnRepair_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditOpCtnRepair") %>', { data: JSON.stringify(rows), type: View.val("a_AuditOpCtnRepair_type", View.chosen(View.last || "grid")[0], "type") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetBsList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetBsList") %>', { bsno: View.col(rows[0], "bsno") });
+    View.load("result", '<%= Url.Action("GetBsList") %>', { bsno: View.val("a_GetBsList_bsno", View.chosen("grid")[0], "APPLYNO") });
 }
 query();
 </script>
