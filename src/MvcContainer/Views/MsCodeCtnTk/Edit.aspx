@@ -8,16 +8,17 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetCodeCtnTkNoLaneItemsList</h3>
-<button type="button" onclick="View.addRow('sub_GetCodeCtnTkNoLaneItemsList', ['GID', 'LINKGID', 'LANEGID', 'LANE', 'REMARKS', 'INPUTBY', 'INPUTBYREF', 'INPUTTIME'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetCodeCtnTkNoLaneItemsList')">删除行</button>
+<label>航线 (LANE) <select id="laneChoice"></select></label>
+<button type="button" onclick="addLane()">添加行</button>
+<button type="button" onclick="delSub('GetCodeCtnTkNoLaneItemsList', '<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>')">删除行</button>
 <table id="sub_GetCodeCtnTkNoLaneItemsList" border="1"></table>
 <h3>GetCodeCtnTkInspectItemsList</h3>
 <button type="button" onclick="View.addRow('sub_GetCodeCtnTkInspectItemsList', ['GID', 'LINKGID', 'DEPOT', 'DEPOTDATE', 'INSPECTDATE', 'CYCLE', 'INSPECTCORP', 'DEPOTAMOUNT', 'DEPOTCURRENCY', 'INSPECTAMOUNT', 'INSPECTCURRENCY', 'INPUTBY', 'INPUTBYREF', 'INPUTTIME'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetCodeCtnTkInspectItemsList')">删除行</button>
+<button type="button" onclick="delSub('GetCodeCtnTkInspectItemsList', '<%= Url.Action("DeleteCodeCtnTkInspectItems") %>')">删除行</button>
 <table id="sub_GetCodeCtnTkInspectItemsList" border="1"></table>
 <h3>GetCodeCtnTkInsuranceItemsList</h3>
 <button type="button" onclick="View.addRow('sub_GetCodeCtnTkInsuranceItemsList', ['GID', 'LINKGID', 'BSNO', 'BEGINDATE', 'ENDDATE', 'CORPSNAME', 'INPUTBY', 'INPUTBYREF', 'INPUTTIME'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetCodeCtnTkInsuranceItemsList')">删除行</button>
+<button type="button" onclick="delSub('GetCodeCtnTkInsuranceItemsList', '<%= Url.Action("DeleteCodeCtnTkInsuranceItems") %>')">删除行</button>
 <table id="sub_GetCodeCtnTkInsuranceItemsList" border="1"></table>
 <div id="acts">
 <div> <button type="button" onclick="SaveCodeCtnTkNoLaneItems()">SaveCodeCtnTkNoLaneItems</button></div>
@@ -37,29 +38,49 @@ function load() {
         load_GetCodeCtnTkInsuranceItemsList();
     });
 }
-function load_GetCodeCtnTkNoLaneItemsList() { View.load("sub_GetCodeCtnTkNoLaneItemsList", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkNoLaneItemsList"); }); }
-function load_GetCodeCtnTkInspectItemsList() { View.load("sub_GetCodeCtnTkInspectItemsList", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInspectItemsList"); }); }
-function load_GetCodeCtnTkInsuranceItemsList() { View.load("sub_GetCodeCtnTkInsuranceItemsList", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInsuranceItemsList"); }); }
+function load_GetCodeCtnTkNoLaneItemsList(said) { View.load("sub_GetCodeCtnTkNoLaneItemsList", '<%= Url.Action("GetCodeCtnTkNoLaneItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkNoLaneItemsList"); if (said) View.say(said); }); }
+function load_GetCodeCtnTkInspectItemsList(said) { View.load("sub_GetCodeCtnTkInspectItemsList", '<%= Url.Action("GetCodeCtnTkInspectItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInspectItemsList"); if (said) View.say(said); }); }
+function load_GetCodeCtnTkInsuranceItemsList(said) { View.load("sub_GetCodeCtnTkInsuranceItemsList", '<%= Url.Action("GetCodeCtnTkInsuranceItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCodeCtnTkInsuranceItemsList"); if (said) View.say(said); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", Inspectbody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInspectItemsList")), Insurancebody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInsuranceItemsList")) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkNoLaneItemsList")), Inspectbody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInspectItemsList")), Insurancebody: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInsuranceItemsList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
-        if (r.Success || r.success) load_GetCodeCtnTkNoLaneItemsList();
-        if (r.Success || r.success) load_GetCodeCtnTkInspectItemsList();
-        if (r.Success || r.success) load_GetCodeCtnTkInsuranceItemsList();
+        if (r.Success || r.success) load_GetCodeCtnTkNoLaneItemsList(r.Message || r.message);
+        if (r.Success || r.success) load_GetCodeCtnTkInspectItemsList(r.Message || r.message);
+        if (r.Success || r.success) load_GetCodeCtnTkInsuranceItemsList(r.Message || r.message);
     });
 }
 function SaveCodeCtnTkNoLaneItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkNoLaneItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    if (!View.col(loaded, "GID")) { alert("请先保存"); return; }
+    View.post('<%= Url.Action("SaveCodeCtnTkNoLaneItems") %>', { body: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkNoLaneItemsList")), PID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load_GetCodeCtnTkNoLaneItemsList(r.Message || r.message); });
 }
 function SaveCodeCtnTkInspectItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkInspectItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    if (!View.col(loaded, "GID")) { alert("请先保存"); return; }
+    View.post('<%= Url.Action("SaveCodeCtnTkInspectItems") %>', { body: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInspectItemsList")), PID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load_GetCodeCtnTkInspectItemsList(r.Message || r.message); });
 }
 function SaveCodeCtnTkInsuranceItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCodeCtnTkInsuranceItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    if (!View.col(loaded, "GID")) { alert("请先保存"); return; }
+    View.post('<%= Url.Action("SaveCodeCtnTkInsuranceItems") %>', { body: JSON.stringify(View.rowsOf("sub_GetCodeCtnTkInsuranceItemsList")), PID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load_GetCodeCtnTkInsuranceItemsList(r.Message || r.message); });
+}
+// a lane row's LANEGID is the lane chosen from the lanes' list (CommMng/BasicDataRef GetCodeLaneList)
+View.post('<%= Url.Action("GetCodeLaneList", "BasicDataRef", new { area = "CommMng" }) %>', {}, function (r) {
+    var lanes = View.rows(r), sel = document.getElementById("laneChoice");
+    for (var i = 0; i < lanes.length; i++) if (lanes[i].GID) sel.options.add(new Option(lanes[i].LANE, lanes[i].GID));
+});
+function addLane() {
+    var sel = document.getElementById("laneChoice");
+    if (!sel.value) { alert("请选择航线"); return; }
+    View.addRow("sub_GetCodeCtnTkNoLaneItemsList", ["GID", "LANEGID", "LANE", "INPUTBYREF", "INPUTTIME"]);
+    var rows = document.getElementById("sub_GetCodeCtnTkNoLaneItemsList").rowsData, row = rows[rows.length - 1];
+    row.GID = ""; row.LANEGID = sel.value; row.LANE = sel.options[sel.selectedIndex].text;
+    View.table("sub_GetCodeCtnTkNoLaneItemsList", rows); View.editable("sub_GetCodeCtnTkNoLaneItemsList");
+}
+// a sub-list's delete: its saved rows deleted by the action, new ones taken out of the list
+function delSub(list, url) {
+    var rows = View.need("sub_" + list); if (!rows) return;
+    var saved = rows.filter(function (r) { return r.LINKGID; });
+    View.delRows("sub_" + list);
+    if (saved.length && confirm("Delete?")) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (r.Success || r.success) window["load_" + list](r.Message || r.message); });
 }
 load();
 </script>

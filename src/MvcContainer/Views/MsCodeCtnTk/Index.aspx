@@ -23,33 +23,33 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("c.GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetDataListStr() {
-    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search") });
+    View.post('<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search") }, function (r) { View.say(r.data); });   // the list's query text
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteCodeCtnTkNoLaneItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkNoLaneItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteCodeCtnTkNoLaneItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteCodeCtnTkInspectItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkInspectItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkInspectItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteCodeCtnTkInspectItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteCodeCtnTkInsuranceItems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteCodeCtnTkInsuranceItems?")) return;
-    View.post('<%= Url.Action("DeleteCodeCtnTkInsuranceItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteCodeCtnTkInsuranceItems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function ImportCtnTkInsurance_fields(form) {
     var f = {};
