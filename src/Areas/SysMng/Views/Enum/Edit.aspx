@@ -19,12 +19,12 @@ function load() {
         load_GetBodyList();
     });
 }
-function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "EnumTypeID")) }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetBodyList(said) { document.getElementById("sub_GetBodyList").deleted = []; View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "EnumTypeID")) }, function () { View.editable("sub_GetBodyList"); if (said) View.say(said); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), Delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
-        if (r.Success || r.success) load_GetBodyList();
+        if (r.Success || r.success) load_GetBodyList(r.Message || r.message);
     });
 }
 load();

@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>系统枚举 (Enum - Index)</h2>
 <div id="search">
-<label>LangID <input name="LangID" /></label>
-<label>EnumTypeID <input name="EnumTypeID" /></label>
+<label>LangID <input name="LangID" data-op="=" /></label>
+<label>EnumTypeID <input name="EnumTypeID" data-op="=" /></label>
 <label>EnumTypeName <input name="EnumTypeName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Enum.xls')">导出</button>
@@ -18,14 +18,14 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("EnumTypeID", View.col(row, "EnumTypeID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 query();
 </script>
