@@ -27,18 +27,18 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetDataListStr() {
-    View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search") });
+    View.post('<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search") }, function (r) { View.say(r.Str); });   // the list's query text
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetFactryList() {
     View.load("result", '<%= Url.Action("GetFactryList") %>', { condition: View.condition("search"), sort: "" });
@@ -48,24 +48,24 @@ function GetFactryData() {
 }
 function SaveFactry() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetRejectionList() {
     View.load("result", '<%= Url.Action("GetRejectionList") %>', { condition: View.condition("search"), sort: "" });
 }
 function SaveDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function Deletefactry() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Deletefactry?")) return;
-    View.post('<%= Url.Action("Deletefactry") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Deletefactry") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeleteRejection() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DeleteRejection?")) return;
-    View.post('<%= Url.Action("DeleteRejection") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeleteRejection") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 query();
 </script>
