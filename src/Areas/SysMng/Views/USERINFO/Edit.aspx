@@ -5,9 +5,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<h3>GetUSERINFOBodyList</h3>
-<button type="button" onclick="View.addRow('sub_info', ['OFFICEPHONE', 'HOMEPHONE', 'MOBILE', 'FAX', 'EMAIL1', 'EMAIL2', 'HOMEADDRESS', 'QQ'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_info')">删除行</button>
+<h3>GetUSERINFOBodyList (the user's one base-info row: its cells are typed into)</h3>
 <table id="sub_info" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_SHOWNAME()">选择 SHOWNAME (GetUserRefList)</button></div>
@@ -25,11 +23,10 @@ function load() {
         load_info();
     });
 }
-function load_info(said) { var t = document.getElementById("sub_info"); t.deleted = []; View.load("sub_info", '<%= Url.Action("GetUSERINFOBodyList") %>', {}, function () { View.editable("sub_info"); if (said) View.say(said); }); }
+function load_info(said) { View.load("sub_info", '<%= Url.Action("GetUSERINFOBodyList") %>', {}, function () { View.editable("sub_info"); if (said) View.say(said); }); }
 function save() {
-    // the user's info rows: a new one gets its key (and no USERID: the save inserts a row without one, under the user)
-    var body = View.rowsOf("sub_info").map(function (row) { if (!row.GID) row.GID = View.guid(); return row; });
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(body), Delbody: JSON.stringify(document.getElementById("sub_info").deleted || []) }, function (r) {
+    var body = View.rowsOf("sub_info");
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(body), Delbody: "[]" }, function (r) {
         if (r.Success || r.success) load_info(r.Message || r.message);
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
