@@ -12,23 +12,23 @@
 </div>
 <div id="acts">
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>cargoid <input id="a_GetBodyList_cargoid" value="0" /></label> <button type="button" onclick="GetBodyList()">GetBodyList</button></div>
+<div><label>cargoid <input id="a_GetBodyList_cargoid" value="" /></label> <button type="button" onclick="GetBodyList()">GetBodyList</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("ID", View.col(row, "ID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetBodyList() {
-    View.load("result", '<%= Url.Action("GetBodyList") %>', { cargoid: View.val("a_GetBodyList_cargoid", View.chosen(View.last || "grid")[0], "cargoid") });
+    View.load("result", '<%= Url.Action("GetBodyList") %>', { cargoid: View.val("a_GetBodyList_cargoid", View.chosen("grid")[0], "ID") });
 }
 query();
 </script>
