@@ -313,3 +313,23 @@ View.same = function (record, sent, key, names) {
     for (var i = 0; i < names.length; i++) if (sent[names[i]] !== undefined && String(record[names[i]]) !== String(sent[names[i]])) return false;
     return true;
 };
+
+// --- gK (issue 48) ---
+// A form field that holds another record's key, chosen from that record's list: a select beside the
+// field's box, filled from the action's rows (key column as the value, text column shown), writes its choice into the box.
+View.choice = function (field, url, fields, key, text) {
+    var box = document.getElementById("f_" + field), sel = document.createElement("select");
+    sel.id = "c_" + field; sel.options.add(new Option("", ""));
+    sel.onchange = function () { box.value = sel.value; if (sel.onchose) sel.onchose(sel.value); };
+    box.parentNode.appendChild(sel);
+    sel.fill = function (fields) {
+        View.post(url, fields, function (r) {
+            var rows = View.found(r);
+            sel.options.length = 1;
+            for (var i = 0; i < rows.length; i++) if (View.col(rows[i], key) !== "") sel.options.add(new Option(View.col(rows[i], text), View.col(rows[i], key)));
+            sel.value = box.value;
+        });
+    };
+    sel.fill(fields || {});
+    return sel;
+};

@@ -9,9 +9,16 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["id", "gid", "SQDH", "SLJG", "APPNO", "cargoinfo_id", "cargociq_id", "AppName", "Countryid", "Weight", "remain", "ValidDate", "code", "name", "ciqcode", "ciqname", "Country", "used", "portRef", "selected", "canbeused", "isdeleted", "isdeletedRef", "company", "companyname", "depot", "usedweight", "JustWriteoffs", "REMARK", "SPECIFICATIONS"]);
+// the cargo, its CIQ code, the country and the company are chosen from their lists
+var ciq = View.choice("cargociq_id", '<%= Url.Action("GetBodyList", "cargoinfo") %>', { cargoid: 0 }, "ID", "CiqName");
+View.choice("cargoinfo_id", '<%= Url.Action("GetDataList", "cargoinfo") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "ID", "Name").onchose = function (id) { ciq.fill({ cargoid: id || 0 }); };
+View.choice("Countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "countryid", "country_idandname");
+View.choice("company", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "gid", "name");
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        ciq.fill({ cargoid: View.col(loaded, "cargoinfo_id") || 0 });
+        ["cargoinfo_id", "Countryid", "company"].forEach(function (n) { document.getElementById("c_" + n).value = View.col(loaded, n); });
     });
 }
 function save() {
