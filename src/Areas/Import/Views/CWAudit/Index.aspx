@@ -9,14 +9,14 @@
 <label>VOUCHERNO <input name="VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'CWAudit.xls')">导出</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("id", View.col(row, "id"))); }
+function query() { View.post('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (r) { View.table("grid", View.found(r)); }); }
+// a contract opens with its fees (the fees' BSNO is the contract's number)
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&billno=' + encodeURIComponent(View.col(row, "ContractNo")); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 query();
