@@ -7,10 +7,12 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", []);
+View.form("fields", ["GID", "NAME", "STEPNO", "GROUPID", "NEEDALLPASS", "ISMUST", "ISLAST"]);
+// the flow's step opened from the list (its GID), among the flow's steps
 function load() {
     View.post('<%= Url.Action("GetWorkFlowStep") %>', { WorkFlowName: View.query("WorkFlowName") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        var steps = View.found(r);
+        loaded = steps.filter(function (s) { return s.GID === View.query("GID"); })[0] || steps[0] || {}; View.fill("fields", loaded);
     });
 }
 load();
