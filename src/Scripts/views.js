@@ -333,3 +333,11 @@ View.choice = function (field, url, fields, key, text) {
     sel.fill(fields || {});
     return sel;
 };
+// A sub-list's delete: the chosen rows that are saved (they carry the LINKGID of their record) deleted by the
+// action, then done(message); the chosen rows not yet saved only taken out of the list.
+View.delSaved = function (tableId, url, done) {
+    var rows = View.need(tableId); if (!rows || !confirm("Delete?")) return;
+    var saved = rows.filter(function (r) { return r.LINKGID && r.LINKGID !== "*"; });
+    View.delRows(tableId);
+    if (saved.length) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (done && (r.Success || r.success)) done(r.Message || r.message); });
+};

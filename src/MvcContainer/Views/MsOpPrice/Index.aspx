@@ -25,39 +25,39 @@
 <button type="button" onclick="location.href = '<%= Url.Action("ZenmerioIndex") %>'">ZenmerioIndex</button>
 </div>
 <div id="acts">
-<div><label>data <input id="a_AuditBackFee_data" value="" /></label> <button type="button" onclick="AuditBackFee()">AuditBackFee</button></div>
-<div><label>data <input id="a_AuditFee_data" value="" /></label> <button type="button" onclick="AuditFee()">AuditFee</button></div>
-<div><label>data <input id="a_Delete_data" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>data <input id="a_DeletePriceItems_data" value="" /></label> <button type="button" onclick="DeletePriceItems()">DeletePriceItems</button></div>
+<div> <button type="button" onclick="AuditBackFee()">AuditBackFee</button></div>
+<div> <button type="button" onclick="AuditFee()">AuditFee</button></div>
+<div> <button type="button" onclick="Delete()">Delete</button></div>
+<div> <button type="button" onclick="DeletePriceItems()">DeletePriceItems</button></div>
 <div><label>pricetype <input id="a_GetDataListStr_pricetype" value="" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
 <div><label>pricetype <input id="a_GetListData_pricetype" value="" /></label> <label>printstr <input id="a_GetListData_printstr" value="false" /></label> <button type="button" onclick="GetListData()">GetListData</button></div>
 <div> <button type="button" onclick="GetPriceItemsList()">GetPriceItemsList</button></div>
 <div> <button type="button" onclick="GetUNITLIST()">GetUNITLIST</button></div>
 <div> <button type="button" onclick="GetWXFEELIST()">GetWXFEELIST</button></div>
-<div><label>feebody <input id="a_SubmitAudit_feebody" value="" /></label> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
+<div> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
+function query(said) { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }, function () { if (said) View.say(said); }); }
 function openRow(row) { location.href = '<%= Url.Action("AgentEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function AuditBackFee() {
-    View.post('<%= Url.Action("AuditBackFee") %>', { data: View.val("a_AuditBackFee_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditBackFee") %>', { data: JSON.stringify(View.chosen("result")) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function AuditFee() {
-    View.post('<%= Url.Action("AuditFee") %>', { data: View.val("a_AuditFee_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditFee") %>', { data: JSON.stringify(View.chosen("result")) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function Delete() {
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: View.val("a_Delete_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(View.chosen("grid")) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function DeletePriceItems() {
     if (!confirm("DeletePriceItems?")) return;
-    View.post('<%= Url.Action("DeletePriceItems") %>', { data: View.val("a_DeletePriceItems_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DeletePriceItems") %>', { data: JSON.stringify(View.chosen("result")) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { sort: "", condition: View.condition("search"), pricetype: View.val("a_GetDataListStr_pricetype", View.chosen(View.last || "grid")[0], "pricetype") });
@@ -66,7 +66,8 @@ function GetListData() {
     View.load("result", '<%= Url.Action("GetListData") %>', { start: 0, limit: 100, pricetype: View.val("a_GetListData_pricetype", View.chosen(View.last || "grid")[0], "pricetype"), condition: View.condition("search") || "1=1", sort: "", printstr: View.val("a_GetListData_printstr", View.chosen(View.last || "grid")[0], "printstr") });
 }
 function GetPriceItemsList() {
-    View.load("result", '<%= Url.Action("GetPriceItemsList") %>', { condition: View.condition("search"), sort: "" });
+    var rows = View.need("grid"); if (!rows) return;   // the chosen price's items (the rows that the audits and DeletePriceItems take)
+    View.load("result", '<%= Url.Action("GetPriceItemsList") %>', { condition: View.key("LINKGID", View.col(rows[0], "GID")), sort: "" });
 }
 function GetUNITLIST() {
     View.load("result", '<%= Url.Action("GetUNITLIST") %>', { condition: View.condition("search") });
@@ -75,7 +76,7 @@ function GetWXFEELIST() {
     View.load("result", '<%= Url.Action("GetWXFEELIST") %>', { condition: View.condition("search") });
 }
 function SubmitAudit() {
-    View.post('<%= Url.Action("SubmitAudit") %>', { feebody: View.val("a_SubmitAudit_feebody", View.chosen(View.last || "grid")[0], "feebody") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SubmitAudit") %>', { feebody: JSON.stringify(View.chosen("result")) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 query();
 </script>

@@ -3,9 +3,12 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>箱价格 (MsOpPrice - YardEdit)</h2>
 <table id="fields"></table>
-<label>body <input id="a_Save_body" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>GetPriceItemsList</h3>
+<button type="button" onclick="View.addRow('sub_items', ['ITEMSNO', 'FEENAME', 'UNIT', 'UNITPRICE', 'CURRENCY', 'CHANGERATE', 'GOODSNAME', 'REMARKS'])">添加行</button>
+<button type="button" onclick="View.delSaved('sub_items', '<%= Url.Action("DeletePriceItems") %>', load_items)">删除行</button>
+<table id="sub_items" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_COUNTRY()">选择 COUNTRY (GetCountryRefList)</button></div>
 <div><button type="button" onclick="pick_PORTLOAD()">选择 PORTLOAD (GetCodeLoadportList)</button></div>
@@ -22,12 +25,16 @@ View.form("fields", ["GID", "PRICETYPE", "LINE", "COUNTRY", "PORTLOAD", "PORTDIS
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        load_items();
     });
 }
+// the price's items, by LINKGID (the price's GID); a new row has none, so the save inserts it under the price
+function load_items(said) { View.load("sub_items", '<%= Url.Action("GetPriceItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_items"); if (said) View.say(said); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: View.val("a_Save_body", loaded, "body") }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_items")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_items(r.Message || r.message);
     });
 }
 function pick_COUNTRY() { View.picker("COUNTRY", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
