@@ -5,9 +5,14 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <h3>GetCtnApplySaleItemsList 获取货物明细数据源</h3>
-<button type="button" onclick="View.addRow('sub_GetCtnApplySaleItemsList', ['GID', 'LINKGID', 'ITEMSNO', 'ITEMNAME', 'REMARKS', 'INPUTBY', 'INPUTBYREF', 'INPUTTIME'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetCtnApplySaleItemsList')">删除行</button>
+<button type="button" onclick="View.addRow('sub_GetCtnApplySaleItemsList', ['ITEMSNO', 'ITEMNAME', 'REMARKS'])">添加行</button>
+<button type="button" onclick="View.delSaved('sub_GetCtnApplySaleItemsList', '<%= Url.Action("DeleteOpCtnApplySaleItems") %>', load_GetCtnApplySaleItemsList)">删除行</button>
 <table id="sub_GetCtnApplySaleItemsList" border="1"></table>
+<h3>GetCtnApplyCtnItemsList 获取集装箱明细数据源</h3>
+<label>CTNNO (罐箱) <select id="ctnChoice"></select></label>
+<button type="button" onclick="addCtn()">添加行</button>
+<button type="button" onclick="View.delSaved('sub_ctn', '<%= Url.Action("DeleteOpCtnApplyCtnItems") %>', load_ctn)">删除行</button>
+<table id="sub_ctn" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_SALE()">选择 SALE (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
@@ -28,17 +33,30 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BSNO", "BSDATE", "SALE", "BSSTATUS", "OP", "GOODSNAME", "GOODTYPE", "PORTLOAD", "PORTDISCHARGE", "CTNALL", "CTNNUM", "ISOWNERBOOKING", "CUSTOMERNAME", "FACTORYNAME", "FACTORYADDR", "PLANCTNDATE", "REMARKS", "INPUTBY", "INPUTBYREF", "CTNNUMS", "INPUTTIME", "ISGOODSNAMESAME", "PREGOODSNAME", "CURGOODSNAME", "PRODUCTGOODSNAME", "PH", "DENSITY", "UNNO", "DCLASS", "SDCLASS", "PACKINGGROUP", "ISPOLLUTEOCEAN", "MELTINGPOINT", "BOILINGPOINT", "FLASHPOINT", "IMDG", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "AGENTINPUTBY", "CYCLEDAYS", "CHANGERATE", "FULL_CTN_FREE_STORAGE_DAY", "FULL_CTN_OVER_STORAGE_RATE", "CLEAR_CTN_FREE_STORAGE_DAY", "CLEAR_CTN_OVER_STORAGE_RATE", "NO_CLEAR_CTN_FREE_STORAGE_DAY", "NO_CLEAR_CTN_OVER_STORAGE_RATE", "CTN_PRICE", "CTN_INCOME", "LOAD_FREE_USECTNE_DAY", "LOAD_OVER_USECTNE_RATE", "DEST_FREE_USECTNE_DAY", "DEST_OVER_USECTNE_RATE", "SLOAD_FREE_USECTNE_DAY", "SLOAD_OVER_USECTNE_RATE", "SDEST_FREE_USECTNE_DAY", "SDEST_OVER_USECTNE_RATE", "COSTRMB", "COSTUSD", "COSTTTL", "COSTAUDITSTATUS", "COSTAUDITBY", "COSTAUDITBYREF", "COSTAUDITTIME", "COSTAUDITRESULT", "COMPANYID", "MNGAUDITSTATUS", "MNGAUDITBY", "MNGAUDITBYREF", "MNGAUDITTIME", "AGENTNAME", "MNGAUDITRESULT"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
-        load_GetCtnApplySaleItemsList();
+        var said = document.getElementById("out").textContent;   // an action's message, kept over the lists' reloads
+        load_GetCtnApplySaleItemsList(said);
+        load_ctn(said);
     });
 }
-function load_GetCtnApplySaleItemsList() { View.load("sub_GetCtnApplySaleItemsList", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCtnApplySaleItemsList"); }); }
+function load_GetCtnApplySaleItemsList(said) { View.load("sub_GetCtnApplySaleItemsList", '<%= Url.Action("GetCtnApplySaleItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetCtnApplySaleItemsList"); if (said) View.say(said); }); }
+// the application's containers, by LINKGID; a container is a tank chosen from the tanks' list (MsCodeCtnTk)
+function load_ctn(said) { View.load("sub_ctn", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_ctn"); if (said) View.say(said); }); }
+View.post('<%= Url.Action("GetDataList", "MsCodeCtnTk") %>', { start: 0, limit: 1000, sort: "", condition: "" }, function (r) {
+    var tanks = View.rows(r), sel = document.getElementById("ctnChoice");
+    for (var i = 0; i < tanks.length; i++) sel.options.add(new Option(tanks[i].CTNNO, tanks[i].CTNNO));
+});
+function addCtn() {
+    var t = document.getElementById("sub_ctn"), rows = (t.rowsData || []).slice();
+    rows.push({ GID: "*", CTNNO: document.getElementById("ctnChoice").value, REMARKS: "" });   // "*": a new row, which SaveCtnApplyCtnItems inserts
+    View.table("sub_ctn", rows); View.editable("sub_ctn");
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetCtnApplySaleItemsList")) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
-        if (r.Success || r.success) load_GetCtnApplySaleItemsList();
+        if (r.Success || r.success) load_GetCtnApplySaleItemsList(r.Message || r.message);
     });
 }
 function pick_SALE() { View.picker("SALE", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
@@ -55,12 +73,11 @@ function SubmitBackAddCtn() {
     View.post('<%= Url.Action("SubmitBackAddCtn") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveCtnApplyCtnItems() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveCtnApplyCtnItems") %>', { body: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("SaveCtnApplyCtnItems") %>', { body: JSON.stringify(View.rowsOf("sub_ctn")), PID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load_ctn(r.Message || r.message); });
 }
 function CtnCreateBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: (View.col(loaded, "PID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
+    var rows = View.need("sub_ctn"); if (!rows) return;
+    View.post('<%= Url.Action("CtnCreateBill") %>', { data: JSON.stringify(rows), PID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load_ctn(r.Message || r.message); });
 }
 function GetCtnApplyCtnItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.key("GID", View.col(loaded, "GID")), sort: "" });
