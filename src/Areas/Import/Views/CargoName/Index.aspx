@@ -19,7 +19,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetFactoryNoList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&client=' + encodeURIComponent(View.col(row, "CLIENTGID")); }   // a client's factory numbers and names
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetCargoNameList() {
