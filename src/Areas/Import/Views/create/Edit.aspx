@@ -9,16 +9,27 @@
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
 </div>
+<h3>GetCargoList 商品 (its cells are typed into)</h3>
+<table id="sub_cargo" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["id", "ContractNo", "HTH", "seller", "buyer", "STT", "countryid", "creator", "creattime", "Mainstate", "MainstateRef", "Ex_sailingdate", "port", "remark", "remark_2", "TransactionMethod", "PaymentMethods", "FinanceStatus", "TRADINGAGENCY", "portRef", "TimeMark", "FactoryNo", "RCVMode", "RCVModeREF", "OP", "BUZTYPE", "BUZTYPEREF", "HaveContract", "HaveCargoMark", "cgid", "CargoType", "CTN", "BILLTRANCNO", "MODIFIEDUSER", "MODIFIEDTIME", "Agent", "Agent2", "Agent3"]);
-function load() { loaded = loaded || {}; }
+// the contract opened from the list (the controller has no GetData: its list, by the contract's number), and its cargo
+// (ImportTrade's GetCargoList, the rows that Save takes as CargoBody), typed into in place
+function load() {
+    if (!View.query("condition")) { loaded = {}; return; }
+    View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) {
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_cargo();
+    });
+}
+function load_cargo(said) { View.load("sub_cargo", '<%= Url.Action("GetCargoList", "ImportTrade") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_cargo"); if (said) View.say(said); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_cargo")), CargoDelBody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_cargo(r.Message || r.message);
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

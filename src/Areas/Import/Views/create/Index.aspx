@@ -3,10 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>外贸合同录入 (create - Index)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
-<label>name <input name="name" /></label>
-<label>ContractNo <input name="ContractNo" /></label>
-<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>BillNo <input name="M.BillNo" /></label>
+<label>name <input name="cg.name" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
+<label>VOUCHERNO <input name="M.VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'create.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -20,7 +20,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("id", View.col(row, "id"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.ContractNo", View.col(row, "ContractNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function SaveList() {
