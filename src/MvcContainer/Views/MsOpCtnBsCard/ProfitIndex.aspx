@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>箱业务利润 (MsOpCtnBsCard - ProfitIndex)</h2>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
+<label>BSNO <input name="b.BSNO" /></label>
 <label>MBLNO <input name="MBLNO" /></label>
 <label>CUSTNO <input name="CUSTNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>

@@ -5,8 +5,8 @@
 <div id="search">
 <label>BillNo <input name="BillNo" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>ContractNo <input name="ContractNo" /></label>
-<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
+<label>VOUCHERNO <input name="cf.VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'CostRevenue.xls')">导出</button>
 </div>

@@ -3,10 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>进口合同台账 (GARTADOR - Index)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
-<label>name <input name="name" /></label>
-<label>ContractNo <input name="ContractNo" /></label>
-<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>BillNo <input name="M.BillNo" /></label>
+<label>name <input name="cg.name" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
+<label>VOUCHERNO <input name="M.VOUCHERNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'GARTADOR.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

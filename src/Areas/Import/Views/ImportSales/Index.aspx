@@ -5,7 +5,7 @@
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <label>CARGONAME <input name="CARGONAME" /></label>
-<label>SALESNO <input name="d.SALESNO" /></label>
+<label>SALESNO <input name="s.SALESNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportSales.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>

@@ -3,8 +3,8 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>贸易合同 (ImportTrade - WMSOUT)</h2>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>CargoName <input name="CargoName" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
+<label>CargoName <input name="c.name" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
 </div>

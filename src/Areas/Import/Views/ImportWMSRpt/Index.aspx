@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>进口库存报表 (ImportWMSRpt - Index)</h2>
 <div id="search">
-<label>COUNTRY <input name="COUNTRY" /></label>
+<label>COUNTRY (countryid) <input name="m.countryid" /></label>
 <label>FACTORYNO <input name="FACTORYNO" /></label>
 <label>CONTAINERNO <input name="CONTAINERNO" /></label>
 <button type="button" onclick="query()">查询</button>

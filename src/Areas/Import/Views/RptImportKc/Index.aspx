@@ -4,7 +4,7 @@
 <h2>进口存仓报表 (RptImportKc - Index)</h2>
 <div id="search">
 <label>Billno <input name="Billno" /></label>
-<label>ContractNo <input name="ContractNo" /></label>
+<label>ContractNo <input name="k.ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RptImportKc.xls')">导出</button>
 </div>

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>预校验预审 (audit - Index)</h2>
 <div id="search">
-<label>BSNO <input name="m.BSNO" /></label>
+<label>BSNO <input name="BSNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'audit.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
