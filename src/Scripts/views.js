@@ -368,3 +368,31 @@ View.dropRows = function (id) {
     var t = document.getElementById(id), gone = View.need(id);
     if (gone) View.table(id, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; }));
 };
+
+// --- gK (issue 48) ---
+// A form field that holds another record's key, chosen from that record's list: a select beside the
+// field's box, filled from the action's rows (key column as the value, text column shown), writes its choice into the box.
+View.choice = function (field, url, fields, key, text) {
+    var box = document.getElementById("f_" + field), sel = document.createElement("select");
+    sel.id = "c_" + field; sel.options.add(new Option("", ""));
+    sel.onchange = function () { box.value = sel.value; if (sel.onchose) sel.onchose(sel.value); };
+    box.parentNode.appendChild(sel);
+    sel.fill = function (fields) {
+        View.post(url, fields, function (r) {
+            var rows = View.found(r);
+            sel.options.length = 1;
+            for (var i = 0; i < rows.length; i++) if (View.col(rows[i], key) !== "") sel.options.add(new Option(View.col(rows[i], text), View.col(rows[i], key)));
+            sel.value = box.value;
+        });
+    };
+    sel.fill(fields || {});
+    return sel;
+};
+// A sub-list's delete: the chosen rows that are saved (they carry the LINKGID of their record) deleted by the
+// action, then done(message); the chosen rows not yet saved only taken out of the list.
+View.delSaved = function (tableId, url, done) {
+    var rows = View.need(tableId); if (!rows || !confirm("Delete?")) return;
+    var saved = rows.filter(function (r) { return r.LINKGID && r.LINKGID !== "*"; });
+    View.delRows(tableId);
+    if (saved.length) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (done && (r.Success || r.success)) done(r.Message || r.message); });
+};
