@@ -7,23 +7,29 @@
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelTruckFee.xls')">导出</button>
 </div>
+<table id="fields"></table>
+<button type="button" onclick="pick_TruckNo()">选择 TruckNo</button>
 <div id="acts">
-<div> <button type="button" onclick="GetData()">GetData 获取数据，Condition : &quot;TrackNo = &#x27;&quot;+ TrackNo +&quot;&#x27;) And (FeeDate = &#x27;&quot;+ FeeDate +&quot;&#x27;&quot;</button></div>
-<div> <button type="button" onclick="CreateTruckFee()">CreateTruckFee 保存：新增，编辑（传入Json参数）</button></div>
-<div> <button type="button" onclick="DeleteTruckFee()">DeleteTruckFee 删除(传入Ture的数据)</button></div>
-<div> <button type="button" onclick="SaveTruckFee()">SaveTruckFee 修改(传入Ture的数据)</button></div>
+<div> <button type="button" onclick="GetData()">GetData 获取数据 (TruckNo, FeeDate)</button></div>
+<div> <button type="button" onclick="CreateTruckFee()">CreateTruckFee 新增</button></div>
+<div> <button type="button" onclick="DeleteTruckFee()">DeleteTruckFee 删除</button></div>
+<div> <button type="button" onclick="SaveTruckFee()">SaveTruckFee 修改</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+var loaded = null;
+View.form("fields", ["TruckNo", "FeeDate", "FeeName", "Amount", "Remark"]);
+document.getElementById("grid").onopen = function (row) { loaded = row; View.fill("fields", row); };
+function pick_TruckNo() { View.picker("TruckNo", '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: "" }); }
 function GetData() {
-    View.load("result", '<%= Url.Action("GetData") %>', { condition: View.condition("search") });
+    var d = View.read("fields");
+    View.load("result", '<%= Url.Action("GetData") %>', { condition: View.key("TruckNo", d.TruckNo) + " and " + View.key("FeeDate", d.FeeDate) });
 }
 function CreateTruckFee() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CreateTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CreateTruckFee") %>', { data: JSON.stringify(View.read("fields")) }, function (r) { if (r.Success || r.success) { loaded = r.Data || r.data; query(); } });
 }
 function DeleteTruckFee() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -31,8 +37,8 @@ function DeleteTruckFee() {
     View.post('<%= Url.Action("DeleteTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveTruckFee() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveTruckFee") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
+    if (!loaded) { alert("请选择记录"); return; }
+    View.post('<%= Url.Action("SaveTruckFee") %>', { data: JSON.stringify(View.read("fields", loaded)) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
