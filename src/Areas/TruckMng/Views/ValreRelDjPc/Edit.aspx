@@ -5,6 +5,9 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' })">选择 TruckNo</button>
+<button type="button" onclick="View.picker('DrvName', '<%= Url.Action("GetDrvNameList") %>', { condition: '' }, { DrvCode: 'DrvCode', Mobile: 'Mobile' })">选择 DrvName</button>
+<table id="result" border="1"></table>
 <h3>GetBodyList 获取数据列表（Body）</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'DjBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'ClsName', 'DepartureDate', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'PNum', 'PKgs', 'Weight', 'RatedFuel', 'RealFuel', 'TonMil', 'WorkTime'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
@@ -20,7 +23,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"]);
+View.form("fields", ["BillNo", "LrDate", "UserName", "OrgName", "TruckNo", "DrvCode", "DrvName", "Mobile", "ExpDate", "LoadPlace", "DstArea", "DetiNation", "FactoryAddr", "LinkMan", "LinkTel", "NoLoadMil", "OverLoadMil", "RatedFuel", "RealFuel", "Ton", "LoadCount", "Remark", "BillStatus", "FeeStatus"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
@@ -29,11 +32,11 @@ function load() {
         load_GetDjBillNoList();
     });
 }
-function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
-function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
+function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "GId") }, function () { View.editable("sub_GetBodyList"); }); }
+function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "GId") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
 function load_GetDjBillNoList() { View.load("sub_GetDjBillNoList", '<%= Url.Action("GetDjBillNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetDjBillNoList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: "[]", pounddelbody: "[]", fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), poundbody: JSON.stringify(View.rowsOf("sub_GetBodyList")), pounddelbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetBodyList();
