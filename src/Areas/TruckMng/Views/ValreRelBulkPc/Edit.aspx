@@ -6,6 +6,9 @@
 <label>chache <input id="a_Save_chache" value="false" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' })">选择 TruckNo</button>
+<button type="button" onclick="View.picker('DrvName', '<%= Url.Action("GetDrvNameList") %>', { condition: '' }, { DrvCode: 'DrvCode', Mobile: 'Mobile' })">选择 DrvName</button>
+<table id="result" border="1"></table>
 <h3>GetBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'BulkBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'PayCustCode', 'PayCustCode_Ref', 'PayCustName', 'TransPrice', 'ClsName', 'PackSpec', 'DepartureDate', 'DepartureTime', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'Weight', 'TransTotal', 'TruckNo', 'DrvName', 'WorkTime', 'UnLoadCount', 'RatedFuel', 'TonMil', 'HeapWeight', 'OneMil'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
@@ -17,7 +20,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus"]);
+View.form("fields", ["BillNo", "LrDate", "UserName", "OrgName", "TruckNo", "DrvCode", "DrvName", "Mobile", "ExpDate", "DstArea", "DetiNation", "FactoryAddr", "LinkMan", "LinkTel", "NoLoadMil", "OverLoadMil", "RatedFuel", "RealFuel", "Ton", "LoadCount", "Remark", "BillStatus", "FeeStatus", "OilticketNO"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
@@ -28,7 +31,7 @@ function load() {
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
 function load_GetBulkBillNoList() { View.load("sub_GetBulkBillNoList", '<%= Url.Action("GetBulkBillNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetBulkBillNoList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", delbody: "[]", chache: View.val("a_Save_chache", loaded, "chache") }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []), chache: View.val("a_Save_chache", loaded, "chache") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetBodyList();

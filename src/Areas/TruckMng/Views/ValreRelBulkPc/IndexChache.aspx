@@ -4,9 +4,8 @@
 <h2>散货派车暂存 (ValreRelBulkPc - IndexChache)</h2>
 <div id="search">
 <label>BillNo <input name="p.BillNo" /></label>
-<label>MblNo <input name="MblNo" /></label>
-<label>CustomerName <input name="CustomerName" /></label>
-<label>CustName <input name="CustName" /></label>
+<label>TruckNo <input name="p.TruckNo" /></label>
+<label>DrvName <input name="p.DrvName" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelBulkPc.xls')">导出</button>
 </div>
