@@ -38,27 +38,28 @@ function File_fields(form) {
     return true;
 }
 function SetPrice() {
-    View.post('<%= Url.Action("SetPrice") %>', { Price_1: View.val("a_SetPrice_Price_1", View.chosen(View.last || "grid")[0], "Price_1"), Price_2: View.val("a_SetPrice_Price_2", View.chosen(View.last || "grid")[0], "Price_2"), Price_3: View.val("a_SetPrice_Price_3", View.chosen(View.last || "grid")[0], "Price_3"), Pay_Amount_2: View.val("a_SetPrice_Pay_Amount_2", View.chosen(View.last || "grid")[0], "Pay_Amount_2"), GIdSql: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetPrice") %>', { Price_1: View.val("a_SetPrice_Price_1", View.chosen(View.last || "grid")[0], "Price_1"), Price_2: View.val("a_SetPrice_Price_2", View.chosen(View.last || "grid")[0], "Price_2"), Price_3: View.val("a_SetPrice_Price_3", View.chosen(View.last || "grid")[0], "Price_3"), Pay_Amount_2: View.val("a_SetPrice_Pay_Amount_2", View.chosen(View.last || "grid")[0], "Pay_Amount_2"), GIdSql: "(" + View.cols(rows, "GID", true) + ")" }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetSettlement() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetSettlement") %>', { GIDList: View.cols(rows, "GID"), Amount_Settlement: View.val("a_SetSettlement_Amount_Settlement", View.chosen(View.last || "grid")[0], "Amount_Settlement"), Type: View.val("a_SetSettlement_Type", View.chosen(View.last || "grid")[0], "Type") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SetSettlement") %>', { GIDList: View.cols(rows, "GID", true), Amount_Settlement: View.val("a_SetSettlement_Amount_Settlement", View.chosen(View.last || "grid")[0], "Amount_Settlement"), Type: View.val("a_SetSettlement_Type", View.chosen(View.last || "grid")[0], "Type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Submit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Submit") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Submit") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Repeal() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Repeal") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Repeal") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Reject() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Reject") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Reject") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Audit") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
