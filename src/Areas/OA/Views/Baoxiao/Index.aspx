@@ -17,7 +17,7 @@
 <div><label>COMPANYID <input id="a_GetTruckMBLNO_COMPANYID" value="" /></label> <button type="button" onclick="GetTruckMBLNO()">GetTruckMBLNO 获取集卡运输单号</button></div>
 <div> <button type="button" onclick="GetTruckBSNO()">GetTruckBSNO 获取集卡运输某单对应的结算单号</button></div>
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <label>DEPTGID <input id="a_CreateVoucher_DEPTGID" value="" /></label> <label>zhaiyao <input id="a_CreateVoucher_zhaiyao" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
+<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="1" /></label> <label>DEPTNAME <input id="f_DEPTNAME" value="" /></label> <input type="hidden" id="f_DEPTGID" /> <button type="button" onclick="View.picker('DEPTNAME', '<%= Url.Action("GetDeptList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { DEPTGID: 'GID' })">选择 DEPTNAME</button> <label>zhaiyao <input id="a_CreateVoucher_zhaiyao" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -50,7 +50,8 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateVoucher() {
-    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search"), DEPTGID: View.val("a_CreateVoucher_DEPTGID", View.chosen(View.last || "grid")[0], "DEPTGID"), zhaiyao: View.val("a_CreateVoucher_zhaiyao", View.chosen(View.last || "grid")[0], "zhaiyao") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: "(" + View.cols(rows, "BXGID", true) + ")", DEPTGID: document.getElementById("f_DEPTGID").value, zhaiyao: View.val("a_CreateVoucher_zhaiyao", View.chosen(View.last || "grid")[0], "zhaiyao") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
