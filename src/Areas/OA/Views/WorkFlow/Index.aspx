@@ -11,7 +11,7 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div> <button type="button" onclick="GetWorkFlowList()">GetWorkFlowList 获取WorkFlow列表</button></div>
+<div> <button type="button" onclick="GetTypeList()">GetTypeList 流程类型</button> <button type="button" onclick="View.addRow('types', ['GID', 'NAME', 'DESCRIPTION', 'TYPENO'])">添加类型</button> <button type="button" onclick="View.delRows('types')">删除类型</button> <button type="button" onclick="Save_Type()">Save_Type 保存类型</button></div>
 <div><label>WorkFlowID <input id="a_GetStepList_WorkFlowID" value="" /></label> <button type="button" onclick="GetStepList()">GetStepList 获取获取对应Modle</button></div>
 <div><label>WorkFlowID <input id="a_GetUserStateList_WorkFlowID" value="" /></label> <button type="button" onclick="GetUserStateList()">GetUserStateList 获取获取对应Modle</button></div>
 <div><label>WorkFlowID <input id="a_GetUserPathList_WorkFlowID" value="" /></label> <button type="button" onclick="GetUserPathList()">GetUserPathList 获取获取对应Modle</button></div>
@@ -21,28 +21,32 @@
 <div><label>WORKFLOWTYPENO <input id="a_DelUserPath_WORKFLOWTYPENO" value="" /></label> <label>WORKFLOWID <input id="a_DelUserPath_WORKFLOWID" value="" /></label> <button type="button" onclick="DelUserPath()">DelUserPath</button></div>
 </div>
 <table id="grid" border="1"></table>
+<table id="types" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetTypeList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetWorkFlowList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function GetWorkFlowList() {
-    View.load("result", '<%= Url.Action("GetWorkFlowList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+function GetTypeList() {
+    View.load("types", '<%= Url.Action("GetTypeList") %>', { start: 0, limit: 100, sort: "", condition: "" }, function () { document.getElementById("types").deleted = []; View.editable("types"); });
+}
+function Save_Type() {
+    View.post('<%= Url.Action("Save_Type") %>', { ProjectBody: JSON.stringify(View.rowsOf("types")), ProjectDelBody: JSON.stringify(document.getElementById("types").deleted || []) }, function (r) { if (r.Success || r.success) GetTypeList(); });
 }
 function GetStepList() {
-    View.load("result", '<%= Url.Action("GetStepList") %>', { WorkFlowID: View.val("a_GetStepList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+    View.load("result", '<%= Url.Action("GetStepList") %>', { WorkFlowID: View.val("a_GetStepList_WorkFlowID", View.chosen(View.last || "grid")[0], "GID") });
 }
 function GetUserStateList() {
-    View.load("result", '<%= Url.Action("GetUserStateList") %>', { WorkFlowID: View.val("a_GetUserStateList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+    View.load("result", '<%= Url.Action("GetUserStateList") %>', { WorkFlowID: View.val("a_GetUserStateList_WorkFlowID", View.chosen(View.last || "grid")[0], "GID") });
 }
 function GetUserPathList() {
-    View.load("result", '<%= Url.Action("GetUserPathList") %>', { WorkFlowID: View.val("a_GetUserPathList_WorkFlowID", View.chosen(View.last || "grid")[0], "WorkFlowID") });
+    View.load("result", '<%= Url.Action("GetUserPathList") %>', { WorkFlowID: View.val("a_GetUserPathList_WorkFlowID", View.chosen(View.last || "grid")[0], "GID") });
 }
 function SaveStep() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveStep") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), StepBody: JSON.stringify(rows), StepDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveStep") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), StepBody: "[]", StepDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function DeleteWorkFlow() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
