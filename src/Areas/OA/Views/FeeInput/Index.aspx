@@ -3,6 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>费用录入 (FeeInput - Index)</h2>
 <div id="search">
+<label>BSNO <input name="v.BSNO" /></label>
+<label>MBLNO <input name="v.MBLNO" /></label>
+<label>CUSTOMERNAME <input name="v.CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'FeeInput.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -12,7 +15,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetVWSettlement") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("v.BSNO", View.col(row, "BSNO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 query();
