@@ -49,7 +49,7 @@ function GetBLData() {
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { optype: View.val("a_Audit_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Audit") %>', { optype: View.val("a_Audit_optype", View.chosen(View.last || "grid")[0], "optype"), bill: View.cols(rows, "GId") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBack() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -88,11 +88,11 @@ function CancelShen() {
 }
 function AuditBackShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditBackShen") %>', { optype: View.val("a_AuditBackShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), reasean: View.val("a_AuditBackShen_reasean", View.chosen(View.last || "grid")[0], "reasean") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditBackShen") %>', { optype: View.val("a_AuditBackShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: View.cols(rows, "GId"), reasean: View.val("a_AuditBackShen_reasean", View.chosen(View.last || "grid")[0], "reasean") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditShen") %>', { optype: View.val("a_AuditShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), Feestatus: View.val("a_AuditShen_Feestatus", View.chosen(View.last || "grid")[0], "Feestatus"), bsno: View.col(rows[0], "bsno") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditShen") %>', { optype: View.val("a_AuditShen_optype", View.chosen(View.last || "grid")[0], "optype"), bill: View.cols(rows, "GId"), Feestatus: View.val("a_AuditShen_Feestatus", View.chosen(View.last || "grid")[0], "Feestatus"), bsno: View.col(rows[0], "BsNo") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditShenNew() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -100,15 +100,15 @@ function AuditShenNew() {
 }
 function NoIvoice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("NoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("NoIvoice") %>', { bill: View.cols(rows, "GId") }, function (r) { if (r.Success || r.success) query(); });
 }
 function UpLock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("UpLock") %>', { bsno: View.col(rows[0], "bsno"), optype: View.val("a_UpLock_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("UpLock") %>', { bsno: View.col(rows[0], "BsNo"), optype: View.val("a_UpLock_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelNoIvoice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("CancelNoIvoice") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CancelNoIvoice") %>', { bill: View.cols(rows, "GId") }, function (r) { if (r.Success || r.success) query(); });
 }
 function SelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
