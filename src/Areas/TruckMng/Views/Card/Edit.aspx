@@ -4,34 +4,37 @@
 <h2>油卡管理 (Card - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
-<div id="acts">
-<div> <button type="button" onclick="DeleteCard()">DeleteCard 查询卡使用记录</button></div>
-<div> <button type="button" onclick="DeleteCardUse()">DeleteCardUse</button></div>
-</div>
-<table id="result" border="1"></table>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>?OWNGID=' + encodeURIComponent(View.query('OWNID'))">返回</button>
+<h3>GetUseList 使用记录</h3>
+<button type="button" onclick="View.addRow('sub_GetUseList', ['GID', 'CARDGID', 'CARDNO', 'BILLNO', 'OPERATE', 'INNUM', 'OUTNUM', 'OPTIME', 'REMARK'])">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetUseList')">删除行</button>
+<button type="button" onclick="DeleteCardUse()">DeleteCardUse 删除选中记录</button>
+<button type="button" onclick="DeleteCard()">DeleteCard 删除该卡</button>
+<table id="sub_GetUseList" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "CARDGID", "CARDNO", "BILLNO", "OPERATE", "INNUM", "OUTNUM", "OPTIME", "REMARK"]);
+var CARDGID = View.query("CARDGID");
+View.form("fields", ["CARDGID", "OWNID", "CARDTYPE", "Remain"]);
 function load() {
-    View.post('<%= Url.Action("GetCardRemain") %>', { OWNID: View.query("OWNID"), CARDTYPE: View.query("CARDTYPE") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
-    });
+    View.fill("fields", { CARDGID: CARDGID, OWNID: View.query("OWNID"), CARDTYPE: View.query("CARDTYPE") });
+    View.post('<%= Url.Action("GetCardRemain") %>', { OWNID: View.query("OWNID"), CARDTYPE: View.query("CARDTYPE") }, function (r) { document.getElementById("f_Remain").value = View.text(r.data); });
+    View.load("sub_GetUseList", '<%= Url.Action("GetUseList") %>', { CARDGID: CARDGID }, function () { document.getElementById("sub_GetUseList").deleted = []; View.editable("sub_GetUseList"); });
 }
 function save() {
-    View.post('<%= Url.Action("SaveCardUse") %>', { CARDGID: (View.col(loaded, "CARDGID") || View.col(loaded, "GID")), CardUsebody: JSON.stringify([View.read("fields", loaded)]), CardUseDelbody: "[]" }, function (r) {
-        var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    var rows = View.rowsOf("sub_GetUseList");
+    for (var i = 0; i < rows.length; i++) if (!rows[i].GID) rows[i].GID = View.guid();   // a new use's key; its CARDGID is filled with the card's
+    View.post('<%= Url.Action("SaveCardUse") %>', { CARDGID: CARDGID, CardUsebody: JSON.stringify(rows), CardUseDelbody: JSON.stringify(document.getElementById("sub_GetUseList").deleted || []) }, function (r) {
+        if (r.Success || r.success) load();
     });
 }
 function DeleteCard() {
     if (!confirm("DeleteCard?")) return;
-    View.post('<%= Url.Action("DeleteCard") %>', { GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DeleteCard") %>', { GID: CARDGID }, function (r) { if (r.Success || r.success) location.href = '<%= Url.Action("Index") %>?OWNGID=' + encodeURIComponent(View.query('OWNID')); });
 }
 function DeleteCardUse() {
+    var rows = View.need("sub_GetUseList"); if (!rows) return;
     if (!confirm("DeleteCardUse?")) return;
-    View.post('<%= Url.Action("DeleteCardUse") %>', { GID: View.col(loaded, "GID") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DeleteCardUse") %>', { GID: View.col(rows[0], "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>

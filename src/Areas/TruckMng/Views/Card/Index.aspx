@@ -7,11 +7,10 @@
 <label>OWNGID <input id="q_OWNGID" value="<%: Request["OWNGID"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Card.xls')">导出</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div><label>OWNID <input id="a_DealCard_OWNID" value="" /></label> <label>CARDTYPE <input id="a_DealCard_CARDTYPE" value="" /></label> <label>Operate <input id="a_DealCard_Operate" value="" /></label> <label>Innum <input id="a_DealCard_Innum" value="" /></label> <label>Outnum <input id="a_DealCard_Outnum" value="" /></label> <button type="button" onclick="DealCard()">DealCard</button></div>
+<div><label>BILLNO <input id="a_DealCard_BILLNO" value="" /></label> <label>OWNID <input id="a_DealCard_OWNID" value="" /></label> <label>CARDTYPE <input id="a_DealCard_CARDTYPE" value="" /></label> <label>Operate <input id="a_DealCard_Operate" value="" /></label> <label>Innum <input id="a_DealCard_Innum" value="0" /></label> <label>Outnum <input id="a_DealCard_Outnum" value="0" /></label> <button type="button" onclick="DealCard()">DealCard</button></div>
 <div> <button type="button" onclick="GetUseList()">GetUseList 获取使用记录</button></div>
 <div> <button type="button" onclick="SearchCardUse()">SearchCardUse 查询卡使用记录</button></div>
 </div>
@@ -20,12 +19,12 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { OWNGID: View.val("q_OWNGID") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&CARDGID=' + encodeURIComponent(View.col(row, "GID")) + '&OWNID=' + encodeURIComponent(View.col(row, "OWNGID")) + '&CARDTYPE=' + encodeURIComponent(View.col(row, "CARDTYPE")); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function DealCard() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("DealCard") %>', { BILLNO: View.col(rows[0], "BILLNO"), OWNID: View.val("a_DealCard_OWNID", View.chosen(View.last || "grid")[0], "OWNID"), CARDTYPE: View.val("a_DealCard_CARDTYPE", View.chosen(View.last || "grid")[0], "CARDTYPE"), Operate: View.val("a_DealCard_Operate", View.chosen(View.last || "grid")[0], "Operate"), Innum: View.val("a_DealCard_Innum", View.chosen(View.last || "grid")[0], "Innum"), Outnum: View.val("a_DealCard_Outnum", View.chosen(View.last || "grid")[0], "Outnum") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("DealCard") %>', { BILLNO: View.val("a_DealCard_BILLNO"), OWNID: View.val("a_DealCard_OWNID", rows[0], "OWNGID"), CARDTYPE: View.val("a_DealCard_CARDTYPE", View.chosen(View.last || "grid")[0], "CARDTYPE"), Operate: View.val("a_DealCard_Operate", View.chosen(View.last || "grid")[0], "Operate"), Innum: View.val("a_DealCard_Innum", View.chosen(View.last || "grid")[0], "Innum"), Outnum: View.val("a_DealCard_Outnum", View.chosen(View.last || "grid")[0], "Outnum") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetUseList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
