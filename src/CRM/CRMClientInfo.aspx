@@ -25,7 +25,7 @@
         function reloadParent(id) {
             var list = window.opener || (window.parent.opener);
             if (list && list.search) list.search();
-            if (window.parent !== window && document.getElementById("hdhandle").value === "add") window.parent.location.href = "CRMClientEdit.aspx?handle=edit&id=" + id;
+            if (window.parent !== window && /handle=add/.test(window.parent.location.search)) window.parent.location.href = "CRMClientEdit.aspx?handle=edit&id=" + id;
         }
     </script>
 </head>
