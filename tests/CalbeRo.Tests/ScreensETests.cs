@@ -1,0 +1,22 @@
+using System;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    public class ScreensETests
+    {
+        [Fact]
+        public void ClientIsAssignedToTheSeededSalesman()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("assign");
+            WebSession.Execute("INSERT INTO crm_info_client (GID, ISJHCU, CODENAME, SHORTNAME, DESCRIPTION, OPNAME, OPTIME) VALUES (@p0, 1, @p1, @p1, @p1, N'管理员', GETDATE())", gid, name);
+
+            // the assignment's picker offers the company's salesman, and the assigned client is no longer deleted
+            Assert.Contains("<option value=\"sale1\">sale1 | 销售一</option>", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=issaleman&mask=%25&pos=0"));
+            Assert.Equal("", web.Data("CRM/CRMClientAssignListGridSource.aspx?handle=setassign&sale=" + Uri.EscapeDataString("销售一") + "&gids=" + gid));
+            Assert.Equal("销售一", WebSession.Scalar("SELECT SALE FROM crm_info_client WHERE GID = @p0", gid));
+            Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientListGridSource.aspx?handle=isdel&gids=" + gid));
+        }
+    }
+}
