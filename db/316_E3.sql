@@ -6,3 +6,8 @@ INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES ('U00000
 INSERT INTO user_company (USERID, COMPANYID) VALUES ('U0000000-0000-0000-0316-000000000001', 'C0000000-0000-0000-0000-000000000001')
 INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES ('R0000000-0000-0000-0316-000000000001', 'U0000000-0000-0000-0316-000000000001', 'A0000000-0000-0000-0316-000000000001', 'true')
 GO
+
+-- A published rate carries its sailing day as the rate keeps it, free text (crm_price_carrier.ETD,
+-- EBPricequeryEntity.ETD): publishing a rate whose ETD reads 周五 wrote that text into a datetime column.
+ALTER TABLE [dbo].[eb_pricequery] ALTER COLUMN [ETD] nvarchar(200) NULL
+GO

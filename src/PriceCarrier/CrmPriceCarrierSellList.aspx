@@ -13,7 +13,7 @@
         <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Search" onclick="search(1)" />
         <img id="imgEdit" runat="server" alt="Edit" onclick="edit()" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
@@ -50,8 +50,9 @@
             return "&carrier=" + v("hd_comboCARRIER") + "&podload=" + v("hd_comboPODLOAD") + "&portdischarge=" + v("hd_comboPORTDISCHARGE")
                 + "&destination=" + v("hd_comboDESTINATION") + "&lane=" + v("hd_comboLANE");
         }
-        function search() {
-            Grid.load("grid", "CrmPriceCarrierSellListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+        // the grid source lists nothing until a search is asked for (strsel)
+        function search(sel) {
+            Grid.load("grid", "CrmPriceCarrierSellListGridSource.aspx?handle=list&cur_page=1&show_page=100" + (sel ? "&strsel=1" : "") + filters(), "hid_id");
             // the export's query, for btExcel1
             document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierSellListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
         }
