@@ -18,5 +18,16 @@ namespace CalbeRo.Tests
             Assert.Equal("销售一", WebSession.Scalar("SELECT SALE FROM crm_info_client WHERE GID = @p0", gid));
             Assert.Equal("有已经分配销售的客户，不允许删除！", web.Data("CRM/CRMClientListGridSource.aspx?handle=isdel&gids=" + gid));
         }
+
+        [Fact]
+        public void RateWhoseSailingDayIsTextIsPublished()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO crm_price_carrier (GID, TYPE, LOCKFLAG, ISISSUE, CARRIER, ETD, TT) VALUES (@p0, 'FCL', 0, 0, 'MSK', N'周五', '30')", gid);
+
+            Assert.Equal("", web.Data("FeeCodes/CrmPriceCarrierListAdapter.aspx?handle=btIssue&isISSUE=1&hdISSUEGID=" + gid));
+            Assert.Equal("周五", WebSession.Scalar("SELECT ETD FROM eb_pricequery WHERE LINKGID = @p0 AND TYPE = 'FCL'", gid));
+        }
     }
 }
