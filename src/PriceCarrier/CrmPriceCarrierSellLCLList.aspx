@@ -12,7 +12,7 @@
         <label for="ddlDESTINATION">DESTINATION</label> <select id="ddlDESTINATION" runat="server"></select>
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Search" onclick="search(1)" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -49,8 +49,9 @@
             var v = function (id) { return escape(document.getElementById(id).value); };
             return "&carrier=" + v("hd_comboCARRIER") + "&podload=" + v("hd_comboPODLOAD") + "&destination=" + v("hd_comboDESTINATION") + "&lane=" + v("hd_comboLANE");
         }
-        function search() {
-            Grid.load("grid", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+        // the grid source lists nothing until a search is asked for (strsel)
+        function search(sel) {
+            Grid.load("grid", "CrmPriceCarrierSellLCLListGridSource.aspx?handle=list&cur_page=1&show_page=100" + (sel ? "&strsel=1" : "") + filters(), "hid_id");
             // the export's query, for btExcel1
             document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierSellLCLListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
         }

@@ -10,7 +10,7 @@
     <form id="form1" runat="server">
         <label for="ddlCARRIER">CARRIER</label> <select id="ddlCARRIER" runat="server"></select>
         <label for="ddlLANE">LANE</label> <select id="ddlLANE" runat="server"></select>
-        <input type="button" value="Search" onclick="search()" />
+        <input type="button" value="Search" onclick="search(1)" />
         <div id="divexcel" runat="server"></div>
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -43,8 +43,9 @@
             var v = function (id) { return escape(document.getElementById(id).value); };
             return "&carrier=" + v("hd_comboCARRIER") + "&lane=" + v("hd_comboLANE");
         }
-        function search() {
-            Grid.load("grid", "CrmPriceCarrierSellLCListGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters(), "hid_id");
+        // the grid source lists nothing until a search is asked for (strsel)
+        function search(sel) {
+            Grid.load("grid", "CrmPriceCarrierSellLCListGridSource.aspx?handle=list&cur_page=1&show_page=100" + (sel ? "&strsel=1" : "") + filters(), "hid_id");
             // the export's query, for btExcel1
             document.getElementById("hdSQL").value = Grid.text("CrmPriceCarrierSellLCListGridSource.aspx?handle=excel&cur_page=1&show_page=30&strsel=1" + filters());
         }
