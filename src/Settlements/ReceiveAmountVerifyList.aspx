@@ -50,7 +50,8 @@
                 req.send(null);
                 row = row || rows[i];
             }
-            if (row) window.open(target + "?handle=verify&verifycache=" + cache + "&cur=" + row.cells[7].textContent + "&cus=" + encodeURIComponent(row.cells[4].textContent));
+            var k = list === "getrecvamount" ? 0 : -1; // the unverified list's rows have no NO column
+            if (row) window.open(target + "?handle=verify&verifycache=" + cache + "&cur=" + row.cells[7 + k].textContent + "&cus=" + encodeURIComponent(row.cells[4 + k].textContent));
         }
         search();
     </script>
