@@ -12,6 +12,8 @@
         <label for="txt_billno">billno</label> <input type="text" id="txt_billno" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Void" onclick="voidCheque()" />
+        <input type="button" value="New" onclick="window.open('../Shipping/ChCheckInfo.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="if (document.getElementById('hid_id').value) window.open('../Shipping/ChCheckInfo.aspx?handle=edit&amp;id=' + document.getElementById('hid_id').value.split(',')[0])" />
         <div id="mygrid_container_Chequelist" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>CHEQUETYPE</th><th>ISPRINT</th><th>ISDELETE</th><th>CHEQUENO</th><th>CUSTOMERNAME</th><th>CHEQUECUSTNAME</th><th>CHEQUEAMOUNT</th><th>CHEQUECURRENCY</th><th>MODIFIEDUSER</th><th>MODIFIEDTIME</th><th>PRINTUSER</th><th>PRINTTIME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
