@@ -13,6 +13,8 @@
         function value(id) { return document.getElementById(id).value; }
         function enter() {
             if (value("hdEnabled") === "false") return;
+            // a zero shown as 0.0000 (the amount columns' scale) goes back as the "0" that the code-behind reads as empty
+            ["tbAMTDR", "tbAMTCR", "tbFCYDR", "tbFCYCR"].forEach(function (id) { if (parseFloat(value(id)) === 0) document.getElementById(id).value = "0"; });
             document.getElementById("hdEnter").value = "0";
             document.getElementById("form1").submit();
         }
