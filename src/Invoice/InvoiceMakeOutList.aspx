@@ -12,7 +12,7 @@
         <label for="txt_cus">CUSTOMERNAME</label> <input type="text" id="txt_cus" />
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="View" onclick="view()" />
-        <input type="button" value="Direct invoice" onclick="window.open('InvoiceMakeOutModify.aspx?handle=directmake')" />
+        <input type="button" value="Direct invoice" onclick="window.open('InvoiceMakeOutModify.aspx?handle=directmake&amp;currency=1')" />
         <input type="button" value="Voucher" onclick="voucher()" />
         <input type="button" value="Void" onclick="run('voidinvoice')" />
         <input type="button" value="Delete" onclick="run('deleteinvoice')" />
