@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>LaborTimeEdit</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -36,6 +37,9 @@
         <input type="hidden" id="h_companyid" runat="server" />
     </form>
     <script type="text/javascript">
+        // the customers (info_client: the row's id is its GID, the second cell its short name), the amount's own chosen
+        var clients = Grid.parse(Grid.text("../ParameterSet/ATClientSetGridSource.aspx?read=view&showcount=0")), sel = document.getElementById("sel_customer");
+        for (var c = 0; c < clients.length; c++) sel.options.add(new Option(clients[c].data[1], clients[c].id, false, clients[c].id === document.getElementById("h_clientid").value));
         function save() {
             if (document.getElementById("sel_customer").value !== "") document.getElementById("h_clientid").value = document.getElementById("sel_customer").value;
             document.getElementById("h_bank").value = document.getElementById("sel_bank").value || document.getElementById("h_bank").value;

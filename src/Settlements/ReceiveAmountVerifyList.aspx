@@ -13,6 +13,7 @@
         <input type="button" value="Search" onclick="search('getrecvamount')" />
         <input type="button" value="Unverified" onclick="search('getunverfiyrecvamount')" />
         <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
+        <input type="button" value="New" onclick="window.open('LaborTimeEdit.aspx?handle=add')" />
         <input type="button" value="Delete" onclick="deleteAmount()" />
         <input type="button" value="Verify fees" onclick="verify('CommonSettlement.aspx')" />
         <input type="button" value="Verify invoices" onclick="verify('../Invoice/RecvSettleInvoiceVerification.aspx')" />
