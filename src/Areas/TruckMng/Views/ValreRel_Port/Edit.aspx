@@ -19,11 +19,11 @@
 var handle = View.query("handle") || "add", loaded = null;
 // each kind of work: its list, its save and the save's body parts, its rows' columns
 var kinds = {
-    ctn: { name: "Ctn", cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Ctn20", "Ctn40", "Ctn45", "Mov", "TEU", "Price_1", "Price_2", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
-    other: { name: "Other", cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "GP", "HZ", "BG_TEU", "Mov", "TEU", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
-    ro: { name: "RO", cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Trans", "Dock", "Mov", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2", "Trans_Price", "Dock_Price", "Mov_Price"] },
-    movctn: { name: "MovCtn", cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Emp", "Single", "Double", "BG", "Mov", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
-    GJ: { name: "GJ", cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "DX", "DX_Price_1", "DX_Price_2", "XZ", "XZ_Price_1", "XZ_Price_2", "PT", "PT_Price_1", "PT_Price_2", "Amount_1", "Amount_2"] }
+    ctn: { name: "Ctn", save: '<%= Url.Action("SaveCtn") %>', cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Ctn20", "Ctn40", "Ctn45", "Mov", "TEU", "Price_1", "Price_2", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
+    other: { name: "Other", save: '<%= Url.Action("SaveOther") %>', cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "GP", "HZ", "BG_TEU", "Mov", "TEU", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
+    ro: { name: "RO", save: '<%= Url.Action("SaveRO") %>', cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Trans", "Dock", "Mov", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2", "Trans_Price", "Dock_Price", "Mov_Price"] },
+    movctn: { name: "MovCtn", save: '<%= Url.Action("SaveMovCtn") %>', cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "Emp", "Single", "Double", "BG", "Mov", "AvrOil", "Factor", "Plus", "Amount_1", "Amount_2"] },
+    GJ: { name: "GJ", save: '<%= Url.Action("SaveGJ") %>', cols: ["GID", "LINKID", "DRVCODE", "TRUCKNO", "DX", "DX_Price_1", "DX_Price_2", "XZ", "XZ_Price_1", "XZ_Price_2", "PT", "PT_Price_1", "PT_Price_2", "Amount_1", "Amount_2"] }
 };
 function kind() { return document.getElementById("bodytype").value; }
 View.form("fields", ["GID", "TRUCKNO", "DRVCODE", "DRVNAME", "DRVMOBILE", "EXPDATE", "ACCDATE", "Amount_1", "Amount_2", "REMARK", "BODYTYPE_REF", "Locked"]);
@@ -45,7 +45,7 @@ function save() {
     data.BODYTYPE = kind();
     for (var i = 0; i < rows.length; i++) if (!rows[i].GID) rows[i].GID = View.guid();   // a new row's key (LINKID is filled with the record's)
     fields.data = JSON.stringify(data); fields[k.name] = JSON.stringify(rows); fields[k.name + "Del"] = JSON.stringify(document.getElementById("body").deleted || []);
-    View.post('<%= Url.Action("GetData") %>'.replace(/GetData$/, "Save" + k.name), fields, function (r) {
+    View.post(k.save, fields, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array) && View.col(d, "GID")) { loaded = d; handle = "edit"; View.fill("fields", loaded); document.getElementById("bodytype").disabled = true; }
         if (r.Success || r.success) loadBody();
