@@ -396,3 +396,14 @@ View.delSaved = function (tableId, url, done) {
     View.delRows(tableId);
     if (saved.length) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (done && (r.Success || r.success)) done(r.Message || r.message); });
 };
+
+// --- r2l ---
+// An application's AddBill: the fees chosen in its fee list (feesql f.GID in (their CH_IDs)); where the
+// action answers the rates of the other currencies, they are shown in "result" (EXRATE typed), chosen there
+// and AddBill is pressed again, which sends them (storeCurrExrate).
+View.addBills = function (url, fields, done) {
+    var res = document.getElementById("result"), rates = View.last === "result" && View.feeBills && View.col((res.rowsData || [])[0], "EXRATE") !== "" ? View.need("result") : null;
+    if (!rates) { var rows = View.need(View.last || "grid"); if (!rows) return; View.feeBills = "f.GID in (" + View.cols(rows, "CH_ID", true) + ")"; }
+    fields.feesql = View.feeBills; fields.storeCurrExrate = JSON.stringify(rates || []);
+    View.post(url, fields, function (r) { var d = r.Data || r.data; if (d instanceof Array) { View.table("result", d); View.editable("result"); } else if (r.Success || r.success) done(); });
+};

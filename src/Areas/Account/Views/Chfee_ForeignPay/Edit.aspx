@@ -6,10 +6,10 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>MBLNO <input name="MBLNO" /></label>
-<label>HBLNO <input name="HBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
+<label>BSNO <input name="b.BSNO" /></label>
+<label>MBLNO <input name="b.MBLNO" /></label>
+<label>HBLNO <input name="b.HBLNO" /></label>
+<label>CUSTNO <input name="b.CUSTNO" /></label>
 </div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
@@ -58,8 +58,7 @@ function AddDetail() {
     View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR") }, function () { load(); GetBillList(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -6,10 +6,10 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index", "chfee_invoiceapplication") %>'">返回</button>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>MBLNO <input name="MBLNO" /></label>
-<label>HBLNO <input name="HBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
+<label>BSNO <input name="b.BSNO" /></label>
+<label>MBLNO <input name="b.MBLNO" /></label>
+<label>HBLNO <input name="b.HBLNO" /></label>
+<label>CUSTNO <input name="b.CUSTNO" /></label>
 </div>
 <h3>GetDetailList 获得账单明细列表</h3>
 <button type="button" onclick="View.addRow('sub_GetDetailList', ['GID', 'PID', 'SERIALNO', 'GOODSNAME', 'GOODSNAMEREF', 'SPEC', 'UNIT', 'PKGS', 'TAXPRICE', 'PRICE', 'TAXRATE', 'AMOUNT', 'TAX', 'REMARK', 'GOODCODE'])">添加行</button>
@@ -59,8 +59,7 @@ function AddDetail() {
     View.post('<%= Url.Action("AddDetail", "chfee_invoiceapplication") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddDetail_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill", "chfee_invoiceapplication") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
+    View.addBills('<%= Url.Action("AddBill", "chfee_invoiceapplication") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURRENCY"), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function () { load(); GetBillList(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -51,13 +51,8 @@ function AddDetail() {
     View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    // the bills chosen from GetFeeDataList give their fees (feesql); where their currencies differ from CURR the
-    // action answers the rates, shown in "result": choose them there and press AddBill again (storeCurrExrate)
-    var rates = View.last === "result" && feeBills && View.col((document.getElementById("result").rowsData || [])[0], "EXRATE") !== "" ? View.need("result") : null;
-    if (!rates) { var rows = View.need(View.last || "grid"); if (!rows) return; feeBills = "f.BSNO in (" + View.cols(rows, "BSNO", true) + ")"; }
-    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR"), feesql: feeBills, storeCurrExrate: JSON.stringify(rates || []), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { var d = r.Data || r.data; if (d instanceof Array) View.table("result", d); else if (r.Success || r.success) { load(); GetBillList(); } });
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function () { load(); GetBillList(); });
 }
-var feeBills = "";
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("DelBill?")) return;
