@@ -3,12 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(Chfee_Foreignsettlement - PayBLEdit)</h2>
 <table id="fields"></table>
-<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
-<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
-<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
-<label>financialdata <input id="a_Save_financialdata" value="" /></label>
-<label>advancedata <input id="a_Save_advancedata" value="" /></label>
-<label>billtype <input id="a_Save_billtype" value="0" /></label>
+<label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
 <label>Childdata <input id="a_Save_Childdata" value="" /></label>
@@ -35,7 +30,8 @@ function load() {
     });
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
+    var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
