@@ -24,15 +24,15 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="0" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账单</button></div>
-<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="0" /></label> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
-<div><label>billtype <input id="a_DelBill_billtype" value="0" /></label> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
-<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加明细</button></div>
-<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加支付单明细</button></div>
-<div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账单</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="2" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账单</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="2" /></label> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
+<div><label>billtype <input id="a_DelBill_billtype" value="2" /></label> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
+<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加明细</button></div>
+<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="2" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加支付单明细</button></div>
+<div><label>billtype <input id="a_DelAppBill_billtype" value="2" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账单</button></div>
 <div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 取得账单明细信息</button></div>
-<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 取得应收/付费用信息</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="2" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 取得应收/付费用信息</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 取得收付汇总表头数据</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 取得支付单汇总表头数据</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 取得收付费用调整&quot;调整费用&quot;数据</button></div>

@@ -31,8 +31,8 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail</button></div>
-<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill</button></div>
+<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail</button></div>
+<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="2" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill</button></div>
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList</button></div>
 </div>
 <table id="result" border="1"></table>

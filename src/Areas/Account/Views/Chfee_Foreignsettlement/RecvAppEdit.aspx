@@ -23,9 +23,9 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 添加明细</button></div>
-<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加应收单调整</button></div>
-<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账单</button></div>
+<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="1" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 添加明细</button></div>
+<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="1" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加应收单调整</button></div>
+<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="1" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账单</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 取得收付汇总表头数据</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 取得支付单汇总表头数据</button></div>
 <div> <button type="button" onclick="GetRecvList()">GetRecvList 取得收付汇总表头数据</button></div>

@@ -32,7 +32,7 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill</button></div>
+<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="1" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill</button></div>
 <div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList</button></div>
 </div>
 <table id="result" border="1"></table>

@@ -21,15 +21,15 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="0" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账款费用数据</button></div>
-<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="0" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账款费用客户</button></div>
-<div><label>billtype <input id="a_DelBill_billtype" value="0" /></label> <button type="button" onclick="DelBill()">DelBill 删除账款</button></div>
-<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
-<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
-<div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="2" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账款费用数据</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="2" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账款费用客户</button></div>
+<div><label>billtype <input id="a_DelBill_billtype" value="2" /></label> <button type="button" onclick="DelBill()">DelBill 删除账款</button></div>
+<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
+<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="2" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelAppBill_billtype" value="2" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
 <div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
-<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="2" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 应收付结算添加账款</button></div>

@@ -28,8 +28,8 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail 应付发票核销添加账款</button></div>
-<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail 应付发票核销添加账款</button></div>
+<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="2" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill 删除账款</button></div>
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList 获取应付发票核销结算主表信息</button></div>
 </div>
 <table id="result" border="1"></table>

@@ -20,9 +20,9 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 应收结算添加账款</button></div>
-<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加账款</button></div>
-<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddRecvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDetail_billtype" value="1" /></label> <button type="button" onclick="AddRecvAppDetail()">AddRecvAppDetail 应收结算添加账款</button></div>
+<div><label>curr <input id="a_AddRecvAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvAppDCDetail_billtype" value="1" /></label> <label>addcurr <input id="a_AddRecvAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddRecvAppDCDetail()">AddRecvAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelRecvAppBill_billtype" value="1" /></label> <button type="button" onclick="DelRecvAppBill()">DelRecvAppBill 删除账款</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
 <div> <button type="button" onclick="GetRecvList()">GetRecvList 获取应收结算主表信息</button></div>

@@ -29,8 +29,8 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddRecvInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddRecvInvAppDetail()">AddRecvInvAppDetail 应收发票核销添加账款</button></div>
-<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddRecvInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddRecvInvAppDetail_billtype" value="1" /></label> <button type="button" onclick="AddRecvInvAppDetail()">AddRecvInvAppDetail 应收发票核销添加账款</button></div>
+<div><label>billtype <input id="a_DelRecvInvAppBill_billtype" value="1" /></label> <button type="button" onclick="DelRecvInvAppBill()">DelRecvInvAppBill 删除账款</button></div>
 <div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList 获取应收发票核销结算主表信息</button></div>
 </div>
 <table id="result" border="1"></table>
