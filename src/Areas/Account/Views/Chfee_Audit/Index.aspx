@@ -34,7 +34,6 @@
 <div> <button type="button" onclick="CancelNoIvoice()">CancelNoIvoice 取消费用无需开票</button></div>
 <div> <button type="button" onclick="SelAudit()">SelAudit 选中审核</button></div>
 <div> <button type="button" onclick="AllAudit()">AllAudit 全选审核</button></div>
-<div><label>newStatus <input id="a_AccountAudit_Audit_newStatus" value="0" /></label> <button type="button" onclick="AccountAudit_Audit()">AccountAudit_Audit 费用审核。</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -116,10 +115,6 @@ function SelAudit() {
 }
 function AllAudit() {
     View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
-}
-function AccountAudit_Audit() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit", "AccountAudit") %>', { newStatus: View.val("a_AccountAudit_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>

@@ -15,6 +15,7 @@
 <div id="acts">
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete 删除</button></div>
 <div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
+<div><label>newStatus <select id="a_AccountAudit_Audit_newStatus"><option value="2">2 提交审核</option><option value="0">0 审核通过</option><option value="6">6 驳回</option><option value="8">8 审核完毕</option><option value="9">9 失败完毕</option></select></label> <button type="button" onclick="AccountAudit_Audit()">AccountAudit_Audit 费用审核。</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -32,6 +33,10 @@ function Delete() {
 }
 function CreateVoucher() {
     View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
+}
+function AccountAudit_Audit() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("Audit", "AccountAudit") %>', { newStatus: View.val("a_AccountAudit_Audit_newStatus", View.chosen(View.last || "grid")[0], "newStatus"), chfeelist: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
