@@ -43,6 +43,8 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        // the currency purchase (Amount, SXF, DHF) saved with the settlement, as the PAYRMB box sends it
+        View.post('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function (p) { document.getElementById("a_Save_PAYRMB").value = JSON.stringify(View.rows(p)[0] || {}); });
         load_GetPaydetailList();
         load_GetPayInvdetailList();
     });
