@@ -11,6 +11,11 @@
 <div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><label>curr <input id="a_AddDetail_curr" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail 新增核销明细</button></div>
+<div id="search">
+<label>BSNO <input name="f.BSNO" /></label>
+<label>FEENAME <input name="f.FEENAME" /></label>
+<button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取费用数据</button>
+</div>
 <div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <button type="button" onclick="AddBill()">AddBill 新增应付核销</button></div>
 <div> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交</button></div>
@@ -41,8 +46,10 @@ function AddDetail() {
     View.post('<%= Url.Action("AddDetail") %>', { bill: (View.col(loaded, "bill") || View.col(loaded, "BILLNO")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), mblno: (View.col(loaded, "mblno") || View.col(loaded, "BILLNO")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "billno"), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR") }, load);
+}
+function GetFeeDetailList() {
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { condition: View.condition("search") });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
