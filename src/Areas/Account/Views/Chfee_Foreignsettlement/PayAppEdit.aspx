@@ -3,12 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(Chfee_Foreignsettlement - PayAppEdit)</h2>
 <table id="fields"></table>
-<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
-<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
-<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
-<label>financialdata <input id="a_Save_financialdata" value="" /></label>
-<label>advancedata <input id="a_Save_advancedata" value="" /></label>
-<label>billtype <input id="a_Save_billtype" value="0" /></label>
+<label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
 <label>Childdata <input id="a_Save_Childdata" value="" /></label>
@@ -29,15 +24,15 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="0" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账单</button></div>
-<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="0" /></label> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
-<div><label>billtype <input id="a_DelBill_billtype" value="0" /></label> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
-<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加明细</button></div>
-<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加支付单明细</button></div>
-<div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账单</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="2" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账单</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="2" /></label> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
+<div><label>billtype <input id="a_DelBill_billtype" value="2" /></label> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
+<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加明细</button></div>
+<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="2" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加支付单明细</button></div>
+<div><label>billtype <input id="a_DelAppBill_billtype" value="2" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账单</button></div>
 <div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 取得账单明细信息</button></div>
-<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 取得应收/付费用信息</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="2" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 取得应收/付费用信息</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 取得收付汇总表头数据</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 取得支付单汇总表头数据</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 取得收付费用调整&quot;调整费用&quot;数据</button></div>
@@ -56,7 +51,8 @@ function load() {
     });
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
+    var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });

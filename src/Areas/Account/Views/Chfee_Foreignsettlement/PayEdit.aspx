@@ -3,12 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(Chfee_Foreignsettlement - PayEdit)</h2>
 <table id="fields"></table>
-<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
-<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
-<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
-<label>financialdata <input id="a_Save_financialdata" value="" /></label>
-<label>advancedata <input id="a_Save_advancedata" value="" /></label>
-<label>billtype <input id="a_Save_billtype" value="0" /></label>
+<label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
 <label>Childdata <input id="a_Save_Childdata" value="" /></label>
@@ -36,8 +31,8 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail</button></div>
-<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="0" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill</button></div>
+<div><label>curr <input id="a_AddPayInvAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddPayInvAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddPayInvAppDetail()">AddPayInvAppDetail</button></div>
+<div><label>billtype <input id="a_DelPayInvAppBill_billtype" value="2" /></label> <button type="button" onclick="DelPayInvAppBill()">DelPayInvAppBill</button></div>
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -46,8 +41,10 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
 function load() {
-    View.post('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        // the currency purchase (Amount, SXF, DHF) saved with the settlement, as the PAYRMB box sends it
+        View.post('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function (p) { document.getElementById("a_Save_PAYRMB").value = JSON.stringify(View.rows(p)[0] || {}); });
         load_GetPaydetailList();
         load_GetPayInvdetailList();
     });
@@ -55,7 +52,8 @@ function load() {
 function load_GetPaydetailList() { View.load("sub_GetPaydetailList", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPaydetailList"); }); }
 function load_GetPayInvdetailList() { View.load("sub_GetPayInvdetailList", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPayInvdetailList"); }); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
+    var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetPaydetailList();

@@ -3,12 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>(Chfee_settlement - PayAppEdit)</h2>
 <table id="fields"></table>
-<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
-<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
-<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
-<label>financialdata <input id="a_Save_financialdata" value="" /></label>
-<label>advancedata <input id="a_Save_advancedata" value="" /></label>
-<label>billtype <input id="a_Save_billtype" value="0" /></label>
+<label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <div id="search">
@@ -26,15 +21,15 @@
 <div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="0" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账款费用数据</button></div>
-<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="0" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账款费用客户</button></div>
-<div><label>billtype <input id="a_DelBill_billtype" value="0" /></label> <button type="button" onclick="DelBill()">DelBill 删除账款</button></div>
-<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="0" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
-<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="0" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
-<div><label>billtype <input id="a_DelAppBill_billtype" value="0" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
+<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>billtype <input id="a_AddDetail_billtype" value="2" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账款费用数据</button></div>
+<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>billtype <input id="a_AddBill_billtype" value="2" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账款费用客户</button></div>
+<div><label>billtype <input id="a_DelBill_billtype" value="2" /></label> <button type="button" onclick="DelBill()">DelBill 删除账款</button></div>
+<div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
+<div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="2" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
+<div><label>billtype <input id="a_DelAppBill_billtype" value="2" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
 <div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
-<div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
+<div><label>billtype <input id="a_GetFeeDataList_billtype" value="2" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayDCList()">GetPayDCList 获取结算抛费删除列表</button></div>
 <div> <button type="button" onclick="GetAppBodyList()">GetAppBodyList 应收付结算添加账款</button></div>
@@ -53,7 +48,8 @@ function load() {
     });
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
+    var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
