@@ -4,10 +4,15 @@
 <h2>WMSPrice - Index</h2>
 
 <div id="search">
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
+<table id="r_grid"></table>
+<button type="button" onclick="View.picker('CUSTOMERNAME', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' })">选择 CUSTOMERNAME</button>
+<button type="button" onclick="View.addFormRow('grid', 'r_grid', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('grid', 'r_grid')">改行</button>
+<table id="result" border="1"></table>
 <div id="actions">
 <span id="p_SaveList"><button type="button" onclick="act_SaveList()">SaveList</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -16,8 +21,9 @@
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+// A rate's row form: a new rate (GID *, SaveList gives it its own) and a changed one are saved with SaveList as the chosen rows.
+View.rowForm("grid", "r_grid", ["CUSTOMERNAME", "PRICEDATE", "PRICE_PAY", "PRICE_RECV", "remark"]);
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
 function act_SaveList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("SaveList") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
