@@ -3,13 +3,14 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBulk - StationKc</h2>
 
-<table id="fields"></table>
+<div id="search"><label>STATIONNO <input name="STATIONNO" /></label> <button type="button" onclick="query()">查询</button></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The stations' stock (GetStationKcList, summed by STATIONNO); a station opens its movements.
+function query() { View.fetch('<%= Url.Action("GetStationKcList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+document.getElementById("grid").onopen = function (row) { location.href = '<%= Url.Action("StationKcDetail") %>?station=' + encodeURIComponent(row.STATION); };
+query();
 </script>
 </asp:Content>

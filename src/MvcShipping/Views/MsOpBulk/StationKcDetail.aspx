@@ -3,13 +3,18 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBulk - StationKcDetail</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search"><label>STATIONNO <input name="STATIONNO" value="<%: Request["station"] %>" /></label> <label>CUSTNO <input name="CUSTNO" /></label> <button type="button" onclick="query()">查询</button></div>
+<button type="button" onclick="location.href = '<%= Url.Action("StationKcModify") %>?handle=add&station=' + encodeURIComponent(document.querySelector('#search [name=STATIONNO]').value)">调整库存</button>
+<button type="button" onclick="change()">编辑调整</button> <button type="button" onclick="del()">删除调整</button>
+<button type="button" onclick="location.href = '<%= Url.Action("StationKc") %>'">返回</button>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// A station's stock movements (GetStationKcDetail): trucked in, railed out and corrections (调整, BSNO the correction's GID), which are changed and deleted here.
+function query() { View.fetch('<%= Url.Action("GetStationKcDetail") %>', { condition: View.condition("search"), sort: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function own() { var rows = View.need("grid"); if (!rows) return null; if (rows[0].BSTYPE !== "调整") { View.say("只能改调整的行"); return null; } return rows[0]; }
+function change() { var r = own(); if (r) location.href = '<%= Url.Action("StationKcModify") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", r.BSNO)); }
+function del() { var r = own(); if (r && confirm("删除调整?")) View.post('<%= Url.Action("DeleteKcModify") %>', { data: JSON.stringify(r) }, query); }
+query();
 </script>
 </asp:Content>
