@@ -396,3 +396,24 @@ View.delSaved = function (tableId, url, done) {
     View.delRows(tableId);
     if (saved.length) View.post(url, { data: JSON.stringify(saved) }, function (r) { if (done && (r.Success || r.success)) done(r.Message || r.message); });
 };
+
+// --- r2g (issue 47, G) ---
+// A letter's form (MsOpLetter's TruckEdit, YardEdit, SurEdit, ChangeEdit): its head (#fields, GetData) and its own part
+// (#body, the letter's Get...Data), both by LE_ID, saved together by the letter's Save... (opstatus, data, body).
+View.letter = function (urls, names) {
+    var handle = View.query("handle") || "add", head = {}, body = {};
+    View.form("fields", ["LE_ID", "BSNO", "HEAD_TO", "HEAD_ATTN", "HEAD_ATTNTEL", "HEAD_ATTNFAX", "HEAD_FMTEL", "HEAD_FMFAX", "HEAD_FMEMAIL", "LETTERNAME", "INPUTBY", "INPUTTIME"]);
+    View.form("body", names);
+    function load(cond) {
+        View.fetch(urls.data, { condition: cond }, function (r) { head = View.record(r) || {}; View.fill("fields", head); });
+        View.fetch(urls.body, { condition: cond }, function (r) { body = View.record(r) || {}; View.fill("body", body); });
+    }
+    if (handle === "edit") load(View.query("condition"));
+    return function () {
+        var d = View.entered("fields", head), b = View.entered("body", body);
+        if (handle === "edit") b.LE_ID = d.LE_ID;
+        View.post(urls.save, { opstatus: handle, data: JSON.stringify(d), body: JSON.stringify(b) }, function (r) {
+            var h = View.record(r); if ((r.Success || r.success) && h && h.LE_ID) { handle = "edit"; load(View.key("LE_ID", h.LE_ID)); }
+        });
+    };
+};

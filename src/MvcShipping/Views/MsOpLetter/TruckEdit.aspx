@@ -4,12 +4,13 @@
 <h2>MsOpLetter - TruckEdit</h2>
 
 <table id="fields"></table>
+<button type="button" onclick="View.picker('BSNO', '<%= Url.Action("GetDataList", "MsOpSeae") %>', { start: 0, limit: 1000, sort: '', condition: '' })">选择 BSNO (海运出口)</button>
+<table id="body"></table>
+<button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<table id="result" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["LE_ID", "BSNO", "HEAD_TO", "HEAD_ATTN", "HEAD_ATTNTEL", "HEAD_ATTNFAX", "HEAD_FMTEL", "HEAD_FMFAX", "HEAD_FMEMAIL", "LETTERNAME", "INPUTBY", "INPUTTIME", "UpdateTime"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var save = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetTruckData") %>', save: '<%= Url.Action("SaveTruck") %>' }, ["TRUCK", "CTNS", "YARD", "YARDATTN", "YARDTEL", "FACTRYNAME", "FACTRYTIME", "FACTRYATTN", "FACTRYTEL", "FACTRYADDR", "RETURNYARD", "RETURNATTN", "RETURNTEL", "TRUCKDATE", "TRUCKFEE", "PAYTYPE", "CLOSINGDATE", "CARGODATE", "TRUCKDETAIL", "REMARK"]);
 </script>
 </asp:Content>
