@@ -7,16 +7,23 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<h3>GetContactDataList</h3><table id="t_contact" border="1"></table>
-<table id="r_contact"></table><button type="button" onclick="saveContact()">保存联系人</button><button type="button" onclick="View.fill('r_contact', { GID: '', SHOWNAME: '', TEL: '', MOBILE: '', EMAIL: '', FAX: '', QQ: '', ADDR: '', REMARK: '' })">新联系人</button><button type="button" onclick="delContact()">删除联系人</button>
+<h3>联系人</h3><table id="t_contact" border="1"></table>
+<table id="r_contact"></table><button type="button" onclick="saveSub('contact')">保存联系人</button><button type="button" onclick="newSub('contact')">新联系人</button><button type="button" onclick="delSub('contact')">删除联系人</button>
+<h3>合同</h3><table id="t_contract" border="1"></table>
+<table id="r_contract"></table><button type="button" onclick="saveSub('contract')">保存合同</button><button type="button" onclick="newSub('contract')">新合同</button><button type="button" onclick="delSub('contract')">删除合同</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
-// The client's contacts (info_client_contact by LINKID): a contact opened from the list is changed (edit), one without GID is new (add, under the client's GID); each is saved and deleted at once by its own action.
+// The client's contacts and contracts (info_client_contact, info_client_contract by LINKID): one opened from its list is changed (edit), one without GID is new (add, its own GID, LINKID the client's); each is saved and deleted at once by its own action.
+var subLists = { contact: { get: '<%= Url.Action("GetContactDataList") %>', save: '<%= Url.Action("SaveContact") %>', del: '<%= Url.Action("DeleteContact") %>' },
+    contract: { get: '<%= Url.Action("GetContractDataList") %>', save: '<%= Url.Action("SaveContract") %>', del: '<%= Url.Action("DeleteContract") %>' } };
 View.rowForm("t_contact", "r_contact", ["GID", "SHOWNAME", "TEL", "MOBILE", "EMAIL", "FAX", "QQ", "ADDR", "REMARK"]);
-function subs() { if (handle !== "edit") return; View.fetch('<%= Url.Action("GetContactDataList") %>', { condition: View.key("LINKID", loaded.GID), sort: "" }, function (a) { View.table("t_contact", View.found(a)); }); }
-function saveContact() { if (handle !== "edit") return View.say("先保存客户"); var gid = document.querySelector("#r_contact [name=GID]").value, old = (document.getElementById("t_contact").rowsData || []).filter(function (r) { return gid && r.GID === gid; })[0], c = View.read("r_contact", old), add = !old; if (add) c.GID = View.guid(); c.LINKID = loaded.GID; View.post('<%= Url.Action("SaveContact") %>', { opstatus: add ? "add" : "edit", data: JSON.stringify(c) }, subs); }
-function delContact() { var rows = View.need("t_contact"); if (!rows || !confirm("删除联系人?")) return; View.post('<%= Url.Action("DeleteContact") %>', { data: JSON.stringify(rows[0]) }, subs); }
+View.rowForm("t_contract", "r_contract", ["GID", "CONTRACTNO", "SIGNINGDATE", "STARTDATE", "CANCELDATE", "CHIEF", "REMARK"]);
+function loadSub(t) { View.fetch(subLists[t].get, { condition: View.key("LINKID", loaded.GID), sort: "" }, function (a) { View.table("t_" + t, View.found(a)); }); }
+function subs() { if (handle !== "edit") return; loadSub("contact"); loadSub("contract"); }
+function newSub(t) { var inputs = document.getElementById("r_" + t).getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; }
+function saveSub(t) { if (handle !== "edit") return View.say("先保存客户"); var gid = document.querySelector("#r_" + t + " [name=GID]").value, old = (document.getElementById("t_" + t).rowsData || []).filter(function (r) { return gid && r.GID === gid; })[0], c = View.read("r_" + t, old), add = !old; if (add) c.GID = View.guid(); c.LINKID = loaded.GID; View.post(subLists[t].save, { opstatus: add ? "add" : "edit", data: JSON.stringify(c) }, function () { loadSub(t); }); }
+function delSub(t) { var rows = View.need("t_" + t); if (!rows || !confirm("删除?")) return; View.post(subLists[t].del, { data: JSON.stringify(rows[0]) }, function () { loadSub(t); }); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
