@@ -11,6 +11,8 @@
 <table id="r_contact"></table><button type="button" onclick="saveSub('contact')">保存联系人</button><button type="button" onclick="newSub('contact')">新联系人</button><button type="button" onclick="delSub('contact')">删除联系人</button>
 <h3>合同</h3><table id="t_contract" border="1"></table>
 <table id="r_contract"></table><button type="button" onclick="saveSub('contract')">保存合同</button><button type="button" onclick="newSub('contract')">新合同</button><button type="button" onclick="delSub('contract')">删除合同</button>
+<h3>银行账号</h3><table id="t_bank" border="1"></table>
+<table id="r_bank"></table><button type="button" onclick="View.addFormRow('t_bank', 'r_bank', { GID: View.guid(), LINKID: '*' })">新行</button><button type="button" onclick="View.setRow('t_bank', 'r_bank')">改行</button><button type="button" onclick="delBank()">删行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
@@ -20,13 +22,16 @@ var subLists = { contact: { get: '<%= Url.Action("GetContactDataList") %>', save
 View.rowForm("t_contact", "r_contact", ["GID", "SHOWNAME", "TEL", "MOBILE", "EMAIL", "FAX", "QQ", "ADDR", "REMARK"]);
 View.rowForm("t_contract", "r_contract", ["GID", "CONTRACTNO", "SIGNINGDATE", "STARTDATE", "CANCELDATE", "CHIEF", "REMARK"]);
 function loadSub(t) { View.fetch(subLists[t].get, { condition: View.key("LINKID", loaded.GID), sort: "" }, function (a) { View.table("t_" + t, View.found(a)); }); }
-function subs() { if (handle !== "edit") return; loadSub("contact"); loadSub("contract"); }
+// Its bank accounts (info_client_bank by LINKID) go with the client's Save as its body (a new one's LINKID *, the client's once saved); a saved one is deleted at once by DeleteBank.
+View.rowForm("t_bank", "r_bank", ["ACCOUNTNAME", "BANKNAME", "ACCOUNT", "CURRENCY", "SWIFT", "BANKADDR", "REMARK"]);
+function delBank() { var rows = View.need("t_bank"), t = document.getElementById("t_bank"); if (!rows || !confirm("删除?")) return; View.table("t_bank", t.rowsData.filter(function (r) { return rows.indexOf(r) < 0; })); rows.forEach(function (r) { if (r.LINKID !== "*") View.post('<%= Url.Action("DeleteBank") %>', { data: JSON.stringify(r) }); }); }
+function subs() { if (handle !== "edit") return; loadSub("contact"); loadSub("contract"); View.fetch('<%= Url.Action("GetBankList") %>', { condition: View.key("LINKID", loaded.GID), isedit: "1", sort: "" }, function (a) { View.table("t_bank", View.found(a)); }); }
 function newSub(t) { var inputs = document.getElementById("r_" + t).getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; }
 function saveSub(t) { if (handle !== "edit") return View.say("先保存客户"); var gid = document.querySelector("#r_" + t + " [name=GID]").value, old = (document.getElementById("t_" + t).rowsData || []).filter(function (r) { return gid && r.GID === gid; })[0], c = View.read("r_" + t, old), add = !old; if (add) c.GID = View.guid(); c.LINKID = loaded.GID; View.post(subLists[t].save, { opstatus: add ? "add" : "edit", data: JSON.stringify(c) }, function () { loadSub(t); }); }
 function delSub(t) { var rows = View.need("t_" + t); if (!rows || !confirm("删除?")) return; View.post(subLists[t].del, { data: JSON.stringify(rows[0]) }, function () { loadSub(t); }); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_bank").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["ISSHIPAGENCY", "PCORPNAME", "CODENAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
