@@ -35,7 +35,8 @@ View.form("fields", ["GID", "BSNO", "RECEIPTNO", "RECEIPTTYPE", "RECEIVE_MAN", "
 function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
 function add() { load("add", ""); }
 function openRow(row) { load("edit", keyOf(row), row); }
-function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { BSNO: "", OpReceiptbody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "RECEIPTNO", "RECEIPTTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+// A receipt goes under the bill (BSNO, the address's billno); a new one's own BSNO is *, as SaveUpdateReceipt inserts it.
+function save() { var rec = View.entered("fields", loaded), bill = View.read("qargs").billno || rec.BSNO || ""; if (handle === "add") rec.BSNO = "*"; View.post('<%= Url.Action("Save") %>', { BSNO: bill, OpReceiptbody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "RECEIPTNO", "RECEIPTTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.BSNO) f.BSNO = rows[0].BSNO; View.post('<%= Url.Action("Delete") %>', f, query); }
