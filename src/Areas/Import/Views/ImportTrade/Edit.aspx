@@ -17,6 +17,7 @@
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CTN()">选择 CTN (GetCtnRefList)</button></div>
 <div><button type="button" onclick="pick_KINDPKGS()">选择 KINDPKGS (GetCodePackageList)</button></div>
+<div><button type="button" onclick="pick_cargo()">选择 cargoinfo_id 货物 (cargoinfo)</button> <button type="button" onclick="pick_ciq()">选择 cargociq_id 商检编码</button></div>
 <div> <button type="button" onclick="DeleteWMS()">DeleteWMS</button></div>
 <div> <button type="button" onclick="GetCargoOut()">GetCargoOut</button></div>
 </div>
@@ -45,6 +46,9 @@ function save() {
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CTN() { View.picker("CTN", '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_KINDPKGS() { View.picker("KINDPKGS", '<%= Url.Action("GetCodePackageList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
+// a chosen cargo row's cargo and its CIQ code, chosen from the cargo list (double click on a choice)
+function pick_cargo() { View.pickCell("sub_GetCargoList", '<%= Url.Action("GetDataList", "cargoinfo") %>', { start: 0, limit: 1000, sort: "", condition: "" }, { cargoinfo_id: "ID", name: "Name" }); }
+function pick_ciq() { var rows = View.need("sub_GetCargoList"); if (rows) View.pickCell("sub_GetCargoList", '<%= Url.Action("GetBodyList", "cargoinfo") %>', { cargoid: View.col(rows[0], "cargoinfo_id") || 0 }, { cargociq_id: "ID" }); }
 function DeleteWMS() {
     if (!confirm("DeleteWMS?")) return;
     View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });

@@ -15,7 +15,10 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"]);
-function load() { loaded = loaded || {}; }
+function load() {
+    if (!View.query("condition")) { loaded = {}; return; }
+    View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { PaymentBody: JSON.stringify([View.read("fields", loaded)]), PaymentDelBody: "[]" }, function (r) {
         var d = r.Data || r.data;
