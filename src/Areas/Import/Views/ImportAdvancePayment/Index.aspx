@@ -14,7 +14,7 @@
 <div id="acts">
 <div> <button type="button" onclick="GetBodyList()">GetBodyList</button></div>
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <label>data <input id="a_CreateVoucher_data" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
+<div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher 生成凭证</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -25,7 +25,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetBodyList() {
-    View.load("result", '<%= Url.Action("GetBodyList") %>', { condition: View.condition("search") });
+    var rows = View.need("grid"); if (rows) View.load("result", '<%= Url.Action("GetBodyList") %>', { condition: View.col(rows[0], "BILLNO") });   // the chosen bill's settlements (by BILLNO)
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -33,7 +33,7 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreateVoucher() {
-    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), data: View.val("a_CreateVoucher_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), data: JSON.stringify(View.chosen("grid")[0] || {}) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
