@@ -11,7 +11,7 @@
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetWMSDetailList") %>', { condition: View.condition("search"), sort: "" }); }
+function query() { View.post('<%= Url.Action("GetWMSDetailList") %>', { condition: View.condition("search"), sort: "" }, function (r) { View.table("grid", View.found(r)); }); }   // its rows are ROOT
 query();
 </script>
 </asp:Content>

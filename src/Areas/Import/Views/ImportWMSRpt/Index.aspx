@@ -12,18 +12,19 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div><label>GROUPBY <input id="a_GetGroupList_GROUPBY" value="" /></label> <button type="button" onclick="GetGroupList()">GetGroupList</button></div>
+<div><label>GROUPBY <select id="a_GetGroupList_GROUPBY"><option value="Customer">Customer 客户</option><option value="Company">Company 公司</option></select></label> <button type="button" onclick="GetGroupList()">GetGroupList</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+// the answers keep their rows as ROOT
+function query() { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (r) { View.table("grid", View.found(r)); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("FACTORYNO", View.col(row, "FACTORYNO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetGroupList() {
-    View.load("result", '<%= Url.Action("GetGroupList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), GROUPBY: View.val("a_GetGroupList_GROUPBY", View.chosen(View.last || "grid")[0], "GROUPBY") });
+    View.post('<%= Url.Action("GetGroupList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), GROUPBY: View.val("a_GetGroupList_GROUPBY", View.chosen(View.last || "grid")[0], "GROUPBY") }, function (r) { View.table("result", View.found(r)); });
 }
 query();
 </script>
