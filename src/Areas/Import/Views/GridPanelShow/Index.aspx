@@ -13,6 +13,8 @@
 <button type="button" onclick="View.delRows('grid')">删除行</button>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="Delete()">Delete</button>
+<button type="button" onclick="openRow()">新增</button>
+<button type="button" onclick="var r = View.need('grid'); if (r) openRow(r[0]);">编辑</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
@@ -28,6 +30,9 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
+// one column in its own form (Edit), which saves it with the layout's other columns
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?USERID=' + encodeURIComponent(View.val("f_USERID")) + '&FORMNAME=' + encodeURIComponent(View.val("q_FORMNAME")) + '&id=' + encodeURIComponent(View.col(row, "id")); }
+document.getElementById("grid").onopen = openRow;
 query();
 </script>
 </asp:Content>
