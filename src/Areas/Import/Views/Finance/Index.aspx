@@ -42,7 +42,7 @@ function Delete() {
 }
 function AuditSave() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditSave") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), FinanceFee: JSON.stringify(rows), FinanceBank: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("AuditSave") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), FinanceFee: "[]", FinanceBank: "[]" }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetFinanceBody() {
     View.load("result", '<%= Url.Action("GetFinanceBody") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" });
