@@ -9,11 +9,12 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "R_GID", "RECEIPTTYPE", "BSNO", "URL", "Driect_URL", "MODIFIEDUSER", "MODIFIEDUSERRef", "MODIFIEDTIME"]);
-function load() { loaded = loaded || {}; }
+function load() { loaded = { BSNO: View.query("BSNO") }; View.fill("fields", loaded); }   // the contract's number, from the list that opened it
 function save() {
-    View.post('<%= Url.Action("SaveDoc") %>', { BSNO: (View.col(loaded, "BSNO") || View.col(loaded, "GID")), DocBody: JSON.stringify([View.read("fields", loaded)]), DocBodyDel: "[]" }, function (r) {
-        var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    var doc = View.read("fields", loaded), no = View.val("f_BSNO");
+    if (handle === "add") { doc.GID = View.guid(); doc.BSNO = "*"; }   // a new document: its key, and "*" for the number that SaveComm puts in
+    View.post('<%= Url.Action("SaveDoc") %>', { BSNO: no, DocBody: JSON.stringify([doc]), DocBodyDel: "[]" }, function (r) {
+        if (r.Success || r.success) { doc.BSNO = no; loaded = doc; handle = "edit"; View.fill("fields", loaded); }
     });
 }
 load();

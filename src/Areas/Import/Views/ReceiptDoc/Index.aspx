@@ -6,8 +6,7 @@
 <label>ContractNo <input name="M.ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ReceiptDoc.xls')">导出</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
-<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="edit()">新增 (the chosen contract's document)</button>
 </div>
 <div id="acts">
 <div> <button type="button" onclick="GetDocList()">GetDocList</button></div>
@@ -18,14 +17,15 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("comp.GID", View.col(row, "GID"))); }
+// a contract's documents are kept and listed under its number (BSNO)
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=add&BSNO=' + encodeURIComponent(View.col(row, "ContractNo")); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetDocList() {
-    View.load("result", '<%= Url.Action("GetDocList") %>', { condition: View.condition("search") });
+    var rows = View.need("grid"); if (rows) View.load("result", '<%= Url.Action("GetDocList") %>', { condition: View.key("BSNO", View.col(rows[0], "ContractNo")) });
 }
 function GetDocPubList() {
-    View.load("result", '<%= Url.Action("GetDocPubList") %>', { condition: View.condition("search") });
+    var rows = View.need("grid"); if (rows) View.load("result", '<%= Url.Action("GetDocPubList") %>', { condition: View.key("BSNO", View.col(rows[0], "ContractNo")) });
 }
 query();
 </script>
