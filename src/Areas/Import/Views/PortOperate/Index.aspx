@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>港口操作 (PortOperate - Index)</h2>
 <div id="search">
-<label>BillNo <input name="BillNo" /></label>
-<label>name <input name="name" /></label>
-<label>ContractNo <input name="ContractNo" /></label>
+<label>BillNo <input name="M.BillNo" /></label>
+<label>name <input name="cg.name" /></label>
+<label>ContractNo <input name="M.ContractNo" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
@@ -18,8 +18,9 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
+// the contracts, as the trade screens list them (GARTADOR's list and its aliases); one opens by its number
+function query() { View.load("grid", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.ContractNo", View.col(row, "ContractNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function SaveAmend() {
@@ -30,5 +31,6 @@ function SetPrice() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("SetPrice") %>', { _price: View.val("a_SetPrice__price", View.chosen(View.last || "grid")[0], "_price"), _price_agio: View.val("a_SetPrice__price_agio", View.chosen(View.last || "grid")[0], "_price_agio"), _price_limit: View.val("a_SetPrice__price_limit", View.chosen(View.last || "grid")[0], "_price_limit"), _weight: View.val("a_SetPrice__weight", View.chosen(View.last || "grid")[0], "_weight"), _BoxCount: View.val("a_SetPrice__BoxCount", View.chosen(View.last || "grid")[0], "_BoxCount"), _Exchangerate: View.val("a_SetPrice__Exchangerate", View.chosen(View.last || "grid")[0], "_Exchangerate"), _Exchangerate_Customs: View.val("a_SetPrice__Exchangerate_Customs", View.chosen(View.last || "grid")[0], "_Exchangerate_Customs"), _PreProportion: View.val("a_SetPrice__PreProportion", View.chosen(View.last || "grid")[0], "_PreProportion"), CargoBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
+query();
 </script>
 </asp:Content>
