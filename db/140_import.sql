@@ -699,7 +699,7 @@ CREATE TABLE [dbo].[Import_payment] (
     [createtime] datetime NULL DEFAULT (getdate()),
     [currency] nvarchar(200) NULL,
     [feename] nvarchar(200) NULL,
-    [id] nvarchar(200) NULL,
+    [id] int IDENTITY(1,1) NOT NULL,   -- numbered as kept: its list reads a payment's id as a number (PaymentController.SetData)
     [op] nvarchar(200) NULL,
     [seller] nvarchar(200) NULL
 )
