@@ -13,7 +13,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "PARAMNAME", "PARAMTYPE", "DISPVALUE", "PARAMDESCRIPTION", "PARAMVALUE", "MODIFIEDUSER", "MODIFIEDTIME"]);
-function load_GetParamValueList() { if (loaded) View.fetch('<%= Url.Action("GetParamValueList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("GID", loaded.GID) }, function (a) { View.table("t_GetParamValueList", View.found(a)); }); }
+function load_GetParamValueList() { if (loaded) View.fetch('<%= Url.Action("GetParamValueList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("PARAMNAME", loaded.PARAMNAME) }, function (a) { View.table("t_GetParamValueList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetParamValueList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

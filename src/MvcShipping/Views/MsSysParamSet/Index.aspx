@@ -6,7 +6,6 @@
 <div id="search">
 <label>PARAMNAME <input name="PARAMNAME" /></label>
 <label>PARAMTYPE <input name="PARAMTYPE" /></label>
-<label>DISPVALUE <input name="DISPVALUE" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
