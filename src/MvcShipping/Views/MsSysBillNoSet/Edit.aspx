@@ -10,6 +10,8 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "OPLBNAME", "RULEBLNO", "RULEDATETYPE", "BILLTYPE", "BILLTYPEREF", "ISEDIT"]);
+View.choice("COMPANYID", '<%= Url.Action("GetDataList", "MsCompanys") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "GID", "NAME");
+View.choice("BILLTYPE", '<%= Url.Action("GetBillTypeDataList") %>', { condition: "", sort: "" }, "BillCode", "BillName");
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
