@@ -6,7 +6,6 @@
 <div id="search">
 <label>GOODCODE <input name="GOODCODE" /></label>
 <label>GOODNAME <input name="GOODNAME" /></label>
-<label>GOOCODEDNAME <input name="GOOCODEDNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="views">
