@@ -5,7 +5,7 @@
 
 <div id="search">
 <label>STARTGID <input name="STARTGID" /></label>
-<label>ACCDAY <input name="ACCDAY" /></label>
+<label>ACCDAY <input name="ACCDAY" data-op="=" /></label>
 <label>YEAR <input name="YEAR" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
@@ -26,8 +26,8 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_onCARRYClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onCARRYClick"); if (!f.ACCDAY) f.ACCDAY = rows[0].ACCDAY; if (!f.ISCARRY) f.ISCARRY = rows[0].ISCARRY; View.post('<%= Url.Action("onCARRYClick") %>', f, query); }
-function act_onRETURNClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onRETURNClick"); if (!f.ACCDAY) f.ACCDAY = rows[0].ACCDAY; View.post('<%= Url.Action("onRETURNClick") %>', f, query); }
+function act_onCARRYClick() { var f = View.read("p_onCARRYClick"), rows = f.ACCDAY ? [{ ISCARRY: "1" }] : View.need("grid"); if (!rows) return; if (!f.ACCDAY) f.ACCDAY = rows[0].ACCDAY; if (!f.ISCARRY) f.ISCARRY = rows[0].ISCARRY; View.post('<%= Url.Action("onCARRYClick") %>', f, query); }
+function act_onRETURNClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onRETURNClick"); if (!f.ACCDAY) f.ACCDAY = View.text(rows[0].ACCDAY).substring(0, 10); View.post('<%= Url.Action("onRETURNClick") %>', f, query); }
 function act_onIsCARRY() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onIsCARRY"); if (!f.gid) f.gid = rows[0].GID; View.post('<%= Url.Action("onIsCARRY") %>', f, query); }
 query();
 </script>
