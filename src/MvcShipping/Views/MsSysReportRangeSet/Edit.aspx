@@ -18,7 +18,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
-function act_GetUseReportList() { var f = View.read("p_GetUseReportList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetUseReportList") %>', f, shown); }
+function act_GetUseReportList() { var f = View.read("p_GetUseReportList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetUseReportList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function act_SetRptUseClick() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SetRptUseClick"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SetRptUseClick") %>', f, shown); }
 </script>
 </asp:Content>
