@@ -30,8 +30,8 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetDetailDataList() { var f = View.read("p_GetDetailDataList"); View.post('<%= Url.Action("GetDetailDataList") %>', f, shown); }
-function act_UpdateTemplate() { var f = View.read("p_UpdateTemplate"); View.post('<%= Url.Action("UpdateTemplate") %>', f, query); }
+function act_GetDetailDataList() { var f = View.read("p_GetDetailDataList"); if (!f.TemplateID) { var rows = View.need("grid"); if (!rows) return; f.TemplateID = rows[0].GID; } View.post('<%= Url.Action("GetDetailDataList") %>', f, shown); }
+function act_UpdateTemplate() { var f = View.read("p_UpdateTemplate"); if (!f.templateid) { var rows = View.need("grid"); if (!rows) return; f.templateid = rows[0].GID; } View.post('<%= Url.Action("UpdateTemplate") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>
