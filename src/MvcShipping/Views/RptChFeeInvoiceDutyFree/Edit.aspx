@@ -6,8 +6,8 @@
 <p><a href="<%= Url.Action("Index") %>">Index</a></p>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>INVOICENO <input name="INVOICENO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME_i" /></label>
 </div><div id="qargs">
 <label>ACCDATEbgn <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
 <label>ACCDATEend <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
