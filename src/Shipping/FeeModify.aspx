@@ -42,15 +42,16 @@
         function cells(applytype) {
             var req = new XMLHttpRequest();
             req.open("GET", "FeeModifySource.aspx?handle=apply&id=" + encodeURIComponent(document.getElementById("h_fee").value) + "&applytype=" + applytype
-                + "&applystate=" + document.getElementById("h_applystate").value + "&checkstate=0&_=" + new Date().getTime(), false);
+                + "&applystate=" + document.getElementById("h_applystate").value + "&checkstate=1&_=" + new Date().getTime(), false);
             req.send(null);
             var text = req.responseText, cut = text.search(/<!DOCTYPE/i), row = new DOMParser().parseFromString(cut >= 0 ? text.substring(0, cut) : text, "text/xml").getElementsByTagName("row")[0], list = [];
             if (row) for (var c = row.getElementsByTagName("cell"), i = 0; i < c.length; i++) list.push(c[i].firstChild ? c[i].firstChild.nodeValue : "");
             list.id = row ? row.getAttribute("id") : "";
             return list;
         }
-        var old = cells(1), oldRow = document.getElementById("old").tBodies[0].insertRow(-1), newRow = Grid.addRow("new", ["STATUS"].concat(fields));
-        for (var i = 0; i < old.length; i++) { oldRow.insertCell(-1).innerHTML = old[i]; if (newRow.cells[i]) newRow.cells[i].firstChild.value = old[i]; }
+        // a request made (applystate 1) shows the values it asks for (applytype 2)
+        var old = cells(1), oldRow = document.getElementById("old").tBodies[0].insertRow(-1), newRow = Grid.addRow("new", ["STATUS"].concat(fields)), shown = document.getElementById("h_applystate").value == "1" && cells(2).id ? cells(2) : old;
+        for (var i = 0; i < old.length; i++) { oldRow.insertCell(-1).innerHTML = old[i]; if (newRow.cells[i]) newRow.cells[i].firstChild.value = shown[i]; }
         function fee(values) {
             var item = { "$type": "CalbeRo.Models.JsonFeeEntity, CalbeRo", fee1: document.getElementById("h_fee").value };
             for (var i = 0; i < fields.length; i++) item[fields[i]] = numbers.indexOf(fields[i]) >= 0 ? Number(values[i + 1] || 0) : fields[i] == "fee14" ? values[i + 1] == "1" || values[i + 1] == "true" : values[i + 1];
