@@ -53,7 +53,10 @@
             var req = new XMLHttpRequest();
             req.open("GET", "GuidAdapter.aspx", false);
             req.send(null);
-            Grid.addRow("grid", names).setAttribute("data-id", req.responseText.substring(0, 36));
+            var tr = Grid.addRow("grid", names);
+            tr.setAttribute("data-id", req.responseText.substring(0, 36));
+            // a new status's time and handler, as the grid source gives them (addrq, addname): the time can't be empty
+            for (var j = 1, read = ["addrq", "addname"]; j <= 2; j++) { req.open("GET", "OpStatusListGridSource.aspx?read=" + read[j - 1] + "&_=" + new Date().getTime(), false); req.send(null); tr.cells[j].firstChild.value = req.responseText.split("<")[0].replace(/^\s+|\s+$/g, ""); }
         }
         function save() {
             var rows = Grid.json("grid", names), list = [];
