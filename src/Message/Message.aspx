@@ -28,7 +28,9 @@
             req.open("GET", "MessageService.aspx?handle=setread&id=" + id, false); req.send(null);
             req.open("GET", "MessageService.aspx?handle=getmessageinfo&id=" + id, false); req.send(null);
             var text = req.responseText, cut = text.search(/<!DOCTYPE/i);
-            document.getElementById("dvContent").textContent = cut >= 0 ? text.substring(0, cut) : text;
+            text = cut >= 0 ? text.substring(0, cut) : text;
+            try { var m = JSON.parse(text).message[0]; text = m.id ? m.name + "\n" + m.content : ""; } catch (e) { }   // its name and content, not the answer's JSON
+            document.getElementById("dvContent").textContent = text;
         }
         load();
     </script>
