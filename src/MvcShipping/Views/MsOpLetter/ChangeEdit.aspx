@@ -11,6 +11,7 @@
 <pre id="out"></pre>
 <table id="result" border="1"></table>
 <script type="text/javascript">
-var save = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetChangeData") %>', save: '<%= Url.Action("SaveChange") %>' }, ["MBLNO", "PORTDISCHARGE", "VESSELVOYNO", "ETD", "PKC", "CNTR", "ProName", "ProOld", "ProNew", "REMARK"]);
+var letter = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetChangeData") %>', save: '<%= Url.Action("SaveChange") %>' }, ["MBLNO", "PORTDISCHARGE", "VESSELVOYNO", "ETD", "PKC", "CNTR", "ProName", "ProOld", "ProNew", "REMARK"]);
+function save() { letter(); }
 </script>
 </asp:Content>

@@ -11,6 +11,7 @@
 <pre id="out"></pre>
 <table id="result" border="1"></table>
 <script type="text/javascript">
-var save = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetSurData") %>', save: '<%= Url.Action("SaveSur") %>' }, ["MBLNO", "PORTLOAD", "PORTDISCHARGE", "VESSELVOYNO", "CONSIGNEE", "REMARK"]);
+var letter = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetSurData") %>', save: '<%= Url.Action("SaveSur") %>' }, ["MBLNO", "PORTLOAD", "PORTDISCHARGE", "VESSELVOYNO", "CONSIGNEE", "REMARK"]);
+function save() { letter(); }
 </script>
 </asp:Content>

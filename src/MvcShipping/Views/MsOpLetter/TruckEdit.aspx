@@ -11,6 +11,7 @@
 <pre id="out"></pre>
 <table id="result" border="1"></table>
 <script type="text/javascript">
-var save = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetTruckData") %>', save: '<%= Url.Action("SaveTruck") %>' }, ["TRUCK", "CTNS", "YARD", "YARDATTN", "YARDTEL", "FACTRYNAME", "FACTRYTIME", "FACTRYATTN", "FACTRYTEL", "FACTRYADDR", "RETURNYARD", "RETURNATTN", "RETURNTEL", "TRUCKDATE", "TRUCKFEE", "PAYTYPE", "CLOSINGDATE", "CARGODATE", "TRUCKDETAIL", "REMARK"]);
+var letter = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetTruckData") %>', save: '<%= Url.Action("SaveTruck") %>' }, ["TRUCK", "CTNS", "YARD", "YARDATTN", "YARDTEL", "FACTRYNAME", "FACTRYTIME", "FACTRYATTN", "FACTRYTEL", "FACTRYADDR", "RETURNYARD", "RETURNATTN", "RETURNTEL", "TRUCKDATE", "TRUCKFEE", "PAYTYPE", "CLOSINGDATE", "CARGODATE", "TRUCKDETAIL", "REMARK"]);
+function save() { letter(); }
 </script>
 </asp:Content>

@@ -11,6 +11,7 @@
 <pre id="out"></pre>
 <table id="result" border="1"></table>
 <script type="text/javascript">
-var save = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetYardData") %>', save: '<%= Url.Action("SaveYard") %>' }, ["MBLNO", "PORTDISCHARGE", "VESSELVOYNO", "ETD", "PKC", "CNTR", "DESCRIPTION", "YARD", "Address", "Tel", "YARD2", "Address2", "Tel2", "DRQ", "CLOSEDOCDATE", "ExportCustoms", "CustomsCode", "DeclarationCode", "CLOSINGDATE", "CLOSEVGMDATE", "DOC", "CHIEF", "CHIEF2", "DOCTEL", "DOCFAX", "DOCEMAIL", "REMARK"]);
+var letter = View.letter({ data: '<%= Url.Action("GetData") %>', body: '<%= Url.Action("GetYardData") %>', save: '<%= Url.Action("SaveYard") %>' }, ["MBLNO", "PORTDISCHARGE", "VESSELVOYNO", "ETD", "PKC", "CNTR", "DESCRIPTION", "YARD", "Address", "Tel", "YARD2", "Address2", "Tel2", "DRQ", "CLOSEDOCDATE", "ExportCustoms", "CustomsCode", "DeclarationCode", "CLOSINGDATE", "CLOSEVGMDATE", "DOC", "CHIEF", "CHIEF2", "DOCTEL", "DOCFAX", "DOCEMAIL", "REMARK"]);
+function save() { letter(); }
 </script>
 </asp:Content>
