@@ -13,11 +13,20 @@
 <div> <button type="button" onclick="DelBill()">DelBill</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack</button></div>
-<div><label>data <input id="a_DeleteBank_data" value="" /></label> <button type="button" onclick="DeleteBank()">DeleteBank</button></div>
+<div> <button type="button" onclick="DeleteBank()">DeleteBank</button></div>
 <div> <button type="button" onclick="SaveBody()">SaveBody</button></div>
 <div> <button type="button" onclick="CreateBodyFee()">CreateBodyFee</button></div>
-<div><label>data <input id="a_DeleteBody_data" value="" /></label> <button type="button" onclick="DeleteBody()">DeleteBody</button></div>
+<div> <button type="button" onclick="DeleteBody()">DeleteBody</button></div>
 </div>
+<h3>GetBodyList</h3>
+<button type="button" onclick="View.load('result', '<%= Url.Action("GetBodyAddList") %>', { condition: '' })">添加行 (GetBodyAddList)</button>
+<table id="sub_bill" border="1"></table>
+<h3>GetBankList</h3>
+<button type="button" onclick="newRow('sub_bank', ['GID', 'F_NO', 'BANK', 'AMOUNT', 'DOAMOUNT'])">添加行</button>
+<table id="sub_bank" border="1"></table>
+<h3>GetFinanceBody</h3>
+<button type="button" onclick="newRow('sub_body', ['GID', 'F_NO', 'F_AMOUNT', 'F_CURRENCY', 'CUSTOMER', 'F_TYPE', 'ENDDATE', 'DAYS', 'EXCHANGERATE', 'INTEREST_RATE', 'REMARK'])">添加行</button>
+<table id="sub_body" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
@@ -26,24 +35,32 @@ View.form("fields", ["F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CU
 View.choice("MAINNO", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "ContractNo", "ContractNo");   // the financed contract, chosen from the contracts' list
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_MAINNO").value = View.col(loaded, "MAINNO");
+        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_MAINNO").value = View.col(loaded, "MAINNO"); subs();
     });
 }
+// the finance's bills, bank rows and body rows, by its F_NO; a new row has its own key (GID) and F_NO "*" (insert)
+function subs() {
+    var f = View.key("F_NO", View.col(loaded, "F_NO"));
+    View.load("sub_bill", '<%= Url.Action("GetBodyList") %>', { condition: "c." + f });
+    View.load("sub_bank", '<%= Url.Action("GetBankList") %>', { condition: f }, function () { View.editable("sub_bank"); });
+    View.load("sub_body", '<%= Url.Action("GetFinanceBody") %>', { start: 0, limit: 1000, condition: "b." + f }, function () { View.editable("sub_body"); });
+}
+function newRow(id, cols) { View.addRow(id, cols); var rows = document.getElementById(id).rowsData, r = rows[rows.length - 1]; r.GID = View.guid(); r.F_NO = "*"; View.table(id, rows); View.editable(id); }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FinanceFee: "[]", FinanceBank: "[]" }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), FinanceFee: "[]", FinanceBank: JSON.stringify(View.rowsOf("sub_bank")) }, function (r) {
         var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 function pick_CUSTOMER() { View.picker("CUSTOMER", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_BANKNAME() { View.picker("BANKNAME", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("result"); if (!rows) return;
     View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")), addbody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("sub_bill"); if (!rows) return;
     if (!confirm("DelBill?")) return;
     View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "F_NO")) }, function (r) { if (r.Success || r.success) load(); });
 }
@@ -55,19 +72,19 @@ function SubmitAuditBack() {
 }
 function DeleteBank() {
     if (!confirm("DeleteBank?")) return;
-    View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBank_data", loaded, "data") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DeleteBank") %>', { F_NO: View.col(loaded, "F_NO"), data: View.cols(View.need("sub_bank") || [], "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SaveBody() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.rowsOf("sub_body");
     View.post('<%= Url.Action("SaveBody") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function CreateBodyFee() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("sub_body"); if (!rows) return;
     View.post('<%= Url.Action("CreateBodyFee") %>', { F_NO: View.col(loaded, "F_NO"), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
 }
 function DeleteBody() {
     if (!confirm("DeleteBody?")) return;
-    View.post('<%= Url.Action("DeleteBody") %>', { F_NO: View.col(loaded, "F_NO"), data: View.val("a_DeleteBody_data", loaded, "data") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("DeleteBody") %>', { F_NO: View.col(loaded, "F_NO"), data: View.cols(View.need("sub_body") || [], "GID") }, function (r) { if (r.Success || r.success) load(); });
 }
 load();
 </script>
