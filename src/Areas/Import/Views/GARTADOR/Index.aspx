@@ -84,7 +84,8 @@ function GetAppstate() {
     View.load("result", '<%= Url.Action("GetAppstate") %>', { condition: View.col(rows[0], "ContractNo") });
 }
 function GetKC() {
-    View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.key("k.contractno", View.col(rows[0], "ContractNo")) });   // the chosen contract's storage rows
 }
 function GetField() {
     View.load("result", '<%= Url.Action("GetField") %>', { tablename: View.val("a_GetField_tablename", View.chosen(View.last || "grid")[0], "tablename"), fieldid: View.val("a_GetField_fieldid", View.chosen(View.last || "grid")[0], "fieldid"), fieldvalue: View.val("a_GetField_fieldvalue", View.chosen(View.last || "grid")[0], "fieldvalue") });
