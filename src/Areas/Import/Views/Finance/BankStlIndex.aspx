@@ -3,9 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>融资银行结算 (Finance - BankStlIndex)</h2>
 <div id="search">
-<label>F_NO <input name="f.F_NO" /></label>
-<label>MAINNO <input name="MAINNO" /></label>
-<label>F_STATUS <input name="f.F_STATUS" /></label>
+<label>F_NO <input name="b.F_NO" /></label>
+<label>CUSTOMER <input name="b.CUSTOMER" /></label>
+<label>REMARK <input name="b.REMARK" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Finance.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("BankStlEdit") %>?handle=add'">新增</button>
@@ -20,7 +20,8 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetBankStlDetailList") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
+// the settlements (IMPORT_FINANCE_BODY rows, what BankStlEdit opens and DeleteBankStl deletes)
+function query() { View.load("grid", '<%= Url.Action("GetFinanceBody") %>', { start: 0, limit: 100, condition: View.condition("search"), sort: "" }); }
 function openRow(row) { location.href = '<%= Url.Action("BankStlEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("F_NO", View.col(row, "F_NO"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
