@@ -6,7 +6,8 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetFeeList</h3>
-<button type="button" onclick="View.addRow('sub_GetFeeList', ['GID', 'VISIBLERANGE', 'OPERATERANGE'])">添加行</button>
+<label>Feetype <input id="a_GetFeeList_Feetype" value="1" onchange="load_GetFeeList()" /></label>
+<button type="button" onclick="feeRow()">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
 <table id="sub_GetFeeList" border="1"></table>
 <h3>GetCargoList</h3>
@@ -39,10 +40,17 @@ function load() {
         load_GetCargoList_Audit();
     });
 }
-function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { billno: View.col(loaded, "billno"), Feetype: View.val("a_GetFeeList_Feetype", loaded, "Feetype"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
+function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { billno: View.col(loaded, "ContractNo"), Feetype: View.val("a_GetFeeList_Feetype", loaded, "Feetype"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function load_GetCargoList() { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); }); }
 function load_GetCargoList2() { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); }); }
 function load_GetCargoList_Audit() { View.load("sub_GetCargoList_Audit", '<%= Url.Action("GetCargoList_Audit") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList_Audit"); }); }
+// a new fee of the contract: its own key, BsNo "*" (the save inserts it under the contract's number), the listed fee type
+function feeRow() {
+    View.addRow('sub_GetFeeList', ['GId', 'BsNo', 'FeeType', 'FeeName', 'CustomerName', 'UnitPrice', 'Quantity', 'Amount', 'Currency', 'ExChangerate']);
+    var rows = document.getElementById('sub_GetFeeList').rowsData, r = rows[rows.length - 1];
+    r.GId = View.guid(); r.BsNo = "*"; r.FeeType = View.val("a_GetFeeList_Feetype", loaded, "Feetype");
+    View.table('sub_GetFeeList', rows); View.editable('sub_GetFeeList');
+}
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList")), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []), KCBody: "[]", KCDelBody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
