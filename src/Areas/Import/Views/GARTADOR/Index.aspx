@@ -38,7 +38,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("id", View.col(row, "id"))); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.id", View.col(row, "id"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetDataList_ALL() {
@@ -84,7 +84,8 @@ function GetAppstate() {
     View.load("result", '<%= Url.Action("GetAppstate") %>', { condition: View.col(rows[0], "ContractNo") });
 }
 function GetKC() {
-    View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.condition("search") });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetKC") %>', { condition: View.key("k.contractno", View.col(rows[0], "ContractNo")) });   // the chosen contract's storage rows
 }
 function GetField() {
     View.load("result", '<%= Url.Action("GetField") %>', { tablename: View.val("a_GetField_tablename", View.chosen(View.last || "grid")[0], "tablename"), fieldid: View.val("a_GetField_fieldid", View.chosen(View.last || "grid")[0], "fieldid"), fieldvalue: View.val("a_GetField_fieldvalue", View.chosen(View.last || "grid")[0], "fieldvalue") });
