@@ -63,33 +63,33 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), billtype: View.val("a_AddDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddBill_billtype", loaded, "billtype"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     if (!confirm("DelBill?")) return;
     View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddAppDCDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddAppDCDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddAppDCDetail_addcurr", loaded, "addcurr") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     if (!confirm("DelAppBill?")) return;
     View.post('<%= Url.Action("DelAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelAppBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddAPDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddAPDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows), stlnogid: View.val("a_AddAPDetail_stlnogid", loaded, "stlnogid"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {

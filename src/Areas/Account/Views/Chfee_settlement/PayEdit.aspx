@@ -64,11 +64,11 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddPayInvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddPayInvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddPayInvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddPayInvAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelPayInvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     if (!confirm("DelPayInvAppBill?")) return;
     View.post('<%= Url.Action("DelPayInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelPayInvAppBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }

@@ -16,7 +16,7 @@
 <button type="button" onclick="openView('<%= Url.Action("SettementView") %>')">SettementView</button>
 </div>
 <div id="acts">
-<div><label>billtype <input id="a_GetDataListStr_billtype" value="0" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr 获取结算费用列表</button></div>
+<div><label>billtype <input id="a_GetDataListStr_billtype" value="2" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
 <div> <button type="button" onclick="GetBillSum()">GetBillSum 明细汇总</button></div>
 <div><label>billtype <input id="a_GetFeeDataList_billtype" value="0" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
@@ -46,7 +46,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: 2 }); }   // the settlements that RecvEdit/PayEdit open
 function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;

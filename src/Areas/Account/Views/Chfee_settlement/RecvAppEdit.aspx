@@ -54,15 +54,15 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddRecvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddRecvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddRecvAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddRecvAppDCDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddRecvAppDCDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddRecvAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddRecvAppDCDetail_addcurr", loaded, "addcurr") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelRecvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     if (!confirm("DelRecvAppBill?")) return;
     View.post('<%= Url.Action("DelRecvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelRecvAppBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }

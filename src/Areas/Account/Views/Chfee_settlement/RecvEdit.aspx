@@ -65,11 +65,11 @@ function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRef
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddRecvInvAppDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function DelRecvInvAppBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need(View.last || "result"); if (!rows) return;
     if (!confirm("DelRecvInvAppBill?")) return;
     View.post('<%= Url.Action("DelRecvInvAppBill") %>', { data: JSON.stringify(rows), billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billtype: View.val("a_DelRecvInvAppBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
