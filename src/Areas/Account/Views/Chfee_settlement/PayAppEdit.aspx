@@ -99,7 +99,7 @@ function GetFeeDataList() {
     View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") });
 }
 function GetPayList() {
-    View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { View.editable("result"); });   // STLAMOUNT: the amount to settle
 }
 function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
