@@ -120,7 +120,7 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsOpAire");
             string code = "A" + new Random().Next(1000, 9999), bsno = "AE" + Guid.NewGuid().ToString("N");
             WebSession.Execute("DELETE FROM sys_billno_set WHERE OPLBNAME = N'空运出口'");
-            WebSession.Execute("INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial) VALUES (NEWID(), @p0, N'空运出口', 1, 3, 1, 'AE', 1, 'YYMM', 0)", code);
+            WebSession.Execute("INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, NoLength, SerialLen, IsPrefix, PrefixLen, PrefixNo, IsDate, DateFmt, MaxSerial) VALUES (NEWID(), @p0, N'空运出口', 1, 9, 3, 1, 2, 'AE', 1, 'YYMM', 0)", code);
             WebSession.Execute("INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES (NEWID(), 'C0000000-0000-0000-0000-000000000001', N'空运出口', N'业务日期', @p0, 0)", code);
 
             string saved = job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"HBLNO\":\"\",\"ETD\":\"2024-06-03\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}", "data2", "{\"PKGS\":5,\"KGS\":120}");
