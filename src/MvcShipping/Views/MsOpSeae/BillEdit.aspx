@@ -3,13 +3,26 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSeae - BillEdit</h2>
 
+<h3>GetBillList</h3><div>
+<button type="button" onclick="load_GetBillList()">GetBillList</button>
+<button type="button" onclick="addBill()">新增</button>
+</div><table id="t_GetBillList" border="1"></table>
 <table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="del()">删除</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "MANIFESTSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "VOYNO", "ETD", "CLOSINGDATE", "ETA", "PLACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "CONTRACTNO", "KGS", "CUSTOMSER", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "VESSELID", "ISSUEPLACEID", "HSCODE", "TRANSTATUS", "EDIREMARK", "SERVICECONTRACTNO", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "TRADETERM", "DRFEESTATUS", "CRFEESTATUS", "SHIPAGENCY", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen bill's (the address's bsno) printed bills of lading: listed by BSNO, a double click opens one by its AS_ID
+// (GetBillData), 新增 starts one under the bill, 保存 sends it to BillSave (an empty container list), 删除 to BillDelete.
+var bsno = View.query("bsno"), handle = "add", loaded = null;
+View.form("fields", ["AS_ID", "BSNO", "CUSTNO", "MBLNO", "HBLNO", "ORDERCONTENT", "ORDERCORP", "TEMPLATE", "BILLTYPE", "INPUTBY", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENT", "YARD", "VESSEL", "VOYNO", "ETD", "CLOSINGDATE", "ETA", "PLACERECEIPT", "PORTLOAD", "PORTDISCHARGE", "PLACEDELIVERY", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "CNTRNO", "CNTRTOTAL", "GOODSNAME", "KGS"]);
+function load_GetBillList() { View.fetch('<%= Url.Action("GetBillList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", bsno) }, function (a) { View.table("t_GetBillList", View.found(a)); }); }
+function show(h, condition) { View.post('<%= Url.Action("GetBillData") %>', { handle: h, condition: condition }, function (r) { handle = h; loaded = View.record(r); if (h === "add") loaded.BSNO = bsno; View.fill("fields", loaded); }); }
+function addBill() { var inputs = document.getElementById("fields").getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; show("add", ""); }
+document.getElementById("t_GetBillList").onopen = function (row) { show("edit", View.key("AS_ID", row.AS_ID)); };
+function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.Action("BillSave") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]" }, function (r) { var d = View.record(r); if (r.Success !== false && d && d.AS_ID) { loaded = d; handle = "edit"; View.fill("fields", loaded); } load_GetBillList(); }); }
+function del() { if (handle !== "edit" || !confirm("BillDelete?")) return; View.post('<%= Url.Action("BillDelete") %>', { data: JSON.stringify(loaded) }, function () { addBill(); load_GetBillList(); }); }
+load_GetBillList(); addBill();
 </script>
 </asp:Content>
