@@ -14,9 +14,9 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListSQL"><button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></span>
-<fieldset id="p_GetCodeCurrencyList"><legend>GetCodeCurrencyList</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_GetCodeCurrencyList()">GetCodeCurrencyList</button></fieldset>
-<fieldset id="p_onIsCwVouchers"><legend>onIsCwVouchers</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_onIsCwVouchers()">onIsCwVouchers</button></fieldset>
-<fieldset id="p_onAddCwVouchers"><legend>onAddCwVouchers</legend><label>strGids <input name="strGids" /></label> <button type="button" onclick="act_onAddCwVouchers()">onAddCwVouchers</button></fieldset>
+<fieldset id="p_GetCodeCurrencyList"><legend>GetCodeCurrencyList (选中发票的外币及汇率, 汇率可改)</legend><button type="button" onclick="act_GetCodeCurrencyList()">GetCodeCurrencyList</button><table id="rates" border="1"></table></fieldset>
+<fieldset id="p_onIsCwVouchers"><legend>onIsCwVouchers (选中发票)</legend><button type="button" onclick="act_onIsCwVouchers()">onIsCwVouchers</button></fieldset>
+<fieldset id="p_onAddCwVouchers"><legend>onAddCwVouchers (选中发票, 外币按上面的汇率)</legend><label>VOUDATE 凭证日期 <input name="VOUDATE" /></label> <label>PREPARED 制单人 <input name="PREPARED" /></label> <button type="button" onclick="act_onAddCwVouchers()">onAddCwVouchers</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -25,9 +25,9 @@ function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condi
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_GetDataListSQL() { var f = View.read("p_GetDataListSQL"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
-function act_GetCodeCurrencyList() { var f = View.read("p_GetCodeCurrencyList"); View.post('<%= Url.Action("GetCodeCurrencyList") %>', f, shown); }
-function act_onIsCwVouchers() { var f = View.read("p_onIsCwVouchers"); View.post('<%= Url.Action("onIsCwVouchers") %>', f, query); }
-function act_onAddCwVouchers() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onAddCwVouchers"); f.dataDiv = JSON.stringify(rows[0]); f.jsonBody = JSON.stringify(rows); View.post('<%= Url.Action("onAddCwVouchers") %>', f, query); }
+function act_GetCodeCurrencyList() { var rows = View.need("grid"); if (!rows) return; View.post('<%= Url.Action("GetCodeCurrencyList") %>', { strGids: " and GID in (" + View.cols(rows, "GID", true) + ")" }, function (a) { View.table("rates", View.found(a)); View.editable("rates"); }); }
+function act_onIsCwVouchers() { var rows = View.need("grid"); if (!rows) return; var f = { strGids: View.cols(rows, "GID") }; View.post('<%= Url.Action("onIsCwVouchers") %>', f, function (a) { if (a.Success) View.say("可生成凭证 (" + rows.length + ")"); }); }
+function act_onAddCwVouchers() { var rows = View.need("grid"); if (!rows) return; var f = { strGids: View.cols(rows, "GID") }; f.dataDiv = JSON.stringify(View.read("p_onAddCwVouchers")); f.jsonBody = JSON.stringify([{ CURR: "RMB", FCYEXRATE: "1" }].concat(View.rowsOf("rates"))); View.post('<%= Url.Action("onAddCwVouchers") %>', f, query); }
 query();
 </script>
 </asp:Content>
