@@ -14,23 +14,10 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<span id="p_GetCustList"><button type="button" onclick="act_GetCustList()">GetCustList</button></span>
-<span id="p_GetPkgsList"><button type="button" onclick="act_GetPkgsList()">GetPkgsList</button></span>
-<span id="p_GetVesselList"><button type="button" onclick="act_GetVesselList()">GetVesselList</button></span>
-<span id="p_GetSERVICEList"><button type="button" onclick="act_GetSERVICEList()">GetSERVICEList</button></span>
-<span id="p_GetPORTDISCHARGEList"><button type="button" onclick="act_GetPORTDISCHARGEList()">GetPORTDISCHARGEList</button></span>
-<span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
-<span id="p_SaveCustDetail"><button type="button" onclick="act_SaveCustDetail()">SaveCustDetail</button></span>
-<span id="p_SavePkgsDetail"><button type="button" onclick="act_SavePkgsDetail()">SavePkgsDetail</button></span>
-<span id="p_SaveSERVICEDetail"><button type="button" onclick="act_SaveSERVICEDetail()">SaveSERVICEDetail</button></span>
-<span id="p_SavePORTDISCHARGEDetail"><button type="button" onclick="act_SavePORTDISCHARGEDetail()">SavePORTDISCHARGEDetail</button></span>
-<span id="p_SaveVesselDetail"><button type="button" onclick="act_SaveVesselDetail()">SaveVesselDetail</button></span>
-<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<span id="p_DeleteCust"><button type="button" onclick="act_DeleteCust()">DeleteCust</button></span>
-<span id="p_DeletePkgs"><button type="button" onclick="act_DeletePkgs()">DeletePkgs</button></span>
-<span id="p_DeleteSERVICE"><button type="button" onclick="act_DeleteSERVICE()">DeleteSERVICE</button></span>
-<span id="p_DeletePORTDISCHARGE"><button type="button" onclick="act_DeletePORTDISCHARGE()">DeletePORTDISCHARGE</button></span>
-<span id="p_DeleteVessel"><button type="button" onclick="act_DeleteVessel()">DeleteVessel</button></span>
+<label>对照表 <select id="kind" onchange="sub()"><option value="">箱型 (code_ctn_edi)</option><option value="Cust">客户 (code_cust_edi)</option><option value="Pkgs">包装 (code_pkgs_edi)</option><option value="Vessel">船名 (code_vessel_edi)</option><option value="SERVICE">运输条款 (code_service_edi)</option><option value="PORTDISCHARGE">卸货港 (code_disport_edi)</option></select></label>
+<table id="r_sub"></table>
+<button type="button" onclick="addSub()">新增行</button> <button type="button" onclick="setSub()">修改选中行</button> <button type="button" onclick="delSub()">删除选中行</button>
+<table id="sub" border="1"></table>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -40,23 +27,27 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetCustList() { var f = View.read("p_GetCustList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetCustList") %>', f, shown); }
-function act_GetPkgsList() { var f = View.read("p_GetPkgsList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetPkgsList") %>', f, shown); }
-function act_GetVesselList() { var f = View.read("p_GetVesselList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetVesselList") %>', f, shown); }
-function act_GetSERVICEList() { var f = View.read("p_GetSERVICEList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetSERVICEList") %>', f, shown); }
-function act_GetPORTDISCHARGEList() { var f = View.read("p_GetPORTDISCHARGEList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetPORTDISCHARGEList") %>', f, shown); }
-function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
-function act_SaveCustDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveCustDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveCustDetail") %>', f, query); }
-function act_SavePkgsDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePkgsDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SavePkgsDetail") %>', f, query); }
-function act_SaveSERVICEDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveSERVICEDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveSERVICEDetail") %>', f, query); }
-function act_SavePORTDISCHARGEDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePORTDISCHARGEDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SavePORTDISCHARGEDetail") %>', f, query); }
-function act_SaveVesselDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveVesselDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveVesselDetail") %>', f, query); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_DeleteCust() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteCust?")) return; var f = View.read("p_DeleteCust"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteCust") %>', f, query); }
-function act_DeletePkgs() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeletePkgs?")) return; var f = View.read("p_DeletePkgs"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeletePkgs") %>', f, query); }
-function act_DeleteSERVICE() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteSERVICE?")) return; var f = View.read("p_DeleteSERVICE"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteSERVICE") %>', f, query); }
-function act_DeletePORTDISCHARGE() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeletePORTDISCHARGE?")) return; var f = View.read("p_DeletePORTDISCHARGE"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeletePORTDISCHARGE") %>', f, query); }
-function act_DeleteVessel() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteVessel?")) return; var f = View.read("p_DeleteVessel"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteVessel") %>', f, query); }
+// The code tables: the kind chosen lists its table (Get...List), a new row or the chosen row changed goes to Save...Detail (GID * adds), the chosen row to Delete...
+// (the container table: GetDataList, SaveDetail, Delete). A customer, vessel or discharge port is chosen from its own list.
+View.form("r_sub", ["CTN", "EDICODE", "EDINAME", "REMARK", "PORTID"]);
+document.getElementById("sub").onopen = function (row) { View.fill("r_sub", row); };
+var picks = { Cust: View.choice("CTN", '<%= Url.Action("GetCustomerRefList", "MsBaseInfo") %>', { condition: "" }, "CustName", "CodeAndName"),
+    PORTDISCHARGE: View.choice("PORTID", '<%= Url.Action("GetPortRefList", "MsBaseInfo") %>', { condition: "" }, "PORTID", "PORT"),
+    Vessel: null };
+picks.PORTDISCHARGE.onchose = function () { var o = picks.PORTDISCHARGE.options[picks.PORTDISCHARGE.selectedIndex]; document.getElementById("f_CTN").value = o.value ? o.text : ""; };
+picks.Vessel = document.createElement("select"); picks.Vessel.options.add(new Option("", "")); document.getElementById("f_CTN").parentNode.appendChild(picks.Vessel);
+picks.Vessel.onchange = function () { document.getElementById("f_CTN").value = picks.Vessel.value; };
+View.post('<%= Url.Action("GetVesselList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, function (r) { var rows = View.found(r); for (var i = 0; i < rows.length; i++) if (rows[i].VESSEL) picks.Vessel.options.add(new Option(rows[i].VESSEL, rows[i].VESSEL)); View.say(""); });
+function kind() { return document.getElementById("kind").value; }
+function sub() {
+    var k = kind(); picks.Cust.style.display = k === "Cust" ? "" : "none"; picks.Vessel.style.display = k === "Vessel" ? "" : "none"; picks.PORTDISCHARGE.style.display = k === "PORTDISCHARGE" ? "" : "none";
+    View.fetch('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + (k ? "Get" + k + "List" : "GetDataList"), { condition: "", sort: "" }, function (a) { View.table("sub", View.found(a)); });
+}
+function saveSub(row) { var k = kind(); View.post('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + "Save" + k + "Detail", { body: JSON.stringify([row]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
+function addSub() { saveSub(View.read("r_sub", { GID: "*" })); }
+function setSub() { var rows = View.need("sub"); if (rows) saveSub(View.read("r_sub", rows[0])); }
+function delSub() { var k = kind(), rows = View.need("sub"); if (!rows || !confirm("Delete?")) return; View.post('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + "Delete" + k, { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
+sub();
 query();
 </script>
 </asp:Content>
