@@ -38,15 +38,21 @@ picks.PORTDISCHARGE.onchose = function () { var o = picks.PORTDISCHARGE.options[
 picks.Vessel = document.createElement("select"); picks.Vessel.options.add(new Option("", "")); document.getElementById("f_CTN").parentNode.appendChild(picks.Vessel);
 picks.Vessel.onchange = function () { document.getElementById("f_CTN").value = picks.Vessel.value; };
 View.post('<%= Url.Action("GetVesselList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, function (r) { var rows = View.found(r); for (var i = 0; i < rows.length; i++) if (rows[i].VESSEL) picks.Vessel.options.add(new Option(rows[i].VESSEL, rows[i].VESSEL)); View.say(""); });
+var urls = { "": ['<%= Url.Action("GetDataList") %>', '<%= Url.Action("SaveDetail") %>', '<%= Url.Action("Delete") %>'],
+    Cust: ['<%= Url.Action("GetCustList") %>', '<%= Url.Action("SaveCustDetail") %>', '<%= Url.Action("DeleteCust") %>'],
+    Pkgs: ['<%= Url.Action("GetPkgsList") %>', '<%= Url.Action("SavePkgsDetail") %>', '<%= Url.Action("DeletePkgs") %>'],
+    Vessel: ['<%= Url.Action("GetVesselList") %>', '<%= Url.Action("SaveVesselDetail") %>', '<%= Url.Action("DeleteVessel") %>'],
+    SERVICE: ['<%= Url.Action("GetSERVICEList") %>', '<%= Url.Action("SaveSERVICEDetail") %>', '<%= Url.Action("DeleteSERVICE") %>'],
+    PORTDISCHARGE: ['<%= Url.Action("GetPORTDISCHARGEList") %>', '<%= Url.Action("SavePORTDISCHARGEDetail") %>', '<%= Url.Action("DeletePORTDISCHARGE") %>'] };
 function kind() { return document.getElementById("kind").value; }
 function sub() {
     var k = kind(); picks.Cust.style.display = k === "Cust" ? "" : "none"; picks.Vessel.style.display = k === "Vessel" ? "" : "none"; picks.PORTDISCHARGE.style.display = k === "PORTDISCHARGE" ? "" : "none";
-    View.fetch('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + (k ? "Get" + k + "List" : "GetDataList"), { condition: "", sort: "" }, function (a) { View.table("sub", View.found(a)); });
+    View.fetch(urls[k][0], { condition: "", sort: "" }, function (a) { View.table("sub", View.found(a)); });
 }
-function saveSub(row) { var k = kind(); View.post('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + "Save" + k + "Detail", { body: JSON.stringify([row]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
+function saveSub(row) { var k = kind(); View.post(urls[k][1], { body: JSON.stringify([row]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
 function addSub() { saveSub(View.read("r_sub", { GID: "*" })); }
 function setSub() { var rows = View.need("sub"); if (rows) saveSub(View.read("r_sub", rows[0])); }
-function delSub() { var k = kind(), rows = View.need("sub"); if (!rows || !confirm("Delete?")) return; View.post('<%= Url.Action("GetDataList") %>'.replace(/GetDataList$/, "") + "Delete" + k, { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
+function delSub() { var k = kind(), rows = View.need("sub"); if (!rows || !confirm("Delete?")) return; View.post(urls[k][2], { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) { sub(); if (!k) query(); } }); }
 sub();
 query();
 </script>
