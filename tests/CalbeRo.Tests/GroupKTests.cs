@@ -662,8 +662,10 @@ namespace CalbeRo.Tests
         public void ABankSettlementTakesTheBanksShareOfAFinancingAndIsUndone()
         {
             var job = new MvcJob("Import/Finance");
-            Assert.Contains("GetBankStlDetailList", job.Web.Get("Import/Finance/BankStlIndex"));
-            Assert.Contains("AddBankStlBill", job.Web.Get("Import/Finance/BankStlEdit"));
+            Assert.Contains("GetFinanceBody", job.Web.Get("Import/Finance/BankStlIndex"));
+            string edit = job.Web.Get("Import/Finance/BankStlEdit");
+            Assert.Contains("GetBankStlDetailList", edit);
+            Assert.Contains("AddBankStlBill", edit);
             string bank = Guid.NewGuid().ToString();
             string fno = Field(job.Call("Save", "opstatus", "add", "data", "{\"MAINNO\":\"\",\"F_CURRENCY\":\"USD\",\"F_AMOUNT\":0,\"CUSTOMER\":\"C\",\"OP\":\"" + Admin + "\",\"STARTDATE\":\"\",\"ENDDATE\":\"\",\"BANKENDDATE\":\"\"}",
                 "FinanceFee", "[]", "FinanceBank", "[{\"GID\":\"" + bank + "\",\"F_NO\":\"\",\"BANK\":\"BOC\",\"AMOUNT\":10000,\"DOAMOUNT\":0}]"), "F_NO");
