@@ -361,12 +361,8 @@ View.subList = function (boxId, id, names, keep) {
     document.getElementById(boxId).innerHTML = "<table id=\"" + id + "\" border=\"1\"></table><table id=\"r_" + id + "\"></table>"
         + "<button type=\"button\" onclick=\"View.addFormRow('" + id + "', 'r_" + id + "', View.keeps['" + id + "'])\">新行</button>"
         + "<button type=\"button\" onclick=\"View.setRow('" + id + "', 'r_" + id + "')\">改行</button>"
-        + "<button type=\"button\" onclick=\"View.dropRows('" + id + "')\">删行</button>";
+        + "<button type=\"button\" onclick=\"View.delRows('" + id + "')\">删行</button>";
     View.rowForm(id, "r_" + id, names);
-};
-View.dropRows = function (id) {
-    var t = document.getElementById(id), gone = View.need(id);
-    if (gone) View.table(id, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; }));
 };
 
 // --- gK (issue 48) ---
