@@ -15,7 +15,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "CHEQUENO", "BILLNO", "CHEQUEMAKETIME", "PRINTTIME", "ENTERDATE", "PASSWORD", "CHEQUECUSTNAME", "CHEQUEAMOUNT", "CHEQUEAMOUNTUPPER", "COMPANYNAME", "DEPTNAME", "SHOWNAME", "BXAMOUNT", "BXGID", "BXNO", "CUSTNO", "COMPANYID", "DEPTID", "USERID", "JKAMOUNT", "JKREMAIN"]);
+View.form("fields", ["GID", "CHEQUENO", "BILLNO", "CHEQUEMAKETIME", "PRINTTIME", "ENTERDATE", "PASSWORD", "CHEQUECUSTNAME", "CHEQUEAMOUNT", "CHEQUEAMOUNTUPPER", "COMPANYNAME", "DEPTNAME", "SHOWNAME", "BXAMOUNT", "BXGID", "BXNO", "COMPANYID", "DEPTID", "USERID", "JKAMOUNT", "JKREMAIN"]);
 function load() {   // a row to change: the list's row of its key (the controller has no GetData)
     loaded = {};
     if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });

@@ -4,7 +4,8 @@
 <h2>支票核对 (ChequeCheck - Index)</h2>
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CHEQUENO <input name="CHEQUENO" /></label>
+<label>CHEQUECUSTNAME <input name="CHEQUECUSTNAME" /></label>
 <label>SHOWNAME <input name="SHOWNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ChequeCheck.xls')">导出</button>

@@ -23,7 +23,8 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetBLNO() {
-    View.load("result", '<%= Url.Action("GetBLNO") %>', { condition: View.condition("search") });
+    var v = document.querySelector("#search input[name=BLNO]").value.replace(/'/g, "''");   // the bills (MBLNO) without a project
+    View.load("result", '<%= Url.Action("GetBLNO") %>', { condition: v ? "MBLNO like '%" + v + "%'" : "" });
 }
 query();
 </script>
