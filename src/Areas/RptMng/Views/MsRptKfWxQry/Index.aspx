@@ -5,24 +5,18 @@
 <div id="search">
 <label>PS_ORGCODE <input name="PS_ORGCODE" /></label>
 <label>PS_TRUCKNO <input name="PS_TRUCKNO" /></label>
-<label>PS_WXLXCODE <input name="PS_WXLXCODE" /></label>
+<label>PS_WXLXCODE <input id="f_PS_WXLXCODE" name="PS_WXLXCODE" /></label>
 <label>PS_PGDATEBGN <input name="PS_PGDATEBGN" /></label>
 <label>PS_PGDATEEND <input name="PS_PGDATEEND" /></label>
 <label>PS_WXITEM <input name="PS_WXITEM" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptKfWxQry.xls')">导出</button>
 </div>
-<div id="acts">
-<div> <button type="button" onclick="GetWxLxCodeList()">GetWxLxCodeList 取得故障类型列表</button></div>
-</div>
 <table id="grid" border="1"></table>
-<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: JSON.stringify(View.all("search")) }); }
-function GetWxLxCodeList() {
-    View.load("result", '<%= Url.Action("GetWxLxCodeList") %>', { condition: View.condition("search") });
-}
+View.choice("PS_WXLXCODE", '<%= Url.Action("GetWxLxCodeList") %>', { condition: "" }, "WxLxCode", "CodeAndName");   // the repair kinds (tMsKfBzWx)
 query();
 </script>
 </asp:Content>
