@@ -10,6 +10,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'Project.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="del()">删除</button>
 </div>
 <div id="acts">
 <div> <button type="button" onclick="GetBLNO()">GetBLNO 查询数据</button></div>
@@ -21,6 +22,10 @@
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+function del() {   // Save's delete body: the chosen projects
+    var rows = View.need("grid"); if (!rows || !confirm("Delete?")) return;
+    View.post('<%= Url.Action("Save") %>', { ProjectBody: "[]", ProjectDelBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+}
 document.getElementById("grid").onopen = openRow;
 function GetBLNO() {
     var v = document.querySelector("#search input[name=BLNO]").value.replace(/'/g, "''");   // the bills (MBLNO) without a project
