@@ -3,13 +3,28 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsInfoClient - ContactIndex</h2>
 
-<table id="fields"></table>
+<div id="search">
+<label>客户 <input id="f_LINKID" name="LINKID" data-op="=" /></label>
+<label>SHOWNAME <input name="SHOWNAME" /></label>
+<label>TEL <input name="TEL" /></label>
+<label>MOBILE <input name="MOBILE" /></label>
+<label>EMAIL <input name="EMAIL" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="openEdit('add')">新增</button>
+<button type="button" onclick="openEdit('edit')">编辑</button>
+<button type="button" onclick="del()">删除</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The clients' 联系人 (a client chosen from its list: its GID is the rows' LINKID); a row opens ContactEdit.
+View.choice("LINKID", '<%= Url.Action("GetDataListAll") %>', { condition: "", sort: "" }, "GID", "SHORTNAME");
+document.getElementById("f_LINKID").value = View.query("gid");
+function query() { View.fetch('<%= Url.Action("GetContactDataList") %>', { condition: View.condition("search"), sort: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function openEdit(h, row) { var rows = h === "edit" ? (row ? [row] : View.need("grid")) : []; if (!rows) return; location.href = '<%= Url.Action("ContactEdit") %>' + "?handle=" + h + (rows.length ? "&condition=" + encodeURIComponent(View.key("GID", rows[0].GID)) : "") + "&link=" + encodeURIComponent(document.getElementById("f_LINKID").value); }
+document.getElementById("grid").onopen = function (row) { openEdit("edit", row); };
+function del() { var rows = View.need("grid"); if (!rows || !confirm("删除?")) return; View.post('<%= Url.Action("DeleteContact") %>', { data: JSON.stringify(rows[0]) }, query); }
+query();
 </script>
 </asp:Content>

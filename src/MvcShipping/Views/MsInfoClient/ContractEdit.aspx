@@ -4,12 +4,19 @@
 <h2>MsInfoClient - ContractEdit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="del()">删除</button>
+<button type="button" onclick="location.href = '<%= Url.Action("ContractIndex") %>?gid=' + encodeURIComponent(document.getElementById('f_LINKID').value)">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var handle = View.query("handle") || "add", loaded = {};
+View.form("fields", ["GID", "LINKID", "CONTRACTNO", "SIGNINGDATE", "STARTDATE", "CANCELDATE", "CHIEF", "REMARK", "CREATEUSERREF"]);
+// The client (LINKID) chosen from the clients' list; a new one keeps the GID that GetContractData gives it.
+View.choice("LINKID", '<%= Url.Action("GetDataListAll") %>', { condition: "", sort: "" }, "GID", "SHORTNAME");
+function shown() { }
+function load(h, cond) { View.fetch('<%= Url.Action("GetContractData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; if (h === "add") loaded.LINKID = View.query("link"); View.fill("fields", loaded); document.getElementById("c_LINKID").value = loaded.LINKID; shown(); }); }
+load(handle, View.query("condition"));
+function save() { var d = View.entered("fields", loaded); View.post('<%= Url.Action("SaveContract") %>', { opstatus: handle, data: JSON.stringify(d) }, function (r) { if (r.Success) { handle = "edit"; load("edit", View.key("GID", d.GID)); } }); }
+function del() { if (handle !== "edit" || !confirm("删除?")) return; View.post('<%= Url.Action("DeleteContract") %>', { data: JSON.stringify(loaded) }, function (r) { if (r.Success) { handle = "add"; load("add", ""); } }); }
 </script>
 </asp:Content>

@@ -4,12 +4,19 @@
 <h2>MsInfoClient - ShipperEdit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="del()">删除</button>
+<button type="button" onclick="location.href = '<%= Url.Action("ShipperIndex") %>?code=' + encodeURIComponent(document.getElementById('f_CODENAME').value)">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var handle = View.query("handle") || "add", loaded = {};
+View.form("fields", ["SHIPPERID", "CODENAME", "SHORTNAME", "SHIPPERTYPE", "SHIPPERDETAIL", "ISPUBLIC"]);
+// The client (CODENAME) chosen from the clients' list; a new one keeps the SHIPPERID that GetShipperData gives it.
+View.choice("CODENAME", '<%= Url.Action("GetDataListAll") %>', { condition: "", sort: "" }, "CODENAME", "SHORTNAME");
+function shown() { }
+function load(h, cond) { View.fetch('<%= Url.Action("GetShipperData") %>', { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; if (h === "add") loaded.CODENAME = View.query("link"); View.fill("fields", loaded); document.getElementById("c_CODENAME").value = loaded.CODENAME; shown(); }); }
+load(handle, View.query("condition"));
+function save() { var d = View.entered("fields", loaded); View.post('<%= Url.Action("SaveShipper") %>', { opstatus: handle, data: JSON.stringify(d) }, function (r) { if (r.Success) { handle = "edit"; load("edit", View.key("SHIPPERID", d.SHIPPERID)); } }); }
+function del() { if (handle !== "edit" || !confirm("删除?")) return; View.post('<%= Url.Action("DeleteShipper") %>', { data: JSON.stringify(loaded) }, function (r) { if (r.Success) { handle = "add"; load("add", ""); } }); }
 </script>
 </asp:Content>

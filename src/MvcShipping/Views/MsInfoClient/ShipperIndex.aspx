@@ -3,13 +3,26 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsInfoClient - ShipperIndex</h2>
 
-<table id="fields"></table>
+<div id="search">
+<label>客户 <input id="f_CODENAME" name="CODENAME" data-op="=" /></label>
+<label>SHORTNAME <input name="SHORTNAME" /></label>
+<label>SHIPPERDETAIL <input name="SHIPPERDETAIL" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="openEdit('add')">新增</button>
+<button type="button" onclick="openEdit('edit')">编辑</button>
+<button type="button" onclick="del()">删除</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["ISSHIPAGENCY", "GID", "PCORPNAME", "CODENAME", "SHORTNAME", "CodeAndName", "DESCRIPTION", "ENFULLNAME", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "OP", "DOC", "SALE", "OPNAME", "OPTIME", "CORPID", "OTHERS", "ISSTOP", "COUNTRY", "PROVINCE", "CITY", "BLCONTENT", "BILLRISES1", "BILLRISES2", "RMBBILLRISES", "USDBILLRISES", "USDMAXAMOUNTCREDIT", "RMBMAXAMOUNTCREDIT", "MAXAMOUNTCREDIT", "STLNAME", "REMARK", "USDEXCHANGERATE", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "FARCODE", "FAPCODE", "UNITPRICE", "REGISTRATIONNO", "TAXNO", "InspectionNo", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "ISENTERP", "ORDERNO"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The clients' 收发货人 (a client chosen from its list: its CODENAME is the rows' CODENAME); a row opens ShipperEdit.
+View.choice("CODENAME", '<%= Url.Action("GetDataListAll") %>', { condition: "", sort: "" }, "CODENAME", "SHORTNAME");
+document.getElementById("f_CODENAME").value = View.query("code");
+function query() { View.fetch('<%= Url.Action("GetShipperDataList") %>', { condition: View.condition("search"), sort: "" }, function (a) { View.table("grid", View.found(a)); }); }
+function openEdit(h, row) { var rows = h === "edit" ? (row ? [row] : View.need("grid")) : []; if (!rows) return; location.href = '<%= Url.Action("ShipperEdit") %>' + "?handle=" + h + (rows.length ? "&condition=" + encodeURIComponent(View.key("SHIPPERID", rows[0].SHIPPERID)) : "") + "&link=" + encodeURIComponent(document.getElementById("f_CODENAME").value); }
+document.getElementById("grid").onopen = function (row) { openEdit("edit", row); };
+function del() { var rows = View.need("grid"); if (!rows || !confirm("删除?")) return; View.post('<%= Url.Action("DeleteShipper") %>', { data: JSON.stringify(rows[0]) }, query); }
+query();
 </script>
 </asp:Content>
