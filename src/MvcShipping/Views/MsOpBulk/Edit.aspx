@@ -10,8 +10,11 @@
 <pre id="out"></pre>
 <h3>明细</h3><table id="t_detail" border="1"></table>
 <table id="r_detail"></table><button type="button" onclick="addRow('detail')">新行</button><button type="button" onclick="View.setRow('t_detail', 'r_detail')">改行</button><button type="button" onclick="saveRows('detail')">保存明细</button><button type="button" onclick="delRows('detail')">删行</button><button type="button" onclick="audit('detail', true)">审核</button><button type="button" onclick="audit('detail', false)">取消审核</button>
+<button type="button" onclick="pickStation('detail')">选择 STATIONNO (GetStationKcList)</button>
 <h3>火车明细</h3><table id="t_train" border="1"></table>
 <table id="r_train"></table><button type="button" onclick="addRow('train')">新行</button><button type="button" onclick="View.setRow('t_train', 'r_train')">改行</button><button type="button" onclick="saveRows('train')">保存火车明细</button><button type="button" onclick="delRows('train')">删行</button><button type="button" onclick="audit('train', true)">审核</button><button type="button" onclick="audit('train', false)">取消审核</button>
+<button type="button" onclick="pickStation('train')">选择 STATIONNO (GetStationKcList)</button>
+<table id="result" border="1"></table>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
@@ -21,6 +24,8 @@ var lists = { detail: { get: '<%= Url.Action("GetBodyList") %>', save: '<%= Url.
     train: { get: '<%= Url.Action("GetBodyListTrain") %>', save: '<%= Url.Action("SaveTrainDetail") %>', del: '<%= Url.Action("DeleteTrainDetail") %>', audit: '<%= Url.Action("AuditTrainDetail") %>' } };
 View.rowForm("t_detail", "r_detail", ["SerialNo", "TRUCKNO", "DRVNAME", "EXPDATE", "STATIONNO", "PKGS", "KGS", "TRANSTOTAL", "TRANSOT", "REMARK"]);
 View.rowForm("t_train", "r_train", ["SerialNo", "TRAINNO", "TRAINTYPE", "INVNO", "EXPDATE", "STATIONNO", "PKGS", "KGS", "TRANSTOTAL", "TRANSOT", "REMARK"]);
+// A chosen row's station (STATIONNO) from the stations' list (GetStationKcList, the stations that hold goods): a double click puts its STATION into the row.
+function pickStation(t) { View.pickCell("t_" + t, '<%= Url.Action("GetStationKcList") %>', { condition: "" }, { STATIONNO: "STATION" }); }
 function loadRows(t) { View.fetch(lists[t].get, { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_" + t, View.found(a)); }); }
 function subs() { if (handle !== "edit") return; loadRows("detail"); loadRows("train"); }
 function addRow(t) { var rows = document.getElementById("t_" + t).rowsData || [], n = 0; rows.forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addFormRow("t_" + t, "r_" + t, { BSNO: "*", SerialNo: n + 1, ISTRAIN: false, ACCSTATUS: false }); }
