@@ -3,18 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>WMSMain - Edit</h2>
 
-<p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
-<pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-</div>
-<table id="res" border="1"></table>
+<p><a id="form" href="<%= Url.Action("Edit", "WMS") %>">WMS - Edit</a></p>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
+// A receipt is kept on WMS's own form (its goods lines and rates with it): this opens it with the same handle and condition.
+var a = document.getElementById("form"); a.href += location.search; location.replace(a.href);
 </script>
 </asp:Content>

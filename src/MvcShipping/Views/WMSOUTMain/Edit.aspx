@@ -3,18 +3,32 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>WMSOUTMain - Edit</h2>
 
-<p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
+<table id="fields"></table>
+<button type="button" onclick="View.picker('CUSTOMERNAME', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' })">选择 CUSTOMERNAME</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-</div>
-<table id="res" border="1"></table>
+<h3>出库明细</h3><table id="t_out" border="1"></table>
+<table id="r_out"></table><button type="button" onclick="View.addFormRow('t_out', 'r_out', { GID: View.guid(), OUTBSNO: '*' })">新行</button><button type="button" onclick="View.setRow('t_out', 'r_out')">改行</button><button type="button" onclick="delOut()">删行</button>
+<button type="button" onclick="pickIn()">选择入库 (WMS GetDataList)</button>
+<table id="result" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
+var handle = View.query("handle") || "add", loaded = {}, outDel = [], wms = "/MvcShipping/WMS/";
+View.form("fields", ["GID", "BSNO", "DODATE", "CUSTOMERNAME", "ARCLIENTWMSOUT", "TRUCKNO", "TRUCKNAME", "WMSOP", "STOREMAN", "MBLNO", "REMARK", "ISLOCK", "CREATEUSER", "CREATETIME"]);
+// An issue's lines (WMS_OUT_Detail by its BSNO, GetWMSOUTDetailList): a new line's OUTBSNO is *, its receipt (INBSNO, the receipt's GID) chosen from the customer's receipts, its quantity (GOODSPFSL) typed;
+// a saved line taken out goes as WMSOUTDetailBodyDel with the next save (SaveWMSOUT: data, WMSOUTDetailBody, WMSOUTDetailBodyDel).
+View.rowForm("t_out", "r_out", ["GID", "INBSNO", "OUTBSNO", "CUSTOMERNAME", "GOODSNAME", "GOODSPFSL", "GOODSPACKPFSL", "STARTBILLINGDATE", "ENDBILLINGDATE", "ENDBILLINGDATEAP", "REMARK"]);
+function pickIn() { View.pickCell("t_out", wms + "GetDataList", { start: 0, limit: 1000, sort: "", condition: document.getElementById("f_CUSTOMERNAME").value ? View.key("CUSTOMERNAME", document.getElementById("f_CUSTOMERNAME").value) : "" },
+    { INBSNO: "GID", CUSTOMERNAME: "CUSTOMERNAME", GOODSNAME: "GOODSNAME", STARTBILLINGDATE: "STARTBILLINGDATE" }); }
+function delOut() { var t = document.getElementById("t_out"), gone = View.need("t_out"); if (!gone) return; outDel = outDel.concat(gone.filter(function (r) { return r.OUTBSNO !== "*"; })); View.table("t_out", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); }
+function lines() { View.fetch(wms + "GetWMSOUTDetailList", { start: 0, limit: 1000, sort: "", WMSOUTBSNO: loaded.BSNO || "", ASSOCIATEDNO: "", condition: "", ONLYINWMSOUT: "1" }, function (a) { View.table("t_out", View.found(a)); outDel = []; }); }
+function load(h, cond) { View.fetch(wms + "GetWMSOUTData", { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; View.fill("fields", loaded); if (h === "edit") lines(); }); }
+load(handle, View.query("condition"));
+function save() {
+    var d = View.entered("fields", loaded);
+    View.post(wms + "SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
+        if (r.Success || r.success) { handle = "edit"; load("edit", d.GID ? View.key("GID", d.GID) : View.key("BSNO", d.BSNO)); }
+    });
+}
 </script>
 </asp:Content>
