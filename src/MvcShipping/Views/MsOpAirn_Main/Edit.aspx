@@ -3,22 +3,9 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAirn_Main - Edit</h2>
 
-<p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
-<div id="views">
-<button type="button" onclick="openView('FeeEdit', '<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
-</div>
-<pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-</div>
-<table id="res" border="1"></table>
+<p><a id="form" href="<%= Url.Action("Edit", "MsOpAirn") %>">MsOpAirn - Edit</a></p>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+// The bill is kept on MsOpAirn's own form: this opens it with the same handle, condition and bill.
+var a = document.getElementById("form"); a.href += location.search; location.replace(a.href);
 </script>
 </asp:Content>

@@ -3,30 +3,26 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBill - Edit</h2>
 
-<p><a href="<%= Url.Action("MsFeeHistoryView") %>">MsFeeHistoryView</a></p>
 <div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
-<div id="views">
-<button type="button" onclick="openView('MsOpFeeView', '<%= Url.Action("MsOpFeeView") %>')">MsOpFeeView</button>
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>OPLBNAME <input name="OPLBNAME" /></label>
+<label>ETD &gt;= <input name="ETD" data-op="&gt;=" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="openView('<%= Url.Action("MsOpFeeView") %>')">费用确认 (MsOpFeeView)</button>
+<button type="button" onclick="openView('<%= Url.Action("MsFeeHistoryView") %>')">发票核销 (MsFeeHistoryView)</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
-<div id="actions">
-<span id="p_GetBLListData"><button type="button" onclick="act_GetBLListData()">GetBLListData</button></span>
-<span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
-<fieldset id="p_GetFeeDoList"><legend>GetFeeDoList</legend><label>dotype <input name="dotype" /></label> <button type="button" onclick="act_GetFeeDoList()">GetFeeDoList</button></fieldset>
-<span id="p_GetInvHXFeeDoList"><button type="button" onclick="act_GetInvHXFeeDoList()">GetInvHXFeeDoList</button></span>
-</div>
-<table id="res" border="1"></table>
+<table id="fields"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetBLListData() { var f = View.read("p_GetBLListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLListData") %>', f, shown); }
-function act_GetBLData() { var f = View.read("p_GetBLData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLData") %>', f, shown); }
-function act_GetFeeDoList() { var f = View.read("p_GetFeeDoList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetFeeDoList") %>', f, shown); }
-function act_GetInvHXFeeDoList() { var f = View.read("p_GetInvHXFeeDoList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetInvHXFeeDoList") %>', f, shown); }
+// Every business's bills (v_op_bill, GetBLListData); a double click shows one (GetBLData by its BSNO); the chosen bill's fee records open in MsOpFeeView and MsFeeHistoryView.
+View.form("fields", ["BSNO", "OPLBNAME", "MBLNO", "HBLNO", "CUSTNO", "CUSTOMERNAME", "VESSEL", "VOYNO", "ETD", "PORTLOAD", "PORTDISCHARGE", "OP", "SALE", "ACCDATE", "BSSTATUSREF", "FEESTATUSREF"]);
+function query() { View.fetch('<%= Url.Action("GetBLListData") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+document.getElementById("grid").onopen = function (row) { View.fetch('<%= Url.Action("GetBLData") %>', { condition: View.key("BSNO", row.BSNO) }, function (r) { View.fill("fields", View.record(r)); }); };
+function openView(u) { var rows = View.need("grid"); if (rows) location.href = u + "?bsno=" + encodeURIComponent(rows[0].BSNO); }
+if (View.query("bsno")) document.getElementById("grid").onopen({ BSNO: View.query("bsno") });
+query();
 </script>
 </asp:Content>

@@ -3,30 +3,17 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBill - MsOpFeeView</h2>
 
-<p><a href="<%= Url.Action("MsFeeHistoryView") %>">MsFeeHistoryView</a></p>
-<div id="search">
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
-<div id="views">
-<button type="button" onclick="openView('MsOpFeeView', '<%= Url.Action("MsOpFeeView") %>')">MsOpFeeView</button>
-</div>
+<p><a href="<%= Url.Action("Edit") %>?bsno=<%: Request["bsno"] %>">Edit</a></p>
+<table id="fields"></table>
+<div id="p_list"><label>dotype (1 结算 / 4 付费申请 / 5 收费申请 / 6 发票申请 / 7 发票) <input name="dotype" value="1" /></label> <button type="button" onclick="list()">GetFeeDoList</button></div>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-<span id="p_GetBLListData"><button type="button" onclick="act_GetBLListData()">GetBLListData</button></span>
-<span id="p_GetBLData"><button type="button" onclick="act_GetBLData()">GetBLData</button></span>
-<fieldset id="p_GetFeeDoList"><legend>GetFeeDoList</legend><label>dotype <input name="dotype" /></label> <button type="button" onclick="act_GetFeeDoList()">GetFeeDoList</button></fieldset>
-<span id="p_GetInvHXFeeDoList"><button type="button" onclick="act_GetInvHXFeeDoList()">GetInvHXFeeDoList</button></span>
-</div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetBLListData() { var f = View.read("p_GetBLListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLListData") %>', f, shown); }
-function act_GetBLData() { var f = View.read("p_GetBLData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLData") %>', f, shown); }
-function act_GetFeeDoList() { var f = View.read("p_GetFeeDoList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetFeeDoList") %>', f, shown); }
-function act_GetInvHXFeeDoList() { var f = View.read("p_GetInvHXFeeDoList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetInvHXFeeDoList") %>', f, shown); }
+// The bill's fee records (ch_fee_do by its BSNO) of a kind: dotype 1 结算, 4 付费申请, 5 收费申请, 6 发票申请, 7 发票.
+var bsno = View.query("bsno");
+View.form("fields", ["BSNO", "OPLBNAME", "MBLNO", "HBLNO", "CUSTOMERNAME", "ETD", "FEESTATUSREF"]);
+View.fetch('<%= Url.Action("GetBLData") %>', { condition: View.key("BSNO", bsno) }, function (r) { View.fill("fields", View.record(r)); });
+function list() { var f = View.read("p_list"); f.condition = View.key("c.BSNO", bsno); View.fetch('<%= Url.Action("GetFeeDoList") %>', f, function (a) { View.table("res", View.found(a)); }); }
+list();
 </script>
 </asp:Content>

@@ -35,6 +35,7 @@
 <button type="button" onclick="openView('PiLiangFenFee', '<%= Url.Action("PiLiangFenFee") %>')">PiLiangFenFee</button>
 <button type="button" onclick="openView('FenAdd', '<%= Url.Action("FenAdd") %>')">FenAdd</button>
 <button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
+<button type="button" onclick="openView('MsOpBill', '<%= Url.Action("Edit", "MsOpBill") %>')">业务费用记录 (MsOpBill)</button>
 <button type="button" onclick="openView('OpCtnDetailEdit', '<%= Url.Action("OpCtnDetailEdit") %>')">OpCtnDetailEdit</button>
 </div>
 <pre id="out"></pre>
