@@ -19,7 +19,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <div id="actions">
-<fieldset id="p_GetBLListData"><legend>GetBLListData</legend><label>condition2 <input name="condition2" /></label> <label>condition3 <input name="condition3" /></label> <label>condition4 <input name="condition4" /></label> <label>strSTARTBILLINGDATE <input name="strSTARTBILLINGDATE" /></label> <label>strENDBILLINGDATE <input name="strENDBILLINGDATE" /></label> <button type="button" onclick="act_GetBLListData()">GetBLListData</button></fieldset>
+<fieldset id="p_GetBLListData"><legend>GetBLListData 计算仓储费</legend><label>客户 CUSTOMERNAME <input id="f_BLCUSTOMER" name="BLCUSTOMER" /></label> <label>WMSNO <input name="BLWMSNO" /></label> <label>strSTARTBILLINGDATE <input name="strSTARTBILLINGDATE" /></label> <label>strENDBILLINGDATE <input name="strENDBILLINGDATE" /></label> <button type="button" onclick="act_GetBLListData()">GetBLListData</button></fieldset>
 <fieldset id="p_GetMblnoDetailList"><legend>GetMblnoDetailList</legend><label>condition2 <input name="condition2" /></label> <button type="button" onclick="act_GetMblnoDetailList()">GetMblnoDetailList</button></fieldset>
 <span id="p_GetFeeDetailList"><button type="button" onclick="act_GetFeeDetailList()">GetFeeDetailList</button></span>
 <fieldset id="p_Save2"><legend>Save2</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_Save2()">Save2</button></fieldset>
@@ -43,7 +43,13 @@ function save() { var rec = View.entered("fields", loaded); View.post('<%= Url.A
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetBLListData() { var f = View.read("p_GetBLListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBLListData") %>', f, shown); }
+// A period's storage fees: the receipts (wms) entered by its end (condition, wms's own WMSDATE and WMSNO: the code puts it into a join of wms_in with wms too),
+// the client's (condition3, on the receipts' rows), the issues by its end (condition4) and in it (condition2, on wms_out_detail's DODATE).
+function act_GetBLListData() { var a = View.all("p_GetBLListData"), f = { start: 0, limit: 1000, sort: "", strSTARTBILLINGDATE: a.strSTARTBILLINGDATE, strENDBILLINGDATE: a.strENDBILLINGDATE };
+    f.condition = a.strENDBILLINGDATE ? "WMSDATE<='" + a.strENDBILLINGDATE.replace(/'/g, "''") + " 23:59:59'" : "1=1"; if (a.BLWMSNO) f.condition += " and " + View.key("WMSNO", a.BLWMSNO);
+    f.condition3 = a.BLCUSTOMER ? View.key("CUSTOMERNAME", a.BLCUSTOMER) : ""; f.condition4 = a.strENDBILLINGDATE ? "DODATE<='" + a.strENDBILLINGDATE.replace(/'/g, "''") + " 23:59:59'" : "";
+    f.condition2 = a.strSTARTBILLINGDATE && f.condition4 ? "DODATE>='" + a.strSTARTBILLINGDATE.replace(/'/g, "''") + "' and " + f.condition4 : "";
+    View.post('<%= Url.Action("GetBLListData") %>', f, shown); }
 function act_GetMblnoDetailList() { var f = View.read("p_GetMblnoDetailList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetMblnoDetailList") %>', f, shown); }
 function act_GetFeeDetailList() { var f = View.read("p_GetFeeDetailList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetFeeDetailList") %>', f, shown); }
 function act_Save2() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Save2"); f.condition = View.condition("search"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Save2") %>', f, query); }
