@@ -5,13 +5,14 @@
 
 <div id="search">
 <label>STARTROW <input name="STARTROW" /></label>
-<label>ACCGID <input name="ACCGID" /></label>
-<label>FCYNO <input name="FCYNO" /></label>
+<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
+<label>FCYNO <input id="f_FCYNO" name="FCYNO" data-op="=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <pre id="out"></pre>
+<table id="result" border="1"></table>
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -25,6 +26,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+View.choice("FCYNO", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CODENAME", "NAME");
 query();
 </script>
 </asp:Content>

@@ -5,38 +5,23 @@
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-<label>TEMPLATE <input name="TEMPLATE" /></label>
-<label>ACCDATE <input name="ACCDATE" /></label>
-<label>LINENUM <input name="LINENUM" /></label>
-</div><div id="qargs">
-<label>TEMPLATE <input name="TEMPLATE" value="<%: Request["TEMPLATE"] ?? "" %>" /></label>
-<label>ACCDATE <input name="ACCDATE" value="<%: Request["ACCDATE"] ?? "" %>" /></label>
-<button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
+<p>LINKGID <span id="line"></span> ACCDATE <span id="month"></span> </p>
+<table id="details" border="1"></table>
+<table id="fields"></table>
+<button type="button" onclick="View.pickCol('ACCNAME', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: View.key('[YEAR]', month.substring(0, 4)) }, 'GID')">选 ACCNAME (科目)</button>
+<button type="button" onclick="save()">SaveEdit</button>
+<button type="button" onclick="del()">DeleteDetail</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-<fieldset id="p_GetDataListStr"><legend>GetDataListStr</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></fieldset>
-<fieldset id="p_GetDataListSQL"><legend>GetDataListSQL</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDataListSQL()">GetDataListSQL</button></fieldset>
-<fieldset id="p_GetDetailList"><legend>GetDetailList</legend><label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetDetailList()">GetDetailList</button></fieldset>
-<fieldset id="p_SaveEdit"><legend>SaveEdit</legend><label>LINKGID <input name="LINKGID" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_SaveEdit()">SaveEdit</button></fieldset>
-<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
-<fieldset id="p_GetRecount"><legend>GetRecount</legend><label>TEMPLATE <input name="TEMPLATE" /></label> <label>ACCDATE <input name="ACCDATE" /></label> <button type="button" onclick="act_GetRecount()">GetRecount</button></fieldset>
-</div>
-<table id="res" border="1"></table>
+<table id="result" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function act_GetDataListStr() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListStr"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
-function act_GetDataListSQL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDataListSQL"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetDataListSQL") %>', f, shown); }
-function act_GetDetailList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetDetailList"); if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDetailList") %>', f, shown); }
-function act_SaveEdit() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEdit"); f.data = JSON.stringify(rows[0]); if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("SaveEdit") %>', f, query); }
-function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
-function act_GetRecount() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetRecount"); if (!f.TEMPLATE) f.TEMPLATE = rows[0].TEMPLATE; if (!f.ACCDATE) f.ACCDATE = rows[0].ACCDATE; View.post('<%= Url.Action("GetRecount") %>', f, shown); }
-query();
+var line = View.query("LINKGID"), month = View.query("ACCDATE"), side = View.query("LINKNUM");
+document.getElementById("line").textContent = line; document.getElementById("month").textContent = month;
+View.form("fields", ["ACCNAME"]);
+document.getElementById("fields").insertRow(-1).innerHTML = '<td><label for="f_OPERATORS">OPERATORS</label></td><td><select id="f_OPERATORS" name="OPERATORS"><option>+</option><option>-</option></select></td>';
+function load() { View.fetch('<%= Url.Action("GetDetailList") %>', { ACCDATE: month, condition: View.key("LINKGID", line) }, function (a) { View.table("details", View.found(a)); }); }
+// a new account of the line: ACCNAME carries the chosen account's GID, as SaveEdit reads it
+function save() { var d = View.all("fields"); View.post('<%= Url.Action("SaveEdit") %>', { data: JSON.stringify(d), LINKGID: line, ACCDATE: month }, load); }
+function del() { var rows = View.need("details"); if (rows && confirm("DeleteDetail?")) View.post('<%= Url.Action("DeleteDetail") %>', { data: JSON.stringify(rows[0]) }, load); }
+load();
 </script>
 </asp:Content>
