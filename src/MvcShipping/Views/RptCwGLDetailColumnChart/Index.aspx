@@ -7,16 +7,16 @@
 <div id="search">
 </div><div id="qargs">
 <label>strACCDATE (yyyy-MM) <input name="strACCDATE" value="<%: Request["strACCDATE"] ?? "" %>" /></label>
-<label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "RMB" %>" /></label>
+<label>strCURRENCY (或 综合本位币) <input id="f_strCURRENCY" name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "RMB" %>" /></label>
 <label>strACCID <input id="f_strACCID" name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'ACCID')">选 strACCID</button>
 <label>strCustNAME <input name="strCustNAME" value="<%: Request["strCustNAME"] ?? "" %>" /></label>
 <label>strDeptName <input name="strDeptName" value="<%: Request["strDeptName"] ?? "" %>" /></label>
 <label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
 <label>strITEMNAME <input name="strITEMNAME" value="<%: Request["strITEMNAME"] ?? "" %>" /></label>
-<label>strSubjectAccount <input name="strSubjectAccount" value="<%: Request["strSubjectAccount"] ?? "" %>" /></label>
-<label>acctype <input name="acctype" value="<%: Request["acctype"] ?? "1" %>" /></label>
-<label>sumfieldtype <input name="sumfieldtype" value="<%: Request["sumfieldtype"] ?? "本期合计" %>" /></label>
-<label>isDETAILED <input name="isDETAILED" value="<%: Request["isDETAILED"] ?? "true" %>" /></label>
+<label>strSubjectAccount <select name="strSubjectAccount"><option></option><option>客户</option><option>部门</option><option>人员</option><option>项目</option></select></label>
+<label>acctype <select name="acctype"><option value="1">1 科目</option><option value="2">2 辅助核算 (strSubjectAccount)</option></select></label>
+<label>sumfieldtype <select name="sumfieldtype"><option>本期合计</option><option>本年累计</option></select></label>
+<label>isDETAILED <select name="isDETAILED"><option>true</option><option>false</option></select></label>
 <button type="button" onclick="query()">查询</button>
 </div>
 <pre id="out"></pre>
@@ -30,6 +30,7 @@ function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.all("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
+View.choice("strCURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CODENAME", "NAME");
 View.booksMonth("qargs", ["strACCDATE"]);   // the chart needs its account (strACCID) before it answers
 </script>
 </asp:Content>
