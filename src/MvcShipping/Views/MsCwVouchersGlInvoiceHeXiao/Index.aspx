@@ -4,6 +4,10 @@
 <h2>MsCwVouchersGlInvoiceHeXiao - Index</h2>
 
 <div id="search">
+<label>BILLNO <input name="BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>INVNO <input name="INVNO" /></label>
+<label>VOUNO <input name="VOUNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
 </div>
@@ -17,7 +21,7 @@
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
+function shown(a) { if (typeof a.Data === "string") View.say(a.Data); else View.table("res", View.found(a)); }
 function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
