@@ -4,31 +4,29 @@
 <h2>系统界面主界面设置 (MsMainForm - Edit)</h2>
 
 <p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-<label>MODULENAME <input name="MODULENAME" /></label>
-<label>MODULETITLE <input name="MODULETITLE" /></label>
-<label>MODULEURL <input name="MODULEURL" /></label>
-<button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>
-</div>
+<h3>我的主界面模块 (GetUserDataList): MODULEWIDTH 与 SORT 可改</h3>
+<table id="mine" border="1"></table>
+<button type="button" onclick="add()">添加选中的模块</button>
+<button type="button" onclick="del()">DeleteUserModule (删除选中的行)</button>
+<button type="button" onclick="save()">SaveUserSetDetail (保存)</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-<span id="p_GetUserDataList"><button type="button" onclick="act_GetUserDataList()">GetUserDataList</button></span>
-<span id="p_GetUserMainList"><button type="button" onclick="act_GetUserMainList()">GetUserMainList</button></span>
-<span id="p_SaveUserSetDetail"><button type="button" onclick="act_SaveUserSetDetail()">SaveUserSetDetail</button></span>
-<span id="p_DeleteUserModule"><button type="button" onclick="act_DeleteUserModule()">DeleteUserModule</button></span>
-</div>
-<table id="res" border="1"></table>
+<h3>模块 (GetDataList)</h3>
+<table id="mods" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function act_GetUserDataList() { var f = View.read("p_GetUserDataList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserDataList") %>', f, shown); }
-function act_GetUserMainList() { var f = View.read("p_GetUserMainList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetUserMainList") %>', f, shown); }
-function act_SaveUserSetDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveUserSetDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveUserSetDetail") %>', f, query); }
-function act_DeleteUserModule() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteUserModule?")) return; var f = View.read("p_DeleteUserModule"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteUserModule") %>', f, query); }
-query();
+var cols = ["GID", "MODULEID", "MODULENAME", "MODULETITLE", "MODULEWIDTH", "SORT"];
+function pick(row) { var d = {}; for (var i = 0; i < cols.length; i++) d[cols[i]] = View.text(row[cols[i]]); return d; }
+function load() { View.fetch('<%= Url.Action("GetUserDataList") %>', { condition: "", sort: "" }, function (a) { var t = document.getElementById("mine"); View.table("mine", View.found(a).map(pick)); t.deleted = []; View.editable("mine"); }); }
+View.fetch('<%= Url.Action("GetDataList") %>', { condition: "", sort: "" }, function (a) { View.table("mods", View.found(a)); });
+// a chosen module as a new row of the user's set: its own GID, the module's GID as MODULEID, after the others
+function add() {
+    var mods = View.need("mods"); if (!mods) return;
+    var rows = document.getElementById("mine").rowsData || [];
+    for (var i = 0; i < mods.length; i++) rows.push({ GID: View.guid(), MODULEID: mods[i].GID, MODULENAME: mods[i].MODULENAME, MODULETITLE: mods[i].MODULETITLE, MODULEWIDTH: View.text(mods[i].MODULEWIDTH), SORT: String(rows.length + 1) });
+    View.table("mine", rows); View.editable("mine");
+}
+function del() { var rows = View.need("mine"); if (rows && confirm("DeleteUserModule?")) View.post('<%= Url.Action("DeleteUserModule") %>', { data: JSON.stringify({ GID: rows[0].GID }) }, load); }
+// the whole set replaces the user's rows
+function save() { View.post('<%= Url.Action("SaveUserSetDetail") %>', { body: JSON.stringify(View.rowsOf("mine")) }, function (a) { if (a.Success) load(); }); }
+load();
 </script>
 </asp:Content>

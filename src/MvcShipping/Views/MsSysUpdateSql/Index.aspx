@@ -10,25 +10,28 @@
 <button type="button" onclick="query()">查询</button>
 </div>
 <div id="views">
-<button type="button" onclick="openView('InvIndex', '<%= Url.Action("InvIndex") %>')">InvIndex</button>
+<button type="button" onclick="openView('InvIndex', '<%= Url.Action("InvIndex") %>')">InvIndex (选中的脚本的表单, GetData)</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_GetData"><legend>GetData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetData()">GetData</button></fieldset>
+<button type="button" onclick="addRow()">新行</button>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail</button></span>
+<span id="p_SaveDetail"><button type="button" onclick="act_SaveDetail()">SaveDetail (保存列表的行)</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
-function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
+// the scripts edited in place (SQLVER, SORT, SQLTEXT, REMARKS typed into the cells); a new one has GID *, as SaveDetail reads it
+var cols = ["GID", "SQLVER", "SORT", "SQLTEXT", "REMARKS", "INPUTBY", "INPUTBYREF", "INPUTTIME"];
+function pick(row) { var d = {}; for (var i = 0; i < cols.length; i++) d[cols[i]] = View.text(row[cols[i]]); return d; }
+function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a).map(pick)); View.editable("grid"); }); }
+function addRow() { var t = document.getElementById("grid"), rows = t.rowsData || []; rows.push({ GID: "*", SQLVER: "", SORT: "0", SQLTEXT: "", REMARKS: "", INPUTBY: "", INPUTBYREF: "", INPUTTIME: "" }); View.table("grid", rows); View.editable("grid"); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetData() { var f = View.read("p_GetData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetData") %>', f, shown); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_SaveDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify({ GID: rows[0].GID }); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_SaveDetail() { var f = View.read("p_SaveDetail"); f.body = JSON.stringify(View.rowsOf("grid")); View.post('<%= Url.Action("SaveDetail") %>', f, query); }
 query();
 </script>
 </asp:Content>
