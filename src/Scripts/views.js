@@ -69,7 +69,7 @@ var View = {
     // The chosen rows of a table, as the objects that it was filled with.
     chosen: function (tableId) {
         var table = document.getElementById(tableId), list = [];
-        if (!table.tBodies[0]) return list;
+        if (!table || !table.tBodies[0]) return list;
         for (var i = 0; i < table.tBodies[0].rows.length; i++)
             if (table.tBodies[0].rows[i].className === "selected") list.push(table.rowsData[i]);
         return list;

@@ -17,7 +17,9 @@
 <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取费用数据</button>
 </div>
 <div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <button type="button" onclick="AddBill()">AddBill 新增应付核销</button></div>
+<h3>GetBillList 核销的应付费用</h3>
 <div> <button type="button" onclick="DelBill()">DelBill 删除账单</button></div>
+<table id="sub_GetBillList" border="1"></table>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交</button></div>
 <div> <button type="button" onclick="SubmitAuditBack()">SubmitAuditBack 反提交</button></div>
 </div>
@@ -27,8 +29,9 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BILLNO", "BILLSTATUS", "CURR", "CUSTOMERNAME", "INVOICECUSTNAME", "INVNO", "AMOUNT", "INVAMOUNT", "TAXRATE", "TAX", "INVDATE", "TAXCODE", "ADDRTEL", "BANK", "REMARKS", "ISAPP", "OP", "OPDATE", "BALBILLNO", "PAYBILLNO"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.BILLNO ? View.key("BILLNO", loaded.BILLNO) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        if (loaded.BILLNO) View.load("sub_GetBillList", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", loaded.BILLNO), sort: "" });
     });
 }
 function save() {
@@ -52,7 +55,7 @@ function GetFeeDetailList() {
     View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { condition: View.condition("search") });
 }
 function DelBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("sub_GetBillList"); if (!rows) return;
     if (!confirm("DelBill?")) return;
     View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "billno") }, function (r) { if (r.Success || r.success) load(); });
 }

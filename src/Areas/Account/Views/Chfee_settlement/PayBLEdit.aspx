@@ -6,6 +6,16 @@
 <label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <button type="button" onclick="save()">保存</button>
+<div id="feesearch">
+<label>BSNO <input name="b.BSNO" /></label>
+<label>MBLNO <input name="b.MBLNO" /></label>
+<label>FEETYPE <select name="f.FEETYPE"><option value="2">2</option><option value="">全部</option></select></label>
+<button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button>
+<button type="button" onclick="AddBill()">AddBill 添加账款费用</button>
+</div>
+<h3>GetBillList 获取结算账款明细</h3>
+<button type="button" onclick="DelBill()">DelBill 删除账款</button>
+<table id="sub_GetBillList" border="1"></table>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
@@ -22,8 +32,10 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        if (handle === "add") document.getElementById("f_SETTLEMODE").value = "0";   // settled by fees (Delete's settlemode 0)
+        load_GetBillList();
     });
 }
 function save() {
@@ -31,7 +43,21 @@ function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_GetBillList();
     });
+}
+function load_GetBillList() { View.load("sub_GetBillList", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }); }
+// the customer's fees (of the settlement's CUSTOMERNAME) that are still open; the chosen ones added by AddBill (feesql f.GID in their CH_IDs)
+function GetFeeDataList() {
+    var c = View.condition("feesearch"), cust = View.key("f.CUSTOMERNAME", View.col(loaded, "CUSTOMERNAME"));
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: cust + (c ? " and " + c : ""), billtype: 2 });
+}
+function AddBill() {
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.col(loaded, "CUSTOMERNAME"), billcurr: View.col(loaded, "CURR"), billtype: 2 }, load);
+}
+function DelBill() {
+    var rows = View.need("sub_GetBillList"); if (!rows || !confirm("DelBill?")) return;
+    View.post('<%= Url.Action("DelBill") %>', { data: JSON.stringify(rows), billno: View.col(loaded, "BILLNO"), billtype: 2 }, function (r) { if (r.Success || r.success) load(); });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }

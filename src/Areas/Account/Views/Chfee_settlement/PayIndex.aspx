@@ -11,6 +11,8 @@
 <button type="button" onclick="openView('<%= Url.Action("PayAppEdit") %>')">PayAppEdit</button>
 <button type="button" onclick="openView('<%= Url.Action("PayBLEdit") %>')">PayBLEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("PayEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PayBLEdit") %>?handle=add'">新增 按费用 (PayBLEdit)</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PayInvEdit") %>?handle=add'">新增 按发票 (PayInvEdit)</button>
 <button type="button" onclick="edit()">编辑</button>
 <button type="button" onclick="openView('<%= Url.Action("PayInvEdit") %>')">PayInvEdit</button>
 <button type="button" onclick="openView('<%= Url.Action("SettementView") %>')">SettementView</button>
@@ -23,7 +25,7 @@
 <div><label>billtype <input id="a_GetBillDataList_billtype" value="0" /></label> <button type="button" onclick="GetBillDataList()">GetBillDataList 添加账款费用中客户信息</button></div>
 <div> <button type="button" onclick="GetFeeDetailList()">GetFeeDetailList 获取结算费用列表</button></div>
 <div><label>billtype <input id="a_GetAddSum_billtype" value="0" /></label> <button type="button" onclick="GetAddSum()">GetAddSum 统计账款CNY/USD费用金额总和</button></div>
-<div><label>settlemode <input id="a_Delete_settlemode" value="0" /></label> <button type="button" onclick="Delete()">Delete 删除结算与明细数据</button></div>
+<div><label>settlemode <input id="a_Delete_settlemode" value="" /></label> <button type="button" onclick="Delete()">Delete 删除结算与明细数据</button></div>
 <div><label>remark <input id="a_Lock_remark" value="" /></label> <button type="button" onclick="Lock()">Lock 结算单锁定</button></div>
 <div> <button type="button" onclick="UnLock()">UnLock 结算单解锁</button></div>
 <div> <button type="button" onclick="LockList()">LockList 结算单锁定</button></div>
@@ -51,26 +53,29 @@ function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edi
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+// the chosen settlement's fees (BILLNO of ch_fee_do) and its customer's open fees (f.CUSTOMERNAME of ch_fee), else the search box
+function stlCond(col) { var rows = View.chosen("grid"); return rows.length ? View.key(col, View.col(rows[0], "BILLNO")) : View.condition("search"); }
+function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetDataListStr_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: stlCond("c.BILLNO"), sort: "" });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: stlCond("BILLNO") });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: custCond() });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.condition("search"), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: custCond(), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -97,7 +102,7 @@ function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAppBodyList() {
-    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: stlCond("f.BILLNO") });
 }
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

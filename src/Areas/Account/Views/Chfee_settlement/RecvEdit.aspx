@@ -39,7 +39,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
         load_GetRecvdetailList();
         load_GetRecvInvdetailList();
@@ -64,9 +64,14 @@ function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action
 function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+var invRows = null;   // the invoices chosen; where AddRecvInvAppDetail answers the other currencies' rates, they are typed (EXRATE) and chosen in #result, and it is pressed again
 function AddRecvInvAppDetail() {
-    var rows = View.need(View.last || "result"); if (!rows) return;
-    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
+    var res = document.getElementById("result"), rates = View.last === "result" && invRows && View.col((res.rowsData || [])[0], "EXRATE") !== "" ? View.need("result") : null;
+    if (!rates) { invRows = View.need(View.last || "result"); if (!invRows) return; }
+    View.post('<%= Url.Action("AddRecvInvAppDetail") %>', { bill: View.col(loaded, "BILLNO"), data: JSON.stringify(invRows), curr: View.val("a_AddRecvInvAppDetail_curr", loaded, "CURR"), storeCurrExrate: JSON.stringify(rates || []), billtype: View.val("a_AddRecvInvAppDetail_billtype", loaded, "billtype") }, function (r) {
+        var d = r.Data || r.data;
+        if (d instanceof Array) { View.table("result", d); View.editable("result"); } else if (r.Success || r.success) load();
+    });
 }
 function DelRecvInvAppBill() {
     var rows = View.need(View.last || "result"); if (!rows) return;

@@ -11,12 +11,14 @@
 <button type="button" onclick="openView('<%= Url.Action("RecvAppEdit") %>')">RecvAppEdit</button>
 <button type="button" onclick="openView('<%= Url.Action("RecvBLEdit") %>')">RecvBLEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("RecvEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="location.href = '<%= Url.Action("RecvBLEdit") %>?handle=add'">新增 按费用 (RecvBLEdit)</button>
+<button type="button" onclick="location.href = '<%= Url.Action("RecvInvEdit") %>?handle=add'">新增 按发票 (RecvInvEdit)</button>
 <button type="button" onclick="edit()">编辑</button>
 <button type="button" onclick="openView('<%= Url.Action("RecvInvEdit") %>')">RecvInvEdit</button>
 <button type="button" onclick="openView('<%= Url.Action("SettementView") %>')">SettementView</button>
 </div>
 <div id="acts">
-<div><label>settlemode <input id="a_DeleteRecv_settlemode" value="0" /></label> <button type="button" onclick="DeleteRecv()">DeleteRecv 删除结算与明细数据</button></div>
+<div><label>settlemode <input id="a_DeleteRecv_settlemode" value="" /></label> <button type="button" onclick="DeleteRecv()">DeleteRecv 删除结算与明细数据</button></div>
 <div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
 <div> <button type="button" onclick="GetRecvInvList()">GetRecvInvList 获取应收发票核销结算主表信息</button></div>
 </div>
