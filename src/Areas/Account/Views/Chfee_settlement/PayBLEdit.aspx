@@ -34,6 +34,7 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        if (handle === "add") document.getElementById("f_BILLTYPE").value = "2";   // the side the lists show (BILLTYPE 2)
         if (handle === "add") document.getElementById("f_SETTLEMODE").value = "0";   // settled by fees (Delete's settlemode 0)
         load_GetBillList();
     });

@@ -40,6 +40,7 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        if (handle === "add") document.getElementById("f_BILLTYPE").value = "2";   // the side the lists show (BILLTYPE 2)
         load_GetPaydetailList();
         load_GetPayInvdetailList();
     });
