@@ -5,6 +5,9 @@
 <div id="search">
 <label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
+<label>BSNO <input name="B.BSNO" /></label>
+<label>MBLNO <input name="B.MBLNO" /></label>
+<label>CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Account_MonthLock.xls')">导出</button>
 </div>

@@ -5,6 +5,9 @@
 <div id="search">
 <label>type <input id="q_type" value="<%: Request["type"] ?? "" %>" /></label>
 <label>printstr <input id="q_printstr" value="<%: Request["printstr"] ?? "" %>" /></label>
+<label>BSNO <input name="B.BSNO" /></label>
+<label>MBLNO <input name="B.MBLNO" /></label>
+<label>CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Account_MonthLock.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Chfee_lockDetail") %>'">Chfee_lockDetail</button>
@@ -19,7 +22,7 @@
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("BsListData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "", type: View.val("q_type"), printstr: View.val("q_printstr") }); }
 function GetMonthsData() {
-    View.load("result", '<%= Url.Action("GetMonthsData") %>', {});
+    View.fetch('<%= Url.Action("GetMonthsData") %>', {}, function (r) { View.table("result", [r.MonthNewData || {}]); });   // the next month to close
 }
 query();
 </script>
