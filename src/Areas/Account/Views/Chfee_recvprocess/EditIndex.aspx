@@ -2,49 +2,49 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>收费处理 (Chfee_recvprocess - EditIndex)</h2>
-<table id="fields"></table>
-<label>accountsdata <input id="a_Save_accountsdata" value="" /></label>
-<label>prepaydata <input id="a_Save_prepaydata" value="" /></label>
-<label>ahsrdata <input id="a_Save_ahsrdata" value="" /></label>
-<label>financialdata <input id="a_Save_financialdata" value="" /></label>
-<label>advancedata <input id="a_Save_advancedata" value="" /></label>
-<label>billtype <input id="a_Save_billtype" value="0" /></label>
-<label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
-<button type="button" onclick="save()">保存</button>
-<div id="acts">
-<div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
-<div><button type="button" onclick="pick_CURR()">选择 CURR (GetCodeCurrencyList)</button></div>
-<div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><button type="button" onclick="pick_SETTLEUSER()">选择 SETTLEUSER (GetUserRefList)</button></div>
-<div><button type="button" onclick="pick_BS_CUSTOMERNAME()">选择 BS_CUSTOMERNAME (GetCustomRefList)</button></div>
-<div><button type="button" onclick="pick_AUDITUSER()">选择 AUDITUSER (GetUserRefList)</button></div>
-<div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
-<div><button type="button" onclick="pick_CUSTACCOUNT()">选择 CUSTACCOUNT (GetCustomACCOUNTList)</button></div>
+<div id="search">
+<label>BILLNO <input name="cm.BILLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>BILLSTATUS <input name="cm.BILLSTATUS" /></label>
+<label>VOUCHERNO <input name="VOUCHERNO" /></label>
+<label>self <input id="q_self" value="<%: Request["self"] ?? "0" %>" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="View.exportGrid('grid', 'Chfee_recvprocess.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Entry") %>'">Entry</button>
+<button type="button" onclick="location.href = '<%= Url.Action("EntryIndex") %>'">EntryIndex</button>
 </div>
+<div id="acts">
+<div><label>CUSTOMERNAME <input id="f_CUSTOMERNAME" value="" /></label> <label>SETTLEUSER <input id="f_SETTLEUSER" value="" /></label> <button type="button" onclick="SaveInfo()">SaveInfo</button></div>
+<div> <button type="button" onclick="Delete()">Delete 删除账单</button></div>
+<div><label>status <select id="a_UpdateStatus_status"><option>submit</option><option>cancelsubmit</option><option>Confirm</option><option>CancelConfirm</option><option>SubmitAudit</option><option>CancelSubmitAudit</option><option>Audit</option><option>CancelAudit</option></select></label> <button type="button" onclick="UpdateStatus()">UpdateStatus 更改账单确认状态</button></div>
+</div>
+<table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
-function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
-    });
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), self: View.val("q_self") }); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+function SaveInfo() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveInfo") %>', { BILLNO: View.col(rows[0], "BILLNO"), CUSTOMERNAME: View.val("f_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), SETTLEUSER: View.val("f_SETTLEUSER", View.chosen(View.last || "grid")[0], "SETTLEUSER") }, function (r) { if (r.Success || r.success) query(); });
 }
-function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), accountsdata: View.val("a_Save_accountsdata", loaded, "accountsdata"), prepaydata: View.val("a_Save_prepaydata", loaded, "prepaydata"), ahsrdata: View.val("a_Save_ahsrdata", loaded, "ahsrdata"), financialdata: View.val("a_Save_financialdata", loaded, "financialdata"), advancedata: View.val("a_Save_advancedata", loaded, "advancedata"), billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange") }, function (r) {
-        var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
-    });
+function Delete() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    if (!confirm("Delete?")) return;
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
-function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_SETTLEUSER() { View.picker("SETTLEUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
-function pick_BS_CUSTOMERNAME() { View.picker("BS_CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_AUDITUSER() { View.picker("AUDITUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
-function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_CUSTACCOUNT() { View.picker("CUSTACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-load();
+function UpdateStatus() {
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("UpdateStatus") %>', { bill: (View.col(rows[0], "bill") || View.col(rows[0], "BILLNO")), status: View.val("a_UpdateStatus_status", View.chosen(View.last || "grid")[0], "status") }, function (r) { if (r.Success || r.success) query(); });
+}
+View.choice("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CustName", "CodeAndName");
+View.choice("SETTLEUSER", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "GID", "CodeAndName");
+query();
 </script>
 </asp:Content>

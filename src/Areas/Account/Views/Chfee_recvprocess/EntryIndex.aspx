@@ -12,6 +12,8 @@
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_recvprocess.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Audit") %>'">Audit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Entry") %>'">Entry</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
 </div>
 <table id="grid" border="1"></table>
 <pre id="out"></pre>
