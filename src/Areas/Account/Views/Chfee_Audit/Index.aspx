@@ -5,9 +5,9 @@
 <div id="search">
 <label>BsNo <input name="ch_fee.BsNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
-<label>bsno <input id="q_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
+<label>bsno <input id="f_bsno" value="<%: Request["bsno"] ?? "" %>" /></label>
 <label>type <input id="q_type" value="<%: Request["type"] ?? "0" %>" /></label>
-<label>optype <input id="q_optype" value="<%: Request["optype"] ?? "" %>" /></label>
+<label>optype <select id="q_optype"></select></label>
 <label>isAll <input id="q_isAll" value="<%: Request["isAll"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Chfee_Audit.xls')">导出</button>
@@ -16,21 +16,21 @@
 <div id="acts">
 <div> <button type="button" onclick="GetBLListData()">GetBLListData</button></div>
 <div> <button type="button" onclick="GetBLData()">GetBLData</button></div>
-<div><label>optype <input id="a_Audit_optype" value="" /></label> <button type="button" onclick="Audit()">Audit 审核</button></div>
-<div><label>optype <input id="a_AuditBack_optype" value="" /></label> <label>reasean <input id="a_AuditBack_reasean" value="" /></label> <button type="button" onclick="AuditBack()">AuditBack 审批退回</button></div>
-<div><label>optype <input id="a_SubmitAudit_optype" value="" /></label> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交当选和批量提交</button></div>
-<div><label>optype <input id="a_SubmitAuditNew_optype" value="" /></label> <button type="button" onclick="SubmitAuditNew()">SubmitAuditNew 提交当选和批量提交</button></div>
-<div><label>optype <input id="a_SubmitAuditBL_optype" value="" /></label> <button type="button" onclick="SubmitAuditBL()">SubmitAuditBL</button></div>
-<div><label>optype <input id="a_GetErrorFeeMbl_optype" value="" /></label> <label>feetype <input id="a_GetErrorFeeMbl_feetype" value="0" /></label> <button type="button" onclick="GetErrorFeeMbl()">GetErrorFeeMbl</button></div>
-<div><label>optype <input id="a_CancelAudit_optype" value="" /></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
-<div><label>optype <input id="a_ShenModify_optype" value="" /></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
-<div><label>optype <input id="a_ShenDelete_optype" value="" /></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
-<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /></label> <label>optype <input id="a_CancelShen_optype" value="" /></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
-<div><label>optype <input id="a_AuditBackShen_optype" value="" /></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen</button></div>
-<div><label>optype <input id="a_AuditShen_optype" value="" /></label> <label>Feestatus <input id="a_AuditShen_Feestatus" value="0" /></label> <button type="button" onclick="AuditShen()">AuditShen</button></div>
-<div><label>optype <input id="a_AuditShenNew_optype" value="" /></label> <button type="button" onclick="AuditShenNew()">AuditShenNew 结算审批</button></div>
+<div><label>optype <select id="a_Audit_optype"></select></label> <button type="button" onclick="Audit()">Audit 审核</button></div>
+<div><label>optype <select id="a_AuditBack_optype"></select></label> <label>reasean <input id="a_AuditBack_reasean" value="" /></label> <button type="button" onclick="AuditBack()">AuditBack 审批退回</button></div>
+<div><label>optype <select id="a_SubmitAudit_optype"></select></label> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交当选和批量提交</button></div>
+<div><label>optype <select id="a_SubmitAuditNew_optype"></select></label> <button type="button" onclick="SubmitAuditNew()">SubmitAuditNew 提交当选和批量提交</button></div>
+<div><label>optype <select id="a_SubmitAuditBL_optype"></select></label> <button type="button" onclick="SubmitAuditBL()">SubmitAuditBL</button></div>
+<div><label>optype <select id="a_GetErrorFeeMbl_optype"></select></label> <label>feetype <input id="a_GetErrorFeeMbl_feetype" value="0" /></label> <button type="button" onclick="GetErrorFeeMbl()">GetErrorFeeMbl</button></div>
+<div><label>optype <select id="a_CancelAudit_optype"></select></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
+<div><label>optype <select id="a_ShenModify_optype"></select></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
+<div><label>optype <select id="a_ShenDelete_optype"></select></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
+<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /></label> <label>optype <select id="a_CancelShen_optype"></select></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
+<div><label>optype <select id="a_AuditBackShen_optype"></select></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen</button></div>
+<div><label>optype <select id="a_AuditShen_optype"></select></label> <label>Feestatus <input id="a_AuditShen_Feestatus" value="0" /></label> <button type="button" onclick="AuditShen()">AuditShen</button></div>
+<div><label>optype <select id="a_AuditShenNew_optype"></select></label> <button type="button" onclick="AuditShenNew()">AuditShenNew 结算审批</button></div>
 <div> <button type="button" onclick="NoIvoice()">NoIvoice 费用无需开票</button></div>
-<div><label>optype <input id="a_UpLock_optype" value="" /></label> <button type="button" onclick="UpLock()">UpLock 提交时上锁</button></div>
+<div><label>optype <select id="a_UpLock_optype"></select></label> <button type="button" onclick="UpLock()">UpLock 提交时上锁</button></div>
 <div> <button type="button" onclick="CancelNoIvoice()">CancelNoIvoice 取消费用无需开票</button></div>
 <div> <button type="button" onclick="SelAudit()">SelAudit 选中审核</button></div>
 <div> <button type="button" onclick="AllAudit()">AllAudit 全选审核</button></div>
@@ -39,9 +39,24 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("q_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
+// optype: the business whose fees these are, a select of the values the code reads (SubmitAudit, SubmitAuditNew/BL and CancelAudit
+// read op_Seae ... op_Bulk capitalised, the others op_seae ...); an action's choice follows the search's
+var OPTYPES = ["op_seae", "op_zenmerio", "op_aire", "op_airi", "op_apply", "op_bulk", "op_other", "tValreRelPcHead", "op_railway"];
+(function () {
+    var sels = document.querySelectorAll("select[id$=_optype]"), q = document.getElementById("q_optype");
+    for (var i = 0; i < sels.length; i++) {
+        var up = /^a_(SubmitAudit|SubmitAuditNew|SubmitAuditBL|CancelAudit)_/.test(sels[i].id);
+        if (sels[i] === q) sels[i].options.add(new Option("", ""));
+        for (var j = 0; j < OPTYPES.length; j++) sels[i].options.add(new Option(OPTYPES[j], up && j < 6 ? "op_" + OPTYPES[j].charAt(3).toUpperCase() + OPTYPES[j].slice(4) : OPTYPES[j]));
+    }
+    q.onchange = function () {
+        for (var i = 0; i < sels.length; i++) if (sels[i] !== q) for (var j = 0; j < sels[i].options.length; j++) if (sels[i].options[j].value.toLowerCase() === q.value.toLowerCase()) sels[i].selectedIndex = j;
+    };
+    q.value = "<%: Request["optype"] ?? "" %>"; q.onchange();
+})();
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("f_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
 function GetBLListData() {
-    View.load("result", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.pickCol("bsno", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: "" }, "BSNO");   // a bill double-clicked is the bsno whose fees 查询 lists
 }
 function GetBLData() {
     View.load("result", '<%= Url.Action("GetBLData") %>', { condition: View.condition("search") });
