@@ -37,6 +37,8 @@
 <div> <button type="button" onclick="GetRecvDCList()">GetRecvDCList 获取结算抛费删除列表</button></div>
 <div> <button type="button" onclick="GetAdvancePayment()">GetAdvancePayment 获取预付款</button></div>
 </div>
+<h3>GetPaydetailList 结算的申请</h3>
+<table id="sub_GetPaydetailList" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
@@ -45,6 +47,7 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        View.load("sub_GetPaydetailList", '<%= Url.Action("GetPaydetailList") %>', { billno: View.col(loaded, "BILLNO") });
         if (handle === "add") document.getElementById("f_BILLTYPE").value = "2";   // the side the lists show (BILLTYPE 2)
         if (handle === "add") document.getElementById("f_SETTLEMODE").value = "1";   // settled by applications (Delete's settlemode 1)
     });
@@ -81,9 +84,14 @@ function AddAppDetail() {
     var rows = View.need(View.last || "result"); if (!rows) return;
     View.post('<%= Url.Action("AddAppDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddAppDetail_curr", loaded, "curr"), billtype: View.val("a_AddAppDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
+var dcRows = null;   // the applications chosen; where AddAppDCDetail answers the other currencies' rates, they are typed (EXRATE) and chosen in #result, and it is pressed again
 function AddAppDCDetail() {
-    var rows = View.need(View.last || "result"); if (!rows) return;
-    View.post('<%= Url.Action("AddAppDCDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddAppDCDetail_curr", loaded, "curr"), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddAppDCDetail_addcurr", loaded, "addcurr") }, function (r) { if (r.Success || r.success) load(); });
+    var res = document.getElementById("result"), rates = View.last === "result" && dcRows && View.col((res.rowsData || [])[0], "EXRATE") !== "" ? View.need("result") : null;
+    if (!rates) { dcRows = View.need(View.last || "result"); if (!dcRows) return; }
+    View.post('<%= Url.Action("AddAppDCDetail") %>', { bill: View.col(loaded, "BILLNO"), data: JSON.stringify(dcRows), curr: View.val("a_AddAppDCDetail_curr", loaded, "CURR"), storeCurrExrate: JSON.stringify(rates || []), billtype: View.val("a_AddAppDCDetail_billtype", loaded, "billtype"), addcurr: View.val("a_AddAppDCDetail_addcurr", dcRows[0], "CURR") }, function (r) {
+        var d = r.Data || r.data;
+        if (d instanceof Array) { View.table("result", d); View.editable("result"); } else if (r.Success || r.success) load();
+    });
 }
 function DelAppBill() {
     var rows = View.need(View.last || "result"); if (!rows) return;

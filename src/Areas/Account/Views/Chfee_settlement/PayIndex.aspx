@@ -12,6 +12,7 @@
 <button type="button" onclick="openView('<%= Url.Action("PayBLEdit") %>')">PayBLEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("PayEdit") %>?handle=add'">新增</button>
 <button type="button" onclick="location.href = '<%= Url.Action("PayBLEdit") %>?handle=add'">新增 按费用 (PayBLEdit)</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PayAppEdit") %>?handle=add'">新增 按申请 (PayAppEdit)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("PayInvEdit") %>?handle=add'">新增 按发票 (PayInvEdit)</button>
 <button type="button" onclick="edit()">编辑</button>
 <button type="button" onclick="openView('<%= Url.Action("PayInvEdit") %>')">PayInvEdit</button>

@@ -12,6 +12,7 @@
 <button type="button" onclick="openView('<%= Url.Action("RecvBLEdit") %>')">RecvBLEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("RecvEdit") %>?handle=add'">新增</button>
 <button type="button" onclick="location.href = '<%= Url.Action("RecvBLEdit") %>?handle=add'">新增 按费用 (RecvBLEdit)</button>
+<button type="button" onclick="location.href = '<%= Url.Action("RecvAppEdit") %>?handle=add'">新增 按申请 (RecvAppEdit)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("RecvInvEdit") %>?handle=add'">新增 按发票 (RecvInvEdit)</button>
 <button type="button" onclick="edit()">编辑</button>
 <button type="button" onclick="openView('<%= Url.Action("RecvInvEdit") %>')">RecvInvEdit</button>
