@@ -5,6 +5,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="pick_PcNo()">选择 PcNo (MsKfJh)</button>
 <button type="button" onclick="pick_PluCode()">选择 PluCode</button>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -23,6 +24,8 @@ function save() {
     });
 }
 function pick_PluCode() { View.picker("PluCode", '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: "", condition: "" }, { PluName: "PluName", Spec: "Spec", Unit: "Unit" }); }
+// the batch, chosen from the stock-in rows that carry one (its price, FPrice, is that row's)
+function pick_PcNo() { View.picker("PcNo", '<%= Url.Action("GetBodyInfoList", "MsKfJh") %>', { condition: "PcNo<>''" }, { PluCode: "PluCode", PluName: "PluName", Spec: "Spec", Unit: "Unit", JhBillNo: "BillNo", TyreType: "TyreType" }); }
 load();
 </script>
 </asp:Content>

@@ -6,7 +6,7 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetBodyList</h3>
-<button type="button" onclick="View.addRow('sub_GetBodyList', ['PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'JhCount', 'JhTotal', 'Remark'])">添加行</button>
+<button type="button" onclick="View.addRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'JhCount', 'JhTotal', 'Remark', 'PcNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: '', condition: '' }, { PluCode: 'PluCode', PluName: 'PluName', Spec: 'Spec', Unit: 'Unit' })">选中行的 PluCode (MsTruckPlu)</button>
 <table id="sub_GetBodyList" border="1"></table>
