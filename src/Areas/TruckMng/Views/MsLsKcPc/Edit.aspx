@@ -5,6 +5,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="pick_CkCode()">选择 CkCode (MsLsKc)</button>
+<button type="button" onclick="pick_PcNo()">选择 PcNo (MsKfJh)</button>
 <button type="button" onclick="pick_PluCode()">选择 PluCode</button>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -23,6 +25,8 @@ function save() {
     });
 }
 function pick_PluCode() { View.picker("PluCode", '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: "", condition: "" }, { Spec: "Spec", Unit: "Unit" }); }
+function pick_CkCode() { View.picker("CkCode", '<%= Url.Action("GetCkCodeList", "MsLsKc") %>', {}, { CkCode: "OrgCode" }); }
+function pick_PcNo() { View.picker("PcNo", '<%= Url.Action("GetBodyInfoList", "MsKfJh") %>', { condition: "PcNo<>''" }, { PluCode: "PluCode", Spec: "Spec", Unit: "Unit" }); }
 load();
 </script>
 </asp:Content>
