@@ -11,13 +11,15 @@
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadEdit.xls')">导出</button>
 </div>
 <div id="acts">
-<div> <button type="button" onclick="SaveList()">SaveList 保存派车单</button></div>
+<div> <button type="button" onclick="View.addRow('grid', ['BillNo', 'ExpDate', 'CustomerName', 'TruckNo', 'DrvName', 'MblNo', 'ContainerType', 'ContainerQty', 'DstArea', 'DetiNation', 'LoadPlace'])">新行</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '', query: '' }, { TruckNo: 'TruckNo' })">选中行的 TruckNo (ValreRelPc)</button>
+<button type="button" onclick="SaveList()">SaveList 保存派车单</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { View.editable("grid"); }); }
 function SaveList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });

@@ -3,6 +3,12 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>派车单运营统计 (MsRptPcHeadOperate - Index)</h2>
 <div id="search">
+<label>BillNo <input name="A.BillNo" /></label>
+<label>MblNo <input name="A.MblNo" /></label>
+<label>CustomerName <input name="A.CustomerName" /></label>
+<label>TruckNo <input name="A.TruckNo" /></label>
+<label>ExpDate from <input name="A.ExpDate" data-op=">=" /></label>
+<label>ExpDate to <input name="A.ExpDate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadOperate.xls')">导出</button>
 </div>
