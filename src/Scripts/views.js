@@ -424,3 +424,17 @@ View.letter = function (urls, names) {
         });
     };
 };
+
+// --- j48a (J, issue 48) ---
+// Rows for a save whose code cuts a date to its first 10 characters (Substring(0, 10)): the dates that the
+// lists show as the site's culture writes them (2026-1-5 8:00:00) sent as yyyy-MM-dd HH:mm:ss.
+View.isoDates = function (rows) {
+    return rows.map(function (r) {
+        var d = {};
+        for (var k in r) {
+            var m = /^(\d{4})-(\d{1,2})-(\d{1,2})(?: (\d{1,2}):(\d\d):(\d\d))?$/.exec(View.text(r[k])), p = function (s) { return ("0" + s).slice(-2); };
+            d[k] = m ? m[1] + "-" + p(m[2]) + "-" + p(m[3]) + (m[4] ? " " + p(m[4]) + ":" + m[5] + ":" + m[6] : "") : r[k];
+        }
+        return d;
+    });
+};

@@ -22,7 +22,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { View.editable("grid"); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BillNo", View.col(row, "BillNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
@@ -32,7 +32,7 @@ function GetDataFenList() {
 }
 function SaveWFSDList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveWFSDList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SaveWFSDList") %>', { data: JSON.stringify(View.isoDates(rows)) }, function (r) { if (r.Success || r.success) query(); });
 }
 function CreatePC() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
