@@ -3,7 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>领用报表 (RPT_ly - Index)</h2>
 <div id="search">
-<label>CUSTOMERNAME <input name="X.CUSTOMERNAME" /></label>
+<label>CUSTOMERNAME <input name="M.CUSTOMERNAME" /></label>
+<label>MblNo <input name="N.MblNo" /></label>
+<label>CustDate from <input name="N.CustDate" data-op=">=" /></label>
+<label>CustDate to <input name="N.CustDate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RPT_ly.xls')">导出</button>
 </div>
@@ -15,9 +18,9 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (r) { View.table("grid", View.found(r)); }); }
 function GetData() {
-    View.load("result", '<%= Url.Action("GetData") %>', { handle: "edit", condition: View.condition("search") });
+    View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.condition("search") }, function (r) { View.table("result", [View.record(r)]); });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

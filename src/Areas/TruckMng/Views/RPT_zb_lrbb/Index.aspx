@@ -3,6 +3,11 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>利润报表 (RPT_zb_lrbb - Index)</h2>
 <div id="search">
+<label>billno <input name="p.billno" /></label>
+<label>custname <input name="h.custname" /></label>
+<label>mblno <input name="h.mblno" /></label>
+<label>ExpDate from <input name="p.ExpDate" data-op=">=" /></label>
+<label>ExpDate to <input name="p.ExpDate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RPT_zb_lrbb.xls')">导出</button>
 </div>

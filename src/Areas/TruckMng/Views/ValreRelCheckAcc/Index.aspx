@@ -6,7 +6,8 @@
 <label>BillNo <input name="BillNo" /></label>
 <label>MblNo <input name="MblNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
-<label>TruckNo <input name="TruckNo" /></label>
+<label>CustDate from <input name="CustDate" data-op=">=" /></label>
+<label>CustDate to <input name="CustDate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelCheckAcc.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("PcIndex") %>'">PcIndex</button>

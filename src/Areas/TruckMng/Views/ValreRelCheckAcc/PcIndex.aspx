@@ -3,10 +3,13 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>车队对账 (ValreRelCheckAcc - PcIndex)</h2>
 <div id="search">
+<label>PcBillNo <input name="PcBillNo" /></label>
 <label>BillNo <input name="BillNo" /></label>
 <label>MblNo <input name="MblNo" /></label>
 <label>CustomerName <input name="CustomerName" /></label>
 <label>TruckNo <input name="TruckNo" /></label>
+<label>ExpDate from <input name="ExpDate" data-op=">=" /></label>
+<label>ExpDate to <input name="ExpDate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRelCheckAcc.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">Index</button>
