@@ -6,14 +6,18 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <button type="button" onclick="if (View.col(loaded, 'BillNo')) location.href = '<%= Url.Action("Edit", "ValreRelPc") %>?handle=add&refbillno=' + encodeURIComponent(View.col(loaded, 'BillNo')); else alert('请先保存托单')">派车 (ValreRelPc)</button>
+<button type="button" onclick="View.picker('CustCode', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustName: 'CustName' })">选择 CustCode (GetCustomRefList)</button>
+<button type="button" onclick="View.picker('SendYardCode', '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SendYardName: 'CustName' })">选择 SendYardCode (GetCustomYardRefList)</button>
 <h3>GetCtnBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetCtnBodyList')">删除行</button>
+<button type="button" onclick="View.pickCell('sub_GetCtnBodyList', '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { ContainerType: 'CtnCode', ContainerType_Ref: 'CtnName' })">选中行的 ContainerType (GetCtnRefList)</button>
 <table id="sub_GetCtnBodyList" border="1"></table>
 <h3>GetFeeBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetFeeBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeBodyList')">删除行</button>
 <table id="sub_GetFeeBodyList" border="1"></table>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
