@@ -15,7 +15,7 @@
 <div id="acts">
 <div> <button type="button" onclick="GetDataList_2()">GetDataList_2</button></div>
 <div><label>Price_1 <input id="a_SetPrice_Price_1" value="" /></label> <label>Price_2 <input id="a_SetPrice_Price_2" value="" /></label> <label>Price_3 <input id="a_SetPrice_Price_3" value="" /></label> <label>Pay_Amount_2 <input id="a_SetPrice_Pay_Amount_2" value="" /></label> <button type="button" onclick="SetPrice()">SetPrice 设置市场价风险金额</button></div>
-<div><label>Amount_Settlement <input id="a_SetSettlement_Amount_Settlement" value="" /></label> <label>Type <input id="a_SetSettlement_Type" value="" /></label> <button type="button" onclick="SetSettlement()">SetSettlement 设置承运商结算金额</button></div>
+<div><label>Amount_Settlement <input id="a_SetSettlement_Amount_Settlement" value="" /></label> <label>Type <select id="a_SetSettlement_Type"><option value="1">1 Amount_1</option><option value="2">2 Amount_2</option></select></label> <button type="button" onclick="SetSettlement()">SetSettlement 设置承运商结算金额</button></div>
 <div> <button type="button" onclick="Submit()">Submit 提交</button></div>
 <div> <button type="button" onclick="Repeal()">Repeal 撤销</button></div>
 <div> <button type="button" onclick="Reject()">Reject 退回</button></div>

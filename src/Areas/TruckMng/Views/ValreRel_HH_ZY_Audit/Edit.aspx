@@ -5,6 +5,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" id="pick_TruckNo" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' })">选择 TruckNo</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;

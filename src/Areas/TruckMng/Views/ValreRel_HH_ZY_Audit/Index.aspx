@@ -15,7 +15,7 @@
 <div id="acts">
 <div> <button type="button" onclick="GetDataList_2()">GetDataList_2</button></div>
 <div><label>Price_1 <input id="a_SetPrice_Price_1" value="" /></label> <label>Price_2 <input id="a_SetPrice_Price_2" value="" /></label> <label>Amount_2 <input id="a_SetPrice_Amount_2" value="" /></label> <button type="button" onclick="SetPrice()">SetPrice</button></div>
-<div><label>Amount_Settlement <input id="a_SetSettlement_Amount_Settlement" value="" /></label> <label>Type <input id="a_SetSettlement_Type" value="" /></label> <button type="button" onclick="SetSettlement()">SetSettlement</button></div>
+<div><label>Amount_Settlement <input id="a_SetSettlement_Amount_Settlement" value="" /></label> <label>Type <select id="a_SetSettlement_Type"><option value="1">1 Amount_1</option><option value="2">2 Amount_2</option></select></label> <button type="button" onclick="SetSettlement()">SetSettlement</button></div>
 <div> <button type="button" onclick="Submit()">Submit</button></div>
 <div> <button type="button" onclick="Repeal()">Repeal</button></div>
 <div> <button type="button" onclick="Reject()">Reject</button></div>
@@ -38,27 +38,28 @@ function File_fields(form) {
     return true;
 }
 function SetPrice() {
-    View.post('<%= Url.Action("SetPrice") %>', { Price_1: View.val("a_SetPrice_Price_1", View.chosen(View.last || "grid")[0], "Price_1"), Price_2: View.val("a_SetPrice_Price_2", View.chosen(View.last || "grid")[0], "Price_2"), Amount_2: View.val("a_SetPrice_Amount_2", View.chosen(View.last || "grid")[0], "Amount_2"), GIdSql: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need(View.last || "grid"); if (!rows) return;
+    View.post('<%= Url.Action("SetPrice") %>', { Price_1: View.val("a_SetPrice_Price_1", View.chosen(View.last || "grid")[0], "Price_1"), Price_2: View.val("a_SetPrice_Price_2", View.chosen(View.last || "grid")[0], "Price_2"), Amount_2: View.val("a_SetPrice_Amount_2", View.chosen(View.last || "grid")[0], "Amount_2"), GIdSql: "(" + View.cols(rows, "GID", true) + ")" }, function (r) { if (r.Success || r.success) query(); });
 }
 function SetSettlement() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetSettlement") %>', { GIDList: View.cols(rows, "GID"), Amount_Settlement: View.val("a_SetSettlement_Amount_Settlement", View.chosen(View.last || "grid")[0], "Amount_Settlement"), Type: View.val("a_SetSettlement_Type", View.chosen(View.last || "grid")[0], "Type") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("SetSettlement") %>', { GIDList: View.cols(rows, "GID", true), Amount_Settlement: View.val("a_SetSettlement_Amount_Settlement", View.chosen(View.last || "grid")[0], "Amount_Settlement"), Type: View.val("a_SetSettlement_Type", View.chosen(View.last || "grid")[0], "Type") }, function (r) { if (r.Success || r.success) query(); });
 }
 function Submit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Submit") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Submit") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Repeal() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Repeal") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Repeal") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Reject() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Reject") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Reject") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Audit") %>', { GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Audit") %>', { GIDList: View.cols(rows, "GID", true) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
