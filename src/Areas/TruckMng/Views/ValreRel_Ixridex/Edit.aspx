@@ -4,6 +4,9 @@
 <h2>运单处理 (ValreRel_Ixridex - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
+<button type="button" id="wx" onclick="save('<%= Url.Action("CreateWXPC") %>')">CreateWXPC 新建维修派车单</button>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' })">选择 TruckNo</button>
+<table id="result" border="1"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
@@ -13,8 +16,12 @@ function load() {   // a row to change: the list's row of its key (the controlle
     loaded = {};
     if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
-function save() {
-    View.post('<%= Url.Action("SavePC") %>', { data: JSON.stringify(View.read("fields", loaded)) }, function (r) {
+// a new dispatch is made by CreatePC (or CreateWXPC, a repair dispatch) with a new key; SavePC changes a listed one
+if (handle === "edit") document.getElementById("wx").style.display = "none";
+function save(url) {
+    var d = View.read("fields", loaded);
+    if (handle !== "edit") d.GId = View.guid();
+    View.post(url || (handle === "edit" ? '<%= Url.Action("SavePC") %>' : '<%= Url.Action("CreatePC") %>'), { data: JSON.stringify(View.isoDates([d])[0]) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
