@@ -5,6 +5,9 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('TRUCKNO', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' })">选择 TRUCKNO</button>
+<button type="button" onclick="View.picker('DRVCODE', '<%= Url.Action("GetDrvNameList", "ValreRelPc") %>', { condition: '' }, { DRVNAME: 'DrvName' })">选择 DRVCODE</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;

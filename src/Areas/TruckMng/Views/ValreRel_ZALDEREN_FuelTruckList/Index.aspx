@@ -13,8 +13,8 @@
 </div>
 <div id="acts">
 <div> <button type="button" onclick="Delete()">Delete 删除</button></div>
-<div><label>FuelDateInputList <input id="a_DeleteDetail_FuelDateInputList" value="" /></label> <button type="button" onclick="DeleteDetail()">DeleteDetail 从数据导入列表中删掉取消，以免以后重复导入</button></div>
-<div> <button type="button" onclick="GetFuelDateInputList()">GetFuelDateInputList 取得数据</button></div>
+<div id="lines"><label>CH <input name="CH" /></label> <label>CKR <input name="CKR" /></label> <label>BSNO <input name="BSNO" /></label> <button type="button" onclick="GetFuelDateInputList()">GetFuelDateInputList 取得数据</button></div>
+<div> <button type="button" onclick="DeleteDetail()">DeleteDetail 从数据导入列表中删掉取消，以免以后重复导入</button></div>
 <div> <button type="button" onclick="AddZALDERENFuel()">AddZALDERENFuel</button></div>
 <div> <button type="button" onclick="DelZALDERENFuel()">DelZALDERENFuel</button></div>
 </div>
@@ -31,12 +31,14 @@ function Delete() {
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
+// the imported fuel lines (GetFuelDateInputList, searched by their own columns) in "result": the chosen ones are deleted
+// (DeleteDetail), or added to / taken from the statement chosen in the list (AddZALDERENFuel, DelZALDERENFuel)
 function DeleteDetail() {
-    if (!confirm("DeleteDetail?")) return;
-    View.post('<%= Url.Action("DeleteDetail") %>', { FuelDateInputList: View.val("a_DeleteDetail_FuelDateInputList", View.chosen(View.last || "grid")[0], "FuelDateInputList") }, function (r) { if (r.Success || r.success) query(); });
+    var lines = View.need("result"); if (!lines || !confirm("DeleteDetail?")) return;
+    View.post('<%= Url.Action("DeleteDetail") %>', { FuelDateInputList: View.cols(lines, "GID") }, function (r) { if (r.Success || r.success) GetFuelDateInputList(); });
 }
 function GetFuelDateInputList() {
-    View.load("result", '<%= Url.Action("GetFuelDateInputList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFuelDateInputList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("lines") });
 }
 function File_fields(form) {
     var f = {};
@@ -44,13 +46,12 @@ function File_fields(form) {
     return true;
 }
 function AddZALDERENFuel() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"), lines = rows && View.need("result"); if (!lines) return;
+    View.post('<%= Url.Action("AddZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(lines, "GID") }, function (r) { if (r.Success || r.success) { query(); GetFuelDateInputList(); } });
 }
 function DelZALDERENFuel() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    if (!confirm("DelZALDERENFuel?")) return;
-    View.post('<%= Url.Action("DelZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"), lines = rows && View.need("result"); if (!lines || !confirm("DelZALDERENFuel?")) return;
+    View.post('<%= Url.Action("DelZALDERENFuel") %>', { GID: View.col(rows[0], "GID"), GIDList: View.cols(lines, "GID") }, function (r) { if (r.Success || r.success) { query(); GetFuelDateInputList(); } });
 }
 query();
 </script>
