@@ -438,3 +438,20 @@ View.isoDates = function (rows) {
         return d;
     });
 };
+// A record's rows of one kind (ValreRel_Port's Ctn, GJ, MovCtn, Other and RO pages): the record (urls.data by P.GID) and its
+// rows (urls.list by its GID) in "grid", typed into, added (a new GID; LINKID left empty, which makes the save add the row
+// under the record) and taken out, saved with the record by the kind's own save (opstatus edit, data, name, name + "Del").
+View.kindRows = function (urls, name, gid) {
+    var rec = {};
+    function load() {
+        View.fetch(urls.data, { handle: "edit", condition: View.key("P.GID", gid) }, function (r) { rec = View.record(r) || {}; });
+        View.load("grid", urls.list, { start: 0, limit: 500, sort: "", GID: gid }, function () { document.getElementById("grid").deleted = []; View.editable("grid"); });
+    }
+    if (gid) load();
+    return function () {
+        var rows = View.rowsOf("grid"), f = { opstatus: "edit", data: JSON.stringify(rec) };
+        for (var i = 0; i < rows.length; i++) if (!rows[i].GID) rows[i].GID = View.guid();
+        f[name] = JSON.stringify(rows); f[name + "Del"] = JSON.stringify(document.getElementById("grid").deleted || []);
+        View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
+    };
+};

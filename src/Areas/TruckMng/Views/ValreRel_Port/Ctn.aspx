@@ -3,32 +3,27 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>港区作业 (ValreRel_Port - Ctn)</h2>
 <div id="search">
-<label>TRUCKNO <input name="T.TRUCKNO" /></label>
-<label>DRVNAME <input name="d.DRVNAME" /></label>
 <label>GID <input id="q_GID" value="<%: Request["GID"] ?? "" %>" /></label>
-<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '?GID=' + encodeURIComponent(View.val('q_GID'))">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 </div>
 <div id="acts">
+<div> <button type="button" onclick="View.addRow('grid', ['DRVCODE', 'TRUCKNO', 'Ctn20', 'Ctn40', 'Ctn45', 'Mov', 'TEU', 'Price_1', 'Price_2', 'AvrOil', 'Factor', 'Plus', 'Amount_1', 'Amount_2'])">添加行</button>
+<button type="button" onclick="View.delRows('grid')">删除行</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' }, { TRUCKNO: 'TruckNo' })">选中行的 TRUCKNO</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetDrvNameList", "ValreRelDjPc") %>', { condition: '' }, { DRVCODE: 'DrvCode' })">选中行的 DRVCODE</button>
+<button type="button" onclick="save()">SaveCtn</button></div>
 <div> <button type="button" onclick="GetCtnData()">GetCtnData</button></div>
-<div> <button type="button" onclick="GetMovCtnData()">GetMovCtnData</button></div>
-<div> <button type="button" onclick="SaveMovCtn()">SaveMovCtn</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetCtn") %>', { start: 0, limit: 100, sort: "", GID: View.val("q_GID") }); }
-function GetCtnData() {
-    View.load("result", '<%= Url.Action("GetCtnData") %>', { handle: "edit", condition: View.condition("search") });
+// the record's (GID) Ctn rows, typed into, saved by SaveCtn
+var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetCtn") %>', save: '<%= Url.Action("SaveCtn") %>' }, "Ctn", View.val("q_GID"));
+function GetCtnData() {   // the record's first Ctn row
+    View.load("result", '<%= Url.Action("GetCtnData") %>', { handle: "edit", condition: View.val("q_GID") });
 }
-function GetMovCtnData() {
-    View.load("result", '<%= Url.Action("GetMovCtnData") %>', { handle: "edit", condition: View.condition("search") });
-}
-function SaveMovCtn() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveMovCtn") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MovCtn: JSON.stringify(rows), MovCtnDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
-}
-query();
 </script>
 </asp:Content>

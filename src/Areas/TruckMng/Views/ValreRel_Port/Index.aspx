@@ -3,17 +3,17 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>港区作业 (ValreRel_Port - Index)</h2>
 <div id="search">
-<label>TRUCKNO <input name="TRUCKNO" /></label>
+<label>TRUCKNO <input name="p.TRUCKNO" /></label>
 <label>DRVNAME <input name="d.DRVNAME" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Ctn") %>'">Ctn</button>
+<button type="button" onclick="openKind('<%= Url.Action("Ctn") %>')">Ctn</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
-<button type="button" onclick="location.href = '<%= Url.Action("GJ") %>'">GJ</button>
-<button type="button" onclick="location.href = '<%= Url.Action("MovCtn") %>'">MovCtn</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Other") %>'">Other</button>
-<button type="button" onclick="location.href = '<%= Url.Action("RO") %>'">RO</button>
+<button type="button" onclick="openKind('<%= Url.Action("GJ") %>')">GJ</button>
+<button type="button" onclick="openKind('<%= Url.Action("MovCtn") %>')">MovCtn</button>
+<button type="button" onclick="openKind('<%= Url.Action("Other") %>')">Other</button>
+<button type="button" onclick="openKind('<%= Url.Action("RO") %>')">RO</button>
 </div>
 <div id="acts">
 <div> <button type="button" onclick="GetROData()">GetROData</button></div>
@@ -30,20 +30,16 @@ function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("P.GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
+// a chosen record's rows of one kind: its first row (Get...Data, by the record's GID), or its page (Ctn, GJ...), where they are typed and saved (SaveRO, SaveGJ...)
+function openKind(url) { var rows = View.need("grid"); if (rows) location.href = url + "?GID=" + encodeURIComponent(View.col(rows[0], "GID")); }
 function GetROData() {
-    View.load("result", '<%= Url.Action("GetROData") %>', { handle: "edit", condition: View.condition("search") });
+    var rows = View.need("grid"); if (rows) View.load("result", '<%= Url.Action("GetROData") %>', { handle: "edit", condition: View.col(rows[0], "GID") });
 }
 function GetGJData() {
-    View.load("result", '<%= Url.Action("GetGJData") %>', { handle: "edit", condition: View.condition("search") });
+    var rows = View.need("grid"); if (rows) View.load("result", '<%= Url.Action("GetGJData") %>', { handle: "edit", condition: View.col(rows[0], "GID") });
 }
-function SaveRO() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveRO") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), RO: JSON.stringify(rows), RODel: "[]" }, function (r) { if (r.Success || r.success) query(); });
-}
-function SaveGJ() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveGJ") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), GJ: JSON.stringify(rows), GJDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
-}
+function SaveRO() { openKind('<%= Url.Action("RO") %>'); }
+function SaveGJ() { openKind('<%= Url.Action("GJ") %>'); }
 function GetFuelPrice() {
     View.load("result", '<%= Url.Action("GetFuelPrice") %>', { DATE: View.val("a_GetFuelPrice_DATE", View.chosen(View.last || "grid")[0], "DATE"), TruckNo: View.val("a_GetFuelPrice_TruckNo", View.chosen(View.last || "grid")[0], "TruckNo") });
 }

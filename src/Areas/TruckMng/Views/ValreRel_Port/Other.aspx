@@ -3,28 +3,27 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>港区作业 (ValreRel_Port - Other)</h2>
 <div id="search">
-<label>TRUCKNO <input name="TRUCKNO" /></label>
-<label>DRVNAME <input name="d.DRVNAME" /></label>
 <label>GID <input id="q_GID" value="<%: Request["GID"] ?? "" %>" /></label>
-<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '?GID=' + encodeURIComponent(View.val('q_GID'))">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'ValreRel_Port.xls')">导出</button>
+<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 </div>
 <div id="acts">
+<div> <button type="button" onclick="View.addRow('grid', ['DRVCODE', 'TRUCKNO', 'GP', 'HZ', 'BG_TEU', 'Mov', 'TEU', 'AvrOil', 'Factor', 'Plus', 'Amount_1', 'Amount_2'])">添加行</button>
+<button type="button" onclick="View.delRows('grid')">删除行</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' }, { TRUCKNO: 'TruckNo' })">选中行的 TRUCKNO</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetDrvNameList", "ValreRelDjPc") %>', { condition: '' }, { DRVCODE: 'DrvCode' })">选中行的 DRVCODE</button>
+<button type="button" onclick="save()">SaveOther</button></div>
 <div> <button type="button" onclick="GetOtherData()">GetOtherData</button></div>
-<div> <button type="button" onclick="SaveOther()">SaveOther</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetOther") %>', { start: 0, limit: 100, sort: "", GID: View.val("q_GID") }); }
-function GetOtherData() {
-    View.load("result", '<%= Url.Action("GetOtherData") %>', { handle: "edit", condition: View.condition("search") });
+// the record's (GID) Other rows, typed into, saved by SaveOther
+var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetOther") %>', save: '<%= Url.Action("SaveOther") %>' }, "Other", View.val("q_GID"));
+function GetOtherData() {   // the record's first Other row
+    View.load("result", '<%= Url.Action("GetOtherData") %>', { handle: "edit", condition: View.val("q_GID") });
 }
-function SaveOther() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveOther") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), Other: JSON.stringify(rows), OtherDel: "[]" }, function (r) { if (r.Success || r.success) query(); });
-}
-query();
 </script>
 </asp:Content>
