@@ -21,7 +21,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // the record's (GID) Ctn rows, typed into, saved by SaveCtn
-var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetCtn") %>', save: '<%= Url.Action("SaveCtn") %>' }, "Ctn", View.val("q_GID"));
+var saveKind = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetCtn") %>', save: '<%= Url.Action("SaveCtn") %>' }, "Ctn", View.val("q_GID"));
+function save() { saveKind(); }
 function GetCtnData() {   // the record's first Ctn row
     View.load("result", '<%= Url.Action("GetCtnData") %>', { handle: "edit", condition: View.val("q_GID") });
 }

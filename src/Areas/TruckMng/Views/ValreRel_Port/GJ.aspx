@@ -21,7 +21,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // the record's (GID) GJ rows, typed into, saved by SaveGJ
-var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetGJ") %>', save: '<%= Url.Action("SaveGJ") %>' }, "GJ", View.val("q_GID"));
+var saveKind = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetGJ") %>', save: '<%= Url.Action("SaveGJ") %>' }, "GJ", View.val("q_GID"));
+function save() { saveKind(); }
 function GetGJData() {   // the record's first GJ row
     View.load("result", '<%= Url.Action("GetGJData") %>', { handle: "edit", condition: View.val("q_GID") });
 }

@@ -21,7 +21,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // the record's (GID) MovCtn rows, typed into, saved by SaveMovCtn
-var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetMovCtn") %>', save: '<%= Url.Action("SaveMovCtn") %>' }, "MovCtn", View.val("q_GID"));
+var saveKind = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetMovCtn") %>', save: '<%= Url.Action("SaveMovCtn") %>' }, "MovCtn", View.val("q_GID"));
+function save() { saveKind(); }
 function GetMovCtnData() {   // the record's first MovCtn row
     View.load("result", '<%= Url.Action("GetMovCtnData") %>', { handle: "edit", condition: View.val("q_GID") });
 }

@@ -21,7 +21,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // the record's (GID) Other rows, typed into, saved by SaveOther
-var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetOther") %>', save: '<%= Url.Action("SaveOther") %>' }, "Other", View.val("q_GID"));
+var saveKind = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetOther") %>', save: '<%= Url.Action("SaveOther") %>' }, "Other", View.val("q_GID"));
+function save() { saveKind(); }
 function GetOtherData() {   // the record's first Other row
     View.load("result", '<%= Url.Action("GetOtherData") %>', { handle: "edit", condition: View.val("q_GID") });
 }

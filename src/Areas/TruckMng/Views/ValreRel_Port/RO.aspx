@@ -21,7 +21,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // the record's (GID) RO rows, typed into, saved by SaveRO
-var save = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetRO") %>', save: '<%= Url.Action("SaveRO") %>' }, "RO", View.val("q_GID"));
+var saveKind = View.kindRows({ data: '<%= Url.Action("GetData") %>', list: '<%= Url.Action("GetRO") %>', save: '<%= Url.Action("SaveRO") %>' }, "RO", View.val("q_GID"));
+function save() { saveKind(); }
 function GetROData() {   // the record's first RO row
     View.load("result", '<%= Url.Action("GetROData") %>', { handle: "edit", condition: View.val("q_GID") });
 }
