@@ -20,8 +20,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function () { View.editable("grid"); }); }
-function SaveList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+function SaveList() {   // the list's chosen rows (not a picker's)
+    var rows = View.need("grid"); if (!rows) return;
     View.post('<%= Url.Action("SaveList") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
