@@ -13,6 +13,7 @@
 <div id="acts">
 <div> <button type="button" onclick="View.addRow('grid', ['BillNo', 'ExpDate', 'CustomerName', 'TruckNo', 'DrvName', 'MblNo', 'ContainerType', 'ContainerQty', 'DstArea', 'DetiNation', 'LoadPlace'])">新行</button>
 <button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '', query: '' }, { TruckNo: 'TruckNo' })">选中行的 TruckNo (ValreRelPc)</button>
+<button type="button" onclick="View.pickCell('grid', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustomerName: 'CustName' })">选中行的 CustomerName (GetCustomRefList)</button>
 <button type="button" onclick="SaveList()">SaveList 保存派车单</button></div>
 </div>
 <table id="grid" border="1"></table>

@@ -6,6 +6,8 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <div id="acts">
+<div><button type="button" onclick="View.picker('CustomerName', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustomerName: 'CustName' })">选择 CustomerName (GetCustomRefList)</button></div>
+<div><button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' })">选择 TruckNo</button></div>
 <div><button type="button" onclick="pick_BLTYPE()">选择 BLTYPE (GetCodeBLTYPEList)</button></div>
 <div><button type="button" onclick="pick_KINDPKGS()">选择 KINDPKGS (GetCodePackageList)</button></div>
 </div>

@@ -7,6 +7,7 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <button type="button" onclick="View.picker('CustCode', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustName: 'CustName' })">选择 CustCode (GetCustomRefList)</button>
 <button type="button" onclick="View.picker('SendYardCode', '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SendYardName: 'CustName' })">选择 SendYardCode (GetCustomYardRefList)</button>
+<button type="button" onclick="View.picker('SalesCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SalesCode: 'UserCode', SalesName: 'UserName' })">选择 SalesCode (GetUserRefList)</button>
 <h3>GetCtnBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetCtnBodyList')">删除行</button>
@@ -15,6 +16,7 @@
 <h3>GetFeeBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetFeeBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeBodyList')">删除行</button>
+<button type="button" onclick="View.pickCell('sub_GetFeeBodyList', '<%= Url.Action("GetFeeTypeRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { FeeTypeCode: 'FeeCode', FeeTypeCode_Ref: 'CodeAndName', FeeTypeName: 'Name' })">选中行的 FeeTypeCode (GetFeeTypeRefList)</button>
 <table id="sub_GetFeeBodyList" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>

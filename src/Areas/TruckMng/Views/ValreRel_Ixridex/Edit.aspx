@@ -6,6 +6,8 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" id="wx" onclick="save('<%= Url.Action("CreateWXPC") %>')">CreateWXPC 新建维修派车单</button>
 <button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList", "ValreRelPc") %>', { condition: '' })">选择 TruckNo</button>
+<button type="button" onclick="View.picker('DrvCode', '<%= Url.Action("GetDrvNameList", "ValreRelPc") %>', { condition: '' }, { DrvName: 'DrvName' })">选择 DrvCode</button>
+<button type="button" onclick="View.picker('ContainerType', '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { ContainerType: 'CtnCode', ContainerType_Ref: 'CtnName' })">选择 ContainerType</button>
 <table id="result" border="1"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
