@@ -424,3 +424,34 @@ View.letter = function (urls, names) {
         });
     };
 };
+
+// --- j48a (J, issue 48) ---
+// Rows for a save whose code cuts a date to its first 10 characters (Substring(0, 10)): the dates that the
+// lists show as the site's culture writes them (2026-1-5 8:00:00) sent as yyyy-MM-dd HH:mm:ss.
+View.isoDates = function (rows) {
+    return rows.map(function (r) {
+        var d = {};
+        for (var k in r) {
+            var m = /^(\d{4})-(\d{1,2})-(\d{1,2})(?: (\d{1,2}):(\d\d):(\d\d))?$/.exec(View.text(r[k])), p = function (s) { return ("0" + s).slice(-2); };
+            d[k] = m ? m[1] + "-" + p(m[2]) + "-" + p(m[3]) + (m[4] ? " " + p(m[4]) + ":" + m[5] + ":" + m[6] : "") : r[k];
+        }
+        return d;
+    });
+};
+// A record's rows of one kind (ValreRel_Port's Ctn, GJ, MovCtn, Other and RO pages): the record (urls.data by P.GID) and its
+// rows (urls.list by its GID) in "grid", typed into, added (a new GID; LINKID left empty, which makes the save add the row
+// under the record) and taken out, saved with the record by the kind's own save (opstatus edit, data, name, name + "Del").
+View.kindRows = function (urls, name, gid) {
+    var rec = {};
+    function load() {
+        View.fetch(urls.data, { handle: "edit", condition: View.key("P.GID", gid) }, function (r) { rec = View.record(r) || {}; });
+        View.load("grid", urls.list, { start: 0, limit: 500, sort: "", GID: gid }, function () { document.getElementById("grid").deleted = []; View.editable("grid"); });
+    }
+    if (gid) load();
+    return function () {
+        var rows = View.rowsOf("grid"), f = { opstatus: "edit", data: JSON.stringify(rec) };
+        for (var i = 0; i < rows.length; i++) if (!rows[i].GID) rows[i].GID = View.guid();
+        f[name] = JSON.stringify(rows); f[name + "Del"] = JSON.stringify(document.getElementById("grid").deleted || []);
+        View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
+    };
+};
