@@ -112,19 +112,15 @@ var Combo = {
             var where = typeof url === "function" ? url() : url; // a url made when asked (the voyages of the vessel chosen now)
             if (asked === where + input.value) return;
             asked = where + input.value;
-            var req = new XMLHttpRequest();
-            req.open("GET", where + (where.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
-            req.onreadystatechange = function () {
-                if (req.readyState !== 4) return;
+            Combo.ask(where, input.value, function (found) {
                 options.innerHTML = "";
-                Combo.options(req.responseText).forEach(function (o) {
+                found.forEach(function (o) {
                     var opt = document.createElement("option");
                     opt.value = o.text === "" ? o.value : o.text;
                     opt.setAttribute("data-value", o.value);
                     options.appendChild(opt);
                 });
-            };
-            req.send(null);
+            });
         };
         input.onfocus = fetch;
         input.oninput = function () {
@@ -132,6 +128,14 @@ var Combo = {
             fetch();
         };
         input.onchange = input.oninput;
+    },
+
+    // Asks the adapter url for the options of what is typed (?mask=typed&pos=0, all where nothing is) and hands them to done.
+    ask: function (url, typed, done) {
+        var req = new XMLHttpRequest();
+        req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(typed || "%") + "&pos=0", true);
+        req.onreadystatechange = function () { if (req.readyState === 4) done(Combo.options(req.responseText)); };
+        req.send(null);
     },
 
     // The adapter's options as [{value, text}], from its combo XML or a grid source's rows.
@@ -248,18 +252,14 @@ Combo.offer = function (inputId, url, byValue) {
     input.setAttribute("list", list.id);
     input.setAttribute("autocomplete", "off");
     var ask = function () {
-        var req = new XMLHttpRequest();
-        req.open("GET", url + (url.indexOf("?") >= 0 ? "&" : "?") + "mask=" + encodeURIComponent(input.value || "%") + "&pos=0", true);
-        req.onreadystatechange = function () {
-            if (req.readyState !== 4) return;
+        Combo.ask(url, input.value, function (found) {
             list.innerHTML = "";
-            Combo.options(req.responseText).forEach(function (o) {
+            found.forEach(function (o) {
                 var opt = document.createElement("option");
                 opt.value = byValue ? o.value : (o.text || o.value).replace(/^.* \| /, "");
                 if (opt.value) list.appendChild(opt);
             });
-        };
-        req.send(null);
+        });
     };
     input.onfocus = ask;
     input.oninput = ask;
