@@ -188,8 +188,13 @@ CREATE TABLE [dbo].[user_action] (
 )
 GO
 
--- Seed: one company (code DEMO), one user (admin / 123456) allowed to use the system, and the menu.
-INSERT INTO [company] (GID, CODENAME, NAME, FULLNAME) VALUES ('C0000000-0000-0000-0000-000000000001', 'DEMO', N'演示公司', N'演示货运代理有限公司')
+-- Seed: one company (code DEMO), one user (admin / 123456) allowed to use the system, and the menu. The company
+-- holds text in each column that its form (Shipping/CompanysInfo.aspx) shows (BANKSHEAD, the bills' number prefix, is
+-- empty: the numbers keep their plain form).
+INSERT INTO [company] (GID, CODENAME, NAME, FULLNAME, ENNAME, ADDRESS, ENADDRESS, POSTCODE, OFFICEPHONE, FAX, EMAIL, WEBSITEURL, LICENSECODE, TAXCODE, BillRises, ChequePayable,
+    PRTHEADXML1, PRTHEADXML2, PRTHEADXML3, PRTHEADXML4, PRTHEADXML5, BANKSHEAD) VALUES ('C0000000-0000-0000-0000-000000000001', 'DEMO', N'演示公司', N'演示货运代理有限公司',
+    'DEMO FREIGHT FORWARDING CO., LTD.', N'青岛市市南区演示路1号', 'NO.1 DEMO ROAD, QINGDAO, CHINA', '266000', '0532-80000000', '0532-80000001', 'info@demo.example', 'www.demo.example',
+    '370200000000001', '370200000000002', N'演示货运代理有限公司', N'演示货运代理有限公司', '', '', '', '', '', '')
 INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES ('U0000000-0000-0000-0000-000000000001', 'admin', 'admin', '123456', N'管理员')
 INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME, DEPTNAME, OFFICEPHONE, FAX, EMAIL1) VALUES ('B0000000-0000-0000-0000-000000000001', 'U0000000-0000-0000-0000-000000000001', N'演示公司', N'操作部', '0532-80000000', '0532-80000001', 'admin@demo.example')
 INSERT INTO user_company (USERID, COMPANYID) VALUES ('U0000000-0000-0000-0000-000000000001', 'C0000000-0000-0000-0000-000000000001')

@@ -31,7 +31,7 @@ INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispI
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '6', N'驳回提交', 6, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '8', N'审核完毕', 8, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '9', N'失败完毕', 9, '1.00')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('Y0000000-0000-0000-0000-000000000205', '0205', N'管理费用', 1, 4, 1, 'GL', 1, 'YYYYMM', 0, 'ch_fee_management')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('Y0000000-0000-0000-0000-000000000205', '0205', N'管理费用', 1, 4, 1, 'GL', 1, 'YYYYMM', 0, 'ch_fee_management', 12, 2)
 GO
 
 -- dbo.trimdate: the day of a datetime without its time, as the lists show dates (yyyy-MM-dd).

@@ -10,7 +10,7 @@ INSERT INTO user_authority_range (GID, USERID, AUTHORITYID, VISIBLERANGE, OPERAT
   SELECT NEWID(), 'U0000000-0000-0000-0000-000000000001', GID, 0, 0 FROM user_authority_info WHERE GID LIKE 'H0000000-0000-0000-0002-%'
 GO
 
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('Y0000000-0000-0000-0000-000000000101', '0101', N'海运出口', 1, 4, 1, 'SE', 1, 'YYYYMM', 0, 'op_seae')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('Y0000000-0000-0000-0000-000000000101', '0101', N'海运出口', 1, 4, 1, 'SE', 1, 'YYYYMM', 0, 'op_seae', 12, 2)
 INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('Z0000000-0000-0000-0000-000000000101', 'C0000000-0000-0000-0000-000000000001', N'海运出口', '', N'会计期间', '0101', 0)
 GO
 

@@ -391,12 +391,3 @@ GO
 -- A user's grid settings are read back by their kind as a number (UserSettingDA: GetInt32, an Int parameter).
 ALTER TABLE [dbo].[user_setting] ALTER COLUMN [TYPE] int NULL
 GO
-
--- The company DEMO as its form (Shipping/CompanysInfo.aspx) reads it: each column that the form shows holds text
--- (BANKSHEAD, the bills' number prefix, stays empty: the numbers keep their plain form).
-UPDATE [company] SET ENNAME = 'DEMO FREIGHT FORWARDING CO., LTD.', ADDRESS = N'青岛市市南区演示路1号', ENADDRESS = 'NO.1 DEMO ROAD, QINGDAO, CHINA',
-    POSTCODE = '266000', OFFICEPHONE = '0532-80000000', FAX = '0532-80000001', EMAIL = 'info@demo.example', WEBSITEURL = 'www.demo.example',
-    LICENSECODE = '370200000000001', TAXCODE = '370200000000002', BillRises = N'演示货运代理有限公司', ChequePayable = N'演示货运代理有限公司',
-    PRTHEADXML1 = '', PRTHEADXML2 = '', PRTHEADXML3 = '', PRTHEADXML4 = '', PRTHEADXML5 = '', BANKSHEAD = ''
-WHERE GID = 'C0000000-0000-0000-0000-000000000001'
-GO

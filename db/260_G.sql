@@ -70,7 +70,7 @@ GO
 
 -- The numbering of the sea bookings (bill type 0309, crm_seaeorder), which a new booking takes
 -- its ORDNO from.
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000309', '0309', N'订舱委托', 1, 4, 1, 'SO', 1, 'YYYYMM', 0, 'crm_seaeorder')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('G0000000-0000-0000-0036-000000000309', '0309', N'订舱委托', 1, 4, 1, 'SO', 1, 'YYYYMM', 0, 'crm_seaeorder', 12, 2)
 GO
 
 -- The sea bookings keep the AMS consignee beside the AMS shipper and notify party that the booking
@@ -176,11 +176,11 @@ END
 GO
 
 -- The numbering of the customer reconciliations (bill type 0301, ch_dui).
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000301', '0301', N'客户对账', 1, 4, 1, 'DZ', 1, 'YYYYMM', 0, 'ch_dui')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('G0000000-0000-0000-0036-000000000301', '0301', N'客户对账', 1, 4, 1, 'DZ', 1, 'YYYYMM', 0, 'ch_dui', 12, 2)
 GO
 
 -- The numbering of the branch bookings (bill type 0310, op_sub_seaorder).
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('G0000000-0000-0000-0036-000000000310', '0310', N'分公司订舱', 1, 4, 1, 'SB', 1, 'YYYYMM', 0, 'op_sub_seaorder')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('G0000000-0000-0000-0036-000000000310', '0310', N'分公司订舱', 1, 4, 1, 'SB', 1, 'YYYYMM', 0, 'op_sub_seaorder', 12, 2)
 GO
 
 -- p_update_arrival: after a branch booking's arrival notice (ORDNO = @con_no) and its fees are

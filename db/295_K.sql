@@ -28,7 +28,7 @@ WHERE b.GID = (SELECT TOP 1 o.GID FROM op_ctnbscard o WHERE o.CTNNO = b.CTNNO OR
 GO
 
 -- The import licence's number (approvalController.Save takes bill type 0203).
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000203', '0203', N'进口许可证', 1, 4, 1, 'SP', 1, 'YYYYMM', 0, 'Import_approval')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('K0000000-0000-0000-0295-000000000203', '0203', N'进口许可证', 1, 4, 1, 'SP', 1, 'YYYYMM', 0, 'Import_approval', 12, 2)
 GO
 
 -- A licence's weight: used (written off on contracts, plus what was used before it was entered),
@@ -75,7 +75,7 @@ GO
 
 -- The container release application's number (MsOpCtnApplyController.Save looks the rule up by
 -- its name, 放箱审批) by the business date: bill type 0320.
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000301', '0320', N'放箱审批', 1, 4, 1, 'FX', 1, 'YYYYMM', 0, 'op_ctnapply')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('K0000000-0000-0000-0295-000000000301', '0320', N'放箱审批', 1, 4, 1, 'FX', 1, 'YYYYMM', 0, 'op_ctnapply', 12, 2)
 INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('K0000000-0000-0000-0295-000000000302', 'C0000000-0000-0000-0000-000000000001', N'放箱审批', '', N'业务日期', '0320', 0)
 GO
 
@@ -221,8 +221,8 @@ GO
 
 -- Advance receipts and payments (CWAdvancePayment, ImportAdvancePayment) and financing orders
 -- (Finance) are numbered by bill types 0204 and 0206.
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000204', '0204', N'预收付款', 1, 4, 1, 'YF', 1, 'YYYYMM', 0, 'ch_fee_advance_payment')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K0000000-0000-0000-0295-000000000206', '0206', N'融资', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'Import_Finance')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('K0000000-0000-0000-0295-000000000204', '0204', N'预收付款', 1, 4, 1, 'YF', 1, 'YYYYMM', 0, 'ch_fee_advance_payment', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('K0000000-0000-0000-0295-000000000206', '0206', N'融资', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'Import_Finance', 12, 2)
 GO
 
 -- A financing order's lists read its banks' interest, the banks' names and what the customer and

@@ -45,5 +45,5 @@ LEFT JOIN v_op_bs vb ON vb.BSNO = b.BSNO
 GO
 
 -- The delivery notice's number (ImportDeliveryController.Save takes bill type 0208).
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('K2000000-0000-0000-0296-000000000208', '0208', N'出运通知', 1, 4, 1, 'CY', 1, 'YYYYMM', 0, 'Import_Delivery')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('K2000000-0000-0000-0296-000000000208', '0208', N'出运通知', 1, 4, 1, 'CY', 1, 'YYYYMM', 0, 'Import_Delivery', 12, 2)
 GO

@@ -233,14 +233,14 @@ GO
 -- the receipt and invoice applications, the pay and receipt settlements, the invoices and the
 -- foreign-currency pay applications and the invoice write-offs (0307, 0306, 0304, 0305, 0308, 0303,
 -- 0302, where no numbering is set for 收费申请, 发票申请, 付费结算, 收费结算, 发票核销).
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000306', '0306', N'发票申请', 1, 4, 1, 'FS', 1, 'YYYYMM', 0, 'ch_fee_invoiceapplication')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000304', '0304', N'付费结算', 1, 4, 1, 'FJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000305', '0305', N'收费结算', 1, 4, 1, 'SJ', 1, 'YYYYMM', 0, 'ch_fee_settlement')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000308', '0308', N'发票', 1, 4, 1, 'FP', 1, 'YYYYMM', 0, 'ch_fee_invoice')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000303', '0303', N'外币付费申请', 1, 4, 1, 'WF', 1, 'YYYYMM', 0, 'ch_fee_payapplication')
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000302', '0302', N'发票核销', 1, 4, 1, 'HX', 1, 'YYYYMM', 0, 'ch_fee_invoicehexiao')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000601', '0601', N'支票', 1, 4, 1, 'ZP', 1, 'YYYYMM', 0, 'ch_fee_cheque', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000307', '0307', N'收费申请', 1, 4, 1, 'SS', 1, 'YYYYMM', 0, 'ch_fee_recvapplication', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000306', '0306', N'发票申请', 1, 4, 1, 'FS', 1, 'YYYYMM', 0, 'ch_fee_invoiceapplication', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000304', '0304', N'付费结算', 1, 4, 1, 'FJ', 1, 'YYYYMM', 0, 'ch_fee_settlement', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000305', '0305', N'收费结算', 1, 4, 1, 'SJ', 1, 'YYYYMM', 0, 'ch_fee_settlement', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000308', '0308', N'发票', 1, 4, 1, 'FP', 1, 'YYYYMM', 0, 'ch_fee_invoice', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000303', '0303', N'外币付费申请', 1, 4, 1, 'WF', 1, 'YYYYMM', 0, 'ch_fee_payapplication', 12, 2)
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000302', '0302', N'发票核销', 1, 4, 1, 'HX', 1, 'YYYYMM', 0, 'ch_fee_invoicehexiao', 12, 2)
 GO
 
 -- A receipt application starts at status 1 (未提交): its screen's model leaves BILLSTATUS out of
@@ -451,7 +451,7 @@ GO
 
 -- The numbering of the balance applications (入账申请, made from invoice write-offs): the write-off
 -- screen numbers them only through the company's bill number settings.
-INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl) VALUES ('L0000000-0000-0000-0298-000000000391', '0391', N'入账申请', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'ch_fee_balapplication')
+INSERT INTO tSysBillType (GID, BillCode, BillName, IsRule, SerialLen, IsPrefix, PrefixNo, IsDate, DateFmt, MaxSerial, BillHeadTbl, NoLength, PrefixLen) VALUES ('L0000000-0000-0000-0298-000000000391', '0391', N'入账申请', 1, 4, 1, 'RZ', 1, 'YYYYMM', 0, 'ch_fee_balapplication', 12, 2)
 INSERT INTO sys_billno_set (GID, COMPANYID, OPLBNAME, RULEBLNO, RULEDATETYPE, BILLTYPE, ISEDIT) VALUES ('L0000000-0000-0000-0298-000000000392', 'C0000000-0000-0000-0000-000000000001', N'入账申请', '', N'业务日期', '0391', 0)
 GO
 
