@@ -16,7 +16,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
 // The bill's truck and train details (op_Bulk_detail, op_Bulk_railway_detail by BSNO, each row keyed by its SerialNo): a new row's BSNO is * (SaveDetail puts it under the bill),
-// its date goes with the one leading mark that the code cuts off (EXPDATE.Substring(1, 10)); a row is deleted and the bill's rows audited at once by their own actions.
+// its date goes as a JSON date string, "yyyy-MM-dd" with its quotes, whose opening quote the code cuts off (EXPDATE.Substring(1, 10)); a row is deleted and the bill's rows audited at once by their own actions.
 var lists = { detail: { get: '<%= Url.Action("GetBodyList") %>', save: '<%= Url.Action("SaveDetail") %>', del: '<%= Url.Action("DeleteDetail") %>', audit: '<%= Url.Action("AuditDetail") %>' },
     train: { get: '<%= Url.Action("GetBodyListTrain") %>', save: '<%= Url.Action("SaveTrainDetail") %>', del: '<%= Url.Action("DeleteTrainDetail") %>', audit: '<%= Url.Action("AuditTrainDetail") %>' } };
 View.rowForm("t_detail", "r_detail", ["SerialNo", "TRUCKNO", "DRVNAME", "EXPDATE", "STATIONNO", "PKGS", "KGS", "TRANSTOTAL", "TRANSOT", "REMARK"]);
@@ -24,7 +24,7 @@ View.rowForm("t_train", "r_train", ["SerialNo", "TRAINNO", "TRAINTYPE", "INVNO",
 function loadRows(t) { View.fetch(lists[t].get, { condition: View.key("BSNO", loaded.BSNO), sort: "" }, function (a) { View.table("t_" + t, View.found(a)); }); }
 function subs() { if (handle !== "edit") return; loadRows("detail"); loadRows("train"); }
 function addRow(t) { var rows = document.getElementById("t_" + t).rowsData || [], n = 0; rows.forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addFormRow("t_" + t, "r_" + t, { BSNO: "*", SerialNo: n + 1, ISTRAIN: false, ACCSTATUS: false }); }
-function dated(r) { var d = JSON.parse(JSON.stringify(r)), m = /^(\d{4})-(\d{1,2})-(\d{1,2})/.exec(d.EXPDATE || ""); d.EXPDATE = m ? "\u200e" + m[1] + "-" + ("0" + m[2]).slice(-2) + "-" + ("0" + m[3]).slice(-2) : ""; return d; }
+function dated(r) { var d = JSON.parse(JSON.stringify(r)), m = /^(\d{4})-(\d{1,2})-(\d{1,2})/.exec(d.EXPDATE || ""); d.EXPDATE = m ? JSON.stringify(m[1] + "-" + ("0" + m[2]).slice(-2) + "-" + ("0" + m[3]).slice(-2)) : ""; return d; }
 function saveRows(t) { if (handle !== "edit") return View.say("先保存业务"); View.post(lists[t].save, { bsno: loaded.BSNO, body: JSON.stringify((document.getElementById("t_" + t).rowsData || []).map(dated)) }, function () { loadRows(t); }); }
 function delRows(t) { var rows = View.need("t_" + t); if (!rows || !confirm("删行?")) return; var saved = rows.filter(function (r) { return r.BSNO !== "*"; }); if (!saved.length) return View.table("t_" + t, document.getElementById("t_" + t).rowsData.filter(function (r) { return rows.indexOf(r) < 0; })); View.post(lists[t].del, { bsno: loaded.BSNO, body: JSON.stringify(saved.map(dated)) }, function () { loadRows(t); }); }
 function audit(t, yes) { if (handle === "edit") View.post(lists[t].audit, { bsno: loaded.BSNO, audit: yes }, function () { loadRows(t); }); }
