@@ -25,17 +25,10 @@ var View = {
         if (out) out.textContent = text === undefined ? "" : String(text);
     },
 
-    // The rows of an answer: its data, root, rows, results or the answer itself, as an array.
-    rows: function (answer) {
-        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
-        if (rows && rows.data instanceof Array) rows = rows.data;
-        return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
-    },
-
     // Loads an action's rows into the table; returns through done(rows).
     list: function (tableId, url, fields, done) {
         View.post(url, fields, function (answer) {
-            var rows = View.rows(answer);
+            var rows = View.found(answer);
             View.table(tableId, rows);
             if (done) done(rows, answer);
         });
@@ -195,13 +188,10 @@ View.all = function (boxId) {
     for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
     return d;
 };
-// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well;
-// a list's "查询成功" leaves the last action's message (a save's, a delete's) standing.
+// View.list, where a list's "查询成功" leaves the last action's message (a save's, a delete's) standing.
 View.load = function (tableId, url, fields, done) {
     View.fetch(url, fields, function (answer) {
-        var names = ["Root", "list", "List", "dataList", "DataRows", "records"], own = answer;
-        for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
-        var rows = View.rows(own);
+        var rows = View.found(answer);
         View.table(tableId, rows);
         if (done) done(rows, answer);
     });
@@ -257,11 +247,14 @@ View.upload = function (url, box) {
 };
 
 // --- gGHI ---
-// The rows of an answer, whatever member holds them (results, list, data...): its first array member.
+// The rows of an answer, whatever member holds them (data, root, rows, results, Root, list...): its first array member;
+// else its data (a record, GetData's: one row) or the answer itself, as an array.
 View.found = function (answer) {
     if (answer instanceof Array) return answer;
     for (var k in answer || {}) if (answer[k] instanceof Array) return answer[k];
-    return View.rows(answer);
+    var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
+    if (rows && rows.data instanceof Array) rows = rows.data;
+    return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
 };
 // The record of an answer (GetData's data, dates, Data...): its first member that is an object.
 View.record = function (answer) {

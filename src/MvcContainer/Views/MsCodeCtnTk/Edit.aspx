@@ -32,7 +32,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CTNNO", "CTNPROP", "CTNSTATUS", "NAMEPLATE", "OWNERCTN", "MADEDATE", "MADEFACTORY", "TANKWALLTHICK", "HEADTHICK", "TANKVOLUMN", "TAREWEIGHT", "MAXWORKINGGPRESSURE", "TESTINGGPRESSURE", "DESIGNTEMPERATUREB", "DESIGNTEMPERATUREE", "TRAILPEDAL", "AIRVALVE", "SAFETYVALVE", "TOPVALVE", "BOTTOMVALVE", "EXSITSIPHONPIPE", "EXSITPRESSUREGAUGE", "EXSITTOPOVERFLOWBOX", "EXSITINTOOVERFLOWBOX", "EXSITBOTTONVALVEDUSTCOVER", "STEAMPIPE", "REMARKS", "CTNRENT", "INPUTBY", "INPUTBYREF", "INPUTTIME", "COMPANYID", "INSPECTION_EXPIRE_DATE", "INSURANCE_EXPIRE_DATE", "CURPORT", "CURSTATOIN", "PREGOODNAME", "INSPECTDATE", "INSURANCENO", "INBEGINDATE", "INENDDATE", "ISSTOPUSE"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetCodeCtnTkNoLaneItemsList();
         load_GetCodeCtnTkInspectItemsList();
         load_GetCodeCtnTkInsuranceItemsList();
@@ -64,7 +64,7 @@ function SaveCodeCtnTkInsuranceItems() {
 }
 // a lane row's LANEGID is the lane chosen from the lanes' list (CommMng/BasicDataRef GetCodeLaneList)
 View.post('<%= Url.Action("GetCodeLaneList", "BasicDataRef", new { area = "CommMng" }) %>', {}, function (r) {
-    var lanes = View.rows(r), sel = document.getElementById("laneChoice");
+    var lanes = View.found(r), sel = document.getElementById("laneChoice");
     for (var i = 0; i < lanes.length; i++) if (lanes[i].GID) sel.options.add(new Option(lanes[i].LANE, lanes[i].GID));
 });
 function addLane() {

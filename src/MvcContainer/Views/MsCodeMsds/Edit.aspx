@@ -22,7 +22,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "GOODNAME", "TRADEGOODSNAME", "CHEMICALGOODSNAME", "CHEMICALCGOODSNAME", "CASNO", "UNNO", "DCLASS", "SDCLASS", "PACKINGGROUP", "ISPOLLUTEOCEAN", "MELTINGPOINTB", "BOILINGPOINTB", "FLASHPOINTB", "MELTINGPOINTE", "BOILINGPOINTE", "FLASHPOINTE", "DENSITY", "PH", "STABILITY", "REACTIVE", "IMDG", "REMARKS", "INPUTBY", "INPUTBYREF", "INPUTTIME", "COMPANYID", "GOODNAMEANDCNAME"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         loadSubs();
     });
 }
@@ -49,7 +49,7 @@ function delRows(table, url) {
     View.post(url, { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) loadSubs(r.Message || r.message); });
 }
 View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: "" }, function (r) {
-    var list = View.rows(r), sel = document.getElementById("rejectChoice");
+    var list = View.found(r), sel = document.getElementById("rejectChoice");
     for (var i = 0; i < list.length; i++) sel.options.add(new Option(list[i].CHEMICALCGOODSNAME + "-" + list[i].GOODNAME, list[i].GID));
 });
 function save() {

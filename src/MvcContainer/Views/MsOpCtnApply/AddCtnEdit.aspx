@@ -34,7 +34,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BSNO", "BSDATE", "SALE", "BSSTATUS", "OP", "GOODSNAME", "GOODTYPE", "PORTLOAD", "PORTDISCHARGE", "CTNALL", "CTNNUM", "ISOWNERBOOKING", "CUSTOMERNAME", "FACTORYNAME", "FACTORYADDR", "PLANCTNDATE", "REMARKS", "INPUTBY", "INPUTBYREF", "CTNNUMS", "INPUTTIME", "ISGOODSNAMESAME", "PREGOODSNAME", "CURGOODSNAME", "PRODUCTGOODSNAME", "PH", "DENSITY", "UNNO", "DCLASS", "SDCLASS", "PACKINGGROUP", "ISPOLLUTEOCEAN", "MELTINGPOINT", "BOILINGPOINT", "FLASHPOINT", "IMDG", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "AGENTINPUTBY", "CYCLEDAYS", "CHANGERATE", "FULL_CTN_FREE_STORAGE_DAY", "FULL_CTN_OVER_STORAGE_RATE", "CLEAR_CTN_FREE_STORAGE_DAY", "CLEAR_CTN_OVER_STORAGE_RATE", "NO_CLEAR_CTN_FREE_STORAGE_DAY", "NO_CLEAR_CTN_OVER_STORAGE_RATE", "CTN_PRICE", "CTN_INCOME", "LOAD_FREE_USECTNE_DAY", "LOAD_OVER_USECTNE_RATE", "DEST_FREE_USECTNE_DAY", "DEST_OVER_USECTNE_RATE", "SLOAD_FREE_USECTNE_DAY", "SLOAD_OVER_USECTNE_RATE", "SDEST_FREE_USECTNE_DAY", "SDEST_OVER_USECTNE_RATE", "COSTRMB", "COSTUSD", "COSTTTL", "COSTAUDITSTATUS", "COSTAUDITBY", "COSTAUDITBYREF", "COSTAUDITTIME", "COSTAUDITRESULT", "COMPANYID", "MNGAUDITSTATUS", "MNGAUDITBY", "MNGAUDITBYREF", "MNGAUDITTIME", "AGENTNAME", "MNGAUDITRESULT"]);
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         var said = document.getElementById("out").textContent;   // an action's message, kept over the lists' reloads
         load_GetCtnApplySaleItemsList(said);
         load_ctn(said);
@@ -44,7 +44,7 @@ function load_GetCtnApplySaleItemsList(said) { View.load("sub_GetCtnApplySaleIte
 // the application's containers, by LINKGID; a container is a tank chosen from the tanks' list (MsCodeCtnTk)
 function load_ctn(said) { View.load("sub_ctn", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.key("LINKGID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_ctn"); if (said) View.say(said); }); }
 View.post('<%= Url.Action("GetDataList", "MsCodeCtnTk") %>', { start: 0, limit: 1000, sort: "", condition: "" }, function (r) {
-    var tanks = View.rows(r), sel = document.getElementById("ctnChoice");
+    var tanks = View.found(r), sel = document.getElementById("ctnChoice");
     for (var i = 0; i < tanks.length; i++) sel.options.add(new Option(tanks[i].CTNNO, tanks[i].CTNNO));
 });
 function addCtn() {

@@ -24,7 +24,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "PRICETYPE", "LINE", "COUNTRY", "PORTLOAD", "PORTDISCHARGE", "TRANSPORT", "CARRIER", "WEEKETD", "VOYAGE", "VALIDETD", "SERVICE", "GOODTYPE", "CTNSTATUS", "AGENTNAME", "AGENTATTN", "AGENTADDR", "DEBITCORPNAME", "PRICEDATE", "FEETYPE", "YARD", "REMARKS", "INPUTBY", "INPUTBYREF", "OP", "OPREF", "INPUTTIME", "COMPANYID", "CHANGERATE"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_items();
     });
 }

@@ -28,7 +28,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "CURR", "RATE", "AMOUNTRMB", "AMOUNTUSD", "BALAMOUNTRMB", "BALAMOUNTUSD", "STLAMOUNTRMB", "STLAMOUNTUSD", "AMOUNTOT", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "AUDITUSER", "AUDITTIME", "COMPANYID", "REMARK"]);
 function load() {
     View.post('<%= Url.Action("GetBalData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

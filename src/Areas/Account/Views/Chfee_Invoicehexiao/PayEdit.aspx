@@ -20,7 +20,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BILLNO", "BILLSTATUS", "CURR", "CUSTOMERNAME", "INVOICECUSTNAME", "INVNO", "AMOUNT", "INVAMOUNT", "TAXRATE", "TAX", "INVDATE", "TAXCODE", "ADDRTEL", "BANK", "REMARKS", "ISAPP", "OP", "OPDATE", "BALBILLNO", "PAYBILLNO"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

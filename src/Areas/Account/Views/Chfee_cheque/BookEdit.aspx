@@ -17,7 +17,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "NAME", "DESCRIPTION", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "CHEQUECODE", "CHEQUENUMSTART", "CHEQUENUMEND", "CHEQUETOTAL", "ISDELETE", "DELETEUSER", "DELETEUSERREF", "DELETETIME", "ISLOCK", "TYPE", "CURRENCY", "COMPANYID", "BANKID", "ACCOUNTNAME"]);
 function load() {
     View.post('<%= Url.Action("GetBookData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -16,7 +16,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "CUSTOMERNAME", "CHEQUENO", "CHEQUECUSTNAME", "CHEQUEMAKETIME", "YEAR", "MONTH", "DAY", "YEARUPPER", "MONTHUPPER", "DAYUPPER", "MAKETIMEUPPER", "CHEQUECURRENCY", "CHEQUEAMOUNT", "CHEQUETYPE", "PURPOSE", "PASSWORD", "CHEQUEAMOUNTUPPER", "BAIYI", "SHIYI", "QIANWAN", "BAIWAN", "SHIWAN", "WAN", "QIAN", "BAI", "SHI", "YUAN", "JIAO", "FEN", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "ISPRINT", "PAYBANK", "PAYBANKACCOUNT", "PAYEEBANK", "PAYEEBANKACCOUNT", "PAYEEADR", "ISAUDIT", "AUDITOPERATOR", "AUDITDATE", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "REMARK", "COMPANYID", "BILLSTATUS", "BILLSTATUSREF", "BANKID"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -23,7 +23,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICENOREF", "INVOICECUSTNAME", "INVOICECATEGORY", "INVOICECATEGORYREF", "APPLYAMOUNT", "OTCURRAMOUNT", "INVAMOUNT", "AMOUNTCAPITAL", "RATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "OPERATOR", "OPERATETIME", "COMPANYID", "ISAPPLY", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "PAYCOMPANYID", "PAYCOMPANYREF", "FEEAMOUNT"]);
 function load() {
     View.post('<%= Url.Action("GetData", "chfee_invoiceapplication") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetDetailList();
     });
 }

@@ -19,7 +19,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["Feeid", "FEESTATUS", "FEETYPE", "AMOUNT", "FEEDATE", "CREATEDATE", "CREATOR", "VOUCHERNO", "ISVOU", "AUDITDATE", "AUDITOR", "OPERATORSIDE", "OPERATORSIDE_Ref", "REMARK", "TimeMark", "CURRENCY", "EXCHANGERATE", "ACCDATE", "FeeStatus_Ref", "FeeType_Ref"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetFeeList();
     });
 }

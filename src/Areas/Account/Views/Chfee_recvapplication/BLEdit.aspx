@@ -19,7 +19,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "CURR", "INVOICETITLE", "SETTLETYPE", "SETTLETYPEREF", "RECVTIME", "AMOUNTRMB", "RATE", "AMOUNTUSD", "SETTLERMB", "SETTLEUSD", "SETTLERATE", "APPLICANT", "APPLICANTNAME", "SETTLEUSER", "AUDITUSER", "PREAMOUNTRMB", "PREAMOUNTUSD", "BALAMOUNTRMB", "BALAMOUNTUSD", "COMPANYID", "REMARK", "INVOICENUMREMARK"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

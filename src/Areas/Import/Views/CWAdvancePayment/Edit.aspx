@@ -17,7 +17,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "LINKGID", "BILLNO", "FEETYPE", "CUSTOMERNAME", "CURRENCY", "AMOUNT", "EXCHANGERATE", "DOAMOUNT", "REMAIN", "CREATEUSER", "CREATETIME", "SETTLEUSER", "SETTLETIME", "REMARK", "ISDELETE", "DELETEUSER", "DELETETIME", "ISFINISH", "COMPANYID", "VOUCHERNO", "CREATEUSERREF", "COMPANYREF", "FEETYPEREF", "ISFINISHREF", "BANKACCID", "BANKACCIDNAME", "ISVOU", "REASON", "RKAMOUNT", "UnRKAMOUNT"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -21,7 +21,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "FACTORYNO", "REMARK", "COUNTRYID", "COUNTRY"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_names();
     });
 }

@@ -18,7 +18,7 @@ View.form("fields", ["F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CU
 View.choice("MAINNO", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "ContractNo", "ContractNo");   // the financed contract, chosen from the contracts' list
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_MAINNO").value = View.col(loaded, "MAINNO");
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_MAINNO").value = View.col(loaded, "MAINNO");
     });
 }
 function save() {

@@ -22,7 +22,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "F_NO", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "BANKID", "ENDDATE", "DAYS", "INTEREST_RATE", "INTEREST", "INTERESTUSD", "EXCHANGERATE", "ISFEE", "ISFEEREF", "F_TYPE", "REMARK", "RMBAMOUNT", "HANDFEE", "TELXFEE", "OTFEE", "TTLAMOUNTRMB", "FINEFEE", "RMBVALUE", "OP", "OPREF", "ENTERDATE", "BSNO", "CUSTNO"]);
 function load() {
     View.post('<%= Url.Action("GetBankStlData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); detail();
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); detail();
     });
 }
 // the settlement's bank rows (Import_Finance_Bankdo by its F_NO); rows are added from GetAddBankFinalList's, listed in "result"

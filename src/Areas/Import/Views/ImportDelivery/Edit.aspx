@@ -28,7 +28,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "SALESNO", "DELIVERYNO", "DELIVERYDATE", "CUSTOMERNAME", "CORPID", "DEPTGID", "OP", "SALER", "CONTACT", "TEL", "TRUCKNO", "WAREHOUSE", "REMARK", "BSSTATUS", "OUTRECEIPT", "SFKC", "SFCM", "TIMEMARK", "CORPRef", "DEPTRef", "OPRef", "SALERRef", "DeliveryInfo", "DeliveryType", "DeliveryType_REF"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetFeeList(); load_detail();
     });
 }

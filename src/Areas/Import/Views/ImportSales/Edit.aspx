@@ -29,7 +29,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "SALESNO", "CUSTOMERNAME", "OP", "SALER", "CORPID", "DEPTGID", "CARGONAME", "REMARK", "CURRENCY", "EXCHANGERATE", "AMOUNT", "AMOUNTRMB", "SALESDATE", "DELIVERYDATE", "DELIVERYADDRESS", "DELIVERYCONTACTS", "DELIVERYTEL", "BSSTATUS", "FEESTATUS", "TimeMark", "OPRef", "SALERRef", "BSSTATUSRef", "FEESTATUSRef", "DELIVERYWEIGHT", "MAINSTATE", "SALESTATUS", "MAINSTATERef", "SALESTATUSRef", "Forecast_Amount", "Forecast_Remain", "WHX_YS", "KERENKUAN", "DAIRENKUAN", "REPLY", "ISMAKED", "PREPAYMENT", "FUNDRATE", "SALES_AMOUNT", "SALES_SETTLEMENT", "SALEINFO", "DeliveryInfo", "PAYCOMPANY", "AMOUNTRMB_ACT", "AMOUNTRMB_REMAIN", "ArrivalDate", "ISINVOICE", "ISINVOICE_REF", "port"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetFeeList(); load_detail();
     });
 }

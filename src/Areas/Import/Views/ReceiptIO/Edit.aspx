@@ -21,7 +21,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "TRANCNO", "CORPID", "DEPTGID", "OP", "CREATETIME", "REMARK", "IOTYPE", "IOTYPERef", "RecvCompany", "RecvName", "Remark"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
     });
 }
@@ -35,7 +35,7 @@ function save() {
 }
 // a document row: its bill chosen from the contracts' list, its type and operation; a new row's GID is "" (the save gives it one)
 View.post('<%= Url.Action("GetDataList_ALL", "ImportTrade") %>', { start: 0, limit: 1000, sort: "", condition: "" }, function (r) {
-    var list = View.rows(r), sel = document.getElementById("bsChoice");
+    var list = View.found(r), sel = document.getElementById("bsChoice");
     for (var i = 0; i < list.length; i++) if (!sel.querySelector("option[value='" + list[i].ContractNo + "']")) sel.options.add(new Option(list[i].ContractNo + " " + list[i].HTH, list[i].ContractNo));
 });
 function addBody() {

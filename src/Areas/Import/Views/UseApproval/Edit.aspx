@@ -15,7 +15,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["country", "cgid", "name", "AppNo", "ValidDate", "weight", "ywtype", "id", "ContractNo", "HTH", "company", "companyname", "countryid", "creator", "Mainstate", "MainstateRef", "Writeoffs", "Printed", "AutoAPP", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "creattime", "port", "remark", "OwnApp", "portRef", "TimeMark", "CTN", "MODIFIEDUSER", "MODIFIEDTIME"]);
 function load() {
     View.post('<%= Url.Action("GetAppCargo") %>', { app_id: View.query("app_id"), cargo_id: View.query("cargo_id") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

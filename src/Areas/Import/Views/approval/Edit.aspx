@@ -16,7 +16,7 @@ View.choice("Countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", ne
 View.choice("company", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "gid", "name");
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         ciq.fill({ cargoid: View.col(loaded, "cargoinfo_id") || 0 });
         ["cargoinfo_id", "Countryid", "company"].forEach(function (n) { document.getElementById("c_" + n).value = View.col(loaded, n); });
     });

@@ -21,7 +21,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BXGID", "BSNO", "COMPANY", "DEPTNAME", "CREATEUSER", "CREATEDATE", "ISDELETE", "DELETEUSER", "DELETETIME", "BXSTATUS", "BXSTATUS_REF", "REMARK", "AMOUNT", "CHEQUENO", "CHEQUEAMOUNT", "ISVOU", "ISVOU_REF", "VOUCHERNO", "BXNO", "ISPAYED", "WORKFLOWID", "WORKFLOWUSING_GID", "RMBAMOUNT", "USDAMOUNT", "OTHERAMOUNT", "AUDITOR", "AUDITTIME", "ISJK"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetFeeList();
     });
 }

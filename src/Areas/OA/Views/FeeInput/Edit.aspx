@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "OPLBNAME", "CUSTOMERNAME", "CUSTNO", "MBLNO", "VESSEL", "VOYNO", "INPUTBY", "OP", "CUSTOMNO", "corpid"]);
 function load() {
     View.post('<%= Url.Action("GetVWSettlement") %>', { start: View.query("start") || "0", limit: View.query("limit") || "1", sort: View.query("sort"), condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 load();

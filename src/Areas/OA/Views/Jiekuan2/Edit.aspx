@@ -21,7 +21,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "ENTEROPERATOR", "ENTERDATE", "COMPANYID", "DEPTID", "DEPTNAME", "AMOUNT", "ISDELETE", "DELETEUSER", "DELETETIME", "SHOWNAME", "BSNO", "CUSTNO", "MBLNO", "JKSTATUS", "JKSTATUS_REF", "REMAIN", "BILLNO", "REMARK", "JKTYPE", "JKTYPE_REF", "TimeMark", "RMBAMOUNT", "USDAMOUNT", "OTHERAMOUNT", "CHEQUENO", "RMBAMOUNT_SETTLEMENT", "USDAMOUNT_SETTLEMENT", "OTHERAMOUNT_SETTLEMENT", "EXREPAYDATE", "SETTINFO", "AUDITOR", "AUDITTIME"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_body();
     });
 }

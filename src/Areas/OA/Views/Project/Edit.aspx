@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "PROJECTNO", "BLNO", "PROTYPE", "BLNOTYPE", "ISOVER", "ISOVER_DEF", "OVERDATE", "INSERTED"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { PROJECTNO: View.query("PROJECTNO"), BLNO: View.query("BLNO"), FEEID: View.query("FEEID") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -19,7 +19,7 @@ View.form("fields", ["GID", "SHOWNAME", "PASSWORD", "PASSWORD2", "OLDPASSWORD"])
 ["PASSWORD", "PASSWORD2", "OLDPASSWORD"].forEach(function (n) { document.getElementById("f_" + n).type = "password"; });
 function load() {
     View.post('<%= Url.Action("GetData") %>', {  }, function (r) {
-        loaded = View.rows(r)[0] || {}; delete loaded.PASSWORD; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; delete loaded.PASSWORD; View.fill("fields", loaded);
         load_info();
     });
 }

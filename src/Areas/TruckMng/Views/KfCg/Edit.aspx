@@ -17,7 +17,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "LrTime", "RzDate", "RzTime", "JzDate", "UserCode", "UserName", "TimeMark", "OrgCode", "OrgName", "CkCode", "CkName", "PluType", "PluType_Ref", "CgDate", "CgyCode", "CgyCode_Ref", "CgyName", "CgCount", "CgTotal", "SdCount", "ZxFlag", "ZxFlag_Ref", "Remark"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
     });
 }

@@ -13,7 +13,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["PcNo", "PluCode", "PluCode_Ref", "PluName", "Spec", "Unit", "TyreType", "TyreType_Ref", "JhDate", "JhBillNo", "OrgCode", "RealMil", "FPrice"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -17,7 +17,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserCode_Ref", "UserName", "TimeMark", "OrgCode", "OrgCode_Ref", "OrgName", "BillType", "BillType_Ref", "CkCode", "CkCode_Ref", "CkName", "JhDate", "JhrCode", "JhrCode_Ref", "JhrName", "JhCount", "JhTotal", "Remark", "PluType", "PluType_Ref", "Supplier", "Supplier_Ref"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
     });
 }

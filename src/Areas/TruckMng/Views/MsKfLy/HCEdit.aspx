@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserCode_Ref", "UserName", "TimeMark", "BillType", "BillType_Ref", "OrgCode", "OrgCode_Ref", "OrgName", "CkCode", "CkCode_Ref", "CkName", "LyDate", "LyrCode", "LyrCode_Ref", "LyrName", "LyCount", "TruckNo", "TruckNo_Ref", "Remark", "PluType", "PluType_Ref", "WxBillNo"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

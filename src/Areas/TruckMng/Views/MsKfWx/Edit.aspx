@@ -22,7 +22,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserCode_Ref", "UserName", "TimeMark", "TruckNo", "TruckNo_Ref", "PgDate", "GzBgnDate", "GzEndDate", "OrgCode", "OrgCode_Ref", "OrgName", "PlanEndDate", "Remark", "RealMil", "REPAIRDAYS", "REPAIRAMOUNT", "MATERIALAMOUNT", "WORKAMOUNT", "TYREAMOUNT", "ACCDATE"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
         load_GetWxPluList();
     });

@@ -13,7 +13,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["SerialNo", "OrgCode", "OrgCode_Ref", "CkCode", "CkCode_Ref", "PluCode", "PluCode_Ref", "Spec", "Unit", "PcNo", "PluType", "PluType_Ref", "JhCount"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

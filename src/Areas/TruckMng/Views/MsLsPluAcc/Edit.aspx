@@ -15,7 +15,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["SerialNo", "JzDate", "UserCode", "UserName", "TzType", "TzType_Ref", "BillNo", "OrgCode", "OrgCode_Ref", "PluCode", "PluCode_Ref", "CkCode", "CkCode_Ref", "JxFsCount", "JxJcCount", "Remark"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

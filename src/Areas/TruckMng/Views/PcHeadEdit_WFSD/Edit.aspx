@@ -16,7 +16,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "ywType", "PcBillType", "PcBillTypeREF", "timeMark", "gId", "PGid", "BLTYPE", "RowNumber", "ExpDate", "GroupDate", "ArriveDate", "ReturnDate", "CustomerName", "F_CustomerName", "DrvName", "TruckNo", "MblNo", "LinkMan", "DstArea", "DetiNation", "ContainerQty", "Ton", "LoadCount", "LoadPlace", "TruckSpec", "IsDouble", "Property", "YUNFEI", "HCHJ", "ZXF", "DDF", "QTFee", "TotalFee", "Remark", "FEESTATUS", "UserCode", "UserName", "OrgCode", "OrgName", "LrDate", "Ddcode", "PCSTATUSREF", "RefBillNo", "RefBillNose", "MblNoSe", "VoyVeg", "EtDate", "ContainerType", "LinkTel", "YardName", "LinkManSe", "LinkTelSe", "RtnYardName", "BsType", "ChangedReson", "CustName", "CustLikeManName", "CustTel", "RoadFee", "FactoryAddr", "DispatchName", "INVOICENO", "KINDPKGS", "CUSTNO"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

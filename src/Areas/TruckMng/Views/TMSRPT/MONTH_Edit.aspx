@@ -14,7 +14,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "COMPANYNAME", "ACCDATE", "EXPDATEBGN", "EXPDATEEND", "FUELPRICE", "REMARK", "OP", "OPDATE", "AUDITOR", "AUDITTIME", "BLSTATUS", "BLSTATUS_REF", "ISDELETE", "DELETEUSER", "DELETETIME", "TimeMark"]);
 function load() {
-    View.post('<%= Url.Action("MONTH_GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); });
+    View.post('<%= Url.Action("MONTH_GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: "[]", delbody: "[]" }, function (r) {

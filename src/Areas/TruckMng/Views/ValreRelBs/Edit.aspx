@@ -20,7 +20,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "LogisticsNo", "CustCode", "CustName", "CustName_Ref", "CustDate", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "SalesCode", "SalesCode_Ref", "SalesName", "DispatchCode", "DispatchCode_Ref", "DispatchName", "SendYardCode", "SendYardCode_Ref", "SendYardName", "RtnYardCode", "RtnYard", "DstArea", "DetiNation", "DetiLinkTel", "DetiLinkMan", "Remark", "BsType", "BsType_Ref", "BillStatus", "BillStatus_Ref", "FeeStatus", "FeeStatus_Ref", "GId", "TimeMark", "CustLikeManCode", "CustLikeManName", "CustTel", "NeadLoadDate", "NeedArriveDate", "BillRises1", "FeeOpStatus", "FeeOpStatus_Ref", "VoyVegSe", "GoodsName", "PcType", "TruckNo"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetCtnBodyList();
         load_GetFeeBodyList();
     });

@@ -15,7 +15,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "WcDate", "UserCode", "UserName", "OrgCode", "OrgName", "RptDate", "YwType", "TimeMark", "GId", "SalesCode", "SalesCode_Ref", "SalesName", "CustCode", "CustCode_Ref", "CustName", "CustLinkman", "DetiNation", "LinkTel", "Shipper", "Consignee", "CustDate", "DepartureDate", "ArrivalDate", "ClsName", "PackSpec", "CargoLevel", "LoadItem", "Vessel", "Weight", "LoadPlace", "UnLoadPlace", "OneMil", "PayCustCode", "PayCustCode_Ref", "PayCustName", "PayDate", "TransPrice", "LoadPrice", "BillStatus", "BillStatus_Ref", "RealWeight", "DumpPrice"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
     });
 }

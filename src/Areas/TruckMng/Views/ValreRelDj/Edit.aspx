@@ -14,7 +14,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "YwType", "TimeMark", "GId", "SalesCode", "SalesCode_Ref", "SalesName", "CustCode", "CustCode_Ref", "CustName", "CustDate", "NeedLoadDate", "NeedArriveDate", "ClsName", "PNum", "PKgs", "Weight", "Length", "Wide", "Height", "InsureTotal", "SedArea", "SedNation", "DstArea", "DetNation", "BillStatus", "BillStatus_Ref", "FeeStatus", "FeeStatus_Ref", "FeeOpStatus", "FeeOpStatus_Ref", "Remark", "OneMil", "OverPNum"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -26,7 +26,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "UserName", "OrgName", "TruckNo", "DrvCode", "DrvName", "Mobile", "ExpDate", "LoadPlace", "DstArea", "DetiNation", "FactoryAddr", "LinkMan", "LinkTel", "NoLoadMil", "OverLoadMil", "RatedFuel", "RealFuel", "Ton", "LoadCount", "Remark", "BillStatus", "FeeStatus"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
         load_GetFeeFixBodyList();
         load_GetDjBillNoList();

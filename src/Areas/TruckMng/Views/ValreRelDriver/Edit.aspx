@@ -19,7 +19,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["RowNumber", "GID", "OrgCode", "DrvCode", "DrvName", "DrvClass", "DrvClass_Ref", "JzNo", "LzDate", "LimitDays", "DriverYears", "TruckType", "TruckType_Ref", "Licence", "YearCheckDate", "NextCheckDate", "NoticeDays", "Mobile", "OffTel", "Remark", "CertificateNo", "Addr"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetFileList();
     });
 }

@@ -19,7 +19,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["RowNumber", "Emissions", "Emissions_Ref", "BizProperty", "BizProperty_Ref", "NativeAddr", "MngOrg", "Property", "Property_Ref", "FuelType", "FuelType_Ref", "OrgCode", "TruckNo", "TruckSpec", "TruckType", "TruckType_Ref", "TrunkColor", "TrunkBrand", "LoadCount", "CjNo", "FdjNo", "GzDate", "ZrDate", "DrvCode", "DrvCode_Ref", "DrvName", "NowStatus", "NowStatus_Ref", "TruncClass", "NsDqDate", "VerifiType", "VerifiType_Ref", "InsureType", "InsureType_Ref", "InsureDate", "AcciDate", "AcciExplain", "DealResult", "RepairDate", "IsRotine", "Remark", "Level2Date", "UnloadFuel", "CraneFuel", "BasisFuel", "TonMilFuel", "OWNER", "OWNER_REF", "WORKNO", "LINKTRUCKNO"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetBodyList();
         load_GetTruckMonthList();
     });

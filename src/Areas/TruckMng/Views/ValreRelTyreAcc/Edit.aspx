@@ -14,7 +14,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["SerialNo", "TruckNo", "TruckNo_Ref", "PluCode", "PluCode_Ref", "Spec", "TyreType", "TyreType_Ref", "TyrePos", "TyrePos_Ref", "PcNo", "PlanMil", "UseDate", "RoofDate", "RealMil", "ScrapDate", "ScrapMil", "YkMil", "OrgCode", "Remark"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

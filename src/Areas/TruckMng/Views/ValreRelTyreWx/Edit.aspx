@@ -14,7 +14,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["SerialNo", "OrgCode", "OrgCode_Ref", "TruckNo", "TruckNo_Ref", "PcNo", "PluCode", "PluCode_Ref", "PluName", "Spec", "TyreType", "TyreType_Ref", "TyrePos", "TyrePos_Ref", "WxTotal", "WxDate", "EtpName", "Remark"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

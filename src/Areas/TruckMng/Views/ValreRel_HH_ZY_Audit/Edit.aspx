@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "OrgCode", "Destination", "ExpDate", "TruckNo", "ContractNo", "MBLNO", "CargoQty", "Tons", "Distance", "Pay_Distance", "Price_1", "Price_2", "Amount_1", "Amount_2", "In_Province", "Remark", "Paid_Amount_1", "Paid_Amount_2", "Remain_Amount_1", "Remain_Amount_2", "In_Province_REF", "HZSTATUS", "HZSTATUS_REF", "BillingType", "BillingTypeREF", "Tax", "Pay_Amount_2", "Property", "TaxAmount_1", "TaxAmount_2", "agio_Amount_1", "agio_Amount_2", "AmountPaid_1", "AmountPaid_2", "AmountPaid_1_Ref", "AmountPaid_2_Ref", "Price_3", "Amount_3", "agio_Amount_3", "BizProperty_REF", "OWNER_REF"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -29,7 +29,7 @@ function kind() { return document.getElementById("bodytype").value; }
 View.form("fields", ["GID", "TRUCKNO", "DRVCODE", "DRVNAME", "DRVMOBILE", "EXPDATE", "ACCDATE", "Amount_1", "Amount_2", "REMARK", "BODYTYPE_REF", "Locked"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         if (View.col(loaded, "BODYTYPE")) document.getElementById("bodytype").value = View.col(loaded, "BODYTYPE");
         document.getElementById("bodytype").disabled = handle === "edit";
         loadBody();

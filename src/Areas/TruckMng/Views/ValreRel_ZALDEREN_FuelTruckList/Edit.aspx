@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "TRUCKNO", "DRVCODE", "DRVNAME", "EXPDATE_BGN", "EXPDATE_END", "REALFUEL", "FUELPRICE", "FUELPRICE_AGIO", "AMOUNT", "REMARK", "RATEDFUEL", "OVERLOADMIL", "FUELRATE", "SAVEAMOUNT", "TimeMark", "RatedFuelAmount", "FuelRemain"]);
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {
