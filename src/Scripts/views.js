@@ -152,15 +152,17 @@ View.open = function (url, fields) {
 };
 // A field's picker: its choices listed in the table "result"; a double click on one fills the field
 // (with the choice's column of the field's name, else its first ...name column, else its first column);
-// also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" })).
+// also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" }));
+// a field that holds the key itself (also = { ACCGID: "GID" } for ACCGID) has the choice's name columns shown in #out.
 View.picker = function (field, url, fields, also) {
     View.load("result", url, fields);
     document.getElementById("result").onopen = function (row) {
-        var v = View.col(row, field);
-        for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
+        var v = View.col(row, field), names = [];
+        for (var k in row) if (/name$/i.test(k)) { if (v === "") v = View.text(row[k]); names.push(View.text(row[k])); }
         for (var c in row) { if (v === "") v = View.text(row[c]); break; }
         document.getElementById("f_" + field).value = v;
         for (var f in also || {}) document.getElementById("f_" + f).value = View.col(row, also[f]);
+        if (also && field in also) View.say(field + ": " + names.join(" "));
     };
 };
 // A sub-list's cells chosen from a list: its choices in the table "result"; a double click on one puts
@@ -321,16 +323,6 @@ View.same = function (record, sent, key, names) {
 };
 
 // --- i47b (H, I) ---
-// A picker that fills the field with the chosen row's column col (a key such as GID or a code), and shows the row's name columns.
-View.pickCol = function (field, url, fields, col) {
-    View.load("result", url, fields);
-    document.getElementById("result").onopen = function (row) {
-        var names = [];
-        for (var k in row) if (/name$/i.test(k)) names.push(View.text(row[k]));
-        document.getElementById("f_" + field).value = View.col(row, col);
-        View.say(field + ": " + names.join(" "));
-    };
-};
 // The ledger reports' months: a month typed as yyyy-MM goes as the code's fragment " and ACCDATE='yyyy-MM'";
 // empty month boxes start with the books' month (MsCwCurrencyRate's GetACCDATE), then done() runs the first query.
 View.months = function (f, names) {

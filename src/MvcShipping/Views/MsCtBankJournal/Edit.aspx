@@ -4,9 +4,9 @@
 <h2>MsCtBankJournal - Edit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
-<button type="button" onclick="View.pickCol('SETTLETYPE', '<%= Url.Action("GetStlModeList", "MsBaseInfo") %>', { condition: '' }, 'STLCODE')">选 SETTLETYPE</button>
-<button type="button" onclick="View.pickCol('FCYNO', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'CODENAME')">选 FCYNO</button>
+<button type="button" onclick="View.picker('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { ACCGID: 'GID' })">选 ACCGID</button>
+<button type="button" onclick="View.picker('SETTLETYPE', '<%= Url.Action("GetStlModeList", "MsBaseInfo") %>', { condition: '' }, { SETTLETYPE: 'STLCODE' })">选 SETTLETYPE</button>
+<button type="button" onclick="View.picker('FCYNO', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { FCYNO: 'CODENAME' })">选 FCYNO</button>
 <table id="result" border="1"></table>
 <button type="button" onclick="initial()">期初余额 (ISINITIAL, GetInitData 1)</button>
 <button type="button" onclick="save()">保存</button>

@@ -2,11 +2,11 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCtBankStatement - Index</h2>
-<div id="uponImportExcelData">onImportExcelData <input type="file" name="file" /> strACCGID <input id="f_strACCGID" name="strACCGID" value="<%: Request["strACCGID"] %>" /> strFCYNO <input name="strFCYNO" value="<%: Request["strFCYNO"] %>" /> <button type="button" onclick="View.pickCol('strACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 strACCGID</button> <button type="button" onclick="View.upload('<%= Url.Action("onImportExcelData") %>', 'uponImportExcelData')">onImportExcelData</button></div>
+<div id="uponImportExcelData">onImportExcelData <input type="file" name="file" /> strACCGID <input id="f_strACCGID" name="strACCGID" value="<%: Request["strACCGID"] %>" /> strFCYNO <input name="strFCYNO" value="<%: Request["strFCYNO"] %>" /> <button type="button" onclick="View.picker('strACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { strACCGID: 'GID' })">选 strACCGID</button> <button type="button" onclick="View.upload('<%= Url.Action("onImportExcelData") %>', 'uponImportExcelData')">onImportExcelData</button></div>
 
 <div id="search">
 <label>BILLNO <input name="BILLNO" /></label>
-<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
+<label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.picker('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { ACCGID: 'GID' })">选 ACCGID</button>
 <label>FCYNO <input name="FCYNO" data-op="=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -4,7 +4,7 @@
 <h2>MsCtDesignStartusing - Edit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="View.pickCol('STARTGID', '<%= Url.Action("GetDataList", "MsCwDesignStartusing") %>', { condition: '' }, 'GID')">选 STARTGID</button>
+<button type="button" onclick="View.picker('STARTGID', '<%= Url.Action("GetDataList", "MsCwDesignStartusing") %>', { condition: '' }, { STARTGID: 'GID' })">选 STARTGID</button>
 <table id="result" border="1"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>

@@ -4,7 +4,7 @@
 <h2>MsCwCurrencyRate - Edit</h2>
 
 <!-- Save links the rates to the currency that it is sent by name (currency), not to a typed LINKGID -->
-<div id="cur"><label>currency <input id="f_currency" name="currency" value="<%: Request["currency"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('currency', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'CODENAME')">选 currency</button></div>
+<div id="cur"><label>currency <input id="f_currency" name="currency" value="<%: Request["currency"] ?? "" %>" /></label> <button type="button" onclick="View.picker('currency', '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { currency: 'CODENAME' })">选 currency</button></div>
 <table id="result" border="1"></table>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>

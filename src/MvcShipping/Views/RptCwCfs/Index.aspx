@@ -9,7 +9,7 @@
 <label>ITEMGID <input name="ITEMGID" /></label>
 <label>ACCDATE <input name="ACCDATE" /></label>
 </div><div id="qargs">
-<label>sMODELGID <input id="f_sMODELGID" name="sMODELGID" value="<%: Request["sMODELGID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('sMODELGID', '<%= Url.Action("GetCwCfsModelList") %>', { condition: '' }, 'GID')">选 sMODELGID</button>
+<label>sMODELGID <input id="f_sMODELGID" name="sMODELGID" value="<%: Request["sMODELGID"] ?? "" %>" /></label> <button type="button" onclick="View.picker('sMODELGID', '<%= Url.Action("GetCwCfsModelList") %>', { condition: '' }, { sMODELGID: 'GID' })">选 sMODELGID</button>
 <label>sACCDATE (yyyy-MM) <input name="sACCDATE" value="<%: Request["sACCDATE"] ?? "" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>'">Edit</button>

@@ -9,7 +9,7 @@
 <label>ACCDATEbgn (yyyy-MM) <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
 <label>ACCDATEend (yyyy-MM) <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
 <label>strCURRENCY <input name="strCURRENCY" value="<%: Request["strCURRENCY"] ?? "RMB" %>" /></label>
-<label>strACCID <input id="f_strACCID" name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'ACCID')">选 strACCID</button>
+<label>strACCID <input id="f_strACCID" name="strACCID" value="<%: Request["strACCID"] ?? "" %>" /></label> <button type="button" onclick="View.picker('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { strACCID: 'ACCID' })">选 strACCID</button>
 <label>strCustNAME <input name="strCustNAME" value="<%: Request["strCustNAME"] ?? "" %>" /></label>
 <label>strDeptName <input name="strDeptName" value="<%: Request["strDeptName"] ?? "" %>" /></label>
 <label>strSALE <input name="strSALE" value="<%: Request["strSALE"] ?? "" %>" /></label>
