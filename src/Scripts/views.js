@@ -249,7 +249,7 @@ View.upload = function (url, box) {
 };
 
 // --- gGHI ---
-// The rows of an answer, whatever member holds them (data, root, rows, results, Root, list...): its first array member;
+// The rows of an answer, whatever member holds them ("data", "root", "rows", "results", "Root", "list", "records"...): its first array member;
 // else its data (a record, GetData's: one row) or the answer itself, as an array.
 View.found = function (answer) {
     if (answer instanceof Array) return answer;
