@@ -25,17 +25,10 @@ var View = {
         if (out) out.textContent = text === undefined ? "" : String(text);
     },
 
-    // The rows of an answer: its data, root, rows, results or the answer itself, as an array.
-    rows: function (answer) {
-        var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
-        if (rows && rows.data instanceof Array) rows = rows.data;
-        return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
-    },
-
     // Loads an action's rows into the table; returns through done(rows).
     list: function (tableId, url, fields, done) {
         View.post(url, fields, function (answer) {
-            var rows = View.rows(answer);
+            var rows = View.found(answer);
             View.table(tableId, rows);
             if (done) done(rows, answer);
         });
@@ -159,15 +152,17 @@ View.open = function (url, fields) {
 };
 // A field's picker: its choices listed in the table "result"; a double click on one fills the field
 // (with the choice's column of the field's name, else its first ...name column, else its first column);
-// also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" })).
+// also = { otherField: column } fills the fields that hold the choice's key (View.picker("DEPTNAME", url, {}, { DEPTID: "GID" }));
+// a field that holds the key itself (also = { ACCGID: "GID" } for ACCGID) has the choice's name columns shown in #out.
 View.picker = function (field, url, fields, also) {
     View.load("result", url, fields);
     document.getElementById("result").onopen = function (row) {
-        var v = View.col(row, field);
-        for (var k in row) if (v === "" && /name$/i.test(k)) v = View.text(row[k]);
+        var v = View.col(row, field), names = [];
+        for (var k in row) if (/name$/i.test(k)) { if (v === "") v = View.text(row[k]); names.push(View.text(row[k])); }
         for (var c in row) { if (v === "") v = View.text(row[c]); break; }
         document.getElementById("f_" + field).value = v;
         for (var f in also || {}) document.getElementById("f_" + f).value = View.col(row, also[f]);
+        if (also && field in also) View.say(field + ": " + names.join(" "));
     };
 };
 // A sub-list's cells chosen from a list: its choices in the table "result"; a double click on one puts
@@ -195,13 +190,10 @@ View.all = function (boxId) {
     for (var i = 0; i < inputs.length; i++) d[inputs[i].name] = inputs[i].value;
     return d;
 };
-// View.list for the answers that name their rows otherwise (Root, list, dataList, records...) as well;
-// a list's "查询成功" leaves the last action's message (a save's, a delete's) standing.
+// View.list, where a list's "查询成功" leaves the last action's message (a save's, a delete's) standing.
 View.load = function (tableId, url, fields, done) {
     View.fetch(url, fields, function (answer) {
-        var names = ["Root", "list", "List", "dataList", "DataRows", "records"], own = answer;
-        for (var i = 0; answer && i < names.length; i++) if (answer[names[i]] !== undefined) own = answer[names[i]];
-        var rows = View.rows(own);
+        var rows = View.found(answer);
         View.table(tableId, rows);
         if (done) done(rows, answer);
     });
@@ -257,11 +249,14 @@ View.upload = function (url, box) {
 };
 
 // --- gGHI ---
-// The rows of an answer, whatever member holds them (results, list, data...): its first array member.
+// The rows of an answer, whatever member holds them ("data", "root", "rows", "results", "Root", "list", "records"...): its first array member;
+// else its data (a record, GetData's: one row) or the answer itself, as an array.
 View.found = function (answer) {
     if (answer instanceof Array) return answer;
     for (var k in answer || {}) if (answer[k] instanceof Array) return answer[k];
-    return View.rows(answer);
+    var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
+    if (rows && rows.data instanceof Array) rows = rows.data;
+    return rows instanceof Array ? rows : (rows && typeof rows === "object" ? [rows] : []);
 };
 // The record of an answer (GetData's data, dates, Data...): its first member that is an object.
 View.record = function (answer) {
@@ -328,16 +323,6 @@ View.same = function (record, sent, key, names) {
 };
 
 // --- i47b (H, I) ---
-// A picker that fills the field with the chosen row's column col (a key such as GID or a code), and shows the row's name columns.
-View.pickCol = function (field, url, fields, col) {
-    View.load("result", url, fields);
-    document.getElementById("result").onopen = function (row) {
-        var names = [];
-        for (var k in row) if (/name$/i.test(k)) names.push(View.text(row[k]));
-        document.getElementById("f_" + field).value = View.col(row, col);
-        View.say(field + ": " + names.join(" "));
-    };
-};
 // The ledger reports' months: a month typed as yyyy-MM goes as the code's fragment " and ACCDATE='yyyy-MM'";
 // empty month boxes start with the books' month (MsCwCurrencyRate's GetACCDATE), then done() runs the first query.
 View.months = function (f, names) {

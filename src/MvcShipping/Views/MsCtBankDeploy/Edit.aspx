@@ -4,7 +4,7 @@
 <h2>MsCtBankDeploy - Edit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="View.pickCol('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'GID')">选 ACCGID</button>
+<button type="button" onclick="View.picker('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { ACCGID: 'GID' })">选 ACCGID</button>
 <table id="result" border="1"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>

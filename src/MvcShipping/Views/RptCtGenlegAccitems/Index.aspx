@@ -5,7 +5,7 @@
 
 <div id="qargs">
 <label>sVOUDATE (yyyy-MM-dd) <input name="sVOUDATE" value="<%: Request["sVOUDATE"] ?? "" %>" /></label>
-<label>sACCID <input id="f_sACCID" name="sACCID" value="<%: Request["sACCID"] ?? "" %>" /></label> <button type="button" onclick="View.pickCol('sACCID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, 'ACCID')">选 sACCID</button>
+<label>sACCID <input id="f_sACCID" name="sACCID" value="<%: Request["sACCID"] ?? "" %>" /></label> <button type="button" onclick="View.picker('sACCID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { sACCID: 'ACCID' })">选 sACCID</button>
 <label>sCURRENCY <input id="f_sCURRENCY" name="sCURRENCY" value="<%: Request["sCURRENCY"] ?? "RMB" %>" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

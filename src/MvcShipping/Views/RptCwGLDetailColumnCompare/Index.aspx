@@ -25,7 +25,7 @@
 <label>strACCDATEbgn (yyyy-MM) <input name="strACCDATEbgn" /></label>
 <label>strACCDATEend (yyyy-MM) <input name="strACCDATEend" /></label>
 <label>strCURRENCY (或 综合本位币) <input id="f_strCURRENCY" name="strCURRENCY" value="RMB" /></label>
-<label>strACCID <input id="f_strACCID" name="strACCID" /></label> <button type="button" onclick="View.pickCol('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, 'ACCID')">选 strACCID</button>
+<label>strACCID <input id="f_strACCID" name="strACCID" /></label> <button type="button" onclick="View.picker('strACCID', '<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { strACCID: 'ACCID' })">选 strACCID</button>
 <label>strCustNAME <input name="strCustNAME" /></label>
 <label>strDeptName <input name="strDeptName" /></label>
 <label>strSALE <input name="strSALE" /></label>

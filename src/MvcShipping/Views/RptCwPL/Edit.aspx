@@ -8,7 +8,7 @@
 <p>LINKGID <span id="line"></span> ACCDATE <span id="month"></span> </p>
 <table id="details" border="1"></table>
 <table id="fields"></table>
-<button type="button" onclick="View.pickCol('ACCNAME', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: View.key('[YEAR]', month.substring(0, 4)) }, 'GID')">选 ACCNAME (科目)</button>
+<button type="button" onclick="View.picker('ACCNAME', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: View.key('[YEAR]', month.substring(0, 4)) }, { ACCNAME: 'GID' })">选 ACCNAME (科目)</button>
 <button type="button" onclick="save()">SaveEdit</button>
 <button type="button" onclick="del()">DeleteDetail</button>
 <pre id="out"></pre>

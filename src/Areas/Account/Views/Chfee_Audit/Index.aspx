@@ -56,7 +56,7 @@ var OPTYPES = ["op_seae", "op_zenmerio", "op_aire", "op_airi", "op_apply", "op_b
 })();
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("f_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
 function GetBLListData() {
-    View.pickCol("bsno", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: "" }, "BSNO");   // a bill double-clicked is the bsno whose fees 查询 lists
+    View.picker("bsno", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: "" }, { bsno: "BSNO" });   // a bill double-clicked is the bsno whose fees 查询 lists
 }
 function GetBLData() {
     View.load("result", '<%= Url.Action("GetBLData") %>', { condition: View.condition("search") });

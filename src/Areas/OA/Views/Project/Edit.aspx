@@ -12,7 +12,7 @@
 var handle = View.query("handle") || "add", loaded = {};
 View.form("fields", ["GID", "PROJECTNO", "BLNO", "PROTYPE", "BLNOTYPE", "ISOVER", "OVERDATE", "INSERTED"]);
 function load(condition) {   // a project: the list's row of its key (GetData counts the other projects of a bill)
-    View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: condition }, function (r) { loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); });
+    View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: condition }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     var d = View.read("fields", loaded);

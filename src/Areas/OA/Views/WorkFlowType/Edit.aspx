@@ -9,7 +9,7 @@
 <script type="text/javascript">
 var loaded = {};
 View.form("fields", ["GID", "NAME", "DESCRIPTION", "TYPENO"]);
-function load() { View.fetch('<%= Url.Action("GetTypeList", "WorkFlow") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.rows(r)[0] || {}; View.fill("fields", loaded); }); }
+function load() { View.fetch('<%= Url.Action("GetTypeList", "WorkFlow") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); }); }
 function save() { View.post('<%= Url.Action("Save_Type", "WorkFlow") %>', { ProjectBody: JSON.stringify([View.read("fields", loaded)]), ProjectDelBody: "[]" }, function (r) { if (r.Success || r.success) load(); }); }
 load();
 </script>

@@ -14,7 +14,7 @@ View.form("fields", ["GID", "OrgCode", "Destination", "ExpDate", "TruckNo", "Con
 View.choice("Destination", '<%= Url.Action("GetDataList", "CityDistance") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "NAME", "NAME");   // a place of the distances' list
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }
 function save() {

@@ -27,7 +27,7 @@ function mark(id) { var rows = document.getElementById(id).rowsData || []; for (
 function newRow() { var rows = document.getElementById("sub_FuelDate").rowsData, r = rows[rows.length - 1]; r.GID = View.guid(); r.TRUCKNO = View.val("f_TRUCKNO"); r.FuelType = View.val("f_FuelType"); View.table("sub_FuelDate", rows); View.editable("sub_FuelDate"); }
 function load() {
     View.post('<%= Url.Action("GetFuelTruck") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_FuelDate();
     });
 }
