@@ -13,7 +13,7 @@
 <h3>GetServiceDetailList</h3><div>
 <button type="button" onclick="load_GetServiceDetailList()">GetServiceDetailList</button>
 </div><table id="t_GetServiceDetailList" border="1"></table>
-<table id="r_GetServiceDetailList"></table><button type="button" onclick="View.addFormRow('t_GetServiceDetailList', 'r_GetServiceDetailList', { GID: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetServiceDetailList', 'r_GetServiceDetailList')">改行</button>
+<table id="r_GetServiceDetailList"></table><button type="button" onclick="View.addFormRow('t_GetServiceDetailList', 'r_GetServiceDetailList', { GID: '' })">新行</button><button type="button" onclick="View.setRow('t_GetServiceDetailList', 'r_GetServiceDetailList')">改行</button>
 <h3>GetDataViewList</h3><div>
 <button type="button" onclick="load_GetDataViewList()">GetDataViewList</button>
 </div><table id="t_GetDataViewList" border="1"></table>

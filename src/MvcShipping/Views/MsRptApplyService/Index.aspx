@@ -4,6 +4,13 @@
 <h2>MsRptApplyService - Index</h2>
 
 <div id="search">
+<!-- BsListData reads the services' steps as S and their customs bills (OP_APPLY) as A: the condition names their columns so -->
+<label>S.STARTDATETIME &gt;= <input name="S.STARTDATETIME" data-op="&gt;=" /></label>
+<label>S.STARTDATETIME &lt;= <input name="S.STARTDATETIME" data-op="&lt;=" /></label>
+<label>S.WORK <input name="S.WORK" /></label>
+<label>S.STATUS <input name="S.STATUS" /></label>
+<label>A.CUSTOMERNAME <input name="A.CUSTOMERNAME" /></label>
+<label>A.MBLNO <input name="A.MBLNO" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
