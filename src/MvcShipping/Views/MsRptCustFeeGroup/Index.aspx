@@ -13,12 +13,14 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>rptfeegroup <input name="rptfeegroup" /></label> <label>feetype <input name="feetype" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_CustListData"><legend>CustListData</legend><label for="f_rptfeegroup">rptfeegroup (费用分组模板)</label> <span><input id="f_rptfeegroup" name="rptfeegroup" readonly="readonly" /></span> <label>feetype (1 应收, 2 应付) <input name="feetype" value="1" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <span id="p_GetSqlStr"><button type="button" onclick="act_GetSqlStr()">GetSqlStr</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
+function shown(a) { if (typeof (a.Data || a.data) === "string") View.say(a.Data || a.data); else View.table("res", View.found(a)); }
+// the fee group is chosen from the groups' list (MsCodeFeeGroupTemplate, its DM_ID)
+View.choice("rptfeegroup", '<%= Url.Action("GetDataList", "MsCodeFeeGroupTemplate") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "DM_ID", "RPTNAME");
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("CustListData") %>', f, shown); }

@@ -14,7 +14,7 @@
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
+function shown(a) { if (typeof (a.Data || a.data) === "string") View.say(a.Data || a.data); else View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_SumListData() { var f = View.read("p_SumListData"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }

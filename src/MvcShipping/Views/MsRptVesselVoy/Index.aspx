@@ -9,6 +9,8 @@
 <label>B.ETD &lt;= <input name="B.ETD" data-op="&lt;=" /></label>
 <label>B.CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
 <label>B.MBLNO <input name="B.MBLNO" /></label>
+<label>B.VESSEL <input name="B.VESSEL" /></label>
+<label>B.VOYNO <input name="B.VOYNO" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -17,7 +19,7 @@
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
+function shown(a) { if (typeof (a.Data || a.data) === "string") View.say(a.Data || a.data); else View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
 function act_VesselListData() { var f = View.read("p_VesselListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("VesselListData") %>', f, shown); }
