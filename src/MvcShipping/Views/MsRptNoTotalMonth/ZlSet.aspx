@@ -4,30 +4,16 @@
 <h2>MsRptNoTotalMonth - ZlSet</h2>
 
 <p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-</div>
-<div id="views">
-<button type="button" onclick="openView('ZlSet', '<%= Url.Action("ZlSet") %>')">ZlSet</button>
-</div>
+<!-- the company's aging brackets (sys_zlset, MsRptNoTotalZl's GetZlSet and SaveZlSet): a bracket's name and its last day -->
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
-<fieldset id="p_SaleCustListData"><legend>SaleCustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleCustListData()">SaleCustListData</button></fieldset>
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
-<fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
-</div>
-<table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_SaleListData() { var f = View.read("p_SaleListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleListData") %>', f, shown); }
-function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("CustListData") %>', f, shown); }
-function act_SaleCustListData() { var f = View.read("p_SaleCustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleCustListData") %>', f, shown); }
-function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
-function act_GetMonthsData() { var f = View.read("p_GetMonthsData"); View.post('<%= Url.Action("GetMonthsData") %>', f, shown); }
+var loaded = {}, names = [];
+for (var i = 1; i <= 8; i++) names.push("ZL" + i + "NAME", "ZL" + i + "DAY");
+View.form("fields", ["GID"].concat(names));
+function load() { View.fetch('<%= Url.Action("GetZlSet", "MsRptNoTotalZl") %>', {}, function (r) { loaded = View.record(r) || {}; View.fill("fields", loaded); }); }
+function save() { var rec = View.read("fields"); if (!rec.GID) rec.GID = View.guid(); View.post('<%= Url.Action("SaveZlSet", "MsRptNoTotalZl") %>', { data: JSON.stringify(rec) }, load); }
+load();
 </script>
 </asp:Content>

@@ -16,12 +16,12 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>strdate <input name="strdate" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>strdate <input name="strdate" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
-<fieldset id="p_SaleCustListData"><legend>SaleCustListData</legend><label>printstr <input name="printstr" /></label> <label>strdate <input name="strdate" /></label> <button type="button" onclick="act_SaleCustListData()">SaleCustListData</button></fieldset>
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>strdate <input name="strdate" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>strdate (the bill's date that its age counts from: ETD, OPDATE, BSDATE) <input name="strdate" value="ETD" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
+<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>strdate (the bill's date that its age counts from: ETD, OPDATE, BSDATE) <input name="strdate" value="ETD" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_SaleCustListData"><legend>SaleCustListData</legend><label>printstr <input name="printstr" /></label> <label>strdate (the bill's date that its age counts from: ETD, OPDATE, BSDATE) <input name="strdate" value="ETD" /></label> <button type="button" onclick="act_SaleCustListData()">SaleCustListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>strdate (the bill's date that its age counts from: ETD, OPDATE, BSDATE) <input name="strdate" value="ETD" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <span id="p_GetZlSet"><button type="button" onclick="act_GetZlSet()">GetZlSet</button></span>
-<span id="p_SaveZlSet"><button type="button" onclick="act_SaveZlSet()">SaveZlSet</button></span>
+<span id="p_SaveZlSet"><button type="button" onclick="act_SaveZlSet()">SaveZlSet (ZlSet)</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -34,6 +34,6 @@ function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; 
 function act_SaleCustListData() { var f = View.read("p_SaleCustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleCustListData") %>', f, shown); }
 function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
 function act_GetZlSet() { var f = View.read("p_GetZlSet"); View.post('<%= Url.Action("GetZlSet") %>', f, shown); }
-function act_SaveZlSet() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveZlSet"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveZlSet") %>', f, shown); }
+function act_SaveZlSet() { location.href = '<%= Url.Action("ZlSet") %>'; }
 </script>
 </asp:Content>
