@@ -23,7 +23,7 @@
 <fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
 <span id="p_GetProfitFieldSet"><button type="button" onclick="act_GetProfitFieldSet()">GetProfitFieldSet</button></span>
-<span id="p_SaveProfitFieldSet"><button type="button" onclick="act_SaveProfitFieldSet()">SaveProfitFieldSet</button></span>
+<span id="p_SaveProfitFieldSet"><button type="button" onclick="act_SaveProfitFieldSet()">SaveProfitFieldSet (ProfitFieldSet)</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -38,6 +38,6 @@ function act_BsSourceDetailListData() { var f = View.read("p_BsSourceDetailListD
 function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
 function act_GetMonthsData() { var f = View.read("p_GetMonthsData"); View.post('<%= Url.Action("GetMonthsData") %>', f, shown); }
 function act_GetProfitFieldSet() { var f = View.read("p_GetProfitFieldSet"); View.post('<%= Url.Action("GetProfitFieldSet") %>', f, shown); }
-function act_SaveProfitFieldSet() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveProfitFieldSet"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveProfitFieldSet") %>', f, shown); }
+function act_SaveProfitFieldSet() { location.href = '<%= Url.Action("ProfitFieldSet") %>'; }
 </script>
 </asp:Content>

@@ -4,36 +4,15 @@
 <h2>MsRptOpProfitMonth - ProfitFieldSet</h2>
 
 <p><a href="<%= Url.Action("Index") %>">Index</a></p>
-<div id="search">
-</div>
-<div id="views">
-<button type="button" onclick="openView('ProfitFieldSet', '<%= Url.Action("ProfitFieldSet") %>')">ProfitFieldSet</button>
-</div>
+<!-- the company's profit columns that the monthly report sums (sys_profitfieldset): a ticked column is shown -->
+<table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<div id="actions">
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
-<fieldset id="p_SaleListData"><legend>SaleListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SaleListData()">SaleListData</button></fieldset>
-<fieldset id="p_BsSourceListData"><legend>BsSourceListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_BsSourceListData()">BsSourceListData</button></fieldset>
-<fieldset id="p_BsSourceDetailListData"><legend>BsSourceDetailListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_BsSourceDetailListData()">BsSourceDetailListData</button></fieldset>
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
-<fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth <input name="startmonth" /></label> <label>endmonth <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
-<span id="p_GetProfitFieldSet"><button type="button" onclick="act_GetProfitFieldSet()">GetProfitFieldSet</button></span>
-<span id="p_SaveProfitFieldSet"><button type="button" onclick="act_SaveProfitFieldSet()">SaveProfitFieldSet</button></span>
-</div>
-<table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
-function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { }
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_CustListData() { var f = View.read("p_CustListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("CustListData") %>', f, shown); }
-function act_SaleListData() { var f = View.read("p_SaleListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("SaleListData") %>', f, shown); }
-function act_BsSourceListData() { var f = View.read("p_BsSourceListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsSourceListData") %>', f, shown); }
-function act_BsSourceDetailListData() { var f = View.read("p_BsSourceDetailListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; f.sortstr = ""; View.post('<%= Url.Action("BsSourceDetailListData") %>', f, shown); }
-function act_SumListData() { var f = View.read("p_SumListData"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("SumListData") %>', f, shown); }
-function act_GetMonthsData() { var f = View.read("p_GetMonthsData"); View.post('<%= Url.Action("GetMonthsData") %>', f, shown); }
-function act_GetProfitFieldSet() { var f = View.read("p_GetProfitFieldSet"); View.post('<%= Url.Action("GetProfitFieldSet") %>', f, shown); }
-function act_SaveProfitFieldSet() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveProfitFieldSet"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveProfitFieldSet") %>', f, shown); }
+var loaded = {}, names = ["RMBDR", "RMBCR", "USDDR", "USDCR", "OTDR", "OTCR", "TTLDR", "TTLCR", "RMBPROFIT", "USDPROFIT", "OTPROFIT", "TTLPROFIT", "TEU"];
+for (var i = 0; i < names.length; i++) document.getElementById("fields").insertRow(-1).innerHTML = "<td><label for=\"f_" + names[i] + "\">" + names[i] + "</label></td><td><input type=\"checkbox\" id=\"f_" + names[i] + "\" /></td>";
+function load() { View.fetch('<%= Url.Action("GetProfitFieldSet") %>', {}, function (r) { loaded = View.record(r) || {}; for (var i = 0; i < names.length; i++) document.getElementById("f_" + names[i]).checked = loaded[names[i]] === true; }); }
+function save() { var rec = { GID: loaded.GID || View.guid() }; for (var i = 0; i < names.length; i++) rec[names[i]] = document.getElementById("f_" + names[i]).checked; View.post('<%= Url.Action("SaveProfitFieldSet") %>', { data: JSON.stringify(rec) }, load); }
+load();
 </script>
 </asp:Content>
