@@ -4,13 +4,20 @@
 <h2>MsRptOpProfitCompare - Index</h2>
 
 <div id="search">
+<!-- the reports' lists read V_OP_BILL as B: the condition names its columns so -->
+<label>B.OPDATE &gt;= <input name="B.OPDATE" data-op="&gt;=" /></label>
+<label>B.OPDATE &lt;= <input name="B.OPDATE" data-op="&lt;=" /></label>
+<label>B.ETD &gt;= <input name="B.ETD" data-op="&gt;=" /></label>
+<label>B.ETD &lt;= <input name="B.ETD" data-op="&lt;=" /></label>
+<label>B.CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
+<label>B.MBLNO <input name="B.MBLNO" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname <input name="objname" /></label> <label>sumfieldtype <input name="sumfieldtype" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (ALL, or the bill column compared: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 <fieldset id="p_GetMonthsData"><legend>GetMonthsData</legend><label>startmonth (yyyy-MM-01) <input name="startmonth" /></label> <label>endmonth (yyyy-MM-01) <input name="endmonth" /></label> <button type="button" onclick="act_GetMonthsData()">GetMonthsData</button></fieldset>
-<fieldset id="p_GetObjListData"><legend>GetObjListData</legend><label>objname <input name="objname" /></label> <label>sumfieldtype <input name="sumfieldtype" /></label> <button type="button" onclick="act_GetObjListData()">GetObjListData</button></fieldset>
+<fieldset id="p_GetObjListData"><legend>GetObjListData</legend><label>objname (ALL, or the bill column compared: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="ALL" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_GetObjListData()">GetObjListData</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">

@@ -4,11 +4,18 @@
 <h2>MsRptOpProfitPerCent - Index</h2>
 
 <div id="search">
+<!-- the reports' lists read V_OP_BILL as B: the condition names its columns so -->
+<label>B.OPDATE &gt;= <input name="B.OPDATE" data-op="&gt;=" /></label>
+<label>B.OPDATE &lt;= <input name="B.OPDATE" data-op="&lt;=" /></label>
+<label>B.ETD &gt;= <input name="B.ETD" data-op="&gt;=" /></label>
+<label>B.ETD &lt;= <input name="B.ETD" data-op="&lt;=" /></label>
+<label>B.CUSTOMERNAME <input name="B.CUSTOMERNAME" /></label>
+<label>B.MBLNO <input name="B.MBLNO" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname <input name="objname" /></label> <label>sumfieldtype <input name="sumfieldtype" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
+<fieldset id="p_SumListData"><legend>SumListData</legend><label>printstr <input name="printstr" /></label> <label>objname (the bill column shared out: B.SALE, B.OP, B.CUSTOMERNAME, B.LANE...) <input name="objname" value="B.CUSTOMERNAME" /></label> <label>sumfieldtype (利润, 欠费 or TEU) <input name="sumfieldtype" value="利润" /></label> <button type="button" onclick="act_SumListData()">SumListData</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
