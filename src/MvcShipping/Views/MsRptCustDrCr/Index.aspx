@@ -4,11 +4,17 @@
 <h2>MsRptCustDrCr - Index</h2>
 
 <div id="search">
+<!-- the lists read the customers' month balances (ch_custbalance) as F: the condition names its columns so -->
+<label>F.YEAR <input name="F.YEAR" data-op="=" /></label>
+<label>F.MONTH <input name="F.MONTH" data-op="=" /></label>
+<label>F.CUSTOMERNAME <input name="F.CUSTOMERNAME" /></label>
+<label>F.SALE <input name="F.SALE" /></label>
+<label>F.CURRENCY <input name="F.CURRENCY" /></label>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_CustListData"><legend>CustListData</legend><label>groupfield <input name="groupfield" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
+<fieldset id="p_CustListData"><legend>CustListData</legend><label>groupfield (CUSTOMERNAME, SALE, BSSOURCE, OPLBNAME or SALEDEPT) <input name="groupfield" value="CUSTOMERNAME" /></label> <label>printstr <input name="printstr" /></label> <button type="button" onclick="act_CustListData()">CustListData</button></fieldset>
 <span id="p_SumListData"><button type="button" onclick="act_SumListData()">SumListData</button></span>
 </div>
 <table id="res" border="1"></table>
