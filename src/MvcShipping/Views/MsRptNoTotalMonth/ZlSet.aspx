@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsRptNoTotalMonth - ZlSet</h2>
 
-<p><a href="<%= Url.Action("Index") %>">Index</a></p>
+<p><a href="<%= Url.Content("~/MvcShipping/MsRptNoTotalMonth/Index") %>">Index</a></p>
 <!-- the company's aging brackets (sys_zlset, MsRptNoTotalZl's GetZlSet and SaveZlSet): a bracket's name and its last day -->
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
