@@ -32,7 +32,7 @@
 <div> <button type="button" onclick="BasicDataRef_GetPCTrader()">BasicDataRef_GetPCTrader 往来单位参照增加权限</button></div>
 <div> <button type="button" onclick="BasicDataRef_GetAccitems()">BasicDataRef_GetAccitems 会计科目</button></div>
 <div> <button type="button" onclick="BasicDataRef_GetMngAccitems()">BasicDataRef_GetMngAccitems 管理科目</button></div>
-<div><label>modName <input id="a_BasicDataRef_GetAuthorityRange_modName" value="" /></label> <label>USERID <input id="a_BasicDataRef_GetAuthorityRange_USERID" value="" /></label> <button type="button" onclick="BasicDataRef_GetAuthorityRange()">BasicDataRef_GetAuthorityRange 用户权限公司</button></div>
+<div><label>modName <input id="a_BasicDataRef_GetAuthorityRange_modName" value="" /></label> <label>USERID <input id="f_USERID" value="" /></label> <button type="button" onclick="BasicDataRef_GetAuthorityRange()">BasicDataRef_GetAuthorityRange 用户权限公司</button></div>
 <div> <button type="button" onclick="BasicDataRef_GetTYPENO()">BasicDataRef_GetTYPENO 查询TypeENO</button></div>
 <div><label>WorkFlowName <input id="a_BasicDataRef_GetWorkFlowStep_WorkFlowName" value="" /></label> <button type="button" onclick="BasicDataRef_GetWorkFlowStep()">BasicDataRef_GetWorkFlowStep 审批步骤</button></div>
 <div> <button type="button" onclick="BasicDataRef_GetCrmKeyCodeList()">BasicDataRef_GetCrmKeyCodeList 代码参照-危险品</button></div>
@@ -64,6 +64,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
+View.choice("USERID", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "GID", "CodeAndName");   // the user, chosen from the users' list
 function query() { View.load("grid", '<%= Url.Action("GetEnumValueList") %>', { enumTypeId: View.val("q_enumTypeId") }); }
 function GetEnumValueListByCondition() {
     View.load("result", '<%= Url.Action("GetEnumValueListByCondition") %>', { enumTypeId: View.val("a_GetEnumValueListByCondition_enumTypeId", View.chosen(View.last || "grid")[0], "enumTypeId"), sCondition: View.val("a_GetEnumValueListByCondition_sCondition", View.chosen(View.last || "grid")[0], "sCondition") });
@@ -139,7 +140,7 @@ function BasicDataRef_GetMngAccitems() {
     View.load("result", '<%= Url.Action("GetMngAccitems", "BasicDataRef") %>', { condition: View.condition("search") });
 }
 function BasicDataRef_GetAuthorityRange() {
-    View.load("result", '<%= Url.Action("GetAuthorityRange", "BasicDataRef") %>', { modName: View.val("a_BasicDataRef_GetAuthorityRange_modName", View.chosen(View.last || "grid")[0], "modName"), USERID: View.val("a_BasicDataRef_GetAuthorityRange_USERID", View.chosen(View.last || "grid")[0], "USERID") });
+    View.load("result", '<%= Url.Action("GetAuthorityRange", "BasicDataRef") %>', { modName: View.val("a_BasicDataRef_GetAuthorityRange_modName", View.chosen(View.last || "grid")[0], "modName"), USERID: View.val("f_USERID", View.chosen(View.last || "grid")[0], "USERID") });
 }
 function BasicDataRef_GetTYPENO() {
     View.load("result", '<%= Url.Action("GetTYPENO", "BasicDataRef") %>', { condition: View.condition("search") });

@@ -10,6 +10,12 @@
 <button type="button" onclick="feeRow()">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
 <table id="sub_GetFeeList" border="1"></table>
+<h3>GetKC 存仓</h3>
+<button type="button" onclick="kcRow()">添加行</button>
+<button type="button" onclick="View.delRows('sub_GetKC')">删除行</button>
+<button type="button" onclick="pick_kcCargo()">选择 cargo_id 货物 (GetCargoList)</button>
+<button type="button" onclick="pick_kfstate()">选择 kfstate 仓库 (GetCustomRefList)</button>
+<table id="sub_GetKC" border="1"></table>
 <h3>GetCargoList</h3>
 <button type="button" onclick="View.addRow('sub_GetCargoList', ['id', 'cgid', 'GID', 'ContractNo', 'cargoinfo_id', 'cargociq_id', 'name', 'Unit', 'UnitRate', 'U_PRICE', 'U_weight', 'weight', 'm_weight', 'price', 'price_agio', 'price_limit', 'Amount', 'tax_Amount', 'tax_Amount_RMB', 'pay_Amount', 'BoxCount', 'BoxWeight', 'Exporter', 'FactoryNo', 'Productiondate', 'currid', 'prepayments', 'balance', 'pay_prepayments', 'pay_balance', 'Paypart', 'tariff', 'tax', 'tax_zz', 'Declarenumber', 'Exchangerate', 'Exchangerate_Customs', 'tax_2', 'tax_zz_1', 'tax_zz_2', 'PreProportion', 'AMOUNT_WRITEOFFS', 'SEQUENCE', 'NAME_REF', 'Ename', 'SBYS', 'BZTCHNO', 'CargoType', 'REMARK', 'cicode', 'ciname', 'cicodeandname', 'ciqcode', 'ciqname', 'ciqcodeandname', 'UnitRef', 'paypartRef', 'codename', 'defaultrate', 'SPECIFICATIONS'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetCargoList')">删除行</button>
@@ -38,27 +44,40 @@ function load() {
         load_GetCargoList();
         load_GetCargoList2();
         load_GetCargoList_Audit();
+        load_GetKC();
     });
 }
 function load_GetFeeList() { View.load("sub_GetFeeList", '<%= Url.Action("GetFeeList") %>', { billno: View.col(loaded, "ContractNo"), Feetype: View.val("a_GetFeeList_Feetype", loaded, "Feetype"), sort: "" }, function () { View.editable("sub_GetFeeList"); }); }
 function load_GetCargoList() { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); }); }
 function load_GetCargoList2() { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); }); }
+function load_GetKC() { document.getElementById("sub_GetKC").deleted = []; View.load("sub_GetKC", '<%= Url.Action("GetKC") %>', { condition: View.key("k.contractno", View.col(loaded, "ContractNo")) }, function () { View.editable("sub_GetKC"); }); }
+// a storage row of the contract (czstate 1 in, 3 out; ContractNo "*": the save inserts it under the contract), its cargo and warehouse chosen from their lists
+function kcRow() {
+    View.addRow('sub_GetKC', ['id', 'ContractNo', 'cargo_id', 'cargoname', 'czstate', 'czdate', 'innum', 'outnum', 'Quantity', 'kfstate', 'text']);
+    var rows = document.getElementById('sub_GetKC').rowsData, r = rows[rows.length - 1];
+    r.id = "0"; r.ContractNo = "*"; r.czstate = "1";
+    View.table('sub_GetKC', rows); View.editable('sub_GetKC');
+}
+function pick_kcCargo() { View.pickCell("sub_GetKC", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, { cargo_id: "id", cargoname: "name" }); }
+function pick_kfstate() { View.pickCell("sub_GetKC", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { kfstate: "CustName" }); }
 function load_GetCargoList_Audit() { View.load("sub_GetCargoList_Audit", '<%= Url.Action("GetCargoList_Audit") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList_Audit"); }); }
-// a new fee of the contract: its own key, BsNo "*" (the save inserts it under the contract's number), the listed fee type
+// a new fee of the contract: its own key, BsNo "*" (the save inserts it under the contract's number), the listed fee type,
+// its enterer (the signed-in user: GetFeeList lists a user's own fees)
 function feeRow() {
     View.addRow('sub_GetFeeList', ['GId', 'BsNo', 'FeeType', 'FeeName', 'CustomerName', 'UnitPrice', 'Quantity', 'Amount', 'Currency', 'ExChangerate']);
     var rows = document.getElementById('sub_GetFeeList').rowsData, r = rows[rows.length - 1];
-    r.GId = View.guid(); r.BsNo = "*"; r.FeeType = View.val("a_GetFeeList_Feetype", loaded, "Feetype");
+    r.GId = View.guid(); r.BsNo = "*"; r.FeeType = View.val("a_GetFeeList_Feetype", loaded, "Feetype"); r.EnteroPerator = "<%= Session["USERID"] %>";
     View.table('sub_GetFeeList', rows); View.editable('sub_GetFeeList');
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList")), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []), KCBody: "[]", KCDelBody: "[]", chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), Receiptbody: "[]", Receiptdelbody: "[]", CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList")), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []), KCBody: JSON.stringify(View.rowsOf("sub_GetKC")), KCDelBody: JSON.stringify(document.getElementById("sub_GetKC").deleted || []), chfeebody: JSON.stringify(View.rowsOf("sub_GetFeeList")), chfeedelbody: JSON.stringify(document.getElementById("sub_GetFeeList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetFeeList();
         if (r.Success || r.success) load_GetCargoList();
         if (r.Success || r.success) load_GetCargoList2();
         if (r.Success || r.success) load_GetCargoList_Audit();
+        if (r.Success || r.success) load_GetKC();
     });
 }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

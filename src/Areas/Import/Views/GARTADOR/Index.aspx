@@ -22,7 +22,7 @@
 <div><label>id <input id="a_GetLastCZ_id" value="" /></label> <label>cargo_id <input id="a_GetLastCZ_cargo_id" value="" /></label> <button type="button" onclick="GetLastCZ()">GetLastCZ 获取最近一次存仓明细数据集合</button></div>
 <div> <button type="button" onclick="GetML()">GetML 获取码料数据集合</button></div>
 <div> <button type="button" onclick="SaveList()">SaveList 返回修改</button></div>
-<div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
+<div><label>USERID <input id="f_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="GetReceiptList()">GetReceiptList</button></div>
 <div> <button type="button" onclick="GetAppstate()">GetAppstate</button></div>
 <div> <button type="button" onclick="GetKC()">GetKC</button></div>
@@ -37,6 +37,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
+View.choice("USERID", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "GID", "CodeAndName");   // the user, chosen from the users' list
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.id", View.col(row, "id"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
@@ -73,7 +74,7 @@ function SaveList() {
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
-    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("f_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetReceiptList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

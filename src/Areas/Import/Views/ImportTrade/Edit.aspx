@@ -35,8 +35,17 @@ function load() {
 }
 function load_GetCargoList(said) { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); if (said) View.say(said); }); }
 function load_GetCargoList2(said) { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); if (said) View.say(said); }); }
+// the cargo rows to save: GetCargoList's, each with the columns that only GetCargoList2 shows (its actual weight and boxes, stock dates...) of the same cargo (GID)
+function cargoRows() {
+    var shown = (document.getElementById("sub_GetCargoList").rowsData || [])[0] || {}, more = View.rowsOf("sub_GetCargoList2");
+    return View.rowsOf("sub_GetCargoList").map(function (c) {
+        if (!c.GID) c.GID = View.guid();
+        for (var i = 0; i < more.length; i++) if (more[i].GID === c.GID) for (var k in more[i]) if (!(k in shown)) c[k] = more[i][k];
+        return c;
+    });
+}
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList").map(function (c) { if (!c.GID) c.GID = View.guid(); return c; })), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(cargoRows()), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetCargoList(r.Message || r.message);
@@ -54,7 +63,7 @@ function DeleteWMS() {
     View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCargoOut() {
-    View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) });
+    View.post('<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { View.say("GetCargoOut: " + r.Data); });   // its answer: a number (Data)
 }
 load();
 </script>

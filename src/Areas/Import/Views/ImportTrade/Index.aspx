@@ -9,7 +9,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'ImportTrade.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
-<button type="button" onclick="openView('<%= Url.Action("FeeEdit") %>')">FeeEdit</button>
+<button type="button" onclick="fees()">FeeEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("WMSIN") %>'">WMSIN</button>
 <button type="button" onclick="openView('<%= Url.Action("WMSINEdit") %>')">WMSINEdit</button>
 <button type="button" onclick="location.href = '<%= Url.Action("WMSOUT") %>'">WMSOUT</button>
@@ -21,7 +21,7 @@
 <div> <button type="button" onclick="GetData_HT()">GetData_HT</button></div>
 <div> <button type="button" onclick="GetML()">GetML</button></div>
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>CUSTOMERNAME <input id="a_LockCargo_CUSTOMERNAME" value="" /></label> <label>STORAGENAME <input id="a_LockCargo_STORAGENAME" value="" /></label> <label>WMSDATE <input id="a_LockCargo_WMSDATE" value="" /></label> <button type="button" onclick="LockCargo()">LockCargo</button></div>
+<div><label>CUSTOMERNAME <input id="a_LockCargo_CUSTOMERNAME" value="" /></label> <label>STORAGENAME <input id="f_STORAGENAME" value="" /></label> <label>WMSDATE <input id="a_LockCargo_WMSDATE" value="" /></label> <button type="button" onclick="LockCargo()">LockCargo</button></div>
 <div> <button type="button" onclick="GetLocked()">GetLocked</button></div>
 <div> <button type="button" onclick="GetApp()">GetApp</button></div>
 <div> <button type="button" onclick="GetCountry()">GetCountry</button></div>
@@ -35,10 +35,12 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
+View.choice("STORAGENAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CustName", "CodeAndName");   // the warehouse, chosen from the clients' list
 function query() { View.load("grid", '<%= Url.Action("GetDataList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("M.ContractNo", View.col(row, "ContractNo"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
+function fees() { var rows = View.need("grid"), no = rows && View.col(rows[0], "ContractNo"); if (rows) location.href = '<%= Url.Action("FeeEdit") %>?handle=edit&billno=' + encodeURIComponent(no) + '&condition=' + encodeURIComponent(View.key("BsNo", no)); }
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function GetEditList_ALL() {
     View.load("result", '<%= Url.Action("GetEditList_ALL") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
@@ -60,11 +62,11 @@ function Delete() {
 }
 function LockCargo() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("a_LockCargo_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("LockCargo") %>', { CUSTOMERNAME: View.val("a_LockCargo_CUSTOMERNAME", View.chosen(View.last || "grid")[0], "CUSTOMERNAME"), STORAGENAME: View.val("f_STORAGENAME", View.chosen(View.last || "grid")[0], "STORAGENAME"), WMSDATE: View.val("a_LockCargo_WMSDATE", View.chosen(View.last || "grid")[0], "WMSDATE"), CargoBody: JSON.stringify(rows.map(function (c) { c.name = c.name || c.CargoName; return c; })) }, function (r) { if (typeof r === "string") r = JSON.parse(r); View.say(r.Message + " " + r.Data); if (r.Success) query(); });   // its answer: the JSON of its answer; the cargo's name: CargoName
 }
 function GetLocked() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetLocked") %>', { CARGO_GID: View.col(rows[0], "CARGO_GID") });
+    View.post('<%= Url.Action("GetLocked") %>', { CARGO_GID: View.col(rows[0], "CARGO_GID") || View.col(rows[0], "GID") }, function (r) { View.say("GetLocked: " + r.Data); });   // its answer: a number (Data)
 }
 function GetApp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

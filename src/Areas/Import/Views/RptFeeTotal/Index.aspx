@@ -3,6 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>应收应付余额表 (RptFeeTotal - Index)</h2>
 <div id="search">
+<label>customername 客户 <input name="tt.customername" /></label>
+<label>hth 合同号 <input name="tt.hth" /></label>
+<label>auditdate 从 <input name="tt.auditdate" data-op=">=" /></label>
+<label>到 <input name="tt.auditdate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RptFeeTotal.xls')">导出</button>
 </div>

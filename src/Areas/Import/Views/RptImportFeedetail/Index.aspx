@@ -3,6 +3,10 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>进口费用明细表 (RptImportFeedetail - Index)</h2>
 <div id="search">
+<label>BsNo 合同 <input name="f.BsNo" /></label>
+<label>CustomerName 结算对象 <input name="f.CustomerName" /></label>
+<label>enterdate 从 <input name="f.enterdate" data-op=">=" /></label>
+<label>到 <input name="f.enterdate" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RptImportFeedetail.xls')">导出</button>
 </div>

@@ -3,6 +3,11 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>单证状态表 (RptReceiptList - Index)</h2>
 <div id="search">
+<label>BSNO 业务 <input name="BSNO" /></label>
+<label>RECEIPTNAME 单证 <input name="RECEIPTNAME" /></label>
+<label>CUSTOMERNAME 客户 <input name="CUSTOMERNAME" /></label>
+<label>R_DATE 从 <input name="R_DATE" data-op=">=" /></label>
+<label>到 <input name="R_DATE" data-op="<=" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'RptReceiptList.xls')">导出</button>
 </div>

@@ -13,9 +13,11 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["country", "cgid", "name", "AppNo", "ValidDate", "weight", "ywtype", "id", "ContractNo", "HTH", "company", "companyname", "countryid", "creator", "Mainstate", "MainstateRef", "Writeoffs", "Printed", "AutoAPP", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "creattime", "port", "remark", "OwnApp", "portRef", "TimeMark", "CTN", "MODIFIEDUSER", "MODIFIEDTIME"]);
+// the contract whose license use is edited (its record, keyed by id, from the ledger's GetData), and whether the chosen license is for the chosen cargo (GetAppCargo's Match)
 function load() {
-    View.post('<%= Url.Action("GetAppCargo") %>', { app_id: View.query("app_id"), cargo_id: View.query("cargo_id") }, function (r) {
+    View.post('<%= Url.Action("GetData", "GARTADOR") %>', { handle: handle, condition: View.key("M.ContractNo", View.query("contractno")) }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        if (View.query("app_id") && View.query("cargo_id")) View.post('<%= Url.Action("GetAppCargo") %>', { app_id: View.query("app_id"), cargo_id: View.query("cargo_id") }, function (a) { View.say("Match: " + View.col(View.record(a), "Match")); });
     });
 }
 function save() {

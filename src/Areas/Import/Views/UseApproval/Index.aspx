@@ -24,7 +24,7 @@ var cargo = View.choice("cargo_id", '<%= Url.Action("GetCargoList", "ImportTrade
 View.choice("ContractNo", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "ContractNo", "ContractNo").onchose = function (no) { cargo.fill({ condition: no }); };
 View.choice("app_id", '<%= Url.Action("GetDataList", "approval") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "id", "APPNO");
 function query() { View.post('<%= Url.Action("GetAppCargo") %>', { app_id: View.val("f_app_id"), cargo_id: View.val("f_cargo_id") }, function (r) { View.table("grid", [View.record(r)]); }); }   // its answer: one record (Match)
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&app_id=' + encodeURIComponent(View.val("f_app_id")) + '&cargo_id=' + encodeURIComponent(View.val("f_cargo_id")); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&contractno=' + encodeURIComponent(View.val("f_ContractNo")) + '&app_id=' + encodeURIComponent(View.val("f_app_id")) + '&cargo_id=' + encodeURIComponent(View.val("f_cargo_id")); }
 function edit() { openRow(); }
 document.getElementById("grid").onopen = openRow;
 function GetHTState() {
