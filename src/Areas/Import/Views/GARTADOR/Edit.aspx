@@ -9,6 +9,8 @@
 <label>Feetype <input id="a_GetFeeList_Feetype" value="1" onchange="load_GetFeeList()" /></label>
 <button type="button" onclick="feeRow()">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeList')">删除行</button>
+<button type="button" onclick="pick_fee()">选择 FeeName 费用 (GetFeeTypeRefList)</button>
+<button type="button" onclick="pick_feeCustomer()">选择 CustomerName 结算对象 (GetCustomRefList)</button>
 <table id="sub_GetFeeList" border="1"></table>
 <h3>GetKC 存仓</h3>
 <button type="button" onclick="kcRow()">添加行</button>
@@ -37,9 +39,13 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", "weight_t", "weight", "AutoAPPRef", "printedRef", "WriteoffsRef", "AppName", "APPREMARK", "id", "ContractNo", "HTH", "company", "companyname", "seller", "buyer", "STT", "countryid", "creator", "Auditor", "AuditorREF", "Mainstate", "MainstateRef", "Printed", "AutoAPP", "ShipCompany_id", "ShipCompanyRef", "BillNo", "BillType", "BillTypeREF", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "TransactionMethodRef", "PaymentMethodsRef", "SecurityDeposit", "CustomsReleaseDate", "SamplingDate_Plan", "SamplingDate_Act", "inspection_Signup_date", "inspection_no", "inspection_date", "creattime", "Audittime", "Freetime", "CIQ_licence", "CIQ_canbesearch", "tax_date", "tax_paydate", "port", "remark", "Writeoffs", "Paydate", "Prepaydate", "E_Billtime", "HDtime", "FinanceStatus", "FinanceStatusREF", "remark_2", "remark_3", "remark_4", "Sampling_need", "Sampling_needREF", "DeclareNumber", "Inspection_Storage", "Inspection_StorageREF", "DeliveryDate", "DeliveryAddress", "Contacter", "Tel", "Overfilled", "ReceiptStatus", "Receiptremark", "TRADINGAGENCY", "KCClear", "RCVMode", "RCVModeREF", "ACCDATE", "ContractStatus", "ISVOU", "VOUCHERNO", "OwnApp", "portRef", "TimeMark", "cicode", "ciname", "CIQ_canbesearchRef", "ReceiptStatusRef", "FactoryNo", "OP", "Maoli", "FHPROFIT", "LCPROFIT", "OTPROFIT", "HK_profit", "RZ_profit", "ZMQ", "MZBZ", "MZBZREF", "RecDate", "PortDays", "BUZTYPE", "BUZTYPEREF", "APPWEIGHT", "SELLERFULLNAME", "Exporter", "Exporter2", "Inspection_Buyer", "Inspection_BuyerRef", "Inspection_Contacter", "Inspection_Tel", "Inspection_DeliveryAddress", "Inspection_Email", "Inspection_Code", "HaveContract", "HaveCargoMark", "Productiondate", "BZTCHNO", "appusedweight", "HAVESAMPLE", "CHECKSAMPLE", "price", "price_agio", "CTN", "BILLTRANCNO", "SBYS", "BILL_RECEIVE_DATE", "BILL_SEND_DATE", "LOCK_EXCHANGERATE", "EXCHANGERATE", "Unsealdate", "ISREFORM", "InspectionNo", "IsRongZi", "MBLNOREPEAT", "LOADFINISH", "Agent", "Agent2", "Agent3", "CreateTime_2", "ResendTime", "Dock", "Customs_broker", "inspection_broker"]);
+// the contract's company and country, chosen from their lists
+View.choice("company", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "gid", "name");
+View.choice("countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "countryid", "country_idandname");
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.rows(r)[0] || {}; View.fill("fields", loaded);
+        ["company", "countryid"].forEach(function (n) { document.getElementById("c_" + n).value = View.col(loaded, n); });
         load_GetFeeList();
         load_GetCargoList();
         load_GetCargoList2();
@@ -58,6 +64,8 @@ function kcRow() {
     r.id = "0"; r.ContractNo = "*"; r.czstate = "1";
     View.table('sub_GetKC', rows); View.editable('sub_GetKC');
 }
+function pick_fee() { View.pickCell("sub_GetFeeList", '<%= Url.Action("GetFeeTypeRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { FeeName: "Name" }); }
+function pick_feeCustomer() { View.pickCell("sub_GetFeeList", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function pick_kcCargo() { View.pickCell("sub_GetKC", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, { cargo_id: "id", cargoname: "name" }); }
 function pick_kfstate() { View.pickCell("sub_GetKC", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { kfstate: "CustName" }); }
 function load_GetCargoList_Audit() { View.load("sub_GetCargoList_Audit", '<%= Url.Action("GetCargoList_Audit") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList_Audit"); }); }

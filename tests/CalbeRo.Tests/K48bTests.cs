@@ -1,0 +1,25 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CalbeRo.Tests
+{
+    /// <summary>Group K screens tried in a browser (issue 48, k48b): the names that the import reports look up.</summary>
+    public class K48bTests
+    {
+        [Fact]
+        public void TheStockReportNamesAContractsStorageMove()
+        {
+            string cargo = Guid.NewGuid().ToString();
+            string saved = new MvcJob("Import/GARTADOR").Call("Save", "opstatus", "add", "data", "{\"HTH\":\"" + WebSession.Unique("K48B") + "\"}",
+                "Receiptbody", "[]", "Receiptdelbody", "[]",
+                "CargoBody", "[{\"id\":\"" + cargo + "\",\"GID\":\"" + cargo + "\",\"name\":\"冻牛肉\",\"weight\":\"1000\"}]", "CargoDelBody", "[]",
+                "KCBody", "[{\"id\":\"0\",\"ContractNo\":\"*\",\"cargo_id\":\"" + cargo + "\",\"czstate\":\"1\",\"innum\":\"2\",\"czdate\":\"2026-04-01\",\"Quantity\":\"1000\"}]", "KCDelBody", "[]",
+                "chfeebody", "[]", "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            string no = Regex.Match(saved, "\"ContractNo\": \"([^\"]*)\"").Groups[1].Value;
+            string moves = new MvcJob("Import/RptImportKc").Call("GetDataList", "start", "0", "limit", "10", "sort", "", "condition", "k.ContractNo='" + no + "'");
+            Assert.Contains("\"CZRf\": \"入库\"", moves);
+        }
+    }
+}
