@@ -26,17 +26,30 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", "weight_t", "weight", "AutoAPPRef", "printedRef", "WriteoffsRef", "AppName", "APPREMARK", "id", "ContractNo", "HTH", "company", "companyname", "seller", "buyer", "STT", "countryid", "creator", "Auditor", "AuditorREF", "Mainstate", "MainstateRef", "Printed", "AutoAPP", "ShipCompany_id", "ShipCompanyRef", "BillNo", "BillType", "BillTypeREF", "BillTime", "Vessel", "Voyage", "Ex_sailingdate", "Sailingdate", "ArrivalDate", "ContainerNo", "SealNo", "TransactionMethod", "PaymentMethods", "TransactionMethodRef", "PaymentMethodsRef", "SecurityDeposit", "CustomsReleaseDate", "SamplingDate_Plan", "SamplingDate_Act", "inspection_Signup_date", "inspection_no", "inspection_date", "creattime", "Audittime", "Freetime", "CIQ_licence", "CIQ_canbesearch", "tax_date", "tax_paydate", "port", "remark", "Writeoffs", "Paydate", "Prepaydate", "E_Billtime", "HDtime", "FinanceStatus", "FinanceStatusREF", "remark_2", "remark_3", "remark_4", "Sampling_need", "Sampling_needREF", "DeclareNumber", "Inspection_Storage", "Inspection_StorageREF", "DeliveryDate", "DeliveryAddress", "Contacter", "Tel", "Overfilled", "ReceiptStatus", "Receiptremark", "TRADINGAGENCY", "KCClear", "RCVMode", "RCVModeREF", "ACCDATE", "ContractStatus", "ISVOU", "VOUCHERNO", "OwnApp", "portRef", "TimeMark", "cicode", "ciname", "CIQ_canbesearchRef", "ReceiptStatusRef", "FactoryNo", "OP", "Maoli", "FHPROFIT", "LCPROFIT", "OTPROFIT", "HK_profit", "RZ_profit", "ZMQ", "MZBZ", "MZBZREF", "RecDate", "PortDays", "BUZTYPE", "BUZTYPEREF", "APPWEIGHT", "SELLERFULLNAME", "Exporter", "Exporter2", "Inspection_Buyer", "Inspection_BuyerRef", "Inspection_Contacter", "Inspection_Tel", "Inspection_DeliveryAddress", "Inspection_Email", "Inspection_Code", "HaveContract", "HaveCargoMark", "Productiondate", "BZTCHNO", "appusedweight", "HAVESAMPLE", "CHECKSAMPLE", "price", "price_agio", "CTN", "BILLTRANCNO", "SBYS", "BILL_RECEIVE_DATE", "BILL_SEND_DATE", "LOCK_EXCHANGERATE", "EXCHANGERATE", "Unsealdate", "ISREFORM", "InspectionNo", "IsRongZi", "MBLNOREPEAT", "LOADFINISH", "Agent", "Agent2", "Agent3", "CreateTime_2", "ResendTime", "Dock", "Customs_broker", "inspection_broker", "Selled_Ref", "Supplier_Billno", "Other_Billno", "Owner_Ref", "Buy_Type", "Buy_Op", "Country_Ref", "shipcompany_Ref", "Bill_ExpressNo", "paydate_ref", "paydate_b_ref", "Agents_paydate", "Agents_b_paydate", "CargoType", "CargoType_Ref", "CargoName", "Ename", "BoxCount", "KINDPKGS", "Weight", "weight_Ref", "factoryno", "productiondate_min", "productiondate_max", "price_limit", "amount", "pay_amount", "pay_amount_RMBes", "Currency", "Price", "price_RMBes", "STORAGENAME", "GOODSPACK", "GOODSPACKSTOCK_Ref", "GOODSSTOCK_Ref", "StoreDays", "CargoDays", "PreProportion", "Prepayments", "prepayments_RMBes", "prepayments_RMB", "Exchange_Pre", "Prepaydate_Agent", "Balance", "Balance_RMBes", "Balance_RMB", "Exchange_Balance", "Balancepaydate", "Balancepaydate_Agent", "Prepaydate_sett", "Balancepaydate_sett", "AllCostes", "BasePricees", "AllCost", "BasePrice", "AllPayment", "FundsUsed", "FEESTATUS", "tax_1", "tax_zz_1", "tax_1_es", "tax_zz_1_es", "tax", "tax_bt", "BSNO", "OPLBNAME", "CORPID", "GID", "SEQUENCE", "PUBLIC_AMOUNT", "PUBLIC_SETTLEMENT", "PUBLIC_REMAIN", "LOCAL_AMOUNT", "LOCAL_SETTLEMENT", "LOCAL_REMAIN", "WEIGHT_ACT", "WEIGHT_REMAIN", "BOXCOUNT_ACT", "BOXCOUNT_REMAIN", "WEIGHT_HT", "BOXCOUNT_HT", "DZCE", "ExpirationDate", "SALEINFO", "SPECIFICATIONS", "remark_5", "remark_6", "WMSDATE", "DeliveryInfo", "STOCKDATE_1", "STOCKDATE_2", "FUNDDATE_1", "FUNDDATE_2", "PAYCOMPANY", "MOREORLESS", "MOREORLESSCOUNT"]);
+// the contract's company and country, chosen from their lists
+View.choice("company", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "gid", "name");
+View.choice("countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "countryid", "country_idandname");
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.col(loaded, "ContractNo") ? View.key("M.ContractNo", View.col(loaded, "ContractNo")) : View.query("condition") }, function (r) {   // a saved new one by its ContractNo
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+        ["company", "countryid"].forEach(function (n) { document.getElementById("c_" + n).value = View.col(loaded, n); });
         load_GetCargoList();
         load_GetCargoList2();
     });
 }
 function load_GetCargoList(said) { View.load("sub_GetCargoList", '<%= Url.Action("GetCargoList") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList"); if (said) View.say(said); }); }
 function load_GetCargoList2(said) { View.load("sub_GetCargoList2", '<%= Url.Action("GetCargoList2") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_GetCargoList2"); if (said) View.say(said); }); }
+// the cargo rows to save: GetCargoList's, each with the columns that only GetCargoList2 shows (its actual weight and boxes, stock dates...) of the same cargo (GID)
+function cargoRows() {
+    var shown = (document.getElementById("sub_GetCargoList").rowsData || [])[0] || {}, more = View.rowsOf("sub_GetCargoList2");
+    return View.rowsOf("sub_GetCargoList").map(function (c) {
+        if (!c.GID) c.GID = View.guid();
+        for (var i = 0; i < more.length; i++) if (more[i].GID === c.GID) for (var k in more[i]) if (!(k in shown)) c[k] = more[i][k];
+        return c;
+    });
+}
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(View.rowsOf("sub_GetCargoList").map(function (c) { if (!c.GID) c.GID = View.guid(); return c; })), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), CargoBody: JSON.stringify(cargoRows()), CargoDelBody: JSON.stringify(document.getElementById("sub_GetCargoList").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetCargoList(r.Message || r.message);
@@ -54,7 +67,7 @@ function DeleteWMS() {
     View.post('<%= Url.Action("DeleteWMS") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetCargoOut() {
-    View.load("result", '<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) });
+    View.post('<%= Url.Action("GetCargoOut") %>', { CARGO_GID: (View.col(loaded, "CARGO_GID") || View.col(loaded, "GID")) }, function (r) { View.say("GetCargoOut: " + r.Data); });   // its answer: a number (Data)
 }
 load();
 </script>
