@@ -274,10 +274,12 @@ View.parts = function (record, n) {
     }
     return parts;
 };
-// A sub-list's row form: a double click on a row fills it; addFormRow puts its values in as a new chosen row, setRow into the chosen row.
+// A sub-list's row form: choosing a row (a click or a double click) fills it; addFormRow puts its values in as a new chosen row, setRow into the chosen row.
 View.rowForm = function (tableId, formId, names) {
     View.form(formId, names);
-    document.getElementById(tableId).onopen = function (row) { View.fill(formId, row); };
+    var table = document.getElementById(tableId);
+    table.onopen = function (row) { View.fill(formId, row); };
+    table.addEventListener("click", function (e) { var tr = e.target.closest("tbody tr"); if (tr && tr.className === "selected") View.fill(formId, table.rowsData[tr.getAttribute("data-index")]); });
 };
 View.addFormRow = function (tableId, formId, keep) {
     var table = document.getElementById(tableId), rows = (table.rowsData || []).slice();
