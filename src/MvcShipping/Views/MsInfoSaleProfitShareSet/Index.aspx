@@ -34,9 +34,10 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function plan() { var rows = View.need("grid"); return rows ? rows[0] : null; }
-var listed = null, base = '<%= Url.Action("Delete") %>'.replace(/Delete$/, "");
-function list(kind) { var r = plan(); if (!r) return; View.fetch(base + "GetSaleProfit" + kind + "DataList", { condition: View.key("PLANID", r.GID), sort: "" }, function (a) { listed = kind; shown(a); }); }
-function del(kind) { var rows = listed === kind ? View.need("res") : null; if (listed !== kind) alert("GetSaleProfit" + kind + "DataList"); if (!rows || !confirm("DeleteSaleProfit" + kind + "?")) return; View.post(base + "DeleteSaleProfit" + kind, { data: JSON.stringify(rows[0]) }, function () { list(kind); }); }
+var listed = null, urls = { Detail: ['<%= Url.Action("GetSaleProfitDetailDataList") %>', '<%= Url.Action("DeleteSaleProfitDetail") %>'],
+    Lx: ['<%= Url.Action("GetSaleProfitLxDataList") %>', '<%= Url.Action("DeleteSaleProfitLx") %>'], Set: ['<%= Url.Action("GetSaleProfitSetDataList") %>', '<%= Url.Action("DeleteSaleProfitSet") %>'] };
+function list(kind) { var r = plan(); if (!r) return; View.fetch(urls[kind][0], { condition: View.key("PLANID", r.GID), sort: "" }, function (a) { listed = kind; shown(a); }); }
+function del(kind) { var rows = listed === kind ? View.need("res") : null; if (listed !== kind) alert("GetSaleProfit" + kind + "DataList"); if (!rows || !confirm("DeleteSaleProfit" + kind + "?")) return; View.post(urls[kind][1], { data: JSON.stringify(rows[0]) }, function () { list(kind); }); }
 function act_GetSaleProfitDetailDataList() { list("Detail"); }
 function act_DeleteSaleProfitDetail() { del("Detail"); }
 function act_GetSaleProfitLxDataList() { list("Lx"); }
