@@ -440,3 +440,28 @@ View.kindRows = function (urls, name, gid) {
         View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
     };
 };
+
+// --- j48b (J, issue 48) ---
+// A dispatch's own fees (ch_fee under its GId, as TruckMng/MsChFee's GetDataList lists them) in the box boxId: typed into,
+// a new receivable (FeeType 1) or payable (2) row keyed as the fee model's save wants one (its own GId; BsNo "*", which the
+// save replaces by the dispatch's GId; FeeStatus 1, entered, as MsChFee's own views start one), its fee, customer and currency chosen from their lists, chosen rows taken out;
+// View.fees(id) gives the Save's chfeebody and chfeedelbody.
+View.feeList = function (boxId, id) {
+    var b = function (text, call) { return "<button type=\"button\" onclick=\"" + call + "\">" + text + "</button> "; },
+        pick = function (text, url, map) { return b("选中行的 " + text, "View.pickCell('" + id + "', '/CommMng/BasicDataRef/" + url + "', { condition: '' }, " + map + ")"); };
+    document.getElementById(boxId).innerHTML = b("添加应收费用", "View.addFee('" + id + "', 1)") + b("添加应付费用", "View.addFee('" + id + "', 2)") + b("删除费用行", "View.delRows('" + id + "')")
+        + pick("FeeName (GetFeeTypeRefList)", "GetFeeTypeRefList", "{ FeeName: 'Name' }") + pick("CustomerName (GetCustomRefList)", "GetCustomRefList", "{ CustomerName: 'CustName' }")
+        + pick("Currency (GetCodeCurrencyList)", "GetCodeCurrencyList", "{ Currency: 'CODENAME', ExChangerate: 'DEFAULTRATE' }") + "<table id=\"" + id + "\" border=\"1\"></table>";
+};
+View.loadFees = function (id, gid) {
+    View.load(id, "/TruckMng/MsChFee/GetDataList", { billno: gid }, function () { document.getElementById(id).deleted = []; View.editable(id); });
+};
+View.addFee = function (id, type) {
+    View.addRow(id, ["GId", "BsNo", "FeeStatus", "FeeType", "FeeName", "CustomerName", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
+    var t = document.getElementById(id), r = t.rowsData[t.rowsData.length - 1];
+    r.GId = View.guid(); r.BsNo = "*"; r.FeeStatus = "1"; r.FeeType = String(type); r.Currency = "RMB"; r.ExChangerate = "1";
+    View.table(id, t.rowsData); View.editable(id); t.tBodies[0].rows[t.rowsData.length - 1].className = "selected";
+};
+View.fees = function (id) {
+    return { chfeebody: JSON.stringify(View.isoDates(View.rowsOf(id))), chfeedelbody: JSON.stringify(View.isoDates(document.getElementById(id).deleted || [])) };
+};

@@ -4,26 +4,24 @@
 <h2>(ValreRelPc - Edit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="pickBill()">选择托单 (RefBillNo)</button>
-<label>ctnbody <input id="a_Save_ctnbody" value="" /></label>
-<label>ctndelbody <input id="a_Save_ctndelbody" value="" /></label>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' }, { DrvCode: 'DrvCode', DrvName: 'DrvName', Mobile: 'Mobile' })">选择 TruckNo (GetTruckNoList)</button>
+<button type="button" onclick="View.picker('DrvName', '<%= Url.Action("GetDrvNameList") %>', { condition: '' }, { DrvCode: 'DrvCode', Mobile: 'Mobile' })">选择 DrvName (GetDrvNameList)</button>
+<button type="button" onclick="View.picker('YardCode', '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { YardCode: 'CustCode', YardName: 'CustName' })">选择 YardCode (GetCustomYardRefList)</button>
+<button type="button" onclick="View.picker('RtnYardCode', '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { RtnYardCode: 'CustCode', RtnYardName: 'CustName' })">选择 RtnYardCode (GetCustomYardRefList)</button>
+<button type="button" onclick="View.picker('ContainerType', '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { ContainerType: 'CtnCode', ContainerType_Ref: 'CtnName' })">选择 ContainerType (GetCtnRefList)</button>
+<button type="button" onclick="View.picker('ContainerNo', '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.col(loaded, 'BillNo'), bsBillNo: View.col(loaded, 'RefBillNo') })">选择 ContainerNo (GetContainerNoList, 托单的箱)</button>
+<button type="button" onclick="View.picker('SealNo', '<%= Url.Action("GetSealNoList") %>', { bsBillNo: View.col(loaded, 'RefBillNo') }, { ContainerNo: 'ContainerNo', SealNo: 'SealNo' })">选择 SealNo (GetSealNoList)</button>
 <button type="button" onclick="save()">保存</button>
 <h3>GetFeeFixBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
 <table id="sub_GetFeeFixBodyList" border="1"></table>
-<h3>GetContainerNoList</h3>
-<button type="button" onclick="View.addRow('sub_GetContainerNoList', ['ContainerNo'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetContainerNoList')">删除行</button>
-<table id="sub_GetContainerNoList" border="1"></table>
-<h3>GetSealNoList</h3>
-<button type="button" onclick="View.addRow('sub_GetSealNoList', ['ContainerNo', 'SealNo'])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetSealNoList')">删除行</button>
-<table id="sub_GetSealNoList" border="1"></table>
+<h3>费用 (ch_fee, MsChFee GetDataList)</h3>
+<div id="feebox"></div>
 <div id="acts">
 <div><label>refbillno <input id="a_GetDataList_refbillno" value="" /></label> <button type="button" onclick="GetDataList()">GetDataList 取得主票派车</button></div>
 <div> <button type="button" onclick="GetDataList_ZALDEREN()">GetDataList_ZALDEREN 取得联单派车</button></div>
 <div><label>refbillno <input id="a_GetSBPC_refbillno" value="" /></label> <button type="button" onclick="GetSBPC()">GetSBPC 取可双背路单派车列表</button></div>
-<div><label>ctnbody <input id="a_Save_ZALDEREN_ctnbody" value="" /></label> <label>ctndelbody <input id="a_Save_ZALDEREN_ctndelbody" value="" /></label> <button type="button" onclick="Save_ZALDEREN()">Save_ZALDEREN 保存联单派车单</button></div>
 <div> <button type="button" onclick="Delete()">Delete 删除派车单</button></div>
 <div><label>PC_BILLNO <input id="a_AddSB_PC_BILLNO" value="" /></label> <button type="button" onclick="AddSB()">AddSB 派车双背路单</button></div>
 <div> <button type="button" onclick="DeletePC()">DeletePC 删除</button></div>
@@ -42,25 +40,26 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "FuelQty", "OilLrDate", "OilUser", "OilUser_Ref", "FeeStatus", "RefBillNo", "BsType"]);
+View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "ContainerNo", "SealNo", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "DstArea", "DetiNation", "NoLoadMil", "OverLoadMil", "RatedFuel", "FuelQty", "Remark", "FeeStatus", "RefBillNo", "BsType", "GId"]);
+View.feeList("feebox", "sub_fee");
 function load(refbillno) {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: refbillno || View.query("refbillno") }, function (r) {
         loaded = View.found(r)[0] || {}; if (handle === "add") loaded.RefBillNo = refbillno || View.query("refbillno"); View.fill("fields", loaded);
         load_GetFeeFixBodyList();
-        load_GetContainerNoList();
-        load_GetSealNoList();
+        View.loadFees("sub_fee", View.col(loaded, "GId"));
     });
 }
 function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
-function load_GetContainerNoList() { View.load("sub_GetContainerNoList", '<%= Url.Action("GetContainerNoList") %>', { pcbillNo: View.val("a_GetContainerNoList_pcbillNo", loaded, "pcbillNo"), bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetContainerNoList"); }); }
-function load_GetSealNoList() { View.load("sub_GetSealNoList", '<%= Url.Action("GetSealNoList") %>', { bsBillNo: (View.col(loaded, "bsBillNo") || View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetSealNoList"); }); }
+// The dispatch's containers are its ContainerNo and SealNo (chosen from its bill's); Save reads no ctnbody, so none is sent.
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")), fixdelbody: JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []), chfeebody: "[]", chfeedelbody: "[]" }, function (r) {
+    var f = View.fees("sub_fee");
+    f.opstatus = handle; f.data = JSON.stringify(View.read("fields", loaded)); f.ctnbody = "[]"; f.ctndelbody = "[]";
+    f.fixbody = JSON.stringify(View.rowsOf("sub_GetFeeFixBodyList")); f.fixdelbody = JSON.stringify(document.getElementById("sub_GetFeeFixBodyList").deleted || []);
+    View.post('<%= Url.Action("Save") %>', f, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_GetFeeFixBodyList();
-        if (r.Success || r.success) load_GetContainerNoList();
-        if (r.Success || r.success) load_GetSealNoList();
+        if (r.Success || r.success) View.loadFees("sub_fee", View.col(loaded, "GId"));
     });
 }
 function GetDataList() {
@@ -72,12 +71,7 @@ function GetDataList_ZALDEREN() {
 function GetSBPC() {
     View.load("result", '<%= Url.Action("GetSBPC") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")), refbillno: View.val("a_GetSBPC_refbillno", loaded, "refbillno") });
 }
-function Save_ZALDEREN() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("Save_ZALDEREN") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), ctnbody: View.val("a_Save_ZALDEREN_ctnbody", loaded, "ctnbody"), ctndelbody: View.val("a_Save_ZALDEREN_ctndelbody", loaded, "ctndelbody"), fixbody: JSON.stringify(rows), fixdelbody: "[]", chfeebody: JSON.stringify(rows), chfeedelbody: "[]" }, function (r) { if (r.Success || r.success) load(); });
-}
 function Delete() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(View.read("fields", loaded)) }, function (r) { if (r.Success || r.success) load(); });
 }
@@ -110,13 +104,13 @@ function GetTruckFuel() {
     View.load("result", '<%= Url.Action("GetTruckFuel") %>', { truckNo: View.val("a_GetTruckFuel_truckNo", loaded, "truckNo"), loadType: View.val("a_GetTruckFuel_loadType", loaded, "loadType"), ton: View.val("a_GetTruckFuel_ton", loaded, "ton"), mil: View.val("a_GetTruckFuel_mil", loaded, "mil") });
 }
 function MsChFee_GetDataList() {
-    View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+    View.load("result", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: View.col(loaded, "GId") });
 }
 function MsChFee_GetAuditDataList() {
-    View.load("result", '<%= Url.Action("GetAuditDataList", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+    View.load("result", '<%= Url.Action("GetAuditDataList", "MsChFee") %>', { billno: View.col(loaded, "GId") });
 }
 function MsChFee_GetAuditDataList_ALL() {
-    View.load("result", '<%= Url.Action("GetAuditDataList_ALL", "MsChFee") %>', { billno: View.col(loaded, "billno") });
+    View.load("result", '<%= Url.Action("GetAuditDataList_ALL", "MsChFee") %>', { billno: View.col(loaded, "GId") });
 }
 function MsChFee_Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
