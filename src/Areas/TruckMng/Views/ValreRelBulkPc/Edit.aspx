@@ -12,6 +12,8 @@
 <h3>GetBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'BulkBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'PayCustCode', 'PayCustCode_Ref', 'PayCustName', 'TransPrice', 'ClsName', 'PackSpec', 'DepartureDate', 'DepartureTime', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'Weight', 'TransTotal', 'TruckNo', 'DrvName', 'WorkTime', 'UnLoadCount', 'RatedFuel', 'TonMil', 'HeapWeight', 'OneMil'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
+<button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustCode: 'CustCode', CustName: 'CustName' })">选中行的 CustCode (GetCustomRefList)</button>
+<button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { PayCustCode: 'CustCode', PayCustName: 'CustName' })">选中行的 PayCustCode (GetCustomRefList)</button>
 <table id="sub_GetBodyList" border="1"></table>
 <h3>GetBulkBillNoList</h3>
 <button type="button" onclick="View.addRow('sub_GetBulkBillNoList', ['BillNo'])">添加行</button>

@@ -6,12 +6,11 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetFileList 获取文件图片信息列表</h3>
-<button type="button" onclick="View.addRow('sub_GetFileList', [])">添加行</button>
-<button type="button" onclick="View.delRows('sub_GetFileList')">删除行</button>
+<button type="button" onclick="addFile()">添加行</button>
+<button type="button" onclick="DeleteUploadFile()">删除行 (DeleteUploadFile 执行附件删除)</button>
+<button type="button" onclick="SaveFile()">SaveFile 保存附件行 (FILENAME, FILETYPE)</button>
 <table id="sub_GetFileList" border="1"></table>
-<div id="acts">
-<div> <button type="button" onclick="SaveFile()">SaveFile 保存上传的文件</button></div>
-</div>
+<div id="up_UploadFile_fields"><label>UploadFile 选中的保存过的附件行的文件 <input type="file" name="LoadImage" /></label> <input type="hidden" name="fileGid" id="fileGid" /> <button type="button" onclick="UploadFile()">UploadFile</button></div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
@@ -31,9 +30,27 @@ function save() {
         if (r.Success || r.success) load_GetFileList();
     });
 }
+// A driver's attachments (info_files under its GID): a new row (PID *) is added by SaveFile under the driver, its file then
+// uploaded into the chosen saved row (LoadImage, fileGid); DeleteUploadFile deletes the chosen saved rows by their GIDs.
+function addFile() {
+    View.addRow("sub_GetFileList", ["GID", "PID", "FILENAME", "FILETYPE", "UPLOADEMPLY", "UPLOADDATE"]);
+    var t = document.getElementById("sub_GetFileList"), r = t.rowsData[t.rowsData.length - 1];
+    r.GID = View.guid(); r.PID = "*"; r.UPLOADDATE = new Date().toISOString().slice(0, 10); View.table("sub_GetFileList", t.rowsData); View.editable("sub_GetFileList");
+}
 function SaveFile() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFile") %>', { bsno: (View.col(loaded, "bsno") || View.col(loaded, "GID")), body: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
+    if (handle !== "edit") { alert("请先保存司机"); return; }
+    View.post('<%= Url.Action("SaveFile") %>', { bsno: View.col(loaded, "GID"), body: JSON.stringify(View.rowsOf("sub_GetFileList").map(function (r) { delete r.IMGFILE; return r; })) }, function (r) { if (r.Success || r.success) load_GetFileList(); });
+}
+function UploadFile() {
+    var rows = View.need("sub_GetFileList"); if (!rows) return;
+    if (rows[0].PID === "*") { alert("请先保存附件行 (SaveFile)"); return; }
+    document.getElementById("fileGid").value = rows[0].GID; View.upload('<%= Url.Action("UploadFile") %>', "up_UploadFile_fields");
+}
+function DeleteUploadFile() {
+    var rows = View.need("sub_GetFileList"); if (!rows || !confirm("DeleteUploadFile?")) return;
+    var saved = rows.filter(function (r) { return r.PID !== "*"; });
+    View.delRows("sub_GetFileList");
+    if (saved.length) View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.cols(saved, "GID") }, function (r) { if (r.Success || r.success) load_GetFileList(); });
 }
 load();
 </script>

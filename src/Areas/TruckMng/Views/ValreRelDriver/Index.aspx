@@ -11,8 +11,6 @@
 </div>
 <div id="acts">
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div id="up_UploadFile_fields"><label>UploadFile 文件 <input type="file" name="file" /></label>  <button type="button" onclick="var b = document.getElementById('up_UploadFile_fields'); UploadFile_fields(b); View.upload('<%= Url.Action("UploadFile") %>', b)">UploadFile</button></div>
-<div><label>data <input id="a_DeleteUploadFile_data" value="" /></label> <button type="button" onclick="DeleteUploadFile()">DeleteUploadFile 执行附件删除</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -26,15 +24,6 @@ function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     if (!confirm("Delete?")) return;
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
-}
-function UploadFile_fields(form) {
-    var f = {};
-    for (var k in f) { var i = document.createElement("input"); i.type = "hidden"; i.name = k; i.value = f[k]; form.appendChild(i); }
-    return true;
-}
-function DeleteUploadFile() {
-    if (!confirm("DeleteUploadFile?")) return;
-    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
