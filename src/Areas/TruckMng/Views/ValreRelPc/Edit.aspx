@@ -25,7 +25,7 @@
 <div> <button type="button" onclick="Delete()">Delete 删除派车单</button></div>
 <div><label>PC_BILLNO <input id="a_AddSB_PC_BILLNO" value="" /></label> <button type="button" onclick="AddSB()">AddSB 派车双背路单</button></div>
 <div> <button type="button" onclick="DeletePC()">DeletePC 删除</button></div>
-<div><label>PGID <input id="a_SetPGID_PGID" value="" /></label> <button type="button" onclick="SetPGID()">SetPGID 批量设置派车单pgid字段</button></div>
+<div><button type="button" onclick="SetPGID()">SetPGID 批量设置派车单pgid字段 (选中的派车单归入本派车单)</button></div>
 <div><label>isEnd <input id="a_SetEnd_isEnd" value="" /></label> <button type="button" onclick="SetEnd()">SetEnd 批量设置派车单完成状态</button></div>
 <div> <button type="button" onclick="GetTruckNoList()">GetTruckNoList</button></div>
 <div> <button type="button" onclick="GetTruckNoCanUse()">GetTruckNoCanUse</button></div>
@@ -42,8 +42,9 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "ContainerNo", "SealNo", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "DstArea", "DetiNation", "NoLoadMil", "OverLoadMil", "RatedFuel", "FuelQty", "Remark", "FeeStatus", "RefBillNo", "BsType", "GId"]);
 View.feeList("feebox", "sub_fee");
-function load(refbillno) {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), refbillno: refbillno || View.query("refbillno") }, function (r) {
+function load(refbillno) {   // again after an action: the dispatch open (a new one once saved) by its GID
+    var cond = handle === "edit" && loaded && loaded.GId ? View.key("GID", loaded.GId) : View.query("condition");
+    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: cond, refbillno: refbillno || View.query("refbillno") }, function (r) {
         loaded = View.found(r)[0] || {}; if (handle === "add") loaded.RefBillNo = refbillno || View.query("refbillno"); View.fill("fields", loaded);
         load_GetFeeFixBodyList();
         View.loadFees("sub_fee", View.col(loaded, "GId"));
@@ -85,7 +86,7 @@ function DeletePC() {
 }
 function SetPGID() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SetPGID") %>', { GIDList: View.cols(rows, "GID"), PGID: View.val("a_SetPGID_PGID", loaded, "PGID") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("SetPGID") %>', { GIDList: View.cols(rows, "GID"), PGID: View.col(loaded, "GId") }, function (r) { if (r.Success || r.success) load(); });
 }
 function SetEnd() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
