@@ -172,7 +172,9 @@ View.pickCell = function (tableId, url, fields, map) {
     document.getElementById("result").onopen = function (row) {
         var list = View.need(tableId); if (!list) return;
         for (var c in map) list[0][c] = View.col(row, map[c]);
-        View.table(tableId, document.getElementById(tableId).rowsData); View.editable(tableId);
+        var rows = document.getElementById(tableId).rowsData;
+        View.table(tableId, rows); View.editable(tableId);
+        document.getElementById(tableId).tBodies[0].rows[rows.indexOf(list[0])].className = "selected";   // the row stays chosen for its next pick
     };
 };
 // A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.
