@@ -5,6 +5,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('CkCode', '<%= Url.Action("GetCkCodeList", "MsLsPluAcc") %>', {}, { CkCode: 'OrgCode', CkName: 'OrgName' })">选择 CkCode</button>
+<button type="button" onclick="View.picker('CgyCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CgyCode: 'UserCode', CgyName: 'UserName' })">选择 CgyCode</button>
 <h3>GetBodyList 表身列表</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'CgCount', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>

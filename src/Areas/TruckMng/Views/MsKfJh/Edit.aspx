@@ -5,6 +5,9 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('CkCode', '<%= Url.Action("GetCkCodeList", "MsLsPluAcc") %>', {}, { CkCode: 'OrgCode', CkName: 'OrgName' })">选择 CkCode</button>
+<button type="button" onclick="View.picker('JhrCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { JhrCode: 'UserCode', JhrName: 'UserName' })">选择 JhrCode</button>
+<button type="button" onclick="View.picker('Supplier', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { Supplier: 'CustCode' })">选择 Supplier</button>
 <h3>GetBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'JhCount', 'JhTotal', 'Remark', 'PcNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>

@@ -5,6 +5,9 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('CkCode', '<%= Url.Action("GetCkCodeList", "MsLsPluAcc") %>', {}, { CkCode: 'OrgCode', CkName: 'OrgName' })">选择 CkCode</button>
+<button type="button" onclick="View.picker('LyrCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { LyrCode: 'UserCode', LyrName: 'UserName' })">选择 LyrCode</button>
+<button type="button" onclick="View.picker('TruckNo', '<%= Url.Action("GetTruckNoList") %>', { condition: '' }, {})">选择 TruckNo</button>
 <h3>GetBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'PluCode', 'PluCode_Ref', 'PluName', 'Spec', 'Unit', 'Price', 'PriceJxCount', 'LyCount', 'LyTotal', 'Remark', 'PcNo', 'PlanMil', 'TyreType', 'TyreType_Ref', 'TyrePos', 'TyrePos_Ref'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>

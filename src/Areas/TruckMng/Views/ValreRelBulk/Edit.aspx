@@ -5,6 +5,10 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('SalesCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SalesCode: 'UserCode', SalesName: 'UserName' })">选择 SalesCode</button>
+<button type="button" onclick="View.picker('CustCode', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustName: 'CustName' })">选择 CustCode</button>
+<button type="button" onclick="View.picker('PayCustCode', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { PayCustCode: 'CustCode', PayCustName: 'CustName' })">选择 PayCustCode</button>
+<table id="result" border="1"></table>
 <h3>GetBodyList</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', [])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>

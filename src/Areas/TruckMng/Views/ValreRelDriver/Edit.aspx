@@ -17,9 +17,12 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["RowNumber", "GID", "OrgCode", "DrvCode", "DrvName", "DrvClass", "DrvClass_Ref", "JzNo", "LzDate", "LimitDays", "DriverYears", "TruckType", "TruckType_Ref", "Licence", "YearCheckDate", "NextCheckDate", "NoticeDays", "Mobile", "OffTel", "Remark", "CertificateNo", "Addr"]);
+// the truck type, chosen from its values (enum 99019)
+View.choice("TruckType", '<%= Url.Action("GetTSysEnumValueList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "LangID=0 and EnumTypeID=99019" }, "EnumValueID", "EnumValueName");
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+        document.getElementById("c_TruckType").value = View.col(loaded, "TruckType");
         load_GetFileList();
     });
 }

@@ -5,6 +5,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="View.picker('EtpCode', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { EtpCode: 'CustCode', EtpName: 'CustName' })">选择 EtpCode</button>
 <h3>GetBodyList 订单</h3>
 <button type="button" onclick="View.addRow('sub_GetBodyList', ['PluCode', 'PluName', 'Spec', 'Unit', 'WlCode', 'CwCode', 'RkCount', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
