@@ -171,8 +171,9 @@ View.pickCell = function (tableId, url, fields, map) {
     View.load("result", url, fields);
     document.getElementById("result").onopen = function (row) {
         var list = View.need(tableId); if (!list) return;
+        var t = document.getElementById(tableId), i = t.rowsData.indexOf(list[0]);
         for (var c in map) list[0][c] = View.col(row, map[c]);
-        View.table(tableId, document.getElementById(tableId).rowsData); View.editable(tableId);
+        View.table(tableId, t.rowsData); View.editable(tableId); t.tBodies[0].rows[i].className = "selected";   // the row stays chosen for its next cell
     };
 };
 // A list's rows as a workbook (the shared export, CommMng/PubSys/ExportGrid), in a new window.
