@@ -6,6 +6,7 @@
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <button type="button" onclick="View.picker('OrgCode', '<%= Url.Action("GetOrgCodeList", "MsLsPluAcc") %>', {}, { OrgCode: 'OrgCode' })">选择 OrgCode</button>
+<button type="button" onclick="View.picker('DepCode', '<%= Url.Action("GetOrgCodeList", "MsLsPluAcc") %>', {}, { DepCode: 'OrgCode' })">选择 DepCode</button>
 <button type="button" onclick="View.picker('DrvCode', '<%= Url.Action("GetDrvCodeList") %>', {}, { DrvCode_Ref: 'DrvName' })">选择 DrvCode</button>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
