@@ -17,6 +17,7 @@
 <button type="button" onclick="DelInvDetail()">DelInvDetail 删除行</button>
 <table id="sub_GetDetailList" border="1"></table>
 <div id="acts">
+<div><button type="button" onclick="pick_INVOICENO()">选择 INVOICENO (GetInvoiceNo)</button></div>
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_CURRENCY()">选择 CURRENCY (GetCodeCurrencyList)</button></div>
 <div><button type="button" onclick="pick_APPLICANT()">选择 APPLICANT (GetUserRefList)</button></div>
@@ -48,6 +49,7 @@ function save() {
         if (r.Success || r.success) { load_GetDetailList(); GetInvApps(); }
     });
 }
+function pick_INVOICENO() { View.picker("INVOICENO", '<%= Url.Action("GetInvoiceNo") %>', { condition: "" }); }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_APPLICANT() { View.picker("APPLICANT", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }

@@ -37,7 +37,7 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
+function openRow(row) { location.href = (View.col(row, "INVOICETYPE") === "2" ? '<%= Url.Action("AppEdit") %>' : '<%= Url.Action("Edit") %>') + '?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
