@@ -10,16 +10,20 @@
 <button type="button" onclick="View.exportGrid('grid', 'MsOpCtnApply.xls')">导出</button>
 </div>
 <div id="acts">
-<div><label>data2 <input id="a_SubmitCostAudit_data2" value="" /></label> <label>data3 <input id="a_SubmitCostAudit_data3" value="" /></label> <label>body <input id="a_SubmitCostAudit_body" value="" /></label> <label>Audit <input id="a_SubmitCostAudit_Audit" value="false" /></label> <button type="button" onclick="SubmitCostAudit()">SubmitCostAudit</button></div>
+<div><button type="button" onclick="SubmitCostAudit(true)">SubmitCostAudit 提交选中的申请</button> <button type="button" onclick="SubmitCostAudit(false)">SubmitCostAudit 取消提交</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), pricetype: View.val("q_pricetype") }); }
-function SubmitCostAudit() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SubmitCostAudit") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SubmitCostAudit_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_SubmitCostAudit_data3", View.chosen(View.last || "grid")[0], "data3"), body: View.val("a_SubmitCostAudit_body", View.chosen(View.last || "grid")[0], "body"), Audit: View.val("a_SubmitCostAudit_Audit", View.chosen(View.last || "grid")[0], "Audit") }, function (r) { if (r.Success || r.success) query(); });
+// The chosen application (its three parts, as SubmitCostAudit joins them) with its own cost rows, submitted (Audit true) or taken back.
+function SubmitCostAudit(audit) {
+    var rows = View.need("grid"); if (!rows) return;
+    View.fetch('<%= Url.Action("GetCtnApplyCostItemsList") %>', { condition: View.key("LINKGID", View.col(rows[0], "GID")), sort: "" }, function (c) {
+        var parts = View.parts(rows[0], 3);
+        View.post('<%= Url.Action("SubmitCostAudit") %>', { data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(View.found(c)), Audit: audit }, function (r) { if (r.Success || r.success) query(); });
+    });
 }
 query();
 </script>

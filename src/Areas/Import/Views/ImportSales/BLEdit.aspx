@@ -3,8 +3,6 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>销售订单 (ImportSales - BLEdit)</h2>
 <table id="fields"></table>
-<label>chfeebody <input id="a_Save_chfeebody" value="" /></label>
-<label>chfeedelbody <input id="a_Save_chfeedelbody" value="" /></label>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <div id="acts">
@@ -24,7 +22,7 @@ function load() {
     });
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), SaleDetailList: "[]", chfeebody: View.val("a_Save_chfeebody", loaded, "chfeebody"), chfeedelbody: View.val("a_Save_chfeedelbody", loaded, "chfeedelbody") }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), SaleDetailList: "[]" }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });

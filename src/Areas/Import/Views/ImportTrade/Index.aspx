@@ -28,7 +28,7 @@
 <div> <button type="button" onclick="GetAmsData()">GetAmsData</button></div>
 <div> <button type="button" onclick="SaveAms()">SaveAms</button></div>
 <div id="up_UploadFile_fields"><label>UploadFile 文件 <input type="file" name="file" /></label>  <button type="button" onclick="var b = document.getElementById('up_UploadFile_fields'); UploadFile_fields(b); View.upload('<%= Url.Action("UploadFile") %>', b)">UploadFile</button></div>
-<div><label>data <input id="a_DeleteUploadFile_data" value="" /></label> <button type="button" onclick="DeleteUploadFile()">DeleteUploadFile</button></div>
+<div><button type="button" onclick="GetDocs()">单据 (ReceiptDoc/GetDocList)</button> <button type="button" onclick="DeleteUploadFile()">DeleteUploadFile 删除选中的单据</button></div>
 <div><label>tax <input id="a_MakeTax_tax" value="" /></label> <label>tax_zz <input id="a_MakeTax_tax_zz" value="" /></label> <button type="button" onclick="MakeTax()">MakeTax</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -86,8 +86,13 @@ function UploadFile_fields(form) {
     return true;
 }
 function DeleteUploadFile() {
-    if (!confirm("DeleteUploadFile?")) return;
-    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.val("a_DeleteUploadFile_data", View.chosen(View.last || "grid")[0], "data") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("result"); if (!rows || !confirm("DeleteUploadFile?")) return;
+    View.post('<%= Url.Action("DeleteUploadFile") %>', { data: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) GetDocs(); });
+}
+// The chosen contract's documents (Receipt_Doc by its contract number), chosen for DeleteUploadFile.
+function GetDocs() {
+    var rows = View.need("grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetDocList", "ReceiptDoc") %>', { condition: View.key("BSNO", View.col(rows[0], "ContractNo")) });
 }
 function MakeTax() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -19,7 +19,7 @@
 <div> <button type="button" onclick="GetTruckBSNO()">GetTruckBSNO</button></div>
 <div> <button type="button" onclick="GetBaoXiao2Body()">GetBaoXiao2Body</button></div>
 <div><label>USERID <input id="a_Delete_USERID" value="" /></label> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>FeeList <input id="a_DelJKFee_FeeList" value="" /></label> <button type="button" onclick="DelJKFee()">DelJKFee</button></div>
+<div><button type="button" onclick="DelJKFee()">DelJKFee 移出选中的费用 (GetBaoXiao2Body)</button></div>
 <div><label>VoucherDate <input id="a_CreateVoucher_VoucherDate" value="" /></label> <label>UsdExrate <input id="a_CreateVoucher_UsdExrate" value="" /></label> <label>User <input id="a_CreateVoucher_User" value="" /></label> <label>useRate <input id="a_CreateVoucher_useRate" value="" /></label> <label>DEPTGID <input id="a_CreateVoucher_DEPTGID" value="" /></label> <label>zhaiyao <input id="a_CreateVoucher_zhaiyao" value="" /></label> <button type="button" onclick="CreateVoucher()">CreateVoucher</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -48,7 +48,8 @@ function GetTruckBSNO() {
     View.load("result", '<%= Url.Action("GetTruckBSNO") %>', { MBLNO: View.col(rows[0], "MBLNO") });
 }
 function GetBaoXiao2Body() {
-    View.load("result", '<%= Url.Action("GetBaoXiao2Body") %>', { condition: View.condition("search") });
+    var rows = View.chosen("grid");   // the chosen claim's fee rows (all where none is chosen)
+    View.load("result", '<%= Url.Action("GetBaoXiao2Body") %>', { condition: rows.length ? View.key("c.BXGID", View.col(rows[0], "BXGID")) : "" });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -56,8 +57,8 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]), USERID: View.val("a_Delete_USERID", View.chosen(View.last || "grid")[0], "USERID") }, function (r) { if (r.Success || r.success) query(); });
 }
 function DelJKFee() {
-    if (!confirm("DelJKFee?")) return;
-    View.post('<%= Url.Action("DelJKFee") %>', { FeeList: View.val("a_DelJKFee_FeeList", View.chosen(View.last || "grid")[0], "FeeList") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("result"); if (!rows || !confirm("DelJKFee?")) return;
+    View.post('<%= Url.Action("DelJKFee") %>', { FeeList: View.cols(rows, "GID") }, function (r) { if (r.Success || r.success) GetBaoXiao2Body(); });
 }
 function CreateVoucher() {
     View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search"), DEPTGID: View.val("a_CreateVoucher_DEPTGID", View.chosen(View.last || "grid")[0], "DEPTGID"), zhaiyao: View.val("a_CreateVoucher_zhaiyao", View.chosen(View.last || "grid")[0], "zhaiyao") }, function (r) { if (r.Success || r.success) query(); });
