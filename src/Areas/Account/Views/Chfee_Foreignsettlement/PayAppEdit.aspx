@@ -6,8 +6,8 @@
 <label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
 <label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
-<label>Childdata <input id="a_Save_Childdata" value="" /></label>
-<label>ChildDeldata <input id="a_Save_ChildDeldata" value="" /></label>
+<h3>子项 (GetChildDataList)</h3>
+<div id="childBox"></div>
 <button type="button" onclick="save()">保存</button>
 <div id="search">
 <label>BSNO <input name="BSNO" /></label>
@@ -45,16 +45,20 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF", "CUSTOMERNAME", "SETTLETYPE", "SETTLETYPEREF", "CURR", "AMOUNTRMB", "AMOUNT", "DOAMOUNT", "ACCOUNTRMB", "ACCOUNT", "ACCOUNTREF", "RATE", "AMOUNTUSD", "AMOUNTOT", "ACCOUNTUSD", "BILLTYPE", "VOUCHERNO", "SETTLEUSER", "SETTLEUSERREF", "SETTLETIME", "BS_CUSTOMERNAME", "AUDITUSER", "AUDITTIME", "BILLSTATUS", "BILLSTATUSREF", "ISEXPORT", "FINANCIALVOUCHER", "REMARK", "STLCATEGROY", "COMPANYID", "CUSTBANK", "CUSTACCOUNT", "VOUNO", "ACCOUNTS_CURRENCY", "ACCOUNTS_RATE", "ACCOUNTS_MONEY", "PREPAY_CURRENCY", "PREPAY_RATE", "PREPAY_MONEY", "OLDPREPAY_MONEY", "AHSR_CURRENCY", "AHSR_RATE", "AHSR_MONEY", "FINANCIAL_CURRENCY", "FINANCIAL_RATE", "FINANCIAL_MONEY", "ADVANCE_CURRENCY", "ADVANCE_RATE", "ADVANCE_MONEY", "NOINVOICE", "FEEAMOUNT", "PAYBILLNO", "CREATEUSER", "CREATEUSERREF", "CREATETIME"]);
+// The settlement's child rows (tSys_child by its BILLNO), a new one BSNO * (Save puts it under the settlement), saved and deleted with it.
+View.subList("childBox", "children", ["CHILDNAME", "CHILDNO", "REMARK"], { BSNO: "*" });
+function load_children() { View.load("children", '<%= Url.Action("GetChildDataList") %>', { condition: View.key("BSNO", View.col(loaded, "BILLNO")) }, function () { document.getElementById("children").deleted = []; }); }
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_children();
     });
 }
 function save() {
     var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: View.val("a_Save_Childdata", loaded, "Childdata"), ChildDeldata: View.val("a_Save_ChildDeldata", loaded, "ChildDeldata") }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: JSON.stringify(View.rowsOf("children")), ChildDeldata: JSON.stringify(document.getElementById("children").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) load_children();
     });
 }
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
