@@ -2,3 +2,6 @@
 -- A container application's cost row keeps its unit as text (OpCtnApplyCostitems.UNIT is a string, its save sends it as one).
 ALTER TABLE [dbo].[op_ctnapplycostitems] ALTER COLUMN [UNIT] nvarchar(200) NULL
 GO
+-- An invoice's detail line keeps its unit as text (AddDetail/AddBill write "票"; ChInvoiceDetail.UNIT is a string).
+ALTER TABLE [dbo].[ch_fee_invoicedetail] ALTER COLUMN [UNIT] nvarchar(200) NULL
+GO

@@ -24,25 +24,27 @@
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>islist <input id="a_AddDetail_islist" value="false" /></label> <label>invoiceno <input id="a_AddDetail_invoiceno" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail</button></div>
-<div><label>islist <input id="a_AddBill_islist" value="false" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill</button></div>
+<div><label><input type="checkbox" id="o_islist" /> 每项费用一行发票明细 (islist)</label> <label><input type="checkbox" id="o_custgroup" /> 同组客户的费用 (custgroup)</label></div>
+<div><button type="button" onclick="AddDetail()">AddDetail 加入选中的费用 (GetFeeDataList)</button> <button type="button" onclick="AddBill()">AddBill 加入选中费用的账单</button></div>
 <div> <button type="button" onclick="DelBill()">DelBill</button></div>
 <div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList</button></div>
 </div>
+<h3>费用 (GetFeeDataList: 选中的费用加入发票)</h3>
+<table id="fees" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICECUSTNAME", "INVOICETYPE", "INVOICETYPEREF", "BILLSTATUS", "BILLSTATUSREF", "INVOICECATEGORY", "INVOICECATEGORYREF", "INVAMOUNT", "AMOUNT", "OTCURRAMOUNT", "AMOUNTCAPITAL", "EXCHANGERATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "INVOICEMAKETIME", "OPERATOR", "OPERATORNAME", "OPERATETIME", "COMPANYID", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "BANK", "ACCOUNT", "LICENSECODE", "TAXCODE", "ISNEEDPRINT", "ISNEEDFEE", "ISDELETE", "DELETEOPERATOR", "DELOPERATORNAME", "DELETETIME", "VOUCHERNO", "VOUNO", "NOSTL", "FEEAMOUNT"]);
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), isapp: View.query("isapp") || "false" }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), isapp: View.query("isapp") || "false" }, function (r) {
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetDetailList();
     });
 }
-function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function () { View.editable("sub_GetDetailList"); }); }
+function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList") %>', { condition: View.key("PID", View.col(loaded, "GID")) }, function () { View.editable("sub_GetDetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
         var d = r.Data || r.data;
@@ -59,12 +61,11 @@ function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "B
 function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), invoiceno: View.val("a_AddDetail_invoiceno", loaded, "invoiceno") }, function (r) { if (r.Success || r.success) load(); });
+    var rows = View.need("fees"); if (!rows) return;   // the fees chosen, in the form's currency and invoice number
+    View.post('<%= Url.Action("AddDetail") %>', { bill: View.col(loaded, "BILLNO"), data: JSON.stringify(rows), curr: View.val("f_CURRENCY", loaded, "CURRENCY"), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), invoiceno: View.val("f_INVOICENO", loaded, "INVOICENO") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { bill: JSON.stringify(View.read("fields", loaded)), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
+    View.addBills('<%= Url.Action("AddBill") %>', { bill: JSON.stringify(View.read("fields", loaded)), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), custgroup: document.getElementById("o_custgroup").checked }, load);
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -80,7 +81,11 @@ function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    // the fees' amounts to invoice (DoAmount) start at their balance (StlAmount) and are typed into
+    View.load("fees", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (rows) {
+        for (var i = 0; i < rows.length; i++) if (!Number(rows[i].DoAmount)) rows[i].DoAmount = rows[i].StlAmount;
+        View.table("fees", rows); View.editable("fees");
+    });
 }
 load();
 </script>

@@ -21,8 +21,8 @@
 <div><button type="button" onclick="pick_APPLICANT()">选择 APPLICANT (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_OPERATOR()">选择 OPERATOR (GetUserRefList)</button></div>
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>islist <input id="a_AddDetail_islist" value="false" /></label> <label>custgroup <input id="a_AddDetail_custgroup" value="false" /></label> <button type="button" onclick="AddDetail()">AddDetail 添加账单托单费用</button></div>
-<div><label>billcust <input id="a_AddBill_billcust" value="" /></label> <label>billcurr <input id="a_AddBill_billcurr" value="" /></label> <label>islist <input id="a_AddBill_islist" value="false" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
+<div><label><input type="checkbox" id="o_islist" /> 每项费用一行发票明细 (islist)</label> <label><input type="checkbox" id="o_custgroup" /> 同组客户的费用 (custgroup)</label></div>
+<div><button type="button" onclick="AddDetail()">AddDetail 添加账单托单费用 (GetFeeDataList 中选中的)</button> <button type="button" onclick="AddBill()">AddBill 添加账单</button></div>
 <div> <button type="button" onclick="DelBill()">DelBill</button></div>
 <div> <button type="button" onclick="DelInvDetail()">DelInvDetail</button></div>
 <div> <button type="button" onclick="SubmitAudit()">SubmitAudit 提交审核</button></div>
@@ -30,6 +30,8 @@
 <div> <button type="button" onclick="GetBillList()">GetBillList 获得账单组成明细列表</button></div>
 <div> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获得账单费用明细</button></div>
 </div>
+<h3>费用 (GetFeeDataList: 选中的费用加入发票)</h3>
+<table id="fees" border="1"></table>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
@@ -41,7 +43,7 @@ function load() {
         load_GetDetailList();
     });
 }
-function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList", "chfee_invoiceapplication") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
+function load_GetDetailList() { View.load("sub_GetDetailList", '<%= Url.Action("GetDetailList", "chfee_invoiceapplication") %>', { condition: View.key("PID", View.col(loaded, "GID")), sort: "" }, function () { View.editable("sub_GetDetailList"); }); }
 function save() {
     View.post('<%= Url.Action("Save", "chfee_invoiceapplication") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetDetailList")) }, function (r) {
         var d = r.Data || r.data;
@@ -55,11 +57,11 @@ function pick_APPLICANT() { View.picker("APPLICANT", '<%= Url.Action("GetUserRef
 function pick_OPERATOR() { View.picker("OPERATOR", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_CUSTBANK() { View.picker("CUSTBANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail", "chfee_invoiceapplication") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddDetail_custgroup", loaded, "custgroup") }, function (r) { if (r.Success || r.success) load(); });
+    var rows = View.need("fees"); if (!rows) return;   // the fees chosen, in the form's currency
+    View.post('<%= Url.Action("AddDetail", "chfee_invoiceapplication") %>', { bill: View.col(loaded, "BILLNO"), data: JSON.stringify(rows), curr: View.val("f_CURRENCY", loaded, "CURRENCY"), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), custgroup: document.getElementById("o_custgroup").checked }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {
-    View.addBills('<%= Url.Action("AddBill", "chfee_invoiceapplication") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURRENCY"), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, function () { load(); GetBillList(); });
+    View.addBills('<%= Url.Action("AddBill", "chfee_invoiceapplication") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("f_CUSTOMERNAME", loaded, "CUSTOMERNAME"), billcurr: View.val("f_CURRENCY", loaded, "CURRENCY"), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), custgroup: document.getElementById("o_custgroup").checked }, function () { load(); GetBillList(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -81,7 +83,11 @@ function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList", "chfee_invoiceapplication") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    // the fees' amounts to invoice (DoAmount) start at their balance (StlAmount) and are typed into
+    View.load("fees", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (rows) {
+        for (var i = 0; i < rows.length; i++) if (!Number(rows[i].DoAmount)) rows[i].DoAmount = rows[i].StlAmount;
+        View.table("fees", rows); View.editable("fees");
+    });
 }
 load();
 </script>
