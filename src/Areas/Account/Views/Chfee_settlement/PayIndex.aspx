@@ -36,11 +36,12 @@
 <div> <button type="button" onclick="GetPayInvList()">GetPayInvList 获取应付发票核销结算主表信息</button></div>
 <div> <button type="button" onclick="GetAPBodyList()">GetAPBodyList 获取预付款</button></div>
 <div> <button type="button" onclick="DelAPBill()">DelAPBill 删除预付款</button></div>
+<div id="voucher">凭证 (dataDiv): <label>VOUDATE <input name="VOUDATE" /></label> <label>PREPARED <input name="PREPARED" /></label> <label>RATE <input name="RATE" /></label> <label><input type="checkbox" name="ISRATE" /> ISRATE (结算单的汇率)</label> <label><input type="checkbox" name="ButtSettlement" /> ButtSettlement</label></div>
 <div> <button type="button" onclick="GetCodeCurrencyList()">GetCodeCurrencyList 结算单生成凭证时依据金蝶凭证类型选择科目和币制</button></div>
 <div> <button type="button" onclick="onAddCwVouchers()">onAddCwVouchers 结算单生成凭证</button></div>
 <div> <button type="button" onclick="GetIsVoucher()">GetIsVoucher 检查选择的结算单中是否已经生成凭证</button></div>
 <div> <button type="button" onclick="onIsSettlementsopen()">onIsSettlementsopen 检查掌控板是否启动发送数据过程</button></div>
-<div><label>jsonBody <input id="a_onAddCwVouchersJK_jsonBody" value="" /></label> <button type="button" onclick="onAddCwVouchersJK()">onAddCwVouchersJK 结算单生成凭证</button></div>
+<div><button type="button" onclick="onAddCwVouchersJK()">onAddCwVouchersJK 结算单生成凭证</button></div>
 <div> <button type="button" onclick="GetIsVoucherJK()">GetIsVoucherJK 检查选择的结算单中是否已经生成凭证</button></div>
 <div><label>sVOUDATE <input id="a_GetCodeCurrencyListJK_sVOUDATE" value="" /></label> <button type="button" onclick="GetCodeCurrencyListJK()">GetCodeCurrencyListJK 结算单生成凭证时依据金蝶凭证类型选择科目和币制</button></div>
 <div> <button type="button" onclick="onIsSettlementsopenJK()">onIsSettlementsopenJK 检查掌控板是否启动发送数据过程</button></div>
@@ -117,12 +118,13 @@ function DelAPBill() {
     View.post('<%= Url.Action("DelAPBill") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCodeCurrencyList() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.load("result", '<%= Url.Action("GetCodeCurrencyList") %>', { strGids: View.cols(rows, "GID") });
+    var rows = View.need("grid"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetCodeCurrencyList") %>', { strGids: View.cols(rows, "GID") }, function () { View.editable("result"); });
 }
 function onAddCwVouchers() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("onAddCwVouchers") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    var curr = View.col((document.getElementById("result").rowsData || [])[0], "FCYEXRATE") !== "" ? View.rowsOf("result") : [];   // GetCodeCurrencyList's currencies, their rates typed
+    View.post('<%= Url.Action("onAddCwVouchers") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(voucher()), jsonBody: JSON.stringify(curr) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetIsVoucher() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -131,9 +133,15 @@ function GetIsVoucher() {
 function onIsSettlementsopen() {
     View.post('<%= Url.Action("onIsSettlementsopen") %>', {}, function (r) { if (r.Success || r.success) query(); });
 }
+// The voucher's head (MsCwVouchersGl3) from the labelled inputs of #voucher, its checkboxes as true/false.
+function voucher() {
+    var d = View.all("voucher"), boxes = document.getElementById("voucher").querySelectorAll("input[type=checkbox]");
+    for (var i = 0; i < boxes.length; i++) d[boxes[i].name] = boxes[i].checked;
+    return d;
+}
 function onAddCwVouchersJK() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("onAddCwVouchersJK") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(rows[0]), jsonBody: View.val("a_onAddCwVouchersJK_jsonBody", View.chosen(View.last || "grid")[0], "jsonBody") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("onAddCwVouchersJK") %>', { strGids: View.cols(rows, "GID"), dataDiv: JSON.stringify(voucher()) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetIsVoucherJK() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
