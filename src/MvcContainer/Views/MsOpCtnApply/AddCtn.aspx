@@ -22,11 +22,11 @@
 <div id="acts">
 <div><label>pricetype <input id="a_GetDataListStr_pricetype" value="" /></label> <button type="button" onclick="GetDataListStr()">GetDataListStr</button></div>
 <div> <button type="button" onclick="Delete()">Delete</button></div>
-<div><label>data2 <input id="a_SaveAuditGoods_data2" value="" /></label> <button type="button" onclick="SaveAuditGoods()">SaveAuditGoods</button></div>
-<div><label>data2 <input id="a_AuditGoodsPass_data2" value="" /></label> <button type="button" onclick="AuditGoodsPass()">AuditGoodsPass</button></div>
-<div><label>data2 <input id="a_AuditGoodsBack_data2" value="" /></label> <button type="button" onclick="AuditGoodsBack()">AuditGoodsBack</button></div>
-<div><label>data2 <input id="a_MNGAuditPass_data2" value="" /></label> <label>data3 <input id="a_MNGAuditPass_data3" value="" /></label> <button type="button" onclick="MNGAuditPass()">MNGAuditPass</button></div>
-<div><label>data2 <input id="a_MNGAuditBack_data2" value="" /></label> <label>data3 <input id="a_MNGAuditBack_data3" value="" /></label> <button type="button" onclick="MNGAuditBack()">MNGAuditBack</button></div>
+<div><button type="button" onclick="SaveAuditGoods()">SaveAuditGoods</button></div>
+<div><button type="button" onclick="AuditGoodsPass()">AuditGoodsPass</button></div>
+<div><button type="button" onclick="AuditGoodsBack()">AuditGoodsBack</button></div>
+<div><button type="button" onclick="MNGAuditPass()">MNGAuditPass</button></div>
+<div><button type="button" onclick="MNGAuditBack()">MNGAuditBack</button></div>
 <div> <button type="button" onclick="GetCtnApplyCtnItemsList()">GetCtnApplyCtnItemsList 获取集装箱明细数据源</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplySaleItems()">DeleteOpCtnApplySaleItems</button></div>
 <div> <button type="button" onclick="DeleteOpCtnApplyCtnItems()">DeleteOpCtnApplyCtnItems</button></div>
@@ -49,24 +49,24 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
 function SaveAuditGoods() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveAuditGoods") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_SaveAuditGoods_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("SaveAuditGoods") %>', { data: View.parts(rows[0], 2)[0], data2: View.parts(rows[0], 2)[1] }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditGoodsPass() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditGoodsPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsPass_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditGoodsPass") %>', { data: View.parts(rows[0], 2)[0], data2: View.parts(rows[0], 2)[1] }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditGoodsBack() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AuditGoodsBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_AuditGoodsBack_data2", View.chosen(View.last || "grid")[0], "data2") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("AuditGoodsBack") %>', { data: View.parts(rows[0], 2)[0], data2: View.parts(rows[0], 2)[1] }, function (r) { if (r.Success || r.success) query(); });
 }
 function MNGAuditPass() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MNGAuditPass") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditPass_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditPass_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("MNGAuditPass") %>', { data: View.parts(rows[0], 3)[0], data2: View.parts(rows[0], 3)[1], data3: View.parts(rows[0], 3)[2] }, function (r) { if (r.Success || r.success) query(); });
 }
 function MNGAuditBack() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("MNGAuditBack") %>', { data: JSON.stringify(rows[0]), data2: View.val("a_MNGAuditBack_data2", View.chosen(View.last || "grid")[0], "data2"), data3: View.val("a_MNGAuditBack_data3", View.chosen(View.last || "grid")[0], "data3") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("MNGAuditBack") %>', { data: View.parts(rows[0], 3)[0], data2: View.parts(rows[0], 3)[1], data3: View.parts(rows[0], 3)[2] }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetCtnApplyCtnItemsList() {
     View.load("result", '<%= Url.Action("GetCtnApplyCtnItemsList") %>', { condition: View.condition("search"), sort: "" });
