@@ -3,9 +3,6 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>箱业务卡 (MsOpCtnBsCard - CtnStatusEdit)</h2>
 <table id="fields"></table>
-<label>data2 <input id="a_Save_data2" value="" /></label>
-<label>data3 <input id="a_Save_data3" value="" /></label>
-<label>data4 <input id="a_Save_data4" value="" /></label>
 <label>iscreatefee <input id="a_Save_iscreatefee" value="false" /></label>
 <label>feetype <input id="a_Save_feetype" value="2" /></label>
 <button type="button" onclick="save()">保存</button>
@@ -22,12 +19,15 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CTNNO", "CTNPROP", "BSNO", "FEESTATUS", "APPLYNO", "CUSTOMERNAME", "GOODSNAME", "PREGOODSNAME", "ETD", "NETD", "ETA", "AGENTNAME", "CUR_PORT", "CUR_DATE", "CYCLE_DAY", "CYCLE_CNTDAY", "IS_RETURE_EMPTY", "IS_POD_CLEAN", "IS_BOOKING", "I_CUSTNO", "I_ETD", "I_ETA", "I_MBLNO", "I_CUSTNAME", "I_CARRIER", "I_CONTRACT", "I_PORTLOAD_CNT_TIME", "I_PORTLOAD", "I_ARRIVALDATE", "I_DEST_CNT_TIME", "I_DEST_RTCNT_TIME", "I_DESTPORT_STATOIN", "I_DESTPORT", "CUSTNO", "OP", "BOOKGOODNAME", "TRUCKNAME", "TRUCKLINKNAME", "TRUCKLINKTEL", "CURSTATOIN", "LOADADDR", "CUSTOMGOODNAME", "MBLNO", "CARRIER", "PORTLOAD_STATOIN", "PORTLOAD_CNT_TIME", "NPORTLOAD_CNT_TIME", "LOADFACTORY", "PORTLOAD", "PORTLOAD_FREE_DAYS", "PORTLOAD_OVER_DAYS", "PORTLOAD_OVER_DAYS_FEE", "PORTLOAD_OVER_DAYS_AMT", "DESTPORT", "ARRIVALDATE", "DESTAGENTNAME", "DEST_CNT_TIME", "DEST_RTCNT_TIME", "DESTPORT_STATOIN", "DESTPORT_FREE_DAYS", "DESTPORT_OVER_DAYS", "DESTPORT_OVER_DAYS_FEE", "DESTPORT_OVER_DAYS_AMT", "DETAIN_CTN_DAYS", "PRE_CNT_TIME", "REMARKS", "INPUTBY", "INPUTBYREF", "INPUTTIME", "AUDITSTATUS", "AUDITBY", "AUDITBYREF", "AUDITTIME", "AUDITRESULT", "ISCLOSE", "CLOSEDATE", "IS_PUTCTN", "PUTCTNDATE", "REPAIRSTATUS", "CLEARINGSTATUS", "COMPANYID", "RMBDR", "RMBCR", "USDDR", "USDCR", "XSFUSDDR", "OTUSDDR", "XSFRMBDR", "OTRMBDR", "XSFDRTTLINUSD", "GXFUSDDR", "HDFDR", "OTDRTTLINUSD", "TTLDRINUSD", "TTLCRINUSD", "PROFITINUSD", "DAYPROFITINUSD", "OPPROFITINUSD", "CTNRENT", "RENTPROFITINUSD", "ACPROFITINUSD", "LINES", "RTCNT_TIME"]);
 function load() {
-    View.post('<%= Url.Action("GetRptCtnStatusData") %>', { start: View.query("start") || "0", limit: View.query("limit") || "0", condition: View.query("condition"), sort: View.query("sort"), printstr: View.query("printstr") || "false" }, function (r) {
-        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {   // the card (its status fields), as Edit loads it
+        loaded = r.records || {}; View.fill("fields", loaded);
     });
 }
 function save() {
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), data2: View.val("a_Save_data2", loaded, "data2"), data3: View.val("a_Save_data3", loaded, "data3"), data4: View.val("a_Save_data4", loaded, "data4"), iscreatefee: View.val("a_Save_iscreatefee", loaded, "iscreatefee"), feetype: View.val("a_Save_feetype", loaded, "feetype") }, function (r) {
+    var rec = View.read("fields", loaded); if (!rec.GID) rec.GID = View.guid();
+    if (!rec.BSNO) rec.BSNO = "";   // an empty 业务编号 is "" (Save refuses it)
+    var parts = View.parts(rec, 4);   // Save joins its four JSON parts back into one record
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], data4: parts[3], iscreatefee: View.val("a_Save_iscreatefee", loaded, "iscreatefee"), feetype: View.val("a_Save_feetype", loaded, "feetype") }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
     });
