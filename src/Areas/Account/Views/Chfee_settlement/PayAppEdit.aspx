@@ -27,7 +27,7 @@
 <div><label>curr <input id="a_AddAppDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDetail_billtype" value="2" /></label> <button type="button" onclick="AddAppDetail()">AddAppDetail 添加账款</button></div>
 <div><label>curr <input id="a_AddAppDCDetail_curr" value="" /></label> <label>billtype <input id="a_AddAppDCDetail_billtype" value="2" /></label> <label>addcurr <input id="a_AddAppDCDetail_addcurr" value="" /></label> <button type="button" onclick="AddAppDCDetail()">AddAppDCDetail 添加账款</button></div>
 <div><label>billtype <input id="a_DelAppBill_billtype" value="2" /></label> <button type="button" onclick="DelAppBill()">DelAppBill 删除账款</button></div>
-<div><label>stlnogid <input id="a_AddAPDetail_stlnogid" value="" /></label> <label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
+<div><label>feetype <input id="a_AddAPDetail_feetype" value="0" /></label> <button type="button" onclick="AddAPDetail()">AddAPDetail 预付款</button></div>
 <div> <button type="button" onclick="GetBillList()">GetBillList 获取结算账款明细</button></div>
 <div><label>billtype <input id="a_GetFeeDataList_billtype" value="2" /></label> <button type="button" onclick="GetFeeDataList()">GetFeeDataList 获取结算费用列表</button></div>
 <div> <button type="button" onclick="GetPayList()">GetPayList 获取结算费用列表</button></div>
@@ -100,7 +100,7 @@ function DelAppBill() {
 }
 function AddAPDetail() {
     var rows = View.need(View.last || "result"); if (!rows) return;
-    View.post('<%= Url.Action("AddAPDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows), stlnogid: View.val("a_AddAPDetail_stlnogid", loaded, "stlnogid"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("AddAPDetail") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), data: JSON.stringify(rows), stlnogid: View.col(loaded, "GID"), feetype: View.val("a_AddAPDetail_feetype", loaded, "feetype") }, function (r) { if (r.Success || r.success) load(); });
 }
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
