@@ -28,7 +28,7 @@ View.form("fields", ["GID", "BILLNO", "BILLDATE", "SETTLEMODE", "SETTLEMODEREF",
 View.subList("childBox", "children", ["CHILDNAME", "CHILDNO", "REMARK"], { BSNO: "*" });
 function load_children() { View.load("children", '<%= Url.Action("GetChildDataList") %>', { condition: View.key("BSNO", View.col(loaded, "BILLNO")) }, function () { document.getElementById("children").deleted = []; }); }
 function load() {
-    View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_children();
     });
 }
