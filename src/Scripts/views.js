@@ -440,3 +440,13 @@ View.kindRows = function (urls, name, gid) {
         View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
     };
 };
+
+// --- x48e (issue 48) ---
+// A record of amounts that an action reads as JSON (Chfee_Foreignsettlement's PAYRMB: Amount, SXF, DHF) from the labelled
+// inputs of boxId, with the members of keep: an empty amount "0", and "" where all are empty (the action then gets none).
+View.amounts = function (boxId, keep) {
+    var d = View.all(boxId), any = false;
+    for (var k in d) { if (d[k] !== "") any = true; else d[k] = "0"; }
+    for (var m in keep || {}) d[m] = keep[m];
+    return any ? JSON.stringify(d) : "";
+};

@@ -5,7 +5,7 @@
 <table id="fields"></table>
 <label>billtype <input id="a_Save_billtype" value="2" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
-<label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
+<span id="payrmb">购汇 (PAYRMB): <label>Amount <input name="Amount" /></label> <label>SXF <input name="SXF" /></label> <label>DHF <input name="DHF" /></label></span>
 <h3>子项 (GetChildDataList)</h3>
 <div id="childBox"></div>
 <button type="button" onclick="save()">保存</button>
@@ -46,8 +46,8 @@ function load_children() { View.load("children", '<%= Url.Action("GetChildDataLi
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_children();
-        // the currency purchase (Amount, SXF, DHF) saved with the settlement, as the PAYRMB box sends it
-        View.post('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function (p) { document.getElementById("a_Save_PAYRMB").value = JSON.stringify(View.found(p)[0] || {}); });
+        // the currency purchase (Amount, SXF, DHF) saved with the settlement, as the PAYRMB inputs send it
+        View.fetch('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function (p) { View.fill("payrmb", View.found(p)[0] || {}); });
         load_GetPaydetailList();
         load_GetPayInvdetailList();
     });
@@ -56,7 +56,7 @@ function load_GetPaydetailList() { View.load("sub_GetPaydetailList", '<%= Url.Ac
 function load_GetPayInvdetailList() { View.load("sub_GetPayInvdetailList", '<%= Url.Action("GetPayInvdetailList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetPayInvdetailList"); }); }
 function save() {
     var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: JSON.stringify(View.rowsOf("children")), ChildDeldata: JSON.stringify(document.getElementById("children").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.amounts("payrmb", { BILLNO: View.col(loaded, "BILLNO") }), Childdata: JSON.stringify(View.rowsOf("children")), ChildDeldata: JSON.stringify(document.getElementById("children").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_children();

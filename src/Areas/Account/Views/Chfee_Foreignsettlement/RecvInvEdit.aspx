@@ -5,7 +5,7 @@
 <table id="fields"></table>
 <label>billtype <input id="a_Save_billtype" value="1" /></label>
 <label>prepaychange <input id="a_Save_prepaychange" value="" /></label>
-<label>PAYRMB <input id="a_Save_PAYRMB" value="" /></label>
+<span id="payrmb">购汇 (PAYRMB): <label>Amount <input name="Amount" /></label> <label>SXF <input name="SXF" /></label> <label>DHF <input name="DHF" /></label></span>
 <h3>子项 (GetChildDataList)</h3>
 <div id="childBox"></div>
 <button type="button" onclick="save()">保存</button>
@@ -34,7 +34,7 @@ function load() {
 }
 function save() {
     var parts = View.parts(View.read("fields", loaded), 6);   // the six parts that Save joins into one record
-    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.val("a_Save_PAYRMB", loaded, "PAYRMB"), Childdata: JSON.stringify(View.rowsOf("children")), ChildDeldata: JSON.stringify(document.getElementById("children").deleted || []) }, function (r) {
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], accountsdata: parts[1], prepaydata: parts[2], ahsrdata: parts[3], financialdata: parts[4], advancedata: parts[5], billtype: View.val("a_Save_billtype", loaded, "billtype"), prepaychange: View.val("a_Save_prepaychange", loaded, "prepaychange"), PAYRMB: View.amounts("payrmb", { BILLNO: View.col(loaded, "BILLNO") }), Childdata: JSON.stringify(View.rowsOf("children")), ChildDeldata: JSON.stringify(document.getElementById("children").deleted || []) }, function (r) {
         var d = r.Data || r.data;
         if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
         if (r.Success || r.success) load_children();
