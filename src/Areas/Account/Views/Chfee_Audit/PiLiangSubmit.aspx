@@ -14,7 +14,7 @@
 </div>
 <div id="acts">
 <div><label>optype <select id="a_PiliangSubmitAudit_optype"></select></label> <label>feetype <input id="a_PiliangSubmitAudit_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAudit()">PiliangSubmitAudit</button></div>
-<div><label>bsnos1 <input id="a_PiliangSubmitAuditlist_bsnos1" value="" /></label> <label>bsnos2 <input id="a_PiliangSubmitAuditlist_bsnos2" value="" /></label> <label>bsnos3 <input id="a_PiliangSubmitAuditlist_bsnos3" value="" /></label> <label>bsnos4 <input id="a_PiliangSubmitAuditlist_bsnos4" value="" /></label> <label>bsnos5 <input id="a_PiliangSubmitAuditlist_bsnos5" value="" /></label> <label>optype <select id="a_PiliangSubmitAuditlist_optype"></select></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
+<div><label>optype <select id="a_PiliangSubmitAuditlist_optype"></select></label> <label>feetype <input id="a_PiliangSubmitAuditlist_feetype" value="0" /></label> <button type="button" onclick="PiliangSubmitAuditlist()">PiliangSubmitAuditlist</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -41,7 +41,8 @@ function PiliangSubmitAudit() {
     View.post('<%= Url.Action("PiliangSubmitAudit") %>', { bsnos: View.cols(rows, "BSNO"), optype: View.val("a_PiliangSubmitAudit_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAudit_feetype", View.chosen(View.last || "grid")[0], "feetype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function PiliangSubmitAuditlist() {
-    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.val("a_PiliangSubmitAuditlist_bsnos1", View.chosen(View.last || "grid")[0], "bsnos1"), bsnos2: View.val("a_PiliangSubmitAuditlist_bsnos2", View.chosen(View.last || "grid")[0], "bsnos2"), bsnos3: View.val("a_PiliangSubmitAuditlist_bsnos3", View.chosen(View.last || "grid")[0], "bsnos3"), bsnos4: View.val("a_PiliangSubmitAuditlist_bsnos4", View.chosen(View.last || "grid")[0], "bsnos4"), bsnos5: View.val("a_PiliangSubmitAuditlist_bsnos5", View.chosen(View.last || "grid")[0], "bsnos5"), optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;   // the chosen rows' bills, as the quoted list that BSNO IN (...) takes
+    View.post('<%= Url.Action("PiliangSubmitAuditlist") %>', { bsnos1: View.cols(rows, "BSNO", true), bsnos2: "", bsnos3: "", bsnos4: "", bsnos5: "", optype: View.val("a_PiliangSubmitAuditlist_optype", View.chosen(View.last || "grid")[0], "optype"), feetype: View.val("a_PiliangSubmitAuditlist_feetype", View.chosen(View.last || "grid")[0], "feetype") }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
