@@ -11,6 +11,7 @@
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
 <div><button type="button" onclick="pick_GOODSNAME()">选择 GOODSNAME (GetCargoRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
+<div><button type="button" onclick="GetRptCtnStatusData()">GetRptCtnStatusData 各港口箱状态统计</button></div>
 <div><button type="button" onclick="pick_PORTLOAD()">选择 PORTLOAD (GetCodeLoadportList)</button></div>
 </div>
 <table id="result" border="1"></table>
@@ -36,6 +37,9 @@ function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetC
 function pick_GOODSNAME() { View.picker("GOODSNAME", '<%= Url.Action("GetCargoRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
+function GetRptCtnStatusData() {
+    View.load("result", '<%= Url.Action("GetRptCtnStatusData") %>', { start: 0, limit: 100, condition: "", sort: "", printstr: "false" });
+}
 load();
 </script>
 </asp:Content>
