@@ -25,7 +25,7 @@
 <div><label>optype <select id="a_CancelAudit_optype"></select></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
 <div><label>optype <select id="a_ShenModify_optype"></select></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
 <div><label>optype <select id="a_ShenDelete_optype"></select></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
-<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /></label> <label>optype <select id="a_CancelShen_optype"></select></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
+<div><label>optype <select id="a_CancelShen_optype"></select></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
 <div><label>optype <select id="a_AuditBackShen_optype"></select></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen</button></div>
 <div><label>optype <select id="a_AuditShen_optype"></select></label> <label>Feestatus <input id="a_AuditShen_Feestatus" value="0" /></label> <button type="button" onclick="AuditShen()">AuditShen</button></div>
 <div><label>optype <select id="a_AuditShenNew_optype"></select></label> <button type="button" onclick="AuditShenNew()">AuditShenNew 结算审批</button></div>
@@ -98,7 +98,8 @@ function ShenDelete() {
     View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(rows[0]), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelShen() {
-    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen(View.last || "grid")[0], "Feeid"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
+    var rows = View.need("grid"); if (!rows) return;   // the chosen fee's modification taken back
+    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.col(rows[0], "GId"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBackShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
