@@ -17,9 +17,9 @@
 <div> <button type="button" onclick="Delete()">Delete</button></div>
 <div> <button type="button" onclick="GetFactryList()">GetFactryList 获取Factry</button></div>
 <div> <button type="button" onclick="GetFactryData()">GetFactryData 获取Factry信息(编辑界面使用)</button></div>
-<div><label>MSDSID <input id="a_SaveFactry_MSDSID" value="" /></label> <button type="button" onclick="SaveFactry()">SaveFactry 保存Factry信息</button></div>
+<div><button type="button" onclick="SaveFactry()">SaveFactry 保存Factry信息</button></div>
 <div> <button type="button" onclick="GetRejectionList()">GetRejectionList 获取拒收信息</button></div>
-<div><label>MSDSID <input id="a_SaveDetail_MSDSID" value="" /></label> <button type="button" onclick="SaveDetail()">SaveDetail 保存结构体</button></div>
+<div><button type="button" onclick="SaveDetail()">SaveDetail 保存结构体</button></div>
 <div> <button type="button" onclick="Deletefactry()">Deletefactry 删除制造商</button></div>
 <div> <button type="button" onclick="DeleteRejection()">DeleteRejection 删除制造商</button></div>
 </div>
@@ -41,21 +41,23 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetFactryList() {
-    View.load("result", '<%= Url.Action("GetFactryList") %>', { condition: View.condition("search"), sort: "" });
+    var rows = View.chosen("grid");   // the chosen MSDS's rows (by MSDSID), as Edit lists them
+    View.load("result", '<%= Url.Action("GetFactryList") %>', { condition: rows.length ? View.key("MSDSID", View.col(rows[0], "GID")) : View.condition("search"), sort: "" });
 }
 function GetFactryData() {
     View.load("result", '<%= Url.Action("GetFactryData") %>', { handle: "edit", condition: View.condition("search") });
 }
 function SaveFactry() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.val("a_SaveFactry_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
+    var rows = View.need("result"); if (!rows || !View.need("grid")) return;   // the rows chosen in the answer, under the MSDS chosen in the list
+    View.post('<%= Url.Action("SaveFactry") %>', { opstatus: "edit", data: JSON.stringify(rows[0]), MSDSID: View.col(View.chosen("grid")[0], "GID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function GetRejectionList() {
-    View.load("result", '<%= Url.Action("GetRejectionList") %>', { condition: View.condition("search"), sort: "" });
+    var rows = View.chosen("grid");   // the chosen MSDS's rows (by MSDSID), as Edit lists them
+    View.load("result", '<%= Url.Action("GetRejectionList") %>', { condition: rows.length ? View.key("MSDSID", View.col(rows[0], "GID")) : View.condition("search"), sort: "" });
 }
 function SaveDetail() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.val("a_SaveDetail_MSDSID", View.chosen(View.last || "grid")[0], "MSDSID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
+    var rows = View.need("result"); if (!rows || !View.need("grid")) return;   // the rows chosen in the answer, under the MSDS chosen in the list
+    View.post('<%= Url.Action("SaveDetail") %>', { body: JSON.stringify(rows), MSDSID: View.col(View.chosen("grid")[0], "GID") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function Deletefactry() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
