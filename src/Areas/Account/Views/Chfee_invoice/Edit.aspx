@@ -31,8 +31,8 @@
 <div><button type="button" onclick="pick_CUSTBANK()">选择 CUSTBANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_BANK()">选择 BANK (GetBank)</button></div>
 <div><button type="button" onclick="pick_ACCOUNT()">选择 ACCOUNT (GetCustomACCOUNTList)</button></div>
-<div><label>curr <input id="a_AddDetail_curr" value="" /></label> <label>islist <input id="a_AddDetail_islist" value="false" /></label> <label>invoiceno <input id="a_AddDetail_invoiceno" value="" /></label> <button type="button" onclick="AddDetail()">AddDetail</button></div>
-<div><label>islist <input id="a_AddBill_islist" value="false" /></label> <label>custgroup <input id="a_AddBill_custgroup" value="false" /></label> <button type="button" onclick="AddBill()">AddBill</button></div>
+<div><label><input type="checkbox" id="o_islist" /> 每项费用一行发票明细 (islist)</label> <label><input type="checkbox" id="o_custgroup" /> 同组客户的费用 (custgroup)</label></div>
+<div><button type="button" onclick="AddDetail()">AddDetail 加入选中的费用 (GetFeeDataList)</button> <button type="button" onclick="AddBill()">AddBill 加入选中费用的账单</button></div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -67,10 +67,10 @@ function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicData
 function pick_ACCOUNT() { View.picker("ACCOUNT", '<%= Url.Action("GetCustomACCOUNTList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "CURRENCY"), islist: View.val("a_AddDetail_islist", loaded, "islist"), GID: View.col(loaded, "GID"), invoiceno: View.val("a_AddDetail_invoiceno", loaded, "INVOICENO") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("f_CURRENCY", loaded, "CURRENCY"), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), invoiceno: View.val("f_INVOICENO", loaded, "INVOICENO") }, function (r) { if (r.Success || r.success) load(); });
 }
 function AddBill() {   // the fees chosen in the fee list (feesql f.GID in their CH_IDs); the other currencies' rates as View.addBills asks them
-    View.addBills('<%= Url.Action("AddBill") %>', { bill: JSON.stringify(View.read("fields", loaded)), islist: View.val("a_AddBill_islist", loaded, "islist"), GID: View.col(loaded, "GID"), custgroup: View.val("a_AddBill_custgroup", loaded, "custgroup") }, load);
+    View.addBills('<%= Url.Action("AddBill") %>', { bill: JSON.stringify(View.read("fields", loaded)), islist: document.getElementById("o_islist").checked, GID: View.col(loaded, "GID"), custgroup: document.getElementById("o_custgroup").checked }, load);
 }
 function DelBill() {
     var rows = View.need("sub_GetBillList"); if (!rows) return;
@@ -91,7 +91,10 @@ function GetBillSum() {
 // the invoice customer's fees (f.CUSTOMERNAME) by the bills' columns (b.); DoAmount (in the invoice's currency) and StlAmount typed for AddDetail
 function GetFeeDataList() {
     var c = View.condition("search"), cust = View.col(loaded, "CUSTOMERNAME") ? View.key("f.CUSTOMERNAME", View.col(loaded, "CUSTOMERNAME")) : "";
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: cust + (cust && c ? " and " : "") + c }, function () { View.editable("result"); });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: cust + (cust && c ? " and " : "") + c }, function (rows) {
+        for (var i = 0; i < rows.length; i++) if (!Number(rows[i].DoAmount)) rows[i].DoAmount = rows[i].StlAmount;   // the amount to invoice starts at the fee's balance
+        View.table("result", rows); View.editable("result");
+    });
 }
 load();
 </script>
