@@ -23,11 +23,13 @@
 <div><label>optype <select id="a_SubmitAuditBL_optype"></select></label> <button type="button" onclick="SubmitAuditBL()">SubmitAuditBL</button></div>
 <div><label>optype <select id="a_GetErrorFeeMbl_optype"></select></label> <label>feetype <input id="a_GetErrorFeeMbl_feetype" value="0" /></label> <button type="button" onclick="GetErrorFeeMbl()">GetErrorFeeMbl</button></div>
 <div><label>optype <select id="a_CancelAudit_optype"></select></label> <button type="button" onclick="CancelAudit()">CancelAudit 取消提交</button></div>
-<div><label>optype <select id="a_ShenModify_optype"></select></label> <button type="button" onclick="ShenModify()">ShenModify 取消提交</button></div>
-<div><label>optype <select id="a_ShenDelete_optype"></select></label> <button type="button" onclick="ShenDelete()">ShenDelete</button></div>
-<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /></label> <label>optype <select id="a_CancelShen_optype"></select></label> <button type="button" onclick="CancelShen()">CancelShen</button></div>
-<div><label>optype <select id="a_AuditBackShen_optype"></select></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen</button></div>
-<div><label>optype <select id="a_AuditShen_optype"></select></label> <label>Feestatus <input id="a_AuditShen_Feestatus" value="0" /></label> <button type="button" onclick="AuditShen()">AuditShen</button></div>
+<table id="fields"></table>
+<button type="button" onclick="pick_FeeName()">选择 FeeName</button> <button type="button" onclick="pick_CustomerName()">选择 CustomerName</button>
+<div><label>optype <select id="a_ShenModify_optype"></select></label> <button type="button" onclick="ShenModify()">ShenModify 申请修改 (the chosen fee as the form above changes it)</button></div>
+<div><label>optype <select id="a_ShenDelete_optype"></select></label> <button type="button" onclick="ShenDelete()">ShenDelete 申请删除 (the form's Reason)</button></div>
+<div><label>Feeid <input id="a_CancelShen_Feeid" value="" /> (empty: the chosen fee)</label> <label>optype <select id="a_CancelShen_optype"></select></label> <button type="button" onclick="CancelShen()">CancelShen 申请取消</button></div>
+<div><label>optype <select id="a_AuditBackShen_optype"></select></label> <label>reasean <input id="a_AuditBackShen_reasean" value="" /></label> <button type="button" onclick="AuditBackShen()">AuditBackShen 驳回申请</button></div>
+<div><label>optype <select id="a_AuditShen_optype"></select></label> <label>Feestatus (3 申请修改, 4 申请删除; empty: the chosen fee's) <input id="a_AuditShen_Feestatus" value="" /></label> <button type="button" onclick="AuditShen()">AuditShen 批准申请</button></div>
 <div><label>optype <select id="a_AuditShenNew_optype"></select></label> <button type="button" onclick="AuditShenNew()">AuditShenNew 结算审批</button></div>
 <div> <button type="button" onclick="NoIvoice()">NoIvoice 费用无需开票</button></div>
 <div><label>optype <select id="a_UpLock_optype"></select></label> <button type="button" onclick="UpLock()">UpLock 提交时上锁</button></div>
@@ -40,12 +42,12 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 // optype: the business whose fees these are, a select of the values the code reads (SubmitAudit, SubmitAuditNew/BL and CancelAudit
-// read op_Seae ... op_Bulk capitalised, the others op_seae ...); an action's choice follows the search's
+// and the change requests ShenModify, ShenDelete, CancelShen read op_Seae ... op_Bulk capitalised, the others op_seae ...); an action's choice follows the search's
 var OPTYPES = ["op_seae", "op_zenmerio", "op_aire", "op_airi", "op_apply", "op_bulk", "op_other", "tValreRelPcHead", "op_railway"];
 (function () {
     var sels = document.querySelectorAll("select[id$=_optype]"), q = document.getElementById("q_optype");
     for (var i = 0; i < sels.length; i++) {
-        var up = /^a_(SubmitAudit|SubmitAuditNew|SubmitAuditBL|CancelAudit)_/.test(sels[i].id);
+        var up = /^a_(SubmitAudit|SubmitAuditNew|SubmitAuditBL|CancelAudit|ShenModify|ShenDelete|CancelShen)_/.test(sels[i].id);
         if (sels[i] === q) sels[i].options.add(new Option("", ""));
         for (var j = 0; j < OPTYPES.length; j++) sels[i].options.add(new Option(OPTYPES[j], up && j < 6 ? "op_" + OPTYPES[j].charAt(3).toUpperCase() + OPTYPES[j].slice(4) : OPTYPES[j]));
     }
@@ -54,6 +56,10 @@ var OPTYPES = ["op_seae", "op_zenmerio", "op_aire", "op_airi", "op_apply", "op_b
     };
     q.value = "<%: Request["optype"] ?? "" %>"; q.onchange();
 })();
+// a fee's change request: the chosen fee fills the form; ShenModify sends the form's values as the new fee, the chosen row as the old
+View.rowForm("grid", "fields", ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "TaxRate", "Reason"]);
+function pick_FeeName() { View.picker("FeeName", '/MvcShipping/MsChFee/GetFeeTypeRefList', { condition: "" }); }
+function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno: View.val("f_bsno"), type: View.val("q_type"), optype: View.val("q_optype"), isAll: View.val("q_isAll"), condition: View.condition("search") }); }
 function GetBLListData() {
     View.picker("bsno", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: "" }, { bsno: "BSNO" });   // a bill double-clicked is the bsno whose fees 查询 lists
@@ -91,14 +97,15 @@ function CancelAudit() {
 }
 function ShenModify() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(rows[0]), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(View.read("fields", rows[0])), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ShenDelete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(rows[0]), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
+    var old = JSON.parse(JSON.stringify(rows[0])); old.Reason = View.val("f_Reason");
+    View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(old), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function CancelShen() {
-    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen(View.last || "grid")[0], "Feeid"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
+    View.post('<%= Url.Action("CancelShen") %>', { Feeid: View.val("a_CancelShen_Feeid", View.chosen("grid")[0], "GId"), optype: View.val("a_CancelShen_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function AuditBackShen() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
