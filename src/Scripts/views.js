@@ -442,3 +442,37 @@ View.kindRows = function (urls, name, gid) {
         View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
     };
 };
+
+// --- fm (G, L: a bill's fee amendments, issue 47) ---
+// A bill's amendments (op_amend through MvcShipping/MsChFee, the bills' FeeAmendEdit): its list (GetAmendList by the bill),
+// a new one's period, reason and remarks with its fees (FeeType 1 receivable, 2 payable; a new GId each), which SaveAmend
+// saves under the bill as its two bodies (chdrfeebody, chcrfeebody); a chosen one deleted (DeleteAmend). user: the enterer.
+View.amends = function (boxId, bill, user) {
+    var u = "/MvcShipping/MsChFee/", box = document.getElementById(boxId);
+    box.innerHTML = "<table id=\"amendBill\" border=\"1\"></table><h3>修正记录</h3><table id=\"amendList\" border=\"1\"></table>"
+        + "<button type=\"button\" id=\"amendDel\">删除修正 (DeleteAmend)</button><h3>新修正</h3><table id=\"amend\"></table><div id=\"amendFees\"></div>"
+        + "<button type=\"button\" id=\"amendFeeName\">选择 FeeName</button> <button type=\"button\" id=\"amendCust\">选择 CustomerName</button> "
+        + "<button type=\"button\" id=\"amendSave\">保存修正 (SaveAmend)</button><table id=\"result\" border=\"1\"></table>";
+    View.table("amendBill", [{ BSNO: bill.BSNO, MBLNO: bill.MBLNO, CUSTOMERNAME: bill.CUSTOMERNAME, ACCDATE: bill.ACCDATE, FEESTATUSREF: bill.FEESTATUSREF }]);
+    function list() { View.load("amendList", u + "GetAmendList", { billno: bill.BSNO }); }
+    View.form("amend", ["ACCDATE", "REASON", "REMARKS"]);
+    View.fill("amend", { ACCDATE: View.text(bill.ACCDATE).slice(0, 7) });
+    View.subList("amendFees", "amendFee", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate"], { FeeType: 1, BsNo: "*", FeeStatus: 1, EnteroPerator: user });
+    document.querySelector("label[for=f_FeeType]").textContent = "FeeType (1 应收, 2 应付)";
+    document.getElementById("amendFeeName").onclick = function () { View.picker("FeeName", u + "GetFeeTypeRefList", { condition: "" }); };
+    document.getElementById("amendCust").onclick = function () { View.picker("CustomerName", "/CommMng/BasicDataRef/GetCustomRefList", { condition: "" }); };
+    document.getElementById("amendSave").onclick = function () {
+        var fees = View.rowsOf("amendFee"), dr = [], cr = [], a = View.read("amend");
+        for (var i = 0; i < fees.length; i++) { fees[i].GId = View.guid(); (String(fees[i].FeeType) === "2" ? cr : dr).push(fees[i]); }
+        a.GID = View.guid(); a.BSNO = bill.BSNO; a.PARENTID = bill.BSNO; a.CREATETIME = "";
+        View.post(u + "SaveAmend", { bsno: bill.BSNO, data: JSON.stringify(a), chdrfeebody: JSON.stringify(dr), chcrfeebody: JSON.stringify(cr) }, function (r) {
+            if (r.Success) View.table("amendFee", []);
+            list();
+        });
+    };
+    document.getElementById("amendDel").onclick = function () {
+        var rows = View.need("amendList");
+        if (rows && confirm("DeleteAmend?")) View.post(u + "DeleteAmend", { data: JSON.stringify(rows[0]) }, list);
+    };
+    list();
+};

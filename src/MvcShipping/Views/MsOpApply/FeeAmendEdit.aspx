@@ -3,13 +3,12 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>报关业务 (MsOpApply - FeeAmendEdit)</h2>
 
-<table id="fields"></table>
+<div id="amends"></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
+// the bill chosen on the Index (its GetData), its fee amendments (MsChFee's GetAmendList, SaveAmend, DeleteAmend)
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "DRFEESTATUS", "CRFEESTATUS", "MANIFESTSTATUS", "BSDATE", "ACCDATE", "OPDATE", "MBLNO", "HBLNO", "CUSTNO", "BSCUSTNO", "CUSTOMERNAME", "BSTYPE", "BSTYPEREF", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "CUSTOMSER", "BSSOURCE", "BSSOURCEDETAIL", "CORPID", "SALEDEPT", "PKGS", "KGS", "NETWEIGHT", "CBM", "CUSTOMNO", "BSCUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "INVNO", "CONTRACTNO", "ARCOUNTRY", "GOODSOURCE", "DOCNO", "TRADETYPE", "REMARK", "BOOKNO", "BYCUSTOM", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "INSPECTSERVICE", "ISMOREGOOD", "CUSTOMSNUM", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "TRADETERM", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.amends("amends", loaded, "<%= Session["USERID"] %>"); });
 </script>
 </asp:Content>
