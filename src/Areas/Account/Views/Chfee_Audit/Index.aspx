@@ -96,11 +96,11 @@ function CancelAudit() {
     View.post('<%= Url.Action("CancelAudit") %>', { GidStr: View.cols(rows, "GID"), optype: View.val("a_CancelAudit_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ShenModify() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("grid"); if (!rows) return;   // the fee of the form (a picker's list may be the table last clicked)
     View.post('<%= Url.Action("ShenModify") %>', { data: JSON.stringify(View.read("fields", rows[0])), olddata: JSON.stringify(rows[0]), optype: View.val("a_ShenModify_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
 function ShenDelete() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
+    var rows = View.need("grid"); if (!rows) return;   // the fee of the form (a picker's list may be the table last clicked)
     var old = JSON.parse(JSON.stringify(rows[0])); old.Reason = View.val("f_Reason");
     View.post('<%= Url.Action("ShenDelete") %>', { data: JSON.stringify(old), optype: View.val("a_ShenDelete_optype", View.chosen(View.last || "grid")[0], "optype") }, function (r) { if (r.Success || r.success) query(); });
 }
