@@ -442,3 +442,28 @@ View.kindRows = function (urls, name, gid) {
         View.post(urls.save, f, function (r) { if (r.Success || r.success) load(); });
     };
 };
+// --- kf (G, I, K; issue 48: the bills' forms) ---
+// A bill form's boxes that hold another record's name or key, each given a button that lists that record's choices
+// (View.picker into the table "result"; a double click writes the choice's columns: { box: column }); a box the form lacks gets none.
+View.billPicks = function (fieldsId, skip) {
+    var r = "/CommMng/BasicDataRef/", user = [r + "GetUserRefList", "UserName"], cust = [r + "GetCustomRefList", "CustName"], port = r + "GetCodeDisportList", picks = {
+        OP: user, SALE: user, CUSTSERVICE: user, DOC: user, CUSTOMERNAME: cust, CARRIER: cust, FORWARDER: cust, YARD: cust, TRUCKER: cust,
+        CUSTOMSER: cust, WAREHOUSE: cust, SHIPAGENCY: cust, AIRLINES: cust, KINDPKGS: [r + "GetCodePackageList", "PKGS"],
+        VESSEL: [r + "GetVesselList", "VESSEL", { VESSELID: "VSID" }], VOYNO: [r + "GetVoyRefList", "VoyName"], LANE: [r + "GetCodeLaneList", "LANE"],
+        PORTLOAD: [r + "GetCodeLoadportList", "PORT", { PORTLOADID: "PORTID" }], PORTDISCHARGE: [port, "PORT", { PORTDISCHARGEID: "PORTID" }],
+        PLACEDELIVERY: [port, "PORT", { PLACEDELIVERYID: "PORTID" }], DESTINATION: [port, "PORT", { DESTINATIONID: "PORTID" }],
+        BLFRT: [r + "GetCodeFrtList", "FRT"], MBLFRT: [r + "GetCodeFrtList", "FRT"], SERVICE: [r + "GetCodeSERVICEList", "SERVICE"],
+        BLTYPE: [r + "GetCodeBLTYPEList", "BLTYPE"], CURRENCY: [r + "GetCodeCurrencyList", "CODENAME"], CURR: [r + "GetCodeCurrencyList", "CODENAME"],
+        STORAGENAME: cust, PLACERECEIPT: [port, "PORT", { PLACERECEIPTID: "PORTID" }], PLACETRANSIT: [port, "PORT", { PLACETRANSITID: "PORTID" }],
+        PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }]
+    }, at = document.getElementById(fieldsId), bar = document.createElement("div");
+    at.parentNode.insertBefore(bar, at.nextSibling);
+    if (!document.getElementById("result")) bar.insertAdjacentHTML("afterend", "<table id=\"result\" border=\"1\"></table>");
+    for (var f in picks) if (document.getElementById("f_" + f) && (skip || []).indexOf(f) < 0) (function (f, p) {
+        var b = document.createElement("button"), also = {};
+        for (var k in p[2] || {}) if (document.getElementById("f_" + k)) also[k] = p[2][k];
+        b.type = "button"; b.textContent = "选择 " + f; also[f] = p[1];
+        b.onclick = function () { View.picker(f, p[0], { condition: "" }, also); };
+        bar.appendChild(b);
+    })(f, picks[f]);
+};

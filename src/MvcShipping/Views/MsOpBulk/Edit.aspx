@@ -18,6 +18,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
+View.billPicks("fields");
 // The bill's truck and train details (op_Bulk_detail, op_Bulk_railway_detail by BSNO, each row keyed by its SerialNo): a new row's BSNO is * (SaveDetail puts it under the bill),
 // its date goes as a JSON date string, "yyyy-MM-dd" with its quotes, whose opening quote the code cuts off (EXPDATE.Substring(1, 10)); a row is deleted and the bill's rows audited at once by their own actions.
 var lists = { detail: { get: '<%= Url.Action("GetBodyList") %>', save: '<%= Url.Action("SaveDetail") %>', del: '<%= Url.Action("DeleteDetail") %>', audit: '<%= Url.Action("AuditDetail") %>' },
