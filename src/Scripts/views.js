@@ -455,7 +455,7 @@ View.billPicks = function (fieldsId, skip) {
         BLFRT: [r + "GetCodeFrtList", "FRT"], MBLFRT: [r + "GetCodeFrtList", "FRT"], SERVICE: [r + "GetCodeSERVICEList", "SERVICE"],
         BLTYPE: [r + "GetCodeBLTYPEList", "BLTYPE"], CURRENCY: [r + "GetCodeCurrencyList", "CODENAME"], CURR: [r + "GetCodeCurrencyList", "CODENAME"],
         STORAGENAME: cust, PLACERECEIPT: [port, "PORT", { PLACERECEIPTID: "PORTID" }], PLACETRANSIT: [port, "PORT", { PLACETRANSITID: "PORTID" }],
-        PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }]
+        PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }], CTN: [r + "GetCodeCtnList", "CTN"]
     }, at = document.getElementById(fieldsId), bar = document.createElement("div");
     at.parentNode.insertBefore(bar, at.nextSibling);
     if (!document.getElementById("result")) bar.insertAdjacentHTML("afterend", "<table id=\"result\" border=\"1\"></table>");

@@ -10,6 +10,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "DESCRIPTION", "ANNOUNCECONTENT", "CREATEUSER", "CREATEUSERREF", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "BEGINTIME", "ENDTIME", "TYPE", "TYPEREF", "ISISSUE", "COMPANYID"]);
+document.getElementById("f_TYPE").insertAdjacentHTML("afterend", '<select onchange="document.getElementById(\'f_TYPE\').value = this.value"><option></option><option value="1">1 内部公告</option><option value="2">2 外部公告</option></select>'); // the code's values (TYPEREF)
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

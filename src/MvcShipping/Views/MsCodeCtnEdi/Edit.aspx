@@ -10,6 +10,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CTN", "EDICODE", "EDINAME", "EDINAMEREF", "REMARK", "CREATEUSER", "PORTID"]);
+View.billPicks("fields"); // the container type; EDINAME's names (enum 97012) are not seeded, so it is typed
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

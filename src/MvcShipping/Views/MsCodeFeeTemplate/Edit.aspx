@@ -17,6 +17,7 @@ function loadBody() { if (loaded && loaded.GID) View.fetch('<%= Url.Action("GetB
 function delBody() { var t = document.getElementById("t_body"), gone = View.need("t_body"); if (gone) View.table("t_body", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); }
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "OPTYPE", "FEETYPE", "OPTYPEREF", "FEETYPEREF", "NAME", "DESCRIPTION", "CREATEUSER", "CREATEUSERREF", "CORPID", "ISPUBLIC", "CREATETIME", "REMARK"]);
+document.getElementById("f_FEETYPE").insertAdjacentHTML("afterend", '<select onchange="document.getElementById(\'f_FEETYPE\').value = this.value"><option></option><option value="1">1 收</option><option value="2">2 付</option></select>'); // the code's values (FEETYPEREF: 1 收, else 付); OPTYPE's names (enum 96002) are not seeded, so it is typed
 function subs() { if (handle !== "edit") return; loadBody(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

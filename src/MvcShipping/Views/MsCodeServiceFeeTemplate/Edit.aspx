@@ -14,6 +14,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "OPTYPE", "OPTYPEREF", "CORPID", "CUSTOMERNAME", "SERVICENAME", "CREATEUSER", "NAME", "DESCRIPTION"]);
+View.billPicks("fields"); // its client; OPTYPE's names (enum 96005) are not seeded, so it is typed
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["FeeName", "OPField", "CustomerName", "SERVICENAME", "Client", "CustomerType", "Unit", "Currency", "UnitPrice", "TAXRATE", "Remark", "Sort", "CreateUser", "ModifiedUser", "FeeType", "ExchangeRate"]);
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("TEMPLATEID", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); }

@@ -10,6 +10,7 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANYID", "YARDCODE", "YARDCODEREF", "YARD", "LOGINNAME", "PASSWORD"]);
+document.getElementById("f_YARDCODE").insertAdjacentHTML("afterend", '<select onchange="document.getElementById(\'f_YARDCODE\').value = this.value"><option></option><option>STXKEYUN</option><option>DAYA</option><option>JIEFENG</option><option>LUHAI</option><option>ZHONGCHUANG</option><option>YZH</option><option>CHANGRONG</option><option>GLR</option></select>'); // the yards whose sites MsOpSeaeDAL's GetYARDDataList knows (their names, enum 97017, are not seeded)
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
