@@ -15,9 +15,11 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "LINKGID", "BILLNO", "FEETYPE", "CUSTOMERNAME", "CURRENCY", "AMOUNT", "EXCHANGERATE", "DOAMOUNT", "REMAIN", "CREATEUSER", "CREATETIME", "SETTLEUSER", "SETTLETIME", "REMARK", "ISDELETE", "DELETEUSER", "DELETETIME", "ISFINISH", "COMPANYID", "VOUCHERNO", "CREATEUSERREF", "COMPANYREF", "FEETYPEREF", "ISFINISHREF", "BANKACCID", "BANKACCIDNAME", "ISVOU", "REASON", "RKAMOUNT", "UnRKAMOUNT"]);
+// the bank account (BANKACCID, the ledger account's ACCID that BANKACCIDNAME names) chosen from the accounts; FEETYPE's names (its enum) are not seeded, so it is typed
+View.choice("BANKACCID", '<%= Url.Action("GetAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "ACCID", "ACCIDNAME");
 function load() {
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_BANKACCID").value = View.col(loaded, "BANKACCID");
     });
 }
 function save() {

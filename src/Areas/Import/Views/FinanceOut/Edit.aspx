@@ -9,9 +9,13 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "edit", loaded = null;
 View.form("fields", ["F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "REMARK", "OP", "OPREF", "ENTERDATE", "STARTDATE", "ENDDATE", "BANKENDDATE", "DAYS", "CUSTSTLAMOUNT", "CUSTBALAMOUNT", "BANKSTLAMOUNT", "BANKBALAMOUNT", "FINANCE_BANK", "BANK_INTEREST_RATE", "BANK_INTEREST", "CUST_INTEREST_RATE", "CUST_INTEREST", "BANK_EXCHANGERATE", "CUST_EXCHANGERATE", "CUSTSTLSTATUS", "BANKNAME"]);
+// the user (OP, a user's GID as OPREF reads it), the currency and the customer chosen from their lists
+View.choice("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "GID", "CodeAndName");
+View.choice("F_CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CODENAME", "NAME");
+View.choice("CUSTOMER", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "CustName", "CodeAndName");
 function load() {
-    View.post('<%= Url.Action("GetData", "Finance") %>', { handle: handle, condition: View.query("condition") }, function (r) {
-        loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
+    View.fetch('<%= Url.Action("GetData", "Finance") %>', { handle: handle, condition: View.query("condition") }, function (r) {
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); ["OP", "F_CURRENCY", "CUSTOMER"].forEach(function (f) { document.getElementById("c_" + f).value = loaded[f] || ""; });
     });
 }
 function save() {
