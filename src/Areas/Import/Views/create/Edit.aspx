@@ -16,12 +16,15 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["id", "ContractNo", "HTH", "seller", "buyer", "STT", "countryid", "creator", "creattime", "Mainstate", "MainstateRef", "Ex_sailingdate", "port", "remark", "remark_2", "TransactionMethod", "PaymentMethods", "FinanceStatus", "TRADINGAGENCY", "portRef", "TimeMark", "FactoryNo", "RCVMode", "RCVModeREF", "OP", "BUZTYPE", "BUZTYPEREF", "HaveContract", "HaveCargoMark", "cgid", "CargoType", "CTN", "BILLTRANCNO", "MODIFIEDUSER", "MODIFIEDTIME", "Agent", "Agent2", "Agent3"]);
+// the contract's country chosen from the countries (as on GARTADOR's form)
+View.choice("countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "countryid", "country_idandname");
+// port and RCVMode are codes of enums that have no values (10, 23): typed
 // the contract opened from the list (the controller has no GetData: its list, by the contract's number), and its cargo
 // (ImportTrade's GetCargoList, the rows that Save takes as CargoBody), typed into in place
 function load() {
     if (!View.query("condition")) { loaded = {}; return; }
     View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) {
-        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_cargo();
+        loaded = View.found(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_countryid").value = View.col(loaded, "countryid"); load_cargo();
     });
 }
 function load_cargo(said) { View.load("sub_cargo", '<%= Url.Action("GetCargoList", "ImportTrade") %>', { condition: View.col(loaded, "ContractNo") }, function () { View.editable("sub_cargo"); if (said) View.say(said); }); }
