@@ -445,8 +445,9 @@ View.kindRows = function (urls, name, gid) {
 // --- kf (G, I, K; issue 48: the bills' forms) ---
 // A bill form's boxes that hold another record's name or key, each given a button that lists that record's choices
 // (View.picker into the table "result"; a double click writes the choice's columns: { box: column }); a box the form lacks gets none.
+// The parties (SHIPPERID...) are the clients' shippers of their kind (SHIPPERTYPE 1 收货人, 2 发货人, 3 通知人, 4 代理人), their text into SHIPPER...
 View.billPicks = function (fieldsId, skip) {
-    var r = "/CommMng/BasicDataRef/", user = [r + "GetUserRefList", "UserName"], cust = [r + "GetCustomRefList", "CustName"], port = r + "GetCodeDisportList", picks = {
+    var r = "/CommMng/BasicDataRef/", user = [r + "GetUserRefList", "UserName"], cust = [r + "GetCustomRefList", "CustName"], port = r + "GetCodeDisportList", party = "/MvcShipping/MsOpSeae/GetShipperList", picks = {
         OP: user, SALE: user, CUSTSERVICE: user, DOC: user, CUSTOMERNAME: cust, CARRIER: cust, FORWARDER: cust, YARD: cust, TRUCKER: cust,
         CUSTOMSER: cust, WAREHOUSE: cust, SHIPAGENCY: cust, AIRLINES: cust, KINDPKGS: [r + "GetCodePackageList", "PKGS"],
         VESSEL: [r + "GetVesselList", "VESSEL", { VESSELID: "VSID" }], VOYNO: [r + "GetVoyRefList", "VoyName"], LANE: [r + "GetCodeLaneList", "LANE"],
@@ -455,7 +456,9 @@ View.billPicks = function (fieldsId, skip) {
         BLFRT: [r + "GetCodeFrtList", "FRT"], MBLFRT: [r + "GetCodeFrtList", "FRT"], SERVICE: [r + "GetCodeSERVICEList", "SERVICE"],
         BLTYPE: [r + "GetCodeBLTYPEList", "BLTYPE"], CURRENCY: [r + "GetCodeCurrencyList", "CODENAME"], CURR: [r + "GetCodeCurrencyList", "CODENAME"],
         STORAGENAME: cust, PLACERECEIPT: [port, "PORT", { PLACERECEIPTID: "PORTID" }], PLACETRANSIT: [port, "PORT", { PLACETRANSITID: "PORTID" }],
-        PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }], CTN: [r + "GetCodeCtnList", "CTN"]
+        PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }], CTN: [r + "GetCodeCtnList", "CTN"],
+        SHIPPERID: [party, "SHIPPERID", { SHIPPER: "SHIPPERDETAIL" }, "SHIPPERTYPE=2"], CONSIGNEEID: [party, "SHIPPERID", { CONSIGNEE: "SHIPPERDETAIL" }, "SHIPPERTYPE=1"],
+        NOTIFYPARTYID: [party, "SHIPPERID", { NOTIFYPARTY: "SHIPPERDETAIL" }, "SHIPPERTYPE=3"], AGENTID: [party, "SHIPPERID", { AGENT: "SHIPPERDETAIL" }, "SHIPPERTYPE=4"]
     }, at = document.getElementById(fieldsId), bar = document.createElement("div");
     at.parentNode.insertBefore(bar, at.nextSibling);
     if (!document.getElementById("result")) bar.insertAdjacentHTML("afterend", "<table id=\"result\" border=\"1\"></table>");
@@ -463,7 +466,7 @@ View.billPicks = function (fieldsId, skip) {
         var b = document.createElement("button"), also = {};
         for (var k in p[2] || {}) if (document.getElementById("f_" + k)) also[k] = p[2][k];
         b.type = "button"; b.textContent = "选择 " + f; also[f] = p[1];
-        b.onclick = function () { View.picker(f, p[0], { condition: "" }, also); };
+        b.onclick = function () { View.picker(f, p[0], { condition: p[3] || "" }, also); };
         bar.appendChild(b);
     })(f, picks[f]);
 };
