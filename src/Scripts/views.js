@@ -458,7 +458,8 @@ View.billPicks = function (fieldsId, skip) {
         STORAGENAME: cust, PLACERECEIPT: [port, "PORT", { PLACERECEIPTID: "PORTID" }], PLACETRANSIT: [port, "PORT", { PLACETRANSITID: "PORTID" }],
         PLACELOAD: [r + "GetCodeLoadportList", "PORT", { PLACELOADID: "PORTID" }], CTN: [r + "GetCodeCtnList", "CTN"],
         SHIPPERID: [party, "SHIPPERID", { SHIPPER: "SHIPPERDETAIL" }, "SHIPPERTYPE=2"], CONSIGNEEID: [party, "SHIPPERID", { CONSIGNEE: "SHIPPERDETAIL" }, "SHIPPERTYPE=1"],
-        NOTIFYPARTYID: [party, "SHIPPERID", { NOTIFYPARTY: "SHIPPERDETAIL" }, "SHIPPERTYPE=3"], AGENTID: [party, "SHIPPERID", { AGENT: "SHIPPERDETAIL" }, "SHIPPERTYPE=4"]
+        NOTIFYPARTYID: [party, "SHIPPERID", { NOTIFYPARTY: "SHIPPERDETAIL" }, "SHIPPERTYPE=3"], AGENTID: [party, "SHIPPERID", { AGENT: "SHIPPERDETAIL" }, "SHIPPERTYPE=4"],
+        SALEDEPT: [r + "GetDeptList", "DeptName"], COMPANYID: [r + "GetcompanyList", "gid", { COMPANY: "name" }], ISSUEPLACE: [r + "GetCodeLoadportList", "PORT", { ISSUEPLACEID: "PORTID" }]
     }, at = document.getElementById(fieldsId), bar = document.createElement("div");
     at.parentNode.insertBefore(bar, at.nextSibling);
     if (!document.getElementById("result")) bar.insertAdjacentHTML("afterend", "<table id=\"result\" border=\"1\"></table>");
