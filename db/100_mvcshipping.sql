@@ -2094,8 +2094,8 @@ CREATE TABLE [dbo].[cw_PL_template] (
     [ACCDATE] varchar(20) NULL,
     [LINENUM] int NULL,
     [ACCTYPE] nvarchar(200) NULL,
-    [QTYLASTBLC] nvarchar(200) NULL,
-    [QTYBLC] nvarchar(200) NULL,
+    [QTYLASTBLC] decimal(18,4) NULL,
+    [QTYBLC] decimal(18,4) NULL,
     [STARTGID] varchar(36) NULL,
     [CORPID] nvarchar(200) NULL,
     [MODIFIEDUSER] varchar(36) NULL,
@@ -2123,8 +2123,8 @@ CREATE TABLE [dbo].[cw_sofp_template] (
     [LINENUM] int NULL,
     [LINENUM1] int NULL,
     [ACCTYPE] nvarchar(200) NULL,
-    [QTYLASTBLC] nvarchar(200) NULL,
-    [QTYYEARBLC] nvarchar(200) NULL,
+    [QTYLASTBLC] decimal(18,4) NULL,
+    [QTYYEARBLC] decimal(18,4) NULL,
     [LINENUM2] int NULL,
     [ACCTYPE2] nvarchar(200) NULL,
     [QTYLASTBLC2] decimal(18,4) NULL,
@@ -2326,7 +2326,7 @@ CREATE TABLE [dbo].[cw_vouitems_gl] (
 GO
 
 CREATE TABLE [dbo].[fee_gain] (
-    [GId] varchar(36) NOT NULL PRIMARY KEY,
+    [GId] varchar(36) NOT NULL PRIMARY KEY DEFAULT (newid()),
     [BsNo] nvarchar(200) NULL,
     [RMBDR] decimal(18,4) NULL,
     [USDDR] decimal(18,4) NULL,

@@ -212,7 +212,7 @@ CREATE TABLE [dbo].[ch_fee_invoicedetail] (
     [SERIALNO] decimal(18,4) NULL,
     [GOODSNAME] nvarchar(200) NULL,
     [SPEC] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [PKGS] decimal(18,4) NULL,
     [TAXPRICE] decimal(18,4) NULL,
     [PRICE] decimal(18,4) NULL,

@@ -634,7 +634,7 @@ CREATE TABLE [dbo].[tValreRel_LK_Line] (
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
-    [INSERTED] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL DEFAULT ('1'),
     [RefBillNoSe] nvarchar(200) NULL
 )
 GO
@@ -691,7 +691,7 @@ CREATE TABLE [dbo].[tValreRel_LK_Point] (
     [Remark] nvarchar(max) NULL,
     [SEQUENCE] int NULL,
     [AREA] nvarchar(200) NULL,
-    [INSERTED] nvarchar(200) NULL,
+    [INSERTED] nvarchar(200) NULL DEFAULT ('1'),
     [POINT_GID] varchar(36) NULL
 )
 GO

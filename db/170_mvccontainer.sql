@@ -245,7 +245,7 @@ CREATE TABLE [dbo].[op_ctnapplycostitems] (
     [ITEMSNO] int NULL,
     [PRICETYPE] nvarchar(200) NULL,
     [FEENAME] nvarchar(200) NULL,
-    [UNIT] decimal(18,4) NULL,
+    [UNIT] nvarchar(200) NULL,
     [UNITPRICE] decimal(18,4) NULL,
     [QUANTITY] decimal(18,4) NULL,
     [AMOUNT] decimal(18,4) NULL,

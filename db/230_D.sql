@@ -156,7 +156,8 @@ END
 GO
 
 -- p_update_invoice: an invoice's amount (ch_fee_invoice, by GID, else by BILLNO): AMOUNT and
--- FEEAMOUNT the sum of its lines in the invoice's currency.
+-- FEEAMOUNT the sum of its lines in the invoice's currency, a payable fee (FEETYPE 2) taken off, as
+-- AddBill's goods line nets them.
 CREATE PROCEDURE [dbo].[p_update_invoice]
     @con_no varchar(50),
     @con_gid varchar(50) = NULL
@@ -164,7 +165,7 @@ AS
 BEGIN
     SET NOCOUNT ON
     DECLARE @amount decimal(18,4)
-    SELECT @amount = ISNULL(SUM(d.AMOUNT), 0) FROM ch_fee_do d WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0
+    SELECT @amount = ISNULL(SUM(CASE WHEN d.FEETYPE = 2 THEN -d.AMOUNT ELSE d.AMOUNT END), 0) FROM ch_fee_do d WHERE d.BILLNO = @con_no AND ISNULL(d.ISDELETED, 0) = 0
     UPDATE ch_fee_invoice SET AMOUNT = @amount, FEEAMOUNT = @amount
      WHERE BILLNO = @con_no OR GID = @con_gid
 END

@@ -5,13 +5,7 @@
 -- the income statement 利润表 (lines 4, 9, 13 and 15 add up the lines above them) and the balance sheet
 -- 资产负债表 (assets by LINENUM1 01-20, liabilities and equity by LINENUM2 21-40, their subtotals on
 -- lines 12, 14, 16, 20, 22, 24, 29 and 30). Their accounts are added on the screens (SaveEdit), from the
--- chart, which nothing seeds. The statements' amounts are numbers: the recount adds and subtracts them in SQL
--- (sum, and the minus of the lines taken off), as the detail lines' amounts already are.
-ALTER TABLE [dbo].[cw_PL_template] ALTER COLUMN [QTYLASTBLC] decimal(18,4) NULL
-ALTER TABLE [dbo].[cw_PL_template] ALTER COLUMN [QTYBLC] decimal(18,4) NULL
-ALTER TABLE [dbo].[cw_sofp_template] ALTER COLUMN [QTYLASTBLC] decimal(18,4) NULL
-ALTER TABLE [dbo].[cw_sofp_template] ALTER COLUMN [QTYYEARBLC] decimal(18,4) NULL
-GO
+-- chart, which nothing seeds.
 INSERT INTO cw_pl_template (GID, TEMPLATE, ACCDATE, LINENUM, ACCTYPE, QTYLASTBLC, QTYBLC, STARTGID, CORPID) VALUES
     ('H0000000-0000-0000-0330-000000000101', N'利润表', '2024-01', 1, N'一、主营业务收入', '0', '0', '', 'C0000000-0000-0000-0000-000000000001'),
     ('H0000000-0000-0000-0330-000000000102', N'利润表', '2024-01', 2, N'减：主营业务成本', '0', '0', '', 'C0000000-0000-0000-0000-000000000001'),

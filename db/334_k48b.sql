@@ -9,8 +9,3 @@ INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispI
 INSERT INTO code_country (GID, COUNTRYID, COUNTRY, COUNTRYENAME) VALUES ('K4800000-0000-0000-0334-000000000001', 'AU', N'澳大利亚', 'AUSTRALIA')
 INSERT INTO code_country (GID, COUNTRYID, COUNTRY, COUNTRYENAME) VALUES ('K4800000-0000-0000-0334-000000000002', 'BR', N'巴西', 'BRAZIL')
 GO
-
--- A bill's fee totals row (fee_gain) gets its key when the warehouse's unlock (WMS LockWMS, through
--- ImportTrade's DeleteWMS) inserts it with no GId, as a new row's key default gives it.
-ALTER TABLE [dbo].[fee_gain] ADD CONSTRAINT [DF_fee_gain_GId] DEFAULT (newid()) FOR [GId]
-GO

@@ -117,6 +117,13 @@ var View = {
         return m ? decodeURIComponent(m[1].replace(/\+/g, " ")) : "";
     },
 
+    // The condition that reloads an edit: its saved record by its key (column, from the record's member, column
+    // where not given) once it has one, else the page address's (a new record's address has none).
+    reopen: function (loaded, column, member) {
+        var v = View.col(loaded, member || column);
+        return v ? View.key(column, v) : View.query("condition");
+    },
+
     text: function (v) { return v === null || v === undefined ? "" : typeof v === "object" ? JSON.stringify(v) : String(v); },
     escape: function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;"); }
 };

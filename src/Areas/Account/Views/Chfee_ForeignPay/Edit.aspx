@@ -35,7 +35,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "CUSTOMERNAME", "PAYTYPE", "BILLSTATUSREF", "ISINVOICE", "CHEQUEPAYABLE", "SETTLETYPE", "SETTLETYPEREF", "PAYABLETIME", "CURR", "AMOUNTRMB", "RATE", "AMOUNTUSD", "PREAMOUNTRMB", "PREAMOUNTUSD", "BALAMOUNTRMB", "BALAMOUNTUSD", "AMOUNTOT", "SETTLERMB", "SETTLEUSD", "SETTLERATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "SETTLEUSER", "SETTLETIME", "AUDITUSER", "AUDITTIME", "INVDATE", "INVNO", "CUSTACCOUNTGID", "CUSTBANKNAME", "CUSTACCOUNT", "PAYACCOUNTGID", "PAYCOMPANY", "PAYBANK", "COMPANYID", "REMARK", "ISAPP", "PAYAPPID", "CHEQUENUMREMARK", "ACCOUNT1", "ACCOUNT2", "ACCOUNT3", "CURR1", "CURR2", "CURR3", "Exchangerate1", "Exchangerate2", "Exchangerate3", "AMOUNT1", "AMOUNT2", "AMOUNT3", "ContactREF", "ContactGID", "SettBillNo", "SettUser", "SettDate", "SettStatusRef", "BS_CUSTOMERNAME", "PORTDISCHARGE", "ETA", "IsAudit", "BALBILLNO"]);
 function load() {
-    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("cm.GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.reopen(loaded, "cm.GID", "GID") }, function (r) {   // after a save, the saved one
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
     });
 }

@@ -29,7 +29,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BILLNO", "BILLSTATUS", "CURR", "CUSTOMERNAME", "INVOICECUSTNAME", "INVNO", "AMOUNT", "INVAMOUNT", "TAXRATE", "TAX", "INVDATE", "TAXCODE", "ADDRTEL", "BANK", "REMARKS", "ISAPP", "OP", "OPDATE", "BALBILLNO", "PAYBILLNO"]);
 function load() {
-    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: loaded && loaded.BILLNO ? View.key("BILLNO", loaded.BILLNO) : View.query("condition") }, function (r) {   // after a save, the saved one
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.reopen(loaded, "BILLNO") }, function (r) {   // after a save, the saved one
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         if (loaded.BILLNO) View.load("sub_GetBillList", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", loaded.BILLNO), sort: "" });
     });

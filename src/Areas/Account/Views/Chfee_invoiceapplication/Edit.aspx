@@ -38,7 +38,7 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "BILLNO", "BILLSTATUS", "BILLSTATUSREF", "CUSTOMERNAME", "ACTUALCUSTOMERNAME", "CURRENCY", "RECVCURR", "INVOICENO", "INVOICENOREF", "INVOICECUSTNAME", "INVOICECATEGORY", "INVOICECATEGORYREF", "APPLYAMOUNT", "OTCURRAMOUNT", "INVAMOUNT", "AMOUNTCAPITAL", "RATE", "APPLICANT", "APPLICANTNAME", "APPLYTIME", "ENTERTIME", "OPERATOR", "OPERATETIME", "COMPANYID", "ISAPPLY", "REMARK", "BSNO", "MBLNO", "VESSELVOYAGE", "ETD", "POL", "POD", "CUSTRATENO", "CUSTADDRTEL", "CUSTBANK", "PAYCOMPANYID", "PAYCOMPANYREF", "FEEAMOUNT"]);
 function load() {
-    View.fetch('<%= Url.Action("GetData", "chfee_invoiceapplication") %>', { handle: handle, condition: loaded && loaded.GID ? View.key("GID", loaded.GID) : View.query("condition") }, function (r) {   // after a save, the saved one
+    View.fetch('<%= Url.Action("GetData", "chfee_invoiceapplication") %>', { handle: handle, condition: View.reopen(loaded, "GID") }, function (r) {   // after a save, the saved one
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         load_GetDetailList();
     });

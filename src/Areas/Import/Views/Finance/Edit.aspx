@@ -34,7 +34,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["F_NO", "MAINNO", "F_STATUS", "F_CURRENCY", "F_AMOUNT", "CUSTOMER", "REMARK", "OP", "OPREF", "ENTERDATE", "STARTDATE", "ENDDATE", "BANKENDDATE", "DAYS", "CUSTSTLAMOUNT", "CUSTBALAMOUNT", "BANKSTLAMOUNT", "BANKBALAMOUNT", "FINANCE_BANK", "BANK_INTEREST_RATE", "BANK_INTEREST", "CUST_INTEREST_RATE", "CUST_INTEREST", "BANK_EXCHANGERATE", "CUST_EXCHANGERATE", "CUSTSTLSTATUS", "BANKNAME"]);
 View.choice("MAINNO", '<%= Url.Action("GetDataList", "GARTADOR") %>', { start: 0, limit: 1000, sort: "", condition: "" }, "ContractNo", "ContractNo");   // the financed contract, chosen from the contracts' list
 function load() {
-    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.col(loaded, "F_NO") ? View.key("f.F_NO", View.col(loaded, "F_NO")) : View.query("condition") }, function (r) {   // a saved new one by its F_NO
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.reopen(loaded, "f.F_NO", "F_NO") }, function (r) {   // a saved new one by its F_NO
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded); document.getElementById("c_MAINNO").value = View.col(loaded, "MAINNO"); subs();
     });
 }

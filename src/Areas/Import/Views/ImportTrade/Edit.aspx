@@ -30,7 +30,7 @@ View.form("fields", ["ywtype", "country", "cgid", "name", "AppNo", "ValidDate", 
 View.choice("company", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "gid", "name");
 View.choice("countryid", '<%= Url.Action("GetCountryRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, "countryid", "country_idandname");
 function load() {
-    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.col(loaded, "ContractNo") ? View.key("M.ContractNo", View.col(loaded, "ContractNo")) : View.query("condition") }, function (r) {   // a saved new one by its ContractNo
+    View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.reopen(loaded, "M.ContractNo", "ContractNo") }, function (r) {   // a saved new one by its ContractNo
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded);
         ["company", "countryid"].forEach(function (n) { document.getElementById("c_" + n).value = View.col(loaded, n); });
         load_GetCargoList();

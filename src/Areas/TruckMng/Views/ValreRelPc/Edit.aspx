@@ -43,7 +43,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BillNo", "LrDate", "JzDate", "UserCode", "UserName", "OrgCode", "OrgName", "TruckNo", "TruckNo_Ref", "DrvCode", "DrvName", "DrvName_Ref", "Mobile", "ExpDate", "ContainerType", "ContainerType_Ref", "ContainerQty", "ContainerNo", "SealNo", "VoyVeg", "VoyVeg_Ref", "EtDate", "EndPortDate", "MblNo", "YardCode", "YardCode_Ref", "YardName", "RtnYardCode", "RtnYardCode_Ref", "RtnYardName", "DstArea", "DetiNation", "NoLoadMil", "OverLoadMil", "RatedFuel", "FuelQty", "Remark", "FeeStatus", "RefBillNo", "BsType", "GId"]);
 View.feeList("feebox", "sub_fee");
 function load(refbillno) {   // again after an action: the dispatch open (a new one once saved) by its GID
-    var cond = handle === "edit" && loaded && loaded.GId ? View.key("GID", loaded.GId) : View.query("condition");
+    var cond = handle === "edit" && View.reopen(loaded, "GID", "GId");
     View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: cond, refbillno: refbillno || View.query("refbillno") }, function (r) {
         loaded = View.found(r)[0] || {}; if (handle === "add") loaded.RefBillNo = refbillno || View.query("refbillno"); View.fill("fields", loaded);
         load_GetFeeFixBodyList();
