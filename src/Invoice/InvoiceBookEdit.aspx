@@ -13,7 +13,7 @@
         <div id="dvDescription" runat="server"></div>
         <label for="txt_description">description</label> <input type="text" id="txt_description" runat="server" />
         <div id="dvType" runat="server"></div>
-        <label for="sel_type">type</label> <select id="sel_type" runat="server"></select>
+        <label for="sel_type">type</label> <select id="sel_type" runat="server"><option value="1">申请发票</option><option value="2">自由发票</option></select>
         <div id="dvImgUrl" runat="server"></div>
         <label for="txt_code">code</label> <input type="text" id="txt_code" runat="server" />
         <div id="dvParent" runat="server"></div>

@@ -13,7 +13,7 @@
         <div id="dvDescription" runat="server"></div>
         <label for="txt_description">description</label> <input type="text" id="txt_description" runat="server" />
         <div id="dvType" runat="server"></div>
-        <label for="sel_type">type</label> <select id="sel_type" runat="server"></select>
+        <label for="sel_type">type</label> <select id="sel_type" runat="server"><option value="0">转帐支票</option><option value="1">现金支票</option></select>
         <div id="dvImgUrl" runat="server"></div>
         <label for="txt_code">code</label> <input type="text" id="txt_code" runat="server" />
         <div id="dvParent" runat="server"></div>
@@ -59,8 +59,12 @@
         }
         function createBook() {
             var post = JSON.stringify({ name: value("txt_name"), desp: value("txt_description"), type: value("sel_type"), code: value("txt_code"), start: value("txt_startnum"),
-                end: value("txt_endnum"), comp: value("sel_company"), creator: value("h_userid"), CURRENCY: value("sel_CURRENCY") });
-            request("ChequeBooksGridSource.aspx?handle=createCheque&post=" + encodeURIComponent(post));
+                end: value("txt_endnum"), comp: value("sel_company"), total: value("txt_total"), creator: value("h_userid"), CURRENCY: value("sel_CURRENCY") });
+            if (value("txt_endnum") !== "") {
+                var valid = request("ChequeBooksGridSource.aspx?handle=validCheque&startnum=" + encodeURIComponent(value("txt_startnum")) + "&endnum=" + encodeURIComponent(value("txt_endnum"))).trim();
+                if (valid !== "1") { alert({ "-1": "两个支票号的位数不统一", "-2": "起始支票号比结束支票号大", "-4": "超过了每本支票的最多张数" }[valid] || "支票号不对"); return; }
+            }
+            if (!/"result":1/.test(request("ChequeBooksGridSource.aspx?handle=createCheque&post=" + encodeURIComponent(post)))) alert("支票簿没有创建");
             books();
         }
         function deleteBook() {
