@@ -41,11 +41,11 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 修改业务; 成功返回1, 失败返回-1
+        /// 修改业务 (表单未给值的栏位不动); 成功返回1, 失败返回-1
         /// </summary>
         public int UpdateInfo(TopSeaeEntity infoEntity)
         {
-            return EntityRowMapper.Update(TABLE, "BSNO", infoEntity, null) > 0 ? 1 : -1;
+            return EntityRowMapper.UpdateColumns(TABLE, "BSNO", infoEntity, null) > 0 ? 1 : -1;
         }
 
         /// <summary>
