@@ -16,6 +16,7 @@ namespace CalbeRo.EntityDA
         private const string SQL_SELECT_BY_GID = "SELECT * FROM ch_fee_cheque WHERE GID = @gid";
         private const string SQL_REPEAL = "UPDATE ch_fee_cheque SET ISDELETE = 1,DELETEOPERATOR = @user,DELETECAUSE = @cause,DELETETIME = GETDATE() WHERE GID = @gid";
         private const string SQL_FREE_NUMBER = "UPDATE ch_fee_chequeitems SET ISMAKEOUT = 0 WHERE CHEQUENUM = @chequeno";
+        private const string SQL_MAKEOUT_NUMBER = "UPDATE ch_fee_chequeitems SET ISMAKEOUT = 1,MAKEOUTUSER = @user,MAKEOUTTIME = GETDATE() WHERE CHEQUENUM = @chequeno";
 
         /// <summary>
         /// 取支票; 不存在时返回GID为空的实体
@@ -26,11 +27,25 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 新增支票; 成功返回1, 失败返回-1
+        /// 新增支票, 其支票号在支票簿中记为已开出 (一个事务); 成功返回1, 失败返回-1
         /// </summary>
         public int InserInfo(ChFeeChequeEntity entity)
         {
-            return EntityRowMapper.Insert(TABLE, entity, null) > 0 ? 1 : -1;
+            using (SqlTransaction trans = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
+            {
+                try
+                {
+                    int rows = EntityRowMapper.Insert(TABLE, entity, trans);
+                    SqlHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_MAKEOUT_NUMBER, new SqlParameter("@user", (object)entity.CREATEUSER ?? DBNull.Value), new SqlParameter("@chequeno", (object)entity.CHEQUENO ?? DBNull.Value));
+                    trans.Commit();
+                    return rows > 0 ? 1 : -1;
+                }
+                catch (SqlException)
+                {
+                    trans.Rollback();
+                    return -1;
+                }
+            }
         }
 
         /// <summary>
