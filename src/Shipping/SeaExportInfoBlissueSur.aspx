@@ -27,7 +27,7 @@
         <input type="hidden" id="hdqx" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
         <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
-        <table id="grid" border="1"><thead><tr><th>BLSTATUS</th><th>BLNO</th><th>OPNAME</th><th>ISADD</th><th>DElFLAG</th><th>OPTIME</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th>BLSTATUS</th><th>OPTIME</th><th>OPNAME</th><th>DElFLAG</th><th>ISADD</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <table id="lines" border="1"><thead><tr><th>BLSTATUS</th><th>OPTIME</th><th>OPNAME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
     <script type="text/javascript">
         // the bill's issue records; Apply asks for its surrender (btSQDF), Put opens the release of the chosen record
@@ -38,10 +38,9 @@
             req.send(null);
             return req.responseText.split(/<!DOCTYPE/i)[0].replace(/^\s+|\s+$/g, "");
         }
-        // the records (with none the grid source answers -3)
+        // the records (with none the grid source answers -3); a status cell lists the other statuses after its own
         function load() {
-            var text = ask("SeaExportInfoBlissueSurGridSource.aspx?read=view&BSNO=" + encodeURIComponent(bsno));
-            Grid.fill("grid", text.charAt(0) === "<" ? Grid.parse(text) : []);
+            Grid.loadRows("grid", "SeaExportInfoBlissueSurGridSource.aspx?read=view&BSNO=" + encodeURIComponent(bsno));
         }
         // Add: a new record's line, its time and handler asked of the grid source (addrq, addname); Save sends the new
         // lines as the JSON the code-behind reads (OpBlissue1 the id, 2 the status, 3 the time, 4 the handler, 7 the remark, 8 the bill)
