@@ -646,11 +646,9 @@ CREATE TABLE [dbo].[code_disport] (
     [countryid] nvarchar(200) NULL,
     [EDICODE] nvarchar(200) NULL,
     [EXPLAIN] nvarchar(max) NULL,
-    [fobport] nvarchar(200) NULL,
     [LANEGID] varchar(36) NULL,
     [PORT] nvarchar(200) NULL,
-    [PORTTYPE] nvarchar(200) NULL,
-    [position] nvarchar(200) NULL
+    [PORTTYPE] nvarchar(200) NULL
 )
 GO
 
