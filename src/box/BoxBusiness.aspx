@@ -23,7 +23,7 @@
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" value="Inputs" onclick="window.open('BoxBusinessInputs.aspx')" />
         <div id="mygrid_container_log" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th>Box_No</th><th>BLNO</th><th>Vessel</th><th>Voyage</th><th>fobport</th><th>Etd</th><th>position</th><th>ReachTime</th><th>OperMan</th><th>OperTime</th><th>State</th><th>remarks</th><th>container_info</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>Box_No</th><th>BLNO</th><th>Vessel</th><th>Voyage</th><th>fobport</th><th>Etd</th><th>position</th><th>ReachTime</th><th>OperMan</th><th>OperTime</th><th>State</th><th>remarks</th><th>container_info</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
