@@ -33,10 +33,10 @@
             Grid.loadChoices("grid", "ATCwAccitemsSetGridSource.aspx?read=1", null, function () {
                 var cells = document.getElementById("grid").tBodies[0].getElementsByTagName("td");
                 for (var i = 0; i < cells.length; i++) cells[i].contentEditable = "true";
-                // DC: the value, then its choices (借/贷)
+                // DC: the chosen value (loadChoices made its select from the grid source's options), then its choices (借/贷)
                 var rows = document.getElementById("grid").tBodies[0].rows;
                 for (var r = 0; r < rows.length; r++) {
-                    var dc = rows[r].cells[2], value = dc.textContent.charAt(0);
+                    var dc = rows[r].cells[2], value = (dc.getElementsByTagName("select")[0] || { value: dc.textContent }).value;
                     dc.contentEditable = "false";
                     dc.innerHTML = "<select><option>借</option><option>贷</option></select>";
                     dc.firstChild.value = value;
