@@ -90,16 +90,28 @@
         <table id="recvGrid" border="1"><tbody></tbody></table>
         <input type="button" id="btRecvRow" value="海运费及附加费 +" onclick="Grid.addRow('recvGrid', feeNames);" />
         <table id="payGrid" border="1"><tbody></tbody></table>
-        <input type="button" id="btPayRow" value="人民币费用 +" onclick="Grid.addRow('payGrid', feeNames);" />
+        <input type="button" id="btPayRow" value="人民币费用 +" onclick="Grid.addRow('payGrid', payNames);" />
+        <input type="button" id="btFeeDel" value="删除费用" onclick="delFee();" />
         <input type="submit" id="btSave" value="保存" onclick="return saveFees();" />
     </form>
     <script type="text/javascript">
-        var feeNames = ["ck", "fname", "cust", "unit", "price", "remark"], linkgid = encodeURIComponent(document.getElementById("hdGID").value);
-        Grid.load("recvGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=1&linkgid=" + linkgid, "");
-        Grid.load("payGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=2&linkgid=" + linkgid, "");
+        // the RMB rows have no carrier: 5 cells (the grid source's type=2)
+        var feeNames = ["ck", "fname", "cust", "unit", "price", "remark"], payNames = ["ck", "fname", "unit", "price", "remark"], linkgid = encodeURIComponent(document.getElementById("hdGID").value);
+        function loadFees() {
+            Grid.load("recvGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=1&linkgid=" + linkgid, "");
+            Grid.load("payGrid", "CRMClientQuotationListGridSource.aspx?handle=cells&type=2&linkgid=" + linkgid, "");
+        }
+        loadFees();
+        // the chosen saved fee rows, deleted by the grid source's handle=delete
+        function delFee() {
+            var ids = Grid.selected("recvGrid").concat(Grid.selected("payGrid"));
+            if (!ids.length || !confirm("删除所选费用？")) return;
+            for (var i = 0; i < ids.length; i++) Grid.text("CRMClientQuotationListGridSource.aspx?handle=delete&feegid=" + encodeURIComponent(ids[i]));
+            loadFees();
+        }
         function saveFees() {
             document.getElementById("recvContainer").value = JSON.stringify({ rows: Grid.json("recvGrid", feeNames) });
-            document.getElementById("payContainer").value = JSON.stringify({ rows: Grid.json("payGrid", feeNames) });
+            document.getElementById("payContainer").value = JSON.stringify({ rows: Grid.json("payGrid", payNames) });
             document.getElementById("h_post").value = "1";
             return true;
         }
