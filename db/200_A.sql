@@ -36,11 +36,12 @@ CREATE VIEW [dbo].[VW_OP_SEA_ALL_FEE] AS
 GO
 
 -- VW_SUMDR / VW_SUMCR: the receivable (DR) / payable (CR) fees of every kind of business bill, one
--- row a fee, for the summaries by customer (nid: the customer and kind), kind (bstype) and period:
+-- row a fee, for the summaries by customer (nid: the customer and kind), kind (bstype), period and
+-- (receivables) the bill's salesman (SALE):
 -- RMB, USD and total (at the fee's rate) amounts, settled (SS) and unsettled (WS), and of the
 -- receivables the invoiced part (KP).
 CREATE VIEW [dbo].[VW_SUMDR] AS
-    SELECT F.CustomerName + B.OPLBNAME AS nid, B.OPLBNAME AS bstype, F.CustomerName AS customername, B.ACCDATE, B.CORPID, B.BSNO,
+    SELECT F.CustomerName + B.OPLBNAME AS nid, B.OPLBNAME AS bstype, F.CustomerName AS customername, B.ACCDATE, B.SALE, B.CORPID, B.BSNO,
            (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) ELSE 0 END) AS hjRMB,
            (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBSS,
            (CASE WHEN F.Currency = 'RMB' THEN ISNULL(F.Amount, 0) - ISNULL(F.Settlement, 0) ELSE 0 END) AS hjRMBWS,

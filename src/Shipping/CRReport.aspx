@@ -12,7 +12,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server"><asp:ListItem Value="all" Text="全部" /><asp:ListItem Text="海运出口" /><asp:ListItem Text="海运进口" /><asp:ListItem Text="空运出口" /><asp:ListItem Text="空运进口" /><asp:ListItem Text="大宗散货" /><asp:ListItem Text="铁路运输" /></asp:DropDownList>
         <label for="ddlCLIENTNAME">CLIENTNAME</label> <select id="ddlCLIENTNAME" runat="server"></select>
         <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
@@ -34,16 +34,26 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdCompanyID" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" OnClientClick="return excel()" />
         <table id="grid" border="1"><thead><tr><th>BSTYPE</th><th>CUSTOMERNAME</th><th>ACCDATE</th><th>DATE</th><th>RMB SS</th><th>RMB WS</th><th>USD</th><th>USD SS</th><th>USD WS</th><th>TOTAL</th><th>TOTAL SS</th><th>TOTAL WS</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">
-        function search() {
-            var sel = " and 1=1", name = document.getElementById("hd_comboCLIENTNAME").value, acc = document.getElementById("tbACCDATE").value;
+        // the filters as the grid source's hid_sel (the kind of business is the bills' OPLBNAME, VW_SUMCR's bstype)
+        function filters() {
+            var sel = " and 1=1", name = document.getElementById("hd_comboCLIENTNAME").value, acc = document.getElementById("tbACCDATE").value, type = document.getElementById("ddlBSTYPE").value;
+            if (type != "all") sel += " and bstype='" + type.replace(/'/g, "''") + "'";
             if (name != "") sel += " and customername='" + name.replace(/'/g, "''") + "'";
             if (acc != "") sel += " and ACCDATE='" + acc.replace(/'/g, "''") + "'";
             document.getElementById("hid_sel").value = sel;
-            Grid.load("grid", "CRReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hid_sel=" + encodeURIComponent(sel));
+            return "&hid_sel=" + encodeURIComponent(sel);
+        }
+        function search() {
+            Grid.load("grid", "CRReportGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters());
+        }
+        // Excel: the list's query, from the grid source's handle=excel, into hdSQL that the export runs
+        function excel() {
+            document.getElementById("hdSQL").value = Grid.text("CRReportGridSource.aspx?handle=excel" + filters());
+            return true;
         }
     </script>
 </body>

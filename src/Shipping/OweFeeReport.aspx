@@ -17,7 +17,7 @@
         <label for="ddlVESSEL">VESSEL</label> <select id="ddlVESSEL" runat="server"></select>
         <label for="ddlVOYNO">VOYNO</label> <select id="ddlVOYNO" runat="server"></select>
         <label for="ddlFEETYPE">FEETYPE</label> <asp:DropDownList ID="ddlFEETYPE" runat="server"><asp:ListItem Value="0" Text="全部" /><asp:ListItem Value="1" Text="应收" /><asp:ListItem Value="2" Text="应付" /></asp:DropDownList>
-        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server"><asp:ListItem Value="all" Text="全部" /><asp:ListItem Text="海运出口" /><asp:ListItem Text="海运进口" /><asp:ListItem Text="空运出口" /><asp:ListItem Text="空运进口" /><asp:ListItem Text="大宗散货" /><asp:ListItem Text="铁路运输" /></asp:DropDownList>
         <asp:CheckBox ID="CheckBox1" runat="server" Text="含已结清" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
@@ -32,7 +32,7 @@
         <input type="hidden" id="hd_FEETYPE" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" OnClientClick="return excel()" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <div id="dvSaveState" runat="server"></div>
@@ -68,15 +68,24 @@
     <script type="text/javascript">
         // the filters chosen from their adapters (by name), where the page has their empty selects
         Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
-        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
         Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
         Combo.voyages("hd_comboVOYNO");
-        function search() {
-            var url = "OweFeeReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&ddlFEETYPE=" + document.getElementById("ddlFEETYPE").value
-                + "&CheckBox1=" + (document.getElementById("CheckBox1").checked ? "1" : "0");
+        // the filters as the grid source reads them (ddlBSTYPE: the bills' kind, OPLBNAME; "all" for every kind)
+        function filters() {
+            var url = "&hidsel=1&ddlFEETYPE=" + document.getElementById("ddlFEETYPE").value
+                + "&CheckBox1=" + (document.getElementById("CheckBox1").checked ? "1" : "0") + "&ddlBSTYPE=" + encodeURIComponent(document.getElementById("ddlBSTYPE").value);
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
             for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent((document.getElementById(names[i].replace(/^ddl/, "hd_combo")) || document.getElementById(names[i])).value);
-            Grid.load("grid", url);
+            return url;
+        }
+        function search() {
+            Grid.load("grid", "OweFeeReportGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters());
+        }
+        // Excel: the list's query, from the grid source's handle=excel, into hdSQL that the export runs
+        function excel() {
+            document.getElementById("hdSQL").value = Grid.text("OweFeeReportGridSource.aspx?handle=excel" + filters());
+            return true;
         }
     </script>
 </body>

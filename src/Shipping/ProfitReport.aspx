@@ -11,7 +11,7 @@
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btprint" runat="server" href="javascript:printGain();">Print</a>
         <a id="btprint2" runat="server"></a>
-        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server" />
+        <label for="ddlBSTYPE">BSTYPE</label> <asp:DropDownList ID="ddlBSTYPE" runat="server"><asp:ListItem Value="all" Text="全部" /><asp:ListItem Text="海运出口" /><asp:ListItem Text="海运进口" /><asp:ListItem Text="空运出口" /><asp:ListItem Text="空运进口" /><asp:ListItem Text="大宗散货" /><asp:ListItem Text="铁路运输" /></asp:DropDownList>
         <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <label for="tbETD2">ETD2</label> <asp:TextBox ID="tbETD2" runat="server" />
         <label for="ddlTradeType">TradeType</label> <select id="ddlTradeType" runat="server"></select>
@@ -23,8 +23,8 @@
         <label for="list_subcompany">subcompany</label> <select id="list_subcompany" runat="server"></select>
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <label for="ddlGOODSNAME">GOODSNAME</label> <select id="ddlGOODSNAME" runat="server"></select>
-        <label for="ddlFeeType">FeeType</label> <asp:DropDownList ID="ddlFeeType" runat="server" />
-        <label for="ddlBSSTATUS">BSSTATUS</label> <asp:DropDownList ID="ddlBSSTATUS" runat="server" />
+        <label for="ddlFeeType">FeeType</label> <asp:DropDownList ID="ddlFeeType" runat="server"><asp:ListItem Value="" Text="全部" /><asp:ListItem Value="0" Text="未锁定" /><asp:ListItem Value="1" Text="锁定" /></asp:DropDownList>
+        <label for="ddlBSSTATUS">BSSTATUS</label> <asp:DropDownList ID="ddlBSSTATUS" runat="server"><asp:ListItem Value="" Text="全部" /><asp:ListItem Value="0" Text="未锁定" /><asp:ListItem Value="1" Text="锁定" /></asp:DropDownList>
         <label for="tbACCDATE">ACCDATE</label> <asp:TextBox ID="tbACCDATE" runat="server" />
         <label for="ddlBSSOURCE">BSSOURCE</label> <select id="ddlBSSOURCE" runat="server"></select>
         <div id="mygrid_container_log" runat="server"></div>
@@ -44,8 +44,8 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hd_comboGOODSNAME" runat="server" />
         <input type="hidden" id="hd_comboTradeType" runat="server" />
-        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
-        <asp:ImageButton ID="ibExcel2" runat="server" OnClick="ibExcel2_Click" AlternateText="Excel2" />
+        <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" OnClientClick="return excel('excel')" />
+        <asp:ImageButton ID="ibExcel2" runat="server" OnClick="ibExcel2_Click" AlternateText="Excel2" OnClientClick="return excel('excel2')" />
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_rangeView" runat="server" />
@@ -82,14 +82,34 @@
         }
         // the filters chosen from their adapters (by name), where the page has their empty selects
         Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
-        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
         Combo.name("VESSEL", "../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL");
         Combo.voyages("hd_comboVOYNO");
-        function search() {
-            var url = "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100&hidsel=1&RangeViewId=" + document.getElementById("hid_rangeView").value;
+        Combo.name("TradeType", "../FeeCodes/TRANTYPEAdapter.aspx", "hd_comboTradeType");
+        Combo.name("GOODSNAME", "../FeeCodes/TcoodeGoodsTypeAdapter.aspx", "hd_comboGOODSNAME");
+        Combo.name("BSSOURCE", "../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboBSSOURCE");
+        // the sub-companies by name (the grid source finds the company by its NAME)
+        Combo.ask("../FeeCodes/CompanysAdapter.aspx", "", function (found) {
+            var list = document.getElementById("list_subcompany");
+            list.options.add(new Option("", ""));
+            found.forEach(function (o) { var name = o.text.replace(/^.* \| /, ""); list.options.add(new Option(name, name)); });
+        });
+        // the filters as the grid source reads them (ddlBSTYPE: the bills' kind, OPLBNAME; ddlFEETYPE and ddlBSSTATUS: 0 open, 1 locked)
+        function filters() {
+            var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
+            var url = "&hidsel=1&RangeViewId=" + v("hid_rangeView") + "&ddlBSTYPE=" + v("ddlBSTYPE") + "&tradetype=" + v("hd_comboTradeType") + "&subcompany=" + v("list_subcompany")
+                + "&goodname=" + v("hd_comboGOODSNAME") + "&ddlFEETYPE=" + v("ddlFeeType") + "&ddlBSSTATUS=" + v("ddlBSSTATUS") + "&bssource=" + v("hd_comboBSSOURCE");
             var names = ["tbETD", "tbETD2", "tbACCDATE", "ddlCUSTOMERNAME", "ddlSALE", "ddlVESSEL", "ddlVOYNO"];
             for (var i = 0; i < names.length; i++) url += "&" + names[i] + "=" + encodeURIComponent((document.getElementById(names[i].replace(/^ddl/, "hd_combo")) || document.getElementById(names[i])).value);
-            Grid.load("grid", url);
+            return url;
+        }
+        function search() {
+            Grid.load("grid", "ProfitReportGridSource.aspx?handle=list&cur_page=1&show_page=100" + filters());
+        }
+        // Excel (handle=excel: the list) and Excel2 (handle=excel2: the bills' fees): the query into hdSQL that the export runs
+        function excel(handle) {
+            document.getElementById("hdSQL").value = Grid.text("ProfitReportGridSource.aspx?handle=" + handle + filters());
+            return true;
         }
     </script>
 </body>
