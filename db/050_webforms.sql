@@ -1427,7 +1427,7 @@ CREATE TABLE [dbo].[sys_log] (
     [CUSTOMDATE] datetime NULL,
     [GID] varchar(36) NULL,
     [LOGCONTENT] nvarchar(max) NULL,
-    [LOGTIME] datetime NULL,
+    [LOGTIME] datetime NULL DEFAULT (getdate()),
     [LOGTYPE] nvarchar(200) NULL,
     [NAME] nvarchar(200) NULL,
     [UPDATETIME] datetime NULL

@@ -114,7 +114,7 @@ CREATE TABLE [dbo].[WorkFlow_Step] (
     [GID] varchar(36) NOT NULL PRIMARY KEY,
     [NAME] nvarchar(200) NULL,
     [STEPNO] int NULL,
-    [GROUPID] int NULL,
+    [GROUPID] nvarchar(200) NULL,
     [NEEDALLPASS] nvarchar(200) NULL,
     [ISMUST] bit NULL DEFAULT (0),
     [ISLAST] bit NULL DEFAULT (0),
