@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Issue 55, points 1-4: the fee change audit, bill of lading applications, the contract's file, the system log.</summary>
+    /// <summary>Issue 55, points 1-4: the fee change audit, bill of lading applications, the contract's file, the system log; a new client's form.</summary>
     public class I55aTests
     {
         private const string Admin = "U0000000-0000-0000-0000-000000000001";
@@ -70,6 +70,20 @@ namespace CalbeRo.Tests
             string list = units.Web.Data("LogManage/LogGrid.aspx?handle=list&cur_page=1&show_page=1000");
             Assert.Matches("\"删除操作\",\"\\d{4}-\\d+-\\d+ [^\"]+\",\"[^\"]*" + second + "[^\"]*\"", list);
             Assert.True(list.IndexOf(second) >= 0 && list.IndexOf(second) < list.IndexOf(first));
+        }
+
+        /// <summary>MsExchangesUnit/Edit opened by 新增 loads the empty record (GID=''), not the first client, so its save makes a new row and 测试客户 stays.</summary>
+        [Fact]
+        public void ANewClientIsANewRow()
+        {
+            var units = new MvcJob("MvcShipping/MsExchangesUnit");
+            Assert.Contains("condition: View.query(\"condition\") || View.key(\"GID\", \"\")", units.Web.Get("MvcShipping/MsExchangesUnit/Edit?handle=add"));
+            Assert.DoesNotContain("KH001", units.Call("GetData", "handle", "add", "condition", "GID=''"));
+            string code = WebSession.Unique("NC");
+            units.Call("Save", "opstatus", "add", "data", "{\"GID\":\"*\"}", "data2", "{\"CODENAME\":\"" + code + "\"}", "data3", "{\"SHORTNAME\":\"" + code + "\"}", "data4", "{\"DESCRIPTION\":\"" + code + "\"}",
+                "data5", "{\"NAME\":\"" + code + "\"}", "data6", "{\"STATUS\":0}", "data7", "{\"ISSTOP\":false}");
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM info_client WHERE CODENAME = @p0 AND GID <> 'K0000000-0000-0000-0000-000000000001'", code)));
+            Assert.Equal("KH001测试客户", WebSession.Scalar("SELECT CODENAME + SHORTNAME FROM info_client WHERE GID = 'K0000000-0000-0000-0000-000000000001'"));
         }
     }
 }

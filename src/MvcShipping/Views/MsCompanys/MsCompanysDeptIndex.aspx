@@ -10,6 +10,6 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CODENAME", "NAME", "FULLNAME", "ENNAME", "ADDRESS", "ENADDRESS", "POSTCODE", "OFFICEPHONE", "FAX", "EMAIL", "WEBSITEURL", "LICENSECODE", "TAXCODE", "LOGO", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETED", "ISDISABLE", "PARENTID", "BILLRISES", "CHEQUEPAYABLE", "PRTHEADXML1", "PRTHEADXML2", "PRTHEADXML3", "PRTHEADXML4", "PRTHEADXML5", "BANKSHEAD", "GPSUser", "GPSPassWord", "ORGANIZATIONCODE", "MODIFIEDUSERNAME", "LOGOURL", "DBNAME"]);
 function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>

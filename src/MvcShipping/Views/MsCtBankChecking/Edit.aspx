@@ -10,6 +10,6 @@
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "ACCGID", "FCYNO", "VOUDATE", "ITEMNO", "VGID", "VKNO", "VOUNO", "FENTRYID", "ACCDATE", "SETTLETYPE", "SETTLETYPENAME", "BILLNO", "SVOUDATE", "DC", "DR", "CR", "FCYEXRATE", "QTYDR", "QTYCR", "BLC", "EXPLAN", "ENTERED", "ISINITIAL", "ISCHECKING", "CHECKINGGID", "STARTGID", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "CREATEUSERNAME", "MODIFIEDUSERNAME", "ACCNAME", "VOUDATE_C", "QTYBLC"]);
 function subs() { if (handle !== "edit") return;  }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 </script>
 </asp:Content>
