@@ -283,7 +283,8 @@ View.parts = function (record, n) {
     }
     return parts;
 };
-// A sub-list's row form: choosing a row (a click or a double click) fills it; addFormRow puts its values in as a new chosen row, setRow into the chosen row.
+// A sub-list's row form: choosing a row (a click or a double click) fills it; addFormRow puts its values in as a new chosen row
+// under the new row's own keys (keep's members, over the chosen row's that the form holds), setRow into the chosen row.
 View.rowForm = function (tableId, formId, names) {
     View.form(formId, names);
     var table = document.getElementById(tableId);
@@ -293,7 +294,7 @@ View.rowForm = function (tableId, formId, names) {
 View.addFormRow = function (tableId, formId, keep) {
     var table = document.getElementById(tableId), rows = (table.rowsData || []).slice();
     var row = View.read(formId);
-    for (var k in keep || {}) if (!(k in row)) row[k] = keep[k];
+    for (var k in keep || {}) row[k] = keep[k];
     rows.push(row);
     View.table(tableId, rows);
     table.tBodies[0].rows[rows.length - 1].className = "selected";

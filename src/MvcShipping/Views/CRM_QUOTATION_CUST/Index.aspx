@@ -5,7 +5,6 @@
 
 <div id="search">
 <label>BLTYPE <input name="BLTYPE" /></label>
-<label>BLSTATUS_REF <input name="BLSTATUS_REF" /></label>
 <label>BLSTATUS <input name="BLSTATUS" /></label>
 </div><div id="qargs">
 <label>load <input name="load" value="<%: Request["load"] ?? "" %>" /></label>

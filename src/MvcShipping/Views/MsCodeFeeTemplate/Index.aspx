@@ -6,7 +6,6 @@
 <div id="search">
 <label>OPTYPE <input name="OPTYPE" /></label>
 <label>FEETYPE <input name="FEETYPE" /></label>
-<label>OPTYPEREF <input name="OPTYPEREF" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

@@ -6,7 +6,6 @@
 <div id="search">
 <label>COMPANYID <input name="COMPANYID" /></label>
 <label>YARDCODE <input name="YARDCODE" /></label>
-<label>YARDCODEREF <input name="YARDCODEREF" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

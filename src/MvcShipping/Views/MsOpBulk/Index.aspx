@@ -6,7 +6,6 @@
 <div id="search">
 <label>CUSTNO <input name="CUSTNO" /></label>
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>TimeMark <input name="TimeMark" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>

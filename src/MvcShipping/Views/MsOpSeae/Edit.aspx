@@ -16,7 +16,7 @@
 <fieldset id="p_SaveFenCtn"><legend>SaveFenCtn</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveFenCtn()">SaveFenCtn</button></fieldset>
 <span id="p_DeleteFenCtn"><button type="button" onclick="act_DeleteFenCtn()">DeleteFenCtn</button></span>
 </div><table id="t_GetFenCtnList" border="1"></table>
-<table id="r_GetFenCtnList"></table><button type="button" onclick="View.addFormRow('t_GetFenCtnList', 'r_GetFenCtnList', { BSNO: loaded.BSNO, CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetFenCtnList', 'r_GetFenCtnList')">改行</button>
+<table id="r_GetFenCtnList"></table><button type="button" onclick="View.addFormRow('t_GetFenCtnList', 'r_GetFenCtnList', { GID: View.guid(), BSNO: loaded.BSNO, MASTERNO: '*' })">新行</button><button type="button" onclick="View.setRow('t_GetFenCtnList', 'r_GetFenCtnList')">改行</button>
 <h3>GetBillList</h3><div>
 <button type="button" onclick="load_GetBillList()">GetBillList</button>
 </div><table id="t_GetBillList" border="1"></table>

@@ -3,7 +3,6 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>借款 (Jiekuan - Index)</h2>
 <div id="search">
-<label>BILLNO <input name="BILLNO" /></label>
 <label>BSNO <input name="jk.BSNO" /></label>
 <label>MBLNO <input name="vs.MBLNO" /></label>
 <label>CUSTNO <input name="vs.CUSTNO" /></label>

@@ -4,7 +4,6 @@
 <h2>借款(流程) (Jiekuan2 - Index)</h2>
 <div id="search">
 <label>JKTYPE <input name="jk.JKTYPE" /></label>
-<label>JKTYPE_REF <input name="JKTYPE_REF" /></label>
 <label>TimeMark <input name="jk.TimeMark" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Jiekuan2.xls')">导出</button>

@@ -4,9 +4,9 @@
 <h2>库存盘点 (Wms_StockTake - Index)</h2>
 <div id="search">
 <label>MBLNO <input name="MBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>CONTRACTNO <input name="CONTRACTNO" /></label>
+<label>CUSTNO <input name="vs.CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="vws.CUSTOMERNAME" /></label>
+<label>CONTRACTNO <input name="vws.CONTRACTNO" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'Wms_StockTake.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

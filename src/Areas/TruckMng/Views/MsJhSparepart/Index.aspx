@@ -5,7 +5,6 @@
 <div id="search">
 <label>PcNo <input name="PcNo" /></label>
 <label>PluCode <input name="PluCode" /></label>
-<label>PluCode_Ref <input name="PluCode_Ref" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsJhSparepart.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

@@ -5,7 +5,6 @@
 <div id="search">
 <label>SerialNo <input name="SerialNo" /></label>
 <label>OrgCode <input name="OrgCode" /></label>
-<label>OrgCode_Ref <input name="OrgCode_Ref" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="View.exportGrid('grid', 'MsLsKcPc.xls')">导出</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
