@@ -14,7 +14,8 @@ function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = "*"; View.post('<%= Url.Action("Save") %>', { body: JSON.stringify([rec]) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["ITEMCODE", "ITEMNAME", "FINANCESOFTCODE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+        // the saved item reloaded by its code (Save answers another record)
+        if (r.Success !== false && r.success !== false) View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("ITEMCODE", rec.ITEMCODE) }, function (a) { loaded = View.record(a); handle = "edit"; View.fill("fields", loaded); subs(); });
     });
 }
 </script>
