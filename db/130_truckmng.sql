@@ -1218,7 +1218,7 @@ GO
 
 CREATE TABLE [dbo].[tValreRelPcHead] (
     [BillNo] nvarchar(200) NULL,
-    [PcBillType] nvarchar(200) NULL,
+    [PcBillType] nvarchar(200) NULL DEFAULT ('0'),
     [gId] varchar(36) NULL,
     [PGid] varchar(36) NULL,
     [BLTYPE] nvarchar(200) NULL,

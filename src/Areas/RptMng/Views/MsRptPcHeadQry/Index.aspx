@@ -12,6 +12,7 @@
 <button type="button" onclick="View.exportGrid('grid', 'MsRptPcHeadQry.xls')">导出</button>
 </div>
 <div id="acts">
+<div><button type="button" onclick="openView('<%= Url.Action("Edit", "ValreRelPc", new { area = "TruckMng" }) %>')">ValreRelPc_Edit (打开选中的派车单)</button></div>
 <div> <button type="button" onclick="QryData_ZALDEREN()">QryData_ZALDEREN 查询列表-查询移动中的车次</button></div>
 </div>
 <table id="grid" border="1"></table>
@@ -19,6 +20,8 @@
 <pre id="out"></pre>
 <script type="text/javascript">
 function query() { View.load("grid", '<%= Url.Action("QryData") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" }); }
+// the chosen dispatch opened on TruckMng's form, by its GID (as TruckMng's MsRptPcHeadQry does)
+function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 function QryData_ZALDEREN() {
     View.load("result", '<%= Url.Action("QryData_ZALDEREN") %>', { start: 0, limit: 100, condition: View.condition("search") || "1=1", sort: "" });
 }
