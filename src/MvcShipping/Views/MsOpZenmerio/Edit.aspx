@@ -28,7 +28,7 @@ function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyLis
 function subs() { if (handle !== "edit") return; load_GetSaleDataList(); load_GetFenList(); load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); if (handle === "add" && !rec.BSNO) rec.BSNO = View.guid(); var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add" && !rec.BSNO) rec.BSNO = View.guid(); if (rec.ETD === undefined) rec.ETD = ""; if (rec.BSDATE === undefined) rec.BSDATE = ""; var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
