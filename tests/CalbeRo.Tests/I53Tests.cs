@@ -108,5 +108,29 @@ namespace CalbeRo.Tests
                 "CHEQUEBody", "[]", "CHEQUEDelBody", "[]"));
             Assert.Contains("管理员", job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", "jk.REMARK='" + remark + "'"));
         }
+
+        [Fact]
+        public void ADispatchKeepsTwoFixedFeesAndShowsThem()
+        {
+            var web = new MvcJob("TruckMng/ValreRelBs").Web;   // dispatches are made from the bills (派车)
+            Assert.Contains("billno: View.col(loaded, \"GId\")", web.Get("TruckMng/ValreRelPc/Edit?handle=add"));
+            foreach (string v in new[] { "ValreRelPc", "ValreRelDjPc", "KfCg", "MsKfJh", "MsKfLy", "MsKfWx", "ValreRelCk", "ValreRelRk" })
+                Assert.Contains("SerialNo = n + 1", web.Get("TruckMng/" + v + "/Edit?handle=add"));
+            string gid = Field(web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"MblNo\":\"" + WebSession.Unique("F53") + "\"}" }, { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" },
+                { "fixbody", "[{\"SerialNo\":1,\"FeeTypeName\":\"过路费\",\"FsTotal\":10},{\"SerialNo\":2,\"FeeTypeName\":\"停车费\",\"FsTotal\":20}]" }, { "fixdelbody", "[]" } }), "GId");
+            Assert.Equal(2, Regex.Matches(web.Post("TruckMng/ValreRelPc/GetFeeFixBodyList", new System.Collections.Generic.Dictionary<string, string> { { "billno", gid } }), "\"SerialNo\"").Count);
+        }
+
+        [Fact]
+        public void AZenmerioBillWithoutDatesIsStored()
+        {
+            var job = new MvcJob("MvcShipping/MsOpZenmerio");
+            Assert.Contains("if (rec.BSDATE === undefined) rec.BSDATE = \"\";", job.Web.Get("MvcShipping/MsOpZenmerio/Edit?handle=add"));
+            string bsno = Guid.NewGuid().ToString(), mbl = WebSession.Unique("Z53");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mbl + "\",\"ETD\":\"\"}",
+                "data2", "{\"CUSTOMERNAME\":\"C\"}", "data3", "{\"BSDATE\":\"\"}", "body", "[]"));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_zenmerio WHERE BSNO=@p0 AND MBLNO=@p1 AND BSDATE IS NOT NULL", bsno, mbl)));
+        }
     }
 }
