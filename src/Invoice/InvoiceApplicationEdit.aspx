@@ -39,7 +39,7 @@
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <table id="bills" border="1"><thead><tr><th>BSSTATUS</th><th>MBLNO</th><th>HBLNO</th><th>CUSTNO</th><th>INPUTBY</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
-        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>CURRENCY</th><th>AMOUNT</th><th>INVOICE</th><th>APPLIED</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>ORDERINVOICE</th><th>UNORDERINVOICE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_invoiceappid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
@@ -51,6 +51,9 @@
         <input type="hidden" id="h_customer" runat="server" />
     </form>
     <script type="text/javascript">
+        // The application's currency and customer (the hidden fields the code fills) shown in their selects.
+        var shown = { sel_currency: "h_currency", sel_customer: "h_customer" };
+        for (var sel in shown) { var v = document.getElementById(shown[sel]).value; document.getElementById(sel).options.add(new Option(v, v)); }
         var info = Grid.parse(document.getElementById("h_opcache").value)[0] || { opinfo: [] }, rows = [];
         for (var i = 0; i < (info.opinfo || []).length; i++) {
             var op = info.opinfo[i];

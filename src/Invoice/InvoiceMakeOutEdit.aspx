@@ -40,7 +40,7 @@
         <div id="dvOpseae" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <table id="bills" border="1"><thead><tr><th>BSSTATUS</th><th>MBLNO</th><th>HBLNO</th><th>CUSTNO</th><th>INPUTBY</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
-        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>CURRENCY</th><th>AMOUNT</th><th>INVOICE</th><th>APPLIED</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>FEENAME</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>QUANTITY</th><th>AMOUNT</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>INVOICE</th><th>UNINVOICE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_invoiceid" runat="server" />
         <input type="hidden" id="h_bsno" runat="server" />
@@ -54,6 +54,9 @@
         <input type="hidden" id="h_exusdtormb" runat="server" />
     </form>
     <script type="text/javascript">
+        // The invoice's currency, bank, account and invoice customer (the hidden fields the code fills) shown in their selects.
+        var shown = { sel_currency: "h_currency", sel_bank: "h_bank", sel_account: "h_account", sel_customer: "h_invoicecus" };
+        for (var sel in shown) { var v = document.getElementById(shown[sel]).value; document.getElementById(sel).options.add(new Option(v, v)); }
         var info = Grid.parse(document.getElementById("h_opcache").value)[0] || { opinfo: [] }, rows = [];
         for (var i = 0; i < (info.opinfo || []).length; i++) {
             var op = info.opinfo[i];

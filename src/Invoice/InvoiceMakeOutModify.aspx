@@ -82,14 +82,13 @@
         <label for="sel_invoiceno">invoiceno</label> <select id="sel_invoiceno" runat="server"></select>
         <div id="dvCurrency" runat="server"></div>
         <label for="sel_currency">currency</label> <select id="sel_currency" runat="server" onchange="showBanks()"></select>
-        <label for="sel_bank">bank</label> <select id="sel_bank" onchange="chooseBank()"></select>
         <div id="dvInvoiceType" runat="server"></div>
         <label for="txt_type">type</label> <input type="text" id="txt_type" runat="server" />
         <label for="ck_deleted">deleted</label> <input type="checkbox" id="ck_deleted" runat="server" />
         <label for="ck_isfee">isfee</label> <input type="checkbox" id="ck_isfee" runat="server" />
         <label for="ck_isprint">isprint</label> <input type="checkbox" id="ck_isprint" runat="server" />
         <div id="dvBank" runat="server"></div>
-        <label for="sel_bank">bank</label> <select id="sel_bank" runat="server"></select>
+        <label for="sel_bank">bank</label> <select id="sel_bank" runat="server" onchange="chooseBank()"></select>
         <div id="dvAccount" runat="server"></div>
         <label for="sel_account">account</label> <select id="sel_account" runat="server"></select>
         <div id="dvPayCustomer" runat="server"></div>
@@ -189,7 +188,13 @@
             req.send(null);
             var banks = (Grid.parse(req.responseText)[0] || {}).banks || [];
             document.getElementById("h_account").value = banks.length ? banks[0].account : "";
+            document.getElementById("h_bank").value = value("sel_bank");
+            var account = document.getElementById("sel_account");
+            account.options.length = 0;
+            account.options.add(new Option(value("h_account"), value("h_account")));
         }
+        // The invoice's currency (h_settlecurrency: RMB or USD) shown in sel_currency.
+        if (value("h_settlecurrency") !== "") document.getElementById("sel_currency").options.add(new Option(value("h_settlecurrency"), value("h_settlecurrency")));
         showBanks();
         if (value("h_handle") === "makeout") showFees("InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + value("h_invoiceappid"));
         if (value("h_handle") === "directmake" && value("h_cachename") !== "") showDirectFees();
