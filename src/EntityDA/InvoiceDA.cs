@@ -80,7 +80,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 导入的发票（费用已在别处开出）：发票和它的费用明细，一个事务内
+        /// 分客户开票（导入费用）：发票，费用明细，费用的开票金额(INVOICE)，一个事务内
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertImportInvoice(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
@@ -99,6 +99,7 @@ namespace CalbeRo.EntityDA
                     {
                         feeDo.BillNO = tempInvoice.BillNO;
                         InsertFeeDo(tran, feeDo);
+                        AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
                     }
                     tran.Commit();
                     return 1;
@@ -112,7 +113,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 按发票申请开票：发票；申请的费用明细复制为发票的，申请开票金额转为开票金额；申请置为已开票(2)
+        /// 按发票申请开票：发票；申请的费用明细(CATEGORY 6)复制为发票的(7)，申请开票金额转为开票金额；申请置为已开票(2)
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceByApplication(InvoiceEntity tempInvoice, string tempInvoiceAppID, string tempInvoiceAppBillNO)
@@ -145,7 +146,7 @@ namespace CalbeRo.EntityDA
                         feeDo.OriginalFeeCSTL = ToDecimal(row["AMOUNT"]);
                         feeDo.DoAmount = ToDecimal(row["DOAMOUNT"]);
                         feeDo.FeeType = ToInt(row["FEETYPE"]);
-                        feeDo.Category = ToInt(row["CATEGORY"]);
+                        feeDo.Category = 7;
                         feeDo.BillStatus = ToInt(row["BILLSTATUS"]);
                         feeDo.Remark = row["REMARK"].ToString();
                         feeDo.InvoiceSettleNO = tempInvoiceAppBillNO;
@@ -234,14 +235,12 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 删除没有费用明细的未打印发票
+        /// 删除只有开票明细(CATEGORY 7)的未打印发票：和 DeleteInvoiceByGID 一样删去明细，退回费用的开票金额
         /// </summary>
-        /// <returns>1 成功，-1 失败</returns>
+        /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int DeleteInvoiceByGID2(string tempInvoiceID, string tempBillNO, string strUserID)
         {
-            int rows = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
-                "DELETE FROM ch_fee_invoice WHERE GID = @gid", new SqlParameter("@gid", tempInvoiceID ?? ""));
-            return rows > 0 ? 1 : -1;
+            return DeleteInvoiceByGID(tempInvoiceID, tempBillNO, strUserID);
         }
 
         /// <returns>1 开出；-3 发票号已有未作废的发票；-4 发票册中这张发票已开出、删除或锁定（发票册中的发票开出时记为已开出）</returns>

@@ -35,6 +35,10 @@
         <div id="mygrid_container_order" runat="server"></div>
         <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
+        <input type="button" value="Tick all fees of the bill" onclick="tickFees('check')" /> <input type="button" value="Untick its fees" onclick="tickFees('uncheck')" />
+        <input type="button" value="Tick fee" onclick="tickFee('check')" /> <input type="button" value="Untick fee" onclick="tickFee('uncheck')" />
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>CSTL</th><th>USTL</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_fee" />
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
         <label for="ck_usd">usd</label> <input type="checkbox" id="ck_usd" runat="server" />
@@ -88,7 +92,27 @@
         function choose(op) { get(source("cacheorder") + "&op=" + op, function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
+        // The chosen bill's fees; its fees, or the chosen fee, ticked into the caches; the totals of what is ticked come back.
+        function bsno() { return value("h_bsno").split(",")[0]; }
+        function showTotals(text) { document.getElementById("totals").textContent = text; }
+        document.getElementById("orders").onclick = function () {
+            setTimeout(function () { Grid.load("fees", source("orderfee") + "&bsno=" + encodeURIComponent(bsno()), "hid_fee"); }, 0);
+        };
+        function tickFees(op) { if (bsno() !== "") get(source("checkallfee") + "&op=" + op + "&bsno=" + encodeURIComponent(bsno()), showTotals); }
+        function tickFee(op) {
+            var fee = value("hid_fee").split(",")[0];
+            if (fee !== "") get(source("checkfee") + "&op=" + op + "&bsno=" + encodeURIComponent(bsno()) + "&feeid=" + fee, showTotals);
+        }
+        // Before making out (validatepost): one customer, no more lines than the invoice takes; fees in
+        // another currency than the invoice's are asked about.
         function makeOut() {
+            var req = new XMLHttpRequest();
+            req.open("GET", source("validatepost") + "&currency=" + (document.getElementById("ck_usd").checked ? "USD" : "RMB"), false);
+            req.send(null);
+            var v = (Grid.parse(req.responseText)[0] || {}).validates;
+            if (v && v[0].diffcust === 1) { alert("所选费用的客户不同"); return; }
+            if (v && v[0].diffcurr === 1 && !confirm("所选费用的币别与开票币别不同，继续？")) return;
+            if (v && v[0].ismaxline === 1) { alert("所选费用超过发票的最大行数 " + v[0].maxline); return; }
             get(source("postinvoiceapp"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("InvoiceMakeOutModify.aspx?handle=import&postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")

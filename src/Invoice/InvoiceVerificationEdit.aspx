@@ -14,8 +14,10 @@
         <label for="txt_rmbtotal">rmbtotal</label> <input type="text" id="txt_rmbtotal" runat="server" />
         <label for="txt_usdtotal">usdtotal</label> <input type="text" id="txt_usdtotal" runat="server" />
         <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3" selected="selected">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
-        <label for="sel_rmbbank">rmbbank</label> <select id="sel_rmbbank" runat="server"></select>
-        <label for="sel_usdbank">usdbank</label> <select id="sel_usdbank" runat="server"></select>
+        <label for="sel_rmbbank">rmbbank</label> <select id="sel_rmbbank" runat="server" datasourceid="ds_rmbbank" datatextfield="BANK" datavaluefield="GID"></select>
+        <label for="sel_usdbank">usdbank</label> <select id="sel_usdbank" runat="server" datasourceid="ds_usdbank" datatextfield="BANK" datavaluefield="GID"></select>
+        <asp:SqlDataSource ID="ds_rmbbank" runat="server" ConnectionString="<%$ ConnectionStrings:ConnectionString %>" SelectCommand="SELECT GID, BANKNAME + ' ' + ACCOUNT AS BANK FROM sys_bank WHERE CURRENCY = 'RMB'" />
+        <asp:SqlDataSource ID="ds_usdbank" runat="server" ConnectionString="<%$ ConnectionStrings:ConnectionString %>" SelectCommand="SELECT GID, BANKNAME + ' ' + ACCOUNT AS BANK FROM sys_bank WHERE CURRENCY = 'USD'" />
         <label for="txt_customer">customer</label> <input type="text" id="txt_customer" runat="server" />
         <label for="txt_rate">rate</label> <input type="text" id="txt_rate" runat="server" />
         <input type="button" value="Recalculate" onclick="recalculate()" />
@@ -42,10 +44,6 @@
         function value(id) { return document.getElementById(id).value; }
         var invoice = value("h_invoiceid"), chosen = {};
         if (value("h_cacheid") === "") document.getElementById("h_cacheid").value = "verify" + new Date().getTime();
-        // The banks of the accounts' lists, from h_bankcache.
-        var banks = (Grid.parse(value("h_bankcache"))[0] || { banks: [] }).banks || [];
-        for (var b = 0; b < banks.length; b++)
-            document.getElementById(banks[b].cur === "USD" ? "sel_usdbank" : "sel_rmbbank").options.add(new Option(banks[b].bank + " " + banks[b].acc, banks[b].id));
         // A fee clicked is put into (or taken out of) the verification cache; the totals come back.
         Grid.load("fees", "InvoiceApplicationGridSource.aspx?handle=unverificationfee&invoiceid=" + invoice + "&cur_page=1&show_page=100", "hid_fee", function () {
             document.getElementById("fees").onclick = function () {
