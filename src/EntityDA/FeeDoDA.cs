@@ -473,7 +473,7 @@ namespace CalbeRo.EntityDA
                             new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_RMB,SqlDbType.VarChar,36),           //账户名称人民币
                             new SqlParameter(PARM_FEE_SETTLEMENT_RATE,SqlDbType.Decimal,20),                  //汇率
                             new SqlParameter(PARM_FEE_SETTLEMENT_AMOUNT_USD,SqlDbType.Decimal,20),            //金额美金
-                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,20),           //账户名称美金
+                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,36),           //账户名称美金
                             new SqlParameter(PARM_FEE_SETTLEMENT_BILL_TYPE,SqlDbType.Int),                    //单据类型
                             new SqlParameter(PARM_FEE_SETTLEMENT_VOUCHER_NO,SqlDbType.VarChar,50),            //收款凭证号
                             new SqlParameter(PARM_FEE_SETTLEMENT_SETTLE_USER,SqlDbType.VarChar,36),           //结算人
@@ -716,7 +716,7 @@ namespace CalbeRo.EntityDA
                             new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_RMB,SqlDbType.VarChar,36),           //账户名称人民币
                             new SqlParameter(PARM_FEE_SETTLEMENT_RATE,SqlDbType.Decimal,20),                  //汇率
                             new SqlParameter(PARM_FEE_SETTLEMENT_AMOUNT_USD,SqlDbType.Decimal,20),            //金额美金
-                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,20),           //账户名称美金
+                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,36),           //账户名称美金
                             new SqlParameter(PARM_FEE_SETTLEMENT_BILL_TYPE,SqlDbType.Int),                    //单据类型
                             new SqlParameter(PARM_FEE_SETTLEMENT_VOUCHER_NO,SqlDbType.VarChar,50),            //收款凭证号
                             new SqlParameter(PARM_FEE_SETTLEMENT_SETTLE_USER,SqlDbType.VarChar,36),           //结算人
@@ -994,7 +994,7 @@ namespace CalbeRo.EntityDA
                             new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_RMB,SqlDbType.VarChar,36),           //账户名称人民币
                             new SqlParameter(PARM_FEE_SETTLEMENT_RATE,SqlDbType.Decimal,20),                  //汇率
                             new SqlParameter(PARM_FEE_SETTLEMENT_AMOUNT_USD,SqlDbType.Decimal,20),            //金额美金
-                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,20),           //账户名称美金
+                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,36),           //账户名称美金
                             new SqlParameter(PARM_FEE_SETTLEMENT_BILL_TYPE,SqlDbType.Int),                    //单据类型
                             new SqlParameter(PARM_FEE_SETTLEMENT_VOUCHER_NO,SqlDbType.VarChar,50),            //收款凭证号
                             new SqlParameter(PARM_FEE_SETTLEMENT_SETTLE_USER,SqlDbType.VarChar,36),           //结算人
@@ -1250,7 +1250,7 @@ namespace CalbeRo.EntityDA
                             new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_RMB,SqlDbType.VarChar,36),           //账户名称人民币
                             new SqlParameter(PARM_FEE_SETTLEMENT_RATE,SqlDbType.Decimal,20),                  //汇率
                             new SqlParameter(PARM_FEE_SETTLEMENT_AMOUNT_USD,SqlDbType.Decimal,20),            //金额美金
-                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,20),           //账户名称美金
+                            new SqlParameter(PARM_FEE_SETTLEMENT_ACCOUNT_USD,SqlDbType.VarChar,36),           //账户名称美金
                             new SqlParameter(PARM_FEE_SETTLEMENT_BILL_TYPE,SqlDbType.Int),                    //单据类型
                             new SqlParameter(PARM_FEE_SETTLEMENT_VOUCHER_NO,SqlDbType.VarChar,50),            //收款凭证号
                             new SqlParameter(PARM_FEE_SETTLEMENT_SETTLE_USER,SqlDbType.VarChar,36),           //结算人

@@ -81,7 +81,7 @@
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
         function settle() {
             if (verify) {
-                get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=1", function (text) {
+                get(source("postrecvsettle") + "&currency=" + (value("h_verifycur") || "RMB") + "&exchange=" + ((value("h_verifycur") === "USD" ? value("h_exrmbtousd") : value("h_exusdtormb")) || "1"), function (text) {
                     if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                     window.open("DoReceiveAmountVerify.aspx?obj=" + value("h_postsession") + "&verifycachename=" + value("h_verifycache")
                         + "&currency=" + (value("h_verifycur") === "USD" ? "2" : "1") + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0"));

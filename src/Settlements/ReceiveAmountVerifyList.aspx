@@ -14,6 +14,7 @@
         <input type="button" value="Unverified" onclick="search('getunverfiyrecvamount')" />
         <label for="txt_page">page</label> <input type="text" id="txt_page" value="1" size="3" onchange="search()" /> <span id="records"></span>
         <input type="button" value="New" onclick="window.open('LaborTimeEdit.aspx?handle=add')" />
+        <input type="button" value="Edit" onclick="edit()" />
         <input type="button" value="Delete" onclick="deleteAmount()" />
         <input type="button" value="Verify fees" onclick="verify('CommonSettlement.aspx')" />
         <input type="button" value="Verify invoices" onclick="verify('../Invoice/RecvSettleInvoiceVerification.aspx')" />
@@ -35,6 +36,8 @@
             req.send(null);
             document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
+        // The chosen received amount opened on its form.
+        function edit() { var id = document.getElementById("hid_id").value.split(",")[0]; if (id !== "") window.open("LaborTimeEdit.aspx?id=" + id); }
         function deleteAmount() {
             var req = new XMLHttpRequest();
             req.open("GET", "SettlementGridSource.aspx?handle=deleterecvamount&recvamountid=" + document.getElementById("hid_id").value, false);
