@@ -2458,7 +2458,6 @@ CREATE TABLE [dbo].[info_client] (
     [ATTN] nvarchar(200) NULL,
     [BILLRISES] nvarchar(200) NULL,
     [carrier] nvarchar(200) NULL,
-    [cntrowner] nvarchar(200) NULL,
     [CODEANDNAME] nvarchar(200) NULL,
     [CUSTOMERNAME] nvarchar(200) NULL,
     [history] nvarchar(200) NULL,

@@ -6,8 +6,8 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>Opsean</title>
     <script type="text/javascript">
-        // A saved business opens again for editing; a deleted one leaves an empty form.
-        function reloadParent(bsno, how) { location.href = how === "dele" ? "Opsean.aspx?handle=add" : "Opsean.aspx?handle=edit&id=" + bsno; }
+        // A saved business opens again for editing; a deleted one, and Add (ibAdd's "edit"), leave an empty form.
+        function reloadParent(bsno, how) { location.href = how === "dele" || how === "edit" ? "Opsean.aspx?handle=add" : "Opsean.aspx?handle=edit&id=" + bsno; }
     </script>
 </head>
 <body>
@@ -50,7 +50,7 @@
         <input type="hidden" id="hid_update" runat="server" />
         <asp:ImageButton ID="img_addnewcont" runat="server" OnClick="img_addnewcont_Click" AlternateText="addnewcont" />
         <asp:ImageButton ID="Img_deleContain" runat="server" OnClick="Img_deleContain_Click" AlternateText="Img_deleContain" />
-        <asp:GridView ID="gridviewContainer" runat="server" AutoGenerateColumns="false" DataKeyNames="CTN_ID" OnRowDataBound="gridviewContainer_RowDataBound" OnRowDeleting="gridviewContainer_RowDeleting" OnRowEditing="gridviewContainer_RowEditing" OnRowUpdating="gridviewContainer_RowUpdating">
+        <asp:GridView ID="gridviewContainer" runat="server" AutoGenerateColumns="false" DataKeyNames="CTN_ID" OnRowDataBound="gridviewContainer_RowDataBound" OnRowDeleting="gridviewContainer_RowDeleting" OnRowEditing="gridviewContainer_RowEditing" OnRowUpdating="gridviewContainer_RowUpdating" OnRowCommand="gridviewContainer_RowCommand">
             <Columns>
                 <asp:TemplateField><HeaderTemplate><asp:CheckBox ID="checkall" runat="server" AutoPostBack="true" OnCheckedChanged="checkall_CheckedChanged" Text="checkall" /></HeaderTemplate><ItemTemplate><asp:CheckBox ID="checkitems" runat="server" Text="checkitems" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="CTN"><ItemTemplate><asp:Label ID="lableCtn" runat="server" Visible="false" Text='<%# Eval("CTN") %>' /><label for="dropctn">ctn</label> <asp:DropDownList ID="dropctn" runat="server" /></ItemTemplate></asp:TemplateField>
@@ -62,9 +62,9 @@
                 <asp:TemplateField HeaderText="KGS"><ItemTemplate><label for="txt_kgs">kgs</label> <asp:TextBox ID="txt_kgs" runat="server" Text='<%# Eval("KGS") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="TAREWEIGHT"><ItemTemplate><label for="txt_tareweight">tareweight</label> <asp:TextBox ID="txt_tareweight" runat="server" Text='<%# Eval("TAREWEIGHT") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="CBM"><ItemTemplate><label for="txt_cbm">cbm</label> <asp:TextBox ID="txt_cbm" runat="server" Text='<%# Eval("CBM") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="GOODNAME"><ItemTemplate><asp:Label ID="labelGoodsName" runat="server" Visible="false" /><label for="drop_goodnames">goodnames</label> <asp:DropDownList ID="drop_goodnames" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="GOODNAME"><ItemTemplate><asp:Label ID="labelGoodsName" runat="server" Visible="false" Text='<%# Eval("GOODSNAME") %>' /><label for="drop_goodnames">goodnames</label> <asp:DropDownList ID="drop_goodnames" runat="server" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="REMARK"><ItemTemplate><label for="txt_remark">remark</label> <asp:TextBox ID="txt_remark" runat="server" Text='<%# Eval("REMARK") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbSave" runat="server" CommandName="Edit" Text="保存" /> <asp:LinkButton ID="lbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbSave" runat="server" CommandName="saveCon" CommandArgument='<%# Eval("CTN_ID") %>' Text="保存" /> <asp:LinkButton ID="lbDelete" runat="server" CommandName="deleteCon" CommandArgument='<%# Eval("CTN_ID") %>' Text="删除" /></ItemTemplate></asp:TemplateField>
             </Columns>
         </asp:GridView>
         <input type="hidden" id="hid_newctnid" runat="server" />

@@ -233,11 +233,16 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 导出Excel的业务：条件同 GetDataByConditon
+        /// 导出Excel的业务：条件同 GetDataByConditon; 列依 sea_base_info 导出的29个标题之序
         /// </summary>
         public DataSet SetOpseanEcxel(string strETDBegin, string strETDEnd, string strAccDate, string strSearch)
         {
-            return GetDataByConditon(strETDBegin, strETDEnd, strAccDate, strSearch);
+            DataSet ds = GetDataByConditon(strETDBegin, strETDEnd, strAccDate, strSearch);
+            DataTable dt = ds.Tables[0].DefaultView.ToTable(false, "BSNO", "CUSTOMERNAME", "ORDERTYPE", "BSSTATUS", "FEESTATUS", "ACCDATE", "MBLNO", "SHIPPER", "CONSIGNEE", "CARRIER", "VESSEL", "VOYNO", "ETD",
+                "ETA", "PORTLOAD", "PORTDISCHARGE", "GOODSNAME", "GROSSWEIGHT", "GROSSWEIGHTUNIT", "MEASUREMENT", "MEASUREMENTUNIT", "OP", "SALE", "INPUTBY", "INPUTTIME", "UPDATEPPER", "UPDATETIME", "LOADADDRESS", "DELIVERADDRESS");
+            ds.Tables.Clear();
+            ds.Tables.Add(dt);
+            return ds;
         }
         #endregion
 
@@ -247,7 +252,7 @@ namespace CalbeRo.EntityDA
         /// </summary>
         public DataSet GetBoxInfo(string strBSNO)
         {
-            return Query("SELECT * FROM op_ctn WHERE BSNO = @bsno", new SqlParameter("@bsno", strBSNO ?? ""));
+            return Query("SELECT * FROM op_ctn WHERE BSNO = @bsno ORDER BY CTN_ID", new SqlParameter("@bsno", strBSNO ?? ""));
         }
 
         /// <summary>
@@ -331,13 +336,13 @@ namespace CalbeRo.EntityDA
         {
             List<SqlParameter> parms = new List<SqlParameter>();
             parms.Add(new SqlParameter("@company_id", strCompanyID ?? ""));
-            string strSql = SQL_SELECT_CTN_TRUCK + " WHERE (@company_id = '' OR B.CORPID = @company_id)";
+            // 派车记录按装/送货在连接里筛选：只有另一种派车记录的集装箱也列出（这种还没派车）
+            string strSql = SQL_SELECT_CTN_TRUCK + TeamTypeFilter(strLoad, strSend, "T.TEAMTYPE") + " WHERE (@company_id = '' OR B.CORPID = @company_id)";
             if (!string.IsNullOrEmpty(strSearch))
             {
                 strSql += " AND (B.CUSTNO LIKE @search OR B.MBLNO LIKE @search OR C.CNTRNO LIKE @search)";
                 parms.Add(new SqlParameter("@search", "%" + strSearch.Trim() + "%"));
             }
-            strSql += TeamTypeFilter(strLoad, strSend, "T.TEAMTYPE");
             return Query(strSql + " ORDER BY B.BSNO", parms.ToArray()).Tables[0];
         }
 
@@ -371,21 +376,32 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 制作派车单：派车单(op_letter_truck)，选中集装箱的派车记录归入这张派车单
+        /// 制作派车单：派车单(op_letter_truck，带选中集装箱的业务编号和箱号)，选中集装箱这种装/送货的派车记录（或还没归入派车单的新记录）归入这张派车单
         /// </summary>
         public bool GenerateMenuTruck(string strLeID, string strTruck, DateTime dtTruckDate, int iTeamType, bool bTeamStatus, string strInputBy, string[] ctnIDs)
         {
+            List<string> ids = new List<string>();
+            foreach (string ctnID in ctnIDs)
+                ids.Add(ctnID.Trim());
+            string inClause;
+            List<string> bsnos = new List<string>(), ctns = new List<string>();
+            foreach (DataRow row in Query("SELECT BSNO, CNTRNO FROM op_ctn WHERE CTN_ID IN (" + InList("@ctn_id", ids, out inClause) + ")", Parms("@ctn_id", ids)).Tables[0].Rows)
+            {
+                if (!bsnos.Contains(row["BSNO"].ToString()))
+                    bsnos.Add(row["BSNO"].ToString());
+                ctns.Add(row["CNTRNO"].ToString());
+            }
             using (SqlTransaction tran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
                 try
                 {
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
-                        "INSERT INTO op_letter_truck(LE_ID, TRUCK, TRUCKDATE, TEAMTYPE, ISTEAMSTATUS, INPUTBY, INPUTTIME) VALUES(@le_id, @truck, @truck_date, @team_type, @is_team_status, @input_by, GETDATE())",
-                        new SqlParameter("@le_id", strLeID), new SqlParameter("@truck", strTruck ?? ""), new SqlParameter("@truck_date", dtTruckDate),
+                        "INSERT INTO op_letter_truck(LE_ID, BSNO, CTNS, TRUCK, TRUCKDATE, TEAMTYPE, ISTEAMSTATUS, INPUTBY, INPUTTIME) VALUES(@le_id, @bsno, @ctns, @truck, @truck_date, @team_type, @is_team_status, @input_by, GETDATE())",
+                        new SqlParameter("@le_id", strLeID), new SqlParameter("@bsno", string.Join(",", bsnos)), new SqlParameter("@ctns", string.Join(",", ctns)), new SqlParameter("@truck", strTruck ?? ""), new SqlParameter("@truck_date", dtTruckDate),
                         new SqlParameter("@team_type", iTeamType), new SqlParameter("@is_team_status", bTeamStatus), new SqlParameter("@input_by", strInputBy ?? ""));
                     foreach (string ctnID in ctnIDs)
                     {
-                        SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE op_ctn_truck SET LE_ID = @le_id WHERE CTN_ID = @ctn_id AND TEAMTYPE = @team_type",
+                        SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE op_ctn_truck SET LE_ID = @le_id, TEAMTYPE = @team_type WHERE CTN_ID = @ctn_id AND (TEAMTYPE = @team_type OR ISNULL(LE_ID, '') = '')",
                             new SqlParameter("@le_id", strLeID), new SqlParameter("@ctn_id", ctnID.Trim()), new SqlParameter("@team_type", iTeamType));
                     }
                     tran.Commit();
@@ -523,7 +539,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 装货(strLoad 为 "0")、送货(strSend 为 "1")的筛选（还没派车的集装箱两种都列）；都没选时不筛选
+        /// 装货(strLoad 为 "0")、送货(strSend 为 "1")的筛选（还没派车的集装箱两种都列; 查集装箱时加在派车记录的连接条件上）；都没选时不筛选
         /// </summary>
         private static string TeamTypeFilter(string strLoad, string strSend, string column)
         {

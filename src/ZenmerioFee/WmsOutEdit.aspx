@@ -120,11 +120,12 @@
             document.getElementById("ck_jsfee").checked = true;
             save();
         }
-        // The bill's fee grids (an out bill's fees carry its GID, h_bsno): receivable (1) and payable (2),
+        // The bill's fee grids (an out bill's fees carry its business bill, h_bsno): receivable (1) and payable (2),
         // from the fee service; their rows, edited or added, go to recvContainer and payContainer (h_post 1).
+        // An out bill for no business bill (empty h_bsno) has no fees: nothing is loaded.
         var feeNames = ["chk", "fname", "cust", "unit", "price", "quant", "com", "amount", "cur", "rate", "frt", "remark", "isadv"];
         function loadFees() {
-            if (v("h_Handle") !== "edit") return;
+            if (v("h_Handle") !== "edit" || !v("h_bsno")) return;
             for (var t = 1; t <= 2; t++) (function (type) {
                 var id = type === 1 ? "recv" : "pay";
                 Grid.load(id, "ZenmerioFeeService.aspx?handle=getfee&feetype=" + type + "&bsno=" + encodeURIComponent(v("h_bsno")) + "&cur_page=1&show_page=100", null, function () {

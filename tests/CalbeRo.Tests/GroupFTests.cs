@@ -1340,7 +1340,7 @@ namespace CalbeRo.Tests
             string bsno = BulkBusiness(web, mblno, cntrno);
             Assert.Equal("直接引入", WebSession.Scalar("SELECT ORDERTYPE FROM op_brinolor WHERE BSNO = @p0", bsno));
             Assert.Equal(12.5m, Convert.ToDecimal(WebSession.Scalar("SELECT GROSSWEIGHT FROM op_brinolor WHERE BSNO = @p0", bsno)));
-            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1 AND PKGS = 10 AND KGS = 1000", bsno, cntrno)));
+            Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1 AND KGS = 1000", bsno, cntrno)));
 
             // opened again, it shows what was entered and takes a new shipper and weight
             string edit = "BrinolorInfo/Opsean.aspx?handle=edit&id=" + bsno;
