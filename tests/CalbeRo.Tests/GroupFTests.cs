@@ -1124,7 +1124,7 @@ namespace CalbeRo.Tests
 
         /// <summary>An outbound bill of three tons out on March 10th, entered on the outbound form opened from the
         /// business bill it goes out for (bsno, the sea import bill; none when empty); its GID.</summary>
-        private static string OutBill(WebSession web, string client, string business)
+        internal static string OutBill(WebSession web, string client, string business)
         {
             string form = "ZenmerioFee/WmsOutEdit.aspx?handle=add&ischangecust=0" + (business == "" ? "" : "&bsno=" + business);
             string rows = web.Data("ZenmerioFee/WmsRateGridSource.aspx?handle=wmsinlist&search=" + Uri.EscapeDataString("{\"cus\":\"" + client + "\"}"));
