@@ -405,6 +405,7 @@ namespace CalbeRo.BrinolorInfo
                     if (judgeTable.Rows.Count == 0)
                     {
                         //新增
+                        leidGuid = GetNewid();//每条新派车记录各自的gid
                         opseaDA.InertNewCtnTruck(opctnTruckEntity,leidGuid);
                         geidGuid = geidGuid + leidGuid + ",";
                     }

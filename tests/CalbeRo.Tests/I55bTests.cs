@@ -70,20 +70,24 @@ namespace CalbeRo.Tests
         public void ADeliveryLetterIsMadeForAContainerThatHasALoadingLetterAndIsListedWithIt()
         {
             var web = WebSession.Admin();
-            string mblno = WebSession.Unique("D55"), cntrno = WebSession.Unique("DLVU", 11);
-            string bsno = Bulk(web, mblno, 1);
+            string mblno = WebSession.Unique("D55"), cntrno = WebSession.Unique("DLVU", 11), other = WebSession.Unique("DLVU", 11);
+            string bsno = Bulk(web, mblno, 2);
             SaveLine(web, bsno, "ctl02", "1", cntrno, "");
-            string ctn = (string)WebSession.Scalar("SELECT CTN_ID FROM op_ctn WHERE BSNO = @p0", bsno);
+            SaveLine(web, bsno, "ctl03", "1", other, "");
+            string ctn = (string)WebSession.Scalar("SELECT CTN_ID FROM op_ctn WHERE BSNO = @p0 AND CNTRNO = @p1", bsno, cntrno);
             Assert.Contains("rel=\"opener\"", web.Get("BrinolorInfo/OpLetterTruckList.aspx"));
 
+            // both containers loaded on one letter, each on a dispatch record of its own; then the one delivered
             const string List = "BrinolorInfo/BrinolorCtnList.aspx?handdle=addItem";
             foreach (var kind in new[] { "rad_loadGood", "rad_sendGood" })
             {
-                string found = web.PostBack(List, web.Get(List), "", new Dictionary<string, string> { { "goods", kind }, { "txt_allsearch", cntrno }, { "imgbtn_search.x", "1" }, { "imgbtn_search.y", "1" } });
+                string search = kind == "rad_loadGood" ? mblno : cntrno;
+                string found = web.PostBack(List, web.Get(List), "", new Dictionary<string, string> { { "goods", kind }, { "txt_allsearch", search }, { "imgbtn_search.x", "1" }, { "imgbtn_search.y", "1" } });
                 Assert.Contains(cntrno, found);
-                web.PostBack(List, found, "", new Dictionary<string, string> { { "goods", kind }, { "txt_allsearch", cntrno }, { "gridview_ctnlist$ctl02$checkItems", "on" },
-                    { "gridview_ctnlist$ctl02$txt_TRUCKNO", kind }, { "img_MakeLetterTruck.x", "1" }, { "img_MakeLetterTruck.y", "1" } });
+                web.PostBack(List, found, "", new Dictionary<string, string> { { "goods", kind }, { "txt_allsearch", search }, { "gridview_ctnlist$ctl02$checkItems", "on" }, { "gridview_ctnlist$ctl03$checkItems", "on" },
+                    { "gridview_ctnlist$ctl02$txt_TRUCKNO", kind }, { "gridview_ctnlist$ctl03$txt_TRUCKNO", kind }, { "img_MakeLetterTruck.x", "1" }, { "img_MakeLetterTruck.y", "1" } });
             }
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(DISTINCT T.gid) FROM op_ctn_truck T JOIN op_ctn C ON C.CTN_ID = T.CTN_ID WHERE C.BSNO = @p0 AND T.TEAMTYPE = 0", bsno)));
             string letter = (string)WebSession.Scalar("SELECT LE_ID FROM op_ctn_truck WHERE CTN_ID = @p0 AND TEAMTYPE = 1 AND TRUCKNO = 'rad_sendGood'", ctn);
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn_truck WHERE CTN_ID = @p0 AND TEAMTYPE = 0 AND TRUCKNO = 'rad_loadGood' AND LE_ID <> @p1", ctn, letter)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_letter_truck WHERE LE_ID = @p0 AND TEAMTYPE = 1 AND BSNO = @p1 AND CTNS = @p2", letter, bsno, cntrno)));
