@@ -75,7 +75,15 @@ namespace CalbeRo.Tests
             string page = web.Get("PRITEVIK/VwWmsStocktakeList.aspx");
             Assert.Contains("vw_wms_stocktake_gridsource.aspx", page);
             string client = WebSession.Unique("装卸客户");
-            string lot = Lot(client, "", "铝锭", 10, 4, 0, 0, "2026-03-01"), gone = Lot(client, "", "铝锭", 2, 1, 0, 0, "2026-03-02");
+            // handling lots as PriteVikInfo saves them: a header without goods, the goods on its lines
+            Func<string, decimal, decimal, string> line = (date, quantity, packs) =>
+            {
+                string gid = Guid.NewGuid().ToString();
+                WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'铝锭', 'M1', N'吨', @p3, @p4, 0, @p5)",
+                    gid, Lot(client, "", "", 0, 0, 0, 0, date), client, packs, quantity, Corp);
+                return gid;
+            };
+            string lot = line("2026-03-01", 10, 4), gone = line("2026-03-02", 2, 1);
             OutLine(lot, client, "铝锭", 3, 1, 0, 0, "2026-03-05");
             OutLine(gone, client, "铝锭", 2, 1, 0, 0, "2026-03-06");
 

@@ -43,17 +43,25 @@ namespace CalbeRo.Tests
             // as PRITEVIK/PriteVikInfo saves a lot: the header without goods or quantities, the goods on its lines
             WebSession.Execute("INSERT INTO WMS (GID, WMSNO, WMSDATE, CUSTOMERNAME, GOODSNAME, GOODSPACK, GOODSRKSL, CORPID, ISDELETE) VALUES (@p0, @p1, '2026-03-01', @p2, '', 0, 0, @p3, 0)",
                 lot, "ZX" + lot.Substring(0, 6), client, Corp);
+            string first = null;
             foreach (var line in new[] { new[] { "6", "4" }, new[] { "2", "1" } })
+            {
+                string gid = Guid.NewGuid().ToString();
+                first = first ?? gid;
                 WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, CLIENTNAME, GOODSNAME, GOODSMODEL, CHARGEUNIT, GOODSPACK, GOODSRKSL, ARFEE, APFEE, ISDELETE, CORPID) VALUES (@p0, @p1, @p2, N'木箱', 'X1', N'吨', @p3, @p4, @p5, 0, 0, @p6)",
-                    Guid.NewGuid().ToString(), lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), decimal.Parse(line[1]) * 10, Corp);
-            GroupFTests.OutLine(lot, client, "木箱", 2, 3, 0, 0, "2026-03-05");
+                    gid, lot, client, decimal.Parse(line[0]), decimal.Parse(line[1]), decimal.Parse(line[1]) * 10, Corp);
+            }
+            // what goes out of a handling lot is taken from one of its lines (WMS_OUT_Detail.INBSNO, the line's GID)
+            GroupFTests.OutLine(first, client, "木箱", 2, 3, 0, 0, "2026-03-05");
 
             string rows = web.Data("PRITEVIK/vw_wms_stocktake_gridsource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CLIENTNAME = '" + client + "'"));
-            Assert.Equal("{rows:[{id:\"" + lot + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"5.0000\",\"2.0000\",\"3.0000\",\"8.0000\",\"3.0000\",\"5.0000\"]}]}", rows);
+            Assert.Contains("{id:\"" + first + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"4.0000\",\"2.0000\",\"2.0000\",\"6.0000\",\"3.0000\",\"3.0000\"]}", rows);
+            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"X1\",\"1.0000\",\"0.0000\",\"1.0000\",\"2.0000\",\"0.0000\",\"2.0000\"]}", rows);
 
-            // the handling settlement: the lot's quantity and fee from its lines (5 t, 50 at 10 a ton)
+            // the handling settlement: each line's quantity and fee (4 t and 1 t, at 10 a ton)
             rows = web.Data("PRITEVIK/VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-03-02'"));
-            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"5.0000\",\"10.00\",\"50\",", rows);
+            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"4.0000\",\"10.00\",\"40", rows);
+            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"1.0000\",\"10.00\",\"10", rows);
         }
 
         [Fact]
