@@ -58,10 +58,9 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + first + "\",data:[\"" + client + "\",\"木箱\",\"X1\",\"4.0000\",\"2.0000\",\"2.0000\",\"6.0000\",\"3.0000\",\"3.0000\"]}", rows);
             Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"X1\",\"1.0000\",\"0.0000\",\"1.0000\",\"2.0000\",\"0.0000\",\"2.0000\"]}", rows);
 
-            // the handling settlement: each line's quantity and fee (4 t and 1 t, at 10 a ton)
+            // the handling settlement: the lines' quantity and fee by goods and rate (5 t, 50 at 10 a ton)
             rows = web.Data("PRITEVIK/VwPritevikSettlementListGridSource.aspx?cur_page=1&show_page=30&handle=list&sel=" + Uri.EscapeDataString(" AND CUSTOMERNAME = '" + client + "' AND ENTERDATE < '2026-03-02'"));
-            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"4.0000\",\"10.00\",\"40", rows);
-            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"1.0000\",\"10.00\",\"10", rows);
+            Assert.Contains(",data:[\"" + client + "\",\"木箱\",\"5.0000\",\"10.00\",\"50\",", rows);
         }
 
         [Fact]
