@@ -16,7 +16,7 @@
 <div><button type="button" onclick="pick_SERVICE()">选择 SERVICE (GetCodeSERVICEList)</button></div>
 <div><button type="button" onclick="pick_YARD()">选择 YARD (GetCustomYardRefList)</button></div>
 <div><button type="button" onclick="pick_OP()">选择 OP (GetUserRefList)</button></div>
-<div><label>fee <input id="a_PiliangFee_fee" value="" /></label> <button type="button" onclick="PiliangFee()">PiliangFee</button></div>
+<div><button type="button" onclick="PiliangFee()">PiliangFee</button> (the items' UNITPRICE by FEENAME and UNIT)</div>
 </div>
 <table id="result" border="1"></table>
 <pre id="out"></pre>
@@ -43,9 +43,9 @@ function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadp
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_SERVICE() { View.picker("SERVICE", '<%= Url.Action("GetCodeSERVICEList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_YARD() { View.picker("YARD", '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }, { OP: "GID", OPREF: "UserName" }); } // OP is the user's GID (OPREF its name), as the lists read it
 function PiliangFee() {
-    View.post('<%= Url.Action("PiliangFee") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), fee: View.val("a_PiliangFee_fee", loaded, "fee") }, function (r) { if (r.Success || r.success) load(); });
+    View.post('<%= Url.Action("PiliangFee") %>', { bill: JSON.stringify([{ GID: View.col(loaded, "GID") }]), fee: JSON.stringify(View.rowsOf("sub_items")) }, function (r) { if (r.Success || r.success) load_items(r.Message || r.message); });
 }
 load();
 </script>

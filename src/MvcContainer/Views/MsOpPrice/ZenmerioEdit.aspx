@@ -42,7 +42,7 @@ function pick_PORTLOAD() { View.picker("PORTLOAD", '<%= Url.Action("GetCodeLoadp
 function pick_PORTDISCHARGE() { View.picker("PORTDISCHARGE", '<%= Url.Action("GetCodeDisportList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_SERVICE() { View.picker("SERVICE", '<%= Url.Action("GetCodeSERVICEList", "BasicDataRef", new { area = "CommMng" }) %>', {  }); }
 function pick_YARD() { View.picker("YARD", '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }, { OP: "GID", OPREF: "UserName" }); } // OP is the user's GID (OPREF its name), as the lists read it
 load();
 </script>
 </asp:Content>
