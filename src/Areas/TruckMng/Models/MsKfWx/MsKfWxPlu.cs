@@ -29,14 +29,14 @@ namespace CalbeRo.Areas.TruckMng.Models.MsKfWx
 			this.TableName = "tMsKfWxPlu";
 		}
 
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Input)]
+        [ModelDB(MDBType = ModelDBOprationType.Primary, IsPrimary = true)]
         public string BillNo
 		{
 			get { return this._billNo;}
             set { this._billNo = value; }
 		}
 
-        [ModelDBAttribute(MDBType = ModelDBOprationType.Input)]
+        [ModelDB(MDBType = ModelDBOprationType.Primary, IsPrimary = true)]
         public decimal SerialNo
 		{
 			get { return this._serialNo;}
