@@ -392,9 +392,9 @@ View.delSaved = function (tableId, url, done) {
 // --- r2l ---
 // An application's AddBill: the fees chosen in its fee list (feesql f.GID in (their CH_IDs)); where the
 // action answers the rates of the other currencies, they are shown in "result" (EXRATE typed), chosen there
-// and AddBill is pressed again, which sends them (storeCurrExrate).
+// and AddBill is pressed again, which sends them (storeCurrExrate); fee rows (a CH_ID, EXRATE 0) are fees, not rates.
 View.addBills = function (url, fields, done) {
-    var res = document.getElementById("result"), rates = View.last === "result" && View.feeBills && View.col((res.rowsData || [])[0], "EXRATE") !== "" ? View.need("result") : null;
+    var res = document.getElementById("result"), rates = View.last === "result" && View.feeBills && View.col((res.rowsData || [])[0], "EXRATE") !== "" && View.col((res.rowsData || [])[0], "CH_ID") === "" ? View.need("result") : null;
     if (!rates) { var rows = View.need(View.last || "grid"); if (!rows) return; View.feeBills = "f.GID in (" + View.cols(rows, "CH_ID", true) + ")"; }
     fields.feesql = View.feeBills; fields.storeCurrExrate = JSON.stringify(rates || []);
     View.post(url, fields, function (r) { var d = r.Data || r.data; if (d instanceof Array) { View.table("result", d); View.editable("result"); } else if (r.Success || r.success) done(); });
