@@ -15,19 +15,19 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"]);
-function load() {
-    if (!View.query("condition")) { loaded = {}; return; }
-    View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+function load(cond) {
+    if (!cond) { loaded = {}; return; }
+    View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     View.post('<%= Url.Action("Save") %>', { PaymentBody: JSON.stringify([View.read("fields", loaded)]), PaymentDelBody: "[]" }, function (r) {
-        var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        // the saved payment reloaded (a new one, whose GID the save makes, is the last numbered), so a second save updates it
+        if (r.Success || r.success) { handle = "edit"; load(View.col(loaded, "GID") ? View.key("GID", View.col(loaded, "GID")) : "id=(select max(id) from import_payment)"); }
     });
 }
 function pick_CURRENCY() { View.picker("CURRENCY", '<%= Url.Action("GetCodeCurrencyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
 function pick_COMPANYNAME() { View.picker("COMPANYNAME", '<%= Url.Action("GetcompanyList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
-load();
+load(View.query("condition"));
 </script>
 </asp:Content>

@@ -9,18 +9,18 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "NAME", "LINETYPE", "NoLoadMil", "OverLoadMil", "Remark", "INSERTED", "SEQUENCE", "AREA"]);
-function load() {   // a row to change: the list's row of its key (the controller has no GetData)
+function load(cond) {   // a row to change: the list's row of its key (the controller has no GetData)
     loaded = {};
-    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: View.query("condition") }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     var d = View.read("fields", loaded);
     if (handle === "edit") d.INSERTED = d.INSERTED || "1";   // a saved row (INSERTED, its bill-number field, not empty) is updated, not added
+    else d.GID = d.GID || View.guid();   // a new line's key, by which the saved line is reloaded
     View.post('<%= Url.Action("SaveLine") %>', { Body: JSON.stringify([d]), DelBody: "[]" }, function (r) {
-        var d = r.Data || r.data;
-        if ((r.Success || r.success) && d && typeof d === "object" && !(d instanceof Array)) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+        if (r.Success || r.success) { handle = "edit"; load(View.key("GID", d.GID)); }
     });
 }
-load();
+load(View.query("condition"));
 </script>
 </asp:Content>
