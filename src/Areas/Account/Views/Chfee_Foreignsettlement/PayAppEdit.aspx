@@ -10,10 +10,10 @@
 <div id="childBox"></div>
 <button type="button" onclick="save()">保存</button>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>MBLNO <input name="MBLNO" /></label>
-<label>HBLNO <input name="HBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
+<label>BSNO <input name="b.BSNO" /></label>
+<label>MBLNO <input name="b.MBLNO" /></label>
+<label>HBLNO <input name="b.HBLNO" /></label>
+<label>CUSTNO <input name="b.CUSTNO" /></label>
 </div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
@@ -103,7 +103,7 @@ function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") }, function () { View.editable("result"); });   // DoAmount: the amount that AddDetail settles
 }
 function GetPayList() {
     View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });

@@ -46,6 +46,7 @@ function load_children() { View.load("children", '<%= Url.Action("GetChildDataLi
 function load() {
     View.fetch('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) {
         loaded = View.found(r)[0] || {}; View.fill("fields", loaded); load_children();
+        if (handle === "add") document.getElementById("f_BILLTYPE").value = "2";   // the side the lists show (BILLTYPE 2)
         // the currency purchase (Amount, SXF, DHF) saved with the settlement, as the PAYRMB inputs send it
         View.fetch('<%= Url.Action("GetPAYRMBData") %>', { handle: handle, condition: View.key("BILLNO", View.col(loaded, "BILLNO")) }, function (p) { View.fill("payrmb", View.found(p)[0] || {}); });
         load_GetPaydetailList();

@@ -40,7 +40,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") + (View.condition("search") ? " and " : "") + "BILLTYPE=2", billtype: 2 }); }   // the settlements that PayEdit opens
 function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;

@@ -24,7 +24,7 @@
 <table id="result" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-function query() { View.load("grid", '<%= Url.Action("GetRecvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }); }
+function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") + (View.condition("search") ? " and " : "") + "BILLTYPE=1", billtype: 1 }); }   // the settlements that RecvEdit opens
 function openRow(row) { location.href = '<%= Url.Action("RecvEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", View.col(row, "GID"))); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
