@@ -73,9 +73,8 @@ function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), billtype: View.val("a_AddDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
-function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
+function AddBill() {   // the fees chosen in the fee list (feesql f.GID in their CH_IDs); the other currencies' rates as View.addBills asks them
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR"), billtype: View.val("a_AddBill_billtype", loaded, "billtype") }, function () { load(); GetBillList(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
