@@ -17,7 +17,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "COMPANY", "HTH", "CURRENCY", "AMOUNT", "OP", "BUYER", "SELLER", "REMARK", "CREATETIME", "PAYTIME", "CR_DR", "SETTLEMENT", "CF_CURRENCY", "EXCHANGERATE", "DHF", "SXF", "ReceiveAmount", "ReceiveAgio", "TotalAmount", "id", "COMPANYNAME", "CZDATE", "AMOUNT_DID"]);
 function load(cond) {
     if (!cond) { loaded = {}; return; }
-    View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+    View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     View.post('<%= Url.Action("Save") %>', { PaymentBody: JSON.stringify([View.read("fields", loaded)]), PaymentDelBody: "[]" }, function (r) {

@@ -11,7 +11,7 @@ var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "NAME", "LINETYPE", "NoLoadMil", "OverLoadMil", "Remark", "INSERTED", "SEQUENCE", "AREA"]);
 function load(cond) {   // a row to change: the list's row of its key (the controller has no GetData)
     loaded = {};
-    if (handle === "edit") View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
+    if (handle === "edit") View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1, sort: "", condition: cond }, function (r) { loaded = View.found(r)[0] || {}; View.fill("fields", loaded); });
 }
 function save() {
     var d = View.read("fields", loaded);
