@@ -45,29 +45,32 @@ function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edi
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+// the chosen settlement's fees (BILLNO of ch_fee_do), children (BSNO of tSys_child) and advance payments (SETTLEBILLNO), and its customer's open fees (f.CUSTOMERNAME of ch_fee) and advance payments (ap.CUSTOMERNAME)
+function stlCond(col) { return View.key(col, View.col(View.chosen("grid")[0], "BILLNO")); }
+function custCond(col) { var rows = View.chosen("grid"); return rows.length ? View.key(col || "f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetDataListStr_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: stlCond("c.BILLNO"), sort: "" });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: stlCond("BILLNO") });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetChildDataList() {
-    View.load("result", '<%= Url.Action("GetChildDataList") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetChildDataList") %>', { condition: stlCond("BSNO") });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: custCond() });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.condition("search"), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: custCond(), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -94,16 +97,16 @@ function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAppBodyList() {
-    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: stlCond("f.BILLNO") });
 }
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAdvancePayment() {
-    View.load("result", '<%= Url.Action("GetAdvancePayment") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAdvancePayment") %>', { start: 0, limit: 100, sort: "", condition: custCond("ap.CUSTOMERNAME") });
 }
 function GetAPBodyList() {
-    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: stlCond("SETTLEBILLNO") });
 }
 function DelAPBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

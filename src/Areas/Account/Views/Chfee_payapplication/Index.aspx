@@ -36,9 +36,9 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
-// the chosen application's fees (c.BILLNO of ch_fee_do) and its customer's open fees (f.CUSTOMERNAME of ch_fee)
+// the chosen application's fees (c.BILLNO of ch_fee_do) and its customer's open fees (f.CUSTOMERNAME of ch_fee) and balance applications (cm.CUSTOMERNAME)
 function appCond() { return View.key("c.BILLNO", View.col(View.chosen("grid")[0], "BILLNO")); }
-function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
+function custCond(col) { var rows = View.chosen("grid"); return rows.length ? View.key(col || "f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: appCond(), sort: "" });
 }
@@ -71,10 +71,11 @@ function GetBalList() {
     View.load("result", '<%= Url.Action("GetBalList") %>', { billno: View.col(rows[0], "billno") });
 }
 function GetBalAddList() {
-    View.load("result", '<%= Url.Action("GetBalAddList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBalAddList") %>', { start: 0, limit: 100, sort: "", condition: custCond("cm.CUSTOMERNAME") });
 }
-function GetBalFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetBalFeeDetailList") %>', { sort: "", condition: View.condition("search") });
+function GetBalFeeDetailList() {   // the fees of the balance application chosen in GetBalAddList's or GetBalList's answer (its write-offs' ch_fee_do_invoice)
+    var rows = View.need("result"); if (!rows) return;
+    View.load("result", '<%= Url.Action("GetBalFeeDetailList") %>', { sort: "", condition: "d.BILLNO in (select BILLNO FROM ch_fee_invoicehexiao WHERE " + View.key("BALBILLNO", View.col(rows[0], "BILLNO")) + ")" });
 }
 query();
 </script>
