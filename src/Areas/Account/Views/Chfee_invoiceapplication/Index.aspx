@@ -32,23 +32,26 @@ function openRow(row) { location.href = '<%= Url.Action("Edit", "chfee_invoiceap
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
+// the chosen application's fees (c.BILLNO of ch_fee_do) and its customer's fees still to invoice (f.CUSTOMERNAME of ch_fee)
+function appCond() { return View.key("c.BILLNO", View.col(View.chosen("grid")[0], "BILLNO")); }
+function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList", "chfee_invoiceapplication") %>', { condition: View.condition("search"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList", "chfee_invoiceapplication") %>', { condition: appCond(), sort: "" });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: custCond() });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList", "chfee_invoiceapplication") %>', { sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDetailList", "chfee_invoiceapplication") %>', { sort: "", condition: custCond() });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum", "chfee_invoiceapplication") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetBillSum", "chfee_invoiceapplication") %>', { condition: appCond() });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetFeeDataList", "chfee_invoiceapplication") %>', { start: 0, limit: 100, sort: "", condition: custCond() });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum", "chfee_invoiceapplication") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAddSum", "chfee_invoiceapplication") %>', { condition: custCond() });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
