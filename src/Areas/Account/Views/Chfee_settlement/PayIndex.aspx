@@ -55,8 +55,8 @@ function openRow(row) { location.href = '<%= Url.Action("PayEdit") %>?handle=edi
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
-// the chosen settlement's fees (BILLNO of ch_fee_do) and its customer's open fees (f.CUSTOMERNAME of ch_fee), else the search box
-function stlCond(col) { var rows = View.chosen("grid"); return rows.length ? View.key(col, View.col(rows[0], "BILLNO")) : View.condition("search"); }
+// the chosen settlement's fees (BILLNO of ch_fee_do) and advance payments (SETTLEBILLNO), and its customer's open fees (f.CUSTOMERNAME of ch_fee)
+function stlCond(col) { return View.key(col, View.col(View.chosen("grid")[0], "BILLNO")); }
 function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetDataListStr_billtype", View.chosen(View.last || "grid")[0], "billtype") });
@@ -110,7 +110,7 @@ function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAPBodyList() {
-    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: View.condition("search") });
+    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: stlCond("SETTLEBILLNO") });
 }
 function DelAPBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
