@@ -64,8 +64,8 @@ function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { bsno:
 function GetBLListData() {
     View.picker("bsno", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: "" }, { bsno: "BSNO" });   // a bill double-clicked is the bsno whose fees 查询 lists
 }
-function GetBLData() {
-    View.load("result", '<%= Url.Action("GetBLData") %>', { condition: View.condition("search") });
+function GetBLData() {   // the chosen fee's bill (v_op_bill)
+    View.load("result", '<%= Url.Action("GetBLData") %>', { condition: View.key("BSNO", View.col(View.chosen("grid")[0], "BsNo")) });
 }
 function Audit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -136,8 +136,9 @@ function SelAudit() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.load("result", '<%= Url.Action("SelAudit") %>', { data: JSON.stringify(rows) });
 }
-function AllAudit() {
-    View.post('<%= Url.Action("AllAudit") %>', { condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(); });
+function AllAudit() {   // the bills (v_op_bill) of the chosen fees
+    var rows = View.need("grid"); if (!rows) return;
+    View.post('<%= Url.Action("AllAudit") %>', { condition: "BSNO in (" + View.cols(rows, "BsNo", true) + ")" }, function (r) { if (r.Success || r.success) query(); });
 }
 query();
 </script>
