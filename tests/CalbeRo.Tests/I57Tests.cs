@@ -130,6 +130,25 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheOtherIndexesSendTheirFeeQueriesTheChosenRow()
+        {
+            // no Index sends its own search box to a fee or bill query (the box's columns are not the query's: HTTP 500)
+            foreach (var v in new[] { "Chfee_Foreignsettlement/PayIndex", "Chfee_ForeignPay/Index", "Chfee_invoiceapplication/Index", "Chfee_Invoicehexiao/Index", "Chfee_settlement/PayIndex", "Chfee_Audit/Index", "Chfee_payapplication/Index" })
+            {
+                string page = new Job("Account/" + v.Split('/')[0], v.Split('/')[1]).View(v.Split('/')[1]);
+                Assert.DoesNotMatch("/(GetBill\\w*|GetFee\\w*|GetAddSum|GetAppBodyList|GetAPBodyList|GetAdvancePayment|GetChildDataList|GetBLListData|GetBLData|GetPayListData|AllAudit|GetBal\\w*)', \\{[^}]*View.condition\\(\"search\"\\)", page);
+            }
+            // 付费申请's balance buttons: the chosen application's customer's balance applications, and the fees of the one chosen there
+            var job = new Job("Account/Chfee_payapplication");
+            string customer = WebSession.Unique("客户"), bs = Bill(customer, 2), bal = WebSession.Unique("BAL");
+            WebSession.Execute("INSERT INTO ch_fee_balapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, CURR, APPLYTIME, ISDELETE, APPLICANT) VALUES (@p0, @p0, 0, @p1, 'RMB', GETDATE(), 0, @p2)", bal, customer, Admin);
+            WebSession.Execute("INSERT INTO ch_fee_invoicehexiao (BILLNO, BALBILLNO, BILLSTATUS, CUSTOMERNAME, CURR) VALUES (@p0, @p0, 0, @p1, 'RMB')", bal, customer);
+            WebSession.Execute("INSERT INTO ch_fee_do_invoice (GID, BILLNO, BSNO, FEEID, CUSTOMERNAME, CURRENCY, AMOUNT, ORIGAMOUNT, FEETYPE) VALUES (@p0, @p0, @p1, @p2, @p3, 'RMB', 100, 100, 2)", bal, bs, bs + "-F1", customer);
+            Assert.Contains(bal, job.Call("GetBalAddList", "start", "0", "limit", "100", "sort", "", "condition", "cm.CUSTOMERNAME='" + customer + "'"));
+            Assert.Contains(bs + "-F1", job.Call("GetBalFeeDetailList", "sort", "", "condition", "d.BILLNO in (select BILLNO FROM ch_fee_invoicehexiao WHERE BALBILLNO='" + bal + "')"));
+        }
+
+        [Fact]
         public void ANewPaymentAndLineSavedTwiceAreOneRecordEach()
         {
             var payment = new Job("Import/Payment");
