@@ -47,8 +47,8 @@ function CancelLockBookitems() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("CancelLockBookitems") %>', { data: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) query(); });
 }
-function GetBookitemsDataList() {
-    View.load("result", '<%= Url.Action("GetBookitemsDataList") %>', { condition: View.condition("search"), sort: "" });
+function GetBookitemsDataList() {   // the chosen book's cheques (BOOKID)
+    View.load("result", '<%= Url.Action("GetBookitemsDataList") %>', { condition: View.key("BOOKID", View.col(View.chosen("grid")[0], "GID")), sort: "" });
 }
 function DeleteUpBook() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -44,7 +44,7 @@ function DeleteUp() {
     View.post('<%= Url.Action("DeleteUp") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetChequeNo() {
-    View.load("result", '<%= Url.Action("GetChequeNo") %>', { condition: View.condition("search") || "1=1" });
+    View.load("result", '<%= Url.Action("GetChequeNo") %>', { condition: "" });
 }
 function Lock() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
