@@ -111,7 +111,7 @@ function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAppBodyList() {
-    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) });
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.key("f.BILLNO", View.col(loaded, "BILLNO")) });
 }
 function GetRecvList() {
     View.load("result", '<%= Url.Action("GetRecvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
