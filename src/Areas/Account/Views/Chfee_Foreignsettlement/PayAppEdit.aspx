@@ -10,10 +10,10 @@
 <div id="childBox"></div>
 <button type="button" onclick="save()">保存</button>
 <div id="search">
-<label>BSNO <input name="BSNO" /></label>
-<label>MBLNO <input name="MBLNO" /></label>
-<label>HBLNO <input name="HBLNO" /></label>
-<label>CUSTNO <input name="CUSTNO" /></label>
+<label>BSNO <input name="b.BSNO" /></label>
+<label>MBLNO <input name="b.MBLNO" /></label>
+<label>HBLNO <input name="b.HBLNO" /></label>
+<label>CUSTNO <input name="b.CUSTNO" /></label>
 </div>
 <div id="acts">
 <div><button type="button" onclick="pick_CUSTOMERNAME()">选择 CUSTOMERNAME (GetCustomRefList)</button></div>
@@ -73,9 +73,8 @@ function AddDetail() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
     View.post('<%= Url.Action("AddDetail") %>', { bill: ((View.col(loaded, "bill") || View.col(loaded, "BILLNO")) || View.col(loaded, "GID")), data: JSON.stringify(rows), curr: View.val("a_AddDetail_curr", loaded, "curr"), billtype: View.val("a_AddDetail_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
 }
-function AddBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddBill") %>', { billno: (View.col(loaded, "billno") || View.col(loaded, "GID")), billcust: View.val("a_AddBill_billcust", loaded, "billcust"), billcurr: View.val("a_AddBill_billcurr", loaded, "billcurr"), feesql: View.key("BILLNO", View.col(loaded, "BILLNO")), storeCurrExrate: JSON.stringify(rows), billtype: View.val("a_AddBill_billtype", loaded, "billtype") }, function (r) { if (r.Success || r.success) load(); });
+function AddBill() {   // the fees chosen in the fee list (feesql f.GID in their CH_IDs); the other currencies' rates as View.addBills asks them
+    View.addBills('<%= Url.Action("AddBill") %>', { billno: View.col(loaded, "BILLNO"), billcust: View.val("a_AddBill_billcust", loaded, "CUSTOMERNAME"), billcurr: View.val("a_AddBill_billcurr", loaded, "CURR"), billtype: View.val("a_AddBill_billtype", loaded, "billtype") }, function () { load(); GetBillList(); });
 }
 function DelBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -103,7 +102,7 @@ function GetBillList() {
     View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetFeeDataList_billtype", loaded, "billtype") }, function () { View.editable("result"); });   // DoAmount: the amount that AddDetail settles
 }
 function GetPayList() {
     View.load("result", '<%= Url.Action("GetPayList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
@@ -112,7 +111,7 @@ function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAppBodyList() {
-    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")) });
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.key("f.BILLNO", View.col(loaded, "BILLNO")) });
 }
 function GetRecvList() {
     View.load("result", '<%= Url.Action("GetRecvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
