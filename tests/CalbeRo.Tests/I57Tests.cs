@@ -92,7 +92,7 @@ namespace CalbeRo.Tests
             string bill = System.Text.RegularExpressions.Regex.Match(saved, "\"BillNo\":\\s*\"([^\"]*)\"").Groups[1].Value;
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"BillNo\":\"" + bill + "\",\"Remark\":\"I57\"}", "body", "[]", "delbody", "[]", "bodyplu", plu.Replace("{0}", bill).Replace("{1}", "3"), "delbodyplu", "[]"));
             Assert.Equal("2,6", Convert.ToString(Scalar("SELECT CAST(COUNT(*) AS varchar(9)) + ',' + CAST(CAST(SUM(LyCount) AS int) AS varchar(9)) FROM tMsKfWxPlu WHERE BillNo = @p0", bill)));
-            Assert.Contains("View.addRow('sub_GetWxPluList', ['SerialNo'", job.View("Edit?handle=add"));
+            Assert.Contains("newRow('sub_GetWxPluList'", job.View("Edit?handle=add"));
             // deleted again: the repair series is numbered per month and other tests number it again
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + bill + "\"}"));
         }
