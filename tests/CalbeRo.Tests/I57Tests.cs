@@ -169,5 +169,26 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", lines.Call("SaveLine", "Body", "[{\"GID\":\"" + line + "\",\"NAME\":\"" + name + "\",\"Remark\":\"again\",\"INSERTED\":\"1\"}]", "DelBody", "[]"));
             Assert.Equal("1,again", Convert.ToString(Scalar("SELECT CAST(COUNT(*) AS varchar(9)) + ',' + MAX(Remark) FROM tValreRel_LK_Line WHERE NAME = @p0", name)));
         }
+
+        [Fact]
+        public void PayEditListsTheWriteOffsCustomersPayApplicationsAndBankCheckingOffersNoNew()
+        {
+            var pay = new Job("Account/Chfee_ForeignPay");
+            string carrier = WebSession.Unique("船东"), inv = WebSession.Unique("IN", 10), bs = WebSession.Unique("topseae");
+            WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, CUSTOMERNAME, CORPID, BSSTATUS, FEESTATUS) VALUES (@p0, @p0, @p0, @p1, 'C0000000-0000-0000-0000-000000000001', 0, 0)", bs, carrier);
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Amount, Currency, ExChangerate, FeeStatus, Settlement, OrderAmount, OrderSettlement, Invoice, OrderInvoice, ORDERINVSETTLEMENT, IsInvoice) VALUES (@p0, @p1, 2, N'运费', @p2, 700, 'RMB', 1, 0, 0, 0, 0, 0, 0, 0, 0)", Guid.NewGuid().ToString(), bs, carrier);
+            pay.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + carrier + "\",\"BILLSTATUS\":1,\"CURR\":\"RMB\",\"SETTLETYPE\":1,\"PAYTYPE\":1,\"INVDATE\":\"\",\"COMPANYID\":\"C0000000-0000-0000-0000-000000000001\"}");
+            string app = Convert.ToString(Scalar("SELECT BILLNO FROM ch_fee_payapplication WHERE CUSTOMERNAME = @p0", carrier));
+            pay.Call("AddBill", "billno", app, "billcust", carrier, "billcurr", "RMB", "feesql", "f.BSNO='" + bs + "'", "storeCurrExrate", "[]");
+
+            var job = new Job("Account/Chfee_Invoicehexiao");
+            string view = job.View("PayEdit?handle=edit");
+            Assert.Contains("condition: View.key(\"cm.CUSTOMERNAME\", View.col(loaded, \"CUSTOMERNAME\"))", view);
+            Assert.Contains("billcurr: View.val(\"a_AddPayBill_billcurr\", loaded, \"CURR\"), storeCurrExrate: JSON.stringify(rates || [])", view);
+            job.Call("Save", "opstatus", "add", "data", "{\"BILLNO\":\"\",\"BILLSTATUS\":\"1\",\"CURR\":\"RMB\",\"CUSTOMERNAME\":\"" + carrier + "\",\"INVNO\":\"" + inv + "\",\"INVDATE\":\"2026-06-08\",\"TAXRATE\":0}");
+            Assert.Contains("\"BILLNO\": \"" + app + "\"", job.Call("GetPayListData", "condition", "cm.CUSTOMERNAME='" + carrier + "'", "sort", ""));
+
+            Assert.DoesNotContain("handle=add", new Job("MvcShipping/MsCtBankChecking").View("Index"));   // Edit has no save: nothing to add
+        }
     }
 }

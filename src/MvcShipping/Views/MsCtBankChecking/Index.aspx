@@ -8,7 +8,6 @@
 <label>ACCGID <input id="f_ACCGID" name="ACCGID" data-op="=" /></label> <button type="button" onclick="View.picker('ACCGID', '<%= Url.Action("GetCwAccitems", "BasicDataRef", new { area = "CommMng" }) %>', { condition: 'DETAILED=1' }, { ACCGID: 'GID' })">选 ACCGID</button>
 <label>FCYNO <input name="FCYNO" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <pre id="out"></pre>

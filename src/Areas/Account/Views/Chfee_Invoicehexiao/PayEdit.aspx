@@ -33,12 +33,20 @@ function pick_CURR() { View.picker("CURR", '<%= Url.Action("GetCodeCurrencyList"
 function pick_CUSTOMERNAME() { View.picker("CUSTOMERNAME", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_BANK() { View.picker("BANK", '<%= Url.Action("GetBank", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function pick_OP() { View.picker("OP", '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "", dbname: View.col(loaded, "dbname") }); }
+// the chosen pay applications in the write-off's currency (CURR); where the action answers the other currencies'
+// rates, they are shown in "result", chosen there and AddPayBill is pressed again, which sends them (storeCurrExrate)
+var payList = null;
 function AddPayBill() {
-    var rows = View.need(View.last || "grid"); if (!rows) return;
-    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(rows), billcurr: View.val("a_AddPayBill_billcurr", loaded, "billcurr"), storeCurrExrate: JSON.stringify(rows) }, function (r) { if (r.Success || r.success) load(); });
+    var rates = null;
+    if (payList) { rates = View.need("result"); if (!rates) return; } else { payList = View.need("result"); if (!payList) return; }
+    View.post('<%= Url.Action("AddPayBill") %>', { billno: View.col(loaded, "billno"), paylist: JSON.stringify(payList), billcurr: View.val("a_AddPayBill_billcurr", loaded, "CURR"), storeCurrExrate: JSON.stringify(rates || []) }, function (r) {
+        var d = r.Data || r.data; if (d instanceof Array) { View.table("result", d); View.editable("result"); } else { payList = null; if (r.Success || r.success) load(); }
+    });
 }
+// the write-off's customer's pay applications (cm.CUSTOMERNAME of ch_fee_payapplication)
 function GetPayListData() {
-    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.key("BILLNO", View.col(loaded, "BILLNO")), sort: "" });
+    payList = null;
+    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.key("cm.CUSTOMERNAME", View.col(loaded, "CUSTOMERNAME")), sort: "" });
 }
 load();
 </script>
