@@ -28,7 +28,7 @@ namespace CalbeRo.Tests
         public void TwoChequesFromOneBookGetTwoNumbers()
         {
             var web = WebSession.Admin();
-            string currency = WebSession.Unique("Q", 6), start = "0" + (100000 + Math.Abs(Guid.NewGuid().GetHashCode()) % 800000);
+            string currency = WebSession.Unique("Q", 6), start = "0" + (100000 + Math.Abs(Guid.NewGuid().GetHashCode()) % 800000) / 10 * 10;   // a book of ten
             string post = "{\"name\":\"" + currency + "\",\"type\":\"0\",\"code\":\"" + currency + "\",\"start\":\"" + start + "\",\"end\":\"" + (start.Substring(0, 6) + "9")
                 + "\",\"comp\":\"C0000000-0000-0000-0000-000000000001\",\"creator\":\"U0000000-0000-0000-0000-000000000001\",\"CURRENCY\":\"" + currency + "\"}";
             Assert.Contains("\"result\":1", web.Get("cheque/ChequeBooksGridSource.aspx?handle=createCheque&post=" + Uri.EscapeDataString(post)));
