@@ -150,9 +150,10 @@ namespace CalbeRo.Tests
             string acc = WebSession.Unique("6601", 12), detail = WebSession.Unique("6602", 12), parent = Guid.NewGuid().ToString(), child = Guid.NewGuid().ToString();
             string start = Convert.ToString(WebSession.Scalar("SELECT TOP 1 GID FROM cw_design_startusing WHERE (ISDELETE = 0 OR ISDELETE IS NULL) ORDER BY STARTMONTH DESC"));
             WebSession.Execute("INSERT INTO cw_accitems (GID, ACCID, ACCNAME, DC, DETAILED, ISFCY, ISDEPTACC, ISEMPLACC, ISCORPACC, ISITEMACC) VALUES (@p0, @p1, N'管理费用', N'借', 1, 0, 1, 0, 0, 0)", Guid.NewGuid().ToString(), acc);
-            string gl = "INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, YEAR, MONTH, ISENABLE, PACCGID, STARTGID, ISFCY) VALUES (@p0, @p1, @p2, @p3, N'借', '2026', '01', 1, @p4, @p5, 1)";
-            WebSession.Execute(gl, parent, acc, "管理费用", false, "0", start);
-            WebSession.Execute(gl, child, detail, "办公费", true, parent, start);
+            string year = System.Text.RegularExpressions.Regex.Match(new MvcJob("MvcShipping/MsCwCurrencyRate").Call("GetACCDATE"), "\"data\": \"(\\d{4})-").Groups[1].Value;
+            string gl = "INSERT INTO cw_accitems_gl (GID, ACCID, ACCNAME, DETAILED, DC, YEAR, MONTH, ISENABLE, PACCGID, STARTGID, ISFCY) VALUES (@p0, @p1, @p2, @p3, N'借', @p6, '01', 1, @p4, @p5, 1)";
+            WebSession.Execute(gl, parent, acc, "管理费用", false, "0", start, year);
+            WebSession.Execute(gl, child, detail, "办公费", true, parent, start, year);
             WebSession.Execute("INSERT INTO cw_accitems_currency (GID, LINKGID, CURRENCY, CORPID) VALUES (@p0, @p1, 'USD', @p2)", Guid.NewGuid().ToString(), child, Demo);
 
             Assert.Contains("\"ACCIDNAME\":\"" + acc + "-管理费用\",\"DC\":\"借\"", call("GetAccitems", new[] { "condition", "ACCID='" + acc + "'" }));

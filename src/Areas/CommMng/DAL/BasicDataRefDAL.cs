@@ -463,11 +463,11 @@ namespace CalbeRo.Areas.CommMng.DAL
         }
 
         /// <summary>
-        /// 启用账套的明细科目
+        /// 启用账套的明细科目 (the chart of the books' year)
         /// </summary>
         public static List<CwAccitemsGlModel> GetCwAccitemsGl(string condition)
         {
-            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where DETAILED=1 and STARTGID='" + GetCwSTARTGID().Replace("'", "''") + "'";
+            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where DETAILED=1 and [YEAR]=SUBSTRING('" + GetACCDATE().Replace("'", "''") + "',1,4)";
             if (!string.IsNullOrEmpty(condition)) strSql += " and " + condition;
             return FillList<CwAccitemsGlModel>(strSql + " order by ACCID");
         }
@@ -477,7 +477,7 @@ namespace CalbeRo.Areas.CommMng.DAL
         /// </summary>
         public static List<CwAccitemsGlModel> GetCwAccitemsGlAll(string condition)
         {
-            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where STARTGID='" + GetCwSTARTGID().Replace("'", "''") + "'";
+            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where [YEAR]=SUBSTRING('" + GetACCDATE().Replace("'", "''") + "',1,4)";
             if (!string.IsNullOrEmpty(condition)) strSql += " and " + condition;
             return FillList<CwAccitemsGlModel>(strSql + " order by ACCID");
         }
