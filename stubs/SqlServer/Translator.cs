@@ -92,7 +92,13 @@ namespace SqlServerStandIn
                         && i + 1 < toks.Count && !string.IsNullOrEmpty(toks[i + 1].Text) && (char.IsLetter(toks[i + 1].Text[0]) || toks[i + 1].Text[0] == '_'))
                         sb.Append(' ');
                 }
-                if (after.TryGetValue(i, out var post)) foreach (var f in post) sb.Append(f());
+                if (after.TryGetValue(i, out var post))
+                {
+                    foreach (var f in post) sb.Append(f());
+                    // "'a'UNION": a cast put after the literal ("::citext") would run into the next word
+                    if (sb.Length > 0 && char.IsLetterOrDigit(sb[sb.Length - 1]) && i + 1 < toks.Count && !string.IsNullOrEmpty(toks[i + 1].Text) && (char.IsLetter(toks[i + 1].Text[0]) || toks[i + 1].Text[0] == '_'))
+                        sb.Append(' ');
+                }
             }
             return sb.ToString();
         }

@@ -116,7 +116,7 @@ namespace CalbeRo.Tests
             string bsno = WebSession.Unique("SV", 30);
             Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SERVICE1\",\"GID\":\"" + Guid.NewGuid() + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}",
                 "body", "[{\"GID\":\"\",\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\",\"STATUS\":\"完成\",\"WORK\":\"递单\"}]"));
-            Assert.Contains("未完成", job.Call("GetData", "handle", "edit", "BsNo", bsno, "OPField", "SERVICE1"));
+            Assert.Contains("\"STATUS\": \"进行中\"", job.Call("GetData", "handle", "edit", "BsNo", bsno, "OPField", "SERVICE1"));
             Assert.Contains("递单", job.Call("GetServiceDetailList", "BsNo", bsno, "OPField", "SERVICE1", "sort", ""));
             Assert.Contains(bsno, List(job, "BSNO='" + bsno + "'"));
             Assert.Contains(Ok, job.Call("Delete", "data", "{\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SERVICE1\"}"));

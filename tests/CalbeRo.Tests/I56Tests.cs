@@ -23,5 +23,21 @@ namespace CalbeRo.Tests
             string ordno = System.Text.RegularExpressions.Regex.Match(saved, "\"ORDNO\": \"(VOU\\w+)\"").Groups[1].Value;
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems_gl WHERE ORDNO = @p0 AND ACCID IN ('1002', '6001')", ordno)));
         }
+
+        // MsOpApplyService: a service opened from the list by its row (the Index sends the row's BSNO and OPFIELD), its
+        // list of the bill's values by its GID, and a STATUS change stored
+        [Fact]
+        public void AServiceRowIsOpenedAndItsStatusChangeIsStored()
+        {
+            var job = new MvcJob("MvcShipping/MsOpApplyService");
+            string bsno = WebSession.Unique("SV", 30), gid = Guid.NewGuid().ToString();
+            job.Web.Post("MvcShipping/MsOpApply/Save", new Dictionary<string, string> { { "opstatus", "add" },
+                { "data", "{\"BsNo\":\"" + bsno + "\",\"CustNo\":\"\",\"Mblno\":\"M" + bsno + "\",\"AccDate\":\"2024-06\",\"CustomerName\":\"测试客户\",\"CUSTOMNO\":\"" + bsno + "\"}" }, { "data2", "{}" }, { "body", "[]" } });
+            Assert.Contains("保存成功", job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"*\",\"OPFIELD\":\"SV1\",\"GID\":\"" + gid + "\",\"STATUS\":\"进行中\",\"SERVICE\":\"报检\"}", "body", "[]"));
+            Assert.Contains("\"STATUS\": \"进行中\"", job.Call("GetData", "handle", "edit", "BsNo", bsno, "OPField", "SV1"));
+            Assert.Contains("保存成功", job.Call("Save", "bsno", bsno, "data", "{\"BSNO\":\"" + bsno + "\",\"OPFIELD\":\"SV1\",\"GID\":\"" + gid + "\",\"STATUS\":\"完成\",\"SERVICE\":\"报检\"}", "body", "[]"));
+            Assert.Equal("完成", WebSession.Scalar("SELECT STATUS FROM op_apply_service WHERE BSNO = @p0", bsno));
+            Assert.Contains("\"MBLNO\": \"M" + bsno + "\"", job.Call("GetDataViewList", "start", "0", "limit", "20", "sort", "", "condition", "s.GID='" + gid + "'"));
+        }
     }
 }

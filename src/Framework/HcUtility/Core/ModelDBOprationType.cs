@@ -76,7 +76,6 @@ namespace HcUtility.Core
         /// <summary>Finds the row for an update or a delete.</summary>
         Where = 8,
         WHERE = Where,
-        SelectWhere = Where,
         SpecialWhere = Where,
         Equal = Where,
         EQ = Where,
@@ -100,6 +99,8 @@ namespace HcUtility.Core
         /// <summary>Every statement: inserted, updated and read.</summary>
         All = Insert | Update | Select,
         ALL = All,
+        /// <summary>A column that the lists also filter by (op_apply_service's STATUS): stored and changed like any other; a key only where IsPrimary says so.</summary>
+        SelectWhere = All,
         ReadOnly_Insert_Update = All,
         AllAble = All,
         AllOprationType = All,

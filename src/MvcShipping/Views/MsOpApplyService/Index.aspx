@@ -25,7 +25,7 @@
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&BsNo=" + encodeURIComponent(View.read("qargs").BsNo || "") + "&OPField=" + encodeURIComponent(View.read("qargs").OPField || ""); }
+function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&BsNo=" + encodeURIComponent(row.BSNO) + "&OPField=" + encodeURIComponent(row.OPFIELD); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_GetViewData() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetViewData"); if (!f.BsNo) f.BsNo = rows[0].BSNO; View.post('<%= Url.Action("GetViewData") %>', f, shown); }
