@@ -39,5 +39,22 @@ namespace CalbeRo.Tests
             Assert.Equal("完成", WebSession.Scalar("SELECT STATUS FROM op_apply_service WHERE BSNO = @p0", bsno));
             Assert.Contains("\"MBLNO\": \"M" + bsno + "\"", job.Call("GetDataViewList", "start", "0", "limit", "20", "sort", "", "condition", "s.GID='" + gid + "'"));
         }
+
+        // MsOpAirn's cargo as its Edit sends it: new rows keyed "*" (the save gives them the bill's BSNO) are stored,
+        // and a row put in the delete list is deleted
+        [Fact]
+        public void TwoCargoRowsOfAnAirBillAreStoredAndOneDeleted()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn");
+            string mblno = WebSession.Unique("MB"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string bill = job.Call("Save", "opstatus", "add", "data", "{\"MBLNO\":\"" + mblno + "\",", "data2", "{\"CUSTOMERNAME\":\"测试客户\",", "data3", "\"REMARK\":\"\"}", "CargoBody", "[]", "CargoDelBody", "[]");
+            string bsno = System.Text.RegularExpressions.Regex.Match(bill, "\"BSNO\": \"([^\"]+)\"").Groups[1].Value;
+            Func<string, string, string> row = (gid, name) => "{\"GID\":\"" + gid + "\",\"BSNO\":\"*\",\"CARGONAME\":\"" + name + "\",\"BOXCOUNT\":\"10\"}";
+            string head = "{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mblno + "\",";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", head, "data2", "\"CUSTOMERNAME\":\"测试客户\",", "data3", "\"REMARK\":\"\"}", "CargoBody", "[" + row(first, "纸箱") + "," + row(second, "木箱") + "]", "CargoDelBody", "[]"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM OP_AIRN_CARGO WHERE BSNO = @p0", bsno)));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", head, "data2", "\"CUSTOMERNAME\":\"测试客户\",", "data3", "\"REMARK\":\"\"}", "CargoBody", "[]", "CargoDelBody", "[{\"GID\":\"" + first + "\",\"BSNO\":\"" + bsno + "\"}]"));
+            Assert.Equal(second, WebSession.Scalar("SELECT GID FROM OP_AIRN_CARGO WHERE BSNO = @p0", bsno));
+        }
     }
 }

@@ -11,16 +11,16 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
-<table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { BSNO: loaded.GID, GID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { BSNO: '*', GID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button><button type="button" onclick="View.delRows('t_GetBodyList')">删行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["GID", "CUSTCODE", "CUSTOMERNAME", "RTYPE", "FIRSTCODE", "STARTNO", "ENDNO", "RCOUNT", "ISBAOCANG", "DEPTGID", "OP", "OPDATE", "REMARK", "STATUS", "TimeMark"]);
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["GID", "BSNO", "CUSTOMERNAME", "FIRSTCODE", "RECEIPTNO", "RTYPE", "ISBAOCANG", "RSTATUS", "OP", "OPDATE", "REMARK", "ISWMS", "TOTALNO"]);
-function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
+function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.GID) }, function (a) { View.table("t_GetBodyList", View.found(a)); document.getElementById("t_GetBodyList").deleted = []; }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), DetailDelBody: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = ""; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetBodyList").deleted || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTOMERNAME", "CUSTCODE", "RTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
