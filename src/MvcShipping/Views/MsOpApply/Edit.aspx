@@ -10,6 +10,7 @@
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
+<table id="r_GetBodyList"></table><button type="button" onclick="addGoods()">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button><button type="button" onclick="View.delRows('t_GetBodyList')">删行</button>
 <h3>Get56CDCSTATUSList</h3><div>
 <button type="button" onclick="load_Get56CDCSTATUSList()">Get56CDCSTATUSList</button>
 </div><table id="t_Get56CDCSTATUSList" border="1"></table>
@@ -19,12 +20,15 @@ View.form("fields", ["BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", 
 View.billPicks("fields");
 // The business type (BSTYPE, enum 96004 as its list names it) chosen from the enum's values.
 View.choice("BSTYPE", '<%= Url.Action("GetTSysEnumValueList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "LangID=0 and EnumTypeID=96004" }, "EnumValueID", "EnumValueName");
+// the goods (SaveDetail stores the list sent: a row keyed BsNo * is added under the next SerialNo, a row left out is deleted)
+View.rowForm("t_GetBodyList", "r_GetBodyList", ["SerialNo", "GoodsCode", "GoodsName", "Pkgs", "Price", "Total", "Currency", "Remark"]);
+function addGoods() { var rows = document.getElementById("t_GetBodyList").rowsData || [], n = 0; for (var i = 0; i < rows.length; i++) n = Math.max(n, Number(rows[i].SerialNo) || 0); document.getElementById("r_GetBodyList").querySelector("[name=SerialNo]").value = ""; View.addFormRow("t_GetBodyList", "r_GetBodyList", { BsNo: "*", SerialNo: n + 1 }); }
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { BsNo: loaded.BSNO }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function load_Get56CDCSTATUSList() { if (loaded) View.fetch('<%= Url.Action("Get56CDCSTATUSList") %>', { mblno: loaded.MBLNO, bsno: loaded.BSNO }, function (a) { View.table("t_Get56CDCSTATUSList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_Get56CDCSTATUSList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
