@@ -56,5 +56,19 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", head, "data2", "\"CUSTOMERNAME\":\"测试客户\",", "data3", "\"REMARK\":\"\"}", "CargoBody", "[]", "CargoDelBody", "[{\"GID\":\"" + first + "\",\"BSNO\":\"" + bsno + "\"}]"));
             Assert.Equal(second, WebSession.Scalar("SELECT GID FROM OP_AIRN_CARGO WHERE BSNO = @p0", bsno));
         }
+
+        // MsOpAirn_Freight: a new plan is saved under the GID that its Save gives it (the Edit sends none and keeps the
+        // record the Save answers), so saving it again changes that record
+        [Fact]
+        public void ANewFreightPlanSavedTwiceIsOneRecord()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAirn_Freight");
+            string plan = WebSession.Unique("计划");
+            string saved = job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"\",\"DESCRIPTION\":\"" + plan + "\",\"CUSTOMERNAME\":\"测试客户\"}", "CargoBody", "[]", "CargoDelBody", "[]");
+            string gid = System.Text.RegularExpressions.Regex.Match(saved, "\"GID\": \"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal(gid, WebSession.Scalar("SELECT GID FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", plan));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"DESCRIPTION\":\"" + plan + "\",\"CUSTOMERNAME\":\"测试客户\",\"AREA\":\"华东\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
+            Assert.Equal("华东", WebSession.Scalar("SELECT AREA FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", plan));
+        }
     }
 }

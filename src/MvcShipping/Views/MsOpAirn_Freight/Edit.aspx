@@ -14,7 +14,7 @@ View.form("fields", ["GID", "DESCRIPTION", "CUSTCODE", "CUSTOMERNAME", "AREA", "
 function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = ""; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), CargoBody: "[]", CargoDelBody: "[]" }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTOMERNAME", "DESCRIPTION", "CUSTCODE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }

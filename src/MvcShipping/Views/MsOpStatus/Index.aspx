@@ -31,13 +31,13 @@ function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("ST_ID", row.ST_ID); }
 var handle = "add", loaded = null;
 View.form("fields", ["ST_ID", "BSNO", "STATUS", "ISCOMP", "COMPTIME", "COMPOP", "INPUTBY", "INPUTTIME", "ORDNO", "REMARK", "STATUS_OPSEAE"]);
-function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.post('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
+function load(h, cond) { handle = h; var f = {}; f.handle = h; f.condition = cond; View.fetch('<%= Url.Action("GetData") %>', f, function (r) { loaded = View.record(r); View.fill("fields", loaded); }); }
 // GetData answers the first status for an empty condition: a new status starts from an empty form (ISCOMP true or false).
 function add() { handle = "add"; loaded = { ST_ID: "", BSNO: "*", ISCOMP: false, ORDNO: 0 }; var inputs = document.getElementById("fields").getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = View.text(loaded[inputs[i].name]); }
 function openRow(row) { load("edit", keyOf(row), row); }
 // A new status (BSNO *) goes in under the bill chosen above; a listed one keeps its own BSNO.
 function query() { View.fetch('<%= Url.Action("GetListData") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
-function save() { var rec = View.entered("fields", loaded), bill = rec.BSNO && rec.BSNO !== "*" ? rec.BSNO : View.read("p_bill").bsno; if (handle === "add") rec.BSNO = "*"; View.post('<%= Url.Action("Save") %>', { bsno: bill, body: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ST_ID", ["BSNO", "STATUS", "ISCOMP"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+function save() { var rec = View.entered("fields", loaded), bill = rec.BSNO && rec.BSNO !== "*" ? rec.BSNO : View.read("p_bill").bsno; if (handle === "add") rec.BSNO = "*"; View.post('<%= Url.Action("Save") %>', { bsno: bill, body: JSON.stringify([rec]) }, function (r) { if (r.Success !== false && r.success !== false && rec.BSNO === "*") load("edit", View.key("BSNO", bill) + " and " + View.key("STATUS", rec.STATUS || "")); query(); }); }   // Save answers no record: a new status is read back by its bill and status
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&st_id=" + encodeURIComponent(rows[0].ST_ID) : "?handle=add"); }

@@ -27,7 +27,8 @@ load(handle, View.query("condition"));
 function save() {
     var d = View.entered("fields", loaded);
     View.post(wms + "SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
-        if (r.Success || r.success) { handle = "edit"; load("edit", d.GID ? View.key("GID", d.GID) : View.key("BSNO", d.BSNO)); }
+        var s = View.record(r) || d;   // the stored issue (a new one gets its GID and BSNO from the save)
+        if (r.Success || r.success) { handle = "edit"; load("edit", s.GID ? View.key("GID", s.GID) : View.key("BSNO", s.BSNO)); }
     });
 }
 </script>
