@@ -70,5 +70,20 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"GID\":\"" + gid + "\",\"DESCRIPTION\":\"" + plan + "\",\"CUSTOMERNAME\":\"测试客户\",\"AREA\":\"华东\"}", "CargoBody", "[]", "CargoDelBody", "[]"));
             Assert.Equal("华东", WebSession.Scalar("SELECT AREA FROM OpAirn_FreightPLAN WHERE DESCRIPTION = @p0", plan));
         }
+
+        // MsOpAiri's FenList: a house bill keyed MASTERNO * (a BSNO of its own) is made under the master, and its
+        // house bill number given again is refused
+        [Fact]
+        public void AHouseBillIsMadeUnderAMasterAndItsNumberNotRepeated()
+        {
+            var job = new MvcJob("MvcShipping/MsOpAiri");
+            string master = WebSession.Unique("AI", 30), house = Guid.NewGuid().ToString(), hblno = WebSession.Unique("H");
+            WebSession.Execute("INSERT INTO op_airi (BSNO, MASTERNO, MBLNO, CUSTNO, CUSTOMERNAME, CORPID, ACCDATE, ETA, BSDATE, CREATETIME, BSSTATUS, FEESTATUS) VALUES (@p0, @p0, @p0, @p0, N'测试客户', 'C0000000-0000-0000-0000-000000000001', '2024-06', '2024-06-01', '2024-06-01', '2024-06-01', 0, 0)", master);
+            Func<string, string> fen = gid => "[{\"BSNO\":\"" + gid + "\",\"MASTERNO\":\"*\",\"CUSTNO\":\"\",\"HBLNO\":\"" + hblno + "\",\"CUSTOMERNAME\":\"测试客户\",\"ACCDATE\":\"2024-06\",\"ETA\":\"2024-06-01\"}]";
+            Assert.Contains("\"Success\": true", job.Call("SaveFen", "bsno", master, "fenbody", fen(house)));
+            Assert.Contains(hblno, job.Call("GetFenList", "start", "0", "limit", "20", "sort", "", "condition", "MASTERNO='" + master + "'"));
+            Assert.Equal(master, WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", house));
+            Assert.Contains("分提单号重复", job.Call("SaveFen", "bsno", master, "fenbody", fen(Guid.NewGuid().ToString())));
+        }
     }
 }

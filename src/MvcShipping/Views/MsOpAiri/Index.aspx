@@ -37,7 +37,6 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
-<fieldset id="p_SaveFen"><legend>SaveFen</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveFen()">SaveFen</button></fieldset>
 <span id="p_DeleteFen"><button type="button" onclick="act_DeleteFen()">DeleteFen</button></span>
 <span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
@@ -56,7 +55,6 @@ function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
-function act_SaveFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveFen"); if (!f.bsno) f.bsno = rows[0].BSNO; f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("SaveFen") %>', f, query); }
 function act_DeleteFen() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteFen?")) return; var f = View.read("p_DeleteFen"); f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("DeleteFen") %>', f, query); }
 function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
