@@ -14,7 +14,6 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<span id="p_GetBodyList"><button type="button" onclick="act_GetBodyList()">GetBodyList</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>USERID <input name="USERID" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
 <table id="res" border="1"></table>
@@ -25,7 +24,6 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetBodyList() { var f = View.read("p_GetBodyList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetBodyList") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>

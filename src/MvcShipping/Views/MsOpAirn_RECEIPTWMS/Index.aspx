@@ -14,7 +14,6 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_MakeDetail"><legend>MakeDetail</legend><label>BSNO <input name="BSNO" /></label> <button type="button" onclick="act_MakeDetail()">MakeDetail</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -24,7 +23,6 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_MakeDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_MakeDetail"); f.DetailBody = JSON.stringify(rows); f.DetailDelBody = JSON.stringify(rows); View.post('<%= Url.Action("MakeDetail") %>', f, query); }
 query();
 </script>
 </asp:Content>

@@ -28,7 +28,6 @@
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_GetENTERPLIST"><button type="button" onclick="act_GetENTERPLIST()">GetENTERPLIST</button></span>
-<span id="p_PiliangServiceFee"><button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button></span>
 <span id="p_Refresh56CDCSTATUSList"><button type="button" onclick="act_Refresh56CDCSTATUSList()">Refresh56CDCSTATUSList</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -44,7 +43,6 @@ function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = 
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_GetENTERPLIST() { var f = View.read("p_GetENTERPLIST"); View.post('<%= Url.Action("GetENTERPLIST") %>', f, shown); }
-function act_PiliangServiceFee() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_PiliangServiceFee"); f.bill = JSON.stringify(rows); f.fee = JSON.stringify(rows); View.post('<%= Url.Action("PiliangServiceFee") %>', f, query); }
 function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
 query();
 </script>

@@ -24,7 +24,6 @@
 <span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
 <span id="p_GetData"><button type="button" onclick="act_GetData()">GetData</button></span>
 <span id="p_GetYardData"><button type="button" onclick="act_GetYardData()">GetYardData</button></span>
-<span id="p_GetTruckList"><button type="button" onclick="act_GetTruckList()">GetTruckList</button></span>
 <span id="p_GetTruckData"><button type="button" onclick="act_GetTruckData()">GetTruckData</button></span>
 <span id="p_GetSurData"><button type="button" onclick="act_GetSurData()">GetSurData</button></span>
 <span id="p_GetChangeData"><button type="button" onclick="act_GetChangeData()">GetChangeData</button></span>
@@ -52,7 +51,6 @@ function openView(name, u) { var rows = View.chosen("grid"); location.href = u +
 function act_GetListData() { var f = View.read("p_GetListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetListData") %>', f, shown); }
 function act_GetData() { var f = View.read("p_GetData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetData") %>', f, shown); }
 function act_GetYardData() { var f = View.read("p_GetYardData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetYardData") %>', f, shown); }
-function act_GetTruckList() { var f = View.read("p_GetTruckList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetTruckList") %>', f, shown); }
 function act_GetTruckData() { var f = View.read("p_GetTruckData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetTruckData") %>', f, shown); }
 function act_GetSurData() { var f = View.read("p_GetSurData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSurData") %>', f, shown); }
 function act_GetChangeData() { var f = View.read("p_GetChangeData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetChangeData") %>', f, shown); }

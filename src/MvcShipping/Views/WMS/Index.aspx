@@ -17,7 +17,6 @@
 <span id="p_GetWMSOUTList"><button type="button" onclick="act_GetWMSOUTList()">GetWMSOUTList</button></span>
 <fieldset id="p_GetWMSOUTData"><legend>GetWMSOUTData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetWMSOUTData()">GetWMSOUTData</button></fieldset>
 <span id="p_GetWMSINList"><button type="button" onclick="act_GetWMSINList()">GetWMSINList</button></span>
-<fieldset id="p_GetWMSOUTDetailList"><legend>GetWMSOUTDetailList</legend><label>WMSOUTBSNO <input name="WMSOUTBSNO" /></label> <label>ASSOCIATEDNO <input name="ASSOCIATEDNO" /></label> <label>ONLYINWMSOUT <input name="ONLYINWMSOUT" /></label> <button type="button" onclick="act_GetWMSOUTDetailList()">GetWMSOUTDetailList</button></fieldset>
 <span id="p_GetWMSRATE"><button type="button" onclick="act_GetWMSRATE()">GetWMSRATE</button></span>
 <span id="p_GetWMSRATEDetailList"><button type="button" onclick="act_GetWMSRATEDetailList()">GetWMSRATEDetailList</button></span>
 <fieldset id="p_SaveRate"><legend>SaveRate</legend><label>BSNONAME <input name="BSNONAME" /></label> <label>BSNO <input name="BSNO" /></label> <button type="button" onclick="act_SaveRate()">SaveRate</button></fieldset>
@@ -52,7 +51,6 @@ document.getElementById("grid").onopen = openRow;
 function act_GetWMSOUTList() { var f = View.read("p_GetWMSOUTList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSOUTList") %>', f, shown); }
 function act_GetWMSOUTData() { var f = View.read("p_GetWMSOUTData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSOUTData") %>', f, shown); }
 function act_GetWMSINList() { var f = View.read("p_GetWMSINList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSINList") %>', f, shown); }
-function act_GetWMSOUTDetailList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetWMSOUTDetailList"); f.start = 0; f.limit = 1000; f.sort = ""; if (!f.ASSOCIATEDNO) f.ASSOCIATEDNO = rows[0].ASSOCIATEDNO; f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSOUTDetailList") %>', f, shown); }
 function act_GetWMSRATE() { var f = View.read("p_GetWMSRATE"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSRATE") %>', f, shown); }
 function act_GetWMSRATEDetailList() { var f = View.read("p_GetWMSRATEDetailList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetWMSRATEDetailList") %>', f, shown); }
 function act_SaveRate() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveRate"); f.WMSRATEBody = JSON.stringify(rows); f.WMSRATEBodyDel = JSON.stringify(rows); View.post('<%= Url.Action("SaveRate") %>', f, query); }
