@@ -467,9 +467,12 @@ namespace CalbeRo.Areas.CommMng.DAL
         /// </summary>
         public static List<CwAccitemsGlModel> GetCwAccitemsGl(string condition)
         {
-            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where DETAILED=1 and [YEAR]=SUBSTRING('" + GetACCDATE().Replace("'", "''") + "',1,4)";
+            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where DETAILED=1 and [YEAR]=SUBSTRING(@ACCDATE,1,4)";
             if (!string.IsNullOrEmpty(condition)) strSql += " and " + condition;
-            return FillList<CwAccitemsGlModel>(strSql + " order by ACCID");
+            Database db = DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand(strSql + " order by ACCID");
+            db.AddInParameter(cmd, "@ACCDATE", DbType.String, GetACCDATE());
+            return FillList<CwAccitemsGlModel>(db, cmd);
         }
 
         /// <summary>
@@ -477,9 +480,12 @@ namespace CalbeRo.Areas.CommMng.DAL
         /// </summary>
         public static List<CwAccitemsGlModel> GetCwAccitemsGlAll(string condition)
         {
-            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where [YEAR]=SUBSTRING('" + GetACCDATE().Replace("'", "''") + "',1,4)";
+            string strSql = "select *,ACCIDNAME=(ACCID+'-'+ACCNAME) from cw_accitems_gl where [YEAR]=SUBSTRING(@ACCDATE,1,4)";
             if (!string.IsNullOrEmpty(condition)) strSql += " and " + condition;
-            return FillList<CwAccitemsGlModel>(strSql + " order by ACCID");
+            Database db = DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand(strSql + " order by ACCID");
+            db.AddInParameter(cmd, "@ACCDATE", DbType.String, GetACCDATE());
+            return FillList<CwAccitemsGlModel>(db, cmd);
         }
 
         public static List<CwAccitemsGlModel> GetCwAccitems(string condition)
