@@ -4038,7 +4038,7 @@ GO
 CREATE TABLE [dbo].[op_railway_tracking] (
     [TK_ID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] decimal(18,4) NULL,
+    [SORTNO] int NULL,
     [INPUTBY] nvarchar(200) NULL,
     [INPUTDATE] datetime NULL,
     [TRACKDATE] datetime NULL,

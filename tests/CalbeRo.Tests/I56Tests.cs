@@ -85,5 +85,22 @@ namespace CalbeRo.Tests
             Assert.Equal(master, WebSession.Scalar("SELECT MASTERNO FROM op_airi WHERE BSNO = @p0", house));
             Assert.Contains("分提单号重复", job.Call("SaveFen", "bsno", master, "fenbody", fen(Guid.NewGuid().ToString())));
         }
+
+        // MsOpRailway's Edit: the bill's Save stores the containers it sends (op_ctn, replaced by the list: new rows with a
+        // CTN_ID of their own) and its new tracking row keyed BSNO * under the bill; a container left out is gone
+        [Fact]
+        public void TwoContainersOfARailwayBillAreStoredAndOneLeftOut()
+        {
+            var job = new MvcJob("MvcShipping/MsOpRailway");
+            string bsno = WebSession.Unique("RW", 30), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            Func<string, string, string> ctn = (id, no) => "{\"CTN_ID\":\"" + id + "\",\"BSNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + no + "\",\"KGS\":1000}";
+            string bill = "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"ACCDATE\":\"2024-06\",\"CUSTOMERNAME\":\"测试客户\"}";
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", bill, "data2", "{}",
+                "body", "[{\"BSNO\":\"*\",\"SORTNO\":\"1\",\"ACTIVITY\":\"发车\",\"TRACKDATE\":\"2024-06-01\"}]", "ctnbody", "[" + ctn(first, "TGHU0000001") + "," + ctn(second, "TGHU0000002") + "]"));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_ctn WHERE BSNO = @p0", bsno)));
+            Assert.Equal("发车", WebSession.Scalar("SELECT ACTIVITY FROM op_railway_tracking WHERE BSNO = @p0", bsno));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", bill, "data2", "{}", "body", "[]", "ctnbody", "[" + ctn(second, "TGHU0000002") + "]"));
+            Assert.Equal(second, WebSession.Scalar("SELECT CTN_ID FROM op_ctn WHERE BSNO = @p0", bsno));
+        }
     }
 }

@@ -355,7 +355,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 if (result.Success)
                 {
                     result = MsOpRailwayDAL.SaveTrackingDetail(bsno, dtItem, Convert.ToString(Session["SHOWNAME"]));
-                    result = MsOpRailwayDAL.SaveCtnDetail(bsno, lstctn, Convert.ToString(Session["SHOWNAME"]));
+                    if (result.Success) result = MsOpRailwayDAL.SaveCtnDetail(bsno, lstctn, Convert.ToString(Session["SHOWNAME"]));
                 }
                 var serializedDt = new JsonResponse
                 {

@@ -10,15 +10,31 @@
 <h3>GetCustomRefList</h3><div>
 <button type="button" onclick="load_GetCustomRefList()">GetCustomRefList</button>
 </div><table id="t_GetCustomRefList" border="1"></table>
+<h3>集装箱 (op_ctn: the bill's Save replaces them with this list)</h3><div id="ctnBox"></div>
+<h3>动态跟踪 (GetBodyTrackingList)</h3><table id="t_track" border="1"></table><table id="r_track"></table>
+<button type="button" onclick="newTrack()">新行</button><button type="button" onclick="View.setRow('t_track', 'r_track')">改行</button><button type="button" onclick="delTrack()">删行</button>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "CREATETIME", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "TRANSNO", "TRAINNO", "TRANSTYPE", "BLTYPE", "TRANSDIRECT", "CARRIER", "PLACELOADID", "PlACERECEIPT", "PLACELOAD", "PLACELOADENAME", "DESTINATIONID", "DESTINATION", "DESTINATIONENAME", "DESTINATIONDETAIL", "PLACETRANSITID", "PLACETRANSIT", "PLACETRANSITENAME", "SETOUTDATE", "TRAINREPORTDATE", "TRAINDAY", "STATIONTIME", "ETA", "PREVESSEL", "PREVOY", "VESSELDAY", "CUSTOMDATE", "CUSTOMCLEARDATE", "CUSTOMTRANSITCORP", "REPLACEDOCDATE", "SHENCODE", "CODESTATUS", "SHENCODETIME", "GIVECODETIME", "ARRIVEPLACETRANSIT", "SETOUTPLACETRANSIT", "TRANSITDAY", "RETRAINNO", "FRPLACETRANSITID", "FRPLACETRANSIT", "ARRIVEFRPLACETRANSIT", "ARRIVALDATE", "RECTNTYPE", "RECTNDATE", "ONROADDATE", "ONROADPLACE", "RETURNCTNCORP", "RETURNDATE", "RECEIVECTNDATE", "RECEIVEYARD", "CTNSOURCE", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "FRSEALNO", "PKGS", "KINDPKGS", "CBM", "GOODSNAME", "KGS", "CTNWEIGHT", "ORDERNO", "ISVOU", "VOUNO", "REMARK", "DOC", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "ISPRINTPR"]);
 View.billPicks("fields");
 function load_GetCustomRefList() { if (loaded) View.fetch('<%= Url.Action("GetCustomRefList") %>', { bsno: loaded.BSNO }, function (a) { View.table("t_GetCustomRefList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetCustomRefList(); }
+// Containers: listed by the bill's BSNO (op_ctn, as MsOpSeae's GetBodyList reads it), sent whole as Save's ctnbody.
+View.subList("ctnBox", "t_ctn", ["CTN_ID", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "CBM", "TAREWEIGHT", "REMARK"], { BSNO: "*", get CTN_ID() { return View.guid(); } });
+function load_ctn() { if (loaded) View.fetch('<%= Url.Action("GetBodyList", "MsOpSeae") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_ctn", View.found(a)); }); }
+// Tracking rows: a new one is keyed BSNO * (SaveTrackingDetail inserts it under the bill, the others are updated by TK_ID)
+// and needs a SORTNO; a stored one is deleted at once by DeleteTrackingDetail.
+View.rowForm("t_track", "r_track", ["TK_ID", "SORTNO", "TRACKDATE", "TRAINNO", "FRTRAINNO", "CNTRNO", "SEALNO", "EFCNTR", "ACTIVITY", "LOCATION", "LOCATIONID", "DISTANCE", "DISTANCEDEST", "REMARK"]);
+function load_track() { if (loaded) View.fetch('<%= Url.Action("GetBodyTrackingList") %>', { condition: View.key("BSNO", loaded.BSNO), isfirst: false }, function (a) { View.table("t_track", View.found(a)); }); }
+function newTrack() { var n = document.querySelector("#r_track [name=SORTNO]"); if (n.value === "") n.value = (document.getElementById("t_track").rowsData || []).length + 1; View.addFormRow("t_track", "r_track", { BSNO: "*", TK_ID: "" }); }
+function delTrack() {
+    var t = document.getElementById("t_track"), gone = View.need("t_track"); if (!gone) return;
+    var rest = function () { View.table("t_track", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); };
+    if (gone[0].BSNO === "*") rest(); else View.post('<%= Url.Action("DeleteTrackingDetail") %>', { body: JSON.stringify(gone[0]) }, load_track);
+}
+function subs() { if (handle !== "edit") return; load_GetCustomRefList(); load_ctn(); load_track(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: "[]", ctnbody: "[]" }, function (r) {
+    var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_track")), ctnbody: JSON.stringify(View.rowsOf("t_ctn")) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
