@@ -10,6 +10,9 @@
 <h3>GetBillList</h3><div>
 <button type="button" onclick="load_GetBillList()">GetBillList</button>
 </div><table id="t_GetBillList" border="1"></table>
+<h3>GetFreightList</h3><div>
+<button type="button" onclick="load_GetFreightList()">GetFreightList</button>
+</div><table id="t_GetFreightList" border="1"></table>
 <h3>GetCargoList</h3><div>
 <button type="button" onclick="load_GetCargoList()">GetCargoList</button>
 </div><table id="t_GetCargoList" border="1"></table>
@@ -21,7 +24,9 @@ View.billPicks("fields", ["VESSEL", "VOYNO"]); // an air bill's VESSEL and VOYNO
 function load_GetBillList() { if (loaded) View.fetch('<%= Url.Action("GetBillList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBillList", View.found(a)); }); }
 View.rowForm("t_GetCargoList", "r_GetCargoList", ["GID", "BSNO", "SEQUENCE", "CARGOGID", "CARGO_CODE", "CARGONAME", "BOXCOUNT", "M_WEIGHT", "WEIGHT", "CBM", "CBM_REMARK", "PRICETYPE", "PRICE", "AMOUNT", "PRICE_2", "AMOUNT_2", "PACKAGE", "TH1", "TH2"]);
 function load_GetCargoList() { if (loaded) View.fetch('<%= Url.Action("GetCargoList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetCargoList", View.found(a)); document.getElementById("t_GetCargoList").deleted = []; }); }
-function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetCargoList(); }
+// The freight plans' rates (OpAirn_Freight_Detail) for the bill's customer, to its port of discharge where it has one.
+function load_GetFreightList() { if (loaded) View.fetch('<%= Url.Action("GetFreightList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("P.CUSTOMERNAME", loaded.CUSTOMERNAME) + (loaded.PORTDISCHARGEID ? " and " + View.key("D.PORTDISCHARGEID", loaded.PORTDISCHARGEID) : "") }, function (a) { View.table("t_GetFreightList", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; load_GetBillList(); load_GetFreightList(); load_GetCargoList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); if (handle === "add" && View.query("BLTYPE")) document.getElementById("f_BLTYPE").value = View.query("BLTYPE"); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 3); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], CargoBody: JSON.stringify(document.getElementById("t_GetCargoList").rowsData || []), CargoDelBody: JSON.stringify(document.getElementById("t_GetCargoList").deleted || []) }, function (r) {
