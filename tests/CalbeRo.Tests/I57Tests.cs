@@ -155,7 +155,7 @@ namespace CalbeRo.Tests
             Assert.Contains("id=(select max(id) from import_payment)", payment.View("Edit?handle=add"));
             string remark = WebSession.Unique("PAY");
             Assert.Contains("\"Success\": true", payment.Call("Save", "PaymentBody", "[{\"GID\":\"\",\"REMARK\":\"" + remark + "\",\"DHF\":5}]", "PaymentDelBody", "[]"));
-            string stored = payment.Call("GetDataList", "start", "0", "limit", "1", "sort", "", "condition", "id=(select max(id) from import_payment)");
+            string stored = payment.Call("GetDataList", "start", "0", "limit", "1", "sort", "", "condition", "remark='" + remark + "'");   // GroupKTests puts a payment of its own id in
             string gid = System.Text.RegularExpressions.Regex.Match(stored, "\"GID\":\\s*\"([^\"]*)\"").Groups[1].Value;
             Assert.Contains(remark, stored);
             Assert.Contains("\"Success\": true", payment.Call("Save", "PaymentBody", "[{\"GID\":\"" + gid + "\",\"REMARK\":\"" + remark + "\",\"DHF\":6}]", "PaymentDelBody", "[]"));
