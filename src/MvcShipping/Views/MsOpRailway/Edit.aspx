@@ -6,6 +6,7 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="if (handle === 'edit') location.href = '<%= Url.Action("BillEdit") %>?bsno=' + encodeURIComponent(loaded.BSNO)">运单 (BillEdit)</button>
 <pre id="out"></pre>
 <h3>GetCustomRefList</h3><div>
 <button type="button" onclick="load_GetCustomRefList()">GetCustomRefList</button>
