@@ -391,6 +391,20 @@ View.delSaved = function (tableId, url, done) {
 };
 
 // --- r2l ---
+// The chosen row's key as a condition (name = the row's col): with none chosen, a key on "" (no rows),
+// or, with all, no condition (every row). Account's lists send it for their chosen application or customer.
+View.chosenKey = function (tableId, name, col, all) {
+    var row = View.chosen(tableId)[0];
+    return row || !all ? View.key(name, View.col(row, col)) : "";
+};
+// A new row of a table keyed BillNo, SerialNo: numbered after the list's highest SerialNo (its rows and those deleted unsaved).
+View.addSerialRow = function (tableId, cols) {
+    var t = document.getElementById(tableId), n = 0;
+    (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); });
+    View.addRow(tableId, cols);
+    t.rowsData[t.rowsData.length - 1].SerialNo = n + 1;
+    View.table(tableId, t.rowsData); View.editable(tableId);
+};
 // An application's AddBill: the fees chosen in its fee list (feesql f.GID in (their CH_IDs)); where the
 // action answers the rates of the other currencies, they are shown in "result" (EXRATE typed), chosen there
 // and AddBill is pressed again, which sends them (storeCurrExrate); fee rows (a CH_ID, EXRATE 0) are fees, not rates.

@@ -65,8 +65,8 @@ namespace CalbeRo.Tests
         public void ATruckBillKeepsTwoFeesAndTwoContainers()
         {
             var job = new MvcJob("TruckMng/ValreRelBs");
-            Assert.Contains("SerialNo = n + 1", job.Web.Get("TruckMng/ValreRelBs/Edit?handle=add"));
-            Assert.Contains("SerialNo = n + 1", job.Web.Get("TruckMng/ValreRelBs_HT/Edit?handle=add"));
+            Assert.Contains("View.addSerialRow(", job.Web.Get("TruckMng/ValreRelBs/Edit?handle=add"));
+            Assert.Contains("View.addSerialRow(", job.Web.Get("TruckMng/ValreRelBs_HT/Edit?handle=add"));
             string mbl = WebSession.Unique("B53"), bill = Field(SaveBill(job, mbl), "BillNo");
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelBsCtn WHERE BillNo=@p0", bill)));
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelBsFixed WHERE BillNo=@p0", bill)));
@@ -115,7 +115,7 @@ namespace CalbeRo.Tests
             var web = new MvcJob("TruckMng/ValreRelBs").Web;   // dispatches are made from the bills (派车)
             Assert.Contains("billno: View.col(loaded, \"GId\")", web.Get("TruckMng/ValreRelPc/Edit?handle=add"));
             foreach (string v in new[] { "ValreRelPc", "ValreRelDjPc", "KfCg", "MsKfJh", "MsKfLy", "MsKfWx", "ValreRelCk", "ValreRelRk" })
-                Assert.Contains("SerialNo = n + 1", web.Get("TruckMng/" + v + "/Edit?handle=add"));
+                Assert.Contains("View.addSerialRow(", web.Get("TruckMng/" + v + "/Edit?handle=add"));
             string gid = Field(web.Post("TruckMng/ValreRelPc/Save", new System.Collections.Generic.Dictionary<string, string> { { "opstatus", "add" },
                 { "data", "{\"MblNo\":\"" + WebSession.Unique("F53") + "\"}" }, { "ctnbody", "[]" }, { "ctndelbody", "[]" }, { "chfeebody", "[]" }, { "chfeedelbody", "[]" },
                 { "fixbody", "[{\"SerialNo\":1,\"FeeTypeName\":\"过路费\",\"FsTotal\":10},{\"SerialNo\":2,\"FeeTypeName\":\"停车费\",\"FsTotal\":20}]" }, { "fixdelbody", "[]" } }), "GId");

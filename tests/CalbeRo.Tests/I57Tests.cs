@@ -92,7 +92,7 @@ namespace CalbeRo.Tests
             string bill = System.Text.RegularExpressions.Regex.Match(saved, "\"BillNo\":\\s*\"([^\"]*)\"").Groups[1].Value;
             Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "edit", "data", "{\"BillNo\":\"" + bill + "\",\"Remark\":\"I57\"}", "body", "[]", "delbody", "[]", "bodyplu", plu.Replace("{0}", bill).Replace("{1}", "3"), "delbodyplu", "[]"));
             Assert.Equal("2,6", Convert.ToString(Scalar("SELECT CAST(COUNT(*) AS varchar(9)) + ',' + CAST(CAST(SUM(LyCount) AS int) AS varchar(9)) FROM tMsKfWxPlu WHERE BillNo = @p0", bill)));
-            Assert.Contains("newRow('sub_GetWxPluList'", job.View("Edit?handle=add"));
+            Assert.Contains("View.addSerialRow('sub_GetWxPluList'", job.View("Edit?handle=add"));
             // deleted again: the repair series is numbered per month and other tests number it again
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"BillNo\":\"" + bill + "\"}"));
         }
@@ -116,7 +116,7 @@ namespace CalbeRo.Tests
             foreach (var side in new[] { new[] { "Account/Chfee_recvapplication", "ch_fee_recvapplication", "1" }, new[] { "Account/Chfee_payapplication", "ch_fee_payapplication", "2" } })
             {
                 var job = new Job(side[0]);
-                Assert.Contains("function appCond()", job.View("Index"));
+                Assert.Contains("View.chosenKey(\"grid\", \"c.BILLNO\", \"BILLNO\")", job.View("Index"));
                 string customer = WebSession.Unique("客户"), bs = Bill(customer, Convert.ToInt32(side[2]));
                 job.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + customer + "\",\"CURR\":\"RMB\",\"SETTLETYPE\":1}");
                 string app = Convert.ToString(Scalar("SELECT BILLNO FROM " + side[1] + " WHERE CUSTOMERNAME = @p0", customer));

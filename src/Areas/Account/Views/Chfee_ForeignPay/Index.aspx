@@ -33,25 +33,23 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 // the chosen application's fees (c.BILLNO of ch_fee_do) and its customer's open fees (f.CUSTOMERNAME of ch_fee)
-function appCond() { return View.key("c.BILLNO", View.col(View.chosen("grid")[0], "BILLNO")); }
-function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: appCond(), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.chosenKey("grid", "c.BILLNO", "BILLNO"), sort: "" });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: appCond() });
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.chosenKey("grid", "c.BILLNO", "BILLNO") });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond() });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond() });
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: custCond() });
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: custCond() });
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function SaveList() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

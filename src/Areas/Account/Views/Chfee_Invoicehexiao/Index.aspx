@@ -34,19 +34,17 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("BILLNO", View.col(rows[0], "BILLNO"))); }
 // the chosen write-off's fees (c.BILLNO of ch_fee_do_invoice), and its customer's bills (b.CUSTOMERNAME of v_op_bill), fees still to invoice (f.CUSTOMERNAME of ch_fee) and pay applications (cm.CUSTOMERNAME)
-function appCond() { return View.key("c.BILLNO", View.col(View.chosen("grid")[0], "BILLNO")); }
-function custCond(col) { var rows = View.chosen("grid"); return rows.length ? View.key(col || "f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: appCond(), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.chosenKey("grid", "c.BILLNO", "BILLNO"), sort: "" });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: appCond() });
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.chosenKey("grid", "c.BILLNO", "BILLNO") });
 }
 function GetBLListData() {
-    View.load("result", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: custCond("b.CUSTOMERNAME"), duicondition: View.val("a_GetBLListData_duicondition", View.chosen(View.last || "grid")[0], "duicondition"), isdebit: View.val("a_GetBLListData_isdebit", View.chosen(View.last || "grid")[0], "isdebit") });
+    View.load("result", '<%= Url.Action("GetBLListData") %>', { start: 0, limit: 100, sort: "", condition: View.chosenKey("grid", "b.CUSTOMERNAME", "CUSTOMERNAME", true), duicondition: View.val("a_GetBLListData_duicondition", View.chosen(View.last || "grid")[0], "duicondition"), isdebit: View.val("a_GetBLListData_isdebit", View.chosen(View.last || "grid")[0], "isdebit") });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { condition: custCond() });
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -54,7 +52,7 @@ function Delete() {
     View.post('<%= Url.Action("Delete") %>', { data: JSON.stringify(rows[0]) }, function (r) { if (r.Success || r.success) query(); });
 }
 function GetPayListData() {
-    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: custCond("cm.CUSTOMERNAME"), sort: "" });
+    View.load("result", '<%= Url.Action("GetPayListData") %>', { condition: View.chosenKey("grid", "cm.CUSTOMERNAME", "CUSTOMERNAME", true), sort: "" });
 }
 function UpdateApp() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -56,28 +56,26 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(url) { var rows = View.need("grid"); if (rows) location.href = url + "?handle=edit&condition=" + encodeURIComponent(View.key("GID", View.col(rows[0], "GID"))); }
 // the chosen settlement's fees (BILLNO of ch_fee_do) and advance payments (SETTLEBILLNO), and its customer's open fees (f.CUSTOMERNAME of ch_fee)
-function stlCond(col) { return View.key(col, View.col(View.chosen("grid")[0], "BILLNO")); }
-function custCond() { var rows = View.chosen("grid"); return rows.length ? View.key("f.CUSTOMERNAME", View.col(rows[0], "CUSTOMERNAME")) : ""; }
 function GetDataListStr() {
     View.load("result", '<%= Url.Action("GetDataListStr") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), billtype: View.val("a_GetDataListStr_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillList() {
-    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: stlCond("c.BILLNO"), sort: "" });
+    View.load("result", '<%= Url.Action("GetBillList") %>', { condition: View.chosenKey("grid", "c.BILLNO", "BILLNO"), sort: "" });
 }
 function GetBillSum() {
-    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: stlCond("BILLNO") });
+    View.load("result", '<%= Url.Action("GetBillSum") %>', { condition: View.chosenKey("grid", "BILLNO", "BILLNO") });
 }
 function GetFeeDataList() {
-    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetFeeDataList") %>', { start: 0, limit: 100, sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true), billtype: View.val("a_GetFeeDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetBillDataList() {
-    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: custCond(), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetBillDataList") %>', { start: 0, limit: 100, sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true), billtype: View.val("a_GetBillDataList_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function GetFeeDetailList() {
-    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: custCond() });
+    View.load("result", '<%= Url.Action("GetFeeDetailList") %>', { sort: "", condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true) });
 }
 function GetAddSum() {
-    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: custCond(), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
+    View.load("result", '<%= Url.Action("GetAddSum") %>', { condition: View.chosenKey("grid", "f.CUSTOMERNAME", "CUSTOMERNAME", true), billtype: View.val("a_GetAddSum_billtype", View.chosen(View.last || "grid")[0], "billtype") });
 }
 function Delete() {
     var rows = View.need(View.last || "grid"); if (!rows) return;
@@ -104,13 +102,13 @@ function GetPayDCList() {
     View.load("result", '<%= Url.Action("GetPayDCList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAppBodyList() {
-    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: stlCond("f.BILLNO") });
+    View.load("result", '<%= Url.Action("GetAppBodyList") %>', { condition: View.chosenKey("grid", "f.BILLNO", "BILLNO") });
 }
 function GetPayInvList() {
     View.load("result", '<%= Url.Action("GetPayInvList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
 function GetAPBodyList() {
-    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: stlCond("SETTLEBILLNO") });
+    View.load("result", '<%= Url.Action("GetAPBodyList") %>', { condition: View.chosenKey("grid", "SETTLEBILLNO", "BILLNO") });
 }
 function DelAPBill() {
     var rows = View.need(View.last || "grid"); if (!rows) return;

@@ -9,7 +9,7 @@
 <button type="button" onclick="View.picker('JhrCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { JhrCode: 'UserCode', JhrName: 'UserName' })">选择 JhrCode</button>
 <button type="button" onclick="View.picker('Supplier', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { Supplier: 'CustCode' })">选择 Supplier</button>
 <h3>GetBodyList</h3>
-<button type="button" onclick="newRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'JhCount', 'JhTotal', 'Remark', 'PcNo'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetBodyList', ['SerialNo', 'PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'JhCount', 'JhTotal', 'Remark', 'PcNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: '', condition: '' }, { PluCode: 'PluCode', PluName: 'PluName', Spec: 'Spec', Unit: 'Unit' })">选中行的 PluCode (MsTruckPlu)</button>
 <table id="sub_GetBodyList" border="1"></table>
@@ -24,8 +24,6 @@ function load() {
         load_GetBodyList();
     });
 }
-// a new row numbered after the list's highest SerialNo (the table's key is BillNo, SerialNo)
-function newRow(id, cols) { var t = document.getElementById(id), n = 0; (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addRow(id, cols); t.rowsData[t.rowsData.length - 1].SerialNo = n + 1; View.table(id, t.rowsData); View.editable(id); }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
 function save() {
     View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(View.read("fields", loaded)), body: JSON.stringify(View.rowsOf("sub_GetBodyList")), delbody: JSON.stringify(document.getElementById("sub_GetBodyList").deleted || []) }, function (r) {

@@ -7,14 +7,14 @@
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <button type="button" onclick="pick_TruckNo()">选择 TruckNo (GetTruckNoList)</button>
 <h3>GetBodyList 维修项目</h3>
-<button type="button" onclick="newRow('sub_GetBodyList', ['WxLxCode', 'WxItem', 'QuotaHours', 'RealHours', 'SkillUser', 'KfWxUser', 'WORKAMOUNT', 'MATERIALAMOUNT', 'Remark'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetBodyList', ['WxLxCode', 'WxItem', 'QuotaHours', 'RealHours', 'SkillUser', 'KfWxUser', 'WORKAMOUNT', 'MATERIALAMOUNT', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetWxLxCodeList") %>', { condition: '' }, { WxLxCode: 'WxLxCode' })">选中行的 WxLxCode (GetWxLxCodeList)</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SkillUser: 'UserCode' })">选中行的 SkillUser (GetUserRefList)</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { KfWxUser: 'UserCode' })">选中行的 KfWxUser (GetUserRefList)</button>
 <table id="sub_GetBodyList" border="1"></table>
 <h3>GetWxPluList 维修配件</h3>
-<button type="button" onclick="newRow('sub_GetWxPluList', ['PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'LyCount', 'Remark'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetWxPluList', ['PluCode', 'PluName', 'Spec', 'Unit', 'Price', 'LyCount', 'Remark'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetWxPluList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetWxPluList', '<%= Url.Action("GetDataList", "MsTruckPlu") %>', { start: 0, limit: 100, sort: '', condition: '' }, { PluCode: 'PluCode', PluName: 'PluName', Spec: 'Spec', Unit: 'Unit', Price: 'Price' })">选中行的 PluCode (MsTruckPlu)</button>
 <table id="sub_GetWxPluList" border="1"></table>
@@ -30,8 +30,6 @@ function load() {
         load_GetWxPluList();
     });
 }
-// a new row numbered after the list's highest SerialNo (the table's key is BillNo, SerialNo)
-function newRow(id, cols) { var t = document.getElementById(id), n = 0; (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addRow(id, cols); t.rowsData[t.rowsData.length - 1].SerialNo = n + 1; View.table(id, t.rowsData); View.editable(id); }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetBodyList"); }); }
 function load_GetWxPluList() { View.load("sub_GetWxPluList", '<%= Url.Action("GetWxPluList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetWxPluList"); }); }
 function save() {

@@ -9,12 +9,12 @@
 <button type="button" onclick="View.picker('SendYardCode', '<%= Url.Action("GetCustomYardRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SendYardName: 'CustName' })">选择 SendYardCode (GetCustomYardRefList)</button>
 <button type="button" onclick="View.picker('SalesCode', '<%= Url.Action("GetUserRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { SalesCode: 'UserCode', SalesName: 'UserName' })">选择 SalesCode (GetUserRefList)</button>
 <h3>GetCtnBodyList</h3>
-<button type="button" onclick="newRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetCtnBodyList', ['BillNo', 'SerialNo', 'ContainerType', 'ContainerType_Ref', 'ContainerQty', 'ContainerNo', 'SealNo'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetCtnBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetCtnBodyList', '<%= Url.Action("GetCtnRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { ContainerType: 'CtnCode', ContainerType_Ref: 'CtnName' })">选中行的 ContainerType (GetCtnRefList)</button>
 <table id="sub_GetCtnBodyList" border="1"></table>
 <h3>GetFeeBodyList</h3>
-<button type="button" onclick="newRow('sub_GetFeeBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetFeeBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetFeeBodyList', '<%= Url.Action("GetFeeTypeRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { FeeTypeCode: 'FeeCode', FeeTypeCode_Ref: 'CodeAndName', FeeTypeName: 'Name' })">选中行的 FeeTypeCode (GetFeeTypeRefList)</button>
 <table id="sub_GetFeeBodyList" border="1"></table>
@@ -30,8 +30,6 @@ function load() {
         load_GetFeeBodyList();
     });
 }
-// a new row numbered after the list's highest SerialNo (the table's key is BillNo, SerialNo)
-function newRow(id, cols) { var t = document.getElementById(id), n = 0; (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addRow(id, cols); t.rowsData[t.rowsData.length - 1].SerialNo = n + 1; View.table(id, t.rowsData); View.editable(id); }
 function load_GetCtnBodyList() { View.load("sub_GetCtnBodyList", '<%= Url.Action("GetCtnBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetCtnBodyList"); }); }
 function load_GetFeeBodyList() { View.load("sub_GetFeeBodyList", '<%= Url.Action("GetFeeBodyList") %>', { billno: View.col(loaded, "billno") }, function () { View.editable("sub_GetFeeBodyList"); }); }
 function save() {

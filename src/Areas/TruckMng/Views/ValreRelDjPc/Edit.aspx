@@ -9,12 +9,12 @@
 <button type="button" onclick="View.picker('DrvName', '<%= Url.Action("GetDrvNameList") %>', { condition: '' }, { DrvCode: 'DrvCode', Mobile: 'Mobile' })">选择 DrvName</button>
 <table id="result" border="1"></table>
 <h3>GetBodyList 获取数据列表（Body）</h3>
-<button type="button" onclick="newRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'DjBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'ClsName', 'DepartureDate', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'PNum', 'PKgs', 'Weight', 'RatedFuel', 'RealFuel', 'TonMil', 'WorkTime'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetBodyList', ['BillNo', 'SerialNo', 'DjBillNo', 'GId', 'CustCode', 'CustCode_Ref', 'CustName', 'ClsName', 'DepartureDate', 'LoadPlace', 'UnLoadPlace', 'PlanOverLoadMil', 'PlanNoLoadMil', 'PlanLoadCount', 'OverLoadMil', 'NoLoadMil', 'LoadCount', 'PNum', 'PKgs', 'Weight', 'RatedFuel', 'RealFuel', 'TonMil', 'WorkTime'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetBodyList')">删除行</button>
 <button type="button" onclick="View.pickCell('sub_GetBodyList', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' }, { CustCode: 'CustCode', CustName: 'CustName' })">选中行的 CustCode (GetCustomRefList)</button>
 <table id="sub_GetBodyList" border="1"></table>
 <h3>GetFeeFixBodyList 获取数据列表（BodyFix）</h3>
-<button type="button" onclick="newRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
 <table id="sub_GetFeeFixBodyList" border="1"></table>
 <h3>GetDjBillNoList 获得集装箱磅码单号列表</h3>
@@ -37,8 +37,6 @@ function load() {
         View.loadFees("sub_fee", View.col(loaded, "GId"));
     });
 }
-// a new row numbered after the list's highest SerialNo (the table's key is BillNo, SerialNo)
-function newRow(id, cols) { var t = document.getElementById(id), n = 0; (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addRow(id, cols); t.rowsData[t.rowsData.length - 1].SerialNo = n + 1; View.table(id, t.rowsData); View.editable(id); }
 function load_GetBodyList() { View.load("sub_GetBodyList", '<%= Url.Action("GetBodyList") %>', { billno: View.col(loaded, "GId") }, function () { View.editable("sub_GetBodyList"); }); }
 function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "GId") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
 function load_GetDjBillNoList() { View.load("sub_GetDjBillNoList", '<%= Url.Action("GetDjBillNoList") %>', { condition: View.key("BillNo", View.col(loaded, "BillNo")) }, function () { View.editable("sub_GetDjBillNoList"); }); }

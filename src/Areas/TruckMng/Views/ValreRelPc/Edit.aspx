@@ -13,7 +13,7 @@
 <button type="button" onclick="View.picker('SealNo', '<%= Url.Action("GetSealNoList") %>', { bsBillNo: View.col(loaded, 'RefBillNo') }, { ContainerNo: 'ContainerNo', SealNo: 'SealNo' })">选择 SealNo (GetSealNoList)</button>
 <button type="button" onclick="save()">保存</button>
 <h3>GetFeeFixBodyList</h3>
-<button type="button" onclick="newRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
+<button type="button" onclick="View.addSerialRow('sub_GetFeeFixBodyList', ['BillNo', 'SerialNo', 'CreditDebit', 'CreditDebit_Ref', 'FeeTypeCode', 'FeeTypeCode_Ref', 'FeeTypeName', 'DistCount', 'Price', 'FsTotal', 'JsTotal', 'Remark', 'GId', 'FeeStatus', 'FeeStatus_Ref', 'SubmitDate', 'Auditoperator', 'AuditDate', 'AuditStatus'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_GetFeeFixBodyList')">删除行</button>
 <table id="sub_GetFeeFixBodyList" border="1"></table>
 <h3>费用 (ch_fee, MsChFee GetDataList)</h3>
@@ -50,8 +50,6 @@ function load(refbillno) {   // again after an action: the dispatch open (a new 
         View.loadFees("sub_fee", View.col(loaded, "GId"));
     });
 }
-// a new row numbered after the list's highest SerialNo (the table's key is BillNo, SerialNo)
-function newRow(id, cols) { var t = document.getElementById(id), n = 0; (t.rowsData || []).concat(t.deleted || []).forEach(function (r) { n = Math.max(n, +r.SerialNo || 0); }); View.addRow(id, cols); t.rowsData[t.rowsData.length - 1].SerialNo = n + 1; View.table(id, t.rowsData); View.editable(id); }
 // its fixed fees are stored under the dispatch's GId (the head's bill-number field, as its fees)
 function load_GetFeeFixBodyList() { View.load("sub_GetFeeFixBodyList", '<%= Url.Action("GetFeeFixBodyList") %>', { billno: View.col(loaded, "GId") }, function () { View.editable("sub_GetFeeFixBodyList"); }); }
 // The dispatch's containers are its ContainerNo and SealNo (chosen from its bill's); Save reads no ctnbody, so none is sent.
