@@ -312,7 +312,7 @@ CREATE TABLE [dbo].[ch_fee_do] (
     [AMOUNT] decimal(18,4) NULL,
     [CATEGORY] int NULL,
     [BILLSTATUS] int NULL,
-    [EXCHANGERATE] decimal(18,4) NULL,
+    [EXCHANGERATE] decimal(18,4) NULL DEFAULT (1),
     [ORIGAMOUNT] decimal(18,4) NULL,
     [COMPANYID] varchar(36) NULL,
     [MBLNO] nvarchar(200) NULL,

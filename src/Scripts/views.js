@@ -259,9 +259,10 @@ View.upload = function (url, box) {
 
 // --- gGHI ---
 // The rows of an answer, whatever member holds them ("data", "root", "rows", "results", "Root", "list", "records"...): its first array member;
-// else its data (a record, GetData's: one row) or the answer itself, as an array.
+// else its data (a record, GetData's: one row) or the answer itself, as an array; a refusal ({"success":false}) holds none.
 View.found = function (answer) {
     if (answer instanceof Array) return answer;
+    if (answer && (answer.success === false || answer.Success === false) && answer.data === undefined && answer.Data === undefined) return [];
     for (var k in answer || {}) if (answer[k] instanceof Array) return answer[k];
     var rows = answer && (answer.data !== undefined ? answer.data : answer.Data !== undefined ? answer.Data : answer.root || answer.rows || answer.results || answer);
     if (rows && rows.data instanceof Array) rows = rows.data;

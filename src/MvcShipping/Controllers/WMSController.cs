@@ -482,6 +482,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                 model.GID = "WO" + Guid.NewGuid().ToString().Replace("-", "");
                 model.WMSOP = CookieConfig.GetCookie_UserName(Request);
+                model.CREATETIME = DateTime.Now.ToString();
 
 
 

@@ -56,10 +56,10 @@ function keyOf(row) { return View.key("GId", row.GId); }
 var handle = "add", loaded = null;
 View.form("fields", ["GId", "BsNo", "FeeStatus", "FeeStatus_Ref", "FeeType", "FeeName", "FeeDescription", "CustomerType", "CustomerName", "Unit", "UnitPrice", "TaxUnitPrice", "Quantity", "TaxRate", "NoTaxAmount", "Amount", "PreAmount", "INPUTMODE", "AccTaxRate", "Currency", "ExChangerate", "Reason", "Remark", "Commissionrate", "Settlement", "Invoice", "OrderAmount", "OrderInvoice", "SubmitDate", "Auditoperator", "AuditDate", "EnteroPerator", "OpName", "AuditName", "EnterDate", "DebitNo", "IsDebit", "IsOpen", "IsAdvancedpay", "Sort", "IsInvoice", "FeeFrt", "IsCrmOrderFee", "AuditStatus", "InvoiceNum", "ChequeNum", "WmsOutBsNo", "LineNum", "IsAudit", "MODIFIEDUSER", "MODIFIEDTIME", "UNINVOICE"]);
 function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
-function add() { var q = View.read("qargs"); load("add", "", { GId: View.guid(), BsNo: "*", FeeType: q.type, FeeStatus: 1, EnteroPerator: "<%= Session["USERID"] %>" }); }
+function add() { var q = View.read("qargs"); if (!q.billno) { alert("请先选择业务 (billno)"); return; } load("add", "", { GId: View.guid(), BsNo: "*", FeeType: q.type, FeeStatus: 1, EnteroPerator: "<%= Session["USERID"] %>" }); }
 function openRow(row) { load("edit", keyOf(row), row); }
-// A new fee (BsNo "*") goes in under the bill of billno; a listed one is updated under its own BsNo.
-function save() { var rec = View.entered("fields", loaded), bill = rec.BsNo && rec.BsNo !== "*" ? rec.BsNo : View.read("qargs").billno; View.post('<%= Url.Action("Save") %>', { bsno: bill, chfeebody: JSON.stringify([rec]) }, function (r) { if (r.Success !== false && r.success !== false) { rec.BsNo = bill; loaded = rec; handle = "edit"; View.fill("fields", loaded); } query(); }); }
+// A new fee (BsNo "*") goes in under the bill of billno; a listed one is updated under its own BsNo; none goes in under no bill.
+function save() { var rec = View.entered("fields", loaded), bill = rec.BsNo && rec.BsNo !== "*" ? rec.BsNo : View.read("qargs").billno; if (!bill) { alert("请先选择业务 (billno)"); return; } View.post('<%= Url.Action("Save") %>', { bsno: bill, chfeebody: JSON.stringify([rec]) }, function (r) { if (r.Success !== false && r.success !== false) { rec.BsNo = bill; loaded = rec; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList") %>', { condition: "" }); }
 function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }

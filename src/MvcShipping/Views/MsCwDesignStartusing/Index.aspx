@@ -18,7 +18,7 @@
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_onISENABLE"><button type="button" onclick="act_onISENABLE()">onISENABLE</button></span>
-<fieldset id="p_setSTARTMONTH"><legend>setSTARTMONTH</legend><label>isSTART <input name="isSTART" /></label> <label>STARTMONTH <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
+<fieldset id="p_setSTARTMONTH"><legend>启用帐套 (setSTARTMONTH: the books of a month, with the chart of accounts carried into its year)</legend><label>isSTART <select name="isSTART"><option value="1">1 启用</option><option value="0">0 取消启用</option></select></label> <label>STARTMONTH (yyyy-MM) <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
 <fieldset id="p_GetSTARTMONTH"><legend>GetSTARTMONTH</legend><label>STARTGID <input name="STARTGID" /></label> <button type="button" onclick="act_GetSTARTMONTH()">GetSTARTMONTH</button></fieldset>
 </div>
 <table id="res" border="1"></table>
@@ -36,7 +36,7 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_onISENABLE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onISENABLE"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("onISENABLE") %>', f, query); }
-function act_setSTARTMONTH() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_setSTARTMONTH"); if (!f.STARTMONTH) f.STARTMONTH = rows[0].STARTMONTH; View.post('<%= Url.Action("setSTARTMONTH") %>', f, query); }
+function act_setSTARTMONTH() { var f = View.read("p_setSTARTMONTH"), rows = View.chosen("grid"); f.isSTART = document.querySelector("#p_setSTARTMONTH [name=isSTART]").value; if (!f.STARTMONTH && rows.length) f.STARTMONTH = rows[0].STARTMONTH; if (!/^\d{4}-\d{2}$/.test(f.STARTMONTH || "")) { alert("STARTMONTH: yyyy-MM"); return; } View.post('<%= Url.Action("setSTARTMONTH") %>', f, query); }
 function act_GetSTARTMONTH() { var f = View.read("p_GetSTARTMONTH"); View.post('<%= Url.Action("GetSTARTMONTH") %>', f, shown); }
 query();
 add();

@@ -13,7 +13,7 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="acts">
-<div><label>GROUPBY <input id="a_GetGroupList_GROUPBY" value="" /></label> <button type="button" onclick="GetGroupList()">GetGroupList</button></div>
+<div><label>GROUPBY <select id="a_GetGroupList_GROUPBY"><option value="Customer">按客户 (Customer)</option><option value="Company">按公司 (Company)</option></select></label> <button type="button" onclick="GetGroupList()">GetGroupList</button></div>
 </div>
 <table id="grid" border="1"></table>
 <table id="result" border="1"></table>
@@ -24,7 +24,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function GetGroupList() {
-    View.load("result", '<%= Url.Action("GetGroupList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), GROUPBY: View.val("a_GetGroupList_GROUPBY", View.chosen(View.last || "grid")[0], "GROUPBY") });
+    View.load("result", '<%= Url.Action("GetGroupList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search"), GROUPBY: document.getElementById("a_GetGroupList_GROUPBY").value });
 }
 query();
 </script>
