@@ -5,6 +5,7 @@
 
 <p>财务账套启用前本页查询会出错: 请先在 <a href="<%= Url.Action("Index", "MsCwDesignStartusing") %>">账套启用 (MsCwDesignStartusing)</a> 中启用 (The books must be started first, on MsCwDesignStartusing, before this report answers.)</p>
 <div id="search">
+<label>LINKGID (科目) <select name="LINKGID" id="q_LINKGID"></select></label>
 </div><div id="qargs">
 <label>ACCDATEbgn (yyyy-MM) <input name="ACCDATEbgn" value="<%: Request["ACCDATEbgn"] ?? "" %>" /></label>
 <label>ACCDATEend (yyyy-MM) <input name="ACCDATEend" value="<%: Request["ACCDATEend"] ?? "" %>" /></label>
@@ -25,6 +26,8 @@
 function shown(a) { View.table("res", View.found(a)); }
 // the report's arguments, as its actions read them
 function qa() { var f = View.months(View.all("qargs"), ["ACCDATEbgn", "ACCDATEend"]); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); return f; }
+// the ledger's accounts (the chart of the books' year), one of which the report shows
+View.post('<%= Url.Action("GetCwAccitemsGl", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, function (a) { var sel = document.getElementById("q_LINKGID"); View.found(a).forEach(function (r) { sel.add(new Option(r.ACCID + " " + r.ACCNAME, r.GID)); }); View.say(""); });
 function query() { var f = qa(); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { }
