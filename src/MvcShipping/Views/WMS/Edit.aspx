@@ -31,7 +31,8 @@ function delIn() { var t = document.getElementById("t_GetWMSINList"), gone = Vie
 function subs() { if (handle !== "edit") return; load_GetWMSINList(); load_GetWMSRATE(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
-    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), WMSINBody: JSON.stringify(document.getElementById("t_GetWMSINList").rowsData || []), WMSINBodyDel: JSON.stringify(inDel), WMSRATEBody: JSON.stringify(document.getElementById("t_GetWMSRATE").rowsData || []), WMSRATEBodyDel: JSON.stringify(rateDel) }, function (r) {
+    var rec = View.entered("fields", loaded); if (handle === "add" && !rec.CORPID) rec.CORPID = "<%= Session["COMPANYID"] %>";   // a new receipt is the user's company's, as the WebForms lot forms store it
+    View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), WMSINBody: JSON.stringify(document.getElementById("t_GetWMSINList").rowsData || []), WMSINBodyDel: JSON.stringify(inDel), WMSRATEBody: JSON.stringify(document.getElementById("t_GetWMSRATE").rowsData || []), WMSRATEBodyDel: JSON.stringify(rateDel) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
