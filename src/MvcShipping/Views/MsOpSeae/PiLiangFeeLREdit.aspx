@@ -3,13 +3,47 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSeae - PiLiangFeeLREdit</h2>
 
-<table id="fields"></table>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>VESSEL <input name="VESSEL" /></label>
+<label>VOYNO <input name="VOYNO" /></label>
+</div>
+<button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>The bills (choose them: click, Ctrl+click)</h3>
+<table id="grid" border="1"></table>
+<h3>The chosen bills' fees (MsChFee GetDataList, of the FeeType below): choose those to change</h3>
+<table id="t_fees" border="1"></table>
+<h3>The values for each chosen fee (empty ones leave the fee's own)</h3>
+<table id="fields"></table>
+<button type="button" onclick="pick_FeeName()">选择 FeeName (GetFeeTypeRefList)</button>
+<button type="button" onclick="pick_CustomerName()">选择 CustomerName (GetCustomRefList)</button>
+<table id="result" border="1"></table>
+<button type="button" onclick="changeFees()">改所选费用 (MsChFee Save)</button>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "MANIFESTSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "VOYNO", "ETD", "CLOSINGDATE", "ETA", "PLACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "CONTRACTNO", "KGS", "CUSTOMSER", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "VESSELID", "ISSUEPLACEID", "HSCODE", "TRANSTATUS", "EDIREMARK", "SERVICECONTRACTNO", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "TRADETERM", "DRFEESTATUS", "CRFEESTATUS", "SHIPAGENCY", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// A batch change of fees: the values entered go into each chosen fee (the empty ones leave its own), saved under its
+// own bill through MsChFee's Save, which updates a fee that has a BsNo. FeeType picks which fees are listed.
+var user = "<%= Session["USERID"] %>";
+function quoted(rows) { return rows.map(function (r) { return "'" + String(r.BSNO).replace(/'/g, "''") + "'"; }).join(","); }
+function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: "BsNo in (" + quoted(bills) + ")" }, function (a) { View.table("t_fees", View.found(a)); }); }
+// MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
+function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
+function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }
+View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
+document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
+function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
+function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+document.getElementById("f_FeeType").onchange = function () { load_fees(View.chosen("grid")); };
+// The list starts on the bills chosen on the Index (bsnos); a search lists others.
+var first = View.query("bsnos");
+function query() { var c = View.condition("search"); if (!c && first) c = "BSNO in (" + quoted(first.split(",").map(function (b) { return { BSNO: b }; })) + ")"; first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
+document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
+function changeFees() { var fees = View.need("t_fees"); if (!fees) return; var vals = View.read("fields"), by = {}; delete vals.FeeType;
+    fees.forEach(function (f) { var c = {}; for (var k in f) if (f[k] !== null && !/_Ref$|ref$|^OpName$|^MODIFIED/.test(k)) c[k] = f[k]; for (var v in vals) c[v] = vals[v]; (by[f.BsNo] = by[f.BsNo] || []).push(c); });
+    var list = []; for (var b in by) list.push({ bsno: b, fees: by[b] }); saveEach(list, function () { load_fees(View.chosen("grid")); }); }
+query();
 </script>
 </asp:Content>
