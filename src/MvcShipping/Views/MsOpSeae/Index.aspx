@@ -42,23 +42,11 @@
 <iframe id="page" sandbox="" style="width:100%;height:400px;border:1px solid"></iframe>
 <table id="grid" border="1"></table>
 <div id="actions">
-<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_DeleteList"><button type="button" onclick="act_DeleteList()">DeleteList</button></span>
-<span id="p_DeleteOpCtnDetail"><button type="button" onclick="act_DeleteOpCtnDetail()">DeleteOpCtnDetail</button></span>
-<span id="p_DeleteOpManifestDetail"><button type="button" onclick="act_DeleteOpManifestDetail()">DeleteOpManifestDetail</button></span>
 <span id="p_CancelShippingOrderList"><button type="button" onclick="act_CancelShippingOrderList()">CancelShippingOrderList</button></span>
-<span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
-<fieldset id="p_SaveFen"><legend>SaveFen</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveFen()">SaveFen</button></fieldset>
-<span id="p_DeleteFen"><button type="button" onclick="act_DeleteFen()">DeleteFen</button></span>
-<span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
-<fieldset id="p_AddFenAdd"><legend>AddFenAdd</legend><label>bsno <input name="bsno" /></label> <label>ctnid <input name="ctnid" /></label> <button type="button" onclick="act_AddFenAdd()">AddFenAdd</button></fieldset>
 <fieldset id="p_SaveCoscoExcel"><legend>SaveCoscoExcel</legend><label>mbill <input name="mbill" /></label> <label>fenbody <input name="fenbody" /></label> <button type="button" onclick="act_SaveCoscoExcel()">SaveCoscoExcel</button></fieldset>
-<span id="p_modify"><button type="button" onclick="act_modify()">modify</button></span>
 <span id="p_GetShipperList"><label>SHORTNAME <input name="SHORTNAME" /></label> <button type="button" onclick="act_GetShipperList()">GetShipperList</button></span>
-<fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
-<fieldset id="p_BillSave"><legend>BillSave</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_BillSave()">BillSave</button></fieldset>
-<span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
 <fieldset id="p_CreateAfrList"><legend>CreateAfrList</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <button type="button" onclick="act_CreateAfrList()">CreateAfrList</button></fieldset>
 <fieldset id="p_CreateCustomList"><legend>CreateCustomList</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <button type="button" onclick="act_CreateCustomList()">CreateCustomList</button></fieldset>
 <fieldset id="p_CreateCustomListFen"><legend>CreateCustomListFen</legend><label>bsnos <input name="bsnos" /></label> <label>type <input name="type" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_CreateCustomListFen()">CreateCustomListFen</button></fieldset>
@@ -84,10 +72,6 @@
 <fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype (B 订舱 / E 提单补料 / V VGM) <input name="filetype" value="B" /></label> <label>filerole (9 原始 / 5 更改 / 1 取消) <input name="filerole" value="9" /></label> <label>isbill <input name="isbill" value="0" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
 <fieldset id="p_CreatePILList"><legend>CreatePILList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype (B 订舱 / E 提单补料 / V VGM) <input name="filetype" value="B" /></label> <label>portload <input name="portload" /></label> <label>agent <input name="agent" /></label> <label>cagent <input name="cagent" /></label> <label>forward <input name="forward" /></label> <button type="button" onclick="act_CreatePILList()">CreatePILList</button></fieldset>
 <fieldset id="p_SavePILList"><legend>SavePILList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filetype (B 订舱 / E 提单补料 / V VGM) <input name="filetype" value="B" /></label> <label>portload <input name="portload" /></label> <label>agent <input name="agent" /></label> <label>cagent <input name="cagent" /></label> <label>forward <input name="forward" /></label> <button type="button" onclick="act_SavePILList()">SavePILList</button></fieldset>
-<span id="p_GetCtnSum"><button type="button" onclick="act_GetCtnSum()">GetCtnSum</button></span>
-<span id="p_GetSaleCtnSum"><button type="button" onclick="act_GetSaleCtnSum()">GetSaleCtnSum</button></span>
-<span id="p_GetCtnList"><button type="button" onclick="act_GetCtnList()">GetCtnList</button></span>
-<span id="p_GetOpCtnList"><button type="button" onclick="act_GetOpCtnList()">GetOpCtnList</button></span>
 <fieldset id="p_GetyardctnList"><legend>GetyardctnList</legend><label>bsno <input name="bsno" /></label> <label>mblno <input name="mblno" /></label> <label>yard <input name="yard" /></label> <label>isweb <input name="isweb" value="false" /></label> <button type="button" onclick="act_GetyardctnList()">GetyardctnList</button></fieldset>
 <fieldset id="p_GetyardidctnList"><legend>GetyardidctnList</legend><label>bsno <input name="bsno" /></label> <label>mblno <input name="mblno" /></label> <label>yardid <input name="yardid" /></label> <button type="button" onclick="act_GetyardidctnList()">GetyardidctnList</button></fieldset>
 <fieldset id="p_GetQQCTBILL"><legend>GetQQCTBILL</legend><label>mblno <input name="mblno" /></label> <label>bsno <input name="bsno" /></label> <button type="button" onclick="act_GetQQCTBILL()">GetQQCTBILL</button></fieldset>
@@ -98,15 +82,8 @@
 <fieldset id="p_GetEFSTATUS"><legend>GetEFSTATUS</legend><label>mblnohead <input name="mblnohead" /></label> <label>mblother <input name="mblother" /></label> <button type="button" onclick="act_GetEFSTATUS()">GetEFSTATUS</button></fieldset>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 <fieldset id="p_SubCompSave"><legend>SubCompSave</legend><label>opstatus <input name="opstatus" /></label> <label>comp <input name="comp" /></label> <label>op <input name="op" /></label> <label>custservice <input name="custservice" /></label> <button type="button" onclick="act_SubCompSave()">SubCompSave</button></fieldset>
-<fieldset id="p_GetSaleDataList"><legend>GetSaleDataList</legend><label>load <input name="load" /></label> <button type="button" onclick="act_GetSaleDataList()">GetSaleDataList</button></fieldset>
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
-<span id="p_GetSaleDataListSum"><button type="button" onclick="act_GetSaleDataListSum()">GetSaleDataListSum</button></span>
-<span id="p_GetOpCtnDetailList"><button type="button" onclick="act_GetOpCtnDetailList()">GetOpCtnDetailList</button></span>
-<span id="p_SaveOpCtnDetail"><button type="button" onclick="act_SaveOpCtnDetail()">SaveOpCtnDetail</button></span>
-<fieldset id="p_SaveOpManifest"><legend>SaveOpManifest</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveOpManifest()">SaveOpManifest</button></fieldset>
-<span id="p_GetAmsData"><button type="button" onclick="act_GetAmsData()">GetAmsData</button></span>
-<fieldset id="p_SaveAms"><legend>SaveAms</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_SaveAms()">SaveAms</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -123,24 +100,13 @@ function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
-function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
+// A view opens on the first chosen bill (its key, bsno and mblno); the batch views (PiLiang...) take all the chosen bills (bsnos).
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) + "&mblno=" + encodeURIComponent(View.text(rows[0].MBLNO)) + "&bsnos=" + encodeURIComponent(View.cols(rows, "BSNO")) : "?handle=add"); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_DeleteList() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteList?")) return; var f = View.read("p_DeleteList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("DeleteList") %>', f, query); }
-function act_DeleteOpCtnDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpCtnDetail?")) return; var f = View.read("p_DeleteOpCtnDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteOpCtnDetail") %>', f, query); }
-function act_DeleteOpManifestDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteOpManifestDetail?")) return; var f = View.read("p_DeleteOpManifestDetail"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("DeleteOpManifestDetail") %>', f, query); }
 function act_CancelShippingOrderList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelShippingOrderList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelShippingOrderList") %>', f, query); }
-function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
-function act_SaveFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveFen"); if (!f.bsno) f.bsno = rows[0].BSNO; f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("SaveFen") %>', f, query); }
-function act_DeleteFen() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteFen?")) return; var f = View.read("p_DeleteFen"); f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("DeleteFen") %>', f, query); }
-function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
-function act_AddFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AddFenAdd"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("AddFenAdd") %>', f, query); }
 function act_SaveCoscoExcel() { var f = View.read("p_SaveCoscoExcel"); View.post('<%= Url.Action("SaveCoscoExcel") %>', f, query); }
-function act_modify() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_modify"); f.data = JSON.stringify(rows); f.modifydata = JSON.stringify(rows[0]); View.post('<%= Url.Action("modify") %>', f, query); }
 function act_GetShipperList() { var f = { condition: View.condition("p_GetShipperList") }; View.post('<%= Url.Action("GetShipperList") %>', f, shown); }
-function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
-function act_BillSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows); View.post('<%= Url.Action("BillSave") %>', f, query); }
-function act_BillDelete() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillDelete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillDelete") %>', f, query); }
 function act_CreateAfrList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateAfrList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); View.post('<%= Url.Action("CreateAfrList") %>', f, query); }
 function act_CreateCustomList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateCustomList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); View.post('<%= Url.Action("CreateCustomList") %>', f, query); }
 function act_CreateCustomListFen() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateCustomListFen"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("CreateCustomListFen") %>', f, query); }
@@ -166,10 +132,6 @@ function act_CreateIFTMBFList() { var rows = View.need("grid"); if (!rows) retur
 function act_SaveIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveIFTMBFList") %>', f, function (r) { if (r.Success && r.Data) window.open(r.Data); }); }
 function act_CreatePILList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreatePILList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.agent) f.agent = rows[0].AGENT; View.post('<%= Url.Action("CreatePILList") %>', f); }
 function act_SavePILList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePILList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.portload) f.portload = rows[0].PORTLOAD; if (!f.agent) f.agent = rows[0].AGENT; View.post('<%= Url.Action("SavePILList") %>', f, function (r) { if (r.Success && r.Data) window.open(r.Data); }); }
-function act_GetCtnSum() { var f = View.read("p_GetCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnSum") %>', f, shown); }
-function act_GetSaleCtnSum() { var f = View.read("p_GetSaleCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleCtnSum") %>', f, shown); }
-function act_GetCtnList() { var f = View.read("p_GetCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnList") %>', f, shown); }
-function act_GetOpCtnList() { var f = View.read("p_GetOpCtnList"); f.start = 0; f.limit = 1000; f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetOpCtnList") %>', f, shown); }
 function act_GetyardctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.yard) f.yard = rows[0].YARD; View.post('<%= Url.Action("GetyardctnList") %>', f, page); }
 function act_GetyardidctnList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetyardidctnList"); if (!f.bsno) f.bsno = rows[0].BSNO; if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("GetyardidctnList") %>', f, page); }
 function act_GetQQCTBILL() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetQQCTBILL"); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("GetQQCTBILL") %>', f, page); }
@@ -180,15 +142,8 @@ function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows)
 function act_GetEFSTATUS() { var f = View.read("p_GetEFSTATUS"); View.post('<%= Url.Action("GetEFSTATUS") %>', f, page); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 function act_SubCompSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SubCompSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; f.body = JSON.stringify(rows); if (!f.op) f.op = rows[0].OP; if (!f.custservice) f.custservice = rows[0].CUSTSERVICE; View.post('<%= Url.Action("SubCompSave") %>', f, query); }
-function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataList") %>', f, shown); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
-function act_GetSaleDataListSum() { var f = View.read("p_GetSaleDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleDataListSum") %>', f, shown); }
-function act_GetOpCtnDetailList() { var f = View.read("p_GetOpCtnDetailList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetOpCtnDetailList") %>', f, shown); }
-function act_SaveOpCtnDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveOpCtnDetail"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveOpCtnDetail") %>', f, query); }
-function act_SaveOpManifest() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveOpManifest"); f.body = JSON.stringify(rows); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("SaveOpManifest") %>', f, query); }
-function act_GetAmsData() { var f = View.read("p_GetAmsData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetAmsData") %>', f, shown); }
-function act_SaveAms() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveAms"); f.data = JSON.stringify(rows[0]); if (!f.bsno) f.bsno = rows[0].BSNO; View.post('<%= Url.Action("SaveAms") %>', f, query); }
 query();
 </script>
 </asp:Content>

@@ -3,13 +3,36 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSeae - PiLiangFenFee</h2>
 
-<table id="fields"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>The master's house bills (GetFenList; choose them: click, Ctrl+click)</h3>
+<button type="button" onclick="query()">GetFenList</button>
+<table id="grid" border="1"></table>
+<h3>The fee for each chosen house bill</h3>
+<table id="fields"></table>
+<button type="button" onclick="pick_FeeName()">选择 FeeName (GetFeeTypeRefList)</button>
+<button type="button" onclick="pick_CustomerName()">选择 CustomerName (GetCustomRefList)</button>
+<table id="result" border="1"></table>
+<button type="button" onclick="addToBills()">加到所选分票 (MsChFee Save)</button>
+<h3>The chosen house bills' fees (MsChFee GetDataList, of the FeeType above)</h3>
+<table id="t_fees" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "MANIFESTSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "VOYNO", "ETD", "CLOSINGDATE", "ETA", "PLACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "CONTRACTNO", "KGS", "CUSTOMSER", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "VESSELID", "ISSUEPLACEID", "HSCODE", "TRANSTATUS", "EDIREMARK", "SERVICECONTRACTNO", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "TRADETERM", "DRFEESTATUS", "CRFEESTATUS", "SHIPAGENCY", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// A batch fee over the house bills (分票) of the master chosen on the Index (its bsno): the fee entered once goes in
+// under each chosen house bill (its own GId, BsNo *), through MsChFee's Save.
+var master = View.query("bsno");
+var user = "<%= Session["USERID"] %>";
+function quoted(rows) { return rows.map(function (r) { return "'" + String(r.BSNO).replace(/'/g, "''") + "'"; }).join(","); }
+function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: "BsNo in (" + quoted(bills) + ")" }, function (a) { View.table("t_fees", View.found(a)); }); }
+// MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
+function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
+function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }
+View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
+document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
+function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
+function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+function query() { View.fetch('<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("B.MASTERNO", master) + " and B.BSNO<>'" + master.replace(/'/g, "''") + "'" }, function (a) { View.table("grid", View.found(a)); load_fees([]); }); }
+document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
+function addToBills() { var bills = View.need("grid"); if (!bills) return; var fee = newFee(); if (!fee) return; saveEach(bills.map(function (b) { var f = JSON.parse(JSON.stringify(fee)); f.GId = View.guid(); return { bsno: b.BSNO, fees: [f] }; }), function () { load_fees(bills); }); }
+query();
 </script>
 </asp:Content>
