@@ -3556,8 +3556,6 @@ CREATE TABLE [dbo].[op_ctn_detail] (
     [MARKS] nvarchar(max) NULL,
     [REMARK] nvarchar(max) NULL,
     [BSNO] nvarchar(200) NULL,
-    [CNTRNO] nvarchar(200) NULL,
-    [CTNALL] nvarchar(200) NULL,
     [SHIPPER] nvarchar(max) NULL
 )
 GO

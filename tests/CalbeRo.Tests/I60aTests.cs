@@ -51,6 +51,7 @@ namespace CalbeRo.Tests
             Assert.Contains("\"Success\": true", job.Call("SaveOpCtnDetail", "body", "[{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":5,\"DESCRIPTION\":\"DOLLS\"},{\"GID\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":3,\"DESCRIPTION\":\"BALLS\"}]"));
             string list = job.Call("GetOpCtnDetailList", "condition", "CTN_ID in (select CTN_ID from op_ctn where BSNO='" + bs + "')");
             Assert.Contains("BALLS", list);
+            Assert.Contains("\"CNTRNO\": \"" + ctn + "\"", list);   // the container's number, from op_ctn
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM op_ctn_detail WHERE CTN_ID = @p0 AND DESCRIPTION = 'BALLS'", ctn));
             Assert.Contains("\"Success\": true", job.Call("DeleteOpCtnDetail", "data", "{\"GID\":\"" + gid + "\",\"CTN_ID\":\"" + ctn + "\"}"));
             Assert.Equal("DOLLS", WebSession.Scalar("SELECT DESCRIPTION FROM op_ctn_detail WHERE CTN_ID = @p0", ctn));
