@@ -37,9 +37,9 @@ document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Cur
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
 function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 document.getElementById("f_FeeType").onchange = function () { load_fees(View.chosen("grid")); };
-// The list starts on the bills chosen on the Index (bsnos); a search lists others.
+// The list starts on the bills chosen on the Index (bsnos), chosen here too; a search lists others, none chosen.
 var first = View.query("bsnos");
-function query() { var c = View.condition("search"); if (!c && first) c = "BSNO in (" + quoted(first.split(",").map(function (b) { return { BSNO: b }; })) + ")"; first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
+function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = "BSNO in (" + quoted(first.split(",").map(function (b) { return { BSNO: b }; })) + ")"; first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
 document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
 function changeFees() { var fees = View.need("t_fees"); if (!fees) return; var vals = View.read("fields"), by = {}; delete vals.FeeType;
     fees.forEach(function (f) { var c = {}; for (var k in f) if (f[k] !== null && !/_Ref$|ref$|^OpName$|^MODIFIED/.test(k)) c[k] = f[k]; for (var v in vals) c[v] = vals[v]; (by[f.BsNo] = by[f.BsNo] || []).push(c); });
