@@ -4,6 +4,8 @@
 // an edited table for the JSON that the code-behind deserializes. A page adds only its own few lines:
 //   Grid.load("tbGrid", "XxxGridSource.aspx?handle=list", "hid_id");
 //   document.getElementById("recvContainer").value = JSON.stringify(Grid.json("tbGrid", ["GID", "NAME"]));
+// A selected row is shown as selected (the only style these pages add).
+document.head.appendChild(document.createElement("style")).textContent = "tr.selected { background: #cce5ff; }";
 var Grid = {
     // What a grid source wrote ahead of its page's own markup, trimmed.
     head: function (text) {

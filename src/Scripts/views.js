@@ -3,6 +3,8 @@
 // actions and fields, e.g.
 //   View.list("grid", "GetDataList", { condition: View.condition("search"), sort: "" }, "data");
 //   View.post("Delete", { data: JSON.stringify(View.chosen("grid")[0]) }, function () { ... });
+// A chosen row is shown as chosen (the only style these screens add).
+document.head.appendChild(document.createElement("style")).textContent = "tr.selected { background: #cce5ff; }";
 var View = {
     // POSTs the fields to the action (form-encoded); the answer's JSON to done, its message shown in #out.
     post: function (url, fields, done) {
