@@ -23,7 +23,7 @@ function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.GID = ""; View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: JSON.stringify(rec), DetailBody: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []), DetailDelBody: JSON.stringify(document.getElementById("t_GetBodyList").deleted || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTOMERNAME", "CUSTCODE", "RTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CUSTOMERNAME", "RTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>
