@@ -1,15 +1,27 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpAirn - HistryFeeIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpAirn - HistryFeeIndex</h2>
-
-<table id="fields"></table>
+<h2>MsOpAirn - HistryFeeIndex (历史费用)</h2>
+<div id="search">
+<label for="q_CUSTOMERNAME">CUSTOMERNAME (the bills' customer)</label> <input id="q_CUSTOMERNAME" />
+<label>FeeName <input name="FeeName" /></label>
+<label>CustomerName (the fee's) <input name="CustomerName" /></label>
+<label for="q_type">FeeType</label> <select id="q_type"><option value="1">1 应收</option><option value="2">2 应付</option></select>
+<button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
+<table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "BLFRT", "OTFRT", "HBLBLFRT", "HBLOTFRT", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS", "CUSTOMSER", "AIRLINES", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "CLASS", "CURR", "CUSTVALUE", "CUSTOMVALUE", "FEEKGS", "PRICE", "TTLFREIGHT", "OTFEE", "HANDINGINFO", "ACCOUNTINFO", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PFREIGHT", "CFREIGHT", "PSTATEMENT", "CSTATEMENT", "PTAX", "CTAX", "POTFREIGHT", "COTFREIGHT", "PCARRIEROT", "CCARRIEROT", "PTOTAL", "CTOTAL", "OTFEE1", "OTFEE1AMOUNT", "OTFEE2", "OTFEE2AMOUNT", "OTFEE3", "OTFEE3AMOUNT", "OTFEE4", "OTFEE4AMOUNT", "OTFEE5", "OTFEE5AMOUNT", "OTFEE6", "OTFEE6AMOUNT", "OTFEE7", "OTFEE7AMOUNT", "OTFEE8", "OTFEE8AMOUNT", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "TRADETYPE", "TRADETERM", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR", "FLYTIME", "CY1", "CY2", "CY3", "PORT1", "PORT2", "PORT3", "SUPERVISE", "TRANSFER", "TRANSFER_REMARK", "PVALUEFEE", "CVALUEFEE", "STREMARK", "TRANSREMARK", "TimeMark"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// Fee history: the fees (ch_fee, through MsChFee's GetDataList) of the op_airn bills of a customer (the chosen bill's, where one was chosen),
+// searched by fee name and the fee's customer; a double click opens the fee's bill on MsChFee's fee screen.
+function query() {
+    var c = View.val("q_CUSTOMERNAME"), more = View.condition("search");
+    var cond = "BsNo in (select BSNO from op_airn" + (c ? " where " + View.key("CUSTOMERNAME", c) : "") + ")" + (more ? " and " + more : "");
+    View.load("grid", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: cond });
+}
+document.getElementById("grid").onopen = function (row) { location.href = '<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=' + encodeURIComponent(row.BsNo) + "&optype=&type=" + encodeURIComponent(row.FeeType); };
+if (View.query("handle") === "edit") View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { var d = View.record(r); document.getElementById("q_CUSTOMERNAME").value = d && d.CUSTOMERNAME || ""; query(); });
+else query();
 </script>
 </asp:Content>

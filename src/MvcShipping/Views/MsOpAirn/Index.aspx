@@ -35,9 +35,7 @@
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
-<span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -48,11 +46,9 @@ function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + "&BLTYPE=" + encodeURIComponent(View.read("qargs").BLTYPE || ""); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) + "&bsnos=" + encodeURIComponent(View.cols(rows, "BSNO")) : "?handle=add"); } // bsnos: every chosen bill (the batch views)
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
-function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
 </script>

@@ -1,15 +1,49 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpAirn - PiLiangFenFee" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpAirn - PiLiangFenFee</h2>
-
-<table id="fields"></table>
+<h2>MsOpAirn - PiLiangFenFee (批量费用)</h2>
+<h3>The master's house bills (GetFenList: 国内分单 of the master's MBLNO)</h3><table id="bills" border="1"></table>
+<h3>费用 (a row each fee; each bill gets them all)</h3>
+<label for="q_type">FeeType</label> <select id="q_type"><option value="1">1 应收</option><option value="2">2 应付</option></select>
+<button type="button" onclick="View.addRow('fees', COLS)">新行</button>
+<button type="button" onclick="View.delRows('fees')">删行</button>
+<table id="fees" border="1"></table>
+<button type="button" onclick="pick_FeeName()">选择 FeeName</button> <button type="button" onclick="pick_CustomerName()">选择 CustomerName</button>
+<table id="result" border="1"></table>
+<button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>The bills' fees (MsChFee's GetDataList)</h3><table id="saved" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "BLFRT", "OTFRT", "HBLBLFRT", "HBLOTFRT", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS", "CUSTOMSER", "AIRLINES", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "CLASS", "CURR", "CUSTVALUE", "CUSTOMVALUE", "FEEKGS", "PRICE", "TTLFREIGHT", "OTFEE", "HANDINGINFO", "ACCOUNTINFO", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PFREIGHT", "CFREIGHT", "PSTATEMENT", "CSTATEMENT", "PTAX", "CTAX", "POTFREIGHT", "COTFREIGHT", "PCARRIEROT", "CCARRIEROT", "PTOTAL", "CTOTAL", "OTFEE1", "OTFEE1AMOUNT", "OTFEE2", "OTFEE2AMOUNT", "OTFEE3", "OTFEE3AMOUNT", "OTFEE4", "OTFEE4AMOUNT", "OTFEE5", "OTFEE5AMOUNT", "OTFEE6", "OTFEE6AMOUNT", "OTFEE7", "OTFEE7AMOUNT", "OTFEE8", "OTFEE8AMOUNT", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "TRADETYPE", "TRADETERM", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR", "FLYTIME", "CY1", "CY2", "CY3", "PORT1", "PORT2", "PORT3", "SUPERVISE", "TRANSFER", "TRANSFER_REMARK", "PVALUEFEE", "CVALUEFEE", "STREMARK", "TRANSREMARK", "TimeMark"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
+// the bills chosen on the Index, as a condition on the column given
+function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
+var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
+// Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
+function load_bills() {
+    View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { var m = View.record(r) || {};
+        View.load("bills", '<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: m.MBLNO ? "B.BLTYPE='国内分单' and " + View.key("B.MBLNO", m.MBLNO) : "1=0" }, function (rows) { bsnos = rows.map(function (b) { return b.BSNO; }); load_saved(); });
+    });
+}
+function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: inBills("BsNo") }); }
+function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
+function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
+function save() {
+    var fees = View.rowsOf("fees").filter(function (f) { return f.FeeName; }), bills = document.getElementById("bills").rowsData || [], i = 0;
+    if (!bills.length || !fees.length) { View.say("请选择业务并录入费用 (FeeName)"); return; }
+    (function next() {
+        if (i >= bills.length) { load_saved(); return; }
+        var bill = bills[i++], rows = fees.map(function (f) {
+            var d = { GId: View.guid(), BsNo: "*", FeeType: View.val("q_type"), FeeStatus: 1, EnteroPerator: "<%= Session["USERID"] %>" };
+            for (var k in f) d[k] = f[k];
+            if (!d.Amount && d.UnitPrice && d.Quantity) d.Amount = String(+d.UnitPrice * +d.Quantity);
+            return d;
+        });
+        View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: bill.BSNO, chfeebody: JSON.stringify(rows) }, function (r) { if (r.Success !== false && r.success !== false) next(); else load_saved(); });
+    })();
+}
+document.getElementById("q_type").onchange = load_saved;
+View.table("fees", []); View.addRow("fees", COLS);
+load_bills(); load_saved();
 </script>
 </asp:Content>

@@ -1,15 +1,33 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpAirn - PiLiangOpBill" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpAirn - PiLiangOpBill</h2>
-
+<h2>MsOpAirn - PiLiangOpBill (批量修改业务)</h2>
+<h3>The bills chosen on the Index (GetDataList)</h3><table id="bills" border="1"></table>
+<h3>The fields to set (those left empty stay as they are)</h3>
 <table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "BLFRT", "OTFRT", "HBLBLFRT", "HBLOTFRT", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS", "CUSTOMSER", "AIRLINES", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "CLASS", "CURR", "CUSTVALUE", "CUSTOMVALUE", "FEEKGS", "PRICE", "TTLFREIGHT", "OTFEE", "HANDINGINFO", "ACCOUNTINFO", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PFREIGHT", "CFREIGHT", "PSTATEMENT", "CSTATEMENT", "PTAX", "CTAX", "POTFREIGHT", "COTFREIGHT", "PCARRIEROT", "CCARRIEROT", "PTOTAL", "CTOTAL", "OTFEE1", "OTFEE1AMOUNT", "OTFEE2", "OTFEE2AMOUNT", "OTFEE3", "OTFEE3AMOUNT", "OTFEE4", "OTFEE4AMOUNT", "OTFEE5", "OTFEE5AMOUNT", "OTFEE6", "OTFEE6AMOUNT", "OTFEE7", "OTFEE7AMOUNT", "OTFEE8", "OTFEE8AMOUNT", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "TRADETYPE", "TRADETERM", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR", "FLYTIME", "CY1", "CY2", "CY3", "PORT1", "PORT2", "PORT3", "SUPERVISE", "TRANSFER", "TRANSFER_REMARK", "PVALUEFEE", "CVALUEFEE", "STREMARK", "TRANSREMARK", "TimeMark"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), BLTYPE: View.query("BLTYPE") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
+// the bills chosen on the Index, as a condition on the column given
+function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
+// Each chosen bill is read (GetData), given the fields typed here and saved (Save, as the Edit sends it).
+View.form("fields", ["ETD", "ETA", "VESSEL", "OP", "CUSTSERVICE", "SALE", "REMARK"]);
+function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("B.BSNO") }); }
+function save() {
+    var set = View.read("fields"), bills = document.getElementById("bills").rowsData || [], i = 0, n = 0;
+    for (var k in set) n++;
+    if (!bills.length || !n) { View.say("请选择业务并录入要修改的内容"); return; }
+    (function next() {
+        if (i >= bills.length) { load_bills(); return; }
+        View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("BSNO", bills[i++].BSNO) }, function (r) {
+            var rec = View.record(r); for (var k in set) rec[k] = set[k];
+            var parts = View.parts(rec, 3);
+            View.post('<%= Url.Action("Save") %>', { opstatus: "edit", data: parts[0], data2: parts[1], data3: parts[2], CargoBody: "[]", CargoDelBody: "[]" }, function (s) { if (s.Success !== false && s.success !== false) next(); else load_bills(); });
+        });
+    })();
+}
+load_bills();
 </script>
 </asp:Content>

@@ -2,6 +2,7 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>报关业务 (MsOpApply - LSEdit)</h2>
+<p><a href="<%= Url.Action("Edit") %>?handle=edit&amp;condition=<%: Url.Encode(Request["condition"]) %>">the bill's basic information on the Edit (基本信息)</a></p>
 
 <table id="fields"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>

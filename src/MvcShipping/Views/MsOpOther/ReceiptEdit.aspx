@@ -2,6 +2,7 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpOther - ReceiptEdit</h2>
+<p>签收单: <a href="<%= Url.Action("TemplateAddIndex", "MsOpReceipt") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_other">the bill's receipts (MsOpReceipt)</a></p>
 
 <table id="fields"></table>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
