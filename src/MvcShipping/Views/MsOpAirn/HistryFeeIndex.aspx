@@ -17,7 +17,7 @@
 // searched by fee name and the fee's customer; a double click opens the fee's bill on MsChFee's fee screen.
 function query() {
     var c = View.val("q_CUSTOMERNAME"), more = View.condition("search");
-    var cond = "BsNo in (select BSNO from op_airn" + (c ? " where " + View.key("CUSTOMERNAME", c) : "") + ")" + (more ? " and " + more : "");
+    var cond = View.key("FeeType", View.val("q_type")) + " and BsNo in (select BSNO from op_airn" + (c ? " where " + View.key("CUSTOMERNAME", c) : "") + ")" + (more ? " and " + more : "");
     View.load("grid", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: cond });
 }
 document.getElementById("grid").onopen = function (row) { location.href = '<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=' + encodeURIComponent(row.BsNo) + "&optype=&type=" + encodeURIComponent(row.FeeType); };

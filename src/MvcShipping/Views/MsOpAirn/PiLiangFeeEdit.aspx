@@ -21,7 +21,7 @@ function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function
 var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
 // Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
 function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("B.BSNO") }); }
-function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: inBills("BsNo") }); }
+function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: View.key("FeeType", View.val("q_type")) + " and " + inBills("BsNo") }); }
 function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
 function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function save() {

@@ -6,6 +6,8 @@
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="pick_ENTERP()">选择 ENTERP (GetENTERPLIST)</button>
+<table id="result" border="1"></table>
 <pre id="out"></pre>
 <h3>GetBodyList</h3><div>
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
@@ -25,6 +27,8 @@ View.rowForm("t_GetBodyList", "r_GetBodyList", ["SerialNo", "GoodsCode", "GoodsN
 function addGoods() { var rows = document.getElementById("t_GetBodyList").rowsData || [], n = 0; for (var i = 0; i < rows.length; i++) n = Math.max(n, Number(rows[i].SerialNo) || 0); document.getElementById("r_GetBodyList").querySelector("[name=SerialNo]").value = ""; View.addFormRow("t_GetBodyList", "r_GetBodyList", { BsNo: "*", SerialNo: n + 1 }); }
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { BsNo: loaded.BSNO }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function load_Get56CDCSTATUSList() { if (loaded) View.fetch('<%= Url.Action("Get56CDCSTATUSList") %>', { mblno: loaded.MBLNO, bsno: loaded.BSNO }, function (a) { View.table("t_Get56CDCSTATUSList", View.found(a)); }); }
+// ENTERP from the enterprises that the bills already name (GetENTERPLIST), with their ENTERPID
+function pick_ENTERP() { View.picker("ENTERP", '<%= Url.Action("GetENTERPLIST") %>', {}, { ENTERPID: "ENTERPID" }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_Get56CDCSTATUSList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {

@@ -1,15 +1,27 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpApply - HistryFeeIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>报关业务 (MsOpApply - HistryFeeIndex)</h2>
-
-<table id="fields"></table>
+<h2>MsOpApply - HistryFeeIndex (历史费用)</h2>
+<div id="search">
+<label for="q_CUSTOMERNAME">CUSTOMERNAME (the bills' customer)</label> <input id="q_CUSTOMERNAME" />
+<label>FeeName <input name="FeeName" /></label>
+<label>CustomerName (the fee's) <input name="CustomerName" /></label>
+<label for="q_type">FeeType</label> <select id="q_type"><option value="1">1 应收</option><option value="2">2 应付</option></select>
+<button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
+<table id="grid" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "DRFEESTATUS", "CRFEESTATUS", "MANIFESTSTATUS", "BSDATE", "ACCDATE", "OPDATE", "MBLNO", "HBLNO", "CUSTNO", "BSCUSTNO", "CUSTOMERNAME", "BSTYPE", "BSTYPEREF", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "CUSTOMSER", "BSSOURCE", "BSSOURCEDETAIL", "CORPID", "SALEDEPT", "PKGS", "KGS", "NETWEIGHT", "CBM", "CUSTOMNO", "BSCUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "INVNO", "CONTRACTNO", "ARCOUNTRY", "GOODSOURCE", "DOCNO", "TRADETYPE", "REMARK", "BOOKNO", "BYCUSTOM", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "INSPECTSERVICE", "ISMOREGOOD", "CUSTOMSNUM", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "TRADETERM", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// Fee history: the fees (ch_fee, through MsChFee's GetDataList) of the op_apply bills of a customer (the chosen bill's, where one was chosen),
+// searched by fee name and the fee's customer; a double click opens the fee's bill on MsChFee's fee screen.
+function query() {
+    var c = View.val("q_CUSTOMERNAME"), more = View.condition("search");
+    var cond = View.key("FeeType", View.val("q_type")) + " and BsNo in (select BSNO from op_apply" + (c ? " where " + View.key("CUSTOMERNAME", c) : "") + ")" + (more ? " and " + more : "");
+    View.load("grid", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "op_Apply", condition: cond });
+}
+document.getElementById("grid").onopen = function (row) { location.href = '<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=' + encodeURIComponent(row.BsNo) + "&optype=op_Apply&type=" + encodeURIComponent(row.FeeType); };
+if (View.query("handle") === "edit") View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { var d = View.record(r); document.getElementById("q_CUSTOMERNAME").value = d && d.CUSTOMERNAME || ""; query(); });
+else query();
 </script>
 </asp:Content>

@@ -27,9 +27,7 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<span id="p_GetENTERPLIST"><button type="button" onclick="act_GetENTERPLIST()">GetENTERPLIST</button></span>
 <span id="p_Refresh56CDCSTATUSList"><button type="button" onclick="act_Refresh56CDCSTATUSList()">Refresh56CDCSTATUSList</button></span>
-<span id="p_PiliangServiceFee"><label for="f_TEMPLATEID">服务费模板</label> <input id="f_TEMPLATEID" name="TEMPLATEID" /> <button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -43,10 +41,6 @@ function openView(name, u) { var rows = View.chosen("grid"); location.href = u +
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-// The chosen bills get the fees of the chosen service fee template (MsCodeServiceFeeTemplate) for the services that each bill has ticked.
-View.choice("TEMPLATEID", '<%= Url.Action("GetDataList", "MsCodeServiceFeeTemplate") %>', { condition: "" }, "GID", "NAME");
-function act_PiliangServiceFee() { var rows = View.need("grid"); if (!rows) return; var t = document.getElementById("f_TEMPLATEID").value; if (!t) { alert("请选择服务费模板"); return; } View.fetch('<%= Url.Action("GetBodyList", "MsCodeServiceFeeTemplate") %>', { condition: View.key("TEMPLATEID", t) }, function (a) { View.post('<%= Url.Action("PiliangServiceFee") %>', { bill: JSON.stringify(rows), fee: JSON.stringify(View.found(a)) }, query); }); }
-function act_GetENTERPLIST() { var f = View.read("p_GetENTERPLIST"); View.post('<%= Url.Action("GetENTERPLIST") %>', f, shown); }
 function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
 query();
 </script>

@@ -1,15 +1,45 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpApply - PiLiangFeeEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>报关业务 (MsOpApply - PiLiangFeeEdit)</h2>
-
-<table id="fields"></table>
+<h2>MsOpApply - PiLiangFeeEdit (批量费用)</h2>
+<h3>The bills chosen on the Index (GetDataList)</h3><table id="bills" border="1"></table>
+<h3>费用 (a row each fee; each bill gets them all)</h3>
+<label for="q_type">FeeType</label> <select id="q_type"><option value="1">1 应收</option><option value="2">2 应付</option></select>
+<button type="button" onclick="View.addRow('fees', COLS)">新行</button>
+<button type="button" onclick="View.delRows('fees')">删行</button>
+<table id="fees" border="1"></table>
+<button type="button" onclick="pick_FeeName()">选择 FeeName</button> <button type="button" onclick="pick_CustomerName()">选择 CustomerName</button>
+<table id="result" border="1"></table>
+<button type="button" onclick="save()">保存</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>The bills' fees (MsChFee's GetDataList)</h3><table id="saved" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "DRFEESTATUS", "CRFEESTATUS", "MANIFESTSTATUS", "BSDATE", "ACCDATE", "OPDATE", "MBLNO", "HBLNO", "CUSTNO", "BSCUSTNO", "CUSTOMERNAME", "BSTYPE", "BSTYPEREF", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "CUSTOMSER", "BSSOURCE", "BSSOURCEDETAIL", "CORPID", "SALEDEPT", "PKGS", "KGS", "NETWEIGHT", "CBM", "CUSTOMNO", "BSCUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "INVNO", "CONTRACTNO", "ARCOUNTRY", "GOODSOURCE", "DOCNO", "TRADETYPE", "REMARK", "BOOKNO", "BYCUSTOM", "ENTERP", "ENTERPID", "CLEARCUSTOMDATE", "INSPECTSERVICE", "ISMOREGOOD", "CUSTOMSNUM", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "TRADETERM", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
+// the bills chosen on the Index, as a condition on the column given
+function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
+var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
+// Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
+function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("OP_APPLY.BSNO") }); }
+function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "op_Apply", condition: View.key("FeeType", View.val("q_type")) + " and " + inBills("BsNo") }); }
+function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
+function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
+function save() {
+    var fees = View.rowsOf("fees").filter(function (f) { return f.FeeName; }), bills = document.getElementById("bills").rowsData || [], i = 0;
+    if (!bills.length || !fees.length) { View.say("请选择业务并录入费用 (FeeName)"); return; }
+    (function next() {
+        if (i >= bills.length) { load_saved(); return; }
+        var bill = bills[i++], rows = fees.map(function (f) {
+            var d = { GId: View.guid(), BsNo: "*", FeeType: View.val("q_type"), FeeStatus: 1, EnteroPerator: "<%= Session["USERID"] %>" };
+            for (var k in f) d[k] = f[k];
+            if (!d.Amount && d.UnitPrice && d.Quantity) d.Amount = String(+d.UnitPrice * +d.Quantity);
+            return d;
+        });
+        View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: bill.BSNO, chfeebody: JSON.stringify(rows) }, function (r) { if (r.Success !== false && r.success !== false) next(); else load_saved(); });
+    })();
+}
+document.getElementById("q_type").onchange = load_saved;
+View.table("fees", []); View.addRow("fees", COLS);
+load_bills(); load_saved();
 </script>
 </asp:Content>

@@ -25,8 +25,6 @@
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
-<span id="p_PiliangServiceFee"><button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button></span>
-<span id="p_GetENTERPLIST"><button type="button" onclick="act_GetENTERPLIST()">GetENTERPLIST</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -40,8 +38,6 @@ document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) + "&bsnos=" + encodeURIComponent(View.cols(rows, "BSNO")) : "?handle=add"); } // bsnos: every chosen bill (the batch views)
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
-function act_PiliangServiceFee() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_PiliangServiceFee"); f.bill = JSON.stringify(rows); f.fee = JSON.stringify(rows); View.post('<%= Url.Action("PiliangServiceFee") %>', f, query); }
-function act_GetENTERPLIST() { var f = View.read("p_GetENTERPLIST"); View.post('<%= Url.Action("GetENTERPLIST") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>

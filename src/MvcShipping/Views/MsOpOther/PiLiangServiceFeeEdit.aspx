@@ -1,15 +1,31 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpOther - PiLiangServiceFeeEdit" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpOther - PiLiangServiceFeeEdit</h2>
-
-<table id="fields"></table>
+<h2>MsOpOther - PiLiangServiceFeeEdit (批量服务费)</h2>
+<h3>The bills chosen on the Index (GetDataList)</h3><table id="bills" border="1"></table>
+<table id="tpl"></table>
+<h3>The template's fees (MsCodeServiceFeeTemplate's GetBodyList)</h3><table id="t_fees" border="1"></table>
+<button type="button" onclick="act_PiliangServiceFee()">PiliangServiceFee</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<h3>The bills' fees (MsChFee's GetDataList)</h3>
+<label for="q_type">FeeType</label> <select id="q_type" onchange="load_saved()"><option value="1">1 应收</option><option value="2">2 应付</option></select>
+<table id="saved" border="1"></table>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "OPLB", "OPLBNAME", "BSSTATUS", "FEESTATUS", "BSSTATUSREF", "FEESTATUSREF", "CUSTNO", "MBLNO", "HBLNO", "CONTRACTNO", "CUSTOMERNAME", "BSDATE", "ACCDATE", "BSSOURCE", "BSSOURCEDETAIL", "OP", "CUSTSERVICE", "SALE", "CORPID", "TRANSTYPE", "VESSEL", "VOYNO", "ETD", "PORTLOAD", "PORTDISCHARGE", "TRADETYPE", "GOODSNAME", "KGS", "NETWEIGHT", "PKGS", "KINDPKGS", "CBM", "CTNALL", "CTNNUM", "ENTERP", "ISVOU", "VOUNO", "STLNAME", "STLDATE", "REMARK", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "BOOKNO", "ORDERNO", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "IsSERVICE11", "IsSERVICE12", "IsSERVICE13", "IsSERVICE14", "IsSERVICE15", "IsSERVICE16", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "SERVICE11", "SERVICE12", "SERVICE13", "SERVICE14", "SERVICE15", "SERVICE16", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
+// the bills chosen on the Index, as a condition on the column given
+function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
+// The chosen bills get the fees of the chosen service fee template for the services that each bill has ticked, none twice (PiliangServiceFee).
+View.form("tpl", ["TEMPLATEID"]);
+function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("op_other.BSNO") }); }
+function load_fees() { var t = View.val("f_TEMPLATEID"); View.load("t_fees", '<%= Url.Action("GetBodyList", "MsCodeServiceFeeTemplate") %>', { condition: t ? View.key("TEMPLATEID", t) : "1=0" }); }
+function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "op_other", condition: View.key("FeeType", View.val("q_type")) + " and " + inBills("BsNo") }); }
+View.choice("TEMPLATEID", '<%= Url.Action("GetDataList", "MsCodeServiceFeeTemplate") %>', { condition: "" }, "GID", "NAME").onchose = load_fees;
+function act_PiliangServiceFee() {
+    var bills = document.getElementById("bills").rowsData || [], fees = document.getElementById("t_fees").rowsData || [];
+    if (!bills.length || !fees.length) { View.say("请选择业务和服务费模板"); return; }
+    View.post('<%= Url.Action("PiliangServiceFee") %>', { bill: JSON.stringify(bills.map(function (b) { return { BSNO: b.BSNO }; })), fee: JSON.stringify(fees) }, load_saved);
+}
+load_bills(); load_saved();
 </script>
 </asp:Content>
