@@ -38,7 +38,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) + "&bsnos=" + encodeURIComponent(View.cols(rows, "BSNO")) : "?handle=add"); } // bsnos: every chosen bill (the batch views)
-function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.say(a.data); }); } // the list's query, as text (its answer's data)
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_Refresh56CDCSTATUSList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_Refresh56CDCSTATUSList"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("Refresh56CDCSTATUSList") %>', f, query); }
