@@ -18,6 +18,6 @@ View.form("fields", ["BSNO", "BLTYPE", "MBLNO", "HBLNO", "CUSTOMERNAME"]);
 function openBill(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)) + "&BLTYPE=" + encodeURIComponent(row.BLTYPE || ""); }
 function load_fen() { if (master) View.load("t_fen", '<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: master.MBLNO ? "B.BLTYPE='国内分单' and " + View.key("B.MBLNO", master.MBLNO) : "1=0" }); }
 document.getElementById("t_fen").onopen = openBill;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { master = View.record(r); View.fill("fields", master); load_fen(); });
+View.post('<%= Url.Action("GetData") %>', { handle: View.query("handle") || "add", condition: View.query("condition") }, function (r) { master = View.record(r); View.fill("fields", master); load_fen(); });
 </script>
 </asp:Content>

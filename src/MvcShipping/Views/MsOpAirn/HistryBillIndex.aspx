@@ -16,7 +16,7 @@
 function openBill(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)) + "&BLTYPE=" + encodeURIComponent(row.BLTYPE || ""); }
 function query() { View.load("grid", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }); }
 document.getElementById("grid").onopen = openBill;
-if (View.query("handle") === "edit") View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { var d = View.record(r); document.getElementById("q_CUSTOMERNAME").value = d && d.CUSTOMERNAME || ""; query(); });
+if (View.query("handle") === "edit") View.post('<%= Url.Action("GetData") %>', { handle: View.query("handle") || "add", condition: View.query("condition") }, function (r) { var d = View.record(r); document.getElementById("q_CUSTOMERNAME").value = d && d.CUSTOMERNAME || ""; query(); });
 else query();
 </script>
 </asp:Content>

@@ -21,7 +21,7 @@ function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function
 var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
 // Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
 function load_bills() {
-    View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { var m = View.record(r) || {};
+    View.post('<%= Url.Action("GetData") %>', { handle: View.query("handle") || "add", condition: View.query("condition") }, function (r) { var m = View.record(r) || {};
         View.load("bills", '<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: m.MBLNO ? "B.BLTYPE='国内分单' and " + View.key("B.MBLNO", m.MBLNO) : "1=0" }, function (rows) { bsnos = rows.map(function (b) { return b.BSNO; }); load_saved(); });
     });
 }

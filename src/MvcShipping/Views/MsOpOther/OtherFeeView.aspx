@@ -14,7 +14,7 @@
 // they are entered and changed on MsChFee's fee screen (the links).
 var bsno = View.query("bsno");
 View.form("fields", ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME"]);
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { View.fill("fields", View.record(r)); });
+View.post('<%= Url.Action("GetData") %>', { handle: View.query("handle") || "add", condition: View.query("condition") }, function (r) { View.fill("fields", View.record(r)); });
 View.load("t_dr", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: bsno, type: 1, optype: "op_other" });
 View.load("t_cr", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: bsno, type: 2, optype: "op_other" });
 View.load("t_gain", '<%= Url.Action("GetGainData", "MsChFee") %>', { bsno: bsno });
