@@ -14,7 +14,7 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_Delete"><legend>Delete</legend><label>USERID <input name="USERID" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
+<span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -24,7 +24,7 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); } // the plan and its rates (USERID, which Delete takes, it doesn't read)
 query();
 </script>
 </asp:Content>
