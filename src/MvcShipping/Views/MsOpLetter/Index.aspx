@@ -21,51 +21,18 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
-<span id="p_GetData"><button type="button" onclick="act_GetData()">GetData</button></span>
-<span id="p_GetYardData"><button type="button" onclick="act_GetYardData()">GetYardData</button></span>
-<span id="p_GetTruckData"><button type="button" onclick="act_GetTruckData()">GetTruckData</button></span>
-<span id="p_GetSurData"><button type="button" onclick="act_GetSurData()">GetSurData</button></span>
-<span id="p_GetChangeData"><button type="button" onclick="act_GetChangeData()">GetChangeData</button></span>
-<fieldset id="p_SaveYard"><legend>SaveYard</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveYard()">SaveYard</button></fieldset>
-<fieldset id="p_SaveTruck"><legend>SaveTruck</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveTruck()">SaveTruck</button></fieldset>
-<fieldset id="p_SaveBLTruck"><legend>SaveBLTruck</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveBLTruck()">SaveBLTruck</button></fieldset>
-<fieldset id="p_SaveLSTruck"><legend>SaveLSTruck</legend><label>opstatus <input name="opstatus" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_SaveLSTruck()">SaveLSTruck</button></fieldset>
-<fieldset id="p_SavePC"><legend>SavePC</legend><label>opstatus <input name="opstatus" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_SavePC()">SavePC</button></fieldset>
-<fieldset id="p_SaveAirPC"><legend>SaveAirPC</legend><label>opstatus <input name="opstatus" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_SaveAirPC()">SaveAirPC</button></fieldset>
-<fieldset id="p_SavePC_SH"><legend>SavePC_SH</legend><label>opstatus <input name="opstatus" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_SavePC_SH()">SavePC_SH</button></fieldset>
-<fieldset id="p_SaveAirPC_SH"><legend>SaveAirPC_SH</legend><label>opstatus <input name="opstatus" /></label> <label>oplb <input name="oplb" /></label> <button type="button" onclick="act_SaveAirPC_SH()">SaveAirPC_SH</button></fieldset>
-<fieldset id="p_SaveSur"><legend>SaveSur</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveSur()">SaveSur</button></fieldset>
-<fieldset id="p_SaveChange"><legend>SaveChange</legend><label>opstatus <input name="opstatus" /></label> <button type="button" onclick="act_SaveChange()">SaveChange</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<span id="p_DeleteLS"><button type="button" onclick="act_DeleteLS()">DeleteLS</button></span>
 </div>
-<table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
 function keyOf(row) { return View.key("LE_ID", row.LE_ID); }
 // The letters listed on opening and by the search box (GetListData); a row is chosen for the views above.
 function query() { View.fetch('<%= Url.Action("GetListData") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
-function openRow(row) { }
+// A double click opens the letter in the form of its kind (LETTERNAME, as each Save names it).
+var forms = { "派车通知": '<%= Url.Action("TruckEdit") %>', "入货通知": '<%= Url.Action("YardEdit") %>', "电放保函": '<%= Url.Action("SurEdit") %>', "更改通知": '<%= Url.Action("ChangeEdit") %>' };
+function openRow(row) { if (forms[row.LETTERNAME]) location.href = forms[row.LETTERNAME] + "?handle=edit&condition=" + encodeURIComponent(keyOf(row)); }
+document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&le_id=" + encodeURIComponent(rows[0].LE_ID) : "?handle=add"); }
-function act_GetListData() { var f = View.read("p_GetListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetListData") %>', f, shown); }
-function act_GetData() { var f = View.read("p_GetData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetData") %>', f, shown); }
-function act_GetYardData() { var f = View.read("p_GetYardData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetYardData") %>', f, shown); }
-function act_GetTruckData() { var f = View.read("p_GetTruckData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetTruckData") %>', f, shown); }
-function act_GetSurData() { var f = View.read("p_GetSurData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSurData") %>', f, shown); }
-function act_GetChangeData() { var f = View.read("p_GetChangeData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetChangeData") %>', f, shown); }
-function act_SaveYard() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveYard"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveYard") %>', f, shown); }
-function act_SaveTruck() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveTruck"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveTruck") %>', f, shown); }
-function act_SaveBLTruck() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBLTruck"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveBLTruck") %>', f, shown); }
-function act_SaveLSTruck() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveLSTruck"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveLSTruck") %>', f, shown); }
-function act_SavePC() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePC"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); f.bs = JSON.stringify(rows[0]); View.post('<%= Url.Action("SavePC") %>', f, shown); }
-function act_SaveAirPC() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveAirPC"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); f.bs = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveAirPC") %>', f, shown); }
-function act_SavePC_SH() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SavePC_SH"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); f.bs = JSON.stringify(rows[0]); View.post('<%= Url.Action("SavePC_SH") %>', f, shown); }
-function act_SaveAirPC_SH() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveAirPC_SH"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); f.bs = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveAirPC_SH") %>', f, shown); }
-function act_SaveSur() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveSur"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveSur") %>', f, shown); }
-function act_SaveChange() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveChange"); f.data = JSON.stringify(rows[0]); f.body = JSON.stringify(rows[0]); View.post('<%= Url.Action("SaveChange") %>', f, shown); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, shown); }
-function act_DeleteLS() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteLS?")) return; var f = View.read("p_DeleteLS"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteLS") %>', f, shown); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>
 </asp:Content>

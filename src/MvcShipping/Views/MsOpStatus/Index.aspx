@@ -12,7 +12,7 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="views">
-<button type="button" onclick="openView('PiLiang', '<%= Url.Action("PiLiang") %>')">PiLiang</button>
+<a href="<%= Url.Action("PiLiang") %>">批量设置状态 (PiLiang)</a>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -22,7 +22,6 @@
 <button type="button" onclick="save()">保存</button>
 <div id="actions">
 <span id="p_GetListData"><button type="button" onclick="act_GetListData()">GetListData</button></span>
-<span id="p_PiliangSave"><button type="button" onclick="act_PiliangSave()">PiliangSave</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>bsno <input name="bsno" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
 </div>
 <table id="res" border="1"></table>
@@ -42,7 +41,6 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&st_id=" + encodeURIComponent(rows[0].ST_ID) : "?handle=add"); }
 function act_GetListData() { var f = View.read("p_GetListData"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetListData") %>', f, shown); }
-function act_PiliangSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_PiliangSave"); f.bill = JSON.stringify(rows); f.body = JSON.stringify(rows); View.post('<%= Url.Action("PiliangSave") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.bsno) f.bsno = rows[0].BSNO; f.data = JSON.stringify(rows); View.post('<%= Url.Action("Delete") %>', f, shown); }
 add();
 query();
