@@ -1,15 +1,35 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpSeaeEdi - CustomIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpSeaeEdi - CustomIndex</h2>
+<h2>报关 EDI (MsOpSeaeEdi - CustomIndex)</h2>
 
-<table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>BSNO <input name="BSNO" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("CustomEdit") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<a href="<%= Url.Action("Index") %>">AFR/AMS EDI (Index)</a>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<div id="actions">
+<fieldset id="p_CustomEdiSend"><legend>所选记录</legend><label>type (EDI 名称) <input name="type" /></label> <label>filerole <input name="filerole" value="9" /></label>
+<button type="button" onclick="act('<%= Url.Action("CustomEdiSend") %>')">发送 (CustomEdiSend)</button> <button type="button" onclick="act('<%= Url.Action("CustomEdiSave") %>')">生成文件 (CustomEdiSave)</button></fieldset>
+<fieldset id="p_CustomEdiMail"><legend>所选记录的海运出口业务 (BSNO)</legend><label>dcarrier (船代) <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" value="0" /></label> <label>remarks <input name="remarks" /></label>
+<button type="button" onclick="mail()">船代舱单 (CustomEdiMail)</button></fieldset>
+</div>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["MFNO", "CORPID", "BSNO", "MASTERNO", "EDITYPE", "EDISTATUS", "INPUTBY", "INPUTDATE", "CUSTNO", "MBLNO", "HBLNO", "SHIPPERNAME", "SHIPPERADDR1", "SHIPPERADDR2", "SHIPPERADDR3", "SHIPPERCITY", "SHIPPERPROVINCE", "SHIPPERPOSTCODE", "SHIPPERCOUNTRY", "SHIPPERATTN", "SHIPPERTEL", "CONSIGNEENAME", "CONSIGNEEADDR1", "CONSIGNEEADDR2", "CONSIGNEEADDR3", "CONSIGNEECITY", "CONSIGNEEPROVINCE", "CONSIGNEEPOSTCODE", "CONSIGNEECOUNTRY", "CONSIGNEEATTN", "CONSIGNEETEL", "ISSAMECONSIGNEE", "NOTIFYPARTYNAME", "NOTIFYPARTYADDR1", "NOTIFYPARTYADDR2", "NOTIFYPARTYADDR3", "NOTIFYPARTYCITY", "NOTIFYPARTYPROVINCE", "NOTIFYPARTYPOSTCODE", "NOTIFYPARTYCOUNTRY", "NOTIFYPARTYATTN", "NOTIFYPARTYTEL", "NOTIFYPARTY2NAME", "NOTIFYPARTY2ADDR1", "NOTIFYPARTY2ADDR2", "NOTIFYPARTY2ADDR3", "NOTIFYPARTY2CITY", "NOTIFYPARTY2PROVINCE", "NOTIFYPARTY2POSTCODE", "NOTIFYPARTY2COUNTRY", "NOTIFYPARTY2ATTN", "NOTIFYPARTY2TEL", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "SERVICE", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "KGS", "CBM", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "HUMIDITY", "FREIGHTAGMNO", "SHIPIMO", "CARRIERID", "ORDERNO", "FILEROLE", "PACKINGTYPE", "SHIPSERVICENO", "TRANSTYPE", "FILETYPE", "ISLASTHBL", "BLFRT", "ISSUEPLACE", "ETDTIME", "AGENTID", "CNTRSEALNO", "SENDTIME", "STATUS", "YARD", "CHANGERESON", "CARRIER", "DCARRIER", "FORWARDER", "CNTRNO", "CTNNUM", "REMARKS", "ARVESSEL", "ARVOYNO", "ARSHIPSERVICENO", "ARSHIPIMO"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The customs EDI records (op_seae_edi, EDITYPE CN) by the search; a double click opens one on CustomEdit. The chosen records are sent
+// (CustomEdiSend) or written to a file (CustomEdiSave) for the EDI named by type; CustomEdiMail makes the ship agent's manifest of their bills.
+function query() { var c = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: "EDITYPE='CN'" + (c ? " and " + c : "") }, function (a) { View.table("grid", View.found(a)); }); }
+function keyOf(row) { return View.key("MFNO", row.MFNO); }
+function openRow(row) { location.href = '<%= Url.Action("CustomEdit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+function act(url) { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CustomEdiSend"); if (!f.type) { alert("请填写 type"); return; } f.headData = JSON.stringify(rows); f.mblno = rows[0].MBLNO; View.post(url, f, query); }
+function mail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CustomEdiMail"); f.bsnos = View.cols(rows, "BSNO"); View.post('<%= Url.Action("CustomEdiMail") %>', f, query); }
+query();
 </script>
 </asp:Content>
