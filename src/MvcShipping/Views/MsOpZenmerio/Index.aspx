@@ -23,24 +23,21 @@
 <button type="button" onclick="openView('WMSOUTEdit', '<%= Url.Action("WMSOUTEdit") %>')">WMSOUTEdit</button>
 <button type="button" onclick="openView('PiLiangFeeEdit', '<%= Url.Action("PiLiangFeeEdit") %>')">PiLiangFeeEdit</button>
 <button type="button" onclick="openView('EditView', '<%= Url.Action("EditView") %>')">EditView</button>
-<button type="button" onclick="openView('SaleIndex', '<%= Url.Action("SaleIndex") %>')">SaleIndex</button>
+<a href="<%= Url.Action("SaleIndex") %>">销售跟踪 (SaleIndex)</a>
 <button type="button" onclick="openView('SaleEdit', '<%= Url.Action("SaleEdit") %>')">SaleEdit</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
-<span id="p_DeleteDetail"><button type="button" onclick="act_DeleteDetail()">DeleteDetail</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_GetCtnSum"><button type="button" onclick="act_GetCtnSum()">GetCtnSum</button></span>
-<span id="p_GetSaleCtnSum"><button type="button" onclick="act_GetSaleCtnSum()">GetSaleCtnSum</button></span>
 <span id="p_GetCtnList"><button type="button" onclick="act_GetCtnList()">GetCtnList</button></span>
-<span id="p_ImportEdi"><button type="button" onclick="act_ImportEdi()">ImportEdi</button></span>
+<span id="p_ImportEdi"><label>EDI 文件 <input type="file" name="file" /></label> <button type="button" onclick="act_ImportEdi()">ImportEdi</button></span>
 <fieldset id="p_CreateEDIList"><legend>CreateEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" value="0" /></label> <label>isnoctn <input name="isnoctn" value="0" /></label> <button type="button" onclick="act_CreateEDIList()">CreateEDIList</button></fieldset>
 <fieldset id="p_SaveEDIList"><legend>SaveEDIList</legend><label>mblno <input name="mblno" /></label> <label>type <input name="type" /></label> <label>filetype <input name="filetype" /></label> <label>filerole <input name="filerole" /></label> <label>isbill <input name="isbill" value="0" /></label> <label>isnoctn <input name="isnoctn" value="0" /></label> <button type="button" onclick="act_SaveEDIList()">SaveEDIList</button></fieldset>
 <fieldset id="p_CreateIFTMBFList"><legend>CreateIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_CreateIFTMBFList()">CreateIFTMBFList</button></fieldset>
 <fieldset id="p_SaveIFTMBFList"><legend>SaveIFTMBFList</legend><label>bsnos <input name="bsnos" /></label> <label>mblno <input name="mblno" /></label> <label>filerole <input name="filerole" /></label> <label>carrier <input name="carrier" /></label> <button type="button" onclick="act_SaveIFTMBFList()">SaveIFTMBFList</button></fieldset>
-<span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -50,19 +47,17 @@ function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) : "?handle=add"); }
+// The views of a bill open on the chosen one (PiLiangFeeEdit on all the chosen bills, bsnos).
+function openView(name, u) { var rows = View.need("grid"); if (rows) location.href = u + "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&bsno=" + encodeURIComponent(rows[0].BSNO) + "&bsnos=" + encodeURIComponent(View.cols(rows, "BSNO")); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
-function act_DeleteDetail() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteDetail?")) return; var f = View.read("p_DeleteDetail"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteDetail") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_GetCtnSum() { var f = View.read("p_GetCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnSum") %>', f, shown); }
-function act_GetSaleCtnSum() { var f = View.read("p_GetSaleCtnSum"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetSaleCtnSum") %>', f, shown); }
 function act_GetCtnList() { var f = View.read("p_GetCtnList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetCtnList") %>', f, shown); }
-function act_ImportEdi() { var f = View.read("p_ImportEdi"); View.post('<%= Url.Action("ImportEdi") %>', f, query); }
+function act_ImportEdi() { View.upload('<%= Url.Action("ImportEdi") %>', "p_ImportEdi"); }
 function act_CreateEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateEDIList"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("CreateEDIList") %>', f, query); }
 function act_SaveEDIList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveEDIList"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("SaveEDIList") %>', f, query); }
 function act_CreateIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CreateIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("CreateIFTMBFList") %>', f, query); }
 function act_SaveIFTMBFList() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveIFTMBFList"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.mblno) f.mblno = rows[0].MBLNO; if (!f.carrier) f.carrier = rows[0].CARRIER; View.post('<%= Url.Action("SaveIFTMBFList") %>', f, query); }
-function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 3); f.data = parts[0]; f.data2 = parts[1]; f.data3 = parts[2]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
 </script>
 </asp:Content>

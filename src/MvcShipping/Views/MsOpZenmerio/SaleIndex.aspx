@@ -1,15 +1,29 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpZenmerio - SaleIndex" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpZenmerio - SaleIndex</h2>
+<h2>销售跟踪 (MsOpZenmerio - SaleIndex)</h2>
 
-<table id="fields"></table>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>CUSTNO <input name="CUSTNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="edit()">查看</button>
+<button type="button" onclick="sums()">箱型统计 (GetSaleCtnSum)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
+<h3>箱型统计</h3>
+<table id="sum" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "ENTERP", "CORPID", "SALEDEPT", "CREATETIME", "VESSEL", "VOYNO", "ETD", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "COUNTRYOFORIGIN", "NUMBERPLATE", "CONTRACTNO", "UNITS", "BALES", "KGS", "NETWEIGHT", "CUSTOMSER", "CUSTOMNO", "CUSTOMDATE", "INSPECTION", "INSPECTIONNO", "INSPECTIONDATE", "TRANSNO", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "CLOSINGDATE", "ETA", "PlACERECEIPT", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "DPAGE", "DLABEL", "LINKMAN", "VESSELID", "ISSUEPLACEID", "UNITOFWEIGHT", "FBP", "BMDDATE", "MDTDATE", "MT", "TRADINGAGENCY", "GOODSTYPENAME", "TRADETYPE", "SHOWNAME", "EMAIL", "TEL", "FAX", "TARRIFSPAIEDTIEM", "APPROVENO", "GRADE", "NOR", "STORAGENAME", "ISFORCEDTODESPATCH", "BSKGS", "ACTUALKGS", "DRAFTKGS", "WHARFSKGS", "WMSINKGS", "WMSOUTKGS", "DIFFERENCEKGS", "WATERCONTENT", "WATERDENSITY", "IMPORTVALUE", "UNITPRICE", "CURRENCY", "UPDATETIME", "LEVELS", "BSTYPE", "PARENTID", "WMSTYPE", "OPSTATUS", "CHANGEDOCDATE", "TRADETERM", "FENPIAO", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The user's own sales (op_zenmerio whose SALE is the user, GetSaleDataList) by the search; a double click opens one on SaleEdit.
+// GetSaleCtnSum counts the bills, packages, weight, volume and containers by type of the bills that the search finds (B.: the bill).
+function query() { View.fetch('<%= Url.Action("GetSaleDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function sums() { var c = View.condition("search").replace(/(^| and )(\w+)/g, "$1B.$2"); View.fetch('<%= Url.Action("GetSaleCtnSum") %>', { condition: c ? c + " and B.SALE='<%: (Session["SHOWNAME"] ?? "").ToString().Replace("'", "''") %>'" : "B.SALE='<%: (Session["SHOWNAME"] ?? "").ToString().Replace("'", "''") %>'" }, function (a) { View.table("sum", View.found(a)); }); }
+function openRow(row) { location.href = '<%= Url.Action("SaleEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)); }
+function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+query();
 </script>
 </asp:Content>

@@ -1,15 +1,17 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpZenmerio - WMSIN" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>MsOpZenmerio - WMSIN</h2>
+<h2>仓储入库 (MsOpZenmerio - WMSIN)</h2>
 
-<table id="fields"></table>
+<table id="bill" border="1"></table>
+<p><a href="<%= Url.Action("Index", "WMSMain") %>">入库 (WMSMain/Index)</a></p>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "ENTERP", "CORPID", "SALEDEPT", "CREATETIME", "VESSEL", "VOYNO", "ETD", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "CNTRNO", "CNTR1", "CNTR2", "CNTR3", "CNTR4", "CNTR5", "CNTR6", "CNTR7", "CNTR8", "CNTR9", "CNTR10", "OTCNTR", "TEU", "CNTRTOTAL", "GOODSNAME", "COUNTRYOFORIGIN", "NUMBERPLATE", "CONTRACTNO", "UNITS", "BALES", "KGS", "NETWEIGHT", "CUSTOMSER", "CUSTOMNO", "CUSTOMDATE", "INSPECTION", "INSPECTIONNO", "INSPECTIONDATE", "TRANSNO", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "YARD", "CLOSINGDATE", "ETA", "PlACERECEIPT", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "CNTRSEALNO", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "TOTALNO", "LANE", "CARRIER", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "DCLASS", "DUNNO", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "DOC", "PACKINGTYPE", "WAREHOUSE", "CLOSEDOCDATE", "INTOPORTDATE", "MBLFRT", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PLACERECEIPTID", "SOURCECODE", "ISCONTAINERSOC", "DPAGE", "DLABEL", "LINKMAN", "VESSELID", "ISSUEPLACEID", "UNITOFWEIGHT", "FBP", "BMDDATE", "MDTDATE", "MT", "TRADINGAGENCY", "GOODSTYPENAME", "TRADETYPE", "SHOWNAME", "EMAIL", "TEL", "FAX", "TARRIFSPAIEDTIEM", "APPROVENO", "GRADE", "NOR", "STORAGENAME", "ISFORCEDTODESPATCH", "BSKGS", "ACTUALKGS", "DRAFTKGS", "WHARFSKGS", "WMSINKGS", "WMSOUTKGS", "DIFFERENCEKGS", "WATERCONTENT", "WATERDENSITY", "IMPORTVALUE", "UNITPRICE", "CURRENCY", "UPDATETIME", "LEVELS", "BSTYPE", "PARENTID", "WMSTYPE", "OPSTATUS", "CHANGEDOCDATE", "TRADETERM", "FENPIAO", "TERMSDELIVERY", "INSPECTSERVICE", "ISMOREGOOD", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The bill chosen on the Index (its GetData by BSNO).
+var bill = null;
+function showBill(r) { bill = View.record(r) || {}; View.table("bill", [{ BSNO: bill.BSNO, CUSTNO: bill.CUSTNO, MBLNO: bill.MBLNO, CUSTOMERNAME: bill.CUSTOMERNAME, VESSEL: bill.VESSEL, VOYNO: bill.VOYNO, ETA: bill.ETA, OP: bill.OP, SALE: bill.SALE }]); }
+// The warehouse receipts and issues (wms, wms_out) are entered and listed on WMSMain and WMSOUTMain; no column of theirs names a sea import bill.
+View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, showBill);
 </script>
 </asp:Content>
