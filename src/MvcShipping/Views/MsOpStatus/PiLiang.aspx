@@ -21,7 +21,7 @@
 <table id="saved" border="1"></table>
 <script type="text/javascript">
 // PiliangSave(bill, body): each chosen bill (its BSNO) gets every status row; the rows are listed again from op_status by the bills.
-View.subList("statuses", "st", ["STATUS", "ISCOMP", "COMPTIME", "COMPOP", "ORDNO", "REMARK", "STATUS_OPSEAE"], { ISCOMP: "false", ORDNO: 0 });
+View.subList("statuses", "st", ["STATUS", "ISCOMP", "COMPTIME", "COMPOP", "ORDNO", "REMARK", "STATUS_OPSEAE"]);
 function bills() { View.fetch('<%= Url.Action("GetDataList", "MsOpSeae") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("bills", View.found(a).map(function (r) { return { BSNO: r.BSNO, CUSTNO: r.CUSTNO, MBLNO: r.MBLNO, CUSTOMERNAME: r.CUSTOMERNAME, VESSEL: r.VESSEL, ETD: r.ETD }; })); }); }
 function shown(list) { if (list.length) View.load("saved", '<%= Url.Action("GetListData") %>', { start: 0, limit: 1000, sort: "", condition: "BSNO in (" + View.cols(list, "BSNO", true) + ")" }); }
 function save() {
