@@ -18,7 +18,10 @@
 <fieldset id="p_CustomEdiSend"><legend>所选记录</legend><label>type (EDI 名称) <input name="type" /></label> <label>filerole <input name="filerole" value="9" /></label>
 <button type="button" onclick="act('<%= Url.Action("CustomEdiSend") %>')">发送 (CustomEdiSend)</button> <button type="button" onclick="act('<%= Url.Action("CustomEdiSave") %>')">生成文件 (CustomEdiSave)</button></fieldset>
 <fieldset id="p_CustomEdiMail"><legend>所选记录的海运出口业务 (BSNO)</legend><label>dcarrier (船代) <input name="dcarrier" /></label> <label>iscvessel <input name="iscvessel" value="0" /></label> <label>remarks <input name="remarks" /></label>
-<button type="button" onclick="mail()">船代舱单 (CustomEdiMail)</button></fieldset>
+<button type="button" onclick="mail()">船代舱单 (CustomEdiMail)</button>
+<button type="button" onclick="billMail()">所选提单的船代舱单 (CustomBillEdiMail)</button></fieldset>
+<h3>所选记录之业务的提单 (MsOpSeae GetBillList)</h3>
+<table id="bills" border="1"></table>
 </div>
 <script type="text/javascript">
 // The customs EDI records (op_seae_edi, EDITYPE CN) by the search; a double click opens one on CustomEdit. The chosen records are sent
@@ -30,6 +33,9 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function act(url) { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CustomEdiSend"); if (!f.type) { alert("请填写 type"); return; } f.headData = JSON.stringify(rows); f.mblno = rows[0].MBLNO; View.post(url, f, query); }
 function mail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CustomEdiMail"); f.bsnos = View.cols(rows, "BSNO"); View.post('<%= Url.Action("CustomEdiMail") %>', f, query); }
+// A click on a record lists its bill's bills of lading (op_seae_bill by BSNO); CustomBillEdiMail makes the manifest of the chosen ones (AS_ID).
+document.getElementById("grid").addEventListener("click", function () { var r = View.chosen("grid")[0]; if (r) View.load("bills", '<%= Url.Action("GetBillList", "MsOpSeae") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", r.BSNO) }); });
+function billMail() { var rows = View.need("bills"); if (!rows) return; var f = View.read("p_CustomEdiMail"); f.bsnos = View.cols(rows, "AS_ID"); View.post('<%= Url.Action("CustomBillEdiMail") %>', f); }
 query();
 </script>
 </asp:Content>
