@@ -33,7 +33,7 @@ function keyOf(row) { return View.key("GID", row.GID); }
 var handle = "add", loaded = null;
 View.form("fields", ["GID", "BSNO", "RECEIPTNO", "RECEIPTTYPE", "RECEIVE_MAN", "RECEIVE_DATE", "SEND_MAN", "SEND_DATE", "TRANCER", "TRANCNO", "ISREPEAT", "REPEAT_MAN", "REPEAT_DATE", "ISRECEIVE", "RETURN_MAN", "RETURN_DATE", "RETURN_TRANCER", "RETURN_TRANCNO", "REMARK", "CORPID", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "RECEIVE_TRANCNO", "REPEAT_TRANCNO"]);
 function load(h, cond, row) { handle = h; loaded = row || {}; View.fill("fields", loaded); }
-function add() { load("add", ""); }
+function add() { load("add", ""); var inputs = document.getElementById("fields").getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; }   // a new document starts from an empty form
 function openRow(row) { load("edit", keyOf(row), row); }
 // A receipt goes under the bill (BSNO, the address's billno); a new one's own BSNO is *, as SaveUpdateReceipt inserts it.
 function save() { var rec = View.entered("fields", loaded), bill = View.read("qargs").billno || rec.BSNO || ""; if (handle === "add") rec.BSNO = "*"; View.post('<%= Url.Action("Save") %>', { BSNO: bill, OpReceiptbody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "RECEIPTNO", "RECEIPTTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
