@@ -47,7 +47,7 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Count("SELECT COUNT(*) FROM op_status WHERE BSNO IN (@p0, @p1) AND STATUS = N'已订舱' AND ISCOMP = 1 AND ORDNO = 1", a, b));
         }
 
-        // MsOpSeaeEdi's CustomEdit and Edit: a customs EDI record (EDITYPE CN) saved with two containers and a cargo row, listed
+        // MsOpSeaeEdi's CustomEdit and Edit: a customs EDI record (EDITYPE CN) saved with two containers and two cargo rows in one of them, listed
         // on CustomIndex, and a container deleted (DeleteDetail)
         [Fact]
         public void ACustomsEdiRecordIsSavedWithItsContainersAndOneIsDeleted()
@@ -57,9 +57,9 @@ namespace CalbeRo.Tests
             string body = "[{\"MFNO\":\"*\",\"CTN_ID\":\"" + c1 + "\",\"CTNALL\":\"20GP\",\"CTNNUM\":\"1\",\"CNTRNO\":\"C1\",\"MARKS\":\"\",\"DESCRIPTION\":\"\"},"
                 + "{\"MFNO\":\"*\",\"CTN_ID\":\"" + c2 + "\",\"CTNALL\":\"40HQ\",\"CTNNUM\":\"1\",\"CNTRNO\":\"C2\",\"MARKS\":\"\",\"DESCRIPTION\":\"\"}]";
             Assert.Contains("保存成功", job.Call("Save", "opstatus", "add", "data", "{\"MFNO\":\"" + mfno + "\",\"EDITYPE\":\"CN\"}", "data2", "{\"MBLNO\":\"" + mbl + "\"}",
-                "body", body, "cargobody", "[{\"MFNO\":\"*\",\"CTN_ID\":\"" + c2 + "\",\"PKGS\":\"5\"}]"));
+                "body", body, "cargobody", "[{\"MFNO\":\"*\",\"GID\":\"" + Guid.NewGuid() + "\",\"CTN_ID\":\"" + c2 + "\",\"PKGS\":\"5\"},{\"MFNO\":\"*\",\"GID\":\"" + Guid.NewGuid() + "\",\"CTN_ID\":\"" + c2 + "\",\"PKGS\":\"6\"}]"));
             Assert.Contains(mbl, job.Call("GetDataList", "start", "0", "limit", "100", "sort", "", "condition", "EDITYPE='CN' and MBLNO='" + mbl + "'"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM op_seae_edi_ctndetail WHERE MFNO = @p0 AND CTN_ID = @p1 AND PKGS = 5", mfno, c2));
+            Assert.Equal(11, Count("SELECT SUM(PKGS) FROM op_seae_edi_ctndetail WHERE MFNO = @p0 AND CTN_ID = @p1", mfno, c2));   // two cargo rows in one container
             Assert.Contains("操作成功", job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + c1 + "\",\"MFNO\":\"" + mfno + "\"}"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM op_seae_edi_ctn WHERE MFNO = @p0", mfno));
         }

@@ -65,7 +65,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSeaeEdiDAL
                         {
                             if (item.MFNO == "*")
                             {
-                                DbCommand cmd = db.GetSqlStringCommand("insert into op_seae_edi_ctndetail (GID,MFNO,CTN_ID,PKGS,KGS,CBM,KINDPKGS,DUNNO,HTS,GOODVALUE) values ('" + SqlValue(item.CTN_ID) + "','" + SqlValue(headData.MFNO) + "','" + SqlValue(item.CTN_ID) + "'," + item.PKGS + "," + item.KGS + "," + item.CBM + ",'" + SqlValue(item.KINDPKGS) + "','" + SqlValue(item.DUNNO) + "','" + SqlValue(item.HTS) + "'," + item.GOODVALUE + ")");
+                                DbCommand cmd = db.GetSqlStringCommand("insert into op_seae_edi_ctndetail (GID,MFNO,CTN_ID,PKGS,KGS,CBM,KINDPKGS,DUNNO,HTS,GOODVALUE) values ('" + SqlValue(item.GID) + "','" + SqlValue(headData.MFNO) + "','" + SqlValue(item.CTN_ID) + "'," + item.PKGS + "," + item.KGS + "," + item.CBM + ",'" + SqlValue(item.KINDPKGS) + "','" + SqlValue(item.DUNNO) + "','" + SqlValue(item.HTS) + "'," + item.GOODVALUE + ")");
                                 db.ExecuteNonQuery(cmd, transaction);
                             }
                             else

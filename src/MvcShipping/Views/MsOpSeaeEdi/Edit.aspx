@@ -20,7 +20,7 @@ View.form("fields", ["MFNO", "CORPID", "BSNO", "MASTERNO", "EDITYPE", "EDISTATUS
 // 删行 on a stored row deletes it at once (DeleteDetail by CTN_ID, DeleteDetailCargo by GID), a new one is only taken out.
 View.rowForm("ctn", "r_ctn", ["CTN_ID", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "CBM", "MARKS", "DESCRIPTION", "HTS", "GOODVALUE"]);
 View.rowForm("cargo", "r_cargo", ["CTN_ID", "CNTRNO", "PKGS", "KINDPKGS", "KGS", "CBM", "DUNNO", "HTS", "GOODVALUE"]);
-function addCargo() { var c = View.need("ctn"); if (c) View.addFormRow("cargo", "r_cargo", { MFNO: "*", CTN_ID: c[0].CTN_ID, CNTRNO: c[0].CNTRNO }); }
+function addCargo() { var c = View.need("ctn"); if (c) View.addFormRow("cargo", "r_cargo", { MFNO: "*", GID: View.guid(), CTN_ID: c[0].CTN_ID, CNTRNO: c[0].CNTRNO }); }
 function delRows(id, url) {
     var rows = View.need(id); if (!rows || !confirm("Delete?")) return;
     var t = document.getElementById(id); View.table(id, t.rowsData.filter(function (r) { return rows.indexOf(r) < 0; }));
