@@ -20,7 +20,8 @@
 // The bills chosen on the Index (bsnos) and all their fees, typed into; the fee filled in below is added to each bill.
 // 保存 sends each bill's rows to MsChFee's Save (the listed ones updated, the new one inserted under the bill) and its rows taken out to MsChFee's Delete.
 var list = View.query("bsnos").split(",").filter(function (b) { return b; });
-function feeRows(a) { return View.found(a).map(function (f) { return { GId: f.GId, BsNo: f.BsNo, FeeType: f.FeeType, FeeName: f.FeeName, CustomerName: f.CustomerName, Unit: f.Unit, UnitPrice: f.UnitPrice, Quantity: f.Quantity, Amount: f.Amount, Currency: f.Currency, ExChangerate: f.ExChangerate, FeeStatus_Ref: f.FeeStatus_Ref, Remark: f.Remark }; }); }
+// The fees as MsChFee lists them, every column: its Save updates a listed fee from all of them.
+function feeRows(a) { return View.found(a); }
 // A bill's fees, receivable and payable, as MsChFee lists them (ch_fee by BsNo), into the table id.
 function fees(id, bsno, done) {
     var all = [];
