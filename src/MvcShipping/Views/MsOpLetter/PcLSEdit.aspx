@@ -4,6 +4,7 @@
 <h2>派车通知并生成车辆作业 (MsOpLetter - PcLSEdit)</h2>
 
 <table id="fields"></table>
+<button type="button" onclick="View.picker('HEAD_TO', '/CommMng/BasicDataRef/GetCustomRefList', { condition: '' })">选择 HEAD_TO (车队)</button>
 <button type="button" onclick="pickBill('<%= Url.Action("GetDataList", "MsOpSeae") %>', 'sea')">选择业务 (海运出口)</button>
 <button type="button" onclick="pickBill('<%= Url.Action("GetDataList", "MsOpAire") %>', 'air')">选择业务 (空运出口)</button>
 <h3>派车 (op_letter_truck)</h3>

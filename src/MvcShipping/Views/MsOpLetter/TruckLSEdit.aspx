@@ -4,6 +4,7 @@
 <h2>陆运派车通知 (MsOpLetter - TruckLSEdit)</h2>
 
 <table id="fields"></table>
+<button type="button" onclick="View.picker('HEAD_TO', '/CommMng/BasicDataRef/GetCustomRefList', { condition: '' })">选择 HEAD_TO (车队)</button>
 <button type="button" onclick="View.picker('BSNO', '<%= Url.Action("GetDataList", "MsOpSeae") %>', { start: 0, limit: 1000, sort: '', condition: '', load: '' })">选择 BSNO (海运出口)</button>
 <h3>陆运派车单 (tValreRelPcHead)</h3>
 <table id="body"></table>
