@@ -30,7 +30,8 @@
 <fieldset id="p_AMSEFWEBSend"><legend>AMSEFWEBSend</legend><label>mblno <input name="mblno" /></label> <button type="button" onclick="act_AMSEFWEBSend()">AMSEFWEBSend</button></fieldset>
 <fieldset id="p_AMSEFSaveFile"><legend>AMSEFSaveFile</legend><label>mblno <input name="mblno" /></label> <button type="button" onclick="act_AMSEFSaveFile()">AMSEFSaveFile</button></fieldset>
 <fieldset id="p_onExportManifest"><legend>onExportManifest</legend><label>bsnos <input name="bsnos" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportManifest()">onExportManifest</button></fieldset>
-<fieldset id="p_onExportXmlManifest"><legend>onExportXmlManifest</legend><label>sBSNO <input name="sBSNO" /></label> <label>strGIDs <input name="strGIDs" /></label> <label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportXmlManifest()">onExportXmlManifest</button></fieldset>
+<fieldset id="p_onExportXmlManifest"><legend>onExportXmlManifest: 所选记录之业务的舱单 (MsOpSeae GetManifestList) 中选中的行</legend><label>FILEROLE <input name="FILEROLE" value="0" /></label> <button type="button" onclick="act_onExportXmlManifest()">onExportXmlManifest</button>
+<table id="manifest" border="1"></table></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -54,7 +55,9 @@ function act_AMSEFSend() { var rows = View.need("grid"); if (!rows) return; var 
 function act_AMSEFWEBSend() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AMSEFWEBSend"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("AMSEFWEBSend") %>', f, query); }
 function act_AMSEFSaveFile() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AMSEFSaveFile"); f.headData = JSON.stringify(rows); if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("AMSEFSaveFile") %>', f, query); }
 function act_onExportManifest() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onExportManifest"); if (!f.bsnos) f.bsnos = rows.map(function (r) { return r.BSNO; }).join(","); if (!f.FILEROLE) f.FILEROLE = rows[0].FILEROLE; View.post('<%= Url.Action("onExportManifest") %>', f, query); }
-function act_onExportXmlManifest() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onExportXmlManifest"); if (!f.sBSNO) f.sBSNO = rows[0].BSNO; if (!f.FILEROLE) f.FILEROLE = rows[0].FILEROLE; View.post('<%= Url.Action("onExportXmlManifest") %>', f, query); }
+// A click on a record lists its sea bill's manifest rows (op_manifest by BSNO); onExportXmlManifest writes the bill's manifest of the chosen ones (their GIDs).
+document.getElementById("grid").addEventListener("click", function () { var r = View.chosen("grid")[0]; if (r) View.load("manifest", '<%= Url.Action("GetManifestList", "MsOpSeae") %>', { condition: View.key("BSNO", r.BSNO) }); else View.table("manifest", []); });
+function act_onExportXmlManifest() { var rows = View.need("grid"); if (!rows) return; var m = View.need("manifest"); if (!m) return; var f = View.read("p_onExportXmlManifest"); f.sBSNO = rows[0].BSNO; f.strGIDs = View.cols(m, "GID"); View.post('<%= Url.Action("onExportXmlManifest") %>', f, query); }
 query();
 </script>
 </asp:Content>
