@@ -4007,7 +4007,7 @@ GO
 CREATE TABLE [dbo].[op_railway_bill_road] (
     [GID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] decimal(18,4) NULL,
+    [SORTNO] int NULL,
     [CARRIER] nvarchar(200) NULL,
     [FRSTATION] nvarchar(200) NULL,
     [FRSTATIONID] nvarchar(200) NULL,
@@ -4021,7 +4021,7 @@ GO
 CREATE TABLE [dbo].[op_railway_bill_train] (
     [GID] varchar(36) NOT NULL,
     [BSNO] nvarchar(200) NOT NULL,
-    [SORTNO] decimal(18,4) NULL,
+    [SORTNO] int NULL,
     [TRAINNO] nvarchar(200) NULL,
     [CARRIER] nvarchar(200) NULL,
     [KGS] decimal(18,4) NULL,
