@@ -17,7 +17,17 @@
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "CREATETIME", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "TRANSNO", "TRAINNO", "TRANSTYPE", "BLTYPE", "TRANSDIRECT", "CARRIER", "PLACELOADID", "PlACERECEIPT", "PLACELOAD", "PLACELOADENAME", "DESTINATIONID", "DESTINATION", "DESTINATIONENAME", "DESTINATIONDETAIL", "PLACETRANSITID", "PLACETRANSIT", "PLACETRANSITENAME", "SETOUTDATE", "TRAINREPORTDATE", "TRAINDAY", "STATIONTIME", "ETA", "PREVESSEL", "PREVOY", "VESSELDAY", "CUSTOMDATE", "CUSTOMCLEARDATE", "CUSTOMTRANSITCORP", "REPLACEDOCDATE", "SHENCODE", "CODESTATUS", "SHENCODETIME", "GIVECODETIME", "ARRIVEPLACETRANSIT", "SETOUTPLACETRANSIT", "TRANSITDAY", "RETRAINNO", "FRPLACETRANSITID", "FRPLACETRANSIT", "ARRIVEFRPLACETRANSIT", "ARRIVALDATE", "RECTNTYPE", "RECTNDATE", "ONROADDATE", "ONROADPLACE", "RETURNCTNCORP", "RETURNDATE", "RECEIVECTNDATE", "RECEIVEYARD", "CTNSOURCE", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "FRSEALNO", "PKGS", "KINDPKGS", "CBM", "GOODSNAME", "KGS", "CTNWEIGHT", "ORDERNO", "ISVOU", "VOUNO", "REMARK", "DOC", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "ISPRINTPR"]);
-View.billPicks("fields");
+View.billPicks("fields", ["PLACELOAD", "DESTINATION", "PLACETRANSIT"]);
+// The railway's places come from its stations (PortIndex, FrPortIndex keep them): the place of loading and the transit station from the usual
+// stations at home (GetPortList), the destination from the usual ones at home and abroad (GetAllPortList), the foreign transit station from those abroad.
+var stations = { PLACELOAD: ["GetPortList", "PLACELOADID", "PLACELOADENAME"], PLACETRANSIT: ["GetPortList", "PLACETRANSITID", "PLACETRANSITENAME"], DESTINATION: ["GetAllPortList", "DESTINATIONID", "DESTINATIONENAME"], FRPLACETRANSIT: ["GetFrPortList", "FRPLACETRANSITID"] };
+var stationUrls = { GetPortList: '<%= Url.Action("GetPortList") %>', GetAllPortList: '<%= Url.Action("GetAllPortList") %>', GetFrPortList: '<%= Url.Action("GetFrPortList") %>' };
+for (var f in stations) (function (f, s) {
+    var b = document.createElement("button"), also = {}; b.type = "button"; b.textContent = "选择 " + f + " (" + s[0] + ")";
+    also[f] = "PORTCNAME"; also[s[1]] = "PORTID"; if (s[2]) also[s[2]] = "PORTENAME";
+    b.onclick = function () { View.picker(f, stationUrls[s[0]], { condition: "", sort: "" }, also); };
+    document.getElementById("result").parentNode.insertBefore(b, document.getElementById("result"));
+})(f, stations[f]);
 function load_GetCustomRefList() { if (loaded) View.fetch('<%= Url.Action("GetCustomRefList") %>', { bsno: loaded.BSNO }, function (a) { View.table("t_GetCustomRefList", View.found(a)); }); }
 // Containers: listed by the bill's BSNO (op_ctn, as MsOpSeae's GetBodyList reads it), sent whole as Save's ctnbody.
 View.subList("ctnBox", "t_ctn", ["CTN_ID", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "CBM", "TAREWEIGHT", "REMARK"], { BSNO: "*", get CTN_ID() { return View.guid(); } });

@@ -4,12 +4,19 @@
 <h2>MsOpRailway - PortEdit</h2>
 
 <table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="location.href = '<%= Url.Action("PortIndex") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
+// A station by its GID (GetPortData, all of them); a new one keeps the GID that its model makes. 保存 sends it to SavePort (add, then edit),
+// which answers with the stored station.
 var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "CREATETIME", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "TRANSNO", "TRAINNO", "TRANSTYPE", "BLTYPE", "TRANSDIRECT", "CARRIER", "PLACELOADID", "PlACERECEIPT", "PLACELOAD", "PLACELOADENAME", "DESTINATIONID", "DESTINATION", "DESTINATIONENAME", "DESTINATIONDETAIL", "PLACETRANSITID", "PLACETRANSIT", "PLACETRANSITENAME", "SETOUTDATE", "TRAINREPORTDATE", "TRAINDAY", "STATIONTIME", "ETA", "PREVESSEL", "PREVOY", "VESSELDAY", "CUSTOMDATE", "CUSTOMCLEARDATE", "CUSTOMTRANSITCORP", "REPLACEDOCDATE", "SHENCODE", "CODESTATUS", "SHENCODETIME", "GIVECODETIME", "ARRIVEPLACETRANSIT", "SETOUTPLACETRANSIT", "TRANSITDAY", "RETRAINNO", "FRPLACETRANSITID", "FRPLACETRANSIT", "ARRIVEFRPLACETRANSIT", "ARRIVALDATE", "RECTNTYPE", "RECTNDATE", "ONROADDATE", "ONROADPLACE", "RETURNCTNCORP", "RETURNDATE", "RECEIVECTNDATE", "RECEIVEYARD", "CTNSOURCE", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "FRSEALNO", "PKGS", "KINDPKGS", "CBM", "GOODSNAME", "KGS", "CTNWEIGHT", "ORDERNO", "ISVOU", "VOUNO", "REMARK", "DOC", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.form("fields", ["GID", "PORTID", "PORTENAME", "PORTCNAME", "PROVINCE", "CITYENAME", "CITYCNAME", "PORTDETAIL", "RAILBUREAU", "PORTTYPE", "ISBORDERPORT", "BORDERPORTID", "WORKPOWER", "DTALSHANKOU", "DTMANZHOULI", "DTERLIAN", "DTSUIFENHE", "DTDANDONG", "DTPINGXIANG", "DTHORGOS", "IS20", "IS40", "IS48", "IS50", "ISTANK", "ISBULK", "ISFLAT", "ISDSCAR", "ISCN", "ISOFTEN", "REMARKS"]);
+View.post('<%= Url.Action("GetPortData") %>', { handle: handle, condition: View.query("condition"), isall: true }, function (r) { loaded = View.record(r); View.fill("fields", loaded); });
+function save() {
+    var rec = View.entered("fields", loaded); View.post('<%= Url.Action("SavePort") %>', { opstatus: handle, data: JSON.stringify(rec) }, function (r) {
+        var d = View.record(r); if (r.Success !== false && d && d.GID === rec.GID) { loaded = d; handle = "edit"; View.fill("fields", loaded); }
+    });
+}
 </script>
 </asp:Content>
