@@ -3,13 +3,15 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpRailway - OrderEdit</h2>
 
+<p><a href="<%= Url.Action("Edit") %>?handle=edit&amp;condition=<%: Url.Encode(Request["condition"]) %>">编辑并保存 (Edit)</a> <a href="<%= Url.Action("TrackingEdit") %>?bsno=<%: Url.Encode(Request["bsno"]) %>">跟踪 (TrackingEdit)</a></p>
 <table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="location.href = '<%= Url.Action("OrderIndex") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "CREATETIME", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "TRANSNO", "TRAINNO", "TRANSTYPE", "BLTYPE", "TRANSDIRECT", "CARRIER", "PLACELOADID", "PlACERECEIPT", "PLACELOAD", "PLACELOADENAME", "DESTINATIONID", "DESTINATION", "DESTINATIONENAME", "DESTINATIONDETAIL", "PLACETRANSITID", "PLACETRANSIT", "PLACETRANSITENAME", "SETOUTDATE", "TRAINREPORTDATE", "TRAINDAY", "STATIONTIME", "ETA", "PREVESSEL", "PREVOY", "VESSELDAY", "CUSTOMDATE", "CUSTOMCLEARDATE", "CUSTOMTRANSITCORP", "REPLACEDOCDATE", "SHENCODE", "CODESTATUS", "SHENCODETIME", "GIVECODETIME", "ARRIVEPLACETRANSIT", "SETOUTPLACETRANSIT", "TRANSITDAY", "RETRAINNO", "FRPLACETRANSITID", "FRPLACETRANSIT", "ARRIVEFRPLACETRANSIT", "ARRIVALDATE", "RECTNTYPE", "RECTNDATE", "ONROADDATE", "ONROADPLACE", "RETURNCTNCORP", "RETURNDATE", "RECEIVECTNDATE", "RECEIVEYARD", "CTNSOURCE", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "FRSEALNO", "PKGS", "KINDPKGS", "CBM", "GOODSNAME", "KGS", "CTNWEIGHT", "ORDERNO", "ISVOU", "VOUNO", "REMARK", "DOC", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// A booking is a railway bill with its ORDERNO: its booking fields shown (GetData); the controller gives OrderEdit no save of its own,
+// so it is changed and saved in the bill's Edit (Save keeps its containers and tracking, which Save replaces with the lists it is sent).
+var loaded = null;
+View.form("fields", ["BSNO", "ORDERNO", "CUSTNO", "CUSTOMERNAME", "BSDATE", "TRANSTYPE", "TRANSDIRECT", "CARRIER", "TRAINNO", "PLACELOAD", "PLACETRANSIT", "DESTINATION", "SETOUTDATE", "ETA", "CTNALL", "CTNNUM", "PKGS", "KINDPKGS", "KGS", "CBM", "GOODSNAME", "OP", "SALE", "REMARK"]);
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); });
 </script>
 </asp:Content>
