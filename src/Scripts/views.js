@@ -562,3 +562,81 @@ View.billPicks = function (fieldsId, skip) {
         bar.appendChild(b);
     })(f, picks[f]);
 };
+
+// --- h62r (issues 61, 62: a bill's fee screens) ---
+// A bill's fees (ch_fee through MvcShipping/MsChFee's GetDataList; optype the bill's kind: op_railway, op_Bulk...): receivable
+// (FeeType 1) into the table id + "1", payable (2) into id + "2", both made in boxId; done(receivable, payable).
+View.billFees = function (boxId, id, bsno, optype, done) {
+    var u = "/MvcShipping/MsChFee/GetDataList";
+    if (!document.getElementById(id + "1")) document.getElementById(boxId).innerHTML = "<h3>应收费用</h3><table id=\"" + id + "1\" border=\"1\"></table><h3>应付费用</h3><table id=\"" + id + "2\" border=\"1\"></table>";
+    View.load(id + "1", u, { billno: bsno, type: 1, optype: optype, condition: "" }, function (r1) {
+        View.load(id + "2", u, { billno: bsno, type: 2, optype: optype, condition: "" }, function (r2) { if (done) done(r1, r2); });
+    });
+};
+// A fee copied as a new one (MsChFee's Save inserts a fee keyed BsNo "*" under the bill it is sent with): its own GId, entered
+// (FeeStatus 1) by user, its kind, party and amounts kept, nothing of the source's settling, invoicing or audit.
+View.feeCopy = function (fee, user) {
+    var keep = ["FeeType", "FeeName", "FeeDescription", "CustomerType", "CustomerName", "Unit", "UnitPrice", "TaxUnitPrice", "Quantity", "TaxRate", "NoTaxAmount", "Amount",
+        "AccTaxRate", "Currency", "ExChangerate", "Reason", "Remark", "Commissionrate", "IsOpen", "IsAdvancedpay", "Sort", "FeeFrt", "INPUTMODE"], d = {};
+    for (var i = 0; i < keep.length; i++) if (fee[keep[i]] !== undefined && fee[keep[i]] !== null && fee[keep[i]] !== "") d[keep[i]] = fee[keep[i]];
+    d.GId = View.guid(); d.BsNo = "*"; d.FeeStatus = 1; d.EnteroPerator = user;
+    return d;
+};
+// HistryFeeIndex: fees taken over from an earlier bill of the same client. The bill's earlier bills (listUrl: the bill
+// controller's GetDataList, by CUSTOMERNAME, the bill itself left out); a click lists the chosen one's fees, 引入 copies the
+// chosen fees into the bill (MsChFee's Save, new fees) and lists the bill's own fees again.
+View.histryFees = function (boxId, bill, listUrl, optype, user) {
+    var box = document.getElementById(boxId), b = function (t, f) { return "<button type=\"button\" id=\"" + f + "\">" + t + "</button> "; };
+    box.innerHTML = "<div id=\"hsearch\"><label>CUSTOMERNAME <input name=\"CUSTOMERNAME\" data-op=\"=\" /></label> <label>MBLNO <input name=\"MBLNO\" /></label> "
+        + b("查询历史业务", "hQuery") + "</div><h3>历史业务</h3><table id=\"hBills\" border=\"1\"></table><h3>所选业务的费用</h3><table id=\"hFees\" border=\"1\"></table>"
+        + b("引入选中费用 (MsChFee Save)", "hTake") + "<h3>本业务的费用</h3><div id=\"hOwn\"></div>";
+    box.querySelector("[name=CUSTOMERNAME]").value = View.text(bill.CUSTOMERNAME);
+    function own() { View.billFees("hOwn", "hOwnFee", bill.BSNO, optype); }
+    function query() { var c = View.condition("hsearch"); View.load("hBills", listUrl, { start: 0, limit: 1000, sort: "", condition: (c ? c + " and " : "") + "BSNO<>'" + View.text(bill.BSNO).replace(/'/g, "''") + "'" }); }
+    document.getElementById("hQuery").onclick = query;
+    document.getElementById("hBills").addEventListener("click", function () {
+        var rows = View.chosen("hBills"); if (!rows.length) return;
+        View.fetch("/MvcShipping/MsChFee/GetDataList", { billno: rows[0].BSNO, type: 1, optype: optype, condition: "" }, function (a1) {
+            View.fetch("/MvcShipping/MsChFee/GetDataList", { billno: rows[0].BSNO, type: 2, optype: optype, condition: "" }, function (a2) { View.table("hFees", View.found(a1).concat(View.found(a2))); });
+        });
+    });
+    document.getElementById("hTake").onclick = function () {
+        var fees = View.need("hFees"); if (!fees) return;
+        View.post("/MvcShipping/MsChFee/Save", { bsno: bill.BSNO, chfeebody: JSON.stringify(fees.map(function (f) { return View.feeCopy(f, user); })) }, own);
+    };
+    query(); own();
+};
+// PiLiangFeeEdit: the chosen bills' fees (bsnos; FeeType 2 payable, 1 receivable) changed at once: the fields typed into the
+// form box go into each chosen fee (an Amount left empty is UnitPrice x Quantity when either is typed), each bill's
+// changed fees sent to MsChFee's Save under that bill (an update by GId); then the list again.
+View.piliangFees = function (boxId, bsnos, optype) {
+    var box = document.getElementById(boxId), names = ["CustomerName", "FeeName", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
+    box.innerHTML = "<label>FeeType <select id=\"pType\"><option value=\"2\">应付 (2)</option><option value=\"1\">应收 (1)</option></select></label> "
+        + "<button type=\"button\" id=\"pQuery\">查询</button><table id=\"pFees\" border=\"1\"></table><h3>批量修改选中费用</h3><table id=\"pForm\"></table>"
+        + "<button type=\"button\" id=\"pSave\">批量修改 (MsChFee Save)</button>";
+    View.form("pForm", names);
+    function query() {
+        if (!bsnos.length) return View.say("请在列表中选择业务");
+        var t = document.getElementById("pType").value;
+        View.load("pFees", "/MvcShipping/MsChFee/GetDataList", { billno: "", type: t, optype: optype, condition: "BsNo in (" + bsnos.map(function (s) { return "'" + s.replace(/'/g, "''") + "'"; }).join(",") + ") and FeeType=" + t });
+    }
+    document.getElementById("pQuery").onclick = query;
+    document.getElementById("pType").onchange = query;
+    document.getElementById("pSave").onclick = function () {
+        var fees = View.need("pFees"); if (!fees) return;
+        var f = View.read("pForm"), by = {}, left = 0, said = [];
+        fees.forEach(function (r) {
+            var d = JSON.parse(JSON.stringify(r));
+            for (var k in f) d[k] = f[k];
+            if (!("Amount" in f) && ("UnitPrice" in f || "Quantity" in f)) d.Amount = String(Math.round(Number(d.UnitPrice) * Number(d.Quantity) * 100) / 100);
+            (by[r.BsNo] = by[r.BsNo] || []).push(d); left++;
+        });
+        for (var bs in by) (function (bs) {
+            View.post("/MvcShipping/MsChFee/Save", { bsno: bs, chfeebody: JSON.stringify(View.isoDates(by[bs])) }, function (r) {
+                said.push(bs + ": " + (r.Message || r.message)); left -= by[bs].length;
+                if (!left) { View.say(said.join("\n")); query(); }
+            });
+        })(bs);
+    };
+    query();
+};

@@ -3,13 +3,20 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBulk - ApplyFeeView</h2>
 
-<table id="fields"></table>
+<table id="bill" border="1"></table>
+<p><a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_Bulk&amp;type=1">应收费用 (MsChFee)</a> <a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_Bulk&amp;type=2">应付费用 (MsChFee)</a></p>
+<h3>利润 (MsChFee GetGainData)</h3><table id="gain" border="1"></table>
+<div id="fees"></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen bill's statement: its receivable and payable fees and its totals (MsChFee's GetDataList, GetGainData); its fees are entered and changed on MsChFee's screen (the links).
+var bsno = View.query("bsno"), loaded = null;
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
+    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
+    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+    View.billFees("fees", "fee", bsno, "op_Bulk");
+    View.load("gain", '<%= Url.Action("GetGainData", "MsChFee") %>', { bsno: bsno });
+});
 </script>
 </asp:Content>

@@ -3,13 +3,17 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpBulk - HistryFeeIndex</h2>
 
-<table id="fields"></table>
+<table id="bill" border="1"></table>
+<div id="fees"></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "TimeMark", "BSSTATUS", "BSSTATUSREF", "FEESTATUS", "FEESTATUSREF", "OPSTATUS", "BSDATE", "ACCDATE", "OPDATE", "CUSTNO", "ORDERNO", "CUSTOMERNAME", "TRANSTYPE", "ETD", "LASTETD", "ETA", "PORTLOAD", "PORTDISCHARGE", "INPUTBY", "OP", "SALE", "BSSOURCE", "BSSOURCEDETAIL", "GOODSNAME", "GOODCODE", "CORPID", "SALEDEPT", "PKGS", "KGS", "OVERKGS", "OVERPKGS", "CBM", "REMARK", "STLNAME", "STLDATE", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen bill's fees taken over from an earlier bill of its client (View.histryFees: the earlier bills by this controller's GetDataList, their fees and the copy by MsChFee).
+var bsno = View.query("bsno"), loaded = null;
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
+    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
+    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+    View.histryFees("fees", loaded, '<%= Url.Action("GetDataList") %>', "op_Bulk", "<%= Session["USERID"] %>");
+});
 </script>
 </asp:Content>
