@@ -157,6 +157,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpRailwayDAL
                 {
                     MsOpRailway result = new MsOpRailway();
                     result.BSNO = Convert.ToString(reader["BSNO"]);
+                    result.MASTERNO = Convert.ToString(reader["MASTERNO"]);
                     result.BSSTATUS = Convert.ToBoolean(reader["BSSTATUS"]);
                     result.FEESTATUS = Convert.ToBoolean(reader["FEESTATUS"]);
                     result.BSSTATUSREF = Convert.ToString(reader["BSSTATUSREF"]);

@@ -12,6 +12,7 @@
 <button type="button" onclick="load_GetCustomRefList()">GetCustomRefList</button>
 </div><table id="t_GetCustomRefList" border="1"></table>
 <h3>集装箱 (op_ctn: the bill's Save replaces them with this list)</h3><div id="ctnBox"></div>
+<button type="button" onclick="saveCtns()">SaveCtnDetail 只保存集装箱</button>
 <h3>动态跟踪 (GetBodyTrackingList)</h3><table id="t_track" border="1"></table><table id="r_track"></table>
 <button type="button" onclick="newTrack()">新行</button><button type="button" onclick="View.setRow('t_track', 'r_track')">改行</button><button type="button" onclick="delTrack()">删行</button>
 <script type="text/javascript">
@@ -31,6 +32,8 @@ for (var f in stations) (function (f, s) {
 function load_GetCustomRefList() { if (loaded) View.fetch('<%= Url.Action("GetCustomRefList") %>', { bsno: loaded.BSNO }, function (a) { View.table("t_GetCustomRefList", View.found(a)); }); }
 // Containers: listed by the bill's BSNO (op_ctn, as MsOpSeae's GetBodyList reads it), sent whole as Save's ctnbody.
 View.subList("ctnBox", "t_ctn", ["CTN_ID", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "PKGS", "KINDPKGS", "KGS", "CBM", "TAREWEIGHT", "REMARK"], { BSNO: "*", get CTN_ID() { return View.guid(); } });
+// SaveCtnDetail replaces the stored bill's containers with the list alone (the bill's fields and tracking untouched).
+function saveCtns() { if (handle !== "edit") return View.say("先保存业务"); View.post('<%= Url.Action("SaveCtnDetail") %>', { bsno: loaded.BSNO, body: JSON.stringify(View.rowsOf("t_ctn")) }, function (r) { if (r.Success !== false) load_ctn(); }); }
 function load_ctn() { if (loaded) View.fetch('<%= Url.Action("GetBodyList", "MsOpSeae") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_ctn", View.found(a)); }); }
 // Tracking rows: a new one is keyed BSNO * (SaveTrackingDetail inserts it under the bill, the others are updated by TK_ID)
 // and needs a SORTNO; a stored one is deleted at once by DeleteTrackingDetail.
@@ -43,7 +46,8 @@ function delTrack() {
     if (gone[0].BSNO === "*") rest(); else View.post('<%= Url.Action("DeleteTrackingDetail") %>', { body: JSON.stringify(gone[0]) }, load_track);
 }
 function subs() { if (handle !== "edit") return; load_GetCustomRefList(); load_ctn(); load_track(); }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// A new house bill (from FenList) starts under its master (the address's masterno).
+View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); if (handle === "add" && View.query("masterno")) loaded.MASTERNO = View.query("masterno"); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_track")), ctnbody: JSON.stringify(View.rowsOf("t_ctn")) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "BSNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }

@@ -3,13 +3,25 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpRailway - FenList</h2>
 
-<table id="fields"></table>
+<table id="bill" border="1"></table>
+<button type="button" onclick="addFen()">新增分单 (Edit)</button>
+<button type="button" onclick="openFen()">编辑分单 (FenEdit)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>分单 (GetDataList by MASTERNO)</h3><table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "FENPIAO", "BSDATE", "CREATETIME", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "TRANSNO", "TRAINNO", "TRANSTYPE", "BLTYPE", "TRANSDIRECT", "CARRIER", "PLACELOADID", "PlACERECEIPT", "PLACELOAD", "PLACELOADENAME", "DESTINATIONID", "DESTINATION", "DESTINATIONENAME", "DESTINATIONDETAIL", "PLACETRANSITID", "PLACETRANSIT", "PLACETRANSITENAME", "SETOUTDATE", "TRAINREPORTDATE", "TRAINDAY", "STATIONTIME", "ETA", "PREVESSEL", "PREVOY", "VESSELDAY", "CUSTOMDATE", "CUSTOMCLEARDATE", "CUSTOMTRANSITCORP", "REPLACEDOCDATE", "SHENCODE", "CODESTATUS", "SHENCODETIME", "GIVECODETIME", "ARRIVEPLACETRANSIT", "SETOUTPLACETRANSIT", "TRANSITDAY", "RETRAINNO", "FRPLACETRANSITID", "FRPLACETRANSIT", "ARRIVEFRPLACETRANSIT", "ARRIVALDATE", "RECTNTYPE", "RECTNDATE", "ONROADDATE", "ONROADPLACE", "RETURNCTNCORP", "RETURNDATE", "RECEIVECTNDATE", "RECEIVEYARD", "CTNSOURCE", "CTNALL", "CTNNUM", "CNTRNO", "SEALNO", "FRSEALNO", "PKGS", "KINDPKGS", "CBM", "GOODSNAME", "KGS", "CTNWEIGHT", "ORDERNO", "ISVOU", "VOUNO", "REMARK", "DOC", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen master bill's house bills: the bills whose MASTERNO is its BSNO (the master itself, whose MASTERNO is its own BSNO, left out).
+// A new one is made in Edit under the master (its MASTERNO from the address); a double click or 编辑分单 opens one in FenEdit.
+var bsno = View.query("bsno"), loaded = null;
+function query() { View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("MASTERNO", bsno) + " and BSNO<>'" + bsno.replace(/'/g, "''") + "'" }, function (a) { View.table("grid", View.found(a)); }); }
+function addFen() { if (bsno) location.href = '<%= Url.Action("Edit") %>?handle=add&masterno=' + encodeURIComponent(bsno); else View.say("请在列表中选择业务"); }
+function openRow(row) { location.href = '<%= Url.Action("FenEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)) + "&bsno=" + encodeURIComponent(row.BSNO) }
+function openFen() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
+document.getElementById("grid").onopen = openRow;
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
+    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
+    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "TRAINNO", "PLACELOAD", "DESTINATION"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+    query();
+});
 </script>
 </asp:Content>
