@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Issue 56 point 3: MsOpRailway's waybills with their train and road rows (BillEdit), its tracking codes and stations (Index).</summary>
+    /// <summary>Issue 56 point 3: MsOpRailway's waybills with their train and road rows (BillEdit), its tracking codes and stations (PortIndex since issue 62).</summary>
     public class I56cTests
     {
         const string Ok = "\"Success\": true";
@@ -40,12 +40,12 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_railway_bill WHERE BSNO = @p0", bsno)));
         }
 
-        // Index: a station added from the row form (no GID: the model makes one), changed by the listed row's GID, made a usual one
+        // PortIndex: a station added (PortEdit) (no GID: the model makes one), changed by the listed row's GID, made a usual one
         [Fact]
         public void AStationIsAddedChangedAndMadeUsual()
         {
             var job = new MvcJob("MvcShipping/MsOpRailway");
-            Assert.Contains("UpPortOffen", job.Web.Get("MvcShipping/MsOpRailway/Index"));
+            Assert.Contains("UpPortOffen", job.Web.Get("MvcShipping/MsOpRailway/PortIndex"));
             string code = WebSession.Unique("R", 8);
             Assert.Contains(Ok, job.Call("SavePort", "opstatus", "add", "data", "{\"PORTID\":\"" + code + "\",\"PORTCNAME\":\"st\"}"));
             string gid = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_railwayport WHERE PORTID = @p0", code));
