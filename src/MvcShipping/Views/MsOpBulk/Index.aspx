@@ -27,7 +27,8 @@
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
-function shown(a) { View.table("res", View.found(a)); }
+// GetDataListStr answers the list's query as text (rows: a string), shown as it comes.
+function shown(a) { var r = View.found(a); View.table("res", r.length ? r : [a]); }
 function query() { var f = {}; f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
