@@ -3,13 +3,27 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAire - BillEdit</h2>
 
+<h3>提单 (GetBillList)</h3><div>
+<button type="button" onclick="load_GetBillList()">GetBillList</button>
+<button type="button" onclick="addBill()">新增</button>
+</div><table id="t_GetBillList" border="1"></table>
 <table id="fields"></table>
+<button type="button" onclick="save()">保存</button>
+<button type="button" onclick="del()">删除</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "BLFRT", "OTFRT", "HBLBLFRT", "HBLOTFRT", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS", "CUSTOMSER", "AIRLINES", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "CLASS", "CURR", "CUSTVALUE", "CUSTOMVALUE", "FEEKGS", "PRICE", "TTLFREIGHT", "OTFEE", "HANDINGINFO", "ACCOUNTINFO", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PFREIGHT", "CFREIGHT", "PSTATEMENT", "CSTATEMENT", "PTAX", "CTAX", "POTFREIGHT", "COTFREIGHT", "PCARRIEROT", "CCARRIEROT", "PTOTAL", "CTOTAL", "OTFEE1", "OTFEE1AMOUNT", "OTFEE2", "OTFEE2AMOUNT", "OTFEE3", "OTFEE3AMOUNT", "OTFEE4", "OTFEE4AMOUNT", "OTFEE5", "OTFEE5AMOUNT", "OTFEE6", "OTFEE6AMOUNT", "OTFEE7", "OTFEE7AMOUNT", "OTFEE8", "OTFEE8AMOUNT", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "TRADETYPE", "TRADETERM", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// 空运出提单登记: the chosen bill's (the address's bsno) air waybills (op_aire_bill), listed by BSNO; a double click opens one by its
+// AS_ID (GetBillData), 新增 starts one under the bill, 保存 sends it to BillSave, 删除 to BillDelete.
+var bsno = View.query("bsno"), handle = "add", loaded = null;
+View.form("fields", ["AS_ID", "BSNO", "MBLNO", "HBLNO", "TEMPLATE", "BILLTYPE", "INPUTBY", "SHIPPERID", "SHIPPER", "CONSIGNEEID", "CONSIGNEE", "NOTIFYPARTYID", "NOTIFYPARTY", "AGENTID", "AGENT", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "AIRLINES", "IATANO", "ACCOUNTCODE", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "BLFRT", "OTFRT", "CURR", "CLASS", "FEEKGS", "PRICE", "TTLFREIGHT", "TOTALAMOUNT", "ACCOUNTINFO", "HANDINGINFO", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS"]);
+View.billPicks("fields", ["VESSEL"]); // an air waybill's VESSEL is its flight
+function load_GetBillList() { View.fetch('<%= Url.Action("GetBillList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", bsno) }, function (a) { View.table("t_GetBillList", View.found(a)); }); }
+function show(h, condition) { View.post('<%= Url.Action("GetBillData") %>', { handle: h, condition: condition }, function (r) { handle = h; loaded = View.record(r); if (h === "add") loaded.BSNO = bsno; View.fill("fields", loaded); }); }
+function addBill() { var inputs = document.getElementById("fields").getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; show("add", ""); }
+document.getElementById("t_GetBillList").onopen = function (row) { show("edit", View.key("AS_ID", row.AS_ID)); };
+function save() { if (!bsno) { alert("请选择记录"); return; } var rec = View.entered("fields", loaded); View.post('<%= Url.Action("BillSave") %>', { opstatus: handle, data: JSON.stringify(rec), body: "[]" }, function (r) { var d = View.record(r); if (r.Success !== false && d && d.AS_ID) { loaded = d; handle = "edit"; View.fill("fields", loaded); } load_GetBillList(); }); }
+function del() { if (handle !== "edit" || !confirm("BillDelete?")) return; View.post('<%= Url.Action("BillDelete") %>', { data: JSON.stringify(loaded) }, function () { addBill(); load_GetBillList(); }); }
+load_GetBillList(); addBill();
 </script>
 </asp:Content>

@@ -38,9 +38,6 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
-<fieldset id="p_GetBillData"><legend>GetBillData</legend><label>handle <input name="handle" /></label> <button type="button" onclick="act_GetBillData()">GetBillData</button></fieldset>
-<fieldset id="p_BillSave"><legend>BillSave</legend><label>opstatus <input name="opstatus" /></label> <label>body <input name="body" /></label> <button type="button" onclick="act_BillSave()">BillSave</button></fieldset>
-<span id="p_BillDelete"><button type="button" onclick="act_BillDelete()">BillDelete</button></span>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -56,9 +53,6 @@ function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_GetBillData() { var f = View.read("p_GetBillData"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetBillData") %>', f, shown); }
-function act_BillSave() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillSave"); if (!f.opstatus) f.opstatus = rows[0].OPSTATUS; f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillSave") %>', f, query); }
-function act_BillDelete() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_BillDelete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("BillDelete") %>', f, query); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
 </script>

@@ -3,13 +3,39 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAire - PiLiangFeeEdit</h2>
 
-<table id="fields"></table>
+<div id="search">
+<label>MBLNO <input name="MBLNO" /></label>
+<label>HBLNO <input name="HBLNO" /></label>
+<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
+<label>ETD 从 <input name="ETD" data-op=">=" /></label>
+<label>ETD 到 <input name="ETD" data-op="<=" /></label>
+<button type="button" onclick="query()">查询 (GetDataList)</button>
+</div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<h3>业务 (a click chooses, Ctrl adds)</h3><table id="grid" border="1"></table>
+<h3>费用 (FeeType 1 应收, 2 应付)</h3><table id="fee"></table>
+<button type="button" onclick="View.picker('FeeName', '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: '' })">选择 FeeName</button>
+<button type="button" onclick="View.picker('CustomerName', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' })">选择 CustomerName</button>
+<button type="button" onclick="saveFees()">保存到选中业务 (MsChFee Save)</button>
+<table id="result" border="1"></table>
+<h3>选中业务的费用</h3><table id="t_fees" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDERTYPE", "MASTERNO", "CUSTNO", "MBLNO", "HBLNO", "BSSTATUS", "BSSTATUSREF", "OPSTATUS", "FEESTATUS", "FEESTATUSREF", "BSDATE", "ACCDATE", "CUSTOMERNAME", "BSSOURCE", "BSSOURCEDETAIL", "INPUTBY", "OP", "CUSTSERVICE", "SALE", "CORPID", "SALEDEPT", "CREATETIME", "TRANSNO", "VESSEL", "ETD", "ETA", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "BLTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "AGENTID", "AGENT", "BLFRT", "OTFRT", "HBLBLFRT", "HBLOTFRT", "MARKS", "DESCRIPTION", "PKGS", "KINDPKGS", "UNIT", "CBM", "GOODSNAME", "KGS", "CUSTOMSER", "AIRLINES", "FORWARDER", "TRUCKER", "INVNO", "CARGOID", "CLASS", "CURR", "CUSTVALUE", "CUSTOMVALUE", "FEEKGS", "PRICE", "TTLFREIGHT", "OTFEE", "HANDINGINFO", "ACCOUNTINFO", "ORDTYPE", "ORDERNO", "INSURANCEER", "INSURANCENO", "INAMOUT", "ISVOU", "VOUNO", "REMARK", "STLNAME", "STLDATE", "OPERATORCODE", "OPERATOR", "OPERATOREMAIL", "OPERATORTEL", "OPERATORFAX", "FINANCIALSTAFFCODE", "FINANCIALSTAFF", "FINANCIALSTAFFEMAIL", "FINANCIALSTAFFTEL", "FINANCIALSTAFFFAX", "PFREIGHT", "CFREIGHT", "PSTATEMENT", "CSTATEMENT", "PTAX", "CTAX", "POTFREIGHT", "COTFREIGHT", "PCARRIEROT", "CCARRIEROT", "PTOTAL", "CTOTAL", "OTFEE1", "OTFEE1AMOUNT", "OTFEE2", "OTFEE2AMOUNT", "OTFEE3", "OTFEE3AMOUNT", "OTFEE4", "OTFEE4AMOUNT", "OTFEE5", "OTFEE5AMOUNT", "OTFEE6", "OTFEE6AMOUNT", "OTFEE7", "OTFEE7AMOUNT", "OTFEE8", "OTFEE8AMOUNT", "CUSTOMNO", "CUSTOMDATE", "INSPECTIONNO", "INSPECTIONDATE", "ENTERP", "ENTERPID", "IsSERVICE1", "IsSERVICE2", "IsSERVICE3", "IsSERVICE4", "IsSERVICE5", "IsSERVICE6", "IsSERVICE7", "IsSERVICE8", "IsSERVICE9", "IsSERVICE10", "SERVICE1", "SERVICE2", "SERVICE3", "SERVICE4", "SERVICE5", "SERVICE6", "SERVICE7", "SERVICE8", "SERVICE9", "SERVICE10", "TRADETYPE", "TRADETERM", "ISSUEBY", "ISSUEDATE", "ISSUEPLACE", "DRFEESTATUS", "CRFEESTATUS", "ISPRINTPR"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// 批量费用登记: the bills searched (GetDataList), one fee saved under each chosen bill (MsChFee Save), their fees of that kind listed below.
+var OPTYPE = "op_Aire", LIST = "grid";
+View.form("fee", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
+View.fill("fee", { FeeType: 1, Currency: "RMB", ExChangerate: 1, Quantity: 1 });
+// each chosen bill gets the fee as a new row (its own GId; BsNo "*", which Save replaces by the bill; FeeStatus 1, entered)
+function saveFees() {
+    var bills = View.need(LIST), f = View.read("fee"); if (!bills) return;
+    if (!f.FeeName) { alert("FeeName?"); return; }
+    var left = bills.length;
+    bills.forEach(function (b) { var fee = View.read("fee"); fee.GId = View.guid(); fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = "<%= Session["USERID"] %>";
+        View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: b.BSNO, chfeebody: JSON.stringify([fee]) }, function () { if (--left === 0) chosenFees(); }); });
+}
+function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; View.load("t_fees", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.read("fee").FeeType || 1, optype: OPTYPE, condition: "BsNo in (" + View.cols(bills, "BSNO", true) + ")" }); }
+function query() { View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
+document.getElementById("grid").addEventListener("click", chosenFees);
+query();
 </script>
 </asp:Content>

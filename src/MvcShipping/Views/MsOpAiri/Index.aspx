@@ -37,8 +37,6 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_GetFenList"><button type="button" onclick="act_GetFenList()">GetFenList</button></span>
 <span id="p_GetDataListSum"><button type="button" onclick="act_GetDataListSum()">GetDataListSum</button></span>
-<span id="p_DeleteFen"><button type="button" onclick="act_DeleteFen()">DeleteFen</button></span>
-<span id="p_CancelFenAdd"><button type="button" onclick="act_CancelFenAdd()">CancelFenAdd</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_SaveBG"><button type="button" onclick="act_SaveBG()">SaveBG</button></span>
 </div>
@@ -55,8 +53,6 @@ function act_GetSaleDataList() { var f = View.read("p_GetSaleDataList"); f.start
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_GetFenList() { var f = View.read("p_GetFenList"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetFenList") %>', f, shown); }
 function act_GetDataListSum() { var f = View.read("p_GetDataListSum"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListSum") %>', f, shown); }
-function act_DeleteFen() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteFen?")) return; var f = View.read("p_DeleteFen"); f.fenbody = JSON.stringify(rows); View.post('<%= Url.Action("DeleteFen") %>', f, query); }
-function act_CancelFenAdd() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_CancelFenAdd"); f.data = JSON.stringify(rows); View.post('<%= Url.Action("CancelFenAdd") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_SaveBG() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBG"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; View.post('<%= Url.Action("SaveBG") %>', f, query); }
 query();
