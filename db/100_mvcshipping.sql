@@ -2708,7 +2708,7 @@ CREATE TABLE [dbo].[op_aire] (
     [HBLOTFRT] nvarchar(200) NULL,
     [MARKS] nvarchar(max) NULL,
     [DESCRIPTION] nvarchar(max) NULL,
-    [PKGS] decimal(18,4) NULL,
+    [PKGS] int NULL,
     [KINDPKGS] nvarchar(200) NULL,
     [UNIT] decimal(18,4) NULL,
     [CBM] decimal(18,4) NULL,

@@ -123,5 +123,17 @@ namespace CalbeRo.Tests
             }
             Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM op_aire WHERE REMARK = @p0 AND ETD = '2026-12-20'", remark)));
         }
+
+        [Fact]
+        public void SaveBGMakesABookingApplicationOfTheChosenExportBill()
+        {
+            var job = new Job("MvcShipping/MsOpAire");
+            string m = WebSession.Unique("ME"), bs = job.Master(m);
+            string d = job.Call("GetDataList", "start", "0", "limit", "10", "sort", "", "condition", "MBLNO='" + m + "'", "load", "");
+            int from = d.IndexOf('{', d.IndexOf("\"data\""));
+            string row = d.Substring(from, d.IndexOf('}', from) + 1 - from);   // the chosen row of the list, as the Index sends it
+            Assert.Contains("生成成功", job.Call("SaveBG", "data", row, "data2", "{\"MBLNO\":\"" + m + "\"}"));
+            Assert.Equal(m, Convert.ToString(Scalar("SELECT MBLNO FROM op_apply WHERE MASTERNO = @p0 AND BSTYPE = 3", bs)));
+        }
     }
 }
