@@ -2,14 +2,20 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSubSeaOrder - ArrivalYardList</h2>
-
-<table id="fields"></table>
+<%-- The arrival notices' yards (GetArrivalYardList): a new one or the chosen one opened in EditArrivalYard, the chosen one deleted (DeleteArrivalYard). --%>
+<div id="search"><label>YARDCODE <input name="YARDCODE" /></label> <label>DESCRIP <input name="DESCRIP" /></label></div>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="location.href = '<%= Url.Action("EditArrivalYard") %>?handle=add'">新增</button>
+<button type="button" onclick="edit()">编辑</button>
+<button type="button" onclick="del()">删除 (DeleteArrivalYard)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDNO", "COMPANYID", "COMPANY", "BILLTYPE", "ORTYPE", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "HBLNO", "CUSTOMERNAME", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "REMARK", "AUDITOPERATOR", "AUDITDATE", "AGENTID", "AGENT", "SPCHARGE"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+function query() { View.fetch('<%= Url.Action("GetArrivalYardList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function edit() { var rows = View.need("grid"); if (rows) location.href = '<%= Url.Action("EditArrivalYard") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", rows[0].GID)); }
+document.getElementById("grid").onopen = function () { edit(); };
+function del() { var rows = View.need("grid"); if (rows && confirm("DeleteArrivalYard?")) View.post('<%= Url.Action("DeleteArrivalYard") %>', { data: JSON.stringify(rows[0]) }, query); }
+query();
 </script>
 </asp:Content>

@@ -2,14 +2,20 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSubSeaOrder - CompanyOrderFeeEdit</h2>
-
-<table id="fields"></table>
+<%-- The signed-in company's standard order fees (GetCompanyFeeList): rows added, changed and taken out here, then the whole list
+     saved by SaveCompanyFee, which replaces the company's fees with it. AGENTFEE: 1 代理费用, 0 船东费用. --%>
+<button type="button" onclick="query()">GetCompanyFeeList</button>
+<button type="button" onclick="save()">保存 (SaveCompanyFee)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
+<table id="fees" border="1"></table><table id="r_fees"></table>
+<button type="button" onclick="View.addFormRow('fees', 'r_fees', {})">新行</button><button type="button" onclick="View.setRow('fees', 'r_fees')">改行</button><button type="button" onclick="View.delRows('fees')">删行</button>
+<table id="result" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDNO", "COMPANYID", "COMPANY", "BILLTYPE", "ORTYPE", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "HBLNO", "CUSTOMERNAME", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "REMARK", "AUDITOPERATOR", "AUDITDATE", "AGENTID", "AGENT", "SPCHARGE"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.rowForm("fees", "r_fees", ["FEENAME", "UNIT", "UNITPRICE", "CURRENCY", "EXCHANGERATE", "SORT", "AGENTFEE"]);
+View.billPicks("r_fees");
+function query() { View.fetch('<%= Url.Action("GetCompanyFeeList") %>', { condition: "" }, function (a) { View.table("fees", View.found(a)); }); }
+function save() { View.post('<%= Url.Action("SaveCompanyFee") %>', { fee: JSON.stringify(View.rowsOf("fees")) }, function (r) { if (r.Success) View.table("fees", View.found(r)); }); }
+query();
 </script>
 </asp:Content>

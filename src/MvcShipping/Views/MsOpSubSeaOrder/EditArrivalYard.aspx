@@ -2,14 +2,19 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpSubSeaOrder - EditArrivalYard</h2>
-
+<%-- A yard (GetArrivalYardData by its GID; a new one GID *), saved by SaveArrivalYard and reopened by the GID it answers with. --%>
 <table id="fields"></table>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="save()">保存 (SaveArrivalYard)</button>
+<button type="button" onclick="location.href = '<%= Url.Action("ArrivalYardList") %>'">返回 (ArrivalYardList)</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["BSNO", "ORDNO", "COMPANYID", "COMPANY", "BILLTYPE", "ORTYPE", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "HBLNO", "CUSTOMERNAME", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "REMARK", "AUDITOPERATOR", "AUDITDATE", "AGENTID", "AGENT", "SPCHARGE"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+var loaded = null;
+View.form("fields", ["GID", "YARDCODE", "DESCRIP"]);
+function load(cond) { View.fetch('<%= Url.Action("GetArrivalYardData") %>', { handle: "edit", condition: cond }, function (r) { loaded = View.record(r) || {}; if (!loaded.GID) loaded.GID = "*"; View.fill("fields", loaded); }); }
+function save() {
+    var rec = View.entered("fields", loaded);
+    View.post('<%= Url.Action("SaveArrivalYard") %>', { opstatus: rec.GID === "*" ? "add" : "edit", data: JSON.stringify(rec) }, function (r) { var d = View.record(r); if (r.Success && d && d.GID) load(View.key("GID", d.GID)); });
+}
+load(View.query("handle") === "edit" ? View.query("condition") : "1=0");
 </script>
 </asp:Content>
