@@ -11,6 +11,9 @@
 <button type="button" onclick="load_GetBodyList()">GetBodyList</button>
 </div><table id="t_GetBodyList" border="1"></table>
 <table id="r_GetBodyList"></table><button type="button" onclick="View.addFormRow('t_GetBodyList', 'r_GetBodyList', { ORDNO: '*', CTN_ID: View.guid() })">新行</button><button type="button" onclick="View.setRow('t_GetBodyList', 'r_GetBodyList')">改行</button>
+<button type="button" onclick="delCtn()">删除箱 (DeleteDetail)</button>
+<button type="button" onclick="submitForm('<%= Url.Action("SubmitAuditForm") %>')">提交 (SubmitAuditForm)</button>
+<button type="button" onclick="submitForm('<%= Url.Action("SubmitAuditBackForm") %>')">撤回 (SubmitAuditBackForm)</button>
 <h3>GetAuditDataList</h3><div>
 <button type="button" onclick="load_GetAuditDataList()">GetAuditDataList</button>
 </div><table id="t_GetAuditDataList" border="1"></table>
@@ -31,6 +34,13 @@ function load_GetWebDataList() { if (loaded) View.fetch('<%= Url.Action("GetWebD
 function load_GetWebBodyList() { if (loaded) View.fetch('<%= Url.Action("GetWebBodyList") %>', { condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebBodyList", View.found(a)); }); }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetAuditDataList(); load_GetWebDataList(); load_GetWebBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+function delCtn() { var rows = View.need("t_GetBodyList"); if (!rows || !confirm("Delete?")) return; if (rows[0].ORDNO !== "*") View.post('<%= Url.Action("DeleteDetail") %>', { data: JSON.stringify(rows[0]) }, load_GetBodyList); else View.delRows("t_GetBodyList"); }
+// The booking as the form holds it, with its containers, submitted (ORSTATUS 1) or taken back (9); then reloaded.
+function submitForm(url) {
+    if (handle !== "edit") return alert("请先保存");
+    var parts = View.parts(View.entered("fields", loaded), 2);
+    View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")) }, function (r) { if (r.Success) View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("ORDNO", loaded.ORDNO) }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
+}
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.ORDNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ORDNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }

@@ -2,14 +2,33 @@
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsSeaeOrder - WebAudit</h2>
-
-<table id="fields"></table>
+<%-- The web bookings (GetWebDataList; their status chosen from GetOrderStatus): the chosen ones accepted as sea export bills
+     (AuditWebOrder, under the month, operator and customer service given) or refused with a reason (AuditBackWebOrder); the chosen one
+     opened as its booking (WebEdit) or as the bill the customer sent (WebBillEdit). --%>
+<div id="search">
+<label>B.MBLNO <input name="B.MBLNO" /></label>
+<label>B.BSSTATUS <select name="B.BSSTATUS" id="status"><option value=""></option></select></label>
+<button type="button" onclick="query()">查询</button>
+<button type="button" onclick="open_('<%= Url.Action("WebEdit") %>')">订舱 (WebEdit)</button>
+<button type="button" onclick="open_('<%= Url.Action("WebBillEdit") %>')">提单 (WebBillEdit)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+</div>
+<table id="auditf"></table>
+<button type="button" onclick="each('<%= Url.Action("AuditWebOrder") %>')">接受 (AuditWebOrder)</button>
+<button type="button" onclick="each('<%= Url.Action("AuditBackWebOrder") %>')">拒绝 (AuditBackWebOrder)</button>
 <pre id="out"></pre>
+<table id="grid" border="1"></table>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["ORDNO", "BSNO", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "CUSTNO", "CUSTOMERNAME", "ORDTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "INVNO", "CARGOID", "DCLASS", "HSCODE", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "STLNAME", "STLDATE", "OCEANFEE", "ISUSD", "ISCOMMISSIONBACK", "SALE", "CARRIER", "CARRIERATTN", "CARRIERTEL", "CARRIEREMAIL", "FORWARDER", "FORWARDERATTN", "FORWARDERTEL", "FORWARDEREMAIL", "PACKINGTYPE", "OP", "CUSTSERVICE", "DOC", "AUDITOPERATOR", "AUDITDATE", "OPERATORTEL", "OPERATOREMAIL", "ContractNo", "AMSShipper", "AMSConsignee", "AMSNotifyparty"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE", "ORREASON"]);
+View.billPicks("auditf");
+View.post('<%= Url.Action("GetOrderStatus") %>', { condition: "" }, function (a) { var s = document.getElementById("status"); View.found(a).forEach(function (r) { s.options.add(new Option(r.STATUSSTR, r.STATUS_ID)); }); View.say(""); });
+function query() { View.fetch('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function open_(url) { var rows = View.need("grid"); if (rows) location.href = url + "?condition=" + encodeURIComponent(View.key("BSNO", rows[0].BSNO)); }
+document.getElementById("grid").onopen = function () { open_('<%= Url.Action("WebEdit") %>'); };
+function each(url) {
+    var rows = View.need("grid"), a = View.read("auditf"); if (!rows) return;
+    (function next(i) { if (i < rows.length) View.post(url, { data: JSON.stringify(rows[i]), accdate: a.ACCDATE || "", op: a.OP || "", custservice: a.CUSTSERVICE || "", orreason: a.ORREASON || "" }, function () { next(i + 1); }); else query(); })(0);
+}
+query();
 </script>
 </asp:Content>
