@@ -239,6 +239,7 @@ namespace CalbeRo.MvcShipping.DAL.MsOpSubSeaOrderDAL
                     aa.TEMPMIN = Convert.ToString(reader["TEMPMIN"]);
                     aa.REMARK = Convert.ToString(reader["REMARK"]);
                     aa.BILLTYPE = Convert.ToInt16(reader["BILLTYPE"]);
+                    aa.ORTYPE = Convert.ToInt16(reader["ORTYPE"]);
                     aa.COMPANYID = Convert.ToString(reader["COMPANYID"]);
                     aa.AGENTID = Convert.ToString(reader["AGENTID"]);
                     aa.AGENT = Convert.ToString(reader["AGENT"]);
