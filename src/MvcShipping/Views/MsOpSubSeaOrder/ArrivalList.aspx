@@ -20,12 +20,12 @@
 <script type="text/javascript">
 View.fill("search", { ORDNO: View.query("ordno") });
 function query() { View.fetch('<%= Url.Action("GetArrivaList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
-function open_(add) {
-    var ordno = add ? View.read("search").ORDNO : (View.need("grid") || [{}])[0].ORDNO;
+function open_(add, row) {
+    var ordno = add ? View.read("search").ORDNO : (row ? [row] : View.need("grid") || [{}])[0].ORDNO;
     if (!ordno) { if (add) alert("ORDNO?"); return; }
     location.href = '<%= Url.Action("EditArrival") %>?ordno=' + encodeURIComponent(ordno);
 }
-document.getElementById("grid").onopen = function () { open_(); };
+document.getElementById("grid").onopen = function (row) { open_(false, row); };
 function del() { var rows = View.need("grid"); if (rows && confirm("DeleteArrival?")) View.post('<%= Url.Action("DeleteArrival") %>', { data: JSON.stringify(rows[0]) }, query); }
 query();
 </script>

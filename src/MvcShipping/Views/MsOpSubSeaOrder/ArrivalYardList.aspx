@@ -13,8 +13,8 @@
 <table id="grid" border="1"></table>
 <script type="text/javascript">
 function query() { View.fetch('<%= Url.Action("GetArrivalYardList") %>', { condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
-function edit() { var rows = View.need("grid"); if (rows) location.href = '<%= Url.Action("EditArrivalYard") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", rows[0].GID)); }
-document.getElementById("grid").onopen = function () { edit(); };
+function edit(row) { var rows = row ? [row] : View.need("grid"); if (rows) location.href = '<%= Url.Action("EditArrivalYard") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", rows[0].GID)); }
+document.getElementById("grid").onopen = edit;
 function del() { var rows = View.need("grid"); if (rows && confirm("DeleteArrivalYard?")) View.post('<%= Url.Action("DeleteArrivalYard") %>', { data: JSON.stringify(rows[0]) }, query); }
 query();
 </script>

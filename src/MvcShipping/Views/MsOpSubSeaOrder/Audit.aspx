@@ -28,8 +28,8 @@ View.fill("qargs", { billtype: billtype });
 View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE"]);
 View.billPicks("auditf");
 function query() { View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), billtype: billtype }, function (a) { View.table("grid", View.found(a)); }); }
-function edit() { var rows = View.need("grid"); if (rows) location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", rows[0].BSNO)) + "&billtype=" + billtype + "&ortype=" + rows[0].ORTYPE; }
-document.getElementById("grid").onopen = function () { edit(); };
+function edit(row) { var rows = row ? [row] : View.need("grid"); if (rows) location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", rows[0].BSNO)) + "&billtype=" + billtype + "&ortype=" + rows[0].ORTYPE; }
+document.getElementById("grid").onopen = edit;
 function make(url) {
     var rows = View.need("grid"), a = View.read("auditf"); if (!rows) return;
     View.post(url, { data: JSON.stringify(rows), accdate: a.ACCDATE || "", op: a.OP, custservice: a.CUSTSERVICE }, query);

@@ -45,7 +45,7 @@ function delCtn() { var rows = View.need("t_GetBodyList"); if (!rows || !confirm
 function submitForm(url) {
     if (handle !== "edit") return alert("请先保存");
     var parts = View.parts(View.entered("fields", loaded), 2);
-    View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0") }, function (r) { if (r.Success) View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE, ortype: loaded.ORTYPE }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
+    View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0") }, function (r) { if (r.Success) View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE, ortype: loaded.ORTYPE }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
 }
 function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_GetAuditDataList(); load_fees(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });

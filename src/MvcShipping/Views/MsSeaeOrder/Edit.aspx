@@ -39,7 +39,7 @@ function delCtn() { var rows = View.need("t_GetBodyList"); if (!rows || !confirm
 function submitForm(url) {
     if (handle !== "edit") return alert("请先保存");
     var parts = View.parts(View.entered("fields", loaded), 2);
-    View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")) }, function (r) { if (r.Success) View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("ORDNO", loaded.ORDNO) }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
+    View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")) }, function (r) { if (r.Success) View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("ORDNO", loaded.ORDNO) }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
 }
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.ORDNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {

@@ -23,8 +23,8 @@ View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE", "ORREASON"]);
 View.billPicks("auditf");
 View.post('<%= Url.Action("GetOrderStatus") %>', { condition: "" }, function (a) { var s = document.getElementById("status"); View.found(a).forEach(function (r) { s.options.add(new Option(r.STATUSSTR, r.STATUS_ID)); }); View.say(""); });
 function query() { View.fetch('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
-function open_(url) { var rows = View.need("grid"); if (rows) location.href = url + "?condition=" + encodeURIComponent(View.key("BSNO", rows[0].BSNO)); }
-document.getElementById("grid").onopen = function () { open_('<%= Url.Action("WebEdit") %>'); };
+function open_(url, row) { var rows = row ? [row] : View.need("grid"); if (rows) location.href = url + "?condition=" + encodeURIComponent(View.key("BSNO", rows[0].BSNO)); }
+document.getElementById("grid").onopen = function (row) { open_('<%= Url.Action("WebEdit") %>', row); };
 function each(url) {
     var rows = View.need("grid"), a = View.read("auditf"); if (!rows) return;
     (function next(i) { if (i < rows.length) View.post(url, { data: JSON.stringify(rows[i]), accdate: a.ACCDATE || "", op: a.OP || "", custservice: a.CUSTSERVICE || "", orreason: a.ORREASON || "" }, function () { next(i + 1); }); else query(); })(0);
