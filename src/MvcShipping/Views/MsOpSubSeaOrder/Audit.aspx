@@ -27,6 +27,7 @@ var billtype = View.query("billtype") || "0";
 View.fill("qargs", { billtype: billtype });
 View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE"]);
 View.billPicks("auditf");
+View.booksMonth("auditf", ["ACCDATE"]);   // the books' month, which a new bill is dated in
 function query() { View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), billtype: billtype }, function (a) { View.table("grid", View.found(a)); }); }
 function edit(row) { var rows = row ? [row] : View.need("grid"); if (rows) location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", rows[0].BSNO)) + "&billtype=" + billtype + "&ortype=" + rows[0].ORTYPE; }
 document.getElementById("grid").onopen = edit;

@@ -18,13 +18,14 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <h3>双击的订舱 (AuditOrderForm / AuditBackOrderForm)</h3>
-<button type="button" onclick="form('<%= Url.Action("AuditOrderForm") %>')">审核 (AuditOrderForm)</button>
-<button type="button" onclick="form('<%= Url.Action("AuditBackOrderForm") %>')">驳回 (AuditBackOrderForm)</button>
+<button type="button" onclick="formAudit('<%= Url.Action("AuditOrderForm") %>')">审核 (AuditOrderForm)</button>
+<button type="button" onclick="formAudit('<%= Url.Action("AuditBackOrderForm") %>')">驳回 (AuditBackOrderForm)</button>
 <table id="fields"></table>
 <script type="text/javascript">
 var loaded = null;
 View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE", "ORREASON"]);
 View.billPicks("auditf");
+View.booksMonth("auditf", ["ACCDATE"]);   // the books' month, which a new bill is dated in
 View.form("fields", ["ORDNO", "BSNO", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "CUSTNO", "CUSTOMERNAME", "ORDTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "INVNO", "CARGOID", "DCLASS", "HSCODE", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "STLNAME", "STLDATE", "OCEANFEE", "ISUSD", "ISCOMMISSIONBACK", "SALE", "CARRIER", "CARRIERATTN", "CARRIERTEL", "CARRIEREMAIL", "FORWARDER", "FORWARDERATTN", "FORWARDERTEL", "FORWARDEREMAIL", "PACKINGTYPE", "OP", "CUSTSERVICE", "DOC", "AUDITOPERATOR", "AUDITDATE", "OPERATORTEL", "OPERATOREMAIL", "ContractNo", "AMSShipper", "AMSConsignee", "AMSNotifyparty"]);
 function args() { var a = View.read("auditf"); return { accdate: a.ACCDATE || "", op: a.OP || "", custservice: a.CUSTSERVICE || "", orreason: a.ORREASON || "" }; }
 function query() { View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
@@ -33,7 +34,7 @@ function each(url) {
     (function next(i) { if (i < rows.length) { var f = args(); f.data = JSON.stringify(rows[i]); View.post(url, f, function () { next(i + 1); }); } else query(); })(0);
 }
 document.getElementById("grid").onopen = function (row) { loaded = row; View.fill("fields", row); };
-function form(url) {
+function formAudit(url) {
     if (!loaded) return alert("请选择记录");
     var f = args(), parts = View.parts(View.entered("fields", loaded), 2); f.data = parts[0]; f.data2 = parts[1];
     View.post(url, f, function (r) { if (r.Success) { loaded = null; query(); } });

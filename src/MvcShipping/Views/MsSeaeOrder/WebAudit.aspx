@@ -21,6 +21,7 @@
 <script type="text/javascript">
 View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE", "ORREASON"]);
 View.billPicks("auditf");
+View.booksMonth("auditf", ["ACCDATE"]);   // the books' month, which a new bill is dated in
 View.post('<%= Url.Action("GetOrderStatus") %>', { condition: "" }, function (a) { var s = document.getElementById("status"); View.found(a).forEach(function (r) { s.options.add(new Option(r.STATUSSTR, r.STATUS_ID)); }); View.say(""); });
 function query() { View.fetch('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
 function open_(url, row) { var rows = row ? [row] : View.need("grid"); if (rows) location.href = url + "?condition=" + encodeURIComponent(View.key("BSNO", rows[0].BSNO)); }

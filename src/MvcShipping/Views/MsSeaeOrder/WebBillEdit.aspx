@@ -15,6 +15,7 @@
 var loaded = null, cond = View.query("condition");
 View.form("auditf", ["ACCDATE", "OP", "CUSTSERVICE", "ORREASON"]);
 View.billPicks("auditf");
+View.booksMonth("auditf", ["ACCDATE"]);   // the books' month, which a new bill is dated in
 function load() {
     View.fetch('<%= Url.Action("GetWebBillData") %>', { condition: cond }, function (r) { loaded = View.record(r) || {}; if (!document.getElementById("fields").rows.length) View.form("fields", Object.keys(loaded)); View.fill("fields", loaded); });
     View.fetch('<%= Url.Action("GetWebBodyList") %>', { condition: cond }, function (a) { View.table("ctns", View.found(a)); View.editable("ctns"); });
