@@ -20,9 +20,6 @@
 <h3>GetCtnStatusList</h3><div>
 <button type="button" onclick="load_GetCtnStatusList()">GetCtnStatusList</button>
 </div><table id="t_GetCtnStatusList" border="1"></table>
-<h3>GetAuditDataList</h3><div>
-<button type="button" onclick="load_GetAuditDataList()">GetAuditDataList</button>
-</div><table id="t_GetAuditDataList" border="1"></table>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["BSNO", "ORDNO", "COMPANYID", "COMPANY", "BILLTYPE", "ORTYPE", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "HBLNO", "CUSTOMERNAME", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "ETA", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "CARGOID", "DCLASS", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "REMARK", "AUDITOPERATOR", "AUDITDATE", "AGENTID", "AGENT", "SPCHARGE"]);
@@ -30,7 +27,6 @@ View.billPicks("fields");
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["CTN_ID", "BSNO", "CTNCODE", "CTNALL", "STATUS", "CNTRNO", "SEALNO", "PKGS", "KGS", "CBM", "REMARK", "CTNSTATUS", "CTNSTATUSDATE", "CTNSOURCE"]);
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("BSNO", loaded.BSNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
 function load_GetCtnStatusList() { if (loaded) View.fetch('<%= Url.Action("GetCtnStatusList") %>', { condition: View.key("c.BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetCtnStatusList", View.found(a)); }); }
-function load_GetAuditDataList() { if (loaded) View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
 // The order's fees of each kind: rows added (BSNO *) and changed here go with the save; a chosen stored one is deleted at once (DeleteFeeDetail).
 ["1", "0"].forEach(function (k) {
     document.getElementById("fee" + k).innerHTML = "<table id=\"t_fee" + k + "\" border=\"1\"></table><table id=\"r_fee" + k + "\"></table>"
@@ -47,7 +43,7 @@ function submitForm(url) {
     var parts = View.parts(View.entered("fields", loaded), 2);
     View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0") }, function (r) { if (r.Success) View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE, ortype: loaded.ORTYPE }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
 }
-function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_GetAuditDataList(); load_fees(); }
+function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_fees(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0"), ortype: loaded && loaded.ORTYPE }, function (r) {

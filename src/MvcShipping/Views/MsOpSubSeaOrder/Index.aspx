@@ -13,7 +13,7 @@
 <label>billtype <input name="billtype" readonly="readonly" /></label>
 <label>ortype <input name="ortype" readonly="readonly" /></label>
 <button type="button" onclick="query()">查询</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add' + kind()">新增</button>
+<button type="button" onclick="location.href = screen(2) + '?handle=add' + kind()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 <button type="button" onclick="del()">删除 (Delete)</button>
 <button type="button" onclick="each('<%= Url.Action("SubmitAudit") %>')">提交 (SubmitAudit)</button>
@@ -21,8 +21,8 @@
 <button type="button" onclick="listSql()">GetDataListStr</button>
 </div>
 <div id="views">
-<button type="button" onclick="location.href = '<%= Url.Action("Audit") %>' + kind('?')">订单审核 (Audit)</button>
-<button type="button" onclick="location.href = '<%= Url.Action("CtnStatus") %>' + kind('?')">箱状态 (CtnStatus)</button>
+<button type="button" onclick="location.href = screen(0) + kind('?')">订单审核 (Audit, AuditImport)</button>
+<button type="button" onclick="location.href = screen(1) + kind('?')">箱状态 (CtnStatus, CtnStatusImport, CtnStatusA, CtnStatusAImport)</button>
 <button type="button" onclick="arrivals()">选中订单的到货通知 (ArrivalList)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("ArrivalYardList") %>'">堆场 (ArrivalYardList)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("CompanyOrderFeeEdit") %>'">公司费用标准 (CompanyOrderFeeEdit)</button>
@@ -35,10 +35,13 @@
 <script type="text/javascript">
 document.querySelector("#qargs input[name=billtype]").value = View.query("billtype") || "0";
 document.querySelector("#qargs input[name=ortype]").value = View.query("ortype") || "0";
+// The kind's own screens (the audit, the containers' statuses, the order form), which open their screen with the kind.
+var kinds = { "0/0": ["Audit", "CtnStatus", "Edit"], "1/0": ["AuditImport", "CtnStatusImport", "Edit"], "0/1": ["Audit", "CtnStatusA", "EditAgentExport"], "1/1": ["AuditImport", "CtnStatusAImport", "Edit"] };
+function screen(i) { var q = View.read("qargs"); return '<%= Url.Action("Edit") %>'.replace(/Edit$/, "") + (kinds[q.billtype + "/" + q.ortype] || kinds["0/0"])[i]; }
 function kind(sep) { var q = View.read("qargs"); return (sep || "&") + "billtype=" + q.billtype + "&ortype=" + q.ortype; }
 function query() { var f = View.read("qargs"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
 function keyOf(row) { return View.key("BSNO", row.BSNO); }
-function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + kind(); }
+function openRow(row) { location.href = screen(2) + '?handle=edit&condition=' + encodeURIComponent(keyOf(row)) + kind(); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function listSql() { var f = View.read("qargs"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.say(a.Data || a.data); }); }

@@ -14,25 +14,13 @@
 <button type="button" onclick="delCtn()">删除箱 (DeleteDetail)</button>
 <button type="button" onclick="submitForm('<%= Url.Action("SubmitAuditForm") %>')">提交 (SubmitAuditForm)</button>
 <button type="button" onclick="submitForm('<%= Url.Action("SubmitAuditBackForm") %>')">撤回 (SubmitAuditBackForm)</button>
-<h3>GetAuditDataList</h3><div>
-<button type="button" onclick="load_GetAuditDataList()">GetAuditDataList</button>
-</div><table id="t_GetAuditDataList" border="1"></table>
-<h3>GetWebDataList</h3><div>
-<button type="button" onclick="load_GetWebDataList()">GetWebDataList</button>
-</div><table id="t_GetWebDataList" border="1"></table>
-<h3>GetWebBodyList</h3><div>
-<button type="button" onclick="load_GetWebBodyList()">GetWebBodyList</button>
-</div><table id="t_GetWebBodyList" border="1"></table>
 <script type="text/javascript">
 var handle = View.query("handle") || "add", loaded = null;
 View.form("fields", ["ORDNO", "BSNO", "ORSTATUS", "ORSTATUSREF", "ORREASON", "BSDATE", "MBLNO", "CUSTNO", "CUSTOMERNAME", "ORDTYPE", "SHIPPERID", "CONSIGNEEID", "NOTIFYPARTYID", "SHIPPER", "CONSIGNEE", "NOTIFYPARTY", "VESSEL", "VOYNO", "ETD", "PlACERECEIPT", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "PLACEDELIVERYID", "PLACEDELIVERY", "DESTINATIONID", "DESTINATION", "NOBILL", "ISSUETYPE", "ISSUEDATE", "ISSUEPLACE", "BLTYPE", "BLFRT", "PREPARDAT", "PAYABLEAT", "SERVICE", "MARKS", "NOPKGS", "DESCRIPTION", "GROSSWEIGHT", "MEASUREMENT", "PKGS", "KINDPKGS", "CBM", "KGS", "TOTALNO", "CNTRTOTAL", "GOODSNAME", "INPUTBY", "INVNO", "CARGOID", "DCLASS", "HSCODE", "DUNNO", "DPAGE", "DLABEL", "LINKMAN", "REEFERF", "TEMPID", "TEMPSET", "TEMPMAX", "TEMPMIN", "CUSTOMSNUM", "REMARK", "STATUS1", "STATUS2", "STATUS3", "STATUS4", "STATUS5", "ISFUMIGATION", "ISSTORAGE", "ISLAND", "ISCUSTOMS", "ISINSPECTION", "ISBOOKING", "ISAGENT", "ISHBLNO", "SERVICE9", "SERVICE10", "STLNAME", "STLDATE", "OCEANFEE", "ISUSD", "ISCOMMISSIONBACK", "SALE", "CARRIER", "CARRIERATTN", "CARRIERTEL", "CARRIEREMAIL", "FORWARDER", "FORWARDERATTN", "FORWARDERTEL", "FORWARDEREMAIL", "PACKINGTYPE", "OP", "CUSTSERVICE", "DOC", "AUDITOPERATOR", "AUDITDATE", "OPERATORTEL", "OPERATOREMAIL", "ContractNo", "AMSShipper", "AMSConsignee", "AMSNotifyparty"]);
 View.billPicks("fields");
 View.rowForm("t_GetBodyList", "r_GetBodyList", ["CTN_ID", "ORDNO", "CTNNUM", "CTNALL", "REMARK"]);
 function load_GetBodyList() { if (loaded) View.fetch('<%= Url.Action("GetBodyList") %>', { condition: View.key("ORDNO", loaded.ORDNO) }, function (a) { View.table("t_GetBodyList", View.found(a)); }); }
-function load_GetAuditDataList() { if (loaded) View.fetch('<%= Url.Action("GetAuditDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetAuditDataList", View.found(a)); }); }
-function load_GetWebDataList() { if (loaded) View.fetch('<%= Url.Action("GetWebDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebDataList", View.found(a)); }); }
-function load_GetWebBodyList() { if (loaded) View.fetch('<%= Url.Action("GetWebBodyList") %>', { condition: View.key("BSNO", loaded.ORDNO) }, function (a) { View.table("t_GetWebBodyList", View.found(a)); }); }
-function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetAuditDataList(); load_GetWebDataList(); load_GetWebBodyList(); }
+function subs() { if (handle !== "edit") return; load_GetBodyList(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function delCtn() { var rows = View.need("t_GetBodyList"); if (!rows || !confirm("Delete?")) return; if (rows[0].ORDNO !== "*") View.post('<%= Url.Action("DeleteDetail") %>', { data: JSON.stringify(rows[0]) }, load_GetBodyList); else View.delRows("t_GetBodyList"); }
 // The booking as the form holds it, with its containers, submitted (ORSTATUS 1) or taken back (9); then reloaded.
