@@ -849,17 +849,17 @@ namespace CalbeRo.Tests
         public void ManifestCargoAndContainerAreDeletedOneByOneAndTheManifestInABatch()
         {
             var job = new MvcJob("MvcShipping/MsOpSeaeEdi");
-            string mfno = WebSession.Unique("MF", 30), ctn = Guid.NewGuid().ToString(), bsno = WebSession.Unique("SE", 30), cntr = WebSession.Unique("EGHU", 11);
+            string mfno = WebSession.Unique("MF", 30), ctn = Guid.NewGuid().ToString(), cargoId = Guid.NewGuid().ToString(), bsno = WebSession.Unique("SE", 30), cntr = WebSession.Unique("EGHU", 11);
             Assert.Contains(Ok, job.Web.Post("MvcShipping/MsOpSeae/Save", new Dictionary<string, string> { { "opstatus", "add" },
                 { "data", "{\"BSNO\":\"" + bsno + "\",\"CUSTNO\":\"\",\"MBLNO\":\"\",\"CUSTOMERNAME\":\"测试客户\",\"ETD\":\"2024-06-10\",\"ACCDATE\":\"2024-06\"}" },
                 { "data2", "{\"VESSEL\":\"EVER\"}" }, { "data3", "{\"PKGS\":1}" }, { "body", "[]" } }));
             Assert.Contains(Ok, job.Call("Save", "opstatus", "add", "data", "{\"MFNO\":\"" + mfno + "\",\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"M" + mfno + "\",\"ETD\":\"2024-06-10\"}", "data2", "{\"VESSEL\":\"EVER\"}",
                 "body", "[{\"CTN_ID\":\"" + ctn + "\",\"MFNO\":\"*\",\"CTNALL\":\"20GP\",\"CTNNUM\":1,\"CNTRNO\":\"" + cntr + "\",\"KGS\":100,\"CBM\":10,\"GOODVALUE\":0,\"MARKS\":\"N/M\",\"DESCRIPTION\":\"TOYS\"}]",
-                "cargobody", "[{\"GID\":\"\",\"MFNO\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":5,\"KGS\":100,\"CBM\":10,\"KINDPKGS\":\"CTNS\",\"HTS\":\"950300\",\"GOODVALUE\":0}]"));
+                "cargobody", "[{\"GID\":\"" + cargoId + "\",\"MFNO\":\"*\",\"CTN_ID\":\"" + ctn + "\",\"PKGS\":5,\"KGS\":100,\"CBM\":10,\"KINDPKGS\":\"CTNS\",\"HTS\":\"950300\",\"GOODVALUE\":0}]"));
             string cargo = job.Call("GetCargoList", "condition", "MFNO='" + mfno + "'");
             Assert.Contains("950300", cargo);
             Assert.Contains(cntr, cargo);
-            Assert.Contains(Ok, job.Call("DeleteDetailCargo", "data", "{\"GID\":\"" + ctn + "\"}"));
+            Assert.Contains(Ok, job.Call("DeleteDetailCargo", "data", "{\"GID\":\"" + cargoId + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi_ctndetail WHERE MFNO = @p0", mfno)));
             Assert.Contains(Ok, job.Call("DeleteDetail", "data", "{\"CTN_ID\":\"" + ctn + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM op_seae_edi_ctn WHERE MFNO = @p0", mfno)));
