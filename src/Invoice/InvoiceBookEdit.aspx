@@ -32,11 +32,11 @@
         <div id="txt_createuser" runat="server"></div>
         <div id="dvCreateTime" runat="server"></div>
         <div id="txt_createtime" runat="server"></div>
-        <input type="button" id="btn_create" runat="server" value="Create" onclick="createBook()" />
-        <input type="button" id="btn_update" runat="server" value="Update" onclick="createBook()" />
+        <input type="button" id="btn_create" runat="server" value="Create" onclick="createBook('')" />
+        <input type="button" id="btn_update" runat="server" value="Update" onclick="createBook(value('h_bookid'))" />
         <input type="button" id="btn_cancel" runat="server" value="Delete" onclick="deleteBook()" />
         <div id="mygrid_container_invoiceitem" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>INVOICENUM</th><th>ISLOCK</th><th>ISMAKEOUT</th><th>ISDELETE</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>INVOICENUM</th><th>ISLOCK</th><th>ISDELETE</th><th>ISMAKEOUT</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_bookid" runat="server" />
     </form>
@@ -51,12 +51,19 @@
         function items() {
             if (value("h_bookid") !== "") Grid.load("grid", "InvoiceBookGridSource.aspx?handle=itemlist&bookid=" + value("h_bookid") + "&cur_page=1&show_page=100");
         }
-        function createBook() {
+        // Create makes a new book (bookid "": CreateInvoice inserts only then) after validinvoice passes its
+        // range; Update sends the open book's id, which CreateInvoice stores nothing for.
+        function createBook(bookid) {
+            if (value("txt_endnum") !== "") {
+                var valid = request("InvoiceBookGridSource.aspx?handle=validinvoice&startnum=" + encodeURIComponent(value("txt_startnum")) + "&endnum=" + encodeURIComponent(value("txt_endnum"))).trim();
+                if (valid !== "1") { alert({ "-1": "两个发票号的位数不统一", "-2": "起始发票号比结束发票号大", "-4": "超过了每本发票的最多张数" }[valid] || "发票号不对"); return; }
+            }
             var post = JSON.stringify({ name: value("txt_name"), desp: value("txt_description"), creator: value("h_userid"), code: value("txt_code"),
                 start: value("txt_startnum"), end: value("txt_endnum"), comp: value("sel_company"), type: value("sel_type") });
-            var text = request("InvoiceBookGridSource.aspx?handle=createinvoice&bookid=" + value("h_bookid") + "&post=" + encodeURIComponent(post)), m = /bookid:"([^"]*)"/.exec(text);
-            if (m && m[1] !== "") { document.getElementById("h_bookid").value = m[1]; items(); }
-            else if (/result:-3/.test(text)) alert("发票代码已存在");
+            var text = request("InvoiceBookGridSource.aspx?handle=createinvoice&bookid=" + encodeURIComponent(bookid) + "&post=" + encodeURIComponent(post)), m = /\{result:(-?\d+),bookid:"([^"]*)"/.exec(text);
+            if (m && m[1] === "1") { document.getElementById("h_bookid").value = m[2]; items(); alert("发票簿已创建"); }
+            else if (m && m[1] === "-3") alert("发票代码已存在");
+            else alert("发票簿没有创建");
         }
         function deleteBook() {
             request("InvoiceBookGridSource.aspx?handle=deletebook&bookid=" + value("h_bookid"));

@@ -148,11 +148,12 @@
             }
             document.getElementById("recvContainer").value = list.length ? JSON.stringify({ "$type": "CalbeRo.Models.JsonTopCtnGroupEntity, CalbeRo", JsonTopCtnEntities: list }) : "";
         }
-        // after a save: the tab frame (Edit.aspx) opens the saved bill in all its tabs; alone, the form reopens it
+        // after a save: the tab frame (a page of loaderframework's CreateTab) opens the saved bill in all its tabs;
+        // opened from the menu's frame or alone, this frame opens the saved bill's tab page (the menu stays)
         function reloadParent(id, handle) {
             if (window.opener && window.opener.search) window.opener.search();
-            if (parent !== window) parent.location = "Edit.aspx?handle=edit&id=" + encodeURIComponent(id);
-            else location = "SeaExportInfo.aspx?handle=edit&id=" + encodeURIComponent(id);
+            if (parent !== window && parent.CreateTab) parent.location = "Edit.aspx?handle=edit&id=" + encodeURIComponent(id);
+            else location = "Edit.aspx?handle=edit&id=" + encodeURIComponent(id);
         }
     </script>
 </head>

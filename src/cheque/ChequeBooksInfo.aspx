@@ -36,8 +36,8 @@
         <input type="button" id="btn_update" runat="server" value="Books" onclick="books()" />
         <input type="button" id="btn_cancel" runat="server" value="Delete" onclick="deleteBook()" />
         <div id="mygrid_container_Chequeitem" runat="server"></div>
-        <table id="books" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>CHEQUECODE</th><th>START</th><th>END</th><th>TOTAL</th><th>ISLOCK</th><th>ISDELETE</th><th>CREATEUSER</th><th>CREATETIME</th></tr></thead><tbody></tbody></table>
-        <table id="grid" border="1"><thead><tr><th></th><th>CHEQUENUM</th><th>ISLOCK</th><th>ISMAKEOUT</th><th>ISDELETE</th></tr></thead><tbody></tbody></table>
+        <table id="books" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>CHEQUECODE</th><th>START</th><th>END</th><th>TOTAL</th><th>ISLOCK</th><th>ISDELETE</th><th>CREATEUSER</th><th>CREATETIME</th><th>CURRENCY</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>CHEQUENUM</th><th>ISLOCK</th><th>ISDELETE</th><th>ISMAKEOUT</th><th>CREATEUSER</th><th>CREATETIME</th><th>MAKEOUTTIME</th><th>MAKEOUTUSER</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="h_userid" runat="server" />
         <input type="hidden" id="h_bookid" runat="server" />
     </form>
