@@ -48,7 +48,7 @@
         <asp:Label ID="Label5" runat="server" />
         <label for="ddlSTOREMAN">STOREMAN</label> <select id="ddlSTOREMAN" runat="server"><option value=""></option></select>
         <div id="mygrid_recv" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>STORAGENAME</th><th>AREANAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>CHARGEUNIT</th><th>GOODSPACK</th><th>GOODSRKSL</th><th>ARFEE</th><th>APFEE</th><th>REMARK</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>STORAGENAME</th><th>AREANAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>CHARGEUNIT</th><th>GOODSPACK</th><th>GOODSRKSL</th><th>ARFEE</th><th>APFEE</th><th>REMARK</th><th>GOODSPACKSTOCK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="payContainer" runat="server" />
         <input type="hidden" id="recvContainer" runat="server" />
         <input type="hidden" id="gainContainer" runat="server" />
