@@ -238,7 +238,7 @@ namespace CalbeRo.EntityDA
         public DataSet SetOpseanEcxel(string strETDBegin, string strETDEnd, string strAccDate, string strSearch)
         {
             DataSet ds = GetDataByConditon(strETDBegin, strETDEnd, strAccDate, strSearch);
-            DataTable dt = ds.Tables[0].DefaultView.ToTable(false, "BSNO", "CUSTOMERNAME", "ORDERTYPE", "BSSTATUS", "FEESTATUS", "ACCDATE", "MBLNO", "SHIPPER", "CONSIGNEE", "CARRIER", "VESSEL", "VOYNO", "ETD",
+            DataTable dt = ds.Tables[0].DefaultView.ToTable(false, "CUSTNO", "CUSTOMERNAME", "ORDERTYPE", "BSSTATUS", "FEESTATUS", "ACCDATE", "MBLNO", "SHIPPER", "CONSIGNEE", "CARRIER", "VESSEL", "VOYNO", "ETD",
                 "ETA", "PORTLOAD", "PORTDISCHARGE", "GOODSNAME", "GROSSWEIGHT", "GROSSWEIGHTUNIT", "MEASUREMENT", "MEASUREMENTUNIT", "OP", "SALE", "INPUTBY", "INPUTTIME", "UPDATEPPER", "UPDATETIME", "LOADADDRESS", "DELIVERADDRESS");
             ds.Tables.Clear();
             ds.Tables.Add(dt);
