@@ -56,13 +56,15 @@
                     req.open("GET", "InvoiceApplicationGridSource.aspx?handle=checkverifyfee&invoiceid=" + invoice + "&verifyfee=" + id + "&checktype=" + (on ? 1 : 2) + "&cachename=" + value("h_cacheid"), false);
                     req.send(null);
                 }
-                var rmb = 0, usd = 0;
+                var rmb = 0, usd = 0, customer = "";
                 for (var j = 0; j < rows.length; j++) {
                     if (rows[j].className !== "selected") continue;
+                    customer = customer || rows[j].cells[4].textContent;   // the settlement's customer: the verified fees' CUSTOMERNAME
                     if (rows[j].cells[14].textContent === "USD") usd += parseFloat(rows[j].cells[7].textContent); else rmb += parseFloat(rows[j].cells[7].textContent);
                 }
                 document.getElementById("h_rmbtotal").value = document.getElementById("txt_rmbtotal").value = String(rmb);
                 document.getElementById("h_usdtotal").value = document.getElementById("txt_usdtotal").value = String(usd);
+                document.getElementById("h_customer").value = document.getElementById("txt_customer").value = customer;
             };
         });
         // The verification's totals as the source computes them ({verify:[{rmb,usd}]}), at the rate typed,
