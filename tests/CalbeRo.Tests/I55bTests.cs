@@ -59,7 +59,7 @@ namespace CalbeRo.Tests
             byte[] sheet = web.Client.PostAsync(List, new FormUrlEncodedContent(form)).Result.Content.ReadAsByteArrayAsync().Result;
             var rows = new HSSFWorkbook(new System.IO.MemoryStream(sheet)).GetSheetAt(0);
             Func<int, string, string> cell = (r, title) => Convert.ToString(rows.GetRow(r).GetCell(Enumerable.Range(0, rows.GetRow(0).LastCellNum).First(c => rows.GetRow(0).GetCell(c).ToString() == title)));
-            Assert.Equal(bsno, cell(1, "委托编号"));
+            Assert.Equal(Convert.ToString(WebSession.Scalar("SELECT CUSTNO FROM op_brinolor WHERE BSNO = @p0", bsno)), cell(1, "委托编号"));
             Assert.Equal(mblno, cell(1, "运单号"));
             Assert.Equal("青岛发货人", cell(1, "发货人"));
             Assert.Equal("东京收货人", cell(1, "收货人"));
