@@ -13,7 +13,7 @@
         <label for="txt_parent">parent</label> <input type="text" id="txt_parent" runat="server" />
         <input type="button" value="Search" onclick="search()" />
         <div id="mygrid_container_module" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>MODULEURL</th><th>PARENT</th><th>SORT</th><th>STATE</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>NAME</th><th>DESCRIPTION</th><th>MODULEURL</th><th>MODULEICON</th><th>STATE</th><th>SORT</th><th>VIEW</th><th>CREATEUSER</th><th>CREATETIME</th><th>TYPE</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <input type="button" value="Add" onclick="window.open('Add.aspx')" />
     </form>

@@ -22,7 +22,7 @@
         <input type="button" id="btnotislock" runat="server" value="notislock" onclick="act('notlock')" />
         <asp:ImageButton ID="ibExcel" runat="server" OnClick="ibExcel_Click" AlternateText="Excel" />
         <div id="mygrid_container_log" runat="server"></div>
-        <table id="grid" border="1"><thead><tr><th></th><th>ISLOCK</th><th>ISCHANGE</th><th>BLNO</th><th>CUSTOMNO</th><th>WMSNO</th><th>CUSTOMERNAME</th><th>STORAGENAME</th><th>ARCLIENT</th><th>TRUCKNAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSPACK</th><th>GOODSPACKSTOCK</th><th>GOODSRKSL</th><th>GOODSSTOCK</th><th>CHARGEUNIT</th><th>ARFEE</th><th>APFEE</th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>ISLOCK</th><th>ISCHANGE</th><th>BLNO</th><th>CUSTOMNO</th><th>WMSNO</th><th>CUSTOMERNAME</th><th>STORAGENAME</th><th>ARCLIENT</th><th>TRUCKNAME</th><th>GOODSNAME</th><th>GOODSMODEL</th><th>GOODSPACK</th><th>GOODSPACKSTOCK</th><th>GOODSRKSL</th><th>GOODSSTOCK</th><th>CHARGEUNIT</th><th>ARFEE</th><th>APFEE</th><th>WMSOP</th><th>WMSDATE</th><th>STARTBILLINGDATE</th><th>MARKETVALUE</th><th>BANKVALUE</th><th>BZTCHNO</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <div id="dvSaveState" runat="server"></div>
         <div id="div1" runat="server"></div>
