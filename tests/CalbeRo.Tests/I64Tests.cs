@@ -24,7 +24,8 @@ namespace CalbeRo.Tests
             Assert.Contains("onclick=\"createBook(&#39;&#39;)\"", page);                 // Create sends no book id: a new book each time
             Assert.Contains("handle=validinvoice&startnum=", page);
             Assert.Equal("-2", web.Data(grid + "validinvoice&startnum=9660950&endnum=9660941"));
-            foreach (string start in new[] { "9660901", "9660911" })
+            int first = 1000000 + Math.Abs(Guid.NewGuid().GetHashCode()) % 8000000 / 100 * 100;   // numbers no other book holds
+            foreach (string start in new[] { first.ToString(), (first + 10).ToString() })
             {
                 string code = WebSession.Unique("S6A"), post = "{\"name\":\"" + code + "\",\"desp\":\"\",\"creator\":\"" + Admin + "\",\"code\":\"" + code
                     + "\",\"start\":\"" + start + "\",\"end\":\"" + (int.Parse(start) + 3) + "\",\"comp\":\"" + Corp + "\",\"type\":\"1\"}";
@@ -46,13 +47,14 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
-        public void AnApprovedReleasesMessageLinksToTheReleasePage()
+        public void AReleaseAskedForOnItsTabIsApprovedAndItsMessageLinksBack()
         {
             var web = WebSession.Admin();
             string bsno = WebSession.Unique("S6M");
             WebSession.Execute("INSERT INTO op_seae (BSNO, CUSTNO, MBLNO, ISSUETYPE, OP, CORPID, BSSTATUS, FEESTATUS) VALUES (@p0, @p0, @p0, N'电放', N'管理员', @p1, 0, 0)", bsno, Corp);
-            string release = "Shipping/SeaExportInfoBlissueSur.aspx?id=" + bsno;
-            web.PostBack(release, web.Get(release), "", new Dictionary<string, string> { { "btSQDF", "SQDF" } });
+            string release = "Shipping/SeaExportInfoBlissueSur.aspx?id=" + bsno, tab = "Shipping/SeaExportInfoBlissueSur.aspx?handle=edit&opstatus=op_seae&id=" + bsno;
+            Assert.Contains("'H','../" + tab + "');", web.Get("Shipping/Edit.aspx?handle=edit&id=" + bsno));     // the bill's 电放 tab
+            web.PostBack(tab, web.Get(tab), "", new Dictionary<string, string> { { "btSQDF", "SQDF" } });
             string id = Convert.ToString(WebSession.Scalar("SELECT ID FROM op_blissue WHERE BSNO = @p0 AND BLSTATUS = N'申请电放'", bsno));
             web.PostBack("Shipping/SeaExportInfoBlissueSurAudit.aspx", web.Get("Shipping/SeaExportInfoBlissueSurAudit.aspx"), "", new Dictionary<string, string> { { "hdSur", id }, { "btSQDF", "SQDF" } });
 
