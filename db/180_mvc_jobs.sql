@@ -23,7 +23,7 @@ INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispI
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99019', '2', N'挂车', 2, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99030', '1', N'重载', 1, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99030', '2', N'空载', 2, '1.00')
-INSERT INTO info_client (GID, CODENAME, SHORTNAME, NAME) VALUES ('K0000000-0000-0000-0000-000000000001', 'KH001', N'测试客户', N'测试客户有限公司')
+INSERT INTO info_client (GID, CODENAME, SHORTNAME, NAME, CORPID) VALUES ('K0000000-0000-0000-0000-000000000001', 'KH001', N'测试客户', N'测试客户有限公司', 'C0000000-0000-0000-0000-000000000001')
 INSERT INTO tSysEnumType (LangID, EnumTypeID, EnumTypeName, VerNo) VALUES (0, 99024, N'费用状态', '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '0', N'审核通过', 0, '1.00')
 INSERT INTO tSysEnumValue (LangID, EnumTypeID, EnumValueID, EnumValueName, DispIndex, VerNo) VALUES (0, '99024', '1', N'录入状态', 1, '1.00')

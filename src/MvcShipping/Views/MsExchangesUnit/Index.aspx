@@ -12,17 +12,14 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="views">
-<button type="button" onclick="openView('MsExchangesUnitAccountIndex', '<%= Url.Action("MsExchangesUnitAccountIndex") %>')">MsExchangesUnitAccountIndex</button>
-<button type="button" onclick="openView('MsExchangesUnitContactIndex', '<%= Url.Action("MsExchangesUnitContactIndex") %>')">MsExchangesUnitContactIndex</button>
+<button type="button" onclick="openView('MsExchangesUnitAccountIndex', '<%= Url.Action("MsExchangesUnitAccountIndex") %>')">银行账号 (MsExchangesUnitAccountIndex)</button>
+<button type="button" onclick="openView('MsExchangesUnitContactIndex', '<%= Url.Action("MsExchangesUnitContactIndex") %>')">联系人 (MsExchangesUnitContactIndex)</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <fieldset id="p_Delete"><legend>Delete</legend><label>GID <input name="GID" /></label> <label>SHORTNAME <input name="SHORTNAME" /></label> <button type="button" onclick="act_Delete()">Delete</button></fieldset>
-<span id="p_GetDataListContact"><button type="button" onclick="act_GetDataListContact()">GetDataListContact</button></span>
-<fieldset id="p_SaveContact"><legend>SaveContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_SaveContact()">SaveContact</button></fieldset>
-<fieldset id="p_DeleteContact"><legend>DeleteContact</legend><label>LINKID <input name="LINKID" /></label> <button type="button" onclick="act_DeleteContact()">DeleteContact</button></fieldset>
 </div>
 <table id="res" border="1"></table>
 <script type="text/javascript">
@@ -32,12 +29,9 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function openView(name, u) { var rows = View.need("grid"); if (rows) location.href = u + "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.GID) f.GID = rows[0].GID; if (!f.SHORTNAME) f.SHORTNAME = rows[0].SHORTNAME; View.post('<%= Url.Action("Delete") %>', f, query); }
-function act_GetDataListContact() { var f = View.read("p_GetDataListContact"); f.start = 0; f.limit = 1000; f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListContact") %>', f, shown); }
-function act_SaveContact() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveContact"); f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveContact") %>', f, query); }
-function act_DeleteContact() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteContact?")) return; var f = View.read("p_DeleteContact"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteContact") %>', f, query); }
 query();
 </script>
 </asp:Content>

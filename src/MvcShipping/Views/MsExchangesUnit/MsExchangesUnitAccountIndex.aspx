@@ -3,13 +3,17 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsExchangesUnit - MsExchangesUnitAccountIndex</h2>
 
-<table id="fields"></table>
+<table id="client" border="1"></table>
+<h3>银行账号</h3>
+<table id="grid" border="1"></table>
+<button type="button" onclick="location.href = '/MvcShipping/MsInfoClient/Edit?handle=edit&condition=' + encodeURIComponent(View.key('GID', gid))">在客户资料中维护银行账号 (MsInfoClient)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "CODENAME", "SHORTNAME", "DESCRIPTION", "NAME", "EnFullName", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "SALE", "OP", "DOC", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "COUNTRY", "PROVINCE", "CITY", "CORPID", "BLCONTENT", "ISSTOP", "BillRises1", "BillRises2", "USDBillRises", "RMBBillRises", "RMBBank", "RMBAccount", "RMBOnlineNO", "USDBank", "USDAccount", "USDOnlineNO", "CustomAttributes1", "CustomAttributes2", "USDMaxAmountCredit", "RMBMaxAmountCredit", "MaxAmountCredit", "STLNAME", "OPNAME", "OPTIME", "REMARK", "USDExchangeRate", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "MODIFIEDUSERNAME", "MODIFIEDUSER", "MODIFIEDTIME", "ISWHARF", "ISSHIPPINGAGENT", "FARCODE", "FAPCODE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "OTHERS", "UNITPRICE", "REGISTRATIONNO", "ORDERNO", "ISENTERP", "TAXNO", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "RMBBankAddress", "USDBankAddress"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen client's bank accounts (info_client_bank by LINKID). MsExchangesUnit has no action over them: they are kept
+// on the client's form of 客户资料 (MsInfoClient's Edit: its Save's body, DeleteBank), which the button opens for this client.
+var gid = View.query("gid");
+View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("GID", gid) }, function (r) { var c = View.record(r) || {}; View.table("client", [{ GID: c.GID, CODENAME: c.CODENAME, SHORTNAME: c.SHORTNAME, DESCRIPTION: c.DESCRIPTION }]); });
+View.load("grid", "/MvcShipping/MsInfoClient/GetBankList", { condition: View.key("LINKID", gid), isedit: "1", sort: "" });
 </script>
 </asp:Content>

@@ -3,13 +3,22 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsExchangesUnit - MsExchangesUnitContactIndex</h2>
 
-<table id="fields"></table>
+<table id="client" border="1"></table>
+<h3>联系人</h3>
+<div id="contacts"></div>
+<button type="button" onclick="save()">保存联系人 (SaveContact)</button>
+<button type="button" onclick="del()">删除联系人 (DeleteContact)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "CODENAME", "SHORTNAME", "DESCRIPTION", "NAME", "EnFullName", "STATUS", "ADDR", "EMAIL", "WEB", "TEL", "FAX", "CHIEF", "SALE", "OP", "DOC", "ISCARRIER", "ISBOOKING", "ISYARD", "ISTRUCK", "ISCONTROLLER", "ISCUSTOM", "ISAGENT", "ISAGENTCN", "ISEXPRESS", "ISAIRLINES", "ISSHIPPER", "ISCONSIGNEE", "ISNOTIFYPARTY", "ISWAREHOUSE", "COUNTRY", "PROVINCE", "CITY", "CORPID", "BLCONTENT", "ISSTOP", "BillRises1", "BillRises2", "USDBillRises", "RMBBillRises", "RMBBank", "RMBAccount", "RMBOnlineNO", "USDBank", "USDAccount", "USDOnlineNO", "CustomAttributes1", "CustomAttributes2", "USDMaxAmountCredit", "RMBMaxAmountCredit", "MaxAmountCredit", "STLNAME", "OPNAME", "OPTIME", "REMARK", "USDExchangeRate", "STLDATE", "STLFIRSTHALFDATE", "STLMIDDLEDATE", "STLDATEPJ", "LEVEL", "LOGINNAME", "LOGINPASSWORD", "QQ", "MSN", "MODIFIEDUSERNAME", "MODIFIEDUSER", "MODIFIEDTIME", "ISWHARF", "ISSHIPPINGAGENT", "FARCODE", "FAPCODE", "ISINSURE", "ISLEASING", "ISTRADINGAGENCY", "ISOTHER", "OTHERS", "UNITPRICE", "REGISTRATIONNO", "ORDERNO", "ISENTERP", "TAXNO", "EDICODE", "EDICODE2", "EDICODE3", "ORGANIZATIONCODE", "RMBBankAddress", "USDBankAddress"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen client's contacts (info_client_contact by LINKID, the client's GID): new rows (GID *) and changed ones saved
+// together by SaveContact (body, LINKID); a chosen saved one deleted by DeleteContact (data, LINKID).
+var gid = View.query("gid");
+View.subList("contacts", "contact", ["GID", "CODENAME", "SHOWNAME", "TEL", "MOBILE", "EMAIL", "FAX", "ADDR", "JOB", "REMARK"], { GID: "*" });
+View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("GID", gid) }, function (r) { var c = View.record(r) || {}; View.table("client", [{ GID: c.GID, CODENAME: c.CODENAME, SHORTNAME: c.SHORTNAME, DESCRIPTION: c.DESCRIPTION }]); });
+function list() { View.load("contact", '<%= Url.Action("GetDataListContact") %>', { start: 0, limit: 1000, sort: "", condition: View.key("LINKID", gid) }); }
+function save() { if (!gid) return View.say("请在往来单位列表选择客户"); View.post('<%= Url.Action("SaveContact") %>', { LINKID: gid, body: JSON.stringify(View.rowsOf("contact")) }, list); }
+function del() { var rows = View.need("contact"); if (!rows || !confirm("DeleteContact?")) return; if (rows[0].GID === "*") { View.delRows("contact"); return; } View.post('<%= Url.Action("DeleteContact") %>', { LINKID: gid, data: JSON.stringify(rows[0]) }, list); }
+list();
 </script>
 </asp:Content>
