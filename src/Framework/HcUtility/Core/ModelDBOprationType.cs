@@ -17,6 +17,8 @@ namespace HcUtility.Core
         /// <summary>Read, and given when the row is added (the owner, the creator), never changed by an update.</summary>
         ReadOnly = Insert | 4,
         LikeString = ReadOnly,
+        // a client's company (CORPID) and its enterer (OPNAME, OPTIME), which MsExchangesUnit's Save gives a new client
+        ReadOnlyRetrieve = ReadOnly,
         insert = Insert,
         INSERT = Insert,
         Add = Insert,
@@ -62,7 +64,6 @@ namespace HcUtility.Core
         sel = Select,
         Query = Select,
         QUERY = Select,
-        ReadOnlyRetrieve = Select,
         OnlyQueryOrSelect = Select,
         SelectOnly = Select,
         ModelMode_Select = Select,
