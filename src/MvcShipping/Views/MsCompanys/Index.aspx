@@ -12,8 +12,8 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="views">
-<button type="button" onclick="openView('MsCompanysAccountIndex', '<%= Url.Action("MsCompanysAccountIndex") %>')">MsCompanysAccountIndex</button>
-<button type="button" onclick="openView('MsCompanysDeptIndex', '<%= Url.Action("MsCompanysDeptIndex") %>')">MsCompanysDeptIndex</button>
+<button type="button" onclick="openView('MsCompanysAccountIndex', '<%= Url.Action("MsCompanysAccountIndex") %>')">银行账号 (MsCompanysAccountIndex)</button>
+<button type="button" onclick="openView('MsCompanysDeptIndex', '<%= Url.Action("MsCompanysDeptIndex") %>')">部门 (MsCompanysDeptIndex)</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
@@ -29,7 +29,7 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
+function openView(name, u) { var rows = View.need("grid"); if (rows) location.href = u + "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID); }
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();

@@ -3,13 +3,16 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsCompanys - MsCompanysDeptIndex</h2>
 
-<table id="fields"></table>
+<table id="company" border="1"></table>
+<h3>部门</h3>
+<iframe id="rows" style="width: 100%; height: 500px" title="部门"></iframe>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-var handle = View.query("handle") || "add", loaded = null;
-View.form("fields", ["GID", "CODENAME", "NAME", "FULLNAME", "ENNAME", "ADDRESS", "ENADDRESS", "POSTCODE", "OFFICEPHONE", "FAX", "EMAIL", "WEBSITEURL", "LICENSECODE", "TAXCODE", "LOGO", "CREATEUSER", "CREATETIME", "MODIFIEDUSER", "MODIFIEDTIME", "ISDELETED", "ISDISABLE", "PARENTID", "BILLRISES", "CHEQUEPAYABLE", "PRTHEADXML1", "PRTHEADXML2", "PRTHEADXML3", "PRTHEADXML4", "PRTHEADXML5", "BANKSHEAD", "GPSUser", "GPSPassWord", "ORGANIZATIONCODE", "MODIFIEDUSERNAME", "LOGOURL", "DBNAME"]);
-function subs() { }
-View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
+// The chosen company's 部门: MsCompanys has no action over them; they are listed and kept on Shipping/CompanysSysDept
+// (by the company's GID, its id), shown here for the company chosen on the Index.
+var gid = View.query("gid");
+View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("GID", gid) }, function (r) { var c = View.record(r) || {}; View.table("company", [{ GID: c.GID, CODENAME: c.CODENAME, NAME: c.NAME, FULLNAME: c.FULLNAME }]); });
+if (gid) document.getElementById("rows").src = "/Shipping/CompanysSysDept.aspx?id=" + encodeURIComponent(gid);
 </script>
 </asp:Content>

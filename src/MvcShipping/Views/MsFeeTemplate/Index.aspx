@@ -12,12 +12,11 @@
 <button type="button" onclick="edit()">编辑</button>
 </div>
 <div id="views">
-<button type="button" onclick="openView('AddFeeIndex', '<%= Url.Action("AddFeeIndex") %>')">AddFeeIndex</button>
+<button type="button" onclick="openView('AddFeeIndex', '<%= Url.Action("AddFeeIndex") %>')">模板费用 (AddFeeIndex)</button>
 </div>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<fieldset id="p_GetDetailDataList"><legend>GetDetailDataList</legend><label>TemplateID <input name="TemplateID" /></label> <button type="button" onclick="act_GetDetailDataList()">GetDetailDataList</button></fieldset>
 <fieldset id="p_UpdateTemplate"><legend>UpdateTemplate</legend><label>templateid <input name="templateid" /></label> <button type="button" onclick="act_UpdateTemplate()">UpdateTemplate</button></fieldset>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
@@ -29,8 +28,7 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) : "?handle=add"); }
-function act_GetDetailDataList() { var f = View.read("p_GetDetailDataList"); if (!f.TemplateID) { var rows = View.need("grid"); if (!rows) return; f.TemplateID = rows[0].GID; } View.post('<%= Url.Action("GetDetailDataList") %>', f, shown); }
+function openView(name, u) { var rows = View.need("grid"); if (rows) location.href = u + "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID); }
 function act_UpdateTemplate() { var f = View.read("p_UpdateTemplate"); if (!f.templateid) { var rows = View.need("grid"); if (!rows) return; f.templateid = rows[0].GID; } View.post('<%= Url.Action("UpdateTemplate") %>', f, query); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
