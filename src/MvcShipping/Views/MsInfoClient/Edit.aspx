@@ -13,6 +13,7 @@
 <table id="r_contract"></table><button type="button" onclick="saveSub('contract')">保存合同</button><button type="button" onclick="newSub('contract')">新合同</button><button type="button" onclick="delSub('contract')">删除合同</button>
 <h3>收发货人</h3><table id="t_shipper" border="1"></table>
 <table id="r_shipper"></table><button type="button" onclick="saveSub('shipper')">保存收发货人</button><button type="button" onclick="newSub('shipper')">新收发货人</button><button type="button" onclick="delSub('shipper')">删除收发货人</button>
+<h3>部门 (GetDeptList)</h3><table id="t_dept" border="1"></table>
 <h3>银行账号</h3><table id="t_bank" border="1"></table>
 <table id="r_bank"></table><button type="button" onclick="View.addFormRow('t_bank', 'r_bank', { GID: View.guid(), LINKID: '*' })">新行</button><button type="button" onclick="View.setRow('t_bank', 'r_bank')">改行</button><button type="button" onclick="delBank()">删行</button>
 <script type="text/javascript">
@@ -31,7 +32,7 @@ function loadSub(t) { View.fetch(subLists[t].get, { condition: View.key(linkOf(t
 // Its bank accounts (info_client_bank by LINKID) go with the client's Save as its body (a new one's LINKID *, the client's once saved); a saved one is deleted at once by DeleteBank.
 View.rowForm("t_bank", "r_bank", ["ACCOUNTNAME", "BANKNAME", "ACCOUNT", "CURRENCY", "SWIFT", "BANKADDR", "REMARK"]);
 function delBank() { var rows = View.need("t_bank"), t = document.getElementById("t_bank"); if (!rows || !confirm("删除?")) return; View.table("t_bank", t.rowsData.filter(function (r) { return rows.indexOf(r) < 0; })); rows.forEach(function (r) { if (r.LINKID !== "*") View.post('<%= Url.Action("DeleteBank") %>', { data: JSON.stringify(r) }); }); }
-function subs() { if (handle !== "edit") return; loadSub("contact"); loadSub("contract"); loadSub("shipper"); View.fetch('<%= Url.Action("GetBankList") %>', { condition: View.key("LINKID", loaded.GID), isedit: "1", sort: "" }, function (a) { View.table("t_bank", View.found(a)); }); }
+function subs() { if (handle !== "edit") return; loadSub("contact"); loadSub("contract"); loadSub("shipper"); View.fetch('<%= Url.Action("GetBankList") %>', { condition: View.key("LINKID", loaded.GID), isedit: "1", sort: "" }, function (a) { View.table("t_bank", View.found(a)); }); View.load("t_dept", '<%= Url.Action("GetDeptList") %>', { condition: View.key("LINKID", loaded.GID), sort: "" }); }
 function newSub(t) { var inputs = document.getElementById("r_" + t).getElementsByTagName("input"); for (var i = 0; i < inputs.length; i++) inputs[i].value = ""; }
 function saveSub(t) { if (handle !== "edit") return View.say("先保存客户"); var k = subLists[t].key || "GID", gid = document.querySelector("#r_" + t + " [name=" + k + "]").value, old = (document.getElementById("t_" + t).rowsData || []).filter(function (r) { return gid && View.col(r, k) === gid; })[0], c = View.read("r_" + t, old), add = !old; if (add && k === "GID") c.GID = View.guid(); c[linkOf(t).col] = linkOf(t).val; View.post(subLists[t].save, { opstatus: add ? "add" : "edit", data: JSON.stringify(c) }, function () { loadSub(t); }); }
 function delSub(t) { var rows = View.need("t_" + t); if (!rows || !confirm("删除?")) return; View.post(subLists[t].del, { data: JSON.stringify(rows[0]) }, function () { loadSub(t); }); }

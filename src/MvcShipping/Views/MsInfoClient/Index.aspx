@@ -24,11 +24,6 @@
 <span id="p_GetDataListStr"><button type="button" onclick="act_GetDataListStr()">GetDataListStr</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <fieldset id="p_ISUSE"><legend>ISUSE 简称已被使用?</legend><label>cust <input name="cust" /></label> <button type="button" onclick="act_ISUSE()">ISUSE</button></fieldset>
-<fieldset id="p_GetBankList"><legend>GetBankList</legend><label>isedit <input name="isedit" /></label> <button type="button" onclick="act_GetBankList()">GetBankList</button></fieldset>
-<span id="p_DeleteBank"><button type="button" onclick="act_DeleteBank()">DeleteBank</button></span>
-<span id="p_GetDeptList"><button type="button" onclick="act_GetDeptList()">GetDeptList</button></span>
-<span id="p_DeleteBillType"><button type="button" onclick="act_DeleteBillType()">DeleteBillType</button></span>
-<fieldset id="p_SaveBillTypeDetail"><legend>SaveBillTypeDetail</legend><label>gid <input name="gid" /></label> <button type="button" onclick="act_SaveBillTypeDetail()">SaveBillTypeDetail</button></fieldset>
 <span id="p_GetClientGroupList"><button type="button" onclick="act_GetClientGroupList()">GetClientGroupList</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -44,11 +39,6 @@ function act_GetDataListAll() { var f = View.read("p_GetDataListAll"); f.conditi
 function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_ISUSE() { var f = View.read("p_ISUSE"), rows = View.chosen("grid"); if (!f.cust && rows.length) f.cust = rows[0].SHORTNAME; View.post('<%= Url.Action("ISUSE") %>', f, function (r) { if (r.Success) View.say(f.cust + ": 未使用"); }); }
-function act_GetBankList() { var f = View.read("p_GetBankList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetBankList") %>', f, shown); }
-function act_DeleteBank() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteBank?")) return; var f = View.read("p_DeleteBank"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteBank") %>', f, query); }
-function act_GetDeptList() { var f = View.read("p_GetDeptList"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetDeptList") %>', f, shown); }
-function act_DeleteBillType() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeleteBillType?")) return; var f = View.read("p_DeleteBillType"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("DeleteBillType") %>', f, query); }
-function act_SaveBillTypeDetail() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_SaveBillTypeDetail"); if (!f.gid) f.gid = rows[0].GID; f.body = JSON.stringify(rows); View.post('<%= Url.Action("SaveBillTypeDetail") %>', f, query); }
 function act_GetClientGroupList() { var f = View.read("p_GetClientGroupList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetClientGroupList") %>', f, shown); }
 query();
 </script>
