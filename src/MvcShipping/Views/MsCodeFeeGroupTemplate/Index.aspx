@@ -14,7 +14,6 @@
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <div id="actions">
-<span id="p_GetTotalCurrList"><button type="button" onclick="act_GetTotalCurrList()">GetTotalCurrList</button></span>
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 </div>
 <table id="res" border="1"></table>
@@ -25,8 +24,8 @@ function keyOf(row) { return View.key("DM_ID", row.DM_ID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetTotalCurrList() { var f = View.read("p_GetTotalCurrList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetTotalCurrList") %>', f, shown); }
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
+// Delete takes the chosen group's DM_ID (read into a CodeDuiTemplate) and deletes the group with its fees and total currencies.
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify({ DM_ID: rows[0].DM_ID }); View.post('<%= Url.Action("Delete") %>', f, query); }
 query();
 </script>
 </asp:Content>
