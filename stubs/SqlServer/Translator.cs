@@ -395,7 +395,7 @@ namespace SqlServerStandIn
                 }
                 else
                 {
-                    Set(cn.FirstTokenIndex, Quote(alias));
+                    Set(cn.FirstTokenIndex, " " + Quote(alias));   // apart from an expression it follows unspaced (CUSTOMERNAME[CLIENTNAME])
                     for (int i = cn.FirstTokenIndex + 1; i <= cn.LastTokenIndex; i++) Set(i, "");
                 }
             }
