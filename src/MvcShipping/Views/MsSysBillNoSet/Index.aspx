@@ -25,6 +25,7 @@
 <button type="button" onclick="saveType()">保存选中 (SaveBillType)</button>
 <button type="button" onclick="saveTypes()">保存列表 (SaveBillTypeDetail)</button>
 <button type="button" onclick="delType()">删除选中 (DeleteBillType)</button>
+<button type="button" onclick="rereadType()">重读选中 (GetBillTypeData)</button>
 <script type="text/javascript">
 function shown(a) { View.table("res", View.found(a)); }
 function query() { var f = {}; f.condition = View.condition("search"); f.sort = ""; View.fetch('<%= Url.Action("GetDataList") %>', f, function (a) { View.table("grid", View.found(a)); }); }
@@ -41,6 +42,9 @@ function types() { View.load("types", '<%= Url.Action("GetBillTypeDataList") %>'
 function addType() { View.addRow("types", ["GID", "BillCode", "BillName", "BillGrp", "IsRule", "NoLength", "IsPrefix", "PrefixLen", "PrefixNo", "IsDate", "DateFmt", "SerialLen", "MaxSerial", "BillHeadTbl"]); var t = document.getElementById("types"), r = t.rowsData[t.rowsData.length - 1]; r.GID = "*"; r.MaxSerial = "0"; View.table("types", t.rowsData); View.editable("types"); }
 function saveType() { var rows = View.need("types"); if (!rows) return; var t = document.getElementById("types"), d = View.rowsOf("types")[t.rowsData.indexOf(rows[0])], add = d.GID === "*"; if (add) d.GID = View.guid(); View.post('<%= Url.Action("SaveBillType") %>', { opstatus: add ? "add" : "edit", data: JSON.stringify(d) }, types); }
 function saveTypes() { View.post('<%= Url.Action("SaveBillTypeDetail") %>', { body: JSON.stringify(View.rowsOf("types")) }, types); }
+// The chosen saved type read again from the database (GetBillTypeData), what was typed into it since left.
+function rereadType() { var rows = View.need("types"); if (!rows || rows[0].GID === "*") return; var t = document.getElementById("types"), i = t.rowsData.indexOf(rows[0]);
+    View.post('<%= Url.Action("GetBillTypeData") %>', { handle: "edit", condition: View.key("GID", rows[0].GID) }, function (r) { var d = View.record(r); if (d) { t.rowsData[i] = d; View.table("types", t.rowsData); View.editable("types"); t.tBodies[0].rows[i].className = "selected"; } }); }
 function delType() { var rows = View.need("types"); if (!rows || !confirm("DeleteBillType?")) return; if (rows[0].GID === "*") return View.delRows("types"); View.post('<%= Url.Action("DeleteBillType") %>', { data: JSON.stringify(rows[0]) }, types); }
 query(); types();
 </script>

@@ -20,18 +20,18 @@ View.form("fields", ["GID", "BSNO", "DODATE", "CUSTOMERNAME", "ARCLIENTWMSOUT", 
 // An issue's lines (WMS_OUT_Detail by its BSNO, GetWMSOUTDetailList): a new line's OUTBSNO is *, its receipt (INBSNO, the receipt's GID) chosen from the customer's receipts, its quantity (GOODSPFSL) typed;
 // a saved line taken out goes as WMSOUTDetailBodyDel with the next save (SaveWMSOUT: data, WMSOUTDetailBody, WMSOUTDetailBodyDel).
 View.rowForm("t_out", "r_out", ["GID", "INBSNO", "OUTBSNO", "CUSTOMERNAME", "GOODSNAME", "GOODSPFSL", "GOODSPACKPFSL", "STARTBILLINGDATE", "ENDBILLINGDATE", "ENDBILLINGDATEAP", "REMARK"]);
-function pickIn() { View.pickCell("t_out", wms + "GetDataList", { start: 0, limit: 1000, sort: "", condition: document.getElementById("f_CUSTOMERNAME").value ? View.key("CUSTOMERNAME", document.getElementById("f_CUSTOMERNAME").value) : "" },
+function pickIn() { View.pickCell("t_out", "/MvcShipping/WMS/GetDataList", { start: 0, limit: 1000, sort: "", condition: document.getElementById("f_CUSTOMERNAME").value ? View.key("CUSTOMERNAME", document.getElementById("f_CUSTOMERNAME").value) : "" },
     { INBSNO: "GID", CUSTOMERNAME: "CUSTOMERNAME", GOODSNAME: "GOODSNAME", STARTBILLINGDATE: "STARTBILLINGDATE" }); }
 function delOut() { var t = document.getElementById("t_out"), gone = View.need("t_out"); if (!gone) return; outDel = outDel.concat(gone.filter(function (r) { return r.OUTBSNO !== "*"; })); View.table("t_out", t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); }
-function lines() { View.fetch(wms + "GetWMSOUTDetailList", { start: 0, limit: 1000, sort: "", WMSOUTBSNO: loaded.BSNO || "", ASSOCIATEDNO: "", condition: "", ONLYINWMSOUT: "1" }, function (a) { View.table("t_out", View.found(a)); outDel = []; }); }
-function load(h, cond) { View.fetch(wms + "GetWMSOUTData", { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; View.fill("fields", loaded); if (h === "edit") lines(); }); }
+function lines() { View.fetch("/MvcShipping/WMS/GetWMSOUTDetailList", { start: 0, limit: 1000, sort: "", WMSOUTBSNO: loaded.BSNO || "", ASSOCIATEDNO: "", condition: "", ONLYINWMSOUT: "1" }, function (a) { View.table("t_out", View.found(a)); outDel = []; }); }
+function load(h, cond) { View.fetch("/MvcShipping/WMS/GetWMSOUTData", { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; View.fill("fields", loaded); if (h === "edit") lines(); }); }
 load(handle, View.query("condition"));
 // A goods transfer: SetHZWMS makes the saved issue's goods a new receipt (its WMSNO shown); DeleteOUTByBSNO deletes the issue by its BSNO, its goods back into stock.
-function hz() { if (handle !== "edit") return View.say("先保存出库"); View.post(wms + "SetHZWMS", { OpStatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) { var w = r.DataBody || {}; if (r.Success) View.say((r.Message || "") + " 入库 " + (w.WMSNO || "")); }); }
-function delBill() { if (handle !== "edit" || !confirm("删除?")) return; View.post(wms + "DeleteOUTByBSNO", { BSNO: loaded.BSNO }, function (r) { if (r.Success) location.href = '<%= Url.Action("Index") %>'; }); }
+function hz() { if (handle !== "edit") return View.say("先保存出库"); View.post("/MvcShipping/WMS/SetHZWMS", { OpStatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) { var w = r.DataBody || {}; if (r.Success) View.say((r.Message || "") + " 入库 " + (w.WMSNO || "")); }); }
+function delBill() { if (handle !== "edit" || !confirm("删除?")) return; View.post("/MvcShipping/WMS/DeleteOUTByBSNO", { BSNO: loaded.BSNO }, function (r) { if (r.Success) location.href = '<%= Url.Action("Index") %>'; }); }
 function save() {
     var d = View.entered("fields", loaded);
-    View.post(wms + "SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
+    View.post("/MvcShipping/WMS/SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
         var s = View.record(r) || d;   // the stored issue (a new one gets its GID and BSNO from the save)
         if (r.Success || r.success) { handle = "edit"; load("edit", s.GID ? View.key("GID", s.GID) : View.key("BSNO", s.BSNO)); }
     });

@@ -19,12 +19,12 @@
 <script type="text/javascript">
 // The warehouse issues (WMS_OUT) through WMS's actions: listed (GetWMSOUTList), one opened in this controller's Edit, deleted (DeleteOUT: its goods back into their receipts), submitted or taken back (LockOut).
 var wms = "/MvcShipping/WMS/";
-function query() { View.fetch(wms + "GetWMSOUTList", { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
+function query() { View.fetch("/MvcShipping/WMS/GetWMSOUTList", { start: 0, limit: 1000, sort: "", condition: View.condition("search") }, function (a) { View.table("grid", View.found(a)); }); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(View.key("GID", row.GID)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function del() { var rows = View.need("grid"); if (!rows || !confirm("删除?")) return; View.post(wms + "DeleteOUT", { data: JSON.stringify(rows[0]), USERID: "" }, query); }
-function lock(on) { var rows = View.need("grid"); if (rows) View.post(wms + "LockOut", { data: JSON.stringify(rows), LOCK: on }, query); }
+function del() { var rows = View.need("grid"); if (!rows || !confirm("删除?")) return; View.post("/MvcShipping/WMS/DeleteOUT", { data: JSON.stringify(rows[0]), USERID: "" }, query); }
+function lock(on) { var rows = View.need("grid"); if (rows) View.post("/MvcShipping/WMS/LockOut", { data: JSON.stringify(rows), LOCK: on }, query); }
 query();
 </script>
 </asp:Content>
