@@ -68,7 +68,7 @@
         function deleteBook() {
             request("InvoiceBookGridSource.aspx?handle=deletebook&bookid=" + value("h_bookid"));
             document.getElementById("h_bookid").value = "";
-            items();
+            document.querySelector("#grid tbody").innerHTML = "";   // the deleted book's invoices are no longer listed
         }
         items();
     </script>
