@@ -42,7 +42,7 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&mfno=" + encodeURIComponent(rows[0].MFNO) : "?handle=add"); }
-function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.say(a.data); }); } // the list's query, as text (its answer's data)
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_DeletePiLiang() { var rows = View.need("grid"); if (!rows) return; if (!confirm("DeletePiLiang?")) return; var f = { bsnos: View.cols(rows, "MFNO") }; /* DeletePiLiang deletes the records by their MFNO */ View.post('<%= Url.Action("DeletePiLiang") %>', f, query); }
 function act_AFRSendData() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_AFRSendData"); var parts = View.parts(rows[0], 2); f.data = parts[0]; f.data2 = parts[1]; if (!f.mblno) f.mblno = rows[0].MBLNO; View.post('<%= Url.Action("AFRSendData") %>', f, query); }
