@@ -26,7 +26,8 @@ END
 GO
 
 -- VW_Settlement: the business bills that fees are settled on, one row a bill of every kind
--- (sea export and import, air export and import, bulk, railway, other), with the columns that its
+-- (sea export and import, air export and import, bulk, railway, other, and the customs applications,
+-- 报关业务, as the settlement pickers' kind 11 names them), with the columns that its
 -- callers read: the bill's number, kind (OPLBNAME), customer, blno's, voyage, ports, the staff
 -- that the rights checks match (INPUTBY, OP, SALE, DOC, CUSTSERVICE), company and period, and the
 -- bill's table (OPLB: op_seae, op_zenmerio ..., as V_OP_BILL names it) and when it was entered.
@@ -52,6 +53,9 @@ CREATE VIEW [dbo].[VW_Settlement] AS
     UNION ALL
     SELECT BSNO, OPLBNAME, CUSTOMERNAME, CUSTNO, MBLNO, HBLNO, VESSEL, VOYNO, ETD, CAST(NULL AS datetime) AS ETA, PORTLOAD, PORTDISCHARGE, CAST(NULL AS nvarchar(200)) AS INPUTBY, OP, SALE, CAST(NULL AS nvarchar(200)) AS DOC, CUSTSERVICE, CAST(NULL AS nvarchar(200)) AS CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, ACCDATE, BSDATE, BSSTATUS, FEESTATUS, REMARK, CAST('op_other' AS nvarchar(200)) AS OPLB, CREATETIME
     FROM op_other
+    UNION ALL
+    SELECT BSNO, CAST(N'报关业务' AS nvarchar(200)) AS OPLBNAME, CUSTOMERNAME, CUSTNO, MBLNO, HBLNO, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, INPUTBY, OP, SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, ACCDATE, BSDATE, BSSTATUS, FEESTATUS, REMARK, CAST('op_apply' AS nvarchar(200)) AS OPLB, CREATETIME
+    FROM op_apply
 GO
 
 -- V_OP_BILL: the business bills with their particulars, one row a bill of the same kinds as
