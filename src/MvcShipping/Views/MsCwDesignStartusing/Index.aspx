@@ -11,6 +11,7 @@
 <button type="button" onclick="add()">新增</button>
 <button type="button" onclick="edit()">编辑</button>
 </div>
+<fieldset id="p_setSTARTMONTH"><legend>启用帐套 (setSTARTMONTH: a new set of books for a month, with the chart of accounts carried into its year; 新增 + 保存 below keeps a set's record only, with no chart)</legend><label>isSTART <select name="isSTART"><option value="1">1 启用</option><option value="0">0 取消启用</option></select></label> <label>STARTMONTH (yyyy-MM) <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
 <pre id="out"></pre>
 <table id="grid" border="1"></table>
 <table id="fields"></table>
@@ -18,7 +19,6 @@
 <div id="actions">
 <span id="p_Delete"><button type="button" onclick="act_Delete()">Delete</button></span>
 <span id="p_onISENABLE"><button type="button" onclick="act_onISENABLE()">onISENABLE</button></span>
-<fieldset id="p_setSTARTMONTH"><legend>启用帐套 (setSTARTMONTH: the books of a month, with the chart of accounts carried into its year)</legend><label>isSTART <select name="isSTART"><option value="1">1 启用</option><option value="0">0 取消启用</option></select></label> <label>STARTMONTH (yyyy-MM) <input name="STARTMONTH" /></label> <button type="button" onclick="act_setSTARTMONTH()">setSTARTMONTH</button></fieldset>
 <fieldset id="p_GetSTARTMONTH"><legend>GetSTARTMONTH</legend><label>STARTGID <input name="STARTGID" /></label> <button type="button" onclick="act_GetSTARTMONTH()">GetSTARTMONTH</button></fieldset>
 </div>
 <table id="res" border="1"></table>
