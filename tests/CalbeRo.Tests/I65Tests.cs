@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CalbeRo.Tests
 {
-    /// <summary>Issue 65: a customs application's fees in the fee lists, WebForms settlements in the MVC settlement list,
+    /// <summary>Issue 65: a customs application's fees in the fee lists and the WebForms settlement picker, WebForms settlements in the MVC settlement list,
     /// a new warehouse issue's creation time.</summary>
     public class I65Tests
     {
@@ -54,6 +54,19 @@ namespace CalbeRo.Tests
             string lines = Call("Account/Chfee_settlement/GetBillList", "condition", "BILLNO='" + billno + "'", "sort", "");
             Assert.Contains("\"BSNO\": \"" + bsno + "\"", lines);
             Assert.Contains("\"EXCHANGERATE\": 1", lines);
+        }
+
+        // 3. A customs application's audited fee is offered by the WebForms settlement picker (CommonPaySettlement's bill
+        // search, SettlementGridSource ordersearch): VW_Settlement holds op_apply as 报关业务, the picker's kind 11.
+        [Fact]
+        public void ACustomsApplicationsAuditedFeeIsOfferedForSettlement()
+        {
+            string bsno = Guid.NewGuid().ToString(), mblno = WebSession.Unique("AP"), customer = WebSession.Unique("报关客户");
+            WebSession.Execute("INSERT INTO op_apply (BSNO, MBLNO, CUSTOMERNAME, CORPID, ACCDATE, BSDATE) VALUES (@p0, @p1, @p2, 'C0000000-0000-0000-0000-000000000001', '2026-12', '2026-12-01')", bsno, mblno, customer);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CUSTOMERNAME, CURRENCY, AMOUNT, SETTLEMENT, FEESTATUS, ORDERAMOUNT, EXCHANGERATE) VALUES (@p0, @p1, 2, N'报关费', @p2, 'RMB', 60, 0, 0, 0, 1)", Guid.NewGuid().ToString(), bsno, customer);
+            string list = WebSession.Admin().Get("Settlements/SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + Uri.EscapeDataString("{\"cus\":\"\",\"bno\":\"" + mblno + "\",\"bty\":\"11\"}"));
+            Assert.Contains(bsno, list);
+            Assert.Contains("报关业务", list);
         }
 
         // 8. WMSOUTMain's Edit: a new issue (SaveWMSOUT, add) is stored with the time it is made, not 1900-01-01.
