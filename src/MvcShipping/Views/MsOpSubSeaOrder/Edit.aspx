@@ -43,7 +43,7 @@ function submitForm(url) {
     var parts = View.parts(View.entered("fields", loaded), 2);
     View.post(url, { data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0") }, function (r) { if (r.Success) View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("BSNO", loaded.BSNO), billtype: loaded.BILLTYPE, ortype: loaded.ORTYPE }, function (g) { loaded = View.record(g); View.fill("fields", loaded); subs(); }); });
 }
-function subs() { if (handle !== "edit") return; load_GetBodyList(); load_GetCtnStatusList(); load_fees(); }
+function subs() { if (handle !== "edit") return; document.querySelector("#upImportDetail [name=bsno]").value = loaded.BSNO; load_GetBodyList(); load_GetCtnStatusList(); load_fees(); }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition"), billtype: View.query("billtype") || "0", ortype: View.query("ortype") || "0" }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded); var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(View.rowsOf("t_GetBodyList")), fee: feeRows("1"), feecarrier: feeRows("0"), ortype: loaded && loaded.ORTYPE }, function (r) {
