@@ -79,6 +79,19 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ASeaExportBillWithItsWeightInWordsIsTakenInAsAnImportOrderAndMadeIntoASeaImportBill()
+        {
+            var job = new MvcJob("MvcShipping/MsOpSubSeaOrder");
+            string bsno = Guid.NewGuid().ToString(), mbl = WebSession.Unique("E62M", 16);
+            Assert.Contains(Ok, job.Call("ImportSeae", "data", "[{\"BSNO\":\"" + bsno + "\",\"MBLNO\":\"" + mbl + "\",\"CUSTOMERNAME\":\"客户\",\"GROSSWEIGHT\":\"12KGS\"}]"));
+            Assert.Equal("12KGS|1", Convert.ToString(Scalar("SELECT GROSSWEIGHT + '|' + CAST(BILLTYPE AS varchar(5)) FROM op_sub_seaorder WHERE BSNO = @p0", bsno)));
+            string list = job.Call("GetAuditDataList", "start", "0", "limit", "10", "sort", "", "condition", "MBLNO='" + mbl + "'", "billtype", "1");
+            int at = list.IndexOf("{", list.IndexOf("\"Data\""));
+            Assert.Contains(Ok, job.Call("AddZenmerio", "data", "[" + list.Substring(at, list.LastIndexOf("}", list.LastIndexOf("]")) - at + 1) + "]", "accdate", "2026-12", "op", "管理员", "custservice", "管理员"));
+            Assert.Equal("12KGS", Convert.ToString(Scalar("SELECT GROSSWEIGHT FROM op_zenmerio WHERE BSNO = @p0", bsno)));
+        }
+
+        [Fact]
         public void AWebBookingListedOnWebAuditIsAcceptedAsASeaExportBill()
         {
             var job = new MvcJob("MvcShipping/MsSeaeOrder");
