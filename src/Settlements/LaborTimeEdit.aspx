@@ -52,6 +52,7 @@
         function showBanks() { fill("sel_bank", "../Invoice/InvoiceApplicationGridSource.aspx?handle=bankinfo&currency=" + value("sel_currency"), "bank", value("h_bank")); showAccounts(); }
         showBanks();
         function save() {
+            if (isNaN(Number(value("txt_recvamount")))) { alert("recvamount: 请输入数字"); return; }   // the code-behind parses it as a decimal
             if (document.getElementById("sel_customer").value !== "") document.getElementById("h_clientid").value = document.getElementById("sel_customer").value;
             document.getElementById("h_bank").value = document.getElementById("sel_bank").value || document.getElementById("h_bank").value;
             document.getElementById("h_account").value = document.getElementById("sel_account").value || document.getElementById("h_account").value;
