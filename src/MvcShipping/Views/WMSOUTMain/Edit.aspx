@@ -33,6 +33,7 @@ function save() {
     var d = View.entered("fields", loaded);
     View.post("/MvcShipping/WMS/SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
         var s = View.record(r) || d;   // the stored issue (a new one gets its GID and BSNO from the save)
+        if ((r.Success || r.success) && !s.GID) return View.say("未保存: 出库单未存入 (DODATE 等字段的格式?)");   // SaveWMSOUT answers its lines' save; no stored issue comes back when the head's was refused
         if (r.Success || r.success) { handle = "edit"; load("edit", s.GID ? View.key("GID", s.GID) : View.key("BSNO", s.BSNO)); }
     });
 }
