@@ -53,6 +53,8 @@ function totals() { View.load("hj", '<%= Url.Action("GetDataListHJ") %>', { cond
 function aux(a) { View.load("aux", '<%= Url.Action("GetDataEdit") %>', { condition: View.key("LINKGID", a.GID) + " and IsInitialEntry=1" }); }
 document.getElementById("ca").addEventListener("click", function () { var rows = View.chosen("ca"); if (rows.length) aux(rows[0]); });
 View.subList("lsBox", "ls", ["DEPTACC", "EMPLACC", "CORPACC", "ITEMACC", "CURRENCY", "DR", "CR"], {});
+// a row's client (CORPACC: the name that the vouchers' CUSTOMERNAME is matched with) chosen from the clients' list
+View.choice("CORPACC", "/MvcShipping/MsInfoClient/GetDataListAll", { condition: "", sort: "" }, "SHORTNAME", "SHORTNAME");
 function saveEdit() { var a = account(); if (!a) return; var body = View.rowsOf("ls").map(function (r) { return { GID: r.GID || "*", DEPTACC: r.DEPTACC || "", EMPLACC: r.EMPLACC || "", CORPACC: r.CORPACC || "", ITEMACC: r.ITEMACC || "", CURRENCY: r.CURRENCY || "RMB", DR: r.DR || "0", CR: r.CR || "0" }; });
     View.post('<%= Url.Action("SaveEdit") %>', { data: JSON.stringify(a), body: JSON.stringify(body) }, function (r) { if (r.Success) View.table("ls", []); accounts(); aux(a); }); }
 function delAux() { var a = account(), rows = View.need("aux"); if (!a || !rows || !confirm("DeleteDetail?")) return; View.post('<%= Url.Action("DeleteDetail") %>', { dataER: JSON.stringify(a), data: JSON.stringify(rows[0]) }, function () { accounts(); aux(a); }); }
