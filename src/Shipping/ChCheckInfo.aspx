@@ -48,6 +48,7 @@
         }
         // Enter: the code-behind saves the cheque when hdEnter is set
         function enter() {
+            if (isNaN(parseFloat(document.getElementById("tbCHEQUEAMOUNT").value)) || isNaN(Number(document.getElementById("tbCHEQUEAMOUNT").value))) { alert("CHEQUEAMOUNT: 请输入数字"); return; }   // the code-behind parses it as a decimal
             fillUpper();
             document.getElementById("hdEnter").value = "1";
             document.getElementById("form1").submit();
