@@ -38,7 +38,7 @@ function keyOf(row) { return View.key("GID", row.GID); }
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&condition=' + encodeURIComponent(keyOf(row)); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.say(a.data); }); }   // its answer is the list's SQL text
 function act_GetISENABLE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_GetISENABLE"); if (!f.ISENABLE) f.ISENABLE = rows[0].ISENABLE; View.post('<%= Url.Action("GetISENABLE") %>', f, shown); }
 function act_setISENABLE() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_setISENABLE"); if (!f.ISENABLE) f.ISENABLE = rows[0].ISENABLE; View.post('<%= Url.Action("setISENABLE") %>', f, query); }
 function act_setSTARTMONTH() { var f = View.read("p_setSTARTMONTH"); View.post('<%= Url.Action("setSTARTMONTH") %>', f, query); }

@@ -36,7 +36,7 @@ function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 function openView(name, u) { var rows = View.chosen("grid"); location.href = u + (rows.length ? "?handle=edit&condition=" + encodeURIComponent(keyOf(rows[0])) + "&gid=" + encodeURIComponent(rows[0].GID) + "&code=" + encodeURIComponent(rows[0].CODENAME) : "?handle=add"); }
 function act_GetDataListAll() { var f = View.read("p_GetDataListAll"); f.condition = View.condition("search"); f.sort = ""; View.post('<%= Url.Action("GetDataListAll") %>', f, shown); }
-function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, shown); }
+function act_GetDataListStr() { var f = View.read("p_GetDataListStr"); f.sort = ""; f.condition = View.condition("search"); View.post('<%= Url.Action("GetDataListStr") %>', f, function (a) { View.say(a.datalist); }); }   // its answer is the list's SQL text
 function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); f.data = JSON.stringify(rows[0]); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_ISUSE() { var f = View.read("p_ISUSE"), rows = View.chosen("grid"); if (!f.cust && rows.length) f.cust = rows[0].SHORTNAME; View.post('<%= Url.Action("ISUSE") %>', f, function (r) { if (r.Success) View.say(f.cust + ": 未使用"); }); }
 function act_GetClientGroupList() { var f = View.read("p_GetClientGroupList"); f.condition = View.condition("search"); View.post('<%= Url.Action("GetClientGroupList") %>', f, shown); }
