@@ -8,11 +8,13 @@
 <div id="contacts"></div>
 <button type="button" onclick="save()">保存联系人 (SaveContact)</button>
 <button type="button" onclick="del()">删除联系人 (DeleteContact)</button>
+<button type="button" onclick="location.href = '/MvcShipping/MsInfoClient/ContactIndex?gid=' + encodeURIComponent(gid)">在客户资料中修改联系人 (MsInfoClient)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
 // The chosen client's contacts (info_client_contact by LINKID, the client's GID): new rows (GID *) and changed ones saved
-// together by SaveContact (body, LINKID); a chosen saved one deleted by DeleteContact (data, LINKID).
+// together by SaveContact (body, LINKID); a chosen saved one deleted by DeleteContact (data, LINKID). A saved contact's changes are not
+// stored by SaveContact (its model's keys), so they are made on 客户信息's ContactIndex, which the button opens for this client.
 var gid = View.query("gid");
 View.subList("contacts", "contact", ["GID", "CODENAME", "SHOWNAME", "TEL", "MOBILE", "EMAIL", "FAX", "ADDR", "JOB", "REMARK"], { GID: "*" });
 View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.key("GID", gid) }, function (r) { var c = View.record(r) || {}; View.table("client", [{ GID: c.GID, CODENAME: c.CODENAME, SHORTNAME: c.SHORTNAME, DESCRIPTION: c.DESCRIPTION }]); });
