@@ -113,6 +113,10 @@ var View = {
     key: function (column, value) {
         return column + "='" + String(value === null || value === undefined ? "" : value).replace(/'/g, "''") + "'";
     },
+    // Keys' condition: View.keyIn("BSNO", ["a", "b"]) gives BSNO in ('a','b'); with none, 1=0 (no rows).
+    keyIn: function (column, values) {
+        return values.length ? column + " in (" + values.map(function (v) { return "'" + String(v).replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0";
+    },
 
     query: function (name) {
         var m = new RegExp("[?&]" + name + "=([^&]*)").exec(location.search);
@@ -621,7 +625,7 @@ View.piliangFees = function (boxId, bsnos, optype) {
     function query() {
         if (!bsnos.length) return View.say("请在列表中选择业务");
         var t = document.getElementById("pType").value;
-        View.load("pFees", "/MvcShipping/MsChFee/GetDataList", { billno: "", type: t, optype: optype, condition: "BsNo in (" + bsnos.map(function (s) { return "'" + s.replace(/'/g, "''") + "'"; }).join(",") + ") and FeeType=" + t });
+        View.load("pFees", "/MvcShipping/MsChFee/GetDataList", { billno: "", type: t, optype: optype, condition: View.keyIn("BsNo", bsnos) + " and FeeType=" + t });
     }
     document.getElementById("pQuery").onclick = query;
     document.getElementById("pType").onchange = query;

@@ -17,11 +17,10 @@
 <script type="text/javascript">
 var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
 // the bills chosen on the Index, as a condition on the column given
-function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
 var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
 // Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
-function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("B.BSNO") }); }
-function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: View.key("FeeType", View.val("q_type")) + " and " + inBills("BsNo") }); }
+function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.keyIn("B.BSNO", bsnos) }); }
+function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: View.key("FeeType", View.val("q_type")) + " and " + View.keyIn("BsNo", bsnos) }); }
 function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
 function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function save() {

@@ -11,10 +11,9 @@
 <script type="text/javascript">
 var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""; });
 // the bills chosen on the Index, as a condition on the column given
-function inBills(col) { return bsnos.length ? col + " in (" + bsnos.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" : "1=0"; }
 // Each chosen bill is read (GetData), given the fields typed here and saved (Save, as the Edit sends it).
 View.form("fields", ["ETD", "ETA", "VESSEL", "OP", "CUSTSERVICE", "SALE", "REMARK"]);
-function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: inBills("B.BSNO") }); }
+function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.keyIn("B.BSNO", bsnos) }); }
 function save() {
     var set = View.read("fields"), bills = document.getElementById("bills").rowsData || [], i = 0, n = 0;
     for (var k in set) n++;

@@ -18,7 +18,7 @@ View.choice("ACTIVITY", '<%= Url.Action("GetCodeTrackingList") %>', { condition:
 function bills() { return document.getElementById("bsnos").value.split(",").map(function (s) { return s.trim(); }).filter(function (s) { return s; }); }
 function query() {
     var list = bills(); if (!list.length) return View.say("请在列表中选择业务");
-    View.fetch('<%= Url.Action("GetBodyTrackingList") %>', { condition: "BSNO in (" + list.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")", isfirst: true }, function (a) { View.table("grid", View.found(a)); });
+    View.fetch('<%= Url.Action("GetBodyTrackingList") %>', { condition: View.keyIn("BSNO", list), isfirst: true }, function (a) { View.table("grid", View.found(a)); });
 }
 function save() {
     var rows = View.need("grid"); if (!rows) return;

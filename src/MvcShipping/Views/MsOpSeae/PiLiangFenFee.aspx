@@ -21,8 +21,7 @@
 // under each chosen house bill (its own GId, BsNo *), through MsChFee's Save.
 var master = View.query("bsno");
 var user = "<%= Session["USERID"] %>";
-function quoted(rows) { return rows.map(function (r) { return "'" + String(r.BSNO).replace(/'/g, "''") + "'"; }).join(","); }
-function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: "BsNo in (" + quoted(bills) + ")" }, function (a) { View.table("t_fees", View.found(a)); }); }
+function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
 // MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
 function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
 function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }

@@ -25,7 +25,7 @@
 var first = View.query("bsnos");
 View.form("fields", ["VESSEL", "VOYNO", "ETD", "PORTLOADID", "PORTLOAD", "PORTDISCHARGEID", "PORTDISCHARGE", "CARRIER", "FORWARDER", "AGENTID", "AGENT", "YARD", "TRUCKER", "CUSTOMSER", "LANE", "SHIPAGENCY"]);
 View.billPicks("fields");
-function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = "BSNO in (" + first.split(",").map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")"; first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; }); }
+function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = View.keyIn("BSNO", first.split(",")); first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; }); }
 function act_modify() { var rows = View.need("grid"); if (!rows) return; var m = View.read("fields"); if (!Object.keys(m).length) { alert("请输入要修改的内容"); return; } View.post('<%= Url.Action("modify") %>', { data: JSON.stringify(rows.map(function (r) { return { BSNO: r.BSNO }; })), modifydata: JSON.stringify(m) }, function (r) { if (r.Success !== false) query2(rows); }); }
 function query2(rows) { first = rows.map(function (r) { return r.BSNO; }).join(","); query(); }
 query();

@@ -52,7 +52,7 @@ function save() {
         });
     });
 }
-if (list.length) View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: "BSNO in (" + list.map(function (b) { return "'" + b.replace(/'/g, "''") + "'"; }).join(",") + ")" }, function (a) {
+if (list.length) View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.keyIn("BSNO", list) }, function (a) {
     View.table("bills", View.found(a).map(function (o) { return { BSNO: o.BSNO, CUSTNO: o.CUSTNO, MBLNO: o.MBLNO, CUSTOMERNAME: o.CUSTOMERNAME, VESSEL: o.VESSEL, VOYNO: o.VOYNO }; }));
 });
 if (list.length) load();
