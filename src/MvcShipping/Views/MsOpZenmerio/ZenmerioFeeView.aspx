@@ -1,23 +1,22 @@
 <%@ Page Language="C#" MasterPageFile="~/MvcShipping/Views/Shared/Site.Master" Inherits="System.Web.Mvc.ViewPage" Title="MsOpZenmerio - ZenmerioFeeView" %>
 <asp:Content ContentPlaceHolderID="head" runat="server"><script type="text/javascript" src="<%= Url.Content("~/Scripts/views.js") %>"></script></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
-<h2>费用一览 (MsOpZenmerio - ZenmerioFeeView)</h2>
+<h2>MsOpZenmerio - ZenmerioFeeView</h2>
 
 <table id="bill" border="1"></table>
-<p><a href="<%= Url.Action("FeeEdit") %>?handle=edit&amp;condition=<%: Url.Encode(Request["condition"]) %>&amp;bsno=<%: Url.Encode(Request["bsno"]) %>">费用录入 (FeeEdit)</a></p>
-<h3>应收 (MsChFee GetDataList, type 1)</h3><table id="dr" border="1"></table>
-<h3>应付 (type 2)</h3><table id="cr" border="1"></table>
+<p><a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_Zenmerio&amp;type=1">应收费用 (MsChFee)</a> <a href="<%= Url.Action("TemplateAddIndex", "MsChFee") %>?billno=<%: Url.Encode(Request["bsno"]) %>&amp;optype=op_Zenmerio&amp;type=2">应付费用 (MsChFee)</a> <a href="<%= Url.Action("FeeEdit") %>?handle=edit&amp;condition=<%: Url.Encode(Request["condition"]) %>&amp;bsno=<%: Url.Encode(Request["bsno"]) %>">费用录入 (FeeEdit)</a></p>
+<h3>利润 (MsChFee GetGainData)</h3><table id="gain" border="1"></table>
+<div id="fees"></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <script type="text/javascript">
-// The bill chosen on the Index (its GetData by BSNO).
-var bill = null;
-function showBill(r) { bill = View.record(r) || {}; View.table("bill", [{ BSNO: bill.BSNO, CUSTNO: bill.CUSTNO, MBLNO: bill.MBLNO, CUSTOMERNAME: bill.CUSTOMERNAME, VESSEL: bill.VESSEL, VOYNO: bill.VOYNO, ETA: bill.ETA, OP: bill.OP, SALE: bill.SALE }]); }
-// Its receivable and payable fees (ch_fee by BsNo) as MsChFee lists them, read only; they are entered on FeeEdit.
-function cols(a) { return View.found(a).map(function (f) { return { FeeName: f.FeeName, CustomerName: f.CustomerName, Unit: f.Unit, UnitPrice: f.UnitPrice, Quantity: f.Quantity, Amount: f.Amount, Currency: f.Currency, ExChangerate: f.ExChangerate, FeeStatus_Ref: f.FeeStatus_Ref, Settlement: f.Settlement, Invoice: f.Invoice, Remark: f.Remark }; }); }
-View.fetch('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    showBill(r); if (!bill.BSNO) return;
-    [["dr", 1], ["cr", 2]].forEach(function (t) { View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: bill.BSNO, type: t[1], optype: "op_Zenmerio", condition: "" }, function (a) { View.table(t[0], cols(a)); }); });
+// The chosen bill's statement: its receivable and payable fees and its totals (MsChFee's GetDataList, GetGainData); its fees are entered and changed on MsChFee's screen (the links) or on the bill's own FeeEdit.
+var bsno = View.query("bsno"), loaded = null;
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
+    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
+    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF", "VESSEL", "VOYNO", "ETA", "OP", "SALE"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+    View.billFees("fees", "fee", bsno, "op_Zenmerio");
+    View.load("gain", '<%= Url.Action("GetGainData", "MsChFee") %>', { bsno: bsno });
 });
 </script>
 </asp:Content>
