@@ -3,28 +3,17 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>MsOpAiri - HistryFeeIndex</h2>
 
-<div id="search">
-<label>MBLNO <input name="MBLNO" /></label>
-<label>HBLNO <input name="HBLNO" /></label>
-<label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>ETD 从 <input name="ETD" data-op=">=" /></label>
-<label>ETD 到 <input name="ETD" data-op="<=" /></label>
-<label>BSSTATUS (1 锁定) <input name="BSSTATUS" data-op="=" /></label>
-<button type="button" onclick="query()">查询 (GetDataList)</button>
-</div>
+<table id="bill" border="1"></table>
+<div id="fees"></div>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
-<table id="grid" border="1"></table>
-<button type="button" onclick="showFees()">选中业务的费用</button>
-<h3>应收费用 (MsChFee GetDataList, FeeType 1)</h3><table id="t_dr" border="1"></table>
-<h3>应付费用 (MsChFee GetDataList, FeeType 2)</h3><table id="t_cr" border="1"></table>
 <script type="text/javascript">
-// Past bills (退关、历史业务) searched by the boxes (GetDataList); the chosen one's receivable and payable fees below (MsChFee).
-var OPTYPE = "op_Airi";
-function fees(bill) { if (!bill) return; [1, 2].forEach(function (type) { View.load(type === 1 ? "t_dr" : "t_cr", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: bill, type: type, optype: OPTYPE, condition: "" }); }); }
-function query() { View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
-function showFees() { var rows = View.need("grid"); if (rows) fees(rows[0].BSNO); }
-document.getElementById("grid").onopen = function (row) { fees(row.BSNO); };
-query();
+// The chosen bill's fees taken over from an earlier bill of its client (View.histryFees: the earlier bills by this controller's GetDataList, their fees and the copy by MsChFee).
+var bsno = View.query("bsno"), loaded = null;
+View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
+    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
+    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+    View.histryFees("fees", loaded, '<%= Url.Action("GetDataList") %>', "op_Airi", "<%= Session["USERID"] %>");
+});
 </script>
 </asp:Content>
