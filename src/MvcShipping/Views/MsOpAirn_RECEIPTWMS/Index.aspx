@@ -5,7 +5,6 @@
 
 <div id="search">
 <label>CUSTOMERNAME <input name="CUSTOMERNAME" /></label>
-<label>CUSTCODE <input name="CUSTCODE" /></label>
 <label>RTYPE <input name="RTYPE" /></label>
 <button type="button" onclick="query()">查询</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Edit") %>?handle=add'">新增</button>

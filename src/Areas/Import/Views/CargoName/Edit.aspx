@@ -10,7 +10,7 @@
 <button type="button" onclick="View.delRows('sub_fac')">删除行</button>
 <table id="sub_fac" border="1"></table>
 <h3>GetCargoNameList 品名</h3>
-<button type="button" onclick="View.addRow('sub_names', ['ENNAME', 'CNNAME', 'SBYS'])">添加行</button>
+<button type="button" onclick="View.addRow('sub_names', ['ENNAME', 'CNNAME', 'SBYS', 'CODENAME'])">添加行</button>
 <button type="button" onclick="View.delRows('sub_names')">删除行</button>
 <table id="sub_names" border="1"></table>
 <pre id="out"></pre>
