@@ -234,18 +234,18 @@ View.addRow = function (tableId, cols) {
 View.delRows = function (tableId) {
     var t = document.getElementById(tableId), gone = View.need(tableId);
     if (!gone) return;
-    t.deleted = (t.deleted || []).concat(gone);
+    t.deleted = (t.deleted || []).concat(gone.map(View.filled));
     View.table(tableId, t.rowsData.filter(function (r) { return gone.indexOf(r) < 0; })); View.editable(tableId);
 };
-// A sub-list's rows for a save (empty cells left out, as the model's defaults stand for them).
+// A sub-list's rows for a save, and its deleted rows (empty cells left out, as the model's defaults stand for them:
+// a row added and deleted unsaved has its empty DbOperationType left out).
+View.filled = function (row) {
+    var d = {};
+    for (var k in row) if (row[k] !== "" && row[k] !== null) d[k] = row[k];
+    return d;
+};
 View.rowsOf = function (tableId) {
-    var rows = document.getElementById(tableId).rowsData || [], list = [];
-    for (var i = 0; i < rows.length; i++) {
-        var d = {};
-        for (var k in rows[i]) if (rows[i][k] !== "" && rows[i][k] !== null) d[k] = rows[i][k];
-        list.push(d);
-    }
-    return list;
+    return (document.getElementById(tableId).rowsData || []).map(View.filled);
 };
 
 // --- uploads ---
