@@ -4,7 +4,7 @@
 <h2>箱价格 (MsOpPrice - PiLiangFeeEdit)</h2>
 <table id="fields"></table>
 <button type="button" onclick="save()">保存</button>
-<button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
+<button type="button" onclick="location.href = document.referrer || '<%= Url.Action("Index") %>'">返回</button>
 <h3>GetPriceItemsList</h3>
 <button type="button" onclick="View.addRow('sub_items', ['ITEMSNO', 'FEENAME', 'UNIT', 'UNITPRICE', 'CURRENCY', 'CHANGERATE', 'GOODSNAME', 'REMARKS'])">添加行</button>
 <button type="button" onclick="View.delSaved('sub_items', '<%= Url.Action("DeletePriceItems") %>', load_items)">删除行</button>

@@ -23,7 +23,7 @@ View.choice("TEMPLATEID", '<%= Url.Action("GetDataList", "MsCodeServiceFeeTempla
 function act_PiliangServiceFee() {
     var bills = document.getElementById("bills").rowsData || [], fees = document.getElementById("t_fees").rowsData || [];
     if (!bills.length || !fees.length) { View.say("请选择业务和服务费模板"); return; }
-    View.post('<%= Url.Action("PiliangServiceFee") %>', { bill: JSON.stringify(bills.map(function (b) { return { BSNO: b.BSNO }; })), fee: JSON.stringify(fees) }, load_saved);
+    View.post('<%= Url.Action("PiliangServiceFee") %>', { bill: JSON.stringify(bills.map(function (b) { return { BSNO: b.BSNO, CUSTOMERNAME: b.CUSTOMERNAME }; })), fee: JSON.stringify(fees) }, load_saved);
 }
 load_bills(); load_saved();
 </script>

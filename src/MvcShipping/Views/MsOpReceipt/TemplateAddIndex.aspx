@@ -39,7 +39,7 @@ function openRow(row) { load("edit", keyOf(row), row); }
 function save() { var rec = View.entered("fields", loaded), bill = View.read("qargs").billno || rec.BSNO || ""; if (handle === "add") rec.BSNO = "*"; View.post('<%= Url.Action("Save") %>', { BSNO: bill, OpReceiptbody: JSON.stringify([rec]) }, function (r) { var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["BSNO", "RECEIPTNO", "RECEIPTTYPE"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); } query(); }); }
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.BSNO) f.BSNO = rows[0].BSNO; View.post('<%= Url.Action("Delete") %>', f, query); }
+function act_Delete() { var rows = View.need("grid"); if (!rows) return; if (!confirm("Delete?")) return; var f = View.read("p_Delete"); if (!f.BSNO) f.BSNO = rows[0].BSNO; if (!f.data) f.data = View.cols(rows, "GID", true); View.post('<%= Url.Action("Delete") %>', f, query); }
 function act_onSetRECEIPT() { var rows = View.need("grid"); if (!rows) return; var f = View.read("p_onSetRECEIPT"); if (!f.gids) f.gids = rows.map(function (r) { return r.GID; }).join(","); View.post('<%= Url.Action("onSetRECEIPT") %>', f, query); }
 function act_UploadFile() { var f = View.read("p_UploadFile"); View.post('<%= Url.Action("UploadFile") %>', f, query); }
 function act_DeleteUploadFile() { if (!confirm("DeleteUploadFile?")) return; var f = View.read("p_DeleteUploadFile"); View.post('<%= Url.Action("DeleteUploadFile") %>', f, query); }
