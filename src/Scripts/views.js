@@ -378,7 +378,7 @@ View.choice = function (field, url, fields, key, text) {
     sel.onchange = function () { box.value = sel.value; if (sel.onchose) sel.onchose(sel.value); };
     box.parentNode.appendChild(sel);
     sel.fill = function (fields) {
-        View.post(url, fields, function (r) {
+        View.fetch(url, fields, function (r) {
             var rows = View.found(r);
             sel.options.length = 1;
             for (var i = 0; i < rows.length; i++) if (View.col(rows[i], key) !== "") sel.options.add(new Option(View.col(rows[i], text), View.col(rows[i], key)));

@@ -61,8 +61,8 @@
         // posted under h_postsession for the application screen (DoApplication.aspx) to read.
         function value(id) { return document.getElementById(id).value; }
         function setValue(id, v) { document.getElementById(id).value = v; }
-        var name = "payapp" + new Date().getTime();
-        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        var cache = "payapp" + new Date().getTime();
+        setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
         function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
         function source(handle) {
             return "SettlementGridSourceApp.aspx?do=paysettleapp&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")

@@ -11,7 +11,7 @@
         <div id="mygrid_container_user" runat="server"></div>
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <table id="grid" border="1"><thead><tr><th></th><th>CODENAME</th><th>SHOWNAME</th><th>COMPANY</th><th>DEPTNAME</th><th>OFFICEPHONE</th><th></th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>CODENAME</th><th>SHOWNAME</th><th>COMPANY</th><th>DEPTNAME</th><th>OFFICEPHONE</th><th>FAX</th></tr></thead><tbody></tbody></table>
         <input type="button" value="Edit" onclick="window.open('edit.aspx?handle=edit&id=' + document.getElementById('hid_id').value)" />
         <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
     </form>

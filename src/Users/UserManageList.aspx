@@ -14,7 +14,7 @@
         <input type="hidden" id="h_deptid" runat="server" />
         <input type="hidden" id="h_compid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <table id="grid" border="1"><thead><tr><th></th><th>CODENAME</th><th>SHOWNAME</th><th>COMPANY</th><th>DEPTNAME</th><th>OFFICEPHONE</th><th></th></tr></thead><tbody></tbody></table>
+        <table id="grid" border="1"><thead><tr><th></th><th>CODENAME</th><th>SHOWNAME</th><th>COMPANY</th><th>DEPTNAME</th><th>OFFICEPHONE</th><th>FAX</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" />
         <input type="button" value="Delete" onclick="del()" />
     </form>
