@@ -257,6 +257,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                 model.GID = "Wms" + Guid.NewGuid().ToString().Replace("-", "");
                 model.WMSOP = CookieConfig.GetCookie_UserName(Request);
+                model.CREATETIME = DateTime.Now.ToString();
                 model.WMSNO = getCodeRule("入库单号", "WMSNO", "WMS", model.WMSDATE);
 
                 if (model.ASSOCIATEDNO == "")

@@ -31,7 +31,7 @@ function submitForm(url) {
 }
 function save() {
     var rec = View.entered("fields", loaded); if (handle === "add") rec.ORDNO = "*"; var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_GetBodyList").rowsData || []) }, function (r) {
-        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ORDNO", ["MBLNO", "CUSTNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
+        var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "ORDNO", ["MBLNO", "CUSTOMERNAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });
 }
 </script>

@@ -7,7 +7,7 @@
 <button type="button" onclick="View.picker('CUSTOMERNAME', '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: '' })">选择 CUSTOMERNAME</button>
 <button type="button" onclick="save()">保存</button>
 <button type="button" onclick="hz()">货转入库 (SetHZWMS)</button>
-<button type="button" onclick="delBill()">删除出库单 (DeleteOUTByBSNO)</button>
+<button type="button" onclick="delBill()">删除出库单 (DeleteOUT)</button>
 <button type="button" onclick="location.href = '<%= Url.Action("Index") %>'">返回</button>
 <pre id="out"></pre>
 <h3>出库明细</h3><table id="t_out" border="1"></table>
@@ -26,9 +26,9 @@ function delOut() { var t = document.getElementById("t_out"), gone = View.need("
 function lines() { View.fetch("/MvcShipping/WMS/GetWMSOUTDetailList", { start: 0, limit: 1000, sort: "", WMSOUTBSNO: loaded.BSNO || "", ASSOCIATEDNO: "", condition: "", ONLYINWMSOUT: "1" }, function (a) { View.table("t_out", View.found(a)); outDel = []; }); }
 function load(h, cond) { View.fetch("/MvcShipping/WMS/GetWMSOUTData", { handle: h, condition: cond }, function (r) { loaded = View.record(r) || {}; View.fill("fields", loaded); if (h === "edit") lines(); }); }
 load(handle, View.query("condition"));
-// A goods transfer: SetHZWMS makes the saved issue's goods a new receipt (its WMSNO shown); DeleteOUTByBSNO deletes the issue by its BSNO, its goods back into stock.
+// A goods transfer: SetHZWMS makes the saved issue's goods a new receipt (its WMSNO shown); DeleteOUT deletes the issue as the Index's 删除 does, its goods back into their receipts.
 function hz() { if (handle !== "edit") return View.say("先保存出库"); View.post("/MvcShipping/WMS/SetHZWMS", { OpStatus: handle, data: JSON.stringify(View.entered("fields", loaded)) }, function (r) { var w = r.DataBody || {}; if (r.Success) View.say((r.Message || "") + " 入库 " + (w.WMSNO || "")); }); }
-function delBill() { if (handle !== "edit" || !confirm("删除?")) return; View.post("/MvcShipping/WMS/DeleteOUTByBSNO", { BSNO: loaded.BSNO }, function (r) { if (r.Success) location.href = '<%= Url.Action("Index") %>'; }); }
+function delBill() { if (handle !== "edit" || !confirm("删除?")) return; View.post("/MvcShipping/WMS/DeleteOUT", { data: JSON.stringify(loaded), USERID: "" }, function (r) { if (r.Success) location.href = '<%= Url.Action("Index") %>'; }); }
 function save() {
     var d = View.entered("fields", loaded);
     View.post("/MvcShipping/WMS/SaveWMSOUT", { opstatus: handle, data: JSON.stringify(d), WMSOUTDetailBody: JSON.stringify(View.rowsOf("t_out")), WMSOUTDetailBodyDel: JSON.stringify(outDel) }, function (r) {
