@@ -570,7 +570,7 @@ View.billPicks = function (fieldsId, skip) {
     })(f, picks[f]);
 };
 
-// --- h62r (issues 61, 62: a bill's fee screens) ---
+// --- a bill's fee screens (issues 60-62) ---
 // A bill's fees (ch_fee through MvcShipping/MsChFee's GetDataList; optype the bill's kind: op_railway, op_Bulk...): receivable
 // (FeeType 1) into the table id + "1", payable (2) into id + "2", both made in boxId; done(receivable, payable).
 View.billFees = function (boxId, id, bsno, optype, done) {
@@ -588,6 +588,16 @@ View.feeCopy = function (fee, user) {
     for (var i = 0; i < keep.length; i++) if (fee[keep[i]] !== undefined && fee[keep[i]] !== null && fee[keep[i]] !== "") d[keep[i]] = fee[keep[i]];
     d.GId = View.guid(); d.BsNo = "*"; d.FeeStatus = 1; d.EnteroPerator = user;
     return d;
+};
+// Fees saved bill by bill (list: { bsno, fees }, each sent to MsChFee's Save under its bill in turn), then each bill's answer
+// said and done called: the batch fee screens' one path for new fees (View.feeCopy) and for changed ones.
+View.saveFees = function (list, done) {
+    var said = [], left = list.slice();
+    (function next() {
+        if (!left.length) { View.say(said.join("\n")); if (done) done(); return; }
+        var one = left.shift();
+        View.post("/MvcShipping/MsChFee/Save", { bsno: one.bsno, chfeebody: JSON.stringify(View.isoDates(one.fees)) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); next(); });
+    })();
 };
 // HistryFeeIndex: fees taken over from an earlier bill of the same client. The bill's earlier bills (listUrl: the bill
 // controller's GetDataList, by CUSTOMERNAME, the bill itself left out); a click lists the chosen one's fees, 引入 copies the
@@ -631,19 +641,15 @@ View.piliangFees = function (boxId, bsnos, optype) {
     document.getElementById("pType").onchange = query;
     document.getElementById("pSave").onclick = function () {
         var fees = View.need("pFees"); if (!fees) return;
-        var f = View.read("pForm"), by = {}, left = 0, said = [];
+        var f = View.read("pForm"), by = {}, list = [];
         fees.forEach(function (r) {
             var d = JSON.parse(JSON.stringify(r));
             for (var k in f) d[k] = f[k];
             if (!("Amount" in f) && ("UnitPrice" in f || "Quantity" in f)) d.Amount = String(Math.round(Number(d.UnitPrice) * Number(d.Quantity) * 100) / 100);
-            (by[r.BsNo] = by[r.BsNo] || []).push(d); left++;
+            if (!by[r.BsNo]) list.push(by[r.BsNo] = { bsno: r.BsNo, fees: [] });
+            by[r.BsNo].fees.push(d);
         });
-        for (var bs in by) (function (bs) {
-            View.post("/MvcShipping/MsChFee/Save", { bsno: bs, chfeebody: JSON.stringify(View.isoDates(by[bs])) }, function (r) {
-                said.push(bs + ": " + (r.Message || r.message)); left -= by[bs].length;
-                if (!left) { View.say(said.join("\n")); query(); }
-            });
-        })(bs);
+        View.saveFees(list, query);
     };
     query();
 };

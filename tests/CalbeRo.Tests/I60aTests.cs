@@ -74,7 +74,7 @@ namespace CalbeRo.Tests
         {
             var job = new MvcJob("MvcShipping/MsOpSeae");
             string cust = WebSession.Unique("客户"), a = Bill(cust), b = Bill(cust);
-            Assert.Contains("saveEach", job.Web.Get("MvcShipping/MsOpSeae/PiLiangFeeEdit?bsnos=" + a + "," + b));
+            Assert.Contains("View.saveFees", job.Web.Get("MvcShipping/MsOpSeae/PiLiangFeeEdit?bsnos=" + a + "," + b));
             foreach (string bs in new[] { a, b })
                 Assert.Contains("\"Success\": true", job.Web.Post("MvcShipping/MsChFee/Save", new System.Collections.Generic.Dictionary<string, string> { { "bsno", bs },
                     { "chfeebody", "[{\"GId\":\"" + Guid.NewGuid() + "\",\"BsNo\":\"*\",\"FeeType\":1,\"FeeName\":\"报关费\",\"CustomerName\":\"" + cust + "\",\"Amount\":100,\"Currency\":\"RMB\",\"ExChangerate\":1,\"FeeStatus\":1,\"EnteroPerator\":\"" + Admin + "\"}]" } }));

@@ -88,7 +88,7 @@ namespace CalbeRo.Tests
         public void PiLiangFeeEditPutsOneFeeUnderEachOfTwoBills()
         {
             var job = new Job("MvcShipping/MsOpAiri");
-            Assert.Contains("/MvcShipping/MsChFee/Save", job.View("PiLiangFeeEdit"));
+            Assert.Contains("View.saveFees", job.View("PiLiangFeeEdit"));
             string m = WebSession.Unique("MI"), a = job.Master(m + "A"), b = job.Master(m + "B");
             foreach (string bill in new[] { a, b })
                 Assert.Contains("更新成功", job.Web.Post("MvcShipping/MsChFee/Save", new Dictionary<string, string> { { "bsno", bill },

@@ -23,11 +23,9 @@ View.fill("fee", { FeeType: 1, Currency: "RMB", ExChangerate: 1, Quantity: 1 });
 function saveFees() {
     var bills = View.need(LIST), f = View.read("fee"); if (!bills) return;
     if (!f.FeeName) { alert("FeeName?"); return; }
-    var left = bills.length;
-    bills.forEach(function (b) { var fee = View.read("fee"); fee.GId = View.guid(); fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = "<%= Session["USERID"] %>";
-        View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: b.BSNO, chfeebody: JSON.stringify([fee]) }, function () { if (--left === 0) chosenFees(); }); });
+    View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: [View.feeCopy(f, "<%= Session["USERID"] %>")] }; }), chosenFees);
 }
-function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; View.load("t_fees", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.read("fee").FeeType || 1, optype: OPTYPE, condition: "BsNo in (" + View.cols(bills, "BSNO", true) + ")" }); }
+function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; View.load("t_fees", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.read("fee").FeeType || 1, optype: OPTYPE, condition: View.keyIn("BsNo", bills.map(function (b) { return b.BSNO; })) }); }
 function loadFen() { View.fetch('<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("MASTERNO", loaded.BSNO) + " and B.BSNO<>'" + String(loaded.BSNO).replace(/'/g, "''") + "'" }, function (a) { View.table("t_fen", View.found(a)); }); }
 document.getElementById("t_fen").addEventListener("click", chosenFees);
 function subs() { if (handle === "edit") loadFen(); }

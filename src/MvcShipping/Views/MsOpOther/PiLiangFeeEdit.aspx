@@ -24,18 +24,10 @@ function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChF
 function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
 function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function save() {
-    var fees = View.rowsOf("fees").filter(function (f) { return f.FeeName; }), bills = document.getElementById("bills").rowsData || [], i = 0;
+    var fees = View.rowsOf("fees").filter(function (f) { return f.FeeName; }), bills = document.getElementById("bills").rowsData || [];
     if (!bills.length || !fees.length) { View.say("请选择业务并录入费用 (FeeName)"); return; }
-    (function next() {
-        if (i >= bills.length) { load_saved(); return; }
-        var bill = bills[i++], rows = fees.map(function (f) {
-            var d = { GId: View.guid(), BsNo: "*", FeeType: View.val("q_type"), FeeStatus: 1, EnteroPerator: "<%= Session["USERID"] %>" };
-            for (var k in f) d[k] = f[k];
-            if (!d.Amount && d.UnitPrice && d.Quantity) d.Amount = String(+d.UnitPrice * +d.Quantity);
-            return d;
-        });
-        View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: bill.BSNO, chfeebody: JSON.stringify(rows) }, function (r) { if (r.Success !== false && r.success !== false) next(); else load_saved(); });
-    })();
+    fees.forEach(function (f) { f.FeeType = View.val("q_type"); if (!f.Amount && f.UnitPrice && f.Quantity) f.Amount = String(+f.UnitPrice * +f.Quantity); });
+    View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: fees.map(function (f) { return View.feeCopy(f, "<%= Session["USERID"] %>"); }) }; }), load_saved);
 }
 document.getElementById("q_type").onchange = load_saved;
 View.table("fees", []); View.addRow("fees", COLS);

@@ -28,9 +28,6 @@
 // through MsChFee's Save as the bill's fee screen (MsChFee TemplateAddIndex) saves one.
 var user = "<%= Session["USERID"] %>";
 function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
-// MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
-function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
-function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }
 View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
 document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
@@ -39,7 +36,7 @@ function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetC
 var first = View.query("bsnos");
 function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = View.keyIn("BSNO", first.split(",")); first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
 document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
-function addToBills() { var bills = View.need("grid"); if (!bills) return; var fee = newFee(); if (!fee) return; saveEach(bills.map(function (b) { var f = JSON.parse(JSON.stringify(fee)); f.GId = View.guid(); return { bsno: b.BSNO, fees: [f] }; }), function () { load_fees(bills); }); }
+function addToBills() { var bills = View.need("grid"); if (!bills) return; var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return; } View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: [View.feeCopy(fee, user)] }; }), function () { load_fees(bills); }); }
 query();
 </script>
 </asp:Content>

@@ -26,11 +26,7 @@
 <script type="text/javascript">
 // A batch change of fees: the values entered go into each chosen fee (the empty ones leave its own), saved under its
 // own bill through MsChFee's Save, which updates a fee that has a BsNo. FeeType picks which fees are listed.
-var user = "<%= Session["USERID"] %>";
 function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
-// MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
-function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
-function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }
 View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
 document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
@@ -42,7 +38,7 @@ function query() { var c = View.condition("search"), picked = !c && first; if (p
 document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
 function changeFees() { var fees = View.need("t_fees"); if (!fees) return; var vals = View.read("fields"), by = {}; delete vals.FeeType;
     fees.forEach(function (f) { var c = {}; for (var k in f) if (f[k] !== null && !/_Ref$|ref$|^OpName$|^MODIFIED/.test(k)) c[k] = f[k]; for (var v in vals) c[v] = vals[v]; (by[f.BsNo] = by[f.BsNo] || []).push(c); });
-    var list = []; for (var b in by) list.push({ bsno: b, fees: by[b] }); saveEach(list, function () { load_fees(View.chosen("grid")); }); }
+    var list = []; for (var b in by) list.push({ bsno: b, fees: by[b] }); View.saveFees(list, function () { load_fees(View.chosen("grid")); }); }
 query();
 </script>
 </asp:Content>

@@ -22,16 +22,13 @@
 var master = View.query("bsno");
 var user = "<%= Session["USERID"] %>";
 function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: document.getElementById("f_FeeType").value || 1, optype: "op_Seae", condition: View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
-// MsChFee's Save for each bill in turn (bsno, its fee rows), then done with the messages.
-function saveEach(list, done, said) { said = said || []; if (!list.length) { View.say(said.join(" ")); done(); return; } var one = list.shift(); View.post('<%= Url.Action("Save", "MsChFee") %>', { bsno: one.bsno, chfeebody: JSON.stringify(one.fees) }, function (r) { said.push(one.bsno + ": " + (r.Message || r.message)); saveEach(list, done, said); }); }
-function newFee() { var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return null; } fee.BsNo = "*"; fee.FeeStatus = 1; fee.EnteroPerator = user; return fee; }
 View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
 document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
 function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
 function query() { View.fetch('<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("B.MASTERNO", master) + " and B.BSNO<>'" + master.replace(/'/g, "''") + "'" }, function (a) { View.table("grid", View.found(a)); load_fees([]); }); }
 document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
-function addToBills() { var bills = View.need("grid"); if (!bills) return; var fee = newFee(); if (!fee) return; saveEach(bills.map(function (b) { var f = JSON.parse(JSON.stringify(fee)); f.GId = View.guid(); return { bsno: b.BSNO, fees: [f] }; }), function () { load_fees(bills); }); }
+function addToBills() { var bills = View.need("grid"); if (!bills) return; var fee = View.read("fields"); if (!fee.FeeName) { alert("FeeName?"); return; } View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: [View.feeCopy(fee, user)] }; }), function () { load_fees(bills); }); }
 query();
 </script>
 </asp:Content>
