@@ -589,6 +589,16 @@ View.feeCopy = function (fee, user) {
     d.GId = View.guid(); d.BsNo = "*"; d.FeeStatus = 1; d.EnteroPerator = user;
     return d;
 };
+// A bill's screen opened from its Index on the chosen bill (bsno and condition in its address): the bill read by the
+// controller's GetData (url), its fields cols shown in the table "bill", then done(bill); with no bill chosen it asks for one.
+View.billOpened = function (url, cols, done) {
+    View.post(url, { handle: "edit", condition: View.query("condition") }, function (r) {
+        var bill = View.record(r), line = {};
+        if (!View.query("bsno")) return View.say("请在列表中选择业务");
+        cols.forEach(function (k) { line[k] = View.col(bill, k); }); View.table("bill", [line]);
+        done(bill);
+    });
+};
 // Fees saved bill by bill (list: { bsno, fees }, each sent to MsChFee's Save under its bill in turn), then each bill's answer
 // said and done called: the batch fee screens' one path for new fees (View.feeCopy) and for changed ones.
 View.saveFees = function (list, done) {

@@ -10,9 +10,8 @@
 <script type="text/javascript">
 // The chosen bill's fees taken over from an earlier bill of its client (View.histryFees: the earlier bills by this controller's GetDataList, their fees and the copy by MsChFee).
 var bsno = View.query("bsno"), loaded = null;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
-    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"], function (bill) {
+    loaded = bill;
     View.histryFees("fees", loaded, '<%= Url.Action("GetDataList") %>', "op_Airi", "<%= Session["USERID"] %>");
 });
 </script>

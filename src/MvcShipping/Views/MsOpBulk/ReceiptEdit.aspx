@@ -11,9 +11,8 @@
 <script type="text/javascript">
 // The chosen bill's documents (op_receipt through MsOpReceipt's GetDataList); they are added, changed and handed over on MsOpReceipt's screen (the link).
 var bsno = View.query("bsno"), loaded = null;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
-    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"], function (bill) {
+    loaded = bill;
     View.load("receipts", '<%= Url.Action("GetDataList", "MsOpReceipt") %>', { billno: bsno, optype: "op_Bulk" });
 });
 </script>

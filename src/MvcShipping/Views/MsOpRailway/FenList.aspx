@@ -18,9 +18,8 @@ function addFen() { if (bsno) location.href = '<%= Url.Action("Edit") %>?handle=
 function openRow(row) { location.href = '<%= Url.Action("FenEdit") %>?handle=edit&condition=' + encodeURIComponent(View.key("BSNO", row.BSNO)) + "&bsno=" + encodeURIComponent(row.BSNO) }
 function openFen() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
-    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "TRAINNO", "PLACELOAD", "DESTINATION"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "TRAINNO", "PLACELOAD", "DESTINATION"], function (bill) {
+    loaded = bill;
     query();
 });
 </script>

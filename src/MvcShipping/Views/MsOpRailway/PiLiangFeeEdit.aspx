@@ -10,9 +10,8 @@
 <script type="text/javascript">
 // The chosen bills' fees changed at once (View.piliangFees: MsChFee's GetDataList and Save, bill by bill); the table above shows the first chosen bill.
 var bsno = View.query("bsno"), loaded = null;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
-    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"], function (bill) {
+    loaded = bill;
     View.piliangFees("fees", View.query("bsnos").split(",").filter(function (s) { return s; }), "op_railway");
 });
 </script>

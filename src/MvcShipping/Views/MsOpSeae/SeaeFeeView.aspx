@@ -12,9 +12,8 @@
 <script type="text/javascript">
 // The chosen bill's statement: its receivable and payable fees and its totals (MsChFee's GetDataList, GetGainData); its fees are entered and changed on MsChFee's screen (the links).
 var bsno = View.query("bsno"), loaded = null;
-View.post('<%= Url.Action("GetData") %>', { handle: "edit", condition: View.query("condition") }, function (r) {
-    loaded = View.record(r); if (!bsno) return View.say("请在列表中选择业务");
-    var line = {}; ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"].forEach(function (k) { line[k] = View.col(loaded, k); }); View.table("bill", [line]);
+View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"], function (bill) {
+    loaded = bill;
     View.billFees("fees", "fee", bsno, "op_Seae");
     View.load("gain", '<%= Url.Action("GetGainData", "MsChFee") %>', { bsno: bsno });
 });
