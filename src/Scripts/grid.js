@@ -266,6 +266,15 @@ Combo.offer = function (inputId, url, byValue) {
     input.onfocus = ask;
     input.oninput = ask;
 };
+// A select of the customers that WebCrmClientAdapter offers (the company's own and shared clients),
+// each valued by its short name, after an empty choice.
+Combo.customers = function (selectId) {
+    Combo.ask("../FeeCodes/WebCrmClientAdapter.aspx", "", function (found) {
+        var s = document.getElementById(selectId);
+        if (!s.options.length) s.options.add(new Option("", ""));
+        found.forEach(function (o) { s.options.add(new Option(o.text || o.value, (o.text || o.value).replace(/^.* \| /, ""))); });
+    });
+};
 
 // --- group D ---
 // The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement

@@ -25,8 +25,7 @@
         <input type="hidden" id="h_cachename" runat="server" />
     </form>
     <script type="text/javascript">
-        // the customers that WebCrmClientAdapter offers (the company's own and shared clients), each by its short name
-        Combo.ask("../FeeCodes/WebCrmClientAdapter.aspx", "", function (found) { var s = document.getElementById("sel_customer"); if (!s.options.length) s.options.add(new Option("", "")); found.forEach(function (o) { var n = (o.text || o.value).replace(/^.* \| /, ""); s.options.add(new Option(o.text || o.value, n)); }); });
+        Combo.customers("sel_customer");
         // The received amounts (or those not yet verified), a page of 30 at a time with their count.
         var list = "getrecvamount";
         function search(handle) {

@@ -20,8 +20,7 @@
         <input type="hidden" id="h_customer" runat="server" />
     </form>
     <script type="text/javascript">
-        // the customers that WebCrmClientAdapter offers (the company's own and shared clients), each by its short name
-        Combo.ask("../FeeCodes/WebCrmClientAdapter.aspx", "", function (found) { var s = document.getElementById("sel_customer"); if (!s.options.length) s.options.add(new Option("", "")); found.forEach(function (o) { var n = (o.text || o.value).replace(/^.* \| /, ""); s.options.add(new Option(o.text || o.value, n)); }); });
+        Combo.customers("sel_customer");
         function search() {
             var s = JSON.stringify({ cus: document.getElementById("sel_customer").value, no: document.getElementById("txt_billno").value });
             Grid.load("grid", "ChCheckListGridSource.aspx?handle=chchecklist&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");

@@ -37,7 +37,7 @@ namespace CalbeRo.Tests
             string code = WebSession.Unique("C63"), gid = Client(web, code, "月结");
             Assert.Equal(Demo, Convert.ToString(Scalar("SELECT CORPID FROM info_client WHERE GID = @p0", gid)));
             Assert.Contains(code + " | 简" + code, web.Data("FeeCodes/WebCrmClientAdapter.aspx?mask=" + code + "&pos=0"));
-            Assert.Contains("WebCrmClientAdapter.aspx", web.Get("Invoice/CommonInvoiceApplication.aspx"));
+            Assert.Contains("Combo.customers(\"sel_customer\")", web.Get("Invoice/CommonInvoiceApplication.aspx"));
 
             string recv = Guid.NewGuid().ToString();
             WebSession.Execute("INSERT INTO ch_fee_recvamount (GID, NO, CLIENTID, CUSTOMERNAME, RECVAMOUNT, DOAMOUNT, CURRENCY, SETTLETYPE, CREATEUSER, CREATETIME, COMPANYID, ISDELETE, ISFINISH) VALUES (@p0, @p1, @p2, @p3, 100, 0, 'RMB', 3, @p4, GETDATE(), @p5, 0, 0)",
