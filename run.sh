@@ -102,7 +102,15 @@ case "${1:-}" in
         trap stop EXIT
         start_db; start_hosts; start_web
         runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-        mono "$runner" tests/CalbeRo.Tests/bin/CalbeRo.Tests.dll -noshadow -parallel none
+        # a test still running at 60 s is named (tests/CalbeRo.Tests/xunit.runner.json); a run past 30 minutes prints every
+        # thread's stack, the tests' and the site's (mono prints them on SIGQUIT), the database's unfinished statements, and fails
+        timeout -s QUIT -k 60 1800 mono "$runner" tests/CalbeRo.Tests/bin/CalbeRo.Tests.dll -noshadow -parallel none || {
+            rc=$?
+            if [ "$rc" -ge 124 ]; then
+                kill -QUIT "$(cat .run/xsp4.pid)" || true; sleep 5; tail -n 4000 .run/xsp4.log
+                bash stubs/SqlServer/db.sh exec "SELECT pid, state, wait_event_type, wait_event, LEFT(query, 300) AS q FROM pg_stat_activity WHERE state <> 'idle'" || true
+            fi
+            exit "$rc"; }
         ;;
     stop) stop ;;
     *) echo "usage: ./run.sh start|test|stop"; exit 2 ;;
