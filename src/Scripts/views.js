@@ -592,9 +592,9 @@ View.feeCopy = function (fee, user) {
 // A bill's screen opened from its Index on the chosen bill (bsno and condition in its address): the bill read by the
 // controller's GetData (url), its fields cols shown in the table "bill", then done(bill); with no bill chosen it asks for one.
 View.billOpened = function (url, cols, done) {
+    if (!View.query("bsno")) return View.say("请在列表中选择业务");
     View.post(url, { handle: "edit", condition: View.query("condition") }, function (r) {
         var bill = View.record(r), line = {};
-        if (!View.query("bsno")) return View.say("请在列表中选择业务");
         cols.forEach(function (k) { line[k] = View.col(bill, k); }); View.table("bill", [line]);
         done(bill);
     });
