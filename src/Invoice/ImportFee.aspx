@@ -70,6 +70,7 @@
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
     <script type="text/javascript">
+        Combo.customers("sel_customer");
         // The bills found are chosen into the session caches (InvoiceApplicationGridSource.aspx, do=import),
         // then posted under h_postsession for the invoice screen (InvoiceMakeOutModify.aspx, handle=import).
         function value(id) { return document.getElementById(id).value; }

@@ -89,7 +89,7 @@
             var rows = Grid.json("grid", names), lines = [];
             for (var i = 0; i < rows.length; i++) {
                 var line = { "$type": "CalbeRo.Models.JsonWmsInEntity, CalbeRo", WmsIn1: rows[i].id || "" };
-                for (var j = 1; j < names.length; j++) line[names[j]] = rows[i][names[j]];
+                for (var j = 1; j < names.length; j++) line[names[j]] = j >= 6 && j <= 9 && rows[i][names[j]] === "" ? "0" : rows[i][names[j]];   // WmsIn7-WmsIn10 bind to decimal
                 lines.push(line);
             }
             document.getElementById("recvContainer").value = JSON.stringify({ "$type": "CalbeRo.Models.JsonWmsInGroupEntity, CalbeRo", JsonWmsInEntities: lines });

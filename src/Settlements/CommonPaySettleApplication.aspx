@@ -57,6 +57,7 @@
         <input type="hidden" id="hdUserID" runat="server" />
     </form>
     <script type="text/javascript">
+        Combo.customers("sel_customer");
         // The bills found are chosen into the session caches (SettlementGridSourceApp.aspx), then
         // posted under h_postsession for the application screen (DoApplication.aspx) to read.
         function value(id) { return document.getElementById(id).value; }

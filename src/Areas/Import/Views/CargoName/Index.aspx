@@ -22,6 +22,7 @@ function query() { View.load("grid", '<%= Url.Action("GetFactoryNoList") %>', { 
 function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&client=' + encodeURIComponent(View.col(row, "CLIENTGID")); }   // a client's factory numbers and names
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
+document.getElementById("result").onopen = openRow;   // a names row opens its client too (one with names and no factory number has no row in the grid)
 function GetCargoNameList() {
     View.load("result", '<%= Url.Action("GetCargoNameList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
 }
