@@ -321,6 +321,11 @@ View.entered = function (fieldsId, keep) {
         if (inputs[i].value === "" && keep && typeof keep[inputs[i].name] === "string") d[inputs[i].name] = "";
     return d;
 };
+// The first yes/no box (a bool in the record loaded) typed as anything but true/false, which Save, reading it as a bool,
+// answered with HTTP 500.
+View.notBool = function (rec, loaded) {
+    for (var k in rec) if (loaded && typeof loaded[k] === "boolean" && !/^(true|false)$/i.test(String(rec[k]))) return k;
+};
 // Posts like View.post, but a list's "查询成功" (or an empty list's bare success: false) leaves the last action's message standing in #out.
 View.fetch = function (url, fields, done) {
     var out = document.getElementById("out"), before = out ? out.textContent : "";
@@ -633,9 +638,20 @@ View.histryFees = function (boxId, bill, listUrl, optype, user) {
     };
     query(); own();
 };
+// The bills' fees of one FeeType (1 receivable, 2 payable) into the table. MsChFee's GetDataList takes type only for
+// the fees a user may see once a condition is given, so the condition names the FeeType too.
+View.billFees = function (tableId, bsnos, type, optype) {
+    View.load(tableId, "/MvcShipping/MsChFee/GetDataList", { billno: "", type: type, optype: optype, condition: View.key("FeeType", type) + " and " + View.keyIn("BsNo", bsnos) });
+};
+// The values typed into a fee (an Amount left empty is UnitPrice x Quantity when either is typed).
+View.changeFee = function (fee, typed) {
+    for (var k in typed) fee[k] = typed[k];
+    if (!("Amount" in typed) && ("UnitPrice" in typed || "Quantity" in typed)) fee.Amount = String(Math.round(Number(fee.UnitPrice) * Number(fee.Quantity) * 100) / 100);
+    return fee;
+};
 // PiLiangFeeEdit: the chosen bills' fees (bsnos; FeeType 2 payable, 1 receivable) changed at once: the fields typed into the
-// form box go into each chosen fee (an Amount left empty is UnitPrice x Quantity when either is typed), each bill's
-// changed fees sent to MsChFee's Save under that bill (an update by GId); then the list again.
+// form box go into each chosen fee (View.changeFee), each bill's changed fees sent to MsChFee's Save under that bill
+// (an update by GId); then the list again.
 View.piliangFees = function (boxId, bsnos, optype) {
     var box = document.getElementById(boxId), names = ["CustomerName", "FeeName", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
     box.innerHTML = "<label>FeeType <select id=\"pType\"><option value=\"2\">应付 (2)</option><option value=\"1\">应收 (1)</option></select></label> "
@@ -645,7 +661,7 @@ View.piliangFees = function (boxId, bsnos, optype) {
     function query() {
         if (!bsnos.length) return View.say("请在列表中选择业务");
         var t = document.getElementById("pType").value;
-        View.load("pFees", "/MvcShipping/MsChFee/GetDataList", { billno: "", type: t, optype: optype, condition: View.keyIn("BsNo", bsnos) + " and FeeType=" + t });
+        View.billFees("pFees", bsnos, t, optype);
     }
     document.getElementById("pQuery").onclick = query;
     document.getElementById("pType").onchange = query;
@@ -653,9 +669,7 @@ View.piliangFees = function (boxId, bsnos, optype) {
         var fees = View.need("pFees"); if (!fees) return;
         var f = View.read("pForm"), by = {}, list = [];
         fees.forEach(function (r) {
-            var d = JSON.parse(JSON.stringify(r));
-            for (var k in f) d[k] = f[k];
-            if (!("Amount" in f) && ("UnitPrice" in f || "Quantity" in f)) d.Amount = String(Math.round(Number(d.UnitPrice) * Number(d.Quantity) * 100) / 100);
+            var d = View.changeFee(JSON.parse(JSON.stringify(r)), f);
             if (!by[r.BsNo]) list.push(by[r.BsNo] = { bsno: r.BsNo, fees: [] });
             by[r.BsNo].fees.push(d);
         });

@@ -16,7 +16,7 @@ function subs() { if (handle !== "edit") return;  }
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") || View.key("GID", "") }, function (r) { loaded = View.record(r); if (handle === "add" && loaded && !loaded.CORPID) loaded.CORPID = corpid; View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded);
-    for (var k in rec) if (loaded && typeof loaded[k] === "boolean" && !/^(true|false)$/i.test(String(rec[k]))) return View.say(k + ": true / false");   // Save reads the yes/no boxes as bools (anything else answered HTTP 500)
+    var bad = View.notBool(rec, loaded); if (bad) return View.say(bad + ": true / false");
     var parts = View.parts(rec, 7); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], data3: parts[2], data4: parts[3], data5: parts[4], data6: parts[5], data7: parts[6] }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["CODENAME", "SHORTNAME", "DESCRIPTION"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });

@@ -39,7 +39,7 @@ function delSub(t) { var rows = View.need("t_" + t); if (!rows || !confirm("åˆ é
 View.post('<%= Url.Action("GetData") %>', { handle: handle, condition: View.query("condition") }, function (r) { loaded = View.record(r); View.fill("fields", loaded); subs(); });
 function save() {
     var rec = View.entered("fields", loaded);
-    for (var k in rec) if (loaded && typeof loaded[k] === "boolean" && !/^(true|false)$/i.test(String(rec[k]))) return View.say(k + ": true / false");   // Save reads the yes/no boxes as bools (anything else answered HTTP 500)
+    var bad = View.notBool(rec, loaded); if (bad) return View.say(bad + ": true / false");
     var parts = View.parts(rec, 2); View.post('<%= Url.Action("Save") %>', { opstatus: handle, data: parts[0], data2: parts[1], body: JSON.stringify(document.getElementById("t_bank").rowsData || []) }, function (r) {
         var d = View.record(r); if (r.Success !== false && r.success !== false && View.same(d, rec, "GID", ["ISSHIPAGENCY", "PCORPNAME", "CODENAME"])) { loaded = d; handle = "edit"; View.fill("fields", loaded); subs(); }
     });

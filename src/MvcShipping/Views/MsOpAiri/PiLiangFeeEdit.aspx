@@ -31,7 +31,7 @@ function saveFees() {
     if (!f.FeeName) { alert("FeeName?"); return; }
     View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: [View.feeCopy(f, "<%= Session["USERID"] %>")] }; }), chosenFees);
 }
-function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; var t = View.read("fee").FeeType || 1; View.load("t_fees", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: t, optype: OPTYPE, condition: View.key("FeeType", t) + " and " + View.keyIn("BsNo", bills.map(function (b) { return b.BSNO; })) }); }
+function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; View.billFees("t_fees", bills.map(function (b) { return b.BSNO; }), View.read("fee").FeeType || 1, OPTYPE); }
 function query() { View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.condition("search"), load: "" }, function (a) { View.table("grid", View.found(a)); }); }
 document.getElementById("grid").addEventListener("click", chosenFees);
 query();

@@ -25,7 +25,7 @@ function saveFees() {
     if (!f.FeeName) { alert("FeeName?"); return; }
     View.saveFees(bills.map(function (b) { return { bsno: b.BSNO, fees: [View.feeCopy(f, "<%= Session["USERID"] %>")] }; }), chosenFees);
 }
-function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; var t = View.read("fee").FeeType || 1; View.load("t_fees", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: t, optype: OPTYPE, condition: View.key("FeeType", t) + " and " + View.keyIn("BsNo", bills.map(function (b) { return b.BSNO; })) }); }
+function chosenFees() { var bills = View.chosen(LIST); if (!bills.length) return; View.billFees("t_fees", bills.map(function (b) { return b.BSNO; }), View.read("fee").FeeType || 1, OPTYPE); }
 function loadFen() { View.fetch('<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: View.key("MASTERNO", loaded.BSNO) + " and B.BSNO<>'" + String(loaded.BSNO).replace(/'/g, "''") + "'" }, function (a) { View.table("t_fen", View.found(a)); }); }
 document.getElementById("t_fen").addEventListener("click", chosenFees);
 function subs() { if (handle === "edit") loadFen(); }

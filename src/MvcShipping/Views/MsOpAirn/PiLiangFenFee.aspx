@@ -24,7 +24,7 @@ function load_bills() {
         View.load("bills", '<%= Url.Action("GetFenList") %>', { start: 0, limit: 1000, sort: "", condition: m.MBLNO ? "B.BLTYPE='国内分单' and " + View.key("B.MBLNO", m.MBLNO) : "1=0" }, function (rows) { bsnos = rows.map(function (b) { return b.BSNO; }); load_saved(); });
     });
 }
-function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "", condition: View.key("FeeType", View.val("q_type")) + " and " + View.keyIn("BsNo", bsnos) }); }
+function load_saved() { View.billFees("saved", bsnos, View.val("q_type"), ""); }
 function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
 function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function save() {

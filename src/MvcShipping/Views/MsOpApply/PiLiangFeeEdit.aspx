@@ -20,7 +20,7 @@ var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""
 var COLS = ["FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"];
 // Each fee row typed here goes to every bill listed, through MsChFee's Save (a new fee: BsNo "*" and a GId of its own under each bill).
 function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.keyIn("OP_APPLY.BSNO", bsnos) }); }
-function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "op_Apply", condition: View.key("FeeType", View.val("q_type")) + " and " + View.keyIn("BsNo", bsnos) }); }
+function load_saved() { View.billFees("saved", bsnos, View.val("q_type"), "op_Apply"); }
 function pick_FeeName() { View.pickCell("fees", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }, { FeeName: "Name" }); }
 function pick_CustomerName() { View.pickCell("fees", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }, { CustomerName: "CustName" }); }
 function save() {

@@ -18,7 +18,7 @@ var bsnos = View.query("bsnos").split(",").filter(function (b) { return b !== ""
 View.form("tpl", ["TEMPLATEID"]);
 function load_bills() { View.load("bills", '<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: View.keyIn("OP_APPLY.BSNO", bsnos) }); }
 function load_fees() { var t = View.val("f_TEMPLATEID"); View.load("t_fees", '<%= Url.Action("GetBodyList", "MsCodeServiceFeeTemplate") %>', { condition: t ? View.key("TEMPLATEID", t) : "1=0" }); }
-function load_saved() { View.load("saved", '<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: View.val("q_type"), optype: "op_Apply", condition: View.key("FeeType", View.val("q_type")) + " and " + View.keyIn("BsNo", bsnos) }); }
+function load_saved() { View.billFees("saved", bsnos, View.val("q_type"), "op_Apply"); }
 View.choice("TEMPLATEID", '<%= Url.Action("GetDataList", "MsCodeServiceFeeTemplate") %>', { condition: "" }, "GID", "NAME").onchose = load_fees;
 function act_PiliangServiceFee() {
     var bills = document.getElementById("bills").rowsData || [], fees = document.getElementById("t_fees").rowsData || [];

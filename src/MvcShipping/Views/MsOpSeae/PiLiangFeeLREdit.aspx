@@ -26,7 +26,7 @@
 <script type="text/javascript">
 // A batch change of fees: the values entered go into each chosen fee (the empty ones leave its own), saved under its
 // own bill through MsChFee's Save, which updates a fee that has a BsNo. FeeType picks which fees are listed.
-function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } var t = document.getElementById("f_FeeType").value || 1; View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: t, optype: "op_Seae", condition: View.key("FeeType", t) + " and " + View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
+function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.billFees("t_fees", bills.map(function (r) { return r.BSNO; }), document.getElementById("f_FeeType").value || 1, "op_Seae"); }
 View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
 document.getElementById("f_FeeType").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
@@ -37,7 +37,7 @@ var first = View.query("bsnos");
 function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = View.keyIn("BSNO", first.split(",")); first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
 document.getElementById("grid").addEventListener("click", function () { load_fees(View.chosen("grid")); });
 function changeFees() { var fees = View.need("t_fees"); if (!fees) return; var vals = View.read("fields"), by = {}; delete vals.FeeType;
-    fees.forEach(function (f) { var c = {}; for (var k in f) if (f[k] !== null && !/_Ref$|ref$|^OpName$|^MODIFIED/.test(k)) c[k] = f[k]; for (var v in vals) c[v] = vals[v]; if (!("Amount" in vals) && ("UnitPrice" in vals || "Quantity" in vals)) c.Amount = String(Math.round(Number(c.UnitPrice) * Number(c.Quantity) * 100) / 100); (by[f.BsNo] = by[f.BsNo] || []).push(c); });
+    fees.forEach(function (f) { var c = {}; for (var k in f) if (f[k] !== null && !/_Ref$|ref$|^OpName$|^MODIFIED/.test(k)) c[k] = f[k]; (by[f.BsNo] = by[f.BsNo] || []).push(View.changeFee(c, vals)); });
     var list = []; for (var b in by) list.push({ bsno: b, fees: by[b] }); View.saveFees(list, function () { load_fees(View.chosen("grid")); }); }
 query();
 </script>

@@ -21,7 +21,7 @@
 // under each chosen house bill (its own GId, BsNo *), through MsChFee's Save.
 var master = View.query("bsno");
 var user = "<%= Session["USERID"] %>";
-function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } var t = document.getElementById("f_FeeType").value || 1; View.fetch('<%= Url.Action("GetDataList", "MsChFee") %>', { billno: "", type: t, optype: "op_Seae", condition: View.key("FeeType", t) + " and " + View.keyIn("BsNo", bills.map(function (r) { return r.BSNO; })) }, function (a) { View.table("t_fees", View.found(a)); }); }
+function load_fees(bills) { if (!bills.length) { View.table("t_fees", []); return; } View.billFees("t_fees", bills.map(function (r) { return r.BSNO; }), document.getElementById("f_FeeType").value || 1, "op_Seae"); }
 View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", "Quantity", "Amount", "Currency", "ExChangerate", "Remark"]);
 document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
