@@ -578,7 +578,7 @@ View.billPicks = function (fieldsId, skip) {
 // --- a bill's fee screens (issues 60-62) ---
 // A bill's fees (ch_fee through MvcShipping/MsChFee's GetDataList; optype the bill's kind: op_railway, op_Bulk...): receivable
 // (FeeType 1) into the table id + "1", payable (2) into id + "2", both made in boxId; done(receivable, payable).
-View.billFees = function (boxId, id, bsno, optype, done) {
+View.billFeeTables = function (boxId, id, bsno, optype, done) {
     var u = "/MvcShipping/MsChFee/GetDataList";
     if (!document.getElementById(id + "1")) document.getElementById(boxId).innerHTML = "<h3>应收费用</h3><table id=\"" + id + "1\" border=\"1\"></table><h3>应付费用</h3><table id=\"" + id + "2\" border=\"1\"></table>";
     View.load(id + "1", u, { billno: bsno, type: 1, optype: optype, condition: "" }, function (r1) {
@@ -623,7 +623,7 @@ View.histryFees = function (boxId, bill, listUrl, optype, user) {
         + b("查询历史业务", "hQuery") + "</div><h3>历史业务</h3><table id=\"hBills\" border=\"1\"></table><h3>所选业务的费用</h3><table id=\"hFees\" border=\"1\"></table>"
         + b("引入选中费用 (MsChFee Save)", "hTake") + "<h3>本业务的费用</h3><div id=\"hOwn\"></div>";
     box.querySelector("[name=CUSTOMERNAME]").value = View.text(bill.CUSTOMERNAME);
-    function own() { View.billFees("hOwn", "hOwnFee", bill.BSNO, optype); }
+    function own() { View.billFeeTables("hOwn", "hOwnFee", bill.BSNO, optype); }
     function query() { var c = View.condition("hsearch"); View.load("hBills", listUrl, { start: 0, limit: 1000, sort: "", condition: (c ? c + " and " : "") + "BSNO<>'" + View.text(bill.BSNO).replace(/'/g, "''") + "'" }); }
     document.getElementById("hQuery").onclick = query;
     document.getElementById("hBills").addEventListener("click", function () {

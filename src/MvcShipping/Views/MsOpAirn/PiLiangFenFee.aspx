@@ -35,6 +35,6 @@ function save() {
 }
 document.getElementById("q_type").onchange = load_saved;
 View.table("fees", []); View.addRow("fees", COLS);
-load_bills(); load_saved();
+load_bills();
 </script>
 </asp:Content>

@@ -14,7 +14,7 @@
 var bsno = View.query("bsno"), loaded = null;
 View.billOpened('<%= Url.Action("GetData") %>', ["BSNO", "CUSTNO", "MBLNO", "CUSTOMERNAME", "BSDATE", "FEESTATUSREF"], function (bill) {
     loaded = bill;
-    View.billFees("fees", "fee", bsno, "op_railway");
+    View.billFeeTables("fees", "fee", bsno, "op_railway");
     View.load("gain", '<%= Url.Action("GetGainData", "MsChFee") %>', { bsno: bsno });
 });
 </script>

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <h2>客户品名 (CargoName - Index)</h2>
 <div id="search">
-<label>CLIENTGID <input name="CLIENTGID" /></label>
+<span id="client"><label>CLIENTGID <input name="CLIENTGID" /></label></span>
 <label>FACTORYNO <input name="FACTORYNO" /></label>
 <label>REMARK <input name="REMARK" /></label>
 <button type="button" onclick="query()">查询</button>
@@ -23,8 +23,8 @@ function openRow(row) { location.href = '<%= Url.Action("Edit") %>?handle=edit&c
 function edit() { var rows = View.need("grid"); if (rows) openRow(rows[0]); }
 document.getElementById("grid").onopen = openRow;
 document.getElementById("result").onopen = openRow;   // a names row opens its client too (one with names and no factory number has no row in the grid)
-function GetCargoNameList() {
-    View.load("result", '<%= Url.Action("GetCargoNameList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") });
+function GetCargoNameList() {   // Import_CargoName has no FACTORYNO or REMARK: the client's part of the search alone
+    View.load("result", '<%= Url.Action("GetCargoNameList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("client") });
 }
 query();
 </script>
