@@ -9,7 +9,7 @@ namespace CalbeRo.EntityDA
 {
     /// <summary>
     /// 数据访问类:ch_fee_invoice（发票）；发票的费用明细在 ch_fee_do（BILLNO 为发票单号），
-    /// 开票金额记在 ch_fee.INVOICE
+    /// 开票金额记在 ch_fee.INVOICE，不经申请开出的也记在申请开票金额 ch_fee.ORDERINVOICE（选费用时减去的）
     /// </summary>
     public class InvoiceDA
     {
@@ -47,7 +47,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 直接开票：发票，费用明细，费用的开票金额(INVOICE)
+        /// 直接开票：发票，费用明细，费用的开票金额(INVOICE)和申请开票金额(ORDERINVOICE)
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceDirect(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
@@ -66,6 +66,7 @@ namespace CalbeRo.EntityDA
                     {
                         feeDo.BillNO = tempInvoice.BillNO;
                         InsertFeeDo(tran, feeDo);
+                        AddFeeAmount(tran, "ORDERINVOICE", feeDo.FeeID, feeDo.DoAmount);
                         AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
                     }
                     tran.Commit();
@@ -80,7 +81,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 分客户开票（导入费用）：发票，费用明细，费用的开票金额(INVOICE)，一个事务内
+        /// 分客户开票（导入费用）：发票，费用明细，费用的开票金额(INVOICE)和申请开票金额(ORDERINVOICE)，一个事务内
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertImportInvoice(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
@@ -99,6 +100,7 @@ namespace CalbeRo.EntityDA
                     {
                         feeDo.BillNO = tempInvoice.BillNO;
                         InsertFeeDo(tran, feeDo);
+                        AddFeeAmount(tran, "ORDERINVOICE", feeDo.FeeID, feeDo.DoAmount);
                         AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
                     }
                     tran.Commit();
@@ -113,7 +115,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 按发票申请开票：发票；申请的费用明细(CATEGORY 6)复制为发票的(7)，申请开票金额转为开票金额；申请置为已开票(2)
+        /// 按发票申请开票：发票；申请的费用明细(CATEGORY 6)复制为发票的(7)，费用加上开票金额(INVOICE)，申请开票金额(ORDERINVOICE)仍由申请记着；申请置为已开票(2)
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceByApplication(InvoiceEntity tempInvoice, string tempInvoiceAppID, string tempInvoiceAppBillNO)
@@ -154,7 +156,6 @@ namespace CalbeRo.EntityDA
                         feeDo.OrigCurrency = row["ORIGCURRENCY"].ToString();
                         feeDo.CompanyID = row["COMPANYID"].ToString();
                         InsertFeeDo(tran, feeDo);
-                        AddFeeAmount(tran, "ORDERINVOICE", feeDo.FeeID, -feeDo.DoAmount);
                         AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
                     }
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
@@ -182,7 +183,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 作废发票：发票置为作废，费用明细置为删除，退回费用的开票金额
+        /// 作废发票：发票置为作废，费用明细置为删除，退回费用的开票金额（不经申请开出的明细连同申请开票金额）
         /// </summary>
         /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int VoidInvoiceByGID(string tempInvoiceID, string strUserID)
@@ -193,6 +194,7 @@ namespace CalbeRo.EntityDA
                 {
                     string strBillNO = GetBillNO(tran, tempInvoiceID);
                     ReturnFeeAmounts(tran, "INVOICE", strBillNO);
+                    ReturnFeeAmounts(tran, "ORDERINVOICE", strBillNO, " AND ISNULL(INVOICESETTLENO,'') = ''");
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
                         "UPDATE ch_fee_do SET ISDELETED = 1, DELETEUSER = @user, DELETETIME = GETDATE() WHERE BILLNO = @bill_no",
                         new SqlParameter("@user", strUserID ?? ""), new SqlParameter("@bill_no", strBillNO));
@@ -211,7 +213,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 删除未打印的发票和它的费用明细，退回费用的开票金额
+        /// 删除未打印的发票和它的费用明细，退回费用的开票金额（不经申请开出的明细连同申请开票金额）
         /// </summary>
         /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int DeleteInvoiceByGID(string tempInvoiceID, string tempBillNO, string strUserID)
@@ -221,6 +223,7 @@ namespace CalbeRo.EntityDA
                 try
                 {
                     ReturnFeeAmounts(tran, "INVOICE", tempBillNO);
+                    ReturnFeeAmounts(tran, "ORDERINVOICE", tempBillNO, " AND ISNULL(INVOICESETTLENO,'') = ''");
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "DELETE FROM ch_fee_do WHERE BILLNO = @bill_no", new SqlParameter("@bill_no", tempBillNO ?? ""));
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "DELETE FROM ch_fee_invoice WHERE GID = @gid", new SqlParameter("@gid", tempInvoiceID ?? ""));
                     tran.Commit();
@@ -328,12 +331,12 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 单据的有效费用明细记在费用上的金额退回（减去 DOAMOUNT）
+        /// 单据的有效费用明细（lines 为另加的明细条件）记在费用上的金额退回（减去 DOAMOUNT）
         /// </summary>
-        internal static void ReturnFeeAmounts(SqlTransaction tran, string column, string billNO)
+        internal static void ReturnFeeAmounts(SqlTransaction tran, string column, string billNO, string lines = "")
         {
             DataTable dt = SqlHelper.ExecuteDataset(tran, CommandType.Text,
-                "SELECT FEEID, DOAMOUNT FROM ch_fee_do WHERE BILLNO = @bill_no AND ISNULL(ISDELETED,0) = 0", new SqlParameter("@bill_no", billNO ?? "")).Tables[0];
+                "SELECT FEEID, DOAMOUNT FROM ch_fee_do WHERE BILLNO = @bill_no AND ISNULL(ISDELETED,0) = 0" + lines, new SqlParameter("@bill_no", billNO ?? "")).Tables[0];
             foreach (DataRow row in dt.Rows)
                 AddFeeAmount(tran, column, row["FEEID"].ToString(), -ToDecimal(row["DOAMOUNT"]));
         }

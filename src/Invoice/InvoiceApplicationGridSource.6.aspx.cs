@@ -377,7 +377,6 @@ namespace CalbeRo.Invoice
                             tempFeeSessionTable.Rows.Remove(tempFeeSessionTable.Rows[tempFeeRepeatI]);
                             tempFeeRepeatI--;
                             iNumber = tempFeeSessionTable.Rows.Count;
-                            tempBsnoNum--;
                         }
                         else if (tempFeeSessionTable.Rows[tempFeeRepeatI]["BSNO"].ToString().Trim().Equals(tempBSNO))
                             {

@@ -1045,7 +1045,7 @@ namespace CalbeRo.Tests
             Assert.Contains("发票开出成功", web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> {
                 { "h_enter", "2" }, { "h_invoiceno", invoiceno }, { "txt_total", "RMB 800.0000" }, { "txt_remark", "开票" } }));
             string invoice = (string)WebSession.Scalar("SELECT GID FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1", invoiceno, customer);
-            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0 AND ORDERINVOICE = 0", fee)));
+            Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0 AND ORDERINVOICE = 800", fee)));
             Assert.Equal(invoiceno, WebSession.Scalar("SELECT INVOICENO FROM ch_fee_invoiceapplication WHERE GID = @p0 AND BILLSTATUS = 2", app));
 
             Assert.Contains("InvoiceMakeOutEdit.aspx?id=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
