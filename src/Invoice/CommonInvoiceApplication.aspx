@@ -74,6 +74,7 @@
     </form>
     <script type="text/javascript">
         Combo.customers("sel_customer");
+        Combo.feeSelects();
         // The bills found are chosen into the session caches (InvoiceApplicationGridSource.aspx), then
         // posted under h_postsession for the invoice application screen (InvoiceApplicationModify.aspx).
         function value(id) { return document.getElementById(id).value; }
@@ -81,10 +82,10 @@
         function checked(id) { return document.getElementById(id).checked ? "1" : "0"; }
         var cache = "invoiceapp" + new Date().getTime();
         setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
-        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         function source(handle) {
             return "InvoiceApplicationGridSource.aspx?do=app&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
-                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson()) + "&fsearch=" + encodeURIComponent(searchJson());
         }
         function get(url, done) {
             var req = new XMLHttpRequest();
@@ -127,7 +128,7 @@
             get(source("postinvoiceapp"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("InvoiceApplicationModify.aspx?postsession=" + value("h_postsession") + "&currency=" + (document.getElementById("ck_usd").checked ? "2" : "1")
-                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&oplb=" + (value("sel_bstype") || "op_seae")
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&oplb=op_seae"
                     + "&cno=" + checked("ck_custno") + "&vel=" + checked("ck_vessel") + "&mbl=" + checked("ck_mblno") + "&etd=" + checked("ck_etd")
                     + "&pol=" + checked("ck_pol") + "&pod=" + checked("ck_pod") + "&detail=" + checked("ck_detaillist") + "&rn=" + encodeURIComponent(value("txt_rename")));
             });

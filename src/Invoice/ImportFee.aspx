@@ -71,6 +71,7 @@
     </form>
     <script type="text/javascript">
         Combo.customers("sel_customer");
+        Combo.feeSelects();
         // The bills found are chosen into the session caches (InvoiceApplicationGridSource.aspx, do=import),
         // then posted under h_postsession for the invoice screen (InvoiceMakeOutModify.aspx, handle=import).
         function value(id) { return document.getElementById(id).value; }
@@ -78,10 +79,10 @@
         function checked(id) { return document.getElementById(id).checked ? "1" : "0"; }
         var cache = "importfee" + new Date().getTime();
         setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
-        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         function source(handle) {
             return "InvoiceApplicationGridSource.aspx?do=import&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
-                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
+                + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson()) + "&fsearch=" + encodeURIComponent(searchJson());
         }
         function get(url, done) {
             var req = new XMLHttpRequest();

@@ -275,6 +275,42 @@ Combo.customers = function (selectId) {
         found.forEach(function (o) { s.options.add(new Option(o.text || o.value, (o.text || o.value).replace(/^.* \| /, ""))); });
     });
 };
+// The fee pickers' search selects, each after an empty choice that sends nothing, valued as their grid
+// sources read them: sel_vessel (TCodeVesselAdapter), sel_voyno (the chosen vessel's voyages,
+// TCodeVoynoAdapter), sel_feename (FeeCodeService) and ddlOP (OPAdapter, where the page has it) by name;
+// sel_bstype (bty 1-9), sel_feetype (fty 1 收, 2 付) and sel_currency (cur 1 RMB, 2 USD) by number.
+// Combo.feeSearch: the client, the bill number and these selects as the JSON sent as search and fsearch.
+Combo.feeSelects = function () {
+    var vsids = {}, fill = function (id, pairs) {
+        var s = document.getElementById(id);
+        if (!s) return;
+        s.options.length = 0;
+        s.options.add(new Option("", ""));
+        pairs.forEach(function (p) { s.options.add(new Option(p[1], p[0])); });
+    };
+    var names = function (id, url) {
+        Combo.ask(url, "", function (found) { fill(id, found.map(function (o) { var t = o.text || o.value; return [t.replace(/^.* \| /, ""), t]; })); });
+    };
+    fill("sel_bstype", [["1", "海运出口"], ["2", "海运进口"], ["3", "空运出口"], ["4", "空运进口"], ["5", "陆运托运"], ["6", "仓储费"], ["7", "仓储入库"], ["8", "仓储出库"], ["9", "陆运派车"]]);
+    fill("sel_feetype", [["1", "收"], ["2", "付"]]);
+    fill("sel_currency", [["1", "RMB"], ["2", "USD"]]);
+    fill("sel_voyno", []);
+    names("sel_feename", "../FeeCodes/FeeCodeService.aspx");
+    if (document.getElementById("ddlOP")) names("ddlOP", "../FeeCodes/OPAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value));
+    Combo.ask("../FeeCodes/TCodeVesselAdapter.aspx", "", function (found) {
+        found.forEach(function (o) { vsids[o.text] = o.value; });
+        fill("sel_vessel", found.filter(function (o) { return o.text !== ""; }).map(function (o) { return [o.text, o.text]; }));
+    });
+    document.getElementById("sel_vessel").onchange = function () {
+        if (this.value === "") return fill("sel_voyno", []);
+        names("sel_voyno", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(vsids[this.value]));
+    };
+};
+Combo.feeSearch = function (cus, bno) {
+    var v = function (id) { var e = document.getElementById(id); return e ? e.value : ""; };
+    return JSON.stringify({ cus: cus, bno: bno, ves: v("sel_vessel"), voy: v("sel_voyno"), fnm: v("sel_feename"), bty: v("sel_bstype"),
+        fty: v("sel_feetype"), cur: v("sel_currency"), op: v("ddlOP") });
+};
 
 // --- group D ---
 // The prepayments a settlement uses (its btAccess): the customer's prepayments from the settlement

@@ -58,13 +58,14 @@
     </form>
     <script type="text/javascript">
         Combo.customers("sel_customer");
+        Combo.feeSelects();
         // The bills found are chosen into the session caches (SettlementGridSourceApp.aspx), then
         // posted under h_postsession for the application screen (DoApplication.aspx) to read.
         function value(id) { return document.getElementById(id).value; }
         function setValue(id, v) { document.getElementById(id).value = v; }
         var cache = "payapp" + new Date().getTime();
         setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
-        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         function source(handle) {
             return "SettlementGridSourceApp.aspx?do=paysettleapp&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
                 + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
@@ -83,7 +84,7 @@
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("DoApplication.aspx?obj=" + value("h_postsession") + "&currency=" + settleCurrency()
-                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=" + (value("sel_bstype") || "op_seae"));
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=op_seae");
             });
         }
         fillRates();

@@ -61,13 +61,16 @@
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
     <script type="text/javascript">
+        Combo.customers("sel_customer");
+        Combo.feeSelects();
         function value(id) { return document.getElementById(id).value; }
         function search() {
-            var s = JSON.stringify({ cus: value("sel_customer"), bno: value("txt_bno") });
+            var s = Combo.feeSearch(value("sel_customer"), value("txt_bno"));
             Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(s), "h_bsno");
         }
         document.getElementById("orders").onclick = function () {
-            Grid.load("fees", "SettlementGridSource.aspx?handle=feelist&bsno=" + value("h_bsno").split(",")[0], "hid_fee");
+            Grid.load("fees", "SettlementGridSource.aspx?handle=feelist&bsno=" + value("h_bsno").split(",")[0]
+                + "&fsearch=" + encodeURIComponent(Combo.feeSearch(value("sel_customer"), value("txt_bno"))), "hid_fee");
         };
         // The chosen fees, as the settlement screen (DoSettlement.aspx) reads them from the session.
         function settle() {

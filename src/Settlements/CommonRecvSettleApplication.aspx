@@ -58,13 +58,14 @@
     </form>
     <script type="text/javascript">
         Combo.customers("sel_customer");
+        Combo.feeSelects();
         // The bills found are chosen into the session caches (SettlementGridSourceApp.aspx), then
         // posted under h_postsession for the application screen (DoRecvApplication.aspx) to read.
         function value(id) { return document.getElementById(id).value; }
         function setValue(id, v) { document.getElementById(id).value = v; }
         var cache = "recvapp" + new Date().getTime();
         setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
-        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         // bstype: the business type the user's range narrows the bills to (0 = every type)
         function source(handle) {
             return "SettlementGridSourceApp.aspx?do=recvsettleapp&bstype=0&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
@@ -84,7 +85,7 @@
             get(source("postpaysettle"), function (text) {
                 if (text.replace(/\s/g, "") !== "1") { alert(postNotice(text)); return; }
                 window.open("DoRecvApplication.aspx?obj=" + value("h_postsession") + "&currency=" + settleCurrency()
-                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=" + (value("sel_bstype") || "op_seae"));
+                    + "&uex=" + (value("h_exrmbtousd") || "0") + "&rex=" + (value("h_exusdtormb") || "0") + "&mod=" + value("h_mod") + "&oplb=op_seae");
             });
         }
         fillRates();

@@ -57,6 +57,8 @@
         <input type="hidden" id="h_bsnocache" runat="server" />
     </form>
     <script type="text/javascript">
+        Combo.customers("sel_customer");
+        Combo.feeSelects();
         // The bills found are chosen into the session caches (SettlementGridSource.aspx), then posted
         // under h_postsession for the pay settlement screen (DoPaySettlement.aspx) to read; opened with
         // received amounts to verify (h_verifycache), the customer's receivables for DoReceiveAmountVerify.aspx.
@@ -64,7 +66,7 @@
         function setValue(id, v) { document.getElementById(id).value = v; }
         var verify = value("h_verifycache") !== "", kind = verify ? "recvsettle" : "paysettle", name = "settle" + new Date().getTime();
         setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
-        function searchJson() { return JSON.stringify({ cus: value("sel_customer") || value("h_customer"), bno: value("txt_bno") }); }
+        function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         function source(handle) {
             return "SettlementGridSource.aspx?do=" + kind + "&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
                 + "&totalcachename=" + value("h_totalcache") + "&postsession=" + value("h_postsession") + "&search=" + encodeURIComponent(searchJson());
