@@ -268,10 +268,12 @@ Combo.offer = function (inputId, url, byValue) {
 };
 // A select of the customers that WebCrmClientAdapter offers (the company's own and shared clients),
 // each valued by its short name, after an empty choice.
-Combo.customers = function (selectId) {
-    Combo.ask("../FeeCodes/WebCrmClientAdapter.aspx", "", function (found) {
+Combo.customers = function (selectId) { Combo.select(selectId, "../FeeCodes/WebCrmClientAdapter.aspx"); };
+// A select's choices: an adapter's names after an empty choice that sends nothing (each valued by its name, a code before " | " cut off).
+Combo.select = function (selectId, url) {
+    Combo.ask(url, "", function (found) {
         var s = document.getElementById(selectId);
-        if (!s.options.length) s.options.add(new Option("", ""));
+        s.options.length = 0; s.options.add(new Option("", ""));
         found.forEach(function (o) { s.options.add(new Option(o.text || o.value, (o.text || o.value).replace(/^.* \| /, ""))); });
     });
 };
@@ -288,22 +290,19 @@ Combo.feeSelects = function () {
         s.options.add(new Option("", ""));
         pairs.forEach(function (p) { s.options.add(new Option(p[1], p[0])); });
     };
-    var names = function (id, url) {
-        Combo.ask(url, "", function (found) { fill(id, found.map(function (o) { var t = o.text || o.value; return [t.replace(/^.* \| /, ""), t]; })); });
-    };
     fill("sel_bstype", [["1", "海运出口"], ["2", "海运进口"], ["3", "空运出口"], ["4", "空运进口"], ["5", "陆运托运"], ["6", "仓储费"], ["7", "仓储入库"], ["8", "仓储出库"], ["9", "陆运派车"]]);
     fill("sel_feetype", [["1", "收"], ["2", "付"]]);
     fill("sel_currency", [["1", "RMB"], ["2", "USD"]]);
     fill("sel_voyno", []);
-    names("sel_feename", "../FeeCodes/FeeCodeService.aspx");
-    if (document.getElementById("ddlOP")) names("ddlOP", "../FeeCodes/OPAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value));
+    Combo.select("sel_feename", "../FeeCodes/FeeCodeService.aspx");
+    if (document.getElementById("ddlOP")) Combo.select("ddlOP", "../FeeCodes/OPAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value));
     Combo.ask("../FeeCodes/TCodeVesselAdapter.aspx", "", function (found) {
         found.forEach(function (o) { vsids[o.text] = o.value; });
         fill("sel_vessel", found.filter(function (o) { return o.text !== ""; }).map(function (o) { return [o.text, o.text]; }));
     });
     document.getElementById("sel_vessel").onchange = function () {
         if (this.value === "") return fill("sel_voyno", []);
-        names("sel_voyno", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(vsids[this.value]));
+        Combo.select("sel_voyno", "../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(vsids[this.value]));
     };
 };
 Combo.feeSearch = function (cus, bno) {
