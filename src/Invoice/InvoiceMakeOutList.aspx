@@ -52,10 +52,13 @@
             if (text !== "") { alert(text); return; }
             window.open("../CW/CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=" + ids);
         }
+        // Void or Delete the chosen invoice; an answer other than 1 is shown as VoidInvoice and DeleteInvoice name it.
         function run(handle) {
-            var req = new XMLHttpRequest();
-            req.open("GET", "InvoiceApplicationGridSource.aspx?handle=" + handle + "&invoiceid=" + document.getElementById("hid_id").value, false);
-            req.send(null);
+            var id = document.getElementById("hid_id").value;
+            if (id === "") return;
+            var answer = get("InvoiceApplicationGridSource.aspx?handle=" + handle + "&invoiceid=" + id);
+            var why = handle === "voidinvoice" ? { "-2": "发票已被作废不能重复作废", "-3": "没有权限作废" } : { "-1": "发票已打印不能删除", "-3": "没有权限删除" };
+            if (answer !== "1") alert(why[answer] || "系统异常");
             search();
         }
         search();

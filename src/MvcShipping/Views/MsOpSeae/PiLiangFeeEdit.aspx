@@ -32,6 +32,7 @@ View.form("fields", ["FeeType", "FeeName", "CustomerName", "Unit", "UnitPrice", 
 document.getElementById("f_FeeType").value = "1"; document.getElementById("f_Currency").value = "RMB"; document.getElementById("f_ExChangerate").value = "1";
 function pick_FeeName() { View.picker("FeeName", '<%= Url.Action("GetFeeTypeRefList", "MsChFee") %>', { condition: "" }); }
 function pick_CustomerName() { View.picker("CustomerName", '<%= Url.Action("GetCustomRefList", "BasicDataRef", new { area = "CommMng" }) %>', { condition: "" }); }
+document.getElementById("f_FeeType").onchange = function () { load_fees(View.chosen("grid")); };
 // The list starts on the bills chosen on the Index (bsnos), chosen here too; a search lists others, none chosen.
 var first = View.query("bsnos");
 function query() { var c = View.condition("search"), picked = !c && first; if (picked) c = View.keyIn("BSNO", first.split(",")); first = ""; View.fetch('<%= Url.Action("GetDataList") %>', { start: 0, limit: 1000, sort: "", condition: c, load: "" }, function (a) { View.table("grid", View.found(a)); var t = document.getElementById("grid"); if (picked) for (var i = 0; i < t.tBodies[0].rows.length; i++) t.tBodies[0].rows[i].className = "selected"; load_fees(View.chosen("grid")); }); }
