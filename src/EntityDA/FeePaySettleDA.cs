@@ -310,7 +310,7 @@ namespace CalbeRo.EntityDA
                 feeDo.ExchangeRate = ToDecimal(row["EXCHANGERATE"]);
                 feeDo.Currency = row["CURRENCY"].ToString();
                 feeDo.OrigCurrency = row["CURRENCY"].ToString();
-                feeDo.OriginalFeeCSTL = ToDecimal(row["AMOUNT"]);
+                feeDo.OriginalFeeCSTL = ToDecimal(row["ORIGAMOUNT"]);
                 feeDo.Amount = ToDecimal(row["AMOUNT"]);
                 feeDo.DoAmount = ToDecimal(row["ORIGAMOUNT"]);
                 feeDo.BillStatus = 1;

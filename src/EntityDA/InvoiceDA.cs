@@ -9,7 +9,7 @@ namespace CalbeRo.EntityDA
 {
     /// <summary>
     /// 数据访问类:ch_fee_invoice（发票）；发票的费用明细在 ch_fee_do（BILLNO 为发票单号），
-    /// 开票金额记在 ch_fee.INVOICE，不经申请开出的也记在申请开票金额 ch_fee.ORDERINVOICE（选费用时减去的）
+    /// 开票金额记在 ch_fee.INVOICE 和 ORDERINVSETTLEMENT，发票号记在 ch_fee.INVOICENUM；不经申请开出的也记在申请开票金额 ch_fee.ORDERINVOICE（选费用时减去的）
     /// </summary>
     public class InvoiceDA
     {
@@ -47,7 +47,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 直接开票：发票，费用明细，费用的开票金额(INVOICE)和申请开票金额(ORDERINVOICE)
+        /// 直接开票：发票，费用明细，费用的开票金额(INVOICE, ORDERINVSETTLEMENT)、发票号(INVOICENUM)和申请开票金额(ORDERINVOICE)
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceDirect(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
@@ -67,7 +67,7 @@ namespace CalbeRo.EntityDA
                         feeDo.BillNO = tempInvoice.BillNO;
                         InsertFeeDo(tran, feeDo);
                         AddFeeAmount(tran, "ORDERINVOICE", feeDo.FeeID, feeDo.DoAmount);
-                        AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
+                        AddInvoiced(tran, feeDo.FeeID, feeDo.DoAmount, tempInvoice.InvoiceNO);
                     }
                     tran.Commit();
                     return 1;
@@ -81,7 +81,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 分客户开票（导入费用）：发票，费用明细，费用的开票金额(INVOICE)和申请开票金额(ORDERINVOICE)，一个事务内
+        /// 分客户开票（导入费用）：发票，费用明细，费用的开票金额(INVOICE, ORDERINVSETTLEMENT)、发票号(INVOICENUM)和申请开票金额(ORDERINVOICE)，一个事务内
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertImportInvoice(InvoiceEntity tempInvoice, IList<FeeDoEntity> tempFeeDoEntities)
@@ -101,7 +101,7 @@ namespace CalbeRo.EntityDA
                         feeDo.BillNO = tempInvoice.BillNO;
                         InsertFeeDo(tran, feeDo);
                         AddFeeAmount(tran, "ORDERINVOICE", feeDo.FeeID, feeDo.DoAmount);
-                        AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
+                        AddInvoiced(tran, feeDo.FeeID, feeDo.DoAmount, tempInvoice.InvoiceNO);
                     }
                     tran.Commit();
                     return 1;
@@ -115,7 +115,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 按发票申请开票：发票；申请的费用明细(CATEGORY 6)复制为发票的(7)，费用加上开票金额(INVOICE)，申请开票金额(ORDERINVOICE)仍由申请记着；申请置为已开票(2)
+        /// 按发票申请开票：发票；申请的费用明细(CATEGORY 6)复制为发票的(7)，费用加上开票金额(INVOICE, ORDERINVSETTLEMENT)、记上发票号(INVOICENUM)，申请开票金额(ORDERINVOICE)仍由申请记着；申请置为已开出(3)
         /// </summary>
         /// <returns>1 成功，-3/-4 发票号不可用（见 InsertInvoice），-1 失败（全部回滚）</returns>
         public int InsertInvoiceByApplication(InvoiceEntity tempInvoice, string tempInvoiceAppID, string tempInvoiceAppBillNO)
@@ -156,10 +156,10 @@ namespace CalbeRo.EntityDA
                         feeDo.OrigCurrency = row["ORIGCURRENCY"].ToString();
                         feeDo.CompanyID = row["COMPANYID"].ToString();
                         InsertFeeDo(tran, feeDo);
-                        AddFeeAmount(tran, "INVOICE", feeDo.FeeID, feeDo.DoAmount);
+                        AddInvoiced(tran, feeDo.FeeID, feeDo.DoAmount, tempInvoice.InvoiceNO);
                     }
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
-                        "UPDATE ch_fee_invoiceapplication SET BILLSTATUS = 2, INVBILLNO = @inv_bill_no, INVOICENO = @invoice_no WHERE GID = @gid",
+                        "UPDATE ch_fee_invoiceapplication SET BILLSTATUS = 3, INVBILLNO = @inv_bill_no, INVOICENO = @invoice_no WHERE GID = @gid",
                         new SqlParameter("@inv_bill_no", tempInvoice.BillNO), Parm("@invoice_no", tempInvoice.InvoiceNO), new SqlParameter("@gid", tempInvoiceAppID ?? ""));
                     tran.Commit();
                     return 1;
@@ -183,7 +183,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 作废发票：发票置为作废，费用明细置为删除，退回费用的开票金额（不经申请开出的明细连同申请开票金额）
+        /// 作废发票：发票置为作废，费用明细置为删除，退回费用的开票金额（不经申请开出的明细连同申请开票金额）和发票号，开出它的申请退回未提交(1)
         /// </summary>
         /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int VoidInvoiceByGID(string tempInvoiceID, string strUserID)
@@ -193,8 +193,7 @@ namespace CalbeRo.EntityDA
                 try
                 {
                     string strBillNO = GetBillNO(tran, tempInvoiceID);
-                    ReturnFeeAmounts(tran, "INVOICE", strBillNO);
-                    ReturnFeeAmounts(tran, "ORDERINVOICE", strBillNO, " AND ISNULL(INVOICESETTLENO,'') = ''");
+                    ReturnInvoiced(tran, strBillNO);
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
                         "UPDATE ch_fee_do SET ISDELETED = 1, DELETEUSER = @user, DELETETIME = GETDATE() WHERE BILLNO = @bill_no",
                         new SqlParameter("@user", strUserID ?? ""), new SqlParameter("@bill_no", strBillNO));
@@ -213,7 +212,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 删除未打印的发票和它的费用明细，退回费用的开票金额（不经申请开出的明细连同申请开票金额）
+        /// 删除未打印的发票和它的费用明细，退回费用的开票金额（不经申请开出的明细连同申请开票金额）和发票号，开出它的申请退回未提交(1)
         /// </summary>
         /// <returns>1 成功，-1 失败（全部回滚）</returns>
         public int DeleteInvoiceByGID(string tempInvoiceID, string tempBillNO, string strUserID)
@@ -222,8 +221,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    ReturnFeeAmounts(tran, "INVOICE", tempBillNO);
-                    ReturnFeeAmounts(tran, "ORDERINVOICE", tempBillNO, " AND ISNULL(INVOICESETTLENO,'') = ''");
+                    ReturnInvoiced(tran, tempBillNO);
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "DELETE FROM ch_fee_do WHERE BILLNO = @bill_no", new SqlParameter("@bill_no", tempBillNO ?? ""));
                     SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "DELETE FROM ch_fee_invoice WHERE GID = @gid", new SqlParameter("@gid", tempInvoiceID ?? ""));
                     tran.Commit();
@@ -317,7 +315,7 @@ namespace CalbeRo.EntityDA
                 new SqlParameter("@do_amount", feeDo.DoAmount), new SqlParameter("@fee_type", feeDo.FeeType), new SqlParameter("@category", feeDo.Category),
                 new SqlParameter("@bill_status", feeDo.BillStatus), Parm("@remark", feeDo.Remark), Parm("@invoice_settle_no", feeDo.InvoiceSettleNO ?? ""),
                 new SqlParameter("@exchange_rate", feeDo.ExchangeRate), Parm("@orig_currency", feeDo.OrigCurrency),
-                new SqlParameter("@orig_amount", feeDo.Amount), Parm("@company_id", feeDo.CompanyID));
+                new SqlParameter("@orig_amount", feeDo.OriginalFeeCSTL), Parm("@company_id", feeDo.CompanyID));
         }
 
         /// <summary>
@@ -328,6 +326,30 @@ namespace CalbeRo.EntityDA
             SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
                 "UPDATE ch_fee SET " + column + " = ISNULL(" + column + ",0) + @amount WHERE GID = @gid",
                 new SqlParameter("@amount", amount), new SqlParameter("@gid", feeID ?? ""));
+        }
+
+        /// <summary>
+        /// 费用开出 amount：开票金额(INVOICE)和 ORDERINVSETTLEMENT 加上 amount，记上发票号
+        /// </summary>
+        private static void AddInvoiced(SqlTransaction tran, string feeID, decimal amount, string invoiceNO)
+        {
+            SqlHelper.ExecuteNonQuery(tran, CommandType.Text,
+                "UPDATE ch_fee SET INVOICE = ISNULL(INVOICE,0) + @amount, ORDERINVSETTLEMENT = ISNULL(ORDERINVSETTLEMENT,0) + @amount, INVOICENUM = @invoice_no WHERE GID = @gid",
+                new SqlParameter("@amount", amount), Parm("@invoice_no", invoiceNO), new SqlParameter("@gid", feeID ?? ""));
+        }
+
+        /// <summary>
+        /// 发票的有效明细退回：费用的 INVOICE、ORDERINVSETTLEMENT（不经申请开出的连同 ORDERINVOICE），还记着这张发票号的费用清去发票号；开出它的申请退回未提交(1)
+        /// </summary>
+        private static void ReturnInvoiced(SqlTransaction tran, string billNO)
+        {
+            ReturnFeeAmounts(tran, "INVOICE", billNO);
+            ReturnFeeAmounts(tran, "ORDERINVSETTLEMENT", billNO);
+            ReturnFeeAmounts(tran, "ORDERINVOICE", billNO, " AND ISNULL(INVOICESETTLENO,'') = ''");
+            SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee SET INVOICENUM = '' WHERE INVOICENUM = (SELECT INVOICENO FROM ch_fee_invoice WHERE BILLNO = @bill_no) "
+                + "AND GID IN (SELECT FEEID FROM ch_fee_do WHERE BILLNO = @bill_no AND ISNULL(ISDELETED,0) = 0)", new SqlParameter("@bill_no", billNO ?? ""));
+            SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee_invoiceapplication SET BILLSTATUS = 1, INVBILLNO = NULL, INVOICENO = NULL WHERE INVBILLNO = @bill_no",
+                new SqlParameter("@bill_no", billNO ?? ""));
         }
 
         /// <summary>

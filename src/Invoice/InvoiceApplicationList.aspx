@@ -15,7 +15,6 @@
         <input type="button" id="btislock" runat="server" value="Delete" onclick="deleteApp()" />
         <input type="button" id="Button1" runat="server" value="Search" onclick="search()" />
         <input type="button" value="View" onclick="view()" />
-        <input type="button" value="Make out" onclick="makeOut()" />
         <input type="button" value="Post" onclick="post()" />
         <input type="button" value="Post by billno" onclick="postBillNo()" />
         <input type="button" value="Void" onclick="voidApp()" />
@@ -63,8 +62,6 @@
         if (get("InvoiceApplicationGridSource.aspx?handle=validateinvoiceapp") === "-1") alert("没有发票申请的权限");
         // The chosen application with its bills and fees.
         function view() { if (value("hid_id") !== "") window.open("InvoiceApplicationEdit.aspx?id=" + value("hid_id").split(",")[0]); }
-        // The chosen application made out as an invoice.
-        function makeOut() { if (value("hid_id") !== "") window.open("InvoiceMakeOutModify.aspx?handle=makeout&id=" + value("hid_id").split(",")[0]); }
         function deleteApp() {
             var req = new XMLHttpRequest();
             req.open("GET", "InvoiceApplicationGridSource.aspx?handle=deleteapply&appid=" + value("hid_id"), false);

@@ -13,7 +13,7 @@ namespace CalbeRo.Models
         public string GID { get; set; }
         /// <summary>申请单号：IV+年月+顺序号</summary>
         public string BillNO { get; set; }
-        /// <summary>状态：1 已提交申请，2 已开票（保存时2 表示从财务清单拿取）</summary>
+        /// <summary>状态：1 未提交，2 已提交（过账），3 已开出，4 已驳回（保存时2 表示从财务清单拿取）</summary>
         public int BillStatus { get; set; }
         /// <summary>结算客户</summary>
         public string CustomerName { get; set; }

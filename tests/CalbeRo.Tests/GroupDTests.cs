@@ -1030,7 +1030,7 @@ namespace CalbeRo.Tests
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT ORDERINVOICE FROM ch_fee WHERE GID = @p0", fee)));
         }
 
-        // Invoice/InvoiceMakeOutModify.aspx, opened from the invoice application list for an application
+        // Invoice/InvoiceMakeOutModify.aspx, opened from the invoice list's waiting applications for an application
         // (makeout): making it out makes the invoice; Invoice/InvoiceMakeOutEdit.aspx, opened from the
         // invoice list, shows it with its bill and fees
         [Fact]
@@ -1038,7 +1038,7 @@ namespace CalbeRo.Tests
         {
             var web = WebSession.Admin();
             string customer = WebSession.Unique("开票客户"), bsno = WebSession.Unique("BS"), fee = AddCustomerFee(bsno, customer, 1, 800), app = ApplyForInvoice(web, customer, fee);
-            Assert.Contains("InvoiceMakeOutModify.aspx?handle=makeout&id=", Open(web, "Invoice/InvoiceApplicationList.aspx"));
+            Assert.Contains("InvoiceMakeOutModify.aspx?handle=makeout&id=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
             string url = "Invoice/InvoiceMakeOutModify.aspx?handle=makeout&id=" + app, page = web.Get(url), invoiceno = WebSession.Unique("FP");
             Assert.Contains("id=\"txt_total\" type=\"text\" value=\"RMB 800.0000\"", page);
             Assert.Contains("feename:\"海运费\",currency:\"RMB\",doamount:\"800.0000\"", web.Data("Invoice/InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + app));
@@ -1046,7 +1046,7 @@ namespace CalbeRo.Tests
                 { "h_enter", "2" }, { "h_invoiceno", invoiceno }, { "txt_total", "RMB 800.0000" }, { "txt_remark", "开票" } }));
             string invoice = (string)WebSession.Scalar("SELECT GID FROM ch_fee_invoice WHERE INVOICENO = @p0 AND AMOUNT = 800 AND CUSTOMERNAME = @p1", invoiceno, customer);
             Assert.Equal(800m, Convert.ToDecimal(WebSession.Scalar("SELECT INVOICE FROM ch_fee WHERE GID = @p0 AND ORDERINVOICE = 800", fee)));
-            Assert.Equal(invoiceno, WebSession.Scalar("SELECT INVOICENO FROM ch_fee_invoiceapplication WHERE GID = @p0 AND BILLSTATUS = 2", app));
+            Assert.Equal(invoiceno, WebSession.Scalar("SELECT INVOICENO FROM ch_fee_invoiceapplication WHERE GID = @p0 AND BILLSTATUS = 3", app));
 
             Assert.Contains("InvoiceMakeOutEdit.aspx?id=", Open(web, "Invoice/InvoiceMakeOutList.aspx"));
             string shown = web.Get("Invoice/InvoiceMakeOutEdit.aspx?id=" + invoice);
