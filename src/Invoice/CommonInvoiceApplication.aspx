@@ -32,7 +32,7 @@
         <input type="button" value="Refresh" onclick="refreshOrders()" />
         <input type="button" value="Apply" onclick="apply()" />
         <div id="mygrid_container_order" runat="server"></div>
-        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
         <input type="button" value="Tick all fees of the bill" onclick="tickFees('check')" /> <input type="button" value="Untick its fees" onclick="tickFees('uncheck')" />
         <input type="button" value="Tick fee" onclick="tickFee('check')" /> <input type="button" value="Untick fee" onclick="tickFee('uncheck')" />
@@ -93,7 +93,12 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=app&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        // A new search drops what was ticked under the one before: the grid source's ticked fees (ordercachename)
+        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too.
+        function search() {
+            get(source("cacheorder") + "&op=uncheck", showTotals);
+            Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=app&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno");
+        }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }

@@ -33,10 +33,12 @@
         <input type="button" value="Choose all" onclick="choose('check')" />
         <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <div id="mygrid_container_order" runat="server"></div>
-        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
         <input type="button" value="Tick all fees of the bill" onclick="tickFees('check')" /> <input type="button" value="Untick its fees" onclick="tickFees('uncheck')" />
         <input type="button" value="Tick fee" onclick="tickFee('check')" /> <input type="button" value="Untick fee" onclick="tickFee('uncheck')" />
+        <label for="txt_cstl">amount to invoice of the chosen fee</label> <input type="text" id="txt_cstl" />
+        <input type="button" value="Change amount" onclick="changeFee()" />
         <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>CSTL</th><th>USTL</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_fee" />
         <div id="mygrid_container_fee" runat="server"></div>
@@ -90,11 +92,17 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        // A new search drops what was ticked under the one before: the grid source's ticked fees (ordercachename)
+        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too.
+        function search() {
+            choose("uncheck");
+            Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno");
+        }
         function choose(op) { get(source("cacheorder") + "&op=" + op, function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
-        // The chosen bill's fees; its fees, or the chosen fee, ticked into the caches; the totals of what is ticked come back.
+        // The chosen bill's fees; its fees, or the chosen fee, ticked into the caches; the chosen fee's
+        // amount to invoice changed there; the totals of what is ticked come back.
         function bsno() { return value("h_bsno").split(",")[0]; }
         function showTotals(text) { document.getElementById("totals").textContent = text; }
         document.getElementById("orders").onclick = function () {
@@ -104,6 +112,10 @@
         function tickFee(op) {
             var fee = value("hid_fee").split(",")[0];
             if (fee !== "") get(source("checkfee") + "&op=" + op + "&bsno=" + encodeURIComponent(bsno()) + "&feeid=" + fee, showTotals);
+        }
+        function changeFee() {
+            var fee = value("hid_fee").split(",")[0], amount = parseFloat(value("txt_cstl"));
+            if (fee !== "" && !isNaN(amount)) get(source("changefee") + "&bsno=" + encodeURIComponent(bsno()) + "&feeid=" + fee + "&cstl=" + amount + "&ustl=0", showTotals);
         }
         // Before making out (validatepost): one customer, no more lines than the invoice takes; fees in
         // another currency than the invoice's are asked about.

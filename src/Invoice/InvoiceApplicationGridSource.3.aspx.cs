@@ -319,9 +319,10 @@ namespace CalbeRo.Invoice
             }
 
 
-            if (addrow > 0)//用于修改，新增不调用
+            if (addrow > 0)//修改
             {
                 Session[tempCacheName] = dt_Fees;
+                jsonString = GetSumFeeJson(dt_Fees, 1, 1, false);
             }
             else //新增
             {

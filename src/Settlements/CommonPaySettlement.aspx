@@ -38,7 +38,7 @@
         <input type="button" value="Search" onclick="search()" />
         <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_order" runat="server"></div>
-        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_fee" runat="server"></div>
         <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>CTL</th><th>UCTL</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_fee" />

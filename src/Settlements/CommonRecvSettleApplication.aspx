@@ -32,7 +32,7 @@
         <div id="Div2" runat="server"></div>
         <label for="ddlOP">OP</label> <select id="ddlOP" runat="server"></select>
         <div id="mygrid_container_order" runat="server"></div>
-        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CUSTNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>MBLNO</th><th>CUSTNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
@@ -77,7 +77,12 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=recvsettleapp&bstype=0&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        // A new search drops what was ticked under the one before: the grid source's ticked fees (ordercachename)
+        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too.
+        function search() {
+            get(source("cacheorder") + "&op=uncheck", function (text) { document.getElementById("totals").textContent = text; });
+            Grid.load("orders", "SettlementGridSourceApp.aspx?handle=ordersearch&do=recvsettleapp&bstype=0&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno");
+        }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }

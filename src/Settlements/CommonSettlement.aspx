@@ -33,7 +33,7 @@
         <input type="button" value="Tick bill" onclick="tick('check')" /> <input type="button" value="Untick bill" onclick="tick('uncheck')" />
         <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_order" runat="server"></div>
-        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>VESSEL</th><th>VOYNO</th></tr></thead><tbody></tbody></table>
+        <table id="orders" border="1"><thead><tr><th></th><th>OPLBNAME</th><th>CUSTOMERNAME</th><th>CUSTNO</th><th>MBLNO</th><th>HBLNO</th><th>CUSTOMNO</th><th>CUSTOMNO2</th></tr></thead><tbody></tbody></table>
         <div id="totals"></div>
         <div id="mygrid_container_fee" runat="server"></div>
         <label for="ck_rmb">rmb</label> <input type="checkbox" id="ck_rmb" runat="server" />
@@ -64,8 +64,8 @@
         // received amounts to verify (h_verifycache), the customer's receivables for DoReceiveAmountVerify.aspx.
         function value(id) { return document.getElementById(id).value; }
         function setValue(id, v) { document.getElementById(id).value = v; }
-        var verify = value("h_verifycache") !== "", kind = verify ? "recvsettle" : "paysettle", name = "settle" + new Date().getTime();
-        setValue("h_ordercache", name + "o"); setValue("h_bsnocache", name + "b"); setValue("h_totalcache", name + "t"); setValue("h_postsession", name + "p");
+        var verify = value("h_verifycache") !== "", kind = verify ? "recvsettle" : "paysettle", cache = "settle" + new Date().getTime();
+        setValue("h_ordercache", cache + "o"); setValue("h_bsnocache", cache + "b"); setValue("h_totalcache", cache + "t"); setValue("h_postsession", cache + "p");
         function searchJson() { return Combo.feeSearch(value("sel_customer") || value("h_customer"), value("txt_bno")); }
         function source(handle) {
             return "SettlementGridSource.aspx?do=" + kind + "&handle=" + handle + "&ordercachename=" + value("h_ordercache") + "&bsnocachename=" + value("h_bsnocache")
@@ -77,7 +77,12 @@
             req.onreadystatechange = function () { if (req.readyState === 4) done(req.responseText.split("<!DOCTYPE")[0]); };
             req.send(null);
         }
-        function search() { Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=" + kind + "&search=" + encodeURIComponent(searchJson()), "h_bsno"); }
+        // A new search drops what was ticked under the one before: the grid source's ticked fees (ordercachename)
+        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too.
+        function search() {
+            get(source("cacheorder") + "&op=uncheck", function (text) { document.getElementById("totals").textContent = text; });
+            Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=" + kind + "&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno");
+        }
         function chooseAll() { get(source("cacheorder") + "&op=check", function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.
         function tick(op) { get(source("checkorder") + "&op=" + op + "&bsno=" + encodeURIComponent(value("h_bsno")), function (text) { document.getElementById("totals").textContent = text; }); }
