@@ -27,11 +27,15 @@ GO
 
 -- VW_Settlement: the business bills that fees are settled on, one row a bill of every kind
 -- (sea export and import, air export and import, bulk, railway, other, and the customs applications,
--- 报关业务, as the settlement pickers' kind 11 names them), with the columns that its
+-- 报关业务, as the settlement pickers' kind 11 names them; the warehouse in-lots (wms, 仓储入库), out
+-- bills (wms_out, 仓储出库) and storage fee bills (wms_fee, 仓储费) and the truck dispatches
+-- (tValreRelPcHead, 陆运派车), whose locks and fee lists enter fees under their GID, as kinds 6-9
+-- name them; the truck business bills, 陆运托运, carry no fees and are not here), with the columns that its
 -- callers read: the bill's number, kind (OPLBNAME), customer, blno's, voyage, ports, the staff
 -- that the rights checks match (INPUTBY, OP, SALE, DOC, CUSTSERVICE), company and period, and the
 -- bill's table (OPLB: op_seae, op_zenmerio ..., as V_OP_BILL names it), its contract (CONTRACTNO, which a
--- goods transfer's receipt takes) and when it was entered.
+-- goods transfer's receipt takes) and when it was entered. A warehouse bill's INPUTBY is who entered it, its
+-- CUSTNO its own number (WMSNO, the out bill's BSNO, the dispatch's BillNo).
 -- A column a kind of bill lacks is NULL there.
 CREATE VIEW [dbo].[VW_Settlement] AS
     SELECT BSNO, CAST(N'海运出口' AS nvarchar(200)) AS OPLBNAME, CUSTOMERNAME, CUSTNO, MBLNO, HBLNO, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, INPUTBY, OP, SALE, DOC, CUSTSERVICE, CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, ACCDATE, BSDATE, BSSTATUS, FEESTATUS, REMARK, CAST('op_seae' AS nvarchar(200)) AS OPLB, CONTRACTNO, CREATETIME
@@ -57,6 +61,18 @@ CREATE VIEW [dbo].[VW_Settlement] AS
     UNION ALL
     SELECT BSNO, CAST(N'报关业务' AS nvarchar(200)) AS OPLBNAME, CUSTOMERNAME, CUSTNO, MBLNO, HBLNO, VESSEL, VOYNO, ETD, ETA, PORTLOAD, PORTDISCHARGE, INPUTBY, OP, SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, ACCDATE, BSDATE, BSSTATUS, FEESTATUS, REMARK, CAST('op_apply' AS nvarchar(200)) AS OPLB, CONTRACTNO, CREATETIME
     FROM op_apply
+    UNION ALL
+    SELECT GID AS BSNO, CAST(N'仓储入库' AS nvarchar(200)) AS OPLBNAME, CUSTOMERNAME, WMSNO AS CUSTNO, BLNO AS MBLNO, CAST(NULL AS nvarchar(200)) AS HBLNO, CAST(NULL AS nvarchar(200)) AS VESSEL, CAST(NULL AS nvarchar(200)) AS VOYNO, CAST(NULL AS datetime) AS ETD, CAST(NULL AS datetime) AS ETA, CAST(NULL AS nvarchar(200)) AS PORTLOAD, CAST(NULL AS nvarchar(200)) AS PORTDISCHARGE, (SELECT TOP 1 SHOWNAME FROM [user] WHERE GID = wms.CREATEUSER) AS INPUTBY, WMSOP AS OP, CAST(NULL AS nvarchar(200)) AS SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, CAST(NULL AS varchar(20)) AS ACCDATE, WMSDATE AS BSDATE, CAST(NULL AS bit) AS BSSTATUS, CAST(NULL AS bit) AS FEESTATUS, REMARK, CAST('wms' AS nvarchar(200)) AS OPLB, CONTRACTNO, CREATETIME
+    FROM wms
+    UNION ALL
+    SELECT GID AS BSNO, CAST(N'仓储出库' AS nvarchar(200)) AS OPLBNAME, CUSTOMERNAME, BSNO AS CUSTNO, MBLNO, CAST(NULL AS nvarchar(200)) AS HBLNO, CAST(NULL AS nvarchar(200)) AS VESSEL, CAST(NULL AS nvarchar(200)) AS VOYNO, CAST(NULL AS datetime) AS ETD, CAST(NULL AS datetime) AS ETA, CAST(NULL AS nvarchar(200)) AS PORTLOAD, CAST(NULL AS nvarchar(200)) AS PORTDISCHARGE, (SELECT TOP 1 SHOWNAME FROM [user] WHERE GID = wms_out.CREATEUSER) AS INPUTBY, WMSOP AS OP, CAST(NULL AS nvarchar(200)) AS SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CORPID, CAST(NULL AS varchar(20)) AS ACCDATE, DODATE AS BSDATE, CAST(NULL AS bit) AS BSSTATUS, CAST(NULL AS bit) AS FEESTATUS, REMARK, CAST('wms_out' AS nvarchar(200)) AS OPLB, CAST(NULL AS nvarchar(200)) AS CONTRACTNO, CREATETIME
+    FROM wms_out
+    UNION ALL
+    SELECT GID AS BSNO, CAST(N'仓储费' AS nvarchar(200)) AS OPLBNAME, CLIENTNAME AS CUSTOMERNAME, CAST(NULL AS nvarchar(200)) AS CUSTNO, CAST(NULL AS nvarchar(200)) AS MBLNO, CAST(NULL AS nvarchar(200)) AS HBLNO, CAST(NULL AS nvarchar(200)) AS VESSEL, CAST(NULL AS nvarchar(200)) AS VOYNO, CAST(NULL AS datetime) AS ETD, CAST(NULL AS datetime) AS ETA, CAST(NULL AS nvarchar(200)) AS PORTLOAD, CAST(NULL AS nvarchar(200)) AS PORTDISCHARGE, (SELECT TOP 1 SHOWNAME FROM [user] WHERE GID = wms_fee.CREATEUSER) AS INPUTBY, CAST(NULL AS nvarchar(200)) AS OP, CAST(NULL AS nvarchar(200)) AS SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CAST(NULL AS nvarchar(200)) AS CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CAST(NULL AS nvarchar(200)) AS CORPID, CAST(NULL AS varchar(20)) AS ACCDATE, CAST(NULL AS datetime) AS BSDATE, CAST(NULL AS bit) AS BSSTATUS, CAST(NULL AS bit) AS FEESTATUS, REMARK, CAST('wms_fee' AS nvarchar(200)) AS OPLB, CAST(NULL AS nvarchar(200)) AS CONTRACTNO, CREATETIME
+    FROM wms_fee
+    UNION ALL
+    SELECT gId AS BSNO, CAST(N'陆运派车' AS nvarchar(200)) AS OPLBNAME, CustomerName AS CUSTOMERNAME, BillNo AS CUSTNO, MblNo AS MBLNO, CAST(NULL AS nvarchar(200)) AS HBLNO, VoyVeg AS VESSEL, CAST(NULL AS nvarchar(200)) AS VOYNO, EtDate AS ETD, CAST(NULL AS datetime) AS ETA, CAST(NULL AS nvarchar(200)) AS PORTLOAD, CAST(NULL AS nvarchar(200)) AS PORTDISCHARGE, UserName AS INPUTBY, CAST(NULL AS nvarchar(200)) AS OP, CAST(NULL AS nvarchar(200)) AS SALE, CAST(NULL AS nvarchar(200)) AS DOC, CAST(NULL AS nvarchar(200)) AS CUSTSERVICE, CAST(NULL AS nvarchar(200)) AS CUSTOMNO, CAST(NULL AS nvarchar(200)) AS CUSTOMNO2, CAST(NULL AS nvarchar(200)) AS CORPID, ACCDATE, ExpDate AS BSDATE, CAST(NULL AS bit) AS BSSTATUS, CAST(NULL AS bit) AS FEESTATUS, Remark AS REMARK, CAST('tmswlpchead' AS nvarchar(200)) AS OPLB, CAST(NULL AS nvarchar(200)) AS CONTRACTNO, LrDate AS CREATETIME
+    FROM tValreRelPcHead
 GO
 
 -- V_OP_BILL: the business bills with their particulars, one row a bill of the same kinds as

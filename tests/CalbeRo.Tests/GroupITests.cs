@@ -707,7 +707,7 @@ namespace CalbeRo.Tests
             var job = new MvcJob("MvcShipping/MsRptChInvTotal");
             string bsno = BillWithFees(job, WebSession.Unique("VSL")), bill = WebSession.Unique("INV"), invno = WebSession.Unique("NO");
             string fee = Convert.ToString(WebSession.Scalar("SELECT GId FROM ch_fee WHERE BsNo=@p0 AND FeeType=1", bsno));
-            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICEMAKETIME, INVAMOUNT, CUSTOMERNAME) VALUES (@p0, @p1, @p2, '2024-05-20', 1500, N'报表客户')", Guid.NewGuid().ToString(), bill, invno);
+            WebSession.Execute("INSERT INTO ch_fee_invoice (GID, BILLNO, INVOICENO, INVOICEMAKETIME, INVAMOUNT, CUSTOMERNAME, INVOICETYPE) VALUES (@p0, @p1, @p2, '2024-05-20', 1500, N'报表客户', 2)", Guid.NewGuid().ToString(), bill, invno);
             WebSession.Execute("INSERT INTO ch_fee_do (Gid, BILLNO, bsno, feeid, customername, ORIGCURRENCY, ORIGAMOUNT, CURRENCY, AMOUNT, CATEGORY) VALUES (@p0, @p1, @p2, @p3, N'报表客户', 'RMB', 1500, 'RMB', 1500, 3)",
                 Guid.NewGuid().ToString(), bill, bsno, fee);
             string rows = job.Call("BsListData", "start", "0", "limit", "20", "condition", "B.BSNO='" + bsno + "'", "sort", "", "printstr", "");
