@@ -710,7 +710,7 @@ namespace CalbeRo.EntityDA
                         //业务流水号
                         strSql = "SELECT top 1 ASSOCIATEDNO FROM wms WHERE GID = @GID";
                         objBSNO = SqlHelper.ExecuteScalar(myTrans, CommandType.Text, strSql, new SqlParameter[] { new SqlParameter("@GID", strsgids[i].ToString().Trim()) });
-                        if (objBSNO == null) strBsno = strsgids[i].ToString().Trim();
+                        if (objBSNO == null || objBSNO.ToString().Trim() == "") strBsno = strsgids[i].ToString().Trim();
                         else strBsno = objBSNO.ToString().Trim();
 
                         flagsave = 0;

@@ -32,7 +32,9 @@
             return req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "");
         }
         // The invoices a page of 30 at a time, with their count; below, the posted applications waiting to be made out.
+        // A reloaded list shows no row chosen, so it holds none (Void and Delete act on a chosen row only).
         function search() {
+            document.getElementById("hid_id").value = document.getElementById("hid_app").value = "";
             var s = JSON.stringify({ no: document.getElementById("txt_no").value, cus: document.getElementById("txt_cus").value });
             Grid.load("grid", "InvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=" + (parseInt(document.getElementById("txt_page").value, 10) || 1) + "&show_page=30&search=" + encodeURIComponent(s), "hid_id");
             document.getElementById("records").textContent = get("InvoiceApplicationGridSource.aspx?handle=makeoutlistpage&search=" + encodeURIComponent(s)) + " records";
