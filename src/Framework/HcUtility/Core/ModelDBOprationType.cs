@@ -52,7 +52,6 @@ namespace HcUtility.Core
         update = Update,
         UPDATE = Update,
         UPDATE_ONLY = Update,
-        Modified = Update,
         OModified = Update,
         QueryAndUpdate = Update,
         Update_Where = Update,
@@ -144,6 +143,8 @@ namespace HcUtility.Core
         View = All,
         ModelMode_Insert = All,
         ModelMode_Update = All,
+        // written when the row is added and when it is updated (ValreRelPcHead's enterer, LrDate, yard names, statuses)
+        Modified = All,
 
         /// <summary>Every statement; a key still empty when its row is added takes the current time, as a double.</summary>
         CurrentTime_Double = All | 32,
