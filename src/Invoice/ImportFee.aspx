@@ -93,10 +93,13 @@
             req.send(null);
         }
         // A new search drops what was ticked under the one before: the grid source's ticked fees (ordercachename)
-        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too.
+        // and, as Clear the choice does (cacheorder uncheck), its ticked bills too; the bill and fee chosen
+        // before go, when it is sent and again when its list comes (a row of the list before may have been clicked meanwhile).
         function search() {
             choose("uncheck");
-            Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno");
+            var none = function () { Grid.fill("fees", []); setValue("h_bsno", ""); setValue("hid_fee", ""); };
+            none();
+            Grid.load("orders", "InvoiceApplicationGridSource.aspx?handle=ordersearch&do=import&ordercachename=" + value("h_ordercache") + "&search=" + encodeURIComponent(searchJson()), "h_bsno", none);
         }
         function choose(op) { get(source("cacheorder") + "&op=" + op, function (text) { document.getElementById("totals").textContent = text; }); }
         // The chosen bill (h_bsno) ticked or unticked alone, as the grid's check box did.

@@ -40,8 +40,8 @@
                 showDirectFees();
             });
         }
-        // The invoice's fees: an application's (getinvoiceappmake) or a direct invoice's as added
-        // (getdirectfee); a direct fee chosen in the list is taken out again (deletefee).
+        // The invoice's fees: the imported ones as taken (getinvoiceapp), an application's (getinvoiceappmake) or a
+        // direct invoice's as added (getdirectfee); a direct fee chosen in the list is taken out again (deletefee).
         function showFees(url) {
             var req = new XMLHttpRequest();
             req.open("GET", url, false);
@@ -196,6 +196,8 @@
         // The invoice's currency (h_settlecurrency: RMB or USD) shown in sel_currency.
         if (value("h_settlecurrency") !== "") document.getElementById("sel_currency").options.add(new Option(value("h_settlecurrency"), value("h_settlecurrency")));
         showBanks();
+        if (value("h_handle") === "import") showFees("InvoiceModifyGridSource.aspx?handle=getinvoiceapp&settlectype=" + (value("h_currency") || "1") + "&cachename=" + value("h_cachename")
+            + "&rate=" + (((value("h_currency") || "1") === "1" ? value("h_usdtormb") : value("h_rmbtousd")) || "0"));
         if (value("h_handle") === "makeout") showFees("InvoiceModifyGridSource.aspx?handle=getinvoiceappmake&invoiceappid=" + value("h_invoiceappid"));
         if (value("h_handle") === "directmake" && value("h_cachename") !== "") showDirectFees();
     </script>

@@ -64,9 +64,12 @@
         Combo.customers("sel_customer");
         Combo.feeSelects();
         function value(id) { return document.getElementById(id).value; }
+        // A new search holds no bill or fee of the one before, when it is sent and again when its list comes.
         function search() {
             var s = Combo.feeSearch(value("sel_customer"), value("txt_bno"));
-            Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(s), "h_bsno");
+            var none = function () { Grid.fill("fees", []); document.getElementById("h_bsno").value = document.getElementById("hid_fee").value = ""; };
+            none();
+            Grid.load("orders", "SettlementGridSource.aspx?handle=ordersearch&do=paysettle&search=" + encodeURIComponent(s), "h_bsno", none);
         }
         document.getElementById("orders").onclick = function () {
             Grid.load("fees", "SettlementGridSource.aspx?handle=feelist&bsno=" + value("h_bsno").split(",")[0]
