@@ -34,6 +34,7 @@
         <div id="Div1" runat="server"></div>
         <label for="txt_chequenousd">chequenousd</label> <input type="text" id="txt_chequenousd" runat="server" />
         <div id="mygrid_container_paydo" runat="server"></div>
+        <table id="total" border="1"><thead><tr><th>收 RMB</th><th>收 USD</th><th>付 RMB</th><th>付 USD</th><th>合计 RMB</th><th>合计 USD</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Save" onclick="enter(1)" />
         <input type="button" id="btn_post" runat="server" value="Post" onclick="enter(2)" />
@@ -59,6 +60,9 @@
             document.getElementById("h_enter").value = step;
             document.getElementById("form1").submit();
         }
+        // What Post will store: the chosen fees' totals, which the code-behind puts into h_total.
+        var t = JSON.parse(document.getElementById("h_total").value).totals[0], tr = document.getElementById("total").tBodies[0].insertRow(-1);
+        [t.recvrmb, t.recvusd, t.payrmb, t.payusd, t.totalrmb, t.totalusd].forEach(function (v) { tr.insertCell(-1).textContent = v; });
     </script>
 </body>
 </html>

@@ -30,6 +30,7 @@
         <label for="txt_applyTime">applyTime</label> <input type="text" id="txt_applyTime" runat="server" />
         <label for="chequenumermark">chequenumermark</label> <asp:TextBox ID="chequenumermark" runat="server" />
         <div id="mygrid_container_payappdo" runat="server"></div>
+        <table id="total" border="1"><thead><tr><th>收 RMB</th><th>收 USD</th><th>付 RMB</th><th>付 USD</th><th>合计 RMB</th><th>合计 USD</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <input type="button" id="btn_enter" runat="server" value="Post" onclick="enter(2)" />
         <input type="hidden" id="h_billno" runat="server" />
@@ -51,6 +52,9 @@
             document.getElementById("h_enter").value = step;
             document.getElementById("form1").submit();
         }
+        // What Post will store: the chosen fees' totals, which the code-behind puts into h_total.
+        var t = JSON.parse(document.getElementById("h_total").value).totals[0], tr = document.getElementById("total").tBodies[0].insertRow(-1);
+        [t.recvrmb, t.recvusd, t.payrmb, t.payusd, t.totalrmb, t.totalusd].forEach(function (v) { tr.insertCell(-1).textContent = v; });
     </script>
 </body>
 </html>
