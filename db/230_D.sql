@@ -12,12 +12,25 @@
 -- dbo.F_JSDH: the settlements that a receivable application (ch_fee_recvapplication.BILLNO) went
 -- into, as the application list shows them: the settlement bill numbers, comma separated, that
 -- ch_fee_do_payapplication links to the application (BILLNO = settlement, PAYBILLNO =
--- application); '' when none.
+-- application), then those that ch_fee_settle_link links to it (SETTLEID = the settlement's GID,
+-- RELATIONSUBID = the application's, as the WebForms settlements of an application record it),
+-- deleted settlements left out; '' when none.
 CREATE FUNCTION [dbo].[F_JSDH] (@BILLNO nvarchar(200))
 RETURNS nvarchar(4000)
 AS
 BEGIN
-    RETURN dbo.GetStlByPayNo(@BILLNO)
+    DECLARE @Result nvarchar(4000)
+    DECLARE @StlNo nvarchar(200)
+    SET @Result = dbo.GetStlByPayNo(@BILLNO)
+    SELECT @StlNo = MIN(s.BILLNO) FROM ch_fee_settle_link l INNER JOIN ch_fee_settlement s ON s.GID = l.SETTLEID
+        WHERE l.RELATIONSUBID IN (SELECT GID FROM ch_fee_recvapplication WHERE BILLNO = @BILLNO) AND ISNULL(s.ISDELETE, 0) = 0
+    WHILE @StlNo IS NOT NULL
+    BEGIN
+        SET @Result = @Result + (CASE WHEN @Result = '' THEN '' ELSE ',' END) + @StlNo
+        SELECT @StlNo = MIN(s.BILLNO) FROM ch_fee_settle_link l INNER JOIN ch_fee_settlement s ON s.GID = l.SETTLEID
+            WHERE l.RELATIONSUBID IN (SELECT GID FROM ch_fee_recvapplication WHERE BILLNO = @BILLNO) AND ISNULL(s.ISDELETE, 0) = 0 AND s.BILLNO > @StlNo
+    END
+    RETURN @Result
 END
 GO
 

@@ -123,7 +123,7 @@ namespace CalbeRo.EntityDA
                     }
                     FeePayApplicationEntity app = new FeePayApplicationEntity();
                     app.GID = tempPayApplicationID;
-                    app.BillStatus = 1;
+                    app.BillStatus = 3;
                     app.CustomerName = run["CUSTOMERNAME"].ToString();
                     app.SettleType = FeePaySettleDA.ToInt(run["SETTLETYPE"]);
                     app.PayableTime = run["PAYABLETIME"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(run["PAYABLETIME"]);
@@ -135,7 +135,10 @@ namespace CalbeRo.EntityDA
                     app.Applicant = strUserID;
                     app.Remark = string.IsNullOrEmpty(tempRemark) ? run["REMARK"].ToString() : tempRemark;
                     app.CompanyID = tempCompanyID;
-                    InsertApplication(tran, app, FeePaySettleDA.GetRunFeeDos(tran, tempRunSettleID, tempCompanyID));
+                    IList<FeeDoEntity> feeDos = FeePaySettleDA.GetRunFeeDos(tran, tempRunSettleID, tempCompanyID);
+                    foreach (FeeDoEntity feeDo in feeDos)
+                        feeDo.Category = 4;
+                    InsertApplication(tran, app, feeDos);
                     FeePaySettleDA.DeleteRunSettle(tran, tempRunSettleID);
                     tran.Commit();
                     return 1;

@@ -158,7 +158,8 @@ namespace CalbeRo.EntityDA
 
         #region 结算步骤
         /// <summary>
-        /// 结算单：没有GID、单号时给新的（单号 公司BANKSHEAD+kind(收费DR、付费CR)+年月+四位顺序号，结算单列表按DR/CR读）
+        /// 结算单：没有GID、单号时给新的（单号 公司BANKSHEAD+kind(收费DR、付费CR)+年月+四位顺序号，结算单列表按DR/CR读）；
+        /// 币别CURR按财务结算列表读的写：只有人民币RMB，只有美元USD，两种都有为空
         /// </summary>
         internal static void InsertSettlement(SqlTransaction tran, FeeSettlementEntity settle, string strUserID, string tempCompanyID, string kind)
         {
@@ -175,6 +176,8 @@ namespace CalbeRo.EntityDA
             if (settle.BillDate == DateTime.MinValue)
                 settle.BillDate = DateTime.Now;
             EntityRowMapper.InsertColumns("ch_fee_settlement", settle, tran);
+            SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee_settlement SET CURR = @curr WHERE GID = @gid",
+                new SqlParameter("@curr", settle.AmountUSD == 0 ? "RMB" : settle.AmountRMB == 0 ? "USD" : ""), new SqlParameter("@gid", settle.GID));
         }
 
         internal static string NewSettleNO(SqlTransaction tran, string kind, string tempCompanyID)
@@ -205,7 +208,7 @@ namespace CalbeRo.EntityDA
         }
 
         /// <summary>
-        /// 按一张申请结算：申请的明细结算到结算单下，记关联，申请的结算金额和状态（结清4，部分5）
+        /// 按一张申请结算：申请的明细结算到结算单下，记关联（ch_fee_settle_link，收费申请列表的 F_JSDH 也读它），申请的结算金额和状态（结清4，部分5）
         /// </summary>
         internal static void SettleApplication(SqlTransaction tran, string table, FeeSettlementEntity settle, string appGID, string appBillNO, IList<FeeDoEntity> feeDos, string strUserID)
         {

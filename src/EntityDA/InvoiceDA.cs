@@ -314,7 +314,7 @@ namespace CalbeRo.EntityDA
                 Parm("@fee_name", feeDo.FeeName), Parm("@currency", feeDo.Currency), new SqlParameter("@amount", feeDo.OriginalFeeCSTL),
                 new SqlParameter("@do_amount", feeDo.DoAmount), new SqlParameter("@fee_type", feeDo.FeeType), new SqlParameter("@category", feeDo.Category),
                 new SqlParameter("@bill_status", feeDo.BillStatus), Parm("@remark", feeDo.Remark), Parm("@invoice_settle_no", feeDo.InvoiceSettleNO ?? ""),
-                new SqlParameter("@exchange_rate", feeDo.ExchangeRate), Parm("@orig_currency", feeDo.OrigCurrency),
+                new SqlParameter("@exchange_rate", feeDo.ExchangeRate), Parm("@orig_currency", string.IsNullOrEmpty(feeDo.OrigCurrency) ? feeDo.Currency : feeDo.OrigCurrency),
                 new SqlParameter("@orig_amount", feeDo.OriginalFeeCSTL), Parm("@company_id", feeDo.CompanyID));
         }
 

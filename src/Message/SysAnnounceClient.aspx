@@ -16,9 +16,9 @@
         <div id="count"></div>
         <input type="button" value="Read" onclick="read()" />
         <input type="button" value="Delete" onclick="call('deletemessage', '&rowId=' + document.getElementById('h_messageid').value); search();" />
-        <input type="button" value="Newer" onclick="step(-1)" />
-        <input type="button" value="Older" onclick="step(1)" />
-        <label for="ck_scroll">Scroll</label> <input type="checkbox" id="ck_scroll" onclick="scroll(this.checked)" />
+        <input type="button" value="Newer" onclick="window.step(-1)" />
+        <input type="button" value="Older" onclick="window.step(1)" />
+        <label for="ck_scroll">Scroll</label> <input type="checkbox" id="ck_scroll" onclick="window.scroll(this.checked)" />
         <div id="shown"></div>
         <label for="tbDESCRIPTION">DESCRIPTION</label> <asp:TextBox ID="tbDESCRIPTION" runat="server" />
         <label for="tbANNOUNCECONTENT">ANNOUNCECONTENT</label> <asp:TextBox ID="tbANNOUNCECONTENT" runat="server" />

@@ -48,6 +48,9 @@ var Grid = {
 
     fill: function (tableId, rows, hiddenId) {
         var table = document.getElementById(tableId), body = table.tBodies[0] || table.appendChild(document.createElement("tbody"));
+        // Rows it had shown are replaced with none chosen, so their choice goes too; a first fill keeps
+        // what the code-behind put into hiddenId.
+        if (hiddenId && body.rows.length) document.getElementById(hiddenId).value = "";
         while (body.rows.length) body.deleteRow(0);
         for (var i = 0; i < rows.length; i++) {
             var tr = body.insertRow(-1);

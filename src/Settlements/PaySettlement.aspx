@@ -43,6 +43,7 @@
             document.getElementById("records").textContent = req.responseText.split("<!DOCTYPE")[0].replace(/^\s+|\s+$/g, "") + " records";
         }
         function cancelSettle() {
+            if (value("hid_id") === "") return;
             var req = new XMLHttpRequest();
             req.open("GET", "RecvSettlementGridSource.aspx?handle=cancelpaysettle&paysettleid=" + value("hid_id"), false);
             req.send(null);

@@ -1150,11 +1150,21 @@ namespace SqlServerStandIn
                 if (tr.Alias != null ? string.Equals(tr.Alias.Value, targetName, StringComparison.OrdinalIgnoreCase)
                     : string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase)) { match = tr; break; }
             }
+            // SQL Server binds the target to the one reference to its table in FROM, aliased or not
+            if (match == null && top.Found.Count(tr => string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase)) == 1)
+                match = top.Found.First(tr => string.Equals(tr.SchemaObject.BaseIdentifier.Value, targetName, StringComparison.OrdinalIgnoreCase));
+            string real = match == null ? null : Quote(match.SchemaObject.BaseIdentifier.Value);
+            string alias = match == null ? null : Quote(match.Alias?.Value ?? match.SchemaObject.BaseIdentifier.Value);
+            if (match != null && from.TableReferences.Count == 1 && from.TableReferences[0] == match)
+            {
+                // FROM names only the target: UPDATE/DELETE t AS alias with no FROM (a second t would make t's columns ambiguous)
+                Hide(from);
+                ReplaceRange(target.FirstTokenIndex, target.LastTokenIndex, real + " AS " + alias);
+                return;
+            }
             if (delete) Force(from.FirstTokenIndex, "USING");
             from.Accept(this);
             if (match == null) { target.Accept(this); return; }
-            string real = Quote(match.SchemaObject.BaseIdentifier.Value);
-            string alias = Quote(match.Alias?.Value ?? match.SchemaObject.BaseIdentifier.Value);
             ReplaceRange(target.FirstTokenIndex, target.LastTokenIndex, real + " AS \"__t\"");
             if (where != null && where.SearchCondition != null)
             {
