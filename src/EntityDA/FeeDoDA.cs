@@ -605,6 +605,7 @@ namespace CalbeRo.EntityDA
                                                                        "@ADVANCE_MONEY)", tempSettleTimeFiled, tempSettleTimeSql);
 
                         SqlHelper.ExecuteNonQuery(tran, CommandType.Text, sql, parms);
+                        FeePaySettleDA.SetCurr(tran, feeSettlement);
                     }
 
                     tran.Commit();

@@ -158,8 +158,7 @@ namespace CalbeRo.EntityDA
 
         #region 结算步骤
         /// <summary>
-        /// 结算单：没有GID、单号时给新的（单号 公司BANKSHEAD+kind(收费DR、付费CR)+年月+四位顺序号，结算单列表按DR/CR读）；
-        /// 币别CURR按财务结算列表读的写：只有人民币RMB，只有美元USD，两种都有为空
+        /// 结算单：没有GID、单号时给新的（单号 公司BANKSHEAD+kind(收费DR、付费CR)+年月+四位顺序号，结算单列表按DR/CR读）；币别见 SetCurr
         /// </summary>
         internal static void InsertSettlement(SqlTransaction tran, FeeSettlementEntity settle, string strUserID, string tempCompanyID, string kind)
         {
@@ -176,6 +175,14 @@ namespace CalbeRo.EntityDA
             if (settle.BillDate == DateTime.MinValue)
                 settle.BillDate = DateTime.Now;
             EntityRowMapper.InsertColumns("ch_fee_settlement", settle, tran);
+            SetCurr(tran, settle);
+        }
+
+        /// <summary>
+        /// 结算单的币别CURR：只有人民币RMB，只有美元USD，两种都有为空（财务结算列表按它读美元金额）
+        /// </summary>
+        internal static void SetCurr(SqlTransaction tran, FeeSettlementEntity settle)
+        {
             SqlHelper.ExecuteNonQuery(tran, CommandType.Text, "UPDATE ch_fee_settlement SET CURR = @curr WHERE GID = @gid",
                 new SqlParameter("@curr", settle.AmountUSD == 0 ? "RMB" : settle.AmountRMB == 0 ? "USD" : ""), new SqlParameter("@gid", settle.GID));
         }

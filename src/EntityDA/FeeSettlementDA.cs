@@ -761,6 +761,12 @@ namespace CalbeRo.EntityDA
                             SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strJs, prams()); 
                         }
 
+                        // The fees get back the application amount (ORDERAMOUNT) that settling
+                        // the request's lines took from them (FeePaySettleDA.SettleFeeDo), so
+                        // they stay with the request and are not offered for a new one.
+                        sql = " UPDATE ch_fee SET ORDERAMOUNT = ISNULL(ch_fee.ORDERAMOUNT,0) + ch_fee_do.DOAMOUNT FROM ch_fee_do WHERE ch_fee.GID = ch_fee_do.FEEID AND ch_fee_do.BILLNO = @bill_no AND (ch_fee_do.ISDELETED is null or ch_fee_do.ISDELETED=0)";
+                        SqlHelper.ExecuteNonQuery(tran, CommandType.Text, sql, prams());
+
                         // Fee rows named '汇率损益' that this bill's active detail rows point to are
                         // deleted, not rolled back. This runs before the detail rows are flagged
                         // deleted below, because after that the subquery would find no rows.

@@ -21,7 +21,7 @@
         <input type="button" value="Settle" onclick="settle()" />
         <div id="mygrid_container_application" runat="server"></div>
         <table id="grid" border="1"><thead><tr><th></th><th>BILLNO</th><th>BILLSTATUS</th><th>CUSTOMERNAME</th><th>AMOUNTUSD</th><th>AMOUNTRMB</th><th>APPLICANT</th><th>APPLYTIME</th><th>SETTLEMENT</th><th>REMARK</th><th>OPLB</th></tr></thead><tbody></tbody></table>
-        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB settled</th><th>USD settled</th></tr></thead><tbody></tbody></table>
+        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB unsettled</th><th>USD unsettled</th></tr></thead><tbody></tbody></table>
         <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
         <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>DOAMOUNT</th><th>BALANCE</th></tr></thead><tbody></tbody></table>
         <input type="hidden" id="hid_id" /><input type="hidden" id="hid_bsno" />
@@ -41,7 +41,7 @@
             document.getElementById("h_searchJson").value = s;
             Grid.load("grid", "RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
         }
-        // The chosen application's amounts and what is settled of them (RecvAppAuditGridSource recvapptotal), its bills and their fees.
+        // The chosen application's amounts and what is unsettled of them (RecvAppAuditGridSource recvapptotal), its bills and their fees.
         function bills() {
             var total = ((Grid.parse(get("RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + value("hid_id").split(",")[0]))[0] || {}).total || [])[0];
             Grid.fill("total", total ? [{ id: total.id, data: [total.rmb, total.usd, total.rmbsettle, total.usdsettle] }] : []);

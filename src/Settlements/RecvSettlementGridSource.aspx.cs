@@ -844,7 +844,7 @@ namespace CalbeRo.Settlements
         {
             FeePaySettleApplicationDA feePaySettleApplicationDA = new FeePaySettleApplicationDA();
             DataTable dtTable;
-            string strSQL     = "SELECT GID,BILLNO,BILLSTATUS,CUSTOMERNAME,AMOUNTUSD,AMOUNTRMB,APPLICANT,APPLYTIME,REMARK FROM ch_fee_settlement ORDER BY BILLNO DESC ";
+            string strSQL     = "SELECT GID,BILLNO,BILLSTATUS,CUSTOMERNAME,AMOUNTUSD,AMOUNTRMB,APPLICANT,APPLYTIME,REMARK FROM ch_fee_payapplication ORDER BY BILLNO DESC ";
             dtTable = getStatusNameTableBillStatus(feePaySettleApplicationDA.GetDataSetBySql(strSQL).Tables[0]);
             StringBuilder str = new StringBuilder();
             str.Append("{");

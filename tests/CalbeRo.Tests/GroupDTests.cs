@@ -978,8 +978,8 @@ namespace CalbeRo.Tests
         }
 
         // Settlements/CommonPayApplicationSettlement.aspx, opened for a pay application (its number and
-        // id): settling it makes the settlement and settles the application's fees; the pay application
-        // list (Settlements/PaySettleApplication.aspx, whose source reads the settlements) then shows it
+        // id) by the pay application list's Settle (Settlements/PaySettleApplication.aspx): settling it
+        // makes the settlement and settles the application's fees; the list then shows it settled
         [Fact]
         public void APayApplicationIsSettledOnItsSettlementScreen()
         {
@@ -987,6 +987,7 @@ namespace CalbeRo.Tests
             string list = Open(web, "Settlements/PaySettleApplication.aspx");
             Assert.Contains("RecvSettlementGridSource.aspx?handle=paysettle", list);
             Assert.Contains("CommonPaySettleApplication.aspx?mod=", list);
+            Assert.Contains("CommonPayApplicationSettlement.aspx?id=", list);
             string billno = WebSession.Unique("PA"), bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, 300), gid = AddPayApplication(billno, bsno, fee, 300, 300);
             WebSession.Execute("UPDATE ch_fee_payapplication SET BILLSTATUS = 2, SETTLERMB = 0, RATE = 1, COMPANYID = 'C0000000-0000-0000-0000-000000000001' WHERE GID = @p0", gid);
             string url = "Settlements/CommonPayApplicationSettlement.aspx?id=" + gid + "&billno=" + billno, page = web.Get(url);
@@ -996,8 +997,8 @@ namespace CalbeRo.Tests
             web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_settle", "1" }, { "txt_customerName", "青岛船代" }, { "txt_applyTime", "2026-04-08 00:00:00" } });
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLERMB FROM ch_fee_payapplication WHERE GID = @p0 AND BILLSTATUS = 4", gid)));
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
-            string settlement = (string)WebSession.Scalar("SELECT GID FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300 AND BILLTYPE = 2", billno);
-            Assert.Contains("{id:\"" + settlement + "\",data:[\"0\",\"" + billno + "\",\"", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettle"));
+            Assert.NotNull(WebSession.Scalar("SELECT GID FROM ch_fee_settlement WHERE BILLNO = @p0 AND AMOUNTRMB = 300 AND BILLTYPE = 2", billno));
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"" + billno + "\",\"已结算\"", web.Data("Settlements/RecvSettlementGridSource.aspx?handle=paysettle"));
         }
 
         /// <summary>An invoice application made as Invoice/CommonInvoiceApplication.aspx and
