@@ -51,10 +51,13 @@ ALTER TABLE [dbo].[code_package] ALTER COLUMN [PKGS] nvarchar(200) NULL
 GO
 
 -- The settlement modes that the settlement mode grid starts from (it saves its rows against the
--- ones already there, and finds none in an empty table).
+-- ones already there, and finds none in an empty table), coded as the settlements' SETTLETYPE
+-- numbers them (1 现金, 2 支票, 3 电汇, 4 转账, 5 承兑汇票), which Account reads by STLCODE.
 INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000011', '01', N'现金', '')
-INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000012', '02', N'电汇', '')
-INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000013', '03', N'支票', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000012', '02', N'支票', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000013', '03', N'电汇', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000014', '04', N'转账', '')
+INSERT INTO code_stlmode (GID, STLCODE, STLNAME, FINANCESOFTCODE) VALUES ('B0000000-0000-0000-0210-000000000015', '05', N'承兑汇票', '')
 GO
 
 -- A template fee's UNIT is the charging unit's name (TEU, 单票...), as both the WebForms and the

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientContactInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -40,7 +41,7 @@
         <label for="tbAREMARK1">AREMARK1</label> <asp:TextBox ID="tbAREMARK1" runat="server" />
         <label for="tbAREMARK2">AREMARK2</label> <asp:TextBox ID="tbAREMARK2" runat="server" />
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
-        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" style="display:none" />
         <input type="hidden" id="hdGid" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />

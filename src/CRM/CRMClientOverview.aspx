@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CRMClientOverview</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // the client's contacts, visits, questions and quotations: a double click opens one, Add a new one for this client
         function client() { return document.getElementById("hdGid").value; }

@@ -48,12 +48,12 @@
         <label for="tbETD">ETD</label> <asp:TextBox ID="tbETD" runat="server" />
         <label for="lbWEEK">WEEK</label> <input type="text" id="lbWEEK" runat="server" />
         <label for="tbREMARK">REMARK</label> <asp:TextBox ID="tbREMARK" runat="server" />
-        <div id="btn_recvadd" runat="server"></div>
-        <div id="btn_recvsave" runat="server"></div>
-        <div id="btn_recvdel" runat="server"></div>
+        <div id="btn_recvadd" runat="server"><input type="button" id="btRecvRow" value="海运费及附加费 +" onclick="Grid.addRow('recvGrid', feeNames);" /></div>
+        <div id="btn_recvsave" runat="server"><input type="submit" id="btSave" value="保存" onclick="return saveFees();" /></div>
+        <div id="btn_recvdel" runat="server"><input type="button" id="btFeeDel" value="删除费用" onclick="delFee();" /></div>
         <div id="btn_recvrefresh" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
-        <div id="btn_payadd" runat="server"></div>
+        <div id="btn_payadd" runat="server"><input type="button" id="btPayRow" value="人民币费用 +" onclick="Grid.addRow('payGrid', payNames);" /></div>
         <div id="btn_paysave" runat="server"></div>
         <div id="btn_paydel" runat="server"></div>
         <div id="btn_payrefresh" runat="server"></div>
@@ -88,11 +88,7 @@
         <input type="hidden" id="hdCLIENTGID" runat="server" />
         <input type="hidden" id="hdISCLIENTGID" runat="server" />
         <table id="recvGrid" border="1"><tbody></tbody></table>
-        <input type="button" id="btRecvRow" value="海运费及附加费 +" onclick="Grid.addRow('recvGrid', feeNames);" />
         <table id="payGrid" border="1"><tbody></tbody></table>
-        <input type="button" id="btPayRow" value="人民币费用 +" onclick="Grid.addRow('payGrid', payNames);" />
-        <input type="button" id="btFeeDel" value="删除费用" onclick="delFee();" />
-        <input type="submit" id="btSave" value="保存" onclick="return saveFees();" />
     </form>
     <script type="text/javascript">
         // the RMB rows have no carrier: 5 cells (the grid source's type=2)

@@ -48,7 +48,7 @@
         <input type="hidden" id="hd_comboSHORTNAME" runat="server" />
         <input type="hidden" id="hd_comboCONTACTNAME" runat="server" />
         <input type="hidden" id="hd_comboSALE" runat="server" />
-        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" style="display:none" />
     </form>
 </body>
 </html>

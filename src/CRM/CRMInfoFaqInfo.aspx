@@ -63,7 +63,7 @@
         <input type="hidden" id="hd_comboPORTLOAD" runat="server" />
         <input type="hidden" id="hd_comboPORTDISCHARGE" runat="server" />
         <input type="hidden" id="hd_comboFAQREPLYMAN" runat="server" />
-        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" />
+        <asp:ImageButton ID="btnEnter" runat="server" OnClick="btnEnter_Click" AlternateText="Enter" style="display:none" />
     </form>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SysAnnounceInfo</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // Save: Page_Load saves the form when hdEnter is set
         function enter() { document.getElementById("hdEnter").value = "1"; }
@@ -17,7 +18,7 @@
         <asp:ImageButton ID="ibAdd" runat="server" OnClick="ibAdd_Click" AlternateText="Add" />
         <div id="divibFullAdd" runat="server"></div>
         <asp:ImageButton ID="ibFullAdd" runat="server" OnClick="ibFullAdd_Click" AlternateText="FullAdd" />
-        <div id="divibEnter" runat="server"></div>
+        <div id="divibEnter" runat="server"><input type="submit" value="Save" onclick="enter()" /></div>
         <div id="divibDel" runat="server"></div>
         <asp:ImageButton ID="ibDel" runat="server" OnClick="ibDel_Click" AlternateText="Del" />
         <img id="imgFresh" runat="server" alt="Fresh" onclick="location.href = location.href;" />
@@ -50,7 +51,6 @@
         <input type="hidden" id="hd_comboVIA" runat="server" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdLANE" runat="server" />
-        <input type="submit" value="Save" onclick="enter()" />
     </form>
 </body>
 </html>

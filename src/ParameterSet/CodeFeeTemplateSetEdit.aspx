@@ -23,13 +23,10 @@
         <div id="dvRemark" runat="server"></div>
         <label for="txt_remark">remark</label> <input type="text" id="txt_remark" runat="server" />
         <input type="button" id="btn_update" runat="server" value="Save" onclick="saveTemplate()" />
-        <div id="dvAf" runat="server"></div>
-        <div id="dvStl" runat="server"></div>
-        <div id="dvDf" runat="server"></div>
+        <div id="dvAf" runat="server"><input type="button" value="Add fee" onclick="addFee()" /></div>
+        <div id="dvStl" runat="server"><input type="button" value="Save fees" onclick="saveFees()" /></div>
+        <div id="dvDf" runat="server"><input type="button" value="Delete fee" onclick="deleteFee()" /></div>
         <div id="dvRfl" runat="server"></div>
-        <input type="button" value="Add fee" onclick="addFee()" />
-        <input type="button" value="Save fees" onclick="saveFees()" />
-        <input type="button" value="Delete fee" onclick="deleteFee()" />
         <table id="grid" border="1"><thead><tr><th></th><th>FEENAME</th><th>CLIENT</th><th>CUSTOMERNAME</th><th>UNIT</th><th>UNITPRICE</th><th>CURRENCY</th><th>EXCHANGERATE</th><th>REMARK</th><th>SORT</th></tr></thead><tbody></tbody></table>
         <div id="mygrid_container_fee" runat="server"></div>
         <input type="hidden" id="h_templateid" runat="server" />

@@ -14,7 +14,7 @@
         <input type="button" value="Search" onclick="search()" />
         <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length && confirm('删除选中的运价？')) document.getElementById('btDel').click()" />
         <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
-        <div id="divexcel" runat="server"></div>
+        <div id="divexcel" runat="server"><asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" /></div>
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btLOCKFLAG0" runat="server" href="javascript:lock(0)">解锁选中</a>
         <a id="btLOCKFLAG1" runat="server" href="javascript:lock(1)">锁定选中</a>
@@ -45,8 +45,7 @@
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
         <input type="hidden" id="hdCompanyid" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" style="display:none" />
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">

@@ -6,6 +6,12 @@
 //   document.getElementById("recvContainer").value = JSON.stringify(Grid.json("tbGrid", ["GID", "NAME"]));
 // A selected row is shown as selected (the only style these pages add).
 document.head.appendChild(document.createElement("style")).textContent = "tr.selected { background: #cce5ff; }";
+// A control that the code-behind disables (Disabled = true on a div, img or span, which a browser doesn't
+// stop) takes no click, nor does what it holds; controls left enabled act as they did.
+document.addEventListener("click", function (e) {
+    for (var el = e.target; el && el.hasAttribute; el = el.parentNode)
+        if (el.hasAttribute("disabled")) { e.preventDefault(); e.stopImmediatePropagation(); return; }
+}, true);
 var Grid = {
     // What a grid source wrote ahead of its page's own markup, trimmed.
     head: function (text) {

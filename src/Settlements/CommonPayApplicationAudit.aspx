@@ -29,7 +29,7 @@
         <div id="divCHEQUENUMREMARK" runat="server"></div>
         <label for="txt_CHEQUENUMREMARK">CHEQUENUMREMARK</label> <input type="text" id="txt_CHEQUENUMREMARK" runat="server" />
         <div id="mygrid_container_total" runat="server"></div>
-        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB settled</th><th>USD settled</th></tr></thead><tbody></tbody></table>
+        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB unsettled</th><th>USD unsettled</th></tr></thead><tbody></tbody></table>
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
@@ -57,7 +57,7 @@
         // Passes this user's audit step of the application: the code-behind does it when h_audit is 1.
         // The application's bills, and the fees of the bill clicked that the application holds (payauditfeelist).
         var billno = document.getElementById("h_billno").value;
-        // The application's amounts and what is settled of them (PayAppAuditGridSource payapptotal).
+        // The application's amounts and what is unsettled of them (PayAppAuditGridSource payapptotal).
         var total = new XMLHttpRequest();
         total.open("GET", "PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + document.getElementById("h_id").value, false);
         total.send(null);

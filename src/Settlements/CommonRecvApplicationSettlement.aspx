@@ -4,6 +4,7 @@
 <head runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>CommonRecvApplicationSettlement</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -19,7 +20,7 @@
         <div id="dvCustomerName" runat="server"></div>
         <label for="txt_customerName">customerName</label> <input type="text" id="txt_customerName" runat="server" />
         <div id="dvSettleType" runat="server"></div>
-        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"></select>
+        <label for="sel_settlemode">settlemode</label> <select id="sel_settlemode" runat="server"><option value="1">现金</option><option value="2">发票</option><option value="3">电汇</option><option value="4">转账</option><option value="5">承兑汇票</option></select>
         <div id="dvPayableTime" runat="server"></div>
         <label for="txt_payableDate">payableDate</label> <input type="text" id="txt_payableDate" runat="server" />
         <div id="dvChequePayable" runat="server"></div>
@@ -28,6 +29,10 @@
         <label for="txt_remark">remark</label> <textarea id="txt_remark" runat="server"></textarea>
         <div id="mygrid_container_order" runat="server"></div>
         <div id="mygrid_container_fee" runat="server"></div>
+        <table id="total" border="1"><thead><tr><th>RMB</th><th>USD</th><th>RMB unsettled</th><th>USD unsettled</th></tr></thead><tbody></tbody></table>
+        <table id="bills" border="1"><thead><tr><th></th><th>CUSTOMERNAME</th><th>MBLNO</th><th>HBLNO</th></tr></thead><tbody></tbody></table>
+        <table id="fees" border="1"><thead><tr><th></th><th>FEETYPE</th><th>CUSTOMERNAME</th><th>FEENAME</th><th>CURRENCY</th><th>AMOUNT</th><th>DOAMOUNT</th><th>BALANCE</th></tr></thead><tbody></tbody></table>
+        <input type="hidden" id="hid_bsno" />
         <input type="hidden" id="h_bsno" runat="server" />
         <input type="hidden" id="h_customer" runat="server" />
         <input type="hidden" id="h_vessel" runat="server" />
@@ -45,6 +50,21 @@
         <input type="hidden" id="h_settle" runat="server" />
     </form>
     <script type="text/javascript">
+        // The application's amounts and what is unsettled of them (RecvAppAuditGridSource recvapptotal), its bills,
+        // and the fees of the bill clicked, as 收费申请's Bills shows them.
+        var billno = document.getElementById("h_billno").value;
+        var total = new XMLHttpRequest();
+        total.open("GET", "RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + document.getElementById("h_id").value, false);
+        total.send(null);
+        var t = ((Grid.parse(total.responseText)[0] || {}).total || [])[0];
+        if (t) Grid.fill("total", [{ id: t.id, data: [t.rmb, t.usd, t.rmbsettle, t.usdsettle] }]);
+        Grid.load("bills", "RecvSettleApplicationGridSource.aspx?handle=recvapporderlist&billno=" + encodeURIComponent(billno), "hid_bsno");
+        document.getElementById("bills").onclick = function () {
+            setTimeout(function () {
+                Grid.load("fees", "RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + encodeURIComponent(billno)
+                    + "&bsno=" + encodeURIComponent(document.getElementById("hid_bsno").value));
+            }, 0);
+        };
         // Settles the application: the code-behind settles it when h_settle is 1.
         function settle() {
             document.getElementById("h_settle").value = "1";

@@ -6,9 +6,10 @@
     <title>DoSettlement</title>
     <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
-        // What the code-behind calls after a settlement: the opener's list reloads; the voucher of the
+        // What the code-behind calls after a settlement: the opener's list opens again (by its address: the
+        // opener is the page that 费用结算's post returned, which a reload would post again); the voucher of the
         // settlement is made on the voucher page (cw_design's ISSETTLEMENTSOPEN).
-        function refresh() { if (window.opener) window.opener.location.reload(); }
+        function refresh() { if (window.opener) window.opener.location.href = window.opener.location.href; }
         function cwvouchersadd(gids) { window.open("../CW/CwVouchersAddDo.aspx?gids=" + gids); }
     </script>
 </head>

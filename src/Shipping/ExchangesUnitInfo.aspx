@@ -97,8 +97,8 @@
         <input type="hidden" id="hdhandle" runat="server" />
         <input type="hidden" id="hdRises" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
-        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
+        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" style="display:none" />
+        <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" style="display:none" />
     </form>
     <script type="text/javascript">
         // the code, short name and description are saved from the hidden fields that the code-behind reads

@@ -4,6 +4,7 @@
 <head id="Head1" runat="server">
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>SeaExportInfoBlissueSurPutSingle</title>
+    <script type="text/javascript" src="../Scripts/grid.js"></script>
     <script type="text/javascript">
         // after a save: the list that opened this form shows it, and the form reopens the line for editing
         function reloadParent(bsno, id) {

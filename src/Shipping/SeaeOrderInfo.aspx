@@ -58,8 +58,7 @@
         <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
         <div id="divbtAudit" runat="server"></div>
         <asp:Button ID="btAudit" runat="server" OnClick="btAudit_Click" Text="Audit" />
-        <div id="divbtRejected" runat="server"></div>
-        <input type="button" id="btRejected" runat="server" value="Rejected" onclick="window.open('SeaeOrderInfoRejected.aspx?ORDNO=' + v('hdGid'));" />
+        <div id="divbtRejected" runat="server"><input type="button" id="btRejected" runat="server" value="Rejected" onclick="window.open('SeaeOrderInfoRejected.aspx?ORDNO=' + v('hdGid'));" /></div>
         <asp:Label ID="Label1" runat="server" />
         <asp:Label ID="lbORSTATUS" runat="server" />
         <asp:Label ID="lbCUSTOMERNAME" runat="server" />

@@ -136,17 +136,14 @@
         <label for="tbApproveNo">ApproveNo</label> <asp:TextBox ID="tbApproveNo" runat="server" />
         <asp:Label ID="Label36" runat="server" />
         <label for="ddlTRUCKER">TRUCKER</label> <select id="ddlTRUCKER" runat="server"></select>
-        <div id="divadd" runat="server"></div>
+        <div id="divadd" runat="server"><input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames).onclick = choose" /></div>
         <div id="divsave" runat="server"></div>
-        <div id="divdel" runat="server"></div>
-        <div id="divrollback" runat="server"></div>
+        <div id="divdel" runat="server"><input type="button" value="Delete container" onclick="deleteContainer()" /></div>
+        <div id="divrollback" runat="server"><input type="button" value="Recover container" onclick="recoverContainer()" /></div>
         <div id="divrefresh" runat="server"></div>
         <div id="divctn" runat="server"></div>
         <div id="mygrid_container_recv" runat="server"></div>
         <table id="ctn" border="1"><thead><tr><th>CTNALL</th><th>CTNNUM</th><th>CNTRNO</th><th>SEALNO</th><th>PKGS</th><th>KINDPKGS</th><th>KGS</th><th>TAREWEIGHT</th><th>CBM</th><th>REMARK</th></tr></thead><tbody></tbody></table>
-        <input type="button" value="Add container" onclick="Grid.addRow('ctn', ctnNames).onclick = choose" />
-        <input type="button" value="Delete container" onclick="deleteContainer()" />
-        <input type="button" value="Recover container" onclick="recoverContainer()" />
         <table id="recv" border="1"><caption>receivable</caption><tbody></tbody></table>
         <table id="pay" border="1"><caption>payable</caption><tbody></tbody></table>
         <a href="javascript:openTab('ImportReceiptList.aspx')">Receipts</a> <a href="javascript:openTab('SeaImportInfoBusiness.aspx')">Letters</a>
