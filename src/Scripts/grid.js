@@ -345,6 +345,27 @@ var Prepay = {
     }
 };
 
+// An application's totals (its amounts and what is unsettled of them), its bills and, on a bill click,
+// the fees of that bill that it holds, into the tables total, bills and fees (a bill's id in hid_bsno):
+// a pay application's (pay true) from PayAppAuditGridSource payapptotal, PayApplicationGridSource
+// payapporderlist and SettlementGridSource payauditfeelist; a receivable one's from RecvAppAuditGridSource
+// recvapptotal and RecvSettleApplicationGridSource recvapporderlist and recvappfeelist.
+function showApplication(pay, id, billno) {
+    var t = ((Grid.parse(Grid.text(pay ? "PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + id
+        : "RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + id))[0] || {}).total || [])[0];
+    Grid.fill("total", t ? [{ id: t.id, data: [t.rmb, t.usd, t.rmbsettle, t.usdsettle] }] : []);
+    Grid.load("bills", (pay ? "PayApplicationGridSource.aspx?handle=payapporderlist" : "RecvSettleApplicationGridSource.aspx?handle=recvapporderlist")
+        + "&billno=" + encodeURIComponent(billno), "hid_bsno");
+    document.getElementById("bills").onclick = function () {
+        setTimeout(function () {
+            var bsno = document.getElementById("hid_bsno").value;
+            Grid.load("fees", pay ? "SettlementGridSource.aspx?handle=payauditfeelist&bsno=" + encodeURIComponent(bsno.split(",")[0])
+                + "&fsearch=" + encodeURIComponent(JSON.stringify({ billno: billno }))
+                : "RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + encodeURIComponent(billno) + "&bsno=" + encodeURIComponent(bsno));
+        }, 0);
+    };
+}
+
 // The exchange rates that the fee pickers send to their settlement, application and invoice screens
 // (uex, rex): the latest common US dollar rate of FeeCodes/ExchangeRateList (RMB a dollar) into
 // h_exusdtormb, and its inverse into h_exrmbtousd. With no rate entered they stay empty (sent as 0).

@@ -50,21 +50,8 @@
         <input type="hidden" id="h_settle" runat="server" />
     </form>
     <script type="text/javascript">
-        // The application's amounts and what is unsettled of them (PayAppAuditGridSource payapptotal), its bills,
-        // and the fees of the bill clicked that the application holds (payauditfeelist), as its audit shows them.
-        var billno = document.getElementById("h_billno").value;
-        var total = new XMLHttpRequest();
-        total.open("GET", "PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + document.getElementById("h_id").value, false);
-        total.send(null);
-        var t = ((Grid.parse(total.responseText)[0] || {}).total || [])[0];
-        if (t) Grid.fill("total", [{ id: t.id, data: [t.rmb, t.usd, t.rmbsettle, t.usdsettle] }]);
-        Grid.load("bills", "PayApplicationGridSource.aspx?handle=payapporderlist&billno=" + encodeURIComponent(billno), "hid_bsno");
-        document.getElementById("bills").onclick = function () {
-            setTimeout(function () {
-                Grid.load("fees", "SettlementGridSource.aspx?handle=payauditfeelist&bsno=" + encodeURIComponent(document.getElementById("hid_bsno").value.split(",")[0])
-                    + "&fsearch=" + encodeURIComponent(JSON.stringify({ billno: billno })));
-            }, 0);
-        };
+        // The application's totals, its bills, and the fees of the bill clicked that the application holds.
+        showApplication(true, document.getElementById("h_id").value, document.getElementById("h_billno").value);
         // Settles the application: the code-behind settles it when h_settle is 1.
         function settle() {
             document.getElementById("h_settle").value = "1";

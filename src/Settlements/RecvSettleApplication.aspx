@@ -42,15 +42,7 @@
             Grid.load("grid", "RecvSettlementGridSource.aspx?handle=recvapp&cur_page=1&show_page=30&search=" + encodeURIComponent(s), "hid_id");
         }
         // The chosen application's amounts and what is unsettled of them (RecvAppAuditGridSource recvapptotal), its bills and their fees.
-        function bills() {
-            var total = ((Grid.parse(get("RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + value("hid_id").split(",")[0]))[0] || {}).total || [])[0];
-            Grid.fill("total", total ? [{ id: total.id, data: [total.rmb, total.usd, total.rmbsettle, total.usdsettle] }] : []);
-            Grid.load("bills", "RecvSettleApplicationGridSource.aspx?handle=recvapporderlist&billno=" + encodeURIComponent(billno()), "hid_bsno", function () {
-                document.getElementById("bills").onclick = function () {
-                    Grid.load("fees", "RecvSettleApplicationGridSource.aspx?handle=recvappfeelist&billno=" + encodeURIComponent(billno()) + "&bsno=" + encodeURIComponent(value("hid_bsno")));
-                };
-            });
-        }
+        function bills() { showApplication(false, value("hid_id").split(",")[0], billno()); }
         // The chosen application on its settlement screen.
         function get(url) {
             var req = new XMLHttpRequest();
