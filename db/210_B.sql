@@ -50,6 +50,16 @@ GO
 ALTER TABLE [dbo].[code_package] ALTER COLUMN [PKGS] nvarchar(200) NULL
 GO
 
+-- The common package kinds, which the bills' container grids list for KINDPKGS (their GetKINDPKGS
+-- reads the rows of GetTCodePackage, which answers none for an empty table).
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000021', 'CARTONS', N'纸箱', 'CT', 'CT')
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000022', 'PALLETS', N'托盘', 'PL', 'PL')
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000023', 'PACKAGES', N'件', 'PK', 'PK')
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000024', 'BAGS', N'袋', 'BG', 'BG')
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000025', 'CASES', N'箱', 'CS', 'CS')
+INSERT INTO code_package (GID, PKGS, CEXPLAIN, EDICODE, AFRCODE) VALUES ('B0000000-0000-0000-0210-000000000026', 'DRUMS', N'桶', 'DR', 'DR')
+GO
+
 -- The settlement modes that the settlement mode grid starts from (it saves its rows against the
 -- ones already there, and finds none in an empty table), coded as the settlements' SETTLETYPE
 -- numbers them (1 现金, 2 支票, 3 电汇, 4 转账, 5 承兑汇票), which Account reads by STLCODE.

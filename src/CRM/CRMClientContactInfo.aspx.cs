@@ -254,7 +254,7 @@ namespace CalbeRo.CRM
                             tbANNIVERSARYDAY1.Text = ds.Tables[0].Rows[0]["ANNIVERSARYDAY1"].ToString().Trim() == "" ? "0" : ds.Tables[0].Rows[0]["ANNIVERSARYDAY1"].ToString().Trim();
                             tbANNIVERSARYDAY2.Text = ds.Tables[0].Rows[0]["ANNIVERSARYDAY2"].ToString().Trim() == "" ? "0" : ds.Tables[0].Rows[0]["ANNIVERSARYDAY2"].ToString().Trim();
 
-                            tbJOB.Text = ds.Tables[0].Rows[0]["AREMARK2"].ToString().Trim();
+                            tbJOB.Text = ds.Tables[0].Rows[0]["JOB"].ToString().Trim();
                             rblSEX.SelectedValue = ds.Tables[0].Rows[0]["SEX"].ToString().Trim();
                             tbAGE.Text = ds.Tables[0].Rows[0]["AGE"].ToString().Trim();
                             ddlMARRY.Text = ds.Tables[0].Rows[0]["MARRY"].ToString().Trim();
@@ -645,7 +645,7 @@ namespace CalbeRo.CRM
                 tbANNIVERSARYDAY1.Text = ds.Tables[0].Rows[0]["ANNIVERSARYDAY1"].ToString().Trim() == "" ? "0" : ds.Tables[0].Rows[0]["ANNIVERSARYDAY1"].ToString().Trim();
                 tbANNIVERSARYDAY2.Text = ds.Tables[0].Rows[0]["ANNIVERSARYDAY2"].ToString().Trim() == "" ? "0" : ds.Tables[0].Rows[0]["ANNIVERSARYDAY2"].ToString().Trim();
 
-                tbJOB.Text = ds.Tables[0].Rows[0]["AREMARK2"].ToString().Trim();
+                tbJOB.Text = ds.Tables[0].Rows[0]["JOB"].ToString().Trim();
                 rblSEX.SelectedValue = ds.Tables[0].Rows[0]["SEX"].ToString().Trim();
                 tbAGE.Text = ds.Tables[0].Rows[0]["AGE"].ToString().Trim();
                 ddlMARRY.Text = ds.Tables[0].Rows[0]["MARRY"].ToString().Trim();

@@ -93,7 +93,7 @@
         <input type="hidden" id="hdEnabled" runat="server" />
         <input type="hidden" id="hdIMAGEURL" runat="server" />
         <input type="hidden" id="hdIMAGEURL2" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
+        <asp:Button ID="btnEnter" runat="server" UseSubmitBehavior="false" OnClick="btnEnter_Click" Text="Enter" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" />
     </form>
 </body>

@@ -22,7 +22,7 @@
         <input type="hidden" id="hid_sel" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
+        <asp:Button ID="btDel" runat="server" UseSubmitBehavior="false" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <img id="imgAdd2" runat="server" alt="Add detail" onclick="addDetail()" />
         <img id="imgDel2" runat="server" alt="Del detail" onclick="document.getElementById('btDel2').click()" />
@@ -36,11 +36,11 @@
         <input type="hidden" id="hid_handle" runat="server" />
         <input type="hidden" id="hid_strSel" runat="server" />
         <input type="hidden" id="hid_id2" runat="server" />
-        <asp:Button ID="btBLORDERNO" runat="server" OnClick="btBLORDERNO_Click" Text="BLORDERNO" />
-        <asp:Button ID="btISSUETYPE" runat="server" OnClick="btISSUETYPE_Click" Text="ISSUETYPE" />
-        <asp:Button ID="btREMARK" runat="server" OnClick="btREMARK_Click" Text="REMARK" />
-        <asp:Button ID="btAdd" runat="server" OnClick="btAdd_Click" Text="Add" />
-        <asp:Button ID="btDel2" runat="server" OnClick="btDel2_Click" Text="Del2" />
+        <asp:Button ID="btBLORDERNO" runat="server" UseSubmitBehavior="false" OnClick="btBLORDERNO_Click" Text="BLORDERNO" />
+        <asp:Button ID="btISSUETYPE" runat="server" UseSubmitBehavior="false" OnClick="btISSUETYPE_Click" Text="ISSUETYPE" />
+        <asp:Button ID="btREMARK" runat="server" UseSubmitBehavior="false" OnClick="btREMARK_Click" Text="REMARK" />
+        <asp:Button ID="btAdd" runat="server" UseSubmitBehavior="false" OnClick="btAdd_Click" Text="Add" />
+        <asp:Button ID="btDel2" runat="server" UseSubmitBehavior="false" OnClick="btDel2_Click" Text="Del2" />
         <div id="dvSaveState2" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />

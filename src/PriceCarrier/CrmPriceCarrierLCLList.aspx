@@ -16,7 +16,7 @@
         <input type="button" value="Search" onclick="search()" />
         <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length && confirm('删除选中的运价？')) document.getElementById('btDel').click()" />
         <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
-        <div id="divexcel" runat="server"><asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" /></div>
+        <div id="divexcel" runat="server"><asp:Button ID="btExcel1" runat="server" UseSubmitBehavior="false" OnClick="btExcel1_Click" Text="Excel1" /></div>
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btLOCKFLAG0" runat="server" href="javascript:lock(0)">解锁选中</a>
         <a id="btLOCKFLAG1" runat="server" href="javascript:lock(1)">锁定选中</a>
@@ -28,7 +28,7 @@
         <a id="ibIssue2" runat="server" href="javascript:issue(2)">发布全部</a>
         <a id="ibIssue3" runat="server" href="javascript:issue(3)">取消发布全部</a>
         <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
-        <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" Text="Excel2" />
+        <asp:Button ID="btExcel2" runat="server" UseSubmitBehavior="false" OnClick="btExcel2_Click" Text="Excel2" />
         <input type="button" id="btERAR" runat="server" value="ERAR" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -49,7 +49,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" style="display:none" />
+        <asp:Button ID="btDel" runat="server" UseSubmitBehavior="false" OnClick="btDel_Click" Text="Del" style="display:none" />
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">

@@ -19,7 +19,7 @@
         <img id="imgEdit" runat="server" alt="Edit" onclick="edit()" />
         <img id="imgDel" runat="server" alt="Del" onclick="if (Grid.selected('grid').length && confirm('删除选中的运价？')) document.getElementById('btDel').click()" />
         <img id="imgFresh" runat="server" alt="Fresh" onclick="search()" />
-        <div id="divexcel" runat="server"><asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" /></div>
+        <div id="divexcel" runat="server"><asp:Button ID="btExcel1" runat="server" UseSubmitBehavior="false" OnClick="btExcel1_Click" Text="Excel1" /></div>
         <div id="anylinkmenu1" runat="server"></div>
         <a id="btLOCKFLAG0" runat="server" href="javascript:lock(0)">解锁选中</a>
         <a id="btLOCKFLAG1" runat="server" href="javascript:lock(1)">锁定选中</a>
@@ -33,7 +33,7 @@
         <a id="ibIssue3" runat="server" href="javascript:issue(3)">取消发布全部</a>
         <a id="ibIssue4" runat="server" href="javascript:issue(4)">取消发布过期</a>
         <label for="import_file">import_file</label> <input type="file" id="import_file" runat="server" />
-        <asp:Button ID="btExcel2" runat="server" OnClick="btExcel2_Click" Text="Excel2" />
+        <asp:Button ID="btExcel2" runat="server" UseSubmitBehavior="false" OnClick="btExcel2_Click" Text="Excel2" />
         <input type="button" id="btERAR" runat="server" value="ERAR" />
         <div id="mygrid_container_log" runat="server"></div>
         <input type="hidden" id="hid_setting" runat="server" />
@@ -55,7 +55,7 @@
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" style="display:none" />
+        <asp:Button ID="btDel" runat="server" UseSubmitBehavior="false" OnClick="btDel_Click" Text="Del" style="display:none" />
         <table id="grid" border="1"><thead><tr><th></th><th>LOCKFLAG</th><th>ISISSUE</th><th>CARRIER</th><th>PODLOAD</th><th>PORTDISCHARGE</th><th>DESTINATION</th><th>PIRICEVIAPORT</th><th>VIA</th><th>ETD</th><th>TT</th><th>LANE</th></tr></thead><tbody></tbody></table>
     </form>
     <script type="text/javascript">

@@ -23,7 +23,7 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
+        <asp:Button ID="btDel" runat="server" UseSubmitBehavior="false" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />
@@ -38,8 +38,8 @@
         <input type="hidden" id="isISSUE" runat="server" />
         <input type="hidden" id="hdSQL" runat="server" />
         <input type="hidden" id="hdNAMES" runat="server" />
-        <asp:Button ID="btSubmit" runat="server" OnClick="btSubmit_Click" Text="Submit" />
-        <asp:Button ID="btExcel1" runat="server" OnClick="btExcel1_Click" Text="Excel1" />
+        <asp:Button ID="btSubmit" runat="server" UseSubmitBehavior="false" OnClick="btSubmit_Click" Text="Submit" />
+        <asp:Button ID="btExcel1" runat="server" UseSubmitBehavior="false" OnClick="btExcel1_Click" Text="Excel1" />
         <table id="grid" border="1"><tbody></tbody></table>
     </form>
     <script type="text/javascript">

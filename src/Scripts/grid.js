@@ -354,6 +354,7 @@ function showApplication(pay, id, billno) {
     var t = ((Grid.parse(Grid.text(pay ? "PayAppAuditGridSource.aspx?handle=payapptotal&payappid=" + id
         : "RecvAppAuditGridSource.aspx?handle=recvapptotal&recvappid=" + id))[0] || {}).total || [])[0];
     Grid.fill("total", t ? [{ id: t.id, data: [t.rmb, t.usd, t.rmbsettle, t.usdsettle] }] : []);
+    Grid.fill("fees", []);
     Grid.load("bills", (pay ? "PayApplicationGridSource.aspx?handle=payapporderlist" : "RecvSettleApplicationGridSource.aspx?handle=recvapporderlist")
         + "&billno=" + encodeURIComponent(billno), "hid_bsno");
     document.getElementById("bills").onclick = function () {

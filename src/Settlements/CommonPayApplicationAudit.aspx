@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="Div1" runat="server"></div>
-        <div id="btn_accept" runat="server"><input type="button" value="Pass the audit" onclick="accept()" /></div>
+        <div id="btn_accept" runat="server"><input type="button" value="Pass the audit" onclick="passAudit()" /></div>
         <div id="btn_reject" runat="server"></div>
         <div id="dvCustomer" runat="server"></div>
         <label for="sel_customer">customer</label> <select id="sel_customer" runat="server"></select>
@@ -57,7 +57,7 @@
         // Passes this user's audit step of the application: the code-behind does it when h_audit is 1.
         // The application's totals, its bills, and the fees of the bill clicked that the application holds.
         showApplication(true, document.getElementById("h_id").value, document.getElementById("h_billno").value);
-        function accept() {
+        function passAudit() {
             document.getElementById("h_audit").value = "1";
             document.getElementById("form1").submit();
         }

@@ -35,7 +35,7 @@
     <script type="text/javascript">
         // the filters chosen from their adapters (by name), where the page has their empty selects
         Combo.name("CUSTOMERNAME", "../FeeCodes/WebCrmClientAdapter.aspx", "hd_comboCUSTOMERNAME");
-        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
+        Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + encodeURIComponent(document.getElementById("hdUserID").value), "hd_comboSALE");
         // the condition that the code-behind's Select reads (hid_sel), from the fields filled in
         document.getElementById("form1").onsubmit = function () {
             var sel = "", v = function (id) { return document.getElementById(id).value.replace(/'/g, "''"); };

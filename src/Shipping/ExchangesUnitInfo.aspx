@@ -97,7 +97,7 @@
         <input type="hidden" id="hdhandle" runat="server" />
         <input type="hidden" id="hdRises" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" style="display:none" />
+        <asp:Button ID="btnEnter" runat="server" UseSubmitBehavior="false" OnClick="btnEnter_Click" Text="Enter" style="display:none" />
         <asp:ImageButton ID="ibDel" runat="server" OnClick="btnDel_Click" AlternateText="Del" style="display:none" />
     </form>
     <script type="text/javascript">

@@ -50,7 +50,7 @@
         <input type="hidden" id="hdCODENAME" runat="server" />
         <input type="hidden" id="hdSHORTNAME" runat="server" />
         <input type="hidden" id="hdDESCRIPTION" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
+        <asp:Button ID="btnEnter" runat="server" UseSubmitBehavior="false" OnClick="btnEnter_Click" Text="Enter" />
     </form>
 </body>
 </html>

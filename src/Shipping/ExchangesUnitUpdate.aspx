@@ -25,7 +25,7 @@
         <input type="hidden" id="hdySHORTNAME" runat="server" />
         <input type="hidden" id="hdyDESCRIPTION" runat="server" />
         <input type="hidden" id="hdUserID" runat="server" />
-        <asp:Button ID="btnEnter" runat="server" OnClick="btnEnter_Click" Text="Enter" />
+        <asp:Button ID="btnEnter" runat="server" UseSubmitBehavior="false" OnClick="btnEnter_Click" Text="Enter" />
     </form>
 </body>
 </html>

@@ -29,7 +29,7 @@
             };
         }
         function initComboOP() { user("OP", "hd_comboOP"); }
-        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=&userID=" + v("hdUserID"), "hd_comboSALE"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + v("hdUserID"), "hd_comboSALE"); }
         function initComboDOC() { user("DOC", "hd_comboDOC"); }
         function initComboCUSTSERVICE() { user("CUSTSERVICE", "hd_comboCUSTSERVICE"); }
         function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }

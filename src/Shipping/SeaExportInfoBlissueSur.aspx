@@ -26,7 +26,7 @@
         <input type="hidden" id="hid_BSNO" runat="server" />
         <input type="hidden" id="hdqx" runat="server" />
         <input type="hidden" id="hdEnabled" runat="server" />
-        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
+        <asp:Button ID="btSQDF" runat="server" UseSubmitBehavior="false" OnClick="btSQDF_Click" Text="SQDF" />
         <table id="grid" border="1"><thead><tr><th>BLSTATUS</th><th>OPTIME</th><th>OPNAME</th><th>DElFLAG</th><th>ISADD</th><th>REMARK</th></tr></thead><tbody></tbody></table>
         <table id="lines" border="1"><thead><tr><th>BLSTATUS</th><th>OPTIME</th><th>OPNAME</th><th>REMARK</th></tr></thead><tbody></tbody></table>
     <script type="text/javascript">

@@ -23,7 +23,7 @@
         <input type="hidden" id="hdqx" runat="server" />
         <input type="hidden" id="hdPut" runat="server" />
         <input type="hidden" id="hdSur" runat="server" />
-        <asp:Button ID="btSQDF" runat="server" OnClick="btSQDF_Click" Text="SQDF" />
+        <asp:Button ID="btSQDF" runat="server" UseSubmitBehavior="false" OnClick="btSQDF_Click" Text="SQDF" />
         <input type="button" value="Search" onclick="search()" />
         <table id="grid" border="1"><thead><tr><th></th><th>BLSTATUS</th><th>MBLNO</th><th>CUSTOMERNAME</th><th>OPNAME</th><th>OPTIME</th><th>REMARK</th><th>BSNO</th></tr></thead><tbody></tbody></table>
     </form>

@@ -20,14 +20,14 @@
         <input type="hidden" id="hid_setting" runat="server" />
         <input type="hidden" id="hid_header" runat="server" />
         <input type="hidden" id="hid_id" runat="server" />
-        <asp:Button ID="btDel" runat="server" OnClick="btDel_Click" Text="Del" />
+        <asp:Button ID="btDel" runat="server" UseSubmitBehavior="false" OnClick="btDel_Click" Text="Del" />
         <div id="dvSaveState" runat="server"></div>
         <input type="hidden" id="hd_ddlORSTATUS" runat="server" />
         <input type="hidden" id="hd_comboCUSTOMERNAME" runat="server" />
         <input type="hidden" id="hd_comboVESSEL" runat="server" />
         <input type="hidden" id="hd_comboVOYNO" runat="server" />
         <input type="hidden" id="hd_ORDNO" runat="server" />
-        <asp:Button ID="btAudit1" runat="server" OnClick="btAudit1_Click" Text="Audit1" />
+        <asp:Button ID="btAudit1" runat="server" UseSubmitBehavior="false" OnClick="btAudit1_Click" Text="Audit1" />
         <input type="hidden" id="hdCOMPANYID" runat="server" />
         <input type="hidden" id="hdRangeV" runat="server" />
         <input type="hidden" id="hdRangeO" runat="server" />

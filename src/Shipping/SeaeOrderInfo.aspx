@@ -24,7 +24,7 @@
         }
         function initComboOP() { user("OP", "hd_comboOP"); }
         function initComboDOC() { user("DOC", "hd_comboDOC"); }
-        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName=", "hd_comboSALE"); }
+        function initComboSALE() { Combo.name("SALE", "../FeeCodes/SALEAdapter.aspx?userID=" + v("hdUserID") + "&rName=issaleman", "hd_comboSALE"); }
         function initComboCUSTOMERNAME() { client("CUSTOMERNAME", "", "hd_comboCUSTOMERNAME"); }
         function initComboSHIPPERID() { shipper("SHIPPERID", 2, "hd_comboSHIPPERID"); }
         function initComboCONSIGNEEID() { shipper("CONSIGNEEID", 1, "hd_comboCONSIGNEEID"); }

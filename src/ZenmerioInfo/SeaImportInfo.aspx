@@ -215,7 +215,7 @@
             CUSTOMERNAME: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCONTROLLER", "hd_comboCUSTOMERNAME"], TradingAgency: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISTRADINGAGENCY", "hd_comboTradingAgency"],
             BSSOURCE: ["../FeeCodes/tTCodeSourceAdapter.aspx?userID=" + user, "hd_comboBSSOURCE"], BSSOURCEDETAIL: ["../FeeCodes/TCodeSourceDetailAdapter.aspx?strSOURCEID=" + encodeURIComponent(v("hd_comboBSSOURCE")), "hd_comboBSSOURCEDETAIL"],
             CustContact: ["../FeeCodes/InfoClientContactAdapter.aspx?CUSTOMERNAME=" + encodeURIComponent(v("hd_comboCUSTOMERNAME")), "hd_comboCustContact"],
-            OP: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboOP"], SALE: ["../FeeCodes/SALEAdapter.aspx?userID=" + user, "hd_comboSALE"], CUSTSERVICE: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboCUSTSERVICE"],
+            OP: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboOP"], SALE: ["../FeeCodes/SALEAdapter.aspx?rName=issaleman&userID=" + user, "hd_comboSALE"], CUSTSERVICE: ["../FeeCodes/OPAdapter.aspx?userID=" + user, "hd_comboCUSTSERVICE"],
             SALEDEPT: ["../FeeCodes/SALEDEPTAdapter.aspx?userID=" + user, "hd_comboSALEDEPT"], VESSEL: ["../FeeCodes/TCodeVesselAdapter.aspx", "hd_comboVESSEL"],
             VOYNO: ["../FeeCodes/TCodeVoynoAdapter.aspx?strVESSEL=" + encodeURIComponent(v("hd_comboVESSEL")), "hd_comboVOYNO"],
             PORTLOAD: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTLOAD"], PORTDISCHARGE: ["../FeeCodes/TCodeLoadportAdapter.aspx", "hd_comboPORTDISCHARGE"], CARRIER: ["../FeeCodes/WebCrmClientAdapter.aspx?strIS=ISCARRIER", "hd_comboCARRIER"],
