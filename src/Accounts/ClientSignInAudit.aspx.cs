@@ -147,7 +147,7 @@ namespace CalbeRo.Accounts
                 }
                 else
                 {
-                    str += "," + s.BLNO.ToString().Trim();
+                    str += "," + HttpUtility.JavaScriptStringEncode(s.BLNO.ToString().Trim());
                 }
             }
             if (str == "")
@@ -398,6 +398,7 @@ namespace CalbeRo.Accounts
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnEntitys.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntitys;
