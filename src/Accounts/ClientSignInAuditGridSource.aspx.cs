@@ -288,6 +288,10 @@ namespace CalbeRo.Accounts
                     // the whole grid.
                     gridColumn.Index = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        gridColumn.VisibleState = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     gridColumns.Add(gridColumn);
                 }
                 gridEntity.Columns = gridColumns;
@@ -347,10 +351,9 @@ namespace CalbeRo.Accounts
                     {
                         strNot = "top " + (tempShowPage * (tempCurPage - 1));
                         strTop = "top " + tempShowPage;
-                        // The excluded set is ordered over the whole table without the audit
-                        // filter, so with a filter active later pages can skip rows that were
-                        // never on earlier ones.
-                        strSql = string.Format("SELECT GID,LOGINNAME,DESCRIPTION,EMAIL,(case TEL when '86-0-0' then '' when '86--' then '' when '86' then '' else TEL end) as TEL,ADDR,QQ,MSN,SALE,CREATETIME FROM (SELECT {1} * FROM eb_custreg WHERE GID NOT IN (SELECT {0} GID FROM eb_custreg ORDER BY CREATETIME DESC ) " + strISAUDIT + strRange + " ORDER BY CREATETIME DESC) AS A where 1=1 " + strISAUDIT + strRange, strNot, strTop);
+                        // The excluded set is ordered over the same filtered rows as the page
+                        // itself.
+                        strSql = string.Format("SELECT GID,LOGINNAME,DESCRIPTION,EMAIL,(case TEL when '86-0-0' then '' when '86--' then '' when '86' then '' else TEL end) as TEL,ADDR,QQ,MSN,SALE,CREATETIME FROM (SELECT {1} * FROM eb_custreg WHERE GID NOT IN (SELECT {0} GID FROM eb_custreg where 1=1 " + strISAUDIT + strRange + " ORDER BY CREATETIME DESC ) " + strISAUDIT + strRange + " ORDER BY CREATETIME DESC) AS A where 1=1 " + strISAUDIT + strRange, strNot, strTop);
                     }
                 }
                 else
