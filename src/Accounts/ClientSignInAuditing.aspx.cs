@@ -30,6 +30,7 @@ namespace CalbeRo.Accounts
         public string tbREGISTRATIONNO = "";
         public string tbORDERNO = "";
         public string tbUNITPRICE = "";
+        private string strMailPassword = "";
 
       
 
@@ -139,6 +140,9 @@ namespace CalbeRo.Accounts
                             tbADDR = dsClientSET.Tables[0].Rows[0]["ADDR"].ToString().Trim();
                             tbMSN = dsClientSET.Tables[0].Rows[0]["MSN"].ToString().Trim();
                             tbQQ = dsClientSET.Tables[0].Rows[0]["QQ"].ToString().Trim();
+                            tbREGISTRATIONNO = dsClientSET.Tables[0].Rows[0]["REGISTRATIONNO"].ToString().Trim();
+                            tbORDERNO = dsClientSET.Tables[0].Rows[0]["ORDERNO"].ToString().Trim();
+                            tbUNITPRICE = dsClientSET.Tables[0].Rows[0]["UNITPRICE"].ToString().Trim();
                         }
                     }
                 }
@@ -171,7 +175,7 @@ namespace CalbeRo.Accounts
                         tbEMAIL.Trim(), this.hdSender.Value.Trim(),
                         a,
                         this.hdTITLEAUDIT.Value,
-                        this.hdPassWord.Value.Trim(),
+                        strMailPassword.Trim(),
                         this.hdMailServe.Value.Trim());
                         sendmail.Send();
                     }
@@ -224,7 +228,7 @@ namespace CalbeRo.Accounts
                             }
                             else if (xmle.Name == "PASSWORD")
                             {
-                                hdPassWord.Value = xmle.InnerText.Trim();
+                                strMailPassword = xmle.InnerText.Trim();
                             }
                             else if (xmle.Name == "TITLEAUDIT")
                             {
