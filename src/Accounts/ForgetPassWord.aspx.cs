@@ -14,6 +14,7 @@ namespace CalbeRo.Accounts
 {
     public partial class ForgetPassWord : System.Web.UI.Page
     {
+        private String mailPassWord = "";
         protected void Page_Load(object sender, EventArgs e)
         {
 
@@ -49,7 +50,7 @@ namespace CalbeRo.Accounts
                                 getXML(ds.Tables[0].Rows[0]["corpid"].ToString().Trim());
                                 String strTo = ds.Tables[0].Rows[0]["EMAIL"].ToString().Trim();
                                 String strCont = "客户登陆名称：" + ds.Tables[0].Rows[0]["LOGINNAME"].ToString().Trim() + "，密码：" + ds.Tables[0].Rows[0]["LOGINPASSWORD"].ToString().Trim();
-                                SendMail email = new SendMail(strTo, hdSender.Value.Trim(), strCont, hdTitle.Value.Trim(), hdPassWord.Value.Trim(), hdMailServe.Value.Trim());
+                                SendMail email = new SendMail(strTo, hdSender.Value.Trim(), strCont, hdTitle.Value.Trim(), mailPassWord.Trim(), hdMailServe.Value.Trim());
                                 email.Send();
                             }
                             catch (Exception)
@@ -114,7 +115,7 @@ namespace CalbeRo.Accounts
                             }
                             else if (childElement.Name == "PASSWORD")
                             {
-                                hdPassWord.Value = childElement.InnerText.Trim();
+                                mailPassWord = childElement.InnerText.Trim();
                             }
                             else if (childElement.Name == "TITLE")
                             {
