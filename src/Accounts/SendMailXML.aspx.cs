@@ -91,7 +91,7 @@ namespace CalbeRo.Accounts
                             }
                             else if (element2.Name == "PASSWORD")
                             {
-                                tbPASSWORD.Attributes.Add("value", element2.InnerText.Trim());
+                                tbPASSWORD.Attributes.Remove("value");
                             }
                             else if (element2.Name == "TITLE")
                             {
@@ -159,7 +159,8 @@ namespace CalbeRo.Accounts
                         }
                         else if (element2.Name == "PASSWORD")
                         {
-                            element2.InnerText = tbPASSWORD.Text.Trim();
+                            if (tbPASSWORD.Text.Trim() != "")
+                                element2.InnerText = tbPASSWORD.Text.Trim();
                         }
                         else if (element2.Name == "TITLE")
                         {
