@@ -171,33 +171,38 @@ namespace CalbeRo.Areas.Account.Controllers
             return cr;
         }
 
+        private static string QuoteBsnoList(string bsnos)
+        {
+            return string.Join(",", bsnos.Split(',').Select(s => "'" + s.Trim().Trim('\'').Replace("'", "''") + "'"));
+        }
+
         public ContentResult PiliangSubmitAuditlist(string bsnos1, string bsnos2, string bsnos3, string bsnos4, string bsnos5, string optype, int feetype)
         {
             HcUtility.Comm.DBResult result = null;
             //批量提交只提交常规账单的费用。拖车，船边，仓储，保险单据提交，需要在对应的单独界面发起，因为数据涉及到实际财务的提交。
             if (bsnos1 != "")
             {
-                bsnos1 = " BSNO IN (" + bsnos1 + ")";
+                bsnos1 = " BSNO IN (" + QuoteBsnoList(bsnos1) + ")";
                 result = Chfee_AuditDAL.piliangSubmitAudit(optype, bsnos1, feetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             }
             if (bsnos2 != "")
             {
-                bsnos2 = " BSNO IN (" + bsnos2 + ")";
+                bsnos2 = " BSNO IN (" + QuoteBsnoList(bsnos2) + ")";
                 result = Chfee_AuditDAL.piliangSubmitAudit(optype, bsnos2, feetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             }
             if (bsnos3 != "")
             {
-                bsnos3 = " BSNO IN (" + bsnos3 + ")";
+                bsnos3 = " BSNO IN (" + QuoteBsnoList(bsnos3) + ")";
                 result = Chfee_AuditDAL.piliangSubmitAudit(optype, bsnos3, feetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             }
             if (bsnos4 != "")
             {
-                bsnos4 = " BSNO IN (" + bsnos4 + ")";
+                bsnos4 = " BSNO IN (" + QuoteBsnoList(bsnos4) + ")";
                 result = Chfee_AuditDAL.piliangSubmitAudit(optype, bsnos4, feetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             }
             if (bsnos5 != "")
             {
-                bsnos5 = " BSNO IN (" + bsnos5 + ")";
+                bsnos5 = " BSNO IN (" + QuoteBsnoList(bsnos5) + ")";
                 result = Chfee_AuditDAL.piliangSubmitAudit(optype, bsnos5, feetype, Convert.ToString(Session["USERID"]), Convert.ToString(Session["SHOWNAME"]), Convert.ToString(Session["COMPANYID"]));
             }
 
