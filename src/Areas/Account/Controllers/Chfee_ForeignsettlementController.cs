@@ -293,7 +293,7 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 Success = dbresult.Success,
                 Message = dbresult.Message,
-                Data = ChsettlementDAL.GetData(" BILLNO='" + billno + "'"
+                Data = ChsettlementDAL.GetData(" BILLNO='" + EscapeSqlText(billno) + "'"
                 , Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]))
 
             };
@@ -318,7 +318,7 @@ namespace CalbeRo.Areas.Account.Controllers
                         {
                             Success = dbresult.Success,
                             Message = dbresult.Message,
-                            Data = ChsettlementDAL.GetData(" BILLNO='" + billno + "'"
+                            Data = ChsettlementDAL.GetData(" BILLNO='" + EscapeSqlText(billno) + "'"
                             , Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]))
 
                         };
@@ -336,7 +336,7 @@ namespace CalbeRo.Areas.Account.Controllers
                         {
                             Success = dbresult.Success,
                             Message = dbresult.Message,
-                            Data = ChsettlementDAL.GetData(" BILLNO='" + billno + "'"
+                            Data = ChsettlementDAL.GetData(" BILLNO='" + EscapeSqlText(billno) + "'"
                             , Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), Convert.ToString(Session["COMPANYID"]))
 
                         };
@@ -479,7 +479,7 @@ namespace CalbeRo.Areas.Account.Controllers
             }
             else
             {
-                List<Chfee_do_detail> saveData = ChsettlementDAL.GetBodyList("BILLNO='" + main.BILLNO + "'", null);
+                List<Chfee_do_detail> saveData = ChsettlementDAL.GetBodyList("BILLNO='" + EscapeSqlText(main.BILLNO) + "'", null);
                 dbResult = ChsettlementDAL.DelFeeDo(saveData);
             }
             if (dbResult.Success)
@@ -495,7 +495,7 @@ namespace CalbeRo.Areas.Account.Controllers
             //应付的预付款也必须删掉
             if (dbResult.Success)
             {
-                List<CWAdvancePaymentBody> saveData_pay = CWAdvancePaymentDAL.GetBodyList(" BILLNO='" + main.BILLNO + "'");
+                List<CWAdvancePaymentBody> saveData_pay = CWAdvancePaymentDAL.GetBodyList(" BILLNO='" + EscapeSqlText(main.BILLNO) + "'");
                 DBResult dbResult_pay = ChsettlementDAL.DelPaymentDo(saveData_pay);
             }
             return new ContentResult { Content = JsonConvert.Serialize(res) };
@@ -519,7 +519,7 @@ namespace CalbeRo.Areas.Account.Controllers
             }
             else
             {
-                List<Chfee_do_detail> saveData = ChsettlementDAL.GetBodyList("BILLNO='" + main.BILLNO + "'", null);
+                List<Chfee_do_detail> saveData = ChsettlementDAL.GetBodyList("BILLNO='" + EscapeSqlText(main.BILLNO) + "'", null);
                 dbResult = ChsettlementDAL.DelFeeDo(saveData);
             }
             if (dbResult.Success)
@@ -983,6 +983,14 @@ namespace CalbeRo.Areas.Account.Controllers
         #endregion
 
 
+
+        /// <summary>
+        /// 转义SQL字符串中的单引号
+        /// </summary>
+        private static string EscapeSqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
+        }
 
         #region 预付款
         //取得预付款
