@@ -226,7 +226,7 @@ namespace CalbeRo.Areas.Account.Controllers
                 if (info.TAXRATE != 0) {
                      ChinvoicehexiaoDAL.updateFeeTax(info.BILLNO, info.TAXRATE);
                 }
-            } else {
+            } else if (opstatus == "add") {
                 //保存不成功 回滚单号
                 MsSysBillNoSetDAL.DeleteBsNo(info.BILLNO, "");
             }
@@ -475,7 +475,7 @@ namespace CalbeRo.Areas.Account.Controllers
             string bill = info.BILLNO;
             ModelObjectDB m = new ModelObjectDB();
             DBResult res = m.Save(info);  //保存
-            if (!res.Success)
+            if (!res.Success && opstatus == "add")
             {
                 //保存不成功 回滚单号
                 MsSysBillNoSetDAL.DeleteBsNo(info.BILLNO, "");
