@@ -257,7 +257,7 @@ namespace CalbeRo.Areas.Account.Controllers
             else
             {
                 ModelObjectDB op = new ModelObjectDB();
-                DBResult result = ChinvoiceDAL.AddBill(data, feesql, currexrate, Convert.ToString(Session["COMPANYID"]), islist, GID, false);
+                DBResult result = ChinvoiceDAL.AddBill(data, feesql, currexrate, Convert.ToString(Session["COMPANYID"]), islist, GID, custgroup);
                 if (result.Success)
                 {
                     ChinvoiceDAL.p_update_Amount(data.BILLNO, GID);
