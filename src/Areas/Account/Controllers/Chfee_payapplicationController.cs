@@ -269,7 +269,7 @@ namespace CalbeRo.Areas.Account.Controllers
             dbr = modeldb.Save(c);
             if (dbr.Success)
             { }
-            else
+            else if (opstatus == "add")
             {
                 MsSysBillNoSetDAL.DeleteBsNo(c.BILLNO, "");
             }
@@ -361,7 +361,7 @@ namespace CalbeRo.Areas.Account.Controllers
             else
             {
                 modeldb = new ModelObjectDB();
-                dbr = ChpayapplicationDAL.AddBill(billno, billcust, billcurr, feesql, currexratelist, Convert.ToString(Session["COMPANYID"]), false);
+                dbr = ChpayapplicationDAL.AddBill(billno, billcust, billcurr, feesql, currexratelist, Convert.ToString(Session["COMPANYID"]), custgroup);
                 if (dbr.Success)
                 {
                     ChpayapplicationDAL.p_update_Amount(billno);
