@@ -156,7 +156,7 @@ namespace CalbeRo.Areas.Account.Controllers
             var tempkey = model.BILLNO;
             ModelObjectDB db = new ModelObjectDB();
             DBResult rs = db.Save(model, "");
-            if (!rs.Success)
+            if (!rs.Success && opstatus == "add")
             {
                 MsSysBillNoSetDAL.DeleteBsNo(model.BILLNO,"");
             }
@@ -254,7 +254,7 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 //录入汇率后使用的
                 ModelObjectDB db = new ModelObjectDB();
-                DBResult res = ChrecvapplicationDAL.AddBill(billno, billcust, billcurr, feesql, list_curExrate, Convert.ToString(Session["COMPANYID"]), false);
+                DBResult res = ChrecvapplicationDAL.AddBill(billno, billcust, billcurr, feesql, list_curExrate, Convert.ToString(Session["COMPANYID"]), custgroup);
                 if (res.Success)
                 {
                     ChrecvapplicationDAL.p_update_Amount(billno);
