@@ -343,7 +343,7 @@ namespace CalbeRo.Areas.Account.Controllers
                     result.Message = "已保存成功,但预收付更新时发生错误,请检查预收付单据是否已生成凭证或有其他错误！";
                 }
             }
-            if (!result.Success)
+            if (!result.Success && opstatus == "add")
             {
                 MsSysBillNoSetDAL.DeleteBsNo(model.BILLNO);
             }
@@ -426,7 +426,7 @@ namespace CalbeRo.Areas.Account.Controllers
             {
                 HcUtility.Core.ModelObjectDB DB = new HcUtility.Core.ModelObjectDB();
                 var result = ChsettlementDAL.AddBill(billno, billcust, billcurr, feesql, exrate,
-                    Convert.ToString(Session["COMPANYID"]), false);
+                    Convert.ToString(Session["COMPANYID"]), custgroup);
                 if (result.Success)
                 {
                     ChsettlementDAL.p_update_Amount(billno, billtype);
@@ -842,7 +842,7 @@ namespace CalbeRo.Areas.Account.Controllers
             // 存放设置了币制的汇率
             List<ChFeeExrate> exrate = JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
             List<ChPaySettlement> list = JsonConvert.Deserialize<List<ChPaySettlement>>(data);
-            if ((exrate == null || exrate.Count == 0) && addcurr == "")
+            if ((exrate == null || exrate.Count == 0) && addcurr != curr)
             {
                 // 先获取需要设置币制汇率的数据
                 exrate = ChsettlementDAL.GetAppCurrExrateData(list, curr, addcurr);
