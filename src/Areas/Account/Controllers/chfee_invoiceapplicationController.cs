@@ -328,7 +328,7 @@ namespace CalbeRo.Areas.Account.Controllers
             if (result.Success)
             {
             }
-            else
+            else if (opstatus == "add")
             {
                 MsSysBillNoSetDAL.DeleteBsNo(chInv.BILLNO,"");
             }
@@ -384,7 +384,7 @@ namespace CalbeRo.Areas.Account.Controllers
         {
 
             List<ChFeeExrate> exrateList = JsonConvert.Deserialize<List<ChFeeExrate>>(storeCurrExrate);
-            bool isCustGroup = false;
+            bool isCustGroup = custgroup;
             if (exrateList == null || exrateList.Count == 0)
             {
                 exrateList = ChinvoiceapplicationDAL.GetCurrExrateData(billcust, billcurr, feesql,custgroup);
