@@ -298,21 +298,21 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Cheque
                 DbTransaction transaction = conn.BeginTransaction();
                 try
                 {
-                    if (Convert.ToInt16(CheBook.CHEQUENUMSTART) != 0 && Convert.ToInt16(CheBook.CHEQUENUMEND) != 0)
+                    if (Convert.ToInt64(CheBook.CHEQUENUMSTART) != 0 && Convert.ToInt64(CheBook.CHEQUENUMEND) != 0)
                     {
-                        short min = Convert.ToInt16(CheBook.CHEQUENUMSTART);
-                        short max = Convert.ToInt16(CheBook.CHEQUENUMEND);
+                        long min = Convert.ToInt64(CheBook.CHEQUENUMSTART);
+                        long max = Convert.ToInt64(CheBook.CHEQUENUMEND);
                         
                         DbCommand dbCommand = db.GetSqlStringCommand(@"insert into ch_fee_chequeitems (GID,BOOKID,CHEQUENUM,CREATEUSER,CREATETIME,ISLOCK
                                   ,ISDELETE,ISMAKEOUT) 
                                    values (@GID,@BOOKID,@CHEQUENUM,@CREATEUSER,@CREATETIME,@ISLOCK
                                   ,@ISDELETE,@ISMAKEOUT) ");
-                        for (int i = min; i <= max; i++)
+                        for (long i = min; i <= max; i++)
                         {
                             dbCommand.Parameters.Clear();
                             db.AddInParameter(dbCommand, "@GID", DbType.String, Guid.NewGuid().ToString());
                             db.AddInParameter(dbCommand, "@BOOKID", DbType.String, CheBook.GID);
-                            db.AddInParameter(dbCommand, "@CHEQUENUM", DbType.String, Convert.ToString(i));
+                            db.AddInParameter(dbCommand, "@CHEQUENUM", DbType.String, Convert.ToString(i).PadLeft(CheBook.CHEQUENUMSTART.Trim().Length, '0'));
                             db.AddInParameter(dbCommand, "@CREATEUSER", DbType.String, userid);
                             db.AddInParameter(dbCommand, "@CREATETIME", DbType.String, DateTime.Now);
                             db.AddInParameter(dbCommand, "@ISLOCK", DbType.Boolean, false);
