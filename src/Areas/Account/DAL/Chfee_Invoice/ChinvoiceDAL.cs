@@ -34,6 +34,16 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
         }
 
         /// <summary>
+        /// 转义XML文本
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private static string XmlText(object value)
+        {
+            return System.Security.SecurityElement.Escape(Convert.ToString(value));
+        }
+
+        /// <summary>
         /// 查询发票主表列表
         /// </summary>
         /// <param name="strCondition"></param>
@@ -1591,6 +1601,9 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
                             db.AddInParameter(cmdu, "@BILLNO", DbType.String, e.BILLNO);
                             db.ExecuteNonQuery(cmdu, tran);
                         }
+                        DbCommand cmdx = db.GetSqlStringCommand("delete from ch_fee_invoicedetail where GID=@GID");
+                        db.AddInParameter(cmdx, "@GID", DbType.String, mDetail.GID ?? "");
+                        db.ExecuteNonQuery(cmdx, tran);
                         cmdoo.Parameters.Clear();
                         db.AddInParameter(cmdoo, "@PID", DbType.String, GID);
                         db.AddInParameter(cmdoo, "@SerialNo", DbType.Decimal, 1);
@@ -1909,7 +1922,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
             {
                 while (dr.Read())
                 {
-                    count = Convert.ToInt16(dr["CT"]);
+                    count = Convert.ToInt32(dr["CT"]);
                 }
                 dr.Close();
             }
@@ -2181,7 +2194,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
                             temp = temp.Replace("[卸货港]", e.PORTDISCHARGE);
                             temp = temp.Replace("[外币金额]", e.ORIGAMOUNT.ToString());
                             temp = temp.Replace("[人民币金额]", e.AMOUNT.ToString());
-                            temp = temp.Replace("[折算汇率]", dsm.Tables[0].Rows[0]["EXCHANGERATE"].ToString().Trim());
+                            temp = temp.Replace("[折算汇率]", dsm.Tables[0].Rows.Count > 0 ? dsm.Tables[0].Rows[0]["EXCHANGERATE"].ToString().Trim() : "");
                             dbr.Data = dbr.Data + temp + Environment.NewLine;
                         }
                     }
@@ -2225,14 +2238,14 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
             foreach (ChInvoice e in headList)
             {
                 sw.WriteLine(@"<Fp>");
-                sw.WriteLine(@"<Djh>"+e.BILLNO+"</Djh>");
-                sw.WriteLine(@"<Gfmc>"+e.INVOICECUSTNAME+"</Gfmc>");
-                sw.WriteLine(@"<Gfsh>" + e.CUSTRATENO+"</Gfsh>");
-                sw.WriteLine(@"<Gfyhzh>"+e.CUSTBANK+"</Gfyhzh>");
-                sw.WriteLine(@"<Gfdzdh>"+e.CUSTADDRTEL+"</Gfdzdh>");
-                sw.WriteLine(@"<Bz>"+e.REMARK+"</Bz>");
+                sw.WriteLine(@"<Djh>"+XmlText(e.BILLNO)+"</Djh>");
+                sw.WriteLine(@"<Gfmc>"+XmlText(e.INVOICECUSTNAME)+"</Gfmc>");
+                sw.WriteLine(@"<Gfsh>" + XmlText(e.CUSTRATENO)+"</Gfsh>");
+                sw.WriteLine(@"<Gfyhzh>"+XmlText(e.CUSTBANK)+"</Gfyhzh>");
+                sw.WriteLine(@"<Gfdzdh>"+XmlText(e.CUSTADDRTEL)+"</Gfdzdh>");
+                sw.WriteLine(@"<Bz>"+XmlText(e.REMARK)+"</Bz>");
                 sw.WriteLine(@"<Fhr></Fhr>");
-                sw.WriteLine(@"<Skr>"+e.OPERATORNAME+"</Skr>");
+                sw.WriteLine(@"<Skr>"+XmlText(e.OPERATORNAME)+"</Skr>");
                 sw.WriteLine(@"<Fhr></Fhr>");
                 sw.WriteLine(@"<Spbmbbh>30408020102</Spbmbbh>");
                 if (e.EXCHANGERATE == 0)
@@ -2246,15 +2259,15 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
                 {
                     sw.WriteLine(@"<Sph>");
                     sw.WriteLine(@"<Xh>"+i.ToString()+"</Xh>");
-                    sw.WriteLine(@"<Spmc>"+b.GOODSNAME+"</Spmc>");
-                    sw.WriteLine(@"<Ggxh>"+b.SPEC+"</Ggxh>");
-                    sw.WriteLine(@"<Jldw>"+b.UNIT+"</Jldw>");
-                    sw.WriteLine(@"<Spbm>"+b.GOODCODE+"</Spbm>");
+                    sw.WriteLine(@"<Spmc>"+XmlText(b.GOODSNAME)+"</Spmc>");
+                    sw.WriteLine(@"<Ggxh>"+XmlText(b.SPEC)+"</Ggxh>");
+                    sw.WriteLine(@"<Jldw>"+XmlText(b.UNIT)+"</Jldw>");
+                    sw.WriteLine(@"<Spbm>"+XmlText(b.GOODCODE)+"</Spbm>");
                     CodeGoodInv mModel = MsCodeGoodInvDAL.GetData(" GOODCODE='" + EscapeSql(b.GOODCODE) + "' ");
                     sw.WriteLine(@"<Qyspbm>" + mModel.TAXCLASS + "</Qyspbm>");
                     sw.WriteLine(@"<Syyhzcbz>" + mModel.ISUSEPREF + "</Syyhzcbz>");
                     sw.WriteLine(@"<Lslbz>" + mModel.ZTAXTYPE + "</Lslbz>");
-                    sw.WriteLine(@"<Yhzcsm>" + mModel.DEFREMARK + "</Yhzcsm>");
+                    sw.WriteLine(@"<Yhzcsm>" + XmlText(mModel.DEFREMARK) + "</Yhzcsm>");
                     sw.WriteLine(@"<Dj>" + System.Math.Round(b.PRICE, 2).ToString() + "</Dj>");
                     sw.WriteLine(@"<Sl>"+System.Math.Round(b.PKGS,0).ToString()+"</Sl>");
                     sw.WriteLine(@"<Je>"+System.Math.Round(b.AMOUNT,2).ToString()+"</Je>");
