@@ -1472,6 +1472,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
         public static DBResult SubmitAuditList(string WorkFlowName, string USERID, string bills)
         {
             DBResult result = new DBResult();
+            bool failed = false;
             String[] bill = bills.Split(',');
             Database database = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = database.CreateConnection())
@@ -1497,12 +1498,16 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                             cmd.Parameters.Clear();
                             database.AddInParameter(cmd, "@BILLNO", DbType.String, item);
                             database.ExecuteNonQuery(cmd, trans);
-                            result = new DBResult();
-                            result.Success = true;
-                            result.Message = "提交审核成功";
+                            if (!failed)
+                            {
+                                result = new DBResult();
+                                result.Success = true;
+                                result.Message = "提交审核成功";
+                            }
                         }
                         else
                         {
+                            failed = true;
                             result.Success = false;
                             result.Message = "提交审核错误!";
                         }
@@ -1573,6 +1578,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
         public static DBResult SubmitAuditBackList(String WorkFlowName, string USERID, string bills)
         {
             DBResult result = new DBResult();
+            bool failed = false;
             String[] bill = bills.Split(',');
             Database database = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = database.CreateConnection())
@@ -1590,12 +1596,16 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                             cmd.Parameters.Clear();
                             database.AddInParameter(cmd, "@BILLNO", DbType.String, item);
                             database.ExecuteNonQuery(cmd, trans);
-                            result = new DBResult();
-                            result.Success = true;
-                            result.Message = "撤销提交成功";
+                            if (!failed)
+                            {
+                                result = new DBResult();
+                                result.Success = true;
+                                result.Message = "撤销提交成功";
+                            }
                         }
                         else
                         {
+                            failed = true;
                             result = new DBResult();
                             result.Success = false;
                             result.Message = "已部分审核此业务,不允许撤回提交！";
@@ -1622,6 +1632,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
         public static DBResult AuditList(List<ChInvoiceapplication> boday, String USERID)
         {
             DBResult result = new DBResult();
+            bool allDone = true;
             Database database = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = database.CreateConnection())
             {
@@ -1644,6 +1655,10 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                                     database.AddInParameter(cmd, "@BILLNO", DbType.String, item.BILLNO);
                                     database.ExecuteNonQuery(cmd, trans);
                                 }
+                                else
+                                {
+                                    allDone = false;
+                                }
                             }
                         }
                     }
@@ -1661,8 +1676,8 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                     return result;
                 }
             }
-            result.Success = true;
-            result.Message = "审核通过";
+            result.Success = allDone;
+            result.Message = allDone ? "审核通过" : "审核出现错误，请重试或联系系统管理员";
             return result;
         }
         /// <summary>
@@ -1673,6 +1688,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
         public static DBResult AuditBackList(List<ChInvoiceapplication> boday, String USERID)
         {
             DBResult result = new DBResult();
+            bool allDone = true;
             Database database = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = database.CreateConnection())
             {
@@ -1694,6 +1710,10 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                                     database.AddInParameter(cmd, "@BILLNO", DbType.String, item.BILLNO);
                                     database.ExecuteNonQuery(cmd, trans);
                                 }
+                                else
+                                {
+                                    allDone = false;
+                                }
                             }
                         }
                     }
@@ -1711,8 +1731,8 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoiceapplication
                     return result;
                 }
             }
-            result.Success = true;
-            result.Message = "完成驳回";
+            result.Success = allDone;
+            result.Message = allDone ? "完成驳回" : "驳回出现错误，请重试或联系系统管理员";
             return result;
         }
 
