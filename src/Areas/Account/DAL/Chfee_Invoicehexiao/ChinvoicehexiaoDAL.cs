@@ -985,6 +985,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                 DbTransaction tran = conn.BeginTransaction();
                 try
                 {
+                    bool failed = false;
                     foreach (string bill in billlist)
                     {
                         Resultmb mymodel = CalbeRo.Areas.CommMng.DAL.WorkFlowDAL.WorkFlowStart(WorkFlowName, bill, USERID);
@@ -1005,9 +1006,16 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                         }
                         else
                         {
+                            failed = true;
                             result.Success = false;
                             result.Message = "提交审核错误!";
                         }
+                    }
+                    if (failed)
+                    {
+                        result = new DBResult();
+                        result.Success = false;
+                        result.Message = "提交审核错误!";
                     }
                     tran.Commit();
                 }
@@ -1090,6 +1098,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                 DbTransaction tran = conn.BeginTransaction();
                 try
                 {
+                    bool failed = false;
                     foreach (string bill in billlist)
                     {
                         Resultmb mymodel = CalbeRo.Areas.CommMng.DAL.WorkFlowDAL.WorkFlowReset(WorkFlowName, bill, USERID);
@@ -1105,10 +1114,17 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                         }
                         else
                         {
+                            failed = true;
                             result = new DBResult();
                             result.Success = false;
                             result.Message = "已部分审核此业务,不允许撤回提交！";
                         }
+                    }
+                    if (failed)
+                    {
+                        result = new DBResult();
+                        result.Success = false;
+                        result.Message = "已部分审核此业务,不允许撤回提交！";
                     }
                     tran.Commit();
                 }
@@ -1136,6 +1152,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                     string USERID)
         {
             DBResult result = new DBResult();
+            bool failed = false;
             Database db = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = db.CreateConnection())
             {
@@ -1173,13 +1190,19 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                                     db.AddInParameter(dbCommmand, "@BILLNO", DbType.String, item.BILLNO);
                                     db.ExecuteNonQuery(dbCommmand, tran);
                                 }
+                                else
+                                {
+                                    failed = true;
+                                }
                             }
                         }
                     }
                     result = new DBResult();
-                    result.Success = true;
-                    result.Message = "审核通过";
+                    result.Success = !failed;
+                    result.Message = failed ? "审核出现错误，请重试或联系系统管理员" : "审核通过";
                     tran.Commit();
+                    if (failed)
+                        return result;
                 }
                 catch (Exception ex)
                 {
@@ -1205,6 +1228,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                     string USERID)
         {
             DBResult result = new DBResult();
+            bool failed = false;
             Database db = DatabaseFactory.CreateDatabase();
             using (DbConnection conn = db.CreateConnection())
             {
@@ -1241,6 +1265,10 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                                     db.AddInParameter(dbCommmand, "@BILLNO", DbType.String, item.BILLNO);
                                     db.ExecuteNonQuery(dbCommmand, tran);
                                 }
+                                else
+                                {
+                                    failed = true;
+                                }
                             }
                         }
                     }
@@ -1258,8 +1286,8 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoicehexiao
                 }
             }
 
-            result.Success = true;
-            result.Message = "完成驳回";
+            result.Success = !failed;
+            result.Message = failed ? "驳回出现错误，请重试或联系系统管理员" : "完成驳回";
             return result;
         }
         #endregion
