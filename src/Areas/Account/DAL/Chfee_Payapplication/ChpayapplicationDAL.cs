@@ -944,7 +944,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
                             }
                             else
                             {
-                                if (billcurr == "")
+                                if (billcurr == null || billcurr == "")
                                 {
                                     db.AddInParameter(cmdFeeDo, "@AMOUNT", DbType.Decimal, vole.StlAmount);
                                     db.AddInParameter(cmdFeeDo, "@DOAMOUNT", DbType.Decimal, 0);
@@ -1524,7 +1524,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
                     ChBalapplication entity = new ChBalapplication();
                     entity.GID = Convert.ToString(dataReader["GID"]);
                     entity.BILLNO = Convert.ToString(dataReader["BILLNO"]);
-                    entity.BILLSTATUS = Convert.ToInt32(dataReader["BILLSTATUS"]);
+                    if (dataReader["BILLSTATUS"] != DBNull.Value) entity.BILLSTATUS = Convert.ToInt32(dataReader["BILLSTATUS"]);
                     entity.BILLSTATUSREF = Convert.ToString(dataReader["BILLSTATUSREF"]);
                     entity.CUSTOMERNAME = Convert.ToString(dataReader["CUSTOMERNAME"]);
                     if (dataReader["AMOUNTRMB"] != DBNull.Value) entity.AMOUNTRMB = Convert.ToDecimal(dataReader["AMOUNTRMB"]);
@@ -1887,7 +1887,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
                         DbCommand cmdDo = db.GetSqlStringCommand("delete from ch_fee_do where GID=@FEEDOID");
                         //减去对应费用被冲销的金额
                         DbCommand cmdOrder = db.GetSqlStringCommand("update ch_fee set ORDERAMOUNT=ORDERAMOUNT-@ORIGAMOUNT where GID=@GID");
-                        DbCommand cmdPayApp = db.GetSqlStringCommand("delete from ch_fee_do_payapplication where BILLNO IN (SELECT BILLNO FROM ch_fee_invoicehexiao WHERE BALBILLNO=@BILLNO) AND PAY_FEEDOID=@PAYFEEDOID AND FEEDOID=@FEEDOID");
+                        DbCommand cmdPayApp = db.GetSqlStringCommand("delete from ch_fee_do_payapplication where BILLNO=@BILLNO AND PAY_FEEDOID=@PAYFEEDOID AND FEEDOID=@FEEDOID");
                         DbCommand cmd = db.GetStoredProcCommand("p_update_payapplycation");
 
                         foreach (ChBalapplication v in boday)
