@@ -995,7 +995,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
                             }
                             else
                             {
-                                if (billcurr == "")
+                                if (billcurr == null || billcurr == "")
                                 {
                                     db.AddInParameter(cmd, "@AMOUNT", DbType.Decimal, body.StlAmount);
                                     db.AddInParameter(cmd, "@DOAMOUNT", DbType.Decimal, 0);
@@ -1082,7 +1082,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Payapplication
                     if (boday != null)
                     {
                         DbCommand cmdDel = db.GetSqlStringCommand(@"delete from ch_fee_do where GID=@FEEDOID ");
-                        DbCommand cmdInit = db.GetSqlStringCommand(@"update ch_fee set ORDERAMOUNT=isnull((select sum(Amount) from ch_fee_do where feeid=ch_fee.gid and CATEGORY in(4,8) ),0) where GID=@GID");
+                        DbCommand cmdInit = db.GetSqlStringCommand(@"update ch_fee set ORDERAMOUNT=isnull((select sum(ORIGAMOUNT) from ch_fee_do where feeid=ch_fee.gid and CATEGORY in(4,8) ),0) where GID=@GID");
                         foreach (Chfee_do_detail body in boday)
                         {
                             cmdDel.Parameters.Clear();
