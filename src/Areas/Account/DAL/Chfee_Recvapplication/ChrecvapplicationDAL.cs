@@ -803,7 +803,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Recvapplication
                             }
                             else
                             {
-                                if (billcurr == "")
+                                if (billcurr == null || billcurr == "")
                                 {
                                     db.AddInParameter(dbCommand, "@AMOUNT", DbType.Decimal, item.StlAmount);
                                     db.AddInParameter(dbCommand, "@DOAMOUNT", DbType.Decimal, 0);
@@ -888,7 +888,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Recvapplication
                 {
                     if (boday != null)
                     {
-                        DbCommand dbCommand = db.GetSqlStringCommand("update ch_fee set ORDERAMOUNT=isnull((select sum(Amount) from ch_fee_do where GID<>@FEEDOID and feeid=ch_fee.gid and CATEGORY in(2,5) ),0) where GID=@GID");
+                        DbCommand dbCommand = db.GetSqlStringCommand("update ch_fee set ORDERAMOUNT=isnull((select sum(ORIGAMOUNT) from ch_fee_do where GID<>@FEEDOID and feeid=ch_fee.gid and CATEGORY in(2,5) ),0) where GID=@GID");
                         DbCommand dbdelCommand = db.GetSqlStringCommand("delete from ch_fee_do where GID=@FEEDOID");
                         foreach (Chfee_do_detail item in boday)
                         {
