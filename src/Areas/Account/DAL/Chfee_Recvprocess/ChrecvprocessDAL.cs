@@ -98,7 +98,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Recvprocess
             strSql.Append(",(select BANKNAME from [sys_bank] where GID=cm.ACCOUNTRMB) as ACCOUNTRMBREF");
             strSql.Append(",(select BANKNAME from [sys_bank] where GID=cm.ACCOUNTUSD) as ACCOUNTUSDREF");
             strSql.Append(",(select EnumValueName from tSysEnumValue where LangId=0 and EnumTypeID=97007 and EnumValueID=cm.SETTLEMODE) as SETTLEMODEREF");
-            strSql.Append(",ISNULL((select sum(amount-invoice) as noinvoice from ch_fee where gid in (select feeid from ch_fee_do where BILLNO=cm.BILLNO)),0) as NOINVOICE");
+            strSql.Append(",ISNULL((select sum(isnull(amount,0)-isnull(invoice,0)) as noinvoice from ch_fee where ISINVOICE<>1 and gid in (select feeid from ch_fee_do where BILLNO=cm.BILLNO)),0) as NOINVOICE");
             strSql.Append(" FROM ch_fee_settlement cm where SETTLEMODE=5 ");
             if (!string.IsNullOrEmpty(strCondition))
             {
