@@ -69,7 +69,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     teu.CUSTSERVICE = Convert.ToString(dr["CUSTSERVICE"]); 
                     teu.DOC = Convert.ToString(dr["DOC"]); 
                     teu.SALE = Convert.ToString(dr["SALE"]);
-                    teu.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);  
+                    if (dr["BSSTATUS"] != DBNull.Value) teu.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);  
                     teus.Add(teu);
                 }
                 dr.Close();
@@ -95,7 +95,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                   ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME
                                   ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
 
-                 DbCommand updatefeeCmmd = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                 DbCommand updatefeeCmmd = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
 
                     DbCommand insertpayCmmd = db.GetSqlStringCommand(@"insert into ch_fee_do_payapplication (GID,BILLNO,PAYBILLNO,PAY_FEEDOID,FEEDOID,CREATETIME) 
                                    values (@GID,@BILLNO,@PAYBILLNO,@PAY_FEEDOID,@FEEDOID,@CREATETIME) ");
