@@ -881,10 +881,9 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                 //本部门
                 RangeDA dc = new RangeDA();
                 string deptname = dc.GetDEPTNAME(userid);
-                // The company test uses OPERATOR but the department test uses APPLICANT, so both
-                // columns must be present in the query this predicate is placed into.
+                // Both the company test and the department test use OPERATOR.
                 searchstr = " OPERATOR in (select USERID from user_company where COMPANYID='" + EscapeSql(companyid)
-                                       + "') and APPLICANT in (select userid from user_baseinfo where DEPTNAME='"
+                                       + "') and OPERATOR in (select userid from user_baseinfo where DEPTNAME='"
                                        + EscapeSql(deptname) + "')";
 
             }
