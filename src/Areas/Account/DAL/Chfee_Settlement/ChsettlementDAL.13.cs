@@ -149,7 +149,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     }
                 }
                 sql12 = sql12 + " ELSE EXCHANGERATE END)";
-                sql13 = sql13 + " ELSE EXCHANGERATE END)";
+                sql13 = sql13 + " ELSE 0 END)";
             }
 
             string sqls = "";
@@ -857,6 +857,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     strsql5 = "SELECT (CASE WHEN FEETYPE = 1 THEN '应收账款' WHEN FEETYPE=2 THEN '应付账款' ELSE '' END) as FEETYPE,'RMB' as CURRENCY,1 as EXCHANGERATE,SUM(ORIGAMOUNT) AS je,convert(decimal(18,2),round(SUM(ORIGAMOUNT*" + sql13 + "),2)) AS hj,ACCOUNTRMB,ACCOUNTUSD" + sgsc1 + sqls + " From VW_ch_fee_settlement_do WHERE 1=1 and (VOUCHERNO is NULL or VOUCHERNO='') and FEETYPE=1 and gid_s in (" + sGids.Trim() + ")  GROUP BY FEETYPE,ACCOUNTRMB,ACCOUNTUSD" + sgsc1 + sqls + " ORDER BY FEETYPE desc" + sgsc1 + sqls;
                 }
 
+                sqls = strISMGSC;
                 if (erogds.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim() == "True")
                 {
                     if (dsCwDesign.Tables[0].Rows[0]["ISRPCLIENTNAME"].ToString().Trim() != "True")
@@ -1832,7 +1833,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                 sFcy = vouitems1.FCYNO;
                                 vouitems1.FCYDR = decimal.Parse(apr2.Tables[0].Rows[i]["je"].ToString().Trim());
                                 vouitems1.FCYCR = 0;
-                                crTotal = crTotal + decimal.Parse(apr2.Tables[0].Rows[i]["hj"].ToString().Trim());
+                                drTotal = drTotal + decimal.Parse(apr2.Tables[0].Rows[i]["hj"].ToString().Trim());
                                 vouitems1.ACCNAME = APTMSFCds.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
                                 vouitems1.ISDEPTACC = bool.Parse(APTMSFCds.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim());
                                 vouitems1.ISEMPLACC = bool.Parse(APTMSFCds.Tables[0].Rows[0]["ISEMPLACC"].ToString().Trim());
@@ -2139,7 +2140,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                 sFcy = vouitems1.FCYNO;
                                 vouitems1.FCYDR = decimal.Parse(apr2.Tables[0].Rows[i]["je"].ToString().Trim());
                                 vouitems1.FCYCR = 0;
-                                crTotal = crTotal + decimal.Parse(apr2.Tables[0].Rows[i]["hj"].ToString().Trim());
+                                drTotal = drTotal + decimal.Parse(apr2.Tables[0].Rows[i]["hj"].ToString().Trim());
                                 vouitems1.ACCNAME = APFCds.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
                                 vouitems1.ISDEPTACC = bool.Parse(APFCds.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim());
                                 vouitems1.ISEMPLACC = bool.Parse(APFCds.Tables[0].Rows[0]["ISEMPLACC"].ToString().Trim());
@@ -2758,7 +2759,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                     sFcy = vouitems1.FCYNO;
                                     vouitems1.FCYDR = decimal.Parse(err4.Tables[0].Rows[i]["je"].ToString().Trim());
                                     vouitems1.FCYCR = 0;
-                                    crTotal = crTotal + decimal.Parse(err4.Tables[0].Rows[i]["hj"].ToString().Trim());
+                                    drTotal = drTotal + decimal.Parse(err4.Tables[0].Rows[i]["hj"].ToString().Trim());
                                     vouitems1.ACCNAME = erogds.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
                                     vouitems1.ISDEPTACC = bool.Parse(erogds.Tables[0].Rows[0]["ISDEPTACC"].ToString().Trim());
                                     vouitems1.ISEMPLACC = bool.Parse(erogds.Tables[0].Rows[0]["ISEMPLACC"].ToString().Trim());
@@ -3600,11 +3601,19 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                         vouitems1.DbOperationType = HcUtility.Comm.DbOperationType.Add;
                         HcUtility.Core.ModelObjectDB mb1 = new HcUtility.Core.ModelObjectDB();
                         HcUtility.Comm.DBResult dr1 = mb1.Save(vouitems1, "");
+                        if (!dr1.Success)
+                        {
+                            return -2;
+                        }
                         inor = inor + 1;
                     }
 
                     sql = "update ch_fee_settlement set VOUCHERNO='" + voucher.VOUALLNO + "' where gid in(" + sGids.Trim() + ")";
                     bool bSave = da.GetExecuteSqlCommand(sql);
+                    if (!bSave)
+                    {
+                        return -2;
+                    }
                     #endregion
                 }
                 else
