@@ -135,7 +135,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
             
             if (!string.IsNullOrEmpty(strCondition))
             {
-                strSql.Append(" where (f.AMOUNT-isnull(f.SETTLEMENT,0)-isnull(f.ORDERAMOUNT,0)+isnull(f.ORDERSETTLEMENT,0))<>0 and " + strCondition);
+                strSql.Append(" where (f.AMOUNT-isnull(f.SETTLEMENT,0)-isnull(f.ORDERAMOUNT,0)+isnull(f.ORDERSETTLEMENT,0))<>0 and " + strCondition + " ");
             }
 
             strSql.Append("GROUP BY b.BSNO,b.OPLB,b.OPLBNAME,b.BSSTATUS,b.ACCDATE,b.MBLNO,b.HBLNO,b.CUSTNO");
@@ -192,7 +192,8 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     mp.SALE = Convert.ToString(dr["SALE"]);
                     mp.CUSTOMNO = Convert.ToString(dr["CUSTOMNO"]);
                     mp.ENTERP = Convert.ToString(dr["ENTERP"]);
-                    mp.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value)
+                        mp.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
 
                     mp.FEEOBJNAME = Convert.ToString(dr["CUSTNAME"]);
                     if (dr["RMBDR"] != DBNull.Value)
@@ -371,7 +372,8 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     if (dr["BalAmount"] != DBNull.Value)
                         mp.StlAmount = Convert.ToDecimal(dr["BalAmount"]);
                     mp.Currency = Convert.ToString(dr["Currency"]);
-                    mp.ExChangerate = Convert.ToDecimal(dr["exChangerate"]);
+                    if (dr["exChangerate"] != DBNull.Value)
+                        mp.ExChangerate = Convert.ToDecimal(dr["exChangerate"]);
                     if (dr["INVOICE"] != DBNull.Value)
                         mp.Invoice = Convert.ToDecimal(dr["INVOICE"]);
                     mp.Remark = Convert.ToString(dr["Remark"]);
