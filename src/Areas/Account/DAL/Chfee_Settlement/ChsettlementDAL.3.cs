@@ -38,7 +38,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                    values (@GID,@BILLNO,@BSNO,@MBLNO,@HBLNO,@CUSTOMERNAME,@BSTYPE,@FEEID,@FEENAME,@CURRENCY
                                   ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME
                                   ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
-                    DbCommand cmdfee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                    DbCommand cmdfee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
                     if (bodyList != null)
                     {
                         string bsnotype;
@@ -124,7 +124,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                    values (@GID,@BILLNO,@BSNO,@MBLNO,@HBLNO,@CUSTOMERNAME,@BSTYPE,@FEEID,@FEENAME,@CURRENCY
                                   ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME
                                   ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
-                    DbCommand cmdfee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                    DbCommand cmdfee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
                     if (itemlist != null)
                     {
                         string bsnotype;
@@ -228,6 +228,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
             using (DbConnection conn = db.CreateConnection())
             {
                 conn.Open();
+                DbTransaction trans = conn.BeginTransaction();
                 try
                 {
                     if (boday != null)
@@ -238,15 +239,17 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                             cmdbill = db.GetStoredProcCommand("p_del_stlfeedo");
                             db.AddInParameter(cmdbill, "@feedoid", System.Data.DbType.String, dr.FEEDOID);
                             db.AddInParameter(cmdbill, "@feeid", System.Data.DbType.String, dr.FEEID);
-                            db.ExecuteNonQuery(cmdbill);
+                            db.ExecuteNonQuery(cmdbill, trans);
                         }
                     }
+                    trans.Commit();
                     result = new DBResult();
                     result.Success = true;
                     result.Message = "成功";
                 }
                 catch (Exception exp)
                 {
+                    trans.Rollback();
                     result.Success = false;
                     result.Message = "删除出现错误(" + exp.Message + ")，请重试或联系系统管理员";
                     return result;
