@@ -60,7 +60,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     item.DOC = Convert.ToString(dr["DOC"]);
                     item.SALE = Convert.ToString(dr["SALE"]);
                     item.INVOICENO = Convert.ToString(dr["INVOICENO"]);
-                    item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value) item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
                     item.BILLNO = Convert.ToString(dr["BILLNO"]);
                     item.Remark = Convert.ToString(dr["Remark"]);
                     item.COMPANYNAME=Convert.ToString(dr["COMPANYNAME"]);
@@ -148,7 +148,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     item.CUSTSERVICE = Convert.ToString(dr["CUSTSERVICE"]);
                     item.DOC = Convert.ToString(dr["DOC"]);
                     item.SALE = Convert.ToString(dr["SALE"]);
-                    item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value) item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
                     item.BILLNO = Convert.ToString(dr["BILLNO"]);
                     item.Remark = Convert.ToString(dr["Remark"]);
                     list.Add(item);
@@ -199,7 +199,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     item.CUSTSERVICE = Convert.ToString(dr["CUSTSERVICE"]);
                     item.DOC = Convert.ToString(dr["DOC"]);
                     item.SALE = Convert.ToString(dr["SALE"]);
-                    item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value) item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
                     item.BILLNO = Convert.ToString(dr["BILLNO"]);
                     item.Remark = Convert.ToString(dr["Remark"]);
                     list.Add(item);
@@ -225,7 +225,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                                         "                                   values (@GID,@BILLNO,@BSNO,@MBLNO,@HBLNO,@CUSTOMERNAME,@BSTYPE,@FEEID,@FEENAME,@CURRENCY\r\n" +
                                                         "                                  ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME\r\n" +
                                                         "                                  ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
-                    DbCommand o_chInvsettleCmd = db.GetSqlStringCommand("UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,ORDERSETTLEMENT=ISNULL(ORDERSETTLEMENT,0)+@ORDERSETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                    DbCommand o_chInvsettleCmd = db.GetSqlStringCommand("UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,ORDERSETTLEMENT=ISNULL(ORDERSETTLEMENT,0)+@ORDERSETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
                     DbCommand o_chfeedoapplyCmd = db.GetSqlStringCommand("insert into ch_fee_do_payapplication (GID,BILLNO,PAYBILLNO,PAY_FEEDOID,FEEDOID,CREATETIME,PAYDOAMOUNT) \r\n" +
                                                                      "                                   values (@GID,@BILLNO,@PAYBILLNO,@PAY_FEEDOID,@FEEDOID,@CREATETIME,@PAYDOAMOUNT) ");
                     DbCommand o_updatebillstatus = db.GetStoredProcCommand("p_update_payapplycation");
