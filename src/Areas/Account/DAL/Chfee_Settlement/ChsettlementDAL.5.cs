@@ -230,7 +230,9 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
             string strorder = DatasetSort.Getsortstring(sort);
             if (!string.IsNullOrEmpty(strorder))
             {
-                if (strorder.IndexOf("USDAMOUNT") >= 0 || strorder.IndexOf("BALAMOUNT") >= 0 || strorder.IndexOf("USDBALAMOUNT") >= 0 || strorder.IndexOf("STLAMOUNT") >= 0 || strorder.IndexOf("USDSTLAMOUNT") >= 0) strorder = strorder.Replace("USDAMOUNT", "AMOUNTUSD"); else strorder = strorder.Replace("AMOUNT", "AMOUNTRMB");
+                string rmbBal = "(ISNULL(AMOUNTRMB,0)-ISNULL((select SUM(CASE FEETYPE WHEN 1 THEN -DOAMOUNT ELSE DOAMOUNT END) from ch_fee_do where CURRENCY='RMB' AND BILLNO=cm.BILLNO),0))";
+                string usdBal = "(ISNULL(AMOUNTUSD,0)-ISNULL((select SUM(CASE FEETYPE WHEN 1 THEN -DOAMOUNT ELSE DOAMOUNT END) from ch_fee_do where CURRENCY='USD' AND BILLNO=cm.BILLNO),0))";
+                if (strorder.IndexOf("USDAMOUNT") >= 0 || strorder.IndexOf("BALAMOUNT") >= 0 || strorder.IndexOf("USDBALAMOUNT") >= 0 || strorder.IndexOf("STLAMOUNT") >= 0 || strorder.IndexOf("USDSTLAMOUNT") >= 0) strorder = strorder.Replace("USDBALAMOUNT", usdBal).Replace("USDSTLAMOUNT", usdBal).Replace("BALAMOUNT", rmbBal).Replace("STLAMOUNT", rmbBal).Replace("USDAMOUNT", "AMOUNTUSD"); else strorder = strorder.Replace("AMOUNT", "AMOUNTRMB");
                 strSql.Append(" order by " + strorder + ",APPLYTIME DESC");
             }
             else
