@@ -33,7 +33,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                    values (@GID,@BILLNO,@BSNO,@MBLNO,@HBLNO,@CUSTOMERNAME,@BSTYPE,@FEEID,@FEENAME,@CURRENCY
                                   ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME
                                   ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
-                    DbCommand cmdUpd = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,ORDERSETTLEMENT=ISNULL(ORDERSETTLEMENT,0)+@ORDERSETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                    DbCommand cmdUpd = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,ORDERSETTLEMENT=ISNULL(ORDERSETTLEMENT,0)+@ORDERSETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
                     DbCommand addWOCmd = db.GetSqlStringCommand(@"insert into ch_fee_do_payapplication (GID,BILLNO,PAYBILLNO,PAY_FEEDOID,FEEDOID,CREATETIME,PAYDOAMOUNT,CURR) 
                                    values (@GID,@BILLNO,@PAYBILLNO,@PAY_FEEDOID,@FEEDOID,@CREATETIME,@PAYDOAMOUNT,@CURR) ");
                     DbCommand tmpUpdCmd = db.GetStoredProcCommand("p_update_payapplycation");
@@ -63,7 +63,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                     paydoamountorig = 0;
                                     paydoamount_this = 0;
                                     exrate = 0;
-                                    if ((balrmb != 0 && PayItem.CURRENCY == "RMB") || (balusd != 0) || isallstl)
+                                    if ((balrmb != 0 && PayItem.CURRENCY == "RMB") || (balusd != 0 && PayItem.CURRENCY != "RMB") || isallstl)
                                     {
                                         //计算issuedo
                                         if (PayItem.CURRENCY == "RMB")
@@ -396,7 +396,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     item.CUSTSERVICE = Convert.ToString(dr["CUSTSERVICE"]);
                     item.DOC = Convert.ToString(dr["DOC"]);
                     item.SALE = Convert.ToString(dr["SALE"]);
-                    item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value) item.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
                     rtnList.Add(item);
                 }
                 dr.Close();
