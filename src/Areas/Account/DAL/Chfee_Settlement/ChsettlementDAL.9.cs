@@ -34,7 +34,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                                   ,@AMOUNT,@DOAMOUNT,@FEETYPE,@CATEGORY,@BILLSTATUS,@ISDELETED,@CREATETIME
                                   ,@EXCHANGERATE,@ORIGCURRENCY,@ORIGAMOUNT,@INVOICESETTLENO,@COMPANYID) ");
 
-                    DbCommand cmdCh_fee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(SETTLEMENT+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(SETTLEMENT+@SETTLEMENT3) AND (SETTLEMENT+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
+                    DbCommand cmdCh_fee = db.GetSqlStringCommand(@"UPDATE CH_FEE SET SETTLEMENT=ISNULL(SETTLEMENT,0)+@SETTLEMENT,FEESTATUS=(case when AMOUNT<>0 AND AMOUNT=(ISNULL(SETTLEMENT,0)+@SETTLEMENT2) then 9 WHEN AMOUNT<>0 AND AMOUNT<>(ISNULL(SETTLEMENT,0)+@SETTLEMENT3) AND (ISNULL(SETTLEMENT,0)+@SETTLEMENT4)<>0 THEN 8 ELSE FEESTATUS end) WHERE GID=@GID ");
 
                     DbCommand cmd_Pay = db.GetSqlStringCommand(@"insert into ch_fee_do_payapplication (GID,BILLNO,PAYBILLNO,PAY_FEEDOID,FEEDOID,CREATETIME) 
                                    values (@GID,@BILLNO,@PAYBILLNO,@PAY_FEEDOID,@FEEDOID,@CREATETIME) ");
@@ -259,7 +259,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     model.INVOICECUSTNAME = Convert.ToString(dr["INVOICECUSTNAME"]);
                     model.INVOICECATEGORY = Convert.ToString(dr["INVOICECATEGORY"]);
                     model.INVOICECATEGORYREF = Convert.ToString(dr["INVOICECATEGORYREF"]);
-                    model.INVOICETYPE = Convert.ToInt32(dr["INVOICETYPE"]);
+                    if (dr["INVOICETYPE"] != DBNull.Value) model.INVOICETYPE = Convert.ToInt32(dr["INVOICETYPE"]);
                     model.INVOICETYPEREF = Convert.ToString(dr["INVOICETYPEREF"]);
                     if (dr["BILLSTATUS"] != DBNull.Value) model.BILLSTATUS = Convert.ToInt32(dr["BILLSTATUS"]);
                     model.BILLSTATUSREF = Convert.ToString(dr["BILLSTATUSREF"]);
