@@ -283,7 +283,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     Chfee_doDetail.SALE = Convert.ToString(dr["SALE"]);
                     Chfee_doDetail.ENTERP = Convert.ToString(dr["ENTERP"]);
                     Chfee_doDetail.INVOICENO = Convert.ToString(dr["INVOICENO"]);
-                    Chfee_doDetail.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
+                    if (dr["BSSTATUS"] != DBNull.Value) Chfee_doDetail.BSSTATUS = Convert.ToBoolean(dr["BSSTATUS"]);
                     Chfee_doDetail.Remark = Convert.ToString(dr["Remark"]);
                     Chfee_doDetail.COMPANYNAME = Convert.ToString(dr["COMPANYNAME"]);
                     ChfeedoList.Add(Chfee_doDetail);
