@@ -423,7 +423,10 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Settlement
                     // converted lines equals RMBAmount exactly.
                     if (currsum != RMBAmount)
                     {
-                        curramount = curramount + RMBAmount - currsum;
+                        if (_Chfeedodetail.FEETYPE == 1)
+                            curramount = curramount - (RMBAmount - currsum);
+                        else
+                            curramount = curramount + RMBAmount - currsum;
                     }
                 }
 
