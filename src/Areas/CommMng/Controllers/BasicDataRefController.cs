@@ -239,7 +239,7 @@ namespace CalbeRo.Areas.CommMng.Controllers
         {
             if (!string.IsNullOrEmpty(condition))
             {
-                condition += " and LinkId='" + Convert.ToString(Session["COMPANYID"]) + "'";
+                condition = "(" + condition + ") and LinkId='" + Convert.ToString(Session["COMPANYID"]) + "'";
             }
             else
             {
@@ -1087,6 +1087,16 @@ namespace CalbeRo.Areas.CommMng.Controllers
                 };
             }
 
+            if (IsBlockedUploadName(file.FileName))
+            {
+                ret.Success = false;
+                ret.Message = "不允许上传该类型的文件";
+                return new ContentResult
+                {
+                    Content = JsonConvert.Serialize(ret)
+                };
+            }
+
             string path = Server.MapPath(FilePath);
             if (!Directory.Exists(path))
             {
@@ -1123,6 +1133,19 @@ namespace CalbeRo.Areas.CommMng.Controllers
                     Content = JsonConvert.Serialize(ret)
                 };
             }
+        }
+
+        private static readonly string[] BlockedUploadExtensions = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".svc", ".cshtml", ".vbhtml", ".master", ".config", ".cer", ".soap", ".rem", ".exe", ".dll", ".bat", ".cmd", ".cs", ".vb", ".php", ".jsp" };
+
+        private static bool IsBlockedUploadName(string name)
+        {
+            string fileName = Path.GetFileName(name ?? "").TrimEnd('.', ' ');
+            if (fileName.IndexOf(':') >= 0)
+            {
+                return true;
+            }
+            string ext = Path.GetExtension(fileName).ToLowerInvariant();
+            return BlockedUploadExtensions.Contains(ext);
         }
 
         /// <summary>
