@@ -222,6 +222,11 @@ namespace CalbeRo.Areas.CommMng.Controllers
                 {
                     ExcelDA EX = new ExcelDA();
                     MemoryStream Result = ExcelDA.RenderToExcel(DS.Tables[0],Name);
+                    Response.Clear();
+                    Response.ContentType = "application/vnd.ms-excel";
+                    Response.AddHeader("Content-Disposition", "attachment;filename=\"" + HttpUtility.UrlEncode(Name) + ".xls\"");
+                    Response.BinaryWrite(Result.ToArray());
+                    Response.End();
                     
                 }
             }
