@@ -456,7 +456,7 @@ namespace CalbeRo.Areas.CommMng.DAL
             // mask equals that bit, meaning this step is the only one pending, are counted.
             strSql.Append(" where workflowid=@WORKFLOWID and STEPNO=power(2,@STEPNO) ) ");
             strSql.Append("  set @StepCount=(select count(*) [count] from workflow_step ");
-            strSql.Append("     where workflowid=@WORKFLOWID and STEPNO=power(2,@STEPNO) and auditor<>@USERID )");
+            strSql.Append("     where workflowid=@WORKFLOWID and STEPNO=@STEPNO and auditor<>@USERID )");
             // There are three outcomes. If documents are waiting on only this step, neither the
             // steps nor their usage may change. If other auditors share the bit, the step may
             // change but usage may not. Otherwise both may change.
@@ -553,22 +553,22 @@ namespace CalbeRo.Areas.CommMng.DAL
             }
             else
             {
-                strSql.Append(" delete from workflow_step where gid='" + SqlStr(GID) + "' ");
                 if (Can.ChangeUsing)
                 {
-                    strSql.Append(" declare @STEPNO varchar ");
-                    strSql.Append(" declare @WORKFLOWID varchar ");
-                    strSql.Append(" declare @USERID varchar ");
-                    strSql.Append(" declare @GROUPID varchar ");
-                    strSql.Append(" set @STEPNO=select STEPNO from workflow_step where gid='" + SqlStr(GID) + "' ");
-                    strSql.Append(" set @WORKFLOWID=select WORKFLOWID from workflow_step where gid='" + SqlStr(GID) + "' ");
-                    strSql.Append(" set @USERID=select auditor from workflow_step where gid='" + SqlStr(GID) + "' ");
-                    strSql.Append(" set @GROUPID=select GROUPID from workflow_step where gid='" + SqlStr(GID) + "' ");
+                    strSql.Append(" declare @STEPNO int ");
+                    strSql.Append(" declare @WORKFLOWID varchar(50) ");
+                    strSql.Append(" declare @USERID varchar(50) ");
+                    strSql.Append(" declare @GROUPID varchar(50) ");
+                    strSql.Append(" set @STEPNO=(select STEPNO from workflow_step where gid='" + SqlStr(GID) + "') ");
+                    strSql.Append(" set @WORKFLOWID=(select WORKFLOWID from workflow_step where gid='" + SqlStr(GID) + "') ");
+                    strSql.Append(" set @USERID=(select auditor from workflow_step where gid='" + SqlStr(GID) + "') ");
+                    strSql.Append(" set @GROUPID=(select GROUPID from workflow_step where gid='" + SqlStr(GID) + "') ");
                     strSql.Append(" update workflow_using set  ");
                     strSql.Append(" stepno=stepno-power(2,@STEPNO),currentid=@GROUPID ");
                     strSql.Append(" where workflowid=@WORKFLOWID ");
                     strSql.Append(" and currentid=@GROUPID ");
                 }
+                strSql.Append(" delete from workflow_step where gid='" + SqlStr(GID) + "' ");
             }
             Database database = DatabaseFactory.CreateDatabase();
             try
@@ -771,7 +771,7 @@ namespace CalbeRo.Areas.CommMng.DAL
             strSql.Append(" declare @WorkFlowID varchar(50) ");
             strSql.Append(" set @WorkFlowID='" + SqlStr(WORKFLOWID) + "' ");
             strSql.Append(" select count(*) [count] from workflow_do ");
-            strSql.Append(" where workflowid=@WorkFlowID and bsno='" + SqlStr(BSNO) + "' and isdelete is null ");
+            strSql.Append(" where workflowid=@WorkFlowID and billno='" + SqlStr(BSNO) + "' and isdelete is null ");
             return SetWorkFlowDo(strSql.ToString());
         }
         private static int SetWorkFlowDo(string strSql)
@@ -793,10 +793,10 @@ namespace CalbeRo.Areas.CommMng.DAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" declare @WorkFlowID varchar(50),@GROUPID varchar(50) ");
-            strSql.Append(" set @WorkFlowID=(select dbo.getworkflowid('" + SqlStr(WorkFlowName) + "','" + SqlStr(BSNO) + "')) ");
+            strSql.Append(" set @WorkFlowID=(select dbo.getworkflowid('" + SqlStr(WorkFlowName) + "','" + SqlStr(USERID) + "')) ");
             // The using row is deleted only when the document has no active audit log. Once anyone
             // has audited it, it stays.
-            strSql.Append(" if (select count(*) from workflow_do where workflowid=@WorkFlowID and bsno='" + SqlStr(BSNO) + "' and isdelete is null)=0");
+            strSql.Append(" if (select count(*) from workflow_do where workflowid=@WorkFlowID and billno='" + SqlStr(BSNO) + "' and isdelete is null)=0");
             strSql.Append(" begin delete workflow_using ");
             strSql.Append(" where workflowid=@WorkFlowID and bsno='" + SqlStr(BSNO) + "'  end");
             return DoDeleteWorkFlowUsing(strSql.ToString());
@@ -961,8 +961,8 @@ namespace CalbeRo.Areas.CommMng.DAL
             strSql.Append(" ((select showname from [user] where gid='"+SqlStr(RefuseID)+"')+' 驳回了['+(select DESCRIPTION from workflow where gid=@WORKFLOWID)+']  ");
             strSql.Append(" 原因'+'"+SqlStr(Reason)+"') messagecontent,null lastreadtime,@OP receiver,  ");
             // The task URL comes from any step of the rejecting user, with no group filter. It is
-            // a scalar subquery, so it fails when that user holds more than one step.
-            strSql.Append(" 0 [type],(select TASKURL from workflow_step where workflowid=@WORKFLOWID  and auditor='" + SqlStr(RefuseID) + "' )+'?BSNO='+@BSNO taskurl,@BSNO taskid,0 isdelete,null deleteuser,null deletetime,0 [number],2 recvtype ");
+            // a scalar subquery limited to one row, so a user holding several steps gets one URL.
+            strSql.Append(" 0 [type],(select top 1 TASKURL from workflow_step where workflowid=@WORKFLOWID  and auditor='" + SqlStr(RefuseID) + "' )+'?BSNO='+@BSNO taskurl,@BSNO taskid,0 isdelete,null deleteuser,null deletetime,0 [number],2 recvtype ");
             SYSMessagemb message = SetInsertMessage(strSql);
             if (SaveMessage(message))
             {
