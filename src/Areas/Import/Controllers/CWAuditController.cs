@@ -74,7 +74,7 @@ namespace CalbeRo.Areas.Import.Controllers
         {
             string USERID = Convert.ToString(Session["USERID"]);
             List<XXHmb> list = CWAdvancePaymentDAL.GetAuditDataList(condition, sort, USERID);
-            List<XXHmb> new_list = list.Skip(start).Take(500).ToList<XXHmb>();
+            List<XXHmb> new_list = list.Skip(start).Take(limit).ToList<XXHmb>();
             string strJsonData = JsonConvert.Serialize(new { success = true, message = "查询成功", total = list.Count, FileNodeList = new_list.ToList<XXHmb>() });
             return new ContentResult() { Content = strJsonData };
         }
