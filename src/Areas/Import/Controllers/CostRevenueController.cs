@@ -188,7 +188,7 @@ namespace CalbeRo.Areas.Import.Controllers
                     sbSql.Append(", FAPCODE=(select top 1 FAPCODE from info_client where SHORTNAME=c.CUSTOMERNAME) ");
                     sbSql.Append(", FARCODE=(select top 1 FARCODE from info_client where SHORTNAME=c.CUSTOMERNAME) ");
                     sbSql.Append(",c.CUSTOMERNAME,c.EXCHANGERATE,c.CURRENCY,c.ISADVANCEDPAY,SUM(c.AMOUNT) AS je,cast(round(SUM(c.AMOUNT*c.EXCHANGERATE),2) as numeric(20,2)) AS hj");
-                    sbSql.Append(",c.EXCHANGERATE From ch_fee c left join Import_main m on (m.ContractNo=c.bsno) WHERE c.GId IN " + feesql);
+                    sbSql.Append(",c.EXCHANGERATE From ch_fee c left join Import_main m on (m.ContractNo=c.bsno) WHERE c.GId IN " + SafeInList(feesql));
                     sbSql.Append(" GROUP BY m.HTH,c.FEETYPE,c.CUSTOMERNAME,c.EXCHANGERATE,c.CURRENCY,c.ISADVANCEDPAY");
                     sbSql.Append(" ORDER BY c.FEETYPE desc,c.CURRENCY,c.CUSTOMERNAME");
                 }
@@ -199,7 +199,7 @@ namespace CalbeRo.Areas.Import.Controllers
                     sbSql.Append(", FAPCODE=(select top 1 FAPCODE from info_client where SHORTNAME=c.CUSTOMERNAME) ");
                     sbSql.Append(", FARCODE=(select top 1 FARCODE from info_client where SHORTNAME=c.CUSTOMERNAME) ");
                     sbSql.Append(",c.CUSTOMERNAME,c.EXCHANGERATE,c.CURRENCY,c.ISADVANCEDPAY,SUM(c.AMOUNT) AS je,cast(round(SUM(c.AMOUNT*" + rateText + "),2) as numeric(20,2)) AS hj,");
-                    sbSql.Append(rateText + " as EXCHANGERATE From ch_fee c left join Import_main m on (m.ContractNo=c.bsno) WHERE c.GId IN " + feesql);
+                    sbSql.Append(rateText + " as EXCHANGERATE From ch_fee c left join Import_main m on (m.ContractNo=c.bsno) WHERE c.GId IN " + SafeInList(feesql));
                     sbSql.Append(" GROUP BY m.HTH,c.FEETYPE,c.CUSTOMERNAME,c.EXCHANGERATE,c.CURRENCY,c.ISADVANCEDPAY");
                     sbSql.Append(" ORDER BY c.FEETYPE desc,c.CURRENCY,c.CUSTOMERNAME");
                 }
@@ -289,7 +289,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         {
                             CwVouitemsmodel.ACCID = APModel.ACCID;
                             CwVouitemsmodel.ACCNAME = APModel.ACCNAME;
-                            CwVouitemsmodel.DC = APModel.DC;
+                            CwVouitemsmodel.DC = APModel.DC == "借" ? "D" : APModel.DC == "贷" ? "C" : APModel.DC;
                            
                             if (Convert.ToString(dr["FAPCODE"]) == "")
                             {
@@ -353,7 +353,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         CwVouitemsmodel.ITEMNO = itmNo;
                         CwVouitemsmodel.ACCID = mbIncoecle.ACCID;
                         CwVouitemsmodel.ACCNAME = mbIncoecle.ACCNAME;
-                        CwVouitemsmodel.DC = mbIncoecle.DC;
+                        CwVouitemsmodel.DC = mbIncoecle.DC == "借" ? "D" : mbIncoecle.DC == "贷" ? "C" : mbIncoecle.DC;
                         CwVouitemsmodel.AMTCR = Convert.ToDecimal(AmountCRAR - AmountCRAP);
                         CwVouitemsmodel.AMTDR = Convert.ToDecimal(0);
                         CwVouitemsmodel.FCYCR = Convert.ToDecimal(0);
@@ -405,7 +405,7 @@ namespace CalbeRo.Areas.Import.Controllers
             }
                 #endregion
             //打完凭证编辑之后更新业务的信息
-            string where = " AND GId in " + feesql;
+            string where = " AND GId in " + SafeInList(feesql);
             if (result.Success) { result = CwVouchersDAL.InsertVoucher(CwVouchersmodel, CwVouitemlist, "ch_fee", CwVouchersmodel.VOUALLNO, where, User); }
 
             return result;
@@ -469,7 +469,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <param name="feesql">选中的费用Id</param>
         public static HcUtility.Comm.DBResult SetFEEACCDATE(string ACCDATE,string feesql)
         {
-            string where = " AND GId in " + feesql ;
+            string where = " AND GId in " + SafeInList(feesql) ;
             HcUtility.Comm.DBResult result = CwVouchersDAL.SetFEEACCDATE(ACCDATE, "ch_fee", where);
             return result;
         }
@@ -481,9 +481,21 @@ namespace CalbeRo.Areas.Import.Controllers
         /// <param name="feesql">选中的业务编号</param>
         public static HcUtility.Comm.DBResult SetBusinessFEEACCDATE(string ACCDATE, string feesql)
         {
-            string where = " AND BSNO in " + feesql + " and feestatus in(0,8,9) and isnull(accdate,'')=''";
+            string where = " AND BSNO in " + SafeInList(feesql) + " and feestatus in(0,8,9) and isnull(accdate,'')=''";
             HcUtility.Comm.DBResult result = CwVouchersDAL.SetFEEACCDATE(ACCDATE, "ch_fee", where);
             return result;
+        }
+
+        /// <summary>
+        /// 将选中的编号列表重建为带引号的 IN 列表
+        /// </summary>
+        private static string SafeInList(string list)
+        {
+            string text = (list ?? "").Trim();
+            if (!text.StartsWith("(") || !text.EndsWith(")")) throw new ArgumentException("feesql");
+            var items = text.TrimStart('(').TrimEnd(')').Split(',').Select(s => s.Trim().Trim('\'').Replace("''", "'").Replace("'", "''")).Where(s => s.Length > 0).ToList();
+            if (items.Count == 0) throw new ArgumentException("feesql");
+            return "('" + string.Join("','", items) + "')";
         }
         #endregion
     }
