@@ -580,6 +580,7 @@ namespace CalbeRo.Areas.Import.Controllers
             return new ContentResult { Content = JsonConvert.Serialize(jr) };
         }
 
+        [NonAction]
         public int AddFinance(string F_NO, string feesql)
         {
             StringBuilder strSql = new StringBuilder();
