@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.Mvc;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using HcUtility.Comm;
 using HcUtility.Core;
 using CalbeRo.TruckMng.Helper;
@@ -68,7 +69,7 @@ namespace CalbeRo.Areas.Import.Controllers
             List<GARTADOR_ALLmb> list = XXHDAL.GetDataList_ALL(condition, sort);
 
             IEnumerable<GARTADOR_ALLmb> listnew = list.Skip(start).Take(limit);
-            string str = callback + "(" + JsonConvert.Serialize(new { success = true, message = "查询成功", total = list.Count, data = listnew.ToList() }) + ")";
+            string str = Regex.Replace(callback ?? "", @"[^\w\.\$]", "") + "(" + JsonConvert.Serialize(new { success = true, message = "查询成功", total = list.Count, data = listnew.ToList() }) + ")";
 
             return new ContentResult { Content = str };
         }
