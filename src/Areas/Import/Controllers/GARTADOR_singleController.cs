@@ -158,8 +158,15 @@ namespace CalbeRo.Areas.Import.Controllers
             }
 
             string fileName = Path.GetFileName(file.FileName);
+            string fileExt = Path.GetExtension(fileName).ToLowerInvariant();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                response.Success = false;
+                response.Message = "请上传Excel文件";
+                return new ContentResult { Content = JsonConvert.Serialize(response) };
+            }
 
-            string userTag = CookieConfig.GetCookie_UserCode(Request);
+            string userTag = Path.GetFileName(CookieConfig.GetCookie_UserCode(Request) ?? "");
 
             string filePath = path + "\\" + userTag + DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileName;
             if (System.IO.File.Exists(filePath))
