@@ -242,7 +242,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         CwVouitems.AMTCR = Convert.ToDecimal(0.00);
                         CwVouitems.FCYCR = Convert.ToDecimal(0.00);
                         CwVouitems.FCYDR = Convert.ToDecimal(data.AMOUNT);
-                        CwVouitems.FCYEXRATE = Convert.ToDecimal(data.EXCHANGERATE);
+                        CwVouitems.FCYEXRATE = useRate == "1" ? Convert.ToDecimal(data.EXCHANGERATE) : Convert.ToDecimal(UsdExrate);
                         CwVouitems.FCYNO = "USD";
                         AMTDRS += Convert.ToDecimal(totalAmount.ToString("0.00"));
                     }
@@ -275,7 +275,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         CwVouitems.AMTCR = Convert.ToDecimal(totalAmount.ToString("0.00"));
                         CwVouitems.FCYCR = Convert.ToDecimal(data.AMOUNT);
                         CwVouitems.FCYDR = Convert.ToDecimal(0.00);
-                        CwVouitems.FCYEXRATE = Convert.ToDecimal(data.EXCHANGERATE);
+                        CwVouitems.FCYEXRATE = useRate == "1" ? Convert.ToDecimal(data.EXCHANGERATE) : Convert.ToDecimal(UsdExrate);
                         CwVouitems.FCYNO = "USD";
                         AMTCRS += Convert.ToDecimal(totalAmount.ToString("0.00"));
                     }
@@ -376,7 +376,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         CwVouitems2.AMTCR = Convert.ToDecimal(0.00);
                         CwVouitems2.FCYCR = Convert.ToDecimal(0.00);
                         CwVouitems2.FCYDR = Convert.ToDecimal(data.AMOUNT);
-                        CwVouitems2.FCYEXRATE = Convert.ToDecimal(data.EXCHANGERATE);
+                        CwVouitems2.FCYEXRATE = useRate == "1" ? Convert.ToDecimal(data.EXCHANGERATE) : Convert.ToDecimal(UsdExrate);
                         CwVouitems2.FCYNO = "USD";
                         AMTDRS += Convert.ToDecimal(totalAmount.ToString("0.00"));
                     }
@@ -423,7 +423,7 @@ namespace CalbeRo.Areas.Import.Controllers
                         CwVouitems2.AMTCR = Convert.ToDecimal(totalAmount.ToString("0.00"));
                         CwVouitems2.FCYCR = Convert.ToDecimal(data.AMOUNT);
                         CwVouitems2.FCYDR = Convert.ToDecimal(0.00);
-                        CwVouitems2.FCYEXRATE = Convert.ToDecimal(data.EXCHANGERATE);
+                        CwVouitems2.FCYEXRATE = useRate == "1" ? Convert.ToDecimal(data.EXCHANGERATE) : Convert.ToDecimal(UsdExrate);
                         CwVouitems2.FCYNO = "USD";
                         AMTCRS += Convert.ToDecimal(totalAmount.ToString("0.00"));
                     }
