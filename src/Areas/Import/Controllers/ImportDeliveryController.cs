@@ -259,7 +259,6 @@ namespace CalbeRo.Areas.Import.Controllers
             string userid = Convert.ToString(Session["USERID"]);
             int b = 0;
             int d = 0;
-            b = ImportSalesDAL.DelSettlement(DELIVERYNO);
             
             string condition0 = " isnull(DELIVERYNO,'')<>'' and DELIVERYNO='" + SqlText(DELIVERYNO) + "'";
             List<MsChFee_Sales> chfeeList = ImportSalesDAL.GetFeeList(condition0, "");
@@ -305,6 +304,7 @@ namespace CalbeRo.Areas.Import.Controllers
                             string arr1 = JsonConvert.Serialize(new { Success = false, Message = "核销的费用金额和预收取用的金额不一致"});
                             return new ContentResult { Content = arr1 };
                         }
+                        b = ImportSalesDAL.DelSettlement(DELIVERYNO);
 
                         MsChFeeSettlement msChFeeSettlement = new MsChFeeSettlement();
                         msChFeeSettlement.GID = Guid.NewGuid().ToString();
@@ -360,6 +360,15 @@ namespace CalbeRo.Areas.Import.Controllers
             Deliverymb deliverymodel = ImportSalesDAL.GetDeliveryData(" DELIVERYNO='" + SqlText(DELIVERYNO) + "' ", "", "", "");
             foreach (DeliveryDetailmb detailmodel in deliveryDetaillist)
             {
+                if (WMSDAL.GetDataList(
+                    " CARGO_GID=(select cargo_GID from Import_Saledetail where gid='" + detailmodel.SALEDETAIL_GID + "') ",
+                    "").Count == 0)
+                {
+                    return new ContentResult { Content = "还未锁定货物生成库存" };
+                }
+            }
+            foreach (DeliveryDetailmb detailmodel in deliveryDetaillist)
+            {
                 ImportTrademb cargomodel = ImportTradeDAL.GetData_ALL(" c.gid = (select cargo_GID from Import_Saledetail where gid='" + detailmodel.SALEDETAIL_GID + "') ");
                 List<WMSmb> storagelist = WMSDAL.GetDataList(
                     " CARGO_GID=(select cargo_GID from Import_Saledetail where gid='" + detailmodel.SALEDETAIL_GID + "') ",
@@ -409,6 +418,7 @@ namespace CalbeRo.Areas.Import.Controllers
             return new ContentResult { Content = JsonConvert.Serialize(cRes) };
         }
 
+        [NonAction]
         public string getCodeRule(string strRULENAME, string strfield, string tablename, string DODATE)
         {
             string str = "", strN = "", strC = "", strL = "", strDE = "";
