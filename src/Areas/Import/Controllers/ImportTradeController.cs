@@ -182,7 +182,7 @@ namespace CalbeRo.Areas.Import.Controllers
             string ContractNo = cc.ContractNo;
 
             JsonResponse json = new JsonResponse { Success = result.Success, Message = result.Message };
-            int r = XXHDAL.ClearHTH(ContractNo);  
+            int r = result.Success ? XXHDAL.ClearHTH(ContractNo) : 0;  
             return new ContentResult { Content = JsonConvert.Serialize(json) };
         } 
 
@@ -225,7 +225,7 @@ namespace CalbeRo.Areas.Import.Controllers
             var model = new { Success = true, Message = "查询成功", Data = back };
             string s = JsonConvert.Serialize(model);
             
-            return new ContentResult { Content = JsonConvert.Serialize(s) };
+            return new ContentResult { Content = s };
         }
 
         public string MakeWMS(string CUSTOMERNAME, string STORAGENAME, string WMSDATE, List<Cargomb2> CargobodyList)
@@ -508,6 +508,13 @@ namespace CalbeRo.Areas.Import.Controllers
                 lpath = "ftp://selsalin:@" + lip + "/" + RECEIPTTYPE;
             }
 
+            if (!IsUnderDocRoot(localUrlPath))
+            {
+                json.Success = false;
+                json.Message = "上传文件发生未知错误，请重新上传";
+                return new ContentResult { Content = JsonConvert.Serialize(json) };
+            }
+
             if (!System.IO.Directory.Exists(localUrlPath))
             {
                 System.IO.Directory.CreateDirectory(localUrlPath);
@@ -521,6 +528,13 @@ namespace CalbeRo.Areas.Import.Controllers
             fileType = fileType.Substring(fileType.IndexOf("."), fileType.Length - fileType.IndexOf("."));
             var localUrl = localUrlPath + "/" + path + fileType;
             lpath = lpath + "/" + path + fileType;
+
+            if (!IsUnderDocRoot(localUrl))
+            {
+                json.Success = false;
+                json.Message = "上传文件发生未知错误，请重新上传";
+                return new ContentResult { Content = JsonConvert.Serialize(json) };
+            }
 
             //如果文件已存在则删除
             if (System.IO.File.Exists(localUrl))
@@ -727,6 +741,13 @@ namespace CalbeRo.Areas.Import.Controllers
         private static string SqlText(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        //判断路径是否位于文档目录下
+        private static bool IsUnderDocRoot(string p)
+        {
+            string root = System.IO.Path.GetFullPath("D:/Doc/SELSALIN/");
+            return System.IO.Path.GetFullPath(p).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
