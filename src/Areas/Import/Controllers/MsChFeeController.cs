@@ -86,6 +86,7 @@ namespace CalbeRo.Areas.Import.Controllers
         {
           
             List<Areas.Import.Models.Comm.MsChFee> param = CalbeRo.TruckMng.Helper.JsonConvert.Deserialize<List<Areas.Import.Models.Comm.MsChFee>>(list);
+            USERID = Session["USERID"].ToString();
             HcUtility.Comm.DBResult dbResult = DAL.Comm.MsChFeeDAL.Audit(newStatus, param, USERID, CanDo);
             List<Areas.Import.Models.Comm.NewStatusmb> dbobject = new List<Areas.Import.Models.Comm.NewStatusmb>();
             dbobject = ((List<Areas.Import.Models.Comm.NewStatusmb>)(dbResult.Data));
