@@ -418,6 +418,7 @@ namespace CalbeRo.Areas.Import.Controllers
         /// Inserts prepayment, handling and wire-transfer fee rows for one cargo, then returns them
         /// reloaded by their new GIDs.
         /// </summary>
+        [NonAction]
         public List<MsChFee> MakeFee(Cargomb _c)
         {
             // A zero agio price is replaced by the list price on the caller's model itself.
@@ -456,7 +457,7 @@ namespace CalbeRo.Areas.Import.Controllers
             if (Convert.ToDecimal(_c.pay_prepayments) > 0)
             {
                 string _guid = System.Guid.NewGuid().ToString();
-                _gid = _gid + ",'" + _guid + "'";
+                _gid = (_gid == "" ? "" : _gid + ",") + "'" + _guid + "'";
                 string _payPrepayments = SqlNumber(_c.pay_prepayments);
                 string _prepayments = SqlNumber(_c.prepayments);
                 string _sqlfeeSelect = " select '" + _guid + "',c.ContractNo,0,2,'预付款','','',m.seller,'',";
@@ -507,6 +508,10 @@ namespace CalbeRo.Areas.Import.Controllers
                 _ret = ImportSyncDAL.SaveSync(_sqlfeeSql);
             }
 
+            if (_gid == "")
+            {
+                return new List<MsChFee>();
+            }
             List<MsChFee> theCList = MsChFeeDAL.GetDataList("GID in(" + _gid + ")", Session["USERID"].ToString());
             return theCList;
         }
