@@ -79,7 +79,7 @@ namespace CalbeRo.Areas.Import.Controllers
             strSql.Append(" select cfd.gid,cfd.customername,m.hth hth,cfd.createtime auditdate,'' bsno,  ");
             strSql.Append(" '' feename,'实际结算 '+cft.dotyperef dotyperef,'' Y,convert(varchar,cfd.amount) S,  ");
             strSql.Append(" (select case cft.dotype when 3 then '应收' when 4 then '实收' end)  ");
-            strSql.Append(" +'结余：' name,(select case max(cft2.total) when null then 0 else max(cft2.total)  ");
+            strSql.Append(" +'结余：' name,(select case when max(cft2.total) is null then 0 else max(cft2.total)  ");
             strSql.Append(" end from ch_fee_total cft2  ");
             strSql.Append(" where cft2.dotype=cfd.feetype  ");
             strSql.Append(" and cft2.customername=cfd.customername and cft2.auditdate<cfd.createtime)-cft.total jy  ");
