@@ -92,6 +92,7 @@ namespace CalbeRo.Areas.Import.Controllers
                 item.id = item.cgid;
             }
             DBResult rs = new DBResult();
+            DBResult failed = null;
 
             List<HcUtility.Core.ModelObjectBillHead> model2 = ModelHeadConvert<createmb>.ToModelObjectList(model);
                     foreach (createmb m in model)
@@ -116,6 +117,14 @@ namespace CalbeRo.Areas.Import.Controllers
                         m.MODIFIEDUSER = Session["SHOWNAME"].ToString();
                         m.MODIFIEDTIME = DateTime.Now.ToString();
                         rs = mdb.Save(m, ModelObjectConvert<Create_Cargomb>.ToModelObjectList(Cargoupdate), ModelObjectConvert<Create_Cargomb>.ToModelObjectList(Cargodelete));
+                        if (!rs.Success && failed == null)
+                        {
+                            failed = rs;
+                        }
+                    }
+                    if (failed != null)
+                    {
+                        rs = failed;
                     }
             
                 //返回结果
