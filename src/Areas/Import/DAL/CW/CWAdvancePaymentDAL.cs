@@ -258,8 +258,8 @@ namespace CalbeRo.Areas.Import.DAL.CW
             strSql.Append(" dbo.f_price(M.contractno) price,dbo.f_validdate(M.contractno) validdate, ");
             strSql.Append(" '' cicode,'' ciname,'' AppNo ,M.TRADINGAGENCY");
             strSql.Append(" ,vx.FHPROFIT,vx.LCPROFIT,vx.OTPROFIT,vx.HK_profit,vx.RZ_profit ");
-            strSql.Append(" ,(select sum(f1.amount*f1.exchangerate) from ch_fee f1 where f1.feetype=1 and f1.bsno=m.contractno and feestatus in (0,1,2,8,9,11)) -(select sum(f1.amount*f1.exchangerate) from ch_fee f1 where f1.feetype=2 and f1.bsno=m.contractno and feestatus in (0,1,2,8,9,11)  ");
-            strSql.Append("     )  as Maoli  ");
+            strSql.Append(" ,isnull((select sum(f1.amount*f1.exchangerate) from ch_fee f1 where f1.feetype=1 and f1.bsno=m.contractno and feestatus in (0,1,2,8,9,11)),0) -isnull((select sum(f1.amount*f1.exchangerate) from ch_fee f1 where f1.feetype=2 and f1.bsno=m.contractno and feestatus in (0,1,2,8,9,11)  ");
+            strSql.Append("     ),0)  as Maoli  ");
             strSql.Append(" FROM [dbo].[Import_main] M left join code_country c on m.countryid=c.countryid ");
             strSql.Append(" left join company comp on comp.gid=M.company ");
             strSql.Append(" left join vxxhprofitsum vx on vx.bsno=M.contractno ");
