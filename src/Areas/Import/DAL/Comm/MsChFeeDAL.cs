@@ -290,14 +290,6 @@ namespace CalbeRo.Areas.Import.DAL.Comm
                     db.AddInParameter(_dbcmd, "@gid", DbType.String, GID);
                     Int16 doStatus = Convert.ToInt16(db.ExecuteScalar(_dbcmd));
                     if (doStatus > 0) { result.Success = false; result.Message = "费用已经处于付费申请流程，不允许驳回或撤回"; return result; }
-                    if (newStatus == 2 && msChFee.Currency != "RMB" && (msChFee.FeeName=="预付款" || msChFee.FeeName=="尾款" || msChFee.FeeName == "购货款")) //提交进入入账锁
-                    {
-                        InsertRecord(msChFee, USERID);
-                    }
-                    if (newStatus == 6 && msChFee.Currency != "RMB" && (msChFee.FeeName == "预付款" || msChFee.FeeName == "尾款" || msChFee.FeeName == "购货款"))//驳回退出入账锁，锁定金额
-                    {
-                        DeleteRecord(msChFee.GId);
-                    }
                 }
                 
             }
@@ -375,6 +367,14 @@ namespace CalbeRo.Areas.Import.DAL.Comm
                             }
                             db.ExecuteNonQuery(cmd, trans);
                             trans.Commit();
+                            if (msChFee.FeeType == 2 && newStatus == 2 && msChFee.Currency != "RMB" && (msChFee.FeeName=="预付款" || msChFee.FeeName=="尾款" || msChFee.FeeName == "购货款")) //提交进入入账锁
+                            {
+                                InsertRecord(msChFee, USERID);
+                            }
+                            if (msChFee.FeeType == 2 && newStatus == 6 && msChFee.Currency != "RMB" && (msChFee.FeeName == "预付款" || msChFee.FeeName == "尾款" || msChFee.FeeName == "购货款"))//驳回退出入账锁，锁定金额
+                            {
+                                DeleteRecord(msChFee.GId);
+                            }
                         }
                         catch (Exception ex)
                         {
@@ -574,7 +574,7 @@ namespace CalbeRo.Areas.Import.DAL.Comm
             }
             else
             {
-                sb.Clear();
+                return new List<MsChFeeDo>();
             }
             return SetChFeeDo(sb);
         }
