@@ -169,6 +169,7 @@ namespace CalbeRo.Areas.Import.DAL.CwVouchersDAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" select icc.customergid,ic.shortname customername,icc.companyid,c.name companyname  ");
             strSql.Append(" ,icc.relationshipname ,icc.fieldname,icc.value,icc.value1,icc.value2,icc.numvalue,icc.inserted  ");
+            strSql.Append(" ,ic.FARCODE,ic.FAPCODE  ");
             strSql.Append(" from info_client_company icc  ");
             strSql.Append(" left join info_client ic on ic.gid=icc.customerGID  ");
             strSql.Append(" left join [company] c on c.gid=icc.companyid ");
