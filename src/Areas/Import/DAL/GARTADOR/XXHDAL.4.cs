@@ -270,7 +270,7 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
             strSql.Append(" left join import_cargo cg on cg.contractno=M.contractno  ");
             strSql.Append(" left join import_cargoinfo ci on ci.id=cg.cargoinfo_id   ");
             strSql.Append(" left join company comp on comp.gid=M.company    ");
-            strSql.Append(" left join import_appstate ast on ast.cargo_id=cg.id   ");
+            strSql.Append(" outer apply (select top 1 * from import_appstate where cargo_id=cg.id) ast   ");
             strSql.Append(" left join import_approval ap on ap.id=ast.app_id    ");
             strSql.Append(" left join [code_currency] curr on curr.gid=cg.currid  ");
             if (!string.IsNullOrEmpty(strCondition))
