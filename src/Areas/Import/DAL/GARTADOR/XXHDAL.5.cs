@@ -435,9 +435,10 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
             Database db = DatabaseFactory.CreateDatabase();
             bool flag = false;
             string msg = "";
-            string sql = "select * from ch_fee where WMSOUTBSNO = @WMSOUTBSNO ";
+            string sql = "select * from ch_fee where WMSOUTBSNO = @WMSOUTBSNO and FeeType = @FeeType ";
             object rescount = SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, sql,
-                new SqlParameter("@WMSOUTBSNO", (object)Fee.WMSOUTBSNO ?? ""));
+                new SqlParameter("@WMSOUTBSNO", (object)Fee.WMSOUTBSNO ?? ""),
+                new SqlParameter("@FeeType", (object)Fee.FeeType ?? ""));
             RowState resultType = RowState.Update;
             if (rescount == null)
             {
@@ -488,8 +489,9 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
                     {
                         DbCommand dbCommand = db.GetSqlStringCommand(@" Update ch_fee set FeeType=@FeeType,FeeStatus=@FeeStatus,EnterOperator=@EnterOperator,CustomerName=@CustomerName,
                                 UnitPrice=@UnitPrice,Quantity=@Quantity,Amount=@Amount,Currency=@Currency,ExchangeRate=@ExchangeRate,remark=@remark
-                                where WMSOUTBSNO=@WMSOUTBSNO and invoice=0 and settlement=0 and orderinvoice=0 and orderamount=0");
+                                where WMSOUTBSNO=@WMSOUTBSNO and FeeType=@FeeType and invoice=0 and settlement=0 and orderinvoice=0 and orderamount=0");
                         DbTransaction tran = connection.BeginTransaction();
+                        db.AddInParameter(dbCommand, "FeeType", DbType.String, Fee.FeeType);
                         db.AddInParameter(dbCommand, "FeeStatus", DbType.String, Fee.FeeStatus);
                         db.AddInParameter(dbCommand, "EnterOperator", DbType.String, Fee.EnterOperator);
                         db.AddInParameter(dbCommand, "CustomerName", DbType.String, Fee.CustomerName);
