@@ -145,16 +145,18 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
         {
             StringBuilder strSql = new StringBuilder();
 
-            strSql.Append(" delete from [Import_KC] where cargo_id in( " + cargo_id + ")");
+            Dictionary<string, string> parameters = new Dictionary<string, string> { { "@corpcode", corpcode }, { "@userid", userid } };
+            string idParams = BuildInParams(cargo_id, parameters);
+            strSql.Append(" delete from [Import_KC] where cargo_id in( " + idParams + ")");
 
             strSql.Append(" insert into [Import_KC] ");
             strSql.Append(" (ContractNo,cargo_id,CZState,InNum,OutNum,KFstate,CZdate,CORPID,deptgid) ");
             strSql.Append(" (select [ContractNo],convert(varchar(50),id) [cargo_id],1 [CZState] ");
             strSql.Append(" ,boxcount as [InNum],0 [OutNum],0 kfstate,(getdate()) CZdate ");
             strSql.Append(" ,(select gid from company where codename=@corpcode),(select deptgid from vw_user where userid=@userid) ");
-            strSql.Append(" from import_cargo where id in( " + cargo_id + ") )");
+            strSql.Append(" from import_cargo where id in( " + idParams + ") )");
 
-            return setKCStart(strSql, new Dictionary<string, string> { { "@corpcode", corpcode }, { "@userid", userid } });
+            return setKCStart(strSql, parameters);
         }
         /// <param name="strSql"></param>
         /// <param name="parameters"></param>
@@ -171,6 +173,18 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
 
             return Result;
         }
+        private static string BuildInParams(string idList, Dictionary<string, string> parameters)
+        {
+            string[] ids = (idList ?? "").Split(',');
+            List<string> names = new List<string>();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                string name = "@id" + i;
+                parameters.Add(name, ids[i].Trim().Trim('\''));
+                names.Add(name);
+            }
+            return string.Join(",", names.ToArray());
+        }
         #endregion
 
         #region 进仓时间 状态 2->3
@@ -183,15 +197,18 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
         {
             StringBuilder strSql = new StringBuilder();
 
-            strSql.Append(" delete from [Import_KC] where cargo_id in( " + cargo_id + ")");
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            string idParams = BuildInParams(cargo_id, parameters);
+            strSql.Append(" delete from [Import_KC] where cargo_id in( " + idParams + ")");
             strSql.Append(" insert into [Import_KC] ");
+            strSql.Append(" (ContractNo,cargo_id,CZState,InNum,OutNum,KFstate,CZdate,[text]) ");
             strSql.Append(" select ");
 
             strSql.Append(" [ContractNo],id [cargo_id],0 [CZState] ,");
             strSql.Append(" boxcount as [InNum],0 [OutNum],0 kcstate,(getdate()) kcdate,'' [text] ");
-            strSql.Append(" from import_cargo where id in( " + cargo_id + ")");
+            strSql.Append(" from import_cargo where id in( " + idParams + ")");
 
-            return setKCEnterDate(strSql);
+            return setKCStart(strSql, parameters);
         }
         /// <param name="strSql"></param>
         /// <returns></returns>
@@ -350,7 +367,9 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
         public static int UploadInfo(string idList)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(" delete from import_main_public where id in (" + idList + ")  ");
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            string idParams = BuildInParams(idList, parameters);
+            strSql.Append(" delete from import_main_public where id in (" + idParams + ")  ");
             strSql.Append(" insert into Import_main_public (  ");
             strSql.Append(" id,ContractNo,HTH,company,seller,buyer,STT,countryid,creattime,Audittime,MainState,printed,AutoAPP,ShipCompany_id,Billno,BillType,BillTime,Vessel ");
             strSql.Append(" ,Voyage,Ex_sailingdate,Sailingdate,ArrivalDate,ContainerNo,SealNo,Freetime,TransactionMethod,PaymentMethods,SecurityDeposit,CustomsReleaseDate,SamplingDate_Plan,SamplingDate_Act ");
@@ -366,16 +385,16 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
             strSql.Append(" ,TRADINGAGENCY,ACCDATE,ContractStatus,KCClear,RCVMode,ISVOU,VOUCHERNO,OP,MZBZ,RecDate,PortDays,OPBillTime,Dock,Customs_broker,inspection_broker,CreateTime_2,ResendTime,BuzType ");
             strSql.Append(" ,Inspection_Buyer,Inspection_Contacter,Inspection_Tel,Inspection_DeliveryAddress,HaveContract,HaveCargoMark,CORPID,DEPTID,Supplier_Billno,Other_Billno,Agent,Buy_Type,Buy_OP ");
             strSql.Append(" ,Bill_ExpressNo,HAVESAMPLE,ISBONDED,CHECKSAMPLE,CTN,BILLTRANCNO,LOCK_EXCHANGERATE,EXCHANGERATE,Unsealdate,ISREFORM  ");
-            strSql.Append(" from Import_main m where id in (" + idList + ")  ");
+            strSql.Append(" from Import_main m where id in (" + idParams + ")  ");
             //文件
-            strSql.Append(" delete from Receipt_Doc_Public where BSNO in (select contractno from import_main where id in (" + idList + ") ) ");
+            strSql.Append(" delete from Receipt_Doc_Public where BSNO in (select contractno from import_main where id in (" + idParams + ") ) ");
             strSql.Append(" insert into Receipt_Doc_Public (  ");
 
             strSql.Append(" GID,RECEIPTTYPE,BSNO,LOCAL_BSNO,URL,Driect_URL )");
             strSql.Append(" select GID,RECEIPTTYPE,BSNO,'',URL,Driect_URL ");
-            strSql.Append(" from Receipt_Doc where BSNO in (select contractno from import_main where id in (" + idList + ") ) ");
+            strSql.Append(" from Receipt_Doc where BSNO in (select contractno from import_main where id in (" + idParams + ") ) ");
             //货物
-            strSql.Append(" delete from Import_cargo_public where ContractNo in (select contractno from import_main where id in (" + idList + ") ) ");
+            strSql.Append(" delete from Import_cargo_public where ContractNo in (select contractno from import_main where id in (" + idParams + ") ) ");
             strSql.Append(" INSERT INTO Import_cargo_Public ");
             strSql.Append(" ([ContractNo],[cargoinfo_id],[cargociq_id],[name],[Ename],[UNIT],[U_PRICE],[U_weight],[weight],[m_weight] ");
             strSql.Append(" ,[price],[price_limit],[Amount],[tax_Amount],[BoxCount],[BoxWeight],[Exporter],[FactoryNo],[Productiondate] ");
@@ -391,11 +410,11 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
             strSql.Append(" ,[SBYS],[BZTCHNO],[GID],[CargoType],[KINDPKGS],[Weight_Act],[BoxCount_Act],[isLocked],[productiondate_max] ");
             strSql.Append(" ,[productiondate_min],[ExpirationDate],[AGENCRATE],[MOREORLESS],[Remark] ");
             strSql.Append(" ,[SPECIFICATIONS],0,[Amount],tax_1,tax_zz_1 ");
-            strSql.Append(" FROM [Import_cargo] where contractno in (select contractno from import_main where id in (" + idList + ") ) ");
+            strSql.Append(" FROM [Import_cargo] where contractno in (select contractno from import_main where id in (" + idParams + ") ) ");
 
             int Result = 0;
             Database database = DatabaseFactory.CreateDatabase();
-            Result = database.ExecuteNonQuery(CommandType.Text, strSql.ToString());
+            Result = setKCStart(strSql, parameters);
             return Result;
         }
         #endregion
@@ -407,9 +426,11 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
         public static int UploadFee(string idList)
         {
             StringBuilder strSql = new StringBuilder();
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            string idParams = BuildInParams(idList, parameters);
             //仓储费用
             strSql.Append(" delete from CH_FEE_Public where bsno in ");
-            strSql.Append(" ( select contractno from import_main m where id in(" + idList + ") ) ");
+            strSql.Append(" ( select contractno from import_main m where id in(" + idParams + ") ) ");
 
             strSql.Append(" insert into CH_FEE_Public ");
             strSql.Append(" (GID,Local_GID,BSNO,FEETYPE,Local_BSNO,CUSTOMERNAME,FEENAME,UNITPRICE ");
@@ -419,12 +440,12 @@ namespace CalbeRo.Areas.Import.DAL.GARTADOR
             strSql.Append(" ,(select CREATETIME from ch_fee_do where CATEGORY in(1,2,3,8,9) and feeid =ch_fee.gid) settledate,REMARK");
             strSql.Append(" from ch_fee   ");
             strSql.Append(" where bsno in ");
-            strSql.Append(" (select contractno from import_main m where  id in(" + idList + ")) ");
+            strSql.Append(" (select contractno from import_main m where  id in(" + idParams + ")) ");
             strSql.Append(" and customername=(select buyer from import_main where contractno=ch_fee.bsno)");
 
             int Result = 0;
             Database database = DatabaseFactory.CreateDatabase();
-            Result = database.ExecuteNonQuery(CommandType.Text, strSql.ToString());
+            Result = setKCStart(strSql, parameters);
             return Result;
         }
         #endregion
