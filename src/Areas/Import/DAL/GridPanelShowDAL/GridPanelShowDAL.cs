@@ -21,15 +21,15 @@ namespace CalbeRo.Areas.Import.DAL.GridPanelShowDAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" select id,USERID,FORMNAME,DATAORDER,dataIndex,header,width,hidden,sortable ");
             strSql.Append(" from IMPORT_TableCustomize ");
-            // Without a user id, only rows whose USERID is empty are read, and the form name is
-            // not filtered. SaveDetail stores a null user id as an empty USERID, so those rows are
+            // Without a user id, only rows whose USERID is empty are read, for the given form
+            // name. SaveDetail stores a null user id as an empty USERID, so those rows are
             // what this branch finds.
             if (!string.IsNullOrEmpty(USERID))
             {
                 strSql.Append(" where USERID=@USERID and FORMNAME=@FORMNAME");
             }
             else
-                strSql.Append(" where USERID= '' ");
+                strSql.Append(" where USERID= '' and FORMNAME=@FORMNAME ");
             // DATAORDER is written as a string parameter. Its sort order therefore depends on the
             // column's database type.
             strSql.Append(" order by DATAORDER ");
@@ -53,10 +53,10 @@ namespace CalbeRo.Areas.Import.DAL.GridPanelShowDAL
             if (!string.IsNullOrEmpty(userId))
             {
                 database.AddInParameter(dbCommand, "@USERID", DbType.String, userId);
-                // A null form name becomes an empty string, the same value SaveDetail writes for a
-                // null form name.
-                database.AddInParameter(dbCommand, "@FORMNAME", DbType.String, formName ?? string.Empty);
             }
+            // A null form name becomes an empty string, the same value SaveDetail writes for a
+            // null form name.
+            database.AddInParameter(dbCommand, "@FORMNAME", DbType.String, formName ?? string.Empty);
             using (IDataReader dr = database.ExecuteReader(dbCommand))
             {
                 while (dr.Read())
