@@ -253,8 +253,8 @@ namespace CalbeRo.Areas.Import.DAL.ImportTrade
 
                     mb.tax_1 = Convert.ToString(read["tax_1"]);
                     mb.tax_zz_1 = Convert.ToString(read["tax_zz_1"]);
-                    mb.tax_1_es = Convert.ToString(read["tax_1"]);
-                    mb.tax_zz_1_es = Convert.ToString(read["tax_zz_1"]);
+                    mb.tax_1_es = Convert.ToString(read["tax_1_es"]);
+                    mb.tax_zz_1_es = Convert.ToString(read["tax_zz_1_es"]);
                     mb.tax_date = Convert.ToString(read["tax_date"]);
                     mb.tax_paydate = Convert.ToString(read["tax_paydate"]);
                     mb.Sampling_need = Convert.ToString(read["Sampling_need"]);
