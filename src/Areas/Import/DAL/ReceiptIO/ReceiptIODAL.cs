@@ -302,7 +302,7 @@ namespace CalbeRo.Areas.Import.DAL.ReceiptIO
                 }
                 if (Body.NeedType == "接单")
                 {
-                    strSql.Append(" Update op_receipt set RECEIVE_DATE=null,TRANCNO=replace(TRANCNO,@TRANCNO,'')  ");
+                    strSql.Append(" Update op_receipt set RECEIVE_DATE=null,RECEIVE_TRANCNO=replace(RECEIVE_TRANCNO,@TRANCNO,'')  ");
                     strSql.Append(" where BSNO=@BSNO and ReceiptType=@ReceiptName ");
                 }
                 if (Body.NeedType == "送单")
