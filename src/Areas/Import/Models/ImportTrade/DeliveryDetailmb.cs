@@ -29,8 +29,7 @@ namespace CalbeRo.Areas.Import.Models.ImportTrade
         }
 
         /// <summary>
-        /// DELIVERYNO is a stored column on each line, but GetBillNoFieldName below names SALESNO
-        /// instead.
+        /// DELIVERYNO is a stored column on each line, and GetBillNoFieldName below names it.
         /// </summary>
         private String _DELIVERYNO = String.Empty;
         [ModelDBAttribute]
@@ -49,7 +48,7 @@ namespace CalbeRo.Areas.Import.Models.ImportTrade
         }
 
         /// <summary>
-        /// SALESNO has no ModelDBAttribute, yet it is the field GetBillNoFieldName returns.
+        /// SALESNO has no ModelDBAttribute.
         /// </summary>
         private String _SALESNO = String.Empty;
         public String SALESNO
@@ -206,12 +205,11 @@ namespace CalbeRo.Areas.Import.Models.ImportTrade
        
 
         /// <summary>
-        /// Returns SALESNO as the bill number field, although that property is not marked as a
-        /// column.
+        /// Returns DELIVERYNO as the bill number field.
         /// </summary>
         public override string GetBillNoFieldName()
         {
-            return "SALESNO";
+            return "DELIVERYNO";
         }
         /// <summary>
         /// An empty name here means this line declares no time mark field.
