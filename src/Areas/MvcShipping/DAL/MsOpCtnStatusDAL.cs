@@ -59,7 +59,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                 while (reader.Read())
                 {
                     MsCtn data = new MsCtn();
-                    data.cntrid = Convert.ToInt16(reader["cntrid"]);
+                    data.cntrid = Convert.ToInt32(reader["cntrid"]);
                     data.cntrno = Convert.ToString(reader["cntrno"]);
                     data.cntrowner = Convert.ToString(reader["cntrowner"]);
                     data.cntype = Convert.ToString(reader["cntype"]);
@@ -103,7 +103,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                 try
                 {
                     int rdid = GetRdCtn(Ctn.cntrno);
-                    if (rdid == 0)
+                    if (rdid == 0 && Ctn.cntrid == 0)
                     {
                         DbCommand cmdInsert = dbWeb.GetSqlStringCommand(
                         "insert into container_info (cntrno,cntrowner,cntype,cnsource,buytime,rent_begintime,rent_endtime,status,position,vessel,voyage,positionName,REMARK,beginpostion) \r\n"
@@ -265,7 +265,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                 while (reader.Read())
                 {
                     MsCtnStatus data = new MsCtnStatus();
-                    data.b_id = Convert.ToInt16(reader["b_id"]);
+                    data.b_id = Convert.ToInt32(reader["b_id"]);
                     data.box_no = Convert.ToString(reader["box_no"]);
                     data.blno = Convert.ToString(reader["blno"]);
                     data.vessel = Convert.ToString(reader["vessel"]);
@@ -498,6 +498,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                             catch (Exception)
                             {
                                 transaction.Rollback();
+                                throw;
                             }
                         }
                     }
@@ -531,12 +532,14 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                             catch (Exception)
                             {
                                 transaction.Rollback();
+                                throw;
                             }
                         }
                     }
                 }
                 catch
                 {
+                    return "导入出现错误，请重试或联系系统管理员";
                 }
             }
             else
