@@ -65,6 +65,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                     temp.COMPOP = Convert.ToString(reader["COMPOP"]);
                     temp.INPUTBY = Convert.ToString(reader["INPUTBY"]);
                     temp.INPUTTIME = Convert.ToString(reader["INPUTTIME"]);
+                    temp.STATUS_OPSEAE = Convert.ToString(reader["STATUS_OPSEAE"]);
                     if (reader["ORDNO"] != DBNull.Value)temp.ORDNO = Convert.ToInt16(reader["ORDNO"]);                  
                     temp.REMARK = Convert.ToString(reader["REMARK"]);                    
                     list.Add(temp);
@@ -93,7 +94,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL
                     DbCommand insertStatus = dbSqlsever.GetSqlStringCommand("insert into op_status (ST_ID,BSNO,STATUS,ISCOMP,COMPTIME,COMPOP,REMARK,INPUTBY,INPUTTIME,ORDNO,STATUS_OPSEAE) \r\n" +
                                    "                                   values (@ST_ID,@BSNO,@STATUS,@ISCOMP,@COMPTIME,@COMPOP,@REMARK,@INPUTBY,@INPUTTIME,@ORDNO,@STATUS_OPSEAE) ");
                     //修改出口状态的sql语句
-                    DbCommand updateStatus = dbSqlsever.GetSqlStringCommand("update op_status set BSNO=@BSNO,STATUS=@STATUS,ISCOMP=@ISCOMP,COMPTIME=@COMPTIME,REMARK=@REMARK,INPUTBY=@INPUTBY\r\n" +
+                    DbCommand updateStatus = dbSqlsever.GetSqlStringCommand("update op_status set BSNO=@BSNO,STATUS=@STATUS,ISCOMP=@ISCOMP,COMPTIME=@COMPTIME,COMPOP=@COMPOP,REMARK=@REMARK,INPUTBY=@INPUTBY\r\n" +
                                "                               ,INPUTTIME=@INPUTTIME,ORDNO=@ORDNO,STATUS_OPSEAE=@STATUS_OPSEAE where ST_ID=@ST_ID ");                                                          
                                                            
                     //插入明细表数据
