@@ -60,7 +60,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptCwFundsDAL
             {
                 strSql1.Append(" AND " + condition);
             }
-            strSql1.Append(" ORDER BY BILLDATE DESC");
+            strSql1.Append(" ORDER BY BILLDATE ASC");
             return SetData(strSql1,starcwfunds,bankcwfunds);
         }
 
@@ -209,7 +209,8 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptCwFundsDAL
                     cwfunds.BILLTYPE = Convert.ToString(result["BILLTYPE"]);
                     cwfunds.REMARK = Convert.ToString(result["REMARK"]);
                     cwfunds.SETTLEUSER = Convert.ToString(result["SETTLEUSER"]);
-                    cwfunds.SETTLETIME = Convert.ToDateTime(result["SETTLETIME"]).ToString("yyyy-MM-dd");
+                    if (result["SETTLETIME"] != DBNull.Value)
+                        cwfunds.SETTLETIME = Convert.ToDateTime(result["SETTLETIME"]).ToString("yyyy-MM-dd");
                     if (result["EXCHANGERATE"] != DBNull.Value)
                         cwfunds.EXCHANGERATE = Convert.ToDecimal(result["EXCHANGERATE"]);
                     if ((result["AMOUNT"]) != DBNull.Value)
@@ -419,7 +420,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptCwFundsDAL
                                 ret = ret + " or SETTLEUSER='" + Convert.ToString(result["SHOWNAME"]).Replace("'", "''") + "'";
                             }
                         }
-                        ret = ret + ")";
+                        ret = ret == "" ? "1=2" : ret + ")";
                         result.Close();
                     }
                 }
