@@ -167,7 +167,7 @@ namespace CalbeRo.Areas.MvcShipping.DAL.MsRptOpProfitZouDAL
                                     range = range + " or B.OP='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "' OR B.SALE='" + SqlQuote(Convert.ToString(reader["SHOWNAME"])) + "'";
                                 }
                             }
-                            range = range + ")";
+                            range = range == "" ? "1=2" : range + ")";
                             reader.Close();
                         }
                     }
