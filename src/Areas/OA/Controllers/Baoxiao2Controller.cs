@@ -258,6 +258,7 @@ namespace CalbeRo.Areas.OA.Controllers
         {
             DBResult dbresult = new DBResult();
             dbresult.Success = true;
+            feesql = SqlInList(feesql);
             
             System.Data.DataSet ds;
             string USERID = Convert.ToString(Cookie.CookieConfig.GetCookie_UserId(base.Request));
@@ -265,7 +266,7 @@ namespace CalbeRo.Areas.OA.Controllers
             string sqlStr1 = string.Concat(" select USERNAME from [user] where gid= '", SqlQuote(USERID), "' ");
 
             object Prepared = SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, sqlStr1);
-            string User1 = Prepared.ToString();
+            string User1 = Convert.ToString(Prepared);
             List<CwVouitems> voList = new List<CwVouitems>();
             string ORDNO = System.Guid.NewGuid().ToString();
             CwDesign ccModel = CwVouchersDAL.GetCwDesign();
@@ -591,6 +592,17 @@ namespace CalbeRo.Areas.OA.Controllers
         private static string SqlQuote(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        internal static string SqlInList(string value)
+        {
+            string inner = (value ?? "").Trim().TrimStart('(').TrimEnd(')');
+            List<string> quoted = new List<string>();
+            foreach (string item in inner.Split(','))
+            {
+                quoted.Add("'" + SqlQuote(item.Trim().Trim('\'')) + "'");
+            }
+            return "(" + string.Join(",", quoted.ToArray()) + ")";
         }
 
     }
