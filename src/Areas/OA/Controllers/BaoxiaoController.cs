@@ -253,7 +253,8 @@ namespace CalbeRo.Areas.OA.Controllers
                 Message = res.Message
             };
             int i = 0;
-            i = BaoxiaoDAL.DELBXChFee(BXGID);
+            if (res.Success)
+                i = BaoxiaoDAL.DELBXChFee(BXGID);
             return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
         }
 
@@ -299,13 +300,14 @@ namespace CalbeRo.Areas.OA.Controllers
 
             string userId = Convert.ToString(CookieConfig.GetCookie_UserId(Request));
             DEPTGID = SqlEscape(DEPTGID);
+            feesql = Baoxiao2Controller.SqlInList(feesql);
             #region
             
           
                 Database databasenew = DatabaseFactory.CreateDatabase();
                 string sqln =  string.Format(@" select USERNAME from [user] where gid= '{0}' ", SqlEscape(userId));
                 object USERNAME = SqlHelper.ExecuteScalar(databasenew.ConnectionString, CommandType.Text, sqln);
-                string Preparer = USERNAME.ToString();
+                string Preparer = Convert.ToString(USERNAME);
                 #endregion
 
                 #region 凭证表头数据

@@ -54,6 +54,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         {
             DBResult dbr = new DBResult();
             dbr.Success = true;
+            feesql = CalbeRo.Areas.OA.Controllers.Baoxiao2Controller.SqlInList(feesql);
             string userid = Convert.ToString(CookieConfig.GetCookie_UserId(Request));
             Database DB = DatabaseFactory.CreateDatabase();
             //根据user 查询用户是否存在并获取用户的姓名
