@@ -73,7 +73,7 @@ from ch_fee f
 left join vw_settlement vs on (f.bsno=vs.bsno)  ");
             if (!string.IsNullOrEmpty(strCondition))
             {
-                strSql.Append(" and " + strCondition);
+                strSql.Append(" where " + strCondition);
             }
             strSql.Append(@" )tt  
 select * from #T1  
