@@ -27,7 +27,7 @@ namespace CalbeRo.Areas.OA.Controllers
         {
             var res = FeeInputDAL.GetVWSettlement(condition, sort);
 
-            var ResList = res.Skip(start).Take(500);//分页
+            var ResList = res.Skip(start).Take(limit);//分页
             var json = JsonConvert.Serialize(new
             {
                 success = true,
