@@ -173,6 +173,10 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" select distinct mblno,HBLNO,'' BSNO,'' CUSTNO,'' OPLB from V_OP_BS ");
+            if (!string.IsNullOrEmpty(condition))
+            {
+                strSql.Append(condition);
+            }
             return SetDataBSNO(strSql);
         }
         public static List<BSNOmb> GetTruckBSNO(string condition)
@@ -459,11 +463,13 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
         {
             DBResult result = new DBResult();
             bool isFinal = false;
+            List<bool> finalList = new List<bool>();
             foreach (Baoxiaomb model in BaoxiaoList)
             {
                 #region 判断是否可操作
                 isFinal = false;
                 if (CalbeRo.Areas.CommMng.DAL.WorkFlowDAL.GetWorkFlowFinal_BSNO(WorkFlowName, model.BXGID, USERID)) isFinal = true;
+                finalList.Add(isFinal);
 
                 int BXStatus = int.Parse(model.BXSTATUS);
                 bool isDowith = true;
@@ -516,14 +522,8 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
                 strSql += " amount,amount as doamount,2,8,1,getdate(),1,amount,  ";
                 strSql += " (select companyid from user_company uc where uc.userid=f.enteroperator)  ";
                 strSql += " from ch_fee f where bxgid=@BXGID ";
-                if (isFinal)
-                {
-                    strSql += " update ch_fee set feestatus=9,orderamount=amount,settlement=amount where BXGID=@BXGID  ";
-                }
-                else
-                {
-                    strSql += " update ch_fee set feestatus=2,orderamount=amount where BXGID=@BXGID  ";
-                }
+                strSql += " if @IsFinal=1 update ch_fee set feestatus=9,orderamount=amount,settlement=amount where BXGID=@BXGID  ";
+                strSql += " else update ch_fee set feestatus=2,orderamount=amount where BXGID=@BXGID  ";
                 foreach (Baoxiaomb model in BaoxiaoList)
                 {
                     CalbeRo.Areas.CommMng.DAL.WorkFlowDAL.InsertWorkFlowDo(WorkFlowName, model.BXGID, USERID);
@@ -555,6 +555,8 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
             }
             else
                 strSql += " update ch_fee set feestatus=@BXStatus where BXGID=@BXGID  ";
+            int requestedStatus = newStatus;
+            int idx = 0;
             if (newStatus == 0 && !isFinal)
             {
                 newStatus = 2;
@@ -573,7 +575,9 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
                         {
                             using (DbCommand cmd = db.GetSqlStringCommand(strSql))
                             {
-                                db.AddInParameter(cmd, "@BXStatus", DbType.Int32, newStatus);
+                                bool recFinal = finalList[idx++];
+                                db.AddInParameter(cmd, "@BXStatus", DbType.Int32, (requestedStatus == 0 && !recFinal) ? 2 : requestedStatus);
+                                db.AddInParameter(cmd, "@IsFinal", DbType.Boolean, recFinal);
                                 db.AddInParameter(cmd, "@BXGID", DbType.String, model.BXGID);
                                 db.ExecuteNonQuery(cmd, trans);
                             }
@@ -607,7 +611,7 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
 
             foreach (Baoxiaomb model in BaoxiaoList)
             {
-                BXGID = model.BXGID;
+                BXGID = (model.BXGID ?? "").Replace("'", "''");
                 #region 修改报销费用状态
                 string strSql1 = " update ch_fee set feestatus=0 where ";
                 strSql1 = strSql1 + " CHEQUENUM in( select TICKETNO from OA_Baoxiao_Pay where SETTLEMENTTYPE=4 and bxgid='" + BXGID + "') ";
@@ -615,6 +619,7 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao
                 strSql1 += " update ch_fee set feestatus=9 where ";
                 strSql1 = strSql1 + " CHEQUENUM in( select TICKETNO from OA_Baoxiao_Pay where SETTLEMENTTYPE<>4 and bxgid='" + BXGID + "') ";
                 strSql1 = strSql1 + " and bxgid='" + BXGID + "' ";
+                dNum += SetFee(new StringBuilder(strSql1));
                 #endregion
             }
 
