@@ -285,7 +285,10 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
         {
             StringBuilder Sql = new StringBuilder();
             Sql.Append(" select distinct mblno,HBLNO,'' BSNO,'' CUSTNO,'' OPLB from V_OP_BS ");
-
+            if (!string.IsNullOrEmpty(condition))
+            {
+                Sql.Append(condition);
+            }
             return SetDataBSNO(Sql);
         }
         /// <summary>
@@ -617,6 +620,7 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
                 sql += " update ch_fee set feestatus=9 where ";
                 sql += " CHEQUENUM in( select TICKETNO from OA_Baoxiao_Pay where SETTLEMENTTYPE<>4 and bxgid='" + SqlText(BXGID) + "') ";
                 sql += " and bxgid='" + SqlText(BXGID) + "' ";
+                result += SetFee(new StringBuilder(sql));
             }
             return result;
         }
@@ -636,12 +640,14 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
             DBResult dbresult = new DBResult();
 
             bool isback = false;
+            List<bool> backList = new List<bool>();
             foreach (Baoxiaomb baoxiao in BaoxiaoList)
             {
                 isback = false;
                 //判断审核流程中的下一步是不是最后一步
                 if (WorkFlowDAL.GetWorkFlowFinal_BSNO(WorkFlowName, baoxiao.BXGID, USERID))
                     isback = true;
+                backList.Add(isback);
 
                 //判断是否可以提交，或者审核
                 int BXStatus = int.Parse(baoxiao.BXSTATUS);
@@ -695,6 +701,7 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
             Database db = DatabaseFactory.CreateDatabase();
 
             string ssql = " update OA_Baoxiao set BXStatus=@BXStatus where BXGID=@BXGID ";
+            Action workflowCalls = null;
 
 
             if (newStatus == 0)
@@ -705,47 +712,54 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
                 ssql += " amount,amount as doamount,2,8,1,getdate(),1,amount,  ";
                 ssql += " (select companyid from user_company uc where uc.userid=f.enteroperator)  ";
                 ssql += " from ch_fee f where bxgid=@BXGID ";
-                if (isback)
+                ssql += " if @ISBACK=1 update ch_fee set feestatus=9,orderamount=amount,settlement=amount where BXGID=@BXGID  ";
+                ssql += " else update ch_fee set feestatus=2,orderamount=amount where BXGID=@BXGID  ";
+                workflowCalls = delegate
                 {
-                    ssql += " update ch_fee set feestatus=9,orderamount=amount,settlement=amount where BXGID=@BXGID  ";
-                }
-                else
-                {
-                    ssql += " update ch_fee set feestatus=2,orderamount=amount where BXGID=@BXGID  ";
-                }
-                foreach (Baoxiaomb baoxiao in BaoxiaoList)
-                {
-                    WorkFlowDAL.InsertWorkFlowDo(WorkFlowName, baoxiao.BXGID, USERID);
-                }
+                    foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                    {
+                        WorkFlowDAL.InsertWorkFlowDo(WorkFlowName, baoxiao.BXGID, USERID);
+                    }
+                };
             }
             else if (newStatus == 6)
             {
                 ssql += " delete from ch_fee_do where feeid in(select gid from ch_fee where bxgid=@BXGID )  ";
                 ssql += " update ch_fee set feestatus=6,orderamount=0,settlement=0 where BXGID=@BXGID  ";
-                foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                workflowCalls = delegate
                 {
-                    WorkFlowDAL.DeleteWorkFlowDo(WorkFlowName, baoxiao.BXGID, USERID, Reason);
-                }
+                    foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                    {
+                        WorkFlowDAL.DeleteWorkFlowDo(WorkFlowName, baoxiao.BXGID, USERID, Reason);
+                    }
+                };
             }
             else if (newStatus == 2)//提交审核
             {
-                foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                workflowCalls = delegate
                 {
-                    WorkFlowDAL.WorkFlowStart(WorkFlowName, baoxiao.BXGID, USERID);
-                }
+                    foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                    {
+                        WorkFlowDAL.WorkFlowStart(WorkFlowName, baoxiao.BXGID, USERID);
+                    }
+                };
                 ssql += " update ch_fee set feestatus=2,orderamount=amount where BXGID=@BXGID  ";
             }
             else if (newStatus == 1)//撤回
             {
-                foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                workflowCalls = delegate
                 {
-                    WorkFlowDAL.DeleteWorkFlowUsing(WorkFlowName, baoxiao.BXGID, USERID);
-                }
+                    foreach (Baoxiaomb baoxiao in BaoxiaoList)
+                    {
+                        WorkFlowDAL.DeleteWorkFlowUsing(WorkFlowName, baoxiao.BXGID, USERID);
+                    }
+                };
             }
             else
             {
                 ssql += " update ch_fee set feestatus=@BXStatus where BXGID=@BXGID  ";
             }
+            int auditStatus = newStatus;
             if (newStatus == 0 && !isback)
             {
                 newStatus = 2;
@@ -763,12 +777,15 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
                     DbTransaction transir = conn.BeginTransaction();
                     try
                     {
+                        int billIndex = 0;
                         foreach (Baoxiaomb baoxiao in BaoxiaoList)
                         {
                             DbCommand command = db.GetSqlStringCommand(ssql);
-                            db.AddInParameter(command, "@BXStatus", DbType.Int32, newStatus);
+                            db.AddInParameter(command, "@BXStatus", DbType.Int32, (auditStatus == 0 && !backList[billIndex]) ? 2 : auditStatus);
+                            db.AddInParameter(command, "@ISBACK", DbType.Int32, backList[billIndex] ? 1 : 0);
                             db.AddInParameter(command, "@BXGID", DbType.String, baoxiao.BXGID);
                             db.ExecuteNonQuery(command, transir);//审核
+                            billIndex++;
                         }
                         transir.Commit();
 
@@ -790,6 +807,10 @@ namespace CalbeRo.Areas.OA.DAL.Baoxiao2
                 {
                     conn.Close();
                 }
+            }
+            if (dbresult.Success && workflowCalls != null)
+            {
+                workflowCalls();
             }
             //审核或驳回时根据付款方式刷新报销金额
             if (newStatus == 0 || dbresult.Success)
