@@ -179,6 +179,7 @@ namespace CalbeRo.Areas.OA.DAL.Jiekuan2
         public static DBResult SubmitAuditNew(string USERID, List<Jiekuan2mb> billList)
         {
             DBResult Rs = new DBResult();
+            Rs.Success = true;
             string DocumentCode = "JieKuanAudit";
             Database db = DatabaseFactory.CreateDatabase();
             using (DbConnection con = db.CreateConnection())
@@ -231,9 +232,12 @@ namespace CalbeRo.Areas.OA.DAL.Jiekuan2
                         }
                     }
 
-                    Rs = new DBResult();
-                    Rs.Success = true;
-                    Rs.Message = "提交审核成功";
+                    if (Rs.Success)
+                    {
+                        Rs = new DBResult();
+                        Rs.Success = true;
+                        Rs.Message = "提交审核成功";
+                    }
                     trans.Commit();
                 }
                 catch (Exception Ex)
@@ -256,6 +260,7 @@ namespace CalbeRo.Areas.OA.DAL.Jiekuan2
         public static DBResult Audit(string USERID, List<Jiekuan2mb> billList)
         {
             DBResult Rs = new DBResult();
+            Rs.Success = true;
             string DocumentCode = "JieKuanAudit";
             Database db = DatabaseFactory.CreateDatabase();
             using (DbConnection con = db.CreateConnection())
@@ -307,9 +312,12 @@ namespace CalbeRo.Areas.OA.DAL.Jiekuan2
                         }
                     }
 
-                    Rs = new DBResult();
-                    Rs.Success = true;
-                    Rs.Message = "审核成功";
+                    if (Rs.Success)
+                    {
+                        Rs = new DBResult();
+                        Rs.Success = true;
+                        Rs.Message = "审核成功";
+                    }
                     trans.Commit();
                 }
                 catch (Exception Ex)
