@@ -44,7 +44,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + bb;
+                    condition = "(" + condition + ") and (" + bb + ")";
                 }
                 else
                 {
@@ -120,7 +120,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + bb;
+                    condition = "(" + condition + ") and (" + bb + ")";
                 }
                 else
                 {
