@@ -36,7 +36,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition += " and "+rangcondition;
+                    condition = "(" + condition + ") and " + rangcondition;
                 }
                 else
                 {
