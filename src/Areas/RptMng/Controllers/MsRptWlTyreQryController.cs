@@ -51,7 +51,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rDA;                    // 权限：加组织
+                    condition = "(" + condition + ") and " + rDA;                    // 权限：加组织
                 }
                 else
                 {
