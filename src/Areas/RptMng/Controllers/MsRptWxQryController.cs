@@ -40,7 +40,7 @@ namespace CalbeRo.Areas.RptMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition += " and " + rangDA;
+                    condition = "(" + condition + ") and " + rangDA;
                 }
                 else
                 {
