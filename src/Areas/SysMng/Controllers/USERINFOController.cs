@@ -51,6 +51,7 @@ namespace CalbeRo.Areas.SysMng.Controllers
         public ContentResult GetDataList(int start, int limit, string sort, string condition)
         {
             //查询数据
+            condition = " GID='" + Session["USERID"].ToString().Replace("'", "''") + "'";
             List<USERmb> temp = USERINFODAL.GetDataList(condition);
 
             //分页读取
@@ -130,6 +131,7 @@ namespace CalbeRo.Areas.SysMng.Controllers
                     JsonResponse response1 = new JsonResponse { Success = false, Message = "旧密码填写错误", Data = "" };
                     return new ContentResult { Content = JsonConvert.Serialize(response1) };
                 }
+                model.GID = userid;
             }
             else
             {
