@@ -61,7 +61,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                 string sqlExists = @" select USERNAME from [user] where gid= @gid ";
 
                 object obj = SqlHelper.ExecuteScalar(DB.ConnectionString, CommandType.Text, sqlExists, new SqlParameter[] { new SqlParameter("@gid", userid ?? "") });
-                string prepared = obj.ToString();
+                string prepared = Convert.ToString(obj);
 
             List<CalbeRo.Areas.Import.Models.CwVouitems.CwVouitems> CwVouitemsList = new List<Areas.Import.Models.CwVouitems.CwVouitems>();
             //生成的凭证GID
