@@ -58,7 +58,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                 {
                     model.EndPortDate = model.EndPortDate.Substring(0, 10);//出厂日期
                 }
-                if (!string.IsNullOrEmpty(model.OrgCode))
+                if (string.IsNullOrEmpty(model.OrgCode))
                 {
                     model.OrgCode = CookieConfig.GetCookie_OrgCode(Request);
                 }
