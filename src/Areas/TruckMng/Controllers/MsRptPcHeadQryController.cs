@@ -41,7 +41,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + filter;
+                    condition = "(" + condition + ") and " + filter;
                 }
                 else
                 {
