@@ -220,7 +220,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             int filelength = file.ContentLength;//获取上传文件的大小单位为字节byte
             string filename = Path.GetFileName(file.FileName);
             string usercode = CookieConfig.GetCookie_UserCode(Request);
-            string savepath = dirpath + "\\" + usercode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + filename;   //定义上传文件的服务器路径
+            string savepath = dirpath + "\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + Guid.NewGuid().ToString("N") + ".xls";   //定义上传文件的服务器路径
             if (System.IO.File.Exists(savepath)) { System.IO.File.Delete(savepath); }
             file.SaveAs(savepath);                      //将上传的文件存储到服务器
 
@@ -291,7 +291,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             int filelength = file.ContentLength;//获取上传文件的大小单位为字节byte
             string filename = Path.GetFileName(file.FileName);
             string usercode = CookieConfig.GetCookie_UserCode(Request);
-            string savepath = dirpath + "\\" + usercode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + filename;   //定义上传文件的服务器路径
+            string savepath = dirpath + "\\" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + Guid.NewGuid().ToString("N") + ".xls";   //定义上传文件的服务器路径
             if (System.IO.File.Exists(savepath)) { System.IO.File.Delete(savepath); }
             file.SaveAs(savepath);                      //将上传的文件存储到服务器
 
