@@ -229,7 +229,12 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             //获得用户代码
             string userCode = CookieConfig.GetCookie_UserCode(Request);
 
-            string savePath = path + "\\" + userCode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + strFileName;
+            string ext = (Path.GetExtension(strFileName) ?? string.Empty).ToLowerInvariant();
+            if (ext != ".xls" && ext != ".xlsx")
+            {
+                return Json(new { success = false, Message = "上传的Excel不是标准的格式，请重新选择" }, "text/html");
+            }
+            string savePath = path + "\\" + Path.GetFileName(userCode) + DateTime.Now.ToString("yyyyMMddHHmmssfff") + strFileName;
             if (System.IO.File.Exists(savePath))
             {
                 System.IO.File.Delete(savePath);
@@ -325,7 +330,14 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             //获得用户代码
             string userCode = CookieConfig.GetCookie_UserCode(Request);
 
-            string savePath = path + "\\" + userCode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + strFileName;
+            string ext = (Path.GetExtension(strFileName) ?? string.Empty).ToLowerInvariant();
+            if (ext != ".xls" && ext != ".xlsx")
+            {
+                jsonResult.Success = false;
+                jsonResult.Message = "上传的Excel不是标准的格式，请重新选择";
+                return new ContentResult { Content = JsonConvert.Serialize(jsonResult) };
+            }
+            string savePath = path + "\\" + Path.GetFileName(userCode) + DateTime.Now.ToString("yyyyMMddHHmmssfff") + strFileName;
             if (System.IO.File.Exists(savePath))
             {
                 System.IO.File.Delete(savePath);
