@@ -16,6 +16,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Text;
+using System.Text.RegularExpressions;
 
 
 namespace CalbeRo.Areas.TruckMng.Controllers
@@ -37,6 +38,16 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         private static string SqlQuote(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string CheckCondition(string condition)
+        {
+            if (String.IsNullOrEmpty(condition)) return condition;
+            string rest = Regex.Replace(condition, "'(?:[^']|'')*'", "0");
+            if (rest.Contains("'") || rest.Contains(";") || rest.Contains("--") || rest.Contains("/*") || rest.Contains("@@")
+                || Regex.IsMatch(rest, @"\b(insert|update|delete|drop|alter|create|truncate|exec|execute|merge|grant|revoke|deny|declare|union|into|waitfor|shutdown|openrowset|opendatasource|openquery|xp_\w*|sp_\w*)\b", RegexOptions.IgnoreCase))
+                throw new ArgumentException("condition");
+            return condition;
         }
 
         /// <summary>
@@ -69,7 +80,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         /// <returns></returns>
         public ContentResult GetDataList_ZALDEREN(string condition)
         {
-            List<ValreRelPcHead_ZALDEREN> GetDataList = ValreRelPcDAL.GetDataList_ZALDEREN(condition,
+            List<ValreRelPcHead_ZALDEREN> GetDataList = ValreRelPcDAL.GetDataList_ZALDEREN(CheckCondition(condition),
                 Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
             string jsonstr = JsonConvert.Serialize(new
             {
@@ -93,7 +104,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             string c = " RefBillNo<>'" + SqlQuote(refbillno) + "' and BILLNO not in(select PC_BILLNO from BS_PC_Status where BS_BILLNO='" + SqlQuote(refbillno) + "') and expdate=(select NeedArriveDate from tmswlbshead where billno='" + SqlQuote(refbillno) + "')";
             if (!String.IsNullOrEmpty(condition))
             {
-                c += " and " + condition;
+                c += " and " + CheckCondition(condition);
             }
             List<ValreRelPcHead> GetDataList = ValreRelPcDAL.GetDataList(c,
                 Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
@@ -120,7 +131,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
             if (handle == "edit")
             {
-                List<ValreRelPcHead> headList = ValreRelPcDAL.GetDataList(condition,
+                List<ValreRelPcHead> headList = ValreRelPcDAL.GetDataList(CheckCondition(condition),
                     Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request));
                 if (headList.Count > 0)
                     head = headList[0];
@@ -568,7 +579,7 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         }
         public ContentResult GetTruckNoCanUse(string condition, string query)
         {
-            List<ValreRelPcHeadRefValreRelTruck> List = ValreRelPcDAL.GetTruckNoList(Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), @" A.truckno not in (select DISTINCT truckno from tValreRelPcHead where isnull(isend,0)=0 ) "+condition);
+            List<ValreRelPcHeadRefValreRelTruck> List = ValreRelPcDAL.GetTruckNoList(Convert.ToString(Session["USERID"]), CookieConfig.GetCookie_UserCode(Request), CookieConfig.GetCookie_OrgCode(Request), @" A.truckno not in (select DISTINCT truckno from tValreRelPcHead where isnull(isend,0)=0 ) "+CheckCondition(condition));
 
             string jsonstr = JsonConvert.Serialize(new
             {
