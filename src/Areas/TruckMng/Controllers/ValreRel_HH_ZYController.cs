@@ -129,6 +129,12 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                 }
                 int fileSize = file.ContentLength;
                 string fileName = Path.GetFileName(file.FileName);
+                string fileExt = Path.GetExtension(fileName).ToLowerInvariant();
+                if (fileExt != ".xls" && fileExt != ".xlsx")
+                {
+                    json.Message = "请上传Excel文件";
+                    return new ContentResult() { Content = JsonConvert.Serialize(json) };
+                }
 
                 string UserCode = CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request);
 
@@ -259,12 +265,25 @@ namespace CalbeRo.Areas.TruckMng.Controllers
         public ContentResult SetPrice(string Price_1, string Price_2, string Price_3, string Pay_Amount_2, string GIdSql)
         {
             HcUtility.Core.ModelObjectDB Dao = new HcUtility.Core.ModelObjectDB();
-            string cndition = " 1=1 AND GId in " + GIdSql;
+            string cndition = " 1=1 AND GId in " + BuildGIdInList(GIdSql);
             DBResult dbResult = ValreRel_HH_ZYDAL.SetPrice(Price_1.Trim(), Price_2.Trim(), Price_3.Trim(), Pay_Amount_2.Trim(), cndition);
 
             JsonResponse json = new JsonResponse() { Success = dbResult.Success, Message = dbResult.Message };
 
             return new ContentResult() { Content = JsonConvert.Serialize(json) };
+        }
+
+        private static string BuildGIdInList(string gIdSql)
+        {
+            string[] ids = (gIdSql ?? "").Trim().TrimStart('(').TrimEnd(')').Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            List<string> list = new List<string>();
+            foreach (string id in ids)
+            {
+                string v = id.Trim().Trim('\'').Trim();
+                if (v.Length > 0)
+                    list.Add("'" + v.Replace("'", "''") + "'");
+            }
+            return "(" + (list.Count > 0 ? string.Join(",", list) : "''") + ")";
         }
         #endregion
 
