@@ -121,6 +121,16 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
             int fileSize = file.ContentLength;//获取上传文件的大小单位为字节byte，2147483647
             string fileName = Path.GetFileName(file.FileName);//获取上传文件的文件名
+            string fileExt = Path.GetExtension(fileName).ToLowerInvariant();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                jr.Success = false;
+                jr.Message = "请上传Excel文件";
+                return new ContentResult
+                {
+                    Content = JsonConvert.Serialize(jr)
+                };
+            }
             string UserCode = CalbeRo.TruckMng.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request);
             string savePath = fileSavePath + "\\" + UserCode + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileName;
             if (System.IO.File.Exists(savePath))
@@ -256,6 +266,19 @@ namespace CalbeRo.Areas.TruckMng.Controllers
 
           
 
+            if (!IsIdList(GIdSql))
+            {
+                JsonResponse jrErr = new JsonResponse()
+                {
+                    Success = false,
+                    Message = "参数格式不正确"
+                };
+                return new ContentResult
+                {
+                    Content = JsonConvert.Serialize(jrErr)
+                };
+            }
+
             string where = " Where 1=1 AND GId in " + GIdSql + "";
 
             DBResult result = ValreRel_HH_ZYDAL.SetPrice(Price_1.Trim(), Price_2.Trim(), "", Amount_2.Trim(), where);
@@ -271,6 +294,20 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             };
         }
 
+
+        private static bool IsIdList(string s)
+        {
+            if (s == null) return false;
+            s = s.Trim();
+            if (s.Length < 2 || s[0] != '(' || s[s.Length - 1] != ')') return false;
+            foreach (string part in s.Substring(1, s.Length - 2).Split(','))
+            {
+                string id = part.Trim();
+                if (id.Length >= 2 && id[0] == '\'' && id[id.Length - 1] == '\'') id = id.Substring(1, id.Length - 2);
+                if (id.Length == 0 || !id.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '_')) return false;
+            }
+            return true;
+        }
 
         public ContentResult SetSettlement(string GIDList, string Amount_Settlement, string Type)
         {
