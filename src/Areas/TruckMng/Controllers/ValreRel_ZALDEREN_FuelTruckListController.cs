@@ -261,7 +261,18 @@ namespace CalbeRo.Areas.TruckMng.Controllers
             }
             int fileLength = file.ContentLength;
             string fileName = System.IO.Path.GetFileName(file.FileName);
-            string userCode =CookieConfig.GetCookie_UserCode(Request);
+            string fileExt = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                result.Success = false;
+                result.Message = "请选择Excel文件";
+                return new ContentResult { Content = JsonConvert.Serialize(result) };
+            }
+            string userCode =CookieConfig.GetCookie_UserCode(Request) ?? "";
+            foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+            {
+                userCode = userCode.Replace(c.ToString(), "");
+            }
             string upLoadPath = filePath + "\\" + userCode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileName;
 
             if (System.IO.File.Exists(upLoadPath))
@@ -506,7 +517,11 @@ namespace CalbeRo.Areas.TruckMng.Controllers
                     /////鉴于主表和子表的操作方式相同，放在一起使用Json操作
                     ModelObjectRepository mr = new ModelObjectRepository();
                     DBResult ret1 = mr.SaveComm(ModelObjectConvert<Areas.TruckMng.Models.ValreRel_Port.ValreRel_FuelDateInputmb>.ToModelObjectList(headList), ModelObjectConvert<Areas.TruckMng.Models.ValreRel_Port.ValreRel_FuelDateInputmb>.ToModelObjectList(null));
-                    returnFlag = true;
+                    returnFlag = ret1.Success;
+                    if (!ret1.Success)
+                    {
+                        msg = ret1.Message;
+                    }
                 }
                 catch (Exception ex)
                 {
