@@ -189,7 +189,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.Comm
                 string gfId = grid;
                 if (newStatus != 6) continue;
                 String sqlString1 = string.Empty;
-                sqlString1 = "select case when ISVOU=1 or ACCDATE<>'' or accdate is not null then 1 else 0 end FeeStatus from ch_fee where bsno like '%XXH%' and Gid=@gid";
+                sqlString1 = "select case when ISVOU=1 or (ACCDATE<>'' and accdate is not null) then 1 else 0 end FeeStatus from ch_fee where bsno like '%XXH%' and Gid=@gid";
                 DbCommand dbCommand1 = db.GetSqlStringCommand(sqlString1);
                 db.AddInParameter(dbCommand1, "@gid", DbType.String, gfId);
                 string feeStatus = Convert.ToString(db.ExecuteScalar(dbCommand1));
@@ -312,6 +312,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.Comm
             else
             {
                 strSql.Clear();
+                return new List<MsChFeeDo>();
             }
             return SetChFeeDo(strSql);
         }
