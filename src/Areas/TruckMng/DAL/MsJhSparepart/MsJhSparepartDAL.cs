@@ -80,7 +80,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.MsJhSparepart
                     ret.JhBillNo = Convert.ToString(reader["JhBillNo"]);
                     ret.OrgCode = Convert.ToString(reader["OrgCode"]);
                     ret.RealMil = Convert.ToDecimal(reader["RealMil"]);
-                    ret.FPrice = Convert.ToDecimal(reader["FPrice"]);
+                    ret.FPrice = reader["FPrice"] == DBNull.Value ? 0m : Convert.ToDecimal(reader["FPrice"]);
                     retlist.Add(ret);
                 }
                 reader.Close();
