@@ -26,8 +26,8 @@ namespace CalbeRo.Areas.TruckMng.DAL.RPT_ly
             StringBuilder strSql = new StringBuilder();
 
             strSql.Append("select X.bstype , ");
-            strSql.Append("sum(case when LEFT(Y.ContainerType,2) in ('40','45') then Y.ContainerQty else 0 end) as C40,  ");
-            strSql.Append("sum(case when LEFT(Y.ContainerType,2) in ('20') then Y.ContainerQty else 0 end) as C20,	 ");
+            strSql.Append("sum(isnull(Y.C40,0)) as C40,  ");
+            strSql.Append("sum(isnull(Y.C20,0)) as C20,	 ");
             strSql.Append("X.CUSTOMERNAME ,  ");
             strSql.Append("sum(X.zong) as 'zong', sum(X.lyf) as 'lyf', sum(X.zf) as 'zf' ");
 
@@ -51,7 +51,10 @@ namespace CalbeRo.Areas.TruckMng.DAL.RPT_ly
             { strSql.Append(" where " + strCondition); }
 
             strSql.Append(" group by M.BillNo,M.bstype,M.FEETYPE,M.CUSTOMERNAME,N.CustDate,N.MblNo,N.VoyVeg,N.Gid,N.SendYardName,N.DstArea,N.CustLikeManName   ");
-            strSql.Append(") X left join tValreRelBsCtn Y on Y.BillNo=X.GId   ");
+            strSql.Append(") X left join (select BillNo, ");
+            strSql.Append("sum(case when LEFT(ContainerType,2) in ('40','45') then ContainerQty else 0 end) as C40, ");
+            strSql.Append("sum(case when LEFT(ContainerType,2) in ('20') then ContainerQty else 0 end) as C20 ");
+            strSql.Append("from tValreRelBsCtn group by BillNo) Y on Y.BillNo=X.GId   ");
             strSql.Append("group by X.bstype,X.CUSTOMERNAME   ");
             strSql.Append("order by X.CUSTOMERNAME ");
             return SetData(strSql);
