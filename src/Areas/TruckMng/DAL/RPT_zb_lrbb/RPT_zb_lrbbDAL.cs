@@ -31,7 +31,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.RPT_zb_lrbb
             strSql.Append("left join ch_fee f on f.bsno=p.gid                       ");
             if (!string.IsNullOrEmpty(strCondition))
             {
-                strSql.Append(" where " + strCondition);
+                strSql.Append(" where " + strCondition + " ");
             }
 
             strSql.Append("group by                               ");
