@@ -222,7 +222,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.TMSRPT
             strSql.Append("  ,isnull((select sum(TONS) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='大件' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) DJ_TONS ");
             strSql.Append("  ,isnull((select sum(AMOUNT) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='大件' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) DJ_AMOUNT ");
             
-            strSql.Append("  ,isnull((select sum(TONS) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='危险品' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) WXP_TEU ");
+            strSql.Append("  ,isnull((select sum(TEU) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='危险品' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) WXP_TEU ");
             strSql.Append("  ,isnull((select sum(AMOUNT) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='危险品' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) WXP_AMOUNT  ");
             strSql.Append("  ,isnull((select sum(AMOUNT) from  TMSRPT_MONTH_TRUCKDETAIL t1 where t1.PcBillType='危险品' and t1.COMPANYID=md.COMPANYID and t1.LINKGID=md.LINKGID ),0) WXP_AMOUNT   ");     
 
