@@ -141,7 +141,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
                             //箱号/封号
                             string ctnHXList = Convert.ToString(row["箱号/封号"]).Trim();
 
-                            string[] values = ctnHXList.Split(' ');
+                            string[] values = ctnHXList.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                             decimal SerialNo = 1;
                             string ContainerType = Convert.ToString(row["箱型"]);
                             foreach (string s in values)
@@ -154,7 +154,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
                                 ddatabase.AddInParameter(dcmd, "ContainerType", DbType.String, ContainerType);
                                 ddatabase.AddInParameter(dcmd, "ContainerQty", DbType.Decimal, 1);
                                 ddatabase.AddInParameter(dcmd, "ContainerNo", DbType.String, ctnHXs[0]);
-                                ddatabase.AddInParameter(dcmd, "SealNo", DbType.String, ctnHXs[1]);
+                                ddatabase.AddInParameter(dcmd, "SealNo", DbType.String, ctnHXs.Length > 1 ? ctnHXs[1] : "");
                                 ddatabase.ExecuteNonQuery(dcmd, trans);
                                 SerialNo++;
                             }
@@ -543,7 +543,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT count(B.Gid) as RecCount ");
             strSql.Append("  from ch_fee B left join vValreRelPcHeadPrint A  on A.Gid=B.BsNo where ");
-            strSql.Append(" B.FeeStatus in (1,2,6) and A.Gid=B.BsNo and A.RefBillNo=@BillNo or B.bsno=@Gid");
+            strSql.Append(" B.FeeStatus in (1,2,6) and (A.Gid=B.BsNo and A.RefBillNo=@BillNo or B.bsno=@Gid)");
             int reccount = 0;
             Database ddatabase = DatabaseFactory.CreateDatabase();
             DbCommand cmd = ddatabase.GetSqlStringCommand(strSql.ToString());
