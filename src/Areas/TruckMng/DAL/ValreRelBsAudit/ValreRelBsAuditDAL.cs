@@ -198,7 +198,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBsAudit
                         string strUpdata = "update " + doctable + " set " + updateColumn + "=@NewStatus where BillNo=@BillNo";
                         DbCommand update = db.GetSqlStringCommand(strUpdata);
                         db.AddInParameter(update, "@NewStatus", DbType.String, newStatus ?? string.Empty);
-                        db.AddInParameter(update, "@BillNo", DbType.String, mwbb.BillNo);
+                        db.AddInParameter(update, "@BillNo", DbType.String, billno);
                         db.ExecuteNonQuery(update, dbTran);
                     }
 
