@@ -556,7 +556,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelBs_HT
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT count(B.Gid) as RecCount ");
             strSql.Append("  from ch_fee B left join vValreRelPcHeadPrint A  on A.Gid=B.BsNo where ");
-            strSql.Append(" B.FeeStatus in (1,2,6) and A.Gid=B.BsNo and A.RefBillNo=@RefBillNo or B.bsno=@BsNo");
+            strSql.Append(" B.FeeStatus in (1,2,6) and ((A.Gid=B.BsNo and A.RefBillNo=@RefBillNo) or B.bsno=@BsNo)");
 
             var cnt = 0;
             Database db = DatabaseFactory.CreateDatabase();
