@@ -23,7 +23,7 @@ namespace CalbeRo.Areas.TruckMng.DAL
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition += " and " + rangeStr;
+                    strCondition = "(" + strCondition + ") and " + rangeStr;
                 }
                 else
                 {
