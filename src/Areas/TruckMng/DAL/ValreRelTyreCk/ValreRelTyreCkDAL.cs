@@ -73,8 +73,8 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelTyreCk
                 {
                     CalbeRo.Areas.TruckMng.Models.ValreRelTyreCk.ValreRelTyreCk model = new CalbeRo.Areas.TruckMng.Models.ValreRelTyreCk.ValreRelTyreCk();
                     model.BillNo = Convert.ToString(dr["BillNo"]);
-                    model.LrDate = Convert.ToDateTime(dr["LrDate"]);
-                    model.JzDate = Convert.ToDateTime(dr["JzDate"]);
+                    model.LrDate = dr["LrDate"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(dr["LrDate"]);
+                    model.JzDate = dr["JzDate"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(dr["JzDate"]);
                     model.UserCode = Convert.ToString(dr["UserCode"]);
                     model.UserCode_Ref = Convert.ToString(dr["UserCode_Ref"]);
                     model.UserName = Convert.ToString(dr["UserName"]);
