@@ -18,7 +18,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelTyreScrap
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + rangemsg;
+                    strCondition = "(" + strCondition + ") and " + rangemsg;
                 }
                 else {
                     strCondition = rangemsg;
