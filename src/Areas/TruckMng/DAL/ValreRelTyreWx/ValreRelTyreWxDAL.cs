@@ -31,7 +31,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRelTyreWx
             {
                 if (!string.IsNullOrEmpty(strCondition))
                 {
-                    strCondition = strCondition + " and " + rightstr;
+                    strCondition = "(" + strCondition + ") and (" + rightstr + ")";
                 }
                 else
                 {
