@@ -639,6 +639,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
             using (DbConnection conn = db.CreateConnection())
             {
                 conn.Open();
+                DbTransaction trans = conn.BeginTransaction();
                 try
                 {
 
@@ -672,7 +673,6 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
                                 continue;
                             }
                                 
-                            DbTransaction trans = conn.BeginTransaction();
                             int k_sub = -1;
                             string _20Ctn = Convert.ToString(row[(k_sub + 5)]);
                             string _40Ctn = Convert.ToString(row[(k_sub + 6)]);
@@ -693,7 +693,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
 
                             RowState RS = RowState.Insert;
                             string sGid = "select gid from tValreRel_Port_Ctn where LINKID = '" + EscapeSql(_EC.LINKID) + "' and truckno='" + EscapeSql(TruckNo) + "'";
-                            object objGID = SqlHelper.ExecuteScalar(db.ConnectionString, CommandType.Text, sGid);
+                            object objGID = db.ExecuteScalar(db.GetSqlStringCommand(sGid), trans);
                             if (objGID == null)
                                 RS = RowState.Insert;
                             else
@@ -726,7 +726,6 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
                                 db.AddInParameter(cmdTrain, "Amount_2", DbType.Double, _Amount_2);
                                 db.ExecuteNonQuery(cmdTrain, trans);
 
-                                trans.Commit();
                                 InsertCount = InsertCount + 1;
                             }
                             else if (RS == RowState.Update)
@@ -752,7 +751,6 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
                                 db.AddInParameter(cmdMVc, "Amount_2", DbType.Double, _Amount_2);
                                 db.ExecuteNonQuery(cmdMVc, trans);
 
-                                trans.Commit();
                                 UpdateCount = UpdateCount + 1;
                             }
                         }
@@ -764,7 +762,8 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
                     sb2.Append(" where GID= '" + EscapeSql(_EC.LINKID) + "'");
                     int n2 = 0;
                     Database db2 = DatabaseFactory.CreateDatabase();
-                    n2 = db2.ExecuteNonQuery(CommandType.Text, sb2.ToString());
+                    n2 = db2.ExecuteNonQuery(trans, CommandType.Text, sb2.ToString());
+                    trans.Commit();
 
                     isok = true;
                 }
@@ -772,6 +771,7 @@ namespace CalbeRo.Areas.TruckMng.DAL.ValreRel_Port
 
                 catch (Exception e)
                 {
+                    trans.Rollback();
                     isok = false;
                     msg = e.Message;
                 }
