@@ -70,7 +70,7 @@ namespace CalbeRo.Attributes
                             if (AttributeCompanyEntity.GID != null)
                             {
                                 h_attrval.Value = AttributeCompanyEntity.AttributeValue;
-                                txt_createtime.InnerHtml = AttributeCompanyEntity.CreateTime.ToString("yyyy-MM-dd hh:mm:ss");
+                                txt_createtime.InnerHtml = AttributeCompanyEntity.CreateTime.ToString("yyyy-MM-dd HH:mm:ss");
 
                                 UserDA UserDA = new UserDA();
                                 UserEntity UserEntity = new UserEntity();
