@@ -127,6 +127,7 @@ namespace CalbeRo.Attributes
             else
             {
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>alert('参数不能为空');</script>");
+                return;
             }
 
             //参数描述
@@ -138,17 +139,23 @@ namespace CalbeRo.Attributes
             else
             {
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key2", "<script>alert('参数描述信息不能为空');</script>");
+                return;
             }
 
             //参数排序
             int tempSort = 0;
             if (!Request.Form["txt_sort"].ToString().Trim().Equals(""))
             {
-                tempSort = int.Parse(Request.Form["txt_sort"].ToString().Trim());
+                if (!int.TryParse(Request.Form["txt_sort"].ToString().Trim(), out tempSort))
+                {
+                    Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('参数排序值必须为数字');</script>");
+                    return;
+                }
             }
             else
             {
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('参数排序值不能为空');</script>");
+                return;
             }
 
             //参数默认值
@@ -160,6 +167,7 @@ namespace CalbeRo.Attributes
             else
             {
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('参数默认值不能为空');</script>");
+                return;
             }
 
             //参数类型
@@ -171,6 +179,7 @@ namespace CalbeRo.Attributes
             else
             {
                 Page.ClientScript.RegisterStartupScript(this.GetType(), "key3", "<script>alert('参数类型不能为空');</script>");
+                return;
             }
             //修改
             if (h_attrid.Value.Trim() != "")
