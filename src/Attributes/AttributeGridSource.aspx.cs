@@ -117,6 +117,16 @@ namespace CalbeRo.Attributes
         }
 
         /// <summary>
+        /// JSON字符串转义
+        /// </summary>
+        /// <param name="tempValue"></param>
+        /// <returns></returns>
+        private static string JsonQuote(string tempValue)
+        {
+            return tempValue == null ? null : tempValue.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
+
+        /// <summary>
         /// 删除属性
         /// </summary>
         /// <param name="tempAttributeID"></param>
@@ -168,7 +178,7 @@ namespace CalbeRo.Attributes
             AttributeCompanyDA tempAttrComp = new AttributeCompanyDA();
             string strSql;
             
-            strSql = "SELECT COUNT(*) FROM company_attribute as A WHERE 1 > 0 AND COMPANYID = '" + SqlQuote(tempCheckCompanyID) + "' ";
+            strSql = "SELECT COUNT(*) FROM company_attribute as A WHERE 1 > 0 AND COMPANYID = '" + SqlQuote(tempCheckCompanyID) + "' AND ISNULL(A.ISDELETE,0) <> 1 ";
             int iTotalRows = int.Parse(tempAttrComp.GetExcuteSql(strSql).Tables[0].Rows[0][0].ToString());
             return iTotalRows;
         }
@@ -220,18 +230,18 @@ namespace CalbeRo.Attributes
             strJSON.Append("rows:[");
             for (int iRow = 0; iRow < dtCompanyAttribute.Rows.Count; iRow++)
             {
-                strJSON.Append("{id:\"" + dtCompanyAttribute.Rows[iRow][0].ToString() + "\",");
+                strJSON.Append("{id:\"" + JsonQuote(dtCompanyAttribute.Rows[iRow][0].ToString()) + "\",");
                 strJSON.Append("data:[");
                 strJSON.Append("\"0\",");
                 for (int iCol = 1; iCol < dtCompanyAttribute.Columns.Count; iCol++)
                 {
                     if (iCol == dtCompanyAttribute.Columns.Count - 1)
                     {
-                        strJSON.Append("\"" + dtCompanyAttribute.Rows[iRow][iCol].ToString() + "\"");
+                        strJSON.Append("\"" + JsonQuote(dtCompanyAttribute.Rows[iRow][iCol].ToString()) + "\"");
                     }
                     else
                     {
-                        strJSON.Append("\"" + dtCompanyAttribute.Rows[iRow][iCol].ToString() + "\",");
+                        strJSON.Append("\"" + JsonQuote(dtCompanyAttribute.Rows[iRow][iCol].ToString()) + "\",");
                     }
                 }
                 if (iRow == dtCompanyAttribute.Rows.Count - 1)
@@ -257,7 +267,7 @@ namespace CalbeRo.Attributes
         {
             AttributeTypeDA tempAttrTypeDA = new AttributeTypeDA();
             string strSql;
-            strSql = "SELECT COUNT(*) FROM attribute as A WHERE 1 > 0 ";
+            strSql = "SELECT COUNT(*) FROM attribute as A WHERE 1 > 0 AND ISNULL(A.ISDELETE,0) <> 1 ";
             int iTotalRows = int.Parse(tempAttrTypeDA.GetExcuteSql(strSql).Tables[0].Rows[0][0].ToString());
             return iTotalRows;
         }
@@ -308,18 +318,18 @@ namespace CalbeRo.Attributes
             strJSON.Append("rows:[");
             for (int iRow = 0; iRow < dtAttribute.Rows.Count; iRow++)
             {
-                strJSON.Append("{id:\"" + dtAttribute.Rows[iRow][0].ToString() + "\",");
+                strJSON.Append("{id:\"" + JsonQuote(dtAttribute.Rows[iRow][0].ToString()) + "\",");
                 strJSON.Append("data:[");
                 strJSON.Append("\"0\",");
                 for (int iCol = 1; iCol < dtAttribute.Columns.Count; iCol++)
                 {
                     if (iCol == dtAttribute.Columns.Count - 1) 
                     {
-                        strJSON.Append("\"" + dtAttribute.Rows[iRow][iCol].ToString() + "\"");
+                        strJSON.Append("\"" + JsonQuote(dtAttribute.Rows[iRow][iCol].ToString()) + "\"");
                     }
                     else
                     {
-                        strJSON.Append("\"" + dtAttribute.Rows[iRow][iCol].ToString() + "\",");
+                        strJSON.Append("\"" + JsonQuote(dtAttribute.Rows[iRow][iCol].ToString()) + "\",");
                     }
                 }
                 if (iRow == dtAttribute.Rows.Count - 1)
@@ -393,18 +403,18 @@ namespace CalbeRo.Attributes
             strJSON.Append("rows:[");
             for (int iRow = 0; iRow < dtAttributeType.Rows.Count; iRow++)
             {
-                strJSON.Append("{id:\"" + dtAttributeType.Rows[iRow][0].ToString() + "\",");
+                strJSON.Append("{id:\"" + JsonQuote(dtAttributeType.Rows[iRow][0].ToString()) + "\",");
                 strJSON.Append("data:[");
                 strJSON.Append("\"0\",");
                 for (int iCol = 1; iCol < dtAttributeType.Columns.Count; iCol++)
                 {
                     if (iCol == dtAttributeType.Columns.Count - 1)
                     {
-                        strJSON.Append("\"" + dtAttributeType.Rows[iRow][iCol].ToString() + "\"");
+                        strJSON.Append("\"" + JsonQuote(dtAttributeType.Rows[iRow][iCol].ToString()) + "\"");
                     }
                     else
                     {
-                        strJSON.Append("\"" + dtAttributeType.Rows[iRow][iCol].ToString() + "\",");
+                        strJSON.Append("\"" + JsonQuote(dtAttributeType.Rows[iRow][iCol].ToString()) + "\",");
                     }
                 }
                 if (iRow == dtAttributeType.Rows.Count - 1)
