@@ -73,7 +73,7 @@ namespace CalbeRo.Attributes
                         {
                             if (createUser.Gid != null)
                             {
-                                this.txt_createuser.InnerHtml = createUser.ShowName;
+                                this.txt_createuser.InnerHtml = HttpUtility.HtmlEncode(createUser.ShowName);
                             }
                         }
                         this.txt_createtime.InnerHtml = attributeTypeEntity.CreateTime.ToString("yyyy-MM-dd HH:mm:ss");
@@ -100,6 +100,7 @@ namespace CalbeRo.Attributes
             {
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1",
                         "<script>alert('参数类型不能为空');</script>");
+                return;
             }
 
             string strDescription = "";
@@ -111,12 +112,18 @@ namespace CalbeRo.Attributes
             {
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key2",
                     "<script>alert('参数类型描述信息不能为空');</script>");
+                return;
             }
 
             int intSort = 0;
             if (!Request.Form["txt_sort"].ToString().Trim().Equals(""))
             {
-                intSort = int.Parse(Request.Form["txt_sort"].ToString().Trim());
+                if (!int.TryParse(Request.Form["txt_sort"].ToString().Trim(), out intSort))
+                {
+                    this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key7",
+                        "<script>alert('参数类型排序值必须为数字');</script>");
+                    return;
+                }
             }
             else
             {
