@@ -685,10 +685,7 @@ namespace CalbeRo.AuditProcess
                         }
                     }
                 }
-            }
-            else
-            {
-                if (this.stroplb == "op_Apply")
+                else if (this.stroplb == "op_Apply")
                 {
                     n = MsOpApplyDAL.LockFeeStatus(tempBSNO);
                     if (n == 1)
@@ -754,10 +751,10 @@ namespace CalbeRo.AuditProcess
                         }
                     }
                 }
-                else
-                {
-                    n = -2;
-                }
+            }
+            else
+            {
+                n = -2;
             }
             return n;
         }
@@ -1450,7 +1447,7 @@ namespace CalbeRo.AuditProcess
                             if (wfdo == null)
                             {
                                 IList<WorkFlowDoEntity> wfdolist = new List<WorkFlowDoEntity>();
-                                if (wfdo.GID == null)
+                                if (wfdo == null || wfdo.GID == null)
                                 {
                                     /* [海运进口费用审核][确定当前审核人] */
                                     foreach (var item in workflow2.WorkFlowSteps)
