@@ -170,6 +170,7 @@ namespace CalbeRo.AuditProcess
         private string getGridSource(int iTempType, string strTempCondition, string tempBSNO)
         {
             tempBSNO = EscapeSql(tempBSNO);
+            strCondition = "";
             string tempCondition = "";
             if (null != strSearch)
             {
@@ -201,7 +202,7 @@ namespace CalbeRo.AuditProcess
                         string[] result = null;
                         result = item.Split(':');
 
-                        if (!result[1].Replace("\"", "").Trim().Equals(""))
+                        if (result.Length > 1 && !result[1].Replace("\"", "").Trim().Equals(""))
                         {
                             switch (result[0].Replace("\"", ""))
                             {
@@ -859,6 +860,8 @@ namespace CalbeRo.AuditProcess
                 for (int j = 1; j < t.Columns.Count; j++)
                 {
                     string strTemp = t.Rows[i][j].ToString();
+                    strTemp = strTemp.Replace("\\", "\\\\");
+                    strTemp = strTemp.Replace("\"", "\\\"");
                     strTemp = strTemp.Replace("\r\n", "  ");
                     strTemp = strTemp.Replace("\n", "  ");
                     if (j == t.Columns.Count - 1) { strReturn.Append("\"" + strTemp + "\""); }
