@@ -65,7 +65,7 @@ namespace CalbeRo.Authority
             }
             else
             {
-                DataTable dt = EntityDA.DB.GetTable(sql);
+                DataTable dt = EntityDA.DB.GetTable(sql + " WHERE D.GID = '" + id + "'");
                 if (dt.Rows.Count == 0)
                 {
                     Response.Write("error");
@@ -78,9 +78,9 @@ namespace CalbeRo.Authority
                     sb.Append("<table>");
                     sb.AppendFormat("<tr><td>详细信息</td></tr>");
                     sb.AppendFormat("<tr><td>ID：</td><td>{0}</td></tr>", dr["GID"]);
-                    sb.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", dr["USERNAME"]);
-                    sb.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", dr["CODENAME"]);
-                    sb.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", dr["PASSWORD"]);
+                    sb.AppendFormat("<tr><td>名称：</td><td>{0}</td></tr>", dr["NAME"]);
+                    sb.AppendFormat("<tr><td>描述：</td><td>{0}</td></tr>", dr["DESCRIPTION"]);
+                    sb.AppendFormat("<tr><td>角色名称：</td><td>{0}</td></tr>", dr["ROLENAME"]);
                     sb.Append("</table>");
 
                     Response.Write(sb.ToString());
