@@ -1256,7 +1256,7 @@ namespace CalbeRo.Authority
             if (tempModuleType == ModuleType.RECVSETTLEAPPSEARCH)
             {
                 result = _userAuthorityDA.GetSqlCount(string.Format(" SELECT COUNT(*) FROM VW_Settlement WHERE BSNO = '{0}' {1}"
-                                                    , tempBSNO, ""));
+                                                    , tempBSNO, GetVisibleRangeSql(tempAuthorityType, tempModuleType, tempShowName, tempCompanyID, tempDeptName, "")));
             }
             if (tempModuleType == ModuleType.RECVSETTLELIST)
             {
@@ -1419,7 +1419,7 @@ namespace CalbeRo.Authority
             if (tempModuleType == ModuleType.RECVSETTLEAPPSEARCH)
             {
                 result = _userAuthorityDA.GetSqlCount(string.Format(" SELECT COUNT(*) FROM {2} WHERE BSNO = '{0}' {1}"
-                                                    , tempBSNO, "", oplb));
+                                                    , tempBSNO, GetVisibleRangeSql(tempAuthorityType, tempModuleType, tempShowName, tempCompanyID, tempDeptName, ""), oplb));
             }
             if (tempModuleType == ModuleType.RECVSETTLESEARCH)
             {
