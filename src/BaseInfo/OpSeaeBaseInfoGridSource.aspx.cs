@@ -210,6 +210,7 @@ namespace CalbeRo.BaseInfo
                 for (int f = 1; f < dt.Columns.Count; f++)
                 {
                     string strValue = dt.Rows[d][f].ToString();
+                    strValue = HttpUtility.HtmlEncode(strValue).Replace("\\", "\\\\");
                     strValue = strValue.Replace("\r\n", "  ");
                     strValue = strValue.Replace("\n", "  ");
                     if (f == dt.Columns.Count - 1)
