@@ -178,12 +178,12 @@ namespace CalbeRo.BaseInfo
                         {
                             strVisibleSql = am.GetVisibleRangeSql(am.VisibleType, ModuleType.SEAIRECVFEE, strShowName, strCompanyID, strDeptName, strUserID);
                         }
-                        sql = " SELECT {0} A.GID,A.FEESTATUS, A.FEENAME, A.CUSTOMERNAME, A.UNIT, A.UNITPRICE, A.QUANTITY,A.COMMISSIONRATE,A.AMOUNT, A.CURRENCY,  A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,ISNULL(A.SETTLEMENT,0),ISNULL(A.INVOICE,0),ISNULL(A.INVOICENUM,''),B.SHOWNAME,A.ENTERDATE  FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID  WHERE A.FEETYPE = 1 AND A.BSNO = '" + tempBSNO + "' " + strVisibleSql + " AND A.GID NOT IN ( SELECT {1} GID FROM ch_fee WHERE FEETYPE = 1 AND BSNO = '" + tempBSNO + "' " + strVisibleSql + "  ORDER BY ENTERDATE,GID DESC)  ORDER BY A.ENTERDATE DESC,A.GID ";
+                        sql = " SELECT {0} A.GID,A.FEESTATUS, A.FEENAME, A.CUSTOMERNAME, A.UNIT, A.UNITPRICE, A.QUANTITY,A.COMMISSIONRATE,A.AMOUNT, A.CURRENCY,  A.EXCHANGERATE,A.FEEFRT,A.REMARK,A.ISADVANCEDPAY,ISNULL(A.SETTLEMENT,0),ISNULL(A.INVOICE,0),ISNULL(A.INVOICENUM,''),B.SHOWNAME,A.ENTERDATE  FROM ch_fee as A LEFT JOIN [user] as B ON A.ENTEROPERATOR = B.GID  WHERE A.FEETYPE = 1 AND A.BSNO = '" + tempBSNO + "' " + strVisibleSql + " AND A.GID NOT IN ( SELECT {1} GID FROM ch_fee WHERE FEETYPE = 1 AND BSNO = '" + tempBSNO + "' " + strVisibleSql + "  ORDER BY ENTERDATE,GID DESC)  ORDER BY A.ENTERDATE,A.GID DESC ";
                         sql = string.Format(sql, type2, type1);
                     }
                     else if (iFeeType == 2)
                     {
-                        UserAuthorityManage am = new UserAuthorityManage(strUserID, "modZenmerioRecvFeeManagement");
+                        UserAuthorityManage am = new UserAuthorityManage(strUserID, "modZenmerioPayFeeManagement");
                         if (am.OperateType != AuthorityType.NULL)
                         {
                             strVisibleSql = am.GetVisibleRangeSql(am.VisibleType, ModuleType.SEAIPAYFEE, strShowName, strCompanyID, strDeptName, strUserID);
