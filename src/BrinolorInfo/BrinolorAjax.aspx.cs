@@ -73,7 +73,14 @@ namespace CalbeRo.BrinolorInfo
                 {
                     gid = gid + gidDt.Rows[i]["gid"].ToString() + ",";
                 }
-                Response.Write(PrintBrinolorBusinessTruckReport(strUserID, gid));
+                if (gid == "")
+                {
+                    Response.Write(GetJosonResult("", "", ""));
+                }
+                else
+                {
+                    Response.Write(PrintBrinolorBusinessTruckReport(strUserID, gid));
+                }
             }
 
             if (Request["type"] == "PrintBrinolorAndCtnLists")
@@ -173,6 +180,10 @@ namespace CalbeRo.BrinolorInfo
             str.Append("{\"result\":[");
             for (int i = 0; i <= table.Rows.Count - 1; i++)
             {
+                if (i > 0)
+                {
+                    str.Append(",");
+                }
                 str.Append("{\"textvalue\":\"" + table.Rows[i]["NewColumns"] + "\",\"values\":\"" + table.Rows[i]["SHORTNAME"].ToString() + "\"}");
             }
             str.Append("]}");
