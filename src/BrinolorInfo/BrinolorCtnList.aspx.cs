@@ -182,7 +182,15 @@ namespace CalbeRo.BrinolorInfo
         }
         protected void AspNetPager1_PageChanged(object sender, EventArgs e)
         {
-            GetSearchInfo();
+            if (Request.QueryString["handdle"] == "moreEdit")
+            {
+                LoadMoreEditInfo(Request.QueryString["id"].ToString().Trim().Split(','), strCompanyID);
+                gridViewAddAttri();
+            }
+            else
+            {
+                GetSearchInfo();
+            }
         }
         /// <summary>
         /// 多项编辑LOAD
@@ -406,7 +414,11 @@ namespace CalbeRo.BrinolorInfo
                     {
                         //新增
                         leidGuid = GetNewid();//每条新派车记录各自的gid
-                        opseaDA.InertNewCtnTruck(opctnTruckEntity,leidGuid);
+                        if (!opseaDA.InertNewCtnTruck(opctnTruckEntity,leidGuid))
+                        {
+                            CommonMessageBox("操作失败，请重试");
+                            return;
+                        }
                         geidGuid = geidGuid + leidGuid + ",";
                     }
                     else
