@@ -511,10 +511,11 @@ namespace CalbeRo.CRM
                     GridColumnEntity columnEntity = new GridColumnEntity();
                     columnEntity.Name = doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[0].InnerText.Trim();
                     columnEntity.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
-                    // The visible element (child 4) is not read back, so columns loaded here carry
-                    // the default VisibleState unless the JSON merge sets it.
+                    // The visible element (child 4) is read back, so columns keep their stored
+                    // VisibleState unless the JSON merge sets it.
                     columnEntity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    columnEntity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                     columnEntities.Add(columnEntity);
                 }
                 gridEntity.Columns = columnEntities;
