@@ -530,6 +530,8 @@ namespace CalbeRo.CRM
 
                     gridColumnEntity.Width = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
 
+                    gridColumnEntity.VisibleState = int.Parse(xmlDocument.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+
                     gridColumns.Add(gridColumnEntity);
                 }
 
@@ -601,19 +603,19 @@ namespace CalbeRo.CRM
             sb_json.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                sb_json.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                sb_json.Append("{id:\"" + EscapeJsonValue(dt.Rows[i][0].ToString()) + "\",");
                 sb_json.Append("data:[");
                 sb_json.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        sb_json.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        sb_json.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\"");
                         
                     }
                     else
                     {
-                        sb_json.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        sb_json.Append("\"" + EscapeJsonValue(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -630,6 +632,11 @@ namespace CalbeRo.CRM
             return sb_json.ToString();
         }
         #endregion
+
+        private static string EscapeJsonValue(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
 
         #region 出口业务备案表列表密码框获取数据
         /// <summary>
