@@ -290,12 +290,13 @@ namespace CalbeRo.CRM
                 for (int i = 0, j = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes.Count; i < j; i++)
                 {
                     GridColumnEntity gridColumnEntity = new GridColumnEntity();
-                    // Each column is read from its first four children only (name, description,
-                    // index, width), so visible is not read back here.
+                    // Each column is read from its five children (name, description, index,
+                    // width, visible).
                     gridColumnEntity.Name = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim();
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = Int32.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     lstColumn.Add(gridColumnEntity);
                 }
 
@@ -365,7 +366,7 @@ namespace CalbeRo.CRM
                     // page-size × (page − 1) rows. For example, 20 per page on page 3 gives "top
                     // 40" for the rows left out and "top 20" for the rows returned. The visibility
                     // filters are repeated in both the inner and the outer query.
-                    strSql = String.Format(@"SELECT GID,LINKID=(select SHORTNAME from crm_info_client where GID=info_client_contact.LINKID),SHOWNAME,TEL,MOBILE,EMAIL,JOB,SEX,AGE,MARRY,CHILDREN,HOBBIES FROM (SELECT {1} * FROM info_client_contact WHERE BSNO NOT IN (SELECT {0} LINKID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY BSDATE DESC ) and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ", strStart, strTopSize);
+                    strSql = String.Format(@"SELECT GID,LINKID=(select SHORTNAME from crm_info_client where GID=A.LINKID),SHOWNAME,TEL,MOBILE,EMAIL,JOB,SEX,AGE,MARRY,CHILDREN,HOBBIES FROM (SELECT {1} * FROM info_client_contact WHERE GID NOT IN (SELECT {0} GID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC ) and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ORDER BY MODIFIEDTIME DESC", strStart, strTopSize);
                 }
             }
             else
