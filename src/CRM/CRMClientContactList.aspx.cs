@@ -141,7 +141,7 @@ public class CRMClientContactList : System.Web.UI.Page
         {
             // The company or person check returns "" when the user is outside the client's range.
             // In that case add and delete are disabled.
-            if (RangeO.Trim().Equals("1"))//可操作范围公司
+            if (RangeO.Trim().Equals("1") && this.ViewState["GID"] != null)//可操作范围公司
             {
                 strRange = RangeDA.GetCRMClientListCompany(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
                 if (strRange == "")
@@ -150,7 +150,7 @@ public class CRMClientContactList : System.Web.UI.Page
                     this.imgDel.Disabled = true;
                 }
             }
-            else if (RangeO.Trim().Equals("3"))//可操作范围是个人
+            else if (RangeO.Trim().Equals("3") && this.ViewState["GID"] != null)//可操作范围是个人
             {
                 strRange = RangeDA.GetCRMClientListPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
                 if (strRange == "")
@@ -163,7 +163,7 @@ public class CRMClientContactList : System.Web.UI.Page
         }
         else if (RangeV.Trim().Equals("3"))
         {
-            if (RangeO.Trim().Equals("3"))
+            if (RangeO.Trim().Equals("3") && this.ViewState["GID"] != null)
             {
                 strRange = RangeDA.GetCRMClientListPerson(strUserID.Trim(), this.ViewState["GID"].ToString().Trim());
                 if (strRange == "")
@@ -268,7 +268,7 @@ public class CRMClientContactList : System.Web.UI.Page
                 userSettingEntity.Name = "ExchangesUnitContactGridSetting";
                 userSettingEntity.Description = "客户联系人Grid设置";
                 userSettingEntity.UserID = strUserID;
-                userSettingEntity.Type = 1;
+                userSettingEntity.Type = 15;
 
                 string url = Request.Url.ToString(); //带参数的url地址
                 // The URL is split at its last "/". For example,
@@ -431,7 +431,7 @@ public class CRMClientContactList : System.Web.UI.Page
     /// <summary>
     /// Reads the layout by position, not by element name. Children 0 to 5 are gid, userid,
     /// create-time, columns, group-by and page. Each column child is read as name, description,
-    /// index and width.
+    /// index, width and visible.
     /// </summary>
     private GridEntity GetSettingXml(string strXml)
     {
@@ -451,8 +451,8 @@ public class CRMClientContactList : System.Web.UI.Page
                 gridColumnEntity.Name = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[0].InnerText.Trim();
                 gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                 gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
-                // The visible element (child 4) is not read here, so VisibleState keeps the
-                // GridColumnEntity default when loaded.
+                // The visible element (child 4) is read into VisibleState.
+                gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                 gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
                 lis.Add(gridColumnEntity);
             }
