@@ -261,6 +261,10 @@ namespace CalbeRo.CRM
                     CC.Description = xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[n].ChildNodes[1].InnerText.Trim();
                     CC.Index = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[n].ChildNodes[2].InnerText.Trim());
                     CC.Width = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[n].ChildNodes[3].InnerText.Trim());
+                    if (xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[n].ChildNodes.Count > 4)
+                    {
+                        CC.VisibleState = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[n].ChildNodes[4].InnerText.Trim());
+                    }
                     Columns.Add(CC);
                 }
                 CPGridEntity.Columns = Columns;
@@ -315,7 +319,7 @@ namespace CalbeRo.CRM
                 {
                     strPagePreCount = "top " + (tempShowPage * (tempCurPage - 1));
                     strPreCount = "top " + tempShowPage;
-                    strSQL = string.Format(@"SELECT GID,SHOWNAME,TEL,MOBILE,EMAIL,JOB,SEX,AGE,MARRY,CHILDREN,HOBBIES FROM (SELECT {1} * FROM info_client_contact WHERE BSNO NOT IN (SELECT {0} LINKID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY BSDATE DESC ) and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ", strPagePreCount, strPreCount);
+                    strSQL = string.Format(@"SELECT GID,SHOWNAME,TEL,MOBILE,EMAIL,JOB,SEX,AGE,MARRY,CHILDREN,HOBBIES FROM (SELECT {1} * FROM info_client_contact WHERE GID NOT IN (SELECT {0} GID FROM info_client_contact where ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC ) and ISDELETED=0 " + strLINKID.Trim() + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ORDER BY MODIFIEDTIME DESC", strPagePreCount, strPreCount);
                 }
             }
             else
