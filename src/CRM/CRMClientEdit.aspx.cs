@@ -249,7 +249,10 @@ namespace CalbeRo.CRM
                 // Takes the icon file name up to the first dot, so "folder.png" becomes the class
                 // "folder"; a result of one character or less adds no classes entry.
                 int pointIndex = tmpStr.IndexOf('.');
-                tmpStr = tmpStr.Substring(0, pointIndex);
+                if (pointIndex >= 0)
+                {
+                    tmpStr = tmpStr.Substring(0, pointIndex);
+                }
                 if (tmpStr.Length > 1)
                 {
                     tmpJsNode.Append("\"classes\":\"" + tmpStr + "\"");
