@@ -275,7 +275,7 @@ namespace CalbeRo.CRM
                                         {
                                             this.txtPhone2.Text = strTEL[1].Trim();
                                         }
-                                        if (strTEL[2].Trim() == "" || strTEL[2].Trim() == "0")
+                                        if (strTEL.Length < 3 || strTEL[2].Trim() == "" || strTEL[2].Trim() == "0")
                                         {
                                             this.txtPhone3.Text = "";
                                         }
@@ -314,7 +314,7 @@ namespace CalbeRo.CRM
                                         {
                                             this.txtFax2.Text = strFAX[1].Trim();
                                         }
-                                        if (strFAX[2].Trim() == "" || strFAX[2].Trim() == "0")
+                                        if (strFAX.Length < 3 || strFAX[2].Trim() == "" || strFAX[2].Trim() == "0")
                                         {
                                             this.txtFax3.Text = "";
                                         }
@@ -345,7 +345,7 @@ namespace CalbeRo.CRM
                                 this.txtUSDBank.Text = CRMInfoClientEntity.USDBank.ToString().Trim();
                                 this.txtUSDCode.Text = CRMInfoClientEntity.USDAccount.ToString().Trim();
                                 this.txtUSDNum.Text = CRMInfoClientEntity.USDOnlineNO.ToString().Trim();
-                                this.ddlJSFS.SelectedItem.Text = CRMInfoClientEntity.STLNAME.ToString().Trim();
+                                this.ddlJSFS.SelectedIndex = this.ddlJSFS.Items.IndexOf(this.ddlJSFS.Items.FindByText(CRMInfoClientEntity.STLNAME.ToString().Trim()));
                                 this.txtUSDHL.Text = CRMInfoClientEntity.USDExchangeRate.ToString().Trim();
                                 this.txtREMARK.Text = CRMInfoClientEntity.REMARK.ToString().Trim();
 
@@ -773,7 +773,8 @@ namespace CalbeRo.CRM
 
                 if (str.Trim() == "")
                 {
-                    this.hdIMAGEURL.Value = "images/noImage.gif";
+                    if (!FileUpload1.HasFile)
+                        this.hdIMAGEURL.Value = "images/noImage.gif";
                 }
                 else
                 {
@@ -785,7 +786,8 @@ namespace CalbeRo.CRM
 
                 if (str2.Trim() == "")
                 {
-                    this.hdIMAGEURL2.Value = "images/noImage.gif";
+                    if (!FileUpload2.HasFile)
+                        this.hdIMAGEURL2.Value = "images/noImage.gif";
                 }
                 else
                 {
@@ -879,9 +881,15 @@ namespace CalbeRo.CRM
                 this.txtEnName.Text = CRMInfoClientEntity.EnFullName.ToString().Trim();
                 this.txtAddress.Text = CRMInfoClientEntity.ADDR.ToString().Trim();
                 this.txtPrincipal.Text = CRMInfoClientEntity.CHIEF.ToString().Trim();
-                this.txtPhone1.Text = CRMInfoClientEntity.TEL.ToString().Trim();
+                string[] strTEL = CRMInfoClientEntity.TEL.ToString().Trim().Split('-');
+                this.txtPhone1.Text = TelPart(strTEL, 0, "86");
+                this.txtPhone2.Text = TelPart(strTEL, 1, "");
+                this.txtPhone3.Text = TelPart(strTEL, 2, "");
                 this.txtWeb.Text = CRMInfoClientEntity.WEB.ToString().Trim();
-                this.txtFax1.Text = CRMInfoClientEntity.FAX.ToString().Trim();
+                string[] strFAX = CRMInfoClientEntity.FAX.ToString().Trim().Split('-');
+                this.txtFax1.Text = TelPart(strFAX, 0, "86");
+                this.txtFax2.Text = TelPart(strFAX, 1, "");
+                this.txtFax3.Text = TelPart(strFAX, 2, "");
                 this.txtEmail.Text = CRMInfoClientEntity.EMAIL.ToString().Trim();
                 this.txtAREA.Text = CRMInfoClientEntity.AREA.ToString().Trim();
                 this.txtPRODUCT.Text = CRMInfoClientEntity.PRODUCT.ToString().Trim();
@@ -896,7 +904,7 @@ namespace CalbeRo.CRM
                 this.txtUSDBank.Text = CRMInfoClientEntity.USDBank.ToString().Trim();
                 this.txtUSDCode.Text = CRMInfoClientEntity.USDAccount.ToString().Trim();
                 this.txtUSDNum.Text = CRMInfoClientEntity.USDOnlineNO.ToString().Trim();
-                this.ddlJSFS.SelectedItem.Text = CRMInfoClientEntity.STLNAME.ToString().Trim();
+                this.ddlJSFS.SelectedIndex = this.ddlJSFS.Items.IndexOf(this.ddlJSFS.Items.FindByText(CRMInfoClientEntity.STLNAME.ToString().Trim()));
                 this.txtUSDHL.Text = CRMInfoClientEntity.USDExchangeRate.ToString().Trim();
                 this.txtREMARK.Text = CRMInfoClientEntity.REMARK.ToString().Trim();
 
@@ -1051,6 +1059,16 @@ namespace CalbeRo.CRM
                 this.hdIMAGEURL2.Value = strPath.Trim();
             }
             return "";
+        }
+
+        //取电话/传真的分段
+        private static string TelPart(string[] parts, int index, string empty)
+        {
+            if (parts.Length <= index || parts[index].Trim() == "" || parts[index].Trim() == "0")
+            {
+                return empty;
+            }
+            return parts[index].Trim();
         }
 
         //判定是否为图片文件名
