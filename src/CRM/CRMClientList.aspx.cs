@@ -356,13 +356,12 @@ namespace CalbeRo.CRM
                 for (int i = 0; i < columnsCount; i++)
                 {
                     GridColumnEntity columnEntity = new GridColumnEntity();
-                    // Each column node is read as name, description, index, width; the fifth
-                    // child, visible, is not read back, so VisibleState keeps its default after a
-                    // reload.
+                    // Each column node is read as name, description, index, width, visible.
                     columnEntity.Name = settingDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[0].InnerText.Trim();
                     columnEntity.Description = settingDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     columnEntity.Index = int.Parse(settingDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = int.Parse(settingDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    columnEntity.VisibleState = int.Parse(settingDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnEntityList.Add(columnEntity);
                 }
                 gridEntity.Columns = gridColumnEntityList;
