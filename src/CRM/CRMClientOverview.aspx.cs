@@ -231,7 +231,7 @@ namespace CalbeRo.CRM
         //获取各个详细数据
         protected void getdl()
         {
-            sSQL = "select top 1 GID,CODENAME,SHORTNAME,DESCRIPTION,EnFullName,CHIEF,(case TEL when '86-0-0' then '' when '86--' then '' when '86' then '' else TEL end) as TEL,(case FAX when '86-0-0' then '' when '86--' then '' when '86' then '' else FAX end) as FAX,(case STLNAME when '0' then 'RMB' else 'USD' end) as STLNAME,SALE,OPNAME,OPTIME,ADDR,EMAIL,WEB,AREA,PRODUCT,CTNNUM,IMAGEURL,IMAGEURL2,LANE,ISLANE1,ISLANE2,ISLANE3,ISLANE4,ISLANE5,ISLANE6,ISLANE7,ISLANE8,ISLANE9,ISLANE10,ISLANE11,ISLANE12,ISLANE13,ENFULLNAME2,ENFULLNAME3,REMARK from crm_info_client where gid='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' ";
+            sSQL = "select top 1 GID,CODENAME,SHORTNAME,DESCRIPTION,EnFullName,CHIEF,(case TEL when '86-0-0' then '' when '86--' then '' when '86' then '' else TEL end) as TEL,(case FAX when '86-0-0' then '' when '86--' then '' when '86' then '' else FAX end) as FAX,(case STLNAME when '0' then 'RMB' else 'USD' end) as STLNAME,SALE,OPNAME,OPTIME,ADDR,EMAIL,WEB,AREA,PRODUCT,CTNNUM,IMAGEURL,IMAGEURL2,LANE,ISLANE1,ISLANE2,ISLANE3,ISLANE4,ISLANE5,ISLANE6,ISLANE7,ISLANE8,ISLANE9,ISLANE10,ISLANE11,ISLANE12,ISLANE13,ENFULLNAME2,ENFULLNAME3,REMARK from crm_info_client where gid='" + Convert.ToString(ViewState["GID"]).Trim().Replace("'", "''") + "' ";
             DataSet ds = T_ALL_DA.GetAllSQL(sSQL);           
             DLClient.DataSource = ds;
             DLClient.DataBind();
@@ -267,13 +267,13 @@ namespace CalbeRo.CRM
 
 
             sSQL = "select top 5 GID,SHOWNAME 姓名,TEL 电话,MOBILE 手机,EMAIL 邮箱,JOB 职务 from info_client_contact where ISDELETED=0 ";
-            if (ViewState["GID"].ToString().Trim() == "")
+            if (Convert.ToString(ViewState["GID"]).Trim() == "")
             {
                 sSQL += " and 1<0";
             }
             else
             {
-                sSQL += " and LINKID='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by CREATETIME desc";
+                sSQL += " and LINKID='" + Convert.ToString(ViewState["GID"]).Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by CREATETIME desc";
             }
             ds = T_ALL_DA.GetAllSQL(sSQL); 
             gvContact.DataSource = ds;
@@ -309,13 +309,13 @@ namespace CalbeRo.CRM
             #endregion 用户往来单位数据拜访列表数据范围
 
             sSQL = "select top 5 GID,CONTACTNAME 联系人,SALE 销售,VISITWAY 拜访方式,convert(char(10),VISITDATE,20) 拜访时间,NEXTACTION 下次行动,convert(char(10),NEXTDATE,20)下次回访时间 from crm_info_client_visit where 1=1 ";
-            if (ViewState["GID"].ToString().Trim() == "")
+            if (Convert.ToString(ViewState["GID"]).Trim() == "")
             {
                 sSQL += " and 1<0";
             }
             else
             {
-                sSQL += " and CLIENTGID='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by VISITDATE desc";
+                sSQL += " and CLIENTGID='" + Convert.ToString(ViewState["GID"]).Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by VISITDATE desc";
             }
             ds = T_ALL_DA.GetAllSQL(sSQL); 
             gvVisit.DataSource = ds;
@@ -351,13 +351,13 @@ namespace CalbeRo.CRM
 
 
             sSQL = "select top 5 GID,(case ISTYPE when 0 then '待解决' else '已解决' end) as 解决状态,PROBLEMTYPE 问题类型,substring(PROBLEMTITLE,0,25)+'...' 标题,(select SHOWNAME from [user] where gid=crm_info_faq.CREATEUSER) as 创建人,CREATETIME 创建时间 from crm_info_faq where 1=1 ";
-            if (ViewState["GID"].ToString().Trim() == "")
+            if (Convert.ToString(ViewState["GID"]).Trim() == "")
             {
                 sSQL += " and 1<0";
             }
             else
             {
-                sSQL += " and CLIENTGID='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' " + VISIBLERANGE + " and ISPROBLEM=1 and PROBLEMGID='#' order by CREATETIME desc";
+                sSQL += " and CLIENTGID='" + Convert.ToString(ViewState["GID"]).Trim().Replace("'", "''") + "' " + VISIBLERANGE + " and ISPROBLEM=1 and PROBLEMGID='#' order by CREATETIME desc";
             }
             ds = T_ALL_DA.GetAllSQL(sSQL); 
             gvFaq.DataSource = ds;
@@ -394,13 +394,13 @@ namespace CalbeRo.CRM
             #endregion 往来单位打开范围
 
             sSQL = "select top 5 GID,SALE 销售,convert(char(10),QUOTATIONDATE,20) 报价日期,PORTDISCHARGE 目的港,LANE 航线,CARRIER 船公司 from crm_quotation where 1=1 ";
-            if (ViewState["GID"].ToString().Trim() == "")
+            if (Convert.ToString(ViewState["GID"]).Trim() == "")
             {
                 sSQL += " and 1<0";
             }
             else
             {
-                sSQL += " and CLIENTGID='" + ViewState["GID"].ToString().Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by QUOTATIONDATE desc";
+                sSQL += " and CLIENTGID='" + Convert.ToString(ViewState["GID"]).Trim().Replace("'", "''") + "' " + VISIBLERANGE + " order by QUOTATIONDATE desc";
             }
             ds = T_ALL_DA.GetAllSQL(sSQL);
             gvQuotation.DataSource = ds;
