@@ -381,6 +381,7 @@ namespace CalbeRo.CRM
                     tempGridColumnEntity.Description = xd.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     tempGridColumnEntity.Index = int.Parse(xd.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     tempGridColumnEntity.Width = int.Parse(xd.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    tempGridColumnEntity.VisibleState = int.Parse(xd.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     cols.Add(tempGridColumnEntity);
                 }
                 gridEntity.Columns = cols;
@@ -435,7 +436,7 @@ namespace CalbeRo.CRM
                     IN = "top " + (tempShowPage * (tempCurPage - 1));
                     top = "top " + tempShowPage;
 
-                    strSql = string.Format("SELECT GID,ISSTOP=(case ISSTOP when 1 then '是' when 0 then '否' end),LINKID=(select SHORTNAME from crm_info_client where gid=info_client_contact.LINKID),SHOWNAME,TEL,EMAIL,convert(char(10),BIRTHDAY,20) BIRTHDAY,convert(char(10),ANNIVERSARY1,20) ANNIVERSARY1,AREMARK1,convert(char(10),ANNIVERSARY2,20) ANNIVERSARY2,AREMARK2 FROM (SELECT {1} * FROM info_client_contact WHERE BSNO NOT IN (SELECT {0} LINKID FROM info_client_contact where ISDELETED=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY BSDATE DESC ) and ISDELETED=0 " + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ", IN, top);
+                    strSql = string.Format("SELECT GID,ISSTOP=(case ISSTOP when 1 then '是' when 0 then '否' end),LINKID=(select SHORTNAME from crm_info_client where gid=A.LINKID),SHOWNAME,TEL,EMAIL,convert(char(10),BIRTHDAY,20) BIRTHDAY,convert(char(10),ANNIVERSARY1,20) ANNIVERSARY1,AREMARK1,convert(char(10),ANNIVERSARY2,20) ANNIVERSARY2,AREMARK2 FROM (SELECT {1} * FROM info_client_contact WHERE GID NOT IN (SELECT {0} GID FROM info_client_contact where ISDELETED=0 " + strRange + ViewState["hid_sel"].ToString().Trim() + " ORDER BY MODIFIEDTIME DESC ) and ISDELETED=0 " + strRange + " ORDER BY MODIFIEDTIME DESC) AS A ORDER BY MODIFIEDTIME DESC", IN, top);
                 }
             }
             else

@@ -400,6 +400,7 @@ namespace CalbeRo.CRM
                     gridColumnEntity.Description = xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnEntitys.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntitys;
