@@ -56,17 +56,14 @@ namespace CalbeRo.FeeCodes
         private void GetInfo(string sql)
         {
             int id = 0;
-            // id must parse as an integer, or "error" is written; its value is not used further in
-            // this method.
+            // id must parse as an integer, or "error" is written.
             if (!int.TryParse(Request.QueryString["id"], out id))
             {
                 Response.Write("error");
                 return;
             }
 
-            // Runs the shared query with no WHERE clause, so the detail always shows the first row
-            // returned.
-            DataTable dt = DB.GetTable(sql);
+            DataTable dt = DB.GetTable(sql + " WHERE A.GID = '" + id + "'");
             if (dt.Rows.Count == 0)
             {
                 Response.Write("error");

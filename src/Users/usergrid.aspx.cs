@@ -47,7 +47,7 @@ namespace CalbeRo.Users
                 Response.Write("error");
                 return;
             }
-            DataTable dt = DB.GetTable(sql);
+            DataTable dt = DB.GetTable(sql + " WHERE A.GID = '" + id + "'");
             if (dt.Rows.Count == 0)
             {
                 Response.Write("error");
