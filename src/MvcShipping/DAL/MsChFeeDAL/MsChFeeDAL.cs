@@ -2271,6 +2271,7 @@ namespace CalbeRo.MvcShipping.DAL.MsChFeeDAL
             else
             {
                 strSql.Clear();
+                return new List<MsChFeeDo>();
             }
             return SetChFeeDo(strSql);
         }
