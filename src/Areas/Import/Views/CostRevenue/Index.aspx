@@ -22,16 +22,22 @@
 <script type="text/javascript">
 function query(said) { View.post('<%= Url.Action("GetDataList") %>', { start: 0, limit: 100, sort: "", condition: View.condition("search") }, function (r) { View.table("grid", View.found(r)); if (said) View.say(said); }); }
 function CreateVoucher() {
-    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: View.condition("search") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
+    var rows = View.need("grid");
+    if (!rows) return;
+    View.post('<%= Url.Action("CreateVoucher") %>', { VoucherDate: View.val("a_CreateVoucher_VoucherDate", View.chosen(View.last || "grid")[0], "VoucherDate"), UsdExrate: View.val("a_CreateVoucher_UsdExrate", View.chosen(View.last || "grid")[0], "UsdExrate"), User: View.val("a_CreateVoucher_User", View.chosen(View.last || "grid")[0], "User"), useRate: View.val("a_CreateVoucher_useRate", View.chosen(View.last || "grid")[0], "useRate"), feesql: "(" + View.cols(rows, "GId", true) + ")" }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function SetACCDATE() {
-    View.post('<%= Url.Action("SetACCDATE") %>', { ACCDATE: View.val("a_SetACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: "(" + View.cols(View.need("grid") || [], "GId", true) + ")" }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });   // the chosen fees' GIds
+    var rows = View.need("grid");
+    if (!rows) return;
+    View.post('<%= Url.Action("SetACCDATE") %>', { ACCDATE: View.val("a_SetACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: "(" + View.cols(rows, "GId", true) + ")" }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });   // the chosen fees' GIds
 }
 function SetAllACCDATE() {
     View.post('<%= Url.Action("SetAllACCDATE") %>', { ACCDATE: View.val("a_SetAllACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), condition: View.condition("search") }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 function SetBusinessACCDATE() {
-    View.post('<%= Url.Action("SetBusinessACCDATE") %>', { ACCDATE: View.val("a_SetBusinessACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: "(" + View.cols(View.need("grid") || [], "ContractNo", true) + ")" }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
+    var rows = View.need("grid");
+    if (!rows) return;
+    View.post('<%= Url.Action("SetBusinessACCDATE") %>', { ACCDATE: View.val("a_SetBusinessACCDATE_ACCDATE", View.chosen(View.last || "grid")[0], "ACCDATE"), feesql: "(" + View.cols(rows, "ContractNo", true) + ")" }, function (r) { if (r.Success || r.success) query(r.Message || r.message); });
 }
 query();
 </script>
