@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace CalbeRo.Tests
@@ -48,6 +49,31 @@ namespace CalbeRo.Tests
             web.PostBack(edit, form, "", new Dictionary<string, string> {
                 { "btn_enter", "save" }, { "txt_name", name }, { "txt_description", "改过的属性" }, { "txt_sort", "4" }, { "txt_defaultval", "0" }, { "sel_type", type } });
             Assert.Equal("改过的属性", WebSession.Scalar("SELECT DESCRIPTION FROM attribute WHERE GID = @p0", gid));
+        }
+
+        [Fact]
+        public void AttributeFormSavesNothingWithoutADescriptionOrWithAWordForSort()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("form"), form = web.Get("Attributes/AttributeEdit.aspx");
+            var fields = new Dictionary<string, string> { { "btn_enter", "save" }, { "txt_name", name }, { "txt_description", "" }, { "txt_sort", "3" }, { "txt_defaultval", "1" }, { "sel_type", "Y0000000-0000-0000-0000-000000000001" } };
+            Assert.Contains("参数描述信息不能为空", web.PostBack("Attributes/AttributeEdit.aspx", form, "", fields));
+            fields["txt_description"] = "新属性";
+            fields["txt_sort"] = "three";
+            Assert.Contains("参数排序值必须为数字", web.PostBack("Attributes/AttributeEdit.aspx", form, "", fields));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM attribute WHERE NAME = @p0", name)));
+        }
+
+        [Fact]
+        public void AttributePagerCountsOnlyListedAttributesAndAQuoteKeepsTheListWhole()
+        {
+            var web = WebSession.Admin();
+            Assert.Equal("1", web.Data("Attributes/AttributeGridSource.aspx?handle=deleteattr&attrid=" + AddAttribute(WebSession.Unique("attr"))));
+            string name = WebSession.Unique("attr") + "\"5\\", gid = AddAttribute(name);
+            string list = web.Data("Attributes/AttributeGridSource.aspx?handle=attrlist");
+            Assert.Contains("{id:\"" + gid + "\",data:[\"0\",\"" + name.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",", list);
+            Assert.Equal(Regex.Matches(list, "\\{id:").Count.ToString(), web.Data("Attributes/AttributeGridSource.aspx?handle=attrlistpage"));
+            Assert.Equal("1", web.Data("Attributes/AttributeGridSource.aspx?handle=deleteattr&attrid=" + gid));
         }
 
         [Fact]

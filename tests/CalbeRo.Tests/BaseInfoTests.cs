@@ -36,5 +36,17 @@ namespace CalbeRo.Tests
             Assert.Contains("{id:\"" + pay + "\",data:[\"0\",\"录入状态\",\"码头费\"", web.Data(Grid + "?handle=getfee&feetype=2&cur_page=1&show_page=30&bsno=" + bsno));
             Assert.Equal("1", web.Data(Grid + "?handle=getfeepage&feetype=1&show_page=30&bsno=" + bsno));
         }
+
+        [Fact]
+        public void SecondPageOfReceivableFeesHoldsTheNextFee()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString(), third = Guid.NewGuid().ToString();
+            AddFee(first, bsno, 1, "海运费", 100m, "2026-01-02");
+            AddFee(second, bsno, 1, "订舱费", 200m, "2026-01-03");
+            AddFee(third, bsno, 1, "港杂费", 300m, "2026-01-04");
+            Assert.Contains(first, web.Data(Grid + "?handle=getfee&feetype=1&cur_page=1&show_page=1&bsno=" + bsno));
+            Assert.Contains(second, web.Data(Grid + "?handle=getfee&feetype=1&cur_page=2&show_page=1&bsno=" + bsno));
+        }
     }
 }

@@ -91,6 +91,41 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ContactListsSecondPageShowsTheOlderContacts()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient(WebSession.Unique("联系")), older = WebSession.Unique("旧"), newer = WebSession.Unique("新");
+            const string insert = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, ISDELETED, MODIFIEDTIME) VALUES (@p0, @p1, @p2, 0, DATEADD(minute, -@p3, GETDATE()))";
+            WebSession.Execute(insert, Guid.NewGuid().ToString(), client, older, 2);
+            WebSession.Execute(insert, Guid.NewGuid().ToString(), client, newer, 1);
+            string second = web.Data("CRM/CRMClientContactListGridSource.aspx?handle=list&cur_page=2&show_page=1&LINKID=" + client);
+            Assert.Contains(older, second);
+            Assert.DoesNotContain(newer, second);
+        }
+
+        [Fact]
+        public void ContactListLayoutIsSavedOnceAndKeepsItsVisibilityWhenSentAgain()
+        {
+            const string admin = "U0000000-0000-0000-0000-000000000001", list = "CRM/CRMClientContactList.aspx";
+            Func<string, string, string> layout = (width, visible) => "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":20,\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"SHOWNAME\",\"col3\":\"姓名\",\"col4\":0,\"col5\":" + width + ",\"col6\":" + visible + "}]}";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 15", admin);
+            try
+            {
+                var web = WebSession.Admin();
+                web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("80", "1") } });
+                web.PostBack(list, web.Get(list), "", new Dictionary<string, string> { { "hid_setting", layout("90", "-1") } });
+                Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM user_setting WHERE USERID = @p0 AND TYPE = 15", admin)));
+                Assert.Equal("{\"show\":20,\"columns\":[{\"name\":\"SHOWNAME\",\"description\":\"姓名\",\"index\":0,\"width\":90,\"visible\":1}]}",
+                    web.Data("CRM/CRMClientContactListGridSource.aspx?handle=setting"));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 15", admin);
+            }
+        }
+
+        [Fact]
         public void ClientAlreadyAppliedForIsNotAppliedAgain()
         {
             var web = WebSession.Admin();

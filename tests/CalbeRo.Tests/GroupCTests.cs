@@ -523,6 +523,19 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM workflow_do WHERE billno = @p0 AND isdelete IS NULL", bill)));
         }
         [Fact]
+        public void LoanAuditedByAUserWhoIsNoAuditorOfItsFlowIsNotReportedDone()
+        {
+            var web = WebSession.Admin();
+            int type = new Random().Next(1000, 1000000000); string flow = Guid.NewGuid().ToString(), bill = Guid.NewGuid().ToString(), second = NewUser("财务");
+            WebSession.Execute("DELETE FROM workflow_type WHERE NAME = 'JieKuanAudit'");
+            WebSession.Execute("INSERT INTO workflow_type (GID, NAME, DESCRIPTION, TYPENO) VALUES (@p0, 'JieKuanAudit', N'借款审核', @p1)", Guid.NewGuid().ToString(), type);
+            WebSession.Execute("INSERT INTO workflow (GID, NAME, DESCRIPTION, TYPE, ISDEFAULT) VALUES (@p0, N'借款', N'借款流程', @p1, 1)", flow, type);
+            WebSession.Execute("INSERT INTO workflow_step (GID, NAME, STEPNO, GROUPID, AUDITOR, NEXTGROUP, ISLAST, WORKFLOWID, DESCRIPTION, TASKURL) VALUES (@p0, 's1', 1, 1, @p1, '0', 1, @p2, N'财务', '/OA/Jiekuan2/Index')", Guid.NewGuid().ToString(), second, flow);
+            string list = "[{\"GID\":\"" + bill + "\",\"JKTYPE\":\"1\"}]";
+            web.Post("OA/Jiekuan2/SubmitAuditNew", Fields("JieKuan2List", list));
+            Assert.Contains("审核错误", web.Post("OA/Jiekuan2/Audit", Fields("JieKuan2List", list)));
+        }
+        [Fact]
         public void UserAuthorityGrantsTheChosenActionThenTakesAllBack()
         {
             const string page = "Authority/UserAuthority.aspx", module = "T0000000-0000-0000-0000-000000000002";

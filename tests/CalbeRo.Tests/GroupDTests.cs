@@ -190,6 +190,41 @@ namespace CalbeRo.Tests
             Assert.Contains("不能为空", Register(new WebSession(), WebSession.Unique("reg"), ""));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM eb_custreg WHERE LOGINNAME = @p0", login)));
         }
+
+        [Fact]
+        public void AuditedRegistrationKeepsItsRegistrationAndOrderNumbers()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), login = WebSession.Unique("reg"), code = WebSession.Unique("K", 8), no = WebSession.Unique("RN");
+            WebSession.Execute("INSERT INTO eb_custreg (Gid, LOGINNAME, LOGINPASSWORD, DESCRIPTION, EMAIL, SALE, ISAUDIT, REGISTRATIONNO, ORDERNO, UNITPRICE) VALUES (@p0, @p1, 'pw1', @p1, '', N'管理员', 0, @p2, 'ORD1', '12')", gid, login, no);
+            string url = "Accounts/ClientSignInAuditing.aspx?uid=" + gid;
+            web.PostBack(url, web.Get(url), "btLogin", new System.Collections.Generic.Dictionary<string, string> { { "tbCODENAME", code }, { "tbSHORTNAME", code } });
+            Assert.Equal(no, WebSession.Scalar("SELECT REGISTRATIONNO FROM info_client WHERE CODENAME = @p0", code));
+            Assert.Equal("ORD1", WebSession.Scalar("SELECT ORDERNO FROM info_client WHERE CODENAME = @p0", code));
+            WebSession.Execute("DELETE FROM info_client WHERE CODENAME = @p0", code);
+        }
+
+        [Fact]
+        public void SecondPageOfUnauditedRegistrationsFollowsTheFirst()
+        {
+            var web = WebSession.Admin();
+            string older = Guid.NewGuid().ToString(), newer = Guid.NewGuid().ToString(), audited = Guid.NewGuid().ToString();
+            // each the newest registration of all, the audited one last
+            const string Add = "INSERT INTO eb_custreg (Gid, LOGINNAME, ISAUDIT, CREATETIME) SELECT @p0, @p0, @p1, DATEADD(day, 1, ISNULL(MAX(CREATETIME), GETDATE())) FROM eb_custreg";
+            WebSession.Execute(Add, older, 0);
+            WebSession.Execute(Add, newer, 0);
+            WebSession.Execute(Add, audited, 1);
+            try
+            {
+                const string List = "Accounts/ClientSignInAuditGridSource.aspx?handle=list&show_page=1&ISAUDIT=0&cur_page=";
+                Assert.Contains(newer, web.Data(List + "1"));
+                Assert.Contains(older, web.Data(List + "2"));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM eb_custreg WHERE Gid IN (@p0, @p1, @p2)", older, newer, audited);
+            }
+        }
     
         // cheque/ChCheckList.aspx with cheque/ChCheckListGridSource.aspx
         [Fact]
@@ -378,6 +413,19 @@ namespace CalbeRo.Tests
             Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0", pay)));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", pay)));
             Assert.Equal(1, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_do WHERE BILLNO = @p0", billno)));
+        }
+    
+        // a fee whose settled amount is still empty (NULL) is marked settled by its first settlement
+        [Fact]
+        public void AFeeWithoutASettledAmountIsMarkedSettledByItsFirstSettlement()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("ST"), bsno = "topseae" + WebSession.Unique("D"), fee = AddFee(bsno, 1, 300, 0);
+            WebSession.Execute("INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, ISDELETE) VALUES (@p0, @p1, 1, N'青岛船代', 0)", Guid.NewGuid().ToString(), billno);
+            WebSession.Execute("UPDATE ch_fee SET SETTLEMENT = NULL WHERE GID = @p0", fee);
+            Assert.Contains("\"Success\": true", web.Post("Account/Chfee_settlement/AddDetail", new System.Collections.Generic.Dictionary<string, string> {
+                { "bill", billno }, { "data", Details(bsno, fee, 1, 300) }, { "curr", "RMB" }, { "billtype", "1" } }));
+            Assert.Equal(9, Convert.ToInt32(WebSession.Scalar("SELECT FEESTATUS FROM ch_fee WHERE GID = @p0", fee)));
         }
     
         // p_update_recvapplycation, as the MVC receivable application screen calls it after lines

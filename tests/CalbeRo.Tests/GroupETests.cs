@@ -259,6 +259,27 @@ namespace CalbeRo.Tests
 
         }
 
+        [Fact]
+        public void AllContactsSecondPageShowsTheOlderContact()
+        {
+            var web = WebSession.Admin();
+            string client = AddClient(WebSession.Unique("联系"), "管理员"), older = WebSession.Unique("旧"), newer = WebSession.Unique("新");
+            // the two are the latest of all contacts (all clients' contacts are listed), and go again after
+            const string insert = "INSERT INTO info_client_contact (GID, LINKID, SHOWNAME, ISDELETED, MODIFIEDTIME) VALUES (@p0, @p1, @p2, 0, DATEADD(day, @p3, GETDATE()))";
+            WebSession.Execute(insert, Guid.NewGuid().ToString(), client, older, 3650);
+            WebSession.Execute(insert, Guid.NewGuid().ToString(), client, newer, 3651);
+            try
+            {
+                string second = web.Data("CRM/CRMClientContactAllListGridSource.aspx?handle=list&cur_page=2&show_page=1");
+                Assert.Contains(older, second);
+                Assert.DoesNotContain(newer, second);
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM info_client_contact WHERE LINKID = @p0", client);
+            }
+        }
+
         static void SaveVisit(WebSession web, string client, string visitDate, string nextDate, string content)
         {
             string add = "CRM/CRMClientVisitInfo.aspx?handle=add&LINKID=" + client;

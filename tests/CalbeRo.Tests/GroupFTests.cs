@@ -980,6 +980,8 @@ namespace CalbeRo.Tests
 
             const string Grid = "AuditProcess/FeeAuditGridSource.aspx?";
             Assert.Contains("{id:\"" + bsno + "\",data:[\"0\",\"海运进口\",\"" + bsno + "\",\"未锁定\",\"MB1\",\"HB1\",\"审核客户\",\"V 01\",", web.Data(Grid + "type=1&init=0"));
+            // a customer searched for by a name with a comma in it
+            Assert.Contains("{id:\"" + bsno + "\"", web.Data(Grid + "type=1&init=0&search=" + Uri.EscapeDataString("{\"cus\":\"审核客户,青岛\",\"cus2\":\"0\"}")));
             string fees = web.Data(Grid + "type=2&handle=op_Zenmerio&init=2&bsno=" + bsno);
             Assert.StartsWith("{rows:[{id:\"" + fee + "\",data:[\"1\",\"提交审核\",\"换单费\",\"审核客户\",", fees);
             Assert.DoesNotContain(other, fees);
@@ -1005,6 +1007,22 @@ namespace CalbeRo.Tests
             Assert.True((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
             Assert.Equal("3", web.Data(Service + "handle=unlockfee&oplb=op_Zenmerio&bsno=" + bsno));
             Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_zenmerio WHERE BSNO = @p0", bsno));
+        }
+
+        [Fact]
+        public void AuditServiceLocksACustomsBillsFeesOnlyWhenAllAreAudited()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("LA"), fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_apply (BSNO, BSSTATUS, FEESTATUS, CUSTOMERNAME, PKGS, KGS, NETWEIGHT, CBM, NOBILL) VALUES (@p0, 0, 0, N'锁定客户', 1, 1, 1, 1, '0')", bsno);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, AMOUNT, FEESTATUS, CURRENCY) VALUES (@p0, @p1, 1, N'报关费', 300, 2, 'RMB')", fee, bsno);
+
+            const string Lock = "AuditProcess/AuditService.aspx?handle=lockfee&oplb=op_Apply&bsno=";
+            Assert.Equal("-2", web.Data(Lock + bsno));
+            Assert.False((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_apply WHERE BSNO = @p0", bsno));
+            WebSession.Execute("UPDATE ch_fee SET FEESTATUS = 0 WHERE GID = @p0", fee);
+            Assert.Equal("2", web.Data(Lock + bsno));
+            Assert.True((bool)WebSession.Scalar("SELECT FEESTATUS FROM op_apply WHERE BSNO = @p0", bsno));
         }
 
         /// <summary>Turns on a warehouse numbering rule (type 3) through CodeRuleSet, as a user chooses the type, then the number.</summary>

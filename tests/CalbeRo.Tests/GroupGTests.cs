@@ -110,6 +110,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AnOperationStatusKeepsTheCompleterChangedOnIt()
+        {
+            var job = new MvcJob("MvcShipping/MsOpStatus");
+            string bsno = WebSession.Unique("ST", 30), row = "{\"BSNO\":\"*\",\"STATUS\":\"已订舱\",\"ISCOMP\":true,\"COMPTIME\":\"2024-06-01\",\"ORDNO\":1,";
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "body", "[" + row + "\"ST_ID\":\"\",\"COMPOP\":\"甲\"}]"));
+            string id = Convert.ToString(WebSession.Scalar("SELECT ST_ID FROM op_status WHERE BSNO = @p0", bsno));
+            Assert.Contains(Ok, job.Call("Save", "bsno", bsno, "body", "[" + row.Replace("\"*\"", "\"" + bsno + "\"") + "\"ST_ID\":\"" + id + "\",\"COMPOP\":\"乙\"}]"));
+            Assert.Equal("乙", Convert.ToString(WebSession.Scalar("SELECT COMPOP FROM op_status WHERE ST_ID = @p0", id)));
+            WebSession.Execute("DELETE FROM op_status WHERE BSNO = @p0", bsno);
+        }
+
+        [Fact]
         public void CustomsServiceIsSavedWithItsStepsLoadedAndDeleted()
         {
             var job = new MvcJob("MvcShipping/MsOpApplyService");

@@ -471,6 +471,20 @@ namespace CalbeRo.Tests
                 Flat(job.Call("SumListData", "condition", "ACCOUNT='" + account + "'", "nocondition", "B.BSNO='" + bsno + "'")));
         }
 
+        // the funds ledger runs an account's balance from its oldest settlement on
+        [Fact]
+        public void FundsReportRunsTheBalanceFromTheOldestSettlement()
+        {
+            var job = new MvcJob("MvcShipping/MsRptCwFunds");
+            string account = WebSession.Unique("ACC"), recv = WebSession.Unique("SR"), pay = WebSession.Unique("SP");
+            const string add = "INSERT INTO ch_fee_Settlement (GID, BILLNO, BILLDATE, BILLTYPE, CUSTOMERNAME, ACCOUNTRMB, AMOUNTRMB, SETTLEUSER, SETTLETIME, ISDELETE) VALUES (@p0, @p1, @p2, @p3, N'报表客户', @p4, @p5, @p6, @p2, 0)";
+            WebSession.Execute(add, Guid.NewGuid().ToString(), recv, "2024-06-01", 1, account, 500m, User);
+            WebSession.Execute(add, Guid.NewGuid().ToString(), pay, "2024-06-20", 2, account, 200m, User);
+            string flow = Flat(job.Call("ListData", "condition", "ACCOUNT='" + account + "'", "sort", "", "startdate", "2000-01-01", "account", account, "printstr", ""));
+            Assert.Matches("\"BILLNO\": \"" + recv + "\",[^}]*\"BALANCE\": 500.0000", flow);
+            Assert.Matches("\"BILLNO\": \"" + pay + "\",[^}]*\"BALANCE\": 300.0000", flow);
+        }
+
         [Fact]
         public void ProfitAndFundsReportsKeepToTheUsersDataRange()
         {

@@ -94,6 +94,17 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void PartBatchWithoutAStockInRowIsListed()
+        {
+            var batch = new MvcJob("TruckMng/MsJhSparepart");
+            string pcNo = WebSession.Unique("JPC");
+            WebSession.Execute("INSERT INTO tMsJhSparepart (PcNo, PluCode, PluName, OrgCode, RealMil) VALUES (@p0, 'JP1', N'机油', 'DEMO', 100)", pcNo);
+            string list = List(batch, "PcNo='" + pcNo + "'");
+            Assert.Contains("\"TotalProperty\": 1", list);
+            Assert.Contains("\"FPrice\": 0", list);
+        }
+
+        [Fact]
         public void PartsIssueIsSavedWithItsRowsListedAndDeleted()
         {
             var job = new MvcJob("TruckMng/MsKfLy");
@@ -385,6 +396,8 @@ namespace CalbeRo.Tests
 
             string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE BillNo = @p0", billNo);
             Assert.Contains("\"success\": true", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 0)", Guid.NewGuid().ToString(), gid);
+            Assert.Contains("\"success\": true", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
             WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus) VALUES (@p0, @p1, 1)", Guid.NewGuid().ToString(), gid);
             Assert.Contains("\"success\": false", job.Call("GetIsPrint", "billno", billNo, "Gid", gid));
 
@@ -488,6 +501,21 @@ namespace CalbeRo.Tests
             Assert.Contains("\"zf\": \"300", report);
             Assert.Contains("\"zong\": \"1100", report);
         }
+
+        [Fact]
+        public void LandFreightReportCountsTheFeesOnceForABillOfSeveralContainers()
+        {
+            var job = new MvcJob("TruckMng/RPT_ly");
+            string mblNo = WebSession.Unique("JMBL");
+            DispatchWithFees(job, mblNo);
+            // the containers as the bill's Excel import keeps them: a row each, under the bill's GId
+            string gid = (string)WebSession.Scalar("SELECT GId FROM tValreRelBsHead WHERE MblNo = @p0", mblNo);
+            for (int i = 1; i <= 2; i++)
+                WebSession.Execute("INSERT INTO tValreRelBsCtn (BillNo, SerialNo, ContainerType, ContainerQty, ContainerNo) VALUES (@p0, @p1, '40GP', 1, @p2)", gid, i, mblNo + i);
+            string report = List(job, "N.MblNo='" + mblNo + "'");
+            Assert.Contains("\"lyf\": \"800", report);
+            Assert.Contains("\"zong\": \"1100", report);
+        }
         /// <summary>Two transfers of one truck on one day to one destination, as the Excel import of the screen enters them (status 1, entered).</summary>
         static string[] Transfers(string truckNo)
         {
@@ -547,7 +575,7 @@ namespace CalbeRo.Tests
         {
             var job = new MvcJob("TruckMng/MsRptPcHeadEdit");
             string mblNo = WebSession.Unique("JMBL");
-            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪E1\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-06T08:00:00\",\"CustomerName\":\"客户A\",\"OrgCode\":\"X\"}";
+            string row = "{\"BillNo\":\"*\",\"TruckNo\":\"J沪E1\",\"MblNo\":\"" + mblNo + "\",\"ExpDate\":\"2026-12-06T08:00:00\",\"CustomerName\":\"客户A\",\"OrgCode\":\"\"}";
             Assert.Contains("\"Success\": true", job.Call("SaveList", "data", "[" + row + "]"));
             string list = List(job, "MblNo='" + mblNo + "'");
             Assert.Contains("\"totalProperty\": 1", list);
@@ -789,6 +817,17 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM TMSRPT_MONTH_TRUCKDETAIL WHERE LINKGID = @p0", gid));
         }
         [Fact]
+        public void MonthlyFleetReportsCompanySummaryCountsTheHazardousGoodsContainers()
+        {
+            var web = new WebSession();
+            Assert.Contains("/TruckMng/TMSRPT/MONTH_Index", web.LogIn("DEMO", "admin", "123456"));
+            string link = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO TMSRPT_MONTH_TRUCKDETAIL (GID, LINKGID, COMPANYID, TRUCKNO, PcBillType, TEU, TONS, AMOUNT) VALUES (@p0, @p1, 'C1', N'J沪T1', N'危险品', 2, 30, 500)", Guid.NewGuid().ToString(), link);
+            string list = web.Post("TruckMng/TMSRPT/GetCompanyDetailList", Form("start", "0", "limit", "10", "condition", "LINKGID='" + link + "'"));
+            Assert.Contains("\"WXP_TEU\": \"2", list);
+        }
+
+        [Fact]
         public void MonthlyFleetReportIsRemadeFromTheTrucksDispatchesOfItsPeriod()
         {
             var web = new WebSession();
@@ -994,6 +1033,17 @@ namespace CalbeRo.Tests
             string refused = job.Web.Post("TruckMng/MsChFee/Audit", new System.Collections.Generic.Dictionary<string, string> { { "newStatus", "6" }, { "list", fee } });
             Assert.Contains("\"Success\": false", refused);
             Assert.Contains("单据的费用已经锁定，不允许驳回费用", refused);
+        }
+
+        [Fact]
+        public void FeeWithAnEmptyBookingDateIsRejected()
+        {
+            var job = new MvcJob("TruckMng/ValreRelBs");
+            string fee = Guid.NewGuid().ToString(), bsNo = "XXH" + Guid.NewGuid().ToString("N");
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeStatus, ACCDATE, ISVOU) VALUES (@p0, @p1, 2, '', 0)", fee, bsNo);
+            string list = "[{\"GId\":\"" + fee + "\",\"BsNo\":\"" + bsNo + "\",\"FeeStatus\":2}]";
+            Assert.Contains("\"Success\": true", job.Web.Post("TruckMng/MsChFee/Audit", Form("newStatus", "6", "list", list)));
+            Assert.Equal(6, Count("SELECT FeeStatus FROM ch_fee WHERE GId = @p0", fee));
         }
 
         [Fact]

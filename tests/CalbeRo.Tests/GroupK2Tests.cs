@@ -233,6 +233,43 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ADeliveryIsIssuedFromTheWarehouseOnlyWhenAllItsGoodsAreInStock()
+        {
+            string stocked = Guid.NewGuid().ToString(), missing = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2O");
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2P"), stocked);
+            string first = SaleLine(no, stocked, customer);
+            string second = SaleLine(Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2Q"), missing), missing, customer);
+            var job = new MvcJob("Import/ImportDelivery");
+            string delivery = Field(job.Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + customer + "\"}", "DeliveryDetailList", "[]", "chfeebody", "[]", "chfeedelbody", "[]"), "DELIVERYNO");
+            job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", first);
+            job.Call("AddDetail", "DELIVERYNO", delivery, "DetailList", second);
+            new MvcJob("Import/ImportTrade").Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + stocked + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]");
+
+            Assert.Equal("还未锁定货物生成库存", job.Call("SetWMSOUT", "DELIVERYNO", delivery, "DODATE", "2026-03-10"));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM WMS_OUT WHERE CUSTOMERNAME = @p0", customer)));
+        }
+
+        [Fact]
+        public void ADeliveryNoticeSavedWithItsLinesGivesThemItsNumber()
+        {
+            string line = Guid.NewGuid().ToString();
+            string saved = new MvcJob("Import/ImportDelivery").Call("Save", "opstatus", "add", "data", "{\"CUSTOMERNAME\":\"" + WebSession.Unique("K2N") + "\"}",
+                "DeliveryDetailList", "[{\"GID\":\"" + line + "\",\"SALEDETAIL_GID\":\"" + Guid.NewGuid() + "\",\"WEIGHT\":\"10\",\"BOXCOUNT\":\"2\",\"ModelUIStatus\":\"I\"}]", "chfeebody", "[]", "chfeedelbody", "[]");
+            Assert.Contains("\"Success\": true", saved);
+            Assert.Equal(Field(saved, "DELIVERYNO"), Convert.ToString(WebSession.Scalar("SELECT DELIVERYNO FROM Import_Deliverydetail WHERE GID = @p0", line)));
+        }
+
+        [Fact]
+        public void LockingCargoIntoTheWarehouseAnswersWithItsResult()
+        {
+            string cargo = Guid.NewGuid().ToString();
+            string no = Contract(new MvcJob("Import/GARTADOR"), WebSession.Unique("K2K"), cargo);
+            Assert.Contains("\"Success\": true", new MvcJob("Import/ImportTrade").Call("LockCargo", "CUSTOMERNAME", "", "STORAGENAME", "K2冷库", "WMSDATE", "2026-03-02",
+                "CargoBody", "[{\"GID\":\"" + cargo + "\",\"ContractNo\":\"" + no + "\",\"name\":\"冻牛肉\",\"BOXCOUNT_ACT\":\"4\",\"WEIGHT_ACT\":\"2000\"}]"));
+        }
+
+        [Fact]
         public void ADeliveryIsRefusedItsSettlementWithoutPrepaymentAndItsIssueWithoutStock()
         {
             string cargo = Guid.NewGuid().ToString(), customer = WebSession.Unique("K2E");

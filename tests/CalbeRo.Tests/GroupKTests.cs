@@ -539,6 +539,28 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheFinanceReviewShowsTheIncomeAsGrossProfitOfAContractWithoutCosts()
+        {
+            var job = new MvcJob("Import/CWAudit");
+            string seller = WebSession.Unique("CWM");
+            string no = NewContract(job.Web, seller);
+            Fee(Guid.NewGuid().ToString(), no, 1, "代理费", seller, "RMB", 500, 0);
+            Assert.Equal("500", Field(job.Call("GetAuditDataList", "start", "0", "limit", "20", "sort", "", "condition", "M.ContractNo='" + no + "'"), "Maoli").Split('.')[0]);
+        }
+
+        [Fact]
+        public void TheSharedGridColumnsAreReadForTheirOwnFormOnly()
+        {
+            var job = new MvcJob("Import/GridPanelShow");
+            string form = WebSession.Unique("FORM"), other = WebSession.Unique("FORM");
+            job.Call("Save", "GridPanelBody", "[{\"DATAORDER\":1,\"dataIndex\":\"HTH\",\"header\":\"合同号\",\"width\":100,\"hidden\":false,\"sortable\":true}]", "USERID", "", "FORMNAME", form);
+            job.Call("Save", "GridPanelBody", "[{\"DATAORDER\":1,\"dataIndex\":\"seller\",\"header\":\"卖方\",\"width\":80,\"hidden\":false,\"sortable\":true}]", "USERID", "", "FORMNAME", other);
+            string list = job.Call("GetDataList", "USERID", "", "FORMNAME", form);
+            Assert.Contains("\"TotalCount\": 1", list);
+            Assert.DoesNotContain(other, list);
+        }
+
+        [Fact]
         public void CostsAndRevenuesGetTheirAccountingPeriodByFeeByContractAndByProfitRule()
         {
             var job = new MvcJob("Import/CostRevenue");
@@ -598,6 +620,7 @@ namespace CalbeRo.Tests
             Assert.Equal(1000m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '1122' AND CORPID = 'FARC'", ordno)));
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '2202' AND CORPID = 'FAPS'", ordno)));
             Assert.Equal(700m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '6601'", ordno)));
+            Assert.Equal("C", Convert.ToString(WebSession.Scalar("SELECT DC FROM cw_vouitems WHERE ORDNO = @p0 AND ACCID = '2202'", ordno)));
         }
 
         [Fact]

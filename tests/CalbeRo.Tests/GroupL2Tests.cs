@@ -372,6 +372,17 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("人员", kinds);
             Assert.DoesNotContain("\"NAME\":\"客户\"", ledger.Call("GetSubjectAccount", "condition", "ACCID='" + accid + "'", "ACCDATEbgn", "2025-04"));
         }
+        [Fact]
+        public void AuditedPayApplicationsAreOfferedSortedByWhatIsLeftOfThem()
+        {
+            var job = new Screen("Account/Chfee_settlement", "PayIndex");
+            string app = WebSession.Unique("PA", 12);
+            WebSession.Execute("INSERT INTO ch_fee_payapplication (GID, BILLNO, BILLSTATUS, CUSTOMERNAME, AMOUNTRMB, AMOUNTUSD, APPLICANT, APPLYTIME, COMPANYID) VALUES (@p0, @p1, 0, N'船东', 300, 0, @p2, '2026-06-01', @p3)",
+                Guid.NewGuid().ToString(), app, Admin, Company);
+            foreach (string column in new[] { "STLAMOUNT", "USDBALAMOUNT" })
+                Assert.Contains("\"BILLNO\": \"" + app + "\"", job.Call("GetPayDCList", "start", "0", "limit", "20", "sort", "[{\"property\":\"" + column + "\",\"direction\":\"DESC\"}]", "condition", "cm.BILLNO='" + app + "'"));
+        }
+
             [Fact]
         public void SettlementsAskTheFinanceSettingsWhetherSettledAmountsGoIntoVouchers()
         {

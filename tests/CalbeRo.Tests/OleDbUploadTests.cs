@@ -135,6 +135,7 @@ namespace CalbeRo.Tests
             Assert.Contains("新增1个", answer);
             Assert.Contains("H" + contract + ":没有的库房", answer);
             Assert.Equal("5/100.0000/200", WebSession.Scalar("SELECT days + '/' + CAST(innum AS varchar(20)) + '/' + CAST(CAST(Amount AS int) AS varchar(10)) FROM import_kc WHERE ContractNo = @p0 AND kfstate = @p1 AND czstate = 1", contract, store));
+            Assert.Equal("1/2", WebSession.Scalar("SELECT MIN(CAST(FeeType AS varchar(2))) + '/' + MAX(CAST(FeeType AS varchar(2))) FROM ch_fee WHERE BSNO = @p0 AND FeeName = N'出入库费'", contract));
         }
             /// <summary>A dBASE file's records, each a field name to its text (trimmed), as a dBASE reader gives them.</summary>
         static List<Dictionary<string, string>> DbfRows(byte[] dbf)
@@ -190,6 +191,18 @@ namespace CalbeRo.Tests
             Assert.Equal("演示客户/轮胎/济南/2026-03-01", WebSession.Scalar("SELECT CustName + '/' + GoodsName + '/' + DstArea + '/' + CONVERT(varchar(10), CustDate, 120) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "A"));
             Assert.Equal(a + "/S1," + b + "/S2", string.Join(",", new[] { 1, 2 }.Select(n => WebSession.Scalar("SELECT c.ContainerNo + '/' + c.SealNo FROM tValreRelBsCtn c JOIN tValreRelBsHead h ON h.GId = c.BillNo WHERE h.MblNo = @p0 AND c.SerialNo = @p1", mbl + "A", n))));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM tValreRelBsHead WHERE MblNo = @p0", mbl + "X")));
+        }
+            [Fact]
+        public void TheTruckingBookingUploadKeepsARowWithoutContainersOrWithoutASeal()
+        {
+            var web = WebSession.Admin();
+            string mbl = WebSession.Unique("YD"), a = BoxNo();
+            string answer = web.Upload("TruckMng/ValreRelBs/File", null, "file", "bs.xls",
+                Workbook(false, new object[] { "委托单位", "委托日期", "船名/航次", "运单号", "送货地", "目的地", "联系人", "电话", "备注", "货名", "类型", "箱号/封号", "箱型" },
+                    new object[] { "演示客户", "2026-03-01", "COSCO/001E", mbl + "A", "青岛港", "济南", "李四", "13800000000", null, "轮胎", "出口", null, "40HC" },
+                    new object[] { "演示客户", "2026-03-01", "COSCO/001E", mbl + "B", "青岛港", "济南", "李四", "13800000000", null, "轮胎", "出口", a, "20GP" }));
+            Assert.Contains("上传成功，共生成2个托单", answer);
+            Assert.Equal(a + "/", WebSession.Scalar("SELECT c.ContainerNo + '/' + c.SealNo FROM tValreRelBsCtn c JOIN tValreRelBsHead h ON h.GId = c.BillNo WHERE h.MblNo = @p0", mbl + "B"));
         }
             [Fact]
         public void TheBankStatementUploadReadsTheRowsOfItsLayoutAndSkipsARowWithoutDate()
