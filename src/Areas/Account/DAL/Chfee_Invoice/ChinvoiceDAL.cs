@@ -2322,7 +2322,7 @@ namespace CalbeRo.Areas.Account.DAL.Chfee_Invoice
             {
                 RangeDA range = new RangeDA();
                 string Deptname = EscapeSql(range.GetDEPTNAME(userid));
-                strsql = " OPERATOR in (select USERID from user_company where COMPANYID='" + companyid + "') and APPLICANT in (select userid from user_baseinfo where DEPTNAME='" + Deptname + "')";
+                strsql = " OPERATOR in (select USERID from user_company where COMPANYID='" + companyid + "') and OPERATOR in (select userid from user_baseinfo where DEPTNAME='" + Deptname + "')";
             }
             else if (VISIBLERANGE == "1")
             {
