@@ -146,7 +146,7 @@ namespace CalbeRo.CRM
                             {
                                 getnull();
                             }
-                            if (this.hdCLIENTGID.Value.Trim() != "")
+                            if (this.ViewState["GID"] != null && this.ViewState["GID"].ToString().Trim() != "")
                             {
                                 string visibleRange = RangeDA.GetVISIBLERANGE(this.strUserID.Trim(), "modCRMClientQuotationList");
                                 string operateRange = RangeDA.GetOPERATERANGE(this.strUserID.Trim(), "modCRMClientQuotationList");
@@ -317,6 +317,26 @@ namespace CalbeRo.CRM
             this.btn_payrefresh.Disabled = true;
             this.mygrid_container_pay.Disabled = true;
         }
+        //操作权限判断
+        private bool HasOperateRight()
+        {
+            string gid = this.ViewState["GID"].ToString().Trim();
+            string visibleRange = RangeDA.GetVISIBLERANGE(this.strUserID.Trim(), "modCRMClientQuotationList").Trim();
+            string operateRange = RangeDA.GetOPERATERANGE(this.strUserID.Trim(), "modCRMClientQuotationList").Trim();
+            if (visibleRange.Equals("1") && operateRange.Equals("1"))
+            {
+                return RangeDA.GetCRMClientQuotationListCompany(this.strUserID.Trim(), gid) != "";
+            }
+            if ((visibleRange.Equals("1") || visibleRange.Equals("3")) && operateRange.Equals("3"))
+            {
+                return RangeDA.GetCRMClientQuotationListPerson(this.strUserID.Trim(), gid) != "";
+            }
+            if (visibleRange.Equals("3") && operateRange.Equals("4"))
+            {
+                return false;
+            }
+            return true;
+        }
         private void getnull()
         {
             this.hd_comboCONTACTNAME.Value = "";
@@ -346,7 +366,10 @@ namespace CalbeRo.CRM
             }
             else if (this.ViewState["strHandleType"].ToString().Trim().Equals("edit"))
             {
-                flag = getEdit();
+                if (HasOperateRight())
+                {
+                    flag = getEdit();
+                }
             }
 
             if (flag)
