@@ -128,8 +128,8 @@ namespace CalbeRo.CRM
                 tempUserSettingEntity.ModifiedUser = strUserID;
                 GridEntity gridEntity = null;
                 List<GridColumnEntity> listColuEntities = new List<GridColumnEntity>();
-                // The stored XML is read back without visibility, so only columns whose incoming
-                // col6 is not -1 get a visible state on update.
+                // The stored XML is read back with visibility; columns whose incoming col6 is
+                // not -1 get a new visible state on update.
                 gridEntity = this.GetSettingXml(tempUserSettingEntity.Xml);
                 gridEntity.PagePreCount = tempJsonColumnGroupEntity.ShowCount;
                 foreach (JsonColumnEntity tempJsonColumnEntity in tempJsonColumnGroupEntity.JsonColumnEntities)
@@ -360,10 +360,10 @@ namespace CalbeRo.CRM
                     GridColumnEntity gridColumn = new GridColumnEntity();
                     gridColumn.Name = _doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[0].InnerText.Trim();
                     gridColumn.Description = _doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
-                    // Only name, description, index and width are read back; the visible element
-                    // is skipped here.
+                    // Name, description, index, width and visible state are read back.
                     gridColumn.Index = int.Parse(_doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(_doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                    gridColumn.VisibleState = int.Parse(_doc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                     listColumn.Add(gridColumn);
                 }
                 gridEntity.Columns = listColumn;
