@@ -576,6 +576,7 @@ namespace CalbeRo.CRM
                     columnModel.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     columnModel.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     columnModel.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    columnModel.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     iListColumns.Add(columnModel);
                 }
 
@@ -643,7 +644,7 @@ namespace CalbeRo.CRM
             strXmlContent.Append("rows:[");
             for (int i = 0; i < dtTemp.Rows.Count; i++)
             {
-                strXmlContent.Append("{id:\"" + dtTemp.Rows[i][0].ToString() + "\",");
+                strXmlContent.Append("{id:\"" + JsonEscape(dtTemp.Rows[i][0].ToString()) + "\",");
 
                 strXmlContent.Append("data:[");
 
@@ -653,15 +654,15 @@ namespace CalbeRo.CRM
                     if (j == 6 || j == 9)//PORTLOAD,LANE
                     {//去掉换行符
                         string strData = dtTemp.Rows[i][j].ToString().Trim().Replace("\r\n", "  ");
-                        strXmlContent.Append("\"" + strData + "\",");
+                        strXmlContent.Append("\"" + JsonEscape(strData) + "\",");
                     }
                     else if (j == dtTemp.Columns.Count - 1)
                     {
-                        strXmlContent.Append("\"" + dtTemp.Rows[i][j].ToString() + "\"");
+                        strXmlContent.Append("\"" + JsonEscape(dtTemp.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strXmlContent.Append("\"" + dtTemp.Rows[i][j].ToString() + "\",");
+                        strXmlContent.Append("\"" + JsonEscape(dtTemp.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dtTemp.Rows.Count - 1)
@@ -678,6 +679,12 @@ namespace CalbeRo.CRM
             strXmlContent.Append("}");
 
             return strXmlContent.ToString();
+        }
+
+        private static string JsonEscape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n")
+                    .Replace("<", "\\u003c").Replace(">", "\\u003e");
         }
         #endregion
 
