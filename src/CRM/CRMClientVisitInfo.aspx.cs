@@ -71,12 +71,13 @@ namespace CalbeRo.CRM
                         hdEnabled.Value = ViewState["isenabled"].ToString().Trim();
                     }
 
+                    ViewState["LINKID"] = "";
                     if (Request.QueryString["LINKID"] != null)
                     {
                         ViewState["LINKID"] = Request.QueryString["LINKID"].ToString();
                         hd_comboSHORTNAME.Value = Request.QueryString["LINKID"].ToString();
                         var da3 = new T_ALL_DA();
-                        hdLINKID.Value = da3.GetStrSQL("gid", "select GID from crm_info_client where SHORTNAME='" + hd_comboSHORTNAME.Value.Trim().Replace("'", "''") + "'");
+                        hdLINKID.Value = da3.GetStrSQL("gid", "select GID from crm_info_client where GID='" + ViewState["LINKID"].ToString().Trim().Replace("'", "''") + "'");
                         hdISLINKID.Value = hdLINKID.Value.Trim() == "" ? "" : "1";
                     }
 
@@ -370,7 +371,12 @@ namespace CalbeRo.CRM
 
         protected void btnEnter_Click(object sender, EventArgs e)
         {
-            if (DateTime.Parse(tbVISITDATE.Text.Trim()) > DateTime.Parse(tbNEXTDATE.Text.Trim()))
+            DateTime dtVISIT, dtNEXT;
+            if (!DateTime.TryParse(tbVISITDATE.Text.Trim(), out dtVISIT) || !DateTime.TryParse(tbNEXTDATE.Text.Trim(), out dtNEXT))
+            {
+                Page.ClientScript.RegisterStartupScript(GetType(), "key6", "<script>alert('日期格式不正确！');</script>");
+            }
+            else if (dtVISIT > dtNEXT)
             {
                 Page.ClientScript.RegisterStartupScript(GetType(), "key3", "<script>alert('下次拜访时间不能小于本次拜访时间！');</script>");
             }
