@@ -357,7 +357,7 @@ namespace CalbeRo.CRM
 
                 IList<GridColumnEntity> list = new List<GridColumnEntity>();
                 // Child 3 is the columns element. Each column is read as name, description, index,
-                // width in that order.
+                // width, visible in that order.
                 int columnCount = xml.ChildNodes[0].ChildNodes[3].ChildNodes.Count;
                 for (int i = 0; i < columnCount; i++)
                 {
@@ -366,6 +366,7 @@ namespace CalbeRo.CRM
                     columnEntity.Description = xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     columnEntity.Index = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     columnEntity.Width = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    columnEntity.VisibleState = int.Parse(xml.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     list.Add(columnEntity);
                 }
                 gridEntity.Columns = list;
