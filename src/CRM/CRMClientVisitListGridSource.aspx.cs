@@ -292,7 +292,7 @@ namespace CalbeRo.CRM
             string retstr = "";
             string strid = strgids.Replace("'", "''").Replace(",", "','");
             CalbeRo.EntityDA.WmsDA WmsDA = new CalbeRo.EntityDA.WmsDA();
-            string strSql = "select *,hj=(select count(gid) as hj FROM crm_info_client_visit where INBSNO=wms_in.gid) FROM crm_info_client_visit_in where gid in('" + strid + "') ";
+            string strSql = "select *,hj=(select count(gid) as hj FROM crm_info_client_visit where INBSNO=crm_info_client_visit_in.gid) FROM crm_info_client_visit_in where gid in('" + strid + "') ";
             DataSet ds = WmsDA.GetRateListByCondition(strSql);
             if (ds != null)
             {
@@ -308,6 +308,7 @@ namespace CalbeRo.CRM
                         else
                         {
                             retstr = "false";
+                            break;
                         }
                     }
                 }
@@ -329,6 +330,13 @@ namespace CalbeRo.CRM
             {
                 strgids = strgids.Replace("'", "''").Replace(",", "','");
                 strgids = "'" + strgids + "'";
+                DataSet dsRange = AllDA.GetAllSQL("select GID from crm_info_client_visit where GID in(" + strgids + ")" + strRange);
+                if (dsRange == null || dsRange.Tables.Count == 0 || dsRange.Tables[0].Rows.Count == 0)
+                    return "删除失败！";
+                List<string> lstGids = new List<string>();
+                foreach (DataRow drRange in dsRange.Tables[0].Rows)
+                    lstGids.Add("'" + drRange["GID"].ToString().Replace("'", "''") + "'");
+                strgids = string.Join(",", lstGids.ToArray());
                 EntityDA.CRMClientVisitDA CRMClientVisitDA = new EntityDA.CRMClientVisitDA();
                 int ret = CRMClientVisitDA.Deletes(strgids.Trim());
                 if (ret > 0)
@@ -470,6 +478,7 @@ namespace CalbeRo.CRM
                     t_GridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[y].ChildNodes[1].InnerText.Trim();
                     t_GridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[y].ChildNodes[2].InnerText.Trim());
                     t_GridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[y].ChildNodes[3].InnerText.Trim());
+                    t_GridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[y].ChildNodes[4].InnerText.Trim());
                     t_GridColumnEntityList.Add(t_GridColumnEntity);
                 }
                 t_GridEntity.Columns = t_GridColumnEntityList;
@@ -537,7 +546,7 @@ namespace CalbeRo.CRM
                 {
                     if (j == 6 || j == 9)
                     {
-                        string str = dt.Rows[i][j].ToString().Trim().Replace("\r\n", "  ");
+                        string str = dt.Rows[i][j].ToString().Trim().Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "  ");
                         retStr.Append("\"" + str + "\",");
                     }                    
                     else if (j == dt.Columns.Count - 1)
