@@ -363,7 +363,7 @@ public class CRMClientVisitNotList : System.Web.UI.Page
 
     /// <summary>
     /// Reads children by position: gid, userid, create-time, columns, group-by and page. The
-    /// visible element is not read back.
+    /// visible element is read back as well.
     /// </summary>
     private GridEntity GetSettingXml(string strXml)
     {
@@ -385,6 +385,7 @@ public class CRMClientVisitNotList : System.Web.UI.Page
                 gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[1].InnerText.Trim();
                 gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[2].InnerText.Trim());
                 gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[3].InnerText.Trim());
+                gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[j].ChildNodes[4].InnerText.Trim());
                 lis.Add(gridColumnEntity);
             }
             gridEntity.Columns = lis;
