@@ -188,7 +188,7 @@ namespace CalbeRo.CRM
             string bool_str = "";
             string tempGids = strgids.Replace("'", "''").Replace(",", "','");
             EntityDA.WmsDA WAL_CLASSDA = new EntityDA.WmsDA();
-            string sql = "select *,hj=(select count(gid) as hj FROM crm_info_client_visit where INBSNO=wms_in.gid) FROM crm_info_client_visit_in where gid in('" + tempGids + "') ";
+            string sql = "select *,hj=(select count(gid) as hj FROM crm_info_client_visit where INBSNO=crm_info_client_visit_in.gid) FROM crm_info_client_visit_in where gid in('" + tempGids + "') ";
             DataSet tempDateSet = WAL_CLASSDA.GetRateListByCondition(sql);
             if (tempDateSet != null)
             {
@@ -203,6 +203,7 @@ namespace CalbeRo.CRM
                         else
                         {
                             bool_str = "false";
+                            break;
                         }
                     }
                 }
@@ -220,6 +221,11 @@ namespace CalbeRo.CRM
             {
                 strgids = strgids.Replace("'", "''").Replace(",", "','");
                 strgids = "'" + strgids + "'";
+                DataSet rangeSet = new LogDA().GetExcuteSql("SELECT GID FROM crm_info_client_visit WHERE GID in(" + strgids + ") and not (1=1" + strRange + ")");
+                if (rangeSet.Tables[0].Rows.Count > 0)
+                {
+                    return "删除失败！";
+                }
                 EntityDA.CRMClientVisitDA cRMClientVisitDA = new EntityDA.CRMClientVisitDA();
 
                 int j = cRMClientVisitDA.Deletes(strgids.Trim());
@@ -352,6 +358,7 @@ namespace CalbeRo.CRM
                     gridColumn.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumn.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumn.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumn.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     iGridColumns.Add(gridColumn);
                 }
                 gridEntity.Columns = iGridColumns;
@@ -422,11 +429,11 @@ namespace CalbeRo.CRM
                 {
                     if (j == tempTable.Columns.Count - 1)
                     {
-                        strJson.Append("\"" + tempTable.Rows[i][j].ToString() + "\"");
+                        strJson.Append("\"" + JsonEscape(tempTable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        strJson.Append("\"" + tempTable.Rows[i][j].ToString() + "\",");
+                        strJson.Append("\"" + JsonEscape(tempTable.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == tempTable.Rows.Count - 1)
@@ -441,6 +448,11 @@ namespace CalbeRo.CRM
             strJson.Append("]");
             strJson.Append("}");
             return strJson.ToString();
+        }
+
+        private static string JsonEscape(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
         }
 
         /// <summary>
