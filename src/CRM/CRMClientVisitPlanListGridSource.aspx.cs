@@ -208,6 +208,10 @@ namespace CalbeRo.CRM
             {
                 strgids = strgids.Replace("'", "''").Replace(",", @"','");
                 strgids = @"'" + strgids + @"'";
+                DataTable dtVisible = new LogDA().GetExcuteSql(@"SELECT GID FROM crm_info_client_visit WHERE GID in(" + strgids + @")" + strRange).Tables[0];
+                if (dtVisible.Rows.Count == 0)
+                    return "删除失败！";
+                strgids = @"'" + string.Join(@"','", dtVisible.Rows.Cast<DataRow>().Select(r => r[0].ToString().Replace("'", "''")).ToArray()) + @"'";
                 CRMClientVisitDA djbj_da = new CRMClientVisitDA();
                 int flag = djbj_da.Deletes(strgids.Trim());
                 if (flag > 0)
@@ -335,6 +339,7 @@ namespace CalbeRo.CRM
                     gridColumnEntity.Description = xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    gridColumnEntity.VisibleState = int.Parse(xmlDoc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
                     gridColumnEntityList.Add(gridColumnEntity);
                 }
                 gridEntity.Columns = gridColumnEntityList;
@@ -405,11 +410,11 @@ namespace CalbeRo.CRM
                 {
                     if (j == (dtSeach.Columns.Count - 1))
                     {
-                        resultStr.Append("\"" + dtSeach.Rows[i][j].ToString() + "\"");
+                        resultStr.Append("\"" + HttpUtility.JavaScriptStringEncode(dtSeach.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        resultStr.Append("\"" + dtSeach.Rows[i][j].ToString() + "\",");
+                        resultStr.Append("\"" + HttpUtility.JavaScriptStringEncode(dtSeach.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == (dtSeach.Rows.Count - 1))
