@@ -141,7 +141,7 @@ namespace CalbeRo.CRM
 
                             getDLInfoShipper();
 
-                            if (hdLINKID.Value.Trim() != "")
+                            if (this.ViewState["GID"] != null)
                             {
                                 string VISIBLERANGE = RangeDA.GetVISIBLERANGE(strUserID.Trim(), "modCRMInfoFaqList");
                                 string strOPERATERANGE = RangeDA.GetOPERATERANGE(strUserID.Trim(), "modCRMInfoFaqList");
