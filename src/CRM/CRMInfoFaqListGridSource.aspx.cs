@@ -400,6 +400,10 @@ namespace CalbeRo.CRM
                     gridColumnEntity.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[1].InnerText.Trim();
                     gridColumnEntity.Index = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[2].InnerText.Trim());
                     gridColumnEntity.Width = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes.Count > 4)
+                    {
+                        gridColumnEntity.VisibleState = int.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[i].ChildNodes[4].InnerText.Trim());
+                    }
                     gridColumnList.Add(gridColumnEntity);
                 }
                 userSettingInfo.Columns = gridColumnList;
@@ -481,11 +485,11 @@ namespace CalbeRo.CRM
                     //如果是最后一个则不添加逗号
                     if (j == sqlTable.Columns.Count - 1)
                     {
-                        json.Append("\"" + sqlTable.Rows[i][j].ToString() + "\"");
+                        json.Append("\"" + JsonEscape(sqlTable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        json.Append("\"" + sqlTable.Rows[i][j].ToString() + "\",");
+                        json.Append("\"" + JsonEscape(sqlTable.Rows[i][j].ToString()) + "\",");
                     }
                 }
 
@@ -503,6 +507,11 @@ namespace CalbeRo.CRM
             json.Append("]");
             json.Append("}");
             return json.ToString();
+        }
+
+        private static string JsonEscape(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         /// <summary>
