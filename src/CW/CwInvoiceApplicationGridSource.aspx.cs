@@ -165,7 +165,7 @@ namespace CalbeRo.CW
 
                     if (custom_dataSet1.Tables[0].Rows[0]["ISEMPLACC"].ToString().Trim() == "True")
                     {
-                        strWhere = "select top 1 GID from user_baseinfo where USERID in (select gid from [user] where ISDELETED=0 and SHOWNAME in (select SALE from ch_fee_invoice where bsno in(" + str_In + "))) and COMPANYNAME=(select [NAME] from [company] where GID='" + strCompanyID + "') and (FINANCESOFTCODE is null or FINANCESOFTCODE='')";
+                        strWhere = "select top 1 GID from user_baseinfo where USERID in (select gid from [user] where ISDELETED=0 and SHOWNAME in (select SALE from ch_fee_invoice where gid in(" + str_In + "))) and COMPANYNAME=(select [NAME] from [company] where GID='" + strCompanyID + "') and (FINANCESOFTCODE is null or FINANCESOFTCODE='')";
                         strgid = tall.GetStrSQL("GID", strWhere);
                         if (strgid.Trim() != "")
                         {
@@ -175,7 +175,7 @@ namespace CalbeRo.CW
 
                     if (custom_dataSet1.Tables[0].Rows[0]["ISFCY"].ToString().Trim() == "True")
                     {
-                        strWhere = "select top 1 GID from code_currency where CODENAME in (select CURRENCY from ch_fee_invoice where bsno in(" + str_In + ")) and (FINANCESOFTCODE is null or FINANCESOFTCODE='')";
+                        strWhere = "select top 1 GID from code_currency where CODENAME in (select CURRENCY from ch_fee_invoice where gid in(" + str_In + ")) and (FINANCESOFTCODE is null or FINANCESOFTCODE='')";
                         strgid = tall.GetStrSQL("GID", strWhere);
                         if (strgid.Trim() != "")
                         {
@@ -207,6 +207,10 @@ namespace CalbeRo.CW
             {
                 strname = aum.GetVisibleRangeSql(aum.VisibleType, ModuleType.INVOICEMAKEOUT, strShowName, strCompanyID, strDeptName, strUserID);
                 strSql += strname;
+            }
+            else
+            {
+                strSql += " and 1=0";
             }
 
             string strwhe = " and (VOUCHERNO is null or VOUCHERNO='') and billstatus=1";
@@ -241,7 +245,7 @@ namespace CalbeRo.CW
                                     strWhere += string.Format(" AND CUSTOMERNAME LIKE  '%{0}%' ", Str_search[1].Replace("\"", "").Replace("'", "''"));
                                     break;
                                 case "no":
-                                    strWhere += string.Format(" AND BILLNO LIKE '%{0}%'", Str_search[1].Replace("\"", "").Replace("'", "''"));
+                                    strWhere += string.Format(" AND (BILLNO LIKE '%{0}%' OR INVOICENO LIKE '%{0}%') ", Str_search[1].Replace("\"", "").Replace("'", "''"));
                                     break;
                                 case "cbisv":
                                     string strisv = Str_search[1].Replace("\"", "");
@@ -338,6 +342,10 @@ namespace CalbeRo.CW
             {
                 strname = aum.GetVisibleRangeSql(aum.VisibleType, ModuleType.INVOICEMAKEOUT, strShowName, strCompanyID, strDeptName, strUserID);
             }
+            else
+            {
+                strname = " and 1=0";
+            }
 
             #region 基本数据查询
             string strnewsql = "";
@@ -375,18 +383,18 @@ namespace CalbeRo.CW
             sb.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                sb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                sb.Append("{id:\"" + JsonEscape(dt.Rows[i][0].ToString()) + "\",");
                 sb.Append("data:[");
                 sb.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        sb.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        sb.Append("\"" + JsonEscape(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -403,6 +411,11 @@ namespace CalbeRo.CW
             #endregion
 
             return sb.ToString();
+        }
+
+        private static string JsonEscape(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t");
         }
 
         /// <summary>
