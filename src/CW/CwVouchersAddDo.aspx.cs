@@ -477,7 +477,7 @@ namespace CalbeRo.CW
 
                 CalbeRo_Models_CwVouchersEntity1.ORDNO = hdOrdno.Value.Trim();
                 //凭证日期
-                string strVOUDATE = tbVOUDATE.Text.Trim();
+                string strVOUDATE = tbVOUDATE.Text.Trim().Replace("/", "-");
                 CalbeRo_Models_CwVouchersEntity1.VOUDATE = DateTime.Parse(strVOUDATE);
                 //制单人
 
@@ -498,7 +498,14 @@ namespace CalbeRo.CW
                 }
                 string strVOUNO = "";
                 //流水号为四位数
-                strVOUNO = getVOUNO(strVOUDATE.Trim().Substring(0, 4), strM);
+                if (hdVOUALLNO.Value.Trim().Length > 6 && hdVOUALLNO.Value.Trim().Substring(0, 6) == strVOUDATE.Trim().Substring(0, 4) + strM)
+                {
+                    strVOUNO = hdVOUALLNO.Value.Trim().Substring(6);
+                }
+                else
+                {
+                    strVOUNO = getVOUNO(strVOUDATE.Trim().Substring(0, 4), strM);
+                }
 
                 CalbeRo_Models_CwVouchersEntity1.VOUNO = strVOUNO;
                 //月
@@ -613,6 +620,10 @@ namespace CalbeRo.CW
                 }
 
                 string triteamFCYEXRATE = item.CwVouchersAddDo10.ToString().Trim().ToLower().Equals("null") == true ? "" : item.CwVouchersAddDo10.ToString().Trim(); //汇率
+                if (triteamFCYEXRATE.Trim() == "" || triteamFCYEXRATE.Trim() == "0" || triteamFCYEXRATE.Trim() == "0.00")
+                {
+                    triteamFCYEXRATE = "1";
+                }
                 string triteamFCYDR = item.CwVouchersAddDo8.ToString().Trim().ToLower().Equals("null") == true ? "" : item.CwVouchersAddDo8.ToString().Trim(); //外币借方
                 if (triteamFCYDR.Trim() != "0" && triteamFCYDR.Trim() != "" && triteamFCYDR.Trim() != "0.00" && (triteamFCYEXRATE.Trim() != "" || triteamFCYEXRATE.Trim() != "0" || triteamFCYEXRATE.Trim() != "0.00"))
                 {
