@@ -55,7 +55,7 @@ namespace CalbeRo.CW
                 {
                     this.strCwVouchersAddDoGid = Request.QueryString["gid"];
                     this.strHandle = Request.QueryString["read"];
-                    if (this.strCwVouchersAddDoGid == null || this.strHandle == null)
+                    if (this.strCwVouchersAddDoGid == null || this.strHandle == null || this.strUserID == null)
                         Response.Write(iResult);
                     else
                     {
@@ -163,7 +163,7 @@ namespace CalbeRo.CW
         {
             CalbeRo.EntityDA.CwVouitemsDA CwVouitemsDA = new CalbeRo.EntityDA.CwVouitemsDA();
             CalbeRo.EntityDA.CwVouitemsDA CwVouitemsDA1 = new CalbeRo.EntityDA.CwVouitemsDA();
-            if (!this.strReadXmlType.Equals("exist"))
+            if (!this.strReadXmlType.Equals("exist") && !this.strReadXmlType.Equals("add"))
             {
                 DataTable modelDataTable = new DataTable();
                 string strSQL = "";
@@ -497,8 +497,8 @@ namespace CalbeRo.CW
             int n = 0;
             decimal amtcr = 0;  //应收人民币贷方合计
             decimal amtdr = 0;  //应付人民币借方合计
-            decimal arfcamtcr = 0;  //应收外币贷方合计
-            decimal apfcamtdr = 0;  //应付外币借方合计
+            decimal arfcamtcr = 0;  //应收外币贷方合计（本位币）
+            decimal apfcamtdr = 0;  //应付外币借方合计（本位币）
             int index = 0;
             decimal cl = 0; //汇率
 
@@ -608,7 +608,7 @@ namespace CalbeRo.CW
                             model.FCYDR = 0;
                             model.FCYCR = decimal.Parse(qzds.Tables[0].Rows[i]["je"].ToString().Trim());
 
-                            arfcamtcr += decimal.Parse(qzds.Tables[0].Rows[i]["je"].ToString().Trim());
+                            arfcamtcr += decimal.Parse(qzds.Tables[0].Rows[i]["hj"].ToString().Trim());
 
                             if (dsarfc == null)
                             {
@@ -636,7 +636,7 @@ namespace CalbeRo.CW
                                 }
                             }
                         }
-                        model.CORPID = qzds.Tables[0].Rows[i]["FAPCODE"].ToString().Trim();
+                        model.CORPID = qzds.Tables[0].Rows[i]["FARCODE"].ToString().Trim();
                         model.CUSTOMERNAME = qzds.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
                         
                     }
@@ -693,7 +693,7 @@ namespace CalbeRo.CW
                                     else
                                     {
                                         model.ACCNAME = dsap.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
-                                        model.CORPID = qzds.Tables[0].Rows[i]["FARCODE"].ToString().Trim();
+                                        model.CORPID = qzds.Tables[0].Rows[i]["FAPCODE"].ToString().Trim();
                                         model.CUSTOMERNAME = qzds.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
                                         model.ISCORPACC = bool.Parse(dsap.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim());
                                     }
@@ -728,7 +728,7 @@ namespace CalbeRo.CW
                             model.FCYDR = decimal.Parse(qzds.Tables[0].Rows[i]["je"].ToString().Trim());
                             model.FCYCR = 0;
 
-                            apfcamtdr += decimal.Parse(qzds.Tables[0].Rows[i]["je"].ToString().Trim());
+                            apfcamtdr += decimal.Parse(qzds.Tables[0].Rows[i]["hj"].ToString().Trim());
 
                             if (dsapfc == null)
                             {
@@ -760,7 +760,7 @@ namespace CalbeRo.CW
                                 else
                                 {
                                     model.ACCNAME = dsapfc.Tables[0].Rows[0]["ACCNAME"].ToString().Trim();
-                                    model.CORPID = qzds.Tables[0].Rows[i]["FARCODE"].ToString().Trim();
+                                    model.CORPID = qzds.Tables[0].Rows[i]["FAPCODE"].ToString().Trim();
                                     model.CUSTOMERNAME = qzds.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
                                     model.ISCORPACC = bool.Parse(dsapfc.Tables[0].Rows[0]["ISCORPACC"].ToString().Trim());
                                 }
@@ -848,8 +848,8 @@ namespace CalbeRo.CW
                     lstCwVouitemsEntity.Add(model);
                 }
 
-                decimal sumdr = amtcr + arfcamtcr * cl;
-                decimal sumcr = amtdr + apfcamtdr * cl;
+                decimal sumdr = amtcr + arfcamtcr;
+                decimal sumcr = amtdr + apfcamtdr;
                 string strVKNO = "";
 
                 strSQL = "SELECT BILLNO,(CASE WHEN FEETYPE = 1 THEN '应收账款' WHEN FEETYPE=2 THEN '应付账款' ELSE '' END) as FEETYPE";
