@@ -240,7 +240,7 @@ namespace CalbeRo.CW
                     decimal dRate;
                     if (!decimal.TryParse(tbRATE.Text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dRate))
                     {
-                        return counter;
+                        return -1;
                     }
                     strSQL = "SELECT (CASE WHEN FEETYPE = 1 THEN '应收账款' ELSE '应付账款' END) as FEETYPE";
                     strSQL += ", FAPCODE=(select top 1 FAPCODE from info_client where SHORTNAME=VW_ch_fee_op.CUSTOMERNAME)";
@@ -339,7 +339,7 @@ namespace CalbeRo.CW
                                         item.DC = "C";
                                     }
                                 }
-                                RateDR = decimal.Parse(dsA.Tables[0].Rows[i]["EXCHANGERATE"].ToString().Trim());
+                                RateDR = cbISRATE.Checked ? decimal.Parse(dsA.Tables[0].Rows[i]["EXCHANGERATE"].ToString().Trim()) : decimal.Parse(tbRATE.Text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                             }
                         }
                         else if (dsA.Tables[0].Rows[i]["FEETYPE"].ToString().Trim() == "应付账款")
@@ -417,10 +417,10 @@ namespace CalbeRo.CW
                                         item.DC = "C";
                                     }
                                 }
-                                RateCR = decimal.Parse(dsA.Tables[0].Rows[i]["EXCHANGERATE"].ToString().Trim());
+                                RateCR = cbISRATE.Checked ? decimal.Parse(dsA.Tables[0].Rows[i]["EXCHANGERATE"].ToString().Trim()) : decimal.Parse(tbRATE.Text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
                             }
                         }
-                        item.CORPID = dsA.Tables[0].Rows[i]["FAPCODE"].ToString().Trim();
+                        item.CORPID = dsA.Tables[0].Rows[i][dsA.Tables[0].Rows[i]["FEETYPE"].ToString().Trim() == "应收账款" ? "FARCODE" : "FAPCODE"].ToString().Trim();
                         item.CUSTOMERNAME = dsA.Tables[0].Rows[i]["CUSTOMERNAME"].ToString().Trim();
                         item.FCYEXRATE = decimal.Parse(dsA.Tables[0].Rows[i]["EXCHANGERATE"].ToString().Trim());
                         item.QTYUNIT = "";
@@ -1203,7 +1203,7 @@ namespace CalbeRo.CW
                             }
                         }
                     }
-                    string strRQ = tbVOUDATE.Text.Trim();
+                    string strRQ = tbVOUDATE.Text.Trim().Replace("/", "-");
                     CwVouchersEntity acc = new CwVouchersEntity();
                     acc.ORDNO = strORDNO.Trim();
                     acc.VOUDATE = DateTime.Parse(strRQ.Trim());
