@@ -172,6 +172,7 @@ namespace CalbeRo.CW
             decimal CR_US = 0;
             decimal DR_RMB = 0;
             decimal DR_US = 0;
+            decimal CR_USHB = 0;
             int J = 0;
             decimal EXCHANGERATE = 0;
             strSQL = "SELECT top 1 * from cw_accitems where ACCID='" + ds.Tables[0].Rows[0]["AR"].ToString().Trim() + "'";
@@ -321,6 +322,7 @@ namespace CalbeRo.CW
                                 cwVouitems.FCYDR = decimal.Parse(dsTMP.Tables[0].Rows[j]["je"].ToString().Trim());
                                 cwVouitems.FCYCR = 0;
                                 CR_US = CR_US + decimal.Parse(dsTMP.Tables[0].Rows[j]["je"].ToString().Trim());
+                                CR_USHB = CR_USHB + decimal.Parse(dsTMP.Tables[0].Rows[j]["hj"].ToString().Trim());
                                 if (dsTMP.Tables[0].Rows[j]["OPLBNAME_HD"].ToString().Trim() == "")
                                 {
                                     cwVouitems.ACCID = ds.Tables[0].Rows[0]["ARFC"].ToString().Trim();
@@ -425,7 +427,7 @@ namespace CalbeRo.CW
                         }
                         CwVouitemsList.Add(cwVouitems);
                     }
-                    decimal DBHB = CR_RMB + (CR_US * EXCHANGERATE);
+                    decimal DBHB = CR_RMB + CR_USHB;
                     decimal CRHB = DR_RMB + (DR_US * EXCHANGERATE);
                     if (ds.Tables[0].Rows[0]["ISTCOIIED"].ToString().Trim() == "True")
                     {
@@ -604,8 +606,8 @@ namespace CalbeRo.CW
                         cwVouitems.PROPERTY = 0;
                         cwVouitems.GRADE = 0;
                         cwVouitems.AMTDR = 0;
-                        cwVouitems.AMTCR = CR_RMB + (CR_US * EXCHANGERATE);
-                        CRHB = CRHB + CR_RMB + (CR_US * EXCHANGERATE);
+                        cwVouitems.AMTCR = CR_RMB + CR_USHB;
+                        CRHB = CRHB + CR_RMB + CR_USHB;
                         cwVouitems.ISFCY = false;
                         cwVouitems.FCYNO = "RMB";
                         cwVouitems.FCYDR = 0;
@@ -690,7 +692,7 @@ namespace CalbeRo.CW
                         cwVouitems.BLNO = strBLNO;
                         CwVouitemsList.Add(cwVouitems);
                     }
-                    string xdate = this.tbVOUDATE.Text.Trim();
+                    string xdate = this.tbVOUDATE.Text.Trim().Replace("/", "-");
                     Models.CwVouchersEntity voucher = new Models.CwVouchersEntity();
                     voucher.ORDNO = strGuid.Trim();
                     voucher.VOUDATE = DateTime.Parse(xdate.Trim());
