@@ -950,7 +950,7 @@ namespace CalbeRo.CW
             else
             {
                 T_ALL_DA t_All_Da = new T_ALL_DA();
-                string mVal = t_All_Da.GetStrSQL("gid", "select top 1 gid from [Cw_Vouitems] where GID<>'" + SqlEscape(ViewState["GID"].ToString().Trim()) + "'");
+                string mVal = t_All_Da.GetStrSQL("gid", "select top 1 gid from [Cw_Vouitems] where ORDNO='" + SqlEscape(this.hdORDNO.Value.ToString().Trim()) + "' and GID<>'" + SqlEscape(ViewState["GID"].ToString().Trim()) + "'");
                 if (mVal.Trim() != "")
                 {
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "key1", "<script>reloadParent('" + HttpUtility.JavaScriptStringEncode(mVal) + "','del');</script>");
