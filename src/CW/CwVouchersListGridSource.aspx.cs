@@ -329,7 +329,7 @@ namespace CalbeRo.CW
             CalbeRo.Models.CwVouitemsEntity _model = new CwVouitemsEntity();
             CalbeRo.EntityDA.CwVouitemsDA _entityDA = new CalbeRo.EntityDA.CwVouitemsDA();
 
-            if (!strReadXmlType.Equals("exist"))
+            if (!strReadXmlType.Equals("exist") && !strReadXmlType.Equals("add"))
             {
                 DataTable dt = new DataTable();
                 string strSQL = " SELECT GID,ITEMNO,EXPLAN,ACCID,ACCNAME,AMTDR,AMTCR,FCYDR,FCYCR,FCYEXRATE,CUSTOMERNAME,CORPID,SALE,BLNO FROM cw_vouitems WHERE 1=1 and ORDNO='" + SqlValue(this.strORDNO.ToString().Trim()) + "'" + strRange + " ORDER BY ITEMNO";
