@@ -239,6 +239,11 @@ namespace CalbeRo.Charts
                 tempSort = string.Format(" ORDER BY {0} {1}", "YEARINT", "DESC");
             }
 
+            if (usmop.OperateType == AuthorityType.NULL)
+            {
+                return "{rows:[]}";
+            }
+
             datatable = rdda.GetDataTableSourceByCondtion(ReportType.OPSEAETOTAL, (userAuthority + tempCondition), tempSort);
 
 
@@ -248,17 +253,17 @@ namespace CalbeRo.Charts
             builder.Append("rows:[");
             for (int i = 0; i < datatable.Rows.Count; i++)
             {
-                builder.Append("{id:\"" + datatable.Rows[i][0].ToString() + "\",");
+                builder.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(datatable.Rows[i][0].ToString()) + "\",");
                 builder.Append("data:[");
                 for (int j = 1; j < datatable.Columns.Count; j++)
                 {
                     if (j == (datatable.Columns.Count - 1))
                     {
-                        builder.Append("\"" + datatable.Rows[i][j].ToString() + "\"");
+                        builder.Append("\"" + HttpUtility.JavaScriptStringEncode(datatable.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        builder.Append("\"" + datatable.Rows[i][j].ToString() + "\",");
+                        builder.Append("\"" + HttpUtility.JavaScriptStringEncode(datatable.Rows[i][j].ToString()) + "\",");
                     }
 
                 }
@@ -431,6 +436,11 @@ namespace CalbeRo.Charts
             else
             {
                 tempSort = string.Format(" ORDER BY {0} {1}", "YEARINT", "DESC");
+            }
+
+            if (usmop.OperateType == AuthorityType.NULL)
+            {
+                return "[]";
             }
 
             datatable = rdda.GetDataTableSourceByCondtion(ReportType.OPSEAETOTAL, (userAuthority + tempCondition), tempSort);
