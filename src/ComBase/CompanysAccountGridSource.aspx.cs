@@ -8,6 +8,7 @@ using System.Data;
 using CalbeRo.EntityDA;
 using CalbeRo.Models;
 using System.Text;
+using System.Security;
 
 
 namespace CalbeRo.ComBase
@@ -61,7 +62,7 @@ namespace CalbeRo.ComBase
                     string strResult = "";
                     strResult = GetCells(iShowCount, strReadXmlType);
                     Response.ContentType = "text/xml";
-                    strResult = strResult.Replace("&", "&amp;");
+
                     Response.Write(strResult);
                 }
             }
@@ -153,31 +154,31 @@ namespace CalbeRo.ComBase
                 for (int iDataNum = 0; iDataNum < iRefDataCount; iDataNum++)
                 {
                     int iRefColumnCount = dtResult.Columns.Count;
-                    sbResult.Append("<row id=\"" + dtResult.Rows[iDataNum]["GID"].ToString() + "\">");
+                    sbResult.Append("<row id=\"" + SecurityElement.Escape(dtResult.Rows[iDataNum]["GID"].ToString()) + "\">");
                     for (int iColumnNum = 1; iColumnNum < iRefColumnCount; iColumnNum++)
                     {
                         switch (iColumnNum)
                         {
                             case 2:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 3:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 4:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 5:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 6:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 7:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                             case 8:
-                                sbResult.Append("<cell>" + dtResult.Rows[iDataNum][iColumnNum].ToString() + "</cell>");
+                                sbResult.Append("<cell>" + SecurityElement.Escape(dtResult.Rows[iDataNum][iColumnNum].ToString()) + "</cell>");
                                 break;
                         }
                     }
