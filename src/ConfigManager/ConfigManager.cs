@@ -39,8 +39,8 @@ namespace CalbeRo.ConfigManager
             {
                 case ConfigType.INVOICECONFIG:
                      IList<InvoiceConfigEntity> listInvioves = new List<InvoiceConfigEntity>();
-                     // A null node, from a missing file, a load error or no "invoice" element,
-                     // makes the next line throw.
+                     // A missing or malformed file throws in GetXmlConfigObj; a file with no
+                     // "invoice" element gives a null node, which makes the next line throw.
                      XmlNode node = this.GetXmlConfigObj("configs/config.xml", "invoice");
                      int n = 0;
                    
@@ -88,8 +88,8 @@ namespace CalbeRo.ConfigManager
            // With no resolver, external DTDs and entities are not fetched while loading.
            doc.XmlResolver = null;
            XmlNode obj = null;
-           String urlPath = HttpContext.Current.Request.Url.AbsoluteUri;
-           String url = urlPath.Substring(0, urlPath.Substring(0, urlPath.LastIndexOf("/")).LastIndexOf("/") + 1) +  tempXmlUrl;
+           String urlPath = HttpContext.Current.Server.MapPath("~/");
+           String url = System.IO.Path.Combine(urlPath, tempXmlUrl);
            try
            {
                doc.Load(url);
@@ -105,8 +105,9 @@ namespace CalbeRo.ConfigManager
                    }
                }
            }
-           catch (Exception)
+           catch (Exception e)
            {
+               throw new InvalidOperationException("Unable to load config file: " + tempXmlUrl, e);
            }
            return obj;
         }
