@@ -388,6 +388,7 @@ namespace CalbeRo.EDI
                 {
                     t_TopSeaeSearch = Da.GetID(aID[k].ToString().Trim());
                     strVoy = t_TopSeaeSearch.VESSEL.ToString().Trim() + " " + t_TopSeaeSearch.VOYNO.ToString().Trim();
+                    int intMsgStart = aCont.Length;
                     aCont = aCont + "UNB+UNOC:2+" + Edit1.Text.Trim() + "SO:ZZZ+" + Edit3.Text.Trim() + ":ZZZ+" + expVocAll.getdate("", 2) + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
                     aCont = aCont + "UNH+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "+IFTMIN:D:99B:UN'\r\n";
                     aCont = aCont + "BGM+335+" + t_TopSeaeSearch.MBLNO.ToString().Trim() + "SO+" + RadioGroup3.SelectedValue.ToString().Trim() + "'\r\n";
@@ -1069,12 +1070,12 @@ namespace CalbeRo.EDI
                             }
                         }
                     }
+                    sCont = aCont.Substring(intMsgStart).Trim();
+                    string[] bArrayAll = sCont.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    sCont = bArrayAll.Length.ToString().Trim();
+                    aCont = aCont + "UNT+" + sCont + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
+                    aCont = aCont + "UNZ+1+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
                 }
-                sCont = aCont.Trim();
-                string[] bArrayAll = sCont.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                sCont = (bArrayAll.Length + 1).ToString().Trim();
-                aCont = aCont + "UNT+" + sCont + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
-                aCont = aCont + "UNZ+1+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
             }
             else if (RadioGroup1.SelectedValue.ToString().Trim() == "1")
             {
@@ -1082,6 +1083,7 @@ namespace CalbeRo.EDI
                 {
                     t_TopSeaeSearch = Da.GetID(aID[k].ToString().Trim());
                     strVoy = t_TopSeaeSearch.VESSEL.ToString().Trim() + " " + t_TopSeaeSearch.VOYNO.ToString().Trim();
+                    int intMsgStart = aCont.Length;
                     aCont = aCont + "UNB+UNOC:2+" + Edit1.Text.Trim() + ":ZZZ+" + Edit3.Text.Trim() + ":ZZZ+" + expVocAll.getdate("", 2) + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
                     aCont = aCont + "UNH+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "+IFTMIN:D:99B:UN'\r\n";
                     aCont = aCont + "BGM+340+" + t_TopSeaeSearch.MBLNO.ToString().Trim() + "+" + RadioGroup3.SelectedValue.ToString().Trim() + "'\r\n";
@@ -1672,12 +1674,12 @@ namespace CalbeRo.EDI
                         }
                     }
 
+                    sCont = aCont.Substring(intMsgStart).Trim();
+                    string[] bArrayAll = sCont.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    sCont = bArrayAll.Length.ToString().Trim();
+                    aCont = aCont + "UNT+" + sCont + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
+                    aCont = aCont + "UNZ+1+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
                 }
-                sCont = aCont.Trim();
-                string[] bArrayAll = sCont.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                sCont = (bArrayAll.Length + 1).ToString().Trim();
-                aCont = aCont + "UNT+" + sCont + "+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
-                aCont = aCont + "UNZ+1+" + t_TopSeaeSearch.CUSTNO.ToString().Trim() + "'\r\n";
             }
 
             if (aCont.Trim() == "")
