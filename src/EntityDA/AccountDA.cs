@@ -181,9 +181,9 @@ namespace CalbeRo.EntityDA
             return Account;
         }
 
-        private const string SQL_SELECT_Account_ALL = " SELECT GID,LINKID,CODENAME,CURRENCY,BANKNAME,ACCOUNT,SubjectCode,REMARK,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM sys_bank order by CODENAME";
+        private const string SQL_SELECT_Account_ALL = " SELECT GID,LINKID,CODENAME,CURRENCY,BANKNAME,ACCOUNT,SubjectCode,REMARK,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM sys_bank WHERE ISNULL(ISDELETED,0)=0 order by CODENAME";
         private const string SQL_SELECT_Account_BYGID = " SELECT GID,LINKID,CODENAME,CURRENCY,BANKNAME,ACCOUNT,SubjectCode,REMARK,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM sys_bank WHERE GID = @gid";
-        private const string SQL_SELECT_Account_TOP1 = " SELECT top 1 GID,LINKID,CODENAME,CURRENCY,BANKNAME,ACCOUNT,SubjectCode,REMARK,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM sys_bank order by CODENAME";
+        private const string SQL_SELECT_Account_TOP1 = " SELECT top 1 GID,LINKID,CODENAME,CURRENCY,BANKNAME,ACCOUNT,SubjectCode,REMARK,FINANCESOFTCODE,CREATEUSER,CREATETIME,MODIFIEDUSER,MODIFIEDTIME FROM sys_bank WHERE ISNULL(ISDELETED,0)=0 order by CODENAME";
 
         /// <summary>
         /// 获取Account_TOP1
@@ -455,7 +455,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSQL = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSQL);
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, strSQL);
                     }
 
 
@@ -492,7 +492,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSQL = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSQL);
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, strSQL);
                     }
 
                     tx.Commit();
