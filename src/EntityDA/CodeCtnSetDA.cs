@@ -394,7 +394,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string sqlInsert = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlInsert, (SqlParameter[])null);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, sqlInsert, (SqlParameter[])null);
                     }
                     trans.Commit();
                     iFlag = 1;
@@ -427,7 +427,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string sqlInsert = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlInsert, (SqlParameter[])null);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, sqlInsert, (SqlParameter[])null);
                     }
                     trans.Commit();
                     iFlag = 1;
