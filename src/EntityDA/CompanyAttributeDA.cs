@@ -39,7 +39,7 @@ namespace CalbeRo.EntityDA
 			};
                 commandParameters[0].Value = tempAttributeName;
                 commandParameters[1].Value = tempCompanyID;
-                retString = (string)WebSqlHelper.SqlHelper.ExecuteScalar(cn, CommandType.Text, SQL_SELECT_COMPANY_ATTRIBUTE_VALUE, commandParameters) ?? "";
+                retString = WebSqlHelper.SqlHelper.ExecuteScalar(cn, CommandType.Text, SQL_SELECT_COMPANY_ATTRIBUTE_VALUE, commandParameters) as string ?? "";
             }
             return retString;
         }
