@@ -28,13 +28,13 @@ namespace CalbeRo.EntityDA
 			    strSql.Append(" where ");
 			    strSql.Append(" ID = @ID and KEYVALUE<>'' and KEYVALUE is not null");
 			    SqlParameter[] parameters = {
-					    new SqlParameter("@ID", SqlDbType.Int,4)			};
+					    new SqlParameter("@ID", SqlDbType.VarChar,36)			};
 			    parameters[0].Value = GID;
 
 			    // Any error while checking is reported as false, the same as "not found".
 			    try
                 {
-                    return bool.Parse(WebSqlHelper.SqlHelper.ExecuteNonQuery(connection, CommandType.Text, strSql.ToString(), parameters).ToString());
+                    return Convert.ToInt32(WebSqlHelper.SqlHelper.ExecuteScalar(connection, CommandType.Text, strSql.ToString(), parameters)) > 0;
                 }
                 catch
                 {
