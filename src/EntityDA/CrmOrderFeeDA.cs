@@ -123,14 +123,14 @@ namespace CalbeRo.EntityDA
                                                 " VALUES " +
                                                 " (@gid,@bsno,@fee_type,@fee_name,@fee_description,@customer_type,@customer_name,@unit,@unit_price,@quantity,@amount,@currency, " +
                                                 " @exchange_rate,@reason,@remark,@comm_rate,@settlement,@invoice,@order_amount,@order_invoice,@submit_date,@audit_operator, " +
-                                                " @audit_date,@debitno,@is_debit,@is_open,@is_advance_pay,@sort,@is_invoice,@fee_status,@fee_frt,@is_crm_orderfee)";
+                                                " @audit_date,@enter_operator,@enter_date,@debitno,@is_debit,@is_open,@is_advance_pay,@sort,@is_invoice,@fee_status,@fee_frt,@is_crm_orderfee)";
         private const string SQL_INSERT_CRM_ORDER_FEE = " INSERT INTO crm_orderfee(GID, BSNO, FEETYPE, FEENAME, FEEDESCRIPTION, CUSTOMERTYPE, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, " +
                                                 " EXCHANGERATE, REASON, REMARK, COMMISSIONRATE, SETTLEMENT, INVOICE, ORDERAMOUNT, ORDERINVOICE, SUBMITDATE, AUDITOPERATOR, " +
                                                 " AUDITDATE, ENTEROPERATOR, ENTERDATE, DEBITNO, ISDEBIT, ISOPEN, ISADVANCEDPAY, SORT, ISINVOICE, FEESTATUS, FEEFRT,AUDITSTATUS,ISSUBMIT2FEE) " +
                                                 " VALUES " +
                                                 " (@gid,@bsno,@fee_type,@fee_name,@fee_description,@customer_type,@customer_name,@unit,@unit_price,@quantity,@amount,@currency, " +
                                                 " @exchange_rate,@reason,@remark,@comm_rate,@settlement,@invoice,@order_amount,@order_invoice,@submit_date,@audit_operator, " +
-                                                " @audit_date,@debitno,@is_debit,@is_open,@is_advance_pay,@sort,@is_invoice,@fee_status,@fee_frt,@audit_status,@is_submit2fee)";
+                                                " @audit_date,@enter_operator,@enter_date,@debitno,@is_debit,@is_open,@is_advance_pay,@sort,@is_invoice,@fee_status,@fee_frt,@audit_status,@is_submit2fee)";
         private const string SQL_UPDATE_CRM_ORDER_FEE_IS_SUBMIT = "UPDATE crm_orderfee SET ISSUBMIT2FEE = @is_submit2fee WHERE GID = @gid ";
         private const string SQL_DELETE_CRM_ORDER_FEE = "DELETE FROM crm_orderfee WHERE GID = @gid ";
         private const string SQL_UPDATE_CRM_FEE_STATUS_BY_GID = "UPDATE crm_orderfee SET FEESTATUS = @fee_status WHERE GID = @gid";
@@ -529,7 +529,8 @@ namespace CalbeRo.EntityDA
                                                     new SqlParameter(PARM_FEE_SORT, SqlDbType.Int),
                                                     new SqlParameter(PARM_FEE_ISINVOICE, SqlDbType.Bit), 
                                                     new SqlParameter(PARM_FEE_STATUS, SqlDbType.VarChar, 20),
-                                                    new SqlParameter(PARM_FEE_IS_CRM_ORDER_FEE, SqlDbType.Bit) };
+                                                    new SqlParameter(PARM_FEE_IS_CRM_ORDER_FEE, SqlDbType.Bit),
+                                                    new SqlParameter(PARM_FEE_FRT, SqlDbType.VarChar, 20) };
             arrCrmOrderFeeParm[0].Value = tempCrmOrderFeeEntity.GID;
             arrCrmOrderFeeParm[1].Value = tempCrmOrderFeeEntity.BSNO;
             arrCrmOrderFeeParm[2].Value = tempCrmOrderFeeEntity.FeeType;
@@ -563,6 +564,7 @@ namespace CalbeRo.EntityDA
             arrCrmOrderFeeParm[30].Value = tempCrmOrderFeeEntity.IsInvoice;
             arrCrmOrderFeeParm[31].Value = tempCrmOrderFeeEntity.FeeStatus;
             arrCrmOrderFeeParm[32].Value = 1;
+            arrCrmOrderFeeParm[33].Value = tempCrmOrderFeeEntity.FeeFrt;
             SqlParameter[] arrCrmOrderFeekParm = {  new SqlParameter(PARM_CRM_ORDER_FEE_GID, SqlDbType.VarChar, 36),
                                                     new SqlParameter(PARM_CRM_ORDER_FEE_IS_SUBMIT2_FEE,SqlDbType.Bit)};
             arrCrmOrderFeekParm[0].Value = tempCrmOrderFeeEntity.GID;
@@ -571,7 +573,7 @@ namespace CalbeRo.EntityDA
             {
                 try
                 {
-                    SqlHelper.ExecuteNonQuery(objSqlTransaction,CommandType.Text, SQL_INSERT_CH_FEE, arrCrmOrderFeekParm);
+                    SqlHelper.ExecuteNonQuery(objSqlTransaction,CommandType.Text, SQL_INSERT_CH_FEE, arrCrmOrderFeeParm);
                     SqlHelper.ExecuteNonQuery(objSqlTransaction, CommandType.Text, SQL_UPDATE_CRM_ORDER_FEE_IS_SUBMIT, arrCrmOrderFeekParm);
                     objSqlTransaction.Commit();
                     iRetVal = 1;
@@ -693,7 +695,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string SQLString = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQLString, null);
+                        SqlHelper.ExecuteNonQuery(objSqlTransaction, CommandType.Text, SQLString, null);
                     }
                     objSqlTransaction.Commit();
                     iRetVal = 1;
@@ -720,7 +722,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string SQLString = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQLString, null);
+                        SqlHelper.ExecuteNonQuery(objSqlTransaction, CommandType.Text, SQLString, null);
                     }
                     objSqlTransaction.Commit();
                     iRetVal = 1;
