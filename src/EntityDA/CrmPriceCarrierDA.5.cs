@@ -28,6 +28,7 @@ namespace CalbeRo.EntityDA
             // rate rows go through SqlHelper.
             T_ALL_DA t_all_da = new T_ALL_DA();
             int flag = 0;
+            int ret = 0;
             string strSql;
 
             #region 获取POL
@@ -95,8 +96,7 @@ namespace CalbeRo.EntityDA
                                 // lane like O'HARE stays inside its literal. Only the row count of
                                 // the result is used; the selected columns are not read.
                                 DataSet ds = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, strSql);
-                                // A null result is reported as -1 for this row, but the 1 set
-                                // after the branch replaces it.
+                                // A null result is reported as -1 for this row.
                                 if (ds != null)
                                 {
                                     SqlParameter[] UpdateparamsEdit;
@@ -351,6 +351,14 @@ namespace CalbeRo.EntityDA
                                         UpdateparamsEdit[71].Value = 0;
                                         UpdateparamsEdit[72].Value = 0;
                                         UpdateparamsEdit[73].Value = 0;
+
+                                        UpdateparamsEdit[74].Value = 0;
+                                        UpdateparamsEdit[75].Value = 0;
+                                        UpdateparamsEdit[76].Value = "";
+                                        for (int i = 77; i < UpdateparamsEdit.Length; i++)
+                                        {
+                                            UpdateparamsEdit[i].Value = 0;
+                                        }
 
                                         // An empty EFFECTIVEDATE cell clears the stored date to
                                         // NULL. A filled cell is spliced in as a quoted literal
@@ -725,6 +733,12 @@ namespace CalbeRo.EntityDA
                                         UpdateparamsEdit[103].Value = 0;
                                         UpdateparamsEdit[104].Value = 0;
 
+                                        UpdateparamsEdit[105].Value = "";
+                                        for (int i = 106; i < UpdateparamsEdit.Length; i++)
+                                        {
+                                            UpdateparamsEdit[i].Value = 0;
+                                        }
+
                                         // The column name and its value are added as a pair. Both
                                         // are empty, or both end in a comma and fill {0} and {1},
                                         // so the column and value lists stay the same length. An
@@ -820,16 +834,15 @@ namespace CalbeRo.EntityDA
                                 }
                                 else
                                 {
-                                    // -1 is recorded when the helper returned no DataSet, but the
-                                    // next statement replaces it.
+                                    // -1 is recorded when the helper returned no DataSet.
                                     flag = -1;
                                 }
-                                // Every flagged row that gets this far without an exception ends
-                                // with code 1, whatever the update or insert reported. Since the
-                                // code is overwritten per row, the value returned is decided by
-                                // the last row of the last table: 1 if it was flagged, -9 if it
-                                // was not.
-                                flag = 1;
+                                // The first flagged row that failed decides the result;
+                                // otherwise it is 1.
+                                if (ret == 0 || (ret == 1 && flag != 1))
+                                {
+                                    ret = flag;
+                                }
                             }
                             catch (Exception eX)
                             {
@@ -843,12 +856,13 @@ namespace CalbeRo.EntityDA
                         }
                         else
                         {
-                            // An unflagged row is skipped without touching the database. Only if
-                            // it is the last row does -9 reach the caller.
+                            // An unflagged row is skipped without touching the database. -9
+                            // reaches the caller only when no row was flagged.
                             flag = -9;
                         }
                     }
                 }
+                flag = ret == 0 ? -9 : ret;
             }
             else
             {
@@ -857,9 +871,9 @@ namespace CalbeRo.EntityDA
                 flag = -1;
             }
 
-            // Possible results: 1 when the last row was flagged and processed, -9 when the last
-            // row was unflagged, -1 when the first table was empty. Failures propagate as
-            // exceptions rather than codes.
+            // Possible results: 1 when every flagged row was written, the code of the first
+            // flagged row that was not (-6, -7, -1), -9 when no row was flagged, -1 when the first
+            // table was empty. Exceptions propagate rather than codes.
             return flag;
         }  
     }
