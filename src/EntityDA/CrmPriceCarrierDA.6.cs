@@ -22,6 +22,7 @@ namespace CalbeRo.EntityDA
             //调用T_ALL_DA，查询配置
             T_ALL_DA bllTAll = new T_ALL_DA();
             int count = 0;
+            int ret = 0;
             // The loading port comes from the default settings of the company linked to the
             // importing user. It is looked up once, before the loop, and only new entries use it.
             // Updated entries keep their existing PODLOAD. A null user ID becomes an empty string,
@@ -291,6 +292,8 @@ namespace CalbeRo.EntityDA
                                         // PIRICEVIAPORT is read from the sheet on both paths, so
                                         // that column must exist in the spreadsheet.
                                         param[76].Value = (row["PIRICEVIAPORT"] == null ? "" : row["PIRICEVIAPORT"].ToString().Trim());  //指定船中转港
+                                        //20'RS 40'NOR
+                                        for (int i = 77; i <= 108; i++) param[i].Value = 0;
                                         // A blank EFFECTIVEDATE cell sets the column to NULL on
                                         // update. It does not keep the stored date. The trailing
                                         // comma is needed because this text is spliced in ahead of
@@ -628,6 +631,8 @@ namespace CalbeRo.EntityDA
                                         param[103].Value = 0;
                                         param[104].Value = 0;
                                         param[105].Value = (row["PIRICEVIAPORT"] == null ? "" : row["PIRICEVIAPORT"].ToString().Trim());  //指定船中转港
+                                        //20'RS 40'NOR
+                                        for (int i = 106; i <= 137; i++) param[i].Value = 0;
                                         // When the date cell is blank, both strings stay empty.
                                         // The column is then left out of the insert entirely,
                                         // rather than being written as NULL.
@@ -686,7 +691,11 @@ namespace CalbeRo.EntityDA
                                 {
                                     count = -1;
                                 }
-                                count = 1;
+                                // The first flagged row that failed decides the result; otherwise it is 1.
+                                if (ret == 0 || (ret == 1 && count != 1))
+                                {
+                                    ret = count;
+                                }
                             }
                             catch (Exception err)
                             {
@@ -697,12 +706,12 @@ namespace CalbeRo.EntityDA
                         }
                         else
                         {
-                            // -9 marks an unflagged row. Because count is shared across the loop,
-                            // a trailing unflagged row decides the returned value.
+                            // -9 marks an unflagged row; it is returned only when no row was flagged.
                             count = -9;
                         }
                     }
                 }
+                count = ret == 0 ? -9 : ret;
             }
             else
             {
@@ -711,8 +720,8 @@ namespace CalbeRo.EntityDA
                 count = -1;
             }
 
-            // The result reflects only the last row processed, not a total across the sheet. A
-            // caller cannot tell from it how many rows were imported.
+            // The result is not a total across the sheet. A caller cannot tell from it how many
+            // rows were imported.
             return count;
         }
     }
