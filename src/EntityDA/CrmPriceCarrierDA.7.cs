@@ -13,6 +13,7 @@ namespace CalbeRo.EntityDA
         {
             T_ALL_DA dc = new T_ALL_DA();
             int r = 0;
+            int ret = 0;
             if (dsexcel.Tables[0].Rows.Count > 0)
             {
                 foreach (DataTable dt in dsexcel.Tables)
@@ -636,7 +637,10 @@ namespace CalbeRo.EntityDA
                                 {
                                     r = -1;//保存失败
                                 }
-                                r = 1;
+                                if (ret == 0 || (ret == 1 && r != 1))
+                                {
+                                    ret = r;
+                                }
                             }
                             catch (System.Exception e)
                             {
@@ -651,6 +655,7 @@ namespace CalbeRo.EntityDA
                         }
                     }
                 }
+                r = ret == 0 ? -9 : ret;
             }
             else
             {
