@@ -249,6 +249,7 @@ namespace CalbeRo.EntityDA
 
                     iint = -4;
                     SqlHelper.ExecuteNonQuery(conn1, CommandType.Text, sql, parameters2);//修改清账表
+                    iint = 1;
 
                 }
                 else
