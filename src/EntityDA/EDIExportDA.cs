@@ -52,7 +52,8 @@ namespace CalbeRo.EntityDA
         /// . : / - + ( ). That character is left out of the piece and starts the remainder. When no
         /// break character is found, or the last one is more than 15 characters before iold, it
         /// returns iold and cuts hard. Example with iold 35: a last space at 20 gives 20
-        /// (35-20=15), and a last space at 19 gives 35 (35-19=16).
+        /// (35-20=15), and a last space at 19 gives 35 (35-19=16). The cut never passes trailing
+        /// blanks and never leaves a lone "?" escape at the end of the piece.
         /// </summary>
         public Int32 getEDISUB(string str, Int32 iold)
         {
@@ -128,6 +129,23 @@ namespace CalbeRo.EntityDA
                 maxpos = iold;
             }
 
+            // The callers cut the trimmed chunk, so the cut must stay within it.
+            if (maxpos > str.TrimEnd().Length)
+            {
+                maxpos = str.TrimEnd().Length;
+            }
+
+            // An odd run of "?" before the cut would end the piece with an escape; cut before it.
+            Int32 qq = 0;
+            while (qq < maxpos && str[maxpos - qq - 1] == '?')
+            {
+                qq++;
+            }
+            if (qq % 2 == 1 && qq < maxpos)
+            {
+                maxpos = maxpos - 1;
+            }
+
             return maxpos;
         }
 
@@ -168,7 +186,7 @@ namespace CalbeRo.EntityDA
 
         /// <summary>
         /// Empty input falls back to the database server's current time. ii 1 gives yyyyMMdd. ii 2
-        /// gives yyMMdd:hhmmss, where "hh" is the 12-hour clock with no AM/PM marker. Any other ii
+        /// gives yyMMdd:HHmmss, where "HH" is the 24-hour clock. Any other ii
         /// returns the input trimmed and unformatted. DateTime.Parse throws on text it cannot read.
         /// </summary>
         public string getdate(string str,Int32 ii)
@@ -186,7 +204,7 @@ namespace CalbeRo.EntityDA
             }
             else if (ii == 2)
             {
-                str = DateTime.Parse(str).ToString("yyMMdd").Trim() + ":" + DateTime.Parse(str).ToString("hhmmss").Trim();
+                str = DateTime.Parse(str).ToString("yyMMdd").Trim() + ":" + DateTime.Parse(str).ToString("HHmmss").Trim();
             }
 
             return str.Trim();
@@ -210,7 +228,7 @@ namespace CalbeRo.EntityDA
 
         /// <summary>
         /// Header line. The timestamp comes from the database server clock, not the web host, in
-        /// the yyMMddhhmmss form ("hh" is 12-hour). The fixed "2.0" closes the line.
+        /// the yyMMddHHmmss form ("HH" is 24-hour). The fixed "2.0" closes the line.
         /// </summary>
         public string GetNpsesa00(TopSeaeEntity TopSeaeEntity, string rblFILEFUNCTION, string tbSENDERCODE,string tbRECEIVERCODE)
         {
@@ -226,7 +244,7 @@ namespace CalbeRo.EntityDA
             // Server time string, parsed back with DateTime.Parse. An unreadable value throws
             // here.
             tempnps = dda.GetStrSQL("sdate", "select getdate() as sdate ").Trim();
-            tempnps = DateTime.Parse(tempnps).ToString("yyMMddhhmmss").Trim();
+            tempnps = DateTime.Parse(tempnps).ToString("yyMMddHHmmss").Trim();
             nps = nps + tempnps + ":";
             tempnps = getEDIFormat(TopSeaeEntity.PORTLOADID.ToString().Trim());
             nps = nps + tempnps + ":";
@@ -1030,7 +1048,7 @@ namespace CalbeRo.EntityDA
             tempnps = getEDIFormat(tbRECEIVERCODE.Trim());
             nps = nps + tempnps + ":";
             tempnps = dda.GetStrSQL("sdate", "select getdate() as sdate ").Trim();
-            tempnps = DateTime.Parse(tempnps).ToString("yyMMddhhmmss").Trim();
+            tempnps = DateTime.Parse(tempnps).ToString("yyMMddHHmmss").Trim();
             nps = nps + tempnps + ":";
             tempnps = getEDIFormat(TopSeaeBillmanageEntity.PORTLOADID.ToString().Trim());
             nps = nps + tempnps + ":";
