@@ -51,7 +51,8 @@ namespace CalbeRo.EntityDA
                 {
                     // Row height is in twips, 1/20 of a point, so 500 is 25 points.
                     headerRow.Height = 500;
-                    ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
+                    ICellStyle HstyleForText = workbook.CreateCellStyle();
+                    headerRow.CreateCell(i).CellStyle = HstyleForText;
                     HstyleForText.SetFont(curfont);
                     HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
                     HstyleForText.FillForegroundColor = HSSFColor.White.Index;
@@ -76,7 +77,7 @@ namespace CalbeRo.EntityDA
                 {
                     for (int i = 0; i < table.Columns.Count; ++i)
                     {
-                        headerRow.CreateCell(i).SetCellValue(table.Columns[i].Caption.ToString().Trim());
+                        (headerRow.GetCell(i) ?? headerRow.CreateCell(i)).SetCellValue(table.Columns[i].Caption.ToString().Trim());
                     }
                 }
                 else
@@ -87,7 +88,7 @@ namespace CalbeRo.EntityDA
                     string[] str = strTitle.Split(new string[] { "\t" }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < str.Length; ++i)
                     {
-                        headerRow.CreateCell(i).SetCellValue(str[i].ToString().Trim());
+                        (headerRow.GetCell(i) ?? headerRow.CreateCell(i)).SetCellValue(str[i].ToString().Trim());
                     }
                 }
                 // This loop starts at 1 and stops before Rows.Count, so it covers sheet rows 1 to
@@ -173,7 +174,8 @@ namespace CalbeRo.EntityDA
                 for (int i = 0; i < table.Columns.Count; ++i)
                 {
                     headerRow.Height = 500;
-                    ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
+                    ICellStyle HstyleForText = workbook.CreateCellStyle();
+                    headerRow.CreateCell(i).CellStyle = HstyleForText;
                     HstyleForText.SetFont(curfont);
                     HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
                     HstyleForText.FillForegroundColor = HSSFColor.White.Index;
@@ -196,7 +198,7 @@ namespace CalbeRo.EntityDA
                 string[] str = strTitle.Split(new string[] { "\t" }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < str.Length; ++i)
                 {
-                    headerRow.CreateCell(i).SetCellValue(str[i].ToString().Trim());
+                    (headerRow.GetCell(i) ?? headerRow.CreateCell(i)).SetCellValue(str[i].ToString().Trim());
                 }
 
 
@@ -441,7 +443,8 @@ namespace CalbeRo.EntityDA
                 for (int i = 0; i < table.Columns.Count; ++i)
                 {
                     headerRow.Height = 500;
-                    ICellStyle HstyleForText = headerRow.CreateCell(i).CellStyle;
+                    ICellStyle HstyleForText = workbook.CreateCellStyle();
+                    headerRow.CreateCell(i).CellStyle = HstyleForText;
                     HstyleForText.SetFont(curfont);
                     HstyleForText.FillBackgroundColor = HSSFColor.Blue.Index;
                     HstyleForText.FillForegroundColor = HSSFColor.White.Index;
@@ -464,7 +467,7 @@ namespace CalbeRo.EntityDA
                 string[] str = strTitle.Split(new string[] { "\t" }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < str.Length; ++i)
                 {
-                    headerRow.CreateCell(i).SetCellValue(str[i].ToString().Trim());
+                    (headerRow.GetCell(i) ?? headerRow.CreateCell(i)).SetCellValue(str[i].ToString().Trim());
                 }
 
 
