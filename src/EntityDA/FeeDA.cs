@@ -1789,7 +1789,7 @@ namespace CalbeRo.EntityDA
                             sqlParamsInsert[14].Value = feeEntity.BSNO;
                             sqlParamsInsert[15].Value = feeEntity.EnterOperator;
                             sqlParamsInsert[16].Value = feeEntity.FeeStatus;
-                            sqlParamsInsert[17].Value = feeEntity.WMSOUTBSNO.ToString().Trim().Equals(null) == true ? "" : feeEntity.WMSOUTBSNO.ToString().Trim();
+                            sqlParamsInsert[17].Value = feeEntity.WMSOUTBSNO == null ? "" : feeEntity.WMSOUTBSNO.ToString().Trim();
                             sqlParamsInsert[18].Value = feeEntity.LINENUM;
                             SqlHelper.ExecuteNonQuery(dbTran, CommandType.Text, SQL_INSERT_CH_FEE, sqlParamsInsert);
                         }
@@ -1950,7 +1950,7 @@ namespace CalbeRo.EntityDA
                             sqlParamsInsert[14].Value = feeEntity.BSNO;
                             sqlParamsInsert[15].Value = feeEntity.EnterOperator;
                             sqlParamsInsert[16].Value = feeEntity.FeeStatus;
-                            sqlParamsInsert[17].Value = feeEntity.WMSOUTBSNO.Equals(null) == true ? "" : feeEntity.WMSOUTBSNO.ToString().Trim();
+                            sqlParamsInsert[17].Value = feeEntity.WMSOUTBSNO == null ? "" : feeEntity.WMSOUTBSNO.ToString().Trim();
                             sqlParamsInsert[18].Value = feeEntity.LINENUM;
                             SqlHelper.ExecuteNonQuery(dbTran, CommandType.Text, SQL_INSERT_CH_FEE, sqlParamsInsert);
                         }
