@@ -97,7 +97,7 @@ namespace CalbeRo.EntityDA
         //核销提收付
         string SQL_UPDATE_FEE = " UPDATE ch_fee SET ch_fee.SETTLEMENT = ch_fee.SETTLEMENT+@settlement,ch_fee.FEESTATUS = C.FEESTATUS,ch_fee.CHEQUENUM = @cheque_num "
                               + " FROM   (SELECT A.GID,CASE WHEN B.AMOUNT < A.AMOUNT THEN CASE WHEN B.AMOUNT+A.SETTLEMENT = A.AMOUNT THEN 9 ELSE 8 END "
-                              + "                                                   ELSE  CASE WHEN B.AMOUNT = A.AMOUNT THEN 9 END "
+                              + "                                                   ELSE  CASE WHEN B.AMOUNT = A.AMOUNT OR B.AMOUNT+A.SETTLEMENT = A.AMOUNT THEN 9 ELSE 8 END "
                               + "                                                   END as FEESTATUS FROM ch_fee as A INNER JOIN ch_fee_do as B ON A.GID = B.FEEID WHERE B.GID = @gid) as C " 
                               + " WHERE C.GID = ch_fee.GID ";
         //更新发票
