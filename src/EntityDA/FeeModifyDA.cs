@@ -73,7 +73,7 @@ namespace CalbeRo.EntityDA
         private const String SQL_SELECT_FEE_MODIFY_BY_FEEID = "SELECT GID, TYPE, APPLYTYPE, REASON,FEEID,BSNO, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, " +
                  "QUANTITY, AMOUNT, CURRENCY,FRT,COMMISSIONRATE,EXCHANGERATE, ISADVANCEDPAY,AUDITUSER,AUDITTIME, " +
                  "APPLYUSER, APPLYTIME, APPLYSTATUS,REMARK  " +
-                 "FROM ch_fee_modify WHERE FEEID = @fee_id AND APPLYSTATUS = @apply_status";
+                 "FROM ch_fee_modify WHERE FEEID = @fee_id AND APPLYSTATUS = @apply_status ORDER BY APPLYTIME DESC";
 
         private const String SQL_SELECT_FEE_MODIFY_BY_FEEID_EXIST = "SELECT GID, TYPE, APPLYTYPE, REASON,FEEID,BSNO, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, " +
                  "QUANTITY, AMOUNT, CURRENCY,FRT,COMMISSIONRATE,EXCHANGERATE, ISADVANCEDPAY,AUDITUSER,AUDITTIME, " +
@@ -88,6 +88,8 @@ namespace CalbeRo.EntityDA
         private const String SQL_UPDATE_FEE_STATUS = "UPDATE ch_fee SET FEESTATUS = @fee_status WHERE GID = @fee_id";
 
         private const String SQL_UPDATE_FEE_MODIFY_STATUS = "UPDATE ch_fee_modify SET APPLYSTATUS = @apply_status,AUDITUSER = @audit_user,AUDITTIME = GETDATE() WHERE FEEID = @fee_id AND APPLYSTATUS = @previous_status";
+
+        private const String SQL_UPDATE_FEE_MODIFY_PENDING_STATUS = "UPDATE ch_fee_modify SET APPLYSTATUS = @apply_status,AUDITUSER = @audit_user,AUDITTIME = GETDATE() WHERE FEEID = @fee_id AND APPLYSTATUS = @previous_status AND AUDITTIME IS NULL";
 
         private const String SQL_DELETE_FEE = "DELETE FROM ch_fee WHERE GID = @fee_id";
 
@@ -460,7 +462,7 @@ namespace CalbeRo.EntityDA
                         parmtApplyModify[18].Value = entity.ApplyStatus;
                         parmtApplyModify[19].Value = entity.Remark;
 
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text,
                         SQL_INSERT_FEE_MODIFY, parmtApplyModify);
                     }
 
@@ -471,7 +473,7 @@ namespace CalbeRo.EntityDA
                     parmtFeeModify[0].Value = 3;
                     parmtFeeModify[1].Value = tempFeeModifyEntities[0].FeeID;
 
-                    SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
+                    SqlHelper.ExecuteNonQuery(trans, CommandType.Text,
                         SQL_UPDATE_FEE_STATUS, parmtFeeModify);
 
                     trans.Commit();
@@ -613,7 +615,7 @@ namespace CalbeRo.EntityDA
                     parmtFeeModifys[3].Value = strAuditUser;
 
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
-                        SQL_UPDATE_FEE_MODIFY_STATUS, parmtFeeModifys);
+                        SQL_UPDATE_FEE_MODIFY_PENDING_STATUS, parmtFeeModifys);
 
                     SqlParameter[] parmtFeeModifyss = {
 				        new SqlParameter(PARM_FEE_STATUS, SqlDbType.Int),
@@ -736,7 +738,7 @@ namespace CalbeRo.EntityDA
                     parmtFeeModifys[3].Value = tempAuditUserID;
 
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
-                        SQL_UPDATE_FEE_MODIFY_STATUS, parmtFeeModifys);
+                        SQL_UPDATE_FEE_MODIFY_PENDING_STATUS, parmtFeeModifys);
 
                     FeeModifyDA feeModifyDA = new FeeModifyDA();
                     IList<FeeModifyEntity> feeModifyEntities = feeModifyDA.GetFeeModifyByFeeID(tempFeeID, 2);
@@ -744,7 +746,7 @@ namespace CalbeRo.EntityDA
                     string updateSql = string.Empty;
                     SqlParameter[] updateParms = null;
 
-                    if (feeModifyEntities.Count == 2)
+                    if (feeModifyEntities.Count >= 2)
                     {
                         foreach (FeeModifyEntity entity in feeModifyEntities)
                         {
