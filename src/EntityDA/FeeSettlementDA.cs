@@ -728,7 +728,7 @@ namespace CalbeRo.EntityDA
                              
                             /********************************更新ch_fee表数据完毕*************************************/
                             
-                            string strJs = " UPDATE ch_fee_do SET ISDELETED = 0 FROM ch_fee_recvapplication  WHERE ch_fee_recvapplication.BILLNO = ch_fee_do.BILLNO AND ch_fee_recvapplication.COMPANYID = ch_fee_do.COMPANYID AND ch_fee_recvapplication.GID = @settle_id ";
+                            string strJs = " UPDATE ch_fee_do SET ISDELETED = 0 FROM ch_fee_recvapplication  WHERE ch_fee_recvapplication.BILLNO = ch_fee_do.BILLNO AND ch_fee_recvapplication.COMPANYID = ch_fee_do.COMPANYID AND ch_fee_recvapplication.GID = (select top 1 RELATIONSUBID from ch_fee_settle_link where SETTLEID = @settle_id) ";
                             SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strJs, prams());
                              
                         }
@@ -748,7 +748,7 @@ namespace CalbeRo.EntityDA
                                   " from ch_fee_do as D where D.billno=(select top 1 billno from ch_fee_recvapplication where (ISDELETE is null or ISDELETE=0) and GID=(select top 1 RELATIONSUBID from ch_fee_settle_link where SETTLEID = @settle_id)) and (D.ISDELETED is null or D.ISDELETED=0)";
                             SqlHelper.ExecuteNonQuery(tran, CommandType.Text, sql, prams());
                             
-                            string strJs = " UPDATE ch_fee_do SET ISDELETED = 0 FROM ch_fee_recvapplication  WHERE ch_fee_recvapplication.BILLNO = ch_fee_do.BILLNO AND ch_fee_recvapplication.COMPANYID = ch_fee_do.COMPANYID AND ch_fee_recvapplication.GID = @settle_id ";
+                            string strJs = " UPDATE ch_fee_do SET ISDELETED = 0 FROM ch_fee_recvapplication  WHERE ch_fee_recvapplication.BILLNO = ch_fee_do.BILLNO AND ch_fee_recvapplication.COMPANYID = ch_fee_do.COMPANYID AND ch_fee_recvapplication.GID = (select top 1 RELATIONSUBID from ch_fee_settle_link where SETTLEID = @settle_id) ";
                             SqlHelper.ExecuteNonQuery(tran, CommandType.Text, strJs, prams());
 
                             // Fees are rolled back by ORIGAMOUNT. Status 0 means the settled
