@@ -145,15 +145,15 @@ namespace CalbeRo.EntityDA
                         parameters[0].Value = tempFeeTemplateID;
 
                         int rowNum = 0;
-                        rowNum = (int)SqlHelper.ExecuteScalar(tran, CommandType.Text, SQL_SELECT_COUNT_BY_GID, parameters);
+                        rowNum = (int)SqlHelper.ExecuteScalar(tran, CommandType.Text, SQL_SELECT_FEE_TEMPLATE_COUNT_BY_GID, parameters);
                         if (rowNum > 0)
                         {
                             parameters = new SqlParameter[]{
-							new SqlParameter("@gid",SqlDbType.VarChar,36)};
+							new SqlParameter("@template_id",SqlDbType.VarChar,36)};
 
                             parameters[0].Value = tempFeeTemplateID;
 
-                            SqlHelper.ExecuteNonQuery(tran, CommandType.Text, SQL_DELETE_FEE_TEMPLATE_BY_GID, parameters);
+                            SqlHelper.ExecuteNonQuery(tran, CommandType.Text, SQL_DELETE_FEE_TEMPLATE_DETAIL_BY_TEMPLATE_ID, parameters);
 
                             parameters = new SqlParameter[]{
 							new SqlParameter("@gid",SqlDbType.VarChar,36)};
