@@ -479,7 +479,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+                        new SqlCommand(strSql, mytrans.Connection, mytrans).ExecuteNonQuery();
                     }
 
                     mytrans.Commit();
@@ -513,7 +513,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql);
+                        new SqlCommand(strSql, mytrans.Connection, mytrans).ExecuteNonQuery();
                     }
 
                     mytrans.Commit();
