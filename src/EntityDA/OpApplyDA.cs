@@ -248,7 +248,7 @@ namespace CalbeRo.EntityDA
                 try
                 {
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql.ToString(), parameters);
-                    string sqlstr = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('删除信息表','删除操作','删除委托编号为“" + model.CUSTNO.ToString().Trim().Replace("'", "''") + "”的报关及货转信息','" + model.MODIFIEDUSER.ToString().Trim().Replace("'", "''") + "')";
+                    string sqlstr = "insert into sys_log(NAME,LOGTYPE,LOGCONTENT,CREATEUSER) values('删除信息表','删除操作','删除委托编号为“" + model.CUSTNO.ToString().Trim().Replace("'", "''") + "”的报关及货转信息','" + strUserID.ToString().Trim().Replace("'", "''") + "')";
                     SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sqlstr, null);
                     retVal = 1;
 
