@@ -100,6 +100,30 @@ namespace CalbeRo.EntityDA
                         {
                             infoEntity.EXPRESSNO = dataReader.GetString(13);
                         }
+                        if (!dataReader.IsDBNull(14))
+                        {
+                            infoEntity.ISADD = dataReader.GetBoolean(14);
+                        }
+                        if (!dataReader.IsDBNull(15))
+                        {
+                            infoEntity.PUTSINGLETIME = dataReader.GetDateTime(15);
+                        }
+                        if (!dataReader.IsDBNull(16))
+                        {
+                            infoEntity.PUTSINGLE = dataReader.GetString(16);
+                        }
+                        if (!dataReader.IsDBNull(17))
+                        {
+                            infoEntity.PAYTIME = dataReader.GetDateTime(17);
+                        }
+                        if (!dataReader.IsDBNull(18))
+                        {
+                            infoEntity.PAYRMB = dataReader.GetDecimal(18);
+                        }
+                        if (!dataReader.IsDBNull(19))
+                        {
+                            infoEntity.PAYUSD = dataReader.GetDecimal(19);
+                        }
                         infoIList.Add(infoEntity);
 
                     }
@@ -950,7 +974,7 @@ namespace CalbeRo.EntityDA
                     for (int j = 0; j < sqlList.Count; j++)
                     {
                         string sql = sqlList[j].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, sql);
                     }
                     trans.Commit();
                     flag = 1;
@@ -983,7 +1007,7 @@ namespace CalbeRo.EntityDA
                     for (int j = 0; j < sqlList.Count; j++)
                     {
                         string sql = sqlList[j].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, sql);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, sql);
                     }
                     trans.Commit();
                     flag = 1;
