@@ -239,7 +239,7 @@ namespace CalbeRo.EntityDA
             }
             return result;
         }
-        private string strSqlUpdateInfo = "update [op_zenmerio_truck] set TRUCKER=@TRUCKER,TRUCKNO=@TRUCKNO,{0}TRUCKDATE=@TRUCKDATE where GID=@GID";
+        private string strSqlUpdateInfo = "update [op_zenmerio_truck] set {0}TRUCKER=@TRUCKER,TRUCKNO=@TRUCKNO where GID=@GID";
         /// <summary>
         /// 修改整柜车队实体信息
         /// </summary>
@@ -320,7 +320,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strTemSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strTemSql, null);
+                        SqlHelper.ExecuteNonQuery(tx, CommandType.Text, strTemSql, null);
                     }
                     tx.Commit();
                     result = 1;
@@ -359,7 +359,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strTemSql = sqlList[i].ToString();
-                        result = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strTemSql, null);
+                        result = SqlHelper.ExecuteNonQuery(tx, CommandType.Text, strTemSql, null);
                     }
                     tx.Commit();
                     result = 1;
