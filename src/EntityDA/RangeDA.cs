@@ -56,6 +56,24 @@ namespace CalbeRo.EntityDA
             return "";
         }
 
+        private string GetStrSQLAll(string strfield, string strSQL, SqlParameter[] parms)
+        {
+            DataTable dt = OpenDataSet(strSQL, parms).Tables[0];
+            foreach (SqlParameter parm in parms)
+            {
+                string strValue = parm.Value.ToString().TrimEnd();
+                if (strValue == "") { continue; }
+                bool booFound = false;
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if (string.Equals(dr[strfield].ToString().TrimEnd(), strValue, StringComparison.OrdinalIgnoreCase)) { booFound = true; break; }
+                }
+                if (!booFound) { return ""; }
+            }
+            if (dt.Rows.Count > 0) { return dt.Rows[0][strfield].ToString(); }
+            return "";
+        }
+
         private static SqlParameter[] GetGIDParameter(string strGID)
         {
             return new SqlParameter[] { new SqlParameter("@GID", strGID.Trim()) };
@@ -268,7 +286,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))", parms);
+                strSQL = GetStrSQLAll("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))", parms);
             }
             return strSQL;
         }
@@ -301,7 +319,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or DOC like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%'))", parms);
+                strSQL = GetStrSQLAll("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or DOC like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%'))", parms);
             }
             return strSQL;
         }
@@ -332,7 +350,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or DOC like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')", parms);
+                strSQL = GetStrSQLAll("ORDNO", "select ORDNO FROM crm_seaeorder where ORDNO in (" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or DOC like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')", parms);
             }
             return strSQL;
         }
@@ -807,7 +825,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))", parms);
+                strSQL = GetStrSQLAll("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))", parms);
             }
             return strSQL;
         }
@@ -834,7 +852,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')) ", parms);
+                strSQL = GetStrSQLAll("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')) ", parms);
             }
             return strSQL;
         }
@@ -859,7 +877,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')", parms);
+                strSQL = GetStrSQLAll("BSNO", "select BSNO FROM op_zenmerio where BSNO in(" + strParamNames + ") and INPUTBY in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (SALE like '%" + strTemp2 + "%' or OP like '%" + strTemp2 + "%' or CUSTSERVICE like '%" + strTemp2 + "%')", parms);
             }
             return strSQL;
         }
@@ -1013,7 +1031,7 @@ namespace CalbeRo.EntityDA
             string strTemp = GetCORPID(strUserID.Trim());
             if (strGID != "")
             {
-                strSQL = GetStrSQL("GID", "select GID FROM crm_info_client where GID=@GID", GetGIDParameter(strGID));
+                strSQL = GetStrSQL("GID", "select GID FROM crm_info_client where GID=@GID and (CORPID='" + strTemp + "' or gid in(select clientid from info_client_share where ISSHARE=1 and companyid='" + strTemp + "'))", GetGIDParameter(strGID));
             }
             return strSQL;
         }
@@ -1063,7 +1081,7 @@ namespace CalbeRo.EntityDA
             string strTemp = GetCORPID(strUserID.Trim());
             if (strGID != "")
             {
-                strSQL = GetStrSQL("GID", "select GID FROM crm_info_client_visit where GID=@GID", GetGIDParameter(strGID));
+                strSQL = GetStrSQL("GID", "select GID FROM crm_info_client_visit where GID=@GID and CLIENTGID in(select GID FROM crm_info_client where CORPID='" + strTemp + "' or gid in(select clientid from info_client_share where ISSHARE=1 and companyid='" + strTemp + "'))", GetGIDParameter(strGID));
             }
             return strSQL;
         }
@@ -1115,7 +1133,7 @@ namespace CalbeRo.EntityDA
             string strTemp = GetSHOWNAME(strUserID.Trim());
             if (strGID != "")
             {
-                strSQL = GetStrSQL("GID", "select top 1 GID FROM crm_info_faq where GID=@GID", GetGIDParameter(strGID));
+                strSQL = GetStrSQL("GID", "select top 1 GID FROM crm_info_faq where GID=@GID and CLIENTGID in(select GID FROM crm_info_client where CORPID='" + strTemp1 + "' or gid in(select clientid from info_client_share where ISSHARE=1 and companyid='" + strTemp1 + "'))", GetGIDParameter(strGID));
             }
             return strSQL;
         }
@@ -1165,7 +1183,7 @@ namespace CalbeRo.EntityDA
             string strTemp = GetCORPID(strUserID.Trim());
             if (strGID != "")
             {
-                strSQL = GetStrSQL("GID", "select GID FROM crm_quotation where GID=@GID", GetGIDParameter(strGID));
+                strSQL = GetStrSQL("GID", "select GID FROM crm_quotation where GID=@GID and CORPID='" + strTemp + "'", GetGIDParameter(strGID));
             }
             return strSQL;
         }
@@ -1305,7 +1323,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp1 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))";
-                strSQL = GetStrSQL("GID", strTemp1, parms);
+                strSQL = GetStrSQLAll("GID", strTemp1, parms);
             }
             return strSQL;
         }
@@ -1324,7 +1342,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp3 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or CREATEUSER like '%" + strTemp2 + "%')";
-                strSQL = GetStrSQL("GID", strTemp3, parms);
+                strSQL = GetStrSQLAll("GID", strTemp3, parms);
             }
             return strSQL;
         }
@@ -1342,7 +1360,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp2 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and CREATEUSER like '%" + strTemp1 + "%'";
-                strSQL = GetStrSQL("GID", strTemp2, parms);
+                strSQL = GetStrSQLAll("GID", strTemp2, parms);
             }
             return strSQL;
         }
@@ -1359,7 +1377,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp1 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "'))";
-                strSQL = GetStrSQL("GID", strTemp1, parms);
+                strSQL = GetStrSQLAll("GID", strTemp1, parms);
             }
             return strSQL;
         }
@@ -1378,7 +1396,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp3 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and (CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strTemp1 + "')) or CREATEUSER like '%" + strTemp2 + "%')";
-                strSQL = GetStrSQL("GID", strTemp3, parms);
+                strSQL = GetStrSQLAll("GID", strTemp3, parms);
             }
             return strSQL;
         }
@@ -1396,7 +1414,7 @@ namespace CalbeRo.EntityDA
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
                 string strTemp2 = "select GID FROM (SELECT GID,WMSOP as CREATEUSER FROM wms UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_out.CREATEUSER) FROM wms_out UNION SELECT GID,CREATEUSER=(select top 1 SHOWNAME from [user] where GID=wms_fee.CREATEUSER) FROM wms_fee) as w where GID in (" + strParamNames + ") and CREATEUSER in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strTemp + "')) and CREATEUSER like '%" + strTemp1 + "%'";
-                strSQL = GetStrSQL("GID", strTemp2, parms);
+                strSQL = GetStrSQLAll("GID", strTemp2, parms);
             }
             return strSQL;
         }
@@ -1422,7 +1440,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms where gid in(" + strParamNames + ") and (WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strCompanyID + "')) or CORPID='" + strCompanyID + "')", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms where gid in(" + strParamNames + ") and (WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strCompanyID + "')) or CORPID='" + strCompanyID + "')", parms);
             }
             return strSQL;
         }
@@ -1448,7 +1466,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms where gid in(" + strParamNames + ") and (WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strDeptName + "' and COMPANYNAME='"+strTemp+"')) or WMSOP like '%" + strShowName + "%') ", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms where gid in(" + strParamNames + ") and (WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_baseinfo where DEPTNAME='" + strDeptName + "' and COMPANYNAME='"+strTemp+"')) or WMSOP like '%" + strShowName + "%') ", parms);
             }
             return strSQL;
         }
@@ -1470,7 +1488,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms where gid in(" + strParamNames + ") and WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strCompanyID + "')) and (WMSOP like '%" + strShowName + "%')", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms where gid in(" + strParamNames + ") and WMSOP in (select SHOWNAME from [user] where GID in (select USERID from user_company where COMPANYID='" + strCompanyID + "')) and (WMSOP like '%" + strShowName + "%')", parms);
             }
             return strSQL;
         }
@@ -1496,7 +1514,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and (CREATEUSER in (select USERID from user_company where COMPANYID='" + strCompanyID + "') or CORPID='" + strCompanyID + "')", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and (CREATEUSER in (select USERID from user_company where COMPANYID='" + strCompanyID + "') or CORPID='" + strCompanyID + "')", parms);
             }
             return strSQL;
         }
@@ -1522,7 +1540,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and (CREATEUSER in (select USERID from user_baseinfo where DEPTNAME='" + strDeptName + "' and COMPANYNAME='"+strTemp+"') or CREATEUSER like '%" + strUserID + "%') ", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and (CREATEUSER in (select USERID from user_baseinfo where DEPTNAME='" + strDeptName + "' and COMPANYNAME='"+strTemp+"') or CREATEUSER like '%" + strUserID + "%') ", parms);
             }
             return strSQL;
         }
@@ -1544,7 +1562,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and CREATEUSER in (select USERID from user_company where COMPANYID='" + strCompanyID + "') and (CREATEUSER like '%" + strUserID + "%')", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM wms_out where gid in(" + strParamNames + ") and CREATEUSER in (select USERID from user_company where COMPANYID='" + strCompanyID + "') and (CREATEUSER like '%" + strUserID + "%')", parms);
             }
             return strSQL;
         }
@@ -1586,7 +1604,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "'", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "'", parms);
             }
             return strSQL;
         }
@@ -1605,7 +1623,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "' and ( CREATEUSER in (select gid from [user] where gid in (select userid from [user_baseinfo] where deptname='" + strDeptName.Trim() + "')) or CREATEUSER='" + strUserID.Trim() + "')", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "' and ( CREATEUSER in (select gid from [user] where gid in (select userid from [user_baseinfo] where deptname='" + strDeptName.Trim() + "')) or CREATEUSER='" + strUserID.Trim() + "')", parms);
             }
             return strSQL;
         }
@@ -1624,7 +1642,7 @@ namespace CalbeRo.EntityDA
             {
                 string strParamNames;
                 SqlParameter[] parms = GetGIDParameters(strGID, out strParamNames);
-                strSQL = GetStrSQL("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "' and CREATEUSER='" + strUserID.Trim() + "'", parms);
+                strSQL = GetStrSQLAll("gid", "select gid FROM code_fee_template where gid in(" + strParamNames + ") and CORPID='" + strCompanyID.Trim() + "' and CREATEUSER='" + strUserID.Trim() + "'", parms);
             }
             return strSQL;
         }
