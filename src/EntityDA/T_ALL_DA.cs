@@ -459,7 +459,7 @@ namespace CalbeRo.EntityDA
             }
             else
             {
-                sql = "select * from code_disport where PORT like '" + strSel + "%' order by PORT";
+                sql = "select * from code_disport where PORT like '" + strSel.Replace("'", "''") + "%' order by PORT";
             }
             DataSet BsstatusResult = SqlHelper.OpenSqlDataSet(SqlHelper.ConnectionStringLocalTransaction, sql);
             try
@@ -2011,7 +2011,7 @@ namespace CalbeRo.EntityDA
                 return strError;
             }
 
-            myArray = "update op_letter_truck set TRUCK='" + hd_comboTRUCK + "',CTNS='" + tbCTNS + "',YARD='" + hd_comboYARD + "',YARDATTN='" + tbYARDATTN + "',YARDTEL='" + tbYARDTEL + "',FACTRYATTN='" + tbFACTRYATTN + "',FACTRYTEL='" + tbFACTRYTEL + "',FACTRYADDR='" + tbFACTRYADDR + "',FACTRYTIME='" + tbFACTRYTIME + "',RETURNYARD='" + hd_comboRETURNYARD + "',RETURNATTN='" + tbRETURNATTN + "',RETURNTEL='" + tbRETURNTEL + "'{0},PAYTYPE='" + tbPAYTYPE + "',REMARK='" + tbREMARK + "'{1}";
+            myArray = "update op_letter_truck set TRUCK='" + hd_comboTRUCK + "',CTNS='" + tbCTNS + "',YARD='" + hd_comboYARD + "',YARDATTN='" + tbYARDATTN + "',YARDTEL='" + tbYARDTEL + "',FACTRYATTN='" + tbFACTRYATTN + "',FACTRYTEL='" + tbFACTRYTEL + "',FACTRYADDR='" + tbFACTRYADDR + "',FACTRYTIME='" + tbFACTRYTIME + "',RETURNYARD='" + hd_comboRETURNYARD + "',RETURNATTN='" + tbRETURNATTN + "',RETURNTEL='" + tbRETURNTEL + "'{0},PAYTYPE='" + tbPAYTYPE + "',REMARK='" + tbREMARK + "'{1} where LE_ID='" + strLEID + "'";
             if (tbTRUCKFEE.Trim() == "")
             {
                 tbTRUCKFEE = ",TRUCKFEE=0";
@@ -3025,6 +3025,15 @@ namespace CalbeRo.EntityDA
         public string GetClientSignInInsert(string tbLOGINNAME, string tbLOGINPASSWORD, string tbDESCRIPTION, string tbEMAIL, string tbTEL, string tbADDR, string tbMSN, string tbQQ, string tbSALE)
         {
             string strError = "";
+            tbLOGINNAME = tbLOGINNAME.Replace("'", "''");
+            tbLOGINPASSWORD = tbLOGINPASSWORD.Replace("'", "''");
+            tbDESCRIPTION = tbDESCRIPTION.Replace("'", "''");
+            tbEMAIL = tbEMAIL.Replace("'", "''");
+            tbTEL = tbTEL.Replace("'", "''");
+            tbADDR = tbADDR.Replace("'", "''");
+            tbMSN = tbMSN.Replace("'", "''");
+            tbQQ = tbQQ.Replace("'", "''");
+            tbSALE = tbSALE.Replace("'", "''");
             DataSet companyResult = GetAllSQL("select * from eb_custreg where loginname='" + tbLOGINNAME + "' and ISAUDIT=0");
             if (companyResult != null)
             {
@@ -3052,6 +3061,15 @@ namespace CalbeRo.EntityDA
         public string GetClientSignInUpdate(string strGid, string hdCLIENTGID, string tbLOGINNAME, string tbLOGINPASSWORD, string tbDESCRIPTION, string tbEMAIL, string tbTEL, string tbADDR, string tbMSN, string tbQQ, string tbSALE)
         {
             string strError = "";
+            tbLOGINNAME = tbLOGINNAME.Replace("'", "''");
+            tbLOGINPASSWORD = tbLOGINPASSWORD.Replace("'", "''");
+            tbDESCRIPTION = tbDESCRIPTION.Replace("'", "''");
+            tbEMAIL = tbEMAIL.Replace("'", "''");
+            tbTEL = tbTEL.Replace("'", "''");
+            tbADDR = tbADDR.Replace("'", "''");
+            tbMSN = tbMSN.Replace("'", "''");
+            tbQQ = tbQQ.Replace("'", "''");
+            tbSALE = tbSALE.Replace("'", "''");
             string myArray = "update eb_custreg set LOGINNAME='" + tbLOGINNAME + "',LOGINPASSWORD='" + tbLOGINPASSWORD + "',DESCRIPTION='" + tbDESCRIPTION + "',EMAIL='" + tbEMAIL + "',TEL='" + tbTEL + "',ADDR='" + tbADDR + "',MSN='" + tbMSN + "',QQ='" + tbQQ + "',SALE='" + tbSALE + "',MODIFIEDUSER='" + tbLOGINNAME + "',MODIFIEDTIME=getdate() where Gid='" + strGid + "' and CLIENTGID='" + hdCLIENTGID + "'";
             bool sqlResult = SqlHelper.ExecuteSqlCommand(SqlHelper.ConnectionStringLocalTransaction, myArray);
             if (!sqlResult)
@@ -3939,7 +3957,7 @@ namespace CalbeRo.EntityDA
                 else sD += "0";
             }
             //小于最小精度的值按0处理
-            dl = (dl < decimal.Parse(sD)) ? 0 : dl;
+            dl = (Math.Abs(dl) < decimal.Parse(sD)) ? 0 : dl;
             dl = (dl == 0) ? 0 : decimal.Parse(dl.ToString(sV));
             return dl;
         }
