@@ -71,6 +71,12 @@ namespace CalbeRo.EntityDA
                "SELECT GID, ACTIONID, USERID, CREATEUSER, CREATETIME, MODIFIEDUSER, MODIFIEDTIME FROM user_action WHERE USERID = @user_id";
 
         /// <summary>
+        /// 仅根据权限ID获取用户权限SQL
+        /// </summary>
+        private const string SQL_SELECT_USER_ACTION_BY_ACTION_ID_ONLY =
+               "SELECT GID, ACTIONID, USERID, CREATEUSER, CREATETIME, MODIFIEDUSER, MODIFIEDTIME FROM user_action WHERE ACTIONID = @action_id";
+
+        /// <summary>
         /// 根据用户ID,模块ID获取用户权限
         /// </summary>
         private const string SQL_SELECT_USER_ACTION_BY_USERID_AND_MODULEID =
@@ -165,13 +171,13 @@ namespace CalbeRo.EntityDA
         /// <returns>用户权限实体</returns>
         public UserActionEntity GetUserActionByActionID(string tempActionGID)
         {
-            SqlParameter parmUserActionGID = new SqlParameter(PARM_USER_ACTION_GID, SqlDbType.VarChar, 36);
+            SqlParameter parmUserActionGID = new SqlParameter(PARM_USER_ACTION_ACTION_ID, SqlDbType.VarChar, 36);
             parmUserActionGID.Value = tempActionGID;
 
             UserActionEntity entity = null;
 
             using (SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.ConnectionStringLocalTransaction,
-                                           CommandType.Text, SQL_SELECT_USER_ACTION_BY_ACTION_ID, parmUserActionGID))
+                                           CommandType.Text, SQL_SELECT_USER_ACTION_BY_ACTION_ID_ONLY, parmUserActionGID))
             {
                 try
                 {
