@@ -240,14 +240,14 @@ namespace CalbeRo.EntityDA
         {
             Boolean res = false;
             SqlCommand comm = new SqlCommand();
-            // Each value is declared as VarChar of length 36, so SqlClient sends at most 36
-            // characters. A longer AttributeValue is cut to 36 before it reaches the database.
+            // The id values are declared as VarChar of length 36. The AttributeValue size is
+            // taken from the value itself, so it is sent whole.
             SqlParameter[] parms = new SqlParameter[] 
                         {
                             new SqlParameter(PARM_REF_GID, SqlDbType.VarChar,36),
                             new SqlParameter(PARM_REF_USERID,SqlDbType.VarChar,36),
                             new SqlParameter(PARM_REF_ATTRIBUTEID,SqlDbType.VarChar,36),
-                            new SqlParameter(PARM_REF_ATTRIBUTEVALUE,SqlDbType.VarChar,36)
+                            new SqlParameter(PARM_REF_ATTRIBUTEVALUE,SqlDbType.VarChar)
                         };
             // One connection is opened for the whole list, and each INSERT runs on its own without
             // a transaction. If a later row throws, the rows already inserted stay in the table.
@@ -294,14 +294,14 @@ namespace CalbeRo.EntityDA
         {
             Boolean res = false;
             SqlCommand comm = new SqlCommand();
-            // This has the same 36-character declared size as the insert, including for the
-            // attribute value.
+            // This has the same declared sizes as the insert, with the attribute value size
+            // taken from the value itself.
             SqlParameter[] parms = new SqlParameter[] 
                         {
                             new SqlParameter(PARM_REF_GID, SqlDbType.VarChar,36),
                             new SqlParameter(PARM_REF_USERID,SqlDbType.VarChar,36),
                             new SqlParameter(PARM_REF_ATTRIBUTEID,SqlDbType.VarChar,36),
-                            new SqlParameter(PARM_REF_ATTRIBUTEVALUE,SqlDbType.VarChar,36)
+                            new SqlParameter(PARM_REF_ATTRIBUTEVALUE,SqlDbType.VarChar)
                         };
             // Each UPDATE is its own statement on the shared connection. Rows updated before a
             // failure keep their new values.
