@@ -92,11 +92,11 @@ namespace CalbeRo.EntityDA
         /// <summary>
         /// 用户详细信息表UserBaseInfo操作
         /// </summary>
-        private const string SQL_SELECT_BASEINFO = " SELECT GID,USERID,OFFICEPHONE,HOMEPHONE,MOBILE,FAX,EMAIL1,EMAIL2,HOMEADDRESS,REMARK,CREATEUSER,CREATETIME, MODIFIEDUSER,MODIFIEDTIME,EMERGUSER,EMERGPHONE,EMERGEMAIL,POSTCODE,COMPANYNAME,DEPTNAME,QQ,MSN,SIGNATURE,FINANCESOFTCODE,IMAGEURL,SIGNATUREURL FROM user_baseinfo WHERE user_id = @userid";
+        private const string SQL_SELECT_BASEINFO = " SELECT GID,OFFICEPHONE,HOMEPHONE,MOBILE,FAX,EMAIL1,EMAIL2,HOMEADDRESS,REMARK,CREATEUSER,CREATETIME, MODIFIEDUSER,MODIFIEDTIME,POSTCODE,COMPANYNAME,DEPTNAME,QQ,MSN,SIGNATURE,FINANCESOFTCODE,IMAGEURL,SIGNATUREURL FROM user_baseinfo WHERE USERID = @userid";
         /// <summary>
         /// SQL语句 获得所有用户
         /// </summary>
-        private const string SQL_SELECT_USERS_ALL = " SELECT GID,USERNAME,CODENAME,PASSWORD,SHOWNAME,CREATEUSER,MODIFIEDUSER,MODIFIEDTIME,ISDELETED,ISDIABLE FROM [user] where ISDELETED=0";
+        private const string SQL_SELECT_USERS_ALL = " SELECT GID,USERNAME,CODENAME,PASSWORD,SHOWNAME,ENROLLTIME,CREATEUSER,MODIFIEDUSER,MODIFIEDTIME,ISDELETED,ISDISABLE FROM [user] where ISDELETED=0";
         /// <summary>
         /// SQL语句 增加User
         /// </summary>
@@ -375,8 +375,7 @@ namespace CalbeRo.EntityDA
                 //如果存在数据 直接调用更新的操作
                 if (isUserDeleted)
                 {
-                    UpdateUserInfo(tempUserEntity);
-                    return 1;
+                    return UpdateUserInfo(tempUserEntity);
                 }
                 else
                 {
@@ -432,12 +431,12 @@ namespace CalbeRo.EntityDA
             string str2 = "";
             if (tempBaseEntity.SIGNATURE != null && !tempBaseEntity.SIGNATURE.ToString().Trim().Equals(""))
             {
-                str1 = ",'" + tempBaseEntity.SIGNATURE.ToString() + "'";
+                str1 = ",0x" + BitConverter.ToString(tempBaseEntity.SIGNATURE).Replace("-", "");
                 str2 = ",SIGNATURE";
 
             }
 
-            SQL_INSERT_BASEINFO = string.Format(SQL_INSERT_BASEINFO, str2, str1);
+            string sqlInsertBaseInfo = string.Format(SQL_INSERT_BASEINFO, str2, str1);
             //USER START TRANSACTION
             using (SqlTransaction objTran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
@@ -449,7 +448,7 @@ namespace CalbeRo.EntityDA
                     if (result1 > 0)
                     {
                         //insert data into base table with the ok flag of instering user table otherwise nothing will be done
-                        int result2 = SqlHelper.ExecuteNonQuery(objTran, CommandType.Text, SQL_INSERT_BASEINFO, baseparms);
+                        int result2 = SqlHelper.ExecuteNonQuery(objTran, CommandType.Text, sqlInsertBaseInfo, baseparms);
 
                         if (result2 > 0)
                         {
@@ -560,7 +559,7 @@ namespace CalbeRo.EntityDA
                 str1 = ",SIGNATURE='" + tempBaseEntity.SIGNATURE.ToString() + "'";
             }
 
-            SQL_UPDATE_BASEINFO = string.Format(SQL_UPDATE_BASEINFO, str1);
+            string sqlUpdateBaseInfo = string.Format(SQL_UPDATE_BASEINFO, str1);
 
             using (SqlTransaction objTran = SqlHelper.BeginTransaction(SqlHelper.ConnectionStringLocalTransaction))
             {
@@ -573,7 +572,7 @@ namespace CalbeRo.EntityDA
                     if (result1 > 0)
                     {
                         //update data into base table with the ok flag of instering user table otherwise nothing will be done
-                        int result2 = SqlHelper.ExecuteNonQuery(objTran, CommandType.Text, SQL_UPDATE_BASEINFO, baseparmsU);
+                        int result2 = SqlHelper.ExecuteNonQuery(objTran, CommandType.Text, sqlUpdateBaseInfo, baseparmsU);
                         if (result2 > 0)
                         {
                             //commit the command manully
@@ -1466,7 +1465,7 @@ namespace CalbeRo.EntityDA
 
             using (SqlConnection cn = new SqlConnection(SqlHelper.ConnectionStringLocalTransaction))
             {
-                string tempValue = (string)SqlHelper.ExecuteScalar(cn, CommandType.Text, SQL_SELECT_USER_DEPARTMENT_NAME_BY_USERID, parmUserID);
+                string tempValue = SqlHelper.ExecuteScalar(cn, CommandType.Text, SQL_SELECT_USER_DEPARTMENT_NAME_BY_USERID, parmUserID) as string;
                 if (tempValue != null)
                 {
                     result = tempValue;
