@@ -154,14 +154,14 @@ namespace CalbeRo.EntityDA
                  WebSqlHelper.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text,
                 SQL_SELECT_SETTING_BY_USER_ID, ParamSettingGID))
             {
-                // A user can own several settings rows, one per TYPE. Since the same entity is
-                // overwritten on each row, this returns a mix of the last row's non-null columns
-                // and earlier rows' values.
+                // A user can own several settings rows, one per TYPE. Each row starts a fresh
+                // entity, so this returns the last row read, without values from earlier rows.
                 tempUserSettingEntity = new UserSettingEntity();
                 try
                 {
                     while (reader.Read())
                     {
+                        tempUserSettingEntity = new UserSettingEntity();
                         if (!reader.IsDBNull(0))
                         {
                             tempUserSettingEntity.GID = reader.GetString(0);
@@ -328,18 +328,16 @@ namespace CalbeRo.EntityDA
                     // The index assignments below must follow the order GetParams builds the array
                     // in: gid, name, description, type, url, page, xml, user_id, create_user.
                     SqlParameter[] parameters = GetParams();
-                    // A null property value here is sent as no value at all, not as DBNull.
-                    // SqlClient then reports the parameter as not supplied, and that error becomes
-                    // -2.
-                    parameters[0].Value = tempUserSettingEntity.GID;
-                    parameters[1].Value = tempUserSettingEntity.Name;
-                    parameters[2].Value = tempUserSettingEntity.Description;
+                    // A null property value here is sent as DBNull.
+                    parameters[0].Value = (object)tempUserSettingEntity.GID ?? DBNull.Value;
+                    parameters[1].Value = (object)tempUserSettingEntity.Name ?? DBNull.Value;
+                    parameters[2].Value = (object)tempUserSettingEntity.Description ?? DBNull.Value;
                     parameters[3].Value = tempUserSettingEntity.Type;
-                    parameters[4].Value = tempUserSettingEntity.Url;
-                    parameters[5].Value = tempUserSettingEntity.Page;
-                    parameters[6].Value = tempUserSettingEntity.Xml;
-                    parameters[7].Value = tempUserSettingEntity.UserID;
-                    parameters[8].Value = tempUserSettingEntity.CreateUser;
+                    parameters[4].Value = (object)tempUserSettingEntity.Url ?? DBNull.Value;
+                    parameters[5].Value = (object)tempUserSettingEntity.Page ?? DBNull.Value;
+                    parameters[6].Value = (object)tempUserSettingEntity.Xml ?? DBNull.Value;
+                    parameters[7].Value = (object)tempUserSettingEntity.UserID ?? DBNull.Value;
+                    parameters[8].Value = (object)tempUserSettingEntity.CreateUser ?? DBNull.Value;
                     // CREATETIME is not in the INSERT column list, so it stays at the column
                     // default or NULL.
                     try
@@ -411,11 +409,10 @@ namespace CalbeRo.EntityDA
         /// <returns>SqlParameter数组</returns>
         private SqlParameter[] GetUpdateParams()
         {
-            // NVarChar with size 4000 is the largest fixed nvarchar length. Longer XML text is cut
-            // to that size when sent.
+            // NVarChar with size -1 maps to nvarchar(max), so long XML text is sent whole.
             SqlParameter[] toReturn =
             {
-                new SqlParameter(PARM_SETTING_XML,SqlDbType.NVarChar,4000),
+                new SqlParameter(PARM_SETTING_XML,SqlDbType.NVarChar,-1),
                 new SqlParameter(PARM_SETTING_MODIFIED_USER,SqlDbType.NVarChar,36),
                 new SqlParameter(PARM_SETTING_USER_ID,SqlDbType.NVarChar,36),
                 new SqlParameter(PARM_SETTING_TYPE,SqlDbType.Int)
@@ -429,8 +426,9 @@ namespace CalbeRo.EntityDA
         /// <returns>SqlParameter数组</returns>
         private SqlParameter[] GetParams()
         {
-            // The size limits here (36 for ids, 50 for name and description, 300 url, 100 page,
-            // 4000 xml) cap what is sent. A longer value is cut to that length when sent.
+            // The size limits here (36 for ids, 50 for name and description, 300 url, 100 page)
+            // cap what is sent. A longer value is cut to that length when sent. XML uses -1
+            // (nvarchar(max)) and is sent whole.
             SqlParameter[] toReturn =
             {
                 new SqlParameter(PARM_SETTING_GID,SqlDbType.NVarChar,36),
@@ -439,7 +437,7 @@ namespace CalbeRo.EntityDA
                 new SqlParameter(PARM_SETTING_TYPE,SqlDbType.Int),
                 new SqlParameter(PARM_SETTING_URL,SqlDbType.NVarChar,300),
                 new SqlParameter(PARM_SETTING_PAGE,SqlDbType.NVarChar,100),
-                new SqlParameter(PARM_SETTING_XML,SqlDbType.NVarChar,4000),
+                new SqlParameter(PARM_SETTING_XML,SqlDbType.NVarChar,-1),
                 new SqlParameter(PARM_SETTING_USER_ID,SqlDbType.NVarChar,36),
                 new SqlParameter(PARM_SETTING_CREATE_USER,SqlDbType.NVarChar,36)
             };
