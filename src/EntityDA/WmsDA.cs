@@ -565,15 +565,27 @@ namespace CalbeRo.EntityDA
             string strsqlb = "";
 
             strsqlb = "delete from ch_fee where BSNO in(@SEL)";
-            ExecuteWithSel(strsqlb, strSel);
+            if (!ExecuteWithSel(strsqlb, strSel))
+            {
+                strB = "费用表ch_fee删除操作出错！";
+                return strB;
+            }
 
             // 入库管理
             strsqlb = "delete from wms_in where ASSOCIATEDNO in(@SEL)";
-            ExecuteWithSel(strsqlb, strSel);
+            if (!ExecuteWithSel(strsqlb, strSel))
+            {
+                strB = "入库台帐表wms_in删除操作出错！";
+                return strB;
+            }
 
             // 费用明细
             strsqlb = "delete from wms_rate where BSNO in(@SEL)";
-            ExecuteWithSel(strsqlb, strSel);
+            if (!ExecuteWithSel(strsqlb, strSel))
+            {
+                strB = "费用明细表wms_rate删除操作出错！";
+                return strB;
+            }
 
             // 入库管理
             strsqlb = "delete from wms where GID in(@SEL)";
@@ -667,6 +679,10 @@ namespace CalbeRo.EntityDA
                     string strFee;
                     for (int i = 0; i < strsgids.Length; i++)
                     {
+                        if (Convert.ToInt32(SqlHelper.ExecuteScalar(myTrans, CommandType.Text, "SELECT COUNT(*) FROM ch_fee WHERE WMSOUTBSNO = @GID", new SqlParameter[] { new SqlParameter("@GID", strsgids[i].ToString().Trim()) })) > 0)
+                        {
+                            continue;
+                        }
                         #region 自动参数化变量
                         //公共
                         string p_Gid = "@gid";
