@@ -977,6 +977,11 @@ namespace CalbeRo.EntityDA
                         string str20 = "@enter_operator";
                         string str21 = "@WMSOUTBSNO";
                         string gidValue = strArray[i].ToString().Trim().Replace("'", "''");
+                        object objFeeCount = SqlHelper.ExecuteScalar(transaction, CommandType.Text, "SELECT COUNT(*) FROM ch_fee WHERE BSNO = '" + gidValue + "' AND WMSOUTBSNO = '" + gidValue + "'", null);
+                        if ((objFeeCount != null) && (Convert.ToInt32(objFeeCount) > 0))
+                        {
+                            continue;
+                        }
                         string strGOODSPACK = "SELECT CLIENTNAME FROM wms_in WHERE GID = '" + gidValue + "'";
                         object obj2 = SqlHelper.ExecuteScalar(transaction, CommandType.Text, strGOODSPACK, null);
                         if (obj2 == null)
