@@ -41,9 +41,9 @@ namespace CalbeRo.EntityDA
         private const String SQL_SELECT_WORKFLOW_BY_MODULEID = "SELECT GID, NAME, DESCRIPTION, MODULEID, TYPE, CREATEUSER, CREATETIME, MODIFIEDUSER, MODIFIEDTIME, STATE, SORT, ISDELETE FROM workflow WHERE MODULEID = @module_id";
         /// <summary>
         /// ISNULL(COMPANYID,'') lets an empty company id match rows whose COMPANYID is NULL. This
-        /// query does not filter on ISDELETE, so rows marked deleted can still be returned.
+        /// query skips rows marked deleted.
         /// </summary>
-        private const String SQL_SELECT_WORKFLOW_BY_TYPE_AND_COMPANYID = "SELECT GID, NAME, DESCRIPTION, MODULEID, TYPE, CREATEUSER, CREATETIME, MODIFIEDUSER, MODIFIEDTIME, STATE, SORT, ISDELETE,COMPANYID FROM workflow WHERE TYPE = @type AND ISNULL(COMPANYID,'') = @company_id ";
+        private const String SQL_SELECT_WORKFLOW_BY_TYPE_AND_COMPANYID = "SELECT GID, NAME, DESCRIPTION, MODULEID, TYPE, CREATEUSER, CREATETIME, MODIFIEDUSER, MODIFIEDTIME, STATE, SORT, ISDELETE,COMPANYID FROM workflow WHERE TYPE = @type AND ISNULL(COMPANYID,'') = @company_id AND ISNULL(ISDELETE,0) <> 1 ";
         /// <summary>
         /// CREATETIME is taken from the database server clock through GETDATE(), and ISDELETE
         /// always starts at 0. The entity's CreateTime and IsDelete values are never written.
@@ -97,7 +97,7 @@ namespace CalbeRo.EntityDA
             // the catch block.
             int iResult = 0;
             // iType selects the delete mode. 0 only marks the row (ISDELETE = 1) and keeps it, so
-            // the row still shows up in lookups by id, module or type. 1 removes the row for good.
+            // the row still shows up in lookups by id or module. 1 removes the row for good.
             // Any other value runs no SQL and returns 0.
             using (var sqlConnection = new SqlConnection(WebSqlHelper.SqlHelper.ConnectionStringLocalTransaction))
             {
