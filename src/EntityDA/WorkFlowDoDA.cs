@@ -658,15 +658,15 @@ namespace CalbeRo.EntityDA
 
             parms[0].Value = tempBillNO;
             parms[1].Value = tempWorkFlowGID;
-            // The query sorts by STEPNO DESC, and each row overwrites the same entity. The
-            // returned values therefore come from the open row with the lowest step number. With
+            // The query sorts by STEPNO DESC, and only the first row is read. The returned
+            // values therefore come from the open row with the highest step number. With
             // no open rows the result is an empty entity, not null.
             workFlowDo = new WorkFlowDoEntity();
             using (SqlDataReader dr = WebSqlHelper.SqlHelper.ExecuteReader(WebSqlHelper.SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQL_SELECT_WORKFLOW_DO_BY_BILLNO_AND_WORKFLOWID, parms))
             {
                 try
                 {
-                    while (dr.Read())
+                    if (dr.Read())
                     {
                         if (!dr.IsDBNull(0))
                         {
@@ -1453,9 +1453,8 @@ namespace CalbeRo.EntityDA
                     parmSelect[1].Value = workFlowEntity.GID.ToString().Trim();
                     // ExecuteScalar returns only the first column (GID) of the first row, which is
                     // the open row with the highest STEPNO, or null when the bill has no open row
-                    // for this workflow. The else branch builds and inserts the same step-1 rows
-                    // and sets the same AUDITSTATUS; the two branches differ only in their
-                    // progress codes.
+                    // for this workflow. The else branch inserts no step-1 rows, since open rows
+                    // already exist, and sets the same AUDITSTATUS.
                     object objStr = WebSqlHelper.SqlHelper.ExecuteScalar(SqlTransaction, CommandType.Text, strSelectCmdText, parmSelect);
 
                     IList<WorkFlowDoEntity> workFlowDooEntities;
@@ -1583,7 +1582,7 @@ namespace CalbeRo.EntityDA
 
                         foreach (WorkFlowStepEntity workFlowStep in workFlowEntity.WorkFlowSteps)
                         {
-                            if (workFlowStep.StepNO == 1)
+                            if (workFlowStep.StepNO == 1 && objStr == null)
                             {
                                 if (workFlowStep.IsDepartment)
                                 {
