@@ -327,6 +327,7 @@ namespace CalbeRo.EntityDA
                 catch
                 {
                     conn.Close();
+                    throw;
                 }
             }
             return result;
