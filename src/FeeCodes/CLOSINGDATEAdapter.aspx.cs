@@ -32,7 +32,7 @@ namespace CalbeRo.FeeCodes
                     }
                     else
                     {
-                        strPortName = Convert.ToDateTime(topEntity.CLOSINGDATE.ToString().Trim()).ToString("yyyy-MM-dd hh:mm").Trim();
+                        strPortName = Convert.ToDateTime(topEntity.CLOSINGDATE.ToString().Trim()).ToString("yyyy-MM-dd HH:mm").Trim();
                     }
                     Response.Write(strPortName);
                 }
