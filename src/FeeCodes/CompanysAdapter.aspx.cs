@@ -68,7 +68,7 @@ namespace CalbeRo.FeeCodes
                         }
                         else
                         {
-                            Response.Write(comdb.NAME.ToString().Trim());
+                            Response.Write(HttpUtility.HtmlEncode(comdb.NAME.ToString().Trim()));
                         }
                     }
                 }
