@@ -336,7 +336,7 @@ namespace CalbeRo.FeeCodes
                         {
                             csResult = "";
                         }
-                        else if (sResult > 0)
+                        else
                         {
                             csResult = sResult.ToString();
                         }
