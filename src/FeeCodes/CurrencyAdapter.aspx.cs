@@ -126,7 +126,7 @@ namespace CalbeRo.FeeCodes
             //drate
             str.Append("{");
             // The output is a JavaScript object literal, not strict JSON: the keys drate and id
-            // are unquoted and values are not escaped. With 2 rows it reads
+            // are unquoted and string values are escaped. With 2 rows it reads
             // {drate:[{id:"..",...},{id:"..",...}]}.
             str.Append("drate:[");
                 for (int i=0; i<sourceTable.Rows.Count; i++)
@@ -137,12 +137,12 @@ namespace CalbeRo.FeeCodes
                          str.Append("{id:\"" + sourceTable.Rows[i][0].ToString() + "\",");
                     else 
                          str.Append(",{id:\"" + sourceTable.Rows[i][0].ToString() + "\",");
-                             str.Append("\"code\":\"" + sourceTable.Rows[i][1].ToString() + "\",");
-                             str.Append("\"name\":\"" + sourceTable.Rows[i][2].ToString() + "\",");
-                             str.Append("\"desc\":\"" + sourceTable.Rows[i][3].ToString() + "\",");
+                             str.Append("\"code\":\"" + HttpUtility.JavaScriptStringEncode(sourceTable.Rows[i][1].ToString()) + "\",");
+                             str.Append("\"name\":\"" + HttpUtility.JavaScriptStringEncode(sourceTable.Rows[i][2].ToString()) + "\",");
+                             str.Append("\"desc\":\"" + HttpUtility.JavaScriptStringEncode(sourceTable.Rows[i][3].ToString()) + "\",");
                              // The default rate is sent as a quoted string, so the client has to
                              // convert it to a number itself.
-                             str.Append("\"drate\":\"" + sourceTable.Rows[i][4].ToString() + "\"}");
+                             str.Append("\"drate\":\"" + HttpUtility.JavaScriptStringEncode(sourceTable.Rows[i][4].ToString()) + "\"}");
                 }
             str.Append("]");
             str.Append("}");
