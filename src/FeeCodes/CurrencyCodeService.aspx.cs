@@ -328,8 +328,7 @@ namespace CalbeRo.FeeCodes
                 if (dResult == 0)
                 {
                     // Order of fallback: account, then shipping, then common, then the currency
-                    // default. Once the default is reached the loop ends, as long as that default
-                    // is not 0.
+                    // default. Once the default is reached it is returned.
                     switch (strRateType)
                     {
                         case "account":
@@ -339,11 +338,9 @@ namespace CalbeRo.FeeCodes
                             strRateType = "common";
                             break;
                         case "common":
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                         default:
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                     }
                 }
                 // This counts passes, and only the test for undated "common" rows reads it.
@@ -429,11 +426,9 @@ namespace CalbeRo.FeeCodes
                             strRateType = "common";
                             break;
                         case "common":
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                         default:
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                     }
                 }
                 iForwordType++;
@@ -515,11 +510,9 @@ namespace CalbeRo.FeeCodes
                             strRateType = "common";
                             break;
                         case "common":
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                         default:
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                     }
                 }
                 iForwordType++;
@@ -673,11 +666,9 @@ namespace CalbeRo.FeeCodes
                             strRateType = "common";
                             break;
                         case "common":
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                         default:
-                            dResult = dDefaultRate;
-                            break;
+                            return dDefaultRate;
                     }
                 }
                 iForwordType++;
@@ -744,7 +735,7 @@ namespace CalbeRo.FeeCodes
                                     // A blank accounting date ends the scan at the first account
                                     // row and returns the default rate. Rows of other types are
                                     // ignored.
-                                    if (!strCreateTime.Trim().Equals(""))
+                                    if (strCreateTime != null && !strCreateTime.Trim().Equals(""))
                                     {
                                         DateTime createDateTime = DateTime.Parse(strCreateTime);
                                         DateTime dtStartTime = exchageEntity.StartTime;
@@ -811,7 +802,7 @@ namespace CalbeRo.FeeCodes
                                     // ACCDATE is converted with ToString here without being
                                     // trimmed, so a value containing only spaces is not treated as
                                     // empty and is passed to DateTime.Parse.
-                                    if (!brinolorEntity.ACCDATE.ToString().Equals(""))
+                                    if (brinolorEntity.ACCDATE != null && !brinolorEntity.ACCDATE.ToString().Equals(""))
                                     {
                                         DateTime createDateTime = DateTime.Parse(brinolorEntity.ACCDATE.ToString());
                                         DateTime dtStartTime = exchageEntity.StartTime;
