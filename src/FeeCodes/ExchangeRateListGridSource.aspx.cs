@@ -196,7 +196,7 @@ namespace CalbeRo.FeeCodes
         private string GetRateListPageCount()
         {
             CalbeRo.EntityDA.ExchangeRateDA tmpExchangeRateDA = new EntityDA.ExchangeRateDA();
-            string strSQL = "SELECT COUNT(*) FROM currency_exchange as A WHERE ISNULL(ISDELETE,0) <> 1 ";
+            string strSQL = "SELECT COUNT(*) FROM currency_exchange as A WHERE ISNULL(ISDELETE,0) <> 1 AND A.COMPANYID = '" + this.strCompanyID + "' ";
             string strwhere = ""; //定义查询条件变量
             if (this.strSearch != null)
             {
