@@ -234,9 +234,9 @@ namespace CalbeRo.FeeCodes
             }
             else
             {
-                // This is also reached when strSql is empty; unlike the order handler, there is no
-                // empty-query check before it.
-                dt = fdf.GetExcuteSql(strSql).Tables[0];
+                // This is also reached when strSql is empty; an empty query gives an empty table,
+                // so the value is 0 without a database call.
+                dt = strSql.Trim() != "" ? fdf.GetExcuteSql(strSql).Tables[0] : new DataTable();
                 // A missing row or a blank first column both give value 0, so a NULL weight does
                 // not produce "value:," in the output.
                 if (dt.Rows.Count > 0 && !dt.Rows[0][0].ToString().Trim().Equals(""))
@@ -357,9 +357,8 @@ namespace CalbeRo.FeeCodes
                 if (strSql.Trim() != "")
                 {
                     dt = fdf.GetExcuteSql(strSql).Tables[0];
-                    // Only an empty result gives 0 here; a NULL cell still yields an empty value
-                    // in the output.
-                    if (dt.Rows.Count > 0)
+                    // An empty result or a blank first column gives 0 here.
+                    if (dt.Rows.Count > 0 && !dt.Rows[0][0].ToString().Trim().Equals(""))
                     {
                         if (strName == "箱型")
                         {
@@ -469,10 +468,9 @@ namespace CalbeRo.FeeCodes
             }
             else
             {
-                dt = fdf.GetExcuteSql(strSql).Tables[0];
-                // As in the order handler, a row whose first column is NULL produces "value:," in
-                // the output.
-                if (dt.Rows.Count > 0)
+                dt = strSql.Trim() != "" ? fdf.GetExcuteSql(strSql).Tables[0] : new DataTable();
+                // A missing row, an empty query or a blank first column all give value 0.
+                if (dt.Rows.Count > 0 && !dt.Rows[0][0].ToString().Trim().Equals(""))
                 {
                     if (strName == "箱型")
                     {
