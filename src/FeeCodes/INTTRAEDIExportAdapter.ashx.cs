@@ -59,6 +59,7 @@ namespace CalbeRo.FeeCodes
                     this.strPortName = this.isExport();
                 }
             }
+            this.Response.ContentType = "text/plain";
             this.Response.Write(this.strPortName);
         }
 
@@ -396,7 +397,6 @@ namespace CalbeRo.FeeCodes
                         {
                             foreach (DataRow dr in dt.Rows)
                             {
-                                strCtnError = "";
                                 if (dr["CNTRNO"].ToString().Trim() == "")
                                 {
                                     strCtnError += "集装箱箱号、";
