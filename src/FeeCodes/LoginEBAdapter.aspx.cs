@@ -114,7 +114,7 @@ namespace CalbeRo.FeeCodes
                                 }
                                 bool result = cookie.setCookie("DSUSERID_EB", Server.UrlEncode(Session["USERID"].ToString().Trim()));
                                 result = cookie.setCookie("CODENAME_EB", Server.UrlEncode(tbLOGINNAME.Trim()));
-                                result = cookie.setCookie("PASSWORD_EB", Server.UrlEncode(tbLOGINPASSWORD.Trim()));
+                                result = cookie.setCookie("PASSWORD_EB", CheckBox1 == "1" ? Server.UrlEncode(tbLOGINPASSWORD.Trim()) : "");
                                 if (CheckBox1 == "1")
                                 {
                                     result = cookie.setCookie("isCheckBoxEB", Server.UrlEncode("1"));
