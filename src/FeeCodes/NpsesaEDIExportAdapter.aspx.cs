@@ -62,6 +62,7 @@ namespace CalbeRo.FeeCodes
                 }
             }
 
+            Response.ContentType = "text/plain";
             Response.Write(strPortName);
         }
 
@@ -211,7 +212,7 @@ namespace CalbeRo.FeeCodes
                     string[] strFerArray = strTempS.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     if (strFerArray.Length < 2) { strmsg = "请注意发货人、收货人、通知人的内容格式为，第一行填写名称(必填)，第二行填写地址(必填)。"; }
                 }
-                if (topse.CARGOID.ToString().Trim() == "R")
+                if (topse.CARGOID.ToString().Trim() == "D")
                 {
                     if (topse.DCLASS.ToString().Trim() == "")
                     {
@@ -223,7 +224,7 @@ namespace CalbeRo.FeeCodes
                     }
                 }
                 else
-                if (topse.CARGOID.ToString().Trim() == "D")
+                if (topse.CARGOID.ToString().Trim() == "R")
                 {
                     if (topse.TEMPID.ToString().Trim() == "")
                     {
@@ -284,6 +285,7 @@ namespace CalbeRo.FeeCodes
                             foreach (DataRow rowDS_loopVariable in tableDS.Rows)
                             {
                                 rowDS = rowDS_loopVariable;
+                                strmsg += strtemps;
                                 strtemps = "";
                                 if (rowDS["CNTRNO"].ToString().Trim() == "")
                                 {
@@ -483,7 +485,7 @@ namespace CalbeRo.FeeCodes
                     string[] strFerArray = strTempS.Trim().Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     if (strFerArray.Length < 2) { strmsg = "请注意发货人、收货人、通知人的内容格式为，第一行填写名称(必填)，第二行填写地址(必填)。"; }
                 }
-                if (topse.CARGOID.ToString().Trim() == "R")
+                if (topse.CARGOID.ToString().Trim() == "D")
                 {
                     if (topse.DCLASS.ToString().Trim() == "")
                     {
@@ -507,7 +509,7 @@ namespace CalbeRo.FeeCodes
                     }
                 }
                 else
-                if (topse.CARGOID.ToString().Trim() == "D")
+                if (topse.CARGOID.ToString().Trim() == "R")
                 {
                     if (topse.TEMPID.ToString().Trim() == "")
                     {
@@ -547,6 +549,7 @@ namespace CalbeRo.FeeCodes
                         foreach (DataRow rowDS_loopVariable in tableDS.Rows)
                         {
                             rowDS = rowDS_loopVariable;
+                            strmsg += strtemps;
                             strtemps = "";
                             if (rowDS["CNTRNO"].ToString().Trim() == "")
                             {
