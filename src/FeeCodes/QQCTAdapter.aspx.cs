@@ -774,7 +774,7 @@ namespace CalbeRo.FeeCodes
                             }
                         }
 
-                        if (dtWLFXSHXX != null || dtCKCD.Rows.Count < 1)
+                        if (dtWLFXSHXX != null && dtWLFXSHXX.Rows.Count > 0)
                         {
                             for (int i = 0; i < dtWLFXSHXX.Rows.Count; i++)
                             {
@@ -788,7 +788,7 @@ namespace CalbeRo.FeeCodes
                                 }
                             }
                         }
-                        else if (dtHGYDBGXX != null || dtCKCD.Rows.Count < 1)
+                        else if (dtHGYDBGXX != null && dtHGYDBGXX.Rows.Count > 0)
                         {
                             for (int i = 0; i < dtHGYDBGXX.Rows.Count; i++)
                             {
@@ -832,6 +832,20 @@ namespace CalbeRo.FeeCodes
         #endregion
 
 
+        private static int ToInt(string s)
+        {
+            int v;
+            int.TryParse(s, out v);
+            return v;
+        }
+
+        private static decimal ToDecimal(string s)
+        {
+            decimal v;
+            decimal.TryParse(s, out v);
+            return v;
+        }
+
         private void setInfo()
         {
             DataColumn dc = null;
@@ -874,11 +888,22 @@ namespace CalbeRo.FeeCodes
                             {
                                 strqqct = "";
                                 dr = dtINFO.NewRow();
+                                dr["尺寸"] = dtMTXX.Rows[i]["尺寸"].ToString().Trim();
+                                dr["箱型"] = dtMTXX.Rows[i]["箱型"].ToString().Trim();
+                                dr["箱量"] = "1";
+                                if (ToInt(dr["尺寸"].ToString().Trim()) < 40)
+                                {
+                                    dr["TEU"] = dr["箱量"].ToString().Trim();
+                                }
+                                else
+                                {
+                                    dr["TEU"] = (int.Parse(dr["箱量"].ToString().Trim()) * 2).ToString();
+                                }
                                 dr["表现形式"] = dtMTXX.Rows[i]["尺寸"].ToString().Trim() + dtMTXX.Rows[i]["箱型"].ToString().Trim();
                                 dr["箱号"] = dtMTXX.Rows[i]["箱号"].ToString().Trim();
                                 dr["封号"] = dtMTXX.Rows[i]["铅封号"].ToString().Trim();
                                 dr["件数"] = "0";
-                                dr["货重"] = (decimal.Parse(dtMTXX.Rows[i]["整箱重"].ToString().Trim()) - decimal.Parse(dtMTXX.Rows[i]["箱皮重"].ToString().Trim())).ToString();
+                                dr["货重"] = (ToDecimal(dtMTXX.Rows[i]["整箱重"].ToString().Trim()) - ToDecimal(dtMTXX.Rows[i]["箱皮重"].ToString().Trim())).ToString();
                                 dr["尺码"] = "0";
                                 dr["备注"] = "";
                                 dr["包装类型"] = "PACKAGES";
@@ -903,8 +928,8 @@ namespace CalbeRo.FeeCodes
                             {
                                 if (mtxxxh.Equals(dtHGFXXX.Rows[j]["箱号"].ToString().Trim()))
                                 {
-                                    jianshu = jianshu + int.Parse(dtHGFXXX.Rows[j]["放行件数"].ToString().Trim());
-                                    zhongliang = zhongliang + decimal.Parse(dtHGFXXX.Rows[j]["毛重"].ToString().Trim());
+                                    jianshu = jianshu + ToInt(dtHGFXXX.Rows[j]["放行件数"].ToString().Trim());
+                                    zhongliang = zhongliang + ToDecimal(dtHGFXXX.Rows[j]["毛重"].ToString().Trim());
                                 }
                             }
 
@@ -950,9 +975,9 @@ namespace CalbeRo.FeeCodes
                         {
                             if (mtxxxh.Equals(dtCKCD.Rows[j]["箱号"].ToString().Trim()))
                             {
-                                jianshu = jianshu + int.Parse(dtCKCD.Rows[j]["件数"].ToString().Trim());
-                                zhongliang = zhongliang + decimal.Parse(dtCKCD.Rows[j]["货重"].ToString().Trim());
-                                tiji = tiji + decimal.Parse(dtCKCD.Rows[j]["体积"].ToString().Trim());
+                                jianshu = jianshu + ToInt(dtCKCD.Rows[j]["件数"].ToString().Trim());
+                                zhongliang = zhongliang + ToDecimal(dtCKCD.Rows[j]["货重"].ToString().Trim());
+                                tiji = tiji + ToDecimal(dtCKCD.Rows[j]["体积"].ToString().Trim());
                             }
                         }
 
