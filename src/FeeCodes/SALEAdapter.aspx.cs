@@ -70,7 +70,7 @@ namespace CalbeRo.FeeCodes
                         if (row["CODENAME"].ToString().Trim() != "" || row["SHORTNAME"].ToString().Trim() != "")
                         {
                             string DisplayCode = row["CODENAME"].ToString().Trim() + " | " + row["SHOWNAME"].ToString().Trim();
-                            _xml.AppendFormat("<option value=\"{0}\">{1}</option>", row["CODENAME"].ToString().Trim(), DisplayCode);
+                            _xml.AppendFormat("<option value=\"{0}\">{1}</option>", System.Security.SecurityElement.Escape(row["CODENAME"].ToString().Trim()), System.Security.SecurityElement.Escape(DisplayCode));
                         }
                     }
                 }
@@ -78,7 +78,7 @@ namespace CalbeRo.FeeCodes
             _xml.AppendFormat("<option value=\"{0}\">{1}</option>", "", "");
             _xml.Append("</complete>");
 
-            return _xml.ToString().Replace("&", "&amp;");
+            return _xml.ToString();
         }
         public XmlDocument GetDoc()
         {
