@@ -100,26 +100,21 @@ namespace CalbeRo.Handler
 
                                     #region 当isChecked为true
                                     //设置cookie
-                                    HttpCookie cookie = new HttpCookie("DSUSERID");
-                                    HttpCookie cookies = new HttpCookie("COMPANYCODENAME");
-                                    HttpCookie cookies1 = new HttpCookie("COMPANYNAME");
-                                    HttpCookie cookies2 = new HttpCookie("CODENAME");
-                                    HttpCookie cookies3 = new HttpCookie("SHOWNAME");
-                                    HttpCookie cookies4 = new HttpCookie("PASSWORD");
-                                    HttpCookie cookies5 = new HttpCookie("isCheckBox");
-                                    cookie["DSUSERID"] = userEntity.Gid;
-                                    cookies["COMPANYCODENAME"] = strCompanyCodeName;
-                                    cookies1["COMPANYNAME"] = strCompanyName;
-                                    cookies2["CODENAME"] = userEntity.CodeName;
-                                    cookies3["SHOWNAME"] = userEntity.ShowName;
-                                    cookies4["PASSWORD"] = userEntity.PassWord;
+                                    Cookies cookie = new Cookies();
+                                    cookie.setCookie("DSUSERID", HttpUtility.UrlEncode(userEntity.Gid));
+                                    cookie.setCookie("COMPANYCODENAME", HttpUtility.UrlEncode(strCompanyCodeName));
+                                    cookie.setCookie("COMPANYNAME", HttpUtility.UrlEncode(strCompanyName));
+                                    cookie.setCookie("CODENAME", HttpUtility.UrlEncode(userEntity.CodeName));
+                                    cookie.setCookie("SHOWNAME", HttpUtility.UrlEncode(userEntity.ShowName));
                                     if (isChecked)
                                     {
-                                        cookies5["isCheckBox"] = "1";
+                                        cookie.setCookie("PASSWORD", HttpUtility.UrlEncode(userEntity.PassWord));
+                                        cookie.setCookie("isCheckBox", "1");
                                     }
                                     else
                                     {
-                                        cookies5["isCheckBox"] = "0";
+                                        cookie.setCookie("PASSWORD", "");
+                                        cookie.setCookie("isCheckBox", "0");
                                     }
                                     #endregion
 
