@@ -142,18 +142,18 @@ namespace CalbeRo.Invoice
             sb.Append("rows:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                sb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
+                sb.Append("{id:\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][0].ToString()) + "\",");
                 sb.Append("data:[");
                 sb.Append("\"0\",");
                 for (int j = 1; j < dt.Columns.Count; j++)
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -202,11 +202,11 @@ namespace CalbeRo.Invoice
                 {
                     if (j == dt.Columns.Count - 1)
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\"");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        sb.Append("\"" + dt.Rows[i][j].ToString() + "\",");
+                        sb.Append("\"" + HttpUtility.JavaScriptStringEncode(dt.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == dt.Rows.Count - 1)
@@ -462,6 +462,10 @@ namespace CalbeRo.Invoice
             sb.Append("clients:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
+                if (i > 0)
+                {
+                    sb.Append(",");
+                }
                 sb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
                 sb.Append("\"pay1\":\"" + dt.Rows[i][1].ToString() + "\",");
                 sb.Append("\"pay2\":\"" + dt.Rows[i][2].ToString() + "\"}");
