@@ -298,7 +298,7 @@ namespace CalbeRo.Invoice
             string tempSql = string.Format("SELECT BSNO,VESSEL+' '+VOYNO as VESSELVOYAGE,"
                                + "MBLNO,CASE WHEN ETD IS NULL THEN '' ELSE ETD END,"
                                + "PORTLOAD,PORTDISCHARGE,CUSTNO "
-                               + "FROM VW_Settlement WHERE BSNO = {0} ", ToSqlStringList(tempBSNO));
+                               + "FROM VW_Settlement WHERE BSNO IN ({0}) ", ToSqlStringList(tempBSNO));
             tempDT = invoiceDA.GetExcuteSql(tempSql).Tables[0];
             StringBuilder responseJson = new StringBuilder();
             responseJson.Append("{");
@@ -449,6 +449,10 @@ namespace CalbeRo.Invoice
                             strShowName, strCompanyID, strDeptName, strUserID, tempBillType.ToString());
                     }
                 }
+                else
+                {
+                    tempSearchSql3 = " AND 1< 0 ";
+                }
             }
             else
             {
@@ -511,11 +515,11 @@ namespace CalbeRo.Invoice
                 {
                     if (j == tempDT.Columns.Count - 1)
                     {
-                        responseJson.Append("\"" + tempDT.Rows[i][j].ToString() + "\"");
+                        responseJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        responseJson.Append("\"" + tempDT.Rows[i][j].ToString() + "\",");
+                        responseJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == tempDT.Rows.Count - 1)
@@ -674,11 +678,11 @@ namespace CalbeRo.Invoice
                 {
                     if (j == tempDT.Columns.Count - 1)
                     {
-                        responseJson.Append("\"" + tempDT.Rows[i][j].ToString() + "\"");
+                        responseJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\"");
                     }
                     else
                     {
-                        responseJson.Append("\"" + tempDT.Rows[i][j].ToString() + "\",");
+                        responseJson.Append("\"" + HttpUtility.JavaScriptStringEncode(tempDT.Rows[i][j].ToString()) + "\",");
                     }
                 }
                 if (i == tempDT.Rows.Count - 1)
