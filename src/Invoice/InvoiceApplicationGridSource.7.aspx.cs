@@ -33,6 +33,14 @@ namespace CalbeRo.Invoice
         }
 
         /// <summary>
+        /// Escapes backslashes and double quotes so the value stays inside a quoted grid string.
+        /// </summary>
+        private static string EscapeJsonValue(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
+        }
+
+        /// <summary>
         /// 全选操作【查询所有单证费用信息】
         /// </summary>
         /// <param name="tempSearch">搜索条</param>
@@ -59,7 +67,7 @@ namespace CalbeRo.Invoice
                 string tempWhereSQL = "";
                 string tempWhereSQL2 = "";
                 string tempWhereSQL3 = "";
-                // A null strDoTypeName adds " AND 1< 0 ", which is never true, so the query
+                // A null or unknown strDoTypeName adds " AND 1< 0 ", which is never true, so the query
                 // returns no shipments at all. "app" and "import" each read visibility rights for
                 // their own module.
                 if (strDoTypeName != null)
@@ -81,6 +89,10 @@ namespace CalbeRo.Invoice
                         {
                             tempWhereSQL3 = userAuthorityManage.GetVisibleRangeSql(userAuthorityManage.VisibleType, ModuleType.INVOICEIMPORT, strShowName, strCompanyID, strDeptName, strUserID);
                         }
+                    }
+                    else
+                    {
+                        tempWhereSQL3 = " AND 1< 0 ";
                     }
                 }
                 else
@@ -373,6 +385,10 @@ namespace CalbeRo.Invoice
                         tempWhereSQL3 = userAuthorityManage.GetVisibleRangeSql(userAuthorityManage.VisibleType, ModuleType.INVOICEIMPORT, strShowName, strCompanyID, strDeptName, strUserID);
                     }
                 }
+                else
+                {
+                    tempWhereSQL3 = " AND 1< 0 ";
+                }
             }
             else
             {
@@ -488,6 +504,10 @@ namespace CalbeRo.Invoice
                     {
                         tempWhereSQL3 = userAuthorityManage.GetVisibleRangeSql(userAuthorityManage.VisibleType, ModuleType.INVOICEIMPORT, strShowName, strCompanyID, strDeptName, strUserID);
                     }
+                }
+                else
+                {
+                    tempWhereSQL3 = " AND 1< 0 ";
                 }
             }
             else
@@ -630,7 +650,7 @@ namespace CalbeRo.Invoice
 
                 for (int i = 0; i < beforeBsnoDataTable.Rows.Count; i++)
                 {
-                    resStrBulder.Append("{id:\"" + beforeBsnoDataTable.Rows[i][0].ToString() + "\",");
+                    resStrBulder.Append("{id:\"" + EscapeJsonValue(beforeBsnoDataTable.Rows[i][0].ToString()) + "\",");
                     resStrBulder.Append("data:[");
                     resStrBulder.Append("\"1\",");
                     // The loop starts at column 1 because column 0 was already written as the id.
@@ -638,11 +658,11 @@ namespace CalbeRo.Invoice
                     {
                         if (j == (beforeBsnoDataTable.Columns.Count - 1))
                         {
-                            resStrBulder.Append("\"" + beforeBsnoDataTable.Rows[i][j].ToString() + "\"");
+                            resStrBulder.Append("\"" + EscapeJsonValue(beforeBsnoDataTable.Rows[i][j].ToString()) + "\"");
                         }
                         else
                         {
-                            resStrBulder.Append("\"" + beforeBsnoDataTable.Rows[i][j].ToString() + "\",");
+                            resStrBulder.Append("\"" + EscapeJsonValue(beforeBsnoDataTable.Rows[i][j].ToString()) + "\",");
                         }
                     }
                     // The comma goes between rows only, so the last row gets no trailing comma.
@@ -691,6 +711,10 @@ namespace CalbeRo.Invoice
                         {
                             tempWhereSQL3 = userAuthorityManage.GetVisibleRangeSql(userAuthorityManage.VisibleType, ModuleType.INVOICEIMPORT, strShowName, strCompanyID, strDeptName, strUserID);
                         }
+                    }
+                    else
+                    {
+                        tempWhereSQL3 = " AND 1< 0 ";
                     }
                 }
                 else
@@ -777,7 +801,7 @@ namespace CalbeRo.Invoice
 
                 for (int i = 0; i < feeSystemDataTable.Rows.Count; i++)
                 {
-                    resStrBulder.Append("{id:\"" + feeSystemDataTable.Rows[i][0].ToString() + "\",");
+                    resStrBulder.Append("{id:\"" + EscapeJsonValue(feeSystemDataTable.Rows[i][0].ToString()) + "\",");
                     resStrBulder.Append("data:[");
                     // Rows from a fresh query start unchecked.
                     resStrBulder.Append("\"0\",");
@@ -785,11 +809,11 @@ namespace CalbeRo.Invoice
                     {
                         if (j == (feeSystemDataTable.Columns.Count - 1))
                         {
-                            resStrBulder.Append("\"" + feeSystemDataTable.Rows[i][j].ToString() + "\"");
+                            resStrBulder.Append("\"" + EscapeJsonValue(feeSystemDataTable.Rows[i][j].ToString()) + "\"");
                         }
                         else
                         {
-                            resStrBulder.Append("\"" + feeSystemDataTable.Rows[i][j].ToString() + "\",");
+                            resStrBulder.Append("\"" + EscapeJsonValue(feeSystemDataTable.Rows[i][j].ToString()) + "\",");
                         }
                     }
                     if (i == feeSystemDataTable.Rows.Count - 1)
