@@ -252,7 +252,7 @@ namespace CalbeRo.Invoice
                         tempRunFeeDoEntity.UnsettleAmount = decimal.Parse(dtbFinance.Rows[j]["UCTL"].ToString());
                         tempRunFeeDoEntity.CustomerName = dtbFinance.Rows[j]["CUSTOMERNAME"].ToString();
                         tempRunFeeDoEntity.FeeName = dtbFinance.Rows[j]["FEENAME"].ToString();
-                        tempRunFeeDoEntity.OriginalFeeName = dtbFinance.Rows[j]["CUSTOMERNAME"].ToString();
+                        tempRunFeeDoEntity.OriginalFeeName = dtbFinance.Rows[j]["FEENAME"].ToString();
                         tempRunFeeDoEntity.OriginalFeeCSTL = decimal.Parse(dtbFinance.Rows[j]["CTL"].ToString());
                         if(strSettleCurrency == "1")
                         {
