@@ -713,7 +713,7 @@ namespace CalbeRo.Invoice
                     string strx = "top " + (iShowPage * (iCurrentPage - 1)).ToString();
                     string strs = "top " + iShowPage.ToString();
                     strQry = string.Format(" SELECT {0} A.GID,A.NAME,A.DESCRIPTION,A.INVOICECODE,A.INVOICENUMSTART,A.INVOICENUMEND,A.INVOICETOTAL,CASE WHEN A.ISLOCK = 1 THEN 1 ELSE 0 END as ISLOCK, CASE WHEN A.ISDELETE = 1 THEN 1 ELSE 0 END as ISDELETE,B.SHOWNAME,A.CREATETIME  FROM ch_fee_invoicebooks as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID" +
-                        " WHERE  A.ISDELETE <> 1 AND A.GID NOT IN  (SELECT {1} GID FROM ch_fee_invoicebooks  WHERE 1>0 AND ISDELETE <> 1 " + strSQLAdd + " ORDER BY CREATETIME DESC ) " + strSQLAdd +
+                        " WHERE  A.ISDELETE <> 1 AND A.GID NOT IN  (SELECT {1} GID FROM ch_fee_invoicebooks as A WHERE 1>0 AND ISDELETE <> 1 " + strSQLAdd + " ORDER BY CREATETIME DESC ) " + strSQLAdd +
                         " ORDER BY A.CREATETIME DESC ", strs, strx);
                 }
             }
@@ -824,7 +824,7 @@ namespace CalbeRo.Invoice
                     string strx = "top " + (iShowPage * (iCurrentPage - 1)).ToString();
                     string strs = "top " + iShowPage.ToString();
                     strQry = string.Format(" SELECT {0} A.GID, A.INVOICENUM,CASE WHEN A.ISLOCK = 1 THEN 1 ELSE 0 END as ISLOCK, CASE WHEN A.ISDELETE = 1 THEN 1 ELSE 0 END as ISDELETE,CASE WHEN A.ISMAKEOUT = 1 THEN 1 ELSE 0 END as ISMAKEOUT,B.SHOWNAME,A.CREATETIME  FROM ch_fee_invoiceitems as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID" +
-                        " WHERE A.GID NOT IN  (SELECT {1} GID FROM ch_fee_invoiceitems  WHERE BOOKID = '" + SqlText(strBookID) + "' " + strSQLAdd + " ORDER BY INVOICENUM ASC ) AND BOOKID = '" + SqlText(strBookID) + "' " + strSQLAdd +
+                        " WHERE A.GID NOT IN  (SELECT {1} GID FROM ch_fee_invoiceitems as A WHERE BOOKID = '" + SqlText(strBookID) + "' " + strSQLAdd + " ORDER BY INVOICENUM ASC ) AND BOOKID = '" + SqlText(strBookID) + "' " + strSQLAdd +
                         " ORDER BY A.INVOICENUM ASC ", strs, strx);
                 }
             }
