@@ -375,7 +375,7 @@ namespace CalbeRo.Invoice
                             strMsg.Append("invoice:");
                             strMsg.Append("[");
                             strMsg.Append("{");
-                            strMsg.Append("id:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(feedoEntity.GID)) + "\",");
+                            strMsg.Append("id:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(feedoEntity.FeeID)) + "\",");
                             strMsg.Append("feename:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(feedoEntity.FeeName)) + "\",");
                             strMsg.Append("currency:\"" + HttpUtility.JavaScriptStringEncode(Convert.ToString(tempInvoiceAppEntity.Currency)) + "\",");
                             strMsg.Append("doamount:\"" + feedoEntity.DoAmount + "\",");
