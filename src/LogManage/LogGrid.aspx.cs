@@ -225,6 +225,10 @@ namespace CalbeRo.LogManage
                     columnEn.Description = doc.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[1].InnerText.Trim();
                     columnEn.Index = Int32.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[2].InnerText.Trim());
                     columnEn.Width = Int32.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[3].InnerText.Trim());
+                    if (doc.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes.Count > 4)
+                    {
+                        columnEn.VisibleState = Int32.Parse(doc.ChildNodes[0].ChildNodes[3].ChildNodes[iLoop].ChildNodes[4].InnerText.Trim());
+                    }
                     columnEnList.Add(columnEn);
                 }
                 gridEn.Columns = columnEnList;
