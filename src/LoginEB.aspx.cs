@@ -125,13 +125,14 @@ namespace CalbeRo
 
                                 bool pFlag = cookie.setCookie("DSUSERID_EB",Server.UrlEncode(Session["USERID"].ToString().Trim()));
                                 pFlag = cookie.setCookie("CODENAME_EB", Server.UrlEncode(tbLOGINNAME.Text.Trim()));
-                                pFlag = cookie.setCookie("PASSWORD_EB", Server.UrlEncode(tbLOGINPASSWORD.Text.Trim()));
                                 if (CheckBox1.Checked)
                                 {
+                                    pFlag = cookie.setCookie("PASSWORD_EB", Server.UrlEncode(tbLOGINPASSWORD.Text.Trim()));
                                     pFlag = cookie.setCookie("isCheckBoxEB",Server.UrlEncode("1"));
                                 }
                                 else
                                 {
+                                    Response.Cookies["PASSWORD_EB"].Expires = DateTime.Now.AddDays(-1);
                                     pFlag = cookie.setCookie("isCheckBoxEB",Server.UrlEncode("0"));
                                 }
                                 string webaddress = System.Configuration.ConfigurationSettings.AppSettings["searchpriceurl"].ToString();
