@@ -147,7 +147,10 @@ namespace CalbeRo
                                         is_ok = cookies.setCookie("COMPANYNAME", Server.UrlEncode(tempCompanyName));
                                         is_ok = cookies.setCookie("CODENAME", Server.UrlEncode(userEntity.CodeName));
                                         is_ok = cookies.setCookie("SHOWNAME", Server.UrlEncode(userEntity.ShowName));
-                                        is_ok = cookies.setCookie("PASSWORD", Server.UrlEncode(userEntity.PassWord));
+                                        if (chkRemember.Checked)
+                                        {
+                                            is_ok = cookies.setCookie("PASSWORD", Server.UrlEncode(userEntity.PassWord));
+                                        }
 
                                         Response.Write("<script>window.location='Default.aspx'</script>");
                                     }
