@@ -100,9 +100,9 @@ namespace CalbeRo {
 
             if (company.IndexOf("'") >= 0)
                 company = company.Replace("'", " ");
-            if (company.IndexOf("'") >= 0)
+            if (code.IndexOf("'") >= 0)
                 code = code.Replace("'", " ");
-            if (company.IndexOf("'") >= 0)
+            if (pwd.IndexOf("'") >= 0)
                 pwd = pwd.Replace("'", " ");
 
 
