@@ -315,7 +315,7 @@ namespace CalbeRo.Message
             StringBuilder sbReturn = new StringBuilder();
             if (iIncludeTop >= 1 && iNotIncludeTop >= 1)
             {
-                strReturn = string.Format(" SELECT TOP {0} GID,NAME,DESCRIPTION,CREATETIME,ISREAD,READCOUNT,MESSAGECONTENT,LASTREADTIME,RECEIVER,TYPE,TASKURL,TASKID  FROM sys_message WHERE 1 > 0 {1} " + strWhere + " ORDER BY CREATETIME DESC ", iIncludeTop, (iNotIncludeTop > 1)? " AND GID NOT IN(SELECT TOP " + iNotIncludeTop + " GID FROM sys_message WHERE ISNULL(ISDELETE,0) <> 1 " + strWhere + " ORDER BY CREATETIME DESC) " : "");
+                strReturn = string.Format(" SELECT TOP {0} GID,NAME,DESCRIPTION,CREATETIME,ISREAD,READCOUNT,MESSAGECONTENT,LASTREADTIME,RECEIVER,TYPE,TASKURL,TASKID  FROM sys_message WHERE 1 > 0 AND RECEIVER = '" + strUserID + "' AND ISNULL(ISDELETE,0) <> 1 {1} " + strWhere + " ORDER BY CREATETIME DESC ", iIncludeTop, (iNotIncludeTop > 1)? " AND GID NOT IN(SELECT TOP " + iNotIncludeTop + " GID FROM sys_message WHERE RECEIVER = '" + strUserID + "' AND ISNULL(ISDELETE,0) <> 1 " + strWhere + " ORDER BY CREATETIME DESC) " : "");
                 DataTable tempDt = tempMessageDA.GetExcuteSql(strReturn).Tables[0];
                 if (tempDt != null)
                 {
@@ -419,7 +419,7 @@ namespace CalbeRo.Message
                 case 3:
                     break;
             }
-            string strSql = string.Format(" SELECT COUNT(*) FROM (SELECT * FROM sys_message WHERE CREATETIME >=  (SELECT CREATETIME FROM sys_message WHERE GID = '{0}')  AND GID NOT IN ('{0}') " + strWhere + ") as A ", tempMessageGID.Replace("'", "''"));
+            string strSql = string.Format(" SELECT COUNT(*) FROM (SELECT * FROM sys_message WHERE RECEIVER = '" + strUserID + "' AND ISNULL(ISDELETE,0) <> 1 AND CREATETIME >=  (SELECT CREATETIME FROM sys_message WHERE GID = '{0}')  AND GID NOT IN ('{0}') " + strWhere + ") as A ", tempMessageGID.Replace("'", "''"));
             DataTable tempDt = tempMessageDA.GetExcuteSql(strSql).Tables[0];
             if (tempDt != null)
             {
@@ -853,7 +853,7 @@ namespace CalbeRo.Message
             tempMessage = tempMessageDA.GetMessageByGID(strMessageGID);
             if (tempMessage != null)
             {
-                if (tempMessage.GID != null)
+                if (tempMessage.GID != null && strUserID != null && string.Equals(tempMessage.Receiver, strUserID, StringComparison.OrdinalIgnoreCase))
                 {
                     sbJson.Append("{");
                     sbJson.Append("\"message\":");
@@ -1093,7 +1093,7 @@ namespace CalbeRo.Message
                     strSql = " SELECT {0} A.GID,A.DESCRIPTION,A.TYPE,CASE WHEN A.ISREAD = 1 THEN 1 ELSE 0 END as ISREAD,A.READCOUNT,B.SHOWNAME,A.MESSAGECONTENT,A.CREATETIME  "
                               + "FROM sys_message as A INNER JOIN [user] as B ON A.RECEIVER = B.GID "
                              + "WHERE A.GID NOT IN  "
-                             + "(SELECT {1} GID FROM sys_message " 
+                             + "(SELECT {1} GID FROM sys_message as A " 
                              +" WHERE 1>0 AND A.RECEIVER = '" + strUserID + "' AND ISNULL(ISDELETE,0) <> 1 " + strEdit + " ORDER BY CREATETIME DESC ) "
                                + " AND A.RECEIVER = '" + strUserID + "' AND ISNULL(ISDELETE,0) <> 1 " + strEdit + " ORDER BY A.CREATETIME DESC ";
                     strSql = string.Format(strSql, strTop1, strTop2);
