@@ -144,10 +144,11 @@ namespace CalbeRo.Message
                     {
                         tbDESCRIPTION.Text = Model.DESCRIPTION.ToString().Trim();
                         tbANNOUNCECONTENT.Text = Model.ANNOUNCECONTENT.ToString().Trim();
+                        int iSel = int.Parse(sel_read.Value);
                         sel_read.SelectedIndex = 0;
-                        if (int.Parse(sel_read.Value) != 0)
+                        if (iSel != 0)
                         {
-                            sel_read.SelectedIndex = int.Parse(sel_read.Value);
+                            sel_read.SelectedIndex = iSel;
                         }
                     }
                 }
@@ -190,10 +191,11 @@ namespace CalbeRo.Message
                     {
                         tbDESCRIPTION.Text = dt.Rows[0]["DESCRIPTION"].ToString().Trim();
                         tbANNOUNCECONTENT.Text = dt.Rows[0]["ANNOUNCECONTENT"].ToString().Trim();
+                        int iSel = int.Parse(sel_read.Value);
                         sel_read.SelectedIndex = 0;
-                        if (int.Parse(sel_read.Value) != 0)
+                        if (iSel != 0)
                         {
-                            sel_read.SelectedIndex = int.Parse(sel_read.Value);
+                            sel_read.SelectedIndex = iSel;
                         }
                         h_messageid.Value = dt.Rows[0]["GID"].ToString().Trim();
 
