@@ -649,7 +649,7 @@ namespace CalbeRo.Message
     jsonArray.Append("}");
     isExecute = false;
    }
-   return SysAnnounceEntity.ANNOUNCECONTENT.ToString() ;
+   return SysAnnounceEntity == null ? "" : Convert.ToString(SysAnnounceEntity.ANNOUNCECONTENT) ;
   }
 
   //**分页及滚动条
@@ -757,7 +757,7 @@ namespace CalbeRo.Message
     {
      strTopSQL = "top " + (this.iShowPage * (this.iCurrentPage - 1)).ToString();
      strSQLwhere = "top " + this.iShowPage.ToString();
-     strSQL = string.Format(" SELECT {0} A.GID,A.DESCRIPTION,A.BEGINTIME  FROM sys_announce as A WHERE A.ISISSUE=1 and A.ISDELETE=0 AND A.GID NOT IN (SELECT {1} GID FROM sys_announce WHERE ISISSUE=1 and ISDELETE=0 AND ISNULL(ISDELETE,0) <> 1 " + WHERE + strType + " ORDER BY CREATETIME DESC ) AND ISNULL(ISDELETE,0) <> 1 " + WHERE + strType + " ORDER BY A.CREATETIME DESC ", strSQLwhere, strTopSQL); 
+     strSQL = string.Format(" SELECT {0} A.GID,A.DESCRIPTION,A.BEGINTIME  FROM sys_announce as A WHERE A.ISISSUE=1 and A.ISDELETE=0 AND A.GID NOT IN (SELECT {1} GID FROM sys_announce as A WHERE ISISSUE=1 and ISDELETE=0 AND ISNULL(ISDELETE,0) <> 1 " + WHERE + strType + " ORDER BY CREATETIME DESC ) AND ISNULL(ISDELETE,0) <> 1 " + WHERE + strType + " ORDER BY A.CREATETIME DESC ", strSQLwhere, strTopSQL); 
     }
    }
    else
