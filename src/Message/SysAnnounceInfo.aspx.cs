@@ -30,6 +30,10 @@ namespace CalbeRo.Message
                 Server.Transfer("~/Error/FriendError.aspx");
                 return;
             }
+            if (IsPostBack && hdGid.Value.Trim() != "")
+            {
+                Session["GID"] = hdGid.Value.Trim();
+            }
             if (!IsPostBack)
             {
                 if (Request.QueryString["handle"] != null)
