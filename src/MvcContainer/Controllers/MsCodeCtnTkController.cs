@@ -145,8 +145,8 @@ namespace CalbeRo.MvcContainer.Controllers
                 {
                     //保存子表信息
                     result = MsCodeCtnTkDAL.SaveCodeCtnTkNoLaneItems(itemsList, PID, System.Convert.ToString(Session["USERID"]));
-                    result = MsCodeCtnTkDAL.SaveCodeCtnTkINSPECTItems(InspectList, PID, System.Convert.ToString(Session["USERID"]));
-                    result = MsCodeCtnTkDAL.SaveCodeCtnTkInsuranceItems(InsuranceList, PID, System.Convert.ToString(Session["USERID"]));
+                    if (result.Success) result = MsCodeCtnTkDAL.SaveCodeCtnTkINSPECTItems(InspectList, PID, System.Convert.ToString(Session["USERID"]));
+                    if (result.Success) result = MsCodeCtnTkDAL.SaveCodeCtnTkInsuranceItems(InsuranceList, PID, System.Convert.ToString(Session["USERID"]));
                 }
                 JsonResponse jsonResponse = new JsonResponse() { Success = result.Success, Message = result.Message, Data = MsCodeCtnTkDAL.GetData(" c.GID='" + (PID ?? "").Replace("'", "''") + "'", System.Convert.ToString(Session["COMPANYID"])) };
 
@@ -275,6 +275,13 @@ namespace CalbeRo.MvcContainer.Controllers
                 jsonResponse.Message = "上传文件发生未知错误，请重新上传";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
             }
+            string uploadExt = (Path.GetExtension(loadFile.FileName) ?? "").ToLower();
+            if (uploadExt != ".xls" && uploadExt != ".xlsx")
+            {
+                jsonResponse.Success = false;
+                jsonResponse.Message = "请上传Excel文件";
+                return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
+            }
 
             //和资料图片放一起
             var serverFolder = Server.MapPath("../../UploadFiles/CtnTkDetail");
@@ -303,6 +310,7 @@ namespace CalbeRo.MvcContainer.Controllers
             List<string> sheetList = ExcelSheetName(fileName);
             if (sheetList.Count == 0)
             {
+                System.IO.File.Delete(fileName);
                 jsonResponse.Success = false;
                 jsonResponse.Message = "上传的Excel不包含数据02";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
@@ -354,6 +362,16 @@ namespace CalbeRo.MvcContainer.Controllers
                 jsonResponse.Message = "读取Excel文件出错，请确认文件正确性";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
             }
+            finally
+            {
+                try
+                {
+                    if (System.IO.File.Exists(fileName)) System.IO.File.Delete(fileName);
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
         /// <summary>
         /// 导入商检
@@ -374,6 +392,13 @@ namespace CalbeRo.MvcContainer.Controllers
             {
                 jsonResponse.Success = false;
                 jsonResponse.Message = "上传文件发生未知错误，请重新上传";
+                return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
+            }
+            string uploadExt = (Path.GetExtension(loadFile.FileName) ?? "").ToLower();
+            if (uploadExt != ".xls" && uploadExt != ".xlsx")
+            {
+                jsonResponse.Success = false;
+                jsonResponse.Message = "请上传Excel文件";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
             }
 
@@ -404,6 +429,7 @@ namespace CalbeRo.MvcContainer.Controllers
             List<string> sheetList = ExcelSheetName(fileName);
             if (sheetList.Count == 0)
             {
+                System.IO.File.Delete(fileName);
                 jsonResponse.Success = false;
                 jsonResponse.Message = "上传的Excel不包含数据02";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
@@ -454,6 +480,16 @@ namespace CalbeRo.MvcContainer.Controllers
                 jsonResponse.Success = false;
                 jsonResponse.Message = "读取Excel文件出错，请确认文件正确性";
                 return new ContentResult { Content = JsonConvert.Serialize(jsonResponse) };
+            }
+            finally
+            {
+                try
+                {
+                    if (System.IO.File.Exists(fileName)) System.IO.File.Delete(fileName);
+                }
+                catch (Exception)
+                {
+                }
             }
         }
         /// <summary>
