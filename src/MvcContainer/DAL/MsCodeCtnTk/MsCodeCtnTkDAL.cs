@@ -142,7 +142,7 @@ namespace CalbeRo.MvcContainer.DAL.MsCodeCtnTk
             strSql.Append(" left join v_top_Code_CtnTkInspect N ON (N.LINKGID=c.GID) ");
             strSql.Append(" left join v_top_Code_CtnTkInsurance I ON (I.LINKGID=c.GID) ");
 
-            strSql.Append(" where (dateadd(yy,1,I.ENDDATE)<dateadd(day,15,GETDATE()) OR N.INSPECTDATE<dateadd(day,15,GETDATE())) ");
+            strSql.Append(" where (I.ENDDATE<dateadd(day,15,GETDATE()) OR dateadd(yy,1,N.INSPECTDATE)<dateadd(day,15,GETDATE())) ");
             if (strCondition.Trim() != string.Empty)
             {
                 strSql.Append(" and " + strCondition);
