@@ -350,7 +350,7 @@ namespace CalbeRo.MvcContainer.DAL.MsCodeMsds
                 {
                     string insertbodySql = @"insert into code_msds_rejection (GID,MSDSID,REJECTID,INPUTBY,INPUTTIME) 
                                    values (@GID,@MSDSID,@REJECTID,@INPUTBY,@INPUTTIME) ";
-                    string updataSql = @"update code_msds_factry set REJECTID=@REJECTID where GID=@GID  ";
+                    string updataSql = @"update code_msds_rejection set REJECTID=@REJECTID where GID=@GID  ";
                     DbCommand bodycmd = db.GetSqlStringCommand(insertbodySql);
                     DbCommand upcmd = db.GetSqlStringCommand(updataSql);
 
