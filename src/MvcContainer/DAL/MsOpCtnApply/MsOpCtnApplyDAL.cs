@@ -1710,7 +1710,7 @@ namespace CalbeRo.MvcContainer.DAL.MsOpCtnApply
                                 rtn = rtn + " or b.INPUTBY='" + SqlText(Convert.ToString(dremp["GID"])) + "' or b.OP='" + SqlText(Convert.ToString(dremp["SHOWNAME"])) + "' OR b.SALE='" + SqlText(Convert.ToString(dremp["SHOWNAME"])) + "' OR b.AGENTINPUTBY='" + SqlText(Convert.ToString(dremp["SHOWNAME"])) + "' ";
                             }
                         }
-                        rtn = rtn + ")";
+                        if (rtn == "") rtn = "1=2"; else rtn = rtn + ")";
                         dremp.Close();
                     }
                 }
