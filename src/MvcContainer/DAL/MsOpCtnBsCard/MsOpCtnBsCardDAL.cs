@@ -430,7 +430,7 @@ namespace CalbeRo.MvcContainer.DAL.MsOpCtnBsCard
 
         public static List<Models.MsOpCtnBsCard.OpCtnBsCard> GetDataFeeList(string strCondition, string datetype, string companyid, string userid, string sort = null)
         {
-            string ss = GetRangDAStr("", userid, userid, companyid);
+            string ss = GetRangDAStr("", userid, new T_ALL_DA().GetStrSQL("ShowName", "select ShowName from [user] where GID='" + SqlEscape(userid) + "'"), companyid);
             if (!string.IsNullOrEmpty(ss))
             {
                 if (!string.IsNullOrEmpty(strCondition))
@@ -2268,14 +2268,14 @@ namespace CalbeRo.MvcContainer.DAL.MsOpCtnBsCard
                             database.AddInParameter(dbCommand, "@fee_status", DbType.Int16, 1);
                             database.AddInParameter(dbCommand, "@fee_frt", DbType.String, "");
                             database.AddInParameter(dbCommand, "@taxrate", DbType.Decimal, 0);
-                            database.AddInParameter(dbCommand, "@notaxamount", DbType.Decimal, headdata.DESTPORT_OVER_DAYS_AMT);
+                            database.AddInParameter(dbCommand, "@notaxamount", DbType.Decimal, -amt);
                             database.AddInParameter(dbCommand, "@acctaxrate", DbType.Decimal, 0);
                             database.AddInParameter(dbCommand, "@LINENUM", DbType.Int16, 0);
                             database.AddInParameter(dbCommand, "@taxunit_price", DbType.Decimal, 0);
                             database.AddInParameter(dbCommand, "@MODIFIEDUSER", DbType.String, userid);
                             database.AddInParameter(dbCommand, "@MODIFIEDTIME", DbType.String, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                             database.AddInParameter(dbCommand, "@WMSOUTBSNO", DbType.String, "");
-                            database.AddInParameter(dbCommand, "@PREAMOUNT", DbType.Decimal, headdata.DESTPORT_OVER_DAYS_AMT);
+                            database.AddInParameter(dbCommand, "@PREAMOUNT", DbType.Decimal, -amt);
                             database.AddInParameter(dbCommand, "@INPUTMODE", DbType.String, "手工");
                             database.ExecuteNonQuery(dbCommand, transaction);
                         }
@@ -2349,7 +2349,7 @@ namespace CalbeRo.MvcContainer.DAL.MsOpCtnBsCard
                                 retStr = retStr + " or b.OP='" + SqlEscape(Convert.ToString(dataReader["SHOWNAME"])) + "' ";
                             }
                         }
-                        retStr += ")";
+                        if (retStr == "") retStr = "1=2"; else retStr += ")";
                         dataReader.Close();
                     }
                 }
