@@ -39,7 +39,7 @@ namespace CalbeRo.MvcContainer.Models.MsCodeCtnTk
 			set{ _BSNO = value;}
 		}
         /// <summary>
-        /// Not persisted, while ENDDATE is stored, so only the end of the policy survives a save.
+        /// Start of the policy period, stored alongside ENDDATE.
         /// </summary>
         private string _BEGINDATE = "";
         public string BEGINDATE
