@@ -297,7 +297,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 result = MsChFeeDAL.SaveUpdateFee(chdrfeelist, bsno, Convert.ToString(Session["USERID"]));  
             }
-            if (chcrfeelist != null)
+            if (chcrfeelist != null && result == 1)
             {
                 //保存贷方的费用
                 result = MsChFeeDAL.SaveUpdateFee(chcrfeelist, bsno, Convert.ToString(Session["USERID"])); 
@@ -323,7 +323,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
                 else
                 {
-                    amend.DbOperationType = DbOperationType.Add;
+                    amend.DbOperationType = DbOperationType.Edit;
                 }
                 objectDB.Save(amend);
             }
