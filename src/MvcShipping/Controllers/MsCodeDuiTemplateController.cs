@@ -91,7 +91,11 @@ namespace CalbeRo.MvcShipping.Controllers
             }
 
             HcUtility.Core.ModelObjectDB modelObjectDB = new HcUtility.Core.ModelObjectDB();
-            modelObjectDB.Save(codeDuiTemplate, "");
+            var headResult = modelObjectDB.Save(codeDuiTemplate, "");
+            if (!headResult.Success)
+            {
+                return new ContentResult { Content = JsonConvert.Serialize(new JsonResponse { Success = false, Message = headResult.Message }) };
+            }
             string dm_id = codeDuiTemplate.DM_ID;
             //模板明细表的保存
             DBResult tempResult = MsCodeDuiTempldateDAL.SaveDetail(codeDuiTemplate, codeDuiTemplateFeeList,codeDuiTemplateFeeWorkList);
