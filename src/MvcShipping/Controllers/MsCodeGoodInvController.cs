@@ -129,6 +129,7 @@ namespace CalbeRo.MvcShipping.Controllers
         {
             string sError = "";
             DBResult dbResult = null;
+            DBResult failResult = null;
             List<CodeGoodInv> list = JsonConvert.Deserialize<List<CodeGoodInv>>(body);
             if (list != null)
             {
@@ -161,6 +162,8 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     ModelObjectDB op = new ModelObjectDB();
                     dbResult = op.Save(model, "");
+                    if (!dbResult.Success)
+                        failResult = dbResult;
 
                     if (dbResult.Message.ToString().IndexOf("插入重复键") > -1)
                     {
@@ -169,10 +172,12 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
             }
 
+            if (failResult != null)
+                dbResult = failResult;
             JsonResponse response = new JsonResponse()
             {
-                Success = dbResult.Success,
-                Message = dbResult.Message,
+                Success = dbResult == null || dbResult.Success,
+                Message = dbResult == null ? "" : dbResult.Message,
                 Data = ""
             };
 
