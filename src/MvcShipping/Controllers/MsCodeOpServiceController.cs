@@ -107,7 +107,9 @@ namespace CalbeRo.MvcShipping.Controllers
                 head.DbOperationType = DbOperationType.Delete;
             }
             ModelObjectDB mdb = new ModelObjectDB();
-            mdb.Save(head);
+            DBResult headRes = mdb.Save(head);
+            if (!headRes.Success)
+                return new ContentResult { Content = JsonConvert.Serialize(new JsonResponse() { Success = false, Message = headRes.Message }) };
 
             string OS_ID = head.OS_ID;
 
