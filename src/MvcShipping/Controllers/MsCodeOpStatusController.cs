@@ -163,7 +163,11 @@ namespace CalbeRo.MvcShipping.Controllers
                     model.DbOperationType = DbOperationType.Delete;
                 }
                 HcUtility.Core.ModelObjectDB modelObjectDB = new HcUtility.Core.ModelObjectDB();
-                modelObjectDB.Save(model);
+                DBResult headResult = modelObjectDB.Save(model);
+                if (!headResult.Success)
+                {
+                    return new ContentResult { Content = JsonConvert.Serialize(new JsonResponse { Success = false, Message = headResult.Message }) };
+                }
                 #endregion
                 string bizID = model.GID;
 
