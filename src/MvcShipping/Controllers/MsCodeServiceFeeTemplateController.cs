@@ -127,11 +127,11 @@ namespace CalbeRo.MvcShipping.Controllers
 
             //保存数据
             ModelObjectDB mdb = new ModelObjectDB();
-            mdb.Save(model,"");
+            DBResult rs = mdb.Save(model,"");
             string gid = model.GID;
 
             //保存明细
-            DBResult rs = MsCodeServiceFeeTemplateDAL.SaveDetail(model, items_Body);
+            if (rs.Success) rs = MsCodeServiceFeeTemplateDAL.SaveDetail(model, items_Body);
 
             //返回结果
             JsonResponse result = new JsonResponse { Success = rs.Success, Message = rs.Message, Data = MsCodeServiceFeeTemplateDAL.GetData("GID='" + (gid ?? "").Replace("'", "''") + "'") };
