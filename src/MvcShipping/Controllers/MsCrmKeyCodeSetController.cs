@@ -78,7 +78,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 return new ContentResult { Content = JsonConvert.Serialize<JsonResponse>(ret1) };
             }
             ModelObjectDB _odb = new ModelObjectDB();
-            DBResult _dbr = null;
+            DBResult _dbr = null, _fail = null;
 
             if (mslist != null)
             {
@@ -102,6 +102,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     _odb = new ModelObjectDB();
                     _dbr = _odb.Save(_mctn, "");
+                    if (!_dbr.Success) _fail = _dbr;
                     if (_dbr.Message.ToString().IndexOf("插入重复键") > -1)
                     {
                         mess += "重复数据不再重复插入！";
@@ -110,7 +111,8 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
 
             }
-            JsonResponse ret2 = new JsonResponse { Success = _dbr.Success, Message = _dbr.Message, Data = DAL.MsCrmKeyCodeSetDAL.MsCrmKeyCodeSetDAL.GetData(condition, Convert.ToString(Session["COMPANYID"])) };
+            if (_fail != null) _dbr = _fail;
+            JsonResponse ret2 = new JsonResponse { Success = _dbr == null || _dbr.Success, Message = _dbr == null ? "" : _dbr.Message, Data = DAL.MsCrmKeyCodeSetDAL.MsCrmKeyCodeSetDAL.GetData(condition, Convert.ToString(Session["COMPANYID"])) };
 
             return new ContentResult { Content = JsonConvert.Serialize<JsonResponse>(ret2) };
         }
