@@ -112,6 +112,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     HcUtility.Core.ModelObjectDB dal = new HcUtility.Core.ModelObjectDB();
 
                     DBResult returnResult = new DBResult();
+                    bool allSuccess = true;
 
                     if (list != null)
                     {
@@ -147,17 +148,23 @@ namespace CalbeRo.MvcShipping.Controllers
                             returnResult = dal.Save(model);
 
                             
+                            if (!returnResult.Success)
                                 {
+                                    allSuccess = false;
                                     if (returnResult.Message.ToString().IndexOf("插入重复键") > (-1))
                                     {
                                         sMessage += "重复数据不再重复插入！";
+                                    }
+                                    else
+                                    {
+                                        sMessage += returnResult.Message;
                                     }
                                 }
                        }
                     }
 
                     //返回当前选中的数据
-                    JsonResponse jsonResult = new JsonResponse { Success = returnResult.Success, Message = returnResult.Message, Data = MsCtBankDeployDAL.GetData("",
+                    JsonResponse jsonResult = new JsonResponse { Success = allSuccess, Message = allSuccess ? returnResult.Message : sMessage, Data = MsCtBankDeployDAL.GetData("",
                      Convert.ToString(Session["COMPANYID"])) };
                         
                     return new ContentResult { Content = JsonConvert.Serialize(jsonResult) };
