@@ -128,6 +128,9 @@ namespace CalbeRo.MvcShipping.Controllers
                 bool isDo = true;
                 string sMessage = "";
                 string sVoudate = "";
+                string sVoudateDay = "";
+                bool isAllSuccess = true;
+                string sFailMessage = "";
                 if (isDo)
                 {
                     DBResult returnResult = new DBResult();
@@ -142,6 +145,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             model.FCYNO = ct.FCYNO == null ? "" : ct.FCYNO.ToString().Trim();
                             model.VOUDATE = ct.VOUDATE;
                             sVoudate = model.VOUDATE.ToString();
+                            sVoudateDay = model.VOUDATE.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                             string sMonth = model.VOUDATE.Month.ToString();
                             if (sMonth.Length == 1) { sMonth = "0" + sMonth; }
                             int iItemNo = int.Parse(Bdal.GetStrSQL("iITEMNO", "select isnull((select top 1 isnull(ITEMNO,0) as iITEMNO from ct_bank_journal where VOUDATE='" + sVoudate + "' order by VOUDATE desc,convert(decimal(10),ITEMNO) desc),0) as iITEMNO"));
@@ -186,6 +190,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                             ModelObjectDB dal = new ModelObjectDB();
                             returnResult = dal.Save(model);
+                            if (!returnResult.Success) { isAllSuccess = false; sFailMessage += returnResult.Message; }
 
                             {
                                 if (returnResult.Message.ToString().IndexOf("插入重复键") > (-1))
@@ -215,7 +220,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
 
                     //返回当前选中的数据
-                    JsonResponse jsonResult = new JsonResponse { Success = returnResult.Success, Message = returnResult.Message, Data = MsCtBankJournalDAL.GetData("CONVERT(varchar(100), VOUDATE, 23)='"+ sVoudate  +"'",
+                    JsonResponse jsonResult = new JsonResponse { Success = returnResult.Success && isAllSuccess, Message = isAllSuccess ? returnResult.Message : sFailMessage, Data = MsCtBankJournalDAL.GetData("CONVERT(varchar(100), VOUDATE, 23)='"+ sVoudateDay  +"'",
                     Convert.ToString(Session["COMPANYID"])) };
                         
                     return new ContentResult { Content = JsonConvert.Serialize(jsonResult) };
