@@ -103,6 +103,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 HcUtility.Core.ModelObjectDB md = new HcUtility.Core.ModelObjectDB();
                 DBResult dbresult = null;
+                DBResult failResult = null;
 
                 if (datas != null)
                 {
@@ -134,6 +135,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                         md = new HcUtility.Core.ModelObjectDB();
                         dbresult = md.Save(rm, "");
+                        if (!dbresult.Success && failResult == null) failResult = dbresult;
 
                         if (dbresult.Message.ToString().IndexOf("重复") > -1) 
                         {
@@ -142,6 +144,8 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                 }
 
+                if (failResult != null) dbresult = failResult;
+
                 if (sMsg.Trim() != "")
                 {
                     dbresult.Message = sMsg;
@@ -149,8 +153,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
                 JsonResponse jr = new JsonResponse
                 {
-                    Success = dbresult.Success,
-                    Message = dbresult.Message,
+                    Success = dbresult != null && dbresult.Success,
+                    Message = dbresult == null ? sMsg : dbresult.Message,
                     Data = MsCtDesignStartusingDAL.GetData("", Convert.ToString(Session["COMPANYID"]))
                 };
                 return new ContentResult { Content = JsonConvert.Serialize(jr) };
