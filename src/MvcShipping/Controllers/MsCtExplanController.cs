@@ -98,6 +98,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 HcUtility.Core.ModelObjectDB md = new HcUtility.Core.ModelObjectDB();
                 DBResult dbresult = null;
+                string sGID = "";
 
                 //插入主表
                 if (item != null)
@@ -129,6 +130,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         rm.DbOperationType = DbOperationType.DbOper_Update;
                         rm.ModelUIStatus = "E";
                     }
+                    sGID = rm.GID;
 
                     md = new HcUtility.Core.ModelObjectDB();
                     dbresult = md.Save(rm, "");
@@ -143,7 +145,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     Success = dbresult.Success,
                     Message = dbresult.Message,
-                    Data = MsCtExplanDAL.GetData("", Convert.ToString(Session["COMPANYID"]))
+                    Data = MsCtExplanDAL.GetData("GID='" + sGID.Replace("'", "''") + "'", Convert.ToString(Session["COMPANYID"]))
                 };
                 return new ContentResult { Content = JsonConvert.Serialize(jr) };
             }
