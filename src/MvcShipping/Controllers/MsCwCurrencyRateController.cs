@@ -79,7 +79,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 var MsCwCurrencyRates = JsonConvert.Deserialize<List<MsCwCurrencyRate>>(body);
                 ModelObjectDB modelObjDB = new ModelObjectDB();
-                DBResult dbResult = null;
+                DBResult dbResult = null, failResult = null;
                 if (MsCwCurrencyRates != null)
                 {
                     foreach (var item in MsCwCurrencyRates)
@@ -102,9 +102,11 @@ namespace CalbeRo.MvcShipping.Controllers
                         model.ModelUIStatus = "E";
                         modelObjDB = new ModelObjectDB();
                         dbResult = modelObjDB.Save(model, "");
+                        if (!dbResult.Success && failResult == null) failResult = dbResult;
                     }
                 }
-                var ss = new JsonResponse { Success = dbResult.Success, Message = dbResult.Message ,Data = MsCwCurrencyRateDAL.GetData(currency, Convert.ToString(Session["COMPANYID"]))};
+                if (failResult != null) dbResult = failResult;
+                var ss = new JsonResponse { Success = dbResult != null && dbResult.Success, Message = dbResult != null ? dbResult.Message : "没有需要保存的数据" ,Data = MsCwCurrencyRateDAL.GetData(currency, Convert.ToString(Session["COMPANYID"]))};
                 return new ContentResult { Content = JsonConvert.Serialize(ss) };
             }
             else
