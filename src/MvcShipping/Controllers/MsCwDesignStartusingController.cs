@@ -107,7 +107,7 @@ namespace CalbeRo.MvcShipping.Controllers
                      检查从控件上传到的数据，是否能正确的反序列化为创建的实体对象
                      ****/
                     ModelObjectDB db = new ModelObjectDB();
-                    DBResult result = null;
+                    DBResult result = null, failResult = null;
                     if (trans != null)
                     {
                         foreach (MsCwDesignStartusing t in trans)
@@ -140,6 +140,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             }
                             db = new ModelObjectDB();
                             result = db.Save(tran, "");
+                            if (!result.Success && failResult == null) failResult = result;
 
                             if (result.Message.ToString().IndexOf("重复") > -1)
                             {
@@ -147,6 +148,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             }
                         }
                     }
+                    if (failResult != null) result = failResult;
                     if (strTip.Trim() != "")
                     {
                         result.Message = strTip;
@@ -160,8 +162,8 @@ namespace CalbeRo.MvcShipping.Controllers
                      */
                     JsonResponse puttepend = new JsonResponse
                     {
-                        Success = result.Success,
-                        Message = result.Message,
+                        Success = result != null && result.Success,
+                        Message = result == null ? strTip : result.Message,
                         Data = DAL.MsCwDesignStartusingDAL.MsCwDesignStartusingDAL.GetData("", Convert.ToString(Session["COMPANYID"]))
                     };
                     return new ContentResult { Content = JsonConvert.Serialize(puttepend) };
