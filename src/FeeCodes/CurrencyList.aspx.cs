@@ -77,9 +77,9 @@ namespace CalbeRo.FeeCodes
             // Column names read here must come from the SELECT in strSql; a name not in that list
             // raises ArgumentException.
             context.AppendFormat("<tr><td>ID：</td><td>{0}</td></tr>", dr["GID"]);
-            context.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", dr["USERNAME"]);
-            context.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", dr["CODENAME"]);
-            context.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", dr["PASSWORD"]);
+            context.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(dr["USERNAME"].ToString()));
+            context.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(dr["CODENAME"].ToString()));
+            context.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(dr["USERNAME"].ToString()));
             context.Append("</table>");
 
             Response.Write(context.ToString());
