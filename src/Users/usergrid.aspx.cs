@@ -58,8 +58,8 @@ namespace CalbeRo.Users
             s.Append("<table>");
             s.AppendFormat("<tr><td>详细信息</td></tr>");
             s.AppendFormat("<tr><td>ID：</td><td>{0}</td></tr>", row["GID"]);
-            s.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", row["USERNAME"]);
-            s.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", row["CODENAME"]);
+            s.AppendFormat("<tr><td>报价单号：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(row["USERNAME"].ToString()));
+            s.AppendFormat("<tr><td>客户名称：</td><td>{0}</td></tr>", HttpUtility.HtmlEncode(row["CODENAME"].ToString()));
             s.AppendFormat("<tr><td>录入人：</td><td>{0}</td></tr>", row["PASSWORD"]);
             s.Append("</table>");
             Response.Write(s.ToString());
