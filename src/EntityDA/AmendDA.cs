@@ -165,10 +165,7 @@ namespace CalbeRo.EntityDA
                             parms[5].Value = mdl.Reason;
                             parms[6].Value = mdl.Remarks;
 
-                            // Each insert is given the connection string rather than localTrans,
-                            // so whether these statements take part in the transaction depends on
-                            // SqlHelper.
-                            SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, SQL_INSERT_AMEND, parms);
+                            SqlHelper.ExecuteNonQuery(localTrans, CommandType.Text, SQL_INSERT_AMEND, parms);
                         }
                        
                         // The return value is 1 only after every row has been inserted and the

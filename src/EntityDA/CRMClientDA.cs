@@ -382,7 +382,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string detailSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, detailSql, null);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, detailSql, null);
                     }
                     trans.Commit();
                     retFlag = 1;

@@ -418,7 +418,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string tempSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, tempSql, null);
+                        SqlHelper.ExecuteNonQuery(tran, CommandType.Text, tempSql, null);
                     }
                     tran.Commit();
                     tempReturn = 1;
@@ -453,7 +453,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string tempSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, tempSql, null);
+                        SqlHelper.ExecuteNonQuery(tran, CommandType.Text, tempSql, null);
                     }
                     tran.Commit();
                     tempReturn = 1;

@@ -323,7 +323,7 @@ namespace CalbeRo.EntityDA
                     {
                         string strSql = sqlList[i].ToString();
 
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, strSql, null);
+                        SqlHelper.ExecuteNonQuery(trans, CommandType.Text, strSql, null);
                     }
 
                     trans.Commit();

@@ -583,7 +583,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction,
+                        SqlHelper.ExecuteNonQuery(sqlTan,
                                                   CommandType.Text, strSql);
                     }
                     sqlTan.Commit();
@@ -620,7 +620,7 @@ namespace CalbeRo.EntityDA
                     for (int i = 0; i < sqlList.Count; i++)
                     {
                         string strSql = sqlList[i].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction,
+                        SqlHelper.ExecuteNonQuery(sqlTan,
                                                   CommandType.Text, strSql);
                     }
                     sqlTan.Commit();

@@ -477,7 +477,7 @@ namespace CalbeRo.EntityDA
                     for (int a = 0; a < sqlList.Count; a++)
                     {
                         string _sql = sqlList[a].ToString();
-                        SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql);
+                        SqlHelper.ExecuteNonQuery(sqlTran, CommandType.Text, _sql);
                     }
                     sqlTran.Commit();
                     intA = 1;
@@ -512,7 +512,7 @@ namespace CalbeRo.EntityDA
                     for (int a = 0; a < sqlList.Count; a++)
                     {
                         string _sql = sqlList[a].ToString();
-                        intA = SqlHelper.ExecuteNonQuery(SqlHelper.ConnectionStringLocalTransaction, CommandType.Text, _sql);
+                        intA = SqlHelper.ExecuteNonQuery(sqlTran, CommandType.Text, _sql);
                     }
                     sqlTran.Commit();
                     intA = 1;
