@@ -330,7 +330,7 @@ namespace CalbeRo.FeeCodes
                     {
                         /*临时处理*/
                         int icou = ebpda.GetISSUEALLLC(strUserID.Trim(), strCompanyID.Trim(), hid_sel);
-                        if (icou > 0) { strDelGIDs = ""; }
+                        if (icou > 0) { strDelGIDs = ""; } else { strDelGIDs = icou.ToString(); }
                         /*临时处理*/
                     }else if (isISSUE.Trim().Equals("3"))
                     {

@@ -71,7 +71,7 @@ namespace CalbeRo.FeeCodes
                         }
                         else
                         {
-                            Response.Write(userEntity.ShowName.ToString().Trim());
+                            Response.Write(System.Web.HttpUtility.HtmlEncode(userEntity.ShowName.ToString().Trim()));
                         }
                     }
                 }
