@@ -140,7 +140,7 @@ namespace CalbeRo.MvcShipping.Controllers
             string day = "";
 
             T_ALL_DA dataDA = new T_ALL_DA();
-            DBResult oDBResult;
+            DBResult oDBResult, oFailResult = null;
             if (success)
             {
                 oDBResult = new DBResult();
@@ -211,6 +211,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         ModelObjectDB db = new ModelObjectDB();
 
                         oDBResult = db.Save(oModelBankDeploy, "");
+                        if (!oDBResult.Success && oFailResult == null) oFailResult = oDBResult;
 
 
 
@@ -233,6 +234,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                     }
                 }
+                if (oFailResult != null) oDBResult = oFailResult;
                 JsonResponse oResponse = new JsonResponse();
                 oResponse.Success = oDBResult.Success;
                 oResponse.Message = oDBResult.Message;

@@ -90,7 +90,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (mark)
             {
                 ModelObjectDB odb = new ModelObjectDB();
-                DBResult result = null;
+                DBResult result = null, failResult = null;
                 if (submit != null)
                 {
                     foreach (MsCwItem item in submit)
@@ -124,6 +124,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                         odb = new ModelObjectDB();
                         result = odb.Save(info1, "");
+                        if (!result.Success && failResult == null) failResult = result;
                         if (result.Message.ToString().IndexOf("插入重复键") > -1)
                         {
                             info += "重复数据不再重复插入！";
@@ -131,6 +132,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                 }
 
+                if (failResult != null) result = failResult;
                 JsonResponse response = new JsonResponse { Success = result == null || result.Success, Message = result == null ? "" : result.Message, Data = MsCwItemDAL.GetData("", System.Convert.ToString(Session["COMPANYID"])) };
                 return new ContentResult { Content = JsonConvert.Serialize(response) };
             }

@@ -161,7 +161,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (isSave)
             {
                 ModelObjectDB obj = new ModelObjectDB();
-                DBResult dbResult =null;
+                DBResult dbResult =null, failResult = null;
                 if (entitys!=null)
                 {
                     foreach (var v in entitys)
@@ -225,6 +225,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                         obj = new ModelObjectDB();
                         dbResult = obj.Save(entity);//保存数据   
+                        if (!dbResult.Success && failResult == null) failResult = dbResult;
 
                         if (dbResult.Message.ToString().IndexOf("插入重复键") > -1)
                         {
@@ -233,6 +234,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                 }
 
+                if (failResult != null) dbResult = failResult;
                 JsonResponse resObj = new JsonResponse { Success = dbResult == null || dbResult.Success, Message = dbResult == null ? "" : dbResult.Message, Data = MsExchangesUnitDAL.GetDataContact("LINKID='" + Convert.ToString(LINKID).Replace("'", "''") + "'", Convert.ToString(Session["COMPANYID"])) };
                 return new ContentResult { Content = JsonConvert.Serialize(resObj) };
             }

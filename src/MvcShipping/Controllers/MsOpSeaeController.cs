@@ -493,7 +493,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult SaveOpCtnDetail(string body)
         {
             string sErr = "";
-            DBResult drr = null;
+            DBResult drr = null, failResult = null;
             List<MsOpCtnDetail> detail = JsonConvert.Deserialize<List<MsOpCtnDetail>>(body);
             if (detail != null)
             {
@@ -521,6 +521,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     ModelObjectDB db = new ModelObjectDB();
                     drr = db.Save(cx);
+                    if (!drr.Success && failResult == null) failResult = drr;
                     if (drr.Message.ToString().IndexOf("插入重复键") > -1)
                     {
                         sErr+="重复数据不再重复插入！";
@@ -530,10 +531,11 @@ namespace CalbeRo.MvcShipping.Controllers
             }
 
 
+            if (failResult != null) drr = failResult;
             JsonResponse jsondata = new JsonResponse()
             {
-                Success = drr.Success,
-                Message = drr.Message,
+                Success = drr == null || drr.Success,
+                Message = drr == null ? "" : drr.Message,
                 Data = ""
             };
             return new ContentResult
@@ -547,7 +549,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult SaveOpManifest(string body, string bsno)
         {
             string sErr = "";
-            DBResult drr = null;
+            DBResult drr = null, failResult = null;
             List<MsOpSeaeManifest> detail = JsonConvert.Deserialize<List<MsOpSeaeManifest>>(body);
             if (detail != null)
             {
@@ -577,6 +579,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     }
                     ModelObjectDB db = new ModelObjectDB();
                     drr = db.Save(cx);
+                    if (!drr.Success && failResult == null) failResult = drr;
                     if (drr.Message.ToString().IndexOf("插入重复键") > -1)
                     {
                         sErr += "重复数据不再重复插入！";
@@ -584,10 +587,11 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
 
             }
+            if (failResult != null) drr = failResult;
             JsonResponse jsondata = new JsonResponse()
             {
-                Success = drr.Success,
-                Message = drr.Message,
+                Success = drr == null || drr.Success,
+                Message = drr == null ? "" : drr.Message,
                 Data = ""
             };
             return new ContentResult

@@ -104,7 +104,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult SaveDetail(string body)
         {
             string strMsgInfo = "";
-            DBResult result = null;
+            DBResult result = null, failResult = null;
 
             List<SysUpdateSql> listDetail = JsonConvert.Deserialize<List<SysUpdateSql>>(body);
             if (listDetail != null)
@@ -136,6 +136,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     ModelObjectDB obj = new ModelObjectDB();
 
                     result = obj.Save(dtoTmp);
+                    if (!result.Success && failResult == null) failResult = result;
 
                     if (result.Message.ToString().IndexOf("插入重复键") > -1)
                     {
@@ -144,6 +145,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
             }
 
+            if (failResult != null) result = failResult;
             bool success = result == null || result.Success;
             string message = result == null ? "" : result.Message;
             JsonResponse resp = new JsonResponse { Success = success, Message = message, Data = "" };

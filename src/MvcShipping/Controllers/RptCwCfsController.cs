@@ -493,7 +493,7 @@ namespace CalbeRo.MvcShipping.Controllers
             if (bAdd == true)
             {
                 ModelObjectDB db = new ModelObjectDB();
-                DBResult rest = null;
+                DBResult rest = null, failResult = null;
 
                 if (list != null)
                 {
@@ -526,6 +526,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                         db = new ModelObjectDB();
                         rest = db.Save(purPOMod);
+                        if (!rest.Success && failResult == null) failResult = rest;
                         if (rest.Message.ToString().IndexOf("插入重复键") > -1)
                         {
                             message += "重复数据不再重复插入！";
@@ -539,7 +540,8 @@ namespace CalbeRo.MvcShipping.Controllers
 
                 RptCwCfsDAL.GetSort(sMODELGID);
 
-                  JsonResponse jsonObj = new JsonResponse { Success = rest.Success, Message = rest.Message };
+                  if (failResult != null) rest = failResult;
+                  JsonResponse jsonObj = new JsonResponse { Success = rest == null || rest.Success, Message = rest == null ? "" : rest.Message };
                   string jsonStr = JsonConvert.Serialize(jsonObj);
 
                   return new ContentResult() { Content = jsonStr };
