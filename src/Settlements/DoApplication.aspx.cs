@@ -713,7 +713,7 @@ namespace CalbeRo.Settlements
                         tempFeeDoModel.UnsettleAmount = decimal.Parse(tempList.Rows[j]["UCTL"].ToString());
                         tempFeeDoModel.CustomerName = tempList.Rows[j]["CUSTOMERNAME"].ToString();
                         tempFeeDoModel.FeeName = tempList.Rows[j]["FEENAME"].ToString();
-                        tempFeeDoModel.OriginalFeeName = tempList.Rows[j]["CUSTOMERNAME"].ToString();
+                        tempFeeDoModel.OriginalFeeName = tempList.Rows[j]["FEENAME"].ToString();
                         tempFeeDoModel.OriginalFeeCSTL = decimal.Parse(tempList.Rows[j]["CTL"].ToString());
                         //币种转换
                         if (strSettleCurrency == "1")
