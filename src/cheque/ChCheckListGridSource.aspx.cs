@@ -286,6 +286,10 @@ namespace CalbeRo.Cheque
             sb.Append("clients:[");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
+                if (i > 0)
+                {
+                    sb.Append(",");
+                }
                 sb.Append("{id:\"" + dt.Rows[i][0].ToString() + "\",");
                 sb.Append("\"pay1\":\"" + dt.Rows[i][1].ToString() + "\",");
                 sb.Append("\"pay2\":\"" + dt.Rows[i][2].ToString() + "\"}");

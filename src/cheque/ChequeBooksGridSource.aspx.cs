@@ -591,7 +591,7 @@ namespace CalbeRo.cheque
 (@" SELECT {0} A.GID,A.NAME,A.DESCRIPTION,A.CHEQUECODE,A.CHEQUENUMSTART,A.CHEQUENUMEND,A.CHEQUETOTAL,CASE WHEN A.ISLOCK = 1 THEN 1 ELSE 0 END as ISLOCK, CASE WHEN A.ISDELETE = 1 THEN 1 ELSE 0 END as ISDELETE,B.SHOWNAME,A.CREATETIME,A.CURRENCY 
  FROM ch_fee_chequebooks as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID
  WHERE A.GID NOT IN 
- (SELECT {1} GID FROM ch_fee_chequebooks 
+ (SELECT {1} GID FROM ch_fee_chequebooks as A
   WHERE 1>0 {2} ORDER BY CREATETIME DESC ) {2} ORDER BY A.CREATETIME DESC ", _strTOP, _strNotIn, _searchSql);
                 }
             }
@@ -704,7 +704,7 @@ namespace CalbeRo.cheque
 (@" SELECT {0} A.GID, A.ChequeNUM,CASE WHEN A.ISLOCK = 1 THEN 1 ELSE 0 END as ISLOCK, CASE WHEN A.ISDELETE = 1 THEN 1 ELSE 0 END as ISDELETE,CASE WHEN A.ISMAKEOUT = 1 THEN 1 ELSE 0 END as ISMAKEOUT,B.SHOWNAME,A.CREATETIME,A.MAKEOUTTIME,A.MAKEOUTUSER
  FROM ch_fee_Chequeitems as A INNER JOIN [user] as B ON A.CREATEUSER = B.GID
  WHERE A.GID NOT IN 
- (SELECT {1} GID FROM ch_fee_Chequeitems 
+ (SELECT {1} GID FROM ch_fee_Chequeitems as A
   WHERE BOOKID = '" + SqlEscape(strBookID) + @"' {2} ORDER BY A.ChequeNUM ASC ) AND BOOKID = '" + SqlEscape(strBookID) + @"' {2} ORDER BY A.ChequeNUM ASC ", _strTOP, _strNotIn, _searchSql);
                 }
             }
