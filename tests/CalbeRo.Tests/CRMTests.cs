@@ -75,6 +75,15 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AVisitWhoseTextHasQuotesIsListedAsItsText()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), name = WebSession.Unique("拜访");
+            WebSession.Execute("INSERT INTO crm_info_client_visit (GID, SHORTNAME, SALE, VISITDATE, VISITCONTENT, NEXTDATE, NEXTCONTENT) VALUES (@p0, @p1, N'管理员', '2026-12-01', N'客户说\"可以\"', '2026-12-20', N'签约')", gid, name);
+            Assert.Contains("\"客户说\\\"可以\\\"\"", web.Data("CRM/CRMClientVisitListGridSource.aspx?handle=list&cur_page=1&show_page=30&tbname=" + Uri.EscapeDataString(name)));
+        }
+
+        [Fact]
         public void ContactListShowsTheClientsLiveContacts()
         {
             var web = WebSession.Admin();

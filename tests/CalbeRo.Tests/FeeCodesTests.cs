@@ -20,6 +20,9 @@ namespace CalbeRo.Tests
             string list = web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist");
             Assert.Contains("{id:\"" + rate + "\",data:[\"0\",\"EUR\",\"Euro\",\"7.8500\",\"1\",\"2026-01-01 \",\"2026-12-31 \",\"演示公司\",\"管理员\"", list);
             Assert.DoesNotContain(other, list);
+            // the page count counts the company's rates, as the list holds them
+            Assert.Equal(Convert.ToString(WebSession.Scalar("SELECT COUNT(*) FROM currency_exchange WHERE ISNULL(ISDELETE,0) <> 1 AND COMPANYID = @p0", "C0000000-0000-0000-0000-000000000001")),
+                web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelistpage"));
 
             Assert.Equal("1", web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=deleterate&exchangeid=" + rate));
             Assert.DoesNotContain(rate, web.Data("FeeCodes/ExchangeRateListGridSource.aspx?handle=ratelist"));

@@ -21,6 +21,20 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AnAnnouncementSavedInItsTabAfterAnotherWasOpenedChangesOnlyItself()
+        {
+            var web = WebSession.Admin();
+            string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString(), text = WebSession.Unique("改");
+            foreach (string gid in new[] { first, second })
+                WebSession.Execute("INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, CREATETIME, ISDELETE, ISISSUE, TYPE) VALUES (@p0, N'原文', N'正文', GETDATE(), 0, 0, 1)", gid);
+            string tab1 = "Message/SysAnnounceInfo.aspx?handle=edit&id=" + first, form1 = web.Get(tab1);
+            web.Get("Message/SysAnnounceInfo.aspx?handle=edit&id=" + second);   // a second tab of the same session
+            web.PostBack(tab1, form1, "", new Dictionary<string, string> { { "hdEnter", "1" }, { "rblTYPE", "1" }, { "tbDESCRIPTION", text }, { "tbANNOUNCECONTENT", "正文" } });
+            Assert.Equal(text + "/原文", WebSession.Scalar("SELECT (SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0) + '/' + (SELECT DESCRIPTION FROM sys_announce WHERE GID = @p1)", first, second));
+            WebSession.Execute("DELETE FROM sys_announce WHERE GID IN (@p0, @p1)", first, second);
+        }
+
+        [Fact]
         public void AnnouncementsWrittenOnTheFormArePublishedTogetherAndReadInTurn()
         {
             var web = WebSession.Admin();

@@ -517,6 +517,7 @@ namespace CalbeRo.Tests
 
             Assert.Equal("1", web.Data("ParameterSet/FeeTemplateGridSource.aspx?handle=deletetemplate&id=" + gid));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_template WHERE GID = @p0", gid)));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM code_fee_templatedetail WHERE TEMPLATEID = @p0", gid)));
         }
 
         [Fact]
@@ -946,6 +947,9 @@ namespace CalbeRo.Tests
 
             Assert.Equal("<?xml version=\"1.0\"?><complete><option value=\"" + cntr + "\">" + cntr + "</option><option value=\"\"></option></complete>", web.Data("FeeCodes/CNTRNOAdapter.aspx?mask=T&pos=0&bsno=" + bsno));
             Assert.Equal("2026-05-01 10:30", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
+            // an afternoon closing keeps its hour
+            WebSession.Execute("UPDATE op_seae SET CLOSINGDATE = '2026-05-01 15:45' WHERE BSNO = @p0", bsno);
+            Assert.Equal("2026-05-01 15:45", web.Data("FeeCodes/CLOSINGDATEAdapter.aspx?hdBSNO=" + bsno));
 
             // the terminal's cargo query needs the master bill number before it asks the port
             string draft = WebSession.Unique("BS");
@@ -975,6 +979,11 @@ namespace CalbeRo.Tests
             Assert.Equal("{quantity:[{value:800.0000,name:\"重量\"}]}", web.Data(seai + import + "&unittype=2"));
             Assert.Equal("{quantity:[{value:3.5000,name:\"计费吨\"}]}", web.Data(seai + import + "&unittype=4"));
             Assert.Equal("{quantity:[{value:1,name:\"TEU\"}]}", web.Data(seai + import + "&unittype=5"));
+            // a unit that reads nothing (total price), and a bill of no weight, give 0
+            Assert.Equal("{quantity:[{value:0,name:\"总价\"}]}", web.Data(seai + import + "&unittype=7"));
+            string unweighed = WebSession.Unique("BI");
+            WebSession.Execute("INSERT INTO op_zenmerio (BSNO, CBM, TEU, ACCDATE) VALUES (@p0, 3.5, 1, '2026-05')", unweighed);
+            Assert.Equal("{quantity:[{value:0,name:\"重量\"}]}", web.Data(seai + unweighed + "&unittype=2"));
 
             // the account rate whose period holds the bill's accounting month; an unknown currency gives 0
             Assert.Equal("7.1000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + code));
@@ -987,6 +996,15 @@ namespace CalbeRo.Tests
             WebSession.Execute("INSERT INTO currency_exchange (GID, CURRENCYID, VALUE, TYPE, STARTTIME, ENDTIME, COMPANYID, ISDELETE, CREATETIME) VALUES (@p0, @p1, '7.2', 'shipping', '2027-03-01', '2027-03-31', 'C0000000-0000-0000-0000-000000000001', 0, GETDATE())",
                 Guid.NewGuid().ToString(), currency);
             Assert.Equal("7.2000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=2&bsno=" + order + "&currency=" + code));
+            // a fee on a bill of no accounting month: the currency's default
+            string undated = WebSession.Unique("BS"), fee = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO op_seae (BSNO, MBLNO) VALUES (@p0, 'M2')", undated);
+            WebSession.Execute("INSERT INTO ch_fee (GID, BSNO, FEETYPE, FEENAME, CURRENCY) VALUES (@p0, @p1, 1, N'海运费', @p2)", fee, undated, code);
+            Assert.Equal("7.0000", web.Data("FeeCodes/CurrencyCodeService.aspx?currency=" + code + "&gid=" + fee));
+            // a currency of no default rate and no rate of its own answers its 0
+            string unrated = WebSession.Unique("Q", 6);
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DESCRIPTION, DEFAULTRATE) VALUES (@p0, @p1, N'无汇率币', 'Unrated', 0)", Guid.NewGuid().ToString(), unrated);
+            Assert.Equal("0.0000", web.Data("FeeCodes/CurrencyCodeService.aspx?type=1&oplb=op_Seae&bsno=" + bsno + "&currency=" + unrated));
         }
 
         [Fact]
@@ -1011,6 +1029,12 @@ namespace CalbeRo.Tests
             Assert.StartsWith("主提单号：" + mblno + "，其中船舶呼号、装货港代码、卸货港代码", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + bsno));
             Assert.StartsWith("主提单号：" + mblno + "，其中船舶呼号、装货港代码、卸货港代码", web.Data("FeeCodes/NpsesaEDIExportAdapter.aspx?handle=isexport&ishbl=0&ids=" + bsno));
             Assert.Equal("请注意：只能导出同一船名、航次的业务！", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&ids=" + bsno + "," + other));
+            // a first container of no number is named though the last one has its number; a reefer lacks its temperatures
+            WebSession.Execute("INSERT INTO op_ctn (CTN_ID, BSNO, CTNALL, CNTRNO) VALUES (@p0, @p1, '20GP', ''), (@p2, @p1, '40GP', 'TGHU7654321')", Guid.NewGuid().ToString(), bsno, Guid.NewGuid().ToString());
+            Assert.Contains("集装箱箱号", web.Data("FeeCodes/INTTRAEDIExportAdapter.ashx?handle=isexport&sRadioGroup1=1&ids=" + bsno));
+            Assert.Contains("集装箱箱号", web.Data("FeeCodes/NpsesaEDIExportAdapter.aspx?handle=isexport&ishbl=0&ids=" + bsno));
+            WebSession.Execute("UPDATE op_seae SET CARGOID = 'R' WHERE BSNO = @p0", bsno);
+            Assert.Contains("温度计量单位", web.Data("FeeCodes/NpsesaEDIExportAdapter.aspx?handle=isexport&ishbl=0&ids=" + bsno));
         }
         private static string Hidden(string page, string id)
         {
@@ -1091,6 +1115,12 @@ namespace CalbeRo.Tests
             // the row, whose double click opens its detail with the name of who entered it
             Assert.Matches("openLink\\(&#39;" + gid + "&#39;,&#39;admin&#39;\\)[^>]*>\\s*<td>.*?</td><td>" + code + "</td><td>" + name + "</td><td>Test</td><td>6.5000</td>", page);
             Assert.Equal("error", web.Data(url + "?getinfo=1&id=x"));
+            // a currency whose id is a number: its detail, with who entered it
+            string number = (Math.Abs(Guid.NewGuid().GetHashCode()) % 900000000 + 100000000).ToString();
+            WebSession.Execute("INSERT INTO code_currency (GID, CODENAME, NAME, DEFAULTRATE, CREATEUSER) VALUES (@p0, @p1, @p2, 1, 'U0000000-0000-0000-0000-000000000001')", number, code, name);
+            string detail = web.Data(url + "?getinfo=1&id=" + number);
+            WebSession.Execute("DELETE FROM code_currency WHERE GID = @p0", number); // a number sorts first and would push the grid's rows off its page
+            Assert.Equal("<table><tr><td>详细信息</td></tr><tr><td>ID：</td><td>" + number + "</td></tr><tr><td>报价单号：</td><td>admin</td></tr><tr><td>客户名称：</td><td>" + code + "</td></tr><tr><td>录入人：</td><td>admin</td></tr></table>", detail);
         }
         [Fact]
         public void BillTemplateSettingsListTheBillsFieldsAndAreSavedForTheChosenTemplate()

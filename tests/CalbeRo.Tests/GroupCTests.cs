@@ -201,6 +201,29 @@ namespace CalbeRo.Tests
             Assert.Equal(count.ToString(), web.Data("LogManage/LogGrid.aspx?handle=listpage&show_page=1"));
         }
 
+        // the log grid's rename handle, on the settings of the grid's own user: a shown column is still shown after its rename
+        [Fact]
+        public void LogGridRenameKeepsTheColumnsVisibility()
+        {
+            var web = FromMenu("LogManage/LogList.aspx");
+            const string User = "1BEC90E1-9780-472F-90C2-0C6390C044A4";
+            string gid = Guid.NewGuid().ToString(), header = WebSession.Unique("H");
+            string xml = "<user-settings><gid>" + gid + "</gid><userid>" + User + "</userid><create-time>2026-01-01 00:00:00</create-time><columns>"
+                + "<column><name>NAME</name><description>" + header + "</description><index>0</index><width>100</width><visible>1</visible></column>"
+                + "</columns><group-by></group-by><page><page-default>30</page-default><page-pre>30</page-pre></page></user-settings>";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0", User);
+            WebSession.Execute("INSERT INTO user_setting (GID, NAME, TYPE, XML, USERID, CREATEUSER) VALUES (@p0, N'日志', 1, @p1, @p2, @p2)", gid, xml, User);
+            try
+            {
+                web.Data("LogManage/LogGrid.aspx?handle=rename&old_header=" + header + "&new_header=" + header + "X");
+                Assert.Contains("<description>" + header + "X</description><index>0</index><width>100</width><visible>1</visible>", (string)WebSession.Scalar("SELECT XML FROM user_setting WHERE GID = @p0", gid));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0", User);
+            }
+        }
+
         [Fact]
         public void LogoutEndsTheSessionAndCloseShutsTheWindow()
         {
@@ -224,6 +247,16 @@ namespace CalbeRo.Tests
             Assert.Equal("[{\"message\":\"response redirect\"}]", web.Post("Handler/Login.ashx", Fields("Code", "DEMO", "Name", "演示公司", "CodeName", "admin", "Password", "123456", "isChecked", "true")).Trim());
             // the handler's sign-in holds: the user list opens with the session it set
             Assert.Contains("UserGridSource.aspx", web.Get("Users/UserList.aspx"));
+        }
+
+        [Fact]
+        public void LoginHandlersRememberedUserIsFilledInOnTheSignInPage()
+        {
+            var web = new WebSession();
+            web.Post("Handler/Login.ashx", Fields("Code", "DEMO", "Name", "演示公司", "CodeName", "admin", "Password", "123456", "isChecked", "true"));
+            string page = web.Get("Login.aspx");
+            Assert.Contains("value=\"DEMO\" name=\"list_subcompany\"", page);
+            Assert.Contains("value=\"admin\" name=\"list_CODENAME\"", page);
         }
 
         [Fact]
@@ -301,6 +334,42 @@ namespace CalbeRo.Tests
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
             Assert.Equal("1", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=deletemessage&rowId=" + gid));
             Assert.Contains(gid, web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=1&show_page=30&search=" + Uri.EscapeDataString("{\"read\":\"4\"}")));
+        }
+        [Fact]
+        public void AnnouncementReaderPagesTheReadOnesAndReadsNothingOfAnUnknownOne()
+        {
+            var web = FromMenu("Message/SysAnnounceClient.aspx");
+            string unread = Guid.NewGuid().ToString(), read1 = Guid.NewGuid().ToString(), read2 = Guid.NewGuid().ToString();
+            string insert = "INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, N'分页公告', N'正文', 1, 1, 0, '2026-01-01', '2099-01-01', @p1, DATEADD(second, @p2, DATEADD(year, 90, GETDATE())))";
+            try
+            {
+                WebSession.Execute(insert, unread, Admin, 3);
+                WebSession.Execute(insert, read1, Admin, 2);
+                WebSession.Execute(insert, read2, Admin, 1);
+                web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + read1);
+                web.Data("Message/SysAnnounceClientGridSource.aspx?handle=setread&id=" + read2);
+                // the read ones a row a page: the second page holds the older of the two, the newer unread one aside
+                Assert.StartsWith("{rows:[{id:\"" + read2 + "\"", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=messagelist&cur_page=2&show_page=1&search=" + Uri.EscapeDataString("{\"read\":\"2\"}")));
+            }
+            finally
+            {
+                WebSession.Execute("UPDATE sys_announce SET ISDELETE = 1 WHERE GID IN (@p0, @p1, @p2)", unread, read1, read2);
+            }
+            Assert.Equal("", web.Data("Message/SysAnnounceClientGridSource.aspx?handle=getmessageinfo&id=" + Guid.NewGuid()));
+        }
+        [Fact]
+        public void AnnouncementSavedFromItsFormIsTheOneItShowsThoughAnotherWasOpenedSince()
+        {
+            var web = FromMenu("Message/SysAnnounceList.aspx");
+            string a = Guid.NewGuid().ToString(), b = Guid.NewGuid().ToString(), textA = WebSession.Unique("甲"), textB = WebSession.Unique("乙");
+            string insert = "INSERT INTO sys_announce (GID, DESCRIPTION, ANNOUNCECONTENT, TYPE, ISISSUE, ISDELETE, BEGINTIME, ENDTIME, CREATEUSER, CREATETIME) VALUES (@p0, @p1, N'正文', 1, 0, 0, '2026-01-01', '2099-01-01', @p2, GETDATE())";
+            WebSession.Execute(insert, a, textA, Admin);
+            WebSession.Execute(insert, b, textB, Admin);
+            string editA = "Message/SysAnnounceInfo.aspx?handle=edit&id=" + a, formA = web.Get(editA);
+            web.Get("Message/SysAnnounceInfo.aspx?handle=edit&id=" + b);   // a second tab of the same session
+            web.PostBack(editA, formA, "", Fields("hdEnter", "1", "tbDESCRIPTION", textA + "改"));
+            Assert.Equal(textA + "改", WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", a));
+            Assert.Equal(textB, WebSession.Scalar("SELECT DESCRIPTION FROM sys_announce WHERE GID = @p0", b));
         }
             [Fact]
         public void MultipleSearchFeedsTheSeaExportTotalsChart()
@@ -426,6 +495,15 @@ namespace CalbeRo.Tests
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM sys_bank WHERE GID = @p0", gid)));
             Assert.Equal("-2", web.Data(grid));
         }
+        // an account's remark holding a less-than sign is listed escaped, so the grid's XML still reads
+        [Fact]
+        public void CompanyAccountsRemarkWithALessThanSignIsListedEscaped()
+        {
+            var web = WebSession.Admin();
+            string link = Guid.NewGuid().ToString(), gid = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO sys_bank (GID, LINKID, CODENAME, CURRENCY, BANKNAME, ACCOUNT, SubjectCode, FINANCESOFTCODE, REMARK) VALUES (@p0, @p1, 'B1', 'USD', N'中国银行', '6222', '1002', '01', N'<30天付款')", gid, link);
+            Assert.Contains("<cell>&lt;30天付款</cell>", web.Data("ComBase/CompanysAccountGridSource.aspx?read=1&LINKID=" + link));
+        }
             private static string NewSeaExportForEdi()
         {
             string bsno = WebSession.Unique("EDI");
@@ -453,6 +531,19 @@ namespace CalbeRo.Tests
             // the codes entered are offered again next time
             Assert.Contains("value=\"RCV\"", web.Get(url));
         }
+
+        // a shipper of two lines, the first 68 characters long, so that the line break ends the first 70 characters
+        [Fact]
+        public void NpsesaExportWrapsAShipperWhoseLineBreakEndsTheFirstElement()
+        {
+            var web = WebSession.Admin();
+            string bsno = NewSeaExportForEdi(), url = "EDI/NpsesaEDIExport.aspx?ids=" + bsno + "&ishbl=0";
+            const string First = "QINGDAO OCEANS SHIPPING INTERNATIONAL FREIGHT FORWARDING COMPANY LTD";
+            WebSession.Execute("UPDATE op_seae SET SHIPPER = @p1 WHERE BSNO = @p0", bsno, First + "\r\nNO.1 ROAD QINGDAO");
+            string edi = web.PostBack(url, web.Get(url), "", Fields("hdExport", "1", "tbSENDERCODE", "SND", "tbRECEIVERCODE", "RCV", "tbISSUEPARTYCODE", "ISS", "rblFILEFUNCTION", "9", "rblTYPE", "1"));
+            Assert.Contains("20::" + First + ":", edi);
+            Assert.Contains("NO.1 ROAD QINGDAO:", edi);
+        }
             [Fact]
         public void InttraExportWritesTheBookingsEdifactMessage()
         {
@@ -466,7 +557,16 @@ namespace CalbeRo.Tests
             Assert.Contains("TDT+20+V01+1+++++:::COSCO ASIA'\r\n", edi);
             Assert.Contains("NAD+CZ+++SHIPPER CO'\r\nNAD+CN+++CONSIGNEE CO'\r\n", edi);
             Assert.Contains("NAD+FW+SAMPLEFWD:160:86++FWD NAME'\r\n", edi);
-            Assert.EndsWith("UNT+38+CN1'\r\nUNZ+1+CN1'", edi.TrimEnd());
+            Assert.EndsWith("UNT+37+CN1'\r\nUNZ+1+CN1'", edi.TrimEnd());
+        }
+        // two bookings of one voyage: each message closes with its own UNT (its UNH to UNT) and UNZ
+        [Fact]
+        public void InttraExportClosesEachBookingsMessage()
+        {
+            var web = WebSession.Admin();
+            string url = "EDI/INTTRAEDIExport.aspx?ids=" + NewSeaExportForEdi() + "," + NewSeaExportForEdi();
+            string edi = web.PostBack(url, web.Get(url), "", Fields("hdExport", "1", "Edit1", "SND", "Edit2", "FWD NAME", "Edit3", "INTTRA", "Edit5", "123", "Edit6", "a@b.c", "Edit7", "LI", "RadioGroup3", "9", "RadioGroup1", "0"));
+            Assert.Equal(2, Regex.Matches(edi, "UNT\\+37\\+CN1'\r\nUNZ\\+1\\+CN1'").Count);
         }
             [Fact]
         public void GridEditSavesTheUsersColumnsAsTheGridsScript()

@@ -23,5 +23,28 @@ namespace CalbeRo.Tests
             Assert.Equal("", web.Data(source + "delete&gids=" + ordno));
             Assert.Null(WebSession.Scalar("SELECT ORDNO FROM cw_vouchers WHERE ORDNO = @p0", ordno));
         }
+
+        // CW/CwVouchersList.aspx: the voucher lines' saved layout, posted again (hid_setting2) without its visibility, keeps it
+        [Fact]
+        public void TheVoucherLinesLayoutKeepsItsVisibilityWhenSavedAgain()
+        {
+            const string admin = "U0000000-0000-0000-0000-000000000001", list = "CW/CwVouchersList.aspx";
+            const string layout = "{\"$type\":\"CalbeRo.Models.JsonColumnGroupEntity, CalbeRo\",\"ShowCount\":20,\"JsonColumnEntities\":["
+                + "{\"$type\":\"CalbeRo.Models.JsonColumnEntity, CalbeRo\",\"col1\":\"1\",\"col2\":\"EXPLAN\",\"col3\":\"摘要\",\"col4\":0,\"col5\":90,\"col6\":-1}]}";
+            WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 49", admin);
+            try
+            {
+                var web = WebSession.Admin();
+                WebSession.Execute("INSERT INTO user_setting (GID, USERID, TYPE, XML) VALUES (@p0, @p1, '49', @p2)", Guid.NewGuid().ToString(), admin,
+                    "<user-settings><gid>g</gid><userid>" + admin + "</userid><create-time>2026-01-01 00:00:00</create-time><columns><column><name>EXPLAN</name><description>摘要</description>"
+                    + "<index>0</index><width>80</width><visible>1</visible></column></columns><group-by></group-by><page><page-default>15</page-default><page-pre>20</page-pre></page></user-settings>");
+                web.PostBack(list, web.Get(list), "", new System.Collections.Generic.Dictionary<string, string> { { "hid_setting2", layout } });
+                Assert.Contains("<width>90</width><visible>1</visible>", (string)WebSession.Scalar("SELECT XML FROM user_setting WHERE USERID = @p0 AND TYPE = 49", admin));
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM user_setting WHERE USERID = @p0 AND TYPE = 49", admin);
+            }
+        }
     }
 }

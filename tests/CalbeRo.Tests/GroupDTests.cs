@@ -192,6 +192,17 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ARegistrationWithAnApostropheInItsNameIsStoredAsTyped()
+        {
+            string login = WebSession.Unique("reg");
+            var web = new WebSession();
+            web.PostBack("Accounts/ClientSignIn.aspx", web.Get("Accounts/ClientSignIn.aspx"), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "hdEnter", "1" }, { "tbLOGINNAME", login }, { "tbLOGINPASSWORD", "pw1" }, { "tbLPWACK", "pw1" }, { "tbDESCRIPTION", "O'Neil Trading Co." },
+                { "tbEMAIL", login + "@example.com" }, { "tbTEL1", "86" }, { "tbTEL2", "532" }, { "tbTEL", "8888" }, { "tbADDR", "1 King's Road" }, { "tbMSN", "" }, { "tbQQ", "123" }, { "tbSALE", "管理员" } });
+            Assert.Equal("O'Neil Trading Co.", WebSession.Scalar("SELECT DESCRIPTION FROM eb_custreg WHERE LOGINNAME = @p0 AND ADDR = '1 King''s Road'", login));
+        }
+
+        [Fact]
         public void AuditedRegistrationKeepsItsRegistrationAndOrderNumbers()
         {
             var web = WebSession.Admin();
@@ -584,6 +595,17 @@ namespace CalbeRo.Tests
             Assert.StartsWith("{rows:[{id:\"" + gid + "\",data:[\"0\",\"V-2\",", web.Data(grid + Search("{\"no\":\"" + billno + "\",\"cbisv\":\"true\"}")));
             Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
         }
+
+        // CW/CwInvoiceApplicationGridSource.aspx: an invoice found by its invoice number is counted too
+        [Fact]
+        public void InvoiceVoucherSourceCountsTheInvoicesFoundByTheirInvoiceNumber()
+        {
+            var web = WebSession.Admin();
+            string invoiceno = WebSession.Unique("FP"), gid = AddInvoice(WebSession.Unique("IV"), invoiceno, false);
+            WebSession.Execute("UPDATE ch_fee_invoice SET BILLSTATUS = 1 WHERE GID = @p0", gid);
+            Assert.StartsWith("{rows:[{id:\"" + gid + "\"", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlist&cur_page=1&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+            Assert.Equal("1", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=makeoutlistpage&show_page=30" + Search("{\"no\":\"" + invoiceno + "\"}")));
+        }
     
         // Invoice/RecvSettleInvoiceVerification.aspx with Invoice/InvoiceApplicationGridSource.aspx:
         // the invoices whose fees are not yet settled against them
@@ -708,6 +730,22 @@ namespace CalbeRo.Tests
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT AMOUNTRMB FROM ch_fee_settlement WHERE BILLNO = @p0 AND CUSTOMERNAME = 'QDCD' AND BILLTYPE = 2 AND SETTLETYPE = 3", billno)));
             Assert.Equal(300m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 9", fee)));
             Assert.Equal("{rows:[]}", web.Data("Settlements/SettlementGridSource.aspx?handle=feelist&bsno=" + bsno));
+        }
+    
+        // Settlements/DoSettlement.aspx: a credit fee (a negative amount) settled in part is partly settled (8)
+        [Fact]
+        public void ACreditFeeSettledInPartIsPartlySettled()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), fee = AddBillFee(bsno, 2, -300);
+            WebSession.Execute("UPDATE ch_fee SET ORDERAMOUNT = 0 WHERE GID = @p0", fee);
+            string page = Open(web, "Settlements/CommonPaySettlement.aspx");
+            string cache = "{\"fees\":[{\"id\":\"" + fee + "\",\"type\":\"2\",\"cur\":\"RMB\",\"stl\":\"-100\",\"cstl\":\"-100\",\"ustl\":\"-100\",\"cus\":\"QDCD\",\"fname\":\"OF\",\"bsno\":\"" + bsno + "\",\"ocstl\":\"-100\"}]}";
+            Assert.Contains("openDialog();", web.PostBack("Settlements/CommonPaySettlement.aspx", page, "", new System.Collections.Generic.Dictionary<string, string> { { "h_feecache", cache } }));
+            string url = "Settlements/DoSettlement.aspx?obj=paysettlesession&currency=RMB&uex=0.15&rex=6.8";
+            web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "h_enter", "1" }, { "sel_settlemode", "3" }, { "h_settleinfo", "{\"settles\":[{\"id\":\"RMB\",\"cur\":\"RMB\",\"amount\":\"-100\",\"account\":\"\",\"bank\":\"\"}]}" } });
+            Assert.Equal(-100m, Convert.ToDecimal(WebSession.Scalar("SELECT SETTLEMENT FROM ch_fee WHERE GID = @p0 AND FEESTATUS = 8", fee)));
         }
     
         // Invoice/InvoiceMakeOut.aspx (the invoice query): the list by amount and its Excel export
@@ -1168,6 +1206,22 @@ namespace CalbeRo.Tests
             Assert.StartsWith("有已生成的凭证，不能重复生成！", web.Data("CW/CwInvoiceApplicationGridSource.aspx?handle=isvouchers&gids=" + gid));
         }
 
+        // CW/CwVouchersAddingInvoice.aspx: an invoice's USD fees at two rates make a voucher totalling each at its own rate
+        [Fact]
+        public void AnInvoicesVoucherTotalsItsForeignFeesEachAtItsOwnRate()
+        {
+            var web = WebSession.Admin();
+            string billno = WebSession.Unique("IV"), gid = AddInvoice(billno, WebSession.Unique("FP"), false), url = "CW/CwVouchersAddingInvoice.aspx?handle=ch_fee_invoice&gids=" + gid;
+            foreach (decimal rate in new[] { 6.5m, 7m })
+                WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, BSNO, FEEID, FEENAME, FEETYPE, CUSTOMERNAME, CURRENCY, EXCHANGERATE, AMOUNT, DOAMOUNT, ORIGAMOUNT, CATEGORY, ISDELETED) "
+                    + "VALUES (@p0, @p1, @p2, @p3, N'海运费', 1, N'青岛船代', 'USD', @p4, 100, 100, 100, 7, 0)", Guid.NewGuid().ToString(), billno, WebSession.Unique("BS"), Guid.NewGuid().ToString(), rate);
+            Assert.Contains("生成凭证成功！", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "cbISRATE", "on" }, { "hd_comboPREPARED", "管理员" } }));
+            string voucher = "SELECT {0} FROM cw_vouchers v INNER JOIN ch_fee_invoice i ON i.VOUCHERNO = v.VOUALLNO WHERE i.GID = @p0";
+            Assert.Equal(1350m, Convert.ToDecimal(WebSession.Scalar(string.Format(voucher, "v.AMTDR"), gid)));
+            Assert.Equal(1350m, Convert.ToDecimal(WebSession.Scalar(string.Format(voucher, "v.AMTCR"), gid)));
+        }
+
         // CW/CwVouchersAdding.aspx, opened for sea export bills (handle op_seae, their numbers): the
         // voucher of the bills' fees, its number on the bill
         [Fact]
@@ -1323,6 +1377,60 @@ namespace CalbeRo.Tests
             Assert.Equal("海运费收入", WebSession.Scalar("SELECT EXPLAN FROM cw_vouitems WHERE GID = @p0 AND AMTDR = 800", item));
         }
 
+        // CW/CwVouchersAddDo.aspx: the items of a voucher that is not its month's latest, saved, leave its number
+        [Fact]
+        public void AVoucherKeepsItsNumberWhenItsItemsAreSavedAfterALaterVoucher()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), later = WebSession.Unique("BS");
+            AddBillFee(bsno, 1, 800);
+            AddBillFee(later, 1, 300);
+            string ordno = MakeBillVoucher(web, bsno), url = "CW/CwVouchersAddDo.aspx?ordno=" + ordno, page = web.Get(url);
+            MakeBillVoucher(web, later);
+            string number = (string)WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers WHERE ORDNO = @p0", ordno), item = (string)WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE ORDNO = @p0 AND AMTDR = 800", ordno);
+            string json = "{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoGroupEntity, CalbeRo\",\"JsonCwVouchersAddDoEntities\":[{\"$type\":\"CalbeRo.Models.JsonCwVouchersAddDoEntity, CalbeRo\","
+                + "\"CwVouchersAddDo1\":\"" + item + "\",\"CwVouchersAddDo2\":\"0\",\"CwVouchersAddDo3\":\"海运费收入\",\"CwVouchersAddDo4\":\"1122\",\"CwVouchersAddDo5\":\"应收账款\","
+                + "\"CwVouchersAddDo6\":\"800.0000\",\"CwVouchersAddDo7\":\"0.0000\",\"CwVouchersAddDo8\":\"0.0000\",\"CwVouchersAddDo9\":\"0.0000\",\"CwVouchersAddDo10\":\"1.0000\","
+                + "\"CwVouchersAddDo11\":\"青岛船代\",\"CwVouchersAddDo12\":\"\",\"CwVouchersAddDo13\":\"\",\"CwVouchersAddDo14\":\"\"}]}";
+            web.PostBack(url, page, "", new System.Collections.Generic.Dictionary<string, string> { { "recvContainer", json }, { "tbVOUDATE", "2026-04-06" } });
+            Assert.Equal(number, WebSession.Scalar("SELECT VOUALLNO FROM cw_vouchers WHERE ORDNO = @p0", ordno));
+        }
+
+        // CW/CwVouchersAddDoGridSource.ashx (isvouchers): a settlement's USD receivables at two rates make a voucher
+        // totalling each at its own rate, its lines under the customer's receivable code
+        [Fact]
+        public void ASettlementsVoucherTotalsItsForeignFeesEachAtItsOwnRate()
+        {
+            var web = WebSession.Admin();
+            string gid = Guid.NewGuid().ToString(), billno = WebSession.Unique("CVS"), customer = WebSession.Unique("凭证客户");
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, FARCODE, FAPCODE) VALUES (@p0, @p1, 'AR01', 'AP01')", Guid.NewGuid().ToString(), customer);
+            WebSession.Execute("INSERT INTO ch_fee_settlement (GID, BILLNO, BILLSTATUS, SETTLEMODE, CUSTOMERNAME, SETTLETYPE, AMOUNTUSD, AMOUNTRMB, SETTLEUSER, SETTLETIME, ISDELETE) "
+                + "VALUES (@p0, @p1, 1, 2, @p2, 3, 200, 0, @p3, '2026-04-01', 0)", gid, billno, customer, Admin);
+            foreach (decimal rate in new[] { 6.5m, 7m })
+                WebSession.Execute("INSERT INTO ch_fee_do (GID, BILLNO, BSNO, FEEID, FEENAME, FEETYPE, CUSTOMERNAME, CURRENCY, EXCHANGERATE, AMOUNT, DOAMOUNT, ORIGAMOUNT, CATEGORY, ISDELETED) "
+                    + "VALUES (@p0, @p1, @p2, @p3, N'海运费', 1, @p4, 'USD', @p5, 100, 100, 100, 2, 0)", Guid.NewGuid().ToString(), billno, "BS" + billno, Guid.NewGuid().ToString(), customer, rate);
+            string ordno = web.Data("CW/CwVouchersAddDoGridSource.ashx?read=isvouchers&gids=" + gid);
+            Assert.Equal(1350m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE ORDNO = @p0", ordno)));
+            Assert.Equal(1350m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTCR FROM cw_vouchers WHERE ORDNO = @p0", ordno)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM cw_vouitems WHERE ORDNO = @p0 AND FCYCR = 100 AND CORPID = 'AR01'", ordno)));
+        }
+
+        // CW/CwVouchersAdding.aspx at a rate typed in (the system's rate unticked): a bill's USD receivable makes a
+        // voucher totalling its line at that rate, the line under the customer's receivable code
+        [Fact]
+        public void ABillsVoucherAtATypedRateTotalsItsForeignFeeAtThatRate()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("BS"), customer = WebSession.Unique("凭证客户"), url = "CW/CwVouchersAdding.aspx?handle=op_seae&gids=" + bsno;
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, FARCODE, FAPCODE) VALUES (@p0, @p1, 'AR01', 'AP01')", Guid.NewGuid().ToString(), customer);
+            WebSession.Execute("UPDATE ch_fee SET CURRENCY = 'USD', EXCHANGERATE = 7 WHERE GID = @p0", AddCustomerFee(bsno, customer, 1, 100));
+            Assert.Contains("生成凭证成功！", web.PostBack(url, web.Get(url), "", new System.Collections.Generic.Dictionary<string, string> {
+                { "btnEnter", "Make the voucher" }, { "tbVOUDATE", "2026-04-06" }, { "tbRATE", "6.8" }, { "hd_comboPREPARED", "管理员" } }));
+            string ordno = (string)WebSession.Scalar("SELECT v.ORDNO FROM cw_vouchers v INNER JOIN op_seae o ON o.VOUNO = v.VOUALLNO WHERE o.BSNO = @p0", bsno);
+            Assert.Equal(680m, Convert.ToDecimal(WebSession.Scalar("SELECT AMTDR FROM cw_vouchers WHERE ORDNO = @p0", ordno)));
+            Assert.Equal("AR01", WebSession.Scalar("SELECT CORPID FROM cw_vouitems WHERE ORDNO = @p0 AND FCYDR = 100", ordno));
+        }
+
         // Invoice/InvoiceMakeOutModify.aspx opened from the invoice list for a direct invoice (directmake):
         // its fees added through InvoiceModifyGridSource.aspx, making it out makes the invoice and marks
         // the invoice book's number made out; a number already made out, or locked in its book, is refused
@@ -1457,6 +1565,19 @@ namespace CalbeRo.Tests
             Assert.Equal(2, Convert.ToInt32(WebSession.Scalar(count, ordno)));
             Assert.Null(WebSession.Scalar("SELECT GID FROM cw_vouitems WHERE GID = @p0", first));
         }
+
+        // CW/CwVouchersInfo.aspx: deleting a line opens another line of the same voucher
+        [Fact]
+        public void DeletingAVoucherLineOpensAnotherLineOfTheSameVoucher()
+        {
+            var web = WebSession.Admin();
+            string ordno = WebSession.Unique("ORD"), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            foreach (var line in new[] { new[] { Guid.NewGuid().ToString(), WebSession.Unique("ORD") }, new[] { first, ordno }, new[] { second, ordno } })
+                WebSession.Execute("INSERT INTO cw_vouitems (GID, ORDNO, ITEMNO, ACCID, ACCNAME, AMTDR, AMTCR, FCYDR, FCYCR, FCYEXRATE, EXPLAN, CUSTOMERNAME, CORPID, BLNO, SALE) "
+                    + "VALUES (@p0, @p1, 1, '6601', N'销售费用', 250, 0, 0, 0, 1, N'付海运费', '', '', '', '')", line[0], line[1]);
+            string edit = "CW/CwVouchersInfo.aspx?handle=edit&hdenabled=true&ordno=" + ordno + "&id=" + first;
+            Assert.Contains("reloadParent('" + second + "','del')", web.PostBack(edit, web.Get(edit), "", new System.Collections.Generic.Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
+        }
             /// <summary>What a fee-choosing screen's script does when a chosen fee's amount is changed and its
         /// bill is unticked, on the source given (its do=) for a fee of the kind given; returns the bill.
         /// The pay settlement's source answers a change with the new totals, the invoice's with nothing.</summary>
@@ -1483,6 +1604,24 @@ namespace CalbeRo.Tests
             ChangeAndUntickAFee(web, "Settlements/SettlementGridSource.aspx?do=paysettle", 2, "payrmb");
             string bsno = ChangeAndUntickAFee(web, "Invoice/InvoiceApplicationGridSource.aspx?do=app", 1, "recvrmb");
             Assert.Contains("M" + bsno, web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=opseae&bsno=" + bsno));
+        }
+
+        // Invoice/InvoiceApplicationGridSource.aspx: two bills' particulars asked for at once; the invoice titles
+        // of a short name that two clients share, as InvoiceApplicationModify.aspx lists them
+        [Fact]
+        public void TwoBillsParticularsAndEachTitleOfASharedShortNameAreListed()
+        {
+            var web = WebSession.Admin();
+            string first = WebSession.Unique("BS"), second = WebSession.Unique("BS"), customer = WebSession.Unique("抬头客户");
+            AddCustomerFee(first, customer, 1, 100);
+            AddCustomerFee(second, customer, 1, 200);
+            string info = web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=opseae&bsno=" + first + "," + second);
+            Assert.Contains("M" + first, info);
+            Assert.Contains("M" + second, info);
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, BILLRISES1, BILLRISES2) VALUES (@p0, @p1, N'抬头一', '')", Guid.NewGuid().ToString(), customer);
+            WebSession.Execute("INSERT INTO info_client (GID, SHORTNAME, BILLRISES1, BILLRISES2) VALUES (@p0, @p1, N'抬头二', '')", Guid.NewGuid().ToString(), customer);
+            Assert.Matches("^\\{clients:\\[\\{id:\"[^\"]+\",\"pay1\":\"抬头.\",\"pay2\":\"\"\\},\\{id:\"[^\"]+\",\"pay1\":\"抬头.\",\"pay2\":\"\"\\}\\]\\}$",
+                web.Data("Invoice/InvoiceApplicationGridSource.aspx?handle=cuspayable&customer=" + Uri.EscapeDataString(customer)));
         }
 
         // Settlements/ReceiveAmountVerifyList.aspx's delete (SettlementGridSource.aspx, deleterecvamount):

@@ -101,6 +101,36 @@ namespace CalbeRo.Tests
             }
         }
 
+        // A fee changed once before (its change passed): a new change passed gives the fee the new amount, a change
+        // rejected after it leaves the fee so, and the changes passed before keep their status and their auditor
+        [Fact]
+        public void AFeeChangedBeforeTakesANewChangeAndKeepsItsPassedChanges()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("AF", 20), fee = Guid.NewGuid().ToString(), auditor = Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO ch_fee (GId, BsNo, FeeType, FeeName, CustomerName, Unit, UnitPrice, Quantity, Amount, Currency, ExChangerate, FeeStatus) "
+                + "VALUES (@p0, @p1, 1, N'订舱费', N'审批客户', N'票', 450, 1, 450, 'RMB', 1, 3)", fee, bsno);
+            const string Modify = "INSERT INTO ch_fee_modify (GID, FEEID, BSNO, TYPE, APPLYTYPE, APPLYSTATUS, FEENAME, CUSTOMERNAME, UNIT, UNITPRICE, QUANTITY, AMOUNT, CURRENCY, EXCHANGERATE, APPLYUSER, APPLYTIME, AUDITUSER, AUDITTIME) "
+                + "VALUES (NEWID(), @p0, @p1, 1, @p2, @p3, N'订舱费', N'审批客户', N'票', @p4, 1, @p4, 'RMB', 1, @p5, @p6, @p7, @p8)";
+            Action<int, int, DateTime> apply = (from, to, time) =>
+            {
+                WebSession.Execute(Modify, fee, bsno, 1, 1, from, Admin, time, null, null);
+                WebSession.Execute(Modify, fee, bsno, 2, 1, to, Admin, time, null, null);
+            };
+            WebSession.Execute(Modify, fee, bsno, 1, 2, 300, Admin, new DateTime(2026, 1, 5), auditor, new DateTime(2026, 1, 6));
+            WebSession.Execute(Modify, fee, bsno, 2, 2, 450, Admin, new DateTime(2026, 1, 5), auditor, new DateTime(2026, 1, 6));
+            const string Audit = "AuditProcess/AuditService.aspx?handle=";
+
+            apply(450, 500, new DateTime(2026, 2, 5));
+            Assert.Equal("1", web.Data(Audit + "modifypass&type=1&id=" + fee));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", fee)));
+            apply(500, 600, new DateTime(2026, 3, 5));
+            Assert.Equal("1", web.Data(Audit + "modifyreject&id=" + fee));
+            Assert.Equal(500m, Convert.ToDecimal(WebSession.Scalar("SELECT Amount FROM ch_fee WHERE GId = @p0", fee)));
+            Assert.Equal(4, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_modify WHERE FEEID = @p0 AND APPLYSTATUS = 2", fee)));
+            Assert.Equal(2, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee_modify WHERE FEEID = @p0 AND APPLYSTATUS = 2 AND AUDITUSER = @p1", fee, auditor)));
+        }
+
         // An import bill's fees sent to audit from the import fee screen (Seaiaudit) through the company's import fee audit
         // flow (type 11, one step, the admin's), made for the test and removed after it, and passed together (batchpass)
         [Fact]

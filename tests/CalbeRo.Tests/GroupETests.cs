@@ -178,6 +178,30 @@ namespace CalbeRo.Tests
             Assert.Equal("DOC", PrintRows(PrintSql(source, 3)).Rows[0]["FEENAME"]);
         }
 
+        // An own range (visible and operate 3) opens another salesman's quotation from the list (no client id): a posted save leaves it as it was.
+        [Fact]
+        public void AnOwnRangeCannotSaveAnotherSalesmansQuotation()
+        {
+            var web = WebSession.Admin();
+            string goods = WebSession.Unique("GQ"), add = "CRM/CRMClientQuotationInfo.aspx?handle=add&clientgid=";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> { { "tbGOODSNAME", goods }, { "h_post", "1" }, { "recvContainer", "{\"rows\":[]}" }, { "payContainer", "{\"rows\":[]}" } });
+            string gid = (string)WebSession.Scalar("SELECT GID FROM crm_quotation WHERE GOODSNAME = @p0", goods);
+            WebSession.Execute("UPDATE crm_quotation SET SALE = @p0, CREATEUSER = @p0, MODIFIEDUSER = @p0 WHERE GID = @p1", WebSession.Unique("销售"), gid);
+            const string range = "UPDATE user_authority_range SET VISIBLERANGE = @p0, OPERATERANGE = @p0 WHERE GID = 'E0000000-0000-0000-0240-000000000004'";
+            try
+            {
+                WebSession.Execute(range, 3);
+                string edit = "CRM/CRMClientQuotationInfo.aspx?handle=edit&id=" + gid;
+                web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "tbGOODSNAME", "SHOES" }, { "h_post", "1" },
+                    { "payContainer", "{\"rows\":[{\"ck\":\"\",\"fname\":\"DOC\",\"cust\":\"\",\"unit\":\"BL\",\"price\":\"450\",\"remark\":\"\"}]}" } });
+            }
+            finally
+            {
+                WebSession.Execute(range, 0);
+            }
+            Assert.Equal(goods, WebSession.Scalar("SELECT GOODSNAME FROM crm_quotation WHERE GID = @p0", gid));
+        }
+
         [Fact]
         public void AClientIsAssignedToASalesmanAndThenKeptFromDeletion()
         {
@@ -312,6 +336,23 @@ namespace CalbeRo.Tests
             Assert.Contains("删除成功", web.PostBack(edit, web.Get(edit), "", new Dictionary<string, string> { { "ibDel.x", "1" }, { "ibDel.y", "1" } }));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE GID = @p0", second)));
             Assert.Contains("{id:\"" + first + "\"", web.Data(plan));
+        }
+
+        // The visit form opened without a client saves the client entered on it; opened for a client it links the client's other
+        // forms to it; a mistyped date is refused with a message.
+        [Fact]
+        public void TheVisitFormOpensWithOrWithoutAClientAndRefusesAMistypedDate()
+        {
+            var web = WebSession.Admin();
+            string name = WebSession.Unique("拜访"), client = AddClient(name, "管理员"), add = "CRM/CRMClientVisitInfo.aspx?handle=add";
+            web.PostBack(add, web.Get(add), "", new Dictionary<string, string> {
+                { "hd_comboSHORTNAME", name }, { "hd_comboSALE", "管理员" }, { "tbVISITDATE", "2026-06-01" }, { "tbNEXTDATE", "2026-06-08" },
+                { "tbVISITCONTENT", "entered" }, { "btnEnter.x", "1" }, { "btnEnter.y", "1" } });
+            Assert.Equal(client, WebSession.Scalar("SELECT CLIENTGID FROM crm_info_client_visit WHERE SHORTNAME = @p0 AND VISITCONTENT = 'entered'", name));
+
+            Assert.Contains("value=\"" + client + "\"", web.Get(add + "&LINKID=" + client));
+            SaveVisit(web, client, "2026-06-01", "2026-06-3x", "mistyped");
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM crm_info_client_visit WHERE CLIENTGID = @p0 AND VISITCONTENT = 'mistyped'", client)));
         }
 
         [Fact]

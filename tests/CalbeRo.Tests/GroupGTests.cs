@@ -719,6 +719,19 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void FeeAmendmentSavedAgainIsChanged()
+        {
+            var web = WebSession.Admin();
+            string fee, bsno = BillWithFee(web, WebSession.Unique("修正客户"), 100, out fee), amend = Guid.NewGuid().ToString();
+            // an amendment read back has its CREATETIME, so a second save of it changes it
+            Func<string, string, string> save = (reason, created) => web.Post("MvcShipping/MsChFee/SaveAmend", new Dictionary<string, string> { { "bsno", bsno }, { "chdrfeebody", "[]" }, { "chcrfeebody", "[]" },
+                { "data", "{\"GID\":\"" + amend + "\",\"BSNO\":\"" + bsno + "\",\"PARENTID\":\"" + bsno + "\",\"ACCDATE\":\"2024-06\",\"REASON\":\"" + reason + "\",\"CREATETIME\":\"" + created + "\"}" } });
+            Assert.Contains("更新成功", save("初次", ""));
+            Assert.Contains("更新成功", save("再次", "2024-06-30 10:00:00"));
+            Assert.Equal("再次", Convert.ToString(WebSession.Scalar("SELECT REASON FROM op_amend WHERE GID = @p0", amend)));
+        }
+
+        [Fact]
         public void BookingFeesAreSavedListedAndDeleted()
         {
             var web = WebSession.Admin();

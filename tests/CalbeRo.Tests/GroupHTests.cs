@@ -88,6 +88,18 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void BankJournalSaveAnswersWithTheEntriesOfItsDay()
+        {
+            var job = new MvcJob("MvcShipping/MsCtBankJournal");
+            string ct = CashierSet(job), acc = Account(WebSession.Unique("1002", 12), "工商银行", "借");
+            Opening(ct, acc, 0);
+            string answer = job.Call("SaveEdit", "body", "[{\"GID\":\"*\",\"ISINITIAL\":false,\"ACCGID\":\"" + acc + "\",\"FCYNO\":\"RMB\",\"VOUDATE\":\"2024-01-09\",\"ACCDATE\":\"2024-01\",\"SETTLETYPE\":0,"
+                + "\"BILLNO\":\"" + WebSession.Unique("J") + "\",\"SVOUDATE\":\"2024-01-09\",\"DC\":\"借\",\"DR\":100,\"CR\":0,\"FCYEXRATE\":1,\"EXPLAN\":\"货款\",\"ENTERED\":\"管理员\",\"FENTRYID\":0}]");
+            Assert.Contains("\"Success\": true", answer);
+            Assert.Contains("\"VOUDATE\": \"2024-01-09", answer);
+        }
+
+        [Fact]
         public void JournalAndStatementEntriesAreMatchedAndAMatchedEntryIsKeptUntilTheMatchIsUndone()
         {
             var job = new MvcJob("MvcShipping/MsCtBankJournal");
@@ -788,6 +800,15 @@ namespace CalbeRo.Tests
             Assert.DoesNotContain("收货款", job.Call("GetDataListDetail", "condition", "LINKGID='" + gid + "'"));
             Assert.Contains("\"Success\": true", job.Call("Delete", "data", "{\"GID\":\"" + gid + "\"}"));
             Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ct_explan_detail WHERE LINKGID = @p0", gid)));
+        }
+
+        [Fact]
+        public void ExplanationKindSaveAnswersWithTheKindSaved()
+        {
+            var job = new MvcJob("MvcShipping/MsCtExplan");
+            CashierSet(job);
+            foreach (string kind in new[] { WebSession.Unique("摘要"), WebSession.Unique("摘要") })
+                Assert.Contains("\"EXPLANTYPE\": \"" + kind + "\"", job.Call("Save", "data", "{\"GID\":\"*\",\"EXPLANTYPE\":\"" + kind + "\",\"MODULETYPE\":\"出纳\"}"));
         }
 
         [Fact]

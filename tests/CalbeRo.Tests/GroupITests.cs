@@ -108,6 +108,13 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void CrmKeywordTypeWithoutCodesIsSavedAsItsEmptyList()
+        {
+            var job = new MvcJob("MvcShipping/MsCrmKeyCodeSet");
+            Assert.Contains(Ok, job.Call("Save", "body", "[]", "condition", WebSession.Unique("KT")));
+        }
+
+        [Fact]
         public void InvoiceGoodsAreAddedInTheGridChangedAndDeleted()
         {
             var job = new MvcJob("MvcShipping/MsCodeGoodInv");

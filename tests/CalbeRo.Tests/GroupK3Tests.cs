@@ -45,6 +45,19 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void TheContainerCardsAgentFeeIsItsRateOfTheUsageFeeInEveryAmount()
+        {
+            var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
+            string gid = Guid.NewGuid().ToString(), bsno = WebSession.Unique("BA"), apply = WebSession.Unique("AP");
+            WebSession.Execute("INSERT INTO op_ctnapply (GID, BSNO, DEST_OVER_USECTNE_RATE) VALUES (@p0, @p1, 10)", Guid.NewGuid().ToString(), apply);
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "iscreatefee", "true", "feetype", "3",
+                "data", "{\"GID\":\"" + gid + "\",\"BSNO\":\"" + bsno + "\",\"APPLYNO\":\"" + apply + "\",\"CTNNO\":\"" + WebSession.Unique("TKA") + "\",\"OP\":\"管理员\",\"AGENTNAME\":\"箱代理\",\"ETD\":\"2026-02-01\",\"ETA\":\"2026-02-20\",\"DESTPORT_OVER_DAYS_AMT\":300}",
+                "data2", "{\"DESTPORT\":\"HAMBURG\"}", "data3", "{\"CURSTATOIN\":\"\"}", "data4", "{\"REMARKS\":\"\"}"));
+            // 10% of the usage fee, paid back: the amount, its untaxed amount and its pre-amount alike
+            Assert.Equal("-30.00/-30.00/-30.00", WebSession.Scalar("SELECT CAST(CAST(Amount AS decimal(10,2)) AS varchar(20)) + '/' + CAST(CAST(NoTaxAmount AS decimal(10,2)) AS varchar(20)) + '/' + CAST(CAST(PreAmount AS decimal(10,2)) AS varchar(20)) FROM ch_fee WHERE BsNo = @p0 AND FeeName = N'箱使代理费'", gid));
+        }
+
+        [Fact]
         public void TheContainerCardsBillPickerFindsTheBillByItsInsuranceNumber()
         {
             var job = new MvcJob("MvcContainer/MsOpCtnBsCard");
@@ -256,6 +269,20 @@ namespace CalbeRo.Tests
             }
         }
         [Fact]
+        public void TheDueListShowsATankWhoseInsuranceEndsSoonAndNotOneInspectedLately()
+        {
+            var job = new MvcJob("MvcContainer/MsCodeCtnTk");
+            string insured = WebSession.Unique("TKI"), inspected = WebSession.Unique("TKN");
+            string soon = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd"), lately = DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd");
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + insured + "\",\"MADEDATE\":\"\"}",
+                "body", "[]", "Inspectbody", "[]", "Insurancebody", "[{\"LINKGID\":\"*\",\"BSNO\":\"" + insured + "\",\"BEGINDATE\":\"" + lately + "\",\"ENDDATE\":\"" + soon + "\"}]"));
+            Assert.Contains("\"Success\": true", job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + Guid.NewGuid() + "\",\"CTNNO\":\"" + inspected + "\",\"MADEDATE\":\"\"}",
+                "body", "[]", "Inspectbody", "[{\"LINKGID\":\"*\",\"INSPECTDATE\":\"" + lately + "\",\"DEPOTDATE\":\"\",\"INSPECTCORP\":\"BV\"}]", "Insurancebody", "[]"));
+            Func<string, string> due = tank => job.Call("GetDatadDateList", "start", "0", "limit", "20", "sort", "", "condition", "c.CTNNO='" + tank + "'");
+            Assert.Contains("\"totalCount\": 1", due(insured));
+            Assert.Contains("\"totalCount\": 0", due(inspected));   // its next inspection is a year off
+        }
+        [Fact]
         public void AnMsdsFactoriesAreAddedChangedAndDeletedAndItsRejectedGoodsListedByName()
         {
             var job = new MvcJob("MvcContainer/MsCodeMsds");
@@ -279,6 +306,19 @@ namespace CalbeRo.Tests
             Assert.Contains("氯-CHLORINE", rejected);
             Assert.Contains("\"Success\": true", job.Call("DeleteRejection", "data", "[{\"GID\":\"" + Field(rejected, "GID") + "\"}]"));
             Assert.Contains("\"totalCount\": 0", job.Call("GetRejectionList", "condition", owner, "sort", ""));
+        }
+        [Fact]
+        public void AnMsdsRejectedGoodsRowSavedAgainTakesTheOtherGoods()
+        {
+            var job = new MvcJob("MvcContainer/MsCodeMsds");
+            string msds = Guid.NewGuid().ToString(), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + msds + "\",\"GOODNAME\":\"ETHANOL\",\"CHEMICALCGOODSNAME\":\"乙醇\",\"UNNO\":\"1170\"}");
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + first + "\",\"GOODNAME\":\"CHLORINE\",\"CHEMICALCGOODSNAME\":\"氯\",\"UNNO\":\"1017\"}");
+            job.Call("Save", "opstatus", "add", "data", "{\"GID\":\"" + second + "\",\"GOODNAME\":\"ACETONE\",\"CHEMICALCGOODSNAME\":\"丙酮\",\"UNNO\":\"1090\"}");
+            Assert.Contains("\"Success\": true", job.Call("SaveDetail", "MSDSID", msds, "body", "[{\"GID\":\"*\",\"REJECTID\":\"" + first + "\"}]"));
+            string row = Convert.ToString(WebSession.Scalar("SELECT GID FROM code_msds_rejection WHERE MSDSID = @p0", msds));
+            Assert.Contains("\"Success\": true", job.Call("SaveDetail", "MSDSID", msds, "body", "[{\"GID\":\"" + row + "\",\"REJECTID\":\"" + second + "\"}]"));
+            Assert.Equal(second, WebSession.Scalar("SELECT REJECTID FROM code_msds_rejection WHERE GID = @p0", row));
         }
 
         /// <summary>A lot of 10 taken in on the warehouse screen (MvcShipping/WMS) under the bill of lading,

@@ -20,5 +20,23 @@ namespace CalbeRo.Tests
             string search = Uri.EscapeDataString("{\"cus\":\"" + customer + "\",\"bno\":\"\",\"ves\":\"\",\"voy\":\"\",\"fnm\":\"\",\"bty\":\"7\",\"fty\":\"\",\"cur\":\"\",\"op\":\"\"}");
             Assert.Contains(lot, web.Data("Settlements/SettlementGridSourceApp.aspx?handle=ordersearch&do=recvsettleapp&bstype=0&ordercachename=" + Guid.NewGuid() + "&search=" + search));
         }
+
+        // the lock pressed twice enters the lot's fees once; unlocked and locked again, once more
+        [Fact]
+        public void ALotLockedTwiceHasItsFeesOnce()
+        {
+            var web = WebSession.Admin();
+            string lot = "Wms" + Guid.NewGuid().ToString("N"), grid = "ZenmerioInfo/WmsListGridSource.aspx?gids=" + lot + "&handle=";
+            WebSession.Execute("INSERT INTO wms (GID, WMSNO, CUSTOMERNAME, ARCLIENT, WMSOP, ASSOCIATEDNO, CORPID, ISLOCK, ISDELETE) VALUES (@p0, @p1, @p2, @p2, N'管理员', '', 'C0000000-0000-0000-0000-000000000001', 0, 0)", lot, WebSession.Unique("RK"), WebSession.Unique("货主"));
+            WebSession.Execute("INSERT INTO wms_in (GID, ASSOCIATEDNO, GOODSPACK, GOODSRKSL, ARFEE, APFEE, ISLOCK, ISDELETE) VALUES (@p0, @p1, 10, 10, 30, 12, 0, 0)", Guid.NewGuid().ToString(), lot);
+            Func<int> fees = () => Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM ch_fee WHERE WMSOUTBSNO = @p0", lot));
+            web.Data(grid + "islock");
+            web.Data(grid + "islock");
+            Assert.Equal(2, fees());
+            web.Data(grid + "notlock");
+            Assert.Equal(0, fees());
+            web.Data(grid + "islock");
+            Assert.Equal(2, fees());
+        }
     }
 }

@@ -34,6 +34,26 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void ASearchedBookListsSecondPageHoldsTheNextBook()
+        {
+            var web = WebSession.Admin();
+            string cus = WebSession.Unique("cus");
+            int number = 10000000 + (Guid.NewGuid().GetHashCode() & 0x3FFFFFF) * 8; // invoice numbers no other book holds
+            string[] books = new string[4];
+            for (int i = 0; i < 4; i++)
+            {
+                string created = web.Data(Grid + "?handle=createinvoice&bookid=&post=" + Post(WebSession.Unique("book"), WebSession.Unique("IC"), (number + 2 * i).ToString(), (number + 2 * i + 1).ToString()));
+                books[i] = System.Text.RegularExpressions.Regex.Match(created, "bookid:\"([^\"]+)\"").Groups[1].Value;
+                if (i < 3) // the fourth, newest, is not searched for
+                    WebSession.Execute("UPDATE ch_fee_invoicebooks SET CUSTOMERNAME = @p0, CREATETIME = @p1 WHERE GID = @p2", cus, new DateTime(2001, 1, 1 + i), books[i]);
+            }
+            // newest first, a book a page: the second page holds the middle one of the three searched for
+            Assert.StartsWith("{rows:[{id:\"" + books[1] + "\"", web.Data(Grid + "?handle=booklist&cur_page=2&show_page=1&search=" + Uri.EscapeDataString("{\"cus\":\"" + cus + "\"}")));
+            foreach (string book in books)
+                web.Data(Grid + "?handle=deletebook&bookid=" + book);
+        }
+
+        [Fact]
         public void ABookWhoseInvoiceCodeIsTakenIsNotCreated()
         {
             var web = WebSession.Admin();

@@ -27,6 +27,19 @@ namespace CalbeRo.Tests
         }
 
         [Fact]
+        public void AUserWithNoDepartmentLogsIn()
+        {
+            string code = WebSession.Unique("nd", 6), gid = System.Guid.NewGuid().ToString();
+            WebSession.Execute("INSERT INTO [user] (GID, USERNAME, CODENAME, PASSWORD, SHOWNAME) VALUES (@p0, @p1, @p1, 'pw1', @p1)", gid, code);
+            WebSession.Execute("INSERT INTO user_baseinfo (GID, USERID, COMPANYNAME) VALUES (@p0, @p1, N'演示公司')", System.Guid.NewGuid().ToString(), gid);
+            WebSession.Execute("INSERT INTO user_company (USERID, COMPANYID) VALUES (@p0, 'C0000000-0000-0000-0000-000000000001')", gid);
+            WebSession.Execute("INSERT INTO user_userattribute (GID, USERID, ATTRIBUTEID, VALUE) VALUES (@p0, @p1, 'A0000000-0000-0000-0000-000000000001', 'true')", System.Guid.NewGuid().ToString(), gid);
+            var web = new WebSession();
+            web.LogIn("DEMO", code, "pw1");
+            Assert.EndsWith("/Default.aspx", web.LastUrl);
+        }
+
+        [Fact]
         public void WrongPasswordGetsThePageMessage()
         {
             var web = new WebSession();

@@ -44,5 +44,28 @@ namespace CalbeRo.Tests
             Assert.Equal("1", web.Data("Message/MessageService.aspx?handle=deleteuserset"));
             Assert.Contains("\"interval\":0}", web.Data("Message/MessageService.aspx?handle=messagetotal"));
         }
+
+        [Fact]
+        public void MessageListsSecondPageHoldsTheUsersOwnSecondMessage()
+        {
+            var web = WebSession.Admin();
+            string other = Guid.NewGuid().ToString(), first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString();
+            string insert = "INSERT INTO sys_message (GID, NAME, DESCRIPTION, CREATETIME, ISREAD, READCOUNT, MESSAGECONTENT, RECEIVER, TYPE) VALUES (@p0, 'test', N'审核通知', DATEADD(second, @p2, DATEADD(year, 90, GETDATE())), 0, 0, N'分页', @p1, 1)";
+            try
+            {
+                // another user's newer messages are no part of the admin's pages
+                WebSession.Execute(insert, Guid.NewGuid().ToString(), other, 4);
+                WebSession.Execute(insert, Guid.NewGuid().ToString(), other, 3);
+                WebSession.Execute(insert, first, Admin, 2);
+                WebSession.Execute(insert, second, Admin, 1);
+                string page2 = web.Data("Message/MessageService.aspx?handle=messagelist&cur_page=2&show_page=1");
+                Assert.Contains(second, page2);
+                Assert.DoesNotContain(first, page2);
+            }
+            finally
+            {
+                WebSession.Execute("DELETE FROM sys_message WHERE MESSAGECONTENT = N'分页' AND CREATETIME > DATEADD(year, 80, GETDATE())");
+            }
+        }
     }
 }

@@ -95,6 +95,22 @@ namespace CalbeRo.Tests
             Assert.Equal("80.5/备注2", WebSession.Scalar("SELECT BOOKINGFEE + '/' + REMARK2 FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'COSCO'", lane));
         }
             [Fact]
+        public void TheLcRateListImportsASheetWhoseLastRowIsNotFlaggedAndUpdatesItOnTheNextImport()
+        {
+            var web = WebSession.Admin();
+            string lane = WebSession.Unique("LN");
+            Func<int, string> import = fee => web.Upload("PriceCarrier/CrmPriceCarrierLCList.aspx", web.Get("PriceCarrier/CrmPriceCarrierLCList.aspx"), "import_file", "lc.xls",
+                Workbook(false, new object[] { "FLAG", "CARRIER", "CARRIERCN", "LANE", "EFFECTIVEDATE", "BOOKINGFEE", "CTNFEE", "THCFEE", "FILEFEE", "REMARK", "REMARK2" },
+                    new object[] { "Y", "MSK", "马士基", lane, "2026-04-01", fee, 20, 370, 50, "拼箱", null },
+                    new object[] { "N", "CMA", "达飞", lane, "2026-04-01", 90, 20, 370, 50, "不导入", null }), "btExcel2", "Excel2");
+            Assert.Contains("导入完毕", import(100));
+            // the rates that the sheet has no column for start at 0
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT [20RS0] + [PROFIT20RS1] + [40NOR0] + [AG40NOR] FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'MSK'", lane)));
+            Assert.Contains("导入完毕", import(120));
+            Assert.Equal("120", WebSession.Scalar("SELECT BOOKINGFEE FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'MSK'", lane));
+            Assert.Equal(0m, Convert.ToDecimal(WebSession.Scalar("SELECT [20RS0] + [AG40RH] + [40NOR0] + [AG40NOR] FROM crm_price_carrier WHERE LANE = @p0 AND CARRIER = 'MSK'", lane)));
+        }
+            [Fact]
         public void SeaExportImportsTheContainersOfAnXlsxSheet()
         {
             var web = WebSession.Admin();

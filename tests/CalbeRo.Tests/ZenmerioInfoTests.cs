@@ -34,6 +34,18 @@ namespace CalbeRo.Tests
             Assert.Equal("-3", web.Data(Grid + "?read=list&showcount=30&BSNO=" + bsno));
         }
 
+        // two receipts sent together, the second with a date no calendar has: neither is kept
+        [Fact]
+        public void ReceiptsSentTogetherAreNotHalfSavedWhenOneHasABadDate()
+        {
+            var web = WebSession.Admin();
+            string bsno = WebSession.Unique("IR"), path = "ZenmerioInfo/ImportReceiptList.aspx?id=" + bsno;
+            string good = Receipts("0", "已收", "顺丰"), bad = Receipts("0", "已收", "EMS").Replace("2026-01-05", "2026-02-30");
+            string both = good.Substring(0, good.Length - 2) + "," + bad.Substring(bad.IndexOf("[{") + 1);
+            Record.Exception(() => web.PostBack(path, web.Get(path), "", new Dictionary<string, string> { { "recvContainer", both } }));
+            Assert.Equal(0, Convert.ToInt32(WebSession.Scalar("SELECT COUNT(*) FROM Import_Receipt WHERE BSNO = @p0", bsno)));
+        }
+
         [Fact]
         public void ReceiptScreenWithoutABusinessAnswersMinusOne()
         {
