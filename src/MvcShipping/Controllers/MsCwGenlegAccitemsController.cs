@@ -67,8 +67,11 @@ namespace CalbeRo.MvcShipping.Controllers
 			{
 				//编辑状态
 				mscwgenlegaccitems = MsCwGenlegAccitemsDAL.MsCwGenlegAccitemsDAL.GetData(condition, Convert.ToString(Session["COMPANYID"]));
-				mscwgenlegaccitems.MODIFIEDUSER = Convert.ToString(Session["USERID"]);
-				mscwgenlegaccitems.MODIFIEDTIME = DateTime.Now;
+				if (mscwgenlegaccitems != null)
+				{
+					mscwgenlegaccitems.MODIFIEDUSER = Convert.ToString(Session["USERID"]);
+					mscwgenlegaccitems.MODIFIEDTIME = DateTime.Now;
+				}
 			}
 			if (mscwgenlegaccitems == null)
 			{
@@ -380,7 +383,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
 
                 HcUtility.Core.ModelObjectDB db = new HcUtility.Core.ModelObjectDB();
-                HcUtility.Comm.DBResult result = null;
+                HcUtility.Comm.DBResult result = new HcUtility.Comm.DBResult { Success = true, Message = "操作完成" };
 
                 if (mscwgenlegaccitemsLs_ != null)
                 {
