@@ -238,6 +238,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 {
                     HcUtility.Core.ModelObjectDB db = new HcUtility.Core.ModelObjectDB();
                     HcUtility.Comm.DBResult dr = db.Save(model);
+                    HcUtility.Comm.DBResult drfail = null;
 
                     if (dr.Success == true)
                     {
@@ -248,6 +249,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 MsCwVouitems modelneible = item;
 
                                 HcUtility.Comm.DBResult dr2 = MsCwVouchersDAL.DeleteDetail(modelneible);
+                                if (dr2.Success != true && drfail == null) drfail = dr2;
                             }
                         }
 
@@ -312,7 +314,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 }
                                 string strallheader2 = strallheader.Trim();
                                 string[] arr2 = strallheader2.Split(new string[] { "▁" }, StringSplitOptions.RemoveEmptyEntries);
-                                for (int j = 1; j < arr.Count(); j++) //j=1 从第2个开始，第一个是科目名称
+                                for (int j = 1; j < arr.Count() && j < arr2.Count(); j++) //j=1 从第2个开始，第一个是科目名称
                                 {
                                     if (arr2[j].ToString() == "CustNAME")
                                     {
@@ -375,16 +377,16 @@ namespace CalbeRo.MvcShipping.Controllers
                                     {
                                         m.FCYDR = modelneible.FCYAMT;
                                         m.FCYCR = 0;
-                                        m.AMTDR = decimal.Parse((modelneible.FCYAMT * modelneible.FCYEXRATE).ToString("#.##"));
+                                        m.AMTDR = decimal.Parse((modelneible.FCYAMT * modelneible.FCYEXRATE).ToString("0.##"));
                                     }
                                     else
                                     {
                                         m.FCYDR = 0;
                                         m.FCYCR = modelneible.FCYAMT;
-                                        m.AMTCR = decimal.Parse((modelneible.FCYAMT * modelneible.FCYEXRATE).ToString("#.##"));
+                                        m.AMTCR = decimal.Parse((modelneible.FCYAMT * modelneible.FCYEXRATE).ToString("0.##"));
                                     }
-                                    decALLamtdr = decALLamtdr + modelneible.AMTDR;
-                                    decALLamtcr = decALLamtcr + modelneible.AMTCR;
+                                    decALLamtdr = decALLamtdr + m.AMTDR;
+                                    decALLamtcr = decALLamtcr + m.AMTCR;
                                 }
                                 else
                                 {
@@ -432,6 +434,7 @@ namespace CalbeRo.MvcShipping.Controllers
 
                                 db = new HcUtility.Core.ModelObjectDB();
                                 dr = db.Save(m);
+                                if (dr.Success != true && drfail == null) drfail = dr;
 
                                 if (dr.Message.ToString().IndexOf("插入重复键") > -1)
                                 {
@@ -458,7 +461,7 @@ namespace CalbeRo.MvcShipping.Controllers
                         }
                     }
 
-                    JsonResponse jsreturn = new JsonResponse { Success = dr.Success, Message = dr.Message, Data = MsCwVouchersDAL.GetData("ORDNO='" + SqlValue(strorgordno) + "'", Convert.ToString(Session["COMPANYID"])) };
+                    JsonResponse jsreturn = new JsonResponse { Success = drfail == null ? dr.Success : false, Message = drfail == null ? dr.Message : drfail.Message, Data = MsCwVouchersDAL.GetData("ORDNO='" + SqlValue(strorgordno) + "'", Convert.ToString(Session["COMPANYID"])) };
                     return new ContentResult { Content = JsonConvert.Serialize(jsreturn) };
                 }
                 else
