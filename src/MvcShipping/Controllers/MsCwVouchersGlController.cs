@@ -126,6 +126,7 @@ namespace CalbeRo.MvcShipping.Controllers
             string oldref = "";
             bool j = true;
             string warring = "";
+            bool detailok = true;
 
             ordno = datamodel.ORDNO.ToString().Trim();
 
@@ -273,7 +274,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             }
 
                             string[] splitname = linkflag.Trim().Split(new string[] { "▁" }, StringSplitOptions.RemoveEmptyEntries);
-                            for (int i = 1; i < splits.Count(); i++)
+                            for (int i = 1; i < splits.Count() && i < splitname.Length; i++)
                             {
                                 if (splitname[i].ToString() == "CustNAME")
                                 {
@@ -397,6 +398,11 @@ namespace CalbeRo.MvcShipping.Controllers
 
                             if (objDBResult.Message.ToString().IndexOf("插入重复键") > -1)
                                 warring = warring + "重复数据不再重复插入！";
+                            else if (!objDBResult.Success)
+                            {
+                                detailok = false;
+                                warring = warring + objDBResult.Message.ToString();
+                            }
 
                             jj = jj + 1;
                         }
@@ -421,7 +427,7 @@ namespace CalbeRo.MvcShipping.Controllers
                     bool sqlOK1 = OPSTR.GetExecuteSqlCommand(sqlString1);
                 }
 
-                JsonResponse result = new JsonResponse { Success = arsdbresult.Success, Message = arsdbresult.Message, Data = MsCwVouchersGlDAL.GetData("ORDNO='" + SqlText(ordno) + "'", Convert.ToString(Session["COMPANYID"])) };
+                JsonResponse result = new JsonResponse { Success = arsdbresult.Success && detailok, Message = detailok ? arsdbresult.Message : warring, Data = MsCwVouchersGlDAL.GetData("ORDNO='" + SqlText(ordno) + "'", Convert.ToString(Session["COMPANYID"])) };
                 return new ContentResult { Content = JsonConvert.Serialize(result) };
             }
             else
