@@ -729,6 +729,12 @@ namespace CalbeRo.MvcShipping.Controllers
             var UserID = CalbeRo.MvcShipping.Comm.Cookie.CookieConfig.GetCookie_UserCode(Request);
             //服务器上完整路径+文件名
             var ServerPath = path + "\\" + FileName + "_" + FileNamePart;
+            if (!IsInsideFolder(ServerPath, path))
+            {
+                json.Success = false;
+                json.Message = "上传文件发生未知错误，请重新上传";
+                return new ContentResult { Content = JsonConvert.Serialize(json) };
+            }
             if (System.IO.File.Exists(ServerPath))
             {
                 System.IO.File.Delete(ServerPath);
