@@ -96,8 +96,10 @@ namespace CalbeRo.MvcShipping.Controllers
              DBResult result = mdb.Save(info, "");//保存主表
              //保存主表后
              //保存明细表数据
-             result = MsInfoSaleProfitShareSetDAL.SaveDetail(detail, infogid);
-             result = MsInfoSaleProfitShareSetDAL.SaveLxDetail(lx, infogid);
+             if (result.Success)
+                 result = MsInfoSaleProfitShareSetDAL.SaveDetail(detail, infogid);
+             if (result.Success)
+                 result = MsInfoSaleProfitShareSetDAL.SaveLxDetail(lx, infogid);
              //返回信息
              JsonResponse response = new JsonResponse
              {
