@@ -249,6 +249,13 @@ namespace CalbeRo.MvcShipping.Controllers
             int size = file.ContentLength;
             //文件名称
             string fileName = Path.GetFileName(file.FileName);
+            string fileExt = (Path.GetExtension(fileName) ?? "").ToLower();
+            if (fileExt != ".xls" && fileExt != ".xlsx")
+            {
+                resp.Success = false;
+                resp.Message = "请选择Excel文件上传";
+                return new ContentResult { Content = JsonConvert.Serialize(resp) };
+            }
             string usercode = CookieConfig.GetCookie_UserCode(Request);
             string saveVirtualPath = uploadPath + "\\" + usercode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileName;
             if (System.IO.File.Exists(saveVirtualPath))
