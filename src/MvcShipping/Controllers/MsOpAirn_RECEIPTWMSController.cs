@@ -284,6 +284,13 @@ namespace CalbeRo.MvcShipping.Controllers
 
             var size = file.ContentLength;
             var filename = System.IO.Path.GetFileName(file.FileName);
+            var fileext = (System.IO.Path.GetExtension(filename) ?? "").ToLowerInvariant();
+            if (fileext != ".xls" && fileext != ".xlsx")
+            {
+                result.Success = false;
+                result.Message = "请选择Excel文件上传";
+                return new ContentResult { Content = JsonConvert.Serialize(result) };
+            }
             string usercode = CookieConfig.GetCookie_UserCode(Request);
             string file_path = path + "\\" + usercode + DateTime.Now.ToString("yyyyMMddHHmmssfff") + filename;
 
