@@ -87,8 +87,8 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 parent.BSNO = bsno;
             }
-            new HcUtility.Core.ModelObjectDB().Save(parent, "");
-            HcUtility.Comm.DBResult saveresult = DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.SaveDetail(parent, detail);
+            HcUtility.Comm.DBResult parentresult = new HcUtility.Core.ModelObjectDB().Save(parent, "");
+            HcUtility.Comm.DBResult saveresult = parentresult.Success ? DAL.MsOpApplyServiceDAL.MsOpApplyServiceDAL.SaveDetail(parent, detail) : parentresult;
             
 
             string condition = " BsNo='" + EscapeSql(parent.BSNO) + "' and OPField='" + EscapeSql(parent.OPFIELD) + "'";
