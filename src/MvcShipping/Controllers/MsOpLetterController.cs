@@ -601,6 +601,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 resultLs.Success = false;
                 resultLs.Message = "生成过程发生错误";
+                if (result.Success) result = resultLs;
             }
 
             #endregion
@@ -731,6 +732,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 resultLs.Success = false;
                 resultLs.Message = "生成过程发生错误";
+                if (result.Success) result = resultLs;
             }
 
             #endregion
@@ -865,6 +867,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 resultLs.Success = false;
                 resultLs.Message = "生成过程发生错误";
+                if (result.Success) result = resultLs;
             }
 
             #endregion
@@ -999,6 +1002,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 resultLs.Success = false;
                 resultLs.Message = "生成过程发生错误";
+                if (result.Success) result = resultLs;
             }
 
             #endregion
