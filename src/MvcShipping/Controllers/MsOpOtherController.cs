@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Mvc;
 using CalbeRo.EntityDA;
@@ -157,7 +158,9 @@ namespace CalbeRo.MvcShipping.Controllers
             MsOpOtherEntity obj = null;
             if (handle == "edit")
             {
-                obj = MsOpOtherDAL.GetData(condition);
+                var m = Regex.Match(condition ?? "", @"^\s*BSNO\s*=\s*'([^']*)'\s*$", RegexOptions.IgnoreCase);
+                if (m.Success)
+                    obj = MsOpOtherDAL.GetData("BSNO='" + EscapeSql(m.Groups[1].Value) + "'");
             }
             if (obj == null)
             {
