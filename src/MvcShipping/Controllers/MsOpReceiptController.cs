@@ -17,6 +17,13 @@ namespace CalbeRo.MvcShipping.Controllers
     [CalbeRo.MvcShipping.Helper.JsonRequestBehavior]
     public class MsOpReceiptController : Controller
     {
+        private static readonly HashSet<string> BlockedUploadExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ".asp", ".aspx", ".asa", ".asax", ".ascx", ".ashx", ".asmx", ".axd", ".cdx", ".cer",
+            ".cshtml", ".vbhtml", ".config", ".master", ".soap", ".rem", ".svc", ".xamlx",
+            ".shtml", ".shtm", ".stm", ".idc", ".htr", ".php", ".jsp", ".cgi", ".pl",
+            ".exe", ".dll", ".bat", ".cmd", ".com", ".ps1", ".vbs", ".wsf"
+        };
 
         public ActionResult TemplateAddIndex()
         {
@@ -198,6 +205,13 @@ namespace CalbeRo.MvcShipping.Controllers
                 int fileSize = file.ContentLength;//文件大小，以字节为单位
 
                 string filename = Path.GetFileName(file.FileName);  //获取文件名
+                string fileExt = Path.GetExtension((filename ?? string.Empty).TrimEnd('.', ' '));
+                if (string.IsNullOrEmpty(filename) || filename.Contains(":") || BlockedUploadExtensions.Contains(fileExt))
+                {
+                    error.Success = false;
+                    error.Message = "不允许上传该类型的文件";
+                    return new ContentResult { Content = JsonConvert.Serialize(error) };
+                }
 
                 string US = Convert.ToString(Session["USERCODE"]);
 
