@@ -230,7 +230,7 @@ namespace CalbeRo.MvcShipping.Controllers
                             else
                             {
                                 if (billnomodel.BILLTYPE != "")
-                                    custno = MsSysBillNoSetDAL.GetBillNo(billnomodel, item.ETD.ToString().Trim(), item.ACCDATE.ToString().Trim(), "", "");
+                                    custno = MsSysBillNoSetDAL.GetBillNo(billnomodel, (item.ETD ?? "").Trim(), item.ACCDATE.ToString().Trim(), "", "");
                                 else
                                     custno = MsOpSeaeDAL.getCodeRule("委托编号", "CUSTNO", item.BSDATE.ToString().Trim(), item.ACCDATE.ToString().Trim(), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
                                 item.CUSTNO = custno;
@@ -364,6 +364,9 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else
             {
+                Workbook ws = null;
+                try
+                {
                 string excelpath = Server.MapPath("../../ExcelExp");
                 string exceltemplatepath = Server.MapPath("../../");
                 if (!System.IO.Directory.Exists(excelpath))
@@ -372,7 +375,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
                 string fileName = excelpath + "\\" + seaemodel.MBLNO + System.DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xls";
                 string oldexcel = exceltemplatepath + "COSCO.xls";
-                Workbook ws = excel.Workbooks.Open(oldexcel);
+                ws = excel.Workbooks.Open(oldexcel);
                 Worksheet n_ws = ws.Sheets[1] as Worksheet;
 
                 string shipper = seaemodel.SHIPPER;
@@ -447,6 +450,14 @@ namespace CalbeRo.MvcShipping.Controllers
                 res.Data = "../../ExcelExp/" + strresult;
                 res.Success = true;
                 res.Message = strresult;
+                }
+                finally
+                {
+                    if (ws != null)
+                        ws.Close(false);
+                    if (excel != null)
+                        excel.Quit();
+                }
             }
             JsonResponse _response = new JsonResponse() { Data = res.Data, Success = res.Success, Message = res.Message };
             return new ContentResult() { Content = JsonConvert.Serialize(_response) };
