@@ -83,16 +83,38 @@ namespace CalbeRo.MvcShipping.Controllers
                 return new ContentResult { Content = JsonConvert.Serialize(ajaxModel) };
             }
             // 获取sheet名
-            List<String> sheetNamelist = ExcelSheetName(FilePath);
+            List<String> sheetNamelist;
+            try
+            {
+                sheetNamelist = ExcelSheetName(FilePath);
+            }
+            catch
+            {
+                ExcelObj.Quit();
+                throw;
+            }
             if (sheetNamelist.Count == 0)
             {
+                ExcelObj.Quit();
                 ajaxModel.Success = false;
                 ajaxModel.Message = "上传的Excel不包含数据02";
                 return new ContentResult { Content = JsonConvert.Serialize(ajaxModel) };
             }
             //使用Open方法打开Excel文件
-            Workbook ExcelWB = ExcelObj.Workbooks.Open(web_filepath, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-            Worksheet ExcelWS = ExcelWB.Sheets[1] as Worksheet;
+            Workbook ExcelWB = null;
+            Worksheet ExcelWS;
+            try
+            {
+                ExcelWB = ExcelObj.Workbooks.Open(web_filepath, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                ExcelWS = ExcelWB.Sheets[1] as Worksheet;
+            }
+            catch
+            {
+                if (ExcelWB != null)
+                    ExcelWB.Close(false, Type.Missing, Type.Missing);
+                ExcelObj.Quit();
+                throw;
+            }
 
             try
             {
@@ -333,10 +355,10 @@ namespace CalbeRo.MvcShipping.Controllers
                     if (val != "")
                     {
                         msOpSeae.GROSSWEIGHT = val;
-                        string num = Regex.Match(val, @"\d+").ToString();  // 获取数字
+                        string num = Regex.Match(val, @"\d[\d,]*(\.\d+)?").ToString().Replace(",", "");  // 获取数字
                         if (num != "")
                         {
-                            msOpSeae.KGS = Convert.ToDecimal(num);
+                            msOpSeae.KGS = Convert.ToDecimal(num, System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -347,9 +369,9 @@ namespace CalbeRo.MvcShipping.Controllers
                     if (val != "")
                     {
                         msOpSeae.MEASUREMENT = val;
-                        string num = Regex.Match(val, @"\d+").ToString();  // 获取数字
+                        string num = Regex.Match(val, @"\d[\d,]*(\.\d+)?").ToString().Replace(",", "");  // 获取数字
                         if (num != "")
-                            msOpSeae.CBM = Convert.ToDecimal(num);
+                            msOpSeae.CBM = Convert.ToDecimal(num, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 object size = ExcelWS.Cells.Range["D44", System.Reflection.Missing.Value].Value2;
