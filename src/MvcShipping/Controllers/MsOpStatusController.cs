@@ -125,6 +125,23 @@ namespace CalbeRo.MvcShipping.Controllers
         /// <returns></returns>
         public ContentResult PiliangSave(String bill, String body)
         {
+            //取session值
+            if (Convert.ToString(Session["COMPANYID"]).ToString().Trim() == "" ||
+                Convert.ToString(Session["USERID"]).ToString().Trim() == "" ||
+                Convert.ToString(Session["CODENAME"]).ToString().Trim() == "" ||
+                Convert.ToString(Session["SHOWNAME"]).ToString().Trim() == "" ||
+                Convert.ToString(Session["DEPTNAME"]).ToString().Trim() == "")
+            {
+                JsonResponse jsonTimeOut = new JsonResponse()
+                {
+                    Success = false,
+                    Message = "登录超时，请退出系统重新登录！"
+                };
+                return new ContentResult()
+                {
+                    Content = JsonConvert.Serialize(jsonTimeOut)
+                };
+            }
             List<CalbeRo.Areas.Account.Models.MsOpBill.MsOpBill> modelBill = JsonConvert.Deserialize<List<CalbeRo.Areas.Account.Models.MsOpBill.MsOpBill>>(bill);
             List<MsOpStatus> modelStatus = JsonConvert.Deserialize<List<MsOpStatus>>(body);
             DBResult dbresult = new DBResult();
