@@ -323,8 +323,8 @@ namespace CalbeRo.MvcShipping.Controllers
             if (result.Success)
             {              
                 result = MsOpSubSeaOrderDAL.SaveDetail(model, objs, Convert.ToString(Session["USERID"]));
-                result = MsOpSubSeaOrderDAL.SaveFee(model, modelFees, Convert.ToString(Session["USERID"]), "1");
-                result = MsOpSubSeaOrderDAL.SaveFee(model, modelFeeCarriers, Convert.ToString(Session["USERID"]), "0");
+                if (result.Success) result = MsOpSubSeaOrderDAL.SaveFee(model, modelFees, Convert.ToString(Session["USERID"]), "1");
+                if (result.Success) result = MsOpSubSeaOrderDAL.SaveFee(model, modelFeeCarriers, Convert.ToString(Session["USERID"]), "0");
             }
             //输出JSON数据
             JsonResponse jsonResult = new JsonResponse
@@ -605,6 +605,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 model.DbOperationType = DbOperationType.Edit;
                 model.ModelUIStatus = "E";
                 modelSeae.BSDATE = DateTime.Now;
+                if (!string.IsNullOrEmpty(accdate)) modelSeae.ACCDATE = accdate;
                 bool hasRule = MsBaseInfoDAL.GetRuleUse("委托编号", "1");
                 if (hasRule)
                 {
@@ -819,6 +820,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 model.DbOperationType = DbOperationType.Edit;
                 model.ModelUIStatus = "E";
                 modelSeae.BSDATE = DateTime.Now.ToString();
+                if (!string.IsNullOrEmpty(accdate)) modelSeae.ACCDATE = accdate;
                 bool hasRule = MsBaseInfoDAL.GetRuleUse("委托编号", "2");
                 if (hasRule)
                 {
@@ -936,8 +938,8 @@ namespace CalbeRo.MvcShipping.Controllers
             if (result.Success)
             {
                 result = MsOpSubSeaOrderDAL.SaveDetail(model, objs, Convert.ToString(Session["USERID"]));
-                result = MsOpSubSeaOrderDAL.SaveFee(model, modelFees, Convert.ToString(Session["USERID"]), "1");
-                result = MsOpSubSeaOrderDAL.SaveFee(model, modelFeeCarriers, Convert.ToString(Session["USERID"]), "0");
+                if (result.Success) result = MsOpSubSeaOrderDAL.SaveFee(model, modelFees, Convert.ToString(Session["USERID"]), "1");
+                if (result.Success) result = MsOpSubSeaOrderDAL.SaveFee(model, modelFeeCarriers, Convert.ToString(Session["USERID"]), "0");
             }
 
 
@@ -1196,7 +1198,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 string filename = newFilePath;
 
-                string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + newFilePath + ";Extended Properties=Excel 8.0;HDR=Yes";
+                string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + newFilePath + ";Extended Properties=\"Excel 8.0;HDR=Yes\"";
                 if (newFilePath.ToLower().IndexOf(".xlsx") > 0)
                 {
                     strConn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + newFilePath + ";Extended Properties=\"Excel 12.0 Xml;HDR=Yes\"";
