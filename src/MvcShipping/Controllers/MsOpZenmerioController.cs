@@ -255,7 +255,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 isbillno = MsBaseInfoDAL.GetRuleUse("主提单号", "2");//判断是否采用编号规则
                 if (isbillno == true)
-                    odb.CUSTNO = MsOpZenmerioDAL.getCodeRule("主提单号", "MBLNO", odb.BSDATE.ToString().Trim(), odb.ACCDATE.ToString().Trim(), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
+                    odb.MBLNO = MsOpZenmerioDAL.getCodeRule("主提单号", "MBLNO", odb.BSDATE.ToString().Trim(), odb.ACCDATE.ToString().Trim(), Convert.ToString(Session["USERID"]), Convert.ToString(Session["COMPANYID"]));
             }
 
             if (odb.HBLNO != "" && odb.HBLNO != null)
@@ -584,7 +584,7 @@ namespace CalbeRo.MvcShipping.Controllers
                 }
             }
 
-            condition = condition.Replace("'", "''");
+            condition = EscapeSql(condition);
 
             //循环箱型固定按照一定的箱型顺序排列列数据
             List<CustomDbParamter> customPartList = new List<CustomDbParamter>();
@@ -624,7 +624,7 @@ namespace CalbeRo.MvcShipping.Controllers
         public ContentResult GetSaleCtnSum(string condition)
         { 
 
-            condition = condition.Replace("'", "''");
+            condition = EscapeSql(condition);
 
             //循环箱型固定按照一定的箱型顺序排列列数据
             List<CustomDbParamter> customPartList = new List<CustomDbParamter>();
