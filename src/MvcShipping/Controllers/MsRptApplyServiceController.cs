@@ -39,7 +39,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + rangcondition;
+                    condition = "(" + condition + ") and " + rangcondition;
                 }
                 else
                     condition = rangcondition;
@@ -127,7 +127,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (fw_visiblerange == "3")
                 {
-                    rangcondition = " (B.OP='" + usercode + "' OR B.SALE='" + usercode + "')";
+                    rangcondition = " (A.OP='" + (usercode ?? "").Replace("'", "''") + "' OR A.SALE='" + (usercode ?? "").Replace("'", "''") + "')";
                 }
                 else if (fw_visiblerange == "2")
                 {
@@ -149,25 +149,25 @@ namespace CalbeRo.MvcShipping.Controllers
                             {
                                 if (rangcondition == "")
                                 {
-                                    rangcondition = " (B.OP='" + Convert.ToString(rdrin["SHOWNAME"]) + "' OR B.SALE='" + Convert.ToString(rdrin["SHOWNAME"]) + "'";
+                                    rangcondition = " (A.OP='" + Convert.ToString(rdrin["SHOWNAME"]).Replace("'", "''") + "' OR A.SALE='" + Convert.ToString(rdrin["SHOWNAME"]).Replace("'", "''") + "'";
                                 }
                                 else
                                 {
-                                    rangcondition = rangcondition + " or B.OP='" + Convert.ToString(rdrin["SHOWNAME"]) + "' OR B.SALE='" + Convert.ToString(rdrin["SHOWNAME"]) + "'";
+                                    rangcondition = rangcondition + " or A.OP='" + Convert.ToString(rdrin["SHOWNAME"]).Replace("'", "''") + "' OR A.SALE='" + Convert.ToString(rdrin["SHOWNAME"]).Replace("'", "''") + "'";
                                 }
                             }
-                            rangcondition = rangcondition + ")";
+                            rangcondition = rangcondition == "" ? "1=2" : rangcondition + ")";
                             rdrin.Close();
                         }
                     }
                     else
                     {
-                        rangcondition = " UPPER(B.Corpid)='" + companyid + "'";
+                        rangcondition = " UPPER(A.Corpid)='" + companyid + "'";
                     }
                 }
                 else if (fw_visiblerange == "1")
                 {
-                    rangcondition = " UPPER(B.Corpid)='" + companyid + "'";
+                    rangcondition = " UPPER(A.Corpid)='" + companyid + "'";
                 }
             }
             return rangcondition;
