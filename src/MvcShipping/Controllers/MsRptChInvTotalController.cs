@@ -39,7 +39,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + quanxian;
+                    condition = "(" + condition + ") and " + quanxian;
                 }
                 else
                 {
@@ -130,7 +130,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + quanxian;
+                    condition = "(" + condition + ") and " + quanxian;
                 }
                 else
                 {
@@ -205,7 +205,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + quanxian;
+                    condition = "(" + condition + ") and " + quanxian;
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + quanxian;
+                    condition = "(" + condition + ") and " + quanxian;
                 }
                 else
                 {
@@ -329,7 +329,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition = condition + " and " + quanxian;
+                    condition = "(" + condition + ") and " + quanxian;
                 }
                 else
                 {
@@ -418,7 +418,7 @@ namespace CalbeRo.MvcShipping.Controllers
             }
             else if (visiblerange == "3")
             {
-                wherestr = " (i.OPERATOR='" + (usercode ?? "").Replace("'", "''") + "')";
+                wherestr = " (i.OPERATOR='" + (userid ?? "").Replace("'", "''") + "')";
             }
             else if (visiblerange == "2")
             {
@@ -447,7 +447,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                 wherestr = wherestr + " or i.OPERATOR='" + Convert.ToString(reader["GID"]).Replace("'", "''") + "'";
                             }
                         }
-                        wherestr = wherestr + ")";
+                        wherestr = wherestr == "" ? "1=2" : wherestr + ")";
                         reader.Close();
                     }
                     finally
