@@ -58,6 +58,15 @@ namespace CalbeRo.MvcShipping.Controllers
             sSql.Append(" FROM ch_custbalance F ");
             if (!string.IsNullOrEmpty(condition))
             {
+                if (!IsSafeCondition(condition))
+                {
+                    JsonResponse err = new JsonResponse { Success = false, Message = "查询条件无效" };
+                    return new ContentResult
+                    {
+                        Content =
+                            Helper.JsonConvert.Serialize(err)
+                    };
+                }
                 sSql.Append(" Where " + condition);
             }
             sSql.Append(" Group by YEAR,MONTH,F." + groupfield + ",CURRENCY");
@@ -118,6 +127,15 @@ namespace CalbeRo.MvcShipping.Controllers
             sSql.Append(" FROM ch_custbalance F ");
             if (!string.IsNullOrEmpty(condition))
             {
+                if (!IsSafeCondition(condition))
+                {
+                    JsonResponse err = new JsonResponse { Success = false, Message = "查询条件无效" };
+                    return new ContentResult
+                    {
+                        Content =
+                            Helper.JsonConvert.Serialize(err)
+                    };
+                }
                 sSql.Append(" Where " + condition);
             }
             sSql.Append(" Group by F.CURRENCY ");
@@ -135,6 +153,15 @@ namespace CalbeRo.MvcShipping.Controllers
             //取得在前台cs公用类传过来的参数 ,修改新风格后加上前台页面需要加载Rpt_Comm加载公用Jsmodel
             string result = RptHelper.GetRptJsonResult(start, limit, vResultSet, "Result_Set", true, null, "");
             return new ContentResult { Content = result };
+        }
+
+        //查询条件只允许为单一过滤表达式
+        private static bool IsSafeCondition(string condition)
+        {
+            string rest = Regex.Replace(condition, @"'(?:[^']|'')*'", " ");
+            if (rest.IndexOf('\'') >= 0 || rest.Contains(";") || rest.Contains("--") || rest.Contains("/*"))
+                return false;
+            return !Regex.IsMatch(rest, @"\b(select|insert|update|delete|drop|exec|execute|union|declare|alter|create|truncate|merge|into|waitfor|shutdown|grant|revoke|openrowset|opendatasource)\b|xp_|sp_", RegexOptions.IgnoreCase);
         }
 
     }
