@@ -39,7 +39,7 @@ namespace CalbeRo.MvcShipping.Controllers
             {
                 if (!string.IsNullOrEmpty(condition))
                 {
-                    condition += " and " + rangeCondition;
+                    condition = "(" + condition + ") and " + rangeCondition;
                 }
                 else
                 {
@@ -211,7 +211,7 @@ namespace CalbeRo.MvcShipping.Controllers
                                     + "' OR B.SALE='" + EscapeSql(Convert.ToString(reader["SHOWNAME"])) + "'";
                                 }
                             }
-                            SqlStr += ")";
+                            SqlStr = SqlStr == "" ? "1=2" : SqlStr + ")";
                             reader.Close();
                         }
                     }
